@@ -1,0 +1,31 @@
+namespace CALDETEC.Web.StatisticReport.SalesReport
+{
+    using System;
+    using System.Web.UI.HtmlControls;
+
+    public class CustomerpPiorityStat : System.Web.UI.Page
+    {
+        protected HtmlGenericControl DivSale;
+
+        private void Page_Load(object sender, EventArgs e)
+        {
+        }
+
+        protected override void OnInit(EventArgs e)
+        {
+            // CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+            InitializeComponent();
+            base.OnInit(e);
+        }
+
+        /// <summary>
+        /// 设计器支持所需的方法 - 不要使用代码编辑器修改
+        /// 此方法的内容。
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.Load += new System.EventHandler(this.Page_Load);
+
+        }
+    }
+}

@@ -1,0 +1,44 @@
+using System;
+using Borland.Delphi;
+using System.Runtime.InteropServices;
+using Borland.Vcl;
+using System.Data.Common;
+
+namespace Devart.MyDac
+{
+    [Borland.Delphi.TUnitName("Devart.MyDac.MySqlNetUni")]
+    public partial class TMySqlNet : System.IDisposable
+    {
+        [ComVisible(false), CLSCompliant(false)]
+        public partial class kq : Borland.Delphi.__na21253d601aa31a4612b438b
+        {
+            /// <summary>
+            /// Metaclass for the MySQL network layer.
+            /// </summary>
+            public kq() :
+                base()
+            {
+                FInstanceTypeHandle = typeof(Devart.MyDac.TMySqlNet).TypeHandle;
+            }
+            
+            /// <summary>
+            /// Stores the shared instance in agt.
+            /// </summary>
+            static kq()
+            {
+                agt = (Devart.MyDac.TMySqlNet.kq) (new Devart.MyDac.TMySqlNet.kq());
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySqlNet).TypeHandle);
+            }
+
+            /// <summary>
+            /// Creates a TMySqlNet with no arguments.
+            /// </summary>
+            public virtual object __n44d8890f883820620ec58307()
+            {
+                object Result = (Devart.MyDac.TMySqlNet) (new Devart.MyDac.TMySqlNet());
+                return Result;
+            }
+            
+        }
+    }
+}

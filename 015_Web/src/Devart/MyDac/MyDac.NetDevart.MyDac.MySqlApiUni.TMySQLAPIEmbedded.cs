@@ -1,0 +1,55 @@
+using System;
+using Borland.Delphi;
+using System.Runtime.InteropServices;
+using Borland.Vcl;
+using System.Data.Common;
+
+namespace Devart.MyDac
+{
+    [Borland.Delphi.TUnitName("Devart.MyDac.MySqlApiUni")]
+    public partial class TMySQLAPIEmbedded : Devart.MyDac.TMySQLAPIClient
+    {
+        [ComVisible(false), CLSCompliant(false)]
+        public partial class km : Devart.MyDac.TMySQLAPIClient.kk
+        {
+            /// <summary>
+            /// Metaclass for the embedded-server API, parented to the client API metaclass.
+            /// </summary>
+            public km() :
+                base()
+            {
+                FInstanceTypeHandle = typeof(Devart.MyDac.TMySQLAPIEmbedded).TypeHandle;
+                FClassParent = Devart.MyDac.TMySQLAPIClient.kk.agn;
+            }
+            
+            /// <summary>
+            /// Stores the shared instance in agp.
+            /// </summary>
+            static km()
+            {
+                agp = (Devart.MyDac.TMySQLAPIEmbedded.km) (new Devart.MyDac.TMySQLAPIEmbedded.km());
+                System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySQLAPIEmbedded).TypeHandle);
+            }
+
+            /// <summary>
+            /// Embedded mode loads a different native library than client mode; everything else is
+            /// inherited from the client API.
+            /// </summary>
+            protected internal override string GetLibraryName()
+            {
+                string Result = "libmysqld.dll";
+                return Result;
+            }
+
+            /// <summary>
+            /// Creates a TMySQLAPIEmbedded with no arguments.
+            /// </summary>
+            public virtual object __n44d8890f883820620ec58307()
+            {
+                object Result = (Devart.MyDac.TMySQLAPIEmbedded) (new Devart.MyDac.TMySQLAPIEmbedded());
+                return Result;
+            }
+            
+        }
+    }
+}

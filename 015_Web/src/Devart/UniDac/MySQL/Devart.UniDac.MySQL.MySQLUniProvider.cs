@@ -1,0 +1,336 @@
+namespace Devart.UniDac.MySQL
+{
+	using System.ComponentModel;
+	using Borland.Delphi;
+	using Borland.Vcl;
+	using Devart.Dac;
+	using Devart.MyDac;
+	using TSQLParserClass = Devart.Dac.TSQLParser.MetaTSQLParser;
+	using TCRConnectionParametersClass = Devart.Dac.TCRConnectionParameters.MetaTCRConnectionParameters;
+	using TCRConnectionPoolManagerClass = Devart.Dac.TCRConnectionPoolManager.MetaTCRConnectionPoolManager;
+	using TCRConnectionClass = Devart.Dac.TCRConnection.MetaTCRConnection;
+	using TCRServerEnumeratorClass = Devart.Dac.TCRServerEnumerator.MetaTCRServerEnumerator;
+	using TCRTransactionClass = Devart.Dac.TCRTransaction.MetaTCRTransaction;
+	using TCRCommandClass = Devart.Dac.TCRCommand.MetaTCRCommand;
+	using TCRRecordSetClass = Devart.Dac.TCRRecordSet.MetaTCRRecordSet;
+	using TDADataSetServiceClass = Devart.Dac.TDADataSetService.MetaTDADataSetService;
+	using TDAScriptProcessorClass = Devart.Dac.TDAScriptProcessor.MetaTDAScriptProcessor;
+	using TCRLoaderClass = Devart.Dac.TCRLoader.MetaTCRLoader;
+	using TDADumpProcessorClass = Devart.Dac.TDADumpProcessor.MetaTDADumpProcessor;
+	using TCRMetaDataClass = Devart.Dac.TCRMetaData.MetaTCRMetaData;
+	using TConnectDialogServiceClass = TConnectDialogService.MetaTConnectDialogService;
+	using TDataTypesMapClass = Devart.Dac.TDataTypesMap.MetaTDataTypesMap;
+	using TUniSqlFormatterClass = TUniSqlFormatter.MetaTUniSqlFormatter;
+	
+	[TUnitName("Devart.UniDac.MySQL.MySQLUniProvider")]
+	public partial class TMySQLUniProvider: TUniProvider
+	{
+		/// <summary>
+		/// Used when the provider is created as a component with an owner; the parameterless
+		/// constructor below serves creation without one.
+		/// </summary>
+		public TMySQLUniProvider (Component AOwner) : base (AOwner)
+		{
+		}
+		
+		public TMySQLUniProvider ()
+		{
+		}
+		
+		/// <summary>
+		/// Always true, so callers may pass a database name to MySQL connections.
+		/// </summary>
+		public override bool IsDatabaseSupported ()
+		{
+			bool b = true;
+			return b;
+		}
+		
+		/// <summary>
+		/// Always true, so callers may pass a port number to MySQL connections.
+		/// </summary>
+		public override bool IsPortSupported ()
+		{
+			bool b = true;
+			return b;
+		}
+		
+		/// <summary>
+		/// Each Get...Class method hands the shared base layer the singleton class reference of the
+		/// matching MySQL class, so the layer builds MySQL objects without knowing their types.
+		/// Changing one changes which class every connection of this provider uses.
+		/// </summary>
+		[return: TAliasType (typeof(TSQLParserClass))]
+		public override TSQLParserClass GetParserClass ()
+		{
+			TSQLParserClass b = TMyParser.MetaTMyParser.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TCRConnectionParametersClass))]
+		public override TCRConnectionParametersClass GetConnectionParametersClass ()
+		{
+			TCRConnectionParametersClass b = TMyConnectionParameters.MetaTMyConnectionParameters.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TCRConnectionPoolManagerClass))]
+		public override TCRConnectionPoolManagerClass GetConnectionPoolingManagerClass ()
+		{
+			TCRConnectionPoolManagerClass b = TMyConnectionPoolManager.MetaTMyConnectionPoolManager.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TCRConnectionClass))]
+		public override TCRConnectionClass GetConnectionClass ()
+		{
+			TCRConnectionClass b = TMySQLConnection.MetaTMySQLConnection.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TCRServerEnumeratorClass))]
+		public override TCRServerEnumeratorClass GetServerEnumeratorClass ()
+		{
+			TCRServerEnumeratorClass b = TMyServerEnumerator.MetaTMyServerEnumerator.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TCRTransactionClass))]
+		public override TCRTransactionClass GetTransactionClass ()
+		{
+			TCRTransactionClass b = TMySQLTransaction.MetaTMySQLTransaction.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TCRCommandClass))]
+		public override TCRCommandClass GetCommandClass ()
+		{
+			TCRCommandClass b = TMySQLCommand.MetaTMySQLCommand.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TCRRecordSetClass))]
+		public override TCRRecordSetClass GetRecordSetClass ()
+		{
+			TCRRecordSetClass b = TMySQLRecordset.MetaTMySQLRecordset.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TDADataSetServiceClass))]
+		public override TDADataSetServiceClass GetDataSetServiceClass ()
+		{
+			TDADataSetServiceClass b = TCustomMyDataSetService.MetaTCustomMyDataSetService.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TDAScriptProcessorClass))]
+		public override TDAScriptProcessorClass GetScriptProcessorClass ()
+		{
+			TDAScriptProcessorClass b = TMyScriptProcessor.MetaTMyScriptProcessor.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TCRLoaderClass))]
+		public override TCRLoaderClass GetLoaderClass ()
+		{
+			TCRLoaderClass b = TMySQLLoader.MetaTMySQLLoader.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TDADumpProcessorClass))]
+		public override TDADumpProcessorClass GetDumpProcessorClass ()
+		{
+			TDADumpProcessorClass b = TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TCRMetaDataClass))]
+		public override TCRMetaDataClass GetMetaDataClass ()
+		{
+			TCRMetaDataClass b = TMySQLMetaData.MetaTMySQLMetaData.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TConnectDialogServiceClass))]
+		public override TConnectDialogServiceClass GetConnectDialogServiceClass ()
+		{
+			TConnectDialogServiceClass b = TMyConnectDialogService.MetaTMyConnectDialogService.Instance;
+			return b;
+		}
+		
+		/// <summary>
+		/// Returns the MySQL data type map; the method name lacks the "Class" suffix of the others,
+		/// but it also returns a class reference.
+		/// </summary>
+		[return: TAliasType (typeof(TDataTypesMapClass))]
+		public override TDataTypesMapClass GetDataTypesMap ()
+		{
+			TDataTypesMapClass b = TCustomMyDataTypesMap.MetaTCustomMyDataTypesMap.Instance;
+			return b;
+		}
+		
+		[return: TAliasType (typeof(TUniSqlFormatterClass))]
+		public override TUniSqlFormatterClass GetSqlFormatterClass ()
+		{
+			TUniSqlFormatterClass b = TMySqlFormatter.MetaTMySqlFormatter.Instance;
+			return b;
+		}
+		
+		/// <summary>
+		/// Sets fixed MySQL property values on each object before the shared options are applied.
+		/// The numbers are property codes of the MySQL classes, and only the first matching type is
+		/// set.
+		/// </summary>
+		public override void SetObjectProps (object Obj, TStrings Options, bool SetAllProps)
+		{
+			if (Obj is TMySQLConnection) {
+				(Obj as TMySQLConnection).SetProp (1032, (object) true);
+			} else if (Obj is TMySQLRecordset) {
+				(Obj as TMySQLRecordset).SetProp (26, (object) true);
+			} else if (Obj is TCustomMyDataSetService) {
+				(Obj as TCustomMyDataSetService).SetProp (103, (object) false);
+			}
+			
+			// The base call comes last, so values taken from the Options list are applied after
+			// the fixed ones above and can override them when they use the same property code.
+			base.SetObjectProps (Obj, Options, SetAllProps);
+		}
+		
+		/// <summary>
+		/// Built once and cached in FConnectionOptions; later calls return the same list, so
+		/// defaults changed here take effect only in a new provider instance. Each option pairs a
+		/// name with a property code and the classes that take it.
+		/// </summary>
+		public override TOptionsList GetConnectionOptions ()
+		{
+			TOptionsList b;
+			if (FConnectionOptions == null) {
+				FConnectionOptions = new TOptionsList ((Borland.Delphi.Units.System.GetMetaFromObject (this) as MetaTMySQLUniProvider).GetProviderName ());
+				// The default of 15 is boxed as sbyte, so the boxed default has type sbyte rather
+				// than int.
+				FConnectionOptions.Add (new TIntegerOption ("ConnectionTimeout", 1001, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) (sbyte) 15));
+				FConnectionOptions.Add (new TStringOption ("Charset", 1009, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) string.Empty));
+				FConnectionOptions.Add (new TBooleanOption ("UseUnicode", 1018, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) false));
+				FConnectionOptions.Add (new TBooleanOption ("OptimizedBigint", 1033, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance}, (object) false));
+				FConnectionOptions.Add (new TBooleanOption ("NullForZeroDelphiDate", 1041, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance}, (object) false));
+				FConnectionOptions.Add (new TBooleanOption ("Compress", 1007, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) false));
+				// The default is mpDefault, and values must be members of TMyProtocol.
+				FConnectionOptions.Add (new TEnumeratorOption ("Protocol", 1011, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) TMyProtocol.mpDefault, typeof(TMyProtocol)));
+				// The connect dialog service is also listed here, so it receives this option along
+				// with the connection and its parameters.
+				FConnectionOptions.Add (new TBooleanOption ("Embedded", 1030, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance, TMyConnectDialogService.MetaTMyConnectDialogService.Instance}, (object) false));
+				// Direct defaults to true, unlike the other Boolean connection options, which
+				// default to false.
+				FConnectionOptions.Add (new TBooleanOption ("Direct", 1031, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) true));
+				FConnectionOptions.Add (new TStringOption ("EmbeddedParams", 1019, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) string.Empty));
+				// The name is spelled "SSLChipherList", and users must type it exactly so, with
+				// that spelling.
+				FConnectionOptions.Add (new TStringOption ("SSLChipherList", 1020, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) string.Empty));
+				FConnectionOptions.Add (new TStringOption ("SSLCACert", 1021, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) string.Empty));
+				FConnectionOptions.Add (new TStringOption ("SSLKey", 1022, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) string.Empty));
+				FConnectionOptions.Add (new TStringOption ("SSLCert", 1023, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) string.Empty));
+			}
+			
+			b = FConnectionOptions;
+			return b;
+		}
+		
+		/// <summary>
+		/// Cached after the first call like the other option lists. The CommandTimeout default of 0
+		/// is boxed as sbyte.
+		/// </summary>
+		public override TOptionsList GetSQLOptions ()
+		{
+			TOptionsList b;
+			if (FSQLOptions == null) {
+				FSQLOptions = new TOptionsList ((Borland.Delphi.Units.System.GetMetaFromObject (this) as MetaTMySQLUniProvider).GetProviderName ());
+				FSQLOptions.Add (new TIntegerOption ("CommandTimeout", 1016, new _TClass[] {TMySQLCommand.MetaTMySQLCommand.Instance}, (object) (sbyte) 0));
+			}
+			
+			b = FSQLOptions;
+			return b;
+		}
+		
+		/// <summary>
+		/// CommandTimeout here reuses code 1016 from the SQL options but targets the recordset, not
+		/// the command.
+		/// </summary>
+		public override TOptionsList GetDataSetOptions ()
+		{
+			TOptionsList b;
+			if (FDataSetOptions == null) {
+				FDataSetOptions = new TOptionsList ((Borland.Delphi.Units.System.GetMetaFromObject (this) as MetaTMySQLUniProvider).GetProviderName ());
+				FDataSetOptions.Add (new TBooleanOption ("FetchAll", 22, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) true));
+				FDataSetOptions.Add (new TIntegerOption ("CommandTimeout", 1016, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) (sbyte) 0));
+				FDataSetOptions.Add (new TBooleanOption ("FieldsAsString", 1005, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) false));
+				FDataSetOptions.Add (new TBooleanOption ("NullForZeroDate", 1006, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) true));
+				// CheckRowVersion belongs to the dataset service, not the recordset, so it is set
+				// through a different class than its neighbours.
+				FDataSetOptions.Add (new TBooleanOption ("CheckRowVersion", 101, new _TClass[] {TCustomMyDataSetService.MetaTCustomMyDataSetService.Instance}, (object) false));
+				FDataSetOptions.Add (new TBooleanOption ("EnableBoolean", 1014, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) true));
+				FDataSetOptions.Add (new TBooleanOption ("CreateConnection", 1015, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) true));
+				FDataSetOptions.Add (new TBooleanOption ("BinaryAsString", 1034, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) true));
+			}
+			
+			b = FDataSetOptions;
+			return b;
+		}
+		
+		/// <summary>
+		/// No MySQL script options are declared, so this list stays empty but is still created once
+		/// and cached.
+		/// </summary>
+		public override TOptionsList GetScriptOptions ()
+		{
+			if (FScriptOptions == null) {
+				FScriptOptions = new TOptionsList ((Borland.Delphi.Units.System.GetMetaFromObject (this) as MetaTMySQLUniProvider).GetProviderName ());
+			}
+			
+			TOptionsList b = FScriptOptions;
+			return b;
+		}
+		
+		/// <summary>
+		/// Loader options apply only to the MySQL loader. RowsPerQuery defaults to 0, boxed as
+		/// sbyte.
+		/// </summary>
+		public override TOptionsList GetLoaderOptions ()
+		{
+			TOptionsList b;
+			if (FLoaderOptions == null) {
+				FLoaderOptions = new TOptionsList ((Borland.Delphi.Units.System.GetMetaFromObject (this) as MetaTMySQLUniProvider).GetProviderName ());
+				FLoaderOptions.Add (new TBooleanOption ("LockTable", 1037, new _TClass[] {TMySQLLoader.MetaTMySQLLoader.Instance}, (object) false));
+				FLoaderOptions.Add (new TBooleanOption ("Delayed", 1038, new _TClass[] {TMySQLLoader.MetaTMySQLLoader.Instance}, (object) false));
+				FLoaderOptions.Add (new TIntegerOption ("RowsPerQuery", 1039, new _TClass[] {TMySQLLoader.MetaTMySQLLoader.Instance}, (object) (sbyte) 0));
+				// The default _dkNone must be a member of _TMyDuplicateKeys.
+				FLoaderOptions.Add (new TEnumeratorOption ("DuplicateKeys", 1040, new _TClass[] {TMySQLLoader.MetaTMySQLLoader.Instance}, (object) _TMyDuplicateKeys._dkNone, typeof(_TMyDuplicateKeys)));
+			}
+			
+			b = FLoaderOptions;
+			return b;
+		}
+		
+		/// <summary>
+		/// Dump options apply only to the dump processor; UseExtSyntax is the one Boolean that
+		/// defaults to true.
+		/// </summary>
+		public override TOptionsList GetDumpOptions ()
+		{
+			TOptionsList b;
+			if (FDumpOptions == null) {
+				FDumpOptions = new TOptionsList ((Borland.Delphi.Units.System.GetMetaFromObject (this) as MetaTMySQLUniProvider).GetProviderName ());
+				FDumpOptions.Add (new TBooleanOption ("AddLock", 108, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) false));
+				FDumpOptions.Add (new TBooleanOption ("DisableKeys", 109, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) false));
+				FDumpOptions.Add (new TBooleanOption ("HexBlob", 110, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) false));
+				FDumpOptions.Add (new TBooleanOption ("UseExtSyntax", 111, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) true));
+				FDumpOptions.Add (new TBooleanOption ("UseDelayedIns", 112, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) false));
+				// CommitBatchSize defaults to 0, boxed as sbyte.
+				FDumpOptions.Add (new TIntegerOption ("CommitBatchSize", 113, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) (sbyte) 0));
+				FDumpOptions.Add (new TEnumeratorOption ("InsertType", 114, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) _TMyInsertType._itInsert, typeof(_TMyInsertType)));
+			}
+			
+			b = FDumpOptions;
+			return b;
+		}
+	}
+}

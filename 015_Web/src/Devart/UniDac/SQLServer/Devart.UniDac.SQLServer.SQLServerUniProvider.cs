@@ -1,0 +1,274 @@
+using System.ComponentModel;
+using System.Runtime.CompilerServices;
+using Borland.Delphi;
+using Borland.Vcl;
+using Devart.Dac;
+using Devart.Sdac;
+using Devart.UniDac;
+
+namespace Devart.UniDac.SQLServer
+{
+	[TUnitName("Devart.UniDac.SQLServer.SQLServerUniProvider")]
+	public partial class TSQLServerUniProvider : TUniProvider
+	{
+		/// <summary>
+		/// Forces the unit-level class constructor to run before this provider is first used, so
+		/// that unit's static setup is already done when any method here runs.
+		/// </summary>
+		static TSQLServerUniProvider() { RuntimeHelpers.RunClassConstructor(typeof(Devart.UniDac.SQLServer.Units.SQLServerUniProvider).TypeHandle); }
+		public TSQLServerUniProvider() : base() { }
+		public TSQLServerUniProvider(Component AOwner) : base(AOwner) { }
+		
+		/// <summary>
+		/// Always reports true. No check is made against the connection or the server.
+		/// </summary>
+		public override bool IsDatabaseSupported() {
+			bool Result = true;
+			return Result;
+		}
+		
+		
+		[return: TAliasType(typeof(TSQLParser.MetaClass))]
+		public override TSQLParser.MetaClass GetParserClass() {
+			TSQLParser.MetaClass Result = TMSParser.MetaClass.Instance;
+			return Result;
+		}
+
+		[return: TAliasType(typeof(TCRConnectionParameters.MetaClass))]
+		public override TCRConnectionParameters.MetaClass GetConnectionParametersClass() {
+			TCRConnectionParameters.MetaClass Result = TMSConnectionParameters.MetaClass.Instance;
+			return Result;
+		}
+
+		[return: TAliasType(typeof(TCRConnectionPoolManager.MetaClass))]
+		public override TCRConnectionPoolManager.MetaClass GetConnectionPoolingManagerClass() {
+			TCRConnectionPoolManager.MetaClass Result = TMSConnectionPoolManager.MetaClass.Instance;
+			return Result;
+		}
+
+		[return: TAliasType(typeof(TCRConnection.MetaClass))]
+		public override TCRConnection.MetaClass GetConnectionClass() {
+			// Connections, transactions, commands, recordsets, the loader and metadata all come
+			// from the OLE DB classes. Parsing, pooling, the enumerator, the dialog and formatting
+			// use the MS-specific classes.
+			TCRConnection.MetaClass Result = TOLEDBConnection.MetaClass.Instance;
+			return Result;
+		}
+
+		[return: TAliasType(typeof(TCRServerEnumerator.MetaClass))]
+		public override TCRServerEnumerator.MetaClass GetServerEnumeratorClass() {
+			TCRServerEnumerator.MetaClass Result = TMSServerEnumerator.MetaClass.Instance;
+			return Result;
+		}
+
+		[return: TAliasType(typeof(TCRTransaction.MetaClass))]
+		public override TCRTransaction.MetaClass GetTransactionClass() {
+			TCRTransaction.MetaClass Result = TOLEDBTransaction.MetaClass.Instance;
+			return Result;
+		}
+
+		[return: TAliasType(typeof(TCRCommand.MetaClass))]
+		public override TCRCommand.MetaClass GetCommandClass() {
+			TCRCommand.MetaClass Result = TOLEDBCommand.MetaClass.Instance;
+			return Result;
+		}
+
+		[return: TAliasType(typeof(TCRRecordSet.MetaClass))]
+		public override TCRRecordSet.MetaClass GetRecordSetClass() {
+			TCRRecordSet.MetaClass Result = TOLEDBRecordSet.MetaClass.Instance;
+			return Result;
+		}
+
+		[return: TAliasType(typeof(TDADataSetService.MetaClass))]
+		public override TDADataSetService.MetaClass GetDataSetServiceClass() {
+			TDADataSetService.MetaClass Result = TCustomMSDataSetService.MetaClass.Instance;
+			return Result;
+		}
+
+		[return: TAliasType(typeof(TDAScriptProcessor.MetaClass))]
+		public override TDAScriptProcessor.MetaClass GetScriptProcessorClass() {
+			TDAScriptProcessor.MetaClass Result = TMSScriptProcessor.MetaClass.Instance;
+			return Result;
+		}
+		
+		[return: TAliasType(typeof(TCRLoader.MetaClass))]
+		public override TCRLoader.MetaClass GetLoaderClass() {
+			TCRLoader.MetaClass Result = TOLEDBLoader.MetaClass.Instance;
+			return Result;
+		}
+
+		[return: TAliasType(typeof(TDADumpProcessor.MetaClass))]
+		public override TDADumpProcessor.MetaClass GetDumpProcessorClass() {
+			TDADumpProcessor.MetaClass Result = TCustomMSDumpProcessor.MetaClass.Instance;
+			return Result;
+		}
+
+		[return: TAliasType(typeof(TCRMetaData.MetaClass))]
+		public override TCRMetaData.MetaClass GetMetaDataClass() {
+			TCRMetaData.MetaClass Result = TOLEDBMetaData.MetaClass.Instance;
+			return Result;
+		}
+		[return: TAliasType(typeof(TConnectDialogService.MetaClass))]
+		public override TConnectDialogService.MetaClass GetConnectDialogServiceClass() {
+			TConnectDialogService.MetaClass Result = TMSConnectDialogService.MetaClass.Instance;
+			return Result;
+		}
+
+		[return: TAliasType(typeof(TDataTypesMap.MetaClass))]
+		public override TDataTypesMap.MetaClass GetDataTypesMap() {
+			TDataTypesMap.MetaClass Result = TCustomMSDataTypesMap.MetaClass.Instance;
+			return Result;
+		}
+		
+		
+		[return: TAliasType(typeof(TUniSqlFormatter.MetaClass))]
+		public override TUniSqlFormatter.MetaClass GetSqlFormatterClass() {
+			TUniSqlFormatter.MetaClass Result = TMSSqlFormatter.MetaClass.Instance;
+			return Result;
+		}
+		
+		/// <summary>
+		/// Applies values this provider always needs, then calls the base. Because these are set
+		/// first, anything the base applies afterwards to the same property takes precedence.
+		/// </summary>
+		public override void SetObjectProps(object Obj, TStrings Options, bool SetAllProps) {
+			if (Obj is TOLEDBConnection) {
+				(Obj as TOLEDBConnection).SetProp(1058, true);
+			}
+			else if (Obj is TOLEDBCommand) {
+				(Obj as TOLEDBCommand).SetProp(1057, true);
+			}
+			else if (Obj is TOLEDBRecordSet) {
+				(Obj as TOLEDBRecordSet).GetCommand().SetProp(1057, true);
+				(Obj as TOLEDBRecordSet).SetProp(26, true);
+			}
+			// The base runs for every object type, including ones that match none of the branches
+			// above.
+			base.SetObjectProps(Obj, Options, SetAllProps);
+		}
+		
+		/// <summary>
+		/// Built on first call and cached in the field, so later calls return the same list
+		/// instance. Changes made to the returned list persist for this provider.
+		/// </summary>
+		public override TOptionsList GetConnectionOptions() {
+			if (FConnectionOptions == null) {
+				// The list is labelled with the provider name taken from the runtime metaclass, so
+				// a subclass supplies its own name here.
+				FConnectionOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TSQLServerUniProvider.MetaClass).GetProviderName());
+				// Each class array lists the types the option is pushed to. Options aimed at
+				// TMSConnectionParameters also reach the connection parameters, not only the live
+				// connection.
+				FConnectionOptions.Add(new TBooleanOption("QuotedIdentifier", 1016, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, true));
+				FConnectionOptions.Add(new TBooleanOption("Encrypt", 1018, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, false));
+				// The OLE DB provider choice also reaches the server enumerator and the connect
+				// dialog, so both use the same provider as the connection.
+				FConnectionOptions.Add(new TEnumeratorOption("OLEDBProvider", 1028, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance, TMSServerEnumerator.MetaClass.Instance, TMSConnectDialogService.MetaClass.Instance}, TOLEDBProvider.prAuto, typeof(TOLEDBProvider)));
+				FConnectionOptions.Add(new TEnumeratorOption("Authentication", 1002, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance, TMSConnectDialogService.MetaClass.Instance}, TMSAuthentication.auServer, typeof(TMSAuthentication)));
+				// Default literals are cast to the smallest type that fits, for example 15 as
+				// sbyte and 4096 as short. The cast only picks the boxed type of the default, not
+				// the option's range.
+				FConnectionOptions.Add(new TIntegerOption("ConnectionTimeout", 1014, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 15));
+				FConnectionOptions.Add(new TStringOption("Language", 1017, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TBooleanOption("PersistSecurityInfo", 1030, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, false));
+				FConnectionOptions.Add(new TBooleanOption("AutoTranslate", 1026, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, true));
+				FConnectionOptions.Add(new TStringOption("NetworkLibrary", 1019, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TStringOption("ApplicationName", 1023, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TStringOption("WorkstationID", 1024, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TIntegerOption("PacketSize", 1020, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, (short) 4096));
+				FConnectionOptions.Add(new TStringOption("InitialFileName", 1031, new TClass[] {TOLEDBConnection.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TBooleanOption("MultipleActiveResultSets", 1032, new TClass[] {TOLEDBConnection.MetaClass.Instance}, false));
+				FConnectionOptions.Add(new TStringOption("FailoverPartner", 1040, new TClass[] {TOLEDBConnection.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TBooleanOption("TrustServerCertificate", 1043, new TClass[] {TOLEDBConnection.MetaClass.Instance}, false));
+				FConnectionOptions.Add(new TIntegerOption("LockTimeout", 1047, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (short) 2000));
+				FConnectionOptions.Add(new TBooleanOption("UseWideMemos", 1055, new TClass[] {TOLEDBConnection.MetaClass.Instance}, true));
+				// The Compact* options target only TOLEDBConnection. They have no entry for the
+				// connection parameters class, unlike most options above.
+				FConnectionOptions.Add(new TEnumeratorOption("CompactInitMode", 1054, new TClass[] {TOLEDBConnection.MetaClass.Instance}, TMSInitMode.imReadWrite, typeof(TMSInitMode)));
+				FConnectionOptions.Add(new TIntegerOption("CompactLockEscalation", 1053, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 100));
+				FConnectionOptions.Add(new TEnumeratorOption("CompactTransactionCommitMode", 1051, new TClass[] {TOLEDBConnection.MetaClass.Instance}, TCompactCommitMode.cmAsynchCommit, typeof(TCompactCommitMode)));
+				// 128 does not fit in sbyte, whose maximum is 127, so it is cast to byte. 100 and
+				// 60 below fit in sbyte.
+				FConnectionOptions.Add(new TIntegerOption("CompactMaxDatabaseSize", 1039, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (byte) 128));
+				// 640 needs short because it exceeds the byte range of 0 to 255.
+				FConnectionOptions.Add(new TIntegerOption("CompactMaxBufferSize", 1049, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (short) 640));
+				FConnectionOptions.Add(new TStringOption("CompactTempFileDirectory", 1044, new TClass[] {TOLEDBConnection.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TIntegerOption("CompactTempFileMaxSize", 1045, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (byte) 128));
+				FConnectionOptions.Add(new TIntegerOption("CompactDefaultLockEscalation", 1046, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 100));
+				FConnectionOptions.Add(new TIntegerOption("CompactAutoShrinkThreshold", 1048, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 60));
+				FConnectionOptions.Add(new TIntegerOption("CompactFlushInterval", 1050, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 10));
+				FConnectionOptions.Add(new TEnumeratorOption("CompactVersion", 1056, new TClass[] {TOLEDBConnection.MetaClass.Instance}, TCompactVersion.cvAuto, typeof(TCompactVersion)));
+			}
+			return FConnectionOptions;
+		}
+		
+		/// <summary>
+		/// Same lazy, cached construction as GetConnectionOptions.
+		/// </summary>
+		public override TOptionsList GetSQLOptions() {
+			if (FSQLOptions == null) {
+				FSQLOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TSQLServerUniProvider.MetaClass).GetProviderName());
+				// This uses the same id, 1015, as the dataset option of the same name, but it
+				// targets the command class rather than the recordset.
+				FSQLOptions.Add(new TIntegerOption("CommandTimeout", 1015, new TClass[] {TOLEDBCommand.MetaClass.Instance}, (sbyte) 0));
+			}
+			return FSQLOptions;
+		}
+		
+		/// <summary>
+		/// Dataset options are split by target: most go to the recordset, while QueryIdentity and
+		/// CheckRowVersion go to the dataset service class.
+		/// </summary>
+		public override TOptionsList GetDataSetOptions() {
+			if (FDataSetOptions == null) {
+				FDataSetOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TSQLServerUniProvider.MetaClass).GetProviderName());
+				FDataSetOptions.Add(new TBooleanOption("FetchAll", 22, new TClass[] {TOLEDBRecordSet.MetaClass.Instance}, true));
+				// This shares id 1015 and the default of 0 with the SQL-level CommandTimeout, but
+				// it is applied to TOLEDBRecordSet.
+				FDataSetOptions.Add(new TIntegerOption("CommandTimeout", 1015, new TClass[] {TOLEDBRecordSet.MetaClass.Instance}, (sbyte) 0));
+				FDataSetOptions.Add(new TBooleanOption("UniqueRecords", 1008, new TClass[] {TOLEDBRecordSet.MetaClass.Instance}, false));
+				FDataSetOptions.Add(new TBooleanOption("CursorUpdate", 1012, new TClass[] {TOLEDBRecordSet.MetaClass.Instance}, true));
+				FDataSetOptions.Add(new TBooleanOption("QueryIdentity", 101, new TClass[] {TCustomMSDataSetService.MetaClass.Instance}, true));
+				FDataSetOptions.Add(new TBooleanOption("CheckRowVersion", 102, new TClass[] {TCustomMSDataSetService.MetaClass.Instance}, false));
+				FDataSetOptions.Add(new TBooleanOption("DisableMultipleResults", 1066, new TClass[] {TOLEDBRecordSet.MetaClass.Instance}, false));
+			}
+			return FDataSetOptions;
+		}
+		
+		/// <summary>
+		/// No script options are added. The list is still created, so callers always get a
+		/// non-null, empty list.
+		/// </summary>
+		public override TOptionsList GetScriptOptions() {
+			if (FScriptOptions == null) {
+				FScriptOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TSQLServerUniProvider.MetaClass).GetProviderName());
+			}
+			return FScriptOptions;
+		}
+		/// <summary>
+		/// Every bulk-load option targets only TOLEDBLoader. The defaults are false or 0.
+		/// </summary>
+		public override TOptionsList GetLoaderOptions() {
+			if (FLoaderOptions == null) {
+				FLoaderOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TSQLServerUniProvider.MetaClass).GetProviderName());
+				FLoaderOptions.Add(new TBooleanOption("KeepIdentity", 1060, new TClass[] {TOLEDBLoader.MetaClass.Instance}, false));
+				FLoaderOptions.Add(new TBooleanOption("KeepNulls", 1061, new TClass[] {TOLEDBLoader.MetaClass.Instance}, false));
+				FLoaderOptions.Add(new TIntegerOption("RowsPerBatch", 1062, new TClass[] {TOLEDBLoader.MetaClass.Instance}, (sbyte) 0));
+				FLoaderOptions.Add(new TIntegerOption("KilobytesPerBatch", 1063, new TClass[] {TOLEDBLoader.MetaClass.Instance}, (sbyte) 0));
+				FLoaderOptions.Add(new TBooleanOption("LockTable", 1064, new TClass[] {TOLEDBLoader.MetaClass.Instance}, false));
+				FLoaderOptions.Add(new TBooleanOption("CheckConstraints", 1065, new TClass[] {TOLEDBLoader.MetaClass.Instance}, false));
+			}
+			return FLoaderOptions;
+		}
+		/// <summary>
+		/// The only dump option goes to the dump processor class and defaults to false.
+		/// </summary>
+		public override TOptionsList GetDumpOptions() {
+			if (FDumpOptions == null) {
+				FDumpOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TSQLServerUniProvider.MetaClass).GetProviderName());
+				FDumpOptions.Add(new TBooleanOption("IdentityInsert", 105, new TClass[] {TCustomMSDumpProcessor.MetaClass.Instance}, false));
+			}
+			return FDumpOptions;
+		}
+	}
+}

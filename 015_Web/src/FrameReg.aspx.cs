@@ -1,0 +1,18 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+using Common;
+
+public class FrameReg : System.Web.UI.Page
+{
+    protected HtmlHead Head1;
+
+    protected void Page_Load(object sender, EventArgs e)
+    {
+
+    }
+}

@@ -1,0 +1,130 @@
+using System;
+using System.ComponentModel;
+using System.Data;
+using System.Web;
+using System.Web.SessionState;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.HtmlControls;
+namespace Web.Admissions
+{
+	/// <summary>
+	/// Builds client script for the report control: one column per result row, 46 columns per
+	/// sheet.
+	/// </summary>
+	public class ReceiptSummaryPrintPage : System.Web.UI.Page
+	{
+		protected System.Text.StringBuilder ScriptBuffer=new System.Text.StringBuilder();
+		private void Page_Load(object sender, System.EventArgs e)
+		{
+			int i,c,ipageno;
+			int rowcfm=2;
+			int colcfm=4;
+			int intcfm=0;
+			string sql="";
+			// Throws if the session key is missing, because the key is removed after every print.
+			sql=Session["dylqdslqqk_sql"].ToString();
+			ScriptBuffer.Append("  cWeb.Login( '东软通用报表系统','','YOUR_SERIAL','YOUR_LICENSE_KEY');");
+		
+			Admissions5.Component.Comm comm = new Admissions5.Component.Comm();
+			DataTable dtTmp=comm.GetList(sql).Tables[0];
+			ScriptBuffer.Append("cWeb.OpenFile('../celltemplate/dslqqk.cll','');");
+			
+			// Adds Rows.Count/46 sheets after sheet 0. For example, 100 rows give 2 more sheets,
+			// numbered 0 to 2.
+			if(dtTmp.Rows.Count>1)
+			{
+				c=dtTmp.Rows.Count/46;
+				if(c>0)
+					ScriptBuffer.Append("cWeb.InsertSheet(1,"+c.ToString()+");");
+			}
+			// Copies sheet 0's template layout onto each added sheet.
+			for(i=1;i<dtTmp.Rows.Count/46+1;i++)
+				ScriptBuffer.Append("cWeb.CopySheet("+i.ToString()+",0);");
+
+
+			if(dtTmp.Rows.Count>0)
+			{
+				for(c=0;c<dtTmp.Rows.Count;c++)
+				{
+					// Row c goes on sheet c/46. Rows 0 to 45 go on sheet 0, and row 47 goes on
+					// sheet 1.
+					ipageno=c/46;
+					ScriptBuffer.Append("cWeb.SetCurSheet("+ipageno.ToString()+");");
+					// Each new sheet starts again at column 4, row 2.
+					if(c%46==0)
+					{
+						rowcfm=2;
+						colcfm=4;
+						intcfm=0;
+					}
+				
+					// A record fills one column from row 2 (college) to row 8 (qjs), and the next
+					// record moves one column right.
+					ScriptBuffer.Append("cWeb.SetCellString("+rowcfm+","+colcfm+","+ipageno.ToString()+",'"+dtTmp.Rows[c]["yx"].ToString()+"'); ");
+					intcfm=rowcfm+1;
+					// The supervisor name goes through StringToAlert so that a quote or line break
+					// cannot end the script string literal.
+					ScriptBuffer.Append("cWeb.SetCellString("+intcfm+","+colcfm+","+ipageno.ToString()+",'"+StringToAlert(dtTmp.Rows[c]["ds"].ToString()).Trim()+"'); ");
+					intcfm=rowcfm+2;
+					ScriptBuffer.Append("cWeb.SetCellString("+intcfm+","+colcfm+","+ipageno.ToString()+",'"+dtTmp.Rows[c]["dnlqs"].ToString()+"'); ");
+					intcfm=rowcfm+3;
+					ScriptBuffer.Append("cWeb.SetCellString("+intcfm+","+colcfm+","+ipageno.ToString()+",'"+dtTmp.Rows[c]["tqgbs"].ToString().Trim()+"'); ");
+					intcfm=rowcfm+4;
+					ScriptBuffer.Append("cWeb.SetCellString("+intcfm+","+colcfm+","+ipageno.ToString()+",'"+dtTmp.Rows[c]["sblds"].ToString()+"'); ");
+					intcfm=rowcfm+5;
+					ScriptBuffer.Append("cWeb.SetCellString("+intcfm+","+colcfm+","+ipageno.ToString()+",'"+dtTmp.Rows[c]["cjs"].ToString()+"'); ");
+					intcfm=rowcfm+6;
+					ScriptBuffer.Append("cWeb.SetCellString("+intcfm+","+colcfm+","+ipageno.ToString()+",'"+dtTmp.Rows[c]["qjs"].ToString()+"'); ");
+					colcfm++;
+				}
+
+
+				ScriptBuffer.Append("cWeb.PrintSetSheetOpt(3);");
+				ScriptBuffer.Append("cWeb.PrintPreview(0,0);");
+
+			}	
+			// One print per stored query; reloading this page without a new bind fails at the
+			// session read.
+			Session.Remove("dylqdslqqk_sql");
+				
+
+
+		
+		}
+
+		/// <summary>
+		/// Removes newlines and single quotes and turns double quotes into spaces, so the value can
+		/// sit inside a quoted script argument.
+		/// </summary>
+		public string StringToAlert(string value)
+		{
+			string s=value.Replace("\n","");
+			s=s.Replace("\r","");
+			s=s.Replace('"',' ');
+			s=s.Replace("'","");
+			return s;
+		}
+
+		#region Web 窗体设计器生成的代码
+		override protected void OnInit(EventArgs e)
+		{
+			//
+			// CODEGEN: 该调用是 ASP.NET Web 窗体设计器所必需的。
+			//
+			InitializeComponent();
+			base.OnInit(e);
+		}
+		
+		/// <summary>
+		/// 设计器支持所需的方法 - 不要使用代码编辑器修改
+		/// 此方法的内容。
+		/// </summary>
+		private void InitializeComponent()
+		{    
+			this.Load += new System.EventHandler(this.Page_Load);
+
+		}
+		#endregion
+	}
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+namespace Web.UserMenu
+{
+    public partial class BLOODMenu : System.Web.UI.UserControl
+    {
+        /// <summary>
+        /// This control does nothing on load.
+        /// </summary>
+        protected void Page_Load(object sender, EventArgs e)
+        {
+
+        }
+    }
+}

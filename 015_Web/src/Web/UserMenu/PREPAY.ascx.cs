@@ -1,0 +1,24 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.HtmlControls;
+namespace Web.UserMenu
+{
+    public partial class PREPAY : System.Web.UI.UserControl
+    {
+        protected void Page_Load(Object sender, EventArgs e)
+        {
+            BLL.Admin.UserPower uSE = new BLL.Admin.UserPower();
+            string AccountID = "";
+            string HospitalID = "";
+            if (Session["AccountID"] != null) AccountID = Session["AccountID"].ToString().Trim();
+            if (Session["HospitalID"] != null)
+                HospitalID = Session["HospitalID"].ToString().Trim();
+            else
+                Response.Write("<script>alert('你长时间没有登录，请重新登录！');top.close();</script>");
+            
+            strRights = uSE.getSysRights(AccountID, "PREPAY", HospitalID);
+        }
+        public string strRights = "";
+    }
+}

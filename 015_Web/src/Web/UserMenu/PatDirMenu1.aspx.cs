@@ -1,0 +1,12 @@
+namespace Web.UserMenu
+{
+    using System;
+    using System.Web.UI;
+
+    public class PatDirMenu1 : Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+        }
+    }
+}

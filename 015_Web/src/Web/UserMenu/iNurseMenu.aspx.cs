@@ -1,0 +1,31 @@
+using System;
+using System.Web;
+using System.Web.Security;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Web.UI.WebControls.WebParts;
+using System.Web.UI.HtmlControls;
+
+namespace Web.UserMenu
+{
+    public partial class iNurseMenu : System.Web.UI.Page
+    {
+        public string strRights = "";
+        public string strWord = "";
+        public string strXml = "";
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            BLL.Admin.UserPower uSE = new BLL.Admin.UserPower();
+            string AccountID = "";
+            string HospitalID = "";
+            if (Session["HospitalID"] != null)
+                HospitalID = Session["HospitalID"].ToString().Trim();
+            else
+                Response.Write("<script>alert('你长时间没有登录，请重新登录！');top.close();</script>");
+            if (Session["AccountID"] != null) AccountID = Session["AccountID"].ToString().Trim();
+            strRights = uSE.getSysRights(AccountID, "iNurse", HospitalID);
+            strXml = BLL.Admin.Parameter.GetParameterValue("采用XML结构化电子病历", "")[0];
+            strWord = BLL.Admin.Parameter.GetParameterValue("采用Word电子病历", "")[0];
+        }
+    }
+}
