@@ -1,0 +1,14 @@
+#!/usr/bin/env bash
+# Ends the nginx and fastcgi-mono-server4 that host/start.sh started for NAME (default: site).
+root=$(cd "$(dirname "$0")/.." && pwd)
+state=$root/.host/${1:-site}
+if [ -f "$state/nginx.pid" ]; then
+    kill "$(cat "$state/nginx.pid")" 2>/dev/null && echo "nginx stopped"
+    rm -f "$state/nginx.pid"
+fi
+if [ -f "$state/fastcgi.pid" ]; then
+    pid=$(cat "$state/fastcgi.pid")
+    kill -- -"$pid" 2>/dev/null || kill "$pid" 2>/dev/null && echo "fastcgi-mono-server4 stopped"
+    rm -f "$state/fastcgi.pid"
+fi
+exit 0
