@@ -1,3 +1,4 @@
+using System;
 using Xunit;
 
 namespace Host.Tests
@@ -7,7 +8,7 @@ namespace Host.Tests
         [Fact]
         public void StartServesAPageOfTheProgram()
         {
-            using (var site = new SiteHost("test-host", 8180))
+            using (var site = new SiteHost("test-host", int.Parse(Environment.GetEnvironmentVariable("HOST_TEST_PORT") ?? "8180")))
             {
                 var (status, body) = site.Get("CALDETEC/Web/Default.aspx");
                 Assert.Equal(200, status);
