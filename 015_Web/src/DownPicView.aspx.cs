@@ -22,8 +22,8 @@ public partial class DownPicView : System.Web.UI.Page
 
         Session["RegPic"] = VValue;
 
-        Image imgBackGround = Image.FromFile(Server.MapPath(".") + "/common/images/big_head.jpg");
-        Image imgBackGroundsm = Image.FromFile(Server.MapPath(".") + "/common/images/Shadebg.jpg");
+        System.Drawing.Image imgBackGround = System.Drawing.Image.FromFile(Server.MapPath(".") + "/common/images/big_head.jpg");
+        System.Drawing.Image imgBackGroundsm = System.Drawing.Image.FromFile(Server.MapPath(".") + "/common/images/Shadebg.jpg");
         int width = imgBackGround.Width;
         int height = imgBackGround.Height;
 

@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using System.Web.UI;
 using Facade;
-using Module.AD;
 using Common;
 using System.Web;
 using System.Web.Profile;

@@ -63,7 +63,7 @@ public partial class Index : System.Web.UI.Page
             {
                 mmRank.Rows[i]["cfid"] = Common.encrypttools.Encrypt(mmRank.Rows[i]["fid"].ToString(), Common.encrypttools.myKey);
             }
-            Cache.Insert("MM_Rank10", mmRank, null, DateTime.Now.AddMinutes(60), Cache.NoSlidingExpiration);
+            Cache.Insert("MM_Rank10", mmRank, null, DateTime.Now.AddMinutes(60), System.Web.Caching.Cache.NoSlidingExpiration);
             mmRank.Dispose();
         }
 

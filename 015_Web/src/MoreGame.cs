@@ -1,5 +1,4 @@
 using System;
-using Module.AD;
 using System.Web;
 using System.Web.Profile;
 using System.Web.SessionState;

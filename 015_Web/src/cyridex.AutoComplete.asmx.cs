@@ -12,7 +12,7 @@ using System.Collections;
 [WebService(Namespace = "http://tempuri.org/")]
 [WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
 [System.Web.Script.Services.ScriptService]
-public class cyridex_AutoComplete : System.Web.Services.WebService
+public partial class cyridex_AutoComplete : System.Web.Services.WebService
 {
     public cyridex_AutoComplete()
     {

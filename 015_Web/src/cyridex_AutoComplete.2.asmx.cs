@@ -8,10 +8,7 @@ using System.Data.SqlClient;
 using System.Web;
 using System.Web.Services;
 
-[WebService(Namespace = "http://tempuri.org/")]
-[WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
-[System.Web.Script.Services.ScriptService]
-public class cyridex_AutoComplete : System.Web.Services.WebService
+public partial class cyridex_AutoComplete : System.Web.Services.WebService
 {
     #region 检查项目
     [WebMethod(EnableSession = true)]

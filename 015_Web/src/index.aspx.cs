@@ -33,7 +33,7 @@ public partial class appqq_index : System.Web.UI.Page
         int pageIndex = (js.GetQuertString("pageIndex") == null) ? 0 : Convert.ToInt32(js.GetQuertString("pageIndex"));
         //第几页  
         int pageSize = 15;
-        DataTable dt = Facade.UserAlbum.GetTagAlbumList(tagkey, pageIndex, pageSize, ref countNum);
+        DataTable dt = Facade.UserAlbum.GetTagAlbumList(tagkey, pageIndex, pageSize, out countNum);
         if (dt.Rows.Count > 0)
         {
             int pageCounts = countNum % pageSize == 0 ? (countNum / pageSize) : ((countNum / pageSize) + 1);

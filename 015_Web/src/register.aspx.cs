@@ -26,7 +26,7 @@ public class register : Page
     protected HtmlSelect day;
     protected HtmlInputText email;
     protected HtmlInputText txtchecknum;
-    protected Image Image1;
+    protected System.Web.UI.WebControls.Image Image1;
     protected HtmlForm frmReg;
     protected string strVideoInfo;
 

@@ -10,7 +10,7 @@ namespace web
 	/// <summary>
 	/// Global 的摘要说明。
 	/// </summary>
-	public class Global : System.Web.HttpApplication
+	public partial class Global : System.Web.HttpApplication
 	{
 		private System.ComponentModel.IContainer components = null;
 		protected web.Code.CustomerDAO customerDAO = new web.Code.CustomerDAO();
@@ -18,9 +18,6 @@ namespace web
 		{
 			InitializeComponent();
 		}	
-		protected void Application_Start(Object sender, EventArgs e)
-		{
-		}
 		protected void Session_Start(Object sender, EventArgs e)
 		{
 			Session["LoginName"]=null;

@@ -9,12 +9,17 @@ using Common;
 	/// <summary>
 	/// Summary description for Global.
 	/// </summary>
-	public class Global : System.Web.HttpApplication {
+	public partial class Global : System.Web.HttpApplication {
 
         #region Methods
 
+        private static System.Timers.Timer indexTimer;
+
         private void Application_Start(Object sender, EventArgs e)
         {
+            indexTimer = new System.Timers.Timer(60000);
+            indexTimer.Elapsed += indexTimer_Elapsed;
+            indexTimer.Start();
             DataTable    dt = ProvinceSystem.GetIPDataTable();
 
             try
@@ -87,24 +92,6 @@ using Common;
             }
 
         }
-
-        private void Application_End(Object sender, EventArgs e)
-        {
-            // Do nothing...
-        }
-
-        private void Application_Error(Object sender, EventArgs e)
-        {
-            // Do Nothing ...
-        }
-
-		private void Session_Start(Object sender, EventArgs e) {
-			// Do Nothing ...
-		}
-
-		private void Session_End(Object sender, EventArgs e) {
-			// Do Nothing ...
-		}
 
 		#endregion
 

@@ -1,0 +1,4 @@
+public partial class RegFans
+{
+    protected global::System.Web.UI.HtmlControls.HtmlInputText txtEmail;
+}

@@ -1,0 +1,4 @@
+public partial class app360_MMpk
+{
+    protected global::System.Web.UI.HtmlControls.HtmlInputHidden tfid;
+}

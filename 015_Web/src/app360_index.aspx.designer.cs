@@ -1,0 +1,4 @@
+public partial class app360_index
+{
+    protected global::System.Web.UI.WebControls.Repeater rptList;
+}

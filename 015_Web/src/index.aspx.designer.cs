@@ -1,0 +1,4 @@
+public partial class appqq_index
+{
+    protected global::System.Web.UI.WebControls.Repeater rptList;
+}

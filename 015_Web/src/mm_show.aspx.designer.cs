@@ -1,0 +1,4 @@
+public partial class mm_show
+{
+    protected global::System.Web.UI.WebControls.Repeater rptList;
+}
