@@ -112,7 +112,7 @@ AjaxPro.invoke = function (url, method, args, callback) {
 
 		public void ProcessRequest(HttpContext context)
 		{
-			context.Response.ContentType = "text/javascript";
+			context.Response.ContentType = "text/javascript; charset=utf-8";
 			context.Response.ContentEncoding = Encoding.UTF8;
 			context.Response.Write(Script);
 		}
@@ -152,12 +152,12 @@ AjaxPro.invoke = function (url, method, args, callback) {
 				string body;
 				using (StreamReader reader = new StreamReader(context.Request.InputStream, Encoding.UTF8))
 					body = reader.ReadToEnd();
-				context.Response.ContentType = "application/json";
+				context.Response.ContentType = "application/json; charset=utf-8";
 				context.Response.Write(Invoke(context.Request.Headers[MethodHeader], body));
 			}
 			else
 			{
-				context.Response.ContentType = "text/javascript";
+				context.Response.ContentType = "text/javascript; charset=utf-8";
 				context.Response.Write(ProxyScript(Utility.HandlerRoot(context.Request.ApplicationPath)));
 			}
 		}
