@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using System.Collections;
 using BLL;
 using BLL.Admin;
+using Parameter = BLL.Admin.Parameter;
 
 namespace Web
 {

@@ -13,9 +13,7 @@ using System.Diagnostics;
 using DAL;
 using BLL;
 using System.Data.SqlClient;
-using DBUtility;
 using HisControl;
-using JMS;
 
 namespace Web.Demo
 {

@@ -71,7 +71,7 @@ namespace Web.UserDesk
         }
         private void ddl_Dept_Bind(ArrayList AL)
         {
-            DataTable dt = BLL.Admin.Dept.GetDeptInfo(AL);
+            DataTable dt = BLL.BLL.GetDeptInfo(AL);
             ddl_Dept.DataSource = dt;
             ddl_Dept.DataTextField = "DeptName";
             ddl_Dept.DataValueField = "DeptId";

@@ -5,7 +5,6 @@ using System.Web.UI.WebControls;
 using BLL.Admin;
 using BLL;
 using System.Data.SqlClient;
-using BLL.SqlOp;
 
 namespace Web.UserDesk
 {

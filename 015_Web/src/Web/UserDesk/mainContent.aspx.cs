@@ -10,9 +10,5 @@ namespace Web.UserDesk
 {
     public partial class mainContent : System.Web.UI.Page
     {
-        protected void Page_Load(object sender, EventArgs e)
-        {
-
-        }
     }
 }

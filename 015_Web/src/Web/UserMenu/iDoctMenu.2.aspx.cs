@@ -6,6 +6,7 @@ using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using BLL.Admin;
+using Parameter = BLL.Admin.Parameter;
 
 
 

@@ -7,8 +7,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using DAL;
-using BLL.OutPatient;
-using BLL.Doctor;
 using YYControls.WF;
 using BLL;
 using log4net;
