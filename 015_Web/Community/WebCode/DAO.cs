@@ -68,8 +68,10 @@ namespace web.Code
         public int getGoodsNumberByCategory(string categoryId) { return DataOperater.Int("select count(*)" + GoodsOfCategory + " and SubCategory.CategoryId=@c", "@c", categoryId); }
         public int getGoodsNumberBySubCategory(string subCategoryId) { return DataOperater.Int("select count(*) from goods where SubCategoryId=@s", "@s", subCategoryId); }
 
+        /// <summary>One piece of goods; counts the view.</summary>
         public GoodsVO getProductInfo(int goodsId)
         {
+            DataOperater.Execute("update goods set Hit=Hit+1 where GoodsId=@g", "@g", goodsId);
             DataTable dt = DataOperater.Query("select * from goods where GoodsId=@g", "@g", goodsId).Tables[0];
             GoodsVO g = new GoodsVO();
             if (dt.Rows.Count == 0) return g;
@@ -83,6 +85,7 @@ namespace web.Code
             g.ImgUrl = r["ImgUrl"].ToString();
             g.IsCommend = r["IsCommend"].ToString();
             g.AddDate = r["AddDate"].ToString();
+            g.Hit = Convert.ToInt32(r["Hit"]);
             return g;
         }
 

@@ -25,6 +25,7 @@ namespace web.Code
         public string ImgUrl;
         public string IsCommend;
         public string AddDate;
+        public int Hit;
     }
 
     public class TopNewsVO

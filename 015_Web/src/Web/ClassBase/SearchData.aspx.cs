@@ -9,7 +9,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.WebControls.WebParts;
 using System.Web.UI.HtmlControls;
 using BLL.Admin;
-using DBUtility;
+using Parameter = System.Web.UI.WebControls.Parameter;
 using System.Web.SessionState;
 using System.Data.Sql;
 using System.Data.SqlClient;
