@@ -12,6 +12,7 @@ using Web.Controls;
 using System.Data;
 namespace Web
 {
+    using Common = Web.Controls.Common;
     public class GetQYXXFromWebservice
     {
 

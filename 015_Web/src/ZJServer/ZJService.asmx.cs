@@ -7,6 +7,7 @@ using System.Web.Services;
 
 namespace ZJServer
 {
+    using Common = Web.Controls.Common;
     /// <summary>
     /// SOAP endpoint for partner offices. Every web method checks the caller's name and password
     /// itself, and reports failure through the out parameter msg rather than by throwing.
