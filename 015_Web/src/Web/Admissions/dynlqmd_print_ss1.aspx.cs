@@ -2,7 +2,6 @@ using System;
 using System.Text;
 using System.Data.SqlClient;
 using System.Data;
-using Common;
 namespace Web.Admissions
 {
 	/// <summary>

@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using Admissions5.Component;
 using Admissions5.SystemFramework;
 
-using AspNetPager;
 #endregion
 namespace Web.Admissions2
 {

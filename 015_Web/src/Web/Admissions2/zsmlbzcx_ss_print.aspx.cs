@@ -11,7 +11,6 @@ using Admissions5.Component;
 using Admissions5.SystemFramework;
 
 
-using AspNetPager;
 #endregion
 namespace Web.Admissions2
 {

@@ -7,6 +7,7 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Admissions5.SystemFramework;
+using DbFileMapDataSet = SystemFramework.DbFileMapDataSet;
 
 namespace Web.Enrollment
 {
@@ -361,22 +362,22 @@ namespace Web.Enrollment
 			DataSet res=new DataSet();
 			if (FileExtName=="MDB") 
 			{
-				DbFileMapDataSet dbmap=new DbFileMapDataSet(Server.MapPath(uploadpath +FilePath),FilePath,Admissions5.SystemFramework.DbFileMapDataSet.TableType.Access);
+				DbFileMapDataSet dbmap=new DbFileMapDataSet(Server.MapPath(uploadpath +FilePath),FilePath,SystemFramework.DbFileMapDataSet.TableType.Access);
 				res=dbmap.Convert();
 			}
 			if (FileExtName=="DBF") 
 			{
-				DbFileMapDataSet dbmap=new DbFileMapDataSet(uploadpath,FilePath,Admissions5.SystemFramework.DbFileMapDataSet.TableType.DBase);
+				DbFileMapDataSet dbmap=new DbFileMapDataSet(uploadpath,FilePath,SystemFramework.DbFileMapDataSet.TableType.DBase);
 				res=dbmap.Convert();
 			}
 			if (FileExtName=="XLS") 
 			{
-				DbFileMapDataSet dbmap=new DbFileMapDataSet(uploadpath,FilePath,Admissions5.SystemFramework.DbFileMapDataSet.TableType.Excel);
+				DbFileMapDataSet dbmap=new DbFileMapDataSet(uploadpath,FilePath,SystemFramework.DbFileMapDataSet.TableType.Excel);
 				res=dbmap.Convert();
 			}
 			if(FileExtName=="XML")
 			{
-				DbFileMapDataSet dbmap=new DbFileMapDataSet(uploadpath,FilePath,Admissions5.SystemFramework.DbFileMapDataSet.TableType.XML);
+				DbFileMapDataSet dbmap=new DbFileMapDataSet(uploadpath,FilePath,SystemFramework.DbFileMapDataSet.TableType.XML);
 				res=dbmap.Convert();
 			}
 		

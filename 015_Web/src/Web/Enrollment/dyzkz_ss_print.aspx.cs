@@ -10,7 +10,6 @@ using System.Web.UI.WebControls.WebParts;
 using System.Xml.Linq;
 using System.Text;
 using Admissions5.Component;
-using Common;
 using System.Data.SqlClient;
 namespace Web.Enrollment
 {

@@ -11,7 +11,6 @@ using System.Text;
 
 using Admissions5.Component;
 using Wuqi.Webdiyer;
-using Common;
 using System.Data.OleDb;
 using Infragistics.WebUI.WebDataInput;
 

@@ -7,7 +7,6 @@ using System.Data.SqlClient;
 
 using Admissions5.Component;
 using Admissions5.SystemFramework;
-using Common;
 
 namespace Web.Retest
 {

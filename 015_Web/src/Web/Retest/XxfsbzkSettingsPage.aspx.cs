@@ -186,8 +186,8 @@ namespace Web.Retest
 			// A negative index marks header, footer and pager rows, which get no hover colours.
 			if(e.Item.ItemIndex>=0)
 			{
-				((WebControl)(e.Item)).Attributes.Add("onMouseOver","javascript:this.bgColor='#C6D7E7';");
-				((WebControl)(e.Item)).Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
+				((System.Web.UI.WebControls.WebControl)(e.Item)).Attributes.Add("onMouseOver","javascript:this.bgColor='#C6D7E7';");
+				((System.Web.UI.WebControls.WebControl)(e.Item)).Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
 			}
 		}
 

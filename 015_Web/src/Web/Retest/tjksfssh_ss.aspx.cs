@@ -7,8 +7,6 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using Admissions5.SystemFramework;
-using Admissions5.SystemFramework.SysUser;
-using Admissions5.SystemFramework.BaseCode;
 using System.Data.SqlClient;
 using Wuqi.Webdiyer;
 /*------------------------                                        

@@ -180,19 +180,19 @@ namespace Web.Scores {
              if(sTypeName == "MDB") {
                 // Only the MDB branch passes a path run through Server.MapPath twice; the other
                 // types pass the folder and file name apart.
-                Web.SystemFramework.DbFileMapDataSet dsTable = new Web.SystemFramework.DbFileMapDataSet(Server.MapPath(sSavePath + sFileName), sFileName, Web.SystemFramework.DbFileMapDataSet.TableType.MDB);
+                SystemFramework.DbFileMapDataSet dsTable = new SystemFramework.DbFileMapDataSet(Server.MapPath(sSavePath + sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.MDB);
                 ds = dsTable.Convert();
             }
             if(sTypeName == "DBF") {
-                Web.SystemFramework.DbFileMapDataSet dsTable = new Web.SystemFramework.DbFileMapDataSet(sSavePath, sFileName, Web.SystemFramework.DbFileMapDataSet.TableType.DBF);
+                SystemFramework.DbFileMapDataSet dsTable = new SystemFramework.DbFileMapDataSet(sSavePath, sFileName, SystemFramework.DbFileMapDataSet.TableType.DBF);
                 ds = dsTable.Convert();
             }
             if(sTypeName == "XLS") {
-                Web.SystemFramework.DbFileMapDataSet dsTable = new Web.SystemFramework.DbFileMapDataSet(sSavePath, sFileName, Web.SystemFramework.DbFileMapDataSet.TableType.XLS);
+                SystemFramework.DbFileMapDataSet dsTable = new SystemFramework.DbFileMapDataSet(sSavePath, sFileName, SystemFramework.DbFileMapDataSet.TableType.XLS);
                 ds = dsTable.Convert();
             }
             if(sTypeName == "XML") {
-                Web.SystemFramework.DbFileMapDataSet dsTable = new Web.SystemFramework.DbFileMapDataSet(sSavePath, sFileName, Web.SystemFramework.DbFileMapDataSet.TableType.XML);
+                SystemFramework.DbFileMapDataSet dsTable = new SystemFramework.DbFileMapDataSet(sSavePath, sFileName, SystemFramework.DbFileMapDataSet.TableType.XML);
                 ds = dsTable.Convert();
             } 
 
@@ -297,7 +297,7 @@ namespace Web.Scores {
             // BindData runs before export so the grid still shows on the page that opens the file.
             BindData();
 
-            Web.SystemFramework.DbFileMapDataSet dsTable = new Web.SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"), sFileName, Web.SystemFramework.DbFileMapDataSet.TableType.DBF);
+            SystemFramework.DbFileMapDataSet dsTable = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"), sFileName, SystemFramework.DbFileMapDataSet.TableType.DBF);
 
             DataSet ds = new Admissions5.Component.Comm().GetList(BiuldSQL());
 

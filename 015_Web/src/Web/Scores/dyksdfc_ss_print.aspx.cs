@@ -9,8 +9,6 @@ namespace Web.Scores
     using System.Web.UI.WebControls.WebParts;
     using System.Web.UI.HtmlControls;
 	using Admissions5.Component;
-	using Admissions5.BLL;
-	using Admissions5.Model;
 	using System.Text;
     /// <summary>
     /// 打印查询结果。dyksdfc_ss_print 的摘要说明。

@@ -200,22 +200,22 @@ namespace Web.SystemManage
 			
 			if (strFileType =="MDB") 
 			{
-				Admissions5.SystemFramework.DbFileMapDataSet MyFileMapDataSet = new Admissions5.SystemFramework.DbFileMapDataSet(Server.MapPath(strPath+strFile),strFile,Admissions5.SystemFramework.DbFileMapDataSet.TableType.MDB);
+				SystemFramework.DbFileMapDataSet MyFileMapDataSet = new SystemFramework.DbFileMapDataSet(Server.MapPath(strPath+strFile),strFile,SystemFramework.DbFileMapDataSet.TableType.MDB);
 				dsFile = MyFileMapDataSet.Convert();
 			}
 			if (strFileType =="DBF") 
 			{
-				Admissions5.SystemFramework.DbFileMapDataSet MyFileMapDataSet = new Admissions5.SystemFramework.DbFileMapDataSet(strPath,strFile,Admissions5.SystemFramework.DbFileMapDataSet.TableType.DBF);
+				SystemFramework.DbFileMapDataSet MyFileMapDataSet = new SystemFramework.DbFileMapDataSet(strPath,strFile,SystemFramework.DbFileMapDataSet.TableType.DBF);
 				dsFile = MyFileMapDataSet.Convert();
 			}
 			if (strFileType =="XLS") 
 			{
-				Admissions5.SystemFramework.DbFileMapDataSet MyFileMapDataSet = new Admissions5.SystemFramework.DbFileMapDataSet(strPath,strFile,Admissions5.SystemFramework.DbFileMapDataSet.TableType.XLS);
+				SystemFramework.DbFileMapDataSet MyFileMapDataSet = new SystemFramework.DbFileMapDataSet(strPath,strFile,SystemFramework.DbFileMapDataSet.TableType.XLS);
 				dsFile = MyFileMapDataSet.Convert();
 			}
 			if (strFileType =="XML") 
 			{
-				Admissions5.SystemFramework.DbFileMapDataSet MyFileMapDataSet = new Admissions5.SystemFramework.DbFileMapDataSet(strPath,strFile,Admissions5.SystemFramework.DbFileMapDataSet.TableType.XML);
+				SystemFramework.DbFileMapDataSet MyFileMapDataSet = new SystemFramework.DbFileMapDataSet(strPath,strFile,SystemFramework.DbFileMapDataSet.TableType.XML);
 				dsFile = MyFileMapDataSet.Convert();
 			}
 			int iItemNum=0;

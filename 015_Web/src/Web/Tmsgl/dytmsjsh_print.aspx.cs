@@ -7,7 +7,6 @@ using System.Text;
 
 using Admissions5.Common;
 using Admissions5.Component;
-using Admissions5.Entity;
 
 namespace Web.Tmsgl
 {

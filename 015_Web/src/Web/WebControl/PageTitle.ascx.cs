@@ -1,7 +1,5 @@
 namespace Web.WebControl
 {
-	using Web.UI;
-	using Common;
 	using System;
 	using System.Web;
 	using System.Web.UI.WebControls;

@@ -109,9 +109,9 @@ namespace Web.tzgg
 				savepath=Server.MapPath(savepath);//map到服务器上的这个位置
 
 				this.upFile.PostedFile.SaveAs(savepath+"/"+filename);
-				string sql="insert into zs_tzgg(tm,nr,fbrq,fjmc,fjnr,fjlx,path) select '"+SqlText(this.txttm.Text.Trim())+"','"+SqlText(this.txtContext.Text)+"','"+SqlText(this.txtfbrq.Text)+"','"+SqlText(filename)+"',null,null,'"+SqlText(savepath)+"'";
+				string sql1="insert into zs_tzgg(tm,nr,fbrq,fjmc,fjnr,fjlx,path) select '"+SqlText(this.txttm.Text.Trim())+"','"+SqlText(this.txtContext.Text)+"','"+SqlText(this.txtfbrq.Text)+"','"+SqlText(filename)+"',null,null,'"+SqlText(savepath)+"'";
 				Comm comm=new Comm();
-				comm.ExecuteSql(sql);
+				comm.ExecuteSql(sql1);
 			}
 			else
 			{
