@@ -75,10 +75,18 @@ namespace SystemFramework
 			}
 		}
 
-		/// <summary>The file that Convert(DataSet) writes.</summary>
+		/// <summary>
+		/// The file that Convert(DataSet) writes: the name cut to eight characters (a dBase file
+		/// name), with .dbf.
+		/// </summary>
 		public string TargetFile
 		{
-			get { return Path.Combine(path, Path.GetFileNameWithoutExtension(name) + ".dbf"); }
+			get
+			{
+				string file = Path.GetFileNameWithoutExtension(name);
+				if (file.Length > 8) file = file.Substring(0, 8);
+				return Path.Combine(path, file + ".dbf");
+			}
 		}
 
 		/// <summary>Reads the file into a DataSet.</summary>
@@ -184,7 +192,8 @@ namespace SystemFramework
 			foreach (DbfField f in fields)
 			{
 				byte[] fieldName = new byte[11];
-				Encoding.ASCII.GetBytes(f.Name, 0, f.Name.Length, fieldName, 0);
+				byte[] nameBytes = enc.GetBytes(f.Name);
+				Array.Copy(nameBytes, fieldName, nameBytes.Length);
 				w.Write(fieldName);
 				w.Write((byte)f.Type);
 				w.Write(new byte[4]);
@@ -206,14 +215,13 @@ namespace SystemFramework
 		private static DbfField FieldFor(DataTable table, DataColumn col, Encoding enc, DbfField[] done, int count)
 		{
 			DbfField f = new DbfField();
-			string baseName = new string(Array.FindAll(col.ColumnName.ToUpperInvariant().ToCharArray(), c => c < 128 && (char.IsLetterOrDigit(c) || c == '_')));
-			if (baseName.Length == 0 || char.IsDigit(baseName[0])) baseName = "F" + baseName;
-			if (baseName.Length > 10) baseName = baseName.Substring(0, 10);
+			string baseName = FieldName(col.ColumnName.Trim().ToUpperInvariant().Replace(' ', '_'), enc, 10);
+			if (baseName.Length == 0) baseName = "F";
 			f.Name = baseName;
 			for (int n = 1; Array.Exists(done, d => d != null && d != done[count] && d.Name == f.Name); n++)
 			{
 				string suffix = n.ToString(CultureInfo.InvariantCulture);
-				f.Name = baseName.Substring(0, Math.Min(baseName.Length, 10 - suffix.Length)) + suffix;
+				f.Name = FieldName(baseName, enc, 10 - suffix.Length) + suffix;
 			}
 
 			Type t = col.DataType;
@@ -236,6 +244,14 @@ namespace SystemFramework
 				f.Length = Math.Min(max, 254);
 			}
 			return f;
+		}
+
+		/// <summary>The name cut to at most maxBytes bytes of the text encoding, never inside a character.</summary>
+		private static string FieldName(string name, Encoding enc, int maxBytes)
+		{
+			while (name.Length > 0 && enc.GetByteCount(name) > maxBytes)
+				name = name.Substring(0, name.Length - 1);
+			return name;
 		}
 
 		private static byte[] FieldBytes(DbfField f, object value, Encoding enc)
@@ -279,7 +295,8 @@ namespace SystemFramework
 				read += 32;
 				if (d.Length == 0 || d[0] == 0x0D) break;
 				DbfField f = new DbfField();
-				f.Name = Encoding.ASCII.GetString(d, 0, 11).TrimEnd('\0', ' ');
+				int nameLength = Array.IndexOf(d, (byte)0, 0, 11);
+				f.Name = enc.GetString(d, 0, nameLength < 0 ? 11 : nameLength).TrimEnd(' ');
 				f.Type = (char)d[11];
 				f.Length = d[16];
 				f.Decimals = d[17];
