@@ -75,14 +75,17 @@ namespace Admissions5.Tests
 			t.Columns.Add("ksbh");
 			t.Columns.Add("zcj", typeof(decimal));
 			t.Columns.Add("wgycj", typeof(int));
-			t.Columns.Add("other");
-			t.Rows.Add("2008", "1001", 352m, DBNull.Value, "x");
+			t.Columns.Add("csrq", typeof(DateTime));
+			t.Columns.Add("bmsj", typeof(DateTime));
+			t.Rows.Add("2008", "1001", 352m, DBNull.Value, new DateTime(1985, 3, 1), new DateTime(2008, 1, 2, 9, 30, 0));
 
 			zs_ss_tjxxbData d = TransferRecordService.ToData(t.Rows[0]);
 			Assert.Equal("2008", d.nd);
 			Assert.Equal("1001", d.ksbh);
 			Assert.Equal(352, d.zcj);
 			Assert.Null(d.wgycj);
+			Assert.Equal("1985-03-01", d.csrq);
+			Assert.Equal("2008-01-02 09:30:00", d.bmsj);
 			Assert.Null(d.xm);
 			Assert.NotNull(TransferRecordService.ToData(null));
 		}

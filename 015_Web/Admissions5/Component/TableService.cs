@@ -71,10 +71,21 @@ namespace Admissions5.Component
 				if (!row.Table.Columns.Contains(f.Name)) continue;
 				object v = row[f.Name];
 				if (v is DBNull) f.SetValue(data, null);
-				else if (f.FieldType == typeof(string)) f.SetValue(data, v.ToString());
+				else if (f.FieldType == typeof(string)) f.SetValue(data, Text(v));
 				else f.SetValue(data, System.Convert.ChangeType(v, Nullable.GetUnderlyingType(f.FieldType) ?? f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 			}
 			return data;
+		}
+
+		/// <summary>A column value as text; dates as the pages write them (yyyy-MM-dd, with the time when there is one).</summary>
+		public static string Text(object value)
+		{
+			if (value is DateTime)
+			{
+				DateTime d = (DateTime)value;
+				return d.ToString(d.TimeOfDay == TimeSpan.Zero ? "yyyy-MM-dd" : "yyyy-MM-dd HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture);
+			}
+			return value.ToString();
 		}
 
 		private bool IsKey(string name)
