@@ -5,10 +5,6 @@ namespace Microsoft.SqlServer.InternalTools.Aurel.Server.RoqIntakeWebservice {
     using System.Xml.Serialization;
     using System.ComponentModel;
 
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("System.Web.Services", "4.0.30319.1")]
-    [System.Diagnostics.DebuggerStepThroughAttribute()]
-    [System.ComponentModel.DesignerCategoryAttribute("code")]
-    [System.Web.Services.WebServiceBindingAttribute(Name="ReleaseServiceSoap", Namespace="http://tempuri.org/")]
     public partial class ReleaseService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         /// <remarks/>
