@@ -12,7 +12,7 @@ namespace UpdateScore.net.elvalin.www1 {
             this.Url = "http://www.elvalin.example/updatescore.asmx";
         }
         
-        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://elvalin.net/UpdateScore", RequestNamespace="http://elvalin.net/", ResponseNamespace="http://elvalin.net/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
+        [System.Web.Services.Protocols.SoapDocumentMethodAttribute("http://elvalin.net/UpdateScore", RequestElementName="UpdateScore", ResponseElementName="UpdateScoreResponse", RequestNamespace="http://elvalin.net/", ResponseNamespace="http://elvalin.net/", Use=System.Web.Services.Description.SoapBindingUse.Literal, ParameterStyle=System.Web.Services.Protocols.SoapParameterStyle.Wrapped)]
         public void AddScorer(int FixtureID, bool GoalFor, int PlayerID, int GoalTime) {
             // Invoke finds this method's SOAP settings by the name given, so the name must match
             // the method. The array must list the values in parameter order.
@@ -26,7 +26,7 @@ namespace UpdateScore.net.elvalin.www1 {
         public System.IAsyncResult BeginUpdateScore(int FixtureID, bool GoalFor, int PlayerID, int GoalTime, System.AsyncCallback callback, object asyncState) {
             // The values must be in the same order as the parameters. The callback and state go to
             // BeginInvoke unchanged.
-            return this.BeginInvoke("UpdateScore", new object[] {
+            return this.BeginInvoke("AddScorer", new object[] {
                         FixtureID,
                         GoalFor,
                         PlayerID,
