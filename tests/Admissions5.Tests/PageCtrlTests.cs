@@ -58,6 +58,10 @@ namespace Admissions5.Tests
 			Assert.Equal("No,Name,Total\r\n002,Wang,\r\n001,\"Li, \"\"Jr\"\"\",350.5\r\n",
 				PageCtrl.BuildCsv(grid, 0, grid.Columns.Count - 1));
 			Assert.Equal("No,Name\r\n002,Wang\r\n001,\"Li, \"\"Jr\"\"\"\r\n", PageCtrl.BuildCsv(grid, 1, 2));
+
+			DataGrid auto = new DataGrid { DataSource = t.DefaultView };
+			Assert.Equal("ksbh,xm,zf\r\n002,Wang,\r\n001,\"Li, \"\"Jr\"\"\",350.5\r\n",
+				PageCtrl.BuildCsv(auto, 0, auto.Columns.Count - 1));
 		}
 	}
 }

@@ -69,7 +69,8 @@ namespace Admissions5.SystemFramework
 		/// <summary>
 		/// Writes the rows the grid is bound to (its DataSource) as a CSV file, through the grid's
 		/// columns firstColumn to lastColumn (both included), into the export folder, and returns
-		/// the script that opens it.
+		/// the script that opens it. A grid that generates its columns from the data exports every
+		/// column of its source.
 		/// </summary>
 		public static string ExportDvToCsvFile(Page page, DataGrid grid, int firstColumn, int lastColumn, string fileName)
 		{
@@ -84,6 +85,8 @@ namespace Admissions5.SystemFramework
 		public static string BuildCsv(DataGrid grid, int firstColumn, int lastColumn)
 		{
 			DataView view = AsView(grid.DataSource, grid.DataMember);
+			if (grid.Columns.Count == 0 && grid.AutoGenerateColumns)
+				return BuildCsv(view);
 			StringBuilder sb = new StringBuilder();
 			int last = Math.Min(lastColumn, grid.Columns.Count - 1);
 			bool first = true;
@@ -112,6 +115,23 @@ namespace Admissions5.SystemFramework
 					sb.Append(CsvField(text));
 					first = false;
 				}
+				sb.Append("\r\n");
+			}
+			return sb.ToString();
+		}
+
+		/// <summary>Every column of the view, for a grid that generates its columns from the data.</summary>
+		private static string BuildCsv(DataView view)
+		{
+			StringBuilder sb = new StringBuilder();
+			if (view == null) return sb.Append("\r\n").ToString();
+			for (int i = 0; i < view.Table.Columns.Count; i++)
+				sb.Append(i > 0 ? "," : "").Append(CsvField(view.Table.Columns[i].ColumnName));
+			sb.Append("\r\n");
+			foreach (DataRowView row in view)
+			{
+				for (int i = 0; i < view.Table.Columns.Count; i++)
+					sb.Append(i > 0 ? "," : "").Append(CsvField(row[i] is DBNull ? "" : row[i].ToString()));
 				sb.Append("\r\n");
 			}
 			return sb.ToString();

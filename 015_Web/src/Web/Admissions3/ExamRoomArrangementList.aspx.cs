@@ -146,8 +146,8 @@ namespace Web.Admissions3
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
             BindData();
-            // Exports columns 1 up to the second to last, leaving out the first and last grid
-            // columns.
+            // Exports columns 1 up to the last, leaving out the first grid column (the check
+            // boxes).
             Response.Write(Admissions5.SystemFramework.PageCtrl.ExportDvToCsvFile(this, dgData, 1, (dgData.Columns.Count) - 1, "kcapsyb"));
 		}
 	}
