@@ -17,9 +17,6 @@ using Common;
 
         private void Application_Start(Object sender, EventArgs e)
         {
-            indexTimer = new System.Timers.Timer(60000);
-            indexTimer.Elapsed += indexTimer_Elapsed;
-            indexTimer.Start();
             DataTable    dt = ProvinceSystem.GetIPDataTable();
 
             try
@@ -72,6 +69,10 @@ using Common;
                 Application["hash1"] = hash1;
                 Application["hash2"] = hash2;
                 Application["hash3"] = hash3;
+
+                indexTimer = new System.Timers.Timer(60000);
+                indexTimer.Elapsed += indexTimer_Elapsed;
+                indexTimer.Start();
             }
             catch(Exception)
             {
