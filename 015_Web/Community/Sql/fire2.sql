@@ -528,3 +528,29 @@ go
 create procedure F2_Search_IndexSource as
     select a.aid, a.aname, a.tagsview, u.nickname, u.province, u.city, u.job from F2_Album a join F2_User u on u.fid=a.fid where u.hidden=0;
 go
+
+-- The photo service of the site (the first commit's WebService.asmx) ---------------------------------
+create procedure F2_Select_5ShowPhoto @PageIndex int, @PageSize int as
+    select * from (select row_number() over(order by firenums desc) rn, fid, nickname, userheadpic, firenums from F2_User where is5show=1 and hidden=0) t
+        where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
+go
+create procedure F2_Select_5ShowPhotoByType @PageIndex int, @PageSize int, @type varchar(50) as
+    select * from (select row_number() over(order by u.firenums desc) rn, u.fid, u.nickname, u.userheadpic, u.firenums from F2_User u
+        where u.is5show=1 and u.hidden=0 and exists(select 1 from F2_Album a join F2_Type t on t.TypeId=a.type where a.fid=u.fid and t.TypeName=@type)) t
+        where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
+go
+create procedure F2_Select_5ShowPhotoByKey @PageIndex int, @PageSize int, @key varchar(50) as
+    select * from (select row_number() over(order by firenums desc) rn, fid, nickname, userheadpic, firenums from F2_User
+        where is5show=1 and hidden=0 and (nickname like '%'+@key+'%' or tag like '%'+@key+'%')) t
+        where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
+go
+create procedure F2_Select_5ShowPhotoTypeList as
+    select TypeId, TypeName from F2_Type order by TypeId;
+go
+create procedure F2_Select_5ShowPhotoHotSearch as
+    select keyword from F2_HotKeyword order by sortno;
+go
+create procedure F2_Select_5ShowPhotoPicByFID @PageIndex int, @PageSize int, @fid int as
+    select * from (select row_number() over(order by pid desc) rn, pid, aid, purl, spurl, picdesc from F2_Pic where fid=@fid) t
+        where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
+go
