@@ -9,9 +9,11 @@ using Common;
 	/// <summary>
 	/// Summary description for Global.
 	/// </summary>
-	public class Global : System.Web.HttpApplication {
+	public partial class Global : System.Web.HttpApplication {
 
         #region Methods
+
+        private static System.Timers.Timer indexTimer;
 
         private void Application_Start(Object sender, EventArgs e)
         {
@@ -67,6 +69,10 @@ using Common;
                 Application["hash1"] = hash1;
                 Application["hash2"] = hash2;
                 Application["hash3"] = hash3;
+
+                indexTimer = new System.Timers.Timer(60000);
+                indexTimer.Elapsed += indexTimer_Elapsed;
+                indexTimer.Start();
             }
             catch(Exception)
             {
@@ -87,24 +93,6 @@ using Common;
             }
 
         }
-
-        private void Application_End(Object sender, EventArgs e)
-        {
-            // Do nothing...
-        }
-
-        private void Application_Error(Object sender, EventArgs e)
-        {
-            // Do Nothing ...
-        }
-
-		private void Session_Start(Object sender, EventArgs e) {
-			// Do Nothing ...
-		}
-
-		private void Session_End(Object sender, EventArgs e) {
-			// Do Nothing ...
-		}
 
 		#endregion
 
