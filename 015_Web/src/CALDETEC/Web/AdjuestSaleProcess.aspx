@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.AdjuestSaleProcess" %>
+<%@ Register Src="~/CALDETEC/Web/UCSaleTempProcessDetail.ascx" TagName="UCSaleTempProcessDetail" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:ImageButton ID="ibtAddProcess" runat="server" />
+<asp:ImageButton ID="ibtDeleteProcess" runat="server" />
+<asp:ImageButton ID="ibtSaleProcess" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtEditProcess" runat="server" />
+<asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:ImageButton ID="ibtPrior" runat="server" />
+<uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
+<asp:Label ID="txtPaymentTypeName" runat="server" />
+<asp:Label ID="txtCurrencyName" runat="server" />
+<asp:Label ID="txtDiscount" runat="server" />
+<asp:Label ID="txtTotalPrice" runat="server" />
+<asp:Label ID="txtMortgagePercent" runat="server" />
+<asp:Label ID="txtMortgage" runat="server" />
+<asp:Label ID="txtDistruMoney" runat="server" />
+<asp:Label ID="txtUnDistruMoney" runat="server" />
+<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,75 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Club.ClubActivity" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Image ID="Image5" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:TextBox ID="txtMemberActivityID" runat="server" />
+<asp:Label ID="lblMemberActivityName" runat="server" />
+<asp:TextBox ID="txtMemberActivityName" runat="server" />
+<asp:Label ID="lblTopicDescription" runat="server" />
+<asp:TextBox ID="txtTopicDescription" runat="server" />
+<asp:Label ID="lblClubEventTypeID" runat="server" />
+<asp:Label ID="lblActivityStatus" runat="server" />
+<asp:Label ID="lblCustomerRange" runat="server" />
+<asp:TextBox ID="txtCustomerRange" runat="server" />
+<asp:Label ID="lblActivityCost" runat="server" />
+<asp:TextBox ID="txtActivityCost" runat="server" />
+<asp:Label ID="lblMasterTransact" runat="server" />
+<asp:TextBox ID="txtMasterTransact" runat="server" />
+<asp:Label ID="lblAssistTransact" runat="server" />
+<asp:TextBox ID="txtAssistTransact" runat="server" />
+<asp:Label ID="lblActivityAddress" runat="server" />
+<asp:TextBox ID="txtActivityAddress" runat="server" />
+<asp:Label ID="lblPlanEndDate" runat="server" />
+<asp:TextBox ID="txtPlanEndDate" runat="server" />
+<asp:Label ID="lblBeginDate" runat="server" />
+<asp:TextBox ID="txtBeginDate" runat="server" />
+<asp:Label ID="lblEndDate" runat="server" />
+<asp:DataGrid ID="dgdAct" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:DropDownList ID="ddlClubEventTypeID" runat="server" />
+<asp:DropDownList ID="ddlActivityStatus" runat="server" />
+<asp:TextBox ID="txtAMID" runat="server" />
+<asp:TextBox ID="txtMasterCustomerID" runat="server" />
+<asp:TextBox ID="Textbox1" runat="server" />
+<asp:Label ID="lblAttend" runat="server" />
+<asp:Label ID="lblContact" runat="server" />
+<asp:Label ID="lblAddPo" runat="server" />
+<asp:Panel ID="pnlActData" runat="server" />
+<asp:Panel ID="pnlMemo" runat="server" />
+<asp:Panel ID="pnlActMember" runat="server" />
+<asp:DataGrid ID="Datagrid1" runat="server" />
+<asp:ImageButton ID="ibtPageMemo" runat="server" />
+<asp:ImageButton ID="ibtPageMember" runat="server" />
+<asp:ImageButton ID="ibtPageActData" runat="server" />
+<asp:ImageButton ID="ibtSelMember" runat="server" />
+<asp:TextBox ID="txtMemberStr" runat="server" />
+<asp:DataGrid ID="dgdActMember" runat="server" />
+<asp:RadioButtonList ID="rbgAttend" runat="server" />
+<asp:ImageButton ID="ibtComfirmAttend" runat="server" />
+<asp:TextBox ID="txtAddPoint" runat="server" />
+<asp:ImageButton ID="ibtSelCust" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ListBox ID="lstCust" runat="server" />
+<asp:ImageButton ID="ibtDelMember" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+<asp:ImageButton ID="ibtSaveRemark" runat="server" />
+<asp:ImageButton ID="ibtCancelRemark" runat="server" />
+<asp:TextBox ID="TextBox2" runat="server" />
+<asp:RadioButtonList ID="rbgContact" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RegularExpressionValidator ID="rngClubPoint" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvName" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator3" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
+<asp:RadioButtonList ID="rbgStatus" runat="server" />
+<uc1:UCButtonList ID="MyUCButtonList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Club.ClubFund" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblID" runat="server" />
+<asp:TextBox ID="txtDescription" runat="server" />
+<asp:Label ID="lblName" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:Label ID="lblClubPoint" runat="server" />
+<asp:TextBox ID="txtClubPoint" runat="server" />
+<asp:Label ID="lblIsActive" runat="server" />
+<asp:Label ID="lblDescription" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<asp:Panel ID="Panel2" runat="server" />
+<asp:DataGrid ID="dgdClubEventType" runat="server" />
+<asp:RadioButtonList ID="rbActive" runat="server" />
+<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" Visible="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<uc1:UCButtonList ID="MyUCButtonList" runat="server" />
+</form>
+</body>
+</html>

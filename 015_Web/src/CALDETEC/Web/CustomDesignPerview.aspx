@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomDesignPerview" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label12" runat="server" />
+<asp:Panel ID="plTop" runat="server" />
+<asp:Panel ID="plBottom" runat="server" />
+<asp:Panel ID="plLeft" runat="server" />
+<asp:Panel ID="plRight" runat="server" />
+<asp:Panel ID="plHead" runat="server" />
+<asp:Panel ID="plDetail" runat="server" />
+<asp:Panel ID="plFooter" runat="server" />
+<asp:TextBox ID="tbCurrentPageNo" runat="server" />
+<asp:TextBox ID="tbMaxPageNo" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<asp:TextBox ID="txtTotalPage" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton4" runat="server" />
+<asp:ImageButton ID="ImageButton5" runat="server" />
+<asp:ImageButton ID="ImageButton6" runat="server" />
+<asp:ImageButton ID="ImageButton2" runat="server" />
+<asp:ImageButton ID="ImageButton3" runat="server" />
+<asp:Label ID="lblPageNo" runat="server" />
+</form>
+</body>
+</html>

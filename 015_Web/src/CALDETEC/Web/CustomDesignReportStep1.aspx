@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomDesignReportStep1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label1" runat="server" />
+<asp:ListBox ID="ltSource" runat="server" />
+<asp:ListBox ID="ltTarget" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:DropDownList ID="ddlDataView" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="btOut" runat="server" />
+<asp:ImageButton ID="btAllout" runat="server" />
+<asp:ImageButton ID="btIn" runat="server" />
+<asp:ImageButton ID="btInAll" runat="server" />
+<asp:ImageButton ID="btNext" runat="server" />
+<asp:ImageButton ID="btUpItem" runat="server" />
+<asp:ImageButton ID="btDownItem" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerAction" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<div id="Div1" runat="server"></div>
+<asp:TextBox ID="txtnCustomerID" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:Table ID="tabHabitArea" runat="server" />
+<asp:Label ID="lblHabit" runat="server" />
+<asp:Panel ID="pnlHabit" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerAnalysisQuery" %>
+<%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdCustomerList" runat="server" />
+<asp:Label ID="lblTitle" runat="server" />
+<asp:ImageButton ID="ibtPreview" runat="server" />
+<asp:ImageButton ID="ibtReset" runat="server" />
+<asp:ImageButton ID="ibtFinish" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:Table ID="tabControl" runat="server" />
+<asp:Label ID="lblScript" runat="server" />
+<asp:DataGrid ID="dgdAnalysisGroup" runat="server" />
+<asp:TextBox ID="txtSelectIndex" runat="server" />
+<asp:TextBox ID="txtAnalysisGroupID" runat="server" />
+<asp:TextBox ID="txtOrder" runat="server" />
+<uc1:County ID="UCCounty" runat="server" />
+<div id="Div1" runat="server"></div>
+<div id="Div2" runat="server"></div>
+<div id="Div3" runat="server"></div>
+<asp:Label ID="lblTotal" runat="server" />
+</form>
+</body>
+</html>

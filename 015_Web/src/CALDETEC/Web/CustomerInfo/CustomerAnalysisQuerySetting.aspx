@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerAnalysisQuerySetting" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdAnalysisGroup" runat="server" />
+<asp:TextBox ID="txtCreateDate" runat="server" />
+<asp:TextBox ID="txtDescription" runat="server" />
+<asp:TextBox ID="txtOrder" runat="server" />
+<asp:DropDownList ID="ddlSystemGroup" runat="server" />
+<asp:ImageButton ID="ibtnLeft" runat="server" />
+<asp:ImageButton ID="ibtnLeftAll" runat="server" />
+<asp:ImageButton ID="ibtnRightAll" runat="server" />
+<asp:ImageButton ID="ibtnRight" runat="server" />
+<asp:ListBox ID="lstSelect" runat="server" />
+<asp:DataGrid ID="dgdSelected" runat="server" />
+<asp:CheckBox ID="chkDisplayFlag" runat="server" />
+<asp:TextBox ID="txtAnalysisGroupName" runat="server" />
+<table id="tabHidden" runat="server"></table>
+<asp:Panel ID="pnlAnalysisGroup" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:HyperLink ID="hlkQuery" runat="server" />
+</form>
+</body>
+</html>

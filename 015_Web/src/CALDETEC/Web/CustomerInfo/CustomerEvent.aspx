@@ -1,0 +1,57 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerEvent" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblIDCard" runat="server" />
+<asp:Label ID="lblCertificateName" runat="server" />
+<asp:TextBox ID="txtsCertificateName" runat="server" />
+<asp:Label ID="lblCertificateNo" runat="server" />
+<asp:TextBox ID="txtsCertificateNo" runat="server" />
+<asp:Label ID="lblCertificateName2" runat="server" />
+<asp:TextBox ID="txtsCertificateName2" runat="server" />
+<asp:Label ID="lblCertificateNo2" runat="server" />
+<asp:TextBox ID="txtsCertificateNo2" runat="server" />
+<asp:Label ID="lblPhoto" runat="server" />
+<asp:TextBox ID="txtsPhoto" runat="server" />
+<asp:Label ID="lblAvailableStatus" runat="server" />
+<asp:RadioButtonList ID="rblAvailableStatus" runat="server" />
+<asp:Label ID="lblRegisteredTime" runat="server" />
+<asp:TextBox ID="txtdtRegisteredTime" runat="server" />
+<asp:Label ID="lblsRegisteredAddress" runat="server" />
+<asp:TextBox ID="txtsRegisteredAddress" runat="server" />
+<asp:Label ID="lblDevelopTypeID" runat="server" />
+<asp:TextBox ID="txtsDevelopTypeID" runat="server" />
+<asp:Label ID="lblOldName" runat="server" />
+<asp:TextBox ID="txtxsOldName" runat="server" />
+<asp:Label ID="lblDemandSpecially" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:DataGrid ID="dgdCustomerEvent" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:Label ID="lblEventType" runat="server" />
+<asp:Label ID="lblEventTime" runat="server" />
+<asp:TextBox ID="txtdtEventTime" runat="server" />
+<asp:TextBox ID="txtsDescription" runat="server" />
+<asp:TextBox ID="txtnCustomerID" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtsDemandSpecially" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:Panel ID="pnlListEvents" runat="server" />
+<asp:Panel ID="pnlOprateEvents" runat="server" />
+<asp:DropDownList ID="ddlEventType" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:Label ID="lblHouse" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:Label ID="lblHouseName" runat="server" />
+<asp:RangeValidator ID="rgvEventTime" runat="server" ControlToValidate="txtdtEventTime" Enabled="false" />
+<asp:TextBox ID="txtnCustomerEventID" runat="server" />
+<asp:ValidationSummary ID="vdsCustomerEvent" runat="server" />
+<asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
+<asp:DropDownList ID="ddlPhaseID2" runat="server" />
+<asp:Label ID="lblSubjectiveRate" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

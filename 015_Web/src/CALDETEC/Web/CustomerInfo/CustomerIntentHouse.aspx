@@ -1,0 +1,32 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerIntentHouse" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdIntent" runat="server" />
+<asp:Panel ID="pnlListEvents" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnCustomerID" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCustomerRelationID" runat="server" />
+<asp:Panel ID="pnlOprateEvents" runat="server" />
+<div id="Div2" runat="server"></div>
+<div id="Div1" runat="server"></div>
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+<asp:TextBox ID="txtPrecedenceLevel" runat="server" />
+<asp:Label ID="txtHouseType" runat="server" />
+<asp:Label ID="txtHouseCode" runat="server" />
+<asp:ImageButton ID="ibtnSearch" runat="server" />
+<asp:Label ID="lblSaleStatus" runat="server" />
+<asp:TextBox ID="txtHouseStatus" runat="server" />
+<asp:Label ID="txtTotalPrices" runat="server" />
+<asp:Label ID="txtBuildArea" runat="server" />
+<asp:Label ID="txtUnitPrice" runat="server" />
+<asp:Label ID="txtHouseTypeCode" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

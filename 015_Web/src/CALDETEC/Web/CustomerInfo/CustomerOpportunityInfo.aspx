@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerOpportunityInfo" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lbldlSubjectiveRate" runat="server" />
+<asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
+<asp:Label ID="lblnPhaseStatus" runat="server" />
+<asp:DropDownList ID="ddlPhaseID2" runat="server" />
+<asp:Label ID="lblsFeedbackMind" runat="server" />
+<asp:TextBox ID="txtsFeedbackMind" runat="server" />
+<asp:Panel ID="pnlOpportunityaInfo" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCustomerID" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:ValidationSummary ID="vdsOpportunityInfo" runat="server" />
+<asp:RangeValidator ID="rgvSubjectiveRate" runat="server" ControlToValidate="txtdlSubjectiveRate" Enabled="false" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerProfession" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="ddlProfession" runat="server" />
+<asp:DropDownList ID="ddlHeadShip" runat="server" />
+<asp:TextBox ID="txtsGraduatedFrom" runat="server" />
+<asp:TextBox ID="txtWorkShopName" runat="server" />
+<asp:Panel ID="pnlProfession" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnCustomerID" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<uc2:County ID="UCCounty" runat="server" />
+</form>
+</body>
+</html>

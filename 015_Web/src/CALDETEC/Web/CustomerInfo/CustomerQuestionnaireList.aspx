@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerQuestionnaireList" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lbltest" runat="server" />
+<asp:Table ID="tabQuestionArea" runat="server" />
+<asp:Panel ID="pnlCustomerQuestionnaire" runat="server" />
+<asp:Table ID="tabAnswerArea" runat="server" />
+<asp:TextBox ID="txtnQuestionSheetID" runat="server" />
+<asp:TextBox ID="txtnAnswerSheetID" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:TextBox ID="txtnCustomerID" runat="server" />
+<asp:TextBox ID="txtsSheetSubject" runat="server" />
+<asp:TextBox ID="txtdtAnswerDate" runat="server" />
+<asp:TextBox ID="nCustomerAnswerType" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtInsert" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:TextBox ID="txtnCustomerAnswerType" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,31 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerRelation" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdRelation" runat="server" />
+<asp:Panel ID="pnlListEvents" runat="server" />
+<asp:TextBox ID="txtRelationName" runat="server" />
+<asp:RadioButtonList ID="rblRelationSex" runat="server" />
+<asp:DropDownList ID="ddlCertificationName" runat="server" />
+<asp:TextBox ID="txtCertificationNo" runat="server" />
+<asp:TextBox ID="txtRelationMobile" runat="server" />
+<asp:TextBox ID="txtRelationFirstTelephone" runat="server" />
+<asp:TextBox ID="txtRelationFax" runat="server" />
+<asp:TextBox ID="txtRelationTelephone" runat="server" />
+<asp:TextBox ID="txtRelationEmail" runat="server" />
+<asp:TextBox ID="txtRelationRemark" runat="server" />
+<asp:Panel ID="pnlOprateEvents" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:TextBox ID="txtnCustomerID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCustomerRelationID" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:DropDownList ID="ddlRelationLeaderID" runat="server" />
+<div id="Div1" runat="server"></div>
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.NewCompanyCustomerIntent" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdIntent" runat="server" />
+<asp:Label ID="lblIntentFrame" runat="server" />
+<asp:Label ID="lblSaleStatus" runat="server" />
+<uc1:UCButtonList ID="myIntentUCButtonList" runat="server" />
+<asp:Panel ID="pnlIntent" runat="server" />
+<asp:Label ID="txtBuildArea" runat="server" />
+<asp:Label ID="txtHouseCode" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtHouseStatus" runat="server" />
+<asp:Label ID="txtHouseType" runat="server" />
+<asp:Label ID="txtHouseTypeCode" runat="server" />
+<asp:ImageButton ID="ibtnSearch" runat="server" />
+<asp:TextBox ID="txtnCustomerID" runat="server" />
+<asp:TextBox ID="txtPrecedenceLevel" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:Label ID="txtTotalPrices" runat="server" />
+<asp:Label ID="txtUnitPrice" runat="server" />
+</form>
+</body>
+</html>

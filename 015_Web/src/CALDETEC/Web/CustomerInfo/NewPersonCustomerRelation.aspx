@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.NewPersonCustomerRelation" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdRelation" runat="server" />
+<asp:TextBox ID="txtRelationName" runat="server" />
+<asp:RadioButtonList ID="rblRelationSex" runat="server" />
+<asp:DropDownList ID="ddlCertificationName" runat="server" />
+<asp:TextBox ID="txtCertificationNo" runat="server" />
+<asp:TextBox ID="txtRelationMobile" runat="server" />
+<asp:TextBox ID="txtRelationFirstTelephone" runat="server" />
+<asp:TextBox ID="txtRelationFax" runat="server" />
+<asp:TextBox ID="txtRelationTelephone" runat="server" />
+<asp:DropDownList ID="ddlRelationLeaderID" runat="server" />
+<asp:TextBox ID="txtRelationEmail" runat="server" />
+<asp:TextBox ID="txtRelationRemark" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:Panel ID="pnlRelation" runat="server" />
+<uc1:UCButtonList ID="myRelationUCButtonList" runat="server" />
+<asp:TextBox ID="txtnCustomerID" runat="server" />
+<asp:TextBox ID="txtnRelationID" runat="server" />
+</form>
+</body>
+</html>

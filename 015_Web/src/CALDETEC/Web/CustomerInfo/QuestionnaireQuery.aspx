@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.QuestionnaireQuery" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Table ID="tabQuestionArea" runat="server" />
+<asp:TextBox ID="txtnQuestionSheetID" runat="server" />
+<asp:Panel ID="pnlCustomerQuestionnaire" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:TextBox ID="txtnCustomerID" runat="server" />
+<asp:Label ID="lblQuestionnaireStab" runat="server" />
+<div id="Div1" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.UCIntentHouseInfo" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblStatus" runat="server" />
+<asp:Label ID="lblHouseType" runat="server" />
+<asp:Label ID="lblHouseArea" runat="server" />
+<asp:Label ID="lblArea" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:TextBox ID="txtOldHouseID" runat="server" />
+<asp:TextBox ID="txtReturnUrl" runat="server" />
+<asp:TextBox ID="txtReturnStatus" runat="server" />
+<asp:Label ID="lblHouseName" runat="server" />
+</form>
+</body>
+</html>

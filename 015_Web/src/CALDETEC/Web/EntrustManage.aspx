@@ -1,0 +1,99 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.EntrustManage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblHouse" runat="server" />
+<asp:Panel ID="pnlCustomer" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:Label ID="lblHouseName" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:CheckBox ID="chkPre" runat="server" />
+<asp:RadioButtonList ID="rblCustomerName" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:Label ID="lblTotalArea" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:DataGrid ID="dgdHouseMes" runat="server" />
+<asp:Panel ID="pnlCustomerData" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:ImageButton ID="ibtSelectCustomer" runat="server" />
+<asp:ImageButton ID="ibtNewCustomer" runat="server" />
+<asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
+<asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:Label ID="lblSex" runat="server" />
+<asp:DropDownList ID="ddlCustomerSex" runat="server" />
+<asp:DropDownList ID="ddlOperator" runat="server" />
+<asp:TextBox ID="txtFirstPhone" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:Panel ID="pnlCompany" runat="server" />
+<asp:TextBox ID="txtNameSpell_com" runat="server" />
+<asp:TextBox ID="txtIncorporator_com" runat="server" />
+<asp:TextBox ID="txtName_com" runat="server" />
+<asp:TextBox ID="txtCountry_com" runat="server" />
+<asp:TextBox ID="txtRegisterTime_com" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:TextBox ID="txtEPostNo" runat="server" />
+<asp:TextBox ID="txtRegisterAddress_com" runat="server" />
+<asp:TextBox ID="txtAddress" runat="server" />
+<asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
+<asp:TextBox ID="txtMobile_com" runat="server" />
+<asp:Panel ID="pnlPersonal" runat="server" />
+<asp:TextBox ID="txtNameSpell" runat="server" />
+<asp:TextBox ID="txtCountry" runat="server" />
+<asp:TextBox ID="txtRegisterTime" runat="server" />
+<asp:TextBox ID="txtResidence" runat="server" />
+<asp:TextBox ID="txtRegisterAddress" runat="server" />
+<asp:TextBox ID="txtPAddress" runat="server" />
+<asp:TextBox ID="txtIDName" runat="server" />
+<asp:TextBox ID="txtIDCode" runat="server" />
+<asp:TextBox ID="txtCompanyName" runat="server" />
+<asp:TextBox ID="txtMobile" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtPPostNo" runat="server" />
+<asp:ImageButton ID="ibtCustomerNext" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:Panel ID="pnlContractData" runat="server" />
+<div id="FONT1" runat="server"></div>
+<asp:TextBox ID="txtRemark" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtEditType" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:Label ID="lblRentBeginDate" runat="server" />
+<asp:Label ID="lblFormalContractDate" runat="server" />
+<asp:Label ID="lblRentEndDate" runat="server" />
+<asp:ImageButton ID="ibtSaveContract" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:TextBox ID="txtAdvertisementplaceDec" runat="server" />
+<asp:TextBox ID="txtBreachContractDec" runat="server" />
+<asp:TextBox ID="txtMobilePlace" runat="server" />
+<asp:TextBox ID="txtTelephoneDec" runat="server" />
+<asp:TextBox ID="txtRentCourse" runat="server" />
+<asp:TextBox ID="txtFormalContractNo" runat="server" />
+<asp:TextBox ID="txtOtherDec" runat="server" />
+<asp:TextBox ID="txtSysOperate" runat="server" />
+<asp:Label ID="lblContract" runat="server" />
+<asp:Label ID="Label20" runat="server" />
+<asp:Label ID="Label17" runat="server" />
+<div id="Font3" runat="server"></div>
+<asp:DropDownList ID="ddlsCurrencyRent" runat="server" />
+<asp:TextBox ID="txtHopeRent" runat="server" />
+<asp:RangeValidator ID="rvRentMomey" runat="server" Visible="false" />
+<asp:TextBox ID="txtCommission" runat="server" />
+<asp:DropDownList ID="ddlsCurrencyCommission" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:RangeValidator ID="rvCommission" runat="server" ControlToValidate="txtCommission" Enabled="false" />
+<asp:TextBox ID="txtConsignToUser" runat="server" />
+<asp:Label ID="Label21" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,41 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.BalanceManage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="lblPeriod" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:Label ID="lblBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:Label ID="lblFloor" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:Label ID="lblUnit" runat="server" />
+<asp:DropDownList ID="ddlUnit" runat="server" />
+<asp:Label ID="lblHouseNo" runat="server" />
+<asp:DropDownList ID="ddlHouse" runat="server" />
+<asp:Label ID="lblProductType" runat="server" />
+<asp:DropDownList ID="ddlProductType" runat="server" />
+<asp:ImageButton ID="igbEnter" runat="server" />
+<asp:RadioButtonList ID="rblBalanceStatus" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:DataGrid ID="dgdBalance" runat="server" />
+<asp:Label ID="lbldlRadio" runat="server" />
+<asp:Label ID="lblPercent" runat="server" />
+<asp:TextBox ID="txtdlRadio" runat="server" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:TextBox ID="txtsCustomerName" runat="server" />
+<asp:ImageButton ID="ibtBalance" runat="server" />
+<asp:ImageButton ID="imgBackBalance" runat="server" />
+<asp:ImageButton ID="ibtBackBalance" runat="server" />
+<asp:ImageButton ID="imgBalance" runat="server" />
+<asp:Label ID="lblsCustomerName" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.CertificateManage" %>
+<%@ Register Src="~/CALDETEC/Web/Financial/FinancialOperate/UCCertificate.ascx" TagName="UCCertificate" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/Financial/FinancialOperate/UCNewCertificate.ascx" TagName="UCNewCertificate" TagPrefix="uc2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<uc1:UCCertificate ID="UCCertificate1" runat="server" />
+<uc1:UCCertificate ID="myUCCertificate" runat="server" />
+<uc2:UCNewCertificate ID="UCNewCertificate1" runat="server" />
+<uc2:UCNewCertificate ID="myUCNewCertificate" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:DropDownList ID="ddlCertificateType" runat="server" />
+<asp:DataGrid ID="dgdCertificate" runat="server" />
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:Panel ID="pnlCertificateList" runat="server" />
+<asp:LinkButton ID="lbtClose" runat="server" />
+<asp:ImageButton ID="imgPrint" runat="server" />
+<asp:ImageButton ID="ibtGo" runat="server" />
+<asp:ImageButton ID="ibtNewCertificate" runat="server" />
+<div id="Div2" runat="server"></div>
+</form>
+</body>
+</html>

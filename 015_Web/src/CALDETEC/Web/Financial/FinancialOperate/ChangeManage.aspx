@@ -1,0 +1,69 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.ChangeManage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="ddlCurrencyNo" runat="server" />
+<asp:DropDownList ID="ddlPurposeNo" runat="server" />
+<asp:DataGrid ID="dgdReceipt" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:TextBox ID="txtOldContractID" runat="server" />
+<asp:TextBox ID="txtNewContractID" runat="server" />
+<asp:TextBox ID="txtProductType" runat="server" />
+<asp:TextBox ID="txtOutOfPayment" runat="server" />
+<asp:Label ID="lblOutOfPayment" runat="server" />
+<asp:TextBox ID="txtAllNoget" runat="server" />
+<asp:Label ID="lblAllNoget" runat="server" />
+<asp:TextBox ID="txtAllget" runat="server" />
+<asp:Label ID="lblAllget" runat="server" />
+<asp:TextBox ID="txtLastFee" runat="server" />
+<asp:Label ID="lblLastFee" runat="server" />
+<asp:TextBox ID="txtOtherNoget" runat="server" />
+<asp:Label ID="lblOtherNoget" runat="server" />
+<asp:TextBox ID="txtOtherTotal" runat="server" />
+<asp:Label ID="lblOtherTotal" runat="server" />
+<asp:TextBox ID="txtLeftCashAmount" runat="server" />
+<asp:Label ID="lblLeftCashAmount" runat="server" />
+<asp:TextBox ID="txtNoget" runat="server" />
+<asp:Label ID="lblNoget" runat="server" />
+<asp:TextBox ID="txtTotalPrices" runat="server" />
+<asp:Label ID="lblTotalPrices" runat="server" />
+<asp:Label ID="Label14" runat="server" />
+<asp:TextBox ID="txtPaymentTemplete" runat="server" />
+<asp:Label ID="lblPaymentTemplete" runat="server" />
+<asp:TextBox ID="txtTotalPaid" runat="server" />
+<asp:Label ID="lblTotalPaid" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:TextBox ID="txtHouseAllName" runat="server" />
+<asp:Label ID="lblHouseAllName" runat="server" />
+<asp:Label ID="Label13" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:Label ID="txtChangeType" runat="server" />
+<asp:Label ID="lblCurrencyNo" runat="server" />
+<asp:Label ID="lblPurposeNo" runat="server" />
+<asp:ImageButton ID="ibtTransform" runat="server" />
+<asp:TextBox ID="txtnEventType" runat="server" />
+<asp:Label ID="lblnSourceMode" runat="server" />
+<asp:RadioButtonList ID="rbtnSourceMode" runat="server" />
+<asp:Label ID="lblnTargetMode" runat="server" />
+<asp:DropDownList ID="ddlnTargetMode" runat="server" />
+<asp:Label ID="lblnTransferMode" runat="server" />
+<asp:RadioButtonList ID="rbtnTransferMode" runat="server" />
+<asp:ImageButton ID="ibtBackMoney" runat="server" />
+<asp:DataGrid ID="dgdPayment" runat="server" />
+<asp:ImageButton ID="ibtTempCancelSubscribe" runat="server" />
+<asp:Label ID="lblsBackReceiptCode" runat="server" />
+<asp:TextBox ID="txtsBackReceiptCode" runat="server" />
+<asp:Label ID="lbldtBackReceiptDate" runat="server" />
+<asp:TextBox ID="txtdtBackReceiptDate" runat="server" />
+<asp:Label ID="lblsBackReceiptCreator" runat="server" />
+<asp:TextBox ID="txtsBackReceiptCreator" runat="server" />
+<asp:Label ID="lblsBackPayManner" runat="server" />
+<asp:DropDownList ID="ddlsBackPayManner" runat="server" />
+<asp:ImageButton ID="ibtSubmit" runat="server" />
+<asp:Panel ID="pnlBack" runat="server" />
+<asp:Label ID="lblChangeType" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,60 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.HouseRentPaymentOperate" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtProductType" runat="server" />
+<asp:TextBox ID="txtnActivityStatus" runat="server" />
+<asp:TextBox ID="txtNewContractID" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtnHistoryStatus" runat="server" />
+<asp:DataGrid ID="dgdList" runat="server" />
+<asp:ImageButton ID="ibtCollectMoney" runat="server" />
+<asp:Image ID="imgCollectMoney" runat="server" />
+<asp:ImageButton ID="ibtBackMoney" runat="server" />
+<asp:Image ID="imgBackMoney" runat="server" />
+<asp:RadioButtonList ID="rblReceipt" runat="server" />
+<asp:DataGrid ID="dgdReceipt" runat="server" />
+<asp:Panel ID="pnlReceiptList" runat="server" />
+<asp:DataGrid ID="dgdReceiptBack" runat="server" />
+<asp:ImageButton ID="ibtReceiptBack" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:Panel ID="pnlReceiptBack" runat="server" />
+<div id="Div2" runat="server"></div>
+<div id="Div1" runat="server"></div>
+<asp:RadioButtonList ID="rblProcess" runat="server" />
+<asp:Label ID="lblsBackReceiptCode" runat="server" />
+<asp:TextBox ID="txtsBackReceiptCode" runat="server" />
+<asp:Label ID="lbldtBackReceiptDate" runat="server" />
+<asp:TextBox ID="txtdtBackReceiptDate" runat="server" />
+<asp:Label ID="lblsBackReceiptCreator" runat="server" />
+<asp:TextBox ID="txtsBackReceiptCreator" runat="server" />
+<asp:Label ID="lblsBackPayManner" runat="server" />
+<asp:DropDownList ID="ddlsBackPayManner" runat="server" />
+<asp:Label ID="lblsMark" runat="server" />
+<asp:TextBox ID="txtsMark" runat="server" />
+<asp:ImageButton ID="ibtSubmit" runat="server" />
+<asp:ImageButton ID="ibtCancle" runat="server" />
+<asp:Panel ID="pnlBack" runat="server" />
+<asp:ImageButton ID="ibtDerateExpense" runat="server" />
+<asp:ImageButton ID="imgDerateExpense" runat="server" />
+<asp:TextBox ID="txtLateFeePayed" runat="server" />
+<asp:TextBox ID="txtLateDeratePay" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:TextBox ID="txtNote" runat="server" />
+<asp:ImageButton ID="ibtNodeSubmit" runat="server" />
+<asp:ImageButton ID="ibtNodeCancel" runat="server" />
+<asp:Panel ID="pnlNote" runat="server" />
+<asp:TextBox ID="txtTotalMoneyToPay" runat="server" />
+<asp:TextBox ID="txtTotalLateFeeToPay" runat="server" />
+<asp:TextBox ID="txtMoneyToPay" runat="server" />
+<asp:TextBox ID="txtLateFeeToPay" runat="server" />
+<asp:TextBox ID="txtMoneyPayed" runat="server" />
+<asp:TextBox ID="txtDerateMoney" runat="server" />
+<asp:TextBox ID="txtMoneyPayLeft" runat="server" />
+<asp:TextBox ID="txtLateFeeLeft" runat="server" />
+<div id="Div4" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,63 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.InvoicesManage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtEnter" runat="server" />
+<asp:DropDownList ID="ddlProductType" runat="server" />
+<asp:Label ID="lblProductType" runat="server" />
+<asp:DropDownList ID="ddlHouse" runat="server" />
+<asp:Label ID="lblHouseNo" runat="server" />
+<asp:DropDownList ID="ddlUnit" runat="server" />
+<asp:Label ID="lblUnit" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:Label ID="lblFloor" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:Label ID="lblBuilding" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:Label ID="lblPeriod" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="lblRegion" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:DataGrid ID="dgdInvoices" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnInvoiceID" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtMerge" runat="server" />
+<asp:Panel ID="pnlMain" runat="server" />
+<asp:TextBox ID="txtsPayer" runat="server" />
+<asp:TextBox ID="txtdtCreatDate" runat="server" />
+<asp:TextBox ID="txtsCreator" runat="server" />
+<asp:TextBox ID="txtdlRegisterMoney" runat="server" />
+<asp:TextBox ID="txtsKeeper" runat="server" />
+<asp:TextBox ID="txtsPayerCompany" runat="server" />
+<asp:TextBox ID="txtsDocket" runat="server" />
+<asp:Panel ID="pnlInvoices" runat="server" />
+<asp:DataGrid ID="dgdHInvoices" runat="server" />
+<asp:TextBox ID="txtNewInvoiceCode" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:TextBox ID="txtnProductID" runat="server" />
+<asp:TextBox ID="txtnContractID" runat="server" />
+<asp:TextBox ID="Textbox8" runat="server" />
+<asp:TextBox ID="Textbox10" runat="server" />
+<asp:Panel ID="pnlInvoiceDetail" runat="server" />
+<asp:TextBox ID="txtInvoiceDetail" runat="server" />
+<asp:ImageButton ID="ibtInvoiceClose" runat="server" />
+<asp:DataGrid ID="dgdInvoiceDetail" runat="server" />
+<asp:TextBox ID="txtPayerDetail" runat="server" />
+<asp:TextBox ID="txtCreatDateDetail" runat="server" />
+<asp:TextBox ID="txtCreatorDetail" runat="server" />
+<asp:TextBox ID="txtKeeperDetail" runat="server" />
+<asp:TextBox ID="txtDocketDetail" runat="server" />
+<asp:TextBox ID="txtCompanyDetail" runat="server" />
+<asp:TextBox ID="txtMoneyDetail" runat="server" />
+<asp:RadioButtonList ID="rdoInvoiceStatus" runat="server" />
+<asp:TextBox ID="txtsInvoicesCode" runat="server" />
+<asp:TextBox ID="txtsCustomerName" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,38 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.MortgageBatch" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:CheckBox ID="CheckBox1" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:DataGrid ID="dgdMartgageBatch" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:ImageButton ID="imgCancel" runat="server" />
+<asp:ImageButton ID="igbOK" runat="server" />
+<asp:DropDownList ID="ddlBankID" runat="server" />
+<asp:TextBox ID="txtDate" runat="server" />
+<asp:TextBox ID="txtBillNO" runat="server" />
+<asp:TextBox ID="txtUserID" runat="server" />
+<asp:ImageButton ID="igbQuery" runat="server" />
+<asp:ImageButton ID="igbEnter" runat="server" />
+<asp:Panel ID="pnlMortgageInfo" runat="server" />
+<asp:RadioButtonList ID="rbtMortgage" runat="server" />
+<asp:Label ID="lblProductID" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="lblPrice" runat="server" />
+<asp:Label ID="lblPay" runat="server" />
+<asp:Label ID="lblFirstAmount" runat="server" />
+<asp:Label ID="lblBankName" runat="server" />
+<asp:Label ID="lblAmount" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.NewVoucher" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtDown" runat="server" />
+<asp:TextBox ID="txtbgnDate" runat="server" />
+<asp:TextBox ID="txtendDate" runat="server" />
+<asp:TextBox ID="txtnSelectType" runat="server" />
+<asp:TextBox ID="txtnAccountSetsID" runat="server" />
+<asp:DataGrid ID="dgdFinanceInterface" runat="server" />
+<asp:Label ID="lblMessage" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:ImageButton ID="ibtClose" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,104 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.PaymentOperate" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label13" runat="server" />
+<asp:Label ID="lblHouseAllName" runat="server" />
+<asp:TextBox ID="txtHouseAllName" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:Label ID="lblTotalPaid" runat="server" />
+<asp:TextBox ID="txtTotalPaid" runat="server" />
+<asp:Label ID="lblPaymentTemplete" runat="server" />
+<asp:TextBox ID="txtPaymentTemplete" runat="server" />
+<asp:Label ID="Label14" runat="server" />
+<asp:Label ID="lblTotalPrices" runat="server" />
+<asp:TextBox ID="txtTotalPrices" runat="server" />
+<asp:Label ID="lblLastFee" runat="server" />
+<asp:TextBox ID="txtLastFee" runat="server" />
+<asp:Label ID="lblAllget" runat="server" />
+<asp:TextBox ID="txtAllget" runat="server" />
+<asp:Label ID="lblAllNoget" runat="server" />
+<asp:TextBox ID="txtAllNoget" runat="server" />
+<asp:Label ID="lblOutOfPayment" runat="server" />
+<asp:TextBox ID="txtOutOfPayment" runat="server" />
+<asp:DataGrid ID="dgdList" runat="server" />
+<asp:ImageButton ID="ibtCollectMoney" runat="server" />
+<asp:ImageButton ID="ibtChangeProductHold" runat="server" />
+<asp:ImageButton ID="ibtAjustPark" runat="server" />
+<asp:ImageButton ID="ibtBackMoney" runat="server" />
+<asp:DataGrid ID="dgdReceipt" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtProductType" runat="server" />
+<div id="Div3" runat="server"></div>
+<div id="Div1" runat="server"></div>
+<asp:Image ID="imgCollectMoney" runat="server" />
+<asp:Image ID="imgChangeProduct" runat="server" />
+<asp:Image ID="imgChangeDiscount" runat="server" />
+<asp:Image ID="imgAdjuestFitment" runat="server" />
+<asp:Image ID="imgMoreGet" runat="server" />
+<asp:ImageButton ID="ibtChangeProduct" runat="server" />
+<asp:Image ID="imgChangeProductHold" runat="server" />
+<asp:Image ID="imgAjustPark" runat="server" />
+<asp:ImageButton ID="ibtChangeDiscount" runat="server" />
+<asp:ImageButton ID="ibtAdjuestFitment" runat="server" />
+<asp:ImageButton ID="ibtMoreGet" runat="server" />
+<asp:Image ID="imgBackMoney" runat="server" />
+<asp:Panel ID="pnlReceiptList" runat="server" />
+<div id="Div4" runat="server"></div>
+<asp:DataGrid ID="dgdReceiptBack" runat="server" />
+<asp:Panel ID="pnlReceiptBack" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:TextBox ID="txtNewContractID" runat="server" />
+<asp:ImageButton ID="ibtPrecedency" runat="server" />
+<asp:Image ID="imgPrecedency" runat="server" />
+<asp:ImageButton ID="ibtBackProduct" runat="server" />
+<asp:Image ID="imgBackProduct" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtnHistoryStatus" runat="server" />
+<asp:ImageButton ID="ibtReceiptSplit" runat="server" />
+<asp:Image ID="imgReceiptSplit" runat="server" />
+<asp:ImageButton ID="ibtSubmit" runat="server" />
+<asp:ImageButton ID="ibtCancle" runat="server" />
+<asp:ImageButton ID="ibtReceiptBack" runat="server" />
+<asp:Panel ID="pnlBack" runat="server" />
+<asp:Label ID="lblsBackReceiptCode" runat="server" />
+<asp:TextBox ID="txtsBackReceiptCode" runat="server" />
+<asp:TextBox ID="txtsBackReceiptCreator" runat="server" />
+<asp:Label ID="lblsBackReceiptCreator" runat="server" />
+<asp:TextBox ID="txtdtBackReceiptDate" runat="server" />
+<asp:Label ID="lbldtBackReceiptDate" runat="server" />
+<asp:Label ID="lblsBackPayManner" runat="server" />
+<asp:DropDownList ID="ddlsBackPayManner" runat="server" />
+<asp:Label ID="lblLastFeePayed" runat="server" />
+<asp:TextBox ID="txtLastFeePayed" runat="server" />
+<asp:TextBox ID="txtnActivityStatus" runat="server" />
+<asp:DropDownList ID="Dropdownlist1" runat="server" />
+<asp:Label ID="lblsMark" runat="server" />
+<asp:TextBox ID="txtsMark" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:TextBox ID="txtNote" runat="server" />
+<asp:ImageButton ID="ibtNodeSubmit" runat="server" />
+<asp:ImageButton ID="ibtNodeCancel" runat="server" />
+<asp:ImageButton ID="ibtNote" runat="server" />
+<asp:Image ID="imgNote" runat="server" />
+<asp:Panel ID="pnlNote" runat="server" />
+<asp:TextBox ID="txtLateFeeToPay" runat="server" />
+<asp:TextBox ID="txtLateFeePayed" runat="server" />
+<asp:TextBox ID="txtLateDeratePay" runat="server" />
+<asp:Label ID="lblParking" runat="server" />
+<asp:Label ID="lblFitment" runat="server" />
+<asp:TextBox ID="txtParkingAmount" runat="server" />
+<asp:TextBox ID="txtFitmentAmount" runat="server" />
+<asp:TextBox ID="txtSaleTotalPrice" runat="server" />
+<asp:TextBox ID="txtHouseAmount" runat="server" />
+<asp:TextBox ID="txtHousePayed" runat="server" />
+<asp:TextBox ID="txtHouseNotPayed" runat="server" />
+<asp:TextBox ID="txtNoget" runat="server" />
+<asp:TextBox ID="txtLeftCashAmount" runat="server" />
+<asp:RadioButtonList ID="rblReceipt" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,87 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.Receipt" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtDocket" runat="server" />
+<asp:TextBox ID="txtMoneyPayed" runat="server" />
+<asp:TextBox ID="txtPosFeeRate" runat="server" />
+<asp:TextBox ID="txtPosFee" runat="server" />
+<asp:TextBox ID="txtRelationReceiptCode" runat="server" />
+<asp:TextBox ID="txtReceiptCode" runat="server" />
+<asp:TextBox ID="txtPayer" runat="server" />
+<asp:TextBox ID="txtReceiver" runat="server" />
+<asp:Label ID="lblReceiptBookCode" runat="server" />
+<asp:Label ID="lblReceiptCode" runat="server" />
+<asp:Label ID="lblHistoryStatus" runat="server" />
+<asp:TextBox ID="txtHistoryStatus" runat="server" />
+<asp:TextBox ID="txtPayHouse" runat="server" />
+<asp:Label ID="lblPayer" runat="server" />
+<asp:Label ID="lblPayHouse" runat="server" />
+<asp:Label ID="lbltDocket" runat="server" />
+<asp:DropDownList ID="ddlPayMethod" runat="server" />
+<asp:DropDownList ID="ddlCurrencySystemPayed" runat="server" />
+<asp:Label ID="lblPayMethod" runat="server" />
+<asp:Label ID="lblMoneyPayed" runat="server" />
+<asp:Label ID="lblCurrencySystemPayed" runat="server" />
+<asp:Label ID="lblOutBank" runat="server" />
+<asp:Label ID="lblInBank" runat="server" />
+<asp:Label ID="lblInAccount" runat="server" />
+<asp:Label ID="lblPosFeeRate" runat="server" />
+<asp:Label ID="lblPosFee" runat="server" />
+<asp:Label ID="lblRelationReceiptCode" runat="server" />
+<asp:Label ID="lblReceiver" runat="server" />
+<asp:DropDownList ID="ddlInBank" runat="server" />
+<asp:DropDownList ID="ddlInAccount" runat="server" />
+<asp:Label ID="lblFundUsage" runat="server" />
+<asp:DropDownList ID="ddlFundUsage" runat="server" />
+<asp:ImageButton ID="ibtConfirm" runat="server" />
+<asp:Label ID="lblRemark" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+<asp:DropDownList ID="ddlReceiptBookCode" runat="server" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" Visible="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator6" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvddlReceiptBookCode" runat="server" ControlToValidate="ddlReceiptBookCode" />
+<asp:Label ID="lblTitle" runat="server" />
+<asp:TextBox ID="txtExchangeProductID" runat="server" />
+<asp:TextBox ID="txtProductType" runat="server" />
+<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtProductID" runat="server" />
+<asp:TextBox ID="txtReceiptID" runat="server" />
+<asp:Label ID="lblExchangeHouse" runat="server" />
+<asp:TextBox ID="txtExchangeHouse" runat="server" />
+<div id="Div3" runat="server"></div>
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:Label ID="lblReceiptDate" runat="server" />
+<asp:TextBox ID="txtReceiptDate" runat="server" />
+<asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
+<asp:Label ID="lblConvertAmount_C" runat="server" />
+<asp:Label ID="lblConvertAmount_L" runat="server" />
+<asp:TextBox ID="txtConvertAmount_C" runat="server" />
+<asp:TextBox ID="txtConvertAmount_L" runat="server" />
+<asp:TextBox ID="txtsCurrencySystem" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtModify" runat="server" />
+<asp:Label ID="lblDateTime" runat="server" />
+<asp:TextBox ID="txtDateTime" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:Label ID="lbldtGetInDate" runat="server" />
+<asp:TextBox ID="txtdtGetInDate" runat="server" />
+<asp:RangeValidator ID="rgvdtGetInDate" runat="server" ControlToValidate="txtdtGetInDate" Enabled="false" />
+<asp:RangeValidator ID="rgvReceiptCode" runat="server" ControlToValidate="txtReceiptCode" Enabled="false" />
+<asp:ImageButton ID="ibtCheck" runat="server" />
+<asp:Label ID="lblLateFeeToPay" runat="server" />
+<asp:DropDownList ID="ddlOutBank" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:TextBox ID="txtPrefixCode" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,57 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptBooks" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="lblCompanyName" runat="server" />
+<asp:DataGrid ID="dgdReceiptBooks" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtUserID" runat="server" />
+<asp:TextBox ID="txtState" runat="server" />
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:TextBox ID="txtBookCode" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:TextBox ID="txtPurchaseDate" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:DropDownList ID="ddlUseEntityType" runat="server" />
+<asp:Label ID="Label13" runat="server" />
+<asp:DropDownList ID="ddlUseEntityName" runat="server" />
+<asp:Label ID="Label11" runat="server" />
+<asp:TextBox ID="txtUseDate" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:TextBox ID="txtGetUser" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtBeginCode" runat="server" />
+<asp:Label ID="Label12" runat="server" />
+<asp:TextBox ID="txtEndCode" runat="server" />
+<asp:Label ID="Label14" runat="server" />
+<asp:TextBox ID="txtVerifyCancelDate" runat="server" />
+<asp:CheckBox ID="chkIsCheck" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<div id="Div2" runat="server"></div>
+<div id="Div1" runat="server"></div>
+<asp:TextBox ID="txtReceiptBookID" runat="server" />
+<asp:CheckBox ID="chkVerifyCancel" runat="server" />
+<asp:RequiredFieldValidator ID="rfvBookCode" runat="server" ControlToValidate="txtBookCode" />
+<asp:ValidationSummary ID="vdsReceiptBooks" runat="server" />
+<asp:RangeValidator ID="rgvPurchaseDate" runat="server" ControlToValidate="txtPurchaseDate" Enabled="false" />
+<asp:RangeValidator ID="rgvUseDate" runat="server" ControlToValidate="txtUseDate" Enabled="false" />
+<asp:RangeValidator ID="rgvVerifyCancelDate" runat="server" ControlToValidate="txtVerifyCancelDate" Enabled="false" />
+<asp:RangeValidator ID="rgvDateChk" runat="server" Visible="false" />
+<asp:Label ID="Label15" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:RequiredFieldValidator ID="rfvBeginCode" runat="server" ControlToValidate="txtBeginCode" />
+<asp:RequiredFieldValidator ID="rfvEndCode" runat="server" ControlToValidate="txtEndCode" />
+<asp:Label ID="Label9" runat="server" />
+<asp:CompareValidator ID="cpvbgn_end" runat="server" Visible="false" />
+<asp:TextBox ID="txtUseCompanyID1" runat="server" />
+<asp:TextBox ID="txtUseProjectID1" runat="server" />
+<asp:TextBox ID="txtPrefixCode" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,51 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptSplit" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label13" runat="server" />
+<asp:Label ID="lblHouseAllName" runat="server" />
+<asp:TextBox ID="txtHouseAllName" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:Label ID="lblTotalPaid" runat="server" />
+<asp:TextBox ID="txtTotalPaid" runat="server" />
+<asp:Label ID="lblPaymentTemplete" runat="server" />
+<asp:TextBox ID="txtPaymentTemplete" runat="server" />
+<asp:Label ID="Label14" runat="server" />
+<asp:Label ID="lblTotalPrices" runat="server" />
+<asp:TextBox ID="txtTotalPrices" runat="server" />
+<asp:Label ID="lblNoget" runat="server" />
+<asp:TextBox ID="txtNoget" runat="server" />
+<asp:Label ID="lblLeftCashAmount" runat="server" />
+<asp:TextBox ID="txtLeftCashAmount" runat="server" />
+<asp:Label ID="lblOtherTotal" runat="server" />
+<asp:TextBox ID="txtOtherTotal" runat="server" />
+<asp:Label ID="lblOtherNoget" runat="server" />
+<asp:TextBox ID="txtOtherNoget" runat="server" />
+<asp:Label ID="lblLastFee" runat="server" />
+<asp:TextBox ID="txtLastFee" runat="server" />
+<asp:Label ID="lblAllget" runat="server" />
+<asp:TextBox ID="txtAllget" runat="server" />
+<asp:Label ID="lblAllNoget" runat="server" />
+<asp:TextBox ID="txtAllNoget" runat="server" />
+<asp:Label ID="lblOutOfPayment" runat="server" />
+<asp:TextBox ID="txtOutOfPayment" runat="server" />
+<asp:DataGrid ID="dgdReceipt" runat="server" />
+<asp:DataGrid ID="dgdPayment" runat="server" />
+<asp:TextBox ID="txtProductType" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:Label ID="lblSplitAmount" runat="server" />
+<asp:Label ID="lblSplitType" runat="server" />
+<asp:RadioButtonList ID="rbtSplitType" runat="server" />
+<asp:TextBox ID="txtSplitAmount" runat="server" />
+<asp:ImageButton ID="ibtSplit" runat="server" />
+<asp:RangeValidator ID="rgvSplitAmount" runat="server" ControlToValidate="txtSplitAmount" Enabled="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RequiredFieldValidator ID="rfvSplitAmount" runat="server" ControlToValidate="txtSplitAmount" />
+<div id="Div2" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.TakeRatioManage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="Textbox1" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:Button ID="btnCount" runat="server" />
+<asp:DropDownList ID="ddlBankID" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:DataGrid ID="dgdTakeRatio" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,9 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.UCNewCertificate" %>
+<asp:ImageButton ID="ibtNewCertificate" runat="server" />
+<asp:DropDownList ID="ddlCertificateType" runat="server" />
+<asp:DataGrid ID="dgdCertificate" runat="server" />
+<asp:Label ID="lblCertificateType" runat="server" />
+<asp:ImageButton ID="ibtGo" runat="server" />
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" />
+<div id="Div1" runat="server"></div>

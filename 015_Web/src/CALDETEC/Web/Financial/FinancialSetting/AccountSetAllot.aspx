@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.AccountSetAllot" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtID" runat="server" />
+<asp:TextBox ID="txtState" runat="server" />
+<asp:DataGrid ID="dgdAccountSetAllot" runat="server" />
+<asp:DropDownList ID="ddlAccountID" runat="server" />
+<asp:Label ID="lblBamkName" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<asp:Button ID="btnActive" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:Label ID="Label5" runat="server" />
+<asp:RequiredFieldValidator ID="rqv" runat="server" Visible="false" />
+<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" />
+<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:DropDownList ID="ddlAllotTypeID" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+</form>
+</body>
+</html>

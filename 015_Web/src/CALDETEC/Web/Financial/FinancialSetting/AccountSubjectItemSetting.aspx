@@ -1,0 +1,41 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.AccountSubjectItemSetting" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="ddlCurrency" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtState" runat="server" />
+<asp:DataGrid ID="dgdAccountantSubjectItem" runat="server" />
+<asp:DropDownList ID="ddlAccountSet" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:DropDownList ID="ddlSubjectID" runat="server" />
+<asp:Label ID="lbl" runat="server" />
+<asp:TextBox ID="txtSubjectItemEng" runat="server" />
+<asp:TextBox ID="txtSubjectItemCode" runat="server" />
+<asp:TextBox ID="txtSubjectItemName" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:RequiredFieldValidator ID="rfvSubjectItemCode" runat="server" ControlToValidate="txtSubjectItemCode" />
+<asp:Label ID="Label10" runat="server" />
+<asp:Label ID="Label11" runat="server" />
+<asp:RequiredFieldValidator ID="rfvSubjectItemName" runat="server" ControlToValidate="txtSubjectItemName" />
+<asp:RequiredFieldValidator ID="rfvCurrency" runat="server" ControlToValidate="ddlCurrency" />
+<asp:RequiredFieldValidator ID="rfvAccountSet" runat="server" ControlToValidate="ddlAccountSet" />
+<asp:RequiredFieldValidator ID="rfvSubjectID" runat="server" ControlToValidate="ddlSubjectID" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" />
+<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:DropDownList ID="ddlAllotTypeID" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

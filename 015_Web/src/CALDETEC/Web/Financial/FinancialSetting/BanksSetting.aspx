@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.BanksSetting" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblBamkName" runat="server" />
+<asp:DataGrid ID="dgdBankName" runat="server" />
+<asp:TextBox ID="txtBankName" runat="server" />
+<asp:TextBox ID="txtState" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:RequiredFieldValidator ID="rfvBankName" runat="server" ControlToValidate="txtBankName" />
+<div id="Div1" runat="server"></div>
+<asp:Label ID="Label3" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

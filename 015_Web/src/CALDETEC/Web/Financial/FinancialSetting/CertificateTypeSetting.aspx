@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.CertificateTypeSetting" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblCurrToRate" runat="server" />
+<asp:Label ID="lblCurrencyName" runat="server" />
+<asp:Label ID="lblSelectCurrency" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:TextBox ID="txtCertificateTypeName" runat="server" />
+<asp:TextBox ID="txtCertificateTypeCode" runat="server" />
+<asp:DropDownList ID="ddlSaleStatus" runat="server" />
+<asp:DataGrid ID="dgdCertificateType" runat="server" />
+<asp:TextBox ID="txtState" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:RangeValidator ID="rgvCode" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvCode" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvName" runat="server" Visible="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

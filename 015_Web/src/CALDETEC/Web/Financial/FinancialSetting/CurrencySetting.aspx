@@ -1,0 +1,46 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.CurrencySetting" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblSelectCurrency" runat="server" />
+<asp:TextBox ID="txtCurrencyCode" runat="server" />
+<asp:Label ID="lblCurrencyName" runat="server" />
+<asp:TextBox ID="txtCurrencyName" runat="server" />
+<asp:Label ID="lblCurrToRate" runat="server" />
+<asp:TextBox ID="txtCurrToRate" runat="server" />
+<asp:Label ID="lblToCurrRate" runat="server" />
+<asp:TextBox ID="txtToCurrRate" runat="server" />
+<asp:Label ID="lblBeginDate" runat="server" />
+<asp:TextBox ID="txtBeginDate" runat="server" />
+<asp:Label ID="lblEndDate" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:Label ID="lblCurentCurrency" runat="server" />
+<asp:RadioButtonList ID="rbtIsLocal" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:TextBox ID="txtState" runat="server" />
+<asp:DataGrid ID="dgdCurrency" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:RequiredFieldValidator ID="rfvCurrencyCode" runat="server" ControlToValidate="txtCurrencyCode" />
+<asp:RequiredFieldValidator ID="rfvCurrencyName" runat="server" ControlToValidate="txtCurrencyName" />
+<asp:RangeValidator ID="rvCurrToRate" runat="server" ControlToValidate="txtCurrToRate" Enabled="false" />
+<asp:RequiredFieldValidator ID="rfvCurrToRate" runat="server" ControlToValidate="txtCurrToRate" />
+<asp:RangeValidator ID="rvToCurrRate" runat="server" ControlToValidate="txtToCurrRate" Enabled="false" />
+<asp:RequiredFieldValidator ID="rfvToCurrRate" runat="server" ControlToValidate="txtToCurrRate" />
+<asp:RangeValidator ID="rvBeginDate" runat="server" ControlToValidate="txtBeginDate" Enabled="false" />
+<asp:RequiredFieldValidator ID="rfvBeginDate" runat="server" ControlToValidate="txtBeginDate" />
+<asp:RangeValidator ID="rvEndDate" runat="server" ControlToValidate="txtEndDate" Enabled="false" />
+<asp:RequiredFieldValidator ID="rfvEndDate" runat="server" ControlToValidate="txtEndDate" />
+<asp:Label ID="Label1" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:Label ID="Label11" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

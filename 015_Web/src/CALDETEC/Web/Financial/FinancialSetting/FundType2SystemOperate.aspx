@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.FundType2SystemOperate" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtState" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:DropDownList ID="ddlFundUsage" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DataGrid ID="dgdFundType" runat="server" />
+<asp:DropDownList ID="ddlSystemOperate" runat="server" />
+<div id="Div1" runat="server"></div>
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

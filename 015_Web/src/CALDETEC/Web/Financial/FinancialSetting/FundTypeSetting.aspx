@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.FundTypeSetting" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtID" runat="server" />
+<asp:TextBox ID="txtState" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="lblBamkName" runat="server" />
+<asp:DataGrid ID="dgdFundTypeSet" runat="server" />
+<asp:TextBox ID="txtFundTypeSet" runat="server" />
+<asp:TextBox ID="txtLateFeeRate" runat="server" />
+<asp:Button ID="btnType" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:RequiredFieldValidator ID="rfvFundTypeSet" runat="server" ControlToValidate="txtFundTypeSet" />
+<asp:RangeValidator ID="rvLatefee" runat="server" Visible="false" />
+<div id="Div1" runat="server"></div>
+<asp:Label ID="Label2" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

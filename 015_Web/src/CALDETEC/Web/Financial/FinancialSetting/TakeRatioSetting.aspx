@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.TakeRatioSetting" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtID" runat="server" />
+<asp:TextBox ID="txtState" runat="server" />
+<asp:Label ID="lblBamkName" runat="server" />
+<asp:TextBox ID="txtDegree" runat="server" />
+<asp:DataGrid ID="dgdTakeRatioDegreeSet" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:DropDownList ID="ddlBankID" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:DropDownList ID="ddlCurrencyCode" runat="server" />
+<asp:RequiredFieldValidator ID="rfvDegree" runat="server" ControlToValidate="txtDegree" />
+<asp:RangeValidator ID="rvDegree" runat="server" ControlToValidate="txtDegree" Enabled="false" />
+<div id="Div1" runat="server"></div>
+<asp:Label ID="Label2" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,44 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.VerificationCreate" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtVerificationName" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtVerificationCode" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:DataGrid ID="dgdHouse" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:TextBox ID="txtProduct" runat="server" />
+<asp:ImageButton ID="igbBegin" runat="server" />
+<asp:ImageButton ID="igbCancel" runat="server" />
+<asp:RequiredFieldValidator ID="rfvCode" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvName" runat="server" Visible="false" />
+<asp:Label ID="Label9" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:ImageButton ID="ibtInsert" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:ImageButton ID="ibtClear" runat="server" />
+<asp:ListBox ID="lstAllSelect" runat="server" />
+<asp:ListBox ID="lstSelected" runat="server" />
+<asp:DropDownList ID="ddlLinkChar" runat="server" />
+<asp:Label ID="lblFormulateValue" runat="server" />
+<asp:Label ID="lblFormulateName" runat="server" />
+<asp:Panel ID="pnlFormulate" runat="server" />
+<asp:LinkButton ID="lbtUpdate" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="lblFormulateNamePre" runat="server" />
+<asp:Label ID="lblFormulateValuePre" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+</form>
+</body>
+</html>

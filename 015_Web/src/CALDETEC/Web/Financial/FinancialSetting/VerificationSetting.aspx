@@ -1,0 +1,30 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.VerificationSetting" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label6" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="lblNoRecord" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:TextBox ID="txtVerificationName" runat="server" />
+<asp:TextBox ID="txtVerificationCode" runat="server" />
+<asp:TextBox ID="txtState" runat="server" />
+<asp:DataGrid ID="dgdHouse" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlProductType" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />
+<asp:ImageButton ID="igbCreateCode" runat="server" />
+<div id="Div1" runat="server"></div>
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

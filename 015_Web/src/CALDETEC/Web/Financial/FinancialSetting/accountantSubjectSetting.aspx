@@ -1,0 +1,39 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.AccountantSubjectSetting" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:RadioButtonList ID="rbtIsTotal" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:TextBox ID="txtSubjectENG" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:TextBox ID="txtSubjectName" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtSubjectCode" runat="server" />
+<asp:Label ID="lblBamkName" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:TextBox ID="txtState" runat="server" />
+<asp:DataGrid ID="dgdAccountantSubjectSet" runat="server" />
+<asp:DropDownList ID="ddlAccountSet" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" />
+<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:DropDownList ID="ddlAllotTypeID" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:RequiredFieldValidator ID="rfvSubjectCode" runat="server" ControlToValidate="txtSubjectCode" />
+<asp:RequiredFieldValidator ID="rfvSubjectName" runat="server" ControlToValidate="txtSubjectName" />
+<asp:RequiredFieldValidator ID="rfvAccountSet" runat="server" ControlToValidate="ddlAccountSet" />
+<asp:Label ID="Label10" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,30 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Include.UCReportSelect" %>
+<asp:Label ID="lblProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="lblBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:Label ID="lblUnit" runat="server" />
+<asp:DropDownList ID="ddlUnit" runat="server" />
+<asp:Label ID="lblFloor" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:Label ID="lblHouseNo" runat="server" />
+<asp:TextBox ID="txtHouseNO" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:Label ID="lblStatContact" runat="server" />
+<asp:TextBox ID="txtdtBeginDate" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:TextBox ID="txtdtEndDate" runat="server" />
+<asp:ValidationSummary ID="vdsSaleStat" runat="server" />
+<asp:RangeValidator ID="rgvBeginDate" runat="server" ControlToValidate="txtdtBeginDate" Enabled="false" />
+<asp:RangeValidator ID="rgvEndDate" runat="server" ControlToValidate="txtdtEndDate" Enabled="false" />
+<asp:TextBox ID="txtBeginSaleEndDate" runat="server" />
+<asp:TextBox ID="txtBeginSaleStartDate" runat="server" />
+<asp:Label ID="lblSaleDate" runat="server" />
+<asp:Label ID="lblTo" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />

@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Include.WaitAndRedirect" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="LabelShowUrl" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,40 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.FrameViewHouse" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtPrice" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:CheckBox ID="chknAdjustFlag" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:CheckBox ID="chkss1" runat="server" />
+<asp:CheckBox ID="chkss2" runat="server" />
+<asp:CheckBox ID="chkss3" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:ImageButton ID="ibtConfirm" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:Image ID="Image5" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Panel ID="Panel2" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<asp:DataGrid ID="dgdRoom" runat="server" />
+<asp:TextBox ID="txtsHouse" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="lblsHouseName" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="lblBuildArea" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="lblsSaleStatusName" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:Label ID="lblTotalPrices" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="lblsHouseTypeName" runat="server" />
+<asp:ImageButton ID="btnPage2" runat="server" />
+<asp:DataGrid ID="Datagrid1" runat="server" />
+<asp:ImageButton ID="ibtReccord" runat="server" />
+<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" Visible="false" />
+</form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.HousePricePlan" %>
+<%@ Register Src="~/CALDETEC/Web/MarketingManage/UCPriceManageLeft.ascx" TagName="UCPriceManageLeft" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblHousePriceTab" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnBuildingRegionID" runat="server" />
+<asp:TextBox ID="txtnBuildingID" runat="server" />
+<asp:TextBox ID="txtnStartType" runat="server" />
+<asp:TextBox ID="txtnTempNo" runat="server" />
+<asp:ImageButton ID="ibtPrevious" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:Label ID="lblActiveFrame" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:Label ID="lblMainFrame" runat="server" />
+<asp:TextBox ID="txtnFixPricePlanID" runat="server" />
+<asp:Label ID="lblStr" runat="server" />
+<uc1:UCPriceManageLeft ID="myUCPriceManageLeft" runat="server" />
+</form>
+</body>
+</html>

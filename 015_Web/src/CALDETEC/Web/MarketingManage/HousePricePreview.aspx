@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.HousePricePreview" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtGo" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnBuildingRegionID" runat="server" />
+<asp:TextBox ID="txtnBuildingID" runat="server" />
+<asp:TextBox ID="txtnStartType" runat="server" />
+<asp:TextBox ID="txtnTempNo" runat="server" />
+<asp:Label ID="lblHousePriceTab" runat="server" />
+<asp:TextBox ID="txtsFixPricePlan" runat="server" />
+<asp:ImageButton ID="ibtPrevious" runat="server" />
+<asp:ImageButton ID="ibtNext" runat="server" />
+<asp:Label ID="lblFixPricePlan" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:DataGrid ID="dgdFixPricePlan" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:RequiredFieldValidator ID="rfvFixPricePlan" runat="server" ControlToValidate="txtsFixPricePlan" />
+<asp:ValidationSummary ID="vdsFixPricePlan" runat="server" />
+</form>
+</body>
+</html>

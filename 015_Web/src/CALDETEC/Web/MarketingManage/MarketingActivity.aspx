@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.MarketingActivity" %>
+<%@ Register Src="~/CALDETEC/Web/MarketingManage/UCMArkrtingActivity.ascx" TagName="UCMArkrtingActivity" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<div id="Div2" runat="server"></div>
+<asp:DataGrid ID="dgdMarketingActivity" runat="server" />
+<div id="Div1" runat="server"></div>
+<uc1:UCMArkrtingActivity ID="myUCMarkrtingActivity" runat="server" />
+<asp:RadioButton ID="rbtCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:RadioButton ID="rbtProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:TextBox ID="txtnEntityID" runat="server" />
+<asp:TextBox ID="txtnEntityType" runat="server" />
+<asp:TextBox ID="txtEntityName" runat="server" />
+<asp:DataGrid ID="dgdCustomerInfo" runat="server" />
+<asp:Panel ID="pnlCustomer" runat="server" />
+<div id="Div3" runat="server"></div>
+<asp:Panel ID="pnlMarkting" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:ImageButton ID="ibtSubmit" runat="server" />
+<uc2:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.MarketingGeneralDiscount" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:LinkButton ID="lbtGeneralDis" runat="server" />
+<asp:LinkButton ID="lbtIdentityDis" runat="server" />
+<asp:LinkButton ID="lbtSalesActDis" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Image ID="imgGeneral" runat="server" />
+<asp:Image ID="imgIdentity" runat="server" />
+<asp:Image ID="imgSalesAct" runat="server" />
+<asp:Label ID="lblPayment" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:TextBox ID="txtPayment" runat="server" />
+<asp:TextBox ID="txtDiscount" runat="server" />
+<asp:TextBox ID="txtnCurProjectID" runat="server" />
+<asp:DataGrid ID="dgdGeneralDis" runat="server" />
+<asp:TextBox ID="txtCurTemplateID" runat="server" />
+<asp:ImageButton ID="ibtConfirm" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+</form>
+</body>
+</html>

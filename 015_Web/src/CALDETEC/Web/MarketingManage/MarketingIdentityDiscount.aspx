@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.MarketingIdentityDiscount" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:LinkButton ID="lbtGeneralDis" runat="server" />
+<asp:LinkButton ID="lbtIdentityDis" runat="server" />
+<asp:LinkButton ID="lbtSalesActDis" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:DataGrid ID="dgdIdentityDis" runat="server" />
+<asp:Label ID="lblIdentity" runat="server" />
+<asp:Image ID="imgGeneral" runat="server" />
+<asp:Image ID="imgIdentity" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:TextBox ID="txtDiscount" runat="server" />
+<asp:Image ID="imgSalesAct" runat="server" />
+<asp:TextBox ID="txtDiscountID" runat="server" />
+<asp:TextBox ID="txtnCurRelationEntityID" runat="server" />
+<asp:TextBox ID="txtType" runat="server" />
+<asp:DropDownList ID="ddlIdentity" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
+<uc1:UCButtonList ID="MyUCButtonList" runat="server" />
+</form>
+</body>
+</html>

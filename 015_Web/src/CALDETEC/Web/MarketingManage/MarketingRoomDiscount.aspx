@@ -1,0 +1,40 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.MarketingRoomDiscount" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:RadioButton ID="rbAllBuilding" runat="server" />
+<asp:RadioButton ID="rbAllPeriod" runat="server" />
+<asp:RadioButton ID="rbAllRegion" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:RadioButton ID="rbtDefault" runat="server" />
+<asp:Table ID="tblSales" runat="server" />
+<asp:TextBox ID="txtnDiscountID" runat="server" />
+<asp:TextBox ID="txtTitle" runat="server" />
+<asp:TextBox ID="txtDiscription" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:TextBox ID="txtDiscount" runat="server" />
+<asp:TextBox ID="txtProdIDlst" runat="server" />
+<asp:Label ID="lblSaveRoomEntity" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:Label ID="lblRegion" runat="server" />
+<asp:Label ID="lblPeriod" runat="server" />
+<asp:Label ID="lblBuilding" runat="server" />
+<asp:Label ID="lblBuildingActiveX" runat="server" />
+<asp:Label ID="lblContent" runat="server" />
+<asp:RadioButton ID="rbAllProject" runat="server" />
+<asp:Button ID="Button1" runat="server" />
+<asp:Panel ID="pnlBuildTable" runat="server" />
+<asp:CheckBoxList ID="cklstProduct" runat="server" />
+<asp:Panel ID="pnlProdTable" runat="server" />
+<asp:TextBox ID="txtNo" runat="server" />
+<asp:TextBox ID="txtROP" runat="server" />
+<asp:TextBox ID="txtnMarkingActivityID" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,65 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.MarketingSalesActDiscount" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:LinkButton ID="lbtGeneralDis" runat="server" />
+<asp:LinkButton ID="lbtIdentityDis" runat="server" />
+<asp:LinkButton ID="lbtSalesActDis" runat="server" />
+<asp:Image ID="imgGeneral" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:Image ID="imgSalesAct" runat="server" />
+<asp:ImageButton ID="ibtAddRoon" runat="server" />
+<asp:ImageButton ID="ibtDelRoom" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<asp:Panel ID="Panel2" runat="server" />
+<asp:Panel ID="Panel3" runat="server" />
+<asp:Image ID="imgIdentity" runat="server" />
+<asp:ImageButton ID="ibtRoom" runat="server" />
+<asp:ImageButton ID="ibtIdentity" runat="server" />
+<asp:ImageButton ID="ibtPayment" runat="server" />
+<asp:CheckBoxList ID="cklstIdentity" runat="server" />
+<asp:CheckBoxList ID="cklstPayment" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtDiscount" runat="server" />
+<asp:TextBox ID="txtnDiscountID" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="vranStartDate" runat="server" ControlToValidate="txtStartDate" Enabled="false" />
+<asp:RangeValidator ID="vranEndDate" runat="server" ControlToValidate="txtEndDate" Enabled="false" />
+<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
+<asp:TextBox ID="txtNewIdenlst" runat="server" />
+<asp:TextBox ID="txtOldIdenlst" runat="server" />
+<asp:TextBox ID="txtIDIdenlst" runat="server" />
+<asp:ImageButton ID="ibtSaveIdenEntity" runat="server" />
+<asp:ImageButton ID="ibtSavePmtEntity" runat="server" />
+<asp:TextBox ID="txtNewPmtlst" runat="server" />
+<asp:TextBox ID="txtOldPmtlst" runat="server" />
+<asp:TextBox ID="txtIDPmtlst" runat="server" />
+<asp:Panel ID="pnlRoom" runat="server" />
+<asp:Panel ID="pnlIden" runat="server" />
+<asp:Panel ID="pnlPayment" runat="server" />
+<asp:DataGrid ID="dgdRoom" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:RadioButton ID="rbUse" runat="server" />
+<asp:RadioButton ID="rbNo" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:DropDownList ID="ddlSalesAct" runat="server" />
+<asp:TextBox ID="txtTitle" runat="server" />
+<asp:TextBox ID="txtReson" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+<asp:DataGrid ID="dgdSalesActDis" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<uc1:UCButtonList ID="MyUCButtonList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.MarketingSaveRoomEntity" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtnDiscountID" runat="server" />
+<asp:TextBox ID="txtHouselst" runat="server" />
+<asp:TextBox ID="txtNo" runat="server" />
+<asp:TextBox ID="txtnMarkingActivityID" runat="server" />
+<asp:TextBox ID="txtSaveOK" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtSaveRoomEntity" runat="server" />
+</form>
+</body>
+</html>

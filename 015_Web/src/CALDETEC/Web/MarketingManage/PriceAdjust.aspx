@@ -1,0 +1,32 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceAdjust" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:TextBox ID="txtPrice" runat="server" />
+<asp:CheckBox ID="chknAdjustFlag" runat="server" />
+<asp:CheckBox ID="chkss1" runat="server" />
+<asp:CheckBox ID="chkss2" runat="server" />
+<asp:CheckBox ID="chkss3" runat="server" />
+<asp:ImageButton ID="ibtConfirm" runat="server" />
+<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" Visible="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:DataGrid ID="dgdHousePrice" runat="server" />
+<asp:ListBox ID="lstProductID" runat="server" />
+<div id="Div1" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceChange" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblBuildingActiveX" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblViewHouse" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceManage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:Label ID="lblActiveFrame" runat="server" />
+<div id="PriceFrame" runat="server"></div>
+<asp:Label ID="lblMainFrame" runat="server" />
+<asp:Label ID="lblListHouse" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtnBuildingID" runat="server" />
+<asp:TextBox ID="txtsIsBack" runat="server" />
+<asp:DropDownList ID="DropDownList1" runat="server" />
+<asp:Label ID="lblFloorPrice" runat="server" />
+</form>
+</body>
+</html>

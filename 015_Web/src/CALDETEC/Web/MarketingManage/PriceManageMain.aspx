@@ -1,0 +1,43 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceManangeMain" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblBasePrice" runat="server" />
+<asp:TextBox ID="txtdlBasePrice" runat="server" />
+<asp:ImageButton ID="ibtPricecalculation" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:Label ID="lblNavigateUrl" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtBuildingID" runat="server" />
+<asp:Panel ID="pnl1" runat="server" />
+<asp:Panel ID="pnl2" runat="server" />
+<asp:DataGrid ID="dgd1" runat="server" />
+<asp:DataGrid ID="dgd2" runat="server" />
+<asp:DataGrid ID="dgd3" runat="server" />
+<asp:DataGrid ID="dgd4" runat="server" />
+<asp:DataGrid ID="dgd5" runat="server" />
+<asp:DataGrid ID="dgd6" runat="server" />
+<asp:Panel ID="pnl6" runat="server" />
+<asp:Panel ID="pnl3" runat="server" />
+<asp:Panel ID="pnl4" runat="server" />
+<asp:Panel ID="pnl5" runat="server" />
+<asp:TextBox ID="txtsdgdName" runat="server" />
+<asp:RequiredFieldValidator ID="rfvBasePrice" runat="server" ControlToValidate="txtdlBasePrice" />
+<asp:RangeValidator ID="rgvBasePrice" runat="server" ControlToValidate="txtdlBasePrice" Enabled="false" />
+<asp:ValidationSummary ID="vdsPriceMannage" runat="server" />
+<asp:RequiredFieldValidator ID="rfvBuildingID" runat="server" ControlToValidate="txtBuildingID" />
+<asp:RangeValidator ID="rgvbuildingID" runat="server" Visible="false" />
+<asp:TextBox ID="txtnFixPriceFactorGroupID" runat="server" />
+<asp:TextBox ID="txtnMaxFloorGroupID" runat="server" />
+<asp:RadioButtonList ID="rblSetMode1" runat="server" />
+<asp:RadioButtonList ID="rblSetMode2" runat="server" />
+<asp:RadioButtonList ID="rblSetMode3" runat="server" />
+<asp:RadioButtonList ID="rblSetMode4" runat="server" />
+<asp:RadioButtonList ID="rblSetMode5" runat="server" />
+<asp:RadioButtonList ID="rblSetMode6" runat="server" />
+<div id="DivPriceMng" runat="server"></div>
+</form>
+</body>
+</html>

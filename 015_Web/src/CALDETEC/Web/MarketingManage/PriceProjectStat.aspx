@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceProjectStat" %>
+<%@ Register Src="~/CALDETEC/Web/MarketingManage/UCPriceManageLeft.ascx" TagName="UCPriceManageLeft" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdHousePrice" runat="server" />
+<asp:LinkButton ID="lbtHouseType" runat="server" />
+<asp:LinkButton ID="lbtFaceTo" runat="server" />
+<asp:LinkButton ID="lbtBuildingType" runat="server" />
+<asp:LinkButton ID="lbtBuildArea" runat="server" />
+<asp:TextBox ID="txtnFixPricePlanID" runat="server" />
+<asp:TextBox ID="txtnBuildingID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnStartType" runat="server" />
+<div id="Div2" runat="server"></div>
+<uc1:UCPriceManageLeft ID="myUCPriceManageLeft" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,64 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.QuestionnaireCreate" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblBusinessType" runat="server" />
+<asp:DropDownList ID="ddlBusinessType" runat="server" />
+<asp:Label ID="lblCreateDateRange" runat="server" />
+<asp:Label ID="lblCreateDateStart" runat="server" />
+<asp:Label ID="lblCreateDateEnd" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ValidationSummary ID="vds" runat="server" />
+<asp:TextBox ID="txtBusinessType" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:ImageButton ID="ibtInsert" runat="server" />
+<asp:ImageButton ID="ibtModify" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:HyperLink ID="hplQuestionnaireManage" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:TextBox ID="txtCreateDateStart" runat="server" />
+<asp:TextBox ID="txtCreateDateEnd" runat="server" />
+<asp:Panel ID="pnlQustion" runat="server" />
+<asp:TextBox ID="txtnQuestionSheetID" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:Label ID="lblQuestionText" runat="server" />
+<asp:TextBox ID="txtSheetSubject" runat="server" />
+<asp:RequiredFieldValidator ID="rfvQuextionText" runat="server" Visible="false" />
+<asp:Label ID="lblDateCreate" runat="server" />
+<asp:TextBox ID="txtDateCreate" runat="server" />
+<asp:RangeValidator ID="rgvCreateDate" runat="server" Visible="false" />
+<asp:Label ID="lblDefaultUsing" runat="server" />
+<asp:CheckBox ID="chkDefaultUsing" runat="server" />
+<asp:Label ID="lblDescription" runat="server" />
+<asp:TextBox ID="txtDescription" runat="server" />
+<asp:Panel ID="pnlAnswerOption" runat="server" />
+<asp:DataGrid ID="dgdQuestion" runat="server" />
+<asp:LinkButton ID="lbtInsert" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:Panel ID="pnlQuestionSelect" runat="server" />
+<asp:DataGrid ID="dgdQuestionSelect" runat="server" />
+<asp:ImageButton ID="ibtQuerySubmit" runat="server" />
+<div id="Div3" runat="server"></div>
+<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:RadioButtonList ID="rblQuestion" runat="server" />
+<asp:Label ID="labQuestionKind" runat="server" />
+<asp:DropDownList ID="ddlQuestionKind" runat="server" />
+<asp:Label ID="labQuestionType" runat="server" />
+<asp:DropDownList ID="ddlQuestionType" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:ImageButton ID="ibtSearchQuestion" runat="server" />
+<asp:TextBox ID="txtStartDatetime" runat="server" />
+<asp:TextBox ID="txtEndDatetime" runat="server" />
+<asp:DataGrid ID="dgdQuestionSheet" runat="server" />
+</form>
+</body>
+</html>

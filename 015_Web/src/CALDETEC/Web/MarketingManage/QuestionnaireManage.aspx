@@ -1,0 +1,52 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.QuestionnaireManage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtInsert" runat="server" />
+<asp:ImageButton ID="ibtCopy" runat="server" />
+<asp:ImageButton ID="ibtModify" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:Label ID="lblBusinessType" runat="server" />
+<asp:Label ID="lblQuestionType" runat="server" />
+<asp:TextBox ID="txtCreateDateStart" runat="server" />
+<asp:TextBox ID="txtCreateDateEnd" runat="server" />
+<asp:DropDownList ID="ddlBusinessType" runat="server" />
+<asp:DropDownList ID="ddlQuestionType" runat="server" />
+<asp:Label ID="lblCreateDateStart" runat="server" />
+<asp:Label ID="lblCreateDateEnd" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:DataGrid ID="dgdQuestions" runat="server" />
+<asp:ValidationSummary ID="vds" runat="server" />
+<asp:TextBox ID="txtnQuestionID" runat="server" />
+<asp:Label ID="lblQuestionText" runat="server" />
+<asp:Label ID="lblCreateDateRange" runat="server" />
+<asp:Label ID="lblCreateDate" runat="server" />
+<asp:TextBox ID="txtQuestionType" runat="server" />
+<asp:TextBox ID="txtBusinessType" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:Label ID="lblOrderNo" runat="server" />
+<asp:TextBox ID="txtOrderNo" runat="server" />
+<asp:TextBox ID="txtCreateDate" runat="server" />
+<asp:TextBox ID="txtQuextionText" runat="server" />
+<asp:Panel ID="pnlQustion" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:DataGrid ID="dgdAnswerOption" runat="server" />
+<asp:LinkButton ID="lbtInsert" runat="server" />
+<asp:CheckBox ID="chkData" runat="server" />
+<asp:TextBox ID="txtsOptionText" runat="server" />
+<asp:RequiredFieldValidator ID="rfvOptionText" runat="server" ControlToValidate="txtsOptionText" />
+<asp:RequiredFieldValidator ID="rfvQuextionText" runat="server" ControlToValidate="txtQuextionText" />
+<asp:RangeValidator ID="rgvOrderNO" runat="server" ControlToValidate="txtOrderNo" Enabled="false" />
+<asp:RangeValidator ID="rgvCreateDate" runat="server" ControlToValidate="txtCreateDate" Enabled="false" />
+<asp:Panel ID="pnlAnswerOption" runat="server" />
+<asp:HyperLink ID="hplQuestionnaireCreate" runat="server" />
+<asp:RadioButtonList ID="rblQuestion" runat="server" />
+<div id="Div2" runat="server"></div>
+</form>
+</body>
+</html>

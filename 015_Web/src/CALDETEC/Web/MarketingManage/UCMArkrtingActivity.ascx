@@ -1,0 +1,42 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.UCMArkrtingActivity" %>
+<asp:Label ID="lblMarkingActivityTopic" runat="server" />
+<asp:Label ID="lblMarkingActivityTypeID" runat="server" />
+<asp:DropDownList ID="ddlMarkingActivityTypeID" runat="server" />
+<asp:TextBox ID="txtsAttendDepartment" runat="server" />
+<asp:TextBox ID="txtsMarkingActivityTopic" runat="server" />
+<asp:TextBox ID="txtdtBeginDate" runat="server" />
+<asp:TextBox ID="txtdtEndDate" runat="server" />
+<asp:TextBox ID="txtdlBudgetCost" runat="server" />
+<asp:TextBox ID="txtnEffectDays" runat="server" />
+<asp:Label ID="lblAttendDescription" runat="server" />
+<asp:TextBox ID="txtsAttendDescription" runat="server" />
+<asp:Label ID="lbldtBeginDate" runat="server" />
+<asp:Label ID="lbldtEndDate" runat="server" />
+<asp:Label ID="lblnEffectDays" runat="server" />
+<asp:Label ID="lblAttendDepartment" runat="server" />
+<asp:Label ID="lblDescription" runat="server" />
+<asp:Panel ID="pnlMakting" runat="server" />
+<asp:TextBox ID="txtsDescription" runat="server" />
+<asp:RequiredFieldValidator ID="revsMarkingActivityTopic" runat="server" ControlToValidate="txtsMarkingActivityTopic" />
+<asp:RangeValidator ID="rgvBeginDate" runat="server" ControlToValidate="txtdtBeginDate" Enabled="false" />
+<asp:RangeValidator ID="rgvEndDate" runat="server" ControlToValidate="txtdtEndDate" Enabled="false" />
+<asp:RangeValidator ID="rgvBudgetCost" runat="server" ControlToValidate="txtdlBudgetCost" Enabled="false" />
+<asp:ValidationSummary ID="vdsMarkerting" runat="server" />
+<asp:Label ID="lblActivityCost" runat="server" />
+<asp:TextBox ID="txtdlActivityCost" runat="server" />
+<asp:RangeValidator ID="rgvActivityCost" runat="server" ControlToValidate="txtdlActivityCost" Enabled="false" />
+<asp:RangeValidator ID="rgvEffectDays" runat="server" ControlToValidate="txtnEffectDays" Enabled="false" />
+<asp:Label ID="lblEntittyName" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:TextBox ID="txtnMarkingActivityID" runat="server" />
+<asp:TextBox ID="txtnEntityID" runat="server" />
+<asp:TextBox ID="txtnEntityName" runat="server" />
+<asp:TextBox ID="txtnEntityType" runat="server" />
+<asp:Label ID="lblBudgetCost" runat="server" />
+<asp:Label ID="lblsCustomerIDSerial" runat="server" />
+<asp:TextBox ID="txtsCustomerIDSerial" runat="server" />
+<asp:TextBox ID="txtsCustomerJoinStatus" runat="server" />
+<asp:LinkButton ID="lbtSelectCustomer" runat="server" />
+<asp:TextBox ID="txtsCustomerNameSerial" runat="server" />
+<asp:TextBox ID="txtsCharacterDescript" runat="server" />
+<asp:TextBox ID="txtnAllotTypeID" runat="server" />

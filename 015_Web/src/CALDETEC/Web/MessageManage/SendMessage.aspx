@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MessageManage.SendMessage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtSendTime" runat="server" />
+<asp:Panel ID="pnlSendTime" runat="server" />
+<asp:RadioButtonList ID="rbtSendTime" runat="server" />
+<asp:DropDownList ID="ddlNoteType" runat="server" />
+<asp:ImageButton ID="ibtDelCust" runat="server" />
+<asp:ImageButton ID="ibtAddCust" runat="server" />
+<asp:DataGrid ID="dgdCustomerInfo" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:TextBox ID="txtnCurProjectID" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:TextBox ID="txtNoteContent" runat="server" />
+</form>
+</body>
+</html>

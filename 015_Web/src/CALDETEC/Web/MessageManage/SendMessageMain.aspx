@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MessageManage.SendMessageMain" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtScript" runat="server" />
+<div id="divList" runat="server"></div>
+<asp:Label ID="lblList" runat="server" />
+</form>
+</body>
+</html>

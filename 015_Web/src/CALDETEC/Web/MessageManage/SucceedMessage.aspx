@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MessageManage.SucceedMessage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtMobile" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server" />
+<asp:TextBox ID="txtSendBegin" runat="server" />
+<asp:TextBox ID="txtSendEnd" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:DataGrid ID="dgdSucceedMessage" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:TextBox ID="txtName" runat="server" />
+</form>
+</body>
+</html>

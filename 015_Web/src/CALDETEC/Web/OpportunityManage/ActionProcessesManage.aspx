@@ -1,0 +1,49 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.ActionProcessesManage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblsFeedbackMind" runat="server" />
+<asp:TextBox ID="txtsFeedbackMind" runat="server" />
+<asp:Label ID="lbldlSubjectiveRate" runat="server" />
+<asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
+<asp:Label ID="lblnPhaseStatus" runat="server" />
+<asp:DataGrid ID="dgdCustomerAct" runat="server" />
+<asp:TextBox ID="txtStatus" runat="server" />
+<asp:Button ID="btnCancel" runat="server" />
+<asp:DropDownList ID="ddlPhaseID" runat="server" />
+<asp:TextBox ID="Textbox5" runat="server" />
+<asp:Label ID="lblTitle" runat="server" />
+<asp:Table ID="tblComment" runat="server" />
+<asp:ImageButton ID="ibtMantance" runat="server" />
+<asp:ImageButton ID="ibtConfirm" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:RadioButton ID="rbtContinue" runat="server" />
+<asp:RadioButton ID="rbtFinished" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RegularExpressionValidator ID="revSubrate" runat="server" Visible="false" />
+<asp:Label ID="lblSuceed" runat="server" />
+<asp:RadioButton ID="rbSucno" runat="server" />
+<asp:RadioButton ID="rbSuced" runat="server" />
+<asp:Button ID="Button1" runat="server" />
+<asp:HyperLink ID="lbtReturn" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:RadioButton ID="rbtprsno" runat="server" />
+<asp:RadioButton ID="rbtprssuc" runat="server" />
+<asp:TextBox ID="txtnActionProcessID" runat="server" />
+<asp:TextBox ID="txtCurProjectID" runat="server" />
+<asp:TextBox ID="txtO2CID" runat="server" />
+<asp:TextBox ID="txtGroupID" runat="server" />
+<asp:TextBox ID="txtCustomerID" runat="server" />
+<asp:TextBox ID="txtCurGroupID" runat="server" />
+<asp:TextBox ID="txtCurURL" runat="server" />
+<asp:TextBox ID="txtOldURL" runat="server" />
+<asp:TextBox ID="txtSumUp" runat="server" />
+<asp:ImageButton ID="ibtSaveSumup" runat="server" />
+<asp:Label ID="lblSumup" runat="server" />
+<asp:RadioButtonList ID="RblGroupState" runat="server" />
+<asp:DataGrid ID="dgdActProcess" runat="server" />
+<asp:Button ID="Button2" runat="server" />
+</form>
+</body>
+</html>

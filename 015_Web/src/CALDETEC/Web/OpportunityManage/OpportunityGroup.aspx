@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityGroup" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="template" runat="server">
+<asp:TextBox ID="TextBox1" runat="server" />
+<asp:RadioButtonList ID="rblSearchKey" runat="server" />
+<asp:DataGrid ID="DataGrid2" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:Panel ID="Panel2" runat="server" />
+<asp:DataGrid ID="DataGrid1" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<asp:ImageButton ID="btnAppend" runat="server" />
+<asp:DataList ID="listGroup" runat="server" />
+<asp:LinkButton ID="lbtOpportunityPhaseManager" runat="server" />
+</form>
+</body>
+</html>

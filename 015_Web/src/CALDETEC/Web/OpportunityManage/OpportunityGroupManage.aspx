@@ -1,0 +1,79 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityGroupManage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Image ID="Image5" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:Panel ID="pnlGroupData" runat="server" />
+<asp:Panel ID="pnlGroupCust" runat="server" />
+<asp:Panel ID="pnlGroupAct" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:Label ID="lblsGroupName" runat="server" />
+<asp:TextBox ID="txtsGroupName" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:Label ID="lblMarketAct" runat="server" />
+<asp:DropDownList ID="ddlMarketing" runat="server" />
+<asp:Label ID="lbldtPlanBeginDate" runat="server" />
+<asp:TextBox ID="txtdtPlanBeginDate" runat="server" />
+<asp:Label ID="lbldtPlanFinishDate" runat="server" />
+<asp:TextBox ID="txtdtPlanFinishDate" runat="server" />
+<asp:Label ID="lblsGroupDescription" runat="server" />
+<asp:TextBox ID="txtsGroupDescription" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:TextBox ID="txtnFinishStatus" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtsCustDescription" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:TextBox ID="txtsGroupSumUP" runat="server" />
+<asp:DataGrid ID="dgdGroupCust" runat="server" />
+<asp:ImageButton ID="ibtCustomerData2" runat="server" />
+<asp:ImageButton ID="ibtCustomerConnection2" runat="server" />
+<asp:ImageButton ID="ibtCustomerEvent2" runat="server" />
+<asp:ImageButton ID="ibtCustomerAction2" runat="server" />
+<asp:ImageButton ID="ibtCustomerFamily2" runat="server" />
+<asp:ImageButton ID="ibtCustomerProfession2" runat="server" />
+<asp:ImageButton ID="ibtCustomerCognition2" runat="server" />
+<asp:ImageButton ID="ibtCustomerPurchase2" runat="server" />
+<asp:ImageButton ID="ibtCustomerQuestionnaire2" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpportunityInfo2" runat="server" />
+<asp:ImageButton ID="ibtElse" runat="server" />
+<asp:Label ID="lblListFrame2" runat="server" />
+<asp:ImageButton ID="ibtAddCust" runat="server" />
+<asp:ImageButton ID="ibtDelCust" runat="server" />
+<asp:DataGrid ID="dgdOpptAction" runat="server" />
+<asp:TextBox ID="txtnCurUserID" runat="server" />
+<asp:TextBox ID="txtnCurDependID" runat="server" />
+<asp:TextBox ID="txtnCurCompanyID" runat="server" />
+<asp:TextBox ID="txtnCurProjectID" runat="server" />
+<asp:TextBox ID="txtnGroupID" runat="server" />
+<asp:TextBox ID="txtCurURL" runat="server" />
+<asp:TextBox ID="txtOldURL" runat="server" />
+<asp:TextBox ID="txtnPageType" runat="server" />
+<asp:TextBox ID="txtnTemplateID" runat="server" />
+<asp:ImageButton ID="btnPage2" runat="server" />
+<asp:ImageButton ID="btnPage3" runat="server" />
+<asp:ImageButton ID="btnPage4" runat="server" />
+<asp:ListBox ID="lstCust" runat="server" />
+<asp:RequiredFieldValidator ID="rfvActionName" runat="server" Visible="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:ListBox ID="lstAct" runat="server" />
+<asp:TextBox ID="txtnCustomerID" runat="server" />
+<asp:TextBox ID="txtnCurCustID" runat="server" />
+<asp:LinkButton ID="lnkPageGroupData" runat="server" />
+<asp:LinkButton ID="lnkPageGroupCust" runat="server" />
+<asp:LinkButton ID="lnkPageGroupAct" runat="server" />
+<asp:TextBox ID="txtQryStatus" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:TextBox ID="txtReturnType" runat="server" />
+<asp:LinkButton ID="lnkbtnGroup" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:CheckBox ID="chkMarketAct" runat="server" />
+<asp:TextBox ID="txtsCurNo" runat="server" />
+<asp:TextBox ID="txtSpell2" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,62 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityGroupPress" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtnActionProcessID" runat="server" />
+<asp:TextBox ID="txtCurProjectID" runat="server" />
+<asp:TextBox ID="txtO2CID" runat="server" />
+<asp:TextBox ID="txtGroupID" runat="server" />
+<asp:TextBox ID="txtCustomerID" runat="server" />
+<asp:TextBox ID="txtCurGroupID" runat="server" />
+<asp:TextBox ID="txtCurURL" runat="server" />
+<asp:TextBox ID="txtOldURL" runat="server" />
+<asp:DataGrid ID="dgdActProcess" runat="server" />
+<asp:Label ID="lbldlSubjectiveRate" runat="server" />
+<asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
+<asp:RegularExpressionValidator ID="revSubrate" runat="server" Visible="false" />
+<asp:Label ID="lblnPhaseStatus" runat="server" />
+<asp:DropDownList ID="ddlPhaseID" runat="server" />
+<asp:Label ID="lblTitle" runat="server" />
+<asp:Table ID="tblComment" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:ImageButton ID="ibtMantance" runat="server" />
+<asp:Label ID="lblsFeedbackMind" runat="server" />
+<asp:TextBox ID="txtsFeedbackMind" runat="server" />
+<asp:Label ID="lblSuceed" runat="server" />
+<asp:RadioButton ID="rbSucno" runat="server" />
+<asp:RadioButton ID="rbSuced" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:RadioButton ID="rbtContinue" runat="server" />
+<asp:RadioButton ID="rbtFinished" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:RadioButton ID="rbtprsno" runat="server" />
+<asp:RadioButton ID="rbtprssuc" runat="server" />
+<asp:ImageButton ID="ibtConfirm" runat="server" />
+<asp:Panel ID="pnlGroupCust" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Panel ID="pnlGroupData" runat="server" />
+<asp:ImageButton ID="ibtCustomerData" runat="server" />
+<asp:ImageButton ID="ibtCustomerConnection" runat="server" />
+<asp:ImageButton ID="ibtCustomerEvent" runat="server" />
+<asp:ImageButton ID="ibtCustomerAction" runat="server" />
+<asp:ImageButton ID="ibtCustomerFamily" runat="server" />
+<asp:ImageButton ID="ibtCustomerProfession" runat="server" />
+<asp:ImageButton ID="ibtCustomerCognition" runat="server" />
+<asp:ImageButton ID="ibtCustomerPurchase" runat="server" />
+<asp:ImageButton ID="ibtCustomerQuestionnaire" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpportunityInfo" runat="server" />
+<asp:ImageButton ID="ibtElse" runat="server" />
+<asp:Label ID="lblListFrame" runat="server" />
+<asp:TextBox ID="txtnCurCompanyID" runat="server" />
+<asp:TextBox ID="txtnCurProjectID" runat="server" />
+<asp:TextBox ID="txtnCurCustID" runat="server" />
+<asp:ImageButton ID="ibtProcess" runat="server" />
+<asp:ImageButton ID="ibtCust" runat="server" />
+<asp:Panel ID="pnlButton" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:TextBox ID="txtsCurNo" runat="server" />
+<asp:DataGrid ID="dgdCustomerAct" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,66 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityManage" %>
+<%@ Register Src="~/CALDETEC/Web/OpportunityManage/CustomerEvaluateCtrl.ascx" TagName="CustomerEvaluateCtrl" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:RadioButtonList ID="RblSearch" runat="server" />
+<asp:DataGrid ID="DataGrid1" runat="server" />
+<asp:Image ID="Image5" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:Panel ID="PanPage11" runat="server" />
+<asp:Panel ID="Panel2" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Panel ID="Panel4" runat="server" />
+<asp:Panel ID="Panel6" runat="server" />
+<asp:Panel ID="Panel7" runat="server" />
+<asp:Panel ID="PanPage1" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:ImageButton ID="btnPage2" runat="server" />
+<asp:Panel ID="PanPage21" runat="server" />
+<asp:ImageButton ID="btnPage3" runat="server" />
+<asp:Panel ID="PanPage31" runat="server" />
+<asp:ImageButton ID="btnPage4" runat="server" />
+<asp:Panel ID="PanPage2" runat="server" />
+<asp:Panel ID="PanPage3" runat="server" />
+<asp:Panel ID="PanPage4" runat="server" />
+<asp:DataGrid ID="dtgAction" runat="server" />
+<asp:Label ID="LabDownNum" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="LabNoChange" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="LabUpnum" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtsGroupSumUP" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:TextBox ID="txtsCustDescription" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:TextBox ID="txtsGroupDescription" runat="server" />
+<asp:Label ID="lblsGroupDescription" runat="server" />
+<asp:TextBox ID="txtdtPlanFinishDate" runat="server" />
+<asp:Label ID="lbldtPlanFinishDate" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:TextBox ID="txtdtPlanBeginDate" runat="server" />
+<asp:Label ID="lbldtPlanBeginDate" runat="server" />
+<asp:DropDownList ID="ddlMarketing" runat="server" />
+<asp:Label ID="lblMarketAct" runat="server" />
+<asp:TextBox ID="txtsGroupName" runat="server" />
+<asp:Label ID="lblsGroupName" runat="server" />
+<asp:ImageButton ID="ibtElse" runat="server" />
+<asp:Label ID="lblListFrame2" runat="server" />
+<asp:DataGrid ID="dgdGroupCust" runat="server" />
+<uc1:CustomerEvaluateCtrl ID="UserCtrl" runat="server" />
+<asp:ImageButton ID="ibtCustomerConnection2" runat="server" />
+<asp:ImageButton ID="ibtCustomerEvent2" runat="server" />
+<asp:ImageButton ID="ibtCustomerData2" runat="server" />
+<asp:ImageButton ID="ibtCustomerAction2" runat="server" />
+<asp:ImageButton ID="ibtCustomerFamily2" runat="server" />
+<asp:ImageButton ID="ibtCustomerProfession2" runat="server" />
+<asp:ImageButton ID="ibtCustomerCognition2" runat="server" />
+<asp:ImageButton ID="ibtCustomerPurchase2" runat="server" />
+<asp:ImageButton ID="ibtCustomerQuestionnaire2" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpportunityInfo2" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,40 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityPhasesManage" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtnOpportunityPhaseID" runat="server" />
+<asp:TextBox ID="txtsPhaseName" runat="server" />
+<asp:TextBox ID="txtnPhaseOrder" runat="server" />
+<asp:TextBox ID="txtdlPhaseRate" runat="server" />
+<asp:TextBox ID="txtsPhaseDescription" runat="server" />
+<asp:TextBox ID="txtsStatus" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnUserID" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnOperator" runat="server" />
+<uc1:UCButtonList ID="MyUCButtonList" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:TextBox ID="txtdtCreateDate" runat="server" />
+<asp:TextBox ID="txtnActivityStatus" runat="server" />
+<asp:TextBox ID="txtnCurProjectID" runat="server" />
+<asp:Label ID="Label21" runat="server" />
+<asp:Label ID="lblsPhaseName" runat="server" />
+<asp:Label ID="lbldlPhaseRate" runat="server" />
+<asp:Table ID="tblComment" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:RegularExpressionValidator ID="revSubrate" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="vreqPhaseName" runat="server" ControlToValidate="txtsPhaseName" />
+<asp:TextBox ID="txtOldURL" runat="server" />
+<asp:TextBox ID="txtCurURL" runat="server" />
+<asp:RangeValidator ID="vrngPhaseRate" runat="server" ControlToValidate="txtdlPhaseRate" Enabled="false" />
+<asp:Image ID="Image5" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:DataGrid ID="dgdOpportunity" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ParameterSetting.CustomerInfoParameter" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdCustomerMaintain" runat="server" />
+<asp:TextBox ID="txtsName" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:TextBox ID="txtsParameterCaption" runat="server" />
+<asp:TextBox ID="txtsParameterValue" runat="server" />
+<asp:TextBox ID="txtsStatus" runat="server" />
+<asp:DropDownList ID="ddlCustomerInfo" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ParameterSetting.MarketingManageParameter" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdParameter" runat="server" />
+<asp:TextBox ID="txtParameterName" runat="server" />
+<asp:TextBox ID="txtParameterValue" runat="server" />
+<asp:TextBox ID="txtModule" runat="server" />
+<asp:TextBox ID="txtnID" runat="server" />
+<asp:TextBox ID="txtsName" runat="server" />
+<asp:DropDownList ID="ddlParameter" runat="server" />
+<asp:TextBox ID="txtSatus" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

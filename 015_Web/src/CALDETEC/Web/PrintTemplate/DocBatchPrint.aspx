@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocBatchPrint" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtLink" runat="server" />
+<asp:Label ID="lblSHow" runat="server" />
+<asp:HyperLink ID="lnkDownload" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocPrintOne" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="ddlDocType" runat="server" />
+<asp:DropDownList ID="ddlDocType1" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:TextBox ID="txtLink" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocumentBatchPrint" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtLink" runat="server" />
+<asp:Label ID="lblSHow" runat="server" />
+<asp:LinkButton ID="btnDownload" runat="server" />
+</form>
+</body>
+</html>

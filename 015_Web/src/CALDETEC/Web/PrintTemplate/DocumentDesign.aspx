@@ -1,0 +1,69 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocumentDesign" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Button ID="btnSelectPic" runat="server" />
+<asp:ImageButton ID="btnSaveLocation" runat="server" />
+<asp:ImageButton ID="btnChoose" runat="server" />
+<asp:DataGrid ID="dgFieldList" runat="server" />
+<asp:DataGrid ID="dgField" runat="server" />
+<asp:DataGrid ID="dgPage" runat="server" />
+<asp:CheckBox ID="fixedchkTableField" runat="server" />
+<asp:TextBox ID="fixedDocType" runat="server" />
+<asp:Image ID="fixedimgBack" runat="server" />
+<asp:Panel ID="pnlTemplate" runat="server" />
+<asp:TextBox ID="fixedtxtHeight" runat="server" />
+<asp:TextBox ID="fixedtxtLeft" runat="server" />
+<asp:TextBox ID="fixedtxtPage" runat="server" />
+<asp:TextBox ID="fixedtxtProperty" runat="server" />
+<asp:TextBox ID="fixedtxtTop" runat="server" />
+<asp:TextBox ID="fixedtxtWidth" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtControlDelete" runat="server" />
+<asp:ImageButton ID="ibtControlCancel" runat="server" />
+<asp:ImageButton ID="ibtControlInsert" runat="server" />
+<asp:ImageButton ID="ibtControlSave" runat="server" />
+<asp:ImageButton ID="ibtControlUpdate" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:ImageButton ID="ibtInsert" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtUpdate" runat="server" />
+<asp:Image ID="ImagePreview" runat="server" />
+<asp:ImageButton ID="ImageButton3" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:Label ID="Label11" runat="server" />
+<asp:Label ID="Label12" runat="server" />
+<asp:Label ID="Label13" runat="server" />
+<asp:Label ID="Label14" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:ListBox ID="lbFiles" runat="server" />
+<asp:Panel ID="pnlfile" runat="server" />
+<asp:RangeValidator ID="RangeValidator3" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator4" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator5" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator6" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator7" runat="server" Visible="false" />
+<asp:TextBox ID="txtControlEditStatus" runat="server" />
+<asp:TextBox ID="txtLeftMargin" runat="server" />
+<asp:TextBox ID="txtBack" runat="server" />
+<asp:TextBox ID="txtCurrentObject" runat="server" />
+<asp:TextBox ID="txtDefault" runat="server" />
+<asp:TextBox ID="txtEditStatus" runat="server" />
+<asp:TextBox ID="txtPageNum" runat="server" />
+<asp:TextBox ID="txtTopMargin" runat="server" />
+<asp:CheckBox ID="chkTextBox" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary5" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocumentList" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgProject" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:DropDownList ID="ddlDataSource" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:TextBox ID="txtDocName" runat="server" />
+<asp:Label ID="lable" runat="server" />
+<asp:DataGrid ID="dgDocumentType" runat="server" />
+<asp:TextBox ID="txtStatus" runat="server" />
+<asp:DropDownList ID="ddlPrintType" runat="server" />
+<uc1:UCButtonList ID="UCDocList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,10 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocumentPrint" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Panel ID="pnlDoc" runat="server" />
+<asp:TextBox ID="txtLink" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,51 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocumentSet" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Panel ID="pnlTemplate" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary5" runat="server" />
+<asp:TextBox ID="fixedtxtProperty" runat="server" />
+<asp:Label ID="Label14" runat="server" />
+<asp:DataGrid ID="dgField" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:TextBox ID="txtDefault" runat="server" />
+<asp:CheckBox ID="fixedchkTableField" runat="server" />
+<asp:CheckBox ID="chkTextBox" runat="server" />
+<asp:ImageButton ID="ibtControlInsert" runat="server" />
+<asp:ImageButton ID="ibtControlUpdate" runat="server" />
+<asp:ImageButton ID="ibtControlDelete" runat="server" />
+<asp:ImageButton ID="ibtControlSave" runat="server" />
+<asp:ImageButton ID="ibtControlCancel" runat="server" />
+<asp:DataGrid ID="dgFieldList" runat="server" />
+<asp:TextBox ID="fixedDocType" runat="server" />
+<asp:TextBox ID="fixedtxtPage" runat="server" />
+<asp:TextBox ID="txtEditStatus" runat="server" />
+<asp:TextBox ID="txtControlEditStatus" runat="server" />
+<asp:TextBox ID="txtCurrentObject" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:ImageButton ID="ibtUpdate" runat="server" />
+<asp:ImageButton ID="ibtInsert" runat="server" />
+<asp:TextBox ID="txtTopMargin" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:TextBox ID="txtLeftMargin" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:TextBox ID="txtPageNum" runat="server" />
+<asp:Label ID="Label12" runat="server" />
+<asp:Label ID="Label13" runat="server" />
+<asp:DataGrid ID="dgPage" runat="server" />
+<asp:LinkButton ID="lbtUpLoad" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:ImageButton ID="ibtUpPic" runat="server" />
+<asp:ImageButton ID="ibtCnlPic" runat="server" />
+<asp:Panel ID="pnlSelPic" runat="server" />
+<asp:TextBox ID="txtFilePath" runat="server" />
+<asp:TextBox ID="txtField" runat="server" />
+<asp:TextBox ID="txtWordField" runat="server" />
+<asp:TextBox ID="txtLocation" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,107 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProcessContractOperate" %>
+<%@ Register Src="~/CALDETEC/Web/UCSalesFlow.ascx" TagName="UCSalesFlow" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblHouse" runat="server" />
+<asp:Panel ID="pnlCustomer" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:RadioButtonList ID="rblCustomerName" runat="server" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Image ID="Image4" runat="server" />
+<asp:Panel ID="pnlHouseData" runat="server" />
+<asp:Label ID="txtHouseType" runat="server" />
+<asp:Label ID="txtBuildArea" runat="server" />
+<asp:Label ID="txtUnitPrice" runat="server" />
+<asp:Label ID="txtGardenArea" runat="server" />
+<asp:Label ID="txtTotalPrices" runat="server" />
+<asp:Label ID="txtUseArea" runat="server" />
+<asp:Label ID="txtPublicArea" runat="server" />
+<asp:Panel ID="pnlCustomerData" runat="server" />
+<asp:Panel ID="pnlContractData" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:Panel ID="pnlProcessData" runat="server" />
+<asp:Label ID="lblHouseName" runat="server" />
+<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
+<asp:LinkButton ID="lbtSelectCustomer" runat="server" />
+<asp:LinkButton ID="lbtStart" runat="server" />
+<asp:LinkButton ID="lbtAdjuestProcess" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="lblSaleDate" runat="server" />
+<asp:Label ID="lblPaymentName" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:Label ID="lblSaleUnitPrice" runat="server" />
+<asp:Label ID="lblSaleTotalPrice" runat="server" />
+<asp:Label ID="lblSaleArea" runat="server" />
+<asp:Label ID="lblMorg" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="lblShowIframe" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:Label ID="lblMorgatPrecent" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:DropDownList ID="ddlCustomerSex" runat="server" />
+<asp:TextBox ID="txtFirstPhone" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:Panel ID="pnlPublic" runat="server" />
+<asp:TextBox ID="txtNameSpell_com" runat="server" />
+<asp:TextBox ID="txtIncorporator_com" runat="server" />
+<asp:TextBox ID="txtName_com" runat="server" />
+<asp:TextBox ID="txtCountry_com" runat="server" />
+<asp:TextBox ID="txtRegisterTime_com" runat="server" />
+<asp:TextBox ID="txtType_Com" runat="server" />
+<asp:TextBox ID="txtRegisterAddress_com" runat="server" />
+<asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
+<asp:TextBox ID="txtMobile_com" runat="server" />
+<asp:TextBox ID="txtIDName_Com" runat="server" />
+<asp:TextBox ID="txtIDCode_Com" runat="server" />
+<asp:Panel ID="pnlCompany" runat="server" />
+<asp:TextBox ID="txtNameSpell" runat="server" />
+<asp:TextBox ID="txtCountry" runat="server" />
+<asp:TextBox ID="txtResidence" runat="server" />
+<asp:TextBox ID="txtBirth" runat="server" />
+<asp:TextBox ID="txtGraduate" runat="server" />
+<asp:TextBox ID="txtRegisterTime" runat="server" />
+<asp:TextBox ID="txtIDName" runat="server" />
+<asp:TextBox ID="txtIDCode" runat="server" />
+<asp:TextBox ID="txtIDName2" runat="server" />
+<asp:TextBox ID="txtIDCode2" runat="server" />
+<asp:TextBox ID="txtTel" runat="server" />
+<asp:TextBox ID="txtCompanyName" runat="server" />
+<asp:TextBox ID="txtMobile" runat="server" />
+<asp:TextBox ID="txtRegisterAddress" runat="server" />
+<asp:Panel ID="pnlPersonal" runat="server" />
+<asp:Label ID="lblSubNo" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:ImageButton ID="ibtPark_fitment" runat="server" />
+<asp:Panel ID="pnlPark_Fitment" runat="server" />
+<asp:Label ID="txtBuildArea1" runat="server" />
+<asp:Label ID="txtPublicArea1" runat="server" />
+<asp:Label ID="txtUseArea1" runat="server" />
+<asp:Label ID="txtClosed" runat="server" />
+<asp:Label ID="txtHouseName" runat="server" />
+<asp:DataGrid ID="dgdParking" runat="server" />
+<asp:ImageButton ID="ibtAddParking" runat="server" />
+<asp:ImageButton ID="ibtDelParking" runat="server" />
+<asp:DropDownList ID="dgdFitment" runat="server" />
+<asp:TextBox ID="txtFitmentMenoy" runat="server" />
+<asp:CheckBox ID="cboFitmentJoin" runat="server" />
+<uc1:UCSalesFlow ID="UCSalesFlow1" runat="server" />
+</form>
+</body>
+</html>

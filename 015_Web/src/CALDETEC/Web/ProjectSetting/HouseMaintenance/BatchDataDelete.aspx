@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BatchDataDelete" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:Label ID="lblMainFrame" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:DropDownList ID="ddlProject" runat="server" />
+<div id="Div3" runat="server"></div>
+<asp:Label ID="lblActiveFrame" runat="server" />
+<asp:DropDownList ID="ddlSelectType" runat="server" />
+<div id="Div2" runat="server"></div>
+</form>
+</body>
+</html>

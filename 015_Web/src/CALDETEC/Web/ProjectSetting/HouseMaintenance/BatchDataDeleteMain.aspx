@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BatchDataDeleteMain" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="btnChecked" runat="server" />
+<asp:TextBox ID="txtnProductType" runat="server" />
+<asp:TextBox ID="txtProductIDSerial" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:DataGrid ID="dgdData" runat="server" />
+<asp:Label ID="lblTotalPrices" runat="server" />
+<asp:Label ID="lblBuildArea" runat="server" />
+<asp:Label ID="lblsHouseTypeName" runat="server" />
+<asp:Label ID="lblsSaleStatusName" runat="server" />
+<asp:Label ID="lblsHouseName" runat="server" />
+<asp:DataGrid ID="dgdPrecedency" runat="server" />
+<asp:Panel ID="pnlHouse" runat="server" />
+<asp:Panel ID="pnlParking" runat="server" />
+<asp:Label ID="lblParkingCode" runat="server" />
+<asp:Label ID="lblSaleStatus" runat="server" />
+<asp:Label ID="lblParkingType" runat="server" />
+<asp:Label ID="lblArea" runat="server" />
+<asp:Label ID="lblTotalPricePK" runat="server" />
+<asp:ImageButton ID="btnCancel" runat="server" />
+</form>
+</body>
+</html>

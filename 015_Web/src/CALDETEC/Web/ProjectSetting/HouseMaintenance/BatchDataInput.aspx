@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BatchDataInput" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<div id="Div1" runat="server"></div>
+<div id="Div2" runat="server"></div>
+<div id="Div3" runat="server"></div>
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:Label ID="lblActiveFrame" runat="server" />
+<asp:Label ID="lblMainFrame" runat="server" />
+<asp:DataGrid ID="dgdBuilding" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<div id="Div4" runat="server"></div>
+<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:ImageButton ID="btnChecked" runat="server" />
+<asp:DropDownList ID="ddlSelectType" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BuildingManage" %>
+<%@ Register Src="~/CALDETEC/Web/ProjectSetting/HouseMaintenance/UCBuildingDetail.ascx" TagName="UCBuildingDetail" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lbl" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DataGrid ID="dgdBuilding" runat="server" />
+<uc1:UCBuildingDetail ID="MyUCBuildingDetail" runat="server" />
+<uc2:UCButtonList ID="MyUCButtonList" runat="server" />
+</form>
+</body>
+</html>

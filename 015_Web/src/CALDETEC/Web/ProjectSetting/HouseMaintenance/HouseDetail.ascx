@@ -1,0 +1,118 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.UCHouseDetail" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<asp:Label ID="lblsHouseCode" runat="server" />
+<asp:TextBox ID="txtsHouseCode" runat="server" />
+<asp:Label ID="lblnHouseSN" runat="server" />
+<asp:TextBox ID="txtnHouseSN" runat="server" />
+<asp:Label ID="lblnUnitSN" runat="server" />
+<asp:TextBox ID="txtnUnitSN" runat="server" />
+<asp:Label ID="lblnFloorNo" runat="server" />
+<asp:TextBox ID="txtnFloorNo" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:Label ID="lblnBuilding" runat="server" />
+<asp:Label ID="lblBuildingName" runat="server" />
+<asp:Label ID="lblnPeriodID" runat="server" />
+<asp:DropDownList ID="ddlPeriNo" runat="server" />
+<asp:Label ID="lbldtBeginSaleDate" runat="server" />
+<asp:TextBox ID="txtdtBeginSaleDate" runat="server" />
+<asp:Label ID="lblsUnitName" runat="server" />
+<asp:TextBox ID="txtsUnitName" runat="server" />
+<asp:Label ID="lbldlUseArea" runat="server" />
+<asp:TextBox ID="txtdlUseArea" runat="server" />
+<asp:RegularExpressionValidator ID="revUseArea" runat="server" ControlToValidate="txtdlUseArea" Enabled="false" />
+<asp:Label ID="lblsFloorName" runat="server" />
+<asp:TextBox ID="txtsFloorName" runat="server" />
+<asp:Label ID="lbldlGardenArea" runat="server" />
+<asp:TextBox ID="txtdlGardenArea" runat="server" />
+<asp:RegularExpressionValidator ID="revGardenArea" runat="server" ControlToValidate="txtdlGardenArea" Enabled="false" />
+<asp:Label ID="lblsHouseNo" runat="server" />
+<asp:TextBox ID="txtsHouseNo" runat="server" />
+<asp:Label ID="lbldlFlatArea" runat="server" />
+<asp:TextBox ID="txtdlFlatArea" runat="server" />
+<asp:RegularExpressionValidator ID="revFlatArea" runat="server" ControlToValidate="txtdlFlatArea" Enabled="false" />
+<asp:Label ID="lblsContractHouseNo" runat="server" />
+<asp:TextBox ID="txtsContractHouseNo" runat="server" />
+<asp:Label ID="lbldlPublicArea" runat="server" />
+<asp:TextBox ID="txtdlPublicArea" runat="server" />
+<asp:RegularExpressionValidator ID="revPublicArea" runat="server" ControlToValidate="txtdlPublicArea" Enabled="false" />
+<asp:Label ID="lblsFaceTo" runat="server" />
+<asp:Label ID="lbldlBuildArea" runat="server" />
+<asp:TextBox ID="txtdlBuildArea" runat="server" />
+<asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" Enabled="false" />
+<asp:Label ID="lblsStructure" runat="server" />
+<asp:DropDownList ID="ddlStructure" runat="server" />
+<asp:Label ID="lbldlUnitPrice" runat="server" />
+<asp:TextBox ID="txtdlUnitPrice" runat="server" />
+<asp:RegularExpressionValidator ID="revdlUnitPrice" runat="server" ControlToValidate="txtdlUnitPrice" Enabled="false" />
+<asp:Label ID="lblsHouseUse" runat="server" />
+<asp:Label ID="lblsBuildType" runat="server" />
+<asp:DropDownList ID="ddlBuildType" runat="server" />
+<asp:Label ID="lblsHouseBuildStructure" runat="server" />
+<asp:TextBox ID="txtsHouseBuildStructure" runat="server" />
+<asp:Label ID="lblnHouseTypeID" runat="server" />
+<asp:DropDownList ID="ddlHouseType" runat="server" />
+<asp:Label ID="lblsCurrencySystem" runat="server" />
+<asp:DropDownList ID="ddlCurrencySystem" runat="server" />
+<asp:Label ID="lblnSaleStatusID" runat="server" />
+<asp:DropDownList ID="ddlSaleStatus" runat="server" />
+<asp:Label ID="lblnIsBalanced" runat="server" />
+<asp:DropDownList ID="ddlIsBalanced" runat="server" />
+<asp:Label ID="lbldlTotalPrices" runat="server" />
+<asp:Label ID="lblsDevelopCompany" runat="server" />
+<asp:TextBox ID="txtsDevelopCompany" runat="server" />
+<asp:Label ID="lblsHouseTypePicture" runat="server" />
+<asp:TextBox ID="txtsHouseTypePicture" runat="server" />
+<asp:Label ID="lblsHouseTypePictureDesc" runat="server" />
+<asp:TextBox ID="txtsHouseTypePictureDesc" runat="server" />
+<asp:Label ID="lblsStructurePicture" runat="server" />
+<asp:TextBox ID="txtsStructurePicture" runat="server" />
+<asp:Label ID="lblsEquipment" runat="server" />
+<asp:TextBox ID="txtsEquipment" runat="server" />
+<asp:Label ID="lblsDescription" runat="server" />
+<asp:TextBox ID="txtsDescription" runat="server" />
+<asp:ValidationSummary ID="vdsHouse" runat="server" />
+<asp:TextBox ID="txtnBuildingID" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:TextBox ID="txtnHouseID" runat="server" />
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:Label ID="lblFinishBuildArea" runat="server" />
+<asp:TextBox ID="txtdlFinishBuildArea" runat="server" />
+<asp:RegularExpressionValidator ID="rgvFinishBuildArea" runat="server" ControlToValidate="txtdlFinishBuildArea" Enabled="false" />
+<asp:Label ID="Label2" runat="server" />
+<asp:TextBox ID="txtdlFinishUseArea" runat="server" />
+<asp:RegularExpressionValidator ID="rgvFinishUseArea" runat="server" ControlToValidate="txtdlFinishUseArea" Enabled="false" />
+<asp:Label ID="lblFinishPublicArea" runat="server" />
+<asp:TextBox ID="txtdlFinishPublicArea" runat="server" />
+<asp:RegularExpressionValidator ID="rgvFinishPublicArea" runat="server" ControlToValidate="txtdlFinishPublicArea" Enabled="false" />
+<asp:TextBox ID="txtdlTotalPrices" runat="server" />
+<asp:RegularExpressionValidator ID="revTotalPrice" runat="server" Visible="false" />
+<asp:Label ID="Label1" runat="server" />
+<asp:RegularExpressionValidator ID="revLimitPrice" runat="server" Visible="false" />
+<asp:TextBox ID="txtdlFinishFlatArea" runat="server" />
+<asp:Label ID="lbldlFinishGardenArea" runat="server" />
+<asp:TextBox ID="txtdlFinishGardenArea" runat="server" />
+<asp:RegularExpressionValidator ID="revFinishGardenArea" runat="server" ControlToValidate="txtdlFinishGardenArea" Enabled="false" />
+<asp:Label ID="lbldlBasementArea" runat="server" />
+<asp:TextBox ID="txtdlBasementArea" runat="server" />
+<asp:Label ID="lbldlFinishBasementArea" runat="server" />
+<asp:TextBox ID="txtdlFinishBasementArea" runat="server" />
+<asp:RegularExpressionValidator ID="revBasementArea" runat="server" ControlToValidate="txtdlBasementArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revFinishBasementArea" runat="server" ControlToValidate="txtdlFinishBasementArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revFinishFlatArea" runat="server" ControlToValidate="txtdlFinishFlatArea" Enabled="false" />
+<asp:Label ID="lbldlFinishFlatArea" runat="server" />
+<asp:DropDownList ID="ddlHouseUse" runat="server" />
+<asp:DropDownList ID="ddlFaceTo" runat="server" />
+<asp:TextBox ID="txtLowest" runat="server" />
+<asp:TextBox ID="txtsFitmentStandard" runat="server" />
+<asp:Label ID="lblsFitmentStandard" runat="server" />
+<asp:Label ID="lblDoorNumber" runat="server" />
+<asp:TextBox ID="txtsDoorNumber" runat="server" />
+<asp:Label ID="lblConstructionAreaUnitPrice" runat="server" />
+<asp:TextBox ID="txtConstructionAreaUnitPrice" runat="server" />
+<asp:Label ID="lblConstructionArea" runat="server" />
+<asp:TextBox ID="txtConstructionArea" runat="server" />
+<asp:RegularExpressionValidator ID="revConstructionArea" runat="server" ControlToValidate="txtConstructionArea" Enabled="false" />
+<asp:DropDownList ID="ddlHouseStyle" runat="server" />

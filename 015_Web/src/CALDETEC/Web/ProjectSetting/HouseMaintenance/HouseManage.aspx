@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.HouseManage" %>
+<%@ Register Src="~/CALDETEC/Web/ProjectSetting/HouseMaintenance/HouseDetail.ascx" TagName="UCHouseDetail" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<div id="Div1" runat="server"></div>
+<uc1:UCHouseDetail ID="myUCHouseDetail" runat="server" />
+<asp:DataGrid ID="dgdHouse" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:Label ID="lbl" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="lblBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuildings" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:Label ID="lblUnit" runat="server" />
+<asp:Label ID="lblFloor" runat="server" />
+<asp:DropDownList ID="ddlUnit" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<uc2:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,37 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.ParkingAutoCreate" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblParkingTab" runat="server" />
+<asp:Label ID="lblActiveFrame" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:Label ID="lblProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="lblBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuildings" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:RadioButtonList ID="rblnAllotTypeID" runat="server" />
+<asp:Label ID="lblRegion" runat="server" />
+<div id="Div3" runat="server"></div>
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:Label ID="lblAllotType" runat="server" />
+<asp:Label ID="lblAllotTypeName" runat="server" />
+<asp:Label ID="lblsPrefix" runat="server" />
+<asp:TextBox ID="txtsPrefix" runat="server" />
+<asp:Label ID="lblnStartCode" runat="server" />
+<asp:TextBox ID="txtnStartCode" runat="server" />
+<asp:Label ID="lblnEndCode" runat="server" />
+<asp:TextBox ID="txtnEndCode" runat="server" />
+<asp:RangeValidator ID="rgvstartCode" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvEndCode" runat="server" ControlToValidate="txtnEndCode" Enabled="false" />
+<asp:RequiredFieldValidator ID="rfvsPreffix" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvEndCode" runat="server" ControlToValidate="txtnEndCode" />
+<asp:RequiredFieldValidator ID="rfvStartCode" runat="server" ControlToValidate="txtnStartCode" />
+<asp:ValidationSummary ID="vds" runat="server" />
+<div id="Div2" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.ParkingManage" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/ProjectSetting/HouseMaintenance/UCParkingDetail.ascx" TagName="UCParkingDetail" TagPrefix="uc2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<div id="Div2" runat="server"></div>
+<div id="Div1" runat="server"></div>
+<asp:TextBox ID="txtnRegionID" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnBuildingID" runat="server" />
+<asp:DropDownList ID="ddlBuildings" runat="server" />
+<asp:Label ID="lblBuilding" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="lbl" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:DataGrid ID="dgdParking" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:ImageButton ID="ibtGo" runat="server" />
+<asp:TextBox ID="txtnType" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<uc2:UCParkingDetail ID="myUCParkingDetail" runat="server" />
+</form>
+</body>
+</html>

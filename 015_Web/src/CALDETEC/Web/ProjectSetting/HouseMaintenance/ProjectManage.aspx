@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.ProjectManage" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/ProjectSetting/HouseMaintenance/UCProjectDetail.ascx" TagName="UCProjectDetail" TagPrefix="uc2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<div id="Div1" runat="server"></div>
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<uc2:UCProjectDetail ID="myUCProjectDetail" runat="server" />
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:DataGrid ID="dgdProject" runat="server" />
+<div id="Div2" runat="server"></div>
+</form>
+</body>
+</html>

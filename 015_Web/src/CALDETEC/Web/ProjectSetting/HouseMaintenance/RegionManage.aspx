@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.RegionManage" %>
+<%@ Register Src="~/CALDETEC/Web/ProjectSetting/HouseMaintenance/UCRegionDetail.ascx" TagName="UCRegionDetail" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdRegion" runat="server" />
+<uc1:UCRegionDetail ID="MyUCRegionDetail" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<uc2:UCButtonList ID="MyUCButtonList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,100 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.UCProjectDetail" %>
+<asp:TextBox ID="txtsLandNo" runat="server" />
+<asp:TextBox ID="txtsProjectName" runat="server" />
+<asp:TextBox ID="txtsDesignUsage" runat="server" />
+<asp:TextBox ID="txtsLogoPicture" runat="server" />
+<asp:TextBox ID="txtdlLandArea" runat="server" />
+<asp:TextBox ID="txtsPlace" runat="server" />
+<asp:TextBox ID="txtdlBaseArea" runat="server" />
+<asp:TextBox ID="txtdtCreateDate" runat="server" />
+<asp:TextBox ID="txtdlPublicArea" runat="server" />
+<asp:TextBox ID="txtsLandObtainMetod" runat="server" />
+<asp:TextBox ID="txtdlBuildArea" runat="server" />
+<asp:TextBox ID="txtsLandUsingCertType" runat="server" />
+<asp:TextBox ID="txtsLandUsingCertNo" runat="server" />
+<asp:TextBox ID="txtsPlanCertNo" runat="server" />
+<asp:TextBox ID="txtsBuildStyle" runat="server" />
+<asp:TextBox ID="txtsSaleCertType" runat="server" />
+<asp:TextBox ID="txtdtBeginSale" runat="server" />
+<asp:TextBox ID="txtsExportSaleCertNo" runat="server" />
+<asp:TextBox ID="txtdlSubscription" runat="server" />
+<asp:TextBox ID="txtsBuildCertNo" runat="server" />
+<asp:TextBox ID="txtdlSincerityAmount" runat="server" />
+<asp:TextBox ID="txtdtBeginUsingTime" runat="server" />
+<asp:TextBox ID="txtdtEndUsingTime" runat="server" />
+<asp:TextBox ID="txtsEstablishment" runat="server" />
+<asp:Label ID="lblnCityID" runat="server" />
+<asp:Label ID="lblsLandNo" runat="server" />
+<asp:Label ID="lblsProjectName" runat="server" />
+<asp:Label ID="lblsDesignUsage" runat="server" />
+<asp:Label ID="lblsLogoPicture" runat="server" />
+<asp:Label ID="lbldlLandArea" runat="server" />
+<asp:Label ID="lblsPlace" runat="server" />
+<asp:Label ID="lbldlBaseArea" runat="server" />
+<asp:Label ID="lbldtCreateDate" runat="server" />
+<asp:Label ID="lbldlPublicArea" runat="server" />
+<asp:Label ID="lblsLandObtainMetod" runat="server" />
+<asp:Label ID="lbldlBuildArea" runat="server" />
+<asp:Label ID="lblsLandUsingCertType" runat="server" />
+<asp:Label ID="lblsSaleCertType" runat="server" />
+<asp:Label ID="lblsBuildStyle" runat="server" />
+<asp:Label ID="lblsSaleCertNo" runat="server" />
+<asp:Label ID="lbldtBeginSale" runat="server" />
+<asp:Label ID="lblsExportSaleCertNo" runat="server" />
+<asp:Label ID="lbldlSubscription" runat="server" />
+<asp:Label ID="lblsBuildCertNo" runat="server" />
+<asp:Label ID="lbldlSincerityAmount" runat="server" />
+<asp:Label ID="lblnRoundTypeID" runat="server" />
+<asp:Label ID="lbldtEndUsingTime" runat="server" />
+<asp:Label ID="lblsEstablishment" runat="server" />
+<asp:Label ID="lblsStatus" runat="server" />
+<asp:Label ID="lblsDescription" runat="server" />
+<asp:Label ID="lblsLandUsingCertNo" runat="server" />
+<asp:TextBox ID="txtSaleCertType" runat="server" />
+<asp:Label ID="lblsPlanCertNo" runat="server" />
+<asp:DropDownList ID="ddlStatus" runat="server" />
+<asp:TextBox ID="txtsDescription" runat="server" />
+<asp:Label ID="lblnCompanyID" runat="server" />
+<asp:DropDownList ID="ddlCompanyName" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnCityID" runat="server" />
+<asp:Label ID="lbldtBeginUsingTime" runat="server" />
+<asp:RequiredFieldValidator ID="rfvProjectName" runat="server" ControlToValidate="txtsProjectName" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:DropDownList ID="ddlRoundType" runat="server" />
+<asp:TextBox ID="txtsCityName" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:ValidationSummary ID="vdsProject" runat="server" />
+<asp:RangeValidator ID="rgvCreatedate" runat="server" ControlToValidate="txtdtCreateDate" Enabled="false" />
+<asp:RangeValidator ID="rgvBeginSale" runat="server" ControlToValidate="txtdtBeginSale" Enabled="false" />
+<asp:RangeValidator ID="rgvBeginUsingTime" runat="server" ControlToValidate="txtdtBeginUsingTime" Enabled="false" />
+<asp:RangeValidator ID="rgvEndUsingTime" runat="server" ControlToValidate="txtdtEndUsingTime" Enabled="false" />
+<asp:RegularExpressionValidator ID="revLandArea" runat="server" ControlToValidate="txtdlLandArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revBaseArea" runat="server" ControlToValidate="txtdlBaseArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revPublicArea" runat="server" ControlToValidate="txtdlPublicArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revSubscription" runat="server" ControlToValidate="txtdlSubscription" Enabled="false" />
+<asp:RegularExpressionValidator ID="revSincerityAmount" runat="server" ControlToValidate="txtdlSincerityAmount" Enabled="false" />
+<asp:Label ID="lblRoundDigit" runat="server" />
+<asp:TextBox ID="txtnRoundDigit" runat="server" />
+<asp:Label ID="lbldtDevelopEngConPreNo" runat="server" />
+<asp:Label ID="lblnCarTotal" runat="server" />
+<asp:Label ID="lblsLandUsingSaleContNo" runat="server" />
+<asp:TextBox ID="txtnCarTotal" runat="server" />
+<asp:RangeValidator ID="rgvRoundDigit" runat="server" ControlToValidate="txtnRoundDigit" Enabled="false" />
+<asp:TextBox ID="txtsLandUsingSaleContNo" runat="server" />
+<asp:TextBox ID="txtdtPublicLandUsingCertNoGetDate" runat="server" />
+<asp:TextBox ID="txtdtDevelopEngProPreNoGetDate" runat="server" />
+<asp:Label ID="lblsPublicLandUsingCertNo" runat="server" />
+<asp:Label ID="lblsDevelopEngProPreNo" runat="server" />
+<asp:TextBox ID="txtsDevelopEngProPreNo" runat="server" />
+<asp:Label ID="lblsDevelopEngConPreNo" runat="server" />
+<asp:TextBox ID="txtsDevelopEngConPreNo" runat="server" />
+<asp:Label ID="lblsMerchandiseSellPreNo" runat="server" />
+<asp:TextBox ID="txtsMerchandiseSellPreNo" runat="server" />
+<asp:TextBox ID="txtsDevelopUsingLandProPreNo" runat="server" />
+<asp:Label ID="lblsDevelopUsingLandProPreNo" runat="server" />
+<asp:TextBox ID="txtdtDevelopUsingLandProPreNoGetDate" runat="server" />
+<asp:TextBox ID="txtdtDevelopEngConPreNoGetDate" runat="server" />
+<asp:TextBox ID="txtdtMerchandiseSellPreNoGetDate" runat="server" />
+<asp:TextBox ID="txtsPublicLandUsingCertNo" runat="server" />

@@ -1,0 +1,50 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.UCRegionDetail" %>
+<asp:Label ID="lblsRegionName" runat="server" />
+<asp:TextBox ID="txtsRegionName" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:TextBox ID="txtStatus" runat="server" />
+<asp:TextBox ID="txtProject" runat="server" />
+<asp:TextBox ID="txtProjectName" runat="server" />
+<asp:TextBox ID="txtnRegionID" runat="server" />
+<asp:Label ID="lblsPeriodNo" runat="server" />
+<asp:TextBox ID="txtsPeriodNo" runat="server" />
+<asp:Label ID="lbldlBuildArea" runat="server" />
+<asp:TextBox ID="txtdlBuildArea" runat="server" />
+<asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" Enabled="false" />
+<asp:Label ID="lblsRegionCode" runat="server" />
+<asp:TextBox ID="txtsRegionCode" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="lbldlUseArea" runat="server" />
+<asp:TextBox ID="txtdlUseArea" runat="server" />
+<asp:RegularExpressionValidator ID="revUserArea" runat="server" Visible="false" />
+<asp:Label ID="lbldtStartTime" runat="server" />
+<asp:TextBox ID="txtdtStartTime" runat="server" />
+<asp:Label ID="lbldlGreenArea" runat="server" />
+<asp:TextBox ID="txtdlGreenArea" runat="server" />
+<asp:RegularExpressionValidator ID="revGreenArea" runat="server" ControlToValidate="txtdlGreenArea" Enabled="false" />
+<asp:Label ID="lbldtFinishTime" runat="server" />
+<asp:TextBox ID="txtdtFinishTime" runat="server" />
+<asp:Label ID="lbldlHouseAmount" runat="server" />
+<asp:TextBox ID="txtdlHouseAmount" runat="server" />
+<asp:RegularExpressionValidator ID="revHouseAmount" runat="server" ControlToValidate="txtdlHouseAmount" Enabled="false" />
+<asp:Label ID="lblsPlace" runat="server" />
+<asp:TextBox ID="txtsPlace" runat="server" />
+<asp:Label ID="lbldlPriceExpected" runat="server" />
+<asp:TextBox ID="txtdlPriceExpected" runat="server" />
+<asp:RegularExpressionValidator ID="revPriceExpect" runat="server" Visible="false" />
+<asp:Label ID="lblsDescription" runat="server" />
+<asp:TextBox ID="txtsDescription" runat="server" />
+<asp:Label ID="lblsPlanePicture" runat="server" />
+<asp:Image ID="imgPicture1" runat="server" />
+<asp:Button ID="btnUpLoad1" runat="server" />
+<asp:Button ID="btnClear1" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RequiredFieldValidator ID="rfvReginName" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvRegionCode" runat="server" ControlToValidate="txtsRegionCode" />
+<asp:RangeValidator ID="rgvStarttime" runat="server" ControlToValidate="txtdtStartTime" Enabled="false" />
+<asp:RangeValidator ID="rgvEndtime" runat="server" Visible="false" />
+<asp:Label ID="Label2" runat="server" />
+<asp:ImageButton ID="ibtUpPic" runat="server" />
+<asp:ImageButton ID="ibtCnlPic" runat="server" />
+<asp:Panel ID="pnlSelPic" runat="server" />
+<asp:TextBox ID="txtPicno" runat="server" />

@@ -1,0 +1,44 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.PaymentTemplate.PaymentListTemplate" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:RadioButtonList ID="rblStartType" runat="server" />
+<asp:DropDownList ID="ddlStartID" runat="server" />
+<asp:TextBox ID="txtnTimeInterval" runat="server" />
+<asp:RadioButtonList ID="rblTimeIntervalUnit" runat="server" />
+<asp:DropDownList ID="ddlPaymentType" runat="server" />
+<asp:RadioButtonList ID="rblPaymentSetType" runat="server" />
+<asp:TextBox ID="txtdlPaymentRatio" runat="server" />
+<asp:TextBox ID="txtdlPaymentMoney" runat="server" />
+<asp:DropDownList ID="ddlPaymentHouseType" runat="server" />
+<asp:CheckBox ID="chkSpecialEvent" runat="server" />
+<asp:TextBox ID="txtdlAdjustSpecially" runat="server" />
+<asp:TextBox ID="txtsDescription" runat="server" />
+<asp:DropDownList ID="ddlHouseStatus" runat="server" />
+<asp:TextBox ID="txtnTemplateItemID" runat="server" />
+<asp:TextBox ID="txtnTemplateID" runat="server" />
+<asp:TextBox ID="txtsAdjustReason" runat="server" />
+<asp:Label ID="lblSpecialEvent" runat="server" />
+<asp:Label ID="lblPaymentType" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:Label ID="lblAdjustReason" runat="server" />
+<asp:TextBox ID="txtdtStartTime" runat="server" />
+<asp:DropDownList ID="ddlSystemOperateID" runat="server" />
+<asp:TextBox ID="txtnMoneyPrecision" runat="server" />
+<asp:RangeValidator ID="rgvMoneyPrecision" runat="server" ControlToValidate="txtnMoneyPrecision" Enabled="false" />
+<asp:RequiredFieldValidator ID="rfvMoneyPrecision" runat="server" ControlToValidate="txtnMoneyPrecision" />
+<asp:ValidationSummary ID="vds" runat="server" />
+<asp:RangeValidator ID="rgvTimeInterval" runat="server" ControlToValidate="txtnTimeInterval" Enabled="false" />
+<asp:RangeValidator ID="rgvPaymentRatio" runat="server" ControlToValidate="txtdlPaymentRatio" Enabled="false" />
+<asp:RangeValidator ID="rgvPaymentMoney" runat="server" ControlToValidate="txtdlPaymentMoney" Enabled="false" />
+<asp:Label ID="lblListName" runat="server" />
+<asp:Label ID="lblTemplateName" runat="server" />
+<asp:TextBox ID="txtItemName" runat="server" />
+<asp:DropDownList ID="ddlMoneyInElse" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,31 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.PaymentTemplate.PaymentTemplate" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/ProjectSetting/PaymentTemplate/UCTemplate.ascx" TagName="UCTemplate" TagPrefix="uc2" %>
+<%@ Register Src="~/CALDETEC/Web/ProjectSetting/PaymentTemplate/UCPaymentTemplateAnjie.ascx" TagName="UCPaymentTemplateAnjie" TagPrefix="uc3" %>
+<%@ Register Src="~/CALDETEC/Web/ProjectSetting/PaymentTemplate/UCPaymentListTemplate.ascx" TagName="UCPaymentListTemplate" TagPrefix="uc4" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<uc2:UCTemplate ID="myUCTemplate" runat="server" />
+<uc3:UCPaymentTemplateAnjie ID="myUCPaymentTemplateAnjie" runat="server" />
+<uc4:UCPaymentListTemplate ID="myUCPaymentListTemplate" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DataGrid ID="dgdPaymentTemplate" runat="server" />
+<asp:ImageButton ID="ibtMyUCPT" runat="server" />
+<asp:ImageButton ID="ibtMyUCPTA" runat="server" />
+<asp:ImageButton ID="ibtMyUCPLT" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:TextBox ID="txtTemplateType" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:DropDownList ID="ddlProductType" runat="server" />
+<asp:Label ID="lblProductType" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtCopy" runat="server" />
+</form>
+</body>
+</html>

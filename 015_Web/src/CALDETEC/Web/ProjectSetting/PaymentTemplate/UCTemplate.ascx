@@ -1,0 +1,17 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.PaymentTemplate.UCTemplate" %>
+<asp:Label ID="lblProject" runat="server" />
+<asp:Label ID="lblsProjectName" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:Label ID="lblTempleteName" runat="server" />
+<asp:TextBox ID="txtsTempleteName" runat="server" />
+<asp:Label ID="lblTempleteCode" runat="server" />
+<asp:TextBox ID="txtsTempleteCode" runat="server" />
+<asp:Label ID="lblTempleteType" runat="server" />
+<asp:DropDownList ID="ddlTempleteType" runat="server" />
+<asp:Label ID="lblEstablishTime" runat="server" />
+<asp:TextBox ID="txtdtEstablishTime" runat="server" />
+<asp:RequiredFieldValidator ID="rfvsTempLateName" runat="server" Visible="false" />
+<asp:TextBox ID="txtnTemplateID" runat="server" />
+<asp:ValidationSummary ID="vds1" runat="server" />
+<asp:TextBox ID="txtProductType" runat="server" />

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.SetingWizard" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Image ID="imgArrow1" runat="server" />
+<asp:LinkButton ID="btnPage1" runat="server" />
+<asp:Image ID="imgArrow2" runat="server" />
+<asp:LinkButton ID="btnPage2" runat="server" />
+<asp:Image ID="imgArrow3" runat="server" />
+<asp:LinkButton ID="btnPage3" runat="server" />
+<asp:Image ID="imgArrow4" runat="server" />
+<asp:LinkButton ID="btnPage4" runat="server" />
+<asp:Label ID="labWizard" runat="server" />
+<asp:Image ID="ImgWizard" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.UCPeriNoDetail" %>
+<asp:Label ID="lblnID" runat="server" />
+<asp:TextBox ID="txtnID" runat="server" />
+<asp:Label ID="lblsPeriodName" runat="server" />
+<asp:TextBox ID="txtsPeriodName" runat="server" />
+<asp:Label ID="lblsPeriodCode" runat="server" />
+<asp:TextBox ID="txtsPeriodCode" runat="server" />
+<asp:Label ID="lblsRemark" runat="server" />
+<asp:TextBox ID="txtsRemark" runat="server" />
+<asp:TextBox ID="txtnHouseID" runat="server" />
+<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:TextBox ID="txtProjectName" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:RequiredFieldValidator ID="rfvRegionCode" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvReginName" runat="server" Visible="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:TextBox ID="txtsStatus" runat="server" />

@@ -1,0 +1,84 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PublicPage.CustomerQuery" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Panel ID="Panel1" runat="server" />
+<asp:CheckBox ID="chkFamilyStructure" runat="server" />
+<asp:CheckBox ID="chkWork" runat="server" />
+<asp:CheckBox ID="chkPhase" runat="server" />
+<asp:CheckBox ID="chkBaseInfo" runat="server" />
+<asp:RangeValidator ID="rgvSubjectiveRate" runat="server" ControlToValidate="txtdlSubjectiveRate" Enabled="false" />
+<asp:RangeValidator ID="RangeValidator3" runat="server" Visible="false" />
+<asp:ValidationSummary ID="ValidationSummary5" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:ImageButton ID="btnPage2" runat="server" />
+<asp:Label ID="lblFamilyStructure" runat="server" />
+<asp:Table ID="tabFamilyStructure" runat="server" />
+<asp:Label ID="lblMarriage" runat="server" />
+<asp:DropDownList ID="ddlMarrige" runat="server" />
+<asp:DropDownList ID="ddlCarCount" runat="server" />
+<asp:DropDownList ID="ddlHousingType" runat="server" />
+<asp:DropDownList ID="ddlHousingArea" runat="server" />
+<asp:DropDownList ID="ddlHousingKind" runat="server" />
+<asp:TextBox ID="txtHousingRange" runat="server" />
+<asp:Panel ID="pnlFamily" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:ImageButton ID="btnPage4" runat="server" />
+<asp:Label ID="lblShcool" runat="server" />
+<asp:TextBox ID="txtsGraduatedFrom" runat="server" />
+<asp:Label ID="lblProfession" runat="server" />
+<asp:DropDownList ID="ddlWork" runat="server" />
+<asp:Label ID="lblWorkShopName" runat="server" />
+<asp:TextBox ID="txtWorkShopName" runat="server" />
+<asp:Label ID="lblDuty" runat="server" />
+<asp:DropDownList ID="ddlHeadShip" runat="server" />
+<asp:Panel ID="pnlWork" runat="server" />
+<asp:Image ID="Image4" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:ImageButton ID="btnPage5" runat="server" />
+<asp:Label ID="lbldlSubjectiveRate" runat="server" />
+<asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
+<asp:TextBox ID="txtdlSubjectiveRateTo" runat="server" />
+<asp:Label ID="lblnPhaseStatus" runat="server" />
+<asp:DropDownList ID="ddlPhaseID2" runat="server" />
+<asp:DropDownList ID="ddlPhaseID2To" runat="server" />
+<asp:Label ID="lblsFeedbackMind" runat="server" />
+<asp:TextBox ID="txtsFeedbackMind" runat="server" />
+<asp:Panel ID="pnlPhase" runat="server" />
+<asp:Image ID="Image6" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:ImageButton ID="btnBaseInfo" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:DropDownList ID="ddlGraduate" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:DropDownList ID="ddlEntityType" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:DropDownList ID="ddlDevelopType" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:TextBox ID="txtNativePlace" runat="server" />
+<asp:Label ID="Label11" runat="server" />
+<asp:TextBox ID="txtBirthDay" runat="server" />
+<asp:TextBox ID="txtBirthDayTo" runat="server" />
+<asp:Label ID="lblRegisteredTime" runat="server" />
+<asp:TextBox ID="txtRegisteredTimeStart" runat="server" />
+<asp:TextBox ID="txtRegisteredTimeEnd" runat="server" />
+<asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:Panel ID="pnlBaseInfo" runat="server" />
+<asp:Panel ID="Panel3" runat="server" />
+<asp:ImageButton ID="btnOK" runat="server" />
+<asp:ImageButton ID="btnCancel" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:TextBox ID="txtTraceDay" runat="server" />
+<asp:Panel ID="pnlTrace" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:ImageButton ID="btnTrace" runat="server" />
+<asp:CheckBox ID="chkTrace" runat="server" />
+<asp:DropDownList ID="ddlEventTypeID" runat="server" />
+</form>
+</body>
+</html>

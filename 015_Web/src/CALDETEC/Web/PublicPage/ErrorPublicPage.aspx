@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PublicPage.ErrorPublicPage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtBack" runat="server" />
+</form>
+</body>
+</html>

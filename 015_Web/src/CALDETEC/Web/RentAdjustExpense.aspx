@@ -1,0 +1,116 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.RentAdjustExpense" %>
+<%@ Register Src="~/CALDETEC/Web/TempProcessDetail.ascx" TagName="UCTempProcessDetail" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblHouseName" runat="server" />
+<asp:DataGrid ID="dgdHouseMes" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:Label ID="lblTotalArea" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="lblHouseRentPrice" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:Label ID="lblSex" runat="server" />
+<asp:DropDownList ID="ddlCustomerSex" runat="server" />
+<asp:DropDownList ID="ddlOperator" runat="server" />
+<asp:TextBox ID="txtFirstPhone" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:Label ID="lblRegisterTime_com" runat="server" />
+<asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
+<asp:TextBox ID="txtNameSpell_com" runat="server" />
+<asp:TextBox ID="txtIncorporator_com" runat="server" />
+<asp:TextBox ID="txtEPostNo" runat="server" />
+<asp:DropDownList ID="ddlIncorporatorNational" runat="server" />
+<asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
+<asp:TextBox ID="txtAddress" runat="server" />
+<asp:TextBox ID="txtMobile_com" runat="server" />
+<asp:Panel ID="pnlCompany" runat="server" />
+<asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
+<asp:TextBox ID="txtNameSpell" runat="server" />
+<asp:DropDownList ID="ddlNational" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtPPostNo" runat="server" />
+<asp:DropDownList ID="ddlCertificationName" runat="server" />
+<asp:TextBox ID="txtMobile" runat="server" />
+<asp:TextBox ID="txtIDCode" runat="server" />
+<asp:TextBox ID="txtCompanyName" runat="server" />
+<asp:TextBox ID="txtPAddress" runat="server" />
+<asp:Panel ID="pnlPersonal" runat="server" />
+<asp:ImageButton ID="ibtCustomerNext" runat="server" />
+<asp:Panel ID="pnlCustomerData" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:TextBox ID="txtTempContractNo" runat="server" />
+<asp:TextBox ID="txtInExchangeRate" runat="server" />
+<asp:TextBox ID="txtRentCourse" runat="server" />
+<asp:TextBox ID="txtNoRentCourse" runat="server" />
+<asp:TextBox ID="txtMobilePlace" runat="server" />
+<asp:TextBox ID="txtTelephoneDec" runat="server" />
+<asp:TextBox ID="txtAdvertisementplaceDec" runat="server" />
+<asp:TextBox ID="txtOtherDec" runat="server" />
+<asp:TextBox ID="txtBreachContractDec" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtOldContractID" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtEditType" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:DataGrid ID="dgdExpense" runat="server" />
+<asp:ImageButton ID="ibtCreateExpense" runat="server" />
+<asp:ImageButton ID="ibtModifyExpense" runat="server" />
+<asp:ImageButton ID="ibtDelExpense" runat="server" />
+<asp:Panel ID="pnlContractData" runat="server" />
+<asp:ImageButton ID="ibtContractPrior" runat="server" />
+<asp:ImageButton ID="ibtOK" runat="server" />
+<asp:Label ID="txtDistruMoney" runat="server" />
+<asp:Label ID="txtUnDistruMoney" runat="server" />
+<asp:TextBox ID="txtSignProtocolDate" runat="server" />
+<asp:TextBox ID="txtRentStartDate" runat="server" />
+<asp:TextBox ID="txtRentEndDate" runat="server" />
+<asp:TextBox ID="txtFitmentStartDate" runat="server" />
+<asp:TextBox ID="txtFitmentEndDate" runat="server" />
+<asp:Label ID="lblRegisterTime" runat="server" />
+<asp:TextBox ID="txtScript" runat="server" />
+<asp:DropDownList ID="ddlExpenseProjectName" runat="server" />
+<asp:DropDownList ID="ddlPaymentCycle" runat="server" />
+<asp:TextBox ID="txtPaymentValue" runat="server" />
+<asp:DropDownList ID="ddlParentProjectID" runat="server" />
+<asp:TextBox ID="txtExpenseRemark" runat="server" />
+<asp:ImageButton ID="ibtExpenseSave" runat="server" />
+<asp:ImageButton ID="ibtExpenseCancle" runat="server" />
+<asp:RangeValidator ID="rvMomey" runat="server" Visible="false" />
+<asp:DropDownList ID="ddlExchangeRateType" runat="server" />
+<div id="DIV_Expense" runat="server"></div>
+<asp:TextBox ID="txtPaymentDate" runat="server" />
+<asp:DropDownList ID="ddlPaymentMode" runat="server" />
+<asp:DropDownList ID="ddlPaymentType" runat="server" />
+<asp:DropDownList ID="ddlPaymentTypeItem" runat="server" />
+<asp:TextBox ID="txtExpenseOperate" runat="server" />
+<asp:TextBox ID="txtLocation" runat="server" />
+<asp:DropDownList ID="ddlCurrencyType" runat="server" />
+<asp:TextBox ID="txtRentExpenseID" runat="server" />
+<asp:TextBox ID="txtXMLPath" runat="server" />
+<asp:TextBox ID="txtCreateProcessFlag" runat="server" />
+<asp:Label ID="lblHouseRentTotalPrice" runat="server" />
+<asp:Panel ID="pnlUCTempProcessDetail" runat="server" />
+<asp:TextBox ID="txtContractCode" runat="server" />
+<asp:DropDownList ID="ddlSignContractOperator" runat="server" />
+<asp:TextBox ID="txtSignContractDate" runat="server" />
+<asp:TextBox ID="txtReadOnly" runat="server" />
+<asp:ImageButton ID="imgBtnComplete" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" />
+<uc1:UCTempProcessDetail ID="UCTempProcessDetail1" runat="server" />
+<asp:TextBox ID="txtHouseRentEventID" runat="server" />
+</form>
+</body>
+</html>

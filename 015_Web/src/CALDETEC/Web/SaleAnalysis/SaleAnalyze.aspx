@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleAnalysis.SaleAnalyze" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<div id="DivSaleData" runat="server"></div>
+<asp:Label ID="lblProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblSaleData" runat="server" />
+<div id="DivSaleCurve" runat="server"></div>
+<asp:Label ID="lblCurve1Title" runat="server" />
+<asp:Label ID="lblCurve2Title" runat="server" />
+<asp:Label ID="lblCurve3Title" runat="server" />
+<asp:Label ID="lblStatPoint" runat="server" />
+<asp:DropDownList ID="ddlStatPoint" runat="server" />
+<asp:Image ID="ibtSaleCurve1" runat="server" />
+<asp:Image ID="ibtSaleCurve2" runat="server" />
+<asp:Image ID="ibtSaleCurve3" runat="server" />
+<asp:LinkButton ID="lbtSlaeList1" runat="server" />
+<asp:DataGrid ID="dgdSaleList" runat="server" />
+<div id="DivSaleList" runat="server"></div>
+<asp:Label ID="lblSaleList" runat="server" />
+<asp:Panel ID="pnlSaleList" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:DataGrid ID="dgdSaleAnalyze" runat="server" />
+<asp:LinkButton ID="lbtSlaeList2" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,57 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleTeam.STProjectAttemper" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:TextBox ID="txtTel" runat="server" />
+<asp:TextBox ID="txtOperator" runat="server" />
+<asp:DropDownList ID="ddlPhase" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:TextBox ID="txtnCurCompany" runat="server" />
+<asp:TextBox ID="txtnCurProject" runat="server" />
+<asp:DataGrid ID="dgdCust" runat="server" />
+<asp:Panel ID="pnlCustData" runat="server" />
+<asp:Panel ID="pnlRepet" runat="server" />
+<asp:Label ID="lblsName" runat="server" />
+<asp:TextBox ID="txtsName" runat="server" />
+<asp:Label ID="lblsSex" runat="server" />
+<asp:TextBox ID="txtsSex" runat="server" />
+<asp:Label ID="lblsFirstTelephone" runat="server" />
+<asp:TextBox ID="txtsFirstTelephone" runat="server" />
+<asp:Label ID="lblsMobile" runat="server" />
+<asp:TextBox ID="txtsMobile" runat="server" />
+<asp:Label ID="lblsFamilyTelephone" runat="server" />
+<asp:TextBox ID="txtsFamilyTelephone" runat="server" />
+<asp:Label ID="lblsTelephone" runat="server" />
+<asp:TextBox ID="txtsTelephone" runat="server" />
+<asp:Label ID="lblsEntityTypeName" runat="server" />
+<asp:TextBox ID="txtsEntityTypeName" runat="server" />
+<asp:Label ID="lbldtRegisteredTime" runat="server" />
+<asp:TextBox ID="txtdtRegisteredTime" runat="server" />
+<asp:Label ID="lblsRegisteredAddress" runat="server" />
+<asp:TextBox ID="txtsRegisteredAddress" runat="server" />
+<asp:Label ID="lblsWorkshopName" runat="server" />
+<asp:TextBox ID="txtsWorkshopName" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtOperatorName" runat="server" />
+<asp:TextBox ID="txtOperatorID" runat="server" />
+<asp:ImageButton ID="ibtSetOperator" runat="server" />
+<asp:ImageButton ID="ibtCheckRepet" runat="server" />
+<asp:ImageButton ID="ibtDel" runat="server" />
+<asp:ImageButton ID="ibtDelRepet" runat="server" />
+<asp:DataGrid ID="dgdRepet" runat="server" />
+<asp:TextBox ID="txtnPageType" runat="server" />
+<asp:TextBox ID="txtnTemplateID" runat="server" />
+<asp:ImageButton ID="ibtCustQry" runat="server" />
+<asp:ImageButton ID="ibtUpdate" runat="server" />
+<asp:TextBox ID="txtOprType" runat="server" />
+<asp:TextBox ID="TextBox1" runat="server" />
+<asp:ListBox ID="lstCust" runat="server" />
+<asp:DataGrid ID="dgdC2O" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleTeam.STProjectCooperation" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlPhase" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:TextBox ID="txtTel" runat="server" />
+<asp:TextBox ID="txtOperator" runat="server" />
+<asp:TextBox ID="txtnCurProject" runat="server" />
+<asp:TextBox ID="txtnCurCompany" runat="server" />
+<asp:DataGrid ID="dgdProject" runat="server" />
+<asp:DataGrid ID="dgdCust" runat="server" />
+<asp:DataGrid ID="dgdC2O" runat="server" />
+<asp:TextBox ID="txtnTemplateID" runat="server" />
+<asp:TextBox ID="txtnPageType" runat="server" />
+<asp:ImageButton ID="ibtCustQry" runat="server" />
+<asp:ImageButton ID="ibtUpdate" runat="server" />
+<asp:ListBox ID="lstCust" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+</form>
+</body>
+</html>

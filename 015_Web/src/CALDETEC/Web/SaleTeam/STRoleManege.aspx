@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleTeam.STRoleManege" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtClear" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:ImageButton ID="ibtInsert" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:DataGrid ID="Datagrid1" runat="server" />
+<asp:DataGrid ID="dgdC2O" runat="server" />
+<asp:DataGrid ID="dgdSalesCmd" runat="server" />
+<asp:ListBox ID="ListBox2" runat="server" />
+<asp:ListBox ID="listAllUser" runat="server" />
+<asp:ListBox ID="listLowerUser" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleTeam.STScoreBar" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+</form>
+</body>
+</html>

@@ -1,0 +1,56 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.BatchTransaction.BatchWordDocPrint" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblOppr" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="lblPeriod" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:Label ID="lblBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:ImageButton ID="ibtSelRoom" runat="server" />
+<asp:DataGrid ID="dgdList" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:ImageButton ID="ibtSale" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:Panel ID="Panel4" runat="server" />
+<asp:Label ID="txtHouseCode" runat="server" />
+<asp:Label ID="txtUnitPrice" runat="server" />
+<asp:Label ID="txtHouseType" runat="server" />
+<asp:Label ID="txtTotalPrices" runat="server" />
+<asp:Label ID="txtPublicArea" runat="server" />
+<asp:Label ID="txtBuildArea" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="txtUseArea" runat="server" />
+<asp:Label ID="txtGardenArea" runat="server" />
+<asp:Label ID="lblContractCode" runat="server" />
+<asp:Label ID="lblSaleDate" runat="server" />
+<asp:Label ID="lblPaymentName" runat="server" />
+<asp:Label ID="lblSaleUnitPrice" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:Label ID="lblSaleArea" runat="server" />
+<asp:Label ID="lblSaleTotalPrice" runat="server" />
+<asp:Label ID="lblMorgatPrecent" runat="server" />
+<asp:Label ID="lblMorg" runat="server" />
+<asp:Panel ID="Panel2" runat="server" />
+<asp:ListBox ID="lstCust" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:DropDownList ID="ddlDocType" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:DropDownList ID="ddlSystemOperate" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:RadioButtonList ID="rbgCondt" runat="server" />
+<asp:TextBox ID="txtDataObjectID" runat="server" />
+<asp:DropDownList ID="ddlDocType1" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" />
+</form>
+</body>
+</html>

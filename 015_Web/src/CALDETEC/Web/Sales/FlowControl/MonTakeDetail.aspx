@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.MonTakeDetail" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblMonth" runat="server" />
+<asp:Label ID="lblRate" runat="server" />
+<asp:Label ID="lblAmount" runat="server" />
+<asp:Label ID="lblTypeName" runat="server" />
+<asp:DataGrid ID="dgdDetail" runat="server" />
+<asp:Label ID="lblMonthRate" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" />
+<a id="hylRe" runat="server"></a>
+<asp:Label ID="lblYear" runat="server" />
+</form>
+</body>
+</html>

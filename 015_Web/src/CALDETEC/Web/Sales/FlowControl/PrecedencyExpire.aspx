@@ -1,0 +1,45 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencyExpire" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdPrecedency" runat="server" />
+<asp:DataGrid ID="dgdProcess" runat="server" />
+<asp:ImageButton ID="ibtChange" runat="server" />
+<asp:ImageButton ID="ibtQuit" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="lblFirstPhone" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblWork" runat="server" />
+<asp:Label ID="lblMobile" runat="server" />
+<asp:Label ID="lblFamilyTel" runat="server" />
+<asp:Label ID="lblAddress" runat="server" />
+<asp:Label ID="lblCustomerType" runat="server" />
+<asp:Label ID="lblExpireDate" runat="server" />
+<asp:Label ID="lblSaleTotalPrices" runat="server" />
+<asp:Label ID="lblSincerity" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:Label ID="lblPayType" runat="server" />
+<asp:Label ID="lblUserName" runat="server" />
+<asp:Label ID="lblCurrency" runat="server" />
+<asp:Label ID="lblPriorityNo" runat="server" />
+<asp:Label ID="lblMortgagePercent" runat="server" />
+<asp:Label ID="lblSaleUnitPrice" runat="server" />
+<asp:Label ID="lblSalesTime" runat="server" />
+<asp:Label ID="lblHouseCode" runat="server" />
+<asp:Label ID="lblHouseType" runat="server" />
+<asp:Label ID="lblBuildArea" runat="server" />
+<asp:Label ID="lblPublicArea" runat="server" />
+<asp:Label ID="lblUseArea" runat="server" />
+<asp:Label ID="lblGardenArea" runat="server" />
+<asp:Label ID="lblUnitPrice" runat="server" />
+<asp:Label ID="lblTotalPrices" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:Label ID="lblSex" runat="server" />
+<asp:ImageButton ID="ibtPayment" runat="server" />
+<asp:Label ID="lblClosed" runat="server" />
+<asp:Label ID="lblWorkTel" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencyMain" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:Label ID="txtPrecedency" runat="server" />
+<asp:TextBox ID="txtCustomerID" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:Table ID="tblLockColor" runat="server" />
+<asp:Table ID="tblHoldColor" runat="server" />
+<asp:Table ID="tblSaleColor" runat="server" />
+<asp:Table ID="tblMoveInTransactColor" runat="server" />
+<asp:Label ID="lblActiveX" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,47 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencyQuery" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtQuit" runat="server" />
+<asp:ImageButton ID="ibtChange" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:TextBox ID="txtComtomer" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:ImageButton ID="ibtGo" runat="server" />
+<asp:DropDownList ID="ddlRegionID" runat="server" />
+<asp:DropDownList ID="ddlBuildingID" runat="server" />
+<asp:DropDownList ID="ddlHouseID" runat="server" />
+<asp:CheckBox ID="cbxNoPointHouse" runat="server" />
+<asp:Label ID="lblMobile" runat="server" />
+<asp:Label ID="lblWorkTel" runat="server" />
+<asp:Label ID="lblFamilyTel" runat="server" />
+<asp:Label ID="lblWork" runat="server" />
+<asp:Label ID="lblAddress" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblCustomerType" runat="server" />
+<asp:Label ID="lblFirstPhone" runat="server" />
+<asp:Label ID="lblSex" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="lblExpireDate" runat="server" />
+<asp:Label ID="lblSalesTime" runat="server" />
+<asp:Label ID="lblUserName" runat="server" />
+<asp:Label ID="lblSaleTotalPrices" runat="server" />
+<asp:Label ID="lblSaleUnitPrice" runat="server" />
+<asp:Label ID="lblCurrency" runat="server" />
+<asp:Label ID="lblSincerity" runat="server" />
+<asp:Label ID="lblMortgagePercent" runat="server" />
+<asp:Label ID="lblPayType" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:Label ID="lblPriorityNo" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtDirectHouse" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:TextBox ID="txtFirstTel" runat="server" />
+<asp:DataGrid ID="dgdPrecedency" runat="server" />
+</form>
+</body>
+</html>

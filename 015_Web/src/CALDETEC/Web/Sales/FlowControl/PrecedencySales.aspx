@@ -1,0 +1,135 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencySales" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:DropDownList ID="ddlCustomerSex" runat="server" />
+<asp:TextBox ID="txtFirstPhone" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:TextBox ID="txtPriorityNo" runat="server" />
+<asp:TextBox ID="txtMortgagePercent" runat="server" />
+<asp:TextBox ID="txtSincerity" runat="server" />
+<asp:TextBox ID="txtSaleUnitPrice" runat="server" />
+<asp:TextBox ID="txtSaleTotalPrices" runat="server" />
+<asp:TextBox ID="txtSalesTime" runat="server" />
+<asp:TextBox ID="txtExpireDate" runat="server" />
+<asp:TextBox ID="txtCustomerID" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:ImageButton ID="ibtPayment" runat="server" />
+<asp:ImageButton ID="ibtOK" runat="server" />
+<asp:Panel ID="pnlPersonal" runat="server" />
+<asp:TextBox ID="txtIDCode_Com" runat="server" />
+<asp:TextBox ID="txtIDName_Com" runat="server" />
+<asp:TextBox ID="txtMobile_com" runat="server" />
+<asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
+<asp:TextBox ID="txtRegisterAddress_com" runat="server" />
+<asp:TextBox ID="txtType_Com" runat="server" />
+<asp:TextBox ID="txtRegisterTime_com" runat="server" />
+<asp:TextBox ID="txtCountry_com" runat="server" />
+<asp:TextBox ID="txtName_com" runat="server" />
+<asp:TextBox ID="txtIncorporator_com" runat="server" />
+<asp:TextBox ID="txtNameSpell_com" runat="server" />
+<asp:Panel ID="pnlCompany" runat="server" />
+<asp:TextBox ID="txtNameSpell" runat="server" />
+<asp:TextBox ID="txtCountry" runat="server" />
+<asp:TextBox ID="txtResidence" runat="server" />
+<asp:TextBox ID="txtBirth" runat="server" />
+<asp:TextBox ID="txtRegisterTime" runat="server" />
+<asp:TextBox ID="txtIDName" runat="server" />
+<asp:TextBox ID="txtIDCode" runat="server" />
+<asp:TextBox ID="txtIDName2" runat="server" />
+<asp:TextBox ID="txtIDCode2" runat="server" />
+<asp:TextBox ID="txtTel" runat="server" />
+<asp:TextBox ID="txtCompanyName" runat="server" />
+<asp:TextBox ID="txtMobile" runat="server" />
+<asp:DropDownList ID="ddlCurrencySystem" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Label ID="lblHouse" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:Panel ID="pnlHouseInfo" runat="server" />
+<asp:Image ID="Image4" runat="server" />
+<asp:Label ID="lblCustomer" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Label ID="lblPrecedencyContract" runat="server" />
+<asp:ImageButton ID="ibtPrecedencyContractOpen" runat="server" />
+<asp:Panel ID="pnlPrecedencyContract" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="rgvDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
+<asp:RequiredFieldValidator ID="rfvCustomerName" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvExpireDate" runat="server" ControlToValidate="txtExpireDate" Enabled="false" />
+<asp:RangeValidator ID="rgvTime" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvTotal" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvPrice" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvSincerity" runat="server" ControlToValidate="txtSincerity" Enabled="false" />
+<asp:RangeValidator ID="rgvMortgagePercent" runat="server" ControlToValidate="txtMortgagePercent" Enabled="false" />
+<div id="Div2" runat="server"></div>
+<asp:Label ID="lblHouseName" runat="server" />
+<asp:ImageButton ID="Imagebutton2" runat="server" />
+<asp:Label ID="lblPrecedency" runat="server" />
+<asp:Image ID="imgHouse" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:LinkButton ID="lbtCustomer" runat="server" />
+<asp:LinkButton ID="lbtPrecedencyContract" runat="server" />
+<asp:Panel ID="pnlCustomerInfo" runat="server" />
+<asp:RadioButtonList ID="rblCustomerName" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:Panel ID="pnlCustomer" runat="server" />
+<asp:Image ID="imgCustomer" runat="server" />
+<asp:Image ID="imgPrecedency" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:ImageButton ID="ibtQuerySubmit" runat="server" />
+<asp:ImageButton ID="ibtNext" runat="server" />
+<asp:TextBox ID="txtIsNew" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:ImageButton ID="igbQuery" runat="server" />
+<asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
+<asp:ImageButton ID="ibtNewCustomer" runat="server" />
+<asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
+<asp:TextBox ID="txtEditType" runat="server" />
+<asp:Panel ID="pnlPublic" runat="server" />
+<asp:TextBox ID="txtUserName" runat="server" />
+<asp:Label ID="lblHouseType" runat="server" />
+<asp:CheckBoxList ID="chlHouseType" runat="server" />
+<asp:Label ID="lblBuildArea" runat="server" />
+<asp:CheckBoxList ID="chlBuildArea" runat="server" />
+<asp:Label ID="lblTotalPrice" runat="server" />
+<asp:CheckBoxList ID="chlTotalPrice" runat="server" />
+<asp:Label ID="lblFirstPeriodID" runat="server" />
+<asp:Label ID="lblMonthPayID" runat="server" />
+<asp:CheckBoxList ID="chlMonthPayID" runat="server" />
+<asp:CheckBoxList ID="chlFirstPeriodID" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+<asp:Label ID="txtUseArea" runat="server" />
+<asp:Label ID="txtFUseArea" runat="server" />
+<asp:Label ID="txtPublicArea" runat="server" />
+<asp:Label ID="txtFPublicArea" runat="server" />
+<asp:Label ID="txtBuildArea" runat="server" />
+<asp:Label ID="txtFBuildArea" runat="server" />
+<asp:Label ID="txtGardenArea" runat="server" />
+<asp:Label ID="txtTotalPrices" runat="server" />
+<asp:Label ID="txtHouseType" runat="server" />
+<asp:Label ID="txtUnitPrice" runat="server" />
+<asp:Label ID="txtHouseCode" runat="server" />
+<asp:DropDownList ID="ddlPaymentMethod" runat="server" />
+<asp:TextBox ID="txtDiscount" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtEAddress" runat="server" />
+<asp:TextBox ID="txtPostNo" runat="server" />
+<asp:TextBox ID="txtPAddress" runat="server" />
+<asp:TextBox ID="txtPPostNo" runat="server" />
+<asp:RequiredFieldValidator ID="rfvPrityNo" runat="server" Visible="false" />
+<asp:ValidationSummary ID="ValidationSummary2" runat="server" />
+<asp:DropDownList ID="ddlUsers" runat="server" />
+<asp:DropDownList ID="ddlOperator" runat="server" />
+<asp:DropDownList ID="ddlGraduate" runat="server" />
+<asp:TextBox ID="txtRegisterAddress" runat="server" />
+<asp:RequiredFieldValidator ID="rfvFirstTelephone" runat="server" Visible="false" />
+<asp:ImageButton ID="ibtExpire" runat="server" />
+</form>
+</body>
+</html>

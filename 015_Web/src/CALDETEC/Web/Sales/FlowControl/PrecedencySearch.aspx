@@ -1,0 +1,84 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencySearch" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblHouseName" runat="server" />
+<asp:ImageButton ID="Imagebutton2" runat="server" />
+<asp:Label ID="lblPrecedency" runat="server" />
+<asp:Image ID="imgHouse" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:Image ID="imgCustomer" runat="server" />
+<asp:LinkButton ID="lbtCustomer" runat="server" />
+<asp:Image ID="imgPrecedency" runat="server" />
+<asp:LinkButton ID="lbtPrecedencyContract" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Label ID="lblHouse" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:TextBox ID="txtHouseCode" runat="server" />
+<asp:TextBox ID="txtBuildArea" runat="server" />
+<asp:TextBox ID="txtPublicArea" runat="server" />
+<asp:TextBox ID="txtUseArea" runat="server" />
+<asp:TextBox ID="txtGardenArea" runat="server" />
+<asp:TextBox ID="txtUnitPrice" runat="server" />
+<asp:TextBox ID="txtTotalPrices" runat="server" />
+<asp:Panel ID="pnlHouseInfo" runat="server" />
+<asp:Image ID="Image4" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:Panel ID="pnlCustomerInfo" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Label ID="lblPrecedencyContract" runat="server" />
+<asp:ImageButton ID="ibtPrecedencyContractOpen" runat="server" />
+<asp:Panel ID="pnlPrecedencyContract" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="lblFirstPhone" runat="server" />
+<asp:Label ID="lblCustomerType" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblAddress" runat="server" />
+<asp:Label ID="lblPriorityNo" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:Label ID="lblMortgagePercent" runat="server" />
+<asp:Label ID="lblSincerity" runat="server" />
+<asp:Label ID="lblSaleUnitPrice" runat="server" />
+<asp:Label ID="lblSaleTotalPrices" runat="server" />
+<asp:Label ID="lblSalesTime" runat="server" />
+<asp:Label ID="lblExpireDate" runat="server" />
+<asp:Label ID="lblPayType" runat="server" />
+<asp:Label ID="lblCurrency" runat="server" />
+<asp:Label ID="lblUserName" runat="server" />
+<asp:ImageButton ID="ibtChange" runat="server" />
+<asp:ImageButton ID="ibtQuit" runat="server" />
+<asp:TextBox ID="txtDirectHouse" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtnPrecedencyContractID" runat="server" />
+<asp:ImageButton ID="ibtPayment" runat="server" />
+<asp:Label ID="lblActivityStatus" runat="server" />
+<asp:Label ID="lblSincerityAmount" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:Label ID="lblPostalCode" runat="server" />
+<asp:Label ID="lblMobile" runat="server" />
+<asp:Label ID="lblHouseType" runat="server" />
+<asp:CheckBoxList ID="chlHouseType" runat="server" />
+<asp:Label ID="lblBuildArea" runat="server" />
+<asp:CheckBoxList ID="chlBuildArea" runat="server" />
+<asp:Label ID="lblFirstPeriodID" runat="server" />
+<asp:Label ID="lblMonthPayID" runat="server" />
+<asp:CheckBoxList ID="chkMonthPayID" runat="server" />
+<asp:Label ID="lblTotalPrice" runat="server" />
+<asp:CheckBoxList ID="chlTotalPrice" runat="server" />
+<asp:CheckBoxList ID="chlFirstPeriodID" runat="server" />
+<asp:TextBox ID="txtHouseType" runat="server" />
+<asp:TextBox ID="txtFinishUseArea" runat="server" />
+<asp:TextBox ID="txtFinishPublicArea" runat="server" />
+<asp:TextBox ID="txtFinishBuildArea" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+<asp:Label ID="lblnAvtivty" runat="server" />
+<asp:TextBox ID="txtClosed" runat="server" />
+<asp:Label ID="lblDateName" runat="server" />
+<asp:Label ID="lblMobileName" runat="server" />
+<asp:Label ID="lblCustomerTitle" runat="server" />
+<asp:Label ID="lblCustomer" runat="server" />
+<div id="Div2" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,41 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecendencyMainNoHouse" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblProject" runat="server" />
+<asp:Label ID="lblCustomer" runat="server" />
+<asp:TextBox ID="txtCustomer" runat="server" />
+<asp:Label ID="lblContactPhone" runat="server" />
+<asp:TextBox ID="txtContactPhone" runat="server" />
+<asp:Label ID="lblContractTime" runat="server" />
+<asp:Label ID="lblActivityStatus" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:ImageButton ID="ibtViewContract" runat="server" />
+<asp:ImageButton ID="ibtVise" runat="server" />
+<asp:CheckBox ID="chkDirectHouse" runat="server" />
+<asp:DataGrid ID="dgdPrecedency" runat="server" />
+<asp:TextBox ID="txtSignDateStart" runat="server" />
+<asp:TextBox ID="txtdtSignDateEnd" runat="server" />
+<asp:DropDownList ID="ddlActivityStatus" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:RangeValidator ID="rgvSignDateStart" runat="server" ControlToValidate="txtSignDateStart" Enabled="false" />
+<asp:RangeValidator ID="rgvSignDateEnd" runat="server" ControlToValidate="txtdtSignDateEnd" Enabled="false" />
+<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:TextBox ID="txtddlActivityStatus" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="lblSincerityDate" runat="server" />
+<asp:TextBox ID="txtSincerityDateStart" runat="server" />
+<asp:TextBox ID="txtSincerityDateEnd" runat="server" />
+<asp:RangeValidator ID="rgvtSincerityDateStart" runat="server" ControlToValidate="txtSincerityDateStart" Enabled="false" />
+<asp:RangeValidator ID="rgvSincerityDateEnd" runat="server" ControlToValidate="txtSincerityDateEnd" Enabled="false" />
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtPriorityNo" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.SelectHouseParkingMain" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdParking" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<asp:CheckBox ID="cboJoinHouse" runat="server" />
+<asp:Label ID="lblParkingName" runat="server" />
+<asp:Label ID="lblTotalPrice" runat="server" />
+<asp:TextBox ID="txtSalePrice" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:TextBox ID="txtXMLPath" runat="server" />
+<asp:TextBox ID="txtParkingID" runat="server" />
+</form>
+</body>
+</html>

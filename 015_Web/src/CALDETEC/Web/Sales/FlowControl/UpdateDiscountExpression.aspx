@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.UpdateDiscountExpression" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtDiscount" runat="server" />
+<asp:DataGrid ID="dgdList" runat="server" />
+<asp:ImageButton ID="ibtNew" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:ImageButton ID="ibtSure" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,28 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.MoveInTransact" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblTitle" runat="server" />
+<asp:TextBox ID="txtMaintainMoney" runat="server" />
+<asp:TextBox ID="txtHandCharge" runat="server" />
+<asp:ImageButton ID="imgBtnFinish" runat="server" />
+<asp:ImageButton ID="imgBtnCancel" runat="server" />
+<asp:TextBox ID="txtTradeCharge" runat="server" />
+<asp:TextBox ID="txtContractTax" runat="server" />
+<asp:TextBox ID="txtOutGarageCode" runat="server" />
+<asp:TextBox ID="txtDescription" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+<asp:TextBox ID="txtFinishTimeLimit" runat="server" />
+<asp:TextBox ID="txtFinishTime" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtOrder" runat="server" />
+<asp:ImageButton ID="ibtnSave" runat="server" />
+</form>
+</body>
+</html>

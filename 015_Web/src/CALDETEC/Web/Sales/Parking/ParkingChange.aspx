@@ -1,0 +1,144 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.Parking.ParkingChange" %>
+<%@ Register Src="~/CALDETEC/Web/UCSaleTempProcessDetail.ascx" TagName="UCSaleTempProcessDetail" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Image ID="imgHouse" runat="server" />
+<asp:Image ID="imgNewHouse" runat="server" />
+<asp:Image ID="imgApply" runat="server" />
+<asp:LinkButton ID="lbtApply" runat="server" />
+<asp:Image ID="imgCheck" runat="server" />
+<asp:LinkButton ID="lbtCheck" runat="server" />
+<asp:Image ID="imgNewContract" runat="server" />
+<asp:LinkButton ID="lbtNewContract" runat="server" />
+<asp:Image ID="imgPoungage" runat="server" />
+<asp:LinkButton ID="lbtPoundage" runat="server" />
+<asp:Image ID="imgProcess" runat="server" />
+<asp:LinkButton ID="lbtProcess" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblPaymentType" runat="server" />
+<asp:Label ID="lblCurrency" runat="server" />
+<asp:Label ID="lblUnitPrice" runat="server" />
+<asp:Label ID="lblTotalPrice" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:Label ID="lblStatue" runat="server" />
+<asp:Label ID="lblSales" runat="server" />
+<asp:Label ID="lblOldHouseCode" runat="server" />
+<asp:Panel ID="pnlHouseInfo" runat="server" />
+<asp:Image ID="Image4" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:ImageButton ID="ibtNewHouseOpen" runat="server" />
+<asp:Label ID="txtUnitPrice" runat="server" />
+<asp:Panel ID="pnlNewHouseInfo" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:ImageButton ID="ibtApplyOpen" runat="server" />
+<asp:TextBox ID="txtApplyDate" runat="server" />
+<asp:TextBox ID="txtReason" runat="server" />
+<asp:ImageButton ID="ibtPreApply" runat="server" />
+<asp:ImageButton ID="ibtNextApply" runat="server" />
+<asp:Panel ID="pnlApplyInfo" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:ImageButton ID="ibtCheckOpen" runat="server" />
+<asp:TextBox ID="txtConfirm1" runat="server" />
+<asp:TextBox ID="txtDate1" runat="server" />
+<asp:TextBox ID="txtMind1" runat="server" />
+<asp:TextBox ID="txtConfirm2" runat="server" />
+<asp:TextBox ID="txtDate2" runat="server" />
+<asp:TextBox ID="txtMind2" runat="server" />
+<asp:TextBox ID="txtConfirm5" runat="server" />
+<asp:TextBox ID="txtDate5" runat="server" />
+<asp:TextBox ID="txtMind5" runat="server" />
+<asp:TextBox ID="txtConfirm6" runat="server" />
+<asp:TextBox ID="txtDate6" runat="server" />
+<asp:TextBox ID="txtMind6" runat="server" />
+<asp:ImageButton ID="ibtPreCheck" runat="server" />
+<asp:ImageButton ID="ibtNextCheck" runat="server" />
+<asp:Panel ID="pnlCheckInfo" runat="server" />
+<asp:Image ID="Image5" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:ImageButton ID="ibtNewContractOpen" runat="server" />
+<asp:DropDownList ID="ddlPaymentMethod" runat="server" />
+<asp:DropDownList ID="ddlCurrencySystem" runat="server" />
+<asp:TextBox ID="txtMortgagePercent" runat="server" />
+<asp:TextBox ID="txtDiscount" runat="server" />
+<asp:TextBox ID="txtSaleUnitPrice" runat="server" />
+<asp:TextBox ID="txtSaleTotalPrices" runat="server" />
+<asp:TextBox ID="txtSalesTime" runat="server" />
+<asp:Label ID="txtFirstPay" runat="server" />
+<asp:Label ID="txtMortgage" runat="server" />
+<asp:DropDownList ID="ddlUserName" runat="server" />
+<asp:Label ID="txtUnDistruMoney" runat="server" />
+<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" />
+<asp:TextBox ID="Textbox22" runat="server" />
+<asp:TextBox ID="Textbox21" runat="server" />
+<asp:TextBox ID="txtEditType" runat="server" />
+<asp:ImageButton ID="ibtPreNewContract" runat="server" />
+<asp:ImageButton ID="ibtNextNewContract" runat="server" />
+<asp:Panel ID="pnlNewContractInfo" runat="server" />
+<asp:Image ID="Image6" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:ImageButton ID="ibtPoundageOpen" runat="server" />
+<asp:TextBox ID="txtSales" runat="server" />
+<asp:TextBox ID="txtAmount" runat="server" />
+<asp:TextBox ID="txtPoundage" runat="server" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" />
+<asp:ImageButton ID="ibtNextPoundage" runat="server" />
+<asp:Panel ID="pnlPoundageInfo" runat="server" />
+<asp:Image ID="Image7" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:ImageButton ID="ibtProcessOpen" runat="server" />
+<asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
+<asp:ImageButton ID="ibtAddProcess" runat="server" />
+<asp:ImageButton ID="ibtEditProcess" runat="server" />
+<asp:ImageButton ID="ibtDeleteProcess" runat="server" />
+<asp:ImageButton ID="ibtPreProcess" runat="server" />
+<asp:Panel ID="pnlProcessInfo" runat="server" />
+<asp:ImageButton ID="ibtFinish" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Enabled="false" />
+<asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtDate1" Enabled="false" />
+<asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtDate2" Enabled="false" />
+<div id="Div2" runat="server"></div>
+<uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
+<asp:TextBox ID="txtNewContractID" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtOldContractID" runat="server" />
+<asp:TextBox ID="txtIsQuery" runat="server" />
+<asp:TextBox ID="txtParkingID" runat="server" />
+<asp:TextBox ID="txtNewParkingID" runat="server" />
+<asp:LinkButton ID="lbtParking" runat="server" />
+<asp:LinkButton ID="lbtNewParking" runat="server" />
+<asp:ImageButton ID="ibtSelectParking" runat="server" />
+<asp:ImageButton ID="ibtNextNewParking" runat="server" />
+<asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Enabled="false" />
+<asp:RangeValidator ID="rgvAmount" runat="server" ControlToValidate="txtAmount" Enabled="false" />
+<asp:RangeValidator ID="rgvSalesDate" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate6" runat="server" ControlToValidate="txtDate6" Enabled="false" />
+<asp:RangeValidator ID="rgvTotalPrice" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvSalesUnitPrice" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
+<asp:RangeValidator ID="rgvMortgagePercent" runat="server" ControlToValidate="txtMortgagePercent" Enabled="false" />
+<asp:RangeValidator ID="rgvDate5" runat="server" ControlToValidate="txtDate5" Enabled="false" />
+<asp:Label ID="txtparkingCode" runat="server" />
+<asp:Label ID="txtArea" runat="server" />
+<asp:Label ID="txtTotalPrices" runat="server" />
+<asp:Label ID="txtCurrencySystem" runat="server" />
+<asp:Label ID="txtParkingTypeName" runat="server" />
+<asp:TextBox ID="txtParkingArea" runat="server" />
+<asp:RangeValidator ID="rgvParkingArea" runat="server" ControlToValidate="txtParkingArea" Enabled="false" />
+<asp:CheckBox ID="ckbCacl" runat="server" />
+<asp:Label ID="lblParkingName" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,74 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.Parking.ParkingRename" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="HouseChange" runat="server">
+<asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Enabled="false" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:ImageButton ID="ImageButton2" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:RadioButtonList ID="rblCustomerName" runat="server" />
+<asp:Panel ID="pnlCustomer" runat="server" />
+<asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Enabled="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtFinish" runat="server" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" />
+<asp:TextBox ID="txtPoundage" runat="server" />
+<asp:TextBox ID="txtSales" runat="server" />
+<asp:Panel ID="pnlPoundageInfo" runat="server" />
+<asp:ImageButton ID="ibtPoundageOpen" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Image ID="Image6" runat="server" />
+<asp:ImageButton ID="ibtNextRename" runat="server" />
+<asp:ImageButton ID="ibtPreRename" runat="server" />
+<asp:ImageButton ID="ibtDelName" runat="server" />
+<asp:ImageButton ID="ibtAddName" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:Panel ID="pnlRenameInfo" runat="server" />
+<asp:ImageButton ID="ibtRenameOpen" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Image ID="Image5" runat="server" />
+<asp:ImageButton ID="ibtNextApply" runat="server" />
+<asp:TextBox ID="txtReason" runat="server" />
+<asp:TextBox ID="txtApplyDate" runat="server" />
+<asp:Panel ID="pnlApplyInfo" runat="server" />
+<asp:ImageButton ID="ibtApplyOpen" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Label ID="lblSales" runat="server" />
+<asp:Label ID="lblStatue" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:Label ID="lblTotalPrice" runat="server" />
+<asp:Label ID="lblUnitPrice" runat="server" />
+<asp:Label ID="lblCurrency" runat="server" />
+<asp:Label ID="lblPaymentType" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:TextBox ID="txtIsQuery" runat="server" />
+<asp:LinkButton ID="lbtPoundage" runat="server" />
+<asp:Image ID="imgPoungage" runat="server" />
+<asp:Image ID="imgRename" runat="server" />
+<asp:LinkButton ID="lbtApply" runat="server" />
+<asp:Image ID="imgApply" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:Label ID="lblParkingName" runat="server" />
+<asp:Image ID="imgParking" runat="server" />
+<asp:LinkButton ID="lbtParking" runat="server" />
+<asp:LinkButton ID="lbtNewParking" runat="server" />
+<asp:TextBox ID="txtParkingID" runat="server" />
+<asp:ImageButton ID="ibtParkingOpen" runat="server" />
+<asp:Panel ID="pnlParkingInfo" runat="server" />
+<asp:TextBox ID="txtOldParkingContractID" runat="server" />
+<asp:TextBox ID="txtNewParkingContractID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,143 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.Parking.ParkingSubscribe" %>
+<%@ Register Src="~/CALDETEC/Web/UCSaleTempProcessDetail.ascx" TagName="UCSaleTempProcessDetail" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="HouseChange" runat="server">
+<asp:Label ID="lblHouseName" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Image ID="imgProcess" runat="server" />
+<asp:LinkButton ID="lbtProcess" runat="server" />
+<asp:Image ID="imgParkingInfo" runat="server" />
+<asp:LinkButton ID="lbtParkingInfo" runat="server" />
+<asp:LinkButton ID="lbtParking2House" runat="server" />
+<asp:Image ID="imgParking2House" runat="server" />
+<asp:Image ID="imgCustomer" runat="server" />
+<asp:LinkButton ID="ibtCustomer" runat="server" />
+<asp:Image ID="imgSubscribe" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:Image ID="Image1" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:ImageButton ID="ibtParkingOpen" runat="server" />
+<asp:ImageButton ID="ibtNextParking" runat="server" />
+<asp:Label ID="lblParkingType" runat="server" />
+<asp:Label ID="lblPackingTotalPrice" runat="server" />
+<asp:Label ID="lblParkingUnitPrice" runat="server" />
+<asp:Label ID="lblParkingArea" runat="server" />
+<asp:Panel ID="pnlParkingInfo" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:ImageButton ID="ibtParking2HouseOpen" runat="server" />
+<asp:ImageButton ID="ibtNextParking2House" runat="server" />
+<asp:ImageButton ID="ibtPreParking2House" runat="server" />
+<asp:Label ID="txtTotalPrices" runat="server" />
+<asp:Label ID="txtUnitPrice" runat="server" />
+<asp:Label ID="txtGardenArea" runat="server" />
+<asp:Label ID="txtBuildArea" runat="server" />
+<asp:Label ID="txtUseArea" runat="server" />
+<asp:Label ID="txtHouseType" runat="server" />
+<asp:Label ID="txtPublicArea" runat="server" />
+<asp:Label ID="txtHouseCode" runat="server" />
+<asp:Panel ID="pnlParking2House" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
+<asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
+<asp:ImageButton ID="ibtNewCustomer" runat="server" />
+<asp:ImageButton ID="ibtSelectCustomer" runat="server" />
+<asp:TextBox ID="txtMobile" runat="server" />
+<asp:TextBox ID="txtCompanyName" runat="server" />
+<asp:TextBox ID="txtIDCode" runat="server" />
+<asp:TextBox ID="txtIDName" runat="server" />
+<asp:TextBox ID="txtRegisterAddress" runat="server" />
+<asp:TextBox ID="txtResidence" runat="server" />
+<asp:TextBox ID="txtRegisterTime" runat="server" />
+<asp:TextBox ID="txtCountry" runat="server" />
+<asp:TextBox ID="txtNameSpell" runat="server" />
+<asp:Panel ID="pnlPersonInfo" runat="server" />
+<asp:TextBox ID="txtMobile_com" runat="server" />
+<asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
+<asp:TextBox ID="txtRegisterAddress_com" runat="server" />
+<asp:TextBox ID="txtRegisterTime_com" runat="server" />
+<asp:TextBox ID="txtCountry_com" runat="server" />
+<asp:TextBox ID="txtName_com" runat="server" />
+<asp:TextBox ID="txtIncorporator_com" runat="server" />
+<asp:TextBox ID="txtNameSpell_com" runat="server" />
+<asp:Panel ID="pnlCompany" runat="server" />
+<asp:ImageButton ID="ibtNextCustomer" runat="server" />
+<asp:ImageButton ID="ibtPreCustomer" runat="server" />
+<asp:Image ID="Image4" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:ImageButton ID="ibtNextSubscribe" runat="server" />
+<asp:ImageButton ID="ibtPreSubscribe" runat="server" />
+<asp:TextBox ID="txtEditType" runat="server" />
+<asp:TextBox ID="Textbox1" runat="server" />
+<asp:TextBox ID="Textbox2" runat="server" />
+<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" />
+<asp:CheckBox ID="chkIsContract" runat="server" />
+<asp:ImageButton ID="ibtSaleProcess" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:TextBox ID="txtUserName" runat="server" />
+<asp:TextBox ID="txtSaleTotalPrices" runat="server" />
+<asp:TextBox ID="txtSaleArea" runat="server" />
+<asp:TextBox ID="txtSaleUnitPrice" runat="server" />
+<asp:TextBox ID="txtDiscount" runat="server" />
+<asp:TextBox ID="txtSalesTime" runat="server" />
+<asp:DropDownList ID="ddlCurrencySystem" runat="server" />
+<asp:DropDownList ID="ddlPaymentMethod" runat="server" />
+<asp:Panel ID="pnlSubscribeInfo" runat="server" />
+<asp:Image ID="Image5" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:ImageButton ID="ibtDeleteProcess" runat="server" />
+<asp:ImageButton ID="ibtEditProcess" runat="server" />
+<asp:ImageButton ID="ibtAddProcess" runat="server" />
+<asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
+<asp:ImageButton ID="ibtProcessOpen" runat="server" />
+<asp:ImageButton ID="ibtSubscribeOpen" runat="server" />
+<asp:Panel ID="pnlProcessInfo" runat="server" />
+<asp:Panel ID="pnlCoustomerInfo" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:TextBox ID="txtFirstPhone" runat="server" />
+<asp:DropDownList ID="ddlCustomerSex" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:ImageButton ID="ibtPreProcess" runat="server" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:RadioButtonList ID="rblCustomerName" runat="server" />
+<asp:Panel ID="pnlCustomer" runat="server" />
+<asp:TextBox ID="txtParkingID" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:ImageButton ID="ibtOkSearch" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:TextBox ID="lblParkingCode" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="rgvSalesTime" runat="server" ControlToValidate="txtSalesTime" Enabled="false" />
+<asp:RangeValidator ID="rgvDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
+<asp:RangeValidator ID="rgvSaleUnitPrice" runat="server" ControlToValidate="txtSaleUnitPrice" Enabled="false" />
+<asp:RangeValidator ID="rgvSaleTotalPrice" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvSaleArea" runat="server" ControlToValidate="txtSaleArea" Enabled="false" />
+<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
+<asp:LinkButton ID="lbtSubscribe" runat="server" />
+<asp:RangeValidator ID="rgvRegisterTime" runat="server" ControlToValidate="txtRegisterTime" Enabled="false" />
+<asp:RangeValidator ID="rgvRegisterTime_Com" runat="server" ControlToValidate="txtRegisterTime_com" Enabled="false" />
+<asp:TextBox ID="txtParkingContractID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtNewContractID" runat="server" />
+<asp:TextBox ID="txtMortgagePercent" runat="server" />
+<asp:Label ID="txtFirstPay" runat="server" />
+<asp:Label ID="txtMortgage" runat="server" />
+<asp:Label ID="txtUnDistruMoney" runat="server" />
+<asp:ImageButton ID="ibtSelectHouse" runat="server" />
+<asp:TextBox ID="txtProductType" runat="server" />
+<asp:CheckBox ID="ckbCacl" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ibtSelectParking" runat="server" />
+<asp:Label ID="txtClosed" runat="server" />
+<uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,30 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.ResidencePaper" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:ImageButton ID="ImgBtnClose" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:Label ID="lblnResidenceNum" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:DataGrid ID="dgdResidencePaper" runat="server" />
+<asp:TextBox ID="txtStatus" runat="server" />
+<asp:TextBox ID="txtsCustomerName" runat="server" />
+<asp:TextBox ID="txtdtApplyDate" runat="server" />
+<asp:TextBox ID="txtdtSendCheckDate" runat="server" />
+<asp:TextBox ID="txtdtPassDate" runat="server" />
+<asp:TextBox ID="txtdtPayFeeDate" runat="server" />
+<asp:TextBox ID="txtsRemark" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator3" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator4" runat="server" Visible="false" />
+</form>
+</body>
+</html>

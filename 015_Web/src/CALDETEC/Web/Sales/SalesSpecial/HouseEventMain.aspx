@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseEventMain" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="txtPrecedency" runat="server" />
+<asp:ImageButton ID="ibtQuickFind" runat="server" />
+<asp:TextBox ID="txtCustomerID" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:Label ID="lblActiveX" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,45 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseProcessAdjuest" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblHouseName" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Image ID="imgHouse" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:LinkButton ID="lbtApply" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblPaymentType" runat="server" />
+<asp:Label ID="lblCurrency" runat="server" />
+<asp:Label ID="lblUnitPrice" runat="server" />
+<asp:Label ID="lblTotalPrice" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:Label ID="lblStatue" runat="server" />
+<asp:Label ID="lblSales" runat="server" />
+<asp:Panel ID="pnlHouseInfo" runat="server" />
+<asp:Image ID="Image4" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
+<asp:ImageButton ID="ibtAddProcess" runat="server" />
+<asp:ImageButton ID="ibtEditProcess" runat="server" />
+<asp:ImageButton ID="ibtDeleteProcess" runat="server" />
+<asp:Panel ID="pnlProcessData" runat="server" />
+<asp:ImageButton ID="ibtSaleProcess" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:Image ID="imgAdjuest" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
+<asp:ImageButton ID="ImgAdjuestOpen" runat="server" />
+<asp:Label ID="txtUnDistruMoney" runat="server" />
+<asp:Label ID="txtDistruMoney" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,110 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseRename" %>
+<%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="HouseChange" runat="server">
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:TextBox ID="txtNewHouseID" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:LinkButton ID="lbtPoundage" runat="server" />
+<asp:Image ID="imgPoungage" runat="server" />
+<asp:LinkButton ID="lbtApply" runat="server" />
+<asp:Image ID="imgApply" runat="server" />
+<asp:LinkButton ID="lbtNewHouse" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:Image ID="imgHouse" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:Label ID="lblHouseName" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:Image ID="Image1" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:Panel ID="pnlHouseInfo" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblPaymentType" runat="server" />
+<asp:Label ID="lblCurrency" runat="server" />
+<asp:Label ID="lblUnitPrice" runat="server" />
+<asp:Label ID="lblTotalPrice" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:Label ID="lblStatue" runat="server" />
+<asp:Label ID="lblSales" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:ImageButton ID="ibtApplyOpen" runat="server" />
+<asp:Panel ID="pnlApplyInfo" runat="server" />
+<asp:TextBox ID="txtApplyDate" runat="server" />
+<asp:TextBox ID="txtReason" runat="server" />
+<asp:ImageButton ID="ibtNextApply" runat="server" />
+<asp:Image ID="Image5" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Image ID="Image6" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:ImageButton ID="ibtPoundageOpen" runat="server" />
+<asp:Panel ID="pnlPoundageInfo" runat="server" />
+<asp:ImageButton ID="ibtFinish" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtAddName" runat="server" />
+<asp:ImageButton ID="ibtDelName" runat="server" />
+<asp:ImageButton ID="ibtRenameOpen" runat="server" />
+<asp:Image ID="imgRename" runat="server" />
+<asp:ImageButton ID="ibtPreRename" runat="server" />
+<asp:ImageButton ID="ibtNextRename" runat="server" />
+<asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Enabled="false" />
+<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:Panel ID="pnlRenameInfo" runat="server" />
+<asp:TextBox ID="txtOldContractID" runat="server" />
+<asp:TextBox ID="txtNewContractID" runat="server" />
+<asp:TextBox ID="txtIsQuery" runat="server" />
+<asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Enabled="false" />
+<asp:TextBox ID="txtSales" runat="server" />
+<asp:TextBox ID="txtPoundage" runat="server" />
+<asp:TextBox ID="TextBox25" runat="server" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" />
+<asp:Label ID="lblDemo" runat="server" />
+<asp:ImageButton ID="ibtNewCustomer" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:Label ID="lblSex" runat="server" />
+<asp:DropDownList ID="ddlCustomerSex" runat="server" />
+<asp:DropDownList ID="ddlOperator" runat="server" />
+<asp:TextBox ID="txtFirstPhone" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:TextBox ID="txtMobile_com" runat="server" />
+<asp:TextBox ID="txtAddress" runat="server" />
+<asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
+<asp:DropDownList ID="ddlIncorporatorNational" runat="server" />
+<asp:TextBox ID="txtEPostNo" runat="server" />
+<asp:TextBox ID="txtIncorporator_com" runat="server" />
+<asp:TextBox ID="txtNameSpell_com" runat="server" />
+<asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
+<asp:Label ID="lblRegisterTime_com" runat="server" />
+<asp:Panel ID="pnlCompany" runat="server" />
+<asp:TextBox ID="txtPAddress" runat="server" />
+<asp:TextBox ID="txtCompanyName" runat="server" />
+<asp:TextBox ID="txtIDCode" runat="server" />
+<asp:TextBox ID="txtMobile" runat="server" />
+<asp:DropDownList ID="ddlCertificationName" runat="server" />
+<asp:TextBox ID="txtPPostNo" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:DropDownList ID="ddlNational" runat="server" />
+<asp:TextBox ID="txtNameSpell" runat="server" />
+<asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
+<asp:Label ID="lblRegisterTime" runat="server" />
+<asp:Panel ID="pnlPersonal" runat="server" />
+<asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
+<asp:TextBox ID="txtScript" runat="server" />
+<uc1:County ID="UCCounty" runat="server" />
+<asp:TextBox ID="txtEditType" runat="server" />
+<asp:RadioButtonList ID="rblCustomerName" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:ImageButton ID="ImageButton2" runat="server" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:Panel ID="pnlCustomer" runat="server" />
+</form>
+</body>
+</html>

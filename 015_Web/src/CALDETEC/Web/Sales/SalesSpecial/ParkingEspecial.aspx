@@ -1,0 +1,49 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.ParkingEspecial" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Image ID="imgHouse" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:Image ID="imgCancel" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblPaymentType" runat="server" />
+<asp:Label ID="lblCurrency" runat="server" />
+<asp:Label ID="lblUnitPrice" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:Label ID="lblStatue" runat="server" />
+<asp:Label ID="lblSales" runat="server" />
+<asp:Panel ID="pnlHouseInfo" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:LinkButton ID="ibtParking" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:Label ID="lblCustomerName2" runat="server" />
+<asp:Label ID="lblDate2" runat="server" />
+<asp:Label ID="lblPaymentType2" runat="server" />
+<asp:Label ID="lblCurrency2" runat="server" />
+<asp:Label ID="lblUnitPrice2" runat="server" />
+<asp:Label ID="lblTotalPrice2" runat="server" />
+<asp:Label ID="lblDiscount2" runat="server" />
+<asp:Label ID="lblSales2" runat="server" />
+<asp:ImageButton ID="ibtParkingOpen" runat="server" />
+<asp:Panel ID="pnlParking" runat="server" />
+<asp:ImageButton ID="ibtToFinance" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:TextBox ID="txtHouseEventID" runat="server" />
+<asp:TextBox ID="txtParkingContractID" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="Textbox1" runat="server" />
+<asp:TextBox ID="txtOldContractID" runat="server" />
+<asp:Label ID="lblHousePrice" runat="server" />
+<asp:Label ID="lblSumPrice" runat="server" />
+<asp:Label ID="lblParkingPrice" runat="server" />
+<div id="Div2" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,33 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.TodayTask" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="SalesTotalReport" runat="server">
+<asp:DataGrid ID="dgdSalesReport" runat="server" />
+<asp:Label ID="lblTital" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="lblSalesPointID" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:RadioButtonList ID="rbtQueryType" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:TextBox ID="txtUserID" runat="server" />
+<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlBuildID" runat="server" />
+<asp:DropDownList ID="ddlUnitID" runat="server" />
+<asp:DropDownList ID="ddlFloorNo" runat="server" />
+<asp:TextBox ID="txtDate" runat="server" />
+<asp:DropDownList ID="ddlFunctionID" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CompanyReport.CompanyMonthReport" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblStatPoint" runat="server" />
+<asp:DropDownList ID="ddlStatPoint" runat="server" />
+<asp:Label ID="lblStatContact" runat="server" />
+<asp:TextBox ID="txtdtBeginDate" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:TextBox ID="txtnType" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+<asp:RangeValidator ID="Rangevalidator1" runat="server" Visible="false" />
+<asp:RangeValidator ID="Rangevalidator2" runat="server" Visible="false" />
+<asp:ValidationSummary ID="Validationsummary1" runat="server" />
+<asp:Label ID="lblCompanyMonthReportTitle" runat="server" />
+<asp:DataGrid ID="dgdCompanyMonthRpt" runat="server" />
+<asp:Label ID="lblCompanyName" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+</form>
+</body>
+</html>

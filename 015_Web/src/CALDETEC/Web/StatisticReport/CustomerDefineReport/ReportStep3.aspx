@@ -1,0 +1,40 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportStep3" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:ListBox ID="lbField" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:DropDownList ID="ddlStatement" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:TextBox ID="tbValue" runat="server" />
+<asp:ImageButton ID="btAdd" runat="server" />
+<asp:ImageButton ID="btRemove" runat="server" />
+<asp:ListBox ID="lbStatement" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label14" runat="server" />
+<asp:TextBox ID="tbPageHeight" runat="server" />
+<asp:Label ID="Label13" runat="server" />
+<asp:TextBox ID="tbPageWidth" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:TextBox ID="tbPageTop" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:TextBox ID="tbPageBottom" runat="server" />
+<asp:Label ID="Label11" runat="server" />
+<asp:TextBox ID="tbPageLeft" runat="server" />
+<asp:Label ID="Label12" runat="server" />
+<asp:TextBox ID="tbPageRight" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:TextBox ID="tbTableLines" runat="server" />
+<asp:ImageButton ID="btPrintView" runat="server" />
+<asp:TextBox ID="tbDataView" runat="server" />
+<asp:ImageButton ID="btnPrior" runat="server" />
+<asp:ImageButton ID="btNext" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+</form>
+</body>
+</html>

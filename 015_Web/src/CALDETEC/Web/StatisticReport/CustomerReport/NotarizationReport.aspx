@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.NotarizationReport" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCReportSelect.ascx" TagName="UCReportSelect" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblReportTitle" runat="server" />
+<asp:Label ID="lblReportName" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server" />
+<uc1:UCReportSelect ID="myUCReportSelect" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+</form>
+</body>
+</html>

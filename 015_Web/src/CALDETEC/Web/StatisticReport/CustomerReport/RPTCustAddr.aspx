@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.RPTCustAddr" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label1" runat="server" />
+<asp:DataList ID="dltCustAddr" runat="server" />
+<asp:DataGrid ID="dgdAddr" runat="server" />
+<asp:TextBox ID="txtnCurPageNo" runat="server" />
+<asp:LinkButton ID="btnFirst" runat="server" />
+<asp:LinkButton ID="btnPrior" runat="server" />
+<asp:LinkButton ID="btnNext" runat="server" />
+<asp:LinkButton ID="lnkPrint" runat="server" />
+<asp:LinkButton ID="btnLast" runat="server" />
+</form>
+</body>
+</html>

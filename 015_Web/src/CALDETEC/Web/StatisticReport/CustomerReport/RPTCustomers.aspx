@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.RPTCustomers" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label11" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+<asp:DataGrid ID="dgdSale" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RequiredFieldValidator ID="rfvStatStart" runat="server" ControlToValidate="txtStatStart" />
+<asp:RequiredFieldValidator ID="rfvStatEnd" runat="server" ControlToValidate="txtStatEnd" />
+<asp:RangeValidator ID="rngStatStart" runat="server" ControlToValidate="txtStatStart" Enabled="false" />
+<asp:RangeValidator ID="rngStatEnd" runat="server" ControlToValidate="txtStatEnd" Enabled="false" />
+<asp:Label ID="lblRptName" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:TextBox ID="txtStatEnd" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtStatStart" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:DropDownList ID="ddlCustState" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomerVisitDetail_Select" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblStartDate" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:Label ID="lblEndDate" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:Label ID="lblData" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomer_Select" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblStartDate" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server" />
+<asp:DropDownList ID="ddlEventType" runat="server" />
+<asp:Label ID="lblEventType" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:Label ID="lblRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:Label ID="lblData" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.FinanceDailyReport" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblStatContact" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:RangeValidator ID="rgvDate" runat="server" Visible="false" />
+<asp:ValidationSummary ID="vdsSaleStat" runat="server" />
+<asp:Label ID="lblSalesdailyReportTitle" runat="server" />
+<asp:TextBox ID="txtnStatDatetimeType" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+<asp:Label ID="lblRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="lblBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:Label ID="lblPeriod" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:Label ID="lblStatPoint" runat="server" />
+<asp:DropDownList ID="ddlStatPoint" runat="server" />
+<asp:TextBox ID="txtdtBeginDate" runat="server" />
+<asp:TextBox ID="txtnType" runat="server" />
+<asp:DataGrid ID="dgdFinanceDailyRpt" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:ValidationSummary ID="Validationsummary1" runat="server" />
+<asp:RangeValidator ID="Rangevalidator1" runat="server" Visible="false" />
+<asp:RangeValidator ID="Rangevalidator2" runat="server" Visible="false" />
+</form>
+</body>
+</html>

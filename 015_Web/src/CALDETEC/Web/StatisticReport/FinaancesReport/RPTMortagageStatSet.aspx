@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.RPTMortagageStatSet" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtTimeFm" runat="server" />
+<asp:TextBox ID="txtTimeTo" runat="server" />
+<asp:Label ID="lblMortagageStatRpt" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.ReportMortagageStat_Select" %>
+<%@ Register Src="~/CALDETEC/Web/PublicPage/ProjectSelect.ascx" TagName="Project" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:Label ID="lblData" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<uc1:Project ID="UCProject" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.ReportMortageDetail_Select" %>
+<%@ Register Src="~/CALDETEC/Web/PublicPage/ProjectSelect.ascx" TagName="Project" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:Label ID="lblStartDate" runat="server" />
+<asp:Label ID="lblEndDate" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:Label ID="lblData" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server" />
+<uc1:Project ID="UCProject" runat="server" />
+</form>
+</body>
+</html>

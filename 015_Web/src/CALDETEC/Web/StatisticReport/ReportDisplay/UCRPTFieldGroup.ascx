@@ -1,0 +1,11 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.ReportDisplay.UCRPTFieldGroup" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<asp:TextBox ID="txtGroupName" runat="server" />
+<asp:TextBox ID="txtUserID" runat="server" />
+<asp:DataGrid ID="dgdGroup" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:ImageButton ID="ibtDown" runat="server" />
+<asp:ImageButton ID="ibtUp" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />

@@ -1,0 +1,67 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesDailyReport" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblProject" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblSalesdailyReportTitle" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+<asp:Label ID="lblStatContact" runat="server" />
+<asp:TextBox ID="txtdlStatContact" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:DataGrid ID="dgdSale" runat="server" />
+<asp:Label ID="lblnCurrentTelNumber" runat="server" />
+<asp:Label ID="lblnAccumulativeTelNumber" runat="server" />
+<asp:Label ID="lblnCurrentVisitNumber" runat="server" />
+<asp:Label ID="lblnAccumulativeVisitNumber" runat="server" />
+<asp:Label ID="lblnNotTempOrderStorageNumber" runat="server" />
+<asp:Label ID="lblnInTempOrderStorageNumber" runat="server" />
+<asp:Label ID="lblnInOrderStorageNumber" runat="server" />
+<asp:Label ID="lblnRegisterCustomerNumber" runat="server" />
+<asp:Label ID="lblnNotTempOrderStorageArea" runat="server" />
+<asp:Label ID="lblnInTempOrderStorageArea" runat="server" />
+<asp:Label ID="lblnInOrderStorageArea" runat="server" />
+<asp:Label ID="lblnSignCustomerNumber" runat="server" />
+<asp:Label ID="lblStatType" runat="server" />
+<asp:TextBox ID="txtnStatDatetimeType" runat="server" />
+<asp:RangeValidator ID="rgvDate" runat="server" Visible="false" />
+<asp:ValidationSummary ID="vdsSaleStat" runat="server" />
+<asp:Panel ID="PanPage1" runat="server" />
+<asp:Image ID="Image5" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:Panel ID="PanPage11" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:Label ID="lblDaySale" runat="server" />
+<asp:Label ID="lblDaySincerSale" runat="server" />
+<asp:Label ID="lblSaleTotalAnaly" runat="server" />
+<asp:Label ID="lblSinereSaleTotal" runat="server" />
+<asp:Label ID="lblNotTempOrderStorageNumber" runat="server" />
+<asp:Label ID="lblInTempOrderStorageNumber" runat="server" />
+<asp:Label ID="lblInOrderStorageNumber" runat="server" />
+<asp:ImageButton ID="btnPage2" runat="server" />
+<asp:ImageButton ID="btnPage3" runat="server" />
+<asp:ImageButton ID="btnPage4" runat="server" />
+<asp:Panel ID="PanPage2" runat="server" />
+<asp:Panel ID="PanPage31" runat="server" />
+<asp:Panel ID="PanPage3" runat="server" />
+<asp:Panel ID="PanPage41" runat="server" />
+<asp:Panel ID="PanPage4" runat="server" />
+<asp:Panel ID="PanPage21" runat="server" />
+<asp:ImageButton ID="PleaseConsult" runat="server" />
+<asp:HyperLink ID="HyperLink13" runat="server" />
+<asp:HyperLink ID="HyperLink14" runat="server" />
+<table id="TableMenu" runat="server"></table>
+<asp:HyperLink ID="hplRPTSalesDetail" runat="server" />
+<asp:HyperLink ID="hplRPTBackAndChangeHouseItem" runat="server" />
+<asp:HyperLink ID="hplRPTHouseChanges" runat="server" />
+<asp:HyperLink ID="hplRPTContractsItem" runat="server" />
+<asp:HyperLink ID="hplSalesTotalReport" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.CustomerpPiorityStat" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<div id="DivSale" runat="server"></div>
+</form>
+</body>
+</html>

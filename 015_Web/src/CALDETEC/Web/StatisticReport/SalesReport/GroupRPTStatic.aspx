@@ -1,0 +1,53 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.GroupRPTStatic" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label1" runat="server" />
+<asp:DropDownList ID="ddlRptType" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:DropDownList ID="ddlSaleState" runat="server" />
+<asp:Label ID="Label24" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:Label ID="lblRptName" runat="server" />
+<asp:Label ID="lblGroupName" runat="server" />
+<asp:TextBox ID="txtGroupName" runat="server" />
+<asp:TextBox ID="txtdtBeginDate1" runat="server" />
+<asp:TextBox ID="txtEndDate1" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+<asp:Image ID="Image5" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:Panel ID="PanPage11" runat="server" />
+<asp:Panel ID="PanPage1" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:ImageButton ID="btnPage2" runat="server" />
+<asp:Panel ID="PanPage21" runat="server" />
+<asp:Panel ID="PanPage2" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:ImageButton ID="Imagebutton2" runat="server" />
+<asp:Image ID="Image4" runat="server" />
+<asp:ImageButton ID="Imagebutton3" runat="server" />
+<asp:Image ID="Image6" runat="server" />
+<asp:ImageButton ID="Imagebutton4" runat="server" />
+<asp:Panel ID="PanPage31" runat="server" />
+<asp:Panel ID="PanPage41" runat="server" />
+<asp:Panel ID="PanPage4" runat="server" />
+<asp:Panel ID="PanPage51" runat="server" />
+<asp:Label ID="lblFifth" runat="server" />
+<asp:Panel ID="PanPage5" runat="server" />
+<asp:Panel ID="PanPage61" runat="server" />
+<asp:Label ID="lblSixth" runat="server" />
+<asp:Panel ID="PanPage6" runat="server" />
+<asp:Label ID="lblThird" runat="server" />
+<asp:Panel ID="PanPage3" runat="server" />
+<asp:Label ID="lblSecond" runat="server" />
+<asp:Label ID="lblFirst" runat="server" />
+<asp:Label ID="lblFourth" runat="server" />
+<asp:DataGrid ID="dgdSale" runat="server" />
+</form>
+</body>
+</html>

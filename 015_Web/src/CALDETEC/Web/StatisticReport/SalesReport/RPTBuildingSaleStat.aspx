@@ -1,0 +1,32 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTBuildingSaleStat" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label9" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:DropDownList ID="ddlYear" runat="server" />
+<asp:DropDownList ID="ddlMonth" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:Label ID="lblRptName" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+<asp:DataGrid ID="dgdSale" runat="server" />
+<asp:Label ID="lblATotalCount" runat="server" />
+<asp:Label ID="lblBTotalCount" runat="server" />
+<asp:Label ID="lblCTotalCount" runat="server" />
+<asp:Label ID="lblDTotalCount" runat="server" />
+<asp:Label ID="lblETotalCount" runat="server" />
+<asp:Label ID="lblXTotalCount" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+<asp:Label ID="txtaRate" runat="server" />
+<asp:Label ID="txtbRate" runat="server" />
+<asp:Label ID="txtcRate" runat="server" />
+<asp:Label ID="txtdRate" runat="server" />
+<asp:Label ID="txteRate" runat="server" />
+<asp:Label ID="txtxRate" runat="server" />
+</form>
+</body>
+</html>

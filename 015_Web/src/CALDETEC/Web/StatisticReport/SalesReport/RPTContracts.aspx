@@ -1,0 +1,49 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTContracts" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label9" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:Label ID="Label12" runat="server" />
+<asp:DropDownList ID="ddlUnit" runat="server" />
+<asp:Label ID="Label13" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:Label ID="Label14" runat="server" />
+<asp:DropDownList ID="ddlHouse" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:DropDownList ID="ddlHouseUse" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:TextBox ID="txtPutStart" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:TextBox ID="txtPutEnd" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:TextBox ID="txtStatStart" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtStatEnd" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:DropDownList ID="ddlSaleState" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:Label ID="Label11" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+<asp:DataGrid ID="dgdSale" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+<asp:TextBox ID="txtCustName" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RequiredFieldValidator ID="rfvStatStart" runat="server" ControlToValidate="txtStatStart" />
+<asp:RequiredFieldValidator ID="rfvStatEnd" runat="server" ControlToValidate="txtStatEnd" />
+<asp:RangeValidator ID="rngStatStart" runat="server" ControlToValidate="txtStatStart" Enabled="false" />
+<asp:RangeValidator ID="rngStatEnd" runat="server" ControlToValidate="txtStatEnd" Enabled="false" />
+<asp:Label ID="lblRptName" runat="server" />
+<asp:Label ID="Label15" runat="server" />
+</form>
+</body>
+</html>

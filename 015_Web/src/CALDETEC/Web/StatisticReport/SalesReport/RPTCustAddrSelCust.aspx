@@ -1,0 +1,84 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTCustAddrSelCust" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblCust1" runat="server" />
+<asp:Label ID="lblTotalAmount" runat="server" />
+<asp:Label ID="lblCust2" runat="server" />
+<asp:Label ID="lblCust3" runat="server" />
+<asp:Label ID="lblCurAmount" runat="server" />
+<asp:Label ID="lblCust4" runat="server" />
+<asp:TextBox ID="txtsActlst" runat="server" />
+<asp:TextBox ID="txtnMarkingActivityID" runat="server" />
+<asp:TextBox ID="txtnFinishStatus" runat="server" />
+<asp:TextBox ID="txtsGroupSumUP" runat="server" />
+<asp:TextBox ID="txtsCustDescription" runat="server" />
+<asp:TextBox ID="txtsGroupDescription" runat="server" />
+<asp:TextBox ID="txtdtPlanFinishDate" runat="server" />
+<asp:TextBox ID="txtdtPlanBeginDate" runat="server" />
+<asp:TextBox ID="txtsCurNo" runat="server" />
+<asp:TextBox ID="txtReturnType" runat="server" />
+<asp:TextBox ID="txtsGroupName" runat="server" />
+<asp:TextBox ID="txtsCustlst" runat="server" />
+<asp:Label ID="lblCustName" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:Label ID="lblSpell" runat="server" />
+<asp:TextBox ID="txtSpell" runat="server" />
+<asp:Label ID="lblTel" runat="server" />
+<asp:TextBox ID="txtTel" runat="server" />
+<asp:Label ID="lblIden" runat="server" />
+<asp:TextBox ID="txtIdentity" runat="server" />
+<asp:Label ID="lblPhase" runat="server" />
+<asp:DropDownList ID="ddlPhaseID" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:TextBox ID="txtQryType" runat="server" />
+<asp:TextBox ID="txtSpell2" runat="server" />
+<asp:ImageButton ID="ibtA" runat="server" />
+<asp:ImageButton ID="ibtB" runat="server" />
+<asp:ImageButton ID="ibtC" runat="server" />
+<asp:ImageButton ID="ibtD" runat="server" />
+<asp:ImageButton ID="ibtE" runat="server" />
+<asp:ImageButton ID="ibtF" runat="server" />
+<asp:ImageButton ID="ibtG" runat="server" />
+<asp:ImageButton ID="ibtH" runat="server" />
+<asp:ImageButton ID="ibtI" runat="server" />
+<asp:ImageButton ID="ibtJ" runat="server" />
+<asp:ImageButton ID="ibtK" runat="server" />
+<asp:ImageButton ID="ibtL" runat="server" />
+<asp:ImageButton ID="ibtM" runat="server" />
+<asp:ImageButton ID="ibtN" runat="server" />
+<asp:ImageButton ID="ibtO" runat="server" />
+<asp:ImageButton ID="ibtP" runat="server" />
+<asp:ImageButton ID="ibtQ" runat="server" />
+<asp:ImageButton ID="ibtR" runat="server" />
+<asp:ImageButton ID="ibtS" runat="server" />
+<asp:ImageButton ID="ibtT" runat="server" />
+<asp:ImageButton ID="ibtU" runat="server" />
+<asp:ImageButton ID="ibtV" runat="server" />
+<asp:ImageButton ID="ibtW" runat="server" />
+<asp:ImageButton ID="ibtX" runat="server" />
+<asp:ImageButton ID="ibtY" runat="server" />
+<asp:ImageButton ID="ibtZ" runat="server" />
+<asp:ListBox ID="lstCust" runat="server" />
+<asp:TextBox ID="txtnCurCustID" runat="server" />
+<asp:TextBox ID="txtnPageType" runat="server" />
+<asp:TextBox ID="txtnTemplateID" runat="server" />
+<asp:TextBox ID="txtnCurUserID" runat="server" />
+<asp:TextBox ID="txtnCurCompanyID" runat="server" />
+<asp:TextBox ID="txtnCurProjectID" runat="server" />
+<asp:TextBox ID="txtnGroupID" runat="server" />
+<asp:TextBox ID="txtsName" runat="server" />
+<asp:TextBox ID="txtsTelphone" runat="server" />
+<asp:TextBox ID="txtsSpell" runat="server" />
+<asp:TextBox ID="txtsOperator" runat="server" />
+<asp:TextBox ID="txtPhaseName" runat="server" />
+<asp:TextBox ID="txtsIdenID" runat="server" />
+<asp:DataGrid ID="dgdO2C" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="lblAddress" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+</form>
+</body>
+</html>

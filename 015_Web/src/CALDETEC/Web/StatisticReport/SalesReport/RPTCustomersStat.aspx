@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTCustomersStat" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:Label ID="lblTital" runat="server" />
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:TextBox ID="txtTotalType" runat="server" />
+<asp:Image ID="Image5" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:Panel ID="PanPage11" runat="server" />
+<asp:DataGrid ID="dgdSalesReport" runat="server" />
+<asp:Panel ID="PanPage1" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:ImageButton ID="btnPage2" runat="server" />
+<asp:Panel ID="PanPage21" runat="server" />
+<asp:Panel ID="PanPage2" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:ImageButton ID="btnPage3" runat="server" />
+<asp:Panel ID="PanPage31" runat="server" />
+<asp:Panel ID="PanPage3" runat="server" />
+<asp:DropDownList ID="ddlYear" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlMonth" runat="server" />
+<asp:DropDownList ID="ddlYearEnd" runat="server" />
+<asp:DropDownList ID="ddlMonthEnd" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:Label ID="lblDaySale" runat="server" />
+<asp:Label ID="lblSaleTotalAnaly" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+</form>
+</body>
+</html>

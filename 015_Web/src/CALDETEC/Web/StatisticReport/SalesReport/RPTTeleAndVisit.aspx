@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTTeleAndVisit" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label9" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:DropDownList ID="ddlYear" runat="server" />
+<asp:DropDownList ID="ddlMonth" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:Label ID="lblRptName" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+<asp:DataGrid ID="dgdSale" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTCustAddr" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataList ID="dltCustAddr" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:DataGrid ID="dgdAddr" runat="server" />
+<asp:LinkButton ID="btnNext" runat="server" />
+<asp:LinkButton ID="btnLast" runat="server" />
+<asp:LinkButton ID="btnPrior" runat="server" />
+<asp:LinkButton ID="btnFirst" runat="server" />
+<asp:TextBox ID="txtnCurPageNo" runat="server" />
+</form>
+</body>
+</html>

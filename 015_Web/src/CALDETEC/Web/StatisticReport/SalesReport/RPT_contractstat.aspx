@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTContractstat" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label9" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:Label ID="lblRptName" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:DataGrid ID="dgdSale" runat="server" />
+<asp:RangeValidator ID="rngStatEnd" runat="server" Visible="false" />
+<asp:RangeValidator ID="rngStatStart" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvStatEnd" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvStatStart" runat="server" Visible="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+<asp:DropDownList ID="ddlYear" runat="server" />
+<asp:DropDownList ID="ddlMonth" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportBalance" %>
+<%@ Register Src="~/CALDETEC/Web/PublicPage/ProjectSelect.ascx" TagName="Project" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:TextBox ID="txtLocation" runat="server" />
+<asp:Label ID="lblTitle" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:Label ID="lblData" runat="server" />
+<uc1:Project ID="UCProject" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportHouseBackDetail_Data" %>
+<%@ Register Src="~/CALDETEC/Web/StatisticReport/ReportDisplay/UCCustomField.ascx" TagName="UCCustomField" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<div id="Div2" runat="server"></div>
+<div id="DivSaleData" runat="server"></div>
+<uc1:UCCustomField ID="MyUCCustomField" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" />
+<asp:ImageButton ID="ibtSet" runat="server" />
+<asp:Label ID="lblDetail" runat="server" />
+<asp:Label ID="lblTitle" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server" />
+<asp:TextBox ID="txtBuildingID" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:TextBox ID="txtLocation" runat="server" />
+<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:TextBox ID="txtRegionID" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtStatPoint" runat="server" />
+<asp:Table ID="tblHead" runat="server" />
+</form>
+</body>
+</html>

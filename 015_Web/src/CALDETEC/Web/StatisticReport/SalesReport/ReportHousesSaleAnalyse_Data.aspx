@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportHousesSaleAnalyse_Data" %>
+<%@ Register Src="~/CALDETEC/Web/StatisticReport/ReportDisplay/UCCustomField.ascx" TagName="UCCustomField" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblTitle" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:Label ID="lblDetail" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server" />
+<asp:TextBox ID="txtGroupName" runat="server" />
+<asp:TextBox ID="txtHouseType" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtStatTypeName" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+<asp:TextBox ID="txtStatisticPoint" runat="server" />
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" />
+<asp:ImageButton ID="ibtSet" runat="server" />
+<asp:TextBox ID="txtLocation" runat="server" />
+<asp:Table ID="tblHead" runat="server" />
+<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:TextBox ID="Textbox1" runat="server" />
+<uc1:UCCustomField ID="MyUCCustomField" runat="server" />
+<div id="Div2" runat="server"></div>
+</form>
+</body>
+</html>

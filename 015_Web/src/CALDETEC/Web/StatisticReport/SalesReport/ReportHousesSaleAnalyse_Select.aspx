@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportHousesSaleAnalyse_Select" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="ddlGroupName" runat="server" />
+<asp:DropDownList ID="ddlStatTypeName" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlHouseType" runat="server" />
+<asp:Label ID="lblData" runat="server" />
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportMoneyToReceive" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+</form>
+</body>
+</html>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportPaymentDetail_Select" %>
+<%@ Register Src="~/CALDETEC/Web/UserControl/UCProject.ascx" TagName="UCProject" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:Label ID="lblData" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<uc1:UCProject ID="UCProject" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleAnalyse_Select" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblStartDate" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:DropDownList ID="ddlDate" runat="server" />
+<asp:Label ID="lblEndDate" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="lblData" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,30 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleDirectionForCompany_Data" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblTitle" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:Label ID="lblDetail" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Label ID="lblFirst" runat="server" />
+<asp:Label ID="lblSecond" runat="server" />
+<asp:Panel ID="PanPage2" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:Label ID="lblThird" runat="server" />
+<asp:Panel ID="Panel2" runat="server" />
+<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:TextBox ID="txtReportLevel" runat="server" />
+<asp:TextBox ID="txtStatLevel" runat="server" />
+<asp:TextBox ID="txtHistoryUrl" runat="server" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+</form>
+</body>
+</html>

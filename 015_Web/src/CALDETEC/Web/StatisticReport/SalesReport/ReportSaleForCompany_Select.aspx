@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleForCompany_Select" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblEndDate" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:Label ID="lblData" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:Label ID="lblProject" runat="server" />
+<asp:TextBox ID="txtReportLevel" runat="server" />
+<asp:DropDownList ID="ddlStatLevel" runat="server" />
+<asp:Label ID="lblStatLevel" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:DropDownList ID="ddlDate" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleInstanceForDay_Select" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:Label ID="lblCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:Label ID="lblData" runat="server" />
+<asp:Label ID="lblEndDate" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleJob_Data" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblTitle" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:Label ID="lblDetail" runat="server" />
+<asp:Label ID="lbldgd" runat="server" />
+<asp:TextBox ID="txtType" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:TextBox ID="txtStatName" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+<asp:TextBox ID="txtStatPoint" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleStat_ixsaFen_Data" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblTitle" runat="server" />
+<asp:Label ID="lblDetail" runat="server" />
+<asp:TextBox ID="txtPeriodID" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:TextBox ID="txtRegionID" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+<asp:DataGrid ID="dgdLastSaleTitle" runat="server" />
+<asp:DataGrid ID="dgdLastSale" runat="server" />
+<asp:DataGrid ID="dgdSaleTitle" runat="server" />
+<asp:DataGrid ID="dgdTotalSaleTitle" runat="server" />
+<asp:DataGrid ID="dgdStorageTitle" runat="server" />
+<asp:DataGrid ID="dgdSale" runat="server" />
+<asp:DataGrid ID="dgdTotalSale" runat="server" />
+<asp:DataGrid ID="dgdStorage" runat="server" />
+<asp:DataGrid ID="dgdCancelSaleTitle" runat="server" />
+<asp:DataGrid ID="dgdCancelSale" runat="server" />
+<asp:TextBox ID="txtBuildingID" runat="server" />
+<asp:TextBox ID="txtProjectID" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSale_Select" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:Label ID="lblData" runat="server" />
+</form>
+</body>
+</html>

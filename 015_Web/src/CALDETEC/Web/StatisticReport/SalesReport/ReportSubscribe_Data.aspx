@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSubscribe_Data" %>
+<%@ Register Src="~/CALDETEC/Web/StatisticReport/ReportDisplay/UCCustomField.ascx" TagName="UCCustomField" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:Label ID="lbltable" runat="server" />
+<asp:TextBox ID="txtBuildingID" runat="server" />
+<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:TextBox ID="txtRegionID" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+<asp:DataGrid ID="dgdReport" runat="server" />
+<asp:Label ID="lblTitle" runat="server" />
+<asp:Label ID="lblDetail" runat="server" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" />
+<asp:TextBox ID="txtLocation" runat="server" />
+<asp:Table ID="tblHead" runat="server" />
+<asp:ImageButton ID="ibtSet" runat="server" />
+<uc1:UCCustomField ID="MyUCCustomField" runat="server" />
+<div id="Div2" runat="server"></div>
+</form>
+</body>
+</html>

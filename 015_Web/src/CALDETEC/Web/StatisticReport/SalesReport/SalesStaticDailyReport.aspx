@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.SalesStaticDailyReport" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="lblStatContact" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:Label ID="lblSalesdailyReportTitle" runat="server" />
+<asp:TextBox ID="txtnStatDatetimeType" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+<asp:ValidationSummary ID="vdsSaleStat" runat="server" />
+<asp:RangeValidator ID="rgvDate" runat="server" Visible="false" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="lblRegion" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:Label ID="lblBuilding" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:Label ID="lblPeriod" runat="server" />
+<asp:DropDownList ID="ddlStatPoint" runat="server" />
+<asp:Label ID="lblStatPoint" runat="server" />
+<asp:DataGrid ID="dgdSalesDailyRpt" runat="server" />
+<asp:DataGrid ID="dgdSalesChangeRpt" runat="server" />
+<asp:DataGrid ID="dgdContract" runat="server" />
+<asp:DataGrid ID="dgdCanceHouse" runat="server" />
+<asp:DataGrid ID="dgdSalesAccount" runat="server" />
+<asp:TextBox ID="txtdtBeginDate" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+</form>
+</body>
+</html>

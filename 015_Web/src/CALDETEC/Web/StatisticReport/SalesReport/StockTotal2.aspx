@@ -1,0 +1,32 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.StockTotal2" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="SalesTotalReport" runat="server">
+<asp:Label ID="Label4" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:Label ID="Label9" runat="server" />
+<asp:Label ID="Label10" runat="server" />
+<asp:Label ID="Label11" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlBuildID" runat="server" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" />
+<asp:DropDownList ID="ddlSalesPointID" runat="server" />
+<asp:TextBox ID="txtBeginUseArea" runat="server" />
+<asp:TextBox ID="txtEndUseArea" runat="server" />
+<asp:TextBox ID="txtBeginBuildArea" runat="server" />
+<asp:TextBox ID="txtEndBuildArea" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:TextBox ID="txtID" runat="server" />
+<asp:DataGrid ID="dgdSalesReport" runat="server" />
+<asp:ImageButton ID="ibtOutExecl" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+</form>
+</body>
+</html>

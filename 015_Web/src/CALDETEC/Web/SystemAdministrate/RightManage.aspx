@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.RightManage" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<asp:Label ID="lblsCompanyName" runat="server" />
+<asp:DropDownList ID="ddlsCompanyName" runat="server" />
+<asp:Label ID="lblsProjectName" runat="server" />
+<asp:DropDownList ID="ddlsProjectName" runat="server" />
+<asp:DataGrid ID="dgdRole" runat="server" />
+<asp:Label ID="lblFrame" runat="server" />
+<div id="treeModify" runat="server"></div>
+<asp:Label ID="Label1" runat="server" />
+<iewc:TreeView ID="treMenu" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.Role2User" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<asp:ImageButton ID="ibtInsert" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:Label ID="lblsCompanyName" runat="server" />
+<asp:Label ID="lblsProjectName" runat="server" />
+<asp:DropDownList ID="ddlsProjectName" runat="server" />
+<asp:DataGrid ID="dgdRole" runat="server" />
+<asp:DropDownList ID="DropDownList1" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:DropDownList ID="DropDownList2" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:ListBox ID="lstRole2User" runat="server" />
+<asp:ListBox ID="lstAllUser" runat="server" />
+<asp:ImageButton ID="ibtClear" runat="server" />
+<asp:Image ID="imgInsert" runat="server" />
+<asp:Image ID="imgDelete" runat="server" />
+<asp:Image ID="imgClear" runat="server" />
+<asp:DropDownList ID="ddlsCompanyName" runat="server" />
+</form>
+</body>
+</html>

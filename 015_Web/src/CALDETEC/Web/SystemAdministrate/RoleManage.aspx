@@ -1,0 +1,32 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.RoleManage" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:TextBox ID="txtStatus" runat="server" />
+<asp:DataGrid ID="dgdRole" runat="server" />
+<asp:DataGrid ID="dgdCompany" runat="server" />
+<asp:Label ID="lblsRoleName" runat="server" />
+<asp:Label ID="lblsDefaultURL" runat="server" />
+<asp:TextBox ID="txtsDefaultURL" runat="server" />
+<asp:Label ID="lblsRoleDescription" runat="server" />
+<asp:TextBox ID="txtsRoleDescription" runat="server" />
+<asp:Label ID="lblsCompanyName" runat="server" />
+<asp:DropDownList ID="ddlsCompanyName" runat="server" />
+<asp:Label ID="lblsProjectName" runat="server" />
+<asp:DropDownList ID="ddlsProjectName" runat="server" />
+<asp:TextBox ID="txtsRoleName" runat="server" />
+<asp:TextBox ID="txtnRoleID" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:Label ID="lblnSystemRole" runat="server" />
+<asp:DropDownList ID="ddlnSystemRole" runat="server" />
+<asp:RequiredFieldValidator ID="rfvnSystemRole" runat="server" ControlToValidate="ddlnSystemRole" />
+<asp:RequiredFieldValidator ID="rfvsRoleName" runat="server" ControlToValidate="txtsRoleName" />
+<asp:CheckBox ID="chkDisplayAll" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,42 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.UserManage" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<asp:DataGrid ID="dgdUser" runat="server" />
+<asp:Label ID="lblnUserID" runat="server" />
+<asp:TextBox ID="txtnUserID" runat="server" />
+<asp:Label ID="lblsUserCode" runat="server" />
+<asp:Label ID="lblsName" runat="server" />
+<asp:TextBox ID="txtsUserCode" runat="server" />
+<asp:TextBox ID="txtsName" runat="server" />
+<asp:Label ID="lblsPassword" runat="server" />
+<asp:TextBox ID="txtsPassword" runat="server" />
+<asp:Label ID="lblsEMailAddress" runat="server" />
+<asp:TextBox ID="txtsEMailAddress" runat="server" />
+<asp:Label ID="lblsPosition" runat="server" />
+<asp:TextBox ID="txtsPosition" runat="server" />
+<asp:Label ID="lblsDuty" runat="server" />
+<asp:TextBox ID="txtsDuty" runat="server" />
+<asp:Label ID="lblnWorkGradeID" runat="server" />
+<asp:Label ID="lblsCreateDate" runat="server" />
+<asp:TextBox ID="txtsCreateDate" runat="server" />
+<asp:TextBox ID="txtStatus" runat="server" />
+<asp:DropDownList ID="ddlsProjectName" runat="server" />
+<asp:DropDownList ID="ddlsCompanyName" runat="server" />
+<asp:Label ID="lblsProjectName" runat="server" />
+<asp:Label ID="lblsCompanyName" runat="server" />
+<asp:DataGrid ID="dgdCompany" runat="server" />
+<asp:CheckBox ID="chkDisplayAll" runat="server" />
+<asp:RequiredFieldValidator ID="rfvsUserCode" runat="server" ControlToValidate="txtsUserCode" />
+<asp:RequiredFieldValidator ID="rfvsName" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvsPassword" runat="server" ControlToValidate="txtsPassword" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:TextBox ID="txtName" runat="server" />
+<asp:DropDownList ID="ddlnWorkGrade" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,9 @@
+<%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.UserControl.UCProject" %>
+<asp:ImageButton ID="ibtnSelect" runat="server" />
+<asp:DataGrid ID="dgdProject" runat="server" />
+<asp:Button ID="btnSure" runat="server" />
+<asp:Button ID="btnCancel" runat="server" />
+<asp:TextBox ID="txtValue" runat="server" />
+<asp:TextBox ID="txtText" runat="server" />
+<div id="div1" runat="server"></div>
+<asp:TextBox ID="txtProject" runat="server" />

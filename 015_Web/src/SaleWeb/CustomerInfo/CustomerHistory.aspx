@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.CustomerInfo.CustomerHistory" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdCustomerHistory" runat="server" />
+<asp:Panel ID="pnlHistory" runat="server" />
+<asp:TextBox ID="txtCustomerID" runat="server" />
+<asp:TextBox ID="txtHistoryID" runat="server" />
+<asp:TextBox ID="txtDescription" runat="server" />
+<div id="Div2" runat="server"></div>
+</form>
+</body>
+</html>

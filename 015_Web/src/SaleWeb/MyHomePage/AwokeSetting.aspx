@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.MyHomePage.AwokeSetting" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="ddlTaskType" runat="server" />
+<asp:ListBox ID="listNew" runat="server" />
+<asp:ImageButton ID="ibtClear" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:ImageButton ID="ibtInsert" runat="server" />
+<asp:ListBox ID="listInhere" runat="server" />
+<asp:Label ID="lblNew" runat="server" />
+<asp:Label ID="lblInhere" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:TextBox ID="txtSystemOperateID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:TextBox ID="txtDays" runat="server" />
+<asp:Label ID="lblName" runat="server" />
+<asp:DataGrid ID="dgdSaleProcess" runat="server" />
+<asp:TextBox ID="txtMarketingActive" runat="server" />
+<asp:Panel ID="pnlMarketing" runat="server" />
+<table id="tableAwoke" runat="server"></table>
+<asp:Panel ID="pnlSales" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.MyHomePage.MyInstance" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="ddlDates" runat="server" />
+<asp:Label ID="lblMyCustomer" runat="server" />
+<asp:Table ID="tableSale" runat="server" />
+<asp:TextBox ID="txtScript" runat="server" />
+<asp:TextBox ID="txtScriptEnd" runat="server" />
+<asp:Label ID="lblTelephone" runat="server" />
+<asp:Label ID="lblCallIn" runat="server" />
+<asp:Label ID="lblSubscribe" runat="server" />
+<asp:Label ID="lblContacted" runat="server" />
+<asp:Label ID="lblNewCustomer" runat="server" />
+<div id="divM" runat="server"></div>
+<asp:Label ID="lblList" runat="server" />
+<div id="divListSale" runat="server"></div>
+<div id="divIframe" runat="server"></div>
+<table id="tblM" runat="server"></table>
+</form>
+</body>
+</html>

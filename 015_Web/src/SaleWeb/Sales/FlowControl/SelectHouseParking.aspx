@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.Sales.FlowControl.SelectHouseParking" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:Label ID="lblParkingActiveFrame" runat="server" />
+<asp:Label ID="lblMainFrame" runat="server" />
+<asp:TextBox ID="txtReturnUrl" runat="server" />
+<div id="Div2" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.Sales.FlowControl.SelectHouseParkingDetail" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtParkingID" runat="server" />
+<asp:TextBox ID="txtOldParkingID" runat="server" />
+<asp:TextBox ID="txtReturnUrl" runat="server" />
+<asp:Label ID="lblParkingCode" runat="server" />
+<asp:Label ID="lblArea" runat="server" />
+<asp:Label ID="lblParkingTypeName" runat="server" />
+<asp:Label ID="lblUnitPrice" runat="server" />
+<asp:Label ID="lblTotalPrice" runat="server" />
+<asp:Label ID="lblStatus" runat="server" />
+<asp:Label ID="lblStatusID" runat="server" />
+<asp:ImageButton ID="ibtSelect" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" />
+</form>
+</body>
+</html>

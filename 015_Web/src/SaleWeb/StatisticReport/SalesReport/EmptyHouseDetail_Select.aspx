@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.StatisticReport.SalesReport.EmptyHouseDetail_Select" %>
+<%@ Register Src="~/CALDETEC/Web/PublicPage/ProjectSelect.ascx" TagName="Project" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblData" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+<uc1:Project ID="UCProject" runat="server" />
+</form>
+</body>
+</html>

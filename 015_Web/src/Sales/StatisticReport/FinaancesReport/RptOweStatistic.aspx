@@ -1,0 +1,30 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales.StatisticReport.FinaancesReport.RptOweStatistic" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblReportTitle" runat="server" />
+<asp:Label ID="lblReportName" runat="server" />
+<asp:Label ID="lblStaticsDate" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server" />
+<div id="DivSaleData" runat="server"></div>
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:Label ID="Label4" runat="server" />
+<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtStartDate" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:Label ID="lblProduct" runat="server" />
+<asp:DropDownList ID="ddlProduct" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" />
+</form>
+</body>
+</html>

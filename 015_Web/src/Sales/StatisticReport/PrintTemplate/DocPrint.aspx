@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales.StatisticReport.PrintTemplate.DocPrint" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Panel ID="pnlDoc" runat="server" />
+</form>
+</body>
+</html>

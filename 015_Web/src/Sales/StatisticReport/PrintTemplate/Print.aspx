@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales.StatisticReport.PrintTemplate.Print" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Image ID="imageBack" runat="server" />
+<asp:Panel ID="pnlDoc" runat="server" />
+<asp:Label ID="lblVersion" runat="server" />
+<asp:DropDownList ID="ddlDocType" runat="server" />
+<asp:ImageButton ID="btnSaveData" runat="server" />
+<asp:ImageButton ID="btnAdjust" runat="server" />
+<asp:ImageButton ID="btnPrint" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:ImageButton ID="btnSaveLocation" runat="server" />
+<asp:DataGrid ID="dgPage" runat="server" />
+<asp:TextBox ID="txtDataObjectID" runat="server" />
+<asp:TextBox ID="txtValue" runat="server" />
+<asp:TextBox ID="txtDocType" runat="server" />
+<asp:Label ID="lbLink" runat="server" />
+<asp:TextBox ID="txtLink" runat="server" />
+<asp:TextBox ID="txtTop" runat="server" />
+<asp:TextBox ID="txtLeft" runat="server" />
+</form>
+</body>
+</html>

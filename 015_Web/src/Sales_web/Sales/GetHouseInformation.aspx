@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales_web.Sales.GetHouseInformation" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+</form>
+</body>
+</html>

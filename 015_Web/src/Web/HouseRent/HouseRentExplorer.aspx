@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.HouseRent.HouseRentExplorer" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="LabelBuildingSelect" runat="server" />
+<div id="Layer1" runat="server"></div>
+<asp:Label ID="lblShowFlowControl" runat="server" />
+<asp:Label ID="lblActiveX" runat="server" />
+<asp:Table ID="tblSaleColor" runat="server" />
+<asp:Table ID="tblHoldColor" runat="server" />
+<asp:Table ID="tblLockColor" runat="server" />
+<asp:Table ID="tblMoveInTransactColor" runat="server" />
+<asp:ImageButton ID="ImgBtnColor" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:TextBox ID="txtCompanyFlag" runat="server" />
+<asp:TextBox ID="txtOldProjectID" runat="server" />
+<asp:Table ID="tblNullHouseColor" runat="server" />
+<div id="divInside" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,36 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.HouseRent.HouseRentFlowControl" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Table ID="tblSaleProcess" runat="server" />
+<asp:Label ID="lblHouseRoom" runat="server" />
+<asp:Label ID="lblHouseStatus" runat="server" />
+<asp:Label ID="lblHouseStyle" runat="server" />
+<asp:Label ID="lblHouseSquare" runat="server" />
+<asp:Label ID="lblHousePrice" runat="server" />
+<div id="divInner" runat="server"></div>
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:LinkButton ID="lbtHouseEvent" runat="server" />
+<asp:LinkButton ID="LnkCustomName" runat="server" />
+<asp:TextBox ID="txtsHouse" runat="server" />
+<asp:Table ID="tblHouseLink" runat="server" />
+<asp:HyperLink ID="HyperLink1" runat="server" />
+<asp:Label ID="lblHouseTotalPrice" runat="server" />
+<asp:Label ID="lblRentFinishDate" runat="server" />
+<asp:LinkButton ID="lblRentCustomer" runat="server" />
+<asp:TextBox ID="txtSalse2nContractID" runat="server" />
+<asp:DataGrid ID="dgdOtherCustomer" runat="server" />
+<asp:ImageButton ID="ibtEntrust1" runat="server" />
+<asp:ImageButton ID="ibtEntrust1B" runat="server" />
+<asp:ImageButton ID="ibtPreConcert1" runat="server" />
+<asp:ImageButton ID="ibtChangeTenancy1" runat="server" />
+<asp:ImageButton ID="ibtHandbackTenancy1" runat="server" />
+<asp:ImageButton ID="ibtRelet1" runat="server" />
+<asp:ImageButton ID="ibtChangeTenancy1B" runat="server" />
+<asp:ImageButton ID="ibtHandbackTenancy1B" runat="server" />
+<asp:ImageButton ID="ibtRelet1B" runat="server" />
+<asp:ImageButton ID="ibtPreConcert1B" runat="server" />
+</form>
+</body>
+</html>

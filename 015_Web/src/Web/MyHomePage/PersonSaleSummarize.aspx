@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.MyHomePage.PersonSaleSummarize" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdSale" runat="server" />
+<asp:TextBox ID="txtInputStartDate" runat="server" />
+<asp:LinkButton ID="LnkBtnToday" runat="server" />
+<asp:LinkButton ID="LnkBtnWeek" runat="server" />
+<asp:LinkButton ID="LnkBtnMonth" runat="server" />
+<asp:LinkButton ID="LnkBtnQuarter" runat="server" />
+<asp:LinkButton ID="LnkBtnYear" runat="server" />
+<asp:LinkButton ID="LnkBtnStartDate" runat="server" />
+<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:ImageButton ID="ImgBtnOK" runat="server" />
+<asp:Panel ID="pnlStartDate" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,30 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.MyHomePage.SaleFromCharge" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgdPublicInfo" runat="server" />
+<asp:LinkButton ID="LnkBtnMarkingAction" runat="server" />
+<asp:LinkButton ID="LnkBtnCollaboration" runat="server" />
+<asp:LinkButton ID="LnkBtnAction" runat="server" />
+<asp:LinkButton ID="LnkBtnSupervise" runat="server" />
+<asp:LinkButton ID="LnkBtnPress" runat="server" />
+<asp:LinkButton ID="LnkBtnPromote" runat="server" />
+<asp:LinkButton ID="LnkProjectSum" runat="server" />
+<asp:Label ID="lblPjtSubscribeMoney" runat="server" />
+<asp:Label ID="lblPjtSubscribe" runat="server" />
+<asp:Label ID="lblPjtBigSubscribe" runat="server" />
+<asp:LinkButton ID="LnkBtnSaleDetail" runat="server" />
+<asp:LinkButton ID="LnkBtnSaleSum" runat="server" />
+<asp:Label ID="lblSubscribeMoney" runat="server" />
+<asp:Label ID="lblSubscribeNum" runat="server" />
+<asp:Label ID="lblBigSubscribe" runat="server" />
+<asp:LinkButton ID="LnkBtnReceiveSum" runat="server" />
+<asp:Label ID="lblAddCustomer" runat="server" />
+<asp:Label ID="lblReceiveVisit" runat="server" />
+<asp:Label ID="lblReceiveCalll" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:TextBox ID="txtSelectIndex" runat="server" />
+</form>
+</body>
+</html>

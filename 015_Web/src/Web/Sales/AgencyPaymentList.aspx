@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.AgencyPaymentList" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="ddlCurrencySystem" runat="server" />
+<asp:TextBox ID="txtMoneyToPay" runat="server" />
+<asp:TextBox ID="txtMoneyPayed" runat="server" />
+<asp:TextBox ID="txtFinishTimeLimit" runat="server" />
+<div id="Div1" runat="server"></div>
+<asp:DropDownList ID="ddlFundTypeName" runat="server" />
+<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:DataGrid ID="dgdAgencyPayment" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

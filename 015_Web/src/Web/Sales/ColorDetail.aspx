@@ -1,0 +1,10 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.ColorDetail" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Table ID="tblColorList" runat="server" />
+<div id="divInner" runat="server"></div>
+</form>
+</body>
+</html>

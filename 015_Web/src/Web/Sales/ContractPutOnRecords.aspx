@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.ContractPutOnRecords" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Image ID="Image2" runat="server" />
+<asp:TextBox ID="txtPreSaleRegisteCount" runat="server" />
+<asp:TextBox ID="txtContractBookCount" runat="server" />
+<asp:TextBox ID="txtContractBookCopyCount" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:ImageButton ID="ibtnSave" runat="server" />
+<asp:TextBox ID="txtFinishTime" runat="server" />
+<asp:TextBox ID="txtFinishTimeLimit" runat="server" />
+<asp:Panel ID="Panel2" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,77 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.ContractSubScribe" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtContractNo" runat="server" />
+<asp:TextBox ID="txtNotarialState" runat="server" />
+<asp:TextBox ID="txtUnitPriceOfManagement" runat="server" />
+<asp:TextBox ID="txtSalesCertificateNo" runat="server" />
+<asp:TextBox ID="txtExportCertificateNo" runat="server" />
+<asp:TextBox ID="txtPayBank" runat="server" />
+<asp:TextBox ID="txtPayBankAccount" runat="server" />
+<asp:TextBox ID="txtContractTime" runat="server" />
+<asp:TextBox ID="txtGiveHouseTime" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:TextBox ID="TxtAribitrationMethod" runat="server" />
+<asp:ImageButton ID="ImgBtnClose" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ImgBtnLogout" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<asp:Panel ID="Panel2" runat="server" />
+<asp:ImageButton ID="ibtDetail" runat="server" />
+<asp:TextBox ID="txtsCntNo" runat="server" />
+<asp:Label ID="lblDemo" runat="server" />
+<asp:TextBox ID="txtDemo" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:TextBox ID="txtBankName" runat="server" />
+<asp:TextBox ID="txtPeriod" runat="server" />
+<asp:RequiredFieldValidator ID="rvFContractNo" runat="server" Visible="false" />
+<asp:Label ID="lblStampTax" runat="server" />
+<asp:Label ID="lblContractTax" runat="server" />
+<asp:TextBox ID="txtContractTax" runat="server" />
+<asp:TextBox ID="txtStampTax" runat="server" />
+<asp:Label ID="lblBankName" runat="server" />
+<asp:Label ID="lblSignContractDate" runat="server" />
+<asp:Label ID="lblAribitrationMethod" runat="server" />
+<asp:Label ID="lblContractNo" runat="server" />
+<asp:RangeValidator ID="rgvDiscountMoney" runat="server" Visible="false" />
+<asp:Label ID="lblPublicMaintainFund" runat="server" />
+<asp:TextBox ID="txtPublicMaintainFund" runat="server" />
+<asp:ImageButton ID="ibtAgencyPayment" runat="server" />
+<asp:ImageButton ID="ibtAgencyPayment1" runat="server" />
+<asp:TextBox ID="txtOrder" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:ImageButton ID="ibtAppendDetail" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:ImageButton ID="ibtUpPic" runat="server" />
+<asp:ImageButton ID="ibtCnlPic" runat="server" />
+<asp:Panel ID="pnlSelPic" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:TextBox ID="txtAppendAgreementNo" runat="server" />
+<asp:Button ID="btnUpLoad1" runat="server" />
+<asp:DataGrid ID="dgdAppendAgreement" runat="server" />
+<asp:HyperLink ID="hlkAppend" runat="server" />
+<asp:Panel ID="pnlAppendAgreement" runat="server" />
+<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<asp:Panel ID="pnlUC" runat="server" />
+<asp:TextBox ID="txtsStatus" runat="server" />
+<asp:TextBox ID="txtPicno" runat="server" />
+<asp:TextBox ID="txtSubscribeTime" runat="server" />
+<asp:TextBox ID="txtSubscribe" runat="server" />
+<asp:DropDownList ID="ddlTakeBank" runat="server" />
+<asp:TextBox ID="txtMortagageBar" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:ImageButton ID="ibtnSave" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+</form>
+</body>
+</html>

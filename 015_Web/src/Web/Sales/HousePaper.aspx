@@ -1,0 +1,74 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.HousePaper" %>
+<%@ Register Src="~/CALDETEC/Web/UCAgencyPayment.ascx" TagName="UCAgencyPayment" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtOnRecordDate" runat="server" />
+<asp:TextBox ID="txtHaveRecordDate" runat="server" />
+<asp:TextBox ID="txtHousePaperCode" runat="server" />
+<asp:TextBox ID="txtHousePaperCharge" runat="server" />
+<asp:TextBox ID="txtTransactDate" runat="server" />
+<asp:TextBox ID="txtStampTax" runat="server" />
+<asp:TextBox ID="txtOtherCharge" runat="server" />
+<asp:TextBox ID="txtContractTax" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtTranBankDate" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate5" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate6" runat="server" Visible="false" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:ImageButton ID="ImgBtnClose" runat="server" />
+<asp:TextBox ID="txtApplique" runat="server" />
+<asp:TextBox ID="txtBlueStampJoinCharge" runat="server" />
+<asp:TextBox ID="txtTotal" runat="server" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator3" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator4" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator5" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator6" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="revGreenArea" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
+<asp:TextBox ID="txtMappingMoney" runat="server" />
+<asp:TextBox ID="txtPublicMaintainFund" runat="server" />
+<asp:TextBox ID="txtTradeCharge" runat="server" />
+<asp:RegularExpressionValidator ID="Regularexpressionvalidator7" runat="server" Visible="false" />
+<asp:ImageButton ID="ibtAgencyPayment1" runat="server" />
+<asp:Panel ID="pnlUC" runat="server" />
+<asp:TextBox ID="txtOrder" runat="server" />
+<asp:Panel ID="pnlHousePaper" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:ImageButton ID="ibtHousePaper" runat="server" />
+<asp:ImageButton ID="ibtDetail" runat="server" />
+<asp:DataGrid ID="dgdAppendDetail" runat="server" />
+<asp:RadioButtonList ID="rdoAcceptState" runat="server" />
+<asp:Panel ID="pnlAppendDetail" runat="server" />
+<asp:TextBox ID="txtMark" runat="server" />
+<uc1:UCAgencyPayment ID="MyUCAgencyPayment" runat="server" />
+<asp:TextBox ID="txtsStatus" runat="server" />
+<asp:TextBox ID="txtAcceptTime" runat="server" />
+<asp:TextBox ID="txtTakePaperDate" runat="server" />
+<asp:TextBox ID="txtTakePaperCertificate" runat="server" />
+<asp:ImageButton ID="ibtnSave" runat="server" />
+<asp:TextBox ID="txtHousePaperTogetherCode" runat="server" />
+<asp:TextBox ID="txtHousePaperID" runat="server" />
+<asp:TextBox ID="txtTakePaperMan" runat="server" />
+<asp:TextBox ID="txtUnitiveCode" runat="server" />
+<asp:DropDownList ID="ddlDataName" runat="server" />
+<asp:TextBox ID="txtAcceptName" runat="server" />
+<asp:DropDownList ID="ddlCustomerSort" runat="server" />
+<asp:TextBox ID="txtRockRegistDate" runat="server" />
+<asp:TextBox ID="txtConsigner" runat="server" />
+<asp:RadioButtonList ID="rdoPaymentStatus" runat="server" />
+<uc2:UCButtonList ID="myUCButtonList" runat="server" />
+</form>
+</body>
+</html>

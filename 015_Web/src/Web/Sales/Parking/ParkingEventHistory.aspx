@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingEventHistory" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblParkingName" runat="server" />
+<asp:Label ID="lblArea" runat="server" />
+<asp:Label ID="lblParkingType" runat="server" />
+<asp:Label ID="lblStatus" runat="server" />
+<asp:DataGrid ID="dgdParkingEvent" runat="server" />
+<asp:TextBox ID="txtParkingID" runat="server" />
+<asp:Label ID="lblName" runat="server" />
+<asp:Label ID="lblType" runat="server" />
+<asp:TextBox ID="txtParkingContractID" runat="server" />
+<div id="Div1" runat="server"></div>
+</form>
+</body>
+</html>

@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingFlowControl" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:LinkButton ID="LnkHouseRoom" runat="server" />
+<asp:Label ID="lblHouseStatus" runat="server" />
+<asp:Label ID="lblHouseS" runat="server" />
+<asp:Label ID="lblHouseSquare" runat="server" />
+<asp:Label ID="lblHousePrice" runat="server" />
+<asp:LinkButton ID="LnkCustomName" runat="server" />
+<asp:LinkButton ID="lbtHouseEvent" runat="server" />
+<asp:DropDownList ID="ddlEspecialEvents" runat="server" />
+<asp:ImageButton ID="lnkEventSubmit" runat="server" />
+<asp:ImageButton ID="ImgUnlock" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:Table ID="tblSaleProcess" runat="server" />
+<div id="divInner" runat="server"></div>
+<asp:Label ID="LblRelationHouse" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingSalesMortgage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Image ID="Image2" runat="server" />
+<asp:TextBox ID="TxtMoney" runat="server" />
+<asp:TextBox ID="TxtMortgageLayer" runat="server" />
+<asp:TextBox ID="TxtDealDate" runat="server" />
+<asp:TextBox ID="TxtMortgageBanker" runat="server" />
+<asp:DropDownList ID="ddlBank" runat="server" />
+<asp:TextBox ID="TxtBankAccount" runat="server" />
+<asp:TextBox ID="TxtTakeDate" runat="server" />
+<asp:TextBox ID="txtUserName" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:TextBox ID="txtParkingID" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
+</form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingSignSubscribe" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Image ID="Image2" runat="server" />
+<asp:TextBox ID="TxtContractCode" runat="server" />
+<asp:TextBox ID="TxtSaleDate" runat="server" />
+<asp:TextBox ID="txtUserName" runat="server" />
+<asp:ImageButton ID="ImgBtn" runat="server" />
+<asp:ImageButton ID="ImgClose" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtParkingID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+</form>
+</body>
+</html>

@@ -1,0 +1,30 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.ResideDeal" %>
+<%@ Register Src="~/Web/Sales/HouseResource.ascx" TagName="HouseResource" TagPrefix="uc1" %>
+<%@ Register Src="~/Web/Sales/CustomerListInfomation.ascx" TagName="CustomerListInfomation" TagPrefix="uc2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtHouseCode" runat="server" />
+<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:TextBox ID="txtDescription" runat="server" />
+<asp:TextBox ID="txtRemark" runat="server" />
+<asp:TextBox ID="txtFinishTimeLimit" runat="server" />
+<asp:TextBox ID="txtFinishTime" runat="server" />
+<asp:TextBox ID="txtUserID" runat="server" />
+<uc1:HouseResource ID="myUCHouse" runat="server" />
+<uc2:CustomerListInfomation ID="myH2C" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+</form>
+</body>
+</html>

@@ -1,0 +1,39 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.SalesMortgage" %>
+<%@ Register Src="~/Web/Sales/HouseResource.ascx" TagName="HouseResource" TagPrefix="uc1" %>
+<%@ Register Src="~/Web/Sales/CustomerListInfomation.ascx" TagName="CustomerListInfomation" TagPrefix="uc2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="Textbox4" runat="server" />
+<uc1:HouseResource ID="myUCHouse" runat="server" />
+<uc2:CustomerListInfomation ID="myH2C" runat="server" />
+<asp:TextBox ID="TxtMortgageBanker" runat="server" />
+<asp:TextBox ID="TxtBankAccount" runat="server" />
+<asp:TextBox ID="TxtDealDate" runat="server" />
+<asp:TextBox ID="TxtMoney" runat="server" />
+<asp:TextBox ID="TxtMortgageLayer" runat="server" />
+<asp:TextBox ID="txtUserName" runat="server" />
+<asp:DropDownList ID="ddlBank" runat="server" />
+<asp:TextBox ID="TxtTakeDate" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
+<asp:ImageButton ID="ibtnSave" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:TextBox ID="txtMortagageDetail" runat="server" />
+<asp:DropDownList ID="ddlCredenceType" runat="server" />
+<asp:TextBox ID="txtAccounted" runat="server" />
+<asp:TextBox ID="txtAccounting" runat="server" />
+<asp:TextBox ID="txtCredenceNo" runat="server" />
+<asp:DropDownList ID="ddlCredenceBookNo" runat="server" />
+<asp:DropDownList ID="ddlPayBank" runat="server" />
+<asp:TextBox ID="txtPrefixCode" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,35 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.SalesSpecial.HouseCancel" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblHouseName" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblPaymentType" runat="server" />
+<asp:Label ID="lblCurrency" runat="server" />
+<asp:Label ID="lblUnitPrice" runat="server" />
+<asp:Label ID="lblTotalPrice" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:Label ID="lblStatue" runat="server" />
+<asp:Panel ID="pnlHouseInfo" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:Image ID="imgHouse" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:ImageButton ID="ImgBtnOk" runat="server" />
+<asp:ImageButton ID="ImgBtnCancel" runat="server" />
+<asp:Panel ID="pnlCanleSubmit" runat="server" />
+<asp:Image ID="imgCancel" runat="server" />
+<asp:LinkButton ID="lbtCancel" runat="server" />
+<asp:ImageButton ID="ibtCancelOpen" runat="server" />
+<asp:Label ID="lblSales" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,93 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.SalesSpecial.HouseWithdraw" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblHouseName" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:Label ID="lblCustomerName" runat="server" />
+<asp:Label ID="lblDate" runat="server" />
+<asp:Label ID="lblPaymentType" runat="server" />
+<asp:Label ID="lblCurrency" runat="server" />
+<asp:Label ID="lblUnitPrice" runat="server" />
+<asp:Label ID="lblTotalPrice" runat="server" />
+<asp:Label ID="lblDiscount" runat="server" />
+<asp:Label ID="lblStatue" runat="server" />
+<asp:Label ID="lblSales" runat="server" />
+<asp:Panel ID="pnlHouseInfo" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+<asp:Label ID="Label7" runat="server" />
+<asp:ImageButton ID="ibtApplyOpen" runat="server" />
+<asp:TextBox ID="txtApplyDate" runat="server" />
+<asp:TextBox ID="txtReason" runat="server" />
+<asp:ImageButton ID="ibtNextApply" runat="server" />
+<asp:Panel ID="pnlApplyInfo" runat="server" />
+<asp:Image ID="Image3" runat="server" />
+<asp:Label ID="Label8" runat="server" />
+<asp:ImageButton ID="ibtCheckOpen" runat="server" />
+<asp:ImageButton ID="ibtPreCheck" runat="server" />
+<asp:ImageButton ID="ibtNextCheck" runat="server" />
+<asp:Panel ID="pnlChechInfo" runat="server" />
+<asp:Image ID="Image5" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:ImageButton ID="ibtFinish" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<div id="Div2" runat="server"></div>
+<asp:Image ID="imgHouse" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:Image ID="imgApply" runat="server" />
+<asp:LinkButton ID="lbtApply" runat="server" />
+<asp:Image ID="imgCheck" runat="server" />
+<asp:LinkButton ID="lbtCheck" runat="server" />
+<asp:CheckBox ID="cboBackMoney" runat="server" />
+<asp:DropDownList ID="lstBackHouseType" runat="server" />
+<asp:Label ID="lblMoneyName" runat="server" />
+<asp:TextBox ID="txtDiscountedMoney" runat="server" />
+<asp:TextBox ID="txtSalePrice" runat="server" />
+<asp:TextBox ID="txtMoneyPayed" runat="server" />
+<asp:TextBox ID="txtHandlingCharge" runat="server" />
+<asp:TextBox ID="txtTotalBack" runat="server" />
+<table id="tableBackMoney" runat="server"></table>
+<asp:LinkButton ID="lbtWithDraw" runat="server" />
+<asp:Panel ID="pnlWithdrawHouse" runat="server" />
+<asp:ImageButton ID="ibtWithdrawOpen" runat="server" />
+<asp:Image ID="imgWithdrawHouse" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Enabled="false" />
+<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate3" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate4" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate5" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate6" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDiscountMoney" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvBackAmount" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvPoundage" runat="server" Visible="false" />
+<asp:TextBox ID="txtConfirmByCharge" runat="server" />
+<asp:TextBox ID="txtConfirmByManager" runat="server" />
+<asp:TextBox ID="txtConfirmByLawDepartmentPrincipal" runat="server" />
+<asp:TextBox ID="txtConfirmByFinancialPrincipal" runat="server" />
+<asp:TextBox ID="txtChargeProcessMind" runat="server" />
+<asp:TextBox ID="txtManagerProcessMind" runat="server" />
+<asp:TextBox ID="txtLawDepartmentConfirmProcessMind" runat="server" />
+<asp:TextBox ID="txtFinancialParincipalProcessMind" runat="server" />
+<asp:TextBox ID="txtChargeConfirmDate" runat="server" />
+<asp:TextBox ID="txtManagerConfirmDate" runat="server" />
+<asp:TextBox ID="txtLawDepartmentConfirmDate" runat="server" />
+<asp:TextBox ID="txtFinancialPrincipalConfirmDate" runat="server" />
+<asp:TextBox ID="txtConfirmByEngineer" runat="server" />
+<asp:TextBox ID="txtEngineerConfirmDate" runat="server" />
+<asp:TextBox ID="txtEngineerProcessMind" runat="server" />
+<asp:TextBox ID="txtConfirmByProjectPrincipal" runat="server" />
+<asp:TextBox ID="txtProjectPrincipalDate" runat="server" />
+<asp:TextBox ID="txtProjectPrincipalProcessMind" runat="server" />
+</form>
+</body>
+</html>

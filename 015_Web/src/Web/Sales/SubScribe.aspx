@@ -1,0 +1,33 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.SubScribe" %>
+<%@ Register Src="~/Web/Sales/HouseResource.ascx" TagName="HouseResource" TagPrefix="uc1" %>
+<%@ Register Src="~/Web/Sales/CustomerListInfomation.ascx" TagName="CustomerListInfomation" TagPrefix="uc2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="TxtMoney" runat="server" />
+<uc1:HouseResource ID="myUCHouse" runat="server" />
+<uc2:CustomerListInfomation ID="myH2C" runat="server" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:Image ID="Image2" runat="server" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:Label ID="lblContractCode" runat="server" />
+<asp:TextBox ID="TxtContractCode" runat="server" />
+<asp:Label ID="lblDemo" runat="server" />
+<asp:Label ID="lblSaleDate" runat="server" />
+<asp:TextBox ID="TxtSaleDate" runat="server" />
+<asp:Label ID="LblUserName" runat="server" />
+<asp:TextBox ID="txtUserName" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:ImageButton ID="ImgClose" runat="server" />
+<asp:ImageButton ID="ImgBtn" runat="server" />
+<asp:TextBox ID="txtDemo" runat="server" />
+<asp:ImageButton ID="imgbtnTempPrint" runat="server" />
+<asp:ImageButton ID="imgbtnSubscribePrint" runat="server" />
+<asp:DropDownList ID="ddlOperator" runat="server" />
+</form>
+</body>
+</html>

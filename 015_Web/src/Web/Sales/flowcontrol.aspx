@@ -1,0 +1,29 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Flowcontrol" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Table ID="tblSaleProcess" runat="server" />
+<asp:Label ID="lblHouseRoom" runat="server" />
+<asp:Label ID="lblHouseStatus" runat="server" />
+<asp:Label ID="lblHouseStyle" runat="server" />
+<asp:Label ID="lblHouseSquare" runat="server" />
+<asp:Label ID="lblHousePrice" runat="server" />
+<asp:DropDownList ID="ddlEspecialEvents" runat="server" />
+<asp:Label ID="lblHouseS" runat="server" />
+<div id="divInner" runat="server"></div>
+<asp:ImageButton ID="lnkEventSubmit" runat="server" />
+<asp:ImageButton ID="ImgUnlock" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:LinkButton ID="lbtHouseEvent" runat="server" />
+<asp:LinkButton ID="LnkCustomName" runat="server" />
+<asp:LinkButton ID="LnkHouseRoom" runat="server" />
+<asp:Label ID="lblOutOfPayment" runat="server" />
+<asp:LinkButton ID="lnkParking" runat="server" />
+<asp:LinkButton ID="lnkPrecedency" runat="server" />
+<asp:Label ID="lblCancelContract" runat="server" />
+<asp:Label ID="txtWaitFinancial" runat="server" />
+<asp:ImageButton ID="ibtSubmit" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.SalesControl.SaleControl" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblActiveX" runat="server" />
+<asp:Label ID="lblShowFlowControl" runat="server" />
+<asp:Table ID="tblSaleColor" runat="server" />
+<asp:Table ID="tblHoldColor" runat="server" />
+<asp:Table ID="tblLockColor" runat="server" />
+<asp:Table ID="tblMoveInTransactColor" runat="server" />
+<asp:Label ID="lblProjectName" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnBuildingID" runat="server" />
+<asp:TextBox ID="txtsIsBack" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,32 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="ZenlaNor.Sales.Parking.ContractSubScribe" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="ProjectManage" runat="server">
+<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:ImageButton ID="ImgBtnLogout" runat="server" />
+<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:TextBox ID="txtPayBankAccount" runat="server" />
+<asp:TextBox ID="txtPayBank" runat="server" />
+<asp:TextBox ID="txtExportCertificateNo" runat="server" />
+<asp:TextBox ID="txtSalesCertificateNo" runat="server" />
+<asp:Panel ID="Panel1" runat="server" />
+<asp:TextBox ID="txtGiveHouseTime" runat="server" />
+<asp:TextBox ID="txtContractTime" runat="server" />
+<asp:TextBox ID="txtNotarialState" runat="server" />
+<asp:TextBox ID="TxtAribitrationMethod" runat="server" />
+<asp:TextBox ID="txtUnitPriceOfManagement" runat="server" />
+<asp:TextBox ID="txtsCntNo" runat="server" />
+<asp:ImageButton ID="ibtDetail" runat="server" />
+<asp:RangeValidator ID="rgvDiscountMoney" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
+<asp:ValidationSummary ID="ValidationSummary1" runat="server" />
+<asp:Image ID="Image2" runat="server" />
+</form>
+</body>
+</html>
