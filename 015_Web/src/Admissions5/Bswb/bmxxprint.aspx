@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Admissions5.Bswb.bmxxprint" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblmsg" runat="server" />
+<table id="tab2" runat="server"></table>
+<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="Linkbutton1" runat="server" />
+<table id="tab1" runat="server"></table>
+</form>
+</body>
+</html>

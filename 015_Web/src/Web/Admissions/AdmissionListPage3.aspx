@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.AdmissionListPage3" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<input type="image" id="Image3" runat="server" />
+</form>
+</body>
+</html>

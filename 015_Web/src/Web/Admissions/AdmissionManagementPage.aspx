@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.AdmissionManagementPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="RecordCountLabel" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:ImageButton ID="Ibselect" runat="server" />
+<asp:Label ID="ExamineeNoLabel" runat="server" />
+<asp:TextBox ID="ExamineeNoTextBox" runat="server" />
+<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+<asp:DropDownList ID="QueryTypeDropDown" runat="server" />
+<asp:LinkButton ID="SubmitLinkButton" runat="server" />
+<asp:DropDownList ID="ScholarshipDropDown" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.AdmissionNoticePage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
+<asp:TextBox ID="ExamNoFromBox" runat="server" />
+<asp:TextBox ID="ExamNoToBox" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+</form>
+</body>
+</html>

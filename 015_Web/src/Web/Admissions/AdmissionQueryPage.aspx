@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.AdmissionQueryPage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:TextBox ID="IdNumberBox" runat="server" />
+<input type="image" id="Image3" runat="server" />
+</form>
+</body>
+</html>

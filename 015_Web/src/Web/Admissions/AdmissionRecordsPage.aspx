@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.AdmissionRecordsPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="Ibselect" runat="server" />
+<asp:Label ID="RecordSummaryLabel" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:Label ID="ExamNumberLabel" runat="server" />
+<asp:DropDownList ID="ExamMethodList" runat="server" />
+<asp:DropDownList ID="MajorList" runat="server" />
+<asp:DropDownList ID="DepartmentList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" />
+<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+<asp:RadioButton ID="DeliveredRadio" runat="server" />
+<asp:RadioButton ID="UndeliveredRadio" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.AdmissionReplyPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<asp:TextBox ID="CollegeReplyTextBox" runat="server" />
+<asp:RadioButton ID="YesRadio" runat="server" />
+<asp:RadioButton ID="NoRadio" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+</form>
+</body>
+</html>

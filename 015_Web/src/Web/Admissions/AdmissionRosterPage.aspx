@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.AdmissionRosterPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:TextBox ID="txtksbh" runat="server" />
+<asp:TextBox ID="txtksdm" runat="server" />
+<asp:TextBox ID="txtjsdm" runat="server" />
+<asp:CheckBox ID="Chktxdz" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" />
+<igtxt:WebDateTimeEdit ID="txtksrq" runat="server" />
+<igtxt:WebDateTimeEdit ID="txtjsrq" runat="server" />
+<asp:DropDownList ID="drpksfs" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.AdmissionRosterPage3" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register Src="~/Web/WebControl/SearchYxZy.ascx" TagName="SearchYxZy" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="RecordCountLabel" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<asp:TextBox ID="ExamNoOrNameTextBox" runat="server" />
+<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<uc1:SearchYxZy ID="SearchYxZy1" runat="server" />
+</form>
+</body>
+</html>

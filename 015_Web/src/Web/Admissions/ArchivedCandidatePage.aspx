@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.ArchivedCandidatePage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="Ibselect" runat="server" />
+<asp:Label ID="RecordCountLabel" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:Label ID="ExamineeNumberLabel" runat="server" />
+<asp:DropDownList ID="ExamTypeList" runat="server" />
+<asp:DropDownList ID="MajorList" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" />
+<asp:TextBox ID="ExamineeNumberBox" runat="server" />
+<asp:RadioButton ID="ArchivedRadio" runat="server" />
+<asp:RadioButton ID="UnarchivedRadio" runat="server" />
+</form>
+</body>
+</html>

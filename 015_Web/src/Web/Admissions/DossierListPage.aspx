@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.DossierListPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:TextBox ID="ExamNoStart" runat="server" />
+<asp:TextBox ID="ExamNoEnd" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" />
+<asp:DropDownList ID="MajorList" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<igtxt:WebDateTimeEdit ID="DispatchDate" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.ExamPhotoExportPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="RecordTotalLabel" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:LinkButton ID="Linkbutton1" runat="server" />
+<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+<asp:RadioButton ID="CollectedRadio" runat="server" />
+<asp:RadioButton ID="UncollectedRadio" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.GraduateListPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:TextBox ID="ExamNumberBox" runat="server" />
+<asp:TextBox ID="ExamNumberFromBox" runat="server" />
+<asp:TextBox ID="ExamNumberToBox" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:DropDownList ID="MajorList" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="AdmissionTypeList" runat="server" />
+<igtxt:WebDateTimeEdit ID="ReceiptDateEdit" runat="server" />
+</form>
+</body>
+</html>

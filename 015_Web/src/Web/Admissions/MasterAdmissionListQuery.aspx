@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.MasterAdmissionListQuery" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register Src="~/Web/WebControl/SearchYxZy.ascx" TagName="SearchYxZy" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="RecordCountLabel" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<asp:TextBox ID="ExamineeNameBox" runat="server" />
+<asp:DropDownList ID="ExamMethodDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:RadioButton ID="AcademicRadio" runat="server" />
+<asp:RadioButton ID="ProfessionalRadio" runat="server" />
+<uc1:SearchYxZy ID="SearchYxZy1" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.QualificationReviewPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="Ibselect" runat="server" />
+<asp:Label ID="ResultCountLabel" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:Label ID="ExamineeNumberLabel" runat="server" />
+<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="DepartmentDropDown" runat="server" />
+<asp:RadioButton ID="NotRecheckedRadio" runat="server" />
+<asp:RadioButton ID="RecheckedRadio" runat="server" />
+<asp:RadioButton ID="rdoysh" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="TargetYearDropDown" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" />
+<input type="file" id="upFile" runat="server" />
+<asp:TextBox ID="ExamineeNumberTextBox" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,55 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.ScholarshipAwardPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" />
+<asp:DropDownList ID="MajorList" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="BaseTotalScoreBox" runat="server" />
+<asp:TextBox ID="BaseStudentCountBox" runat="server" />
+<asp:TextBox ID="MeanTotalScoreBox" runat="server" />
+<asp:TextBox ID="MeanStudentCountBox" runat="server" />
+<asp:TextBox ID="ScoreTotalBox" runat="server" />
+<asp:TextBox ID="ResearchTotalScoreBox" runat="server" />
+<asp:TextBox ID="ResearchStudentCountBox" runat="server" />
+<asp:TextBox ID="ResearchScoreBox" runat="server" />
+<asp:TextBox ID="ResearchCountBox" runat="server" />
+<asp:TextBox ID="TotalLevelStudentBox" runat="server" />
+<asp:TextBox ID="StandardTotalBox" runat="server" />
+<asp:TextBox ID="TotalLevelCountBox" runat="server" />
+<asp:TextBox ID="StandardBox" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="TotalLevelScoreBox" runat="server" />
+<asp:DropDownList ID="CollegeList2" runat="server" />
+<asp:DropDownList ID="MajorList2" runat="server" />
+<asp:DataGrid ID="dgData11" runat="server" />
+<asp:DropDownList ID="CollegeListAlt" runat="server" />
+<asp:DropDownList ID="MajorListAlt" runat="server" />
+<asp:HyperLink ID="lnkExit1" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:Label ID="ExamNumberLabel" runat="server" />
+<asp:TextBox ID="ExamNumberBox" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="ExamTypeList" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:TextBox ID="ReviewOpinionBox" runat="server" />
+<asp:Label ID="ReviewOpinionLabel" runat="server" />
+<asp:CheckBox ID="chksel" runat="server" />
+<asp:ImageButton ID="AssignAwardButton" runat="server" />
+<asp:ImageButton ID="ApproveButton" runat="server" />
+<asp:ImageButton ID="RejectButton" runat="server" />
+<asp:DropDownList ID="AwardLevelList" runat="server" />
+<input type="checkbox" id="SelAll" runat="server" />
+<asp:DropDownList ID="AwardLevelFilterList" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.StudentDataImportPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<input type="file" id="upFile" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:DropDownList ID="ImportYearDropDown" runat="server" />
+<asp:TextBox ID="ImportYearTextBox" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.StudentIdAssignPage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="RecordCountLabel" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:DropDownList ID="FacultyList" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<asp:LinkButton ID="ExportDataButton" runat="server" />
+<asp:LinkButton ID="cmdsave" runat="server" />
+<asp:DropDownList ID="ExamTypeList" runat="server" />
+<asp:LinkButton ID="binClear" runat="server" />
+<asp:TextBox ID="ExamNoTextBox" runat="server" />
+</form>
+</body>
+</html>

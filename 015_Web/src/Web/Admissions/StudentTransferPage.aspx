@@ -1,0 +1,49 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.StudentTransferPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:DropDownList ID="FacultyDropDown" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="txtbszf" runat="server" />
+<asp:TextBox ID="txtbsxs" runat="server" />
+<asp:TextBox ID="txtmszf" runat="server" />
+<asp:TextBox ID="txtmsxs" runat="server" />
+<asp:TextBox ID="txtzsfs" runat="server" />
+<asp:TextBox ID="txtkyzff" runat="server" />
+<asp:TextBox ID="txtkyxss" runat="server" />
+<asp:TextBox ID="txtkyzf" runat="server" />
+<asp:TextBox ID="txtkyxs" runat="server" />
+<asp:TextBox ID="txttlxss" runat="server" />
+<asp:TextBox ID="txtbzz" runat="server" />
+<asp:TextBox ID="txttlxs" runat="server" />
+<asp:TextBox ID="txtbz" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="txttlzf" runat="server" />
+<asp:DropDownList ID="drpyx11" runat="server" />
+<asp:DropDownList ID="drpzy11" runat="server" />
+<asp:DataGrid ID="dgData11" runat="server" />
+<asp:DropDownList ID="drpyx1" runat="server" />
+<asp:DropDownList ID="drpzy1" runat="server" />
+<asp:HyperLink ID="lnkExit1" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:Label ID="lblksbh" runat="server" />
+<asp:TextBox ID="ExamNumberBox" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:Button ID="Button1" runat="server" />
+<asp:Label ID="lbljlzs" runat="server" />
+<input type="checkbox" id="SelAll" runat="server" />
+<asp:RadioButton ID="NotAdmittedRadio" runat="server" />
+<asp:RadioButton ID="rdok" runat="server" />
+<igtxt:WebDateTimeEdit ID="txtrxrq" runat="server" />
+</form>
+</body>
+</html>

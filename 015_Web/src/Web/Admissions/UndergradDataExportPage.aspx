@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.UndergradDataExportPage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:RadioButton ID="RegistrationRadio" runat="server" />
+<asp:RadioButton ID="AdmissionRadio" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.UndergradSupplementPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="Ibselect" runat="server" />
+<asp:RadioButton ID="UnsupplementedRadio" runat="server" />
+<asp:RadioButton ID="SupplementedRadio" runat="server" />
+<asp:Label ID="TotalCountLabel" runat="server" />
+<asp:LinkButton ID="cmdsave" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:Label ID="ExamNumberLabel" runat="server" />
+<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.blzgsh_bs" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ImageButton ID="Ibselect" runat="server" />
+<asp:Label ID="lbljlzs" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:Label ID="lbksbh" runat="server" />
+<asp:DropDownList ID="drpksfs" runat="server" />
+<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" />
+<asp:RadioButton ID="rdoysh" runat="server" />
+<asp:TextBox ID="txtksbh" runat="server" />
+<asp:RadioButton ID="rdowsh" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.damdsc_ss" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+<asp:TextBox ID="ExamineeIdTextBox" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DropDownList ID="DispatchYearDropDown" runat="server" />
+<asp:DropDownList ID="EnrollCategoryDropDown" runat="server" />
+<asp:RadioButton ID="ConfirmedRadio" runat="server" />
+<asp:RadioButton ID="UnconfirmedRadio" runat="server" />
+<asp:CheckBoxList ID="EnrollCategoryList" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<asp:Button ID="Button1" runat="server" />
+<input type="image" id="Image3" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.ReceiptRecordPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="RecordCountLabel" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" />
+<input type="image" id="Image1" runat="server" />
+</form>
+</body>
+</html>

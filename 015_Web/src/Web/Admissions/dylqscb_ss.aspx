@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.dylqscb_ss" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register Src="~/Web/WebControl/SearchYxZy.ascx" TagName="SearchYxZy" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lbljlzs" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<uc1:SearchYxZy ID="SearchYxZy1" runat="server" />
+</form>
+</body>
+</html>

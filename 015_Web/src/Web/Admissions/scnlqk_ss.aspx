@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.scnlqk_ss" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lbljlzs" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" />
+<asp:TextBox ID="txtksbh" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+</form>
+</body>
+</html>

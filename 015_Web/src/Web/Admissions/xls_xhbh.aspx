@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.StudentNumberExportPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="RecordCountLabel" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<asp:LinkButton ID="ExportDataLinkButton" runat="server" />
+<asp:LinkButton ID="Linkbutton1" runat="server" />
+<asp:DropDownList ID="ZpDropDown" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,26 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.UndergraduateAdmissionPage2" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:TextBox ID="ExamNumberBox" runat="server" />
+<asp:TextBox ID="ExamStartNumberBox" runat="server" />
+<asp:TextBox ID="ExamEndNumberBox" runat="server" />
+<asp:CheckBox ID="ShowAddressCheck" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
+<igtxt:WebDateTimeEdit ID="ExamStartDateBox" runat="server" />
+<igtxt:WebDateTimeEdit ID="ExamEndDateBox" runat="server" />
+<asp:RadioButton ID="ReportedRadio" runat="server" />
+<asp:RadioButton ID="UnreportedRadio" runat="server" />
+</form>
+</body>
+</html>

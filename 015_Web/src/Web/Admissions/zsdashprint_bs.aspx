@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.zsdashprint_bs" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+</form>
+</body>
+</html>

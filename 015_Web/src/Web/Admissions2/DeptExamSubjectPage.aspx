@@ -1,0 +1,36 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions2.DeptExamSubjectPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:DropDownList ID="DeptDropDown" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="WrittenTotalScoreBox" runat="server" />
+<asp:TextBox ID="WrittenStudentCountBox" runat="server" />
+<asp:TextBox ID="OralTotalScoreBox" runat="server" />
+<asp:TextBox ID="InterviewStudentCountBox" runat="server" />
+<asp:TextBox ID="EnrollMethodBox" runat="server" />
+<asp:TextBox ID="ExamTotalScoreBox" runat="server" />
+<asp:TextBox ID="ExamStudentCountBox" runat="server" />
+<asp:TextBox ID="ExamScoreBox" runat="server" />
+<asp:TextBox ID="ExamCountBox" runat="server" />
+<asp:TextBox ID="TotalStudentCountBox" runat="server" />
+<asp:TextBox ID="RemarkDetailBox" runat="server" />
+<asp:TextBox ID="TotalCountBox" runat="server" />
+<asp:TextBox ID="RemarkBox" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="TotalScoreBox" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:CheckBox ID="ShowDetailsCheckBox" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+</form>
+</body>
+</html>

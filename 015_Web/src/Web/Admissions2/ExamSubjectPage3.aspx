@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions2.ExamSubjectPage3" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblNum" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+</form>
+</body>
+</html>

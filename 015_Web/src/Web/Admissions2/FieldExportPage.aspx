@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions2.FieldExportPage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="drpmc" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" />
+<asp:CheckBoxList ID="CheckBoxList1" runat="server" />
+<asp:CheckBox ID="CheckBox1" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions2.ReferenceBookPage2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="DepartmentList" runat="server" />
+<asp:DropDownList ID="MajorList" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:LinkButton ID="btnSave" runat="server" />
+<asp:LinkButton ID="SubmitButton" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<input type="image" id="Image3" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions2.cksmwh_ss_print" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+</form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions2.CourseSubjectPage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblNum" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="file" id="upFile" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:DropDownList ID="DropYear" runat="server" />
+<asp:DropDownList ID="DropFaculty" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="TxtCourseName" runat="server" />
+<asp:TextBox ID="TxtCourseCode" runat="server" />
+<asp:Button ID="btnSave" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions2.MasterCatalogPage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions2.DoctoralCatalogQueryPage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DropDownList ID="drpyx" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,34 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions3.ExamRoomAssignmentPage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblNum" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:TextBox ID="txtAssignNo" runat="server" />
+<asp:Button ID="btnDel1" runat="server" />
+<asp:Button ID="btnDelXs1" runat="server" />
+<asp:Button ID="btnAutoAssign" runat="server" />
+<asp:Button ID="btnRemoveAssign" runat="server" />
+<asp:DataGrid ID="roomGrid" runat="server" />
+<asp:Label ID="roomCountLabel" runat="server" />
+<asp:RadioButton ID="rdowp" runat="server" />
+<asp:RadioButton ID="rdoyp" runat="server" />
+<asp:TextBox ID="txtSearchRoom" runat="server" />
+<asp:LinkButton ID="Linkbutton4" runat="server" />
+<table id="tblRoomInfo" runat="server"></table>
+<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:CheckBox ID="chkUnit1" runat="server" />
+<asp:CheckBox ID="chkUnit2" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:TextBox ID="txtExamNoEnd" runat="server" />
+<asp:TextBox ID="txtExamNoStart" runat="server" />
+<asp:CheckBox ID="chkPracticalCourse" runat="server" />
+<asp:Label ID="lblAssignedSeatTotal" runat="server" />
+<asp:Label ID="lblSeatsRemaining" runat="server" />
+<asp:CheckBox ID="chkAllUnits" runat="server" />
+<asp:CheckBox ID="chkUnit3" runat="server" />
+</form>
+</body>
+</html>

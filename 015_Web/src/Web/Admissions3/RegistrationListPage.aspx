@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions3.RegistrationListPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:DropDownList ID="SubjectDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:TextBox ID="RegistrationCodeBox" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions3.SubjectReportPage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:DropDownList ID="DepartmentDropDown" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions3.dydadbq_bs" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions3.SubjectSearchPage" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<igtxt:WebDateTimeEdit ID="txtksrq" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:TextBox ID="txtkmdm1" runat="server" />
+<asp:TextBox ID="txtkmdm2" runat="server" />
+</form>
+</body>
+</html>

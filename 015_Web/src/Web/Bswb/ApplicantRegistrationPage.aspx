@@ -1,0 +1,54 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Bswb.ApplicantRegistrationPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="UndergradScore" runat="server" />
+<asp:TextBox ID="UndergradCount" runat="server" />
+<asp:TextBox ID="InterviewScore" runat="server" />
+<asp:TextBox ID="InterviewCount" runat="server" />
+<asp:TextBox ID="AdmissionScore" runat="server" />
+<asp:TextBox ID="ExamScoreTotal" runat="server" />
+<asp:TextBox ID="ExamCountTotal" runat="server" />
+<asp:TextBox ID="ExamScore" runat="server" />
+<asp:TextBox ID="ExamCount" runat="server" />
+<asp:TextBox ID="TotalCandidateCount" runat="server" />
+<asp:TextBox ID="RemarkDetail" runat="server" />
+<asp:TextBox ID="TotalCount" runat="server" />
+<asp:TextBox ID="RemarkText" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="TotalScore" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:RadioButton ID="FilterRadioOne" runat="server" />
+<asp:RadioButton ID="FilterRadioTwo" runat="server" />
+<asp:CheckBox ID="InterviewCheckBox" runat="server" />
+<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+<asp:TextBox ID="CandidateNumberBox" runat="server" />
+<asp:RadioButton ID="Radiobutton1" runat="server" />
+<asp:RadioButton ID="Radiobutton2" runat="server" />
+<asp:RadioButton ID="Radiobutton3" runat="server" />
+<asp:DropDownList ID="SupervisorDropDown" runat="server" />
+<asp:Button ID="FeePaidButton" runat="server" />
+<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="ShowDetailsButton" runat="server" />
+<asp:Panel ID="DetailPanel" runat="server" />
+<asp:LinkButton ID="Linkbutton1" runat="server" />
+<asp:Label ID="PendingCountLabel" runat="server" />
+<asp:Label ID="PaidCountLabel" runat="server" />
+<asp:DataGrid ID="dgDataXd" runat="server" />
+<asp:RadioButton ID="FeeUnpaidRadio" runat="server" />
+<asp:RadioButton ID="FeePaidRadio" runat="server" />
+<igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Bswb.seljg" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ListBox ID="lstEmp" runat="server" />
+<asp:ListBox ID="lstSelEmp" runat="server" />
+<asp:Button ID="cmdAdd" runat="server" />
+<asp:Button ID="cmdDel" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtempid" runat="server" />
+<asp:TextBox ID="txttype" runat="server" />
+<asp:TextBox ID="txtname" runat="server" />
+<asp:DropDownList ID="drpxzqh" runat="server" />
+<asp:Label ID="lbltitle" runat="server" />
+<asp:ImageButton ID="cmdCancel" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Bswb.selsszy" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ListBox ID="lstEmp" runat="server" />
+<asp:ListBox ID="lstSelEmp" runat="server" />
+<asp:Button ID="cmdAdd" runat="server" />
+<asp:Button ID="cmdDel" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtempid" runat="server" />
+<asp:TextBox ID="txttype" runat="server" />
+<asp:TextBox ID="txtname" runat="server" />
+<asp:Label ID="lbltitle" runat="server" />
+<asp:Label ID="lblmlmc" runat="server" />
+<asp:DropDownList ID="drpml" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="TextBox1" runat="server" />
+<asp:Button ID="Button1" runat="server" />
+<asp:ImageButton ID="cmdCancel" runat="server" />
+</form>
+</body>
+</html>

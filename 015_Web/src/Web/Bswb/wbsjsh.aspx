@@ -1,0 +1,59 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Bswb.ApplicationReviewPage" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="SubmittedTotalBox" runat="server" />
+<asp:TextBox ID="SubmittedCountBox" runat="server" />
+<asp:TextBox ID="ReviewTotalBox" runat="server" />
+<asp:TextBox ID="ReviewCountBox" runat="server" />
+<asp:TextBox ID="AdmissionScoreBox" runat="server" />
+<asp:TextBox ID="ResearchTotalBox" runat="server" />
+<asp:TextBox ID="ResearchCountBox" runat="server" />
+<asp:TextBox ID="ResearchScoreBox" runat="server" />
+<asp:TextBox ID="ResearchCreditBox" runat="server" />
+<asp:TextBox ID="TotalCountBox" runat="server" />
+<asp:TextBox ID="StandardTotalBox" runat="server" />
+<asp:TextBox ID="TotalCreditBox" runat="server" />
+<asp:TextBox ID="RemarkBox" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="TotalScoreBox" runat="server" />
+<igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:RadioButton ID="FirstOptionRadio" runat="server" />
+<asp:RadioButton ID="SecondOptionRadio" runat="server" />
+<asp:CheckBox ID="IsInterviewCheckBox" runat="server" />
+<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+<asp:TextBox ID="SearchTextBox" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:RadioButton ID="SubmittedRadio" runat="server" />
+<asp:RadioButton ID="NotSubmittedRadio" runat="server" />
+<asp:RadioButton ID="Radiobutton1" runat="server" />
+<asp:RadioButton ID="Radiobutton2" runat="server" />
+<asp:RadioButton ID="Radiobutton3" runat="server" />
+<asp:DropDownList ID="SupervisorDropDown" runat="server" />
+<asp:RadioButton ID="rdoshtg" runat="server" />
+<asp:RadioButton ID="rdoclsd" runat="server" />
+<asp:RadioButton ID="FeeReceivedRadio" runat="server" />
+<asp:Button ID="ApproveButton" runat="server" />
+<asp:Button ID="CloseButton" runat="server" />
+<asp:Button ID="IncompleteButton" runat="server" />
+<asp:RadioButton ID="IncompleteCheckBox" runat="server" />
+<asp:DropDownList ID="drpList" runat="server" />
+<asp:Panel ID="ResultPanel" runat="server" />
+<asp:Button ID="Button1" runat="server" />
+<asp:RadioButton ID="AllRadio" runat="server" />
+<asp:Button ID="Button2" runat="server" />
+</form>
+</body>
+</html>

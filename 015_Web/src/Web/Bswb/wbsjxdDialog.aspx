@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Bswb.wbsjxdDialog" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:Label ID="unpaidCountLabel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:Label ID="materialsCountLabel" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,45 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Enrollment.ApplicantSearchPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="txtbszf" runat="server" />
+<asp:TextBox ID="txtbsxs" runat="server" />
+<asp:TextBox ID="txtmszf" runat="server" />
+<asp:TextBox ID="txtmsxs" runat="server" />
+<asp:TextBox ID="txtzsfs" runat="server" />
+<asp:TextBox ID="txtkyzff" runat="server" />
+<asp:TextBox ID="txtkyxss" runat="server" />
+<asp:TextBox ID="txtkyzf" runat="server" />
+<asp:TextBox ID="txtkyxs" runat="server" />
+<asp:TextBox ID="txttlxss" runat="server" />
+<asp:TextBox ID="txtbzz" runat="server" />
+<asp:TextBox ID="txttlxs" runat="server" />
+<asp:TextBox ID="txtbz" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="txttlzf" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:RadioButton ID="FirstRadio" runat="server" />
+<asp:RadioButton ID="SecondRadio" runat="server" />
+<asp:CheckBox ID="chksftms" runat="server" />
+<asp:DropDownList ID="drpksfs" runat="server" />
+<asp:RadioButton ID="Radiobutton1" runat="server" />
+<asp:RadioButton ID="Radiobutton2" runat="server" />
+<asp:RadioButton ID="Radiobutton3" runat="server" />
+<igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:TextBox ID="txtjsdm" runat="server" />
+<asp:TextBox ID="txtksdm" runat="server" />
+<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Enrollment.CandidateInfoPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:TextBox ID="NameOrNumberTextBox" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+</form>
+</body>
+</html>

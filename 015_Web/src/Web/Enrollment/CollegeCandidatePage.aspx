@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Enrollment.CollegeCandidatePage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:TextBox ID="CandidateIdBox" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,34 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Enrollment.ReprintTicketPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblNum" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:TextBox ID="TicketNoTextBox" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:Button ID="btnDel1" runat="server" />
+<asp:Button ID="btnDelXs1" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" />
+<asp:DropDownList ID="MajorList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" />
+<asp:RadioButton ID="rdotms" runat="server" />
+<asp:RadioButton ID="RegularExamRadio" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="NumberLabel" runat="server" />
+<asp:RadioButton ID="NumberingOneRadio" runat="server" />
+<asp:RadioButton ID="NumberingTwoRadio" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:RadioButton ID="AllRadio" runat="server" />
+<asp:RadioButton ID="rdowp" runat="server" />
+<asp:RadioButton ID="SortOption1Radio" runat="server" />
+<asp:RadioButton ID="SortOption2Radio" runat="server" />
+<asp:RadioButton ID="SortOption3Radio" runat="server" />
+<input type="image" id="ReprintButton" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Enrollment.abmddyhzb_ss" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:CheckBox ID="chkSel" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:DropDownList ID="drpbmd" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+</form>
+</body>
+</html>

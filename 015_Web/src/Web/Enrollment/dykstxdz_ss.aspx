@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Enrollment.AdmissionSearchPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+<asp:TextBox ID="StartExamNoBox" runat="server" />
+<asp:TextBox ID="EndExamNoBox" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="DepartmentDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:RadioButton ID="AllRadio" runat="server" />
+<asp:RadioButton ID="ReportedRadio" runat="server" />
+<asp:RadioButton ID="RetestRadio" runat="server" />
+<asp:RadioButton ID="AdmittedRadio" runat="server" />
+</form>
+</body>
+</html>

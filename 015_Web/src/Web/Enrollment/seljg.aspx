@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Enrollment.seljg" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ListBox ID="EmployeeList" runat="server" />
+<asp:ListBox ID="SelectedEmployeeList" runat="server" />
+<asp:Button ID="cmdAdd" runat="server" />
+<asp:Button ID="cmdDel" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:TextBox ID="txtempid" runat="server" />
+<asp:TextBox ID="txttype" runat="server" />
+<asp:TextBox ID="txtname" runat="server" />
+<asp:DropDownList ID="RegionDropDown" runat="server" />
+<asp:Label ID="lbltitle" runat="server" />
+<asp:ImageButton ID="cmdCancel" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,45 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.ApplicantStatisticsPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="BachelorTotalBox" runat="server" />
+<asp:TextBox ID="BachelorCountBox" runat="server" />
+<asp:TextBox ID="ExemptTotalBox" runat="server" />
+<asp:TextBox ID="ExemptCountBox" runat="server" />
+<asp:TextBox ID="AdmissionMethodBox" runat="server" />
+<asp:TextBox ID="ExamTotalPassBox" runat="server" />
+<asp:TextBox ID="ExamPassCountBox" runat="server" />
+<asp:TextBox ID="ExamTotalBox" runat="server" />
+<asp:TextBox ID="ExamCountBox" runat="server" />
+<asp:TextBox ID="AdjustPassCountBox" runat="server" />
+<asp:TextBox ID="BackupTotalBox" runat="server" />
+<asp:TextBox ID="AdjustCountBox" runat="server" />
+<asp:TextBox ID="RemarkBox" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="AdjustTotalBox" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:TextBox ID="ExamNumberBox" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:HyperLink ID="cmdExit" runat="server" />
+<asp:Button ID="ConfirmButton" runat="server" />
+<asp:Button ID="CancelButton" runat="server" />
+<asp:RadioButton ID="ReviewedOptionRadio" runat="server" />
+<asp:RadioButton ID="DegreeOptionRadio" runat="server" />
+<asp:RadioButton ID="AnnualOptionRadio" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.CandidateExportPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:DropDownList ID="FacultyList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:DropDownList ID="TypeList" runat="server" />
+<asp:TextBox ID="CandidateSearchBox" runat="server" />
+<asp:RadioButton ID="OptionTwoRadio" runat="server" />
+<asp:RadioButton ID="OptionOneRadio" runat="server" />
+<asp:LinkButton ID="ScoreExportLink" runat="server" />
+</form>
+</body>
+</html>

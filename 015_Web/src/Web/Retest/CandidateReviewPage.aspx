@@ -1,0 +1,49 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.CandidateReviewPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpzy" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="WrittenTotalScore" runat="server" />
+<asp:TextBox ID="WrittenCoefficient" runat="server" />
+<asp:TextBox ID="InterviewTotalScore" runat="server" />
+<asp:TextBox ID="InterviewCoefficient" runat="server" />
+<asp:TextBox ID="TotalScore" runat="server" />
+<asp:TextBox ID="ExamTotalScoreFinal" runat="server" />
+<asp:TextBox ID="ExamCoefficientFinal" runat="server" />
+<asp:TextBox ID="ExamTotalScore" runat="server" />
+<asp:TextBox ID="ExamCoefficient" runat="server" />
+<asp:TextBox ID="ComprehensiveCoefficientFinal" runat="server" />
+<asp:TextBox ID="RemarkExtra" runat="server" />
+<asp:TextBox ID="ComprehensiveCoefficient" runat="server" />
+<asp:TextBox ID="Remark" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="ComprehensiveTotalScore" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:TextBox ID="ExamNumberBox" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<input type="checkbox" id="SelAll" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:HyperLink ID="cmdExit" runat="server" />
+<asp:Button ID="ConfirmRetestButton" runat="server" />
+<asp:Button ID="CancelRetestButton" runat="server" />
+<asp:RadioButton ID="ApprovedRadio" runat="server" />
+<asp:RadioButton ID="PendingRadio" runat="server" />
+<asp:TextBox ID="ReviewOpinionBox" runat="server" />
+<asp:ImageButton ID="ApproveButton" runat="server" />
+<asp:ImageButton ID="RevokeButton" runat="server" />
+<asp:CheckBox ID="chksel" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.ExamStatsImportPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<input type="file" id="upFile" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:ImageButton ID="BatchUpdateButton" runat="server" />
+<asp:ImageButton ID="Imagebutton2" runat="server" />
+<asp:ImageButton ID="Imagebutton3" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,49 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.ExamineeAdjustmentPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="UndergradScoreBox" runat="server" />
+<asp:TextBox ID="UndergradRatioBox" runat="server" />
+<asp:TextBox ID="InterviewScoreBox" runat="server" />
+<asp:TextBox ID="InterviewRatioBox" runat="server" />
+<asp:TextBox ID="ConvertedScoreBox" runat="server" />
+<asp:TextBox ID="ResearchScoreBox" runat="server" />
+<asp:TextBox ID="ResearchRatioBox" runat="server" />
+<asp:TextBox ID="ResearchTotalBox" runat="server" />
+<asp:TextBox ID="ResearchCoefficientBox" runat="server" />
+<asp:TextBox ID="TotalRatioBox" runat="server" />
+<asp:TextBox ID="RemarkTotalBox" runat="server" />
+<asp:TextBox ID="TotalCoefficientBox" runat="server" />
+<asp:TextBox ID="RemarkBox" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="TotalScoreBox" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:TextBox ID="ExamineeSearchBox" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:HyperLink ID="cmdExit" runat="server" />
+<asp:Button ID="ConfirmScoreButton" runat="server" />
+<asp:Button ID="CancelScoreButton" runat="server" />
+<asp:DropDownList ID="TransferMajorDropDown" runat="server" />
+<asp:DropDownList ID="TransferCollegeDropDown" runat="server" />
+<asp:ImageButton ID="ConfirmTransferButton" runat="server" />
+<asp:ImageButton ID="CancelTransferButton" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" />
+<table id="LayoutTable" runat="server"></table>
+<asp:CheckBox ID="TransferredOnlyCheckBox" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.ExamineeListPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:DropDownList ID="ExamTypeList" runat="server" />
+<asp:TextBox ID="ExamineeNumberBox" runat="server" />
+<asp:RadioButton ID="FilterTwoRadio" runat="server" />
+<asp:RadioButton ID="FilterOneRadio" runat="server" />
+</form>
+</body>
+</html>

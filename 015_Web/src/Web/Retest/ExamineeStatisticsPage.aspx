@@ -1,0 +1,45 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.ExamineeStatisticsPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="SubmittedTotalScore" runat="server" />
+<asp:TextBox ID="SubmittedStudentCount" runat="server" />
+<asp:TextBox ID="InterviewTotalScore" runat="server" />
+<asp:TextBox ID="InterviewStudentCount" runat="server" />
+<asp:TextBox ID="AdmissionScore" runat="server" />
+<asp:TextBox ID="ExtraTotalScore" runat="server" />
+<asp:TextBox ID="ExtraStudentCount" runat="server" />
+<asp:TextBox ID="ExtraScore" runat="server" />
+<asp:TextBox ID="ExtraStudents" runat="server" />
+<asp:TextBox ID="TotalStudentCount" runat="server" />
+<asp:TextBox ID="PendingTotal" runat="server" />
+<asp:TextBox ID="TotalStudents" runat="server" />
+<asp:TextBox ID="Remark" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="TotalScore" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:TextBox ID="ExamineeNumberBox" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:HyperLink ID="cmdExit" runat="server" />
+<input type="checkbox" id="SelAll" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="btnPrint" runat="server" />
+<asp:CheckBox ID="DuplicateOnlyCheckBox" runat="server" />
+<asp:Label ID="DuplicateNoticeLabel" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+</form>
+</body>
+</html>

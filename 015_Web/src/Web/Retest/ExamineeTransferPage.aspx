@@ -1,0 +1,60 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.ExamineeTransferPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:DropDownList ID="collegeList" runat="server" />
+<asp:DropDownList ID="majorList" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="bsTotalScore" runat="server" />
+<asp:TextBox ID="bsCount" runat="server" />
+<asp:TextBox ID="msTotalScore" runat="server" />
+<asp:TextBox ID="msCount" runat="server" />
+<asp:TextBox ID="zsTotalScore" runat="server" />
+<asp:TextBox ID="kyTotalScore" runat="server" />
+<asp:TextBox ID="kyCount" runat="server" />
+<asp:TextBox ID="kyAverage" runat="server" />
+<asp:TextBox ID="kyHeadcount" runat="server" />
+<asp:TextBox ID="tlCount" runat="server" />
+<asp:TextBox ID="bzScore" runat="server" />
+<asp:TextBox ID="tlHeadcount" runat="server" />
+<asp:TextBox ID="bzTotal" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="tlTotalScore" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:TextBox ID="examineeNoBox" runat="server" />
+<asp:DropDownList ID="yearList" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<input type="checkbox" id="SelAll" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:HyperLink ID="cmdExit" runat="server" />
+<asp:Button ID="confirmTransferButton" runat="server" />
+<asp:Button ID="cancelTransferButton" runat="server" />
+<asp:RadioButton ID="transferYesRadio" runat="server" />
+<asp:RadioButton ID="transferNoRadio" runat="server" />
+<asp:ImageButton ID="confirmExportButton" runat="server" />
+<asp:ImageButton ID="cancelExportButton" runat="server" />
+<asp:DropDownList ID="targetSchoolList" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:CheckBox ID="timeSlotCheck" runat="server" />
+<asp:CheckBox ID="transferRecordCheck" runat="server" />
+<asp:RadioButton ID="admittedRadio" runat="server" />
+<asp:RadioButton ID="rdowfs" runat="server" />
+<asp:RadioButton ID="nationalLineRadio" runat="server" />
+<asp:LinkButton ID="printNoticeLink" runat="server" />
+<asp:LinkButton ID="printReceipt8Link" runat="server" />
+<asp:LinkButton ID="printReceipt3Link" runat="server" />
+<asp:LinkButton ID="printAdmitLink" runat="server" />
+<asp:LinkButton ID="printTimetableLink" runat="server" />
+<asp:LinkButton ID="Linkbutton1" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+</form>
+</body>
+</html>

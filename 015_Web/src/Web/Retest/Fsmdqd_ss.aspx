@@ -1,0 +1,56 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.Fsmdqd_ss" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpzy" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="txtbszf" runat="server" />
+<asp:TextBox ID="txtbsxs" runat="server" />
+<asp:TextBox ID="txtmszf" runat="server" />
+<asp:TextBox ID="txtmsxs" runat="server" />
+<asp:TextBox ID="txtzsfs" runat="server" />
+<asp:TextBox ID="txtkyzff" runat="server" />
+<asp:TextBox ID="txtkyxss" runat="server" />
+<asp:TextBox ID="txtkyzf" runat="server" />
+<asp:TextBox ID="txtkyxs" runat="server" />
+<asp:TextBox ID="txttlxss" runat="server" />
+<asp:TextBox ID="txtbzz" runat="server" />
+<asp:TextBox ID="txttlxs" runat="server" />
+<asp:TextBox ID="txtbz" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="txttlzf" runat="server" />
+<asp:DropDownList ID="drpyx11" runat="server" />
+<asp:DropDownList ID="drpzy11" runat="server" />
+<asp:DataGrid ID="dgData11" runat="server" />
+<asp:DropDownList ID="drpyx1" runat="server" />
+<asp:DropDownList ID="drpzy1" runat="server" />
+<asp:HyperLink ID="lnkExit1" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:RadioButton ID="rdoSort" runat="server" />
+<asp:RadioButton ID="rdoSort1" runat="server" />
+<asp:Label ID="lblksbh" runat="server" />
+<asp:TextBox ID="txtksbh" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<input type="checkbox" id="SelAll" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" />
+<asp:ImageButton ID="btnqdfs" runat="server" />
+<asp:ImageButton ID="btnqxfs" runat="server" />
+<asp:DropDownList ID="drpksfs" runat="server" />
+<asp:CheckBox ID="chkfs" runat="server" />
+<asp:CheckBox ID="chkpg" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:ImageButton ID="btnqxpgbj" runat="server" />
+<asp:TextBox ID="txtzbyj" runat="server" />
+<asp:Label ID="lblzbyj" runat="server" />
+<asp:CheckBox ID="chksel" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,41 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.RecommendedScoreEntryPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="RecommendedTotalBox" runat="server" />
+<asp:TextBox ID="RecommendedCountBox" runat="server" />
+<asp:TextBox ID="InterviewTotalBox" runat="server" />
+<asp:TextBox ID="InterviewCountBox" runat="server" />
+<asp:TextBox ID="AdmissionScoreBox" runat="server" />
+<asp:TextBox ID="PostgradTotalFinalBox" runat="server" />
+<asp:TextBox ID="PostgradCutoffCountBox" runat="server" />
+<asp:TextBox ID="PostgradTotalBox" runat="server" />
+<asp:TextBox ID="PostgradCutoffBox" runat="server" />
+<asp:TextBox ID="TotalCutoffCountBox" runat="server" />
+<asp:TextBox ID="RemarkExtraBox" runat="server" />
+<asp:TextBox ID="TotalCutoffBox" runat="server" />
+<asp:TextBox ID="RemarkBox" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="TotalScoreBox" runat="server" />
+<asp:DropDownList ID="PreviewCollegeDropDown" runat="server" />
+<asp:DropDownList ID="PreviewMajorDropDown" runat="server" />
+<asp:DataGrid ID="dgData11" runat="server" />
+<asp:DropDownList ID="SecondCollegeDropDown" runat="server" />
+<asp:DropDownList ID="SecondMajorDropDown" runat="server" />
+<asp:HyperLink ID="lnkExit1" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+</form>
+</body>
+</html>

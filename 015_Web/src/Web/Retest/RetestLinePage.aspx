@@ -1,0 +1,32 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.RetestLinePage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="txtbszf" runat="server" />
+<asp:TextBox ID="txtbsxs" runat="server" />
+<asp:TextBox ID="txtmszf" runat="server" />
+<asp:TextBox ID="txtmsxs" runat="server" />
+<asp:TextBox ID="txtzsfs" runat="server" />
+<asp:TextBox ID="txtkyzff" runat="server" />
+<asp:TextBox ID="txtkyxss" runat="server" />
+<asp:TextBox ID="txtkyzf" runat="server" />
+<asp:TextBox ID="txtkyxs" runat="server" />
+<asp:TextBox ID="txttlxss" runat="server" />
+<asp:TextBox ID="txtbzz" runat="server" />
+<asp:TextBox ID="txttlxs" runat="server" />
+<asp:TextBox ID="txtbz" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="txttlzf" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" />
+</form>
+</body>
+</html>

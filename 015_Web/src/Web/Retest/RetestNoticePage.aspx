@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.RetestNoticePage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="NoticeItemsBox" runat="server" />
+<asp:TextBox ID="VenueBox" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="FacultyDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:ImageButton ID="btnSave" runat="server" />
+<asp:ImageButton ID="btnprint" runat="server" />
+<asp:ImageButton ID="btnclose" runat="server" />
+<asp:TextBox ID="RemarkBox" runat="server" />
+<asp:TextBox ID="ExamNumberBox" runat="server" />
+<asp:LinkButton ID="ExportAddressLink" runat="server" />
+<asp:DropDownList ID="ExamModeDropDown" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:CheckBox ID="chkSel" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:LinkButton ID="btnprint1" runat="server" />
+<asp:TextBox ID="RetestTimeBox" runat="server" />
+</form>
+</body>
+</html>

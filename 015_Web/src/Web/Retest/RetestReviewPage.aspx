@@ -1,0 +1,52 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.RetestReviewPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="BsTotalScoreBox" runat="server" />
+<asp:TextBox ID="BsCoefficientBox" runat="server" />
+<asp:TextBox ID="MsTotalScoreBox" runat="server" />
+<asp:TextBox ID="MsCoefficientBox" runat="server" />
+<asp:TextBox ID="ZsScoreBox" runat="server" />
+<asp:TextBox ID="KyTotalScoreBox" runat="server" />
+<asp:TextBox ID="KyCoefficientBox" runat="server" />
+<asp:TextBox ID="KyScoreBox" runat="server" />
+<asp:TextBox ID="KySubScoreBox" runat="server" />
+<asp:TextBox ID="TlCoefficientBox" runat="server" />
+<asp:TextBox ID="BzTotalBox" runat="server" />
+<asp:TextBox ID="TlSubScoreBox" runat="server" />
+<asp:TextBox ID="RemarkBox" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="TlTotalScoreBox" runat="server" />
+<asp:DropDownList ID="SecondCollegeDropDown" runat="server" />
+<asp:DropDownList ID="SecondMajorDropDown" runat="server" />
+<asp:DataGrid ID="dgData11" runat="server" />
+<asp:DropDownList ID="ThirdCollegeDropDown" runat="server" />
+<asp:DropDownList ID="ThirdMajorDropDown" runat="server" />
+<asp:HyperLink ID="lnkExit1" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:RadioButton ID="rdoSort" runat="server" />
+<asp:RadioButton ID="rdoSort1" runat="server" />
+<asp:Label ID="ExamineeNoLabel" runat="server" />
+<asp:TextBox ID="ExamineeNoBox" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<input type="checkbox" id="SelAll" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:ImageButton ID="ConfirmRetestButton" runat="server" />
+<asp:ImageButton ID="CancelRetestButton" runat="server" />
+<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+<asp:CheckBox ID="ReviewedCheck" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:CheckBox ID="chksel" runat="server" />
+</form>
+</body>
+</html>

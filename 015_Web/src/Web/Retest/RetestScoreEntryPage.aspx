@@ -1,0 +1,40 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.RetestScoreEntryPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="WrittenMaxScoreBox" runat="server" />
+<asp:TextBox ID="WrittenWeightBox" runat="server" />
+<asp:TextBox ID="InterviewMaxScoreBox" runat="server" />
+<asp:TextBox ID="InterviewWeightBox" runat="server" />
+<asp:TextBox ID="ConversionRatioBox" runat="server" />
+<asp:TextBox ID="ResearchMaxScoreBox" runat="server" />
+<asp:TextBox ID="ResearchWeightAltBox" runat="server" />
+<asp:TextBox ID="ResearchFullScoreBox" runat="server" />
+<asp:TextBox ID="ResearchWeightBox" runat="server" />
+<asp:TextBox ID="ListeningWeightAltBox" runat="server" />
+<asp:TextBox ID="WrittenRemarkAltBox" runat="server" />
+<asp:TextBox ID="ListeningWeightBox" runat="server" />
+<asp:TextBox ID="WrittenRemarkBox" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="ListeningMaxScoreBox" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:TextBox ID="TextBox1" runat="server" />
+<asp:LinkButton ID="SubmitButton" runat="server" />
+<asp:TextBox ID="Textbox2" runat="server" />
+<asp:TextBox ID="Textbox3" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,24 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.UnqualifiedExamListPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:TextBox ID="SearchTextBox" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+<asp:CheckBox ID="chkSel" runat="server" />
+<asp:RadioButton ID="QualifiedRadio" runat="server" />
+<asp:RadioButton ID="rdowhg" runat="server" />
+<asp:Button ID="Button1" runat="server" />
+<input type="checkbox" id="SelAll" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,49 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.XxfsbzkSettingsPage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="txtbszf" runat="server" />
+<asp:TextBox ID="txtbsxs" runat="server" />
+<asp:TextBox ID="txtmszf" runat="server" />
+<asp:TextBox ID="txtmsxs" runat="server" />
+<asp:TextBox ID="txtzsfs" runat="server" />
+<asp:TextBox ID="txtkyzff" runat="server" />
+<asp:TextBox ID="txtkyxss" runat="server" />
+<asp:TextBox ID="txtkyzf" runat="server" />
+<asp:TextBox ID="txtkyxs" runat="server" />
+<asp:TextBox ID="txttlxss" runat="server" />
+<asp:TextBox ID="txtbzz" runat="server" />
+<asp:TextBox ID="txttlxs" runat="server" />
+<asp:TextBox ID="txtbz" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="txttlzf" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:TextBox ID="TextBox1" runat="server" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<asp:ImageButton ID="btnSave" runat="server" />
+<input type="image" id="Image4" runat="server" />
+<asp:Label ID="FourthLabel" runat="server" />
+<asp:TextBox ID="txtdkj" runat="server" />
+<asp:Label ID="ThirdLabel" runat="server" />
+<asp:Label ID="SecondLabel" runat="server" />
+<asp:TextBox ID="txtzfc" runat="server" />
+<asp:Label ID="FirstLabel" runat="server" />
+<asp:DropDownList ID="drphxlb" runat="server" />
+<asp:DropDownList ID="drpxkml" runat="server" />
+<asp:TextBox ID="txtwgycj" runat="server" />
+<asp:TextBox ID="txtywk1cj" runat="server" />
+<asp:TextBox ID="txtzf" runat="server" />
+<asp:TextBox ID="txtzyms" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<asp:TextBox ID="txtywk2cj" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:CheckBox ID="chksel" runat="server" />
+</form>
+</body>
+</html>

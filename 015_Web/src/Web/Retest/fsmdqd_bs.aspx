@@ -1,0 +1,55 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.RetestListPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="UndergradTotalScoreBox" runat="server" />
+<asp:TextBox ID="UndergradCountBox" runat="server" />
+<asp:TextBox ID="MasterTotalScoreBox" runat="server" />
+<asp:TextBox ID="MasterCountBox" runat="server" />
+<asp:TextBox ID="TotalAdmitScoreBox" runat="server" />
+<asp:TextBox ID="ResearchScoreSumBox" runat="server" />
+<asp:TextBox ID="ResearchCountSumBox" runat="server" />
+<asp:TextBox ID="ResearchScoreBox" runat="server" />
+<asp:TextBox ID="ResearchCountBox" runat="server" />
+<asp:TextBox ID="TotalLimitCountBox" runat="server" />
+<asp:TextBox ID="StandardTotalBox" runat="server" />
+<asp:TextBox ID="TotalCountBox" runat="server" />
+<asp:TextBox ID="StandardBox" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="TotalScoreBox" runat="server" />
+<asp:DropDownList ID="CollegeDropDownSecond" runat="server" />
+<asp:DropDownList ID="MajorDropDownSecond" runat="server" />
+<asp:DataGrid ID="dgData11" runat="server" />
+<asp:DropDownList ID="CollegeDropDownThird" runat="server" />
+<asp:DropDownList ID="MajorDropDownThird" runat="server" />
+<asp:HyperLink ID="lnkExit1" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:RadioButton ID="rdoSort" runat="server" />
+<asp:RadioButton ID="rdoSort1" runat="server" />
+<asp:Label ID="ExamineeNumberLabel" runat="server" />
+<asp:TextBox ID="ExamineeNumberBox" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<input type="checkbox" id="SelAll" runat="server" />
+<asp:ImageButton ID="ConfirmRetestButton" runat="server" />
+<asp:ImageButton ID="CancelRetestButton" runat="server" />
+<asp:DropDownList ID="ExamMethodDropDown" runat="server" />
+<asp:CheckBox ID="RetestConfirmedCheck" runat="server" />
+<asp:LinkButton ID="SubmitButton" runat="server" />
+<asp:CheckBox ID="EvaluatedCheck" runat="server" />
+<asp:ImageButton ID="CancelEvaluationButton" runat="server" />
+<asp:Label ID="RemarkLabel" runat="server" />
+<asp:TextBox ID="RemarkBox" runat="server" />
+<input type="image" id="Image3" runat="server" />
+</form>
+</body>
+</html>

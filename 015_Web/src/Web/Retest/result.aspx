@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.result" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblmsg1" runat="server" />
+<asp:Label ID="lblpwd" runat="server" />
+<asp:Button ID="btnView" runat="server" />
+<asp:Label ID="lblbmh" runat="server" />
+</form>
+</body>
+</html>

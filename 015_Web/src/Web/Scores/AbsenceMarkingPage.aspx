@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Scores.AbsenceMarkingPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:TextBox ID="ExamNoBox" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="DepartmentDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:DropDownList ID="SubjectDropDown" runat="server" />
+<asp:Button ID="CancelAbsenceButton" runat="server" />
+<asp:Button ID="MarkAbsenceButton" runat="server" />
+<asp:Button ID="MarkViolationButton" runat="server" />
+<asp:Button ID="CancelViolationButton" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+</form>
+</body>
+</html>

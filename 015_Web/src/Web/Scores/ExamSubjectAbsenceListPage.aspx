@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Scores.ExamSubjectAbsenceListPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:DropDownList ID="drpkskm" runat="server" />
+<asp:RadioButton ID="rdwj" runat="server" />
+<asp:RadioButton ID="rdqk" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+</form>
+</body>
+</html>

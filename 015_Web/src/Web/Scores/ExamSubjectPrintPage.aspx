@@ -1,0 +1,27 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Scores.ExamSubjectPrintPage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="Label1" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:RadioButton ID="rdodk" runat="server" />
+<asp:RadioButton ID="SubjectRangeRadio" runat="server" />
+<asp:DropDownList ID="SubjectList" runat="server" />
+<asp:TextBox ID="StartNumberBox" runat="server" />
+<asp:CheckBox ID="PrintNamesCheck" runat="server" />
+<asp:TextBox ID="EndNumberBox" runat="server" />
+<asp:RadioButton ID="ExcludeAbsentRadio" runat="server" />
+<asp:RadioButton ID="PrintAbsentRadio" runat="server" />
+<asp:RadioButton ID="PrintAllRadio" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:RadioButton ID="FacultyFilterRadio" runat="server" />
+<asp:DropDownList ID="FacultyList" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:RadioButton ID="ClassFilterRadio" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="ClassList" runat="server" />
+</form>
+</body>
+</html>

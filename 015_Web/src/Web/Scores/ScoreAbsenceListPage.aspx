@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Scores.ScoreAbsenceListPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpbmd" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Scores.ScoreReviewPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:Label ID="ListCountLabel" runat="server" />
+<asp:Button ID="SearchButton" runat="server" />
+<asp:Button ID="TransferButton" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:RadioButton ID="ScoreYesRadio" runat="server" />
+<asp:RadioButton ID="ScoreNoRadio" runat="server" />
+<asp:DropDownList ID="SubjectDropDown" runat="server" />
+</form>
+</body>
+</html>

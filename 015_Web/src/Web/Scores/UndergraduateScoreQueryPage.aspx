@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Scores.UndergraduateScoreQueryPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:TextBox ID="examNumberBox" runat="server" />
+<asp:DropDownList ID="subjectDropDown" runat="server" />
+<asp:Label ID="maxScoreLabel" runat="server" />
+<asp:Label ID="minScoreLabel" runat="server" />
+<asp:Label ID="averageScoreLabel" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Scores.MakeupScoreEntryPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:LinkButton ID="cmdsave" runat="server" />
+<asp:CheckBox ID="GvCheckBox" runat="server" />
+<asp:Label ID="RecordCountLabel" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DropDownList ID="SubjectDropDown" runat="server" />
+</form>
+</body>
+</html>

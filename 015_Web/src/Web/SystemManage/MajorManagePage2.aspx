@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.SystemManage.MajorManagePage2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblNum" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:DropDownList ID="DepartmentDropDown" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" />
+<input type="file" id="upFile" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:ImageButton ID="FetchMajorsButton" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+</form>
+</body>
+</html>

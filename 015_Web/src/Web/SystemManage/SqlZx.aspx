@@ -1,0 +1,46 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.SystemManage.SqlZx" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:TextBox ID="txtbszf" runat="server" />
+<asp:TextBox ID="txtbsxs" runat="server" />
+<asp:TextBox ID="txtmszf" runat="server" />
+<asp:TextBox ID="txtmsxs" runat="server" />
+<asp:TextBox ID="txtzsfs" runat="server" />
+<asp:TextBox ID="txtkyzff" runat="server" />
+<asp:TextBox ID="txtkyxss" runat="server" />
+<asp:TextBox ID="txtkyzf" runat="server" />
+<asp:TextBox ID="txtkyxs" runat="server" />
+<asp:TextBox ID="txttlxss" runat="server" />
+<asp:TextBox ID="txtbzz" runat="server" />
+<asp:TextBox ID="txttlxs" runat="server" />
+<asp:TextBox ID="txtbz" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="txttlzf" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:HyperLink ID="cmdExit" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<asp:TextBox ID="TextBox1" runat="server" />
+<asp:CheckBox ID="chkSel" runat="server" />
+<asp:ImageButton ID="btnqdfs" runat="server" />
+<asp:TextBox ID="txtsqlyj" runat="server" />
+<asp:TextBox ID="txtSqlCxyj" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:Button ID="btnycgxk" runat="server" />
+<asp:Button ID="btnxsgxk" runat="server" />
+<table id="Table4" runat="server"></table>
+<asp:Button ID="btnyccxk" runat="server" />
+<asp:Button ID="btnxscxk" runat="server" />
+<table><tr id="trcxk" runat="server"></tr></table>
+<asp:Button ID="btn" runat="server" />
+<asp:TextBox ID="txtyzm" runat="server" />
+<asp:Button ID="LockButton" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+</form>
+</body>
+</html>

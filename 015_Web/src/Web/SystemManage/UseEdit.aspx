@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.SystemManage.UseEdit" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator2" runat="server" Visible="false" />
+<asp:DropDownList ID="drodw" runat="server" />
+<asp:TextBox ID="txtyhh" runat="server" />
+<asp:TextBox ID="txtxm" runat="server" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
+<asp:DropDownList ID="drpyhz" runat="server" />
+<asp:TextBox ID="txtPass" runat="server" />
+<asp:LinkButton ID="lnkExit" runat="server" />
+<asp:RadioButtonList ID="drozt" runat="server" />
+</form>
+</body>
+</html>

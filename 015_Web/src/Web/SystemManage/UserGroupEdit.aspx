@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.SystemManage.UserGroupEdit" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:TextBox ID="txtgroupcode" runat="server" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
+<asp:TextBox ID="txtgroupdesc" runat="server" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<asp:ValidationSummary ID="valSum" runat="server" />
+</form>
+</body>
+</html>

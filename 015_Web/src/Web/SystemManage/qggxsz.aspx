@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.SystemManage.UniversityCodePage" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblNum" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" />
+<input type="file" id="upFile" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+</form>
+</body>
+</html>

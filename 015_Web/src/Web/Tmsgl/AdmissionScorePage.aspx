@@ -1,0 +1,41 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Tmsgl.AdmissionScorePage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:Label ID="lblNum" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="BsWeightBox" runat="server" />
+<asp:TextBox ID="BsCoefficientBox" runat="server" />
+<asp:TextBox ID="MsWeightBox" runat="server" />
+<asp:TextBox ID="MsCoefficientBox" runat="server" />
+<asp:TextBox ID="TotalScoreBox" runat="server" />
+<asp:TextBox ID="ResearchWeightBox" runat="server" />
+<asp:TextBox ID="ResearchCoefficientBox" runat="server" />
+<asp:TextBox ID="ResearchScoreBox" runat="server" />
+<asp:TextBox ID="ResearchFactorBox" runat="server" />
+<asp:TextBox ID="TotalCoefficientBox" runat="server" />
+<asp:TextBox ID="SpareWeightBox" runat="server" />
+<asp:TextBox ID="TotalFactorBox" runat="server" />
+<asp:TextBox ID="RemarkBox" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="TotalWeightBox" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:TextBox ID="TextBox1" runat="server" />
+<asp:TextBox ID="Textbox2" runat="server" />
+<asp:TextBox ID="Textbox3" runat="server" />
+<asp:RadioButton ID="rdowx" runat="server" />
+<asp:RadioButton ID="OwnSchoolRadio" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" />
+</form>
+</body>
+</html>

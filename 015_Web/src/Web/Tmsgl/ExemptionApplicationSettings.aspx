@@ -1,0 +1,22 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Tmsgl.ExemptionApplicationSettings" %>
+<%@ Register TagPrefix="FTB" Namespace="FreeTextBoxControls" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:RadioButton ID="ShowOnRadio" runat="server" />
+<asp:RadioButton ID="ShowOffRadio" runat="server" />
+<FTB:FreeTextBox ID="txtContext" runat="server" />
+<igtxt:WebDateTimeEdit ID="ApplyStartDateBox" runat="server" />
+<igtxt:WebDateTimeEdit ID="ApplyEndDateBox" runat="server" />
+<asp:TextBox ID="txtUrl" runat="server" />
+<input type="file" id="upFile" runat="server" />
+<asp:TextBox ID="txtfilename" runat="server" />
+<asp:ValidationSummary ID="valSum" runat="server" />
+<asp:Button ID="btnDel" runat="server" />
+</form>
+</body>
+</html>

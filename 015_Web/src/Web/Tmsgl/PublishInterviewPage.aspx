@@ -1,0 +1,48 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Tmsgl.PublishInterviewPage" %>
+<%@ Register TagPrefix="FTB" Namespace="FreeTextBoxControls" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="WrittenTotalScore" runat="server" />
+<asp:TextBox ID="WrittenStudentCount" runat="server" />
+<asp:TextBox ID="InterviewTotalScore" runat="server" />
+<asp:TextBox ID="InterviewStudentCount" runat="server" />
+<asp:TextBox ID="AdmissionScore" runat="server" />
+<asp:TextBox ID="ExamTotalScoreFilter" runat="server" />
+<asp:TextBox ID="ExamStudentCount" runat="server" />
+<asp:TextBox ID="ExamScore" runat="server" />
+<asp:TextBox ID="ExamStudentNumber" runat="server" />
+<asp:TextBox ID="TotalStudentCount" runat="server" />
+<asp:TextBox ID="BonusScore" runat="server" />
+<asp:TextBox ID="TotalStudents" runat="server" />
+<asp:TextBox ID="Remark" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="TotalScore" runat="server" />
+<asp:RadioButton ID="FilterAllRadio" runat="server" />
+<asp:RadioButton ID="FilterOtherRadio" runat="server" />
+<asp:CheckBox ID="IsInterviewCheckBox" runat="server" />
+<asp:DropDownList ID="ExamTypeDrop" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<asp:DropDownList ID="YearDrop" runat="server" />
+<asp:DropDownList ID="CollegeDrop" runat="server" />
+<asp:DropDownList ID="MajorDrop" runat="server" />
+<asp:DropDownList ID="SourceDrop" runat="server" />
+<asp:TextBox ID="ExamNumberBox" runat="server" />
+<asp:RadioButton ID="UnpublishedRadio" runat="server" />
+<asp:RadioButton ID="PublishedRadio" runat="server" />
+<asp:Label ID="RecordCountLabel" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:TextBox ID="InterviewTimeBox" runat="server" />
+<asp:TextBox ID="InterviewPlaceBox" runat="server" />
+<FTB:FreeTextBox ID="txtContext" runat="server" />
+<igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,48 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Tmsgl.RecommendedAdmissionPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="BachelorFeeBox" runat="server" />
+<asp:TextBox ID="BachelorStudentCountBox" runat="server" />
+<asp:TextBox ID="MasterFeeBox" runat="server" />
+<asp:TextBox ID="MasterStudentCountBox" runat="server" />
+<asp:TextBox ID="TotalScoreBox" runat="server" />
+<asp:TextBox ID="ResearchFeeBox" runat="server" />
+<asp:TextBox ID="ResearchStudentCountBox" runat="server" />
+<asp:TextBox ID="ResearchScoreBox" runat="server" />
+<asp:TextBox ID="ResearchStudentBox" runat="server" />
+<asp:TextBox ID="TotalStudentCountBox" runat="server" />
+<asp:TextBox ID="StandardScoreBox" runat="server" />
+<asp:TextBox ID="TotalStudentBox" runat="server" />
+<asp:TextBox ID="StandardBox" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="TotalFeeBox" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:RadioButton ID="FirstOptionRadio" runat="server" />
+<asp:RadioButton ID="SecondOptionRadio" runat="server" />
+<asp:CheckBox ID="InterviewCheckBox" runat="server" />
+<asp:DropDownList ID="ExamTypeList" runat="server" />
+<input type="image" id="Image1" runat="server" />
+<input type="image" id="Image4" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" />
+<asp:DropDownList ID="MajorList" runat="server" />
+<asp:DropDownList ID="SourceList" runat="server" />
+<asp:TextBox ID="ExamineeNumberBox" runat="server" />
+<asp:RadioButton ID="rdowqr" runat="server" />
+<asp:RadioButton ID="ConfirmedRadio" runat="server" />
+<asp:Label ID="RecordCountLabel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" />
+<igtxt:WebDateTimeEdit ID="BirthDateBox" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+</form>
+</body>
+</html>

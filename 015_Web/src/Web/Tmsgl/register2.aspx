@@ -1,0 +1,45 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Tmsgl.register2" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Label ID="lblmsg" runat="server" />
+<asp:TextBox ID="txtxm" runat="server" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" Visible="false" />
+<asp:DropDownList ID="drpxb" runat="server" />
+<asp:TextBox ID="txtzjhm" runat="server" />
+<asp:DropDownList ID="drpbyyx" runat="server" />
+<asp:TextBox ID="txtbyzy" runat="server" />
+<asp:TextBox ID="txtbzyrs" runat="server" />
+<asp:TextBox ID="txtbzypm" runat="server" />
+<asp:TextBox ID="txtlxdh" runat="server" />
+<asp:TextBox ID="txtzgbm" runat="server" />
+<asp:TextBox ID="txtyzbm" runat="server" />
+<asp:TextBox ID="txtzgbmtxdz" runat="server" />
+<asp:DropDownList ID="drpsqyx" runat="server" />
+<asp:DropDownList ID="drpsqzy" runat="server" />
+<asp:TextBox ID="txtsqrhjqk" runat="server" />
+<asp:Button ID="Button1" runat="server" />
+<table id="tab1" runat="server"></table>
+<table id="tab2" runat="server"></table>
+<asp:DropDownList ID="drpsfqhb" runat="server" />
+<asp:TextBox ID="txtcet4" runat="server" />
+<asp:TextBox ID="txtcet6" runat="server" />
+<asp:ValidationSummary ID="valSum" runat="server" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator8" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator3" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator18" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator7" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator23" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator21" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator4" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator17" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator10" runat="server" Visible="false" />
+<igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Tmsgl.result" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Button ID="Button1" runat="server" />
+<asp:Label ID="lblmsg1" runat="server" />
+<asp:Label ID="lblsqbh" runat="server" />
+<asp:Label ID="lblpwd" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,47 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Tmsgl.RecommendedAdmissionPage2" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:DataGrid ID="dgData" runat="server" />
+<input type="image" id="Image3" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpzy" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<input type="image" id="Image2" runat="server" />
+<asp:TextBox ID="txtbszf" runat="server" />
+<asp:TextBox ID="txtbsxs" runat="server" />
+<asp:TextBox ID="txtmszf" runat="server" />
+<asp:TextBox ID="txtmsxs" runat="server" />
+<asp:TextBox ID="txtzsfs" runat="server" />
+<asp:TextBox ID="txtkyzff" runat="server" />
+<asp:TextBox ID="txtkyxss" runat="server" />
+<asp:TextBox ID="txtkyzf" runat="server" />
+<asp:TextBox ID="txtkyxs" runat="server" />
+<asp:TextBox ID="txttlxss" runat="server" />
+<asp:TextBox ID="txtbzz" runat="server" />
+<asp:TextBox ID="txttlxs" runat="server" />
+<asp:TextBox ID="txtbz" runat="server" />
+<asp:Button ID="btnGx" runat="server" />
+<asp:TextBox ID="txttlzf" runat="server" />
+<webdiyer:AspNetPager ID="pager1" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" />
+<asp:RadioButton ID="rdo1" runat="server" />
+<asp:RadioButton ID="rdo2" runat="server" />
+<asp:CheckBox ID="chksftms" runat="server" />
+<asp:DropDownList ID="drpksfs" runat="server" />
+<asp:RadioButton ID="rdows" runat="server" />
+<asp:RadioButton ID="rdoys" runat="server" />
+<asp:TextBox ID="txtksbh" runat="server" />
+<input type="image" id="Image6" runat="server" />
+<input type="image" id="Image7" runat="server" />
+<asp:Label ID="lblnum" runat="server" />
+<asp:DropDownList ID="drpksly" runat="server" />
+<igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
+</form>
+</body>
+</html>

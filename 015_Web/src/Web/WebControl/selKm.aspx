@@ -1,0 +1,23 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.WebControl.selKm" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:ListBox ID="lstEmp" runat="server" />
+<asp:ListBox ID="lstSelEmp" runat="server" />
+<asp:Button ID="cmdAdd" runat="server" />
+<asp:Button ID="cmdDel" runat="server" />
+<asp:Label ID="Label3" runat="server" />
+<asp:Label ID="Label5" runat="server" />
+<asp:Label ID="Label6" runat="server" />
+<asp:DropDownList ID="drpPosition" runat="server" />
+<asp:LinkButton ID="cmdSeachEmp" runat="server" />
+<asp:TextBox ID="txtSeach" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+<asp:TextBox ID="txtempid" runat="server" />
+<asp:TextBox ID="txttype" runat="server" />
+<asp:TextBox ID="txtname" runat="server" />
+<asp:ImageButton ID="cmdCancel" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,15 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.tzgg.ftb_imagegallery2" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Button ID="UploadImage" runat="server" />
+<asp:Button ID="DeleteImage" runat="server" />
+<asp:Literal ID="ResultsMessage" runat="server" />
+<input type="hidden" id="FileToDelete" runat="server" />
+<input type="hidden" id="RootImagesFolder" runat="server" />
+<input type="hidden" id="CurrentImagesFolder" runat="server" />
+<input type="file" id="UploadFile" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,18 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.tzgg.tzgg_add" %>
+<%@ Register TagPrefix="FTB" Namespace="FreeTextBoxControls" Assembly="Stubs.WebControls" %>
+<%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:TextBox ID="txttm" runat="server" />
+<FTB:FreeTextBox ID="txtContext" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<input type="file" id="upFile" runat="server" />
+<asp:CheckBoxList ID="ChkListYx" runat="server" />
+<asp:CheckBox ID="ChkAll" runat="server" />
+<igtxt:WebDateTimeEdit ID="txtfbrq" runat="server" />
+</form>
+</body>
+</html>
