@@ -1,0 +1,25 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="WebForm.TWebForm" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="Form1" runat="server">
+<asp:Label ID="lbTitle" runat="server" />
+<asp:Label ID="lbInfo" runat="server" />
+<asp:Button ID="btInsertRecord" runat="server" />
+<asp:Button ID="btUpdate" runat="server" />
+<asp:Label ID="Label2" runat="server" />
+<asp:Button ID="btFill" runat="server" />
+<asp:TextBox ID="tbSQL" runat="server" />
+<asp:Label ID="lbResult" runat="server" />
+<asp:Label ID="lbError" runat="server" />
+<asp:TextBox ID="tbUsername" runat="server" />
+<asp:TextBox ID="tbDatabase" runat="server" />
+<asp:TextBox ID="tbPassword" runat="server" />
+<asp:TextBox ID="tbServer" runat="server" />
+<asp:Label ID="lbState" runat="server" />
+<asp:Button ID="btTest" runat="server" />
+<asp:DropDownList ID="dlProviderName" runat="server" />
+<asp:DataGrid ID="dataGrid" runat="server" />
+</form>
+</body>
+</html>
