@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="MorePoll" %>
+<%@ Register Src="~/Top2.ascx" TagName="Module_Top2" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<uc1:Module_Top2 ID="Top1" runat="server" />
+<asp:Repeater ID="Repeater1" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,20 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Admin.AddTopNews" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="MainForm" runat="server">
+<asp:TextBox ID="TextBox1" runat="server" />
+<asp:DropDownList ID="DropDownList1" runat="server" />
+<asp:CheckBox ID="CheckBox2" runat="server" OnCheckedChanged="CheckBox2_CheckedChanged" />
+<asp:CheckBox ID="CheckBox1" runat="server" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
+<asp:Panel ID="Panel1" runat="server" />
+<input type="file" id="up1" runat="server" />
+<asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:TextBox ID="TextBox2" runat="server" />
+<asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" />
+<img id="IMG1" runat="server" />
+</form>
+</body>
+</html>

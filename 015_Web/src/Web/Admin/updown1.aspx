@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Admin.updown1" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="subFrame" runat="server">
+<input type="file" id="upFile" runat="server" />
+<asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
+<asp:Image ID="Image1" runat="server" />
+<asp:Button ID="Button2" runat="server" OnClick="Button2_Click" />
+<asp:Button ID="Button3" runat="server" OnClick="Button3_Click" />
+<asp:TextBox ID="TextBox1" runat="server" />
+</form>
+</body>
+</html>

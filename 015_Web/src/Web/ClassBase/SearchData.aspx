@@ -1,0 +1,12 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.ClassBase.SearchData" %>
+<%@ Register TagPrefix="yyc" Namespace="YYControls" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="form1" runat="server">
+<asp:Label ID="TestRuslt" runat="server" />
+<yyc:SmartGridView ID="ItemGridView" runat="server" />
+<asp:ObjectDataSource ID="objSrcGridView" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Customer.update_pwd" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="Form1" runat="server">
+<asp:TextBox ID="pwd0" runat="server" />
+<asp:TextBox ID="pwd1" runat="server" />
+<asp:TextBox ID="pwd2" runat="server" />
+<asp:CompareValidator ID="CompareValidator1" runat="server" Visible="false" />
+<asp:Button ID="submitbn" runat="server" OnClick="submitbn_Click" />
+</form>
+</body>
+</html>

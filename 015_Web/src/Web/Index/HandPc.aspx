@@ -1,0 +1,14 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Index.HandPc" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="Form1" runat="server">
+<asp:DataList ID="DataList1" runat="server" />
+<asp:DataList ID="DataList2" runat="server" />
+<asp:DataList ID="DataList3" runat="server" />
+<asp:DataList ID="Datalist4" runat="server" />
+<asp:DataList ID="Datalist5" runat="server" />
+<asp:DataList ID="Datalist6" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Index.Mobile" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="Form1" runat="server">
+</form>
+</body>
+</html>

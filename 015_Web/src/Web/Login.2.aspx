@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Login" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="Form1" runat="server">
+<asp:TextBox ID="LoginName" runat="server" />
+<asp:TextBox ID="LoginPwd" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Products.ProductsDetail" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="Form1" runat="server">
+<table><tr><td id="ProductImg" runat="server"></td></tr></table>
+<table><tr><td id="ProductInfo" runat="server"></td></tr></table>
+<asp:LinkButton ID="LinkButton1" runat="server" OnClick="LinkButton1_Click" />
+<table><tr><td id="Info" runat="server"></td></tr></table>
+<table><tr><td id="Conmments" runat="server"></td></tr></table>
+<asp:Panel ID="panel3" runat="server" />
+<asp:TextBox ID="TextBox1" runat="server" />
+<asp:TextBox ID="TextBox2" runat="server" />
+<asp:CheckBox ID="CheckBox1" runat="server" />
+<asp:TextBox ID="TextBox3" runat="server" />
+<asp:Button ID="submit1" runat="server" OnClick="submit1_Click" />
+</form>
+</body>
+</html>

@@ -1,0 +1,16 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Register" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="Name" runat="server" />
+<asp:TextBox ID="Email" runat="server" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
+<asp:TextBox ID="PassWord" runat="server" />
+<asp:TextBox ID="PassWord2" runat="server" />
+<asp:CompareValidator ID="CompareValidator1" runat="server" Visible="false" />
+<asp:TextBox ID="ValidateCode" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.SetWebConfig" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="form1" runat="server">
+<asp:Button ID="btn" runat="server" OnClick="btn_Click" />
+<asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" />
+<asp:Button ID="btnSetConfig" runat="server" />
+<asp:DropDownList ID="drpDataBase" runat="server" />
+<asp:DropDownList ID="drpSqlserver" runat="server" />
+<div id="labMessage" runat="server"></div>
+<asp:ScriptManager ID="ScriptManager1" runat="server" />
+<asp:TextBox ID="txtDataBase" runat="server" />
+<asp:TextBox ID="txtPwd" runat="server" />
+<asp:TextBox ID="txtSqlserver" runat="server" />
+<asp:TextBox ID="txtUserName" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.UserDesk.DeskList" %>
+<html>
+<head id="Head1" runat="server"></head>
+<body>
+<form id="form1" runat="server">
+</form>
+</body>
+</html>

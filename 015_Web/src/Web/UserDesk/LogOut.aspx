@@ -1,0 +1,8 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.UserDesk.LogOut" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="form1" runat="server">
+</form>
+</body>
+</html>

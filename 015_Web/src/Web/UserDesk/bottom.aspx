@@ -1,0 +1,13 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.UserDesk.bottom" %>
+<html>
+<head id="Head1" runat="server"></head>
+<body>
+<form id="logon" runat="server">
+<asp:ScriptManager ID="ScriptManager1" runat="server" />
+<div id="showname" runat="server"></div>
+<asp:Label ID="SeverDeptID" runat="server" />
+<asp:DropDownList ID="ddl_Dept" runat="server" OnSelectedIndexChanged="ddl_Dept_SelectedIndexChanged" />
+<asp:HiddenField ID="hidSSOUrl" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,17 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.UserMenu.oBill1" %>
+<html>
+<head id="Head1" runat="server"></head>
+<body>
+<form id="Form1" runat="server">
+<asp:HiddenField ID="h_Flag" runat="server" />
+<asp:RadioButton ID="radVisitNo" runat="server" />
+<asp:TextBox ID="txt_VisitNo" runat="server" />
+<asp:RadioButton ID="radPatientID" runat="server" />
+<asp:TextBox ID="txt_PatientID" runat="server" />
+<asp:ImageButton ID="oBill_btn_Query" runat="server" />
+<asp:RadioButton ID="RadioButton3" runat="server" />
+<asp:TextBox ID="txtInvoiceNo" runat="server" />
+<asp:ImageButton ID="oBill_imgbtn_Query" runat="server" />
+</form>
+</body>
+</html>

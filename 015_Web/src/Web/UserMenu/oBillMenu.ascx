@@ -1,0 +1,9 @@
+<%@ Control Language="C#" AutoEventWireup="true" Inherits="Web.UserMenu.oBillMenu" %>
+<asp:ImageButton ID="oBill_btn_Query" runat="server" />
+<asp:ImageButton ID="oBill_imgbtn_Query" runat="server" />
+<asp:RadioButton ID="radPatientID" runat="server" />
+<asp:RadioButton ID="radVisitNo" runat="server" />
+<asp:RadioButton ID="RadioButton3" runat="server" />
+<asp:TextBox ID="txt_PatientID" runat="server" />
+<asp:TextBox ID="txt_VisitNo" runat="server" />
+<asp:TextBox ID="txtInvoiceNo" runat="server" />

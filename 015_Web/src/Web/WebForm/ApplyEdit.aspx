@@ -1,0 +1,67 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.WebForm.ApplyEdit" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:TextBox ID="txtApply_ID" runat="server" />
+<asp:RadioButtonList ID="rblIsLinkCNSecret" runat="server" />
+<asp:TextBox ID="txtOrganization_Name" runat="server" />
+<asp:TextBox ID="txtArtificial_Person_Name" runat="server" />
+<asp:TextBox ID="txtCertificale_Type" runat="server" />
+<asp:TextBox ID="txtCertificale_ID" runat="server" />
+<asp:TextBox ID="txtUnit_PersonNum" runat="server" />
+<asp:TextBox ID="txtEconomic_Calling_Name" runat="server" />
+<asp:TextBox ID="txtEconomic_Calling_ID" runat="server" />
+<asp:TextBox ID="txtEconomic_Name" runat="server" />
+<asp:TextBox ID="txtEconomic_ID" runat="server" />
+<asp:TextBox ID="txtRegister_Financing" runat="server" />
+<asp:TextBox ID="txtForeign_Invest_Name" runat="server" />
+<asp:TextBox ID="txtForeign_Invest_ID" runat="server" />
+<asp:TextBox ID="txtCoin_TypeName" runat="server" />
+<asp:TextBox ID="txtCoin_TypeID" runat="server" />
+<asp:TextBox ID="txtApply_Unit_Address" runat="server" />
+<asp:TextBox ID="txtFact_Unit_Address" runat="server" />
+<asp:TextBox ID="txtPost_ID" runat="server" />
+<asp:TextBox ID="txtTel_Num" runat="server" />
+<asp:TextBox ID="txtTel_SendNum" runat="server" />
+<asp:TextBox ID="txtTel_GuaNum" runat="server" />
+<asp:TextBox ID="txtTe_FaxNum" runat="server" />
+<asp:TextBox ID="txtCorporation_Scale_ID" runat="server" />
+<asp:TextBox ID="txtFunction_Area" runat="server" />
+<asp:TextBox ID="txtProduce_Name1" runat="server" />
+<asp:TextBox ID="txtProduce_Standard1" runat="server" />
+<asp:TextBox ID="txtProduce_ID1" runat="server" />
+<asp:TextBox ID="txtProduce_Name2" runat="server" />
+<asp:TextBox ID="txtProduce_Standard2" runat="server" />
+<asp:TextBox ID="txtProduce_ID2" runat="server" />
+<asp:TextBox ID="txtProduce_Name3" runat="server" />
+<asp:TextBox ID="txtProduce_Standard3" runat="server" />
+<asp:TextBox ID="txtProduce_ID3" runat="server" />
+<asp:TextBox ID="txtManage_Scale" runat="server" />
+<asp:TextBox ID="txtApply_Copy_Num" runat="server" />
+<asp:TextBox ID="txtParent_Uint_Name" runat="server" />
+<asp:TextBox ID="txtParent_Uint_ID" runat="server" />
+<asp:TextBox ID="txtConfirm_Unit_ID" runat="server" />
+<asp:TextBox ID="txtConfirm_Unit_SN" runat="server" />
+<asp:TextBox ID="txtSucceed_BeginDateN" runat="server" />
+<asp:TextBox ID="txtSucceed_EndDateN" runat="server" />
+<asp:TextBox ID="txtApplyPerson_Name" runat="server" />
+<asp:TextBox ID="txtApply_DateN" runat="server" />
+<asp:TextBox ID="txtRmark" runat="server" />
+<asp:Button ID="btnEdit" runat="server" />
+<asp:TextBox ID="txtSucceed_BeginDateY" runat="server" />
+<asp:TextBox ID="txtSucceed_BeginDateR" runat="server" />
+<asp:TextBox ID="txtSucceed_EndDateY" runat="server" />
+<asp:TextBox ID="txtSucceed_EndDateR" runat="server" />
+<asp:TextBox ID="txtApply_DateY" runat="server" />
+<asp:TextBox ID="txtApply_DateR" runat="server" />
+<asp:Button ID="btnAddPrint" runat="server" />
+<asp:Button ID="btnEditPrint" runat="server" />
+<asp:Button ID="Button1" runat="server" />
+<asp:CheckBoxList ID="rblApply_Project" runat="server" />
+<asp:DropDownList ID="DDownListConfirm_Unit_Name" runat="server" />
+<asp:Button ID="btnExport" runat="server" />
+<asp:Button ID="btnAdd" runat="server" />
+</form>
+</body>
+</html>

@@ -1,0 +1,10 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.WebForm.ExportData" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:Button ID="Button1" runat="server" />
+<asp:Label ID="Label1" runat="server" />
+</form>
+</body>
+</html>

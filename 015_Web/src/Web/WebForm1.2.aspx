@@ -1,0 +1,21 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="web.WebForm1" %>
+<html>
+<head><title></title></head>
+<body>
+<form id="Form1" runat="server">
+<table><tr><td id="TopNewsTitle" runat="server"></td></tr></table>
+<asp:DataList ID="DataList1" runat="server" />
+<asp:DataList ID="DataList2" runat="server" />
+<asp:DataList ID="DataList3" runat="server" />
+<asp:DataList ID="Datalist4" runat="server" />
+<asp:DataList ID="Datalist5" runat="server" />
+<asp:DataList ID="Datalist6" runat="server" />
+<asp:DataList ID="Datalist7" runat="server" />
+<asp:DataList ID="Datalist8" runat="server" />
+<asp:DataList ID="Datalist9" runat="server" />
+<asp:DataList ID="Datalist10" runat="server" />
+<asp:DataList ID="Datalist11" runat="server" />
+<asp:DataGrid ID="DataGrid1" runat="server" />
+</form>
+</body>
+</html>

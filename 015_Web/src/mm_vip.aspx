@@ -1,0 +1,11 @@
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="mm_vip" %>
+<%@ Register Src="~/Top.ascx" TagName="Module_Top" TagPrefix="uc1" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<uc1:Module_Top ID="Top1" runat="server" />
+<asp:Repeater ID="vipRep" runat="server" />
+</form>
+</body>
+</html>
