@@ -6,7 +6,7 @@
 <asp:TextBox ID="txtnProjectID" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:Label ID="lblActiveFrame" runat="server" />
-<div id="PriceFrame" runat="server"></div>
+<iframe id="PriceFrame" runat="server"></iframe>
 <asp:Label ID="lblMainFrame" runat="server" />
 <asp:Label ID="lblListHouse" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />

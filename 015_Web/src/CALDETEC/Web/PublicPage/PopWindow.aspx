@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<div id="frmMain" runat="server"></div>
+<iframe id="frmMain" runat="server"></iframe>
 </form>
 </body>
 </html>
