@@ -89,7 +89,7 @@ namespace Borland.Delphi
     public class _TClass : TClassRec { }
 
     /// <summary>The base every meta class of the providers derives from.</summary>
-    public class __na21253d601aa31a4612b438b : _TClass { }
+    public class __na21253d601aa31a4612b438b : Borland.Vcl.TComponentClass { }
 
     /// <summary>TObject's methods, for any object or class reference.</summary>
     public static class TObjectHelper

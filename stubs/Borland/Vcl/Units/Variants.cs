@@ -205,6 +205,7 @@ namespace Borland.Vcl.Units
             if (v is TVariantValue) v = ((TVariantValue)v).Value;
             if (v is TDateTime) return (TDateTime)v;
             if (v is DateTime) return new TDateTime((DateTime)v);
+            if (v is TSQLTimeStamp) return ((TSQLTimeStamp)v).ToDateTime();
             if (v is string) return SysUtils.StrToDateTime((string)v);
             if (v is DBNull) throw new EVariantError("Could not convert variant of type (Null) into type (Date)");
             if (v == null) return new TDateTime(0);
