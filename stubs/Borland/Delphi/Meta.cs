@@ -30,6 +30,9 @@ namespace Borland.Delphi
 
         public override string ToString() { return InstanceType.Name; }
 
+        /// <summary>Some callers read a class reference as the System.Type of the class.</summary>
+        public static implicit operator Type(TMetaClass meta) { return meta == null ? null : meta.InstanceType; }
+
         private static readonly Dictionary<Type, TMetaClass> metas = new Dictionary<Type, TMetaClass>();
 
         /// <summary>The class reference of a type: its own nested meta class if it has one, else a plain one.</summary>
@@ -129,6 +132,15 @@ namespace Borland.Delphi
         }
 
         public static Type ClassInfo(TMetaClass meta) { return meta.InstanceType; }
+
+        // The same methods for callers that hold the class as a System.Type.
+        public static string ClassName(Type type) { return type.Name; }
+        public static bool ClassNameIs(Type type, string name) { return string.Equals(type.Name, name, StringComparison.OrdinalIgnoreCase); }
+        public static __na21253d601aa31a4612b438b ClassParent(Type type) { return type.BaseType == null ? null : Cast(TMetaClass.Of(type.BaseType)); }
+        public static Type ClassInfo(Type type) { return type; }
+        public static bool InheritsFrom(Type type, Type aClass) { return aClass != null && aClass.IsAssignableFrom(type); }
+        public static MemberInfo MethodAddress(Type type, string name) { return MethodAddress(TMetaClass.Of(type), name); }
+        public static string MethodName(Type type, MemberInfo code) { return code == null ? string.Empty : code.Name; }
 
         public static bool InheritsFrom(TMetaClass meta, TMetaClass aClass)
         {

@@ -44,6 +44,9 @@ namespace Borland.Delphi
         public TMethodAttribute(int kind) { Kind = (uint)kind; }
     }
 
+    /// <summary>A value outside the range of its type or field.</summary>
+    public class ERangeError : Exception { public ERangeError(string msg) : base(msg) { } }
+
     /// <summary>A unit's finalization section, registered to run when the process ends.</summary>
     public delegate void _FinalizeHandler();
 

@@ -26,6 +26,7 @@ namespace Borland.Vcl
     public enum TUpdateKind { ukModify, ukInsert, ukDelete }
     public enum TParamType { ptUnknown, ptInput, ptOutput, ptInputOutput, ptResult }
     public enum TResyncMode { rmExact = 1, rmCenter = 2 }
+    public enum TAutoRefreshFlag { arNone, arAutoInc, arDefault }
 
     public class EDatabaseError : Exception { public EDatabaseError(string msg) : base(msg) { } }
 
@@ -66,6 +67,7 @@ namespace Borland.Vcl
         public bool ReadOnly;
         public bool Visible = true;
         public int Size;
+        public TAutoRefreshFlag AutoGenerateValue;
         protected TFieldType FDataType;
 
         public TField() { }
@@ -140,7 +142,6 @@ namespace Borland.Vcl
         public virtual void Dispose() { DataSet = null; }
     }
 
-    public class ERangeError : EDatabaseError { public ERangeError(string msg) : base(msg) { } }
 
     public class TStringField : TField
     {

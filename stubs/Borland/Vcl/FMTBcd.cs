@@ -17,6 +17,12 @@ namespace Borland.Vcl
         public byte SignSpecialPlaces;
         private byte[] fraction;
 
+        /// <summary>Gives the record its own, zeroed digit array.</summary>
+        public void __Initialize__() { fraction = new byte[FractionSize]; }
+
+        /// <summary>Gives the record its own copy of the digit array after it was copied from another.</summary>
+        public void __nc8d204cec111633a37a5c28c() { fraction = fraction == null ? new byte[FractionSize] : (byte[])fraction.Clone(); }
+
         public byte get_Fraction(int Index) { return fraction == null ? (byte)0 : fraction[Index]; }
 
         public void set_Fraction(int Index, byte Value)

@@ -82,6 +82,16 @@ namespace Borland.Vcl
         public static implicit operator decimal(TVariantValue v) { return Number(v.Value, "Decimal").ToDecimal(CultureInfo.InvariantCulture); }
         public static implicit operator Currency(TVariantValue v) { return new Currency(Number(v.Value, "Currency").ToDecimal(CultureInfo.InvariantCulture)); }
 
+        /// <summary>An array of bytes as it is, a string as its ANSI bytes.</summary>
+        public static implicit operator byte[](TVariantValue v)
+        {
+            object o = Check(v.Value, "Array of Byte");
+            if (o == null || o is byte[]) return (byte[])o;
+            if (o is AnsiString) return ((AnsiString)o).Data;
+            if (o is string) return AnsiString.Ansi.GetBytes((string)o);
+            throw new EVariantError("Could not convert variant of type (" + o.GetType().Name + ") into type (Array of Byte)");
+        }
+
         public static implicit operator TDateTime(TVariantValue v) { return Borland.Vcl.Units.Variants.VarToDateTime(v.Value); }
         public static implicit operator DateTime(TVariantValue v) { return Borland.Vcl.Units.Variants.VarToDateTime(v.Value).ToDateTime(); }
 
