@@ -726,6 +726,9 @@ namespace Borland.Vcl
         private bool destroyed;
         private TNotifyEvent onTerminate;
 
+        /// <summary>Set by a descendant's destructor once it has run.</summary>
+        protected internal bool Disposed_;
+
         public bool FreeOnTerminate;
         public int ReturnValue;
         public Exception FatalException;

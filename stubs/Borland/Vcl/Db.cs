@@ -381,7 +381,12 @@ namespace Borland.Vcl
 
     public class TFieldDefs : TCollection
     {
+        /// <summary>False when the definitions must be read again from the data source.</summary>
+        public bool Updated;
+
         public TFieldDefs() : base(TMetaClass.Of(typeof(TFieldDef))) { }
+
+        protected override void Notify(TCollectionItem Item, bool Added) { Updated = false; base.Notify(Item, Added); }
 
         public new TFieldDef get_Items(int Index) { return (TFieldDef)base.get_Items(Index); }
 
