@@ -30,6 +30,26 @@ namespace Borland.Delphi
 
         public override string ToString() { return InstanceType.Name; }
 
+        /// <summary>
+        /// Calls the class's virtual constructor that takes these arguments: the meta class's
+        /// __n44d8890f883820620ec58307 overload of that arity, else the class's own constructor.
+        /// </summary>
+        public object Create(params object[] args)
+        {
+            if (args.Length == 0) return __n44d8890f883820620ec58307();
+            foreach (MethodInfo m in GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+            {
+                if (m.Name != "__n44d8890f883820620ec58307") continue;
+                ParameterInfo[] ps = m.GetParameters();
+                if (ps.Length != args.Length) continue;
+                bool fits = true;
+                for (int i = 0; i < ps.Length && fits; i++)
+                    fits = args[i] == null ? !ps[i].ParameterType.IsValueType : ps[i].ParameterType.IsInstanceOfType(args[i]);
+                if (fits) return m.Invoke(this, args);
+            }
+            return Activator.CreateInstance(InstanceType, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, args, null);
+        }
+
         /// <summary>Some callers read a class reference as the System.Type of the class.</summary>
         public static implicit operator Type(TMetaClass meta) { return meta == null ? null : meta.InstanceType; }
 

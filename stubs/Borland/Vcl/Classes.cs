@@ -513,16 +513,25 @@ namespace Borland.Vcl
             return Find(S, out i) ? i : -1;
         }
 
-        public virtual void Sort() { CustomSort((list, a, b) => list.CompareStrings(list.strings[a], list.strings[b])); }
+        public virtual void Sort() { SortItems((list, a, b) => list.CompareStrings(list.strings[a], list.strings[b])); }
 
+        /// <summary>Sorts an unsorted list by the comparison of two of its indexes.</summary>
         public virtual void CustomSort(TStringListSortCompare Compare)
         {
-            if (sorted || strings.Count < 2) return;
+            if (!sorted) SortItems(Compare);
+        }
+
+        private void SortItems(TStringListSortCompare Compare)
+        {
+            if (strings.Count < 2) return;
             Changing();
-            // Insertion sort on indexes keeps equal items in their order and lets Compare read the list.
-            for (int i = 1; i < strings.Count; i++)
-                for (int j = i; j > 0 && Compare(this, j - 1, j) > 0; j--)
-                    ExchangeItems(j - 1, j);
+            // A stable sort of the indexes; Compare reads the list, which stays unchanged meanwhile.
+            int[] order = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(System.Linq.Enumerable.Range(0, strings.Count), i => i, Comparer<int>.Create((a, b) => Compare(this, a, b))));
+            string[] s = new string[order.Length];
+            object[] o = new object[order.Length];
+            for (int i = 0; i < order.Length; i++) { s[i] = strings[order[i]]; o[i] = objects[order[i]]; }
+            strings.Clear(); strings.AddRange(s);
+            objects.Clear(); objects.AddRange(o);
             Changed();
         }
     }
@@ -633,13 +642,12 @@ namespace Borland.Vcl
 
         public void Pack() { FList.RemoveAll(o => o == null); }
 
+        /// <summary>Sorts the items by Compare; equal items keep their order.</summary>
         public void Sort(TListSortCompare Compare)
         {
-            for (int i = 1; i < FList.Count; i++)
-                for (int j = i; j > 0 && Compare(FList[j - 1], FList[j]) > 0; j--)
-                {
-                    object o = FList[j - 1]; FList[j - 1] = FList[j]; FList[j] = o;
-                }
+            object[] sorted = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(FList, o => o, Comparer<object>.Create((a, b) => Compare(a, b))));
+            FList.Clear();
+            FList.AddRange(sorted);
         }
 
         public void Assign(TList ListA)
@@ -1012,7 +1020,7 @@ namespace Borland.Vcl
         /// <summary>Creates an item of the item class; its constructor takes the collection.</summary>
         public TCollectionItem Add()
         {
-            TCollectionItem item = (TCollectionItem)Activator.CreateInstance(itemClass.InstanceType, this);
+            TCollectionItem item = (TCollectionItem)itemClass.Create(this);
             if (item.Collection != this) InsertItem(item);
             return item;
         }

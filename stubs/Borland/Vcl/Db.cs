@@ -601,7 +601,7 @@ namespace Borland.Vcl
                 TFieldDef def = FieldDefs.get_Items(i);
                 TMetaClass meta = GetFieldClass(def.DataType);
                 if (meta == null) continue;
-                TField f = (TField)meta.__n44d8890f883820620ec58307();
+                TField f = (TField)meta.Create();
                 f.FieldName = def.Name;
                 f.Size = def.Size;
                 f.Required = def.Required;
