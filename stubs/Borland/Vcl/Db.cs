@@ -57,17 +57,17 @@ namespace Borland.Vcl
         private TDataSet dataSet;
         private object unboundValue;
 
-        public string FieldName = string.Empty;
-        public string DisplayLabel;
-        public string Origin = string.Empty;
-        public string DefaultExpression = string.Empty;
-        public int FieldNo;
-        public TFieldKind FieldKind = TFieldKind.fkData;
-        public bool Required;
-        public bool ReadOnly;
-        public bool Visible = true;
-        public int Size;
-        public TAutoRefreshFlag AutoGenerateValue;
+        public string FieldName { get; set; } = string.Empty;
+        public string DisplayLabel { get; set; }
+        public string Origin { get; set; } = string.Empty;
+        public string DefaultExpression { get; set; } = string.Empty;
+        public int FieldNo { get; set; }
+        public TFieldKind FieldKind { get; set; } = TFieldKind.fkData;
+        public bool Required { get; set; }
+        public bool ReadOnly { get; set; }
+        public bool Visible { get; set; } = true;
+        public int Size { get; set; }
+        public TAutoRefreshFlag AutoGenerateValue { get; set; }
         protected TFieldType FDataType;
 
         public TField() { }
@@ -145,7 +145,7 @@ namespace Borland.Vcl
 
     public class TStringField : TField
     {
-        public bool FixedChar;
+        public bool FixedChar { get; set; }
         public TStringField() { FDataType = TFieldType.ftString; Size = 20; }
         protected override object Convert(object value) { return (string)new TVariantValue(value); }
     }
@@ -157,15 +157,15 @@ namespace Borland.Vcl
 
     public class TNumericField : TField
     {
-        public string DisplayFormat = string.Empty;
-        public string EditFormat = string.Empty;
+        public string DisplayFormat { get; set; } = string.Empty;
+        public string EditFormat { get; set; } = string.Empty;
     }
 
     /// <summary>An integer field; a value outside MinValue..MaxValue (when either is set) is refused.</summary>
     public class TIntegerField : TNumericField
     {
-        public int MinValue;
-        public int MaxValue;
+        public int MinValue { get; set; }
+        public int MaxValue { get; set; }
         public TIntegerField() { FDataType = TFieldType.ftInteger; }
         protected override object Convert(object value) { return (int)new TVariantValue(value); }
         protected override void Validate(object value)
@@ -182,8 +182,8 @@ namespace Borland.Vcl
 
     public class TLargeintField : TNumericField
     {
-        public long MinValue;
-        public long MaxValue;
+        public long MinValue { get; set; }
+        public long MaxValue { get; set; }
         public TLargeintField() { FDataType = TFieldType.ftLargeint; }
         protected override object Convert(object value) { return (long)new TVariantValue(value); }
         protected override void Validate(object value)
@@ -196,10 +196,10 @@ namespace Borland.Vcl
 
     public class TFloatField : TNumericField
     {
-        public double MinValue;
-        public double MaxValue;
-        public int Precision = 15;
-        public bool Currency;
+        public double MinValue { get; set; }
+        public double MaxValue { get; set; }
+        public int Precision { get; set; } = 15;
+        public bool Currency { get; set; }
         public TFloatField() { FDataType = TFieldType.ftFloat; }
         protected override object Convert(object value) { return (double)new TVariantValue(value); }
         protected override void Validate(object value)
@@ -215,10 +215,10 @@ namespace Borland.Vcl
     /// <summary>A fixed-point field of Precision digits, Size of them after the point.</summary>
     public class TBCDField : TNumericField
     {
-        public Currency MinValue;
-        public Currency MaxValue;
-        public int Precision;
-        public bool Currency;
+        public Currency MinValue { get; set; }
+        public Currency MaxValue { get; set; }
+        public int Precision { get; set; }
+        public bool Currency { get; set; }
         public TBCDField() { FDataType = TFieldType.ftBCD; Size = 4; }
         protected override object Convert(object value) { return (decimal)new TVariantValue(value); }
         protected override void Validate(object value)
@@ -232,10 +232,10 @@ namespace Borland.Vcl
     /// <summary>A fixed-point field whose range is given as strings.</summary>
     public class TFMTBCDField : TNumericField
     {
-        public string MinValue = string.Empty;
-        public string MaxValue = string.Empty;
-        public int Precision;
-        public bool Currency;
+        public string MinValue { get; set; } = string.Empty;
+        public string MaxValue { get; set; } = string.Empty;
+        public int Precision { get; set; }
+        public bool Currency { get; set; }
         public TFMTBCDField() { FDataType = TFieldType.ftFMTBcd; Size = 8; }
         protected override object Convert(object value) { return (decimal)new TVariantValue(value); }
         protected override void Validate(object value)
@@ -255,7 +255,7 @@ namespace Borland.Vcl
 
     public class TDateTimeField : TField
     {
-        public string DisplayFormat = string.Empty;
+        public string DisplayFormat { get; set; } = string.Empty;
         public TDateTimeField() { FDataType = TFieldType.ftDateTime; }
         protected override object Convert(object value) { return (TDateTime)new TVariantValue(value); }
     }
@@ -352,13 +352,13 @@ namespace Borland.Vcl
     /// <summary>The definition of a field a dataset will create: name, type, size and precision.</summary>
     public class TFieldDef : TCollectionItem
     {
-        public string Name = string.Empty;
-        public TFieldType DataType;
-        public int Size;
-        public int Precision;
-        public bool Required;
-        public bool ReadOnly;
-        public int FieldNo;
+        public string Name { get; set; } = string.Empty;
+        public TFieldType DataType { get; set; }
+        public int Size { get; set; }
+        public int Precision { get; set; }
+        public bool Required { get; set; }
+        public bool ReadOnly { get; set; }
+        public int FieldNo { get; set; }
 
         public TFieldDef(TCollection Owner) : base(Owner) { FieldNo = Owner == null ? 0 : Owner.Count; }
 
@@ -382,7 +382,7 @@ namespace Borland.Vcl
     public class TFieldDefs : TCollection
     {
         /// <summary>False when the definitions must be read again from the data source.</summary>
-        public bool Updated;
+        public bool Updated { get; set; }
 
         public TFieldDefs() : base(TMetaClass.Of(typeof(TFieldDef))) { }
 
@@ -419,13 +419,13 @@ namespace Borland.Vcl
     {
         private object value = DBNull.Value;
 
-        public string Name = string.Empty;
-        public TParamType ParamType;
-        public TFieldType DataType;
-        public int Size;
-        public int Precision;
-        public int NumericScale;
-        public bool Bound;
+        public string Name { get; set; } = string.Empty;
+        public virtual TParamType ParamType { get; set; }
+        public virtual TFieldType DataType { get; set; }
+        public virtual int Size { get; set; }
+        public int Precision { get; set; }
+        public int NumericScale { get; set; }
+        public bool Bound { get; set; }
 
         public TParam(TCollection Collection) : base(Collection) { }
 
@@ -505,7 +505,7 @@ namespace Borland.Vcl
         private bool eof = true, bof = true;
         private int disableCount;
 
-        public string Name = string.Empty;
+        public string Name { get; set; } = string.Empty;
         public readonly TFields Fields;
         public readonly TFieldDefs FieldDefs = new TFieldDefs();
 
