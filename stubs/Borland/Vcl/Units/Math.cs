@@ -20,16 +20,6 @@ namespace Borland.Vcl.Units
             }
             return Exponent < 0 ? 1.0 / result : result;
         }
-
-        public static int Min(int a, int b) { return a < b ? a : b; }
-        public static long Min(long a, long b) { return a < b ? a : b; }
-        public static double Min(double a, double b) { return a < b ? a : b; }
-        public static int Max(int a, int b) { return a > b ? a : b; }
-        public static long Max(long a, long b) { return a > b ? a : b; }
-        public static double Max(double a, double b) { return a > b ? a : b; }
-        public static int Abs(int a) { return a < 0 ? -a : a; }
-        public static long Abs(long a) { return a < 0 ? -a : a; }
-        public static double Abs(double a) { return a < 0 ? -a : a; }
     }
 
     public sealed class DateUtils
