@@ -203,7 +203,6 @@ namespace Borland.Delphi
         public Currency(double value) { scaled = (long)Math.Round(value * 10000.0); }
 
         public static Currency FromScaled(long v) { Currency c; c.scaled = v; return c; }
-        public long ToScaled() { return scaled; }
         public decimal ToDecimal() { return scaled / 10000m; }
         public double ToDouble() { return scaled / 10000.0; }
 

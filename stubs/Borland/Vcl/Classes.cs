@@ -129,13 +129,6 @@ namespace Borland.Vcl
             return -1;
         }
 
-        public int IndexOfObject(object AObject)
-        {
-            for (int i = 0; i < Count; i++)
-                if (Equals(get_Objects(i), AObject)) return i;
-            return -1;
-        }
-
         public virtual int IndexOfName(string Name)
         {
             for (int i = 0; i < Count; i++)
@@ -180,25 +173,6 @@ namespace Borland.Vcl
             return p >= 0 ? s.Substring(p + nameValueSeparator.Length) : string.Empty;
         }
 
-        public virtual void Exchange(int Index1, int Index2)
-        {
-            string s = get_Strings(Index1);
-            object o = get_Objects(Index1);
-            set_Strings(Index1, get_Strings(Index2));
-            set_Objects(Index1, get_Objects(Index2));
-            set_Strings(Index2, s);
-            set_Objects(Index2, o);
-        }
-
-        public virtual void Move(int CurIndex, int NewIndex)
-        {
-            if (CurIndex == NewIndex) return;
-            string s = get_Strings(CurIndex);
-            object o = get_Objects(CurIndex);
-            Delete(CurIndex);
-            InsertObject(NewIndex, s, o);
-        }
-
         /// <summary>The lines joined, each ended by CR LF; setting it splits at CR LF, LF or CR.</summary>
         public virtual string Text
         {
@@ -231,9 +205,6 @@ namespace Borland.Vcl
                 finally { EndUpdate(); }
             }
         }
-
-        public string GetText() { return Text; }
-        public void SetText(string Value) { Text = Value; }
 
         /// <summary>The lines separated by Delimiter, quoted where they hold spaces, delimiters or quotes.</summary>
         public string DelimitedText
@@ -313,19 +284,6 @@ namespace Borland.Vcl
                 try { DelimitedText = value; }
                 finally { delimiter = d; quoteChar = q; }
             }
-        }
-
-        public virtual void LoadFromStream(TStream Stream)
-        {
-            byte[] buf = new byte[Stream.Size - Stream.Position];
-            int n = Stream.Read(buf, 0, buf.Length);
-            Text = Encoding.Default.GetString(buf, 0, n);
-        }
-
-        public virtual void SaveToStream(TStream Stream)
-        {
-            byte[] buf = Encoding.Default.GetBytes(Text);
-            Stream.Write(buf, 0, buf.Length);
         }
 
         public void Free() { Dispose(); }
@@ -467,21 +425,6 @@ namespace Borland.Vcl
             Changed();
         }
 
-        public override void Exchange(int Index1, int Index2)
-        {
-            CheckIndex(Index1, strings.Count - 1);
-            CheckIndex(Index2, strings.Count - 1);
-            Changing();
-            ExchangeItems(Index1, Index2);
-            Changed();
-        }
-
-        private void ExchangeItems(int i, int j)
-        {
-            string s = strings[i]; strings[i] = strings[j]; strings[j] = s;
-            object o = objects[i]; objects[i] = objects[j]; objects[j] = o;
-        }
-
         /// <summary>Binary search of a sorted list: true when found; Index is the match or the insert position.</summary>
         public virtual bool Find(string S, out int Index)
         {
@@ -613,35 +556,6 @@ namespace Borland.Vcl
             return i;
         }
 
-        public object Extract(object Item)
-        {
-            int i = IndexOf(Item);
-            if (i < 0) return null;
-            object o = FList[i];
-            FList.RemoveAt(i);
-            return o;
-        }
-
-        public object First() { return get_Items(0); }
-        public object Last() { return get_Items(FList.Count - 1); }
-
-        public void Exchange(int Index1, int Index2)
-        {
-            object o = get_Items(Index1);
-            FList[Index1] = get_Items(Index2);
-            FList[Index2] = o;
-        }
-
-        public void Move(int CurIndex, int NewIndex)
-        {
-            if (CurIndex == NewIndex) return;
-            object o = get_Items(CurIndex);
-            FList.RemoveAt(CurIndex);
-            FList.Insert(NewIndex, o);
-        }
-
-        public void Pack() { FList.RemoveAll(o => o == null); }
-
         /// <summary>Sorts the items by Compare; equal items keep their order.</summary>
         public void Sort(TListSortCompare Compare)
         {
@@ -758,10 +672,8 @@ namespace Borland.Vcl
 
         public bool Terminated { get { return terminated; } }
         public bool Suspended { get { return suspended; } }
-        public int ThreadID { get { return thread.ManagedThreadId; } }
         public Thread Handle { get { return thread; } }
 
-        public TNotifyEvent get_OnTerminate() { return onTerminate; }
         public void set_OnTerminate(TNotifyEvent Value) { onTerminate = Value; }
         public event TNotifyEvent OnTerminate { add { onTerminate += value; } remove { onTerminate -= value; } }
 
@@ -869,30 +781,6 @@ namespace Borland.Vcl
             byte[] b = new byte[4];
             ReadBuffer(b, Count);
             Value = BitConverter.ToInt32(b, 0);
-        }
-
-        public void WriteBuffer(byte[] Buffer, int Count)
-        {
-            if (Write(Buffer, 0, Count) != Count) throw new EStreamError("Stream write error");
-        }
-
-        public long CopyFrom(TStream Source, long Count)
-        {
-            if (Count == 0)
-            {
-                Source.Position = 0;
-                Count = Source.Size;
-            }
-            byte[] buf = new byte[Math.Min(Count, 65536)];
-            long left = Count;
-            while (left > 0)
-            {
-                int n = (int)Math.Min(left, buf.Length);
-                Source.ReadBuffer(buf, n);
-                WriteBuffer(buf, n);
-                left -= n;
-            }
-            return Count;
         }
 
         public void Free() { Dispose(); }

@@ -58,7 +58,6 @@ namespace Borland.Vcl
         private object unboundValue;
 
         public string FieldName { get; set; } = string.Empty;
-        public string DisplayLabel { get; set; }
         public string Origin { get; set; } = string.Empty;
         public string DefaultExpression { get; set; } = string.Empty;
         public int FieldNo { get; set; }
@@ -129,7 +128,6 @@ namespace Borland.Vcl
         public long AsLargeInt { get { object v = Value; return v is DBNull ? 0 : (long)new TVariantValue(v); } set { Value = value; } }
         public double AsFloat { get { object v = Value; return v is DBNull ? 0 : (double)new TVariantValue(v); } set { Value = value; } }
         public bool AsBoolean { get { object v = Value; return !(v is DBNull) && (bool)new TVariantValue(v); } set { Value = value; } }
-        public Currency AsCurrency { get { object v = Value; return v is DBNull ? new Currency(0m) : (Currency)new TVariantValue(v); } set { Value = value; } }
         public TDateTime AsDateTime { get { object v = Value; return v is DBNull ? new TDateTime(0) : (TDateTime)new TVariantValue(v); } set { Value = value; } }
         public object AsVariant { get { return Value; } set { Value = value; } }
 
@@ -142,10 +140,8 @@ namespace Borland.Vcl
         public virtual void Dispose() { DataSet = null; }
     }
 
-
     public class TStringField : TField
     {
-        public bool FixedChar { get; set; }
         public TStringField() { FDataType = TFieldType.ftString; Size = 20; }
         protected override object Convert(object value) { return (string)new TVariantValue(value); }
     }
@@ -157,8 +153,6 @@ namespace Borland.Vcl
 
     public class TNumericField : TField
     {
-        public string DisplayFormat { get; set; } = string.Empty;
-        public string EditFormat { get; set; } = string.Empty;
     }
 
     /// <summary>An integer field; a value outside MinValue..MaxValue (when either is set) is refused.</summary>
@@ -255,7 +249,6 @@ namespace Borland.Vcl
 
     public class TDateTimeField : TField
     {
-        public string DisplayFormat { get; set; } = string.Empty;
         public TDateTimeField() { FDataType = TFieldType.ftDateTime; }
         protected override object Convert(object value) { return (TDateTime)new TVariantValue(value); }
     }
@@ -390,8 +383,6 @@ namespace Borland.Vcl
 
         public new TFieldDef get_Items(int Index) { return (TFieldDef)base.get_Items(Index); }
 
-        public TFieldDef AddFieldDef() { return (TFieldDef)Add(); }
-
         public void Add(string Name, TFieldType DataType, int Size, bool Required)
         {
             if (string.IsNullOrEmpty(Name)) throw new EDatabaseError("Field name missing");
@@ -424,7 +415,6 @@ namespace Borland.Vcl
         public virtual TFieldType DataType { get; set; }
         public virtual int Size { get; set; }
         public int Precision { get; set; }
-        public int NumericScale { get; set; }
         public bool Bound { get; set; }
 
         public TParam(TCollection Collection) : base(Collection) { }
@@ -466,7 +456,7 @@ namespace Borland.Vcl
             TParam p = Source as TParam;
             if (p == null) { base.Assign(Source); return; }
             Name = p.Name; ParamType = p.ParamType; DataType = p.DataType; Size = p.Size;
-            Precision = p.Precision; NumericScale = p.NumericScale; value = p.value; Bound = p.Bound;
+            Precision = p.Precision; value = p.value; Bound = p.Bound;
         }
     }
 
@@ -509,7 +499,7 @@ namespace Borland.Vcl
         public readonly TFields Fields;
         public readonly TFieldDefs FieldDefs = new TFieldDefs();
 
-        public TNotifyEvent BeforeOpen, AfterOpen, BeforeClose, AfterClose, BeforePost, AfterPost, AfterScroll;
+        public TNotifyEvent BeforeOpen, AfterOpen, BeforeClose, AfterClose, BeforePost, AfterPost;
 
         protected TDataSet() { Fields = new TFields(this); }
         protected TDataSet(Component AOwner) : this() { }
@@ -525,10 +515,8 @@ namespace Borland.Vcl
 
         public bool Eof { get { return eof; } }
         public bool Bof { get { return bof; } }
-        public bool IsEmpty { get { return !Active || GetRecordCount() == 0; } }
         public virtual int RecordCount { get { CheckActive(); return GetRecordCount(); } }
         public virtual int RecNo { get { return recNo; } set { CheckActive(); CheckBrowseMode(); GoTo(value); } }
-        public bool ControlsDisabled { get { return disableCount > 0; } }
 
         // ---- hooks a descendant provides
 
@@ -657,7 +645,6 @@ namespace Borland.Vcl
             eof = n > count || count == 0;
             recNo = Math.Max(0, Math.Min(n, count));
             if (recNo == 0 && count > 0) recNo = 1;
-            if (AfterScroll != null) AfterScroll(this);
         }
 
         public void First() { CheckActive(); CheckBrowseMode(); GoTo(1); bof = true; }
@@ -671,26 +658,8 @@ namespace Borland.Vcl
             else { GoTo(recNo + 1); }
         }
 
-        public void Prior()
-        {
-            CheckActive();
-            CheckBrowseMode();
-            if (recNo <= 1) bof = true;
-            else { GoTo(recNo - 1); }
-        }
-
-        public int MoveBy(int Distance)
-        {
-            int before = recNo;
-            for (int i = 0; i < Distance && !eof; i++) Next();
-            for (int i = 0; i > Distance && !bof; i--) Prior();
-            return recNo - before;
-        }
-
         public object GetBookmark() { return Active ? (object)recNo : null; }
-        public void GotoBookmark(object Bookmark) { if (Bookmark != null) RecNo = (int)Bookmark; }
         public void FreeBookmark(object Bookmark) { }
-        public bool BookmarkValid(object Bookmark) { return Bookmark is int && (int)Bookmark >= 1 && (int)Bookmark <= GetRecordCount(); }
 
         /// <summary>Re-reads the records after the descendant changed them, keeping the cursor where it can.</summary>
         public virtual void Resync(TResyncMode Mode) { if (Active) GoTo(Math.Max(1, recNo)); }
@@ -702,9 +671,6 @@ namespace Borland.Vcl
             InternalRefresh();
             Resync(0);
         }
-
-        public void DisableControls() { disableCount++; }
-        public void EnableControls() { if (disableCount > 0) disableCount--; }
 
         // ---- editing
 
@@ -829,6 +795,5 @@ namespace Borland.Vcl.Units
     public sealed class DBConsts
     {
         public const string SBcdOverflow = "BCD overflow";
-        public const string SFieldNotFound = "Field '%s' not found";
     }
 }

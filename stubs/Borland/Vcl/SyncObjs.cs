@@ -51,7 +51,6 @@ namespace Borland.Vcl
         public void Leave() { Monitor.Exit(sync); }
         public void Acquire() { Enter(); }
         public void Release() { Leave(); }
-        public bool TryEnter() { return Monitor.TryEnter(sync); }
 
         public void Free() { Dispose(); }
         public void Dispose() { }
