@@ -25,6 +25,7 @@ namespace Borland.Vcl
     public enum TDataSetState { dsInactive, dsBrowse, dsEdit, dsInsert, dsSetKey, dsCalcFields, dsFilter, dsNewValue, dsOldValue, dsCurValue, dsBlockRead, dsInternalCalc, dsOpening }
     public enum TUpdateKind { ukModify, ukInsert, ukDelete }
     public enum TParamType { ptUnknown, ptInput, ptOutput, ptInputOutput, ptResult }
+    [Flags]
     public enum TResyncMode { rmExact = 1, rmCenter = 2 }
     public enum TAutoRefreshFlag { arNone, arAutoInc, arDefault }
 
@@ -303,6 +304,7 @@ namespace Borland.Vcl
 
         public int Count { get { return list.Count; } }
         public TField get_Items(int Index) { return list[Index]; }
+        public TField get_Fields(int Index) { return list[Index]; }
         public TField this[int Index] { get { return list[Index]; } }
         public int IndexOf(TField Field) { return list.IndexOf(Field); }
 
@@ -658,8 +660,28 @@ namespace Borland.Vcl
             else { GoTo(recNo + 1); }
         }
 
-        public object GetBookmark() { return Active ? (object)recNo : null; }
-        public void FreeBookmark(object Bookmark) { }
+        /// <summary>
+        /// A bookmark of the current record: unmanaged memory the caller frees with FreeBookmark.
+        /// Here it holds the record number; a descendant with its own bookmarks overrides the three.
+        /// </summary>
+        public virtual IntPtr GetBookmark()
+        {
+            if (!Active) return IntPtr.Zero;
+            IntPtr p = System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(int));
+            System.Runtime.InteropServices.Marshal.WriteInt32(p, recNo);
+            return p;
+        }
+
+        public virtual void GotoBookmark(IntPtr Bookmark)
+        {
+            if (Bookmark != IntPtr.Zero) RecNo = System.Runtime.InteropServices.Marshal.ReadInt32(Bookmark);
+        }
+
+        public virtual void FreeBookmark(ref IntPtr Bookmark)
+        {
+            if (Bookmark != IntPtr.Zero) System.Runtime.InteropServices.Marshal.FreeHGlobal(Bookmark);
+            Bookmark = IntPtr.Zero;
+        }
 
         /// <summary>Re-reads the records after the descendant changed them, keeping the cursor where it can.</summary>
         public virtual void Resync(TResyncMode Mode) { if (Active) GoTo(Math.Max(1, recNo)); }
