@@ -15,7 +15,6 @@ using Borland.Delphi;
 namespace Borland.Vcl
 {
     public delegate void TNotifyEvent(object Sender);
-    public delegate void TThreadMethod();
     public delegate int TStringListSortCompare(TStringList List, int Index1, int Index2);
     public delegate int TListSortCompare(object Item1, object Item2);
 
@@ -26,7 +25,6 @@ namespace Borland.Vcl
     public class EStringListError : EListError { public EStringListError(string msg) : base(msg) { } }
     public class EStreamError : Exception { public EStreamError(string msg) : base(msg) { } }
     public class EReadError : EStreamError { public EReadError(string msg) : base(msg) { } }
-    public class EThread : Exception { public EThread(string msg) : base(msg) { } }
 
     /// <summary>A list of strings, each with an associated object; "name=value" lines act as a dictionary.</summary>
     public abstract class TStrings : IDisposable
@@ -48,9 +46,6 @@ namespace Borland.Vcl
         public string this[int Index] { get { return get_Strings(Index); } set { set_Strings(Index, value); } }
 
         public virtual int Capacity { get { return Count; } set { } }
-        public string NameValueSeparator { get { return nameValueSeparator; } set { nameValueSeparator = value; } }
-        public char Delimiter { get { return delimiter; } set { delimiter = value; } }
-        public char QuoteChar { get { return quoteChar; } set { quoteChar = value; } }
         protected int UpdateCount { get { return updateCount; } }
 
         public virtual int Add(string S)
@@ -672,10 +667,8 @@ namespace Borland.Vcl
 
         public bool Terminated { get { return terminated; } }
         public bool Suspended { get { return suspended; } }
-        public Thread Handle { get { return thread; } }
 
         public void set_OnTerminate(TNotifyEvent Value) { onTerminate = Value; }
-        public event TNotifyEvent OnTerminate { add { onTerminate += value; } remove { onTerminate -= value; } }
 
         protected internal abstract void Execute();
 
@@ -713,8 +706,6 @@ namespace Borland.Vcl
             resumed.Set();
         }
 
-        public void Start() { Resume(); }
-
         public void Terminate() { terminated = true; }
 
         /// <summary>Waits until Execute has returned and gives the thread's ReturnValue.</summary>
@@ -723,9 +714,6 @@ namespace Borland.Vcl
             if (started) finished.WaitOne();
             return ReturnValue;
         }
-
-        /// <summary>Runs the method; the providers have no main message loop to hand it to.</summary>
-        protected void Synchronize(TThreadMethod Method) { Method(); }
 
         public virtual void Destroy()
         {
