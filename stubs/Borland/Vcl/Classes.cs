@@ -1,7 +1,7 @@
 // Stand-in for the Borland RTL of Delphi for .NET: the Classes unit's types in namespace Borland.Vcl
 // (TStrings, TStringList, TList, TObjectList, TThreadList, TThread, TStream, TFileStream,
-// TMemoryStream, TCollection, TCollectionItem, TNotifyEvent) as the providers call them. Indexed
-// properties are called through their accessor methods (get_Strings, get_Values, get_Items, ...).
+// TCollection, TCollectionItem, TNotifyEvent) as the providers call them. Indexed properties are
+// called through their accessor methods (get_Strings, get_Values, get_Items, ...).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -16,7 +16,6 @@ namespace Borland.Vcl
 {
     public delegate void TNotifyEvent(object Sender);
     public delegate int TStringListSortCompare(TStringList List, int Index1, int Index2);
-    public delegate int TListSortCompare(object Item1, object Item2);
 
     public enum TSeekOrigin { soBeginning, soCurrent, soEnd }
     public enum TDuplicates { dupIgnore, dupAccept, dupError }
@@ -551,14 +550,6 @@ namespace Borland.Vcl
             return i;
         }
 
-        /// <summary>Sorts the items by Compare; equal items keep their order.</summary>
-        public void Sort(TListSortCompare Compare)
-        {
-            object[] sorted = System.Linq.Enumerable.ToArray(System.Linq.Enumerable.OrderBy(FList, o => o, Comparer<object>.Create((a, b) => Compare(a, b))));
-            FList.Clear();
-            FList.AddRange(sorted);
-        }
-
         public void Assign(TList ListA)
         {
             Clear();
@@ -835,14 +826,6 @@ namespace Borland.Vcl
             }
             return new FileStream(name, FileMode.Open, access, share);
         }
-    }
-
-    /// <summary>A stream held in memory.</summary>
-    public class TMemoryStream : TCLRStreamWrapper
-    {
-        public TMemoryStream() : base(new MemoryStream()) { }
-        public byte[] Memory { get { return ((MemoryStream)FHandle).ToArray(); } }
-        public void Clear() { FHandle.SetLength(0); }
     }
 
     /// <summary>An item of a TCollection.</summary>

@@ -34,7 +34,7 @@ namespace Borland.Vcl
     /// <summary>Delphi's TComponent is .NET's Component; this gives its ComponentState set.</summary>
     public static class TComponentHelper
     {
-        public const int csLoading = 1, csDesigning = 16, csDestroying = 8;
+        public const int csDesigning = 16;
 
         public static int get_ComponentState(Component component)
         {
@@ -662,7 +662,7 @@ namespace Borland.Vcl
 
         /// <summary>
         /// A bookmark of the current record: unmanaged memory the caller frees with FreeBookmark.
-        /// Here it holds the record number; a descendant with its own bookmarks overrides the three.
+        /// Here it holds the record number; a descendant with its own bookmarks overrides both.
         /// </summary>
         public virtual IntPtr GetBookmark()
         {
@@ -670,11 +670,6 @@ namespace Borland.Vcl
             IntPtr p = System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(int));
             System.Runtime.InteropServices.Marshal.WriteInt32(p, recNo);
             return p;
-        }
-
-        public virtual void GotoBookmark(IntPtr Bookmark)
-        {
-            if (Bookmark != IntPtr.Zero) RecNo = System.Runtime.InteropServices.Marshal.ReadInt32(Bookmark);
         }
 
         public virtual void FreeBookmark(ref IntPtr Bookmark)

@@ -25,12 +25,6 @@ namespace Borland.Vcl
 
         public byte get_Fraction(int Index) { return fraction == null ? (byte)0 : fraction[Index]; }
 
-        public void set_Fraction(int Index, byte Value)
-        {
-            if (fraction == null) fraction = new byte[FractionSize];
-            fraction[Index] = Value;
-        }
-
         public bool IsNegative { get { return (SignSpecialPlaces & 0x80) != 0; } }
         public int Scale { get { return SignSpecialPlaces & 0x3F; } }
 
