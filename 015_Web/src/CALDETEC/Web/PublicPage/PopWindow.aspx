@@ -1,0 +1,9 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PublicPage.PopWindow" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<iframe id="frmMain" runat="server"></iframe>
+</form>
+</body>
+</html>
