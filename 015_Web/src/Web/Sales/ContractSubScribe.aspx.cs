@@ -29,8 +29,8 @@ namespace Web.Sales
 		protected System.Web.UI.WebControls.TextBox txtPayBankAccount;
 		protected System.Web.UI.WebControls.TextBox txtContractTime;
 		protected System.Web.UI.WebControls.TextBox txtGiveHouseTime;
-		protected CALDETEC.Web.Sales.HouseResource myUCHouse;
-		protected CALDETEC.Web.Sales.CustomerListInfomation myH2C;
+		protected Web.Sales.HouseResource myUCHouse;
+		protected Web.Sales.CustomerListInfomation myH2C;
 		protected string strReturnUrl;
 		protected System.Web.UI.WebControls.ImageButton ImgBtnAdd;
 		protected System.Web.UI.WebControls.TextBox TxtAribitrationMethod;

@@ -19,7 +19,7 @@ namespace CALDETEC.Web.CustomerInfo
     /// <summary>
     /// CustomerQuestionnaireList 的摘要说明。
     /// </summary>
-    public class CustomerQuestionnaireList : CALDETEC.Web.Toolkit.PageBase
+    public class CustomerQuestionnaireList : CALDETEC.Web.PageBase
 	{
 		#region Web窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)

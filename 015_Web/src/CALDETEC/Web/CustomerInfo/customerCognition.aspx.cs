@@ -14,7 +14,7 @@ namespace CALDETEC.Web.CustomerInfo
 	/// <summary>
 	/// Customer 的摘要说明。
 	/// </summary>
-	public class CustomerCognition : CALDETEC.Web.Include.PageBase
+	public class CustomerCognition : CALDETEC.Web.PageBase
 	{
 		protected System.Web.UI.WebControls.TextBox txtnCompanyID;
 		protected System.Web.UI.WebControls.TextBox txtnProjectID;

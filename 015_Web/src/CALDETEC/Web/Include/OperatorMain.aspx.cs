@@ -13,7 +13,7 @@ namespace CALDETEC.Web.Include
 		protected System.Web.UI.WebControls.Label lblShowIframe;
 		protected System.Web.UI.WebControls.HyperLink HyperLinkClose;
 		protected System.Web.UI.HtmlControls.HtmlGenericControl Div1;
-		protected CALDETEC.Web.UCHead UCHead1;
+		protected CALDETEC.Web.Include.UCHead UCHead1;
 
 
 		private void Page_Load(object sender, System.EventArgs e)

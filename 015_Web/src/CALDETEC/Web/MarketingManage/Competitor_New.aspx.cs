@@ -14,7 +14,7 @@ using CALDETEC.Common.Debug;
 
 namespace CALDETEC.Web.MarketingManage
 {
-	public class Competitor_New : CALDETEC.Web.PublicPage.PageBase
+	public class Competitor_New : CALDETEC.Web.PageBase
 	{
 		protected System.Web.UI.WebControls.Image Image3;
 		protected System.Web.UI.WebControls.TextBox txtObjectName;

@@ -15,7 +15,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 	/// <summary>
 	/// HouseRentReceipt 的摘要说明。
 	/// </summary>
-	public class HouseRentReceipt : CALDETEC.Web.Financial.PageBase
+	public class HouseRentReceipt : CALDETEC.Web.PageBase
 	{
 		protected System.Web.UI.WebControls.TextBox txtReceiptID;
 		protected System.Web.UI.WebControls.TextBox txtProductID;

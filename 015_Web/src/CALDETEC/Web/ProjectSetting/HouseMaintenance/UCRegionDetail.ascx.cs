@@ -251,7 +251,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			int nRegionID = int.Parse(txtnRegionID.Text);
 			int nProjectID = int.Parse(txtProject.Text);
 			TraceDebug.nWriteLog(0,"项目：小区:界面层","DelRecord","DelRecordID: "+nRegionID.ToString());
-			OperatorDetail myOperator = new CALDETEC.Web.Toolkit.PageBase().GetOperatorDetail();
+			OperatorDetail myOperator = new CALDETEC.Web.PageBase().GetOperatorDetail();
 
 			HouseMaintanceMng mdbproject = new HouseMaintanceMng();
 			int nReturn = mdbproject.nDeleteRegion(nRegionID,myOperator);
@@ -312,7 +312,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 				TraceDebug.nWriteLog(0,"项目：小区:界面层","InsRecord",myData,myData.GetType());
 				#region 数据库操作
 
-				OperatorDetail myOperator = new CALDETEC.Web.Toolkit.PageBase().GetOperatorDetail();
+				OperatorDetail myOperator = new CALDETEC.Web.PageBase().GetOperatorDetail();
 				
 				HouseMaintanceMng mdbproject = new HouseMaintanceMng();
 				int nReturn = mdbproject.nInsertRegion(myData,myOperator);
@@ -384,7 +384,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 				TraceDebug.nWriteLog(0,"项目：小区:界面层","UpRecord",myData,myData.GetType());
 				#endregion
 				#region 数据库操作
-				OperatorDetail myOperator = new CALDETEC.Web.Toolkit.PageBase().GetOperatorDetail();
+				OperatorDetail myOperator = new CALDETEC.Web.PageBase().GetOperatorDetail();
 				
 				HouseMaintanceMng mdbproject = new HouseMaintanceMng();
 				int nReturn = mdbproject.nUpdateRegion(myData,myOperator);

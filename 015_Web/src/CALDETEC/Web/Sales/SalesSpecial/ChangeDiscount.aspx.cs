@@ -126,7 +126,7 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 		protected System.Web.UI.WebControls.RangeValidator rgvPoundage;
 		protected System.Web.UI.HtmlControls.HtmlGenericControl Div2;
 		protected System.Web.UI.WebControls.Panel pnlUCSaleTempProcessDetail;
-		protected CALDETEC.Web.UI.UCSaleTempProcessDetail UCSaleTempProcessDetail1;
+		protected CALDETEC.Web.UCSaleTempProcessDetail UCSaleTempProcessDetail1;
 		protected System.Web.UI.WebControls.TextBox txtNewContractID;
 		protected System.Web.UI.WebControls.TextBox txtOldContractID;
 		protected System.Web.UI.WebControls.TextBox txtIsQuery;

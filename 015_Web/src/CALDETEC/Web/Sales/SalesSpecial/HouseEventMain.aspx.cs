@@ -10,7 +10,7 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 	/// <summary>
 	/// HouseEventMain 的摘要说明。
 	/// </summary>
-	public class HouseEventMain : CALDETEC.EDPageBase.PageBase
+	public class HouseEventMain : CALDETEC.Web.PageBase
 
 	{
 		protected System.Web.UI.WebControls.Label txtPrecedency;

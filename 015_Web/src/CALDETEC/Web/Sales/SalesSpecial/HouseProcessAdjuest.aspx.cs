@@ -15,7 +15,7 @@ using CALDETEC.Common.Data;
 		/// <summary>
 		/// HouseProcessAdjue 的摘要说明。
 		/// </summary>
-		public class HouseProcessAdjuest : CALDETEC.EDPageBase.PageBase
+		public class HouseProcessAdjuest : CALDETEC.Web.PageBase
 		{
 			protected System.Web.UI.WebControls.Label lblHouseName;
 			protected System.Web.UI.WebControls.ImageButton ImageButton1;
@@ -50,7 +50,7 @@ using CALDETEC.Common.Data;
 			protected System.Web.UI.WebControls.Image imgAdjuest;
 			protected System.Web.UI.WebControls.TextBox txtProcessID;
 			protected System.Web.UI.HtmlControls.HtmlGenericControl Div2;
-			protected CALDETEC.Web.Sales.SalesSpecial.UCSaleTempProcessDetail UCSaleTempProcessDetail1;
+			protected CALDETEC.Web.UCSaleTempProcessDetail UCSaleTempProcessDetail1;
 			protected System.Web.UI.WebControls.Panel pnlUCSaleTempProcessDetail;
 			private int nHouseID;
 			private int nContractID;

@@ -16,7 +16,7 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 	/// <summary>
 	///		HouseRename 的摘要说明。
 	/// </summary>
-	public class HouseRename : CALDETEC.Common.Web.PageBase
+	public class HouseRename : CALDETEC.Web.PageBase
 	{
 		protected System.Web.UI.WebControls.ValidationSummary ValidationSummary1;
 		protected System.Web.UI.WebControls.TextBox txtNewHouseID;

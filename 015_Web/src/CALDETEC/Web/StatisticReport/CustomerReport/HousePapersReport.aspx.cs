@@ -152,7 +152,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			// This postback reruns neither ParameterInit nor the binding, so the file name and the
 			// exported rows come from the last query.
 			strFileName = lblReportName.Text + lblReportTitle.Text + lblStaticsDate.Text;
-			CALDETEC.Web.StatisticReport.CustomerReport.ExportExcel.exportToExcel(Response,Server,this.dgdReport,strFileName,"","","","");
+			CALDETEC.Web.ExportExcel.exportToExcel(Response,Server,this.dgdReport,strFileName,"","","","");
 		}
 
 

@@ -147,7 +147,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			// Neither the labels nor the grid are refreshed on this postback, so the export
 			// reflects the last query.
 			strFileName = lblReportName.Text + lblReportTitle.Text + lblStaticsDate.Text;
-			CALDETEC.Web.StatisticReport.CustomerReport.ExportExcel.exportToExcel(Response,Server,this.dgdReport,strFileName,"","","","");
+			CALDETEC.Web.ExportExcel.exportToExcel(Response,Server,this.dgdReport,strFileName,"","","","");
 		}
 
 		/// <summary>

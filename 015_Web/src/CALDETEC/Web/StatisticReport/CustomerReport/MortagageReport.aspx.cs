@@ -141,7 +141,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			// This postback does not rerun the query or ParameterInit, so the file name and the
 			// exported rows come from the last query.
 			strFileName = lblReportName.Text + lblReportTitle.Text + lblStaticsDate.Text;
-			CALDETEC.Web.StatisticReport.CustomerReport.ExportExcel.exportToExcel(Response,Server,this.dgdReport,strFileName,"","","","");
+			CALDETEC.Web.ExportExcel.exportToExcel(Response,Server,this.dgdReport,strFileName,"","","","");
 		}
 		 
 

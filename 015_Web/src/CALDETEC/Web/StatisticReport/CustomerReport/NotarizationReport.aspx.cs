@@ -141,7 +141,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			// The labels and the grid are not refreshed on this postback, so the export shows the
 			// last query's rows under its name.
 			strFileName = lblReportName.Text + lblReportTitle.Text + lblStaticsDate.Text;
-			CALDETEC.Web.StatisticReport.CustomerReport.ExportExcel.exportToExcel(Response,Server,this.dgdReport,strFileName,"","","","");
+			CALDETEC.Web.ExportExcel.exportToExcel(Response,Server,this.dgdReport,strFileName,"","","","");
 		}
 		 
 

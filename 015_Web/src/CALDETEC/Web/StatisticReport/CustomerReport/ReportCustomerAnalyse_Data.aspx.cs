@@ -411,7 +411,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			DataGrid[] dgds = new System.Web.UI.WebControls.DataGrid[nCount];
 			for(int i=0;i<nCount;i++)
 				dgds[i] = (DataGrid)lbldgd.FindControl("dgd"+i.ToString());
-			CALDETEC.Common.Configuration.ExportExcel.exportToExcel(this.Response,this.Server,dgds,sTitle,"","","","");
+			CALDETEC.Web.ExportExcel.exportToExcel(this.Response,this.Server,dgds,sTitle,"","","","");
 		}
 
 		//柱形图生成

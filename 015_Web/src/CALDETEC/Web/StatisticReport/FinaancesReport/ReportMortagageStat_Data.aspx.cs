@@ -187,7 +187,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 		private void ibtConcertToExcel_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			string sTitle=lblTitle.Text+"  "+lblDetail.Text.Replace("&nbsp;"," ");
-			CALDETEC.Web.Toolkit.ExportExcel.exportToExcel(this.Response,this.Server,dgdReport,sTitle,"","","","");
+			CALDETEC.Web.ExportExcel.exportToExcel(this.Response,this.Server,dgdReport,sTitle,"","","","");
 		}
 
         protected void dgdReport_ItemDataBound(object source, DataGridItemEventArgs e)

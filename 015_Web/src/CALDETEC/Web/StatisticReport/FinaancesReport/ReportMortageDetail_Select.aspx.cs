@@ -15,7 +15,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 	/// <summary>
 	/// ReportMortageDetail_Select 的摘要说明。
 	/// </summary>
-	public class ReportMortageDetail_Select : CALDETEC.Web.PublicPage.PageBase
+	public class ReportMortageDetail_Select : CALDETEC.Web.PageBase
 	{
 		protected TextBox txtCustomerName;
 		protected Label lblStartDate;

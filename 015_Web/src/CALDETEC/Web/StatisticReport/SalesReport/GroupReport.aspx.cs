@@ -16,7 +16,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 	/// <summary>
 	///	GroupReport 的摘要说明。
 	/// </summary>
-	public class GroupReport : CALDETEC.Web.InitWeb.PageBase
+	public class GroupReport : CALDETEC.Web.PageBase
 	{
 		protected System.Web.UI.WebControls.Table tblCustomReport;
 		protected System.Web.UI.HtmlControls.HtmlGenericControl DivSaleData;

@@ -1,0 +1,97 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+using CALDETEC.DataAccess;
+
+namespace CALDETEC.BusinessRules
+{
+	/// <summary>The rules of Action between the pages and the data layer.</summary>
+	public class ActionMng
+	{
+
+		public int nUpdateO2C(int nProjectID, int[] pnCustID, string sOperatorID, string sOperatorRole, OperatorDetail pobjOperatorDetail, int p6)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("pnCustID", pnCustID));
+			ps.Add(DbHelper.Param("sOperatorID", sOperatorID));
+			ps.Add(DbHelper.Param("sOperatorRole", sOperatorRole));
+			ps.AddRange(DbHelper.DetailParams(pobjOperatorDetail));
+			ps.Add(DbHelper.Param("p6", p6));
+			return DbHelper.ExecuteNonQuery("sp_Action_nUpdateO2C", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nDeleteO2C(int nCurProject, int p2, int p3, OperatorDetail pobjOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nCurProject", nCurProject));
+			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("p3", p3));
+			ps.AddRange(DbHelper.DetailParams(pobjOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_Action_nDeleteO2C", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateActionGroups(ActionGroupsDetail mDetail, OperatorDetail mOperator, string strCustlst, int[] arrActID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(mDetail));
+			ps.AddRange(DbHelper.DetailParams(mOperator));
+			ps.Add(DbHelper.Param("strCustlst", strCustlst));
+			ps.Add(DbHelper.Param("arrActID", arrActID));
+			return DbHelper.ExecuteNonQuery("sp_Action_nUpdateActionGroups", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nInerstActionGroups(ActionGroupsDetail mDetail, OperatorDetail mOperator, string strCustlst, int[] arrActID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(mDetail));
+			ps.AddRange(DbHelper.DetailParams(mOperator));
+			ps.Add(DbHelper.Param("strCustlst", strCustlst));
+			ps.Add(DbHelper.Param("arrActID", arrActID));
+			return DbHelper.ExecuteNonQuery("sp_Action_nInerstActionGroups", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateActionProcesses(ActionProcessesDetail infProc, OperatorDetail operator_info)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(infProc));
+			ps.AddRange(DbHelper.DetailParams(operator_info));
+			return DbHelper.ExecuteNonQuery("sp_Action_nUpdateActionProcesses", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nDeleteActionTemplates(int nDelRecordID, OperatorDetail myOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nDelRecordID", nDelRecordID));
+			ps.AddRange(DbHelper.DetailParams(myOperator));
+			return DbHelper.ExecuteNonQuery("sp_Action_nDeleteActionTemplates", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nInerstActionTemplates(ActionTemplatesDetail myDetail, OperatorDetail myOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(myDetail));
+			ps.AddRange(DbHelper.DetailParams(myOperator));
+			return DbHelper.ExecuteNonQuery("sp_Action_nInerstActionTemplates", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateActionTemplates(ActionTemplatesDetail myDetail, OperatorDetail myOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(myDetail));
+			ps.AddRange(DbHelper.DetailParams(myOperator));
+			return DbHelper.ExecuteNonQuery("sp_Action_nUpdateActionTemplates", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateActionGroups(ActionGroupsDetail infGroup, OperatorDetail operator_info)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(infGroup));
+			ps.AddRange(DbHelper.DetailParams(operator_info));
+			return DbHelper.ExecuteNonQuery("sp_Action_nUpdateActionGroups", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

@@ -1,0 +1,179 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+using CALDETEC.DataAccess;
+
+namespace CALDETEC.BusinessRules
+{
+	/// <summary>The rules of FinancialInterfaceSetting between the pages and the data layer.</summary>
+	public class FinancialInterfaceSettingMng
+	{
+
+		public int nInsertAccountsetAllot(AccountSetAllotDetail info, OperatorDetail opInfo)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(info));
+			ps.AddRange(DbHelper.DetailParams(opInfo));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nInsertAccountsetAllot", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateAccountsetAllot(AccountSetAllotDetail info, OperatorDetail opInfo)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(info));
+			ps.AddRange(DbHelper.DetailParams(opInfo));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nUpdateAccountsetAllot", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nDeleteAccountsetAllot(int nID, OperatorDetail opInfo)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nID", nID));
+			ps.AddRange(DbHelper.DetailParams(opInfo));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeleteAccountsetAllot", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nModifyAccountSetStatus(int p1, int nstatus, OperatorDetail opInfo)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("nstatus", nstatus));
+			ps.AddRange(DbHelper.DetailParams(opInfo));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nModifyAccountSetStatus", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public VerifyCodeDetail[] nProductVerifyCode(int SelectedItem, string VerificationCode, string VerificationName, int Product, OperatorDetail pOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("VerificationCode", VerificationCode));
+			ps.Add(DbHelper.Param("VerificationName", VerificationName));
+			ps.Add(DbHelper.Param("Product", Product));
+			ps.AddRange(DbHelper.DetailParams(pOperatorDetail));
+			return DbHelper.Select<VerifyCodeDetail>("sp_FinancialInterfaceSetting_nProductVerifyCode", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nInsertPayedM2A(PayedManner2AccSubjectDetail objPayedManner2AccSubjectDetail, OperatorDetail objOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(objPayedManner2AccSubjectDetail));
+			ps.AddRange(DbHelper.DetailParams(objOperator));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nInsertPayedM2A", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdatePayedM2A(PayedManner2AccSubjectDetail accSubjectsDetail, OperatorDetail operatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(accSubjectsDetail));
+			ps.AddRange(DbHelper.DetailParams(operatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nUpdatePayedM2A", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nDeletePayedM2A(int nID, OperatorDetail operatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nID", nID));
+			ps.AddRange(DbHelper.DetailParams(operatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeletePayedM2A", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nInsertFundT2A(FundType2AccSubjectDetail objFundType2AccSubjectDetail, OperatorDetail eOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(objFundType2AccSubjectDetail));
+			ps.AddRange(DbHelper.DetailParams(eOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nInsertFundT2A", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateFundT2A(FundType2AccSubjectDetail objFundType2AccSubjectDetail, OperatorDetail eOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(objFundType2AccSubjectDetail));
+			ps.AddRange(DbHelper.DetailParams(eOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nUpdateFundT2A", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nDeleteFundT2A(int nID, OperatorDetail eOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nID", nID));
+			ps.AddRange(DbHelper.DetailParams(eOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeleteFundT2A", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nInsertAccountSets(AccountSetsDetail theInfo, OperatorDetail oOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(theInfo));
+			ps.AddRange(DbHelper.DetailParams(oOperator));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nInsertAccountSets", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateAccountSets(AccountSetsDetail detail, OperatorDetail oOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(detail));
+			ps.AddRange(DbHelper.DetailParams(oOperator));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nUpdateAccountSets", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nDeleteAccountSets(int nID, OperatorDetail oOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nID", nID));
+			ps.AddRange(DbHelper.DetailParams(oOperator));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeleteAccountSets", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nInsertAccountantSubject(AccountantSubjectsDetail myInfo, OperatorDetail myHandlerInfo)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(myInfo));
+			ps.AddRange(DbHelper.DetailParams(myHandlerInfo));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nInsertAccountantSubject", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateAccountantSubject(AccountantSubjectsDetail myInfo, OperatorDetail myHandlerInfo)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(myInfo));
+			ps.AddRange(DbHelper.DetailParams(myHandlerInfo));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nUpdateAccountantSubject", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nDeleteAccountantSubject(int nInfoID, OperatorDetail myHandlerInfo)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nInfoID", nInfoID));
+			ps.AddRange(DbHelper.DetailParams(myHandlerInfo));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeleteAccountantSubject", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nInsertAccountantSubjectItems(AccountantSubjectItemsDetail objCurrAccountantSubjectItem, OperatorDetail objCurrLogin)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(objCurrAccountantSubjectItem));
+			ps.AddRange(DbHelper.DetailParams(objCurrLogin));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nInsertAccountantSubjectItems", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateAccountantSubjectItems(AccountantSubjectItemsDetail objCurrAccountantSubjectItem, OperatorDetail objCurrLogin)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(objCurrAccountantSubjectItem));
+			ps.AddRange(DbHelper.DetailParams(objCurrLogin));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nUpdateAccountantSubjectItems", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nDeleteAccountantSubjectItems(int nSubjectItemId, OperatorDetail objCurrLogin)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nSubjectItemId", nSubjectItemId));
+			ps.AddRange(DbHelper.DetailParams(objCurrLogin));
+			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeleteAccountantSubjectItems", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

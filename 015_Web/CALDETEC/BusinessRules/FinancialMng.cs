@@ -1,0 +1,181 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+using CALDETEC.DataAccess;
+
+namespace CALDETEC.BusinessRules
+{
+	/// <summary>The rules of Financial between the pages and the data layer.</summary>
+	public class FinancialMng
+	{
+
+		public long nMortgageOver(int ProcessID, OperatorDetail lo, MortgageOverDetail lm, HouseEventsDetail to, ProcessEntryDetail ped, int SelectedItem, string SelectedItem7, string CredenceNo, string sStatus)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ProcessID", ProcessID));
+			ps.AddRange(DbHelper.DetailParams(lo));
+			ps.AddRange(DbHelper.DetailParams(lm));
+			ps.AddRange(DbHelper.DetailParams(to));
+			ps.AddRange(DbHelper.DetailParams(ped));
+			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("SelectedItem7", SelectedItem7));
+			ps.Add(DbHelper.Param("CredenceNo", CredenceNo));
+			ps.Add(DbHelper.Param("sStatus", sStatus));
+			return DbHelper.Scalar<long>("sp_Financial_nMortgageOver", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public long nParkingMortgageOver(int ProcessID, OperatorDetail rcOperatorInfo, MortgageOverDetail infoMortgage)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ProcessID", ProcessID));
+			ps.AddRange(DbHelper.DetailParams(rcOperatorInfo));
+			ps.AddRange(DbHelper.DetailParams(infoMortgage));
+			return DbHelper.Scalar<long>("sp_Financial_nParkingMortgageOver", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nTransferPayment(TranferPaymentModeDetail tranferPaymentModeInfo, ReceiptsDetail[] r, string p3, OperatorDetail Operator)
+		{
+			int nResult = 0;
+			foreach (ReceiptsDetail item in r)
+			{
+				List<SqlParameter> ps = new List<SqlParameter>();
+				ps.AddRange(DbHelper.DetailParams(tranferPaymentModeInfo));
+				ps.Add(DbHelper.Param("p3", p3));
+				ps.AddRange(DbHelper.DetailParams(Operator));
+				ps.AddRange(DbHelper.DetailParams(item));
+				nResult += DbHelper.ExecuteNonQuery("sp_Financial_nTransferPayment", CommandType.StoredProcedure, ps.ToArray());
+			}
+			return nResult;
+		}
+
+		public int nModifyRecepitStatus(int nReceiptID, int p2, OperatorDetail rOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nReceiptID", nReceiptID));
+			ps.Add(DbHelper.Param("p2", p2));
+			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_Financial_nModifyRecepitStatus", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public long nBatchMortgageOver(MortgageOverDetail[] details, OperatorDetail odetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(odetail));
+			foreach (MortgageOverDetail item in details)
+				ps.AddRange(DbHelper.DetailParams(item));
+			return DbHelper.Scalar<long>("sp_Financial_nBatchMortgageOver", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nBackMoney(int nReceiptID, OperatorDetail rOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nReceiptID", nReceiptID));
+			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_Financial_nBackMoney", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nRentPaymentForProcess(ReceiptsDetail retReceipt, int ContractID, int ProcessID, object rOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(retReceipt));
+			ps.Add(DbHelper.Param("ContractID", ContractID));
+			ps.Add(DbHelper.Param("ProcessID", ProcessID));
+			ps.Add(DbHelper.Param("rOperatorDetail", rOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_Financial_nRentPaymentForProcess", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nPayment(ReceiptsDetail c, int ContractID, OperatorDetail rOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(c));
+			ps.Add(DbHelper.Param("ContractID", ContractID));
+			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_Financial_nPayment", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nPaymentForProcess(ReceiptsDetail c, int ContractID, int ProcessID, OperatorDetail rOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(c));
+			ps.Add(DbHelper.Param("ContractID", ContractID));
+			ps.Add(DbHelper.Param("ProcessID", ProcessID));
+			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_Financial_nPaymentForProcess", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nRentReceiptCancel(int ReceiptID, object rOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ReceiptID", ReceiptID));
+			ps.Add(DbHelper.Param("rOperatorDetail", rOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_Financial_nRentReceiptCancel", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nAdjustProcessPaymentByReceipt(int ReceiptID, OperatorDetail opr)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ReceiptID", ReceiptID));
+			ps.AddRange(DbHelper.DetailParams(opr));
+			return DbHelper.ExecuteNonQuery("sp_Financial_nAdjustProcessPaymentByReceipt", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nReceiptCancel(int ReceiptID, OperatorDetail rOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ReceiptID", ReceiptID));
+			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_Financial_nReceiptCancel", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nBackMoneyForLeft(int contractid, OperatorDetail ope)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("contractid", contractid));
+			ps.AddRange(DbHelper.DetailParams(ope));
+			return DbHelper.ExecuteNonQuery("sp_Financial_nBackMoneyForLeft", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nSplitPayment(int nReceiptID, decimal dlSplitAmount, string p3, OperatorDetail operatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nReceiptID", nReceiptID));
+			ps.Add(DbHelper.Param("dlSplitAmount", dlSplitAmount));
+			ps.Add(DbHelper.Param("p3", p3));
+			ps.AddRange(DbHelper.DetailParams(operatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_Financial_nSplitPayment", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int rSplitReceiptByPayment(PaymentsDetail p1)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(p1));
+			return DbHelper.ExecuteNonQuery("sp_Financial_rSplitReceiptByPayment", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nRentBackMoney(int nReceiptID, OperatorDetail rOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nReceiptID", nReceiptID));
+			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_Financial_nRentBackMoney", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nTransferPayment(TranferPaymentModeDetail TranferPaymentModeDetail, string p2, PaymentsDetail[] PaymentsDetail, OperatorDetail OperatorDetail)
+		{
+			int nResult = 0;
+			foreach (PaymentsDetail item in PaymentsDetail)
+			{
+				List<SqlParameter> ps = new List<SqlParameter>();
+				ps.AddRange(DbHelper.DetailParams(TranferPaymentModeDetail));
+				ps.Add(DbHelper.Param("p2", p2));
+				ps.AddRange(DbHelper.DetailParams(OperatorDetail));
+				ps.AddRange(DbHelper.DetailParams(item));
+				nResult += DbHelper.ExecuteNonQuery("sp_Financial_nTransferPayment", CommandType.StoredProcedure, ps.ToArray());
+			}
+			return nResult;
+		}
+	}
+}

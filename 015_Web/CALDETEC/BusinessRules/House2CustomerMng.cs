@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+using CALDETEC.DataAccess;
+
+namespace CALDETEC.BusinessRules
+{
+	/// <summary>The rules of House2Customer between the pages and the data layer.</summary>
+	public class House2CustomerMng
+	{
+
+		public int nInsertHouse2Customer(House2CustomerDetail rHouse2CustomerDetail, OperatorDetail rOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(rHouse2CustomerDetail));
+			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_House2Customer_nInsertHouse2Customer", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

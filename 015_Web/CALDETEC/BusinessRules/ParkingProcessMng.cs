@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+using CALDETEC.DataAccess;
+
+namespace CALDETEC.BusinessRules
+{
+	/// <summary>The rules of ParkingProcess between the pages and the data layer.</summary>
+	public class ParkingProcessMng
+	{
+
+		public int nSpecialParkingCancel(int nParkingID, int nParkingContractID, OperatorDetail DOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nParkingID", nParkingID));
+			ps.Add(DbHelper.Param("nParkingContractID", nParkingContractID));
+			ps.AddRange(DbHelper.DetailParams(DOperator));
+			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nSpecialParkingCancel", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nParkingBack(ParkingBacksDetail rParkingBackDetail, OperatorDetail rOperatorDetail, ParkingEventsDetail rParkingEventsDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(rParkingBackDetail));
+			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			ps.AddRange(DbHelper.DetailParams(rParkingEventsDetail));
+			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nParkingBack", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nParkingChangeHolder(ParkingRenamesDetail parkingRenameDetail, ParkingEventsDetail parkingEventsDetail, OperatorDetail opeDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(parkingRenameDetail));
+			ps.AddRange(DbHelper.DetailParams(parkingEventsDetail));
+			ps.AddRange(DbHelper.DetailParams(opeDetail));
+			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nParkingChangeHolder", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nParkingChangeDiscount(ParkingDiscountsDetail objParkingDiscountsDetail, ParkingEventsDetail objParkingEventsDetail, OperatorDetail objOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(objParkingDiscountsDetail));
+			ps.AddRange(DbHelper.DetailParams(objParkingEventsDetail));
+			ps.AddRange(DbHelper.DetailParams(objOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nParkingChangeDiscount", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public decimal nCreateParkingProcessTemplate(ProcessAmountDetail entryProcessAmount, int ret, object nJoinHouseContract, DateTime Today, decimal dlMortgagePercent)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(entryProcessAmount));
+			ps.Add(DbHelper.Param("ret", ret));
+			ps.Add(DbHelper.Param("nJoinHouseContract", nJoinHouseContract));
+			ps.Add(DbHelper.Param("Today", Today));
+			ps.Add(DbHelper.Param("dlMortgagePercent", dlMortgagePercent));
+			return DbHelper.Scalar<decimal>("sp_ParkingProcess_nCreateParkingProcessTemplate", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nAdjustParkingContractValid(int ParkingContractID, int p2, OperatorDetail objOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ParkingContractID", ParkingContractID));
+			ps.Add(DbHelper.Param("p2", p2));
+			ps.AddRange(DbHelper.DetailParams(objOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nAdjustParkingContractValid", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nParkingSubscribe(ParkingEventsDetail objParkingEventsDetail, OperatorDetail objOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(objParkingEventsDetail));
+			ps.AddRange(DbHelper.DetailParams(objOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nParkingSubscribe", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nParkingChange(ParkingChangesDetail entryParkingChang, ParkingEventsDetail entryHouseEvent, OperatorDetail entryOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(entryParkingChang));
+			ps.AddRange(DbHelper.DetailParams(entryHouseEvent));
+			ps.AddRange(DbHelper.DetailParams(entryOperator));
+			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nParkingChange", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public decimal nCreateParkingProcessTemplate(ProcessAmountDetail objProcessAmountDetail, int result, int NewContractID, DateTime Today, decimal dlRatio)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(objProcessAmountDetail));
+			ps.Add(DbHelper.Param("result", result));
+			ps.Add(DbHelper.Param("NewContractID", NewContractID));
+			ps.Add(DbHelper.Param("Today", Today));
+			ps.Add(DbHelper.Param("dlRatio", dlRatio));
+			return DbHelper.Scalar<decimal>("sp_ParkingProcess_nCreateParkingProcessTemplate", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

@@ -1,0 +1,65 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+using CALDETEC.DataAccess;
+
+namespace CALDETEC.BusinessRules
+{
+	/// <summary>The rules of PaymentTemplate between the pages and the data layer.</summary>
+	public class PaymentTemplateMng
+	{
+
+		public int nInsertPaymentTemplate(PaymentTemplateDetail md, OperatorDetail dt)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(md));
+			ps.AddRange(DbHelper.DetailParams(dt));
+			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nInsertPaymentTemplate", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdatePaymentTemplate(PaymentTemplateDetail md, OperatorDetail dt)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(md));
+			ps.AddRange(DbHelper.DetailParams(dt));
+			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nUpdatePaymentTemplate", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nDeletePaymentTemplate(int n, OperatorDetail dt)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("n", n));
+			ps.AddRange(DbHelper.DetailParams(dt));
+			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nDeletePaymentTemplate", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nInsertPaymentListTemplate(PaymentListTemplateDetail myPaymentListTemplate, int nBeforeItemID, OperatorDetail objOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(myPaymentListTemplate));
+			ps.Add(DbHelper.Param("nBeforeItemID", nBeforeItemID));
+			ps.AddRange(DbHelper.DetailParams(objOperator));
+			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nInsertPaymentListTemplate", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdatePaymentListTemplate(PaymentListTemplateDetail myPaymentListTemplate, int nBeforeItemID, OperatorDetail objOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(myPaymentListTemplate));
+			ps.Add(DbHelper.Param("nBeforeItemID", nBeforeItemID));
+			ps.AddRange(DbHelper.DetailParams(objOperator));
+			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nUpdatePaymentListTemplate", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nDeletePaymentListTemplate(int nTemplateItemID, OperatorDetail objOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nTemplateItemID", nTemplateItemID));
+			ps.AddRange(DbHelper.DetailParams(objOperator));
+			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nDeletePaymentListTemplate", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

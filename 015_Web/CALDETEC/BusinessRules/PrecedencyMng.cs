@@ -1,0 +1,38 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+using CALDETEC.DataAccess;
+
+namespace CALDETEC.BusinessRules
+{
+	/// <summary>The rules of Precedency between the pages and the data layer.</summary>
+	public class PrecedencyMng
+	{
+
+		public int nDisablePrecedency(int nPrecedencyID, object objOperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nPrecedencyID", nPrecedencyID));
+			ps.Add(DbHelper.Param("objOperatorDetail", objOperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_Precedency_nDisablePrecedency", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nCreatePrecedencySaleProcess(PrecedencyContractsDetail rPrecedencyContractsDetail, OperatorDetail rOperatorDetail, DateTime SalesTime)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(rPrecedencyContractsDetail));
+			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			ps.Add(DbHelper.Param("SalesTime", SalesTime));
+			return DbHelper.ExecuteNonQuery("sp_Precedency_nCreatePrecedencySaleProcess", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public PaymentsDetail[] GetPrecedencyPayments(int nContractID)
+		{
+			string sSql = DbHelper.BuildSelectBy("Precedency", "nPrecedencyID");
+			return DbHelper.Select<PaymentsDetail>(sSql, CommandType.Text, DbHelper.Param("nPrecedencyID", nContractID));
+		}
+	}
+}

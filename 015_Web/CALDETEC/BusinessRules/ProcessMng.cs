@@ -1,0 +1,173 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+using CALDETEC.DataAccess;
+
+namespace CALDETEC.BusinessRules
+{
+	/// <summary>The rules of Process between the pages and the data layer.</summary>
+	public class ProcessMng
+	{
+
+		public int nLockProduct(ProductLockDetail oDMO)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(oDMO));
+			return DbHelper.ExecuteNonQuery("sp_Process_nLockProduct", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUnLockProduct(ProductLockDetail DProductLock)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(DProductLock));
+			return DbHelper.ExecuteNonQuery("sp_Process_nUnLockProduct", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateSalesProcess(ProcessEntryDetail Process, OperatorDetail DOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(Process));
+			ps.AddRange(DbHelper.DetailParams(DOperator));
+			return DbHelper.ExecuteNonQuery("sp_Process_nUpdateSalesProcess", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nSpecialCancel(int nHouseID, int nContractID, OperatorDetail oDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nHouseID", nHouseID));
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			ps.AddRange(DbHelper.DetailParams(oDetail));
+			return DbHelper.ExecuteNonQuery("sp_Process_nSpecialCancel", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nLogoutSignContract(int ProcessID, OperatorDetail DOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ProcessID", ProcessID));
+			ps.AddRange(DbHelper.DetailParams(DOperator));
+			return DbHelper.ExecuteNonQuery("sp_Process_nLogoutSignContract", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public object dlComputeCompensatoryMoney(decimal SaleArea, decimal SaleUnitPrice, decimal dlMarginArea)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("SaleArea", SaleArea));
+			ps.Add(DbHelper.Param("SaleUnitPrice", SaleUnitPrice));
+			ps.Add(DbHelper.Param("dlMarginArea", dlMarginArea));
+			return DbHelper.ExecuteScalar("sp_Process_dlComputeCompensatoryMoney", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public DataTable dtAddModifyColumnForTable(DataTable dtbl)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("dtbl", dtbl));
+			return DbHelper.ExecuteTable("sp_Process_dtAddModifyColumnForTable", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nHouseBack(int nContractID, HouseEventsDetail rHouseEvents, OperatorDetail rOperationDetail, HouseBacksDetail rHouseBackDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			ps.AddRange(DbHelper.DetailParams(rHouseEvents));
+			ps.AddRange(DbHelper.DetailParams(rOperationDetail));
+			ps.AddRange(DbHelper.DetailParams(rHouseBackDetail));
+			return DbHelper.ExecuteNonQuery("sp_Process_nHouseBack", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nAreaMargins(AreaMarginsDetail newMyAreaMargin, OperatorDetail myOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(newMyAreaMargin));
+			ps.AddRange(DbHelper.DetailParams(myOperator));
+			return DbHelper.ExecuteNonQuery("sp_Process_nAreaMargins", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nSaveSaleProcesses(int ContractID, OperatorDetail tOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ContractID", ContractID));
+			ps.AddRange(DbHelper.DetailParams(tOperator));
+			return DbHelper.ExecuteNonQuery("sp_Process_nSaveSaleProcesses", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nAdjustContractValid(int ContractID, int p2, OperatorDetail tOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ContractID", ContractID));
+			ps.Add(DbHelper.Param("p2", p2));
+			ps.AddRange(DbHelper.DetailParams(tOperator));
+			return DbHelper.ExecuteNonQuery("sp_Process_nAdjustContractValid", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nHouseSale(HouseEventsDetail detail, OperatorDetail tOperator)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(detail));
+			ps.AddRange(DbHelper.DetailParams(tOperator));
+			return DbHelper.ExecuteNonQuery("sp_Process_nHouseSale", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public DataTable dtGetProcesses()
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			return DbHelper.ExecuteTable("sp_Process_dtGetProcesses", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nAdjustTemplateProcessFinishTime(int ProcessID, int nDays)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ProcessID", ProcessID));
+			ps.Add(DbHelper.Param("nDays", nDays));
+			return DbHelper.ExecuteNonQuery("sp_Process_nAdjustTemplateProcessFinishTime", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public decimal nCreateProcessTemplate(ProcessAmountDetail rProcessAmountDetail, int nContractID, DateTime Today, decimal nPercent)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(rProcessAmountDetail));
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			ps.Add(DbHelper.Param("Today", Today));
+			ps.Add(DbHelper.Param("nPercent", nPercent));
+			return DbHelper.Scalar<decimal>("sp_Process_nCreateProcessTemplate", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public decimal dlGetMortgageMony(ProcessAmountDetail rProcessAmountDetail, decimal nPercent)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(rProcessAmountDetail));
+			ps.Add(DbHelper.Param("nPercent", nPercent));
+			return DbHelper.Scalar<decimal>("sp_Process_dlGetMortgageMony", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nChangeHouseRename(HouseRenamesDetail vHouseRenames, int p2, OperatorDetail vOperator, HouseEventsDetail vHouseEvents)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(vHouseRenames));
+			ps.Add(DbHelper.Param("p2", p2));
+			ps.AddRange(DbHelper.DetailParams(vOperator));
+			ps.AddRange(DbHelper.DetailParams(vHouseEvents));
+			return DbHelper.ExecuteNonQuery("sp_Process_nChangeHouseRename", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nChangeHouseDiscount(HouseDiscountsDetail objHouseDiscount, OperatorDetail objOperator, HouseEventsDetail objEvent)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(objHouseDiscount));
+			ps.AddRange(DbHelper.DetailParams(objOperator));
+			ps.AddRange(DbHelper.DetailParams(objEvent));
+			return DbHelper.ExecuteNonQuery("sp_Process_nChangeHouseDiscount", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nHouseChange(HouseEventsDetail HouseEventDetail, HouseChangesDetail HouseChangeDetailF, OperatorDetail OperatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(HouseEventDetail));
+			ps.AddRange(DbHelper.DetailParams(HouseChangeDetailF));
+			ps.AddRange(DbHelper.DetailParams(OperatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_Process_nHouseChange", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

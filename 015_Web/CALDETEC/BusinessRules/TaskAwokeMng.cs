@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+using CALDETEC.DataAccess;
+
+namespace CALDETEC.BusinessRules
+{
+	/// <summary>The rules of TaskAwoke between the pages and the data layer.</summary>
+	public class TaskAwokeMng
+	{
+
+		public int nTaskAwokeSave(TaskAwokeDetail detail, OperatorDetail operatorDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(detail));
+			ps.AddRange(DbHelper.DetailParams(operatorDetail));
+			return DbHelper.ExecuteNonQuery("sp_TaskAwoke_nTaskAwokeSave", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

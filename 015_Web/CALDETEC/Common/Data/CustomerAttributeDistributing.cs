@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.Common.Data
+{
+	/// <summary>One row of CustomerAttributeDistributing: the columns its pages and layers read and set.</summary>
+	[Serializable]
+	public class CustomerAttributeDistributing
+	{
+		public object sAttributeName { get; set; }
+		public object sActionTypeName { get; set; }
+		public string dlJoinOdds { get; set; }
+		public int nAscendCustomer { get; set; }
+		public int nFixednessCustomer { get; set; }
+		public int nDescendCustomer { get; set; }
+		public int nAttributeID { get; set; }
+		public int nActionTypeID { get; set; }
+	}
+}

@@ -1,0 +1,16 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.Common.Data
+{
+	/// <summary>One row of CustomerDistributing: the columns its pages and layers read and set.</summary>
+	[Serializable]
+	public class CustomerDistributing
+	{
+		public string sOpportunityPhaseName { get; set; }
+		public int nCustomerNumber { get; set; }
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.Common.Data
+{
+	/// <summary>One row of CustomerIntent: the columns its pages and layers read and set.</summary>
+	[Serializable]
+	public class CustomerIntentDetail
+	{
+		public int nCustomerID { get; set; }
+		public int nHouseID { get; set; }
+		public string sPrecedenceLevel { get; set; }
+		public string sRemark { get; set; }
+		public string sSaleStatus { get; set; }
+		public string sHouseCode { get; set; }
+		public string sHouseType { get; set; }
+
+		public CustomerIntentDetail()
+		{
+		}
+	}
+}

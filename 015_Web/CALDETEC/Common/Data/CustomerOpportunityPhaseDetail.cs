@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.Common.Data
+{
+	/// <summary>One row of CustomerOpportunityPhase: the columns its pages and layers read and set.</summary>
+	[Serializable]
+	public class CustomerOpportunityPhaseDetail
+	{
+		public decimal dlSubjectiveRate { get; set; }
+		public int nOpportunityPhaseID { get; set; }
+		public int nCustomerID { get; set; }
+		public int nOperatorID { get; set; }
+		public DateTime dtUpdateDate { get; set; }
+		public string sOpportunityPhaseName { get; set; }
+		public string sFeedbackMind { get; set; }
+
+		public CustomerOpportunityPhaseDetail()
+		{
+		}
+	}
+}

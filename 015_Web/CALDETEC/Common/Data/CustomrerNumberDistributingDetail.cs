@@ -1,0 +1,21 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.Common.Data
+{
+	/// <summary>One row of CustomrerNumberDistributing: the columns its pages and layers read and set.</summary>
+	[Serializable]
+	public class CustomrerNumberDistributingDetail
+	{
+		public object sParamValue { get; set; }
+		public object nCustomerNumber { get; set; }
+		public int nParamValueID { get; set; }
+
+		public CustomrerNumberDistributingDetail()
+		{
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.Common.Data
+{
+	/// <summary>One row of HouseRentContractHouseExtends: the columns its pages and layers read and set.</summary>
+	[Serializable]
+	public class HouseRentContractHouseExtendsDetail
+	{
+		public int nHouseID { get; set; }
+
+		public HouseRentContractHouseExtendsDetail()
+		{
+		}
+	}
+}

@@ -1,0 +1,20 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.Common.Data
+{
+	/// <summary>One row of HouseRentPaymentMode: the columns its pages and layers read and set.</summary>
+	[Serializable]
+	public class HouseRentPaymentModeDetail
+	{
+		public string sPaymentModeName { get; set; }
+		public string sPaymentModeType { get; set; }
+
+		public HouseRentPaymentModeDetail()
+		{
+		}
+	}
+}

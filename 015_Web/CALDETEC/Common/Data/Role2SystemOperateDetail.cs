@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.Common.Data
+{
+	/// <summary>One row of Role2SystemOperate: the columns its pages and layers read and set.</summary>
+	[Serializable]
+	public class Role2SystemOperateDetail
+	{
+		public int nSystemOperateID { get; set; }
+
+		public Role2SystemOperateDetail()
+		{
+		}
+	}
+}

@@ -1,0 +1,18 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.Common.Data
+{
+	/// <summary>One row of RptHousePapers: the columns its pages and layers read and set.</summary>
+	[Serializable]
+	public class RptHousePapersDetail
+	{
+
+		public RptHousePapersDetail()
+		{
+		}
+	}
+}

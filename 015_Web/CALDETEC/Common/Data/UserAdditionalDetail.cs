@@ -1,0 +1,22 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.Common.Data
+{
+	/// <summary>One row of UserAdditional: the columns its pages and layers read and set.</summary>
+	[Serializable]
+	public class UserAdditionalDetail
+	{
+		public int nUserID { get; set; }
+		public object sName { get; set; }
+		public object nCustomerNumber { get; set; }
+		public object dlSuccessRatio { get; set; }
+
+		public UserAdditionalDetail()
+		{
+		}
+	}
+}

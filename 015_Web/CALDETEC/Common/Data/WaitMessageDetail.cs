@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.Common.Data
+{
+	/// <summary>One row of WaitMessage: the columns its pages and layers read and set.</summary>
+	[Serializable]
+	public class WaitMessageDetail
+	{
+		public int nCustomerID { get; set; }
+		public string sName { get; set; }
+		public string sMobile { get; set; }
+		public int nNoteType { get; set; }
+		public string sNoteContent { get; set; }
+		public int nUserID { get; set; }
+		public DateTime dtSendTime { get; set; }
+
+		public WaitMessageDetail()
+		{
+		}
+	}
+}

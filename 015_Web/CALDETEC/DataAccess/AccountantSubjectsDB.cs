@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes AccountantSubjects on SQL Server through DbHelper.</summary>
+	public class AccountantSubjectsDB
+	{
+
+		public AccountantSubjectsDetail[] GetAccountantSubjectsInfo(string[] sFiledsArray, string[] sConditionFieldArray, string[] sConditionArray)
+		{
+			string sSql = DbHelper.BuildSelect("AccountantSubjects", sFiledsArray, sConditionFieldArray, sConditionArray);
+			return DbHelper.Select<AccountantSubjectsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public AccountantSubjectsDetail GetAccountantSubjectsInfo(int p1)
+		{
+			string sSql = DbHelper.BuildSelectBy("AccountantSubjects", "nAccountantSubjectID");
+			return DbHelper.SelectOne<AccountantSubjectsDetail>(sSql, CommandType.Text, DbHelper.Param("nAccountantSubjectID", p1));
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes ActionGroups on SQL Server through DbHelper.</summary>
+	public class ActionGroupsDB
+	{
+
+		public ActionGroupsDetail[] rGetActionGroupByRole(int p1, int p2, int p3, int p4)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("p3", p3));
+			ps.Add(DbHelper.Param("p4", p4));
+			return DbHelper.Select<ActionGroupsDetail>("sp_ActionGroups_rGetActionGroupByRole", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ActionGroupsDetail GetActionGroupsInfo(int nGroupID)
+		{
+			string sSql = DbHelper.BuildSelectBy("ActionGroups", "nActionGroupID");
+			return DbHelper.SelectOne<ActionGroupsDetail>(sSql, CommandType.Text, DbHelper.Param("nActionGroupID", nGroupID));
+		}
+
+		public int nUpdateActionGroups(ActionGroupsDetail GroupDetail, string CustomerIDs)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(GroupDetail));
+			ps.Add(DbHelper.Param("CustomerIDs", CustomerIDs));
+			return DbHelper.ExecuteNonQuery("sp_ActionGroups_nUpdateActionGroups", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ActionGroupsDetail[] GetActionGroupsInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("ActionGroups", p1, p2, p3);
+			return DbHelper.Select<ActionGroupsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes AgencyPayment on SQL Server through DbHelper.</summary>
+	public class AgencyPaymentDB
+	{
+
+		public int nInsertAgencyPayment(AgencyPaymentDetail myObjectInfo)
+		{
+			string sSql = DbHelper.BuildInsert("AgencyPayment", myObjectInfo, "nAgencyPaymentID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(myObjectInfo, "nAgencyPaymentID"));
+		}
+
+		public AgencyPaymentDetail[] GetAgencyPaymentInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("AgencyPayment", p1, p2, p3);
+			return DbHelper.Select<AgencyPaymentDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

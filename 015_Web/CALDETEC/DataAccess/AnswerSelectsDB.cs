@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes AnswerSelects on SQL Server through DbHelper.</summary>
+	public class AnswerSelectsDB
+	{
+
+		public AnswerSelectsDetail[] GetAnswerSelectsInfo(string[] sAnswerFields, string[] sConditionAnswerNames, string[] sConditionAnswerValues)
+		{
+			string sSql = DbHelper.BuildSelect("AnswerSelects", sAnswerFields, sConditionAnswerNames, sConditionAnswerValues);
+			return DbHelper.Select<AnswerSelectsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes CertificateType on SQL Server through DbHelper.</summary>
+	public class CertificateTypeDB
+	{
+
+		public CertificateTypeDetail[] GetCertificateTypeInfo(string[] sColumns, string[] sFilterColName, string[] sFilterColValue)
+		{
+			string sSql = DbHelper.BuildSelect("CertificateType", sColumns, sFilterColName, sFilterColValue);
+			return DbHelper.Select<CertificateTypeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public CertificateTypeDetail GetCertificateTypeInfo(int p1)
+		{
+			string sSql = DbHelper.BuildSelectBy("CertificateType", "nCertificateTypeID");
+			return DbHelper.SelectOne<CertificateTypeDetail>(sSql, CommandType.Text, DbHelper.Param("nCertificateTypeID", p1));
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes CompetitorBuilding on SQL Server through DbHelper.</summary>
+	public class CompetitorBuildingDB
+	{
+
+		public CompetitorBuildingDetail GetCompetitorBuildingInfo(int iObjectID)
+		{
+			string sSql = DbHelper.BuildSelectBy("CompetitorBuilding", "nCompetitorBuildingID");
+			return DbHelper.SelectOne<CompetitorBuildingDetail>(sSql, CommandType.Text, DbHelper.Param("nCompetitorBuildingID", iObjectID));
+		}
+
+		public int nUpdateCompetitorBuilding(CompetitorBuildingDetail myCompetitorBuildingDetail)
+		{
+			string sSql = DbHelper.BuildUpdate("CompetitorBuilding", myCompetitorBuildingDetail, "nCompetitorBuildingID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(myCompetitorBuildingDetail));
+		}
+
+		public int nDeleteCompetitorBuilding(int intObjectID)
+		{
+			string sSql = DbHelper.BuildDelete("CompetitorBuilding", "nCompetitorBuildingID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nCompetitorBuildingID", intObjectID));
+		}
+
+		public int nInsertCompetitorBuilding(CompetitorBuildingDetail CompetitorBuildingInfo)
+		{
+			string sSql = DbHelper.BuildInsert("CompetitorBuilding", CompetitorBuildingInfo, "nCompetitorBuildingID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(CompetitorBuildingInfo, "nCompetitorBuildingID"));
+		}
+
+		public CompetitorBuildingDetail[] GetCompetitorBuildingInfo(string[] sFields, string[] sConditionName, string[] sConditionContent)
+		{
+			string sSql = DbHelper.BuildSelect("CompetitorBuilding", sFields, sConditionName, sConditionContent);
+			return DbHelper.Select<CompetitorBuildingDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes CustomerEvents on SQL Server through DbHelper.</summary>
+	public class CustomerEventsDB
+	{
+
+		public CustomerEventsDetail[] rGetMyCustomerDetail(int nUserID, DateTime StartDate, DateTime EndDate, int p4, int nProjectID, int nStatType)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nUserID", nUserID));
+			ps.Add(DbHelper.Param("StartDate", StartDate));
+			ps.Add(DbHelper.Param("EndDate", EndDate));
+			ps.Add(DbHelper.Param("p4", p4));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nStatType", nStatType));
+			return DbHelper.Select<CustomerEventsDetail>("sp_CustomerEvents_rGetMyCustomerDetail", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nInsertCustomerEvents(CustomerEventsDetail rCustomerEventsDetail)
+		{
+			string sSql = DbHelper.BuildInsert("CustomerEvents", rCustomerEventsDetail, "nCustomerEventID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(rCustomerEventsDetail, "nCustomerEventID"));
+		}
+
+		public CustomerEventsDetail[] GetCustomerEventsInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		{
+			string sSql = DbHelper.BuildSelect("CustomerEvents", sQueryContent, sParamName, sParamValue);
+			return DbHelper.Select<CustomerEventsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public CustomerEventsDetail GetCustomerEventsInfo(int nCustomerEventID)
+		{
+			string sSql = DbHelper.BuildSelectBy("CustomerEvents", "nCustomerEventID");
+			return DbHelper.SelectOne<CustomerEventsDetail>(sSql, CommandType.Text, DbHelper.Param("nCustomerEventID", nCustomerEventID));
+		}
+	}
+}

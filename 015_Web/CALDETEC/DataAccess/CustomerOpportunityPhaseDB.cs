@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes CustomerOpportunityPhase on SQL Server through DbHelper.</summary>
+	public class CustomerOpportunityPhaseDB
+	{
+
+		public CustomerDistributing[] rStatCustomerDistributing(int nProjectID, int p2)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("p2", p2));
+			return DbHelper.Select<CustomerDistributing>("sp_CustomerOpportunityPhase_rStatCustomerDistributing", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public CustomerOpportunityPhaseDetail[] GetCustomerOpportunityPhaseInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("CustomerOpportunityPhase", p1, p2, p3);
+			return DbHelper.Select<CustomerOpportunityPhaseDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public CustomerOpportunityPhaseDetail[] rStatCustomerChange(object nGroupID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nGroupID", nGroupID));
+			return DbHelper.Select<CustomerOpportunityPhaseDetail>("sp_CustomerOpportunityPhase_rStatCustomerChange", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public CustomerAttributeDistributing[] rStatAllCustomerAttribute(int nProjectID, string p2, string sActionTypeIDs)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("sActionTypeIDs", sActionTypeIDs));
+			return DbHelper.Select<CustomerAttributeDistributing>("sp_CustomerOpportunityPhase_rStatAllCustomerAttribute", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public CustomerAttributeDistributing[] rStatCustomerAttribute(int nGroupID, object sParameterValue, string p3)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nGroupID", nGroupID));
+			ps.Add(DbHelper.Param("sParameterValue", sParameterValue));
+			ps.Add(DbHelper.Param("p3", p3));
+			return DbHelper.Select<CustomerAttributeDistributing>("sp_CustomerOpportunityPhase_rStatCustomerAttribute", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

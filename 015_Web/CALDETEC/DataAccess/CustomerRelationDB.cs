@@ -1,0 +1,50 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes CustomerRelation on SQL Server through DbHelper.</summary>
+	public class CustomerRelationDB
+	{
+
+		public CustomerRelationDetail GetCustomerRelationInfo(int myRelationID)
+		{
+			string sSql = DbHelper.BuildSelectBy("CustomerRelation", "nCustomerRelationID");
+			return DbHelper.SelectOne<CustomerRelationDetail>(sSql, CommandType.Text, DbHelper.Param("nCustomerRelationID", myRelationID));
+		}
+
+		public int nInsertCustomerRelation(CustomerRelationDetail customerrelationinfo)
+		{
+			string sSql = DbHelper.BuildInsert("CustomerRelation", customerrelationinfo, "nCustomerRelationID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(customerrelationinfo, "nCustomerRelationID"));
+		}
+
+		public int nUpdateCustomerRelation(CustomerRelationDetail customerrelationinfo)
+		{
+			string sSql = DbHelper.BuildUpdate("CustomerRelation", customerrelationinfo, "nCustomerRelationID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(customerrelationinfo));
+		}
+
+		public int nDeleteCustomerRelation(int myRelationID)
+		{
+			string sSql = DbHelper.BuildDelete("CustomerRelation", "nCustomerRelationID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nCustomerRelationID", myRelationID));
+		}
+
+		public DataTable GetCustomerRelation(int myCustomerID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("myCustomerID", myCustomerID));
+			return DbHelper.ExecuteTable("sp_CustomerRelation_GetCustomerRelation", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public CustomerRelationDetail[] GetCustomerRelationInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		{
+			string sSql = DbHelper.BuildSelect("CustomerRelation", sQueryContent, sParamName, sParamValue);
+			return DbHelper.Select<CustomerRelationDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes DocumentType on SQL Server through DbHelper.</summary>
+	public class DocumentTypeDB
+	{
+
+		public DocumentTypeDetail[] GetDocumentTypeInfo(string[] ParameterName, string[] Field, string[] Operator)
+		{
+			string sSql = DbHelper.BuildSelect("DocumentType", ParameterName, Field, Operator);
+			return DbHelper.Select<DocumentTypeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public int nDeleteDocumentType(int p1)
+		{
+			string sSql = DbHelper.BuildDelete("DocumentType", "nDocumentTypeID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nDocumentTypeID", p1));
+		}
+
+		public int nInsertDocumentType(DocumentTypeDetail objDTDetail)
+		{
+			string sSql = DbHelper.BuildInsert("DocumentType", objDTDetail, "nDocumentTypeID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(objDTDetail, "nDocumentTypeID"));
+		}
+
+		public int nUpdateDocumentType(DocumentTypeDetail objDTDetail)
+		{
+			string sSql = DbHelper.BuildUpdate("DocumentType", objDTDetail, "nDocumentTypeID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(objDTDetail));
+		}
+
+		public DocumentTypeDetail GetDocumentTypeInfo(int p1)
+		{
+			string sSql = DbHelper.BuildSelectBy("DocumentType", "nDocumentTypeID");
+			return DbHelper.SelectOne<DocumentTypeDetail>(sSql, CommandType.Text, DbHelper.Param("nDocumentTypeID", p1));
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes FamilyStructure on SQL Server through DbHelper.</summary>
+	public class FamilyStructureDB
+	{
+
+		public FamilyStructureDetail[] GetFamilyStructureInfo(string[] FieldsName, string[] TablesName, string[] ConditionsInfo)
+		{
+			string sSql = DbHelper.BuildSelect("FamilyStructure", FieldsName, TablesName, ConditionsInfo);
+			return DbHelper.Select<FamilyStructureDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

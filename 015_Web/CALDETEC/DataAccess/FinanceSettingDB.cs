@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes FinanceSetting on SQL Server through DbHelper.</summary>
+	public class FinanceSettingDB
+	{
+
+		public FinanceSettingDetail[] GetFinanceSettingInfo(string[] saFields, string[] saTempRelationalOperator, string[] saTempLogicalOperator)
+		{
+			string sSql = DbHelper.BuildSelect("FinanceSetting", saFields, saTempRelationalOperator, saTempLogicalOperator);
+			return DbHelper.Select<FinanceSettingDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public int nUpdateFinanceSettingFomrulate(FinanceSettingDetail aFinanceSetting)
+		{
+			string sSql = DbHelper.BuildUpdate("FinanceSetting", aFinanceSetting, "nFinanceSettingID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(aFinanceSetting));
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes Fitments on SQL Server through DbHelper.</summary>
+	public class FitmentsDB
+	{
+
+		public FitmentsDetail GetFitmentsInfo(object nFitmentID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nFitmentID", nFitmentID));
+			return DbHelper.SelectOne<FitmentsDetail>("sp_Fitments_GetFitmentsInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nDeleteFitments(int id)
+		{
+			string sSql = DbHelper.BuildDelete("Fitments", "nFitmentID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nFitmentID", id));
+		}
+
+		public int nUpdateFitments(FitmentsDetail nFitmentsDetail)
+		{
+			string sSql = DbHelper.BuildUpdate("Fitments", nFitmentsDetail, "nFitmentID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(nFitmentsDetail));
+		}
+
+		public int nInsertFitments(FitmentsDetail nFitmentsDetail)
+		{
+			string sSql = DbHelper.BuildInsert("Fitments", nFitmentsDetail, "nFitmentID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(nFitmentsDetail, "nFitmentID"));
+		}
+
+		public FitmentsDetail[] GetFitmentsInfo(string[] FieldName, string[] WhereName, string[] WhereValue)
+		{
+			string sSql = DbHelper.BuildSelect("Fitments", FieldName, WhereName, WhereValue);
+			return DbHelper.Select<FitmentsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes FixPricePlanMaster on SQL Server through DbHelper.</summary>
+	public class FixPricePlanMasterDB
+	{
+
+		public FixPricePlanMasterDetail GetFixPricePlanMasterInfo(int nFixPricePlanID)
+		{
+			string sSql = DbHelper.BuildSelectBy("FixPricePlanMaster", "nFixPricePlanMasterID");
+			return DbHelper.SelectOne<FixPricePlanMasterDetail>(sSql, CommandType.Text, DbHelper.Param("nFixPricePlanMasterID", nFixPricePlanID));
+		}
+
+		public FixPricePlanMasterDetail[] GetFixPricePlanMasterInfo(string[] sFieldNameArray, string[] sConditionNameArray, string[] sConditionValueArray)
+		{
+			string sSql = DbHelper.BuildSelect("FixPricePlanMaster", sFieldNameArray, sConditionNameArray, sConditionValueArray);
+			return DbHelper.Select<FixPricePlanMasterDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes FundType2AccSubject on SQL Server through DbHelper.</summary>
+	public class FundType2AccSubjectDB
+	{
+
+		public FundType2AccSubjectDetail[] GetFundType2AccSubjectInfo(string[] strSelectFiles, string[] strWhereFields, string[] strWhereValues)
+		{
+			string sSql = DbHelper.BuildSelect("FundType2AccSubject", strSelectFiles, strWhereFields, strWhereValues);
+			return DbHelper.Select<FundType2AccSubjectDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public FundType2AccSubjectDetail GetFundType2AccSubjectInfo(int p1)
+		{
+			string sSql = DbHelper.BuildSelectBy("FundType2AccSubject", "nFundType2AccSubjectID");
+			return DbHelper.SelectOne<FundType2AccSubjectDetail>(sSql, CommandType.Text, DbHelper.Param("nFundType2AccSubjectID", p1));
+		}
+	}
+}

@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes FundType2SystemOperate on SQL Server through DbHelper.</summary>
+	public class FundType2SystemOperateDB
+	{
+
+		public DataTable rGetFundType2SystemOperate(int nCompanyID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nCompanyID", nCompanyID));
+			return DbHelper.ExecuteTable("sp_FundType2SystemOperate_rGetFundType2SystemOperate", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public FundType2SystemOperateDetail[] GetFundType2SystemOperateInfo(string[] arrType, string[] arrColumnName, string[] arrValue)
+		{
+			string sSql = DbHelper.BuildSelect("FundType2SystemOperate", arrType, arrColumnName, arrValue);
+			return DbHelper.Select<FundType2SystemOperateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public int nInsertFundType2SystemOperate(FundType2SystemOperateDetail objFundType2SystemOperate)
+		{
+			string sSql = DbHelper.BuildInsert("FundType2SystemOperate", objFundType2SystemOperate, "nFundType2SystemOperateID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(objFundType2SystemOperate, "nFundType2SystemOperateID"));
+		}
+
+		public int nUpdateFundType2SystemOperate(FundType2SystemOperateDetail objFundType2SystemOperateDetail)
+		{
+			string sSql = DbHelper.BuildUpdate("FundType2SystemOperate", objFundType2SystemOperateDetail, "nFundType2SystemOperateID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(objFundType2SystemOperateDetail));
+		}
+
+		public int nDeleteFundType2SystemOperate(int nID)
+		{
+			string sSql = DbHelper.BuildDelete("FundType2SystemOperate", "nFundType2SystemOperateID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nFundType2SystemOperateID", nID));
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes Guaranty on SQL Server through DbHelper.</summary>
+	public class GuarantyDB
+	{
+
+		public GuarantyDetail[] GetGuarantyInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("Guaranty", p1, p2, p3);
+			return DbHelper.Select<GuarantyDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public int nInsertGuaranty(GuarantyDetail loGuaranty)
+		{
+			string sSql = DbHelper.BuildInsert("Guaranty", loGuaranty, "nGuarantyID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(loGuaranty, "nGuarantyID"));
+		}
+
+		public int nUpdateGuaranty(GuarantyDetail loGuaranty)
+		{
+			string sSql = DbHelper.BuildUpdate("Guaranty", loGuaranty, "nGuarantyID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(loGuaranty));
+		}
+	}
+}

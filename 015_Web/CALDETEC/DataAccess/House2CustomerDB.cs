@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes House2Customer on SQL Server through DbHelper.</summary>
+	public class House2CustomerDB
+	{
+
+		public House2CustomerDetail[] GetHouse2CustomerInfo(string[] sFields, string[] sConditionFields, string[] sRelations)
+		{
+			string sSql = DbHelper.BuildSelect("House2Customer", sFields, sConditionFields, sRelations);
+			return DbHelper.Select<House2CustomerDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public int nCopyOldH2C(int ContractID, int NewContractID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ContractID", ContractID));
+			ps.Add(DbHelper.Param("NewContractID", NewContractID));
+			return DbHelper.ExecuteNonQuery("sp_House2Customer_nCopyOldH2C", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public House2CustomerDetail[] GetHouse2CustomerInfo(string strField, string strFieldName, string strWhere)
+		{
+			string sSql = DbHelper.BuildSelect("House2Customer", strField, strFieldName, strWhere);
+			return DbHelper.Select<House2CustomerDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

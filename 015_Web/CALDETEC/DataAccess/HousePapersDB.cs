@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes HousePapers on SQL Server through DbHelper.</summary>
+	public class HousePapersDB
+	{
+
+		public HousePapersDetail[] GetHousePapersInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("HousePapers", p1, p2, p3);
+			return DbHelper.Select<HousePapersDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public int nInsertHousePapers(HousePapersDetail HousePapersDetail)
+		{
+			string sSql = DbHelper.BuildInsert("HousePapers", HousePapersDetail, "nHousePaperID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(HousePapersDetail, "nHousePaperID"));
+		}
+
+		public int nUpdateHousePapers(HousePapersDetail HousePapersDetail)
+		{
+			string sSql = DbHelper.BuildUpdate("HousePapers", HousePapersDetail, "nHousePaperID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(HousePapersDetail));
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes HouseRentChangeRentEvent on SQL Server through DbHelper.</summary>
+	public class HouseRentChangeRentEventDB
+	{
+
+		public HouseRentChangeRentEventDetail[] GetHouseRentChangeRentEventInfo(string[] aFields, string[] aConditionNames, string[] aOperates)
+		{
+			string sSql = DbHelper.BuildSelect("HouseRentChangeRentEvent", aFields, aConditionNames, aOperates);
+			return DbHelper.Select<HouseRentChangeRentEventDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

@@ -1,0 +1,26 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes HouseRentExpense on SQL Server through DbHelper.</summary>
+	public class HouseRentExpenseDB
+	{
+
+		public DataTable dtGetRentExpenseByContractID(int nContractID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			return DbHelper.ExecuteTable("sp_HouseRentExpense_dtGetRentExpenseByContractID", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public HouseRentExpenseDetail[] GetHouseRentExpenseInfo(string[] Fields, string[] FieldKeyNames, string[] FieldKeyValues)
+		{
+			string sSql = DbHelper.BuildSelect("HouseRentExpense", Fields, FieldKeyNames, FieldKeyValues);
+			return DbHelper.Select<HouseRentExpenseDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

@@ -1,0 +1,92 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes Houses on SQL Server through DbHelper.</summary>
+	public class HousesDB
+	{
+
+		public int nModifyStatusByContract(int ContractID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ContractID", ContractID));
+			return DbHelper.ExecuteNonQuery("sp_Houses_nModifyStatusByContract", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public HousesDetail GetHousesInfo(int nHouseID)
+		{
+			string sSql = DbHelper.BuildSelectBy("Houses", "nHouseID");
+			return DbHelper.SelectOne<HousesDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseID", nHouseID));
+		}
+
+		public string sGetHouseName(int HouseID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("HouseID", HouseID));
+			return DbHelper.Scalar<string>("sp_Houses_sGetHouseName", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateHouses(HousesDetail myHouse)
+		{
+			string sSql = DbHelper.BuildUpdate("Houses", myHouse, "nHouseID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(myHouse));
+		}
+
+		public int nModifyHouseStatus(int HouseID, int p2)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("HouseID", HouseID));
+			ps.Add(DbHelper.Param("p2", p2));
+			return DbHelper.ExecuteNonQuery("sp_Houses_nModifyHouseStatus", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nGetHouseSaleStatus(int HouseID, int nSessionUserId, int nSessionRoleId)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("HouseID", HouseID));
+			ps.Add(DbHelper.Param("nSessionUserId", nSessionUserId));
+			ps.Add(DbHelper.Param("nSessionRoleId", nSessionRoleId));
+			return DbHelper.Scalar<int>("sp_Houses_nGetHouseSaleStatus", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nHouseCheck(int nBuildingID, int p2)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nBuildingID", nBuildingID));
+			ps.Add(DbHelper.Param("p2", p2));
+			return DbHelper.ExecuteNonQuery("sp_Houses_nHouseCheck", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nAutoCreateHouse(BuildingPropertyDetail bpdetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(bpdetail));
+			return DbHelper.ExecuteNonQuery("sp_Houses_nAutoCreateHouse", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public HousesDetail[] GetHousesInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("Houses", p1, p2, p3);
+			return DbHelper.Select<HousesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public HousesDetail[] GetHousesInfo(string[] saHouseFields, string[] saHouseFieldValues, string[] saHouseFieldValueEnd)
+		{
+			string sSql = DbHelper.BuildSelect("Houses", saHouseFields, saHouseFieldValues, saHouseFieldValueEnd);
+			return DbHelper.Select<HousesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public HousesDetail[] GetHousesInfo(int nBuildingID, int nFloorNo, int nUnitID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nBuildingID", nBuildingID));
+			ps.Add(DbHelper.Param("nFloorNo", nFloorNo));
+			ps.Add(DbHelper.Param("nUnitID", nUnitID));
+			return DbHelper.Select<HousesDetail>("sp_Houses_GetHousesInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

@@ -1,0 +1,31 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes Modules on SQL Server through DbHelper.</summary>
+	public class ModulesDB
+	{
+
+		public ModulesDetail GetModulesInfo(int nModuleID)
+		{
+			string sSql = DbHelper.BuildSelectBy("Modules", "nModuleID");
+			return DbHelper.SelectOne<ModulesDetail>(sSql, CommandType.Text, DbHelper.Param("nModuleID", nModuleID));
+		}
+
+		public int nUpdateModules(ModulesDetail myModulesDetail)
+		{
+			string sSql = DbHelper.BuildUpdate("Modules", myModulesDetail, "nModuleID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(myModulesDetail));
+		}
+
+		public ModulesDetail[] GetModulesInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("Modules", p1, p2, p3);
+			return DbHelper.Select<ModulesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes Operator2Customer on SQL Server through DbHelper.</summary>
+	public class Operator2CustomerDB
+	{
+
+		public Operator2CustomerDetail[] GetOperator2CustomerInfo(string[] sColumns, string[] sqlwhere, string[] sqlCond)
+		{
+			string sSql = DbHelper.BuildSelect("Operator2Customer", sColumns, sqlwhere, sqlCond);
+			return DbHelper.Select<Operator2CustomerDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes ParkingBacks on SQL Server through DbHelper.</summary>
+	public class ParkingBacksDB
+	{
+
+		public ParkingBacksDetail GetParkingBacksInfo(int nParkingEventID)
+		{
+			string sSql = DbHelper.BuildSelectBy("ParkingBacks", "nParkingBackID");
+			return DbHelper.SelectOne<ParkingBacksDetail>(sSql, CommandType.Text, DbHelper.Param("nParkingBackID", nParkingEventID));
+		}
+	}
+}

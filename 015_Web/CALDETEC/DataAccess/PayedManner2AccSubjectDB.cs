@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes PayedManner2AccSubject on SQL Server through DbHelper.</summary>
+	public class PayedManner2AccSubjectDB
+	{
+
+		public PayedManner2AccSubjectDetail[] GetPayedManner2AccSubjectInfo(string[] sFiledsArray, string[] sConditionFieldArray, string[] sConditionArray)
+		{
+			string sSql = DbHelper.BuildSelect("PayedManner2AccSubject", sFiledsArray, sConditionFieldArray, sConditionArray);
+			return DbHelper.Select<PayedManner2AccSubjectDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public PayedManner2AccSubjectDetail GetPayedManner2AccSubjectInfo(int p1)
+		{
+			string sSql = DbHelper.BuildSelectBy("PayedManner2AccSubject", "nPayedManner2AccSubjectID");
+			return DbHelper.SelectOne<PayedManner2AccSubjectDetail>(sSql, CommandType.Text, DbHelper.Param("nPayedManner2AccSubjectID", p1));
+		}
+	}
+}

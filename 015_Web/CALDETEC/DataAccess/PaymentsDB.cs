@@ -1,0 +1,51 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes Payments on SQL Server through DbHelper.</summary>
+	public class PaymentsDB
+	{
+
+		public PaymentsDetail[] GetPaymentsInfo(string[] sFields, string[] sFu, string[] sValue)
+		{
+			string sSql = DbHelper.BuildSelect("Payments", sFields, sFu, sValue);
+			return DbHelper.Select<PaymentsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public int nUpdatePayments(PaymentsDetail paymentsDetailInfo)
+		{
+			string sSql = DbHelper.BuildUpdate("Payments", paymentsDetailInfo, "nPaymentID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(paymentsDetailInfo));
+		}
+
+		public PaymentsDetail[] rGetPaymentsInfo(ProductBaseDetail productBaseDetail, int nPayedMannerID, string sRecApproveStatus, string sProductType, int nAuditStatus, string sCustomerName, DateTime p7, DateTime p8)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(productBaseDetail));
+			ps.Add(DbHelper.Param("nPayedMannerID", nPayedMannerID));
+			ps.Add(DbHelper.Param("sRecApproveStatus", sRecApproveStatus));
+			ps.Add(DbHelper.Param("sProductType", sProductType));
+			ps.Add(DbHelper.Param("nAuditStatus", nAuditStatus));
+			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
+			ps.Add(DbHelper.Param("p7", p7));
+			ps.Add(DbHelper.Param("p8", p8));
+			return DbHelper.Select<PaymentsDetail>("sp_Payments_rGetPaymentsInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public PaymentsDetail[] GetPaymentsInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("Payments", p1, p2, p3);
+			return DbHelper.Select<PaymentsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public PaymentsDetail GetPaymentsInfo(int nPaymentID)
+		{
+			string sSql = DbHelper.BuildSelectBy("Payments", "nPaymentID");
+			return DbHelper.SelectOne<PaymentsDetail>(sSql, CommandType.Text, DbHelper.Param("nPaymentID", nPaymentID));
+		}
+	}
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes PrecedencyContracts on SQL Server through DbHelper.</summary>
+	public class PrecedencyContractsDB
+	{
+
+		public PrecedencyContractsDetail[] rGetPrecedencyContractInfo(PrecedencyBaseDetail rPrecedencyBase)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(rPrecedencyBase));
+			return DbHelper.Select<PrecedencyContractsDetail>("sp_PrecedencyContracts_rGetPrecedencyContractInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public PrecedencyContractsDetail GetPrecedencyContractsInfo(int PrecedencyID)
+		{
+			string sSql = DbHelper.BuildSelectBy("PrecedencyContracts", "nPrecedencyContractID");
+			return DbHelper.SelectOne<PrecedencyContractsDetail>(sSql, CommandType.Text, DbHelper.Param("nPrecedencyContractID", PrecedencyID));
+		}
+
+		public int nUpdatePrecedencyContracts(PrecedencyContractsDetail PrecedencyContractsDetail)
+		{
+			string sSql = DbHelper.BuildUpdate("PrecedencyContracts", PrecedencyContractsDetail, "nPrecedencyContractID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(PrecedencyContractsDetail));
+		}
+
+		public PrecedencyContractsDetail[] GetPrecedencyContractsInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("PrecedencyContracts", p1, p2, p3);
+			return DbHelper.Select<PrecedencyContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public PrecedencyContractsDetail[] GetPrecedencyContractsInfo(string[] fieldsName, string[] tcollist, string[] paralist)
+		{
+			string sSql = DbHelper.BuildSelect("PrecedencyContracts", fieldsName, tcollist, paralist);
+			return DbHelper.Select<PrecedencyContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public PrecedencyContractsDetail[] rGetPrecedencyContractInfo(ProductBaseDetail objListProductBaseDetail, int i)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(objListProductBaseDetail));
+			ps.Add(DbHelper.Param("i", i));
+			return DbHelper.Select<PrecedencyContractsDetail>("sp_PrecedencyContracts_rGetPrecedencyContractInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

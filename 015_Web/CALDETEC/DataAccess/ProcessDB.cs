@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes Process on SQL Server through DbHelper.</summary>
+	public class ProcessDB
+	{
+
+		public MySaleDetail[] rStatMySale(int nProjectID, int nUserID, DateTime dtBegin, DateTime dtEnd, int nStatType, int nStatObjectType)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nUserID", nUserID));
+			ps.Add(DbHelper.Param("dtBegin", dtBegin));
+			ps.Add(DbHelper.Param("dtEnd", dtEnd));
+			ps.Add(DbHelper.Param("nStatType", nStatType));
+			ps.Add(DbHelper.Param("nStatObjectType", nStatObjectType));
+			return DbHelper.Select<MySaleDetail>("sp_Process_rStatMySale", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ProcessEntryDetail GetSaleProcessesInfo(int ProcessID)
+		{
+			string sSql = DbHelper.BuildSelectBy("Process", "nProcessID");
+			return DbHelper.SelectOne<ProcessEntryDetail>(sSql, CommandType.Text, DbHelper.Param("nProcessID", ProcessID));
+		}
+
+		public ProcessTaskDetail[] rGetProcessTask(int nUserID, int nProjectID, int nMyNextTaskType, DateTime dtBegin, DateTime dtEnd)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nUserID", nUserID));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nMyNextTaskType", nMyNextTaskType));
+			ps.Add(DbHelper.Param("dtBegin", dtBegin));
+			ps.Add(DbHelper.Param("dtEnd", dtEnd));
+			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetProcessTask", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public DataTable dtGetSignContractToUserCount(int p1)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("p1", p1));
+			return DbHelper.ExecuteTable("sp_Process_dtGetSignContractToUserCount", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nInsertSaleProcesses(ProcessEntryDetail rdProcess)
+		{
+			string sSql = DbHelper.BuildInsert("Process", rdProcess, "nProcessID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(rdProcess, "nProcessID"));
+		}
+
+		public int nUpdateSaleProcesses(ProcessEntryDetail rdProcess)
+		{
+			string sSql = DbHelper.BuildUpdate("Process", rdProcess, "nProcessID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(rdProcess));
+		}
+
+		public int nDeleteSaleProcesses(int nSaleProcessID)
+		{
+			string sSql = DbHelper.BuildDelete("Process", "nProcessID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nProcessID", nSaleProcessID));
+		}
+
+		public DataTable dtGetProcessByContractID(int nContractID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			return DbHelper.ExecuteTable("sp_Process_dtGetProcessByContractID", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public TodayTaskDetail[] rGetTodayTask(ProductBaseDetail Product, string stype, string CustomerName, DateTime dt, int SelectedItem, string UserID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(Product));
+			ps.Add(DbHelper.Param("stype", stype));
+			ps.Add(DbHelper.Param("CustomerName", CustomerName));
+			ps.Add(DbHelper.Param("dt", dt));
+			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("UserID", UserID));
+			return DbHelper.Select<TodayTaskDetail>("sp_Process_rGetTodayTask", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nOutputSaleProcess(int nContractID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			return DbHelper.ExecuteNonQuery("sp_Process_nOutputSaleProcess", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nBackProcess(int ContractID, int p2)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ContractID", ContractID));
+			ps.Add(DbHelper.Param("p2", p2));
+			return DbHelper.ExecuteNonQuery("sp_Process_nBackProcess", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public DataTable GetPrepareSellRegisterHouseInfo(ProductBaseDetail i_detail, int nFinishFlag, int nHouseType, string sCustomerName, decimal dlSaleArea)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(i_detail));
+			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
+			ps.Add(DbHelper.Param("nHouseType", nHouseType));
+			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
+			ps.Add(DbHelper.Param("dlSaleArea", dlSaleArea));
+			return DbHelper.ExecuteTable("sp_Process_GetPrepareSellRegisterHouseInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ProcessEntryDetail[] GetParkingProcessInfo(int nContractID)
+		{
+			string sSql = DbHelper.BuildSelectBy("Process", "nProcessID");
+			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, DbHelper.Param("nProcessID", nContractID));
+		}
+
+		public DataTable GetCreateAgencyPaymentHouseInfo(ProductBaseDetail Product, int nFinishFlag, int nHouseTypeID, string CustomerName, decimal SaleArea, int SelectedItem)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(Product));
+			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
+			ps.Add(DbHelper.Param("nHouseTypeID", nHouseTypeID));
+			ps.Add(DbHelper.Param("CustomerName", CustomerName));
+			ps.Add(DbHelper.Param("SaleArea", SaleArea));
+			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			return DbHelper.ExecuteTable("sp_Process_GetCreateAgencyPaymentHouseInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ProcessTaskDetail[] rGetJoinInform(ProductBaseDetail objFilter, int nCondition, string strName)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(objFilter));
+			ps.Add(DbHelper.Param("nCondition", nCondition));
+			ps.Add(DbHelper.Param("strName", strName));
+			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetJoinInform", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ProcessTaskDetail[] rGetJoin(ProductBaseDetail objFilter, int nCondition, string strName)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(objFilter));
+			ps.Add(DbHelper.Param("nCondition", nCondition));
+			ps.Add(DbHelper.Param("strName", strName));
+			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetJoin", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public AreaCompensateDetail[] rGetAreaCompensateInfo(ProductBaseDetail myProductBaseDetail, int nFinishFlag, int nHouseTypeID, string sCustomerName, decimal dlSaleArea)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(myProductBaseDetail));
+			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
+			ps.Add(DbHelper.Param("nHouseTypeID", nHouseTypeID));
+			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
+			ps.Add(DbHelper.Param("dlSaleArea", dlSaleArea));
+			return DbHelper.Select<AreaCompensateDetail>("sp_Process_rGetAreaCompensateInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ProcessTaskDetail[] rGetBatchPrint(ProductBaseDetail prdBase, int optCurrent, int intCondt, string Name)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(prdBase));
+			ps.Add(DbHelper.Param("optCurrent", optCurrent));
+			ps.Add(DbHelper.Param("intCondt", intCondt));
+			ps.Add(DbHelper.Param("Name", Name));
+			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetBatchPrint", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public DataTable GetAgencyPaymentHouseInfo(ProductBaseDetail myProduct, int iFinishFlag, int iHouseTypeID, string sCustomerName, decimal decBuildArea, int SelectedItem)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(myProduct));
+			ps.Add(DbHelper.Param("iFinishFlag", iFinishFlag));
+			ps.Add(DbHelper.Param("iHouseTypeID", iHouseTypeID));
+			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
+			ps.Add(DbHelper.Param("decBuildArea", decBuildArea));
+			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			return DbHelper.ExecuteTable("sp_Process_GetAgencyPaymentHouseInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public decimal GetLateFeeToPayToContractID(int nContractID, int nProductType)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			ps.Add(DbHelper.Param("nProductType", nProductType));
+			return DbHelper.Scalar<decimal>("sp_Process_GetLateFeeToPayToContractID", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nAdjustProcessPayment(int nContractID, int nProductType)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			ps.Add(DbHelper.Param("nProductType", nProductType));
+			return DbHelper.ExecuteNonQuery("sp_Process_nAdjustProcessPayment", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ProcessEntryDetail[] rGetAmountProcessEntryInfo(int nContractID, int p2)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			ps.Add(DbHelper.Param("p2", p2));
+			return DbHelper.Select<ProcessEntryDetail>("sp_Process_rGetAmountProcessEntryInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ProcessEntryDetail[] rGetSpecialHandlingCharge(int nContractID, int p2)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			ps.Add(DbHelper.Param("p2", p2));
+			return DbHelper.Select<ProcessEntryDetail>("sp_Process_rGetSpecialHandlingCharge", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ProcessEntryDetail[] GetSaleProcessesInfo(string[] strFields, string[] strConditions, string[] strLogics)
+		{
+			string sSql = DbHelper.BuildSelect("Process", strFields, strConditions, strLogics);
+			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public ProcessEntryDetail[] GetSaleProcessesInfo(string[] field, string p2, string p3)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("field", field));
+			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("p3", p3));
+			return DbHelper.Select<ProcessEntryDetail>("sp_Process_GetSaleProcessesInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ProcessTaskDetail[] rGetProcessTask(int nUserID, int nProjectID, int nNumber, int nRoleID, DateTime dtBeginDataTime, DateTime dtEndDataTime)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nUserID", nUserID));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nNumber", nNumber));
+			ps.Add(DbHelper.Param("nRoleID", nRoleID));
+			ps.Add(DbHelper.Param("dtBeginDataTime", dtBeginDataTime));
+			ps.Add(DbHelper.Param("dtEndDataTime", dtEndDataTime));
+			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetProcessTask", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ProcessEntryDetail[] GetSaleProcessesInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("Process", p1, p2, p3);
+			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public DataTable GetGuarantyHouseInfo(ProductBaseDetail pProductBaseDetail, int nFinishFlag, int nHouseTypeID, string sCustomerName, decimal dlSaleArea, int nMortagageBankID, int nPaymentTypeID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(pProductBaseDetail));
+			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
+			ps.Add(DbHelper.Param("nHouseTypeID", nHouseTypeID));
+			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
+			ps.Add(DbHelper.Param("dlSaleArea", dlSaleArea));
+			ps.Add(DbHelper.Param("nMortagageBankID", nMortagageBankID));
+			ps.Add(DbHelper.Param("nPaymentTypeID", nPaymentTypeID));
+			return DbHelper.ExecuteTable("sp_Process_GetGuarantyHouseInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

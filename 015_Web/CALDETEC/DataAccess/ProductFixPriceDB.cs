@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes ProductFixPrice on SQL Server through DbHelper.</summary>
+	public class ProductFixPriceDB
+	{
+
+		public int nGetThisTimesProductCount(ProductBaseDetail PBDetail, int nFixPricePlanID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(PBDetail));
+			ps.Add(DbHelper.Param("nFixPricePlanID", nFixPricePlanID));
+			return DbHelper.Scalar<int>("sp_ProductFixPrice_nGetThisTimesProductCount", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public decimal dlGetThisTimesProductArea(ProductBaseDetail PBDetail, int nFixPricePlanID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(PBDetail));
+			ps.Add(DbHelper.Param("nFixPricePlanID", nFixPricePlanID));
+			return DbHelper.Scalar<decimal>("sp_ProductFixPrice_dlGetThisTimesProductArea", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public decimal dlForecastSaleAmount(ProductBaseDetail PBDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(PBDetail));
+			return DbHelper.Scalar<decimal>("sp_ProductFixPrice_dlForecastSaleAmount", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public HouseFixPriceDetail[] rGetHouseFixPrice(ProductBaseDetail pbd)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(pbd));
+			return DbHelper.Select<HouseFixPriceDetail>("sp_ProductFixPrice_rGetHouseFixPrice", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public FixPriceTrialDetail[] GetFixPriceTrialInfo(string[] CellName, string[] FilterField, string[] Condition)
+		{
+			string sSql = DbHelper.BuildSelect("ProductFixPrice", CellName, FilterField, Condition);
+			return DbHelper.Select<FixPriceTrialDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public FixPriceFactorGroupDetail[] rGetFactorGroup(int vnProjectID)
+		{
+			string sSql = DbHelper.BuildSelectBy("ProductFixPrice", "nProductFixPriceID");
+			return DbHelper.Select<FixPriceFactorGroupDetail>(sSql, CommandType.Text, DbHelper.Param("nProductFixPriceID", vnProjectID));
+		}
+
+		public HousePriceStatDetail[] rStatHousePrice(ProductBaseDetail PBDetail, int nStartType, int nFixPricePlanID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(PBDetail));
+			ps.Add(DbHelper.Param("nStartType", nStartType));
+			ps.Add(DbHelper.Param("nFixPricePlanID", nFixPricePlanID));
+			return DbHelper.Select<HousePriceStatDetail>("sp_ProductFixPrice_rStatHousePrice", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ProductFixPriceBaseDetail[] rGetProductFixPriceBaseInfo(ProductBaseDetail PBDetail)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.AddRange(DbHelper.DetailParams(PBDetail));
+			return DbHelper.Select<ProductFixPriceBaseDetail>("sp_ProductFixPrice_rGetProductFixPriceBaseInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

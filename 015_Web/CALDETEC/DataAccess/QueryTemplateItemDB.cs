@@ -1,0 +1,27 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes QueryTemplateItem on SQL Server through DbHelper.</summary>
+	public class QueryTemplateItemDB
+	{
+
+		public int[] GetTemplateValueIDArray(int nTemplateID, string p2)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nTemplateID", nTemplateID));
+			ps.Add(DbHelper.Param("p2", p2));
+			return DbHelper.Column<int>("sp_QueryTemplateItem_GetTemplateValueIDArray", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public CustomerLikesDetail GetTemplateStructure(int nTemplateID)
+		{
+			string sSql = DbHelper.BuildSelectBy("QueryTemplateItem", "nQueryTemplateItemID");
+			return DbHelper.SelectOne<CustomerLikesDetail>(sSql, CommandType.Text, DbHelper.Param("nQueryTemplateItemID", nTemplateID));
+		}
+	}
+}

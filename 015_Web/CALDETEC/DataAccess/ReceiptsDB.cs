@@ -1,0 +1,77 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes Receipts on SQL Server through DbHelper.</summary>
+	public class ReceiptsDB
+	{
+
+		public ReceiptsDetail GetReceiptsInfo(int nReceiptId)
+		{
+			string sSql = DbHelper.BuildSelectBy("Receipts", "nReceiptID");
+			return DbHelper.SelectOne<ReceiptsDetail>(sSql, CommandType.Text, DbHelper.Param("nReceiptID", nReceiptId));
+		}
+
+		public int nUpdateReceipts(ReceiptsDetail receiptdetail)
+		{
+			string sSql = DbHelper.BuildUpdate("Receipts", receiptdetail, "nReceiptID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(receiptdetail));
+		}
+
+		public string GetReceiptCode(int nBookID, ref string sEndReceiptCode, string sPrefix)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nBookID", nBookID));
+			SqlParameter psEndReceiptCode = DbHelper.Param("sEndReceiptCode", sEndReceiptCode);
+			psEndReceiptCode.Direction = ParameterDirection.InputOutput;
+			ps.Add(psEndReceiptCode);
+			ps.Add(DbHelper.Param("sPrefix", sPrefix));
+			string result = DbHelper.Scalar<string>("sp_Receipts_GetReceiptCode", CommandType.StoredProcedure, ps.ToArray());
+			sEndReceiptCode = (string)DbHelper.ConvertTo(psEndReceiptCode.Value, typeof(string));
+			return result;
+		}
+
+		public ReceiptsDetail[] rGetReceiptsByContract(int nContractID, int nProductType, int p3, int p4)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			ps.Add(DbHelper.Param("nProductType", nProductType));
+			ps.Add(DbHelper.Param("p3", p3));
+			ps.Add(DbHelper.Param("p4", p4));
+			return DbHelper.Select<ReceiptsDetail>("sp_Receipts_rGetReceiptsByContract", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nModifyStatus(int p1, int rRechargeInvoicesed)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("rRechargeInvoicesed", rRechargeInvoicesed));
+			return DbHelper.ExecuteNonQuery("sp_Receipts_nModifyStatus", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ReceiptsDetail[] GetReceiptsInfo(string[] arrFiled, string[] arrCondiFiled, string[] arrCondiWhere)
+		{
+			string sSql = DbHelper.BuildSelect("Receipts", arrFiled, arrCondiFiled, arrCondiWhere);
+			return DbHelper.Select<ReceiptsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public ReceiptsDetail[] rGetReceiptsByContract(int nContractID, int nProductType, int nReceiptStatus)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			ps.Add(DbHelper.Param("nProductType", nProductType));
+			ps.Add(DbHelper.Param("nReceiptStatus", nReceiptStatus));
+			return DbHelper.Select<ReceiptsDetail>("sp_Receipts_rGetReceiptsByContract", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public ReceiptsDetail[] GetReceiptsInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("Receipts", p1, p2, p3);
+			return DbHelper.Select<ReceiptsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes ResidencePaper on SQL Server through DbHelper.</summary>
+	public class ResidencePaperDB
+	{
+
+		public ResidencePaperDetail[] GetResidencePaperInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("ResidencePaper", p1, p2, p3);
+			return DbHelper.Select<ResidencePaperDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public int nDeleteResidencePaper(int nResidentID)
+		{
+			string sSql = DbHelper.BuildDelete("ResidencePaper", "nResidencePaperID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nResidencePaperID", nResidentID));
+		}
+
+		public int nUpdateResidencePaper(ResidencePaperDetail myResidencePaperDetail)
+		{
+			string sSql = DbHelper.BuildUpdate("ResidencePaper", myResidencePaperDetail, "nResidencePaperID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(myResidencePaperDetail));
+		}
+
+		public int nInsertResidencePaper(ResidencePaperDetail myResidencePaperDetail)
+		{
+			string sSql = DbHelper.BuildInsert("ResidencePaper", myResidencePaperDetail, "nResidencePaperID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(myResidencePaperDetail, "nResidencePaperID"));
+		}
+
+		public ResidencePaperDetail GetResidencePaperInfo(int nResidentID)
+		{
+			string sSql = DbHelper.BuildSelectBy("ResidencePaper", "nResidencePaperID");
+			return DbHelper.SelectOne<ResidencePaperDetail>(sSql, CommandType.Text, DbHelper.Param("nResidencePaperID", nResidentID));
+		}
+	}
+}

@@ -1,0 +1,71 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes Role2User on SQL Server through DbHelper.</summary>
+	public class Role2UserDB
+	{
+
+		public UserAndRoleDetail rGetUserDefaultRole(string sLogin)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("sLogin", sLogin));
+			return DbHelper.SelectOne<UserAndRoleDetail>("sp_Role2User_rGetUserDefaultRole", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public UserAndRoleDetail[] rGetUserRole(string[] lsSelFieldLst, string[] lsQryFieldLst, string[] lsQryVlueLst)
+		{
+			string sSql = DbHelper.BuildSelect("Role2User", lsSelFieldLst, lsQryFieldLst, lsQryVlueLst);
+			return DbHelper.Select<UserAndRoleDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public Role2UserDetail[] GetRole2UserInfo(string p1, string p2, object p3)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("p3", p3));
+			return DbHelper.Select<Role2UserDetail>("sp_Role2User_GetRole2UserInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateBatch(int nRoleID, string sUserIDsList)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nRoleID", nRoleID));
+			ps.Add(DbHelper.Param("sUserIDsList", sUserIDsList));
+			return DbHelper.ExecuteNonQuery("sp_Role2User_nUpdateBatch", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public UserAndRoleDetail[] rGetUser(string[] sQueryContent, int nProjectID, int p3, int nRoleID, int nUserID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("sQueryContent", sQueryContent));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("p3", p3));
+			ps.Add(DbHelper.Param("nRoleID", nRoleID));
+			ps.Add(DbHelper.Param("nUserID", nUserID));
+			return DbHelper.Select<UserAndRoleDetail>("sp_Role2User_rGetUser", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public UserAndRoleDetail rGetUserRole(int nOperatorID, int p2, int nProjectID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nOperatorID", nOperatorID));
+			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			return DbHelper.SelectOne<UserAndRoleDetail>("sp_Role2User_rGetUserRole", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public UserAndRoleDetail rGetUserRole(string sLoginName, int nRole)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("sLoginName", sLoginName));
+			ps.Add(DbHelper.Param("nRole", nRole));
+			return DbHelper.SelectOne<UserAndRoleDetail>("sp_Role2User_rGetUserRole", CommandType.StoredProcedure, ps.ToArray());
+		}
+	}
+}

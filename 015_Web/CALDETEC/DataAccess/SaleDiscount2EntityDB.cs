@@ -1,0 +1,19 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes SaleDiscount2Entity on SQL Server through DbHelper.</summary>
+	public class SaleDiscount2EntityDB
+	{
+
+		public SaleDiscount2EntityDetail[] GetSaleDiscount2EntityInfo(string[] sField, string[] sTable, string[] sWhere)
+		{
+			string sSql = DbHelper.BuildSelect("SaleDiscount2Entity", sField, sTable, sWhere);
+			return DbHelper.Select<SaleDiscount2EntityDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

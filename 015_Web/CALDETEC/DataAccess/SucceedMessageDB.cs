@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes SucceedMessage on SQL Server through DbHelper.</summary>
+	public class SucceedMessageDB
+	{
+
+		public SucceedMessageDetail[] GetSucceedMessageInfo(string[] parSelectName, string[] parWhereName, string[] parLogic)
+		{
+			string sSql = DbHelper.BuildSelect("SucceedMessage", parSelectName, parWhereName, parLogic);
+			return DbHelper.Select<SucceedMessageDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public int nDeleteSucceedMessage(int nID)
+		{
+			string sSql = DbHelper.BuildDelete("SucceedMessage", "nSucceedMessageID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nSucceedMessageID", nID));
+		}
+	}
+}

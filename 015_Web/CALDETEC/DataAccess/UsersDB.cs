@@ -1,0 +1,107 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes Users on SQL Server through DbHelper.</summary>
+	public class UsersDB
+	{
+
+		public int nUpdateUserPassword(int n, string NewPass, string OldPass)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("n", n));
+			ps.Add(DbHelper.Param("NewPass", NewPass));
+			ps.Add(DbHelper.Param("OldPass", OldPass));
+			return DbHelper.ExecuteNonQuery("sp_Users_nUpdateUserPassword", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public UsersDetail GetUsersInfo(int nUserID)
+		{
+			string sSql = DbHelper.BuildSelectBy("Users", "nUserID");
+			return DbHelper.SelectOne<UsersDetail>(sSql, CommandType.Text, DbHelper.Param("nUserID", nUserID));
+		}
+
+		public string sGetUserProjects(int p1)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("p1", p1));
+			return DbHelper.Scalar<string>("sp_Users_sGetUserProjects", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public UsersDetail[] GetUsersByCustomerIDs(string customerIDs)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("customerIDs", customerIDs));
+			return DbHelper.Select<UsersDetail>("sp_Users_GetUsersByCustomerIDs", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public UsersDetail[] rGetAllLowerLevelUser(int nUserID, int nRoleID, int nProjectID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nUserID", nUserID));
+			ps.Add(DbHelper.Param("nRoleID", nRoleID));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			return DbHelper.Select<UsersDetail>("sp_Users_rGetAllLowerLevelUser", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public UsersDetail[] GetInfoByProjectRole(int nProjectID, string p2)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("p2", p2));
+			return DbHelper.Select<UsersDetail>("sp_Users_GetInfoByProjectRole", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nUpdateUser2User(object nUserID, int nUserID2, string userid)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nUserID", nUserID));
+			ps.Add(DbHelper.Param("nUserID2", nUserID2));
+			ps.Add(DbHelper.Param("userid", userid));
+			return DbHelper.ExecuteNonQuery("sp_Users_nUpdateUser2User", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public UserAdditionalDetail[] rGetUserAdditionalInfo(int p1, int p2, int p3)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("p3", p3));
+			return DbHelper.Select<UserAdditionalDetail>("sp_Users_rGetUserAdditionalInfo", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nDeleteUsers(int nUserID)
+		{
+			string sSql = DbHelper.BuildDelete("Users", "nUserID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nUserID", nUserID));
+		}
+
+		public int nUpdateUsers(UsersDetail objDetail)
+		{
+			string sSql = DbHelper.BuildUpdate("Users", objDetail, "nUserID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(objDetail));
+		}
+
+		public int nInsertUsers(UsersDetail objDetail)
+		{
+			string sSql = DbHelper.BuildInsert("Users", objDetail, "nUserID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(objDetail, "nUserID"));
+		}
+
+		public UsersDetail[] GetUsersInfo(string[] sField, string[] sSearchField, string[] sFieldValue)
+		{
+			string sSql = DbHelper.BuildSelect("Users", sField, sSearchField, sFieldValue);
+			return DbHelper.Select<UsersDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public UsersDetail[] GetUsersInfo(string p1, string p2, string p3)
+		{
+			string sSql = DbHelper.BuildSelect("Users", p1, p2, p3);
+			return DbHelper.Select<UsersDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes WaitMessage on SQL Server through DbHelper.</summary>
+	public class WaitMessageDB
+	{
+
+		public WaitMessageDetail[] GetWaitMessageInfo(string[] sField, string[] sFieldValue0, string[] sFieldValue1)
+		{
+			string sSql = DbHelper.BuildSelect("WaitMessage", sField, sFieldValue0, sFieldValue1);
+			return DbHelper.Select<WaitMessageDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public int nDeleteWaitMessage(int nid)
+		{
+			string sSql = DbHelper.BuildDelete("WaitMessage", "nWaitMessageID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nWaitMessageID", nid));
+		}
+	}
+}
