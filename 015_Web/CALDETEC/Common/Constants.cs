@@ -2,11 +2,6 @@ using System;
 
 namespace CALDETEC.Common
 {
-	/// <summary>The codes of Enums that the pages compare and store.</summary>
-	public static class Enums
-	{
-		public const string TraceDebugLoggingLevel = "TraceDebugLoggingLevel";
-	}
 	/// <summary>The codes of EnumProductType that the pages compare and store.</summary>
 	public static class EnumProductType
 	{

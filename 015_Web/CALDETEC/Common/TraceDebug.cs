@@ -35,6 +35,11 @@ namespace CALDETEC.Common.Debug
 			return 1;
 		}
 
+		public static int nWriteLog(int nLevel, string sModule, string sFunction, string[] sValues)
+		{
+			return nWriteLog(nLevel, sModule, sFunction, sValues == null ? "" : string.Join(",", sValues));
+		}
+
 		/// <summary>Writes the fields of each detail of an array (or of one detail).</summary>
 		public static int nWriteLog(int nLevel, string sModule, string sFunction, object oDetails, Type type)
 		{

@@ -10,6 +10,46 @@ namespace CALDETEC.Common.Debug
 		public const string Information = "Information";
 		public const string Exception = "Exception";
 	}
+	/// <summary>The codes of myEnum that the pages compare and store.</summary>
+	public static class myEnum
+	{
+		public const int GUAEnum = 0;
+		/// <summary>The codes of PaymentTemplateItemStartType that the pages compare and store.</summary>
+		public static class PaymentTemplateItemStartType
+		{
+			public const int AfterContractSign = 0;
+			public const int SpecifiedDate = 1;
+			public const int OtherFinished = 2;
+		}
+		/// <summary>The codes of PaymentType that the pages compare and store.</summary>
+		public static class PaymentType
+		{
+			public const int DefinePrivision = 0;
+			public const int DefinePrivisionRatio = 1;
+		}
+		/// <summary>The codes of PaymentTemplateItemName that the pages compare and store.</summary>
+		public static class PaymentTemplateItemName
+		{
+			public const int CurrentCash = 0;
+			public const int PreSave = 1;
+			public const int BuyDown = 2;
+		}
+		/// <summary>The codes of PAYEnum that the pages compare and store.</summary>
+		public static class PAYEnum
+		{
+			public const int ParameterMsg = 0;
+		}
+		/// <summary>The codes of HouseUseStatus that the pages compare and store.</summary>
+		public static class HouseUseStatus
+		{
+			public const int Valid = 0;
+		}
+		/// <summary>The codes of DebugLevel that the pages compare and store.</summary>
+		public static class DebugLevel
+		{
+			public const int Information = 0;
+		}
+	}
 	/// <summary>The codes of CALDETECDebugType that the pages compare and store.</summary>
 	public static class CALDETECDebugType
 	{
@@ -74,6 +114,11 @@ namespace CALDETEC.Common.Debug
 	/// <summary>The codes of Debugging that the pages compare and store.</summary>
 	public static class Debugging
 	{
-		public const string Flag = "Flag";
+		/// <summary>The codes of Flag that the pages compare and store.</summary>
+		public static class Flag
+		{
+			public const string DEBUG = "DEBUG";
+			public const string DEBUGERROR = "DEBUGERROR";
+		}
 	}
 }
