@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Web;
+using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using CALDETEC.Common.Data;

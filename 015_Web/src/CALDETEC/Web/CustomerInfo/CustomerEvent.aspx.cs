@@ -64,7 +64,7 @@ namespace CALDETEC.Web.CustomerInfo
 		protected TextBox txtdlSubjectiveRate;
 		protected DropDownList ddlPhaseID2;
 		protected Label lblSubjectiveRate;
-		protected UserControl myUCButtonList;
+		protected System.Web.UI.UserControl myUCButtonList;
 
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)

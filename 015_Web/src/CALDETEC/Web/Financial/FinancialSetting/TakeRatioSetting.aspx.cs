@@ -3,6 +3,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 	using System;
 	using System.Data;
 	using System.Web;
+	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using CALDETEC.BusinessRules;
