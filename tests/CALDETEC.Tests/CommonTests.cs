@@ -1,0 +1,50 @@
+using System;
+using System.Data;
+using CALDETEC.Common;
+using CALDETEC.Common.Data;
+using CALDETEC.Common.Debug;
+using Xunit;
+
+namespace CALDETEC.Tests
+{
+	public class CommonTests
+	{
+		[Fact]
+		public void DetailsBecomeATableForBinding()
+		{
+			var users = new[] { new UsersDetail { nUserID = 1, sName = "A" }, null, new UsersDetail { nUserID = 2, sName = "B" } };
+			DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(users, typeof(UsersDetail));
+			Assert.Equal(2, dt.Rows.Count);
+			Assert.Equal(typeof(int), dt.Columns["nUserID"].DataType);
+			Assert.Equal("B", dt.Rows[1]["sName"]);
+
+			DataTable empty = ArraryToDataTable.rConvertArraryToDataTable(null, typeof(UsersDetail));
+			Assert.Equal(0, empty.Rows.Count);
+			Assert.True(empty.Columns.Contains("sUserCode"));
+		}
+
+		[Fact]
+		public void TraceLogWritesFromTheConfiguredLevel()
+		{
+			// App.config: DebugLevel 2
+			Assert.Equal(0, TraceDebug.nWriteLog(1, "m", "f", "below the level"));
+			Assert.Equal(1, TraceDebug.nWriteLog(4, "m", "f", "error"));
+			Assert.Equal(1, TraceDebug.nWriteLog(3, "m", "f", new[] { new UsersDetail { sName = "Q" } }, typeof(UsersDetail)));
+			string s = TraceDebug.sDescribe(new[] { new UsersDetail { sName = "Q" } }, typeof(UsersDetail));
+			Assert.StartsWith("1 x UsersDetail", s);
+			Assert.Contains("sName=Q;", s);
+			Assert.Equal("(null)", TraceDebug.sDescribe(null, typeof(UsersDetail)));
+		}
+
+		[Fact]
+		public void ChartListsConvertBothWays()
+		{
+			// the chart pages send "count,item,item..." lists
+			var dc = new CALDETEC.Web.ChartReport.DataConvert();
+			Assert.Equal(new[] { "2", "a", "b" }, dc.rConvertString2Arrary("2,a,b", ","));
+			Assert.Null(dc.rConvertString2Arrary("x,a", ","));
+			Assert.Equal("2;a;b", dc.sConvertArrary2String(new object[] { "a", "b" }, ";", 1));
+			Assert.Equal("a;b", dc.sConvertArrary2String(new object[] { "a", "b" }, ";", 0));
+		}
+	}
+}
