@@ -51,13 +51,13 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_Process_nLogoutSignContract", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public object dlComputeCompensatoryMoney(decimal SaleArea, decimal SaleUnitPrice, decimal dlMarginArea)
+		public decimal dlComputeCompensatoryMoney(decimal SaleArea, decimal SaleUnitPrice, decimal dlMarginArea)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("SaleArea", SaleArea));
 			ps.Add(DbHelper.Param("SaleUnitPrice", SaleUnitPrice));
 			ps.Add(DbHelper.Param("dlMarginArea", dlMarginArea));
-			return DbHelper.ExecuteScalar("sp_Process_dlComputeCompensatoryMoney", CommandType.StoredProcedure, ps.ToArray());
+			return DbHelper.Scalar<decimal>("sp_Process_dlComputeCompensatoryMoney", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public DataTable dtAddModifyColumnForTable(DataTable dtbl)

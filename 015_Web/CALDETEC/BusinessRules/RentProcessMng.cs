@@ -31,11 +31,11 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteTable("sp_RentProcess_dtGetPaymentKind", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public object nGetRentPaymentSystemOperate(int nExpenseProjectID)
+		public int nGetRentPaymentSystemOperate(int nExpenseProjectID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nExpenseProjectID", nExpenseProjectID));
-			return DbHelper.ExecuteScalar("sp_RentProcess_nGetRentPaymentSystemOperate", CommandType.StoredProcedure, ps.ToArray());
+			return DbHelper.Scalar<int>("sp_RentProcess_nGetRentPaymentSystemOperate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nRentBackHouse(int[] arrHouseID, int[] arrCustomerID, string sCustomerName, int nContractID, OperatorDetail rOperatorDetail)

@@ -8,4 +8,171 @@ namespace CALDETEC
 		public const string TRACE_INFO = "TRACE_INFO";
 		public const string TRACE_ERROR = "TRACE_ERROR";
 	}
+	/// <summary>The codes of HouseMenuCode that the pages compare and store.</summary>
+	public static class HouseMenuCode
+	{
+		public const int NEW_HOUSE_INFO = 0;
+		public const int HOUSE_INFO = 1;
+		public const int APPLY_INFO = 2;
+		public const int CHECK_INFO = 3;
+		public const int NEW_CONTRACT_INFO = 4;
+		public const int POUNDAGE_INFO = 5;
+		public const int PROCESS_INFO = 6;
+	}
+	/// <summary>The codes of UserType that the pages compare and store.</summary>
+	public static class UserType
+	{
+		public const int PlatformInfo = 0;
+		public const int CallFunctionInfo = 1;
+	}
+	/// <summary>The codes of Debugging that the pages compare and store.</summary>
+	public static class Debugging
+	{
+		/// <summary>The codes of Flag that the pages compare and store.</summary>
+		public static class Flag
+		{
+			public const string DEBUG = "DEBUG";
+			public const string DEBUGERROR = "DEBUGERROR";
+		}
+	}
+	/// <summary>The codes of EnumProductType that the pages compare and store.</summary>
+	public static class EnumProductType
+	{
+		public const int House = 0;
+		public const int Parking = 1;
+		public const int Fitment = 2;
+		public const int Precedency = 3;
+	}
+	/// <summary>The codes of CALDETECDebugType that the pages compare and store.</summary>
+	public static class CALDETECDebugType
+	{
+		public const string ERRO = "ERRO";
+	}
+	/// <summary>The codes of DebugLevels that the pages compare and store.</summary>
+	public static class DebugLevels
+	{
+		public const string DataLevel = "DataLevel";
+		public const string GeneralLevel = "GeneralLevel";
+		public const string ExceptionLevel = "ExceptionLevel";
+	}
+	/// <summary>The codes of CustImageInfo that the pages compare and store.</summary>
+	public static class CustImageInfo
+	{
+		public const System.Collections.Hashtable hsImageURL = default(System.Collections.Hashtable);
+		public const System.Collections.Hashtable hsReturnURL = default(System.Collections.Hashtable);
+	}
+	/// <summary>The codes of Syriro that the pages compare and store.</summary>
+	public static class Syriro
+	{
+		/// <summary>The codes of CBS that the pages compare and store.</summary>
+		public static class CBS
+		{
+			/// <summary>The codes of GlobalEnumerate that the pages compare and store.</summary>
+			public static class GlobalEnumerate
+			{
+				/// <summary>The codes of RoleType that the pages compare and store.</summary>
+				public static class RoleType
+				{
+					public const int GroupLevel = 0;
+					public const int RegionLevel = 1;
+					public const int CompanyLevel = 2;
+					public const int ProjectLevel = 3;
+					public const int RPropertyLevel = 4;
+				}
+			}
+		}
+	}
+	/// <summary>The codes of SaleStatus that the pages compare and store.</summary>
+	public static class SaleStatus
+	{
+		public const int Available = 0;
+	}
+	/// <summary>The codes of EnumLevel that the pages compare and store.</summary>
+	public static class EnumLevel
+	{
+		public const string nInfo = "nInfo";
+		public const string nError = "nError";
+	}
+	/// <summary>The codes of DebugLevel that the pages compare and store.</summary>
+	public static class DebugLevel
+	{
+		public const string Low = "Low";
+	}
+	/// <summary>The codes of CALDETECTracePoint that the pages compare and store.</summary>
+	public static class CALDETECTracePoint
+	{
+		public const int Business_Layer = 0;
+	}
+	/// <summary>The codes of TraceOperate that the pages compare and store.</summary>
+	public static class TraceOperate
+	{
+		public const string DBOP_Select = "DBOP_Select";
+		public const string DBOP_Query = "DBOP_Query";
+	}
+	/// <summary>The codes of LogType that the pages compare and store.</summary>
+	public static class LogType
+	{
+		public const string SystemCall = "SystemCall";
+		public const string SystemException = "SystemException";
+	}
+	/// <summary>The codes of CEnumTemplateType that the pages compare and store.</summary>
+	public static class CEnumTemplateType
+	{
+		public const int FullPaid = 0;
+		public const int BankTake = 1;
+		public const int SelfTake = 2;
+	}
+	/// <summary>The codes of TraceChannel that the pages compare and store.</summary>
+	public static class TraceChannel
+	{
+		public const string TRACE0 = "TRACE0";
+		public const string TRACE1 = "TRACE1";
+	}
+	/// <summary>The codes of ProductTypeEnum that the pages compare and store.</summary>
+	public static class ProductTypeEnum
+	{
+	}
+	/// <summary>The codes of LogGrade that the pages compare and store.</summary>
+	public static class LogGrade
+	{
+		public const int Runtime_Info = 0;
+		public const int Program_Error = 1;
+	}
+	/// <summary>The codes of CALDETECProductType that the pages compare and store.</summary>
+	public static class CALDETECProductType
+	{
+		public const int Proj_PlanHouse = 0;
+	}
+	/// <summary>The codes of ActivityStatus that the pages compare and store.</summary>
+	public static class ActivityStatus
+	{
+	}
+	/// <summary>The codes of ProductType that the pages compare and store.</summary>
+	public static class ProductType
+	{
+		public const int PrecedencyProduct = 0;
+	}
+	/// <summary>The codes of EventType that the pages compare and store.</summary>
+	public static class EventType
+	{
+	}
+	/// <summary>The codes of EnumReceiptStatus that the pages compare and store.</summary>
+	public static class EnumReceiptStatus
+	{
+		public const int Normal = 0;
+	}
+	/// <summary>The codes of DEBUG_LEVEL that the pages compare and store.</summary>
+	public static class DEBUG_LEVEL
+	{
+		public const string DEBUGLEVEL_ERROR = "DEBUGLEVEL_ERROR";
+	}
+	/// <summary>The codes of CEnumHouseStatus that the pages compare and store.</summary>
+	public static class CEnumHouseStatus
+	{
+		public const int Normal = 0;
+	}
+	/// <summary>The codes of EnumProductLockStatus that the pages compare and store.</summary>
+	public static class EnumProductLockStatus
+	{
+	}
 }

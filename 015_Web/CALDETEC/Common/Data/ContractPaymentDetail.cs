@@ -10,16 +10,16 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class ContractPaymentDetail
 	{
-		public string dlPaidAmount { get; set; }
+		public decimal dlPaidAmount { get; set; }
 		public int dlOutOfPayment { get; set; }
-		public string dlTotalAmount { get; set; }
-		public string dlPaidOtherAmount { get; set; }
-		public string dlPaidLastFee { get; set; }
-		public string dlPaidHandlingCharge { get; set; }
-		public string dlOtherAmount { get; set; }
-		public string dlLastFee { get; set; }
-		public string dlHandlingCharge { get; set; }
-		public string dlLeftCashAmount { get; set; }
+		public decimal dlTotalAmount { get; set; }
+		public decimal dlPaidOtherAmount { get; set; }
+		public decimal dlPaidLastFee { get; set; }
+		public decimal dlPaidHandlingCharge { get; set; }
+		public decimal dlOtherAmount { get; set; }
+		public decimal dlLastFee { get; set; }
+		public decimal dlHandlingCharge { get; set; }
+		public decimal dlLeftCashAmount { get; set; }
 
 		public ContractPaymentDetail()
 		{

@@ -14,8 +14,8 @@ namespace CALDETEC.Common.Data
 		public int nCompanyID { get; set; }
 		public string sCurrencySystemName { get; set; }
 		public int nIsLocalSystem { get; set; }
-		public string dlInExchangeRate { get; set; }
-		public string dlOutExchangeRate { get; set; }
+		public decimal dlInExchangeRate { get; set; }
+		public decimal dlOutExchangeRate { get; set; }
 		public DateTime dtStartDate { get; set; }
 		public DateTime dtEndDate { get; set; }
 		public int nProjectID { get; set; }

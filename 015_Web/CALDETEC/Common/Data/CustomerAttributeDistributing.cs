@@ -12,7 +12,7 @@ namespace CALDETEC.Common.Data
 	{
 		public object sAttributeName { get; set; }
 		public object sActionTypeName { get; set; }
-		public string dlJoinOdds { get; set; }
+		public decimal dlJoinOdds { get; set; }
 		public int nAscendCustomer { get; set; }
 		public int nFixednessCustomer { get; set; }
 		public int nDescendCustomer { get; set; }

@@ -10,11 +10,11 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class FitmentContractsDetail
 	{
-		public string dlTotalPrices { get; set; }
+		public decimal dlTotalPrices { get; set; }
 		public int nJoinHouseContract { get; set; }
 		public int nFitmentID { get; set; }
 		public int nContractID { get; set; }
-		public string dlSaleTotalPrices { get; set; }
+		public decimal dlSaleTotalPrices { get; set; }
 		public int nHouse2CustomerID { get; set; }
 		public int nProjectID { get; set; }
 		public string sCurrencySystem { get; set; }

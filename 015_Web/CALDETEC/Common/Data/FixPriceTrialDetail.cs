@@ -10,10 +10,10 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class FixPriceTrialDetail
 	{
-		public string dlBasePrice { get; set; }
-		public string dlIncrement { get; set; }
-		public string dlTotalPrice { get; set; }
-		public string dlBuildArea { get; set; }
+		public decimal dlBasePrice { get; set; }
+		public decimal dlIncrement { get; set; }
+		public decimal dlTotalPrice { get; set; }
+		public decimal dlBuildArea { get; set; }
 
 		public FixPriceTrialDetail()
 		{

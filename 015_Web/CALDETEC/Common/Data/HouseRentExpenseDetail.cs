@@ -20,7 +20,7 @@ namespace CALDETEC.Common.Data
 		public string sPaymentCycle { get; set; }
 		public DateTime dtPaymentDate { get; set; }
 		public int nPaymentModeID { get; set; }
-		public string dlPaymentValue { get; set; }
+		public decimal dlPaymentValue { get; set; }
 		public string sRemark { get; set; }
 		public int nUserID { get; set; }
 		public string sPaymentModeName { get; set; }

@@ -27,7 +27,7 @@ namespace CALDETEC.Common.Data
 		public string sHouseCode { get; set; }
 		public int nBuildingID { get; set; }
 		public string sHouseTypeName { get; set; }
-		public string dlTerraceArea { get; set; }
+		public decimal dlTerraceArea { get; set; }
 		public decimal dlFinishPublicArea { get; set; }
 		public int nSaleStatusID { get; set; }
 		public string sPeriodName { get; set; }

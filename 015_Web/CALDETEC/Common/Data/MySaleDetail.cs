@@ -12,7 +12,7 @@ namespace CALDETEC.Common.Data
 	{
 		public int nSubscribeNumber { get; set; }
 		public int nSignContractNumber { get; set; }
-		public string dlSaleTotalAmount { get; set; }
+		public decimal dlSaleTotalAmount { get; set; }
 
 		public MySaleDetail()
 		{

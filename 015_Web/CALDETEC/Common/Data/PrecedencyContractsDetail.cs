@@ -19,7 +19,7 @@ namespace CALDETEC.Common.Data
 		public decimal dlMortgageRatio { get; set; }
 		public decimal dlSaleUnitPrice { get; set; }
 		public decimal dlSaleTotalPrices { get; set; }
-		public string dlUnitPrice { get; set; }
+		public decimal dlUnitPrice { get; set; }
 		public string sPriorityNo { get; set; }
 		public DateTime dtSalesTime { get; set; }
 		public DateTime dtExpireDate { get; set; }

@@ -33,8 +33,8 @@ namespace CALDETEC.Common.Data
 		public int nPrefixProcess { get; set; }
 		public object sPaymentTypeName { get; set; }
 		public decimal dlLateFeePayLeft { get; set; }
-		public string dlLateFeeToPay { get; set; }
-		public string dlLateFeePayed { get; set; }
+		public decimal dlLateFeeToPay { get; set; }
+		public decimal dlLateFeePayed { get; set; }
 
 		public ProcessEntryDetail()
 		{

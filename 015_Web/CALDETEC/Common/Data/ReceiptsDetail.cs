@@ -44,8 +44,8 @@ namespace CALDETEC.Common.Data
 		public decimal dlConvertAmount { get; set; }
 		public DateTime dtExpireData { get; set; }
 		public string sFixedCurrencySystemCode { get; set; }
-		public string dlInExchangeRate { get; set; }
-		public string dlOutExchangeRate { get; set; }
+		public decimal dlInExchangeRate { get; set; }
+		public decimal dlOutExchangeRate { get; set; }
 		public int nProductID { get; set; }
 		public string sTransferBankName { get; set; }
 

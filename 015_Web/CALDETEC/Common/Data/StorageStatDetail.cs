@@ -14,9 +14,9 @@ namespace CALDETEC.Common.Data
 		public int nInTempOrderStorageNumber { get; set; }
 		public int nInOrderStorageNumber { get; set; }
 		public int nRegisterCustomerNumber { get; set; }
-		public string dlNotTempOrderStorageArea { get; set; }
-		public string dlInTempOrderStorageArea { get; set; }
-		public string dlInOrderStorageArea { get; set; }
+		public decimal dlNotTempOrderStorageArea { get; set; }
+		public decimal dlInTempOrderStorageArea { get; set; }
+		public decimal dlInOrderStorageArea { get; set; }
 		public int nSignCustomerNumber { get; set; }
 
 		public StorageStatDetail()

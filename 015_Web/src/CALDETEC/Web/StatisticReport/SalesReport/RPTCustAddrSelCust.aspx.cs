@@ -221,14 +221,14 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             // entering SQL text.
             sColNameRightOprts[0] = " = " + sSqlInt(sCompanyID);
 
-            Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "InitProject", sColNames);
-            Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "InitProject", sColNameLeftOprts);
-            Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "InitProject", sColNameRightOprts);
+            Common.Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "InitProject", sColNames);
+            Common.Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "InitProject", sColNameLeftOprts);
+            Common.Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "InitProject", sColNameRightOprts);
 
             RealtyProjectsDB realtyProjectsDB = new RealtyProjectsDB();
             Common.Data.RealtyProjectsDetail[] realtyProjectsDetail = realtyProjectsDB.GetRealtyProjectsInfo(sColNames, sColNameLeftOprts, sColNameRightOprts);
 
-            Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "InitProject", realtyProjectsDetail, typeof(Common.Data.RealtyProjectsDetail));
+            Common.Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "InitProject", realtyProjectsDetail, typeof(Common.Data.RealtyProjectsDetail));
             if ((realtyProjectsDetail != null) && (realtyProjectsDetail.Length > 0))
             {
                 for (int i = 0; i < realtyProjectsDetail.Length; i++)
@@ -273,14 +273,14 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             // The project ID is already an int, so no escaping is needed.
             sColNameRightOprtsPhase[0] = "=" + nProjectID.ToString();//项目是固定的值
 
-            Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "ListAllPhaseID", sColNamesPhase);
-            Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "ListAllPhaseID", sColNameLeftOprtsPhase);
-            Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "ListAllPhaseID", sColNameRightOprtsPhase);
+            Common.Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "ListAllPhaseID", sColNamesPhase);
+            Common.Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "ListAllPhaseID", sColNameLeftOprtsPhase);
+            Common.Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "ListAllPhaseID", sColNameRightOprtsPhase);
 
             OpportunityPhasesDB opportunityPhasesDB = new OpportunityPhasesDB();
             Common.Data.OpportunityPhasesDetail[] opportunityPhasesDetail = opportunityPhasesDB.GetOpportunityPhasesInfo(sColNamesPhase, sColNameLeftOprtsPhase, sColNameRightOprtsPhase);
 
-            Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "ListAllPhaseID", opportunityPhasesDetail, typeof(Common.Data.OpportunityPhasesDetail));
+            Common.Debug.TraceDebug.nWriteLog(0, "团队:项目间调度:界面层", "ListAllPhaseID", opportunityPhasesDetail, typeof(Common.Data.OpportunityPhasesDetail));
             System.Data.DataTable dtPhases = ArraryToDataTable.rConvertArraryToDataTable(opportunityPhasesDetail, typeof(Common.Data.OpportunityPhasesDetail));//动态构建一个DataTable
 
             this.ddlPhaseID.DataSource = dtPhases;
@@ -440,9 +440,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 sColNameLeftOprts[0] = "nRoleID";
                 sColNameRightOprts[0] = " = " + nGetRoleID().ToString();
 
-                Debug.TraceDebug.nWriteLog(0, "机会:意向客户:界面层", "DataRefash", sColNames);
-                Debug.TraceDebug.nWriteLog(0, "机会:意向客户:界面层", "DataRefash", sColNameLeftOprts);
-                Debug.TraceDebug.nWriteLog(0, "机会:意向客户:界面层", "DataRefash", sColNameRightOprts);
+                Common.Debug.TraceDebug.nWriteLog(0, "机会:意向客户:界面层", "DataRefash", sColNames);
+                Common.Debug.TraceDebug.nWriteLog(0, "机会:意向客户:界面层", "DataRefash", sColNameLeftOprts);
+                Common.Debug.TraceDebug.nWriteLog(0, "机会:意向客户:界面层", "DataRefash", sColNameRightOprts);
                 CustomersDB csDB = new CustomersDB();
                 // The count uses the same conditions as the row query, so the total matches the
                 // rows returned.
