@@ -6,7 +6,7 @@ namespace Devart.MyDac
 	using Devart.Dac;
 	
 	[TUnitName("Devart.MyDac.MyServicesUni")]
-	public class TMyServerEnumerator: TCRServerEnumerator
+	public partial class TMyServerEnumerator: TCRServerEnumerator
 	{
 		public override bool SetProp(int Prop, [In] [Variant] object Value)
 		{

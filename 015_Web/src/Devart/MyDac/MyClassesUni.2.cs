@@ -14,7 +14,6 @@ namespace Devart.MyDac
 	using Borland.Vcl.Design;
 	using Devart.Dac;
 	using Devart.Dac.Units;
-	using Devart.Dac.Design;
 	using Devart.MyDac.Units;
 	
 		[TUnitName("Devart.MyDac.MyClassesUni")]
@@ -70,7 +69,7 @@ namespace Devart.MyDac
 	}
 
 	[TUnitName("Devart.MyDac.MyClassesUni")]
-	public class TMySQLTransaction : TCRTransaction
+	public partial class TMySQLTransaction : TCRTransaction
 	{
 		static TMySQLTransaction()
 		{

@@ -9,7 +9,7 @@ using Borland.Vcl.Units;
 using Borland.Delphi;
 
 
-public class TMyTableInfo : Devart.Dac.TCRTableInfo
+public partial class TMyTableInfo : Devart.Dac.TCRTableInfo
 {
   protected internal TDateTime FMaxTimestamp;
 
@@ -51,7 +51,7 @@ public class TMyTableInfo : Devart.Dac.TCRTableInfo
   }
 }
 
-public class TMyParser : Devart.Dac.TSQLParser
+public partial class TMyParser : Devart.Dac.TSQLParser
 {
   protected internal override bool IsAlpha(char Ch)
   {
@@ -170,7 +170,7 @@ public class TMyParser : Devart.Dac.TSQLParser
   {}
 }
 
-public class EMyError : Devart.Dac.EDAError
+public partial class EMyError : Devart.Dac.EDAError
 {
   protected internal int FLineNumber;
 

@@ -12,7 +12,7 @@ using Devart.MyDac.Units;
 namespace Devart.MyDac
 {
   [TUnitName("Devart.MyDac.MyConnectionPoolUni")]
-  public class TMyConnectionPoolManager : TCRConnectionPoolManager
+  public partial class TMyConnectionPoolManager : TCRConnectionPoolManager
   {
     /// <summary>
     /// Every pool this manager creates is a MySQL local pool, so ConnectionParameters is expected
@@ -42,7 +42,7 @@ namespace Devart.MyDac
   }
 
   [TUnitName("Devart.MyDac.MyConnectionPoolUni")]
-  public class TMyLocalConnectionPool : TCRLocalConnectionPool
+  public partial class TMyLocalConnectionPool : TCRLocalConnectionPool
   {
     public TMyLocalConnectionPool(Devart.Dac.TCRConnectionPoolManager Manager, Devart.Dac.TCRConnectionParameters ConnectionParameters)
       : base(Manager, ConnectionParameters)

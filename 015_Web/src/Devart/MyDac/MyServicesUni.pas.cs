@@ -5,7 +5,7 @@ using Devart.Dac;
 using Devart.MyDac.Units;
 
 	[Borland.Delphi.TUnitNameAttribute("Devart.MyDac.MyServicesUni")]
-	public class TCustomMyDataTypesMap : TDataTypesMap
+	public partial class TCustomMyDataTypesMap : TDataTypesMap
 	{
 		/// <summary>
 		/// Makes sure the MyServicesUni unit is initialised before this type is used.

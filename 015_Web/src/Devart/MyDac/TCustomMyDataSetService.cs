@@ -11,7 +11,7 @@ namespace Devart.MyDac
 	using System.Xml;
 
 	[TUnitName("Devart.MyDac.MyServicesUni")]
-	public class TCustomMyDataSetService : TDADataSetService
+	public partial class TCustomMyDataSetService : TDADataSetService
 	{
 		protected internal TCustomMyDataSetUpdater FUpdater;
 		

@@ -5,7 +5,6 @@ namespace Devart.MyDac
 	using System;
 	using System.Runtime.InteropServices;
 	using Borland.Delphi;
-	using Devart.Common;
 	#pragma warning disable 0219
 
 	// Field order, types and 8-byte packing must match the native client's field structure

@@ -13,11 +13,10 @@ namespace Devart.MyDac
 	using Borland.Vcl.Design;
 	using Devart.Dac;
 	using Devart.Dac.Units;
-	using Devart.Dac.Design;
 	using Devart.MyDac.Units;
 	
 		[TUnitName("Devart.MyDac.MyConnectionPoolUni")]
-	public class TMyConnectionParameters : TCRConnectionParameters
+	public partial class TMyConnectionParameters : TCRConnectionParameters
 	{
 		static TMyConnectionParameters()
 		{

@@ -12,7 +12,7 @@ namespace Devart.MyDac
     using Devart.MyDac.Units;
     
     [TUnitName("Devart.MyDac.MyClassesUni")]
-    public class TMySQLConnection : TCRConnection
+    public partial class TMySQLConnection : TCRConnection
     {
         protected internal TMySQLAPI FMySQLAPI;
         protected internal object FMySQL;

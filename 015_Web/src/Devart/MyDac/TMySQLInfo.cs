@@ -13,7 +13,7 @@ using Devart.MyDac.Units;
 namespace Devart.MyDac
 {
   [TUnitName("Devart.MyDac.MyClassesUni")]
-  public class TMySQLInfo : TSQLInfo
+  public partial class TMySQLInfo : TSQLInfo
   {
     public override Char LeftQuote()
     {

@@ -8,7 +8,7 @@ using Variants = Borland.Vcl.Units.Variants;
 using DelphiSystem = Borland.Delphi.Units.System;
 using MyClassesUni = Devart.MyDac.Units.MyClassesUni;
 
-public class TMySQLLoader : TCRLoader {
+public partial class TMySQLLoader : TCRLoader {
   private const int prQueryTimeout = 1001;
   private const int prDetectHexBlobs = 1018;
   private const int prGuaranteedCharset = 1036;

@@ -20,7 +20,7 @@ using Devart.Dac.Units;
 /// trigger         trigger
 /// </summary>
 	[Borland.Delphi.TUnitNameAttribute("Devart.MyDac.MyClassesUni")]
-	public class TMySQLMetaData : TCRMetaData
+	public partial class TMySQLMetaData : TCRMetaData
 	{
 		/// <summary>
 		/// Holds the recordset created by CreateRecordSet; every metadata query and every Copy*Data

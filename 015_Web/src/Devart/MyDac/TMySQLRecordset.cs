@@ -2068,7 +2068,7 @@ namespace Devart.MyDac
                         case dtExtString:
                         case dtExtVarBytes:
                         case dtExtWideString:
-                            PutInt32(ref e, 0);
+                            PutInt64(ref e, 0);
                             break;
                     }
                 }
@@ -2846,7 +2846,7 @@ namespace Devart.MyDac
 
             // FieldNo is 1-based while FNulls is 0-based.
             if (FNulls[e.Field.FieldNo - 1] != 0)
-                PutInt32(ref e, 0);
+                PutInt64(ref e, 0);
             else
             {
                 int Len = FValueBuffLen[e.FieldIdx];
@@ -2855,7 +2855,7 @@ namespace Devart.MyDac
                 // The value is copied without a terminator, so one is written after it; the heap
                 // block holds Len + 1 bytes.
                 Marshal.WriteByte(Buf, Len, 0);
-                PutInt32(ref e, Buf.ToInt32());
+                PutInt64(ref e, Buf.ToInt64());
             }
         }
 
@@ -2885,7 +2885,7 @@ namespace Devart.MyDac
             }
 
             if (FNulls[e.Field.FieldNo - 1] != 0)
-                PutInt32(ref e, 0);
+                PutInt64(ref e, 0);
             else
             {
                 int Len = FValueBuffLen[e.FieldIdx];
@@ -2894,7 +2894,7 @@ namespace Devart.MyDac
                 if (Len > 0)
                     b.API._mysql_fetch_value_to_buff(e.row, (uint)e.FieldIdx, b.UTF8Buff, 0, Len);
                 IntPtr Buf = AllocUnicodeStr(ref b, b.UTF8Buff, 0, (uint)Len);
-                PutInt32(ref e, Buf.ToInt32());
+                PutInt64(ref e, Buf.ToInt64());
             }
         }
 
@@ -2954,13 +2954,13 @@ namespace Devart.MyDac
         private void ReadExtVarBytes(ref TFetchData b, ref TFetchValueData e)
         {
             if (FNulls[e.Field.FieldNo - 1] != 0)
-                PutInt32(ref e, 0);
+                PutInt64(ref e, 0);
             else
             {
                 int Len = FValueBuffLen[e.FieldIdx];
                 IntPtr Buf = StringHeap.NewBuf(Len + 2);
                 b.API._mysql_fetch_value_to_buff(e.row, (uint)e.FieldIdx, IntPtr.Add(Buf, 2), Len);
-                PutInt32(ref e, Buf.ToInt32());
+                PutInt64(ref e, Buf.ToInt64());
                 Marshal.WriteInt16(Buf, (short)Len);
             }
         }

@@ -443,7 +443,7 @@ namespace Devart.MyDac
 	}
 
 	[TUnitName("Devart.MyDac.MyScriptProcessorUni")]
-	public class TMyScriptProcessor : TDAScriptProcessor
+	public partial class TMyScriptProcessor : TDAScriptProcessor
 	{
 		internal int FPrevCode;
 		internal int FCurrCode;

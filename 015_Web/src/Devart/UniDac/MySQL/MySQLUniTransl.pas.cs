@@ -5,7 +5,7 @@ using Borland.Vcl;
 using Devart.UniDac.MySQL.Units;
 
 	[Borland.Delphi.TUnitNameAttribute("Devart.UniDac.MySQL.MySQLUniProvider")]
-	public class TMyConnectDialogService : TConnectDialogService
+	public partial class TMyConnectDialogService : TConnectDialogService
 	{
 		internal bool FEmbedded;
 		
