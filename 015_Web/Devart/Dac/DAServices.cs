@@ -579,16 +579,11 @@ namespace Devart.Dac
         /// <summary>Makes the update query: a SQL component for changes, a data set for a query.</summary>
         protected internal virtual void CheckUpdateQuery(TStatementType StatementType)
         {
-            bool needDataSet = StatementType == TStatementType.stCustom || StatementType == TStatementType.stRefresh
-                || StatementType == TStatementType.stLock || StatementType == TStatementType.stQuery;
-            if (needDataSet && !(FUpdateQuery is TCustomDADataSet))
-            {
-                TCustomDADataSet q = new TCustomDADataSet(null);
-                q.Connection = FDataSet.Connection;
-                FUpdateQuery = q;
-            }
-            else if (!needDataSet && !(FUpdateQuery is TCustomDASQL))
-                FUpdateQuery = FDataSet.Connection.CreateSQL();
+            if (FUpdateQuery == null)
+                FUpdateQuery = FDataSet.Connection.CreateDataSet();
+            TCustomDADataSet q = (TCustomDADataSet)FUpdateQuery;
+            q.Close();
+            q.Debug = FDataSet.Debug;
             SetUpdateQueryOptions(StatementType);
         }
 
@@ -601,19 +596,11 @@ namespace Devart.Dac
         protected internal virtual void CheckUpdateSQL(string SQL, TStatementTypes StatementTypes, out TDAParamsInfo ParamsInfo, bool UseGenerator = true)
         {
             ParamsInfo = UseGenerator ? FService.SQLGenerator.ParamsInfo : null;
-            TCustomDASQL sql = FUpdateQuery as TCustomDASQL;
-            if (sql != null)
-            {
-                if (UseGenerator)
-                    sql.SetNativeSQL(SQL, ParamsInfo.Count);
-                else
-                {
-                    sql.SQL.Text = SQL;
-                    sql.SetCommandSQL();
-                }
-            }
+            TCustomDADataSet q = (TCustomDADataSet)FUpdateQuery;
+            if (UseGenerator)
+                q.SetNativeSQL(SQL, ParamsInfo.Count);
             else
-                ((TCustomDADataSet)FUpdateQuery).SQL.Text = SQL;
+                q.SQL.Text = SQL;
         }
 
         protected internal virtual void PrepareUpdate()
@@ -690,7 +677,7 @@ namespace Devart.Dac
                 CheckUpdateQuery(StatementType);
                 TDAParamsInfo info;
                 CheckUpdateSQL(sql, (TStatementTypes)(1 << (int)StatementType), out info, true);
-                TCustomDASQL q = (TCustomDASQL)FUpdateQuery;
+                TCustomDADataSet q = (TCustomDADataSet)FUpdateQuery;
                 for (int i = 0; i < prm.Count; i++)
                 {
                     TDAParam p = q.Params.get_Items(i);

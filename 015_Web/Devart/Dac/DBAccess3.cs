@@ -191,12 +191,47 @@ namespace Devart.Dac
 
         /// <summary>Gives the command the final SQL (macros expanded, :params as placeholders) and
         /// the parameter values.</summary>
+        /// <summary>The native SQL given by SetNativeSQL, while SQL still holds it.</summary>
+        protected internal string FNativeSQL;
+
+        /// <summary>Gives the command SQL that has its placeholders already (one parameter each),
+        /// as the updater generates it; the SQL is not parsed again before it runs.</summary>
+        public void SetNativeSQL(string Native, int ParamCount)
+        {
+            Close();
+            if (FIRecordSet == null)
+                CreateIRecordSet();
+            FConnection.Connect();
+            TCRRecordSet rs = (TCRRecordSet)FIRecordSet;
+            rs.SetConnection(FConnection.FIConnection);
+            TCRCommand cmd = rs.GetCommand();
+            cmd.Params.Clear();
+            FParams.Clear();
+            for (int i = 0; i < ParamCount; i++)
+            {
+                TParamDesc p = new TParamDesc();
+                p.SetName("P" + (i + 1));
+                cmd.Params.Add(p);
+                FParams.AddParam(p.GetName());
+            }
+            cmd.SetSQL(Native);
+            FSQL.Text = Native;
+            FNativeSQL = FSQL.Text;
+            FFinalSQL = Native;
+        }
+
         protected internal void PrepareCommand()
         {
             FConnection.Connect();
             TCRRecordSet rs = (TCRRecordSet)FIRecordSet;
             rs.SetConnection(FConnection.FIConnection);
             TCRCommand cmd = rs.GetCommand();
+            if (FNativeSQL != null && FNativeSQL == FSQL.Text)
+            {
+                DBAccessValues.CopyParams(FParams, cmd.Params);
+                return;
+            }
+            FNativeSQL = null;
             string text = FinalSQLText();
             string native = cmd.ParseSQL(text, cmd.Params);
             cmd.SetSQL(native);
