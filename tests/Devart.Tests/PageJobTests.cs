@@ -1,0 +1,136 @@
+// The UniDAC page's job (WebForm/TWebForm) against MariaDB, through the classes the page uses in the
+// order it uses them: the provider list, TUniConnection, TUniQuery and UniDataAdapter.
+using System;
+using System.Data;
+using Borland.Vcl;
+using Devart.Dac;
+using Devart.MyDac;
+using Devart.UniDac;
+using Devart.UniDac.Units;
+using Xunit;
+
+namespace Devart.Tests
+{
+    [Collection("MariaDB")]
+    public class PageJobTests
+    {
+        private readonly MariaDb db;
+
+        public PageJobTests(MariaDb db)
+        {
+            this.db = db;
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.UniDac.MySQL.Units.MySQLUniProvider).TypeHandle);
+        }
+
+        /// <summary>The page's OnInit and its connect fields, as btTest_Click sets them.</summary>
+        internal static TUniConnection Connection(string password = MariaDb.Password)
+        {
+            TUniConnection c = new TUniConnection(null);
+            c.LoginPrompt = false;
+            c.Database = MariaDb.Database;
+            c.Port = MariaDb.Port;
+            c.ProviderName = "MySQL";
+            c.Username = MariaDb.User;
+            c.Password = password;
+            c.Server = "127.0.0.1";
+            return c;
+        }
+
+        private static UniDataAdapter Adapter(TUniConnection c, string sql)
+        {
+            TUniQuery q = new TUniQuery(null);
+            q.Connection = c;
+            q.SQL.Text = sql;
+            UniDataAdapter a = new UniDataAdapter();
+            a.DataSet = q;
+            return a;
+        }
+
+        [Fact]
+        public void TestConnectsWithTheProviderFromTheList()
+        {
+            TStringList names = new TStringList();
+            UniProvider.UniProviders.GetProviderNames(names);
+            Assert.Contains("MySQL", names.Text);
+
+            TUniConnection c = Connection();
+            c.Open();
+            Assert.True(c.Connected);
+            c.Close();
+            Assert.False(c.Connected);
+        }
+
+        [Fact]
+        public void FillThenUpdateAndInsertReachTheServer()
+        {
+            db.Sql("DROP TABLE IF EXISTS devart_test.master; CREATE TABLE devart_test.master (id INT PRIMARY KEY AUTO_INCREMENT, name VARCHAR(40), price DECIMAL(10,2), created DATETIME, note TEXT); "
+                + "INSERT INTO devart_test.master (name, price, created, note) VALUES ('one', 1.50, '2024-01-02 03:04:05', 'a long note'), ('two', NULL, NULL, NULL);");
+
+            // btFill_Click
+            DataSet ds = new DataSet();
+            Adapter(Connection(), "select * from master").Fill(ds, "Table");
+            DataTable t = ds.Tables["Table"];
+            Assert.Equal(2, t.Rows.Count);
+            Assert.Equal("one", t.Rows[0]["name"]);
+            Assert.Equal(1.50m, Convert.ToDecimal(t.Rows[0]["price"]));
+            Assert.Equal(new DateTime(2024, 1, 2, 3, 4, 5), t.Rows[0]["created"]);
+            Assert.Equal("a long note", t.Rows[0]["note"]);
+            Assert.Equal(DBNull.Value, t.Rows[1]["price"]);
+
+            // dataGrid_UpdateCommand, btInsertRecord_Click, then btUpdate_Click on a new request
+            t.Rows[1]["name"] = "it's two";
+            t.Rows[1]["price"] = 2.25m;
+            DataRow added = t.NewRow();
+            added["name"] = "three";
+            t.Rows.Add(added);
+            Adapter(Connection(), "select * from master").Update(ds, "Table");
+            Assert.Null(t.GetChanges());
+
+            DataSet check = new DataSet();
+            Adapter(Connection(), "select id, name, price from master order by id").Fill(check, "Table");
+            DataTable r = check.Tables["Table"];
+            Assert.Equal(3, r.Rows.Count);
+            Assert.Equal("one", r.Rows[0]["name"]);
+            Assert.Equal("it's two", r.Rows[1]["name"]);
+            Assert.Equal(2.25m, Convert.ToDecimal(r.Rows[1]["price"]));
+            Assert.Equal("three", r.Rows[2]["name"]);
+            Assert.Equal(3, Convert.ToInt32(r.Rows[2]["id"]));
+        }
+
+        [Fact]
+        public void QueryParametersAreSentAsValues()
+        {
+            db.Sql("DROP TABLE IF EXISTS devart_test.params; CREATE TABLE devart_test.params (id INT PRIMARY KEY, name VARCHAR(40)); INSERT INTO devart_test.params VALUES (1, 'a'), (2, 'o''k');");
+            TUniQuery q = new TUniQuery(null);
+            q.Connection = Connection();
+            q.SQL.Text = "select id from params where name = :name and id > :min";
+            q.Open();
+            q.Close();
+            q.ParamByName("name").Value = "o'k";
+            q.ParamByName("min").Value = 1;
+            q.Open();
+            Assert.Equal(1, q.RecordCount);
+            Assert.Equal(2, q.FieldByName("id").AsInteger);
+        }
+
+        [Fact]
+        public void BadLoginAndBadSqlRaiseTheServersErrors()
+        {
+            EMyError login = Assert.Throws<EMyError>(() => Connection("wrong").Open());
+            Assert.Equal(1045, login.ErrorCode);
+            Assert.Contains("Access denied", login.Message);
+
+            TUniConnection c = Connection();
+            EMyError sql = Assert.Throws<EMyError>(() => c.ExecSQL("select 1\nfrom\nwhere"));
+            Assert.Equal(1064, sql.ErrorCode);
+            Assert.Equal(3, sql.LineNumber);
+            // the connection stays usable after an error
+            c.ExecSQL("select 1");
+        }
+    }
+
+    [CollectionDefinition("MariaDB")]
+    public class MariaDbCollection : ICollectionFixture<MariaDb>
+    {
+    }
+}
