@@ -12,7 +12,7 @@ namespace Devart.Dac
     public delegate void TAfterExecProc(bool Result);
 
     /// <summary>A statement sent to the server: its SQL, its parameters and its state.</summary>
-    public partial class TCRCommand
+    public abstract partial class TCRCommand
     {
         protected internal string FSQL = "";
         protected internal string FUserSQL = "";
@@ -78,12 +78,16 @@ namespace Devart.Dac
         public object Component { get { return FComponent; } set { FComponent = value; } }
         public TAfterExecProc AfterExecute { get { return FAfterExecute; } set { FAfterExecute = value; } }
 
-        public virtual void Prepare() { }
-        public virtual void Unprepare() { }
-        public virtual bool GetPrepared() { return false; }
-        public virtual void Execute(int Iters = 1) { }
-        public virtual TCursorState GetCursorState() { return TCursorState.csInactive; }
-        public virtual void SetCursorState(TCursorState Value) { }
+        private TCursorState FBaseCursorState = TCursorState.csInactive;
+
+        /// <summary>Marks the command prepared; a provider prepares the statement on its server first.</summary>
+        public virtual void Prepare() { SetCursorState(TCursorState.csPrepared); }
+        public virtual void Unprepare() { SetCursorState(TCursorState.csInactive); }
+        public virtual bool GetPrepared() { return GetCursorState() == TCursorState.csPrepared; }
+        /// <summary>Runs the statement on the provider's server.</summary>
+        public abstract void Execute(int Iters = 1);
+        public virtual TCursorState GetCursorState() { return FBaseCursorState; }
+        public virtual void SetCursorState(TCursorState Value) { FBaseCursorState = Value; }
 
         /// <summary>The SQL that calls a stored routine (the provider's form).</summary>
         public virtual string CreateProcCall(string Name, bool NeedDescribe, bool IsQuery)
@@ -594,7 +598,7 @@ namespace Devart.Dac
     }
 
     /// <summary>A pool of connections with one set of parameters.</summary>
-    public partial class TCRConnectionPool
+    public abstract partial class TCRConnectionPool
     {
         protected internal TCRConnectionPoolManager FManager;
         protected internal TCRConnectionParameters FConnectionParameters;
@@ -605,9 +609,9 @@ namespace Devart.Dac
 
         public TCRConnectionParameters ConnectionParameters { get { return FConnectionParameters; } }
 
-        public virtual TCRConnection GetConnection() { return null; }
-        public virtual bool PutConnection(TCRConnection Connection) { return false; }
-        public virtual void Clear() { }
+        public abstract TCRConnection GetConnection();
+        public abstract bool PutConnection(TCRConnection Connection);
+        public abstract void Clear();
 
         public void Free()
         {

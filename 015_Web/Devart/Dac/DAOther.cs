@@ -340,7 +340,7 @@ namespace Devart.Dac
     }
 
     /// <summary>Loads many rows into a table; the provider writes them in batches.</summary>
-    public partial class TCRLoader
+    public abstract partial class TCRLoader
     {
         protected internal string FTableName = "";
         protected internal readonly TCRLoaderColumns FColumns = new TCRLoaderColumns();
@@ -387,8 +387,10 @@ namespace Devart.Dac
                 FLastRow = Row - 1;
         }
 
-        public virtual void DoLoad() { }
-        public virtual void Finish() { }
+        /// <summary>Writes the rows put so far to the server.</summary>
+        public abstract void DoLoad();
+        /// <summary>Ends the load (writes what is left, releases locks).</summary>
+        public abstract void Finish();
 
         public virtual void Destroy()
         {
@@ -424,7 +426,7 @@ namespace Devart.Dac
     }
 
     /// <summary>Splits a script into statements with the provider's parser and runs each.</summary>
-    public partial class TDAScriptProcessor
+    public abstract partial class TDAScriptProcessor
     {
         protected internal TDAScript FOwner;
         protected internal TSQLParser FParser;
@@ -442,7 +444,8 @@ namespace Devart.Dac
             return FOwner.Connection;
         }
 
-        protected internal virtual void CheckLexem(int Code, ref int StatementType, ref bool Omit) { }
+        /// <summary>Looks at each lexem of a statement: the provider's statement kinds and delimiter changes.</summary>
+        protected internal abstract void CheckLexem(int Code, ref int StatementType, ref bool Omit);
         protected internal virtual bool IsBlankEndsDelimeter() { return false; }
 
         protected internal virtual bool CanOptimize(string SQL, int StatementType)
@@ -563,7 +566,7 @@ namespace Devart.Dac
     public delegate void TDABackupProgressEvent(object Sender, string ObjectName, int ObjectNum, int ObjectCount, int Percent);
 
     /// <summary>Writes the SQL that recreates tables and their rows.</summary>
-    public partial class TDADumpProcessor
+    public abstract partial class TDADumpProcessor
     {
         protected internal TDADump FOwner;
         protected internal TCustomDADataSet FQuery;
@@ -619,9 +622,11 @@ namespace Devart.Dac
                 OnBackupProgress(FOwner, ObjectName, ObjectNum, ObjectCount, Percent);
         }
 
-        protected virtual void AddSettings() { }
-        protected virtual void RestoreSettings() { }
-        protected virtual void BackupObjects(string Query) { }
+        /// <summary>The session settings written before the objects (and saved for RestoreSettings).</summary>
+        protected abstract void AddSettings();
+        protected abstract void RestoreSettings();
+        /// <summary>Writes the tables (or the rows of Query).</summary>
+        protected abstract void BackupObjects(string Query);
 
         public virtual bool SetProp(int Prop, object Value) { return false; }
         public virtual bool GetProp(int Prop, ref object Value) { return false; }

@@ -13,7 +13,7 @@ namespace Devart.Dac
     using Borland.Vcl;
     using Devart.Dac.Units;
 
-    public partial class TDataSetService
+    public abstract partial class TDataSetService
     {
         protected internal TMemDataSet FOwnerDataSet;
         protected internal TDataSetUpdater FDataSetUpdater;
@@ -25,19 +25,25 @@ namespace Devart.Dac
             FDataSetUpdater = Value;
         }
 
-        protected internal virtual void CreateDataSetUpdater()
-        {
-            SetDataSetUpdater(new TDataSetUpdater(this));
-        }
+        protected internal abstract void CreateDataSetUpdater();
 
-        protected internal virtual void InitCursor() { }
-        protected internal virtual void CloseCursor() { }
-        protected internal virtual void PrepareEdit() { }
+        /// <summary>Learns what the open record set allows (the table to update, keys, identity).</summary>
+        protected internal abstract void InitCursor();
+        protected internal abstract void CloseCursor();
         protected internal virtual int GetRecCount() { return FOwnerDataSet.RecordCount; }
         public virtual bool SetProp(int Prop, object Value) { return false; }
         public virtual bool GetProp(int Prop, ref object Value) { return false; }
         public virtual bool OpenNext() { return false; }
-        protected internal virtual void SetNumberRange(TFieldDef FieldDef) { }
+        /// <summary>The digits an integer field holds, as its precision.</summary>
+        protected internal virtual void SetNumberRange(TFieldDef FieldDef)
+        {
+            switch (FieldDef.DataType)
+            {
+                case TFieldType.ftSmallint: case TFieldType.ftWord: FieldDef.Precision = 5; break;
+                case TFieldType.ftInteger: case TFieldType.ftAutoInc: FieldDef.Precision = 10; break;
+                case TFieldType.ftLargeint: FieldDef.Precision = 19; break;
+            }
+        }
         protected internal virtual void SetFieldOrigin(TField Field, TCRFieldDesc FieldDesc) { Field.Origin = FieldDesc.ActualName; }
 
         protected internal virtual void WriteFieldXMLDataType(TField Field, TFieldDesc FieldDesc, string FieldAlias, XmlTextWriter XMLWriter)
@@ -51,14 +57,15 @@ namespace Devart.Dac
         }
     }
 
-    /// <summary>Writes a record set's changes; the base keeps them in memory only.</summary>
-    public partial class TDataSetUpdater
+    /// <summary>Writes a record set's changes to where the records came from.</summary>
+    public abstract partial class TDataSetUpdater
     {
         protected internal TDataSetService FOwnerService;
 
-        protected internal virtual void PerformAppend() { }
-        protected internal virtual void PerformUpdate() { }
-        protected internal virtual void PerformDelete() { }
+        /// <summary>Writes the inserted record (the data set's edit buffer) to the server.</summary>
+        protected internal abstract void PerformAppend();
+        protected internal abstract void PerformUpdate();
+        protected internal abstract void PerformDelete();
     }
 
     public partial class TDataSetService

@@ -261,8 +261,6 @@ namespace Devart.Dac
             MemUtils.CopyBuffer(FRecBuf, FOldBuf, FIRecordSet.RecordSize);
             MemUtils.CopyBuffer(FRecBuf, FEditBuf, FIRecordSet.RecordSize);
             FIRecordSet.CopyComplexFields(FRecBuf, FEditBuf);
-            if (FDataSetService != null)
-                FDataSetService.PrepareEdit();
         }
 
         protected override void InternalInsert()
@@ -292,7 +290,7 @@ namespace Devart.Dac
             }
             if (FOldBuf != IntPtr.Zero)
             {
-                FIRecordSet.FreeComplexFields(FOldBuf, true);
+                // the old values' blobs were the record's, freed with it above
                 FIRecordSet.FreeRecBuf(FOldBuf);
                 FOldBuf = IntPtr.Zero;
             }

@@ -54,8 +54,10 @@ namespace Devart.MyDac
         public virtual TClientStructVer ClientStructVer { get { return TClientStructVer.cvDirect; } }
         public virtual string ClientVer { get { return ""; } }
 
-        public virtual bool LoadedMySQLLib() { return true; }
-        public virtual void CheckMySQLLib() { }
+        /// <summary>True when the library behind the API is loaded (none is, for the base).</summary>
+        public virtual bool LoadedMySQLLib() { return false; }
+        /// <summary>Loads the library behind the API, or raises the error of a missing one.</summary>
+        public virtual void CheckMySQLLib() { throw NotAvailable(); }
 
         protected static string FromPChar(string s)
         {
@@ -181,6 +183,13 @@ namespace Devart.MyDac
         }
 
         public override string ClientVer { get { return "5.0.0 direct"; } }
+
+        /// <summary>The direct API is the provider's own code: there is no library to load.</summary>
+        public override bool LoadedMySQLLib() { return true; }
+
+        public override void CheckMySQLLib()
+        {
+        }
 
         /// <summary>Runs a call on the handle, turning a protocol error into the handle's error.</summary>
         private static int Run(object mysql, Action call)

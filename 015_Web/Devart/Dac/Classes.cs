@@ -1,4 +1,5 @@
-// (temporary declarations; replaced by the real files)
+// Devart.Dac and UniDAC: the base classes, disposal and constructors of the classes whose other
+// members stand in the files by unit.
 namespace Devart.Dac
 {
     using System;
