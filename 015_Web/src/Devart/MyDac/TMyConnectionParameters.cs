@@ -127,40 +127,40 @@ namespace Devart.MyDac
     case 1000 + 1:
       ConnectionTimeout = Convert.ToInt32(Value);
       break;
-    case 1000 + 6:
+    case MyClassesUni.prCompress:
       Compress = Convert.ToBoolean(Value);
       break;
-    case 1000 + 8:
+    case MyClassesUni.prCharset:
       Charset = Convert.ToString(Value);
       break;
-    case 1000 + 10:
+    case MyClassesUni.prProtocol:
       // This is a direct cast, so the value must already be a TMyProtocol. A plain integer would
       // throw here.
-      Protocol = (TMyProtocol)Value;
+      Protocol = (TMyProtocol)Convert.ToInt32(Value);
       break;
-    case 1000 + 17:
+    case MyClassesUni.prUseUnicode:
       UseUnicode = Convert.ToBoolean(Value);
       break;
-    case 1000 + 18:
+    case MyClassesUni.prEmbParams:
       // Leading and trailing whitespace is trimmed before the text is split into lines.
       FEmbParams.Text = SysUtils.Trim(Convert.ToString(Value));
       break;
-    case 1000 + 19:
+    case MyClassesUni.prSSL_Chipher:
       SSL_Chipher = Convert.ToString(Value);
       break;
-    case 1000 + 20:
+    case MyClassesUni.prSSL_CA:
       SSL_CA = Convert.ToString(Value);
       break;
-    case 1000 + 21:
+    case MyClassesUni.prSSL_Key:
       SSL_Key = Convert.ToString(Value);
       break;
-    case 1000 + 22:
+    case MyClassesUni.prSSL_Cert:
       SSL_Cert = Convert.ToString(Value);
       break;
-    case 1000 + 29:
+    case MyClassesUni.prEmbedded:
       Embedded = Convert.ToBoolean(Value);
       break;
-    case 1000 + 30:
+    case MyClassesUni.prDirect:
       Direct = Convert.ToBoolean(Value);
       break;
     default:
