@@ -136,7 +136,7 @@ namespace Devart.MyDac
     case MyClassesUni.prProtocol:
       // This is a direct cast, so the value must already be a TMyProtocol. A plain integer would
       // throw here.
-      Protocol = (TMyProtocol)Convert.ToInt32(Value);
+      Protocol = (TMyProtocol)Value;
       break;
     case MyClassesUni.prUseUnicode:
       UseUnicode = Convert.ToBoolean(Value);
