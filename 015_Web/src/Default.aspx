@@ -3,6 +3,13 @@
 <head><title></title></head>
 <body>
 <form runat="server">
+<input type="text" id="userName" runat="server" />
+<input type="password" id="password" runat="server" />
+<div id="divlog" runat="server"></div>
+<div id="dstate" runat="server"></div>
+<asp:Repeater ID="rptView" runat="server" />
+<asp:Repeater ID="vipRep" runat="server" />
+<asp:Repeater ID="rptFreshAlbum" runat="server" />
 </form>
 </body>
 </html>

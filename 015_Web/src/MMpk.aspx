@@ -3,6 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
+<input type="hidden" id="tfid" runat="server" />
 </form>
 </body>
 </html>

@@ -3,6 +3,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
+<input type="text" id="txtEmail" runat="server" />
+<asp:DropDownList ID="ddlJob" runat="server" />
+<asp:TextBox ID="txtSWeb" runat="server" />
 </form>
 </body>
 </html>

@@ -3,6 +3,10 @@
 <head><title></title></head>
 <body>
 <form runat="server">
+<asp:Repeater ID="rptView" runat="server" />
+<asp:Repeater ID="rptNoticeTitle" runat="server" />
+<asp:Repeater ID="vipRep" runat="server" />
+<asp:Repeater ID="rptFreshAlbum" runat="server" />
 </form>
 </body>
 </html>

@@ -3,6 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
+<asp:Repeater ID="rptList" runat="server" />
 </form>
 </body>
 </html>

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.ScholarshipAwardPage" %>
 <%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register Src="~/Web/WebControl/SearchNd.ascx" TagName="SearchNd" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -50,6 +51,7 @@
 <input type="checkbox" id="SelAll" runat="server" />
 <asp:DropDownList ID="AwardLevelFilterList" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
+<uc1:SearchNd ID="SearchNd2" runat="server" />
 </form>
 </body>
 </html>

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Admissions.StudentTransferPage" %>
 <%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register Src="~/Web/WebControl/SearchNd.ascx" TagName="SearchNd" TagPrefix="uc1" %>
 <%@ Register TagPrefix="igtxt" Namespace="Infragistics.WebUI.WebDataInput" Assembly="Stubs.WebControls" %>
 <html>
 <head><title></title></head>
@@ -41,6 +42,7 @@
 <asp:Button ID="Button1" runat="server" />
 <asp:Label ID="lbljlzs" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
+<uc1:SearchNd ID="SearchNd2" runat="server" />
 <asp:RadioButton ID="NotAdmittedRadio" runat="server" />
 <asp:RadioButton ID="rdok" runat="server" />
 <igtxt:WebDateTimeEdit ID="txtrxrq" runat="server" />

@@ -7,6 +7,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
 <asp:DropDownList ID="SubjectDropDown" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />

@@ -1,8 +1,11 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="web.customer.CustomerPage" %>
+<%@ Register TagPrefix="cc1" Namespace="web.Controls" Assembly="Community" %>
 <html>
 <head><title></title></head>
 <body>
 <form id="Form1" runat="server">
+<cc1:head1 ID="Head1" runat="server" />
+<cc1:bottom1 ID="Bottom1" runat="server" />
 </form>
 </body>
 </html>

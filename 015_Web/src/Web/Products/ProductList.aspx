@@ -1,8 +1,10 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Products.ProductList" %>
+<%@ Register TagPrefix="cc1" Namespace="web.Controls" Assembly="Community" %>
 <html>
 <head><title></title></head>
 <body>
 <form id="Form1" runat="server">
+<cc1:head1 ID="Head1" runat="server" />
 <asp:DataGrid ID="DataGrid2" runat="server" />
 </form>
 </body>

@@ -1,8 +1,10 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Products.ProductsDetail" %>
+<%@ Register TagPrefix="cc1" Namespace="web.Controls" Assembly="Community" %>
 <html>
 <head><title></title></head>
 <body>
 <form id="Form1" runat="server">
+<cc1:head1 ID="Head1" runat="server" />
 <table><tr><td id="ProductImg" runat="server"></td></tr></table>
 <table><tr><td id="ProductInfo" runat="server"></td></tr></table>
 <asp:LinkButton ID="LinkButton1" runat="server" OnClick="LinkButton1_Click" />

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.Fsmdqd_ss" %>
 <%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register Src="~/Web/WebControl/SearchNd.ascx" TagName="SearchNd" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -51,6 +52,7 @@
 <asp:TextBox ID="txtzbyj" runat="server" />
 <asp:Label ID="lblzbyj" runat="server" />
 <asp:CheckBox ID="chksel" runat="server" />
+<uc1:SearchNd ID="SearchNd2" runat="server" />
 </form>
 </body>
 </html>

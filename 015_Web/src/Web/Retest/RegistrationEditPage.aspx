@@ -53,17 +53,9 @@
 <asp:TextBox ID="ExamMajorInfoTextBox" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator23" runat="server" Visible="false" />
 <asp:Label ID="SubmissionCodeLabel" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator7" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator6" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator4" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator2" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator3" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator8" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator11" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator12" runat="server" Visible="false" />

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.RetestReviewPage" %>
 <%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register Src="~/Web/WebControl/SearchNd.ascx" TagName="SearchNd" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -47,6 +48,7 @@
 <asp:CheckBox ID="ReviewedCheck" runat="server" />
 <input type="image" id="Image3" runat="server" />
 <asp:CheckBox ID="chksel" runat="server" />
+<uc1:SearchNd ID="SearchNd2" runat="server" />
 </form>
 </body>
 </html>

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.RetestStandardPage" %>
+<%@ Register Src="~/Web/WebControl/SearchNd.ascx" TagName="SearchNd" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -38,6 +39,7 @@
 <asp:Label ID="EnableLabel" runat="server" />
 <asp:CheckBox ID="chksel" runat="server" />
 <asp:Button ID="Button1" runat="server" />
+<uc1:SearchNd ID="SearchNd1" runat="server" />
 </form>
 </body>
 </html>

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.RetestStandardPage2" %>
+<%@ Register Src="~/Web/WebControl/SearchNd.ascx" TagName="SearchNd" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -37,6 +38,7 @@
 <asp:TextBox ID="txtzfc" runat="server" />
 <asp:Label ID="lbl1" runat="server" />
 <asp:CheckBox ID="chksel" runat="server" />
+<uc1:SearchNd ID="SearchNd1" runat="server" />
 </form>
 </body>
 </html>

@@ -1,5 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.jscjlr_ss" %>
 <%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<%@ Register Src="~/Web/WebControl/SearchNd.ascx" TagName="SearchNd" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -38,6 +39,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DropDownList ID="drpnd" runat="server" />
 <asp:LinkButton ID="btntj" runat="server" />
+<uc1:SearchNd ID="SearchNd2" runat="server" />
 </form>
 </body>
 </html>
