@@ -1,5 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.ContractSubScribe" %>
-<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
+<%@ Register Src="~/Web/Sales/HouseResource.ascx" TagName="HouseResource" TagPrefix="uc1" %>
+<%@ Register Src="~/Web/Sales/CustomerListInfomation.ascx" TagName="CustomerListInfomation" TagPrefix="uc2" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc3" %>
 <html>
 <head><title></title></head>
 <body>
@@ -13,6 +15,8 @@
 <asp:TextBox ID="txtPayBankAccount" runat="server" />
 <asp:TextBox ID="txtContractTime" runat="server" />
 <asp:TextBox ID="txtGiveHouseTime" runat="server" />
+<uc1:HouseResource ID="myUCHouse" runat="server" />
+<uc2:CustomerListInfomation ID="myH2C" runat="server" />
 <asp:ImageButton ID="ImgBtnAdd" runat="server" />
 <asp:TextBox ID="TxtAribitrationMethod" runat="server" />
 <asp:ImageButton ID="ImgBtnClose" runat="server" />
@@ -60,7 +64,7 @@
 <asp:DataGrid ID="dgdAppendAgreement" runat="server" />
 <asp:HyperLink ID="hlkAppend" runat="server" />
 <asp:Panel ID="pnlAppendAgreement" runat="server" />
-<uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<uc3:UCButtonList ID="myUCButtonList" runat="server" />
 <asp:Panel ID="pnlUC" runat="server" />
 <asp:TextBox ID="txtsStatus" runat="server" />
 <asp:TextBox ID="txtPicno" runat="server" />

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Include.OperatorMain" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCHead.ascx" TagName="UCHead" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -6,6 +7,7 @@
 <asp:Label ID="lblShowIframe" runat="server" />
 <asp:HyperLink ID="HyperLinkClose" runat="server" />
 <div id="Div1" runat="server"></div>
+<uc1:UCHead ID="UCHead1" runat="server" />
 </form>
 </body>
 </html>

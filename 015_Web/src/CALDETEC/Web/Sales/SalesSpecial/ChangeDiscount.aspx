@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.ChangeDiscount" %>
+<%@ Register Src="~/CALDETEC/Web/UCSaleTempProcessDetail.ascx" TagName="UCSaleTempProcessDetail" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -113,6 +114,7 @@
 <asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Enabled="false" />
 <div id="Div2" runat="server"></div>
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
+<uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
 <asp:TextBox ID="txtNewContractID" runat="server" />
 <asp:TextBox ID="txtOldContractID" runat="server" />
 <asp:TextBox ID="txtIsQuery" runat="server" />

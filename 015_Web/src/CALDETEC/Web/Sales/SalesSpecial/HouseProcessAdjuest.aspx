@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseProcessAdjuest" %>
+<%@ Register Src="~/CALDETEC/Web/UCSaleTempProcessDetail.ascx" TagName="UCSaleTempProcessDetail" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -36,6 +37,7 @@
 <asp:Image ID="imgAdjuest" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <div id="Div2" runat="server"></div>
+<uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
 <asp:ImageButton ID="ImgAdjuestOpen" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
