@@ -2,6 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
 using Borland.Vcl;
+using ep = Borland.Delphi.__na21253d601aa31a4612b438b;
+
 namespace Devart.Odac
 {
 	[Borland.Delphi.TUnitName("Devart.Odac.OraCallUni")]

@@ -12,14 +12,14 @@ namespace Devart.Odac
         /// <summary>
         /// Holds one NLS setting; IsUserDefined marks values the user set.
         /// </summary>
-        public System.String Name;
-        public System.String Value;
-        public System.Boolean IsUserDefined;
+        public string Name;
+        public string Value;
+        public bool IsUserDefined;
         static TNlsSessionParam()
         {
             // Running the owning unit's class constructor first ensures its setup has run before
             // this struct is used, whichever type is touched first.
-            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.Odac.Units.OraClassesUni).TypeHandle);
+            global::System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.Odac.Units.OraClassesUni).TypeHandle);
         }
     }
 

@@ -7,7 +7,7 @@ using Borland.Vcl.Units;
 namespace Devart.UniDac.Oracle
 {
   [Borland.Delphi.TUnitNameAttribute("Devart.UniDac.Oracle.OracleUniProvider")]
-  public class TOraConnectDialogService : TConnectDialogService
+  public partial class TOraConnectDialogService : TConnectDialogService
   {
     internal bool FDirect;
 

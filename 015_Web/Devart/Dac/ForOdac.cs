@@ -1,0 +1,152 @@
+// Devart.Dac: members of the base that the Oracle provider (src/Devart/Odac, UniDac/Oracle) calls.
+namespace Devart.Dac
+{
+    using System;
+    using System.Text;
+    using Borland.Vcl;
+
+    /// <summary>How a server stores unquoted names: upper case (Oracle), lower case, or as written.</summary>
+    public enum TIdentCase : byte { icUpper, icLower, icMixed }
+
+    public partial class TSQLInfo
+    {
+        /// <summary>The case the server gives unquoted names; as written unless a provider says otherwise.</summary>
+        public virtual TIdentCase IdentCase()
+        {
+            return TIdentCase.icMixed;
+        }
+
+        /// <summary>The normal form of a name with the given quote characters (see NormalizeName).</summary>
+        public virtual string NormalizeName(string Value, char LeftQ, char RightQ, bool QuoteNames = false, bool UnQuoteNames = false)
+        {
+            if (string.IsNullOrEmpty(Value))
+                return Value ?? "";
+            TExtTableInfo info = new TExtTableInfo();
+            SplitObjectName(Value, ref info);
+            StringBuilder sb = new StringBuilder();
+            foreach (string part in new[] { info.Catalog, info.Schema, info.Table })
+            {
+                if (string.IsNullOrEmpty(part))
+                    continue;
+                if (sb.Length > 0)
+                    sb.Append('.');
+                string p = UnQuote(part);
+                sb.Append(UnQuoteNames ? p : (QuoteNames || QuotesNeeded(p) ? Quote(p, LeftQ, RightQ) : p));
+            }
+            return sb.ToString();
+        }
+
+        /// <summary>
+        /// Fills TablesInfo with the tables (and their aliases) of the top-level FROM list of a
+        /// SELECT; stops at the first clause after the list.
+        /// </summary>
+        public virtual void ParseTablesInfo(string SQL, TCRTablesInfo TablesInfo)
+        {
+            TSQLParser parser = new TSQLParser(SQL);
+            TablesInfo.Clear();
+            TablesInfo.BeginUpdate();
+            try
+            {
+                string s;
+                int code;
+                int level = 0;
+                if (parser.ToLexem(136) == 0)
+                    return;
+                do
+                {
+                    code = parser.GetNext(out s);
+                    if (s == "(") level++;
+                    else if (s == ")") level--;
+                }
+                while (code != TParser.lcEnd && !(code == 111 && level == 0));
+                if (code == TParser.lcEnd)
+                    return;
+                while (true)
+                {
+                    code = parser.GetNext(out s);
+                    if (code != TParser.lcIdent && code < 100)
+                        return;
+                    string table = s;
+                    code = parser.GetNext(out s);
+                    while (s == ".")
+                    {
+                        table += s;
+                        code = parser.GetNext(out s);
+                        table += s;
+                        code = parser.GetNext(out s);
+                    }
+                    if (code == 102)
+                        code = parser.GetNext(out s);
+                    string alias = "";
+                    if (code == TParser.lcIdent)
+                    {
+                        alias = s;
+                        code = parser.GetNext(out s);
+                    }
+                    TCRTableInfo info = TablesInfo.Add();
+                    info.TableName = NormalizeName(table, false, false);
+                    info.TableAlias = NormalizeName(alias, false, false);
+                    if (s != ",")
+                        return;
+                }
+            }
+            finally
+            {
+                TablesInfo.EndUpdate();
+                parser.Free();
+            }
+        }
+    }
+
+    public partial class TSQLParser
+    {
+        /// <summary>Oracle's q'[...]' literals: a q or Q before the quote names the closing bracket.</summary>
+        public bool AlternativeQuoting;
+
+        /// <summary>True when a macro (&amp;name) may stand at a lexem of this code: not inside
+        /// strings and comments.</summary>
+        public virtual bool IsMacroAllowed(int Code)
+        {
+            return Code != lcString && Code != lcComment;
+        }
+    }
+
+    public partial class TParser
+    {
+        public partial class MetaClass
+        {
+            /// <summary>Creates a parser of the class referred to over a text.</summary>
+            public virtual object __n44d8890f883820620ec58307(string Text)
+            {
+                return System.Activator.CreateInstance(InstanceType, new object[] { Text });
+            }
+
+            /// <summary>Creates a parser of the class referred to over a stream's text.</summary>
+            public virtual object __n44d8890f883820620ec58307(TStream Stream, Encoding AEncoding = null)
+            {
+                return System.Activator.CreateInstance(InstanceType, new object[] { Stream, AEncoding });
+            }
+        }
+
+        /// <summary>The column (0-based) in its line where the last lexem starts.</summary>
+        public int PrevCol()
+        {
+            int start = FLexemPos - 1;
+            int lineStart = start > 0 ? FText.LastIndexOf('\n', Math.Min(start, FText.Length) - 1) + 1 : 0;
+            return start - lineStart;
+        }
+    }
+}
+
+namespace Devart.UniDac
+{
+    public partial class TConnectDialogService
+    {
+        /// <summary>The ways of connecting the dialog offers (a provider may have several, e.g.
+        /// through a client library or direct); none by default.</summary>
+        public virtual int GetConnectMode()
+        {
+            return 0;
+        }
+    }
+}
