@@ -150,3 +150,30 @@ namespace Devart.UniDac
         }
     }
 }
+
+namespace Devart.Dac
+{
+    public partial class TSharedObject
+    {
+        /// <summary>Set by Destroy, so that a second Destroy frees nothing twice.</summary>
+        protected internal bool Disposed_;
+
+        /// <summary>Drops what the object holds on the server side when its connection closes (LOB
+        /// locators, date-time descriptors); a plain shared object holds nothing there.</summary>
+        public virtual void Disconnect()
+        {
+        }
+    }
+}
+
+namespace Devart.Dac.Units
+{
+    public sealed partial class MemUtils
+    {
+        /// <summary>Compares two strings ignoring case, by the current culture: below, equal or above zero.</summary>
+        public static int AnsiCompareText(string S1, string S2)
+        {
+            return string.Compare(S1, S2, System.StringComparison.CurrentCultureIgnoreCase);
+        }
+    }
+}

@@ -11,7 +11,7 @@ namespace Devart.Odac
 	/// record counting, field classes, XML type attributes and data dictionary lookups for columns,
 	/// defaults, synonyms and database-link owners.
 	/// </summary>
-	public class TCustomOraDataSetService : TDADataSetService
+	public partial class TCustomOraDataSetService : TDADataSetService
 	{
 		private const byte fbUsed = 1;
 

@@ -124,11 +124,11 @@ namespace Devart.Odac
                         // The "TM9" format drops the leading zero for magnitudes below one, so
                         // ",5" is padded to "0,5". The upper-casing matches the comparison used
                         // when parsing.
-                        if (char.ToUpper(result[0]) == SysUtils.DecimalSeparator)
+                        if (char.ToUpper(result[0]) == SysUtils.DecimalSeparator[0])
                         {
                             result = "0" + result;
                         }
-                        else if ((result[0] == '-') && (char.ToUpper(result[1]) == SysUtils.DecimalSeparator))
+                        else if ((result[0] == '-') && (char.ToUpper(result[1]) == SysUtils.DecimalSeparator[0]))
                         {
                             // A minus sign followed directly by the separator gets "-0" inserted
                             // after the sign, so "-,5" becomes "-0,5". Checking result[1] relies
@@ -212,12 +212,12 @@ namespace Devart.Odac
             for (int i = start; i < @Value.Length; i++)
             {
                 char ch = char.ToUpper(@Value[i]);
-                if ((ch == SysUtils.DecimalSeparator) && !decimalFound)
+                if ((ch == SysUtils.DecimalSeparator[0]) && !decimalFound)
                 {
                     format[i] = 'D';
                     decimalFound = true;
                 }
-                else if ((ch == SysUtils.ThousandSeparator) && digitFound && !decimalFound)
+                else if ((ch == SysUtils.ThousandSeparator[0]) && digitFound && !decimalFound)
                 {
                     format[i] = 'G';
                 }

@@ -21,7 +21,7 @@ namespace Devart.Odac
 	}
 
 	[TUnitName("Devart.Odac.OraScriptProcessorUni")]
-	public class TOraScriptProcessor : TDAScriptProcessor
+	public partial class TOraScriptProcessor : TDAScriptProcessor
 	{
 		/// <summary>
 		/// Statement kinds. Values with the 256 bit set are client-side commands that end at a line

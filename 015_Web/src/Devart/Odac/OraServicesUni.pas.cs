@@ -8,7 +8,7 @@ using Devart.Dac.Units;
 
 namespace Devart.Odac
 {
-  public class TCustomOraDataSetUpdater : TDADataSetUpdater
+  public partial class TCustomOraDataSetUpdater : TDADataSetUpdater
   {
     protected internal TCustomOraDataSetService FDataSetService;
 
@@ -281,7 +281,7 @@ namespace Devart.Odac
     }
   }
 
-  public class TCustomOraSQLGenerator : TDASQLGenerator
+  public partial class TCustomOraSQLGenerator : TDASQLGenerator
   {
     private const ushort dtBytes = 13;
     private const ushort dtVarBytes = 14;

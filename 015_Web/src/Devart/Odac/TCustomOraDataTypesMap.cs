@@ -11,7 +11,7 @@ namespace Devart.Odac
   /// Empty subclass; all type mapping is inherited from TDataTypesMap.
   /// </summary>
   [Borland.Delphi.TUnitNameAttribute("Devart.Odac.OraServicesUni")]
-  public class TCustomOraDataTypesMap : TDataTypesMap
+  public partial class TCustomOraDataTypesMap : TDataTypesMap
   {
   }
 }

@@ -7,7 +7,7 @@ namespace Devart.Odac {
     using Devart.Dac;
 
     [Borland.Delphi.TUnitNameAttribute("Devart.Odac.OraServicesUni")]
-    public class TCustomOraDumpProcessor : Devart.Dac.TDADumpProcessor {
+    public partial class TCustomOraDumpProcessor : Devart.Dac.TDADumpProcessor {
         
         /// <summary>
         /// Runs the OraServicesUni unit initializer before the type is first used.

@@ -14,7 +14,7 @@ using Devart.Odac.Units;
 namespace Devart.Odac
 {
 [TUnitNameAttribute("Devart.Odac.OraClassesUni")]
-public class TOCILoader : TCRLoader
+public partial class TOCILoader : TCRLoader
 {
   private const int prAutoCommit = 5;
   private const int lpDirect = 1059;

@@ -8,7 +8,7 @@ namespace Devart.Odac {
     using Devart.Dac;
 
     [Borland.Delphi.TUnitNameAttribute("Devart.Odac.OraClassesUni")]
-    public class TOCILoaderColumn : Devart.Dac.TCRLoaderColumn {
+    public partial class TOCILoaderColumn : Devart.Dac.TCRLoaderColumn {
         
         internal string FDateFormat;
         internal int FOffset;

@@ -10,7 +10,7 @@ namespace Devart.Odac {
     using Devart.Dac;
 
     [Borland.Delphi.TUnitNameAttribute("Devart.Odac.OraClassesUni")]
-    public class TOCIMetaData : Devart.Dac.TCRMetaData {
+    public partial class TOCIMetaData : Devart.Dac.TCRMetaData {
         
         /// <summary>
         /// Turns a type filter into a quoted SQL list. With ObjectTypes "TABLE" and types TABLE,

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using Borland.Delphi;
+using Borland.Vcl;
 using Borland.Vcl.Units;
 using Devart.Dac;
 using Devart.Dac.Units;

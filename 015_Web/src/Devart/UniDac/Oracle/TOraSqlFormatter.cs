@@ -14,7 +14,7 @@ using Devart.UniDac.Oracle.Units;
 namespace Devart.UniDac.Oracle
 {
   [Borland.Delphi.TUnitNameAttribute("Devart.UniDac.Oracle.OracleUniProvider")]
-  public class TOraSqlFormatter : TUniSqlFormatter
+  public partial class TOraSqlFormatter : TUniSqlFormatter
   {
     protected internal override string GetFunction([System.Runtime.InteropServices.InAttribute]  string FunctionName, [System.Runtime.InteropServices.InAttribute]  string[] Params)
     {
