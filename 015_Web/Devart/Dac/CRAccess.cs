@@ -115,9 +115,9 @@ namespace Devart.Dac
 
         public void SetServer(string Value) { FServer = Value ?? ""; }
         public string GetServer() { return FServer; }
-        public void SetUsername(string Value) { FUsername = Value ?? ""; }
+        public virtual void SetUsername(string Value) { FUsername = Value ?? ""; }
         public string GetUsername() { return FUsername; }
-        public void SetPassword(string Value) { FPassword = Value ?? ""; }
+        public virtual void SetPassword(string Value) { FPassword = Value ?? ""; }
         public string GetPassword() { return FPassword; }
 
         public virtual void Assign(TCRConnection Source)
@@ -238,7 +238,7 @@ namespace Devart.Dac
             return FConnections[0];
         }
 
-        public bool GetInTransaction() { return FActive; }
+        public virtual bool GetInTransaction() { return FActive; }
 
         protected internal void CheckActive()
         {

@@ -647,17 +647,5 @@ namespace Devart.Dac
         public TDataTypesMap()
         {
         }
-
-        public virtual TFieldType GetFieldType(ushort DataType)
-        {
-            TFieldDesc f = new TFieldDesc();
-            f.DataType = DataType;
-            return TMemDataSet.GetFieldType(f);
-        }
-
-        public virtual ushort GetDataType(TFieldType FieldType)
-        {
-            return DBAccessValues.DataTypeOf(null, FieldType);
-        }
     }
 }

@@ -62,8 +62,9 @@ namespace Devart.Dac
     {
         protected internal TDataSetService FOwnerService;
 
-        /// <summary>Writes the inserted record (the data set's edit buffer) to the server.</summary>
-        protected internal abstract void PerformAppend();
+        /// <summary>Writes the inserted record (the data set's edit buffer) to the server; false when
+        /// the record stays in memory only.</summary>
+        protected internal abstract bool PerformAppend();
         protected internal abstract void PerformUpdate();
         protected internal abstract void PerformDelete();
     }
@@ -709,13 +710,15 @@ namespace Devart.Dac
                 throw new EDAError(0, Rows == 0 ? DAConsts.SRecordChanged : string.Format("Update failed. Found {0} records", Rows));
         }
 
-        protected internal override void PerformAppend()
+        protected internal override bool PerformAppend()
         {
+            PrepareAppend();
             PerformSQL(TStatementType.stInsert);
             TCRFieldDesc identity = FService.IdentityField;
             object v = null;
             if (identity != null && FDataSet.GetNewValue(identity) == null && GetIdentityFieldValue(ref v))
                 FDataSet.SetNewValue(identity, v);
+            return true;
         }
 
         protected internal override void PerformUpdate()

@@ -367,17 +367,17 @@ namespace Devart.Dac
 
         public bool IsUnicode { get { return FIsUnicode; } set { FIsUnicode = value; } }
 
-        public uint Size { get { return (uint)FData.Length; } }
+        public uint Size { get { return GetSize(); } }
 
         public bool IsNull { get { return FData.Length == 0; } }
 
-        public void Clear()
+        public virtual void Clear()
         {
             FData = new byte[0];
         }
 
         /// <summary>Writes Count bytes from Source at Position, growing the blob as needed.</summary>
-        public void Write(uint Position, uint Count, IntPtr Source)
+        public virtual void Write(uint Position, uint Count, IntPtr Source)
         {
             if (Position + Count > FData.Length)
                 Array.Resize(ref FData, (int)(Position + Count));
@@ -392,7 +392,7 @@ namespace Devart.Dac
             Buffer.BlockCopy(Source, SourceOffset, FData, (int)Position, (int)Count);
         }
 
-        public uint Read(uint Position, uint Count, IntPtr Dest)
+        public virtual uint Read(uint Position, uint Count, IntPtr Dest)
         {
             if (Position >= FData.Length)
                 return 0;

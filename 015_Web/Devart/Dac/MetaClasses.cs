@@ -611,6 +611,124 @@ namespace Devart.Dac
         }
     }
 
+    public partial class TCRAlerter
+    {
+        /// <summary>The class reference of TCRAlerter; MetaClass, MetaTCRAlerter and __nc8bc9eeedaf92dd69a64467f are its names.</summary>
+        public partial class MetaClass : Borland.Delphi.__na21253d601aa31a4612b438b
+        {
+            public MetaClass() { FInstanceTypeHandle = typeof(TCRAlerter).TypeHandle; }
+
+            public static MetaClass Instance { get { return MetaTCRAlerter.Instance; } }
+        }
+
+        public partial class MetaTCRAlerter : MetaClass
+        {
+            public static new MetaTCRAlerter Instance { get { return __nc8bc9eeedaf92dd69a64467f.__nb235c1e93c71e7796b98d39c; } }
+        }
+
+        public partial class __nc8bc9eeedaf92dd69a64467f : MetaTCRAlerter
+        {
+            public new static readonly __nc8bc9eeedaf92dd69a64467f __nb235c1e93c71e7796b98d39c = new __nc8bc9eeedaf92dd69a64467f();
+        }
+    }
+
+    public partial class TSharedObject
+    {
+        /// <summary>The class reference of TSharedObject; MetaClass, MetaTSharedObject are its names.</summary>
+        public partial class MetaClass : Borland.Delphi.__na21253d601aa31a4612b438b
+        {
+            public MetaClass() { FInstanceTypeHandle = typeof(TSharedObject).TypeHandle; }
+
+            public static MetaClass Instance { get { return MetaTSharedObject.Instance; } }
+        }
+
+        public partial class MetaTSharedObject : MetaClass
+        {
+            public static new MetaTSharedObject Instance { get { return FInstance; } }
+            private static readonly MetaTSharedObject FInstance = new MetaTSharedObject();
+        }
+    }
+
+    public partial class TDBObject
+    {
+        /// <summary>The class reference of TDBObject; MetaClass, MetaTDBObject and __nf9603910797327e52f700c92 are its names.</summary>
+        public partial class MetaClass : TSharedObject.MetaTSharedObject
+        {
+            public MetaClass() { FInstanceTypeHandle = typeof(TDBObject).TypeHandle; FClassParent = TSharedObject.MetaTSharedObject.Instance; }
+
+            public static MetaClass Instance { get { return MetaTDBObject.Instance; } }
+        }
+
+        public partial class MetaTDBObject : MetaClass
+        {
+            public static new MetaTDBObject Instance { get { return __nf9603910797327e52f700c92.__nb235c1e93c71e7796b98d39c; } }
+        }
+
+        public partial class __nf9603910797327e52f700c92 : MetaTDBObject
+        {
+            public new static readonly __nf9603910797327e52f700c92 __nb235c1e93c71e7796b98d39c = new __nf9603910797327e52f700c92();
+        }
+    }
+
+    public partial class TObjectType
+    {
+        /// <summary>The class reference of TObjectType; MetaClass, MetaTObjectType and __n047d0d83f2785b0eed5de68f are its names.</summary>
+        public partial class MetaClass : TSharedObject.MetaTSharedObject
+        {
+            public MetaClass() { FInstanceTypeHandle = typeof(TObjectType).TypeHandle; FClassParent = TSharedObject.MetaTSharedObject.Instance; }
+
+            public static MetaClass Instance { get { return MetaTObjectType.Instance; } }
+        }
+
+        public partial class MetaTObjectType : MetaClass
+        {
+            public static new MetaTObjectType Instance { get { return __n047d0d83f2785b0eed5de68f.__nb235c1e93c71e7796b98d39c; } }
+        }
+
+        public partial class __n047d0d83f2785b0eed5de68f : MetaTObjectType
+        {
+            public new static readonly __n047d0d83f2785b0eed5de68f __nb235c1e93c71e7796b98d39c = new __n047d0d83f2785b0eed5de68f();
+        }
+    }
+
+    public partial class TBlob
+    {
+        /// <summary>The class reference of TBlob; MetaClass, MetaTBlob are its names.</summary>
+        public partial class MetaClass : TSharedObject.MetaTSharedObject
+        {
+            public MetaClass() { FInstanceTypeHandle = typeof(TBlob).TypeHandle; FClassParent = TSharedObject.MetaTSharedObject.Instance; }
+
+            public static MetaClass Instance { get { return MetaTBlob.Instance; } }
+        }
+
+        public partial class MetaTBlob : MetaClass
+        {
+            public static new MetaTBlob Instance { get { return FInstance; } }
+            private static readonly MetaTBlob FInstance = new MetaTBlob();
+        }
+    }
+
+    public partial class TCompressedBlob
+    {
+        /// <summary>The class reference of TCompressedBlob; MetaClass, MetaTCompressedBlob and __nf03cf74ad280e595c901d663 are its names.</summary>
+        public partial class MetaClass : TBlob.MetaTBlob
+        {
+            public MetaClass() { FInstanceTypeHandle = typeof(TCompressedBlob).TypeHandle; FClassParent = TBlob.MetaTBlob.Instance; }
+
+            public static MetaClass Instance { get { return MetaTCompressedBlob.Instance; } }
+        }
+
+        public partial class MetaTCompressedBlob : MetaClass
+        {
+            public static new MetaTCompressedBlob Instance { get { return __nf03cf74ad280e595c901d663.__nb235c1e93c71e7796b98d39c; } }
+        }
+
+        public partial class __nf03cf74ad280e595c901d663 : MetaTCompressedBlob
+        {
+            public new static readonly __nf03cf74ad280e595c901d663 __nb235c1e93c71e7796b98d39c = new __nf03cf74ad280e595c901d663();
+        }
+    }
+
     public partial class EDAError
     {
         /// <summary>The class reference of EDAError; MetaClass, MetaEDAError and __n5e7429a445f403561d096c1b are its names.</summary>
