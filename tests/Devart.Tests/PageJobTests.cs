@@ -2,6 +2,7 @@
 // order it uses them: the provider list, TUniConnection, TUniQuery and UniDataAdapter.
 using System;
 using System.Data;
+using System.Text;
 using Borland.Vcl;
 using Devart.Dac;
 using Devart.MyDac;
@@ -95,6 +96,41 @@ namespace Devart.Tests
             Assert.Equal(2.25m, Convert.ToDecimal(r.Rows[1]["price"]));
             Assert.Equal("three", r.Rows[2]["name"]);
             Assert.Equal(3, Convert.ToInt32(r.Rows[2]["id"]));
+        }
+
+        [Fact]
+        public void ColumnTypesMapAndKeylessRowsAreFoundByAllTheirValues()
+        {
+            db.Sql("DROP TABLE IF EXISTS devart_test.t; CREATE TABLE devart_test.t (a TINYINT(1), b SMALLINT, c BIGINT, d DOUBLE, e DATE, f TIME, g BLOB, h ENUM('x','y'), m TIMESTAMP NULL, n VARCHAR(300), o INT UNSIGNED); "
+                + "INSERT INTO devart_test.t VALUES (1, -5, 9000000000, 2.5, '2020-02-29', '12:34:56', 'bin', 'y', '2022-03-04 05:06:07', REPEAT('z', 300), 4000000000), (NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL,NULL);");
+            DataSet ds = new DataSet();
+            UniDataAdapter a = Adapter(Connection(), "select * from t");
+            a.Fill(ds, "Table");
+            DataRow r = ds.Tables["Table"].Rows[0];
+            Assert.Equal(true, r["a"]);
+            Assert.Equal((short)-5, r["b"]);
+            Assert.Equal(9000000000L, r["c"]);
+            Assert.Equal(2.5, r["d"]);
+            Assert.Equal(new DateTime(2020, 2, 29), r["e"]);
+            Assert.Equal(new TimeSpan(12, 34, 56), ((DateTime)r["f"]).TimeOfDay);
+            Assert.Equal(Encoding.ASCII.GetBytes("bin"), r["g"]);
+            Assert.Equal("y", r["h"]);
+            Assert.Equal(new DateTime(2022, 3, 4, 5, 6, 7), r["m"]);
+            Assert.Equal(new string('z', 300), r["n"]);
+            Assert.Equal(4000000000L, r["o"]);
+
+            // no key: the delete and the update find their rows by every old value (NULL as IS NULL)
+            DataTable t = ds.Tables["Table"];
+            t.Rows[1]["b"] = 7;
+            t.Rows[1]["f"] = new DateTime(1899, 12, 30, 1, 2, 3);
+            t.Rows[0].Delete();
+            Adapter(Connection(), "select * from t").Update(ds, "Table");
+
+            DataSet check = new DataSet();
+            a.Fill(check, "Table");
+            Assert.Equal(1, check.Tables["Table"].Rows.Count);
+            Assert.Equal((short)7, check.Tables["Table"].Rows[0]["b"]);
+            Assert.Equal(new TimeSpan(1, 2, 3), ((DateTime)check.Tables["Table"].Rows[0]["f"]).TimeOfDay);
         }
 
         [Fact]

@@ -436,8 +436,18 @@ namespace Devart.Dac
 
         protected internal void GenerateConditions(StringBuilder SB, TStatementType StatementType, bool ModifiedFieldsOnly, TKeyAndDataFields KeyAndDataFields, int Index = -1)
         {
+            // without key fields the record is found by the old values of all its data fields
+            // (long values left out)
             TCRFieldDesc[] keys = KeyAndDataFields.KeyFieldDescs;
             if (keys == null || keys.Length == 0)
+            {
+                List<TCRFieldDesc> all = new List<TCRFieldDesc>();
+                foreach (TCRFieldDesc f in KeyAndDataFields.DataFieldDescs ?? new TCRFieldDesc[0])
+                    if (!MemData.IsBlobDataType(f.DataType))
+                        all.Add(f);
+                keys = all.ToArray();
+            }
+            if (keys.Length == 0)
                 throw new EDAError(0, DAConsts.SNoKeyFields);
             foreach (TCRFieldDesc f in keys)
                 AddFieldToCondition(SB, f, StatementType, ModifiedFieldsOnly, Index);

@@ -375,7 +375,7 @@ namespace Devart.Dac
                 case MemData.dtDateTime:
                     return v is TDateTime ? v : (object)new TDateTime(v is DateTime ? (DateTime)v : Convert.ToDateTime(v, CultureInfo.CurrentCulture));
                 case MemData.dtTime:
-                    return v is DateTime ? ((DateTime)v).TimeOfDay.TotalDays : (v is TimeSpan ? ((TimeSpan)v).TotalDays : Convert.ToDouble(v, CultureInfo.InvariantCulture));
+                    return new TDateTime(v is DateTime ? ((DateTime)v).TimeOfDay.TotalDays : (v is TimeSpan ? ((TimeSpan)v).TotalDays : Convert.ToDouble(v, CultureInfo.InvariantCulture)));
                 case MemData.dtBoolean:
                     return v is bool ? v : (object)(Convert.ToInt64(v, CultureInfo.InvariantCulture) != 0);
                 case MemData.dtFMTBCD:

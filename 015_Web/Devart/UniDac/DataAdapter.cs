@@ -51,6 +51,9 @@ namespace Devart.Dac
         /// when missing); returns the count of rows added.</summary>
         public int Fill(DataSet DataSet, string SrcTable)
         {
+            // the query runs again for each fill, so the rows are the server's current ones
+            if (FDataSet != null && FDataSet.Active)
+                FDataSet.Close();
             OpenDataSet();
             DataTable table = DataSet.Tables[SrcTable];
             if (table == null)

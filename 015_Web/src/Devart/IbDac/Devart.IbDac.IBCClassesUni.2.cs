@@ -9,7 +9,7 @@ namespace Devart.IbDac
     
     
     [Borland.Delphi.TUnitNameAttribute("Devart.IbDac.IBCClassesUni")]
-    public class TGDSConnection : Devart.Dac.TCRConnection
+    public partial class TGDSConnection : Devart.Dac.TCRConnection
     {
         
         internal IntPtr FDatabaseHandle;

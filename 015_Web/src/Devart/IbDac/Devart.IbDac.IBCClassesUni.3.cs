@@ -20,7 +20,7 @@ namespace Devart.IbDac
     /// unmanaged memory so the client API can write it back on start, commit and rollback.
     /// </summary>
     [TUnitName("Devart.IbDac.IBCClassesUni")]
-    public class TGDSTransaction : TCRTransaction
+    public partial class TGDSTransaction : TCRTransaction
     {
         /// <summary>
         /// Points to a pointer-sized cell holding the server transaction handle; zero in that cell

@@ -11,7 +11,7 @@ using Devart.IbDac.Units;
 
 namespace Devart.IbDac
 {
-  public class TGDSCommand : TCRCommand
+  public partial class TGDSCommand : TCRCommand
   {
     internal ushort FSQLType;
     internal ushort FParsedSQLType;

@@ -13,7 +13,7 @@ namespace Devart.IbDac
   using System.Diagnostics.CodeAnalysis;
 
   [TUnitNameAttribute("Devart.IbDac.IBCScriptProcessorUni")]
-  public abstract class TCustomIBCScriptProcessor
+  public abstract partial class TCustomIBCScriptProcessor
     : TDAScriptProcessor     
   {
     private const int stDelimiter = 1;

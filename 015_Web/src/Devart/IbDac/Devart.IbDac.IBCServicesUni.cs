@@ -3,7 +3,7 @@ namespace Devart.IbDac
 	using System;
 	
 	[Borland.Delphi.TUnitNameAttribute("Devart.IbDac.IBCServicesUni")]
-	public class TCustomIBCDataSetService : Devart.Dac.TDADataSetService
+	public partial class TCustomIBCDataSetService : Devart.Dac.TDADataSetService
 	{
 		protected internal TCustomIBCDataSetUpdater FUpdater;
 		protected internal string FKeyGenerator;

@@ -7,7 +7,7 @@ using Devart.Dac.Units;
 namespace Devart.IbDac
 {
   [TUnitNameAttribute("Devart.IbDac.IBCServicesUni")]
-  public class TCustomIBCDataSetUpdater : TDADataSetUpdater
+  public partial class TCustomIBCDataSetUpdater : TDADataSetUpdater
   {
 	protected internal TCustomIBCDataSetService FDataSetService;
 	

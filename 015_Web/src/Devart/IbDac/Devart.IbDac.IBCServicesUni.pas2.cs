@@ -12,7 +12,7 @@ namespace Devart.IbDac
   /// on Firebird 2 or later.
   /// </summary>
   [TUnitNameAttribute("Devart.IbDac.IBCServicesUni")]
-  public class TCustomIBCSQLGenerator : TDASQLGenerator
+  public partial class TCustomIBCSQLGenerator : TDASQLGenerator
   {	  
 	/// <summary>
 	/// Bit flag tested against the dataset's ComponentState to detect design time.

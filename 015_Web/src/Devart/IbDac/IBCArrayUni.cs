@@ -15,7 +15,7 @@ namespace Devart.IbDac {
 /// adGDS7 layout put each field at a different offset, so every accessor branches on
 /// FArrayDescType. The accessor does not own FDesc.
 /// </summary>
-public class TDescAccessor {
+public partial class TDescAccessor {
   public IntPtr FDesc;
   public TARRAYDESCType FArrayDescType;
 
@@ -362,7 +362,7 @@ public class TDescAccessor {
 /// level holds the element type. The instance owns the unmanaged status vector, the handle cells
 /// and the descriptor that Init allocates, and Destroy frees them.
 /// </summary>
-public class TIBCArrayType : TObjectType {
+public partial class TIBCArrayType : TObjectType {
   internal IntPtr FDbHandle;
   internal IntPtr FTrHandle;
   internal TGDSConnection FConnection;

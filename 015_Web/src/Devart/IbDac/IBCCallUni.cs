@@ -11,7 +11,7 @@ namespace Devart.IbDac
 	/// entries: Clear frees every one.
 	/// </summary>
 	[TUnitName("Devart.IbDac.IBCCallUni")]
-	public class TGDSList : TThreadList, IDisposable
+	public partial class TGDSList : TThreadList, IDisposable
 	{
 		protected internal bool Disposed_;
 		#region Unit constructor, destructor

@@ -12,7 +12,7 @@ namespace Devart.IbDac
 	/// Prepared command that loads rows into the table. On Firebird 2 and later one execution
 	/// carries up to FBatchSize rows, otherwise one row per execution.
 	/// </summary>
-	public class TGDSLoader : TCRLoader
+	public partial class TGDSLoader : TCRLoader
 	{
 		internal TGDSConnection FConnection;
 		internal TGDSCommand FCommand;
@@ -321,7 +321,7 @@ namespace Devart.IbDac
 		}
 	}
 
-	public class TGDSLoaderColumn : TCRLoaderColumn
+	public partial class TGDSLoaderColumn : TCRLoaderColumn
 	{
 		internal string FDataTypeName;
 

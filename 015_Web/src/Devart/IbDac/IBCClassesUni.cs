@@ -11,7 +11,7 @@ using System.Runtime.InteropServices;
 
 namespace Devart.IbDac
 {
-public class TIBCSQLInfo : TSQLInfo
+public partial class TIBCSQLInfo : TSQLInfo
 {
 
   public override TIdentCase IdentCase()
@@ -23,7 +23,7 @@ public class TIBCSQLInfo : TSQLInfo
 
 }
 
-public class TIBCParser : TSQLParser
+public partial class TIBCParser : TSQLParser
 {
   protected override void InitParser()
   {
@@ -61,7 +61,7 @@ public class TIBCParser : TSQLParser
 
 }
 
-public class TSQLDA : IDisposable
+public partial class TSQLDA : IDisposable
 {
   internal TGDSConnection FConnection;
   internal IntPtr FXSQLDA;

@@ -44,7 +44,7 @@ namespace Devart.IbDac {
 	/// through the class reference, so the override below must return this type.
 	/// </summary>
 	[Borland.Delphi.TUnitName("Devart.IbDac.IBCClassesUni")]
-public class TGDSConnection : Devart.Dac.TCRConnection {
+public partial class TGDSConnection : Devart.Dac.TCRConnection {
 
 	
 	new public partial class MetaTGDSConnection : Devart.Dac.TCRConnection.__nbc6aaa1ce336c8605f8503d2 {
@@ -204,7 +204,7 @@ namespace Devart.IbDac {
 	/// Transaction class created through the framework's parameterless virtual constructor.
 	/// </summary>
 	[Borland.Delphi.TUnitName("Devart.IbDac.IBCClassesUni")]
-public class TGDSTransaction : Devart.Dac.TCRTransaction {
+public partial class TGDSTransaction : Devart.Dac.TCRTransaction {
 
 	
 	new public partial class MetaTGDSTransaction : Devart.Dac.TCRTransaction.__n06d4a1f28db97cde30976b5c {
@@ -362,7 +362,7 @@ namespace Devart.IbDac {
 	/// Field descriptor class the framework creates for each result column.
 	/// </summary>
 	[Borland.Delphi.TUnitName("Devart.IbDac.IBCClassesUni")]
-public class TIBCFieldDesc : Devart.Dac.TCRFieldDesc {
+public partial class TIBCFieldDesc : Devart.Dac.TCRFieldDesc {
 
 	
 	new public partial class MetaTIBCFieldDesc : Devart.Dac.TCRFieldDesc.__n37d499c68cd5d73d4f0d5444 {

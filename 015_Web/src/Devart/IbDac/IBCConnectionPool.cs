@@ -9,7 +9,7 @@ using Devart.IbDac.Units;
 
 namespace Devart.IbDac
 {
-	public class TIBCConnectionPoolManager: TCRConnectionPoolManager 
+	public partial class TIBCConnectionPoolManager: TCRConnectionPoolManager 
 	{
 		protected internal override TCRConnectionPool CreateCRConnectionPool(TCRConnectionParameters ConnectionParameters)
 		{
@@ -23,7 +23,7 @@ namespace Devart.IbDac
 		}
 	}
 
-	public class TIBCLocalConnectionPool: TCRLocalConnectionPool 
+	public partial class TIBCLocalConnectionPool: TCRLocalConnectionPool 
 	{
 		protected internal override TCRConnection CreateNewConnector()
 		{
@@ -70,7 +70,7 @@ namespace Devart.IbDac
 		public TIBCLocalConnectionPool(TCRConnectionPoolManager Manager, TCRConnectionParameters ConnectionParameters): base(Manager, ConnectionParameters) {}
 	}
 
-	public class  TIBCConnectionParameters: TCRConnectionParameters
+	public partial class TIBCConnectionParameters: TCRConnectionParameters
 	{
 		public string Database;
 		public _TIBCProtocol Protocol;

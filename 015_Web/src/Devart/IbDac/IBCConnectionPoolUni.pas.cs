@@ -9,7 +9,7 @@ namespace Devart.IbDac {
 	/// manager instance.
 	/// </summary>
 	[Borland.Delphi.TUnitName("Devart.IbDac.IBCConnectionPoolUni")]
-public class TIBCConnectionPoolManager : Devart.Dac.TCRConnectionPoolManager {
+public partial class TIBCConnectionPoolManager : Devart.Dac.TCRConnectionPoolManager {
 
 	
 	new public partial class MetaTIBCConnectionPoolManager : Devart.Dac.TCRConnectionPoolManager.__ne4579be4414b73b1e1eac582 {
@@ -88,7 +88,7 @@ namespace Devart.IbDac {
 	/// Connection parameter set used by the pool to match requests to a local pool.
 	/// </summary>
 	[Borland.Delphi.TUnitName("Devart.IbDac.IBCConnectionPoolUni")]
-public class TIBCConnectionParameters : Devart.Dac.TCRConnectionParameters {
+public partial class TIBCConnectionParameters : Devart.Dac.TCRConnectionParameters {
 
 	
 	new public partial class MetaTIBCConnectionParameters : Devart.Dac.TCRConnectionParameters.__ne3604efe6709e875c5cba322 {

@@ -8,7 +8,7 @@ namespace Devart.IbDac {
 	/// Server enumerator class the framework uses to list servers for this provider.
 	/// </summary>
 	[Borland.Delphi.TUnitName("Devart.IbDac.IBCServicesUni")]
-public class TIBCServerEnumerator : Devart.Dac.TCRServerEnumerator {
+public partial class TIBCServerEnumerator : Devart.Dac.TCRServerEnumerator {
 
 	
 	new public partial class MetaTIBCServerEnumerator : Devart.Dac.TCRServerEnumerator.__n034ef829da5dfc445c8af38e {

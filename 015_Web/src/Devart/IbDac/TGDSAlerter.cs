@@ -9,7 +9,7 @@ using Devart.Dac;
 namespace Devart.IbDac
 {
 	[TUnitName("Devart.IbDac.IBCClassesUni")]
-	public class TGDSAlerter : Devart.Dac.TCRAlerter
+	public partial class TGDSAlerter : Devart.Dac.TCRAlerter
 	{
 		internal TList FThreads;
 		internal nint FGCHandle;

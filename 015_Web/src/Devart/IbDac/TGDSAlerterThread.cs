@@ -10,7 +10,7 @@ using Devart.IbDac;
 namespace Devart.IbDac
 {
 	#region TGDSAlerterThread
-	public class TGDSAlerterThread : TThread
+	public partial class TGDSAlerterThread : TThread
 	{
 		internal TGDSAlerter FAlerter;
 		internal TGDSConnection FConnection;

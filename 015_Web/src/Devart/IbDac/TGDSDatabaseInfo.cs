@@ -9,7 +9,7 @@ using Devart.IbDac.Units;
 
 namespace Devart.IbDac
 {
-  public class TGDSDatabaseInfo : IDisposable
+  public partial class TGDSDatabaseInfo : IDisposable
   {
     private const int isc_info_db_id = 4;
     private const int isc_info_reads = 5;

@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 namespace Devart.IbDac {
 
 [Borland.Delphi.TUnitName("Devart.IbDac.IBCClassesUni")]
-public class TIBCBlob: Devart.Dac.TCompressedBlob
+public partial class TIBCBlob: Devart.Dac.TCompressedBlob
 {
   const byte isc_bpb_type = 1;
   const byte isc_bpb_target_type = 2;

@@ -11,7 +11,7 @@ namespace Devart.IbDac {
 /// <summary>
 /// Field description with the InterBase-specific character set id and SQL subtype.
 /// </summary>
-public class TIBCFieldDesc : TCRFieldDesc
+public partial class TIBCFieldDesc : TCRFieldDesc
 {
   protected internal Int32 FCharsetID;
   protected internal Int32 FSQLSubType;

@@ -4,27 +4,21 @@ using System.Runtime.CompilerServices;
 using Borland.Vcl;
 using Borland.Delphi;
 using Devart.Dac;
-using Devart.Dac.TCRConnection;
-using Devart.Dac.TCRTransaction;
-using Devart.Dac.TLoadHelper;
-using Devart.Dac.TSchemaInfo;
-using Devart.Dac.TCRAlerter;
-using Devart.Dac.TCRLoader;
-using Devart.Dac.TDADataSetService;
-using Devart.Dac.TDAScriptProcessor;
-using Devart.Dac.TDADumpProcessor;
-using Devart.Dac.TCRBackup;
-using Devart.Dac.TDataTypesMap;
-using Devart.Dac.TSQLGenerator;
-using Devart.Dac.TCRConnectionParameters;
-using Devart.Dac.TCRConnectionPoolManager;
-using Devart.Dac.TCRCommand;
-using Devart.Dac.TCRRecordSet;
-using Devart.Dac.TCRMetaData;
-using Devart.Dac.TDAScanner;
-using Devart.Dac.TDataSchemaInfo;
-using Devart.Dac.TConnectDialogService;
-using Devart.Dac.TCRServerEnumerator;
+using static Devart.Dac.TCRConnection;
+using static Devart.Dac.TCRTransaction;
+using static Devart.Dac.TCRAlerter;
+using static Devart.Dac.TCRLoader;
+using static Devart.Dac.TDADataSetService;
+using static Devart.Dac.TDAScriptProcessor;
+using static Devart.Dac.TDADumpProcessor;
+using static Devart.Dac.TDataTypesMap;
+using static Devart.Dac.TCRConnectionParameters;
+using static Devart.Dac.TCRConnectionPoolManager;
+using static Devart.Dac.TCRCommand;
+using static Devart.Dac.TCRRecordSet;
+using static Devart.Dac.TCRMetaData;
+using static Devart.UniDac.TConnectDialogService;
+using static Devart.Dac.TCRServerEnumerator;
 using Borland.Vcl.Classes;
 using Devart.IbDac;
 using Devart.Dac.Units;
@@ -37,7 +31,7 @@ namespace Devart.IbDac
   /// The server enumerator class that the InterBase provider returns from GetServerEnumeratorClass.
   /// </summary>
   [TUnitNameAttribute("Devart.IbDac.IBCServicesUni")]
-  public class TIBCServerEnumerator : TCRServerEnumerator{
+  public partial class TIBCServerEnumerator : TCRServerEnumerator{
     /// <summary>
     /// Runs the unit's class constructor so that the IBCServicesUni unit is initialized before the
     /// enumerator is used.

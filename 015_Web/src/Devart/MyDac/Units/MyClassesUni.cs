@@ -564,7 +564,7 @@ namespace Devart.MyDac.Units
                         // gives 43200, written '12:00:00', and -0.25 gives '-6:00:00'. Minutes and
                         // seconds are padded to two digits, but hours are neither padded nor
                         // wrapped, so 1.5 gives '36:00:00'.
-                        Second = (int)checked((long)Math.Round((double)Value * 86400d));
+                        Second = (int)checked((long)Math.Round((double)(TDateTime)Value * 86400d));
                         if (Second >= 0)
                             SQL.Append('\'');
                         else

@@ -13,7 +13,7 @@ namespace Devart.UniDac.InterBase
   /// "InterBase."-prefixed entry in SpecificOptions, not set on a native connection.
   /// </summary>
   [TUnitNameAttribute("Devart.UniDac.InterBase.InterBaseUniProvider")]
-  public class TUniIBCScriptProcessor : TCustomIBCScriptProcessor
+  public partial class TUniIBCScriptProcessor : TCustomIBCScriptProcessor
   {
 	protected internal override void  SetAutoDDL(bool Value)
 	{
