@@ -140,13 +140,32 @@ namespace Devart.Tests
             TUniQuery q = new TUniQuery(null);
             q.Connection = Connection();
             q.SQL.Text = "select id from params where name = :name and id > :min";
-            q.Open();
-            q.Close();
             q.ParamByName("name").Value = "o'k";
             q.ParamByName("min").Value = 1;
             q.Open();
             Assert.Equal(1, q.RecordCount);
             Assert.Equal(2, q.FieldByName("id").AsInteger);
+        }
+
+        [Fact]
+        public void PreparedQueriesReadBinaryRows()
+        {
+            db.Sql("DROP TABLE IF EXISTS devart_test.p; CREATE TABLE devart_test.p (id INT PRIMARY KEY, name VARCHAR(20), v DOUBLE, d DATETIME, t TEXT); "
+                + "INSERT INTO devart_test.p VALUES (1, 'a', 1.5, '2020-01-02 03:04:05', 'tt'), (2, NULL, NULL, NULL, NULL), (3, 'c', 0, NULL, NULL);");
+            TUniQuery q = new TUniQuery(null);
+            q.Connection = Connection();
+            q.SQL.Text = "select * from p where id <= :id order by id";
+            q.ParamByName("id").Value = 2;
+            q.Prepare();
+            q.Open();
+            Assert.Equal(2, q.RecordCount);
+            Assert.Equal("a", q.FieldByName("name").AsString);
+            Assert.Equal(1.5, q.FieldByName("v").Value);
+            Assert.Equal(new DateTime(2020, 1, 2, 3, 4, 5), q.FieldByName("d").Value);
+            Assert.Equal("tt", q.FieldByName("t").AsString);
+            q.Next();
+            Assert.True(q.FieldByName("name").IsNull);
+            Assert.True(q.FieldByName("d").IsNull);
         }
 
         [Fact]

@@ -121,7 +121,86 @@ namespace Devart.Dac
         }
 
         public TStrings SQL { get { return FSQL; } }
-        public TDAParams Params { get { return FParams; } }
+        /// <summary>The parameters of the SQL (:name), listed again when the SQL changed; the values
+        /// of parameters that stay are kept.</summary>
+        public TDAParams Params
+        {
+            get
+            {
+                string text = FSQL.Text;
+                if (text != FParamsSQL && (FNativeSQL == null || FNativeSQL != text))
+                {
+                    FParamsSQL = text;
+                    List<string> names = ParamNames(FMacros.Expand(text));
+                    bool same = names.Count == FParams.Count;
+                    for (int i = 0; same && i < names.Count; i++)
+                        same = string.Equals(names[i], FParams.get_Items(i).Name, StringComparison.OrdinalIgnoreCase);
+                    if (!same)
+                    {
+                        Dictionary<string, TDAParam> old = new Dictionary<string, TDAParam>(StringComparer.OrdinalIgnoreCase);
+                        for (int i = 0; i < FParams.Count; i++)
+                            old[FParams.get_Items(i).Name] = FParams.get_Items(i);
+                        List<object[]> keep = new List<object[]>();
+                        foreach (string n in names)
+                        {
+                            TDAParam o;
+                            keep.Add(old.TryGetValue(n, out o) ? new object[] { n, o.DataType, o.Value } : new object[] { n, TFieldType.ftUnknown, null });
+                        }
+                        FParams.Clear();
+                        foreach (object[] k in keep)
+                        {
+                            TDAParam p = FParams.AddParam((string)k[0]);
+                            p.DataType = (TFieldType)k[1];
+                            if (k[2] != null)
+                                p.Value = k[2];
+                        }
+                    }
+                }
+                return FParams;
+            }
+        }
+
+        private string FParamsSQL;
+
+        /// <summary>The names of the :name parameters of SQL, in order (quoted text left out).</summary>
+        public static List<string> ParamNames(string SQL)
+        {
+            List<string> r = new List<string>();
+            TSQLParser p = new TSQLParser(SQL);
+            try
+            {
+                p.OmitBlank = false;
+                p.OmitComment = true;
+                string lexem, prev = "";
+                while (true)
+                {
+                    int code = p.GetNext(out lexem);
+                    if (code == TParser.lcEnd)
+                        break;
+                    if (lexem == ":" && prev != ":" && p.get_Text(p.Pos) != ':' && p.get_Text(p.Pos) != '=')
+                    {
+                        int save = p.Pos;
+                        string name;
+                        int c = p.GetNext(out name);
+                        if (c == TParser.lcIdent || c == TParser.lcNumber || c >= 100)
+                        {
+                            if (name.Length > 1 && name[0] == '"')
+                                name = name.Substring(1, name.Length - 2);
+                            r.Add(name);
+                        }
+                        else
+                            p.Pos = save;
+                    }
+                    prev = lexem;
+                }
+            }
+            finally
+            {
+                p.Free();
+            }
+            return r;
+        }
+
         public TMacros Macros { get { return FMacros; } }
         public TDADataSetOptions Options { get { return FOptions; } }
         public TStrings SQLInsert { get { return FSQLInsert; } }
@@ -226,7 +305,7 @@ namespace Devart.Dac
             TCRRecordSet rs = (TCRRecordSet)FIRecordSet;
             rs.SetConnection(FConnection.FIConnection);
             TCRCommand cmd = rs.GetCommand();
-            if (FNativeSQL != null && FNativeSQL == FSQL.Text)
+            if ((FNativeSQL != null && FNativeSQL == FSQL.Text) || (FPrepared && FPreparedSQL == FSQL.Text))
             {
                 DBAccessValues.CopyParams(FParams, cmd.Params);
                 return;
@@ -236,7 +315,8 @@ namespace Devart.Dac
             string native = cmd.ParseSQL(text, cmd.Params);
             cmd.SetSQL(native);
             FFinalSQL = text;
-            if (FParams.Count != cmd.Params.Count)
+            TDAParams prm = Params;
+            if (prm.Count != cmd.Params.Count)
             {
                 TDAParams old = new TDAParams();
                 for (int i = 0; i < FParams.Count; i++)
@@ -259,6 +339,24 @@ namespace Devart.Dac
             }
             DBAccessValues.CopyParams(FParams, cmd.Params);
         }
+
+        /// <summary>Prepares the statement on the server (with its SQL and parameters).</summary>
+        public override void Prepare()
+        {
+            if (FIRecordSet == null)
+                CreateIRecordSet();
+            PrepareCommand();
+            FPreparedSQL = FSQL.Text;
+            base.Prepare();
+        }
+
+        public override void UnPrepare()
+        {
+            FPreparedSQL = null;
+            base.UnPrepare();
+        }
+
+        private string FPreparedSQL;
 
         /// <summary>The SQL to send: the SQL text with its macros expanded.</summary>
         protected internal virtual string FinalSQLText()
@@ -312,7 +410,7 @@ namespace Devart.Dac
 
         public TDAParam ParamByName(string Name)
         {
-            return FParams.ParamByName(Name);
+            return Params.ParamByName(Name);
         }
 
         protected override void Dispose(bool disposing)

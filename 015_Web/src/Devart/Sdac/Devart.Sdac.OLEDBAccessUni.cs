@@ -15,7 +15,7 @@ namespace Devart.Sdac
 {
   /// <include file='Doc/Uni/Devart.Sdac.TOLEDBLoader.xml' path='doc/class[@name="TOLEDBLoader"]/*'/>
   [TUnitName("Devart.Sdac.OLEDBAccessUni")]
-  public class TOLEDBLoader : TCRLoader 
+  public partial class TOLEDBLoader : TCRLoader 
   {
     private const uint SSPROP_FASTLOADOPTIONS = 9;
     private const uint SSPROP_FASTLOADKEEPNULLS = 10;
@@ -376,7 +376,7 @@ namespace Devart.Sdac
 
   /// <include file='Doc/Uni/Devart.Sdac.TOLEDBLoaderColumn.xml' path='doc/class[@name="TOLEDBLoaderColumn"]/*'/>
   [TUnitName("Devart.Sdac.OLEDBAccessUni")]
-  public class TOLEDBLoaderColumn : TCRLoaderColumn
+  public partial class TOLEDBLoaderColumn : TCRLoaderColumn
   {
     internal bool FIsWide;
     

@@ -13,7 +13,7 @@ using System.Data.Common;
 namespace Devart.Sdac
 {
   [TUnitNameAttribute("Devart.Sdac.MSServicesUni")]
-  public class TCustomMSDataSetService : TDADataSetService 
+  public partial class TCustomMSDataSetService : TDADataSetService 
   {
     private const int prQueryIdentity = 101;
     private const int prCheckRowVersion = 102;
