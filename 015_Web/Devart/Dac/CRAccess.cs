@@ -26,8 +26,10 @@ namespace Devart.Dac
         public virtual bool IsFatalError() { return false; }
         public virtual bool IsKeyViolation() { return false; }
 
+        /// <summary>Drops the error's reference to the component it came from.</summary>
         public void Free()
         {
+            FComponent = null;
         }
     }
 
@@ -131,8 +133,17 @@ namespace Devart.Dac
             OnError = Source.OnError;
         }
 
+        /// <summary>Shares the open connection of Source (the handle stays Source's to close).</summary>
         public virtual void AssignConnect(TCRConnection Source)
         {
+            if (Source == this)
+                return;
+            Disconnect();
+            if (Source == null)
+                return;
+            Assign(Source);
+            FConnected = Source.FConnected;
+            FNativeConnection = false;
         }
 
         /// <summary>Passes an error to OnError, which may clear Fail to have it ignored.</summary>

@@ -177,11 +177,6 @@ namespace Devart.Dac
             }
         }
 
-        /// <summary>Stops a running statement (providers that can, do).</summary>
-        public virtual void BreakExec()
-        {
-        }
-
         public virtual void Destroy()
         {
             FParams.Clear();
@@ -281,8 +276,12 @@ namespace Devart.Dac
 
         public string TableNameFull { get { return GetTableNameFull(); } set { SetTableNameFull(value); } }
 
+        /// <summary>Takes the table out of its list.</summary>
         public void Free()
         {
+            if (FOwner != null)
+                FOwner.Remove(this);
+            FOwner = null;
         }
     }
 
@@ -378,6 +377,13 @@ namespace Devart.Dac
 
         public void Free()
         {
+            Clear();
+        }
+
+        internal void Remove(TCRTableInfo Item)
+        {
+            FList.Remove(Item);
+            Changed();
         }
     }
 
@@ -504,8 +510,10 @@ namespace Devart.Dac
             return sb.ToString();
         }
 
+        /// <summary>Nothing is held; the naming rules stay usable after Free.</summary>
         public void Free()
         {
+            GC.SuppressFinalize(this);
         }
     }
 
@@ -580,6 +588,9 @@ namespace Devart.Dac
 
         public virtual void Destroy()
         {
+            IOHandler = null;
+            HttpOptions = null;
+            OnError = null;
         }
 
         public void Dispose()
@@ -763,6 +774,7 @@ namespace Devart.Dac
 
         public void Free()
         {
+            GC.SuppressFinalize(this);
         }
     }
 

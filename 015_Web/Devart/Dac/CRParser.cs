@@ -301,6 +301,8 @@ namespace Devart.Dac
 
         public virtual void Destroy()
         {
+            FText = "";
+            Pos = 1;
         }
 
         public void Dispose()

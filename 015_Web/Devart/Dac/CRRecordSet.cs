@@ -6,7 +6,7 @@ namespace Devart.Dac
     using Borland.Delphi;
     using Devart.Dac.Units;
 
-    public partial class TCRRecordSet : TData
+    public abstract partial class TCRRecordSet : TData
     {
         protected internal TCRCommand FBaseCommand;
         protected internal TCommandType FCommandType = TCommandType.ctUnknown;
@@ -23,10 +23,8 @@ namespace Devart.Dac
                 : FBaseCommand.CommandClass.GetTableInfoClass());
         }
 
-        /// <summary>Creates the provider's command (SetCommand); the base has none of its own.</summary>
-        protected internal virtual void CreateCommand()
-        {
-        }
+        /// <summary>Creates the provider's command and hands it to SetCommand.</summary>
+        protected internal abstract void CreateCommand();
 
         protected internal virtual void SetCommand(TCRCommand Value)
         {
@@ -104,8 +102,11 @@ namespace Devart.Dac
             return FCommandType == TCommandType.ctCursor;
         }
 
+        /// <summary>Lets the records stay while the command leaves its connection.</summary>
         public virtual void Disconnect()
         {
+            if (FBaseCommand != null)
+                FBaseCommand.SetConnection(null);
         }
 
         public virtual bool CanDisconnect()

@@ -32,7 +32,7 @@ namespace Devart.Dac
     public partial class TCRIOHandler { }
     public partial class TDAParamInfo { }
     public partial class TDAParamsInfo { }
-    public partial class TMemDataSet : Borland.Vcl.TDataSet { }
+    public abstract partial class TMemDataSet : Borland.Vcl.TDataSet { }
     public partial class TCustomDADataSet : TMemDataSet { }
     public partial class TCustomDAConnection { }
     public partial class TCustomDASQLMonitor { }

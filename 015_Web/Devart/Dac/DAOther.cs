@@ -47,6 +47,14 @@ namespace Devart.Dac
 
         public override void InitFields()
         {
+            InternalInitFields();
+        }
+
+        /// <summary>The fields are the ones added; they are numbered and laid out.</summary>
+        protected internal override void InternalInitFields()
+        {
+            for (int i = 0; i < FFields.Count; i++)
+                FFields[i].FieldNo = (ushort)(i + 1);
             InitRecordLayout();
         }
 
@@ -309,8 +317,10 @@ namespace Devart.Dac
             FIRecordSet.SetToBegin();
         }
 
+        /// <summary>The metadata reader of the connection's provider; its record set comes at open.</summary>
         protected internal override void CreateIRecordSet()
         {
+            FIMetaData = FConnection.CreateIMetaData();
         }
 
         protected override void InternalClose()

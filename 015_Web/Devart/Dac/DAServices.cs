@@ -219,8 +219,18 @@ namespace Devart.Dac
             return null;
         }
 
+        /// <summary>Gives the data set's fields the default expressions their columns have.</summary>
         protected internal virtual void FillFieldsDefaultValues()
         {
+            if (!FDataSet.Options.DefaultValues)
+                return;
+            foreach (TFieldDesc f in GetIRecordSet().Fields)
+            {
+                TCRFieldDesc cf = f as TCRFieldDesc;
+                TField field = cf == null ? null : FDataSet.GetField(cf);
+                if (field != null && !string.IsNullOrEmpty(cf.DefaultExpr))
+                    field.DefaultExpression = cf.DefaultExpr;
+            }
         }
 
         protected internal virtual bool CanUseAllKeyFields()
@@ -280,13 +290,20 @@ namespace Devart.Dac
             return FKeyAndDataFields;
         }
 
+        private int FConnectionUses;
+
+        /// <summary>Opens the connection (when closed) for an operation of the service.</summary>
         protected internal void BeginConnection()
         {
             UsedConnection().Connect();
+            FConnectionUses++;
         }
 
+        /// <summary>Ends an operation begun with BeginConnection.</summary>
         protected internal void EndConnection()
         {
+            if (FConnectionUses > 0)
+                FConnectionUses--;
         }
 
         public override bool SetProp(int Prop, object Value)
@@ -605,8 +622,12 @@ namespace Devart.Dac
             SetUpdateQueryOptions(StatementType);
         }
 
+        /// <summary>Gives the update query the data set's options that shape its SQL.</summary>
         protected internal virtual void SetUpdateQueryOptions(TStatementType StatementType)
         {
+            TCustomDADataSet q = (TCustomDADataSet)FUpdateQuery;
+            q.Options.QuoteNames = FDataSet.Options.QuoteNames;
+            q.Options.LongStrings = FDataSet.Options.LongStrings;
         }
 
         /// <summary>Gives the update query its SQL; with UseGenerator the SQL has its placeholders
@@ -621,8 +642,11 @@ namespace Devart.Dac
                 q.SQL.Text = SQL;
         }
 
+        /// <summary>Checks the record can be written: the data set must know its table.</summary>
         protected internal virtual void PrepareUpdate()
         {
+            if (FService.UpdatingTableInfo == null)
+                throw new EDAError(0, "Table to update is not defined");
         }
 
         protected internal virtual bool GetIdentityFieldValue(ref object Value)
@@ -635,8 +659,16 @@ namespace Devart.Dac
             return false;
         }
 
+        private readonly Dictionary<string, object> FMaxRefreshQuickValues = new Dictionary<string, object>();
+
+        /// <summary>Keeps the greatest value a refresh-quick field has had (rows changed later have
+        /// greater ones).</summary>
         protected internal virtual void SaveMaxRefreshQuickValue(TFieldDesc FieldDesc, object Value)
         {
+            object old;
+            IComparable v = Value as IComparable;
+            if (v != null && (!FMaxRefreshQuickValues.TryGetValue(FieldDesc.Name, out old) || v.CompareTo(old) > 0))
+                FMaxRefreshQuickValues[FieldDesc.Name] = Value;
         }
 
         protected internal virtual bool PerformLock()

@@ -44,9 +44,8 @@ namespace Devart.Dac
         public int RefreshOptions { get { return FRefreshOptions; } set { FRefreshOptions = value; } }
         public TDataSetService DataSetService { get { return FDataSetService; } }
 
-        protected internal virtual void CreateIRecordSet()
-        {
-        }
+        /// <summary>Creates the record set the data set's records come from.</summary>
+        protected internal abstract void CreateIRecordSet();
 
         public virtual void Prepare()
         {

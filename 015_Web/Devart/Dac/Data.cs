@@ -11,7 +11,7 @@ namespace Devart.Dac
     public delegate void TBeforeFetchProc(out bool Cancel);
     public delegate void TAfterFetchProc();
 
-    public partial class TData : IDisposable
+    public abstract partial class TData : IDisposable
     {
         protected internal TFieldDescs FFields = new TFieldDescs();
         protected internal int FDataSize;
@@ -67,36 +67,33 @@ namespace Devart.Dac
 
         // ---- open and close ----
 
+        /// <summary>Prepares the source of the records (a provider prepares its statement first).</summary>
         protected internal virtual void InternalPrepare()
         {
+            FPrepared = true;
         }
 
         protected internal virtual void InternalUnPrepare()
         {
+            FPrepared = false;
         }
 
         public virtual void Prepare()
         {
             if (!FPrepared)
-            {
                 InternalPrepare();
-                FPrepared = true;
-            }
+            FPrepared = true;
         }
 
         public virtual void UnPrepare()
         {
             if (FPrepared)
-            {
-                FPrepared = false;
                 InternalUnPrepare();
-            }
+            FPrepared = false;
         }
 
         /// <summary>Reads the field descriptions of the result (FFields) from the server.</summary>
-        protected internal virtual void InternalInitFields()
-        {
-        }
+        protected internal abstract void InternalInitFields();
 
         /// <summary>Describes the fields without opening, as a data set does for its field list.</summary>
         public virtual void ExplicitInitFields()
@@ -133,8 +130,10 @@ namespace Devart.Dac
                 InitFields();
         }
 
+        /// <summary>Ends reading the records (a provider releases its result first).</summary>
         protected internal virtual void InternalClose()
         {
+            FEOF = true;
         }
 
         public virtual void Open()

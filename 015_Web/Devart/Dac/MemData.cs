@@ -62,6 +62,7 @@ namespace Devart.Dac
 
         public virtual void Destroy()
         {
+            ParentField = null;
         }
 
         public void Dispose()
@@ -222,6 +223,10 @@ namespace Devart.Dac
 
         public virtual void Destroy()
         {
+            TSharedObject o = FValue as TSharedObject;
+            if (o != null)
+                o.Free();
+            FValue = null;
         }
 
         public void Dispose()
