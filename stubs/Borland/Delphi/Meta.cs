@@ -2,8 +2,8 @@
 // helpers (Free, ClassName, ClassParent, InheritsFrom, ...) the compiler routed TObject's methods to.
 // Each Delphi class carries a nested meta class that sets FInstanceTypeHandle and FClassParent and
 // overrides the virtual constructor __n44d8890f883820620ec58307. The callers name the root meta class
-// by several names (TMetaClass, TClass, TClassRec, _TClass, __na21253d601aa31a4612b438b); they form
-// one chain so that each of those names accepts every class reference.
+// by several names (TMetaClass, TClass, TClassRec, _TClass, TComponentClass, ep,
+// __na21253d601aa31a4612b438b); they form one chain so that each name accepts every class reference.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -111,8 +111,11 @@ namespace Borland.Delphi
     /// <summary>Name the callers give the class-reference type (see TMetaClass).</summary>
     public class _TClass : TClassRec { }
 
+    /// <summary>Compiled name the callers give the class-reference type (see TMetaClass).</summary>
+    public class ep : Borland.Vcl.TComponentClass { }
+
     /// <summary>The base every meta class of the providers derives from.</summary>
-    public class __na21253d601aa31a4612b438b : Borland.Vcl.TComponentClass { }
+    public class __na21253d601aa31a4612b438b : ep { }
 
     /// <summary>TObject's methods, for any object or class reference.</summary>
     public static class TObjectHelper
