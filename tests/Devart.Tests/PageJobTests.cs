@@ -79,7 +79,7 @@ namespace Devart.Tests
             Assert.Equal(DBNull.Value, t.Rows[1]["price"]);
 
             // dataGrid_UpdateCommand, btInsertRecord_Click, then btUpdate_Click on a new request
-            t.Rows[1]["name"] = "it's two";
+            t.Rows[1]["name"] = "it's twö";
             t.Rows[1]["price"] = 2.25m;
             DataRow added = t.NewRow();
             added["name"] = "three";
@@ -92,7 +92,7 @@ namespace Devart.Tests
             DataTable r = check.Tables["Table"];
             Assert.Equal(3, r.Rows.Count);
             Assert.Equal("one", r.Rows[0]["name"]);
-            Assert.Equal("it's two", r.Rows[1]["name"]);
+            Assert.Equal("it's twö", r.Rows[1]["name"]);
             Assert.Equal(2.25m, Convert.ToDecimal(r.Rows[1]["price"]));
             Assert.Equal("three", r.Rows[2]["name"]);
             Assert.Equal(3, Convert.ToInt32(r.Rows[2]["id"]));

@@ -1181,7 +1181,7 @@ namespace Devart.MyDac {
 						}
 						Borland.Delphi.AnsiString TmpQuery;
 						TmpQuery.Data = Borland.Delphi.Units.System.StringToBytes(Is4.SQL.ToString());
-						Self.Check(Self.FConnection.FMySQLAPI.mysql_real_query(Self.FConnection.FMySQL, TmpQuery, (uint)Is4.SQL.Length));
+						Self.Check(Self.FConnection.FMySQLAPI.mysql_real_query(Self.FConnection.FMySQL, TmpQuery, (uint)((TmpQuery.Data != null) ? TmpQuery.Data.Length : 0)));
 					} finally {
 						Borland.Delphi.TObjectHelper.Free(Is4.SQL);
 					}
