@@ -62,8 +62,9 @@ namespace Devart.Dac
     {
         protected internal TDataSetService FOwnerService;
 
-        /// <summary>Writes the inserted record (the data set's edit buffer) to the server.</summary>
-        protected internal abstract void PerformAppend();
+        /// <summary>Writes the inserted record (the data set's edit buffer) to the server; false when
+        /// the record stays in memory only.</summary>
+        protected internal abstract bool PerformAppend();
         protected internal abstract void PerformUpdate();
         protected internal abstract void PerformDelete();
     }
@@ -218,8 +219,18 @@ namespace Devart.Dac
             return null;
         }
 
+        /// <summary>Gives the data set's fields the default expressions their columns have.</summary>
         protected internal virtual void FillFieldsDefaultValues()
         {
+            if (!FDataSet.Options.DefaultValues)
+                return;
+            foreach (TFieldDesc f in GetIRecordSet().Fields)
+            {
+                TCRFieldDesc cf = f as TCRFieldDesc;
+                TField field = cf == null ? null : FDataSet.GetField(cf);
+                if (field != null && !string.IsNullOrEmpty(cf.DefaultExpr))
+                    field.DefaultExpression = cf.DefaultExpr;
+            }
         }
 
         protected internal virtual bool CanUseAllKeyFields()
@@ -279,13 +290,20 @@ namespace Devart.Dac
             return FKeyAndDataFields;
         }
 
+        private int FConnectionUses;
+
+        /// <summary>Opens the connection (when closed) for an operation of the service.</summary>
         protected internal void BeginConnection()
         {
             UsedConnection().Connect();
+            FConnectionUses++;
         }
 
+        /// <summary>Ends an operation begun with BeginConnection.</summary>
         protected internal void EndConnection()
         {
+            if (FConnectionUses > 0)
+                FConnectionUses--;
         }
 
         public override bool SetProp(int Prop, object Value)
@@ -435,8 +453,18 @@ namespace Devart.Dac
 
         protected internal void GenerateConditions(StringBuilder SB, TStatementType StatementType, bool ModifiedFieldsOnly, TKeyAndDataFields KeyAndDataFields, int Index = -1)
         {
+            // without key fields the record is found by the old values of all its data fields
+            // (long values left out)
             TCRFieldDesc[] keys = KeyAndDataFields.KeyFieldDescs;
             if (keys == null || keys.Length == 0)
+            {
+                List<TCRFieldDesc> all = new List<TCRFieldDesc>();
+                foreach (TCRFieldDesc f in KeyAndDataFields.DataFieldDescs ?? new TCRFieldDesc[0])
+                    if (!MemData.IsBlobDataType(f.DataType))
+                        all.Add(f);
+                keys = all.ToArray();
+            }
+            if (keys.Length == 0)
                 throw new EDAError(0, DAConsts.SNoKeyFields);
             foreach (TCRFieldDesc f in keys)
                 AddFieldToCondition(SB, f, StatementType, ModifiedFieldsOnly, Index);
@@ -594,8 +622,12 @@ namespace Devart.Dac
             SetUpdateQueryOptions(StatementType);
         }
 
+        /// <summary>Gives the update query the data set's options that shape its SQL.</summary>
         protected internal virtual void SetUpdateQueryOptions(TStatementType StatementType)
         {
+            TCustomDADataSet q = (TCustomDADataSet)FUpdateQuery;
+            q.Options.QuoteNames = FDataSet.Options.QuoteNames;
+            q.Options.LongStrings = FDataSet.Options.LongStrings;
         }
 
         /// <summary>Gives the update query its SQL; with UseGenerator the SQL has its placeholders
@@ -610,8 +642,11 @@ namespace Devart.Dac
                 q.SQL.Text = SQL;
         }
 
+        /// <summary>Checks the record can be written: the data set must know its table.</summary>
         protected internal virtual void PrepareUpdate()
         {
+            if (FService.UpdatingTableInfo == null)
+                throw new EDAError(0, "Table to update is not defined");
         }
 
         protected internal virtual bool GetIdentityFieldValue(ref object Value)
@@ -624,8 +659,16 @@ namespace Devart.Dac
             return false;
         }
 
+        private readonly Dictionary<string, object> FMaxRefreshQuickValues = new Dictionary<string, object>();
+
+        /// <summary>Keeps the greatest value a refresh-quick field has had (rows changed later have
+        /// greater ones).</summary>
         protected internal virtual void SaveMaxRefreshQuickValue(TFieldDesc FieldDesc, object Value)
         {
+            object old;
+            IComparable v = Value as IComparable;
+            if (v != null && (!FMaxRefreshQuickValues.TryGetValue(FieldDesc.Name, out old) || v.CompareTo(old) > 0))
+                FMaxRefreshQuickValues[FieldDesc.Name] = Value;
         }
 
         protected internal virtual bool PerformLock()
@@ -709,13 +752,15 @@ namespace Devart.Dac
                 throw new EDAError(0, Rows == 0 ? DAConsts.SRecordChanged : string.Format("Update failed. Found {0} records", Rows));
         }
 
-        protected internal override void PerformAppend()
+        protected internal override bool PerformAppend()
         {
+            PrepareAppend();
             PerformSQL(TStatementType.stInsert);
             TCRFieldDesc identity = FService.IdentityField;
             object v = null;
             if (identity != null && FDataSet.GetNewValue(identity) == null && GetIdentityFieldValue(ref v))
                 FDataSet.SetNewValue(identity, v);
+            return true;
         }
 
         protected internal override void PerformUpdate()
