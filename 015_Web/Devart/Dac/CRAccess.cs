@@ -26,8 +26,10 @@ namespace Devart.Dac
         public virtual bool IsFatalError() { return false; }
         public virtual bool IsKeyViolation() { return false; }
 
+        /// <summary>Drops the error's reference to the component it came from.</summary>
         public void Free()
         {
+            FComponent = null;
         }
     }
 
@@ -115,9 +117,9 @@ namespace Devart.Dac
 
         public void SetServer(string Value) { FServer = Value ?? ""; }
         public string GetServer() { return FServer; }
-        public void SetUsername(string Value) { FUsername = Value ?? ""; }
+        public virtual void SetUsername(string Value) { FUsername = Value ?? ""; }
         public string GetUsername() { return FUsername; }
-        public void SetPassword(string Value) { FPassword = Value ?? ""; }
+        public virtual void SetPassword(string Value) { FPassword = Value ?? ""; }
         public string GetPassword() { return FPassword; }
 
         public virtual void Assign(TCRConnection Source)
@@ -131,8 +133,17 @@ namespace Devart.Dac
             OnError = Source.OnError;
         }
 
+        /// <summary>Shares the open connection of Source (the handle stays Source's to close).</summary>
         public virtual void AssignConnect(TCRConnection Source)
         {
+            if (Source == this)
+                return;
+            Disconnect();
+            if (Source == null)
+                return;
+            Assign(Source);
+            FConnected = Source.FConnected;
+            FNativeConnection = false;
         }
 
         /// <summary>Passes an error to OnError, which may clear Fail to have it ignored.</summary>
@@ -238,7 +249,7 @@ namespace Devart.Dac
             return FConnections[0];
         }
 
-        public bool GetInTransaction() { return FActive; }
+        public virtual bool GetInTransaction() { return FActive; }
 
         protected internal void CheckActive()
         {
