@@ -5,17 +5,8 @@ namespace Devart.Dac
     using System.Text;
     using Borland.Vcl;
 
-    /// <summary>How a server stores unquoted names: upper case (Oracle), lower case, or as written.</summary>
-    public enum TIdentCase : byte { icUpper, icLower, icMixed }
-
     public partial class TSQLInfo
     {
-        /// <summary>The case the server gives unquoted names; as written unless a provider says otherwise.</summary>
-        public virtual TIdentCase IdentCase()
-        {
-            return TIdentCase.icMixed;
-        }
-
         /// <summary>The normal form of a name with the given quote characters (see NormalizeName).</summary>
         public virtual string NormalizeName(string Value, char LeftQ, char RightQ, bool QuoteNames = false, bool UnQuoteNames = false)
         {
