@@ -1,0 +1,61 @@
+// The rules the Oracle provider rests on that run without an Oracle client: the naming of objects
+// (schema, table, database link), the tables of a query, the clauses the Oracle parser knows, and
+// the version numbers of the client and server.
+using Devart.Dac;
+using Devart.Odac;
+using Devart.Odac.Units;
+using Xunit;
+
+namespace Devart.Tests
+{
+    public class OdacRuleTests
+    {
+        [Fact]
+        public void ObjectNamesSplitAtDotsAndDatabaseLinkOutsideQuotes()
+        {
+            TOCISQLInfo info = new TOCISQLInfo();
+            TExtTableInfo t = new TExtTableInfo();
+            info.SplitObjectName("scott.\"Emp.Hist\"@sales.world", ref t);
+            Assert.Equal("scott", t.Schema);
+            Assert.Equal("\"Emp.Hist\"", t.Table);
+            Assert.Equal("sales.world", t.DBLink);
+            Assert.Equal("", t.Catalog);
+
+            // Unquoted parts take Oracle's upper case; quoted ones keep theirs.
+            Assert.Equal("SCOTT.\"Emp\"", info.NormalizeName("scott.\"Emp\"", false, false));
+            Assert.Equal("SCOTT.EMP@SALES", info.NormalizeName("scott.emp@sales", false, false));
+            Assert.Equal("\"MY TABLE\"", info.NormalizeName("my table", false, false));
+        }
+
+        [Fact]
+        public void TablesOfTheTopLevelFromListWithAliasesAndLinks()
+        {
+            TOCISQLInfo info = new TOCISQLInfo();
+            TCRTablesInfo tables = new TCRTablesInfo(TCRTableInfo.__n70839da1c91b10f6441df297.__nb235c1e93c71e7796b98d39c);
+            info.ParseTablesInfo("SELECT e.ename, d.dname FROM scott.emp e, dept@remote d WHERE e.deptno = d.deptno", tables);
+            Assert.Equal(2, tables.Count);
+            Assert.Equal("SCOTT.EMP", tables[0].TableName);
+            Assert.Equal("E", tables[0].TableAlias);
+            Assert.Equal("DEPT@REMOTE", tables[1].TableName);
+            Assert.Equal("D", tables[1].TableAlias);
+        }
+
+        [Fact]
+        public void HierarchicalAndSetClausesEndTheFromList()
+        {
+            string sql = "SELECT id FROM emp START WITH mgr IS NULL CONNECT BY PRIOR id = mgr";
+            TOraParser p = new TOraParser(sql);
+            Assert.Equal(sql.IndexOf("START"), p.FindClausePos());
+            sql = "SELECT id FROM emp MINUS SELECT id FROM old_emp";
+            Assert.Equal(sql.IndexOf("MINUS"), new TOraParser(sql).FindClausePos());
+        }
+
+        [Fact]
+        public void VersionStringsBecomeComparableNumbers()
+        {
+            Assert.Equal(10201, OraCallUni.VersionStrToWord("10.2.0.1.0"));
+            Assert.Equal(9208, OraCallUni.VersionStrToWord("9.2.0.8"));
+            Assert.Equal(8050, OraCallUni.VersionStrToWord("8.0.5"));
+        }
+    }
+}
