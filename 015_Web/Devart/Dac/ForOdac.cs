@@ -168,3 +168,70 @@ namespace Devart.Dac.Units
         }
     }
 }
+
+namespace Devart.Dac
+{
+    using System;
+
+    /// <summary>The transaction interface of a distributed transaction coordinator (MTS, COM+)
+    /// that connections enlist in.</summary>
+    public interface ICRTransactionSC
+    {
+    }
+
+    /// <summary>A distributed transaction: the connections of several servers enlist in the
+    /// coordinator's transaction (MTSTransaction) and commit or roll back with it.</summary>
+    public partial class TMTSTransaction : TCRTransaction
+    {
+        public ICRTransactionSC MTSTransaction;
+
+        public override void StartTransaction()
+        {
+            base.StartTransaction();
+            foreach (TCRConnection c in FConnections)
+                c.Enlist(this);
+        }
+
+        public override void Commit()
+        {
+            base.Commit();
+            foreach (TCRConnection c in FConnections)
+                c.UnEnlist(this);
+        }
+
+        public override void Rollback()
+        {
+            base.Rollback();
+            foreach (TCRConnection c in FConnections)
+                c.UnEnlist(this);
+        }
+    }
+
+    public partial class TCRConnection
+    {
+        protected internal TCRConnectionPool FPool;
+
+        /// <summary>The pool the connection came from; null for one that is not pooled.</summary>
+        public TCRConnectionPool Pool { get { return FPool; } set { FPool = value; } }
+
+        /// <summary>Hands the connection back to its pool, which keeps it for reuse or frees it.</summary>
+        public virtual void ReturnToPool()
+        {
+            TCRConnectionPool pool = FPool;
+            if (pool == null)
+                throw new EDAError(0, "Connection is not pooled");
+            pool.PutConnection(this);
+        }
+
+        /// <summary>Joins a distributed transaction; a provider whose server can do so does it.</summary>
+        protected internal virtual void Enlist(TMTSTransaction Transaction)
+        {
+            throw new NotSupportedException(GetType().Name + " does not take part in distributed transactions");
+        }
+
+        protected internal virtual void UnEnlist(TMTSTransaction Transaction)
+        {
+            throw new NotSupportedException(GetType().Name + " does not take part in distributed transactions");
+        }
+    }
+}

@@ -374,6 +374,12 @@ namespace Devart.Odac.Units
         [DllImport(OciDll, EntryPoint = "obreak")]
         public static extern int obreak(IntPtr lda);
 
+        [DllImport(OciDll, EntryPoint = "ocom")]
+        public static extern int ocom(IntPtr lda);
+
+        [DllImport(OciDll, EntryPoint = "orol")]
+        public static extern int orol(IntPtr lda);
+
         [DllImport(OciDll, EntryPoint = "oerhms")]
         public static extern int oerhms(IntPtr lda, short rcode, IntPtr buf, int bufsiz);
 

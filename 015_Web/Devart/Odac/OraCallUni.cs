@@ -603,6 +603,16 @@ namespace Devart.Odac.Units
         {
             return Oci.oerhms(lda, rcode, buf, bufsiz);
         }
+        public static int ocom(IntPtr lda)
+        {
+            return Oci.ocom(lda);
+        }
+
+        public static int orol(IntPtr lda)
+        {
+            return Oci.orol(lda);
+        }
+
         public static int olog(IntPtr lda, IntPtr hda, string uid, int uidl, string pswd, int pswdl, string conn, int connl, uint mode)
         {
             return Oci.olog(lda, hda, uid, uidl, pswd, pswdl, conn, connl, mode);

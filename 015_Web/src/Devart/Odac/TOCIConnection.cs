@@ -9,6 +9,8 @@ using Devart.Dac;
 using Devart.Dac.Units;
 using Devart.Odac.Units;
 
+using TCRTransactionClass = Devart.Dac.TCRTransaction.__n06d4a1f28db97cde30976b5c;
+
 namespace Devart.Odac
 {
     public partial class TOCIConnection : TCRConnection {
