@@ -45,7 +45,7 @@ namespace Borland.Vcl
     }
 
     /// <summary>One column of a dataset: its definition, and its value in the dataset's current record.</summary>
-    public class TField : IDisposable
+    public partial class TField : IDisposable
     {
         [System.Runtime.InteropServices.ComVisible(false)]
         public class __n0a334d9a714ffb93c2afa89e : __na21253d601aa31a4612b438b

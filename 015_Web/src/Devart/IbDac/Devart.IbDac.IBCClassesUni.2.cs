@@ -187,7 +187,7 @@ namespace Devart.IbDac
                     recordSet.SetProp(25, true);
                     recordSet.Open();
                     recordSet.FetchAll();
-                    ((Devart.Dac.TMemData)recordSet).SetToBegin();
+                    ((Devart.Dac.TData)recordSet).SetToBegin();
                     if (((Devart.Dac.TData)recordSet).RecordCount == 0)
                     {
                         // With no matching row, the current ids and lengths are left unchanged.
@@ -483,9 +483,9 @@ namespace Devart.IbDac
             base.DoError(E, ref Fail);
         }
         
-        protected internal override Devart.Dac.TCRTransaction.TGetClass GetTransactionClass()
+        protected internal override Devart.Dac.TCRTransaction.__n06d4a1f28db97cde30976b5c GetTransactionClass()
         {
-            Devart.Dac.TCRTransaction.TGetClass result = Devart.IbDac.TGDSTransaction.MetaClass.Instance;
+            Devart.Dac.TCRTransaction.__n06d4a1f28db97cde30976b5c result = Devart.IbDac.TGDSTransaction.MetaClass.Instance;
             return result;
         }
         

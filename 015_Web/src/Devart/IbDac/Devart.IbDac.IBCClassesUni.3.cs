@@ -93,7 +93,7 @@ namespace Devart.IbDac
             // Starts with 2048 bytes; GrowTPB enlarges in 2048-byte steps while FTPBLength tracks
             // the bytes actually used.
             CR.TPBSize = 2048;
-            Array.Resize(ref FTPB, Math.Max(0, CR.TPBSize));
+            Array.Resize(ref FTPB, System.Math.Max(0, CR.TPBSize));
             FTPBLength = 1;
             FTPB[0] = 3;
             // AddIsolationLevel runs before the user params, so the duplicate check below sees its
@@ -200,7 +200,7 @@ namespace Devart.IbDac
             {
                 // On any failure the partial buffer is discarded so no half-built TPB is left
                 // behind, and the exception is rethrown.
-                Borland.Delphi.Units.System.__n27183e02080b4dd4d85181a9 = E is RuntimeWrappedException ? ((RuntimeWrappedException)E).WrappedException : E;
+                Borland.Delphi.Units.System.__n27183e02080b4dd4d85181a9 = E is RuntimeWrappedException ? (Exception)((RuntimeWrappedException)E).WrappedException : E;
                 FTPB = new byte[0];
                 FTPBLength = 0;
                 throw;
@@ -424,7 +424,7 @@ namespace Devart.IbDac
                 }
                 catch (Exception E)
                 {
-                    Borland.Delphi.Units.System.__n27183e02080b4dd4d85181a9 = E is RuntimeWrappedException ? ((RuntimeWrappedException)E).WrappedException : E;
+                    Borland.Delphi.Units.System.__n27183e02080b4dd4d85181a9 = E is RuntimeWrappedException ? (Exception)((RuntimeWrappedException)E).WrappedException : E;
                     // Zeroes the handle cell after a failed start so the object does not appear to
                     // be in a transaction.
                     Marshal.WriteIntPtr(FTransactionHandle, System.IntPtr.Zero);
@@ -582,7 +582,7 @@ namespace Devart.IbDac
                 // Rounds up to the next multiple of 2048 above the need: a need of 2049 gives (1 +
                 // 1) << 11 = 4096, and exactly 2048 gives 4096 too.
                 TPBSize = NeededSize / 2048 + 1 << 11;
-                Array.Resize(ref Self.FTPB, Math.Max(0, TPBSize));
+                Array.Resize(ref Self.FTPB, System.Math.Max(0, TPBSize));
             }
         }
 

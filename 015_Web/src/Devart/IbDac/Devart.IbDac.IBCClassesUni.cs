@@ -359,7 +359,7 @@ namespace Devart.IbDac
           }
           int scale = SQLVAR.sqlscale;
           Param.Precision = precision;
-          Param.Scale = Math.Abs(scale);
+          Param.Scale = System.Math.Abs(scale);
           // Scaled values, or subtyped values under simple numeric mapping, become BCD only if the
           // scale is -4 or greater. Otherwise they become FMTBCD when allowed and dialect isn't 1,
           // or a float type as the last resort.
@@ -852,7 +852,7 @@ namespace Devart.IbDac
             recordSet.SetProp(25, true);
             recordSet.Open();
             recordSet.FetchAll();
-            ((TMemData)recordSet).SetToBegin();
+            ((TData)recordSet).SetToBegin();
             FSQL = "";
             if (((TData)recordSet).RecordCount > 0)
             {

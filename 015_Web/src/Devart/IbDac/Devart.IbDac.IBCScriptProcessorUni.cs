@@ -79,8 +79,8 @@ namespace Devart.IbDac
     /// <summary>
     /// Returns scripts parser's class.
     /// </summary>
-    [return: TAliasTypeAttribute(typeof(TSQLParser.__n38cd6fa4204e93bd06eda00f))]
-    protected internal override TSQLParser.__n38cd6fa4204e93bd06eda00f GetParserClass()
+    [return: TAliasTypeAttribute(typeof(TSQLParser.MetaTSQLParser))]
+    protected internal override TSQLParser.MetaTSQLParser GetParserClass()
     {
       TSQLParser.__n38cd6fa4204e93bd06eda00f Result = TIBCParser.jc.aff;
       return Result;
@@ -120,7 +120,6 @@ namespace Devart.IbDac
     /// </summary>
     protected internal override void CheckLexem(int Code ,ref int StatementType ,ref bool Omit)
     {
-      base.CheckLexem(Code, ref StatementType, ref Omit);
 
       if ((Code == lxBlank) || (Code == lxComment))
         return;
@@ -208,7 +207,7 @@ namespace Devart.IbDac
                     case 1024:
                           if (FCodes[0] == 137)
                           {
-                            FDelimiterState = TDelimiterState.dsInDelimiter;
+                            FDelimiterState = TDelimiterState.dsDelimiter;
                             StatementType = stDelimiter;
                           }
                           break;

@@ -32,7 +32,7 @@ namespace Devart.IbDac
 		if ((UsedConnection?.IsFBServer() == true) && (UsedConnection.GetMajorServerVersion() > 1 || UsedConnection.GetMajorServerVersion() == 1 && UsedConnection.GetMinorServerVersion() >= 5))
 		{
 			FHeaderSB.Append("SELECT NULL FROM ");
-			FHeaderSB.Append(SQLInfo().NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
+			FHeaderSB.Append(SQLInfo.NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
 			FHeaderSB.Append("\r\nWHERE\r\n");
 			AddLockConditions(KeyAndDataFields);
 			FFooterSB.Append("\r\nFOR UPDATE WITH LOCK");
@@ -44,10 +44,10 @@ namespace Devart.IbDac
 			if ((KeyAndDataFields.DataFieldDescs?.Length ?? 0) - 1 > 0)
 			{
 				FHeaderSB.Append("UPDATE ");
-				FHeaderSB.Append(SQLInfo().NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
+				FHeaderSB.Append(SQLInfo.NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
 				FHeaderSB.Append("\r\nSET\r\n  ");
 				TCRFieldDesc FieldDesc = KeyAndDataFields.DataFieldDescs[0];
-				FFldSB.Append(FieldDesc.ActualNameQuoted(SQLInfo(), FDataSet.Options.QuoteNames));
+				FFldSB.Append(FieldDesc.ActualNameQuoted(SQLInfo, FDataSet.Options.QuoteNames));
 				FFldSB.Append(" = ");
 				AddParam(FFldSB, FieldDesc, TStatementType.stLock, TParamType.ptUnknown, Index, false);
 				FMiddleSB.Append("\r\nWHERE\r\n  ");
@@ -116,7 +116,7 @@ namespace Devart.IbDac
 						if ((AddGenerator && object.Equals(FieldDesc, KeyAndDataFields.KeyFieldDescs[0])))
 						{
 							FFldParamSB.Append("NEXT VALUE FOR " + FDataSetService.NormalizeStrValue(FDataSetService.FKeyGenerator));
-							FieldName = FieldDesc.ActualNameQuoted(SQLInfo(), FDataSet.Options.QuoteNames);
+							FieldName = FieldDesc.ActualNameQuoted(SQLInfo, FDataSet.Options.QuoteNames);
 							FFldSB.Append(FieldName);
 						}
 						else
@@ -128,7 +128,7 @@ namespace Devart.IbDac
 				if (FFldSB.Length > 0)
 				{
 					FHeaderSB.Append("INSERT INTO ");
-					FHeaderSB.Append(SQLInfo().NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
+					FHeaderSB.Append(SQLInfo.NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
 					FHeaderSB.Append("\r\n");
 					FHeaderSB.Append("  (");
 				
@@ -140,7 +140,7 @@ namespace Devart.IbDac
 					FFooterSB.Append(')');
 				}
 				else
-					FHeaderSB.Append(MemUtils._Format("INSERT INTO %s () VALUES ()", new object[] { SQLInfo().NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false) }));
+					FHeaderSB.Append(MemUtils._Format("INSERT INTO %s () VALUES ()", new object[] { SQLInfo.NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false) }));
 				
 				ReturnSB = new StringBuilder(100);
 				try
@@ -185,15 +185,15 @@ namespace Devart.IbDac
 		TDAParamInfo ParamInfo;
 		if (ReturnSB.Length > 0)
 			ReturnSB.Append(", ");
-		string FieldName = FieldDesc.ActualNameQuoted(SQLInfo(), FDataSet.Options.QuoteNames);
+		string FieldName = FieldDesc.ActualNameQuoted(SQLInfo, FDataSet.Options.QuoteNames);
 		ReturnSB.Append(FieldName);
 		if (FParams != null)
 		{
 			Param = ((Borland.Vcl.TCollection)FParams).Add() as TDAParam;
 			((Borland.Vcl.TParam)Param).Name = FDataSetService.QuoteName("RET_" + FieldDesc.Name);
 			Param.ParamType = TParamType.ptOutput;
-			ParamInfo = ((Borland.Vcl.TCollection)FParamsInfo).Add() as TDAParamInfo;
-			ParamInfo.Field = FDataSet.GetField(FieldDesc);
+			ParamInfo = FParamsInfo.Add();
+			ParamInfo.Field = FieldDesc;
 			ParamInfo.Old = false;
 			ParamInfo.ParamIndex = -1;
 		}

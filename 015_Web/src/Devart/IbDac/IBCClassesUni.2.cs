@@ -317,7 +317,6 @@ namespace Devart.IbDac
 		{
 			FCommand.Unprepare();
 			Reset();
-			base.Finish();
 		}
 	}
 

@@ -25,7 +25,7 @@ public partial class TIBCSQLInfo : TSQLInfo
 
 public partial class TIBCParser : TSQLParser
 {
-  protected override void InitParser()
+  protected internal override void InitParser()
   {
     base.InitParser();
     // Clause codes listed in order, for use by the base parser when splitting SQL text into its
@@ -178,7 +178,7 @@ public partial class TSQLDA : IDisposable
         // The block is zero-filled so that every header and variable field starts cleared before
         // Version, Sqln and Sqld are written.
         MemUtils.FillChar(FXSQLDA, IBCClassesUni.XSQLDA_LENGTH(n, FXSQLVARType), 0);
-        if (FXSQLVARType == TXSQLVARType.vtXSQLVAR) Version = 1;
+        if (FXSQLVARType == TXSQLVARType.vtGDS) Version = 1;
         else Version = 2;
         int c;
         c = n;
@@ -198,7 +198,7 @@ public partial class TSQLDA : IDisposable
           // Each variable entry follows the 20-byte header at a fixed stride: 152 bytes for
           // vtXSQLVAR and 300 otherwise, so entry 2 of a vtXSQLVAR block starts at offset 20 + 2 *
           // 152 = 324. The pointer is passed through int, which assumes addresses fit in 32 bits.
-          if (FXSQLVARType == TXSQLVARType.vtXSQLVAR) FXSQLVARs[i].SetXSQLVAR((IntPtr)((int)(FXSQLDA) + 20 + i * 152), FXSQLVARType);
+          if (FXSQLVARType == TXSQLVARType.vtGDS) FXSQLVARs[i].SetXSQLVAR((IntPtr)((int)(FXSQLDA) + 20 + i * 152), FXSQLVARType);
           else FXSQLVARs[i].SetXSQLVAR((IntPtr)((int)(FXSQLDA) + 20 + i * 300), FXSQLVARType);
         }
         // Sqln is set last, so a later call with the same n skips reallocation; Sqld starts equal

@@ -101,7 +101,7 @@ namespace Devart.IbDac {
 	/// Recordset class used by the framework for query results from this provider.
 	/// </summary>
 	[Borland.Delphi.TUnitName("Devart.IbDac.IBCClassesUni")]
-public class TGDSRecordSet : Devart.Dac.TCRRecordSet {
+public partial class TGDSRecordSet : Devart.Dac.TCRRecordSet {
 
 	
 	new public partial class MetaTGDSRecordSet : Devart.Dac.TCRRecordSet.__na904367952fb923b78345f4c {
@@ -389,7 +389,7 @@ namespace Devart.IbDac {
 	/// Parameter descriptor class the framework creates for each command parameter.
 	/// </summary>
 	[Borland.Delphi.TUnitName("Devart.IbDac.IBCClassesUni")]
-public class TIBCParamDesc : Devart.Dac.TParamDesc {
+public partial class TIBCParamDesc : Devart.Dac.TParamDesc {
 
 	
 	new public partial class MetaTIBCParamDesc : Devart.Dac.TParamDesc.__nafe39093fcddf54f98bc6cdf {
@@ -416,7 +416,7 @@ namespace Devart.IbDac {
 	/// Has only a parameterless constructor through its metaclass.
 	/// </summary>
 	[Borland.Delphi.TUnitName("Devart.IbDac.IBCArrayUni")]
-public class TIBCArrayUtils {
+public partial class TIBCArrayUtils {
 
 	
 	public partial class MetaTIBCArrayUtils : Borland.Delphi.__na21253d601aa31a4612b438b {

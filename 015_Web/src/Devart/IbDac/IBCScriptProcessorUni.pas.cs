@@ -23,8 +23,8 @@ public partial class TCustomIBCScriptProcessor : Devart.Dac.TDAScriptProcessor {
 		/// Overrides the framework factory so scripts use this provider's processor.
 		/// </summary>
 		public override object __n44d8890f883820620ec58307(Devart.Dac.TDAScript Owner) {
-			object Result = new TCustomIBCScriptProcessor(Owner);
-			return Result;
+			// The class is abstract: only its descendants (the UniDAC processor) are created.
+			throw new System.InvalidOperationException("Cannot create an instance of the abstract class TCustomIBCScriptProcessor");
 		}
 	}
 

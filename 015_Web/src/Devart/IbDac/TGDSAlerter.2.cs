@@ -16,7 +16,7 @@ namespace Devart.IbDac
 		/// </summary>
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class iz : Devart.Dac.TCRAlerter.__nc8bc9eeedaf92dd69a64467f
+		public partial class iz : Devart.Dac.TCRAlerter.__nc8bc9eeedaf92dd69a64467f
 		{
 			public iz()
 			{

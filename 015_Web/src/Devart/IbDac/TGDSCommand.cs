@@ -19,7 +19,7 @@ namespace Devart.IbDac
 		/// </summary>
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class ja : Devart.Dac.TCRCommand.__ne24cc889a3b1db99dd7c14a1
+		public partial class ja : Devart.Dac.TCRCommand.__ne24cc889a3b1db99dd7c14a1
 		{
 			public ja()
 			{

@@ -19,7 +19,7 @@ namespace Devart.IbDac
 		/// </summary>
 		[System.Runtime.InteropServices.ComVisible(false)]
 		[System.CLSCompliant(false)]
-		public class jb : Devart.Dac.TSQLInfo.__n04f7c510531a3525211ca975
+		public partial class jb : Devart.Dac.TSQLInfo.__n04f7c510531a3525211ca975
 		{
 			public jb()
 			{

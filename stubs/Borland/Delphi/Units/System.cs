@@ -8,7 +8,7 @@ using System.Text;
 
 namespace Borland.Delphi.Units
 {
-    public sealed class System
+    public sealed partial class System
     {
         private static readonly List<_FinalizeHandler> exitProcs = new List<_FinalizeHandler>();
 

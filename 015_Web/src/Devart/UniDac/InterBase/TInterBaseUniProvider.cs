@@ -27,6 +27,24 @@ using Devart.UniDac.Units;
 using Devart.UniDac.InterBase;
 using Devart.IbDac;
 using Devart.Dac.Units;
+// The class references the overrides return, under the names of the base's virtual methods.
+using __n38cd6fa4204e93bd06eda00f = Devart.Dac.TSQLParser.MetaTSQLParser;
+using __ne3604efe6709e875c5cba322 = Devart.Dac.TCRConnectionParameters.MetaTCRConnectionParameters;
+using __ne4579be4414b73b1e1eac582 = Devart.Dac.TCRConnectionPoolManager.MetaTCRConnectionPoolManager;
+using __nbc6aaa1ce336c8605f8503d2 = Devart.Dac.TCRConnection.MetaTCRConnection;
+using __n034ef829da5dfc445c8af38e = Devart.Dac.TCRServerEnumerator.MetaTCRServerEnumerator;
+using __n06d4a1f28db97cde30976b5c = Devart.Dac.TCRTransaction.MetaTCRTransaction;
+using __ne24cc889a3b1db99dd7c14a1 = Devart.Dac.TCRCommand.MetaTCRCommand;
+using __na904367952fb923b78345f4c = Devart.Dac.TCRRecordSet.MetaTCRRecordSet;
+using __ne518c55cab910aed6b8122cc = Devart.Dac.TDADataSetService.MetaTDADataSetService;
+using __n76f899849937bfded546ffbd = Devart.Dac.TDAScriptProcessor.MetaTDAScriptProcessor;
+using __n4f88db26331223b8bb22fbce = Devart.Dac.TCRLoader.MetaTCRLoader;
+using __nc8bc9eeedaf92dd69a64467f = Devart.Dac.TCRAlerter.MetaTCRAlerter;
+using __nc782fc9b3c07a4acd7b2fbc0 = Devart.Dac.TDADumpProcessor.MetaTDADumpProcessor;
+using __n7db3de2d99b57bcf7c9630dc = Devart.Dac.TCRMetaData.MetaTCRMetaData;
+using __n011865f4e060b485209eeffc = Devart.UniDac.TConnectDialogService.MetaTConnectDialogService;
+using __n5ec1a0dd4ae8e5508c74ec5e = Devart.Dac.TDataTypesMap.MetaTDataTypesMap;
+using __n2afd33a463d392b22db95699 = Devart.UniDac.TUniSqlFormatter.MetaTUniSqlFormatter;
 
 
 namespace Devart.UniDac.InterBase
