@@ -2,6 +2,8 @@
 // (messages), IBCClassesUni (shared settings, the SQLDA size, database names, the client's date
 // and time formats), IBCCallUni (the client libraries loaded and the strings passed to them),
 // IBCArrayUni, IBCParserUni (keywords), IBCServicesUni (type map), IBCConnectionPoolUni.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Devart.Tests")]
+
 namespace Devart.IbDac.Units
 {
     using System;
@@ -382,6 +384,18 @@ namespace Devart.IbDac.Units
                 if (old >= 0)
                     IBCKeywordLexems.Delete(old);
                 IBCKeywordLexems.AddObject(words[i], 1000 + i);
+            }
+            // The SQL words the InterBase parser and script processor read by the codes of the
+            // Delphi keyword list (COMMIT 105, EXECUTE 108, RELEASE 131, ROLLBACK 134, SAVEPOINT 135,
+            // TO 138, TRANSACTION 139, UNION 140).
+            object[] sql = { "COMMIT", 105, "EXECUTE", 108, "RELEASE", 131, "ROLLBACK", 134,
+                "SAVEPOINT", 135, "TO", 138, "TRANSACTION", 139, "UNION", 140 };
+            for (int i = 0; i < sql.Length; i += 2)
+            {
+                int old = IBCKeywordLexems.IndexOf((string)sql[i]);
+                if (old >= 0)
+                    IBCKeywordLexems.Delete(old);
+                IBCKeywordLexems.AddObject((string)sql[i], sql[i + 1]);
             }
             IBCKeywordLexems.CustomSort(new TStringListSortCompare(CRParser.CRCmpStrings));
         }

@@ -744,7 +744,7 @@ namespace Devart.IbDac
           // Once one of these tokens is seen, skipParams stays set for the rest of the text, so
           // later ':' tokens are copied literally.
           skipParams = skipParams || code == 103 || code == 1005 || code == 1009 || code == 1000 || code == 1007 || code == 1013 || code == 1019;
-          bool isParam = code == 3 && !skipParams;
+          bool isParam = token == ":" && !skipParams;
           if (!isParam)
             result.Append(token);
 
