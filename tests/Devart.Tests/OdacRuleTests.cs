@@ -1,6 +1,8 @@
 // The rules the Oracle provider rests on that run without an Oracle client: the naming of objects
 // (schema, table, database link), the tables of a query, the clauses the Oracle parser knows, and
 // the version numbers of the client and server.
+using System.IO;
+using Borland.Vcl;
 using Devart.Dac;
 using Devart.Odac;
 using Devart.Odac.Units;
@@ -48,6 +50,35 @@ namespace Devart.Tests
             Assert.Equal(sql.IndexOf("START"), p.FindClausePos());
             sql = "SELECT id FROM emp MINUS SELECT id FROM old_emp";
             Assert.Equal(sql.IndexOf("MINUS"), new TOraParser(sql).FindClausePos());
+        }
+
+        [Fact]
+        public void ServerListHoldsTheTopLevelNamesOfTnsnamesAndItsIncludes()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "odac-tns-" + System.Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            try
+            {
+                File.WriteAllText(Path.Combine(dir, "more.ora"), "REMOTE = (DESCRIPTION = (ADDRESS = (HOST = 127.0.0.1)))\n");
+                File.WriteAllText(Path.Combine(dir, "tnsnames.ora"),
+                    "# comment = (not a name)\n" +
+                    "ORCL =\n  (DESCRIPTION =\n    (ADDRESS = (PROTOCOL = TCP)(HOST = 127.0.0.1)(PORT = 1521))\n" +
+                    "    (CONNECT_DATA = (SERVICE_NAME = orcl)))\n" +
+                    "SALES, SALES.WORLD = (DESCRIPTION = (ADDRESS = (HOST = 127.0.0.1)))\n" +
+                    "IFILE = more.ora\n");
+                TOraServerEnumerator e = new TOraServerEnumerator();
+                e.SetProp(104, dir);
+                TStringList list = new TStringList();
+                e.GetServerList(list);
+                string[] names = new string[list.Count];
+                for (int i = 0; i < names.Length; i++)
+                    names[i] = list.get_Strings(i);
+                Assert.Equal(new[] { "ORCL", "SALES", "SALES.WORLD", "REMOTE" }, names);
+            }
+            finally
+            {
+                Directory.Delete(dir, true);
+            }
         }
 
         [Fact]

@@ -6,7 +6,7 @@ using Devart.Dac;
 namespace Devart.Odac
 {
   [TUnitName("Devart.Odac.OraClassesUni")]
-  public class TOCISQLInfo : TSQLInfo
+  public partial class TOCISQLInfo : TSQLInfo
   {
     /// <summary>
     /// Mirrors Delphi Copy: Index is 1-based, an Index below 1 is clamped to 1, and a Count past

@@ -8,7 +8,7 @@ using Devart.Odac.Units;
 namespace Devart.Odac
 {
   [TUnitName("Devart.Odac.OraParserUni")]
-  public class TOraParser : TSQLParser
+  public partial class TOraParser : TSQLParser
   {
     protected internal override void InitParser()
     {
