@@ -1,7 +1,9 @@
 // The rules the Oracle provider rests on that run without an Oracle client: the naming of objects
 // (schema, table, database link), the tables of a query, the clauses the Oracle parser knows, and
 // the version numbers of the client and server.
+using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using Borland.Vcl;
 using Devart.Dac;
 using Devart.Odac;
@@ -79,6 +81,44 @@ namespace Devart.Tests
             {
                 Directory.Delete(dir, true);
             }
+        }
+
+        [Fact]
+        public void ScriptConnectStringsGiveUserPasswordServerAndMode()
+        {
+            string u = null, p = null, s = null;
+            TConnectMode m = TConnectMode.cmNormal;
+            OraClassesUni.ParseConnectString("scott/tiger@orcl", ref u, ref p, ref s, ref m);
+            Assert.Equal(new[] { "scott", "tiger", "orcl" }, new[] { u, p, s });
+            Assert.Equal(TConnectMode.cmNormal, m);
+            OraClassesUni.ParseConnectString(" sys/p@ss@db.world AS SYSDBA ", ref u, ref p, ref s, ref m);
+            Assert.Equal(new[] { "sys", "p@ss", "db.world" }, new[] { u, p, s });
+            Assert.Equal(TConnectMode.cmSysDBA, m);
+            OraClassesUni.ParseConnectString("hr", ref u, ref p, ref s, ref m);
+            Assert.Equal(new[] { "hr", "", "" }, new[] { u, p, s });
+        }
+
+        [Fact]
+        public void OracleDatesAndPrecisionsConvert()
+        {
+            IntPtr buf = Marshal.AllocHGlobal(7);
+            try
+            {
+                OraClassesUni.DateTimeToOraDate(new DateTime(1999, 12, 31, 23, 59, 58), buf);
+                byte[] b = new byte[7];
+                Marshal.Copy(buf, b, 0, 7);
+                Assert.Equal(new byte[] { 119, 199, 12, 31, 24, 60, 59 }, b);
+                Assert.Equal(new DateTime(1999, 12, 31, 23, 59, 58), OraClassesUni.OraDateToDateTime(buf).ToDateTime());
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(buf);
+            }
+            int prec = 0, scale = 0;
+            OraClassesUni.GetPrecAndScale("38, 10", ref prec, ref scale);
+            Assert.Equal(38, prec);
+            Assert.Equal(10, scale);
+            Assert.Throws<EConvertError>(() => OraClassesUni.GetPrecAndScale("x,1", ref prec, ref scale));
         }
 
         [Fact]

@@ -4,7 +4,7 @@ namespace Devart.Odac
     using Borland.Delphi;
 
     [Borland.Delphi.TUnitNameAttribute("Devart.Odac.OraClassesUni")]
-    public class TOCICommand : Devart.Dac.TCRCommand
+    public partial class TOCICommand : Devart.Dac.TCRCommand
     {
         [System.CLSCompliant(false)]
         [System.Runtime.InteropServices.ComVisible(false)]
