@@ -9,11 +9,9 @@ using Borland.Delphi.Units;
 using Borland.Vcl;
 using Borland.Vcl.Interfaces;
 using Devart.Dac;
-using Devart.Dac.Interfaces;
 using Devart.Dac.Units;
 using Devart.Odac;
 using Devart.Odac.Units;
-using Devart.Odac.Interfaces;
 
 namespace Devart.Odac
 {
