@@ -235,3 +235,252 @@ namespace Devart.Dac
         }
     }
 }
+
+namespace Devart.Dac
+{
+    /// <summary>
+    /// An attribute of a server object type (or the element of a collection type): its name and
+    /// data type as a field has them, where its value and its null indicator lie in the type's
+    /// instance and indicator structures, and the object type of an attribute that is itself an
+    /// object, reference or collection.
+    /// </summary>
+    public partial class TAttribute : TFieldDesc
+    {
+        public TObjectType Owner;
+        public ushort AttributeNo;
+        public int DataSize;
+        public int IndicatorOffset;
+        public TObjectType ObjectType;
+    }
+}
+
+namespace Devart.Dac
+{
+    public partial class TBlob
+    {
+        /// <summary>Keeps the value so that Cancel can undo later writes (EnableRollback).</summary>
+        protected internal virtual void SaveToRollback()
+        {
+            EnableRollback();
+        }
+
+        /// <summary>Undoes the writes since SaveToRollback (Restore).</summary>
+        public virtual void Cancel()
+        {
+            Restore();
+        }
+    }
+
+    public partial class TParamDesc
+    {
+        /// <summary>The object a parameter's value is held in (a LOB, number, timestamp, cursor,
+        /// object), or the array of them of an array parameter.</summary>
+        protected internal object FData;
+    }
+}
+
+namespace Devart.Dac.Units
+{
+    using System;
+    using System.Runtime.InteropServices;
+    using Borland.Delphi;
+
+    public sealed partial class MemUtils
+    {
+        // A value handed to a native call "by reference": a cell of unmanaged memory holding it,
+        // read back (and freed) by PtrToOrdinal once the call has written it.
+        public static IntPtr OrdinalToPtr(ref ushort Value) { IntPtr p = Marshal.AllocHGlobal(8); Marshal.WriteInt64(p, 0); Marshal.WriteInt16(p, (short)Value); return p; }
+        public static IntPtr OrdinalToPtr(ref short Value) { IntPtr p = Marshal.AllocHGlobal(8); Marshal.WriteInt64(p, 0); Marshal.WriteInt16(p, Value); return p; }
+        public static IntPtr OrdinalToPtr(ref int Value) { IntPtr p = Marshal.AllocHGlobal(8); Marshal.WriteInt64(p, 0); Marshal.WriteInt32(p, Value); return p; }
+        public static IntPtr OrdinalToPtr(ref uint Value) { IntPtr p = Marshal.AllocHGlobal(8); Marshal.WriteInt64(p, 0); Marshal.WriteInt32(p, (int)Value); return p; }
+        public static IntPtr OrdinalToPtr(ref IntPtr Value) { IntPtr p = Marshal.AllocHGlobal(8); Marshal.WriteInt64(p, 0); Marshal.WriteIntPtr(p, Value); return p; }
+
+        public static void PtrToOrdinal(IntPtr P, ref ushort Value) { Value = (ushort)Marshal.ReadInt16(P); Marshal.FreeHGlobal(P); }
+        public static void PtrToOrdinal(IntPtr P, ref short Value) { Value = Marshal.ReadInt16(P); Marshal.FreeHGlobal(P); }
+        public static void PtrToOrdinal(IntPtr P, ref int Value) { Value = Marshal.ReadInt32(P); Marshal.FreeHGlobal(P); }
+        public static void PtrToOrdinal(IntPtr P, ref uint Value) { Value = (uint)Marshal.ReadInt32(P); Marshal.FreeHGlobal(P); }
+        public static void PtrToOrdinal(IntPtr P, ref IntPtr Value) { Value = Marshal.ReadIntPtr(P); Marshal.FreeHGlobal(P); }
+
+        /// <summary>Frees a string copied to unmanaged memory (Marshal.StringToHGlobal*).</summary>
+        public static void FreeString(IntPtr P)
+        {
+            if (P != IntPtr.Zero)
+                Marshal.FreeHGlobal(P);
+        }
+
+        /// <summary>The length of a zero-terminated ANSI string.</summary>
+        public static uint StrLen(IntPtr P)
+        {
+            uint n = 0;
+            while (Marshal.ReadByte(P, (int)n) != 0)
+                n++;
+            return n;
+        }
+
+        /// <summary>The length in characters of a zero-terminated UTF-16 string.</summary>
+        public static uint StrLenW(IntPtr P)
+        {
+            uint n = 0;
+            while (Marshal.ReadInt16(P, (int)(n * 2)) != 0)
+                n++;
+            return n;
+        }
+
+        /// <summary>A variant's text: "" for null (and DBNull).</summary>
+        public static string _VarToStr(object V)
+        {
+            return V == null || V is DBNull ? "" : Convert.ToString(V);
+        }
+
+        /// <summary>A handle to an object for native code (pinned to give its address).</summary>
+        public static IntPtr AllocGCHandle(object Obj, bool Pinned)
+        {
+            return GCHandle.ToIntPtr(GCHandle.Alloc(Obj, Pinned ? GCHandleType.Pinned : GCHandleType.Normal));
+        }
+
+        public static IntPtr GetAddrOfPinnedObject(IntPtr Handle)
+        {
+            return GCHandle.FromIntPtr(Handle).AddrOfPinnedObject();
+        }
+
+        public static void FreeGCHandle(IntPtr Handle)
+        {
+            GCHandle.FromIntPtr(Handle).Free();
+        }
+
+        /// <summary>A Delphi time stamp (days since 0001-01-01, counted from 1, and milliseconds) as a date.</summary>
+        public static TDateTime TimeStampToDateTime(Borland.Vcl.TTimeStamp Value)
+        {
+            return new TDateTime(new DateTime(1, 1, 1).AddDays(Value.Date - 1).AddMilliseconds(Value.Time));
+        }
+    }
+
+    public sealed partial class MemData
+    {
+        /// <summary>Copies Count ANSI characters, each line feed preceded by a carriage return
+        /// (Dest holds twice Count); the count written.</summary>
+        public static int AddCRString(IntPtr Source, IntPtr Dest, int Count)
+        {
+            int d = 0;
+            for (int i = 0; i < Count; i++)
+            {
+                byte c = Marshal.ReadByte(Source, i);
+                if (c == 10 && (i == 0 || Marshal.ReadByte(Source, i - 1) != 13))
+                    Marshal.WriteByte(Dest, d++, 13);
+                Marshal.WriteByte(Dest, d++, c);
+            }
+            return d;
+        }
+
+        /// <summary>Copies ANSI characters without the carriage returns before line feeds, at most
+        /// Count of them written, reading no further than SourceLength; the count written.</summary>
+        public static int RemoveCRString(IntPtr Source, IntPtr Dest, int Count, int SourceLength)
+        {
+            int d = 0;
+            for (int i = 0; i < SourceLength && d < Count; i++)
+            {
+                byte c = Marshal.ReadByte(Source, i);
+                if (c == 13 && i + 1 < SourceLength && Marshal.ReadByte(Source, i + 1) == 10)
+                    continue;
+                Marshal.WriteByte(Dest, d++, c);
+            }
+            return d;
+        }
+
+        public static int AddCRUnicode(IntPtr Source, IntPtr Dest, int Count)
+        {
+            int d = 0;
+            for (int i = 0; i < Count; i++)
+            {
+                short c = Marshal.ReadInt16(Source, i * 2);
+                if (c == 10 && (i == 0 || Marshal.ReadInt16(Source, (i - 1) * 2) != 13))
+                    Marshal.WriteInt16(Dest, 2 * d++, (short)13);
+                Marshal.WriteInt16(Dest, 2 * d++, c);
+            }
+            return d;
+        }
+
+        public static int RemoveCRUnicode(IntPtr Source, IntPtr Dest, int Count, int SourceLength)
+        {
+            int d = 0;
+            for (int i = 0; i < SourceLength && d < Count; i++)
+            {
+                short c = Marshal.ReadInt16(Source, i * 2);
+                if (c == 13 && i + 1 < SourceLength && Marshal.ReadInt16(Source, (i + 1) * 2) == 10)
+                    continue;
+                Marshal.WriteInt16(Dest, 2 * d++, c);
+            }
+            return d;
+        }
+    }
+}
+
+namespace Devart.Dac
+{
+    public partial class TCRConnection
+    {
+        /// <summary>Line ends of text values are turned into CR/LF when read and back to LF when written.</summary>
+        protected internal bool FConvertEOL;
+
+        public bool ConvertEOL { get { return FConvertEOL; } set { FConvertEOL = value; } }
+    }
+
+    public partial class TParamDesc
+    {
+        protected internal bool FConvertEOL;
+    }
+}
+
+namespace Devart.Dac
+{
+    using System;
+
+    public partial class TParamDesc
+    {
+        protected internal ushort FSubDataType;
+        protected internal bool FNational;
+        protected internal bool Disposed_;
+
+        public string Name { get { return GetName(); } set { SetName(value); } }
+        public ushort DataType { get { return GetDataType(); } set { SetDataType(value); } }
+        public ushort SubDataType { get { return FSubDataType; } set { FSubDataType = value; } }
+        public TParamDirection ParamType { get { return GetParamType(); } set { SetParamType(value); } }
+        public int Size { get { return GetSize(); } set { SetSize(value); } }
+
+        /// <summary>True for a parameter of the national character set (NCHAR, NVARCHAR2, NCLOB).</summary>
+        public virtual void SetNational(bool Value) { FNational = Value; }
+        public virtual bool GetNational() { return FNational; }
+    }
+
+    public partial class TDBObject
+    {
+        /// <summary>Takes a reference to the object's type (and drops the one to the former type).</summary>
+        protected internal virtual void SetObjectType(TObjectType Value)
+        {
+            if (Value == FObjectType)
+                return;
+            if (Value != null)
+                Value.AddRef();
+            if (FObjectType != null)
+                FObjectType.Release();
+            FObjectType = Value;
+        }
+    }
+
+    /// <summary>A pointer to a piece of a long value being read (zero: into the value itself).</summary>
+    public struct PPieceHeader
+    {
+        private IntPtr ptr;
+
+        public static explicit operator PPieceHeader(IntPtr Value) { PPieceHeader p; p.ptr = Value; return p; }
+        public static explicit operator IntPtr(PPieceHeader Value) { return Value.ptr; }
+    }
+}
+
+namespace Devart.Dac.Units
+{
+    public sealed partial class DAConsts
+    {
+        public const string SIsolationLevelNotSupportedWithMTS = "This isolation level is not supported with MTS";
+    }
+}

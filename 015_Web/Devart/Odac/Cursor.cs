@@ -103,3 +103,16 @@ namespace Devart.Odac
         }
     }
 }
+
+namespace Devart.Odac
+{
+    public partial struct OCINumber
+    {
+        /// <summary>Gives the value its own copy of the number's bytes (a value copy shares them).</summary>
+        public void Clone()
+        {
+            if (OCINumberPart != null)
+                OCINumberPart = (byte[])OCINumberPart.Clone();
+        }
+    }
+}

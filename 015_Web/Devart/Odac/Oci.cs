@@ -374,6 +374,39 @@ namespace Devart.Odac.Units
         [DllImport(OciDll, EntryPoint = "obreak")]
         public static extern int obreak(IntPtr lda);
 
+        [DllImport(OciDll, EntryPoint = "OCIRefIsNull")]
+        public static extern int OCIRefIsNull(IntPtr env, IntPtr @ref);
+
+        [DllImport(OciDll, EntryPoint = "OCITypeByName")]
+        public static extern int OCITypeByName(IntPtr env, IntPtr err, IntPtr svc, IntPtr schema_name, uint s_length, IntPtr type_name, uint t_length, IntPtr version_name, uint v_length, ushort pin_duration, int get_option, ref IntPtr tdo);
+
+        [DllImport(OciDll, EntryPoint = "OCIBindByName")]
+        public static extern int OCIBindByName(IntPtr stmtp, ref IntPtr bindpp, IntPtr errhp, IntPtr placeholder, int placeh_len, IntPtr valuep, int value_sz, ushort dty, IntPtr indp, IntPtr alenp, IntPtr rcodep, uint maxarr_len, IntPtr curelep, uint mode);
+
+        [DllImport(OciDll, EntryPoint = "OCIBindObject")]
+        public static extern int OCIBindObject(IntPtr bindp, IntPtr errhp, IntPtr otype, IntPtr pgvpp, IntPtr pvszsp, IntPtr indpp, IntPtr indszp);
+
+        [DllImport(OciDll, EntryPoint = "OCIRowidToChar")]
+        public static extern int OCIRowidToChar(IntPtr rowidDesc, IntPtr outbfp, ref ushort outbflp, IntPtr errhp);
+
+        [DllImport(OciDll, EntryPoint = "OCIStmtExecute")]
+        public static extern int OCIStmtExecute(IntPtr svchp, IntPtr stmtp, IntPtr errhp, uint iters, uint rowoff, IntPtr snap_in, IntPtr snap_out, uint mode);
+
+        [DllImport(OciDll, EntryPoint = "OCIStmtPrepare")]
+        public static extern int OCIStmtPrepare(IntPtr stmtp, IntPtr errhp, IntPtr stmt, uint stmt_len, uint language, uint mode);
+
+        [DllImport(OciDll, EntryPoint = "OCIDefineByPos")]
+        public static extern int OCIDefineByPos(IntPtr stmtp, ref IntPtr defnpp, IntPtr errhp, uint position, IntPtr valuep, int value_sz, ushort dty, IntPtr indp, IntPtr rlenp, IntPtr rcodep, uint mode);
+
+        [DllImport(OciDll, EntryPoint = "OCIStmtFetch")]
+        public static extern int OCIStmtFetch(IntPtr stmtp, IntPtr errhp, uint nrows, ushort orientation, uint mode);
+
+        [DllImport(OciDll, EntryPoint = "OCILobTrim")]
+        public static extern int OCILobTrim(IntPtr svchp, IntPtr errhp, IntPtr locp, uint newlen);
+
+        [DllImport(OciDll, EntryPoint = "OCILobWrite")]
+        public static extern int OCILobWrite(IntPtr svchp, IntPtr errhp, IntPtr locp, ref uint amtp, uint offset, IntPtr bufp, uint bufl, byte piece, IntPtr ctxp, IntPtr cbfp, ushort csid, byte csfrm);
+
         [DllImport(OciDll, EntryPoint = "ocom")]
         public static extern int ocom(IntPtr lda);
 

@@ -35,7 +35,8 @@ namespace Devart.Odac.Units
         public const byte OCI_PTYPE_TABLE = 1, OCI_PTYPE_VIEW = 2, OCI_PTYPE_SYN = 7, OCI_PTYPE_LIST = 11;
 
         public const uint OCI_CRED_RDBMS = 1, OCI_CRED_EXT = 2, OCI_CRED_PROXY = 3;
-        public const uint OCI_SYSDBA = 2, OCI_SYSOPER = 4, OCI_AUTH = 8, OCI_STMT_CACHE = 0x40, OCI_SYSASM = 0x8000;
+        public const int OCI_SYSDBA = 2, OCI_SYSOPER = 4, OCI_SYSASM = 0x8000;
+        public const uint OCI_AUTH = 8, OCI_STMT_CACHE = 0x40;
         public const uint OCI_SESSGET_SPOOL = 1, OCI_SESSGET_STMTCACHE = 4, OCI_SPC_STMTCACHE = 4;
         public const ushort OCI_DURATION_SESSION = 10;
         public const byte OCI_TEMP_BLOB = 1, OCI_TEMP_CLOB = 2, OCI_LOB_READONLY = 1;
@@ -153,6 +154,16 @@ namespace Devart.Odac.Units
         public static _OCIParamGet OCIParamGet;
         public static _OCIPasswordChange OCIPasswordChange;
         public static _OCIPing OCIPing;
+        public static _OCIBindByName OCIBindByName;
+        public static _OCIBindObject OCIBindObject;
+        public static _OCIRowidToChar OCIRowidToChar;
+        public static _OCIStmtExecute OCIStmtExecute;
+        public static _OCIStmtPrepare OCIStmtPrepare;
+        public static _OCIDefineByPos OCIDefineByPos;
+        public static _OCIStmtFetch OCIStmtFetch;
+        public static _OCILobTrim OCILobTrim;
+        public static _OCILobWrite OCILobWrite;
+        public static _OCIRefIsNull OCIRefIsNull;
         public static _OCIServerAttach OCIServerAttach;
         public static _OCIServerDetach OCIServerDetach;
         public static _OCIServerVersion OCIServerVersion;
@@ -267,6 +278,16 @@ namespace Devart.Odac.Units
                 OCIParamGet = Oci.OCIParamGet;
                 OCIPasswordChange = Oci.OCIPasswordChange;
                 OCIPing = Oci.OCIPing;
+                OCIBindByName = Oci.OCIBindByName;
+                OCIBindObject = Oci.OCIBindObject;
+                OCIRowidToChar = Oci.OCIRowidToChar;
+                OCIStmtExecute = Oci.OCIStmtExecute;
+                OCIStmtPrepare = Oci.OCIStmtPrepare;
+                OCIDefineByPos = Oci.OCIDefineByPos;
+                OCIStmtFetch = Oci.OCIStmtFetch;
+                OCILobTrim = Oci.OCILobTrim;
+                OCILobWrite = Oci.OCILobWrite;
+                OCIRefIsNull = Oci.OCIRefIsNull;
                 OCIServerAttach = Oci.OCIServerAttach;
                 OCIServerDetach = Oci.OCIServerDetach;
                 OCIServerVersion = Oci.OCIServerVersion;
@@ -603,6 +624,11 @@ namespace Devart.Odac.Units
         {
             return Oci.oerhms(lda, rcode, buf, bufsiz);
         }
+        public static int OCITypeByName(IntPtr env, IntPtr err, IntPtr svc, IntPtr schema_name, uint s_length, IntPtr type_name, uint t_length, IntPtr version_name, uint v_length, ushort pin_duration, int get_option, ref IntPtr tdo)
+        {
+            return Oci.OCITypeByName(env, err, svc, schema_name, s_length, type_name, t_length, version_name, v_length, pin_duration, get_option, ref tdo);
+        }
+
         public static int ocom(IntPtr lda)
         {
             return Oci.ocom(lda);

@@ -529,7 +529,7 @@ namespace Devart.Odac
 
     [TUnitName("Devart.Odac.OraCallUni")]
     [StructLayout(LayoutKind.Auto, CharSet=CharSet.None)]
-    public struct OCINumber
+    public partial struct OCINumber
     {
         // Methods
         static OCINumber()

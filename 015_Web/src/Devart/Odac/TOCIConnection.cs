@@ -512,7 +512,7 @@ namespace Devart.Odac
                 } finally {
                     Marshal.FreeHGlobal(P);
                 }
-                Error = Math.Abs(Error);
+                Error = System.Math.Abs(Error);
             } else if (FOCICallStyle == TOCICallStyle.OCI80) {
                 // Error message
                 Error = OraCallUni.GetOraError(ErrorCode, FUnicodeEnv, ref Message, hOCIError);
@@ -1221,7 +1221,7 @@ namespace Devart.Odac
             hMethod.EndMethod = EndMethod;
             hMethod.hWindow = Devart.Odac.Units.OraClassesUni.hODACWindow;
 
-            TThread Result = new asyncExecThread(hMethod, false);
+            TThread Result = new TMethodThread(hMethod, false);
             return Result;
         }
 
@@ -1695,8 +1695,8 @@ namespace Devart.Odac
                 case 1049: FIntervalAsString = (bool)V.Value; break;
                 case 1050: FSmallintPrecision = (int)V.Value; break;
                 case 1051: FLargeIntPrecision = (int)V.Value; break;
-                case 1052: Devart.Odac.Units.OraClassesUni.GetPrecAndScale((int)V.Value, ref FBCDPrecision, ref FBCDScale); break;
-                case 1053: Devart.Odac.Units.OraClassesUni.GetPrecAndScale((int)V.Value, ref FFmtBCDPrecision, ref FFmtBCDScale); break;
+                case 1052: Devart.Odac.Units.OraClassesUni.GetPrecAndScale(Convert.ToString(V.Value), ref FBCDPrecision, ref FBCDScale); break;
+                case 1053: Devart.Odac.Units.OraClassesUni.GetPrecAndScale(Convert.ToString(V.Value), ref FFmtBCDPrecision, ref FFmtBCDScale); break;
                 case 1057: FEnableLargeint = (bool)V.Value; break;
                 case 1058: FUnicodeEnv = (bool)V.Value; break;
                 case 1060: FEnableWideOraClob = (bool)V.Value; break;

@@ -119,7 +119,7 @@ namespace Devart.Odac
         Check(Status);
       }
 
-      protected internal override void CheckValue()
+      protected override void CheckValue()
       {
         if (FNeedReadLob && Exists())
         {
@@ -211,7 +211,7 @@ namespace Devart.Odac
         FNeedRollback = true;
       }
 
-      public override void Commit()
+      public new void Commit()
       {
         CanRollback = false;
         FNeedRollback = false;
@@ -245,7 +245,7 @@ namespace Devart.Odac
       {
         CheckAlloc();
         CheckSession();
-        FData.Clear();
+        Clear();
         if (Exists())
         {
           Open();
@@ -413,9 +413,9 @@ namespace Devart.Odac
         {
           // Turning caching off drops any buffered data so the next access reads from the server
           // again.
-          if (!Value && ((IntPtr)FirstPiece() != IntPtr.Zero))
+          if (!Value && (FData.Length != 0))
           {
-            FData.Clear();
+            FData = new byte[0];
             FNeedReadLob = true;
           }
           FCached = Value;
@@ -464,13 +464,13 @@ namespace Devart.Odac
           OraCallUni.OraError(Status, FUnicodeEnv, OraCallUni.hOCIError);
       }
 
-      protected internal override void CheckValue()
+      protected override void CheckValue()
       {
         if (FNeedReadLob)
           ReadLob();
       }
 
-      protected internal override uint GetSize()
+      protected override uint GetSize()
       {
         uint GetSizeRet;
         // A multi-byte non-Unicode character set cannot size from the character count, so the

@@ -1062,7 +1062,7 @@ namespace Devart.Odac
           case dtArray:
           case dtTable:
           {
-            Marshal.WriteIntPtr(AttrBuf, this.get_AttrAsObject(Name).GCHandle);
+            Marshal.WriteIntPtr(AttrBuf, (IntPtr)this.get_AttrAsObject(Name).GCHandle);
             break;
           }
           case dtBlob:
@@ -1071,20 +1071,20 @@ namespace Devart.Odac
           case dtCFile:
           case dtWideMemo:
           {
-            Marshal.WriteIntPtr(AttrBuf, this.get_AttrAsLob(Name).GCHandle);
+            Marshal.WriteIntPtr(AttrBuf, (IntPtr)this.get_AttrAsLob(Name).GCHandle);
             break;
           }
           case dtTimeStamp:
           case dtTimeStampTZ:
           case dtTimeStampLTZ:
           {
-            Marshal.WriteIntPtr(AttrBuf, GetAsOraTimeStamp(Name).GCHandle);
+            Marshal.WriteIntPtr(AttrBuf, (IntPtr)GetAsOraTimeStamp(Name).GCHandle);
             break;
           }
           case dtIntervalYM:
           case dtIntervalDS:
           {
-            Marshal.WriteIntPtr(AttrBuf, GetAsOraInterval(Name).GCHandle);
+            Marshal.WriteIntPtr(AttrBuf, (IntPtr)GetAsOraInterval(Name).GCHandle);
             break;
           }
           default:
@@ -1532,7 +1532,7 @@ namespace Devart.Odac
             if ((SaveBracket + 1 <= (Name != null? Name.Length : 0)) && (Name[SaveBracket + 1 - 1] == '.'))
               SaveBracket = SaveBracket + 1;
             Name = CopyString(Name, SaveBracket + 1, Name != null? Name.Length : 0);
-            Attr = CurrType.get_Attributes(0);
+            Attr = (CurrType as TOraType).get_Attributes(0);
             if (Attr == null)
               OraErrorUni.RaiseError("Invalid attribute name");
             Check(OraCallUni.OCICollSize(FOCIEnv, FOCIError, ObjValue, ref Len));
@@ -1606,7 +1606,7 @@ namespace Devart.Odac
               if (Ind == 0)
                 Marshal.WriteInt16(OCIInd, 0);
               Check(OraCallUni.OCICollGetElem(FOCIEnv, FOCIError, ObjValue, Index, ref Exists, ref ObjValue, ref OCIInd));
-              CurrType = CurrType.get_Attributes(0).ObjectType;
+              CurrType = (CurrType as TOraType).get_Attributes(0).ObjectType;
               TDO = (CurrType as TOraType).TDO;
             }
           }
@@ -1633,7 +1633,7 @@ namespace Devart.Odac
                 else
                   NameList[I] = Name;
               }
-              Attr = CurrType.FindAttribute(NameList[I]);
+              Attr = (CurrType as TOraType).FindAttribute(NameList[I]);
               AttrList[I] = Attr;
               if (Attr == null)
                 OraErrorUni.RaiseError("Invalid attribute name");

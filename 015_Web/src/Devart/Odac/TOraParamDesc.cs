@@ -293,7 +293,7 @@ public partial class TOraParamDesc : TParamDesc
       // FData is not treated as one object.
       if (GetObject() != null)
       {
-        GetObject().Free();
+        ((TSharedObject)GetObject()).Free();
         FData = Variants.Unassigned();
       }
       ClearBindData();
@@ -1352,7 +1352,7 @@ public partial class TOraParamDesc : TParamDesc
       return Result;
     }
     
-    public override TSharedObject GetObject()
+    public override object GetObject()
     {
       TSharedObject Result;
       
@@ -1367,8 +1367,9 @@ public partial class TOraParamDesc : TParamDesc
     /// Replacing the object frees the old buffer, adds a reference to the new one and makes
     /// FIndicator point at the object's own indicator. Null state then follows the object.
     /// </summary>
-    public override void SetObject(TSharedObject Value)
+    public override void SetObject(object AValue)
     {
+      TSharedObject Value = (TSharedObject)AValue;
       if (!object.Equals(Value, GetObject()))
       {
         FreeBuffer();
