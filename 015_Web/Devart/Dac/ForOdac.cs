@@ -484,3 +484,18 @@ namespace Devart.Dac.Units
         public const string SIsolationLevelNotSupportedWithMTS = "This isolation level is not supported with MTS";
     }
 }
+
+namespace Devart.Dac
+{
+    public partial class TData
+    {
+        public partial class __nee38d13592ef3289f5819d7a
+        {
+            /// <summary>True when values of the data type are held as blobs.</summary>
+            public virtual bool IsBlobFieldType(ushort DataType)
+            {
+                return Devart.Dac.Units.MemData.IsBlobDataType(DataType);
+            }
+        }
+    }
+}

@@ -7,6 +7,7 @@ namespace Devart.Odac
 
     public partial class TMethodDesc
     {
+        internal static TMethodDescClass aag;
         public TRunMethod RunMethod;
         public TEndMethod EndMethod;
         /// <summary>The window the end is reported through (OraClassesUni.hODACWindow).</summary>
