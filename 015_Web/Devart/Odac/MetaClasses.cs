@@ -62,3 +62,21 @@ namespace Devart.Odac
         }
     }
 }
+
+namespace Devart.Odac
+{
+    public partial class TOraClassesUtils
+    {
+        /// <summary>The class reference of TOraClassesUtils, the Self of its class methods.</summary>
+        public partial class mc : Borland.Delphi.__na21253d601aa31a4612b438b
+        {
+            public static readonly mc Instance = new mc();
+
+            public mc()
+            {
+                FInstanceTypeHandle = typeof(TOraClassesUtils).TypeHandle;
+            }
+        }
+    }
+}
+
