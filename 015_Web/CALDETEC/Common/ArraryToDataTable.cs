@@ -37,6 +37,32 @@ namespace CALDETEC.Common
 			return dt;
 		}
 
+		/// <summary>As above; the date columns named in sDateTimeCols become text in a date format
+		/// (1: date and time, 2: date, 3: time).</summary>
+		public static DataTable rConvertArraryToDataTable(object[] rDetails, Type type, int nDateFormat, string[] sDateTimeCols)
+		{
+			DataTable dt = rConvertArraryToDataTable(rDetails, type);
+			if (sDateTimeCols == null)
+				return dt;
+			string sFormat = nDateFormat == 2 ? "yyyy-MM-dd" : nDateFormat == 3 ? "HH:mm:ss" : "yyyy-MM-dd HH:mm:ss";
+			foreach (string sCol in sDateTimeCols)
+			{
+				if (!dt.Columns.Contains(sCol))
+					continue;
+				DataColumn text = dt.Columns.Add(sCol + "_text", typeof(string));
+				foreach (DataRow row in dt.Rows)
+				{
+					object o = row[sCol];
+					row[text] = o is DateTime && (DateTime)o != DateTime.MinValue ? ((DateTime)o).ToString(sFormat) : "";
+				}
+				int nOrdinal = dt.Columns[sCol].Ordinal;
+				dt.Columns.Remove(sCol);
+				text.ColumnName = sCol;
+				text.SetOrdinal(nOrdinal);
+			}
+			return dt;
+		}
+
 		public static DataTable rConvertDetailArraryToDataTable(object[] rDetails, Type type)
 		{
 			return rConvertArraryToDataTable(rDetails, type);

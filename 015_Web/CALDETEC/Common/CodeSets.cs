@@ -5,8 +5,8 @@ namespace CALDETEC
 	/// <summary>The codes of DEBUG that the pages compare and store.</summary>
 	public static class DEBUG
 	{
-		public const string TRACE_INFO = "TRACE_INFO";
-		public const string TRACE_ERROR = "TRACE_ERROR";
+		public const int TRACE_INFO = 0;
+		public const int TRACE_ERROR = 1;
 	}
 	/// <summary>The codes of HouseMenuCode that the pages compare and store.</summary>
 	public static class HouseMenuCode
@@ -31,8 +31,8 @@ namespace CALDETEC
 		/// <summary>The codes of Flag that the pages compare and store.</summary>
 		public static class Flag
 		{
-			public const string DEBUG = "DEBUG";
-			public const string DEBUGERROR = "DEBUGERROR";
+			public const int DEBUG = 0;
+			public const int DEBUGERROR = 1;
 		}
 	}
 	/// <summary>The codes of EnumProductType that the pages compare and store.</summary>
@@ -46,20 +46,20 @@ namespace CALDETEC
 	/// <summary>The codes of CALDETECDebugType that the pages compare and store.</summary>
 	public static class CALDETECDebugType
 	{
-		public const string ERRO = "ERRO";
+		public const int ERRO = 0;
 	}
 	/// <summary>The codes of DebugLevels that the pages compare and store.</summary>
 	public static class DebugLevels
 	{
-		public const string DataLevel = "DataLevel";
-		public const string GeneralLevel = "GeneralLevel";
-		public const string ExceptionLevel = "ExceptionLevel";
+		public const int DataLevel = 0;
+		public const int GeneralLevel = 1;
+		public const int ExceptionLevel = 2;
 	}
 	/// <summary>The codes of CustImageInfo that the pages compare and store.</summary>
 	public static class CustImageInfo
 	{
-		public const System.Collections.Hashtable hsImageURL = default(System.Collections.Hashtable);
-		public const System.Collections.Hashtable hsReturnURL = default(System.Collections.Hashtable);
+		public static System.Collections.Hashtable hsImageURL { get; set; }
+		public static System.Collections.Hashtable hsReturnURL { get; set; }
 	}
 	/// <summary>The codes of Syriro that the pages compare and store.</summary>
 	public static class Syriro
@@ -90,13 +90,13 @@ namespace CALDETEC
 	/// <summary>The codes of EnumLevel that the pages compare and store.</summary>
 	public static class EnumLevel
 	{
-		public const string nInfo = "nInfo";
-		public const string nError = "nError";
+		public const int nInfo = 0;
+		public const int nError = 1;
 	}
 	/// <summary>The codes of DebugLevel that the pages compare and store.</summary>
 	public static class DebugLevel
 	{
-		public const string Low = "Low";
+		public const int Low = 0;
 	}
 	/// <summary>The codes of CALDETECTracePoint that the pages compare and store.</summary>
 	public static class CALDETECTracePoint
@@ -106,14 +106,14 @@ namespace CALDETEC
 	/// <summary>The codes of TraceOperate that the pages compare and store.</summary>
 	public static class TraceOperate
 	{
-		public const string DBOP_Select = "DBOP_Select";
-		public const string DBOP_Query = "DBOP_Query";
+		public const int DBOP_Select = 0;
+		public const int DBOP_Query = 1;
 	}
 	/// <summary>The codes of LogType that the pages compare and store.</summary>
 	public static class LogType
 	{
-		public const string SystemCall = "SystemCall";
-		public const string SystemException = "SystemException";
+		public const int SystemCall = 0;
+		public const int SystemException = 1;
 	}
 	/// <summary>The codes of CEnumTemplateType that the pages compare and store.</summary>
 	public static class CEnumTemplateType
@@ -125,8 +125,8 @@ namespace CALDETEC
 	/// <summary>The codes of TraceChannel that the pages compare and store.</summary>
 	public static class TraceChannel
 	{
-		public const string TRACE0 = "TRACE0";
-		public const string TRACE1 = "TRACE1";
+		public const int TRACE0 = 0;
+		public const int TRACE1 = 1;
 	}
 	/// <summary>The codes of ProductTypeEnum that the pages compare and store.</summary>
 	public static class ProductTypeEnum
@@ -164,7 +164,7 @@ namespace CALDETEC
 	/// <summary>The codes of DEBUG_LEVEL that the pages compare and store.</summary>
 	public static class DEBUG_LEVEL
 	{
-		public const string DEBUGLEVEL_ERROR = "DEBUGLEVEL_ERROR";
+		public const int DEBUGLEVEL_ERROR = 0;
 	}
 	/// <summary>The codes of CEnumHouseStatus that the pages compare and store.</summary>
 	public static class CEnumHouseStatus
@@ -174,5 +174,12 @@ namespace CALDETEC
 	/// <summary>The codes of EnumProductLockStatus that the pages compare and store.</summary>
 	public static class EnumProductLockStatus
 	{
+	}
+	/// <summary>The codes of eLogID that the pages compare and store.</summary>
+	public static class eLogID
+	{
+		public const int INFO = 0;
+		public const int WARN = 1;
+		public const int ERROR = 2;
 	}
 }

@@ -24,11 +24,11 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<CustomerOpportunityPhaseDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public CustomerOpportunityPhaseDetail[] rStatCustomerChange(object nGroupID)
+		public CustomerOpportunityChange rStatCustomerChange(object nGroupID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nGroupID", nGroupID));
-			return DbHelper.Select<CustomerOpportunityPhaseDetail>("sp_CustomerOpportunityPhase_rStatCustomerChange", CommandType.StoredProcedure, ps.ToArray());
+			return DbHelper.SelectOne<CustomerOpportunityChange>("sp_CustomerOpportunityPhase_rStatCustomerChange", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public CustomerAttributeDistributing[] rStatAllCustomerAttribute(int nProjectID, string p2, string sActionTypeIDs)

@@ -39,7 +39,7 @@ namespace CALDETEC.Common.Data
 		public decimal dlBuildingHight { get; set; }
 		public int nProjectID { get; set; }
 		public int nPeriodID { get; set; }
-		public object sPeriodName { get; set; }
+		public string sPeriodName { get; set; }
 
 		public BuildingsDetail()
 		{

@@ -11,7 +11,7 @@ namespace CALDETEC.Common.Data
 	public class ContractCustomerExtendsDetail
 	{
 		public int nCustomerID { get; set; }
-		public object dlPropertyRightRatio { get; set; }
+		public decimal dlPropertyRightRatio { get; set; }
 		public int nContractID { get; set; }
 		public string sCertificateName { get; set; }
 		public string sTelephone { get; set; }

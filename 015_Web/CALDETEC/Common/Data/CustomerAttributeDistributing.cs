@@ -10,8 +10,8 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class CustomerAttributeDistributing
 	{
-		public object sAttributeName { get; set; }
-		public object sActionTypeName { get; set; }
+		public string sAttributeName { get; set; }
+		public string sActionTypeName { get; set; }
 		public decimal dlJoinOdds { get; set; }
 		public int nAscendCustomer { get; set; }
 		public int nFixednessCustomer { get; set; }

@@ -10,8 +10,8 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class CustomrerNumberDistributingDetail
 	{
-		public object sParamValue { get; set; }
-		public object nCustomerNumber { get; set; }
+		public string sParamValue { get; set; }
+		public int nCustomerNumber { get; set; }
 		public int nParamValueID { get; set; }
 
 		public CustomrerNumberDistributingDetail()

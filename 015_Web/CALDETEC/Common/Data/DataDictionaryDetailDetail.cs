@@ -12,8 +12,8 @@ namespace CALDETEC.Common.Data
 	{
 		public string sFieldNameCHN { get; set; }
 		public string sFieldName { get; set; }
-		public object sType { get; set; }
-		public object nFieldLength { get; set; }
+		public string sType { get; set; }
+		public int nFieldLength { get; set; }
 
 		public DataDictionaryDetailDetail()
 		{

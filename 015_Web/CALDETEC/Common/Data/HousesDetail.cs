@@ -51,12 +51,12 @@ namespace CALDETEC.Common.Data
 		public string sBuildingName { get; set; }
 		public int nHouseTypeID { get; set; }
 		public string sProjectName { get; set; }
-		public object nHouseID { get; set; }
+		public int nHouseID { get; set; }
 		public string sHouseVerificationCode { get; set; }
 		public string sHouseVerificationName { get; set; }
 		public string sOutGarageCode { get; set; }
-		public object sFitmentVerificationCode { get; set; }
-		public object sFitmentVerificationName { get; set; }
+		public string sFitmentVerificationCode { get; set; }
+		public string sFitmentVerificationName { get; set; }
 		public int nProjectID { get; set; }
 		public decimal dlFinishFlatArea { get; set; }
 		public string sFitmentStandard { get; set; }

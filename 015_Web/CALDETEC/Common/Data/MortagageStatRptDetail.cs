@@ -11,7 +11,7 @@ namespace CALDETEC.Common.Data
 	public class MortagageStatRptDetail
 	{
 		public string sStatName { get; set; }
-		public object sTakeBank { get; set; }
+		public string sTakeBank { get; set; }
 		public int nHouseCount { get; set; }
 		public decimal dlAmount { get; set; }
 		public int nAverageReturnDays { get; set; }

@@ -10,10 +10,10 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class Operator2CustomerDetail
 	{
-		public object nOperatorID { get; set; }
-		public object nHoldStatusID { get; set; }
-		public object sOperatorName { get; set; }
-		public object sHoldStatusName { get; set; }
+		public int nOperatorID { get; set; }
+		public int nHoldStatusID { get; set; }
+		public string sOperatorName { get; set; }
+		public string sHoldStatusName { get; set; }
 
 		public Operator2CustomerDetail()
 		{

@@ -25,8 +25,8 @@ namespace CALDETEC.Common.Data
 		public string sBuildingName { get; set; }
 		public int nParkingTypeID { get; set; }
 		public object nparkingID { get; set; }
-		public object sParkingVerificationCode { get; set; }
-		public object sParkingVerificationName { get; set; }
+		public string sParkingVerificationCode { get; set; }
+		public string sParkingVerificationName { get; set; }
 		public string sCurrencySystem { get; set; }
 		public string sDescription { get; set; }
 		public int nProjectID { get; set; }

@@ -31,7 +31,7 @@ namespace CALDETEC.Common.Data
 		public decimal dlMoneyPayLeft { get; set; }
 		public decimal dlMoneyPayed { get; set; }
 		public int nPrefixProcess { get; set; }
-		public object sPaymentTypeName { get; set; }
+		public string sPaymentTypeName { get; set; }
 		public decimal dlLateFeePayLeft { get; set; }
 		public decimal dlLateFeeToPay { get; set; }
 		public decimal dlLateFeePayed { get; set; }

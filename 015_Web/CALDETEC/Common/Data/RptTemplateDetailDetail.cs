@@ -34,7 +34,7 @@ namespace CALDETEC.Common.Data
 		public string sGroupType { get; set; }
 		public string sValue { get; set; }
 		public string sValueType { get; set; }
-		public object nTemplateDetailID { get; set; }
+		public int nTemplateDetailID { get; set; }
 
 		public RptTemplateDetailDetail()
 		{

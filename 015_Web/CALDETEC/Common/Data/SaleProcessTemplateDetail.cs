@@ -10,7 +10,7 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class SaleProcessTemplateDetail
 	{
-		public object dlMoneyToPay { get; set; }
+		public decimal dlMoneyToPay { get; set; }
 		public string sCurrencySystemCode { get; set; }
 		public int nPaymentTypeItem { get; set; }
 		public int nPrefixProcess { get; set; }

@@ -11,9 +11,9 @@ namespace CALDETEC.Common.Data
 	public class UserAdditionalDetail
 	{
 		public int nUserID { get; set; }
-		public object sName { get; set; }
-		public object nCustomerNumber { get; set; }
-		public object dlSuccessRatio { get; set; }
+		public string sName { get; set; }
+		public int nCustomerNumber { get; set; }
+		public decimal dlSuccessRatio { get; set; }
 
 		public UserAdditionalDetail()
 		{

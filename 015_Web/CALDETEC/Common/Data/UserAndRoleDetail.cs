@@ -10,15 +10,15 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class UserAndRoleDetail
 	{
-		public object nUserID { get; set; }
-		public object nRoleID { get; set; }
-		public object nProjectID { get; set; }
-		public object nCompanyID { get; set; }
-		public object nModuleID { get; set; }
+		public int nUserID { get; set; }
+		public int nRoleID { get; set; }
+		public int nProjectID { get; set; }
+		public int nCompanyID { get; set; }
+		public int nModuleID { get; set; }
 		public string sDefaultURL { get; set; }
-		public object nSystemRole { get; set; }
-		public object sUserCode { get; set; }
-		public object sUserName { get; set; }
+		public int nSystemRole { get; set; }
+		public string sUserCode { get; set; }
+		public string sUserName { get; set; }
 
 		public UserAndRoleDetail()
 		{

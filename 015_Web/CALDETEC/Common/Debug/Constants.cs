@@ -10,16 +10,20 @@ namespace CALDETEC.Common.Debug
 		public const int Information = 2;
 		public const int Exception = 3;
 	}
+	/// <summary>The codes of nTraceItems that the pages compare and store.</summary>
+	public static class nTraceItems
+	{
+		public const int nBLLT = 0;
+	}
 	/// <summary>The codes of myEnum that the pages compare and store.</summary>
 	public static class myEnum
 	{
-		public const int GUAEnum = 0;
 		/// <summary>The codes of PaymentTemplateItemStartType that the pages compare and store.</summary>
 		public static class PaymentTemplateItemStartType
 		{
 			public const int AfterContractSign = 0;
-			public const int SpecifiedDate = 1;
-			public const int OtherFinished = 2;
+			public const int OtherFinished = 1;
+			public const int SpecifiedDate = 2;
 		}
 		/// <summary>The codes of PaymentType that the pages compare and store.</summary>
 		public static class PaymentType
@@ -48,6 +52,11 @@ namespace CALDETEC.Common.Debug
 		public static class DebugLevel
 		{
 			public const int Information = 0;
+		}
+		/// <summary>The codes of GUAEnum that the pages compare and store.</summary>
+		public static class GUAEnum
+		{
+			public const int errorMsg = 0;
 		}
 	}
 }

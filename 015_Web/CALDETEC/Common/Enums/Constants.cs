@@ -5,9 +5,9 @@ namespace CALDETEC.Common.Enums
 	/// <summary>The codes of TraceDebugLoggingLevel that the pages compare and store.</summary>
 	public static class TraceDebugLoggingLevel
 	{
-		public const string Form = "Form";
-		public const string Page = "Page";
-		public const string IO = "IO";
-		public const string Data = "Data";
+		public const int Form = 0;
+		public const int Page = 1;
+		public const int IO = 2;
+		public const int Data = 3;
 	}
 }

@@ -5,8 +5,6 @@ using System.Web;
 using System.Web.UI.WebControls;
 using System.Data.SqlClient;
 using System.Web.SessionState;
-using DataAccess;
-using BusinessRules;
 
 namespace CALDETEC.Web
 {

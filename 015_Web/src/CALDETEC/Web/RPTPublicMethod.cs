@@ -7,6 +7,7 @@ using System.Web.UI.WebControls;
 using CALDETEC.Web.StatisticReport.CustomerReport;
 using CALDETEC.Web.StatisticReport.SalesReport;
 using CALDETEC.Common.Debug;
+using CALDETEC.Web.UserControl;
 
 namespace CALDETEC.Web
 {

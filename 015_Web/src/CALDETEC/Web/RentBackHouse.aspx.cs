@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using Microsoft.Web.UI.WebControls;
 using Microsoft.Office.Interop.Word;
 
-using PowerEdu;
 using System.Xml;
 
 using CALDETEC.Common.Constants;

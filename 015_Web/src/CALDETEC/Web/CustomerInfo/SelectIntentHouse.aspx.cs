@@ -6,7 +6,6 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Data.SqlClient;
 using CALDETEC.Common.Data;
-using Utility;
 using CALDETEC.DataAccess;
 
 namespace CALDETEC.Web.CustomerInfo

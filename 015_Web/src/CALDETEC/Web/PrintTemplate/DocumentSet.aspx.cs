@@ -1,7 +1,6 @@
 namespace CALDETEC.Web.PrintTemplate
 {
 	using System;
-	using DataAccess;
 	using Word;
     using System.Data;
     using System.Web.UI.WebControls;

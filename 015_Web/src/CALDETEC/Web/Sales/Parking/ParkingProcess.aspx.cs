@@ -7,7 +7,6 @@ using System.Web.UI.HtmlControls;
 
 using CALDETEC.DataAccess;
 using CALDETEC.Common.Data;
-using CALDETEC.Web.DataAccess;
 
 namespace CALDETEC.Web.Sales.Parking
 {

@@ -5,9 +5,6 @@ using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
-using DataAccess;
-using BusinessRules;
-using StatisticReport;
 using Microsoft.Web.UI.WebControls;
 namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 {

@@ -9,7 +9,6 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using CALDETEC.BusinessRules;
-	using CALDETEC.BusinessRules.System;
 	using System.Xml;
 	/// <summary>
 	/// ReportCustomerAnalyse 的摘要说明。

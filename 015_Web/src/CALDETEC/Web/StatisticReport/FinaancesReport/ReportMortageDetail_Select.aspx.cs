@@ -23,7 +23,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 		protected ImageButton ibtGO;
 		protected Label lblData;
 		protected DropDownList ddlType;
-		protected 	UserControl UCProject;
+		protected 	System.Web.UI.UserControl UCProject;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{

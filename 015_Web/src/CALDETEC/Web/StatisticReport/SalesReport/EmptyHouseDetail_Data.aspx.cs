@@ -1,10 +1,10 @@
 using CALDETEC.BusinessRules;
-using CALDETEC.Web.Common;
 using System;
 using System.Collections;
 using System.Data;
 using System.Drawing;
 using System.Web;
+using System.Web.UI;
 using System.Web.UI.HtmlControls;
 using System.Web.UI.WebControls;
 using System.Xml;

@@ -10,7 +10,6 @@ using System.Web.UI.HtmlControls;
 using System.Web.Security;
 using System.Xml;
 using System.IO;
-using EltaLinCommon.Utilities;
 using CALDETEC.DataAccess;
 using CALDETEC.Common.Data;
 using CALDETEC.Common.Debug;
