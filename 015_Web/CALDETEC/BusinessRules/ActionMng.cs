@@ -19,7 +19,7 @@ namespace CALDETEC.BusinessRules
 			ps.Add(DbHelper.Param("pnCustID", pnCustID));
 			ps.Add(DbHelper.Param("sOperatorID", sOperatorID));
 			ps.Add(DbHelper.Param("sOperatorRole", sOperatorRole));
-			ps.AddRange(DbHelper.DetailParams(pobjOperatorDetail));
+			DbHelper.AddDetail(ps, pobjOperatorDetail);
 			ps.Add(DbHelper.Param("p6", p6));
 			return DbHelper.ExecuteNonQuery("sp_Action_nUpdateO2C", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -30,15 +30,15 @@ namespace CALDETEC.BusinessRules
 			ps.Add(DbHelper.Param("nCurProject", nCurProject));
 			ps.Add(DbHelper.Param("p2", p2));
 			ps.Add(DbHelper.Param("p3", p3));
-			ps.AddRange(DbHelper.DetailParams(pobjOperatorDetail));
+			DbHelper.AddDetail(ps, pobjOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Action_nDeleteO2C", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateActionGroups(ActionGroupsDetail mDetail, OperatorDetail mOperator, string strCustlst, int[] arrActID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(mDetail));
-			ps.AddRange(DbHelper.DetailParams(mOperator));
+			DbHelper.AddDetail(ps, mDetail);
+			DbHelper.AddDetail(ps, mOperator);
 			ps.Add(DbHelper.Param("strCustlst", strCustlst));
 			ps.Add(DbHelper.Param("arrActID", arrActID));
 			return DbHelper.ExecuteNonQuery("sp_Action_nUpdateActionGroups", CommandType.StoredProcedure, ps.ToArray());
@@ -47,8 +47,8 @@ namespace CALDETEC.BusinessRules
 		public int nInerstActionGroups(ActionGroupsDetail mDetail, OperatorDetail mOperator, string strCustlst, int[] arrActID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(mDetail));
-			ps.AddRange(DbHelper.DetailParams(mOperator));
+			DbHelper.AddDetail(ps, mDetail);
+			DbHelper.AddDetail(ps, mOperator);
 			ps.Add(DbHelper.Param("strCustlst", strCustlst));
 			ps.Add(DbHelper.Param("arrActID", arrActID));
 			return DbHelper.ExecuteNonQuery("sp_Action_nInerstActionGroups", CommandType.StoredProcedure, ps.ToArray());
@@ -57,8 +57,8 @@ namespace CALDETEC.BusinessRules
 		public int nUpdateActionProcesses(ActionProcessesDetail infProc, OperatorDetail operator_info)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(infProc));
-			ps.AddRange(DbHelper.DetailParams(operator_info));
+			DbHelper.AddDetail(ps, infProc);
+			DbHelper.AddDetail(ps, operator_info);
 			return DbHelper.ExecuteNonQuery("sp_Action_nUpdateActionProcesses", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -66,31 +66,31 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nDelRecordID", nDelRecordID));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Action_nDeleteActionTemplates", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInerstActionTemplates(ActionTemplatesDetail myDetail, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myDetail);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Action_nInerstActionTemplates", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateActionTemplates(ActionTemplatesDetail myDetail, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myDetail);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Action_nUpdateActionTemplates", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateActionGroups(ActionGroupsDetail infGroup, OperatorDetail operator_info)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(infGroup));
-			ps.AddRange(DbHelper.DetailParams(operator_info));
+			DbHelper.AddDetail(ps, infGroup);
+			DbHelper.AddDetail(ps, operator_info);
 			return DbHelper.ExecuteNonQuery("sp_Action_nUpdateActionGroups", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

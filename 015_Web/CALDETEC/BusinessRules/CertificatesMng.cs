@@ -15,16 +15,16 @@ namespace CALDETEC.BusinessRules
 		public int nInsertCertificateType(CertificateTypeDetail myCertificateTypeDetail, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myCertificateTypeDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myCertificateTypeDetail);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Certificates_nInsertCertificateType", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateCertificateType(CertificateTypeDetail myCertificateTypeDetail, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myCertificateTypeDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myCertificateTypeDetail);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Certificates_nUpdateCertificateType", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -32,7 +32,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nID", nID));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Certificates_nDeleteCertificateType", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -41,7 +41,7 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nCertificateType", nCertificateType));
 			ps.Add(DbHelper.Param("myHouseIDLst", myHouseIDLst));
-			ps.AddRange(DbHelper.DetailParams(nOperator));
+			DbHelper.AddDetail(ps, nOperator);
 			return DbHelper.ExecuteNonQuery("sp_Certificates_nProductCertificatesInfoByHouse", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -15,16 +15,16 @@ namespace CALDETEC.BusinessRules
 		public int nInsertClubEventType(ClubEventTypeDetail myClubEventType, OperatorDetail oprDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myClubEventType));
-			ps.AddRange(DbHelper.DetailParams(oprDetail));
+			DbHelper.AddDetail(ps, myClubEventType);
+			DbHelper.AddDetail(ps, oprDetail);
 			return DbHelper.ExecuteNonQuery("sp_Club_nInsertClubEventType", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateClubEventType(ClubEventTypeDetail ClubEventTypeDetail, OperatorDetail oprDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(ClubEventTypeDetail));
-			ps.AddRange(DbHelper.DetailParams(oprDetail));
+			DbHelper.AddDetail(ps, ClubEventTypeDetail);
+			DbHelper.AddDetail(ps, oprDetail);
 			return DbHelper.ExecuteNonQuery("sp_Club_nUpdateClubEventType", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -32,31 +32,31 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ID", ID));
-			ps.AddRange(DbHelper.DetailParams(oprDetail));
+			DbHelper.AddDetail(ps, oprDetail);
 			return DbHelper.ExecuteNonQuery("sp_Club_nDeleteClubEventType", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertAttendMember(AttendMemberDetail MyAttendMemberDetail, OperatorDetail nOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(MyAttendMemberDetail));
-			ps.AddRange(DbHelper.DetailParams(nOperator));
+			DbHelper.AddDetail(ps, MyAttendMemberDetail);
+			DbHelper.AddDetail(ps, nOperator);
 			return DbHelper.ExecuteNonQuery("sp_Club_nInsertAttendMember", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertMemberActivity(MemberActivityDetail myDetail, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myDetail);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Club_nInsertMemberActivity", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateMemberActivity(MemberActivityDetail myDetail, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myDetail);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Club_nUpdateMemberActivity", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -64,15 +64,15 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("MemberActivityID", MemberActivityID));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Club_nDeleteMemberActivity", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateAttendMember(AttendMemberDetail myDetail, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myDetail);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Club_nUpdateAttendMember", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -80,7 +80,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("AMID", AMID));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Club_nDeleteAttendMember", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -15,16 +15,16 @@ namespace CALDETEC.BusinessRules
 		public int nUpdateContracts(ContractsDetail myContract, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myContract));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myContract);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Contracts_nUpdateContracts", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertContracts(ContractsDetail rContractsDetail, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rContractsDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rContractsDetail);
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Contracts_nInsertContracts", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -33,7 +33,7 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nContractID", nContractID));
 			ps.Add(DbHelper.Param("nProductType", nProductType));
-			ps.AddRange(DbHelper.DetailParams(Operator));
+			DbHelper.AddDetail(ps, Operator);
 			return DbHelper.ExecuteNonQuery("sp_Contracts_nCancelSpecialStatusContract", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

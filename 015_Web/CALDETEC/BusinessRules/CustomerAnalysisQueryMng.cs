@@ -36,7 +36,7 @@ namespace CALDETEC.BusinessRules
 		public DataTable rGetUtilityCustomerInfo(AnalysisQueryConditionDetail condition, int nProjectID, int nSystemRoleID, int nUserID, string sCleanXmlPath, bool bItemValueExist)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(condition));
+			DbHelper.AddDetail(ps, condition);
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			ps.Add(DbHelper.Param("nSystemRoleID", nSystemRoleID));
 			ps.Add(DbHelper.Param("nUserID", nUserID));
@@ -48,27 +48,27 @@ namespace CALDETEC.BusinessRules
 		public int nInsertCustomerAnalysisGroup(CustomerAnalysisGroupDetail oCustomerAnalysisGroup, string sAnalysisItemIDSerial, string sMatchingSerial, OperatorDetail item)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(oCustomerAnalysisGroup));
+			DbHelper.AddDetail(ps, oCustomerAnalysisGroup);
 			ps.Add(DbHelper.Param("sAnalysisItemIDSerial", sAnalysisItemIDSerial));
 			ps.Add(DbHelper.Param("sMatchingSerial", sMatchingSerial));
-			ps.AddRange(DbHelper.DetailParams(item));
+			DbHelper.AddDetail(ps, item);
 			return DbHelper.ExecuteNonQuery("sp_CustomerAnalysisQuery_nInsertCustomerAnalysisGroup", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateAnalysisQueryGroup(CustomerAnalysisGroupDetail oCustomerAnalysisGroup, string sAnalysisItemIDSerial, string sMatchingSerial, OperatorDetail item)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(oCustomerAnalysisGroup));
+			DbHelper.AddDetail(ps, oCustomerAnalysisGroup);
 			ps.Add(DbHelper.Param("sAnalysisItemIDSerial", sAnalysisItemIDSerial));
 			ps.Add(DbHelper.Param("sMatchingSerial", sMatchingSerial));
-			ps.AddRange(DbHelper.DetailParams(item));
+			DbHelper.AddDetail(ps, item);
 			return DbHelper.ExecuteNonQuery("sp_CustomerAnalysisQuery_nUpdateAnalysisQueryGroup", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public void sGetResultCustomerIDSerial(AnalysisQueryConditionDetail condition, int nProjectID, int nSystemRoleID, int nUserID, string sCleanXmlPath)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(condition));
+			DbHelper.AddDetail(ps, condition);
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			ps.Add(DbHelper.Param("nSystemRoleID", nSystemRoleID));
 			ps.Add(DbHelper.Param("nUserID", nUserID));

@@ -15,8 +15,8 @@ namespace CALDETEC.BusinessRules
 		public int nInsertCustomerIntentHouse(CustomerIntentDetail oneCustomerIntentDetail, OperatorDetail fOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(oneCustomerIntentDetail));
-			ps.AddRange(DbHelper.DetailParams(fOperatorDetail));
+			DbHelper.AddDetail(ps, oneCustomerIntentDetail);
+			DbHelper.AddDetail(ps, fOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_CustomerIntent_nInsertCustomerIntentHouse", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -25,7 +25,7 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nHouseID", nHouseID));
 			ps.Add(DbHelper.Param("nCustomerID", nCustomerID));
-			ps.AddRange(DbHelper.DetailParams(fOperatorDetail));
+			DbHelper.AddDetail(ps, fOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_CustomerIntent_nDeleteCustomerIntentHouse", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -18,7 +18,7 @@ namespace CALDETEC.BusinessRules
 			ps.Add(DbHelper.Param("nCustomerID", nCustomerID));
 			ps.Add(DbHelper.Param("sCustomizeFieldName", sCustomizeFieldName));
 			ps.Add(DbHelper.Param("sCustomizeValue", sCustomizeValue));
-			ps.AddRange(DbHelper.DetailParams(myOperatorDetail));
+			DbHelper.AddDetail(ps, myOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_CustomerLike_nUpdateCustomerPurchaseLikeInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

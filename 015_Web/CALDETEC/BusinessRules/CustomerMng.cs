@@ -23,16 +23,16 @@ namespace CALDETEC.BusinessRules
 		public int nUpdateCustomer(CustomersDetail rCustomersDetail, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rCustomersDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rCustomersDetail);
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nUpdateCustomer", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertCustomer(CustomersDetail rCustomersDetail, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rCustomersDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rCustomersDetail);
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nInsertCustomer", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -45,7 +45,7 @@ namespace CALDETEC.BusinessRules
 			ps.Add(DbHelper.Param("p4", p4));
 			ps.Add(DbHelper.Param("p5", p5));
 			ps.Add(DbHelper.Param("p6", p6));
-			ps.AddRange(DbHelper.DetailParams(myOperatorDetail));
+			DbHelper.AddDetail(ps, myOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nCustomerAttemperBetweenProject", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -53,23 +53,23 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("p1", p1));
-			ps.AddRange(DbHelper.DetailParams(pobjOperatorDetail));
+			DbHelper.AddDetail(ps, pobjOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nDeleteCustomer", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertCustomerEvent(CustomerEventsDetail objCustomerEventDetail, OperatorDetail objOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objCustomerEventDetail));
-			ps.AddRange(DbHelper.DetailParams(objOperator));
+			DbHelper.AddDetail(ps, objCustomerEventDetail);
+			DbHelper.AddDetail(ps, objOperator);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nInsertCustomerEvent", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateCustomerEvent(CustomerEventsDetail objCustomerEventDetail, OperatorDetail objOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objCustomerEventDetail));
-			ps.AddRange(DbHelper.DetailParams(objOperator));
+			DbHelper.AddDetail(ps, objCustomerEventDetail);
+			DbHelper.AddDetail(ps, objOperator);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nUpdateCustomerEvent", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -77,7 +77,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nCustomerEventID", nCustomerEventID));
-			ps.AddRange(DbHelper.DetailParams(objOperator));
+			DbHelper.AddDetail(ps, objOperator);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nDeleteCustomerEvent", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -85,14 +85,14 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("rCustomerInfoComeFromDetail", rCustomerInfoComeFromDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nUpdateCustomerInfoComeFrom", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertCustomerHistory(CustomersDetail CustomersInfo, int nUserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(CustomersInfo));
+			DbHelper.AddDetail(ps, CustomersInfo);
 			ps.Add(DbHelper.Param("nUserID", nUserID));
 			return DbHelper.ExecuteNonQuery("sp_Customer_nInsertCustomerHistory", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -102,7 +102,7 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nCustomerID", nCustomerID));
 			ps.Add(DbHelper.Param("strFamilyStructureList", strFamilyStructureList));
-			ps.AddRange(DbHelper.DetailParams(vOptrDetail));
+			DbHelper.AddDetail(ps, vOptrDetail);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nInsertCustomerFamilyStructure", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -111,15 +111,15 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("intCustomerID", intCustomerID));
 			ps.Add(DbHelper.Param("HabbitIDList", HabbitIDList));
-			ps.AddRange(DbHelper.DetailParams(myOperatorDetail));
+			DbHelper.AddDetail(ps, myOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nInsertCustomerHabit", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertCustomerInfoComeFrom(CustomerInfoComeFromDetail oCustomerInfoComeFromDetail, OperatorDetail oOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(oCustomerInfoComeFromDetail));
-			ps.AddRange(DbHelper.DetailParams(oOperatorDetail));
+			DbHelper.AddDetail(ps, oCustomerInfoComeFromDetail);
+			DbHelper.AddDetail(ps, oOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nInsertCustomerInfoComeFrom", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

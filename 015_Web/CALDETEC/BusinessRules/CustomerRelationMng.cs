@@ -15,16 +15,16 @@ namespace CALDETEC.BusinessRules
 		public int nInsertCustomerRelation(CustomerRelationDetail mySaveCustomerRelation, OperatorDetail myOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(mySaveCustomerRelation));
-			ps.AddRange(DbHelper.DetailParams(myOperatorDetail));
+			DbHelper.AddDetail(ps, mySaveCustomerRelation);
+			DbHelper.AddDetail(ps, myOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_CustomerRelation_nInsertCustomerRelation", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateCustomerRelation(CustomerRelationDetail myUpdateRelation, OperatorDetail myOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myUpdateRelation));
-			ps.AddRange(DbHelper.DetailParams(myOperatorDetail));
+			DbHelper.AddDetail(ps, myUpdateRelation);
+			DbHelper.AddDetail(ps, myOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_CustomerRelation_nUpdateCustomerRelation", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -32,7 +32,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nCustomerRelationID", nCustomerRelationID));
-			ps.AddRange(DbHelper.DetailParams(myOperatorDetail));
+			DbHelper.AddDetail(ps, myOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_CustomerRelation_nDeleteCustomerRelation", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

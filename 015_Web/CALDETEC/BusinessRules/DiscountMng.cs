@@ -15,24 +15,24 @@ namespace CALDETEC.BusinessRules
 		public int nInsertDiscount2Entity(SaleDiscount2EntityDetail rdh, OperatorDetail operatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rdh));
-			ps.AddRange(DbHelper.DetailParams(operatorDetail));
+			DbHelper.AddDetail(ps, rdh);
+			DbHelper.AddDetail(ps, operatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Discount_nInsertDiscount2Entity", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertSaleDiscount(SaleDiscountDetail saleDiscountDetail, OperatorDetail addPerson)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(saleDiscountDetail));
-			ps.AddRange(DbHelper.DetailParams(addPerson));
+			DbHelper.AddDetail(ps, saleDiscountDetail);
+			DbHelper.AddDetail(ps, addPerson);
 			return DbHelper.ExecuteNonQuery("sp_Discount_nInsertSaleDiscount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateSaleDiscount(SaleDiscountDetail saleDiscountDetail, OperatorDetail addPerson)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(saleDiscountDetail));
-			ps.AddRange(DbHelper.DetailParams(addPerson));
+			DbHelper.AddDetail(ps, saleDiscountDetail);
+			DbHelper.AddDetail(ps, addPerson);
 			return DbHelper.ExecuteNonQuery("sp_Discount_nUpdateSaleDiscount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -40,7 +40,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nDiscountID", nDiscountID));
-			ps.AddRange(DbHelper.DetailParams(deletePerson));
+			DbHelper.AddDetail(ps, deletePerson);
 			return DbHelper.ExecuteNonQuery("sp_Discount_nDeleteSaleDiscount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -48,23 +48,23 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nID", nID));
-			ps.AddRange(DbHelper.DetailParams(addPerson));
+			DbHelper.AddDetail(ps, addPerson);
 			return DbHelper.ExecuteNonQuery("sp_Discount_nDeleteSaleDiscount2Entity", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertIdentityDiscount(IdentityDiscountDetail objDetail, OperatorDetail objOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objDetail));
-			ps.AddRange(DbHelper.DetailParams(objOperator));
+			DbHelper.AddDetail(ps, objDetail);
+			DbHelper.AddDetail(ps, objOperator);
 			return DbHelper.ExecuteNonQuery("sp_Discount_nInsertIdentityDiscount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateIdentityDiscount(IdentityDiscountDetail objDetail, OperatorDetail objOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objDetail));
-			ps.AddRange(DbHelper.DetailParams(objOperator));
+			DbHelper.AddDetail(ps, objDetail);
+			DbHelper.AddDetail(ps, objOperator);
 			return DbHelper.ExecuteNonQuery("sp_Discount_nUpdateIdentityDiscount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -72,7 +72,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nDiscountID", nDiscountID));
-			ps.AddRange(DbHelper.DetailParams(objOperator));
+			DbHelper.AddDetail(ps, objOperator);
 			return DbHelper.ExecuteNonQuery("sp_Discount_nDeleteIdentityDiscount", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

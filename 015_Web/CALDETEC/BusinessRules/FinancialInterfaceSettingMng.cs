@@ -15,16 +15,16 @@ namespace CALDETEC.BusinessRules
 		public int nInsertAccountsetAllot(AccountSetAllotDetail info, OperatorDetail opInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(info));
-			ps.AddRange(DbHelper.DetailParams(opInfo));
+			DbHelper.AddDetail(ps, info);
+			DbHelper.AddDetail(ps, opInfo);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nInsertAccountsetAllot", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateAccountsetAllot(AccountSetAllotDetail info, OperatorDetail opInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(info));
-			ps.AddRange(DbHelper.DetailParams(opInfo));
+			DbHelper.AddDetail(ps, info);
+			DbHelper.AddDetail(ps, opInfo);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nUpdateAccountsetAllot", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -32,7 +32,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nID", nID));
-			ps.AddRange(DbHelper.DetailParams(opInfo));
+			DbHelper.AddDetail(ps, opInfo);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeleteAccountsetAllot", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -41,7 +41,7 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("p1", p1));
 			ps.Add(DbHelper.Param("nstatus", nstatus));
-			ps.AddRange(DbHelper.DetailParams(opInfo));
+			DbHelper.AddDetail(ps, opInfo);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nModifyAccountSetStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -52,23 +52,23 @@ namespace CALDETEC.BusinessRules
 			ps.Add(DbHelper.Param("VerificationCode", VerificationCode));
 			ps.Add(DbHelper.Param("VerificationName", VerificationName));
 			ps.Add(DbHelper.Param("Product", Product));
-			ps.AddRange(DbHelper.DetailParams(pOperatorDetail));
+			DbHelper.AddDetail(ps, pOperatorDetail);
 			return DbHelper.Select<VerifyCodeDetail>("sp_FinancialInterfaceSetting_nProductVerifyCode", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertPayedM2A(PayedManner2AccSubjectDetail objPayedManner2AccSubjectDetail, OperatorDetail objOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objPayedManner2AccSubjectDetail));
-			ps.AddRange(DbHelper.DetailParams(objOperator));
+			DbHelper.AddDetail(ps, objPayedManner2AccSubjectDetail);
+			DbHelper.AddDetail(ps, objOperator);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nInsertPayedM2A", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdatePayedM2A(PayedManner2AccSubjectDetail accSubjectsDetail, OperatorDetail operatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(accSubjectsDetail));
-			ps.AddRange(DbHelper.DetailParams(operatorDetail));
+			DbHelper.AddDetail(ps, accSubjectsDetail);
+			DbHelper.AddDetail(ps, operatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nUpdatePayedM2A", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -76,23 +76,23 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nID", nID));
-			ps.AddRange(DbHelper.DetailParams(operatorDetail));
+			DbHelper.AddDetail(ps, operatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeletePayedM2A", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertFundT2A(FundType2AccSubjectDetail objFundType2AccSubjectDetail, OperatorDetail eOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objFundType2AccSubjectDetail));
-			ps.AddRange(DbHelper.DetailParams(eOperatorDetail));
+			DbHelper.AddDetail(ps, objFundType2AccSubjectDetail);
+			DbHelper.AddDetail(ps, eOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nInsertFundT2A", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateFundT2A(FundType2AccSubjectDetail objFundType2AccSubjectDetail, OperatorDetail eOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objFundType2AccSubjectDetail));
-			ps.AddRange(DbHelper.DetailParams(eOperatorDetail));
+			DbHelper.AddDetail(ps, objFundType2AccSubjectDetail);
+			DbHelper.AddDetail(ps, eOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nUpdateFundT2A", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -100,23 +100,23 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nID", nID));
-			ps.AddRange(DbHelper.DetailParams(eOperatorDetail));
+			DbHelper.AddDetail(ps, eOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeleteFundT2A", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertAccountSets(AccountSetsDetail theInfo, OperatorDetail oOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(theInfo));
-			ps.AddRange(DbHelper.DetailParams(oOperator));
+			DbHelper.AddDetail(ps, theInfo);
+			DbHelper.AddDetail(ps, oOperator);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nInsertAccountSets", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateAccountSets(AccountSetsDetail detail, OperatorDetail oOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(detail));
-			ps.AddRange(DbHelper.DetailParams(oOperator));
+			DbHelper.AddDetail(ps, detail);
+			DbHelper.AddDetail(ps, oOperator);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nUpdateAccountSets", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -124,23 +124,23 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nID", nID));
-			ps.AddRange(DbHelper.DetailParams(oOperator));
+			DbHelper.AddDetail(ps, oOperator);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeleteAccountSets", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertAccountantSubject(AccountantSubjectsDetail myInfo, OperatorDetail myHandlerInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myInfo));
-			ps.AddRange(DbHelper.DetailParams(myHandlerInfo));
+			DbHelper.AddDetail(ps, myInfo);
+			DbHelper.AddDetail(ps, myHandlerInfo);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nInsertAccountantSubject", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateAccountantSubject(AccountantSubjectsDetail myInfo, OperatorDetail myHandlerInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myInfo));
-			ps.AddRange(DbHelper.DetailParams(myHandlerInfo));
+			DbHelper.AddDetail(ps, myInfo);
+			DbHelper.AddDetail(ps, myHandlerInfo);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nUpdateAccountantSubject", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -148,23 +148,23 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nInfoID", nInfoID));
-			ps.AddRange(DbHelper.DetailParams(myHandlerInfo));
+			DbHelper.AddDetail(ps, myHandlerInfo);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeleteAccountantSubject", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertAccountantSubjectItems(AccountantSubjectItemsDetail objCurrAccountantSubjectItem, OperatorDetail objCurrLogin)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objCurrAccountantSubjectItem));
-			ps.AddRange(DbHelper.DetailParams(objCurrLogin));
+			DbHelper.AddDetail(ps, objCurrAccountantSubjectItem);
+			DbHelper.AddDetail(ps, objCurrLogin);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nInsertAccountantSubjectItems", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateAccountantSubjectItems(AccountantSubjectItemsDetail objCurrAccountantSubjectItem, OperatorDetail objCurrLogin)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objCurrAccountantSubjectItem));
-			ps.AddRange(DbHelper.DetailParams(objCurrLogin));
+			DbHelper.AddDetail(ps, objCurrAccountantSubjectItem);
+			DbHelper.AddDetail(ps, objCurrLogin);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nUpdateAccountantSubjectItems", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -172,7 +172,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nSubjectItemId", nSubjectItemId));
-			ps.AddRange(DbHelper.DetailParams(objCurrLogin));
+			DbHelper.AddDetail(ps, objCurrLogin);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeleteAccountantSubjectItems", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -16,10 +16,10 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ProcessID", ProcessID));
-			ps.AddRange(DbHelper.DetailParams(lo));
-			ps.AddRange(DbHelper.DetailParams(lm));
-			ps.AddRange(DbHelper.DetailParams(to));
-			ps.AddRange(DbHelper.DetailParams(ped));
+			DbHelper.AddDetail(ps, lo);
+			DbHelper.AddDetail(ps, lm);
+			DbHelper.AddDetail(ps, to);
+			DbHelper.AddDetail(ps, ped);
 			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
 			ps.Add(DbHelper.Param("SelectedItem7", SelectedItem7));
 			ps.Add(DbHelper.Param("CredenceNo", CredenceNo));
@@ -31,8 +31,8 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ProcessID", ProcessID));
-			ps.AddRange(DbHelper.DetailParams(rcOperatorInfo));
-			ps.AddRange(DbHelper.DetailParams(infoMortgage));
+			DbHelper.AddDetail(ps, rcOperatorInfo);
+			DbHelper.AddDetail(ps, infoMortgage);
 			return DbHelper.Scalar<long>("sp_Financial_nParkingMortgageOver", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -42,10 +42,10 @@ namespace CALDETEC.BusinessRules
 			foreach (ReceiptsDetail item in r)
 			{
 				List<SqlParameter> ps = new List<SqlParameter>();
-				ps.AddRange(DbHelper.DetailParams(tranferPaymentModeInfo));
+				DbHelper.AddDetail(ps, tranferPaymentModeInfo);
 				ps.Add(DbHelper.Param("p3", p3));
-				ps.AddRange(DbHelper.DetailParams(Operator));
-				ps.AddRange(DbHelper.DetailParams(item));
+				DbHelper.AddDetail(ps, Operator);
+				DbHelper.AddDetail(ps, item);
 				nResult += DbHelper.ExecuteNonQuery("sp_Financial_nTransferPayment", CommandType.StoredProcedure, ps.ToArray());
 			}
 			return nResult;
@@ -56,16 +56,16 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nReceiptID", nReceiptID));
 			ps.Add(DbHelper.Param("p2", p2));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nModifyRecepitStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public long nBatchMortgageOver(MortgageOverDetail[] details, OperatorDetail odetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(odetail));
+			DbHelper.AddDetail(ps, odetail);
 			foreach (MortgageOverDetail item in details)
-				ps.AddRange(DbHelper.DetailParams(item));
+				DbHelper.AddDetail(ps, item);
 			return DbHelper.Scalar<long>("sp_Financial_nBatchMortgageOver", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -73,14 +73,14 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nReceiptID", nReceiptID));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nBackMoney", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nRentPaymentForProcess(ReceiptsDetail retReceipt, int ContractID, int ProcessID, object rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(retReceipt));
+			DbHelper.AddDetail(ps, retReceipt);
 			ps.Add(DbHelper.Param("ContractID", ContractID));
 			ps.Add(DbHelper.Param("ProcessID", ProcessID));
 			ps.Add(DbHelper.Param("rOperatorDetail", rOperatorDetail));
@@ -90,19 +90,19 @@ namespace CALDETEC.BusinessRules
 		public int nPayment(ReceiptsDetail c, int ContractID, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(c));
+			DbHelper.AddDetail(ps, c);
 			ps.Add(DbHelper.Param("ContractID", ContractID));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nPayment", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nPaymentForProcess(ReceiptsDetail c, int ContractID, int ProcessID, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(c));
+			DbHelper.AddDetail(ps, c);
 			ps.Add(DbHelper.Param("ContractID", ContractID));
 			ps.Add(DbHelper.Param("ProcessID", ProcessID));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nPaymentForProcess", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -118,7 +118,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ReceiptID", ReceiptID));
-			ps.AddRange(DbHelper.DetailParams(opr));
+			DbHelper.AddDetail(ps, opr);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nAdjustProcessPaymentByReceipt", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -126,7 +126,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ReceiptID", ReceiptID));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nReceiptCancel", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -134,7 +134,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("contractid", contractid));
-			ps.AddRange(DbHelper.DetailParams(ope));
+			DbHelper.AddDetail(ps, ope);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nBackMoneyForLeft", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -144,14 +144,14 @@ namespace CALDETEC.BusinessRules
 			ps.Add(DbHelper.Param("nReceiptID", nReceiptID));
 			ps.Add(DbHelper.Param("dlSplitAmount", dlSplitAmount));
 			ps.Add(DbHelper.Param("p3", p3));
-			ps.AddRange(DbHelper.DetailParams(operatorDetail));
+			DbHelper.AddDetail(ps, operatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nSplitPayment", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int rSplitReceiptByPayment(PaymentsDetail p1)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(p1));
+			DbHelper.AddDetail(ps, p1);
 			return DbHelper.ExecuteNonQuery("sp_Financial_rSplitReceiptByPayment", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -159,7 +159,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nReceiptID", nReceiptID));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nRentBackMoney", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -169,10 +169,10 @@ namespace CALDETEC.BusinessRules
 			foreach (PaymentsDetail item in PaymentsDetail)
 			{
 				List<SqlParameter> ps = new List<SqlParameter>();
-				ps.AddRange(DbHelper.DetailParams(TranferPaymentModeDetail));
+				DbHelper.AddDetail(ps, TranferPaymentModeDetail);
 				ps.Add(DbHelper.Param("p2", p2));
-				ps.AddRange(DbHelper.DetailParams(OperatorDetail));
-				ps.AddRange(DbHelper.DetailParams(item));
+				DbHelper.AddDetail(ps, OperatorDetail);
+				DbHelper.AddDetail(ps, item);
 				nResult += DbHelper.ExecuteNonQuery("sp_Financial_nTransferPayment", CommandType.StoredProcedure, ps.ToArray());
 			}
 			return nResult;

@@ -15,16 +15,16 @@ namespace CALDETEC.BusinessRules
 		public int nInsertCurrencySystem(CurrencySystemsDetail oCurrencySystemsDetail, OperatorDetail oOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(oCurrencySystemsDetail));
-			ps.AddRange(DbHelper.DetailParams(oOperatorDetail));
+			DbHelper.AddDetail(ps, oCurrencySystemsDetail);
+			DbHelper.AddDetail(ps, oOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nInsertCurrencySystem", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateCurrencySystem(CurrencySystemsDetail oCurrencySystemsDetail, OperatorDetail oOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(oCurrencySystemsDetail));
-			ps.AddRange(DbHelper.DetailParams(oOperatorDetail));
+			DbHelper.AddDetail(ps, oCurrencySystemsDetail);
+			DbHelper.AddDetail(ps, oOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nUpdateCurrencySystem", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -32,23 +32,23 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nCurrencySysIDToBeDeleted", nCurrencySysIDToBeDeleted));
-			ps.AddRange(DbHelper.DetailParams(oOperatorDetail));
+			DbHelper.AddDetail(ps, oOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nDeleteCurrencySystem", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertBank(BanksDetail myBanksDetail, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myBanksDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myBanksDetail);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nInsertBank", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateBank(BanksDetail myBanksDetail, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myBanksDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myBanksDetail);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nUpdateBank", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -56,23 +56,23 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nBankID", nBankID));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nDeleteBank", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertBankAccount(BankAccountsDetail myBankAccountDetail, OperatorDetail myOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myBankAccountDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperatorDetail));
+			DbHelper.AddDetail(ps, myBankAccountDetail);
+			DbHelper.AddDetail(ps, myOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nInsertBankAccount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateBankAccount(BankAccountsDetail myBankAccountDetail, OperatorDetail myOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myBankAccountDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperatorDetail));
+			DbHelper.AddDetail(ps, myBankAccountDetail);
+			DbHelper.AddDetail(ps, myOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nUpdateBankAccount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -80,23 +80,23 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nUID", nUID));
-			ps.AddRange(DbHelper.DetailParams(myOperatorDetail));
+			DbHelper.AddDetail(ps, myOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nDeleteBankAccount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertFundType(FundTypesDetail objFundType, OperatorDetail objUser)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objFundType));
-			ps.AddRange(DbHelper.DetailParams(objUser));
+			DbHelper.AddDetail(ps, objFundType);
+			DbHelper.AddDetail(ps, objUser);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nInsertFundType", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateFundType(FundTypesDetail p1, OperatorDetail objUser)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(p1));
-			ps.AddRange(DbHelper.DetailParams(objUser));
+			DbHelper.AddDetail(ps, p1);
+			DbHelper.AddDetail(ps, objUser);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nUpdateFundType", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -105,31 +105,31 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nID", nID));
 			ps.Add(DbHelper.Param("nCompanyID", nCompanyID));
-			ps.AddRange(DbHelper.DetailParams(objUserInfo));
+			DbHelper.AddDetail(ps, objUserInfo);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nDeleteFundType", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertPayedManner(PayedMannersDetail oPayedMannersDetail, OperatorDetail oOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(oPayedMannersDetail));
-			ps.AddRange(DbHelper.DetailParams(oOperator));
+			DbHelper.AddDetail(ps, oPayedMannersDetail);
+			DbHelper.AddDetail(ps, oOperator);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nInsertPayedManner", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertTakeRatioDegree(TakeRatioDegreeDetail objTakeRatioDegreeDetail, OperatorDetail loginOperatorInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objTakeRatioDegreeDetail));
-			ps.AddRange(DbHelper.DetailParams(loginOperatorInfo));
+			DbHelper.AddDetail(ps, objTakeRatioDegreeDetail);
+			DbHelper.AddDetail(ps, loginOperatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nInsertTakeRatioDegree", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdatePayedManner(PayedMannersDetail p1, OperatorDetail oOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(p1));
-			ps.AddRange(DbHelper.DetailParams(oOperator));
+			DbHelper.AddDetail(ps, p1);
+			DbHelper.AddDetail(ps, oOperator);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nUpdatePayedManner", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -138,15 +138,15 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nId", nId));
 			ps.Add(DbHelper.Param("nSotreId", nSotreId));
-			ps.AddRange(DbHelper.DetailParams(oOperator));
+			DbHelper.AddDetail(ps, oOperator);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nDeletePayedManner", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateTakeRatioDegree(TakeRatioDegreeDetail objTakeRatioDegreeDetail, OperatorDetail loginOperatorInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objTakeRatioDegreeDetail));
-			ps.AddRange(DbHelper.DetailParams(loginOperatorInfo));
+			DbHelper.AddDetail(ps, objTakeRatioDegreeDetail);
+			DbHelper.AddDetail(ps, loginOperatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nUpdateTakeRatioDegree", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -154,7 +154,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nTakeRatioDegreeID", nTakeRatioDegreeID));
-			ps.AddRange(DbHelper.DetailParams(loginOperatorInfo));
+			DbHelper.AddDetail(ps, loginOperatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_FinancialSetting_nDeleteTakeRatioDegree", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

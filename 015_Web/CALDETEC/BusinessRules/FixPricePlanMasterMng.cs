@@ -17,23 +17,23 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nFixPricePlanID", nFixPricePlanID));
 			ps.Add(DbHelper.Param("iActivityStatus", iActivityStatus));
-			ps.AddRange(DbHelper.DetailParams(recOperatorDetail));
+			DbHelper.AddDetail(ps, recOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FixPricePlanMaster_nModifyFixPricePlanStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateFixPricePlanMaster(FixPricePlanMasterDetail fpmfixPricePlanMasterDetail, OperatorDetail recOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(fpmfixPricePlanMasterDetail));
-			ps.AddRange(DbHelper.DetailParams(recOperatorDetail));
+			DbHelper.AddDetail(ps, fpmfixPricePlanMasterDetail);
+			DbHelper.AddDetail(ps, recOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_FixPricePlanMaster_nUpdateFixPricePlanMaster", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertFixPricePlanMaster(FixPricePlanMasterDetail rClsFixPricePlanMasters, OperatorDetail rClsOperators)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rClsFixPricePlanMasters));
-			ps.AddRange(DbHelper.DetailParams(rClsOperators));
+			DbHelper.AddDetail(ps, rClsFixPricePlanMasters);
+			DbHelper.AddDetail(ps, rClsOperators);
 			return DbHelper.ExecuteNonQuery("sp_FixPricePlanMaster_nInsertFixPricePlanMaster", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

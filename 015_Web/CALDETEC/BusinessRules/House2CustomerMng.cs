@@ -15,8 +15,8 @@ namespace CALDETEC.BusinessRules
 		public int nInsertHouse2Customer(House2CustomerDetail rHouse2CustomerDetail, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rHouse2CustomerDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rHouse2CustomerDetail);
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_House2Customer_nInsertHouse2Customer", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -16,31 +16,31 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nID", nID));
-			ps.AddRange(DbHelper.DetailParams(opOperatorDetail));
+			DbHelper.AddDetail(ps, opOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_HouseMaintance_nDeletePeriNo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdatePeriNo(ProjectPeriodsDetail opProjectPeriodsDetail, OperatorDetail opOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(opProjectPeriodsDetail));
-			ps.AddRange(DbHelper.DetailParams(opOperatorDetail));
+			DbHelper.AddDetail(ps, opProjectPeriodsDetail);
+			DbHelper.AddDetail(ps, opOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_HouseMaintance_nUpdatePeriNo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertPeriNo(ProjectPeriodsDetail opProjectPeriodsDetail, OperatorDetail opOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(opProjectPeriodsDetail));
-			ps.AddRange(DbHelper.DetailParams(opOperatorDetail));
+			DbHelper.AddDetail(ps, opProjectPeriodsDetail);
+			DbHelper.AddDetail(ps, opOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_HouseMaintance_nInsertPeriNo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateParking(ParkingsDetail oIP, OperatorDetail x)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(oIP));
-			ps.AddRange(DbHelper.DetailParams(x));
+			DbHelper.AddDetail(ps, oIP);
+			DbHelper.AddDetail(ps, x);
 			return DbHelper.ExecuteNonQuery("sp_HouseMaintance_nUpdateParking", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -48,39 +48,39 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nRegionID", nRegionID));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_HouseMaintance_nDeleteRegion", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertRegion(BuildingRegionsDetail myData, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myData));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myData);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_HouseMaintance_nInsertRegion", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateRegion(BuildingRegionsDetail myData, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myData));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myData);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_HouseMaintance_nUpdateRegion", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateBuilding(BuildingsDetail BuildingInfo, OperatorDetail operatorInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(BuildingInfo));
-			ps.AddRange(DbHelper.DetailParams(operatorInfo));
+			DbHelper.AddDetail(ps, BuildingInfo);
+			DbHelper.AddDetail(ps, operatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_HouseMaintance_nUpdateBuilding", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertBuilding(BuildingsDetail BuildingInfo, OperatorDetail operatorInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(BuildingInfo));
-			ps.AddRange(DbHelper.DetailParams(operatorInfo));
+			DbHelper.AddDetail(ps, BuildingInfo);
+			DbHelper.AddDetail(ps, operatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_HouseMaintance_nInsertBuilding", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -88,7 +88,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nBuildingID", nBuildingID));
-			ps.AddRange(DbHelper.DetailParams(operatorInfo));
+			DbHelper.AddDetail(ps, operatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_HouseMaintance_nDeleteBuilding", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -17,23 +17,23 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("iHouseID", iHouseID));
 			ps.Add(DbHelper.Param("p2", p2));
-			ps.AddRange(DbHelper.DetailParams(operatorDetail));
+			DbHelper.AddDetail(ps, operatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_House_nUpdateHouseStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateHouse(HousesDetail oIM, OperatorDetail x)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(oIM));
-			ps.AddRange(DbHelper.DetailParams(x));
+			DbHelper.AddDetail(ps, oIM);
+			DbHelper.AddDetail(ps, x);
 			return DbHelper.ExecuteNonQuery("sp_House_nUpdateHouse", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertHouse(HousesDetail theHousesInfo, OperatorDetail theOperatorInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(theHousesInfo));
-			ps.AddRange(DbHelper.DetailParams(theOperatorInfo));
+			DbHelper.AddDetail(ps, theHousesInfo);
+			DbHelper.AddDetail(ps, theOperatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_House_nInsertHouse", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -41,7 +41,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("houseId", houseId));
-			ps.AddRange(DbHelper.DetailParams(theOperatorInfo));
+			DbHelper.AddDetail(ps, theOperatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_House_nDeleteHouse", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

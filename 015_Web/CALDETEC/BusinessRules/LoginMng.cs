@@ -44,7 +44,7 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nRoleID", nRoleID));
 			ps.Add(DbHelper.Param("ScreenList", ScreenList));
-			ps.AddRange(DbHelper.DetailParams(OperatorDetail));
+			DbHelper.AddDetail(ps, OperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Login_nRoleSaveRight", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

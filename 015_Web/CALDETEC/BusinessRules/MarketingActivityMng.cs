@@ -15,20 +15,20 @@ namespace CALDETEC.BusinessRules
 		public int nInsertMarketingActivity(MarketingActivityDetail objInfo, string sCustomerIDSerial, string sCustomerJoinStatus, OperatorDetail objOperatorInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objInfo));
+			DbHelper.AddDetail(ps, objInfo);
 			ps.Add(DbHelper.Param("sCustomerIDSerial", sCustomerIDSerial));
 			ps.Add(DbHelper.Param("sCustomerJoinStatus", sCustomerJoinStatus));
-			ps.AddRange(DbHelper.DetailParams(objOperatorInfo));
+			DbHelper.AddDetail(ps, objOperatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_MarketingActivity_nInsertMarketingActivity", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateMarketingActivity(MarketingActivityDetail objInfo, string sCustomerIDSerial, string sCustomerJoinStatus, OperatorDetail objOperatorInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objInfo));
+			DbHelper.AddDetail(ps, objInfo);
 			ps.Add(DbHelper.Param("sCustomerIDSerial", sCustomerIDSerial));
 			ps.Add(DbHelper.Param("sCustomerJoinStatus", sCustomerJoinStatus));
-			ps.AddRange(DbHelper.DetailParams(objOperatorInfo));
+			DbHelper.AddDetail(ps, objOperatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_MarketingActivity_nUpdateMarketingActivity", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -36,7 +36,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nMarkingActivityID", nMarkingActivityID));
-			ps.AddRange(DbHelper.DetailParams(objOperatorInfo));
+			DbHelper.AddDetail(ps, objOperatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_MarketingActivity_nDeleteMarketingActivity", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

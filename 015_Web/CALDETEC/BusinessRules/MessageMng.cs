@@ -15,8 +15,8 @@ namespace CALDETEC.BusinessRules
 		public int nInsertNoteMessage(WaitMessageDetail wsdWaitMessageDetail, OperatorDetail staOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(wsdWaitMessageDetail));
-			ps.AddRange(DbHelper.DetailParams(staOperatorDetail));
+			DbHelper.AddDetail(ps, wsdWaitMessageDetail);
+			DbHelper.AddDetail(ps, staOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Message_nInsertNoteMessage", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -15,8 +15,8 @@ namespace CALDETEC.BusinessRules
 		public int nUpdateCustomerOpportunityPhase(CustomerOpportunityPhaseDetail objCOPD, OperatorDetail objOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objCOPD));
-			ps.AddRange(DbHelper.DetailParams(objOperator));
+			DbHelper.AddDetail(ps, objCOPD);
+			DbHelper.AddDetail(ps, objOperator);
 			return DbHelper.ExecuteNonQuery("sp_OpportunityPhases_nUpdateCustomerOpportunityPhase", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -24,23 +24,23 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nOpportunityPhaseID", nOpportunityPhaseID));
-			ps.AddRange(DbHelper.DetailParams(LoginUserInfo));
+			DbHelper.AddDetail(ps, LoginUserInfo);
 			return DbHelper.ExecuteNonQuery("sp_OpportunityPhases_nDeleteOpportunityPhase", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInerstOpportunityPhase(OpportunityPhasesDetail recDestNameDetail, OperatorDetail LoginUserInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(recDestNameDetail));
-			ps.AddRange(DbHelper.DetailParams(LoginUserInfo));
+			DbHelper.AddDetail(ps, recDestNameDetail);
+			DbHelper.AddDetail(ps, LoginUserInfo);
 			return DbHelper.ExecuteNonQuery("sp_OpportunityPhases_nInerstOpportunityPhase", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateOpportunityPhase(OpportunityPhasesDetail recDetail, OperatorDetail LoginUserInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(recDetail));
-			ps.AddRange(DbHelper.DetailParams(LoginUserInfo));
+			DbHelper.AddDetail(ps, recDetail);
+			DbHelper.AddDetail(ps, LoginUserInfo);
 			return DbHelper.ExecuteNonQuery("sp_OpportunityPhases_nUpdateOpportunityPhase", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

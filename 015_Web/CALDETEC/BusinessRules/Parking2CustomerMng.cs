@@ -15,8 +15,8 @@ namespace CALDETEC.BusinessRules
 		public int nInsertParking2Customer(Parking2CustomerDetail parking2CustomerDeail, OperatorDetail opeDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(parking2CustomerDeail));
-			ps.AddRange(DbHelper.DetailParams(opeDetail));
+			DbHelper.AddDetail(ps, parking2CustomerDeail);
+			DbHelper.AddDetail(ps, opeDetail);
 			return DbHelper.ExecuteNonQuery("sp_Parking2Customer_nInsertParking2Customer", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -15,8 +15,8 @@ namespace CALDETEC.BusinessRules
 		public int nInsertParikingContract(ParkingContractsDetail objParkingContractInfo, OperatorDetail entryOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objParkingContractInfo));
-			ps.AddRange(DbHelper.DetailParams(entryOperator));
+			DbHelper.AddDetail(ps, objParkingContractInfo);
+			DbHelper.AddDetail(ps, entryOperator);
 			return DbHelper.ExecuteNonQuery("sp_ParkingContract_nInsertParikingContract", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -15,8 +15,8 @@ namespace CALDETEC.BusinessRules
 		public int nUpdateParking(ParkingsDetail oParkingsInfo, OperatorDetail opOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(oParkingsInfo));
-			ps.AddRange(DbHelper.DetailParams(opOperatorDetail));
+			DbHelper.AddDetail(ps, oParkingsInfo);
+			DbHelper.AddDetail(ps, opOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Parking_nUpdateParking", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -24,7 +24,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nParkingID", nParkingID));
-			ps.AddRange(DbHelper.DetailParams(opOperatorDetail));
+			DbHelper.AddDetail(ps, opOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Parking_nDeleteParking", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -36,7 +36,7 @@ namespace CALDETEC.BusinessRules
 			ps.Add(DbHelper.Param("sPrefix", sPrefix));
 			ps.Add(DbHelper.Param("nStartCode", nStartCode));
 			ps.Add(DbHelper.Param("nEndCode", nEndCode));
-			ps.AddRange(DbHelper.DetailParams(operatorInfo));
+			DbHelper.AddDetail(ps, operatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_Parking_nAutoCreateParking", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

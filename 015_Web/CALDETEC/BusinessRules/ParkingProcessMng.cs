@@ -17,41 +17,41 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nParkingID", nParkingID));
 			ps.Add(DbHelper.Param("nParkingContractID", nParkingContractID));
-			ps.AddRange(DbHelper.DetailParams(DOperator));
+			DbHelper.AddDetail(ps, DOperator);
 			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nSpecialParkingCancel", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nParkingBack(ParkingBacksDetail rParkingBackDetail, OperatorDetail rOperatorDetail, ParkingEventsDetail rParkingEventsDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rParkingBackDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
-			ps.AddRange(DbHelper.DetailParams(rParkingEventsDetail));
+			DbHelper.AddDetail(ps, rParkingBackDetail);
+			DbHelper.AddDetail(ps, rOperatorDetail);
+			DbHelper.AddDetail(ps, rParkingEventsDetail);
 			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nParkingBack", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nParkingChangeHolder(ParkingRenamesDetail parkingRenameDetail, ParkingEventsDetail parkingEventsDetail, OperatorDetail opeDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(parkingRenameDetail));
-			ps.AddRange(DbHelper.DetailParams(parkingEventsDetail));
-			ps.AddRange(DbHelper.DetailParams(opeDetail));
+			DbHelper.AddDetail(ps, parkingRenameDetail);
+			DbHelper.AddDetail(ps, parkingEventsDetail);
+			DbHelper.AddDetail(ps, opeDetail);
 			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nParkingChangeHolder", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nParkingChangeDiscount(ParkingDiscountsDetail objParkingDiscountsDetail, ParkingEventsDetail objParkingEventsDetail, OperatorDetail objOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objParkingDiscountsDetail));
-			ps.AddRange(DbHelper.DetailParams(objParkingEventsDetail));
-			ps.AddRange(DbHelper.DetailParams(objOperatorDetail));
+			DbHelper.AddDetail(ps, objParkingDiscountsDetail);
+			DbHelper.AddDetail(ps, objParkingEventsDetail);
+			DbHelper.AddDetail(ps, objOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nParkingChangeDiscount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public decimal nCreateParkingProcessTemplate(ProcessAmountDetail entryProcessAmount, int ret, object nJoinHouseContract, DateTime Today, decimal dlMortgagePercent)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(entryProcessAmount));
+			DbHelper.AddDetail(ps, entryProcessAmount);
 			ps.Add(DbHelper.Param("ret", ret));
 			ps.Add(DbHelper.Param("nJoinHouseContract", nJoinHouseContract));
 			ps.Add(DbHelper.Param("Today", Today));
@@ -64,31 +64,31 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ParkingContractID", ParkingContractID));
 			ps.Add(DbHelper.Param("p2", p2));
-			ps.AddRange(DbHelper.DetailParams(objOperatorDetail));
+			DbHelper.AddDetail(ps, objOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nAdjustParkingContractValid", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nParkingSubscribe(ParkingEventsDetail objParkingEventsDetail, OperatorDetail objOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objParkingEventsDetail));
-			ps.AddRange(DbHelper.DetailParams(objOperatorDetail));
+			DbHelper.AddDetail(ps, objParkingEventsDetail);
+			DbHelper.AddDetail(ps, objOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nParkingSubscribe", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nParkingChange(ParkingChangesDetail entryParkingChang, ParkingEventsDetail entryHouseEvent, OperatorDetail entryOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(entryParkingChang));
-			ps.AddRange(DbHelper.DetailParams(entryHouseEvent));
-			ps.AddRange(DbHelper.DetailParams(entryOperator));
+			DbHelper.AddDetail(ps, entryParkingChang);
+			DbHelper.AddDetail(ps, entryHouseEvent);
+			DbHelper.AddDetail(ps, entryOperator);
 			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nParkingChange", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public decimal nCreateParkingProcessTemplate(ProcessAmountDetail objProcessAmountDetail, int result, int NewContractID, DateTime Today, decimal dlRatio)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objProcessAmountDetail));
+			DbHelper.AddDetail(ps, objProcessAmountDetail);
 			ps.Add(DbHelper.Param("result", result));
 			ps.Add(DbHelper.Param("NewContractID", NewContractID));
 			ps.Add(DbHelper.Param("Today", Today));

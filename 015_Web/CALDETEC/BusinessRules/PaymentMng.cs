@@ -15,8 +15,8 @@ namespace CALDETEC.BusinessRules
 		public int nUpdatePayments(PaymentsDetail myPaymentDetail, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myPaymentDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, myPaymentDetail);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Payment_nUpdatePayments", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

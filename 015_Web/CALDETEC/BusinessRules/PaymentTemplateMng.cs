@@ -15,16 +15,16 @@ namespace CALDETEC.BusinessRules
 		public int nInsertPaymentTemplate(PaymentTemplateDetail md, OperatorDetail dt)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(md));
-			ps.AddRange(DbHelper.DetailParams(dt));
+			DbHelper.AddDetail(ps, md);
+			DbHelper.AddDetail(ps, dt);
 			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nInsertPaymentTemplate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdatePaymentTemplate(PaymentTemplateDetail md, OperatorDetail dt)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(md));
-			ps.AddRange(DbHelper.DetailParams(dt));
+			DbHelper.AddDetail(ps, md);
+			DbHelper.AddDetail(ps, dt);
 			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nUpdatePaymentTemplate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -32,25 +32,25 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("n", n));
-			ps.AddRange(DbHelper.DetailParams(dt));
+			DbHelper.AddDetail(ps, dt);
 			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nDeletePaymentTemplate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertPaymentListTemplate(PaymentListTemplateDetail myPaymentListTemplate, int nBeforeItemID, OperatorDetail objOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myPaymentListTemplate));
+			DbHelper.AddDetail(ps, myPaymentListTemplate);
 			ps.Add(DbHelper.Param("nBeforeItemID", nBeforeItemID));
-			ps.AddRange(DbHelper.DetailParams(objOperator));
+			DbHelper.AddDetail(ps, objOperator);
 			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nInsertPaymentListTemplate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdatePaymentListTemplate(PaymentListTemplateDetail myPaymentListTemplate, int nBeforeItemID, OperatorDetail objOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myPaymentListTemplate));
+			DbHelper.AddDetail(ps, myPaymentListTemplate);
 			ps.Add(DbHelper.Param("nBeforeItemID", nBeforeItemID));
-			ps.AddRange(DbHelper.DetailParams(objOperator));
+			DbHelper.AddDetail(ps, objOperator);
 			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nUpdatePaymentListTemplate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -58,7 +58,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nTemplateItemID", nTemplateItemID));
-			ps.AddRange(DbHelper.DetailParams(objOperator));
+			DbHelper.AddDetail(ps, objOperator);
 			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nDeletePaymentListTemplate", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -23,8 +23,8 @@ namespace CALDETEC.BusinessRules
 		public int nCreatePrecedencySaleProcess(PrecedencyContractsDetail rPrecedencyContractsDetail, OperatorDetail rOperatorDetail, DateTime SalesTime)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rPrecedencyContractsDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rPrecedencyContractsDetail);
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			ps.Add(DbHelper.Param("SalesTime", SalesTime));
 			return DbHelper.ExecuteNonQuery("sp_Precedency_nCreatePrecedencySaleProcess", CommandType.StoredProcedure, ps.ToArray());
 		}

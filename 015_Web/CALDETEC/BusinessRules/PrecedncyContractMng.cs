@@ -17,23 +17,23 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("PrecedencyID", PrecedencyID));
 			ps.Add(DbHelper.Param("ContractID", ContractID));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_PrecedncyContract_nFinishedPrecedencyContract", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertPrecedencyContract(PrecedencyContractsDetail rPrecedencyContractsDetail, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rPrecedencyContractsDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rPrecedencyContractsDetail);
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_PrecedncyContract_nInsertPrecedencyContract", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertPrecedencyCustomerLikeEx(PrecedencyCustomerLikeExDetail rPrecedencyCustomerLikeExDetail, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rPrecedencyCustomerLikeExDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rPrecedencyCustomerLikeExDetail);
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_PrecedncyContract_nInsertPrecedencyCustomerLikeEx", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

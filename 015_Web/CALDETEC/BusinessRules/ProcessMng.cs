@@ -15,22 +15,22 @@ namespace CALDETEC.BusinessRules
 		public int nLockProduct(ProductLockDetail oDMO)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(oDMO));
+			DbHelper.AddDetail(ps, oDMO);
 			return DbHelper.ExecuteNonQuery("sp_Process_nLockProduct", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUnLockProduct(ProductLockDetail DProductLock)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(DProductLock));
+			DbHelper.AddDetail(ps, DProductLock);
 			return DbHelper.ExecuteNonQuery("sp_Process_nUnLockProduct", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateSalesProcess(ProcessEntryDetail Process, OperatorDetail DOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(Process));
-			ps.AddRange(DbHelper.DetailParams(DOperator));
+			DbHelper.AddDetail(ps, Process);
+			DbHelper.AddDetail(ps, DOperator);
 			return DbHelper.ExecuteNonQuery("sp_Process_nUpdateSalesProcess", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -39,7 +39,7 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nHouseID", nHouseID));
 			ps.Add(DbHelper.Param("nContractID", nContractID));
-			ps.AddRange(DbHelper.DetailParams(oDetail));
+			DbHelper.AddDetail(ps, oDetail);
 			return DbHelper.ExecuteNonQuery("sp_Process_nSpecialCancel", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -47,7 +47,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ProcessID", ProcessID));
-			ps.AddRange(DbHelper.DetailParams(DOperator));
+			DbHelper.AddDetail(ps, DOperator);
 			return DbHelper.ExecuteNonQuery("sp_Process_nLogoutSignContract", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -71,17 +71,17 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nContractID", nContractID));
-			ps.AddRange(DbHelper.DetailParams(rHouseEvents));
-			ps.AddRange(DbHelper.DetailParams(rOperationDetail));
-			ps.AddRange(DbHelper.DetailParams(rHouseBackDetail));
+			DbHelper.AddDetail(ps, rHouseEvents);
+			DbHelper.AddDetail(ps, rOperationDetail);
+			DbHelper.AddDetail(ps, rHouseBackDetail);
 			return DbHelper.ExecuteNonQuery("sp_Process_nHouseBack", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nAreaMargins(AreaMarginsDetail newMyAreaMargin, OperatorDetail myOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(newMyAreaMargin));
-			ps.AddRange(DbHelper.DetailParams(myOperator));
+			DbHelper.AddDetail(ps, newMyAreaMargin);
+			DbHelper.AddDetail(ps, myOperator);
 			return DbHelper.ExecuteNonQuery("sp_Process_nAreaMargins", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -89,7 +89,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ContractID", ContractID));
-			ps.AddRange(DbHelper.DetailParams(tOperator));
+			DbHelper.AddDetail(ps, tOperator);
 			return DbHelper.ExecuteNonQuery("sp_Process_nSaveSaleProcesses", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -98,15 +98,15 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ContractID", ContractID));
 			ps.Add(DbHelper.Param("p2", p2));
-			ps.AddRange(DbHelper.DetailParams(tOperator));
+			DbHelper.AddDetail(ps, tOperator);
 			return DbHelper.ExecuteNonQuery("sp_Process_nAdjustContractValid", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nHouseSale(HouseEventsDetail detail, OperatorDetail tOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(detail));
-			ps.AddRange(DbHelper.DetailParams(tOperator));
+			DbHelper.AddDetail(ps, detail);
+			DbHelper.AddDetail(ps, tOperator);
 			return DbHelper.ExecuteNonQuery("sp_Process_nHouseSale", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -127,7 +127,7 @@ namespace CALDETEC.BusinessRules
 		public decimal nCreateProcessTemplate(ProcessAmountDetail rProcessAmountDetail, int nContractID, DateTime Today, decimal nPercent)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rProcessAmountDetail));
+			DbHelper.AddDetail(ps, rProcessAmountDetail);
 			ps.Add(DbHelper.Param("nContractID", nContractID));
 			ps.Add(DbHelper.Param("Today", Today));
 			ps.Add(DbHelper.Param("nPercent", nPercent));
@@ -137,7 +137,7 @@ namespace CALDETEC.BusinessRules
 		public decimal dlGetMortgageMony(ProcessAmountDetail rProcessAmountDetail, decimal nPercent)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rProcessAmountDetail));
+			DbHelper.AddDetail(ps, rProcessAmountDetail);
 			ps.Add(DbHelper.Param("nPercent", nPercent));
 			return DbHelper.Scalar<decimal>("sp_Process_dlGetMortgageMony", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -145,28 +145,28 @@ namespace CALDETEC.BusinessRules
 		public int nChangeHouseRename(HouseRenamesDetail vHouseRenames, int p2, OperatorDetail vOperator, HouseEventsDetail vHouseEvents)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(vHouseRenames));
+			DbHelper.AddDetail(ps, vHouseRenames);
 			ps.Add(DbHelper.Param("p2", p2));
-			ps.AddRange(DbHelper.DetailParams(vOperator));
-			ps.AddRange(DbHelper.DetailParams(vHouseEvents));
+			DbHelper.AddDetail(ps, vOperator);
+			DbHelper.AddDetail(ps, vHouseEvents);
 			return DbHelper.ExecuteNonQuery("sp_Process_nChangeHouseRename", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nChangeHouseDiscount(HouseDiscountsDetail objHouseDiscount, OperatorDetail objOperator, HouseEventsDetail objEvent)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objHouseDiscount));
-			ps.AddRange(DbHelper.DetailParams(objOperator));
-			ps.AddRange(DbHelper.DetailParams(objEvent));
+			DbHelper.AddDetail(ps, objHouseDiscount);
+			DbHelper.AddDetail(ps, objOperator);
+			DbHelper.AddDetail(ps, objEvent);
 			return DbHelper.ExecuteNonQuery("sp_Process_nChangeHouseDiscount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nHouseChange(HouseEventsDetail HouseEventDetail, HouseChangesDetail HouseChangeDetailF, OperatorDetail OperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(HouseEventDetail));
-			ps.AddRange(DbHelper.DetailParams(HouseChangeDetailF));
-			ps.AddRange(DbHelper.DetailParams(OperatorDetail));
+			DbHelper.AddDetail(ps, HouseEventDetail);
+			DbHelper.AddDetail(ps, HouseChangeDetailF);
+			DbHelper.AddDetail(ps, OperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Process_nHouseChange", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

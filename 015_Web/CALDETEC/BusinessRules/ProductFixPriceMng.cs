@@ -20,7 +20,7 @@ namespace CALDETEC.BusinessRules
 			ps.Add(DbHelper.Param("myAdjustCauses", myAdjustCauses));
 			ps.Add(DbHelper.Param("myAdjustPriceType", myAdjustPriceType));
 			ps.Add(DbHelper.Param("p5", p5));
-			ps.AddRange(DbHelper.DetailParams(operatorDetail));
+			DbHelper.AddDetail(ps, operatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_ProductFixPrice_nAdjustProductPrice", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -29,7 +29,7 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nTabNo", nTabNo));
 			ps.Add(DbHelper.Param("sFixPricePlan", sFixPricePlan));
-			ps.AddRange(DbHelper.DetailParams(myTraceOperator));
+			DbHelper.AddDetail(ps, myTraceOperator);
 			return DbHelper.ExecuteNonQuery("sp_ProductFixPrice_nSaveFixPricePlan", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -37,7 +37,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nInsertResult", nInsertResult));
-			ps.AddRange(DbHelper.DetailParams(rClsOperators));
+			DbHelper.AddDetail(ps, rClsOperators);
 			return DbHelper.ExecuteNonQuery("sp_ProductFixPrice_nComputeFixPrice", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -50,8 +50,8 @@ namespace CALDETEC.BusinessRules
 				ps.Add(DbHelper.Param("rFloorFactorDetail", rFloorFactorDetail));
 				ps.Add(DbHelper.Param("rGradenFactorDetail", rGradenFactorDetail));
 				ps.Add(DbHelper.Param("rHouseTypeFactorDetail", rHouseTypeFactorDetail));
-				ps.AddRange(DbHelper.DetailParams(rClsOperators));
-				ps.AddRange(DbHelper.DetailParams(item));
+				DbHelper.AddDetail(ps, rClsOperators);
+				DbHelper.AddDetail(ps, item);
 				nResult += DbHelper.ExecuteNonQuery("sp_ProductFixPrice_nSaveFixPricePlan", CommandType.StoredProcedure, ps.ToArray());
 			}
 			return nResult;

@@ -34,7 +34,7 @@ namespace CALDETEC.BusinessRules
 			ps.Add(DbHelper.Param("nProductType", nProductType));
 			ps.Add(DbHelper.Param("nFieldNameID", nFieldNameID));
 			ps.Add(DbHelper.Param("sInputData", sInputData));
-			ps.AddRange(DbHelper.DetailParams(detail));
+			DbHelper.AddDetail(ps, detail);
 			return DbHelper.ExecuteNonQuery("sp_Project_nBatchDataInput", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -47,7 +47,7 @@ namespace CALDETEC.BusinessRules
 			SqlParameter pnReturnResult = DbHelper.Param("nReturnResult", nReturnResult);
 			pnReturnResult.Direction = ParameterDirection.InputOutput;
 			ps.Add(pnReturnResult);
-			ps.AddRange(DbHelper.DetailParams(optDetail));
+			DbHelper.AddDetail(ps, optDetail);
 			int result = DbHelper.ExecuteNonQuery("sp_Project_nBatchDeleteProduct", CommandType.StoredProcedure, ps.ToArray());
 			nReturnResult = (int)DbHelper.ConvertTo(pnReturnResult.Value, typeof(int));
 			return result;
@@ -56,16 +56,16 @@ namespace CALDETEC.BusinessRules
 		public int nInsertProject(RealtyProjectsDetail objInfo, OperatorDetail OperatorInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objInfo));
-			ps.AddRange(DbHelper.DetailParams(OperatorInfo));
+			DbHelper.AddDetail(ps, objInfo);
+			DbHelper.AddDetail(ps, OperatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_Project_nInsertProject", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateProject(RealtyProjectsDetail objInfo, OperatorDetail OperatorInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objInfo));
-			ps.AddRange(DbHelper.DetailParams(OperatorInfo));
+			DbHelper.AddDetail(ps, objInfo);
+			DbHelper.AddDetail(ps, OperatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_Project_nUpdateProject", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -73,7 +73,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
-			ps.AddRange(DbHelper.DetailParams(OperatorInfo));
+			DbHelper.AddDetail(ps, OperatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_Project_nDeletProject", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

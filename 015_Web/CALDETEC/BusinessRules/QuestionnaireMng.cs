@@ -15,51 +15,51 @@ namespace CALDETEC.BusinessRules
 		public int nUpdateAnswerSheet(AnswerSheetsDetail myAnswerSheetsDetail, OperatorDetail myOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myAnswerSheetsDetail));
-			ps.AddRange(DbHelper.DetailParams(myOperatorDetail));
+			DbHelper.AddDetail(ps, myAnswerSheetsDetail);
+			DbHelper.AddDetail(ps, myOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nUpdateAnswerSheet", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertAnswerSheet(AnswerSheetsDetail AnswerSheet, OperatorDetail Operator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(AnswerSheet));
-			ps.AddRange(DbHelper.DetailParams(Operator));
+			DbHelper.AddDetail(ps, AnswerSheet);
+			DbHelper.AddDetail(ps, Operator);
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nInsertAnswerSheet", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertQuestionSheet(QuestionSheetsDetail aRoomPriceDetail, string strQuestionIDs, OperatorDetail aOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(aRoomPriceDetail));
+			DbHelper.AddDetail(ps, aRoomPriceDetail);
 			ps.Add(DbHelper.Param("strQuestionIDs", strQuestionIDs));
-			ps.AddRange(DbHelper.DetailParams(aOperatorDetail));
+			DbHelper.AddDetail(ps, aOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nInsertQuestionSheet", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertQuestion(QuestionsDetail Question, OperatorDetail objUserDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(Question));
-			ps.AddRange(DbHelper.DetailParams(objUserDetail));
+			DbHelper.AddDetail(ps, Question);
+			DbHelper.AddDetail(ps, objUserDetail);
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nInsertQuestion", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateQuestionSheet(QuestionSheetsDetail aRoomPriceDetail, string strQuestionIDs, int p3, OperatorDetail aOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(aRoomPriceDetail));
+			DbHelper.AddDetail(ps, aRoomPriceDetail);
 			ps.Add(DbHelper.Param("strQuestionIDs", strQuestionIDs));
 			ps.Add(DbHelper.Param("p3", p3));
-			ps.AddRange(DbHelper.DetailParams(aOperatorDetail));
+			DbHelper.AddDetail(ps, aOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nUpdateQuestionSheet", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateQuestion(QuestionsDetail Question, OperatorDetail objUserDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(Question));
-			ps.AddRange(DbHelper.DetailParams(objUserDetail));
+			DbHelper.AddDetail(ps, Question);
+			DbHelper.AddDetail(ps, objUserDetail);
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nUpdateQuestion", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -67,7 +67,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nQuestionSheetID", nQuestionSheetID));
-			ps.AddRange(DbHelper.DetailParams(aOperatorDetail));
+			DbHelper.AddDetail(ps, aOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nDeleteQuestionSheet", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -75,15 +75,15 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nQuestionID", nQuestionID));
-			ps.AddRange(DbHelper.DetailParams(objUserDetail));
+			DbHelper.AddDetail(ps, objUserDetail);
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nDeleteQuestion", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateAnswerOption(AnswerOptionsDetail AnswerOption, OperatorDetail objUserDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(AnswerOption));
-			ps.AddRange(DbHelper.DetailParams(objUserDetail));
+			DbHelper.AddDetail(ps, AnswerOption);
+			DbHelper.AddDetail(ps, objUserDetail);
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nUpdateAnswerOption", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -91,15 +91,15 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nOptionID", nOptionID));
-			ps.AddRange(DbHelper.DetailParams(objUserDetail));
+			DbHelper.AddDetail(ps, objUserDetail);
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nDeleteAnswerOption", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertAnswerOption(AnswerOptionsDetail AnswerOption, OperatorDetail objUserDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(AnswerOption));
-			ps.AddRange(DbHelper.DetailParams(objUserDetail));
+			DbHelper.AddDetail(ps, AnswerOption);
+			DbHelper.AddDetail(ps, objUserDetail);
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nInsertAnswerOption", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -15,16 +15,16 @@ namespace CALDETEC.BusinessRules
 		public int nInsertReceiptBook(ReceiptBooksDetail DataDetail, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(DataDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, DataDetail);
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Receipt_nInsertReceiptBook", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateReceiptBook(ReceiptBooksDetail DataDetail, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(DataDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, DataDetail);
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Receipt_nUpdateReceiptBook", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -32,7 +32,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nReceiptBookID", nReceiptBookID));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Receipt_nDeleteReceiptBook", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

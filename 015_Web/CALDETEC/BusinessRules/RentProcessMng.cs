@@ -45,7 +45,7 @@ namespace CALDETEC.BusinessRules
 			ps.Add(DbHelper.Param("arrCustomerID", arrCustomerID));
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
 			ps.Add(DbHelper.Param("nContractID", nContractID));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_RentProcess_nRentBackHouse", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -57,15 +57,15 @@ namespace CALDETEC.BusinessRules
 			ps.Add(DbHelper.Param("strCustomerName", strCustomerName));
 			ps.Add(DbHelper.Param("nContractID", nContractID));
 			ps.Add(DbHelper.Param("HouseRentExpense", HouseRentExpense));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_RentProcess_nAdjustRentExpense", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nRentDerateExpense(HouseRentProcessDetail rDetail, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rDetail);
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_RentProcess_nRentDerateExpense", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -118,7 +118,7 @@ namespace CALDETEC.BusinessRules
 		public void WriteFirstPeriodDetailToXml(ReportConditionDetail objCondition, string sWebPath, int nUserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objCondition));
+			DbHelper.AddDetail(ps, objCondition);
 			ps.Add(DbHelper.Param("sWebPath", sWebPath));
 			ps.Add(DbHelper.Param("nUserID", nUserID));
 			DbHelper.ExecuteNonQuery("sp_Report_WriteFirstPeriodDetailToXml", CommandType.StoredProcedure, ps.ToArray());
@@ -277,7 +277,7 @@ namespace CALDETEC.BusinessRules
 		public void WriteHouseChangesDetailToXml(ReportConditionDetail ConditionDetail, DateTime StartDate, DateTime EndDate, string sXmlPath, int nUserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(ConditionDetail));
+			DbHelper.AddDetail(ps, ConditionDetail);
 			ps.Add(DbHelper.Param("StartDate", StartDate));
 			ps.Add(DbHelper.Param("EndDate", EndDate));
 			ps.Add(DbHelper.Param("sXmlPath", sXmlPath));

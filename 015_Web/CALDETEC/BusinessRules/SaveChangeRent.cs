@@ -15,11 +15,11 @@ namespace CALDETEC.BusinessRules
 		public int ChangeRentSaveControl(HouseRentEventDetail rentEvent, HouseRentChangeRentEventDetail changeRent, int ncid, string strHouseID, HouseRentLogDetail logDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rentEvent));
-			ps.AddRange(DbHelper.DetailParams(changeRent));
+			DbHelper.AddDetail(ps, rentEvent);
+			DbHelper.AddDetail(ps, changeRent);
 			ps.Add(DbHelper.Param("ncid", ncid));
 			ps.Add(DbHelper.Param("strHouseID", strHouseID));
-			ps.AddRange(DbHelper.DetailParams(logDetail));
+			DbHelper.AddDetail(ps, logDetail);
 			return DbHelper.ExecuteNonQuery("sp_SaveChangeRent_ChangeRentSaveControl", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

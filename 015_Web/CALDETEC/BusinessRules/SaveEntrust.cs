@@ -16,8 +16,8 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("strPath", strPath));
-			ps.AddRange(DbHelper.DetailParams(ConsignContractDetail));
-			ps.AddRange(DbHelper.DetailParams(objHouseRentEvent));
+			DbHelper.AddDetail(ps, ConsignContractDetail);
+			DbHelper.AddDetail(ps, objHouseRentEvent);
 			ps.Add(DbHelper.Param("nUserID", nUserID));
 			ps.Add(DbHelper.Param("sFunction", sFunction));
 			ps.Add(DbHelper.Param("HouseID", HouseID));

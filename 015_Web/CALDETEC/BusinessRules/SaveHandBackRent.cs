@@ -15,10 +15,10 @@ namespace CALDETEC.BusinessRules
 		public int HandBackSaveControl(HouseRentEventDetail handbackRentInfo, int userId, string sHouseID, HouseRentLogDetail logDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(handbackRentInfo));
+			DbHelper.AddDetail(ps, handbackRentInfo);
 			ps.Add(DbHelper.Param("userId", userId));
 			ps.Add(DbHelper.Param("sHouseID", sHouseID));
-			ps.AddRange(DbHelper.DetailParams(logDetail));
+			DbHelper.AddDetail(ps, logDetail);
 			return DbHelper.ExecuteNonQuery("sp_SaveHandBackRent_HandBackSaveControl", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -16,15 +16,15 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("strFile", strFile));
-			ps.AddRange(DbHelper.DetailParams(oPreContract));
-			ps.AddRange(DbHelper.DetailParams(oRentEvent));
+			DbHelper.AddDetail(ps, oPreContract);
+			DbHelper.AddDetail(ps, oRentEvent);
 			ps.Add(DbHelper.Param("nUserID", nUserID));
 			ps.Add(DbHelper.Param("xmlNode", xmlNode));
 			ps.Add(DbHelper.Param("HouseID", HouseID));
 			ps.Add(DbHelper.Param("strExpenseFile", strExpenseFile));
 			ps.Add(DbHelper.Param("strProcessFile", strProcessFile));
 			ps.Add(DbHelper.Param("SysOperateID", SysOperateID));
-			ps.AddRange(DbHelper.DetailParams(oRentLog));
+			DbHelper.AddDetail(ps, oRentLog);
 			return DbHelper.ExecuteNonQuery("sp_SavePreConcertContract_PreConcertSaveControl", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

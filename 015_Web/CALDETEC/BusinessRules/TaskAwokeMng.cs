@@ -15,8 +15,8 @@ namespace CALDETEC.BusinessRules
 		public int nTaskAwokeSave(TaskAwokeDetail detail, OperatorDetail operatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(detail));
-			ps.AddRange(DbHelper.DetailParams(operatorDetail));
+			DbHelper.AddDetail(ps, detail);
+			DbHelper.AddDetail(ps, operatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_TaskAwoke_nTaskAwokeSave", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -37,14 +37,14 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nCompanyID", nCompanyID));
 			ps.Add(DbHelper.Param("path", path));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.Scalar<string>("sp_Voucher_VoucherOutput", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public PaymentsDetail AssignPaymentFinancialData(PaymentsDetail myPaymentsDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myPaymentsDetail));
+			DbHelper.AddDetail(ps, myPaymentsDetail);
 			return DbHelper.SelectOne<PaymentsDetail>("sp_Voucher_AssignPaymentFinancialData", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -29,7 +29,7 @@ namespace CALDETEC.DataAccess
 		public int nUpdateActionGroups(ActionGroupsDetail GroupDetail, string CustomerIDs)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(GroupDetail));
+			DbHelper.AddDetail(ps, GroupDetail);
 			ps.Add(DbHelper.Param("CustomerIDs", CustomerIDs));
 			return DbHelper.ExecuteNonQuery("sp_ActionGroups_nUpdateActionGroups", CommandType.StoredProcedure, ps.ToArray());
 		}

@@ -13,7 +13,7 @@ namespace CALDETEC.DataAccess
 		public CertificateProductDetail[] rGetHouseInfo(ProductBaseDetail myHouse, int nCertificateType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myHouse));
+			DbHelper.AddDetail(ps, myHouse);
 			ps.Add(DbHelper.Param("nCertificateType", nCertificateType));
 			return DbHelper.Select<CertificateProductDetail>("sp_Certificates_rGetHouseInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -21,7 +21,7 @@ namespace CALDETEC.DataAccess
 		public CertificatesDetail[] rGetCertificatesInfo(ProductBaseDetail myDetail, int nCertificateTypeID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myDetail));
+			DbHelper.AddDetail(ps, myDetail);
 			ps.Add(DbHelper.Param("nCertificateTypeID", nCertificateTypeID));
 			return DbHelper.Select<CertificatesDetail>("sp_Certificates_rGetCertificatesInfo", CommandType.StoredProcedure, ps.ToArray());
 		}

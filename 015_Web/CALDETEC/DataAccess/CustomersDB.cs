@@ -73,7 +73,7 @@ namespace CALDETEC.DataAccess
 		public int nUpdateCustomers(CustomersDetail objCustomerDetail, int nUserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objCustomerDetail));
+			DbHelper.AddDetail(ps, objCustomerDetail);
 			ps.Add(DbHelper.Param("nUserID", nUserID));
 			return DbHelper.ExecuteNonQuery("sp_Customers_nUpdateCustomers", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -81,7 +81,7 @@ namespace CALDETEC.DataAccess
 		public int nInsertCustomers(CustomersDetail objCustomerDetail, int nUserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objCustomerDetail));
+			DbHelper.AddDetail(ps, objCustomerDetail);
 			ps.Add(DbHelper.Param("nUserID", nUserID));
 			return DbHelper.ExecuteNonQuery("sp_Customers_nInsertCustomers", CommandType.StoredProcedure, ps.ToArray());
 		}

@@ -201,6 +201,14 @@ namespace CALDETEC.DataAccess
 			return ps.ToArray();
 		}
 
+		/// <summary>Adds the columns of a detail as parameters, leaving out the names already given.</summary>
+		public static void AddDetail(List<SqlParameter> ps, object detail)
+		{
+			foreach (SqlParameter p in DetailParams(detail))
+				if (!ps.Exists(delegate(SqlParameter q) { return string.Equals(q.ParameterName, p.ParameterName, StringComparison.OrdinalIgnoreCase); }))
+					ps.Add(p);
+		}
+
 		public static List<KeyValuePair<string, object>> DetailValues(object detail)
 		{
 			List<KeyValuePair<string, object>> values = new List<KeyValuePair<string, object>>();
@@ -235,7 +243,7 @@ namespace CALDETEC.DataAccess
 			{
 				object v = values[i];
 				if (v != null && !(v is string) && !(v is Array) && !IsColumnType(v.GetType()))
-					ps.AddRange(DetailParams(v));
+					AddDetail(ps, v);
 				else
 					ps.Add(Param(sNames[i], v));
 			}

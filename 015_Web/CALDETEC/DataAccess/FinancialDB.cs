@@ -21,7 +21,7 @@ namespace CALDETEC.DataAccess
 		public MortgageOverDetail[] rGetMortgageOver(ProductBaseDetail pbd, int SelectedItem)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(pbd));
+			DbHelper.AddDetail(ps, pbd);
 			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
 			return DbHelper.Select<MortgageOverDetail>("sp_Financial_rGetMortgageOver", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -36,7 +36,7 @@ namespace CALDETEC.DataAccess
 		public ProductBargainDetail[] rGetProductBargainInfo(ProductBaseDetail myDetial, int nBalanceType, decimal dlRadio, string sCustomerName)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myDetial));
+			DbHelper.AddDetail(ps, myDetial);
 			ps.Add(DbHelper.Param("nBalanceType", nBalanceType));
 			ps.Add(DbHelper.Param("dlRadio", dlRadio));
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
@@ -46,7 +46,7 @@ namespace CALDETEC.DataAccess
 		public ContractPublicDetail[] rStatAllContractOfProduct(ProductBaseDetail ProductBaseInfo, int p2)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(ProductBaseInfo));
+			DbHelper.AddDetail(ps, ProductBaseInfo);
 			ps.Add(DbHelper.Param("p2", p2));
 			return DbHelper.Select<ContractPublicDetail>("sp_Financial_rStatAllContractOfProduct", CommandType.StoredProcedure, ps.ToArray());
 		}

@@ -22,7 +22,7 @@ namespace CALDETEC.DataAccess
 		public int nrUpdateHouseRentProcess(HouseRentProcessDetail modhouserentprocessdetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(modhouserentprocessdetail));
+			DbHelper.AddDetail(ps, modhouserentprocessdetail);
 			return DbHelper.ExecuteNonQuery("sp_HouseRentProcess_nrUpdateHouseRentProcess", CommandType.StoredProcedure, ps.ToArray());
 		}
 

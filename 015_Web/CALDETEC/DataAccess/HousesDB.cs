@@ -64,7 +64,7 @@ namespace CALDETEC.DataAccess
 		public int nAutoCreateHouse(BuildingPropertyDetail bpdetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(bpdetail));
+			DbHelper.AddDetail(ps, bpdetail);
 			return DbHelper.ExecuteNonQuery("sp_Houses_nAutoCreateHouse", CommandType.StoredProcedure, ps.ToArray());
 		}
 

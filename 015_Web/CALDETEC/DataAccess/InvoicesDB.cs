@@ -13,7 +13,7 @@ namespace CALDETEC.DataAccess
 		public InvoicesDetail[] rGetInvoicesInfo(ProductBaseDetail rProductBase, string sPayerName, int nInvoicesStatus, string sInvoiceCode, DateTime p5, DateTime p6)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rProductBase));
+			DbHelper.AddDetail(ps, rProductBase);
 			ps.Add(DbHelper.Param("sPayerName", sPayerName));
 			ps.Add(DbHelper.Param("nInvoicesStatus", nInvoicesStatus));
 			ps.Add(DbHelper.Param("sInvoiceCode", sInvoiceCode));

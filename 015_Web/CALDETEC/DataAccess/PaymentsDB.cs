@@ -25,7 +25,7 @@ namespace CALDETEC.DataAccess
 		public PaymentsDetail[] rGetPaymentsInfo(ProductBaseDetail productBaseDetail, int nPayedMannerID, string sRecApproveStatus, string sProductType, int nAuditStatus, string sCustomerName, DateTime p7, DateTime p8)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(productBaseDetail));
+			DbHelper.AddDetail(ps, productBaseDetail);
 			ps.Add(DbHelper.Param("nPayedMannerID", nPayedMannerID));
 			ps.Add(DbHelper.Param("sRecApproveStatus", sRecApproveStatus));
 			ps.Add(DbHelper.Param("sProductType", sProductType));

@@ -13,7 +13,7 @@ namespace CALDETEC.DataAccess
 		public PrecedencyContractsDetail[] rGetPrecedencyContractInfo(PrecedencyBaseDetail rPrecedencyBase)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rPrecedencyBase));
+			DbHelper.AddDetail(ps, rPrecedencyBase);
 			return DbHelper.Select<PrecedencyContractsDetail>("sp_PrecedencyContracts_rGetPrecedencyContractInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -44,7 +44,7 @@ namespace CALDETEC.DataAccess
 		public PrecedencyContractsDetail[] rGetPrecedencyContractInfo(ProductBaseDetail objListProductBaseDetail, int i)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objListProductBaseDetail));
+			DbHelper.AddDetail(ps, objListProductBaseDetail);
 			ps.Add(DbHelper.Param("i", i));
 			return DbHelper.Select<PrecedencyContractsDetail>("sp_PrecedencyContracts_rGetPrecedencyContractInfo", CommandType.StoredProcedure, ps.ToArray());
 		}

@@ -74,7 +74,7 @@ namespace CALDETEC.DataAccess
 		public TodayTaskDetail[] rGetTodayTask(ProductBaseDetail Product, string stype, string CustomerName, DateTime dt, int SelectedItem, string UserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(Product));
+			DbHelper.AddDetail(ps, Product);
 			ps.Add(DbHelper.Param("stype", stype));
 			ps.Add(DbHelper.Param("CustomerName", CustomerName));
 			ps.Add(DbHelper.Param("dt", dt));
@@ -101,7 +101,7 @@ namespace CALDETEC.DataAccess
 		public DataTable GetPrepareSellRegisterHouseInfo(ProductBaseDetail i_detail, int nFinishFlag, int nHouseType, string sCustomerName, decimal dlSaleArea)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(i_detail));
+			DbHelper.AddDetail(ps, i_detail);
 			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
 			ps.Add(DbHelper.Param("nHouseType", nHouseType));
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
@@ -118,7 +118,7 @@ namespace CALDETEC.DataAccess
 		public DataTable GetCreateAgencyPaymentHouseInfo(ProductBaseDetail Product, int nFinishFlag, int nHouseTypeID, string CustomerName, decimal SaleArea, int SelectedItem)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(Product));
+			DbHelper.AddDetail(ps, Product);
 			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
 			ps.Add(DbHelper.Param("nHouseTypeID", nHouseTypeID));
 			ps.Add(DbHelper.Param("CustomerName", CustomerName));
@@ -130,7 +130,7 @@ namespace CALDETEC.DataAccess
 		public ProcessTaskDetail[] rGetJoinInform(ProductBaseDetail objFilter, int nCondition, string strName)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objFilter));
+			DbHelper.AddDetail(ps, objFilter);
 			ps.Add(DbHelper.Param("nCondition", nCondition));
 			ps.Add(DbHelper.Param("strName", strName));
 			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetJoinInform", CommandType.StoredProcedure, ps.ToArray());
@@ -139,7 +139,7 @@ namespace CALDETEC.DataAccess
 		public ProcessTaskDetail[] rGetJoin(ProductBaseDetail objFilter, int nCondition, string strName)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objFilter));
+			DbHelper.AddDetail(ps, objFilter);
 			ps.Add(DbHelper.Param("nCondition", nCondition));
 			ps.Add(DbHelper.Param("strName", strName));
 			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetJoin", CommandType.StoredProcedure, ps.ToArray());
@@ -148,7 +148,7 @@ namespace CALDETEC.DataAccess
 		public AreaCompensateDetail[] rGetAreaCompensateInfo(ProductBaseDetail myProductBaseDetail, int nFinishFlag, int nHouseTypeID, string sCustomerName, decimal dlSaleArea)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myProductBaseDetail));
+			DbHelper.AddDetail(ps, myProductBaseDetail);
 			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
 			ps.Add(DbHelper.Param("nHouseTypeID", nHouseTypeID));
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
@@ -159,7 +159,7 @@ namespace CALDETEC.DataAccess
 		public ProcessTaskDetail[] rGetBatchPrint(ProductBaseDetail prdBase, int optCurrent, int intCondt, string Name)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(prdBase));
+			DbHelper.AddDetail(ps, prdBase);
 			ps.Add(DbHelper.Param("optCurrent", optCurrent));
 			ps.Add(DbHelper.Param("intCondt", intCondt));
 			ps.Add(DbHelper.Param("Name", Name));
@@ -169,7 +169,7 @@ namespace CALDETEC.DataAccess
 		public DataTable GetAgencyPaymentHouseInfo(ProductBaseDetail myProduct, int iFinishFlag, int iHouseTypeID, string sCustomerName, decimal decBuildArea, int SelectedItem)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myProduct));
+			DbHelper.AddDetail(ps, myProduct);
 			ps.Add(DbHelper.Param("iFinishFlag", iFinishFlag));
 			ps.Add(DbHelper.Param("iHouseTypeID", iHouseTypeID));
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
@@ -246,7 +246,7 @@ namespace CALDETEC.DataAccess
 		public DataTable GetGuarantyHouseInfo(ProductBaseDetail pProductBaseDetail, int nFinishFlag, int nHouseTypeID, string sCustomerName, decimal dlSaleArea, int nMortagageBankID, int nPaymentTypeID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(pProductBaseDetail));
+			DbHelper.AddDetail(ps, pProductBaseDetail);
 			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
 			ps.Add(DbHelper.Param("nHouseTypeID", nHouseTypeID));
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));

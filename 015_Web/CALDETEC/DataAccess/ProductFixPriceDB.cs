@@ -13,7 +13,7 @@ namespace CALDETEC.DataAccess
 		public int nGetThisTimesProductCount(ProductBaseDetail PBDetail, int nFixPricePlanID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(PBDetail));
+			DbHelper.AddDetail(ps, PBDetail);
 			ps.Add(DbHelper.Param("nFixPricePlanID", nFixPricePlanID));
 			return DbHelper.Scalar<int>("sp_ProductFixPrice_nGetThisTimesProductCount", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -21,7 +21,7 @@ namespace CALDETEC.DataAccess
 		public decimal dlGetThisTimesProductArea(ProductBaseDetail PBDetail, int nFixPricePlanID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(PBDetail));
+			DbHelper.AddDetail(ps, PBDetail);
 			ps.Add(DbHelper.Param("nFixPricePlanID", nFixPricePlanID));
 			return DbHelper.Scalar<decimal>("sp_ProductFixPrice_dlGetThisTimesProductArea", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -29,14 +29,14 @@ namespace CALDETEC.DataAccess
 		public decimal dlForecastSaleAmount(ProductBaseDetail PBDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(PBDetail));
+			DbHelper.AddDetail(ps, PBDetail);
 			return DbHelper.Scalar<decimal>("sp_ProductFixPrice_dlForecastSaleAmount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public HouseFixPriceDetail[] rGetHouseFixPrice(ProductBaseDetail pbd)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(pbd));
+			DbHelper.AddDetail(ps, pbd);
 			return DbHelper.Select<HouseFixPriceDetail>("sp_ProductFixPrice_rGetHouseFixPrice", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -55,7 +55,7 @@ namespace CALDETEC.DataAccess
 		public HousePriceStatDetail[] rStatHousePrice(ProductBaseDetail PBDetail, int nStartType, int nFixPricePlanID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(PBDetail));
+			DbHelper.AddDetail(ps, PBDetail);
 			ps.Add(DbHelper.Param("nStartType", nStartType));
 			ps.Add(DbHelper.Param("nFixPricePlanID", nFixPricePlanID));
 			return DbHelper.Select<HousePriceStatDetail>("sp_ProductFixPrice_rStatHousePrice", CommandType.StoredProcedure, ps.ToArray());
@@ -64,7 +64,7 @@ namespace CALDETEC.DataAccess
 		public ProductFixPriceBaseDetail[] rGetProductFixPriceBaseInfo(ProductBaseDetail PBDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(PBDetail));
+			DbHelper.AddDetail(ps, PBDetail);
 			return DbHelper.Select<ProductFixPriceBaseDetail>("sp_ProductFixPrice_rGetProductFixPriceBaseInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

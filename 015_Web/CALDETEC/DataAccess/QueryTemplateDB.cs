@@ -19,7 +19,7 @@ namespace CALDETEC.DataAccess
 		public int nInsertQueryTemplate(QueryTemplateDetail QueryTemplate, string TempList)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(QueryTemplate));
+			DbHelper.AddDetail(ps, QueryTemplate);
 			ps.Add(DbHelper.Param("TempList", TempList));
 			return DbHelper.ExecuteNonQuery("sp_QueryTemplate_nInsertQueryTemplate", CommandType.StoredProcedure, ps.ToArray());
 		}

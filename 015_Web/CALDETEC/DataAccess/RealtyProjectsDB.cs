@@ -48,14 +48,14 @@ namespace CALDETEC.DataAccess
 		public int nGetProductCount(ProductBaseDetail PBDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(PBDetail));
+			DbHelper.AddDetail(ps, PBDetail);
 			return DbHelper.Scalar<int>("sp_RealtyProjects_nGetProductCount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public decimal dlGetProductArea(ProductBaseDetail PBDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(PBDetail));
+			DbHelper.AddDetail(ps, PBDetail);
 			return DbHelper.Scalar<decimal>("sp_RealtyProjects_dlGetProductArea", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -61,7 +61,7 @@ namespace CALDETEC.DataAccess
 			ps.Add(DbHelper.Param("nObjectId", nObjectId));
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			foreach (RptTemplateDetailDetail item in RPTDetailClass)
-				ps.AddRange(DbHelper.DetailParams(item));
+				DbHelper.AddDetail(ps, item);
 			return DbHelper.ExecuteTable("sp_RptTemplateMaster_dtGetReportDataSet", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -42,7 +42,7 @@ namespace CALDETEC.DataAccess
 		public processMortagageDetail[] rGetprocessMortagageDetail(ReportConditionDetail rReportConditionDetail, DateTime dtBeginDate, DateTime dtEndDate)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			ps.Add(DbHelper.Param("dtBeginDate", dtBeginDate));
 			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
 			return DbHelper.Select<processMortagageDetail>("sp_SaleReport_rGetprocessMortagageDetail", CommandType.StoredProcedure, ps.ToArray());
@@ -51,7 +51,7 @@ namespace CALDETEC.DataAccess
 		public RptProcessesPaymentDetail[] rGetRptProcessesPaymentDetail(ReportConditionDetail rReportConditionDetail, DateTime dtBeginDate, DateTime dtEndDate)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			ps.Add(DbHelper.Param("dtBeginDate", dtBeginDate));
 			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
 			return DbHelper.Select<RptProcessesPaymentDetail>("sp_SaleReport_rGetRptProcessesPaymentDetail", CommandType.StoredProcedure, ps.ToArray());
@@ -60,14 +60,14 @@ namespace CALDETEC.DataAccess
 		public RptResidencePaperDetail[] rGetRptResidencePaperDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<RptResidencePaperDetail>("sp_SaleReport_rGetRptResidencePaperDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public ReceiptsItemDetail[] rGetReceiptsItemDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<ReceiptsItemDetail>("sp_SaleReport_rGetReceiptsItemDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -134,21 +134,21 @@ namespace CALDETEC.DataAccess
 		public WaitMortagageDetail[] rGetWaitMortagageDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<WaitMortagageDetail>("sp_SaleReport_rGetWaitMortagageDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public AreaMarginsItemDetail[] rGetAreaMarginsItemDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<AreaMarginsItemDetail>("sp_SaleReport_rGetAreaMarginsItemDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public SignedItemDetail[] rGetSignedItemDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<SignedItemDetail>("sp_SaleReport_rGetSignedItemDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -179,14 +179,14 @@ namespace CALDETEC.DataAccess
 		public RptProcessesOweDetail[] rGetRptProcessesOweDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<RptProcessesOweDetail>("sp_SaleReport_rGetRptProcessesOweDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public MortagageStatRptDetail[] rMortagageStatRpt(ProductBaseDetail pbdPara, DateTime sTimeFm, DateTime sTimeTo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(pbdPara));
+			DbHelper.AddDetail(ps, pbdPara);
 			ps.Add(DbHelper.Param("sTimeFm", sTimeFm));
 			ps.Add(DbHelper.Param("sTimeTo", sTimeTo));
 			return DbHelper.Select<MortagageStatRptDetail>("sp_SaleReport_rMortagageStatRpt", CommandType.StoredProcedure, ps.ToArray());
@@ -206,7 +206,7 @@ namespace CALDETEC.DataAccess
 		public StatisticPointDetail[] RptByStatisticPoint(ProductBaseDetail ProductBaseDetail, DateTime dtBeginDate, DateTime dtEndDate, int nStatPoint, int nstatDatetimeType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(ProductBaseDetail));
+			DbHelper.AddDetail(ps, ProductBaseDetail);
 			ps.Add(DbHelper.Param("dtBeginDate", dtBeginDate));
 			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
 			ps.Add(DbHelper.Param("nStatPoint", nStatPoint));
@@ -217,42 +217,42 @@ namespace CALDETEC.DataAccess
 		public FirstPeriodDetail[] rGetFirstPeriodDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<FirstPeriodDetail>("sp_SaleReport_rGetFirstPeriodDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public CustomersItemDetail[] rGetCustomersItemDetail(ReportConditionDetail objReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objReportConditionDetail));
+			DbHelper.AddDetail(ps, objReportConditionDetail);
 			return DbHelper.Select<CustomersItemDetail>("sp_SaleReport_rGetCustomersItemDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public WaitJoinItemDetail[] rGetWaitJoinItemDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<WaitJoinItemDetail>("sp_SaleReport_rGetWaitJoinItemDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public ArrivalMortagageDetail[] rGetArrivalMortagageDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<ArrivalMortagageDetail>("sp_SaleReport_rGetArrivalMortagageDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public WaitSignItemDetail[] rGetWaitSignItemDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<WaitSignItemDetail>("sp_SaleReport_rGetWaitSignItemDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public RptLockHouseDetail[] rGetRptLockHouseDetail(ReportConditionDetail objReportCondition, DateTime PutStart, DateTime PutEnd)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objReportCondition));
+			DbHelper.AddDetail(ps, objReportCondition);
 			ps.Add(DbHelper.Param("PutStart", PutStart));
 			ps.Add(DbHelper.Param("PutEnd", PutEnd));
 			return DbHelper.Select<RptLockHouseDetail>("sp_SaleReport_rGetRptLockHouseDetail", CommandType.StoredProcedure, ps.ToArray());
@@ -261,14 +261,14 @@ namespace CALDETEC.DataAccess
 		public RptPutOnRecordDetail[] rGetRptPutOnRecordDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<RptPutOnRecordDetail>("sp_SaleReport_rGetRptPutOnRecordDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public DataTable dtGetContractsItem(ReportConditionDetail myConds, DateTime StatStart, DateTime StatEnd)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myConds));
+			DbHelper.AddDetail(ps, myConds);
 			ps.Add(DbHelper.Param("StatStart", StatStart));
 			ps.Add(DbHelper.Param("StatEnd", StatEnd));
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetContractsItem", CommandType.StoredProcedure, ps.ToArray());
@@ -285,7 +285,7 @@ namespace CALDETEC.DataAccess
 		public SalesDailyRptDetail[] rStatSalesReport(ProductBaseDetail pbd, DateTime dtBeginDate, DateTime dtEndDate, int nTypeID, int nStatType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(pbd));
+			DbHelper.AddDetail(ps, pbd);
 			ps.Add(DbHelper.Param("dtBeginDate", dtBeginDate));
 			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
 			ps.Add(DbHelper.Param("nTypeID", nTypeID));
@@ -296,7 +296,7 @@ namespace CALDETEC.DataAccess
 		public SalesChangeRptDetail[] rStatSalesChangeHouseReport(ProductBaseDetail pbd, DateTime dtBeginDate, DateTime dtEndDate, int nTypeID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(pbd));
+			DbHelper.AddDetail(ps, pbd);
 			ps.Add(DbHelper.Param("dtBeginDate", dtBeginDate));
 			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
 			ps.Add(DbHelper.Param("nTypeID", nTypeID));
@@ -327,7 +327,7 @@ namespace CALDETEC.DataAccess
 		public PeriodStorageDetail[] rGetStorageByHouseTypeUse(ProductBaseDetail Query, int SelectedItem, decimal BeginUseArea, decimal EndUseArea, decimal BeginBuildArea, decimal EndBuildArea, int p7)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(Query));
+			DbHelper.AddDetail(ps, Query);
 			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
 			ps.Add(DbHelper.Param("BeginUseArea", BeginUseArea));
 			ps.Add(DbHelper.Param("EndUseArea", EndUseArea));
@@ -349,7 +349,7 @@ namespace CALDETEC.DataAccess
 		public RptContractsSaleItemDetail[] rGetRptContractsSaleItemDetail(ReportConditionDetail objCondition, DateTime PutStart, DateTime PutEnd, int SelectedItem)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objCondition));
+			DbHelper.AddDetail(ps, objCondition);
 			ps.Add(DbHelper.Param("PutStart", PutStart));
 			ps.Add(DbHelper.Param("PutEnd", PutEnd));
 			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
@@ -359,7 +359,7 @@ namespace CALDETEC.DataAccess
 		public DataTable dtGetRPTFormalDealBack(ReportConditionDetail report, DateTime StatStart, DateTime StatEnd)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(report));
+			DbHelper.AddDetail(ps, report);
 			ps.Add(DbHelper.Param("StatStart", StatStart));
 			ps.Add(DbHelper.Param("StatEnd", StatEnd));
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetRPTFormalDealBack", CommandType.StoredProcedure, ps.ToArray());
@@ -402,7 +402,7 @@ namespace CALDETEC.DataAccess
 		public ContractsItemDetail[] rGetContractsItemDetail(ReportConditionDetail objReportCondition, DateTime StatStart, DateTime StatEnd)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objReportCondition));
+			DbHelper.AddDetail(ps, objReportCondition);
 			ps.Add(DbHelper.Param("StatStart", StatStart));
 			ps.Add(DbHelper.Param("StatEnd", StatEnd));
 			return DbHelper.Select<ContractsItemDetail>("sp_SaleReport_rGetContractsItemDetail", CommandType.StoredProcedure, ps.ToArray());
@@ -411,7 +411,7 @@ namespace CALDETEC.DataAccess
 		public DataTable dtGetRPTFormalDealItem(ReportConditionDetail reportConditionDetailTemp, DateTime StatStart, DateTime StatEnd)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(reportConditionDetailTemp));
+			DbHelper.AddDetail(ps, reportConditionDetailTemp);
 			ps.Add(DbHelper.Param("StatStart", StatStart));
 			ps.Add(DbHelper.Param("StatEnd", StatEnd));
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetRPTFormalDealItem", CommandType.StoredProcedure, ps.ToArray());
@@ -446,7 +446,7 @@ namespace CALDETEC.DataAccess
 		public DataTable dtGetBackAndChangeHouseItem(ReportConditionDetail rptDetail, DateTime StatStart, DateTime StatEnd)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rptDetail));
+			DbHelper.AddDetail(ps, rptDetail);
 			ps.Add(DbHelper.Param("StatStart", StatStart));
 			ps.Add(DbHelper.Param("StatEnd", StatEnd));
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetBackAndChangeHouseItem", CommandType.StoredProcedure, ps.ToArray());
@@ -455,7 +455,7 @@ namespace CALDETEC.DataAccess
 		public PrecedencyCRptDetail[] rGetPrecedencyCRptDetail(ReportConditionDetail Condition, DateTime PutStart, DateTime PutEnd)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(Condition));
+			DbHelper.AddDetail(ps, Condition);
 			ps.Add(DbHelper.Param("PutStart", PutStart));
 			ps.Add(DbHelper.Param("PutEnd", PutEnd));
 			return DbHelper.Select<PrecedencyCRptDetail>("sp_SaleReport_rGetPrecedencyCRptDetail", CommandType.StoredProcedure, ps.ToArray());
@@ -473,28 +473,28 @@ namespace CALDETEC.DataAccess
 		public RptJoinItemDetail[] rGetRptJoinItemDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<RptJoinItemDetail>("sp_SaleReport_rGetRptJoinItemDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public NotarizationDetail[] rGetNotarizationDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<NotarizationDetail>("sp_SaleReport_rGetNotarizationDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public RptMortagageDetail[] rGetRptMortagageDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<RptMortagageDetail>("sp_SaleReport_rGetRptMortagageDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public RptHousePapersDetail[] rGetRptHousePapersDetail(ReportConditionDetail rReportConditionDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rReportConditionDetail));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<RptHousePapersDetail>("sp_SaleReport_rGetRptHousePapersDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

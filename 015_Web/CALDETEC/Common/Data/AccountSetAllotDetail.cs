@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public int nAllotTypeID { get; set; }
 		public int nAllotEntityID { get; set; }
 		public int nAllotStatus { get; set; }
-
-		public AccountSetAllotDetail()
-		{
-		}
 	}
 }

@@ -13,9 +13,5 @@ namespace CALDETEC.Common.Data
 		public int nCompanyID { get; set; }
 		public string sAccountSetName { get; set; }
 		public int nAccountSetStatus { get; set; }
-
-		public AccountSetsDetail()
-		{
-		}
 	}
 }

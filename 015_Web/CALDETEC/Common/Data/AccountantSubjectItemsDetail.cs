@@ -15,9 +15,5 @@ namespace CALDETEC.Common.Data
 		public string sSubjectItemNameEng { get; set; }
 		public string sCurrencySystemCode { get; set; }
 		public int nSubjectID { get; set; }
-
-		public AccountantSubjectItemsDetail()
-		{
-		}
 	}
 }

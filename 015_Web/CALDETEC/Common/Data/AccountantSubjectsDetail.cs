@@ -15,9 +15,5 @@ namespace CALDETEC.Common.Data
 		public string sSubjectNameEng { get; set; }
 		public int nStatisticStatus { get; set; }
 		public int nAccountSetID { get; set; }
-
-		public AccountantSubjectsDetail()
-		{
-		}
 	}
 }

@@ -12,9 +12,5 @@ namespace CALDETEC.Common.Data
 	{
 		public string sActionName { get; set; }
 		public int nActionTemplateID { get; set; }
-
-		public ActionGroup2TemplateDetail()
-		{
-		}
 	}
 }

@@ -26,9 +26,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtFinishDate { get; set; }
 		public int nGroupID { get; set; }
 		public string sActionDescription { get; set; }
-
-		public ActionGroupsDetail()
-		{
-		}
 	}
 }

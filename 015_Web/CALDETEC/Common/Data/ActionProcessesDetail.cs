@@ -20,9 +20,5 @@ namespace CALDETEC.Common.Data
 		public int nActionTemplateID { get; set; }
 		public int nFinishStatus { get; set; }
 		public int nOpportunityPhaseID { get; set; }
-
-		public ActionProcessesDetail()
-		{
-		}
 	}
 }

@@ -22,9 +22,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtCreateDate { get; set; }
 		public int nDependenceID { get; set; }
 		public int nActionTemplateType { get; set; }
-
-		public ActionTemplatesDetail()
-		{
-		}
 	}
 }

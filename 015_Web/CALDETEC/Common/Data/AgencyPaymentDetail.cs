@@ -16,9 +16,5 @@ namespace CALDETEC.Common.Data
 		public string sConfirmBy { get; set; }
 		public string sReason { get; set; }
 		public string sRemark { get; set; }
-
-		public AgencyPaymentDetail()
-		{
-		}
 	}
 }

@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public int nOrder { get; set; }
 		public string sAnalysisItemIDSerial { get; set; }
 		public string sAnalysisItemValueSerial { get; set; }
-
-		public AnalysisQueryConditionDetail()
-		{
-		}
 	}
 }

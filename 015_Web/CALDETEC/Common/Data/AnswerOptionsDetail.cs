@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public int nOptionID { get; set; }
 		public string sOptionText { get; set; }
 		public int nQuestionID { get; set; }
-
-		public AnswerOptionsDetail()
-		{
-		}
 	}
 }

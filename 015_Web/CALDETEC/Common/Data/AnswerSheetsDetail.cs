@@ -18,9 +18,5 @@ namespace CALDETEC.Common.Data
 		public int nActivityID { get; set; }
 		public int nCustomerAnswerType { get; set; }
 		public int nCustomerID { get; set; }
-
-		public AnswerSheetsDetail()
-		{
-		}
 	}
 }

@@ -18,9 +18,5 @@ namespace CALDETEC.Common.Data
 		public int nUserID { get; set; }
 		public int nHouseID { get; set; }
 		public int nProcessID { get; set; }
-
-		public AreaMarginsDetail()
-		{
-		}
 	}
 }

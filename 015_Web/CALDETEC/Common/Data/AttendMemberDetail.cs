@@ -16,9 +16,5 @@ namespace CALDETEC.Common.Data
 		public int nAMID { get; set; }
 		public int nContact { get; set; }
 		public int nAttend { get; set; }
-
-		public AttendMemberDetail()
-		{
-		}
 	}
 }

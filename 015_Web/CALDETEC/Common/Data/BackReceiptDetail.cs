@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtBackReceiptDate { get; set; }
 		public string sBackPayManner { get; set; }
 		public string sMark { get; set; }
-
-		public BackReceiptDetail()
-		{
-		}
 	}
 }

@@ -16,9 +16,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlPosRate { get; set; }
 		public int nAllotTypeID { get; set; }
 		public int nAllotEntityID { get; set; }
-
-		public BankAccountsDetail()
-		{
-		}
 	}
 }

@@ -13,9 +13,5 @@ namespace CALDETEC.Common.Data
 		public string sBankName { get; set; }
 		public int nBankID { get; set; }
 		public int nCompanyID { get; set; }
-
-		public BanksDetail()
-		{
-		}
 	}
 }

@@ -21,9 +21,5 @@ namespace CALDETEC.Common.Data
 		public string sHouseCodeStr { get; set; }
 		public string sIntervalChar { get; set; }
 		public int nOperateType { get; set; }
-
-		public BuildingPropertyDetail()
-		{
-		}
 	}
 }

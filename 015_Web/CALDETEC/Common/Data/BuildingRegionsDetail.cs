@@ -26,9 +26,5 @@ namespace CALDETEC.Common.Data
 		public string sPlanePicture { get; set; }
 		public string sDescription { get; set; }
 		public int nProjectID { get; set; }
-
-		public BuildingRegionsDetail()
-		{
-		}
 	}
 }

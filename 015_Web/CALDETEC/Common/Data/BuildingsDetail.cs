@@ -40,9 +40,5 @@ namespace CALDETEC.Common.Data
 		public int nProjectID { get; set; }
 		public int nPeriodID { get; set; }
 		public string sPeriodName { get; set; }
-
-		public BuildingsDetail()
-		{
-		}
 	}
 }

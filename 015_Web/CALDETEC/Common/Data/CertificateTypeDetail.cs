@@ -13,9 +13,5 @@ namespace CALDETEC.Common.Data
 		public int nCertificateTypeID { get; set; }
 		public string sCertificateTypeName { get; set; }
 		public int nSaleStatusID { get; set; }
-
-		public CertificateTypeDetail()
-		{
-		}
 	}
 }

@@ -23,9 +23,5 @@ namespace CALDETEC.Common.Data
 		public string sBankName { get; set; }
 		public string sUserName { get; set; }
 		public int nCertificateTypeID { get; set; }
-
-		public CertificatesDetail()
-		{
-		}
 	}
 }

@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtUpdateTime { get; set; }
 		public int nProjectID { get; set; }
 		public int nID { get; set; }
-
-		public ClubEventTypeDetail()
-		{
-		}
 	}
 }

@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public int nUpCompanyID { get; set; }
 		public int nCityID { get; set; }
 		public string sCityName { get; set; }
-
-		public CompaniesDetail()
-		{
-		}
 	}
 }

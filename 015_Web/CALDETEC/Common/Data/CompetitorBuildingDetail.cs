@@ -92,9 +92,5 @@ namespace CALDETEC.Common.Data
 		public string sOtherSaleCondition { get; set; }
 		public int nCompanyID { get; set; }
 		public int nProjectID { get; set; }
-
-		public CompetitorBuildingDetail()
-		{
-		}
 	}
 }

@@ -29,9 +29,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtContractDate { get; set; }
 		public DateTime dtConsignBeginDate { get; set; }
 		public DateTime dtConsignEndDate { get; set; }
-
-		public ConsignContractDetail()
-		{
-		}
 	}
 }

@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public int nAccumulativeTelNumber { get; set; }
 		public int nCurrentVisitNumber { get; set; }
 		public int nAccumulativeVisitNumber { get; set; }
-
-		public ContactStatDetail()
-		{
-		}
 	}
 }

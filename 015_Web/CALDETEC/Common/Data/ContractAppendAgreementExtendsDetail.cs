@@ -15,9 +15,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtSubscribeTime { get; set; }
 		public string sAppendAgreementPath { get; set; }
 		public int nContractID { get; set; }
-
-		public ContractAppendAgreementExtendsDetail()
-		{
-		}
 	}
 }

@@ -24,9 +24,5 @@ namespace CALDETEC.Common.Data
 		public string sMobile { get; set; }
 		public string sContactPhone { get; set; }
 		public string sCustomerType { get; set; }
-
-		public ContractCustomerExtendsDetail()
-		{
-		}
 	}
 }

@@ -11,9 +11,5 @@ namespace CALDETEC.Common.Data
 	public class ContractHouseExtendsDetail
 	{
 		public string sHouseName { get; set; }
-
-		public ContractHouseExtendsDetail()
-		{
-		}
 	}
 }

@@ -20,9 +20,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlLastFee { get; set; }
 		public decimal dlHandlingCharge { get; set; }
 		public decimal dlLeftCashAmount { get; set; }
-
-		public ContractPaymentDetail()
-		{
-		}
 	}
 }

@@ -15,9 +15,5 @@ namespace CALDETEC.Common.Data
 		public string sRemark { get; set; }
 		public int nIsAgreement { get; set; }
 		public int nContractID { get; set; }
-
-		public ContractRelieveExtendsDetail()
-		{
-		}
 	}
 }

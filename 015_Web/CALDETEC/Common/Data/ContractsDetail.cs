@@ -75,9 +75,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlParkingAmount { get; set; }
 		public int dlFitmentAmount { get; set; }
 		public int nHistoryStatus { get; set; }
-
-		public ContractsDetail()
-		{
-		}
 	}
 }

@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtStartDate { get; set; }
 		public DateTime dtEndDate { get; set; }
 		public int nProjectID { get; set; }
-
-		public CurrencySystemsDetail()
-		{
-		}
 	}
 }

@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public int nType { get; set; }
 		public int nProjectID { get; set; }
 		public int nUserID { get; set; }
-
-		public CustomerAnalysisGroupDetail()
-		{
-		}
 	}
 }

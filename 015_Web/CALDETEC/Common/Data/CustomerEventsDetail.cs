@@ -24,9 +24,5 @@ namespace CALDETEC.Common.Data
 		public int nClubPoint { get; set; }
 		public int nClubEventTypeID { get; set; }
 		public int nCustomerEventID { get; set; }
-
-		public CustomerEventsDetail()
-		{
-		}
 	}
 }

@@ -11,9 +11,5 @@ namespace CALDETEC.Common.Data
 	public class CustomerExtendsDetail
 	{
 		public string sMobile { get; set; }
-
-		public CustomerExtendsDetail()
-		{
-		}
 	}
 }

@@ -11,9 +11,5 @@ namespace CALDETEC.Common.Data
 	public class CustomerHistoryDetail
 	{
 		public string sOtherInfo { get; set; }
-
-		public CustomerHistoryDetail()
-		{
-		}
 	}
 }

@@ -21,9 +21,5 @@ namespace CALDETEC.Common.Data
 		public int nUserID { get; set; }
 		public DateTime dtSignDate { get; set; }
 		public int nProjectID { get; set; }
-
-		public CustomerInfoComeFromDetail()
-		{
-		}
 	}
 }

@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public string sSaleStatus { get; set; }
 		public string sHouseCode { get; set; }
 		public string sHouseType { get; set; }
-
-		public CustomerIntentDetail()
-		{
-		}
 	}
 }

@@ -23,9 +23,5 @@ namespace CALDETEC.Common.Data
 		public string sPaymentTempleteID { get; set; }
 		public string sPriceIDs { get; set; }
 		public string sTotalPriceIDs { get; set; }
-
-		public CustomerLikesDetail()
-		{
-		}
 	}
 }

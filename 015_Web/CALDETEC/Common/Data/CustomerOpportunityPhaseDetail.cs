@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtUpdateDate { get; set; }
 		public string sOpportunityPhaseName { get; set; }
 		public string sFeedbackMind { get; set; }
-
-		public CustomerOpportunityPhaseDetail()
-		{
-		}
 	}
 }

@@ -27,9 +27,5 @@ namespace CALDETEC.Common.Data
 		public int nEntityTypeID { get; set; }
 		public int nRelationisOwner { get; set; }
 		public int nRelationHeadshipID { get; set; }
-
-		public CustomerRelationDetail()
-		{
-		}
 	}
 }

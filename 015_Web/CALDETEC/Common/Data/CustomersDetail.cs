@@ -113,9 +113,5 @@ namespace CALDETEC.Common.Data
 		public string sIncorporatorTel { get; set; }
 		public string sDevelopType { get; set; }
 		public string sAgeRange { get; set; }
-
-		public CustomersDetail()
-		{
-		}
 	}
 }

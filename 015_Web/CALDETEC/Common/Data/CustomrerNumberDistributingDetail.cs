@@ -13,9 +13,5 @@ namespace CALDETEC.Common.Data
 		public string sParamValue { get; set; }
 		public int nCustomerNumber { get; set; }
 		public int nParamValueID { get; set; }
-
-		public CustomrerNumberDistributingDetail()
-		{
-		}
 	}
 }

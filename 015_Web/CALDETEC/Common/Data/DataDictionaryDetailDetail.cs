@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public string sFieldName { get; set; }
 		public string sType { get; set; }
 		public int nFieldLength { get; set; }
-
-		public DataDictionaryDetailDetail()
-		{
-		}
 	}
 }

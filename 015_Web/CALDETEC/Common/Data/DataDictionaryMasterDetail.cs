@@ -13,9 +13,5 @@ namespace CALDETEC.Common.Data
 		public string sObjectNameCHN { get; set; }
 		public int nObjectID { get; set; }
 		public string sObjectName { get; set; }
-
-		public DataDictionaryMasterDetail()
-		{
-		}
 	}
 }

@@ -21,9 +21,5 @@ namespace CALDETEC.Common.Data
 		public int nShowHeight { get; set; }
 		public int nShowType { get; set; }
 		public string sFieldName { get; set; }
-
-		public DocValueDetail()
-		{
-		}
 	}
 }

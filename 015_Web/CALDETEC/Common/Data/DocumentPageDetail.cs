@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public int nTopMargin { get; set; }
 		public int nDocumentPageNum { get; set; }
 		public int nID { get; set; }
-
-		public DocumentPageDetail()
-		{
-		}
 	}
 }

@@ -26,9 +26,5 @@ namespace CALDETEC.Common.Data
 		public static DocumentStructureDetail ShowType { get; set; }
 		public int TextBox { get; set; }
 		public int TextField { get; set; }
-
-		public DocumentStructureDetail()
-		{
-		}
 	}
 }

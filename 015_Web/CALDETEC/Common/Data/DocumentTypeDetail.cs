@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public int nProjectID { get; set; }
 		public string sDocumentName { get; set; }
 		public int nPrintType { get; set; }
-
-		public DocumentTypeDetail()
-		{
-		}
 	}
 }

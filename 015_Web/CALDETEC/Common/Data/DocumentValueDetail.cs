@@ -16,9 +16,5 @@ namespace CALDETEC.Common.Data
 		public int nProjectID { get; set; }
 		public string sFieldName { get; set; }
 		public string sFieldValue { get; set; }
-
-		public DocumentValueDetail()
-		{
-		}
 	}
 }

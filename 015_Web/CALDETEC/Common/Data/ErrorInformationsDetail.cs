@@ -11,9 +11,5 @@ namespace CALDETEC.Common.Data
 	public class ErrorInformationsDetail
 	{
 		public string sErrorDescription { get; set; }
-
-		public ErrorInformationsDetail()
-		{
-		}
 	}
 }

@@ -16,9 +16,5 @@ namespace CALDETEC.Common.Data
 		public int nUserID { get; set; }
 		public string sDescription { get; set; }
 		public int nSystemOperateID { get; set; }
-
-		public EventLogsDetail()
-		{
-		}
 	}
 }

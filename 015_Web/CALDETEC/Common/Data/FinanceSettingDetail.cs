@@ -44,9 +44,5 @@ namespace CALDETEC.Common.Data
 		public string sDebitSubjectCode2 { get; set; }
 		public string sDebitSubjectName1 { get; set; }
 		public string sDebitSubjectName2 { get; set; }
-
-		public FinanceSettingDetail()
-		{
-		}
 	}
 }

@@ -20,9 +20,5 @@ namespace CALDETEC.Common.Data
 		public string sCurrencySystem { get; set; }
 		public int nActivityStatus { get; set; }
 		public int nFitmentContractID { get; set; }
-
-		public FitmentContractsDetail()
-		{
-		}
 	}
 }

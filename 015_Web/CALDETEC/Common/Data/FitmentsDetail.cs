@@ -23,9 +23,5 @@ namespace CALDETEC.Common.Data
 		public string sDescription { get; set; }
 		public string sRemark { get; set; }
 		public int nID { get; set; }
-
-		public FitmentsDetail()
-		{
-		}
 	}
 }

@@ -12,9 +12,5 @@ namespace CALDETEC.Common.Data
 	{
 		public string sFixPriceFactorGroupName { get; set; }
 		public int nFixPriceFactorGroupID { get; set; }
-
-		public FixPriceFactorGroupDetail()
-		{
-		}
 	}
 }

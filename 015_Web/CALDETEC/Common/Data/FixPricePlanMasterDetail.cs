@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtUpdateDate { get; set; }
 		public int nAllotEntityType { get; set; }
 		public int nProjectID { get; set; }
-
-		public FixPricePlanMasterDetail()
-		{
-		}
 	}
 }

@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlIncrement { get; set; }
 		public decimal dlTotalPrice { get; set; }
 		public decimal dlBuildArea { get; set; }
-
-		public FixPriceTrialDetail()
-		{
-		}
 	}
 }

@@ -15,9 +15,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlDiffPriceValue { get; set; }
 		public int nFixPriceID { get; set; }
 		public int nSetMode { get; set; }
-
-		public FloorFactorDetail()
-		{
-		}
 	}
 }

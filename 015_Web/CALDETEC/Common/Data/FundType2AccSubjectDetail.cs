@@ -15,9 +15,5 @@ namespace CALDETEC.Common.Data
 		public int nSubjectID { get; set; }
 		public int nUserID { get; set; }
 		public int nisBalance { get; set; }
-
-		public FundType2AccSubjectDetail()
-		{
-		}
 	}
 }

@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public int nFundTypeID { get; set; }
 		public int nSystemOperateID { get; set; }
 		public int nID { get; set; }
-
-		public FundType2SystemOperateDetail()
-		{
-		}
 	}
 }

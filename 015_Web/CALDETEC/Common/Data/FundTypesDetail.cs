@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public string sFundTypeName { get; set; }
 		public int nFundTypeStatus { get; set; }
 		public decimal dlLateFeeRate { get; set; }
-
-		public FundTypesDetail()
-		{
-		}
 	}
 }

@@ -32,9 +32,5 @@ namespace CALDETEC.Common.Data
 		public int nProjectID { get; set; }
 		public string sUserName { get; set; }
 		public DateTime dtFinishDate { get; set; }
-
-		public GuarantyDetail()
-		{
-		}
 	}
 }

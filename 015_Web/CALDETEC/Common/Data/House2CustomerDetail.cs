@@ -18,9 +18,5 @@ namespace CALDETEC.Common.Data
 		public int nContractID { get; set; }
 		public int nHouseID { get; set; }
 		public int nProjectID { get; set; }
-
-		public House2CustomerDetail()
-		{
-		}
 	}
 }

@@ -41,9 +41,5 @@ namespace CALDETEC.Common.Data
 		public string sSaleControl { get; set; }
 		public int nProjectID { get; set; }
 		public decimal dlMoneyBackConfirm { get; set; }
-
-		public HouseBacksDetail()
-		{
-		}
 	}
 }

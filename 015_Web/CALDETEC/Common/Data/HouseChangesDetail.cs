@@ -45,9 +45,5 @@ namespace CALDETEC.Common.Data
 		public string sCurrencySystemCode { get; set; }
 		public DateTime dtHandlingChargeDate { get; set; }
 		public int nOldHouseID { get; set; }
-
-		public HouseChangesDetail()
-		{
-		}
 	}
 }

@@ -27,9 +27,5 @@ namespace CALDETEC.Common.Data
 		public int nCustomerID { get; set; }
 		public int nProcessID { get; set; }
 		public int nFinishSatus { get; set; }
-
-		public HouseEventsDetail()
-		{
-		}
 	}
 }

@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public string sElementValue { get; set; }
 		public string sElementValueName { get; set; }
 		public string sFactorName { get; set; }
-
-		public HouseFactorDetail()
-		{
-		}
 	}
 }

@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public int nHousePaperID { get; set; }
 		public string sCustomerSortName { get; set; }
 		public string sHousePaperDataName { get; set; }
-
-		public HousePapersDataExtendsDetail()
-		{
-		}
 	}
 }

@@ -36,9 +36,5 @@ namespace CALDETEC.Common.Data
 		public int nHouse2CustomerID { get; set; }
 		public int nHouseID { get; set; }
 		public int nProjectID { get; set; }
-
-		public HousePapersDetail()
-		{
-		}
 	}
 }

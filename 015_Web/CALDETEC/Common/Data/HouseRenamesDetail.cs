@@ -22,9 +22,5 @@ namespace CALDETEC.Common.Data
 		public int nOldCustomerID { get; set; }
 		public int nProjectID { get; set; }
 		public int nHouseEventID { get; set; }
-
-		public HouseRenamesDetail()
-		{
-		}
 	}
 }

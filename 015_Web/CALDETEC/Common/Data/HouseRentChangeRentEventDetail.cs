@@ -23,9 +23,5 @@ namespace CALDETEC.Common.Data
 		public string sCurrencyType { get; set; }
 		public decimal dlOldRentPrice { get; set; }
 		public decimal dlOldTotalPrice { get; set; }
-
-		public HouseRentChangeRentEventDetail()
-		{
-		}
 	}
 }

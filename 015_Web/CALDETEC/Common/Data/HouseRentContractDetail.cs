@@ -37,9 +37,5 @@ namespace CALDETEC.Common.Data
 		public string sRentHouseID { get; set; }
 		public string sHouseName { get; set; }
 		public string sCurrencySystemCode { get; set; }
-
-		public HouseRentContractDetail()
-		{
-		}
 	}
 }

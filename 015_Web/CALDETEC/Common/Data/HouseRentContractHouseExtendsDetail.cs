@@ -11,9 +11,5 @@ namespace CALDETEC.Common.Data
 	public class HouseRentContractHouseExtendsDetail
 	{
 		public int nHouseID { get; set; }
-
-		public HouseRentContractHouseExtendsDetail()
-		{
-		}
 	}
 }

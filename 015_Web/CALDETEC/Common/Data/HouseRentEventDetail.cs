@@ -22,9 +22,5 @@ namespace CALDETEC.Common.Data
 		public string sEventRatifier { get; set; }
 		public string sRatifyContain { get; set; }
 		public string sEventDec { get; set; }
-
-		public HouseRentEventDetail()
-		{
-		}
 	}
 }

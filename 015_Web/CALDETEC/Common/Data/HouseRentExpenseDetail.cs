@@ -25,9 +25,5 @@ namespace CALDETEC.Common.Data
 		public int nUserID { get; set; }
 		public string sPaymentModeName { get; set; }
 		public string sPaymentModeType { get; set; }
-
-		public HouseRentExpenseDetail()
-		{
-		}
 	}
 }

@@ -18,9 +18,5 @@ namespace CALDETEC.Common.Data
 		public int nMainModeID { get; set; }
 		public int nSubModeID { get; set; }
 		public int nRentLogID { get; set; }
-
-		public HouseRentLogDetail()
-		{
-		}
 	}
 }

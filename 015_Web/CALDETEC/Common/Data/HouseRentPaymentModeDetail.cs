@@ -12,9 +12,5 @@ namespace CALDETEC.Common.Data
 	{
 		public string sPaymentModeName { get; set; }
 		public string sPaymentModeType { get; set; }
-
-		public HouseRentPaymentModeDetail()
-		{
-		}
 	}
 }

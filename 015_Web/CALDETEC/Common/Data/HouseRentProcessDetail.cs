@@ -28,9 +28,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlLateFeePayed { get; set; }
 		public decimal dlLateFeePayLeft { get; set; }
 		public decimal dlLateDeratePay { get; set; }
-
-		public HouseRentProcessDetail()
-		{
-		}
 	}
 }

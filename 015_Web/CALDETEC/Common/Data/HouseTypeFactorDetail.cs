@@ -13,9 +13,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlDiffPriceValue { get; set; }
 		public int nFixPriceID { get; set; }
 		public int nSetMode { get; set; }
-
-		public HouseTypeFactorDetail()
-		{
-		}
 	}
 }

@@ -12,9 +12,5 @@ namespace CALDETEC.Common.Data
 	{
 		public string sHouseTypeName { get; set; }
 		public string sHouseTypeCode { get; set; }
-
-		public HouseTypesDetail()
-		{
-		}
 	}
 }

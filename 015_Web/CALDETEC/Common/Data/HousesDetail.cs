@@ -74,9 +74,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlConstructionAreaUnitPrice { get; set; }
 		public string sHouseStyle { get; set; }
 		public int nRegionID { get; set; }
-
-		public HousesDetail()
-		{
-		}
 	}
 }

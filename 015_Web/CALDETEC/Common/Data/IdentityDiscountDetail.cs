@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public int nRelationEntityType { get; set; }
 		public int nRelationEntityID { get; set; }
 		public string sCreator { get; set; }
-
-		public IdentityDiscountDetail()
-		{
-		}
 	}
 }

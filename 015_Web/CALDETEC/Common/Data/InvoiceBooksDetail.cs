@@ -27,9 +27,5 @@ namespace CALDETEC.Common.Data
 		public int nUseProjectID { get; set; }
 		public int nisCheck { get; set; }
 		public int nVerifyCancel { get; set; }
-
-		public InvoiceBooksDetail()
-		{
-		}
 	}
 }

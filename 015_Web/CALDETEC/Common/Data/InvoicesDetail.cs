@@ -27,9 +27,5 @@ namespace CALDETEC.Common.Data
 		public int nContractID { get; set; }
 		public int nNewInvoiceID { get; set; }
 		public int nInvoiceBookID { get; set; }
-
-		public InvoicesDetail()
-		{
-		}
 	}
 }

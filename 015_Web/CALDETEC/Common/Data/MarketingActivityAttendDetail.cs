@@ -12,9 +12,5 @@ namespace CALDETEC.Common.Data
 	{
 		public int nCustomerID { get; set; }
 		public string sCustomerName { get; set; }
-
-		public MarketingActivityAttendDetail()
-		{
-		}
 	}
 }

@@ -24,9 +24,5 @@ namespace CALDETEC.Common.Data
 		public int nMarkingActivityTypeID { get; set; }
 		public int nEntityID { get; set; }
 		public int nAllotTypeID { get; set; }
-
-		public MarketingActivityDetail()
-		{
-		}
 	}
 }

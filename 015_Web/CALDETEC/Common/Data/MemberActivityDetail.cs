@@ -24,9 +24,5 @@ namespace CALDETEC.Common.Data
 		public string sRemark { get; set; }
 		public int nActivityStatus { get; set; }
 		public int nClubEventTypeID { get; set; }
-
-		public MemberActivityDetail()
-		{
-		}
 	}
 }

@@ -22,9 +22,5 @@ namespace CALDETEC.Common.Data
 		public int nParentMenuID { get; set; }
 		public int nRootID { get; set; }
 		public int nMenuStatus { get; set; }
-
-		public MenuDictionaryDetail()
-		{
-		}
 	}
 }

@@ -16,9 +16,5 @@ namespace CALDETEC.Common.Data
 		public int nMenuID { get; set; }
 		public string sMenuName { get; set; }
 		public string sImageURL { get; set; }
-
-		public MenuStruDetail()
-		{
-		}
 	}
 }

@@ -20,9 +20,5 @@ namespace CALDETEC.Common.Data
 		public string sSelectedForeColor { get; set; }
 		public string sModuleName { get; set; }
 		public int nModuleID { get; set; }
-
-		public ModulesDetail()
-		{
-		}
 	}
 }

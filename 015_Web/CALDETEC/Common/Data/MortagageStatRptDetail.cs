@@ -18,9 +18,5 @@ namespace CALDETEC.Common.Data
 		public int nOverMaxDays { get; set; }
 		public int nAverageOverDays { get; set; }
 		public int nTID { get; set; }
-
-		public MortagageStatRptDetail()
-		{
-		}
 	}
 }

@@ -22,9 +22,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtFinishTime { get; set; }
 		public string sCustomerName { get; set; }
 		public string sMortgageCode { get; set; }
-
-		public MortgageOverDetail()
-		{
-		}
 	}
 }

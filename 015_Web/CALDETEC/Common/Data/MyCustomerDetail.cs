@@ -13,9 +13,5 @@ namespace CALDETEC.Common.Data
 		public int nTelephoneNumber { get; set; }
 		public int nVisitNumber { get; set; }
 		public int nNewCustomer { get; set; }
-
-		public MyCustomerDetail()
-		{
-		}
 	}
 }

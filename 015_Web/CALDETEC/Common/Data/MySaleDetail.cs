@@ -13,9 +13,5 @@ namespace CALDETEC.Common.Data
 		public int nSubscribeNumber { get; set; }
 		public int nSignContractNumber { get; set; }
 		public decimal dlSaleTotalAmount { get; set; }
-
-		public MySaleDetail()
-		{
-		}
 	}
 }

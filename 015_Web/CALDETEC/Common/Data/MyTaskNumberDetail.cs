@@ -16,9 +16,5 @@ namespace CALDETEC.Common.Data
 		public int nPressPayment { get; set; }
 		public int nOpportunityTask { get; set; }
 		public int nMarketingActivity { get; set; }
-
-		public MyTaskNumberDetail()
-		{
-		}
 	}
 }

@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public string sNavigationName { get; set; }
 		public int nParentNavigationID { get; set; }
 		public string sNavigationPage { get; set; }
-
-		public NavigationDetail()
-		{
-		}
 	}
 }

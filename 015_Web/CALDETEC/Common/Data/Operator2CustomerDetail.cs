@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public int nHoldStatusID { get; set; }
 		public string sOperatorName { get; set; }
 		public string sHoldStatusName { get; set; }
-
-		public Operator2CustomerDetail()
-		{
-		}
 	}
 }

@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public string sOperatorCode { get; set; }
 		public int nModuleID { get; set; }
 		public int nSystemOperateID { get; set; }
-
-		public OperatorDetail()
-		{
-		}
 	}
 }

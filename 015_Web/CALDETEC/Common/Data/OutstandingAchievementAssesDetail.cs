@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlPlanBackAmount { get; set; }
 		public decimal dlFactBackAmount { get; set; }
 		public string sOperatorName { get; set; }
-
-		public OutstandingAchievementAssesDetail()
-		{
-		}
 	}
 }

@@ -12,9 +12,5 @@ namespace CALDETEC.Common.Data
 	{
 		public string sSystemOperateCode { get; set; }
 		public int nHaveRight { get; set; }
-
-		public PageRightDetail()
-		{
-		}
 	}
 }

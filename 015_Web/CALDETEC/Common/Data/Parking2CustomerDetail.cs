@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public int nParkingContractID { get; set; }
 		public int nParkingID { get; set; }
 		public int nProjectID { get; set; }
-
-		public Parking2CustomerDetail()
-		{
-		}
 	}
 }

@@ -33,9 +33,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlMoneyBackConfirm { get; set; }
 		public decimal dlMoneyPayed { get; set; }
 		public int nProjectID { get; set; }
-
-		public ParkingBacksDetail()
-		{
-		}
 	}
 }

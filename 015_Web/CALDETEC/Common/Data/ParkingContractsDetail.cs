@@ -46,9 +46,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlParkingTotalPrice { get; set; }
 		public int nHouseID { get; set; }
 		public string sRemark { get; set; }
-
-		public ParkingContractsDetail()
-		{
-		}
 	}
 }

@@ -35,9 +35,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlNewPrices { get; set; }
 		public string sMoneyBackExecutor { get; set; }
 		public string sCurrencySystemCode { get; set; }
-
-		public ParkingDiscountsDetail()
-		{
-		}
 	}
 }

@@ -25,9 +25,5 @@ namespace CALDETEC.Common.Data
 		public int nProjectID { get; set; }
 		public int nCustomerID { get; set; }
 		public int nParkingEventID { get; set; }
-
-		public ParkingEventsDetail()
-		{
-		}
 	}
 }

@@ -22,9 +22,5 @@ namespace CALDETEC.Common.Data
 		public int nNewCustomerID { get; set; }
 		public int nOldCustomerID { get; set; }
 		public int nProjectID { get; set; }
-
-		public ParkingRenamesDetail()
-		{
-		}
 	}
 }

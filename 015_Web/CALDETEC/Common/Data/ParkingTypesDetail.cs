@@ -11,9 +11,5 @@ namespace CALDETEC.Common.Data
 	public class ParkingTypesDetail
 	{
 		public string sParkingTypeName { get; set; }
-
-		public ParkingTypesDetail()
-		{
-		}
 	}
 }

@@ -31,9 +31,5 @@ namespace CALDETEC.Common.Data
 		public string sDescription { get; set; }
 		public int nProjectID { get; set; }
 		public int nKindID { get; set; }
-
-		public ParkingsDetail()
-		{
-		}
 	}
 }

@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public string sVoucherWord { get; set; }
 		public string sCurrencySystemCode { get; set; }
 		public int nUserID { get; set; }
-
-		public PayedManner2AccSubjectDetail()
-		{
-		}
 	}
 }

@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public string sPayedMannerName { get; set; }
 		public int nPayedMannerTypeID { get; set; }
 		public int nPayedMannerStatus { get; set; }
-
-		public PayedMannersDetail()
-		{
-		}
 	}
 }

@@ -31,9 +31,5 @@ namespace CALDETEC.Common.Data
 		public int nMoneyPrecision { get; set; }
 		public int nMoneyInElse { get; set; }
 		public int nItemOrder { get; set; }
-
-		public PaymentListTemplateDetail()
-		{
-		}
 	}
 }

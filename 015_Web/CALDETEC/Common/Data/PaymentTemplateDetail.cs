@@ -33,9 +33,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlInnerTakeMonthInterestRate { get; set; }
 		public string sCountMethod { get; set; }
 		public int nMoneyPrecision { get; set; }
-
-		public PaymentTemplateDetail()
-		{
-		}
 	}
 }

@@ -81,9 +81,5 @@ namespace CALDETEC.Common.Data
 		public int nUserID { get; set; }
 		public string sUserName { get; set; }
 		public string sVoucherWord { get; set; }
-
-		public PaymentsDetail()
-		{
-		}
 	}
 }

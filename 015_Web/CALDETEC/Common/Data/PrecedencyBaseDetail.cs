@@ -21,9 +21,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtSignDateEnd { get; set; }
 		public DateTime dtSincerityDateStart { get; set; }
 		public DateTime dtSincerityDateEnd { get; set; }
-
-		public PrecedencyBaseDetail()
-		{
-		}
 	}
 }

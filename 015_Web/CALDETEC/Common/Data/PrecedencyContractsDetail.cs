@@ -35,9 +35,5 @@ namespace CALDETEC.Common.Data
 		public int nUserID { get; set; }
 		public string sContactPhone { get; set; }
 		public int nPrecedencyContractID { get; set; }
-
-		public PrecedencyContractsDetail()
-		{
-		}
 	}
 }

@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public int nProjectID { get; set; }
 		public int nUserID { get; set; }
 		public DateTime dtSignDate { get; set; }
-
-		public PrecedencyCustomerLikeExDetail()
-		{
-		}
 	}
 }

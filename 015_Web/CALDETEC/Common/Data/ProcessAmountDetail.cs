@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlPayMoney { get; set; }
 		public int nPaymentTemplateID { get; set; }
 		public string sCurrencySystem { get; set; }
-
-		public ProcessAmountDetail()
-		{
-		}
 	}
 }

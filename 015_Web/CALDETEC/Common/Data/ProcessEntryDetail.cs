@@ -35,9 +35,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlLateFeePayLeft { get; set; }
 		public decimal dlLateFeeToPay { get; set; }
 		public decimal dlLateFeePayed { get; set; }
-
-		public ProcessEntryDetail()
-		{
-		}
 	}
 }

@@ -18,9 +18,5 @@ namespace CALDETEC.Common.Data
 		public int nProjectPeriodID { get; set; }
 		public int nProductType { get; set; }
 		public int nProductID { get; set; }
-
-		public ProductBaseDetail()
-		{
-		}
 	}
 }

@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public string sLockReason { get; set; }
 		public string sUserName { get; set; }
 		public DateTime dtLockDatetime { get; set; }
-
-		public ProductLockDetail()
-		{
-		}
 	}
 }

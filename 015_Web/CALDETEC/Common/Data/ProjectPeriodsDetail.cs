@@ -16,9 +16,5 @@ namespace CALDETEC.Common.Data
 		public string sRemark { get; set; }
 		public int nProjectID { get; set; }
 		public string sProjectName { get; set; }
-
-		public ProjectPeriodsDetail()
-		{
-		}
 	}
 }

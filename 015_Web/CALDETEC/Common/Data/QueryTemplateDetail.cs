@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public int nUserID { get; set; }
 		public int nTemplateID { get; set; }
 		public string sTemplateName { get; set; }
-
-		public QueryTemplateDetail()
-		{
-		}
 	}
 }

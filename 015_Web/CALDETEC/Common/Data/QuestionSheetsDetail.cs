@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public int nDefaultUsing { get; set; }
 		public int nQuestionSheetType { get; set; }
 		public int nProjectID { get; set; }
-
-		public QuestionSheetsDetail()
-		{
-		}
 	}
 }

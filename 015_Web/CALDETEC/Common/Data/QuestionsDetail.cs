@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public int nBusinessType { get; set; }
 		public int nQuestionType { get; set; }
 		public int nQuestionTypeID { get; set; }
-
-		public QuestionsDetail()
-		{
-		}
 	}
 }

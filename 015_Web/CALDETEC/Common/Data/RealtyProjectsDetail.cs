@@ -58,9 +58,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtMerchandiseSellPreNoGetDate { get; set; }
 		public int nCarTotal { get; set; }
 		public string sLandUsingSaleContNo { get; set; }
-
-		public RealtyProjectsDetail()
-		{
-		}
 	}
 }

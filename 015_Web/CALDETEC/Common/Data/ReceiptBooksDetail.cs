@@ -27,9 +27,5 @@ namespace CALDETEC.Common.Data
 		public int nUseProjectID { get; set; }
 		public int nCompanyID { get; set; }
 		public DateTime dtVerifyCancelDate { get; set; }
-
-		public ReceiptBooksDetail()
-		{
-		}
 	}
 }

@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public int nRecordStatus { get; set; }
 		public int nInvoiceID { get; set; }
 		public int nReceiptID { get; set; }
-
-		public ReceiptToInvoiceRecordsDetail()
-		{
-		}
 	}
 }

@@ -48,9 +48,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlOutExchangeRate { get; set; }
 		public int nProductID { get; set; }
 		public string sTransferBankName { get; set; }
-
-		public ReceiptsDetail()
-		{
-		}
 	}
 }

@@ -20,9 +20,5 @@ namespace CALDETEC.Common.Data
 		public DateTime dtBegingDate { get; set; }
 		public DateTime dtEndDate { get; set; }
 		public int nHouseUseID { get; set; }
-
-		public ReportConditionDetail()
-		{
-		}
 	}
 }

@@ -18,9 +18,5 @@ namespace CALDETEC.Common.Data
 		public string sRemark { get; set; }
 		public int nContractID { get; set; }
 		public int nResidentID { get; set; }
-
-		public ResidencePaperDetail()
-		{
-		}
 	}
 }

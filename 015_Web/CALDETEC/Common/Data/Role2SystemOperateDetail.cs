@@ -11,9 +11,5 @@ namespace CALDETEC.Common.Data
 	public class Role2SystemOperateDetail
 	{
 		public int nSystemOperateID { get; set; }
-
-		public Role2SystemOperateDetail()
-		{
-		}
 	}
 }

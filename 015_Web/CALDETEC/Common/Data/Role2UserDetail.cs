@@ -12,9 +12,5 @@ namespace CALDETEC.Common.Data
 	{
 		public int nRoleID { get; set; }
 		public int nUserID { get; set; }
-
-		public Role2UserDetail()
-		{
-		}
 	}
 }

@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public int nSystemRole { get; set; }
 		public int nProjectID { get; set; }
 		public int nRoleID { get; set; }
-
-		public RolesDetail()
-		{
-		}
 	}
 }

@@ -35,9 +35,5 @@ namespace CALDETEC.Common.Data
 		public string sValue { get; set; }
 		public string sValueType { get; set; }
 		public int nTemplateDetailID { get; set; }
-
-		public RptTemplateDetailDetail()
-		{
-		}
 	}
 }

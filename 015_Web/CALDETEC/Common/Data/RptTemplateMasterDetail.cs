@@ -28,9 +28,5 @@ namespace CALDETEC.Common.Data
 		public string sModuleName { get; set; }
 		public string sTemplateCode { get; set; }
 		public string sChineseCondition { get; set; }
-
-		public RptTemplateMasterDetail()
-		{
-		}
 	}
 }

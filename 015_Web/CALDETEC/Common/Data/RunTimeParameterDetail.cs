@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public string sParameterName { get; set; }
 		public string sParameterValue1 { get; set; }
 		public string sValueType { get; set; }
-
-		public RunTimeParameterDetail()
-		{
-		}
 	}
 }

@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public int nUserID { get; set; }
 		public string sUserName { get; set; }
 		public int nID { get; set; }
-
-		public SaleDiscount2EntityDetail()
-		{
-		}
 	}
 }

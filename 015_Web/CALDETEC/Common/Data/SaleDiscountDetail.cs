@@ -23,9 +23,5 @@ namespace CALDETEC.Common.Data
 		public string sRemark { get; set; }
 		public string sCreator { get; set; }
 		public int nDiscountID { get; set; }
-
-		public SaleDiscountDetail()
-		{
-		}
 	}
 }

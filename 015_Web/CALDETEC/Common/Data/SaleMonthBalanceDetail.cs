@@ -13,9 +13,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlAverageAmount { get; set; }
 		public decimal dlSaleAmount { get; set; }
 		public int nYearMonth { get; set; }
-
-		public SaleMonthBalanceDetail()
-		{
-		}
 	}
 }

@@ -27,9 +27,5 @@ namespace CALDETEC.Common.Data
 		public int nContractID { get; set; }
 		public int nProcessID { get; set; }
 		public int nCompleteStatus { get; set; }
-
-		public SaleProcessTemplateDetail()
-		{
-		}
 	}
 }

@@ -12,9 +12,5 @@ namespace CALDETEC.Common.Data
 	{
 		public string sSaleStatusName { get; set; }
 		public string sBackGroundColor { get; set; }
-
-		public SaleStatusDetail()
-		{
-		}
 	}
 }

@@ -18,9 +18,5 @@ namespace CALDETEC.Common.Data
 		public decimal dlInTempOrderStorageArea { get; set; }
 		public decimal dlInOrderStorageArea { get; set; }
 		public int nSignCustomerNumber { get; set; }
-
-		public StorageStatDetail()
-		{
-		}
 	}
 }

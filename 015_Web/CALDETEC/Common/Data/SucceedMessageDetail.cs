@@ -10,9 +10,5 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class SucceedMessageDetail
 	{
-
-		public SucceedMessageDetail()
-		{
-		}
 	}
 }

@@ -12,9 +12,5 @@ namespace CALDETEC.Common.Data
 	{
 		public int nSystemOperateID { get; set; }
 		public string sOperatePageCode { get; set; }
-
-		public SystemOperateDetail()
-		{
-		}
 	}
 }

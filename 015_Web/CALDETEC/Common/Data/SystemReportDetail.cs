@@ -13,9 +13,5 @@ namespace CALDETEC.Common.Data
 		public string sReportName { get; set; }
 		public int nID { get; set; }
 		public string sPageURL { get; set; }
-
-		public SystemReportDetail()
-		{
-		}
 	}
 }

@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public int nBankID { get; set; }
 		public int nProjectID { get; set; }
 		public string sCurrencySystemCode { get; set; }
-
-		public TakeRatioDegreeDetail()
-		{
-		}
 	}
 }

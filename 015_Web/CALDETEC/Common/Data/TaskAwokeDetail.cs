@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public int nSystemOperateID { get; set; }
 		public int nTypeID { get; set; }
 		public int nTaskType { get; set; }
-
-		public TaskAwokeDetail()
-		{
-		}
 	}
 }

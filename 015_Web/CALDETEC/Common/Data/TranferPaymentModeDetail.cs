@@ -16,9 +16,5 @@ namespace CALDETEC.Common.Data
 		public int nSourceMode { get; set; }
 		public int nTargetMode { get; set; }
 		public int nTransferMode { get; set; }
-
-		public TranferPaymentModeDetail()
-		{
-		}
 	}
 }

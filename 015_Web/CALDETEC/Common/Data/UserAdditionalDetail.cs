@@ -14,9 +14,5 @@ namespace CALDETEC.Common.Data
 		public string sName { get; set; }
 		public int nCustomerNumber { get; set; }
 		public decimal dlSuccessRatio { get; set; }
-
-		public UserAdditionalDetail()
-		{
-		}
 	}
 }

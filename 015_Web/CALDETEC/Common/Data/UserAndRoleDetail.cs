@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public int nSystemRole { get; set; }
 		public string sUserCode { get; set; }
 		public string sUserName { get; set; }
-
-		public UserAndRoleDetail()
-		{
-		}
 	}
 }

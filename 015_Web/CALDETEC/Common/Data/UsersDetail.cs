@@ -19,9 +19,5 @@ namespace CALDETEC.Common.Data
 		public string sPosition { get; set; }
 		public string sDuty { get; set; }
 		public string sCreateDate { get; set; }
-
-		public UsersDetail()
-		{
-		}
 	}
 }

@@ -10,9 +10,5 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class VerifyCodeDetail
 	{
-
-		public VerifyCodeDetail()
-		{
-		}
 	}
 }

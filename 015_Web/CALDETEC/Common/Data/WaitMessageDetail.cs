@@ -17,9 +17,5 @@ namespace CALDETEC.Common.Data
 		public string sNoteContent { get; set; }
 		public int nUserID { get; set; }
 		public DateTime dtSendTime { get; set; }
-
-		public WaitMessageDetail()
-		{
-		}
 	}
 }
