@@ -35,14 +35,6 @@ namespace CALDETEC
 			public const int DEBUGERROR = 1;
 		}
 	}
-	/// <summary>The codes of EnumProductType that the pages compare and store.</summary>
-	public static class EnumProductType
-	{
-		public const int House = 0;
-		public const int Parking = 1;
-		public const int Fitment = 2;
-		public const int Precedency = 3;
-	}
 	/// <summary>The codes of CALDETECDebugType that the pages compare and store.</summary>
 	public static class CALDETECDebugType
 	{
@@ -81,11 +73,6 @@ namespace CALDETEC
 				}
 			}
 		}
-	}
-	/// <summary>The codes of SaleStatus that the pages compare and store.</summary>
-	public static class SaleStatus
-	{
-		public const int Available = 0;
 	}
 	/// <summary>The codes of EnumLevel that the pages compare and store.</summary>
 	public static class EnumLevel
@@ -128,10 +115,6 @@ namespace CALDETEC
 		public const int TRACE0 = 0;
 		public const int TRACE1 = 1;
 	}
-	/// <summary>The codes of ProductTypeEnum that the pages compare and store.</summary>
-	public static class ProductTypeEnum
-	{
-	}
 	/// <summary>The codes of LogGrade that the pages compare and store.</summary>
 	public static class LogGrade
 	{
@@ -143,18 +126,10 @@ namespace CALDETEC
 	{
 		public const int Proj_PlanHouse = 0;
 	}
-	/// <summary>The codes of ActivityStatus that the pages compare and store.</summary>
-	public static class ActivityStatus
-	{
-	}
 	/// <summary>The codes of ProductType that the pages compare and store.</summary>
 	public static class ProductType
 	{
 		public const int PrecedencyProduct = 0;
-	}
-	/// <summary>The codes of EventType that the pages compare and store.</summary>
-	public static class EventType
-	{
 	}
 	/// <summary>The codes of EnumReceiptStatus that the pages compare and store.</summary>
 	public static class EnumReceiptStatus
@@ -181,5 +156,22 @@ namespace CALDETEC
 		public const int INFO = 0;
 		public const int WARN = 1;
 		public const int ERROR = 2;
+	}
+	/// <summary>The codes of emReceiptStatus that the pages compare and store.</summary>
+	public static class emReceiptStatus
+	{
+		public const int rValid = 0;
+		public const int rRechargeInvoicesed = 1;
+	}
+	/// <summary>The codes of emInvoiceStatus that the pages compare and store.</summary>
+	public static class emInvoiceStatus
+	{
+		public const int rInvalid = 0;
+		public const int rValid = 1;
+	}
+	/// <summary>The codes of emReceiptToInvoiceRecordsStatus that the pages compare and store.</summary>
+	public static class emReceiptToInvoiceRecordsStatus
+	{
+		public const int rStatus = 0;
 	}
 }

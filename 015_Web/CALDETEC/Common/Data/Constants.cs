@@ -8,4 +8,36 @@ namespace CALDETEC.Common.Data
 		public const int UnLocked = 0;
 		public const int Locked = 1;
 	}
+	/// <summary>The codes of EnumProductType that the pages compare and store.</summary>
+	public static class EnumProductType
+	{
+		public const int House = 0;
+		public const int Parking = 1;
+		public const int Fitment = 2;
+		public const int Precedency = 3;
+		public const int Garage = 4;
+	}
+	/// <summary>The codes of SaleStatus that the pages compare and store.</summary>
+	public static class SaleStatus
+	{
+		public const int Available = 0;
+		public const int Hold = 1;
+		public const int Locked = 2;
+		public const int Sign = 3;
+	}
+	/// <summary>The codes of EventType that the pages compare and store.</summary>
+	public static class EventType
+	{
+		public const int ParkingReturn = 0;
+	}
+	/// <summary>The codes of ProductTypeEnum that the pages compare and store.</summary>
+	public static class ProductTypeEnum
+	{
+		public const int Parking = 0;
+	}
+	/// <summary>The codes of ActivityStatus that the pages compare and store.</summary>
+	public static class ActivityStatus
+	{
+		public const int Effective = 0;
+	}
 }

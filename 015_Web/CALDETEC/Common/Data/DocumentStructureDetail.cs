@@ -16,8 +16,8 @@ namespace CALDETEC.Common.Data
 		public string sObjectName { get; set; }
 		public string sFieldName { get; set; }
 		public int nid { get; set; }
-		public System.Web.UI.WebControls.Unit nShowWidth { get; set; }
-		public System.Web.UI.WebControls.Unit nShowHeight { get; set; }
+		public int nShowWidth { get; set; }
+		public int nShowHeight { get; set; }
 		public int nLeftSite { get; set; }
 		public int nTopSite { get; set; }
 		public int nDocumentType { get; set; }

@@ -4,6 +4,7 @@ namespace CALDETEC.Web
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
+	using DataAccess;
 	using Common.Data;
 
 	public abstract class UCAdjuestProcess : System.Web.UI.UserControl

@@ -1,6 +1,7 @@
 namespace CALDETEC.Web.PrintTemplate
 {
 	using System;
+	using DataAccess;
 	using Word;
     using System.Data;
     using System.Web.UI.WebControls;

@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using CALDETEC.DataAccess;
 using CALDETEC.BusinessRules;
 using CALDETEC.Common.Data;
+using CALDETEC.Common;
 
 
 	namespace CALDETEC.Web.Sales.SalesSpecial

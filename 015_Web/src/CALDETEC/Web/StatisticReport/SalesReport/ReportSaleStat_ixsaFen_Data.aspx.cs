@@ -4,6 +4,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 	using System.Data;
 	using System.Drawing;
 	using System.Web;
+	using System.Web.UI;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
 	using CALDETEC.Web;
