@@ -401,7 +401,7 @@ namespace CALDETEC.Web.SaleAnalysis
 				TraceDebug.nWriteLog(3, "销售分析（预计销售情况页面层）", "更新预测数据：","*****************************Start");
 				TraceDebug.nWriteLog(3, "销售分析（预计销售情况页面层）", "nUpdateSaleForecast()更新预测数据入口参数：￥￥￥￥",arrySaleForecastDetailArray[0],typeof(SaleForecastDetail));
 				
-				SaleForecastMng SaleForecastMng = new SaleForecastMng();
+				CALDETEC.BusinessRules.SaleForecastMng SaleForecastMng = new CALDETEC.BusinessRules.SaleForecastMng();
 				int nReturnResult = SaleForecastMng.nUpdateSaleForecast(arrySaleForecastDetailArray,OperatorDetail);
 
 				TraceDebug.nWriteLog(3, "销售分析（预计销售情况页面层）", "nUpdateSaleForecast()更新预测数据返回值：","nReturnResult="+ nReturnResult.ToString());

@@ -170,7 +170,7 @@ namespace CALDETEC.Web.UserControl
 		{
 			GetProjectValue();
 			RPTPublicMethod rPB = new RPTPublicMethod();
-			string reValue = rPB.UCFieldGetParentMethod(this.Page,this.ID.Remove(0,2),this.txtValue.Text.Trim());
+			rPB.UCFieldGetParentMethod(this.Page,this.ID.Remove(0,2),this.txtValue.Text.Trim());
 		}
 
 		private void btnCancel_Click(object sender, System.EventArgs e)
