@@ -113,5 +113,11 @@ namespace CALDETEC.Common.Data
 		public string sIncorporatorTel { get; set; }
 		public string sDevelopType { get; set; }
 		public string sAgeRange { get; set; }
+
+		/// <summary>The column of the database views for a field: its name without the type prefix (nMarriageID -> MarriageID).</summary>
+		public static string sGetDataBaseField(string sFieldName)
+		{
+			return System.Text.RegularExpressions.Regex.Replace(sFieldName ?? "", "^(dt|dl|str|n|s|b|f|d)(?=[A-Z])", "");
+		}
 	}
 }

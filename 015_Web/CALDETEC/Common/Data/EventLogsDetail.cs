@@ -16,5 +16,12 @@ namespace CALDETEC.Common.Data
 		public int nUserID { get; set; }
 		public string sDescription { get; set; }
 		public int nSystemOperateID { get; set; }
+
+		/// <summary>Text columns empty, date columns now.</summary>
+		public void vSetDefault()
+		{
+			this.dtEventTime = DateTime.Now;
+			this.sDescription = "";
+		}
 	}
 }

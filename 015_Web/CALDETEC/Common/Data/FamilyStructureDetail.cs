@@ -10,5 +10,11 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class FamilyStructureDetail
 	{
+
+		/// <summary>The column of the database views for a field: its name without the type prefix (nMarriageID -> MarriageID).</summary>
+		public static string sGetDataBaseField(string sFieldName)
+		{
+			return System.Text.RegularExpressions.Regex.Replace(sFieldName ?? "", "^(dt|dl|str|n|s|b|f|d)(?=[A-Z])", "");
+		}
 	}
 }

@@ -473,7 +473,7 @@ namespace Web.Sales
 			txtPrefixCode.Text=bookDetail.sPrefixCode;
 
 			string sPrefix=txtPrefixCode.Text;
-			strReceiptCode=new ReceiptsDB().GetReceiptCode(nBookID,out sEndReceiptCode, sPrefix);
+			strReceiptCode=new ReceiptsDB().GetReceiptCode(nBookID,ref sEndReceiptCode, sPrefix);
 
 			if(sEndReceiptCode.CompareTo(strReceiptCode)>=0 & strReceiptCode!="")
 				return strReceiptCode;
