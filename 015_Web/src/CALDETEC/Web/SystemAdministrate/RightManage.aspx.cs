@@ -215,7 +215,7 @@ namespace CALDETEC.Web.SystemAdministrate
 			}
 			catch{}
 
-			Role2SystemOperateDB Role2SystemOperateDB = new Role2SystemOperateDB();
+			CALDETEC.DataAccess.Role2SystemOperateDB Role2SystemOperateDB = new CALDETEC.DataAccess.Role2SystemOperateDB();
 			Role2SystemOperateDetail[] Role2SystemOperateDetails = Role2SystemOperateDB.GetRole2SystemOperateInfo("*" , "nRoleID" , "="+nRoleID.ToString());
 			// Seeded with "0" so the list is never empty and every real ID follows a comma, e.g.
 			// "0,3,7". RightModify matches IDs as ",id,".
