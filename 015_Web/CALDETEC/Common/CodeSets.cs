@@ -174,4 +174,32 @@ namespace CALDETEC
 	{
 		public const int rStatus = 0;
 	}
+	/// <summary>The column names of BuildingRegions that the pages put in their queries.</summary>
+	public static class cBuildingRegions
+	{
+		public const string nProjectID = "nProjectID";
+		public const string nRegionID = "nRegionID";
+		public const string sRegionName = "sRegionName";
+	}
+	/// <summary>The column names of Buildings that the pages put in their queries.</summary>
+	public static class cBuildings
+	{
+		public const string nBuildingID = "nBuildingID";
+		public const string nPeriodID = "nPeriodID";
+		public const string nRegionID = "nRegionID";
+		public const string sBuildingName = "sBuildingName";
+	}
+	/// <summary>The column names of Houses that the pages put in their queries.</summary>
+	public static class cHouses
+	{
+		public const string nBuildingID = "nBuildingID";
+		public const string nUnitSN = "nUnitSN";
+	}
+	/// <summary>The column names of ProjectPeriods that the pages put in their queries.</summary>
+	public static class cProjectPeriods
+	{
+		public const string nID = "nID";
+		public const string nProjectID = "nProjectID";
+		public const string sPeriodName = "sPeriodName";
+	}
 }

@@ -13,7 +13,7 @@ using CALDETEC.BusinessRules;
 
 namespace CALDETEC.Web 
 {
-	public class PageBase : System.Web.UI.Page
+	public partial class PageBase : System.Web.UI.Page
 	{
 		/// <summary>
 		/// 页面编码
