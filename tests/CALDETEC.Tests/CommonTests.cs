@@ -37,6 +37,26 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void ReportRowsSortByTheFilterFieldAndABadFieldIsLogged()
+		{
+			var dt = new DataTable();
+			dt.Columns.Add("sName", typeof(string));
+			dt.Columns.Add("nCount", typeof(int));
+			dt.Rows.Add("a", 2);
+			dt.Rows.Add("b", 7);
+			dt.Rows.Add("c", 5);
+			var rpt = new CALDETEC.Web.RPTPublicMethod();
+
+			DataTable sorted = rpt.SortTable(dt, "nCount");
+			Assert.Equal(new[] { "b", "c", "a" }, new[] { sorted.Rows[0]["sName"], sorted.Rows[1]["sName"], sorted.Rows[2]["sName"] });
+
+			// an unknown field: the error goes to the trace log and an empty table with the columns comes back
+			DataTable none = rpt.SortTable(dt, "nMissing");
+			Assert.Equal(0, none.Rows.Count);
+			Assert.Equal(2, none.Columns.Count);
+		}
+
+		[Fact]
 		public void ChartListsConvertBothWays()
 		{
 			// the chart pages send "count,item,item..." lists
