@@ -48,6 +48,7 @@ namespace CALDETEC.Tests
 			Assert.Equal("nUserID", DbHelper.KeyOf("Users"));
 			Assert.Equal("nCompanyID", DbHelper.KeyOf("Companies"));
 			Assert.Equal("nProcessID", DbHelper.KeyOf("Process"));
+			Assert.Equal("nSaleStatusID", DbHelper.KeyOf("SaleStatus"));
 			Assert.Equal("delete from Users where nUserID=@nUserID", DbHelper.BuildDelete("Users", "nUserID"));
 			Assert.Equal("select * from Users where nProjectID=@nProjectID and nRoleID=@nRoleID", DbHelper.BuildSelectBy("Users", "nProjectID", "nRoleID"));
 		}

@@ -33,8 +33,8 @@ namespace CALDETEC.BusinessRules
 
 		public FundTypesDetail[] rGetFundTypesInfoForAgency(int nCompanyID)
 		{
-			string sSql = DbHelper.BuildSelectBy("FundTypes", "nFundTypeID");
-			return DbHelper.Select<FundTypesDetail>(sSql, CommandType.Text, DbHelper.Param("nFundTypeID", nCompanyID));
+			string sSql = DbHelper.BuildSelectBy("FundTypes", "nCompanyID");
+			return DbHelper.Select<FundTypesDetail>(sSql, CommandType.Text, DbHelper.Param("nCompanyID", nCompanyID));
 		}
 
 		public FundTypeItemDetail[] rGetFundTypeItemInfo(int nFundTypeID, int nCompanyID)
@@ -45,10 +45,10 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.Select<FundTypeItemDetail>("sp_FundTypes_rGetFundTypeItemInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public FundTypesDetail[] rGetFundTypesInfo(int p1)
+		public FundTypesDetail[] rGetFundTypesInfo(int nFundTypeID)
 		{
 			string sSql = DbHelper.BuildSelectBy("FundTypes", "nFundTypeID");
-			return DbHelper.Select<FundTypesDetail>(sSql, CommandType.Text, DbHelper.Param("nFundTypeID", p1));
+			return DbHelper.Select<FundTypesDetail>(sSql, CommandType.Text, DbHelper.Param("nFundTypeID", nFundTypeID));
 		}
 	}
 }

@@ -31,8 +31,9 @@ namespace CALDETEC.BusinessRules
 
 		public PaymentsDetail[] GetPrecedencyPayments(int nContractID)
 		{
-			string sSql = DbHelper.BuildSelectBy("Precedency", "nPrecedencyID");
-			return DbHelper.Select<PaymentsDetail>(sSql, CommandType.Text, DbHelper.Param("nPrecedencyID", nContractID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			return DbHelper.Select<PaymentsDetail>("sp_Precedency_GetPrecedencyPayments", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}
 }

@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class AccountSetAllotDB
 	{
 
-		public AccountSetAllotDetail[] GetAccountSetAllotInfo(string[] sField, string[] sCondition, string[] nValue)
+		public AccountSetAllotDetail[] GetAccountSetAllotInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("AccountSetAllot", sField, sCondition, nValue);
+			string sSql = DbHelper.BuildSelect("AccountSetAllot", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<AccountSetAllotDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public AccountSetAllotDetail GetAccountSetAllotInfo(int p1)
+		public AccountSetAllotDetail GetAccountSetAllotInfo(int nAccountSetAllotID)
 		{
 			string sSql = DbHelper.BuildSelectBy("AccountSetAllot", "nAccountSetAllotID");
-			return DbHelper.SelectOne<AccountSetAllotDetail>(sSql, CommandType.Text, DbHelper.Param("nAccountSetAllotID", p1));
+			return DbHelper.SelectOne<AccountSetAllotDetail>(sSql, CommandType.Text, DbHelper.Param("nAccountSetAllotID", nAccountSetAllotID));
 		}
 	}
 }

@@ -10,25 +10,22 @@ namespace CALDETEC.DataAccess
 	public class AccountSetsDB
 	{
 
-		public AccountSetsDetail[] GetAccountSetsInfo(string[] sField, string[] sCondition, string[] nValue)
+		public AccountSetsDetail[] GetAccountSetsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("AccountSets", sField, sCondition, nValue);
+			string sSql = DbHelper.BuildSelect("AccountSets", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<AccountSetsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public AccountSetsDetail GetAccountSetsInfo(int p1)
+		public AccountSetsDetail GetAccountSetsInfo(int nAccountSetID)
 		{
 			string sSql = DbHelper.BuildSelectBy("AccountSets", "nAccountSetID");
-			return DbHelper.SelectOne<AccountSetsDetail>(sSql, CommandType.Text, DbHelper.Param("nAccountSetID", p1));
+			return DbHelper.SelectOne<AccountSetsDetail>(sSql, CommandType.Text, DbHelper.Param("nAccountSetID", nAccountSetID));
 		}
 
 		public AccountSetsDetail[] GetAccountSetsInfo(string[] sFields, string sTable, string sCondsition)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("sFields", sFields));
-			ps.Add(DbHelper.Param("sTable", sTable));
-			ps.Add(DbHelper.Param("sCondsition", sCondsition));
-			return DbHelper.Select<AccountSetsDetail>("sp_AccountSets_GetAccountSetsInfo", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = DbHelper.BuildSelect("AccountSets", sFields, new string[] { sTable }, new string[] { sCondsition });
+			return DbHelper.Select<AccountSetsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}
 }

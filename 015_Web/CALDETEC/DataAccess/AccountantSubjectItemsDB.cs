@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class AccountantSubjectItemsDB
 	{
 
-		public AccountantSubjectItemsDetail[] GetAccountantSubjectItemsInfo(string[] sField, string[] sOperateField, string[] sOperator)
+		public AccountantSubjectItemsDetail[] GetAccountantSubjectItemsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("AccountantSubjectItems", sField, sOperateField, sOperator);
+			string sSql = DbHelper.BuildSelect("AccountantSubjectItems", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<AccountantSubjectItemsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public AccountantSubjectItemsDetail GetAccountantSubjectItemsInfo(int p1)
+		public AccountantSubjectItemsDetail GetAccountantSubjectItemsInfo(int nAccountantSubjectItemID)
 		{
 			string sSql = DbHelper.BuildSelectBy("AccountantSubjectItems", "nAccountantSubjectItemID");
-			return DbHelper.SelectOne<AccountantSubjectItemsDetail>(sSql, CommandType.Text, DbHelper.Param("nAccountantSubjectItemID", p1));
+			return DbHelper.SelectOne<AccountantSubjectItemsDetail>(sSql, CommandType.Text, DbHelper.Param("nAccountantSubjectItemID", nAccountantSubjectItemID));
 		}
 	}
 }

@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class AccountantSubjectsDB
 	{
 
-		public AccountantSubjectsDetail[] GetAccountantSubjectsInfo(string[] sFiledsArray, string[] sConditionFieldArray, string[] sConditionArray)
+		public AccountantSubjectsDetail[] GetAccountantSubjectsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("AccountantSubjects", sFiledsArray, sConditionFieldArray, sConditionArray);
+			string sSql = DbHelper.BuildSelect("AccountantSubjects", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<AccountantSubjectsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public AccountantSubjectsDetail GetAccountantSubjectsInfo(int p1)
+		public AccountantSubjectsDetail GetAccountantSubjectsInfo(int nAccountantSubjectID)
 		{
 			string sSql = DbHelper.BuildSelectBy("AccountantSubjects", "nAccountantSubjectID");
-			return DbHelper.SelectOne<AccountantSubjectsDetail>(sSql, CommandType.Text, DbHelper.Param("nAccountantSubjectID", p1));
+			return DbHelper.SelectOne<AccountantSubjectsDetail>(sSql, CommandType.Text, DbHelper.Param("nAccountantSubjectID", nAccountantSubjectID));
 		}
 	}
 }

@@ -10,15 +10,15 @@ namespace CALDETEC.DataAccess
 	public class ActionGroup2TemplateDB
 	{
 
-		public ActionGroup2TemplateDetail[] GetActionGroup2TemplateInfo(string[] sColumn, string[] sKeyColumn, string[] sKeyValue)
+		public ActionGroup2TemplateDetail[] GetActionGroup2TemplateInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ActionGroup2Template", sColumn, sKeyColumn, sKeyValue);
+			string sSql = DbHelper.BuildSelect("ActionGroup2Template", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ActionGroup2TemplateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public ActionGroup2TemplateDetail[] GetActionGroup2TemplateInfo(string p1, string p2, string p3)
+		public ActionGroup2TemplateDetail[] GetActionGroup2TemplateInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("ActionGroup2Template", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("ActionGroup2Template", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ActionGroup2TemplateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

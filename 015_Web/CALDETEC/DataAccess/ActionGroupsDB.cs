@@ -22,8 +22,8 @@ namespace CALDETEC.DataAccess
 
 		public ActionGroupsDetail GetActionGroupsInfo(int nGroupID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ActionGroups", "nActionGroupID");
-			return DbHelper.SelectOne<ActionGroupsDetail>(sSql, CommandType.Text, DbHelper.Param("nActionGroupID", nGroupID));
+			string sSql = DbHelper.BuildSelectBy("ActionGroups", "nGroupID");
+			return DbHelper.SelectOne<ActionGroupsDetail>(sSql, CommandType.Text, DbHelper.Param("nGroupID", nGroupID));
 		}
 
 		public int nUpdateActionGroups(ActionGroupsDetail GroupDetail, string CustomerIDs)
@@ -34,9 +34,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery("sp_ActionGroups_nUpdateActionGroups", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public ActionGroupsDetail[] GetActionGroupsInfo(string p1, string p2, string p3)
+		public ActionGroupsDetail[] GetActionGroupsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("ActionGroups", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("ActionGroups", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ActionGroupsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,16 +10,17 @@ namespace CALDETEC.DataAccess
 	public class ActionProcessesDB
 	{
 
-		public ActionProcessesDetail[] GetActionProcessesInfo(string[] sColumn, string[] sKeyColumn, string[] sKeyValue)
+		public ActionProcessesDetail[] GetActionProcessesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ActionProcesses", sColumn, sKeyColumn, sKeyValue);
+			string sSql = DbHelper.BuildSelect("ActionProcesses", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ActionProcessesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public CustomerActionDetail[] rGetActionProcessesByCustomerID(int nCustomerID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ActionProcesses", "nActionProcessID");
-			return DbHelper.Select<CustomerActionDetail>(sSql, CommandType.Text, DbHelper.Param("nActionProcessID", nCustomerID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nCustomerID", nCustomerID));
+			return DbHelper.Select<CustomerActionDetail>("sp_ActionProcesses_rGetActionProcessesByCustomerID", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public ActionProcessesDetail GetActionProcessesInfo(int nActionProcessID)
@@ -28,9 +29,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<ActionProcessesDetail>(sSql, CommandType.Text, DbHelper.Param("nActionProcessID", nActionProcessID));
 		}
 
-		public ActionProcessesDetail[] GetActionProcessesInfo(string Fields, string p2, string cmpOperator)
+		public ActionProcessesDetail[] GetActionProcessesInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("ActionProcesses", Fields, p2, cmpOperator);
+			string sSql = DbHelper.BuildSelect("ActionProcesses", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ActionProcessesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

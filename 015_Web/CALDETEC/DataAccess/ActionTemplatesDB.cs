@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class ActionTemplatesDB
 	{
 
-		public ActionTemplatesDetail[] GetActionTemplatesInfo(string[] sColumn, string[] sKeyColumn, string[] sKeyValue)
+		public ActionTemplatesDetail[] GetActionTemplatesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ActionTemplates", sColumn, sKeyColumn, sKeyValue);
+			string sSql = DbHelper.BuildSelect("ActionTemplates", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ActionTemplatesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

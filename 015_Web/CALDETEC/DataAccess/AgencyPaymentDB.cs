@@ -16,9 +16,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(myObjectInfo, "nAgencyPaymentID"));
 		}
 
-		public AgencyPaymentDetail[] GetAgencyPaymentInfo(string p1, string p2, string p3)
+		public AgencyPaymentDetail[] GetAgencyPaymentInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("AgencyPayment", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("AgencyPayment", sFields, sFieldName, sCondition);
 			return DbHelper.Select<AgencyPaymentDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

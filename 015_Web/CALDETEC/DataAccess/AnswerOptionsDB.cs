@@ -10,21 +10,21 @@ namespace CALDETEC.DataAccess
 	public class AnswerOptionsDB
 	{
 
-		public AnswerOptionsDetail[] GetAnswerOptionsInfo(string[] sToFindNames, string[] sToFindColumns, string[] sFindValues)
+		public AnswerOptionsDetail[] GetAnswerOptionsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("AnswerOptions", sToFindNames, sToFindColumns, sFindValues);
+			string sSql = DbHelper.BuildSelect("AnswerOptions", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<AnswerOptionsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public AnswerOptionsDetail GetAnswerOptionsInfo(int nOptionID)
 		{
-			string sSql = DbHelper.BuildSelectBy("AnswerOptions", "nAnswerOptionID");
-			return DbHelper.SelectOne<AnswerOptionsDetail>(sSql, CommandType.Text, DbHelper.Param("nAnswerOptionID", nOptionID));
+			string sSql = DbHelper.BuildSelectBy("AnswerOptions", "nOptionID");
+			return DbHelper.SelectOne<AnswerOptionsDetail>(sSql, CommandType.Text, DbHelper.Param("nOptionID", nOptionID));
 		}
 
-		public AnswerOptionsDetail[] GetAnswerOptionsInfo(string p1, string p2, string p3)
+		public AnswerOptionsDetail[] GetAnswerOptionsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("AnswerOptions", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("AnswerOptions", sFields, sFieldName, sCondition);
 			return DbHelper.Select<AnswerOptionsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

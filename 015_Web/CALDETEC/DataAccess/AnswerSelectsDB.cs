@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class AnswerSelectsDB
 	{
 
-		public AnswerSelectsDetail[] GetAnswerSelectsInfo(string[] sAnswerFields, string[] sConditionAnswerNames, string[] sConditionAnswerValues)
+		public AnswerSelectsDetail[] GetAnswerSelectsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("AnswerSelects", sAnswerFields, sConditionAnswerNames, sConditionAnswerValues);
+			string sSql = DbHelper.BuildSelect("AnswerSelects", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<AnswerSelectsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class AnswerSheetsDB
 	{
 
-		public AnswerSheetsDetail[] GetAnswerSheetsInfo(string[] sFields, string[] sConditionNames, string[] sConditionValues)
+		public AnswerSheetsDetail[] GetAnswerSheetsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("AnswerSheets", sFields, sConditionNames, sConditionValues);
+			string sSql = DbHelper.BuildSelect("AnswerSheets", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<AnswerSheetsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

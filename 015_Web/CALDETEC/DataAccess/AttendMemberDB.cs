@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class AttendMemberDB
 	{
 
-		public AttendMemberDetail[] GetAttendMemberInfo(string[] strSubClause, string[] strFieldName, string[] strFieldValue)
+		public AttendMemberDetail[] GetAttendMemberInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("AttendMember", strSubClause, strFieldName, strFieldValue);
+			string sSql = DbHelper.BuildSelect("AttendMember", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<AttendMemberDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,21 +10,21 @@ namespace CALDETEC.DataAccess
 	public class BankAccountsDB
 	{
 
-		public BankAccountsDetail[] GetBankAccountsInfo(string[] sSelectFields, string[] sConditionField, string[] sConditionValue)
+		public BankAccountsDetail[] GetBankAccountsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("BankAccounts", sSelectFields, sConditionField, sConditionValue);
+			string sSql = DbHelper.BuildSelect("BankAccounts", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<BankAccountsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public BankAccountsDetail GetBankAccountsInfo(int p1)
+		public BankAccountsDetail GetBankAccountsInfo(int nBankAccountID)
 		{
 			string sSql = DbHelper.BuildSelectBy("BankAccounts", "nBankAccountID");
-			return DbHelper.SelectOne<BankAccountsDetail>(sSql, CommandType.Text, DbHelper.Param("nBankAccountID", p1));
+			return DbHelper.SelectOne<BankAccountsDetail>(sSql, CommandType.Text, DbHelper.Param("nBankAccountID", nBankAccountID));
 		}
 
-		public BankAccountsDetail[] GetBankAccountsInfo(string p1, string p2, string p3)
+		public BankAccountsDetail[] GetBankAccountsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("BankAccounts", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("BankAccounts", sFields, sFieldName, sCondition);
 			return DbHelper.Select<BankAccountsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

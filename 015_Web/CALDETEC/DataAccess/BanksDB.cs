@@ -10,22 +10,22 @@ namespace CALDETEC.DataAccess
 	public class BanksDB
 	{
 
-		public BanksDetail[] GetBanksInfo(string p1, string p2, string p3)
+		public BanksDetail[] GetBanksInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Banks", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("Banks", sFields, sFieldName, sCondition);
 			return DbHelper.Select<BanksDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public BanksDetail[] GetBanksInfo(string[] sColumns, string[] sFilterColName, string[] sFilterColValue)
+		public BanksDetail[] GetBanksInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Banks", sColumns, sFilterColName, sFilterColValue);
+			string sSql = DbHelper.BuildSelect("Banks", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<BanksDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public BanksDetail GetBanksInfo(int p1)
+		public BanksDetail GetBanksInfo(int nBankID)
 		{
 			string sSql = DbHelper.BuildSelectBy("Banks", "nBankID");
-			return DbHelper.SelectOne<BanksDetail>(sSql, CommandType.Text, DbHelper.Param("nBankID", p1));
+			return DbHelper.SelectOne<BanksDetail>(sSql, CommandType.Text, DbHelper.Param("nBankID", nBankID));
 		}
 	}
 }

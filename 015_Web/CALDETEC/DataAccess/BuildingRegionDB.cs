@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class BuildingRegionDB
 	{
 
-		public BuildingRegionsDetail[] GetBuildingRegionsInfo(string[] strCondition, string[] strName, string[] strValue)
+		public BuildingRegionsDetail[] GetBuildingRegionsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("BuildingRegion", strCondition, strName, strValue);
+			string sSql = DbHelper.BuildSelect("BuildingRegion", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<BuildingRegionsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

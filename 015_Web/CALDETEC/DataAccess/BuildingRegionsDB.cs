@@ -10,30 +10,27 @@ namespace CALDETEC.DataAccess
 	public class BuildingRegionsDB
 	{
 
-		public BuildingRegionsDetail[] GetBuildingRegionsInfo(string[] fld, string[] keyFilter, string[] comFilter)
+		public BuildingRegionsDetail[] GetBuildingRegionsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("BuildingRegions", fld, keyFilter, comFilter);
+			string sSql = DbHelper.BuildSelect("BuildingRegions", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<BuildingRegionsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public BuildingRegionsDetail[] GetBuildingRegionsInfo(string[] sField, string sWhereProperty, string sWhereValue)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("sField", sField));
-			ps.Add(DbHelper.Param("sWhereProperty", sWhereProperty));
-			ps.Add(DbHelper.Param("sWhereValue", sWhereValue));
-			return DbHelper.Select<BuildingRegionsDetail>("sp_BuildingRegions_GetBuildingRegionsInfo", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = DbHelper.BuildSelect("BuildingRegions", sField, new string[] { sWhereProperty }, new string[] { sWhereValue });
+			return DbHelper.Select<BuildingRegionsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public BuildingRegionsDetail GetBuildingRegionsInfo(int nRegionID)
 		{
-			string sSql = DbHelper.BuildSelectBy("BuildingRegions", "nBuildingRegionID");
-			return DbHelper.SelectOne<BuildingRegionsDetail>(sSql, CommandType.Text, DbHelper.Param("nBuildingRegionID", nRegionID));
+			string sSql = DbHelper.BuildSelectBy("BuildingRegions", "nRegionID");
+			return DbHelper.SelectOne<BuildingRegionsDetail>(sSql, CommandType.Text, DbHelper.Param("nRegionID", nRegionID));
 		}
 
-		public BuildingRegionsDetail[] GetBuildingRegionsInfo(string p1, string p2, string p3)
+		public BuildingRegionsDetail[] GetBuildingRegionsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("BuildingRegions", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("BuildingRegions", sFields, sFieldName, sCondition);
 			return DbHelper.Select<BuildingRegionsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

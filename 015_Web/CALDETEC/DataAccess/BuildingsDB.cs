@@ -20,27 +20,29 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Scalar<string>("sp_Buildings_sGetBuildingHouseInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public BuildingsDetail[] GetBuildingsInfo(string[] fld, string[] keyFilter, string[] comFilter)
+		public BuildingsDetail[] GetBuildingsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Buildings", fld, keyFilter, comFilter);
+			string sSql = DbHelper.BuildSelect("Buildings", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<BuildingsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public UnitDetail[] GetBuildingUnit(int iberassBuildingID)
 		{
-			string sSql = DbHelper.BuildSelectBy("Buildings", "nBuildingID");
-			return DbHelper.Select<UnitDetail>(sSql, CommandType.Text, DbHelper.Param("nBuildingID", iberassBuildingID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("iberassBuildingID", iberassBuildingID));
+			return DbHelper.Select<UnitDetail>("sp_Buildings_GetBuildingUnit", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public FloorDetail[] GetBuildingFloor(int iberassBuildingID)
 		{
-			string sSql = DbHelper.BuildSelectBy("Buildings", "nBuildingID");
-			return DbHelper.Select<FloorDetail>(sSql, CommandType.Text, DbHelper.Param("nBuildingID", iberassBuildingID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("iberassBuildingID", iberassBuildingID));
+			return DbHelper.Select<FloorDetail>("sp_Buildings_GetBuildingFloor", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public BuildingsDetail[] GetBuildingsInfo(string aColName, string aQueryColName, string sOperator)
+		public BuildingsDetail[] GetBuildingsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Buildings", aColName, aQueryColName, sOperator);
+			string sSql = DbHelper.BuildSelect("Buildings", sFields, sFieldName, sCondition);
 			return DbHelper.Select<BuildingsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -52,11 +54,8 @@ namespace CALDETEC.DataAccess
 
 		public BuildingsDetail[] GetBuildingsInfo(string[] arrCol, string sCol, string sOperator)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("arrCol", arrCol));
-			ps.Add(DbHelper.Param("sCol", sCol));
-			ps.Add(DbHelper.Param("sOperator", sOperator));
-			return DbHelper.Select<BuildingsDetail>("sp_Buildings_GetBuildingsInfo", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = DbHelper.BuildSelect("Buildings", arrCol, new string[] { sCol }, new string[] { sOperator });
+			return DbHelper.Select<BuildingsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}
 }

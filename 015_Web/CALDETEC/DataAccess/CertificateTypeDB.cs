@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class CertificateTypeDB
 	{
 
-		public CertificateTypeDetail[] GetCertificateTypeInfo(string[] sColumns, string[] sFilterColName, string[] sFilterColValue)
+		public CertificateTypeDetail[] GetCertificateTypeInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("CertificateType", sColumns, sFilterColName, sFilterColValue);
+			string sSql = DbHelper.BuildSelect("CertificateType", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CertificateTypeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public CertificateTypeDetail GetCertificateTypeInfo(int p1)
+		public CertificateTypeDetail GetCertificateTypeInfo(int nCertificateTypeID)
 		{
 			string sSql = DbHelper.BuildSelectBy("CertificateType", "nCertificateTypeID");
-			return DbHelper.SelectOne<CertificateTypeDetail>(sSql, CommandType.Text, DbHelper.Param("nCertificateTypeID", p1));
+			return DbHelper.SelectOne<CertificateTypeDetail>(sSql, CommandType.Text, DbHelper.Param("nCertificateTypeID", nCertificateTypeID));
 		}
 	}
 }

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class ClubEventTypeDB
 	{
 
-		public ClubEventTypeDetail[] GetClubEventTypeInfo(string[] lstrClubEventTypeFieldName, string[] lstrClubEventTypeValue, string[] lstrClubEventTypeSort)
+		public ClubEventTypeDetail[] GetClubEventTypeInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ClubEventType", lstrClubEventTypeFieldName, lstrClubEventTypeValue, lstrClubEventTypeSort);
+			string sSql = DbHelper.BuildSelect("ClubEventType", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ClubEventTypeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class CollaborationEventsDB
 	{
 
-		public CollaborationEventsDetail[] GetCollaborationEventsInfo(string[] showTableFileds, string[] queryTableFileds, string[] queryValues)
+		public CollaborationEventsDetail[] GetCollaborationEventsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("CollaborationEvents", showTableFileds, queryTableFileds, queryValues);
+			string sSql = DbHelper.BuildSelect("CollaborationEvents", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CollaborationEventsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

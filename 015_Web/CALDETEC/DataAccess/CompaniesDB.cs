@@ -23,15 +23,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<CompaniesDetail>(sSql, CommandType.Text, DbHelper.Param("nCompanyID", nCompanyID));
 		}
 
-		public CompaniesDetail[] GetCompaniesInfo(string p1, string p2, string p3)
+		public CompaniesDetail[] GetCompaniesInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Companies", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("Companies", sFields, sFieldName, sCondition);
 			return DbHelper.Select<CompaniesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public CompaniesDetail[] GetCompaniesInfo(string[] sFldA, string[] sFldP, string[] sMarriedA)
+		public CompaniesDetail[] GetCompaniesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Companies", sFldA, sFldP, sMarriedA);
+			string sSql = DbHelper.BuildSelect("Companies", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CompaniesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -34,9 +34,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(CompetitorBuildingInfo, "nCompetitorBuildingID"));
 		}
 
-		public CompetitorBuildingDetail[] GetCompetitorBuildingInfo(string[] sFields, string[] sConditionName, string[] sConditionContent)
+		public CompetitorBuildingDetail[] GetCompetitorBuildingInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("CompetitorBuilding", sFields, sConditionName, sConditionContent);
+			string sSql = DbHelper.BuildSelect("CompetitorBuilding", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CompetitorBuildingDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

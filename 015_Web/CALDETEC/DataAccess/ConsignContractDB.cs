@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public ConsignContractDetail GetConsignContractInfo(int nContractID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ConsignContract", "nConsignContractID");
-			return DbHelper.SelectOne<ConsignContractDetail>(sSql, CommandType.Text, DbHelper.Param("nConsignContractID", nContractID));
+			string sSql = DbHelper.BuildSelectBy("ConsignContract", "nContractID");
+			return DbHelper.SelectOne<ConsignContractDetail>(sSql, CommandType.Text, DbHelper.Param("nContractID", nContractID));
 		}
 	}
 }

@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class ContractAppendAgreementExtendsDB
 	{
 
-		public ContractAppendAgreementExtendsDetail[] GetContractAppendAgreementExtendsInfo(string[] aRetFieldNames, string[] aFilterFieldNames, string[] aFilterFieldValues)
+		public ContractAppendAgreementExtendsDetail[] GetContractAppendAgreementExtendsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ContractAppendAgreementExtends", aRetFieldNames, aFilterFieldNames, aFilterFieldValues);
+			string sSql = DbHelper.BuildSelect("ContractAppendAgreementExtends", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ContractAppendAgreementExtendsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public int nDeleteContractAppendAgreementExtends(int nAppendAgreementID)
 		{
-			string sSql = DbHelper.BuildDelete("ContractAppendAgreementExtends", "nContractAppendAgreementExtendID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nContractAppendAgreementExtendID", nAppendAgreementID));
+			string sSql = DbHelper.BuildDelete("ContractAppendAgreementExtends", "nAppendAgreementID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nAppendAgreementID", nAppendAgreementID));
 		}
 
 		public int nUpdateContractAppendAgreementExtends(ContractAppendAgreementExtendsDetail objContractAgreeExtendDetail)
@@ -36,8 +36,8 @@ namespace CALDETEC.DataAccess
 
 		public ContractAppendAgreementExtendsDetail GetContractAppendAgreementExtendsInfo(int nContractAppendAgreementID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ContractAppendAgreementExtends", "nContractAppendAgreementExtendID");
-			return DbHelper.SelectOne<ContractAppendAgreementExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nContractAppendAgreementExtendID", nContractAppendAgreementID));
+			string sSql = DbHelper.BuildSelectBy("ContractAppendAgreementExtends", "nContractAppendAgreementID");
+			return DbHelper.SelectOne<ContractAppendAgreementExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nContractAppendAgreementID", nContractAppendAgreementID));
 		}
 	}
 }

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class ContractCustomerExtendsDB
 	{
 
-		public ContractCustomerExtendsDetail[] GetContractCustomerExtendsInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		public ContractCustomerExtendsDetail[] GetContractCustomerExtendsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ContractCustomerExtends", sQueryContent, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("ContractCustomerExtends", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ContractCustomerExtendsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -28,9 +28,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(rcContractCustomerExtendsDetail, "nContractCustomerExtendID"));
 		}
 
-		public ContractCustomerExtendsDetail[] GetContractCustomerExtendsInfo(string strFields, string refField, string getCondition)
+		public ContractCustomerExtendsDetail[] GetContractCustomerExtendsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("ContractCustomerExtends", strFields, refField, getCondition);
+			string sSql = DbHelper.BuildSelect("ContractCustomerExtends", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ContractCustomerExtendsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

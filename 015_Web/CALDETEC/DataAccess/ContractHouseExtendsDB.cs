@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public ContractHouseExtendsDetail GetContractHouseExtendsInfo(int nContractID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ContractHouseExtends", "nContractHouseExtendID");
-			return DbHelper.SelectOne<ContractHouseExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nContractHouseExtendID", nContractID));
+			string sSql = DbHelper.BuildSelectBy("ContractHouseExtends", "nContractID");
+			return DbHelper.SelectOne<ContractHouseExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nContractID", nContractID));
 		}
 	}
 }

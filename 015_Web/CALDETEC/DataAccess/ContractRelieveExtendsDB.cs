@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public ContractRelieveExtendsDetail GetContractRelieveExtendsInfo(int nContractID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ContractRelieveExtends", "nContractRelieveExtendID");
-			return DbHelper.SelectOne<ContractRelieveExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nContractRelieveExtendID", nContractID));
+			string sSql = DbHelper.BuildSelectBy("ContractRelieveExtends", "nContractID");
+			return DbHelper.SelectOne<ContractRelieveExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nContractID", nContractID));
 		}
 
 		public int nInsertContractRelieveExtends(ContractRelieveExtendsDetail info)

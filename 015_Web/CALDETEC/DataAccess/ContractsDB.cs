@@ -22,15 +22,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(myContractsDetail));
 		}
 
-		public ContractsDetail[] GetContractsInfo(string[] strField, string[] strFieldName, string[] strFieldValue)
+		public ContractsDetail[] GetContractsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Contracts", strField, strFieldName, strFieldValue);
+			string sSql = DbHelper.BuildSelect("Contracts", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public ContractsDetail[] GetContractsInfo(string p1, string p2, string p3)
+		public ContractsDetail[] GetContractsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Contracts", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("Contracts", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

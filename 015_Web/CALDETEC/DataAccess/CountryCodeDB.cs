@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class CountryCodeDB
 	{
 
-		public CountryCodeDetail[] GetCountryCodeInfo(string p1, string p2, string p3)
+		public CountryCodeDetail[] GetCountryCodeInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("CountryCode", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("CountryCode", sFields, sFieldName, sCondition);
 			return DbHelper.Select<CountryCodeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

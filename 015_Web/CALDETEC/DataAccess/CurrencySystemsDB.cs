@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class CurrencySystemsDB
 	{
 
-		public CurrencySystemsDetail[] GetCurrencySystemsInfo(string p1, string scontion, string svalue)
+		public CurrencySystemsDetail[] GetCurrencySystemsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("CurrencySystems", p1, scontion, svalue);
+			string sSql = DbHelper.BuildSelect("CurrencySystems", sFields, sFieldName, sCondition);
 			return DbHelper.Select<CurrencySystemsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -34,20 +34,20 @@ namespace CALDETEC.DataAccess
 
 		public CurrencySystemsDetail[] rGetCurrencySystemsByProject(int nProjectID)
 		{
-			string sSql = DbHelper.BuildSelectBy("CurrencySystems", "nCurrencySystemID");
-			return DbHelper.Select<CurrencySystemsDetail>(sSql, CommandType.Text, DbHelper.Param("nCurrencySystemID", nProjectID));
+			string sSql = DbHelper.BuildSelectBy("CurrencySystems", "nProjectID");
+			return DbHelper.Select<CurrencySystemsDetail>(sSql, CommandType.Text, DbHelper.Param("nProjectID", nProjectID));
 		}
 
-		public CurrencySystemsDetail[] GetCurrencySystemsInfo(string[] sField, string[] operation, string[] sCondition)
+		public CurrencySystemsDetail[] GetCurrencySystemsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("CurrencySystems", sField, operation, sCondition);
+			string sSql = DbHelper.BuildSelect("CurrencySystems", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CurrencySystemsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public CurrencySystemsDetail GetCurrencySystemsInfo(int p1)
+		public CurrencySystemsDetail GetCurrencySystemsInfo(int nCurrencySystemID)
 		{
 			string sSql = DbHelper.BuildSelectBy("CurrencySystems", "nCurrencySystemID");
-			return DbHelper.SelectOne<CurrencySystemsDetail>(sSql, CommandType.Text, DbHelper.Param("nCurrencySystemID", p1));
+			return DbHelper.SelectOne<CurrencySystemsDetail>(sSql, CommandType.Text, DbHelper.Param("nCurrencySystemID", nCurrencySystemID));
 		}
 	}
 }

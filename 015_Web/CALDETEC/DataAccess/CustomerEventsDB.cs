@@ -28,9 +28,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(rCustomerEventsDetail, "nCustomerEventID"));
 		}
 
-		public CustomerEventsDetail[] GetCustomerEventsInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		public CustomerEventsDetail[] GetCustomerEventsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("CustomerEvents", sQueryContent, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("CustomerEvents", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CustomerEventsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

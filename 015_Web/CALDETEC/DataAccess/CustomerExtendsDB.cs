@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public CustomerExtendsDetail GetCustomerExtendsInfo(int nCustomerID)
 		{
-			string sSql = DbHelper.BuildSelectBy("CustomerExtends", "nCustomerExtendID");
-			return DbHelper.SelectOne<CustomerExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nCustomerExtendID", nCustomerID));
+			string sSql = DbHelper.BuildSelectBy("CustomerExtends", "nCustomerID");
+			return DbHelper.SelectOne<CustomerExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nCustomerID", nCustomerID));
 		}
 	}
 }

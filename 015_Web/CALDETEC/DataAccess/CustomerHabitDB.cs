@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class CustomerHabitDB
 	{
 
-		public CustomerHabitDetail[] GetCustomerHabitInfo(string[] FieldsName, string[] TablesName, string[] ConditionsInfo)
+		public CustomerHabitDetail[] GetCustomerHabitInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("CustomerHabit", FieldsName, TablesName, ConditionsInfo);
+			string sSql = DbHelper.BuildSelect("CustomerHabit", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CustomerHabitDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -12,14 +12,14 @@ namespace CALDETEC.DataAccess
 
 		public CustomerHistoryDetail[] GetCustomerHistoryInfoToCustomerID(int nCustomerID)
 		{
-			string sSql = DbHelper.BuildSelectBy("CustomerHistory", "nCustomerHistoryID");
-			return DbHelper.Select<CustomerHistoryDetail>(sSql, CommandType.Text, DbHelper.Param("nCustomerHistoryID", nCustomerID));
+			string sSql = DbHelper.BuildSelectBy("CustomerHistory", "nCustomerID");
+			return DbHelper.Select<CustomerHistoryDetail>(sSql, CommandType.Text, DbHelper.Param("nCustomerID", nCustomerID));
 		}
 
 		public CustomerHistoryDetail GetCustomerHistoryInfo(int nHistoryID)
 		{
-			string sSql = DbHelper.BuildSelectBy("CustomerHistory", "nCustomerHistoryID");
-			return DbHelper.SelectOne<CustomerHistoryDetail>(sSql, CommandType.Text, DbHelper.Param("nCustomerHistoryID", nHistoryID));
+			string sSql = DbHelper.BuildSelectBy("CustomerHistory", "nHistoryID");
+			return DbHelper.SelectOne<CustomerHistoryDetail>(sSql, CommandType.Text, DbHelper.Param("nHistoryID", nHistoryID));
 		}
 	}
 }

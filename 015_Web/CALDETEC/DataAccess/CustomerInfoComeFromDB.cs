@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class CustomerInfoComeFromDB
 	{
 
-		public CustomerInfoComeFromDetail[] GetCustomerInfoComeFromInfo(string[] sColumns, string[] sConditionName, string[] sConditionValue)
+		public CustomerInfoComeFromDetail[] GetCustomerInfoComeFromInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("CustomerInfoComeFrom", sColumns, sConditionName, sConditionValue);
+			string sSql = DbHelper.BuildSelect("CustomerInfoComeFrom", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CustomerInfoComeFromDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

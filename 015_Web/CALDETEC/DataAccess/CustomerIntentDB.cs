@@ -30,9 +30,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(oneCustomerIntentDetail));
 		}
 
-		public CustomerIntentDetail[] GetCustomerIntentInfo(string[] sFields, string[] sConditionName, string[] sCondition)
+		public CustomerIntentDetail[] GetCustomerIntentInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("CustomerIntent", sFields, sConditionName, sCondition);
+			string sSql = DbHelper.BuildSelect("CustomerIntent", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CustomerIntentDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

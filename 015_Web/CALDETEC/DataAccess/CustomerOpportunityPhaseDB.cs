@@ -18,9 +18,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<CustomerDistributing>("sp_CustomerOpportunityPhase_rStatCustomerDistributing", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public CustomerOpportunityPhaseDetail[] GetCustomerOpportunityPhaseInfo(string p1, string p2, string p3)
+		public CustomerOpportunityPhaseDetail[] GetCustomerOpportunityPhaseInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("CustomerOpportunityPhase", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("CustomerOpportunityPhase", sFields, sFieldName, sCondition);
 			return DbHelper.Select<CustomerOpportunityPhaseDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -41,9 +41,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_CustomerRelation_GetCustomerRelation", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public CustomerRelationDetail[] GetCustomerRelationInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		public CustomerRelationDetail[] GetCustomerRelationInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("CustomerRelation", sQueryContent, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("CustomerRelation", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CustomerRelationDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

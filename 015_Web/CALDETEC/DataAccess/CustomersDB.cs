@@ -50,9 +50,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<CustomersDetail>("sp_Customers_GetCustomersInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public CustomersDetail[] rGetAllCustomerInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		public CustomersDetail[] rGetAllCustomerInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Customers", sQueryContent, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("Customers", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CustomersDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -106,8 +106,8 @@ namespace CALDETEC.DataAccess
 
 		public CustomersDetail GetTemplateCustomerInfo(int nTemplateID)
 		{
-			string sSql = DbHelper.BuildSelectBy("Customers", "nCustomerID");
-			return DbHelper.SelectOne<CustomersDetail>(sSql, CommandType.Text, DbHelper.Param("nCustomerID", nTemplateID));
+			string sSql = DbHelper.BuildSelectBy("Customers", "nTemplateID");
+			return DbHelper.SelectOne<CustomersDetail>(sSql, CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID));
 		}
 
 		public CustomrerNumberDistributingDetail[] rStatAllCustomerByAttribute(int nProjectID, string p2, string sActionTypeIDs)
@@ -149,9 +149,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<MyCustomerDetail>("sp_Customers_rStatMyCustomer", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public CustomersDetail[] GetCustomersInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		public CustomersDetail[] GetCustomersInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Customers", sQueryContent, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("Customers", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CustomersDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

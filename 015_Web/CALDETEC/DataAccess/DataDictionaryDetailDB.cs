@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class DataDictionaryDetailDB
 	{
 
-		public DataDictionaryDetailDetail[] GetDataDictionaryDetailInfo(string p1, string p2, string p3)
+		public DataDictionaryDetailDetail[] GetDataDictionaryDetailInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("DataDictionaryDetail", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("DataDictionaryDetail", sFields, sFieldName, sCondition);
 			return DbHelper.Select<DataDictionaryDetailDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class DataDictionaryMasterDB
 	{
 
-		public DataDictionaryMasterDetail[] GetDataDictionaryMasterInfo(string p1, string p2, string p3)
+		public DataDictionaryMasterDetail[] GetDataDictionaryMasterInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("DataDictionaryMaster", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("DataDictionaryMaster", sFields, sFieldName, sCondition);
 			return DbHelper.Select<DataDictionaryMasterDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public DataDictionaryMasterDetail GetDataDictionaryMasterInfo(int nObjectID)
 		{
-			string sSql = DbHelper.BuildSelectBy("DataDictionaryMaster", "nDataDictionaryMasterID");
-			return DbHelper.SelectOne<DataDictionaryMasterDetail>(sSql, CommandType.Text, DbHelper.Param("nDataDictionaryMasterID", nObjectID));
+			string sSql = DbHelper.BuildSelectBy("DataDictionaryMaster", "nObjectID");
+			return DbHelper.SelectOne<DataDictionaryMasterDetail>(sSql, CommandType.Text, DbHelper.Param("nObjectID", nObjectID));
 		}
 	}
 }

@@ -328,7 +328,7 @@ namespace CALDETEC.DataAccess
 				s = s.Substring(0, s.Length - 3) + "y";
 			else if (s.EndsWith("sses") || s.EndsWith("xes"))
 				s = s.Substring(0, s.Length - 2);
-			else if (s.EndsWith("s") && !s.EndsWith("ss"))
+			else if (s.EndsWith("s") && !s.EndsWith("ss") && !s.EndsWith("us"))
 				s = s.Substring(0, s.Length - 1);
 			return "n" + s + "ID";
 		}

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class DocumentPageDB
 	{
 
-		public DocumentPageDetail[] GetDocumentPageInfo(string p1, string p2, string p3)
+		public DocumentPageDetail[] GetDocumentPageInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("DocumentPage", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("DocumentPage", sFields, sFieldName, sCondition);
 			return DbHelper.Select<DocumentPageDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

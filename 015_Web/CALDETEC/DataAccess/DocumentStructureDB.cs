@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class DocumentStructureDB
 	{
 
-		public DocumentStructureDetail[] GetDocumentStructureInfo(string[] p1, string[] p2, string[] p3)
+		public DocumentStructureDetail[] GetDocumentStructureInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("DocumentStructure", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("DocumentStructure", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<DocumentStructureDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

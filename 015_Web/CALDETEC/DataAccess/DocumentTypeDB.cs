@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class DocumentTypeDB
 	{
 
-		public DocumentTypeDetail[] GetDocumentTypeInfo(string[] ParameterName, string[] Field, string[] Operator)
+		public DocumentTypeDetail[] GetDocumentTypeInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("DocumentType", ParameterName, Field, Operator);
+			string sSql = DbHelper.BuildSelect("DocumentType", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<DocumentTypeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public int nDeleteDocumentType(int p1)
+		public int nDeleteDocumentType(int nDocumentTypeID)
 		{
 			string sSql = DbHelper.BuildDelete("DocumentType", "nDocumentTypeID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nDocumentTypeID", p1));
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nDocumentTypeID", nDocumentTypeID));
 		}
 
 		public int nInsertDocumentType(DocumentTypeDetail objDTDetail)
@@ -34,10 +34,10 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(objDTDetail));
 		}
 
-		public DocumentTypeDetail GetDocumentTypeInfo(int p1)
+		public DocumentTypeDetail GetDocumentTypeInfo(int nDocumentTypeID)
 		{
 			string sSql = DbHelper.BuildSelectBy("DocumentType", "nDocumentTypeID");
-			return DbHelper.SelectOne<DocumentTypeDetail>(sSql, CommandType.Text, DbHelper.Param("nDocumentTypeID", p1));
+			return DbHelper.SelectOne<DocumentTypeDetail>(sSql, CommandType.Text, DbHelper.Param("nDocumentTypeID", nDocumentTypeID));
 		}
 	}
 }

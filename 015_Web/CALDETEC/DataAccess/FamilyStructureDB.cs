@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class FamilyStructureDB
 	{
 
-		public FamilyStructureDetail[] GetFamilyStructureInfo(string[] FieldsName, string[] TablesName, string[] ConditionsInfo)
+		public FamilyStructureDetail[] GetFamilyStructureInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("FamilyStructure", FieldsName, TablesName, ConditionsInfo);
+			string sSql = DbHelper.BuildSelect("FamilyStructure", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<FamilyStructureDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class FinanceInterfaceTempDB
 	{
 
-		public FinanceInterfaceTempDetail[] GetFinanceInterfaceTempInfo(string p1, string p2, string p3)
+		public FinanceInterfaceTempDetail[] GetFinanceInterfaceTempInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("FinanceInterfaceTemp", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("FinanceInterfaceTemp", sFields, sFieldName, sCondition);
 			return DbHelper.Select<FinanceInterfaceTempDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class FinanceSettingDB
 	{
 
-		public FinanceSettingDetail[] GetFinanceSettingInfo(string[] saFields, string[] saTempRelationalOperator, string[] saTempLogicalOperator)
+		public FinanceSettingDetail[] GetFinanceSettingInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("FinanceSetting", saFields, saTempRelationalOperator, saTempLogicalOperator);
+			string sSql = DbHelper.BuildSelect("FinanceSetting", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<FinanceSettingDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

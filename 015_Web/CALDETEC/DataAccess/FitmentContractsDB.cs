@@ -10,22 +10,22 @@ namespace CALDETEC.DataAccess
 	public class FitmentContractsDB
 	{
 
-		public FitmentContractsDetail[] GetFitmentContractsInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		public FitmentContractsDetail[] GetFitmentContractsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("FitmentContracts", sQueryContent, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("FitmentContracts", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<FitmentContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public FitmentContractsDetail[] GetFitmentContractsInfo(string p1, string p2, string p3)
+		public FitmentContractsDetail[] GetFitmentContractsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("FitmentContracts", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("FitmentContracts", sFields, sFieldName, sCondition);
 			return DbHelper.Select<FitmentContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public FitmentContractsDetail GetFitmentContractsInfo(int nContractID)
 		{
-			string sSql = DbHelper.BuildSelectBy("FitmentContracts", "nFitmentContractID");
-			return DbHelper.SelectOne<FitmentContractsDetail>(sSql, CommandType.Text, DbHelper.Param("nFitmentContractID", nContractID));
+			string sSql = DbHelper.BuildSelectBy("FitmentContracts", "nContractID");
+			return DbHelper.SelectOne<FitmentContractsDetail>(sSql, CommandType.Text, DbHelper.Param("nContractID", nContractID));
 		}
 	}
 }

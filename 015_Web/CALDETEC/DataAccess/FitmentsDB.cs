@@ -35,9 +35,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(nFitmentsDetail, "nFitmentID"));
 		}
 
-		public FitmentsDetail[] GetFitmentsInfo(string[] FieldName, string[] WhereName, string[] WhereValue)
+		public FitmentsDetail[] GetFitmentsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Fitments", FieldName, WhereName, WhereValue);
+			string sSql = DbHelper.BuildSelect("Fitments", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<FitmentsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -12,13 +12,13 @@ namespace CALDETEC.DataAccess
 
 		public FixPricePlanMasterDetail GetFixPricePlanMasterInfo(int nFixPricePlanID)
 		{
-			string sSql = DbHelper.BuildSelectBy("FixPricePlanMaster", "nFixPricePlanMasterID");
-			return DbHelper.SelectOne<FixPricePlanMasterDetail>(sSql, CommandType.Text, DbHelper.Param("nFixPricePlanMasterID", nFixPricePlanID));
+			string sSql = DbHelper.BuildSelectBy("FixPricePlanMaster", "nFixPricePlanID");
+			return DbHelper.SelectOne<FixPricePlanMasterDetail>(sSql, CommandType.Text, DbHelper.Param("nFixPricePlanID", nFixPricePlanID));
 		}
 
-		public FixPricePlanMasterDetail[] GetFixPricePlanMasterInfo(string[] sFieldNameArray, string[] sConditionNameArray, string[] sConditionValueArray)
+		public FixPricePlanMasterDetail[] GetFixPricePlanMasterInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("FixPricePlanMaster", sFieldNameArray, sConditionNameArray, sConditionValueArray);
+			string sSql = DbHelper.BuildSelect("FixPricePlanMaster", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<FixPricePlanMasterDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

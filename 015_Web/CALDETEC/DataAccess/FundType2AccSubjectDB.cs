@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class FundType2AccSubjectDB
 	{
 
-		public FundType2AccSubjectDetail[] GetFundType2AccSubjectInfo(string[] strSelectFiles, string[] strWhereFields, string[] strWhereValues)
+		public FundType2AccSubjectDetail[] GetFundType2AccSubjectInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("FundType2AccSubject", strSelectFiles, strWhereFields, strWhereValues);
+			string sSql = DbHelper.BuildSelect("FundType2AccSubject", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<FundType2AccSubjectDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public FundType2AccSubjectDetail GetFundType2AccSubjectInfo(int p1)
+		public FundType2AccSubjectDetail GetFundType2AccSubjectInfo(int nFundType2AccSubjectID)
 		{
 			string sSql = DbHelper.BuildSelectBy("FundType2AccSubject", "nFundType2AccSubjectID");
-			return DbHelper.SelectOne<FundType2AccSubjectDetail>(sSql, CommandType.Text, DbHelper.Param("nFundType2AccSubjectID", p1));
+			return DbHelper.SelectOne<FundType2AccSubjectDetail>(sSql, CommandType.Text, DbHelper.Param("nFundType2AccSubjectID", nFundType2AccSubjectID));
 		}
 	}
 }

@@ -17,9 +17,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_FundType2SystemOperate_rGetFundType2SystemOperate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public FundType2SystemOperateDetail[] GetFundType2SystemOperateInfo(string[] arrType, string[] arrColumnName, string[] arrValue)
+		public FundType2SystemOperateDetail[] GetFundType2SystemOperateInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("FundType2SystemOperate", arrType, arrColumnName, arrValue);
+			string sSql = DbHelper.BuildSelect("FundType2SystemOperate", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<FundType2SystemOperateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

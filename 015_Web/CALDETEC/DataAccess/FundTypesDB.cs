@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class FundTypesDB
 	{
 
-		public FundTypesDetail[] GetFundTypesInfo(string[] squerycontents, string[] strParamName, string[] strParamValue)
+		public FundTypesDetail[] GetFundTypesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("FundTypes", squerycontents, strParamName, strParamValue);
+			string sSql = DbHelper.BuildSelect("FundTypes", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<FundTypesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public FundTypesDetail GetFundTypesInfo(int p1)
+		public FundTypesDetail GetFundTypesInfo(int nFundTypeID)
 		{
 			string sSql = DbHelper.BuildSelectBy("FundTypes", "nFundTypeID");
-			return DbHelper.SelectOne<FundTypesDetail>(sSql, CommandType.Text, DbHelper.Param("nFundTypeID", p1));
+			return DbHelper.SelectOne<FundTypesDetail>(sSql, CommandType.Text, DbHelper.Param("nFundTypeID", nFundTypeID));
 		}
 	}
 }

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class GuarantyDB
 	{
 
-		public GuarantyDetail[] GetGuarantyInfo(string p1, string p2, string p3)
+		public GuarantyDetail[] GetGuarantyInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Guaranty", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("Guaranty", sFields, sFieldName, sCondition);
 			return DbHelper.Select<GuarantyDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

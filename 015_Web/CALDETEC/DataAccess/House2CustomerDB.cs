@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class House2CustomerDB
 	{
 
-		public House2CustomerDetail[] GetHouse2CustomerInfo(string[] sFields, string[] sConditionFields, string[] sRelations)
+		public House2CustomerDetail[] GetHouse2CustomerInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("House2Customer", sFields, sConditionFields, sRelations);
+			string sSql = DbHelper.BuildSelect("House2Customer", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<House2CustomerDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -24,9 +24,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery("sp_House2Customer_nCopyOldH2C", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public House2CustomerDetail[] GetHouse2CustomerInfo(string strField, string strFieldName, string strWhere)
+		public House2CustomerDetail[] GetHouse2CustomerInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("House2Customer", strField, strFieldName, strWhere);
+			string sSql = DbHelper.BuildSelect("House2Customer", sFields, sFieldName, sCondition);
 			return DbHelper.Select<House2CustomerDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public HouseBacksDetail GetHouseBacksInfo(int nHouseEventID)
 		{
-			string sSql = DbHelper.BuildSelectBy("HouseBacks", "nHouseBackID");
-			return DbHelper.SelectOne<HouseBacksDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseBackID", nHouseEventID));
+			string sSql = DbHelper.BuildSelectBy("HouseBacks", "nHouseEventID");
+			return DbHelper.SelectOne<HouseBacksDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseEventID", nHouseEventID));
 		}
 	}
 }

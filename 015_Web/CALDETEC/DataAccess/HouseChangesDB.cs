@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public HouseChangesDetail GetHouseChangesInfo(int nHouseEventID)
 		{
-			string sSql = DbHelper.BuildSelectBy("HouseChanges", "nHouseChangeID");
-			return DbHelper.SelectOne<HouseChangesDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseChangeID", nHouseEventID));
+			string sSql = DbHelper.BuildSelectBy("HouseChanges", "nHouseEventID");
+			return DbHelper.SelectOne<HouseChangesDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseEventID", nHouseEventID));
 		}
 	}
 }

@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public HouseDiscountsDetail GetHouseDiscountsInfo(int nHouseEventID)
 		{
-			string sSql = DbHelper.BuildSelectBy("HouseDiscounts", "nHouseDiscountID");
-			return DbHelper.SelectOne<HouseDiscountsDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseDiscountID", nHouseEventID));
+			string sSql = DbHelper.BuildSelectBy("HouseDiscounts", "nHouseEventID");
+			return DbHelper.SelectOne<HouseDiscountsDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseEventID", nHouseEventID));
 		}
 	}
 }

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class HouseEventsDB
 	{
 
-		public HouseEventsDetail[] GetHouseEventsInfo(string[] strFields, string[] strFieldNames, string[] strCompares)
+		public HouseEventsDetail[] GetHouseEventsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HouseEvents", strFields, strFieldNames, strCompares);
+			string sSql = DbHelper.BuildSelect("HouseEvents", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HouseEventsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -28,9 +28,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<HouseEventsDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseEventID", nHouseEventID));
 		}
 
-		public HouseEventsDetail[] GetHouseEventsInfo(string p1, string p2, string p3)
+		public HouseEventsDetail[] GetHouseEventsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("HouseEvents", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("HouseEvents", sFields, sFieldName, sCondition);
 			return DbHelper.Select<HouseEventsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

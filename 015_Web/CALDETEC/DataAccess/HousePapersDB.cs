@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class HousePapersDB
 	{
 
-		public HousePapersDetail[] GetHousePapersInfo(string p1, string p2, string p3)
+		public HousePapersDetail[] GetHousePapersInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("HousePapers", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("HousePapers", sFields, sFieldName, sCondition);
 			return DbHelper.Select<HousePapersDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class HousePapersDataExtendsDB
 	{
 
-		public HousePapersDataExtendsDetail[] GetHousePapersDataExtendsInfo(string[] strFieldName, string[] strConditionName, string[] strConditionValue)
+		public HousePapersDataExtendsDetail[] GetHousePapersDataExtendsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HousePapersDataExtends", strFieldName, strConditionName, strConditionValue);
+			string sSql = DbHelper.BuildSelect("HousePapersDataExtends", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HousePapersDataExtendsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public int nDeleteHousePapersDataExtends(int nRecordID)
 		{
-			string sSql = DbHelper.BuildDelete("HousePapersDataExtends", "nHousePapersDataExtendID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nHousePapersDataExtendID", nRecordID));
+			string sSql = DbHelper.BuildDelete("HousePapersDataExtends", "nRecordID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nRecordID", nRecordID));
 		}
 
 		public int nUpdateHousePapersDataExtends(HousePapersDataExtendsDetail objHousePapersDataExtendsDetail)
@@ -36,8 +36,8 @@ namespace CALDETEC.DataAccess
 
 		public HousePapersDataExtendsDetail GetHousePapersDataExtendsInfo(int nRecordID)
 		{
-			string sSql = DbHelper.BuildSelectBy("HousePapersDataExtends", "nHousePapersDataExtendID");
-			return DbHelper.SelectOne<HousePapersDataExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nHousePapersDataExtendID", nRecordID));
+			string sSql = DbHelper.BuildSelectBy("HousePapersDataExtends", "nRecordID");
+			return DbHelper.SelectOne<HousePapersDataExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nRecordID", nRecordID));
 		}
 	}
 }

@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public HouseRenamesDetail GetHouseRenamesInfo(int nHouseEventID)
 		{
-			string sSql = DbHelper.BuildSelectBy("HouseRenames", "nHouseRenameID");
-			return DbHelper.SelectOne<HouseRenamesDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseRenameID", nHouseEventID));
+			string sSql = DbHelper.BuildSelectBy("HouseRenames", "nHouseEventID");
+			return DbHelper.SelectOne<HouseRenamesDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseEventID", nHouseEventID));
 		}
 	}
 }

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class HouseRentChangeRentEventDB
 	{
 
-		public HouseRentChangeRentEventDetail[] GetHouseRentChangeRentEventInfo(string[] aFields, string[] aConditionNames, string[] aOperates)
+		public HouseRentChangeRentEventDetail[] GetHouseRentChangeRentEventInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HouseRentChangeRentEvent", aFields, aConditionNames, aOperates);
+			string sSql = DbHelper.BuildSelect("HouseRentChangeRentEvent", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HouseRentChangeRentEventDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,15 +10,15 @@ namespace CALDETEC.DataAccess
 	public class HouseRentContractCustomerExtendsDB
 	{
 
-		public HouseRentContractCustomerExtendsDetail[] GetHouseRentContractCustomerExtendsInfo(string[] sField, string[] sCond, string[] sOperator)
+		public HouseRentContractCustomerExtendsDetail[] GetHouseRentContractCustomerExtendsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HouseRentContractCustomerExtends", sField, sCond, sOperator);
+			string sSql = DbHelper.BuildSelect("HouseRentContractCustomerExtends", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HouseRentContractCustomerExtendsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public HouseRentContractCustomerExtendsDetail[] GetHouseRentContractCustomerExtendsInfo(string strFields, string refField, string getCondition)
+		public HouseRentContractCustomerExtendsDetail[] GetHouseRentContractCustomerExtendsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("HouseRentContractCustomerExtends", strFields, refField, getCondition);
+			string sSql = DbHelper.BuildSelect("HouseRentContractCustomerExtends", sFields, sFieldName, sCondition);
 			return DbHelper.Select<HouseRentContractCustomerExtendsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class HouseRentContractDB
 	{
 
-		public HouseRentContractDetail[] GetHouseRentContractInfo(string[] sField, string[] sCond, string[] sOperator)
+		public HouseRentContractDetail[] GetHouseRentContractInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HouseRentContract", sField, sCond, sOperator);
+			string sSql = DbHelper.BuildSelect("HouseRentContract", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HouseRentContractDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public HouseRentContractDetail GetHouseRentContractInfo(int nContractID)
 		{
-			string sSql = DbHelper.BuildSelectBy("HouseRentContract", "nHouseRentContractID");
-			return DbHelper.SelectOne<HouseRentContractDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseRentContractID", nContractID));
+			string sSql = DbHelper.BuildSelectBy("HouseRentContract", "nContractID");
+			return DbHelper.SelectOne<HouseRentContractDetail>(sSql, CommandType.Text, DbHelper.Param("nContractID", nContractID));
 		}
 	}
 }

@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class HouseRentContractHouseExtendsDB
 	{
 
-		public HouseRentContractHouseExtendsDetail[] GetHouseRentContractHouseExtendsInfo(string[] sField, string[] sCond, string[] sOperator)
+		public HouseRentContractHouseExtendsDetail[] GetHouseRentContractHouseExtendsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HouseRentContractHouseExtends", sField, sCond, sOperator);
+			string sSql = DbHelper.BuildSelect("HouseRentContractHouseExtends", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HouseRentContractHouseExtendsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public HouseRentContractHouseExtendsDetail[] GetHouseRentContractHouseExtendsInfo(int nContractID)
 		{
-			string sSql = DbHelper.BuildSelectBy("HouseRentContractHouseExtends", "nHouseRentContractHouseExtendID");
-			return DbHelper.Select<HouseRentContractHouseExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseRentContractHouseExtendID", nContractID));
+			string sSql = DbHelper.BuildSelectBy("HouseRentContractHouseExtends", "nContractID");
+			return DbHelper.Select<HouseRentContractHouseExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nContractID", nContractID));
 		}
 	}
 }

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class HouseRentEventDB
 	{
 
-		public HouseRentEventDetail[] GetHouseRentEventInfo(string[] columns, string[] parm, string[] value)
+		public HouseRentEventDetail[] GetHouseRentEventInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HouseRentEvent", columns, parm, value);
+			string sSql = DbHelper.BuildSelect("HouseRentEvent", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HouseRentEventDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -17,9 +17,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_HouseRentExpense_dtGetRentExpenseByContractID", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public HouseRentExpenseDetail[] GetHouseRentExpenseInfo(string[] Fields, string[] FieldKeyNames, string[] FieldKeyValues)
+		public HouseRentExpenseDetail[] GetHouseRentExpenseInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HouseRentExpense", Fields, FieldKeyNames, FieldKeyValues);
+			string sSql = DbHelper.BuildSelect("HouseRentExpense", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HouseRentExpenseDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class HouseRentPaymentModeDB
 	{
 
-		public HouseRentPaymentModeDetail[] GetHouseRentPaymentModeInfo(string[] strReturn, string[] strField, string[] strCondition)
+		public HouseRentPaymentModeDetail[] GetHouseRentPaymentModeInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HouseRentPaymentMode", strReturn, strField, strCondition);
+			string sSql = DbHelper.BuildSelect("HouseRentPaymentMode", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HouseRentPaymentModeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -12,11 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public HouseRentProcessDetail[] GetHouseRentProcessInfo(string[] strItems, string p2, string p3)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("strItems", strItems));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("p3", p3));
-			return DbHelper.Select<HouseRentProcessDetail>("sp_HouseRentProcess_GetHouseRentProcessInfo", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = DbHelper.BuildSelect("HouseRentProcess", strItems, new string[] { p2 }, new string[] { p3 });
+			return DbHelper.Select<HouseRentProcessDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public int nrUpdateHouseRentProcess(HouseRentProcessDetail modhouserentprocessdetail)
@@ -34,16 +31,16 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<HouseRentProcessDetail>("sp_HouseRentProcess_rGetAmountProcessInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public HouseRentProcessDetail[] GetHouseRentProcessInfo(string[] Fields, string[] FieldKeyNames, string[] FieldKeyValues)
+		public HouseRentProcessDetail[] GetHouseRentProcessInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HouseRentProcess", Fields, FieldKeyNames, FieldKeyValues);
+			string sSql = DbHelper.BuildSelect("HouseRentProcess", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HouseRentProcessDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public HouseRentProcessDetail GetHouseRentProcessInfo(int nRentProcessID)
 		{
-			string sSql = DbHelper.BuildSelectBy("HouseRentProcess", "nHouseRentProcessID");
-			return DbHelper.SelectOne<HouseRentProcessDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseRentProcessID", nRentProcessID));
+			string sSql = DbHelper.BuildSelectBy("HouseRentProcess", "nRentProcessID");
+			return DbHelper.SelectOne<HouseRentProcessDetail>(sSql, CommandType.Text, DbHelper.Param("nRentProcessID", nRentProcessID));
 		}
 	}
 }

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class HouseRentProcessTemplateDB
 	{
 
-		public HouseRentProcessTemplateDetail[] Getvw_HouseRentProcessTemplate_GetInfoInfo(string[] strColumn, string[] strField, string[] strCondition)
+		public HouseRentProcessTemplateDetail[] Getvw_HouseRentProcessTemplate_GetInfoInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HouseRentProcessTemplate", strColumn, strField, strCondition);
+			string sSql = DbHelper.BuildSelect("HouseRentProcessTemplate", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HouseRentProcessTemplateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -16,15 +16,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<HouseTypesDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseTypeID", HouseTypeID));
 		}
 
-		public HouseTypesDetail[] GetHouseTypesInfo(string p1, string p2, string p3)
+		public HouseTypesDetail[] GetHouseTypesInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("HouseTypes", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("HouseTypes", sFields, sFieldName, sCondition);
 			return DbHelper.Select<HouseTypesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public HouseTypesDetail[] GetHouseTypesInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		public HouseTypesDetail[] GetHouseTypesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HouseTypes", sQueryContent, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("HouseTypes", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HouseTypesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -68,15 +68,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery("sp_Houses_nAutoCreateHouse", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public HousesDetail[] GetHousesInfo(string p1, string p2, string p3)
+		public HousesDetail[] GetHousesInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Houses", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("Houses", sFields, sFieldName, sCondition);
 			return DbHelper.Select<HousesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public HousesDetail[] GetHousesInfo(string[] saHouseFields, string[] saHouseFieldValues, string[] saHouseFieldValueEnd)
+		public HousesDetail[] GetHousesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Houses", saHouseFields, saHouseFieldValues, saHouseFieldValueEnd);
+			string sSql = DbHelper.BuildSelect("Houses", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HousesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

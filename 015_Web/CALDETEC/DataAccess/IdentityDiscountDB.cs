@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class IdentityDiscountDB
 	{
 
-		public IdentityDiscountDetail[] GetIdentityDiscountInfo(string[] strFields, string[] strTables, string[] strFilters)
+		public IdentityDiscountDetail[] GetIdentityDiscountInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("IdentityDiscount", strFields, strTables, strFilters);
+			string sSql = DbHelper.BuildSelect("IdentityDiscount", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<IdentityDiscountDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public IdentityDiscountDetail GetIdentityDiscountInfo(int nDiscountID)
 		{
-			string sSql = DbHelper.BuildSelectBy("IdentityDiscount", "nIdentityDiscountID");
-			return DbHelper.SelectOne<IdentityDiscountDetail>(sSql, CommandType.Text, DbHelper.Param("nIdentityDiscountID", nDiscountID));
+			string sSql = DbHelper.BuildSelectBy("IdentityDiscount", "nDiscountID");
+			return DbHelper.SelectOne<IdentityDiscountDetail>(sSql, CommandType.Text, DbHelper.Param("nDiscountID", nDiscountID));
 		}
 	}
 }

@@ -34,15 +34,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nInvoiceBookID", invoiceBookID));
 		}
 
-		public InvoiceBooksDetail[] GetInvoiceBooksInfo(string p1, string p2, string p3)
+		public InvoiceBooksDetail[] GetInvoiceBooksInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("InvoiceBooks", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("InvoiceBooks", sFields, sFieldName, sCondition);
 			return DbHelper.Select<InvoiceBooksDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public InvoiceBooksDetail[] GetInvoiceBooksInfo(string[] strFields, string[] strCondFields, string[] strCondValues)
+		public InvoiceBooksDetail[] GetInvoiceBooksInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("InvoiceBooks", strFields, strCondFields, strCondValues);
+			string sSql = DbHelper.BuildSelect("InvoiceBooks", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<InvoiceBooksDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -22,9 +22,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<InvoicesDetail>("sp_Invoices_rGetInvoicesInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public InvoicesDetail[] GetInvoicesInfo(string[] sFieldName, string[] sKeyName, string[] sKeyValue)
+		public InvoicesDetail[] GetInvoicesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Invoices", sFieldName, sKeyName, sKeyValue);
+			string sSql = DbHelper.BuildSelect("Invoices", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<InvoicesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

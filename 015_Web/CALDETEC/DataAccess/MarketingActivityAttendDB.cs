@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class MarketingActivityAttendDB
 	{
 
-		public MarketingActivityAttendDetail[] GetMarketingActivityAttendInfo(string p1, string p2, string p3)
+		public MarketingActivityAttendDetail[] GetMarketingActivityAttendInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("MarketingActivityAttend", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("MarketingActivityAttend", sFields, sFieldName, sCondition);
 			return DbHelper.Select<MarketingActivityAttendDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -18,16 +18,16 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<MarketingActivityDetail>("sp_MarketingActivity_rGetMarketingActivityInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public MarketingActivityDetail[] GetMarketingActivityInfo(string[] strGetField, string[] strWhereField, string[] strWhereValue)
+		public MarketingActivityDetail[] GetMarketingActivityInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("MarketingActivity", strGetField, strWhereField, strWhereValue);
+			string sSql = DbHelper.BuildSelect("MarketingActivity", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<MarketingActivityDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public MarketingActivityDetail GetMarketingActivityInfo(int nMarkingActivityID)
 		{
-			string sSql = DbHelper.BuildSelectBy("MarketingActivity", "nMarketingActivityID");
-			return DbHelper.SelectOne<MarketingActivityDetail>(sSql, CommandType.Text, DbHelper.Param("nMarketingActivityID", nMarkingActivityID));
+			string sSql = DbHelper.BuildSelectBy("MarketingActivity", "nMarkingActivityID");
+			return DbHelper.SelectOne<MarketingActivityDetail>(sSql, CommandType.Text, DbHelper.Param("nMarkingActivityID", nMarkingActivityID));
 		}
 	}
 }

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class MasterCustomersDB
 	{
 
-		public MasterCustomersDetail[] GetMasterCustomersInfo(string[] sColParameters, string[] sFilColName, string[] sValues)
+		public MasterCustomersDetail[] GetMasterCustomersInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("MasterCustomers", sColParameters, sFilColName, sValues);
+			string sSql = DbHelper.BuildSelect("MasterCustomers", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<MasterCustomersDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class MemberActivityDB
 	{
 
-		public MemberActivityDetail[] GetMemberActivityInfo(string[] strSubClause, string[] strFieldName, string[] strFieldValue)
+		public MemberActivityDetail[] GetMemberActivityInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("MemberActivity", strSubClause, strFieldName, strFieldValue);
+			string sSql = DbHelper.BuildSelect("MemberActivity", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<MemberActivityDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -30,9 +30,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<MenuStruDetail>("sp_MenuDictionary_rGetSecondMenuStru", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public MenuDictionaryDetail[] GetMenuDictionaryInfo(string[] sFieldNames, string[] sFieldList, string[] sFieldValueList)
+		public MenuDictionaryDetail[] GetMenuDictionaryInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("MenuDictionary", sFieldNames, sFieldList, sFieldValueList);
+			string sSql = DbHelper.BuildSelect("MenuDictionary", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<MenuDictionaryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -44,8 +44,8 @@ namespace CALDETEC.DataAccess
 
 		public MenuDictionaryDetail GetMenuDictionaryInfo(int nMenuID)
 		{
-			string sSql = DbHelper.BuildSelectBy("MenuDictionary", "nMenuDictionaryID");
-			return DbHelper.SelectOne<MenuDictionaryDetail>(sSql, CommandType.Text, DbHelper.Param("nMenuDictionaryID", nMenuID));
+			string sSql = DbHelper.BuildSelectBy("MenuDictionary", "nMenuID");
+			return DbHelper.SelectOne<MenuDictionaryDetail>(sSql, CommandType.Text, DbHelper.Param("nMenuID", nMenuID));
 		}
 	}
 }

@@ -22,9 +22,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(myModulesDetail));
 		}
 
-		public ModulesDetail[] GetModulesInfo(string p1, string p2, string p3)
+		public ModulesDetail[] GetModulesInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Modules", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("Modules", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ModulesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class Operator2CustomerDB
 	{
 
-		public Operator2CustomerDetail[] GetOperator2CustomerInfo(string[] sColumns, string[] sqlwhere, string[] sqlCond)
+		public Operator2CustomerDetail[] GetOperator2CustomerInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Operator2Customer", sColumns, sqlwhere, sqlCond);
+			string sSql = DbHelper.BuildSelect("Operator2Customer", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<Operator2CustomerDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

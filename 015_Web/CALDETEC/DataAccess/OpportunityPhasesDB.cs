@@ -10,19 +10,16 @@ namespace CALDETEC.DataAccess
 	public class OpportunityPhasesDB
 	{
 
-		public OpportunityPhasesDetail[] GetOpportunityPhasesInfo(string[] saRptItem, string[] saRptCondItem, string[] saRptCond)
+		public OpportunityPhasesDetail[] GetOpportunityPhasesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("OpportunityPhases", saRptItem, saRptCondItem, saRptCond);
+			string sSql = DbHelper.BuildSelect("OpportunityPhases", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<OpportunityPhasesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public OpportunityPhasesDetail[] GetOpportunityPhasesInfo(string[] Fields, string p2, string p3)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("Fields", Fields));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("p3", p3));
-			return DbHelper.Select<OpportunityPhasesDetail>("sp_OpportunityPhases_GetOpportunityPhasesInfo", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = DbHelper.BuildSelect("OpportunityPhases", Fields, new string[] { p2 }, new string[] { p3 });
+			return DbHelper.Select<OpportunityPhasesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}
 }

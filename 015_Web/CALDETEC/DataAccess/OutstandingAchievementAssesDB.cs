@@ -23,8 +23,8 @@ namespace CALDETEC.DataAccess
 
 		public OutstandingAchievementAssesDetail[] rGetProjectOutstandingAchievement(int nProjectID)
 		{
-			string sSql = DbHelper.BuildSelectBy("OutstandingAchievementAsses", "nOutstandingAchievementAssID");
-			return DbHelper.Select<OutstandingAchievementAssesDetail>(sSql, CommandType.Text, DbHelper.Param("nOutstandingAchievementAssID", nProjectID));
+			string sSql = DbHelper.BuildSelectBy("OutstandingAchievementAsses", "nProjectID");
+			return DbHelper.Select<OutstandingAchievementAssesDetail>(sSql, CommandType.Text, DbHelper.Param("nProjectID", nProjectID));
 		}
 	}
 }

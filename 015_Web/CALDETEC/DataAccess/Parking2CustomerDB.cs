@@ -10,15 +10,15 @@ namespace CALDETEC.DataAccess
 	public class Parking2CustomerDB
 	{
 
-		public Parking2CustomerDetail[] GetParking2CustomerInfo(string sFields, string sColumn, string sCondition)
+		public Parking2CustomerDetail[] GetParking2CustomerInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Parking2Customer", sFields, sColumn, sCondition);
+			string sSql = DbHelper.BuildSelect("Parking2Customer", sFields, sFieldName, sCondition);
 			return DbHelper.Select<Parking2CustomerDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public Parking2CustomerDetail[] GetParking2CustomerInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		public Parking2CustomerDetail[] GetParking2CustomerInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Parking2Customer", sQueryContent, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("Parking2Customer", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<Parking2CustomerDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public ParkingBacksDetail GetParkingBacksInfo(int nParkingEventID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ParkingBacks", "nParkingBackID");
-			return DbHelper.SelectOne<ParkingBacksDetail>(sSql, CommandType.Text, DbHelper.Param("nParkingBackID", nParkingEventID));
+			string sSql = DbHelper.BuildSelectBy("ParkingBacks", "nParkingEventID");
+			return DbHelper.SelectOne<ParkingBacksDetail>(sSql, CommandType.Text, DbHelper.Param("nParkingEventID", nParkingEventID));
 		}
 	}
 }

@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public ParkingChangesDetail GetParkingChangesInfo(int nParkingEventID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ParkingChanges", "nParkingChangeID");
-			return DbHelper.SelectOne<ParkingChangesDetail>(sSql, CommandType.Text, DbHelper.Param("nParkingChangeID", nParkingEventID));
+			string sSql = DbHelper.BuildSelectBy("ParkingChanges", "nParkingEventID");
+			return DbHelper.SelectOne<ParkingChangesDetail>(sSql, CommandType.Text, DbHelper.Param("nParkingEventID", nParkingEventID));
 		}
 	}
 }

@@ -22,15 +22,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(DContract));
 		}
 
-		public ParkingContractsDetail[] GetParkingContractsInfo(string[] strField, string[] strOperator, string[] strName)
+		public ParkingContractsDetail[] GetParkingContractsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ParkingContracts", strField, strOperator, strName);
+			string sSql = DbHelper.BuildSelect("ParkingContracts", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ParkingContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public ParkingContractsDetail[] GetParkingContractsInfo(string p1, string p2, string p3)
+		public ParkingContractsDetail[] GetParkingContractsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("ParkingContracts", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("ParkingContracts", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ParkingContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public ParkingDiscountsDetail GetParkingDiscountsInfo(int nParkingEventID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ParkingDiscounts", "nParkingDiscountID");
-			return DbHelper.SelectOne<ParkingDiscountsDetail>(sSql, CommandType.Text, DbHelper.Param("nParkingDiscountID", nParkingEventID));
+			string sSql = DbHelper.BuildSelectBy("ParkingDiscounts", "nParkingEventID");
+			return DbHelper.SelectOne<ParkingDiscountsDetail>(sSql, CommandType.Text, DbHelper.Param("nParkingEventID", nParkingEventID));
 		}
 	}
 }

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class ParkingEventsDB
 	{
 
-		public ParkingEventsDetail[] GetParkingEventsInfo(string[] sFields, string[] sKeyFields, string[] sKeyValues)
+		public ParkingEventsDetail[] GetParkingEventsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ParkingEvents", sFields, sKeyFields, sKeyValues);
+			string sSql = DbHelper.BuildSelect("ParkingEvents", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ParkingEventsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

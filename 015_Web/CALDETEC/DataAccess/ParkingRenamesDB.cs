@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public ParkingRenamesDetail GetParkingRenamesInfo(int nParkingEventID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ParkingRenames", "nParkingRenameID");
-			return DbHelper.SelectOne<ParkingRenamesDetail>(sSql, CommandType.Text, DbHelper.Param("nParkingRenameID", nParkingEventID));
+			string sSql = DbHelper.BuildSelectBy("ParkingRenames", "nParkingEventID");
+			return DbHelper.SelectOne<ParkingRenamesDetail>(sSql, CommandType.Text, DbHelper.Param("nParkingEventID", nParkingEventID));
 		}
 	}
 }

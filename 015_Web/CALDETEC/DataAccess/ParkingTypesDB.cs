@@ -16,9 +16,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<ParkingTypesDetail>(sSql, CommandType.Text, DbHelper.Param("nParkingTypeID", nParkingTypeID));
 		}
 
-		public ParkingTypesDetail[] GetParkingTypesInfo(string[] saFieldName, string[] saValue, string[] saFuhao)
+		public ParkingTypesDetail[] GetParkingTypesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ParkingTypes", saFieldName, saValue, saFuhao);
+			string sSql = DbHelper.BuildSelect("ParkingTypes", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ParkingTypesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

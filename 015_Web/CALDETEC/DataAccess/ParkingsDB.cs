@@ -40,9 +40,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery("sp_Parkings_nModifyParkingStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public ParkingsDetail[] GetParkingsInfo(string[] saHouseFields, string[] saHouseFieldValues, string[] saHouseFieldValueEnd)
+		public ParkingsDetail[] GetParkingsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Parkings", saHouseFields, saHouseFieldValues, saHouseFieldValueEnd);
+			string sSql = DbHelper.BuildSelect("Parkings", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ParkingsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class PayedManner2AccSubjectDB
 	{
 
-		public PayedManner2AccSubjectDetail[] GetPayedManner2AccSubjectInfo(string[] sFiledsArray, string[] sConditionFieldArray, string[] sConditionArray)
+		public PayedManner2AccSubjectDetail[] GetPayedManner2AccSubjectInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("PayedManner2AccSubject", sFiledsArray, sConditionFieldArray, sConditionArray);
+			string sSql = DbHelper.BuildSelect("PayedManner2AccSubject", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<PayedManner2AccSubjectDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public PayedManner2AccSubjectDetail GetPayedManner2AccSubjectInfo(int p1)
+		public PayedManner2AccSubjectDetail GetPayedManner2AccSubjectInfo(int nPayedManner2AccSubjectID)
 		{
 			string sSql = DbHelper.BuildSelectBy("PayedManner2AccSubject", "nPayedManner2AccSubjectID");
-			return DbHelper.SelectOne<PayedManner2AccSubjectDetail>(sSql, CommandType.Text, DbHelper.Param("nPayedManner2AccSubjectID", p1));
+			return DbHelper.SelectOne<PayedManner2AccSubjectDetail>(sSql, CommandType.Text, DbHelper.Param("nPayedManner2AccSubjectID", nPayedManner2AccSubjectID));
 		}
 	}
 }

@@ -10,21 +10,21 @@ namespace CALDETEC.DataAccess
 	public class PayedMannersDB
 	{
 
-		public PayedMannersDetail[] GetPayedMannersInfo(string[] sFiledsArray, string[] sConditionFieldArray, string[] sConditionArray)
+		public PayedMannersDetail[] GetPayedMannersInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("PayedManners", sFiledsArray, sConditionFieldArray, sConditionArray);
+			string sSql = DbHelper.BuildSelect("PayedManners", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<PayedMannersDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public PayedMannersDetail GetPayedMannersInfo(int p1)
+		public PayedMannersDetail GetPayedMannersInfo(int nPayedMannerID)
 		{
 			string sSql = DbHelper.BuildSelectBy("PayedManners", "nPayedMannerID");
-			return DbHelper.SelectOne<PayedMannersDetail>(sSql, CommandType.Text, DbHelper.Param("nPayedMannerID", p1));
+			return DbHelper.SelectOne<PayedMannersDetail>(sSql, CommandType.Text, DbHelper.Param("nPayedMannerID", nPayedMannerID));
 		}
 
-		public PayedMannersDetail[] GetPayedMannersInfo(string p1, string p2, string p3)
+		public PayedMannersDetail[] GetPayedMannersInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("PayedManners", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("PayedManners", sFields, sFieldName, sCondition);
 			return DbHelper.Select<PayedMannersDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

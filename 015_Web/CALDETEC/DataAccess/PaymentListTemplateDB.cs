@@ -10,22 +10,22 @@ namespace CALDETEC.DataAccess
 	public class PaymentListTemplateDB
 	{
 
-		public PaymentListTemplateDetail[] GetPaymentListTemplateInfo(string[] args, string[] dEqualConditionArgs, string[] dEqualConditionValue)
+		public PaymentListTemplateDetail[] GetPaymentListTemplateInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("PaymentListTemplate", args, dEqualConditionArgs, dEqualConditionValue);
+			string sSql = DbHelper.BuildSelect("PaymentListTemplate", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<PaymentListTemplateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public PaymentListTemplateDetail[] GetPaymentListTemplateInfo(string p1, string p2, string p3)
+		public PaymentListTemplateDetail[] GetPaymentListTemplateInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("PaymentListTemplate", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("PaymentListTemplate", sFields, sFieldName, sCondition);
 			return DbHelper.Select<PaymentListTemplateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public PaymentListTemplateDetail GetPaymentListTemplateInfo(int nTemplateItemID)
 		{
-			string sSql = DbHelper.BuildSelectBy("PaymentListTemplate", "nPaymentListTemplateID");
-			return DbHelper.SelectOne<PaymentListTemplateDetail>(sSql, CommandType.Text, DbHelper.Param("nPaymentListTemplateID", nTemplateItemID));
+			string sSql = DbHelper.BuildSelectBy("PaymentListTemplate", "nTemplateItemID");
+			return DbHelper.SelectOne<PaymentListTemplateDetail>(sSql, CommandType.Text, DbHelper.Param("nTemplateItemID", nTemplateItemID));
 		}
 	}
 }

@@ -10,21 +10,21 @@ namespace CALDETEC.DataAccess
 	public class PaymentTemplateDB
 	{
 
-		public PaymentTemplateDetail[] GetPaymentTemplateInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		public PaymentTemplateDetail[] GetPaymentTemplateInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("PaymentTemplate", sQueryContent, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("PaymentTemplate", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<PaymentTemplateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public PaymentTemplateDetail GetPaymentTemplateInfo(int nTemplateID)
 		{
-			string sSql = DbHelper.BuildSelectBy("PaymentTemplate", "nPaymentTemplateID");
-			return DbHelper.SelectOne<PaymentTemplateDetail>(sSql, CommandType.Text, DbHelper.Param("nPaymentTemplateID", nTemplateID));
+			string sSql = DbHelper.BuildSelectBy("PaymentTemplate", "nTemplateID");
+			return DbHelper.SelectOne<PaymentTemplateDetail>(sSql, CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID));
 		}
 
-		public PaymentTemplateDetail[] GetPaymentTemplateInfo(string p1, string p2, string p3)
+		public PaymentTemplateDetail[] GetPaymentTemplateInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("PaymentTemplate", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("PaymentTemplate", sFields, sFieldName, sCondition);
 			return DbHelper.Select<PaymentTemplateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

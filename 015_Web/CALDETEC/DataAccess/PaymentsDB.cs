@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class PaymentsDB
 	{
 
-		public PaymentsDetail[] GetPaymentsInfo(string[] sFields, string[] sFu, string[] sValue)
+		public PaymentsDetail[] GetPaymentsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Payments", sFields, sFu, sValue);
+			string sSql = DbHelper.BuildSelect("Payments", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<PaymentsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -36,9 +36,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<PaymentsDetail>("sp_Payments_rGetPaymentsInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public PaymentsDetail[] GetPaymentsInfo(string p1, string p2, string p3)
+		public PaymentsDetail[] GetPaymentsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Payments", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("Payments", sFields, sFieldName, sCondition);
 			return DbHelper.Select<PaymentsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -29,15 +29,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(PrecedencyContractsDetail));
 		}
 
-		public PrecedencyContractsDetail[] GetPrecedencyContractsInfo(string p1, string p2, string p3)
+		public PrecedencyContractsDetail[] GetPrecedencyContractsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("PrecedencyContracts", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("PrecedencyContracts", sFields, sFieldName, sCondition);
 			return DbHelper.Select<PrecedencyContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public PrecedencyContractsDetail[] GetPrecedencyContractsInfo(string[] fieldsName, string[] tcollist, string[] paralist)
+		public PrecedencyContractsDetail[] GetPrecedencyContractsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("PrecedencyContracts", fieldsName, tcollist, paralist);
+			string sSql = DbHelper.BuildSelect("PrecedencyContracts", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<PrecedencyContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

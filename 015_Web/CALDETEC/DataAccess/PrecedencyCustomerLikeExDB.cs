@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class PrecedencyCustomerLikeExDB
 	{
 
-		public PrecedencyCustomerLikeExDetail[] GetCustomerLikeExInfo(string p1, string p2, string p3)
+		public PrecedencyCustomerLikeExDetail[] GetCustomerLikeExInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("PrecedencyCustomerLikeEx", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("PrecedencyCustomerLikeEx", sFields, sFieldName, sCondition);
 			return DbHelper.Select<PrecedencyCustomerLikeExDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

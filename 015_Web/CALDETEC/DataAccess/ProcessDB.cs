@@ -24,8 +24,9 @@ namespace CALDETEC.DataAccess
 
 		public ProcessEntryDetail GetSaleProcessesInfo(int ProcessID)
 		{
-			string sSql = DbHelper.BuildSelectBy("Process", "nProcessID");
-			return DbHelper.SelectOne<ProcessEntryDetail>(sSql, CommandType.Text, DbHelper.Param("nProcessID", ProcessID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ProcessID", ProcessID));
+			return DbHelper.SelectOne<ProcessEntryDetail>("sp_Process_GetSaleProcessesInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public ProcessTaskDetail[] rGetProcessTask(int nUserID, int nProjectID, int nMyNextTaskType, DateTime dtBegin, DateTime dtEnd)
@@ -39,10 +40,10 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetProcessTask", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable dtGetSignContractToUserCount(int p1)
+		public DataTable dtGetSignContractToUserCount(int nProcessID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("nProcessID", nProcessID));
 			return DbHelper.ExecuteTable("sp_Process_dtGetSignContractToUserCount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -60,8 +61,8 @@ namespace CALDETEC.DataAccess
 
 		public int nDeleteSaleProcesses(int nSaleProcessID)
 		{
-			string sSql = DbHelper.BuildDelete("Process", "nProcessID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nProcessID", nSaleProcessID));
+			string sSql = DbHelper.BuildDelete("Process", "nSaleProcessID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nSaleProcessID", nSaleProcessID));
 		}
 
 		public DataTable dtGetProcessByContractID(int nContractID)
@@ -111,8 +112,9 @@ namespace CALDETEC.DataAccess
 
 		public ProcessEntryDetail[] GetParkingProcessInfo(int nContractID)
 		{
-			string sSql = DbHelper.BuildSelectBy("Process", "nProcessID");
-			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, DbHelper.Param("nProcessID", nContractID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			return DbHelper.Select<ProcessEntryDetail>("sp_Process_GetParkingProcessInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public DataTable GetCreateAgencyPaymentHouseInfo(ProductBaseDetail Product, int nFinishFlag, int nHouseTypeID, string CustomerName, decimal SaleArea, int SelectedItem)
@@ -210,19 +212,16 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<ProcessEntryDetail>("sp_Process_rGetSpecialHandlingCharge", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public ProcessEntryDetail[] GetSaleProcessesInfo(string[] strFields, string[] strConditions, string[] strLogics)
+		public ProcessEntryDetail[] GetSaleProcessesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Process", strFields, strConditions, strLogics);
+			string sSql = DbHelper.BuildSelect("Process", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public ProcessEntryDetail[] GetSaleProcessesInfo(string[] field, string p2, string p3)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("field", field));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("p3", p3));
-			return DbHelper.Select<ProcessEntryDetail>("sp_Process_GetSaleProcessesInfo", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = DbHelper.BuildSelect("Process", field, new string[] { p2 }, new string[] { p3 });
+			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public ProcessTaskDetail[] rGetProcessTask(int nUserID, int nProjectID, int nNumber, int nRoleID, DateTime dtBeginDataTime, DateTime dtEndDataTime)
@@ -237,9 +236,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetProcessTask", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public ProcessEntryDetail[] GetSaleProcessesInfo(string p1, string p2, string p3)
+		public ProcessEntryDetail[] GetSaleProcessesInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Process", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("Process", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

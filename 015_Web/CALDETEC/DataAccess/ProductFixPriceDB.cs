@@ -40,16 +40,17 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<HouseFixPriceDetail>("sp_ProductFixPrice_rGetHouseFixPrice", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public FixPriceTrialDetail[] GetFixPriceTrialInfo(string[] CellName, string[] FilterField, string[] Condition)
+		public FixPriceTrialDetail[] GetFixPriceTrialInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ProductFixPrice", CellName, FilterField, Condition);
+			string sSql = DbHelper.BuildSelect("ProductFixPrice", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<FixPriceTrialDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public FixPriceFactorGroupDetail[] rGetFactorGroup(int vnProjectID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ProductFixPrice", "nProductFixPriceID");
-			return DbHelper.Select<FixPriceFactorGroupDetail>(sSql, CommandType.Text, DbHelper.Param("nProductFixPriceID", vnProjectID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("vnProjectID", vnProjectID));
+			return DbHelper.Select<FixPriceFactorGroupDetail>("sp_ProductFixPrice_rGetFactorGroup", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public HousePriceStatDetail[] rStatHousePrice(ProductBaseDetail PBDetail, int nStartType, int nFixPricePlanID)

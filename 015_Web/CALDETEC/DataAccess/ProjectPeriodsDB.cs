@@ -10,19 +10,16 @@ namespace CALDETEC.DataAccess
 	public class ProjectPeriodsDB
 	{
 
-		public ProjectPeriodsDetail[] GetProjectPeriodsInfo(string[] fld, string[] keyFilter, string[] comFilter)
+		public ProjectPeriodsDetail[] GetProjectPeriodsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ProjectPeriods", fld, keyFilter, comFilter);
+			string sSql = DbHelper.BuildSelect("ProjectPeriods", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ProjectPeriodsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public ProjectPeriodsDetail[] GetProjectPeriodsInfo(string[] arrCol, string sCol, string sOperator)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("arrCol", arrCol));
-			ps.Add(DbHelper.Param("sCol", sCol));
-			ps.Add(DbHelper.Param("sOperator", sOperator));
-			return DbHelper.Select<ProjectPeriodsDetail>("sp_ProjectPeriods_GetProjectPeriodsInfo", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = DbHelper.BuildSelect("ProjectPeriods", arrCol, new string[] { sCol }, new string[] { sOperator });
+			return DbHelper.Select<ProjectPeriodsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}
 }

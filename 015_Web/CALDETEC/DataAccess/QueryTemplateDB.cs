@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public QueryTemplateDetail GetQueryTemplateInfo(int nTemplateID)
 		{
-			string sSql = DbHelper.BuildSelectBy("QueryTemplate", "nQueryTemplateID");
-			return DbHelper.SelectOne<QueryTemplateDetail>(sSql, CommandType.Text, DbHelper.Param("nQueryTemplateID", nTemplateID));
+			string sSql = DbHelper.BuildSelectBy("QueryTemplate", "nTemplateID");
+			return DbHelper.SelectOne<QueryTemplateDetail>(sSql, CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID));
 		}
 
 		public int nInsertQueryTemplate(QueryTemplateDetail QueryTemplate, string TempList)

@@ -20,8 +20,9 @@ namespace CALDETEC.DataAccess
 
 		public CustomerLikesDetail GetTemplateStructure(int nTemplateID)
 		{
-			string sSql = DbHelper.BuildSelectBy("QueryTemplateItem", "nQueryTemplateItemID");
-			return DbHelper.SelectOne<CustomerLikesDetail>(sSql, CommandType.Text, DbHelper.Param("nQueryTemplateItemID", nTemplateID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nTemplateID", nTemplateID));
+			return DbHelper.SelectOne<CustomerLikesDetail>("sp_QueryTemplateItem_GetTemplateStructure", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}
 }

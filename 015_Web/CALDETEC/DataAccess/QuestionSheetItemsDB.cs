@@ -10,15 +10,15 @@ namespace CALDETEC.DataAccess
 	public class QuestionSheetItemsDB
 	{
 
-		public QuestionSheetItemsDetail[] GetQuestionSheetItemsInfo(string[] sFields, string[] sConditionNames, string[] sConditionValues)
+		public QuestionSheetItemsDetail[] GetQuestionSheetItemsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("QuestionSheetItems", sFields, sConditionNames, sConditionValues);
+			string sSql = DbHelper.BuildSelect("QuestionSheetItems", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<QuestionSheetItemsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public QuestionSheetItemsDetail[] GetQuestionSheetItemsInfo(string p1, string p2, string p3)
+		public QuestionSheetItemsDetail[] GetQuestionSheetItemsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("QuestionSheetItems", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("QuestionSheetItems", sFields, sFieldName, sCondition);
 			return DbHelper.Select<QuestionSheetItemsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -17,9 +17,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<QuestionSheetStatDetail>("sp_QuestionSheets_rStatQuestionSheet", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public QuestionSheetsDetail[] GetQuestionSheetsInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		public QuestionSheetsDetail[] GetQuestionSheetsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("QuestionSheets", sQueryContent, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("QuestionSheets", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<QuestionSheetsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class QuestionsDB
 	{
 
-		public QuestionsDetail[] GetQuestionsInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		public QuestionsDetail[] GetQuestionsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Questions", sQueryContent, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("Questions", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<QuestionsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

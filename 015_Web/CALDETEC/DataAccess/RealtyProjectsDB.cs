@@ -18,9 +18,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_RealtyProjects_GetProjects", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public RealtyProjectsDetail[] GetRealtyProjectsInfo(string[] sField, string[] sCondition, string[] nValue)
+		public RealtyProjectsDetail[] GetRealtyProjectsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("RealtyProjects", sField, sCondition, nValue);
+			string sSql = DbHelper.BuildSelect("RealtyProjects", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<RealtyProjectsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -68,23 +68,20 @@ namespace CALDETEC.DataAccess
 
 		public RealtyProjectsDetail GetRealtyProjectsInfo(int nProjectID)
 		{
-			string sSql = DbHelper.BuildSelectBy("RealtyProjects", "nRealtyProjectID");
-			return DbHelper.SelectOne<RealtyProjectsDetail>(sSql, CommandType.Text, DbHelper.Param("nRealtyProjectID", nProjectID));
+			string sSql = DbHelper.BuildSelectBy("RealtyProjects", "nProjectID");
+			return DbHelper.SelectOne<RealtyProjectsDetail>(sSql, CommandType.Text, DbHelper.Param("nProjectID", nProjectID));
 		}
 
-		public RealtyProjectsDetail[] GetRealtyProjectsInfo(string p1, string p2, string p3)
+		public RealtyProjectsDetail[] GetRealtyProjectsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("RealtyProjects", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("RealtyProjects", sFields, sFieldName, sCondition);
 			return DbHelper.Select<RealtyProjectsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public RealtyProjectsDetail[] GetRealtyProjectsInfo(string[] sFiledName, string sConditionFiledname, string sConditionValue)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("sFiledName", sFiledName));
-			ps.Add(DbHelper.Param("sConditionFiledname", sConditionFiledname));
-			ps.Add(DbHelper.Param("sConditionValue", sConditionValue));
-			return DbHelper.Select<RealtyProjectsDetail>("sp_RealtyProjects_GetRealtyProjectsInfo", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = DbHelper.BuildSelect("RealtyProjects", sFiledName, new string[] { sConditionFiledname }, new string[] { sConditionValue });
+			return DbHelper.Select<RealtyProjectsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}
 }

@@ -10,21 +10,21 @@ namespace CALDETEC.DataAccess
 	public class ReceiptBooksDB
 	{
 
-		public ReceiptBooksDetail[] GetReceiptBooksInfo(string p1, string p2, string p3)
+		public ReceiptBooksDetail[] GetReceiptBooksInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("ReceiptBooks", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("ReceiptBooks", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ReceiptBooksDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public ReceiptBooksDetail GetReceiptBooksInfo(int nBookID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ReceiptBooks", "nReceiptBookID");
-			return DbHelper.SelectOne<ReceiptBooksDetail>(sSql, CommandType.Text, DbHelper.Param("nReceiptBookID", nBookID));
+			string sSql = DbHelper.BuildSelectBy("ReceiptBooks", "nBookID");
+			return DbHelper.SelectOne<ReceiptBooksDetail>(sSql, CommandType.Text, DbHelper.Param("nBookID", nBookID));
 		}
 
-		public ReceiptBooksDetail[] GetReceiptBooksInfo(string[] sFldA, string[] sFldP, string[] sMarriedA)
+		public ReceiptBooksDetail[] GetReceiptBooksInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ReceiptBooks", sFldA, sFldP, sMarriedA);
+			string sSql = DbHelper.BuildSelect("ReceiptBooks", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ReceiptBooksDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -53,9 +53,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery("sp_Receipts_nModifyStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public ReceiptsDetail[] GetReceiptsInfo(string[] arrFiled, string[] arrCondiFiled, string[] arrCondiWhere)
+		public ReceiptsDetail[] GetReceiptsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Receipts", arrFiled, arrCondiFiled, arrCondiWhere);
+			string sSql = DbHelper.BuildSelect("Receipts", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ReceiptsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -68,9 +68,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<ReceiptsDetail>("sp_Receipts_rGetReceiptsByContract", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public ReceiptsDetail[] GetReceiptsInfo(string p1, string p2, string p3)
+		public ReceiptsDetail[] GetReceiptsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Receipts", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("Receipts", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ReceiptsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

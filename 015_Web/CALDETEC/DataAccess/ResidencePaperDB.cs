@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class ResidencePaperDB
 	{
 
-		public ResidencePaperDetail[] GetResidencePaperInfo(string p1, string p2, string p3)
+		public ResidencePaperDetail[] GetResidencePaperInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("ResidencePaper", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("ResidencePaper", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ResidencePaperDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public int nDeleteResidencePaper(int nResidentID)
 		{
-			string sSql = DbHelper.BuildDelete("ResidencePaper", "nResidencePaperID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nResidencePaperID", nResidentID));
+			string sSql = DbHelper.BuildDelete("ResidencePaper", "nResidentID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nResidentID", nResidentID));
 		}
 
 		public int nUpdateResidencePaper(ResidencePaperDetail myResidencePaperDetail)
@@ -36,8 +36,8 @@ namespace CALDETEC.DataAccess
 
 		public ResidencePaperDetail GetResidencePaperInfo(int nResidentID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ResidencePaper", "nResidencePaperID");
-			return DbHelper.SelectOne<ResidencePaperDetail>(sSql, CommandType.Text, DbHelper.Param("nResidencePaperID", nResidentID));
+			string sSql = DbHelper.BuildSelectBy("ResidencePaper", "nResidentID");
+			return DbHelper.SelectOne<ResidencePaperDetail>(sSql, CommandType.Text, DbHelper.Param("nResidentID", nResidentID));
 		}
 	}
 }

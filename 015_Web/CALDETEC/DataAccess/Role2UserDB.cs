@@ -17,9 +17,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<UserAndRoleDetail>("sp_Role2User_rGetUserDefaultRole", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public UserAndRoleDetail[] rGetUserRole(string[] lsSelFieldLst, string[] lsQryFieldLst, string[] lsQryVlueLst)
+		public UserAndRoleDetail[] rGetUserRole(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Role2User", lsSelFieldLst, lsQryFieldLst, lsQryVlueLst);
+			string sSql = DbHelper.BuildSelect("Role2User", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<UserAndRoleDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

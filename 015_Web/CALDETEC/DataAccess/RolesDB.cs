@@ -34,9 +34,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(ob, "nRoleID"));
 		}
 
-		public RolesDetail[] GetRolesInfo(string p1, string p2, string p3)
+		public RolesDetail[] GetRolesInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Roles", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("Roles", sFields, sFieldName, sCondition);
 			return DbHelper.Select<RolesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class RptTemplateDetailDB
 	{
 
-		public RptTemplateDetailDetail[] GetRptTemplateDetailInfo(string[] p1, string[] p2, string[] p3)
+		public RptTemplateDetailDetail[] GetRptTemplateDetailInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("RptTemplateDetail", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("RptTemplateDetail", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<RptTemplateDetailDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class RptTemplateMasterDB
 	{
 
-		public RptTemplateMasterDetail[] GetRptTemplateMasterInfo(string[] p1, string[] p2, string[] p3)
+		public RptTemplateMasterDetail[] GetRptTemplateMasterInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("RptTemplateMaster", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("RptTemplateMaster", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<RptTemplateMasterDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -44,14 +44,14 @@ namespace CALDETEC.DataAccess
 
 		public int nDeleteRptTemplateMaster(int nTemplateID)
 		{
-			string sSql = DbHelper.BuildDelete("RptTemplateMaster", "nRptTemplateMasterID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nRptTemplateMasterID", nTemplateID));
+			string sSql = DbHelper.BuildDelete("RptTemplateMaster", "nTemplateID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID));
 		}
 
-		public RptTemplateMasterDetail GetRptTemplateMasterInfo(int p1)
+		public RptTemplateMasterDetail GetRptTemplateMasterInfo(int nRptTemplateMasterID)
 		{
 			string sSql = DbHelper.BuildSelectBy("RptTemplateMaster", "nRptTemplateMasterID");
-			return DbHelper.SelectOne<RptTemplateMasterDetail>(sSql, CommandType.Text, DbHelper.Param("nRptTemplateMasterID", p1));
+			return DbHelper.SelectOne<RptTemplateMasterDetail>(sSql, CommandType.Text, DbHelper.Param("nRptTemplateMasterID", nRptTemplateMasterID));
 		}
 
 		public DataTable dtGetReportDataSet(RptTemplateDetailDetail[] RPTDetailClass, string sCustomerCondition, int nObjectId, int nProjectID)

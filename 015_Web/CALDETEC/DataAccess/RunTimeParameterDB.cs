@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class RunTimeParameterDB
 	{
 
-		public RunTimeParameterDetail[] GetRunTimeParameterInfo(string[] sField, string[] sCondition, string[] nValue)
+		public RunTimeParameterDetail[] GetRunTimeParameterInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("RunTimeParameter", sField, sCondition, nValue);
+			string sSql = DbHelper.BuildSelect("RunTimeParameter", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<RunTimeParameterDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -47,9 +47,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery("sp_RunTimeParameter_nDeleteRunTimeParameter", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public RunTimeParameterDetail[] GetRunTimeParameterInfo(string p1, string p2, string p3)
+		public RunTimeParameterDetail[] GetRunTimeParameterInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("RunTimeParameter", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("RunTimeParameter", sFields, sFieldName, sCondition);
 			return DbHelper.Select<RunTimeParameterDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class SaleDiscount2EntityDB
 	{
 
-		public SaleDiscount2EntityDetail[] GetSaleDiscount2EntityInfo(string[] sField, string[] sTable, string[] sWhere)
+		public SaleDiscount2EntityDetail[] GetSaleDiscount2EntityInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("SaleDiscount2Entity", sField, sTable, sWhere);
+			string sSql = DbHelper.BuildSelect("SaleDiscount2Entity", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<SaleDiscount2EntityDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

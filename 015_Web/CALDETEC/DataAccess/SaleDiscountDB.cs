@@ -37,16 +37,16 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_SaleDiscount_rGetDiscountExpressionTable", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public SaleDiscountDetail[] GetSaleDiscountInfo(string[] sField, string[] sFieldOper, string[] sFieldValue)
+		public SaleDiscountDetail[] GetSaleDiscountInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("SaleDiscount", sField, sFieldOper, sFieldValue);
+			string sSql = DbHelper.BuildSelect("SaleDiscount", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<SaleDiscountDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public SaleDiscountDetail GetSaleDiscountInfo(int nDiscountID)
 		{
-			string sSql = DbHelper.BuildSelectBy("SaleDiscount", "nSaleDiscountID");
-			return DbHelper.SelectOne<SaleDiscountDetail>(sSql, CommandType.Text, DbHelper.Param("nSaleDiscountID", nDiscountID));
+			string sSql = DbHelper.BuildSelectBy("SaleDiscount", "nDiscountID");
+			return DbHelper.SelectOne<SaleDiscountDetail>(sSql, CommandType.Text, DbHelper.Param("nDiscountID", nDiscountID));
 		}
 	}
 }

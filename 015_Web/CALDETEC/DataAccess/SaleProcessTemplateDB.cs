@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class SaleProcessTemplateDB
 	{
 
-		public SaleProcessTemplateDetail[] GetSaleProcessTemplateInfo(string sQueryItem, string sParamName, string sParamValue)
+		public SaleProcessTemplateDetail[] GetSaleProcessTemplateInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("SaleProcessTemplate", sQueryItem, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("SaleProcessTemplate", sFields, sFieldName, sCondition);
 			return DbHelper.Select<SaleProcessTemplateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -30,19 +30,19 @@ namespace CALDETEC.DataAccess
 
 		public int nDeleteSaleProcessTemplate(int nProcessID)
 		{
-			string sSql = DbHelper.BuildDelete("SaleProcessTemplate", "nSaleProcessTemplateID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nSaleProcessTemplateID", nProcessID));
+			string sSql = DbHelper.BuildDelete("SaleProcessTemplate", "nProcessID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nProcessID", nProcessID));
 		}
 
 		public SaleProcessTemplateDetail GetSaleProcessTemplateInfo(int nProcessID)
 		{
-			string sSql = DbHelper.BuildSelectBy("SaleProcessTemplate", "nSaleProcessTemplateID");
-			return DbHelper.SelectOne<SaleProcessTemplateDetail>(sSql, CommandType.Text, DbHelper.Param("nSaleProcessTemplateID", nProcessID));
+			string sSql = DbHelper.BuildSelectBy("SaleProcessTemplate", "nProcessID");
+			return DbHelper.SelectOne<SaleProcessTemplateDetail>(sSql, CommandType.Text, DbHelper.Param("nProcessID", nProcessID));
 		}
 
-		public SaleProcessTemplateDetail[] GetSaleProcessTemplateInfo(string[] sQueryContent, string[] sParamName, string[] sParamValue)
+		public SaleProcessTemplateDetail[] GetSaleProcessTemplateInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("SaleProcessTemplate", sQueryContent, sParamName, sParamValue);
+			string sSql = DbHelper.BuildSelect("SaleProcessTemplate", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<SaleProcessTemplateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,21 +10,21 @@ namespace CALDETEC.DataAccess
 	public class SaleStatusDB
 	{
 
-		public SaleStatusDetail[] GetSaleStatusInfo(string p1, string p2, string p3)
+		public SaleStatusDetail[] GetSaleStatusInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("SaleStatus", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("SaleStatus", sFields, sFieldName, sCondition);
 			return DbHelper.Select<SaleStatusDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public SaleStatusDetail GetSaleStatusInfo(int iSaleStatusID)
 		{
-			string sSql = DbHelper.BuildSelectBy("SaleStatus", "nSaleStatuID");
-			return DbHelper.SelectOne<SaleStatusDetail>(sSql, CommandType.Text, DbHelper.Param("nSaleStatuID", iSaleStatusID));
+			string sSql = DbHelper.BuildSelectBy("SaleStatus", "nSaleStatusID");
+			return DbHelper.SelectOne<SaleStatusDetail>(sSql, CommandType.Text, DbHelper.Param("nSaleStatusID", iSaleStatusID));
 		}
 
-		public SaleStatusDetail[] GetSaleStatusInfo(string[] fildsToGet, string[] fildsToOrder, string[] fildsToSearch)
+		public SaleStatusDetail[] GetSaleStatusInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("SaleStatus", fildsToGet, fildsToOrder, fildsToSearch);
+			string sSql = DbHelper.BuildSelect("SaleStatus", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<SaleStatusDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class SucceedMessageDB
 	{
 
-		public SucceedMessageDetail[] GetSucceedMessageInfo(string[] parSelectName, string[] parWhereName, string[] parLogic)
+		public SucceedMessageDetail[] GetSucceedMessageInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("SucceedMessage", parSelectName, parWhereName, parLogic);
+			string sSql = DbHelper.BuildSelect("SucceedMessage", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<SucceedMessageDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

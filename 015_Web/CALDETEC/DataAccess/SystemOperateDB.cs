@@ -16,15 +16,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_SystemOperate_rGetSaleProcessSystemOperate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public SystemOperateDetail[] GetSystemOperateInfo(string p1, string p2, string p3)
+		public SystemOperateDetail[] GetSystemOperateInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("SystemOperate", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("SystemOperate", sFields, sFieldName, sCondition);
 			return DbHelper.Select<SystemOperateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public SystemOperateDetail[] GetSystemOperateInfo(string[] fildsToGet, string[] fildsToOrder, string[] fildsToSearch)
+		public SystemOperateDetail[] GetSystemOperateInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("SystemOperate", fildsToGet, fildsToOrder, fildsToSearch);
+			string sSql = DbHelper.BuildSelect("SystemOperate", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<SystemOperateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,16 +10,16 @@ namespace CALDETEC.DataAccess
 	public class TakeRatioDegreeDB
 	{
 
-		public TakeRatioDegreeDetail[] GetTakeRatioDegreeInfo(string[] strSearchCol, string[] strWhereCol, string[] strWhereColValue)
+		public TakeRatioDegreeDetail[] GetTakeRatioDegreeInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("TakeRatioDegree", strSearchCol, strWhereCol, strWhereColValue);
+			string sSql = DbHelper.BuildSelect("TakeRatioDegree", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<TakeRatioDegreeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public TakeRatioDegreeDetail GetTakeRatioDegreeInfo(int p1)
+		public TakeRatioDegreeDetail GetTakeRatioDegreeInfo(int nTakeRatioDegreeID)
 		{
 			string sSql = DbHelper.BuildSelectBy("TakeRatioDegree", "nTakeRatioDegreeID");
-			return DbHelper.SelectOne<TakeRatioDegreeDetail>(sSql, CommandType.Text, DbHelper.Param("nTakeRatioDegreeID", p1));
+			return DbHelper.SelectOne<TakeRatioDegreeDetail>(sSql, CommandType.Text, DbHelper.Param("nTakeRatioDegreeID", nTakeRatioDegreeID));
 		}
 	}
 }

@@ -27,9 +27,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_TaskAwoke_dtGetSaleProcessToSystemOperate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public TaskAwokeDetail GetTaskAwokeToSystemInfo(string p1, string iSystemOperateID, string p3)
+		public TaskAwokeDetail GetTaskAwokeToSystemInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("TaskAwoke", p1, iSystemOperateID, p3);
+			string sSql = DbHelper.BuildSelect("TaskAwoke", sFields, sFieldName, sCondition);
 			return DbHelper.SelectOne<TaskAwokeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -25,10 +25,10 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<UsersDetail>(sSql, CommandType.Text, DbHelper.Param("nUserID", nUserID));
 		}
 
-		public string sGetUserProjects(int p1)
+		public string sGetUserProjects(int nUserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("nUserID", nUserID));
 			return DbHelper.Scalar<string>("sp_Users_sGetUserProjects", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -92,15 +92,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(objDetail, "nUserID"));
 		}
 
-		public UsersDetail[] GetUsersInfo(string[] sField, string[] sSearchField, string[] sFieldValue)
+		public UsersDetail[] GetUsersInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Users", sField, sSearchField, sFieldValue);
+			string sSql = DbHelper.BuildSelect("Users", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<UsersDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public UsersDetail[] GetUsersInfo(string p1, string p2, string p3)
+		public UsersDetail[] GetUsersInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Users", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("Users", sFields, sFieldName, sCondition);
 			return DbHelper.Select<UsersDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class WaitMessageDB
 	{
 
-		public WaitMessageDetail[] GetWaitMessageInfo(string[] sField, string[] sFieldValue0, string[] sFieldValue1)
+		public WaitMessageDetail[] GetWaitMessageInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("WaitMessage", sField, sFieldValue0, sFieldValue1);
+			string sSql = DbHelper.BuildSelect("WaitMessage", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<WaitMessageDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

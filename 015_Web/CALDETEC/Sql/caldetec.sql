@@ -80,6 +80,11 @@ CREATE TABLE ActionProcesses (
 	nOpportunityPhaseID int NULL
 );
 GO
+CREATE PROCEDURE sp_ActionProcesses_rGetActionProcessesByCustomerID
+	@nCustomerID int
+AS
+	SELECT * FROM ActionProcesses WHERE nCustomerID = @nCustomerID;
+GO
 
 CREATE TABLE ActionTemplates (
 	nActionTemplateID int IDENTITY(1,1) PRIMARY KEY,
@@ -2413,7 +2418,7 @@ CREATE TABLE SaleProcessTemplate (
 GO
 
 CREATE TABLE SaleStatus (
-	nSaleStatuID int IDENTITY(1,1) PRIMARY KEY,
+	nSaleStatusID int IDENTITY(1,1) PRIMARY KEY,
 	sSaleStatusName nvarchar(200) NULL,
 	sBackGroundColor nvarchar(200) NULL
 );
