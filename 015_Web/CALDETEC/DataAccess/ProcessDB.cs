@@ -49,14 +49,16 @@ namespace CALDETEC.DataAccess
 
 		public int nInsertSaleProcesses(ProcessEntryDetail rdProcess)
 		{
-			string sSql = DbHelper.BuildInsert("Process", rdProcess, "nProcessID");
-			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(rdProcess, "nProcessID"));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			DbHelper.AddDetail(ps, rdProcess);
+			return DbHelper.ExecuteNonQuery("sp_Process_nInsertSaleProcesses", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateSaleProcesses(ProcessEntryDetail rdProcess)
 		{
-			string sSql = DbHelper.BuildUpdate("Process", rdProcess, "nProcessID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(rdProcess));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			DbHelper.AddDetail(ps, rdProcess);
+			return DbHelper.ExecuteNonQuery("sp_Process_nUpdateSaleProcesses", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nDeleteSaleProcesses(int nSaleProcessID)
