@@ -63,8 +63,9 @@ namespace CALDETEC.DataAccess
 
 		public int nDeleteSaleProcesses(int nSaleProcessID)
 		{
-			string sSql = DbHelper.BuildDelete("Process", "nSaleProcessID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nSaleProcessID", nSaleProcessID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nSaleProcessID", nSaleProcessID));
+			return DbHelper.ExecuteNonQuery("sp_Process_nDeleteSaleProcesses", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public DataTable dtGetProcessByContractID(int nContractID)

@@ -38,8 +38,9 @@ namespace CALDETEC.DataAccess
 
 		public int nDeleteRptTemplateDetailByTemplateID(int nReturn)
 		{
-			string sSql = DbHelper.BuildDelete("RptTemplateMaster", "nRptTemplateMasterID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nRptTemplateMasterID", nReturn));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nReturn", nReturn));
+			return DbHelper.ExecuteNonQuery("sp_RptTemplateMaster_nDeleteRptTemplateDetailByTemplateID", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nDeleteRptTemplateMaster(int nTemplateID)
