@@ -12,7 +12,7 @@ namespace CALDETEC.DataAccess
 
 		public BuildingRegionsDetail[] GetBuildingRegionsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("BuildingRegion", sFields, sFieldNames, sConditions);
+			string sSql = DbHelper.BuildSelect("BuildingRegions", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<BuildingRegionsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

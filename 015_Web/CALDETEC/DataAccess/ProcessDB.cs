@@ -217,13 +217,13 @@ namespace CALDETEC.DataAccess
 
 		public ProcessEntryDetail[] GetSaleProcessesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Process", sFields, sFieldNames, sConditions);
+			string sSql = DbHelper.BuildSelect("ProcessEntry", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public ProcessEntryDetail[] GetSaleProcessesInfo(string[] field, string p2, string p3)
 		{
-			string sSql = DbHelper.BuildSelect("Process", field, new string[] { p2 }, new string[] { p3 });
+			string sSql = DbHelper.BuildSelect("ProcessEntry", field, new string[] { p2 }, new string[] { p3 });
 			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -241,7 +241,7 @@ namespace CALDETEC.DataAccess
 
 		public ProcessEntryDetail[] GetSaleProcessesInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Process", sFields, sFieldName, sCondition);
+			string sSql = DbHelper.BuildSelect("ProcessEntry", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

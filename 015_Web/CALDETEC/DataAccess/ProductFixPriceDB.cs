@@ -42,7 +42,7 @@ namespace CALDETEC.DataAccess
 
 		public FixPriceTrialDetail[] GetFixPriceTrialInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ProductFixPrice", sFields, sFieldNames, sConditions);
+			string sSql = DbHelper.BuildSelect("FixPriceTrial", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<FixPriceTrialDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -19,7 +19,7 @@ namespace CALDETEC.DataAccess
 
 		public UserAndRoleDetail[] rGetUserRole(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Role2User", sFields, sFieldNames, sConditions);
+			string sSql = DbHelper.BuildSelect("UserAndRole", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<UserAndRoleDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
