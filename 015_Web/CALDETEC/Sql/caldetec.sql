@@ -975,6 +975,15 @@ CREATE TABLE FixPricePlanMaster (
 );
 GO
 
+CREATE TABLE FixPriceTrial (
+	nFixPriceTrialID int IDENTITY(1,1) PRIMARY KEY,
+	dlBasePrice decimal(18,4) NULL,
+	dlIncrement decimal(18,4) NULL,
+	dlTotalPrice decimal(18,4) NULL,
+	dlBuildArea decimal(18,4) NULL
+);
+GO
+
 CREATE TABLE FundType2AccSubject (
 	nFundType2AccSubjectID int IDENTITY(1,1) PRIMARY KEY,
 	nCompanyID int NULL,
@@ -1256,13 +1265,6 @@ CREATE TABLE HouseRentChangeRentEvent (
 );
 GO
 
-CREATE TABLE HouseRentContractCustomerExtends (
-	nHouseRentContractCustomerExtendID int IDENTITY(1,1) PRIMARY KEY,
-	nCustomerID int NULL,
-	sCustomerName nvarchar(200) NULL
-);
-GO
-
 CREATE TABLE HouseRentContract (
 	nHouseRentContractID int IDENTITY(1,1) PRIMARY KEY,
 	nUserID int NULL,
@@ -1292,6 +1294,13 @@ CREATE TABLE HouseRentContract (
 	sRentHouseID nvarchar(200) NULL,
 	sHouseName nvarchar(200) NULL,
 	sCurrencySystemCode nvarchar(200) NULL
+);
+GO
+
+CREATE TABLE HouseRentContractCustomerExtends (
+	nHouseRentContractCustomerExtendID int IDENTITY(1,1) PRIMARY KEY,
+	nCustomerID int NULL,
+	sCustomerName nvarchar(200) NULL
 );
 GO
 
@@ -1507,13 +1516,6 @@ CREATE TABLE Invoices (
 );
 GO
 
-CREATE TABLE MarketingActivityAttend (
-	nMarketingActivityAttendID int IDENTITY(1,1) PRIMARY KEY,
-	nCustomerID int NULL,
-	sCustomerName nvarchar(200) NULL
-);
-GO
-
 CREATE TABLE MarketingActivity (
 	nMarketingActivityID int IDENTITY(1,1) PRIMARY KEY,
 	nMarkingActivityID int NULL,
@@ -1530,6 +1532,13 @@ CREATE TABLE MarketingActivity (
 	nMarkingActivityTypeID int NULL,
 	nEntityID int NULL,
 	nAllotTypeID int NULL
+);
+GO
+
+CREATE TABLE MarketingActivityAttend (
+	nMarketingActivityAttendID int IDENTITY(1,1) PRIMARY KEY,
+	nCustomerID int NULL,
+	sCustomerName nvarchar(200) NULL
 );
 GO
 
@@ -2033,6 +2042,36 @@ CREATE TABLE PrecedencyCustomerLikeEx (
 );
 GO
 
+CREATE TABLE ProcessEntry (
+	nProcessEntryID int IDENTITY(1,1) PRIMARY KEY,
+	nCompleteStatus int NULL,
+	dtFinishTime datetime NULL,
+	sDescription nvarchar(200) NULL,
+	sRemark nvarchar(200) NULL,
+	dtFinishTimeLimit datetime NULL,
+	sItemName nvarchar(200) NULL,
+	sProcessOrder nvarchar(200) NULL,
+	nProductType int NULL,
+	nHouseStatus int NULL,
+	dlMoneyToPay decimal(18,4) NULL,
+	nPaymentType int NULL,
+	nPaymentTypeItem int NULL,
+	sCurrencySystemCode nvarchar(200) NULL,
+	nSystemOperateID int NULL,
+	nContractID int NULL,
+	nProcessID int NULL,
+	nUserID int NULL,
+	nProjectID int NULL,
+	dlMoneyPayLeft decimal(18,4) NULL,
+	dlMoneyPayed decimal(18,4) NULL,
+	nPrefixProcess int NULL,
+	sPaymentTypeName nvarchar(200) NULL,
+	dlLateFeePayLeft decimal(18,4) NULL,
+	dlLateFeeToPay decimal(18,4) NULL,
+	dlLateFeePayed decimal(18,4) NULL
+);
+GO
+
 CREATE TABLE ProductLock (
 	nProductLockID int IDENTITY(1,1) PRIMARY KEY,
 	nLockStatus int NULL,
@@ -2341,20 +2380,6 @@ CREATE TABLE RunTimeParameter (
 );
 GO
 
-CREATE TABLE SaleDiscount2Entity (
-	nSaleDiscount2EntityID int IDENTITY(1,1) PRIMARY KEY,
-	nDiscountEntityID int NULL,
-	dtCreateDate datetime NULL,
-	nDiscountEntityTypeID int NULL,
-	nSaleDiscountID int NULL,
-	sDiscountEntityName nvarchar(200) NULL,
-	sDiscountEntityTypeName nvarchar(200) NULL,
-	nUserID int NULL,
-	sUserName nvarchar(200) NULL,
-	nID int NULL
-);
-GO
-
 CREATE TABLE SaleDiscount (
 	nSaleDiscountID int IDENTITY(1,1) PRIMARY KEY,
 	dlDiscount decimal(18,4) NULL,
@@ -2370,6 +2395,20 @@ CREATE TABLE SaleDiscount (
 	sRemark nvarchar(200) NULL,
 	sCreator nvarchar(200) NULL,
 	nDiscountID int NULL
+);
+GO
+
+CREATE TABLE SaleDiscount2Entity (
+	nSaleDiscount2EntityID int IDENTITY(1,1) PRIMARY KEY,
+	nDiscountEntityID int NULL,
+	dtCreateDate datetime NULL,
+	nDiscountEntityTypeID int NULL,
+	nSaleDiscountID int NULL,
+	sDiscountEntityName nvarchar(200) NULL,
+	sDiscountEntityTypeName nvarchar(200) NULL,
+	nUserID int NULL,
+	sUserName nvarchar(200) NULL,
+	nID int NULL
 );
 GO
 
@@ -2461,6 +2500,20 @@ CREATE TABLE TaskAwoke (
 	nSystemOperateID int NULL,
 	nTypeID int NULL,
 	nTaskType int NULL
+);
+GO
+
+CREATE TABLE UserAndRole (
+	nUserAndRoleID int IDENTITY(1,1) PRIMARY KEY,
+	nUserID int NULL,
+	nRoleID int NULL,
+	nProjectID int NULL,
+	nCompanyID int NULL,
+	nModuleID int NULL,
+	sDefaultURL nvarchar(200) NULL,
+	nSystemRole int NULL,
+	sUserCode nvarchar(200) NULL,
+	sUserName nvarchar(200) NULL
 );
 GO
 
