@@ -23,16 +23,17 @@ namespace CALDETEC.BusinessRules
 		public int nCreatePrecedencySaleProcess(PrecedencyContractsDetail rPrecedencyContractsDetail, OperatorDetail rOperatorDetail, DateTime SalesTime)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rPrecedencyContractsDetail));
-			ps.AddRange(DbHelper.DetailParams(rOperatorDetail));
+			DbHelper.AddDetail(ps, rPrecedencyContractsDetail);
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			ps.Add(DbHelper.Param("SalesTime", SalesTime));
 			return DbHelper.ExecuteNonQuery("sp_Precedency_nCreatePrecedencySaleProcess", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public PaymentsDetail[] GetPrecedencyPayments(int nContractID)
 		{
-			string sSql = DbHelper.BuildSelectBy("Precedency", "nPrecedencyID");
-			return DbHelper.Select<PaymentsDetail>(sSql, CommandType.Text, DbHelper.Param("nPrecedencyID", nContractID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			return DbHelper.Select<PaymentsDetail>("sp_Precedency_GetPrecedencyPayments", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}
 }

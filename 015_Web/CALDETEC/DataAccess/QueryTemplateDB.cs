@@ -12,14 +12,14 @@ namespace CALDETEC.DataAccess
 
 		public QueryTemplateDetail GetQueryTemplateInfo(int nTemplateID)
 		{
-			string sSql = DbHelper.BuildSelectBy("QueryTemplate", "nQueryTemplateID");
-			return DbHelper.SelectOne<QueryTemplateDetail>(sSql, CommandType.Text, DbHelper.Param("nQueryTemplateID", nTemplateID));
+			string sSql = DbHelper.BuildSelectBy("QueryTemplate", "nTemplateID");
+			return DbHelper.SelectOne<QueryTemplateDetail>(sSql, CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID));
 		}
 
 		public int nInsertQueryTemplate(QueryTemplateDetail QueryTemplate, string TempList)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(QueryTemplate));
+			DbHelper.AddDetail(ps, QueryTemplate);
 			ps.Add(DbHelper.Param("TempList", TempList));
 			return DbHelper.ExecuteNonQuery("sp_QueryTemplate_nInsertQueryTemplate", CommandType.StoredProcedure, ps.ToArray());
 		}

@@ -17,8 +17,11 @@ namespace CALDETEC.Common.Data
 		public string sDescription { get; set; }
 		public int nSystemOperateID { get; set; }
 
-		public EventLogsDetail()
+		/// <summary>Text columns empty, date columns now.</summary>
+		public void vSetDefault()
 		{
+			this.dtEventTime = DateTime.Now;
+			this.sDescription = "";
 		}
 	}
 }

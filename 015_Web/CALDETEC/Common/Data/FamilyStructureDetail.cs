@@ -11,8 +11,10 @@ namespace CALDETEC.Common.Data
 	public class FamilyStructureDetail
 	{
 
-		public FamilyStructureDetail()
+		/// <summary>The column of the database views for a field: its name without the type prefix (nMarriageID -> MarriageID).</summary>
+		public static string sGetDataBaseField(string sFieldName)
 		{
+			return System.Text.RegularExpressions.Regex.Replace(sFieldName ?? "", "^(dt|dl|str|n|s|b|f|d)(?=[A-Z])", "");
 		}
 	}
 }

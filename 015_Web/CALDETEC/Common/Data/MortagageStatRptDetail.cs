@@ -11,16 +11,12 @@ namespace CALDETEC.Common.Data
 	public class MortagageStatRptDetail
 	{
 		public string sStatName { get; set; }
-		public object sTakeBank { get; set; }
+		public string sTakeBank { get; set; }
 		public int nHouseCount { get; set; }
 		public decimal dlAmount { get; set; }
 		public int nAverageReturnDays { get; set; }
 		public int nOverMaxDays { get; set; }
 		public int nAverageOverDays { get; set; }
 		public int nTID { get; set; }
-
-		public MortagageStatRptDetail()
-		{
-		}
 	}
 }
