@@ -499,3 +499,114 @@ namespace Devart.Dac
         }
     }
 }
+
+namespace Devart.Dac
+{
+    public partial class TDAScriptProcessor
+    {
+        /// <summary>The text of the statement read so far.</summary>
+        protected internal string FSt = "";
+
+        /// <summary>True when the statement ends at this lexem without a delimiter (a provider's
+        /// client commands end at the line's end); by the base rule only delimiters end one.</summary>
+        protected internal virtual bool GetReady(int Code)
+        {
+            return false;
+        }
+
+        /// <summary>A parser of the provider's class over a statement's text.</summary>
+        protected internal TSQLParser GetSQLParser(string SQL)
+        {
+            TSQLParser parser = (TSQLParser)GetParserClass().__n44d8890f883820620ec58307(SQL);
+            parser.OmitBlank = false;
+            parser.OmitComment = true;
+            return parser;
+        }
+    }
+
+    public partial class TParser
+    {
+        public Borland.Vcl.TStringList SymbolLexems { get { return FSymbolLexems; } }
+        public Borland.Vcl.TStringList KeywordLexems { get { return FKeywordLexems; } }
+    }
+}
+
+namespace Devart.Dac
+{
+    using System;
+
+    /// <summary>One named macro of a TMacros: its name and its value (read and written through the list).</summary>
+    public partial class TMacro
+    {
+        private readonly TMacros FOwner;
+        private string FName = "";
+
+        public TMacro(TMacros Owner)
+        {
+            FOwner = Owner;
+        }
+
+        public TMacro(TMacros Owner, string Name)
+        {
+            FOwner = Owner;
+            FName = Name ?? "";
+        }
+
+        /// <summary>Naming a new macro adds it to the list; renaming moves its value.</summary>
+        public string Name
+        {
+            get { return FName; }
+            set
+            {
+                string old = FName;
+                FName = value ?? "";
+                string v = old == "" ? "" : FOwner[old];
+                FOwner.Remove(old);
+                FOwner[FName] = v;
+            }
+        }
+
+        public string Value
+        {
+            get { return FOwner[FName]; }
+            set { FOwner[FName] = value; }
+        }
+    }
+
+    public partial class TMacros
+    {
+        /// <summary>The macro of that name, or null.</summary>
+        public TMacro FindMacro(string Name)
+        {
+            return FValues.ContainsKey(Name ?? "") ? new TMacro(this, Name) : null;
+        }
+
+        /// <summary>A new macro without a name (it joins the list when named).</summary>
+        public TMacro Add()
+        {
+            return new TMacro(this);
+        }
+
+        public void Remove(string Name)
+        {
+            if (!string.IsNullOrEmpty(Name))
+                FValues.Remove(Name);
+        }
+    }
+
+    public partial class TDAScript
+    {
+        private TMacros FMacros;
+
+        /// <summary>The macros (&amp;name) of the script, defined by its statements or by the user.</summary>
+        public TMacros Macros { get { return FMacros ?? (FMacros = new TMacros()); } }
+    }
+}
+
+namespace Devart.Dac.Units
+{
+    /// <summary>Unit DAScript: the scripts (TDAScript) and their processors.</summary>
+    public sealed partial class DAScript
+    {
+    }
+}

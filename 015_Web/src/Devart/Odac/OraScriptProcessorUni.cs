@@ -43,8 +43,8 @@ namespace Devart.Odac
 		/// </summary>
 		protected internal int[] FCodes;
 		protected internal int FStatementType;
-		[return: TAliasType(typeof(TSQLParser.TParserRec))]
-		protected internal override TSQLParser.TParserRec GetParserClass()
+		[return: TAliasType(typeof(TSQLParser.MetaTSQLParser))]
+		protected internal override TSQLParser.MetaTSQLParser GetParserClass()
 		{
 			return TOraParser.TOraParserRec.Instance;
 		}
@@ -52,7 +52,6 @@ namespace Devart.Odac
 		protected internal override void CheckLexem(int Code, ref int StatementType, ref bool Omit)
 		{
 			int I;
-			base.CheckLexem(Code, ref StatementType, ref Omit);
 			// Codes -107 and -108 never enter the history or change the statement kind.
 			if ((Code != -107) && (Code != -108))
 			{
