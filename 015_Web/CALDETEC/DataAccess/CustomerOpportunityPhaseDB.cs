@@ -18,17 +18,17 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<CustomerDistributing>("sp_CustomerOpportunityPhase_rStatCustomerDistributing", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public CustomerOpportunityPhaseDetail[] GetCustomerOpportunityPhaseInfo(string p1, string p2, string p3)
+		public CustomerOpportunityPhaseDetail[] GetCustomerOpportunityPhaseInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("CustomerOpportunityPhase", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("CustomerOpportunityPhase", sFields, sFieldName, sCondition);
 			return DbHelper.Select<CustomerOpportunityPhaseDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public CustomerOpportunityPhaseDetail[] rStatCustomerChange(object nGroupID)
+		public CustomerOpportunityChange rStatCustomerChange(object nGroupID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nGroupID", nGroupID));
-			return DbHelper.Select<CustomerOpportunityPhaseDetail>("sp_CustomerOpportunityPhase_rStatCustomerChange", CommandType.StoredProcedure, ps.ToArray());
+			return DbHelper.SelectOne<CustomerOpportunityChange>("sp_CustomerOpportunityPhase_rStatCustomerChange", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public CustomerAttributeDistributing[] rStatAllCustomerAttribute(int nProjectID, string p2, string sActionTypeIDs)

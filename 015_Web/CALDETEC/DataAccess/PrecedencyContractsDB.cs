@@ -13,7 +13,7 @@ namespace CALDETEC.DataAccess
 		public PrecedencyContractsDetail[] rGetPrecedencyContractInfo(PrecedencyBaseDetail rPrecedencyBase)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rPrecedencyBase));
+			DbHelper.AddDetail(ps, rPrecedencyBase);
 			return DbHelper.Select<PrecedencyContractsDetail>("sp_PrecedencyContracts_rGetPrecedencyContractInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -29,22 +29,22 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(PrecedencyContractsDetail));
 		}
 
-		public PrecedencyContractsDetail[] GetPrecedencyContractsInfo(string p1, string p2, string p3)
+		public PrecedencyContractsDetail[] GetPrecedencyContractsInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("PrecedencyContracts", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("PrecedencyContracts", sFields, sFieldName, sCondition);
 			return DbHelper.Select<PrecedencyContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public PrecedencyContractsDetail[] GetPrecedencyContractsInfo(string[] fieldsName, string[] tcollist, string[] paralist)
+		public PrecedencyContractsDetail[] GetPrecedencyContractsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("PrecedencyContracts", fieldsName, tcollist, paralist);
+			string sSql = DbHelper.BuildSelect("PrecedencyContracts", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<PrecedencyContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public PrecedencyContractsDetail[] rGetPrecedencyContractInfo(ProductBaseDetail objListProductBaseDetail, int i)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objListProductBaseDetail));
+			DbHelper.AddDetail(ps, objListProductBaseDetail);
 			ps.Add(DbHelper.Param("i", i));
 			return DbHelper.Select<PrecedencyContractsDetail>("sp_PrecedencyContracts_rGetPrecedencyContractInfo", CommandType.StoredProcedure, ps.ToArray());
 		}

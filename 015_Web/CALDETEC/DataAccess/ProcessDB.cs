@@ -24,8 +24,9 @@ namespace CALDETEC.DataAccess
 
 		public ProcessEntryDetail GetSaleProcessesInfo(int ProcessID)
 		{
-			string sSql = DbHelper.BuildSelectBy("Process", "nProcessID");
-			return DbHelper.SelectOne<ProcessEntryDetail>(sSql, CommandType.Text, DbHelper.Param("nProcessID", ProcessID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ProcessID", ProcessID));
+			return DbHelper.SelectOne<ProcessEntryDetail>("sp_Process_GetSaleProcessesInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public ProcessTaskDetail[] rGetProcessTask(int nUserID, int nProjectID, int nMyNextTaskType, DateTime dtBegin, DateTime dtEnd)
@@ -39,29 +40,32 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetProcessTask", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable dtGetSignContractToUserCount(int p1)
+		public DataTable dtGetSignContractToUserCount(int nProcessID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("nProcessID", nProcessID));
 			return DbHelper.ExecuteTable("sp_Process_dtGetSignContractToUserCount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nInsertSaleProcesses(ProcessEntryDetail rdProcess)
 		{
-			string sSql = DbHelper.BuildInsert("Process", rdProcess, "nProcessID");
-			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(rdProcess, "nProcessID"));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			DbHelper.AddDetail(ps, rdProcess);
+			return DbHelper.ExecuteNonQuery("sp_Process_nInsertSaleProcesses", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nUpdateSaleProcesses(ProcessEntryDetail rdProcess)
 		{
-			string sSql = DbHelper.BuildUpdate("Process", rdProcess, "nProcessID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(rdProcess));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			DbHelper.AddDetail(ps, rdProcess);
+			return DbHelper.ExecuteNonQuery("sp_Process_nUpdateSaleProcesses", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nDeleteSaleProcesses(int nSaleProcessID)
 		{
-			string sSql = DbHelper.BuildDelete("Process", "nProcessID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nProcessID", nSaleProcessID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nSaleProcessID", nSaleProcessID));
+			return DbHelper.ExecuteNonQuery("sp_Process_nDeleteSaleProcesses", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public DataTable dtGetProcessByContractID(int nContractID)
@@ -74,7 +78,7 @@ namespace CALDETEC.DataAccess
 		public TodayTaskDetail[] rGetTodayTask(ProductBaseDetail Product, string stype, string CustomerName, DateTime dt, int SelectedItem, string UserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(Product));
+			DbHelper.AddDetail(ps, Product);
 			ps.Add(DbHelper.Param("stype", stype));
 			ps.Add(DbHelper.Param("CustomerName", CustomerName));
 			ps.Add(DbHelper.Param("dt", dt));
@@ -101,7 +105,7 @@ namespace CALDETEC.DataAccess
 		public DataTable GetPrepareSellRegisterHouseInfo(ProductBaseDetail i_detail, int nFinishFlag, int nHouseType, string sCustomerName, decimal dlSaleArea)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(i_detail));
+			DbHelper.AddDetail(ps, i_detail);
 			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
 			ps.Add(DbHelper.Param("nHouseType", nHouseType));
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
@@ -111,14 +115,15 @@ namespace CALDETEC.DataAccess
 
 		public ProcessEntryDetail[] GetParkingProcessInfo(int nContractID)
 		{
-			string sSql = DbHelper.BuildSelectBy("Process", "nProcessID");
-			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, DbHelper.Param("nProcessID", nContractID));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nContractID", nContractID));
+			return DbHelper.Select<ProcessEntryDetail>("sp_Process_GetParkingProcessInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public DataTable GetCreateAgencyPaymentHouseInfo(ProductBaseDetail Product, int nFinishFlag, int nHouseTypeID, string CustomerName, decimal SaleArea, int SelectedItem)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(Product));
+			DbHelper.AddDetail(ps, Product);
 			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
 			ps.Add(DbHelper.Param("nHouseTypeID", nHouseTypeID));
 			ps.Add(DbHelper.Param("CustomerName", CustomerName));
@@ -130,7 +135,7 @@ namespace CALDETEC.DataAccess
 		public ProcessTaskDetail[] rGetJoinInform(ProductBaseDetail objFilter, int nCondition, string strName)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objFilter));
+			DbHelper.AddDetail(ps, objFilter);
 			ps.Add(DbHelper.Param("nCondition", nCondition));
 			ps.Add(DbHelper.Param("strName", strName));
 			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetJoinInform", CommandType.StoredProcedure, ps.ToArray());
@@ -139,7 +144,7 @@ namespace CALDETEC.DataAccess
 		public ProcessTaskDetail[] rGetJoin(ProductBaseDetail objFilter, int nCondition, string strName)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(objFilter));
+			DbHelper.AddDetail(ps, objFilter);
 			ps.Add(DbHelper.Param("nCondition", nCondition));
 			ps.Add(DbHelper.Param("strName", strName));
 			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetJoin", CommandType.StoredProcedure, ps.ToArray());
@@ -148,7 +153,7 @@ namespace CALDETEC.DataAccess
 		public AreaCompensateDetail[] rGetAreaCompensateInfo(ProductBaseDetail myProductBaseDetail, int nFinishFlag, int nHouseTypeID, string sCustomerName, decimal dlSaleArea)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myProductBaseDetail));
+			DbHelper.AddDetail(ps, myProductBaseDetail);
 			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
 			ps.Add(DbHelper.Param("nHouseTypeID", nHouseTypeID));
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
@@ -159,7 +164,7 @@ namespace CALDETEC.DataAccess
 		public ProcessTaskDetail[] rGetBatchPrint(ProductBaseDetail prdBase, int optCurrent, int intCondt, string Name)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(prdBase));
+			DbHelper.AddDetail(ps, prdBase);
 			ps.Add(DbHelper.Param("optCurrent", optCurrent));
 			ps.Add(DbHelper.Param("intCondt", intCondt));
 			ps.Add(DbHelper.Param("Name", Name));
@@ -169,7 +174,7 @@ namespace CALDETEC.DataAccess
 		public DataTable GetAgencyPaymentHouseInfo(ProductBaseDetail myProduct, int iFinishFlag, int iHouseTypeID, string sCustomerName, decimal decBuildArea, int SelectedItem)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(myProduct));
+			DbHelper.AddDetail(ps, myProduct);
 			ps.Add(DbHelper.Param("iFinishFlag", iFinishFlag));
 			ps.Add(DbHelper.Param("iHouseTypeID", iHouseTypeID));
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
@@ -210,19 +215,16 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<ProcessEntryDetail>("sp_Process_rGetSpecialHandlingCharge", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public ProcessEntryDetail[] GetSaleProcessesInfo(string[] strFields, string[] strConditions, string[] strLogics)
+		public ProcessEntryDetail[] GetSaleProcessesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Process", strFields, strConditions, strLogics);
+			string sSql = DbHelper.BuildSelect("ProcessEntry", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public ProcessEntryDetail[] GetSaleProcessesInfo(string[] field, string p2, string p3)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("field", field));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("p3", p3));
-			return DbHelper.Select<ProcessEntryDetail>("sp_Process_GetSaleProcessesInfo", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = DbHelper.BuildSelect("ProcessEntry", field, new string[] { p2 }, new string[] { p3 });
+			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public ProcessTaskDetail[] rGetProcessTask(int nUserID, int nProjectID, int nNumber, int nRoleID, DateTime dtBeginDataTime, DateTime dtEndDataTime)
@@ -237,16 +239,16 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetProcessTask", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public ProcessEntryDetail[] GetSaleProcessesInfo(string p1, string p2, string p3)
+		public ProcessEntryDetail[] GetSaleProcessesInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Process", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("ProcessEntry", sFields, sFieldName, sCondition);
 			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public DataTable GetGuarantyHouseInfo(ProductBaseDetail pProductBaseDetail, int nFinishFlag, int nHouseTypeID, string sCustomerName, decimal dlSaleArea, int nMortagageBankID, int nPaymentTypeID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(pProductBaseDetail));
+			DbHelper.AddDetail(ps, pProductBaseDetail);
 			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
 			ps.Add(DbHelper.Param("nHouseTypeID", nHouseTypeID));
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));

@@ -1,16 +1,6 @@
 // Members of the Devart.Dac base that the InterBase provider's files call and the base lacked:
-// the parameter's properties under the names the provider reads them by.
-namespace Devart.Dac
-{
-    public partial class TParamDesc
-    {
-        public string Name { get { return GetName(); } set { SetName(value); } }
-        public ushort DataType { get { return GetDataType(); } set { SetDataType(value); } }
-        public TParamDirection ParamType { get { return GetParamType(); } set { SetParamType(value); } }
-        public int Size { get { return GetSize(); } set { SetSize(value); } }
-    }
-}
-
+// the lists, transactions, alerters and loaders as the provider reaches them, the data set's
+// update settings its services read, and the script's transactions.
 namespace Devart.Dac
 {
     using System;
@@ -76,13 +66,6 @@ namespace Devart.Dac
         public string DecSeparator = ".";
     }
 
-    /// <summary>An attribute of an object type (the element or a dimension of an array type).</summary>
-    public partial class TAttribute : TFieldDesc
-    {
-        public TObjectType Owner;
-        public ushort AttributeNo;
-        public TObjectType ObjectType;
-    }
 
     public partial class TObjectType
     {
@@ -94,14 +77,6 @@ namespace Devart.Dac
         public void ClearAttributes()
         {
             FAttributes.Clear();
-        }
-    }
-
-    public partial class TDBObject
-    {
-        protected internal virtual void SetObjectType(TObjectType Value)
-        {
-            FObjectType = Value;
         }
     }
 
@@ -143,35 +118,14 @@ namespace Devart.Dac.Units
 
     public sealed partial class MemUtils
     {
-        /// <summary>A GC handle of the object as a pointer (pinned: its data stays in place).</summary>
-        public static IntPtr AllocGCHandle(object Obj, bool Pinned)
-        {
-            return GCHandle.ToIntPtr(GCHandle.Alloc(Obj, Pinned ? GCHandleType.Pinned : GCHandleType.Normal));
-        }
 
-        public static void FreeGCHandle(IntPtr Handle)
-        {
-            GCHandle.FromIntPtr(Handle).Free();
-        }
 
         public static object GetGCHandleTarget(IntPtr Handle)
         {
             return GCHandle.FromIntPtr(Handle).Target;
         }
 
-        public static IntPtr GetAddrOfPinnedObject(IntPtr Handle)
-        {
-            return GCHandle.FromIntPtr(Handle).AddrOfPinnedObject();
-        }
 
-        /// <summary>The bytes of a zero-terminated text before its zero.</summary>
-        public static int StrLen(IntPtr P)
-        {
-            int n = 0;
-            while (Marshal.ReadByte(P, n) != 0)
-                n++;
-            return n;
-        }
 
         public static void CopyBufferAnsi(AnsiString Source, IntPtr Dest, uint Count)
         {
@@ -179,12 +133,6 @@ namespace Devart.Dac.Units
                 Marshal.Copy(Source.Data, 0, Dest, (int)Math.Min(Count, (uint)Source.Data.Length));
         }
 
-        /// <summary>Frees a text allocated in unmanaged memory (Marshal.StringToHGlobal*).</summary>
-        public static void FreeString(IntPtr P)
-        {
-            if (P != IntPtr.Zero)
-                Marshal.FreeHGlobal(P);
-        }
 
         public static bool _SameText(string S1, string S2)
         {
@@ -196,10 +144,6 @@ namespace Devart.Dac.Units
             return string.Compare(S1, S2, StringComparison.CurrentCultureIgnoreCase) == 0;
         }
 
-        public static string _VarToStr(object V)
-        {
-            return V == null || V is DBNull ? "" : Convert.ToString(V, System.Globalization.CultureInfo.CurrentCulture);
-        }
     }
 
     public sealed partial class DAConsts
@@ -490,16 +434,6 @@ namespace Devart.Dac
         protected internal bool FStatementsPopulating;
         private TCustomDASQL FCommand;
 
-        /// <summary>A parser over one statement, with blanks and comments left out.</summary>
-        protected internal TSQLParser GetSQLParser(string SQL)
-        {
-            TSQLParser p = (TSQLParser)GetParserClass().__n44d8890f883820620ec58307(SQL);
-            p.OmitBlank = true;
-            p.OmitComment = true;
-            p.QuotedString = true;
-            p.ToBegin();
-            return p;
-        }
 
         /// <summary>The statement component the script runs its statements with.</summary>
         protected internal TCustomDASQL GetCommand()
