@@ -19,7 +19,12 @@
 <asp:Label ID="lbState" runat="server" />
 <asp:Button ID="btTest" runat="server" />
 <asp:DropDownList ID="dlProviderName" runat="server" />
-<asp:DataGrid ID="dataGrid" runat="server" />
+<asp:DataGrid ID="dataGrid" runat="server">
+<Columns>
+<asp:EditCommandColumn EditText="Edit" UpdateText="Update" CancelText="Cancel" />
+<asp:ButtonColumn Text="Delete" CommandName="Delete" />
+</Columns>
+</asp:DataGrid>
 </form>
 </body>
 </html>

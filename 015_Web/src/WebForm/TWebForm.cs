@@ -186,6 +186,12 @@ namespace WebForm
     private void Page_Load(object sender, EventArgs e)
     {
       DataSet = HttpContext.Current.Session[@"dataset"] as DataSet;
+      // The rows stay in the session between postbacks; the first request starts them.
+      if (DataSet == null)
+      {
+        DataSet = new DataSet();
+        HttpContext.Current.Session[@"dataset"] = DataSet;
+      }
     }
     protected override void OnInit(EventArgs e)
     {
@@ -242,6 +248,15 @@ namespace WebForm
       }
       dataGrid.DataBind();
     }
+    /// <summary>
+    /// The page's class runs its unit first, as the providers' classes do: the unit registers the
+    /// providers the page lists.
+    /// </summary>
+    static TWebForm()
+    {
+      RuntimeHelpers.RunClassConstructor(typeof(WebForm.Units.WebForm).TypeHandle);
+    }
+
     public TWebForm()
     {
     }
