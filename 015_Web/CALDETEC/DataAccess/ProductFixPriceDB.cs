@@ -68,5 +68,38 @@ namespace CALDETEC.DataAccess
 			DbHelper.AddDetail(ps, PBDetail);
 			return DbHelper.Select<ProductFixPriceBaseDetail>("sp_ProductFixPrice_rGetProductFixPriceBaseInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
+
+		public FloorFactorDetail[] rGetFloorFactor(int nProjectID, int nBuildingID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nBuildingID", nBuildingID));
+			return DbHelper.Select<FloorFactorDetail>("sp_ProductFixPrice_rGetFloorFactor", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public HouseTypeFactorDetail[] rGetHouseTypeFactor(int nProjectID, int nBuildingID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nBuildingID", nBuildingID));
+			return DbHelper.Select<HouseTypeFactorDetail>("sp_ProductFixPrice_rGetHouseTypeFactor", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public GradenFactorDetail[] rGetGradenFactor(int nProjectID, int nBuildingID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nBuildingID", nBuildingID));
+			return DbHelper.Select<GradenFactorDetail>("sp_ProductFixPrice_rGetGradenFactor", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public HouseFactorDetail[] rGetHouseFactor(int nProjectID, int nBuildingID, int nFixPriceFactorGroupID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nBuildingID", nBuildingID));
+			ps.Add(DbHelper.Param("nFixPriceFactorGroupID", nFixPriceFactorGroupID));
+			return DbHelper.Select<HouseFactorDetail>("sp_ProductFixPrice_rGetHouseFactor", CommandType.StoredProcedure, ps.ToArray());
+		}
 	}
 }

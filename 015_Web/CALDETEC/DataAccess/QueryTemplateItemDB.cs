@@ -24,5 +24,12 @@ namespace CALDETEC.DataAccess
 			ps.Add(DbHelper.Param("nTemplateID", nTemplateID));
 			return DbHelper.SelectOne<CustomerLikesDetail>("sp_QueryTemplateItem_GetTemplateStructure", CommandType.StoredProcedure, ps.ToArray());
 		}
+
+		public QueryTemplateItemDetail[] GetTemplateItems(int nTemplateID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nTemplateID", nTemplateID));
+			return DbHelper.Select<QueryTemplateItemDetail>("sp_QueryTemplateItem_GetTemplateItems", CommandType.StoredProcedure, ps.ToArray());
+		}
 	}
 }

@@ -12,6 +12,7 @@ namespace CALDETEC.Common.Data
 	{
 		public int nFactorTypeID { get; set; }
 		public int nElementValueOrder { get; set; }
+		public string sElementValueName { get; set; }
 		public decimal dlDiffPriceValue { get; set; }
 		public int nFixPriceID { get; set; }
 		public int nSetMode { get; set; }

@@ -10,6 +10,8 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class HouseTypeFactorDetail
 	{
+		public int nHouseTypeID { get; set; }
+		public string sHouseTypeName { get; set; }
 		public decimal dlDiffPriceValue { get; set; }
 		public int nFixPriceID { get; set; }
 		public int nSetMode { get; set; }
