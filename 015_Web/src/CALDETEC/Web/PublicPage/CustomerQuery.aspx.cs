@@ -154,7 +154,7 @@ namespace CALDETEC.Web.PublicPage
 			}
 				
 			if(sEnterUrl=="")
-			{sEnterUrl = "CustomerInfo/CustomerInfo.aspx";}
+			{sEnterUrl = "../CustomerInfo/CustomerInfo.aspx";}
 			
 			if(Request.Params["nUrlType"]!=null)
 			{this.nUrlType = System.Int32.Parse(Request.Params["nUrlType"]);}
