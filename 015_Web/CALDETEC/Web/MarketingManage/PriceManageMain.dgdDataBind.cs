@@ -89,7 +89,7 @@ namespace CALDETEC.Web.MarketingManage
 			}
 
 			//设定方式: 系数(%)=2, 差价(元)=1
-			RadioButtonList vrblSetMode = (RadioButtonList)FindControl("rblSetMode" + vnID.ToString());
+			RadioButtonList vrblSetMode = new RadioButtonList[] { null, rblSetMode1, rblSetMode2, rblSetMode3, rblSetMode4, rblSetMode5, rblSetMode6 }[vnID];
 			if (vrblSetMode.Items.Count == 0)
 			{
 				vrblSetMode.Items.Add(new ListItem("系数(%)", "2"));
@@ -120,7 +120,7 @@ namespace CALDETEC.Web.MarketingManage
 		/// <summary>Makes the columns of grid dgd&lt;vnID&gt;: read-only names, the editable values (the cells the updates read) and the edit buttons.</summary>
 		private DataGrid dgdColumnsInit(int vnID, List<string> rGroupNames)
 		{
-			DataGrid vdgd = (DataGrid)FindControl("dgd" + vnID.ToString());
+			DataGrid vdgd = new DataGrid[] { null, dgd1, dgd2, dgd3, dgd4, dgd5, dgd6 }[vnID];
 			if (vdgd == null)
 				return null;
 			vdgd.AutoGenerateColumns = false;
