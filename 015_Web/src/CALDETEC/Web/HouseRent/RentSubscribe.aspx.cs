@@ -14,11 +14,11 @@ namespace CALDETEC.Web
 		protected System.Web.UI.WebControls.DataGrid dgdSaleTempProcess;
 
 		/// <summary>
-		/// 当前用户的租赁流程文件路径 (the rent pages of CALDETEC/Web use "../" from one folder higher)
+		/// 当前用户的租赁流程文件路径 (the one the rent pages beside it, RentAdjustExpense and RentBackHouse, write)
 		/// </summary>
 		private string sGetXMLPath()
 		{
-			return "../../" + this.nGetUserID().ToString() + ".xml";
+			return "../" + this.nGetUserID().ToString() + ".xml";
 		}
 
 		/// <summary>
