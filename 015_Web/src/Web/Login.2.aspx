@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Login" %>
-<%@ Register TagPrefix="cc1" Namespace="web.Controls" Assembly="Community" %>
+<%@ Register Src="~/Web/Controls/bottom1.ascx" TagName="bottom1" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -7,7 +7,7 @@
 <asp:TextBox ID="LoginName" runat="server" />
 <asp:TextBox ID="LoginPwd" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
-<cc1:bottom1 ID="Bottom1" runat="server" />
+<uc1:bottom1 ID="Bottom1" runat="server" />
 </form>
 </body>
 </html>

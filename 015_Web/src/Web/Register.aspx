@@ -1,10 +1,11 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Register" %>
-<%@ Register TagPrefix="cc1" Namespace="web.Controls" Assembly="Community" %>
+<%@ Register Src="~/Web/Controls/head.ascx" TagName="head" TagPrefix="uc1" %>
+<%@ Register Src="~/Web/Controls/bottom1.ascx" TagName="bottom1" TagPrefix="uc2" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
-<cc1:head ID="Head1" runat="server" />
+<uc1:head ID="Head1" runat="server" />
 <asp:TextBox ID="Name" runat="server" />
 <asp:TextBox ID="Email" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
@@ -13,7 +14,7 @@
 <asp:CompareValidator ID="CompareValidator1" runat="server" Visible="false" />
 <asp:TextBox ID="ValidateCode" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
-<cc1:bottom1 ID="Bottom1" runat="server" />
+<uc2:bottom1 ID="Bottom1" runat="server" />
 </form>
 </body>
 </html>

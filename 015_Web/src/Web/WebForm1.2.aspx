@@ -1,10 +1,12 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="web.WebForm1" %>
-<%@ Register TagPrefix="cc1" Namespace="web.Controls" Assembly="Community" %>
+<%@ Register Src="~/Web/Controls/head.ascx" TagName="head" TagPrefix="uc1" %>
+<%@ Register Src="~/Web/Controls/bottom.ascx" TagName="bottom" TagPrefix="uc2" %>
+<%@ Register Src="~/Web/Controls/bottom1.ascx" TagName="bottom1" TagPrefix="uc3" %>
 <html>
 <head><title></title></head>
 <body>
 <form id="Form1" runat="server">
-<cc1:head ID="Head1" runat="server" />
+<uc1:head ID="Head1" runat="server" />
 <table><tr><td id="TopNewsTitle" runat="server"></td></tr></table>
 <asp:DataList ID="DataList1" runat="server" />
 <asp:DataList ID="DataList2" runat="server" />
@@ -17,8 +19,8 @@
 <asp:DataList ID="Datalist9" runat="server" />
 <asp:DataList ID="Datalist10" runat="server" />
 <asp:DataList ID="Datalist11" runat="server" />
-<cc1:bottom ID="FriendLink1" runat="server" />
-<cc1:bottom1 ID="Bottom1" runat="server" />
+<uc2:bottom ID="FriendLink1" runat="server" />
+<uc3:bottom1 ID="Bottom1" runat="server" />
 <asp:DataGrid ID="DataGrid1" runat="server" />
 </form>
 </body>

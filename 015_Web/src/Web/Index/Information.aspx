@@ -1,10 +1,11 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Index.Information" %>
-<%@ Register TagPrefix="cc1" Namespace="web.Controls" Assembly="Community" %>
+<%@ Register Src="~/Web/Controls/head1.ascx" TagName="head1" TagPrefix="uc1" %>
+<%@ Register Src="~/Web/Controls/bottom1.ascx" TagName="bottom1" TagPrefix="uc2" %>
 <html>
 <head><title></title></head>
 <body>
 <form id="Form1" runat="server">
-<cc1:head1 ID="Head1" runat="server" />
+<uc1:head1 ID="Head1" runat="server" />
 <table><tr><td id="Title" runat="server"></td></tr></table>
 <table><tr><td id="ArticleDetail" runat="server"></td></tr></table>
 <table><tr><td id="Content" runat="server"></td></tr></table>
@@ -15,7 +16,7 @@
 <asp:CheckBox ID="CheckBox1" runat="server" />
 <asp:TextBox ID="TextBox3" runat="server" />
 <asp:Button ID="submit1" runat="server" OnClick="submit1_Click" />
-<cc1:bottom1 ID="Bottom1" runat="server" />
+<uc2:bottom1 ID="Bottom1" runat="server" />
 </form>
 </body>
 </html>

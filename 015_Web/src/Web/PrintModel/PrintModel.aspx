@@ -1,10 +1,10 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.PrintModel.PrintModel" %>
-<%@ Register TagPrefix="cc1" Namespace="Web.UserCtrl" Assembly="Community" %>
+<%@ Register Src="~/Web/UserCtrl/TitleTool.ascx" TagName="TitleTool" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
-<cc1:TitleTool ID="TitleTool1" runat="server" />
+<uc1:TitleTool ID="TitleTool1" runat="server" />
 </form>
 </body>
 </html>

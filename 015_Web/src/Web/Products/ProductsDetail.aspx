@@ -1,10 +1,10 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Products.ProductsDetail" %>
-<%@ Register TagPrefix="cc1" Namespace="web.Controls" Assembly="Community" %>
+<%@ Register Src="~/Web/Controls/head1.ascx" TagName="head1" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
 <form id="Form1" runat="server">
-<cc1:head1 ID="Head1" runat="server" />
+<uc1:head1 ID="Head1" runat="server" />
 <table><tr><td id="ProductImg" runat="server"></td></tr></table>
 <table><tr><td id="ProductInfo" runat="server"></td></tr></table>
 <asp:LinkButton ID="LinkButton1" runat="server" OnClick="LinkButton1_Click" />

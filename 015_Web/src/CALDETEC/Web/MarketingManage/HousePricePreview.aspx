@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.HousePricePreview" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCHouseSelect.ascx" TagName="UCHouseSelect" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -20,6 +21,7 @@
 <div id="Div2" runat="server"></div>
 <asp:RequiredFieldValidator ID="rfvFixPricePlan" runat="server" ControlToValidate="txtsFixPricePlan" />
 <asp:ValidationSummary ID="vdsFixPricePlan" runat="server" />
+<uc1:UCHouseSelect ID="myUCHouseSelect" runat="server" />
 </form>
 </body>
 </html>

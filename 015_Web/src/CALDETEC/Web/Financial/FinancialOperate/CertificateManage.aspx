@@ -1,14 +1,16 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.CertificateManage" %>
-<%@ Register Src="~/CALDETEC/Web/Financial/FinancialOperate/UCCertificate.ascx" TagName="UCCertificate" TagPrefix="uc1" %>
-<%@ Register Src="~/CALDETEC/Web/Financial/FinancialOperate/UCNewCertificate.ascx" TagName="UCNewCertificate" TagPrefix="uc2" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCHouseSelect.ascx" TagName="UCHouseSelect" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/Financial/FinancialOperate/UCCertificate.ascx" TagName="UCCertificate" TagPrefix="uc2" %>
+<%@ Register Src="~/CALDETEC/Web/Financial/FinancialOperate/UCNewCertificate.ascx" TagName="UCNewCertificate" TagPrefix="uc3" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
-<uc1:UCCertificate ID="UCCertificate1" runat="server" />
-<uc1:UCCertificate ID="myUCCertificate" runat="server" />
-<uc2:UCNewCertificate ID="UCNewCertificate1" runat="server" />
-<uc2:UCNewCertificate ID="myUCNewCertificate" runat="server" />
+<uc1:UCHouseSelect ID="myUCHouseSelect" runat="server" />
+<uc2:UCCertificate ID="UCCertificate1" runat="server" />
+<uc2:UCCertificate ID="myUCCertificate" runat="server" />
+<uc3:UCNewCertificate ID="UCNewCertificate1" runat="server" />
+<uc3:UCNewCertificate ID="myUCNewCertificate" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:DropDownList ID="ddlCertificateType" runat="server" />
 <asp:DataGrid ID="dgdCertificate" runat="server" />

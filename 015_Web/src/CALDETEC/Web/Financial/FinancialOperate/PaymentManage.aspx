@@ -1,8 +1,10 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.PaymentManage" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCHouseSelect.ascx" TagName="UCHouseSelect" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
+<uc1:UCHouseSelect ID="myUCHouseSelect" runat="server" />
 <asp:TextBox ID="txtCompanyID" runat="server" />
 <asp:ImageButton ID="imgPaymentOperate" runat="server" />
 <asp:ImageButton ID="ibtGo" runat="server" />

@@ -1,4 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptCheck" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCHouseSelect.ascx" TagName="UCHouseSelect" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -34,6 +35,7 @@
 <asp:Image ID="imgCancelCheck" runat="server" />
 <asp:ImageButton ID="ibtAutoChenck" runat="server" />
 <asp:ImageButton ID="ibtEnter" runat="server" />
+<uc1:UCHouseSelect ID="myUCHouseSelect" runat="server" />
 <asp:CheckBox ID="chkSelectAll" runat="server" />
 <asp:Label ID="lblsCustomerName" runat="server" />
 <asp:TextBox ID="txtsCustomerName" runat="server" />

@@ -1,4 +1,6 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.UCNewCertificate" %>
+<%@ Register Src="~/CALDETEC/Web/Include/UCHouseSelect.ascx" TagName="UCHouseSelect" TagPrefix="uc1" %>
+<uc1:UCHouseSelect ID="myUCHouseSelect" runat="server" />
 <asp:ImageButton ID="ibtNewCertificate" runat="server" />
 <asp:DropDownList ID="ddlCertificateType" runat="server" />
 <asp:DataGrid ID="dgdCertificate" runat="server" />
