@@ -1,8 +1,0 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.ChangeAcountLogin" %>
-<html>
-<head id="Head1" runat="server"></head>
-<body>
-<form runat="server">
-</form>
-</body>
-</html>

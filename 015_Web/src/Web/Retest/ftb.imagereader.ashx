@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" Class="Web.Retest.ftb_colorpicker" %>

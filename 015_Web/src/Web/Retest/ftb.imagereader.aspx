@@ -1,8 +1,0 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.ftb_colorpicker" %>
-<html>
-<head><title></title></head>
-<body>
-<form runat="server">
-</form>
-</body>
-</html>
