@@ -10,6 +10,7 @@
 <asp:Repeater ID="rptView" runat="server" />
 <asp:Repeater ID="vipRep" runat="server" />
 <asp:Repeater ID="rptFreshAlbum" runat="server" />
+<asp:ImageButton ID="ImageButton" runat="server" OnClick="ImageButton_Click" />
 </form>
 </body>
 </html>

@@ -4,6 +4,7 @@
 <body>
 <form runat="server">
 <input type="text" id="txtEmail" runat="server" />
+<asp:Button ID="btnReg" runat="server" OnClick="btnReg_Click" />
 </form>
 </body>
 </html>

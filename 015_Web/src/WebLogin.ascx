@@ -3,3 +3,4 @@
 <input type="password" id="password" runat="server" />
 <div id="divlog" runat="server"></div>
 <div id="dstate" runat="server"></div>
+<asp:ImageButton ID="ImageButton1" runat="server" OnClick="ImageButton1_Click" />

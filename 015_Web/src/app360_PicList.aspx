@@ -3,6 +3,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
+<asp:Button ID="btnpre" runat="server" OnClick="btnpre_Click" />
+<asp:Button ID="btnnext" runat="server" OnClick="btnnext_Click" />
 </form>
 </body>
 </html>

@@ -5,7 +5,7 @@
 <form id="form1" runat="server">
 <asp:Button ID="btn" runat="server" OnClick="btn_Click" />
 <asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" />
-<asp:Button ID="btnSetConfig" runat="server" />
+<asp:Button ID="btnSetConfig" runat="server" OnClick="btn_SetConfig" />
 <asp:DropDownList ID="drpDataBase" runat="server" />
 <asp:DropDownList ID="drpSqlserver" runat="server" />
 <div id="labMessage" runat="server"></div>
