@@ -8,6 +8,7 @@ using System.Web.UI.HtmlControls;
 using CALDETEC.DataAccess;
 using CALDETEC.BusinessRules;
 using CALDETEC.Common.Data;
+using CALDETEC.Common;
 
 
 	namespace CALDETEC.Web.Sales.SalesSpecial
@@ -15,7 +16,7 @@ using CALDETEC.Common.Data;
 		/// <summary>
 		/// HouseProcessAdjue 的摘要说明。
 		/// </summary>
-		public class HouseProcessAdjuest : CALDETEC.EDPageBase.PageBase
+		public class HouseProcessAdjuest : CALDETEC.Web.PageBase
 		{
 			protected System.Web.UI.WebControls.Label lblHouseName;
 			protected System.Web.UI.WebControls.ImageButton ImageButton1;
@@ -50,7 +51,7 @@ using CALDETEC.Common.Data;
 			protected System.Web.UI.WebControls.Image imgAdjuest;
 			protected System.Web.UI.WebControls.TextBox txtProcessID;
 			protected System.Web.UI.HtmlControls.HtmlGenericControl Div2;
-			protected CALDETEC.Web.Sales.SalesSpecial.UCSaleTempProcessDetail UCSaleTempProcessDetail1;
+			protected CALDETEC.Web.UCSaleTempProcessDetail UCSaleTempProcessDetail1;
 			protected System.Web.UI.WebControls.Panel pnlUCSaleTempProcessDetail;
 			private int nHouseID;
 			private int nContractID;

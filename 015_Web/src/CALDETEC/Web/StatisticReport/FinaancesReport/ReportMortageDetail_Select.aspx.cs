@@ -15,7 +15,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 	/// <summary>
 	/// ReportMortageDetail_Select 的摘要说明。
 	/// </summary>
-	public class ReportMortageDetail_Select : CALDETEC.Web.PublicPage.PageBase
+	public class ReportMortageDetail_Select : CALDETEC.Web.PageBase
 	{
 		protected TextBox txtCustomerName;
 		protected Label lblStartDate;
@@ -23,7 +23,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 		protected ImageButton ibtGO;
 		protected Label lblData;
 		protected DropDownList ddlType;
-		protected 	UserControl UCProject;
+		protected 	System.Web.UI.UserControl UCProject;
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{

@@ -1,0 +1,25 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes HouseRentContract on SQL Server through DbHelper.</summary>
+	public class HouseRentContractDB
+	{
+
+		public HouseRentContractDetail[] GetHouseRentContractInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
+		{
+			string sSql = DbHelper.BuildSelect("HouseRentContract", sFields, sFieldNames, sConditions);
+			return DbHelper.Select<HouseRentContractDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public HouseRentContractDetail GetHouseRentContractInfo(int nContractID)
+		{
+			string sSql = DbHelper.BuildSelectBy("HouseRentContract", "nContractID");
+			return DbHelper.SelectOne<HouseRentContractDetail>(sSql, CommandType.Text, DbHelper.Param("nContractID", nContractID));
+		}
+	}
+}

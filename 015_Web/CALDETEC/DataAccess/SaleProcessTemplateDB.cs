@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Data.SqlClient;
+using CALDETEC.Common.Data;
+
+namespace CALDETEC.DataAccess
+{
+	/// <summary>Reads and writes SaleProcessTemplate on SQL Server through DbHelper.</summary>
+	public class SaleProcessTemplateDB
+	{
+
+		public SaleProcessTemplateDetail[] GetSaleProcessTemplateInfo(string sFields, string sFieldName, string sCondition)
+		{
+			string sSql = DbHelper.BuildSelect("SaleProcessTemplate", sFields, sFieldName, sCondition);
+			return DbHelper.Select<SaleProcessTemplateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+
+		public int nInsertSaleProcessTemplate(SaleProcessTemplateDetail SaleProcessTemplateInfo)
+		{
+			string sSql = DbHelper.BuildInsert("SaleProcessTemplate", SaleProcessTemplateInfo, "nSaleProcessTemplateID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(SaleProcessTemplateInfo, "nSaleProcessTemplateID"));
+		}
+
+		public int nUpdateSaleProcessTemplate(SaleProcessTemplateDetail SaleProcessTemplateInfo)
+		{
+			string sSql = DbHelper.BuildUpdate("SaleProcessTemplate", SaleProcessTemplateInfo, "nSaleProcessTemplateID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(SaleProcessTemplateInfo));
+		}
+
+		public int nDeleteSaleProcessTemplate(int nProcessID)
+		{
+			string sSql = DbHelper.BuildDelete("SaleProcessTemplate", "nProcessID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nProcessID", nProcessID));
+		}
+
+		public SaleProcessTemplateDetail GetSaleProcessTemplateInfo(int nProcessID)
+		{
+			string sSql = DbHelper.BuildSelectBy("SaleProcessTemplate", "nProcessID");
+			return DbHelper.SelectOne<SaleProcessTemplateDetail>(sSql, CommandType.Text, DbHelper.Param("nProcessID", nProcessID));
+		}
+
+		public SaleProcessTemplateDetail[] GetSaleProcessTemplateInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
+		{
+			string sSql = DbHelper.BuildSelect("SaleProcessTemplate", sFields, sFieldNames, sConditions);
+			return DbHelper.Select<SaleProcessTemplateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+		}
+	}
+}
