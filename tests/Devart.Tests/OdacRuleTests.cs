@@ -8,6 +8,8 @@ using Borland.Vcl;
 using Devart.Dac;
 using Devart.Odac;
 using Devart.Odac.Units;
+using Devart.UniDac;
+using Devart.UniDac.Oracle;
 using Xunit;
 
 namespace Devart.Tests
@@ -119,6 +121,33 @@ namespace Devart.Tests
             Assert.Equal(38, prec);
             Assert.Equal(10, scale);
             Assert.Throws<EConvertError>(() => OraClassesUni.GetPrecAndScale("x,1", ref prec, ref scale));
+        }
+
+        [Fact]
+        public void OracleProviderRegistersWithUniDacWithItsClassesAndOptions()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.UniDac.Oracle.Units.OracleUniProvider).TypeHandle);
+            TStringList names = new TStringList();
+            Devart.UniDac.Units.UniProvider.UniProviders.GetProviderNames(names);
+            Assert.True(names.IndexOf("Oracle") >= 0);
+            TUniProvider p = Devart.UniDac.Units.UniProvider.UniProviders.GetProvider("Oracle");
+            Assert.IsType<TOracleUniProvider>(p);
+            Assert.Same(TOCIConnection.MetaTOCIConnection.Instance, p.GetConnectionClass());
+            Assert.Same(TOraParser.ed.aam, p.GetParserClass());
+            TOption direct = p.GetConnectionOptions().FindOption("Direct");
+            Assert.NotNull(direct);
+            Assert.Equal(1043, direct.Code);
+        }
+
+        [Fact]
+        public void GenericFunctionsBecomeOracleSql()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.UniDac.Oracle.Units.OracleUniProvider).TypeHandle);
+            TOraSqlFormatter f = new TOraSqlFormatter();
+            Assert.Equal("SELECT INSTR(name, 'x') FROM t", f.Expand("SELECT {fn LOCATE('x', name)} FROM t"));
+            Assert.Equal("SELECT  ADD_MONTHS(d, (2)*12) FROM t", f.Expand("SELECT {fn DATEADD(year, 2, d)} FROM t"));
+            Assert.Equal("SELECT FLOOR(b - a) FROM t", f.Expand("SELECT {fn DATEDIFF(day, a, b)} FROM t"));
+            Assert.Equal("CREATE TABLE t (s VARCHAR2(10))", f.Expand("CREATE TABLE t (s {VARCHAR}(10))"));
         }
 
         [Fact]

@@ -610,3 +610,600 @@ namespace Devart.Dac.Units
     {
     }
 }
+
+
+namespace Devart.Dac
+{
+    public abstract partial class TCRConnectionPool
+    {
+        /// <summary>The connections handed out and not yet put back.</summary>
+        protected internal int FTakenConnectionsCount;
+        protected internal bool Disposed_;
+
+        protected TCRConnectionPool(TCRConnectionPoolManager Manager, TCRConnectionParameters ConnectionParameters)
+        {
+            FManager = Manager;
+            FConnectionParameters = ConnectionParameters;
+        }
+
+        /// <summary>Takes a connection back from its user; a pool that keeps none frees it.</summary>
+        protected internal virtual void InternalPutConnection(TCRConnection Connection)
+        {
+            Connection.Free();
+        }
+
+        public virtual void Destroy()
+        {
+            Clear();
+        }
+    }
+}
+
+namespace Devart.Dac
+{
+    using System;
+    using System.Collections.Generic;
+    using Borland.Vcl;
+
+    public partial class TCRMetaData
+    {
+        /// <summary>The record set the provider's metadata queries run in.</summary>
+        protected internal TCRRecordSet FRecordSet { get { return FBaseRecordSet; } }
+
+        /// <summary>The rows of a kind of metadata (the kind in lower case).</summary>
+        protected internal virtual TData InternalGetMetaData(string MetaDataKind, TStrings Restrictions)
+        {
+            switch (MetaDataKind)
+            {
+                case "tables": return GetTables(Restrictions);
+                case "columns": return GetColumns(Restrictions);
+                case "procedures": return GetProcedures(Restrictions);
+                case "procedureparameters": return GetProcedureParameters(Restrictions);
+                case "indexes": return GetIndexes(Restrictions);
+                case "indexcolumns": return GetIndexColumns(Restrictions);
+                case "constraints": return GetConstraints(Restrictions);
+                case "databases": return GetDatabases(Restrictions);
+                case "datatypes": return GetDataTypes(Restrictions);
+                case "users": return GetUsers(Restrictions);
+                case "userdefinedtypes": return GetUDTs(Restrictions);
+                case "packages": return GetPackages(Restrictions);
+                default: throw new EDAError(0, "Unsupported metadata kind: " + MetaDataKind);
+            }
+        }
+
+        /// <summary>The kinds of metadata the base answers.</summary>
+        protected internal virtual void InternalGetMetaDataKindsList(TStringList List)
+        {
+            List.Clear();
+            foreach (string k in new[] { "Columns", "Constraints", "Databases", "IndexColumns", "Indexes",
+                "MetaDataKinds", "ProcedureParameters", "Procedures", "Restrictions", "Tables" })
+                List.Add(k);
+        }
+
+        /// <summary>The restrictions (NAME=value lines) a kind of metadata takes.</summary>
+        protected internal virtual void InternalGetRestrictionsList(TStringList List, string MetaDataKind)
+        {
+            List.Clear();
+            string[] names;
+            switch (MetaDataKind)
+            {
+                case "tables": names = new[] { "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME", "TABLE_TYPE", "SCOPE" }; break;
+                case "columns": names = new[] { "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME", "COLUMN_NAME" }; break;
+                case "procedures": names = new[] { "PROCEDURE_CATALOG", "PROCEDURE_SCHEMA", "PROCEDURE_NAME", "PROCEDURE_TYPE" }; break;
+                case "procedureparameters": names = new[] { "PROCEDURE_CATALOG", "PROCEDURE_SCHEMA", "PROCEDURE_NAME", "PARAMETER_NAME" }; break;
+                case "indexes": names = new[] { "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME", "INDEX_NAME" }; break;
+                case "indexcolumns": names = new[] { "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME", "INDEX_NAME" }; break;
+                case "constraints": names = new[] { "TABLE_CATALOG", "TABLE_SCHEMA", "TABLE_NAME", "CONSTRAINT_NAME", "CONSTRAINT_TYPE" }; break;
+                case "restrictions": names = new[] { "METADATA_NAME" }; break;
+                default: names = new string[0]; break;
+            }
+            foreach (string n in names)
+                List.Add(n);
+        }
+
+        protected internal virtual TData GetDataTypes(TStrings Restrictions) { throw new EDAError(0, "Unsupported metadata kind: DataTypes"); }
+        protected internal virtual TData GetUsers(TStrings Restrictions) { throw new EDAError(0, "Unsupported metadata kind: Users"); }
+        protected internal virtual TData GetUDTs(TStrings Restrictions) { throw new EDAError(0, "Unsupported metadata kind: UserDefinedTypes"); }
+        protected internal virtual TData GetPackages(TStrings Restrictions) { throw new EDAError(0, "Unsupported metadata kind: Packages"); }
+
+        /// <summary>Which of AllTypes the comma-separated ObjectTypes names (case-insensitive);
+        /// all of them when it names none.</summary>
+        protected internal bool[] ParseTypes(string ObjectTypes, params string[] AllTypes)
+        {
+            bool[] r = new bool[AllTypes.Length];
+            List<string> given = new List<string>();
+            foreach (string t in (ObjectTypes ?? "").Split(','))
+                if (t.Trim() != "")
+                    given.Add(t.Trim().ToUpperInvariant());
+            for (int i = 0; i < AllTypes.Length; i++)
+                r[i] = given.Count == 0 || given.Contains(AllTypes[i].ToUpperInvariant());
+            return r;
+        }
+    }
+}
+
+namespace Devart.Dac
+{
+    using System;
+    using System.Text;
+    using Borland.Delphi;
+    using Borland.Vcl;
+
+    public partial class TDADataSetService
+    {
+        /// <summary>True when the provider fills the extended field information itself.</summary>
+        protected internal virtual bool ExtFieldsInfoIsInternal()
+        {
+            return false;
+        }
+
+        /// <summary>The field class of a field type: the data set's, as a field class reference.</summary>
+        protected internal virtual TField.__n0a334d9a714ffb93c2afa89e GetFieldClass(TFieldType FieldType)
+        {
+            TField.__n0a334d9a714ffb93c2afa89e meta = FDataSet.GetFieldClass(FieldType) as TField.__n0a334d9a714ffb93c2afa89e;
+            return meta ?? TField.__n0a334d9a714ffb93c2afa89e.__nb235c1e93c71e7796b98d39c;
+        }
+
+        /// <summary>The schema unqualified names belong to; none when the provider does not say.</summary>
+        protected internal virtual string GetCurrentSchema()
+        {
+            return "";
+        }
+
+        /// <summary>True when the parameters' values must be known to prepare the statement.</summary>
+        public virtual bool NeedParamValuesOnPrepare()
+        {
+            return false;
+        }
+    }
+
+    public partial class TDADataSetUpdater
+    {
+        /// <summary>The text that runs several update statements at once (as given by default).</summary>
+        protected internal virtual string PrepareBatch(string SQL)
+        {
+            return SQL;
+        }
+
+        /// <summary>Runs the update query.</summary>
+        protected internal virtual void UpdateExecute(TStatementTypes StatementTypes)
+        {
+            ((TCustomDADataSet)FUpdateQuery).Execute();
+        }
+
+        /// <summary>Runs SQL as the update query for those statement types: prepared, its
+        /// parameters filled from the record, then UpdateExecute; true when it ran.</summary>
+        public virtual bool PerformSQL(string SQL, TStatementTypes StatementTypes)
+        {
+            TCustomDADataSet q = (TCustomDADataSet)FUpdateQuery;
+            if (q == null || string.IsNullOrEmpty(SQL))
+                return false;
+            if (q.SQL.Text != SQL)
+                q.SQL.Text = SQL;
+            UpdateExecute(StatementTypes);
+            return true;
+        }
+    }
+
+    public partial class TDASQLGenerator
+    {
+        /// <summary>True for the data types written through blob parameters.</summary>
+        protected internal virtual bool IsBlobDataType(ushort DataType)
+        {
+            return Devart.Dac.Units.MemData.IsBlobDataType(DataType);
+        }
+
+        /// <summary>True for the data types of server objects (objects, references, collections).</summary>
+        protected internal virtual bool IsObjectDataType(ushort DataType)
+        {
+            return DataType == Devart.Dac.Units.MemData.dtObject || DataType == Devart.Dac.Units.MemData.dtReference
+                || DataType == Devart.Dac.Units.MemData.dtArray || DataType == Devart.Dac.Units.MemData.dtTable;
+        }
+
+        /// <summary>True when the field's value (old or new) in these records is null.</summary>
+        protected internal virtual bool FieldIsNull(TCRFieldDesc FieldDesc, bool OldValue, TData Data, IntPtr OldRecBuf, IntPtr NewRecBuf)
+        {
+            return Data.GetNull(FieldDesc.FieldNo, OldValue ? OldRecBuf : NewRecBuf);
+        }
+
+        /// <summary>The longest name the server takes.</summary>
+        protected internal virtual int MaxIdentLength()
+        {
+            return 64;
+        }
+
+        /// <summary>True when parameters are named after their fields (else by position).</summary>
+        protected internal virtual bool IsSubstituteParamName()
+        {
+            return true;
+        }
+
+        /// <summary>Adds a field and its parameter to the INSERT being built.</summary>
+        protected internal virtual void AddFieldToInsertSQL(TCRFieldDesc FieldDesc, int Index = -1)
+        {
+            if (FFldSB.Length > 0)
+            {
+                FFldSB.Append(", ");
+                FFldParamSB.Append(", ");
+            }
+            FFldSB.Append(GetActualFieldName(FieldDesc, false));
+            AddParam(FFldParamSB, FieldDesc, TStatementType.stInsert, TParamType.ptInput, Index);
+        }
+
+        /// <summary>Adds "field = parameter" to the SET list of the UPDATE being built.</summary>
+        protected internal virtual void AddFieldToUpdateSQL(TCRFieldDesc FieldDesc, bool ModifiedFieldsOnly, int Index = -1)
+        {
+            if (ModifiedFieldsOnly && !FieldModified(FieldDesc))
+                return;
+            if (FFldSB.Length > 0)
+                FFldSB.Append(", ");
+            FFldSB.Append(GetActualFieldName(FieldDesc, false)).Append(" = ");
+            AddParam(FFldSB, FieldDesc, TStatementType.stUpdate, TParamType.ptInput, Index);
+        }
+    }
+}
+
+namespace Devart.Dac
+{
+    using System;
+    using System.Collections.Generic;
+    using Borland.Vcl;
+
+    /// <summary>A column of a query's select list: its name, the table it comes from (index into
+    /// the query's tables), its expression and alias, and whether its details were read.</summary>
+    public partial class TColumnInfo
+    {
+        public string Name = "";
+        public string Table = "";
+        public int TableIndex = -1;
+        public string Expr = "";
+        public string Alias = "";
+        public bool Used;
+        public bool Described;
+    }
+
+    public partial class TColumnsInfo
+    {
+        private readonly List<TColumnInfo> FItems = new List<TColumnInfo>();
+
+        public int Count { get { return FItems.Count; } }
+        public TColumnInfo this[int Index] { get { return FItems[Index]; } }
+        public void Add(TColumnInfo Item) { FItems.Add(Item); }
+        public void Insert(int Index, TColumnInfo Item) { FItems.Insert(Index, Item); }
+        public void Clear() { FItems.Clear(); }
+    }
+
+    public partial class TCustomDADataSet
+    {
+        /// <summary>Moves to the first row whose fields (names separated by ';') hold the values
+        /// (one value, or an array of them); false, at the end, when none does.</summary>
+        public bool Locate(string KeyFields, object KeyValues, int Options)
+        {
+            string[] names = KeyFields.Split(';');
+            object[] values = KeyValues as object[] ?? new[] { KeyValues };
+            bool ignoreCase = (Options & 1) != 0;
+            First();
+            while (!Eof)
+            {
+                bool match = true;
+                for (int i = 0; i < names.Length && match; i++)
+                {
+                    TField f = FieldByName(names[i].Trim());
+                    object v = i < values.Length ? values[i] : null;
+                    if (v == null || v is DBNull)
+                        match = f.IsNull;
+                    else
+                        match = !f.IsNull && string.Equals(f.AsString, Convert.ToString(v), ignoreCase ? StringComparison.OrdinalIgnoreCase : StringComparison.Ordinal);
+                }
+                if (match)
+                    return true;
+                Next();
+            }
+            return false;
+        }
+    }
+
+    public partial class TCRConnectionPoolManager
+    {
+        /// <summary>The connection to keep in the pool when one is put back (the connection itself).</summary>
+        protected internal virtual TCRConnection InternalCheckConnection(TCRConnection Connection)
+        {
+            return Connection;
+        }
+    }
+}
+
+namespace Devart.UniDac
+{
+    using System;
+    using Borland.Delphi;
+    using Borland.Vcl;
+    using Devart.Dac;
+
+    public partial class TUniProvider
+    {
+        /// <summary>True when a stored procedure's call must be made again for each execution.</summary>
+        public virtual bool NeedRecreateProcCall()
+        {
+            return false;
+        }
+
+        public virtual TCRAlerter.MetaTCRAlerter GetAlerterClass()
+        {
+            throw new NotSupportedException(GetType().Name + " does not support alerts");
+        }
+
+        /// <summary>The class of the object a parameter's value is held in: blobs for the long types.</summary>
+        public virtual TClass GetParamObjectClass(TDAParam Param)
+        {
+            switch (Param.DataType)
+            {
+                case TFieldType.ftBlob:
+                case TFieldType.ftMemo:
+                case TFieldType.ftWideMemo:
+                    return TCompressedBlob.MetaTCompressedBlob.Instance;
+                default:
+                    throw new EDAError(0, Devart.Dac.Units.DAConsts.SUnknownDataType);
+            }
+        }
+
+        /// <summary>The object a parameter's value is held in (see GetParamObjectClass).</summary>
+        public virtual TSharedObject CreateParamObject(TDAParam Param)
+        {
+            switch (Param.DataType)
+            {
+                case TFieldType.ftBlob:
+                case TFieldType.ftMemo:
+                case TFieldType.ftWideMemo:
+                    TCompressedBlob b = new TCompressedBlob(Param.DataType == TFieldType.ftWideMemo);
+                    return b;
+                default:
+                    throw new EDAError(0, Devart.Dac.Units.DAConsts.SUnknownDataType);
+            }
+        }
+    }
+}
+
+namespace Devart.Dac
+{
+    public partial class TCRLoader
+    {
+        /// <summary>True when read-only fields of the table are left out of the columns loaded.</summary>
+        protected internal bool FSkipReadOnlyFieldDescs;
+    }
+
+    public partial class TDAParam
+    {
+        /// <summary>True for a value of the national character set (NCHAR, NVARCHAR2, NCLOB).</summary>
+        public bool National;
+    }
+
+    public partial class TDBAccessUtils
+    {
+        public static bool GetNational(MetaClass Self, TDAParam Param)
+        {
+            return Param.National;
+        }
+    }
+}
+
+namespace Devart.Dac.Units
+{
+    /// <summary>Unit CRConnectionPool: the connection pools and their manager.</summary>
+    public sealed partial class CRConnectionPool
+    {
+    }
+
+    /// <summary>Unit DASQLMonitor: the monitor of the SQL a program sends.</summary>
+    public sealed partial class DASQLMonitor
+    {
+    }
+
+    /// <summary>Unit DADump: the dump components and processors.</summary>
+    public sealed partial class DADump
+    {
+    }
+}
+
+namespace Devart.Dac
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Text;
+    using Borland.Delphi;
+    using Borland.Vcl;
+
+    /// <summary>A cursor a server opens for a program to fetch from (a REF CURSOR, a result set).</summary>
+    public partial class TCRCursor : TSharedObject
+    {
+    }
+
+    /// <summary>The SQL a data set writes its changes with instead of generated SQL.</summary>
+    public partial class TCustomDAUpdateSQL
+    {
+        private readonly TStringList FInsertSQL = new TStringList();
+        private readonly TStringList FModifySQL = new TStringList();
+        private readonly TStringList FDeleteSQL = new TStringList();
+
+        public TStrings InsertSQL { get { return FInsertSQL; } }
+        public TStrings ModifySQL { get { return FModifySQL; } }
+        public TStrings DeleteSQL { get { return FDeleteSQL; } }
+    }
+
+    public partial class TDADataSetOptions
+    {
+        /// <summary>Fields take their origin (table.column) from the server's description.</summary>
+        public bool FieldsOrigin;
+        /// <summary>Changed rows are read back in the statement that writes them.</summary>
+        public bool DMLRefresh;
+    }
+
+    public partial class TCustomDADataSet
+    {
+        private TCustomDAUpdateSQL FUpdateObject;
+
+        /// <summary>The SQL the data set writes its changes with, when set.</summary>
+        public TCustomDAUpdateSQL UpdateObject { get { return FUpdateObject; } set { FUpdateObject = value; } }
+
+        /// <summary>True while cached changes are being written.</summary>
+        protected internal bool FInCacheProcessing;
+    }
+
+    public partial class TDADataSetService
+    {
+        protected internal TField FKeyGeneratorField;
+        /// <summary>The updating table was not in the query's FROM list but set by the user.</summary>
+        protected internal bool FUpdTableIsArtificial;
+
+        protected internal TCRCommand GetICommand()
+        {
+            return TDBAccessUtils.GetICommand(FDataSet);
+        }
+
+        protected internal void CheckIRecordSet()
+        {
+            if (GetIRecordSet() == null)
+                throw new EDAError(0, "The data set has no record set");
+        }
+
+        protected internal bool IsDMLRefresh()
+        {
+            return FDataSet.Options.DMLRefresh;
+        }
+
+        protected internal bool IsInCacheProcessing()
+        {
+            return FDataSet.FInCacheProcessing;
+        }
+
+        protected internal bool IsAutoCommit()
+        {
+            TCRConnection c = TDBAccessUtils.GetIConnection(UsedConnection());
+            return c != null && c.AutoCommit;
+        }
+
+        /// <summary>The key fields of the updating table (fills them when not yet known).</summary>
+        protected internal void GetKeyFieldDescs(out TCRFieldDesc[] KeyFieldDescs, bool ForceUseAllKeyFields)
+        {
+            FillKeyFieldDescs(out KeyFieldDescs, ForceUseAllKeyFields);
+        }
+
+        /// <summary>The primary key columns of a table as the server keeps them (names separated by
+        /// ';'); a provider reads them from its dictionary, the base knows none.</summary>
+        protected internal virtual string GetDBKeyList(string TableName)
+        {
+            return "";
+        }
+    }
+
+    public partial class TDADataSetUpdater
+    {
+        protected internal TCRCommand GetICommand()
+        {
+            return TDBAccessUtils.GetICommand(FDataSet);
+        }
+
+        protected internal void CheckIRecordSet()
+        {
+            if (GetIRecordSet() == null)
+                throw new EDAError(0, "The data set has no record set");
+        }
+
+        protected internal TCustomDAUpdateSQL GetUpdateObject()
+        {
+            return FDataSet.UpdateObject;
+        }
+
+        protected internal TCustomDAConnection UsedConnection()
+        {
+            return FService.UsedConnection();
+        }
+
+        /// <summary>Writes the identity value the server gave the new row into the data set's field.</summary>
+        protected internal void SetIdentityFieldValue()
+        {
+            object v = null;
+            TCRFieldDesc id = FService.FIdentityField;
+            if (id == null || !GetIdentityFieldValue(ref v))
+                return;
+            TField f = FDataSet.GetField(id);
+            if (f != null)
+                f.Value = v;
+        }
+    }
+
+    public partial class TDASQLGenerator
+    {
+        /// <summary>True while the SQL is generated for a designer (the statement only, no values).</summary>
+        protected internal bool FDesignMode;
+
+        /// <summary>Empties the statement being built.</summary>
+        protected internal void Clear()
+        {
+            FHeaderSB.Length = 0;
+            FFldSB.Length = 0;
+            FMiddleSB.Length = 0;
+            FFldParamSB.Length = 0;
+            FCondSB.Length = 0;
+            FFooterSB.Length = 0;
+        }
+    }
+
+    public partial class TCRAlerter
+    {
+        public delegate void TCRAlerterErrorCallback(Exception E);
+
+        /// <summary>Called with the error that stopped the listening.</summary>
+        public TCRAlerterErrorCallback OnError;
+
+        public TCRConnection Connection { get { return FConnection; } }
+    }
+
+    public partial class TCRConnectionPoolManager
+    {
+        /// <summary>Clears the pools on another thread (the program goes on meanwhile).</summary>
+        public void InternalAsyncClear()
+        {
+            System.Threading.ThreadPool.QueueUserWorkItem(delegate { InternalClear(); });
+        }
+    }
+
+    public partial class TDBAccessUtils
+    {
+        /// <summary>The parameters of the data set (or SQL) an updater runs its SQL through.</summary>
+        public static TDAParams GetParams(MetaClass Self, object Obj)
+        {
+            TCustomDADataSet ds = Obj as TCustomDADataSet;
+            return ds == null ? null : ds.Params;
+        }
+
+        public static void SetKeyFields(MetaClass Self, TCustomDADataSet DataSet, string KeyFields)
+        {
+            DataSet.FKeyFields = KeyFields ?? "";
+        }
+
+        /// <summary>Makes the data set read its rows from a cursor the server opened.</summary>
+        public static void SetCursor(MetaClass Self, TCustomDADataSet DataSet, TCRCursor Cursor)
+        {
+            DataSet.FCursor = Cursor;
+        }
+    }
+
+    public partial class TCustomDADataSet
+    {
+        /// <summary>The cursor the data set reads from instead of running its SQL (set by SetCursor).</summary>
+        protected internal TCRCursor FCursor;
+    }
+}
+
+namespace Devart.Dac.Units
+{
+    public sealed partial class MemUtils
+    {
+        /// <summary>Equal when compared without regard to case (by the current culture).</summary>
+        public static bool _SameText(string S1, string S2)
+        {
+            return string.Compare(S1, S2, System.StringComparison.CurrentCultureIgnoreCase) == 0;
+        }
+    }
+}

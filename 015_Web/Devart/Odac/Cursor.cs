@@ -32,7 +32,7 @@ namespace Devart.Odac
     /// the cursor or when its connection closes.
     /// </summary>
     [TUnitName("Devart.Odac.OraClassesUni")]
-    public partial class TOraCursor : TSharedObject
+    public partial class TOraCursor : TCRCursor
     {
         internal IntPtr hOCIStmt;
         internal IntPtr phOCIStmt;

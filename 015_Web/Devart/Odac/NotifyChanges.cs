@@ -33,6 +33,49 @@ namespace Devart.Odac
         public int Count { get { return FItems.Length; } }
     }
 
+    /// <summary>
+    /// A notification OCI delivers to a change subscription: its kind (object change, end of
+    /// the subscription, ...) and the changes of the tables it carries.
+    /// </summary>
+    [Borland.Delphi.TUnitName("Devart.Odac.OraClassesUni")]
+    public partial class TNotifyChange
+    {
+        private const uint OCI_DTYPE_CHDES = 77;
+        private const uint OCI_ATTR_CHDES_NFYTYPE = 406, OCI_ATTR_CHDES_TABLE_CHANGES = 408;
+
+        public TChangeNotifyEventType NotifyType;
+        public TNotifyTableChanges TableChanges;
+
+        public TNotifyChange(IntPtr Descriptor)
+        {
+            IntPtr val = Marshal.AllocHGlobal(IntPtr.Size);
+            try
+            {
+                Marshal.WriteIntPtr(val, IntPtr.Zero);
+                OraCallUni.Check(OraCallUni.OCIAttrGet1(Descriptor, OCI_DTYPE_CHDES, val, IntPtr.Zero, OCI_ATTR_CHDES_NFYTYPE, OraCallUni.hOCIError), IntPtr.Zero);
+                NotifyType = EventTypeOf(Marshal.ReadInt32(val));
+                Marshal.WriteIntPtr(val, IntPtr.Zero);
+                if (NotifyType == TChangeNotifyEventType.cneObjChange)
+                {
+                    OraCallUni.Check(OraCallUni.OCIAttrGet1(Descriptor, OCI_DTYPE_CHDES, val, IntPtr.Zero, OCI_ATTR_CHDES_TABLE_CHANGES, OraCallUni.hOCIError), IntPtr.Zero);
+                    TableChanges = new TNotifyTableChanges(Marshal.ReadIntPtr(val));
+                }
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(val);
+            }
+        }
+
+        /// <summary>OCI's event of a notification (OCI_EVENT_*) as the kind the provider reports.</summary>
+        internal static TChangeNotifyEventType EventTypeOf(int Event)
+        {
+            // OCI numbers its events none, startup, shutdown, shutdown any, drop database,
+            // deregistration, object change (0 to 6), the order of TChangeNotifyEventType.
+            return Event >= 0 && Event <= 6 ? (TChangeNotifyEventType)Event : TChangeNotifyEventType.cneNone;
+        }
+    }
+
     /// <summary>The change of one table: its name and the operations done on it.</summary>
     [Borland.Delphi.TUnitName("Devart.Odac.OraClassesUni")]
     public partial class TNotifyTableChange

@@ -407,6 +407,15 @@ namespace Devart.Odac.Units
         [DllImport(OciDll, EntryPoint = "OCILobWrite")]
         public static extern int OCILobWrite(IntPtr svchp, IntPtr errhp, IntPtr locp, ref uint amtp, uint offset, IntPtr bufp, uint bufl, byte piece, IntPtr ctxp, IntPtr cbfp, ushort csid, byte csfrm);
 
+        [DllImport(OciDll, EntryPoint = "OCISubscriptionEnable")]
+        public static extern int OCISubscriptionEnable(IntPtr subscrhp, IntPtr errhp, uint mode);
+
+        [DllImport(OciDll, EntryPoint = "OCISubscriptionRegister")]
+        public static extern int OCISubscriptionRegister(IntPtr svchp, ref IntPtr subscrhpp, ushort count, IntPtr errhp, uint mode);
+
+        [DllImport(OciDll, EntryPoint = "OCISubscriptionUnRegister")]
+        public static extern int OCISubscriptionUnRegister(IntPtr svchp, IntPtr subscrhp, IntPtr errhp, uint mode);
+
         [DllImport(OciDll, EntryPoint = "ocom")]
         public static extern int ocom(IntPtr lda);
 

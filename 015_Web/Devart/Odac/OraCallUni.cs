@@ -163,6 +163,9 @@ namespace Devart.Odac.Units
         public static _OCIStmtFetch OCIStmtFetch;
         public static _OCILobTrim OCILobTrim;
         public static _OCILobWrite OCILobWrite;
+        public static _OCISubscriptionEnable OCISubscriptionEnable;
+        public static _OCISubscriptionRegister OCISubscriptionRegister;
+        public static _OCISubscriptionUnRegister OCISubscriptionUnRegister;
         public static _OCIRefIsNull OCIRefIsNull;
         public static _OCIServerAttach OCIServerAttach;
         public static _OCIServerDetach OCIServerDetach;
@@ -287,6 +290,9 @@ namespace Devart.Odac.Units
                 OCIStmtFetch = Oci.OCIStmtFetch;
                 OCILobTrim = Oci.OCILobTrim;
                 OCILobWrite = Oci.OCILobWrite;
+                OCISubscriptionEnable = Oci.OCISubscriptionEnable;
+                OCISubscriptionRegister = Oci.OCISubscriptionRegister;
+                OCISubscriptionUnRegister = Oci.OCISubscriptionUnRegister;
                 OCIRefIsNull = Oci.OCIRefIsNull;
                 OCIServerAttach = Oci.OCIServerAttach;
                 OCIServerDetach = Oci.OCIServerDetach;

@@ -11,7 +11,7 @@ namespace Devart.Odac
         public TRunMethod RunMethod;
         public TEndMethod EndMethod;
         /// <summary>The window the end is reported through (OraClassesUni.hODACWindow).</summary>
-        public int hWindow;
+        public uint hWindow;
 
         public TMethodDesc()
         {

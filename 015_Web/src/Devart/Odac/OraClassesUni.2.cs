@@ -198,7 +198,7 @@ namespace Devart.Odac {
 					result = true;
 			}
 			else
-				throw ExceptionHelper.CreateFmt(typeof(Exception), OraConstsUni.SAlerterReceiveFailed, new object[] {Status});
+				throw ExceptionHelper.CreateFmt(TMetaClass.Of(typeof(Exception)), OraConstsUni.SAlerterReceiveFailed, new object[] {Status});
 			return result;
 		}
 		internal void DoOnEvent([In]string EventName, [In]string Message)
@@ -675,7 +675,7 @@ namespace Devart.Odac {
 	}
 
 	[TUnitName("Devart.Odac.OraConnectionPoolUni")]
-	public class TOraConnectionPoolManager : TCRConnectionPoolManager
+	public partial class TOraConnectionPoolManager : TCRConnectionPoolManager
 	{
 		protected internal override TCRConnectionPool CreateCRConnectionPool(TCRConnectionParameters ConnectionParameters)
 		{
@@ -698,7 +698,7 @@ namespace Devart.Odac {
 			}
 			return result;
 		}
-		protected internal override TCRConnection InternalGetConnection(TCRConnectionParameters ConnectionParameters)
+		protected internal new TCRConnection InternalGetConnection(TCRConnectionParameters ConnectionParameters)
 		{
 			FLockGet.Enter();
 			TCRConnection result;

@@ -10,7 +10,7 @@ namespace Devart.Odac
 {
 
     [TUnitName("Devart.Odac.OraConnectionPoolUni")]
-    public class TOraConnectionParameters : TCRConnectionParameters
+    public partial class TOraConnectionParameters : TCRConnectionParameters
     {
         public bool Direct;
         public string HomeName;
@@ -192,7 +192,7 @@ namespace Devart.Odac
     }
 
     [TUnitName("Devart.Odac.OraConnectionPoolUni")]
-    public class TOraOCIConnectionPool : TCRConnectionPool
+    public partial class TOraOCIConnectionPool : TCRConnectionPool
     {
     	internal IntPtr hOCISPool;
     	internal string FPoolName;
@@ -332,7 +332,7 @@ namespace Devart.Odac
     }
 
     [TUnitName("Devart.Odac.OraConnectionPoolUni")]
-    public class TOraMTSConnectionPool : TCRConnectionPool
+    public partial class TOraMTSConnectionPool : TCRConnectionPool
     {
         /// <summary>
         /// The transaction-server pool keeps no idle connections. Returning a connection closes and

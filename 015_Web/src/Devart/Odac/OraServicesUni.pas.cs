@@ -211,7 +211,7 @@ namespace Devart.Odac
     }
 
     protected internal Component UpdateQuery { get {
-      Component _Result = FUpdateQuery;
+      Component _Result = (Component)FUpdateQuery;
       return _Result;
     } }
 
@@ -389,7 +389,7 @@ namespace Devart.Odac
           FFldSB.Append(", ");
           FFldParamSB.Append(", ");
         }
-        FFldSB.Append(FieldDesc.ActualNameQuoted(SQLInfo(), FDataSet.Options.QuoteNames));
+        FFldSB.Append(FieldDesc.ActualNameQuoted(SQLInfo, FDataSet.Options.QuoteNames));
         FFldParamSB.Append("EMPTY_BLOB()");
       }
       else if ((FieldDesc.DataType == dtMemo || FieldDesc.DataType == dtWideMemo) &&
@@ -400,7 +400,7 @@ namespace Devart.Odac
           FFldSB.Append(", ");
           FFldParamSB.Append(", ");
         }
-        FFldSB.Append(FieldDesc.ActualNameQuoted(SQLInfo(), FDataSet.Options.QuoteNames));
+        FFldSB.Append(FieldDesc.ActualNameQuoted(SQLInfo, FDataSet.Options.QuoteNames));
         FFldParamSB.Append("EMPTY_CLOB()");
       }
       else
@@ -413,7 +413,7 @@ namespace Devart.Odac
             FFldSB.Append(", ");
             FFldParamSB.Append(", ");
           }
-          FFldSB.Append(FieldDesc.ActualNameQuoted(SQLInfo(), FDataSet.Options.QuoteNames));
+          FFldSB.Append(FieldDesc.ActualNameQuoted(SQLInfo, FDataSet.Options.QuoteNames));
           FFldParamSB.Append(FDataSetService.FKeySequence + ".NEXTVAL");
         }
         else
@@ -432,7 +432,7 @@ namespace Devart.Odac
         {
           FFldSB.Append(", ");
         }
-        FFldSB.Append(FieldDesc.ActualNameQuoted(SQLInfo(), FDataSet.Options.QuoteNames));
+        FFldSB.Append(FieldDesc.ActualNameQuoted(SQLInfo, FDataSet.Options.QuoteNames));
         FFldSB.Append('=');
         // A modified LOB that is now null is set to NULL. Any other LOB is reset to an empty
         // locator, which RETURNING hands back for writing.
@@ -491,7 +491,7 @@ namespace Devart.Odac
             "  SELECT ");
           FHeaderSB.Append(FDataSetService.FKeySequence);
           FHeaderSB.Append(".NEXTVAL INTO ");
-          base.AddParam(FHeaderSB, FSeqFieldDesc, TStatementType.stInsert, Index, false);
+          base.AddParam(FHeaderSB, FSeqFieldDesc, TStatementType.stInsert, TParamType.ptOutput, Index, false);
           FHeaderSB.Append(" FROM Dual;" + "\x0D\x0A" +
             "\x0D\x0A  ");
         }
@@ -552,8 +552,8 @@ namespace Devart.Odac
                 vFld1SB.Append(", ");
                 vFld2SB.Append(", ");
               }
-              vFld1SB.Append(vField.ActualNameQuoted(SQLInfo(), FDataSet.Options.QuoteNames));
-              base.AddParam(vFld2SB, vField, TStatementType.stInsert, Index, false);
+              vFld1SB.Append(vField.ActualNameQuoted(SQLInfo, FDataSet.Options.QuoteNames));
+              base.AddParam(vFld2SB, vField, TStatementType.stInsert, TParamType.ptOutput, Index, false);
             }
           }
         }
@@ -632,8 +632,8 @@ namespace Devart.Odac
                   vFld1SB.Append(", ");
                   vFld2SB.Append(", ");
                 }
-                vFld1SB.Append(vField.ActualNameQuoted(SQLInfo(), FDataSet.Options.QuoteNames));
-                base.AddParam(vFld2SB, vField, TStatementType.stUpdate, Index, false);
+                vFld1SB.Append(vField.ActualNameQuoted(SQLInfo, FDataSet.Options.QuoteNames));
+                base.AddParam(vFld2SB, vField, TStatementType.stUpdate, TParamType.ptOutput, Index, false);
               }
             }
           }
@@ -659,7 +659,7 @@ namespace Devart.Odac
       }
     }
 
-    protected internal override void GenerateRefreshSQL(TKeyAndDataFields KeyAndDataFields, bool ModifiedFieldsOnly)
+    protected internal override void GenerateRefreshSQL(TKeyAndDataFields KeyAndDataFields, bool ModifiedFieldsOnly, int Index = -1)
     {
       // At design time with full refresh or a read-only dataset, only a WHERE clause is generated.
       // The SELECT part is left out.
@@ -685,7 +685,7 @@ namespace Devart.Odac
     protected internal override void GenerateLockSQL(TKeyAndDataFields KeyAndDataFields, int Index = -1)
     {
       FHeaderSB.Append("SELECT * FROM ");
-      FHeaderSB.Append(SQLInfo().NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
+      FHeaderSB.Append(SQLInfo.NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
       FMiddleSB.Append("\x0D\x0A" +
         "WHERE" + "\x0D\x0A  ");
       GenerateConditions(FCondSB, TStatementType.stLock, false, KeyAndDataFields, Index);
@@ -699,7 +699,7 @@ namespace Devart.Odac
       FDataSetService = Owner as TCustomOraDataSetService;
     }
 
-    public override string GenerateSQL(TStatementType StatementType, bool ModifiedFieldsOnly, TDAParams Params, int Index = -1)
+    public new string GenerateSQL(TStatementType StatementType, bool ModifiedFieldsOnly, TDAParams Params, int Index = -1)
     {
       string _Result;
 
@@ -723,7 +723,7 @@ namespace Devart.Odac
       string vKeyFields;
 
       FDataSetService.CheckIRecordSet();
-      _Result = SQLInfo().NormalizeName(TableName, FDataSet.Options.QuoteNames, false);
+      _Result = SQLInfo.NormalizeName(TableName, FDataSet.Options.QuoteNames, false);
       vKeyFields = FDataSetService.GetKeyFields();
       // Key fields are looked up from the database only for editable datasets, and are stored back
       // on the dataset.

@@ -750,8 +750,6 @@ public partial class TOCILoader : TCRLoader
     }
     else
       FDML.Unprepare();
-
-    base.Finish();
   }
 
   [MethodImpl(MethodImplOptions.Synchronized)]

@@ -3,46 +3,47 @@ using System.Runtime.CompilerServices;
 using Borland.Delphi;
 using Borland.Vcl;
 using Devart.Dac;
-using Devart.Dac.TSQLParser;
-using Devart.Dac.TCRConnectionParameters;
-using Devart.Dac.TCRConnection;
-using Devart.Dac.TCRConnectionPoolManager;
-using Devart.Dac.TCRServerEnumerator;
-using Devart.Dac.TCRTransaction;
-using Devart.Dac.TCRCommand;
-using Devart.Dac.TCRRecordSet;
-using Devart.Dac.TDADataSetService;
-using Devart.Dac.TDAScriptProcessor;
-using Devart.Dac.TCRLoader;
-using Devart.Dac.TCRAlerter;
-using Devart.Dac.TDADumpProcessor;
-using Devart.Dac.TCRMetaData;
-using Devart.Dac.TDataTypesMap;
-using Devart.Dac.TCompressedBlob;
-using Devart.Dac.TDBAccessUtils;
+using TSQLParser_IParser = Devart.Dac.TSQLParser.MetaTSQLParser;
+using TCRConnectionParameters_ConnectionParametersClass = Devart.Dac.TCRConnectionParameters.MetaTCRConnectionParameters;
+using TCRConnectionPoolManager_IConnectionPoolManager = Devart.Dac.TCRConnectionPoolManager.MetaTCRConnectionPoolManager;
+using TCRConnection_IConnection = Devart.Dac.TCRConnection.MetaTCRConnection;
+using TCRServerEnumerator_ServerEnumeratorClass = Devart.Dac.TCRServerEnumerator.MetaTCRServerEnumerator;
+using TCRTransaction_ITransaction = Devart.Dac.TCRTransaction.MetaTCRTransaction;
+using TCRCommand_ICommand = Devart.Dac.TCRCommand.MetaTCRCommand;
+using TCRRecordSet_IRecordSet = Devart.Dac.TCRRecordSet.MetaTCRRecordSet;
+using TDADataSetService_IDADataSetService = Devart.Dac.TDADataSetService.MetaTDADataSetService;
+using TDAScriptProcessor_IDAScriptProcessor = Devart.Dac.TDAScriptProcessor.MetaTDAScriptProcessor;
+using TCRLoader_ILoader = Devart.Dac.TCRLoader.MetaTCRLoader;
+using TCRAlerter_IAlerter = Devart.Dac.TCRAlerter.MetaTCRAlerter;
+using TDADumpProcessor_IDADumpProcessor = Devart.Dac.TDADumpProcessor.MetaTDADumpProcessor;
+using TCRMetaData_IMetaData = Devart.Dac.TCRMetaData.MetaTCRMetaData;
+using TConnectDialogService_IConnectDialogService = Devart.UniDac.TConnectDialogService.MetaTConnectDialogService;
+using TDataTypesMap_IDataTypesMap = Devart.Dac.TDataTypesMap.MetaTDataTypesMap;
+using TUniSqlFormatter_SqlFormatterClass = Devart.UniDac.TUniSqlFormatter.MetaTUniSqlFormatter;
+using TCompressedBlobMeta = Devart.Dac.TCompressedBlob.MetaTCompressedBlob;
+using TDBAccessUtilsMeta = Devart.Dac.TDBAccessUtils.MetaTDBAccessUtils;
 using Devart.Odac;
-using Devart.Odac.TOraParser;
 using Devart.UniDac;
-using Devart.Odac.TOraConnectionParameters;
-using Devart.Odac.TOraConnectionPoolManager;
-using Devart.Odac.TOCIConnection;
-using Devart.Odac.TOraServerEnumerator;
-using Devart.Odac.TOCITransaction;
-using Devart.Odac.TOCICommand;
-using Devart.Odac.TOCIRecordSet;
-using Devart.Odac.TCustomOraDataSetService;
-using Devart.Odac.TOraScriptProcessor;
-using Devart.Odac.TOCILoader;
-using Devart.Odac.TCustomOraDumpProcessor;
-using Devart.Odac.TOCIAlerter;
-using Devart.Odac.TOCIMetaData;
-using TConnectDialogService;
-using TOraConnectDialogService;
-using Devart.Odac.TCustomOraDataTypesMap;
-using TUniSqlFormatter;
-using TOraSqlFormatter;
-using Devart.Odac.TOraLob;
-using Devart.Odac.TOraCursor;
+using TOraParserMeta = Devart.Odac.TOraParser.TOraParserRec;
+using TOraConnectionParametersMeta = Devart.Odac.TOraConnectionParameters.MetaTOraConnectionParameters;
+using TOraConnectionPoolManagerMeta = Devart.Odac.TOraConnectionPoolManager.MetaTOraConnectionPoolManager;
+using TOCIConnectionMeta = Devart.Odac.TOCIConnection.MetaTOCIConnection;
+using TOraServerEnumeratorMeta = Devart.Odac.TOraServerEnumerator.MetaTOraServerEnumerator;
+using TOCITransactionMeta = Devart.Odac.TOCITransaction.MetaClass;
+using TOCICommandMeta = Devart.Odac.TOCICommand.MetaTOCICommand;
+using TOCIRecordSetMeta = Devart.Odac.TOCIRecordSet.MetaTOCIRecordSet;
+using TCustomOraDataSetServiceMeta = Devart.Odac.TCustomOraDataSetService.TCustomOraDataSetServiceClass;
+using TOraScriptProcessorMeta = Devart.Odac.TOraScriptProcessor.TOraScriptProcessorClass;
+using TOCILoaderMeta = Devart.Odac.TOCILoader.TOCILoaderClass;
+using TCustomOraDumpProcessorMeta = Devart.Odac.TCustomOraDumpProcessor.TCustomOraDumpProcessorClass;
+using TOCIAlerterMeta = Devart.Odac.TOCIAlerter.MetaTOCIAlerter;
+using TOCIMetaDataMeta = Devart.Odac.TOCIMetaData.TOCIMetaDataClass;
+using TOraConnectDialogServiceMeta = Devart.UniDac.Oracle.TOraConnectDialogService.TOraConnectDialogServiceClass;
+using TCustomOraDataTypesMapMeta = Devart.Odac.TCustomOraDataTypesMap.TCustomOraDataTypesMapClass;
+using TOraSqlFormatterMeta = Devart.UniDac.Oracle.TOraSqlFormatter.TOraSqlFormatterClass;
+using TOraLobMeta = Devart.Odac.TOraLob.MetaTOraLob;
+using TOraCursorMeta = Devart.Odac.TOraCursor.MetaTOraCursor;
+using TOracleUniProviderMeta = Devart.UniDac.Oracle.TOracleUniProvider.gt;
 
 namespace Devart.UniDac.Oracle
 {
@@ -367,35 +368,35 @@ namespace Devart.UniDac.Oracle
         FConnectionOptions = new TOptionsList((Borland.Delphi.Units.System.GetClassOf(this) as TOracleUniProviderMeta).GetProviderName());
         // Each option gives a name, a property id, the classes it is passed to, and a default
         // value. An option is applied only to objects of the listed classes.
-        FConnectionOptions.Add((TOption)(new TIntegerOption("CharLength", 1009, new TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)1))));
-        FConnectionOptions.Add((TOption)(new TStringOption("Charset", 1015, new TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(""))));
-        FConnectionOptions.Add((TOption)(new TBooleanOption("UseUnicode", 1023, new TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FConnectionOptions.Add((TOption)(new TStringOption("DateFormat", 1006, new TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(""))));
-        FConnectionOptions.Add((TOption)(new TStringOption("DateLanguage", 1016, new TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(""))));
-        FConnectionOptions.Add((TOption)(new TBooleanOption("UseOCI7", 1046, new TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FConnectionOptions.Add((TOption)(new TEnumeratorOption("OptimizerMode", 1045, new TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, (object)Devart.Odac.TOptimizerMode.omDefault, typeof(Devart.Odac.TOptimizerMode))));
-        FConnectionOptions.Add((TOption)(new TIntegerOption("ConnectionTimeout", 1031, new TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit((sbyte)0))));
-        FConnectionOptions.Add((TOption)(new TBooleanOption("StatementCache", 1033, new TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FConnectionOptions.Add((TOption)(new TIntegerOption("StatementCacheSize", 1034, new TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit((sbyte)20))));
-        FConnectionOptions.Add((TOption)(new TStringOption("ClientIdentifier", 1044, new TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(""))));
+        FConnectionOptions.Add((TOption)(new TIntegerOption("CharLength", 1009, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)1))));
+        FConnectionOptions.Add((TOption)(new TStringOption("Charset", 1015, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(""))));
+        FConnectionOptions.Add((TOption)(new TBooleanOption("UseUnicode", 1023, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FConnectionOptions.Add((TOption)(new TStringOption("DateFormat", 1006, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(""))));
+        FConnectionOptions.Add((TOption)(new TStringOption("DateLanguage", 1016, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(""))));
+        FConnectionOptions.Add((TOption)(new TBooleanOption("UseOCI7", 1046, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FConnectionOptions.Add((TOption)(new TEnumeratorOption("OptimizerMode", 1045, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, (object)Devart.Odac.TOptimizerMode.omDefault, typeof(Devart.Odac.TOptimizerMode))));
+        FConnectionOptions.Add((TOption)(new TIntegerOption("ConnectionTimeout", 1031, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit((sbyte)0))));
+        FConnectionOptions.Add((TOption)(new TBooleanOption("StatementCache", 1033, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FConnectionOptions.Add((TOption)(new TIntegerOption("StatementCacheSize", 1034, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit((sbyte)20))));
+        FConnectionOptions.Add((TOption)(new TStringOption("ClientIdentifier", 1044, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(""))));
         // Direct is also passed to the server enumerator and the connect-dialog service, so those
         // can act in line with the connection's setting.
-        FConnectionOptions.Add((TOption)(new TBooleanOption("Direct", 1043, new TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance, TOraServerEnumeratorMeta.Instance, TOraConnectDialogServiceMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FConnectionOptions.Add((TOption)(new TEnumeratorOption("ConnectMode", 1008, new TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, (object)Devart.Odac.TConnectMode.cmNormal, typeof(Devart.Odac.TConnectMode))));
-        FConnectionOptions.Add((TOption)(new TBooleanOption("ThreadSafety", 1002, new TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(true))));
-        FConnectionOptions.Add((TOption)(new TStringOption("HomeName", 1042, new TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance, TOraServerEnumeratorMeta.Instance}, VariantHelper.op_Implicit(""))));
-        FConnectionOptions.Add((TOption)(new TStringOption("Schema", 1047, new TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(""))));
+        FConnectionOptions.Add((TOption)(new TBooleanOption("Direct", 1043, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance, TOraServerEnumeratorMeta.Instance, TOraConnectDialogServiceMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FConnectionOptions.Add((TOption)(new TEnumeratorOption("ConnectMode", 1008, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, (object)Devart.Odac.TConnectMode.cmNormal, typeof(Devart.Odac.TConnectMode))));
+        FConnectionOptions.Add((TOption)(new TBooleanOption("ThreadSafety", 1002, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(true))));
+        FConnectionOptions.Add((TOption)(new TStringOption("HomeName", 1042, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance, TOraServerEnumeratorMeta.Instance}, VariantHelper.op_Implicit(""))));
+        FConnectionOptions.Add((TOption)(new TStringOption("Schema", 1047, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(""))));
         // This option reuses id 101, which KeySequence also uses among the dataset options. The
         // two are sent to different classes, so each id has meaning only within its target class.
-        FConnectionOptions.Add((TOption)(new TEnumeratorOption("PoolingType", 101, new TClass[]{TOraConnectionParametersMeta.Instance}, (object)Devart.Odac.TOraPoolingType.optLocal, typeof(Devart.Odac.TOraPoolingType))));
-        FConnectionOptions.Add((TOption)(new TIntegerOption("PrecisionSmallint", 1050, new TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)4))));
-        FConnectionOptions.Add((TOption)(new TIntegerOption("PrecisionInteger", 1024, new TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)9))));
-        FConnectionOptions.Add((TOption)(new TIntegerOption("PrecisionLargeint", 1051, new TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)18))));
-        FConnectionOptions.Add((TOption)(new TIntegerOption("PrecisionFloat", 1025, new TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)0))));
+        FConnectionOptions.Add((TOption)(new TEnumeratorOption("PoolingType", 101, new _TClass[]{TOraConnectionParametersMeta.Instance}, (object)Devart.Odac.TOraPoolingType.optLocal, typeof(Devart.Odac.TOraPoolingType))));
+        FConnectionOptions.Add((TOption)(new TIntegerOption("PrecisionSmallint", 1050, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)4))));
+        FConnectionOptions.Add((TOption)(new TIntegerOption("PrecisionInteger", 1024, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)9))));
+        FConnectionOptions.Add((TOption)(new TIntegerOption("PrecisionLargeint", 1051, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)18))));
+        FConnectionOptions.Add((TOption)(new TIntegerOption("PrecisionFloat", 1025, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)0))));
         // The BCD and FMTBCD precisions are strings holding two comma-separated numbers, for
         // example "14,4". They are not integer options.
-        FConnectionOptions.Add((TOption)(new TStringOption("PrecisionBCD", 1052, new TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit("14,4"))));
-        FConnectionOptions.Add((TOption)(new TStringOption("PrecisionFMTBCD", 1053, new TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit("38,38"))));
+        FConnectionOptions.Add((TOption)(new TStringOption("PrecisionBCD", 1052, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit("14,4"))));
+        FConnectionOptions.Add((TOption)(new TStringOption("PrecisionFMTBCD", 1053, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit("38,38"))));
       }
       result = FConnectionOptions;
       
@@ -416,8 +417,8 @@ namespace Devart.UniDac.Oracle
         FSQLOptions = new TOptionsList((Borland.Delphi.Units.System.GetClassOf(this) as TOracleUniProviderMeta).GetProviderName());
         // Like the connection option of the same name, this uses id 1033, but here it is sent to
         // TOCICommand. The two are set separately.
-        FSQLOptions.Add((TOption)(new TBooleanOption("StatementCache", 1033, new TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FSQLOptions.Add((TOption)(new TBooleanOption("TemporaryLobUpdate", 1026, new TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(true))));
+        FSQLOptions.Add((TOption)(new TBooleanOption("StatementCache", 1033, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FSQLOptions.Add((TOption)(new TBooleanOption("TemporaryLobUpdate", 1026, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(true))));
         result = FSQLOptions;
       }
       else
@@ -437,20 +438,20 @@ namespace Devart.UniDac.Oracle
       if (FDataSetOptions == null)
       {
         FDataSetOptions = new TOptionsList((Borland.Delphi.Units.System.GetClassOf(this) as TOracleUniProviderMeta).GetProviderName());
-        FDataSetOptions.Add((TOption)(new TBooleanOption("FetchAll", 22, new TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("AutoClose", 1003, new TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("FieldsAsString", 50, new TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("DeferredLobRead", 1007, new TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("CacheLobs", 1010, new TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(true))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("ScrollableCursor", 1013, new TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("RawAsString", 1019, new TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("TemporaryLobUpdate", 1026, new TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(true))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("StatementCache", 1033, new TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("ExtendedFieldsInfo", 51, new TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FDataSetOptions.Add((TOption)(new TBooleanOption("FetchAll", 22, new _TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FDataSetOptions.Add((TOption)(new TBooleanOption("AutoClose", 1003, new _TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FDataSetOptions.Add((TOption)(new TBooleanOption("FieldsAsString", 50, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FDataSetOptions.Add((TOption)(new TBooleanOption("DeferredLobRead", 1007, new _TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FDataSetOptions.Add((TOption)(new TBooleanOption("CacheLobs", 1010, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(true))));
+        FDataSetOptions.Add((TOption)(new TBooleanOption("ScrollableCursor", 1013, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FDataSetOptions.Add((TOption)(new TBooleanOption("RawAsString", 1019, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FDataSetOptions.Add((TOption)(new TBooleanOption("TemporaryLobUpdate", 1026, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(true))));
+        FDataSetOptions.Add((TOption)(new TBooleanOption("StatementCache", 1033, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FDataSetOptions.Add((TOption)(new TBooleanOption("ExtendedFieldsInfo", 51, new _TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false))));
         // KeySequence and SequenceMode go to the dataset service, not to the command or record
         // set. Their ids, 101 and 102, count only within that service.
-        FDataSetOptions.Add((TOption)(new TStringOption("KeySequence", 101, new TClass[]{TCustomOraDataSetServiceMeta.Instance}, VariantHelper.op_Implicit(""))));
-        FDataSetOptions.Add((TOption)(new TEnumeratorOption("SequenceMode", 102, new TClass[]{TCustomOraDataSetServiceMeta.Instance}, (object)Devart.Odac._TSequenceMode._smPost, typeof(Devart.Odac._TSequenceMode))));
+        FDataSetOptions.Add((TOption)(new TStringOption("KeySequence", 101, new _TClass[]{TCustomOraDataSetServiceMeta.Instance}, VariantHelper.op_Implicit(""))));
+        FDataSetOptions.Add((TOption)(new TEnumeratorOption("SequenceMode", 102, new _TClass[]{TCustomOraDataSetServiceMeta.Instance}, (object)Devart.Odac._TSequenceMode._smPost, typeof(Devart.Odac._TSequenceMode))));
         result = FDataSetOptions;
       }
       else
@@ -487,7 +488,7 @@ namespace Devart.UniDac.Oracle
       if (FLoaderOptions == null)
       {
         FLoaderOptions = new TOptionsList((Borland.Delphi.Units.System.GetClassOf(this) as TOracleUniProviderMeta).GetProviderName());
-        FLoaderOptions.Add((TOption)(new TBooleanOption("DirectPath", 1059, new TClass[]{TOCILoaderMeta.Instance}, VariantHelper.op_Implicit(true))));
+        FLoaderOptions.Add((TOption)(new TBooleanOption("DirectPath", 1059, new _TClass[]{TOCILoaderMeta.Instance}, VariantHelper.op_Implicit(true))));
         result = FLoaderOptions;
       }
       else
