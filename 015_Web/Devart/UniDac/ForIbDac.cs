@@ -14,15 +14,6 @@ namespace Devart.UniDac
         /// <summary>Whether a parameter can be both input and output.</summary>
         public virtual bool IsInOutParamSupported() { return true; }
 
-        /// <summary>Whether the call of a stored procedure is built again before each run.</summary>
-        public virtual bool NeedRecreateProcCall() { return false; }
-
-        public virtual TCRAlerter.MetaTCRAlerter GetAlerterClass() { throw NotSupported("alerters"); }
-
-        /// <summary>The class of the object a parameter of an object type (blob, array, ...) holds.</summary>
-        public virtual __na21253d601aa31a4612b438b GetParamObjectClass(TDAParam Param) { throw NotSupported("object parameters"); }
-
-        public virtual TSharedObject CreateParamObject(TDAParam Param) { throw NotSupported("object parameters"); }
     }
 }
 
