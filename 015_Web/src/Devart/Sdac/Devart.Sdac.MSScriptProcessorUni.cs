@@ -2,7 +2,7 @@ using System;
 using Borland.Delphi;
 using Borland.Vcl;
 using Devart.Dac;
-using Devart.Dac.TSQLParser;
+using TSQLParserClass = Devart.Dac.TSQLParser.MetaTSQLParser;
 using Borland.Delphi.Units;
 using Devart.Sdac.Units;
 
@@ -12,7 +12,7 @@ namespace Devart.Sdac
 {
   /// <include file='Doc/Devart.Sdac.TMSScriptProcessor.xml' path='doc/class[@name="TMSScriptProcessor"]/*'/>
   [TUnitName("Devart.Sdac.MSScriptProcessorUni")]
-  public class TMSScriptProcessor: TDAScriptProcessor
+  public partial class TMSScriptProcessor: TDAScriptProcessor
   {
     /// <summary>
     /// Sliding window of the last three lexem codes of the current statement, oldest at index 0 and

@@ -8,6 +8,7 @@ using Borland.Delphi.Units;
 using Devart.Sdac.Units;
 using Devart.Dac.Units;
 using Devart.Dac;
+using Borland.Delphi;
 using System.ComponentModel;
 
 #pragma warning disable 1591
@@ -15,7 +16,7 @@ namespace Devart.Sdac
 {
   /// <include file='Doc/Uni/Devart.Sdac.TOLEDBLoader.xml' path='doc/class[@name="TOLEDBLoader"]/*'/>
   [TUnitName("Devart.Sdac.OLEDBAccessUni")]
-  public class TOLEDBLoader : TCRLoader 
+  public partial class TOLEDBLoader : TCRLoader 
   {
     private const uint SSPROP_FASTLOADOPTIONS = 9;
     private const uint SSPROP_FASTLOADKEEPNULLS = 10;
@@ -376,7 +377,7 @@ namespace Devart.Sdac
 
   /// <include file='Doc/Uni/Devart.Sdac.TOLEDBLoaderColumn.xml' path='doc/class[@name="TOLEDBLoaderColumn"]/*'/>
   [TUnitName("Devart.Sdac.OLEDBAccessUni")]
-  public class TOLEDBLoaderColumn : TCRLoaderColumn
+  public partial class TOLEDBLoaderColumn : TCRLoaderColumn
   {
     internal bool FIsWide;
     

@@ -10,7 +10,7 @@ using Devart.Sdac.Units;
 namespace Devart.Sdac
 {
   [Borland.Delphi.TUnitNameAttribute("Devart.Sdac.MSConnectionPoolUni")]
-  public class TMSConnectionPoolManager : TCRConnectionPoolManager
+  public partial class TMSConnectionPoolManager : TCRConnectionPoolManager
   {
     protected internal override TCRConnectionPool CreateCRConnectionPool(TCRConnectionParameters ConnectionParameters)
     {
@@ -31,7 +31,7 @@ namespace Devart.Sdac
 
 
   [Borland.Delphi.TUnitNameAttribute("Devart.Sdac.MSConnectionPoolUni")]
-  public class TMSLocalConnectionPool : TCRLocalConnectionPool
+  public partial class TMSLocalConnectionPool : TCRLocalConnectionPool
   {
     public TMSLocalConnectionPool(TCRConnectionPoolManager Manager, TCRConnectionParameters ConnectionParameters)
       : base(Manager, ConnectionParameters)

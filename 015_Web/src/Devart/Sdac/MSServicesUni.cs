@@ -15,7 +15,7 @@ using uint64 = System.UInt64;
 namespace Devart.Sdac
 {
   [TUnitName("Devart.Sdac.MSServicesUni")]
-  public class TCustomMSDataSetUpdater : TDADataSetUpdater
+  public partial class TCustomMSDataSetUpdater : TDADataSetUpdater
   {
     protected internal TCustomMSDataSetService FDataSetService;
     protected internal bool FUseParamType;
@@ -278,7 +278,7 @@ namespace Devart.Sdac
   }
   
   [TUnitName("Devart.Sdac.MSServicesUni")]
-  public class TCustomMSSQLGenerator : TDASQLGenerator
+  public partial class TCustomMSSQLGenerator : TDASQLGenerator
   {
     internal TCustomMSDataSetUpdater FDataSetUpdater;
     internal TCustomMSDataSetService FDataSetService;

@@ -13,7 +13,7 @@ using System.Data.Common;
 namespace Devart.Sdac
 {
   [TUnitNameAttribute("Devart.Sdac.MSServicesUni")]
-  public class TCustomMSDataSetService : TDADataSetService 
+  public partial class TCustomMSDataSetService : TDADataSetService 
   {
     private const int prQueryIdentity = 101;
     private const int prCheckRowVersion = 102;
@@ -32,18 +32,18 @@ namespace Devart.Sdac
     protected internal _TMSLockObject FLockObject;
     protected internal TOLEDBFieldDesc FTimestampField;
 
-    protected override void CreateDataSetUpdater()
+    protected internal override void CreateDataSetUpdater()
     {
       SetDataSetUpdater(new TCustomMSDataSetUpdater(this));
     }
 
-    protected override void SetDataSetUpdater(TDataSetUpdater Value)
+    protected internal override void SetDataSetUpdater(TDataSetUpdater Value)
     {
       base.SetDataSetUpdater(Value);
       FUpdater = Value as TCustomMSDataSetUpdater;
     }
 
-    protected override void CreateSQLGenerator()
+    protected internal override void CreateSQLGenerator()
     {
       SetSQLGenerator(new TCustomMSSQLGenerator(this));
     }
@@ -134,7 +134,7 @@ namespace Devart.Sdac
       return Result;
     }
 
-    protected override void InitCursor()
+    protected internal override void InitCursor()
     {
       base.InitCursor();
 
@@ -154,12 +154,12 @@ namespace Devart.Sdac
       }
     }
 
-    protected override void CloseCursor()
+    protected internal override void CloseCursor()
     {
       base.CloseCursor();
     }
 
-    protected override void SetFieldOrigin(TField Field, TCRFieldDesc FieldDesc)
+    protected internal override void SetFieldOrigin(TField Field, TCRFieldDesc FieldDesc)
     {
       if (Field.FieldKind == TFieldKind.fkData)
       {
@@ -199,7 +199,7 @@ namespace Devart.Sdac
       }
     }
 
-    protected override TCRFieldDesc DetectIdentityField()
+    protected internal override TCRFieldDesc DetectIdentityField()
     {
       TCRFieldDesc Result;
       TOLEDBFieldDesc FieldDesc;
@@ -212,7 +212,7 @@ namespace Devart.Sdac
       return Result;
     }
 
-    protected override bool DetectCanModify()
+    protected internal override bool DetectCanModify()
     {
       bool Result;
       
@@ -227,7 +227,7 @@ namespace Devart.Sdac
       return Result;
     }
 
-    protected override bool CanUseAllKeyFields()
+    protected internal override bool CanUseAllKeyFields()
     {
       bool Result;
       
@@ -260,7 +260,7 @@ namespace Devart.Sdac
       }
     }
 
-    protected override void FillKeyFieldDescs(out TCRFieldDesc[] KeyFieldDescs, bool ForceUseAllKeyFields)
+    protected internal override void FillKeyFieldDescs(out TCRFieldDesc[] KeyFieldDescs, bool ForceUseAllKeyFields)
     {
       // Without explicit key fields or an identity field, the key is built from fields flagged as
       // key or auto-increment in the updating table, or from all tables when ForceUseAllKeyFields
@@ -271,12 +271,12 @@ namespace Devart.Sdac
         this.FillFieldDescs(out KeyFieldDescs, true, ForceUseAllKeyFields);
     }
 
-    protected override void FillDataFieldDescs(out TCRFieldDesc[] DataFieldDescs, bool ForceUseAllKeyFields)
+    protected internal override void FillDataFieldDescs(out TCRFieldDesc[] DataFieldDescs, bool ForceUseAllKeyFields)
     {
       this.FillFieldDescs(out DataFieldDescs, false, ForceUseAllKeyFields);
     }
 
-    protected override void FillFieldsDefaultValues()
+    protected internal override void FillFieldsDefaultValues()
     {
       // Default values are applied only when the option is on and an updating table has been
       // resolved. Otherwise existing DefaultExpression values stay as they are.
@@ -332,7 +332,7 @@ namespace Devart.Sdac
       }
     }
 
-    protected override int GetRecCount()
+    protected internal override int GetRecCount()
     {
       int Result;
       object q = null;
@@ -400,7 +400,7 @@ namespace Devart.Sdac
       return Result;
     }
 
-    protected override void SetNumberRange(TFieldDef FieldDef)
+    protected internal override void SetNumberRange(TFieldDef FieldDef)
     {
       TField F;
       TOLEDBFieldDesc FieldDesc;
@@ -524,7 +524,7 @@ namespace Devart.Sdac
       }
     }
 
-    protected override void WriteFieldXMLDataType(TField Field, TFieldDesc FieldDesc, 
+    protected internal override void WriteFieldXMLDataType(TField Field, TFieldDesc FieldDesc, 
       [In()]string FieldAlias, XmlTextWriter XMLWriter)
     {
       base.WriteFieldXMLDataType(Field, FieldDesc, FieldAlias, XMLWriter);
@@ -537,7 +537,7 @@ namespace Devart.Sdac
       }
     }
 
-    protected override void WriteFieldXMLAttributeType(TField Field, TFieldDesc FieldDesc, 
+    protected internal override void WriteFieldXMLAttributeType(TField Field, TFieldDesc FieldDesc, 
       [In()]string FieldAlias, XmlTextWriter XMLWriter)
     {
       base.WriteFieldXMLAttributeType(Field, FieldDesc, FieldAlias, XMLWriter);

@@ -9,7 +9,7 @@ using Devart.Dac.Units;
 using Devart.Sdac.Units;
 namespace Devart.Sdac
 {
-  public class TOLEDBCommand: TCRCommand
+  public partial class TOLEDBCommand: TCRCommand
   {
     private const string SourceFileName = "D:\\Projects\\Delphi\\Dac\\SqlServer\\Source\\OLEDBAccess.pas";
     private const int DataTypeMask = 4095;

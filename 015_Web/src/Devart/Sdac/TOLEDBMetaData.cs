@@ -9,7 +9,7 @@ using Devart.Sdac.Units;
 namespace Devart.Sdac
 {
   [TUnitNameAttribute("Devart.Sdac.OLEDBAccessUni")]
-  public class TOLEDBMetaData : TCRMetaData
+  public partial class TOLEDBMetaData : TCRMetaData
   {
     private const int FieldTypeString = 1;
     private const int FieldTypeInteger = 4;

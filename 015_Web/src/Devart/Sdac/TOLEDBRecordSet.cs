@@ -325,7 +325,7 @@ namespace Devart.Sdac
       ReleaseRecordSetInterfaces();
     }
 
-    protected override void CreateCommand()
+    protected internal override void CreateCommand()
     {
       TOLEDBCommand Cmd = new TOLEDBCommand();
       // The command must return the raw result object so the record set can query rowset
@@ -334,7 +334,7 @@ namespace Devart.Sdac
       SetCommand(Cmd);
     }
 
-    protected override void SetCommand(TCRCommand Value)
+    protected internal override void SetCommand(TCRCommand Value)
     {
       base.SetCommand(Value);
       FCommand = Value as TOLEDBCommand;
@@ -346,7 +346,7 @@ namespace Devart.Sdac
       return Result;
     }
 
-    protected override void InternalPrepare()
+    protected internal override void InternalPrepare()
     {
       IColumnsInfo cInf = null;
       uint Count = 0;
@@ -389,7 +389,7 @@ namespace Devart.Sdac
       }
     }
     
-    protected override void InternalUnPrepare()
+    protected internal override void InternalUnPrepare()
     {
       try {
         base.InternalUnPrepare();
@@ -411,7 +411,7 @@ namespace Devart.Sdac
       }
     }
 
-    protected override void InternalOpen(bool DisableInitFields = false)
+    protected internal override void InternalOpen(bool DisableInitFields = false)
     {
       FLastFetchBack = false;
       FLastFetchOK = true;
@@ -441,7 +441,7 @@ namespace Devart.Sdac
       }
     }
 
-    protected override void InternalClose()
+    protected internal override void InternalClose()
     {
       // A background fetch must be stopped before the row handle and fetch block it uses are
       // freed.
@@ -477,7 +477,7 @@ namespace Devart.Sdac
       base.InternalClose();
     }
 
-    protected override void InternalInitFields()
+    protected internal override void InternalInitFields()
     {
       base.InternalInitFields();
       // A foreign rowset always holds rows, so it is a cursor without executing anything.
@@ -519,7 +519,7 @@ namespace Devart.Sdac
       }
     }
     
-    protected override ushort GetIndicatorSize()
+    protected internal override ushort GetIndicatorSize()
     {
       // Each field has a 4-byte status after the data: 10 fields take 40 bytes.
       ushort Result = (ushort)(base.FieldCount * 4);

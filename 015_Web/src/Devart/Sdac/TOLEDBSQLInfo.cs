@@ -7,7 +7,7 @@ using Devart.Dac;
 namespace Devart.Sdac
 {
   [Borland.Delphi.TUnitNameAttribute("Devart.Sdac.OLEDBAccessUni")]
-  public class TOLEDBSQLInfo : TSQLInfo
+  public partial class TOLEDBSQLInfo : TSQLInfo
   {
     public override char LeftQuote()
     {

@@ -10,10 +10,7 @@ using Devart.Dac.Units;
 using Devart.Dac.Units;
 using Devart.Dac.Units;
 using Devart.Dac.Units;
-using Devart.Sdac.Classes;
 using Devart.Sdac.Units;
-using Devart.Sdac.Classes;
-using Devart.Sdac.Classes;
 using Devart.Sdac.Units;
 using Devart.Sdac.Units;
 

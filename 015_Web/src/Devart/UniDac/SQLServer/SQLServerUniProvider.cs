@@ -17,7 +17,7 @@ namespace Devart.UniDac.SQLServer
 	/// Quotes SQL Server identifiers in square brackets, so a name is emitted as [name].
 	/// </summary>
 	[TUnitName("Devart.UniDac.SQLServer.SQLServerUniProvider")]
-	public class TMSSqlFormatter : TUniSqlFormatter
+	public partial class TMSSqlFormatter : TUniSqlFormatter
 	{
 		protected internal override char LeftQuote()
 		{
@@ -52,7 +52,7 @@ namespace Devart.UniDac.SQLServer
 	#region TMSConnectDialogService
 
 	[TUnitName("Devart.UniDac.SQLServer.SQLServerUniProvider")]
-	public class TMSConnectDialogService : TConnectDialogService
+	public partial class TMSConnectDialogService : TConnectDialogService
 	{
 		internal TOLEDBProvider FProvider;
 		internal TMSAuthentication FAuthentication;
@@ -135,7 +135,7 @@ namespace Devart.Sdac
 	#region TCustomMSDataTypesMap
 
 	[TUnitName("Devart.Sdac.MSServicesUni")]
-	public class TCustomMSDataTypesMap : TDataTypesMap
+	public partial class TCustomMSDataTypesMap : TDataTypesMap
 	{
 		public TCustomMSDataTypesMap()
 			: base()
