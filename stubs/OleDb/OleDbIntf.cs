@@ -193,6 +193,75 @@ namespace Devart.Sdac
         public Guid guidPropertySet;
     }
 
+    /// <summary>A pointer to a DBPROPSET (PDBPropSet): reads and writes the structure in place.</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct PDBPropSet
+    {
+        public IntPtr Ptr;
+
+        public PDBPropSet(IntPtr p) { Ptr = p; }
+        public static explicit operator PDBPropSet(IntPtr p) { return new PDBPropSet(p); }
+        public static explicit operator IntPtr(PDBPropSet p) { return p.Ptr; }
+
+        private static int Offset(string Field) { return (int)Marshal.OffsetOf(typeof(DBPROPSET), Field); }
+
+        public IntPtr rgProperties
+        {
+            get { return Marshal.ReadIntPtr(Ptr, Offset("rgProperties")); }
+            set { Marshal.WriteIntPtr(Ptr, Offset("rgProperties"), value); }
+        }
+
+        public uint cProperties
+        {
+            get { return (uint)Marshal.ReadInt32(Ptr, Offset("cProperties")); }
+            set { Marshal.WriteInt32(Ptr, Offset("cProperties"), (int)value); }
+        }
+
+        public Guid guidPropertySet
+        {
+            get { return (Guid)Marshal.PtrToStructure(new IntPtr(Ptr.ToInt64() + Offset("guidPropertySet")), typeof(Guid)); }
+            set { Marshal.StructureToPtr(value, new IntPtr(Ptr.ToInt64() + Offset("guidPropertySet")), false); }
+        }
+    }
+
+    /// <summary>A pointer to a DBPROP (PDBProp): reads and writes the property in place; vValue is
+    /// the OLE VARIANT of the property's value.</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct PDBProp
+    {
+        public IntPtr Ptr;
+
+        public PDBProp(IntPtr p) { Ptr = p; }
+        public static explicit operator PDBProp(IntPtr p) { return new PDBProp(p); }
+        public static explicit operator IntPtr(PDBProp p) { return p.Ptr; }
+
+        private static int Offset(string Field) { return (int)Marshal.OffsetOf(typeof(DBPROP), Field); }
+
+        public uint dwPropertyID
+        {
+            get { return (uint)Marshal.ReadInt32(Ptr, Offset("dwPropertyID")); }
+            set { Marshal.WriteInt32(Ptr, Offset("dwPropertyID"), (int)value); }
+        }
+
+        public uint dwOptions
+        {
+            get { return (uint)Marshal.ReadInt32(Ptr, Offset("dwOptions")); }
+            set { Marshal.WriteInt32(Ptr, Offset("dwOptions"), (int)value); }
+        }
+
+        public uint dwStatus
+        {
+            get { return (uint)Marshal.ReadInt32(Ptr, Offset("dwStatus")); }
+            set { Marshal.WriteInt32(Ptr, Offset("dwStatus"), (int)value); }
+        }
+
+        public object vValue
+        {
+            get { return Marshal.GetObjectForNativeVariant(new IntPtr(Ptr.ToInt64() + Offset("vValue"))); }
+            set { Marshal.GetNativeVariantForObject(value, new IntPtr(Ptr.ToInt64() + Offset("vValue"))); }
+        }
+    }
+
     [StructLayout(LayoutKind.Sequential)]
     public struct DBBINDING
     {
@@ -242,7 +311,7 @@ namespace Devart.Sdac
     [StructLayout(LayoutKind.Sequential)]
     public struct DBCOLUMNINFO
     {
-        public IntPtr pwszName;
+        [MarshalAs(UnmanagedType.LPWStr)] public string pwszName;
         public IntPtr pTypeInfo;
         public uint iOrdinal;
         public uint dwFlags;
@@ -261,6 +330,12 @@ namespace Devart.Sdac
         public byte sign;
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 16)]
         public byte[] val;
+
+        /// <summary>Gives the structure its own 16-byte value array.</summary>
+        public void __Initialize__() { val = new byte[16]; }
+
+        /// <summary>Makes the value array the structure's own copy (a record is copied by value).</summary>
+        public void ua() { val = val == null ? new byte[16] : (byte[])val.Clone(); }
     }
 
     [StructLayout(LayoutKind.Sequential)]
@@ -279,9 +354,9 @@ namespace Devart.Sdac
     [StructLayout(LayoutKind.Sequential)]
     public struct SSERRORINFO
     {
-        public IntPtr pwszMessage;
-        public IntPtr pwszServer;
-        public IntPtr pwszProcedure;
+        [MarshalAs(UnmanagedType.LPWStr)] public string pwszMessage;
+        [MarshalAs(UnmanagedType.LPWStr)] public string pwszServer;
+        [MarshalAs(UnmanagedType.LPWStr)] public string pwszProcedure;
         public int lNative;
         public byte bState;
         public byte bClass;

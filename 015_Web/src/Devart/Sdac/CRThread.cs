@@ -63,7 +63,7 @@ namespace Devart.Sdac
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TCRThread).TypeHandle);
             }
 
-            public override object __n44d8890f883820620ec58307(TCRThreadWrapper Owner)
+            public virtual object __n44d8890f883820620ec58307(TCRThreadWrapper Owner)
             {
                 return new TCRThread(Owner);
             }

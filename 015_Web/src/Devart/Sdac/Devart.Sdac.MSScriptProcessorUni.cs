@@ -62,11 +62,11 @@ namespace Devart.Sdac
           if ((FCodes[2] == (int)TMSLexem.sBegin) || (FCodes[2] == (int)TMSLexem.sDeclare) ||
             ((FCodes[2] == (int)TMSLexem.sProcedure) || (FCodes[2] == (int)TMSLexem.sFunction) || (FCodes[2] == (int)TMSLexem.sTrigger)) &&
             ((FCodes[1] == (int)TMSLexem.sCreate) && (FCodes[0] == 0) || (FCodes[1] == (int)TMSLexem.sAlter) && (FCodes[0] == 0)))
-            StatementType = (int)TStatementType.stPLSQLCompiler;
+            StatementType = stPLSQLCompiler;
       }
     }
 
-    protected internal override bool GetReady(int Code)
+    protected internal virtual bool GetReady(int Code)
     {
       // A USE statement ends the current batch.
       bool Result = Code == (int)TMSLexem.sUse;
@@ -77,7 +77,7 @@ namespace Devart.Sdac
     protected internal override bool CanOptimize(string SQL, int StatementType)
     {
       // Statements marked as whole definitions are never combined with others.
-      bool Result = (StatementType != (int)TStatementType.stPLSQLCompiler) && (base.CanOptimize(SQL, StatementType));
+      bool Result = (StatementType != stPLSQLCompiler) && (base.CanOptimize(SQL, StatementType));
 
       return Result;
     }
@@ -87,7 +87,7 @@ namespace Devart.Sdac
       this.FCodes = new int[3];
     }
 
-    public override void Destroy()
+    public virtual void Destroy()
     {
       if (!this.Disposed_)
       {

@@ -27,14 +27,14 @@ namespace Devart.Sdac
       return Result;
     }
     
-    protected internal override bool UseParamType()
+    protected internal virtual bool UseParamType()
     {
       bool Result;
       Result = FUseParamType;
       return Result;
     }
     
-    protected internal override bool NeedReturnParams()
+    protected internal virtual bool NeedReturnParams()
     {
       bool Result;
       Result = base.NeedReturnParams() || (FDataSetService.IsDMLRefresh());
@@ -124,7 +124,7 @@ namespace Devart.Sdac
       }
     }
     
-    protected internal override bool SavepointAllowed()
+    protected internal virtual bool SavepointAllowed()
     {
       bool Result;
       Result = !(FDataSetService.GetOLEDBProvider() == TOLEDBProvider.prCompact);
@@ -178,7 +178,7 @@ namespace Devart.Sdac
       }
     }
     
-    protected internal override bool PerformRefreshRecord()
+    protected internal new virtual bool PerformRefreshRecord()
     {
       bool Result;
       IntPtr bm;
@@ -186,7 +186,7 @@ namespace Devart.Sdac
       switch (FDataSetService.GetCursorType())
       {
         case TMSCursorType.ctDefaultResultSet:
-          Result = base.PerformRefreshRecord();
+          base.PerformRefreshRecord();
           break;
         case TMSCursorType.ctStatic:
         case TMSCursorType.ctKeyset:
@@ -223,7 +223,7 @@ namespace Devart.Sdac
               SetRowsAffected(0);
           }
           else
-            Result = base.PerformRefreshRecord();
+            base.PerformRefreshRecord();
           break;
       }
       return Result;
@@ -262,7 +262,7 @@ namespace Devart.Sdac
       FDataSetService = AOwner as TCustomMSDataSetService;
     }
     
-    public override bool PerformSQL([In] string SQL, [In] TStatementTypes StatementTypes)
+    public virtual bool PerformSQL([In] string SQL, [In] TStatementTypes StatementTypes)
     {
       try
       {
@@ -283,7 +283,7 @@ namespace Devart.Sdac
     internal TCustomMSDataSetUpdater FDataSetUpdater;
     internal TCustomMSDataSetService FDataSetService;
     
-    protected internal override string AssembleSB([In] TStatementType StatementType)
+    protected internal virtual string AssembleSB([In] TStatementType StatementType)
     {
       string Result;
       // For DML refresh inserts the condition is placed after the footer, because the footer ends
@@ -314,7 +314,7 @@ namespace Devart.Sdac
         {
           Clear();
           FHeaderSB.Append("INSERT INTO ");
-          FHeaderSB.Append(base.SQLInfo().NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
+          FHeaderSB.Append(base.SQLInfo.NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
           FHeaderSB.Append(" DEFAULT VALUES");
         }
         else
@@ -333,7 +333,7 @@ namespace Devart.Sdac
                 FFldSB.Append(", ");
                 FFldParamSB.Append(", ");
               }
-              FFldSB.Append(FieldDesc.ActualNameQuoted(base.SQLInfo(), FDataSet.Options.QuoteNames));
+              FFldSB.Append(FieldDesc.ActualNameQuoted(base.SQLInfo, FDataSet.Options.QuoteNames));
               FFldParamSB.Append("DEFAULT");
             }
           }
@@ -379,14 +379,14 @@ namespace Devart.Sdac
                 First = false;
                 FDataSetUpdater.FUseParamType = true;
                 AddParam(FFooterSB, FieldDesc, TStatementType.stInsert, TParamType.ptInputOutput, -1, false);
-                FFooterSB.Append(" = " + FieldDesc.ActualNameQuoted(base.SQLInfo(), FDataSet.Options.QuoteNames));
+                FFooterSB.Append(" = " + FieldDesc.ActualNameQuoted(base.SQLInfo, FDataSet.Options.QuoteNames));
               }
             }
             // FROM and WHERE are added only when at least one non-blob writable field was
             // selected, so the SQL never has an empty select list.
             if (!First)
             {
-              FFooterSB.Append(" FROM " + base.SQLInfo().NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false) + 
+              FFooterSB.Append(" FROM " + base.SQLInfo.NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false) + 
                                "\r\n" + "WHERE" + "\r\n" + "  ");
               GenerateConditions(FCondSB, TStatementType.stInsert, ModifiedFieldsOnly, KeyAndDataFields, -1);
             }
@@ -426,11 +426,11 @@ namespace Devart.Sdac
                 Empty = false;
                 FDataSetUpdater.FUseParamType = true;
                 AddParam(FFooterSB, FieldDesc, TStatementType.stUpdate, TParamType.ptInputOutput, -1, false);
-                FFooterSB.Append(" = " + FieldDesc.ActualNameQuoted(base.SQLInfo(), FDataSet.Options.QuoteNames));
+                FFooterSB.Append(" = " + FieldDesc.ActualNameQuoted(base.SQLInfo, FDataSet.Options.QuoteNames));
               }
             }
             FFooterSB.Append(" FROM ");
-            FFooterSB.Append(base.SQLInfo().NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
+            FFooterSB.Append(base.SQLInfo.NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
             FFooterSB.Append("\r\n");
             FFooterSB.Append("WHERE");
             FFooterSB.Append("\r\n");
@@ -461,7 +461,7 @@ namespace Devart.Sdac
       }
     }
     
-    protected internal override void GenerateRefreshSQLSelectPart([In] TKeyAndDataFields KeyAndDataFields)
+    protected internal virtual void GenerateRefreshSQLSelectPart([In] TKeyAndDataFields KeyAndDataFields)
     {
       TOLEDBFieldDesc FTempTimeStamp;
       int Index;
@@ -481,7 +481,7 @@ namespace Devart.Sdac
         if (Index >= 0)
           FFldSB.Append(", ");
         FTempTimeStamp = FDataSetService.FTimestampField;
-        FFldSB.Append(FTempTimeStamp.ActualNameQuoted(base.SQLInfo(), FDataSet.Options.QuoteNames));
+        FFldSB.Append(FTempTimeStamp.ActualNameQuoted(base.SQLInfo, FDataSet.Options.QuoteNames));
         // Bit 16 of ComponentState is the design-time flag, so the column alias by field index is
         // added only at run time.
         if ((((int)TComponentHelper.get_ComponentState(FDataSet)) & 16) == 0)
@@ -489,7 +489,7 @@ namespace Devart.Sdac
       }
     }
     
-    protected internal override void GenerateRefreshSQL([In] TKeyAndDataFields KeyAndDataFields, [In] bool ModifiedFieldsOnly)
+    protected internal virtual void GenerateRefreshSQL([In] TKeyAndDataFields KeyAndDataFields, [In] bool ModifiedFieldsOnly)
     {
       Variant Command = null;
       
@@ -529,7 +529,7 @@ namespace Devart.Sdac
         FFieldIsIdentity = object.Equals(FieldDesc, FDataSetService.IdentityField);
         if ((StatementType == TStatementType.stInsert) && (FFieldIsIdentity))
         {
-          FCondSB.Append(FieldDesc.ActualNameQuoted(base.SQLInfo(), FDataSet.Options.QuoteNames));
+          FCondSB.Append(FieldDesc.ActualNameQuoted(base.SQLInfo, FDataSet.Options.QuoteNames));
           FCondSB.Append(" = ");
           if (FDataSetService.GetIConnection().DBMSPrimaryVer > 7)
             FCondSB.Append("SCOPE_IDENTITY()");

@@ -1194,13 +1194,13 @@ namespace Devart.Sdac
     }
 
     [return: TAliasType(typeof(TParamDesc.__nafe39093fcddf54f98bc6cdf))]
-    public override TParamDesc.__nafe39093fcddf54f98bc6cdf GetParamDescType()
+    public virtual TParamDesc.__nafe39093fcddf54f98bc6cdf GetParamDescType()
     {
       TParamDesc.__nafe39093fcddf54f98bc6cdf result;
       result = TOLEDBParamDesc.MetaClass.Instance;
       return result;
     }
-    public override TParamDesc AddParam()
+    public virtual TParamDesc AddParam()
     {
       TParamDesc result;
       result = new TOLEDBParamDesc();
@@ -1249,7 +1249,7 @@ namespace Devart.Sdac
     {
       if (S == null || Index < 1 || Index > S.Length || Count <= 0)
         return "";
-      return S.Substring(Index - 1, Math.Min(Count, S.Length - Index + 1));
+      return S.Substring(Index - 1, System.Math.Min(Count, S.Length - Index + 1));
     }
     /// <summary>
     /// Resets each binding's pObject before filling, so the cleanup loops only free blocks this
@@ -1628,7 +1628,7 @@ namespace Devart.Sdac
         }
         else
         {
-          lob__ = ParamDesc.GetObject();
+          lob__ = (TSharedObject)ParamDesc.GetObject();
           try
           {
             ParamDesc.SetNull(StatusParam__ == OLEDBCUni.DBSTATUS_S_ISNULL || StatusParam__ == OLEDBCUni.DBSTATUS_E_UNAVAILABLE);
@@ -1691,7 +1691,7 @@ namespace Devart.Sdac
               break;
             case dtMemo:
             case dtWideMemo:
-              lob__ = ParamDesc.GetObject();
+              lob__ = (TSharedObject)ParamDesc.GetObject();
               if (lob__ == null)
                 AssertFailure("Assertion failure", 6374);
               (lob__ as TBlob).Clear();

@@ -87,7 +87,7 @@ namespace Devart.Sdac
 		protected internal override Devart.Dac.TCRTransaction.__n06d4a1f28db97cde30976b5c GetTransactionClass()
 		{
 			Devart.Dac.TCRTransaction.__n06d4a1f28db97cde30976b5c Result;
-			Result = TOLEDBTransaction.ig.ael;
+			Result = TOLEDBTransaction.ael;
 			return Result;
 		}
 		/// <summary>
@@ -349,13 +349,12 @@ namespace Devart.Sdac
 			Devart.Sdac.TOLEDBFieldDesc FieldDesc;
 			Devart.Sdac.TOLEDBFieldDesc SourceFieldDesc;
 			Dest.Clear();
-			((Devart.Dac.TDAList)Dest).Capacity = ((Devart.Dac.TDAList)Source).Count;
-			int Count = ((Devart.Dac.TDAList)Source).Count;
+			int Count = Source.Count;
 			for (int i = 0; i < Count; i++)
 			{
 				SourceFieldDesc = Source.get_Items(i) as Devart.Sdac.TOLEDBFieldDesc;
 				FieldDesc = new Devart.Sdac.TOLEDBFieldDesc();
-				((Devart.Dac.TDAList)Dest).Add((object) (FieldDesc));
+				Dest.Add(FieldDesc);
 				FieldDesc.Name = SourceFieldDesc.Name;
 				FieldDesc.ActualName = SourceFieldDesc.ActualName;
 				FieldDesc.DataType = SourceFieldDesc.DataType;
@@ -473,7 +472,7 @@ namespace Devart.Sdac
 					Marshal.FreeHGlobal(_ADBProp);
 			}
 		}
-		protected internal override void Enlist(Devart.Dac.TMTSTransaction Transaction)
+		protected internal virtual void Enlist(Devart.Dac.TMTSTransaction Transaction)
 		{
 			int Flags;
 			int Outside;
@@ -492,7 +491,7 @@ namespace Devart.Sdac
 				case Devart.Dac.TCRIsolationLevel.ilRepeatableRead:
 					Flags = Devart.Sdac.Units.OLEDBCUni.ISOLATIONLEVEL_REPEATABLEREAD;
 					break;
-				case Devart.Dac.TCRIsolationLevel.ilSerializable:
+				case Devart.Dac.TCRIsolationLevel.ilIsolated:
 					Flags = Devart.Sdac.Units.OLEDBCUni.ISOLATIONLEVEL_SERIALIZABLE;
 					break;
 				default:
@@ -509,7 +508,7 @@ namespace Devart.Sdac
                 (uint) Outside, Options), (object) Component, 
 				null, IntPtr.Zero, null);
 		}
-		protected internal override void UnEnlist(Devart.Dac.TMTSTransaction Transaction)
+		protected internal virtual void UnEnlist(Devart.Dac.TMTSTransaction Transaction)
 		{
 			// Joining a null transaction detaches the session from the distributed transaction. It
 			// happens only if Enlist obtained the join interface.
@@ -1038,7 +1037,7 @@ namespace Devart.Sdac
 			Result = ProviderVer;
 			return Result;
 		}
-		public override bool CanChangeDatabase()
+		public virtual bool CanChangeDatabase()
 		{
 			bool Result;
 			Result = FProvider != TOLEDBProvider.prCompact;

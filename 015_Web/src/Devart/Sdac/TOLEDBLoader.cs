@@ -36,7 +36,7 @@ namespace Devart.Sdac
 			/// rather than the base record-set class.
 			/// </summary>
 			[return: Borland.Delphi.TAliasType(typeof(Devart.Dac.TCRRecordSet.__na904367952fb923b78345f4c))]
-			protected internal override Devart.Dac.TCRRecordSet.__na904367952fb923b78345f4c GetRecordSetClass()
+			protected internal virtual Devart.Dac.TCRRecordSet.__na904367952fb923b78345f4c GetRecordSetClass()
 			{
 				var result = Devart.Sdac.TOLEDBRecordSet.hl.ads;
 				return result;
@@ -55,9 +55,9 @@ namespace Devart.Sdac
 			/// the same aeu instance that iq's static constructor sets.
 			/// </summary>
 			[return: Borland.Delphi.TAliasType(typeof(Devart.Dac.TCRLoaderColumn.__n762b826f3868ef2931e4cab6))]
-			public override Devart.Dac.TCRLoaderColumn.__n762b826f3868ef2931e4cab6 GetColumnClass()
+			public virtual Devart.Dac.TCRLoaderColumn.__n762b826f3868ef2931e4cab6 GetColumnClass()
 			{
-				var result = Devart.Sdac.TOLEDBLoaderColumn.iq.aeu;
+				var result = Devart.Sdac.TOLEDBLoaderColumn.aeu;
 				return result;
 			}
 

@@ -28,7 +28,7 @@ namespace Devart.Sdac
       return FRecordSet;
     }
 
-    protected internal override void InternalGetMetaDataKindsList(TStringList List)
+    protected internal virtual void InternalGetMetaDataKindsList(TStringList List)
     {
       base.InternalGetMetaDataKindsList(List);
       // Databases is added to the base kinds list and then re-sorted, so the list stays
@@ -653,7 +653,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       }
     }
 
-    protected internal override void CreateTablesFields()
+    protected internal new virtual void CreateTablesFields()
     {
       FMemData.Fields.Clear();
       AddField("TABLE_CATALOG", FieldTypeString, 128);
@@ -668,7 +668,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       FMemData.InitFields();
     }
 
-    protected internal override void CreateColumnsFields()
+    protected internal new virtual void CreateColumnsFields()
     {
       FMemData.Fields.Clear();
       AddField("TABLE_CATALOG", FieldTypeString, 128);
@@ -686,7 +686,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       FMemData.InitFields();
     }
 
-    protected internal override void CreateProceduresFields()
+    protected internal new virtual void CreateProceduresFields()
     {
       FMemData.Fields.Clear();
       AddField("PROCEDURE_CATALOG", FieldTypeString, 128);
@@ -700,7 +700,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       FMemData.InitFields();
     }
 
-    protected internal override void CreateProcedureParametersFields()
+    protected internal new virtual void CreateProcedureParametersFields()
     {
       FMemData.Fields.Clear();
       AddField("PROCEDURE_CATALOG", FieldTypeString, 128);
@@ -717,7 +717,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       FMemData.InitFields();
     }
 
-    protected internal override void CreateIndexColumnsFields()
+    protected internal new virtual void CreateIndexColumnsFields()
     {
       FMemData.Fields.Clear();
       AddField("TABLE_CATALOG", FieldTypeString, 128);
@@ -733,7 +733,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       FMemData.InitFields();
     }
 
-    protected internal override void CreateConstraintsFields()
+    protected internal new virtual void CreateConstraintsFields()
     {
       FMemData.Fields.Clear();
       AddField("TABLE_CATALOG", FieldTypeString, 128);
@@ -748,7 +748,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       FMemData.InitFields();
     }
 
-    protected internal override void CreateDatabasesFields()
+    protected internal new virtual void CreateDatabasesFields()
     {
       FMemData.Fields.Clear();
       AddField("DATABASE_NAME", FieldTypeString, 128);

@@ -340,7 +340,7 @@ namespace Devart.Sdac
       FCommand = Value as TOLEDBCommand;
     }
 
-    protected override bool NeedInitFields()
+    protected virtual bool NeedInitFields()
     {
       bool Result = FCommand.FIsSProc;
       return Result;
@@ -526,13 +526,13 @@ namespace Devart.Sdac
       return Result;
     }
     
-    protected override bool CanFetchBack()
+    protected virtual bool CanFetchBack()
     {
       bool Result = ServerCursorUsed();
       return Result;
     }
     
-    protected override void InternalAppend(System.IntPtr RecBuf)
+    protected virtual void InternalAppend(System.IntPtr RecBuf)
     {
       if (FIRowsetUpdate != null)
       {
@@ -547,7 +547,7 @@ namespace Devart.Sdac
         FRecordCount++;
     }
 
-    protected override void InternalDelete()
+    protected virtual void InternalDelete()
     {
       int Status = 0;
       System.IntPtr RowPtr = System.IntPtr.Zero;
@@ -575,7 +575,7 @@ namespace Devart.Sdac
       }
     }
 
-    protected override void InternalUpdate(System.IntPtr RecBuf)
+    protected virtual void InternalUpdate(System.IntPtr RecBuf)
     {
       if (FIRowsetUpdate == null)
         base.InternalUpdate(RecBuf);
@@ -858,9 +858,9 @@ namespace Devart.Sdac
     }
 
     [return: Borland.Delphi.TAliasType(typeof(Devart.Dac.TFieldDesc.__n3c20c78f75408d867b1131de))]
-    public override Devart.Dac.TFieldDesc.__n3c20c78f75408d867b1131de GetFieldDescType()
+    public virtual Devart.Dac.TFieldDesc.__n3c20c78f75408d867b1131de GetFieldDescType()
     {
-      return TOLEDBFieldDesc.id.aej;
+      return TOLEDBFieldDesc.aej;
     }
 
     public override void ExplicitInitFields()
@@ -924,7 +924,7 @@ namespace Devart.Sdac
       }
     }
     
-    public override void Reopen()
+    public virtual void Reopen()
     {
       // A schema rowset cannot be re-executed, so it is fetched again with the saved schema and
       // restrictions.
@@ -963,7 +963,7 @@ namespace Devart.Sdac
       base.Disconnect();
     }
     
-    public override void FetchAll()
+    public new virtual void FetchAll()
     {
       // Fetching all is skipped only when it is already running or done and the cursor is not
       // dynamic or base-table; those two can always fetch again.
@@ -972,7 +972,7 @@ namespace Devart.Sdac
         FCommand.SetCursorState(TCursorState.csFetchingAll);
         if (FCommand.FNonBlocking)
         {
-          FFetchExecutor = new TOLEDBThreadWrapper(TExecuteThread.ib.aeh, true);
+          FFetchExecutor = new TOLEDBThreadWrapper(TExecuteThread.aeh, true);
           ((TExecuteThread)(object)FFetchExecutor.FThread).FRunMethod = new TRunMethod(DoFetchAll);
           FFetchExecutor.set_OnException(new TCRThreadExceptionEvent(DoFetchException));
           FFetchExecutor.set_OnTerminate(new TCRThreadTerminateEvent(DoFetchTerminate));
@@ -1100,13 +1100,13 @@ namespace Devart.Sdac
       }
     }
 
-    public override void GetField(ushort FieldNo, IntPtr RecBuf, IntPtr Dest, ref bool IsBlank)
+    public virtual void GetField(ushort FieldNo, IntPtr RecBuf, IntPtr Dest, ref bool IsBlank)
     {
       CheckBCDOverflow(FieldNo, RecBuf);
-      base.GetField(FieldNo, RecBuf, Dest, ref IsBlank);
+      base.GetField(FieldNo, RecBuf, Dest, out IsBlank);
     }
 
-    public override void GetFieldAsVariant(ushort FieldNo, IntPtr RecBuf, ref Object Value)
+    public new virtual void GetFieldAsVariant(ushort FieldNo, IntPtr RecBuf, ref Object Value)
     {
       CheckBCDOverflow(FieldNo, RecBuf);
       base.GetFieldAsVariant(FieldNo, RecBuf, ref Value);
@@ -1175,7 +1175,7 @@ namespace Devart.Sdac
       }
     }
     
-    public override void SetIndexFieldNames(string Value)
+    public virtual void SetIndexFieldNames(string Value)
     {
       // Server cursors fetch rows on demand, so local sorting cannot see all of them.
       if (ServerCursorUsed())
@@ -1189,7 +1189,7 @@ namespace Devart.Sdac
       return Result;
     }
 
-    public override void CreateComplexField(IntPtr RecBuf, int FieldIndex, bool WithBlob)
+    public virtual void CreateComplexField(IntPtr RecBuf, int FieldIndex, bool WithBlob)
     {
       TFieldDesc FieldDesc = Fields.get_Items(FieldIndex);
       TSharedObject obj;
@@ -1612,7 +1612,7 @@ namespace Devart.Sdac
     [System.ComponentModel.Browsable(false)]
     public TOLEDBThreadWrapper FetchExecutor { get { return FFetchExecutor; } }
 
-    public override void SortItems()
+    public virtual void SortItems()
     {
       if (FFetchExecutor != null)
       {
@@ -3246,7 +3246,7 @@ namespace Devart.Sdac
         Self.SetToEnd();
         if ((System.IntPtr)Self.LastItem != System.IntPtr.Zero)
         {
-          Self.FRecordCount = Self.LastItem.Order;
+          Self.FRecordCount = Self.FItems.Count;
           Self.SetToBegin();
         }
         Self.FFetchFromBookmark = (Self.FCursorType == TMSCursorType.ctStatic) || (Self.FCursorType == TMSCursorType.ctKeyset);

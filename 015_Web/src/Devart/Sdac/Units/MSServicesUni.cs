@@ -39,8 +39,8 @@ namespace Devart.Sdac.Units {
     #region Types
 
     private class UnitTypes {
-      public _TMSLockType _TMSLockType=null;
-      public _TMSLockObject _TMSLockObject=null;
+      public _TMSLockType _TMSLockType;
+      public _TMSLockObject _TMSLockObject;
       public TCustomMSDataTypesMap TCustomMSDataTypesMap=null;
       public TCustomMSSQLGenerator TCustomMSSQLGenerator=null;
       public TCustomMSDataSetUpdater TCustomMSDataSetUpdater=null;

@@ -28,102 +28,102 @@ namespace Devart.UniDac.SQLServer
 		}
 		
 		
-		[return: TAliasType(typeof(TSQLParser.MetaClass))]
-		public override TSQLParser.MetaClass GetParserClass() {
-			TSQLParser.MetaClass Result = TMSParser.MetaClass.Instance;
+		[return: TAliasType(typeof(TSQLParser.MetaTSQLParser))]
+		public override TSQLParser.MetaTSQLParser GetParserClass() {
+			TSQLParser.MetaTSQLParser Result = TMSParser.MetaClass.Instance;
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TCRConnectionParameters.MetaClass))]
-		public override TCRConnectionParameters.MetaClass GetConnectionParametersClass() {
-			TCRConnectionParameters.MetaClass Result = TMSConnectionParameters.MetaClass.Instance;
+		[return: TAliasType(typeof(TCRConnectionParameters.MetaTCRConnectionParameters))]
+		public override TCRConnectionParameters.MetaTCRConnectionParameters GetConnectionParametersClass() {
+			TCRConnectionParameters.MetaTCRConnectionParameters Result = TMSConnectionParameters.MetaClass.Instance;
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TCRConnectionPoolManager.MetaClass))]
-		public override TCRConnectionPoolManager.MetaClass GetConnectionPoolingManagerClass() {
-			TCRConnectionPoolManager.MetaClass Result = TMSConnectionPoolManager.MetaClass.Instance;
+		[return: TAliasType(typeof(TCRConnectionPoolManager.MetaTCRConnectionPoolManager))]
+		public override TCRConnectionPoolManager.MetaTCRConnectionPoolManager GetConnectionPoolingManagerClass() {
+			TCRConnectionPoolManager.MetaTCRConnectionPoolManager Result = TMSConnectionPoolManager.MetaClass.Instance;
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TCRConnection.MetaClass))]
-		public override TCRConnection.MetaClass GetConnectionClass() {
+		[return: TAliasType(typeof(TCRConnection.MetaTCRConnection))]
+		public override TCRConnection.MetaTCRConnection GetConnectionClass() {
 			// Connections, transactions, commands, recordsets, the loader and metadata all come
 			// from the OLE DB classes. Parsing, pooling, the enumerator, the dialog and formatting
 			// use the MS-specific classes.
-			TCRConnection.MetaClass Result = TOLEDBConnection.MetaClass.Instance;
+			TCRConnection.MetaTCRConnection Result = TOLEDBConnection.MetaClass.Instance;
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TCRServerEnumerator.MetaClass))]
-		public override TCRServerEnumerator.MetaClass GetServerEnumeratorClass() {
-			TCRServerEnumerator.MetaClass Result = TMSServerEnumerator.MetaClass.Instance;
+		[return: TAliasType(typeof(TCRServerEnumerator.MetaTCRServerEnumerator))]
+		public override TCRServerEnumerator.MetaTCRServerEnumerator GetServerEnumeratorClass() {
+			TCRServerEnumerator.MetaTCRServerEnumerator Result = TMSServerEnumerator.MetaClass.Instance;
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TCRTransaction.MetaClass))]
-		public override TCRTransaction.MetaClass GetTransactionClass() {
-			TCRTransaction.MetaClass Result = TOLEDBTransaction.MetaClass.Instance;
+		[return: TAliasType(typeof(TCRTransaction.MetaTCRTransaction))]
+		public override TCRTransaction.MetaTCRTransaction GetTransactionClass() {
+			TCRTransaction.MetaTCRTransaction Result = TOLEDBTransaction.MetaClass.Instance;
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TCRCommand.MetaClass))]
-		public override TCRCommand.MetaClass GetCommandClass() {
-			TCRCommand.MetaClass Result = TOLEDBCommand.MetaClass.Instance;
+		[return: TAliasType(typeof(TCRCommand.MetaTCRCommand))]
+		public override TCRCommand.MetaTCRCommand GetCommandClass() {
+			TCRCommand.MetaTCRCommand Result = TOLEDBCommand.MetaClass.Instance;
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TCRRecordSet.MetaClass))]
-		public override TCRRecordSet.MetaClass GetRecordSetClass() {
-			TCRRecordSet.MetaClass Result = TOLEDBRecordSet.MetaClass.Instance;
+		[return: TAliasType(typeof(TCRRecordSet.MetaTCRRecordSet))]
+		public override TCRRecordSet.MetaTCRRecordSet GetRecordSetClass() {
+			TCRRecordSet.MetaTCRRecordSet Result = TOLEDBRecordSet.MetaClass.Instance;
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TDADataSetService.MetaClass))]
-		public override TDADataSetService.MetaClass GetDataSetServiceClass() {
-			TDADataSetService.MetaClass Result = TCustomMSDataSetService.MetaClass.Instance;
+		[return: TAliasType(typeof(TDADataSetService.MetaTDADataSetService))]
+		public override TDADataSetService.MetaTDADataSetService GetDataSetServiceClass() {
+			TDADataSetService.MetaTDADataSetService Result = TCustomMSDataSetService.MetaClass.Instance;
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TDAScriptProcessor.MetaClass))]
-		public override TDAScriptProcessor.MetaClass GetScriptProcessorClass() {
-			TDAScriptProcessor.MetaClass Result = TMSScriptProcessor.MetaClass.Instance;
+		[return: TAliasType(typeof(TDAScriptProcessor.MetaTDAScriptProcessor))]
+		public override TDAScriptProcessor.MetaTDAScriptProcessor GetScriptProcessorClass() {
+			TDAScriptProcessor.MetaTDAScriptProcessor Result = TMSScriptProcessor.MetaClass.Instance;
 			return Result;
 		}
 		
-		[return: TAliasType(typeof(TCRLoader.MetaClass))]
-		public override TCRLoader.MetaClass GetLoaderClass() {
-			TCRLoader.MetaClass Result = TOLEDBLoader.MetaClass.Instance;
+		[return: TAliasType(typeof(TCRLoader.MetaTCRLoader))]
+		public override TCRLoader.MetaTCRLoader GetLoaderClass() {
+			TCRLoader.MetaTCRLoader Result = TOLEDBLoader.MetaClass.Instance;
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TDADumpProcessor.MetaClass))]
-		public override TDADumpProcessor.MetaClass GetDumpProcessorClass() {
-			TDADumpProcessor.MetaClass Result = TCustomMSDumpProcessor.MetaClass.Instance;
+		[return: TAliasType(typeof(TDADumpProcessor.MetaTDADumpProcessor))]
+		public override TDADumpProcessor.MetaTDADumpProcessor GetDumpProcessorClass() {
+			TDADumpProcessor.MetaTDADumpProcessor Result = TCustomMSDumpProcessor.MetaClass.Instance;
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TCRMetaData.MetaClass))]
-		public override TCRMetaData.MetaClass GetMetaDataClass() {
-			TCRMetaData.MetaClass Result = TOLEDBMetaData.MetaClass.Instance;
+		[return: TAliasType(typeof(TCRMetaData.MetaTCRMetaData))]
+		public override TCRMetaData.MetaTCRMetaData GetMetaDataClass() {
+			TCRMetaData.MetaTCRMetaData Result = TOLEDBMetaData.MetaClass.Instance;
 			return Result;
 		}
-		[return: TAliasType(typeof(TConnectDialogService.MetaClass))]
-		public override TConnectDialogService.MetaClass GetConnectDialogServiceClass() {
-			TConnectDialogService.MetaClass Result = TMSConnectDialogService.MetaClass.Instance;
+		[return: TAliasType(typeof(TConnectDialogService.MetaTConnectDialogService))]
+		public override TConnectDialogService.MetaTConnectDialogService GetConnectDialogServiceClass() {
+			TConnectDialogService.MetaTConnectDialogService Result = TMSConnectDialogService.MetaClass.Instance;
 			return Result;
 		}
 
-		[return: TAliasType(typeof(TDataTypesMap.MetaClass))]
-		public override TDataTypesMap.MetaClass GetDataTypesMap() {
-			TDataTypesMap.MetaClass Result = TCustomMSDataTypesMap.MetaClass.Instance;
+		[return: TAliasType(typeof(TDataTypesMap.MetaTDataTypesMap))]
+		public override TDataTypesMap.MetaTDataTypesMap GetDataTypesMap() {
+			TDataTypesMap.MetaTDataTypesMap Result = TCustomMSDataTypesMap.MetaClass.Instance;
 			return Result;
 		}
 		
 		
-		[return: TAliasType(typeof(TUniSqlFormatter.MetaClass))]
-		public override TUniSqlFormatter.MetaClass GetSqlFormatterClass() {
-			TUniSqlFormatter.MetaClass Result = TMSSqlFormatter.MetaClass.Instance;
+		[return: TAliasType(typeof(TUniSqlFormatter.MetaTUniSqlFormatter))]
+		public override TUniSqlFormatter.MetaTUniSqlFormatter GetSqlFormatterClass() {
+			TUniSqlFormatter.MetaTUniSqlFormatter Result = TMSSqlFormatter.MetaClass.Instance;
 			return Result;
 		}
 		
@@ -155,49 +155,49 @@ namespace Devart.UniDac.SQLServer
 			if (FConnectionOptions == null) {
 				// The list is labelled with the provider name taken from the runtime metaclass, so
 				// a subclass supplies its own name here.
-				FConnectionOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TSQLServerUniProvider.MetaClass).GetProviderName());
+				FConnectionOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TUniProvider.__n007649034f3ce461491a08a6).GetProviderName());
 				// Each class array lists the types the option is pushed to. Options aimed at
 				// TMSConnectionParameters also reach the connection parameters, not only the live
 				// connection.
-				FConnectionOptions.Add(new TBooleanOption("QuotedIdentifier", 1016, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, true));
-				FConnectionOptions.Add(new TBooleanOption("Encrypt", 1018, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, false));
+				FConnectionOptions.Add(new TBooleanOption("QuotedIdentifier", 1016, new _TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, true));
+				FConnectionOptions.Add(new TBooleanOption("Encrypt", 1018, new _TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, false));
 				// The OLE DB provider choice also reaches the server enumerator and the connect
 				// dialog, so both use the same provider as the connection.
-				FConnectionOptions.Add(new TEnumeratorOption("OLEDBProvider", 1028, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance, TMSServerEnumerator.MetaClass.Instance, TMSConnectDialogService.MetaClass.Instance}, TOLEDBProvider.prAuto, typeof(TOLEDBProvider)));
-				FConnectionOptions.Add(new TEnumeratorOption("Authentication", 1002, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance, TMSConnectDialogService.MetaClass.Instance}, TMSAuthentication.auServer, typeof(TMSAuthentication)));
+				FConnectionOptions.Add(new TEnumeratorOption("OLEDBProvider", 1028, new _TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance, TMSServerEnumerator.MetaClass.Instance, TMSConnectDialogService.MetaClass.Instance}, TOLEDBProvider.prAuto, typeof(TOLEDBProvider)));
+				FConnectionOptions.Add(new TEnumeratorOption("Authentication", 1002, new _TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance, TMSConnectDialogService.MetaClass.Instance}, TMSAuthentication.auServer, typeof(TMSAuthentication)));
 				// Default literals are cast to the smallest type that fits, for example 15 as
 				// sbyte and 4096 as short. The cast only picks the boxed type of the default, not
 				// the option's range.
-				FConnectionOptions.Add(new TIntegerOption("ConnectionTimeout", 1014, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 15));
-				FConnectionOptions.Add(new TStringOption("Language", 1017, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, ""));
-				FConnectionOptions.Add(new TBooleanOption("PersistSecurityInfo", 1030, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, false));
-				FConnectionOptions.Add(new TBooleanOption("AutoTranslate", 1026, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, true));
-				FConnectionOptions.Add(new TStringOption("NetworkLibrary", 1019, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, ""));
-				FConnectionOptions.Add(new TStringOption("ApplicationName", 1023, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, ""));
-				FConnectionOptions.Add(new TStringOption("WorkstationID", 1024, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, ""));
-				FConnectionOptions.Add(new TIntegerOption("PacketSize", 1020, new TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, (short) 4096));
-				FConnectionOptions.Add(new TStringOption("InitialFileName", 1031, new TClass[] {TOLEDBConnection.MetaClass.Instance}, ""));
-				FConnectionOptions.Add(new TBooleanOption("MultipleActiveResultSets", 1032, new TClass[] {TOLEDBConnection.MetaClass.Instance}, false));
-				FConnectionOptions.Add(new TStringOption("FailoverPartner", 1040, new TClass[] {TOLEDBConnection.MetaClass.Instance}, ""));
-				FConnectionOptions.Add(new TBooleanOption("TrustServerCertificate", 1043, new TClass[] {TOLEDBConnection.MetaClass.Instance}, false));
-				FConnectionOptions.Add(new TIntegerOption("LockTimeout", 1047, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (short) 2000));
-				FConnectionOptions.Add(new TBooleanOption("UseWideMemos", 1055, new TClass[] {TOLEDBConnection.MetaClass.Instance}, true));
+				FConnectionOptions.Add(new TIntegerOption("ConnectionTimeout", 1014, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 15));
+				FConnectionOptions.Add(new TStringOption("Language", 1017, new _TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TBooleanOption("PersistSecurityInfo", 1030, new _TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, false));
+				FConnectionOptions.Add(new TBooleanOption("AutoTranslate", 1026, new _TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, true));
+				FConnectionOptions.Add(new TStringOption("NetworkLibrary", 1019, new _TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TStringOption("ApplicationName", 1023, new _TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TStringOption("WorkstationID", 1024, new _TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TIntegerOption("PacketSize", 1020, new _TClass[] {TOLEDBConnection.MetaClass.Instance, TMSConnectionParameters.MetaClass.Instance}, (short) 4096));
+				FConnectionOptions.Add(new TStringOption("InitialFileName", 1031, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TBooleanOption("MultipleActiveResultSets", 1032, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, false));
+				FConnectionOptions.Add(new TStringOption("FailoverPartner", 1040, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TBooleanOption("TrustServerCertificate", 1043, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, false));
+				FConnectionOptions.Add(new TIntegerOption("LockTimeout", 1047, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, (short) 2000));
+				FConnectionOptions.Add(new TBooleanOption("UseWideMemos", 1055, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, true));
 				// The Compact* options target only TOLEDBConnection. They have no entry for the
 				// connection parameters class, unlike most options above.
-				FConnectionOptions.Add(new TEnumeratorOption("CompactInitMode", 1054, new TClass[] {TOLEDBConnection.MetaClass.Instance}, TMSInitMode.imReadWrite, typeof(TMSInitMode)));
-				FConnectionOptions.Add(new TIntegerOption("CompactLockEscalation", 1053, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 100));
-				FConnectionOptions.Add(new TEnumeratorOption("CompactTransactionCommitMode", 1051, new TClass[] {TOLEDBConnection.MetaClass.Instance}, TCompactCommitMode.cmAsynchCommit, typeof(TCompactCommitMode)));
+				FConnectionOptions.Add(new TEnumeratorOption("CompactInitMode", 1054, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, TMSInitMode.imReadWrite, typeof(TMSInitMode)));
+				FConnectionOptions.Add(new TIntegerOption("CompactLockEscalation", 1053, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 100));
+				FConnectionOptions.Add(new TEnumeratorOption("CompactTransactionCommitMode", 1051, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, TCompactCommitMode.cmAsynchCommit, typeof(TCompactCommitMode)));
 				// 128 does not fit in sbyte, whose maximum is 127, so it is cast to byte. 100 and
 				// 60 below fit in sbyte.
-				FConnectionOptions.Add(new TIntegerOption("CompactMaxDatabaseSize", 1039, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (byte) 128));
+				FConnectionOptions.Add(new TIntegerOption("CompactMaxDatabaseSize", 1039, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, (byte) 128));
 				// 640 needs short because it exceeds the byte range of 0 to 255.
-				FConnectionOptions.Add(new TIntegerOption("CompactMaxBufferSize", 1049, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (short) 640));
-				FConnectionOptions.Add(new TStringOption("CompactTempFileDirectory", 1044, new TClass[] {TOLEDBConnection.MetaClass.Instance}, ""));
-				FConnectionOptions.Add(new TIntegerOption("CompactTempFileMaxSize", 1045, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (byte) 128));
-				FConnectionOptions.Add(new TIntegerOption("CompactDefaultLockEscalation", 1046, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 100));
-				FConnectionOptions.Add(new TIntegerOption("CompactAutoShrinkThreshold", 1048, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 60));
-				FConnectionOptions.Add(new TIntegerOption("CompactFlushInterval", 1050, new TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 10));
-				FConnectionOptions.Add(new TEnumeratorOption("CompactVersion", 1056, new TClass[] {TOLEDBConnection.MetaClass.Instance}, TCompactVersion.cvAuto, typeof(TCompactVersion)));
+				FConnectionOptions.Add(new TIntegerOption("CompactMaxBufferSize", 1049, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, (short) 640));
+				FConnectionOptions.Add(new TStringOption("CompactTempFileDirectory", 1044, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, ""));
+				FConnectionOptions.Add(new TIntegerOption("CompactTempFileMaxSize", 1045, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, (byte) 128));
+				FConnectionOptions.Add(new TIntegerOption("CompactDefaultLockEscalation", 1046, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 100));
+				FConnectionOptions.Add(new TIntegerOption("CompactAutoShrinkThreshold", 1048, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 60));
+				FConnectionOptions.Add(new TIntegerOption("CompactFlushInterval", 1050, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, (sbyte) 10));
+				FConnectionOptions.Add(new TEnumeratorOption("CompactVersion", 1056, new _TClass[] {TOLEDBConnection.MetaClass.Instance}, TCompactVersion.cvAuto, typeof(TCompactVersion)));
 			}
 			return FConnectionOptions;
 		}
@@ -207,10 +207,10 @@ namespace Devart.UniDac.SQLServer
 		/// </summary>
 		public override TOptionsList GetSQLOptions() {
 			if (FSQLOptions == null) {
-				FSQLOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TSQLServerUniProvider.MetaClass).GetProviderName());
+				FSQLOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TUniProvider.__n007649034f3ce461491a08a6).GetProviderName());
 				// This uses the same id, 1015, as the dataset option of the same name, but it
 				// targets the command class rather than the recordset.
-				FSQLOptions.Add(new TIntegerOption("CommandTimeout", 1015, new TClass[] {TOLEDBCommand.MetaClass.Instance}, (sbyte) 0));
+				FSQLOptions.Add(new TIntegerOption("CommandTimeout", 1015, new _TClass[] {TOLEDBCommand.MetaClass.Instance}, (sbyte) 0));
 			}
 			return FSQLOptions;
 		}
@@ -221,16 +221,16 @@ namespace Devart.UniDac.SQLServer
 		/// </summary>
 		public override TOptionsList GetDataSetOptions() {
 			if (FDataSetOptions == null) {
-				FDataSetOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TSQLServerUniProvider.MetaClass).GetProviderName());
-				FDataSetOptions.Add(new TBooleanOption("FetchAll", 22, new TClass[] {TOLEDBRecordSet.MetaClass.Instance}, true));
+				FDataSetOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TUniProvider.__n007649034f3ce461491a08a6).GetProviderName());
+				FDataSetOptions.Add(new TBooleanOption("FetchAll", 22, new _TClass[] {TOLEDBRecordSet.MetaClass.Instance}, true));
 				// This shares id 1015 and the default of 0 with the SQL-level CommandTimeout, but
 				// it is applied to TOLEDBRecordSet.
-				FDataSetOptions.Add(new TIntegerOption("CommandTimeout", 1015, new TClass[] {TOLEDBRecordSet.MetaClass.Instance}, (sbyte) 0));
-				FDataSetOptions.Add(new TBooleanOption("UniqueRecords", 1008, new TClass[] {TOLEDBRecordSet.MetaClass.Instance}, false));
-				FDataSetOptions.Add(new TBooleanOption("CursorUpdate", 1012, new TClass[] {TOLEDBRecordSet.MetaClass.Instance}, true));
-				FDataSetOptions.Add(new TBooleanOption("QueryIdentity", 101, new TClass[] {TCustomMSDataSetService.MetaClass.Instance}, true));
-				FDataSetOptions.Add(new TBooleanOption("CheckRowVersion", 102, new TClass[] {TCustomMSDataSetService.MetaClass.Instance}, false));
-				FDataSetOptions.Add(new TBooleanOption("DisableMultipleResults", 1066, new TClass[] {TOLEDBRecordSet.MetaClass.Instance}, false));
+				FDataSetOptions.Add(new TIntegerOption("CommandTimeout", 1015, new _TClass[] {TOLEDBRecordSet.MetaClass.Instance}, (sbyte) 0));
+				FDataSetOptions.Add(new TBooleanOption("UniqueRecords", 1008, new _TClass[] {TOLEDBRecordSet.MetaClass.Instance}, false));
+				FDataSetOptions.Add(new TBooleanOption("CursorUpdate", 1012, new _TClass[] {TOLEDBRecordSet.MetaClass.Instance}, true));
+				FDataSetOptions.Add(new TBooleanOption("QueryIdentity", 101, new _TClass[] {TCustomMSDataSetService.MetaClass.Instance}, true));
+				FDataSetOptions.Add(new TBooleanOption("CheckRowVersion", 102, new _TClass[] {TCustomMSDataSetService.MetaClass.Instance}, false));
+				FDataSetOptions.Add(new TBooleanOption("DisableMultipleResults", 1066, new _TClass[] {TOLEDBRecordSet.MetaClass.Instance}, false));
 			}
 			return FDataSetOptions;
 		}
@@ -241,7 +241,7 @@ namespace Devart.UniDac.SQLServer
 		/// </summary>
 		public override TOptionsList GetScriptOptions() {
 			if (FScriptOptions == null) {
-				FScriptOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TSQLServerUniProvider.MetaClass).GetProviderName());
+				FScriptOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TUniProvider.__n007649034f3ce461491a08a6).GetProviderName());
 			}
 			return FScriptOptions;
 		}
@@ -250,13 +250,13 @@ namespace Devart.UniDac.SQLServer
 		/// </summary>
 		public override TOptionsList GetLoaderOptions() {
 			if (FLoaderOptions == null) {
-				FLoaderOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TSQLServerUniProvider.MetaClass).GetProviderName());
-				FLoaderOptions.Add(new TBooleanOption("KeepIdentity", 1060, new TClass[] {TOLEDBLoader.MetaClass.Instance}, false));
-				FLoaderOptions.Add(new TBooleanOption("KeepNulls", 1061, new TClass[] {TOLEDBLoader.MetaClass.Instance}, false));
-				FLoaderOptions.Add(new TIntegerOption("RowsPerBatch", 1062, new TClass[] {TOLEDBLoader.MetaClass.Instance}, (sbyte) 0));
-				FLoaderOptions.Add(new TIntegerOption("KilobytesPerBatch", 1063, new TClass[] {TOLEDBLoader.MetaClass.Instance}, (sbyte) 0));
-				FLoaderOptions.Add(new TBooleanOption("LockTable", 1064, new TClass[] {TOLEDBLoader.MetaClass.Instance}, false));
-				FLoaderOptions.Add(new TBooleanOption("CheckConstraints", 1065, new TClass[] {TOLEDBLoader.MetaClass.Instance}, false));
+				FLoaderOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TUniProvider.__n007649034f3ce461491a08a6).GetProviderName());
+				FLoaderOptions.Add(new TBooleanOption("KeepIdentity", 1060, new _TClass[] {TOLEDBLoader.MetaClass.Instance}, false));
+				FLoaderOptions.Add(new TBooleanOption("KeepNulls", 1061, new _TClass[] {TOLEDBLoader.MetaClass.Instance}, false));
+				FLoaderOptions.Add(new TIntegerOption("RowsPerBatch", 1062, new _TClass[] {TOLEDBLoader.MetaClass.Instance}, (sbyte) 0));
+				FLoaderOptions.Add(new TIntegerOption("KilobytesPerBatch", 1063, new _TClass[] {TOLEDBLoader.MetaClass.Instance}, (sbyte) 0));
+				FLoaderOptions.Add(new TBooleanOption("LockTable", 1064, new _TClass[] {TOLEDBLoader.MetaClass.Instance}, false));
+				FLoaderOptions.Add(new TBooleanOption("CheckConstraints", 1065, new _TClass[] {TOLEDBLoader.MetaClass.Instance}, false));
 			}
 			return FLoaderOptions;
 		}
@@ -265,8 +265,8 @@ namespace Devart.UniDac.SQLServer
 		/// </summary>
 		public override TOptionsList GetDumpOptions() {
 			if (FDumpOptions == null) {
-				FDumpOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TSQLServerUniProvider.MetaClass).GetProviderName());
-				FDumpOptions.Add(new TBooleanOption("IdentityInsert", 105, new TClass[] {TCustomMSDumpProcessor.MetaClass.Instance}, false));
+				FDumpOptions = new TOptionsList((Borland.Delphi.Units.System.GetMetaFromObject(this) as TUniProvider.__n007649034f3ce461491a08a6).GetProviderName());
+				FDumpOptions.Add(new TBooleanOption("IdentityInsert", 105, new _TClass[] {TCustomMSDumpProcessor.MetaClass.Instance}, false));
 			}
 			return FDumpOptions;
 		}

@@ -94,7 +94,7 @@ namespace Devart.UniDac.SQLServer
 		{
 			// The user name is editable unless the provider is Compact or Windows authentication
 			// is selected.
-			bool Result = (((int)FProvider == (int)TOLEDBProvider.prCompact) || ((int)FAuthentication == (int)TMSAuthentication.msaWindows)) == false;
+			bool Result = (((int)FProvider == (int)TOLEDBProvider.prCompact) || ((int)FAuthentication == (int)TMSAuthentication.auWindows)) == false;
 			return Result;
 		}
 
@@ -102,7 +102,7 @@ namespace Devart.UniDac.SQLServer
 		{
 			// The password is disabled only for a non-Compact provider with Windows
 			// authentication. Compact therefore always keeps the password field enabled.
-			bool Result = ((int)FProvider != (int)TOLEDBProvider.prCompact && (int)FAuthentication == (int)TMSAuthentication.msaWindows) == false;
+			bool Result = ((int)FProvider != (int)TOLEDBProvider.prCompact && (int)FAuthentication == (int)TMSAuthentication.auWindows) == false;
 			return Result;
 		}
 

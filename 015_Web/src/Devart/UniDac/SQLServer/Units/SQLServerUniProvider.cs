@@ -23,7 +23,7 @@ namespace Devart.UniDac.SQLServer.Units {
     #region Private
     public static void RegisterComponent() {
       Classes.RegisterComponents("UniDAC Providers",new __na21253d601aa31a4612b438b[]{
-        TSQLServerUniProvider.ii.aen
+        TSQLServerUniProvider.aen
       });
     }
 
@@ -31,7 +31,7 @@ namespace Devart.UniDac.SQLServer.Units {
     /// This undoes Initialization, unregistering the provider before the lists it uses are freed.
     /// </summary>
     public static void Finalization() {
-      UniProvider.UniProviders.UnRegisterProvider(TSQLServerUniProvider.ii.aen);
+      UniProvider.UniProviders.UnRegisterProvider(TSQLServerUniProvider.aen);
       MSFunctions.Free();
       MSMacros.Free();
     }
@@ -39,7 +39,7 @@ namespace Devart.UniDac.SQLServer.Units {
     public static void Initialization() {
       // The provider is registered before MSFunctions and MSMacros are created, so both are still
       // null at this point.
-      UniProvider.UniProviders.RegisterProvider(TSQLServerUniProvider.ii.aen);
+      UniProvider.UniProviders.RegisterProvider(TSQLServerUniProvider.aen);
       MSFunctions=new TStringList();
       // Each %s is an argument slot, so CHAR_LENGTH(x) yields LEN(x).
       MSFunctions.AddObject("USER",(object)"USER");
