@@ -13,7 +13,7 @@ namespace CALDETEC.DataAccess
 		public InvoicesDetail[] rGetInvoicesInfo(ProductBaseDetail rProductBase, string sPayerName, int nInvoicesStatus, string sInvoiceCode, DateTime p5, DateTime p6)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.AddRange(DbHelper.DetailParams(rProductBase));
+			DbHelper.AddDetail(ps, rProductBase);
 			ps.Add(DbHelper.Param("sPayerName", sPayerName));
 			ps.Add(DbHelper.Param("nInvoicesStatus", nInvoicesStatus));
 			ps.Add(DbHelper.Param("sInvoiceCode", sInvoiceCode));
@@ -22,9 +22,9 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<InvoicesDetail>("sp_Invoices_rGetInvoicesInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public InvoicesDetail[] GetInvoicesInfo(string[] sFieldName, string[] sKeyName, string[] sKeyValue)
+		public InvoicesDetail[] GetInvoicesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Invoices", sFieldName, sKeyName, sKeyValue);
+			string sSql = DbHelper.BuildSelect("Invoices", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<InvoicesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

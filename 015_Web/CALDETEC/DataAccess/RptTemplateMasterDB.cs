@@ -10,9 +10,9 @@ namespace CALDETEC.DataAccess
 	public class RptTemplateMasterDB
 	{
 
-		public RptTemplateMasterDetail[] GetRptTemplateMasterInfo(string[] p1, string[] p2, string[] p3)
+		public RptTemplateMasterDetail[] GetRptTemplateMasterInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("RptTemplateMaster", p1, p2, p3);
+			string sSql = DbHelper.BuildSelect("RptTemplateMaster", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<RptTemplateMasterDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
@@ -38,20 +38,21 @@ namespace CALDETEC.DataAccess
 
 		public int nDeleteRptTemplateDetailByTemplateID(int nReturn)
 		{
-			string sSql = DbHelper.BuildDelete("RptTemplateMaster", "nRptTemplateMasterID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nRptTemplateMasterID", nReturn));
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nReturn", nReturn));
+			return DbHelper.ExecuteNonQuery("sp_RptTemplateMaster_nDeleteRptTemplateDetailByTemplateID", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public int nDeleteRptTemplateMaster(int nTemplateID)
 		{
-			string sSql = DbHelper.BuildDelete("RptTemplateMaster", "nRptTemplateMasterID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nRptTemplateMasterID", nTemplateID));
+			string sSql = DbHelper.BuildDelete("RptTemplateMaster", "nTemplateID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID));
 		}
 
-		public RptTemplateMasterDetail GetRptTemplateMasterInfo(int p1)
+		public RptTemplateMasterDetail GetRptTemplateMasterInfo(int nRptTemplateMasterID)
 		{
 			string sSql = DbHelper.BuildSelectBy("RptTemplateMaster", "nRptTemplateMasterID");
-			return DbHelper.SelectOne<RptTemplateMasterDetail>(sSql, CommandType.Text, DbHelper.Param("nRptTemplateMasterID", p1));
+			return DbHelper.SelectOne<RptTemplateMasterDetail>(sSql, CommandType.Text, DbHelper.Param("nRptTemplateMasterID", nRptTemplateMasterID));
 		}
 
 		public DataTable dtGetReportDataSet(RptTemplateDetailDetail[] RPTDetailClass, string sCustomerCondition, int nObjectId, int nProjectID)
@@ -61,7 +62,7 @@ namespace CALDETEC.DataAccess
 			ps.Add(DbHelper.Param("nObjectId", nObjectId));
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			foreach (RptTemplateDetailDetail item in RPTDetailClass)
-				ps.AddRange(DbHelper.DetailParams(item));
+				DbHelper.AddDetail(ps, item);
 			return DbHelper.ExecuteTable("sp_RptTemplateMaster_dtGetReportDataSet", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -12,11 +12,7 @@ namespace CALDETEC.Common.Data
 	{
 		public string sFieldNameCHN { get; set; }
 		public string sFieldName { get; set; }
-		public object sType { get; set; }
-		public object nFieldLength { get; set; }
-
-		public DataDictionaryDetailDetail()
-		{
-		}
+		public string sType { get; set; }
+		public int nFieldLength { get; set; }
 	}
 }
