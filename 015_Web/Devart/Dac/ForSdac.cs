@@ -93,7 +93,7 @@ namespace Devart.Dac
         protected internal string FIndexFieldNames = "";
 
         /// <summary>Adds RecBuf to the record list as its last record and makes it current.</summary>
-        protected internal virtual void InternalAppend(IntPtr RecBuf)
+        protected virtual void InternalAppend(IntPtr RecBuf)
         {
             PBlockHeader block;
             BlockMan.AllocBlock(out block, 1);
@@ -103,13 +103,13 @@ namespace Devart.Dac
         }
 
         /// <summary>Writes RecBuf over the current record.</summary>
-        protected internal virtual void InternalUpdate(IntPtr RecBuf)
+        protected virtual void InternalUpdate(IntPtr RecBuf)
         {
             BlockMan.PutRecord(FItems[FCurrentIndex], RecBuf);
         }
 
         /// <summary>Removes the current record.</summary>
-        protected internal virtual void InternalDelete()
+        protected virtual void InternalDelete()
         {
             RemoveRecord();
         }
@@ -273,18 +273,6 @@ namespace Devart.Dac
         }
     }
 
-    public partial class TDataTypesMap
-    {
-        public partial class __n5ec1a0dd4ae8e5508c74ec5e
-        {
-            /// <summary>The field type of a data type, as the class maps it.</summary>
-            public virtual TFieldType GetFieldType(ushort DataType)
-            {
-                return new TDataTypesMap().GetFieldType(DataType);
-            }
-        }
-    }
-
     public abstract partial class TCRLoader
     {
         /// <summary>Read-only fields (identities, computed columns) are left out of the columns
@@ -386,16 +374,6 @@ namespace Devart.Dac
     public abstract partial class TDAScriptProcessor
     {
         protected internal bool Disposed_;
-
-        /// <summary>Frees the parser of the script.</summary>
-        public virtual void Destroy()
-        {
-            if (FParser != null)
-            {
-                FParser.Free();
-                FParser = null;
-            }
-        }
     }
 
     public abstract partial class TDADumpProcessor
@@ -543,12 +521,6 @@ namespace Devart.Dac
             }
         }
 
-        /// <summary>The alias a statement gives an extra column it reads (by the field's index).</summary>
-        protected internal string GenerateIndexName(string Name)
-        {
-            return "_" + Name;
-        }
-
         protected internal TCRRecordSet GetIRecordSet()
         {
             return FService.GetIRecordSet();
@@ -562,12 +534,6 @@ namespace Devart.Dac
 
     public partial class TDADataSetUpdater
     {
-        /// <summary>Whether the update statements return values into parameters.</summary>
-        protected internal virtual bool NeedReturnParams()
-        {
-            return FDataSet.Options.ReturnParams;
-        }
-
         protected internal void SetRowsAffected(int Value)
         {
             FDataSet.FRowsAffected = Value;

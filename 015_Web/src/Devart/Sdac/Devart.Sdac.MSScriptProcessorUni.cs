@@ -87,7 +87,7 @@ namespace Devart.Sdac
       this.FCodes = new int[3];
     }
 
-    public virtual void Destroy()
+    public override void Destroy()
     {
       if (!this.Disposed_)
       {

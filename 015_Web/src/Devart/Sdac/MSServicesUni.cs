@@ -27,14 +27,14 @@ namespace Devart.Sdac
       return Result;
     }
     
-    protected internal virtual bool UseParamType()
+    protected internal override bool UseParamType()
     {
       bool Result;
       Result = FUseParamType;
       return Result;
     }
     
-    protected internal virtual bool NeedReturnParams()
+    protected internal override bool NeedReturnParams()
     {
       bool Result;
       Result = base.NeedReturnParams() || (FDataSetService.IsDMLRefresh());
@@ -124,7 +124,7 @@ namespace Devart.Sdac
       }
     }
     
-    protected internal virtual bool SavepointAllowed()
+    protected internal override bool SavepointAllowed()
     {
       bool Result;
       Result = !(FDataSetService.GetOLEDBProvider() == TOLEDBProvider.prCompact);
@@ -283,7 +283,7 @@ namespace Devart.Sdac
     internal TCustomMSDataSetUpdater FDataSetUpdater;
     internal TCustomMSDataSetService FDataSetService;
     
-    protected internal virtual string AssembleSB([In] TStatementType StatementType)
+    protected internal override string AssembleSB([In] TStatementType StatementType)
     {
       string Result;
       // For DML refresh inserts the condition is placed after the footer, because the footer ends
@@ -461,7 +461,7 @@ namespace Devart.Sdac
       }
     }
     
-    protected internal virtual void GenerateRefreshSQLSelectPart([In] TKeyAndDataFields KeyAndDataFields)
+    protected internal override void GenerateRefreshSQLSelectPart([In] TKeyAndDataFields KeyAndDataFields)
     {
       TOLEDBFieldDesc FTempTimeStamp;
       int Index;

@@ -1194,13 +1194,13 @@ namespace Devart.Sdac
     }
 
     [return: TAliasType(typeof(TParamDesc.__nafe39093fcddf54f98bc6cdf))]
-    public virtual TParamDesc.__nafe39093fcddf54f98bc6cdf GetParamDescType()
+    public override TParamDesc.MetaClass GetParamDescType()
     {
       TParamDesc.__nafe39093fcddf54f98bc6cdf result;
       result = TOLEDBParamDesc.MetaClass.Instance;
       return result;
     }
-    public virtual TParamDesc AddParam()
+    public override TParamDesc AddParam()
     {
       TParamDesc result;
       result = new TOLEDBParamDesc();

@@ -1037,7 +1037,7 @@ namespace Devart.Sdac
 			Result = ProviderVer;
 			return Result;
 		}
-		public virtual bool CanChangeDatabase()
+		public override bool CanChangeDatabase()
 		{
 			bool Result;
 			Result = FProvider != TOLEDBProvider.prCompact;

@@ -36,7 +36,7 @@ namespace Devart.Sdac
 			/// rather than the base record-set class.
 			/// </summary>
 			[return: Borland.Delphi.TAliasType(typeof(Devart.Dac.TCRRecordSet.__na904367952fb923b78345f4c))]
-			protected internal virtual Devart.Dac.TCRRecordSet.__na904367952fb923b78345f4c GetRecordSetClass()
+			protected internal override Devart.Dac.TCRRecordSet.__na904367952fb923b78345f4c GetRecordSetClass()
 			{
 				var result = Devart.Sdac.TOLEDBRecordSet.hl.ads;
 				return result;
@@ -55,7 +55,7 @@ namespace Devart.Sdac
 			/// the same aeu instance that iq's static constructor sets.
 			/// </summary>
 			[return: Borland.Delphi.TAliasType(typeof(Devart.Dac.TCRLoaderColumn.__n762b826f3868ef2931e4cab6))]
-			public virtual Devart.Dac.TCRLoaderColumn.__n762b826f3868ef2931e4cab6 GetColumnClass()
+			public override Devart.Dac.TCRLoaderColumn.__n762b826f3868ef2931e4cab6 GetColumnClass()
 			{
 				var result = Devart.Sdac.TOLEDBLoaderColumn.aeu;
 				return result;

@@ -28,7 +28,7 @@ namespace Devart.Sdac
       return FRecordSet;
     }
 
-    protected internal virtual void InternalGetMetaDataKindsList(TStringList List)
+    protected internal override void InternalGetMetaDataKindsList(TStringList List)
     {
       base.InternalGetMetaDataKindsList(List);
       // Databases is added to the base kinds list and then re-sorted, so the list stays

@@ -479,7 +479,6 @@ namespace Devart.Sdac
 
     protected internal override void InternalInitFields()
     {
-      base.InternalInitFields();
       // A foreign rowset always holds rows, so it is a cursor without executing anything.
       if (!FNativeRowset)
         CommandType = TCommandType.ctCursor;
@@ -532,7 +531,7 @@ namespace Devart.Sdac
       return Result;
     }
     
-    protected virtual void InternalAppend(System.IntPtr RecBuf)
+    protected override void InternalAppend(System.IntPtr RecBuf)
     {
       if (FIRowsetUpdate != null)
       {
@@ -547,7 +546,7 @@ namespace Devart.Sdac
         FRecordCount++;
     }
 
-    protected virtual void InternalDelete()
+    protected override void InternalDelete()
     {
       int Status = 0;
       System.IntPtr RowPtr = System.IntPtr.Zero;
@@ -575,7 +574,7 @@ namespace Devart.Sdac
       }
     }
 
-    protected virtual void InternalUpdate(System.IntPtr RecBuf)
+    protected override void InternalUpdate(System.IntPtr RecBuf)
     {
       if (FIRowsetUpdate == null)
         base.InternalUpdate(RecBuf);
@@ -924,7 +923,7 @@ namespace Devart.Sdac
       }
     }
     
-    public virtual void Reopen()
+    public override void Reopen()
     {
       // A schema rowset cannot be re-executed, so it is fetched again with the saved schema and
       // restrictions.
@@ -1175,7 +1174,7 @@ namespace Devart.Sdac
       }
     }
     
-    public virtual void SetIndexFieldNames(string Value)
+    public override void SetIndexFieldNames(string Value)
     {
       // Server cursors fetch rows on demand, so local sorting cannot see all of them.
       if (ServerCursorUsed())
@@ -1189,7 +1188,7 @@ namespace Devart.Sdac
       return Result;
     }
 
-    public virtual void CreateComplexField(IntPtr RecBuf, int FieldIndex, bool WithBlob)
+    public override void CreateComplexField(IntPtr RecBuf, int FieldIndex, bool WithBlob)
     {
       TFieldDesc FieldDesc = Fields.get_Items(FieldIndex);
       TSharedObject obj;
@@ -1612,7 +1611,7 @@ namespace Devart.Sdac
     [System.ComponentModel.Browsable(false)]
     public TOLEDBThreadWrapper FetchExecutor { get { return FFetchExecutor; } }
 
-    public virtual void SortItems()
+    public override void SortItems()
     {
       if (FFetchExecutor != null)
       {
