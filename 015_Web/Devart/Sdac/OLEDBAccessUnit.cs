@@ -159,20 +159,20 @@ namespace Devart.Sdac.Units
             }
         }
 
-        /// <summary>The name of a column's base table: catalog.schema.table, the catalog left out when
-        /// it is the connection's database.</summary>
+        /// <summary>The name of a column's base table: catalog.schema.table (each part quoted where
+        /// it must be), the catalog left out when it is the connection's database.</summary>
         public static string GenerateTableName(string BaseCatalogName, string BaseSchemaName, string BaseTableName, string DefaultCatalogName)
         {
             if (string.IsNullOrEmpty(BaseTableName))
                 return "";
             StringBuilder sb = new StringBuilder();
             if (!string.IsNullOrEmpty(BaseCatalogName) && !string.Equals(BaseCatalogName, DefaultCatalogName, StringComparison.OrdinalIgnoreCase))
-                sb.Append(OLEDBSQLInfo.NormalizeName(BaseCatalogName, true)).Append('.');
+                sb.Append(OLEDBSQLInfo.NormalizeName(BaseCatalogName)).Append('.');
             if (!string.IsNullOrEmpty(BaseSchemaName))
-                sb.Append(OLEDBSQLInfo.NormalizeName(BaseSchemaName, true)).Append('.');
+                sb.Append(OLEDBSQLInfo.NormalizeName(BaseSchemaName)).Append('.');
             else if (sb.Length > 0)
                 sb.Append('.');
-            sb.Append(OLEDBSQLInfo.NormalizeName(BaseTableName, true));
+            sb.Append(OLEDBSQLInfo.NormalizeName(BaseTableName));
             return sb.ToString();
         }
 
