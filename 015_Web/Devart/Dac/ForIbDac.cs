@@ -92,8 +92,6 @@ namespace Devart.Dac
 
     public partial class TCRConnection
     {
-        /// <summary>Whether the connection is closed between operations and opened for each.</summary>
-        protected internal bool FDisconnectedMode;
     }
 
     public partial class TCRAlerter
@@ -119,10 +117,6 @@ namespace Devart.Dac.Units
     {
 
 
-        public static object GetGCHandleTarget(IntPtr Handle)
-        {
-            return GCHandle.FromIntPtr(Handle).Target;
-        }
 
 
 
@@ -202,10 +196,6 @@ namespace Devart.Dac
             return ServiceSQLInfo().NormalizeName(Value, FDataSet.Options.QuoteNames, false);
         }
 
-        public string QuoteName(string Value)
-        {
-            return ServiceSQLInfo().QuoteIfNeed(Value, FDataSet.Options.QuoteNames);
-        }
     }
 
     public partial class TDADataSetUpdater
@@ -381,7 +371,6 @@ namespace Devart.Dac
 
     public partial class TDAScriptProcessor
     {
-        protected internal bool Disposed_;
         /// <summary>True while the statements of the script are only being listed, not run.</summary>
         protected internal bool FStatementsPopulating;
         private TCustomDASQL FCommand;
