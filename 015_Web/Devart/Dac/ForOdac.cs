@@ -818,17 +818,6 @@ namespace Devart.Dac
             return true;
         }
 
-        /// <summary>Adds a field and its parameter to the INSERT being built.</summary>
-        protected internal virtual void AddFieldToInsertSQL(TCRFieldDesc FieldDesc, int Index = -1)
-        {
-            if (FFldSB.Length > 0)
-            {
-                FFldSB.Append(", ");
-                FFldParamSB.Append(", ");
-            }
-            FFldSB.Append(GetActualFieldName(FieldDesc, false));
-            AddParam(FFldParamSB, FieldDesc, TStatementType.stInsert, TParamType.ptInput, Index);
-        }
 
         /// <summary>Adds "field = parameter" to the SET list of the UPDATE being built.</summary>
         protected internal virtual void AddFieldToUpdateSQL(TCRFieldDesc FieldDesc, bool ModifiedFieldsOnly, int Index = -1)
@@ -920,48 +909,6 @@ namespace Devart.UniDac
     using Borland.Vcl;
     using Devart.Dac;
 
-    public partial class TUniProvider
-    {
-        /// <summary>True when a stored procedure's call must be made again for each execution.</summary>
-        public virtual bool NeedRecreateProcCall()
-        {
-            return false;
-        }
-
-        public virtual TCRAlerter.MetaTCRAlerter GetAlerterClass()
-        {
-            throw new NotSupportedException(GetType().Name + " does not support alerts");
-        }
-
-        /// <summary>The class of the object a parameter's value is held in: blobs for the long types.</summary>
-        public virtual TClass GetParamObjectClass(TDAParam Param)
-        {
-            switch (Param.DataType)
-            {
-                case TFieldType.ftBlob:
-                case TFieldType.ftMemo:
-                case TFieldType.ftWideMemo:
-                    return TCompressedBlob.MetaTCompressedBlob.Instance;
-                default:
-                    throw new EDAError(0, Devart.Dac.Units.DAConsts.SUnknownDataType);
-            }
-        }
-
-        /// <summary>The object a parameter's value is held in (see GetParamObjectClass).</summary>
-        public virtual TSharedObject CreateParamObject(TDAParam Param)
-        {
-            switch (Param.DataType)
-            {
-                case TFieldType.ftBlob:
-                case TFieldType.ftMemo:
-                case TFieldType.ftWideMemo:
-                    TCompressedBlob b = new TCompressedBlob(Param.DataType == TFieldType.ftWideMemo);
-                    return b;
-                default:
-                    throw new EDAError(0, Devart.Dac.Units.DAConsts.SUnknownDataType);
-            }
-        }
-    }
 }
 
 namespace Devart.Dac
@@ -1018,33 +965,15 @@ namespace Devart.Dac
     {
     }
 
-    /// <summary>The SQL a data set writes its changes with instead of generated SQL.</summary>
-    public partial class TCustomDAUpdateSQL
-    {
-        private readonly TStringList FInsertSQL = new TStringList();
-        private readonly TStringList FModifySQL = new TStringList();
-        private readonly TStringList FDeleteSQL = new TStringList();
-
-        public TStrings InsertSQL { get { return FInsertSQL; } }
-        public TStrings ModifySQL { get { return FModifySQL; } }
-        public TStrings DeleteSQL { get { return FDeleteSQL; } }
-    }
 
     public partial class TDADataSetOptions
     {
         /// <summary>Fields take their origin (table.column) from the server's description.</summary>
         public bool FieldsOrigin;
-        /// <summary>Changed rows are read back in the statement that writes them.</summary>
-        public bool DMLRefresh;
     }
 
     public partial class TCustomDADataSet
     {
-        private TCustomDAUpdateSQL FUpdateObject;
-
-        /// <summary>The SQL the data set writes its changes with, when set.</summary>
-        public TCustomDAUpdateSQL UpdateObject { get { return FUpdateObject; } set { FUpdateObject = value; } }
-
         /// <summary>True while cached changes are being written.</summary>
         protected internal bool FInCacheProcessing;
     }
@@ -1066,21 +995,11 @@ namespace Devart.Dac
                 throw new EDAError(0, "The data set has no record set");
         }
 
-        protected internal bool IsDMLRefresh()
-        {
-            return FDataSet.Options.DMLRefresh;
-        }
-
         protected internal bool IsInCacheProcessing()
         {
             return FDataSet.FInCacheProcessing;
         }
 
-        protected internal bool IsAutoCommit()
-        {
-            TCRConnection c = TDBAccessUtils.GetIConnection(UsedConnection());
-            return c != null && c.AutoCommit;
-        }
 
         /// <summary>The key fields of the updating table (fills them when not yet known).</summary>
         protected internal void GetKeyFieldDescs(out TCRFieldDesc[] KeyFieldDescs, bool ForceUseAllKeyFields)
@@ -1098,27 +1017,6 @@ namespace Devart.Dac
 
     public partial class TDADataSetUpdater
     {
-        protected internal TCRCommand GetICommand()
-        {
-            return TDBAccessUtils.GetICommand(FDataSet);
-        }
-
-        protected internal void CheckIRecordSet()
-        {
-            if (GetIRecordSet() == null)
-                throw new EDAError(0, "The data set has no record set");
-        }
-
-        protected internal TCustomDAUpdateSQL GetUpdateObject()
-        {
-            return FDataSet.UpdateObject;
-        }
-
-        protected internal TCustomDAConnection UsedConnection()
-        {
-            return FService.UsedConnection();
-        }
-
         /// <summary>Writes the identity value the server gave the new row into the data set's field.</summary>
         protected internal void SetIdentityFieldValue()
         {
@@ -1155,8 +1053,6 @@ namespace Devart.Dac
 
         /// <summary>Called with the error that stopped the listening.</summary>
         public TCRAlerterErrorCallback OnError;
-
-        public TCRConnection Connection { get { return FConnection; } }
     }
 
     public partial class TCRConnectionPoolManager
@@ -1200,10 +1096,5 @@ namespace Devart.Dac.Units
 {
     public sealed partial class MemUtils
     {
-        /// <summary>Equal when compared without regard to case (by the current culture).</summary>
-        public static bool _SameText(string S1, string S2)
-        {
-            return string.Compare(S1, S2, System.StringComparison.CurrentCultureIgnoreCase) == 0;
-        }
     }
 }

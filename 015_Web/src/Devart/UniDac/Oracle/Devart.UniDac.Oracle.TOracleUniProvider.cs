@@ -233,9 +233,9 @@ namespace Devart.UniDac.Oracle
     /// Reports the value class used for a parameter's data type. Any data type not listed here
     /// raises the unknown-data-type resource error instead of returning null.
     /// </summary>
-    public override TClass GetParamObjectClass(TDAParam Param)
+    public override __na21253d601aa31a4612b438b GetParamObjectClass(TDAParam Param)
     {
-      TClass result;
+      __na21253d601aa31a4612b438b result;
       
       switch (Param.DataType)
       {
