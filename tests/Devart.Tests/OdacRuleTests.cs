@@ -151,6 +151,44 @@ namespace Devart.Tests
         }
 
         [Fact]
+        public void NamedPlaceholdersAreFoundOutsideStringsAndAssignments()
+        {
+            var names = TOCICommand.ParamNames("begin :a := 'x:y' || :B; -- :c\n select :a, :\"Q\" into :out from dual; end;");
+            Assert.Equal(new[] { "a", "B", "Q", "out" }, names.ToArray());
+        }
+
+        [Fact]
+        public void ColumnsAndParametersTakeTheTypesOracleGivesThem()
+        {
+            ushort dt; int size;
+            TOCIRecordSet.FieldTypeOf(2, 22, 5, 0, false, out dt, out size);      // NUMBER(5)
+            Assert.Equal(Devart.Dac.Units.MemData.dtInteger, dt);
+            TOCIRecordSet.FieldTypeOf(2, 22, 12, 0, false, out dt, out size);     // NUMBER(12)
+            Assert.Equal(Devart.Dac.Units.MemData.dtInt64, dt);
+            TOCIRecordSet.FieldTypeOf(2, 22, 10, 2, false, out dt, out size);     // NUMBER(10,2)
+            Assert.Equal(Devart.Dac.Units.MemData.dtFloat, dt);
+            TOCIRecordSet.FieldTypeOf(1, 30, 0, 0, true, out dt, out size);       // NVARCHAR2(30)
+            Assert.Equal(Devart.Dac.Units.MemData.dtWideString, dt);
+            Assert.Equal(62, size);
+            TOCIRecordSet.FieldTypeOf(113, 4000, 0, 0, false, out dt, out size);  // BLOB
+            Assert.Equal(Devart.Dac.Units.MemData.dtBlob, dt);
+            Assert.Equal(5, TOCICommand.SqltOf(1));      // strings bound zero-terminated
+            Assert.Equal(12, TOCICommand.SqltOf(8));     // dates in Oracle's 7-byte form
+            Assert.Equal(116, TOCICommand.SqltOf(106));  // cursors
+            Assert.Throws<EDAError>(() => TOCICommand.SqltOf(999));
+        }
+
+        [Fact]
+        public void DumpedValuesAreOracleLiterals()
+        {
+            Assert.Equal("NULL", TCustomOraDumpProcessor.OraLiteral(DBNull.Value));
+            Assert.Equal("'O''Brien'", TCustomOraDumpProcessor.OraLiteral("O'Brien"));
+            Assert.Equal("1.5", TCustomOraDumpProcessor.OraLiteral(1.5m));
+            Assert.Equal("TO_DATE('2024-03-05 10:20:30', 'YYYY-MM-DD HH24:MI:SS')", TCustomOraDumpProcessor.OraLiteral(new DateTime(2024, 3, 5, 10, 20, 30)));
+            Assert.Equal("HEXTORAW('00FF')", TCustomOraDumpProcessor.OraLiteral(new byte[] { 0, 255 }));
+        }
+
+        [Fact]
         public void VersionStringsBecomeComparableNumbers()
         {
             Assert.Equal(10201, OraCallUni.VersionStrToWord("10.2.0.1.0"));

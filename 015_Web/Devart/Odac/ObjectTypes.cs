@@ -6,8 +6,7 @@
 namespace Devart.Odac
 {
     using System;
-    using System.Collections.Generic;
-    using System.Runtime.InteropServices;
+        using System.Runtime.InteropServices;
     using Borland.Delphi;
     using Devart.Dac;
     using Devart.Odac.Units;
@@ -64,17 +63,6 @@ namespace Devart.Odac
             FSvcCtx = SvcCtx;
             Describe(Name);
             OraObjectsUni.ObjectTypes.Add(this);
-        }
-
-        /// <summary>A type laid out from attributes given by the caller (no server involved).</summary>
-        public TOraType(string Name, ushort DataType, IList<TAttribute> Attributes)
-        {
-            FName = Name;
-            FDataType = DataType;
-            foreach (TAttribute a in Attributes)
-                AddAttribute(a);
-            FValid = true;
-            Layout();
         }
 
         public IntPtr hType { get { return hTDO; } }
