@@ -92,12 +92,15 @@ namespace Devart.Dac
 
     public partial class TCRConnection
     {
+        /// <summary>Whether the connection is closed between operations and opened for each.</summary>
+        protected internal bool FDisconnectedMode;
     }
 
     public partial class TCRAlerter
     {
         protected internal TCRTransaction FTransaction;
 
+        public TCRConnection Connection { get { return FConnection; } }
         public TCRTransaction Transaction { get { return FTransaction; } }
 
         public virtual void SetTransaction(TCRTransaction Value)
@@ -126,6 +129,11 @@ namespace Devart.Dac.Units
                 Marshal.Copy(Source.Data, 0, Dest, (int)Math.Min(Count, (uint)Source.Data.Length));
         }
 
+
+        public static bool _SameText(string S1, string S2)
+        {
+            return string.Compare(S1, S2, StringComparison.OrdinalIgnoreCase) == 0;
+        }
 
         public static bool AnsiSameText(string S1, string S2)
         {
@@ -157,9 +165,18 @@ namespace Devart.Dac
     /// instead of the generated ones.</summary>
     public partial class TCustomDAUpdateSQL : Component
     {
+        public readonly TStrings InsertSQL = new TStringList();
+        public readonly TStrings ModifySQL = new TStringList();
+        public readonly TStrings DeleteSQL = new TStringList();
         public Component InsertObject;
         public Component ModifyObject;
         public Component DeleteObject;
+    }
+
+    public partial class TDADataSetOptions
+    {
+        /// <summary>Values the server gives an inserted or changed row come back into the record.</summary>
+        public bool DMLRefresh;
     }
 
     public partial class TCustomDADataSet
@@ -173,17 +190,14 @@ namespace Devart.Dac
         public bool CachedUpdates;
 
         public TLockMode LockMode = TLockMode.lmNone;
+        public TCustomDAUpdateSQL UpdateObject;
     }
 
     public partial class TDADataSetService
     {
-        /// <summary>Sets the auto-commit of the data set's connection (IsAutoCommit reads it there).</summary>
-        protected internal void SetAutoCommit(bool Value)
-        {
-            TCRConnection c = TDBAccessUtils.GetIConnection(UsedConnection());
-            if (c != null)
-                c.AutoCommit = Value;
-        }
+        protected internal bool IsDMLRefresh() { return FDataSet.Options.DMLRefresh; }
+        protected internal bool IsAutoCommit() { return FDataSet.AutoCommit; }
+        protected internal void SetAutoCommit(bool Value) { FDataSet.AutoCommit = Value; }
 
         /// <summary>The field a key generator fills.</summary>
         public TField KeyGeneratorField { get { return DetectKeyGeneratorField(); } }
@@ -200,6 +214,27 @@ namespace Devart.Dac
 
     public partial class TDADataSetUpdater
     {
+        protected internal void CheckIRecordSet()
+        {
+            if (GetIRecordSet() == null)
+                throw new EDAError(0, "The data set has no record set");
+        }
+
+        protected internal TCRCommand GetICommand()
+        {
+            return TDBAccessUtils.GetICommand(FDataSet);
+        }
+
+        protected internal TCustomDAUpdateSQL GetUpdateObject()
+        {
+            return FDataSet.UpdateObject;
+        }
+
+        protected internal TCustomDAConnection UsedConnection()
+        {
+            return FService.UsedConnection();
+        }
+
         protected internal TLockMode GetLockMode()
         {
             return FDataSet.LockMode;
@@ -221,6 +256,21 @@ namespace Devart.Dac
             {
                 q.Free();
             }
+        }
+    }
+
+    public partial class TDASQLGenerator
+    {
+        /// <summary>Adds a field to the column list of an INSERT and its placeholder to the values.</summary>
+        protected internal void AddFieldToInsertSQL(TCRFieldDesc FieldDesc, int Index = -1)
+        {
+            if (FFldSB.Length > 0)
+            {
+                FFldSB.Append(", ");
+                FFldParamSB.Append(", ");
+            }
+            FFldSB.Append(GetActualFieldName(FieldDesc, false));
+            AddParam(FFldParamSB, FieldDesc, TStatementType.stInsert, TParamType.ptInput, Index, false);
         }
     }
 
@@ -371,6 +421,7 @@ namespace Devart.Dac
 
     public partial class TDAScriptProcessor
     {
+        protected internal bool Disposed_;
         /// <summary>True while the statements of the script are only being listed, not run.</summary>
         protected internal bool FStatementsPopulating;
         private TCustomDASQL FCommand;

@@ -242,7 +242,6 @@ namespace Devart.Dac
 
     public partial class TCRConnection
     {
-        protected internal bool FDisconnectedMode;
 
         /// <summary>The connection is opened for each operation and closed after it.</summary>
         public bool DisconnectedMode { get { return FDisconnectedMode; } set { FDisconnectedMode = value; } }
@@ -353,7 +352,6 @@ namespace Devart.Dac
 
     public abstract partial class TDAScriptProcessor
     {
-        protected internal bool Disposed_;
     }
 
     public abstract partial class TDADumpProcessor
@@ -439,9 +437,9 @@ namespace Devart.Dac
         {
             switch (UpdateKind)
             {
-                case TUpdateKind.ukInsert: return FInsertSQL;
-                case TUpdateKind.ukDelete: return FDeleteSQL;
-                default: return FModifySQL;
+                case TUpdateKind.ukInsert: return InsertSQL;
+                case TUpdateKind.ukDelete: return DeleteSQL;
+                default: return ModifySQL;
             }
         }
     }

@@ -209,9 +209,9 @@ namespace Devart.UniDac.InterBase
       return Result;
     }
     
-    [return: TAliasType(typeof(TClass))]
-    public override TClass GetParamObjectClass(TDAParam Param) {
-      TClass Result;
+    [return: TAliasType(typeof(__na21253d601aa31a4612b438b))]
+    public override __na21253d601aa31a4612b438b GetParamObjectClass(TDAParam Param) {
+      __na21253d601aa31a4612b438b Result;
       
       // Only blob, memo and wide-memo parameters have an object class here. Any other data type
       // throws the unknown-data-type error rather than returning null.
