@@ -135,7 +135,7 @@ namespace Devart.Sdac
             [MarshalAs(UnmanagedType.IUnknown)] out object ppColRowset);
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("1CF2B120-547D-101B-8E65-08002B2BC119")]
+    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("1CF2B120-547D-101B-8E65-08002B2BD119")]
     public interface IErrorInfo
     {
         void _VtblGap1_2(); // GetGUID, GetSource
@@ -435,7 +435,7 @@ namespace Devart.Sdac.Units
         public static readonly Guid DBSCHEMA_PROCEDURES = new Guid("C8B52224-5CF3-11CE-ADE5-00AA0044773D");
         public static readonly Guid DBSCHEMA_PROCEDURE_PARAMETERS = new Guid("C8B522B8-5CF3-11CE-ADE5-00AA0044773D");
         public static readonly Guid DBSCHEMA_TABLES = new Guid("C8B52229-5CF3-11CE-ADE5-00AA0044773D");
-        public static readonly Guid DBSCHEMA_TABLE_CONSTRAINTS = new Guid("C8B52232-5CF3-11CE-ADE5-00AA0044773D");
+        public static readonly Guid DBSCHEMA_TABLE_CONSTRAINTS = new Guid("C8B5221A-5CF3-11CE-ADE5-00AA0044773D");
 
         public const int S_OK = 0;
         public const int DB_S_TYPEINFOOVERRIDDEN = 0x00040EC2;

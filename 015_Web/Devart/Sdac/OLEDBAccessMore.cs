@@ -36,7 +36,7 @@ namespace Devart.Sdac
     {
         // DBPROPSET_DATASOURCEINFO and its properties (oledb.h).
         private static readonly Guid DBPROPSET_DATASOURCEINFO = new Guid("C8B522BB-5CF3-11CE-ADE5-00AA0044773D");
-        private const uint DBPROP_DBMSNAME = 0x28, DBPROP_DBMSVER = 0x29, DBPROP_PROVIDERFRIENDLYNAME = 0xEB, DBPROP_PROVIDERVER = 0x65;
+        private const uint DBPROP_DBMSNAME = 0x28, DBPROP_DBMSVER = 0x29, DBPROP_PROVIDERFRIENDLYNAME = 0xEB, DBPROP_PROVIDERVER = 0x62;
 
         /// <summary>Reads the server's and the provider's name and version from the data source
         /// ("09.00.1399" gives the primary version 9).</summary>
@@ -162,7 +162,7 @@ namespace Devart.Sdac
     public partial class TOLEDBRecordSet
     {
         protected internal TAfterExecFetchProc FAfterExecFetch;
-        private const uint DBPROP_IRowsetChange = 0xC5;
+        private const uint DBPROP_IRowsetChange = 0x7F;
 
         /// <summary>Commits the pending change of the current row (IRowsetUpdate.Update).</summary>
         protected internal unsafe void RowsetUpdateCommit()

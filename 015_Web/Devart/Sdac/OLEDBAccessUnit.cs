@@ -36,7 +36,7 @@ namespace Devart.Sdac.Units
         /// <summary>Stored procedures are called in the RPC style ({call ...}) when set.</summary>
         public static bool __UseRPCCallStyle = true;
         /// <summary>The cursor types that are server cursors (bit set by TMSCursorType).</summary>
-        public static TMSCursorTypes ServerCursorTypes = TMSCursorTypes.ctStatic | TMSCursorTypes.ctKeyset | TMSCursorTypes.ctDynamic | (TMSCursorTypes)16;
+        public static TMSCursorTypes ServerCursorTypes = TMSCursorTypes.ctStatic | TMSCursorTypes.ctKeyset | TMSCursorTypes.ctDynamic;
         /// <summary>The SQL naming rules of SQL Server (brackets, three-part names).</summary>
         public static TOLEDBSQLInfo OLEDBSQLInfo = new TOLEDBSQLInfo();
 

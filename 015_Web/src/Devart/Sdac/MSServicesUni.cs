@@ -489,7 +489,7 @@ namespace Devart.Sdac
       }
     }
     
-    protected internal virtual void GenerateRefreshSQL([In] TKeyAndDataFields KeyAndDataFields, [In] bool ModifiedFieldsOnly)
+    protected internal override void GenerateRefreshSQL([In] TKeyAndDataFields KeyAndDataFields, [In] bool ModifiedFieldsOnly, int Index = -1)
     {
       Variant Command = null;
       
