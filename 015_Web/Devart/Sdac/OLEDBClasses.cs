@@ -477,18 +477,15 @@ namespace Devart.Sdac
                 SB.Append(Convert.ToString(v, ci));
         }
 
-        /// <summary>SQL Server dumps need no session settings around them: identity inserts and
-        /// disabled constraints are written per table by BackupObjects.</summary>
+        /// <summary>A SQL Server dump has no session settings to save before its objects and restore
+        /// after them: identity inserts and the tables' constraints are written per table by
+        /// BackupObjects.</summary>
         protected override void AddSettings()
         {
-            if (FIdentityInsert || FDisableConstraints)
-                Add("SET NOCOUNT ON;");
         }
 
         protected override void RestoreSettings()
         {
-            if (FIdentityInsert || FDisableConstraints)
-                Add("SET NOCOUNT OFF;");
         }
     }
 }
