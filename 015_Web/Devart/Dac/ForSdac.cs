@@ -81,12 +81,6 @@ namespace Devart.Dac
         }
     }
 
-    /// <summary>A distributed transaction (of the Microsoft Transaction Server / DTC) that
-    /// connections enlist in: MTSTransaction is the coordinator's transaction object.</summary>
-    public partial class TMTSTransaction : TCRTransaction
-    {
-        public object MTSTransaction;
-    }
 
     public partial class TData
     {
@@ -243,22 +237,8 @@ namespace Devart.Dac
 
     public partial class TCRConnection
     {
-        protected internal bool FDisconnectedMode;
-
         /// <summary>The connection is opened for each operation and closed after it.</summary>
         public bool DisconnectedMode { get { return FDisconnectedMode; } set { FDisconnectedMode = value; } }
-    }
-
-    public partial class TSQLInfo
-    {
-        /// <summary>NormalizeName with the given quote characters in place of the server's.</summary>
-        public string NormalizeName(string Value, char LeftQ, char RightQ, bool QuoteNames, bool UnQuoteNames)
-        {
-            string s = NormalizeName(Value, QuoteNames, UnQuoteNames);
-            if (LeftQ == LeftQuote() && RightQ == RightQuote())
-                return s;
-            return s.Replace(LeftQuote(), LeftQ).Replace(RightQuote(), RightQ);
-        }
     }
 
     public partial class TCRRecordSet
@@ -371,22 +351,14 @@ namespace Devart.Dac
         public TCustomDAConnection Connection { get { return FConnection; } set { FConnection = value; } }
     }
 
-    public abstract partial class TDAScriptProcessor
-    {
-        protected internal bool Disposed_;
-    }
-
     public abstract partial class TDADumpProcessor
     {
-        /// <summary>A name as the server's SQL needs it: quoted when it must be.</summary>
+        /// <summary>A name quoted with the server's quotes (each part of a qualified name).</summary>
         protected internal string QuoteName(string AName)
         {
             return SQLInfo().NormalizeName(AName, true);
         }
-    }
 
-    public abstract partial class TDADumpProcessor
-    {
         /// <summary>Adds each line of Lines to the dump.</summary>
         protected void Add(TStrings Lines)
         {
@@ -446,48 +418,16 @@ namespace Devart.Dac
         }
     }
 
-    public partial class TDADataSetOptions
-    {
-        /// <summary>Inserted and updated records are read back by the statement that writes them.</summary>
-        public bool DMLRefresh;
-    }
-
-    /// <summary>The SQL a data set's changes are written with instead of generated SQL, one list
-    /// per kind of change.</summary>
     public partial class TCustomDAUpdateSQL
     {
-        protected internal readonly TStringList FInsertSQL = new TStringList();
-        protected internal readonly TStringList FModifySQL = new TStringList();
-        protected internal readonly TStringList FDeleteSQL = new TStringList();
-
         public TStrings get_SQL(TUpdateKind UpdateKind)
         {
             switch (UpdateKind)
             {
-                case TUpdateKind.ukInsert: return FInsertSQL;
-                case TUpdateKind.ukDelete: return FDeleteSQL;
-                default: return FModifySQL;
+                case TUpdateKind.ukInsert: return InsertSQL;
+                case TUpdateKind.ukDelete: return DeleteSQL;
+                default: return ModifySQL;
             }
-        }
-    }
-
-    public partial class TCustomDADataSet
-    {
-        /// <summary>The update object whose SQL writes this data set's changes (none by default).</summary>
-        public TCustomDAUpdateSQL UpdateObject;
-    }
-
-    public partial class TDADataSetService
-    {
-        public virtual bool IsDMLRefresh()
-        {
-            return FDataSet.Options.DMLRefresh;
-        }
-
-        /// <summary>A name as the server's SQL needs it (quoted when it must be, or always with QuoteNames).</summary>
-        protected internal string QuoteName(string Name)
-        {
-            return GetIRecordSet().GetCommand().SQLInfo.NormalizeName(Name, FDataSet.Options.QuoteNames, false);
         }
     }
 
@@ -537,11 +477,6 @@ namespace Devart.Dac
         protected internal void SetRowsAffected(int Value)
         {
             FDataSet.FRowsAffected = Value;
-        }
-
-        protected internal TCustomDAUpdateSQL GetUpdateObject()
-        {
-            return FDataSet.UpdateObject;
         }
 
         /// <summary>The SQL the user gave for a kind of statement ("" when it is generated).</summary>
@@ -664,55 +599,9 @@ namespace Devart.Dac.Units
             FillChar(P, 16, 0);
         }
 
-        public static IntPtr AllocGCHandle(object Obj, bool Pinned)
-        {
-            return GCHandle.ToIntPtr(GCHandle.Alloc(Obj, Pinned ? GCHandleType.Pinned : GCHandleType.Normal));
-        }
-
-        public static void FreeGCHandle(IntPtr Handle)
-        {
-            if (Handle != IntPtr.Zero)
-                GCHandle.FromIntPtr(Handle).Free();
-        }
-
-        public static object GetGCHandleTarget(IntPtr Handle)
-        {
-            return Handle == IntPtr.Zero ? null : GCHandle.FromIntPtr(Handle).Target;
-        }
-
-        public static IntPtr GetAddrOfPinnedObject(IntPtr Handle)
-        {
-            return GCHandle.FromIntPtr(Handle).AddrOfPinnedObject();
-        }
-
         public static string AnsiUpperCase(string S)
         {
             return (S ?? "").ToUpper();
-        }
-
-        public static Borland.Delphi.TDateTime TimeStampToDateTime(TTimeStamp TimeStamp)
-        {
-            double date = TimeStamp.Date - 693594, time = TimeStamp.Time / 86400000.0;
-            // Dates before 1899-12-30 are negative: their time of day counts away from zero.
-            return new Borland.Delphi.TDateTime(date < 0 ? date - time : date + time);
-        }
-
-        /// <summary>The length in bytes of the zero-terminated string at P.</summary>
-        public static uint StrLen(IntPtr P)
-        {
-            uint n = 0;
-            while (Marshal.ReadByte(P, (int)n) != 0)
-                n++;
-            return n;
-        }
-
-        /// <summary>The length in characters of the zero-terminated UTF-16 string at P.</summary>
-        public static uint StrLenW(IntPtr P)
-        {
-            uint n = 0;
-            while (Marshal.ReadInt16(P, (int)n * 2) != 0)
-                n++;
-            return n;
         }
 
         /// <summary>Copies at most MaxLen bytes of the zero-terminated string at Source to Dest, zero-terminated.</summary>

@@ -472,7 +472,7 @@ namespace Devart.Sdac
 					Marshal.FreeHGlobal(_ADBProp);
 			}
 		}
-		protected internal virtual void Enlist(Devart.Dac.TMTSTransaction Transaction)
+		protected internal override void Enlist(Devart.Dac.TMTSTransaction Transaction)
 		{
 			int Flags;
 			int Outside;
@@ -508,7 +508,7 @@ namespace Devart.Sdac
                 (uint) Outside, Options), (object) Component, 
 				null, IntPtr.Zero, null);
 		}
-		protected internal virtual void UnEnlist(Devart.Dac.TMTSTransaction Transaction)
+		protected internal override void UnEnlist(Devart.Dac.TMTSTransaction Transaction)
 		{
 			// Joining a null transaction detaches the session from the distributed transaction. It
 			// happens only if Enlist obtained the join interface.
