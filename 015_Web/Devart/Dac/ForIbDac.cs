@@ -123,6 +123,12 @@ namespace Devart.Dac.Units
 
 
 
+        /// <summary>The object a GC handle (as a pointer) stands for; null for none.</summary>
+        public static object GetGCHandleTarget(IntPtr Handle)
+        {
+            return Handle == IntPtr.Zero ? null : GCHandle.FromIntPtr(Handle).Target;
+        }
+
         public static void CopyBufferAnsi(AnsiString Source, IntPtr Dest, uint Count)
         {
             if (Source.Data != null)
@@ -208,6 +214,12 @@ namespace Devart.Dac
         public string NormalizeStrValue(string Value)
         {
             return ServiceSQLInfo().NormalizeName(Value, FDataSet.Options.QuoteNames, false);
+        }
+
+        /// <summary>A name (each part of a qualified one) quoted when needed or when QuoteNames.</summary>
+        protected internal string QuoteName(string Name)
+        {
+            return ServiceSQLInfo().NormalizeName(Name, FDataSet.Options.QuoteNames, false);
         }
 
     }

@@ -81,11 +81,6 @@ namespace Devart.Dac
         }
     }
 
-    /// <summary>A distributed transaction (of the Microsoft Transaction Server / DTC) that
-    /// connections enlist in: MTSTransaction is the coordinator's transaction object.</summary>
-    public partial class TMTSTransaction : TCRTransaction
-    {
-    }
 
     public partial class TData
     {
@@ -242,13 +237,8 @@ namespace Devart.Dac
 
     public partial class TCRConnection
     {
-
         /// <summary>The connection is opened for each operation and closed after it.</summary>
         public bool DisconnectedMode { get { return FDisconnectedMode; } set { FDisconnectedMode = value; } }
-    }
-
-    public partial class TSQLInfo
-    {
     }
 
     public partial class TCRRecordSet
@@ -350,21 +340,14 @@ namespace Devart.Dac
         public TCustomDAConnection Connection { get { return FConnection; } set { FConnection = value; } }
     }
 
-    public abstract partial class TDAScriptProcessor
-    {
-    }
-
     public abstract partial class TDADumpProcessor
     {
-        /// <summary>A name as the server's SQL needs it: quoted when it must be.</summary>
+        /// <summary>A name quoted with the server's quotes (each part of a qualified name).</summary>
         protected internal string QuoteName(string AName)
         {
             return SQLInfo().NormalizeName(AName, true);
         }
-    }
 
-    public abstract partial class TDADumpProcessor
-    {
         /// <summary>Adds each line of Lines to the dump.</summary>
         protected void Add(TStrings Lines)
         {
@@ -424,15 +407,8 @@ namespace Devart.Dac
         }
     }
 
-    public partial class TDADataSetOptions
-    {
-    }
-
-    /// <summary>The SQL a data set's changes are written with instead of generated SQL, one list
-    /// per kind of change.</summary>
     public partial class TCustomDAUpdateSQL
     {
-
         public TStrings get_SQL(TUpdateKind UpdateKind)
         {
             switch (UpdateKind)
@@ -441,20 +417,6 @@ namespace Devart.Dac
                 case TUpdateKind.ukDelete: return DeleteSQL;
                 default: return ModifySQL;
             }
-        }
-    }
-
-    public partial class TCustomDADataSet
-    {
-    }
-
-    public partial class TDADataSetService
-    {
-
-        /// <summary>A name as the server's SQL needs it (quoted when it must be, or always with QuoteNames).</summary>
-        protected internal string QuoteName(string Name)
-        {
-            return GetIRecordSet().GetCommand().SQLInfo.NormalizeName(Name, FDataSet.Options.QuoteNames, false);
         }
     }
 
@@ -491,7 +453,6 @@ namespace Devart.Dac
         {
             FDataSet.FRowsAffected = Value;
         }
-
 
         /// <summary>The SQL the user gave for a kind of statement ("" when it is generated).</summary>
         protected internal string GetUpdateSQL(TStatementType StatementType)
@@ -576,21 +537,10 @@ namespace Devart.Dac.Units
             FillChar(P, 16, 0);
         }
 
-
-
-        public static object GetGCHandleTarget(IntPtr Handle)
-        {
-            return Handle == IntPtr.Zero ? null : GCHandle.FromIntPtr(Handle).Target;
-        }
-
-
         public static string AnsiUpperCase(string S)
         {
             return (S ?? "").ToUpper();
         }
-
-
-
 
         /// <summary>Copies at most MaxLen bytes of the zero-terminated string at Source to Dest, zero-terminated.</summary>
         public static IntPtr StrLCopy(IntPtr Dest, IntPtr Source, int MaxLen)
