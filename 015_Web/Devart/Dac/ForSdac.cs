@@ -495,7 +495,7 @@ namespace Devart.Dac
 
         /// <summary>Runs SQL for the current record through the update query: each :name parameter
         /// gets the field's new value, :OLD_name the value read.</summary>
-        protected internal bool PerformSQL(string SQL, TStatementTypes StatementTypes)
+        public virtual bool PerformSQL(string SQL, TStatementTypes StatementTypes)
         {
             BeginConnection();
             try

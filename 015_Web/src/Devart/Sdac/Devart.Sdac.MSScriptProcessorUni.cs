@@ -66,7 +66,7 @@ namespace Devart.Sdac
       }
     }
 
-    protected internal virtual bool GetReady(int Code)
+    protected internal override bool GetReady(int Code)
     {
       // A USE statement ends the current batch.
       bool Result = Code == (int)TMSLexem.sUse;

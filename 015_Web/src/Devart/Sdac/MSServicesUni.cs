@@ -262,7 +262,7 @@ namespace Devart.Sdac
       FDataSetService = AOwner as TCustomMSDataSetService;
     }
     
-    public virtual bool PerformSQL([In] string SQL, [In] TStatementTypes StatementTypes)
+    public override bool PerformSQL([In] string SQL, [In] TStatementTypes StatementTypes)
     {
       try
       {
