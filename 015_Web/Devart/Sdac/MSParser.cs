@@ -1,6 +1,6 @@
 // Devart.Sdac, unit MSParser: the lexer of SQL Server's SQL. It reads identifiers quoted with
 // brackets or double quotes, N'...' strings, @variables and the keywords of Transact-SQL scripts
-// (CREATE/ALTER PROCEDURE, FUNCTION, TRIGGER, DECLARE, EXEC, USE), which the script processor
+// (CREATE/ALTER PROCEDURE, FUNCTION, TRIGGER, BEGIN, DECLARE, EXEC, USE), which the script processor
 // looks at to keep a whole definition as one statement and to end a batch.
 namespace Devart.Sdac
 {
@@ -13,7 +13,7 @@ namespace Devart.Sdac
     public enum TMSLexem
     {
         sBegin = 103,
-        sAlter = 1000, sCreate, sDeclare, sExec, sExecute, sFunction, sProcedure, sTrigger, sUse, sGo
+        sAlter = 1000, sCreate, sDeclare, sExec, sExecute, sFunction, sProcedure, sTrigger, sUse
     }
 
     public partial class TMSParser : TSQLParser
