@@ -179,6 +179,22 @@ namespace Devart.Tests
         }
 
         [Fact]
+        public void ParameterValuesKeepTheirTypeAndLength()
+        {
+            TOraParamDesc p = new TOraParamDesc();
+            p.SetValue("a text longer than the default size");
+            Assert.Equal("a text longer than the default size", Convert.ToString(p.GetValue()));
+            p = new TOraParamDesc();
+            p.SetValue(new DateTime(2001, 2, 3, 4, 5, 6));
+            Assert.Equal(new DateTime(2001, 2, 3, 4, 5, 6), Convert.ToDateTime(p.GetValue()));
+            p = new TOraParamDesc();
+            p.SetValue(42);
+            Assert.Equal(42, Convert.ToInt32(p.GetValue()));
+            p.SetValue(DBNull.Value);
+            Assert.True(p.GetNull());
+        }
+
+        [Fact]
         public void DumpedValuesAreOracleLiterals()
         {
             Assert.Equal("NULL", TCustomOraDumpProcessor.OraLiteral(DBNull.Value));

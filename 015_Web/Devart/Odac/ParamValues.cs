@@ -67,11 +67,21 @@ namespace Devart.Odac
             {
                 case 1:
                 case 107:
-                    SetItemAsAnsiString(Index, new AnsiString(Convert.ToString(Value)));
-                    break;
                 case 25:
                 case 117:
-                    SetItemAsWideString(Index, Convert.ToString(Value));
+                    // A parameter not sized for the text yet grows to it (a single value), so the
+                    // text is not cut to the buffer.
+                    string text = Convert.ToString(Value);
+                    int len = FDataType == 1 || FDataType == 107 ? Encoding.Default.GetByteCount(text) : text.Length;
+                    if (FLength <= 1 && len > FSize)
+                    {
+                        FreeBuffer();
+                        FSize = len;
+                    }
+                    if (FDataType == 1 || FDataType == 107)
+                        SetItemAsAnsiString(Index, new AnsiString(text));
+                    else
+                        SetItemAsWideString(Index, text);
                     break;
                 case 4:
                     SetItemAsInteger(Index, Convert.ToInt32(Value));
