@@ -155,6 +155,13 @@ namespace Devart.Tests
         {
             var names = TOCICommand.ParamNames("begin :a := 'x:y' || :B; -- :c\n select :a, :\"Q\" into :out from dual; end;");
             Assert.Equal(new[] { "a", "B", "Q", "out" }, names.ToArray());
+            // The data set hands its SQL to ParseSQL: Oracle keeps the placeholders as written.
+            TOCICommand cmd = new TOCICommand();
+            string sql = "UPDATE emp SET sal = :sal WHERE empno = :empno";
+            Assert.Equal(sql, cmd.ParseSQL(sql, cmd.Params));
+            Assert.Equal(2, cmd.Params.Count);
+            Assert.IsType<TOraParamDesc>(cmd.Params[1]);
+            Assert.Equal("empno", cmd.Params[1].GetName());
         }
 
         [Fact]

@@ -80,6 +80,24 @@ namespace Devart.Odac
             }
         }
 
+        /// <summary>Oracle takes the :name placeholders as written: the SQL stays as it is and its
+        /// parameters are listed (the data set then hands the values over by position).</summary>
+        public override string ParseSQL(string SQL, TParamDescs Params, bool ReplaceAll = true, string RenamePrefix = "")
+        {
+            if (Params != null)
+            {
+                Params.Clear();
+                foreach (string name in ParamNames(SQL))
+                {
+                    TOraParamDesc p = new TOraParamDesc();
+                    p.FOwner = this;
+                    p.SetName(name);
+                    Params.Add(p);
+                }
+            }
+            return SQL;
+        }
+
         /// <summary>The names of the :name placeholders of a statement, each once, in order.</summary>
         public static List<string> ParamNames(string SQL)
         {
