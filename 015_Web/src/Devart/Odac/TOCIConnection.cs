@@ -1611,8 +1611,8 @@ namespace Devart.Odac
                 case 1009:
                     // A CharLength of 0 means "query from the server". Any change resets the
                     // cached max string size, because that size depends on the character width.
-                    if ((FQueryCharLength && ((ushort)V.Value) != 0) || FCharLength != ((ushort)V.Value)) {
-                        FCharLength = (ushort)V.Value;
+                    if ((FQueryCharLength && (Convert.ToUInt16(V.Value)) != 0) || FCharLength != (Convert.ToUInt16(V.Value))) {
+                        FCharLength = Convert.ToUInt16(V.Value);
                         FMaxStringSize = 0;
                         FQueryCharLength = (FCharLength == 0);
                         if (FCharLength == 0)
@@ -1644,13 +1644,13 @@ namespace Devart.Odac
                 case 1021: SetNlsParam(this, ref V, TNlsParamType.nlsNumericCharacters); break;
                 case 1022: FEnableNumbers = ((bool)V.Value); break;
                 case 1023: FUseUnicode = ((bool)V.Value); break;
-                case 1024: FIntegerPrecision = (int)V.Value; break;
-                case 1025: FFloatPrecision = (int)V.Value; break;
+                case 1024: FIntegerPrecision = Convert.ToInt32(V.Value); break;
+                case 1025: FFloatPrecision = Convert.ToInt32(V.Value); break;
                 case 1027: FDisconnectMode = (bool)V.Value; break;
-                case 1031: FConnectionTimeout = (int)V.Value; break;
+                case 1031: FConnectionTimeout = Convert.ToInt32(V.Value); break;
                 case 1033: FStatementCache = (bool)V.Value; break;
                 case 1034:
-                    FStatementCacheSize = (int)V.Value;
+                    FStatementCacheSize = Convert.ToInt32(V.Value);
                     if (GetConnected())
                         SetStatementCacheSize(FStatementCacheSize);
                     break;
@@ -1693,8 +1693,8 @@ namespace Devart.Odac
                     break;
                 case 1048: FEnableSQLTimeStamp = (bool)V.Value; break;
                 case 1049: FIntervalAsString = (bool)V.Value; break;
-                case 1050: FSmallintPrecision = (int)V.Value; break;
-                case 1051: FLargeIntPrecision = (int)V.Value; break;
+                case 1050: FSmallintPrecision = Convert.ToInt32(V.Value); break;
+                case 1051: FLargeIntPrecision = Convert.ToInt32(V.Value); break;
                 case 1052: Devart.Odac.Units.OraClassesUni.GetPrecAndScale(Convert.ToString(V.Value), ref FBCDPrecision, ref FBCDScale); break;
                 case 1053: Devart.Odac.Units.OraClassesUni.GetPrecAndScale(Convert.ToString(V.Value), ref FFmtBCDPrecision, ref FFmtBCDScale); break;
                 case 1057: FEnableLargeint = (bool)V.Value; break;
