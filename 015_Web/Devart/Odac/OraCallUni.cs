@@ -501,6 +501,24 @@ namespace Devart.Odac.Units
             }
         }
 
+        /// <summary>OCIAttrGet of an attribute that is a handle or pointer: read through a cell of a
+        /// pointer's size (an int cell takes only half of it on a 64-bit process).</summary>
+        public static int OCIAttrGetPtr(IntPtr trgthndlp, uint trghndltyp, ref IntPtr attributep, uint attrtype, IntPtr errhp)
+        {
+            IntPtr cell = Marshal.AllocHGlobal(IntPtr.Size);
+            try
+            {
+                Marshal.WriteIntPtr(cell, IntPtr.Zero);
+                int status = OCIAttrGet1(trgthndlp, trghndltyp, cell, IntPtr.Zero, attrtype, errhp);
+                attributep = Marshal.ReadIntPtr(cell);
+                return status;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(cell);
+            }
+        }
+
         public static int SizeOfCharOCI(bool UnicodeEnv)
         {
             return UnicodeEnv ? 2 : 1;

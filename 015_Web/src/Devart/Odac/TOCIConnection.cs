@@ -1293,8 +1293,7 @@ namespace Devart.Odac
                 hOCIError = OraCallUni.hOCIError;
 
                 if (Value != IntPtr.Zero) {
-                    Check(OraCallUni.OCIAttrGet2(Value, OraCallUni.OCI_HTYPE_SVCCTX, ref LocalError, IntPtr.Zero, OraCallUni.OCI_ATTR_ENV, hOCIError));
-                    hOCIEnv = (IntPtr)LocalError;
+                    Check(OraCallUni.OCIAttrGetPtr(Value, OraCallUni.OCI_HTYPE_SVCCTX, ref hOCIEnv, OraCallUni.OCI_ATTR_ENV, hOCIError));
                     FUnicodeEnv = OraCallUni.IsUnicodeEnv(hOCIEnv, hOCIError);
                 }
             }
@@ -1511,8 +1510,8 @@ namespace Devart.Odac
             int NameLen;
             IntPtr hDescribe = IntPtr.Zero;
             IntPtr hColumn = IntPtr.Zero;
-            IntPtr paramHandle;
-            IntPtr colHandle;
+            IntPtr paramHandle = IntPtr.Zero;
+            IntPtr colHandle = IntPtr.Zero;
             string ObjName;
 
             Fields.Clear();
@@ -1541,8 +1540,7 @@ namespace Devart.Odac
                             } finally {
                                 OraCallUni.FreeStringOCI(objName, FUnicodeEnv);
                             }
-                            Check(OraCallUni.OCIAttrGet2(hDescribe, OraCallUni.OCI_HTYPE_DESCRIBE, ref Len, IntPtr.Zero, OraCallUni.OCI_ATTR_PARAM, hOCIError));
-                            paramHandle = (IntPtr)Len;
+                            Check(OraCallUni.OCIAttrGetPtr(hDescribe, OraCallUni.OCI_HTYPE_DESCRIBE, ref paramHandle, OraCallUni.OCI_ATTR_PARAM, hOCIError));
                             Check(OraCallUni.OCIAttrGet2(paramHandle, OraCallUni.OCI_DTYPE_PARAM, ref Len, IntPtr.Zero, OraCallUni.OCI_ATTR_PTYPE, hOCIError));
                             byte PType = (byte)Len;
                             if (PType == OraCallUni.OCI_PTYPE_TABLE || PType == OraCallUni.OCI_PTYPE_VIEW)
@@ -1580,8 +1578,7 @@ namespace Devart.Odac
 
                         Check(OraCallUni.OCIAttrGet2(paramHandle, OraCallUni.OCI_DTYPE_PARAM, ref Len, IntPtr.Zero, OraCallUni.OCI_ATTR_NUM_COLS, hOCIError));
                         ushort ColCount = (ushort)Len;
-                        Check(OraCallUni.OCIAttrGet2(paramHandle, OraCallUni.OCI_DTYPE_PARAM, ref Len, IntPtr.Zero, OraCallUni.OCI_ATTR_LIST_COLUMNS, hOCIError));
-                        colHandle = (IntPtr)Len;
+                        Check(OraCallUni.OCIAttrGetPtr(paramHandle, OraCallUni.OCI_DTYPE_PARAM, ref colHandle, OraCallUni.OCI_ATTR_LIST_COLUMNS, hOCIError));
                         for (int I = 1; I <= ColCount; I++) {
                             Check(OraCallUni.OCIParamGet(colHandle, OraCallUni.OCI_DTYPE_PARAM, hOCIError, ref hColumn, (uint)I));
                             Len = 0;

@@ -159,7 +159,7 @@ public partial class TOCILoader : TCRLoader
     string SchemaName, TableName;
     IntPtr T = IntPtr.Zero;
     int K, Columns_Count, J_1, J_2;
-    IntPtr R;
+    IntPtr R = IntPtr.Zero;
     TOCILoaderColumn AColumn;
 
     base.Prepare();
@@ -213,8 +213,7 @@ public partial class TOCILoader : TCRLoader
       NumCols = Columns.Count;
       OraCallUni.Check(OraCallUni.OCIAttrSet2.Invoke(hDirPathCtx, OraCallUni.OCI_HTYPE_DIRPATH_CTX, ref NumCols, 0, OraCallUni.OCI_ATTR_NUM_COLS, OraCallUni.hOCIError));
       
-      OraCallUni.Check(OraCallUni.OCIAttrGet2.Invoke(hDirPathCtx, OraCallUni.OCI_HTYPE_DIRPATH_CTX, ref AttrValue, IntPtr.Zero, OraCallUni.OCI_ATTR_LIST_COLUMNS, OraCallUni.hOCIError));
-      R = (IntPtr)AttrValue;
+      OraCallUni.Check(OraCallUni.OCIAttrGetPtr(hDirPathCtx, OraCallUni.OCI_HTYPE_DIRPATH_CTX, ref R, OraCallUni.OCI_ATTR_LIST_COLUMNS, OraCallUni.hOCIError));
       OraCallUni.Check(OraCallUni.OCIAttrGet2.Invoke(R, OraCallUni.OCI_DTYPE_PARAM, ref AttrValue, IntPtr.Zero, OraCallUni.OCI_ATTR_PTYPE, OraCallUni.hOCIError));
       // OCI_ATTR_LIST_COLUMNS must yield a parameter list descriptor; any other type means the
       // column parameters below cannot be fetched from it.

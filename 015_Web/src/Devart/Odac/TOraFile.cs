@@ -430,8 +430,7 @@ namespace Devart.Odac
         int Data = 0;
         if (FSvcCtx != IntPtr.Zero)
         {
-          Check(OraCallUni.OCIAttrGet2(FSvcCtx, OraCallUni.OCI_HTYPE_SVCCTX, ref Data, IntPtr.Zero, OraCallUni.OCI_ATTR_ENV, OraCallUni.hOCIError));
-          hOCIEnv = (IntPtr)Data;
+          Check(OraCallUni.OCIAttrGetPtr(FSvcCtx, OraCallUni.OCI_HTYPE_SVCCTX, ref hOCIEnv, OraCallUni.OCI_ATTR_ENV, OraCallUni.hOCIError));
           FUnicodeEnv = OraCallUni.IsUnicodeEnv(hOCIEnv, OraCallUni.hOCIError);
         }
       }

@@ -78,8 +78,7 @@ namespace Devart.Odac
       if (FSvcCtx == IntPtr.Zero) return;
       // Reads the environment handle from the service context so that string and number calls use
       // the same environment.
-      Check(OraCallUni.OCIAttrGet2(FSvcCtx, 3, ref FOCIEnvOrdinal, IntPtr.Zero, 5, FOCIError));
-      FOCIEnv = (IntPtr)FOCIEnvOrdinal;
+      Check(OraCallUni.OCIAttrGetPtr(FSvcCtx, 3, ref FOCIEnv, 5, FOCIError));
       FUnicodeEnv = OraCallUni.IsUnicodeEnv(FOCIEnv, FOCIError);
     }
 
