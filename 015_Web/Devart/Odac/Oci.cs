@@ -338,20 +338,8 @@ namespace Devart.Odac.Units
         [DllImport(OciDll, EntryPoint = "OCITransCommit")]
         public static extern int OCITransCommit(IntPtr svchp, IntPtr errhp, uint flags);
 
-        [DllImport(OciDll, EntryPoint = "OCITransDetach")]
-        public static extern int OCITransDetach(IntPtr svchp, IntPtr errhp, uint flags);
-
-        [DllImport(OciDll, EntryPoint = "OCITransForget")]
-        public static extern int OCITransForget(IntPtr svchp, IntPtr errhp, uint flags);
-
-        [DllImport(OciDll, EntryPoint = "OCITransPrepare")]
-        public static extern int OCITransPrepare(IntPtr svchp, IntPtr errhp, uint flags);
-
         [DllImport(OciDll, EntryPoint = "OCITransRollback")]
         public static extern int OCITransRollback(IntPtr svchp, IntPtr errhp, uint flags);
-
-        [DllImport(OciDll, EntryPoint = "OCITransStart")]
-        public static extern int OCITransStart(IntPtr svchp, IntPtr errhp, ushort timeout, uint flags);
 
         [DllImport(MtsDll, CharSet = CharSet.Ansi, EntryPoint = "OraMTSEnlCtxGet")]
         public static extern int OraMTSEnlCtxGet(string lpUName, string lpPsswd, string lpDbnam, IntPtr pOCISvc, IntPtr errhp, uint dwFlags, ref IntPtr pCtxt);

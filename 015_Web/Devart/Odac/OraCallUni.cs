@@ -596,25 +596,9 @@ namespace Devart.Odac.Units
         {
             return Oci.OCITransCommit(svchp, errhp, flags);
         }
-        public static int OCITransDetach(IntPtr svchp, IntPtr errhp, uint flags)
-        {
-            return Oci.OCITransDetach(svchp, errhp, flags);
-        }
-        public static int OCITransForget(IntPtr svchp, IntPtr errhp, uint flags)
-        {
-            return Oci.OCITransForget(svchp, errhp, flags);
-        }
-        public static int OCITransPrepare(IntPtr svchp, IntPtr errhp, uint flags)
-        {
-            return Oci.OCITransPrepare(svchp, errhp, flags);
-        }
         public static int OCITransRollback(IntPtr svchp, IntPtr errhp, uint flags)
         {
             return Oci.OCITransRollback(svchp, errhp, flags);
-        }
-        public static int OCITransStart(IntPtr svchp, IntPtr errhp, ushort timeout, uint flags)
-        {
-            return Oci.OCITransStart(svchp, errhp, timeout, flags);
         }
         public static int OraMTSEnlCtxGet(string lpUName, string lpPsswd, string lpDbnam, IntPtr pOCISvc, IntPtr errhp, uint dwFlags, ref IntPtr pCtxt)
         {
