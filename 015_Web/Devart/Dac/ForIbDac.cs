@@ -120,12 +120,14 @@ namespace Devart.Dac.Units
     {
 
 
+
+
+
+        /// <summary>The object a GC handle (as a pointer) stands for; null for none.</summary>
         public static object GetGCHandleTarget(IntPtr Handle)
         {
-            return GCHandle.FromIntPtr(Handle).Target;
+            return Handle == IntPtr.Zero ? null : GCHandle.FromIntPtr(Handle).Target;
         }
-
-
 
         public static void CopyBufferAnsi(AnsiString Source, IntPtr Dest, uint Count)
         {
@@ -214,10 +216,12 @@ namespace Devart.Dac
             return ServiceSQLInfo().NormalizeName(Value, FDataSet.Options.QuoteNames, false);
         }
 
-        public string QuoteName(string Value)
+        /// <summary>A name (each part of a qualified one) quoted when needed or when QuoteNames.</summary>
+        protected internal string QuoteName(string Name)
         {
-            return ServiceSQLInfo().QuoteIfNeed(Value, FDataSet.Options.QuoteNames);
+            return ServiceSQLInfo().NormalizeName(Name, FDataSet.Options.QuoteNames, false);
         }
+
     }
 
     public partial class TDADataSetUpdater

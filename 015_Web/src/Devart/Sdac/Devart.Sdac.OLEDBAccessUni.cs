@@ -8,6 +8,7 @@ using Borland.Delphi.Units;
 using Devart.Sdac.Units;
 using Devart.Dac.Units;
 using Devart.Dac;
+using Borland.Delphi;
 using System.ComponentModel;
 
 #pragma warning disable 1591
@@ -338,7 +339,6 @@ namespace Devart.Sdac
     public override void Finish()
     {
       // Outstanding inserts are committed before the accessor and buffers are released.
-      base.Finish();
       try
       {
         if (FIRowsetFastLoad != null)
