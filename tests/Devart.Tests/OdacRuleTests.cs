@@ -155,6 +155,13 @@ namespace Devart.Tests
         {
             var names = TOCICommand.ParamNames("begin :a := 'x:y' || :B; -- :c\n select :a, :\"Q\" into :out from dual; end;");
             Assert.Equal(new[] { "a", "B", "Q", "out" }, names.ToArray());
+            // The data set hands its SQL to ParseSQL: Oracle keeps the placeholders as written.
+            TOCICommand cmd = new TOCICommand();
+            string sql = "UPDATE emp SET sal = :sal WHERE empno = :empno";
+            Assert.Equal(sql, cmd.ParseSQL(sql, cmd.Params));
+            Assert.Equal(2, cmd.Params.Count);
+            Assert.IsType<TOraParamDesc>(cmd.Params[1]);
+            Assert.Equal("empno", cmd.Params[1].GetName());
         }
 
         [Fact]
@@ -176,6 +183,22 @@ namespace Devart.Tests
             Assert.Equal(12, TOCICommand.SqltOf(8));     // dates in Oracle's 7-byte form
             Assert.Equal(116, TOCICommand.SqltOf(106));  // cursors
             Assert.Throws<EDAError>(() => TOCICommand.SqltOf(999));
+        }
+
+        [Fact]
+        public void ParameterValuesKeepTheirTypeAndLength()
+        {
+            TOraParamDesc p = new TOraParamDesc();
+            p.SetValue("a text longer than the default size");
+            Assert.Equal("a text longer than the default size", Convert.ToString(p.GetValue()));
+            p = new TOraParamDesc();
+            p.SetValue(new DateTime(2001, 2, 3, 4, 5, 6));
+            Assert.Equal(new DateTime(2001, 2, 3, 4, 5, 6), Convert.ToDateTime(p.GetValue()));
+            p = new TOraParamDesc();
+            p.SetValue(42);
+            Assert.Equal(42, Convert.ToInt32(p.GetValue()));
+            p.SetValue(DBNull.Value);
+            Assert.True(p.GetNull());
         }
 
         [Fact]

@@ -501,6 +501,24 @@ namespace Devart.Odac.Units
             }
         }
 
+        /// <summary>OCIAttrGet of an attribute that is a handle or pointer: read through a cell of a
+        /// pointer's size (an int cell takes only half of it on a 64-bit process).</summary>
+        public static int OCIAttrGetPtr(IntPtr trgthndlp, uint trghndltyp, ref IntPtr attributep, uint attrtype, IntPtr errhp)
+        {
+            IntPtr cell = Marshal.AllocHGlobal(IntPtr.Size);
+            try
+            {
+                Marshal.WriteIntPtr(cell, IntPtr.Zero);
+                int status = OCIAttrGet1(trgthndlp, trghndltyp, cell, IntPtr.Zero, attrtype, errhp);
+                attributep = Marshal.ReadIntPtr(cell);
+                return status;
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(cell);
+            }
+        }
+
         public static int SizeOfCharOCI(bool UnicodeEnv)
         {
             return UnicodeEnv ? 2 : 1;
@@ -578,25 +596,9 @@ namespace Devart.Odac.Units
         {
             return Oci.OCITransCommit(svchp, errhp, flags);
         }
-        public static int OCITransDetach(IntPtr svchp, IntPtr errhp, uint flags)
-        {
-            return Oci.OCITransDetach(svchp, errhp, flags);
-        }
-        public static int OCITransForget(IntPtr svchp, IntPtr errhp, uint flags)
-        {
-            return Oci.OCITransForget(svchp, errhp, flags);
-        }
-        public static int OCITransPrepare(IntPtr svchp, IntPtr errhp, uint flags)
-        {
-            return Oci.OCITransPrepare(svchp, errhp, flags);
-        }
         public static int OCITransRollback(IntPtr svchp, IntPtr errhp, uint flags)
         {
             return Oci.OCITransRollback(svchp, errhp, flags);
-        }
-        public static int OCITransStart(IntPtr svchp, IntPtr errhp, ushort timeout, uint flags)
-        {
-            return Oci.OCITransStart(svchp, errhp, timeout, flags);
         }
         public static int OraMTSEnlCtxGet(string lpUName, string lpPsswd, string lpDbnam, IntPtr pOCISvc, IntPtr errhp, uint dwFlags, ref IntPtr pCtxt)
         {

@@ -1293,8 +1293,7 @@ namespace Devart.Odac
                 hOCIError = OraCallUni.hOCIError;
 
                 if (Value != IntPtr.Zero) {
-                    Check(OraCallUni.OCIAttrGet2(Value, OraCallUni.OCI_HTYPE_SVCCTX, ref LocalError, IntPtr.Zero, OraCallUni.OCI_ATTR_ENV, hOCIError));
-                    hOCIEnv = (IntPtr)LocalError;
+                    Check(OraCallUni.OCIAttrGetPtr(Value, OraCallUni.OCI_HTYPE_SVCCTX, ref hOCIEnv, OraCallUni.OCI_ATTR_ENV, hOCIError));
                     FUnicodeEnv = OraCallUni.IsUnicodeEnv(hOCIEnv, hOCIError);
                 }
             }
@@ -1511,8 +1510,8 @@ namespace Devart.Odac
             int NameLen;
             IntPtr hDescribe = IntPtr.Zero;
             IntPtr hColumn = IntPtr.Zero;
-            IntPtr paramHandle;
-            IntPtr colHandle;
+            IntPtr paramHandle = IntPtr.Zero;
+            IntPtr colHandle = IntPtr.Zero;
             string ObjName;
 
             Fields.Clear();
@@ -1541,8 +1540,7 @@ namespace Devart.Odac
                             } finally {
                                 OraCallUni.FreeStringOCI(objName, FUnicodeEnv);
                             }
-                            Check(OraCallUni.OCIAttrGet2(hDescribe, OraCallUni.OCI_HTYPE_DESCRIBE, ref Len, IntPtr.Zero, OraCallUni.OCI_ATTR_PARAM, hOCIError));
-                            paramHandle = (IntPtr)Len;
+                            Check(OraCallUni.OCIAttrGetPtr(hDescribe, OraCallUni.OCI_HTYPE_DESCRIBE, ref paramHandle, OraCallUni.OCI_ATTR_PARAM, hOCIError));
                             Check(OraCallUni.OCIAttrGet2(paramHandle, OraCallUni.OCI_DTYPE_PARAM, ref Len, IntPtr.Zero, OraCallUni.OCI_ATTR_PTYPE, hOCIError));
                             byte PType = (byte)Len;
                             if (PType == OraCallUni.OCI_PTYPE_TABLE || PType == OraCallUni.OCI_PTYPE_VIEW)
@@ -1580,8 +1578,7 @@ namespace Devart.Odac
 
                         Check(OraCallUni.OCIAttrGet2(paramHandle, OraCallUni.OCI_DTYPE_PARAM, ref Len, IntPtr.Zero, OraCallUni.OCI_ATTR_NUM_COLS, hOCIError));
                         ushort ColCount = (ushort)Len;
-                        Check(OraCallUni.OCIAttrGet2(paramHandle, OraCallUni.OCI_DTYPE_PARAM, ref Len, IntPtr.Zero, OraCallUni.OCI_ATTR_LIST_COLUMNS, hOCIError));
-                        colHandle = (IntPtr)Len;
+                        Check(OraCallUni.OCIAttrGetPtr(paramHandle, OraCallUni.OCI_DTYPE_PARAM, ref colHandle, OraCallUni.OCI_ATTR_LIST_COLUMNS, hOCIError));
                         for (int I = 1; I <= ColCount; I++) {
                             Check(OraCallUni.OCIParamGet(colHandle, OraCallUni.OCI_DTYPE_PARAM, hOCIError, ref hColumn, (uint)I));
                             Len = 0;
@@ -1611,8 +1608,8 @@ namespace Devart.Odac
                 case 1009:
                     // A CharLength of 0 means "query from the server". Any change resets the
                     // cached max string size, because that size depends on the character width.
-                    if ((FQueryCharLength && ((ushort)V.Value) != 0) || FCharLength != ((ushort)V.Value)) {
-                        FCharLength = (ushort)V.Value;
+                    if ((FQueryCharLength && (Convert.ToUInt16(V.Value)) != 0) || FCharLength != (Convert.ToUInt16(V.Value))) {
+                        FCharLength = Convert.ToUInt16(V.Value);
                         FMaxStringSize = 0;
                         FQueryCharLength = (FCharLength == 0);
                         if (FCharLength == 0)
@@ -1644,13 +1641,13 @@ namespace Devart.Odac
                 case 1021: SetNlsParam(this, ref V, TNlsParamType.nlsNumericCharacters); break;
                 case 1022: FEnableNumbers = ((bool)V.Value); break;
                 case 1023: FUseUnicode = ((bool)V.Value); break;
-                case 1024: FIntegerPrecision = (int)V.Value; break;
-                case 1025: FFloatPrecision = (int)V.Value; break;
+                case 1024: FIntegerPrecision = Convert.ToInt32(V.Value); break;
+                case 1025: FFloatPrecision = Convert.ToInt32(V.Value); break;
                 case 1027: FDisconnectMode = (bool)V.Value; break;
-                case 1031: FConnectionTimeout = (int)V.Value; break;
+                case 1031: FConnectionTimeout = Convert.ToInt32(V.Value); break;
                 case 1033: FStatementCache = (bool)V.Value; break;
                 case 1034:
-                    FStatementCacheSize = (int)V.Value;
+                    FStatementCacheSize = Convert.ToInt32(V.Value);
                     if (GetConnected())
                         SetStatementCacheSize(FStatementCacheSize);
                     break;
@@ -1693,8 +1690,8 @@ namespace Devart.Odac
                     break;
                 case 1048: FEnableSQLTimeStamp = (bool)V.Value; break;
                 case 1049: FIntervalAsString = (bool)V.Value; break;
-                case 1050: FSmallintPrecision = (int)V.Value; break;
-                case 1051: FLargeIntPrecision = (int)V.Value; break;
+                case 1050: FSmallintPrecision = Convert.ToInt32(V.Value); break;
+                case 1051: FLargeIntPrecision = Convert.ToInt32(V.Value); break;
                 case 1052: Devart.Odac.Units.OraClassesUni.GetPrecAndScale(Convert.ToString(V.Value), ref FBCDPrecision, ref FBCDScale); break;
                 case 1053: Devart.Odac.Units.OraClassesUni.GetPrecAndScale(Convert.ToString(V.Value), ref FFmtBCDPrecision, ref FFmtBCDScale); break;
                 case 1057: FEnableLargeint = (bool)V.Value; break;
