@@ -701,7 +701,7 @@ namespace Devart.Dac
         protected internal readonly List<TCRConnectionPool> FPools = new List<TCRConnectionPool>();
         public TMetaClass SQLMonitorClass;
 
-        public TCRConnection InternalGetConnection(TCRConnectionParameters ConnectionParameters)
+        protected internal virtual TCRConnection InternalGetConnection(TCRConnectionParameters ConnectionParameters)
         {
             return GetConnection(ConnectionParameters);
         }

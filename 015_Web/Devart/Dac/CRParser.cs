@@ -151,7 +151,7 @@ namespace Devart.Dac
         }
 
         /// <summary>Reads the next lexem, skipping blanks and comments as OmitBlank and OmitComment say.</summary>
-        public int GetNext(out string Lexem)
+        public virtual int GetNext(out string Lexem)
         {
             FPrevPos = Pos;
             while (true)

@@ -209,50 +209,50 @@ namespace Devart.Dac
 
         private const int S = MemData.dtString, I = MemData.dtInteger;
 
-        protected internal void CreateTablesFields()
+        protected internal virtual void CreateTablesFields()
         {
             Fields("TABLE_CATALOG", S, 100, "TABLE_SCHEMA", S, 100, "TABLE_NAME", S, 100, "TABLE_TYPE", S, 20);
         }
 
-        protected internal void CreateColumnsFields()
+        protected internal virtual void CreateColumnsFields()
         {
             Fields("TABLE_CATALOG", S, 100, "TABLE_SCHEMA", S, 100, "TABLE_NAME", S, 100, "COLUMN_NAME", S, 100,
                 "POSITION", I, 0, "DATA_TYPE", S, 50, "DATA_LENGTH", I, 0, "DATA_PRECISION", I, 0,
                 "DATA_SCALE", I, 0, "NULLABLE", I, 0, "DEFAULT_VALUE", MemData.dtMemo, 0);
         }
 
-        protected internal void CreateProceduresFields()
+        protected internal virtual void CreateProceduresFields()
         {
             Fields("PROCEDURE_CATALOG", S, 100, "PROCEDURE_SCHEMA", S, 100, "PROCEDURE_NAME", S, 100, "PROCEDURE_TYPE", S, 20);
         }
 
-        protected internal void CreateProcedureParametersFields()
+        protected internal virtual void CreateProcedureParametersFields()
         {
             Fields("PROCEDURE_CATALOG", S, 100, "PROCEDURE_SCHEMA", S, 100, "PROCEDURE_NAME", S, 100,
                 "PARAMETER_NAME", S, 100, "POSITION", I, 0, "DIRECTION", S, 10, "DATA_TYPE", S, 50,
                 "DATA_LENGTH", I, 0, "DATA_PRECISION", I, 0, "DATA_SCALE", I, 0);
         }
 
-        protected internal void CreateIndexesFields()
+        protected internal virtual void CreateIndexesFields()
         {
             Fields("TABLE_CATALOG", S, 100, "TABLE_SCHEMA", S, 100, "TABLE_NAME", S, 100, "INDEX_CATALOG", S, 100,
                 "INDEX_SCHEMA", S, 100, "INDEX_NAME", S, 100, "UNIQUE", I, 0);
         }
 
-        protected internal void CreateIndexColumnsFields()
+        protected internal virtual void CreateIndexColumnsFields()
         {
             Fields("TABLE_CATALOG", S, 100, "TABLE_SCHEMA", S, 100, "TABLE_NAME", S, 100, "INDEX_CATALOG", S, 100,
                 "INDEX_SCHEMA", S, 100, "INDEX_NAME", S, 100, "COLUMN_NAME", S, 100, "COLUMN_POSITION", I, 0,
                 "SORT_ORDER", S, 4);
         }
 
-        protected internal void CreateConstraintsFields()
+        protected internal virtual void CreateConstraintsFields()
         {
             Fields("TABLE_CATALOG", S, 100, "TABLE_SCHEMA", S, 100, "TABLE_NAME", S, 100, "CONSTRAINT_NAME", S, 100,
                 "CONSTRAINT_TYPE", S, 20, "INDEX_CATALOG", S, 100, "INDEX_SCHEMA", S, 100, "INDEX_NAME", S, 100);
         }
 
-        protected internal void CreateDatabasesFields()
+        protected internal virtual void CreateDatabasesFields()
         {
             Fields("DATABASE_NAME", S, 100);
         }
@@ -399,8 +399,13 @@ namespace Devart.Dac
 
         /// <summary>Writes the rows put so far to the server.</summary>
         public abstract void DoLoad();
-        /// <summary>Ends the load (writes what is left, releases locks).</summary>
-        public abstract void Finish();
+        /// <summary>Ends the load: a provider writes or drops what it holds and releases its locks,
+        /// the base counts no rows put or loaded.</summary>
+        public virtual void Finish()
+        {
+            FLastRow = -1;
+            FLoadedRows = 0;
+        }
 
         public virtual void Destroy()
         {
@@ -454,8 +459,14 @@ namespace Devart.Dac
             return FOwner.Connection;
         }
 
-        /// <summary>Looks at each lexem of a statement: the provider's statement kinds and delimiter changes.</summary>
-        protected internal abstract void CheckLexem(int Code, ref int StatementType, ref bool Omit);
+        /// <summary>Looks at each lexem of a statement: the provider's statement kinds and delimiter changes.
+        /// The base leaves the blanks and comments before a statement's first word out of it, so a
+        /// script's closing comment makes no statement.</summary>
+        protected internal virtual void CheckLexem(int Code, ref int StatementType, ref bool Omit)
+        {
+            if ((Code == TParser.lcBlank || Code == TParser.lcComment) && FSt.Trim().Length == 0)
+                Omit = true;
+        }
         protected internal virtual bool IsBlankEndsDelimeter() { return false; }
 
         protected internal virtual bool CanOptimize(string SQL, int StatementType)

@@ -551,7 +551,7 @@ namespace Devart.Dac
 
         /// <summary>The SQL of one statement for the current record; Params gets one parameter per
         /// placeholder with its value, ParamsInfo describes them.</summary>
-        public string GenerateSQL(TStatementType StatementType, bool ModifiedFieldsOnly, TDAParams Params, int Index = -1)
+        public virtual string GenerateSQL(TStatementType StatementType, bool ModifiedFieldsOnly, TDAParams Params, int Index = -1)
         {
             FHeaderSB.Length = 0;
             FFldSB.Length = 0;
@@ -681,8 +681,8 @@ namespace Devart.Dac
             return Equals(Value1, Value2);
         }
 
-        /// <summary>Reads the current record again from the server.</summary>
-        protected internal void PerformRefreshRecord()
+        /// <summary>Reads the current record again from the server; true when it was read.</summary>
+        protected internal virtual bool PerformRefreshRecord()
         {
             TDAParams prm = new TDAParams();
             string sql = FService.SQLGenerator.GenerateSQL(TStatementType.stRefresh, false, prm);
@@ -712,6 +712,7 @@ namespace Devart.Dac
                     FDataSet.SetNewValue(f, src.IsNull ? null : src.Value);
             }
             q.Close();
+            return true;
         }
 
         /// <summary>Generates and runs one statement for the current record; the rows it changed.</summary>

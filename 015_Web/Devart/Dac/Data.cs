@@ -92,8 +92,12 @@ namespace Devart.Dac
             FPrepared = false;
         }
 
-        /// <summary>Reads the field descriptions of the result (FFields) from the server.</summary>
-        protected internal abstract void InternalInitFields();
+        /// <summary>Reads the field descriptions of the result (FFields) from the server; a provider
+        /// adds them to the list the base empties here.</summary>
+        protected internal virtual void InternalInitFields()
+        {
+            FFields.Clear();
+        }
 
         /// <summary>Describes the fields without opening, as a data set does for its field list.</summary>
         public virtual void ExplicitInitFields()
@@ -171,7 +175,7 @@ namespace Devart.Dac
             return false;
         }
 
-        public void FetchAll()
+        public virtual void FetchAll()
         {
             while (!FEOF)
                 if (!Fetch(false))
@@ -428,7 +432,7 @@ namespace Devart.Dac
         }
 
         /// <summary>The value of a field as a .NET value (null for a null field).</summary>
-        public void GetFieldAsVariant(ushort FieldNo, IntPtr RecBuf, ref object Value)
+        public virtual void GetFieldAsVariant(ushort FieldNo, IntPtr RecBuf, ref object Value)
         {
             TFieldDesc f = FFields[FieldNo - 1];
             if (GetNull(FieldNo, RecBuf))

@@ -274,7 +274,7 @@ namespace Devart.Dac
     public partial class TDASQLGenerator
     {
         /// <summary>Adds a field to the column list of an INSERT and its placeholder to the values.</summary>
-        protected internal void AddFieldToInsertSQL(TCRFieldDesc FieldDesc, int Index = -1)
+        protected internal virtual void AddFieldToInsertSQL(TCRFieldDesc FieldDesc, int Index = -1)
         {
             if (FFldSB.Length > 0)
             {

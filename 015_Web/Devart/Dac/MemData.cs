@@ -455,7 +455,7 @@ namespace Devart.Dac
             FBackup = null;
         }
 
-        public void Commit()
+        public virtual void Commit()
         {
             FBackup = null;
         }

@@ -120,6 +120,7 @@ namespace Devart.IbDac
     /// </summary>
     protected internal override void CheckLexem(int Code ,ref int StatementType ,ref bool Omit)
     {
+      base.CheckLexem(Code, ref StatementType, ref Omit);
 
       if ((Code == lxBlank) || (Code == lxComment))
         return;

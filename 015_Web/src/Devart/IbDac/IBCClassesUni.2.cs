@@ -317,6 +317,7 @@ namespace Devart.IbDac
 		{
 			FCommand.Unprepare();
 			Reset();
+			base.Finish();
 		}
 	}
 

@@ -698,7 +698,7 @@ namespace Devart.Odac {
 			}
 			return result;
 		}
-		protected internal new TCRConnection InternalGetConnection(TCRConnectionParameters ConnectionParameters)
+		protected internal override TCRConnection InternalGetConnection(TCRConnectionParameters ConnectionParameters)
 		{
 			FLockGet.Enter();
 			TCRConnection result;

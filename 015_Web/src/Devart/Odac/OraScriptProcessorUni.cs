@@ -52,6 +52,7 @@ namespace Devart.Odac
 		protected internal override void CheckLexem(int Code, ref int StatementType, ref bool Omit)
 		{
 			int I;
+			base.CheckLexem(Code, ref StatementType, ref Omit);
 			// Codes -107 and -108 never enter the history or change the statement kind.
 			if ((Code != -107) && (Code != -108))
 			{

@@ -376,7 +376,7 @@ namespace Devart.Odac
       base.AddParam(SB, FieldDesc, StatementType, ParamType, Index, Old);
     }
 
-    protected internal new void AddFieldToInsertSQL(TCRFieldDesc FieldDesc, int Index = -1)
+    protected internal override void AddFieldToInsertSQL(TCRFieldDesc FieldDesc, int Index = -1)
     {
       // Unless temporary LOB update is on, LOB columns get EMPTY_BLOB()/EMPTY_CLOB() placeholders
       // instead of a parameter. The column and value lists are kept in step by appending ", " to
@@ -699,7 +699,7 @@ namespace Devart.Odac
       FDataSetService = Owner as TCustomOraDataSetService;
     }
 
-    public new string GenerateSQL(TStatementType StatementType, bool ModifiedFieldsOnly, TDAParams Params, int Index = -1)
+    public override string GenerateSQL(TStatementType StatementType, bool ModifiedFieldsOnly, TDAParams Params, int Index = -1)
     {
       string _Result;
 

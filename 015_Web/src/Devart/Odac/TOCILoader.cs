@@ -749,6 +749,8 @@ public partial class TOCILoader : TCRLoader
     }
     else
       FDML.Unprepare();
+
+    base.Finish();
   }
 
   [MethodImpl(MethodImplOptions.Synchronized)]

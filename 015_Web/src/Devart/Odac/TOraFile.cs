@@ -211,7 +211,7 @@ namespace Devart.Odac
         FNeedRollback = true;
       }
 
-      public new void Commit()
+      public override void Commit()
       {
         CanRollback = false;
         FNeedRollback = false;

@@ -34,7 +34,7 @@ namespace Devart.Odac
     /// Lexem 1027 starts a wrapped block. A "/" at column 0 ends it. While inside the block, macros
     /// are disabled.
     /// </summary>
-    public new Int32 GetNext(out String Lexem)
+    public override Int32 GetNext(out String Lexem)
     {
       Int32 result;
       result = base.GetNext(out Lexem);

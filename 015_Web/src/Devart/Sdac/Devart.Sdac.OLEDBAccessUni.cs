@@ -339,6 +339,7 @@ namespace Devart.Sdac
     public override void Finish()
     {
       // Outstanding inserts are committed before the accessor and buffers are released.
+      base.Finish();
       try
       {
         if (FIRowsetFastLoad != null)

@@ -178,7 +178,7 @@ namespace Devart.Sdac
       }
     }
     
-    protected internal new virtual bool PerformRefreshRecord()
+    protected internal override bool PerformRefreshRecord()
     {
       bool Result;
       IntPtr bm;
@@ -186,7 +186,7 @@ namespace Devart.Sdac
       switch (FDataSetService.GetCursorType())
       {
         case TMSCursorType.ctDefaultResultSet:
-          base.PerformRefreshRecord();
+          Result = base.PerformRefreshRecord();
           break;
         case TMSCursorType.ctStatic:
         case TMSCursorType.ctKeyset:
@@ -223,7 +223,7 @@ namespace Devart.Sdac
               SetRowsAffected(0);
           }
           else
-            base.PerformRefreshRecord();
+            Result = base.PerformRefreshRecord();
           break;
       }
       return Result;

@@ -653,7 +653,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       }
     }
 
-    protected internal new virtual void CreateTablesFields()
+    protected internal override void CreateTablesFields()
     {
       FMemData.Fields.Clear();
       AddField("TABLE_CATALOG", FieldTypeString, 128);
@@ -668,7 +668,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       FMemData.InitFields();
     }
 
-    protected internal new virtual void CreateColumnsFields()
+    protected internal override void CreateColumnsFields()
     {
       FMemData.Fields.Clear();
       AddField("TABLE_CATALOG", FieldTypeString, 128);
@@ -686,7 +686,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       FMemData.InitFields();
     }
 
-    protected internal new virtual void CreateProceduresFields()
+    protected internal override void CreateProceduresFields()
     {
       FMemData.Fields.Clear();
       AddField("PROCEDURE_CATALOG", FieldTypeString, 128);
@@ -700,7 +700,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       FMemData.InitFields();
     }
 
-    protected internal new virtual void CreateProcedureParametersFields()
+    protected internal override void CreateProcedureParametersFields()
     {
       FMemData.Fields.Clear();
       AddField("PROCEDURE_CATALOG", FieldTypeString, 128);
@@ -717,7 +717,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       FMemData.InitFields();
     }
 
-    protected internal new virtual void CreateIndexColumnsFields()
+    protected internal override void CreateIndexColumnsFields()
     {
       FMemData.Fields.Clear();
       AddField("TABLE_CATALOG", FieldTypeString, 128);
@@ -733,7 +733,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       FMemData.InitFields();
     }
 
-    protected internal new virtual void CreateConstraintsFields()
+    protected internal override void CreateConstraintsFields()
     {
       FMemData.Fields.Clear();
       AddField("TABLE_CATALOG", FieldTypeString, 128);
@@ -748,7 +748,7 @@ ORDER BY TABLE_NAME, INDEX_NAME", new object[]{SWHere}));
       FMemData.InitFields();
     }
 
-    protected internal new virtual void CreateDatabasesFields()
+    protected internal override void CreateDatabasesFields()
     {
       FMemData.Fields.Clear();
       AddField("DATABASE_NAME", FieldTypeString, 128);

@@ -479,6 +479,7 @@ namespace Devart.Sdac
 
     protected internal override void InternalInitFields()
     {
+      base.InternalInitFields();
       // A foreign rowset always holds rows, so it is a cursor without executing anything.
       if (!FNativeRowset)
         CommandType = TCommandType.ctCursor;
@@ -962,7 +963,7 @@ namespace Devart.Sdac
       base.Disconnect();
     }
     
-    public new virtual void FetchAll()
+    public override void FetchAll()
     {
       // Fetching all is skipped only when it is already running or done and the cursor is not
       // dynamic or base-table; those two can always fetch again.
@@ -1105,7 +1106,7 @@ namespace Devart.Sdac
       base.GetField(FieldNo, RecBuf, Dest, out IsBlank);
     }
 
-    public new virtual void GetFieldAsVariant(ushort FieldNo, IntPtr RecBuf, ref Object Value)
+    public override void GetFieldAsVariant(ushort FieldNo, IntPtr RecBuf, ref Object Value)
     {
       CheckBCDOverflow(FieldNo, RecBuf);
       base.GetFieldAsVariant(FieldNo, RecBuf, ref Value);
