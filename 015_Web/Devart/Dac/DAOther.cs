@@ -474,8 +474,12 @@ namespace Devart.Dac
             return StatementType == 0;
         }
 
-        /// <summary>Reads the next statement of the script (up to the delimiter) and runs it;
-        /// false at the end of the script.</summary>
+        /// <summary>Statement kinds with this bit are blocks (CREATE PROCEDURE … BEGIN … END, a
+        /// procedural block): a delimiter inside their BEGIN … END does not end them.</summary>
+        protected internal const int stBlockMask = 0x8000;
+
+        /// <summary>Reads the next statement of the script (up to the delimiter, or where the
+        /// provider's GetReady ends it) and runs it; false at the end of the script.</summary>
         protected internal virtual bool ExecuteNext()
         {
             if (FParser == null)
@@ -486,14 +490,20 @@ namespace Devart.Dac
                 FParser.QuotedString = true;
                 FCurrDelimiter = FOwner.Delimiter;
             }
-            StringBuilder stmt = new StringBuilder();
-            int type = 0;
+            Reset();
+            int type = 0, depth = 0;
+            bool afterEnd = false;
             string lexem;
             while (true)
             {
                 int code = FParser.GetNext(out lexem);
                 if (code == TParser.lcEnd)
                     break;
+                if (FSt.Trim().Length > 0 && FDelimiterState == TDelimiterState.dsNone && GetReady(code))
+                {
+                    FParser.Back();
+                    break;
+                }
                 bool omit = false;
                 CheckLexem(code, ref type, ref omit);
                 if (FDelimiterState == TDelimiterState.dsDelimiter)
@@ -501,38 +511,56 @@ namespace Devart.Dac
                     FDelimiterState = TDelimiterState.dsValue;
                     continue;
                 }
-                if (FDelimiterState == TDelimiterState.dsValue && code != TParser.lcBlank)
+                if (FDelimiterState == TDelimiterState.dsValue)
                 {
+                    if (code == TParser.lcBlank)
+                        continue;
+                    // the statement that sets a delimiter is not run: it ends after the new
+                    // delimiter, or, where a blank does not end it, at the old one
                     StringBuilder d = new StringBuilder(lexem);
                     while (FParser.Pos <= FParser.TextLength && !char.IsWhiteSpace(FParser.get_Text(FParser.Pos)))
                         d.Append(FParser.get_Text(FParser.Pos++));
+                    string old = FCurrDelimiter;
                     FCurrDelimiter = d.ToString();
                     FDelimiterState = TDelimiterState.dsNone;
-                    stmt.Length = 0;
-                    type = 0;
+                    if (!IsBlankEndsDelimeter())
+                        while (code != TParser.lcEnd && lexem != old)
+                            code = FParser.GetNext(out lexem);
+                    return true;
+                }
+                if (code != TParser.lcBlank && code != TParser.lcComment)
+                {
+                    string w = lexem.ToUpperInvariant();
+                    if (afterEnd && w != "IF" && w != "LOOP" && w != "WHILE" && w != "REPEAT")
+                        depth--;
+                    if (w == "BEGIN" || (w == "CASE" && !afterEnd))
+                        depth++;
+                    afterEnd = w == "END";
+                }
+                if ((type & stBlockMask) != 0 && depth > 0)
+                {
+                    if (!omit)
+                        FSt += lexem;
                     continue;
                 }
                 if (lexem == FCurrDelimiter || (FCurrDelimiter.Length > 1 && FText(FParser).Substring(FParser.PrevPos()).StartsWith(FCurrDelimiter, StringComparison.Ordinal)))
                 {
                     if (lexem != FCurrDelimiter)
                         FParser.Pos = FParser.PrevPos() + FCurrDelimiter.Length + 1;
-                    if (stmt.ToString().Trim().Length > 0)
-                    {
-                        Execute(stmt.ToString().Trim());
-                        return true;
-                    }
-                    stmt.Length = 0;
+                    if (FSt.Trim().Length > 0)
+                        break;
+                    FSt = "";
+                    type = 0;
                     continue;
                 }
                 if (!omit)
-                    stmt.Append(lexem);
+                    FSt += lexem;
             }
-            if (stmt.ToString().Trim().Length > 0)
-            {
-                Execute(stmt.ToString().Trim());
-                return true;
-            }
-            return false;
+            if (FSt.Trim().Length == 0)
+                return false;
+            bool omitStatement = false, breakExec;
+            ExecuteStatement(FSt.Trim(), type, ref omitStatement, out breakExec);
+            return !breakExec;
         }
 
         private static string FText(TParser p)
@@ -548,13 +576,11 @@ namespace Devart.Dac
         /// <summary>Runs every statement of the script.</summary>
         public void ExecuteScript()
         {
-            FParser = null;
+            FreeParser();
             while (ExecuteNext())
             {
             }
-            if (FParser != null)
-                FParser.Free();
-            FParser = null;
+            FreeParser();
         }
     }
 

@@ -522,12 +522,7 @@ namespace Devart.Dac
         protected internal virtual void GenerateRefreshSQL(TKeyAndDataFields KeyAndDataFields, bool ModifiedFieldsOnly, int Index = -1)
         {
             FHeaderSB.Append("SELECT ");
-            foreach (TCRFieldDesc f in KeyAndDataFields.DataFieldDescs ?? new TCRFieldDesc[0])
-            {
-                if (FFldSB.Length > 0)
-                    FFldSB.Append(", ");
-                FFldSB.Append(GetActualFieldName(f, true));
-            }
+            GenerateRefreshSQLSelectPart(KeyAndDataFields);
             FMiddleSB.Append(" FROM ").Append(TableName()).Append("\r\nWHERE\r\n  ");
             GenerateConditions(FCondSB, TStatementType.stRefresh, ModifiedFieldsOnly, KeyAndDataFields, Index);
         }
@@ -576,7 +571,7 @@ namespace Devart.Dac
             }
             if (StatementType == TStatementType.stUpdate && FFldSB.Length == 0)
                 return "";
-            return FHeaderSB.ToString() + FFldSB + FMiddleSB + FFldParamSB + FCondSB + FFooterSB;
+            return AssembleSB(StatementType);
         }
     }
 

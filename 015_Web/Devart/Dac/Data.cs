@@ -275,33 +275,20 @@ namespace Devart.Dac
         /// <summary>Replaces the current record with RecBuf.</summary>
         public virtual void UpdateRecord(IntPtr RecBuf)
         {
-            BlockMan.PutRecord(FItems[FCurrentIndex], RecBuf);
+            InternalUpdate(RecBuf);
         }
 
         /// <summary>Appends RecBuf as a new record and makes it current.</summary>
         public virtual void AppendRecord(IntPtr RecBuf)
         {
-            PBlockHeader block;
-            BlockMan.AllocBlock(out block, 1);
-            AddItems(block, 1);
-            FCurrentIndex = FItems.Count - 1;
-            BlockMan.PutRecord(FItems[FCurrentIndex], RecBuf);
+            InternalAppend(RecBuf);
         }
 
-        /// <summary>Drops the current record from the list.</summary>
+        /// <summary>Deletes the current record (the provider's step) and drops it from the list.</summary>
         public virtual void DeleteRecord()
         {
-            PItemHeader item = FItems[FCurrentIndex];
-            PItemHeader prev = TBlockManager.Prev(item), next = TBlockManager.Next(item);
-            if (!prev.IsNil)
-                TBlockManager.SetNext(prev, next);
-            if (!next.IsNil)
-                TBlockManager.SetPrev(next, prev);
-            FreeComplexFields(TBlockManager.RecordOf(item), true);
-            FItems.RemoveAt(FCurrentIndex);
-            FRecordCount = FItems.Count;
-            if (FCurrentIndex >= FItems.Count)
-                FCurrentIndex = FItems.Count - 1;
+            InternalDelete();
+            RemoveRecord();
         }
 
         // ---- record buffers ----

@@ -102,10 +102,12 @@ namespace Devart.Dac
             BlockMan.PutRecord(FItems[FCurrentIndex], RecBuf);
         }
 
-        /// <summary>Removes the current record.</summary>
+        /// <summary>Deletes the current record where the provider keeps it (RemoveRecord then drops it
+        /// from the list); the base keeps records only in the list, so there must be one.</summary>
         protected virtual void InternalDelete()
         {
-            RemoveRecord();
+            if (FCurrentIndex < 0 || FCurrentIndex >= FItems.Count)
+                throw new ArgumentOutOfRangeException("RecNo", "No current record");
         }
 
         /// <summary>Drops the current record from the record list (and frees its blobs).</summary>

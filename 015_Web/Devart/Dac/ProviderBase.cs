@@ -410,14 +410,20 @@ namespace Devart.Dac
             DoAfterStatementExecute(ref SQL, StatementType);
         }
 
-        /// <summary>Starts the script again from its beginning.</summary>
+        /// <summary>Starts a statement: nothing of it read yet (a provider clears its own state of
+        /// the statement too).</summary>
         protected internal virtual void Reset()
+        {
+            FSt = "";
+            FDelimiterState = TDelimiterState.dsNone;
+        }
+
+        /// <summary>Drops the parser, so that the script is read again from its beginning.</summary>
+        protected internal void FreeParser()
         {
             if (FParser != null)
                 FParser.Free();
             FParser = null;
-            FDelimiterState = TDelimiterState.dsNone;
-            FCurrDelimiter = FOwner.Delimiter;
         }
 
         public virtual bool SetProp(int Prop, object Value) { return false; }
@@ -429,6 +435,7 @@ namespace Devart.Dac
         public virtual void Destroy()
         {
             Reset();
+            FreeParser();
         }
 
         public void Free()

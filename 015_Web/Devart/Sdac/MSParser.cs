@@ -85,7 +85,8 @@ namespace Devart.Sdac
     public partial class TMSScriptProcessor
     {
         /// <summary>The statement kind of a whole definition (CREATE/ALTER PROCEDURE, FUNCTION,
-        /// TRIGGER, a BEGIN or DECLARE block): sent as one statement, never split or combined.</summary>
-        private const int stPLSQLCompiler = 1;
+        /// TRIGGER, a BEGIN or DECLARE block): the base's block kind, sent as one statement, never
+        /// split or combined.</summary>
+        private const int stPLSQLCompiler = stBlockMask;
     }
 }

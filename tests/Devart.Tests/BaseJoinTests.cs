@@ -1,0 +1,44 @@
+// Rules of the Devart base where it calls the providers' hooks, seen through the MySQL provider
+// against MariaDB.
+using Devart.UniDac;
+using Xunit;
+
+namespace Devart.Tests
+{
+    [Collection("MariaDB")]
+    public class BaseJoinTests
+    {
+        private readonly MariaDb db;
+
+        public BaseJoinTests(MariaDb db)
+        {
+            this.db = db;
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.UniDac.MySQL.Units.MySQLUniProvider).TypeHandle);
+        }
+
+        [Fact]
+        public void ScriptKeepsAProcedureBodyWholeAndTakesANewDelimiter()
+        {
+            db.Sql("DROP TABLE IF EXISTS devart_test.bj; CREATE TABLE devart_test.bj (id INT PRIMARY KEY);");
+            TUniConnection c = PageJobTests.Connection();
+            c.Open();
+            TUniScript s = new TUniScript(null);
+            s.Connection = c;
+            s.SQL.Text = "DROP PROCEDURE IF EXISTS bj_fill;\n"
+                + "CREATE PROCEDURE bj_fill()\nBEGIN\n  INSERT INTO bj VALUES (1);\n"
+                + "  IF 1 = 1 THEN INSERT INTO bj VALUES (2); END IF;\nEND;\n"
+                + "CALL bj_fill();\n"
+                + "DELIMITER //\n"
+                + "INSERT INTO bj VALUES (3)//\n";
+            s.Execute();
+
+            TUniQuery q = new TUniQuery(null);
+            q.Connection = c;
+            q.SQL.Text = "select count(*) n, sum(id) s from bj";
+            q.Open();
+            Assert.Equal(3, q.FieldByName("n").AsInteger);
+            Assert.Equal(6, q.FieldByName("s").AsInteger);
+            c.Close();
+        }
+    }
+}
