@@ -27,19 +27,7 @@ namespace Devart.Sdac
         [PreserveSig] int SetProperties(uint cPropertySets, IntPtr rgPropertySets);
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C733A5D-2A1C-11CE-ADE5-00AA0044773D")]
-    public interface IDBCreateSession
-    {
-        [PreserveSig] int CreateSession([MarshalAs(UnmanagedType.IUnknown)] object punkOuter, [MarshalAs(UnmanagedType.LPStruct)] Guid riid,
-            [MarshalAs(UnmanagedType.IUnknown)] out object ppDBSession);
-    }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C733A1D-2A1C-11CE-ADE5-00AA0044773D")]
-    public interface IDBCreateCommand
-    {
-        [PreserveSig] int CreateCommand([MarshalAs(UnmanagedType.IUnknown)] object punkOuter, [MarshalAs(UnmanagedType.LPStruct)] Guid riid,
-            [MarshalAs(UnmanagedType.IUnknown)] out object ppCommand);
-    }
 
     [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C733A7A-2A1C-11CE-ADE5-00AA0044773D")]
     public interface IDBDataSourceAdmin
@@ -64,45 +52,10 @@ namespace Devart.Sdac
             [MarshalAs(UnmanagedType.IUnknown)] ref object ppRowset);
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C733A63-2A1C-11CE-ADE5-00AA0044773D")]
-    public interface ICommand
-    {
-        [PreserveSig] int Cancel();
-        [PreserveSig] int Execute([MarshalAs(UnmanagedType.IUnknown)] object punkOuter, [MarshalAs(UnmanagedType.LPStruct)] Guid riid,
-            IntPtr pParams, out int pcRowsAffected, [MarshalAs(UnmanagedType.IUnknown)] out object ppRowset);
-    }
 
-    /// <summary>ICommandText extends ICommand: its first slots repeat ICommand's.</summary>
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C733A27-2A1C-11CE-ADE5-00AA0044773D")]
-    public interface ICommandText
-    {
-        [PreserveSig] int Cancel();
-        [PreserveSig] int Execute([MarshalAs(UnmanagedType.IUnknown)] object punkOuter, [MarshalAs(UnmanagedType.LPStruct)] Guid riid,
-            IntPtr pParams, out int pcRowsAffected, [MarshalAs(UnmanagedType.IUnknown)] out object ppRowset);
-        void _VtblGap1_2(); // GetDBSession, GetCommandText
-        [PreserveSig] int SetCommandText([MarshalAs(UnmanagedType.LPStruct)] Guid rguidDialect, [MarshalAs(UnmanagedType.LPWStr)] string pwszCommand);
-    }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C733A26-2A1C-11CE-ADE5-00AA0044773D")]
-    public interface ICommandPrepare
-    {
-        [PreserveSig] int Prepare(uint cExpectedRuns);
-        [PreserveSig] int Unprepare();
-    }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C733A79-2A1C-11CE-ADE5-00AA0044773D")]
-    public interface ICommandProperties
-    {
-        [PreserveSig] int GetProperties(uint cPropertyIDSets, IntPtr rgPropertyIDSets, out uint pcPropertySets, out IntPtr prgPropertySets);
-        [PreserveSig] int SetProperties(uint cPropertySets, IntPtr rgPropertySets);
-    }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C733A64-2A1C-11CE-ADE5-00AA0044773D")]
-    public interface ICommandWithParameters
-    {
-        void _VtblGap1_2(); // GetParameterInfo, MapParameterNames
-        [PreserveSig] int SetParameterInfo(uint cParams, IntPtr rgParamOrdinals, IntPtr rgParamBindInfo);
-    }
 
     [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C733A90-2A1C-11CE-ADE5-00AA0044773D")]
     public interface IMultipleResults
@@ -111,29 +64,8 @@ namespace Devart.Sdac
             [MarshalAs(UnmanagedType.LPStruct)] Guid riid, out int pcRowsAffected, [MarshalAs(UnmanagedType.IUnknown)] out object ppRowset);
     }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C733A8C-2A1C-11CE-ADE5-00AA0044773D")]
-    public interface IAccessor
-    {
-        void _VtblGap1_1(); // AddRefAccessor
-        [PreserveSig] int CreateAccessor(uint dwAccessorFlags, uint cBindings, IntPtr rgBindings, uint cbRowSize, ref uint phAccessor, IntPtr rgStatus);
-        void _VtblGap2_1(); // GetBindings
-        [PreserveSig] int ReleaseAccessor(uint hAccessor, IntPtr pcRefCount);
-    }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C733A11-2A1C-11CE-ADE5-00AA0044773D")]
-    public interface IColumnsInfo
-    {
-        [PreserveSig] int GetColumnInfo(ref uint pcColumns, out IntPtr prgInfo, out IntPtr ppStringsBuffer);
-    }
 
-    [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("0C733A10-2A1C-11CE-ADE5-00AA0044773D")]
-    public interface IColumnsRowset
-    {
-        void _VtblGap1_1(); // GetAvailableColumns
-        [PreserveSig] int GetColumnsRowset([MarshalAs(UnmanagedType.IUnknown)] object punkOuter, uint cOptColumns, IntPtr rgOptColumns,
-            [MarshalAs(UnmanagedType.LPStruct)] Guid riid, uint cPropertySets, IntPtr rgPropertySets,
-            [MarshalAs(UnmanagedType.IUnknown)] out object ppColRowset);
-    }
 
     [ComImport, InterfaceType(ComInterfaceType.InterfaceIsIUnknown), Guid("1CF2B120-547D-101B-8E65-08002B2BD119")]
     public interface IErrorInfo
