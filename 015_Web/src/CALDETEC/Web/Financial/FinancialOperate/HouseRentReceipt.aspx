@@ -17,7 +17,7 @@
 <asp:Label ID="lblReceiptCode" runat="server" />
 <asp:TextBox ID="txtReceiptCode" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator6" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvReceiptCode" runat="server" ControlToValidate="txtReceiptCode" Enabled="false" />
+<asp:RangeValidator ID="rgvReceiptCode" runat="server" ControlToValidate="txtReceiptCode" />
 <asp:Label ID="lblExchangeHouse" runat="server" />
 <asp:TextBox ID="txtExchangeHouse" runat="server" />
 <asp:Label ID="lblHistoryStatus" runat="server" />

@@ -76,7 +76,7 @@
 <asp:Label ID="lbldtGetInDate" runat="server" />
 <asp:TextBox ID="txtdtGetInDate" runat="server" />
 <asp:RangeValidator ID="rgvdtGetInDate" runat="server" ControlToValidate="txtdtGetInDate" Enabled="false" />
-<asp:RangeValidator ID="rgvReceiptCode" runat="server" ControlToValidate="txtReceiptCode" Enabled="false" />
+<asp:RangeValidator ID="rgvReceiptCode" runat="server" ControlToValidate="txtReceiptCode" />
 <asp:ImageButton ID="ibtCheck" runat="server" />
 <asp:Label ID="lblLateFeeToPay" runat="server" />
 <asp:DropDownList ID="ddlOutBank" runat="server" />
