@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="dyyjdjb_print_ss" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.dyyjdjb_print_ss" %>
 <html>
 <head><title></title></head>
 <body>

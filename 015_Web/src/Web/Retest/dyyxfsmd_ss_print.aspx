@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="dyyxfsmd_ss_print" %>
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Retest.dyyxfsmd_ss_print" %>
 <html>
 <head><title></title></head>
 <body>
