@@ -18,7 +18,6 @@ namespace Borland.Vcl
     public delegate int TStringListSortCompare(TStringList List, int Index1, int Index2);
 
     public enum TSeekOrigin { soBeginning, soCurrent, soEnd }
-    public enum TDuplicates { dupIgnore, dupAccept, dupError }
 
     public class EListError : Exception { public EListError(string msg) : base(msg) { } }
     public class EStringListError : EListError { public EStringListError(string msg) : base(msg) { } }
@@ -291,15 +290,12 @@ namespace Borland.Vcl
         private readonly List<object> objects = new List<object>();
         private bool sorted;
         private bool caseSensitive;
-        private TDuplicates duplicates = TDuplicates.dupIgnore;
 
         public TNotifyEvent OnChange;
         public TNotifyEvent OnChanging;
 
         public override int Count { get { return strings.Count; } }
         public override int Capacity { get { return strings.Capacity; } set { if (value >= strings.Count) { strings.Capacity = value; objects.Capacity = value; } } }
-
-        public TDuplicates Duplicates { get { return duplicates; } set { duplicates = value; } }
 
         public bool CaseSensitive
         {
@@ -376,10 +372,7 @@ namespace Borland.Vcl
             if (!sorted)
                 index = strings.Count;
             else if (Find(S, out index))
-            {
-                if (duplicates == TDuplicates.dupIgnore) return index;
-                if (duplicates == TDuplicates.dupError) throw new EStringListError("String list does not allow duplicates");
-            }
+                return index; // a sorted list holds each string once
             InsertItem(index, S, AObject);
             return index;
         }
@@ -435,7 +428,7 @@ namespace Borland.Vcl
                     if (c == 0)
                     {
                         result = true;
-                        if (duplicates != TDuplicates.dupAccept) lo = mid;
+                        lo = mid;
                     }
                 }
             }
@@ -568,13 +561,9 @@ namespace Borland.Vcl
     /// <summary>A TList that frees the objects it owns when they are removed.</summary>
     public class TObjectList : TList
     {
-        public bool OwnsObjects = true;
-        public TObjectList() { }
-        public TObjectList(bool AOwnsObjects) { OwnsObjects = AOwnsObjects; }
-
         protected override void Notify(object Item, bool Added)
         {
-            if (!Added && OwnsObjects) TObjectHelper.Free(Item);
+            if (!Added) TObjectHelper.Free(Item);
         }
     }
 
@@ -582,7 +571,6 @@ namespace Borland.Vcl
     public class TThreadList : IDisposable
     {
         private readonly TList list = new TList();
-        public TDuplicates Duplicates = TDuplicates.dupIgnore;
 
         [System.Runtime.InteropServices.ComVisible(false)]
         public class __n5713730ce5b3e8d9e5f6d7e3 : __na21253d601aa31a4612b438b
@@ -601,11 +589,9 @@ namespace Borland.Vcl
 
         public void Add(object Item)
         {
+            // An item already in the list is not added again.
             lock (list)
-            {
-                if (Duplicates == TDuplicates.dupAccept || list.IndexOf(Item) < 0) list.Add(Item);
-                else if (Duplicates == TDuplicates.dupError) throw new EListError("List does not allow duplicates");
-            }
+                if (list.IndexOf(Item) < 0) list.Add(Item);
         }
 
         public void Remove(object Item) { lock (list) list.Remove(Item); }

@@ -501,7 +501,7 @@ namespace Borland.Vcl
         public readonly TFields Fields;
         public readonly TFieldDefs FieldDefs = new TFieldDefs();
 
-        public TNotifyEvent BeforeOpen, AfterOpen, BeforeClose, AfterClose, BeforePost, AfterPost;
+        public TNotifyEvent BeforeOpen, AfterOpen, BeforeClose, AfterClose, BeforePost;
 
         protected TDataSet() { Fields = new TFields(this); }
         protected TDataSet(Component AOwner) : this() { }
@@ -721,7 +721,6 @@ namespace Borland.Vcl
             InternalPost();
             state = TDataSetState.dsBrowse;
             GoTo(inserting ? GetRecordCount() : recNo);
-            if (AfterPost != null) AfterPost(this);
         }
 
         public void Cancel()
