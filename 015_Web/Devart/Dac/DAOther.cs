@@ -547,6 +547,8 @@ namespace Devart.Dac
                 {
                     if (lexem != FCurrDelimiter)
                         FParser.Pos = FParser.PrevPos() + FCurrDelimiter.Length + 1;
+                    else if ((type & stBlockMask) != 0 && SlashLineFollows())
+                        FSt += lexem;
                     if (FSt.Trim().Length > 0)
                         break;
                     FSt = "";
@@ -561,6 +563,23 @@ namespace Devart.Dac
             bool omitStatement = false, breakExec;
             ExecuteStatement(FSt.Trim(), type, ref omitStatement, out breakExec);
             return !breakExec;
+        }
+
+        /// <summary>True (and the line read) when a line holding only "/" follows: a block that
+        /// ends so keeps its last delimiter.</summary>
+        private bool SlashLineFollows()
+        {
+            int pos = FParser.Pos, code;
+            string next;
+            do
+                code = FParser.GetNext(out next);
+            while (code == TParser.lcBlank && next.IndexOf('\n') < 0);
+            if (code == TParser.lcBlank)
+                code = FParser.GetNext(out next);
+            if (next == "/" && FParser.PrevCol() == 0)
+                return true;
+            FParser.Pos = pos;
+            return false;
         }
 
         private static string FText(TParser p)
