@@ -10,7 +10,7 @@
 <asp:ImageButton ID="Ibselect" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <asp:DropDownList ID="GroupList" runat="server" />
 <asp:Label ID="GroupSummaryLabel" runat="server" />
 <asp:LinkButton ID="SubmitButton" runat="server" />

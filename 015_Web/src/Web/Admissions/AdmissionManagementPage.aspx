@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <asp:DropDownList ID="CollegeDropDown" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:ImageButton ID="Ibselect" runat="server" />

@@ -7,7 +7,7 @@
 <asp:ImageButton ID="Ibselect" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="ExamineeNumberLabel" runat="server" />
 <asp:DropDownList ID="ExamTypeList" runat="server" />

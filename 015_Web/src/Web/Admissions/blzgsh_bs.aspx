@@ -7,7 +7,7 @@
 <asp:ImageButton ID="Ibselect" runat="server" />
 <asp:Label ID="lbljlzs" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="lbksbh" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" />

@@ -10,7 +10,7 @@
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:TextBox ID="ExamineeIdTextBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="DispatchYearDropDown" runat="server" />
 <asp:DropDownList ID="EnrollCategoryDropDown" runat="server" />

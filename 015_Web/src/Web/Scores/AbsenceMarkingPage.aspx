@@ -8,7 +8,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <asp:TextBox ID="ExamNoBox" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" />
 <asp:DropDownList ID="DepartmentDropDown" runat="server" />

@@ -8,7 +8,7 @@
 <asp:LinkButton ID="lbtFaceTo" runat="server" />
 <asp:LinkButton ID="lbtBuildingType" runat="server" />
 <asp:LinkButton ID="lbtBuildArea" runat="server" />
-<asp:DataGrid ID="dgdHousePrice" runat="server" />
+<asp:DataGrid ID="dgdHousePrice" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <div id="Div2" runat="server"></div>
 <asp:TextBox ID="txtnFixPricePlanID" runat="server" />
 <asp:TextBox ID="txtnBuildingID" runat="server" />

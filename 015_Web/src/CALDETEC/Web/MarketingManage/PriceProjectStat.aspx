@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdHousePrice" runat="server" />
+<asp:DataGrid ID="dgdHousePrice" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <asp:LinkButton ID="lbtHouseType" runat="server" />
 <asp:LinkButton ID="lbtFaceTo" runat="server" />
 <asp:LinkButton ID="lbtBuildingType" runat="server" />

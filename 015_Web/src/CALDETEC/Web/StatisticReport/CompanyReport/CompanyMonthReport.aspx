@@ -16,7 +16,7 @@
 <asp:RangeValidator ID="Rangevalidator2" runat="server" Visible="false" />
 <asp:ValidationSummary ID="Validationsummary1" runat="server" />
 <asp:Label ID="lblCompanyMonthReportTitle" runat="server" />
-<asp:DataGrid ID="dgdCompanyMonthRpt" runat="server" />
+<asp:DataGrid ID="dgdCompanyMonthRpt" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <asp:Label ID="lblCompanyName" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <div id="DivSaleData" runat="server"></div>

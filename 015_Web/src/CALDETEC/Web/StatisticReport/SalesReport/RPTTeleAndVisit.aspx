@@ -13,7 +13,7 @@
 <asp:Label ID="lblRptName" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
-<asp:DataGrid ID="dgdSale" runat="server" />
+<asp:DataGrid ID="dgdSale" runat="server"><Columns><asp:BoundColumn /></Columns></asp:DataGrid>
 <div id="DivSaleData" runat="server"></div>
 </form>
 </body>

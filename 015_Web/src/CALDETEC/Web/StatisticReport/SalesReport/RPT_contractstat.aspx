@@ -10,7 +10,7 @@
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" />
 <asp:Label ID="lblRptName" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
-<asp:DataGrid ID="dgdSale" runat="server" />
+<asp:DataGrid ID="dgdSale" runat="server"><Columns><asp:BoundColumn /></Columns></asp:DataGrid>
 <asp:RangeValidator ID="rngStatEnd" runat="server" Visible="false" />
 <asp:RangeValidator ID="rngStatStart" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="rfvStatEnd" runat="server" Visible="false" />

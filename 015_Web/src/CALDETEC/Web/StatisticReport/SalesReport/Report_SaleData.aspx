@@ -10,12 +10,12 @@
 <asp:TextBox ID="txtStartDate" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 <asp:Table ID="tbl1" runat="server" />
-<asp:DataGrid ID="dgdReport" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <asp:Label ID="lblTitle" runat="server" />
 <asp:TextBox ID="txtType" runat="server" />
 <asp:TextBox ID="txtStatName" runat="server" />
 <asp:DataGrid ID="dgdSaleInstance" runat="server" />
-<asp:DataGrid ID="dgdBuilding" runat="server" />
+<asp:DataGrid ID="dgdBuilding" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <asp:DataGrid ID="dgdSaleAmount" runat="server" />
 <asp:DataGrid ID="dgdSaleTotalStat" runat="server" />
 <asp:Label ID="lblDetail" runat="server" />
