@@ -45,7 +45,7 @@ namespace Borland.Vcl
     }
 
     /// <summary>One column of a dataset: its definition, and its value in the dataset's current record.</summary>
-    public class TField : IDisposable
+    public partial class TField : IDisposable
     {
         [System.Runtime.InteropServices.ComVisible(false)]
         public class __n0a334d9a714ffb93c2afa89e : __na21253d601aa31a4612b438b
@@ -501,7 +501,7 @@ namespace Borland.Vcl
         public readonly TFields Fields;
         public readonly TFieldDefs FieldDefs = new TFieldDefs();
 
-        public TNotifyEvent BeforeOpen, AfterOpen, BeforeClose, AfterClose, BeforePost, AfterPost;
+        public TNotifyEvent BeforeOpen, AfterOpen, BeforeClose, AfterClose, BeforePost;
 
         protected TDataSet() { Fields = new TFields(this); }
         protected TDataSet(Component AOwner) : this() { }
@@ -721,7 +721,6 @@ namespace Borland.Vcl
             InternalPost();
             state = TDataSetState.dsBrowse;
             GoTo(inserting ? GetRecordCount() : recNo);
-            if (AfterPost != null) AfterPost(this);
         }
 
         public void Cancel()

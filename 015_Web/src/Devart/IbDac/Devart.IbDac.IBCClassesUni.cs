@@ -359,7 +359,7 @@ namespace Devart.IbDac
           }
           int scale = SQLVAR.sqlscale;
           Param.Precision = precision;
-          Param.Scale = Math.Abs(scale);
+          Param.Scale = System.Math.Abs(scale);
           // Scaled values, or subtyped values under simple numeric mapping, become BCD only if the
           // scale is -4 or greater. Otherwise they become FMTBCD when allowed and dialect isn't 1,
           // or a float type as the last resort.
@@ -744,7 +744,7 @@ namespace Devart.IbDac
           // Once one of these tokens is seen, skipParams stays set for the rest of the text, so
           // later ':' tokens are copied literally.
           skipParams = skipParams || code == 103 || code == 1005 || code == 1009 || code == 1000 || code == 1007 || code == 1013 || code == 1019;
-          bool isParam = code == 3 && !skipParams;
+          bool isParam = token == ":" && !skipParams;
           if (!isParam)
             result.Append(token);
 
@@ -852,7 +852,7 @@ namespace Devart.IbDac
             recordSet.SetProp(25, true);
             recordSet.Open();
             recordSet.FetchAll();
-            ((TMemData)recordSet).SetToBegin();
+            ((TData)recordSet).SetToBegin();
             FSQL = "";
             if (((TData)recordSet).RecordCount > 0)
             {

@@ -8,7 +8,7 @@ using Devart.Odac.Units;
 namespace Devart.Odac
 {
   [TUnitName("Devart.Odac.OraParserUni")]
-  public class TOraParser : TSQLParser
+  public partial class TOraParser : TSQLParser
   {
     protected internal override void InitParser()
     {
@@ -34,7 +34,7 @@ namespace Devart.Odac
     /// Lexem 1027 starts a wrapped block. A "/" at column 0 ends it. While inside the block, macros
     /// are disabled.
     /// </summary>
-    public override Int32 GetNext(out String Lexem)
+    public new Int32 GetNext(out String Lexem)
     {
       Int32 result;
       result = base.GetNext(out Lexem);

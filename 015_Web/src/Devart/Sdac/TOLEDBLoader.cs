@@ -57,7 +57,7 @@ namespace Devart.Sdac
 			[return: Borland.Delphi.TAliasType(typeof(Devart.Dac.TCRLoaderColumn.__n762b826f3868ef2931e4cab6))]
 			public override Devart.Dac.TCRLoaderColumn.__n762b826f3868ef2931e4cab6 GetColumnClass()
 			{
-				var result = Devart.Sdac.TOLEDBLoaderColumn.iq.aeu;
+				var result = Devart.Sdac.TOLEDBLoaderColumn.aeu;
 				return result;
 			}
 

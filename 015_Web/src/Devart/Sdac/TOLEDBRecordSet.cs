@@ -325,7 +325,7 @@ namespace Devart.Sdac
       ReleaseRecordSetInterfaces();
     }
 
-    protected override void CreateCommand()
+    protected internal override void CreateCommand()
     {
       TOLEDBCommand Cmd = new TOLEDBCommand();
       // The command must return the raw result object so the record set can query rowset
@@ -334,19 +334,19 @@ namespace Devart.Sdac
       SetCommand(Cmd);
     }
 
-    protected override void SetCommand(TCRCommand Value)
+    protected internal override void SetCommand(TCRCommand Value)
     {
       base.SetCommand(Value);
       FCommand = Value as TOLEDBCommand;
     }
 
-    protected override bool NeedInitFields()
+    protected virtual bool NeedInitFields()
     {
       bool Result = FCommand.FIsSProc;
       return Result;
     }
 
-    protected override void InternalPrepare()
+    protected internal override void InternalPrepare()
     {
       IColumnsInfo cInf = null;
       uint Count = 0;
@@ -389,7 +389,7 @@ namespace Devart.Sdac
       }
     }
     
-    protected override void InternalUnPrepare()
+    protected internal override void InternalUnPrepare()
     {
       try {
         base.InternalUnPrepare();
@@ -411,7 +411,7 @@ namespace Devart.Sdac
       }
     }
 
-    protected override void InternalOpen(bool DisableInitFields = false)
+    protected internal override void InternalOpen(bool DisableInitFields = false)
     {
       FLastFetchBack = false;
       FLastFetchOK = true;
@@ -441,7 +441,7 @@ namespace Devart.Sdac
       }
     }
 
-    protected override void InternalClose()
+    protected internal override void InternalClose()
     {
       // A background fetch must be stopped before the row handle and fetch block it uses are
       // freed.
@@ -477,9 +477,8 @@ namespace Devart.Sdac
       base.InternalClose();
     }
 
-    protected override void InternalInitFields()
+    protected internal override void InternalInitFields()
     {
-      base.InternalInitFields();
       // A foreign rowset always holds rows, so it is a cursor without executing anything.
       if (!FNativeRowset)
         CommandType = TCommandType.ctCursor;
@@ -519,14 +518,14 @@ namespace Devart.Sdac
       }
     }
     
-    protected override ushort GetIndicatorSize()
+    protected internal override ushort GetIndicatorSize()
     {
       // Each field has a 4-byte status after the data: 10 fields take 40 bytes.
       ushort Result = (ushort)(base.FieldCount * 4);
       return Result;
     }
     
-    protected override bool CanFetchBack()
+    protected virtual bool CanFetchBack()
     {
       bool Result = ServerCursorUsed();
       return Result;
@@ -858,9 +857,9 @@ namespace Devart.Sdac
     }
 
     [return: Borland.Delphi.TAliasType(typeof(Devart.Dac.TFieldDesc.__n3c20c78f75408d867b1131de))]
-    public override Devart.Dac.TFieldDesc.__n3c20c78f75408d867b1131de GetFieldDescType()
+    public virtual Devart.Dac.TFieldDesc.__n3c20c78f75408d867b1131de GetFieldDescType()
     {
-      return TOLEDBFieldDesc.id.aej;
+      return TOLEDBFieldDesc.aej;
     }
 
     public override void ExplicitInitFields()
@@ -963,7 +962,7 @@ namespace Devart.Sdac
       base.Disconnect();
     }
     
-    public override void FetchAll()
+    public new virtual void FetchAll()
     {
       // Fetching all is skipped only when it is already running or done and the cursor is not
       // dynamic or base-table; those two can always fetch again.
@@ -972,7 +971,7 @@ namespace Devart.Sdac
         FCommand.SetCursorState(TCursorState.csFetchingAll);
         if (FCommand.FNonBlocking)
         {
-          FFetchExecutor = new TOLEDBThreadWrapper(TExecuteThread.ib.aeh, true);
+          FFetchExecutor = new TOLEDBThreadWrapper(TExecuteThread.aeh, true);
           ((TExecuteThread)(object)FFetchExecutor.FThread).FRunMethod = new TRunMethod(DoFetchAll);
           FFetchExecutor.set_OnException(new TCRThreadExceptionEvent(DoFetchException));
           FFetchExecutor.set_OnTerminate(new TCRThreadTerminateEvent(DoFetchTerminate));
@@ -1100,13 +1099,13 @@ namespace Devart.Sdac
       }
     }
 
-    public override void GetField(ushort FieldNo, IntPtr RecBuf, IntPtr Dest, ref bool IsBlank)
+    public virtual void GetField(ushort FieldNo, IntPtr RecBuf, IntPtr Dest, ref bool IsBlank)
     {
       CheckBCDOverflow(FieldNo, RecBuf);
-      base.GetField(FieldNo, RecBuf, Dest, ref IsBlank);
+      base.GetField(FieldNo, RecBuf, Dest, out IsBlank);
     }
 
-    public override void GetFieldAsVariant(ushort FieldNo, IntPtr RecBuf, ref Object Value)
+    public new virtual void GetFieldAsVariant(ushort FieldNo, IntPtr RecBuf, ref Object Value)
     {
       CheckBCDOverflow(FieldNo, RecBuf);
       base.GetFieldAsVariant(FieldNo, RecBuf, ref Value);
@@ -3246,7 +3245,7 @@ namespace Devart.Sdac
         Self.SetToEnd();
         if ((System.IntPtr)Self.LastItem != System.IntPtr.Zero)
         {
-          Self.FRecordCount = Self.LastItem.Order;
+          Self.FRecordCount = Self.FItems.Count;
           Self.SetToBegin();
         }
         Self.FFetchFromBookmark = (Self.FCursorType == TMSCursorType.ctStatic) || (Self.FCursorType == TMSCursorType.ctKeyset);
