@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.AreaCompensate" %>
-<%@ Register Src="~/Web/Sales/HouseResource.ascx" TagName="HouseResource" TagPrefix="uc1" %>
-<%@ Register Src="~/Web/Sales/CustomerListInfomation.ascx" TagName="CustomerListInfomation" TagPrefix="uc2" %>
+<%@ Register Src="~/CALDETEC/Web/Sales/HouseResource.ascx" TagName="HouseResource" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/Sales/CustomerListInfomation.ascx" TagName="CustomerListInfomation" TagPrefix="uc2" %>
 <html>
 <head><title></title></head>
 <body>

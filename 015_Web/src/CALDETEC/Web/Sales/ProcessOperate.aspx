@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProcessOperate" %>
-<%@ Register Src="~/CALDETEC/Web/UCSalesFlow.ascx" TagName="UCSalesFlow" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/Sales/UCSalesFlow.ascx" TagName="UCSalesFlow" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
