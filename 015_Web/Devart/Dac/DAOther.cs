@@ -551,8 +551,9 @@ namespace Devart.Dac
                         FSt += lexem;
                     if (FSt.Trim().Length > 0)
                         break;
-                    FSt = "";
+                    Reset();
                     type = 0;
+                    depth = 0;
                     continue;
                 }
                 if (!omit)
