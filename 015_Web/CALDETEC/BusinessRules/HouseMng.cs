@@ -12,11 +12,11 @@ namespace CALDETEC.BusinessRules
 	public class HouseMng
 	{
 
-		public int nUpdateHouseStatus(int iHouseID, int p2, OperatorDetail operatorDetail)
+		public int nUpdateHouseStatus(int nHouseID, int nSaleStatusID, OperatorDetail operatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("iHouseID", iHouseID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nHouseID", nHouseID));
+			ps.Add(DbHelper.Param("nSaleStatusID", nSaleStatusID));
 			DbHelper.AddDetail(ps, operatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_House_nUpdateHouseStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -37,10 +37,10 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_House_nInsertHouse", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nDeleteHouse(int houseId, OperatorDetail theOperatorInfo)
+		public int nDeleteHouse(int nHouseID, OperatorDetail theOperatorInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("houseId", houseId));
+			ps.Add(DbHelper.Param("nHouseID", nHouseID));
 			DbHelper.AddDetail(ps, theOperatorInfo);
 			return DbHelper.ExecuteNonQuery("sp_House_nDeleteHouse", CommandType.StoredProcedure, ps.ToArray());
 		}

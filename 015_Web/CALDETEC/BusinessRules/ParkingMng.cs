@@ -15,6 +15,7 @@ namespace CALDETEC.BusinessRules
 		public int nUpdateParking(ParkingsDetail oParkingsInfo, OperatorDetail opOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("nParkingID", oParkingsInfo.nparkingID));
 			DbHelper.AddDetail(ps, oParkingsInfo);
 			DbHelper.AddDetail(ps, opOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Parking_nUpdateParking", CommandType.StoredProcedure, ps.ToArray());

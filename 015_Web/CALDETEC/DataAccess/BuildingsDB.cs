@@ -26,17 +26,17 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<BuildingsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public UnitDetail[] GetBuildingUnit(int iberassBuildingID)
+		public UnitDetail[] GetBuildingUnit(int nBuildingID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("iberassBuildingID", iberassBuildingID));
+			ps.Add(DbHelper.Param("nBuildingID", nBuildingID));
 			return DbHelper.Select<UnitDetail>("sp_Buildings_GetBuildingUnit", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public FloorDetail[] GetBuildingFloor(int iberassBuildingID)
+		public FloorDetail[] GetBuildingFloor(int nBuildingID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("iberassBuildingID", iberassBuildingID));
+			ps.Add(DbHelper.Param("nBuildingID", nBuildingID));
 			return DbHelper.Select<FloorDetail>("sp_Buildings_GetBuildingFloor", CommandType.StoredProcedure, ps.ToArray());
 		}
 

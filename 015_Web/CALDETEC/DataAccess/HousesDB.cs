@@ -36,11 +36,11 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(myHouse));
 		}
 
-		public int nModifyHouseStatus(int HouseID, int p2)
+		public int nModifyHouseStatus(int HouseID, int nSaleStatusID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("HouseID", HouseID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nSaleStatusID", nSaleStatusID));
 			return DbHelper.ExecuteNonQuery("sp_Houses_nModifyHouseStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -53,11 +53,11 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Scalar<int>("sp_Houses_nGetHouseSaleStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nHouseCheck(int nBuildingID, int p2)
+		public int nHouseCheck(int nBuildingID, int nCheckType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nBuildingID", nBuildingID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nCheckType", nCheckType));
 			return DbHelper.ExecuteNonQuery("sp_Houses_nHouseCheck", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -10,11 +10,11 @@ namespace CALDETEC.DataAccess
 	public class ProductLockDB
 	{
 
-		public ProductLockDetail rGetLockDetail(int HouseID, int p2)
+		public ProductLockDetail rGetLockDetail(int nProductID, int nProductType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("HouseID", HouseID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nProductID", nProductID));
+			ps.Add(DbHelper.Param("nProductType", nProductType));
 			return DbHelper.SelectOne<ProductLockDetail>("sp_ProductLock_rGetLockDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

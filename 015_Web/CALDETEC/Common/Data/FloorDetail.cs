@@ -10,5 +10,7 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class FloorDetail
 	{
+		public int nFloorNo { get; set; }
+		public string sFloorName { get; set; }
 	}
 }

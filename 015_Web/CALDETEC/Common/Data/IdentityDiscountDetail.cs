@@ -10,6 +10,7 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class IdentityDiscountDetail
 	{
+		public int nDiscountID { get; set; }
 		public string sDiscountName { get; set; }
 		public int nIdentityTypeID { get; set; }
 		public decimal dlDiscount { get; set; }

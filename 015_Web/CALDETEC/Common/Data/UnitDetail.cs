@@ -10,5 +10,7 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class UnitDetail
 	{
+		public int nUnitSN { get; set; }
+		public string sUnitName { get; set; }
 	}
 }

@@ -1,0 +1,901 @@
+-- CALDETEC, group "houses": the stored procedures of the houses, buildings, regions, periods, parkings, fitments, fix prices, product locks and sale discounts that the layers call (SQL Server, T-SQL).
+
+-- ---------- tables and columns these procedures need beside caldetec.sql ----------
+
+-- IdentityDiscountDB reads a discount by nDiscountID and the discount page shows and keeps it.
+ALTER TABLE IdentityDiscount ADD nDiscountID int NULL;
+GO
+
+-- ---------- Houses ----------
+
+-- After a step of a contract's sale process is done: the house takes the status of the last finished step.
+CREATE PROCEDURE sp_Houses_nModifyStatusByContract
+	@ContractID int
+AS
+	SET NOCOUNT ON;
+	DECLARE @nHouseID int, @nStatus int;
+	SELECT @nHouseID = nHouseID FROM Contracts WHERE nContractID = @ContractID;
+	IF @nHouseID IS NULL
+		RETURN -1;
+	SELECT TOP 1 @nStatus = nHouseStatus FROM ProcessEntry
+		WHERE nContractID = @ContractID AND nCompleteStatus = 1 AND nHouseStatus IS NOT NULL AND ISNULL(nProductType, 1) = 1
+		ORDER BY dtFinishTime DESC, nProcessEntryID DESC;
+	IF @nStatus IS NOT NULL
+		UPDATE Houses SET nSaleStatusID = @nStatus,
+			sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nStatus)
+			WHERE nHouseID = @nHouseID;
+	RETURN 0;
+GO
+
+-- The full name of a house: building and house.
+CREATE PROCEDURE sp_Houses_sGetHouseName
+	@HouseID int
+AS
+	SELECT ISNULL(sBuildingName, '') + ISNULL(sHouseName, '') AS sHouseName FROM Houses WHERE nHouseID = @HouseID;
+GO
+
+CREATE PROCEDURE sp_Houses_nModifyHouseStatus
+	@HouseID int,
+	@nSaleStatusID int
+AS
+	SET NOCOUNT ON;
+	UPDATE Houses SET nSaleStatusID = @nSaleStatusID,
+		sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nSaleStatusID)
+		WHERE nHouseID = @HouseID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	RETURN 0;
+GO
+
+-- The sale status of a house as this user sees it: a house that another user has locked shows as locked (-1).
+CREATE PROCEDURE sp_Houses_nGetHouseSaleStatus
+	@HouseID int,
+	@nSessionUserId int,
+	@nSessionRoleId int
+AS
+	SELECT CASE WHEN EXISTS (SELECT 1 FROM ProductLock l WHERE l.nProductID = h.nHouseID AND l.nProductType = 1
+			AND l.nLockStatus = 0 AND ISNULL(l.nLockUserID, 0) <> @nSessionUserId)
+		THEN -1 ELSE ISNULL(h.nSaleStatusID, 0) END AS nSaleStatusID
+	FROM Houses h WHERE h.nHouseID = @HouseID;
+GO
+
+-- nCheckType 1: counts the houses of a building; 2: deletes the building's houses first. Returns the houses left.
+CREATE PROCEDURE sp_Houses_nHouseCheck
+	@nBuildingID int,
+	@nCheckType int
+AS
+	SET NOCOUNT ON;
+	IF @nCheckType = 2
+		DELETE FROM Houses WHERE nBuildingID = @nBuildingID;
+	DECLARE @n int;
+	SELECT @n = COUNT(*) FROM Houses WHERE nBuildingID = @nBuildingID;
+	RETURN @n;
+GO
+
+-- Creates the houses of a building: units x floors x houses. sUnitCodeStr / sHouseCodeStr, when given,
+-- are comma lists of the unit / house names in place of the numbers. Returns 0, or 1 when the building has no project.
+CREATE PROCEDURE sp_Houses_nAutoCreateHouse
+	@nBuildingID int,
+	@nUnitNumBegin int,
+	@nUnitNumEnd int,
+	@nFloorNumBegin int,
+	@nFloorNumEnd int,
+	@nHouseNumBegin int,
+	@nHouseNumEnd int,
+	@sUnitCodeStr nvarchar(200),
+	@sHouseCodeStr nvarchar(200),
+	@sIntervalChar nvarchar(200),
+	@nOperateType int
+AS
+	SET NOCOUNT ON;
+	DECLARE @nProjectID int, @nRegionID int, @nPeriodID int, @sProjectName nvarchar(200), @sRegionName nvarchar(200),
+		@sBuildingName nvarchar(200), @sPeriodName nvarchar(200);
+	SELECT @nProjectID = nProjectID, @nRegionID = nRegionID, @nPeriodID = nPeriodID, @sProjectName = sProjectName,
+		@sRegionName = sRegionName, @sBuildingName = sBuildingName, @sPeriodName = sPeriodName
+		FROM Buildings WHERE nBuildingID = @nBuildingID;
+	IF ISNULL(@nProjectID, 0) = 0
+		RETURN 1;
+	DECLARE @sSep nvarchar(10), @sUnits nvarchar(4000), @sHouses nvarchar(4000);
+	SET @sSep = ISNULL(@sIntervalChar, '');
+	SET @sUnits = ISNULL(@sUnitCodeStr, '');
+	SET @sHouses = ISNULL(@sHouseCodeStr, '');
+	DECLARE @nUnitCount int, @nHouseCount int;
+	SET @nUnitCount = CASE WHEN @sUnits = '' THEN @nUnitNumEnd - @nUnitNumBegin + 1 ELSE LEN(@sUnits) - LEN(REPLACE(@sUnits, ',', '')) + 1 END;
+	SET @nHouseCount = CASE WHEN @sHouses = '' THEN @nHouseNumEnd - @nHouseNumBegin + 1 ELSE LEN(@sHouses) - LEN(REPLACE(@sHouses, ',', '')) + 1 END;
+	DECLARE @u int, @f int, @h int, @sUnit nvarchar(200), @sHouse nvarchar(200), @sFloor nvarchar(200), @sCode nvarchar(200), @sRest nvarchar(4000);
+	SET @u = 0;
+	WHILE @u < @nUnitCount
+	BEGIN
+		IF @sUnits = ''
+			SET @sUnit = CAST(@nUnitNumBegin + @u AS nvarchar(20));
+		ELSE
+		BEGIN
+			SET @sRest = @sUnits + ',';
+			SET @h = 0;
+			WHILE @h < @u
+			BEGIN
+				SET @sRest = SUBSTRING(@sRest, CHARINDEX(',', @sRest) + 1, 4000);
+				SET @h = @h + 1;
+			END
+			SET @sUnit = LTRIM(RTRIM(LEFT(@sRest, CHARINDEX(',', @sRest) - 1)));
+		END
+		SET @f = @nFloorNumBegin;
+		WHILE @f <= @nFloorNumEnd
+		BEGIN
+			SET @sFloor = CAST(@f AS nvarchar(20));
+			SET @h = 0;
+			SET @sRest = @sHouses + ',';
+			WHILE @h < @nHouseCount
+			BEGIN
+				IF @sHouses = ''
+					SET @sHouse = RIGHT('0' + CAST(@nHouseNumBegin + @h AS nvarchar(20)), 2);
+				ELSE
+				BEGIN
+					SET @sHouse = LTRIM(RTRIM(LEFT(@sRest, CHARINDEX(',', @sRest) - 1)));
+					SET @sRest = SUBSTRING(@sRest, CHARINDEX(',', @sRest) + 1, 4000);
+				END
+				SET @sCode = @sUnit + @sSep + @sFloor + @sHouse;
+				INSERT INTO Houses (nBuildingID, nProjectID, nRegionID, nPeriodID, sProjectName, sRegionName, sBuildingName, sPeriodName,
+						nUnitSN, sUnitName, nFloorNo, sFloorName, nHouseSN, sHouseNo, sHouseCode, sHouseName, nSaleStatusID, sSaleStatusDesc)
+					VALUES (@nBuildingID, @nProjectID, @nRegionID, @nPeriodID, @sProjectName, @sRegionName, @sBuildingName, @sPeriodName,
+						@u + 1, @sUnit, @f, @sFloor, @h + 1, @sHouse, @sCode, @sCode, 1,
+						(SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 1));
+				SET @h = @h + 1;
+			END
+			SET @f = @f + 1;
+		END
+		SET @u = @u + 1;
+	END
+	UPDATE Buildings SET nHouseNumber = (SELECT COUNT(*) FROM Houses WHERE nBuildingID = @nBuildingID) WHERE nBuildingID = @nBuildingID;
+	RETURN 0;
+GO
+
+-- The houses of one floor of one unit of a building.
+CREATE PROCEDURE sp_Houses_GetHousesInfo
+	@nBuildingID int,
+	@nFloorNo int,
+	@nUnitID int
+AS
+	SELECT * FROM Houses WHERE nBuildingID = @nBuildingID AND nFloorNo = @nFloorNo AND nUnitSN = @nUnitID
+		ORDER BY nHouseSN, sHouseNo;
+GO
+
+-- ---------- Buildings ----------
+
+-- The houses of a building for the building control, one "nHouseID,sHouseName,nUnitSN,nFloorNo,nSaleStatusID,sBackGroundColor;"
+-- each; a house that another user has locked shows the status -1.
+CREATE PROCEDURE sp_Buildings_sGetBuildingHouseInfo
+	@nBuildingID int,
+	@nUserID int,
+	@nSystemRole int,
+	@nStatusType int
+AS
+	SELECT (SELECT CAST(h.nHouseID AS nvarchar(20)) + ',' + ISNULL(h.sHouseName, '') + ','
+			+ CAST(ISNULL(h.nUnitSN, 0) AS nvarchar(20)) + ',' + CAST(ISNULL(h.nFloorNo, 0) AS nvarchar(20)) + ','
+			+ CAST(CASE WHEN l.nProductLockID IS NULL THEN ISNULL(h.nSaleStatusID, 0) ELSE -1 END AS nvarchar(20)) + ','
+			+ ISNULL(s.sBackGroundColor, '') + ';'
+		FROM Houses h
+		LEFT JOIN SaleStatus s ON s.nSaleStatusID = h.nSaleStatusID
+		LEFT JOIN ProductLock l ON l.nProductID = h.nHouseID AND l.nProductType = 1 AND l.nLockStatus = 0 AND ISNULL(l.nLockUserID, 0) <> @nUserID
+		WHERE h.nBuildingID = @nBuildingID
+		ORDER BY h.nUnitSN, h.nFloorNo, h.nHouseSN
+		FOR XML PATH(''), TYPE).value('.', 'nvarchar(max)') AS sHouseInfo;
+GO
+
+-- The units of a building (-1: of all buildings).
+CREATE PROCEDURE sp_Buildings_GetBuildingUnit
+	@nBuildingID int
+AS
+	SELECT DISTINCT nUnitSN, sUnitName FROM Houses
+		WHERE (@nBuildingID = -1 OR nBuildingID = @nBuildingID) AND nUnitSN IS NOT NULL
+		ORDER BY nUnitSN, sUnitName;
+GO
+
+-- The floors of a building (-1: of all buildings).
+CREATE PROCEDURE sp_Buildings_GetBuildingFloor
+	@nBuildingID int
+AS
+	SELECT DISTINCT nFloorNo, sFloorName FROM Houses
+		WHERE (@nBuildingID = -1 OR nBuildingID = @nBuildingID) AND nFloorNo IS NOT NULL
+		ORDER BY nFloorNo, sFloorName;
+GO
+
+-- ---------- Fitments ----------
+
+CREATE PROCEDURE sp_Fitments_GetFitmentsInfo
+	@nFitmentID int
+AS
+	SELECT nFitmentID AS nID, sFitmentName, nProjectID, dlArea, dlTotalPrices, sConfirmBy, sFitmentCode, sCurrencySystem, sCreator, dtCreatDate, dtConfirmDate, sDescription, sRemark FROM Fitments WHERE nFitmentID = @nFitmentID;
+GO
+
+-- ---------- House (HouseMng) ----------
+
+CREATE PROCEDURE sp_House_nUpdateHouseStatus
+	@nHouseID int,
+	@nSaleStatusID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	UPDATE Houses SET nSaleStatusID = @nSaleStatusID,
+		sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nSaleStatusID)
+		WHERE nHouseID = @nHouseID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'house status changed', @nSystemOperateID);
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_House_nUpdateHouse
+	@sSaleStatusDesc nvarchar(200),
+	@sHouseName nvarchar(200),
+	@dlBuildArea decimal(18,4),
+	@dlUseArea decimal(18,4),
+	@dlFinishBuildArea decimal(18,4),
+	@dlFinishUseArea decimal(18,4),
+	@dlGardenArea decimal(18,4),
+	@dlFinishGardenArea decimal(18,4),
+	@dlBasementArea decimal(18,4),
+	@dlFinishBasementArea decimal(18,4),
+	@sBuildType nvarchar(200),
+	@dlPublicArea decimal(18,4),
+	@dlUnitPrice decimal(18,4),
+	@dlTotalPrices decimal(18,4),
+	@sHouseCode nvarchar(200),
+	@nBuildingID int,
+	@sHouseTypeName nvarchar(200),
+	@dlTerraceArea decimal(18,4),
+	@dlFinishPublicArea decimal(18,4),
+	@nSaleStatusID int,
+	@sPeriodName nvarchar(200),
+	@dtBeginSaleDate datetime,
+	@sUnitName nvarchar(200),
+	@sFloorName nvarchar(200),
+	@sHouseNo nvarchar(200),
+	@dlFlatArea decimal(18,4),
+	@sContractHouseNo nvarchar(200),
+	@sFaceTo nvarchar(200),
+	@sStructure nvarchar(200),
+	@sHouseUseName nvarchar(200),
+	@sCurrencySystem nvarchar(200),
+	@sHouseBuildStructure nvarchar(200),
+	@nIsBalanced int,
+	@sDevelopCompany nvarchar(200),
+	@sEquipment nvarchar(200),
+	@sDescription nvarchar(200),
+	@sHouseTypePicture nvarchar(200),
+	@sRegionName nvarchar(200),
+	@sBuildingName nvarchar(200),
+	@nHouseTypeID int,
+	@sProjectName nvarchar(200),
+	@nHouseID int,
+	@sHouseVerificationCode nvarchar(200),
+	@sHouseVerificationName nvarchar(200),
+	@sOutGarageCode nvarchar(200),
+	@sFitmentVerificationCode nvarchar(200),
+	@sFitmentVerificationName nvarchar(200),
+	@nProjectID int,
+	@dlFinishFlatArea decimal(18,4),
+	@sFitmentStandard nvarchar(200),
+	@sDoorNumber nvarchar(200),
+	@nUnitSN int,
+	@nFloorNo int,
+	@nHouseStyleID int,
+	@nHouseSN int,
+	@sHouseTypePictureDesc nvarchar(200),
+	@sStructurePicture nvarchar(200),
+	@dlLowest decimal(18,4),
+	@nPeriodID int,
+	@nHouseUseID int,
+	@dlConstructionArea decimal(18,4),
+	@dlConstructionAreaUnitPrice decimal(18,4),
+	@sHouseStyle nvarchar(200),
+	@nRegionID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	UPDATE Houses SET
+		sSaleStatusDesc = @sSaleStatusDesc,
+		sHouseName = @sHouseName,
+		dlBuildArea = @dlBuildArea,
+		dlUseArea = @dlUseArea,
+		dlFinishBuildArea = @dlFinishBuildArea,
+		dlFinishUseArea = @dlFinishUseArea,
+		dlGardenArea = @dlGardenArea,
+		dlFinishGardenArea = @dlFinishGardenArea,
+		dlBasementArea = @dlBasementArea,
+		dlFinishBasementArea = @dlFinishBasementArea,
+		sBuildType = @sBuildType,
+		dlPublicArea = @dlPublicArea,
+		dlUnitPrice = @dlUnitPrice,
+		dlTotalPrices = @dlTotalPrices,
+		sHouseCode = @sHouseCode,
+		nBuildingID = @nBuildingID,
+		sHouseTypeName = @sHouseTypeName,
+		dlTerraceArea = @dlTerraceArea,
+		dlFinishPublicArea = @dlFinishPublicArea,
+		nSaleStatusID = @nSaleStatusID,
+		sPeriodName = @sPeriodName,
+		dtBeginSaleDate = @dtBeginSaleDate,
+		sUnitName = @sUnitName,
+		sFloorName = @sFloorName,
+		sHouseNo = @sHouseNo,
+		dlFlatArea = @dlFlatArea,
+		sContractHouseNo = @sContractHouseNo,
+		sFaceTo = @sFaceTo,
+		sStructure = @sStructure,
+		sHouseUseName = @sHouseUseName,
+		sCurrencySystem = @sCurrencySystem,
+		sHouseBuildStructure = @sHouseBuildStructure,
+		nIsBalanced = @nIsBalanced,
+		sDevelopCompany = @sDevelopCompany,
+		sEquipment = @sEquipment,
+		sDescription = @sDescription,
+		sHouseTypePicture = @sHouseTypePicture,
+		sRegionName = @sRegionName,
+		sBuildingName = @sBuildingName,
+		nHouseTypeID = @nHouseTypeID,
+		sProjectName = @sProjectName,
+		sHouseVerificationCode = @sHouseVerificationCode,
+		sHouseVerificationName = @sHouseVerificationName,
+		sOutGarageCode = @sOutGarageCode,
+		sFitmentVerificationCode = @sFitmentVerificationCode,
+		sFitmentVerificationName = @sFitmentVerificationName,
+		nProjectID = @nProjectID,
+		dlFinishFlatArea = @dlFinishFlatArea,
+		sFitmentStandard = @sFitmentStandard,
+		sDoorNumber = @sDoorNumber,
+		nUnitSN = @nUnitSN,
+		nFloorNo = @nFloorNo,
+		nHouseStyleID = @nHouseStyleID,
+		nHouseSN = @nHouseSN,
+		sHouseTypePictureDesc = @sHouseTypePictureDesc,
+		sStructurePicture = @sStructurePicture,
+		dlLowest = @dlLowest,
+		nPeriodID = @nPeriodID,
+		nHouseUseID = @nHouseUseID,
+		dlConstructionArea = @dlConstructionArea,
+		dlConstructionAreaUnitPrice = @dlConstructionAreaUnitPrice,
+		sHouseStyle = @sHouseStyle,
+		nRegionID = @nRegionID
+		WHERE nHouseID = @nHouseID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'house updated', @nSystemOperateID);
+	RETURN 0;
+GO
+
+-- Returns the new house's id.
+CREATE PROCEDURE sp_House_nInsertHouse
+	@sSaleStatusDesc nvarchar(200),
+	@sHouseName nvarchar(200),
+	@dlBuildArea decimal(18,4),
+	@dlUseArea decimal(18,4),
+	@dlFinishBuildArea decimal(18,4),
+	@dlFinishUseArea decimal(18,4),
+	@dlGardenArea decimal(18,4),
+	@dlFinishGardenArea decimal(18,4),
+	@dlBasementArea decimal(18,4),
+	@dlFinishBasementArea decimal(18,4),
+	@sBuildType nvarchar(200),
+	@dlPublicArea decimal(18,4),
+	@dlUnitPrice decimal(18,4),
+	@dlTotalPrices decimal(18,4),
+	@sHouseCode nvarchar(200),
+	@nBuildingID int,
+	@sHouseTypeName nvarchar(200),
+	@dlTerraceArea decimal(18,4),
+	@dlFinishPublicArea decimal(18,4),
+	@nSaleStatusID int,
+	@sPeriodName nvarchar(200),
+	@dtBeginSaleDate datetime,
+	@sUnitName nvarchar(200),
+	@sFloorName nvarchar(200),
+	@sHouseNo nvarchar(200),
+	@dlFlatArea decimal(18,4),
+	@sContractHouseNo nvarchar(200),
+	@sFaceTo nvarchar(200),
+	@sStructure nvarchar(200),
+	@sHouseUseName nvarchar(200),
+	@sCurrencySystem nvarchar(200),
+	@sHouseBuildStructure nvarchar(200),
+	@nIsBalanced int,
+	@sDevelopCompany nvarchar(200),
+	@sEquipment nvarchar(200),
+	@sDescription nvarchar(200),
+	@sHouseTypePicture nvarchar(200),
+	@sRegionName nvarchar(200),
+	@sBuildingName nvarchar(200),
+	@nHouseTypeID int,
+	@sProjectName nvarchar(200),
+	@nHouseID int,
+	@sHouseVerificationCode nvarchar(200),
+	@sHouseVerificationName nvarchar(200),
+	@sOutGarageCode nvarchar(200),
+	@sFitmentVerificationCode nvarchar(200),
+	@sFitmentVerificationName nvarchar(200),
+	@nProjectID int,
+	@dlFinishFlatArea decimal(18,4),
+	@sFitmentStandard nvarchar(200),
+	@sDoorNumber nvarchar(200),
+	@nUnitSN int,
+	@nFloorNo int,
+	@nHouseStyleID int,
+	@nHouseSN int,
+	@sHouseTypePictureDesc nvarchar(200),
+	@sStructurePicture nvarchar(200),
+	@dlLowest decimal(18,4),
+	@nPeriodID int,
+	@nHouseUseID int,
+	@dlConstructionArea decimal(18,4),
+	@dlConstructionAreaUnitPrice decimal(18,4),
+	@sHouseStyle nvarchar(200),
+	@nRegionID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	INSERT INTO Houses (sSaleStatusDesc, sHouseName, dlBuildArea, dlUseArea, dlFinishBuildArea, dlFinishUseArea, dlGardenArea, dlFinishGardenArea, dlBasementArea, dlFinishBasementArea, sBuildType, dlPublicArea, dlUnitPrice, dlTotalPrices, sHouseCode, nBuildingID, sHouseTypeName, dlTerraceArea, dlFinishPublicArea, nSaleStatusID, sPeriodName, dtBeginSaleDate, sUnitName, sFloorName, sHouseNo, dlFlatArea, sContractHouseNo, sFaceTo, sStructure, sHouseUseName, sCurrencySystem, sHouseBuildStructure, nIsBalanced, sDevelopCompany, sEquipment, sDescription, sHouseTypePicture, sRegionName, sBuildingName, nHouseTypeID, sProjectName, sHouseVerificationCode, sHouseVerificationName, sOutGarageCode, sFitmentVerificationCode, sFitmentVerificationName, nProjectID, dlFinishFlatArea, sFitmentStandard, sDoorNumber, nUnitSN, nFloorNo, nHouseStyleID, nHouseSN, sHouseTypePictureDesc, sStructurePicture, dlLowest, nPeriodID, nHouseUseID, dlConstructionArea, dlConstructionAreaUnitPrice, sHouseStyle, nRegionID)
+		VALUES (@sSaleStatusDesc, @sHouseName, @dlBuildArea, @dlUseArea, @dlFinishBuildArea, @dlFinishUseArea, @dlGardenArea, @dlFinishGardenArea, @dlBasementArea, @dlFinishBasementArea, @sBuildType, @dlPublicArea, @dlUnitPrice, @dlTotalPrices, @sHouseCode, @nBuildingID, @sHouseTypeName, @dlTerraceArea, @dlFinishPublicArea, @nSaleStatusID, @sPeriodName, @dtBeginSaleDate, @sUnitName, @sFloorName, @sHouseNo, @dlFlatArea, @sContractHouseNo, @sFaceTo, @sStructure, @sHouseUseName, @sCurrencySystem, @sHouseBuildStructure, @nIsBalanced, @sDevelopCompany, @sEquipment, @sDescription, @sHouseTypePicture, @sRegionName, @sBuildingName, @nHouseTypeID, @sProjectName, @sHouseVerificationCode, @sHouseVerificationName, @sOutGarageCode, @sFitmentVerificationCode, @sFitmentVerificationName, @nProjectID, @dlFinishFlatArea, @sFitmentStandard, @sDoorNumber, @nUnitSN, @nFloorNo, @nHouseStyleID, @nHouseSN, @sHouseTypePictureDesc, @sStructurePicture, @dlLowest, @nPeriodID, @nHouseUseID, @dlConstructionArea, @dlConstructionAreaUnitPrice, @sHouseStyle, @nRegionID);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'house added', @nSystemOperateID);
+	RETURN @nNewID;
+GO
+
+CREATE PROCEDURE sp_House_nDeleteHouse
+	@nHouseID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	DELETE FROM Houses WHERE nHouseID = @nHouseID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'house deleted', @nSystemOperateID);
+	RETURN 0;
+GO
+
+-- ---------- HouseMaintance: periods, regions, buildings, parkings ----------
+-- A period is known by nID and a region by nRegionID (the columns that the pages and ProjectPeriodsDB /
+-- BuildingRegionsDB read); an insert sets them to the new row's key.
+
+CREATE PROCEDURE sp_HouseMaintance_nDeletePeriNo
+	@nID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	DELETE FROM ProjectPeriods WHERE nID = @nID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'period deleted', @nSystemOperateID);
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_HouseMaintance_nUpdatePeriNo
+	@nID int,
+	@sPeriodName nvarchar(200),
+	@sPeriodCode nvarchar(200),
+	@sRemark nvarchar(200),
+	@nProjectID int,
+	@sProjectName nvarchar(200),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	UPDATE ProjectPeriods SET
+		sPeriodName = @sPeriodName,
+		sPeriodCode = @sPeriodCode,
+		sRemark = @sRemark,
+		nProjectID = @nProjectID,
+		sProjectName = @sProjectName
+		WHERE nID = @nID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	UPDATE Buildings SET sPeriodName = @sPeriodName WHERE nPeriodID = @nID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'period updated', @nSystemOperateID);
+	RETURN 0;
+GO
+
+-- Returns the new period's nID.
+CREATE PROCEDURE sp_HouseMaintance_nInsertPeriNo
+	@nID int,
+	@sPeriodName nvarchar(200),
+	@sPeriodCode nvarchar(200),
+	@sRemark nvarchar(200),
+	@nProjectID int,
+	@sProjectName nvarchar(200),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	INSERT INTO ProjectPeriods (sPeriodName, sPeriodCode, sRemark, nProjectID, sProjectName)
+		VALUES (@sPeriodName, @sPeriodCode, @sRemark, @nProjectID, @sProjectName);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	UPDATE ProjectPeriods SET nID = @nNewID WHERE nProjectPeriodID = @nNewID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'period added', @nSystemOperateID);
+	RETURN @nNewID;
+GO
+
+-- The parking is known by nParkingID (HouseMaintanceMng passes it beside the detail).
+CREATE PROCEDURE sp_HouseMaintance_nUpdateParking
+	@nParkingID int,
+	@sparkingCode nvarchar(200),
+	@sParkingTypeName nvarchar(200),
+	@dlArea decimal(18,4),
+	@dlUnitPrice decimal(18,4),
+	@dlTotalPrices decimal(18,4),
+	@sSaleStatusDesc nvarchar(200),
+	@nSaleStatusID int,
+	@nAllotTypeID int,
+	@nRegionID int,
+	@nBuildingID int,
+	@sProjectName nvarchar(200),
+	@sRegionName nvarchar(200),
+	@sBuildingName nvarchar(200),
+	@nParkingTypeID int,
+	@sParkingVerificationCode nvarchar(200),
+	@sParkingVerificationName nvarchar(200),
+	@sCurrencySystem nvarchar(200),
+	@sDescription nvarchar(200),
+	@nProjectID int,
+	@nKindID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	UPDATE Parkings SET
+		sparkingCode = @sparkingCode,
+		sParkingTypeName = @sParkingTypeName,
+		dlArea = @dlArea,
+		dlUnitPrice = @dlUnitPrice,
+		dlTotalPrices = @dlTotalPrices,
+		sSaleStatusDesc = @sSaleStatusDesc,
+		nSaleStatusID = @nSaleStatusID,
+		nAllotTypeID = @nAllotTypeID,
+		nRegionID = @nRegionID,
+		nBuildingID = @nBuildingID,
+		sProjectName = @sProjectName,
+		sRegionName = @sRegionName,
+		sBuildingName = @sBuildingName,
+		nParkingTypeID = @nParkingTypeID,
+		sParkingVerificationCode = @sParkingVerificationCode,
+		sParkingVerificationName = @sParkingVerificationName,
+		sCurrencySystem = @sCurrencySystem,
+		sDescription = @sDescription,
+		nProjectID = @nProjectID,
+		nKindID = @nKindID
+		WHERE nParkingID = @nParkingID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'parking updated', @nSystemOperateID);
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_HouseMaintance_nDeleteRegion
+	@nRegionID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	DELETE FROM BuildingRegions WHERE nRegionID = @nRegionID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'region deleted', @nSystemOperateID);
+	RETURN 0;
+GO
+
+-- Returns the new region's nRegionID.
+CREATE PROCEDURE sp_HouseMaintance_nInsertRegion
+	@sProjectName nvarchar(200),
+	@sRegionName nvarchar(200),
+	@nRegionID int,
+	@sRegionCode nvarchar(200),
+	@sPeriodNo nvarchar(200),
+	@dtStartTime datetime,
+	@dtFinishTime datetime,
+	@dlBuildArea decimal(18,4),
+	@dlUseArea decimal(18,4),
+	@dlGreenArea decimal(18,4),
+	@dlHouseAmount decimal(18,4),
+	@dlPriceExpected decimal(18,4),
+	@sPlace nvarchar(200),
+	@sPlanePicture nvarchar(200),
+	@sDescription nvarchar(200),
+	@nProjectID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	INSERT INTO BuildingRegions (sProjectName, sRegionName, sRegionCode, sPeriodNo, dtStartTime, dtFinishTime, dlBuildArea, dlUseArea, dlGreenArea, dlHouseAmount, dlPriceExpected, sPlace, sPlanePicture, sDescription, nProjectID)
+		VALUES (@sProjectName, @sRegionName, @sRegionCode, @sPeriodNo, @dtStartTime, @dtFinishTime, @dlBuildArea, @dlUseArea, @dlGreenArea, @dlHouseAmount, @dlPriceExpected, @sPlace, @sPlanePicture, @sDescription, @nProjectID);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	UPDATE BuildingRegions SET nRegionID = @nNewID WHERE nBuildingRegionID = @nNewID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'region added', @nSystemOperateID);
+	RETURN @nNewID;
+GO
+
+CREATE PROCEDURE sp_HouseMaintance_nUpdateRegion
+	@sProjectName nvarchar(200),
+	@sRegionName nvarchar(200),
+	@nRegionID int,
+	@sRegionCode nvarchar(200),
+	@sPeriodNo nvarchar(200),
+	@dtStartTime datetime,
+	@dtFinishTime datetime,
+	@dlBuildArea decimal(18,4),
+	@dlUseArea decimal(18,4),
+	@dlGreenArea decimal(18,4),
+	@dlHouseAmount decimal(18,4),
+	@dlPriceExpected decimal(18,4),
+	@sPlace nvarchar(200),
+	@sPlanePicture nvarchar(200),
+	@sDescription nvarchar(200),
+	@nProjectID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	UPDATE BuildingRegions SET
+		sProjectName = @sProjectName,
+		sRegionName = @sRegionName,
+		sRegionCode = @sRegionCode,
+		sPeriodNo = @sPeriodNo,
+		dtStartTime = @dtStartTime,
+		dtFinishTime = @dtFinishTime,
+		dlBuildArea = @dlBuildArea,
+		dlUseArea = @dlUseArea,
+		dlGreenArea = @dlGreenArea,
+		dlHouseAmount = @dlHouseAmount,
+		dlPriceExpected = @dlPriceExpected,
+		sPlace = @sPlace,
+		sPlanePicture = @sPlanePicture,
+		sDescription = @sDescription,
+		nProjectID = @nProjectID
+		WHERE nRegionID = @nRegionID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	UPDATE Buildings SET sRegionName = @sRegionName WHERE nRegionID = @nRegionID;
+	UPDATE Houses SET sRegionName = @sRegionName WHERE nRegionID = @nRegionID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'region updated', @nSystemOperateID);
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_HouseMaintance_nUpdateBuilding
+	@nBuildingID int,
+	@nRegionID int,
+	@dtLiveInTime datetime,
+	@sProjectName nvarchar(200),
+	@sRegionName nvarchar(200),
+	@sBuildingName nvarchar(200),
+	@sBuildingCode nvarchar(200),
+	@sContractBuildingNo nvarchar(200),
+	@dtStartTime datetime,
+	@dtFinishTime datetime,
+	@sReportNo nvarchar(200),
+	@dlBuildArea decimal(18,4),
+	@dlUseArea decimal(18,4),
+	@dlGreenArea decimal(18,4),
+	@nFloorNumber int,
+	@nSubFloorNumber int,
+	@nHouseNumber int,
+	@dlPriceExpected decimal(18,4),
+	@sSurfacePicture nvarchar(200),
+	@sPlanePicture nvarchar(200),
+	@sDevelopCompany nvarchar(200),
+	@sDescription nvarchar(200),
+	@dtBeginSaleDate datetime,
+	@sBuildPlanAreaCode nvarchar(200),
+	@sBuildType nvarchar(200),
+	@dlFloorHight decimal(18,4),
+	@dlBuildingHight decimal(18,4),
+	@nProjectID int,
+	@nPeriodID int,
+	@sPeriodName nvarchar(200),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	UPDATE Buildings SET
+		nRegionID = @nRegionID,
+		dtLiveInTime = @dtLiveInTime,
+		sProjectName = @sProjectName,
+		sRegionName = @sRegionName,
+		sBuildingName = @sBuildingName,
+		sBuildingCode = @sBuildingCode,
+		sContractBuildingNo = @sContractBuildingNo,
+		dtStartTime = @dtStartTime,
+		dtFinishTime = @dtFinishTime,
+		sReportNo = @sReportNo,
+		dlBuildArea = @dlBuildArea,
+		dlUseArea = @dlUseArea,
+		dlGreenArea = @dlGreenArea,
+		nFloorNumber = @nFloorNumber,
+		nSubFloorNumber = @nSubFloorNumber,
+		nHouseNumber = @nHouseNumber,
+		dlPriceExpected = @dlPriceExpected,
+		sSurfacePicture = @sSurfacePicture,
+		sPlanePicture = @sPlanePicture,
+		sDevelopCompany = @sDevelopCompany,
+		sDescription = @sDescription,
+		dtBeginSaleDate = @dtBeginSaleDate,
+		sBuildPlanAreaCode = @sBuildPlanAreaCode,
+		sBuildType = @sBuildType,
+		dlFloorHight = @dlFloorHight,
+		dlBuildingHight = @dlBuildingHight,
+		nProjectID = @nProjectID,
+		nPeriodID = @nPeriodID,
+		sPeriodName = @sPeriodName
+		WHERE nBuildingID = @nBuildingID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	UPDATE Houses SET sBuildingName = @sBuildingName WHERE nBuildingID = @nBuildingID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'building updated', @nSystemOperateID);
+	RETURN 0;
+GO
+
+-- Returns the new building's id.
+CREATE PROCEDURE sp_HouseMaintance_nInsertBuilding
+	@nBuildingID int,
+	@nRegionID int,
+	@dtLiveInTime datetime,
+	@sProjectName nvarchar(200),
+	@sRegionName nvarchar(200),
+	@sBuildingName nvarchar(200),
+	@sBuildingCode nvarchar(200),
+	@sContractBuildingNo nvarchar(200),
+	@dtStartTime datetime,
+	@dtFinishTime datetime,
+	@sReportNo nvarchar(200),
+	@dlBuildArea decimal(18,4),
+	@dlUseArea decimal(18,4),
+	@dlGreenArea decimal(18,4),
+	@nFloorNumber int,
+	@nSubFloorNumber int,
+	@nHouseNumber int,
+	@dlPriceExpected decimal(18,4),
+	@sSurfacePicture nvarchar(200),
+	@sPlanePicture nvarchar(200),
+	@sDevelopCompany nvarchar(200),
+	@sDescription nvarchar(200),
+	@dtBeginSaleDate datetime,
+	@sBuildPlanAreaCode nvarchar(200),
+	@sBuildType nvarchar(200),
+	@dlFloorHight decimal(18,4),
+	@dlBuildingHight decimal(18,4),
+	@nProjectID int,
+	@nPeriodID int,
+	@sPeriodName nvarchar(200),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	INSERT INTO Buildings (nRegionID, dtLiveInTime, sProjectName, sRegionName, sBuildingName, sBuildingCode, sContractBuildingNo, dtStartTime, dtFinishTime, sReportNo, dlBuildArea, dlUseArea, dlGreenArea, nFloorNumber, nSubFloorNumber, nHouseNumber, dlPriceExpected, sSurfacePicture, sPlanePicture, sDevelopCompany, sDescription, dtBeginSaleDate, sBuildPlanAreaCode, sBuildType, dlFloorHight, dlBuildingHight, nProjectID, nPeriodID, sPeriodName)
+		VALUES (@nRegionID, @dtLiveInTime, @sProjectName, @sRegionName, @sBuildingName, @sBuildingCode, @sContractBuildingNo, @dtStartTime, @dtFinishTime, @sReportNo, @dlBuildArea, @dlUseArea, @dlGreenArea, @nFloorNumber, @nSubFloorNumber, @nHouseNumber, @dlPriceExpected, @sSurfacePicture, @sPlanePicture, @sDevelopCompany, @sDescription, @dtBeginSaleDate, @sBuildPlanAreaCode, @sBuildType, @dlFloorHight, @dlBuildingHight, @nProjectID, @nPeriodID, @sPeriodName);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'building added', @nSystemOperateID);
+	RETURN @nNewID;
+GO
+
+-- The building goes with its houses.
+CREATE PROCEDURE sp_HouseMaintance_nDeleteBuilding
+	@nBuildingID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	DELETE FROM Houses WHERE nBuildingID = @nBuildingID;
+	DELETE FROM Buildings WHERE nBuildingID = @nBuildingID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'building deleted', @nSystemOperateID);
+	RETURN 0;
+GO
