@@ -16,10 +16,10 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<ParkingsDetail>(sSql, CommandType.Text, DbHelper.Param("nParkingID", nParkingID));
 		}
 
-		public string sGetParkingInfo(int nProjectID, int nType, int nStatusType)
+		public string sGetParkingInfo(int nEntityID, int nType, int nStatusType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nEntityID", nEntityID));
 			ps.Add(DbHelper.Param("nType", nType));
 			ps.Add(DbHelper.Param("nStatusType", nStatusType));
 			return DbHelper.Scalar<string>("sp_Parkings_sGetParkingInfo", CommandType.StoredProcedure, ps.ToArray());
@@ -32,11 +32,11 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery("sp_Parkings_nModifyParkingStatusbyContract", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nModifyParkingStatus(int ParkingID, int p2)
+		public int nModifyParkingStatus(int ParkingID, int nSaleStatusID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ParkingID", ParkingID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nSaleStatusID", nSaleStatusID));
 			return DbHelper.ExecuteNonQuery("sp_Parkings_nModifyParkingStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
 

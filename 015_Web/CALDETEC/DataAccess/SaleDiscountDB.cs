@@ -10,22 +10,26 @@ namespace CALDETEC.DataAccess
 	public class SaleDiscountDB
 	{
 
-		public decimal dlGetLowestSaleDiscount(int HouseID, int p2, int nTemplateID)
+		/// <summary>The discount (a rate, 1 for none) that a customer gets on a house with a payment template: the
+		/// product of the discounts (in percent) of rGetDiscountExpressionTable.</summary>
+		public decimal dlGetLowestSaleDiscount(int HouseID, int nCustomerID, int nTemplateID)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("HouseID", HouseID));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("nTemplateID", nTemplateID));
-			return DbHelper.Scalar<decimal>("sp_SaleDiscount_dlGetLowestSaleDiscount", CommandType.StoredProcedure, ps.ToArray());
+			decimal dlDiscount = 1;
+			foreach (DataRow row in rGetDiscountExpressionTable(nCustomerID, HouseID, nTemplateID).Rows)
+				if (row["Discount"] != DBNull.Value)
+					dlDiscount = dlDiscount * Convert.ToDecimal(row["Discount"]) / 100;
+			return dlDiscount;
 		}
 
-		public string sGetDiscountExpression(int HouseID, int p2, int nTemplateID)
+		/// <summary>The discounts (in percent) of rGetDiscountExpressionTable joined by "X", as the pages write and
+		/// read a discount expression (e.g. "98X95").</summary>
+		public string sGetDiscountExpression(int HouseID, int nCustomerID, int nTemplateID)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("HouseID", HouseID));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("nTemplateID", nTemplateID));
-			return DbHelper.Scalar<string>("sp_SaleDiscount_sGetDiscountExpression", CommandType.StoredProcedure, ps.ToArray());
+			List<string> parts = new List<string>();
+			foreach (DataRow row in rGetDiscountExpressionTable(nCustomerID, HouseID, nTemplateID).Rows)
+				if (row["Discount"] != DBNull.Value)
+					parts.Add(Convert.ToDecimal(row["Discount"]).ToString("0.####", System.Globalization.CultureInfo.InvariantCulture));
+			return string.Join("X", parts.ToArray());
 		}
 
 		public DataTable rGetDiscountExpressionTable(int nCustomerID, int nHouseID, int nPaymentTemplateID)

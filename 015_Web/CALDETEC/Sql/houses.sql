@@ -877,7 +877,6 @@ AS
 	RETURN @nNewID;
 GO
 
--- The building goes with its houses.
 CREATE PROCEDURE sp_HouseMaintance_nDeleteBuilding
 	@nBuildingID int,
 	@dtOperatorDate datetime,
@@ -891,11 +890,547 @@ CREATE PROCEDURE sp_HouseMaintance_nDeleteBuilding
 	@nSystemOperateID int
 AS
 	SET NOCOUNT ON;
-	DELETE FROM Houses WHERE nBuildingID = @nBuildingID;
 	DELETE FROM Buildings WHERE nBuildingID = @nBuildingID;
 	IF @@ROWCOUNT = 0
 		RETURN -1;
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'building deleted', @nSystemOperateID);
 	RETURN 0;
+GO
+
+-- ---------- Parkings ----------
+
+-- The parkings of a project (nType 1), region (2) or building (3) for the building control, one
+-- "nParkingID,sparkingCode,nSaleStatusID,sBackGroundColor;" each.
+CREATE PROCEDURE sp_Parkings_sGetParkingInfo
+	@nEntityID int,
+	@nType int,
+	@nStatusType int
+AS
+	SELECT (SELECT CAST(p.nParkingID AS nvarchar(20)) + ',' + ISNULL(p.sparkingCode, '') + ','
+			+ CAST(ISNULL(p.nSaleStatusID, 0) AS nvarchar(20)) + ',' + ISNULL(s.sBackGroundColor, '') + ';'
+		FROM Parkings p
+		LEFT JOIN SaleStatus s ON s.nSaleStatusID = p.nSaleStatusID
+		WHERE p.nAllotTypeID = @nType
+			AND ((@nType = 1 AND p.nProjectID = @nEntityID) OR (@nType = 2 AND p.nRegionID = @nEntityID) OR (@nType = 3 AND p.nBuildingID = @nEntityID))
+		ORDER BY p.sparkingCode
+		FOR XML PATH(''), TYPE).value('.', 'nvarchar(max)') AS sParkingInfo;
+GO
+
+-- After a step of a parking contract's sale process is done: the parking takes the status of the last finished step.
+CREATE PROCEDURE sp_Parkings_nModifyParkingStatusbyContract
+	@ContractID int
+AS
+	SET NOCOUNT ON;
+	DECLARE @nParkingID int, @nStatus int;
+	SELECT @nParkingID = nParkingID FROM ParkingContracts WHERE nParkingContractID = @ContractID;
+	IF @nParkingID IS NULL
+		RETURN -1;
+	SELECT TOP 1 @nStatus = nHouseStatus FROM ProcessEntry
+		WHERE nContractID = @ContractID AND nCompleteStatus = 1 AND nHouseStatus IS NOT NULL AND nProductType = 2
+		ORDER BY dtFinishTime DESC, nProcessEntryID DESC;
+	IF @nStatus IS NOT NULL
+		UPDATE Parkings SET nSaleStatusID = @nStatus,
+			sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nStatus)
+			WHERE nParkingID = @nParkingID;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Parkings_nModifyParkingStatus
+	@ParkingID int,
+	@nSaleStatusID int
+AS
+	SET NOCOUNT ON;
+	UPDATE Parkings SET nSaleStatusID = @nSaleStatusID,
+		sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nSaleStatusID)
+		WHERE nParkingID = @ParkingID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	RETURN 0;
+GO
+
+-- ---------- Parking (ParkingMng) ----------
+
+-- The parking is known by nParkingID (ParkingMng passes it beside the detail).
+CREATE PROCEDURE sp_Parking_nUpdateParking
+	@nParkingID int,
+	@sparkingCode nvarchar(200),
+	@sParkingTypeName nvarchar(200),
+	@dlArea decimal(18,4),
+	@dlUnitPrice decimal(18,4),
+	@dlTotalPrices decimal(18,4),
+	@sSaleStatusDesc nvarchar(200),
+	@nSaleStatusID int,
+	@nAllotTypeID int,
+	@nRegionID int,
+	@nBuildingID int,
+	@sProjectName nvarchar(200),
+	@sRegionName nvarchar(200),
+	@sBuildingName nvarchar(200),
+	@nParkingTypeID int,
+	@sParkingVerificationCode nvarchar(200),
+	@sParkingVerificationName nvarchar(200),
+	@sCurrencySystem nvarchar(200),
+	@sDescription nvarchar(200),
+	@nProjectID int,
+	@nKindID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	UPDATE Parkings SET
+		sparkingCode = @sparkingCode,
+		sParkingTypeName = @sParkingTypeName,
+		dlArea = @dlArea,
+		dlUnitPrice = @dlUnitPrice,
+		dlTotalPrices = @dlTotalPrices,
+		sSaleStatusDesc = @sSaleStatusDesc,
+		nSaleStatusID = @nSaleStatusID,
+		nAllotTypeID = @nAllotTypeID,
+		nRegionID = @nRegionID,
+		nBuildingID = @nBuildingID,
+		sProjectName = @sProjectName,
+		sRegionName = @sRegionName,
+		sBuildingName = @sBuildingName,
+		nParkingTypeID = @nParkingTypeID,
+		sParkingVerificationCode = @sParkingVerificationCode,
+		sParkingVerificationName = @sParkingVerificationName,
+		sCurrencySystem = @sCurrencySystem,
+		sDescription = @sDescription,
+		nProjectID = @nProjectID,
+		nKindID = @nKindID
+		WHERE nParkingID = @nParkingID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'parking updated', @nSystemOperateID);
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Parking_nDeleteParking
+	@nParkingID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	DELETE FROM Parkings WHERE nParkingID = @nParkingID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'parking deleted', @nSystemOperateID);
+	RETURN 0;
+GO
+
+-- Creates the parkings sPrefix + nStartCode .. sPrefix + nEndCode of a project (nControlType 1), region (2)
+-- or building (3) of the operator's project, for sale.
+CREATE PROCEDURE sp_Parking_nAutoCreateParking
+	@nEntityID int,
+	@nControlType int,
+	@sPrefix nvarchar(200),
+	@nStartCode int,
+	@nEndCode int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	DECLARE @nRegionID int, @nBuildingID int, @sRegionName nvarchar(200), @sBuildingName nvarchar(200), @sProjectName nvarchar(200), @n int;
+	IF @nControlType = 2
+		SELECT @nRegionID = nRegionID, @sRegionName = sRegionName FROM BuildingRegions WHERE nRegionID = @nEntityID;
+	IF @nControlType = 3
+		SELECT @nBuildingID = nBuildingID, @nRegionID = nRegionID, @sRegionName = sRegionName, @sBuildingName = sBuildingName
+			FROM Buildings WHERE nBuildingID = @nEntityID;
+	SELECT @sProjectName = sProjectName FROM RealtyProjects WHERE nProjectID = @nProjectID;
+	SET @n = @nStartCode;
+	WHILE @n <= @nEndCode
+	BEGIN
+		INSERT INTO Parkings (sparkingCode, nAllotTypeID, nProjectID, nRegionID, nBuildingID, sProjectName, sRegionName, sBuildingName,
+				nSaleStatusID, sSaleStatusDesc, nKindID)
+			VALUES (ISNULL(@sPrefix, '') + CAST(@n AS nvarchar(20)), @nControlType, @nProjectID, @nRegionID, @nBuildingID,
+				@sProjectName, @sRegionName, @sBuildingName, 1, (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 1), 1);
+		SET @n = @n + 1;
+	END
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'parkings created', @nSystemOperateID);
+	RETURN 0;
+GO
+
+-- Returns the new row's id.
+CREATE PROCEDURE sp_Parking2Customer_nInsertParking2Customer
+	@nCustomerID int,
+	@dtCreateTime datetime,
+	@dtUpdateTime datetime,
+	@nActivityStatus int,
+	@nParkingContractID int,
+	@nParkingID int,
+	@nProjectID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	INSERT INTO Parking2Customer (nCustomerID, dtCreateTime, dtUpdateTime, nActivityStatus, nParkingContractID, nParkingID, nProjectID)
+		VALUES (@nCustomerID, @dtCreateTime, @dtUpdateTime, @nActivityStatus, @nParkingContractID, @nParkingID, @nProjectID);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'parking customer added', @nSystemOperateID);
+	RETURN @nNewID;
+GO
+
+-- Returns the new parking contract's id.
+CREATE PROCEDURE sp_ParkingContract_nInsertParikingContract
+	@dtGiveParkingTime datetime,
+	@dlUnitPriceManagement decimal(18,4),
+	@sSalesCertificateNo nvarchar(200),
+	@sPayBank nvarchar(200),
+	@sPayBankAccount nvarchar(200),
+	@sArbitrationMethod nvarchar(200),
+	@sNotarialState nvarchar(200),
+	@sExportCertificateNo nvarchar(200),
+	@sContact nvarchar(200),
+	@sParkingCode nvarchar(200),
+	@dlSalePrice decimal(18,4),
+	@nJoinHouseContract int,
+	@dtSalesTime datetime,
+	@sCustomerName nvarchar(200),
+	@sPaymentMethod nvarchar(200),
+	@dlSaleUnitPrice decimal(18,4),
+	@dlDiscount decimal(18,4),
+	@sCurrencySystemCode nvarchar(200),
+	@sSales nvarchar(200),
+	@dlTakeMoney decimal(18,4),
+	@dlTakeRatio decimal(18,4),
+	@nParkingContractID int,
+	@nContractID int,
+	@dlParkingArea decimal(18,4),
+	@nParkingID int,
+	@nPaymentTemplateID int,
+	@nActivityStatus int,
+	@nOldParkingContractID int,
+	@nProjectID int,
+	@nHistoryStatus int,
+	@dtContractTime datetime,
+	@nUserID int,
+	@dlFirstMoney decimal(18,4),
+	@dlParkingTotalPrice decimal(18,4),
+	@nHouseID int,
+	@sRemark nvarchar(200),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	INSERT INTO ParkingContracts (dtGiveParkingTime, dlUnitPriceManagement, sSalesCertificateNo, sPayBank, sPayBankAccount, sArbitrationMethod, sNotarialState, sExportCertificateNo, sContact, sParkingCode, dlSalePrice, nJoinHouseContract, dtSalesTime, sCustomerName, sPaymentMethod, dlSaleUnitPrice, dlDiscount, sCurrencySystemCode, sSales, dlTakeMoney, dlTakeRatio, nContractID, dlParkingArea, nParkingID, nPaymentTemplateID, nActivityStatus, nOldParkingContractID, nProjectID, nHistoryStatus, dtContractTime, nUserID, dlFirstMoney, dlParkingTotalPrice, nHouseID, sRemark)
+		VALUES (@dtGiveParkingTime, @dlUnitPriceManagement, @sSalesCertificateNo, @sPayBank, @sPayBankAccount, @sArbitrationMethod, @sNotarialState, @sExportCertificateNo, @sContact, @sParkingCode, @dlSalePrice, @nJoinHouseContract, @dtSalesTime, @sCustomerName, @sPaymentMethod, @dlSaleUnitPrice, @dlDiscount, @sCurrencySystemCode, @sSales, @dlTakeMoney, @dlTakeRatio, @nContractID, @dlParkingArea, @nParkingID, @nPaymentTemplateID, @nActivityStatus, @nOldParkingContractID, @nProjectID, @nHistoryStatus, @dtContractTime, @nUserID, @dlFirstMoney, @dlParkingTotalPrice, @nHouseID, @sRemark);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'parking contract added', @nSystemOperateID);
+	RETURN @nNewID;
+GO
+
+-- ---------- Discounts ----------
+-- A sale discount is known by nDiscountID, its link to an entity by nID and an identity discount by nDiscountID
+-- (the columns that the pages and the *DB classes read); an insert sets them to the new row's key.
+
+CREATE PROCEDURE sp_Discount_nInsertDiscount2Entity
+	@nDiscountEntityID int,
+	@dtCreateDate datetime,
+	@nDiscountEntityTypeID int,
+	@nSaleDiscountID int,
+	@sDiscountEntityName nvarchar(200),
+	@sDiscountEntityTypeName nvarchar(200),
+	@nUserID int,
+	@sUserName nvarchar(200),
+	@nID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	INSERT INTO SaleDiscount2Entity (nDiscountEntityID, dtCreateDate, nDiscountEntityTypeID, nSaleDiscountID, sDiscountEntityName, sDiscountEntityTypeName, nUserID, sUserName)
+		VALUES (@nDiscountEntityID, @dtCreateDate, @nDiscountEntityTypeID, @nSaleDiscountID, @sDiscountEntityName, @sDiscountEntityTypeName, @nUserID, @sUserName);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	UPDATE SaleDiscount2Entity SET nID = @nNewID WHERE nSaleDiscount2EntityID = @nNewID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'discount entity added', @nSystemOperateID);
+	RETURN @nNewID;
+GO
+
+CREATE PROCEDURE sp_Discount_nDeleteSaleDiscount2Entity
+	@nID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	DELETE FROM SaleDiscount2Entity WHERE nID = @nID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'discount entity deleted', @nSystemOperateID);
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Discount_nInsertSaleDiscount
+	@dlDiscount decimal(18,4),
+	@dtCreateDate datetime,
+	@dtStartTime datetime,
+	@dtFinishTime datetime,
+	@nInUse int,
+	@nMarkingActivityID int,
+	@nProjectID int,
+	@nType int,
+	@sDiscountName nvarchar(200),
+	@sReason nvarchar(200),
+	@sRemark nvarchar(200),
+	@sCreator nvarchar(200),
+	@nDiscountID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	INSERT INTO SaleDiscount (dlDiscount, dtCreateDate, dtStartTime, dtFinishTime, nInUse, nMarkingActivityID, nProjectID, nType, sDiscountName, sReason, sRemark, sCreator)
+		VALUES (@dlDiscount, @dtCreateDate, @dtStartTime, @dtFinishTime, @nInUse, @nMarkingActivityID, @nProjectID, @nType, @sDiscountName, @sReason, @sRemark, @sCreator);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	UPDATE SaleDiscount SET nDiscountID = @nNewID WHERE nSaleDiscountID = @nNewID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'sale discount added', @nSystemOperateID);
+	RETURN @nNewID;
+GO
+
+CREATE PROCEDURE sp_Discount_nUpdateSaleDiscount
+	@dlDiscount decimal(18,4),
+	@dtCreateDate datetime,
+	@dtStartTime datetime,
+	@dtFinishTime datetime,
+	@nInUse int,
+	@nMarkingActivityID int,
+	@nProjectID int,
+	@nType int,
+	@sDiscountName nvarchar(200),
+	@sReason nvarchar(200),
+	@sRemark nvarchar(200),
+	@sCreator nvarchar(200),
+	@nDiscountID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	UPDATE SaleDiscount SET
+		dlDiscount = @dlDiscount,
+		dtCreateDate = @dtCreateDate,
+		dtStartTime = @dtStartTime,
+		dtFinishTime = @dtFinishTime,
+		nInUse = @nInUse,
+		nMarkingActivityID = @nMarkingActivityID,
+		nProjectID = @nProjectID,
+		nType = @nType,
+		sDiscountName = @sDiscountName,
+		sReason = @sReason,
+		sRemark = @sRemark,
+		sCreator = @sCreator
+		WHERE nDiscountID = @nDiscountID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'sale discount updated', @nSystemOperateID);
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Discount_nDeleteSaleDiscount
+	@nDiscountID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	DELETE FROM SaleDiscount WHERE nDiscountID = @nDiscountID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'sale discount deleted', @nSystemOperateID);
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Discount_nInsertIdentityDiscount
+	@nDiscountID int,
+	@sDiscountName nvarchar(200),
+	@nIdentityTypeID int,
+	@dlDiscount decimal(18,4),
+	@dtCreateDate datetime,
+	@nRelationEntityType int,
+	@nRelationEntityID int,
+	@sCreator nvarchar(200),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	INSERT INTO IdentityDiscount (sDiscountName, nIdentityTypeID, dlDiscount, dtCreateDate, nRelationEntityType, nRelationEntityID, sCreator)
+		VALUES (@sDiscountName, @nIdentityTypeID, @dlDiscount, @dtCreateDate, @nRelationEntityType, @nRelationEntityID, @sCreator);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	UPDATE IdentityDiscount SET nDiscountID = @nNewID WHERE nIdentityDiscountID = @nNewID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'identity discount added', @nSystemOperateID);
+	RETURN @nNewID;
+GO
+
+CREATE PROCEDURE sp_Discount_nUpdateIdentityDiscount
+	@nDiscountID int,
+	@sDiscountName nvarchar(200),
+	@nIdentityTypeID int,
+	@dlDiscount decimal(18,4),
+	@dtCreateDate datetime,
+	@nRelationEntityType int,
+	@nRelationEntityID int,
+	@sCreator nvarchar(200),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	UPDATE IdentityDiscount SET
+		sDiscountName = @sDiscountName,
+		nIdentityTypeID = @nIdentityTypeID,
+		dlDiscount = @dlDiscount,
+		dtCreateDate = @dtCreateDate,
+		nRelationEntityType = @nRelationEntityType,
+		nRelationEntityID = @nRelationEntityID,
+		sCreator = @sCreator
+		WHERE nDiscountID = @nDiscountID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'identity discount updated', @nSystemOperateID);
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Discount_nDeleteIdentityDiscount
+	@nDiscountID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	DELETE FROM IdentityDiscount WHERE nDiscountID = @nDiscountID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'identity discount deleted', @nSystemOperateID);
+	RETURN 0;
+GO
+
+-- The discounts (in percent) that a customer gets on a house with a payment template: the sale discounts of the
+-- house's project in use today whose entities allow it (for each kind of entity a discount names - payment
+-- template 1, house 2, customer identity 3, customer 5 to 8 - one must be this one), and the identity discounts of
+-- the customer's identity in the project (relation 2) or its company (relation 1).
+CREATE PROCEDURE sp_SaleDiscount_rGetDiscountExpressionTable
+	@nCustomerID int,
+	@nHouseID int,
+	@nPaymentTemplateID int
+AS
+	SET NOCOUNT ON;
+	DECLARE @nProjectID int, @nCompanyID int, @nIdentityTypeID int, @dtToday datetime;
+	SET @dtToday = CONVERT(datetime, CONVERT(varchar(10), GETDATE(), 120), 120);
+	SELECT @nProjectID = nProjectID FROM Houses WHERE nHouseID = @nHouseID;
+	SELECT TOP 1 @nCompanyID = nCompanyID FROM RealtyProjects WHERE nProjectID = @nProjectID;
+	SELECT @nIdentityTypeID = nIdentityTypeID FROM Customers WHERE nCustomerID = @nCustomerID;
+	SELECT d.dlDiscount * 100 AS Discount, d.sDiscountName AS DiscountName
+	FROM SaleDiscount d
+	WHERE d.nInUse = 1 AND d.nProjectID = @nProjectID
+		AND (d.dtStartTime IS NULL OR d.dtStartTime <= @dtToday) AND (d.dtFinishTime IS NULL OR d.dtFinishTime >= @dtToday)
+		AND NOT EXISTS (SELECT 1 FROM SaleDiscount2Entity e WHERE e.nSaleDiscountID = d.nDiscountID
+			AND NOT EXISTS (SELECT 1 FROM SaleDiscount2Entity m WHERE m.nSaleDiscountID = d.nDiscountID
+				AND (CASE WHEN m.nDiscountEntityTypeID BETWEEN 5 AND 8 THEN 5 ELSE m.nDiscountEntityTypeID END)
+					= (CASE WHEN e.nDiscountEntityTypeID BETWEEN 5 AND 8 THEN 5 ELSE e.nDiscountEntityTypeID END)
+				AND ((m.nDiscountEntityTypeID = 1 AND m.nDiscountEntityID = @nPaymentTemplateID)
+					OR (m.nDiscountEntityTypeID = 2 AND m.nDiscountEntityID = @nHouseID)
+					OR (m.nDiscountEntityTypeID = 3 AND m.nDiscountEntityID = @nIdentityTypeID)
+					OR (m.nDiscountEntityTypeID BETWEEN 5 AND 8 AND m.nDiscountEntityID = @nCustomerID))))
+	UNION ALL
+	SELECT i.dlDiscount * 100, i.sDiscountName
+	FROM IdentityDiscount i
+	WHERE i.nIdentityTypeID = @nIdentityTypeID
+		AND ((i.nRelationEntityType = 2 AND i.nRelationEntityID = @nProjectID) OR (i.nRelationEntityType = 1 AND i.nRelationEntityID = @nCompanyID));
 GO
