@@ -12,14 +12,14 @@ namespace CALDETEC.BusinessRules
 	public class ProductFixPriceMng
 	{
 
-		public int nAdjustProductPrice(string HouseIDs, decimal myPrice, string myAdjustCauses, int myAdjustPriceType, int p5, OperatorDetail operatorDetail)
+		public int nAdjustProductPrice(string sProductIDs, decimal dlPrice, string sSaleStatusIDs, int nAdjustType, int nProductType, OperatorDetail operatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("HouseIDs", HouseIDs));
-			ps.Add(DbHelper.Param("myPrice", myPrice));
-			ps.Add(DbHelper.Param("myAdjustCauses", myAdjustCauses));
-			ps.Add(DbHelper.Param("myAdjustPriceType", myAdjustPriceType));
-			ps.Add(DbHelper.Param("p5", p5));
+			ps.Add(DbHelper.Param("sProductIDs", sProductIDs));
+			ps.Add(DbHelper.Param("dlPrice", dlPrice));
+			ps.Add(DbHelper.Param("sSaleStatusIDs", sSaleStatusIDs));
+			ps.Add(DbHelper.Param("nAdjustType", nAdjustType));
+			ps.Add(DbHelper.Param("nProductType", nProductType));
 			DbHelper.AddDetail(ps, operatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_ProductFixPrice_nAdjustProductPrice", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -41,19 +41,19 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_ProductFixPrice_nComputeFixPrice", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+		/// <summary>Saves the factors of a trial plan (each one carries its plan in nFixPriceID), one row per factor in
+		/// the table of its kind. Returns the rows written.</summary>
 		public int nSaveFixPricePlan(HouseFactorDetail[] rHouseFactorDetail, FloorFactorDetail[] rFloorFactorDetail, GradenFactorDetail[] rGradenFactorDetail, HouseTypeFactorDetail[] rHouseTypeFactorDetail, OperatorDetail rClsOperators)
 		{
+			return nInsertFactors("HouseFactor", rHouseFactorDetail) + nInsertFactors("FloorFactor", rFloorFactorDetail)
+				+ nInsertFactors("GradenFactor", rGradenFactorDetail) + nInsertFactors("HouseTypeFactor", rHouseTypeFactorDetail);
+		}
+
+		static int nInsertFactors(string sTable, Array rFactors)
+		{
 			int nResult = 0;
-			foreach (HouseFactorDetail item in rHouseFactorDetail)
-			{
-				List<SqlParameter> ps = new List<SqlParameter>();
-				ps.Add(DbHelper.Param("rFloorFactorDetail", rFloorFactorDetail));
-				ps.Add(DbHelper.Param("rGradenFactorDetail", rGradenFactorDetail));
-				ps.Add(DbHelper.Param("rHouseTypeFactorDetail", rHouseTypeFactorDetail));
-				DbHelper.AddDetail(ps, rClsOperators);
-				DbHelper.AddDetail(ps, item);
-				nResult += DbHelper.ExecuteNonQuery("sp_ProductFixPrice_nSaveFixPricePlan", CommandType.StoredProcedure, ps.ToArray());
-			}
+			foreach (object item in rFactors)
+				nResult += DbHelper.ExecuteNonQuery(DbHelper.BuildInsert(sTable, item, "n" + sTable + "ID"), CommandType.Text, DbHelper.DetailParams(item));
 			return nResult;
 		}
 	}

@@ -46,10 +46,10 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<FixPriceTrialDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public FixPriceFactorGroupDetail[] rGetFactorGroup(int vnProjectID)
+		public FixPriceFactorGroupDetail[] rGetFactorGroup(int nProjectID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("vnProjectID", vnProjectID));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			return DbHelper.Select<FixPriceFactorGroupDetail>("sp_ProductFixPrice_rGetFactorGroup", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -1434,3 +1434,488 @@ AS
 	WHERE i.nIdentityTypeID = @nIdentityTypeID
 		AND ((i.nRelationEntityType = 2 AND i.nRelationEntityID = @nProjectID) OR (i.nRelationEntityType = 1 AND i.nRelationEntityID = @nCompanyID));
 GO
+
+-- ---------- Fix prices: factor groups, factors, plans, trial prices ----------
+-- A plan (FixPricePlanMaster, nAllotEntityType 5: a building) has factors of four kinds, each row with its plan in
+-- nFixPriceID and its mode in nSetMode (2: percent of the base price, 1: a price difference). The pages keep a value
+-- left as "-" as -1E-09 or -1E-05, so the values have room for them; such a value counts for nothing.
+-- nComputeFixPrice writes one FixPriceTrial row per house of the plan's building.
+
+-- The price-factor groups the price page links to, by id: 1 floor, 2 house type, 3 house, 4 garden, 5 house, 6 house.
+CREATE TABLE FixPriceFactorGroup (
+	nFixPriceFactorGroupID int IDENTITY(1,1) PRIMARY KEY,
+	sFixPriceFactorGroupName nvarchar(200) NULL
+);
+GO
+INSERT INTO FixPriceFactorGroup (sFixPriceFactorGroupName) VALUES (N'楼层');
+INSERT INTO FixPriceFactorGroup (sFixPriceFactorGroupName) VALUES (N'户型');
+INSERT INTO FixPriceFactorGroup (sFixPriceFactorGroupName) VALUES (N'房间');
+INSERT INTO FixPriceFactorGroup (sFixPriceFactorGroupName) VALUES (N'景观');
+INSERT INTO FixPriceFactorGroup (sFixPriceFactorGroupName) VALUES (N'房间');
+INSERT INTO FixPriceFactorGroup (sFixPriceFactorGroupName) VALUES (N'房间');
+GO
+
+CREATE TABLE FloorFactor (
+	nFloorFactorID int IDENTITY(1,1) PRIMARY KEY,
+	sFloorGroupName nvarchar(200) NULL,
+	sFloorNo nvarchar(200) NULL,
+	dlDiffPriceValue decimal(28,10) NULL,
+	nFixPriceID int NULL,
+	nSetMode int NULL
+);
+GO
+
+CREATE TABLE HouseTypeFactor (
+	nHouseTypeFactorID int IDENTITY(1,1) PRIMARY KEY,
+	nHouseTypeID int NULL,
+	sHouseTypeName nvarchar(200) NULL,
+	dlDiffPriceValue decimal(28,10) NULL,
+	nFixPriceID int NULL,
+	nSetMode int NULL
+);
+GO
+
+CREATE TABLE GradenFactor (
+	nGradenFactorID int IDENTITY(1,1) PRIMARY KEY,
+	nFactorTypeID int NULL,
+	nElementValueOrder int NULL,
+	sElementValueName nvarchar(200) NULL,
+	dlDiffPriceValue decimal(28,10) NULL,
+	nFixPriceID int NULL,
+	nSetMode int NULL
+);
+GO
+
+CREATE TABLE HouseFactor (
+	nHouseFactorID int IDENTITY(1,1) PRIMARY KEY,
+	dlDiffPriceValue decimal(28,10) NULL,
+	nFactorID int NULL,
+	nFixPriceGroupID int NULL,
+	nFixPriceID int NULL,
+	nSetMode int NULL,
+	sElementGroupName nvarchar(200) NULL,
+	sElementValue nvarchar(200) NULL,
+	sElementValueName nvarchar(200) NULL,
+	sFactorName nvarchar(200) NULL
+);
+GO
+
+-- HousePricePlanMain reads a house's trial price by plan and house.
+ALTER TABLE FixPriceTrial ADD nFixPricePlanMasterID int NULL;
+ALTER TABLE FixPriceTrial ADD nHouseID int NULL;
+GO
+
+CREATE PROCEDURE sp_ProductFixPrice_rGetFactorGroup
+	@nProjectID int
+AS
+	SELECT nFixPriceFactorGroupID, sFixPriceFactorGroupName FROM FixPriceFactorGroup ORDER BY nFixPriceFactorGroupID;
+GO
+
+-- The floor factors of the building's last plan that has them; else one per unit (group) and floor of its houses.
+CREATE PROCEDURE sp_ProductFixPrice_rGetFloorFactor
+	@nProjectID int,
+	@nBuildingID int
+AS
+	SET NOCOUNT ON;
+	DECLARE @nPlanID int;
+	SELECT @nPlanID = MAX(p.nFixPricePlanMasterID) FROM FixPricePlanMaster p
+		WHERE p.nAllotEntityType = 5 AND p.nAllotEntityID = @nBuildingID
+			AND EXISTS (SELECT 1 FROM FloorFactor f WHERE f.nFixPriceID = p.nFixPricePlanMasterID);
+	IF @nPlanID IS NOT NULL
+		SELECT sFloorGroupName, sFloorNo, dlDiffPriceValue, nFixPriceID, nSetMode FROM FloorFactor
+			WHERE nFixPriceID = @nPlanID ORDER BY nFloorFactorID;
+	ELSE
+		SELECT ISNULL(sUnitName, '') AS sFloorGroupName, CAST(nFloorNo AS nvarchar(20)) AS sFloorNo,
+				CAST(0 AS decimal(28,10)) AS dlDiffPriceValue, 0 AS nFixPriceID, 2 AS nSetMode
+			FROM Houses WHERE nBuildingID = @nBuildingID AND nFloorNo IS NOT NULL
+			GROUP BY nUnitSN, sUnitName, nFloorNo ORDER BY nUnitSN, nFloorNo;
+GO
+
+-- The house-type factors of the building's last plan that has them; else one per house type of its houses.
+CREATE PROCEDURE sp_ProductFixPrice_rGetHouseTypeFactor
+	@nProjectID int,
+	@nBuildingID int
+AS
+	SET NOCOUNT ON;
+	DECLARE @nPlanID int;
+	SELECT @nPlanID = MAX(p.nFixPricePlanMasterID) FROM FixPricePlanMaster p
+		WHERE p.nAllotEntityType = 5 AND p.nAllotEntityID = @nBuildingID
+			AND EXISTS (SELECT 1 FROM HouseTypeFactor f WHERE f.nFixPriceID = p.nFixPricePlanMasterID);
+	IF @nPlanID IS NOT NULL
+		SELECT nHouseTypeID, sHouseTypeName, dlDiffPriceValue, nFixPriceID, nSetMode FROM HouseTypeFactor
+			WHERE nFixPriceID = @nPlanID ORDER BY nHouseTypeFactorID;
+	ELSE
+		SELECT h.nHouseTypeID, MAX(ISNULL(t.sHouseTypeName, h.sHouseTypeName)) AS sHouseTypeName,
+				CAST(0 AS decimal(28,10)) AS dlDiffPriceValue, 0 AS nFixPriceID, 2 AS nSetMode
+			FROM Houses h LEFT JOIN HouseTypes t ON t.nHouseTypeID = h.nHouseTypeID
+			WHERE h.nBuildingID = @nBuildingID AND h.nHouseTypeID IS NOT NULL
+			GROUP BY h.nHouseTypeID ORDER BY h.nHouseTypeID;
+GO
+
+-- The garden factors of the building's last plan that has them, else of the project's last plan that has them.
+CREATE PROCEDURE sp_ProductFixPrice_rGetGradenFactor
+	@nProjectID int,
+	@nBuildingID int
+AS
+	SET NOCOUNT ON;
+	DECLARE @nPlanID int;
+	SELECT @nPlanID = MAX(p.nFixPricePlanMasterID) FROM FixPricePlanMaster p
+		WHERE p.nAllotEntityType = 5 AND p.nAllotEntityID = @nBuildingID
+			AND EXISTS (SELECT 1 FROM GradenFactor f WHERE f.nFixPriceID = p.nFixPricePlanMasterID);
+	IF @nPlanID IS NULL
+		SELECT @nPlanID = MAX(p.nFixPricePlanMasterID) FROM FixPricePlanMaster p
+			WHERE p.nProjectID = @nProjectID AND EXISTS (SELECT 1 FROM GradenFactor f WHERE f.nFixPriceID = p.nFixPricePlanMasterID);
+	SELECT nFactorTypeID, nElementValueOrder, sElementValueName, dlDiffPriceValue, nFixPriceID, nSetMode FROM GradenFactor
+		WHERE nFixPriceID = @nPlanID ORDER BY nFactorTypeID, nElementValueOrder;
+GO
+
+-- The house factors of group nFixPriceFactorGroupID of the building's last plan that has them; else one per house
+-- of the building (the element value is the house's id).
+CREATE PROCEDURE sp_ProductFixPrice_rGetHouseFactor
+	@nProjectID int,
+	@nBuildingID int,
+	@nFixPriceFactorGroupID int
+AS
+	SET NOCOUNT ON;
+	DECLARE @nPlanID int;
+	SELECT @nPlanID = MAX(p.nFixPricePlanMasterID) FROM FixPricePlanMaster p
+		WHERE p.nAllotEntityType = 5 AND p.nAllotEntityID = @nBuildingID
+			AND EXISTS (SELECT 1 FROM HouseFactor f WHERE f.nFixPriceID = p.nFixPricePlanMasterID AND f.nFixPriceGroupID = @nFixPriceFactorGroupID);
+	IF @nPlanID IS NOT NULL
+		SELECT dlDiffPriceValue, nFactorID, nFixPriceGroupID, nFixPriceID, nSetMode, sElementGroupName, sElementValue, sElementValueName, sFactorName
+			FROM HouseFactor WHERE nFixPriceID = @nPlanID AND nFixPriceGroupID = @nFixPriceFactorGroupID ORDER BY nHouseFactorID;
+	ELSE
+		SELECT CAST(0 AS decimal(28,10)) AS dlDiffPriceValue, @nFixPriceFactorGroupID AS nFactorID, @nFixPriceFactorGroupID AS nFixPriceGroupID,
+				0 AS nFixPriceID, 2 AS nSetMode, h.sUnitName AS sElementGroupName, CAST(h.nHouseID AS nvarchar(20)) AS sElementValue,
+				h.sHouseName AS sElementValueName, g.sFixPriceFactorGroupName AS sFactorName
+			FROM Houses h LEFT JOIN FixPriceFactorGroup g ON g.nFixPriceFactorGroupID = @nFixPriceFactorGroupID
+			WHERE h.nBuildingID = @nBuildingID ORDER BY h.nUnitSN, h.nFloorNo, h.nHouseSN;
+GO
+
+-- Returns the new plan's id.
+CREATE PROCEDURE sp_FixPricePlanMaster_nInsertFixPricePlanMaster
+	@nFixPricePlanMasterID int,
+	@sFixPricePlanMasterName nvarchar(200),
+	@nUserID int,
+	@nActivityStatus int,
+	@nAllotEntityID int,
+	@dlBasePrice decimal(18,4),
+	@dtUpdateDate datetime,
+	@nAllotEntityType int,
+	@nProjectID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	INSERT INTO FixPricePlanMaster (sFixPricePlanMasterName, nUserID, nActivityStatus, nAllotEntityID, dlBasePrice, dtUpdateDate, nAllotEntityType, nProjectID)
+		VALUES (@sFixPricePlanMasterName, @nUserID, @nActivityStatus, @nAllotEntityID, @dlBasePrice, @dtUpdateDate, @nAllotEntityType, @nProjectID);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'fix price plan added', @nSystemOperateID);
+	RETURN @nNewID;
+GO
+
+CREATE PROCEDURE sp_FixPricePlanMaster_nUpdateFixPricePlanMaster
+	@nFixPricePlanMasterID int,
+	@sFixPricePlanMasterName nvarchar(200),
+	@nUserID int,
+	@nActivityStatus int,
+	@nAllotEntityID int,
+	@dlBasePrice decimal(18,4),
+	@dtUpdateDate datetime,
+	@nAllotEntityType int,
+	@nProjectID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	UPDATE FixPricePlanMaster SET
+		sFixPricePlanMasterName = @sFixPricePlanMasterName,
+		nUserID = @nUserID,
+		nActivityStatus = @nActivityStatus,
+		nAllotEntityID = @nAllotEntityID,
+		dlBasePrice = @dlBasePrice,
+		dtUpdateDate = @dtUpdateDate,
+		nAllotEntityType = @nAllotEntityType,
+		nProjectID = @nProjectID
+		WHERE nFixPricePlanMasterID = @nFixPricePlanMasterID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'fix price plan updated', @nSystemOperateID);
+	RETURN 0;
+GO
+
+-- Status -1 trial, 1 saved, 2 applied: applying a plan gives its houses their trial prices.
+CREATE PROCEDURE sp_FixPricePlanMaster_nModifyFixPricePlanStatus
+	@nFixPricePlanID int,
+	@iActivityStatus int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	UPDATE FixPricePlanMaster SET nActivityStatus = @iActivityStatus, dtUpdateDate = GETDATE() WHERE nFixPricePlanMasterID = @nFixPricePlanID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	IF @iActivityStatus = 2
+		UPDATE h SET dlUnitPrice = ISNULL(t.dlBasePrice, 0) + ISNULL(t.dlIncrement, 0), dlTotalPrices = t.dlTotalPrice
+			FROM Houses h JOIN FixPriceTrial t ON t.nHouseID = h.nHouseID
+			WHERE t.nFixPricePlanMasterID = @nFixPricePlanID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'fix price plan status changed', @nSystemOperateID);
+	RETURN 0;
+GO
+
+-- Saves a trial plan under its name (HousePricePreview).
+CREATE PROCEDURE sp_ProductFixPrice_nSaveFixPricePlan
+	@nTabNo int,
+	@sFixPricePlan nvarchar(200),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	UPDATE FixPricePlanMaster SET sFixPricePlanMasterName = @sFixPricePlan, nActivityStatus = 1, dtUpdateDate = GETDATE()
+		WHERE nFixPricePlanMasterID = @nTabNo;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'fix price plan saved', @nSystemOperateID);
+	RETURN 0;
+GO
+
+-- The trial prices of a plan: per house of its building, the base price plus the increments of the factors that
+-- match the house (floor: its floor, in its unit's group or a group without name; house type: its type; house: its id).
+-- Returns the houses priced.
+CREATE PROCEDURE sp_ProductFixPrice_nComputeFixPrice
+	@nInsertResult int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	DECLARE @nBuildingID int, @dlBasePrice decimal(18,4), @n int;
+	SELECT @nBuildingID = nAllotEntityID, @dlBasePrice = ISNULL(dlBasePrice, 0) FROM FixPricePlanMaster WHERE nFixPricePlanMasterID = @nInsertResult;
+	IF @nBuildingID IS NULL
+		RETURN -1;
+	DELETE FROM FixPriceTrial WHERE nFixPricePlanMasterID = @nInsertResult;
+	INSERT INTO FixPriceTrial (nFixPricePlanMasterID, nHouseID, dlBasePrice, dlIncrement, dlBuildArea, dlTotalPrice)
+	SELECT @nInsertResult, x.nHouseID, @dlBasePrice, x.dlIncrement, x.dlBuildArea, (@dlBasePrice + x.dlIncrement) * x.dlBuildArea
+	FROM (SELECT h.nHouseID, ISNULL(h.dlBuildArea, 0) AS dlBuildArea,
+			ISNULL((SELECT SUM(CASE WHEN f.nSetMode = 1 THEN f.dlDiffPriceValue ELSE @dlBasePrice * f.dlDiffPriceValue / 100 END)
+				FROM FloorFactor f WHERE f.nFixPriceID = @nInsertResult AND f.dlDiffPriceValue NOT IN (-0.000000001, -0.00001)
+					AND f.sFloorNo = CAST(h.nFloorNo AS nvarchar(20)) AND (ISNULL(f.sFloorGroupName, '') = '' OR f.sFloorGroupName = h.sUnitName)), 0)
+			+ ISNULL((SELECT SUM(CASE WHEN f.nSetMode = 1 THEN f.dlDiffPriceValue ELSE @dlBasePrice * f.dlDiffPriceValue / 100 END)
+				FROM HouseTypeFactor f WHERE f.nFixPriceID = @nInsertResult AND f.dlDiffPriceValue NOT IN (-0.000000001, -0.00001)
+					AND f.nHouseTypeID = h.nHouseTypeID), 0)
+			+ ISNULL((SELECT SUM(CASE WHEN f.nSetMode = 1 THEN f.dlDiffPriceValue ELSE @dlBasePrice * f.dlDiffPriceValue / 100 END)
+				FROM HouseFactor f WHERE f.nFixPriceID = @nInsertResult AND f.dlDiffPriceValue NOT IN (-0.000000001, -0.00001)
+					AND f.sElementValue = CAST(h.nHouseID AS nvarchar(20))), 0) AS dlIncrement
+		FROM Houses h WHERE h.nBuildingID = @nBuildingID) x;
+	SET @n = @@ROWCOUNT;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'fix price computed', @nSystemOperateID);
+	RETURN @n;
+GO
+
+-- The houses of a plan's trial among the chosen houses.
+CREATE PROCEDURE sp_ProductFixPrice_nGetThisTimesProductCount
+	@nBuildingID int,
+	@nBuildingUnitID int,
+	@nFloorNo int,
+	@nBuildingRegionID int,
+	@nProjectID int,
+	@nProjectPeriodID int,
+	@nProductType int,
+	@nProductID int,
+	@nFixPricePlanID int
+AS
+	SELECT COUNT(*) FROM FixPriceTrial t JOIN Houses h ON h.nHouseID = t.nHouseID
+	WHERE t.nFixPricePlanMasterID = @nFixPricePlanID
+		AND (@nProjectID <= 0 OR h.nProjectID = @nProjectID) AND (@nBuildingRegionID <= 0 OR h.nRegionID = @nBuildingRegionID)
+		AND (@nProjectPeriodID <= 0 OR h.nPeriodID = @nProjectPeriodID) AND (@nBuildingID <= 0 OR h.nBuildingID = @nBuildingID)
+		AND (@nBuildingUnitID <= 0 OR h.nUnitSN = @nBuildingUnitID) AND (@nFloorNo <= 0 OR h.nFloorNo = @nFloorNo)
+		AND (@nProductID <= 0 OR h.nHouseID = @nProductID);
+GO
+
+-- Their build area.
+CREATE PROCEDURE sp_ProductFixPrice_dlGetThisTimesProductArea
+	@nBuildingID int,
+	@nBuildingUnitID int,
+	@nFloorNo int,
+	@nBuildingRegionID int,
+	@nProjectID int,
+	@nProjectPeriodID int,
+	@nProductType int,
+	@nProductID int,
+	@nFixPricePlanID int
+AS
+	SELECT ISNULL(SUM(t.dlBuildArea), 0) FROM FixPriceTrial t JOIN Houses h ON h.nHouseID = t.nHouseID
+	WHERE t.nFixPricePlanMasterID = @nFixPricePlanID
+		AND (@nProjectID <= 0 OR h.nProjectID = @nProjectID) AND (@nBuildingRegionID <= 0 OR h.nRegionID = @nBuildingRegionID)
+		AND (@nProjectPeriodID <= 0 OR h.nPeriodID = @nProjectPeriodID) AND (@nBuildingID <= 0 OR h.nBuildingID = @nBuildingID)
+		AND (@nBuildingUnitID <= 0 OR h.nUnitSN = @nBuildingUnitID) AND (@nFloorNo <= 0 OR h.nFloorNo = @nFloorNo)
+		AND (@nProductID <= 0 OR h.nHouseID = @nProductID);
+GO
+
+-- The sale amount of the chosen houses at their prices.
+CREATE PROCEDURE sp_ProductFixPrice_dlForecastSaleAmount
+	@nBuildingID int,
+	@nBuildingUnitID int,
+	@nFloorNo int,
+	@nBuildingRegionID int,
+	@nProjectID int,
+	@nProjectPeriodID int,
+	@nProductType int,
+	@nProductID int
+AS
+	SELECT ISNULL(SUM(h.dlTotalPrices), 0) FROM Houses h
+	WHERE (@nProjectID <= 0 OR h.nProjectID = @nProjectID) AND (@nBuildingRegionID <= 0 OR h.nRegionID = @nBuildingRegionID)
+		AND (@nProjectPeriodID <= 0 OR h.nPeriodID = @nProjectPeriodID) AND (@nBuildingID <= 0 OR h.nBuildingID = @nBuildingID)
+		AND (@nBuildingUnitID <= 0 OR h.nUnitSN = @nBuildingUnitID) AND (@nFloorNo <= 0 OR h.nFloorNo = @nFloorNo)
+		AND (@nProductID <= 0 OR h.nHouseID = @nProductID);
+GO
+
+-- The chosen houses with their prices (PriceAdjust).
+CREATE PROCEDURE sp_ProductFixPrice_rGetHouseFixPrice
+	@nBuildingID int,
+	@nBuildingUnitID int,
+	@nFloorNo int,
+	@nBuildingRegionID int,
+	@nProjectID int,
+	@nProjectPeriodID int,
+	@nProductType int,
+	@nProductID int
+AS
+	SELECT h.nHouseID, ISNULL(h.sBuildingName, '') + ISNULL(h.sHouseName, '') AS sHouseName, h.sSaleStatusDesc,
+			h.dlBuildArea, h.dlUnitPrice, h.dlTotalPrices
+		FROM Houses h
+		WHERE (@nProjectID <= 0 OR h.nProjectID = @nProjectID) AND (@nBuildingRegionID <= 0 OR h.nRegionID = @nBuildingRegionID)
+		AND (@nProjectPeriodID <= 0 OR h.nPeriodID = @nProjectPeriodID) AND (@nBuildingID <= 0 OR h.nBuildingID = @nBuildingID)
+		AND (@nBuildingUnitID <= 0 OR h.nUnitSN = @nBuildingUnitID) AND (@nFloorNo <= 0 OR h.nFloorNo = @nFloorNo)
+		AND (@nProductID <= 0 OR h.nHouseID = @nProductID)
+		ORDER BY h.nBuildingID, h.nUnitSN, h.nFloorNo, h.nHouseSN;
+GO
+
+-- The price table of the chosen houses (HousePricePreview).
+CREATE PROCEDURE sp_ProductFixPrice_rGetProductFixPriceBaseInfo
+	@nBuildingID int,
+	@nBuildingUnitID int,
+	@nFloorNo int,
+	@nBuildingRegionID int,
+	@nProjectID int,
+	@nProjectPeriodID int,
+	@nProductType int,
+	@nProductID int
+AS
+	SELECT h.nHouseID, h.sBuildingName, h.sUnitName, h.sFloorName, h.sHouseNo, h.sHouseTypeName, h.dlBuildArea,
+			h.dlUnitPrice, h.dlTotalPrices, h.sSaleStatusDesc
+		FROM Houses h
+		WHERE (@nProjectID <= 0 OR h.nProjectID = @nProjectID) AND (@nBuildingRegionID <= 0 OR h.nRegionID = @nBuildingRegionID)
+		AND (@nProjectPeriodID <= 0 OR h.nPeriodID = @nProjectPeriodID) AND (@nBuildingID <= 0 OR h.nBuildingID = @nBuildingID)
+		AND (@nBuildingUnitID <= 0 OR h.nUnitSN = @nBuildingUnitID) AND (@nFloorNo <= 0 OR h.nFloorNo = @nFloorNo)
+		AND (@nProductID <= 0 OR h.nHouseID = @nProductID)
+		ORDER BY h.nBuildingID, h.nUnitSN, h.nFloorNo, h.nHouseSN;
+GO
+
+-- A plan's trial prices of the chosen houses by house type (nStartType 1), facing (2), building type (3) or build
+-- area in whole square metres (4): average unit price, total amount, houses and area.
+CREATE PROCEDURE sp_ProductFixPrice_rStatHousePrice
+	@nBuildingID int,
+	@nBuildingUnitID int,
+	@nFloorNo int,
+	@nBuildingRegionID int,
+	@nProjectID int,
+	@nProjectPeriodID int,
+	@nProductType int,
+	@nProductID int,
+	@nStartType int,
+	@nFixPricePlanID int
+AS
+	SELECT CASE WHEN SUM(x.dlBuildArea) > 0 THEN SUM(x.dlTotalPrice) / SUM(x.dlBuildArea) ELSE 0 END AS dlAveragePrice,
+			SUM(x.dlTotalPrice) AS dlTotalAmount, x.sStatItem, COUNT(*) AS nHouseCount, SUM(x.dlBuildArea) AS dlBuildArea
+	FROM (SELECT ISNULL(t.dlTotalPrice, 0) AS dlTotalPrice, ISNULL(t.dlBuildArea, 0) AS dlBuildArea,
+			CASE @nStartType WHEN 1 THEN ISNULL(h.sHouseTypeName, '') WHEN 2 THEN ISNULL(h.sFaceTo, '') WHEN 3 THEN ISNULL(h.sBuildType, '')
+				ELSE CAST(CAST(ROUND(ISNULL(h.dlBuildArea, 0), 0) AS int) AS nvarchar(20)) END AS sStatItem
+		FROM FixPriceTrial t JOIN Houses h ON h.nHouseID = t.nHouseID
+		WHERE t.nFixPricePlanMasterID = @nFixPricePlanID
+			AND (@nProjectID <= 0 OR h.nProjectID = @nProjectID) AND (@nBuildingRegionID <= 0 OR h.nRegionID = @nBuildingRegionID)
+		AND (@nProjectPeriodID <= 0 OR h.nPeriodID = @nProjectPeriodID) AND (@nBuildingID <= 0 OR h.nBuildingID = @nBuildingID)
+		AND (@nBuildingUnitID <= 0 OR h.nUnitSN = @nBuildingUnitID) AND (@nFloorNo <= 0 OR h.nFloorNo = @nFloorNo)
+		AND (@nProductID <= 0 OR h.nHouseID = @nProductID)) x
+	GROUP BY x.sStatItem
+	ORDER BY x.sStatItem;
+GO
+
+-- Adjusts the prices of the products (nProductType 1 houses, 2 parkings) in the id list whose sale status is in
+-- sSaleStatusIDs (all when empty): nAdjustType 1 adds dlPrice to the unit price, 2 to the total price; the other
+-- price follows from the area.
+CREATE PROCEDURE sp_ProductFixPrice_nAdjustProductPrice
+	@sProductIDs nvarchar(4000),
+	@dlPrice decimal(18,4),
+	@sSaleStatusIDs nvarchar(200),
+	@nAdjustType int,
+	@nProductType int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	SET NOCOUNT ON;
+	IF @nProductType = 2
+	BEGIN
+		UPDATE Parkings SET
+			dlUnitPrice = CASE WHEN @nAdjustType = 2 THEN CASE WHEN ISNULL(dlArea, 0) > 0 THEN (ISNULL(dlTotalPrices, 0) + @dlPrice) / dlArea ELSE dlUnitPrice END
+				ELSE ISNULL(dlUnitPrice, 0) + @dlPrice END,
+			dlTotalPrices = CASE WHEN @nAdjustType = 2 THEN ISNULL(dlTotalPrices, 0) + @dlPrice ELSE (ISNULL(dlUnitPrice, 0) + @dlPrice) * ISNULL(dlArea, 0) END
+			WHERE ',' + @sProductIDs + ',' LIKE '%,' + CAST(nParkingID AS varchar(20)) + ',%'
+				AND (ISNULL(@sSaleStatusIDs, '') = '' OR ',' + @sSaleStatusIDs + ',' LIKE '%,' + CAST(nSaleStatusID AS varchar(20)) + ',%');
+	END
+	ELSE
+		UPDATE Houses SET
+			dlUnitPrice = CASE WHEN @nAdjustType = 2 THEN CASE WHEN ISNULL(dlBuildArea, 0) > 0 THEN (ISNULL(dlTotalPrices, 0) + @dlPrice) / dlBuildArea ELSE dlUnitPrice END
+				ELSE ISNULL(dlUnitPrice, 0) + @dlPrice END,
+			dlTotalPrices = CASE WHEN @nAdjustType = 2 THEN ISNULL(dlTotalPrices, 0) + @dlPrice ELSE (ISNULL(dlUnitPrice, 0) + @dlPrice) * ISNULL(dlBuildArea, 0) END
+			WHERE ',' + @sProductIDs + ',' LIKE '%,' + CAST(nHouseID AS varchar(20)) + ',%'
+				AND (ISNULL(@sSaleStatusIDs, '') = '' OR ',' + @sSaleStatusIDs + ',' LIKE '%,' + CAST(nSaleStatusID AS varchar(20)) + ',%');
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'prices adjusted', @nSystemOperateID);
+	RETURN 0;
+GO

@@ -10,5 +10,11 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class HouseFixPriceDetail
 	{
+		public int nHouseID { get; set; }
+		public string sHouseName { get; set; }
+		public string sSaleStatusDesc { get; set; }
+		public decimal dlBuildArea { get; set; }
+		public decimal dlUnitPrice { get; set; }
+		public decimal dlTotalPrices { get; set; }
 	}
 }

@@ -10,5 +10,10 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class HousePriceStatDetail
 	{
+		public decimal dlAveragePrice { get; set; }
+		public decimal dlTotalAmount { get; set; }
+		public string sStatItem { get; set; }
+		public int nHouseCount { get; set; }
+		public decimal dlBuildArea { get; set; }
 	}
 }

@@ -121,7 +121,7 @@ namespace CALDETEC.Web.MarketingManage
 			txtnBuildingRegionID.Text=nRegionID.ToString();
 			txtnBuildingID.Text=nBuildingID.ToString();
 			ProductBaseDetail PBDetail=new ProductBaseDetail();
-			PBDetail.nProductID=nProjectID;
+			PBDetail.nProjectID=nProjectID;
 			PBDetail.nBuildingRegionID=nRegionID;
 			PBDetail.nBuildingID=nBuildingID;		 	
 			//数据绑定
@@ -197,7 +197,7 @@ namespace CALDETEC.Web.MarketingManage
 			txtnBuildingRegionID.Text=nRegionID.ToString();
 			txtnBuildingID.Text=nBuildingID.ToString();
 			ProductBaseDetail PBDetail=new ProductBaseDetail();
-			PBDetail.nProductID=nProjectID;
+			PBDetail.nProjectID=nProjectID;
 			PBDetail.nBuildingRegionID=nRegionID;
 			PBDetail.nBuildingID=nBuildingID;		 	
 			int nTabNo=int.Parse(txtnTempNo.Text);

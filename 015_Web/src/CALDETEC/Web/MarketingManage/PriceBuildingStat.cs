@@ -137,7 +137,7 @@ namespace CALDETEC.Web.MarketingManage
 
             //初始化楼栋查询条件
             ProductBaseDetail PBDetail = new ProductBaseDetail ();
-            PBDetail.nProductID = nProjectID;
+            PBDetail.nProjectID = nProjectID;
             PBDetail.nBuildingID = nBuildingID;
             PBDetail.nProductType = 1;  //房间;
             PBDetail.nProductID = -1;   //查当前所有房间.
@@ -254,7 +254,7 @@ namespace CALDETEC.Web.MarketingManage
             int nStartType = int.Parse(txtnStartType.Text);
             //初始化楼栋查询条件
             ProductBaseDetail PBDetail = new ProductBaseDetail ();
-            PBDetail.nProductID = nProjectID;
+            PBDetail.nProjectID = nProjectID;
             PBDetail.nBuildingID = nBuildingID;
             dgdHousePriceBind(
                 PBDetail,
@@ -299,7 +299,7 @@ namespace CALDETEC.Web.MarketingManage
             int nFixPricePlanID = int.Parse(txtnFixPricePlanID.Text);
             //初始化楼栋查询条件
             ProductBaseDetail PBDetail = new ProductBaseDetail ();
-            PBDetail.nProductID = nProjectID;
+            PBDetail.nProjectID = nProjectID;
             PBDetail.nBuildingID = nBuildingID;
             PBDetail.nProductType = 1;  //房间;
             PBDetail.nProductID = -1;   //查当前所有房间.
