@@ -26,7 +26,9 @@ namespace CALDETEC.DataAccess
 		public int nUpdateFitments(FitmentsDetail nFitmentsDetail)
 		{
 			string sSql = DbHelper.BuildUpdate("Fitments", nFitmentsDetail, "nFitmentID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(nFitmentsDetail));
+			List<SqlParameter> ps = new List<SqlParameter>(DbHelper.DetailParams(nFitmentsDetail));
+			ps.Add(DbHelper.Param("nFitmentID", nFitmentsDetail.nID));
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, ps.ToArray());
 		}
 
 		public int nInsertFitments(FitmentsDetail nFitmentsDetail)

@@ -47,16 +47,18 @@ AS
 	RETURN 0;
 GO
 
--- The sale status of a house as this user sees it: a house that another user has locked shows as locked (-1).
+-- The sale status of a house as this user sees it: a house whose last lock record is another user's lock shows -1.
 CREATE PROCEDURE sp_Houses_nGetHouseSaleStatus
 	@HouseID int,
 	@nSessionUserId int,
 	@nSessionRoleId int
 AS
-	SELECT CASE WHEN EXISTS (SELECT 1 FROM ProductLock l WHERE l.nProductID = h.nHouseID AND l.nProductType = 1
-			AND l.nLockStatus = 0 AND ISNULL(l.nLockUserID, 0) <> @nSessionUserId)
-		THEN -1 ELSE ISNULL(h.nSaleStatusID, 0) END AS nSaleStatusID
-	FROM Houses h WHERE h.nHouseID = @HouseID;
+	SET NOCOUNT ON;
+	DECLARE @nLockStatus int, @nLockUserID int;
+	SELECT TOP 1 @nLockStatus = nLockStatus, @nLockUserID = nLockUserID FROM ProductLock
+		WHERE nProductID = @HouseID AND nProductType = 1 ORDER BY dtLockDatetime DESC, nProductLockID DESC;
+	SELECT CASE WHEN @nLockStatus = 0 AND ISNULL(@nLockUserID, 0) <> @nSessionUserId THEN -1 ELSE ISNULL(nSaleStatusID, 0) END AS nSaleStatusID
+		FROM Houses WHERE nHouseID = @HouseID;
 GO
 
 -- nCheckType 1: counts the houses of a building; 2: deletes the building's houses first. Returns the houses left.
@@ -160,10 +162,21 @@ AS
 		ORDER BY nHouseSN, sHouseNo;
 GO
 
+-- ---------- ProductLock ----------
+
+-- The last lock record of a product (nProductType 1 house, 2 parking); nLockStatus 0 is locked.
+CREATE PROCEDURE sp_ProductLock_rGetLockDetail
+	@nProductID int,
+	@nProductType int
+AS
+	SELECT TOP 1 * FROM ProductLock WHERE nProductID = @nProductID AND nProductType = @nProductType
+		ORDER BY dtLockDatetime DESC, nProductLockID DESC;
+GO
+
 -- ---------- Buildings ----------
 
 -- The houses of a building for the building control, one "nHouseID,sHouseName,nUnitSN,nFloorNo,nSaleStatusID,sBackGroundColor;"
--- each; a house that another user has locked shows the status -1.
+-- each; a house whose last lock record is another user's lock shows the status -1.
 CREATE PROCEDURE sp_Buildings_sGetBuildingHouseInfo
 	@nBuildingID int,
 	@nUserID int,
@@ -172,11 +185,12 @@ CREATE PROCEDURE sp_Buildings_sGetBuildingHouseInfo
 AS
 	SELECT (SELECT CAST(h.nHouseID AS nvarchar(20)) + ',' + ISNULL(h.sHouseName, '') + ','
 			+ CAST(ISNULL(h.nUnitSN, 0) AS nvarchar(20)) + ',' + CAST(ISNULL(h.nFloorNo, 0) AS nvarchar(20)) + ','
-			+ CAST(CASE WHEN l.nProductLockID IS NULL THEN ISNULL(h.nSaleStatusID, 0) ELSE -1 END AS nvarchar(20)) + ','
+			+ CAST(CASE WHEN l.nLockStatus = 0 AND ISNULL(l.nLockUserID, 0) <> @nUserID THEN -1 ELSE ISNULL(h.nSaleStatusID, 0) END AS nvarchar(20)) + ','
 			+ ISNULL(s.sBackGroundColor, '') + ';'
 		FROM Houses h
 		LEFT JOIN SaleStatus s ON s.nSaleStatusID = h.nSaleStatusID
-		LEFT JOIN ProductLock l ON l.nProductID = h.nHouseID AND l.nProductType = 1 AND l.nLockStatus = 0 AND ISNULL(l.nLockUserID, 0) <> @nUserID
+		OUTER APPLY (SELECT TOP 1 nLockStatus, nLockUserID FROM ProductLock WHERE nProductID = h.nHouseID AND nProductType = 1
+			ORDER BY dtLockDatetime DESC, nProductLockID DESC) l
 		WHERE h.nBuildingID = @nBuildingID
 		ORDER BY h.nUnitSN, h.nFloorNo, h.nHouseSN
 		FOR XML PATH(''), TYPE).value('.', 'nvarchar(max)') AS sHouseInfo;
