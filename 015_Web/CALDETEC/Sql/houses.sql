@@ -152,14 +152,14 @@ AS
 	RETURN 0;
 GO
 
--- The houses of one floor of one unit of a building.
+-- The houses of a building, floor and unit (-1: all floors / units).
 CREATE PROCEDURE sp_Houses_GetHousesInfo
 	@nBuildingID int,
 	@nFloorNo int,
 	@nUnitID int
 AS
-	SELECT * FROM Houses WHERE nBuildingID = @nBuildingID AND nFloorNo = @nFloorNo AND nUnitSN = @nUnitID
-		ORDER BY nHouseSN, sHouseNo;
+	SELECT * FROM Houses WHERE nBuildingID = @nBuildingID AND (@nFloorNo = -1 OR nFloorNo = @nFloorNo) AND (@nUnitID = -1 OR nUnitSN = @nUnitID)
+		ORDER BY nUnitSN, nFloorNo, nHouseSN, sHouseNo;
 GO
 
 -- ---------- ProductLock ----------
