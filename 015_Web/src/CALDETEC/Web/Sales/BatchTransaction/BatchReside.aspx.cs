@@ -543,7 +543,7 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 						Response.Write(sAlert);
 					}
 					TraceDebug.nWriteLog(0,"批量入住:界面层","ibtSave_Click",nHouseID.ToString());
-					nError = DbHouse.nModifyStatusByContract(nHouseID);
+					nError = DbHouse.nModifyStatusByContract(nContractID);
 					if ( nError < 0)
 					{
 						string sAlert = "<script language= javascript>alert('操作数据库错误："+CheckData.nErrorNoToErrorString(nError)+"');</script>";
