@@ -12,11 +12,11 @@ namespace CALDETEC.BusinessRules
 	public class CustomerMng
 	{
 
-		public int nUpdateCustomerDevelopType(int nContractID, int p2)
+		public int nUpdateCustomerDevelopType(int nContractID, int nDevelopTypeID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nContractID", nContractID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nDevelopTypeID", nDevelopTypeID));
 			return DbHelper.ExecuteNonQuery("sp_Customer_nUpdateCustomerDevelopType", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -36,23 +36,23 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_Customer_nInsertCustomer", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nCustomerAttemperBetweenProject(int SelectedItem, string sCustIDStr, string sProjectIDStr, int p4, int p5, string p6, OperatorDetail myOperatorDetail)
+		public int nCustomerAttemperBetweenProject(int nSourceProjectID, string sCustIDStr, string sProjectIDStr, int nUserID, int nSystemOperateID, string sDescription, OperatorDetail myOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nSourceProjectID", nSourceProjectID));
 			ps.Add(DbHelper.Param("sCustIDStr", sCustIDStr));
 			ps.Add(DbHelper.Param("sProjectIDStr", sProjectIDStr));
-			ps.Add(DbHelper.Param("p4", p4));
-			ps.Add(DbHelper.Param("p5", p5));
-			ps.Add(DbHelper.Param("p6", p6));
+			ps.Add(DbHelper.Param("nUserID", nUserID));
+			ps.Add(DbHelper.Param("nSystemOperateID", nSystemOperateID));
+			ps.Add(DbHelper.Param("sDescription", sDescription));
 			DbHelper.AddDetail(ps, myOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nCustomerAttemperBetweenProject", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nDeleteCustomer(int p1, OperatorDetail pobjOperatorDetail)
+		public int nDeleteCustomer(int nCustomerID, OperatorDetail pobjOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("nCustomerID", nCustomerID));
 			DbHelper.AddDetail(ps, pobjOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nDeleteCustomer", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -84,7 +84,7 @@ namespace CALDETEC.BusinessRules
 		public int nUpdateCustomerInfoComeFrom(object rCustomerInfoComeFromDetail, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("rCustomerInfoComeFromDetail", rCustomerInfoComeFromDetail));
+			DbHelper.AddDetail(ps, rCustomerInfoComeFromDetail);
 			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nUpdateCustomerInfoComeFrom", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -109,8 +109,8 @@ namespace CALDETEC.BusinessRules
 		public int nInsertCustomerHabit(int intCustomerID, string HabbitIDList, OperatorDetail myOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("intCustomerID", intCustomerID));
-			ps.Add(DbHelper.Param("HabbitIDList", HabbitIDList));
+			ps.Add(DbHelper.Param("nCustomerID", intCustomerID));
+			ps.Add(DbHelper.Param("sHabitIDList", HabbitIDList));
 			DbHelper.AddDetail(ps, myOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Customer_nInsertCustomerHabit", CommandType.StoredProcedure, ps.ToArray());
 		}

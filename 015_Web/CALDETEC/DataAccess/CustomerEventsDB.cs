@@ -10,15 +10,15 @@ namespace CALDETEC.DataAccess
 	public class CustomerEventsDB
 	{
 
-		public CustomerEventsDetail[] rGetMyCustomerDetail(int nUserID, DateTime StartDate, DateTime EndDate, int p4, int nProjectID, int nStatType)
+		public CustomerEventsDetail[] rGetMyCustomerDetail(int nUserID, DateTime StartDate, DateTime EndDate, int nStatType, int nProjectID, int nStatObjectType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nUserID", nUserID));
 			ps.Add(DbHelper.Param("StartDate", StartDate));
 			ps.Add(DbHelper.Param("EndDate", EndDate));
-			ps.Add(DbHelper.Param("p4", p4));
-			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			ps.Add(DbHelper.Param("nStatType", nStatType));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nStatObjectType", nStatObjectType));
 			return DbHelper.Select<CustomerEventsDetail>("sp_CustomerEvents_rGetMyCustomerDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -39,15 +39,15 @@ namespace CALDETEC.DataAccess
 		public DataTable GetCustomerIntentInfo(int customerID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("customerID", customerID));
-			return DbHelper.ExecuteTable("sp_CustomerIntent_GetCustomerIntentInfo", CommandType.StoredProcedure, ps.ToArray());
+			ps.Add(DbHelper.Param("nCustomerID", customerID));
+			return DbHelper.ExecuteTable("sp_CustomerIntent_dtGetCustomerIntentInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nDeleteCustomerIntent(int text, int num)
+		public int nDeleteCustomerIntent(int nHouseID, int nCustomerID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("text", text));
-			ps.Add(DbHelper.Param("num", num));
+			ps.Add(DbHelper.Param("nHouseID", nHouseID));
+			ps.Add(DbHelper.Param("nCustomerID", nCustomerID));
 			return DbHelper.ExecuteNonQuery("sp_CustomerIntent_nDeleteCustomerIntent", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -37,7 +37,7 @@ namespace CALDETEC.DataAccess
 		public DataTable GetCustomerRelation(int myCustomerID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("myCustomerID", myCustomerID));
+			ps.Add(DbHelper.Param("nCustomerID", myCustomerID));
 			return DbHelper.ExecuteTable("sp_CustomerRelation_GetCustomerRelation", CommandType.StoredProcedure, ps.ToArray());
 		}
 

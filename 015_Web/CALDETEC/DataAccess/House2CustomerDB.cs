@@ -19,8 +19,8 @@ namespace CALDETEC.DataAccess
 		public int nCopyOldH2C(int ContractID, int NewContractID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("ContractID", ContractID));
-			ps.Add(DbHelper.Param("NewContractID", NewContractID));
+			ps.Add(DbHelper.Param("nContractID", ContractID));
+			ps.Add(DbHelper.Param("nNewContractID", NewContractID));
 			return DbHelper.ExecuteNonQuery("sp_House2Customer_nCopyOldH2C", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -10,6 +10,7 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class CustomerHistoryDetail
 	{
+		public int nHistoryID { get; set; }
 		public string sOtherInfo { get; set; }
 	}
 }

@@ -17,5 +17,6 @@ namespace CALDETEC.Common.Data
 		public string sSaleStatus { get; set; }
 		public string sHouseCode { get; set; }
 		public string sHouseType { get; set; }
+		public int nCustomerIntentID { get; set; }
 	}
 }
