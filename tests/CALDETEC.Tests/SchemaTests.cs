@@ -1,0 +1,259 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
+using CALDETEC.DataAccess;
+using Microsoft.SqlServer.TransactSql.ScriptDom;
+using Xunit;
+
+namespace CALDETEC.Tests
+{
+	/// <summary>The T-SQL schema (015_Web/CALDETEC/Sql/*.sql) against the layers that call it: no SQL Server runs
+	/// here, so the scripts are parsed and each stored procedure the DataAccess/BusinessRules methods call is
+	/// checked against its definition and the tables it reads.</summary>
+	public class SchemaTests
+	{
+		static readonly string Root = FindRoot();
+		static readonly Schema Sql = new Schema(Directory.GetFiles(Path.Combine(Root, "015_Web/CALDETEC/Sql"), "*.sql"));
+
+		static string FindRoot()
+		{
+			string dir = AppDomain.CurrentDomain.BaseDirectory;
+			while (!File.Exists(Path.Combine(dir, "Enterprise.sln")))
+				dir = Path.GetDirectoryName(dir.TrimEnd('/', '\\'));
+			return dir;
+		}
+
+		[Fact]
+		public void SchemaParsesAndCreatesEachObjectOnce()
+		{
+			Assert.Empty(Sql.Errors);
+			Assert.True(Sql.Tables.ContainsKey("Users") && Sql.Tables["Users"].Contains("sUserCode"));
+		}
+
+		[Fact]
+		public void SchemaProceduresCalledByTheLayersAreCreatedWithTheParametersTheyPass()
+		{
+			List<string> faults = new List<string>();
+			foreach (Call call in Calls())
+			{
+				Procedure proc;
+				if (!Sql.Procedures.TryGetValue(call.Procedure, out proc))
+				{
+					faults.Add(call.Where + ": " + call.Procedure + " is not created");
+					continue;
+				}
+				if (call.Parameters == null)
+					continue;
+				foreach (string p in call.Parameters.Where(p => !proc.Parameters.ContainsKey(p)))
+					faults.Add(call.Where + ": " + call.Procedure + " has no parameter @" + p);
+				foreach (var p in proc.Parameters.Where(p => !p.Value && !call.Parameters.Contains(p.Key)))
+					faults.Add(call.Where + ": " + call.Procedure + " is not given @" + p.Key);
+			}
+			Assert.True(faults.Count == 0, string.Join("\n", faults));
+		}
+
+		[Fact]
+		public void SchemaProceduresUseTheTablesAndColumnsTheSchemaCreates()
+		{
+			List<string> faults = new List<string>();
+			foreach (Procedure proc in Sql.Procedures.Values)
+				foreach (string fault in Sql.Check(proc))
+					faults.Add(proc.Name + ": " + fault);
+			Assert.True(faults.Count == 0, string.Join("\n", faults));
+		}
+
+		// ---------- the layers' calls, read from their source ----------
+
+		class Call
+		{
+			public string Where, Procedure;
+			public HashSet<string> Parameters; // null: the method calls more than one procedure
+		}
+
+		static readonly Regex MethodStart = new Regex(@"^[ \t]*(public|private|internal|protected)\b[^;=\n]*\(", RegexOptions.Multiline);
+
+		static IEnumerable<Call> Calls()
+		{
+			foreach (string dir in new[] { "DataAccess", "BusinessRules" })
+				foreach (string file in Directory.GetFiles(Path.Combine(Root, "015_Web/CALDETEC", dir), "*.cs"))
+				{
+					string text = File.ReadAllText(file);
+					List<int> starts = MethodStart.Matches(text).Cast<Match>().Select(m => m.Index).ToList();
+					starts.Add(text.Length);
+					for (int i = 0; i + 1 < starts.Count; i++)
+					{
+						string body = text.Substring(starts[i], starts[i + 1] - starts[i]);
+						List<string> procs = Regex.Matches(body, "\"(sp_\\w+)\"").Cast<Match>().Select(m => m.Groups[1].Value).Distinct().ToList();
+						foreach (string proc in procs)
+							yield return new Call
+							{
+								Where = Path.GetFileName(file) + " " + body.Substring(0, body.IndexOf('(')).Trim(),
+								Procedure = proc,
+								Parameters = procs.Count == 1 ? Passed(body) : null
+							};
+					}
+				}
+		}
+
+		static HashSet<string> Passed(string body)
+		{
+			HashSet<string> names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			foreach (Match m in Regex.Matches(body, "\\b(Out)?Param\\(\"@?(\\w+)\""))
+				names.Add(m.Groups[2].Value);
+			foreach (Match m in Regex.Matches(body, @"AddDetail\(\w+,\s*(\w+)\)"))
+			{
+				Match decl = Regex.Match(body, @"(\w+)\s+" + m.Groups[1].Value + @"\b");
+				Type type = decl.Success ? typeof(DbHelper).Assembly.GetTypes().FirstOrDefault(t => t.Name == decl.Groups[1].Value) : null;
+				if (type == null)
+					return null;
+				foreach (var kv in DbHelper.DetailValues(Activator.CreateInstance(type)))
+					names.Add(kv.Key);
+			}
+			return names;
+		}
+
+		// ---------- the scripts ----------
+
+		class Procedure
+		{
+			public string Name, File;
+			public Dictionary<string, bool> Parameters = new Dictionary<string, bool>(StringComparer.OrdinalIgnoreCase); // name -> has a default
+			public TSqlFragment Body;
+		}
+
+		class Schema
+		{
+			public readonly List<string> Errors = new List<string>();
+			public readonly Dictionary<string, HashSet<string>> Tables = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
+			public readonly Dictionary<string, Procedure> Procedures = new Dictionary<string, Procedure>(StringComparer.OrdinalIgnoreCase);
+
+			public Schema(string[] files)
+			{
+				foreach (string file in files.OrderBy(f => f))
+				{
+					IList<ParseError> errors;
+					TSqlFragment script;
+					using (TextReader reader = File.OpenText(file))
+						script = new TSql100Parser(true).Parse(reader, out errors);
+					foreach (ParseError e in errors)
+						Errors.Add(Path.GetFileName(file) + ":" + e.Line + ": " + e.Message);
+					if (errors.Count > 0)
+						continue;
+					foreach (TSqlBatch batch in ((TSqlScript)script).Batches)
+						foreach (TSqlStatement st in batch.Statements)
+							Add(Path.GetFileName(file), st);
+				}
+			}
+
+			void Add(string file, TSqlStatement st)
+			{
+				if (st is CreateTableStatement)
+				{
+					CreateTableStatement ct = (CreateTableStatement)st;
+					string name = ct.SchemaObjectName.BaseIdentifier.Value;
+					if (Tables.ContainsKey(name))
+						Errors.Add(file + ": table " + name + " is created twice");
+					Tables[name] = new HashSet<string>(ct.Definition.ColumnDefinitions.Select(c => c.ColumnIdentifier.Value), StringComparer.OrdinalIgnoreCase);
+				}
+				else if (st is AlterTableAddTableElementStatement)
+				{
+					AlterTableAddTableElementStatement at = (AlterTableAddTableElementStatement)st;
+					HashSet<string> columns;
+					if (!Tables.TryGetValue(at.SchemaObjectName.BaseIdentifier.Value, out columns))
+						Errors.Add(file + ": ALTER TABLE of a table not created before: " + at.SchemaObjectName.BaseIdentifier.Value);
+					else
+						foreach (ColumnDefinition c in at.Definition.ColumnDefinitions)
+							columns.Add(c.ColumnIdentifier.Value);
+				}
+				else if (st is CreateViewStatement)
+				{
+					CreateViewStatement cv = (CreateViewStatement)st;
+					Names names = new Names();
+					cv.SelectStatement.Accept(names);
+					Tables[cv.SchemaObjectName.BaseIdentifier.Value] = names.Outputs;
+				}
+				else if (st is CreateProcedureStatement)
+				{
+					CreateProcedureStatement cp = (CreateProcedureStatement)st;
+					Procedure p = new Procedure { Name = cp.ProcedureReference.Name.BaseIdentifier.Value, File = file, Body = cp };
+					foreach (ProcedureParameter pp in cp.Parameters)
+						p.Parameters[pp.VariableName.Value.TrimStart('@')] = pp.Value != null;
+					if (Procedures.ContainsKey(p.Name))
+						Errors.Add(file + ": procedure " + p.Name + " is created twice");
+					Procedures[p.Name] = p;
+				}
+			}
+
+			static readonly HashSet<string> DateParts = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+			{ "year", "yy", "yyyy", "quarter", "qq", "q", "month", "mm", "m", "dayofyear", "dy", "y", "day", "dd", "d",
+			  "week", "wk", "ww", "weekday", "dw", "hour", "hh", "minute", "mi", "n", "second", "ss", "s", "millisecond", "ms" };
+
+			public IEnumerable<string> Check(Procedure proc)
+			{
+				Names names = new Names();
+				proc.Body.Accept(names);
+				HashSet<string> known = new HashSet<string>(names.Outputs, StringComparer.OrdinalIgnoreCase);
+				known.UnionWith(names.LocalColumns);
+				foreach (string table in names.Tables)
+				{
+					HashSet<string> columns;
+					if (Tables.TryGetValue(table, out columns))
+						known.UnionWith(columns);
+					else if (!names.LocalTables.Contains(table))
+						yield return "table " + table + " is not created";
+				}
+				foreach (string column in names.Columns)
+					if (!known.Contains(column) && !DateParts.Contains(column))
+						yield return "column " + column + " is in none of its tables";
+			}
+		}
+
+		/// <summary>Collects the tables, columns and output names a piece of T-SQL uses or makes.</summary>
+		class Names : TSqlFragmentVisitor
+		{
+			public readonly HashSet<string> Tables = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			public readonly HashSet<string> LocalTables = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			public readonly HashSet<string> LocalColumns = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			public readonly HashSet<string> Columns = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			public readonly HashSet<string> Outputs = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+
+			public override void Visit(NamedTableReference node)
+			{
+				string name = node.SchemaObject.BaseIdentifier.Value;
+				if (!name.StartsWith("#"))
+					Tables.Add(name);
+			}
+
+			public override void Visit(CommonTableExpression node)
+			{
+				LocalTables.Add(node.ExpressionName.Value);
+				foreach (Identifier c in node.Columns)
+					LocalColumns.Add(c.Value);
+			}
+
+			public override void Visit(ColumnDefinition node) { LocalColumns.Add(node.ColumnIdentifier.Value); }
+
+			public override void Visit(QueryDerivedTable node)
+			{
+				foreach (Identifier c in node.Columns)
+					LocalColumns.Add(c.Value);
+			}
+
+			public override void Visit(SelectScalarExpression node)
+			{
+				if (node.ColumnName != null)
+					Outputs.Add(node.ColumnName.Value);
+				else if (node.Expression is ColumnReferenceExpression && ((ColumnReferenceExpression)node.Expression).MultiPartIdentifier != null)
+					Outputs.Add(((ColumnReferenceExpression)node.Expression).MultiPartIdentifier.Identifiers.Last().Value);
+			}
+
+			public override void Visit(ColumnReferenceExpression node)
+			{
+				if (node.ColumnType == ColumnType.Regular && node.MultiPartIdentifier != null)
+					Columns.Add(node.MultiPartIdentifier.Identifiers.Last().Value);
+			}
+		}
+	}
+}
