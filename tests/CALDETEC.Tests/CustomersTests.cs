@@ -1,0 +1,62 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SqlClient;
+using System.Linq;
+using CALDETEC.Common.Data;
+using CALDETEC.DataAccess;
+using Xunit;
+
+namespace CALDETEC.Tests
+{
+	public class CustomersTests
+	{
+		[Fact]
+		public void CustomerListConditionTurnsTheRoleIntoAProjectWideView()
+		{
+			// OpportunityO2C / SendMessageS2C: nRoleID is no column; a project-wide role lifts nOperatorID
+			string sWhere = CustomersDB.sCustomerWhere(
+				new[] { "nRoleID", "sName", "nProjectID", "nOperatorID" },
+				new[] { " = 4", "like '%Li%'", "=2", " = 9" });
+			Assert.Equal("sName like '%Li%' and nProjectID =2 and (nOperatorID = 9 or exists (select 1 from Roles where nRoleID = 4 and nSystemRole = 4))", sWhere);
+
+			// without an operator condition the role adds nothing
+			Assert.Equal("nProjectID =2", CustomersDB.sCustomerWhere(new[] { "nProjectID", "nRoleID" }, new[] { "=2", "=4" }));
+		}
+
+		[Fact]
+		public void QueryTemplateItemsBecomeConditionsWithParameters()
+		{
+			// CustomerQuery saves "view^field^value^operator" items; STCustomerAttemper adds a contact date
+			var items = new[]
+			{
+				new QueryTemplateItemDetail { sViewName = "vw_Customers_GetInfo", sFieldName = "MarriageID", sFieldValue = "3", sOperator = "=" },
+				new QueryTemplateItemDetail { sViewName = "vw_customers_getinfo", sFieldName = "WorkshopName", sFieldValue = "Bank", sOperator = "like" },
+				new QueryTemplateItemDetail { sViewName = "CustomerOpportunityPhase", sFieldName = "subjectiverate", sFieldValue = "0.5", sOperator = ">=" },
+				new QueryTemplateItemDetail { sViewName = "vw_CustomerEvents_ForQuery", sFieldName = "EventTypeID", sFieldValue = "2", sOperator = "=" },
+				new QueryTemplateItemDetail { sViewName = "vw_FamilyStructure", sFieldName = "FamilyStructureID", sFieldValue = "7", sOperator = "=" },
+				// an unknown field or operator adds no condition
+				new QueryTemplateItemDetail { sViewName = "vw_Customers_GetInfo", sFieldName = "NoSuchField", sFieldValue = "1", sOperator = "=" },
+				new QueryTemplateItemDetail { sViewName = "vw_Customers_GetInfo", sFieldName = "MarriageID", sFieldValue = "1", sOperator = "; drop" },
+			};
+			var ps = new List<SqlParameter>();
+			string sSql = CustomersDB.BuildTemplateQuery(items, 5, 9, 4, new DateTime(2026, 1, 1), ps);
+
+			Assert.StartsWith("select c.* from Customers c where c.nProjectID = @nProjectID and c.nAvailableStatus <> 0"
+				+ " and (c.nOperatorID = @nUserID or exists (select 1 from Roles r where r.nRoleID = @nRoleID and r.nSystemRole = 4))"
+				+ " and c.dtContactDate >= @dtContactDate", sSql);
+			Assert.Contains(" and c.nMarriageID = @p4", sSql);
+			Assert.Contains(" and c.sWorkshopName like @p5", sSql);
+			Assert.Contains("o.nCustomerID = c.nCustomerID and o.dlSubjectiveRate >= @p6)", sSql);
+			Assert.Contains("e.nCustomerID = c.nCustomerID and e.nEventTypeID = @p7)", sSql);
+			Assert.Contains("f.nCustomerID = c.nCustomerID and f.nFamilyStructureID = @p8)", sSql);
+			Assert.DoesNotContain("NoSuchField", sSql);
+			Assert.DoesNotContain("drop", sSql);
+			Assert.Equal(9, ps.Count);
+			Assert.Equal("%Bank%", ps.Single(p => p.ParameterName == "@p5").Value);
+
+			// the overload without a date leaves the contact date out
+			ps.Clear();
+			Assert.DoesNotContain("dtContactDate", CustomersDB.BuildTemplateQuery(null, 5, 9, 4, DateTime.MinValue, ps));
+		}
+	}
+}
