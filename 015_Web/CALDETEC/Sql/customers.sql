@@ -375,7 +375,7 @@ AS
 	RETURN 0;
 GO
 
--- A new customer handled by its operator, or else by the user who enters it.
+-- A new customer (available: 1) handled by its operator, or else by the user who enters it.
 CREATE PROCEDURE sp_Customers_nInsertCustomers
 	@sName nvarchar(200),
 	@sFirstTelephone nvarchar(200),
@@ -487,6 +487,8 @@ AS
 		SET @nOperatorID = @nUserID;
 	IF @dtRegisterSystemTime IS NULL
 		SET @dtRegisterSystemTime = GETDATE();
+	IF @nAvailableStatus IS NULL OR @nAvailableStatus = 0
+		SET @nAvailableStatus = 1;
 	INSERT INTO Customers (sName, sFirstTelephone, sRegisteredAddress, nEntityTypeID, sNameSpell, sNationality, dtBirthday, sGraduate, sMobile, sWorkshopName, sCertificateNo, sCertificateName, sCertificateNo2, sCertificateName2, sAddress, sResidenceAddressName, dtRegisteredTime, sSex, sOtherContactPerson, sIncorporator, sIncorporatorNational, sBusinessLicenseNo, sContactPersonGender, nOperatorID, sPostalNo, nNationalID, nCertificationID, nIncorporatorNationalID, sIncorporatorSex, nRegisteredAddressID, nProjectID, nResidenceAddress, nAvailableStatus, sOperatorName, sCompanyName, nDevelopTypeID, sFamilyTelephone, sCompanyPostalNo, sContactPerson, sCompanyType, sIncorporatorCertificationNo, sIncorporatorCertificationName, sTelephone, sEntityTypeName, sMarriage, sFamilyMonthIncome, sLifeAddress, sCurrentLivingStatus, sProfession, sGraduatedFrom, sNativePlaceName, nMarriageID, nCarCountID, nHousingTypeID, nHousingKindID, nHousingAreaID, nGraduateID, sHeadship, sEmail, sFax, nFamilyMonthIncomeID, nHousingCountID, nHousingRange, sProjectName, sCompanyAverageArea, sBusinessRange, sCompanyCarCount, sCompanyAddr, sCompanyRegistedAddress, sCompanyWorkArea, sCompanyRegistedMoney, sCompanyTurnOver, sCompanyWay, sHouseServiceRent, sHouseServiceType, sCompanyInterestRate, sCompanyPersonSize, sCompanyWorkDistrictName, sIdentityTypeName, nNativePlace, sIDCard, nProfessionID, nHeadShipID, nWorkRange, nCertificationID2, nAgeRangeID, dtRegisterSystemTime, nCompanyID, sExpectBirthday, nIdentityTypeID, nCompanyWorkDistrict, dtIncorporatorBirthday, nCompanyWayID, nCompanyTurnOverID, nCompanyCarCountID, nHouseServiceTypeID, nCompanyPersonSizeID, nIncorporatorCertificationID, nCompanyTypeID, sIncorporatorTel, sDevelopType, sAgeRange)
 	VALUES (@sName, @sFirstTelephone, @sRegisteredAddress, @nEntityTypeID, @sNameSpell, @sNationality, @dtBirthday, @sGraduate, @sMobile, @sWorkshopName, @sCertificateNo, @sCertificateName, @sCertificateNo2, @sCertificateName2, @sAddress, @sResidenceAddressName, @dtRegisteredTime, @sSex, @sOtherContactPerson, @sIncorporator, @sIncorporatorNational, @sBusinessLicenseNo, @sContactPersonGender, @nOperatorID, @sPostalNo, @nNationalID, @nCertificationID, @nIncorporatorNationalID, @sIncorporatorSex, @nRegisteredAddressID, @nProjectID, @nResidenceAddress, @nAvailableStatus, @sOperatorName, @sCompanyName, @nDevelopTypeID, @sFamilyTelephone, @sCompanyPostalNo, @sContactPerson, @sCompanyType, @sIncorporatorCertificationNo, @sIncorporatorCertificationName, @sTelephone, @sEntityTypeName, @sMarriage, @sFamilyMonthIncome, @sLifeAddress, @sCurrentLivingStatus, @sProfession, @sGraduatedFrom, @sNativePlaceName, @nMarriageID, @nCarCountID, @nHousingTypeID, @nHousingKindID, @nHousingAreaID, @nGraduateID, @sHeadship, @sEmail, @sFax, @nFamilyMonthIncomeID, @nHousingCountID, @nHousingRange, @sProjectName, @sCompanyAverageArea, @sBusinessRange, @sCompanyCarCount, @sCompanyAddr, @sCompanyRegistedAddress, @sCompanyWorkArea, @sCompanyRegistedMoney, @sCompanyTurnOver, @sCompanyWay, @sHouseServiceRent, @sHouseServiceType, @sCompanyInterestRate, @sCompanyPersonSize, @sCompanyWorkDistrictName, @sIdentityTypeName, @nNativePlace, @sIDCard, @nProfessionID, @nHeadShipID, @nWorkRange, @nCertificationID2, @nAgeRangeID, @dtRegisterSystemTime, @nCompanyID, @sExpectBirthday, @nIdentityTypeID, @nCompanyWorkDistrict, @dtIncorporatorBirthday, @nCompanyWayID, @nCompanyTurnOverID, @nCompanyCarCountID, @nHouseServiceTypeID, @nCompanyPersonSizeID, @nIncorporatorCertificationID, @nCompanyTypeID, @sIncorporatorTel, @sDevelopType, @sAgeRange);
 	RETURN CAST(SCOPE_IDENTITY() AS int);
@@ -819,6 +821,7 @@ AS
 	RETURN 0;
 GO
 
+-- A new customer: available (1) unless the page says otherwise.
 CREATE PROCEDURE sp_Customer_nInsertCustomer
 	@sName nvarchar(200),
 	@sFirstTelephone nvarchar(200),
@@ -933,6 +936,8 @@ AS
 	SET NOCOUNT ON;
 	IF @dtRegisterSystemTime IS NULL
 		SET @dtRegisterSystemTime = GETDATE();
+	IF @nAvailableStatus IS NULL OR @nAvailableStatus = 0
+		SET @nAvailableStatus = 1;
 	INSERT INTO Customers (sName, sFirstTelephone, sRegisteredAddress, nEntityTypeID, sNameSpell, sNationality, dtBirthday, sGraduate, sMobile, sWorkshopName, sCertificateNo, sCertificateName, sCertificateNo2, sCertificateName2, sAddress, sResidenceAddressName, dtRegisteredTime, sSex, sOtherContactPerson, sIncorporator, sIncorporatorNational, sBusinessLicenseNo, sContactPersonGender, nOperatorID, sPostalNo, nNationalID, nCertificationID, nIncorporatorNationalID, sIncorporatorSex, nRegisteredAddressID, nProjectID, nResidenceAddress, nAvailableStatus, sOperatorName, sCompanyName, nDevelopTypeID, sFamilyTelephone, sCompanyPostalNo, sContactPerson, sCompanyType, sIncorporatorCertificationNo, sIncorporatorCertificationName, sTelephone, sEntityTypeName, sMarriage, sFamilyMonthIncome, sLifeAddress, sCurrentLivingStatus, sProfession, sGraduatedFrom, sNativePlaceName, nMarriageID, nCarCountID, nHousingTypeID, nHousingKindID, nHousingAreaID, nGraduateID, sHeadship, sEmail, sFax, nFamilyMonthIncomeID, nHousingCountID, nHousingRange, sProjectName, sCompanyAverageArea, sBusinessRange, sCompanyCarCount, sCompanyAddr, sCompanyRegistedAddress, sCompanyWorkArea, sCompanyRegistedMoney, sCompanyTurnOver, sCompanyWay, sHouseServiceRent, sHouseServiceType, sCompanyInterestRate, sCompanyPersonSize, sCompanyWorkDistrictName, sIdentityTypeName, nNativePlace, sIDCard, nProfessionID, nHeadShipID, nWorkRange, nCertificationID2, nAgeRangeID, dtRegisterSystemTime, nCompanyID, sExpectBirthday, nIdentityTypeID, nCompanyWorkDistrict, dtIncorporatorBirthday, nCompanyWayID, nCompanyTurnOverID, nCompanyCarCountID, nHouseServiceTypeID, nCompanyPersonSizeID, nIncorporatorCertificationID, nCompanyTypeID, sIncorporatorTel, sDevelopType, sAgeRange)
 	VALUES (@sName, @sFirstTelephone, @sRegisteredAddress, @nEntityTypeID, @sNameSpell, @sNationality, @dtBirthday, @sGraduate, @sMobile, @sWorkshopName, @sCertificateNo, @sCertificateName, @sCertificateNo2, @sCertificateName2, @sAddress, @sResidenceAddressName, @dtRegisteredTime, @sSex, @sOtherContactPerson, @sIncorporator, @sIncorporatorNational, @sBusinessLicenseNo, @sContactPersonGender, @nOperatorID, @sPostalNo, @nNationalID, @nCertificationID, @nIncorporatorNationalID, @sIncorporatorSex, @nRegisteredAddressID, @nProjectID, @nResidenceAddress, @nAvailableStatus, @sOperatorName, @sCompanyName, @nDevelopTypeID, @sFamilyTelephone, @sCompanyPostalNo, @sContactPerson, @sCompanyType, @sIncorporatorCertificationNo, @sIncorporatorCertificationName, @sTelephone, @sEntityTypeName, @sMarriage, @sFamilyMonthIncome, @sLifeAddress, @sCurrentLivingStatus, @sProfession, @sGraduatedFrom, @sNativePlaceName, @nMarriageID, @nCarCountID, @nHousingTypeID, @nHousingKindID, @nHousingAreaID, @nGraduateID, @sHeadship, @sEmail, @sFax, @nFamilyMonthIncomeID, @nHousingCountID, @nHousingRange, @sProjectName, @sCompanyAverageArea, @sBusinessRange, @sCompanyCarCount, @sCompanyAddr, @sCompanyRegistedAddress, @sCompanyWorkArea, @sCompanyRegistedMoney, @sCompanyTurnOver, @sCompanyWay, @sHouseServiceRent, @sHouseServiceType, @sCompanyInterestRate, @sCompanyPersonSize, @sCompanyWorkDistrictName, @sIdentityTypeName, @nNativePlace, @sIDCard, @nProfessionID, @nHeadShipID, @nWorkRange, @nCertificationID2, @nAgeRangeID, @dtRegisterSystemTime, @nCompanyID, @sExpectBirthday, @nIdentityTypeID, @nCompanyWorkDistrict, @dtIncorporatorBirthday, @nCompanyWayID, @nCompanyTurnOverID, @nCompanyCarCountID, @nHouseServiceTypeID, @nCompanyPersonSizeID, @nIncorporatorCertificationID, @nCompanyTypeID, @sIncorporatorTel, @sDevelopType, @sAgeRange);
 	RETURN CAST(SCOPE_IDENTITY() AS int);
@@ -992,6 +997,7 @@ AS
 	RETURN 0;
 GO
 
+-- An event of a customer; its time becomes his last contact date (Customers.dtContactDate) when later.
 CREATE PROCEDURE sp_Customer_nInsertCustomerEvent
 	@dtEventTime datetime,
 	@nContractID int,
@@ -1019,9 +1025,13 @@ AS
 	SET NOCOUNT ON;
 	IF @nUserID IS NULL OR @nUserID = 0
 		SET @nUserID = @nOperatorID;
+	DECLARE @nNewID int;
 	INSERT INTO CustomerEvents (dtEventTime, nContractID, nCustomerID, nEventTypeID, nHouseEventID, nHouseID, nProjectID, nUserID, sDescription, sHouseName, sProjectName, nClubPoint, nClubEventTypeID)
 	VALUES (@dtEventTime, @nContractID, @nCustomerID, @nEventTypeID, @nHouseEventID, @nHouseID, @nProjectID, @nUserID, @sDescription, @sHouseName, @sProjectName, @nClubPoint, @nClubEventTypeID);
-	RETURN CAST(SCOPE_IDENTITY() AS int);
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	UPDATE Customers SET dtContactDate = @dtEventTime
+	WHERE nCustomerID = @nCustomerID AND (dtContactDate IS NULL OR dtContactDate < @dtEventTime);
+	RETURN @nNewID;
 GO
 
 CREATE PROCEDURE sp_Customer_nUpdateCustomerEvent
