@@ -10,5 +10,8 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class CustomerHabitDetail
 	{
+		public int nID { get; set; }
+		public int nHabitID { get; set; }
+		public string sHabitName { get; set; }
 	}
 }
