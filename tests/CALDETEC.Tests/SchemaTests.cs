@@ -131,7 +131,7 @@ namespace CALDETEC.Tests
 
 			public Schema(string[] files)
 			{
-				foreach (string file in files.OrderBy(f => f))
+				foreach (string file in files.OrderBy(f => Path.GetFileName(f) != "caldetec.sql").ThenBy(f => f))
 				{
 					IList<ParseError> errors;
 					TSqlFragment script;
@@ -165,7 +165,8 @@ namespace CALDETEC.Tests
 						Errors.Add(file + ": ALTER TABLE of a table not created before: " + at.SchemaObjectName.BaseIdentifier.Value);
 					else
 						foreach (ColumnDefinition c in at.Definition.ColumnDefinitions)
-							columns.Add(c.ColumnIdentifier.Value);
+							if (!columns.Add(c.ColumnIdentifier.Value))
+								Errors.Add(file + ": column " + at.SchemaObjectName.BaseIdentifier.Value + "." + c.ColumnIdentifier.Value + " is added twice");
 				}
 				else if (st is CreateViewStatement)
 				{
