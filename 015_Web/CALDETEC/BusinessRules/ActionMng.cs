@@ -12,7 +12,7 @@ namespace CALDETEC.BusinessRules
 	public class ActionMng
 	{
 
-		public int nUpdateO2C(int nProjectID, int[] pnCustID, string sOperatorID, string sOperatorRole, OperatorDetail pobjOperatorDetail, int p6)
+		public int nUpdateO2C(int nProjectID, int[] pnCustID, string sOperatorID, string sOperatorRole, OperatorDetail pobjOperatorDetail, int nUserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
@@ -20,16 +20,16 @@ namespace CALDETEC.BusinessRules
 			ps.Add(DbHelper.Param("sOperatorID", sOperatorID));
 			ps.Add(DbHelper.Param("sOperatorRole", sOperatorRole));
 			DbHelper.AddDetail(ps, pobjOperatorDetail);
-			ps.Add(DbHelper.Param("p6", p6));
+			ps.Add(DbHelper.Param("nUserID", nUserID));
 			return DbHelper.ExecuteNonQuery("sp_Action_nUpdateO2C", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nDeleteO2C(int nCurProject, int p2, int p3, OperatorDetail pobjOperatorDetail)
+		public int nDeleteO2C(int nCurProject, int nHoldOperatorID, int nCustomerID, OperatorDetail pobjOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nCurProject", nCurProject));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("p3", p3));
+			ps.Add(DbHelper.Param("nHoldOperatorID", nHoldOperatorID));
+			ps.Add(DbHelper.Param("nCustomerID", nCustomerID));
 			DbHelper.AddDetail(ps, pobjOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Action_nDeleteO2C", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -91,6 +91,9 @@ namespace CALDETEC.BusinessRules
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, infGroup);
 			DbHelper.AddDetail(ps, operator_info);
+			// The same procedure as the other overload: no lists, so the group's customers and actions stay.
+			ps.Add(DbHelper.Param("strCustlst", null));
+			ps.Add(DbHelper.Param("arrActID", null));
 			return DbHelper.ExecuteNonQuery("sp_Action_nUpdateActionGroups", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -45,12 +45,12 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nInsertQuestion", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nUpdateQuestionSheet(QuestionSheetsDetail aRoomPriceDetail, string strQuestionIDs, int p3, OperatorDetail aOperatorDetail)
+		public int nUpdateQuestionSheet(QuestionSheetsDetail aRoomPriceDetail, string strQuestionIDs, int nQuestionType, OperatorDetail aOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, aRoomPriceDetail);
 			ps.Add(DbHelper.Param("strQuestionIDs", strQuestionIDs));
-			ps.Add(DbHelper.Param("p3", p3));
+			ps.Add(DbHelper.Param("nQuestionType", nQuestionType));
 			DbHelper.AddDetail(ps, aOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Questionnaire_nUpdateQuestionSheet", CommandType.StoredProcedure, ps.ToArray());
 		}

@@ -10,13 +10,13 @@ namespace CALDETEC.DataAccess
 	public class ActionGroupsDB
 	{
 
-		public ActionGroupsDetail[] rGetActionGroupByRole(int p1, int p2, int p3, int p4)
+		public ActionGroupsDetail[] rGetActionGroupByRole(int nProjectID, int nUserID, int nRoleID, int nType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("p3", p3));
-			ps.Add(DbHelper.Param("p4", p4));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nUserID", nUserID));
+			ps.Add(DbHelper.Param("nRoleID", nRoleID));
+			ps.Add(DbHelper.Param("nType", nType));
 			return DbHelper.Select<ActionGroupsDetail>("sp_ActionGroups_rGetActionGroupByRole", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -16,12 +16,12 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<ActionTemplatesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
+		/// <summary>The number of templates meeting the conditions: the callers give the fields and their
+		/// condition texts (e.g. "nDependenceID", "=5"), as to GetActionTemplatesInfo.</summary>
 		public int nGetActionTemplateCount(string[] sFromTb, string[] sWhere)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("sFromTb", sFromTb));
-			ps.Add(DbHelper.Param("sWhere", sWhere));
-			return DbHelper.Scalar<int>("sp_ActionTemplates_nGetActionTemplateCount", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = DbHelper.BuildSelect("ActionTemplates", new string[] { "count(*)" }, sFromTb, sWhere);
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public ActionTemplatesDetail GetActionTemplatesInfo(int nActionTemplateID)

@@ -10,11 +10,11 @@ namespace CALDETEC.DataAccess
 	public class CustomerOpportunityPhaseDB
 	{
 
-		public CustomerDistributing[] rStatCustomerDistributing(int nProjectID, int p2)
+		public CustomerDistributing[] rStatCustomerDistributing(int nProjectID, int nType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nType", nType));
 			return DbHelper.Select<CustomerDistributing>("sp_CustomerOpportunityPhase_rStatCustomerDistributing", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -31,21 +31,21 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<CustomerOpportunityChange>("sp_CustomerOpportunityPhase_rStatCustomerChange", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public CustomerAttributeDistributing[] rStatAllCustomerAttribute(int nProjectID, string p2, string sActionTypeIDs)
+		public CustomerAttributeDistributing[] rStatAllCustomerAttribute(int nProjectID, string sParameterValue, string sActionTypeIDs)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("sParameterValue", sParameterValue));
 			ps.Add(DbHelper.Param("sActionTypeIDs", sActionTypeIDs));
 			return DbHelper.Select<CustomerAttributeDistributing>("sp_CustomerOpportunityPhase_rStatAllCustomerAttribute", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public CustomerAttributeDistributing[] rStatCustomerAttribute(int nGroupID, object sParameterValue, string p3)
+		public CustomerAttributeDistributing[] rStatCustomerAttribute(int nGroupID, object sParameterValue, string sActionTypeIDs)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nGroupID", nGroupID));
 			ps.Add(DbHelper.Param("sParameterValue", sParameterValue));
-			ps.Add(DbHelper.Param("p3", p3));
+			ps.Add(DbHelper.Param("sActionTypeIDs", sActionTypeIDs));
 			return DbHelper.Select<CustomerAttributeDistributing>("sp_CustomerOpportunityPhase_rStatCustomerAttribute", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -10,5 +10,10 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class QuestionSheetItemsDetail
 	{
+		public int nQuestionSheetID { get; set; }
+		public int nQuestionID { get; set; }
+		public string sQuestionText { get; set; }
+		public int nQuestionType { get; set; }
+		public int nOrderNo { get; set; }
 	}
 }
