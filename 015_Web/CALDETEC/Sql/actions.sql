@@ -153,6 +153,7 @@ CREATE PROCEDURE sp_Questionnaire_nDeleteQuestionSheet
 	@nSystemOperateID int
 AS
 	SET NOCOUNT ON;
+	SET XACT_ABORT ON;
 	BEGIN TRAN;
 	DELETE FROM QuestionSheetItems WHERE nQuestionSheetID = @nQuestionSheetID;
 	DELETE FROM QuestionSheets WHERE nQuestionSheetID = @nQuestionSheetID;
@@ -233,6 +234,7 @@ CREATE PROCEDURE sp_Questionnaire_nDeleteQuestion
 	@nSystemOperateID int
 AS
 	SET NOCOUNT ON;
+	SET XACT_ABORT ON;
 	BEGIN TRAN;
 	DELETE FROM AnswerOptions WHERE nQuestionID = @nQuestionID;
 	DELETE FROM QuestionSheetItems WHERE nQuestionID = @nQuestionID;
@@ -478,6 +480,7 @@ CREATE PROCEDURE sp_Club_nDeleteMemberActivity
 	@nSystemOperateID int
 AS
 	SET NOCOUNT ON;
+	SET XACT_ABORT ON;
 	BEGIN TRAN;
 	DELETE FROM AttendMember WHERE nMemberActivityID = @MemberActivityID;
 	DELETE FROM MemberActivity WHERE nMemberActivityID = @MemberActivityID;
@@ -582,6 +585,7 @@ CREATE PROCEDURE sp_Action_nUpdateO2C
 	@nUserID int
 AS
 	SET NOCOUNT ON;
+	SET XACT_ABORT ON;
 	DECLARE @pairs TABLE (nOperatorID int, nHoldStatusID int);
 	DECLARE @ops nvarchar(4000), @sts nvarchar(4000), @i int, @j int;
 	SET @ops = ISNULL(@sOperatorID, '') + ',';
@@ -604,9 +608,9 @@ AS
 			CASE p.nHoldStatusID WHEN 1 THEN N'主管业务员' WHEN 2 THEN N'信息共享' WHEN 3 THEN N'业务协作' END
 		FROM Customers c CROSS JOIN @pairs p LEFT JOIN Users u ON u.nUserID = p.nOperatorID
 		WHERE ',' + @pnCustID + ',' LIKE '%,' + CAST(c.nCustomerID AS varchar(20)) + ',%';
-	UPDATE c SET nOperatorID = p.nOperatorID, sOperatorName = u.sName
-		FROM Customers c CROSS JOIN @pairs p LEFT JOIN Users u ON u.nUserID = p.nOperatorID
-		WHERE p.nHoldStatusID = 1 AND ',' + @pnCustID + ',' LIKE '%,' + CAST(c.nCustomerID AS varchar(20)) + ',%';
+	UPDATE Customers SET nOperatorID = p.nOperatorID, sOperatorName = u.sName
+		FROM @pairs p LEFT JOIN Users u ON u.nUserID = p.nOperatorID
+		WHERE p.nHoldStatusID = 1 AND ',' + @pnCustID + ',' LIKE '%,' + CAST(Customers.nCustomerID AS varchar(20)) + ',%';
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nUserID, N'ActionMng::nUpdateO2C ID:' + LEFT(@pnCustID, 150), @nSystemOperateID);
 	COMMIT;
@@ -667,6 +671,7 @@ CREATE PROCEDURE sp_Action_nInerstActionGroups
 	@arrActID nvarchar(4000)
 AS
 	SET NOCOUNT ON;
+	SET XACT_ABORT ON;
 	DECLARE @nNewID int;
 	BEGIN TRAN;
 	INSERT INTO ActionGroups (sGroupName, sGroupDescription, sOpportunitySumUp, sCustomerDescription, nFinishStatus, nMarkingActivityID,
@@ -721,6 +726,7 @@ CREATE PROCEDURE sp_Action_nUpdateActionGroups
 	@arrActID nvarchar(4000)
 AS
 	SET NOCOUNT ON;
+	SET XACT_ABORT ON;
 	DECLARE @cust TABLE (nCustomerID int, sName nvarchar(200));
 	BEGIN TRAN;
 	UPDATE ActionGroups SET sGroupName = @sGroupName, sGroupDescription = @sGroupDescription, sOpportunitySumUp = @sOpportunitySumUp,
@@ -837,6 +843,7 @@ CREATE PROCEDURE sp_Action_nUpdateActionProcesses
 	@nSystemOperateID int
 AS
 	SET NOCOUNT ON;
+	SET XACT_ABORT ON;
 	BEGIN TRAN;
 	UPDATE ActionProcesses SET sCustomerName = @sCustomerName, nCustomerID = @nCustomerID, sFeedbackMind = @sFeedbackMind,
 		dlSubjectiveRate = @dlSubjectiveRate, nSuccessContact = @nSuccessContact, nCustomerOpportunityID = @nCustomerOpportunityID,
@@ -1091,6 +1098,7 @@ CREATE PROCEDURE sp_MarketingActivity_nInsertMarketingActivity
 	@nSystemOperateID int
 AS
 	SET NOCOUNT ON;
+	SET XACT_ABORT ON;
 	DECLARE @nNewID int;
 	DECLARE @ids nvarchar(4000), @sts nvarchar(4000), @i int, @j int;
 	BEGIN TRAN;
@@ -1146,6 +1154,7 @@ CREATE PROCEDURE sp_MarketingActivity_nUpdateMarketingActivity
 	@nSystemOperateID int
 AS
 	SET NOCOUNT ON;
+	SET XACT_ABORT ON;
 	DECLARE @ids nvarchar(4000), @sts nvarchar(4000), @i int, @j int;
 	BEGIN TRAN;
 	UPDATE MarketingActivity SET dlBudgetCost = @dlBudgetCost, dtBeginDate = @dtBeginDate, dtEndDate = @dtEndDate, nEffectDays = @nEffectDays,
@@ -1185,6 +1194,7 @@ CREATE PROCEDURE sp_MarketingActivity_nDeleteMarketingActivity
 	@nSystemOperateID int
 AS
 	SET NOCOUNT ON;
+	SET XACT_ABORT ON;
 	BEGIN TRAN;
 	DELETE FROM MarketingActivityAttend WHERE nMarkingActivityID = @nMarkingActivityID;
 	DELETE FROM MarketingActivity WHERE nMarkingActivityID = @nMarkingActivityID;
