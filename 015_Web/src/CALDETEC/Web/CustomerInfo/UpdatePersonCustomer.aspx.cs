@@ -994,7 +994,7 @@ namespace CALDETEC.Web.CustomerInfo
 							CustomerMng myCustomerMng = new CustomerMng();
 					
 							//新增客户家庭结构
-							myCustomerMng.nInsertCustomerFamilyStructure(nCustomerID, sFamilyStructureIDList, myOperatorDetail);
+							myCustomerMng.nInsertCustomerFamilyStructure(myCustomersDetail.nCustomerID, sFamilyStructureIDList, myOperatorDetail);
 					
 							CustomerInfoComeFromInsert(myCustomersDetail.nCustomerID,sSaveStatus);
 							CustomerEventTypeInsert(myCustomersDetail.nCustomerID,myCustomersDetail.nCompanyID,myCustomersDetail.nProjectID);
