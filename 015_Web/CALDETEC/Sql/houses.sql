@@ -1430,7 +1430,7 @@ AS
 	SELECT @nProjectID = nProjectID FROM Houses WHERE nHouseID = @nHouseID;
 	SELECT TOP 1 @nCompanyID = nCompanyID FROM RealtyProjects WHERE nProjectID = @nProjectID;
 	SELECT @nIdentityTypeID = nIdentityTypeID FROM Customers WHERE nCustomerID = @nCustomerID;
-	SELECT d.dlDiscount * 100 AS Discount, d.sDiscountName AS DiscountName
+	SELECT CAST(d.dlDiscount * 100 AS decimal(18,2)) AS Discount, d.sDiscountName AS DiscountName
 	FROM SaleDiscount d
 	WHERE d.nInUse = 1 AND d.nProjectID = @nProjectID
 		AND (d.dtStartTime IS NULL OR d.dtStartTime <= @dtToday) AND (d.dtFinishTime IS NULL OR d.dtFinishTime >= @dtToday)
@@ -1443,7 +1443,7 @@ AS
 					OR (m.nDiscountEntityTypeID = 3 AND m.nDiscountEntityID = @nIdentityTypeID)
 					OR (m.nDiscountEntityTypeID BETWEEN 5 AND 8 AND m.nDiscountEntityID = @nCustomerID))))
 	UNION ALL
-	SELECT i.dlDiscount * 100, i.sDiscountName
+	SELECT CAST(i.dlDiscount * 100 AS decimal(18,2)), i.sDiscountName
 	FROM IdentityDiscount i
 	WHERE i.nIdentityTypeID = @nIdentityTypeID
 		AND ((i.nRelationEntityType = 2 AND i.nRelationEntityID = @nProjectID) OR (i.nRelationEntityType = 1 AND i.nRelationEntityID = @nCompanyID));
