@@ -60,11 +60,48 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.Scalar<decimal>("sp_Process_dlComputeCompensatoryMoney", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+		/// <summary>The rows of a table as the flow files keep them: each column named without its type
+		/// prefix (nProcessID -> ProcessID, dlMoneyToPay -> MoneyToPay) and a ModifyFlag column, 0 for the
+		/// rows as read (the pages set 1 for a new row, 2 for a changed one).</summary>
 		public DataTable dtAddModifyColumnForTable(DataTable dtbl)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtbl", dtbl));
-			return DbHelper.ExecuteTable("sp_Process_dtAddModifyColumnForTable", CommandType.StoredProcedure, ps.ToArray());
+			if (dtbl == null)
+				return null;
+			foreach (DataColumn col in dtbl.Columns)
+			{
+				string sName = sWithoutPrefix(col.ColumnName);
+				if (sName != col.ColumnName && !dtbl.Columns.Contains(sName))
+					col.ColumnName = sName;
+			}
+			if (!dtbl.Columns.Contains("ModifyFlag"))
+				dtbl.Columns.Add("ModifyFlag", typeof(int)).DefaultValue = 0;
+			foreach (DataRow row in dtbl.Rows)
+				if (row["ModifyFlag"] == DBNull.Value)
+					row["ModifyFlag"] = 0;
+			return dtbl;
+		}
+
+		/// <summary>The name of a column without its lower-case type prefix (n, s, dl, dt, ...).</summary>
+		internal static string sWithoutPrefix(string sName)
+		{
+			int i = 0;
+			while (i < sName.Length && char.IsLower(sName[i]))
+				i++;
+			return i > 0 && i < sName.Length && char.IsUpper(sName[i]) ? sName.Substring(i) : sName;
+		}
+
+		/// <summary>An empty table named sTableName with one column per member of a detail class, as
+		/// dtAddModifyColumnForTable names them.</summary>
+		internal static DataTable dtStructureOf(Type detailType, string sTableName)
+		{
+			DataTable dt = new DataTable(sTableName);
+			foreach (KeyValuePair<string, object> kv in DbHelper.DetailValues(Activator.CreateInstance(detailType)))
+			{
+				System.Reflection.PropertyInfo p = detailType.GetProperty(kv.Key);
+				Type t = p != null ? p.PropertyType : detailType.GetField(kv.Key).FieldType;
+				dt.Columns.Add(kv.Key, Nullable.GetUnderlyingType(t) ?? t);
+			}
+			return new ProcessMng().dtAddModifyColumnForTable(dt);
 		}
 
 		public int nHouseBack(int nContractID, HouseEventsDetail rHouseEvents, OperatorDetail rOperationDetail, HouseBacksDetail rHouseBackDetail)
@@ -110,10 +147,11 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_Process_nHouseSale", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+		/// <summary>The structure of the sale processes of the contract flow file (Subscribe/HouseSaleProcesses):
+		/// the columns of ProcessEntry, no rows.</summary>
 		public DataTable dtGetProcesses()
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			return DbHelper.ExecuteTable("sp_Process_dtGetProcesses", CommandType.StoredProcedure, ps.ToArray());
+			return dtStructureOf(typeof(ProcessEntryDetail), "SaleProcesses");
 		}
 
 		public int nAdjustTemplateProcessFinishTime(int ProcessID, int nDays)

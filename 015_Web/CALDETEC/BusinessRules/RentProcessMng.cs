@@ -12,23 +12,28 @@ namespace CALDETEC.BusinessRules
 	public class RentProcessMng
 	{
 
+		/// <summary>The rent expenses as the rent flow file keeps them (see ProcessMng).</summary>
 		public DataTable dtAddModifyColumnForTable(DataTable dtExpense)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtExpense", dtExpense));
-			return DbHelper.ExecuteTable("sp_RentProcess_dtAddModifyColumnForTable", CommandType.StoredProcedure, ps.ToArray());
+			return new ProcessMng().dtAddModifyColumnForTable(dtExpense);
 		}
 
+		/// <summary>The structure of the rent processes of the rent flow file (RentProcesses/HouseRentProcess):
+		/// the columns of HouseRentProcess and those the process editor sets beside them, no rows.</summary>
 		public DataTable dtGetRentProcesses()
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			return DbHelper.ExecuteTable("sp_RentProcess_dtGetRentProcesses", CommandType.StoredProcedure, ps.ToArray());
+			DataTable dt = ProcessMng.dtStructureOf(typeof(HouseRentProcessDetail), "HouseRentProcess");
+			foreach (string sName in new string[] { "ProjectID", "ExpenseProjectID", "FundTypeID", "ProductType", "UserID", "ProcessOrder" })
+				dt.Columns.Add(sName, typeof(int));
+			dt.Columns.Add("Remark", typeof(string));
+			return dt;
 		}
 
+		/// <summary>The structure of the payment kinds of the rent flow file (PaymentKind/HouseRentExpense):
+		/// the columns of HouseRentExpense, no rows.</summary>
 		public DataTable dtGetPaymentKind()
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			return DbHelper.ExecuteTable("sp_RentProcess_dtGetPaymentKind", CommandType.StoredProcedure, ps.ToArray());
+			return ProcessMng.dtStructureOf(typeof(HouseRentExpenseDetail), "HouseRentExpense");
 		}
 
 		public int nGetRentPaymentSystemOperate(int nExpenseProjectID)

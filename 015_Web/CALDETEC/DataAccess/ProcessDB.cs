@@ -29,21 +29,21 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<ProcessEntryDetail>("sp_Process_GetSaleProcessesInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public ProcessTaskDetail[] rGetProcessTask(int nUserID, int nProjectID, int nMyNextTaskType, DateTime dtBegin, DateTime dtEnd)
+		public ProcessTaskDetail[] rGetProcessTask(int nUserID, int nProjectID, int nTaskType, DateTime dtBegin, DateTime dtEnd)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nUserID", nUserID));
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
-			ps.Add(DbHelper.Param("nMyNextTaskType", nMyNextTaskType));
+			ps.Add(DbHelper.Param("nTaskType", nTaskType));
 			ps.Add(DbHelper.Param("dtBegin", dtBegin));
 			ps.Add(DbHelper.Param("dtEnd", dtEnd));
 			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetProcessTask", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable dtGetSignContractToUserCount(int nProcessID)
+		public DataTable dtGetSignContractToUserCount(int nProjectID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("nProcessID", nProcessID));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			return DbHelper.ExecuteTable("sp_Process_dtGetSignContractToUserCount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -75,15 +75,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_Process_dtGetProcessByContractID", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public TodayTaskDetail[] rGetTodayTask(ProductBaseDetail Product, string stype, string CustomerName, DateTime dt, int SelectedItem, string UserID)
+		public TodayTaskDetail[] rGetTodayTask(ProductBaseDetail Product, string sSystemOperateID, string sCustomerName, DateTime dtDeadline, int nQueryType, string sUserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, Product);
-			ps.Add(DbHelper.Param("stype", stype));
-			ps.Add(DbHelper.Param("CustomerName", CustomerName));
-			ps.Add(DbHelper.Param("dt", dt));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
-			ps.Add(DbHelper.Param("UserID", UserID));
+			ps.Add(DbHelper.Param("sSystemOperateID", sSystemOperateID));
+			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
+			ps.Add(DbHelper.Param("dtDeadline", dtDeadline));
+			ps.Add(DbHelper.Param("nQueryType", nQueryType));
+			ps.Add(DbHelper.Param("sUserID", sUserID));
 			return DbHelper.Select<TodayTaskDetail>("sp_Process_rGetTodayTask", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -94,11 +94,11 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery("sp_Process_nOutputSaleProcess", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nBackProcess(int ContractID, int p2)
+		public int nBackProcess(int ContractID, int nProductType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ContractID", ContractID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nProductType", nProductType));
 			return DbHelper.ExecuteNonQuery("sp_Process_nBackProcess", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -120,15 +120,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<ProcessEntryDetail>("sp_Process_GetParkingProcessInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable GetCreateAgencyPaymentHouseInfo(ProductBaseDetail Product, int nFinishFlag, int nHouseTypeID, string CustomerName, decimal SaleArea, int SelectedItem)
+		public DataTable GetCreateAgencyPaymentHouseInfo(ProductBaseDetail Product, int nFinishFlag, int nHouseTypeID, string sCustomerName, decimal dlSaleArea, int nPaymentType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, Product);
 			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
 			ps.Add(DbHelper.Param("nHouseTypeID", nHouseTypeID));
-			ps.Add(DbHelper.Param("CustomerName", CustomerName));
-			ps.Add(DbHelper.Param("SaleArea", SaleArea));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
+			ps.Add(DbHelper.Param("dlSaleArea", dlSaleArea));
+			ps.Add(DbHelper.Param("nPaymentType", nPaymentType));
 			return DbHelper.ExecuteTable("sp_Process_GetCreateAgencyPaymentHouseInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -171,7 +171,7 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetBatchPrint", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable GetAgencyPaymentHouseInfo(ProductBaseDetail myProduct, int iFinishFlag, int iHouseTypeID, string sCustomerName, decimal decBuildArea, int SelectedItem)
+		public DataTable GetAgencyPaymentHouseInfo(ProductBaseDetail myProduct, int iFinishFlag, int iHouseTypeID, string sCustomerName, decimal decBuildArea, int nPaymentType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, myProduct);
@@ -179,7 +179,7 @@ namespace CALDETEC.DataAccess
 			ps.Add(DbHelper.Param("iHouseTypeID", iHouseTypeID));
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
 			ps.Add(DbHelper.Param("decBuildArea", decBuildArea));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nPaymentType", nPaymentType));
 			return DbHelper.ExecuteTable("sp_Process_GetAgencyPaymentHouseInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -199,19 +199,19 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery("sp_Process_nAdjustProcessPayment", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public ProcessEntryDetail[] rGetAmountProcessEntryInfo(int nContractID, int p2)
+		public ProcessEntryDetail[] rGetAmountProcessEntryInfo(int nContractID, int nCompleteStatus)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nContractID", nContractID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nCompleteStatus", nCompleteStatus));
 			return DbHelper.Select<ProcessEntryDetail>("sp_Process_rGetAmountProcessEntryInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public ProcessEntryDetail[] rGetSpecialHandlingCharge(int nContractID, int p2)
+		public ProcessEntryDetail[] rGetSpecialHandlingCharge(int nContractID, int nCompleteStatus)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nContractID", nContractID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nCompleteStatus", nCompleteStatus));
 			return DbHelper.Select<ProcessEntryDetail>("sp_Process_rGetSpecialHandlingCharge", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -227,15 +227,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public ProcessTaskDetail[] rGetProcessTask(int nUserID, int nProjectID, int nNumber, int nRoleID, DateTime dtBeginDataTime, DateTime dtEndDataTime)
+		public ProcessTaskDetail[] rGetProcessTask(int nUserID, int nProjectID, int nTaskType, int nRoleID, DateTime dtBegin, DateTime dtEnd)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nUserID", nUserID));
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
-			ps.Add(DbHelper.Param("nNumber", nNumber));
+			ps.Add(DbHelper.Param("nTaskType", nTaskType));
+			ps.Add(DbHelper.Param("dtBegin", dtBegin));
+			ps.Add(DbHelper.Param("dtEnd", dtEnd));
 			ps.Add(DbHelper.Param("nRoleID", nRoleID));
-			ps.Add(DbHelper.Param("dtBeginDataTime", dtBeginDataTime));
-			ps.Add(DbHelper.Param("dtEndDataTime", dtEndDataTime));
 			return DbHelper.Select<ProcessTaskDetail>("sp_Process_rGetProcessTask", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -10,5 +10,16 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class AreaCompensateDetail
 	{
+		public int nHouseID { get; set; }
+		public int nContractID { get; set; }
+		public int nProcessID { get; set; }
+		public int nFinishFlag { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public decimal dlSaleArea { get; set; }
+		public decimal dlFinishBuildArea { get; set; }
+		public decimal dlMarginArea { get; set; }
+		public decimal dlSaleUnitPrice { get; set; }
+		public decimal dlMarginAmount { get; set; }
 	}
 }

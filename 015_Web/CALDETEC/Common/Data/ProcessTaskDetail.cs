@@ -10,5 +10,15 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class ProcessTaskDetail
 	{
+		public int nProcessID { get; set; }
+		public int nContractID { get; set; }
+		public int nHouseID { get; set; }
+		public int nSystemOperateID { get; set; }
+		public string sItemName { get; set; }
+		public string sHouseName { get; set; }
+		public string sAllCustomerName { get; set; }
+		public DateTime dtFinishTimeLimit { get; set; }
+		public DateTime dtFinishTime { get; set; }
+		public int nCompleteStatus { get; set; }
 	}
 }

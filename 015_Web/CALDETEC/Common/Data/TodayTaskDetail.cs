@@ -10,5 +10,15 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class TodayTaskDetail
 	{
+		public int nProcessID { get; set; }
+		public int nContractID { get; set; }
+		public int nHouseID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public string sItemName { get; set; }
+		public DateTime dtFinishTimeLimit { get; set; }
+		public string sDescription { get; set; }
+		public int nCompleteStatus { get; set; }
+		public DateTime dtFinishTime { get; set; }
 	}
 }
