@@ -51,13 +51,17 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_Process_nLogoutSignContract", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+		/// <summary>The money of an area difference (measured less sold area) at the sale unit price: within 3% of
+		/// the sold area at the price; of a larger area the buyer pays no more than the 3%, of a smaller one the
+		/// part beyond the 3% comes back twice.</summary>
 		public decimal dlComputeCompensatoryMoney(decimal SaleArea, decimal SaleUnitPrice, decimal dlMarginArea)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("SaleArea", SaleArea));
-			ps.Add(DbHelper.Param("SaleUnitPrice", SaleUnitPrice));
-			ps.Add(DbHelper.Param("dlMarginArea", dlMarginArea));
-			return DbHelper.Scalar<decimal>("sp_Process_dlComputeCompensatoryMoney", CommandType.StoredProcedure, ps.ToArray());
+			decimal dlLimit = Math.Abs(SaleArea) * 0.03m;
+			if (SaleArea == 0 || Math.Abs(dlMarginArea) <= dlLimit)
+				return Math.Round(dlMarginArea * SaleUnitPrice, 2);
+			if (dlMarginArea > 0)
+				return Math.Round(dlLimit * SaleUnitPrice, 2);
+			return Math.Round((-dlLimit + 2 * (dlMarginArea + dlLimit)) * SaleUnitPrice, 2);
 		}
 
 		/// <summary>The rows of a table as the flow files keep them: each column named without its type
@@ -130,11 +134,11 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_Process_nSaveSaleProcesses", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nAdjustContractValid(int ContractID, int p2, OperatorDetail tOperator)
+		public int nAdjustContractValid(int ContractID, int nOldContractID, OperatorDetail tOperator)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ContractID", ContractID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nOldContractID", nOldContractID));
 			DbHelper.AddDetail(ps, tOperator);
 			return DbHelper.ExecuteNonQuery("sp_Process_nAdjustContractValid", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -180,11 +184,11 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.Scalar<decimal>("sp_Process_dlGetMortgageMony", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nChangeHouseRename(HouseRenamesDetail vHouseRenames, int p2, OperatorDetail vOperator, HouseEventsDetail vHouseEvents)
+		public int nChangeHouseRename(HouseRenamesDetail vHouseRenames, int nHistoryStatus, OperatorDetail vOperator, HouseEventsDetail vHouseEvents)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, vHouseRenames);
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nHistoryStatus", nHistoryStatus));
 			DbHelper.AddDetail(ps, vOperator);
 			DbHelper.AddDetail(ps, vHouseEvents);
 			return DbHelper.ExecuteNonQuery("sp_Process_nChangeHouseRename", CommandType.StoredProcedure, ps.ToArray());

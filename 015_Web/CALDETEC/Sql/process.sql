@@ -51,7 +51,7 @@ AS
 	FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID
 	WHERE p.nProductType = 1 AND ISNULL(p.nCompleteStatus, 0) = 0 AND c.nProjectID = @nProjectID
 		AND (@nRoleID IS NOT NULL OR c.nUserID = @nUserID)
-		AND ISNULL(c.nCancelSign, 0) = 0 AND ISNULL(c.nHistoryStatus, 0) = 0
+		AND ISNULL(c.nCancelSign, 0) = 0 AND ISNULL(c.nActivityStatus, 0) <> 2
 		AND p.dtFinishTimeLimit < DATEADD(day, DATEDIFF(day, 0, @dtEnd) + 1, 0)
 		AND ((@nTaskType = 1 AND c.dtContractTime IS NULL)
 			OR (@nTaskType = 2 AND c.dtContractTime IS NOT NULL AND p.dlMoneyPayLeft > 0)
@@ -66,7 +66,7 @@ AS
 	SELECT u.nUserID AS UserID, u.sName AS UserName, COUNT(*) AS Counts
 	FROM Contracts c JOIN Users u ON u.nUserID = c.nUserID
 	WHERE c.nProjectID = @nProjectID AND c.dtContractTime IS NOT NULL
-		AND ISNULL(c.nCancelSign, 0) = 0 AND ISNULL(c.nHistoryStatus, 0) = 0
+		AND ISNULL(c.nCancelSign, 0) = 0 AND ISNULL(c.nActivityStatus, 0) <> 2
 	GROUP BY u.nUserID, u.sName
 	ORDER BY u.sName;
 GO
@@ -182,7 +182,7 @@ AS
 	SELECT p.nProcessID, p.nContractID, h.nHouseID, h.sHouseName, c.sCustomerName, p.sItemName, p.dtFinishTimeLimit,
 		p.sDescription, p.nCompleteStatus, p.dtFinishTime
 	FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-	WHERE p.nProductType = 1 AND ISNULL(c.nCancelSign, 0) = 0 AND ISNULL(c.nHistoryStatus, 0) = 0
+	WHERE p.nProductType = 1 AND ISNULL(c.nCancelSign, 0) = 0 AND ISNULL(c.nActivityStatus, 0) <> 2
 		AND (ISNULL(@nProjectID, 0) <= 0 OR h.nProjectID = @nProjectID)
 		AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
@@ -260,7 +260,7 @@ AS
 	SELECT h.nHouseID, c.nContractID, p.nProcessID, p.nCompleteStatus AS CompleteStatus, h.sHouseName, c.sCustomerName,
 		h.sHouseTypeName, c.dlBargainArea AS dlSaleArea, p.sItemName, p.dtFinishTimeLimit, p.dtFinishTime
 	FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-	WHERE p.nProductType = 1 AND p.nSystemOperateID = 20 AND ISNULL(c.nHistoryStatus, 0) = 0
+	WHERE p.nProductType = 1 AND p.nSystemOperateID = 20 AND ISNULL(c.nActivityStatus, 0) <> 2
 		AND (ISNULL(@nProjectID, 0) <= 0 OR h.nProjectID = @nProjectID)
 		AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
@@ -303,7 +303,7 @@ AS
 	FROM Contracts c JOIN Houses h ON h.nHouseID = c.nHouseID
 		LEFT JOIN FundTypes f ON f.nFundTypeID = @nPaymentType
 		LEFT JOIN ProcessEntry p ON p.nContractID = c.nContractID AND p.nProductType = 1 AND p.nSystemOperateID = 102 AND p.nPaymentType = @nPaymentType
-	WHERE c.nActivityStatus = 1 AND ISNULL(c.nHistoryStatus, 0) = 0
+	WHERE c.nActivityStatus = 1 AND ISNULL(c.nActivityStatus, 0) <> 2
 		AND (ISNULL(@nProjectID, 0) <= 0 OR h.nProjectID = @nProjectID)
 		AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
@@ -335,7 +335,7 @@ AS
 	SELECT p.nProcessID, c.nContractID, h.nHouseID, p.nSystemOperateID, p.sItemName, h.sHouseName,
 		c.sCustomerName AS sAllCustomerName, p.dtFinishTimeLimit, p.dtFinishTime, p.nCompleteStatus
 	FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-	WHERE p.nProductType = 1 AND p.nSystemOperateID = 10 AND ISNULL(c.nHistoryStatus, 0) = 0
+	WHERE p.nProductType = 1 AND p.nSystemOperateID = 10 AND ISNULL(c.nActivityStatus, 0) <> 2
 		AND (ISNULL(@nProjectID, 0) <= 0 OR h.nProjectID = @nProjectID)
 		AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
@@ -364,7 +364,7 @@ AS
 	SELECT p.nProcessID, c.nContractID, h.nHouseID, p.nSystemOperateID, p.sItemName, h.sHouseName,
 		c.sCustomerName AS sAllCustomerName, p.dtFinishTimeLimit, p.dtFinishTime, p.nCompleteStatus
 	FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-	WHERE p.nProductType = 1 AND p.nSystemOperateID = 11 AND ISNULL(c.nHistoryStatus, 0) = 0
+	WHERE p.nProductType = 1 AND p.nSystemOperateID = 11 AND ISNULL(c.nActivityStatus, 0) <> 2
 		AND (ISNULL(@nProjectID, 0) <= 0 OR h.nProjectID = @nProjectID)
 		AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
@@ -397,7 +397,7 @@ AS
 		c.dlBargainArea AS dlSaleArea, h.dlFinishBuildArea, ISNULL(h.dlFinishBuildArea, 0) - ISNULL(c.dlBargainArea, 0) AS dlMarginArea,
 		c.dlSaleUnitPrice, (ISNULL(h.dlFinishBuildArea, 0) - ISNULL(c.dlBargainArea, 0)) * ISNULL(c.dlSaleUnitPrice, 0) AS dlMarginAmount
 	FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-	WHERE p.nProductType = 1 AND p.nSystemOperateID = 12 AND ISNULL(c.nHistoryStatus, 0) = 0
+	WHERE p.nProductType = 1 AND p.nSystemOperateID = 12 AND ISNULL(c.nActivityStatus, 0) <> 2
 		AND (ISNULL(@nProjectID, 0) <= 0 OR h.nProjectID = @nProjectID)
 		AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
@@ -430,7 +430,7 @@ AS
 	SELECT p.nProcessID, c.nContractID, h.nHouseID, p.nSystemOperateID, p.sItemName, h.sHouseName,
 		c.sCustomerName AS sAllCustomerName, p.dtFinishTimeLimit, p.dtFinishTime, p.nCompleteStatus
 	FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-	WHERE p.nProductType = 1 AND ISNULL(c.nHistoryStatus, 0) = 0
+	WHERE p.nProductType = 1 AND ISNULL(c.nActivityStatus, 0) <> 2
 		AND (ISNULL(@optCurrent, 0) = 0 OR p.nSystemOperateID = @optCurrent)
 		AND (ISNULL(@nProjectID, 0) <= 0 OR h.nProjectID = @nProjectID)
 		AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
@@ -513,7 +513,7 @@ AS
 	FROM ProcessEntry p
 		LEFT JOIN (SELECT nProcessID, SUM(COALESCE(NULLIF(dlConvertAmount, 0), dlCreditAmount1, 0)) AS dlMoney,
 				SUM(ISNULL(dlLateFee, 0)) AS dlLateFee, MAX(dtReceiptDate) AS dtLast
-			FROM Payments WHERE ISNULL(nHistoryStatus, 0) = 0 GROUP BY nProcessID) pay ON pay.nProcessID = p.nProcessID
+			FROM Payments GROUP BY nProcessID) pay ON pay.nProcessID = p.nProcessID
 	WHERE p.nContractID = @nContractID AND p.nProductType = @nProductType AND ISNULL(p.dlMoneyToPay, 0) <> 0;
 	UPDATE p SET
 		dlLateFeeToPay = CASE WHEN ISNULL(p.nCompleteStatus, 0) = 0 AND p.dtFinishTimeLimit < @dtToday AND p.dlMoneyPayLeft > 0
@@ -574,7 +574,7 @@ AS
 	SELECT h.nHouseID, c.nContractID, p.nProcessID, p.nCompleteStatus AS CompleteStatus, h.sHouseName, c.sCustomerName,
 		h.sHouseTypeName, c.dlBargainArea AS dlSaleArea, c.sTakeBank, c.dlTakeMoney, p.sItemName, p.dtFinishTimeLimit, p.dtFinishTime
 	FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-	WHERE p.nProductType = 1 AND p.nSystemOperateID = 24 AND ISNULL(c.nHistoryStatus, 0) = 0
+	WHERE p.nProductType = 1 AND p.nSystemOperateID = 24 AND ISNULL(c.nActivityStatus, 0) <> 2
 		AND (ISNULL(@nProjectID, 0) <= 0 OR h.nProjectID = @nProjectID)
 		AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
@@ -589,4 +589,729 @@ AS
 		AND (ISNULL(@nMortagageBankID, 0) <= 0 OR c.nTakeBankID = @nMortagageBankID)
 		AND (ISNULL(@nPaymentTypeID, 0) <= 0 OR c.nPaymentTemplateID = @nPaymentTypeID)
 	ORDER BY h.sHouseName;
+GO
+
+-- ---------- ProcessMng ----------
+
+-- Locks a house (nProductType 1) or parking place (2) for the user's job; -1 when another user holds it.
+CREATE PROCEDURE sp_Process_nLockProduct
+	@nLockStatus int,
+	@nLockUserID int,
+	@nProductID int,
+	@nProductType int,
+	@sLockReason nvarchar(4000),
+	@sUserName nvarchar(4000),
+	@dtLockDatetime datetime
+AS
+	IF EXISTS (SELECT * FROM ProductLock WHERE nProductID = @nProductID AND nProductType = @nProductType
+			AND nLockStatus = 0 AND nLockUserID <> @nLockUserID)
+		RETURN -1;
+	UPDATE ProductLock SET nLockStatus = 0, nLockUserID = @nLockUserID, sLockReason = @sLockReason,
+		sUserName = ISNULL(@sUserName, (SELECT sName FROM Users WHERE nUserID = @nLockUserID)), dtLockDatetime = ISNULL(@dtLockDatetime, GETDATE())
+	WHERE nProductID = @nProductID AND nProductType = @nProductType;
+	IF @@ROWCOUNT = 0
+		INSERT INTO ProductLock (nLockStatus, nLockUserID, nProductID, nProductType, sLockReason, sUserName, dtLockDatetime)
+		VALUES (0, @nLockUserID, @nProductID, @nProductType, @sLockReason,
+			ISNULL(@sUserName, (SELECT sName FROM Users WHERE nUserID = @nLockUserID)), ISNULL(@dtLockDatetime, GETDATE()));
+	RETURN 1;
+GO
+
+-- Releases the user's lock on a product (nLockStatus 1).
+CREATE PROCEDURE sp_Process_nUnLockProduct
+	@nLockStatus int,
+	@nLockUserID int,
+	@nProductID int,
+	@nProductType int,
+	@sLockReason nvarchar(4000),
+	@sUserName nvarchar(4000),
+	@dtLockDatetime datetime
+AS
+	UPDATE ProductLock SET nLockStatus = 1, dtLockDatetime = ISNULL(@dtLockDatetime, GETDATE())
+	WHERE nProductID = @nProductID AND nProductType = @nProductType AND nLockUserID = @nLockUserID AND nLockStatus = 0;
+	RETURN @@ROWCOUNT;
+GO
+
+-- Saves a process (its deadline, completion, description, money) and logs the operator's change.
+CREATE PROCEDURE sp_Process_nUpdateSalesProcess
+	@nCompleteStatus int,
+	@dtFinishTime datetime,
+	@sDescription nvarchar(4000),
+	@sRemark nvarchar(4000),
+	@dtFinishTimeLimit datetime,
+	@sItemName nvarchar(4000),
+	@sProcessOrder nvarchar(4000),
+	@nProductType int,
+	@nHouseStatus int,
+	@dlMoneyToPay decimal(18,4),
+	@nPaymentType int,
+	@nPaymentTypeItem int,
+	@sCurrencySystemCode nvarchar(4000),
+	@nSystemOperateID int,
+	@nContractID int,
+	@nProcessID int,
+	@nUserID int,
+	@nProjectID int,
+	@dlMoneyPayLeft decimal(18,4),
+	@dlMoneyPayed decimal(18,4),
+	@nPrefixProcess int,
+	@sPaymentTypeName nvarchar(4000),
+	@dlLateFeePayLeft decimal(18,4),
+	@dlLateFeeToPay decimal(18,4),
+	@dlLateFeePayed decimal(18,4),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int
+AS
+	UPDATE ProcessEntry SET nCompleteStatus = @nCompleteStatus, dtFinishTime = @dtFinishTime, sDescription = @sDescription,
+		sRemark = @sRemark, dtFinishTimeLimit = @dtFinishTimeLimit, sItemName = @sItemName, sProcessOrder = @sProcessOrder,
+		nHouseStatus = @nHouseStatus, dlMoneyToPay = @dlMoneyToPay, nPaymentType = @nPaymentType, nPaymentTypeItem = @nPaymentTypeItem,
+		sCurrencySystemCode = @sCurrencySystemCode, dlMoneyPayLeft = @dlMoneyPayLeft, dlMoneyPayed = @dlMoneyPayed,
+		nPrefixProcess = @nPrefixProcess, sPaymentTypeName = @sPaymentTypeName, dlLateFeePayLeft = @dlLateFeePayLeft,
+		dlLateFeeToPay = @dlLateFeeToPay, dlLateFeePayed = @dlLateFeePayed
+	WHERE nProcessID = @nProcessID;
+	DECLARE @n int;
+	SET @n = @@ROWCOUNT;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID,
+		N'进程' + ISNULL(@sItemName, N'') + CASE WHEN @nCompleteStatus = 1 THEN N'完成' ELSE N'修改' END, @nSystemOperateID);
+	RETURN @n;
+GO
+
+-- Cancels a sale: the contract is marked cancelled and put out of force, its open processes and buyers
+-- dropped, and the house is for sale again (status 1).
+CREATE PROCEDURE sp_Process_nSpecialCancel
+	@nHouseID int,
+	@nContractID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	UPDATE Contracts SET nCancelSign = 1, nActivityStatus = 2 WHERE nContractID = @nContractID;
+	DECLARE @n int;
+	SET @n = @@ROWCOUNT;
+	IF @n = 0
+		RETURN 0;
+	DELETE FROM ProcessEntry WHERE nContractID = @nContractID AND nProductType = 1 AND ISNULL(nCompleteStatus, 0) = 0;
+	UPDATE House2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nContractID = @nContractID;
+	UPDATE Houses SET nSaleStatusID = 1, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 1)
+	WHERE nHouseID = @nHouseID;
+	INSERT INTO HouseEvents (dtApplyDate, dtHappenDateTime, nContractID, nHouseID, nProjectID, sExecutor, sDescription)
+	VALUES (GETDATE(), GETDATE(), @nContractID, @nHouseID, @nProjectID, @sUserName, N'特殊撤销');
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, N'特殊撤销合同 ' + CAST(@nContractID AS nvarchar(20)), @nSystemOperateID);
+	RETURN @n;
+GO
+
+-- Breaks off the signing of a contract: its signing process is open again and the contract has no
+-- signing date or number.
+CREATE PROCEDURE sp_Process_nLogoutSignContract
+	@ProcessID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nContractID int;
+	SELECT @nContractID = nContractID FROM ProcessEntry WHERE nProcessID = @ProcessID;
+	IF @nContractID IS NULL
+		RETURN 0;
+	UPDATE ProcessEntry SET nCompleteStatus = 0, dtFinishTime = NULL WHERE nProcessID = @ProcessID;
+	UPDATE Contracts SET dtContractTime = NULL, sContractNo = NULL WHERE nContractID = @nContractID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, N'中断合同 ' + CAST(@nContractID AS nvarchar(20)), @nSystemOperateID);
+	RETURN 1;
+GO
+
+-- Records the area compensation of a house's process and puts its money on the contract.
+CREATE PROCEDURE sp_Process_nAreaMargins
+	@dlPrice decimal(18,4),
+	@dlMarginArea decimal(18,4),
+	@dlMarginAmount decimal(18,4),
+	@dlMarginRatio decimal(18,4),
+	@dtOperationDate datetime,
+	@nUserID int,
+	@nHouseID int,
+	@nProcessID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nID int;
+	INSERT INTO AreaMargins (dlPrice, dlMarginArea, dlMarginAmount, dlMarginRatio, dtOperationDate, nUserID, nHouseID, nProcessID)
+	VALUES (@dlPrice, @dlMarginArea, @dlMarginAmount, @dlMarginRatio, @dtOperationDate, @nUserID, @nHouseID, @nProcessID);
+	SET @nID = SCOPE_IDENTITY();
+	UPDATE Contracts SET dlAreaCompensateMoney = @dlMarginAmount
+	WHERE nContractID = (SELECT nContractID FROM ProcessEntry WHERE nProcessID = @nProcessID);
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, N'面积补差 ' + CAST(@nHouseID AS nvarchar(20)), @nSystemOperateID);
+	RETURN @nID;
+GO
+
+-- Puts the working copy of a contract's processes (SaleProcessTemplate) into force: the processes it
+-- still holds are updated, those it dropped deleted, the new ones added (the copy takes their nProcessID).
+-- Returns the number of processes of the contract.
+CREATE PROCEDURE sp_Process_nSaveSaleProcesses
+	@ContractID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	IF NOT EXISTS (SELECT * FROM SaleProcessTemplate WHERE nContractID = @ContractID)
+		RETURN (SELECT COUNT(*) FROM ProcessEntry WHERE nContractID = @ContractID);
+	DELETE FROM ProcessEntry WHERE nContractID = @ContractID
+		AND nProcessID NOT IN (SELECT nProcessID FROM SaleProcessTemplate WHERE nContractID = @ContractID AND nProcessID IS NOT NULL);
+	UPDATE p SET dlMoneyToPay = t.dlMoneyToPay, sCurrencySystemCode = t.sCurrencySystemCode, nPaymentTypeItem = t.nPaymentTypeItem,
+		nPrefixProcess = t.nPrefixProcess, dlMoneyPayed = t.dlMoneyPayed, dlMoneyPayLeft = t.dlMoneyPayLeft,
+		dtFinishTimeLimit = t.dtFinishTimeLimit, sProcessOrder = t.sProcessOrder, sDescription = t.sDescription, sItemName = t.sItemName,
+		nPaymentType = t.nPaymentType, nSystemOperateID = t.nSystemOperateID, nHouseStatus = t.nHouseStatus, nProductType = t.nProductType,
+		nCompleteStatus = t.nCompleteStatus
+	FROM ProcessEntry p JOIN SaleProcessTemplate t ON t.nContractID = p.nContractID AND t.nProcessID = p.nProcessID
+	WHERE p.nContractID = @ContractID;
+	DECLARE @nTemplateID int, @nID int;
+	SELECT @nTemplateID = MIN(t.nSaleProcessTemplateID) FROM SaleProcessTemplate t
+	WHERE t.nContractID = @ContractID AND NOT EXISTS (SELECT * FROM ProcessEntry p WHERE p.nContractID = t.nContractID AND p.nProcessID = t.nProcessID);
+	WHILE @nTemplateID IS NOT NULL
+	BEGIN
+		INSERT INTO ProcessEntry (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
+			nContractID, nCompleteStatus, nUserID, nProjectID)
+		SELECT dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
+			nContractID, nCompleteStatus, @nOperatorID, @nProjectID
+		FROM SaleProcessTemplate WHERE nSaleProcessTemplateID = @nTemplateID;
+		SET @nID = SCOPE_IDENTITY();
+		UPDATE ProcessEntry SET nProcessID = @nID WHERE nProcessEntryID = @nID;
+		UPDATE SaleProcessTemplate SET nProcessID = @nID WHERE nSaleProcessTemplateID = @nTemplateID;
+		SELECT @nTemplateID = MIN(t.nSaleProcessTemplateID) FROM SaleProcessTemplate t
+		WHERE t.nContractID = @ContractID AND t.nSaleProcessTemplateID > @nTemplateID
+			AND NOT EXISTS (SELECT * FROM ProcessEntry p WHERE p.nContractID = t.nContractID AND p.nProcessID = t.nProcessID);
+	END
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, N'进程表生效 ' + CAST(@ContractID AS nvarchar(20)), @nSystemOperateID);
+	RETURN (SELECT COUNT(*) FROM ProcessEntry WHERE nContractID = @ContractID);
+GO
+
+-- Puts a contract in force (nActivityStatus 1) with its buyers; the contract it replaces (nOldContractID,
+-- 0 none) goes out of force (2).
+CREATE PROCEDURE sp_Process_nAdjustContractValid
+	@ContractID int,
+	@nOldContractID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	UPDATE Contracts SET nActivityStatus = 1 WHERE nContractID = @ContractID;
+	DECLARE @n int;
+	SET @n = @@ROWCOUNT;
+	UPDATE House2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nContractID = @ContractID;
+	IF @nOldContractID > 0
+	BEGIN
+		UPDATE Contracts SET nActivityStatus = 2 WHERE nContractID = @nOldContractID;
+		UPDATE House2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nContractID = @nOldContractID;
+	END
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, N'合同生效 ' + CAST(@ContractID AS nvarchar(20)), @nSystemOperateID);
+	RETURN @n;
+GO
+
+-- Records a house event of a sale (nEventType 1 the subscription, whose process it completes).
+-- Returns the event's id.
+CREATE PROCEDURE sp_Process_nHouseSale
+	@dtApplyDate datetime,
+	@dtCheckDate datetime,
+	@dtConfirmDate datetime,
+	@dtFinanceCheckDate datetime,
+	@dtHappenDateTime datetime,
+	@nContractID int,
+	@nSystemOperateID int,
+	@nEventType int,
+	@nHouseID int,
+	@sExecutor nvarchar(4000),
+	@sFinanceChecker nvarchar(4000),
+	@sRemark nvarchar(4000),
+	@sDescription nvarchar(4000),
+	@nProjectID int,
+	@nCustomerID int,
+	@nProcessID int,
+	@nFinishSatus int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int
+AS
+	DECLARE @nID int;
+	INSERT INTO HouseEvents (dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nContractID, nSystemOperateID,
+		nEventType, nHouseID, sExecutor, sFinanceChecker, sRemark, sDescription, nProjectID, nCustomerID, nProcessID, nFinishSatus)
+	VALUES (@dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nContractID, @nSystemOperateID,
+		@nEventType, @nHouseID, ISNULL(@sExecutor, @sUserName), @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID, @nProcessID, @nFinishSatus);
+	SET @nID = SCOPE_IDENTITY();
+	IF @nEventType = 1
+		UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = ISNULL(@dtHappenDateTime, GETDATE())
+		WHERE nProcessID = @nProcessID AND ISNULL(nCompleteStatus, 0) = 0;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
+	RETURN @nID;
+GO
+
+-- After the deadline of one process of a working copy moved by nDays, the open processes that follow it
+-- (a greater order) move by as many days.
+CREATE PROCEDURE sp_Process_nAdjustTemplateProcessFinishTime
+	@ProcessID int,
+	@nDays int
+AS
+	DECLARE @nContractID int, @sOrder nvarchar(200);
+	SELECT @nContractID = nContractID, @sOrder = sProcessOrder FROM SaleProcessTemplate WHERE nProcessID = @ProcessID;
+	IF @nContractID IS NULL OR ISNUMERIC(@sOrder) = 0
+		RETURN 0;
+	UPDATE SaleProcessTemplate SET dtFinishTimeLimit = DATEADD(day, @nDays, dtFinishTimeLimit)
+	WHERE nContractID = @nContractID AND nProcessID <> @ProcessID AND ISNULL(nCompleteStatus, 0) = 0
+		AND ISNUMERIC(sProcessOrder) = 1 AND CAST(sProcessOrder AS int) > CAST(@sOrder AS int);
+	RETURN @@ROWCOUNT;
+GO
+
+-- Makes the working copy of a new contract's processes from its payment template: each item's money is
+-- its fixed sum or its ratio of the price, the mortgage item (system operation 9) takes the mortgage
+-- (price less paid, times nPercent), each due nTimeInterval days (months: unit 2) after Today. Returns the
+-- mortgage money.
+CREATE PROCEDURE sp_Process_nCreateProcessTemplate
+	@dlHavePaidMoney int,
+	@dlPayMoney decimal(18,4),
+	@nPaymentTemplateID int,
+	@sCurrencySystem nvarchar(4000),
+	@nContractID int,
+	@Today datetime,
+	@nPercent decimal(18,4)
+AS
+	DECLARE @dlMortgage decimal(18,4), @nPrecision int;
+	SELECT @nPrecision = ISNULL(MAX(nMoneyPrecision), 2) FROM PaymentTemplate WHERE nTemplateID = @nPaymentTemplateID;
+	SET @dlMortgage = ROUND((ISNULL(@dlPayMoney, 0) - ISNULL(@dlHavePaidMoney, 0)) * ISNULL(@nPercent, 0), @nPrecision, 1);
+	DELETE FROM SaleProcessTemplate WHERE nContractID = @nContractID;
+	INSERT INTO SaleProcessTemplate (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+		dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
+		nContractID, nCompleteStatus)
+	SELECT m.dlMoney, @sCurrencySystem, t.nTemplateItemID, t.nStartID, 0, m.dlMoney,
+		CASE WHEN t.nTimeIntervalUnit = 2 THEN DATEADD(month, ISNULL(t.nTimeInterval, 0), ISNULL(t.dtStartTime, @Today))
+			ELSE DATEADD(day, ISNULL(t.nTimeInterval, 0), ISNULL(t.dtStartTime, @Today)) END,
+		CAST(ISNULL(t.nItemOrder, 0) AS nvarchar(20)), t.sDescription, t.sItemName, t.nPaymentType, t.nSystemOperateID, t.nHouseStatus,
+		ISNULL(pt.nProductType, 1), @nContractID, 0
+	FROM PaymentListTemplate t LEFT JOIN PaymentTemplate pt ON pt.nTemplateID = t.nTemplateID
+		CROSS APPLY (SELECT CASE WHEN t.nSystemOperateID = 9 THEN @dlMortgage
+			WHEN ISNULL(t.dlPaymentMoney, 0) <> 0 THEN t.dlPaymentMoney
+			ELSE ROUND(ISNULL(@dlPayMoney, 0) * ISNULL(t.dlPaymentRatio, 0), @nPrecision) END
+			+ ISNULL(t.dlAdjustSpecially, 0) AS dlMoney) m
+	WHERE t.nTemplateID = @nPaymentTemplateID
+	ORDER BY t.nItemOrder;
+	UPDATE SaleProcessTemplate SET nProcessID = nSaleProcessTemplateID WHERE nContractID = @nContractID;
+	SELECT @dlMortgage;
+GO
+
+-- The mortgage of a price (less what is paid) at the ratio nPercent, cut to the payment template's
+-- money precision.
+CREATE PROCEDURE sp_Process_dlGetMortgageMony
+	@dlHavePaidMoney int,
+	@dlPayMoney decimal(18,4),
+	@nPaymentTemplateID int,
+	@sCurrencySystem nvarchar(4000),
+	@nPercent decimal(18,4)
+AS
+	DECLARE @nPrecision int;
+	SELECT @nPrecision = ISNULL(MAX(nMoneyPrecision), 2) FROM PaymentTemplate WHERE nTemplateID = @nPaymentTemplateID;
+	SELECT ROUND((ISNULL(@dlPayMoney, 0) - ISNULL(@dlHavePaidMoney, 0)) * ISNULL(@nPercent, 0), @nPrecision, 1);
+GO
+
+-- A house given back: the event and the give-back record are kept, the contract goes out of force with
+-- its open processes and buyers, its handling charge (if any) becomes a process, the house is for sale
+-- again (status 1). Returns the event's id.
+CREATE PROCEDURE sp_Process_nHouseBack
+	@nContractID int,
+	@dtApplyDate datetime,
+	@dtCheckDate datetime,
+	@dtConfirmDate datetime,
+	@dtFinanceCheckDate datetime,
+	@dtHappenDateTime datetime,
+	@nSystemOperateID int,
+	@nEventType int,
+	@nHouseID int,
+	@sExecutor nvarchar(4000),
+	@sFinanceChecker nvarchar(4000),
+	@sRemark nvarchar(4000),
+	@sDescription nvarchar(4000),
+	@nProjectID int,
+	@nCustomerID int,
+	@nProcessID int,
+	@nFinishSatus int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@sReason nvarchar(4000),
+	@sConfirmByCharge nvarchar(4000),
+	@dtChargeConfirmDate datetime,
+	@sChargeProcessMind nvarchar(4000),
+	@sConfirmByManager nvarchar(4000),
+	@dtManagerConfirmDate datetime,
+	@sManagerProcessMind nvarchar(4000),
+	@sEngineer nvarchar(4000),
+	@dtEngineerAuditDate datetime,
+	@sEngineerOpinion nvarchar(4000),
+	@sConfirmByLawDepartmentPrincipal nvarchar(4000),
+	@dtLawDepartmentConfirmDate datetime,
+	@sLawDepartmentConfirmProcessMind nvarchar(4000),
+	@sConfirmByFinancialPrincipal nvarchar(4000),
+	@dtFinancialPrincipalConfirmDate datetime,
+	@sFinancialParincipalProcessMind nvarchar(4000),
+	@sConfirmByProjectPrincipal nvarchar(4000),
+	@dtProjectPrincipalConfirmDate datetime,
+	@sProjectPrincipalProcessMind nvarchar(4000),
+	@dlDiscountAmount decimal(18,4),
+	@dlBackHouseAmount decimal(18,4),
+	@dlHandlingCharge decimal(18,4),
+	@sHouseBackMode nvarchar(4000),
+	@dtHandlingChargeDate datetime,
+	@dtMoneyBackDate datetime,
+	@dtSaleControlAuditDate datetime,
+	@sSaleControl nvarchar(4000),
+	@dlMoneyBackConfirm decimal(18,4)
+AS
+	DECLARE @nID int;
+	INSERT INTO HouseEvents (dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nContractID, nSystemOperateID,
+		nEventType, nHouseID, sExecutor, sFinanceChecker, sRemark, sDescription, nProjectID, nCustomerID, nProcessID, nFinishSatus)
+	VALUES (@dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nContractID, @nSystemOperateID,
+		@nEventType, @nHouseID, @sExecutor, @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID, @nProcessID, @nFinishSatus);
+	SET @nID = SCOPE_IDENTITY();
+	INSERT INTO HouseBacks (nContractID, dtApplyDate, sReason, sConfirmByCharge, dtChargeConfirmDate, sChargeProcessMind, sConfirmByManager,
+		dtManagerConfirmDate, sManagerProcessMind, sEngineer, dtEngineerAuditDate, sEngineerOpinion, sConfirmByLawDepartmentPrincipal,
+		dtLawDepartmentConfirmDate, sLawDepartmentConfirmProcessMind, sConfirmByFinancialPrincipal, dtFinancialPrincipalConfirmDate,
+		sFinancialParincipalProcessMind, sConfirmByProjectPrincipal, dtProjectPrincipalConfirmDate, sProjectPrincipalProcessMind,
+		dlDiscountAmount, dlBackHouseAmount, dlHandlingCharge, sHouseBackMode, dtHandlingChargeDate, dtMoneyBackDate, dtSaleControlAuditDate,
+		sSaleControl, nProjectID, dlMoneyBackConfirm)
+	VALUES (@nContractID, @dtApplyDate, @sReason, @sConfirmByCharge, @dtChargeConfirmDate, @sChargeProcessMind, @sConfirmByManager,
+		@dtManagerConfirmDate, @sManagerProcessMind, @sEngineer, @dtEngineerAuditDate, @sEngineerOpinion, @sConfirmByLawDepartmentPrincipal,
+		@dtLawDepartmentConfirmDate, @sLawDepartmentConfirmProcessMind, @sConfirmByFinancialPrincipal, @dtFinancialPrincipalConfirmDate,
+		@sFinancialParincipalProcessMind, @sConfirmByProjectPrincipal, @dtProjectPrincipalConfirmDate, @sProjectPrincipalProcessMind,
+		@dlDiscountAmount, @dlBackHouseAmount, @dlHandlingCharge, @sHouseBackMode, @dtHandlingChargeDate, @dtMoneyBackDate, @dtSaleControlAuditDate,
+		@sSaleControl, @nProjectID, @dlMoneyBackConfirm);
+	UPDATE Contracts SET nActivityStatus = 2, nCancelSign = 1 WHERE nContractID = @nContractID;
+	DELETE FROM ProcessEntry WHERE nContractID = @nContractID AND nProductType = 1 AND ISNULL(nCompleteStatus, 0) = 0;
+	UPDATE House2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nContractID = @nContractID;
+	IF ISNULL(@dlHandlingCharge, 0) > 0
+		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
+			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
+		SELECT @nContractID, 1, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, c.sCurrencySystemCode,
+			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0
+		FROM Contracts c WHERE c.nContractID = @nContractID;
+	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nContractID AND nProcessID IS NULL;
+	UPDATE Houses SET nSaleStatusID = 1, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 1)
+	WHERE nHouseID = @nHouseID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
+	RETURN @nID;
+GO
+
+-- A house's buyer renamed: the event and the rename record are kept, the new contract comes in force
+-- with its buyers and takes over the processes of the old one, which goes out of force with the history
+-- code nHistoryStatus; the handling charge becomes a process of the new contract. Returns the event's id.
+CREATE PROCEDURE sp_Process_nChangeHouseRename
+	@sReason nvarchar(4000),
+	@dtHandlingChargeDate datetime,
+	@dlHandlingCharge decimal(18,4),
+	@nNewContractID int,
+	@nOldContractID int,
+	@sOldCustomerName nvarchar(4000),
+	@sNewCustomerName nvarchar(4000),
+	@sCurrencySystemCode nvarchar(4000),
+	@nNewCustomerID int,
+	@nOldCustomerID int,
+	@nProjectID int,
+	@nHouseEventID int,
+	@nHistoryStatus int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int,
+	@dtApplyDate datetime,
+	@dtCheckDate datetime,
+	@dtConfirmDate datetime,
+	@dtFinanceCheckDate datetime,
+	@dtHappenDateTime datetime,
+	@nContractID int,
+	@nEventType int,
+	@nHouseID int,
+	@sExecutor nvarchar(4000),
+	@sFinanceChecker nvarchar(4000),
+	@sRemark nvarchar(4000),
+	@sDescription nvarchar(4000),
+	@nCustomerID int,
+	@nProcessID int,
+	@nFinishSatus int
+AS
+	DECLARE @nID int;
+	INSERT INTO HouseEvents (dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nContractID, nSystemOperateID,
+		nEventType, nHouseID, sExecutor, sFinanceChecker, sRemark, sDescription, nProjectID, nCustomerID, nProcessID, nFinishSatus)
+	VALUES (@dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nContractID, @nSystemOperateID,
+		@nEventType, @nHouseID, @sExecutor, @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID, @nProcessID, @nFinishSatus);
+	SET @nID = SCOPE_IDENTITY();
+	INSERT INTO HouseRenames (sReason, dtHandlingChargeDate, dlHandlingCharge, nNewContractID, nOldContractID, sOldCustomerName,
+		sNewCustomerName, sCurrencySystemCode, nNewCustomerID, nOldCustomerID, nProjectID, nHouseEventID)
+	VALUES (@sReason, @dtHandlingChargeDate, @dlHandlingCharge, @nNewContractID, @nOldContractID, @sOldCustomerName,
+		@sNewCustomerName, @sCurrencySystemCode, @nNewCustomerID, @nOldCustomerID, @nProjectID, @nID);
+	UPDATE Contracts SET nActivityStatus = 1 WHERE nContractID = @nNewContractID;
+	UPDATE Contracts SET nActivityStatus = 2, nHistoryStatus = @nHistoryStatus WHERE nContractID = @nOldContractID;
+	UPDATE House2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nContractID = @nNewContractID;
+	UPDATE House2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nContractID = @nOldContractID;
+	IF NOT EXISTS (SELECT * FROM ProcessEntry WHERE nContractID = @nNewContractID AND nProductType = 1)
+		UPDATE ProcessEntry SET nContractID = @nNewContractID WHERE nContractID = @nOldContractID AND nProductType = 1;
+	IF ISNULL(@dlHandlingCharge, 0) > 0
+		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
+			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
+		VALUES (@nNewContractID, 1, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
+			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
+	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewContractID AND nProcessID IS NULL;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
+	RETURN @nID;
+GO
+
+-- A contract's price or discount changed: the event and the discount record are kept, the new contract
+-- comes in force with its buyers and the processes of its working copy, the old one goes out of force
+-- with its open processes; the handling charge becomes a process of the new contract. Returns the event's id.
+CREATE PROCEDURE sp_Process_nChangeHouseDiscount
+	@nNewContractID int,
+	@nHouseEventID int,
+	@nOldContractID int,
+	@sReason nvarchar(4000),
+	@dtHandlingChargeDate datetime,
+	@sConfirmByCharge nvarchar(4000),
+	@sChargeProcessMind nvarchar(4000),
+	@dtChargeConfirmDate datetime,
+	@sConfirmByManager nvarchar(4000),
+	@sManagerProcessMind nvarchar(4000),
+	@dtManagerConfirmDate datetime,
+	@sConfirmByFinancialPrincipal nvarchar(4000),
+	@sFinancialParincipalProcessMind nvarchar(4000),
+	@dtFinancialPrincipalConfirmDate datetime,
+	@sConfirmByCompanyLeader nvarchar(4000),
+	@sCompanyLeaderProcessMind nvarchar(4000),
+	@dtCompanyLeaderConfirmDate datetime,
+	@dlMoneyBackConfirm decimal(18,4),
+	@dlHandlingCharge decimal(18,4),
+	@sProcessMemo nvarchar(4000),
+	@nProjectID int,
+	@dlOldDiscount decimal(18,4),
+	@dlNewDiscount decimal(18,4),
+	@dlOldPrices decimal(18,4),
+	@dlNewPrices decimal(18,4),
+	@sMoneyBackExecutor nvarchar(4000),
+	@sCurrencySystemCode nvarchar(4000),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int,
+	@dtApplyDate datetime,
+	@dtCheckDate datetime,
+	@dtConfirmDate datetime,
+	@dtFinanceCheckDate datetime,
+	@dtHappenDateTime datetime,
+	@nContractID int,
+	@nEventType int,
+	@nHouseID int,
+	@sExecutor nvarchar(4000),
+	@sFinanceChecker nvarchar(4000),
+	@sRemark nvarchar(4000),
+	@sDescription nvarchar(4000),
+	@nCustomerID int,
+	@nProcessID int,
+	@nFinishSatus int
+AS
+	DECLARE @nID int;
+	INSERT INTO HouseEvents (dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nContractID, nSystemOperateID,
+		nEventType, nHouseID, sExecutor, sFinanceChecker, sRemark, sDescription, nProjectID, nCustomerID, nProcessID, nFinishSatus)
+	VALUES (@dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nContractID, @nSystemOperateID,
+		@nEventType, @nHouseID, @sExecutor, @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID, @nProcessID, @nFinishSatus);
+	SET @nID = SCOPE_IDENTITY();
+	INSERT INTO HouseDiscounts (nNewContractID, nHouseEventID, nOldContractID, sReason, dtHandlingChargeDate, sConfirmByCharge, sChargeProcessMind,
+		dtChargeConfirmDate, sConfirmByManager, sManagerProcessMind, dtManagerConfirmDate, sConfirmByFinancialPrincipal,
+		sFinancialParincipalProcessMind, dtFinancialPrincipalConfirmDate, sConfirmByCompanyLeader, sCompanyLeaderProcessMind,
+		dtCompanyLeaderConfirmDate, dlMoneyBackConfirm, dlHandlingCharge, sProcessMemo, nProjectID, dlOldDiscount, dlNewDiscount,
+		dlOldPrices, dlNewPrices, sMoneyBackExecutor, sCurrencySystemCode)
+	VALUES (@nNewContractID, @nID, @nOldContractID, @sReason, @dtHandlingChargeDate, @sConfirmByCharge, @sChargeProcessMind,
+		@dtChargeConfirmDate, @sConfirmByManager, @sManagerProcessMind, @dtManagerConfirmDate, @sConfirmByFinancialPrincipal,
+		@sFinancialParincipalProcessMind, @dtFinancialPrincipalConfirmDate, @sConfirmByCompanyLeader, @sCompanyLeaderProcessMind,
+		@dtCompanyLeaderConfirmDate, @dlMoneyBackConfirm, @dlHandlingCharge, @sProcessMemo, @nProjectID, @dlOldDiscount, @dlNewDiscount,
+		@dlOldPrices, @dlNewPrices, @sMoneyBackExecutor, @sCurrencySystemCode);
+	UPDATE Contracts SET nActivityStatus = 1 WHERE nContractID = @nNewContractID;
+	UPDATE Contracts SET nActivityStatus = 2 WHERE nContractID = @nOldContractID;
+	UPDATE House2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nContractID = @nNewContractID;
+	UPDATE House2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nContractID = @nOldContractID;
+	DELETE FROM ProcessEntry WHERE nContractID = @nOldContractID AND nProductType = 1 AND ISNULL(nCompleteStatus, 0) = 0;
+	IF NOT EXISTS (SELECT * FROM ProcessEntry WHERE nContractID = @nNewContractID AND nProductType = 1)
+		INSERT INTO ProcessEntry (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
+			nContractID, nCompleteStatus, nUserID, nProjectID)
+		SELECT dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
+			nContractID, nCompleteStatus, @nOperatorID, @nProjectID
+		FROM SaleProcessTemplate WHERE nContractID = @nNewContractID;
+	IF ISNULL(@dlHandlingCharge, 0) > 0
+		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
+			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
+		VALUES (@nNewContractID, 1, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
+			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
+	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewContractID AND nProcessID IS NULL;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
+	RETURN @nID;
+GO
+
+-- A buyer changes to another house: as nChangeHouseDiscount with the change record; the old house is
+-- for sale again (status 1).
+CREATE PROCEDURE sp_Process_nHouseChange
+	@dtApplyDate datetime,
+	@dtCheckDate datetime,
+	@dtConfirmDate datetime,
+	@dtFinanceCheckDate datetime,
+	@dtHappenDateTime datetime,
+	@nContractID int,
+	@nSystemOperateID int,
+	@nEventType int,
+	@nHouseID int,
+	@sExecutor nvarchar(4000),
+	@sFinanceChecker nvarchar(4000),
+	@sRemark nvarchar(4000),
+	@sDescription nvarchar(4000),
+	@nProjectID int,
+	@nCustomerID int,
+	@nProcessID int,
+	@nFinishSatus int,
+	@nOldContractID int,
+	@nHouseEventID int,
+	@nNewContractID int,
+	@nNewHouseID int,
+	@sReason nvarchar(4000),
+	@sConfirmByCharge nvarchar(4000),
+	@sChargeProcessMind nvarchar(4000),
+	@dtChargeConfirmDate datetime,
+	@sConfirmByManager nvarchar(4000),
+	@sManagerProcessMind nvarchar(4000),
+	@dtManagerConfirmDate datetime,
+	@sConfirmByFinancialPrincipal nvarchar(4000),
+	@sFinancialParincipalProcessMind nvarchar(4000),
+	@dtFinancialPrincipalConfirmDate datetime,
+	@sConfirmByProjectPrincipal nvarchar(4000),
+	@sProjectPrincipalProcessMind nvarchar(4000),
+	@dtProjectPrincipalConfirmDate datetime,
+	@sConfirmByLawDepartmentPrincipal nvarchar(4000),
+	@sLawDepartmentConfirmProcessMind nvarchar(4000),
+	@dtLawDepartmentConfirmDate datetime,
+	@sConfirmByCompanyLeader nvarchar(4000),
+	@sCompanyLeaderProcessMind nvarchar(4000),
+	@dtCompanyLeaderConfirmDate datetime,
+	@dlMoneyBackConfirm decimal(18,4),
+	@dlHandlingCharge decimal(18,4),
+	@dlOldDiscount decimal(18,4),
+	@dlNewDiscount decimal(18,4),
+	@dlOldPrices decimal(18,4),
+	@dlNewPrices decimal(18,4),
+	@sMoneyBackExecutor nvarchar(4000),
+	@sCurrencySystemCode nvarchar(4000),
+	@dtHandlingChargeDate datetime,
+	@nOldHouseID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int
+AS
+	DECLARE @nID int;
+	INSERT INTO HouseEvents (dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nContractID, nSystemOperateID,
+		nEventType, nHouseID, sExecutor, sFinanceChecker, sRemark, sDescription, nProjectID, nCustomerID, nProcessID, nFinishSatus)
+	VALUES (@dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nContractID, @nSystemOperateID,
+		@nEventType, @nHouseID, @sExecutor, @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID, @nProcessID, @nFinishSatus);
+	SET @nID = SCOPE_IDENTITY();
+	INSERT INTO HouseChanges (nOldContractID, nHouseEventID, nNewContractID, nNewHouseID, sReason, dtApplyDate, sConfirmByCharge,
+		sChargeProcessMind, dtChargeConfirmDate, sConfirmByManager, sManagerProcessMind, dtManagerConfirmDate, sConfirmByFinancialPrincipal,
+		sFinancialParincipalProcessMind, dtFinancialPrincipalConfirmDate, sConfirmByProjectPrincipal, sProjectPrincipalProcessMind,
+		dtProjectPrincipalConfirmDate, sConfirmByLawDepartmentPrincipal, sLawDepartmentConfirmProcessMind, dtLawDepartmentConfirmDate,
+		sConfirmByCompanyLeader, sCompanyLeaderProcessMind, dtCompanyLeaderConfirmDate, dlMoneyBackConfirm, dlHandlingCharge, nProjectID,
+		dlOldDiscount, dlNewDiscount, dlOldPrices, dlNewPrices, sMoneyBackExecutor, sCurrencySystemCode, dtHandlingChargeDate, nOldHouseID)
+	VALUES (@nOldContractID, @nID, @nNewContractID, @nNewHouseID, @sReason, @dtApplyDate, @sConfirmByCharge,
+		@sChargeProcessMind, @dtChargeConfirmDate, @sConfirmByManager, @sManagerProcessMind, @dtManagerConfirmDate, @sConfirmByFinancialPrincipal,
+		@sFinancialParincipalProcessMind, @dtFinancialPrincipalConfirmDate, @sConfirmByProjectPrincipal, @sProjectPrincipalProcessMind,
+		@dtProjectPrincipalConfirmDate, @sConfirmByLawDepartmentPrincipal, @sLawDepartmentConfirmProcessMind, @dtLawDepartmentConfirmDate,
+		@sConfirmByCompanyLeader, @sCompanyLeaderProcessMind, @dtCompanyLeaderConfirmDate, @dlMoneyBackConfirm, @dlHandlingCharge, @nProjectID,
+		@dlOldDiscount, @dlNewDiscount, @dlOldPrices, @dlNewPrices, @sMoneyBackExecutor, @sCurrencySystemCode, @dtHandlingChargeDate, @nOldHouseID);
+	UPDATE Contracts SET nActivityStatus = 1 WHERE nContractID = @nNewContractID;
+	UPDATE Contracts SET nActivityStatus = 2 WHERE nContractID = @nOldContractID;
+	UPDATE House2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nContractID = @nNewContractID;
+	UPDATE House2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nContractID = @nOldContractID;
+	DELETE FROM ProcessEntry WHERE nContractID = @nOldContractID AND nProductType = 1 AND ISNULL(nCompleteStatus, 0) = 0;
+	IF NOT EXISTS (SELECT * FROM ProcessEntry WHERE nContractID = @nNewContractID AND nProductType = 1)
+		INSERT INTO ProcessEntry (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
+			nContractID, nCompleteStatus, nUserID, nProjectID)
+		SELECT dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
+			nContractID, nCompleteStatus, @nOperatorID, @nProjectID
+		FROM SaleProcessTemplate WHERE nContractID = @nNewContractID;
+	IF ISNULL(@dlHandlingCharge, 0) > 0
+		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
+			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
+		VALUES (@nNewContractID, 1, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
+			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
+	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewContractID AND nProcessID IS NULL;
+	IF @nOldHouseID <> @nNewHouseID
+		UPDATE Houses SET nSaleStatusID = 1, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 1)
+		WHERE nHouseID = @nOldHouseID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
+	RETURN @nID;
 GO
