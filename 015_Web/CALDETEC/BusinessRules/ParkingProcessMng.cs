@@ -48,22 +48,22 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nParkingChangeDiscount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public decimal nCreateParkingProcessTemplate(ProcessAmountDetail entryProcessAmount, int ret, object nJoinHouseContract, DateTime Today, decimal dlMortgagePercent)
+		public decimal nCreateParkingProcessTemplate(ProcessAmountDetail entryProcessAmount, int nParkingContractID, object nJoinHouseContract, DateTime Today, decimal nPercent)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, entryProcessAmount);
-			ps.Add(DbHelper.Param("ret", ret));
+			ps.Add(DbHelper.Param("nParkingContractID", nParkingContractID));
 			ps.Add(DbHelper.Param("nJoinHouseContract", nJoinHouseContract));
 			ps.Add(DbHelper.Param("Today", Today));
-			ps.Add(DbHelper.Param("dlMortgagePercent", dlMortgagePercent));
+			ps.Add(DbHelper.Param("nPercent", nPercent));
 			return DbHelper.Scalar<decimal>("sp_ParkingProcess_nCreateParkingProcessTemplate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nAdjustParkingContractValid(int ParkingContractID, int p2, OperatorDetail objOperatorDetail)
+		public int nAdjustParkingContractValid(int ParkingContractID, int nOldParkingContractID, OperatorDetail objOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ParkingContractID", ParkingContractID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nOldParkingContractID", nOldParkingContractID));
 			DbHelper.AddDetail(ps, objOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nAdjustParkingContractValid", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -85,14 +85,14 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_ParkingProcess_nParkingChange", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public decimal nCreateParkingProcessTemplate(ProcessAmountDetail objProcessAmountDetail, int result, int NewContractID, DateTime Today, decimal dlRatio)
+		public decimal nCreateParkingProcessTemplate(ProcessAmountDetail objProcessAmountDetail, int nParkingContractID, int nJoinHouseContract, DateTime Today, decimal nPercent)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, objProcessAmountDetail);
-			ps.Add(DbHelper.Param("result", result));
-			ps.Add(DbHelper.Param("NewContractID", NewContractID));
+			ps.Add(DbHelper.Param("nParkingContractID", nParkingContractID));
+			ps.Add(DbHelper.Param("nJoinHouseContract", nJoinHouseContract));
 			ps.Add(DbHelper.Param("Today", Today));
-			ps.Add(DbHelper.Param("dlRatio", dlRatio));
+			ps.Add(DbHelper.Param("nPercent", nPercent));
 			return DbHelper.Scalar<decimal>("sp_ParkingProcess_nCreateParkingProcessTemplate", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -1315,3 +1315,469 @@ AS
 	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
 	RETURN @nID;
 GO
+
+-- ---------- ParkingProcessMng ----------
+
+-- Cancels the sale of a parking place: the parking contract is out of force with its open processes and
+-- buyers, the place is for sale again (status 1).
+CREATE PROCEDURE sp_ParkingProcess_nSpecialParkingCancel
+	@nParkingID int,
+	@nParkingContractID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nParkingContractID;
+	DECLARE @n int;
+	SET @n = @@ROWCOUNT;
+	IF @n = 0
+		RETURN 0;
+	DELETE FROM ProcessEntry WHERE nContractID = @nParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0;
+	UPDATE Parking2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nParkingContractID;
+	UPDATE Parkings SET nSaleStatusID = 1, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 1)
+	WHERE nParkingID = @nParkingID;
+	INSERT INTO ParkingEvents (nParkingContractID, dtApplyDate, dtHappenDateTime, nParkingID, sExecutor, sDescription, nProjectID)
+	VALUES (@nParkingContractID, GETDATE(), GETDATE(), @nParkingID, @sUserName, N'特殊撤销', @nProjectID);
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, N'特殊撤销车位合同 ' + CAST(@nParkingContractID AS nvarchar(20)), @nSystemOperateID);
+	RETURN @n;
+GO
+
+-- A parking place given back: the give-back record and the event are kept, the contract goes out of
+-- force with its open processes and buyers, its handling charge (if any) becomes a process, the place is
+-- for sale again (status 1). Returns the event's id.
+CREATE PROCEDURE sp_ParkingProcess_nParkingBack
+	@nParkingContractID int,
+	@dtHandlingChargeDate datetime,
+	@sReason nvarchar(4000),
+	@sSaleControl nvarchar(4000),
+	@dtSaleControlCheckDate datetime,
+	@sSaleControlOpinion nvarchar(4000),
+	@sSaleManage nvarchar(4000),
+	@dtSaleManageCheckDate datetime,
+	@sSaleManageOpinion nvarchar(4000),
+	@sMoneyBackConfirmBy nvarchar(4000),
+	@dtMoneyBackConfirmDate datetime,
+	@sMoneyBackOpinion nvarchar(4000),
+	@sLeader nvarchar(4000),
+	@dtLeaderCheckDate datetime,
+	@sLeaderOpinion nvarchar(4000),
+	@dlDiscountMoney decimal(18,4),
+	@dlTotalMoneyBack decimal(18,4),
+	@dlHandlingCharge decimal(18,4),
+	@sBackParkingType nvarchar(4000),
+	@sCurrencySystemCode nvarchar(4000),
+	@dlMoneyBackConfirm decimal(18,4),
+	@dlMoneyPayed decimal(18,4),
+	@nProjectID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int,
+	@dtApplyDate datetime,
+	@dtCheckDate datetime,
+	@dtConfirmDate datetime,
+	@dtFinanceCheckDate datetime,
+	@dtHappenDateTime datetime,
+	@nEventType int,
+	@nParkingID int,
+	@sExecutor nvarchar(4000),
+	@sFinanceChecker nvarchar(4000),
+	@sRemark nvarchar(4000),
+	@sDescription nvarchar(4000),
+	@nCustomerID int,
+	@nParkingEventID int
+AS
+	DECLARE @nID int;
+	INSERT INTO ParkingBacks (nParkingContractID, dtHandlingChargeDate, sReason, sSaleControl, dtSaleControlCheckDate, sSaleControlOpinion,
+		sSaleManage, dtSaleManageCheckDate, sSaleManageOpinion, sMoneyBackConfirmBy, dtMoneyBackConfirmDate, sMoneyBackOpinion, sLeader,
+		dtLeaderCheckDate, sLeaderOpinion, dlDiscountMoney, dlTotalMoneyBack, dlHandlingCharge, sBackParkingType, sCurrencySystemCode,
+		dlMoneyBackConfirm, dlMoneyPayed, nProjectID)
+	VALUES (@nParkingContractID, @dtHandlingChargeDate, @sReason, @sSaleControl, @dtSaleControlCheckDate, @sSaleControlOpinion,
+		@sSaleManage, @dtSaleManageCheckDate, @sSaleManageOpinion, @sMoneyBackConfirmBy, @dtMoneyBackConfirmDate, @sMoneyBackOpinion, @sLeader,
+		@dtLeaderCheckDate, @sLeaderOpinion, @dlDiscountMoney, @dlTotalMoneyBack, @dlHandlingCharge, @sBackParkingType, @sCurrencySystemCode,
+		@dlMoneyBackConfirm, @dlMoneyPayed, @nProjectID);
+	INSERT INTO ParkingEvents (nParkingContractID, dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nEventType,
+		nParkingID, sExecutor, sFinanceChecker, sRemark, sDescription, nProjectID, nCustomerID)
+	VALUES (@nParkingContractID, @dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nEventType,
+		@nParkingID, @sExecutor, @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID);
+	SET @nID = SCOPE_IDENTITY();
+	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nParkingContractID;
+	DELETE FROM ProcessEntry WHERE nContractID = @nParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0;
+	UPDATE Parking2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nParkingContractID;
+	IF ISNULL(@dlHandlingCharge, 0) > 0
+		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
+			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
+		VALUES (@nParkingContractID, 2, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
+			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
+	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nParkingContractID AND nProcessID IS NULL;
+	UPDATE Parkings SET nSaleStatusID = 1, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 1)
+	WHERE nParkingID = (SELECT nParkingID FROM ParkingContracts WHERE nParkingContractID = @nParkingContractID);
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
+	RETURN @nID;
+GO
+
+-- A parking place's buyer renamed: the rename record and the event are kept, the new parking contract
+-- comes in force with its buyers and takes over the processes of the old one, which goes out of force;
+-- the handling charge becomes a process of the new contract. Returns the event's id.
+CREATE PROCEDURE sp_ParkingProcess_nParkingChangeHolder
+	@nOldParkingContractID int,
+	@nParkingEventID int,
+	@nNewParkingContractID int,
+	@sReason nvarchar(4000),
+	@dtHandlingChargeDate datetime,
+	@dlHandlingCharge decimal(18,4),
+	@sOldCustomerName nvarchar(4000),
+	@sNewCustomerName nvarchar(4000),
+	@sCurrencySystemCode nvarchar(4000),
+	@nNewCustomerID int,
+	@nOldCustomerID int,
+	@nProjectID int,
+	@nParkingContractID int,
+	@dtApplyDate datetime,
+	@dtCheckDate datetime,
+	@dtConfirmDate datetime,
+	@dtFinanceCheckDate datetime,
+	@dtHappenDateTime datetime,
+	@nEventType int,
+	@nParkingID int,
+	@sExecutor nvarchar(4000),
+	@sFinanceChecker nvarchar(4000),
+	@sRemark nvarchar(4000),
+	@sDescription nvarchar(4000),
+	@nCustomerID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nID int;
+	INSERT INTO ParkingEvents (nParkingContractID, dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nEventType,
+		nParkingID, sExecutor, sFinanceChecker, sRemark, sDescription, nProjectID, nCustomerID)
+	VALUES (@nParkingContractID, @dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nEventType,
+		@nParkingID, @sExecutor, @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID);
+	SET @nID = SCOPE_IDENTITY();
+	INSERT INTO ParkingRenames (nOldParkingContractID, nParkingEventID, nNewParkingContractID, sReason, dtHandlingChargeDate, dlHandlingCharge,
+		sOldCustomerName, sNewCustomerName, sCurrencySystemCode, nNewCustomerID, nOldCustomerID, nProjectID)
+	VALUES (@nOldParkingContractID, @nID, @nNewParkingContractID, @sReason, @dtHandlingChargeDate, @dlHandlingCharge,
+		@sOldCustomerName, @sNewCustomerName, @sCurrencySystemCode, @nNewCustomerID, @nOldCustomerID, @nProjectID);
+	UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @nNewParkingContractID;
+	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nOldParkingContractID;
+	UPDATE Parking2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nNewParkingContractID;
+	UPDATE Parking2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nOldParkingContractID;
+	IF NOT EXISTS (SELECT * FROM ProcessEntry WHERE nContractID = @nNewParkingContractID AND nProductType = 2)
+		UPDATE ProcessEntry SET nContractID = @nNewParkingContractID WHERE nContractID = @nOldParkingContractID AND nProductType = 2;
+	IF ISNULL(@dlHandlingCharge, 0) > 0
+		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
+			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
+		VALUES (@nNewParkingContractID, 2, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
+			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
+	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewParkingContractID AND nProcessID IS NULL;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
+	RETURN @nID;
+GO
+
+-- A parking contract's price or discount changed: the discount record and the event are kept, the new
+-- contract comes in force with its buyers and the processes of its working copy, the old one goes out of
+-- force with its open processes; the handling charge becomes a process of the new contract. Returns the
+-- event's id.
+CREATE PROCEDURE sp_ParkingProcess_nParkingChangeDiscount
+	@nOldParkingContractID int,
+	@sReason nvarchar(4000),
+	@dtHandlingChargeDate datetime,
+	@sConfirmByCharge nvarchar(4000),
+	@sChargeProcessMind nvarchar(4000),
+	@dtChargeConfirmDate datetime,
+	@sConfirmByManager nvarchar(4000),
+	@sManagerProcessMind nvarchar(4000),
+	@dtManagerConfirmDate datetime,
+	@sConfirmByFinancialPrincipal nvarchar(4000),
+	@sFinancialParincipalProcessMind nvarchar(4000),
+	@dtFinancialPrincipalConfirmDate datetime,
+	@sConfirmByCompanyLeader nvarchar(4000),
+	@sCompanyLeaderProcessMind nvarchar(4000),
+	@dtCompanyLeaderConfirmDate datetime,
+	@dlMoneyBackConfirm decimal(18,4),
+	@dlHandlingCharge decimal(18,4),
+	@nNewParkingContractID int,
+	@nProjectID int,
+	@dlOldDiscount decimal(18,4),
+	@dlNewDiscount decimal(18,4),
+	@dlOldPrices decimal(18,4),
+	@dlNewPrices decimal(18,4),
+	@sMoneyBackExecutor nvarchar(4000),
+	@sCurrencySystemCode nvarchar(4000),
+	@nParkingContractID int,
+	@dtApplyDate datetime,
+	@dtCheckDate datetime,
+	@dtConfirmDate datetime,
+	@dtFinanceCheckDate datetime,
+	@dtHappenDateTime datetime,
+	@nEventType int,
+	@nParkingID int,
+	@sExecutor nvarchar(4000),
+	@sFinanceChecker nvarchar(4000),
+	@sRemark nvarchar(4000),
+	@sDescription nvarchar(4000),
+	@nCustomerID int,
+	@nParkingEventID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nID int;
+	INSERT INTO ParkingEvents (nParkingContractID, dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nEventType,
+		nParkingID, sExecutor, sFinanceChecker, sRemark, sDescription, nProjectID, nCustomerID)
+	VALUES (@nParkingContractID, @dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nEventType,
+		@nParkingID, @sExecutor, @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID);
+	SET @nID = SCOPE_IDENTITY();
+	INSERT INTO ParkingDiscounts (nOldParkingContractID, sReason, dtHandlingChargeDate, sConfirmByCharge, sChargeProcessMind, dtChargeConfirmDate,
+		sConfirmByManager, sManagerProcessMind, dtManagerConfirmDate, sConfirmByFinancialPrincipal, sFinancialParincipalProcessMind,
+		dtFinancialPrincipalConfirmDate, sConfirmByCompanyLeader, sCompanyLeaderProcessMind, dtCompanyLeaderConfirmDate, dlMoneyBackConfirm,
+		dlHandlingCharge, nNewParkingContractID, nProjectID, dlOldDiscount, dlNewDiscount, dlOldPrices, dlNewPrices, sMoneyBackExecutor,
+		sCurrencySystemCode)
+	VALUES (@nOldParkingContractID, @sReason, @dtHandlingChargeDate, @sConfirmByCharge, @sChargeProcessMind, @dtChargeConfirmDate,
+		@sConfirmByManager, @sManagerProcessMind, @dtManagerConfirmDate, @sConfirmByFinancialPrincipal, @sFinancialParincipalProcessMind,
+		@dtFinancialPrincipalConfirmDate, @sConfirmByCompanyLeader, @sCompanyLeaderProcessMind, @dtCompanyLeaderConfirmDate, @dlMoneyBackConfirm,
+		@dlHandlingCharge, @nNewParkingContractID, @nProjectID, @dlOldDiscount, @dlNewDiscount, @dlOldPrices, @dlNewPrices, @sMoneyBackExecutor,
+		@sCurrencySystemCode);
+	UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @nNewParkingContractID;
+	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nOldParkingContractID;
+	UPDATE Parking2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nNewParkingContractID;
+	UPDATE Parking2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nOldParkingContractID;
+	DELETE FROM ProcessEntry WHERE nContractID = @nOldParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0;
+	IF NOT EXISTS (SELECT * FROM ProcessEntry WHERE nContractID = @nNewParkingContractID AND nProductType = 2)
+		INSERT INTO ProcessEntry (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
+			nContractID, nCompleteStatus, nUserID, nProjectID)
+		SELECT dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, 2,
+			nContractID, nCompleteStatus, @nOperatorID, @nProjectID
+		FROM SaleProcessTemplate WHERE nContractID = @nNewParkingContractID AND nProductType = 2;
+	IF ISNULL(@dlHandlingCharge, 0) > 0
+		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
+			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
+		VALUES (@nNewParkingContractID, 2, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
+			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
+	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewParkingContractID AND nProcessID IS NULL;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
+	RETURN @nID;
+GO
+
+-- Makes the working copy of a new parking contract's processes from its payment template, as
+-- nCreateProcessTemplate does for a house (nJoinHouseContract: the house contract it joins, 0 none; a
+-- place paid with the house has its processes there). Returns the mortgage money.
+CREATE PROCEDURE sp_ParkingProcess_nCreateParkingProcessTemplate
+	@dlHavePaidMoney int,
+	@dlPayMoney decimal(18,4),
+	@nPaymentTemplateID int,
+	@sCurrencySystem nvarchar(4000),
+	@nParkingContractID int,
+	@nJoinHouseContract int,
+	@Today datetime,
+	@nPercent decimal(18,4)
+AS
+	DECLARE @dlMortgage decimal(18,4), @nPrecision int;
+	SELECT @nPrecision = ISNULL(MAX(nMoneyPrecision), 2) FROM PaymentTemplate WHERE nTemplateID = @nPaymentTemplateID;
+	SET @dlMortgage = ROUND((ISNULL(@dlPayMoney, 0) - ISNULL(@dlHavePaidMoney, 0)) * ISNULL(@nPercent, 0), @nPrecision, 1);
+	DELETE FROM SaleProcessTemplate WHERE nContractID = @nParkingContractID AND nProductType = 2;
+	INSERT INTO SaleProcessTemplate (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+		dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
+		nContractID, nCompleteStatus)
+	SELECT m.dlMoney, @sCurrencySystem, t.nTemplateItemID, t.nStartID, 0, m.dlMoney,
+		CASE WHEN t.nTimeIntervalUnit = 2 THEN DATEADD(month, ISNULL(t.nTimeInterval, 0), ISNULL(t.dtStartTime, @Today))
+			ELSE DATEADD(day, ISNULL(t.nTimeInterval, 0), ISNULL(t.dtStartTime, @Today)) END,
+		CAST(ISNULL(t.nItemOrder, 0) AS nvarchar(20)), t.sDescription, t.sItemName, t.nPaymentType, t.nSystemOperateID, t.nHouseStatus,
+		2, @nParkingContractID, 0
+	FROM PaymentListTemplate t
+		CROSS APPLY (SELECT CASE WHEN t.nSystemOperateID = 9 THEN @dlMortgage
+			WHEN ISNULL(t.dlPaymentMoney, 0) <> 0 THEN t.dlPaymentMoney
+			ELSE ROUND(ISNULL(@dlPayMoney, 0) * ISNULL(t.dlPaymentRatio, 0), @nPrecision) END
+			+ ISNULL(t.dlAdjustSpecially, 0) AS dlMoney) m
+	WHERE t.nTemplateID = @nPaymentTemplateID AND ISNULL(@nJoinHouseContract, 0) = 0
+	ORDER BY t.nItemOrder;
+	UPDATE SaleProcessTemplate SET nProcessID = nSaleProcessTemplateID WHERE nContractID = @nParkingContractID AND nProductType = 2;
+	SELECT @dlMortgage;
+GO
+
+-- Puts a parking contract in force (nActivityStatus 1) with its buyers; the one it replaces
+-- (nOldParkingContractID, 0 none) goes out of force (2).
+CREATE PROCEDURE sp_ParkingProcess_nAdjustParkingContractValid
+	@ParkingContractID int,
+	@nOldParkingContractID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @ParkingContractID;
+	DECLARE @n int;
+	SET @n = @@ROWCOUNT;
+	UPDATE Parking2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nParkingContractID = @ParkingContractID;
+	IF @nOldParkingContractID > 0
+	BEGIN
+		UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nOldParkingContractID;
+		UPDATE Parking2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nOldParkingContractID;
+	END
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, N'车位合同生效 ' + CAST(@ParkingContractID AS nvarchar(20)), @nSystemOperateID);
+	RETURN @n;
+GO
+
+-- Records the event of a parking subscription. Returns the event's id.
+CREATE PROCEDURE sp_ParkingProcess_nParkingSubscribe
+	@nParkingContractID int,
+	@dtApplyDate datetime,
+	@dtCheckDate datetime,
+	@dtConfirmDate datetime,
+	@dtFinanceCheckDate datetime,
+	@dtHappenDateTime datetime,
+	@nEventType int,
+	@nParkingID int,
+	@sExecutor nvarchar(4000),
+	@sFinanceChecker nvarchar(4000),
+	@sRemark nvarchar(4000),
+	@sDescription nvarchar(4000),
+	@nProjectID int,
+	@nCustomerID int,
+	@nParkingEventID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nID int;
+	INSERT INTO ParkingEvents (nParkingContractID, dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nEventType,
+		nParkingID, sExecutor, sFinanceChecker, sRemark, sDescription, nProjectID, nCustomerID)
+	VALUES (@nParkingContractID, @dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nEventType,
+		@nParkingID, ISNULL(@sExecutor, @sUserName), @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID);
+	SET @nID = SCOPE_IDENTITY();
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, ISNULL(@sDescription, N'认购车位'), @nSystemOperateID);
+	RETURN @nID;
+GO
+
+-- A buyer changes to another parking place: as nParkingChangeDiscount with the change record; the old
+-- place is for sale again (status 1).
+CREATE PROCEDURE sp_ParkingProcess_nParkingChange
+	@nOldParkingContractID int,
+	@nParkingEventID int,
+	@nNewParkingID int,
+	@nNewParkingContractID int,
+	@sReason nvarchar(4000),
+	@dtHandlingChargeDate datetime,
+	@sSaleControl nvarchar(4000),
+	@sSaleControlOpinion nvarchar(4000),
+	@dtSaleControlCheckDate datetime,
+	@sSaleManage nvarchar(4000),
+	@sSaleManageOpinion nvarchar(4000),
+	@dtSaleManageCheckDate datetime,
+	@sMoneyBackConfirmBy nvarchar(4000),
+	@sMoneyBackConfirmMind nvarchar(4000),
+	@dtMoneyBackConfirmDate datetime,
+	@sLeader nvarchar(4000),
+	@sLeaderOpinion nvarchar(4000),
+	@dtLeaderCheckDate datetime,
+	@dlMoneyBackConfirm decimal(18,4),
+	@dlHandlingCharge decimal(18,4),
+	@nProjectID int,
+	@dlOldDiscount decimal(18,4),
+	@dlNewDiscount decimal(18,4),
+	@dlOldPrices decimal(18,4),
+	@dlNewPrices decimal(18,4),
+	@sMoneyBackExecutor nvarchar(4000),
+	@sCurrencySystemCode nvarchar(4000),
+	@nParkingContractID int,
+	@dtApplyDate datetime,
+	@dtCheckDate datetime,
+	@dtConfirmDate datetime,
+	@dtFinanceCheckDate datetime,
+	@dtHappenDateTime datetime,
+	@nEventType int,
+	@nParkingID int,
+	@sExecutor nvarchar(4000),
+	@sFinanceChecker nvarchar(4000),
+	@sRemark nvarchar(4000),
+	@sDescription nvarchar(4000),
+	@nCustomerID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nID int, @nOldParkingID int;
+	INSERT INTO ParkingEvents (nParkingContractID, dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nEventType,
+		nParkingID, sExecutor, sFinanceChecker, sRemark, sDescription, nProjectID, nCustomerID)
+	VALUES (@nParkingContractID, @dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nEventType,
+		@nParkingID, @sExecutor, @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID);
+	SET @nID = SCOPE_IDENTITY();
+	INSERT INTO ParkingChanges (nOldParkingContractID, nParkingEventID, nNewParkingID, nNewParkingContractID, sReason, dtHandlingChargeDate,
+		sSaleControl, sSaleControlOpinion, dtSaleControlCheckDate, sSaleManage, sSaleManageOpinion, dtSaleManageCheckDate, sMoneyBackConfirmBy,
+		sMoneyBackConfirmMind, dtMoneyBackConfirmDate, sLeader, sLeaderOpinion, dtLeaderCheckDate, dlMoneyBackConfirm, dlHandlingCharge,
+		nProjectID, dlOldDiscount, dlNewDiscount, dlOldPrices, dlNewPrices, sMoneyBackExecutor, sCurrencySystemCode)
+	VALUES (@nOldParkingContractID, @nID, @nNewParkingID, @nNewParkingContractID, @sReason, @dtHandlingChargeDate,
+		@sSaleControl, @sSaleControlOpinion, @dtSaleControlCheckDate, @sSaleManage, @sSaleManageOpinion, @dtSaleManageCheckDate, @sMoneyBackConfirmBy,
+		@sMoneyBackConfirmMind, @dtMoneyBackConfirmDate, @sLeader, @sLeaderOpinion, @dtLeaderCheckDate, @dlMoneyBackConfirm, @dlHandlingCharge,
+		@nProjectID, @dlOldDiscount, @dlNewDiscount, @dlOldPrices, @dlNewPrices, @sMoneyBackExecutor, @sCurrencySystemCode);
+	SELECT @nOldParkingID = nParkingID FROM ParkingContracts WHERE nParkingContractID = @nOldParkingContractID;
+	UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @nNewParkingContractID;
+	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nOldParkingContractID;
+	UPDATE Parking2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nNewParkingContractID;
+	UPDATE Parking2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nOldParkingContractID;
+	DELETE FROM ProcessEntry WHERE nContractID = @nOldParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0;
+	IF NOT EXISTS (SELECT * FROM ProcessEntry WHERE nContractID = @nNewParkingContractID AND nProductType = 2)
+		INSERT INTO ProcessEntry (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
+			nContractID, nCompleteStatus, nUserID, nProjectID)
+		SELECT dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, 2,
+			nContractID, nCompleteStatus, @nOperatorID, @nProjectID
+		FROM SaleProcessTemplate WHERE nContractID = @nNewParkingContractID AND nProductType = 2;
+	IF ISNULL(@dlHandlingCharge, 0) > 0
+		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
+			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
+		VALUES (@nNewParkingContractID, 2, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
+			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
+	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewParkingContractID AND nProcessID IS NULL;
+	IF @nOldParkingID <> @nNewParkingID
+		UPDATE Parkings SET nSaleStatusID = 1, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 1)
+		WHERE nParkingID = @nOldParkingID;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
+	RETURN @nID;
+GO
