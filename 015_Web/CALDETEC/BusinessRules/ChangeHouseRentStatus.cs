@@ -12,11 +12,11 @@ namespace CALDETEC.BusinessRules
 	public class ChangeHouseRentStatus
 	{
 
-		public int BuildTractChangeHouseRentStatue(int nHouseID, int p2)
+		public int BuildTractChangeHouseRentStatue(int nHouseID, int nSaleStatusID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nHouseID", nHouseID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nSaleStatusID", nSaleStatusID));
 			return DbHelper.ExecuteNonQuery("sp_ChangeHouseRentStatus_BuildTractChangeHouseRentStatue", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -23,11 +23,11 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery("sp_HouseRentProcess_nrUpdateHouseRentProcess", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public HouseRentProcessDetail[] rGetAmountProcessInfo(int nContractID, int SelectedItem)
+		public HouseRentProcessDetail[] rGetAmountProcessInfo(int nContractID, int nCompleteStatus)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nContractID", nContractID));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nCompleteStatus", nCompleteStatus));
 			return DbHelper.Select<HouseRentProcessDetail>("sp_HouseRentProcess_rGetAmountProcessInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -1781,3 +1781,136 @@ AS
 	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
 	RETURN @nID;
 GO
+
+-- ---------- RentProcessMng, HouseRentProcessDB, ChangeHouseRentStatus ----------
+
+-- The system operation of a rent expense (fund type) nExpenseProjectID.
+CREATE PROCEDURE sp_RentProcess_nGetRentPaymentSystemOperate
+	@nExpenseProjectID int
+AS
+	SELECT TOP 1 nSystemOperateID FROM FundType2SystemOperate WHERE nFundTypeID = @nExpenseProjectID ORDER BY nFundType2SystemOperateID;
+GO
+
+-- A rent given back: the contract is no longer in force (state 0), its open processes are dropped, each
+-- of its houses (arrHouseID "1,2,...") is empty again (rent status 205) with a give-back event.
+CREATE PROCEDURE sp_RentProcess_nRentBackHouse
+	@arrHouseID nvarchar(4000),
+	@arrCustomerID nvarchar(4000),
+	@sCustomerName nvarchar(4000),
+	@nContractID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	UPDATE HouseRentContract SET nContractState = 0, sCustomerName = ISNULL(@sCustomerName, sCustomerName) WHERE nContractID = @nContractID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	DELETE FROM HouseRentProcess WHERE nContractID = @nContractID AND ISNULL(nCompleteStatus, 0) = 0;
+	UPDATE Houses SET nSaleStatusID = 205, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 205)
+	WHERE ',' + @arrHouseID + ',' LIKE '%,' + CAST(nHouseID AS varchar(20)) + ',%';
+	INSERT INTO HouseRentEvent (nContractID, nEventType, nHouseID, nProjectID, nUserID, nOperaterID, dtOccorDate, sEventDec)
+	SELECT @nContractID, 7, h.nHouseID, @nProjectID, @nOperatorID, @nOperatorID, ISNULL(@dtOperatorDate, GETDATE()),
+		N'退租 ' + ISNULL(@sCustomerName, N'')
+	FROM Houses h WHERE ',' + @arrHouseID + ',' LIKE '%,' + CAST(h.nHouseID AS varchar(20)) + ',%';
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID,
+		N'退租 ' + CAST(@nContractID AS nvarchar(20)) + N' ' + ISNULL(@sCustomerName, N''), @nSystemOperateID);
+	RETURN 1;
+GO
+
+-- Waives part of a rent process's money or late fee: its sums as the page computed them; paid in full it
+-- is complete.
+CREATE PROCEDURE sp_RentProcess_nRentDerateExpense
+	@nSystemOperateID int,
+	@nCompleteStatus int,
+	@sItemName nvarchar(4000),
+	@nRentProcessID int,
+	@nPrefixProcess int,
+	@dtFinishTimeLimit datetime,
+	@dtFinishTime datetime,
+	@nContractID int,
+	@dlMoneyPayLeft decimal(18,4),
+	@sCurrencySystemCode nvarchar(4000),
+	@dlMoneyToPay decimal(18,4),
+	@dlMoneyPayed decimal(18,4),
+	@dlPrincipalDeratePay decimal(18,4),
+	@sDescription nvarchar(4000),
+	@dlLateFeeToPay decimal(18,4),
+	@dlLateFeePayed decimal(18,4),
+	@dlLateFeePayLeft decimal(18,4),
+	@dlLateDeratePay decimal(18,4),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(4000),
+	@sOperatorCode nvarchar(4000),
+	@nModuleID int
+AS
+	UPDATE HouseRentProcess SET dlMoneyToPay = @dlMoneyToPay, dlMoneyPayLeft = @dlMoneyPayLeft, dlPrincipalDeratePay = @dlPrincipalDeratePay,
+		dlLateFeePayLeft = @dlLateFeePayLeft, dlLateFeeToPay = @dlLateFeeToPay, dlLateDeratePay = @dlLateDeratePay, sDescription = @sDescription,
+		nCompleteStatus = CASE WHEN ISNULL(@dlMoneyPayLeft, 0) <= 0 AND ISNULL(@dlLateFeePayLeft, 0) <= 0 THEN 1 ELSE nCompleteStatus END,
+		dtFinishTime = CASE WHEN ISNULL(@dlMoneyPayLeft, 0) <= 0 AND ISNULL(@dlLateFeePayLeft, 0) <= 0 THEN ISNULL(dtFinishTime, GETDATE()) ELSE dtFinishTime END
+	WHERE nRentProcessID = @nRentProcessID;
+	IF @@ROWCOUNT = 0
+		RETURN -1;
+	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
+	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, N'费用减免 ' + ISNULL(@sDescription, N''), @nSystemOperateID);
+	RETURN 1;
+GO
+
+-- Completes (or reopens) a rent process: the one nRentProcessID, or else the contract's process of the
+-- system operation nSystemOperateID.
+CREATE PROCEDURE sp_HouseRentProcess_nrUpdateHouseRentProcess
+	@nSystemOperateID int,
+	@nCompleteStatus int,
+	@sItemName nvarchar(4000),
+	@nRentProcessID int,
+	@nPrefixProcess int,
+	@dtFinishTimeLimit datetime,
+	@dtFinishTime datetime,
+	@nContractID int,
+	@dlMoneyPayLeft decimal(18,4),
+	@sCurrencySystemCode nvarchar(4000),
+	@dlMoneyToPay decimal(18,4),
+	@dlMoneyPayed decimal(18,4),
+	@dlPrincipalDeratePay decimal(18,4),
+	@sDescription nvarchar(4000),
+	@dlLateFeeToPay decimal(18,4),
+	@dlLateFeePayed decimal(18,4),
+	@dlLateFeePayLeft decimal(18,4),
+	@dlLateDeratePay decimal(18,4)
+AS
+	UPDATE HouseRentProcess SET nCompleteStatus = @nCompleteStatus, dtFinishTime = @dtFinishTime, sDescription = ISNULL(@sDescription, sDescription)
+	WHERE (ISNULL(@nRentProcessID, 0) > 0 AND nRentProcessID = @nRentProcessID)
+		OR (ISNULL(@nRentProcessID, 0) <= 0 AND nContractID = @nContractID AND nSystemOperateID = @nSystemOperateID);
+	RETURN @@ROWCOUNT;
+GO
+
+-- The rent processes of a contract that carry money; nCompleteStatus 0 open, 1 done, else all.
+CREATE PROCEDURE sp_HouseRentProcess_rGetAmountProcessInfo
+	@nContractID int,
+	@nCompleteStatus int
+AS
+	SELECT * FROM HouseRentProcess
+	WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0
+		AND (@nCompleteStatus NOT IN (0, 1) OR ISNULL(nCompleteStatus, 0) = @nCompleteStatus)
+	ORDER BY dtFinishTimeLimit, nRentProcessID;
+GO
+
+-- Sets a house's rent status (201-205, e.g. 205 empty).
+CREATE PROCEDURE sp_ChangeHouseRentStatus_BuildTractChangeHouseRentStatue
+	@nHouseID int,
+	@nSaleStatusID int
+AS
+	UPDATE Houses SET nSaleStatusID = @nSaleStatusID, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nSaleStatusID)
+	WHERE nHouseID = @nHouseID;
+	RETURN @@ROWCOUNT - 1;
+GO
