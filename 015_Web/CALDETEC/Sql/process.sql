@@ -666,6 +666,7 @@ CREATE PROCEDURE sp_Process_nUpdateSalesProcess
 	@sOperatorCode nvarchar(4000),
 	@nModuleID int
 AS
+	DECLARE @n int;
 	UPDATE ProcessEntry SET nCompleteStatus = @nCompleteStatus, dtFinishTime = @dtFinishTime, sDescription = @sDescription,
 		sRemark = @sRemark, dtFinishTimeLimit = @dtFinishTimeLimit, sItemName = @sItemName, sProcessOrder = @sProcessOrder,
 		nHouseStatus = @nHouseStatus, dlMoneyToPay = @dlMoneyToPay, nPaymentType = @nPaymentType, nPaymentTypeItem = @nPaymentTypeItem,
@@ -673,7 +674,6 @@ AS
 		nPrefixProcess = @nPrefixProcess, sPaymentTypeName = @sPaymentTypeName, dlLateFeePayLeft = @dlLateFeePayLeft,
 		dlLateFeeToPay = @dlLateFeeToPay, dlLateFeePayed = @dlLateFeePayed
 	WHERE nProcessID = @nProcessID;
-	DECLARE @n int;
 	SET @n = @@ROWCOUNT;
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID,
@@ -696,8 +696,8 @@ CREATE PROCEDURE sp_Process_nSpecialCancel
 	@nModuleID int,
 	@nSystemOperateID int
 AS
-	UPDATE Contracts SET nCancelSign = 1, nActivityStatus = 2 WHERE nContractID = @nContractID;
 	DECLARE @n int;
+	UPDATE Contracts SET nCancelSign = 1, nActivityStatus = 2 WHERE nContractID = @nContractID;
 	SET @n = @@ROWCOUNT;
 	IF @n = 0
 		RETURN 0;
@@ -833,8 +833,8 @@ CREATE PROCEDURE sp_Process_nAdjustContractValid
 	@nModuleID int,
 	@nSystemOperateID int
 AS
-	UPDATE Contracts SET nActivityStatus = 1 WHERE nContractID = @ContractID;
 	DECLARE @n int;
+	UPDATE Contracts SET nActivityStatus = 1 WHERE nContractID = @ContractID;
 	SET @n = @@ROWCOUNT;
 	UPDATE House2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nContractID = @ContractID;
 	IF @nOldContractID > 0
@@ -1333,8 +1333,8 @@ CREATE PROCEDURE sp_ParkingProcess_nSpecialParkingCancel
 	@nModuleID int,
 	@nSystemOperateID int
 AS
-	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nParkingContractID;
 	DECLARE @n int;
+	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nParkingContractID;
 	SET @n = @@ROWCOUNT;
 	IF @n = 0
 		RETURN 0;
@@ -1637,8 +1637,8 @@ CREATE PROCEDURE sp_ParkingProcess_nAdjustParkingContractValid
 	@nModuleID int,
 	@nSystemOperateID int
 AS
-	UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @ParkingContractID;
 	DECLARE @n int;
+	UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @ParkingContractID;
 	SET @n = @@ROWCOUNT;
 	UPDATE Parking2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nParkingContractID = @ParkingContractID;
 	IF @nOldParkingContractID > 0
@@ -1913,4 +1913,121 @@ AS
 	UPDATE Houses SET nSaleStatusID = @nSaleStatusID, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nSaleStatusID)
 	WHERE nHouseID = @nHouseID;
 	RETURN @@ROWCOUNT - 1;
+GO
+
+-- ---------- the rent save controls ----------
+
+-- The rent log the save controls write (HouseRentLogDetail).
+CREATE TABLE HouseRentLog (
+	nHouseRentLogID int IDENTITY(1,1) PRIMARY KEY,
+	dtEventDatetime datetime NULL,
+	nUserID int NULL,
+	nProjectID int NULL,
+	sLogContent nvarchar(200) NULL,
+	nLogLevel int NULL,
+	nMainModeID int NULL,
+	nSubModeID int NULL,
+	nRentLogID int NULL
+);
+GO
+
+-- Houses handed back from a rent contract: an event (the page's, type 7) for each house of sHouseID
+-- ("1,2,..."), the contract no longer in force (state 0) without its open processes, the houses empty
+-- again (rent status 205), a rent log line. Returns the number of houses, -1 without the contract.
+CREATE PROCEDURE sp_SaveHandBackRent_HandBackSaveControl
+	@nContractID int,
+	@nHouseRentEventID int,
+	@nEventType int,
+	@nHouseID int,
+	@nProjectID int,
+	@nUserID int,
+	@nOperaterID int,
+	@dtOccorDate datetime,
+	@dtRatifyDate datetime,
+	@sEventRatifier nvarchar(4000),
+	@sRatifyContain nvarchar(4000),
+	@sEventDec nvarchar(4000),
+	@userId int,
+	@sHouseID nvarchar(4000),
+	@dtEventDatetime datetime,
+	@sLogContent nvarchar(4000),
+	@nLogLevel int,
+	@nMainModeID int,
+	@nSubModeID int,
+	@nRentLogID int
+AS
+	DECLARE @n int;
+	IF NOT EXISTS (SELECT * FROM HouseRentContract WHERE nContractID = @nContractID)
+		RETURN -1;
+	INSERT INTO HouseRentEvent (nContractID, nEventType, nHouseID, nProjectID, nUserID, nOperaterID, dtOccorDate, dtRatifyDate,
+		sEventRatifier, sRatifyContain, sEventDec)
+	SELECT @nContractID, @nEventType, h.nHouseID, @nProjectID, ISNULL(@userId, @nUserID), @nOperaterID, @dtOccorDate, @dtRatifyDate,
+		@sEventRatifier, @sRatifyContain, @sEventDec
+	FROM Houses h WHERE ',' + @sHouseID + ',' LIKE '%,' + CAST(h.nHouseID AS varchar(20)) + ',%';
+	SET @n = @@ROWCOUNT;
+	UPDATE HouseRentContract SET nContractState = 0 WHERE nContractID = @nContractID;
+	DELETE FROM HouseRentProcess WHERE nContractID = @nContractID AND ISNULL(nCompleteStatus, 0) = 0;
+	UPDATE Houses SET nSaleStatusID = 205, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 205)
+	WHERE ',' + @sHouseID + ',' LIKE '%,' + CAST(nHouseID AS varchar(20)) + ',%';
+	INSERT INTO HouseRentLog (dtEventDatetime, nUserID, nProjectID, sLogContent, nLogLevel, nMainModeID, nSubModeID, nRentLogID)
+	VALUES (ISNULL(@dtEventDatetime, GETDATE()), ISNULL(@userId, @nUserID), @nProjectID, @sLogContent, @nLogLevel, @nMainModeID, @nSubModeID, @nRentLogID);
+	RETURN @n;
+GO
+
+-- A rent changed: an event for each house of strHouseID, the change record (its nHouseRentEventID the
+-- events' ids "1,2,..."), the contract's new rent and total, a rent log line. Returns the number of
+-- houses, -1 without the contract.
+CREATE PROCEDURE sp_SaveChangeRent_ChangeRentSaveControl
+	@nContractID int,
+	@nHouseRentEventID int,
+	@nEventType int,
+	@nHouseID int,
+	@nProjectID int,
+	@nUserID int,
+	@nOperaterID int,
+	@dtOccorDate datetime,
+	@dtRatifyDate datetime,
+	@sEventRatifier nvarchar(4000),
+	@sRatifyContain nvarchar(4000),
+	@sEventDec nvarchar(4000),
+	@dlTotalPrice decimal(18,4),
+	@dlRentPrice decimal(18,4),
+	@dtChangeRentDate datetime,
+	@dtChangeRentRatifyDate datetime,
+	@sChangeRentRatifyMes nvarchar(4000),
+	@sRemark nvarchar(4000),
+	@sChangeRentRatifier nvarchar(4000),
+	@nChangeRentEventID int,
+	@sCurrencyType nvarchar(4000),
+	@dlOldRentPrice decimal(18,4),
+	@dlOldTotalPrice decimal(18,4),
+	@ncid int,
+	@strHouseID nvarchar(4000),
+	@dtEventDatetime datetime,
+	@sLogContent nvarchar(4000),
+	@nLogLevel int,
+	@nMainModeID int,
+	@nSubModeID int,
+	@nRentLogID int
+AS
+	DECLARE @n int, @sEventIDs nvarchar(200);
+	IF NOT EXISTS (SELECT * FROM HouseRentContract WHERE nContractID = @ncid)
+		RETURN -1;
+	DECLARE @events TABLE (nID int);
+	INSERT INTO HouseRentEvent (nContractID, nEventType, nHouseID, nProjectID, nUserID, nOperaterID, dtOccorDate, dtRatifyDate,
+		sEventRatifier, sRatifyContain, sEventDec)
+	OUTPUT inserted.nHouseRentEventID INTO @events
+	SELECT @ncid, @nEventType, h.nHouseID, @nProjectID, @nUserID, @nOperaterID, @dtOccorDate, @dtRatifyDate,
+		@sEventRatifier, @sRatifyContain, @sEventDec
+	FROM Houses h WHERE ',' + @strHouseID + ',' LIKE '%,' + CAST(h.nHouseID AS varchar(20)) + ',%';
+	SET @n = @@ROWCOUNT;
+	SET @sEventIDs = STUFF((SELECT ',' + CAST(nID AS varchar(20)) FROM @events ORDER BY nID FOR XML PATH('')), 1, 1, '');
+	INSERT INTO HouseRentChangeRentEvent (dlTotalPrice, dlRentPrice, dtChangeRentDate, dtChangeRentRatifyDate, sChangeRentRatifyMes, sRemark,
+		sChangeRentRatifier, nContractID, nHouseRentEventID, nChangeRentEventID, sCurrencyType, dlOldRentPrice, dlOldTotalPrice)
+	VALUES (@dlTotalPrice, @dlRentPrice, @dtChangeRentDate, @dtChangeRentRatifyDate, @sChangeRentRatifyMes, @sRemark,
+		@sChangeRentRatifier, @ncid, @sEventIDs, @nChangeRentEventID, @sCurrencyType, @dlOldRentPrice, @dlOldTotalPrice);
+	UPDATE HouseRentContract SET dlRentPrice = @dlRentPrice, dlTotalPrice = @dlTotalPrice WHERE nContractID = @ncid;
+	INSERT INTO HouseRentLog (dtEventDatetime, nUserID, nProjectID, sLogContent, nLogLevel, nMainModeID, nSubModeID, nRentLogID)
+	VALUES (ISNULL(@dtEventDatetime, GETDATE()), @nUserID, @nProjectID, @sLogContent, @nLogLevel, @nMainModeID, @nSubModeID, @nRentLogID);
+	RETURN @n;
 GO
