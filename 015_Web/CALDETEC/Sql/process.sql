@@ -506,27 +506,24 @@ CREATE PROCEDURE sp_Process_nAdjustProcessPayment
 AS
 	DECLARE @dtToday datetime;
 	SET @dtToday = DATEADD(day, DATEDIFF(day, 0, GETDATE()), 0);
-	UPDATE p SET
-		dlMoneyPayed = ISNULL(pay.dlMoney, 0),
-		dlMoneyPayLeft = ISNULL(p.dlMoneyToPay, 0) - ISNULL(pay.dlMoney, 0),
-		dlLateFeePayed = ISNULL(pay.dlLateFee, 0)
-	FROM ProcessEntry p
-		LEFT JOIN (SELECT nProcessID, SUM(COALESCE(NULLIF(dlConvertAmount, 0), dlCreditAmount1, 0)) AS dlMoney,
-				SUM(ISNULL(dlLateFee, 0)) AS dlLateFee, MAX(dtReceiptDate) AS dtLast
-			FROM Payments GROUP BY nProcessID) pay ON pay.nProcessID = p.nProcessID
-	WHERE p.nContractID = @nContractID AND p.nProductType = @nProductType AND ISNULL(p.dlMoneyToPay, 0) <> 0;
-	UPDATE p SET
-		dlLateFeeToPay = CASE WHEN ISNULL(p.nCompleteStatus, 0) = 0 AND p.dtFinishTimeLimit < @dtToday AND p.dlMoneyPayLeft > 0
-			THEN ROUND(p.dlMoneyPayLeft * ISNULL(f.dlLateFeeRate, 0) * DATEDIFF(day, p.dtFinishTimeLimit, @dtToday), 2)
-			ELSE ISNULL(p.dlLateFeeToPay, 0) END
-	FROM ProcessEntry p LEFT JOIN FundTypes f ON f.nFundTypeID = p.nPaymentType
-	WHERE p.nContractID = @nContractID AND p.nProductType = @nProductType AND ISNULL(p.dlMoneyToPay, 0) <> 0;
-	UPDATE p SET
-		dlLateFeePayLeft = CASE WHEN ISNULL(p.dlLateFeeToPay, 0) > ISNULL(p.dlLateFeePayed, 0) THEN p.dlLateFeeToPay - ISNULL(p.dlLateFeePayed, 0) ELSE 0 END,
-		nCompleteStatus = CASE WHEN p.dlMoneyPayLeft <= 0 THEN 1 ELSE 0 END,
-		dtFinishTime = CASE WHEN p.dlMoneyPayLeft <= 0 THEN ISNULL(p.dtFinishTime, @dtToday) ELSE NULL END
-	FROM ProcessEntry p
-	WHERE p.nContractID = @nContractID AND p.nProductType = @nProductType AND ISNULL(p.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET
+		dlMoneyPayed = ISNULL((SELECT SUM(COALESCE(NULLIF(pay.dlConvertAmount, 0), pay.dlCreditAmount1, 0)) FROM Payments pay
+			WHERE pay.nProcessID = ProcessEntry.nProcessID), 0),
+		dlLateFeePayed = ISNULL((SELECT SUM(ISNULL(pay.dlLateFee, 0)) FROM Payments pay WHERE pay.nProcessID = ProcessEntry.nProcessID), 0)
+	WHERE nContractID = @nContractID AND nProductType = @nProductType AND ISNULL(dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = ISNULL(dlMoneyToPay, 0) - ISNULL(dlMoneyPayed, 0)
+	WHERE nContractID = @nContractID AND nProductType = @nProductType AND ISNULL(dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET
+		dlLateFeeToPay = CASE WHEN ISNULL(nCompleteStatus, 0) = 0 AND dtFinishTimeLimit < @dtToday AND dlMoneyPayLeft > 0
+			THEN ROUND(dlMoneyPayLeft * ISNULL((SELECT f.dlLateFeeRate FROM FundTypes f WHERE f.nFundTypeID = ProcessEntry.nPaymentType), 0)
+				* DATEDIFF(day, dtFinishTimeLimit, @dtToday), 2)
+			ELSE ISNULL(dlLateFeeToPay, 0) END
+	WHERE nContractID = @nContractID AND nProductType = @nProductType AND ISNULL(dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET
+		dlLateFeePayLeft = CASE WHEN ISNULL(dlLateFeeToPay, 0) > ISNULL(dlLateFeePayed, 0) THEN dlLateFeeToPay - ISNULL(dlLateFeePayed, 0) ELSE 0 END,
+		nCompleteStatus = CASE WHEN dlMoneyPayLeft <= 0 THEN 1 ELSE 0 END,
+		dtFinishTime = CASE WHEN dlMoneyPayLeft <= 0 THEN ISNULL(dtFinishTime, @dtToday) ELSE NULL END
+	WHERE nContractID = @nContractID AND nProductType = @nProductType AND ISNULL(dlMoneyToPay, 0) <> 0;
 	RETURN @@ROWCOUNT;
 GO
 
@@ -787,13 +784,13 @@ AS
 		RETURN (SELECT COUNT(*) FROM ProcessEntry WHERE nContractID = @ContractID);
 	DELETE FROM ProcessEntry WHERE nContractID = @ContractID
 		AND nProcessID NOT IN (SELECT nProcessID FROM SaleProcessTemplate WHERE nContractID = @ContractID AND nProcessID IS NOT NULL);
-	UPDATE p SET dlMoneyToPay = t.dlMoneyToPay, sCurrencySystemCode = t.sCurrencySystemCode, nPaymentTypeItem = t.nPaymentTypeItem,
+	UPDATE ProcessEntry SET dlMoneyToPay = t.dlMoneyToPay, sCurrencySystemCode = t.sCurrencySystemCode, nPaymentTypeItem = t.nPaymentTypeItem,
 		nPrefixProcess = t.nPrefixProcess, dlMoneyPayed = t.dlMoneyPayed, dlMoneyPayLeft = t.dlMoneyPayLeft,
 		dtFinishTimeLimit = t.dtFinishTimeLimit, sProcessOrder = t.sProcessOrder, sDescription = t.sDescription, sItemName = t.sItemName,
 		nPaymentType = t.nPaymentType, nSystemOperateID = t.nSystemOperateID, nHouseStatus = t.nHouseStatus, nProductType = t.nProductType,
 		nCompleteStatus = t.nCompleteStatus
-	FROM ProcessEntry p JOIN SaleProcessTemplate t ON t.nContractID = p.nContractID AND t.nProcessID = p.nProcessID
-	WHERE p.nContractID = @ContractID;
+	FROM SaleProcessTemplate t
+	WHERE ProcessEntry.nContractID = @ContractID AND t.nContractID = ProcessEntry.nContractID AND t.nProcessID = ProcessEntry.nProcessID;
 	DECLARE @nTemplateID int, @nID int;
 	SELECT @nTemplateID = MIN(t.nSaleProcessTemplateID) FROM SaleProcessTemplate t
 	WHERE t.nContractID = @ContractID AND NOT EXISTS (SELECT * FROM ProcessEntry p WHERE p.nContractID = t.nContractID AND p.nProcessID = t.nProcessID);
