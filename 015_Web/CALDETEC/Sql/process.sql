@@ -2028,3 +2028,10 @@ AS
 	VALUES (ISNULL(@dtEventDatetime, GETDATE()), @nUserID, @nProjectID, @sLogContent, @nLogLevel, @nMainModeID, @nSubModeID, @nRentLogID);
 	RETURN @n;
 GO
+
+-- The houses and tenants of a rent (or consignment) contract, which the save controls write and the
+-- pages read by nContractID.
+ALTER TABLE HouseRentContractHouseExtends ADD nContractID int NULL;
+GO
+ALTER TABLE HouseRentContractCustomerExtends ADD nContractID int NULL;
+GO
