@@ -894,11 +894,11 @@ CREATE PROCEDURE sp_Process_nAdjustTemplateProcessFinishTime
 AS
 	DECLARE @nContractID int, @sOrder nvarchar(200);
 	SELECT @nContractID = nContractID, @sOrder = sProcessOrder FROM SaleProcessTemplate WHERE nProcessID = @ProcessID;
-	IF @nContractID IS NULL OR ISNUMERIC(@sOrder) = 0
+	IF @nContractID IS NULL OR @sOrder IS NULL OR @sOrder = '' OR @sOrder LIKE '%[^0-9]%'
 		RETURN 0;
 	UPDATE SaleProcessTemplate SET dtFinishTimeLimit = DATEADD(day, @nDays, dtFinishTimeLimit)
 	WHERE nContractID = @nContractID AND nProcessID <> @ProcessID AND ISNULL(nCompleteStatus, 0) = 0
-		AND ISNUMERIC(sProcessOrder) = 1 AND CAST(sProcessOrder AS int) > CAST(@sOrder AS int);
+		AND CASE WHEN sProcessOrder <> '' AND sProcessOrder NOT LIKE '%[^0-9]%' THEN CAST(sProcessOrder AS int) END > CAST(@sOrder AS int);
 	RETURN @@ROWCOUNT;
 GO
 
