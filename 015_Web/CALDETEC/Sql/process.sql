@@ -1584,8 +1584,8 @@ AS
 GO
 
 -- Makes the working copy of a new parking contract's processes from its payment template, as
--- nCreateProcessTemplate does for a house (nJoinHouseContract: the house contract it joins, 0 none; a
--- place paid with the house has its processes there). Returns the mortgage money.
+-- nCreateProcessTemplate does for a house (nJoinHouseContract: whether, or with which house contract,
+-- the place is sold; its processes are the parking contract's either way). Returns the mortgage money.
 CREATE PROCEDURE sp_ParkingProcess_nCreateParkingProcessTemplate
 	@dlHavePaidMoney int,
 	@dlPayMoney decimal(18,4),
@@ -1613,7 +1613,7 @@ AS
 			WHEN ISNULL(t.dlPaymentMoney, 0) <> 0 THEN t.dlPaymentMoney
 			ELSE ROUND(ISNULL(@dlPayMoney, 0) * ISNULL(t.dlPaymentRatio, 0), @nPrecision) END
 			+ ISNULL(t.dlAdjustSpecially, 0) AS dlMoney) m
-	WHERE t.nTemplateID = @nPaymentTemplateID AND ISNULL(@nJoinHouseContract, 0) = 0
+	WHERE t.nTemplateID = @nPaymentTemplateID
 	ORDER BY t.nItemOrder;
 	UPDATE SaleProcessTemplate SET nProcessID = nSaleProcessTemplateID WHERE nContractID = @nParkingContractID AND nProductType = 2;
 	SELECT @dlMortgage;
