@@ -783,6 +783,7 @@ AS
 	IF NOT EXISTS (SELECT * FROM SaleProcessTemplate WHERE nContractID = @ContractID)
 		RETURN (SELECT COUNT(*) FROM ProcessEntry WHERE nContractID = @ContractID);
 	DELETE FROM ProcessEntry WHERE nContractID = @ContractID
+		AND nProductType IN (SELECT nProductType FROM SaleProcessTemplate WHERE nContractID = @ContractID)
 		AND nProcessID NOT IN (SELECT nProcessID FROM SaleProcessTemplate WHERE nContractID = @ContractID AND nProcessID IS NOT NULL);
 	UPDATE ProcessEntry SET dlMoneyToPay = t.dlMoneyToPay, sCurrencySystemCode = t.sCurrencySystemCode, nPaymentTypeItem = t.nPaymentTypeItem,
 		nPrefixProcess = t.nPrefixProcess, dlMoneyPayed = t.dlMoneyPayed, dlMoneyPayLeft = t.dlMoneyPayLeft,
