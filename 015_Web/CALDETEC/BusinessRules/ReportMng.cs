@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
+using System.Xml;
 using CALDETEC.Common.Data;
 
 using CALDETEC.DataAccess;
@@ -12,18 +14,32 @@ namespace CALDETEC.BusinessRules
 	public class ReportMng
 	{
 
+		/// <summary>
+		/// Keeps the page the user is leaving in his report file (the user's "&lt;nUserID&gt;.xml"): the
+		/// report page noted its own url as HistoryUrl/TempUrl (RPTPublicMethod.ShowHistoryback), and a
+		/// link followed from it ("sHistoryUrl=true") adds that url to the HistoryUrl/Url list the
+		/// back button returns through.
+		/// </summary>
 		public void WriteHistoryUrlToXml(string xmlSrcFile)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("xmlSrcFile", xmlSrcFile));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteHistoryUrlToXml", CommandType.StoredProcedure, ps.ToArray());
+			if (!File.Exists(xmlSrcFile))
+				return;
+			XmlDocument doc = new XmlDocument();
+			doc.Load(xmlSrcFile);
+			XmlElement temp = doc.SelectSingleNode("//HistoryUrl/TempUrl") as XmlElement;
+			if (temp == null || temp.GetAttribute("Value") == "")
+				return;
+			XmlElement url = doc.CreateElement("Url");
+			url.SetAttribute("Value", temp.GetAttribute("Value"));
+			temp.ParentNode.AppendChild(url);
+			doc.Save(xmlSrcFile);
 		}
 
+		/// <summary>Clears the user's report file, with the history it keeps, when a report menu opens.</summary>
 		public void DeleteAllHistoryUrl(string xmlPath)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("xmlPath", xmlPath));
-			DbHelper.ExecuteNonQuery("sp_Report_DeleteAllHistoryUrl", CommandType.StoredProcedure, ps.ToArray());
+			if (File.Exists(xmlPath))
+				File.Delete(xmlPath);
 		}
 
 		public void WriteCustomerVisitDetailToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, int nUserID, string sLocation, string sEventType)
@@ -66,11 +82,21 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleTotalReportForCompanyToXml", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+		/// <summary>The url the back button returns to: the last one kept by WriteHistoryUrlToXml, taken
+		/// off the list; "" when there is none.</summary>
 		public string GetHistoryUrl(string sXmlPath)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("sXmlPath", sXmlPath));
-			return DbHelper.Scalar<string>("sp_Report_GetHistoryUrl", CommandType.StoredProcedure, ps.ToArray());
+			if (!File.Exists(sXmlPath))
+				return "";
+			XmlDocument doc = new XmlDocument();
+			doc.Load(sXmlPath);
+			XmlNodeList urls = doc.SelectNodes("//HistoryUrl/Url");
+			if (urls.Count == 0)
+				return "";
+			XmlElement last = (XmlElement)urls[urls.Count - 1];
+			last.ParentNode.RemoveChild(last);
+			doc.Save(sXmlPath);
+			return last.GetAttribute("Value");
 		}
 
 		public void WriteMortageStatToXml(DateTime sStartDate, DateTime sEndDate, string ProjectID, string RegionID, string BuildingID, int sUserID, string path, string sType)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
 using CALDETEC.Common.Data;
 
 using CALDETEC.DataAccess;
@@ -12,11 +13,16 @@ namespace CALDETEC.BusinessRules
 	public class RunTimeParameterMng
 	{
 
+		/// <summary>
+		/// Writes the run-time parameters into RunTimeParameter.xml in the given folder (the login page
+		/// refreshes it at each visit), one Parameter element per row, ordered by name and id.
+		/// </summary>
 		public void ChangeRunTimeParameterToXml(string sApplicationPath)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("sApplicationPath", sApplicationPath));
-			DbHelper.ExecuteNonQuery("sp_RunTimeParameter_ChangeRunTimeParameterToXml", CommandType.StoredProcedure, ps.ToArray());
+			DataSet ds = DbHelper.ExecuteDataSet("select * from RunTimeParameter order by sParameterName, nID");
+			ds.DataSetName = "RunTimeParameter";
+			ds.Tables[0].TableName = "Parameter";
+			ds.WriteXml(Path.Combine(sApplicationPath, "RunTimeParameter.xml"));
 		}
 	}
 }

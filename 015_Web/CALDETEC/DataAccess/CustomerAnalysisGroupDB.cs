@@ -30,10 +30,10 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nCustomerAnalysisGroupID", nID));
 		}
 
-		public bool bCheckOrder(int p1, object nOrder)
+		public bool bCheckOrder(int nUserID, object nOrder)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("nUserID", nUserID));
 			ps.Add(DbHelper.Param("nOrder", nOrder));
 			return DbHelper.Scalar<bool>("sp_CustomerAnalysisGroup_bCheckOrder", CommandType.StoredProcedure, ps.ToArray());
 		}

@@ -10,11 +10,11 @@ namespace CALDETEC.DataAccess
 	public class NavigationDB
 	{
 
-		public NavigationDetail[] GetNavigationInfo(string p1, int p2, object nNavigationID)
+		public NavigationDetail[] GetNavigationInfo(string sPageName, int nLevel, object nNavigationID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("sPageName", sPageName));
+			ps.Add(DbHelper.Param("nLevel", nLevel));
 			ps.Add(DbHelper.Param("nNavigationID", nNavigationID));
 			return DbHelper.Select<NavigationDetail>("sp_Navigation_GetNavigationInfo", CommandType.StoredProcedure, ps.ToArray());
 		}

@@ -10,11 +10,11 @@ namespace CALDETEC.DataAccess
 	public class QueryTemplateItemDB
 	{
 
-		public int[] GetTemplateValueIDArray(int nTemplateID, string p2)
+		public int[] GetTemplateValueIDArray(int nTemplateID, string sViewName)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nTemplateID", nTemplateID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("sViewName", sViewName));
 			return DbHelper.Column<int>("sp_QueryTemplateItem_GetTemplateValueIDArray", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -10,13 +10,13 @@ namespace CALDETEC.DataAccess
 	public class TaskAwokeDB
 	{
 
-		public DataTable dtGetTaskAwoke(string TaskType, string nProjectID, string nRoleID, string p4, string nUserID)
+		public DataTable dtGetTaskAwoke(string TaskType, string nProjectID, string nRoleID, string nTypeID, string nUserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("TaskType", TaskType));
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			ps.Add(DbHelper.Param("nRoleID", nRoleID));
-			ps.Add(DbHelper.Param("p4", p4));
+			ps.Add(DbHelper.Param("nTypeID", nTypeID));
 			ps.Add(DbHelper.Param("nUserID", nUserID));
 			return DbHelper.ExecuteTable("sp_TaskAwoke_dtGetTaskAwoke", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -33,13 +33,13 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<TaskAwokeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public TaskAwokeDetail GetTaskAwokeToAwokeTypeInfo(string p1, string p2, string p3, string p4)
+		public TaskAwokeDetail GetTaskAwokeToAwokeTypeInfo(string nTaskType, string nCompanyID, string nAwokeType, string nSystemOperateID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("p3", p3));
-			ps.Add(DbHelper.Param("p4", p4));
+			ps.Add(DbHelper.Param("nTaskType", nTaskType));
+			ps.Add(DbHelper.Param("nCompanyID", nCompanyID));
+			ps.Add(DbHelper.Param("nAwokeType", nAwokeType));
+			ps.Add(DbHelper.Param("nSystemOperateID", nSystemOperateID));
 			return DbHelper.SelectOne<TaskAwokeDetail>("sp_TaskAwoke_GetTaskAwokeToAwokeTypeInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}

@@ -17,5 +17,6 @@ namespace CALDETEC.Common.Data
 		public int nType { get; set; }
 		public int nProjectID { get; set; }
 		public int nUserID { get; set; }
+		public int nCustomerAnalysisGroupID { get; set; }
 	}
 }
