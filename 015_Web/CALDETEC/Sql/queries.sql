@@ -24,6 +24,7 @@ CREATE TABLE SystemAnalysisItem (
 	nCustomerAnalysisKindID int NULL,
 	sFieldName nvarchar(200) NULL,
 	sFieldCHNName nvarchar(200) NULL,
+	nControlType int NULL,
 	sParameterName nvarchar(200) NULL
 );
 GO
