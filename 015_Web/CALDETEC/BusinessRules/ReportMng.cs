@@ -42,16 +42,21 @@ namespace CALDETEC.BusinessRules
 				File.Delete(xmlPath);
 		}
 
+				/// <summary>The customer events (visits, calls: the event types sEventType, "-1" for all) of the
+		/// project between the dates, as CustomerVisitDetailReport/ReportData/CustomerEvent.</summary>
 		public void WriteCustomerVisitDetailToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, int nUserID, string sLocation, string sEventType)
 		{
+			string sSql = "select ce.dtEventTime as EventDate, cu.sName as CustomerName, cu.sMobile as Mobile, ce.nEventTypeID as EventTypeID,"
+				+ " ce.sDescription as Description, ce.sHouseName as HouseName, u.sName as UserName"
+				+ " from CustomerEvents ce left join Customers cu on cu.nCustomerID = ce.nCustomerID left join Users u on u.nUserID = ce.nUserID"
+				+ " where ce.dtEventTime >= @dtStart and ce.dtEventTime < dateadd(day, 1, @dtEnd)"
+				+ " and " + Among("ce.nProjectID", "@ProjectID") + " and " + Among("ce.nEventTypeID", "@sEventType")
+				+ " order by ce.dtEventTime";
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtStartDate", dtStartDate));
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
 			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sLocation", sLocation));
 			ps.Add(DbHelper.Param("sEventType", sEventType));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteCustomerVisitDetailToXml", CommandType.StoredProcedure, ps.ToArray());
+			AddRange(ps, dtStartDate, dtEndDate);
+			WriteReportXml(UserFile(sLocation, nUserID), "CustomerVisitDetailReport", "CustomerEvent", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
 		public void WriteSaleAnalyseToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string sRegionID, string sXmlRptTableName, string sEventType, int nUserID, string sServerPath)
@@ -127,41 +132,53 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteCustomerAnalyseToXml_ixsafen", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+				/// <summary>The houses given back (applied for) between the dates, as
+		/// HouseBackDetailReport/ReportData/HouseBack.</summary>
 		public void WriteHouseBackDetailToXml(DateTime parseDateTime, DateTime time2, string ProjectID, string RegionID, string BuildingID, int userID, string path, string statPoint)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("parseDateTime", parseDateTime));
-			ps.Add(DbHelper.Param("time2", time2));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("RegionID", RegionID));
-			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			ps.Add(DbHelper.Param("userID", userID));
-			ps.Add(DbHelper.Param("path", path));
-			ps.Add(DbHelper.Param("statPoint", statPoint));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteHouseBackDetailToXml", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = "select hb.dtApplyDate as HappenDateTime, h.sProjectName as ProjectName, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
+				+ " c.sCustomerName as CustomerName, c.sContractNo as ContractNo, hb.sReason as Reason, hb.sHouseBackMode as HouseBackMode,"
+				+ " hb.dlBackHouseAmount as BackHouseAmount, hb.dlHandlingCharge as HandlingCharge, hb.dtMoneyBackDate as MoneyBackDate"
+				+ " from HouseBacks hb inner join Contracts c on c.nContractID = hb.nContractID inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where hb.dtApplyDate >= @dtStart and hb.dtApplyDate < dateadd(day, 1, @dtEnd)" + HouseFilter
+				+ " order by hb.dtApplyDate";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(ProjectID, RegionID, BuildingID));
+			AddRange(ps, parseDateTime, time2);
+			WriteReportXml(UserFile(path, userID), "HouseBackDetailReport", "HouseBack", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
+				/// <summary>The first payment step of each contract (its first process entry) finished between the
+		/// condition's dates, as FirstPeriodDetailReport/ReportData/FirstPeriod.</summary>
 		public void WriteFirstPeriodDetailToXml(ReportConditionDetail objCondition, string sWebPath, int nUserID)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			DbHelper.AddDetail(ps, objCondition);
-			ps.Add(DbHelper.Param("sWebPath", sWebPath));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteFirstPeriodDetailToXml", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = "select pe.dtFinishTime as FinishTime, h.sBuildingName as BuildingName, h.sHouseName as HouseName, c.sCustomerName as CustomerName,"
+				+ " c.sContractNo as ContractNo, pe.sItemName as ItemName, pe.dlMoneyToPay as MoneyToPay, pe.dlMoneyPayed as MoneyPayed,"
+				+ " pe.dlMoneyPayLeft as MoneyPayLeft"
+				+ " from ProcessEntry pe inner join Contracts c on c.nContractID = pe.nContractID inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where pe.nProcessEntryID = (select min(f.nProcessEntryID) from ProcessEntry f where f.nContractID = pe.nContractID and isnull(f.dlMoneyToPay, 0) > 0)"
+				+ " and pe.dtFinishTime >= @dtStart and pe.dtFinishTime < dateadd(day, 1, @dtEnd)" + HouseFilter + CustomerFilter
+				+ " order by pe.dtFinishTime";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(IdText(objCondition.nProjectID), IdText(objCondition.nRegionID), IdText(objCondition.nBuildingID)));
+			AddRange(ps, objCondition.dtBegingDate, objCondition.dtEndDate);
+			ps.Add(DbHelper.Param("sCustomerName", objCondition.sCustomerName));
+			WriteReportXml(UserFile(sWebPath, nUserID), "FirstPeriodDetailReport", "FirstPeriod", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
+				/// <summary>The contracts signed between the dates whose loan is handled for the customer
+		/// (a mortgage transaction or bank loan), as ProcessMortagagelReport/ReportData/Process.</summary>
 		public void WriteProcessMortagageToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sServerMapPath, string sCustomerName)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtStartDate", dtStartDate));
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("RegionID", RegionID));
-			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sServerMapPath", sServerMapPath));
+			string sSql = "select c.dtContractTime as ContractTime, h.sBuildingName as BuildingName, h.sHouseName as HouseName, c.sCustomerName as CustomerName,"
+				+ " c.sContractNo as ContractNo, c.sTakeBank as TakeBank, c.dlTakeMoney as TakeMoney, c.sTransactionMortagage as TransactionMortagage,"
+				+ " c.sMortagageBar as MortagageBar"
+				+ " from Contracts c inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where isnull(c.nCancelSign, 0) = 0 and (isnull(c.nTransactionMortagageID, 0) > 0 or isnull(c.dlTakeMoney, 0) > 0)"
+				+ " and c.dtContractTime >= @dtStart and c.dtContractTime < dateadd(day, 1, @dtEnd)" + HouseFilter + CustomerFilter
+				+ " order by c.dtContractTime";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(ProjectID, RegionID, BuildingID));
+			AddRange(ps, dtStartDate, dtEndDate);
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteProcessMortagageToXml", CommandType.StoredProcedure, ps.ToArray());
+			WriteReportXml(UserFile(sServerMapPath, nUserID), "ProcessMortagagelReport", "Process", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
 		public void WriteGroupSaleToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, int nUserID, string sPath, string sStatPoint)
@@ -176,18 +193,23 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteGroupSaleToXml", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+				/// <summary>The owners of the houses contracted between the dates, with how many owners share the
+		/// contract and how many houses the owner bought, as HouseOwnerDetailReport/ReportData/HouseOwner.</summary>
 		public void WriteHouseOwnerDetailToXml(DateTime startDate, DateTime endDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sPath, string sCustomerName)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("startDate", startDate));
-			ps.Add(DbHelper.Param("endDate", endDate));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("RegionID", RegionID));
-			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sPath", sPath));
+			string sSql = "select c.dtContractTime as ContractTime, cc.sCustomerName as CustomerName, cc.sCertificateNo as CertificateNo, cc.sTelephone as Telephone,"
+				+ " cc.sMobile as Mobile, cc.sAddress as Address, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
+				+ " (select count(*) from ContractCustomerExtends o where o.nContractID = c.nContractID) as OwnerNum,"
+				+ " (select count(*) from ContractCustomerExtends b inner join Contracts bc on bc.nContractID = b.nContractID"
+				+ " where b.nCustomerID = cc.nCustomerID and isnull(bc.nCancelSign, 0) = 0) as BuyHouseNum"
+				+ " from ContractCustomerExtends cc inner join Contracts c on c.nContractID = cc.nContractID inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where isnull(c.nCancelSign, 0) = 0 and c.dtContractTime >= @dtStart and c.dtContractTime < dateadd(day, 1, @dtEnd)" + HouseFilter
+				+ " and (isnull(@sCustomerName, '') = '' or cc.sCustomerName like '%' + @sCustomerName + '%')"
+				+ " order by c.dtContractTime";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(ProjectID, RegionID, BuildingID));
+			AddRange(ps, startDate, endDate);
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteHouseOwnerDetailToXml", CommandType.StoredProcedure, ps.ToArray());
+			WriteReportXml(UserFile(sPath, nUserID), "HouseOwnerDetailReport", "HouseOwner", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
 		public void WriteCustomerAnalyseToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string rootname, string strEventType, int nCreatorID, string strPath, string sType)
@@ -219,32 +241,42 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleJobToXml", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+				/// <summary>The bank loans of the contracts signed between the dates (bank nTakeBank and payment
+		/// template nPaymentTemplate, "" or "-1" for all), with the dates and counts of their house papers
+		/// and mortgages ("1900-01-01" when none), as BankStatisticReport/ReportData/BankStatistic.</summary>
 		public void WriteBankStatisticReportToXml(string StartDate, string EndDate, string nTakeBank, string nPaymentTemplate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sPath)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("StartDate", StartDate));
-			ps.Add(DbHelper.Param("EndDate", EndDate));
+			string sSql = "select c.sTakeBank as BankName, pt.sTemplateName as PaymentTemplate, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
+				+ " c.sCustomerName as CustomerName, c.sContractNo as ContractNo, c.dlTakeMoney as TakeMoney, isnull(c.dtContractTime, '19000101') as TakeDate,"
+				+ " isnull((select max(hp.dtTakePaperDate) from HousePapers hp where hp.nHouseID = c.nHouseID), '19000101') as HousePaperTime,"
+				+ " (select count(*) from HousePapers hp where hp.nHouseID = c.nHouseID) as HousePaperCount,"
+				+ " isnull((select max(g.dtGuarantyRecordDate) from Guaranty g where g.nContractID = c.nContractID), '19000101') as HouseGuarantyTime,"
+				+ " (select count(*) from Guaranty g where g.nContractID = c.nContractID) as HouseGuarantyCount"
+				+ " from Contracts c inner join Houses h on h.nHouseID = c.nHouseID left join PaymentTemplate pt on pt.nPaymentTemplateID = c.nPaymentTemplateID"
+				+ " where isnull(c.nCancelSign, 0) = 0 and isnull(c.dlTakeMoney, 0) > 0"
+				+ " and c.dtContractTime >= @dtStart and c.dtContractTime < dateadd(day, 1, @dtEnd)" + HouseFilter
+				+ " and " + Among("c.nTakeBankID", "@nTakeBank") + " and " + Among("c.nPaymentTemplateID", "@nPaymentTemplate")
+				+ " order by c.sTakeBank, c.dtContractTime";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(ProjectID, RegionID, BuildingID));
+			AddRange(ps, DateTime.Parse(StartDate), DateTime.Parse(EndDate));
 			ps.Add(DbHelper.Param("nTakeBank", nTakeBank));
 			ps.Add(DbHelper.Param("nPaymentTemplate", nPaymentTemplate));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("RegionID", RegionID));
-			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sPath", sPath));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteBankStatisticReportToXml", CommandType.StoredProcedure, ps.ToArray());
+			WriteReportXml(UserFile(sPath, nUserID), "BankStatisticReport", "BankStatistic", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
+				/// <summary>The priority subscriptions taken between the dates, as
+		/// BigSubscribeDetailReport/ReportData/BigSubscribe.</summary>
 		public void WriteBigSubscribeItemToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sPathRoot)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtStartDate", dtStartDate));
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("RegionID", RegionID));
-			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sPathRoot", sPathRoot));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteBigSubscribeItemToXml", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = "select pc.dtSalesTime as Date, pc.sPriorityNo as PriorityNo, pc.sCustomerName as CustomerName, pc.sContactPhone as ContactPhone,"
+				+ " h.sBuildingName as BuildingName, h.sHouseName as HouseName, pc.dlSincerityAmount as SincerityAmount, pc.dlSaleTotalPrices as TotalPrices,"
+				+ " pc.dtExpireDate as ExpireDate, pc.sSales as Sales"
+				+ " from PrecedencyContracts pc inner join Houses h on h.nHouseID = pc.nHouseID"
+				+ " where pc.dtSalesTime >= @dtStart and pc.dtSalesTime < dateadd(day, 1, @dtEnd)" + HouseFilter
+				+ " order by pc.dtSalesTime";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(ProjectID, RegionID, BuildingID));
+			AddRange(ps, dtStartDate, dtEndDate);
+			WriteReportXml(UserFile(sPathRoot, nUserID), "BigSubscribeDetailReport", "BigSubscribe", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
 		public void WriteHouseBalanceToXml(DateTime beginTime, DateTime endTime, string strProjectID, string strRegionID, string strBuildingID, string strCustomerName, int nUserID, string AppPath)
@@ -261,32 +293,35 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteHouseBalanceToXml", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+				/// <summary>The mortgages recorded between the dates (house use sType, customer name containing
+		/// CustomerName), as MortageDetailReport/ReportData/Mortage.</summary>
 		public void WriteMortageDetailToXml(DateTime varStartDatetime, DateTime varEndDatetime, string ProjectID, string RegionID, string BuildingID, int nUserID, string sWebRoot, string sType, string CustomerName)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("varStartDatetime", varStartDatetime));
-			ps.Add(DbHelper.Param("varEndDatetime", varEndDatetime));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("RegionID", RegionID));
-			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sWebRoot", sWebRoot));
+			string sSql = "select h.sRegionName as sRegionName, h.sBuildingName as BuildingName, h.sHouseName as HouseName, c.sCustomerName as CustomerName,"
+				+ " c.sContractNo as ContractNo, c.sTakeBank as TakeBank, c.dlTakeMoney as TakeMoney, c.nTakePeriodNo as TakePeriodNo,"
+				+ " g.dtGuarantyRecordDate as GuarantyRecordDate, g.dtDeliverToBankDate as DeliverToBankDate, g.dtFinishDate as FinishDate"
+				+ " from Guaranty g inner join Contracts c on c.nContractID = g.nContractID inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where g.dtGuarantyRecordDate >= @dtStart and g.dtGuarantyRecordDate < dateadd(day, 1, @dtEnd)" + HouseFilter + UseFilter + CustomerFilter
+				+ " order by h.sRegionName, g.dtGuarantyRecordDate";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(ProjectID, RegionID, BuildingID));
+			AddRange(ps, varStartDatetime, varEndDatetime);
 			ps.Add(DbHelper.Param("sType", sType));
-			ps.Add(DbHelper.Param("CustomerName", CustomerName));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteMortageDetailToXml", CommandType.StoredProcedure, ps.ToArray());
+			ps.Add(DbHelper.Param("sCustomerName", CustomerName));
+			WriteReportXml(UserFile(sWebRoot, nUserID), "MortageDetailReport", "Mortage", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
+				/// <summary>The houses subscribed between the dates, as SubscribeDetailReport/ReportData/Subscribe.</summary>
 		public void WriteSubscribeItemToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sPath)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtStartDate", dtStartDate));
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("RegionID", RegionID));
-			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sPath", sPath));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteSubscribeItemToXml", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = "select c.dtSalesTime as Date, h.sProjectName as ProjectName, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
+				+ " c.sCustomerName as CustomerName, c.sSubscribeNo as SubscribeNo, c.dlBuildArea as BuildArea, c.dlSaleUnitPrice as UnitPrice,"
+				+ " c.dlSaleTotalPrices as TotalPrices, c.sSales as Sales"
+				+ " from Contracts c inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where isnull(c.nCancelSign, 0) = 0 and c.dtSalesTime >= @dtStart and c.dtSalesTime < dateadd(day, 1, @dtEnd)" + HouseFilter
+				+ " order by c.dtSalesTime";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(ProjectID, RegionID, BuildingID));
+			AddRange(ps, dtStartDate, dtEndDate);
+			WriteReportXml(UserFile(sPath, nUserID), "SubscribeDetailReport", "Subscribe", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
 		public void WriteSaleInstanceForDayToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, int nUserID, string pathXml)
@@ -300,26 +335,35 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleInstanceForDayToXml", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+				/// <summary>The changes of house applied for between the dates, for the project, region,
+		/// building, house use and customer of the condition, as HouseChangesReport/ReportData/HouseChanges.</summary>
 		public void WriteHouseChangesDetailToXml(ReportConditionDetail ConditionDetail, DateTime StartDate, DateTime EndDate, string sXmlPath, int nUserID)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			DbHelper.AddDetail(ps, ConditionDetail);
-			ps.Add(DbHelper.Param("StartDate", StartDate));
-			ps.Add(DbHelper.Param("EndDate", EndDate));
-			ps.Add(DbHelper.Param("sXmlPath", sXmlPath));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteHouseChangesDetailToXml", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = "select hc.dtApplyDate as ApplyDate, h.sProjectName as ProjectName, h.sHouseName as OldHouseName, nh.sHouseName as NewHouseName,"
+				+ " c.sCustomerName as CustomerName, hc.dlOldPrices as OldPrices, hc.dlNewPrices as NewPrices, hc.dlHandlingCharge as HandlingCharge,"
+				+ " hc.sReason as Reason"
+				+ " from HouseChanges hc inner join Contracts c on c.nContractID = hc.nOldContractID inner join Houses h on h.nHouseID = hc.nOldHouseID"
+				+ " left join Houses nh on nh.nHouseID = hc.nNewHouseID"
+				+ " where hc.dtApplyDate >= @dtStart and hc.dtApplyDate < dateadd(day, 1, @dtEnd)" + HouseFilter + UseFilter + CustomerFilter
+				+ " order by hc.dtApplyDate";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(IdText(ConditionDetail.nProjectID), IdText(ConditionDetail.nRegionID), IdText(ConditionDetail.nBuildingID)));
+			AddRange(ps, StartDate, EndDate);
+			ps.Add(DbHelper.Param("sType", IdText(ConditionDetail.nHouseUseID)));
+			ps.Add(DbHelper.Param("sCustomerName", ConditionDetail.sCustomerName));
+			WriteReportXml(UserFile(sXmlPath, nUserID), "HouseChangesReport", "HouseChanges", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
+				/// <summary>The houses not sold (no contract in force) of the project, region and buildings
+		/// ("-1" for all), as EmptyHouseDetail/ReportData/EmptyHouse in the user's report file.</summary>
 		public void WriteEmptyHouseDetailToXml(string ProjectID, string RegionID, string BuildingID, int UserID, string xmlSrcFile)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("RegionID", RegionID));
-			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			ps.Add(DbHelper.Param("UserID", UserID));
-			ps.Add(DbHelper.Param("xmlSrcFile", xmlSrcFile));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteEmptyHouseDetailToXml", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = "select h.sProjectName as ProjectName, h.sRegionName as RegionName, h.sBuildingName as BuildingName,"
+				+ " h.sHouseName as HouseName, h.sHouseTypeName as HouseTypeName, h.sFaceTo as FaceTo, h.dlBuildArea as BuildArea,"
+				+ " h.dlUnitPrice as UnitPrice, h.dlTotalPrices as TotalPrices, h.sSaleStatusDesc as SaleStatus"
+				+ " from Houses h where not exists (select 1 from Contracts c where c.nHouseID = h.nHouseID and isnull(c.nCancelSign, 0) = 0)"
+				+ HouseFilter + " order by h.sRegionName, h.sBuildingName, h.sHouseName";
+			DataTable dt = DbHelper.ExecuteTable(sSql, CommandType.Text, HouseParams(ProjectID, RegionID, BuildingID));
+			WriteReportXml(UserFile(xmlSrcFile, UserID), "EmptyHouseDetail", "EmptyHouse", dt);
 		}
 
 		public void WriteSaleForCompanyToXml(DateTime dtStartDateTime, DateTime dtEndDateTime, string CompanyID, string ProjectID, string sReportLevel, int nUserID, string sAbsolutePath, string sCompanyID, string sStatLevel)
@@ -380,18 +424,21 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleToXml", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+				/// <summary>The contracts signed between the dates, as SignContractDetailReport/ReportData/Contract.</summary>
 		public void WriteSignContractItemToXml(DateTime StartDate, DateTime EndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sSourceFile, string sCustomerName)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("StartDate", StartDate));
-			ps.Add(DbHelper.Param("EndDate", EndDate));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("RegionID", RegionID));
-			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sSourceFile", sSourceFile));
+			string sSql = "select c.dtContractTime as SignContractDate, h.sProjectName as ProjectName, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
+				+ " c.sCustomerName as CustomerName, c.sContractNo as ContractNo, c.dlBargainArea as BargainArea, c.dlSaleUnitPrice as UnitPrice,"
+				+ " c.dlSaleTotalPrices as TotalPrices, c.sPaymentMethod as PaymentMethod, c.sSales as Sales, c.dtGiveHouseTime as GiveHouseTime,"
+				+ " (select max(g.dtGuarantyRecordDate) from Guaranty g where g.nContractID = c.nContractID) as TransactMortgageDate,"
+				+ " (select max(hp.dtTakePaperDate) from HousePapers hp where hp.nHouseID = c.nHouseID) as HousePapersDate"
+				+ " from Contracts c inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where isnull(c.nCancelSign, 0) = 0 and c.dtContractTime >= @dtStart and c.dtContractTime < dateadd(day, 1, @dtEnd)"
+				+ HouseFilter + CustomerFilter + " order by c.dtContractTime";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(ProjectID, RegionID, BuildingID));
+			AddRange(ps, StartDate, EndDate);
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteSignContractItemToXml", CommandType.StoredProcedure, ps.ToArray());
+			WriteReportXml(UserFile(sSourceFile, nUserID), "SignContractDetailReport", "Contract", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
 		public void WriteProjectSaleInstanceToXml(DateTime dStartDate, DateTime dEndDate, string ProjectID, int nUserID, string sConnectionString)
@@ -405,34 +452,110 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteProjectSaleInstanceToXml", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+				/// <summary>The payments made between the dates on the contracts of the houses chosen (house use
+		/// sType, customer name containing CustomerName), as PaymentDetailReport/ReportData/Payment.</summary>
 		public void WritePaymentDetailToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string path, string sType, string CustomerName)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtStartDate", dtStartDate));
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("RegionID", RegionID));
-			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("path", path));
+			string sSql = "select p.dtCreateDate as CreateDate, h.sProjectName as ProjectName, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
+				+ " c.sCustomerName as CustomerName, p.sReceiptCode as ReceiptCode, p.sProcessName as ProcessName, p.sPayedMannerName as PayedMannerName,"
+				+ " p.dlConvertAmount as PayAmount, p.dlLateFee as LateFee, p.sCreator as Creator"
+				+ " from Payments p inner join Contracts c on c.nContractID = p.nContractID inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where p.dtCreateDate >= @dtStart and p.dtCreateDate < dateadd(day, 1, @dtEnd)" + HouseFilter + UseFilter + CustomerFilter
+				+ " order by p.dtCreateDate";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(ProjectID, RegionID, BuildingID));
+			AddRange(ps, dtStartDate, dtEndDate);
 			ps.Add(DbHelper.Param("sType", sType));
-			ps.Add(DbHelper.Param("CustomerName", CustomerName));
-			DbHelper.ExecuteNonQuery("sp_Report_WritePaymentDetailToXml", CommandType.StoredProcedure, ps.ToArray());
+			ps.Add(DbHelper.Param("sCustomerName", CustomerName));
+			WriteReportXml(UserFile(path, nUserID), "PaymentDetailReport", "Payment", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
-		public void WriteSignContractItemToXml(DateTime StartDate, DateTime EndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sSourceFile, string sCustomerName, string nUserID9)
+				/// <summary>As above, the contracts of one salesman (sSalesUserID, the user who made them) only.</summary>
+		public void WriteSignContractItemToXml(DateTime StartDate, DateTime EndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sSourceFile, string sCustomerName, string sSalesUserID)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("StartDate", StartDate));
-			ps.Add(DbHelper.Param("EndDate", EndDate));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("RegionID", RegionID));
-			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sSourceFile", sSourceFile));
+			string sSql = "select c.dtContractTime as SignContractDate, h.sProjectName as ProjectName, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
+				+ " c.sCustomerName as CustomerName, c.sContractNo as ContractNo, c.dlBargainArea as BargainArea, c.dlSaleUnitPrice as UnitPrice,"
+				+ " c.dlSaleTotalPrices as TotalPrices, c.sPaymentMethod as PaymentMethod, c.sSales as Sales, c.dtGiveHouseTime as GiveHouseTime,"
+				+ " (select max(g.dtGuarantyRecordDate) from Guaranty g where g.nContractID = c.nContractID) as TransactMortgageDate,"
+				+ " (select max(hp.dtTakePaperDate) from HousePapers hp where hp.nHouseID = c.nHouseID) as HousePapersDate"
+				+ " from Contracts c inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where isnull(c.nCancelSign, 0) = 0 and c.dtContractTime >= @dtStart and c.dtContractTime < dateadd(day, 1, @dtEnd)"
+				+ HouseFilter + CustomerFilter + " and cast(c.nUserID as varchar(20)) = @sSalesUserID order by c.dtContractTime";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(ProjectID, RegionID, BuildingID));
+			AddRange(ps, StartDate, EndDate);
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
-			ps.Add(DbHelper.Param("nUserID9", nUserID9));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteSignContractItemToXml", CommandType.StoredProcedure, ps.ToArray());
+			ps.Add(DbHelper.Param("sSalesUserID", sSalesUserID));
+			WriteReportXml(UserFile(sSourceFile, nUserID), "SignContractDetailReport", "Contract", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
+		}
+
+		// ---------- the user's report file ----------
+
+		/// <summary>The report file of a user: the pages pass the folder ("../../") that holds "&lt;nUserID&gt;.xml".</summary>
+		static string UserFile(string sPath, int nUserID)
+		{
+			return sPath.EndsWith(".xml", StringComparison.OrdinalIgnoreCase) ? sPath : Path.Combine(sPath, nUserID + ".xml");
+		}
+
+		/// <summary>
+		/// Writes a report into the user's file as ROOT/ReportData/ROW, one element per column (dates as
+		/// yyyy-MM-dd), with the empty FilterGroup the pages add their filters to; the HistoryUrl the file
+		/// held stays, so the back button keeps working across reports.
+		/// </summary>
+		static void WriteReportXml(string sFile, string sRoot, string sRow, DataTable dt)
+		{
+			XmlDocument doc = new XmlDocument();
+			XmlElement root = doc.CreateElement(sRoot);
+			doc.AppendChild(root);
+			XmlElement data = doc.CreateElement("ReportData");
+			root.AppendChild(data);
+			foreach (DataRow row in dt.Rows)
+			{
+				XmlElement item = doc.CreateElement(sRow);
+				foreach (DataColumn col in dt.Columns)
+				{
+					XmlElement cell = doc.CreateElement(col.ColumnName);
+					object value = row[col];
+					cell.InnerText = value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd") : Convert.ToString(value);
+					item.AppendChild(cell);
+				}
+				data.AppendChild(item);
+			}
+			root.AppendChild(doc.CreateElement("FilterGroup"));
+			if (File.Exists(sFile))
+			{
+				XmlDocument old = new XmlDocument();
+				old.Load(sFile);
+				XmlNode history = old.SelectSingleNode("//HistoryUrl");
+				if (history != null)
+					root.AppendChild(doc.ImportNode(history, true));
+			}
+			doc.Save(sFile);
+		}
+
+		/// <summary>The ids a report is limited to: "-1", "0" or "" for all, else one id or a list "1,2".</summary>
+		static string Among(string sColumn, string sParam)
+		{
+			return "(isnull(" + sParam + ", '') in ('', '-1', '0') or ',' + " + sParam + " + ',' like '%,' + cast(" + sColumn + " as varchar(20)) + ',%')";
+		}
+
+		static readonly string HouseFilter = " and " + Among("h.nProjectID", "@ProjectID") + " and " + Among("h.nRegionID", "@RegionID")
+			+ " and " + Among("h.nBuildingID", "@BuildingID");
+		static readonly string UseFilter = " and " + Among("h.nHouseUseID", "@sType");
+		static readonly string CustomerFilter = " and (isnull(@sCustomerName, '') = '' or c.sCustomerName like '%' + @sCustomerName + '%')";
+
+		static SqlParameter[] HouseParams(string ProjectID, string RegionID, string BuildingID)
+		{
+			return new SqlParameter[] { DbHelper.Param("ProjectID", ProjectID), DbHelper.Param("RegionID", RegionID), DbHelper.Param("BuildingID", BuildingID) };
+		}
+
+		static void AddRange(List<SqlParameter> ps, DateTime dtStart, DateTime dtEnd)
+		{
+			ps.Add(DbHelper.Param("dtStart", dtStart.Date));
+			ps.Add(DbHelper.Param("dtEnd", dtEnd.Date));
+		}
+
+		static string IdText(int nID)
+		{
+			return nID.ToString();
 		}
 	}
 }
