@@ -324,15 +324,11 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sPath, nUserID), "SubscribeDetailReport", "Subscribe", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
+				/// <summary>The sales of the project(s) day by day between the dates (FinishDay), as
+		/// SaleInstanceForDayReport/ReportData/ProjectSaleInstance.</summary>
 		public void WriteSaleInstanceForDayToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, int nUserID, string pathXml)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtStartDate", dtStartDate));
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("pathXml", pathXml));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleInstanceForDayToXml", CommandType.StoredProcedure, ps.ToArray());
+			WriteReportXml(UserFile(pathXml, nUserID), "SaleInstanceForDayReport", "ProjectSaleInstance", SaleInstance(dtStartDate, dtEndDate, ProjectID, "FinishDay", 10));
 		}
 
 				/// <summary>The changes of house applied for between the dates, for the project, region,
@@ -441,15 +437,35 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sSourceFile, nUserID), "SignContractDetailReport", "Contract", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
-		public void WriteProjectSaleInstanceToXml(DateTime dStartDate, DateTime dEndDate, string ProjectID, int nUserID, string sConnectionString)
+				/// <summary>The sales of the project(s) month by month between the dates (FinishMonth), as
+		/// ProjectSaleInstanceReport/ReportData/ProjectSaleInstance.</summary>
+		public void WriteProjectSaleInstanceToXml(DateTime dStartDate, DateTime dEndDate, string ProjectID, int nUserID, string sPath)
 		{
+			WriteReportXml(UserFile(sPath, nUserID), "ProjectSaleInstanceReport", "ProjectSaleInstance", SaleInstance(dStartDate, dEndDate, ProjectID, "FinishMonth", 7));
+		}
+
+		/// <summary>
+		/// The sales of each project per period (the first nLength characters of the date, yyyy-MM-dd):
+		/// contracts signed (SaleNum) with their area and amount, customer visits (JoinNum) and the houses
+		/// still unsold at the period's end (StorageNum).
+		/// </summary>
+		static DataTable SaleInstance(DateTime dtStart, DateTime dtEnd, string ProjectID, string sPeriod, int nLength)
+		{
+			string sKey = "convert(char(" + nLength + "), c.dtContractTime, 120)";
+			string sSql = "select m.Period as " + sPeriod + ", m.ProjectName, m.SaleNum, m.SaleArea, m.SaleAmount,"
+				+ " (select count(*) from CustomerEvents ce where ce.nProjectID = m.nProjectID and convert(char(" + nLength + "), ce.dtEventTime, 120) = m.Period) as JoinNum,"
+				+ " (select count(*) from Houses sh where sh.nProjectID = m.nProjectID and not exists (select 1 from Contracts sc where sc.nHouseID = sh.nHouseID"
+				+ " and isnull(sc.nCancelSign, 0) = 0 and convert(char(" + nLength + "), sc.dtContractTime, 120) <= m.Period)) as StorageNum"
+				+ " from (select " + sKey + " as Period, h.nProjectID, h.sProjectName as ProjectName, count(*) as SaleNum,"
+				+ " sum(c.dlBargainArea) as SaleArea, sum(c.dlSaleTotalPrices) as SaleAmount"
+				+ " from Contracts c inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where isnull(c.nCancelSign, 0) = 0 and c.dtContractTime >= @dtStart and c.dtContractTime < dateadd(day, 1, @dtEnd)"
+				+ " and " + Among("h.nProjectID", "@ProjectID")
+				+ " group by " + sKey + ", h.nProjectID, h.sProjectName) m order by m.Period, m.ProjectName";
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dStartDate", dStartDate));
-			ps.Add(DbHelper.Param("dEndDate", dEndDate));
 			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sConnectionString", sConnectionString));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteProjectSaleInstanceToXml", CommandType.StoredProcedure, ps.ToArray());
+			AddRange(ps, dtStart, dtEnd);
+			return DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray());
 		}
 
 				/// <summary>The payments made between the dates on the contracts of the houses chosen (house use
