@@ -279,18 +279,43 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sPathRoot, nUserID), "BigSubscribeDetailReport", "BigSubscribe", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
+				/// <summary>
+		/// The settlement sheets of the houses measured at completion whose contracts were signed between
+		/// the dates: the contract with its areas and prices as signed and as finished
+		/// (HouseBalance/ReportData/ContractInfo), and its payment steps (HouseBalance/ReportOther/SaleProcessInfo).
+		/// </summary>
 		public void WriteHouseBalanceToXml(DateTime beginTime, DateTime endTime, string strProjectID, string strRegionID, string strBuildingID, string strCustomerName, int nUserID, string AppPath)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("beginTime", beginTime));
-			ps.Add(DbHelper.Param("endTime", endTime));
-			ps.Add(DbHelper.Param("strProjectID", strProjectID));
-			ps.Add(DbHelper.Param("strRegionID", strRegionID));
-			ps.Add(DbHelper.Param("strBuildingID", strBuildingID));
-			ps.Add(DbHelper.Param("strCustomerName", strCustomerName));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("AppPath", AppPath));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteHouseBalanceToXml", CommandType.StoredProcedure, ps.ToArray());
+			string sFrom = " from Contracts c inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where isnull(c.nCancelSign, 0) = 0 and isnull(h.dlFinishBuildArea, 0) > 0"
+				+ " and c.dtContractTime >= @dtStart and c.dtContractTime < dateadd(day, 1, @dtEnd)" + HouseFilter + CustomerFilter;
+			string sContracts = "select c.nContractID as ContractID, c.sCustomerName as CustomerName,"
+				+ " (select top 1 cc.sTelephone from ContractCustomerExtends cc where cc.nContractID = c.nContractID) as ContactPhone,"
+				+ " h.sHouseName as HouseName, c.sContractNo as ContractNo, c.dtContractTime as ContractTime, c.sPaymentMethod as PaymentMethod,"
+				+ " isnull(c.dlSaleUnitPrice, 0) as UnitPrice, isnull(c.dlSaleTotalPrices, 0) as SaleTotalPrices,"
+				+ " isnull(h.dlBuildArea, 0) as BuildArea, isnull(h.dlUseArea, 0) as UseArea, isnull(h.dlPublicArea, 0) as PublicArea,"
+				+ " h.dlFinishBuildArea as FinishBuildArea, isnull(h.dlFinishUseArea, 0) as FinishUseArea, isnull(h.dlFinishPublicArea, 0) as FinishPublicArea,"
+				+ " round((isnull(c.dlSaleTotalPrices, 0) + isnull(c.dlAreaCompensateMoney, 0)) / h.dlFinishBuildArea, 2) as FinishUnitPrice,"
+				+ " isnull(c.dlSaleTotalPrices, 0) + isnull(c.dlAreaCompensateMoney, 0) as FinishSaleTotalPrices,"
+				+ " isnull(c.dlAreaCompensateMoney, 0) as AreaCompensateMoney, c.sSpecialReason as SpecialReason,"
+				+ " h.sDevelopCompany as DevelopCompany, c.sSales as UserName, '' as SalesControl"
+				+ sFrom + " order by c.dtContractTime";
+			string sProcess = "select pe.nContractID as ContractID, pe.sItemName as ItemName, pe.dtFinishTimeLimit as FinishTimeLimit, pe.dtFinishTime as FinishTime,"
+				+ " isnull(pe.dlMoneyToPay, 0) as MoneyToPay, isnull(pe.dlMoneyPayed, 0) as MoneyPayed, isnull(pe.dlMoneyPayLeft, 0) as MoneyPayLeft,"
+				+ " isnull(pe.dlLateFeeToPay, 0) as LateFeeToPay,"
+				+ " case when pe.dtFinishTime > pe.dtFinishTimeLimit then datediff(day, pe.dtFinishTimeLimit, pe.dtFinishTime) else 0 end as DelayDay,"
+				+ " (select top 1 p.sReceiptCode from Payments p where p.nProcessID = pe.nProcessID and p.nContractID = pe.nContractID) as ReceiptCode"
+				+ " from ProcessEntry pe where pe.nContractID in (select c.nContractID" + sFrom + ")"
+				+ " order by pe.nContractID, pe.dtFinishTimeLimit";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(strProjectID, strRegionID, strBuildingID));
+			AddRange(ps, beginTime, endTime);
+			ps.Add(DbHelper.Param("sCustomerName", strCustomerName));
+			DataTable contracts = DbHelper.ExecuteTable(sContracts, CommandType.Text, ps.ToArray());
+			ps = new List<SqlParameter>(HouseParams(strProjectID, strRegionID, strBuildingID));
+			AddRange(ps, beginTime, endTime);
+			ps.Add(DbHelper.Param("sCustomerName", strCustomerName));
+			DataTable steps = DbHelper.ExecuteTable(sProcess, CommandType.Text, ps.ToArray());
+			WriteReportXml(UserFile(AppPath, nUserID), "HouseBalance", new string[] { "ReportData/ContractInfo", "ReportOther/SaleProcessInfo" }, new DataTable[] { contracts, steps });
 		}
 
 				/// <summary>The mortgages recorded between the dates (house use sType, customer name containing
@@ -518,22 +543,33 @@ namespace CALDETEC.BusinessRules
 		/// </summary>
 		static void WriteReportXml(string sFile, string sRoot, string sRow, DataTable dt)
 		{
+			WriteReportXml(sFile, sRoot, new string[] { "ReportData/" + sRow }, new DataTable[] { dt });
+		}
+
+		/// <summary>As above with several parts: the rows of tables[i] go to ROOT/sParts[i] ("Section/Row").</summary>
+		static void WriteReportXml(string sFile, string sRoot, string[] sParts, DataTable[] tables)
+		{
 			XmlDocument doc = new XmlDocument();
 			XmlElement root = doc.CreateElement(sRoot);
 			doc.AppendChild(root);
-			XmlElement data = doc.CreateElement("ReportData");
-			root.AppendChild(data);
-			foreach (DataRow row in dt.Rows)
+			for (int i = 0; i < sParts.Length; i++)
 			{
-				XmlElement item = doc.CreateElement(sRow);
-				foreach (DataColumn col in dt.Columns)
+				string[] names = sParts[i].Split('/');
+				XmlElement data = root.SelectSingleNode(names[0]) as XmlElement;
+				if (data == null)
+					data = (XmlElement)root.AppendChild(doc.CreateElement(names[0]));
+				foreach (DataRow row in tables[i].Rows)
 				{
-					XmlElement cell = doc.CreateElement(col.ColumnName);
-					object value = row[col];
-					cell.InnerText = value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd") : Convert.ToString(value);
-					item.AppendChild(cell);
+					XmlElement item = doc.CreateElement(names[1]);
+					foreach (DataColumn col in tables[i].Columns)
+					{
+						XmlElement cell = doc.CreateElement(col.ColumnName);
+						object value = row[col];
+						cell.InnerText = value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd") : Convert.ToString(value);
+						item.AppendChild(cell);
+					}
+					data.AppendChild(item);
 				}
-				data.AppendChild(item);
 			}
 			root.AppendChild(doc.CreateElement("FilterGroup"));
 			if (File.Exists(sFile))
