@@ -104,18 +104,26 @@ namespace CALDETEC.BusinessRules
 			return last.GetAttribute("Value");
 		}
 
+				/// <summary>
+		/// The mortgages recorded between the dates counted per region and bank (house use sType), each
+		/// count linking to the detail report of its region, with a total row ("总计"), as
+		/// MortageStatReport/ReportData/Mortage.
+		/// </summary>
 		public void WriteMortageStatToXml(DateTime sStartDate, DateTime sEndDate, string ProjectID, string RegionID, string BuildingID, int sUserID, string path, string sType)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("sStartDate", sStartDate));
-			ps.Add(DbHelper.Param("sEndDate", sEndDate));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("RegionID", RegionID));
-			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			ps.Add(DbHelper.Param("sUserID", sUserID));
-			ps.Add(DbHelper.Param("path", path));
+			string sLink = "'ReportMortageDetail_Select.aspx?nProjectID=' + cast(h.nProjectID as varchar(20)) + '&nRegionID=' + cast(h.nRegionID as varchar(20))"
+				+ " + '&dtStartDate=' + convert(char(10), @dtStart, 120) + '&dtEndDate=' + convert(char(10), @dtEnd, 120) + '&sType=' + isnull(@sType, '')";
+			string sFrom = " from Guaranty g inner join Contracts c on c.nContractID = g.nContractID inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where g.dtGuarantyRecordDate >= @dtStart and g.dtGuarantyRecordDate < dateadd(day, 1, @dtEnd)" + HouseFilter + UseFilter;
+			string sSql = "select * from (select h.sRegionName as sRegionName, isnull(c.sTakeBank, '') as sTakeBank, count(*) as HouseNum,"
+				+ " min(" + sLink + ") as HouseNum_href, sum(isnull(c.dlTakeMoney, 0)) as TakeMoney" + sFrom
+				+ " group by h.nProjectID, h.nRegionID, h.sRegionName, isnull(c.sTakeBank, '')"
+				+ " union all select '', N'总计', count(*), null, sum(isnull(c.dlTakeMoney, 0))" + sFrom + ") t"
+				+ " order by case when t.sTakeBank = N'总计' then 1 else 0 end, t.sRegionName, t.sTakeBank";
+			List<SqlParameter> ps = new List<SqlParameter>(HouseParams(ProjectID, RegionID, BuildingID));
+			AddRange(ps, sStartDate, sEndDate);
 			ps.Add(DbHelper.Param("sType", sType));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteMortageStatToXml", CommandType.StoredProcedure, ps.ToArray());
+			WriteReportXml(UserFile(path, sUserID), "MortageStatReport", "Mortage", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
 		public void WriteCustomerAnalyseToXml_ixsafen(DateTime tStartDate, DateTime tEndDate, string ProjectID, string sRegion, string sExcelName, string sEventType, int nIsMSaleLeader, string nMapPath)
@@ -538,7 +546,7 @@ namespace CALDETEC.BusinessRules
 
 		/// <summary>
 		/// Writes a report into the user's file as ROOT/ReportData/ROW, one element per column (dates as
-		/// yyyy-MM-dd), with the empty FilterGroup the pages add their filters to; the HistoryUrl the file
+		/// yyyy-MM-dd; a column "X_href" gives the cell X its link), with the empty FilterGroup the pages add their filters to; the HistoryUrl the file
 		/// held stays, so the back button keeps working across reports.
 		/// </summary>
 		static void WriteReportXml(string sFile, string sRoot, string sRow, DataTable dt)
@@ -563,9 +571,13 @@ namespace CALDETEC.BusinessRules
 					XmlElement item = doc.CreateElement(names[1]);
 					foreach (DataColumn col in tables[i].Columns)
 					{
+						if (col.ColumnName.EndsWith("_href"))
+							continue;
 						XmlElement cell = doc.CreateElement(col.ColumnName);
 						object value = row[col];
 						cell.InnerText = value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd") : Convert.ToString(value);
+						if (tables[i].Columns.Contains(col.ColumnName + "_href") && row[col.ColumnName + "_href"] != DBNull.Value)
+							cell.SetAttribute("href", Convert.ToString(row[col.ColumnName + "_href"]));
 						item.AppendChild(cell);
 					}
 					data.AppendChild(item);
