@@ -73,18 +73,68 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleAnalyseToXml", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+				/// <summary>As WriteSaleForCompanyToXml, the sales up to the end date since the start of sales.</summary>
 		public void WriteSaleTotalReportForCompanyToXml(DateTime dtEndDate, string CompanyID, string ProjectID, string strReportLevel, int nUserID, string strPath, string strUnitID, string strStatLevel)
 		{
+			DataTable dt = SaleForCompany(new DateTime(1900, 1, 1), dtEndDate, CompanyID, ProjectID, strReportLevel, "ReportSaleTotalForCompany_Select.aspx");
+			WriteReportXml(UserFile(strPath, nUserID), "SaleForCompanyReport", new string[] { "ReportData" }, new DataTable[] { dt });
+		}
+
+		/// <summary>
+		/// The sales of the houses grouped by company, project or region (sReportLevel 1, 2, 3): contracts
+		/// signed between the dates (count, area, amount, average price), money received on them, houses
+		/// handed over, houses unsold at the end date and the share sold (Rate, %). The name of a company
+		/// or project links to the next level of the report's select page.
+		/// </summary>
+		static DataTable SaleForCompany(DateTime dtStart, DateTime dtEnd, string CompanyID, string ProjectID, string sReportLevel, string sSelectPage)
+		{
+			string sID, sName, sLink;
+			string sDates = " + '&dtStartDate=' + convert(char(10), @dtStart, 120) + '&dtEndDate=' + convert(char(10), @dtEnd, 120)";
+			if (sReportLevel == "1")
+			{
+				sID = "rp.nCompanyID";
+				sName = "rp.sCompanyName";
+				sLink = "'" + sSelectPage + "?ReportLevel=2&nCompanyID=' + cast(x.nKeyID as varchar(20))" + sDates;
+			}
+			else if (sReportLevel == "2")
+			{
+				sID = "h.nProjectID";
+				sName = "h.sProjectName";
+				sLink = "'" + sSelectPage + "?ReportLevel=3&nCompanyID=' + cast(min(x.nCompanyID) as varchar(20)) + '&nProjectID=' + cast(x.nKeyID as varchar(20))" + sDates;
+			}
+			else
+			{
+				sID = "h.nRegionID";
+				sName = "h.sRegionName";
+				sLink = "null";
+			}
+			string sInRange = "x.dtContractTime >= @dtStart";
+			string sSql = "select x.sKeyName as ProjectName, " + sLink + " as ProjectName_href,"
+				+ " sum(case when " + sInRange + " then 1 else 0 end) as SaleCount,"
+				+ " sum(case when " + sInRange + " then isnull(x.dlBargainArea, 0) else 0 end) as SaleArea,"
+				+ " sum(case when " + sInRange + " then isnull(x.dlSaleTotalPrices, 0) else 0 end) as SaleAmount,"
+				+ " case when sum(case when " + sInRange + " then isnull(x.dlBargainArea, 0) else 0 end) > 0"
+				+ " then round(sum(case when " + sInRange + " then isnull(x.dlSaleTotalPrices, 0) else 0 end)"
+				+ " / sum(case when " + sInRange + " then isnull(x.dlBargainArea, 0) else 0 end), 2) else 0 end as SaleAveragePrice,"
+				+ " sum(isnull(x.BackMoney, 0)) as BackMoney,"
+				+ " sum(case when x.dtGiveHouseTime >= @dtStart and x.dtGiveHouseTime < dateadd(day, 1, @dtEnd) then 1 else 0 end) as LiveInCount,"
+				+ " sum(case when x.dtGiveHouseTime >= @dtStart and x.dtGiveHouseTime < dateadd(day, 1, @dtEnd) then isnull(x.dlBuildArea, 0) else 0 end) as LiveInArea,"
+				+ " sum(case when x.nContractID is null then 1 else 0 end) as StorageCount,"
+				+ " sum(case when x.nContractID is null then isnull(x.dlBuildArea, 0) else 0 end) as StorageArea,"
+				+ " round(100.0 * count(x.nContractID) / count(*), 2) as Rate"
+				+ " from (select " + sID + " as nKeyID, " + sName + " as sKeyName, rp.nCompanyID, h.dlBuildArea, c.nContractID, c.dlBargainArea,"
+				+ " c.dlSaleTotalPrices, c.dtContractTime, c.dtGiveHouseTime,"
+				+ " (select sum(p.dlConvertAmount) from Payments p where p.nContractID = c.nContractID"
+				+ " and p.dtCreateDate >= @dtStart and p.dtCreateDate < dateadd(day, 1, @dtEnd)) as BackMoney"
+				+ " from Houses h inner join RealtyProjects rp on rp.nProjectID = h.nProjectID"
+				+ " left join Contracts c on c.nHouseID = h.nHouseID and isnull(c.nCancelSign, 0) = 0 and c.dtContractTime < dateadd(day, 1, @dtEnd)"
+				+ " where " + Among("rp.nCompanyID", "@CompanyID") + (sReportLevel == "3" ? " and " + Among("h.nProjectID", "@ProjectID") : "") + ") x"
+				+ " group by x.nKeyID, x.sKeyName order by x.sKeyName";
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
 			ps.Add(DbHelper.Param("CompanyID", CompanyID));
 			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("strReportLevel", strReportLevel));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("strPath", strPath));
-			ps.Add(DbHelper.Param("strUnitID", strUnitID));
-			ps.Add(DbHelper.Param("strStatLevel", strStatLevel));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleTotalReportForCompanyToXml", CommandType.StoredProcedure, ps.ToArray());
+			AddRange(ps, dtStart, dtEnd);
+			return DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray());
 		}
 
 		/// <summary>The url the back button returns to: the last one kept by WriteHistoryUrlToXml, taken
@@ -395,19 +445,12 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(xmlSrcFile, UserID), "EmptyHouseDetail", "EmptyHouse", dt);
 		}
 
+				/// <summary>The sales between the dates per company (report level 1), per project of the companies
+		/// (2) or per region of the projects (3), as SaleForCompanyReport/ReportData rows.</summary>
 		public void WriteSaleForCompanyToXml(DateTime dtStartDateTime, DateTime dtEndDateTime, string CompanyID, string ProjectID, string sReportLevel, int nUserID, string sAbsolutePath, string sCompanyID, string sStatLevel)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtStartDateTime", dtStartDateTime));
-			ps.Add(DbHelper.Param("dtEndDateTime", dtEndDateTime));
-			ps.Add(DbHelper.Param("CompanyID", CompanyID));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("sReportLevel", sReportLevel));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sAbsolutePath", sAbsolutePath));
-			ps.Add(DbHelper.Param("sCompanyID", sCompanyID));
-			ps.Add(DbHelper.Param("sStatLevel", sStatLevel));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleForCompanyToXml", CommandType.StoredProcedure, ps.ToArray());
+			DataTable dt = SaleForCompany(dtStartDateTime, dtEndDateTime, CompanyID, ProjectID, sReportLevel, "ReportSaleForCompany_Select.aspx");
+			WriteReportXml(UserFile(sAbsolutePath, nUserID), "SaleForCompanyReport", new string[] { "ReportData" }, new DataTable[] { dt });
 		}
 
 		public void WriteSaleDirectionForCompanyToXml(DateTime startDate, DateTime endDate, string CompanyID, string ProjectID, string sReportLevel, int nUserID, string sBasePath, string sTableType)
@@ -554,7 +597,8 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(sFile, sRoot, new string[] { "ReportData/" + sRow }, new DataTable[] { dt });
 		}
 
-		/// <summary>As above with several parts: the rows of tables[i] go to ROOT/sParts[i] ("Section/Row").</summary>
+		/// <summary>As above with several parts: the rows of tables[i] go to ROOT/sParts[i] ("Section/Row",
+		/// or "Row" for rows right under the root).</summary>
 		static void WriteReportXml(string sFile, string sRoot, string[] sParts, DataTable[] tables)
 		{
 			XmlDocument doc = new XmlDocument();
@@ -563,12 +607,16 @@ namespace CALDETEC.BusinessRules
 			for (int i = 0; i < sParts.Length; i++)
 			{
 				string[] names = sParts[i].Split('/');
-				XmlElement data = root.SelectSingleNode(names[0]) as XmlElement;
-				if (data == null)
-					data = (XmlElement)root.AppendChild(doc.CreateElement(names[0]));
+				XmlElement data = root;
+				if (names.Length > 1)
+				{
+					data = root.SelectSingleNode(names[0]) as XmlElement;
+					if (data == null)
+						data = (XmlElement)root.AppendChild(doc.CreateElement(names[0]));
+				}
 				foreach (DataRow row in tables[i].Rows)
 				{
-					XmlElement item = doc.CreateElement(names[1]);
+					XmlElement item = doc.CreateElement(names[names.Length - 1]);
 					foreach (DataColumn col in tables[i].Columns)
 					{
 						if (col.ColumnName.EndsWith("_href"))
