@@ -239,16 +239,37 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sServerMapPath, nUserID), "ProcessMortagagelReport", "Process", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
+				/// <summary>
+		/// The sales of each project chosen: contracts signed and money received between the dates and
+		/// since the start of sales (Total...), houses unsold at the end date and the share sold (Rate, %),
+		/// as GroupSaleReport/ReportData rows.
+		/// </summary>
 		public void WriteGroupSaleToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, int nUserID, string sPath, string sStatPoint)
 		{
+			string sInRange = "x.dtContractTime >= @dtStart";
+			string sSql = "select x.sProjectName as ProjectName,"
+				+ " sum(case when " + sInRange + " then 1 else 0 end) as SaleCount,"
+				+ " sum(case when " + sInRange + " then isnull(x.dlBargainArea, 0) else 0 end) as SaleArea,"
+				+ " sum(case when " + sInRange + " then isnull(x.dlSaleTotalPrices, 0) else 0 end) as SaleAmount,"
+				+ " sum(isnull(x.BackMoney, 0)) as BackMoney,"
+				+ " count(x.nContractID) as TotalSaleCount, sum(isnull(x.dlBargainArea, 0)) as TotalSaleArea,"
+				+ " sum(isnull(x.dlSaleTotalPrices, 0)) as TotalSaleAmount, sum(isnull(x.TotalBackMoney, 0)) as TotalBackMoney,"
+				+ " sum(case when x.nContractID is null then 1 else 0 end) as StorageCount,"
+				+ " sum(case when x.nContractID is null then isnull(x.dlBuildArea, 0) else 0 end) as StorageArea,"
+				+ " round(100.0 * count(x.nContractID) / count(*), 2) as Rate"
+				+ " from (select h.nProjectID, h.sProjectName, h.dlBuildArea, c.nContractID, c.dlBargainArea, c.dlSaleTotalPrices, c.dtContractTime,"
+				+ " (select sum(p.dlConvertAmount) from Payments p where p.nContractID = c.nContractID"
+				+ " and p.dtCreateDate >= @dtStart and p.dtCreateDate < dateadd(day, 1, @dtEnd)) as BackMoney,"
+				+ " (select sum(p.dlConvertAmount) from Payments p where p.nContractID = c.nContractID"
+				+ " and p.dtCreateDate < dateadd(day, 1, @dtEnd)) as TotalBackMoney"
+				+ " from Houses h left join Contracts c on c.nHouseID = h.nHouseID and isnull(c.nCancelSign, 0) = 0"
+				+ " and c.dtContractTime < dateadd(day, 1, @dtEnd)"
+				+ " where " + Among("h.nProjectID", "@ProjectID") + ") x"
+				+ " group by x.nProjectID, x.sProjectName order by x.sProjectName";
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtStartDate", dtStartDate));
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
 			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sPath", sPath));
-			ps.Add(DbHelper.Param("sStatPoint", sStatPoint));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteGroupSaleToXml", CommandType.StoredProcedure, ps.ToArray());
+			AddRange(ps, dtStartDate, dtEndDate);
+			WriteReportXml(UserFile(sPath, nUserID), "GroupSaleReport", new string[] { "ReportData" }, new DataTable[] { DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()) });
 		}
 
 				/// <summary>The owners of the houses contracted between the dates, with how many owners share the
