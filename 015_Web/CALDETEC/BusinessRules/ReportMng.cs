@@ -474,18 +474,37 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sAbsolutePath, nUserID), "SaleForCompanyReport", new string[] { "ReportData" }, new DataTable[] { dt });
 		}
 
+				/// <summary>
+		/// The sales trend month by month (StatDateName yyyy-MM) between the dates, of the companies (report
+		/// level 1, 2) or projects (3) chosen: contracts signed, money received and houses handed over in the
+		/// month, houses unsold at its end, as SaleForCompanyReport/ReportData rows.
+		/// </summary>
 		public void WriteSaleDirectionForCompanyToXml(DateTime startDate, DateTime endDate, string CompanyID, string ProjectID, string sReportLevel, int nUserID, string sBasePath, string sTableType)
 		{
+			string sHouses = "select h.nHouseID, h.dlBuildArea from Houses h inner join RealtyProjects rp on rp.nProjectID = h.nProjectID"
+				+ " where " + Among("rp.nCompanyID", "@CompanyID") + (sReportLevel == "3" ? " and " + Among("h.nProjectID", "@ProjectID") : "");
+			string sSql = "select m.StatDateName, m.SaleCount, m.SaleArea, m.SaleAmount,"
+				+ " case when m.SaleArea > 0 then round(m.SaleAmount / m.SaleArea, 2) else 0 end as SaleAveragePrice,"
+				+ " isnull((select sum(p.dlConvertAmount) from Payments p inner join Contracts pc on pc.nContractID = p.nContractID"
+				+ " where pc.nHouseID in (select hs.nHouseID from (" + sHouses + ") hs) and convert(char(7), p.dtCreateDate, 120) = m.StatDateName), 0) as BackMoney,"
+				+ " (select count(*) from Contracts gc where gc.nHouseID in (select hs.nHouseID from (" + sHouses + ") hs) and isnull(gc.nCancelSign, 0) = 0"
+				+ " and convert(char(7), gc.dtGiveHouseTime, 120) = m.StatDateName) as LiveInCount,"
+				+ " isnull((select sum(gc.dlBuildArea) from Contracts gc where gc.nHouseID in (select hs.nHouseID from (" + sHouses + ") hs) and isnull(gc.nCancelSign, 0) = 0"
+				+ " and convert(char(7), gc.dtGiveHouseTime, 120) = m.StatDateName), 0) as LiveInArea,"
+				+ " (select count(*) from (" + sHouses + ") hs where not exists (select 1 from Contracts sc where sc.nHouseID = hs.nHouseID"
+				+ " and isnull(sc.nCancelSign, 0) = 0 and convert(char(7), sc.dtContractTime, 120) <= m.StatDateName)) as StorageCount,"
+				+ " isnull((select sum(hs.dlBuildArea) from (" + sHouses + ") hs where not exists (select 1 from Contracts sc where sc.nHouseID = hs.nHouseID"
+				+ " and isnull(sc.nCancelSign, 0) = 0 and convert(char(7), sc.dtContractTime, 120) <= m.StatDateName)), 0) as StorageArea"
+				+ " from (select convert(char(7), c.dtContractTime, 120) as StatDateName, count(*) as SaleCount,"
+				+ " sum(isnull(c.dlBargainArea, 0)) as SaleArea, sum(isnull(c.dlSaleTotalPrices, 0)) as SaleAmount"
+				+ " from Contracts c inner join (" + sHouses + ") hs on hs.nHouseID = c.nHouseID"
+				+ " where isnull(c.nCancelSign, 0) = 0 and c.dtContractTime >= @dtStart and c.dtContractTime < dateadd(day, 1, @dtEnd)"
+				+ " group by convert(char(7), c.dtContractTime, 120)) m order by m.StatDateName";
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("startDate", startDate));
-			ps.Add(DbHelper.Param("endDate", endDate));
 			ps.Add(DbHelper.Param("CompanyID", CompanyID));
 			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("sReportLevel", sReportLevel));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sBasePath", sBasePath));
-			ps.Add(DbHelper.Param("sTableType", sTableType));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleDirectionForCompanyToXml", CommandType.StoredProcedure, ps.ToArray());
+			AddRange(ps, startDate, endDate);
+			WriteReportXml(UserFile(sBasePath, nUserID), "SaleForCompanyReport", new string[] { "ReportData" }, new DataTable[] { DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()) });
 		}
 
 		public void WriteHousesSaleAnalyseToXml(DateTime dtStartDate, DateTime dtEndDate, string CompanyID, string ProjectID, string nRegionID, string StatisticPoint, string GroupName, string StatTypeName, string HouseType, int nUserID, string sWebRootPath)
