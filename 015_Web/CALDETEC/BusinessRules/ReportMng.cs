@@ -507,21 +507,41 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sBasePath, nUserID), "SaleForCompanyReport", new string[] { "ReportData" }, new DataTable[] { DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()) });
 		}
 
+				/// <summary>
+		/// The houses sold (a contract in force signed by the end date) and unsold, summed per house use
+		/// (GroupName), build type (StatTypeName) and house type (HouseType), of the company's projects
+		/// and regions chosen ("0" or "-1" for all); a name given keeps only its rows. Written as
+		/// HousesSaleAnalyseReport/ReportData/SaleHouse; the sales of the period are SaleCount/SaleArea/SaleAmount.
+		/// </summary>
 		public void WriteHousesSaleAnalyseToXml(DateTime dtStartDate, DateTime dtEndDate, string CompanyID, string ProjectID, string nRegionID, string StatisticPoint, string GroupName, string StatTypeName, string HouseType, int nUserID, string sWebRootPath)
 		{
+			string sSql = "select isnull(h.sHouseUseName, '') as GroupName, isnull(h.sBuildType, '') as StatTypeName, isnull(h.sHouseTypeName, '') as HouseType,"
+				+ " count(*) as TotalCount, sum(isnull(h.dlBuildArea, 0)) as TotalArea,"
+				+ " sum(case when c.nContractID is not null then 1 else 0 end) as SoldCount,"
+				+ " sum(case when c.nContractID is not null then isnull(c.dlBargainArea, 0) else 0 end) as SoldArea,"
+				+ " sum(case when c.dtContractTime >= @dtStart then 1 else 0 end) as SaleCount,"
+				+ " sum(case when c.dtContractTime >= @dtStart then isnull(c.dlBargainArea, 0) else 0 end) as SaleArea,"
+				+ " sum(case when c.dtContractTime >= @dtStart then isnull(c.dlSaleTotalPrices, 0) else 0 end) as SaleAmount,"
+				+ " sum(case when c.nContractID is null then 1 else 0 end) as UnSaleCount,"
+				+ " sum(case when c.nContractID is null then isnull(h.dlBuildArea, 0) else 0 end) as UnSaleArea,"
+				+ " sum(case when c.nContractID is null then isnull(h.dlTotalPrices, 0) else 0 end) as UnSaleAmount"
+				+ " from Houses h inner join RealtyProjects rp on rp.nProjectID = h.nProjectID"
+				+ " left join Contracts c on c.nHouseID = h.nHouseID and isnull(c.nCancelSign, 0) = 0 and c.dtContractTime < dateadd(day, 1, @dtEnd)"
+				+ " where " + Among("rp.nCompanyID", "@CompanyID") + " and " + Among("h.nProjectID", "@ProjectID") + " and " + Among("h.nRegionID", "@RegionID")
+				+ " and (isnull(@GroupName, '') in ('', '0') or h.sHouseUseName = @GroupName)"
+				+ " and (isnull(@StatTypeName, '') in ('', '0') or h.sBuildType = @StatTypeName)"
+				+ " and (isnull(@HouseType, '') in ('', '0') or h.sHouseTypeName = @HouseType)"
+				+ " group by isnull(h.sHouseUseName, ''), isnull(h.sBuildType, ''), isnull(h.sHouseTypeName, '')"
+				+ " order by 1, 2, 3";
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtStartDate", dtStartDate));
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
 			ps.Add(DbHelper.Param("CompanyID", CompanyID));
 			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("nRegionID", nRegionID));
-			ps.Add(DbHelper.Param("StatisticPoint", StatisticPoint));
+			ps.Add(DbHelper.Param("RegionID", nRegionID));
 			ps.Add(DbHelper.Param("GroupName", GroupName));
 			ps.Add(DbHelper.Param("StatTypeName", StatTypeName));
 			ps.Add(DbHelper.Param("HouseType", HouseType));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sWebRootPath", sWebRootPath));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteHousesSaleAnalyseToXml", CommandType.StoredProcedure, ps.ToArray());
+			AddRange(ps, dtStartDate, dtEndDate);
+			WriteReportXml(UserFile(sWebRootPath, nUserID), "HousesSaleAnalyseReport", "SaleHouse", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
 		public void WriteSaleToXml(DateTime dStartDate, DateTime dEndDate, string ProjectID, int UserID, string path, string sDatabase)
