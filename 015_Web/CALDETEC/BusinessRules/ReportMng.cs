@@ -42,7 +42,7 @@ namespace CALDETEC.BusinessRules
 				File.Delete(xmlPath);
 		}
 
-				/// <summary>The customer events (visits, calls: the event types sEventType, "-1" for all) of the
+		/// <summary>The customer events (visits, calls: the event types sEventType, "-1" for all) of the
 		/// project between the dates, as CustomerVisitDetailReport/ReportData/CustomerEvent.</summary>
 		public void WriteCustomerVisitDetailToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, int nUserID, string sLocation, string sEventType)
 		{
@@ -73,7 +73,7 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleAnalyseToXml", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-				/// <summary>As WriteSaleForCompanyToXml, the sales up to the end date since the start of sales.</summary>
+		/// <summary>As WriteSaleForCompanyToXml, the sales up to the end date since the start of sales.</summary>
 		public void WriteSaleTotalReportForCompanyToXml(DateTime dtEndDate, string CompanyID, string ProjectID, string strReportLevel, int nUserID, string strPath, string strUnitID, string strStatLevel)
 		{
 			DataTable dt = SaleForCompany(new DateTime(1900, 1, 1), dtEndDate, CompanyID, ProjectID, strReportLevel, "ReportSaleTotalForCompany_Select.aspx");
@@ -154,7 +154,7 @@ namespace CALDETEC.BusinessRules
 			return last.GetAttribute("Value");
 		}
 
-				/// <summary>
+		/// <summary>
 		/// The mortgages recorded between the dates counted per region and bank (house use sType), each
 		/// count linking to the detail report of its region, with a total row ("总计"), as
 		/// MortageStatReport/ReportData/Mortage.
@@ -190,7 +190,7 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteCustomerAnalyseToXml_ixsafen", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-				/// <summary>The houses given back (applied for) between the dates, as
+		/// <summary>The houses given back (applied for) between the dates, as
 		/// HouseBackDetailReport/ReportData/HouseBack.</summary>
 		public void WriteHouseBackDetailToXml(DateTime parseDateTime, DateTime time2, string ProjectID, string RegionID, string BuildingID, int userID, string path, string statPoint)
 		{
@@ -205,7 +205,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(path, userID), "HouseBackDetailReport", "HouseBack", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
-				/// <summary>The first payment step of each contract (its first process entry) finished between the
+		/// <summary>The first payment step of each contract (its first process entry) finished between the
 		/// condition's dates, as FirstPeriodDetailReport/ReportData/FirstPeriod.</summary>
 		public void WriteFirstPeriodDetailToXml(ReportConditionDetail objCondition, string sWebPath, int nUserID)
 		{
@@ -222,7 +222,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sWebPath, nUserID), "FirstPeriodDetailReport", "FirstPeriod", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
-				/// <summary>The contracts signed between the dates whose loan is handled for the customer
+		/// <summary>The contracts signed between the dates whose loan is handled for the customer
 		/// (a mortgage transaction or bank loan), as ProcessMortagagelReport/ReportData/Process.</summary>
 		public void WriteProcessMortagageToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sServerMapPath, string sCustomerName)
 		{
@@ -239,7 +239,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sServerMapPath, nUserID), "ProcessMortagagelReport", "Process", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
-				/// <summary>
+		/// <summary>
 		/// The sales of each project chosen: contracts signed and money received between the dates and
 		/// since the start of sales (Total...), houses unsold at the end date and the share sold (Rate, %),
 		/// as GroupSaleReport/ReportData rows.
@@ -272,7 +272,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sPath, nUserID), "GroupSaleReport", new string[] { "ReportData" }, new DataTable[] { DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()) });
 		}
 
-				/// <summary>The owners of the houses contracted between the dates, with how many owners share the
+		/// <summary>The owners of the houses contracted between the dates, with how many owners share the
 		/// contract and how many houses the owner bought, as HouseOwnerDetailReport/ReportData/HouseOwner.</summary>
 		public void WriteHouseOwnerDetailToXml(DateTime startDate, DateTime endDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sPath, string sCustomerName)
 		{
@@ -320,7 +320,7 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleJobToXml", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-				/// <summary>The bank loans of the contracts signed between the dates (bank nTakeBank and payment
+		/// <summary>The bank loans of the contracts signed between the dates (bank nTakeBank and payment
 		/// template nPaymentTemplate, "" or "-1" for all), with the dates and counts of their house papers
 		/// and mortgages ("1900-01-01" when none), as BankStatisticReport/ReportData/BankStatistic.</summary>
 		public void WriteBankStatisticReportToXml(string StartDate, string EndDate, string nTakeBank, string nPaymentTemplate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sPath)
@@ -343,7 +343,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sPath, nUserID), "BankStatisticReport", "BankStatistic", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
-				/// <summary>The priority subscriptions taken between the dates, as
+		/// <summary>The priority subscriptions taken between the dates, as
 		/// BigSubscribeDetailReport/ReportData/BigSubscribe.</summary>
 		public void WriteBigSubscribeItemToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sPathRoot)
 		{
@@ -358,7 +358,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sPathRoot, nUserID), "BigSubscribeDetailReport", "BigSubscribe", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
-				/// <summary>
+		/// <summary>
 		/// The settlement sheets of the houses measured at completion whose contracts were signed between
 		/// the dates: the contract with its areas and prices as signed and as finished
 		/// (HouseBalance/ReportData/ContractInfo), and its payment steps (HouseBalance/ReportOther/SaleProcessInfo).
@@ -397,7 +397,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(AppPath, nUserID), "HouseBalance", new string[] { "ReportData/ContractInfo", "ReportOther/SaleProcessInfo" }, new DataTable[] { contracts, steps });
 		}
 
-				/// <summary>The mortgages recorded between the dates (house use sType, customer name containing
+		/// <summary>The mortgages recorded between the dates (house use sType, customer name containing
 		/// CustomerName), as MortageDetailReport/ReportData/Mortage.</summary>
 		public void WriteMortageDetailToXml(DateTime varStartDatetime, DateTime varEndDatetime, string ProjectID, string RegionID, string BuildingID, int nUserID, string sWebRoot, string sType, string CustomerName)
 		{
@@ -414,7 +414,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sWebRoot, nUserID), "MortageDetailReport", "Mortage", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
-				/// <summary>The houses subscribed between the dates, as SubscribeDetailReport/ReportData/Subscribe.</summary>
+		/// <summary>The houses subscribed between the dates, as SubscribeDetailReport/ReportData/Subscribe.</summary>
 		public void WriteSubscribeItemToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sPath)
 		{
 			string sSql = "select c.dtSalesTime as Date, h.sProjectName as ProjectName, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
@@ -428,14 +428,14 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sPath, nUserID), "SubscribeDetailReport", "Subscribe", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
-				/// <summary>The sales of the project(s) day by day between the dates (FinishDay), as
+		/// <summary>The sales of the project(s) day by day between the dates (FinishDay), as
 		/// SaleInstanceForDayReport/ReportData/ProjectSaleInstance.</summary>
 		public void WriteSaleInstanceForDayToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, int nUserID, string pathXml)
 		{
 			WriteReportXml(UserFile(pathXml, nUserID), "SaleInstanceForDayReport", "ProjectSaleInstance", SaleInstance(dtStartDate, dtEndDate, ProjectID, "FinishDay", 10));
 		}
 
-				/// <summary>The changes of house applied for between the dates, for the project, region,
+		/// <summary>The changes of house applied for between the dates, for the project, region,
 		/// building, house use and customer of the condition, as HouseChangesReport/ReportData/HouseChanges.</summary>
 		public void WriteHouseChangesDetailToXml(ReportConditionDetail ConditionDetail, DateTime StartDate, DateTime EndDate, string sXmlPath, int nUserID)
 		{
@@ -453,7 +453,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sXmlPath, nUserID), "HouseChangesReport", "HouseChanges", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
-				/// <summary>The houses not sold (no contract in force) of the project, region and buildings
+		/// <summary>The houses not sold (no contract in force) of the project, region and buildings
 		/// ("-1" for all), as EmptyHouseDetail/ReportData/EmptyHouse in the user's report file.</summary>
 		public void WriteEmptyHouseDetailToXml(string ProjectID, string RegionID, string BuildingID, int UserID, string xmlSrcFile)
 		{
@@ -466,7 +466,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(xmlSrcFile, UserID), "EmptyHouseDetail", "EmptyHouse", dt);
 		}
 
-				/// <summary>The sales between the dates per company (report level 1), per project of the companies
+		/// <summary>The sales between the dates per company (report level 1), per project of the companies
 		/// (2) or per region of the projects (3), as SaleForCompanyReport/ReportData rows.</summary>
 		public void WriteSaleForCompanyToXml(DateTime dtStartDateTime, DateTime dtEndDateTime, string CompanyID, string ProjectID, string sReportLevel, int nUserID, string sAbsolutePath, string sCompanyID, string sStatLevel)
 		{
@@ -474,7 +474,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sAbsolutePath, nUserID), "SaleForCompanyReport", new string[] { "ReportData" }, new DataTable[] { dt });
 		}
 
-				/// <summary>
+		/// <summary>
 		/// The sales trend month by month (StatDateName yyyy-MM) between the dates, of the companies (report
 		/// level 1, 2) or projects (3) chosen: contracts signed, money received and houses handed over in the
 		/// month, houses unsold at its end, as SaleForCompanyReport/ReportData rows.
@@ -507,7 +507,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sBasePath, nUserID), "SaleForCompanyReport", new string[] { "ReportData" }, new DataTable[] { DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()) });
 		}
 
-				/// <summary>
+		/// <summary>
 		/// The houses sold (a contract in force signed by the end date) and unsold, summed per house use
 		/// (GroupName), build type (StatTypeName) and house type (HouseType), of the company's projects
 		/// and regions chosen ("0" or "-1" for all); a name given keeps only its rows. Written as
@@ -556,7 +556,7 @@ namespace CALDETEC.BusinessRules
 			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleToXml", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-				/// <summary>The contracts signed between the dates, as SignContractDetailReport/ReportData/Contract.</summary>
+		/// <summary>The contracts signed between the dates, as SignContractDetailReport/ReportData/Contract.</summary>
 		public void WriteSignContractItemToXml(DateTime StartDate, DateTime EndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sSourceFile, string sCustomerName)
 		{
 			string sSql = "select c.dtContractTime as SignContractDate, h.sProjectName as ProjectName, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
@@ -573,7 +573,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sSourceFile, nUserID), "SignContractDetailReport", "Contract", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
-				/// <summary>The sales of the project(s) month by month between the dates (FinishMonth), as
+		/// <summary>The sales of the project(s) month by month between the dates (FinishMonth), as
 		/// ProjectSaleInstanceReport/ReportData/ProjectSaleInstance.</summary>
 		public void WriteProjectSaleInstanceToXml(DateTime dStartDate, DateTime dEndDate, string ProjectID, int nUserID, string sPath)
 		{
@@ -604,7 +604,7 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray());
 		}
 
-				/// <summary>The payments made between the dates on the contracts of the houses chosen (house use
+		/// <summary>The payments made between the dates on the contracts of the houses chosen (house use
 		/// sType, customer name containing CustomerName), as PaymentDetailReport/ReportData/Payment.</summary>
 		public void WritePaymentDetailToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string path, string sType, string CustomerName)
 		{
@@ -621,7 +621,7 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(path, nUserID), "PaymentDetailReport", "Payment", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
-				/// <summary>As above, the contracts of one salesman (sSalesUserID, the user who made them) only.</summary>
+		/// <summary>As above, the contracts of one salesman (sSalesUserID, the user who made them) only.</summary>
 		public void WriteSignContractItemToXml(DateTime StartDate, DateTime EndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sSourceFile, string sCustomerName, string sSalesUserID)
 		{
 			string sSql = "select c.dtContractTime as SignContractDate, h.sProjectName as ProjectName, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
