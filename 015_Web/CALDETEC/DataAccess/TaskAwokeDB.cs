@@ -27,10 +27,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_TaskAwoke_dtGetSaleProcessToSystemOperate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public TaskAwokeDetail GetTaskAwokeToSystemInfo(string sFields, string sFieldName, string sCondition)
+		/// <summary>The reminder of a task type set for a system operation of a company (the callers pass
+		/// these three as text).</summary>
+		public TaskAwokeDetail GetTaskAwokeToSystemInfo(string nTaskType, string nSystemOperateID, string nCompanyID)
 		{
-			string sSql = DbHelper.BuildSelect("TaskAwoke", sFields, sFieldName, sCondition);
-			return DbHelper.SelectOne<TaskAwokeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+			string sSql = "select top 1 * from TaskAwoke where cast(nTaskType as varchar(20)) = @nTaskType"
+				+ " and cast(nSystemOperateID as varchar(20)) = @nSystemOperateID and cast(nProjectIDCompanyID as varchar(20)) = @nCompanyID"
+				+ " order by nTaskAwokeID desc";
+			return DbHelper.SelectOne<TaskAwokeDetail>(sSql, CommandType.Text, DbHelper.Param("nTaskType", nTaskType),
+				DbHelper.Param("nSystemOperateID", nSystemOperateID), DbHelper.Param("nCompanyID", nCompanyID));
 		}
 
 		public TaskAwokeDetail GetTaskAwokeToAwokeTypeInfo(string nTaskType, string nCompanyID, string nAwokeType, string nSystemOperateID)
