@@ -18,8 +18,8 @@ namespace CALDETEC.BusinessRules
 			foreach (SaleForecastDetail item in arrySaleForecastDetailArray)
 			{
 				List<SqlParameter> ps = new List<SqlParameter>();
-				DbHelper.AddDetail(ps, OperatorDetail);
 				DbHelper.AddDetail(ps, item);
+				DbHelper.AddDetail(ps, OperatorDetail);
 				nResult += DbHelper.ExecuteNonQuery("sp_SaleForecast_nUpdateSaleForecast", CommandType.StoredProcedure, ps.ToArray());
 			}
 			return nResult;

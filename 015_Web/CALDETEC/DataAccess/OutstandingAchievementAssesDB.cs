@@ -10,14 +10,14 @@ namespace CALDETEC.DataAccess
 	public class OutstandingAchievementAssesDB
 	{
 
-		public OutstandingAchievementAssesDetail[] rGetCustomerOutstandingAchievement(int nUserID, int p2, int p3, int nProjectID, DateTime p5)
+		public OutstandingAchievementAssesDetail[] rGetCustomerOutstandingAchievement(int nUserID, int nType, int nRoleID, int nProjectID, DateTime dtStatDate)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("p3", p3));
+			ps.Add(DbHelper.Param("nType", nType));
+			ps.Add(DbHelper.Param("nRoleID", nRoleID));
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
-			ps.Add(DbHelper.Param("p5", p5));
+			ps.Add(DbHelper.Param("dtStatDate", dtStatDate));
 			return DbHelper.Select<OutstandingAchievementAssesDetail>("sp_OutstandingAchievementAsses_rGetCustomerOutstandingAchievement", CommandType.StoredProcedure, ps.ToArray());
 		}
 

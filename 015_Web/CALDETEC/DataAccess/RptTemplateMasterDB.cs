@@ -16,12 +16,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<RptTemplateMasterDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
+		/// <summary>The data of a saved template: its data-area fields (area type 1) read from the object
+		/// the template was designed on.</summary>
 		public DataTable dtGetReportDataSet(int nTemplateID, string sCustomerCondition)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("nTemplateID", nTemplateID));
-			ps.Add(DbHelper.Param("sCustomerCondition", sCustomerCondition));
-			return DbHelper.ExecuteTable("sp_RptTemplateMaster_dtGetReportDataSet", CommandType.StoredProcedure, ps.ToArray());
+			RptTemplateMasterDetail master = DbHelper.SelectOne<RptTemplateMasterDetail>(DbHelper.BuildSelectBy("RptTemplateMaster", "nTemplateID"), CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID));
+			if (master == null)
+				return new DataTable();
+			RptTemplateDetailDetail[] fields = DbHelper.Select<RptTemplateDetailDetail>("select * from RptTemplateDetail where nTemplateID=@nTemplateID and nAreaType=1 order by nLeftPosition", CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID));
+			return dtGetReportDataSet(fields, sCustomerCondition, master.nObjectID, master.nProjectID);
 		}
 
 		public int nInsertRptTemplateMaster(RptTemplateMasterDetail myMasterDetail)
@@ -36,10 +39,10 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(myMasterDetail));
 		}
 
-		public int nDeleteRptTemplateDetailByTemplateID(int nReturn)
+		public int nDeleteRptTemplateDetailByTemplateID(int nTemplateID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("nReturn", nReturn));
+			ps.Add(DbHelper.Param("nTemplateID", nTemplateID));
 			return DbHelper.ExecuteNonQuery("sp_RptTemplateMaster_nDeleteRptTemplateDetailByTemplateID", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -55,15 +58,38 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<RptTemplateMasterDetail>(sSql, CommandType.Text, DbHelper.Param("nRptTemplateMasterID", nRptTemplateMasterID));
 		}
 
+		/// <summary>The rows of the data object nObjectId (its table or view in DataDictionaryMaster), one column per
+		/// template field headed by the field's display name, filtered by the designer's condition and the project.</summary>
 		public DataTable dtGetReportDataSet(RptTemplateDetailDetail[] RPTDetailClass, string sCustomerCondition, int nObjectId, int nProjectID)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("sCustomerCondition", sCustomerCondition));
-			ps.Add(DbHelper.Param("nObjectId", nObjectId));
-			ps.Add(DbHelper.Param("nProjectID", nProjectID));
-			foreach (RptTemplateDetailDetail item in RPTDetailClass)
-				DbHelper.AddDetail(ps, item);
-			return DbHelper.ExecuteTable("sp_RptTemplateMaster_dtGetReportDataSet", CommandType.StoredProcedure, ps.ToArray());
+			string sObjectName = DbHelper.Scalar<string>("select sObjectName from DataDictionaryMaster where nObjectID=@nObjectID", CommandType.Text, DbHelper.Param("nObjectID", nObjectId));
+			if (sObjectName == null || sObjectName.Trim() == "" || RPTDetailClass == null || RPTDetailClass.Length == 0)
+				return new DataTable();
+			string sSql = BuildReportSelect(sObjectName, RPTDetailClass, sCustomerCondition, nProjectID > 0);
+			return DbHelper.ExecuteTable(sSql, CommandType.Text, DbHelper.Param("nProjectID", nProjectID));
+		}
+
+		/// <summary>select F1 as [name 1], ... from OBJECT [where CONDITION] [and nProjectID=@nProjectID]: the
+		/// condition is the designer's own text (its conditions joined by "and").</summary>
+		public static string BuildReportSelect(string sObjectName, RptTemplateDetailDetail[] fields, string sCondition, bool bByProject)
+		{
+			List<string> cols = new List<string>();
+			foreach (RptTemplateDetailDetail f in fields)
+			{
+				if (f == null || f.sFieldName == null || f.sFieldName.Trim() == "")
+					continue;
+				string sTitle = f.sFieldNameCHN == null || f.sFieldNameCHN.Trim() == "" ? f.sFieldName.Trim() : f.sFieldNameCHN.Trim();
+				cols.Add(f.sFieldName.Trim() + " as [" + sTitle.Replace("]", "]]") + "]");
+			}
+			string sSql = "select " + (cols.Count == 0 ? "*" : string.Join(",", cols.ToArray())) + " from " + sObjectName.Trim();
+			List<string> where = new List<string>();
+			if (sCondition != null && sCondition.Trim() != "")
+				where.Add("(" + sCondition.Trim() + ")");
+			if (bByProject)
+				where.Add("nProjectID=@nProjectID");
+			if (where.Count > 0)
+				sSql += " where " + string.Join(" and ", where.ToArray());
+			return sSql;
 		}
 	}
 }

@@ -10,11 +10,11 @@ namespace CALDETEC.DataAccess
 	public class SaleReportDB
 	{
 
-		public DataTable GetCustomerVisitRpt(int nProjrctID, DateTime time)
+		public DataTable GetCustomerVisitRpt(int nProjectID, DateTime dtMonth)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("nProjrctID", nProjrctID));
-			ps.Add(DbHelper.Param("time", time));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("dtMonth", dtMonth));
 			return DbHelper.ExecuteTable("sp_SaleReport_GetCustomerVisitRpt", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -42,18 +42,18 @@ namespace CALDETEC.DataAccess
 		public processMortagageDetail[] rGetprocessMortagageDetail(ReportConditionDetail rReportConditionDetail, DateTime dtBeginDate, DateTime dtEndDate)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			DbHelper.AddDetail(ps, rReportConditionDetail);
 			ps.Add(DbHelper.Param("dtBeginDate", dtBeginDate));
 			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<processMortagageDetail>("sp_SaleReport_rGetprocessMortagageDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public RptProcessesPaymentDetail[] rGetRptProcessesPaymentDetail(ReportConditionDetail rReportConditionDetail, DateTime dtBeginDate, DateTime dtEndDate)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			DbHelper.AddDetail(ps, rReportConditionDetail);
 			ps.Add(DbHelper.Param("dtBeginDate", dtBeginDate));
 			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
+			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<RptProcessesPaymentDetail>("sp_SaleReport_rGetRptProcessesPaymentDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -101,15 +101,15 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<ContactStatDetail>("sp_SaleReport_rStatContactData", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public object[] rStatSaleData(int nProjectID, int nStatDatetimeType, DateTime dtStatDatetime, DateTime p4, int nProductType)
+		public object[] rStatSaleData(int nProjectID, int nStatDatetimeType, DateTime dtStatDatetime, DateTime dtStartDatetime, int nProductType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			ps.Add(DbHelper.Param("nStatDatetimeType", nStatDatetimeType));
 			ps.Add(DbHelper.Param("dtStatDatetime", dtStatDatetime));
-			ps.Add(DbHelper.Param("p4", p4));
+			ps.Add(DbHelper.Param("dtStartDatetime", dtStartDatetime));
 			ps.Add(DbHelper.Param("nProductType", nProductType));
-			return DbHelper.Column<object>("sp_SaleReport_rStatSaleData", CommandType.StoredProcedure, ps.ToArray());
+			return DbHelper.Select<SaleStatDetail>("sp_SaleReport_rStatSaleData", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public StorageStatDetail rStatStorageData(int nProjectID, int nStatDatetimeType, DateTime dtStatDatetime, int nProductType)
@@ -122,12 +122,12 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<StorageStatDetail>("sp_SaleReport_rStatStorageData", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable dtGetRPTTeleAndVisit(DateTime firstDate, int dayCount, int SelectedItem)
+		public DataTable dtGetRPTTeleAndVisit(DateTime firstDate, int dayCount, int nProjectID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("firstDate", firstDate));
 			ps.Add(DbHelper.Param("dayCount", dayCount));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetRPTTeleAndVisit", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -152,19 +152,19 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<SignedItemDetail>("sp_SaleReport_rGetSignedItemDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable dtGetRPTBuildingSaleTotalAmount(int SelectedItem)
+		public DataTable dtGetRPTBuildingSaleTotalAmount(int nProjectID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetRPTBuildingSaleTotalAmount", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable dtGetRPTBuildingSaleStat(DateTime p1, int nInterval, int SelectedItem)
+		public DataTable dtGetRPTBuildingSaleStat(DateTime dtStartDate, int nInterval, int nProjectID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("dtStartDate", dtStartDate));
 			ps.Add(DbHelper.Param("nInterval", nInterval));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetRPTBuildingSaleStat", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -303,56 +303,56 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<SalesChangeRptDetail>("sp_SaleReport_rStatSalesChangeHouseReport", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public StatDailyRptDetail[] rGetStatDailyRpt(DateTime sBeginTm, DateTime sEndTm, int p3, int nSaleState, int p5)
+		public StatDailyRptDetail[] rGetStatDailyRpt(DateTime sBeginTm, DateTime sEndTm, int nCompanyID, int nStatPoint, int nTarget)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("sBeginTm", sBeginTm));
 			ps.Add(DbHelper.Param("sEndTm", sEndTm));
-			ps.Add(DbHelper.Param("p3", p3));
-			ps.Add(DbHelper.Param("nSaleState", nSaleState));
-			ps.Add(DbHelper.Param("p5", p5));
+			ps.Add(DbHelper.Param("nCompanyID", nCompanyID));
+			ps.Add(DbHelper.Param("nStatPoint", nStatPoint));
+			ps.Add(DbHelper.Param("nTarget", nTarget));
 			return DbHelper.Select<StatDailyRptDetail>("sp_SaleReport_rGetStatDailyRpt", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable dtGetRPTProjectStat(DateTime StartDate, DateTime EndDate, int SelectedItem, int SelectedItem4)
+		public DataTable dtGetRPTProjectStat(DateTime StartDate, DateTime EndDate, int nProjectID, int nStatPoint)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("StartDate", StartDate));
 			ps.Add(DbHelper.Param("EndDate", EndDate));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
-			ps.Add(DbHelper.Param("SelectedItem4", SelectedItem4));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nStatPoint", nStatPoint));
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetRPTProjectStat", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public PeriodStorageDetail[] rGetStorageByHouseTypeUse(ProductBaseDetail Query, int SelectedItem, decimal BeginUseArea, decimal EndUseArea, decimal BeginBuildArea, decimal EndBuildArea, int p7)
+		public PeriodStorageDetail[] rGetStorageByHouseTypeUse(ProductBaseDetail Query, int nStatPoint, decimal BeginUseArea, decimal EndUseArea, decimal BeginBuildArea, decimal EndBuildArea, int nByHouseType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, Query);
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nStatPoint", nStatPoint));
 			ps.Add(DbHelper.Param("BeginUseArea", BeginUseArea));
 			ps.Add(DbHelper.Param("EndUseArea", EndUseArea));
 			ps.Add(DbHelper.Param("BeginBuildArea", BeginBuildArea));
 			ps.Add(DbHelper.Param("EndBuildArea", EndBuildArea));
-			ps.Add(DbHelper.Param("p7", p7));
+			ps.Add(DbHelper.Param("nByHouseType", nByHouseType));
 			return DbHelper.Select<PeriodStorageDetail>("sp_SaleReport_rGetStorageByHouseTypeUse", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable dtGetRPTContractstat(DateTime p1, int dayValue, int SelectedItem)
+		public DataTable dtGetRPTContractstat(DateTime dtStartDate, int dayValue, int nProjectID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("dtStartDate", dtStartDate));
 			ps.Add(DbHelper.Param("dayValue", dayValue));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetRPTContractstat", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public RptContractsSaleItemDetail[] rGetRptContractsSaleItemDetail(ReportConditionDetail objCondition, DateTime PutStart, DateTime PutEnd, int SelectedItem)
+		public RptContractsSaleItemDetail[] rGetRptContractsSaleItemDetail(ReportConditionDetail objCondition, DateTime PutStart, DateTime PutEnd, int nSaleState)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, objCondition);
 			ps.Add(DbHelper.Param("PutStart", PutStart));
 			ps.Add(DbHelper.Param("PutEnd", PutEnd));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nSaleState", nSaleState));
 			return DbHelper.Select<RptContractsSaleItemDetail>("sp_SaleReport_rGetRptContractsSaleItemDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -365,37 +365,37 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetRPTFormalDealBack", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public SaleStorageStatDetail[] rGetSaleAnalysisByRegion(int CompanyID, int SelectedItem, int SelectedItem3, int SelectedItem4, int SelectedItem5, int SelectedItem6, DateTime startTime, DateTime endTime)
+		public SaleStorageStatDetail[] rGetSaleAnalysisByRegion(int CompanyID, int nProjectID, int nStatPoint, int nHouseTypeID, int nPeriodID, int nTotalType, DateTime startTime, DateTime endTime)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("CompanyID", CompanyID));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
-			ps.Add(DbHelper.Param("SelectedItem3", SelectedItem3));
-			ps.Add(DbHelper.Param("SelectedItem4", SelectedItem4));
-			ps.Add(DbHelper.Param("SelectedItem5", SelectedItem5));
-			ps.Add(DbHelper.Param("SelectedItem6", SelectedItem6));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nStatPoint", nStatPoint));
+			ps.Add(DbHelper.Param("nHouseTypeID", nHouseTypeID));
+			ps.Add(DbHelper.Param("nPeriodID", nPeriodID));
+			ps.Add(DbHelper.Param("nTotalType", nTotalType));
 			ps.Add(DbHelper.Param("startTime", startTime));
 			ps.Add(DbHelper.Param("endTime", endTime));
 			return DbHelper.Select<SaleStorageStatDetail>("sp_SaleReport_rGetSaleAnalysisByRegion", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public SaleStorageStatDetail[] rGetStorageAnalysisByRegion(int CompanyID, int SelectedItem, int SelectedItem3, int SelectedItem4, int SelectedItem5, int SelectedItem6)
+		public SaleStorageStatDetail[] rGetStorageAnalysisByRegion(int CompanyID, int nProjectID, int nStatPoint, int nHouseTypeID, int nPeriodID, int nTotalType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("CompanyID", CompanyID));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
-			ps.Add(DbHelper.Param("SelectedItem3", SelectedItem3));
-			ps.Add(DbHelper.Param("SelectedItem4", SelectedItem4));
-			ps.Add(DbHelper.Param("SelectedItem5", SelectedItem5));
-			ps.Add(DbHelper.Param("SelectedItem6", SelectedItem6));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nStatPoint", nStatPoint));
+			ps.Add(DbHelper.Param("nHouseTypeID", nHouseTypeID));
+			ps.Add(DbHelper.Param("nPeriodID", nPeriodID));
+			ps.Add(DbHelper.Param("nTotalType", nTotalType));
 			return DbHelper.Select<SaleStorageStatDetail>("sp_SaleReport_rGetStorageAnalysisByRegion", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable GetContractDetail(int iCompanyID, int p2)
+		public DataTable GetContractDetail(int iCompanyID, int nMonth)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("iCompanyID", iCompanyID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nMonth", nMonth));
 			return DbHelper.ExecuteTable("sp_SaleReport_GetContractDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -417,12 +417,12 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetRPTFormalDealItem", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable dtGetRPTCustomersStat(DateTime dateBegin, DateTime dateEnd, int SelectedItem)
+		public DataTable dtGetRPTCustomersStat(DateTime dateBegin, DateTime dateEnd, int nProjectID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("dateBegin", dateBegin));
 			ps.Add(DbHelper.Param("dateEnd", dateEnd));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetRPTCustomersStat", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -434,12 +434,12 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_SaleReport_GetDailySimpleRpt", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable dtGetRPTTemporaryDealBack(DateTime StartTime, DateTime EndTime, int SelectedItem)
+		public DataTable dtGetRPTTemporaryDealBack(DateTime StartTime, DateTime EndTime, int nProjectID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("StartTime", StartTime));
 			ps.Add(DbHelper.Param("EndTime", EndTime));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetRPTTemporaryDealBack", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -461,12 +461,12 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<PrecedencyCRptDetail>("sp_SaleReport_rGetPrecedencyCRptDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public DataTable dtGetRPTTemporaryDealItem(DateTime dtStartdate, DateTime dtEnddate, int SelectedItem)
+		public DataTable dtGetRPTTemporaryDealItem(DateTime dtStartdate, DateTime dtEnddate, int nProjectID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("dtStartdate", dtStartdate));
 			ps.Add(DbHelper.Param("dtEnddate", dtEnddate));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			return DbHelper.ExecuteTable("sp_SaleReport_dtGetRPTTemporaryDealItem", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -10,5 +10,15 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class AreaMarginsItemDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public decimal dlBargainArea { get; set; }
+		public decimal dlSaleUnitPrice { get; set; }
+		public decimal dlSaleTotalPrices { get; set; }
+		public decimal dlFinishBuildArea { get; set; }
+		public decimal dlMarginArea { get; set; }
+		public decimal dlMarginAmount { get; set; }
+		public decimal dlFinishBuildTotalPrices { get; set; }
 	}
 }

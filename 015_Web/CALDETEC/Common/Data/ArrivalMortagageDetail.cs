@@ -10,5 +10,12 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class ArrivalMortagageDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public string sTakeBank { get; set; }
+		public decimal dlTakeMoney { get; set; }
+		public DateTime dtFinishTime { get; set; }
+		public decimal dlMoneyPayed { get; set; }
 	}
 }

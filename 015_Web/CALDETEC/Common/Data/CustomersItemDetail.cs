@@ -10,5 +10,13 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class CustomersItemDetail
 	{
+		public int nCustomerID { get; set; }
+		public string sName { get; set; }
+		public string sSex { get; set; }
+		public string sMobile { get; set; }
+		public string sTelephone { get; set; }
+		public string sAddress { get; set; }
+		public string sOperatorName { get; set; }
+		public DateTime dtRegisterSystemTime { get; set; }
 	}
 }

@@ -10,5 +10,13 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class MySaleListDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public DateTime dtSalesTime { get; set; }
+		public DateTime dtContractTime { get; set; }
+		public decimal dlBargainArea { get; set; }
+		public decimal dlSaleUnitPrice { get; set; }
+		public decimal dlSaleTotalPrices { get; set; }
 	}
 }

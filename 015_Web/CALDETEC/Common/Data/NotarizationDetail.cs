@@ -10,5 +10,12 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class NotarizationDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public string sContractNo { get; set; }
+		public string sNotarialState { get; set; }
+		public DateTime dtContractTime { get; set; }
+		public decimal dlSaleTotalPrices { get; set; }
 	}
 }

@@ -10,5 +10,10 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class PeriodStorageDetail
 	{
+		public string sName { get; set; }
+		public int nHouseCount { get; set; }
+		public decimal dlBuildArea { get; set; }
+		public decimal dlUseArea { get; set; }
+		public decimal dlTotalPrices { get; set; }
 	}
 }

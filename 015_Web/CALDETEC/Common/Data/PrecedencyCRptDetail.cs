@@ -10,5 +10,14 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class PrecedencyCRptDetail
 	{
+		public int nPrecedencyContractID { get; set; }
+		public string sPriorityNo { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public string sContactPhone { get; set; }
+		public DateTime dtSalesTime { get; set; }
+		public DateTime dtExpireDate { get; set; }
+		public decimal dlSincerityAmount { get; set; }
+		public string sSales { get; set; }
 	}
 }

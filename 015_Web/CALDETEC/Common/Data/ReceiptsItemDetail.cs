@@ -10,5 +10,14 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class ReceiptsItemDetail
 	{
+		public int nReceiptID { get; set; }
+		public string sReceiptCode { get; set; }
+		public DateTime dtReceiptDate { get; set; }
+		public string sHouseName { get; set; }
+		public string sPayer { get; set; }
+		public string sPayedMannerName { get; set; }
+		public string sFundUsageNames { get; set; }
+		public decimal dlMoneyPayed { get; set; }
+		public string sUserName { get; set; }
 	}
 }

@@ -10,5 +10,15 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class RptContractsSaleItemDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public string sSaleStatusDesc { get; set; }
+		public DateTime dtSalesTime { get; set; }
+		public DateTime dtContractTime { get; set; }
+		public decimal dlBargainArea { get; set; }
+		public decimal dlSaleUnitPrice { get; set; }
+		public decimal dlSaleTotalPrices { get; set; }
+		public string sSales { get; set; }
 	}
 }

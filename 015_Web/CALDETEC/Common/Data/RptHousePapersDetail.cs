@@ -10,5 +10,17 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class RptHousePapersDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public decimal dlBargainArea { get; set; }
+		public decimal dlSaleTotalPrices { get; set; }
+		public decimal dlFinishBuildArea { get; set; }
+		public decimal dlMarginArea { get; set; }
+		public decimal dlMarginAmount { get; set; }
+		public decimal dlFinishBuildTotalPrices { get; set; }
+		public decimal dlTakeMoney { get; set; }
+		public string sHousePaperCode { get; set; }
+		public DateTime dtTakePaperDate { get; set; }
 	}
 }

@@ -10,5 +10,16 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class RptJoinItemDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public decimal dlSaleTotalPrices { get; set; }
+		public decimal dlBargainArea { get; set; }
+		public decimal dlMarginArea { get; set; }
+		public decimal dlMarginAmount { get; set; }
+		public decimal dlFirstMoney { get; set; }
+		public decimal dlMoneyPayed { get; set; }
+		public decimal dlTakeMoney { get; set; }
+		public DateTime dtGiveHouseTime { get; set; }
 	}
 }

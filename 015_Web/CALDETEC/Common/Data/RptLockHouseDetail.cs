@@ -10,5 +10,11 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class RptLockHouseDetail
 	{
+		public int nProductID { get; set; }
+		public string sHouseName { get; set; }
+		public string sUserName { get; set; }
+		public DateTime dtLockDatetime { get; set; }
+		public string sLockReason { get; set; }
+		public string sSaleStatusDesc { get; set; }
 	}
 }

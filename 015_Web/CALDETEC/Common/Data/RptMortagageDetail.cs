@@ -10,5 +10,13 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class RptMortagageDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public string sTakeBank { get; set; }
+		public decimal dlTakeMoney { get; set; }
+		public decimal dlTakeRatio { get; set; }
+		public int nTakePeriodNo { get; set; }
+		public DateTime dtContractTime { get; set; }
 	}
 }

@@ -10,5 +10,15 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class RptOweStatisticDetail
 	{
+		public int nContractID { get; set; }
+		public string sBuildingName { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public DateTime dtContractTime { get; set; }
+		public decimal dlBargainArea { get; set; }
+		public decimal dlSaleTotalPrices { get; set; }
+		public decimal dlMoneyPayed { get; set; }
+		public decimal dlMoneyPayLeft { get; set; }
+		public string sLateFeePayLeft { get; set; }
 	}
 }

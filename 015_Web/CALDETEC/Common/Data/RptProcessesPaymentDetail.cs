@@ -10,5 +10,14 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class RptProcessesPaymentDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public string sItemName { get; set; }
+		public DateTime dtFinishTimeLimit { get; set; }
+		public decimal dlMoneyToPay { get; set; }
+		public decimal dlMoneyPayed { get; set; }
+		public decimal dlMoneyPayLeft { get; set; }
+		public DateTime dtFinishTime { get; set; }
 	}
 }

@@ -10,5 +10,12 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class RptPutOnRecordDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public string sContractNo { get; set; }
+		public DateTime dtContractTime { get; set; }
+		public DateTime dtPreSaleTime { get; set; }
+		public int nPreSaleRegisteCount { get; set; }
 	}
 }

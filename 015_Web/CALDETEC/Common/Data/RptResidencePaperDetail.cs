@@ -10,5 +10,13 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class RptResidencePaperDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public DateTime dtApplyDate { get; set; }
+		public DateTime dtSendCheckDate { get; set; }
+		public DateTime dtPassDate { get; set; }
+		public DateTime dtPayFeeDate { get; set; }
+		public string sRemark { get; set; }
 	}
 }

@@ -10,5 +10,12 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class SaleStatDetail
 	{
+		public string sStatName { get; set; }
+		public int nCurrentNumber { get; set; }
+		public decimal dlCurrentArea { get; set; }
+		public decimal dlCurrentAmount { get; set; }
+		public int nAccumulativeNumber { get; set; }
+		public decimal dlAccumulativeArea { get; set; }
+		public decimal dlAccumulativeAmount { get; set; }
 	}
 }

@@ -10,5 +10,15 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class SaleStorageStatDetail
 	{
+		public string sRegionName { get; set; }
+		public int nHouseCount { get; set; }
+		public decimal dlBuildArea { get; set; }
+		public decimal dlTotalPrices { get; set; }
+		public int nSaleCount { get; set; }
+		public decimal dlSaleArea { get; set; }
+		public decimal dlSaleAmount { get; set; }
+		public int nStorageCount { get; set; }
+		public decimal dlStorageArea { get; set; }
+		public decimal dlStorageAmount { get; set; }
 	}
 }

@@ -10,5 +10,13 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class SalesChangeRptDetail
 	{
+		public int nHouseChangeID { get; set; }
+		public string sOldHouseName { get; set; }
+		public string sNewHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public DateTime dtApplyDate { get; set; }
+		public decimal dlOldPrices { get; set; }
+		public decimal dlNewPrices { get; set; }
+		public string sReason { get; set; }
 	}
 }

@@ -10,5 +10,13 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class SalesDailyRptDetail
 	{
+		public int nContractID { get; set; }
+		public string sBuildingName { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public DateTime dtDate { get; set; }
+		public decimal dlArea { get; set; }
+		public decimal dlAmount { get; set; }
+		public string sSales { get; set; }
 	}
 }

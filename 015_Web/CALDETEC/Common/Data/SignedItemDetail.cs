@@ -10,5 +10,15 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class SignedItemDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public string sContractNo { get; set; }
+		public DateTime dtContractTime { get; set; }
+		public decimal dlBargainArea { get; set; }
+		public decimal dlSaleUnitPrice { get; set; }
+		public decimal dlSaleTotalPrices { get; set; }
+		public string sPaymentMethod { get; set; }
+		public string sSales { get; set; }
 	}
 }

@@ -10,5 +10,17 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class StatDailyRptDetail
 	{
+		public string sProjectName { get; set; }
+		public decimal dlRatio { get; set; }
+		public int nSaleCount { get; set; }
+		public decimal dlSaleArea { get; set; }
+		public decimal dlSaleAmount { get; set; }
+		public decimal dlReturnAmount { get; set; }
+		public decimal dlAccSaleCount { get; set; }
+		public decimal dlAccSaleArea { get; set; }
+		public decimal dlAccSaleAmount { get; set; }
+		public decimal dlAccReturnAmount { get; set; }
+		public int nBeginCount { get; set; }
+		public decimal dlBeginArea { get; set; }
 	}
 }

@@ -10,5 +10,13 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class WaitMortagageDetail
 	{
+		public int nContractID { get; set; }
+		public string sHouseName { get; set; }
+		public string sCustomerName { get; set; }
+		public DateTime dtContractTime { get; set; }
+		public decimal dlSaleTotalPrices { get; set; }
+		public decimal dlTakeMoney { get; set; }
+		public string sTakeBank { get; set; }
+		public string sTransactionMortagage { get; set; }
 	}
 }
