@@ -29,7 +29,16 @@ namespace CALDETEC.DataAccess
 			ps.Add(DbHelper.Param("RegionID", RegionID));
 			ps.Add(DbHelper.Param("PeriodID", PeriodID));
 			ps.Add(DbHelper.Param("BuildingID", BuildingID));
-			return DbHelper.ExecuteDataSet("sp_Report_GetSaleStat_ixsaFen", CommandType.StoredProcedure, ps.ToArray());
+			DataSet ds = DbHelper.ExecuteDataSet("sp_Report_GetSaleStat_ixsaFen", CommandType.StoredProcedure, ps.ToArray());
+			NameTables(ds, "LastSale", "Sale", "CancelSale", "TotalSale", "Storage", "Detail");
+			return ds;
+		}
+
+		/// <summary>Names the result sets of a procedure in their order (the page reads them by name).</summary>
+		public static void NameTables(DataSet ds, params string[] sNames)
+		{
+			for (int i = 0; i < ds.Tables.Count && i < sNames.Length; i++)
+				ds.Tables[i].TableName = sNames[i];
 		}
 	}
 }
