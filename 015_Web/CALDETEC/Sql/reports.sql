@@ -2135,11 +2135,11 @@ AS
 	WHERE (@nProjectID = -1 OR h.nProjectID = @nProjectID) AND (@nRegionID = -1 OR h.nRegionID = @nRegionID)
 		AND (@nPeriodID = -1 OR h.nPeriodID = @nPeriodID) AND (@nBuildingID = -1 OR h.nBuildingID = @nBuildingID);
 	INSERT INTO @u
-	SELECT 3, pc.nParkingContractID, k.nParkingID, ISNULL(pc.dlParkingArea, k.dlArea), ISNULL(pc.dlParkingTotalPrice, 0), pc.dtContractTime, CASE WHEN k.nSaleStatusID = 1 THEN 1 ELSE 0 END
-	FROM Parkings k
-	LEFT JOIN ParkingContracts pc ON pc.nParkingID = k.nParkingID AND pc.nActivityStatus = 1
-	WHERE (@nProjectID = -1 OR k.nProjectID = @nProjectID) AND (@nRegionID = -1 OR k.nRegionID = @nRegionID)
-		AND (@nBuildingID = -1 OR k.nBuildingID = @nBuildingID);
+	SELECT 3, pc.nParkingContractID, pk.nParkingID, ISNULL(pc.dlParkingArea, pk.dlArea), ISNULL(pc.dlParkingTotalPrice, 0), pc.dtContractTime, CASE WHEN pk.nSaleStatusID = 1 THEN 1 ELSE 0 END
+	FROM Parkings pk
+	LEFT JOIN ParkingContracts pc ON pc.nParkingID = pk.nParkingID AND pc.nActivityStatus = 1
+	WHERE (@nProjectID = -1 OR pk.nProjectID = @nProjectID) AND (@nRegionID = -1 OR pk.nRegionID = @nRegionID)
+		AND (@nBuildingID = -1 OR pk.nBuildingID = @nBuildingID);
 
 	DECLARE @cat TABLE (nCat int);
 	INSERT INTO @cat VALUES (1);
@@ -2226,7 +2226,7 @@ AS
 		ISNULL((SELECT SUM(h.dlBuildArea) FROM Houses h WHERE h.nProjectID = rp.nProjectID AND h.sHouseUseName LIKE N'%商%'), 0) AS BusinessArea,
 		(SELECT COUNT(*) FROM Houses h WHERE h.nProjectID = rp.nProjectID AND ISNULL(h.sHouseUseName, '') NOT LIKE N'%商%') AS HouseNum,
 		rp.dlPublicArea AS OtherArea,
-		(SELECT COUNT(*) FROM Parkings k WHERE k.nProjectID = rp.nProjectID) AS ParkingNum
+		(SELECT COUNT(*) FROM Parkings pk WHERE pk.nProjectID = rp.nProjectID) AS ParkingNum
 	FROM RealtyProjects rp
 	WHERE rp.nProjectID = @nProjectID;
 GO
