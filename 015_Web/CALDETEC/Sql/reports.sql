@@ -5,7 +5,7 @@
 --  * a sale is a valid contract (Contracts.nActivityStatus = 1) of a house; its steps are the ProcessEntry rows of
 --    the contract, each done (nCompleteStatus = 1) at dtFinishTime; a statistic point (RunTimeParameter
 --    'StatisticPoint', e.g. 3 temporary order, 4 full order, 7 signing) is the nSystemOperateID of the step that counts;
---  * unsold stock is a house with nSaleStatusID = 1; customer sources 2 and 3 (CustomerInfoComeFrom.nInfoComeType)
+--  * unsold stock is a house with nSaleStatusID = 1; customer events 2 and 3 (CustomerEvents.nEventTypeID)
 --    are telephone calls and visits.
 
 ALTER TABLE SystemReport ADD nCompanyID int NULL;
@@ -1027,10 +1027,10 @@ AS
 		SELECT DATEADD(day, 1, dtDate) FROM d WHERE DATEADD(day, 1, dtDate) < DATEADD(month, 1, @dtFirst)
 	)
 	SELECT CONVERT(varchar(10), d.dtDate, 120) AS sDate,
-		(SELECT COUNT(*) FROM CustomerInfoComeFrom f WHERE f.nProjectID = @nProjectID AND f.nInfoComeType = 2
-			AND f.dtSignDate >= d.dtDate AND f.dtSignDate < DATEADD(day, 1, d.dtDate)) AS nTelCount,
-		(SELECT COUNT(*) FROM CustomerInfoComeFrom f WHERE f.nProjectID = @nProjectID AND f.nInfoComeType = 3
-			AND f.dtSignDate >= d.dtDate AND f.dtSignDate < DATEADD(day, 1, d.dtDate)) AS nVisitCount,
+		(SELECT COUNT(*) FROM CustomerEvents f WHERE f.nProjectID = @nProjectID AND f.nEventTypeID = 2
+			AND f.dtEventTime >= d.dtDate AND f.dtEventTime < DATEADD(day, 1, d.dtDate)) AS nTelCount,
+		(SELECT COUNT(*) FROM CustomerEvents f WHERE f.nProjectID = @nProjectID AND f.nEventTypeID = 3
+			AND f.dtEventTime >= d.dtDate AND f.dtEventTime < DATEADD(day, 1, d.dtDate)) AS nVisitCount,
 		(SELECT COUNT(*) FROM Customers cu WHERE cu.nProjectID = @nProjectID
 			AND cu.dtRegisterSystemTime >= d.dtDate AND cu.dtRegisterSystemTime < DATEADD(day, 1, d.dtDate)) AS nNewCustomer,
 		(SELECT COUNT(*) FROM Contracts c WHERE c.nProjectID = @nProjectID AND c.nActivityStatus = 1
@@ -1177,10 +1177,10 @@ AS
 	FROM Buildings WHERE nProjectID = @nProjectID ORDER BY nBuildingID;
 	SET @sql = N'WITH d AS (SELECT 0 AS n UNION ALL SELECT n + 1 FROM d WHERE n + 1 < @dayCount)
 		SELECT DATEADD(day, n, @dtFirst) AS createdate, CONVERT(varchar(10), DATEADD(day, n, @dtFirst), 120) AS sDate,
-			(SELECT COUNT(*) FROM CustomerInfoComeFrom f WHERE f.nProjectID = @nProjectID AND f.nInfoComeType = 2
-				AND f.dtSignDate >= DATEADD(day, n, @dtFirst) AND f.dtSignDate < DATEADD(day, n + 1, @dtFirst)) AS nTelCount,
-			(SELECT COUNT(*) FROM CustomerInfoComeFrom f WHERE f.nProjectID = @nProjectID AND f.nInfoComeType = 3
-				AND f.dtSignDate >= DATEADD(day, n, @dtFirst) AND f.dtSignDate < DATEADD(day, n + 1, @dtFirst)) AS nVisitCount' + @cols + N'
+			(SELECT COUNT(*) FROM CustomerEvents f WHERE f.nProjectID = @nProjectID AND f.nEventTypeID = 2
+				AND f.dtEventTime >= DATEADD(day, n, @dtFirst) AND f.dtEventTime < DATEADD(day, n + 1, @dtFirst)) AS nTelCount,
+			(SELECT COUNT(*) FROM CustomerEvents f WHERE f.nProjectID = @nProjectID AND f.nEventTypeID = 3
+				AND f.dtEventTime >= DATEADD(day, n, @dtFirst) AND f.dtEventTime < DATEADD(day, n + 1, @dtFirst)) AS nVisitCount' + @cols + N'
 		FROM d WHERE @dayCount > 0
 		UNION ALL
 		SELECT DATEADD(day, @dayCount, @dtFirst), N''总计'', 0, 0' + @zeros + N'
@@ -1539,10 +1539,10 @@ AS
 		WHEN 5 THEN DATEADD(year, DATEDIFF(year, 0, @dtStatDatetime), 0)
 		ELSE DATEADD(day, -1, @dtTo) END;
 	SELECT
-		(SELECT COUNT(*) FROM CustomerInfoComeFrom f WHERE f.nProjectID = @nProjectID AND f.nInfoComeType = 2 AND f.dtSignDate >= @dtFrom AND f.dtSignDate < @dtTo) AS nCurrentTelNumber,
-		(SELECT COUNT(*) FROM CustomerInfoComeFrom f WHERE f.nProjectID = @nProjectID AND f.nInfoComeType = 2 AND f.dtSignDate < @dtTo) AS nAccumulativeTelNumber,
-		(SELECT COUNT(*) FROM CustomerInfoComeFrom f WHERE f.nProjectID = @nProjectID AND f.nInfoComeType = 3 AND f.dtSignDate >= @dtFrom AND f.dtSignDate < @dtTo) AS nCurrentVisitNumber,
-		(SELECT COUNT(*) FROM CustomerInfoComeFrom f WHERE f.nProjectID = @nProjectID AND f.nInfoComeType = 3 AND f.dtSignDate < @dtTo) AS nAccumulativeVisitNumber;
+		(SELECT COUNT(*) FROM CustomerEvents f WHERE f.nProjectID = @nProjectID AND f.nEventTypeID = 2 AND f.dtEventTime >= @dtFrom AND f.dtEventTime < @dtTo) AS nCurrentTelNumber,
+		(SELECT COUNT(*) FROM CustomerEvents f WHERE f.nProjectID = @nProjectID AND f.nEventTypeID = 2 AND f.dtEventTime < @dtTo) AS nAccumulativeTelNumber,
+		(SELECT COUNT(*) FROM CustomerEvents f WHERE f.nProjectID = @nProjectID AND f.nEventTypeID = 3 AND f.dtEventTime >= @dtFrom AND f.dtEventTime < @dtTo) AS nCurrentVisitNumber,
+		(SELECT COUNT(*) FROM CustomerEvents f WHERE f.nProjectID = @nProjectID AND f.nEventTypeID = 3 AND f.dtEventTime < @dtTo) AS nAccumulativeVisitNumber;
 GO
 
 -- The stock of a project at the end of the period of @dtStatDatetime: unsold houses without and with a temporary
@@ -1982,8 +1982,8 @@ AS
 			(SELECT COUNT(DISTINCT hc.nCustomerID) FROM House2Customer hc JOIN Contracts c ON c.nContractID = hc.nContractID JOIN Customers cu ON cu.nCustomerID = hc.nCustomerID
 				WHERE c.nProjectID = @nProjectID AND c.nActivityStatus = 1 AND c.dtContractTime >= m.dtMonth AND c.dtContractTime < DATEADD(month, 1, m.dtMonth)
 					AND cu.dtRegisterSystemTime >= m.dtMonth AND cu.dtRegisterSystemTime < DATEADD(month, 1, m.dtMonth)) AS nNewDealCustomer,
-			(SELECT COUNT(*) FROM CustomerInfoComeFrom f WHERE f.nProjectID = @nProjectID AND f.nInfoComeType = 2 AND f.dtSignDate >= m.dtMonth AND f.dtSignDate < DATEADD(month, 1, m.dtMonth)) AS nTelCustomer,
-			(SELECT COUNT(*) FROM CustomerInfoComeFrom f WHERE f.nProjectID = @nProjectID AND f.nInfoComeType = 3 AND f.dtSignDate >= m.dtMonth AND f.dtSignDate < DATEADD(month, 1, m.dtMonth)) AS nVisitCustomer
+			(SELECT COUNT(*) FROM CustomerEvents f WHERE f.nProjectID = @nProjectID AND f.nEventTypeID = 2 AND f.dtEventTime >= m.dtMonth AND f.dtEventTime < DATEADD(month, 1, m.dtMonth)) AS nTelCustomer,
+			(SELECT COUNT(*) FROM CustomerEvents f WHERE f.nProjectID = @nProjectID AND f.nEventTypeID = 3 AND f.dtEventTime >= m.dtMonth AND f.dtEventTime < DATEADD(month, 1, m.dtMonth)) AS nVisitCustomer
 		FROM m
 	) k
 	ORDER BY k.dtMonth
