@@ -30,12 +30,15 @@ namespace CALDETEC.DataAccess
 		public int nInsertRptTemplateMaster(RptTemplateMasterDetail myMasterDetail)
 		{
 			string sSql = DbHelper.BuildInsert("RptTemplateMaster", myMasterDetail, "nRptTemplateMasterID");
-			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(myMasterDetail, "nRptTemplateMasterID"));
+			int nTemplateID = DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(myMasterDetail, "nRptTemplateMasterID"));
+			// the pages know a template by nTemplateID (its fields, the list, the delete): the new key is that id
+			DbHelper.ExecuteNonQuery("update RptTemplateMaster set nTemplateID=@nTemplateID where nRptTemplateMasterID=@nTemplateID", CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID));
+			return nTemplateID;
 		}
 
 		public int nUpdateRptTemplateMaster(RptTemplateMasterDetail myMasterDetail)
 		{
-			string sSql = DbHelper.BuildUpdate("RptTemplateMaster", myMasterDetail, "nRptTemplateMasterID");
+			string sSql = DbHelper.BuildUpdate("RptTemplateMaster", myMasterDetail, "nTemplateID");
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(myMasterDetail));
 		}
 
