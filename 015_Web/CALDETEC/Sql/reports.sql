@@ -1452,21 +1452,27 @@ AS
 	SELECT rt.sParameterValue AS sStatName,
 		(SELECT COUNT(*) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
 			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID
+				AND (@nProductType <= 0 OR ISNULL(p.nProductType, 1) = @nProductType)
 				AND p.dtFinishTime >= @dtFrom AND p.dtFinishTime < @dtTo) AS nCurrentNumber,
 		(SELECT ISNULL(SUM(c.dlBargainArea), 0) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
 			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID
+				AND (@nProductType <= 0 OR ISNULL(p.nProductType, 1) = @nProductType)
 				AND p.dtFinishTime >= @dtFrom AND p.dtFinishTime < @dtTo) AS dlCurrentArea,
 		(SELECT ISNULL(SUM(c.dlSaleTotalPrices), 0) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
 			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID
+				AND (@nProductType <= 0 OR ISNULL(p.nProductType, 1) = @nProductType)
 				AND p.dtFinishTime >= @dtFrom AND p.dtFinishTime < @dtTo) AS dlCurrentAmount,
 		(SELECT COUNT(*) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
 			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID
+				AND (@nProductType <= 0 OR ISNULL(p.nProductType, 1) = @nProductType)
 				AND p.dtFinishTime >= @dtStartDatetime AND p.dtFinishTime < @dtTo) AS nAccumulativeNumber,
 		(SELECT ISNULL(SUM(c.dlBargainArea), 0) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
 			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID
+				AND (@nProductType <= 0 OR ISNULL(p.nProductType, 1) = @nProductType)
 				AND p.dtFinishTime >= @dtStartDatetime AND p.dtFinishTime < @dtTo) AS dlAccumulativeArea,
 		(SELECT ISNULL(SUM(c.dlSaleTotalPrices), 0) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
 			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID
+				AND (@nProductType <= 0 OR ISNULL(p.nProductType, 1) = @nProductType)
 				AND p.dtFinishTime >= @dtStartDatetime AND p.dtFinishTime < @dtTo) AS dlAccumulativeAmount
 	FROM RunTimeParameter rt
 	WHERE rt.sParameterName = 'StatisticPoint'
@@ -1486,22 +1492,28 @@ AS
 	SET @dtTo = DATEADD(day, DATEDIFF(day, 0, @dtEndDate) + 1, 0);
 	SELECT rt.sParameterValue AS sStatName,
 		(SELECT COUNT(*) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID AND (@nUserID <= 0 OR c.nUserID = @nUserID)
+			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID
+				AND (@nProductType <= 0 OR ISNULL(p.nProductType, 1) = @nProductType) AND (@nUserID <= 0 OR c.nUserID = @nUserID)
 				AND p.dtFinishTime >= @dtStartDate AND p.dtFinishTime < @dtTo) AS nCurrentNumber,
 		(SELECT ISNULL(SUM(c.dlBargainArea), 0) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID AND (@nUserID <= 0 OR c.nUserID = @nUserID)
+			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID
+				AND (@nProductType <= 0 OR ISNULL(p.nProductType, 1) = @nProductType) AND (@nUserID <= 0 OR c.nUserID = @nUserID)
 				AND p.dtFinishTime >= @dtStartDate AND p.dtFinishTime < @dtTo) AS dlCurrentArea,
 		(SELECT ISNULL(SUM(c.dlSaleTotalPrices), 0) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID AND (@nUserID <= 0 OR c.nUserID = @nUserID)
+			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID
+				AND (@nProductType <= 0 OR ISNULL(p.nProductType, 1) = @nProductType) AND (@nUserID <= 0 OR c.nUserID = @nUserID)
 				AND p.dtFinishTime >= @dtStartDate AND p.dtFinishTime < @dtTo) AS dlCurrentAmount,
 		(SELECT COUNT(*) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID AND (@nUserID <= 0 OR c.nUserID = @nUserID)
+			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID
+				AND (@nProductType <= 0 OR ISNULL(p.nProductType, 1) = @nProductType) AND (@nUserID <= 0 OR c.nUserID = @nUserID)
 				AND p.dtFinishTime < @dtTo) AS nAccumulativeNumber,
 		(SELECT ISNULL(SUM(c.dlBargainArea), 0) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID AND (@nUserID <= 0 OR c.nUserID = @nUserID)
+			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID
+				AND (@nProductType <= 0 OR ISNULL(p.nProductType, 1) = @nProductType) AND (@nUserID <= 0 OR c.nUserID = @nUserID)
 				AND p.dtFinishTime < @dtTo) AS dlAccumulativeArea,
 		(SELECT ISNULL(SUM(c.dlSaleTotalPrices), 0) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
-			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID AND (@nUserID <= 0 OR c.nUserID = @nUserID)
+			WHERE p.nSystemOperateID = rt.nID AND p.nCompleteStatus = 1 AND c.nActivityStatus = 1 AND h.nProjectID = @nProjectID
+				AND (@nProductType <= 0 OR ISNULL(p.nProductType, 1) = @nProductType) AND (@nUserID <= 0 OR c.nUserID = @nUserID)
 				AND p.dtFinishTime < @dtTo) AS dlAccumulativeAmount
 	FROM RunTimeParameter rt
 	WHERE rt.sParameterName = 'StatisticPoint'
