@@ -146,9 +146,12 @@ AS
 	ORDER BY u.nUserID;
 GO
 
--- The counts on a salesman's home page: contracts still to be signed, overdue payments, overdue procedures,
--- open opportunity groups, tasks addressed to the user or the role, and marketing activities running in the
--- user's projects.
+-- The events sent to a user (SaleMain lists them by nToOperatorID).
+ALTER TABLE CollaborationEvents ADD nToOperatorID int NULL;
+GO
+
+-- The counts on a salesman's home page: events sent to the user, contracts still to be signed, overdue payments,
+-- overdue procedures, open opportunity groups, and marketing activities running in the user's projects.
 CREATE PROCEDURE sp_SaleReport_rStatMyTaskNumber
 	@nUserID int,
 	@nRoleID int
@@ -156,9 +159,7 @@ AS
 	DECLARE @dtToday datetime;
 	SET @dtToday = DATEADD(day, DATEDIFF(day, 0, GETDATE()), 0);
 	SELECT
-		(SELECT COUNT(*) FROM TaskAwoke t
-			WHERE ',' + REPLACE(ISNULL(t.sRoleIDOrUserID, ''), ' ', '') + ',' LIKE '%,' + CAST(@nUserID AS varchar(20)) + ',%'
-				OR ',' + REPLACE(ISNULL(t.sRoleIDOrUserID, ''), ' ', '') + ',' LIKE '%,' + CAST(@nRoleID AS varchar(20)) + ',%') AS nCollaborationTask,
+		(SELECT COUNT(*) FROM CollaborationEvents e WHERE e.nToOperatorID = @nUserID) AS nCollaborationTask,
 		(SELECT COUNT(*) FROM Contracts c WHERE c.nUserID = @nUserID AND c.nActivityStatus = 1 AND c.dtContractTime IS NULL) AS nAccelerateBaragin,
 		(SELECT COUNT(*) FROM ProcessEntry p JOIN Contracts c ON c.nContractID = p.nContractID
 			WHERE c.nUserID = @nUserID AND c.nActivityStatus = 1 AND ISNULL(p.nCompleteStatus, 0) = 0
