@@ -36,22 +36,22 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nDeleteAccountsetAllot", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nModifyAccountSetStatus(int p1, int nstatus, OperatorDetail opInfo)
+		public int nModifyAccountSetStatus(int nAccountSetAllotID, int nstatus, OperatorDetail opInfo)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
+			ps.Add(DbHelper.Param("nAccountSetAllotID", nAccountSetAllotID));
 			ps.Add(DbHelper.Param("nstatus", nstatus));
 			DbHelper.AddDetail(ps, opInfo);
 			return DbHelper.ExecuteNonQuery("sp_FinancialInterfaceSetting_nModifyAccountSetStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public VerifyCodeDetail[] nProductVerifyCode(int SelectedItem, string VerificationCode, string VerificationName, int Product, OperatorDetail pOperatorDetail)
+		public VerifyCodeDetail[] nProductVerifyCode(int nBuildingID, string VerificationCode, string VerificationName, int nProductType, OperatorDetail pOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nBuildingID", nBuildingID));
 			ps.Add(DbHelper.Param("VerificationCode", VerificationCode));
 			ps.Add(DbHelper.Param("VerificationName", VerificationName));
-			ps.Add(DbHelper.Param("Product", Product));
+			ps.Add(DbHelper.Param("nProductType", nProductType));
 			DbHelper.AddDetail(ps, pOperatorDetail);
 			return DbHelper.Select<VerifyCodeDetail>("sp_FinancialInterfaceSetting_nProductVerifyCode", CommandType.StoredProcedure, ps.ToArray());
 		}

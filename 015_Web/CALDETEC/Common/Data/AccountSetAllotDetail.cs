@@ -14,5 +14,6 @@ namespace CALDETEC.Common.Data
 		public int nAllotTypeID { get; set; }
 		public int nAllotEntityID { get; set; }
 		public int nAllotStatus { get; set; }
+		public int nAccountSetAllotID { get; set; }
 	}
 }

@@ -13,5 +13,6 @@ namespace CALDETEC.Common.Data
 		public int nCompanyID { get; set; }
 		public string sAccountSetName { get; set; }
 		public int nAccountSetStatus { get; set; }
+		public int nAccountSetID { get; set; }
 	}
 }

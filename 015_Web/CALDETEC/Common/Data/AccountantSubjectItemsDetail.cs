@@ -15,5 +15,6 @@ namespace CALDETEC.Common.Data
 		public string sSubjectItemNameEng { get; set; }
 		public string sCurrencySystemCode { get; set; }
 		public int nSubjectID { get; set; }
+		public int nAccountantSubjectItemID { get; set; }
 	}
 }

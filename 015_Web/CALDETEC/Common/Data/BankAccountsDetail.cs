@@ -16,5 +16,6 @@ namespace CALDETEC.Common.Data
 		public decimal dlPosRate { get; set; }
 		public int nAllotTypeID { get; set; }
 		public int nAllotEntityID { get; set; }
+		public int nBankAccountID { get; set; }
 	}
 }

@@ -19,5 +19,6 @@ namespace CALDETEC.Common.Data
 		public DateTime dtStartDate { get; set; }
 		public DateTime dtEndDate { get; set; }
 		public int nProjectID { get; set; }
+		public int nCurrencySystemID { get; set; }
 	}
 }

@@ -15,5 +15,6 @@ namespace CALDETEC.Common.Data
 		public int nSubjectID { get; set; }
 		public int nUserID { get; set; }
 		public int nisBalance { get; set; }
+		public int nFundType2AccSubjectID { get; set; }
 	}
 }

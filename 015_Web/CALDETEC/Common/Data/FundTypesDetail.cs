@@ -14,5 +14,6 @@ namespace CALDETEC.Common.Data
 		public string sFundTypeName { get; set; }
 		public int nFundTypeStatus { get; set; }
 		public decimal dlLateFeeRate { get; set; }
+		public int nFundTypeID { get; set; }
 	}
 }

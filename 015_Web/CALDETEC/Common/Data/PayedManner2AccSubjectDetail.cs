@@ -17,5 +17,6 @@ namespace CALDETEC.Common.Data
 		public string sVoucherWord { get; set; }
 		public string sCurrencySystemCode { get; set; }
 		public int nUserID { get; set; }
+		public int nPayedManner2AccSubjectID { get; set; }
 	}
 }

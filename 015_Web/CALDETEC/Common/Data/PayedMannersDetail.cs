@@ -14,5 +14,6 @@ namespace CALDETEC.Common.Data
 		public string sPayedMannerName { get; set; }
 		public int nPayedMannerTypeID { get; set; }
 		public int nPayedMannerStatus { get; set; }
+		public int nPayedMannerID { get; set; }
 	}
 }

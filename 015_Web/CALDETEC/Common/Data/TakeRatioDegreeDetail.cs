@@ -14,5 +14,6 @@ namespace CALDETEC.Common.Data
 		public int nBankID { get; set; }
 		public int nProjectID { get; set; }
 		public string sCurrencySystemCode { get; set; }
+		public int nTakeRatioDegreeID { get; set; }
 	}
 }
