@@ -12,7 +12,7 @@ namespace CALDETEC.BusinessRules
 	public class FinancialMng
 	{
 
-		public long nMortgageOver(int ProcessID, OperatorDetail lo, MortgageOverDetail lm, HouseEventsDetail to, ProcessEntryDetail ped, int SelectedItem, string SelectedItem7, string CredenceNo, string sStatus)
+		public long nMortgageOver(int ProcessID, OperatorDetail lo, MortgageOverDetail lm, HouseEventsDetail to, ProcessEntryDetail ped, int nReceiptBookID, string sReceiptBookCode, string CredenceNo, string sStatus)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ProcessID", ProcessID));
@@ -20,8 +20,8 @@ namespace CALDETEC.BusinessRules
 			DbHelper.AddDetail(ps, lm);
 			DbHelper.AddDetail(ps, to);
 			DbHelper.AddDetail(ps, ped);
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
-			ps.Add(DbHelper.Param("SelectedItem7", SelectedItem7));
+			ps.Add(DbHelper.Param("nReceiptBookID", nReceiptBookID));
+			ps.Add(DbHelper.Param("sReceiptBookCode", sReceiptBookCode));
 			ps.Add(DbHelper.Param("CredenceNo", CredenceNo));
 			ps.Add(DbHelper.Param("sStatus", sStatus));
 			return DbHelper.Scalar<long>("sp_Financial_nMortgageOver", CommandType.StoredProcedure, ps.ToArray());
@@ -36,14 +36,14 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.Scalar<long>("sp_Financial_nParkingMortgageOver", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nTransferPayment(TranferPaymentModeDetail tranferPaymentModeInfo, ReceiptsDetail[] r, string p3, OperatorDetail Operator)
+		public int nTransferPayment(TranferPaymentModeDetail tranferPaymentModeInfo, ReceiptsDetail[] r, string sRemark, OperatorDetail Operator)
 		{
 			int nResult = 0;
 			foreach (ReceiptsDetail item in r)
 			{
 				List<SqlParameter> ps = new List<SqlParameter>();
 				DbHelper.AddDetail(ps, tranferPaymentModeInfo);
-				ps.Add(DbHelper.Param("p3", p3));
+				ps.Add(DbHelper.Param("sRemark", sRemark));
 				DbHelper.AddDetail(ps, Operator);
 				DbHelper.AddDetail(ps, item);
 				nResult += DbHelper.ExecuteNonQuery("sp_Financial_nTransferPayment", CommandType.StoredProcedure, ps.ToArray());
@@ -51,22 +51,26 @@ namespace CALDETEC.BusinessRules
 			return nResult;
 		}
 
-		public int nModifyRecepitStatus(int nReceiptID, int p2, OperatorDetail rOperatorDetail)
+		public int nModifyRecepitStatus(int nReceiptID, int nReceiptStatus, OperatorDetail rOperatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nReceiptID", nReceiptID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nReceiptStatus", nReceiptStatus));
 			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nModifyRecepitStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public long nBatchMortgageOver(MortgageOverDetail[] details, OperatorDetail odetail)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			DbHelper.AddDetail(ps, odetail);
+			long nResult = 0;
 			foreach (MortgageOverDetail item in details)
+			{
+				List<SqlParameter> ps = new List<SqlParameter>();
+				DbHelper.AddDetail(ps, odetail);
 				DbHelper.AddDetail(ps, item);
-			return DbHelper.Scalar<long>("sp_Financial_nBatchMortgageOver", CommandType.StoredProcedure, ps.ToArray());
+				nResult += DbHelper.Scalar<long>("sp_Financial_nBatchMortgageOver", CommandType.StoredProcedure, ps.ToArray());
+			}
+			return nResult;
 		}
 
 		public int nBackMoney(int nReceiptID, OperatorDetail rOperatorDetail)
@@ -83,7 +87,7 @@ namespace CALDETEC.BusinessRules
 			DbHelper.AddDetail(ps, retReceipt);
 			ps.Add(DbHelper.Param("ContractID", ContractID));
 			ps.Add(DbHelper.Param("ProcessID", ProcessID));
-			ps.Add(DbHelper.Param("rOperatorDetail", rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nRentPaymentForProcess", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -110,7 +114,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("ReceiptID", ReceiptID));
-			ps.Add(DbHelper.Param("rOperatorDetail", rOperatorDetail));
+			DbHelper.AddDetail(ps, rOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nRentReceiptCancel", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -138,20 +142,20 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_Financial_nBackMoneyForLeft", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nSplitPayment(int nReceiptID, decimal dlSplitAmount, string p3, OperatorDetail operatorDetail)
+		public int nSplitPayment(int nReceiptID, decimal dlSplitAmount, string sReceiptCode, OperatorDetail operatorDetail)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nReceiptID", nReceiptID));
 			ps.Add(DbHelper.Param("dlSplitAmount", dlSplitAmount));
-			ps.Add(DbHelper.Param("p3", p3));
+			ps.Add(DbHelper.Param("sReceiptCode", sReceiptCode));
 			DbHelper.AddDetail(ps, operatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Financial_nSplitPayment", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int rSplitReceiptByPayment(PaymentsDetail p1)
+		public int rSplitReceiptByPayment(PaymentsDetail payment)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			DbHelper.AddDetail(ps, p1);
+			DbHelper.AddDetail(ps, payment);
 			return DbHelper.ExecuteNonQuery("sp_Financial_rSplitReceiptByPayment", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -163,17 +167,17 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_Financial_nRentBackMoney", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nTransferPayment(TranferPaymentModeDetail TranferPaymentModeDetail, string p2, PaymentsDetail[] PaymentsDetail, OperatorDetail OperatorDetail)
+		public int nTransferPayment(TranferPaymentModeDetail TranferPaymentModeDetail, string sRemark, PaymentsDetail[] PaymentsDetail, OperatorDetail OperatorDetail)
 		{
 			int nResult = 0;
 			foreach (PaymentsDetail item in PaymentsDetail)
 			{
 				List<SqlParameter> ps = new List<SqlParameter>();
 				DbHelper.AddDetail(ps, TranferPaymentModeDetail);
-				ps.Add(DbHelper.Param("p2", p2));
+				ps.Add(DbHelper.Param("sRemark", sRemark));
 				DbHelper.AddDetail(ps, OperatorDetail);
 				DbHelper.AddDetail(ps, item);
-				nResult += DbHelper.ExecuteNonQuery("sp_Financial_nTransferPayment", CommandType.StoredProcedure, ps.ToArray());
+				nResult += DbHelper.ExecuteNonQuery("sp_Financial_nTransferPaymentByPayments", CommandType.StoredProcedure, ps.ToArray());
 			}
 			return nResult;
 		}

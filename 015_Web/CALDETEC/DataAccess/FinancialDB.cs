@@ -10,26 +10,26 @@ namespace CALDETEC.DataAccess
 	public class FinancialDB
 	{
 
-		public ContractPaymentDetail rStatContractPayment(int nContractID, int p2)
+		public ContractPaymentDetail rStatContractPayment(int nContractID, int nProductType)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nContractID", nContractID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nProductType", nProductType));
 			return DbHelper.SelectOne<ContractPaymentDetail>("sp_Financial_rStatContractPayment", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public MortgageOverDetail[] rGetMortgageOver(ProductBaseDetail pbd, int SelectedItem)
+		public MortgageOverDetail[] rGetMortgageOver(ProductBaseDetail pbd, int nFinishFlag)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, pbd);
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nFinishFlag", nFinishFlag));
 			return DbHelper.Select<MortgageOverDetail>("sp_Financial_rGetMortgageOver", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public MortgageOverDetail[] rGetMortgageOverByProcessIDs(string MortgageID)
+		public MortgageOverDetail[] rGetMortgageOverByProcessIDs(string sProcessIDs)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("MortgageID", MortgageID));
+			ps.Add(DbHelper.Param("sProcessIDs", sProcessIDs));
 			return DbHelper.Select<MortgageOverDetail>("sp_Financial_rGetMortgageOverByProcessIDs", CommandType.StoredProcedure, ps.ToArray());
 		}
 
@@ -43,11 +43,11 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<ProductBargainDetail>("sp_Financial_rGetProductBargainInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public ContractPublicDetail[] rStatAllContractOfProduct(ProductBaseDetail ProductBaseInfo, int p2)
+		public ContractPublicDetail[] rStatAllContractOfProduct(ProductBaseDetail ProductBaseInfo, int nActivityStatus)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, ProductBaseInfo);
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nActivityStatus", nActivityStatus));
 			return DbHelper.Select<ContractPublicDetail>("sp_Financial_rStatAllContractOfProduct", CommandType.StoredProcedure, ps.ToArray());
 		}
 

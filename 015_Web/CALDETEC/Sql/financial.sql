@@ -838,3 +838,1083 @@ AS
 	DELETE FROM TakeRatioDegree WHERE nTakeRatioDegreeID = @nTakeRatioDegreeID;
 	RETURN 0;
 GO
+
+-- FinancialMng: receipts, the payments that give their money to the payment processes of a contract, and what is done to them
+
+-- Receipt status: 0 void, 1 valid, 2 turned into an invoice, 4 refunded, 16 held. A Payments row gives a part of a receipt (dlConvertAmount, in the contract currency) to a process (nProcessID; 0: money beyond the processes); nHistoryStatus 1: the row counts.
+
+CREATE PROCEDURE sp_Financial_nPayment
+	@dtCreateDate datetime,
+	@sRelationReceiptCode nvarchar(200),
+	@sUserName nvarchar(200),
+	@sBankName nvarchar(200),
+	@nBankID int,
+	@nReceiptBookID int,
+	@sReceiptBookCode nvarchar(200),
+	@sReceiptCode nvarchar(200),
+	@nReceiptStatus int,
+	@sPayer nvarchar(200),
+	@nPayedMannerID int,
+	@sFundUsageIDs nvarchar(200),
+	@sPayedCurrencySystemCode nvarchar(200),
+	@dlMoneyPayed decimal(18,4),
+	@sAccountNo nvarchar(200),
+	@sReceiptStatusName nvarchar(200),
+	@sDocket nvarchar(200),
+	@sReceiver nvarchar(200),
+	@sRemark nvarchar(200),
+	@dtReceiptDate datetime,
+	@dlPosFeeRate decimal(18,4),
+	@dlPosFee decimal(18,4),
+	@nReceiptID int,
+	@nProjectID int,
+	@nProductType int,
+	@nUserID int,
+	@nTransferBankID int,
+	@dtGetInDate datetime,
+	@sFundUsageNames nvarchar(200),
+	@nContractID int,
+	@nAuditStatus int,
+	@dlConvertAmount decimal(18,4),
+	@dtExpireData datetime,
+	@sFixedCurrencySystemCode nvarchar(200),
+	@dlInExchangeRate decimal(18,4),
+	@dlOutExchangeRate decimal(18,4),
+	@nProductID int,
+	@sTransferBankName nvarchar(200),
+	@ContractID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nNewReceiptID int;
+	INSERT INTO Receipts (dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName)
+	VALUES (@dtCreateDate, @sRelationReceiptCode, @sUserName, @sBankName, @nBankID, @nReceiptBookID, @sReceiptBookCode, @sReceiptCode, @nReceiptStatus, @sPayer, @nPayedMannerID, @sFundUsageIDs, @sPayedCurrencySystemCode, @dlMoneyPayed, @sAccountNo, @sReceiptStatusName, @sDocket, @sReceiver, @sRemark, @dtReceiptDate, @dlPosFeeRate, @dlPosFee, @nProjectID, @nProductType, @nUserID, @nTransferBankID, @dtGetInDate, @sFundUsageNames, @ContractID, @nAuditStatus, @dlConvertAmount, @dtExpireData, @sFixedCurrencySystemCode, @dlInExchangeRate, @dlOutExchangeRate, @nProductID, @sTransferBankName);
+	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
+	INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
+		SELECT r.nReceiptID, 0, r.nContractID, ISNULL(NULLIF(r.dlConvertAmount, 0), r.dlMoneyPayed), GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, NULL, 0, 0, 1, GETDATE()
+		FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
+	RETURN @nNewReceiptID;
+GO
+
+CREATE PROCEDURE sp_Financial_nPaymentForProcess
+	@dtCreateDate datetime,
+	@sRelationReceiptCode nvarchar(200),
+	@sUserName nvarchar(200),
+	@sBankName nvarchar(200),
+	@nBankID int,
+	@nReceiptBookID int,
+	@sReceiptBookCode nvarchar(200),
+	@sReceiptCode nvarchar(200),
+	@nReceiptStatus int,
+	@sPayer nvarchar(200),
+	@nPayedMannerID int,
+	@sFundUsageIDs nvarchar(200),
+	@sPayedCurrencySystemCode nvarchar(200),
+	@dlMoneyPayed decimal(18,4),
+	@sAccountNo nvarchar(200),
+	@sReceiptStatusName nvarchar(200),
+	@sDocket nvarchar(200),
+	@sReceiver nvarchar(200),
+	@sRemark nvarchar(200),
+	@dtReceiptDate datetime,
+	@dlPosFeeRate decimal(18,4),
+	@dlPosFee decimal(18,4),
+	@nReceiptID int,
+	@nProjectID int,
+	@nProductType int,
+	@nUserID int,
+	@nTransferBankID int,
+	@dtGetInDate datetime,
+	@sFundUsageNames nvarchar(200),
+	@nContractID int,
+	@nAuditStatus int,
+	@dlConvertAmount decimal(18,4),
+	@dtExpireData datetime,
+	@sFixedCurrencySystemCode nvarchar(200),
+	@dlInExchangeRate decimal(18,4),
+	@dlOutExchangeRate decimal(18,4),
+	@nProductID int,
+	@sTransferBankName nvarchar(200),
+	@ContractID int,
+	@ProcessID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nNewReceiptID int, @dlAmount decimal(18,4), @dlLeft decimal(18,4), @dlToProcess decimal(18,4), @sItemName nvarchar(200);
+	INSERT INTO Receipts (dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName)
+	VALUES (@dtCreateDate, @sRelationReceiptCode, @sUserName, @sBankName, @nBankID, @nReceiptBookID, @sReceiptBookCode, @sReceiptCode, @nReceiptStatus, @sPayer, @nPayedMannerID, @sFundUsageIDs, @sPayedCurrencySystemCode, @dlMoneyPayed, @sAccountNo, @sReceiptStatusName, @sDocket, @sReceiver, @sRemark, @dtReceiptDate, @dlPosFeeRate, @dlPosFee, @nProjectID, @nProductType, @nUserID, @nTransferBankID, @dtGetInDate, @sFundUsageNames, @ContractID, @nAuditStatus, @dlConvertAmount, @dtExpireData, @sFixedCurrencySystemCode, @dlInExchangeRate, @dlOutExchangeRate, @nProductID, @sTransferBankName);
+	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
+	SELECT @dlAmount = CASE WHEN ISNULL(r.dlConvertAmount, 0) <> 0 THEN r.dlConvertAmount ELSE ISNULL(r.dlMoneyPayed, 0) END FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
+	SELECT @dlLeft = ISNULL(dlMoneyToPay, 0) - ISNULL(dlMoneyPayed, 0), @sItemName = sItemName
+		FROM ProcessEntry WHERE nProcessID = @ProcessID AND nContractID = @ContractID;
+	IF @dlLeft IS NULL
+		RETURN -1;
+	-- the process takes what it lacks; the rest stays beyond the processes
+	SET @dlToProcess = CASE WHEN @dlAmount <= 0 OR @dlAmount <= @dlLeft THEN @dlAmount WHEN @dlLeft > 0 THEN @dlLeft ELSE 0 END;
+	IF @dlToProcess <> 0
+		INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
+			SELECT r.nReceiptID, @ProcessID, r.nContractID, @dlToProcess, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, @sItemName, 0, 0, 1, GETDATE()
+			FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
+	IF @dlAmount - @dlToProcess <> 0
+		INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
+			SELECT r.nReceiptID, 0, r.nContractID, @dlAmount - @dlToProcess, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, NULL, 0, 0, 1, GETDATE()
+			FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
+	-- the processes of the contract take what the valid payments give them
+	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM ProcessEntry pe WHERE pe.nContractID = @ContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @ContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dtFinishTime = @dtReceiptDate WHERE nProcessID = @ProcessID AND nContractID = @ContractID AND nCompleteStatus = 1;
+	RETURN @nNewReceiptID;
+GO
+
+CREATE PROCEDURE sp_Financial_nRentPaymentForProcess
+	@dtCreateDate datetime,
+	@sRelationReceiptCode nvarchar(200),
+	@sUserName nvarchar(200),
+	@sBankName nvarchar(200),
+	@nBankID int,
+	@nReceiptBookID int,
+	@sReceiptBookCode nvarchar(200),
+	@sReceiptCode nvarchar(200),
+	@nReceiptStatus int,
+	@sPayer nvarchar(200),
+	@nPayedMannerID int,
+	@sFundUsageIDs nvarchar(200),
+	@sPayedCurrencySystemCode nvarchar(200),
+	@dlMoneyPayed decimal(18,4),
+	@sAccountNo nvarchar(200),
+	@sReceiptStatusName nvarchar(200),
+	@sDocket nvarchar(200),
+	@sReceiver nvarchar(200),
+	@sRemark nvarchar(200),
+	@dtReceiptDate datetime,
+	@dlPosFeeRate decimal(18,4),
+	@dlPosFee decimal(18,4),
+	@nReceiptID int,
+	@nProjectID int,
+	@nProductType int,
+	@nUserID int,
+	@nTransferBankID int,
+	@dtGetInDate datetime,
+	@sFundUsageNames nvarchar(200),
+	@nContractID int,
+	@nAuditStatus int,
+	@dlConvertAmount decimal(18,4),
+	@dtExpireData datetime,
+	@sFixedCurrencySystemCode nvarchar(200),
+	@dlInExchangeRate decimal(18,4),
+	@dlOutExchangeRate decimal(18,4),
+	@nProductID int,
+	@sTransferBankName nvarchar(200),
+	@ContractID int,
+	@ProcessID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nNewReceiptID int, @dlAmount decimal(18,4), @dlLeft decimal(18,4), @dlToProcess decimal(18,4), @sItemName nvarchar(200);
+	INSERT INTO Receipts (dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName)
+	VALUES (@dtCreateDate, @sRelationReceiptCode, @sUserName, @sBankName, @nBankID, @nReceiptBookID, @sReceiptBookCode, @sReceiptCode, @nReceiptStatus, @sPayer, @nPayedMannerID, @sFundUsageIDs, @sPayedCurrencySystemCode, @dlMoneyPayed, @sAccountNo, @sReceiptStatusName, @sDocket, @sReceiver, @sRemark, @dtReceiptDate, @dlPosFeeRate, @dlPosFee, @nProjectID, @nProductType, @nUserID, @nTransferBankID, @dtGetInDate, @sFundUsageNames, @ContractID, @nAuditStatus, @dlConvertAmount, @dtExpireData, @sFixedCurrencySystemCode, @dlInExchangeRate, @dlOutExchangeRate, @nProductID, @sTransferBankName);
+	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
+	SELECT @dlAmount = CASE WHEN ISNULL(r.dlConvertAmount, 0) <> 0 THEN r.dlConvertAmount ELSE ISNULL(r.dlMoneyPayed, 0) END FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
+	SELECT @dlLeft = ISNULL(dlMoneyToPay, 0) - ISNULL(dlPrincipalDeratePay, 0) - ISNULL(dlMoneyPayed, 0), @sItemName = sItemName
+		FROM HouseRentProcess WHERE nRentProcessID = @ProcessID AND nContractID = @ContractID;
+	IF @dlLeft IS NULL
+		RETURN -1;
+	SET @dlToProcess = CASE WHEN @dlAmount <= 0 OR @dlAmount <= @dlLeft THEN @dlAmount WHEN @dlLeft > 0 THEN @dlLeft ELSE 0 END;
+	IF @dlToProcess <> 0
+		INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
+			SELECT r.nReceiptID, @ProcessID, r.nContractID, @dlToProcess, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, @sItemName, 0, 0, 1, GETDATE()
+			FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
+	IF @dlAmount - @dlToProcess <> 0
+		INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
+			SELECT r.nReceiptID, 0, r.nContractID, @dlAmount - @dlToProcess, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, NULL, 0, 0, 1, GETDATE()
+			FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
+	-- the rent processes of the contract take what the valid payments give them
+	UPDATE hp SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = hp.nContractID AND p.nProcessID = hp.nRentProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM HouseRentProcess hp WHERE hp.nContractID = @ContractID AND ISNULL(hp.dlMoneyToPay, 0) <> 0;
+	UPDATE HouseRentProcess SET dlMoneyPayLeft = dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @ContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	UPDATE HouseRentProcess SET dtFinishTime = @dtReceiptDate WHERE nRentProcessID = @ProcessID AND nContractID = @ContractID AND nCompleteStatus = 1;
+	RETURN @nNewReceiptID;
+GO
+
+CREATE PROCEDURE sp_Financial_nReceiptCancel
+	@ReceiptID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nContractID int;
+	SELECT @nContractID = nContractID FROM Receipts WHERE nReceiptID = @ReceiptID;
+	IF @nContractID IS NULL
+		RETURN -1;
+	UPDATE Receipts SET nReceiptStatus = 0 WHERE nReceiptID = @ReceiptID;
+	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE() WHERE nReceiptID = @ReceiptID;
+	-- the processes of the contract take what the valid payments give them
+	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM ProcessEntry pe WHERE pe.nContractID = @nContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Financial_nRentReceiptCancel
+	@ReceiptID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nContractID int;
+	SELECT @nContractID = nContractID FROM Receipts WHERE nReceiptID = @ReceiptID;
+	IF @nContractID IS NULL
+		RETURN -1;
+	UPDATE Receipts SET nReceiptStatus = 0 WHERE nReceiptID = @ReceiptID;
+	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE() WHERE nReceiptID = @ReceiptID;
+	-- the rent processes of the contract take what the valid payments give them
+	UPDATE hp SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = hp.nContractID AND p.nProcessID = hp.nRentProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM HouseRentProcess hp WHERE hp.nContractID = @nContractID AND ISNULL(hp.dlMoneyToPay, 0) <> 0;
+	UPDATE HouseRentProcess SET dlMoneyPayLeft = dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Financial_nBackMoney
+	@nReceiptID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nContractID int;
+	SELECT @nContractID = nContractID FROM Receipts WHERE nReceiptID = @nReceiptID;
+	IF @nContractID IS NULL
+		RETURN -1;
+	UPDATE Receipts SET nReceiptStatus = 4 WHERE nReceiptID = @nReceiptID;
+	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE() WHERE nReceiptID = @nReceiptID;
+	-- the processes of the contract take what the valid payments give them
+	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM ProcessEntry pe WHERE pe.nContractID = @nContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Financial_nRentBackMoney
+	@nReceiptID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nContractID int;
+	SELECT @nContractID = nContractID FROM Receipts WHERE nReceiptID = @nReceiptID;
+	IF @nContractID IS NULL
+		RETURN -1;
+	UPDATE Receipts SET nReceiptStatus = 4 WHERE nReceiptID = @nReceiptID;
+	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE() WHERE nReceiptID = @nReceiptID;
+	-- the rent processes of the contract take what the valid payments give them
+	UPDATE hp SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = hp.nContractID AND p.nProcessID = hp.nRentProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM HouseRentProcess hp WHERE hp.nContractID = @nContractID AND ISNULL(hp.dlMoneyToPay, 0) <> 0;
+	UPDATE HouseRentProcess SET dlMoneyPayLeft = dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Financial_nModifyRecepitStatus
+	@nReceiptID int,
+	@nReceiptStatus int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nContractID int;
+	SELECT @nContractID = nContractID FROM Receipts WHERE nReceiptID = @nReceiptID;
+	IF @nContractID IS NULL
+		RETURN -1;
+	UPDATE Receipts SET nReceiptStatus = @nReceiptStatus WHERE nReceiptID = @nReceiptID;
+	-- the processes of the contract take what the valid payments give them
+	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM ProcessEntry pe WHERE pe.nContractID = @nContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Financial_nAdjustProcessPaymentByReceipt
+	@ReceiptID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DECLARE @nContractID int;
+	SELECT @nContractID = nContractID FROM Receipts WHERE nReceiptID = @ReceiptID;
+	IF @nContractID IS NULL
+		RETURN -1;
+	-- the processes of the contract take what the valid payments give them
+	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM ProcessEntry pe WHERE pe.nContractID = @nContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	-- the rent processes of the contract take what the valid payments give them
+	UPDATE hp SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = hp.nContractID AND p.nProcessID = hp.nRentProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM HouseRentProcess hp WHERE hp.nContractID = @nContractID AND ISNULL(hp.dlMoneyToPay, 0) <> 0;
+	UPDATE HouseRentProcess SET dlMoneyPayLeft = dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Financial_nBackMoneyForLeft
+	@contractid int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	-- the money beyond the processes of the contract is paid back: its payments stop counting,
+	-- and a receipt left with no counting payment is refunded
+	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE()
+		WHERE nContractID = @contractid AND nProcessID = 0 AND nHistoryStatus = 1;
+	UPDATE r SET nReceiptStatus = 4 FROM Receipts r
+		WHERE r.nContractID = @contractid AND r.nReceiptStatus = 1
+			AND EXISTS (SELECT 1 FROM Payments p WHERE p.nReceiptID = r.nReceiptID)
+			AND NOT EXISTS (SELECT 1 FROM Payments p WHERE p.nReceiptID = r.nReceiptID AND p.nHistoryStatus = 1);
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Financial_nTransferPayment
+	@nEventType int,
+	@nNewContractID int,
+	@nOldContractID int,
+	@nSourceMode int,
+	@nTargetMode int,
+	@nTransferMode int,
+	@sRemark nvarchar(200),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int,
+	@dtCreateDate datetime,
+	@sRelationReceiptCode nvarchar(200),
+	@sBankName nvarchar(200),
+	@nBankID int,
+	@nReceiptBookID int,
+	@sReceiptBookCode nvarchar(200),
+	@sReceiptCode nvarchar(200),
+	@nReceiptStatus int,
+	@sPayer nvarchar(200),
+	@nPayedMannerID int,
+	@sFundUsageIDs nvarchar(200),
+	@sPayedCurrencySystemCode nvarchar(200),
+	@dlMoneyPayed decimal(18,4),
+	@sAccountNo nvarchar(200),
+	@sReceiptStatusName nvarchar(200),
+	@sDocket nvarchar(200),
+	@sReceiver nvarchar(200),
+	@dtReceiptDate datetime,
+	@dlPosFeeRate decimal(18,4),
+	@dlPosFee decimal(18,4),
+	@nReceiptID int,
+	@nProductType int,
+	@nUserID int,
+	@nTransferBankID int,
+	@dtGetInDate datetime,
+	@sFundUsageNames nvarchar(200),
+	@nContractID int,
+	@nAuditStatus int,
+	@dlConvertAmount decimal(18,4),
+	@dtExpireData datetime,
+	@sFixedCurrencySystemCode nvarchar(200),
+	@dlInExchangeRate decimal(18,4),
+	@dlOutExchangeRate decimal(18,4),
+	@nProductID int,
+	@sTransferBankName nvarchar(200)
+AS
+	DECLARE @nTargetProcessID int, @sItemName nvarchar(200), @nFromContractID int, @dlAmount decimal(18,4);
+	SELECT @nFromContractID = nContractID FROM Receipts WHERE nReceiptID = @nReceiptID;
+	IF @nFromContractID IS NULL
+		RETURN -1;
+	-- the money goes to the first unfinished process of the target fund type in the new contract,
+	-- or stays beyond its processes
+	SELECT TOP 1 @nTargetProcessID = nProcessID, @sItemName = sItemName FROM ProcessEntry
+		WHERE nContractID = @nNewContractID AND nPaymentType = @nTargetMode AND ISNULL(nCompleteStatus, 0) = 0
+		ORDER BY dtFinishTimeLimit, nProcessID;
+	SET @nTargetProcessID = ISNULL(@nTargetProcessID, 0);
+	SELECT @dlAmount = ISNULL(SUM(dlConvertAmount), 0) FROM Payments WHERE nReceiptID = @nReceiptID AND nHistoryStatus = 1;
+	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE() WHERE nReceiptID = @nReceiptID AND nHistoryStatus = 1;
+	UPDATE Receipts SET nContractID = @nNewContractID, sRemark = ISNULL(@sRemark, sRemark) WHERE nReceiptID = @nReceiptID;
+	INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
+		SELECT r.nReceiptID, @nTargetProcessID, r.nContractID, @dlAmount, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, @sItemName, 0, 0, 1, GETDATE()
+		FROM Receipts r WHERE r.nReceiptID = @nReceiptID;
+	-- the processes of the contract take what the valid payments give them
+	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM ProcessEntry pe WHERE pe.nContractID = @nFromContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nFromContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	-- the processes of the contract take what the valid payments give them
+	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM ProcessEntry pe WHERE pe.nContractID = @nNewContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nNewContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Financial_nTransferPaymentByPayments
+	@nEventType int,
+	@nNewContractID int,
+	@nOldContractID int,
+	@nSourceMode int,
+	@nTargetMode int,
+	@nTransferMode int,
+	@sRemark nvarchar(200),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int,
+	@nReceiptID int,
+	@nOutputStatus int,
+	@nProcessID int,
+	@sDebitSubjectCode1 nvarchar(200),
+	@sDebitSubjectName1 nvarchar(200),
+	@dlDebitAmount1 decimal(18,4),
+	@sCreditSubjectCode1 nvarchar(200),
+	@sCreditSubjectName1 nvarchar(200),
+	@dlCreditAmount1 decimal(18,4),
+	@dlDebitAmount2 decimal(18,4),
+	@dtAuditDate datetime,
+	@sAuditMan nvarchar(200),
+	@nAuditStatus int,
+	@sAuditRemark nvarchar(200),
+	@nContractID int,
+	@dlConvertAmount decimal(18,4),
+	@dtCreateDate datetime,
+	@sCreator nvarchar(200),
+	@dlCreditAmount2 decimal(18,4),
+	@sCreditProductCode1 nvarchar(200),
+	@sCreditProductCode12 nvarchar(200),
+	@sCreditProductCode2 nvarchar(200),
+	@sCreditProductCode22 nvarchar(200),
+	@sCreditProductName1 nvarchar(200),
+	@sCreditProductName12 nvarchar(200),
+	@sCreditProductName2 nvarchar(200),
+	@sCreditProductName22 nvarchar(200),
+	@sCreditProductTypeName1 nvarchar(200),
+	@sCreditProductTypeName12 nvarchar(200),
+	@sCreditProductTypeName2 nvarchar(200),
+	@sCreditProductTypeName22 nvarchar(200),
+	@sCreditSubjectCode2 nvarchar(200),
+	@sCreditSubjectName2 nvarchar(200),
+	@sDebitProductCode1 nvarchar(200),
+	@sDebitProductCode12 nvarchar(200),
+	@sDebitProductCode2 nvarchar(200),
+	@sDebitProductCode22 nvarchar(200),
+	@sDebitProductName1 nvarchar(200),
+	@sDebitProductName12 nvarchar(200),
+	@sDebitProductName2 nvarchar(200),
+	@sDebitProductName22 nvarchar(200),
+	@sDebitProductTypeName1 nvarchar(200),
+	@sDebitProductTypeName12 nvarchar(200),
+	@sDebitProductTypeName2 nvarchar(200),
+	@sDebitProductTypeName22 nvarchar(200),
+	@sDebitSubjectCode2 nvarchar(200),
+	@sDebitSubjectName2 nvarchar(200),
+	@sDocket nvarchar(200),
+	@nExchangeProductID int,
+	@sFixedCurrencySystemCode nvarchar(200),
+	@nHistoryStatus int,
+	@dlInExchangeRate decimal(18,4),
+	@dlLateFee decimal(18,4),
+	@dlOutExchangeRate decimal(18,4),
+	@sPayedCurrencySystemCode nvarchar(200),
+	@nPayedMannerID int,
+	@sPayedMannerName nvarchar(200),
+	@nPaymentID int,
+	@dlPosFee decimal(18,4),
+	@sProcessName nvarchar(200),
+	@nProductID int,
+	@sProductName nvarchar(200),
+	@nProductType int,
+	@sProjectName nvarchar(200),
+	@sReceiptCode nvarchar(200),
+	@dtReceiptDate datetime,
+	@dtStatusUpdateDate datetime,
+	@nUserID int,
+	@sVoucherWord nvarchar(200)
+AS
+	DECLARE @nTargetProcessID int, @sItemName nvarchar(200), @nFromContractID int;
+	SELECT @nFromContractID = nContractID FROM Payments WHERE nPaymentID = @nPaymentID AND nHistoryStatus = 1;
+	IF @nFromContractID IS NULL
+		RETURN -1;
+	-- the money goes to the first unfinished process of the target fund type in the new contract,
+	-- or stays beyond its processes
+	SELECT TOP 1 @nTargetProcessID = nProcessID, @sItemName = sItemName FROM ProcessEntry
+		WHERE nContractID = @nNewContractID AND nPaymentType = @nTargetMode AND ISNULL(nCompleteStatus, 0) = 0
+		ORDER BY dtFinishTimeLimit, nProcessID;
+	SET @nTargetProcessID = ISNULL(@nTargetProcessID, 0);
+	INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
+		SELECT p.nReceiptID, @nTargetProcessID, @nNewContractID, p.dlConvertAmount, GETDATE(), p.sCreator, p.nProductID, p.nProductType, p.nProjectID, p.sReceiptCode, p.dtReceiptDate, p.nPayedMannerID, p.sPayedCurrencySystemCode, p.sFixedCurrencySystemCode, p.dlInExchangeRate, p.dlOutExchangeRate, p.dlPosFee, p.sDocket, p.nUserID, p.sUserName, @sItemName, 0, 0, 1, GETDATE()
+		FROM Payments p WHERE p.nPaymentID = @nPaymentID;
+	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE() WHERE nPaymentID = @nPaymentID;
+	-- the processes of the contract take what the valid payments give them
+	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM ProcessEntry pe WHERE pe.nContractID = @nFromContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nFromContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	-- the processes of the contract take what the valid payments give them
+	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM ProcessEntry pe WHERE pe.nContractID = @nNewContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nNewContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Financial_nSplitPayment
+	@nReceiptID int,
+	@dlSplitAmount decimal(18,4),
+	@sReceiptCode nvarchar(200),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	-- a new receipt takes dlSplitAmount of the receipt, with the part of its last payment
+	DECLARE @nNewReceiptID int, @dlMoney decimal(18,4), @dlRatio decimal(18,8), @nPaymentID int;
+	SELECT @dlMoney = dlMoneyPayed FROM Receipts WHERE nReceiptID = @nReceiptID AND nReceiptStatus = 1;
+	IF @dlMoney IS NULL OR @dlSplitAmount <= 0 OR @dlSplitAmount >= @dlMoney
+		RETURN -1;
+	SET @dlRatio = @dlSplitAmount / @dlMoney;
+	INSERT INTO Receipts (dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName)
+		SELECT dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName FROM Receipts WHERE nReceiptID = @nReceiptID;
+	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
+	UPDATE Receipts SET dlMoneyPayed = @dlSplitAmount, dlConvertAmount = dlConvertAmount * @dlRatio, dlPosFee = dlPosFee * @dlRatio,
+			sReceiptCode = CASE WHEN ISNULL(@sReceiptCode, '') = '' THEN sReceiptCode ELSE @sReceiptCode END, sRelationReceiptCode = (SELECT sReceiptCode FROM Receipts WHERE nReceiptID = @nReceiptID)
+		WHERE nReceiptID = @nNewReceiptID;
+	UPDATE Receipts SET dlMoneyPayed = dlMoneyPayed - @dlSplitAmount, dlConvertAmount = dlConvertAmount * (1 - @dlRatio), dlPosFee = dlPosFee * (1 - @dlRatio)
+		WHERE nReceiptID = @nReceiptID;
+	SELECT TOP 1 @nPaymentID = nPaymentID FROM Payments WHERE nReceiptID = @nReceiptID AND nHistoryStatus = 1 ORDER BY nPaymentID DESC;
+	IF @nPaymentID IS NOT NULL
+	BEGIN
+		INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
+			SELECT p.nReceiptID, p.nProcessID, p.nContractID, (SELECT dlConvertAmount FROM Receipts WHERE nReceiptID = @nNewReceiptID), GETDATE(), p.sCreator, p.nProductID, p.nProductType, p.nProjectID, p.sReceiptCode, p.dtReceiptDate, p.nPayedMannerID, p.sPayedCurrencySystemCode, p.sFixedCurrencySystemCode, p.dlInExchangeRate, p.dlOutExchangeRate, p.dlPosFee, p.sDocket, p.nUserID, p.sUserName, p.sProcessName, 0, 0, 1, GETDATE()
+			FROM Payments p WHERE p.nPaymentID = @nPaymentID;
+		UPDATE Payments SET nReceiptID = @nNewReceiptID WHERE nPaymentID = CAST(SCOPE_IDENTITY() AS int);
+		UPDATE Payments SET dlConvertAmount = dlConvertAmount - (SELECT dlConvertAmount FROM Receipts WHERE nReceiptID = @nNewReceiptID)
+			WHERE nPaymentID = @nPaymentID;
+	END
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Financial_rSplitReceiptByPayment
+	@nReceiptID int,
+	@nOutputStatus int,
+	@nProcessID int,
+	@sDebitSubjectCode1 nvarchar(200),
+	@sDebitSubjectName1 nvarchar(200),
+	@dlDebitAmount1 decimal(18,4),
+	@sCreditSubjectCode1 nvarchar(200),
+	@sCreditSubjectName1 nvarchar(200),
+	@dlCreditAmount1 decimal(18,4),
+	@dlDebitAmount2 decimal(18,4),
+	@dtAuditDate datetime,
+	@sAuditMan nvarchar(200),
+	@nAuditStatus int,
+	@sAuditRemark nvarchar(200),
+	@nContractID int,
+	@dlConvertAmount decimal(18,4),
+	@dtCreateDate datetime,
+	@sCreator nvarchar(200),
+	@dlCreditAmount2 decimal(18,4),
+	@sCreditProductCode1 nvarchar(200),
+	@sCreditProductCode12 nvarchar(200),
+	@sCreditProductCode2 nvarchar(200),
+	@sCreditProductCode22 nvarchar(200),
+	@sCreditProductName1 nvarchar(200),
+	@sCreditProductName12 nvarchar(200),
+	@sCreditProductName2 nvarchar(200),
+	@sCreditProductName22 nvarchar(200),
+	@sCreditProductTypeName1 nvarchar(200),
+	@sCreditProductTypeName12 nvarchar(200),
+	@sCreditProductTypeName2 nvarchar(200),
+	@sCreditProductTypeName22 nvarchar(200),
+	@sCreditSubjectCode2 nvarchar(200),
+	@sCreditSubjectName2 nvarchar(200),
+	@sDebitProductCode1 nvarchar(200),
+	@sDebitProductCode12 nvarchar(200),
+	@sDebitProductCode2 nvarchar(200),
+	@sDebitProductCode22 nvarchar(200),
+	@sDebitProductName1 nvarchar(200),
+	@sDebitProductName12 nvarchar(200),
+	@sDebitProductName2 nvarchar(200),
+	@sDebitProductName22 nvarchar(200),
+	@sDebitProductTypeName1 nvarchar(200),
+	@sDebitProductTypeName12 nvarchar(200),
+	@sDebitProductTypeName2 nvarchar(200),
+	@sDebitProductTypeName22 nvarchar(200),
+	@sDebitSubjectCode2 nvarchar(200),
+	@sDebitSubjectName2 nvarchar(200),
+	@sDocket nvarchar(200),
+	@nExchangeProductID int,
+	@sFixedCurrencySystemCode nvarchar(200),
+	@nHistoryStatus int,
+	@dlInExchangeRate decimal(18,4),
+	@dlLateFee decimal(18,4),
+	@dlOutExchangeRate decimal(18,4),
+	@sPayedCurrencySystemCode nvarchar(200),
+	@nPayedMannerID int,
+	@sPayedMannerName nvarchar(200),
+	@nPaymentID int,
+	@dlPosFee decimal(18,4),
+	@sProcessName nvarchar(200),
+	@nProductID int,
+	@sProductName nvarchar(200),
+	@nProductType int,
+	@nProjectID int,
+	@sProjectName nvarchar(200),
+	@sReceiptCode nvarchar(200),
+	@dtReceiptDate datetime,
+	@dtStatusUpdateDate datetime,
+	@nUserID int,
+	@sUserName nvarchar(200),
+	@sVoucherWord nvarchar(200)
+AS
+	-- each counting payment of the receipt but the first gets a receipt of its own, for its amount
+	DECLARE @nReceiptID int, @nPayID int, @dlPart decimal(18,4), @dlTotal decimal(18,4), @nNewReceiptID int, @nCount int;
+	SELECT @nReceiptID = nReceiptID FROM Payments WHERE nPaymentID = @nPaymentID;
+	SELECT @dlTotal = CASE WHEN ISNULL(r.dlConvertAmount, 0) <> 0 THEN r.dlConvertAmount ELSE ISNULL(r.dlMoneyPayed, 0) END FROM Receipts r WHERE r.nReceiptID = @nReceiptID;
+	IF @nReceiptID IS NULL OR ISNULL(@dlTotal, 0) = 0
+		RETURN -1;
+	SET @nCount = 0;
+	DECLARE curPay CURSOR LOCAL FAST_FORWARD FOR
+		SELECT nPaymentID, dlConvertAmount FROM Payments
+			WHERE nReceiptID = @nReceiptID AND nHistoryStatus = 1 AND nPaymentID <> (SELECT MIN(nPaymentID) FROM Payments WHERE nReceiptID = @nReceiptID AND nHistoryStatus = 1);
+	OPEN curPay;
+	FETCH NEXT FROM curPay INTO @nPayID, @dlPart;
+	WHILE @@FETCH_STATUS = 0
+	BEGIN
+		INSERT INTO Receipts (dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName)
+			SELECT dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName FROM Receipts WHERE nReceiptID = @nReceiptID;
+		SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
+		UPDATE Receipts SET dlMoneyPayed = dlMoneyPayed * @dlPart / @dlTotal, dlConvertAmount = @dlPart, dlPosFee = dlPosFee * @dlPart / @dlTotal,
+				sRelationReceiptCode = (SELECT sReceiptCode FROM Receipts WHERE nReceiptID = @nReceiptID)
+			WHERE nReceiptID = @nNewReceiptID;
+		UPDATE Receipts SET dlMoneyPayed = dlMoneyPayed - dlMoneyPayed * @dlPart / @dlTotal, dlConvertAmount = ISNULL(dlConvertAmount, 0) - @dlPart,
+				dlPosFee = dlPosFee - dlPosFee * @dlPart / @dlTotal
+			WHERE nReceiptID = @nReceiptID;
+		SET @dlTotal = @dlTotal - @dlPart;
+		UPDATE Payments SET nReceiptID = @nNewReceiptID WHERE nPaymentID = @nPayID;
+		SET @nCount = @nCount + 1;
+		FETCH NEXT FROM curPay INTO @nPayID, @dlPart;
+	END
+	CLOSE curPay;
+	DEALLOCATE curPay;
+	RETURN @nCount;
+GO
+
+-- Mortgages: the mortgage step of a house contract (system operation 9, as the mortgage page records it) is paid by the bank
+
+CREATE PROCEDURE sp_Financial_rGetMortgageOver
+	@nBuildingID int,
+	@nBuildingUnitID int,
+	@nFloorNo int,
+	@nBuildingRegionID int,
+	@nProjectID int,
+	@nProjectPeriodID int,
+	@nProductType int,
+	@nProductID int,
+	@nFinishFlag int
+AS
+	SELECT pe.nProcessID, pe.nContractID, ISNULL(pe.nCompleteStatus, 0) AS nFinishFlag, h.nHouseID AS nProductID, h.sHouseName AS sProductName,
+			c.sTakeBank AS sBankName, c.nTakeBankID AS nBankID, pr.sUserName AS sOperatorName,
+			CASE WHEN ISNULL(pe.nCompleteStatus, 0) = 0 THEN pe.dlMoneyPayLeft ELSE pe.dlMoneyToPay END AS dlMortgageAmount,
+			1 AS nProductType, pe.dtFinishTime, c.sCustomerName, pr.sRelationReceiptCode AS sMortgageCode
+		FROM ProcessEntry pe
+		JOIN Contracts c ON c.nContractID = pe.nContractID
+		JOIN Houses h ON h.nHouseID = c.nHouseID
+		OUTER APPLY (SELECT TOP 1 r.sUserName, r.sRelationReceiptCode FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nProcessID = pe.nProcessID AND p.nContractID = pe.nContractID AND p.nHistoryStatus = 1 ORDER BY p.nPaymentID DESC) pr
+		WHERE pe.nSystemOperateID = 9 AND ISNULL(pe.nCompleteStatus, 0) = @nFinishFlag
+			AND (ISNULL(@nProjectID, 0) <= 0 OR h.nProjectID = @nProjectID)
+			AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
+			AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
+			AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
+			AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
+			AND (ISNULL(@nFloorNo, 0) <= 0 OR h.nFloorNo = @nFloorNo)
+			AND (ISNULL(@nProductID, 0) <= 0 OR h.nHouseID = @nProductID)
+		ORDER BY h.sHouseName;
+GO
+
+CREATE PROCEDURE sp_Financial_rGetMortgageOverByProcessIDs
+	@sProcessIDs nvarchar(4000)
+AS
+	SELECT pe.nProcessID, pe.nContractID, ISNULL(pe.nCompleteStatus, 0) AS nFinishFlag, h.nHouseID AS nProductID, h.sHouseName AS sProductName,
+			c.sTakeBank AS sBankName, c.nTakeBankID AS nBankID, pr.sUserName AS sOperatorName,
+			CASE WHEN ISNULL(pe.nCompleteStatus, 0) = 0 THEN pe.dlMoneyPayLeft ELSE pe.dlMoneyToPay END AS dlMortgageAmount,
+			1 AS nProductType, pe.dtFinishTime, c.sCustomerName, pr.sRelationReceiptCode AS sMortgageCode
+		FROM ProcessEntry pe
+		JOIN Contracts c ON c.nContractID = pe.nContractID
+		JOIN Houses h ON h.nHouseID = c.nHouseID
+		OUTER APPLY (SELECT TOP 1 r.sUserName, r.sRelationReceiptCode FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nProcessID = pe.nProcessID AND p.nContractID = pe.nContractID AND p.nHistoryStatus = 1 ORDER BY p.nPaymentID DESC) pr
+		WHERE pe.nSystemOperateID = 9
+			AND ',' + @sProcessIDs + ',' LIKE '%,' + CAST(pe.nProcessID AS varchar(20)) + ',%';
+GO
+
+CREATE PROCEDURE sp_Financial_nMortgageOver
+	@ProcessID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int,
+	@nContractID int,
+	@nFinishFlag int,
+	@nProductID int,
+	@sProductName nvarchar(200),
+	@sBankName nvarchar(200),
+	@nBankID int,
+	@sOperatorName nvarchar(200),
+	@dlMortgageAmount decimal(18,4),
+	@nProductType int,
+	@dtFinishTime datetime,
+	@sCustomerName nvarchar(200),
+	@sMortgageCode nvarchar(200),
+	@nProcessID int,
+	@dtApplyDate datetime,
+	@dtCheckDate datetime,
+	@dtConfirmDate datetime,
+	@dtFinanceCheckDate datetime,
+	@dtHappenDateTime datetime,
+	@nEventType int,
+	@nHouseID int,
+	@sExecutor nvarchar(200),
+	@sFinanceChecker nvarchar(200),
+	@sRemark nvarchar(200),
+	@sDescription nvarchar(200),
+	@nCustomerID int,
+	@nFinishSatus int,
+	@nCompleteStatus int,
+	@dtFinishTimeLimit datetime,
+	@sItemName nvarchar(200),
+	@sProcessOrder nvarchar(200),
+	@nHouseStatus int,
+	@dlMoneyToPay decimal(18,4),
+	@nPaymentType int,
+	@nPaymentTypeItem int,
+	@sCurrencySystemCode nvarchar(200),
+	@nUserID int,
+	@dlMoneyPayLeft decimal(18,4),
+	@dlMoneyPayed decimal(18,4),
+	@nPrefixProcess int,
+	@sPaymentTypeName nvarchar(200),
+	@dlLateFeePayLeft decimal(18,4),
+	@dlLateFeeToPay decimal(18,4),
+	@dlLateFeePayed decimal(18,4),
+	@nReceiptBookID int,
+	@sReceiptBookCode nvarchar(200),
+	@CredenceNo nvarchar(200),
+	@sStatus nvarchar(200)
+AS
+	DECLARE @nNewReceiptID int, @nContractIDOf int, @sItemName nvarchar(200), @sCurrency nvarchar(200);
+	SELECT @nContractIDOf = nContractID, @sItemName = sItemName, @sCurrency = sCurrencySystemCode FROM ProcessEntry WHERE nProcessID = @ProcessID;
+	IF @nContractIDOf IS NULL
+		RETURN -1;
+	INSERT INTO Receipts (dtCreateDate, dtReceiptDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode,
+			nReceiptStatus, sPayer, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlMoneyPayed, dlConvertAmount, dlInExchangeRate, dlOutExchangeRate,
+			sDocket, nProjectID, nProductType, nProductID, nUserID, nContractID)
+		VALUES (ISNULL(@dtFinishTime, GETDATE()), ISNULL(@dtFinishTime, GETDATE()), @sMortgageCode, @sOperatorName, @sBankName, @nBankID, @nReceiptBookID, @CredenceNo,
+			1, @sBankName, @sCurrency, @sCurrency, @dlMoneyPayed, @dlMoneyPayed, 1, 1,
+			@sItemName, @nProjectID, @nProductType, @nProductID, @nOperatorID, @nContractIDOf);
+	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
+	INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
+		SELECT r.nReceiptID, @ProcessID, r.nContractID, r.dlMoneyPayed, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, @sItemName, 0, 0, 1, GETDATE()
+		FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
+	-- the processes of the contract take what the valid payments give them
+	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM ProcessEntry pe WHERE pe.nContractID = @nContractIDOf AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nContractIDOf AND ISNULL(dlMoneyToPay, 0) <> 0;
+	-- "Complete": the mortgage has come in in full and the step is finished
+	IF @sStatus = 'Complete'
+		UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = ISNULL(@dtFinishTime, GETDATE()) WHERE nProcessID = @ProcessID;
+	INSERT INTO HouseEvents (dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nContractID, nSystemOperateID, nEventType, nHouseID,
+			sExecutor, sFinanceChecker, sRemark, sDescription, nProjectID, nCustomerID, nProcessID, nFinishSatus)
+		SELECT @dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, ISNULL(@dtHappenDateTime, GETDATE()), @nContractIDOf, pe.nSystemOperateID, @nEventType, @nHouseID,
+			ISNULL(@sExecutor, @sOperatorName), @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID, @ProcessID, @nFinishSatus
+		FROM ProcessEntry pe WHERE pe.nProcessID = @ProcessID;
+	SELECT CAST(@nNewReceiptID AS bigint);
+GO
+
+CREATE PROCEDURE sp_Financial_nParkingMortgageOver
+	@ProcessID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int,
+	@nContractID int,
+	@nFinishFlag int,
+	@nProductID int,
+	@sProductName nvarchar(200),
+	@sBankName nvarchar(200),
+	@nBankID int,
+	@sOperatorName nvarchar(200),
+	@dlMortgageAmount decimal(18,4),
+	@nProductType int,
+	@dtFinishTime datetime,
+	@sCustomerName nvarchar(200),
+	@sMortgageCode nvarchar(200),
+	@nProcessID int
+AS
+	DECLARE @nNewReceiptID int, @nContractIDOf int, @sItemName nvarchar(200), @sCurrency nvarchar(200);
+	SELECT @nContractIDOf = nContractID, @sItemName = sItemName, @sCurrency = sCurrencySystemCode FROM ProcessEntry WHERE nProcessID = @ProcessID;
+	IF @nContractIDOf IS NULL
+		RETURN -1;
+	INSERT INTO Receipts (dtCreateDate, dtReceiptDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode,
+			nReceiptStatus, sPayer, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlMoneyPayed, dlConvertAmount, dlInExchangeRate, dlOutExchangeRate,
+			sDocket, nProjectID, nProductType, nProductID, nUserID, nContractID)
+		VALUES (ISNULL(@dtFinishTime, GETDATE()), ISNULL(@dtFinishTime, GETDATE()), @sMortgageCode, @sOperatorName, @sBankName, @nBankID, NULL, NULL,
+			1, @sBankName, @sCurrency, @sCurrency, @dlMortgageAmount, @dlMortgageAmount, 1, 1,
+			@sItemName, @nProjectID, @nProductType, @nProductID, @nOperatorID, @nContractIDOf);
+	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
+	INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
+		SELECT r.nReceiptID, @ProcessID, r.nContractID, r.dlMoneyPayed, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, @sItemName, 0, 0, 1, GETDATE()
+		FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
+	-- the processes of the contract take what the valid payments give them
+	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM ProcessEntry pe WHERE pe.nContractID = @nContractIDOf AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nContractIDOf AND ISNULL(dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = ISNULL(@dtFinishTime, GETDATE()) WHERE nProcessID = @ProcessID;
+	SELECT CAST(@nNewReceiptID AS bigint);
+GO
+
+CREATE PROCEDURE sp_Financial_nBatchMortgageOver
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int,
+	@nContractID int,
+	@nFinishFlag int,
+	@nProductID int,
+	@sProductName nvarchar(200),
+	@sBankName nvarchar(200),
+	@nBankID int,
+	@sOperatorName nvarchar(200),
+	@dlMortgageAmount decimal(18,4),
+	@nProductType int,
+	@dtFinishTime datetime,
+	@sCustomerName nvarchar(200),
+	@sMortgageCode nvarchar(200),
+	@nProcessID int
+AS
+	-- one mortgage of the batch: done once, while its step is unfinished
+	IF NOT EXISTS (SELECT 1 FROM ProcessEntry WHERE nProcessID = @nProcessID AND ISNULL(nCompleteStatus, 0) = 0)
+	BEGIN
+		SELECT CAST(0 AS bigint);
+		RETURN 0;
+	END
+	DECLARE @nNewReceiptID int, @nContractIDOf int, @sItemName nvarchar(200), @sCurrency nvarchar(200);
+	SELECT @nContractIDOf = nContractID, @sItemName = sItemName, @sCurrency = sCurrencySystemCode FROM ProcessEntry WHERE nProcessID = @nProcessID;
+	IF @nContractIDOf IS NULL
+		RETURN -1;
+	INSERT INTO Receipts (dtCreateDate, dtReceiptDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode,
+			nReceiptStatus, sPayer, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlMoneyPayed, dlConvertAmount, dlInExchangeRate, dlOutExchangeRate,
+			sDocket, nProjectID, nProductType, nProductID, nUserID, nContractID)
+		VALUES (ISNULL(@dtFinishTime, GETDATE()), ISNULL(@dtFinishTime, GETDATE()), @sMortgageCode, @sOperatorName, @sBankName, @nBankID, NULL, @sMortgageCode,
+			1, @sBankName, @sCurrency, @sCurrency, @dlMortgageAmount, @dlMortgageAmount, 1, 1,
+			@sItemName, @nProjectID, @nProductType, @nProductID, @nOperatorID, @nContractIDOf);
+	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
+	INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
+		SELECT r.nReceiptID, @nProcessID, r.nContractID, r.dlMoneyPayed, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, @sItemName, 0, 0, 1, GETDATE()
+		FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
+	-- the processes of the contract take what the valid payments give them
+	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		FROM ProcessEntry pe WHERE pe.nContractID = @nContractIDOf AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
+			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
+		WHERE nContractID = @nContractIDOf AND ISNULL(dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = ISNULL(@dtFinishTime, GETDATE()) WHERE nProcessID = @nProcessID;
+	SELECT CAST(1 AS bigint);
+GO
+
+-- FinancialDB: what a contract has paid and owes, the contracts of the products, the money beyond the processes
+
+CREATE PROCEDURE sp_Financial_rStatContractPayment
+	@nContractID int,
+	@nProductType int
+AS
+	-- the steps of agency fees (system operation 102, as the agency fee control saves them) are the "other" amounts;
+	-- late fees are those of all steps; the handling charge is the POS fee, taken when the money is received
+	SELECT
+		ISNULL(SUM(CASE WHEN pe.nSystemOperateID <> 102 THEN pe.dlMoneyToPay END), 0) AS dlTotalAmount,
+		ISNULL(SUM(CASE WHEN pe.nSystemOperateID <> 102 THEN pe.dlMoneyPayed END), 0) AS dlPaidAmount,
+		ISNULL(SUM(CASE WHEN pe.nSystemOperateID = 102 THEN pe.dlMoneyPayLeft END), 0) AS dlOtherAmount,
+		ISNULL(SUM(CASE WHEN pe.nSystemOperateID = 102 THEN pe.dlMoneyPayed END), 0) AS dlPaidOtherAmount,
+		ISNULL(SUM(pe.dlLateFeePayLeft), 0) AS dlLastFee,
+		ISNULL(SUM(pe.dlLateFeePayed), 0) AS dlPaidLastFee,
+		CAST(0 AS decimal(18,4)) AS dlHandlingCharge,
+		ISNULL((SELECT SUM(r.dlPosFee) FROM Receipts r WHERE r.nContractID = @nContractID AND ISNULL(r.nProductType, @nProductType) = @nProductType AND r.nReceiptStatus IN (1, 2)), 0) AS dlPaidHandlingCharge,
+		ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = @nContractID AND ISNULL(r.nProductType, @nProductType) = @nProductType AND p.nProcessID = 0 AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0) AS dlOutOfPayment,
+		ISNULL((SELECT SUM(CASE WHEN ISNULL(r.dlConvertAmount, 0) <> 0 THEN r.dlConvertAmount ELSE ISNULL(r.dlMoneyPayed, 0) END) FROM Receipts r WHERE r.nContractID = @nContractID AND ISNULL(r.nProductType, @nProductType) = @nProductType AND r.nReceiptStatus IN (1, 2)), 0)
+			- ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = @nContractID AND ISNULL(r.nProductType, @nProductType) = @nProductType AND p.nProcessID <> 0 AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0) AS dlLeftCashAmount
+	FROM ProcessEntry pe
+	WHERE pe.nContractID = @nContractID AND ISNULL(pe.nProductType, @nProductType) = @nProductType;
+GO
+
+CREATE PROCEDURE sp_Financial_rStatAllContractOfProduct
+	@nBuildingID int,
+	@nBuildingUnitID int,
+	@nFloorNo int,
+	@nBuildingRegionID int,
+	@nProjectID int,
+	@nProjectPeriodID int,
+	@nProductType int,
+	@nProductID int,
+	@nActivityStatus int
+AS
+	-- product types: 1 houses, 2 parkings
+	SELECT c.nContractID, c.sContractNo, c.sCustomerName, h.sHouseName AS sProductName, c.dlTotalPrices, c.dtContractTime
+		FROM Contracts c JOIN Houses h ON h.nHouseID = c.nHouseID
+		WHERE @nProductType = 1 AND c.nActivityStatus = @nActivityStatus
+			AND (ISNULL(@nProjectID, 0) <= 0 OR h.nProjectID = @nProjectID)
+			AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
+			AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
+			AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
+			AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
+			AND (ISNULL(@nFloorNo, 0) <= 0 OR h.nFloorNo = @nFloorNo)
+			AND (ISNULL(@nProductID, 0) <= 0 OR h.nHouseID = @nProductID)
+	UNION ALL
+	SELECT pc.nContractID, NULL, pc.sCustomerName, pk.sparkingCode, pc.dlParkingTotalPrice, pc.dtContractTime
+		FROM ParkingContracts pc JOIN Parkings pk ON pk.nParkingID = pc.nParkingID
+		WHERE @nProductType = 2 AND pc.nActivityStatus = @nActivityStatus
+			AND (ISNULL(@nProjectID, 0) <= 0 OR pk.nProjectID = @nProjectID)
+			AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR pk.nRegionID = @nBuildingRegionID)
+			AND (ISNULL(@nBuildingID, 0) <= 0 OR pk.nBuildingID = @nBuildingID)
+			AND (ISNULL(@nProductID, 0) <= 0 OR pk.nParkingID = @nProductID)
+	ORDER BY 4;
+GO
+
+CREATE PROCEDURE sp_Financial_rGetOutPaymentOfContract
+	@nContractID int,
+	@nProductType int
+AS
+	SELECT r.* FROM Receipts r
+		WHERE r.nContractID = @nContractID AND ISNULL(r.nProductType, @nProductType) = @nProductType AND r.nReceiptStatus IN (1, 2)
+			AND EXISTS (SELECT 1 FROM Payments p WHERE p.nReceiptID = r.nReceiptID AND p.nProcessID = 0 AND p.nHistoryStatus = 1)
+		ORDER BY r.dtReceiptDate, r.nReceiptID;
+GO

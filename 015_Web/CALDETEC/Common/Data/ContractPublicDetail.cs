@@ -10,5 +10,11 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class ContractPublicDetail
 	{
+		public int nContractID { get; set; }
+		public string sContractNo { get; set; }
+		public string sCustomerName { get; set; }
+		public string sProductName { get; set; }
+		public decimal dlTotalPrices { get; set; }
+		public DateTime dtContractTime { get; set; }
 	}
 }

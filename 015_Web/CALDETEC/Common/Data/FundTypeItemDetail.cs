@@ -10,5 +10,9 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class FundTypeItemDetail
 	{
+		public int nFundTypeItemID { get; set; }
+		public string sFundTypeItemCaption { get; set; }
+		public int nFundTypeID { get; set; }
+		public int nCompanyID { get; set; }
 	}
 }

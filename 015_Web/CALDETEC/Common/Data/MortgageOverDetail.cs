@@ -22,5 +22,6 @@ namespace CALDETEC.Common.Data
 		public DateTime dtFinishTime { get; set; }
 		public string sCustomerName { get; set; }
 		public string sMortgageCode { get; set; }
+		public int nProcessID { get; set; }
 	}
 }
