@@ -28,10 +28,10 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nUpdatePaymentTemplate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nDeletePaymentTemplate(int n, OperatorDetail dt)
+		public int nDeletePaymentTemplate(int nTemplateID, OperatorDetail dt)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("n", n));
+			ps.Add(DbHelper.Param("nTemplateID", nTemplateID));
 			DbHelper.AddDetail(ps, dt);
 			return DbHelper.ExecuteNonQuery("sp_PaymentTemplate_nDeletePaymentTemplate", CommandType.StoredProcedure, ps.ToArray());
 		}

@@ -12,22 +12,22 @@ namespace CALDETEC.BusinessRules
 	public class Voucher
 	{
 
-		public int nCreateVoucher(DateTime p1, DateTime p2, int SelectedItem, int nAccountSetsID)
-		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
-			ps.Add(DbHelper.Param("nAccountSetsID", nAccountSetsID));
-			return DbHelper.ExecuteNonQuery("sp_Voucher_nCreateVoucher", CommandType.StoredProcedure, ps.ToArray());
-		}
-
-		public int nCreateAllVoucher(DateTime BgnDate, DateTime EndDate, int SelectedItem, int nAccountSetsID)
+		public int nCreateVoucher(DateTime BgnDate, DateTime EndDate, int nAuditStatus, int nAccountSetsID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("BgnDate", BgnDate));
 			ps.Add(DbHelper.Param("EndDate", EndDate));
-			ps.Add(DbHelper.Param("SelectedItem", SelectedItem));
+			ps.Add(DbHelper.Param("nAuditStatus", nAuditStatus));
+			ps.Add(DbHelper.Param("nAccountSetsID", nAccountSetsID));
+			return DbHelper.ExecuteNonQuery("sp_Voucher_nCreateVoucher", CommandType.StoredProcedure, ps.ToArray());
+		}
+
+		public int nCreateAllVoucher(DateTime BgnDate, DateTime EndDate, int nAuditStatus, int nAccountSetsID)
+		{
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("BgnDate", BgnDate));
+			ps.Add(DbHelper.Param("EndDate", EndDate));
+			ps.Add(DbHelper.Param("nAuditStatus", nAuditStatus));
 			ps.Add(DbHelper.Param("nAccountSetsID", nAccountSetsID));
 			return DbHelper.ExecuteNonQuery("sp_Voucher_nCreateAllVoucher", CommandType.StoredProcedure, ps.ToArray());
 		}

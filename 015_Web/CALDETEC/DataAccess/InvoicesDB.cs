@@ -10,15 +10,15 @@ namespace CALDETEC.DataAccess
 	public class InvoicesDB
 	{
 
-		public InvoicesDetail[] rGetInvoicesInfo(ProductBaseDetail rProductBase, string sPayerName, int nInvoicesStatus, string sInvoiceCode, DateTime p5, DateTime p6)
+		public InvoicesDetail[] rGetInvoicesInfo(ProductBaseDetail rProductBase, string sPayerName, int nInvoicesStatus, string sInvoiceCode, DateTime dtBegin, DateTime dtEnd)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, rProductBase);
 			ps.Add(DbHelper.Param("sPayerName", sPayerName));
 			ps.Add(DbHelper.Param("nInvoicesStatus", nInvoicesStatus));
 			ps.Add(DbHelper.Param("sInvoiceCode", sInvoiceCode));
-			ps.Add(DbHelper.Param("p5", p5));
-			ps.Add(DbHelper.Param("p6", p6));
+			ps.Add(DbHelper.Param("dtBegin", dtBegin));
+			ps.Add(DbHelper.Param("dtEnd", dtEnd));
 			return DbHelper.Select<InvoicesDetail>("sp_Invoices_rGetInvoicesInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -22,17 +22,17 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(paymentsDetailInfo));
 		}
 
-		public PaymentsDetail[] rGetPaymentsInfo(ProductBaseDetail productBaseDetail, int nPayedMannerID, string sRecApproveStatus, string sProductType, int nAuditStatus, string sCustomerName, DateTime p7, DateTime p8)
+		public PaymentsDetail[] rGetPaymentsInfo(ProductBaseDetail productBaseDetail, int nPayedMannerID, string sRecApproveStatus, string sOperateType, int nAuditStatus, string sCustomerName, DateTime dtBegin, DateTime dtEnd)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, productBaseDetail);
 			ps.Add(DbHelper.Param("nPayedMannerID", nPayedMannerID));
 			ps.Add(DbHelper.Param("sRecApproveStatus", sRecApproveStatus));
-			ps.Add(DbHelper.Param("sProductType", sProductType));
+			ps.Add(DbHelper.Param("sOperateType", sOperateType));
 			ps.Add(DbHelper.Param("nAuditStatus", nAuditStatus));
 			ps.Add(DbHelper.Param("sCustomerName", sCustomerName));
-			ps.Add(DbHelper.Param("p7", p7));
-			ps.Add(DbHelper.Param("p8", p8));
+			ps.Add(DbHelper.Param("dtBegin", dtBegin));
+			ps.Add(DbHelper.Param("dtEnd", dtEnd));
 			return DbHelper.Select<PaymentsDetail>("sp_Payments_rGetPaymentsInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -28,6 +28,7 @@ namespace CALDETEC.DataAccess
 			ps.Add(DbHelper.Param("nBookID", nBookID));
 			SqlParameter psEndReceiptCode = DbHelper.Param("sEndReceiptCode", sEndReceiptCode);
 			psEndReceiptCode.Direction = ParameterDirection.InputOutput;
+			psEndReceiptCode.Size = 4000;
 			ps.Add(psEndReceiptCode);
 			ps.Add(DbHelper.Param("sPrefix", sPrefix));
 			string result = DbHelper.Scalar<string>("sp_Receipts_GetReceiptCode", CommandType.StoredProcedure, ps.ToArray());
@@ -35,21 +36,21 @@ namespace CALDETEC.DataAccess
 			return result;
 		}
 
-		public ReceiptsDetail[] rGetReceiptsByContract(int nContractID, int nProductType, int p3, int p4)
+		public ReceiptsDetail[] rGetReceiptsByContract(int nContractID, int nProductType, int nReceiptStatus, int nIncomeOnly)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nContractID", nContractID));
 			ps.Add(DbHelper.Param("nProductType", nProductType));
-			ps.Add(DbHelper.Param("p3", p3));
-			ps.Add(DbHelper.Param("p4", p4));
-			return DbHelper.Select<ReceiptsDetail>("sp_Receipts_rGetReceiptsByContract", CommandType.StoredProcedure, ps.ToArray());
+			ps.Add(DbHelper.Param("nReceiptStatus", nReceiptStatus));
+			ps.Add(DbHelper.Param("nIncomeOnly", nIncomeOnly));
+			return DbHelper.Select<ReceiptsDetail>("sp_Receipts_rGetIncomeReceiptsByContract", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nModifyStatus(int p1, int rRechargeInvoicesed)
+		public int nModifyStatus(int nReceiptID, int nReceiptStatus)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
-			ps.Add(DbHelper.Param("rRechargeInvoicesed", rRechargeInvoicesed));
+			ps.Add(DbHelper.Param("nReceiptID", nReceiptID));
+			ps.Add(DbHelper.Param("nReceiptStatus", nReceiptStatus));
 			return DbHelper.ExecuteNonQuery("sp_Receipts_nModifyStatus", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -1918,3 +1918,771 @@ AS
 			AND EXISTS (SELECT 1 FROM Payments p WHERE p.nReceiptID = r.nReceiptID AND p.nProcessID = 0 AND p.nHistoryStatus = 1)
 		ORDER BY r.dtReceiptDate, r.nReceiptID;
 GO
+
+-- PaymentTemplateMng: payment templates (key nTemplateID) and their items (key nTemplateItemID); an insert returns the new key
+
+CREATE PROCEDURE sp_PaymentTemplate_nInsertPaymentTemplate
+	@sTemplateName nvarchar(200),
+	@nTemplateID int,
+	@dlBankTakeRatio decimal(18,4),
+	@nTemplateTypeID int,
+	@dlDiscount decimal(18,4),
+	@nProjectID int,
+	@sTemplateCode nvarchar(200),
+	@dtEstablishTime datetime,
+	@nProductType int,
+	@sTemplateType nvarchar(200),
+	@sBankName nvarchar(200),
+	@nFirstPeriodType int,
+	@dlFirstPeriodRatio decimal(18,4),
+	@dlFirstPeriodMoney decimal(18,4),
+	@sYearOrPeriod nvarchar(200),
+	@nBankTakePeriod int,
+	@dlInnerTakeRatio decimal(18,4),
+	@dlInnerTakePeriod decimal(18,4),
+	@nMonthsOfYear int,
+	@dlBankTakeMonthInterestRate decimal(18,4),
+	@dlInnerTakeMonthInterestRate decimal(18,4),
+	@sCountMethod nvarchar(200),
+	@nMoneyPrecision int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	INSERT INTO PaymentTemplate (sTemplateName, dlBankTakeRatio, nTemplateTypeID, dlDiscount, nProjectID, sTemplateCode, dtEstablishTime, nProductType, sTemplateType, sBankName, nFirstPeriodType, dlFirstPeriodRatio, dlFirstPeriodMoney, sYearOrPeriod, nBankTakePeriod, dlInnerTakeRatio, dlInnerTakePeriod, nMonthsOfYear, dlBankTakeMonthInterestRate, dlInnerTakeMonthInterestRate, sCountMethod, nMoneyPrecision)
+	VALUES (@sTemplateName, @dlBankTakeRatio, @nTemplateTypeID, @dlDiscount, @nProjectID, @sTemplateCode, @dtEstablishTime, @nProductType, @sTemplateType, @sBankName, @nFirstPeriodType, @dlFirstPeriodRatio, @dlFirstPeriodMoney, @sYearOrPeriod, @nBankTakePeriod, @dlInnerTakeRatio, @dlInnerTakePeriod, @nMonthsOfYear, @dlBankTakeMonthInterestRate, @dlInnerTakeMonthInterestRate, @sCountMethod, @nMoneyPrecision);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	UPDATE PaymentTemplate SET nTemplateID = @nNewID WHERE nPaymentTemplateID = @nNewID;
+	RETURN @nNewID;
+GO
+
+CREATE PROCEDURE sp_PaymentTemplate_nUpdatePaymentTemplate
+	@sTemplateName nvarchar(200),
+	@nTemplateID int,
+	@dlBankTakeRatio decimal(18,4),
+	@nTemplateTypeID int,
+	@dlDiscount decimal(18,4),
+	@nProjectID int,
+	@sTemplateCode nvarchar(200),
+	@dtEstablishTime datetime,
+	@nProductType int,
+	@sTemplateType nvarchar(200),
+	@sBankName nvarchar(200),
+	@nFirstPeriodType int,
+	@dlFirstPeriodRatio decimal(18,4),
+	@dlFirstPeriodMoney decimal(18,4),
+	@sYearOrPeriod nvarchar(200),
+	@nBankTakePeriod int,
+	@dlInnerTakeRatio decimal(18,4),
+	@dlInnerTakePeriod decimal(18,4),
+	@nMonthsOfYear int,
+	@dlBankTakeMonthInterestRate decimal(18,4),
+	@dlInnerTakeMonthInterestRate decimal(18,4),
+	@sCountMethod nvarchar(200),
+	@nMoneyPrecision int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	UPDATE PaymentTemplate SET
+		sTemplateName = @sTemplateName,
+		dlBankTakeRatio = @dlBankTakeRatio,
+		nTemplateTypeID = @nTemplateTypeID,
+		dlDiscount = @dlDiscount,
+		nProjectID = @nProjectID,
+		sTemplateCode = @sTemplateCode,
+		dtEstablishTime = @dtEstablishTime,
+		nProductType = @nProductType,
+		sTemplateType = @sTemplateType,
+		sBankName = @sBankName,
+		nFirstPeriodType = @nFirstPeriodType,
+		dlFirstPeriodRatio = @dlFirstPeriodRatio,
+		dlFirstPeriodMoney = @dlFirstPeriodMoney,
+		sYearOrPeriod = @sYearOrPeriod,
+		nBankTakePeriod = @nBankTakePeriod,
+		dlInnerTakeRatio = @dlInnerTakeRatio,
+		dlInnerTakePeriod = @dlInnerTakePeriod,
+		nMonthsOfYear = @nMonthsOfYear,
+		dlBankTakeMonthInterestRate = @dlBankTakeMonthInterestRate,
+		dlInnerTakeMonthInterestRate = @dlInnerTakeMonthInterestRate,
+		sCountMethod = @sCountMethod,
+		nMoneyPrecision = @nMoneyPrecision
+	WHERE nTemplateID = @nTemplateID;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_PaymentTemplate_nDeletePaymentTemplate
+	@nTemplateID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DELETE FROM PaymentListTemplate WHERE nTemplateID = @nTemplateID;
+	DELETE FROM PaymentTemplate WHERE nTemplateID = @nTemplateID;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_PaymentTemplate_nInsertPaymentListTemplate
+	@nTemplateID int,
+	@nStartID int,
+	@nTemplateItemID int,
+	@sItemName nvarchar(200),
+	@nStartType int,
+	@nTimeIntervalUnit int,
+	@dtStartTime datetime,
+	@nTimeInterval int,
+	@dlAdjustSpecially decimal(18,4),
+	@dlPaymentMoney decimal(18,4),
+	@dlPaymentRatio decimal(18,4),
+	@sAdjustReason nvarchar(200),
+	@sDescription nvarchar(200),
+	@nSystemOperateID int,
+	@nPaymentType int,
+	@nPaymentSetType int,
+	@nPaymentHouseType int,
+	@nHouseStatus int,
+	@nMoneyPrecision int,
+	@nMoneyInElse int,
+	@nItemOrder int,
+	@nBeforeItemID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int
+AS
+	-- an item that starts when another is finished starts after the item of order nBeforeItemID
+	IF @nBeforeItemID > 0
+		SET @nStartID = @nBeforeItemID;
+	INSERT INTO PaymentListTemplate (nTemplateID, nStartID, sItemName, nStartType, nTimeIntervalUnit, dtStartTime, nTimeInterval, dlAdjustSpecially, dlPaymentMoney, dlPaymentRatio, sAdjustReason, sDescription, nSystemOperateID, nPaymentType, nPaymentSetType, nPaymentHouseType, nHouseStatus, nMoneyPrecision, nMoneyInElse, nItemOrder)
+	VALUES (@nTemplateID, @nStartID, @sItemName, @nStartType, @nTimeIntervalUnit, @dtStartTime, @nTimeInterval, @dlAdjustSpecially, @dlPaymentMoney, @dlPaymentRatio, @sAdjustReason, @sDescription, @nSystemOperateID, @nPaymentType, @nPaymentSetType, @nPaymentHouseType, @nHouseStatus, @nMoneyPrecision, @nMoneyInElse, @nItemOrder);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	UPDATE PaymentListTemplate SET nTemplateItemID = @nNewID WHERE nPaymentListTemplateID = @nNewID;
+	RETURN @nNewID;
+GO
+
+CREATE PROCEDURE sp_PaymentTemplate_nUpdatePaymentListTemplate
+	@nTemplateID int,
+	@nStartID int,
+	@nTemplateItemID int,
+	@sItemName nvarchar(200),
+	@nStartType int,
+	@nTimeIntervalUnit int,
+	@dtStartTime datetime,
+	@nTimeInterval int,
+	@dlAdjustSpecially decimal(18,4),
+	@dlPaymentMoney decimal(18,4),
+	@dlPaymentRatio decimal(18,4),
+	@sAdjustReason nvarchar(200),
+	@sDescription nvarchar(200),
+	@nSystemOperateID int,
+	@nPaymentType int,
+	@nPaymentSetType int,
+	@nPaymentHouseType int,
+	@nHouseStatus int,
+	@nMoneyPrecision int,
+	@nMoneyInElse int,
+	@nItemOrder int,
+	@nBeforeItemID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int
+AS
+	IF @nBeforeItemID > 0
+		SET @nStartID = @nBeforeItemID;
+	UPDATE PaymentListTemplate SET
+		nTemplateID = @nTemplateID,
+		nStartID = @nStartID,
+		sItemName = @sItemName,
+		nStartType = @nStartType,
+		nTimeIntervalUnit = @nTimeIntervalUnit,
+		dtStartTime = @dtStartTime,
+		nTimeInterval = @nTimeInterval,
+		dlAdjustSpecially = @dlAdjustSpecially,
+		dlPaymentMoney = @dlPaymentMoney,
+		dlPaymentRatio = @dlPaymentRatio,
+		sAdjustReason = @sAdjustReason,
+		sDescription = @sDescription,
+		nSystemOperateID = @nSystemOperateID,
+		nPaymentType = @nPaymentType,
+		nPaymentSetType = @nPaymentSetType,
+		nPaymentHouseType = @nPaymentHouseType,
+		nHouseStatus = @nHouseStatus,
+		nMoneyPrecision = @nMoneyPrecision,
+		nMoneyInElse = @nMoneyInElse,
+		nItemOrder = @nItemOrder
+	WHERE nTemplateItemID = @nTemplateItemID;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_PaymentTemplate_nDeletePaymentListTemplate
+	@nTemplateItemID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	DELETE FROM PaymentListTemplate WHERE nTemplateItemID = @nTemplateItemID;
+	RETURN 0;
+GO
+
+-- ReceiptMng: receipt books
+
+CREATE PROCEDURE sp_Receipt_nInsertReceiptBook
+	@sPrefixCode nvarchar(200),
+	@sBeginCode nvarchar(200),
+	@sEndCode nvarchar(200),
+	@sGetUser nvarchar(200),
+	@dtPurchaseDate datetime,
+	@nReceiptBookID int,
+	@sBookCode nvarchar(200),
+	@sRemark nvarchar(200),
+	@dtUseDate datetime,
+	@nUserID int,
+	@nVerifyCancel int,
+	@nisCheck int,
+	@nUseEntityType int,
+	@nUseCompanyID int,
+	@nUseProjectID int,
+	@nCompanyID int,
+	@dtVerifyCancelDate datetime,
+	@dtOperatorDate datetime,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	INSERT INTO ReceiptBooks (sPrefixCode, sBeginCode, sEndCode, sGetUser, dtPurchaseDate, sBookCode, sRemark, dtUseDate, nUserID, nVerifyCancel, nisCheck, nUseEntityType, nUseCompanyID, nUseProjectID, nCompanyID, dtVerifyCancelDate)
+	VALUES (@sPrefixCode, @sBeginCode, @sEndCode, @sGetUser, @dtPurchaseDate, @sBookCode, @sRemark, @dtUseDate, @nUserID, @nVerifyCancel, @nisCheck, @nUseEntityType, @nUseCompanyID, @nUseProjectID, @nCompanyID, @dtVerifyCancelDate);
+	DECLARE @nNewID int;
+	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	RETURN @nNewID;
+GO
+
+CREATE PROCEDURE sp_Receipt_nUpdateReceiptBook
+	@sPrefixCode nvarchar(200),
+	@sBeginCode nvarchar(200),
+	@sEndCode nvarchar(200),
+	@sGetUser nvarchar(200),
+	@dtPurchaseDate datetime,
+	@nReceiptBookID int,
+	@sBookCode nvarchar(200),
+	@sRemark nvarchar(200),
+	@dtUseDate datetime,
+	@nUserID int,
+	@nVerifyCancel int,
+	@nisCheck int,
+	@nUseEntityType int,
+	@nUseCompanyID int,
+	@nUseProjectID int,
+	@nCompanyID int,
+	@dtVerifyCancelDate datetime,
+	@dtOperatorDate datetime,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	UPDATE ReceiptBooks SET
+		sPrefixCode = @sPrefixCode,
+		sBeginCode = @sBeginCode,
+		sEndCode = @sEndCode,
+		sGetUser = @sGetUser,
+		dtPurchaseDate = @dtPurchaseDate,
+		sBookCode = @sBookCode,
+		sRemark = @sRemark,
+		dtUseDate = @dtUseDate,
+		nUserID = @nUserID,
+		nVerifyCancel = @nVerifyCancel,
+		nisCheck = @nisCheck,
+		nUseEntityType = @nUseEntityType,
+		nUseCompanyID = @nUseCompanyID,
+		nUseProjectID = @nUseProjectID,
+		nCompanyID = @nCompanyID,
+		dtVerifyCancelDate = @dtVerifyCancelDate
+	WHERE nReceiptBookID = @nReceiptBookID;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Receipt_nDeleteReceiptBook
+	@nReceiptBookID int,
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nProjectID int,
+	@nRoleID int,
+	@sUserName nvarchar(200),
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	-- a book whose receipts are written stays
+	IF EXISTS (SELECT 1 FROM Receipts WHERE nReceiptBookID = @nReceiptBookID)
+		RETURN -1;
+	DELETE FROM ReceiptBooks WHERE nReceiptBookID = @nReceiptBookID;
+	RETURN 0;
+GO
+
+-- PaymentMng: the audit and voucher data of a payment
+
+CREATE PROCEDURE sp_Payment_nUpdatePayments
+	@nReceiptID int,
+	@nOutputStatus int,
+	@nProcessID int,
+	@sDebitSubjectCode1 nvarchar(200),
+	@sDebitSubjectName1 nvarchar(200),
+	@dlDebitAmount1 decimal(18,4),
+	@sCreditSubjectCode1 nvarchar(200),
+	@sCreditSubjectName1 nvarchar(200),
+	@dlCreditAmount1 decimal(18,4),
+	@dlDebitAmount2 decimal(18,4),
+	@dtAuditDate datetime,
+	@sAuditMan nvarchar(200),
+	@nAuditStatus int,
+	@sAuditRemark nvarchar(200),
+	@nContractID int,
+	@dlConvertAmount decimal(18,4),
+	@dtCreateDate datetime,
+	@sCreator nvarchar(200),
+	@dlCreditAmount2 decimal(18,4),
+	@sCreditProductCode1 nvarchar(200),
+	@sCreditProductCode12 nvarchar(200),
+	@sCreditProductCode2 nvarchar(200),
+	@sCreditProductCode22 nvarchar(200),
+	@sCreditProductName1 nvarchar(200),
+	@sCreditProductName12 nvarchar(200),
+	@sCreditProductName2 nvarchar(200),
+	@sCreditProductName22 nvarchar(200),
+	@sCreditProductTypeName1 nvarchar(200),
+	@sCreditProductTypeName12 nvarchar(200),
+	@sCreditProductTypeName2 nvarchar(200),
+	@sCreditProductTypeName22 nvarchar(200),
+	@sCreditSubjectCode2 nvarchar(200),
+	@sCreditSubjectName2 nvarchar(200),
+	@sDebitProductCode1 nvarchar(200),
+	@sDebitProductCode12 nvarchar(200),
+	@sDebitProductCode2 nvarchar(200),
+	@sDebitProductCode22 nvarchar(200),
+	@sDebitProductName1 nvarchar(200),
+	@sDebitProductName12 nvarchar(200),
+	@sDebitProductName2 nvarchar(200),
+	@sDebitProductName22 nvarchar(200),
+	@sDebitProductTypeName1 nvarchar(200),
+	@sDebitProductTypeName12 nvarchar(200),
+	@sDebitProductTypeName2 nvarchar(200),
+	@sDebitProductTypeName22 nvarchar(200),
+	@sDebitSubjectCode2 nvarchar(200),
+	@sDebitSubjectName2 nvarchar(200),
+	@sDocket nvarchar(200),
+	@nExchangeProductID int,
+	@sFixedCurrencySystemCode nvarchar(200),
+	@nHistoryStatus int,
+	@dlInExchangeRate decimal(18,4),
+	@dlLateFee decimal(18,4),
+	@dlOutExchangeRate decimal(18,4),
+	@sPayedCurrencySystemCode nvarchar(200),
+	@nPayedMannerID int,
+	@sPayedMannerName nvarchar(200),
+	@nPaymentID int,
+	@dlPosFee decimal(18,4),
+	@sProcessName nvarchar(200),
+	@nProductID int,
+	@sProductName nvarchar(200),
+	@nProductType int,
+	@nProjectID int,
+	@sProjectName nvarchar(200),
+	@sReceiptCode nvarchar(200),
+	@dtReceiptDate datetime,
+	@dtStatusUpdateDate datetime,
+	@nUserID int,
+	@sUserName nvarchar(200),
+	@sVoucherWord nvarchar(200),
+	@dtOperatorDate datetime,
+	@nCompanyID int,
+	@nOperatorID int,
+	@nRoleID int,
+	@sOperatorCode nvarchar(200),
+	@nModuleID int,
+	@nSystemOperateID int
+AS
+	UPDATE Payments SET
+		nReceiptID = @nReceiptID,
+		nOutputStatus = @nOutputStatus,
+		nProcessID = @nProcessID,
+		sDebitSubjectCode1 = @sDebitSubjectCode1,
+		sDebitSubjectName1 = @sDebitSubjectName1,
+		dlDebitAmount1 = @dlDebitAmount1,
+		sCreditSubjectCode1 = @sCreditSubjectCode1,
+		sCreditSubjectName1 = @sCreditSubjectName1,
+		dlCreditAmount1 = @dlCreditAmount1,
+		dlDebitAmount2 = @dlDebitAmount2,
+		dtAuditDate = @dtAuditDate,
+		sAuditMan = @sAuditMan,
+		nAuditStatus = @nAuditStatus,
+		sAuditRemark = @sAuditRemark,
+		nContractID = @nContractID,
+		dlConvertAmount = @dlConvertAmount,
+		dtCreateDate = @dtCreateDate,
+		sCreator = @sCreator,
+		dlCreditAmount2 = @dlCreditAmount2,
+		sCreditProductCode1 = @sCreditProductCode1,
+		sCreditProductCode12 = @sCreditProductCode12,
+		sCreditProductCode2 = @sCreditProductCode2,
+		sCreditProductCode22 = @sCreditProductCode22,
+		sCreditProductName1 = @sCreditProductName1,
+		sCreditProductName12 = @sCreditProductName12,
+		sCreditProductName2 = @sCreditProductName2,
+		sCreditProductName22 = @sCreditProductName22,
+		sCreditProductTypeName1 = @sCreditProductTypeName1,
+		sCreditProductTypeName12 = @sCreditProductTypeName12,
+		sCreditProductTypeName2 = @sCreditProductTypeName2,
+		sCreditProductTypeName22 = @sCreditProductTypeName22,
+		sCreditSubjectCode2 = @sCreditSubjectCode2,
+		sCreditSubjectName2 = @sCreditSubjectName2,
+		sDebitProductCode1 = @sDebitProductCode1,
+		sDebitProductCode12 = @sDebitProductCode12,
+		sDebitProductCode2 = @sDebitProductCode2,
+		sDebitProductCode22 = @sDebitProductCode22,
+		sDebitProductName1 = @sDebitProductName1,
+		sDebitProductName12 = @sDebitProductName12,
+		sDebitProductName2 = @sDebitProductName2,
+		sDebitProductName22 = @sDebitProductName22,
+		sDebitProductTypeName1 = @sDebitProductTypeName1,
+		sDebitProductTypeName12 = @sDebitProductTypeName12,
+		sDebitProductTypeName2 = @sDebitProductTypeName2,
+		sDebitProductTypeName22 = @sDebitProductTypeName22,
+		sDebitSubjectCode2 = @sDebitSubjectCode2,
+		sDebitSubjectName2 = @sDebitSubjectName2,
+		sDocket = @sDocket,
+		nExchangeProductID = @nExchangeProductID,
+		sFixedCurrencySystemCode = @sFixedCurrencySystemCode,
+		nHistoryStatus = @nHistoryStatus,
+		dlInExchangeRate = @dlInExchangeRate,
+		dlLateFee = @dlLateFee,
+		dlOutExchangeRate = @dlOutExchangeRate,
+		sPayedCurrencySystemCode = @sPayedCurrencySystemCode,
+		nPayedMannerID = @nPayedMannerID,
+		sPayedMannerName = @sPayedMannerName,
+		dlPosFee = @dlPosFee,
+		sProcessName = @sProcessName,
+		nProductID = @nProductID,
+		sProductName = @sProductName,
+		nProductType = @nProductType,
+		nProjectID = @nProjectID,
+		sProjectName = @sProjectName,
+		sReceiptCode = @sReceiptCode,
+		dtReceiptDate = @dtReceiptDate,
+		dtStatusUpdateDate = @dtStatusUpdateDate,
+		nUserID = @nUserID,
+		sUserName = @sUserName,
+		sVoucherWord = @sVoucherWord
+	WHERE nPaymentID = @nPaymentID;
+	RETURN 0;
+GO
+
+-- ReceiptsDB, InvoicesDB: the next code of a book, the receipts of a contract, the status of a receipt, invoices
+
+CREATE PROCEDURE sp_Receipts_GetReceiptCode
+	@nBookID int,
+	@sEndReceiptCode nvarchar(4000) OUTPUT,
+	@sPrefix nvarchar(200)
+AS
+	DECLARE @sBegin nvarchar(200), @nMax bigint, @nLen int;
+	SELECT @sBegin = sBeginCode, @sEndReceiptCode = sEndCode FROM ReceiptBooks WHERE nReceiptBookID = @nBookID;
+	IF @sBegin IS NULL
+	BEGIN
+		SELECT CAST('' AS nvarchar(200));
+		RETURN 0;
+	END
+	-- the codes written in the book, without the book's prefix, taken as numbers
+	SELECT @nMax = MAX(CASE WHEN c <> '' AND c NOT LIKE '%[^0-9]%' AND LEN(c) <= 18 THEN CAST(c AS bigint) END) FROM (
+		SELECT CASE WHEN ISNULL(@sPrefix, '') <> '' AND LEFT(sReceiptCode, LEN(ISNULL(@sPrefix, ''))) = ISNULL(@sPrefix, '') THEN SUBSTRING(sReceiptCode, LEN(ISNULL(@sPrefix, '')) + 1, 200) ELSE sReceiptCode END AS c
+			FROM Receipts WHERE nReceiptBookID = @nBookID) t;
+	SET @nLen = LEN(@sBegin);
+	IF @nMax IS NULL
+		SELECT @sBegin;
+	ELSE
+		SELECT RIGHT(REPLICATE('0', @nLen) + CAST(@nMax + 1 AS varchar(20)), CASE WHEN LEN(CAST(@nMax + 1 AS varchar(20))) > @nLen THEN LEN(CAST(@nMax + 1 AS varchar(20))) ELSE @nLen END);
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Invoices_GetInvoiceCode
+	@nBookID int,
+	@strMaxInvoiceCode nvarchar(4000) OUTPUT
+AS
+	DECLARE @sBegin nvarchar(200), @nMax bigint, @nLen int;
+	SELECT @sBegin = sBeginCode, @strMaxInvoiceCode = sEndCode FROM InvoiceBooks WHERE nInvoiceBookID = @nBookID;
+	IF @sBegin IS NULL
+	BEGIN
+		SELECT CAST('' AS nvarchar(200));
+		RETURN 0;
+	END
+	-- the codes written in the book, without the book's prefix, taken as numbers
+	SELECT @nMax = MAX(CASE WHEN c <> '' AND c NOT LIKE '%[^0-9]%' AND LEN(c) <= 18 THEN CAST(c AS bigint) END) FROM (
+		SELECT CASE WHEN '' <> '' AND LEFT(sInvoiceCode, LEN('')) = '' THEN SUBSTRING(sInvoiceCode, LEN('') + 1, 200) ELSE sInvoiceCode END AS c
+			FROM Invoices WHERE nInvoiceBookID = @nBookID) t;
+	SET @nLen = LEN(@sBegin);
+	IF @nMax IS NULL
+		SELECT @sBegin;
+	ELSE
+		SELECT RIGHT(REPLICATE('0', @nLen) + CAST(@nMax + 1 AS varchar(20)), CASE WHEN LEN(CAST(@nMax + 1 AS varchar(20))) > @nLen THEN LEN(CAST(@nMax + 1 AS varchar(20))) ELSE @nLen END);
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Receipts_rGetIncomeReceiptsByContract
+	@nContractID int,
+	@nProductType int,
+	@nReceiptStatus int,
+	@nIncomeOnly int
+AS
+	-- nIncomeOnly 1: only receipts of money received (not the refunds)
+	SELECT * FROM Receipts
+		WHERE nContractID = @nContractID AND ISNULL(nProductType, @nProductType) = @nProductType AND nReceiptStatus = @nReceiptStatus
+			AND (@nIncomeOnly <> 1 OR dlMoneyPayed > 0)
+		ORDER BY dtReceiptDate, nReceiptID;
+GO
+
+CREATE PROCEDURE sp_Receipts_nModifyStatus
+	@nReceiptID int,
+	@nReceiptStatus int
+AS
+	UPDATE Receipts SET nReceiptStatus = @nReceiptStatus WHERE nReceiptID = @nReceiptID;
+	RETURN 0;
+GO
+
+CREATE PROCEDURE sp_Invoices_rGetInvoicesInfo
+	@nBuildingID int,
+	@nBuildingUnitID int,
+	@nFloorNo int,
+	@nBuildingRegionID int,
+	@nProjectID int,
+	@nProjectPeriodID int,
+	@nProductType int,
+	@nProductID int,
+	@sPayerName nvarchar(200),
+	@nInvoicesStatus int,
+	@sInvoiceCode nvarchar(200),
+	@dtBegin datetime,
+	@dtEnd datetime
+AS
+	-- a date of 1900 or before leaves that end of the range open
+	SELECT i.* FROM Invoices i
+		LEFT JOIN Houses h ON h.nHouseID = i.nProductID AND i.nProductType = 1
+		WHERE i.nInvoiceStatus = @nInvoicesStatus
+			AND (ISNULL(@nProductType, 0) <= 0 OR i.nProductType = @nProductType)
+			AND (ISNULL(@nProjectID, 0) <= 0 OR i.nProjectID = @nProjectID)
+			AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
+			AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
+			AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
+			AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
+			AND (ISNULL(@nFloorNo, 0) <= 0 OR h.nFloorNo = @nFloorNo)
+			AND (ISNULL(@nProductID, 0) <= 0 OR i.nProductID = @nProductID)
+			AND (ISNULL(@sPayerName, '') = '' OR i.sPayer LIKE '%' + @sPayerName + '%' OR i.sPayerCompany LIKE '%' + @sPayerName + '%')
+			AND (ISNULL(@sInvoiceCode, '') = '' OR i.sInvoiceCode LIKE '%' + @sInvoiceCode + '%')
+			AND (@dtBegin IS NULL OR @dtBegin <= '19000101' OR i.dtCreatDate >= @dtBegin)
+			AND (@dtEnd IS NULL OR @dtEnd <= '19000101' OR i.dtCreatDate < DATEADD(day, 1, @dtEnd))
+		ORDER BY i.sInvoiceCode;
+GO
+
+-- PaymentsDB: the payments to audit or to turn into invoices
+
+CREATE PROCEDURE sp_Payments_rGetPaymentsInfo
+	@nBuildingID int,
+	@nBuildingUnitID int,
+	@nFloorNo int,
+	@nBuildingRegionID int,
+	@nProjectID int,
+	@nProjectPeriodID int,
+	@nProductType int,
+	@nProductID int,
+	@nPayedMannerID int,
+	@sRecApproveStatus nvarchar(4000),
+	@sOperateType nvarchar(4000),
+	@nAuditStatus int,
+	@sCustomerName nvarchar(200),
+	@dtBegin datetime,
+	@dtEnd datetime
+AS
+	-- sRecApproveStatus: the approval states of the receipts ("0,2,3"); sOperateType: the condition the page puts on the
+	-- system operation of the payment's step ("not in (0,9)"; 0 for money beyond the steps)
+	DECLARE @sSql nvarchar(4000);
+	SET @sSql = N'SELECT p.* FROM Payments p
+		JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+		LEFT JOIN ProcessEntry pe ON pe.nProcessID = p.nProcessID AND pe.nContractID = p.nContractID
+		LEFT JOIN Houses h ON h.nHouseID = p.nProductID AND p.nProductType = 1
+		WHERE p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2) AND p.nAuditStatus = @nAuditStatus
+			AND '','' + @sRecApproveStatus + '','' LIKE ''%,'' + CAST(ISNULL(r.nAuditStatus, 0) AS varchar(20)) + '',%''
+			AND (ISNULL(@nPayedMannerID, 0) <= 0 OR p.nPayedMannerID = @nPayedMannerID)
+			AND (ISNULL(@nProductType, 0) <= 0 OR p.nProductType = @nProductType)
+			AND (ISNULL(@nProjectID, 0) <= 0 OR p.nProjectID = @nProjectID)
+			AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
+			AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
+			AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
+			AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
+			AND (ISNULL(@nFloorNo, 0) <= 0 OR h.nFloorNo = @nFloorNo)
+			AND (ISNULL(@nProductID, 0) <= 0 OR p.nProductID = @nProductID)
+			AND (ISNULL(@sCustomerName, ) =  OR r.sPayer LIKE ''%'' + @sCustomerName + ''%'')
+			AND (@dtBegin IS NULL OR @dtBegin <= ''19000101'' OR p.dtReceiptDate >= @dtBegin)
+			AND (@dtEnd IS NULL OR @dtEnd <= ''19000101'' OR p.dtReceiptDate < DATEADD(day, 1, @dtEnd))';
+	IF ISNULL(@sOperateType, '') <> ''
+		SET @sSql = @sSql + N' AND ISNULL(pe.nSystemOperateID, 0) ' + @sOperateType;
+	SET @sSql = @sSql + N' ORDER BY p.dtReceiptDate, p.nPaymentID';
+	EXEC sp_executesql @sSql,
+		N'@nPayedMannerID int, @sRecApproveStatus nvarchar(4000), @nAuditStatus int, @sCustomerName nvarchar(200), @dtBegin datetime, @dtEnd datetime,
+			@nProductType int, @nProjectID int, @nProjectPeriodID int, @nBuildingRegionID int, @nBuildingID int, @nBuildingUnitID int, @nFloorNo int, @nProductID int',
+		@nPayedMannerID, @sRecApproveStatus, @nAuditStatus, @sCustomerName, @dtBegin, @dtEnd,
+		@nProductType, @nProjectID, @nProjectPeriodID, @nBuildingRegionID, @nBuildingID, @nBuildingUnitID, @nFloorNo, @nProductID;
+GO
+
+-- CurrencySystemsDB: the local currency of a company and the rate between two currencies (each currency: its rows of the company, the one in force today first)
+
+CREATE PROCEDURE sp_CurrencySystems_dlExchangeRateTransfer
+	@sCurrencySystemCode nvarchar(200),
+	@sSaleCurrencySystemCode nvarchar(200),
+	@nCompanyID int
+AS
+	-- an amount in sCurrencySystemCode times the answer is the amount in sSaleCurrencySystemCode:
+	-- into the local currency at the in rate of the first, out of it at the out rate of the second
+	DECLARE @dlIn decimal(18,8), @dlOut decimal(18,8);
+	IF @sCurrencySystemCode = @sSaleCurrencySystemCode
+	BEGIN
+		SELECT CAST(1 AS decimal(18,8));
+		RETURN 0;
+	END
+	SELECT TOP 1 @dlIn = CASE WHEN ISNULL(nIsLocalSystem, 0) = 1 OR ISNULL(dlInExchangeRate, 0) = 0 THEN 1 ELSE dlInExchangeRate END
+		FROM CurrencySystems WHERE nCompanyID = @nCompanyID AND sCurrencySystemCode = @sCurrencySystemCode
+		ORDER BY CASE WHEN GETDATE() >= ISNULL(dtStartDate, GETDATE()) AND GETDATE() < DATEADD(day, 1, ISNULL(dtEndDate, GETDATE())) THEN 0 ELSE 1 END, dtStartDate DESC;
+	SELECT TOP 1 @dlOut = CASE WHEN ISNULL(nIsLocalSystem, 0) = 1 OR ISNULL(dlOutExchangeRate, 0) = 0 THEN 1 ELSE dlOutExchangeRate END
+		FROM CurrencySystems WHERE nCompanyID = @nCompanyID AND sCurrencySystemCode = @sSaleCurrencySystemCode
+		ORDER BY CASE WHEN GETDATE() >= ISNULL(dtStartDate, GETDATE()) AND GETDATE() < DATEADD(day, 1, ISNULL(dtEndDate, GETDATE())) THEN 0 ELSE 1 END, dtStartDate DESC;
+	SELECT CAST(ISNULL(@dlIn, 1) / ISNULL(@dlOut, 1) AS decimal(18,8));
+GO
+
+CREATE PROCEDURE sp_CurrencySystems_sGetLocalCurrencyCode
+	@nCompanyID int
+AS
+	SELECT TOP 1 sCurrencySystemCode FROM CurrencySystems WHERE nCompanyID = @nCompanyID AND nIsLocalSystem = 1 ORDER BY nCurrencySystemID;
+GO
+
+-- FundTypesMng: the items of a fund type, the agency fees of a contract
+
+CREATE TABLE FundTypeItem (
+	nFundTypeItemID int IDENTITY(1,1) PRIMARY KEY,
+	sFundTypeItemCaption nvarchar(200) NULL,
+	nFundTypeID int NULL,
+	nCompanyID int NULL
+);
+GO
+
+CREATE PROCEDURE sp_FundTypes_rGetFundTypeItemInfo
+	@nFundTypeID int,
+	@nCompanyID int
+AS
+	SELECT * FROM FundTypeItem WHERE nFundTypeID = @nFundTypeID AND nCompanyID = @nCompanyID ORDER BY nFundTypeItemID;
+GO
+
+CREATE PROCEDURE sp_FundTypes_rGetAgencyPaymentList
+	@nContractID int,
+	@nSystemOperateID int,
+	@nCompanyID int
+AS
+	-- the agency fee steps of the contract (system operation 102, as the agency fee control saves them) whose fund type
+	-- is collected at the operation nSystemOperateID; the grid reads the columns by these names
+	SELECT pe.nProcessID AS ProcessID, ft.sFundTypeName AS FundTypeName, pe.dlMoneyToPay AS MoneyToPay, pe.dlMoneyPayed AS MoneyPayed,
+			pe.sCurrencySystemCode AS CurrencySystemCode,
+			CAST(YEAR(ISNULL(pe.dtFinishTimeLimit, '19000101')) AS varchar(4)) + '-' + CAST(MONTH(ISNULL(pe.dtFinishTimeLimit, '19000101')) AS varchar(2)) + '-'
+				+ CAST(DAY(ISNULL(pe.dtFinishTimeLimit, '19000101')) AS varchar(2)) AS FinishTimeLimit,
+			pe.nPaymentType AS FundTypeID,
+			CASE WHEN ISNULL(pe.nCompleteStatus, 0) = 1 THEN N'已收' ELSE N'未收' END AS CompleteStatus,
+			pe.nUserID AS userid, pe.nProductType AS ProductType
+		FROM ProcessEntry pe
+		JOIN FundTypes ft ON ft.nFundTypeID = pe.nPaymentType
+		WHERE pe.nContractID = @nContractID AND pe.nSystemOperateID = 102 AND ft.nCompanyID = @nCompanyID
+			AND EXISTS (SELECT 1 FROM FundType2SystemOperate fs
+				WHERE fs.nFundTypeID = pe.nPaymentType AND fs.nCompanyID = @nCompanyID AND fs.nSystemOperateID = @nSystemOperateID)
+		ORDER BY pe.dtFinishTimeLimit, pe.nProcessID;
+GO
+
+-- BalancesMng and the balance page: the settlement of products
+
+CREATE PROCEDURE sp_Financial_rGetProductBargainInfo
+	@nBuildingID int,
+	@nBuildingUnitID int,
+	@nFloorNo int,
+	@nBuildingRegionID int,
+	@nProjectID int,
+	@nProjectPeriodID int,
+	@nProductType int,
+	@nProductID int,
+	@nBalanceType int,
+	@dlRadio decimal(18,4),
+	@sCustomerName nvarchar(200)
+AS
+	-- the houses of the active contracts with their settlement state nBalanceType, paid at least the ratio dlRadio
+	SELECT * FROM (
+		SELECT h.nHouseID AS nProductID, h.sHouseName AS sProductName, c.sCustomerName, c.nContractID, c.dlTotalPrices,
+				ISNULL((SELECT SUM(pe.dlMoneyPayed) FROM ProcessEntry pe WHERE pe.nContractID = c.nContractID AND ISNULL(pe.nSystemOperateID, 0) <> 102), 0) AS dlPaidAmount,
+				ISNULL(h.nIsBalanced, 0) AS nIsBalanced, h.sHouseCode
+			FROM Contracts c JOIN Houses h ON h.nHouseID = c.nHouseID
+			WHERE c.nActivityStatus = 1 AND ISNULL(h.nIsBalanced, 0) = @nBalanceType
+				AND (ISNULL(@sCustomerName, '') = '' OR c.sCustomerName LIKE '%' + @sCustomerName + '%')
+			AND (ISNULL(@nProjectID, 0) <= 0 OR h.nProjectID = @nProjectID)
+			AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
+			AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
+			AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
+			AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
+			AND (ISNULL(@nFloorNo, 0) <= 0 OR h.nFloorNo = @nFloorNo)
+			AND (ISNULL(@nProductID, 0) <= 0 OR h.nHouseID = @nProductID)) t
+		CROSS APPLY (SELECT CASE WHEN ISNULL(t.dlTotalPrices, 0) = 0 THEN 0 ELSE t.dlPaidAmount / t.dlTotalPrices END AS dlPaidRadio) k
+		WHERE k.dlPaidRadio >= ISNULL(@dlRadio, 0)
+		ORDER BY t.sHouseCode;
+GO
+
+CREATE PROCEDURE sp_Balances_nProductBalance
+	@naProductID nvarchar(4000),
+	@nProductType int,
+	@sUserName nvarchar(200),
+	@nDirectory int
+AS
+	-- nDirectory 1 settles the houses, 0 takes the settlement back
+	UPDATE Houses SET nIsBalanced = @nDirectory
+		WHERE ',' + @naProductID + ',' LIKE '%,' + CAST(nHouseID AS varchar(20)) + ',%';
+	RETURN 0;
+GO

@@ -10,5 +10,18 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class FinanceInterfaceTempDetail
 	{
+		public int nPaymentID { get; set; }
+		public DateTime dtVoucherDate { get; set; }
+		public string sVoucherWord { get; set; }
+		public string sDocket { get; set; }
+		public string sDebitSubjectCode { get; set; }
+		public string sDebitSubjectName { get; set; }
+		public decimal dlDebitAmount { get; set; }
+		public string sCreditSubjectCode { get; set; }
+		public string sCreditSubjectName { get; set; }
+		public decimal dlCreditAmount { get; set; }
+		public string sCurrencySystemCode { get; set; }
+		public int nAccountSetID { get; set; }
+		public int nCompanyID { get; set; }
 	}
 }

@@ -10,5 +10,13 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class ProductBargainDetail
 	{
+		public int nProductID { get; set; }
+		public string sProductName { get; set; }
+		public string sCustomerName { get; set; }
+		public int nContractID { get; set; }
+		public decimal dlTotalPrices { get; set; }
+		public decimal dlPaidAmount { get; set; }
+		public decimal dlPaidRadio { get; set; }
+		public int nIsBalanced { get; set; }
 	}
 }
