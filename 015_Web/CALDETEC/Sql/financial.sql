@@ -2686,3 +2686,237 @@ AS
 		WHERE ',' + @naProductID + ',' LIKE '%,' + CAST(nHouseID AS varchar(20)) + ',%';
 	RETURN 0;
 GO
+
+-- Voucher: the voucher lines of the payments (FinanceInterfaceTemp), and the subjects a payment takes from the financial settings
+
+ALTER TABLE FinanceInterfaceTemp ADD nPaymentID int NULL, dtVoucherDate datetime NULL, sVoucherWord nvarchar(200) NULL, sDocket nvarchar(200) NULL,
+	sDebitSubjectCode nvarchar(200) NULL, sDebitSubjectName nvarchar(200) NULL, dlDebitAmount decimal(18,4) NULL,
+	sCreditSubjectCode nvarchar(200) NULL, sCreditSubjectName nvarchar(200) NULL, dlCreditAmount decimal(18,4) NULL,
+	sCurrencySystemCode nvarchar(200) NULL, nAccountSetID int NULL, nCompanyID int NULL;
+GO
+
+CREATE PROCEDURE sp_Voucher_nCreateVoucher
+	@BgnDate datetime,
+	@EndDate datetime,
+	@nAuditStatus int,
+	@nAccountSetsID int
+AS
+	-- the payments of [BgnDate, EndDate] with the audit state nAuditStatus, of the account set nAccountSetsID (-1: all)
+	-- that its allotment to the project, or to the company, names, not output yet
+	DELETE FROM FinanceInterfaceTemp;
+	INSERT INTO FinanceInterfaceTemp (nPaymentID, dtVoucherDate, sVoucherWord, sDocket, sDebitSubjectCode, sDebitSubjectName, dlDebitAmount,
+			sCreditSubjectCode, sCreditSubjectName, dlCreditAmount, sCurrencySystemCode, nAccountSetID, nCompanyID)
+		SELECT p.nPaymentID, p.dtReceiptDate, ISNULL(NULLIF(p.sVoucherWord, ''), pm.sVoucherWord), p.sDocket,
+			ISNULL(NULLIF(p.sDebitSubjectCode1, ''), ds.sSubjectCode), ISNULL(NULLIF(p.sDebitSubjectName1, ''), ds.sSubjectName), ISNULL(NULLIF(p.dlDebitAmount1, 0), p.dlConvertAmount),
+			ISNULL(NULLIF(p.sCreditSubjectCode1, ''), cs.sSubjectCode), ISNULL(NULLIF(p.sCreditSubjectName1, ''), cs.sSubjectName), ISNULL(NULLIF(p.dlCreditAmount1, 0), p.dlConvertAmount),
+			p.sFixedCurrencySystemCode, a.nAccountSetID, rp.nCompanyID
+		FROM Payments p
+		JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+		LEFT JOIN RealtyProjects rp ON rp.nProjectID = p.nProjectID
+		LEFT JOIN ProcessEntry pe ON pe.nProcessID = p.nProcessID AND pe.nContractID = p.nContractID
+		OUTER APPLY (SELECT TOP 1 nSubjectID, sVoucherWord FROM PayedManner2AccSubject
+			WHERE nPayedMannerID = p.nPayedMannerID AND nCompanyID = rp.nCompanyID ORDER BY nPayedManner2AccSubjectID) pm
+		LEFT JOIN AccountantSubjects ds ON ds.nAccountantSubjectID = pm.nSubjectID
+		OUTER APPLY (SELECT TOP 1 nSubjectID FROM FundType2AccSubject
+			WHERE nFundTypeID = pe.nPaymentType AND nCompanyID = rp.nCompanyID ORDER BY nFundType2AccSubjectID) ft
+		LEFT JOIN AccountantSubjects cs ON cs.nAccountantSubjectID = ft.nSubjectID
+		OUTER APPLY (SELECT TOP 1 nAccountSetID FROM AccountSetAllot
+			WHERE nAllotStatus = 1 AND ((nAllotTypeID = 2 AND nAllotEntityID = p.nProjectID) OR (nAllotTypeID = 1 AND nAllotEntityID = rp.nCompanyID))
+			ORDER BY nAllotTypeID DESC) a
+		WHERE p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2) AND ISNULL(p.nAuditStatus, 0) = @nAuditStatus
+			AND p.dtReceiptDate >= @BgnDate AND p.dtReceiptDate < DATEADD(day, 1, @EndDate)
+			AND (@nAccountSetsID = -1 OR a.nAccountSetID = @nAccountSetsID)
+			AND ISNULL(p.nOutputStatus, 0) = 0;
+	RETURN @@ROWCOUNT;
+GO
+
+CREATE PROCEDURE sp_Voucher_nCreateAllVoucher
+	@BgnDate datetime,
+	@EndDate datetime,
+	@nAuditStatus int,
+	@nAccountSetsID int
+AS
+	-- the payments of [BgnDate, EndDate] with the audit state nAuditStatus, of the account set nAccountSetsID (-1: all)
+	-- that its allotment to the project, or to the company, names
+	DELETE FROM FinanceInterfaceTemp;
+	INSERT INTO FinanceInterfaceTemp (nPaymentID, dtVoucherDate, sVoucherWord, sDocket, sDebitSubjectCode, sDebitSubjectName, dlDebitAmount,
+			sCreditSubjectCode, sCreditSubjectName, dlCreditAmount, sCurrencySystemCode, nAccountSetID, nCompanyID)
+		SELECT p.nPaymentID, p.dtReceiptDate, ISNULL(NULLIF(p.sVoucherWord, ''), pm.sVoucherWord), p.sDocket,
+			ISNULL(NULLIF(p.sDebitSubjectCode1, ''), ds.sSubjectCode), ISNULL(NULLIF(p.sDebitSubjectName1, ''), ds.sSubjectName), ISNULL(NULLIF(p.dlDebitAmount1, 0), p.dlConvertAmount),
+			ISNULL(NULLIF(p.sCreditSubjectCode1, ''), cs.sSubjectCode), ISNULL(NULLIF(p.sCreditSubjectName1, ''), cs.sSubjectName), ISNULL(NULLIF(p.dlCreditAmount1, 0), p.dlConvertAmount),
+			p.sFixedCurrencySystemCode, a.nAccountSetID, rp.nCompanyID
+		FROM Payments p
+		JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+		LEFT JOIN RealtyProjects rp ON rp.nProjectID = p.nProjectID
+		LEFT JOIN ProcessEntry pe ON pe.nProcessID = p.nProcessID AND pe.nContractID = p.nContractID
+		OUTER APPLY (SELECT TOP 1 nSubjectID, sVoucherWord FROM PayedManner2AccSubject
+			WHERE nPayedMannerID = p.nPayedMannerID AND nCompanyID = rp.nCompanyID ORDER BY nPayedManner2AccSubjectID) pm
+		LEFT JOIN AccountantSubjects ds ON ds.nAccountantSubjectID = pm.nSubjectID
+		OUTER APPLY (SELECT TOP 1 nSubjectID FROM FundType2AccSubject
+			WHERE nFundTypeID = pe.nPaymentType AND nCompanyID = rp.nCompanyID ORDER BY nFundType2AccSubjectID) ft
+		LEFT JOIN AccountantSubjects cs ON cs.nAccountantSubjectID = ft.nSubjectID
+		OUTER APPLY (SELECT TOP 1 nAccountSetID FROM AccountSetAllot
+			WHERE nAllotStatus = 1 AND ((nAllotTypeID = 2 AND nAllotEntityID = p.nProjectID) OR (nAllotTypeID = 1 AND nAllotEntityID = rp.nCompanyID))
+			ORDER BY nAllotTypeID DESC) a
+		WHERE p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2) AND ISNULL(p.nAuditStatus, 0) = @nAuditStatus
+			AND p.dtReceiptDate >= @BgnDate AND p.dtReceiptDate < DATEADD(day, 1, @EndDate)
+			AND (@nAccountSetsID = -1 OR a.nAccountSetID = @nAccountSetsID);
+	RETURN @@ROWCOUNT;
+GO
+
+CREATE PROCEDURE sp_Voucher_AssignPaymentFinancialData
+	@nReceiptID int,
+	@nOutputStatus int,
+	@nProcessID int,
+	@sDebitSubjectCode1 nvarchar(200),
+	@sDebitSubjectName1 nvarchar(200),
+	@dlDebitAmount1 decimal(18,4),
+	@sCreditSubjectCode1 nvarchar(200),
+	@sCreditSubjectName1 nvarchar(200),
+	@dlCreditAmount1 decimal(18,4),
+	@dlDebitAmount2 decimal(18,4),
+	@dtAuditDate datetime,
+	@sAuditMan nvarchar(200),
+	@nAuditStatus int,
+	@sAuditRemark nvarchar(200),
+	@nContractID int,
+	@dlConvertAmount decimal(18,4),
+	@dtCreateDate datetime,
+	@sCreator nvarchar(200),
+	@dlCreditAmount2 decimal(18,4),
+	@sCreditProductCode1 nvarchar(200),
+	@sCreditProductCode12 nvarchar(200),
+	@sCreditProductCode2 nvarchar(200),
+	@sCreditProductCode22 nvarchar(200),
+	@sCreditProductName1 nvarchar(200),
+	@sCreditProductName12 nvarchar(200),
+	@sCreditProductName2 nvarchar(200),
+	@sCreditProductName22 nvarchar(200),
+	@sCreditProductTypeName1 nvarchar(200),
+	@sCreditProductTypeName12 nvarchar(200),
+	@sCreditProductTypeName2 nvarchar(200),
+	@sCreditProductTypeName22 nvarchar(200),
+	@sCreditSubjectCode2 nvarchar(200),
+	@sCreditSubjectName2 nvarchar(200),
+	@sDebitProductCode1 nvarchar(200),
+	@sDebitProductCode12 nvarchar(200),
+	@sDebitProductCode2 nvarchar(200),
+	@sDebitProductCode22 nvarchar(200),
+	@sDebitProductName1 nvarchar(200),
+	@sDebitProductName12 nvarchar(200),
+	@sDebitProductName2 nvarchar(200),
+	@sDebitProductName22 nvarchar(200),
+	@sDebitProductTypeName1 nvarchar(200),
+	@sDebitProductTypeName12 nvarchar(200),
+	@sDebitProductTypeName2 nvarchar(200),
+	@sDebitProductTypeName22 nvarchar(200),
+	@sDebitSubjectCode2 nvarchar(200),
+	@sDebitSubjectName2 nvarchar(200),
+	@sDocket nvarchar(200),
+	@nExchangeProductID int,
+	@sFixedCurrencySystemCode nvarchar(200),
+	@nHistoryStatus int,
+	@dlInExchangeRate decimal(18,4),
+	@dlLateFee decimal(18,4),
+	@dlOutExchangeRate decimal(18,4),
+	@sPayedCurrencySystemCode nvarchar(200),
+	@nPayedMannerID int,
+	@sPayedMannerName nvarchar(200),
+	@nPaymentID int,
+	@dlPosFee decimal(18,4),
+	@sProcessName nvarchar(200),
+	@nProductID int,
+	@sProductName nvarchar(200),
+	@nProductType int,
+	@nProjectID int,
+	@sProjectName nvarchar(200),
+	@sReceiptCode nvarchar(200),
+	@dtReceiptDate datetime,
+	@dtStatusUpdateDate datetime,
+	@nUserID int,
+	@sUserName nvarchar(200),
+	@sVoucherWord nvarchar(200)
+AS
+	-- the payment as given, with the subjects, voucher word and names it lacks taken from the settings of its company
+	SELECT @nReceiptID AS nReceiptID,
+		@nOutputStatus AS nOutputStatus,
+		@nProcessID AS nProcessID,
+		ISNULL(NULLIF(@sDebitSubjectCode1, ''), ds.sSubjectCode) AS sDebitSubjectCode1,
+		ISNULL(NULLIF(@sDebitSubjectName1, ''), ds.sSubjectName) AS sDebitSubjectName1,
+		ISNULL(NULLIF(@dlDebitAmount1, 0), @dlConvertAmount) AS dlDebitAmount1,
+		ISNULL(NULLIF(@sCreditSubjectCode1, ''), cs.sSubjectCode) AS sCreditSubjectCode1,
+		ISNULL(NULLIF(@sCreditSubjectName1, ''), cs.sSubjectName) AS sCreditSubjectName1,
+		ISNULL(NULLIF(@dlCreditAmount1, 0), @dlConvertAmount) AS dlCreditAmount1,
+		@dlDebitAmount2 AS dlDebitAmount2,
+		@dtAuditDate AS dtAuditDate,
+		@sAuditMan AS sAuditMan,
+		@nAuditStatus AS nAuditStatus,
+		@sAuditRemark AS sAuditRemark,
+		@nContractID AS nContractID,
+		@dlConvertAmount AS dlConvertAmount,
+		@dtCreateDate AS dtCreateDate,
+		@sCreator AS sCreator,
+		@dlCreditAmount2 AS dlCreditAmount2,
+		@sCreditProductCode1 AS sCreditProductCode1,
+		@sCreditProductCode12 AS sCreditProductCode12,
+		@sCreditProductCode2 AS sCreditProductCode2,
+		@sCreditProductCode22 AS sCreditProductCode22,
+		@sCreditProductName1 AS sCreditProductName1,
+		@sCreditProductName12 AS sCreditProductName12,
+		@sCreditProductName2 AS sCreditProductName2,
+		@sCreditProductName22 AS sCreditProductName22,
+		@sCreditProductTypeName1 AS sCreditProductTypeName1,
+		@sCreditProductTypeName12 AS sCreditProductTypeName12,
+		@sCreditProductTypeName2 AS sCreditProductTypeName2,
+		@sCreditProductTypeName22 AS sCreditProductTypeName22,
+		@sCreditSubjectCode2 AS sCreditSubjectCode2,
+		@sCreditSubjectName2 AS sCreditSubjectName2,
+		@sDebitProductCode1 AS sDebitProductCode1,
+		@sDebitProductCode12 AS sDebitProductCode12,
+		@sDebitProductCode2 AS sDebitProductCode2,
+		@sDebitProductCode22 AS sDebitProductCode22,
+		@sDebitProductName1 AS sDebitProductName1,
+		@sDebitProductName12 AS sDebitProductName12,
+		@sDebitProductName2 AS sDebitProductName2,
+		@sDebitProductName22 AS sDebitProductName22,
+		@sDebitProductTypeName1 AS sDebitProductTypeName1,
+		@sDebitProductTypeName12 AS sDebitProductTypeName12,
+		@sDebitProductTypeName2 AS sDebitProductTypeName2,
+		@sDebitProductTypeName22 AS sDebitProductTypeName22,
+		@sDebitSubjectCode2 AS sDebitSubjectCode2,
+		@sDebitSubjectName2 AS sDebitSubjectName2,
+		@sDocket AS sDocket,
+		@nExchangeProductID AS nExchangeProductID,
+		@sFixedCurrencySystemCode AS sFixedCurrencySystemCode,
+		@nHistoryStatus AS nHistoryStatus,
+		@dlInExchangeRate AS dlInExchangeRate,
+		@dlLateFee AS dlLateFee,
+		@dlOutExchangeRate AS dlOutExchangeRate,
+		@sPayedCurrencySystemCode AS sPayedCurrencySystemCode,
+		@nPayedMannerID AS nPayedMannerID,
+		ISNULL(NULLIF(@sPayedMannerName, ''), (SELECT sPayedMannerName FROM PayedManners WHERE nPayedMannerID = @nPayedMannerID)) AS sPayedMannerName,
+		@nPaymentID AS nPaymentID,
+		@dlPosFee AS dlPosFee,
+		ISNULL(NULLIF(@sProcessName, ''), pe.sItemName) AS sProcessName,
+		@nProductID AS nProductID,
+		@sProductName AS sProductName,
+		@nProductType AS nProductType,
+		@nProjectID AS nProjectID,
+		ISNULL(NULLIF(@sProjectName, ''), rp.sProjectName) AS sProjectName,
+		@sReceiptCode AS sReceiptCode,
+		@dtReceiptDate AS dtReceiptDate,
+		@dtStatusUpdateDate AS dtStatusUpdateDate,
+		@nUserID AS nUserID,
+		@sUserName AS sUserName,
+		ISNULL(NULLIF(@sVoucherWord, ''), pm.sVoucherWord) AS sVoucherWord
+	FROM (SELECT 1 AS x) one
+		LEFT JOIN RealtyProjects rp ON rp.nProjectID = @nProjectID
+		LEFT JOIN ProcessEntry pe ON pe.nProcessID = @nProcessID AND pe.nContractID = @nContractID
+		OUTER APPLY (SELECT TOP 1 nSubjectID, sVoucherWord FROM PayedManner2AccSubject
+			WHERE nPayedMannerID = @nPayedMannerID AND nCompanyID = rp.nCompanyID ORDER BY nPayedManner2AccSubjectID) pm
+		LEFT JOIN AccountantSubjects ds ON ds.nAccountantSubjectID = pm.nSubjectID
+		OUTER APPLY (SELECT TOP 1 nSubjectID FROM FundType2AccSubject
+			WHERE nFundTypeID = pe.nPaymentType AND nCompanyID = rp.nCompanyID ORDER BY nFundType2AccSubjectID) ft
+		LEFT JOIN AccountantSubjects cs ON cs.nAccountantSubjectID = ft.nSubjectID
+;
+GO
