@@ -970,9 +970,9 @@ AS
 			SELECT r.nReceiptID, 0, r.nContractID, @dlAmount - @dlToProcess, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, NULL, 0, 0, 1, GETDATE()
 			FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
 	-- the processes of the contract take what the valid payments give them
-	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM ProcessEntry pe WHERE pe.nContractID = @ContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = ProcessEntry.nContractID AND p.nProcessID = ProcessEntry.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @ContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @ContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -1048,9 +1048,9 @@ AS
 			SELECT r.nReceiptID, 0, r.nContractID, @dlAmount - @dlToProcess, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, NULL, 0, 0, 1, GETDATE()
 			FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
 	-- the rent processes of the contract take what the valid payments give them
-	UPDATE hp SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = hp.nContractID AND p.nProcessID = hp.nRentProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM HouseRentProcess hp WHERE hp.nContractID = @ContractID AND ISNULL(hp.dlMoneyToPay, 0) <> 0;
+	UPDATE HouseRentProcess SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = HouseRentProcess.nContractID AND p.nProcessID = HouseRentProcess.nRentProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @ContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE HouseRentProcess SET dlMoneyPayLeft = dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @ContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -1077,9 +1077,9 @@ AS
 	UPDATE Receipts SET nReceiptStatus = 0 WHERE nReceiptID = @ReceiptID;
 	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE() WHERE nReceiptID = @ReceiptID;
 	-- the processes of the contract take what the valid payments give them
-	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM ProcessEntry pe WHERE pe.nContractID = @nContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = ProcessEntry.nContractID AND p.nProcessID = ProcessEntry.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -1105,9 +1105,9 @@ AS
 	UPDATE Receipts SET nReceiptStatus = 0 WHERE nReceiptID = @ReceiptID;
 	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE() WHERE nReceiptID = @ReceiptID;
 	-- the rent processes of the contract take what the valid payments give them
-	UPDATE hp SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = hp.nContractID AND p.nProcessID = hp.nRentProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM HouseRentProcess hp WHERE hp.nContractID = @nContractID AND ISNULL(hp.dlMoneyToPay, 0) <> 0;
+	UPDATE HouseRentProcess SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = HouseRentProcess.nContractID AND p.nProcessID = HouseRentProcess.nRentProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE HouseRentProcess SET dlMoneyPayLeft = dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -1133,9 +1133,9 @@ AS
 	UPDATE Receipts SET nReceiptStatus = 4 WHERE nReceiptID = @nReceiptID;
 	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE() WHERE nReceiptID = @nReceiptID;
 	-- the processes of the contract take what the valid payments give them
-	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM ProcessEntry pe WHERE pe.nContractID = @nContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = ProcessEntry.nContractID AND p.nProcessID = ProcessEntry.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -1161,9 +1161,9 @@ AS
 	UPDATE Receipts SET nReceiptStatus = 4 WHERE nReceiptID = @nReceiptID;
 	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE() WHERE nReceiptID = @nReceiptID;
 	-- the rent processes of the contract take what the valid payments give them
-	UPDATE hp SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = hp.nContractID AND p.nProcessID = hp.nRentProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM HouseRentProcess hp WHERE hp.nContractID = @nContractID AND ISNULL(hp.dlMoneyToPay, 0) <> 0;
+	UPDATE HouseRentProcess SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = HouseRentProcess.nContractID AND p.nProcessID = HouseRentProcess.nRentProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE HouseRentProcess SET dlMoneyPayLeft = dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -1189,9 +1189,9 @@ AS
 		RETURN -1;
 	UPDATE Receipts SET nReceiptStatus = @nReceiptStatus WHERE nReceiptID = @nReceiptID;
 	-- the processes of the contract take what the valid payments give them
-	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM ProcessEntry pe WHERE pe.nContractID = @nContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = ProcessEntry.nContractID AND p.nProcessID = ProcessEntry.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -1215,16 +1215,16 @@ AS
 	IF @nContractID IS NULL
 		RETURN -1;
 	-- the processes of the contract take what the valid payments give them
-	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM ProcessEntry pe WHERE pe.nContractID = @nContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = ProcessEntry.nContractID AND p.nProcessID = ProcessEntry.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	-- the rent processes of the contract take what the valid payments give them
-	UPDATE hp SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = hp.nContractID AND p.nProcessID = hp.nRentProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM HouseRentProcess hp WHERE hp.nContractID = @nContractID AND ISNULL(hp.dlMoneyToPay, 0) <> 0;
+	UPDATE HouseRentProcess SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = HouseRentProcess.nContractID AND p.nProcessID = HouseRentProcess.nRentProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE HouseRentProcess SET dlMoneyPayLeft = dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - ISNULL(dlPrincipalDeratePay, 0) - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -1247,10 +1247,10 @@ AS
 	-- and a receipt left with no counting payment is refunded
 	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE()
 		WHERE nContractID = @contractid AND nProcessID = 0 AND nHistoryStatus = 1;
-	UPDATE r SET nReceiptStatus = 4 FROM Receipts r
-		WHERE r.nContractID = @contractid AND r.nReceiptStatus = 1
-			AND EXISTS (SELECT 1 FROM Payments p WHERE p.nReceiptID = r.nReceiptID)
-			AND NOT EXISTS (SELECT 1 FROM Payments p WHERE p.nReceiptID = r.nReceiptID AND p.nHistoryStatus = 1);
+	UPDATE Receipts SET nReceiptStatus = 4
+		WHERE nContractID = @contractid AND nReceiptStatus = 1
+			AND EXISTS (SELECT 1 FROM Payments p WHERE p.nReceiptID = Receipts.nReceiptID)
+			AND NOT EXISTS (SELECT 1 FROM Payments p WHERE p.nReceiptID = Receipts.nReceiptID AND p.nHistoryStatus = 1);
 	RETURN 0;
 GO
 
@@ -1324,16 +1324,16 @@ AS
 		SELECT r.nReceiptID, @nTargetProcessID, r.nContractID, @dlAmount, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, @sItemName, 0, 0, 1, GETDATE()
 		FROM Receipts r WHERE r.nReceiptID = @nReceiptID;
 	-- the processes of the contract take what the valid payments give them
-	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM ProcessEntry pe WHERE pe.nContractID = @nFromContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = ProcessEntry.nContractID AND p.nProcessID = ProcessEntry.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nFromContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nFromContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	-- the processes of the contract take what the valid payments give them
-	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM ProcessEntry pe WHERE pe.nContractID = @nNewContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = ProcessEntry.nContractID AND p.nProcessID = ProcessEntry.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nNewContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nNewContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -1442,16 +1442,16 @@ AS
 		FROM Payments p WHERE p.nPaymentID = @nPaymentID;
 	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE() WHERE nPaymentID = @nPaymentID;
 	-- the processes of the contract take what the valid payments give them
-	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM ProcessEntry pe WHERE pe.nContractID = @nFromContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = ProcessEntry.nContractID AND p.nProcessID = ProcessEntry.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nFromContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nFromContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	-- the processes of the contract take what the valid payments give them
-	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM ProcessEntry pe WHERE pe.nContractID = @nNewContractID AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = ProcessEntry.nContractID AND p.nProcessID = ProcessEntry.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nNewContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nNewContractID AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -1728,9 +1728,9 @@ AS
 		SELECT r.nReceiptID, @ProcessID, r.nContractID, r.dlMoneyPayed, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, @sItemName, 0, 0, 1, GETDATE()
 		FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
 	-- the processes of the contract take what the valid payments give them
-	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM ProcessEntry pe WHERE pe.nContractID = @nContractIDOf AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = ProcessEntry.nContractID AND p.nProcessID = ProcessEntry.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nContractIDOf AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nContractIDOf AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -1785,9 +1785,9 @@ AS
 		SELECT r.nReceiptID, @ProcessID, r.nContractID, r.dlMoneyPayed, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, @sItemName, 0, 0, 1, GETDATE()
 		FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
 	-- the processes of the contract take what the valid payments give them
-	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM ProcessEntry pe WHERE pe.nContractID = @nContractIDOf AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = ProcessEntry.nContractID AND p.nProcessID = ProcessEntry.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nContractIDOf AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nContractIDOf AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -1840,9 +1840,9 @@ AS
 		SELECT r.nReceiptID, @nProcessID, r.nContractID, r.dlMoneyPayed, GETDATE(), r.sUserName, r.nProductID, r.nProductType, r.nProjectID, r.sReceiptCode, r.dtReceiptDate, r.nPayedMannerID, r.sPayedCurrencySystemCode, r.sFixedCurrencySystemCode, r.dlInExchangeRate, r.dlOutExchangeRate, r.dlPosFee, r.sDocket, r.nUserID, r.sUserName, @sItemName, 0, 0, 1, GETDATE()
 		FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
 	-- the processes of the contract take what the valid payments give them
-	UPDATE pe SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
-			WHERE p.nContractID = pe.nContractID AND p.nProcessID = pe.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
-		FROM ProcessEntry pe WHERE pe.nContractID = @nContractIDOf AND ISNULL(pe.dlMoneyToPay, 0) <> 0;
+	UPDATE ProcessEntry SET dlMoneyPayed = ISNULL((SELECT SUM(p.dlConvertAmount) FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID
+			WHERE p.nContractID = ProcessEntry.nContractID AND p.nProcessID = ProcessEntry.nProcessID AND p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
+		WHERE nContractID = @nContractIDOf AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = dlMoneyToPay - dlMoneyPayed,
 			nCompleteStatus = CASE WHEN dlMoneyToPay - dlMoneyPayed <= 0 THEN 1 ELSE 0 END
 		WHERE nContractID = @nContractIDOf AND ISNULL(dlMoneyToPay, 0) <> 0;
