@@ -1317,7 +1317,10 @@ AS
 		WHERE nContractID = @nNewContractID AND nPaymentType = @nTargetMode AND ISNULL(nCompleteStatus, 0) = 0
 		ORDER BY dtFinishTimeLimit, nProcessID;
 	SET @nTargetProcessID = ISNULL(@nTargetProcessID, 0);
-	SELECT @dlAmount = ISNULL(SUM(dlConvertAmount), 0) FROM Payments WHERE nReceiptID = @nReceiptID AND nHistoryStatus = 1;
+	-- what the receipt gives its contract: its counting payments, or the receipt itself when it has none
+	SELECT @dlAmount = SUM(dlConvertAmount) FROM Payments WHERE nReceiptID = @nReceiptID AND nHistoryStatus = 1;
+	IF @dlAmount IS NULL
+		SELECT @dlAmount = CASE WHEN ISNULL(r.dlConvertAmount, 0) <> 0 THEN r.dlConvertAmount ELSE ISNULL(r.dlMoneyPayed, 0) END FROM Receipts r WHERE r.nReceiptID = @nReceiptID;
 	UPDATE Payments SET nHistoryStatus = 0, dtStatusUpdateDate = GETDATE() WHERE nReceiptID = @nReceiptID AND nHistoryStatus = 1;
 	UPDATE Receipts SET nContractID = @nNewContractID, sRemark = ISNULL(@sRemark, sRemark) WHERE nReceiptID = @nReceiptID;
 	INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
@@ -1720,7 +1723,7 @@ AS
 	INSERT INTO Receipts (dtCreateDate, dtReceiptDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode,
 			nReceiptStatus, sPayer, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlMoneyPayed, dlConvertAmount, dlInExchangeRate, dlOutExchangeRate,
 			sDocket, nProjectID, nProductType, nProductID, nUserID, nContractID)
-		VALUES (ISNULL(@dtFinishTime, GETDATE()), ISNULL(@dtFinishTime, GETDATE()), @sMortgageCode, @sOperatorName, @sBankName, @nBankID, @nReceiptBookID, @CredenceNo,
+		VALUES (ISNULL(@dtFinishTime, GETDATE()), ISNULL(@dtFinishTime, GETDATE()), @sMortgageCode, @sOperatorName, @sBankName, @nBankID, @nReceiptBookID, @sReceiptBookCode, @CredenceNo,
 			1, @sBankName, @sCurrency, @sCurrency, @dlMoneyPayed, @dlMoneyPayed, 1, 1,
 			@sItemName, @nProjectID, @nProductType, @nProductID, @nOperatorID, @nContractIDOf);
 	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
@@ -1777,7 +1780,7 @@ AS
 	INSERT INTO Receipts (dtCreateDate, dtReceiptDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode,
 			nReceiptStatus, sPayer, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlMoneyPayed, dlConvertAmount, dlInExchangeRate, dlOutExchangeRate,
 			sDocket, nProjectID, nProductType, nProductID, nUserID, nContractID)
-		VALUES (ISNULL(@dtFinishTime, GETDATE()), ISNULL(@dtFinishTime, GETDATE()), @sMortgageCode, @sOperatorName, @sBankName, @nBankID, NULL, NULL,
+		VALUES (ISNULL(@dtFinishTime, GETDATE()), ISNULL(@dtFinishTime, GETDATE()), @sMortgageCode, @sOperatorName, @sBankName, @nBankID, NULL, NULL, NULL,
 			1, @sBankName, @sCurrency, @sCurrency, @dlMortgageAmount, @dlMortgageAmount, 1, 1,
 			@sItemName, @nProjectID, @nProductType, @nProductID, @nOperatorID, @nContractIDOf);
 	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
@@ -1832,7 +1835,7 @@ AS
 	INSERT INTO Receipts (dtCreateDate, dtReceiptDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode,
 			nReceiptStatus, sPayer, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlMoneyPayed, dlConvertAmount, dlInExchangeRate, dlOutExchangeRate,
 			sDocket, nProjectID, nProductType, nProductID, nUserID, nContractID)
-		VALUES (ISNULL(@dtFinishTime, GETDATE()), ISNULL(@dtFinishTime, GETDATE()), @sMortgageCode, @sOperatorName, @sBankName, @nBankID, NULL, @sMortgageCode,
+		VALUES (ISNULL(@dtFinishTime, GETDATE()), ISNULL(@dtFinishTime, GETDATE()), @sMortgageCode, @sOperatorName, @sBankName, @nBankID, NULL, NULL, @sMortgageCode,
 			1, @sBankName, @sCurrency, @sCurrency, @dlMortgageAmount, @dlMortgageAmount, 1, 1,
 			@sItemName, @nProjectID, @nProductType, @nProductID, @nOperatorID, @nContractIDOf);
 	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
