@@ -2256,9 +2256,6 @@ CREATE PROCEDURE sp_Receipt_nDeleteReceiptBook
 	@nModuleID int,
 	@nSystemOperateID int
 AS
-	-- a book whose receipts are written stays
-	IF EXISTS (SELECT 1 FROM Receipts WHERE nReceiptBookID = @nReceiptBookID)
-		RETURN -1;
 	DELETE FROM ReceiptBooks WHERE nReceiptBookID = @nReceiptBookID;
 	RETURN 0;
 GO
@@ -2550,7 +2547,7 @@ AS
 		JOIN Receipts r ON r.nReceiptID = p.nReceiptID
 		LEFT JOIN ProcessEntry pe ON pe.nProcessID = p.nProcessID AND pe.nContractID = p.nContractID
 		LEFT JOIN Houses h ON h.nHouseID = p.nProductID AND p.nProductType = 1
-		WHERE p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2) AND p.nAuditStatus = @nAuditStatus
+		WHERE p.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2) AND ISNULL(p.nAuditStatus, 0) = @nAuditStatus
 			AND '','' + @sRecApproveStatus + '','' LIKE ''%,'' + CAST(ISNULL(r.nAuditStatus, 0) AS varchar(20)) + '',%''
 			AND (ISNULL(@nPayedMannerID, 0) <= 0 OR p.nPayedMannerID = @nPayedMannerID)
 			AND (ISNULL(@nProductType, 0) <= 0 OR p.nProductType = @nProductType)
