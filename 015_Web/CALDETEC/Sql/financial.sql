@@ -103,13 +103,31 @@ CREATE PROCEDURE sp_FinancialInterfaceSetting_nProductVerifyCode
 	@nModuleID int,
 	@nSystemOperateID int
 AS
-	-- product types: 1 houses, 2 parkings, 3 fitments of the houses, 4 all three
-	IF @nProductType IN (1, 4)
-		UPDATE Houses SET sHouseVerificationCode = @VerificationCode, sHouseVerificationName = @VerificationName WHERE nBuildingID = @nBuildingID;
-	IF @nProductType IN (2, 4)
-		UPDATE Parkings SET sParkingVerificationCode = @VerificationCode, sParkingVerificationName = @VerificationName WHERE nBuildingID = @nBuildingID;
-	IF @nProductType IN (3, 4)
-		UPDATE Houses SET sFitmentVerificationCode = @VerificationCode, sFitmentVerificationName = @VerificationName WHERE nBuildingID = @nBuildingID;
+	-- the accounting codes of the products of a building, by the formula the verification page saves for the product type
+	-- (RunTimeParameter VerifyCode: 'HVC' + '-' + convert(nvarchar, <column>) ...): the code takes VerificationCode for 'HVC',
+	-- the name VerificationName; product types 1 houses, 2 parkings, 3 fitments of the houses, 4 all three
+	DECLARE @nType int, @sFormula nvarchar(4000), @sSql nvarchar(4000);
+	SET @nType = 1;
+	WHILE @nType <= 3
+	BEGIN
+		IF @nProductType = @nType OR @nProductType = 4
+		BEGIN
+			SET @sFormula = NULL;
+			SELECT TOP 1 @sFormula = sParameterValue FROM RunTimeParameter WHERE sParameterName = 'VerifyCode' AND nID = @nType ORDER BY nRunTimeParameterID DESC;
+			IF ISNULL(@sFormula, '') = ''
+				SET @sFormula = N'''HVC''';
+			SET @sSql = CASE @nType
+				WHEN 1 THEN N'UPDATE Houses SET sHouseVerificationCode = ' + REPLACE(@sFormula, N'''HVC''', N'@sCode')
+					+ N', sHouseVerificationName = ' + REPLACE(@sFormula, N'''HVC''', N'@sName') + N' WHERE nBuildingID = @nBuildingID'
+				WHEN 2 THEN N'UPDATE Parkings SET sParkingVerificationCode = ' + REPLACE(@sFormula, N'''HVC''', N'@sCode')
+					+ N', sParkingVerificationName = ' + REPLACE(@sFormula, N'''HVC''', N'@sName') + N' WHERE nBuildingID = @nBuildingID'
+				ELSE N'UPDATE Houses SET sFitmentVerificationCode = ' + REPLACE(@sFormula, N'''HVC''', N'@sCode')
+					+ N', sFitmentVerificationName = ' + REPLACE(@sFormula, N'''HVC''', N'@sName') + N' WHERE nBuildingID = @nBuildingID'
+				END;
+			EXEC sp_executesql @sSql, N'@sCode nvarchar(200), @sName nvarchar(200), @nBuildingID int', @VerificationCode, @VerificationName, @nBuildingID;
+		END
+		SET @nType = @nType + 1;
+	END
 	SELECT nHouseID AS nProductID, 1 AS nProductType, sHouseCode AS sProductCode, sHouseVerificationCode AS sVerificationCode, sHouseVerificationName AS sVerificationName
 		FROM Houses WHERE nBuildingID = @nBuildingID AND @nProductType IN (1, 4)
 	UNION ALL
@@ -2558,7 +2576,7 @@ AS
 			AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
 			AND (ISNULL(@nFloorNo, 0) <= 0 OR h.nFloorNo = @nFloorNo)
 			AND (ISNULL(@nProductID, 0) <= 0 OR p.nProductID = @nProductID)
-			AND (ISNULL(@sCustomerName, ) =  OR r.sPayer LIKE ''%'' + @sCustomerName + ''%'')
+			AND (ISNULL(@sCustomerName, '''') = '''' OR r.sPayer LIKE ''%'' + @sCustomerName + ''%'')
 			AND (@dtBegin IS NULL OR @dtBegin <= ''19000101'' OR p.dtReceiptDate >= @dtBegin)
 			AND (@dtEnd IS NULL OR @dtEnd <= ''19000101'' OR p.dtReceiptDate < DATEADD(day, 1, @dtEnd))';
 	IF ISNULL(@sOperateType, '') <> ''
