@@ -10,13 +10,13 @@ namespace CALDETEC.DataAccess
 	public class TaskAwokeDB
 	{
 
-		public DataTable dtGetTaskAwoke(string TaskType, string nProjectID, string nRoleID, string p4, string nUserID)
+		public DataTable dtGetTaskAwoke(string TaskType, string nProjectID, string nRoleID, string nTypeID, string nUserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("TaskType", TaskType));
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
 			ps.Add(DbHelper.Param("nRoleID", nRoleID));
-			ps.Add(DbHelper.Param("p4", p4));
+			ps.Add(DbHelper.Param("nTypeID", nTypeID));
 			ps.Add(DbHelper.Param("nUserID", nUserID));
 			return DbHelper.ExecuteTable("sp_TaskAwoke_dtGetTaskAwoke", CommandType.StoredProcedure, ps.ToArray());
 		}
@@ -27,19 +27,24 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_TaskAwoke_dtGetSaleProcessToSystemOperate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public TaskAwokeDetail GetTaskAwokeToSystemInfo(string sFields, string sFieldName, string sCondition)
+		/// <summary>The reminder of a task type set for a system operation of a company (the callers pass
+		/// these three as text).</summary>
+		public TaskAwokeDetail GetTaskAwokeToSystemInfo(string nTaskType, string nSystemOperateID, string nCompanyID)
 		{
-			string sSql = DbHelper.BuildSelect("TaskAwoke", sFields, sFieldName, sCondition);
-			return DbHelper.SelectOne<TaskAwokeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+			string sSql = "select top 1 * from TaskAwoke where cast(nTaskType as varchar(20)) = @nTaskType"
+				+ " and cast(nSystemOperateID as varchar(20)) = @nSystemOperateID and cast(nProjectIDCompanyID as varchar(20)) = @nCompanyID"
+				+ " order by nTaskAwokeID desc";
+			return DbHelper.SelectOne<TaskAwokeDetail>(sSql, CommandType.Text, DbHelper.Param("nTaskType", nTaskType),
+				DbHelper.Param("nSystemOperateID", nSystemOperateID), DbHelper.Param("nCompanyID", nCompanyID));
 		}
 
-		public TaskAwokeDetail GetTaskAwokeToAwokeTypeInfo(string p1, string p2, string p3, string p4)
+		public TaskAwokeDetail GetTaskAwokeToAwokeTypeInfo(string nTaskType, string nCompanyID, string nAwokeType, string nSystemOperateID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("p3", p3));
-			ps.Add(DbHelper.Param("p4", p4));
+			ps.Add(DbHelper.Param("nTaskType", nTaskType));
+			ps.Add(DbHelper.Param("nCompanyID", nCompanyID));
+			ps.Add(DbHelper.Param("nAwokeType", nAwokeType));
+			ps.Add(DbHelper.Param("nSystemOperateID", nSystemOperateID));
 			return DbHelper.SelectOne<TaskAwokeDetail>("sp_TaskAwoke_GetTaskAwokeToAwokeTypeInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}
