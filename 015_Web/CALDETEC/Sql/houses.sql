@@ -1692,8 +1692,8 @@ AS
 	IF @@ROWCOUNT = 0
 		RETURN -1;
 	IF @iActivityStatus = 2
-		UPDATE h SET dlUnitPrice = ISNULL(t.dlBasePrice, 0) + ISNULL(t.dlIncrement, 0), dlTotalPrices = t.dlTotalPrice
-			FROM Houses h JOIN FixPriceTrial t ON t.nHouseID = h.nHouseID
+		UPDATE Houses SET dlUnitPrice = ISNULL(t.dlBasePrice, 0) + ISNULL(t.dlIncrement, 0), dlTotalPrices = t.dlTotalPrice
+			FROM Houses JOIN FixPriceTrial t ON t.nHouseID = Houses.nHouseID
 			WHERE t.nFixPricePlanMasterID = @nFixPricePlanID;
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'fix price plan status changed', @nSystemOperateID);
