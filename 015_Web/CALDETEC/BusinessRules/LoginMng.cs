@@ -20,13 +20,13 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.Scalar<int>("sp_Login_nCheckLoginUser", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nHaveFunctionRight(object nOperatorID, object nRoleID, string sCurrentPageCode, string sCurrentPageCode4)
+		public int nHaveFunctionRight(object nOperatorID, object nRoleID, string sCurrentPageCode, string sSystemOperateCode)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nOperatorID", nOperatorID));
 			ps.Add(DbHelper.Param("nRoleID", nRoleID));
 			ps.Add(DbHelper.Param("sCurrentPageCode", sCurrentPageCode));
-			ps.Add(DbHelper.Param("sCurrentPageCode4", sCurrentPageCode4));
+			ps.Add(DbHelper.Param("sSystemOperateCode", sSystemOperateCode));
 			return DbHelper.ExecuteNonQuery("sp_Login_nHaveFunctionRight", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -16,7 +16,7 @@ namespace CALDETEC.BusinessRules
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nPrecedencyID", nPrecedencyID));
-			ps.Add(DbHelper.Param("objOperatorDetail", objOperatorDetail));
+			DbHelper.AddDetail(ps, objOperatorDetail);
 			return DbHelper.ExecuteNonQuery("sp_Precedency_nDisablePrecedency", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.SqlClient;
+using System.IO;
+using System.Xml;
 using CALDETEC.Common.Data;
 
 using CALDETEC.DataAccess;
@@ -12,12 +14,63 @@ namespace CALDETEC.BusinessRules
 	public class ProjectMng
 	{
 
+		/// <summary>Writes the company's projects, their building regions and buildings to
+		/// sApplicationPath\&lt;nCompanyID&gt;\Project.xml, the file the project selector (PublicPage/ProjectSelect) loads:
+		/// Company/Project[@ProjectID,@ProjectName,@Index]/BuildingRegions[@RegionID,@RegionName,@Index]/Buildings[@BuildingID,@BuildingName,@Index].</summary>
 		public void ChangeProjectToXml(string sApplicationPath, object nCompanyID)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("sApplicationPath", sApplicationPath));
-			ps.Add(DbHelper.Param("nCompanyID", nCompanyID));
-			DbHelper.ExecuteNonQuery("sp_Project_ChangeProjectToXml", CommandType.StoredProcedure, ps.ToArray());
+			RealtyProjectsDetail[] projects = DbHelper.Select<RealtyProjectsDetail>("select * from RealtyProjects where nCompanyID=@nCompanyID order by nProjectID", CommandType.Text, DbHelper.Param("nCompanyID", nCompanyID));
+			List<BuildingRegionsDetail> regions = new List<BuildingRegionsDetail>();
+			List<BuildingsDetail> buildings = new List<BuildingsDetail>();
+			foreach (RealtyProjectsDetail project in projects)
+			{
+				regions.AddRange(DbHelper.Select<BuildingRegionsDetail>("select * from BuildingRegions where nProjectID=@nProjectID order by nRegionID", CommandType.Text, DbHelper.Param("nProjectID", project.nProjectID)));
+				buildings.AddRange(DbHelper.Select<BuildingsDetail>("select * from Buildings where nProjectID=@nProjectID order by nBuildingID", CommandType.Text, DbHelper.Param("nProjectID", project.nProjectID)));
+			}
+			string sDirectory = Path.Combine(sApplicationPath, Convert.ToString(nCompanyID));
+			Directory.CreateDirectory(sDirectory);
+			BuildProjectXml(nCompanyID, projects, regions.ToArray(), buildings.ToArray()).Save(Path.Combine(sDirectory, "Project.xml"));
+		}
+
+		/// <summary>The tree of ChangeProjectToXml: each region under its project, each building under its project's region.</summary>
+		public static XmlDocument BuildProjectXml(object nCompanyID, RealtyProjectsDetail[] projects, BuildingRegionsDetail[] regions, BuildingsDetail[] buildings)
+		{
+			XmlDocument doc = new XmlDocument();
+			XmlElement company = doc.CreateElement("Company");
+			company.SetAttribute("CompanyID", Convert.ToString(nCompanyID));
+			doc.AppendChild(company);
+			int nProject = 0;
+			foreach (RealtyProjectsDetail project in projects)
+			{
+				XmlElement xProject = doc.CreateElement("Project");
+				xProject.SetAttribute("ProjectID", project.nProjectID.ToString());
+				xProject.SetAttribute("ProjectName", project.sProjectName ?? "");
+				xProject.SetAttribute("Index", (nProject++).ToString());
+				company.AppendChild(xProject);
+				int nRegion = 0;
+				foreach (BuildingRegionsDetail region in regions)
+				{
+					if (region.nProjectID != project.nProjectID)
+						continue;
+					XmlElement xRegion = doc.CreateElement("BuildingRegions");
+					xRegion.SetAttribute("RegionID", region.nRegionID.ToString());
+					xRegion.SetAttribute("RegionName", region.sRegionName ?? "");
+					xRegion.SetAttribute("Index", (nRegion++).ToString());
+					xProject.AppendChild(xRegion);
+					int nBuilding = 0;
+					foreach (BuildingsDetail building in buildings)
+					{
+						if (building.nProjectID != project.nProjectID || building.nRegionID != region.nRegionID)
+							continue;
+						XmlElement xBuilding = doc.CreateElement("Buildings");
+						xBuilding.SetAttribute("BuildingID", building.nBuildingID.ToString());
+						xBuilding.SetAttribute("BuildingName", building.sBuildingName ?? "");
+						xBuilding.SetAttribute("Index", (nBuilding++).ToString());
+						xRegion.AppendChild(xBuilding);
+					}
+				}
+			}
+			return doc;
 		}
 
 		public void vUpdateAuthorizationProjectNum(int nLianceseProject)

@@ -41,12 +41,12 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<PrecedencyContractsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public PrecedencyContractsDetail[] rGetPrecedencyContractInfo(ProductBaseDetail objListProductBaseDetail, int i)
+		public PrecedencyContractsDetail[] rGetPrecedencyContractInfo(ProductBaseDetail objListProductBaseDetail, int nActivityStatus)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			DbHelper.AddDetail(ps, objListProductBaseDetail);
-			ps.Add(DbHelper.Param("i", i));
-			return DbHelper.Select<PrecedencyContractsDetail>("sp_PrecedencyContracts_rGetPrecedencyContractInfo", CommandType.StoredProcedure, ps.ToArray());
+			ps.Add(DbHelper.Param("nActivityStatus", nActivityStatus));
+			return DbHelper.Select<PrecedencyContractsDetail>("sp_PrecedencyContracts_rGetPrecedencyContractInfoByProduct", CommandType.StoredProcedure, ps.ToArray());
 		}
 	}
 }

@@ -23,13 +23,10 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<UserAndRoleDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
-		public Role2UserDetail[] GetRole2UserInfo(string p1, string p2, object p3)
+		public Role2UserDetail[] GetRole2UserInfo(string sFields, string sFieldName, object sCondition)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("p3", p3));
-			return DbHelper.Select<Role2UserDetail>("sp_Role2User_GetRole2UserInfo", CommandType.StoredProcedure, ps.ToArray());
+			string sSql = DbHelper.BuildSelect("Role2User", sFields, sFieldName, Convert.ToString(sCondition));
+			return DbHelper.Select<Role2UserDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
 		public int nUpdateBatch(int nRoleID, string sUserIDsList)
@@ -40,24 +37,24 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery("sp_Role2User_nUpdateBatch", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public UserAndRoleDetail[] rGetUser(string[] sQueryContent, int nProjectID, int p3, int nRoleID, int nUserID)
+		public UserAndRoleDetail[] rGetUser(string[] sQueryContent, int nProjectID, int nSystemRole, int nRoleID, int nUserID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("sQueryContent", sQueryContent));
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
-			ps.Add(DbHelper.Param("p3", p3));
+			ps.Add(DbHelper.Param("nSystemRole", nSystemRole));
 			ps.Add(DbHelper.Param("nRoleID", nRoleID));
 			ps.Add(DbHelper.Param("nUserID", nUserID));
 			return DbHelper.Select<UserAndRoleDetail>("sp_Role2User_rGetUser", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public UserAndRoleDetail rGetUserRole(int nOperatorID, int p2, int nProjectID)
+		public UserAndRoleDetail rGetUserRole(int nOperatorID, int nSystemRole, int nProjectID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nOperatorID", nOperatorID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("nSystemRole", nSystemRole));
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
-			return DbHelper.SelectOne<UserAndRoleDetail>("sp_Role2User_rGetUserRole", CommandType.StoredProcedure, ps.ToArray());
+			return DbHelper.SelectOne<UserAndRoleDetail>("sp_Role2User_rGetUserRoleInProject", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public UserAndRoleDetail rGetUserRole(string sLoginName, int nRole)

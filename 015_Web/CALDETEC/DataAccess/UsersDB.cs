@@ -10,10 +10,10 @@ namespace CALDETEC.DataAccess
 	public class UsersDB
 	{
 
-		public int nUpdateUserPassword(int n, string NewPass, string OldPass)
+		public int nUpdateUserPassword(int nUserID, string NewPass, string OldPass)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("n", n));
+			ps.Add(DbHelper.Param("nUserID", nUserID));
 			ps.Add(DbHelper.Param("NewPass", NewPass));
 			ps.Add(DbHelper.Param("OldPass", OldPass));
 			return DbHelper.ExecuteNonQuery("sp_Users_nUpdateUserPassword", CommandType.StoredProcedure, ps.ToArray());
@@ -48,29 +48,29 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<UsersDetail>("sp_Users_rGetAllLowerLevelUser", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public UsersDetail[] GetInfoByProjectRole(int nProjectID, string p2)
+		public UsersDetail[] GetInfoByProjectRole(int nProjectID, string sSystemRoles)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nProjectID", nProjectID));
-			ps.Add(DbHelper.Param("p2", p2));
+			ps.Add(DbHelper.Param("sSystemRoles", sSystemRoles));
 			return DbHelper.Select<UsersDetail>("sp_Users_GetInfoByProjectRole", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public int nUpdateUser2User(object nUserID, int nUserID2, string userid)
+		public int nUpdateUser2User(object nUserID, int nOperatorID, string sLowerUserIDs)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
 			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("nUserID2", nUserID2));
-			ps.Add(DbHelper.Param("userid", userid));
+			ps.Add(DbHelper.Param("nOperatorID", nOperatorID));
+			ps.Add(DbHelper.Param("sLowerUserIDs", sLowerUserIDs));
 			return DbHelper.ExecuteNonQuery("sp_Users_nUpdateUser2User", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public UserAdditionalDetail[] rGetUserAdditionalInfo(int p1, int p2, int p3)
+		public UserAdditionalDetail[] rGetUserAdditionalInfo(int nProjectID, int nUserID, int nRoleID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("p1", p1));
-			ps.Add(DbHelper.Param("p2", p2));
-			ps.Add(DbHelper.Param("p3", p3));
+			ps.Add(DbHelper.Param("nProjectID", nProjectID));
+			ps.Add(DbHelper.Param("nUserID", nUserID));
+			ps.Add(DbHelper.Param("nRoleID", nRoleID));
 			return DbHelper.Select<UserAdditionalDetail>("sp_Users_rGetUserAdditionalInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 

@@ -10,5 +10,7 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class BatchDropDownListDetail
 	{
-	}
+		public string sValue { get; set; }
+		public string sValueName { get; set; }
+	}}
 }

@@ -10,5 +10,10 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class CertificateProductDetail
 	{
-	}
+		public int nHouseID { get; set; }
+		public string sHouseName { get; set; }
+		public int nContractID { get; set; }
+		public string sCustomerName { get; set; }
+		public string sContractNo { get; set; }
+	}}
 }
