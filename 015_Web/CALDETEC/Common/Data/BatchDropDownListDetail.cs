@@ -12,5 +12,5 @@ namespace CALDETEC.Common.Data
 	{
 		public string sValue { get; set; }
 		public string sValueName { get; set; }
-	}}
+	}
 }

@@ -15,5 +15,5 @@ namespace CALDETEC.Common.Data
 		public int nContractID { get; set; }
 		public string sCustomerName { get; set; }
 		public string sContractNo { get; set; }
-	}}
+	}
 }
