@@ -1168,7 +1168,7 @@ AS
 	RETURN CAST(SCOPE_IDENTITY() AS int);
 GO
 
--- Before a payment: a contract (product type 1 parking, 3 precedency, else house) in the special status 3 goes
+-- Before a payment: a contract (product type 1 parking, 3 precedency, 5 rent, else house) in the special status 3 goes
 -- back to valid (nActivityStatus 1). 0 when the contract is valid then, -1 when it is missing, void (0) or history.
 CREATE PROCEDURE sp_Contracts_nCancelSpecialStatusContract
 	@nContractID int,
@@ -1192,6 +1192,8 @@ AS
 	END
 	ELSE IF @nProductType = 3
 		SELECT @nStatus = nActivityStatus FROM PrecedencyContracts WHERE nPrecedencyContractID = @nContractID;
+	ELSE IF @nProductType = 5
+		SELECT @nStatus = 1 FROM HouseRentContract WHERE nContractID = @nContractID;
 	ELSE
 	BEGIN
 		SELECT @nStatus = nActivityStatus FROM Contracts WHERE nContractID = @nContractID;
