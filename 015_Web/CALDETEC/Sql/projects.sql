@@ -14,6 +14,10 @@ GO
 ALTER TABLE SystemOperate ADD sSystemOperateCode nvarchar(200) NULL;
 GO
 
+-- The product a batch-input field belongs to (BatchDataInputMain lists the fields of sParameterGroup Buildings/Houses/Parkings).
+ALTER TABLE RunTimeParameter ADD sParameterGroup nvarchar(200) NULL;
+GO
+
 -- The projects of a company that a role sees (all of them unless the role belongs to one project): ProjectID, ProjectName.
 CREATE PROCEDURE sp_RealtyProjects_GetProjects
 	@nCompanyID int,
