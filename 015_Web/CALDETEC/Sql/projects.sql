@@ -1,4 +1,4 @@
--- CALDETEC group "projects": the stored procedures that RealtyProjectsDB, ProjectMng, UsersDB, Role2UserDB, LoginMng, Precedency*, Certificates* and ContractsMng call, with the table and columns they need (SQL Server 2008).
+-- CALDETEC group "projects" (run after caldetec.sql and queries.sql): the stored procedures that RealtyProjectsDB, ProjectMng, UsersDB, Role2UserDB, LoginMng, Precedency*, Certificates* and ContractsMng call, with the table and columns they need (SQL Server 2008).
 
 -- Who is below whom in a sales team (UsersDB.nUpdateUser2User / rGetAllLowerLevelUser).
 CREATE TABLE User2User (
@@ -8,9 +8,7 @@ CREATE TABLE User2User (
 );
 GO
 
--- The rights of a role and the code of each operation (LoginMng, Role2SystemOperateDB, PageBase).
-ALTER TABLE Role2SystemOperate ADD nRoleID int NULL;
-GO
+-- The code of each operation (LoginMng, PageBase); the role of a right (Role2SystemOperate.nRoleID) comes with queries.sql.
 ALTER TABLE SystemOperate ADD sSystemOperateCode nvarchar(200) NULL;
 GO
 
@@ -48,7 +46,7 @@ AS
 GO
 
 -- The choices of a batch-input field (RunTimeParameter BatchInputFieldNameID row nID = @nParameterID): the
--- RunTimeParameter rows named by its sParameterValue1, value sParameterValue, text sParameterCaption.
+-- RunTimeParameter rows named by its sParameterValue1 (those of all projects or of this one), value sParameterValue, text sParameterCaption.
 CREATE PROCEDURE sp_RealtyProjects_GetBatchDropDownList
 	@nProjectID int,
 	@nParameterID int
@@ -57,6 +55,7 @@ AS
 	FROM RunTimeParameter f
 		JOIN RunTimeParameter o ON o.sParameterName = f.sParameterValue1
 	WHERE f.sParameterName = 'BatchInputFieldNameID' AND f.nID = @nParameterID
+		AND (o.nProjectID IS NULL OR o.nProjectID = @nProjectID)
 	ORDER BY o.nID;
 GO
 
