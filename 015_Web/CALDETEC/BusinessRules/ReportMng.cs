@@ -649,7 +649,7 @@ namespace CALDETEC.BusinessRules
 
 		/// <summary>
 		/// Writes a report into the user's file as ROOT/ReportData/ROW, one element per column (dates as
-		/// yyyy-MM-dd; a column "X_href" gives the cell X its link), with the empty FilterGroup the pages add their filters to; the HistoryUrl the file
+		/// yyyy-MM-dd, an empty number 0; a column "X_href" gives the cell X its link), with the empty FilterGroup the pages add their filters to; the HistoryUrl the file
 		/// held stays, so the back button keeps working across reports.
 		/// </summary>
 		static void WriteReportXml(string sFile, string sRoot, string sRow, DataTable dt)
@@ -683,6 +683,8 @@ namespace CALDETEC.BusinessRules
 							continue;
 						XmlElement cell = doc.CreateElement(col.ColumnName);
 						object value = row[col];
+						if (value == DBNull.Value && IsNumber(col.DataType))
+							value = 0;
 						cell.InnerText = value is DateTime ? ((DateTime)value).ToString("yyyy-MM-dd") : Convert.ToString(value);
 						if (tables[i].Columns.Contains(col.ColumnName + "_href") && row[col.ColumnName + "_href"] != DBNull.Value)
 							cell.SetAttribute("href", Convert.ToString(row[col.ColumnName + "_href"]));
@@ -701,6 +703,13 @@ namespace CALDETEC.BusinessRules
 					root.AppendChild(doc.ImportNode(history, true));
 			}
 			doc.Save(sFile);
+		}
+
+		/// <summary>A number column: an empty one is written 0, as the data pages load number fields into
+		/// decimal columns and sum them.</summary>
+		static bool IsNumber(Type t)
+		{
+			return t == typeof(decimal) || t == typeof(double) || t == typeof(float) || t == typeof(int) || t == typeof(long) || t == typeof(short) || t == typeof(byte);
 		}
 
 		/// <summary>The ids a report is limited to: "-1", "0" or "" for all, else one id or a list "1,2".</summary>

@@ -464,8 +464,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		{
 			DivSaleData.Visible = false;
 			this.MyUCCustomField.Visible = true;
-            string sAboutFieldXmlPath = Server.MapPath("ReportXml/PaymentDetailReport.xml");
-            string sXmlDataNodePath = "PaymentDetailReport/ReportData/Payment";
+            string sAboutFieldXmlPath = Server.MapPath("ReportXml/HouseChangesReport.xml");
+            string sXmlDataNodePath = "HouseChangesReport/ReportData/HouseChanges";
             ((UCCustomField)MyUCCustomField).CustomField(nGetUserID(), sAboutFieldXmlPath, sXmlDataNodePath);
  		}
 
