@@ -59,18 +59,30 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sLocation, nUserID), "CustomerVisitDetailReport", "CustomerEvent", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
+		/// <summary>
+		/// The product sales analysis (ReportSale.aspx): the contracts signed between the dates on the
+		/// houses of the project and region chosen ("-1" for all), counted per house type, house use,
+		/// area range, facing and payment method, as CustomerAnalyseReport/StatGroup rows (StatGroupName,
+		/// StatName, Number, Rate: % of the contracts). sXmlRptTableName and sEventType name the page's
+		/// report and event kind, which the sales counted do not depend on.
+		/// </summary>
 		public void WriteSaleAnalyseToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string sRegionID, string sXmlRptTableName, string sEventType, int nUserID, string sServerPath)
 		{
+			string sSql = "select isnull(h.sHouseTypeName, '') as HouseType, isnull(h.sHouseUseName, '') as HouseUse,"
+				+ " case when isnull(c.dlBargainArea, 0) = 0 then '' when c.dlBargainArea < 60 then N'60平米以下' when c.dlBargainArea < 90 then N'60-90平米'"
+				+ " when c.dlBargainArea < 120 then N'90-120平米' when c.dlBargainArea < 144 then N'120-144平米' else N'144平米以上' end as AreaRange,"
+				+ " isnull(h.sFaceTo, '') as FaceTo, isnull(c.sPaymentMethod, '') as PaymentMethod"
+				+ " from Contracts c inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where isnull(c.nCancelSign, 0) = 0 and c.dtContractTime >= @dtStart and c.dtContractTime < dateadd(day, 1, @dtEnd)"
+				+ " and " + Among("h.nProjectID", "@ProjectID") + " and " + Among("h.nRegionID", "@RegionID");
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtStartDate", dtStartDate));
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
 			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("sRegionID", sRegionID));
-			ps.Add(DbHelper.Param("sXmlRptTableName", sXmlRptTableName));
-			ps.Add(DbHelper.Param("sEventType", sEventType));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("sServerPath", sServerPath));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleAnalyseToXml", CommandType.StoredProcedure, ps.ToArray());
+			ps.Add(DbHelper.Param("RegionID", sRegionID));
+			AddRange(ps, dtStartDate, dtEndDate);
+			DataTable dt = DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray());
+			XmlDocument doc = ReportDocument("CustomerAnalyseReport", new string[0], new DataTable[0]);
+			AddAnalysisGroups(doc.DocumentElement, dt, new string[] { "户型", "房屋用途", "面积段", "朝向", "付款方式" }, -1);
+			SaveReport(doc, UserFile(sServerPath, nUserID));
 		}
 
 		/// <summary>As WriteSaleForCompanyToXml, the sales up to the end date since the start of sales.</summary>
@@ -176,18 +188,34 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(path, sUserID), "MortageStatReport", "Mortage", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
+		/// <summary>
+		/// The customer analysis (ReportCustomerAnalyse_ixsafen.aspx): the customers with an event of the
+		/// kinds sEventType ("-1" for all) between the dates in the project and region chosen, counted per
+		/// sex, age range, marriage, profession, family income, living status and the medium they learnt
+		/// of the project from, as CustomerAnalyseReport/StatGroup rows (StatGroupName, StatName, Number,
+		/// Rate, TotalCount: the customers analysed, swatchNumber: all customers of the project) ending
+		/// with a total row ("合计"), in the report file of the user nIsMSaleLeader. sExcelName names the
+		/// page's report.
+		/// </summary>
 		public void WriteCustomerAnalyseToXml_ixsafen(DateTime tStartDate, DateTime tEndDate, string ProjectID, string sRegion, string sExcelName, string sEventType, int nIsMSaleLeader, string nMapPath)
 		{
+			string sSql = "select isnull(c.sSex, '') as Sex, isnull(c.sAgeRange, '') as AgeRange, isnull(c.sMarriage, '') as Marriage,"
+				+ " isnull(c.sProfession, '') as Profession, isnull(c.sFamilyMonthIncome, '') as FamilyMonthIncome,"
+				+ " isnull(c.sCurrentLivingStatus, '') as LivingStatus, " + CognizeMedia("c.nCustomerID") + " as CognizeMedia"
+				+ " from Customers c where exists (select 1 from CustomerEvents ce where ce.nCustomerID = c.nCustomerID"
+				+ " and ce.dtEventTime >= @dtStart and ce.dtEventTime < dateadd(day, 1, @dtEnd)" + EventFilter
+				+ " and " + Among("ce.nEventTypeID", "@sEventType") + ")";
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("tStartDate", tStartDate));
-			ps.Add(DbHelper.Param("tEndDate", tEndDate));
 			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("sRegion", sRegion));
-			ps.Add(DbHelper.Param("sExcelName", sExcelName));
+			ps.Add(DbHelper.Param("RegionID", sRegion));
 			ps.Add(DbHelper.Param("sEventType", sEventType));
-			ps.Add(DbHelper.Param("nIsMSaleLeader", nIsMSaleLeader));
-			ps.Add(DbHelper.Param("nMapPath", nMapPath));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteCustomerAnalyseToXml_ixsafen", CommandType.StoredProcedure, ps.ToArray());
+			AddRange(ps, tStartDate, tEndDate);
+			DataTable dt = DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray());
+			int nCustomers = Convert.ToInt32(DbHelper.ExecuteScalar("select count(*) from Customers c where isnull(c.nAvailableStatus, 1) <> 0 and "
+				+ Among("c.nProjectID", "@ProjectID"), CommandType.Text, DbHelper.Param("ProjectID", ProjectID)));
+			XmlDocument doc = ReportDocument("CustomerAnalyseReport", new string[0], new DataTable[0]);
+			AddAnalysisGroups(doc.DocumentElement, dt, new string[] { "性别", "年龄段", "婚姻状况", "职业", "家庭月收入", "居住状况", "认知途径" }, nCustomers);
+			SaveReport(doc, UserFile(nMapPath, nIsMSaleLeader));
 		}
 
 		/// <summary>The houses given back (applied for) between the dates, as
@@ -291,33 +319,159 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sPath, nUserID), "HouseOwnerDetailReport", "HouseOwner", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
+		/// <summary>
+		/// The calls and visits analysis (ReportCustomerAnalyse.aspx) of the period sType (1 day, 2 week,
+		/// 3 month, 4 quarter, 5 half year, 6 year) starting at dtStartDate, under the root rootname: for
+		/// calls (TypeValue 2, CustomerEvents.nEventTypeID 2) and visits (3) of the project, restricted to
+		/// the kinds strEventType ("-1" for all), a CustomerVisitInfo each (LastNumber: the period before,
+		/// Number: this period, Total: up to its end), StatGroups "信息来源" (the customers per medium they
+		/// learnt of the project from) and "关注重点" (per point of concern they chose) and a StatForDay
+		/// (one node per day, Name MM-dd, holding its Number).
+		/// </summary>
 		public void WriteCustomerAnalyseToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string rootname, string strEventType, int nCreatorID, string strPath, string sType)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtStartDate", dtStartDate));
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("rootname", rootname));
-			ps.Add(DbHelper.Param("strEventType", strEventType));
-			ps.Add(DbHelper.Param("nCreatorID", nCreatorID));
-			ps.Add(DbHelper.Param("strPath", strPath));
-			ps.Add(DbHelper.Param("sType", sType));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteCustomerAnalyseToXml", CommandType.StoredProcedure, ps.ToArray());
+			string sKinds = " and ce.nEventTypeID in (2, 3) and " + Among("ce.nEventTypeID", "@sEventType") + " and " + Among("ce.nProjectID", "@ProjectID");
+			string sInRange = " and ce.dtEventTime >= @dtStart and ce.dtEventTime < dateadd(day, 1, @dtEnd)";
+			string sTotals = "select t.nType as TypeValue, (select count(*) from CustomerEvents ce where ce.nEventTypeID = t.nType" + sKinds
+				+ " and ce.dtEventTime >= @dtLast and ce.dtEventTime < @dtStart) as LastNumber,"
+				+ " (select count(*) from CustomerEvents ce where ce.nEventTypeID = t.nType" + sKinds + sInRange + ") as Number,"
+				+ " (select count(*) from CustomerEvents ce where ce.nEventTypeID = t.nType" + sKinds + " and ce.dtEventTime < dateadd(day, 1, @dtEnd)) as Total"
+				+ " from (select 2 as nType union all select 3) t order by t.nType";
+			string sDays = "select ce.nEventTypeID as nType, convert(char(10), ce.dtEventTime, 120) as StatName, count(*) as Number"
+				+ " from CustomerEvents ce where 1 = 1" + sKinds + sInRange + " group by ce.nEventTypeID, convert(char(10), ce.dtEventTime, 120)";
+			string sSources = "select x.nType, x.StatName, count(distinct x.nCustomerID) as Number from (select ce.nEventTypeID as nType, ce.nCustomerID, "
+				+ CognizeMedia("ce.nCustomerID") + " as StatName from CustomerEvents ce where 1 = 1" + sKinds + sInRange + ") x"
+				+ " group by x.nType, x.StatName order by x.nType, count(distinct x.nCustomerID) desc";
+			string sCares = "select ce.nEventTypeID as nType, isnull(p.sParameterValue, isnull(p.sParameterCaption, '')) as StatName, count(distinct ce.nCustomerID) as Number"
+				+ " from CustomerEvents ce inner join CustomerPurchaseLike l on l.nCustomerID = ce.nCustomerID and l.sGroupName = 'CustomerCare'"
+				+ " left join RunTimeParameter p on p.sParameterName = 'CustomerCare' and p.nID = l.nPurchaseLikeID"
+				+ " where 1 = 1" + sKinds + sInRange
+				+ " group by ce.nEventTypeID, isnull(p.sParameterValue, isnull(p.sParameterCaption, '')) order by ce.nEventTypeID, count(distinct ce.nCustomerID) desc";
+			DataTable totals = DbHelper.ExecuteTable(sTotals, CommandType.Text, AnalyseParams(dtStartDate, dtEndDate, ProjectID, strEventType, sType));
+			DataTable days = DbHelper.ExecuteTable(sDays, CommandType.Text, AnalyseParams(dtStartDate, dtEndDate, ProjectID, strEventType, sType));
+			DataTable sources = DbHelper.ExecuteTable(sSources, CommandType.Text, AnalyseParams(dtStartDate, dtEndDate, ProjectID, strEventType, sType));
+			DataTable cares = DbHelper.ExecuteTable(sCares, CommandType.Text, AnalyseParams(dtStartDate, dtEndDate, ProjectID, strEventType, sType));
+
+			XmlDocument doc = ReportDocument(rootname, new string[] { "CustomerVisitInfo" }, new DataTable[] { totals });
+			XmlElement root = doc.DocumentElement;
+			foreach (string sTypeValue in new string[] { "2", "3" })
+			{
+				AddStatGroup(root, "信息来源", sTypeValue, sources.Select("nType = " + sTypeValue));
+				AddStatGroup(root, "关注重点", sTypeValue, cares.Select("nType = " + sTypeValue));
+			}
+			foreach (string sTypeValue in new string[] { "2", "3" })
+			{
+				XmlElement stat = (XmlElement)root.AppendChild(doc.CreateElement("StatForDay"));
+				stat.SetAttribute("TypeValue", sTypeValue);
+				for (DateTime day = dtStartDate.Date; day <= dtEndDate.Date; day = day.AddDays(1))
+				{
+					DataRow[] rows = days.Select("nType = " + sTypeValue + " and StatName = '" + day.ToString("yyyy-MM-dd") + "'");
+					XmlElement item = (XmlElement)stat.AppendChild(doc.CreateElement("Day"));
+					item.SetAttribute("Name", day.ToString("MM-dd"));
+					AddText(item, "Number", rows.Length > 0 ? Convert.ToString(rows[0]["Number"]) : "0");
+				}
+			}
+			SaveReport(doc, UserFile(strPath, nCreatorID));
 		}
 
+		/// <summary>The parameters of the calls and visits analysis: @dtLast starts the period before
+		/// the one of sType that starts at dtStart.</summary>
+		static SqlParameter[] AnalyseParams(DateTime dtStart, DateTime dtEnd, string ProjectID, string sEventType, string sType)
+		{
+			DateTime dtLast;
+			switch (sType)
+			{
+				case "2": dtLast = dtStart.AddDays(-7); break;
+				case "3": dtLast = dtStart.AddMonths(-1); break;
+				case "4": dtLast = dtStart.AddMonths(-3); break;
+				case "5": dtLast = dtStart.AddMonths(-6); break;
+				case "6": dtLast = dtStart.AddYears(-1); break;
+				default: dtLast = dtStart.AddDays(-1); break;
+			}
+			List<SqlParameter> ps = new List<SqlParameter>();
+			ps.Add(DbHelper.Param("ProjectID", ProjectID));
+			ps.Add(DbHelper.Param("sEventType", sEventType));
+			ps.Add(DbHelper.Param("dtLast", dtLast.Date));
+			AddRange(ps, dtStart, dtEnd);
+			return ps.ToArray();
+		}
+
+		/// <summary>
+		/// The sales work report (ReportSaleJob_Data.aspx) of the project and region chosen between the
+		/// dates, as SaleJobReport/ReportData: the callers (TypeValue 2) and visitors (3) per medium they
+		/// learnt of the project from (CustomerVisitInfo/StatGroup "信息来源"), the visitors new and
+		/// known before (InviteToVisit), the deals (BargainInstance: priority subscriptions, those turned
+		/// into orders, orders, orders signed, contracts signed directly, signed for a special reason and
+		/// the subtotals), the houses given back (HouseBackInstance), the media of the customers who
+		/// signed (BargainCustomerInfo/StatGroup, TypeValue -3) and the days from the customers' first
+		/// contact to signing (BargainPeriods). sFileName, sType and sStatPoint name the page's report
+		/// and period, whose dates the page passes.
+		/// </summary>
 		public void WriteSaleJobToXml(DateTime dStartDate, DateTime dEndDate, string ProjectID, string sRegionID, string sFileName, int nUserID, string path, string sType, string sStatPoint)
 		{
+			string sInRange = " >= @dtStart and {0} < dateadd(day, 1, @dtEnd)";
+			string sHouses = " inner join Houses h on h.nHouseID = {0}.nHouseID where " + Among("h.nProjectID", "@ProjectID") + " and " + Among("h.nRegionID", "@RegionID");
+			string sEvents = " and ce.dtEventTime" + string.Format(sInRange, "ce.dtEventTime") + EventFilter;
+			string sSources = "select x.nType, x.StatName, count(distinct x.nCustomerID) as Number from (select ce.nEventTypeID as nType, ce.nCustomerID, "
+				+ CognizeMedia("ce.nCustomerID") + " as StatName from CustomerEvents ce where ce.nEventTypeID in (2, 3)" + sEvents + ") x"
+				+ " group by x.nType, x.StatName order by x.nType, count(distinct x.nCustomerID) desc";
+			string sVisits = "select isnull(sum(case when x.dtFirst >= @dtStart then 1 else 0 end), 0) as NewCustomerNum,"
+				+ " isnull(sum(case when x.dtFirst < @dtStart then 1 else 0 end), 0) as OldCustomerNum"
+				+ " from (select ce.nCustomerID, (select min(e.dtEventTime) from CustomerEvents e where e.nCustomerID = ce.nCustomerID) as dtFirst"
+				+ " from CustomerEvents ce where ce.nEventTypeID = 3" + sEvents + " group by ce.nCustomerID) x";
+			string sSigned = "c.dtContractTime" + string.Format(sInRange, "c.dtContractTime");
+			string sOrdered = "convert(char(10), c.dtSalesTime, 120) < convert(char(10), c.dtContractTime, 120)";
+			string sDeals = "select (select count(*) from PrecedencyContracts pc" + string.Format(sHouses, "pc") + " and pc.dtSalesTime" + string.Format(sInRange, "pc.dtSalesTime") + ") as PrecedencyNum,"
+				+ " (select count(*) from PrecedencyContracts pc" + string.Format(sHouses, "pc") + " and pc.nContractID is not null and pc.dtContractTime" + string.Format(sInRange, "pc.dtContractTime") + ") as PrecedencyToOrder,"
+				+ " (select count(*) from Contracts c" + string.Format(sHouses, "c") + " and c.dtSalesTime" + string.Format(sInRange, "c.dtSalesTime")
+				+ " and not exists (select 1 from PrecedencyContracts p where p.nContractID = c.nContractID)) as OrderNum,"
+				+ " (select count(*) from Contracts c" + string.Format(sHouses, "c") + " and " + sSigned + " and isnull(c.sSpecialReason, '') = '' and " + sOrdered + ") as OrderToSign,"
+				+ " (select count(*) from Contracts c" + string.Format(sHouses, "c") + " and " + sSigned + " and isnull(c.sSpecialReason, '') = '' and (c.dtSalesTime is null or not " + sOrdered + ")) as SignNum,"
+				+ " (select count(*) from Contracts c" + string.Format(sHouses, "c") + " and " + sSigned + " and isnull(c.sSpecialReason, '') <> '') as SpecialSign";
+			string sBacks = "select (select count(*) from PrecedencyContracts pc" + string.Format(sHouses, "pc") + " and pc.nContractID is null and pc.dtExpireDate" + string.Format(sInRange, "pc.dtExpireDate") + ") as BackPrecedencyNum,"
+				+ " (select count(*) from HouseBacks hb inner join Contracts c on c.nContractID = hb.nContractID" + string.Format(sHouses, "c")
+				+ " and hb.dtApplyDate" + string.Format(sInRange, "hb.dtApplyDate") + " and c.dtContractTime is null) as BackOrderNum,"
+				+ " (select count(*) from HouseBacks hb inner join Contracts c on c.nContractID = hb.nContractID" + string.Format(sHouses, "c")
+				+ " and hb.dtApplyDate" + string.Format(sInRange, "hb.dtApplyDate") + " and c.dtContractTime is not null) as BackSignNum";
+			string sSignedSources = "select x.StatName, count(distinct x.nCustomerID) as Number from (select cc.nCustomerID, " + CognizeMedia("cc.nCustomerID") + " as StatName"
+				+ " from Contracts c inner join ContractCustomerExtends cc on cc.nContractID = c.nContractID" + string.Format(sHouses, "c") + " and " + sSigned + ") x"
+				+ " group by x.StatName order by count(distinct x.nCustomerID) desc";
+			string sDays = "datediff(day, isnull((select min(e.dtEventTime) from CustomerEvents e inner join ContractCustomerExtends cc on cc.nCustomerID = e.nCustomerID"
+				+ " where cc.nContractID = c.nContractID), c.dtContractTime), c.dtContractTime)";
+			string sPeriods = "select isnull(sum(case when x.nDays <= 3 then 1 else 0 end), 0) as InThreeDay,"
+				+ " isnull(sum(case when x.nDays > 3 and x.nDays <= 7 then 1 else 0 end), 0) as InOneWeek,"
+				+ " isnull(sum(case when x.nDays > 7 and x.nDays <= 14 then 1 else 0 end), 0) as InTwoWeek,"
+				+ " isnull(sum(case when x.nDays > 14 and x.nDays <= 30 then 1 else 0 end), 0) as InOneMonth,"
+				+ " isnull(sum(case when x.nDays > 30 and x.nDays <= 91 then 1 else 0 end), 0) as InThreeMonth,"
+				+ " isnull(sum(case when x.nDays > 91 and x.nDays <= 183 then 1 else 0 end), 0) as InSixMonth,"
+				+ " isnull(sum(case when x.nDays > 183 and x.nDays <= 365 then 1 else 0 end), 0) as InOneYear,"
+				+ " isnull(sum(case when x.nDays > 365 then 1 else 0 end), 0) as OutOneYear"
+				+ " from (select " + sDays + " as nDays from Contracts c" + string.Format(sHouses, "c") + " and " + sSigned + ") x";
+
+			DataTable deals = SaleJobTable(sDeals, dStartDate, dEndDate, ProjectID, sRegionID);
+			deals.Columns.Add("NewOrderNum", typeof(int), "PrecedencyToOrder + OrderNum");
+			deals.Columns.Add("NewSignNum", typeof(int), "OrderToSign + SignNum + SpecialSign");
+			XmlDocument doc = ReportDocument("SaleJobReport",
+				new string[] { "ReportData/InviteToVisit", "ReportData/BargainInstance", "ReportData/HouseBackInstance", "ReportData/BargainPeriods" },
+				new DataTable[] { SaleJobTable(sVisits, dStartDate, dEndDate, ProjectID, sRegionID), deals,
+					SaleJobTable(sBacks, dStartDate, dEndDate, ProjectID, sRegionID), SaleJobTable(sPeriods, dStartDate, dEndDate, ProjectID, sRegionID) });
+			XmlElement data = (XmlElement)doc.DocumentElement.SelectSingleNode("ReportData");
+			XmlElement visitors = (XmlElement)data.InsertBefore(doc.CreateElement("CustomerVisitInfo"), data.FirstChild);
+			DataTable sources = SaleJobTable(sSources, dStartDate, dEndDate, ProjectID, sRegionID);
+			AddStatGroup(visitors, "信息来源", "2", sources.Select("nType = 2"));
+			AddStatGroup(visitors, "信息来源", "3", sources.Select("nType = 3"));
+			XmlElement signers = (XmlElement)data.InsertBefore(doc.CreateElement("BargainCustomerInfo"), data.SelectSingleNode("BargainPeriods"));
+			AddStatGroup(signers, "信息来源", "-3", SaleJobTable(sSignedSources, dStartDate, dEndDate, ProjectID, sRegionID).Select());
+			SaveReport(doc, UserFile(path, nUserID));
+		}
+
+		static DataTable SaleJobTable(string sSql, DateTime dtStart, DateTime dtEnd, string ProjectID, string sRegionID)
+		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dStartDate", dStartDate));
-			ps.Add(DbHelper.Param("dEndDate", dEndDate));
 			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("sRegionID", sRegionID));
-			ps.Add(DbHelper.Param("sFileName", sFileName));
-			ps.Add(DbHelper.Param("nUserID", nUserID));
-			ps.Add(DbHelper.Param("path", path));
-			ps.Add(DbHelper.Param("sType", sType));
-			ps.Add(DbHelper.Param("sStatPoint", sStatPoint));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleJobToXml", CommandType.StoredProcedure, ps.ToArray());
+			ps.Add(DbHelper.Param("RegionID", sRegionID));
+			AddRange(ps, dtStart, dtEnd);
+			return DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray());
 		}
 
 		/// <summary>The bank loans of the contracts signed between the dates (bank nTakeBank and payment
@@ -544,16 +698,68 @@ namespace CALDETEC.BusinessRules
 			WriteReportXml(UserFile(sWebRootPath, nUserID), "HousesSaleAnalyseReport", "SaleHouse", DbHelper.ExecuteTable(sSql, CommandType.Text, ps.ToArray()));
 		}
 
+		/// <summary>
+		/// The sales report of the period (ReportSale_Data.aspx) for the project(s) chosen, as SaleReport:
+		/// StatInfo/CustomerVisitInfo (calls, visits, orders, contracts signed and houses given back: the
+		/// period's Number, Area and Amount and the Total up to its end), StatInfo/SaleInstance (per
+		/// house use: sold in the period, sold in all, unsold, all houses), SaleDetail/Building (per
+		/// building, in region order: houses put on sale, sold in the period and in all, the period's
+		/// signed area and amount, unsold), SaleAmount (money received in the period besides and from
+		/// mortgages, up to the end and in its year) and SaleTotalStat/Product (per house type: houses,
+		/// sold, their area and amount, unsold). sDatabase names the page's report kind.
+		/// </summary>
 		public void WriteSaleToXml(DateTime dStartDate, DateTime dEndDate, string ProjectID, int UserID, string path, string sDatabase)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dStartDate", dStartDate));
-			ps.Add(DbHelper.Param("dEndDate", dEndDate));
-			ps.Add(DbHelper.Param("ProjectID", ProjectID));
-			ps.Add(DbHelper.Param("UserID", UserID));
-			ps.Add(DbHelper.Param("path", path));
-			ps.Add(DbHelper.Param("sDatabase", sDatabase));
-			DbHelper.ExecuteNonQuery("sp_Report_WriteSaleToXml", CommandType.StoredProcedure, ps.ToArray());
+			string sProject = Among("h.nProjectID", "@ProjectID");
+			string sEvents = "(select count(*) from CustomerEvents ce where ce.nEventTypeID = {0} and " + Among("ce.nProjectID", "@ProjectID") + " and ce.dtEventTime >= {1} and ce.dtEventTime < dateadd(day, 1, @dtEnd))";
+			string sContracts = "(select {0} from Contracts c inner join Houses h on h.nHouseID = c.nHouseID where " + sProject + " and {1} >= {2} and {1} < dateadd(day, 1, @dtEnd))";
+			string sBacks = "(select {0} from HouseBacks hb inner join Contracts c on c.nContractID = hb.nContractID inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where " + sProject + " and hb.dtApplyDate >= {1} and hb.dtApplyDate < dateadd(day, 1, @dtEnd))";
+			string sFirst = "'19000101'";
+			string sVisitInfo = "select N'来电' as Name, " + string.Format(sEvents, 2, "@dtStart") + " as Number, " + string.Format(sEvents, 2, sFirst) + " as Total, 0 as Area, 0 as Amount"
+				+ " union all select N'来访', " + string.Format(sEvents, 3, "@dtStart") + ", " + string.Format(sEvents, 3, sFirst) + ", 0, 0"
+				+ " union all select N'认购', " + string.Format(sContracts, "count(*)", "c.dtSalesTime", "@dtStart") + ", " + string.Format(sContracts, "count(*)", "c.dtSalesTime", sFirst) + ", "
+				+ string.Format(sContracts, "isnull(sum(c.dlBargainArea), 0)", "c.dtSalesTime", "@dtStart") + ", " + string.Format(sContracts, "isnull(sum(c.dlSaleTotalPrices), 0)", "c.dtSalesTime", "@dtStart")
+				+ " union all select N'签约', " + string.Format(sContracts, "count(*)", "c.dtContractTime", "@dtStart") + ", " + string.Format(sContracts, "count(*)", "c.dtContractTime", sFirst) + ", "
+				+ string.Format(sContracts, "isnull(sum(c.dlBargainArea), 0)", "c.dtContractTime", "@dtStart") + ", " + string.Format(sContracts, "isnull(sum(c.dlSaleTotalPrices), 0)", "c.dtContractTime", "@dtStart")
+				+ " union all select N'退房', " + string.Format(sBacks, "count(*)", "@dtStart") + ", " + string.Format(sBacks, "count(*)", sFirst) + ", "
+				+ string.Format(sBacks, "isnull(sum(c.dlBargainArea), 0)", "@dtStart") + ", " + string.Format(sBacks, "isnull(sum(hb.dlBackHouseAmount), 0)", "@dtStart");
+			string sSold = " from Houses h left join Contracts c on c.nHouseID = h.nHouseID and isnull(c.nCancelSign, 0) = 0 and c.dtContractTime < dateadd(day, 1, @dtEnd)"
+				+ " where " + sProject;
+			string sInPeriod = "c.dtContractTime >= @dtStart";
+			string sSaleInstance = "select N'销售情况' as Caption, isnull(h.sHouseUseName, '') as HouseUse, sum(case when " + sInPeriod + " then 1 else 0 end) as SaleNumber,"
+				+ " count(c.nContractID) as SaleTotal, sum(case when c.nContractID is null then 1 else 0 end) as Storage, count(*) as StorageTotalNum"
+				+ sSold + " group by isnull(h.sHouseUseName, '') order by 2";
+			string sBuildings = "select h.sBuildingName as BuildingName,"
+				+ " sum(case when isnull(h.dtBeginSaleDate, @dtEnd) < dateadd(day, 1, @dtEnd) then 1 else 0 end) as DetrusiveHouseNumber,"
+				+ " sum(case when " + sInPeriod + " then 1 else 0 end) as SaleNumber, count(c.nContractID) as SaleTotal,"
+				+ " sum(case when " + sInPeriod + " then isnull(c.dlBargainArea, 0) else 0 end) as SignContractArea,"
+				+ " sum(case when " + sInPeriod + " then isnull(c.dlSaleTotalPrices, 0) else 0 end) as SignContractAmount,"
+				+ " sum(case when c.nContractID is null then 1 else 0 end) as Storage, h.nRegionID as RegionID"
+				+ sSold + " group by h.nRegionID, h.nBuildingID, h.sBuildingName order by h.nRegionID, h.sBuildingName";
+			string sAmount = "select N'回款状况' as Caption,"
+				+ " isnull(sum(case when p.dtCreateDate >= @dtStart and isnull(p.sProcessName, '') not like N'%按揭%' then p.dlConvertAmount end), 0) as Amount,"
+				+ " isnull(sum(case when p.dtCreateDate >= @dtStart and p.sProcessName like N'%按揭%' then p.dlConvertAmount end), 0) as MortgageAmount,"
+				+ " isnull(sum(p.dlConvertAmount), 0) as TotalAmount,"
+				+ " isnull(sum(case when p.dtCreateDate >= @dtYear then p.dlConvertAmount end), 0) as TotalAmountByYear"
+				+ " from Payments p inner join Contracts c on c.nContractID = p.nContractID inner join Houses h on h.nHouseID = c.nHouseID"
+				+ " where p.dtCreateDate < dateadd(day, 1, @dtEnd) and " + sProject;
+			string sProducts = "select isnull(h.sHouseTypeName, '') as HouseType, count(*) as StorageTotalNum, count(c.nContractID) as SaleTotal,"
+				+ " sum(isnull(c.dlBargainArea, 0)) as Area, sum(isnull(c.dlSaleTotalPrices, 0)) as Amount,"
+				+ " sum(case when c.nContractID is null then 1 else 0 end) as Storage"
+				+ sSold + " group by isnull(h.sHouseTypeName, '') order by 1";
+			string[] sParts = { "StatInfo/CustomerVisitInfo", "StatInfo/SaleInstance", "SaleDetail/Building", "SaleAmount", "SaleTotalStat/Product" };
+			string[] sQueries = { sVisitInfo, sSaleInstance, sBuildings, sAmount, sProducts };
+			DataTable[] tables = new DataTable[sQueries.Length];
+			for (int i = 0; i < sQueries.Length; i++)
+			{
+				List<SqlParameter> ps = new List<SqlParameter>();
+				ps.Add(DbHelper.Param("ProjectID", ProjectID));
+				ps.Add(DbHelper.Param("dtYear", new DateTime(dEndDate.Year, 1, 1)));
+				AddRange(ps, dStartDate, dEndDate);
+				tables[i] = DbHelper.ExecuteTable(sQueries[i], CommandType.Text, ps.ToArray());
+			}
+			WriteReportXml(UserFile(path, UserID), "SaleReport", sParts, tables);
 		}
 
 		/// <summary>The contracts signed between the dates, as SignContractDetailReport/ReportData/Contract.</summary>
@@ -661,6 +867,12 @@ namespace CALDETEC.BusinessRules
 		/// or "Row" for rows right under the root).</summary>
 		static void WriteReportXml(string sFile, string sRoot, string[] sParts, DataTable[] tables)
 		{
+			SaveReport(ReportDocument(sRoot, sParts, tables), sFile);
+		}
+
+		/// <summary>The report document of WriteReportXml before it is saved.</summary>
+		static XmlDocument ReportDocument(string sRoot, string[] sParts, DataTable[] tables)
+		{
 			XmlDocument doc = new XmlDocument();
 			XmlElement root = doc.CreateElement(sRoot);
 			doc.AppendChild(root);
@@ -693,6 +905,14 @@ namespace CALDETEC.BusinessRules
 					data.AppendChild(item);
 				}
 			}
+			return doc;
+		}
+
+		/// <summary>Saves a report document as the user's file, with the empty FilterGroup the pages add
+		/// their filters to and the HistoryUrl the file held.</summary>
+		static void SaveReport(XmlDocument doc, string sFile)
+		{
+			XmlElement root = doc.DocumentElement;
 			root.AppendChild(doc.CreateElement("FilterGroup"));
 			if (File.Exists(sFile))
 			{
@@ -703,6 +923,94 @@ namespace CALDETEC.BusinessRules
 					root.AppendChild(doc.ImportNode(history, true));
 			}
 			doc.Save(sFile);
+		}
+
+		/// <summary>The medium a customer learnt of the project from (his latest CustomerInfoComeFrom), '' when none.</summary>
+		static string CognizeMedia(string sCustomerID)
+		{
+			return "isnull((select top 1 f.sCognizeMedia from CustomerInfoComeFrom f where f.nCustomerID = " + sCustomerID
+				+ " order by f.nCustomerInfoComeFromID desc), '')";
+		}
+
+		/// <summary>The events (ce) of the project (@ProjectID) whose house lies in the region (@RegionID).</summary>
+		static readonly string EventFilter = " and " + Among("ce.nProjectID", "@ProjectID")
+			+ " and " + Among("(select eh.nRegionID from Houses eh where eh.nHouseID = ce.nHouseID)", "@RegionID");
+
+		/// <summary>A StatGroup (GroupName, TypeValue) with one Stat (StatName, Number) per row.</summary>
+		static void AddStatGroup(XmlElement parent, string sGroupName, string sTypeValue, DataRow[] rows)
+		{
+			XmlElement group = (XmlElement)parent.AppendChild(parent.OwnerDocument.CreateElement("StatGroup"));
+			group.SetAttribute("GroupName", sGroupName);
+			group.SetAttribute("TypeValue", sTypeValue);
+			foreach (DataRow row in rows)
+			{
+				XmlElement stat = (XmlElement)group.AppendChild(parent.OwnerDocument.CreateElement("Stat"));
+				AddText(stat, "StatName", StatName(row["StatName"]));
+				AddText(stat, "Number", Convert.ToString(row["Number"]));
+			}
+		}
+
+		/// <summary>
+		/// One StatGroup per column of dt (named sGroupNames[i]) under root: a row (StatGroupName,
+		/// StatName, Number, Rate: % of the rows of dt) per value of the column, most frequent first.
+		/// With nTotal 0 or more the rows also carry TotalCount (the rows of dt) and swatchNumber
+		/// (nTotal), and a total row "合计" ends each group. No groups when dt has no rows.
+		/// </summary>
+		static void AddAnalysisGroups(XmlElement root, DataTable dt, string[] sGroupNames, int nTotal)
+		{
+			int nCount = dt.Rows.Count;
+			if (nCount == 0)
+				return;
+			for (int i = 0; i < sGroupNames.Length && i < dt.Columns.Count; i++)
+			{
+				List<string> names = new List<string>();
+				Dictionary<string, int> counts = new Dictionary<string, int>();
+				foreach (DataRow row in dt.Rows)
+				{
+					string sName = StatName(row[i]);
+					if (!counts.ContainsKey(sName))
+					{
+						names.Add(sName);
+						counts[sName] = 0;
+					}
+					counts[sName]++;
+				}
+				names.Sort(delegate(string a, string b) { return counts[a] != counts[b] ? counts[b] - counts[a] : string.CompareOrdinal(a, b); });
+				if (nTotal >= 0)
+				{
+					names.Add("合计");
+					counts["合计"] = nCount;
+				}
+				XmlElement group = (XmlElement)root.AppendChild(root.OwnerDocument.CreateElement("StatGroup"));
+				group.SetAttribute("GroupName", sGroupNames[i]);
+				foreach (string sName in names)
+				{
+					XmlElement stat = (XmlElement)group.AppendChild(root.OwnerDocument.CreateElement("Stat"));
+					AddText(stat, "StatGroupName", sGroupNames[i]);
+					AddText(stat, "StatName", sName);
+					AddText(stat, "Number", counts[sName].ToString());
+					AddText(stat, "Rate", (100m * counts[sName] / nCount).ToString("0.00"));
+					if (nTotal >= 0)
+					{
+						AddText(stat, "TotalCount", nCount.ToString());
+						AddText(stat, "swatchNumber", nTotal.ToString());
+					}
+				}
+			}
+		}
+
+		/// <summary>The name of a value counted: "未填写" (not filled in) for an empty one.</summary>
+		static string StatName(object value)
+		{
+			string sName = Convert.ToString(value).Trim();
+			return sName == "" ? "未填写" : sName;
+		}
+
+		static void AddText(XmlElement parent, string sName, string sText)
+		{
+			XmlElement e = parent.OwnerDocument.CreateElement(sName);
+			e.InnerText = sText;
+			parent.AppendChild(e);
 		}
 
 		/// <summary>A number column: an empty one is written 0, as the data pages load number fields into
