@@ -7,7 +7,7 @@
 <asp:Label ID="lblTitle" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" />
 <asp:Label ID="lblDetail" runat="server" />
-<asp:DataGrid ID="dgdReport" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:TextBox ID="txtProjectID" runat="server" />

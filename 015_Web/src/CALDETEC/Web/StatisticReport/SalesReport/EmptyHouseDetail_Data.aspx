@@ -12,7 +12,7 @@
 <asp:Label ID="lblDetail" runat="server" />
 <asp:TextBox ID="txtLocation" runat="server" />
 <asp:Table ID="tblHead" runat="server" />
-<asp:DataGrid ID="dgdReport" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />
 <asp:TextBox ID="txtCompanyID" runat="server" />
 <asp:TextBox ID="txtStatisticPoint" runat="server" />
 <asp:TextBox ID="txtGroupName" runat="server" />

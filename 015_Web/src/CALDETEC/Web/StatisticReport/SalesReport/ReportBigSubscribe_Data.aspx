@@ -12,7 +12,7 @@
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <div id="DivSaleData" runat="server"></div>
-<asp:DataGrid ID="dgdReport" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:TextBox ID="txtLocation" runat="server" />

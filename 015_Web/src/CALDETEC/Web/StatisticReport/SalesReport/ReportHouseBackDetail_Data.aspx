@@ -12,7 +12,7 @@
 <asp:ImageButton ID="ibtSet" runat="server" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
-<asp:DataGrid ID="dgdReport" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />
 <asp:TextBox ID="txtBuildingID" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:TextBox ID="txtLocation" runat="server" />

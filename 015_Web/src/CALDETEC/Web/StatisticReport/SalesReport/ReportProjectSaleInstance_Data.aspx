@@ -10,7 +10,7 @@
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:TextBox ID="txtProjectID" runat="server" />
-<asp:DataGrid ID="dgdReport" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />
 <asp:ImageButton ID="ibtHistoryback" runat="server" />
 <asp:TextBox ID="txtHistoryUrl" runat="server" />
 <asp:ImageButton ID="ibtSet" runat="server" />
