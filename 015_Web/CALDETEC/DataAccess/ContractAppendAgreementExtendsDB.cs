@@ -18,8 +18,8 @@ namespace CALDETEC.DataAccess
 
 		public int nDeleteContractAppendAgreementExtends(int nAppendAgreementID)
 		{
-			string sSql = DbHelper.BuildDelete("ContractAppendAgreementExtends", "nAppendAgreementID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nAppendAgreementID", nAppendAgreementID));
+			string sSql = DbHelper.BuildDelete("ContractAppendAgreementExtends", "nContractAppendAgreementExtendID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nContractAppendAgreementExtendID", nAppendAgreementID));
 		}
 
 		public int nUpdateContractAppendAgreementExtends(ContractAppendAgreementExtendsDetail objContractAgreeExtendDetail)
@@ -36,8 +36,8 @@ namespace CALDETEC.DataAccess
 
 		public ContractAppendAgreementExtendsDetail GetContractAppendAgreementExtendsInfo(int nContractAppendAgreementID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ContractAppendAgreementExtends", "nContractAppendAgreementID");
-			return DbHelper.SelectOne<ContractAppendAgreementExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nContractAppendAgreementID", nContractAppendAgreementID));
+			string sSql = DbHelper.BuildSelectBy("ContractAppendAgreementExtends", "nContractAppendAgreementExtendID");
+			return DbHelper.SelectOne<ContractAppendAgreementExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nContractAppendAgreementExtendID", nContractAppendAgreementID));
 		}
 	}
 }

@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public FixPricePlanMasterDetail GetFixPricePlanMasterInfo(int nFixPricePlanID)
 		{
-			string sSql = DbHelper.BuildSelectBy("FixPricePlanMaster", "nFixPricePlanID");
-			return DbHelper.SelectOne<FixPricePlanMasterDetail>(sSql, CommandType.Text, DbHelper.Param("nFixPricePlanID", nFixPricePlanID));
+			string sSql = DbHelper.BuildSelectBy("FixPricePlanMaster", "nFixPricePlanMasterID");
+			return DbHelper.SelectOne<FixPricePlanMasterDetail>(sSql, CommandType.Text, DbHelper.Param("nFixPricePlanMasterID", nFixPricePlanID));
 		}
 
 		public FixPricePlanMasterDetail[] GetFixPricePlanMasterInfo(string[] sFields, string[] sFieldNames, string[] sConditions)

@@ -18,8 +18,8 @@ namespace CALDETEC.DataAccess
 
 		public int nDeleteHousePapersDataExtends(int nRecordID)
 		{
-			string sSql = DbHelper.BuildDelete("HousePapersDataExtends", "nRecordID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nRecordID", nRecordID));
+			string sSql = DbHelper.BuildDelete("HousePapersDataExtends", "nHousePapersDataExtendID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nHousePapersDataExtendID", nRecordID));
 		}
 
 		public int nUpdateHousePapersDataExtends(HousePapersDataExtendsDetail objHousePapersDataExtendsDetail)
@@ -36,8 +36,8 @@ namespace CALDETEC.DataAccess
 
 		public HousePapersDataExtendsDetail GetHousePapersDataExtendsInfo(int nRecordID)
 		{
-			string sSql = DbHelper.BuildSelectBy("HousePapersDataExtends", "nRecordID");
-			return DbHelper.SelectOne<HousePapersDataExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nRecordID", nRecordID));
+			string sSql = DbHelper.BuildSelectBy("HousePapersDataExtends", "nHousePapersDataExtendID");
+			return DbHelper.SelectOne<HousePapersDataExtendsDetail>(sSql, CommandType.Text, DbHelper.Param("nHousePapersDataExtendID", nRecordID));
 		}
 	}
 }

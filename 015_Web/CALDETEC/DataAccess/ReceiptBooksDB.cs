@@ -18,8 +18,8 @@ namespace CALDETEC.DataAccess
 
 		public ReceiptBooksDetail GetReceiptBooksInfo(int nBookID)
 		{
-			string sSql = DbHelper.BuildSelectBy("ReceiptBooks", "nBookID");
-			return DbHelper.SelectOne<ReceiptBooksDetail>(sSql, CommandType.Text, DbHelper.Param("nBookID", nBookID));
+			string sSql = DbHelper.BuildSelectBy("ReceiptBooks", "nReceiptBookID");
+			return DbHelper.SelectOne<ReceiptBooksDetail>(sSql, CommandType.Text, DbHelper.Param("nReceiptBookID", nBookID));
 		}
 
 		public ReceiptBooksDetail[] GetReceiptBooksInfo(string[] sFields, string[] sFieldNames, string[] sConditions)

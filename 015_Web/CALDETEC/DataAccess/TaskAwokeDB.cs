@@ -27,10 +27,11 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_TaskAwoke_dtGetSaleProcessToSystemOperate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public TaskAwokeDetail GetTaskAwokeToSystemInfo(string sFields, string sFieldName, string sCondition)
+		public TaskAwokeDetail GetTaskAwokeToSystemInfo(string nTypeID, string nSystemOperateID, string nProjectIDCompanyID)
 		{
-			string sSql = DbHelper.BuildSelect("TaskAwoke", sFields, sFieldName, sCondition);
-			return DbHelper.SelectOne<TaskAwokeDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+			string sSql = DbHelper.BuildSelectBy("TaskAwoke", "nTypeID", "nSystemOperateID", "nProjectIDCompanyID");
+			return DbHelper.SelectOne<TaskAwokeDetail>(sSql, CommandType.Text, DbHelper.Param("nTypeID", nTypeID),
+				DbHelper.Param("nSystemOperateID", nSystemOperateID), DbHelper.Param("nProjectIDCompanyID", nProjectIDCompanyID));
 		}
 
 		public TaskAwokeDetail GetTaskAwokeToAwokeTypeInfo(string p1, string p2, string p3, string p4)

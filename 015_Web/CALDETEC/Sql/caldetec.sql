@@ -1,6 +1,8 @@
 -- CALDETEC: the tables that the DataAccess *DB classes read and write (DbHelper builds the
 -- select / insert / update / delete on them): one table per *DB class, its columns those of the
--- detail of the same name, its key n<Row>ID. SQL Server (T-SQL).
+-- detail of the same name, its key n<Row>ID, and the columns the pages name in the field lists and
+-- conditions they hand the *DB selects; a key the pages know under another name (nID, nObjectID, ...)
+-- is a computed column of it. SQL Server (T-SQL).
 
 CREATE TABLE AccountSetAllot (
 	nAccountSetAllotID int IDENTITY(1,1) PRIMARY KEY,
@@ -35,7 +37,8 @@ CREATE TABLE AccountantSubjects (
 	sSubjectName nvarchar(200) NULL,
 	sSubjectNameEng nvarchar(200) NULL,
 	nStatisticStatus int NULL,
-	nAccountSetID int NULL
+	nAccountSetID int NULL,
+	nSubjectID AS nAccountantSubjectID
 );
 GO
 
@@ -123,7 +126,9 @@ CREATE TABLE AnswerOptions (
 GO
 
 CREATE TABLE AnswerSelects (
-	nAnswerSelectID int IDENTITY(1,1) PRIMARY KEY
+	nAnswerSelectID int IDENTITY(1,1) PRIMARY KEY,
+	nAnswerSheetID int NULL,
+	nAnswerQuestionID int NULL
 );
 GO
 
@@ -287,7 +292,12 @@ CREATE TABLE ClubEventType (
 GO
 
 CREATE TABLE CollaborationEvents (
-	nCollaborationEventID int IDENTITY(1,1) PRIMARY KEY
+	nCollaborationEventID int IDENTITY(1,1) PRIMARY KEY,
+	nToOperatorID int NULL,
+	nToProjectID int NULL,
+	sIssueReson nvarchar(200) NULL,
+	sIssueContent nvarchar(200) NULL,
+	dtIssueDate datetime NULL
 );
 GO
 
@@ -296,7 +306,8 @@ CREATE TABLE Companies (
 	sCompanyName nvarchar(200) NULL,
 	nUpCompanyID int NULL,
 	nCityID int NULL,
-	sCityName nvarchar(200) NULL
+	sCityName nvarchar(200) NULL,
+	nLevel int NULL
 );
 GO
 CREATE PROCEDURE sp_Companies_GetCompanies
@@ -388,7 +399,8 @@ CREATE TABLE CompetitorBuilding (
 	sSalesPromotion nvarchar(200) NULL,
 	sOtherSaleCondition nvarchar(200) NULL,
 	nCompanyID int NULL,
-	nProjectID int NULL
+	nProjectID int NULL,
+	nObjectID AS nCompetitorBuildingID
 );
 GO
 
@@ -447,7 +459,8 @@ GO
 
 CREATE TABLE ContractHouseExtends (
 	nContractHouseExtendID int IDENTITY(1,1) PRIMARY KEY,
-	sHouseName nvarchar(200) NULL
+	sHouseName nvarchar(200) NULL,
+	nContractID int NULL
 );
 GO
 
@@ -545,7 +558,8 @@ CREATE TABLE CurrencySystems (
 	dlOutExchangeRate decimal(18,4) NULL,
 	dtStartDate datetime NULL,
 	dtEndDate datetime NULL,
-	nProjectID int NULL
+	nProjectID int NULL,
+	nID AS nCurrencySystemID
 );
 GO
 
@@ -581,13 +595,15 @@ CREATE TABLE CustomerEvents (
 	sHouseName nvarchar(200) NULL,
 	sProjectName nvarchar(200) NULL,
 	nClubPoint int NULL,
-	nClubEventTypeID int NULL
+	nClubEventTypeID int NULL,
+	dtSystemTime datetime NULL
 );
 GO
 
 CREATE TABLE CustomerExtends (
 	nCustomerExtendID int IDENTITY(1,1) PRIMARY KEY,
-	sMobile nvarchar(200) NULL
+	sMobile nvarchar(200) NULL,
+	nCustomerID int NULL
 );
 GO
 
@@ -684,7 +700,8 @@ CREATE TABLE CustomerRelation (
 	sRelationHeadshipName nvarchar(200) NULL,
 	nEntityTypeID int NULL,
 	nRelationisOwner int NULL,
-	nRelationHeadshipID int NULL
+	nRelationHeadshipID int NULL,
+	nRelationID AS nCustomerRelationID
 );
 GO
 
@@ -800,7 +817,8 @@ CREATE TABLE DataDictionaryDetail (
 	sFieldNameCHN nvarchar(200) NULL,
 	sFieldName nvarchar(200) NULL,
 	sType nvarchar(200) NULL,
-	nFieldLength int NULL
+	nFieldLength int NULL,
+	nObjectID int NULL
 );
 GO
 
@@ -808,7 +826,8 @@ CREATE TABLE DataDictionaryMaster (
 	nDataDictionaryMasterID int IDENTITY(1,1) PRIMARY KEY,
 	sObjectNameCHN nvarchar(200) NULL,
 	nObjectID int NULL,
-	sObjectName nvarchar(200) NULL
+	sObjectName nvarchar(200) NULL,
+	nProjectID int NULL
 );
 GO
 
@@ -849,7 +868,8 @@ CREATE TABLE DocumentType (
 	nDataObjectID int NULL,
 	nProjectID int NULL,
 	sDocumentName nvarchar(200) NULL,
-	nPrintType int NULL
+	nPrintType int NULL,
+	nDocumentType AS nDocumentTypeID
 );
 GO
 
@@ -926,7 +946,17 @@ CREATE TABLE FinanceSetting (
 	sDebitSubjectCode1 nvarchar(200) NULL,
 	sDebitSubjectCode2 nvarchar(200) NULL,
 	sDebitSubjectName1 nvarchar(200) NULL,
-	sDebitSubjectName2 nvarchar(200) NULL
+	sDebitSubjectName2 nvarchar(200) NULL,
+	nOperateType int NULL,
+	nProductType int NULL,
+	nFundTypeID int NULL,
+	nPayedMannerID int NULL,
+	sCurrencySystemCode nvarchar(200) NULL,
+	nBankID int NULL,
+	sBankAccountCode nvarchar(200) NULL,
+	nIsBalanced int NULL,
+	nOperateDirection int NULL,
+	sDescription nvarchar(200) NULL
 );
 GO
 
@@ -940,7 +970,8 @@ CREATE TABLE FitmentContracts (
 	nHouse2CustomerID int NULL,
 	nProjectID int NULL,
 	sCurrencySystem nvarchar(200) NULL,
-	nActivityStatus int NULL
+	nActivityStatus int NULL,
+	nOldContractID int NULL
 );
 GO
 
@@ -1088,7 +1119,8 @@ CREATE TABLE HouseBacks (
 	dtSaleControlAuditDate datetime NULL,
 	sSaleControl nvarchar(200) NULL,
 	nProjectID int NULL,
-	dlMoneyBackConfirm decimal(18,4) NULL
+	dlMoneyBackConfirm decimal(18,4) NULL,
+	nHouseEventID int NULL
 );
 GO
 
@@ -1293,20 +1325,24 @@ CREATE TABLE HouseRentContract (
 	nContractState int NULL,
 	sRentHouseID nvarchar(200) NULL,
 	sHouseName nvarchar(200) NULL,
-	sCurrencySystemCode nvarchar(200) NULL
+	sCurrencySystemCode nvarchar(200) NULL,
+	nHouseID int NULL
 );
 GO
 
 CREATE TABLE HouseRentContractCustomerExtends (
 	nHouseRentContractCustomerExtendID int IDENTITY(1,1) PRIMARY KEY,
 	nCustomerID int NULL,
-	sCustomerName nvarchar(200) NULL
+	sCustomerName nvarchar(200) NULL,
+	nContractID int NULL,
+	nContractType int NULL
 );
 GO
 
 CREATE TABLE HouseRentContractHouseExtends (
 	nHouseRentContractHouseExtendID int IDENTITY(1,1) PRIMARY KEY,
-	nHouseID int NULL
+	nHouseID int NULL,
+	nContractID int NULL
 );
 GO
 
@@ -1382,14 +1418,16 @@ CREATE TABLE HouseRentProcess (
 GO
 
 CREATE TABLE HouseRentProcessTemplate (
-	nHouseRentProcessTemplateID int IDENTITY(1,1) PRIMARY KEY
+	nHouseRentProcessTemplateID int IDENTITY(1,1) PRIMARY KEY,
+	nTemplateID int NULL
 );
 GO
 
 CREATE TABLE HouseTypes (
 	nHouseTypeID int IDENTITY(1,1) PRIMARY KEY,
 	sHouseTypeName nvarchar(200) NULL,
-	sHouseTypeCode nvarchar(200) NULL
+	sHouseTypeCode nvarchar(200) NULL,
+	nProjectID int NULL
 );
 GO
 
@@ -1543,7 +1581,16 @@ CREATE TABLE MarketingActivityAttend (
 GO
 
 CREATE TABLE MasterCustomers (
-	nMasterCustomerID int IDENTITY(1,1) PRIMARY KEY
+	nMasterCustomerID int IDENTITY(1,1) PRIMARY KEY,
+	sName nvarchar(200) NULL,
+	sNameSpell nvarchar(200) NULL,
+	sTelephone nvarchar(200) NULL,
+	sCertificateName nvarchar(200) NULL,
+	sCertificateNo nvarchar(200) NULL,
+	sClubNo nvarchar(200) NULL,
+	dtRegisteredTime datetime NULL,
+	nAvailableStatus int NULL,
+	nRegisterCompanyID int NULL
 );
 GO
 
@@ -1609,7 +1656,8 @@ CREATE TABLE Operator2Customer (
 	nOperatorID int NULL,
 	nHoldStatusID int NULL,
 	sOperatorName nvarchar(200) NULL,
-	sHoldStatusName nvarchar(200) NULL
+	sHoldStatusName nvarchar(200) NULL,
+	nRightType int NULL
 );
 GO
 
@@ -1636,7 +1684,8 @@ CREATE TABLE OutstandingAchievementAsses (
 	dlFactSaleAmount decimal(18,4) NULL,
 	dlPlanBackAmount decimal(18,4) NULL,
 	dlFactBackAmount decimal(18,4) NULL,
-	sOperatorName nvarchar(200) NULL
+	sOperatorName nvarchar(200) NULL,
+	nProjectID int NULL
 );
 GO
 
@@ -1676,7 +1725,8 @@ CREATE TABLE ParkingBacks (
 	sCurrencySystemCode nvarchar(200) NULL,
 	dlMoneyBackConfirm decimal(18,4) NULL,
 	dlMoneyPayed decimal(18,4) NULL,
-	nProjectID int NULL
+	nProjectID int NULL,
+	nParkingEventID int NULL
 );
 GO
 
@@ -1778,7 +1828,8 @@ CREATE TABLE ParkingDiscounts (
 	dlOldPrices decimal(18,4) NULL,
 	dlNewPrices decimal(18,4) NULL,
 	sMoneyBackExecutor nvarchar(200) NULL,
-	sCurrencySystemCode nvarchar(200) NULL
+	sCurrencySystemCode nvarchar(200) NULL,
+	nParkingEventID int NULL
 );
 GO
 
@@ -2376,7 +2427,8 @@ CREATE TABLE RunTimeParameter (
 	sParameterNameCHN nvarchar(200) NULL,
 	sParameterName nvarchar(200) NULL,
 	sParameterValue1 nvarchar(200) NULL,
-	sValueType nvarchar(200) NULL
+	sValueType nvarchar(200) NULL,
+	sRemark nvarchar(200) NULL
 );
 GO
 
@@ -2459,12 +2511,20 @@ GO
 CREATE TABLE SaleStatus (
 	nSaleStatusID int IDENTITY(1,1) PRIMARY KEY,
 	sSaleStatusName nvarchar(200) NULL,
-	sBackGroundColor nvarchar(200) NULL
+	sBackGroundColor nvarchar(200) NULL,
+	nUseStatus int NULL
 );
 GO
 
 CREATE TABLE SucceedMessage (
-	nSucceedMessageID int IDENTITY(1,1) PRIMARY KEY
+	nSucceedMessageID int IDENTITY(1,1) PRIMARY KEY,
+	nCustomerID int NULL,
+	sName nvarchar(200) NULL,
+	sMobile nvarchar(200) NULL,
+	nNoteType int NULL,
+	sNoteContent nvarchar(200) NULL,
+	dtSendTime datetime NULL,
+	nID AS nSucceedMessageID
 );
 GO
 
@@ -2538,7 +2598,9 @@ CREATE TABLE WaitMessage (
 	nNoteType int NULL,
 	sNoteContent nvarchar(200) NULL,
 	nUserID int NULL,
-	dtSendTime datetime NULL
+	dtSendTime datetime NULL,
+	nTryNumber int NULL,
+	nID AS nWaitMessageID
 );
 GO
 

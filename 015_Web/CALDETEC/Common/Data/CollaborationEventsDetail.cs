@@ -10,5 +10,8 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class CollaborationEventsDetail
 	{
+		public string sIssueReson { get; set; }
+		public string sIssueContent { get; set; }
+		public DateTime dtIssueDate { get; set; }
 	}
 }

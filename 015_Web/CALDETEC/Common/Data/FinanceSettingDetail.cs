@@ -44,5 +44,6 @@ namespace CALDETEC.Common.Data
 		public string sDebitSubjectCode2 { get; set; }
 		public string sDebitSubjectName1 { get; set; }
 		public string sDebitSubjectName2 { get; set; }
+		public string sDescription { get; set; }
 	}
 }

@@ -12,5 +12,6 @@ namespace CALDETEC.Common.Data
 	{
 		public int nCustomerID { get; set; }
 		public string sCustomerName { get; set; }
+		public int nContractID { get; set; }
 	}
 }

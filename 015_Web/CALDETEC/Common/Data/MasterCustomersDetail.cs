@@ -10,5 +10,12 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class MasterCustomersDetail
 	{
+		public int nMasterCustomerID { get; set; }
+		public string sName { get; set; }
+		public string sTelephone { get; set; }
+		public string sCertificateName { get; set; }
+		public string sCertificateNo { get; set; }
+		public string sClubNo { get; set; }
+		public DateTime dtRegisteredTime { get; set; }
 	}
 }

@@ -19,5 +19,6 @@ namespace CALDETEC.Common.Data
 		public string sParameterName { get; set; }
 		public string sParameterValue1 { get; set; }
 		public string sValueType { get; set; }
+		public string sRemark { get; set; }
 	}
 }

@@ -10,5 +10,11 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class SucceedMessageDetail
 	{
+		public int nID { get; set; }
+		public int nCustomerID { get; set; }
+		public string sName { get; set; }
+		public string sMobile { get; set; }
+		public string sNoteContent { get; set; }
+		public DateTime dtSendTime { get; set; }
 	}
 }
