@@ -1325,8 +1325,7 @@ CREATE TABLE HouseRentContract (
 	nContractState int NULL,
 	sRentHouseID nvarchar(200) NULL,
 	sHouseName nvarchar(200) NULL,
-	sCurrencySystemCode nvarchar(200) NULL,
-	nHouseID int NULL
+	sCurrencySystemCode nvarchar(200) NULL
 );
 GO
 
