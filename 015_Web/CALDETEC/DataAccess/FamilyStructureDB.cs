@@ -6,13 +6,14 @@ using CALDETEC.Common.Data;
 
 namespace CALDETEC.DataAccess
 {
-	/// <summary>Reads and writes FamilyStructure on SQL Server through DbHelper.</summary>
+	/// <summary>Reads the family structures of customers (CustomerFamilyStructure, which
+	/// CustomerMng.nInsertCustomerFamilyStructure fills) on SQL Server through DbHelper.</summary>
 	public class FamilyStructureDB
 	{
 
 		public FamilyStructureDetail[] GetFamilyStructureInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("FamilyStructure", sFields, sFieldNames, sConditions);
+			string sSql = DbHelper.BuildSelect("CustomerFamilyStructure", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<FamilyStructureDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

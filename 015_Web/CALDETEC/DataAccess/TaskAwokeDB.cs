@@ -27,14 +27,14 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_TaskAwoke_dtGetSaleProcessToSystemOperate", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		/// <summary>The reminder of a task type set for a system operation of a company (the callers pass
-		/// these three as text).</summary>
-		public TaskAwokeDetail GetTaskAwokeToSystemInfo(string nTaskType, string nSystemOperateID, string nCompanyID)
+		/// <summary>The reminder set for a system operation of a company, of the type nTypeID (the callers pass
+		/// these three as text; AwokeSetting saves every reminder with nTypeID 1, of either task type).</summary>
+		public TaskAwokeDetail GetTaskAwokeToSystemInfo(string nTypeID, string nSystemOperateID, string nCompanyID)
 		{
-			string sSql = "select top 1 * from TaskAwoke where cast(nTaskType as varchar(20)) = @nTaskType"
+			string sSql = "select top 1 * from TaskAwoke where cast(nTypeID as varchar(20)) = @nTypeID"
 				+ " and cast(nSystemOperateID as varchar(20)) = @nSystemOperateID and cast(nProjectIDCompanyID as varchar(20)) = @nCompanyID"
 				+ " order by nTaskAwokeID desc";
-			return DbHelper.SelectOne<TaskAwokeDetail>(sSql, CommandType.Text, DbHelper.Param("nTaskType", nTaskType),
+			return DbHelper.SelectOne<TaskAwokeDetail>(sSql, CommandType.Text, DbHelper.Param("nTypeID", nTypeID),
 				DbHelper.Param("nSystemOperateID", nSystemOperateID), DbHelper.Param("nCompanyID", nCompanyID));
 		}
 

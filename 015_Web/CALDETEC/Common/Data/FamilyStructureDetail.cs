@@ -10,6 +10,7 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class FamilyStructureDetail
 	{
+		public int nFamilyStructureID { get; set; }
 
 		/// <summary>The column of the database views for a field: its name without the type prefix (nMarriageID -> MarriageID).</summary>
 		public static string sGetDataBaseField(string sFieldName)
