@@ -293,7 +293,6 @@ GO
 
 CREATE TABLE CollaborationEvents (
 	nCollaborationEventID int IDENTITY(1,1) PRIMARY KEY,
-	nToOperatorID int NULL,
 	nToProjectID int NULL,
 	sIssueReson nvarchar(200) NULL,
 	sIssueContent nvarchar(200) NULL,
@@ -1333,15 +1332,13 @@ CREATE TABLE HouseRentContractCustomerExtends (
 	nHouseRentContractCustomerExtendID int IDENTITY(1,1) PRIMARY KEY,
 	nCustomerID int NULL,
 	sCustomerName nvarchar(200) NULL,
-	nContractID int NULL,
 	nContractType int NULL
 );
 GO
 
 CREATE TABLE HouseRentContractHouseExtends (
 	nHouseRentContractHouseExtendID int IDENTITY(1,1) PRIMARY KEY,
-	nHouseID int NULL,
-	nContractID int NULL
+	nHouseID int NULL
 );
 GO
 
