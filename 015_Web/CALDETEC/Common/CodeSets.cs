@@ -134,7 +134,7 @@ namespace CALDETEC
 	/// <summary>The codes of EnumReceiptStatus that the pages compare and store.</summary>
 	public static class EnumReceiptStatus
 	{
-		public const int Normal = 0;
+		public const int Normal = 1;
 	}
 	/// <summary>The codes of DEBUG_LEVEL that the pages compare and store.</summary>
 	public static class DEBUG_LEVEL
@@ -160,8 +160,8 @@ namespace CALDETEC
 	/// <summary>The codes of emReceiptStatus that the pages compare and store.</summary>
 	public static class emReceiptStatus
 	{
-		public const int rValid = 0;
-		public const int rRechargeInvoicesed = 1;
+		public const int rValid = 1;
+		public const int rRechargeInvoicesed = 2;
 	}
 	/// <summary>The codes of emInvoiceStatus that the pages compare and store.</summary>
 	public static class emInvoiceStatus

@@ -13,7 +13,7 @@ namespace CALDETEC.Common.Constants
 	/// <summary>The codes of ReceiptStatus that the pages compare and store.</summary>
 	public static class ReceiptStatus
 	{
-		public const int Valid = 0;
+		public const int Valid = 1;
 	}
 	/// <summary>The codes of ProductType that the pages compare and store.</summary>
 	public static class ProductType
