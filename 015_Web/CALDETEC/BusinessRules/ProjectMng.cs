@@ -19,13 +19,13 @@ namespace CALDETEC.BusinessRules
 		/// Company/Project[@ProjectID,@ProjectName,@Index]/BuildingRegions[@RegionID,@RegionName,@Index]/Buildings[@BuildingID,@BuildingName,@Index].</summary>
 		public void ChangeProjectToXml(string sApplicationPath, object nCompanyID)
 		{
-			RealtyProjectsDetail[] projects = DbHelper.Select<RealtyProjectsDetail>("select * from RealtyProjects where nCompanyID=@nCompanyID order by nProjectID", CommandType.Text, DbHelper.Param("nCompanyID", nCompanyID));
+			RealtyProjectsDetail[] projects = DbHelper.ToDetails<RealtyProjectsDetail>(DbHelper.ExecuteTable("select * from RealtyProjects where nCompanyID=@nCompanyID order by nProjectID", CommandType.Text, DbHelper.Param("nCompanyID", nCompanyID)));
 			List<BuildingRegionsDetail> regions = new List<BuildingRegionsDetail>();
 			List<BuildingsDetail> buildings = new List<BuildingsDetail>();
 			foreach (RealtyProjectsDetail project in projects)
 			{
-				regions.AddRange(DbHelper.Select<BuildingRegionsDetail>("select * from BuildingRegions where nProjectID=@nProjectID order by nRegionID", CommandType.Text, DbHelper.Param("nProjectID", project.nProjectID)));
-				buildings.AddRange(DbHelper.Select<BuildingsDetail>("select * from Buildings where nProjectID=@nProjectID order by nBuildingID", CommandType.Text, DbHelper.Param("nProjectID", project.nProjectID)));
+				regions.AddRange(DbHelper.ToDetails<BuildingRegionsDetail>(DbHelper.ExecuteTable("select * from BuildingRegions where nProjectID=@nProjectID order by nRegionID", CommandType.Text, DbHelper.Param("nProjectID", project.nProjectID))));
+				buildings.AddRange(DbHelper.ToDetails<BuildingsDetail>(DbHelper.ExecuteTable("select * from Buildings where nProjectID=@nProjectID order by nBuildingID", CommandType.Text, DbHelper.Param("nProjectID", project.nProjectID))));
 			}
 			string sDirectory = Path.Combine(sApplicationPath, Convert.ToString(nCompanyID));
 			Directory.CreateDirectory(sDirectory);

@@ -39,9 +39,9 @@ namespace CALDETEC.BusinessRules
 		/// folder path, marks their payments output and returns the file's name; "" when there is no line.</summary>
 		public string VoucherOutput(int nCompanyID, string path, OperatorDetail rOperatorDetail)
 		{
-			FinanceInterfaceTempDetail[] lines = DbHelper.Select<FinanceInterfaceTempDetail>(
+			FinanceInterfaceTempDetail[] lines = DbHelper.ToDetails<FinanceInterfaceTempDetail>(DbHelper.ExecuteTable(
 				"select * from FinanceInterfaceTemp where nCompanyID=@nCompanyID order by dtVoucherDate,nPaymentID",
-				CommandType.Text, DbHelper.Param("nCompanyID", nCompanyID));
+				CommandType.Text, DbHelper.Param("nCompanyID", nCompanyID)));
 			if (lines.Length == 0)
 				return "";
 			string sFileName = "Voucher" + nCompanyID + "_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".txt";

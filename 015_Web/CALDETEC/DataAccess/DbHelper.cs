@@ -83,15 +83,17 @@ namespace CALDETEC.DataAccess
 
 		// ---------- typed results ----------
 
+		/// <summary>The rows as details; no row gives null, which is how the pages tell "none found".</summary>
 		public static T[] Select<T>(string sSql, CommandType type, params SqlParameter[] parameters) where T : new()
 		{
-			return ToDetails<T>(ExecuteTable(sSql, type, parameters));
+			T[] rows = ToDetails<T>(ExecuteTable(sSql, type, parameters));
+			return rows.Length > 0 ? rows : null;
 		}
 
 		public static T SelectOne<T>(string sSql, CommandType type, params SqlParameter[] parameters) where T : new()
 		{
 			T[] rows = Select<T>(sSql, type, parameters);
-			return rows.Length > 0 ? rows[0] : default(T);
+			return rows != null ? rows[0] : default(T);
 		}
 
 		public static T Scalar<T>(string sSql, CommandType type, params SqlParameter[] parameters)

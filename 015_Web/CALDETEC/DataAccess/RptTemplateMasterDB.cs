@@ -23,7 +23,7 @@ namespace CALDETEC.DataAccess
 			RptTemplateMasterDetail master = DbHelper.SelectOne<RptTemplateMasterDetail>(DbHelper.BuildSelectBy("RptTemplateMaster", "nTemplateID"), CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID));
 			if (master == null)
 				return new DataTable();
-			RptTemplateDetailDetail[] fields = DbHelper.Select<RptTemplateDetailDetail>("select * from RptTemplateDetail where nTemplateID=@nTemplateID and nAreaType=1 order by nLeftPosition", CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID));
+			RptTemplateDetailDetail[] fields = DbHelper.ToDetails<RptTemplateDetailDetail>(DbHelper.ExecuteTable("select * from RptTemplateDetail where nTemplateID=@nTemplateID and nAreaType=1 order by nLeftPosition", CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID)));
 			return dtGetReportDataSet(fields, sCustomerCondition, master.nObjectID, master.nProjectID);
 		}
 

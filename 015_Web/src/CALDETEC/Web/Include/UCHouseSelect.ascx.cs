@@ -54,7 +54,7 @@ namespace CALDETEC.Web.Include
 
 			RealtyProjectsDetail[] projects = new RealtyProjectsDB().GetRealtyProjectsInfo("*", "nCompanyID", "=" + nCompanyID.ToString());
 			ddlProject.Items.Clear();
-			foreach (RealtyProjectsDetail p in projects)
+			foreach (RealtyProjectsDetail p in projects ?? new RealtyProjectsDetail[0])
 				ddlProject.Items.Add(new ListItem(p.sProjectName, p.nProjectID.ToString()));
 			if (ddlProductType.Items.Count == 0)
 			{
@@ -99,7 +99,7 @@ namespace CALDETEC.Web.Include
 			ddlRegion.Items.Add(new ListItem("", "0"));
 			int nProject = nSelected(ddlProject);
 			if (nProject > 0)
-				foreach (BuildingRegionsDetail r in new BuildingRegionsDB().GetBuildingRegionsInfo("*", "nProjectID", "=" + nProject.ToString()))
+				foreach (BuildingRegionsDetail r in new BuildingRegionsDB().GetBuildingRegionsInfo("*", "nProjectID", "=" + nProject.ToString()) ?? new BuildingRegionsDetail[0])
 					ddlRegion.Items.Add(new ListItem(r.sRegionName, r.nRegionID.ToString()));
 			BindBuildings();
 		}
@@ -113,7 +113,7 @@ namespace CALDETEC.Web.Include
 			string sField = nRegion > 0 ? "nRegionID" : "nProjectID";
 			int nValue = nRegion > 0 ? nRegion : nProject;
 			if (nValue > 0)
-				foreach (BuildingsDetail b in new BuildingsDB().GetBuildingsInfo("*", sField, "=" + nValue.ToString()))
+				foreach (BuildingsDetail b in new BuildingsDB().GetBuildingsInfo("*", sField, "=" + nValue.ToString()) ?? new BuildingsDetail[0])
 					ddlBuilding.Items.Add(new ListItem(b.sBuildingName, b.nBuildingID.ToString()));
 		}
 
