@@ -38,10 +38,10 @@ namespace CALDETEC.DataAccess
 				DbHelper.Param("nSystemOperateID", nSystemOperateID), DbHelper.Param("nCompanyID", nCompanyID));
 		}
 
-		public TaskAwokeDetail GetTaskAwokeToAwokeTypeInfo(string nTaskType, string nCompanyID, string nAwokeType, string nSystemOperateID)
+		public TaskAwokeDetail GetTaskAwokeToAwokeTypeInfo(string nTypeID, string nCompanyID, string nAwokeType, string nSystemOperateID)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("nTaskType", nTaskType));
+			ps.Add(DbHelper.Param("nTypeID", nTypeID));
 			ps.Add(DbHelper.Param("nCompanyID", nCompanyID));
 			ps.Add(DbHelper.Param("nAwokeType", nAwokeType));
 			ps.Add(DbHelper.Param("nSystemOperateID", nSystemOperateID));

@@ -353,16 +353,16 @@ AS
 	ORDER BY so.nSystemOperateID;
 GO
 
--- The reminder of a task type, company, awoke type (1 roles, 2 users) and system operation.
+-- The reminder of a type (AwokeSetting saves every one with nTypeID 1), company, awoke type (1 roles, 2 users) and system operation.
 CREATE PROCEDURE sp_TaskAwoke_GetTaskAwokeToAwokeTypeInfo
-	@nTaskType nvarchar(20),
+	@nTypeID nvarchar(20),
 	@nCompanyID nvarchar(20),
 	@nAwokeType nvarchar(20),
 	@nSystemOperateID nvarchar(20)
 AS
 	SELECT TOP 1 nAwoketime, nAwokeType, sRoleIDOrUserID, nProjectIDCompanyID, nSystemOperateID, nTypeID, nTaskType
 	FROM TaskAwoke
-	WHERE CAST(nTaskType AS nvarchar(20)) = @nTaskType
+	WHERE CAST(nTypeID AS nvarchar(20)) = @nTypeID
 		AND CAST(nProjectIDCompanyID AS nvarchar(20)) = @nCompanyID
 		AND CAST(nAwokeType AS nvarchar(20)) = @nAwokeType
 		AND CAST(nSystemOperateID AS nvarchar(20)) = @nSystemOperateID
