@@ -1409,13 +1409,45 @@ CREATE TABLE HouseRentProcess (
 	dlLateFeeToPay decimal(18,4) NULL,
 	dlLateFeePayed decimal(18,4) NULL,
 	dlLateFeePayLeft decimal(18,4) NULL,
-	dlLateDeratePay decimal(18,4) NULL
+	dlLateDeratePay decimal(18,4) NULL,
+	nProcessOrder int NULL,
+	nExpenseProjectID int NULL,
+	sExpenseProjectName nvarchar(200) NULL,
+	nFundTypeID int NULL,
+	sPaymentTypeName nvarchar(200) NULL,
+	nProductType int NULL,
+	sRemark nvarchar(200) NULL
 );
 GO
 
 CREATE TABLE HouseRentProcessTemplate (
 	nHouseRentProcessTemplateID int IDENTITY(1,1) PRIMARY KEY,
-	nTemplateID int NULL
+	nTemplateID int NULL,
+	nRentProcessID int NULL,
+	nSystemOperateID int NULL,
+	sItemName nvarchar(200) NULL,
+	nProcessOrder int NULL,
+	nPrefixProcess int NULL,
+	nTimeInterval int NULL,
+	nCompleteStatus int NULL,
+	dtFinishTime datetime NULL,
+	nContractID int NULL,
+	nExpenseProjectID int NULL,
+	sExpenseProjectName nvarchar(200) NULL,
+	nFundTypeID int NULL,
+	sPaymentTypeName nvarchar(200) NULL,
+	nProductType int NULL,
+	sCurrencySystemCode nvarchar(200) NULL,
+	dlMoneyToPay decimal(18,4) NULL,
+	dlMoneyPayed decimal(18,4) NULL,
+	dlMoneyPayLeft decimal(18,4) NULL,
+	dlPrincipalDeratePay decimal(18,4) NULL,
+	dlLateFeeToPay decimal(18,4) NULL,
+	dlLateFeePayed decimal(18,4) NULL,
+	dlLateFeePayLeft decimal(18,4) NULL,
+	dlLateDeratePay decimal(18,4) NULL,
+	sDescription nvarchar(200) NULL,
+	sRemark nvarchar(200) NULL
 );
 GO
 

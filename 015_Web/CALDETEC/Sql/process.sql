@@ -1850,7 +1850,14 @@ CREATE PROCEDURE sp_RentProcess_nRentDerateExpense
 	@nRoleID int,
 	@sUserName nvarchar(4000),
 	@sOperatorCode nvarchar(4000),
-	@nModuleID int
+	@nModuleID int,
+	@nProcessOrder int = NULL,
+	@nExpenseProjectID int = NULL,
+	@sExpenseProjectName nvarchar(4000) = NULL,
+	@nFundTypeID int = NULL,
+	@sPaymentTypeName nvarchar(4000) = NULL,
+	@nProductType int = NULL,
+	@sRemark nvarchar(4000) = NULL
 AS
 	UPDATE HouseRentProcess SET dlMoneyToPay = @dlMoneyToPay, dlMoneyPayLeft = @dlMoneyPayLeft, dlPrincipalDeratePay = @dlPrincipalDeratePay,
 		dlLateFeePayLeft = @dlLateFeePayLeft, dlLateFeeToPay = @dlLateFeeToPay, dlLateDeratePay = @dlLateDeratePay, sDescription = @sDescription,
@@ -1884,7 +1891,14 @@ CREATE PROCEDURE sp_HouseRentProcess_nrUpdateHouseRentProcess
 	@dlLateFeeToPay decimal(18,4),
 	@dlLateFeePayed decimal(18,4),
 	@dlLateFeePayLeft decimal(18,4),
-	@dlLateDeratePay decimal(18,4)
+	@dlLateDeratePay decimal(18,4),
+	@nProcessOrder int = NULL,
+	@nExpenseProjectID int = NULL,
+	@sExpenseProjectName nvarchar(4000) = NULL,
+	@nFundTypeID int = NULL,
+	@sPaymentTypeName nvarchar(4000) = NULL,
+	@nProductType int = NULL,
+	@sRemark nvarchar(4000) = NULL
 AS
 	UPDATE HouseRentProcess SET nCompleteStatus = @nCompleteStatus, dtFinishTime = @dtFinishTime, sDescription = ISNULL(@sDescription, sDescription)
 	WHERE (ISNULL(@nRentProcessID, 0) > 0 AND nRentProcessID = @nRentProcessID)

@@ -28,5 +28,12 @@ namespace CALDETEC.Common.Data
 		public decimal dlLateFeePayed { get; set; }
 		public decimal dlLateFeePayLeft { get; set; }
 		public decimal dlLateDeratePay { get; set; }
+		public int nProcessOrder { get; set; }
+		public int nExpenseProjectID { get; set; }
+		public string sExpenseProjectName { get; set; }
+		public int nFundTypeID { get; set; }
+		public string sPaymentTypeName { get; set; }
+		public int nProductType { get; set; }
+		public string sRemark { get; set; }
 	}
 }
