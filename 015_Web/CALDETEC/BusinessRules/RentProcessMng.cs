@@ -24,8 +24,10 @@ namespace CALDETEC.BusinessRules
 		{
 			DataTable dt = ProcessMng.dtStructureOf(typeof(HouseRentProcessDetail), "HouseRentProcess");
 			foreach (string sName in new string[] { "ProjectID", "ExpenseProjectID", "FundTypeID", "ProductType", "UserID", "ProcessOrder" })
-				dt.Columns.Add(sName, typeof(int));
-			dt.Columns.Add("Remark", typeof(string));
+				if (!dt.Columns.Contains(sName))
+					dt.Columns.Add(sName, typeof(int));
+			if (!dt.Columns.Contains("Remark"))
+				dt.Columns.Add("Remark", typeof(string));
 			return dt;
 		}
 

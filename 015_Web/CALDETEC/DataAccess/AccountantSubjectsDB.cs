@@ -18,8 +18,8 @@ namespace CALDETEC.DataAccess
 
 		public AccountantSubjectsDetail GetAccountantSubjectsInfo(int nAccountantSubjectID)
 		{
-			string sSql = DbHelper.BuildSelectBy("AccountantSubjects", "nAccountantSubjectID");
-			return DbHelper.SelectOne<AccountantSubjectsDetail>(sSql, CommandType.Text, DbHelper.Param("nAccountantSubjectID", nAccountantSubjectID));
+			string sSql = DbHelper.BuildSelectBy("AccountantSubjects", "nSubjectID");
+			return DbHelper.SelectOne<AccountantSubjectsDetail>(sSql, CommandType.Text, DbHelper.Param("nSubjectID", nAccountantSubjectID));
 		}
 	}
 }

@@ -12,26 +12,26 @@ namespace CALDETEC.DataAccess
 
 		public CompetitorBuildingDetail GetCompetitorBuildingInfo(int iObjectID)
 		{
-			string sSql = DbHelper.BuildSelectBy("CompetitorBuilding", "nCompetitorBuildingID");
-			return DbHelper.SelectOne<CompetitorBuildingDetail>(sSql, CommandType.Text, DbHelper.Param("nCompetitorBuildingID", iObjectID));
+			string sSql = DbHelper.BuildSelectBy("CompetitorBuilding", "nObjectID");
+			return DbHelper.SelectOne<CompetitorBuildingDetail>(sSql, CommandType.Text, DbHelper.Param("nObjectID", iObjectID));
 		}
 
 		public int nUpdateCompetitorBuilding(CompetitorBuildingDetail myCompetitorBuildingDetail)
 		{
-			string sSql = DbHelper.BuildUpdate("CompetitorBuilding", myCompetitorBuildingDetail, "nCompetitorBuildingID");
+			string sSql = DbHelper.BuildUpdate("CompetitorBuilding", myCompetitorBuildingDetail, "nObjectID");
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(myCompetitorBuildingDetail));
 		}
 
 		public int nDeleteCompetitorBuilding(int intObjectID)
 		{
-			string sSql = DbHelper.BuildDelete("CompetitorBuilding", "nCompetitorBuildingID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nCompetitorBuildingID", intObjectID));
+			string sSql = DbHelper.BuildDelete("CompetitorBuilding", "nObjectID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nObjectID", intObjectID));
 		}
 
 		public int nInsertCompetitorBuilding(CompetitorBuildingDetail CompetitorBuildingInfo)
 		{
-			string sSql = DbHelper.BuildInsert("CompetitorBuilding", CompetitorBuildingInfo, "nCompetitorBuildingID");
-			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(CompetitorBuildingInfo, "nCompetitorBuildingID"));
+			string sSql = DbHelper.BuildInsert("CompetitorBuilding", CompetitorBuildingInfo, "nObjectID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(CompetitorBuildingInfo, "nObjectID"));
 		}
 
 		public CompetitorBuildingDetail[] GetCompetitorBuildingInfo(string[] sFields, string[] sFieldNames, string[] sConditions)

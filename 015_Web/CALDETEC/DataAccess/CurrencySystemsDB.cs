@@ -46,8 +46,8 @@ namespace CALDETEC.DataAccess
 
 		public CurrencySystemsDetail GetCurrencySystemsInfo(int nCurrencySystemID)
 		{
-			string sSql = DbHelper.BuildSelectBy("CurrencySystems", "nCurrencySystemID");
-			return DbHelper.SelectOne<CurrencySystemsDetail>(sSql, CommandType.Text, DbHelper.Param("nCurrencySystemID", nCurrencySystemID));
+			string sSql = DbHelper.BuildSelectBy("CurrencySystems", "nID");
+			return DbHelper.SelectOne<CurrencySystemsDetail>(sSql, CommandType.Text, DbHelper.Param("nID", nCurrencySystemID));
 		}
 	}
 }

@@ -12,26 +12,26 @@ namespace CALDETEC.DataAccess
 
 		public CustomerRelationDetail GetCustomerRelationInfo(int myRelationID)
 		{
-			string sSql = DbHelper.BuildSelectBy("CustomerRelation", "nCustomerRelationID");
-			return DbHelper.SelectOne<CustomerRelationDetail>(sSql, CommandType.Text, DbHelper.Param("nCustomerRelationID", myRelationID));
+			string sSql = DbHelper.BuildSelectBy("CustomerRelation", "nRelationID");
+			return DbHelper.SelectOne<CustomerRelationDetail>(sSql, CommandType.Text, DbHelper.Param("nRelationID", myRelationID));
 		}
 
 		public int nInsertCustomerRelation(CustomerRelationDetail customerrelationinfo)
 		{
-			string sSql = DbHelper.BuildInsert("CustomerRelation", customerrelationinfo, "nCustomerRelationID");
-			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(customerrelationinfo, "nCustomerRelationID"));
+			string sSql = DbHelper.BuildInsert("CustomerRelation", customerrelationinfo, "nRelationID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(customerrelationinfo, "nRelationID"));
 		}
 
 		public int nUpdateCustomerRelation(CustomerRelationDetail customerrelationinfo)
 		{
-			string sSql = DbHelper.BuildUpdate("CustomerRelation", customerrelationinfo, "nCustomerRelationID");
+			string sSql = DbHelper.BuildUpdate("CustomerRelation", customerrelationinfo, "nRelationID");
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(customerrelationinfo));
 		}
 
 		public int nDeleteCustomerRelation(int myRelationID)
 		{
-			string sSql = DbHelper.BuildDelete("CustomerRelation", "nCustomerRelationID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nCustomerRelationID", myRelationID));
+			string sSql = DbHelper.BuildDelete("CustomerRelation", "nRelationID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nRelationID", myRelationID));
 		}
 
 		public DataTable GetCustomerRelation(int myCustomerID)

@@ -18,26 +18,26 @@ namespace CALDETEC.DataAccess
 
 		public int nDeleteDocumentType(int nDocumentTypeID)
 		{
-			string sSql = DbHelper.BuildDelete("DocumentType", "nDocumentTypeID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nDocumentTypeID", nDocumentTypeID));
+			string sSql = DbHelper.BuildDelete("DocumentType", "nDocumentType");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nDocumentType", nDocumentTypeID));
 		}
 
 		public int nInsertDocumentType(DocumentTypeDetail objDTDetail)
 		{
-			string sSql = DbHelper.BuildInsert("DocumentType", objDTDetail, "nDocumentTypeID");
-			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(objDTDetail, "nDocumentTypeID"));
+			string sSql = DbHelper.BuildInsert("DocumentType", objDTDetail, "nDocumentType");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(objDTDetail, "nDocumentType"));
 		}
 
 		public int nUpdateDocumentType(DocumentTypeDetail objDTDetail)
 		{
-			string sSql = DbHelper.BuildUpdate("DocumentType", objDTDetail, "nDocumentTypeID");
+			string sSql = DbHelper.BuildUpdate("DocumentType", objDTDetail, "nDocumentType");
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(objDTDetail));
 		}
 
 		public DocumentTypeDetail GetDocumentTypeInfo(int nDocumentTypeID)
 		{
-			string sSql = DbHelper.BuildSelectBy("DocumentType", "nDocumentTypeID");
-			return DbHelper.SelectOne<DocumentTypeDetail>(sSql, CommandType.Text, DbHelper.Param("nDocumentTypeID", nDocumentTypeID));
+			string sSql = DbHelper.BuildSelectBy("DocumentType", "nDocumentType");
+			return DbHelper.SelectOne<DocumentTypeDetail>(sSql, CommandType.Text, DbHelper.Param("nDocumentType", nDocumentTypeID));
 		}
 	}
 }

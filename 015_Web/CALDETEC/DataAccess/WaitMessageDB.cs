@@ -18,8 +18,8 @@ namespace CALDETEC.DataAccess
 
 		public int nDeleteWaitMessage(int nid)
 		{
-			string sSql = DbHelper.BuildDelete("WaitMessage", "nWaitMessageID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nWaitMessageID", nid));
+			string sSql = DbHelper.BuildDelete("WaitMessage", "nID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nID", nid));
 		}
 	}
 }

@@ -32,13 +32,12 @@ CREATE TABLE AccountantSubjectItems (
 GO
 
 CREATE TABLE AccountantSubjects (
-	nAccountantSubjectID int IDENTITY(1,1) PRIMARY KEY,
+	nSubjectID int IDENTITY(1,1) PRIMARY KEY,
 	sSubjectCode nvarchar(200) NULL,
 	sSubjectName nvarchar(200) NULL,
 	sSubjectNameEng nvarchar(200) NULL,
 	nStatisticStatus int NULL,
-	nAccountSetID int NULL,
-	nSubjectID AS nAccountantSubjectID
+	nAccountSetID int NULL
 );
 GO
 
@@ -316,7 +315,7 @@ AS
 GO
 
 CREATE TABLE CompetitorBuilding (
-	nCompetitorBuildingID int IDENTITY(1,1) PRIMARY KEY,
+	nObjectID int IDENTITY(1,1) PRIMARY KEY,
 	sHouseTypeLayout nvarchar(200) NULL,
 	sHouseType nvarchar(200) NULL,
 	sHouseArea nvarchar(200) NULL,
@@ -398,8 +397,7 @@ CREATE TABLE CompetitorBuilding (
 	sSalesPromotion nvarchar(200) NULL,
 	sOtherSaleCondition nvarchar(200) NULL,
 	nCompanyID int NULL,
-	nProjectID int NULL,
-	nObjectID AS nCompetitorBuildingID
+	nProjectID int NULL
 );
 GO
 
@@ -548,7 +546,7 @@ CREATE TABLE CountryCode (
 GO
 
 CREATE TABLE CurrencySystems (
-	nCurrencySystemID int IDENTITY(1,1) PRIMARY KEY,
+	nID int IDENTITY(1,1) PRIMARY KEY,
 	sCurrencySystemCode nvarchar(200) NULL,
 	nCompanyID int NULL,
 	sCurrencySystemName nvarchar(200) NULL,
@@ -557,8 +555,7 @@ CREATE TABLE CurrencySystems (
 	dlOutExchangeRate decimal(18,4) NULL,
 	dtStartDate datetime NULL,
 	dtEndDate datetime NULL,
-	nProjectID int NULL,
-	nID AS nCurrencySystemID
+	nProjectID int NULL
 );
 GO
 
@@ -682,7 +679,7 @@ CREATE TABLE CustomerOpportunityPhase (
 GO
 
 CREATE TABLE CustomerRelation (
-	nCustomerRelationID int IDENTITY(1,1) PRIMARY KEY,
+	nRelationID int IDENTITY(1,1) PRIMARY KEY,
 	sRelationCertificateNo nvarchar(200) NULL,
 	nCustomerID int NULL,
 	sRelationEmail nvarchar(200) NULL,
@@ -699,8 +696,7 @@ CREATE TABLE CustomerRelation (
 	sRelationHeadshipName nvarchar(200) NULL,
 	nEntityTypeID int NULL,
 	nRelationisOwner int NULL,
-	nRelationHeadshipID int NULL,
-	nRelationID AS nCustomerRelationID
+	nRelationHeadshipID int NULL
 );
 GO
 
@@ -863,12 +859,11 @@ CREATE TABLE DocumentStructure (
 GO
 
 CREATE TABLE DocumentType (
-	nDocumentTypeID int IDENTITY(1,1) PRIMARY KEY,
+	nDocumentType int IDENTITY(1,1) PRIMARY KEY,
 	nDataObjectID int NULL,
 	nProjectID int NULL,
 	sDocumentName nvarchar(200) NULL,
-	nPrintType int NULL,
-	nDocumentType AS nDocumentTypeID
+	nPrintType int NULL
 );
 GO
 
@@ -2619,7 +2614,7 @@ CREATE TABLE Users (
 GO
 
 CREATE TABLE WaitMessage (
-	nWaitMessageID int IDENTITY(1,1) PRIMARY KEY,
+	nID int IDENTITY(1,1) PRIMARY KEY,
 	nCustomerID int NULL,
 	sName nvarchar(200) NULL,
 	sMobile nvarchar(200) NULL,
@@ -2627,8 +2622,7 @@ CREATE TABLE WaitMessage (
 	sNoteContent nvarchar(200) NULL,
 	nUserID int NULL,
 	dtSendTime datetime NULL,
-	nTryNumber int NULL,
-	nID AS nWaitMessageID
+	nTryNumber int NULL
 );
 GO
 

@@ -1031,14 +1031,15 @@ CREATE PROCEDURE sp_Customer_nInsertCustomerEvent
 	@sUserName nvarchar(200),
 	@sOperatorCode nvarchar(200),
 	@nModuleID int,
-	@nSystemOperateID int
+	@nSystemOperateID int,
+	@dtSystemTime datetime = NULL
 AS
 	SET NOCOUNT ON;
 	IF @nUserID IS NULL OR @nUserID = 0
 		SET @nUserID = @nOperatorID;
 	DECLARE @nNewID int;
-	INSERT INTO CustomerEvents (dtEventTime, nContractID, nCustomerID, nEventTypeID, nHouseEventID, nHouseID, nProjectID, nUserID, sDescription, sHouseName, sProjectName, nClubPoint, nClubEventTypeID)
-	VALUES (@dtEventTime, @nContractID, @nCustomerID, @nEventTypeID, @nHouseEventID, @nHouseID, @nProjectID, @nUserID, @sDescription, @sHouseName, @sProjectName, @nClubPoint, @nClubEventTypeID);
+	INSERT INTO CustomerEvents (dtEventTime, nContractID, nCustomerID, nEventTypeID, nHouseEventID, nHouseID, nProjectID, nUserID, sDescription, sHouseName, sProjectName, nClubPoint, nClubEventTypeID, dtSystemTime)
+	VALUES (@dtEventTime, @nContractID, @nCustomerID, @nEventTypeID, @nHouseEventID, @nHouseID, @nProjectID, @nUserID, @sDescription, @sHouseName, @sProjectName, @nClubPoint, @nClubEventTypeID, ISNULL(@dtSystemTime, GETDATE()));
 	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
 	UPDATE Customers SET dtContactDate = @dtEventTime
 	WHERE nCustomerID = @nCustomerID AND (dtContactDate IS NULL OR dtContactDate < @dtEventTime);
@@ -1067,7 +1068,8 @@ CREATE PROCEDURE sp_Customer_nUpdateCustomerEvent
 	@sUserName nvarchar(200),
 	@sOperatorCode nvarchar(200),
 	@nModuleID int,
-	@nSystemOperateID int
+	@nSystemOperateID int,
+	@dtSystemTime datetime = NULL
 AS
 	SET NOCOUNT ON;
 	UPDATE CustomerEvents SET
@@ -1497,7 +1499,7 @@ CREATE PROCEDURE sp_CustomerRelation_nInsertCustomerRelation
 	@nEntityTypeID int,
 	@nRelationisOwner int,
 	@nRelationHeadshipID int,
-	@nCustomerRelationID int,
+	@nRelationID int,
 	@dtOperatorDate datetime,
 	@nCompanyID int,
 	@nOperatorID int,
@@ -1532,7 +1534,7 @@ CREATE PROCEDURE sp_CustomerRelation_nUpdateCustomerRelation
 	@nEntityTypeID int,
 	@nRelationisOwner int,
 	@nRelationHeadshipID int,
-	@nCustomerRelationID int,
+	@nRelationID int,
 	@dtOperatorDate datetime,
 	@nCompanyID int,
 	@nOperatorID int,
@@ -1562,7 +1564,7 @@ AS
 		nEntityTypeID = ISNULL(@nEntityTypeID, nEntityTypeID),
 		nRelationisOwner = ISNULL(@nRelationisOwner, nRelationisOwner),
 		nRelationHeadshipID = ISNULL(@nRelationHeadshipID, nRelationHeadshipID)
-	WHERE nCustomerRelationID = @nCustomerRelationID;
+	WHERE nRelationID = @nRelationID;
 	IF @@ROWCOUNT = 0
 		RETURN -31602;
 	RETURN 0;
@@ -1581,7 +1583,7 @@ CREATE PROCEDURE sp_CustomerRelation_nDeleteCustomerRelation
 	@nSystemOperateID int
 AS
 	SET NOCOUNT ON;
-	DELETE FROM CustomerRelation WHERE nCustomerRelationID = @nCustomerRelationID;
+	DELETE FROM CustomerRelation WHERE nRelationID = @nCustomerRelationID;
 	IF @@ROWCOUNT = 0
 		RETURN -31603;
 	RETURN 0;
@@ -1592,11 +1594,11 @@ CREATE PROCEDURE sp_CustomerRelation_GetCustomerRelation
 	@nCustomerID int
 AS
 	SET NOCOUNT ON;
-	SELECT r.sRelationName AS RelationName, r.nCustomerRelationID AS RelationID, r.sRelationFirstTelephone AS RelationFirstTelephone,
+	SELECT r.sRelationName AS RelationName, r.nRelationID AS RelationID, r.sRelationFirstTelephone AS RelationFirstTelephone,
 		l.sRelationName AS RelationTypeName, r.nRelationLeaderID AS RelationLeaderID
-	FROM CustomerRelation r LEFT JOIN CustomerRelation l ON l.nCustomerRelationID = r.nRelationLeaderID
+	FROM CustomerRelation r LEFT JOIN CustomerRelation l ON l.nRelationID = r.nRelationLeaderID
 	WHERE r.nCustomerID = @nCustomerID
-	ORDER BY r.nCustomerRelationID;
+	ORDER BY r.nRelationID;
 GO
 
 -- ---------- CustomerEvents ----------

@@ -339,7 +339,7 @@ CREATE PROCEDURE sp_FinancialInterfaceSetting_nInsertAccountantSubject
 	@sSubjectNameEng nvarchar(200),
 	@nStatisticStatus int,
 	@nAccountSetID int,
-	@nAccountantSubjectID int,
+	@nSubjectID int,
 	@dtOperatorDate datetime,
 	@nCompanyID int,
 	@nOperatorID int,
@@ -363,7 +363,7 @@ CREATE PROCEDURE sp_FinancialInterfaceSetting_nUpdateAccountantSubject
 	@sSubjectNameEng nvarchar(200),
 	@nStatisticStatus int,
 	@nAccountSetID int,
-	@nAccountantSubjectID int,
+	@nSubjectID int,
 	@dtOperatorDate datetime,
 	@nCompanyID int,
 	@nOperatorID int,
@@ -380,7 +380,7 @@ AS
 		sSubjectNameEng = @sSubjectNameEng,
 		nStatisticStatus = @nStatisticStatus,
 		nAccountSetID = @nAccountSetID
-	WHERE nAccountantSubjectID = @nAccountantSubjectID;
+	WHERE nSubjectID = @nSubjectID;
 	RETURN 0;
 GO
 
@@ -396,7 +396,7 @@ CREATE PROCEDURE sp_FinancialInterfaceSetting_nDeleteAccountantSubject
 	@nModuleID int,
 	@nSystemOperateID int
 AS
-	DELETE FROM AccountantSubjects WHERE nAccountantSubjectID = @nInfoID;
+	DELETE FROM AccountantSubjects WHERE nSubjectID = @nInfoID;
 	RETURN 0;
 GO
 
@@ -479,7 +479,7 @@ CREATE PROCEDURE sp_FinancialSetting_nInsertCurrencySystem
 	@dtStartDate datetime,
 	@dtEndDate datetime,
 	@nProjectID int,
-	@nCurrencySystemID int,
+	@nID int,
 	@dtOperatorDate datetime,
 	@nOperatorID int,
 	@nRoleID int,
@@ -505,7 +505,7 @@ CREATE PROCEDURE sp_FinancialSetting_nUpdateCurrencySystem
 	@dtStartDate datetime,
 	@dtEndDate datetime,
 	@nProjectID int,
-	@nCurrencySystemID int,
+	@nID int,
 	@dtOperatorDate datetime,
 	@nOperatorID int,
 	@nRoleID int,
@@ -524,7 +524,7 @@ AS
 		dtStartDate = @dtStartDate,
 		dtEndDate = @dtEndDate,
 		nProjectID = @nProjectID
-	WHERE nCurrencySystemID = @nCurrencySystemID;
+	WHERE nID = @nID;
 	RETURN 0;
 GO
 
@@ -540,7 +540,7 @@ CREATE PROCEDURE sp_FinancialSetting_nDeleteCurrencySystem
 	@nModuleID int,
 	@nSystemOperateID int
 AS
-	DELETE FROM CurrencySystems WHERE nCurrencySystemID = @nCurrencySysIDToBeDeleted;
+	DELETE FROM CurrencySystems WHERE nID = @nCurrencySysIDToBeDeleted;
 	RETURN 0;
 GO
 
@@ -2616,7 +2616,7 @@ GO
 CREATE PROCEDURE sp_CurrencySystems_sGetLocalCurrencyCode
 	@nCompanyID int
 AS
-	SELECT TOP 1 sCurrencySystemCode FROM CurrencySystems WHERE nCompanyID = @nCompanyID AND nIsLocalSystem = 1 ORDER BY nCurrencySystemID;
+	SELECT TOP 1 sCurrencySystemCode FROM CurrencySystems WHERE nCompanyID = @nCompanyID AND nIsLocalSystem = 1 ORDER BY nID;
 GO
 
 -- FundTypesMng: the items of a fund type, the agency fees of a contract
@@ -2734,10 +2734,10 @@ AS
 		LEFT JOIN ProcessEntry pe ON pe.nProcessID = p.nProcessID AND pe.nContractID = p.nContractID
 		OUTER APPLY (SELECT TOP 1 nSubjectID, sVoucherWord FROM PayedManner2AccSubject
 			WHERE nPayedMannerID = p.nPayedMannerID AND nCompanyID = rp.nCompanyID ORDER BY nPayedManner2AccSubjectID) pm
-		LEFT JOIN AccountantSubjects ds ON ds.nAccountantSubjectID = pm.nSubjectID
+		LEFT JOIN AccountantSubjects ds ON ds.nSubjectID = pm.nSubjectID
 		OUTER APPLY (SELECT TOP 1 nSubjectID FROM FundType2AccSubject
 			WHERE nFundTypeID = pe.nPaymentType AND nCompanyID = rp.nCompanyID ORDER BY nFundType2AccSubjectID) ft
-		LEFT JOIN AccountantSubjects cs ON cs.nAccountantSubjectID = ft.nSubjectID
+		LEFT JOIN AccountantSubjects cs ON cs.nSubjectID = ft.nSubjectID
 		OUTER APPLY (SELECT TOP 1 nAccountSetID FROM AccountSetAllot
 			WHERE nAllotStatus = 1 AND ((nAllotTypeID = 2 AND nAllotEntityID = p.nProjectID) OR (nAllotTypeID = 1 AND nAllotEntityID = rp.nCompanyID))
 			ORDER BY nAllotTypeID DESC) a
@@ -2769,10 +2769,10 @@ AS
 		LEFT JOIN ProcessEntry pe ON pe.nProcessID = p.nProcessID AND pe.nContractID = p.nContractID
 		OUTER APPLY (SELECT TOP 1 nSubjectID, sVoucherWord FROM PayedManner2AccSubject
 			WHERE nPayedMannerID = p.nPayedMannerID AND nCompanyID = rp.nCompanyID ORDER BY nPayedManner2AccSubjectID) pm
-		LEFT JOIN AccountantSubjects ds ON ds.nAccountantSubjectID = pm.nSubjectID
+		LEFT JOIN AccountantSubjects ds ON ds.nSubjectID = pm.nSubjectID
 		OUTER APPLY (SELECT TOP 1 nSubjectID FROM FundType2AccSubject
 			WHERE nFundTypeID = pe.nPaymentType AND nCompanyID = rp.nCompanyID ORDER BY nFundType2AccSubjectID) ft
-		LEFT JOIN AccountantSubjects cs ON cs.nAccountantSubjectID = ft.nSubjectID
+		LEFT JOIN AccountantSubjects cs ON cs.nSubjectID = ft.nSubjectID
 		OUTER APPLY (SELECT TOP 1 nAccountSetID FROM AccountSetAllot
 			WHERE nAllotStatus = 1 AND ((nAllotTypeID = 2 AND nAllotEntityID = p.nProjectID) OR (nAllotTypeID = 1 AND nAllotEntityID = rp.nCompanyID))
 			ORDER BY nAllotTypeID DESC) a
@@ -2932,9 +2932,9 @@ AS
 		LEFT JOIN ProcessEntry pe ON pe.nProcessID = @nProcessID AND pe.nContractID = @nContractID
 		OUTER APPLY (SELECT TOP 1 nSubjectID, sVoucherWord FROM PayedManner2AccSubject
 			WHERE nPayedMannerID = @nPayedMannerID AND nCompanyID = rp.nCompanyID ORDER BY nPayedManner2AccSubjectID) pm
-		LEFT JOIN AccountantSubjects ds ON ds.nAccountantSubjectID = pm.nSubjectID
+		LEFT JOIN AccountantSubjects ds ON ds.nSubjectID = pm.nSubjectID
 		OUTER APPLY (SELECT TOP 1 nSubjectID FROM FundType2AccSubject
 			WHERE nFundTypeID = pe.nPaymentType AND nCompanyID = rp.nCompanyID ORDER BY nFundType2AccSubjectID) ft
-		LEFT JOIN AccountantSubjects cs ON cs.nAccountantSubjectID = ft.nSubjectID
+		LEFT JOIN AccountantSubjects cs ON cs.nSubjectID = ft.nSubjectID
 ;
 GO

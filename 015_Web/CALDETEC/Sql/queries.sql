@@ -486,11 +486,13 @@ CREATE PROCEDURE sp_Message_nInsertNoteMessage
 	@sUserName nvarchar(200),
 	@sOperatorCode nvarchar(200),
 	@nModuleID int,
-	@nSystemOperateID int
+	@nSystemOperateID int,
+	@nID int = NULL,
+	@nTryNumber int = NULL
 AS
 	SET NOCOUNT ON;
-	INSERT INTO WaitMessage (nCustomerID, sName, sMobile, nNoteType, sNoteContent, nUserID, dtSendTime)
-	VALUES (@nCustomerID, @sName, @sMobile, @nNoteType, @sNoteContent, @nUserID, @dtSendTime);
+	INSERT INTO WaitMessage (nCustomerID, sName, sMobile, nNoteType, sNoteContent, nUserID, dtSendTime, nTryNumber)
+	VALUES (@nCustomerID, @sName, @sMobile, @nNoteType, @sNoteContent, @nUserID, @dtSendTime, ISNULL(@nTryNumber, 0));
 	DECLARE @nWaitMessageID int;
 	SET @nWaitMessageID = CAST(SCOPE_IDENTITY() AS int);
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
@@ -564,7 +566,7 @@ AS
 	SELECT TOP 1 @sObjectName = dm.sObjectName
 	FROM DocumentType dt
 		INNER JOIN DataDictionaryMaster dm ON dm.nObjectID = dt.nDataObjectID
-	WHERE dt.nDocumentTypeID = @nDocType;
+	WHERE dt.nDocumentType = @nDocType;
 	IF @sObjectName IS NULL
 		RETURN -1;
 

@@ -15,6 +15,6 @@ namespace CALDETEC.Common.Data
 		public string sSubjectNameEng { get; set; }
 		public int nStatisticStatus { get; set; }
 		public int nAccountSetID { get; set; }
-		public int nAccountantSubjectID { get; set; }
+		public int nSubjectID { get; set; }
 	}
 }

@@ -10,6 +10,7 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class CompetitorBuildingDetail
 	{
+		public int nObjectID { get; set; }
 		public string sHouseTypeLayout { get; set; }
 		public string sHouseType { get; set; }
 		public string sHouseArea { get; set; }

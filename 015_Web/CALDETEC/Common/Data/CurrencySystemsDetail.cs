@@ -19,6 +19,6 @@ namespace CALDETEC.Common.Data
 		public DateTime dtStartDate { get; set; }
 		public DateTime dtEndDate { get; set; }
 		public int nProjectID { get; set; }
-		public int nCurrencySystemID { get; set; }
+		public int nID { get; set; }
 	}
 }

@@ -24,5 +24,6 @@ namespace CALDETEC.Common.Data
 		public int nClubPoint { get; set; }
 		public int nClubEventTypeID { get; set; }
 		public int nCustomerEventID { get; set; }
+		public DateTime dtSystemTime { get; set; }
 	}
 }

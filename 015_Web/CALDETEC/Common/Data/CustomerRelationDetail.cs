@@ -27,6 +27,6 @@ namespace CALDETEC.Common.Data
 		public int nEntityTypeID { get; set; }
 		public int nRelationisOwner { get; set; }
 		public int nRelationHeadshipID { get; set; }
-		public int nCustomerRelationID { get; set; }
+		public int nRelationID { get; set; }
 	}
 }

@@ -10,6 +10,7 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class DocumentTypeDetail
 	{
+		public int nDocumentType { get; set; }
 		public int nDataObjectID { get; set; }
 		public int nProjectID { get; set; }
 		public string sDocumentName { get; set; }

@@ -10,6 +10,7 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class WaitMessageDetail
 	{
+		public int nID { get; set; }
 		public int nCustomerID { get; set; }
 		public string sName { get; set; }
 		public string sMobile { get; set; }
@@ -17,5 +18,6 @@ namespace CALDETEC.Common.Data
 		public string sNoteContent { get; set; }
 		public int nUserID { get; set; }
 		public DateTime dtSendTime { get; set; }
+		public int nTryNumber { get; set; }
 	}
 }
