@@ -14,5 +14,6 @@ namespace CALDETEC.Common.Data
 		public int nUpCompanyID { get; set; }
 		public int nCityID { get; set; }
 		public string sCityName { get; set; }
+		public int nCompanyID { get; set; }
 	}
 }

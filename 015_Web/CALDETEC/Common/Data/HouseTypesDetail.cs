@@ -12,5 +12,6 @@ namespace CALDETEC.Common.Data
 	{
 		public string sHouseTypeName { get; set; }
 		public string sHouseTypeCode { get; set; }
+		public int nHouseTypeID { get; set; }
 	}
 }

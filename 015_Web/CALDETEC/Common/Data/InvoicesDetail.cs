@@ -27,5 +27,6 @@ namespace CALDETEC.Common.Data
 		public int nContractID { get; set; }
 		public int nNewInvoiceID { get; set; }
 		public int nInvoiceBookID { get; set; }
+		public int nInvoiceID { get; set; }
 	}
 }

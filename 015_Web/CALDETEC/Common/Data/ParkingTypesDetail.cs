@@ -11,5 +11,6 @@ namespace CALDETEC.Common.Data
 	public class ParkingTypesDetail
 	{
 		public string sParkingTypeName { get; set; }
+		public int nParkingTypeID { get; set; }
 	}
 }

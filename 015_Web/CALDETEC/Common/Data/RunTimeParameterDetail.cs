@@ -20,5 +20,6 @@ namespace CALDETEC.Common.Data
 		public string sParameterValue1 { get; set; }
 		public string sValueType { get; set; }
 		public string sRemark { get; set; }
+		public string sParameterGroup { get; set; }
 	}
 }

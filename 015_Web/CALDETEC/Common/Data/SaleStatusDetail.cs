@@ -12,5 +12,6 @@ namespace CALDETEC.Common.Data
 	{
 		public string sSaleStatusName { get; set; }
 		public string sBackGroundColor { get; set; }
+		public int nSaleStatusID { get; set; }
 	}
 }

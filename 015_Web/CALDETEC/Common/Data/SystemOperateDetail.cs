@@ -12,5 +12,6 @@ namespace CALDETEC.Common.Data
 	{
 		public int nSystemOperateID { get; set; }
 		public string sOperatePageCode { get; set; }
+		public string sSystemOperateName { get; set; }
 	}
 }
