@@ -17,6 +17,33 @@ GO
 
 -- ---------- questionnaire ----------
 
+-- AnswerSelects (AnswerSelectsDB): each answer sheet's questions with their options, an option
+-- checked (nChecked 1) when the sheet's sOptionIDs holds it, as the answer pages draw them.
+CREATE VIEW AnswerSelects AS
+	SELECT a.nAnswerSheetID, qi.nQuestionID AS nAnswerQuestionID, o.nQuestionID, o.nOptionID, o.sOptionText,
+		CASE WHEN ',' + a.sOptionIDs + ',' LIKE '%,' + CAST(o.nOptionID AS varchar(20)) + ',%' THEN 1 ELSE 0 END AS nChecked
+	FROM AnswerSheets a
+		INNER JOIN QuestionSheetItems qi ON qi.nQuestionSheetID = a.nQuestionSheetID
+		INNER JOIN AnswerOptions o ON o.nQuestionID = qi.nQuestionID;
+GO
+
+-- The statistics of a questionnaire (QuestionnaireQuery): for each option of its questions, the share in
+-- percent of its answer sheets that chose it.
+CREATE PROCEDURE sp_QuestionSheets_rStatQuestionSheet
+	@nQuestionSheetID int
+AS
+	DECLARE @nAnswers int;
+	SELECT @nAnswers = COUNT(*) FROM AnswerSheets WHERE nQuestionSheetID = @nQuestionSheetID;
+	SELECT o.nQuestionID, o.nOptionID, o.sOptionText AS sSelectOptionName,
+		CAST(CASE WHEN @nAnswers = 0 THEN 0
+			ELSE 100.0 * (SELECT COUNT(*) FROM AnswerSheets a WHERE a.nQuestionSheetID = @nQuestionSheetID
+				AND ',' + a.sOptionIDs + ',' LIKE '%,' + CAST(o.nOptionID AS varchar(20)) + ',%') / @nAnswers END AS decimal(18,2)) AS dlOdds
+	FROM QuestionSheetItems qi
+		INNER JOIN AnswerOptions o ON o.nQuestionID = qi.nQuestionID
+	WHERE qi.nQuestionSheetID = @nQuestionSheetID
+	ORDER BY qi.nOrderNo, o.nOptionID;
+GO
+
 CREATE PROCEDURE sp_Questionnaire_nInsertAnswerSheet
 	@nQuestionSheetID int,
 	@dtAnswerDate datetime,

@@ -124,13 +124,6 @@ CREATE TABLE AnswerOptions (
 );
 GO
 
-CREATE TABLE AnswerSelects (
-	nAnswerSelectID int IDENTITY(1,1) PRIMARY KEY,
-	nAnswerSheetID int NULL,
-	nAnswerQuestionID int NULL
-);
-GO
-
 CREATE TABLE AnswerSheets (
 	nAnswerSheetID int IDENTITY(1,1) PRIMARY KEY,
 	nQuestionSheetID int NULL,
@@ -2195,11 +2188,6 @@ CREATE TABLE QuestionSheets (
 	nQuestionSheetType int NULL,
 	nProjectID int NULL
 );
-GO
-CREATE PROCEDURE sp_QuestionSheets_rStatQuestionSheet
-	@nQuestionSheetID int
-AS
-	SELECT * FROM QuestionSheets WHERE nQuestionSheetID = @nQuestionSheetID;
 GO
 
 CREATE TABLE Questions (

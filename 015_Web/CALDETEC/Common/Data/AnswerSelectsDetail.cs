@@ -6,9 +6,11 @@ using CALDETEC.Common.Data;
 
 namespace CALDETEC.Common.Data
 {
-	/// <summary>One row of AnswerSelects: the columns its pages and layers read and set.</summary>
+	/// <summary>One option of an answer sheet's question (the view AnswerSelects): an answer option, as the answer pages convert the rows, with its sheet and question.</summary>
 	[Serializable]
-	public class AnswerSelectsDetail
+	public class AnswerSelectsDetail : AnswerOptionsDetail
 	{
+		public int nAnswerSheetID { get; set; }
+		public int nAnswerQuestionID { get; set; }
 	}
 }

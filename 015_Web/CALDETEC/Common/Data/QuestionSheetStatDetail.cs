@@ -6,9 +6,13 @@ using CALDETEC.Common.Data;
 
 namespace CALDETEC.Common.Data
 {
-	/// <summary>One row of QuestionSheetStat: the columns its pages and layers read and set.</summary>
+	/// <summary>One option of a questionnaire's statistics (QuestionSheetsDB.rStatQuestionSheet): its question, its text and the share in percent of the answers that chose it.</summary>
 	[Serializable]
 	public class QuestionSheetStatDetail
 	{
+		public int nQuestionID { get; set; }
+		public int nOptionID { get; set; }
+		public string sSelectOptionName { get; set; }
+		public decimal dlOdds { get; set; }
 	}
 }
