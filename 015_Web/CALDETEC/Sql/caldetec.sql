@@ -85,7 +85,9 @@ GO
 CREATE PROCEDURE sp_ActionProcesses_rGetActionProcessesByCustomerID
 	@nCustomerID int
 AS
-	SELECT * FROM ActionProcesses WHERE nCustomerID = @nCustomerID;
+	SELECT p.*, t.sActionName FROM ActionProcesses p
+		LEFT JOIN ActionTemplates t ON t.nActionTemplateID = p.nActionTemplateID
+	WHERE p.nCustomerID = @nCustomerID;
 GO
 
 CREATE TABLE ActionTemplates (

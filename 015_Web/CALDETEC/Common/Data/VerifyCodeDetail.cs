@@ -6,9 +6,14 @@ using CALDETEC.Common.Data;
 
 namespace CALDETEC.Common.Data
 {
-	/// <summary>One row of VerifyCode: the columns its pages and layers read and set.</summary>
+	/// <summary>One product of a building with the accounting code and name nProductVerifyCode gave it (1 house, 2 parking, 3 fitment).</summary>
 	[Serializable]
 	public class VerifyCodeDetail
 	{
+		public int nProductID { get; set; }
+		public int nProductType { get; set; }
+		public string sProductCode { get; set; }
+		public string sVerificationCode { get; set; }
+		public string sVerificationName { get; set; }
 	}
 }
