@@ -1306,6 +1306,9 @@ CREATE TABLE HouseRentContract (
 	dtTempContractDate datetime NULL,
 	sTempContractNo nvarchar(200) NULL,
 	sFormalContractNo nvarchar(200) NULL,
+	nTempContractNo int NULL,
+	nFormalContractNo int NULL,
+	sOtherDec nvarchar(200) NULL,
 	sCustomerName nvarchar(200) NULL,
 	nContractID int NULL,
 	nProjectID int NULL,
@@ -1451,6 +1454,9 @@ GO
 
 CREATE TABLE Houses (
 	nHouseID int IDENTITY(1,1) PRIMARY KEY,
+	dlHouseRentPrice decimal(18,4) NULL,
+	sRentCurrencyType nvarchar(200) NULL,
+	nHouseRentState int NULL,
 	sSaleStatusDesc nvarchar(200) NULL,
 	sHouseName nvarchar(200) NULL,
 	dlBuildArea decimal(18,4) NULL,

@@ -320,7 +320,10 @@ CREATE PROCEDURE sp_House_nUpdateHouse
 	@sUserName nvarchar(200),
 	@sOperatorCode nvarchar(200),
 	@nModuleID int,
-	@nSystemOperateID int
+	@nSystemOperateID int,
+	@dlHouseRentPrice decimal(18,4) = NULL,
+	@sRentCurrencyType nvarchar(4000) = NULL,
+	@nHouseRentState int = NULL
 AS
 	SET NOCOUNT ON;
 	UPDATE Houses SET
@@ -468,7 +471,10 @@ CREATE PROCEDURE sp_House_nInsertHouse
 	@sUserName nvarchar(200),
 	@sOperatorCode nvarchar(200),
 	@nModuleID int,
-	@nSystemOperateID int
+	@nSystemOperateID int,
+	@dlHouseRentPrice decimal(18,4) = NULL,
+	@sRentCurrencyType nvarchar(4000) = NULL,
+	@nHouseRentState int = NULL
 AS
 	SET NOCOUNT ON;
 	INSERT INTO Houses (sSaleStatusDesc, sHouseName, dlBuildArea, dlUseArea, dlFinishBuildArea, dlFinishUseArea, dlGardenArea, dlFinishGardenArea, dlBasementArea, dlFinishBasementArea, sBuildType, dlPublicArea, dlUnitPrice, dlTotalPrices, sHouseCode, nBuildingID, sHouseTypeName, dlTerraceArea, dlFinishPublicArea, nSaleStatusID, sPeriodName, dtBeginSaleDate, sUnitName, sFloorName, sHouseNo, dlFlatArea, sContractHouseNo, sFaceTo, sStructure, sHouseUseName, sCurrencySystem, sHouseBuildStructure, nIsBalanced, sDevelopCompany, sEquipment, sDescription, sHouseTypePicture, sRegionName, sBuildingName, nHouseTypeID, sProjectName, sHouseVerificationCode, sHouseVerificationName, sOutGarageCode, sFitmentVerificationCode, sFitmentVerificationName, nProjectID, dlFinishFlatArea, sFitmentStandard, sDoorNumber, nUnitSN, nFloorNo, nHouseStyleID, nHouseSN, sHouseTypePictureDesc, sStructurePicture, dlLowest, nPeriodID, nHouseUseID, dlConstructionArea, dlConstructionAreaUnitPrice, sHouseStyle, nRegionID)

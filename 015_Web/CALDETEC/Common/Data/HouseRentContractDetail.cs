@@ -28,6 +28,17 @@ namespace CALDETEC.Common.Data
 		public DateTime dtTempContractDate { get; set; }
 		public string sTempContractNo { get; set; }
 		public string sFormalContractNo { get; set; }
+		/// <summary>The contract numbers as the rent pages read them from the contract's table: PreConcert
+		/// sets them, numbers only, as sTempContractNo / sFormalContractNo.</summary>
+		public int nTempContractNo { get { return nNumber(sTempContractNo); } }
+		public int nFormalContractNo { get { return nNumber(sFormalContractNo); } }
+		public string sOtherDec { get; set; }
+
+		static int nNumber(string s)
+		{
+			int n;
+			return int.TryParse(s, out n) ? n : 0;
+		}
 		public string sCustomerName { get; set; }
 		public int nContractID { get; set; }
 		public int nProjectID { get; set; }

@@ -74,5 +74,10 @@ namespace CALDETEC.Common.Data
 		public decimal dlConstructionAreaUnitPrice { get; set; }
 		public string sHouseStyle { get; set; }
 		public int nRegionID { get; set; }
+		public decimal dlHouseRentPrice { get; set; }
+		public string sRentCurrencyType { get; set; }
+		/// <summary>The rent status (SaleStatus 201-205) as the HouseRent pages read it: the rent processes keep it
+		/// in nSaleStatusID.</summary>
+		public int nHouseRentState { get { return nSaleStatusID; } }
 	}
 }
