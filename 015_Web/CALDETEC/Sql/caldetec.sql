@@ -2523,7 +2523,8 @@ CREATE TABLE SaleProcessTemplate (
 	nProductType int NULL,
 	nContractID int NULL,
 	nProcessID int NULL,
-	nCompleteStatus int NULL
+	nCompleteStatus int NULL,
+	dtFinishTime datetime NULL
 );
 GO
 

@@ -27,5 +27,6 @@ namespace CALDETEC.Common.Data
 		public int nContractID { get; set; }
 		public int nProcessID { get; set; }
 		public int nCompleteStatus { get; set; }
+		public DateTime dtFinishTime { get; set; }
 	}
 }
