@@ -18,19 +18,19 @@ namespace CALDETEC.DataAccess
 
 		public int nDeleteDocumentPage(int nid)
 		{
-			string sSql = DbHelper.BuildDelete("DocumentPage", "nDocumentPageID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nDocumentPageID", nid));
+			string sSql = DbHelper.BuildDelete("DocumentPage", "nID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nID", nid));
 		}
 
 		public int nInsertDocumentPage(DocumentPageDetail page)
 		{
-			string sSql = DbHelper.BuildInsert("DocumentPage", page, "nDocumentPageID");
-			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(page, "nDocumentPageID"));
+			string sSql = DbHelper.BuildInsert("DocumentPage", page, "nID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(page, "nID"));
 		}
 
 		public int nUpdateDocumentPage(DocumentPageDetail page)
 		{
-			string sSql = DbHelper.BuildUpdate("DocumentPage", page, "nDocumentPageID");
+			string sSql = DbHelper.BuildUpdate("DocumentPage", page, "nID");
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(page));
 		}
 	}

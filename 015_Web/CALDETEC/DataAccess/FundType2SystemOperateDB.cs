@@ -25,20 +25,20 @@ namespace CALDETEC.DataAccess
 
 		public int nInsertFundType2SystemOperate(FundType2SystemOperateDetail objFundType2SystemOperate)
 		{
-			string sSql = DbHelper.BuildInsert("FundType2SystemOperate", objFundType2SystemOperate, "nFundType2SystemOperateID");
-			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(objFundType2SystemOperate, "nFundType2SystemOperateID"));
+			string sSql = DbHelper.BuildInsert("FundType2SystemOperate", objFundType2SystemOperate, "nID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(objFundType2SystemOperate, "nID"));
 		}
 
 		public int nUpdateFundType2SystemOperate(FundType2SystemOperateDetail objFundType2SystemOperateDetail)
 		{
-			string sSql = DbHelper.BuildUpdate("FundType2SystemOperate", objFundType2SystemOperateDetail, "nFundType2SystemOperateID");
+			string sSql = DbHelper.BuildUpdate("FundType2SystemOperate", objFundType2SystemOperateDetail, "nID");
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(objFundType2SystemOperateDetail));
 		}
 
 		public int nDeleteFundType2SystemOperate(int nID)
 		{
-			string sSql = DbHelper.BuildDelete("FundType2SystemOperate", "nFundType2SystemOperateID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nFundType2SystemOperateID", nID));
+			string sSql = DbHelper.BuildDelete("FundType2SystemOperate", "nID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nID", nID));
 		}
 	}
 }

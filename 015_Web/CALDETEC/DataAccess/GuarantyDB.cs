@@ -18,13 +18,13 @@ namespace CALDETEC.DataAccess
 
 		public int nInsertGuaranty(GuarantyDetail loGuaranty)
 		{
-			string sSql = DbHelper.BuildInsert("Guaranty", loGuaranty, "nGuarantyID");
-			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(loGuaranty, "nGuarantyID"));
+			string sSql = DbHelper.BuildInsert("Guaranty", loGuaranty, "nID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(loGuaranty, "nID"));
 		}
 
 		public int nUpdateGuaranty(GuarantyDetail loGuaranty)
 		{
-			string sSql = DbHelper.BuildUpdate("Guaranty", loGuaranty, "nGuarantyID");
+			string sSql = DbHelper.BuildUpdate("Guaranty", loGuaranty, "nID");
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(loGuaranty));
 		}
 	}

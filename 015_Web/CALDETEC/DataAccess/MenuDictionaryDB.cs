@@ -38,7 +38,7 @@ namespace CALDETEC.DataAccess
 
 		public int nUpdateMenuDictionary(MenuDictionaryDetail myMenuDictionaryDetail)
 		{
-			string sSql = DbHelper.BuildUpdate("MenuDictionary", myMenuDictionaryDetail, "nMenuDictionaryID");
+			string sSql = DbHelper.BuildUpdate("MenuDictionary", myMenuDictionaryDetail, "nMenuID");
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(myMenuDictionaryDetail));
 		}
 

@@ -24,14 +24,14 @@ namespace CALDETEC.DataAccess
 
 		public int nUpdateResidencePaper(ResidencePaperDetail myResidencePaperDetail)
 		{
-			string sSql = DbHelper.BuildUpdate("ResidencePaper", myResidencePaperDetail, "nResidencePaperID");
+			string sSql = DbHelper.BuildUpdate("ResidencePaper", myResidencePaperDetail, "nResidentID");
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(myResidencePaperDetail));
 		}
 
 		public int nInsertResidencePaper(ResidencePaperDetail myResidencePaperDetail)
 		{
-			string sSql = DbHelper.BuildInsert("ResidencePaper", myResidencePaperDetail, "nResidencePaperID");
-			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(myResidencePaperDetail, "nResidencePaperID"));
+			string sSql = DbHelper.BuildInsert("ResidencePaper", myResidencePaperDetail, "nResidentID");
+			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(myResidencePaperDetail, "nResidentID"));
 		}
 
 		public ResidencePaperDetail GetResidencePaperInfo(int nResidentID)

@@ -24,7 +24,7 @@ namespace CALDETEC.DataAccess
 
 		public int nUpdateSaleProcessTemplate(SaleProcessTemplateDetail SaleProcessTemplateInfo)
 		{
-			string sSql = DbHelper.BuildUpdate("SaleProcessTemplate", SaleProcessTemplateInfo, "nSaleProcessTemplateID");
+			string sSql = DbHelper.BuildUpdate("SaleProcessTemplate", SaleProcessTemplateInfo, "nProcessID");
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(SaleProcessTemplateInfo));
 		}
 

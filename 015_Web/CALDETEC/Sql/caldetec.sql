@@ -822,14 +822,13 @@ CREATE TABLE DataDictionaryMaster (
 GO
 
 CREATE TABLE DocumentPage (
-	nDocumentPageID int IDENTITY(1,1) PRIMARY KEY,
+	nID int IDENTITY(1,1) PRIMARY KEY,
 	sBackImage nvarchar(200) NULL,
 	nProjectID int NULL,
 	nDocumentType int NULL,
 	nLeftMargin int NULL,
 	nTopMargin int NULL,
-	nDocumentPageNum int NULL,
-	nID int NULL
+	nDocumentPageNum int NULL
 );
 GO
 
@@ -1015,11 +1014,10 @@ CREATE TABLE FundType2AccSubject (
 GO
 
 CREATE TABLE FundType2SystemOperate (
-	nFundType2SystemOperateID int IDENTITY(1,1) PRIMARY KEY,
+	nID int IDENTITY(1,1) PRIMARY KEY,
 	nCompanyID int NULL,
 	nFundTypeID int NULL,
-	nSystemOperateID int NULL,
-	nID int NULL
+	nSystemOperateID int NULL
 );
 GO
 CREATE PROCEDURE sp_FundType2SystemOperate_rGetFundType2SystemOperate
@@ -1038,8 +1036,7 @@ CREATE TABLE FundTypes (
 GO
 
 CREATE TABLE Guaranty (
-	nGuarantyID int IDENTITY(1,1) PRIMARY KEY,
-	nID int NULL,
+	nID int IDENTITY(1,1) PRIMARY KEY,
 	nContractID int NULL,
 	sHypothecLocation nvarchar(200) NULL,
 	sHypothecMan nvarchar(200) NULL,
@@ -2347,15 +2344,14 @@ AS
 GO
 
 CREATE TABLE ResidencePaper (
-	nResidencePaperID int IDENTITY(1,1) PRIMARY KEY,
+	nResidentID int IDENTITY(1,1) PRIMARY KEY,
 	sCustomerName nvarchar(200) NULL,
 	dtApplyDate datetime NULL,
 	dtSendCheckDate datetime NULL,
 	dtPassDate datetime NULL,
 	dtPayFeeDate datetime NULL,
 	sRemark nvarchar(200) NULL,
-	nContractID int NULL,
-	nResidentID int NULL
+	nContractID int NULL
 );
 GO
 

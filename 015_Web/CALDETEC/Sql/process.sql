@@ -752,7 +752,8 @@ CREATE PROCEDURE sp_Process_nAreaMargins
 	@sUserName nvarchar(4000),
 	@sOperatorCode nvarchar(4000),
 	@nModuleID int,
-	@nSystemOperateID int
+	@nSystemOperateID int,
+	@nAreaMarginID int = NULL
 AS
 	DECLARE @nID int;
 	INSERT INTO AreaMargins (dlPrice, dlMarginArea, dlMarginAmount, dlMarginRatio, dtOperationDate, nUserID, nHouseID, nProcessID)
@@ -1786,7 +1787,7 @@ GO
 CREATE PROCEDURE sp_RentProcess_nGetRentPaymentSystemOperate
 	@nExpenseProjectID int
 AS
-	SELECT TOP 1 nSystemOperateID FROM FundType2SystemOperate WHERE nFundTypeID = @nExpenseProjectID ORDER BY nFundType2SystemOperateID;
+	SELECT TOP 1 nSystemOperateID FROM FundType2SystemOperate WHERE nFundTypeID = @nExpenseProjectID ORDER BY nID;
 GO
 
 -- A rent given back: the contract is no longer in force (state 0), its open processes are dropped, each

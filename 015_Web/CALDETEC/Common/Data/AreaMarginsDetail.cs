@@ -18,5 +18,6 @@ namespace CALDETEC.Common.Data
 		public int nUserID { get; set; }
 		public int nHouseID { get; set; }
 		public int nProcessID { get; set; }
+		public int nAreaMarginID { get; set; }
 	}
 }

@@ -15,5 +15,6 @@ namespace CALDETEC.Common.Data
 		public DateTime dtSubscribeTime { get; set; }
 		public string sAppendAgreementPath { get; set; }
 		public int nContractID { get; set; }
+		public int nContractAppendAgreementExtendID { get; set; }
 	}
 }

@@ -24,5 +24,6 @@ namespace CALDETEC.Common.Data
 		public string sMobile { get; set; }
 		public string sContactPhone { get; set; }
 		public string sCustomerType { get; set; }
+		public int nContractCustomerExtendID { get; set; }
 	}
 }

@@ -15,5 +15,6 @@ namespace CALDETEC.Common.Data
 		public string sRemark { get; set; }
 		public int nIsAgreement { get; set; }
 		public int nContractID { get; set; }
+		public int nContractRelieveExtendID { get; set; }
 	}
 }

@@ -26,5 +26,6 @@ namespace CALDETEC.Common.Data
 		public static DocumentStructureDetail ShowType { get; set; }
 		public int TextBox { get; set; }
 		public int TextField { get; set; }
+		public int nDocumentStructureID { get; set; }
 	}
 }

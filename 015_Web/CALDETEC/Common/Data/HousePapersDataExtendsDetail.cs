@@ -19,5 +19,6 @@ namespace CALDETEC.Common.Data
 		public int nHousePaperID { get; set; }
 		public string sCustomerSortName { get; set; }
 		public string sHousePaperDataName { get; set; }
+		public int nHousePapersDataExtendID { get; set; }
 	}
 }

@@ -21,5 +21,6 @@ namespace CALDETEC.Common.Data
 		public string sValueType { get; set; }
 		public string sRemark { get; set; }
 		public string sParameterGroup { get; set; }
+		public int nRunTimeParameterID { get; set; }
 	}
 }
