@@ -18,7 +18,7 @@ namespace CALDETEC.DataAccess
 
 		public int nUpdateFinanceSettingFomrulate(FinanceSettingDetail aFinanceSetting)
 		{
-			string sSql = DbHelper.BuildUpdate("FinanceSetting", aFinanceSetting, "nFinanceSettingID");
+			string sSql = DbHelper.BuildUpdate("FinanceSetting", aFinanceSetting, "nID");
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(aFinanceSetting));
 		}
 	}

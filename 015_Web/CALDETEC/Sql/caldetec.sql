@@ -900,8 +900,7 @@ CREATE TABLE FinanceInterfaceTemp (
 GO
 
 CREATE TABLE FinanceSetting (
-	nFinanceSettingID int IDENTITY(1,1) PRIMARY KEY,
-	nID int NULL,
+	nID int IDENTITY(1,1) PRIMARY KEY,
 	sVoucherWord nvarchar(200) NULL,
 	nCreditCheckCode1 int NULL,
 	nCreditCheckCode12 int NULL,
