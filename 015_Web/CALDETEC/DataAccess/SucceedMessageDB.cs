@@ -18,8 +18,8 @@ namespace CALDETEC.DataAccess
 
 		public int nDeleteSucceedMessage(int nID)
 		{
-			string sSql = DbHelper.BuildDelete("SucceedMessage", "nSucceedMessageID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nSucceedMessageID", nID));
+			string sSql = DbHelper.BuildDelete("SucceedMessage", "nID");
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nID", nID));
 		}
 	}
 }

@@ -1,8 +1,8 @@
 -- CALDETEC: the tables that the DataAccess *DB classes read and write (DbHelper builds the
 -- select / insert / update / delete on them): one table per *DB class, its columns those of the
--- detail of the same name, its key n<Row>ID, and the columns the pages name in the field lists and
--- conditions they hand the *DB selects; a key the pages know under another name (nID, nObjectID, ...)
--- is a computed column of it. SQL Server (T-SQL).
+-- detail of the same name, its key n<Row>ID or the name the pages know it under (nID, nObjectID, ...),
+-- and the columns the pages name in the field lists and conditions they hand the *DB selects.
+-- SQL Server (T-SQL).
 
 CREATE TABLE AccountSetAllot (
 	nAccountSetAllotID int IDENTITY(1,1) PRIMARY KEY,
@@ -2532,14 +2532,13 @@ CREATE TABLE SaleStatus (
 GO
 
 CREATE TABLE SucceedMessage (
-	nSucceedMessageID int IDENTITY(1,1) PRIMARY KEY,
+	nID int IDENTITY(1,1) PRIMARY KEY,
 	nCustomerID int NULL,
 	sName nvarchar(200) NULL,
 	sMobile nvarchar(200) NULL,
 	nNoteType int NULL,
 	sNoteContent nvarchar(200) NULL,
-	dtSendTime datetime NULL,
-	nID AS nSucceedMessageID
+	dtSendTime datetime NULL
 );
 GO
 
