@@ -15,6 +15,22 @@ GO
 ALTER TABLE MarketingActivityAttend ADD nMarkingActivityID int NULL;
 GO
 
+-- A customer's action processes as the action pages list them (CustomerActionDetail): the action
+-- template's name and type (RunTimeParameter ActionTemplateType), the group, success and finish.
+CREATE PROCEDURE sp_ActionProcesses_rGetActionProcessesByCustomerID
+	@nCustomerID int
+AS
+	SELECT p.nActionProcessID, t.sActionName AS sActionTemplateName, g.sGroupName, r.sParameterValue AS sActionTemplateType,
+		t.sActionName, p.nSuccessContact, p.nFinishStatus, p.nCustomerID, p.sCustomerName, p.nActionTemplateID,
+		p.sFeedbackMind, p.dlSubjectiveRate, p.nCustomerOpportunityID, p.nOpportunityPhaseID
+	FROM ActionProcesses p
+		LEFT JOIN ActionTemplates t ON t.nActionTemplateID = p.nActionTemplateID
+		LEFT JOIN ActionGroups g ON g.nGroupID = p.nGroupID
+		LEFT JOIN RunTimeParameter r ON r.sParameterName = 'ActionTemplateType' AND r.nID = t.nActionTemplateType
+	WHERE p.nCustomerID = @nCustomerID
+	ORDER BY p.nActionProcessID;
+GO
+
 -- ---------- questionnaire ----------
 
 -- AnswerSelects (AnswerSelectsDB): each answer sheet's questions with their options, an option

@@ -82,13 +82,6 @@ CREATE TABLE ActionProcesses (
 	nOpportunityPhaseID int NULL
 );
 GO
-CREATE PROCEDURE sp_ActionProcesses_rGetActionProcessesByCustomerID
-	@nCustomerID int
-AS
-	SELECT p.*, t.sActionName FROM ActionProcesses p
-		LEFT JOIN ActionTemplates t ON t.nActionTemplateID = p.nActionTemplateID
-	WHERE p.nCustomerID = @nCustomerID;
-GO
 
 CREATE TABLE ActionTemplates (
 	nActionTemplateID int IDENTITY(1,1) PRIMARY KEY,
