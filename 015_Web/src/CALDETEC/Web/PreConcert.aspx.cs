@@ -1768,7 +1768,7 @@ namespace CALDETEC.Web
 				// counts as the rent. If there are two such items, the second is ignored. If there
 				// are none, the rent stays 0.
 				string s1 = "PreConcert/User[@nUserID='" + nTempUserID.ToString() + "' and @sFunction='" + tempXmlNode + "']/RentExpense/ExpenseItem[@sOperateFlag!='Delete' and @nExpenseProjectID='" + tempExpenseID + "']";
-				nodeElement = myDom.DocumentElement.SelectSingleNode(s1);
+				nodeElement = myDom.SelectSingleNode(s1);
 				if(nodeElement!=null)
 				{
 					// dlPaymentValue is stored as the raw text typed into txtPaymentValue. A value
@@ -2217,7 +2217,7 @@ namespace CALDETEC.Web
 					string xmlNode="PreConcert";
 					myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 					string s= "PreConcert/User[@nUserID='"+nUserID.ToString()+"' and @sFunction='"+xmlNode+"']/RentExpense/ExpenseItem[@nRentExpenseID='"+nPotentitalExpense+"']";
-					nodeElement = myDom.DocumentElement.SelectSingleNode(s);
+					nodeElement = myDom.SelectSingleNode(s);
 					if(nodeElement!=null)
 					{
 						((XmlElement)(nodeElement)).SetAttribute("sOperateFlag","Delete");		
@@ -2293,7 +2293,7 @@ namespace CALDETEC.Web
 				string tempXmlNode="PreConcert";
 				myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 				string s1 = "PreConcert/User[@nUserID='" + nTempUserID.ToString() + "' and @sFunction='" + tempXmlNode + "']/RentExpense";
-				nodeElement = myDom.DocumentElement.SelectSingleNode(s1);
+				nodeElement = myDom.SelectSingleNode(s1);
 				if(nodeElement!=null)
 				{
 					nodeSet = nodeElement.ChildNodes;
@@ -2431,7 +2431,7 @@ namespace CALDETEC.Web
 				myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 				XmlNode nodeElement;
 				string s= "PreConcert/User[@nUserID='"+nUserID.ToString()+"' and @sFunction='"+xmlNode+"']/RentExpense/ExpenseItem[@nRentExpenseID='"+nPotentitalExpense+"']";
-				nodeElement = myDom.DocumentElement.SelectSingleNode(s);
+				nodeElement = myDom.SelectSingleNode(s);
 				if(nodeElement!=null)
 				{
 					// Project, cycle and currency are matched by display text, while the rate type
@@ -2528,7 +2528,7 @@ namespace CALDETEC.Web
 			XmlNode nodeElement;
 
 			string tempStr = "PreConcert/User[@nUserID='" + nUserID.ToString() + "' and @sFunction='" + tempXmlNode + "']";
-			nodeElement = myDom.DocumentElement.SelectSingleNode(tempStr);
+			nodeElement = myDom.SelectSingleNode(tempStr);
 			if(nodeElement!=null)
 			{
 				// "Yes" removes this user's whole scratch node. The code then falls through to
@@ -2545,7 +2545,7 @@ namespace CALDETEC.Web
 					IEnumerator nodeOne;  
 
 					string tempStr1 = "PreConcert/User[@nUserID='" + nUserID.ToString() + "' and @sFunction='" + tempXmlNode + "']/RentExpense";
-					nodeList= myDom.DocumentElement.SelectSingleNode(tempStr1);
+					nodeList= myDom.SelectSingleNode(tempStr1);
 					if(nodeList!=null)
 					{
 						nodeSet = nodeList.ChildNodes;
@@ -2603,14 +2603,14 @@ namespace CALDETEC.Web
 
 			//判断是否存在用户项目;不存在则建立
 			string tempStr = "PreConcert/User[@nUserID='" + nUserID.ToString() + "' and @sFunction='" + tempXmlNode + "']/RentExpense";
-			nodeList= myDom.DocumentElement.SelectSingleNode(tempStr);
+			nodeList= myDom.SelectSingleNode(tempStr);
 			// If the list node is missing it is created. When the User node exists, the element
 			// added is RentHouse, not RentExpense, so the second lookup below can still return
 			// null.
 			if(nodeList==null)//结点建立
 			{
 				tempStr = "PreConcert/User[@nUserID='" + nUserID.ToString() + "' and @sFunction='" + tempXmlNode + "']";
-				nodeList= myDom.DocumentElement.SelectSingleNode(tempStr);
+				nodeList= myDom.SelectSingleNode(tempStr);
 				if (nodeList!=null)
 				{
 					newElement = myDom.CreateElement("RentHouse");
@@ -2627,7 +2627,7 @@ namespace CALDETEC.Web
 				}
 
 				tempStr = "PreConcert/User[@nUserID='" + nUserID.ToString() + "' and @sFunction='" + tempXmlNode + "']/RentExpense";
-				nodeList= myDom.DocumentElement.SelectSingleNode(tempStr);
+				nodeList= myDom.SelectSingleNode(tempStr);
 			}
 
 			//写入数据到XML文件
@@ -2694,7 +2694,7 @@ namespace CALDETEC.Web
 				// item therefore moves to the end of the RentExpense list, and the grid shows it
 				// last.
 				XmlNode nodeExpense;
-				nodeExpense = myDom.DocumentElement.SelectSingleNode(tempStr1);
+				nodeExpense = myDom.SelectSingleNode(tempStr1);
 				if (nodeExpense != null)
 					nodeExpense.ParentNode.RemoveChild(nodeExpense);
 
@@ -2842,7 +2842,7 @@ namespace CALDETEC.Web
 			myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 
 			string tempStr = "PreConcert/User[@nUserID='" + nUserID.ToString() + "' and @sFunction='" + xmlNode + "']/RentExpense";
-			nodeList= myDom.DocumentElement.SelectSingleNode(tempStr);
+			nodeList= myDom.SelectSingleNode(tempStr);
 			// Without a list node the grid is left bound as it was, not cleared.
 			if(nodeList==null)
 				return;
@@ -2905,7 +2905,7 @@ namespace CALDETEC.Web
 
 			myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentProcess.xml"));
 			string s1 = "PreConcert/User[@nUserID='" + nUserID.ToString() + "' and @sFunction='" + xmlNode + "']/RentProcess/ProcessItem[@nSystemOperateID='" + nSystemOperateID.ToString() + "']";
-			newNode = myDom.DocumentElement.SelectSingleNode(s1);
+			newNode = myDom.SelectSingleNode(s1);
 			// If there is no process item for this operation ID, nothing changes, but the file is
 			// still saved. The save that follows therefore always sees a consistent file.
 			if(newNode!=null)
@@ -2942,7 +2942,7 @@ namespace CALDETEC.Web
 			//写入数据到XML文件---每次操作都删除重新生成
 			//删除原有属性
 			string tempStr = "PreConcert/User[@nUserID='" + nUserID.ToString() + "' and @sFunction='" + xmlNode + "']";
-			newNode = myDom.DocumentElement.SelectSingleNode(tempStr);
+			newNode = myDom.SelectSingleNode(tempStr);
 			if(newNode != null)
 				newNode.ParentNode.RemoveChild(newNode);
 
@@ -3037,7 +3037,7 @@ namespace CALDETEC.Web
 
 			XmlNode nodeList, nodeElement;	
 			string tempStr = "PreConcert/User[@nUserID='" + nUserID.ToString() + "' and @sFunction='" + xmlNode + "']/RentProcess";
-			nodeList= myDom.DocumentElement.SelectSingleNode(tempStr);
+			nodeList= myDom.SelectSingleNode(tempStr);
 			if(nodeList==null)
 				return;
 
@@ -3113,7 +3113,7 @@ namespace CALDETEC.Web
 			XmlNode nodeElement;
 			//判断是否存在已有内容，存在则删除，这里限制到某一合同则删除该合同对应的房屋信息
 			string tempStr = "PreConcert/User[@nUserID='" + nUserID.ToString() + "' and @sFunction='" + xmlNode + "']";
-			nodeElement = myDom.DocumentElement.SelectSingleNode(tempStr);
+			nodeElement = myDom.SelectSingleNode(tempStr);
 			if(nodeElement!=null)
 				nodeElement.ParentNode.RemoveChild(nodeElement);
 			
@@ -3274,7 +3274,7 @@ namespace CALDETEC.Web
 			// of the selected row into txtnRentProcessID. Template-generated items carry the
 			// template's nRentProcessID values.
 			string tempStr = "PreConcert/User[@nUserID='" + nUserID.ToString() + "' and @sFunction='" + xmlNode + "']/RentProcess/ProcessItem[@nRentProcessID='" + nRentProcessID.ToString() + "']";
-			nodeElement = myDom.DocumentElement.SelectSingleNode(tempStr);
+			nodeElement = myDom.SelectSingleNode(tempStr);
 			if(nodeElement!=null)
 			{
 				// Same flag rule as SetRentProcessStatus: "New" stays "New", anything else becomes

@@ -98,8 +98,9 @@ namespace CALDETEC.Web.PublicPage
 			}
 			XmlDocument xmlDoc = new XmlDocument();
 			// The file loads outside the try, so a missing or malformed file throws to the caller.
+			// strPath is the file's url (the browser's script loads it too); on the server it is mapped.
 			string strPath = ConfigurationSettings.AppSettings["RootPath"] + "/PublicPage/China.xml";
-			xmlDoc.Load(strPath);
+			xmlDoc.Load(Server.MapPath(strPath));
 			try 
 			{
 				// Each lookup replaces codes with a node's Index attribute plus one, the positions
