@@ -208,6 +208,11 @@ namespace CALDETEC.Tests
 				foreach (string column in names.Columns)
 					if (!known.Contains(column) && !DateParts.Contains(column))
 						yield return "column " + column + " is in none of its tables";
+				foreach (string variable in names.Variables)
+					if (!proc.Parameters.ContainsKey(variable.TrimStart('@')) && !names.Declared.Contains(variable))
+						yield return "variable " + variable + " is not declared";
+				foreach (string insert in names.BadInserts)
+					yield return "insert into " + insert + " gives another number of values than of columns";
 			}
 		}
 
@@ -248,6 +253,21 @@ namespace CALDETEC.Tests
 					Outputs.Add(node.ColumnName.Value);
 				else if (node.Expression is ColumnReferenceExpression && ((ColumnReferenceExpression)node.Expression).MultiPartIdentifier != null)
 					Outputs.Add(((ColumnReferenceExpression)node.Expression).MultiPartIdentifier.Identifiers.Last().Value);
+			}
+
+			public readonly HashSet<string> Variables = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			public readonly HashSet<string> Declared = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			public readonly List<string> BadInserts = new List<string>();
+
+			public override void Visit(VariableReference node) { Variables.Add(node.Name); }
+			public override void Visit(DeclareVariableElement node) { Declared.Add(node.VariableName.Value); }
+			public override void Visit(DeclareTableVariableBody node) { Declared.Add(node.VariableName.Value); }
+
+			public override void Visit(InsertSpecification node)
+			{
+				ValuesInsertSource values = node.InsertSource as ValuesInsertSource;
+				if (values != null && node.Columns.Count > 0 && values.RowValues.Any(r => r.ColumnValues.Count != node.Columns.Count))
+					BadInserts.Add(node.Target is NamedTableReference ? ((NamedTableReference)node.Target).SchemaObject.BaseIdentifier.Value : "a table");
 			}
 
 			public override void Visit(ColumnReferenceExpression node)
