@@ -213,6 +213,103 @@ namespace CALDETEC.Tests
 						yield return "variable " + variable + " is not declared";
 				foreach (string insert in names.BadInserts)
 					yield return "insert into " + insert + " gives another number of values than of columns";
+				foreach (QuerySpecification query in names.Queries)
+				{
+					foreach (string column in Ambiguous(query))
+						yield return "column " + column + " is in more than one table of its FROM";
+					foreach (string column in Ungrouped(query))
+						yield return "column " + column + " is selected neither grouped nor in an aggregate";
+				}
+			}
+
+			static readonly HashSet<string> Aggregates = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "COUNT", "SUM", "AVG", "MIN", "MAX" };
+
+			static string Text(ColumnReferenceExpression c)
+			{
+				return string.Join(".", c.MultiPartIdentifier.Identifiers.Select(i => i.Value)).ToLowerInvariant();
+			}
+
+			/// <summary>The columns a grouping query (GROUP BY, or an aggregate in its select list) selects outside an
+			/// aggregate, a subquery and its GROUP BY.</summary>
+			static IEnumerable<string> Ungrouped(QuerySpecification query)
+			{
+				Collector<ScalarSubquery> subqueries = new Collector<ScalarSubquery>();
+				Collector<FunctionCall> calls = new Collector<FunctionCall>();
+				foreach (SelectElement e in query.SelectElements)
+				{
+					e.Accept(subqueries);
+					e.Accept(calls);
+				}
+				HashSet<FunctionCall> nestedCalls = new HashSet<FunctionCall>();
+				foreach (ScalarSubquery q in subqueries.Found)
+				{
+					Collector<FunctionCall> c = new Collector<FunctionCall>();
+					q.Accept(c);
+					nestedCalls.UnionWith(c.Found);
+				}
+				List<FunctionCall> aggregates = calls.Found.Where(f => !nestedCalls.Contains(f) && Aggregates.Contains(f.FunctionName.Value) && f.OverClause == null).ToList();
+				if (query.GroupByClause == null && aggregates.Count == 0)
+					yield break;
+				HashSet<TSqlFragment> skipped = new HashSet<TSqlFragment>();
+				Collector<ColumnReferenceExpression> grouped = new Collector<ColumnReferenceExpression>();
+				if (query.GroupByClause != null)
+					query.GroupByClause.Accept(grouped);
+				HashSet<string> groupedText = new HashSet<string>(grouped.Found.Where(c => c.MultiPartIdentifier != null).Select(Text));
+				foreach (TSqlFragment f in aggregates.Cast<TSqlFragment>().Concat(subqueries.Found))
+				{
+					Collector<ColumnReferenceExpression> inside = new Collector<ColumnReferenceExpression>();
+					f.Accept(inside);
+					skipped.UnionWith(inside.Found);
+				}
+				foreach (SelectElement e in query.SelectElements)
+				{
+					Collector<ColumnReferenceExpression> refs = new Collector<ColumnReferenceExpression>();
+					e.Accept(refs);
+					foreach (ColumnReferenceExpression c in refs.Found)
+						if (!skipped.Contains(c) && c.ColumnType == ColumnType.Regular && c.MultiPartIdentifier != null
+							&& !groupedText.Contains(Text(c)) && !groupedText.Any(g => g.EndsWith("." + c.MultiPartIdentifier.Identifiers.Last().Value.ToLowerInvariant()) && c.MultiPartIdentifier.Count == 1))
+							yield return Text(c);
+				}
+			}
+
+			/// <summary>The unqualified columns of a query (not of its subqueries) that two or more of its tables hold.</summary>
+			IEnumerable<string> Ambiguous(QuerySpecification query)
+			{
+				if (query.FromClause == null)
+					yield break;
+				Collector<NamedTableReference> from = new Collector<NamedTableReference>();
+				foreach (TableReference t in query.FromClause.TableReferences)
+					t.Accept(from);
+				Collector<QueryDerivedTable> derived = new Collector<QueryDerivedTable>();
+				query.FromClause.Accept(derived);
+				if (derived.Found.Count > 0 || from.Found.Any(t => !Tables.ContainsKey(t.SchemaObject.BaseIdentifier.Value)))
+					yield break; // a table whose columns the scripts don't give
+				Collector<ColumnReferenceExpression> all = new Collector<ColumnReferenceExpression>();
+				query.Accept(all);
+				Collector<QuerySpecification> inner = new Collector<QuerySpecification>();
+				query.Accept(inner);
+				HashSet<ColumnReferenceExpression> nested = new HashSet<ColumnReferenceExpression>();
+				foreach (QuerySpecification q in inner.Found.Where(q => q != query))
+				{
+					Collector<ColumnReferenceExpression> c = new Collector<ColumnReferenceExpression>();
+					q.Accept(c);
+					nested.UnionWith(c.Found);
+				}
+				HashSet<string> aliases = new HashSet<string>(query.SelectElements.OfType<SelectScalarExpression>().Where(e => e.ColumnName != null).Select(e => e.ColumnName.Value), StringComparer.OrdinalIgnoreCase);
+				foreach (string column in all.Found.Where(c => !nested.Contains(c) && c.ColumnType == ColumnType.Regular && c.MultiPartIdentifier != null && c.MultiPartIdentifier.Count == 1)
+					.Select(c => c.MultiPartIdentifier.Identifiers[0].Value).Distinct(StringComparer.OrdinalIgnoreCase))
+					if (!aliases.Contains(column) && from.Found.Select(t => t.SchemaObject.BaseIdentifier.Value).Distinct(StringComparer.OrdinalIgnoreCase).Count(t => Tables[t].Contains(column)) > 1)
+						yield return column;
+			}
+		}
+
+		class Collector<T> : TSqlFragmentVisitor where T : TSqlFragment
+		{
+			public readonly List<T> Found = new List<T>();
+			public override void Visit(TSqlFragment node)
+			{
+				if (node is T)
+					Found.Add((T)node);
 			}
 		}
 
@@ -259,6 +356,9 @@ namespace CALDETEC.Tests
 			public readonly HashSet<string> Declared = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
 			public readonly List<string> BadInserts = new List<string>();
 
+			public readonly List<QuerySpecification> Queries = new List<QuerySpecification>();
+
+			public override void Visit(QuerySpecification node) { Queries.Add(node); }
 			public override void Visit(VariableReference node) { Variables.Add(node.Name); }
 			public override void Visit(DeclareVariableElement node) { Declared.Add(node.VariableName.Value); }
 			public override void Visit(DeclareTableVariableBody node) { Declared.Add(node.VariableName.Value); }
