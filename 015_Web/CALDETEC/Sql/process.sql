@@ -163,7 +163,8 @@ AS
 GO
 
 -- The open (nQueryType 0) or done (1) processes due by dtDeadline of the houses the filter selects;
--- sSystemOperateID: one kind of process ('' all); sUserID: one user's contracts ('' all).
+-- sSystemOperateID: one kind of process ('' all); sUserID: one user's contracts ('' all). dtDeadline is
+-- 9999-12-31 when the page has no date, so the day's end is not computed by adding a day.
 CREATE PROCEDURE sp_Process_rGetTodayTask
 	@nBuildingID int,
 	@nBuildingUnitID int,
@@ -193,7 +194,7 @@ AS
 		AND (ISNULL(@sSystemOperateID, '') = '' OR CAST(p.nSystemOperateID AS nvarchar(20)) = @sSystemOperateID)
 		AND (ISNULL(@sCustomerName, '') = '' OR c.sCustomerName LIKE '%' + @sCustomerName + '%')
 		AND (ISNULL(@sUserID, '') = '' OR CAST(c.nUserID AS nvarchar(20)) = @sUserID)
-		AND p.dtFinishTimeLimit < DATEADD(day, DATEDIFF(day, 0, @dtDeadline) + 1, 0)
+		AND DATEDIFF(day, p.dtFinishTimeLimit, @dtDeadline) >= 0
 		AND ((@nQueryType = 1 AND p.nCompleteStatus = 1) OR (@nQueryType <> 1 AND ISNULL(p.nCompleteStatus, 0) = 0))
 	ORDER BY p.dtFinishTimeLimit;
 GO
