@@ -162,6 +162,8 @@ AS
 	SELECT * FROM ProcessEntry WHERE nContractID = @nContractID AND nProductType = 1 ORDER BY dtFinishTimeLimit, nProcessID;
 GO
 
+-- The house filter (ProductBaseDetail) here and below: 0 or -1 = any (the batch pages leave nFloorNo 0,
+-- the today's tasks page sends -1).
 -- The open (nQueryType 0) or done (1) processes due by dtDeadline of the houses the filter selects;
 -- sSystemOperateID: one kind of process ('' all); sUserID: one user's contracts ('' all). dtDeadline is
 -- 9999-12-31 when the page has no date, so the day's end is not computed by adding a day.
@@ -189,7 +191,7 @@ AS
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
 		AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
 		AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
-		AND (ISNULL(@nFloorNo, -1) = -1 OR h.nFloorNo = @nFloorNo)
+		AND (ISNULL(@nFloorNo, -1) IN (-1, 0) OR h.nFloorNo = @nFloorNo)
 		AND (ISNULL(@nProductID, 0) <= 0 OR h.nHouseID = @nProductID)
 		AND (ISNULL(@sSystemOperateID, '') = '' OR CAST(p.nSystemOperateID AS nvarchar(20)) = @sSystemOperateID)
 		AND (ISNULL(@sCustomerName, '') = '' OR c.sCustomerName LIKE '%' + @sCustomerName + '%')
@@ -267,7 +269,7 @@ AS
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
 		AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
 		AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
-		AND (ISNULL(@nFloorNo, -1) = -1 OR h.nFloorNo = @nFloorNo)
+		AND (ISNULL(@nFloorNo, -1) IN (-1, 0) OR h.nFloorNo = @nFloorNo)
 		AND (ISNULL(@nProductID, 0) <= 0 OR h.nHouseID = @nProductID)
 		AND (@nFinishFlag NOT IN (0, 1) OR ISNULL(p.nCompleteStatus, 0) = @nFinishFlag)
 		AND (ISNULL(@nHouseType, -1) <= 0 OR h.nHouseTypeID = @nHouseType)
@@ -310,7 +312,7 @@ AS
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
 		AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
 		AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
-		AND (ISNULL(@nFloorNo, -1) = -1 OR h.nFloorNo = @nFloorNo)
+		AND (ISNULL(@nFloorNo, -1) IN (-1, 0) OR h.nFloorNo = @nFloorNo)
 		AND (ISNULL(@nProductID, 0) <= 0 OR h.nHouseID = @nProductID)
 		AND ((@nFinishFlag = 1 AND p.nProcessID IS NOT NULL) OR (@nFinishFlag <> 1 AND p.nProcessID IS NULL))
 		AND (ISNULL(@nHouseTypeID, -1) <= 0 OR h.nHouseTypeID = @nHouseTypeID)
@@ -342,7 +344,7 @@ AS
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
 		AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
 		AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
-		AND (ISNULL(@nFloorNo, -1) = -1 OR h.nFloorNo = @nFloorNo)
+		AND (ISNULL(@nFloorNo, -1) IN (-1, 0) OR h.nFloorNo = @nFloorNo)
 		AND (ISNULL(@nProductID, 0) <= 0 OR h.nHouseID = @nProductID)
 		AND ISNULL(p.nCompleteStatus, 0) = CASE WHEN @nCondition = 1 THEN 1 ELSE 0 END
 		AND (ISNULL(@strName, '') = '' OR c.sCustomerName LIKE '%' + @strName + '%')
@@ -371,7 +373,7 @@ AS
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
 		AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
 		AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
-		AND (ISNULL(@nFloorNo, -1) = -1 OR h.nFloorNo = @nFloorNo)
+		AND (ISNULL(@nFloorNo, -1) IN (-1, 0) OR h.nFloorNo = @nFloorNo)
 		AND (ISNULL(@nProductID, 0) <= 0 OR h.nHouseID = @nProductID)
 		AND ISNULL(p.nCompleteStatus, 0) = CASE WHEN @nCondition = 1 THEN 1 ELSE 0 END
 		AND (ISNULL(@strName, '') = '' OR c.sCustomerName LIKE '%' + @strName + '%')
@@ -404,7 +406,7 @@ AS
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
 		AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
 		AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
-		AND (ISNULL(@nFloorNo, -1) = -1 OR h.nFloorNo = @nFloorNo)
+		AND (ISNULL(@nFloorNo, -1) IN (-1, 0) OR h.nFloorNo = @nFloorNo)
 		AND (ISNULL(@nProductID, 0) <= 0 OR h.nHouseID = @nProductID)
 		AND (@nFinishFlag NOT IN (0, 1) OR ISNULL(p.nCompleteStatus, 0) = @nFinishFlag)
 		AND (ISNULL(@nHouseTypeID, -1) <= 0 OR h.nHouseTypeID = @nHouseTypeID)
@@ -438,15 +440,16 @@ AS
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
 		AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
 		AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
-		AND (ISNULL(@nFloorNo, -1) = -1 OR h.nFloorNo = @nFloorNo)
+		AND (ISNULL(@nFloorNo, -1) IN (-1, 0) OR h.nFloorNo = @nFloorNo)
 		AND (ISNULL(@nProductID, 0) <= 0 OR h.nHouseID = @nProductID)
 		AND ISNULL(p.nCompleteStatus, 0) = CASE WHEN @intCondt = 1 THEN 1 ELSE 0 END
 		AND (ISNULL(@Name, '') = '' OR c.sCustomerName LIKE '%' + @Name + '%')
 	ORDER BY h.sHouseName;
 GO
 
--- The payments received for the agency payment processes of the fund type nPaymentType, not yet
--- (iFinishFlag 0) or already (1) handed on to the agency (AgencyPayment).
+-- The payments received (those that count: nHistoryStatus 1 on a valid receipt) for the agency payment
+-- processes of the fund type nPaymentType, not yet (iFinishFlag 0) or already (1) handed on to the agency
+-- (AgencyPayment).
 CREATE PROCEDURE sp_Process_GetAgencyPaymentHouseInfo
 	@nBuildingID int,
 	@nBuildingUnitID int,
@@ -463,16 +466,18 @@ CREATE PROCEDURE sp_Process_GetAgencyPaymentHouseInfo
 	@nPaymentType int
 AS
 	SELECT h.nHouseID, c.nContractID, pay.nPaymentID, h.sHouseName, c.sCustomerName, p.sItemName,
-		pay.dlCreditAmount1 AS dlMoneyPayed, pay.dtReceiptDate, pay.sReceiptCode, p.nProcessID
+		pay.dlConvertAmount AS dlMoneyPayed, pay.dtReceiptDate, pay.sReceiptCode, p.nProcessID
 	FROM Payments pay JOIN ProcessEntry p ON p.nProcessID = pay.nProcessID
 		JOIN Contracts c ON c.nContractID = p.nContractID JOIN Houses h ON h.nHouseID = c.nHouseID
+		JOIN Receipts r ON r.nReceiptID = pay.nReceiptID
 	WHERE p.nProductType = 1 AND p.nSystemOperateID = 102 AND p.nPaymentType = @nPaymentType
+		AND pay.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)
 		AND (ISNULL(@nProjectID, 0) <= 0 OR h.nProjectID = @nProjectID)
 		AND (ISNULL(@nBuildingRegionID, 0) <= 0 OR h.nRegionID = @nBuildingRegionID)
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
 		AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
 		AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
-		AND (ISNULL(@nFloorNo, -1) = -1 OR h.nFloorNo = @nFloorNo)
+		AND (ISNULL(@nFloorNo, -1) IN (-1, 0) OR h.nFloorNo = @nFloorNo)
 		AND (ISNULL(@nProductID, 0) <= 0 OR h.nHouseID = @nProductID)
 		AND ((@iFinishFlag = 1 AND EXISTS (SELECT * FROM AgencyPayment a WHERE a.nPaymentID = pay.nPaymentID))
 			OR (@iFinishFlag <> 1 AND NOT EXISTS (SELECT * FROM AgencyPayment a WHERE a.nPaymentID = pay.nPaymentID)))
@@ -499,7 +504,8 @@ AS
 	WHERE p.nContractID = @nContractID AND p.nProductType = @nProductType;
 GO
 
--- After a receipt: each process of the contract takes the money and late fee of its payments, what is
+-- After a receipt: each process of the contract takes the money and late fee of its payments that count
+-- (as the financial procedures count them: nHistoryStatus 1 on a valid receipt, status 1 or 2), what is
 -- left, its late fee (as GetLateFeeToPayToContractID counts it) and, once paid in full, its completion.
 CREATE PROCEDURE sp_Process_nAdjustProcessPayment
 	@nContractID int,
@@ -508,9 +514,10 @@ AS
 	DECLARE @dtToday datetime;
 	SET @dtToday = DATEADD(day, DATEDIFF(day, 0, GETDATE()), 0);
 	UPDATE ProcessEntry SET
-		dlMoneyPayed = ISNULL((SELECT SUM(COALESCE(NULLIF(pay.dlConvertAmount, 0), pay.dlCreditAmount1, 0)) FROM Payments pay
-			WHERE pay.nProcessID = ProcessEntry.nProcessID), 0),
-		dlLateFeePayed = ISNULL((SELECT SUM(ISNULL(pay.dlLateFee, 0)) FROM Payments pay WHERE pay.nProcessID = ProcessEntry.nProcessID), 0)
+		dlMoneyPayed = ISNULL((SELECT SUM(ISNULL(pay.dlConvertAmount, 0)) FROM Payments pay JOIN Receipts r ON r.nReceiptID = pay.nReceiptID
+			WHERE pay.nProcessID = ProcessEntry.nProcessID AND pay.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0),
+		dlLateFeePayed = ISNULL((SELECT SUM(ISNULL(pay.dlLateFee, 0)) FROM Payments pay JOIN Receipts r ON r.nReceiptID = pay.nReceiptID
+			WHERE pay.nProcessID = ProcessEntry.nProcessID AND pay.nHistoryStatus = 1 AND r.nReceiptStatus IN (1, 2)), 0)
 	WHERE nContractID = @nContractID AND nProductType = @nProductType AND ISNULL(dlMoneyToPay, 0) <> 0;
 	UPDATE ProcessEntry SET dlMoneyPayLeft = ISNULL(dlMoneyToPay, 0) - ISNULL(dlMoneyPayed, 0)
 	WHERE nContractID = @nContractID AND nProductType = @nProductType AND ISNULL(dlMoneyToPay, 0) <> 0;
@@ -578,7 +585,7 @@ AS
 		AND (ISNULL(@nProjectPeriodID, 0) <= 0 OR h.nPeriodID = @nProjectPeriodID)
 		AND (ISNULL(@nBuildingID, 0) <= 0 OR h.nBuildingID = @nBuildingID)
 		AND (ISNULL(@nBuildingUnitID, 0) <= 0 OR h.nUnitSN = @nBuildingUnitID)
-		AND (ISNULL(@nFloorNo, -1) = -1 OR h.nFloorNo = @nFloorNo)
+		AND (ISNULL(@nFloorNo, -1) IN (-1, 0) OR h.nFloorNo = @nFloorNo)
 		AND (ISNULL(@nProductID, 0) <= 0 OR h.nHouseID = @nProductID)
 		AND (@nFinishFlag NOT IN (0, 1) OR ISNULL(p.nCompleteStatus, 0) = @nFinishFlag)
 		AND (ISNULL(@nHouseTypeID, -1) <= 0 OR h.nHouseTypeID = @nHouseTypeID)
