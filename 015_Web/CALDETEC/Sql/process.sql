@@ -914,7 +914,8 @@ GO
 -- Makes the working copy of a new contract's processes from its payment template: each item's money is
 -- its fixed sum or its ratio of the price, the mortgage item (system operation 9) takes the mortgage
 -- (price less paid, times nPercent), each due nTimeInterval days (months: unit 2) after Today. Returns the
--- mortgage money.
+-- mortgage money. A house and a parking contract can bear the same number: only the working copy of the
+-- payment template's product type is replaced, and the house procedures below copy only house rows.
 CREATE PROCEDURE sp_Process_nCreateProcessTemplate
 	@dlHavePaidMoney int,
 	@dlPayMoney decimal(18,4),
@@ -924,10 +925,10 @@ CREATE PROCEDURE sp_Process_nCreateProcessTemplate
 	@Today datetime,
 	@nPercent decimal(18,4)
 AS
-	DECLARE @dlMortgage decimal(18,4), @nPrecision int;
-	SELECT @nPrecision = ISNULL(MAX(nMoneyPrecision), 2) FROM PaymentTemplate WHERE nTemplateID = @nPaymentTemplateID;
+	DECLARE @dlMortgage decimal(18,4), @nPrecision int, @nProductType int;
+	SELECT @nPrecision = ISNULL(MAX(nMoneyPrecision), 2), @nProductType = ISNULL(MAX(nProductType), 1) FROM PaymentTemplate WHERE nTemplateID = @nPaymentTemplateID;
 	SET @dlMortgage = ROUND((ISNULL(@dlPayMoney, 0) - ISNULL(@dlHavePaidMoney, 0)) * ISNULL(@nPercent, 0), @nPrecision, 1);
-	DELETE FROM SaleProcessTemplate WHERE nContractID = @nContractID;
+	DELETE FROM SaleProcessTemplate WHERE nContractID = @nContractID AND ISNULL(nProductType, 1) = @nProductType;
 	INSERT INTO SaleProcessTemplate (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
 		dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
 		nContractID, nCompleteStatus)
@@ -935,15 +936,15 @@ AS
 		CASE WHEN t.nTimeIntervalUnit = 2 THEN DATEADD(month, ISNULL(t.nTimeInterval, 0), ISNULL(t.dtStartTime, @Today))
 			ELSE DATEADD(day, ISNULL(t.nTimeInterval, 0), ISNULL(t.dtStartTime, @Today)) END,
 		CAST(ISNULL(t.nItemOrder, 0) AS nvarchar(20)), t.sDescription, t.sItemName, t.nPaymentType, t.nSystemOperateID, t.nHouseStatus,
-		ISNULL(pt.nProductType, 1), @nContractID, 0
-	FROM PaymentListTemplate t LEFT JOIN PaymentTemplate pt ON pt.nTemplateID = t.nTemplateID
+		@nProductType, @nContractID, 0
+	FROM PaymentListTemplate t
 		CROSS APPLY (SELECT CASE WHEN t.nSystemOperateID = 9 THEN @dlMortgage
 			WHEN ISNULL(t.dlPaymentMoney, 0) <> 0 THEN t.dlPaymentMoney
 			ELSE ROUND(ISNULL(@dlPayMoney, 0) * ISNULL(t.dlPaymentRatio, 0), @nPrecision) END
 			+ ISNULL(t.dlAdjustSpecially, 0) AS dlMoney) m
 	WHERE t.nTemplateID = @nPaymentTemplateID
 	ORDER BY t.nItemOrder;
-	UPDATE SaleProcessTemplate SET nProcessID = nSaleProcessTemplateID WHERE nContractID = @nContractID;
+	UPDATE SaleProcessTemplate SET nProcessID = nSaleProcessTemplateID WHERE nContractID = @nContractID AND nProductType = @nProductType;
 	SELECT @dlMortgage;
 GO
 
@@ -1204,7 +1205,7 @@ AS
 		SELECT dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
 			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
 			nContractID, nCompleteStatus, @nOperatorID, @nProjectID
-		FROM SaleProcessTemplate WHERE nContractID = @nNewContractID;
+		FROM SaleProcessTemplate WHERE nContractID = @nNewContractID AND ISNULL(nProductType, 1) = 1;
 	IF ISNULL(@dlHandlingCharge, 0) > 0
 		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
 			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
@@ -1307,7 +1308,7 @@ AS
 		SELECT dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
 			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
 			nContractID, nCompleteStatus, @nOperatorID, @nProjectID
-		FROM SaleProcessTemplate WHERE nContractID = @nNewContractID;
+		FROM SaleProcessTemplate WHERE nContractID = @nNewContractID AND ISNULL(nProductType, 1) = 1;
 	IF ISNULL(@dlHandlingCharge, 0) > 0
 		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
 			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
