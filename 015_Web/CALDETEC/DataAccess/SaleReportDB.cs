@@ -39,20 +39,20 @@ namespace CALDETEC.DataAccess
 			return DbHelper.SelectOne<MyTaskNumberDetail>("sp_SaleReport_rStatMyTaskNumber", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public processMortagageDetail[] rGetprocessMortagageDetail(ReportConditionDetail rReportConditionDetail, DateTime dtBeginDate, DateTime dtEndDate)
+		public processMortagageDetail[] rGetprocessMortagageDetail(ReportConditionDetail rReportConditionDetail, DateTime dtBeginSaleDate, DateTime dtEndSaleDate)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtBeginDate", dtBeginDate));
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
+			ps.Add(DbHelper.Param("dtBeginSaleDate", dtBeginSaleDate));
+			ps.Add(DbHelper.Param("dtEndSaleDate", dtEndSaleDate));
 			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<processMortagageDetail>("sp_SaleReport_rGetprocessMortagageDetail", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public RptProcessesPaymentDetail[] rGetRptProcessesPaymentDetail(ReportConditionDetail rReportConditionDetail, DateTime dtBeginDate, DateTime dtEndDate)
+		public RptProcessesPaymentDetail[] rGetRptProcessesPaymentDetail(ReportConditionDetail rReportConditionDetail, DateTime dtBeginSaleDate, DateTime dtEndSaleDate)
 		{
 			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("dtBeginDate", dtBeginDate));
-			ps.Add(DbHelper.Param("dtEndDate", dtEndDate));
+			ps.Add(DbHelper.Param("dtBeginSaleDate", dtBeginSaleDate));
+			ps.Add(DbHelper.Param("dtEndSaleDate", dtEndSaleDate));
 			DbHelper.AddDetail(ps, rReportConditionDetail);
 			return DbHelper.Select<RptProcessesPaymentDetail>("sp_SaleReport_rGetRptProcessesPaymentDetail", CommandType.StoredProcedure, ps.ToArray());
 		}

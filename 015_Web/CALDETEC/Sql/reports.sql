@@ -173,7 +173,8 @@ AS
 				AND a.dtBeginDate <= GETDATE() AND (a.dtEndDate IS NULL OR a.dtEndDate >= @dtToday)) AS nMarketingActivity;
 GO
 
--- Mortgage steps of the contracts falling due from dtBeginDate to dtEndDate: due, paid and still owed.
+-- Mortgage steps of the contracts falling due from dtBegingDate to dtEndDate (the condition's dates): due, paid and
+-- still owed; dtBeginSaleDate/dtEndSaleDate (1900-01-01: not set) limit the houses by the day their sale began.
 CREATE PROCEDURE sp_SaleReport_rGetprocessMortagageDetail
 	@nProjectID int,
 	@nRegionID int,
@@ -185,7 +186,8 @@ CREATE PROCEDURE sp_SaleReport_rGetprocessMortagageDetail
 	@dtBegingDate datetime,
 	@dtEndDate datetime,
 	@nHouseUseID int,
-	@dtBeginDate datetime
+	@dtBeginSaleDate datetime,
+	@dtEndSaleDate datetime
 AS
 	SELECT c.nContractID,
 		h.sHouseName,
@@ -201,8 +203,10 @@ AS
 	JOIN Houses h ON h.nHouseID = c.nHouseID
 	WHERE c.nActivityStatus = 1
 		AND p.sItemName LIKE N'%按揭%'
-		AND p.dtFinishTimeLimit >= @dtBeginDate
-		AND p.dtFinishTimeLimit < DATEADD(day, 1, @dtEndDate)
+		AND (@dtBegingDate IS NULL OR p.dtFinishTimeLimit >= @dtBegingDate)
+		AND (@dtEndDate IS NULL OR p.dtFinishTimeLimit < DATEADD(day, 1, @dtEndDate))
+		AND (ISNULL(@dtBeginSaleDate, '19000101') <= '19000101' OR h.dtBeginSaleDate >= @dtBeginSaleDate)
+		AND (ISNULL(@dtEndSaleDate, '19000101') <= '19000101' OR h.dtBeginSaleDate < DATEADD(day, 1, @dtEndSaleDate))
 		AND (@nProjectID <= 0 OR h.nProjectID = @nProjectID)
 		AND (@nRegionID <= 0 OR h.nRegionID = @nRegionID)
 		AND (@nBuildingID <= 0 OR h.nBuildingID = @nBuildingID)
@@ -214,7 +218,8 @@ AS
 	ORDER BY h.sHouseName, p.dtFinishTimeLimit;
 GO
 
--- Payment steps of the contracts falling due from dtBeginDate to dtEndDate: due, paid and still owed.
+-- Payment steps of the contracts falling due from dtBegingDate to dtEndDate (the condition's dates): due, paid and
+-- still owed; dtBeginSaleDate/dtEndSaleDate (1900-01-01: not set) limit the houses by the day their sale began.
 CREATE PROCEDURE sp_SaleReport_rGetRptProcessesPaymentDetail
 	@nProjectID int,
 	@nRegionID int,
@@ -226,7 +231,8 @@ CREATE PROCEDURE sp_SaleReport_rGetRptProcessesPaymentDetail
 	@dtBegingDate datetime,
 	@dtEndDate datetime,
 	@nHouseUseID int,
-	@dtBeginDate datetime
+	@dtBeginSaleDate datetime,
+	@dtEndSaleDate datetime
 AS
 	SELECT c.nContractID,
 		h.sHouseName,
@@ -242,8 +248,10 @@ AS
 	JOIN Houses h ON h.nHouseID = c.nHouseID
 	WHERE c.nActivityStatus = 1
 		AND ISNULL(p.dlMoneyToPay, 0) > 0
-		AND p.dtFinishTimeLimit >= @dtBeginDate
-		AND p.dtFinishTimeLimit < DATEADD(day, 1, @dtEndDate)
+		AND (@dtBegingDate IS NULL OR p.dtFinishTimeLimit >= @dtBegingDate)
+		AND (@dtEndDate IS NULL OR p.dtFinishTimeLimit < DATEADD(day, 1, @dtEndDate))
+		AND (ISNULL(@dtBeginSaleDate, '19000101') <= '19000101' OR h.dtBeginSaleDate >= @dtBeginSaleDate)
+		AND (ISNULL(@dtEndSaleDate, '19000101') <= '19000101' OR h.dtBeginSaleDate < DATEADD(day, 1, @dtEndSaleDate))
 		AND (@nProjectID <= 0 OR h.nProjectID = @nProjectID)
 		AND (@nRegionID <= 0 OR h.nRegionID = @nRegionID)
 		AND (@nBuildingID <= 0 OR h.nBuildingID = @nBuildingID)
