@@ -339,7 +339,8 @@ AS
 	ORDER BY r.dtReceiptDate, r.sReceiptCode;
 GO
 
--- Contracts signed in the period with a bank loan whose mortgage step is not done yet.
+-- Contracts with a bank loan whose mortgage step is not done yet, due (the step's time limit) in the period the
+-- page names "办理按揭应完成日期".
 CREATE PROCEDURE sp_SaleReport_rGetWaitMortagageDetail
 	@nProjectID int,
 	@nRegionID int,
@@ -373,12 +374,14 @@ AS
 		AND (@nHouseUseID <= 0 OR h.nHouseUseID = @nHouseUseID)
 		AND (ISNULL(@sHouseName, '') IN ('', '0', '-1') OR h.sHouseName LIKE '%' + @sHouseName + '%' OR h.sHouseCode = @sHouseName OR CAST(h.nHouseID AS varchar(20)) = @sHouseName)
 		AND (ISNULL(@sCustomerName, '') = '' OR c.sCustomerName LIKE '%' + @sCustomerName + '%')
-		AND (@dtBegingDate IS NULL OR c.dtContractTime >= @dtBegingDate)
-		AND (@dtEndDate IS NULL OR c.dtContractTime < DATEADD(day, 1, @dtEndDate))
+		AND (@dtBegingDate IS NULL AND @dtEndDate IS NULL
+			OR EXISTS (SELECT 1 FROM ProcessEntry w WHERE w.nContractID = c.nContractID AND w.sItemName LIKE N'%按揭%'
+				AND (@dtBegingDate IS NULL OR w.dtFinishTimeLimit >= @dtBegingDate)
+				AND (@dtEndDate IS NULL OR w.dtFinishTimeLimit < DATEADD(day, 1, @dtEndDate))))
 	ORDER BY c.dtContractTime, h.sHouseName;
 GO
 
--- Contracts signed in the period whose mortgage step is done.
+-- Contracts with a bank loan whose mortgage step was done in the period ("办理按揭日期" on the page).
 CREATE PROCEDURE sp_SaleReport_rGetRptMortagageDetail
 	@nProjectID int,
 	@nRegionID int,
@@ -403,7 +406,9 @@ AS
 	JOIN Houses h ON h.nHouseID = c.nHouseID
 	WHERE c.nActivityStatus = 1
 		AND ISNULL(c.dlTakeMoney, 0) > 0
-		AND EXISTS (SELECT 1 FROM ProcessEntry q WHERE q.nContractID = c.nContractID AND q.nCompleteStatus = 1 AND q.sItemName LIKE N'%按揭%')
+		AND EXISTS (SELECT 1 FROM ProcessEntry q WHERE q.nContractID = c.nContractID AND q.nCompleteStatus = 1 AND q.sItemName LIKE N'%按揭%'
+			AND (@dtBegingDate IS NULL OR q.dtFinishTime >= @dtBegingDate)
+			AND (@dtEndDate IS NULL OR q.dtFinishTime < DATEADD(day, 1, @dtEndDate)))
 		AND (@nProjectID <= 0 OR h.nProjectID = @nProjectID)
 		AND (@nRegionID <= 0 OR h.nRegionID = @nRegionID)
 		AND (@nBuildingID <= 0 OR h.nBuildingID = @nBuildingID)
@@ -412,8 +417,6 @@ AS
 		AND (@nHouseUseID <= 0 OR h.nHouseUseID = @nHouseUseID)
 		AND (ISNULL(@sHouseName, '') IN ('', '0', '-1') OR h.sHouseName LIKE '%' + @sHouseName + '%' OR h.sHouseCode = @sHouseName OR CAST(h.nHouseID AS varchar(20)) = @sHouseName)
 		AND (ISNULL(@sCustomerName, '') = '' OR c.sCustomerName LIKE '%' + @sCustomerName + '%')
-		AND (@dtBegingDate IS NULL OR c.dtContractTime >= @dtBegingDate)
-		AND (@dtEndDate IS NULL OR c.dtContractTime < DATEADD(day, 1, @dtEndDate))
 	ORDER BY c.dtContractTime, h.sHouseName;
 GO
 
