@@ -114,12 +114,13 @@ AS
 	ORDER BY nQueryTemplateItemID;
 GO
 
--- The purchase wishes of a template: its CustomerLikes conditions, one column per field; no row
--- when the template has none.
+-- The purchase wishes of a template: its CustomerLikes conditions, one column per field, dated by the
+-- template's creation (the page shows it as the sign date); no row when the template has none.
 CREATE PROCEDURE sp_QueryTemplateItem_GetTemplateStructure
 	@nTemplateID int
 AS
 	SELECT MIN(nQueryTemplateItemID) AS nLikeID,
+		(SELECT MAX(t.dtCreateDate) FROM QueryTemplate t WHERE t.nTemplateID = @nTemplateID) AS dtSignDate,
 		MAX(CASE WHEN sFieldName = 'sRemark' THEN sFieldValue END) AS sRemark,
 		MAX(CASE WHEN sFieldName = 'sHouseTypeIDs' THEN sFieldValue END) AS sHouseTypeIDs,
 		MAX(CASE WHEN sFieldName = 'sStructureIDs' THEN sFieldValue END) AS sStructureIDs,

@@ -9,7 +9,7 @@
 <asp:DropDownList ID="ddlFundUsage" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:DataGrid ID="dgdFundType" runat="server" />
-<asp:DropDownList ID="ddlSystemOperate" runat="server" />
+<asp:DropDownList ID="ddlSystemOperate" runat="server" DataValueField="nSystemOperateID" DataTextField="sSystemOperateName" />
 <div id="Div1" runat="server"></div>
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>
