@@ -8,7 +8,7 @@
 <asp:TextBox ID="txtCreateDate" runat="server" />
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:TextBox ID="txtOrder" runat="server" />
-<asp:DropDownList ID="ddlSystemGroup" runat="server" />
+<asp:DropDownList ID="ddlSystemGroup" runat="server" DataValueField="nCustomerAnalysisKindID" DataTextField="sKindName" />
 <asp:ImageButton ID="ibtnLeft" runat="server" />
 <asp:ImageButton ID="ibtnLeftAll" runat="server" />
 <asp:ImageButton ID="ibtnRightAll" runat="server" />
