@@ -12,8 +12,8 @@ namespace CALDETEC.DataAccess
 
 		public AreaMarginsDetail GetAreaMarginsInfo(int ProcessID)
 		{
-			string sSql = DbHelper.BuildSelectBy("AreaMargins", "nAreaMarginID");
-			return DbHelper.SelectOne<AreaMarginsDetail>(sSql, CommandType.Text, DbHelper.Param("nAreaMarginID", ProcessID));
+			string sSql = DbHelper.BuildSelectBy("AreaMargins", "nProcessID");
+			return DbHelper.SelectOne<AreaMarginsDetail>(sSql, CommandType.Text, DbHelper.Param("nProcessID", ProcessID));
 		}
 
 		public int nUpdateAreaMargins(AreaMarginsDetail newMyAreaMargin)
