@@ -664,13 +664,13 @@ AS
 	RETURN CAST(SCOPE_IDENTITY() AS int);
 GO
 
--- The payments (product type 3) of the precedency right that became a contract.
+-- The payments (product type 4, as the payment pages keep a precedency right's) of the precedency right that became a contract.
 CREATE PROCEDURE sp_Precedency_GetPrecedencyPayments
 	@nContractID int
 AS
 	SELECT p.* FROM Payments p
 		JOIN PrecedencyContracts pc ON pc.nPrecedencyContractID = p.nContractID
-	WHERE p.nProductType = 3 AND pc.nContractID = @nContractID
+	WHERE p.nProductType = 4 AND pc.nContractID = @nContractID
 	ORDER BY p.nPaymentID;
 GO
 
@@ -1171,8 +1171,9 @@ AS
 	RETURN CAST(SCOPE_IDENTITY() AS int);
 GO
 
--- Before a payment: a contract (product type 1 parking, 3 precedency, 5 rent, else house) in the special status 3 goes
--- back to valid (nActivityStatus 1). 0 when the contract is valid then, -1 when it is missing, void (0) or history.
+-- Before a payment: a contract (product type 2 parking, 3 fitment, 4 precedency, 5 rent, else house, as the payment
+-- pages pass it) in the special status 3 goes back to valid (nActivityStatus 1). 0 when the contract is valid then,
+-- -1 when it is missing, void (0) or history.
 CREATE PROCEDURE sp_Contracts_nCancelSpecialStatusContract
 	@nContractID int,
 	@nProductType int,
@@ -1187,13 +1188,19 @@ CREATE PROCEDURE sp_Contracts_nCancelSpecialStatusContract
 	@nSystemOperateID int
 AS
 	DECLARE @nStatus int;
-	IF @nProductType = 1
+	IF @nProductType = 2
 	BEGIN
 		SELECT @nStatus = nActivityStatus FROM ParkingContracts WHERE nParkingContractID = @nContractID;
 		IF @nStatus = 3
 			UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @nContractID;
 	END
 	ELSE IF @nProductType = 3
+	BEGIN
+		SELECT @nStatus = nActivityStatus FROM FitmentContracts WHERE nFitmentContractID = @nContractID;
+		IF @nStatus = 3
+			UPDATE FitmentContracts SET nActivityStatus = 1 WHERE nFitmentContractID = @nContractID;
+	END
+	ELSE IF @nProductType = 4
 		SELECT @nStatus = nActivityStatus FROM PrecedencyContracts WHERE nPrecedencyContractID = @nContractID;
 	ELSE IF @nProductType = 5
 		SELECT @nStatus = 1 FROM HouseRentContract WHERE nContractID = @nContractID;
