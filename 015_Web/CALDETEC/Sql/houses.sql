@@ -8,7 +8,7 @@ GO
 
 -- ---------- Houses ----------
 
--- After a step of a contract's sale process is done: the house takes the status of the last finished step.
+-- After a step of a contract's sale process is done: the house takes the status of the last finished step that sets one (a step without a status keeps 0).
 CREATE PROCEDURE sp_Houses_nModifyStatusByContract
 	@ContractID int
 AS
@@ -18,7 +18,7 @@ AS
 	IF @nHouseID IS NULL
 		RETURN -1;
 	SELECT TOP 1 @nStatus = nHouseStatus FROM ProcessEntry
-		WHERE nContractID = @ContractID AND nCompleteStatus = 1 AND nHouseStatus IS NOT NULL AND ISNULL(nProductType, 1) = 1
+		WHERE nContractID = @ContractID AND nCompleteStatus = 1 AND ISNULL(nHouseStatus, 0) > 0 AND ISNULL(nProductType, 1) = 1
 		ORDER BY dtFinishTime DESC, nProcessEntryID DESC;
 	IF @nStatus IS NOT NULL
 		UPDATE Houses SET nSaleStatusID = @nStatus,
@@ -941,7 +941,7 @@ AS
 	IF @nParkingID IS NULL
 		RETURN -1;
 	SELECT TOP 1 @nStatus = nHouseStatus FROM ProcessEntry
-		WHERE nContractID = @ContractID AND nCompleteStatus = 1 AND nHouseStatus IS NOT NULL AND nProductType = 2
+		WHERE nContractID = @ContractID AND nCompleteStatus = 1 AND ISNULL(nHouseStatus, 0) > 0 AND nProductType = 2
 		ORDER BY dtFinishTime DESC, nProcessEntryID DESC;
 	IF @nStatus IS NOT NULL
 		UPDATE Parkings SET nSaleStatusID = @nStatus,
