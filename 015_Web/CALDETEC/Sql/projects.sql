@@ -619,7 +619,7 @@ AS
 	RETURN 0;
 GO
 
--- The sale process of a new precedency right: one step (product type 3, precedency) that asks for its
+-- The sale process of a new precedency right: one step (product type 4, precedency, as UCProcessDetail numbers it) that asks for its
 -- sincerity amount by the sales time. Returns the step's id.
 CREATE PROCEDURE sp_Precedency_nCreatePrecedencySaleProcess
 	@nPaymentTemplateID int,
@@ -659,7 +659,7 @@ CREATE PROCEDURE sp_Precedency_nCreatePrecedencySaleProcess
 AS
 	INSERT INTO ProcessEntry (nContractID, nProductType, nHouseStatus, sItemName, sDescription, dtFinishTimeLimit, dlMoneyToPay,
 			dlMoneyPayed, dlMoneyPayLeft, sCurrencySystemCode, nCompleteStatus, nUserID, nProjectID, nSystemOperateID)
-		VALUES (@nPrecedencyContractID, 3, 20, N'诚意金', @sPriorityNo, @SalesTime, @dlSincerityAmount,
+		VALUES (@nPrecedencyContractID, 4, 20, N'诚意金', @sPriorityNo, @SalesTime, @dlSincerityAmount,
 			0, @dlSincerityAmount, @sCurrencySystem, 0, @nOperatorID, @nProjectID, @nSystemOperateID);
 	RETURN CAST(SCOPE_IDENTITY() AS int);
 GO
