@@ -34,6 +34,7 @@ AS
 	SELECT ISNULL(sBuildingName, '') + ISNULL(sHouseName, '') AS sHouseName FROM Houses WHERE nHouseID = @HouseID;
 GO
 
+-- Locking a house (status 2) that is locked already returns -10021, which the subscribe pages test.
 CREATE PROCEDURE sp_Houses_nModifyHouseStatus
 	@HouseID int,
 	@nSaleStatusID int
@@ -41,9 +42,13 @@ AS
 	SET NOCOUNT ON;
 	UPDATE Houses SET nSaleStatusID = @nSaleStatusID,
 		sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nSaleStatusID)
-		WHERE nHouseID = @HouseID;
+		WHERE nHouseID = @HouseID AND NOT (@nSaleStatusID = 2 AND ISNULL(nSaleStatusID, 0) = 2);
 	IF @@ROWCOUNT = 0
+	BEGIN
+		IF EXISTS (SELECT 1 FROM Houses WHERE nHouseID = @HouseID)
+			RETURN -10021;
 		RETURN -1;
+	END
 	RETURN 0;
 GO
 
@@ -950,6 +955,7 @@ AS
 	RETURN 0;
 GO
 
+-- Locking a parking (status 2) that is locked already returns -10021, which the subscribe pages test.
 CREATE PROCEDURE sp_Parkings_nModifyParkingStatus
 	@ParkingID int,
 	@nSaleStatusID int
@@ -957,9 +963,13 @@ AS
 	SET NOCOUNT ON;
 	UPDATE Parkings SET nSaleStatusID = @nSaleStatusID,
 		sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nSaleStatusID)
-		WHERE nParkingID = @ParkingID;
+		WHERE nParkingID = @ParkingID AND NOT (@nSaleStatusID = 2 AND ISNULL(nSaleStatusID, 0) = 2);
 	IF @@ROWCOUNT = 0
+	BEGIN
+		IF EXISTS (SELECT 1 FROM Parkings WHERE nParkingID = @ParkingID)
+			RETURN -10021;
 		RETURN -1;
+	END
 	RETURN 0;
 GO
 
