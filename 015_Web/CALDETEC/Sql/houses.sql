@@ -8,7 +8,7 @@ GO
 
 -- ---------- Houses ----------
 
--- After a step of a contract's sale process is done: the house takes the status of the last finished step.
+-- After a step of a contract's sale process is done: the house takes the status of the last finished step that sets one (a step without a status keeps 0).
 CREATE PROCEDURE sp_Houses_nModifyStatusByContract
 	@ContractID int
 AS
@@ -18,7 +18,7 @@ AS
 	IF @nHouseID IS NULL
 		RETURN -1;
 	SELECT TOP 1 @nStatus = nHouseStatus FROM ProcessEntry
-		WHERE nContractID = @ContractID AND nCompleteStatus = 1 AND nHouseStatus IS NOT NULL AND ISNULL(nProductType, 1) = 1
+		WHERE nContractID = @ContractID AND nCompleteStatus = 1 AND ISNULL(nHouseStatus, 0) > 0 AND ISNULL(nProductType, 1) = 1
 		ORDER BY dtFinishTime DESC, nProcessEntryID DESC;
 	IF @nStatus IS NOT NULL
 		UPDATE Houses SET nSaleStatusID = @nStatus,
@@ -34,6 +34,7 @@ AS
 	SELECT ISNULL(sBuildingName, '') + ISNULL(sHouseName, '') AS sHouseName FROM Houses WHERE nHouseID = @HouseID;
 GO
 
+-- Locking a house (status 2) that is locked already returns -10021, which the subscribe pages test.
 CREATE PROCEDURE sp_Houses_nModifyHouseStatus
 	@HouseID int,
 	@nSaleStatusID int
@@ -41,9 +42,13 @@ AS
 	SET NOCOUNT ON;
 	UPDATE Houses SET nSaleStatusID = @nSaleStatusID,
 		sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nSaleStatusID)
-		WHERE nHouseID = @HouseID;
+		WHERE nHouseID = @HouseID AND NOT (@nSaleStatusID = 2 AND ISNULL(nSaleStatusID, 0) = 2);
 	IF @@ROWCOUNT = 0
+	BEGIN
+		IF EXISTS (SELECT 1 FROM Houses WHERE nHouseID = @HouseID)
+			RETURN -10021;
 		RETURN -1;
+	END
 	RETURN 0;
 GO
 
@@ -941,7 +946,7 @@ AS
 	IF @nParkingID IS NULL
 		RETURN -1;
 	SELECT TOP 1 @nStatus = nHouseStatus FROM ProcessEntry
-		WHERE nContractID = @ContractID AND nCompleteStatus = 1 AND nHouseStatus IS NOT NULL AND nProductType = 2
+		WHERE nContractID = @ContractID AND nCompleteStatus = 1 AND ISNULL(nHouseStatus, 0) > 0 AND nProductType = 2
 		ORDER BY dtFinishTime DESC, nProcessEntryID DESC;
 	IF @nStatus IS NOT NULL
 		UPDATE Parkings SET nSaleStatusID = @nStatus,
@@ -950,6 +955,7 @@ AS
 	RETURN 0;
 GO
 
+-- Locking a parking (status 2) that is locked already returns -10021, which the subscribe pages test.
 CREATE PROCEDURE sp_Parkings_nModifyParkingStatus
 	@ParkingID int,
 	@nSaleStatusID int
@@ -957,9 +963,13 @@ AS
 	SET NOCOUNT ON;
 	UPDATE Parkings SET nSaleStatusID = @nSaleStatusID,
 		sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nSaleStatusID)
-		WHERE nParkingID = @ParkingID;
+		WHERE nParkingID = @ParkingID AND NOT (@nSaleStatusID = 2 AND ISNULL(nSaleStatusID, 0) = 2);
 	IF @@ROWCOUNT = 0
+	BEGIN
+		IF EXISTS (SELECT 1 FROM Parkings WHERE nParkingID = @ParkingID)
+			RETURN -10021;
 		RETURN -1;
+	END
 	RETURN 0;
 GO
 
