@@ -129,7 +129,7 @@ namespace CALDETEC
 	/// <summary>The codes of ProductType that the pages compare and store.</summary>
 	public static class ProductType
 	{
-		public const int PrecedencyProduct = 0;
+		public const int PrecedencyProduct = 4;
 	}
 	/// <summary>The codes of EnumReceiptStatus that the pages compare and store.</summary>
 	public static class EnumReceiptStatus

@@ -9,6 +9,6 @@ namespace CALDETEC.DataAccess
 	/// <summary>Reads and writes Cy_ContractProductType_ on SQL Server through DbHelper.</summary>
 	public class Cy_ContractProductType_DB
 	{
-		public static int Precedency { get; set; }
+		public const int Precedency = 4;
 	}
 }

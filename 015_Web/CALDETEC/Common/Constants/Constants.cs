@@ -18,10 +18,10 @@ namespace CALDETEC.Common.Constants
 	/// <summary>The codes of ProductType that the pages compare and store.</summary>
 	public static class ProductType
 	{
-		public const int House = 0;
-		public const int Parking = 1;
-		public const int Fitment = 2;
-		public const int Precedency = 3;
+		public const int House = 1;
+		public const int Parking = 2;
+		public const int Fitment = 3;
+		public const int Precedency = 4;
 	}
 	/// <summary>The codes of LogType that the pages compare and store.</summary>
 	public static class LogType

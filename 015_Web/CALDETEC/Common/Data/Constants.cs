@@ -11,11 +11,11 @@ namespace CALDETEC.Common.Data
 	/// <summary>The codes of EnumProductType that the pages compare and store.</summary>
 	public static class EnumProductType
 	{
-		public const int House = 0;
-		public const int Parking = 1;
-		public const int Fitment = 2;
-		public const int Precedency = 3;
-		public const int Garage = 4;
+		public const int House = 1;
+		public const int Parking = 2;
+		public const int Fitment = 3;
+		public const int Precedency = 4;
+		public const int Garage = 2;
 	}
 	/// <summary>The codes of SaleStatus that the pages compare and store.</summary>
 	public static class SaleStatus
