@@ -883,8 +883,9 @@ CREATE TABLE DocumentValue (
 );
 GO
 
+-- The texts of the error codes the layers return (-31602, -10021, ...): the code is the key.
 CREATE TABLE ErrorInformations (
-	nErrorInformationID int IDENTITY(1,1) PRIMARY KEY,
+	nErrorInformationID int PRIMARY KEY,
 	sErrorDescription nvarchar(200) NULL
 );
 GO
