@@ -113,10 +113,10 @@ namespace CALDETEC.BusinessRules
 			return DbHelper.Select<FundTypeItemDetail>("sp_FundTypes_rGetFundTypeItemInfo", CommandType.StoredProcedure, ps.ToArray());
 		}
 
-		public FundTypesDetail[] rGetFundTypesInfo(int nFundTypeID)
+		public FundTypesDetail[] rGetFundTypesInfo(int nCompanyID)
 		{
-			string sSql = DbHelper.BuildSelectBy("FundTypes", "nFundTypeID");
-			return DbHelper.Select<FundTypesDetail>(sSql, CommandType.Text, DbHelper.Param("nFundTypeID", nFundTypeID));
+			string sSql = DbHelper.BuildSelectBy("FundTypes", "nCompanyID");
+			return DbHelper.Select<FundTypesDetail>(sSql, CommandType.Text, DbHelper.Param("nCompanyID", nCompanyID));
 		}
 	}
 }

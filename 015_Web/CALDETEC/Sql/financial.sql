@@ -969,14 +969,15 @@ CREATE PROCEDURE sp_Financial_nPaymentForProcess
 	@nSystemOperateID int
 AS
 	DECLARE @nNewReceiptID int, @dlAmount decimal(18,4), @dlLeft decimal(18,4), @dlToProcess decimal(18,4), @sItemName nvarchar(200);
-	INSERT INTO Receipts (dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName)
-	VALUES (@dtCreateDate, @sRelationReceiptCode, @sUserName, @sBankName, @nBankID, @nReceiptBookID, @sReceiptBookCode, @sReceiptCode, @nReceiptStatus, @sPayer, @nPayedMannerID, @sFundUsageIDs, @sPayedCurrencySystemCode, @dlMoneyPayed, @sAccountNo, @sReceiptStatusName, @sDocket, @sReceiver, @sRemark, @dtReceiptDate, @dlPosFeeRate, @dlPosFee, @nProjectID, @nProductType, @nUserID, @nTransferBankID, @dtGetInDate, @sFundUsageNames, @ContractID, @nAuditStatus, @dlConvertAmount, @dtExpireData, @sFixedCurrencySystemCode, @dlInExchangeRate, @dlOutExchangeRate, @nProductID, @sTransferBankName);
-	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
-	SELECT @dlAmount = CASE WHEN ISNULL(r.dlConvertAmount, 0) <> 0 THEN r.dlConvertAmount ELSE ISNULL(r.dlMoneyPayed, 0) END FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
+	-- the process is looked up first: an unknown one is refused before any receipt is written
 	SELECT @dlLeft = ISNULL(dlMoneyToPay, 0) - ISNULL(dlMoneyPayed, 0), @sItemName = sItemName
 		FROM ProcessEntry WHERE nProcessID = @ProcessID AND nContractID = @ContractID;
 	IF @dlLeft IS NULL
 		RETURN -1;
+	INSERT INTO Receipts (dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName)
+	VALUES (@dtCreateDate, @sRelationReceiptCode, @sUserName, @sBankName, @nBankID, @nReceiptBookID, @sReceiptBookCode, @sReceiptCode, @nReceiptStatus, @sPayer, @nPayedMannerID, @sFundUsageIDs, @sPayedCurrencySystemCode, @dlMoneyPayed, @sAccountNo, @sReceiptStatusName, @sDocket, @sReceiver, @sRemark, @dtReceiptDate, @dlPosFeeRate, @dlPosFee, @nProjectID, @nProductType, @nUserID, @nTransferBankID, @dtGetInDate, @sFundUsageNames, @ContractID, @nAuditStatus, @dlConvertAmount, @dtExpireData, @sFixedCurrencySystemCode, @dlInExchangeRate, @dlOutExchangeRate, @nProductID, @sTransferBankName);
+	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
+	SELECT @dlAmount = CASE WHEN ISNULL(r.dlConvertAmount, 0) <> 0 THEN r.dlConvertAmount ELSE ISNULL(r.dlMoneyPayed, 0) END FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
 	-- the process takes what it lacks; the rest stays beyond the processes
 	SET @dlToProcess = CASE WHEN @dlAmount <= 0 OR @dlAmount <= @dlLeft THEN @dlAmount WHEN @dlLeft > 0 THEN @dlLeft ELSE 0 END;
 	IF @dlToProcess <> 0
@@ -1048,14 +1049,15 @@ CREATE PROCEDURE sp_Financial_nRentPaymentForProcess
 	@nSystemOperateID int
 AS
 	DECLARE @nNewReceiptID int, @dlAmount decimal(18,4), @dlLeft decimal(18,4), @dlToProcess decimal(18,4), @sItemName nvarchar(200);
-	INSERT INTO Receipts (dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName)
-	VALUES (@dtCreateDate, @sRelationReceiptCode, @sUserName, @sBankName, @nBankID, @nReceiptBookID, @sReceiptBookCode, @sReceiptCode, @nReceiptStatus, @sPayer, @nPayedMannerID, @sFundUsageIDs, @sPayedCurrencySystemCode, @dlMoneyPayed, @sAccountNo, @sReceiptStatusName, @sDocket, @sReceiver, @sRemark, @dtReceiptDate, @dlPosFeeRate, @dlPosFee, @nProjectID, @nProductType, @nUserID, @nTransferBankID, @dtGetInDate, @sFundUsageNames, @ContractID, @nAuditStatus, @dlConvertAmount, @dtExpireData, @sFixedCurrencySystemCode, @dlInExchangeRate, @dlOutExchangeRate, @nProductID, @sTransferBankName);
-	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
-	SELECT @dlAmount = CASE WHEN ISNULL(r.dlConvertAmount, 0) <> 0 THEN r.dlConvertAmount ELSE ISNULL(r.dlMoneyPayed, 0) END FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
+	-- the process is looked up first: an unknown one is refused before any receipt is written
 	SELECT @dlLeft = ISNULL(dlMoneyToPay, 0) - ISNULL(dlPrincipalDeratePay, 0) - ISNULL(dlMoneyPayed, 0), @sItemName = sItemName
 		FROM HouseRentProcess WHERE nRentProcessID = @ProcessID AND nContractID = @ContractID;
 	IF @dlLeft IS NULL
 		RETURN -1;
+	INSERT INTO Receipts (dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName)
+	VALUES (@dtCreateDate, @sRelationReceiptCode, @sUserName, @sBankName, @nBankID, @nReceiptBookID, @sReceiptBookCode, @sReceiptCode, @nReceiptStatus, @sPayer, @nPayedMannerID, @sFundUsageIDs, @sPayedCurrencySystemCode, @dlMoneyPayed, @sAccountNo, @sReceiptStatusName, @sDocket, @sReceiver, @sRemark, @dtReceiptDate, @dlPosFeeRate, @dlPosFee, @nProjectID, @nProductType, @nUserID, @nTransferBankID, @dtGetInDate, @sFundUsageNames, @ContractID, @nAuditStatus, @dlConvertAmount, @dtExpireData, @sFixedCurrencySystemCode, @dlInExchangeRate, @dlOutExchangeRate, @nProductID, @sTransferBankName);
+	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
+	SELECT @dlAmount = CASE WHEN ISNULL(r.dlConvertAmount, 0) <> 0 THEN r.dlConvertAmount ELSE ISNULL(r.dlMoneyPayed, 0) END FROM Receipts r WHERE r.nReceiptID = @nNewReceiptID;
 	SET @dlToProcess = CASE WHEN @dlAmount <= 0 OR @dlAmount <= @dlLeft THEN @dlAmount WHEN @dlLeft > 0 THEN @dlLeft ELSE 0 END;
 	IF @dlToProcess <> 0
 		INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
@@ -1325,14 +1327,18 @@ CREATE PROCEDURE sp_Financial_nTransferPayment
 	@nProductID int,
 	@sTransferBankName nvarchar(200)
 AS
-	DECLARE @nTargetProcessID int, @sItemName nvarchar(200), @nFromContractID int, @dlAmount decimal(18,4);
+	DECLARE @nTargetProcessID int, @sItemName nvarchar(200), @nFromContractID int, @dlAmount decimal(18,4), @nFundType int;
 	SELECT @nFromContractID = nContractID FROM Receipts WHERE nReceiptID = @nReceiptID;
 	IF @nFromContractID IS NULL
 		RETURN -1;
 	-- the money goes to the first unfinished process of the target fund type in the new contract,
-	-- or stays beyond its processes
+	-- or stays beyond its processes; target 0 ("original use") is the fund type of the step the receipt paid, -1 ("general") none
+	SET @nFundType = @nTargetMode;
+	IF @nTargetMode = 0
+		SELECT TOP 1 @nFundType = pe.nPaymentType FROM Payments p JOIN ProcessEntry pe ON pe.nProcessID = p.nProcessID AND pe.nContractID = p.nContractID
+			WHERE p.nReceiptID = @nReceiptID AND p.nHistoryStatus = 1 AND p.nProcessID <> 0 ORDER BY p.nPaymentID;
 	SELECT TOP 1 @nTargetProcessID = nProcessID, @sItemName = sItemName FROM ProcessEntry
-		WHERE nContractID = @nNewContractID AND nPaymentType = @nTargetMode AND ISNULL(nCompleteStatus, 0) = 0
+		WHERE nContractID = @nNewContractID AND nPaymentType = @nFundType AND ISNULL(nCompleteStatus, 0) = 0
 		ORDER BY dtFinishTimeLimit, nProcessID;
 	SET @nTargetProcessID = ISNULL(@nTargetProcessID, 0);
 	-- what the receipt gives its contract: its counting payments, or the receipt itself when it has none
@@ -1448,14 +1454,18 @@ CREATE PROCEDURE sp_Financial_nTransferPaymentByPayments
 	@nUserID int,
 	@sVoucherWord nvarchar(200)
 AS
-	DECLARE @nTargetProcessID int, @sItemName nvarchar(200), @nFromContractID int;
+	DECLARE @nTargetProcessID int, @sItemName nvarchar(200), @nFromContractID int, @nFundType int;
 	SELECT @nFromContractID = nContractID FROM Payments WHERE nPaymentID = @nPaymentID AND nHistoryStatus = 1;
 	IF @nFromContractID IS NULL
 		RETURN -1;
 	-- the money goes to the first unfinished process of the target fund type in the new contract,
-	-- or stays beyond its processes
+	-- or stays beyond its processes; target 0 ("original use") is the fund type of the step the payment paid, -1 ("general") none
+	SET @nFundType = @nTargetMode;
+	IF @nTargetMode = 0
+		SELECT @nFundType = pe.nPaymentType FROM Payments p JOIN ProcessEntry pe ON pe.nProcessID = p.nProcessID AND pe.nContractID = p.nContractID
+			WHERE p.nPaymentID = @nPaymentID;
 	SELECT TOP 1 @nTargetProcessID = nProcessID, @sItemName = sItemName FROM ProcessEntry
-		WHERE nContractID = @nNewContractID AND nPaymentType = @nTargetMode AND ISNULL(nCompleteStatus, 0) = 0
+		WHERE nContractID = @nNewContractID AND nPaymentType = @nFundType AND ISNULL(nCompleteStatus, 0) = 0
 		ORDER BY dtFinishTimeLimit, nProcessID;
 	SET @nTargetProcessID = ISNULL(@nTargetProcessID, 0);
 	INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)
@@ -1594,7 +1604,7 @@ CREATE PROCEDURE sp_Financial_rSplitReceiptByPayment
 	@sVoucherWord nvarchar(200)
 AS
 	-- each counting payment of the receipt but the first gets a receipt of its own, for its amount
-	DECLARE @nReceiptID int, @nPayID int, @dlPart decimal(18,4), @dlTotal decimal(18,4), @nNewReceiptID int, @nCount int;
+	DECLARE @nPayID int, @dlPart decimal(18,4), @dlTotal decimal(18,4), @nNewReceiptID int, @nCount int;
 	SELECT @nReceiptID = nReceiptID FROM Payments WHERE nPaymentID = @nPaymentID;
 	SELECT @dlTotal = CASE WHEN ISNULL(r.dlConvertAmount, 0) <> 0 THEN r.dlConvertAmount ELSE ISNULL(r.dlMoneyPayed, 0) END FROM Receipts r WHERE r.nReceiptID = @nReceiptID;
 	IF @nReceiptID IS NULL OR ISNULL(@dlTotal, 0) = 0
@@ -1734,7 +1744,7 @@ CREATE PROCEDURE sp_Financial_nMortgageOver
 	@CredenceNo nvarchar(200),
 	@sStatus nvarchar(200)
 AS
-	DECLARE @nNewReceiptID int, @nContractIDOf int, @sItemName nvarchar(200), @sCurrency nvarchar(200);
+	DECLARE @nNewReceiptID int, @nContractIDOf int, @sCurrency nvarchar(200);
 	SELECT @nContractIDOf = nContractID, @sItemName = sItemName, @sCurrency = sCurrencySystemCode FROM ProcessEntry WHERE nProcessID = @ProcessID;
 	IF @nContractIDOf IS NULL
 		RETURN -1;
