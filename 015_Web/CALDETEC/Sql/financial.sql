@@ -1512,10 +1512,10 @@ AS
 	INSERT INTO Receipts (dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName)
 		SELECT dtCreateDate, sRelationReceiptCode, sUserName, sBankName, nBankID, nReceiptBookID, sReceiptBookCode, sReceiptCode, nReceiptStatus, sPayer, nPayedMannerID, sFundUsageIDs, sPayedCurrencySystemCode, dlMoneyPayed, sAccountNo, sReceiptStatusName, sDocket, sReceiver, sRemark, dtReceiptDate, dlPosFeeRate, dlPosFee, nProjectID, nProductType, nUserID, nTransferBankID, dtGetInDate, sFundUsageNames, nContractID, nAuditStatus, dlConvertAmount, dtExpireData, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, nProductID, sTransferBankName FROM Receipts WHERE nReceiptID = @nReceiptID;
 	SET @nNewReceiptID = CAST(SCOPE_IDENTITY() AS int);
-	UPDATE Receipts SET dlMoneyPayed = @dlSplitAmount, dlConvertAmount = dlConvertAmount * @dlRatio, dlPosFee = dlPosFee * @dlRatio,
+	UPDATE Receipts SET dlMoneyPayed = @dlSplitAmount, dlConvertAmount = ISNULL(NULLIF(dlConvertAmount, 0), dlMoneyPayed) * @dlRatio, dlPosFee = dlPosFee * @dlRatio,
 			sReceiptCode = CASE WHEN ISNULL(@sReceiptCode, '') = '' THEN sReceiptCode ELSE @sReceiptCode END, sRelationReceiptCode = (SELECT sReceiptCode FROM Receipts WHERE nReceiptID = @nReceiptID)
 		WHERE nReceiptID = @nNewReceiptID;
-	UPDATE Receipts SET dlMoneyPayed = dlMoneyPayed - @dlSplitAmount, dlConvertAmount = dlConvertAmount * (1 - @dlRatio), dlPosFee = dlPosFee * (1 - @dlRatio)
+	UPDATE Receipts SET dlMoneyPayed = dlMoneyPayed - @dlSplitAmount, dlConvertAmount = ISNULL(NULLIF(dlConvertAmount, 0), dlMoneyPayed) * (1 - @dlRatio), dlPosFee = dlPosFee * (1 - @dlRatio)
 		WHERE nReceiptID = @nReceiptID;
 	SELECT TOP 1 @nPaymentID = nPaymentID FROM Payments WHERE nReceiptID = @nReceiptID AND nHistoryStatus = 1 ORDER BY nPaymentID DESC;
 	IF @nPaymentID IS NOT NULL
@@ -2453,7 +2453,9 @@ CREATE PROCEDURE sp_Receipts_GetReceiptCode
 	@sPrefix nvarchar(200)
 AS
 	DECLARE @sBegin nvarchar(200), @nMax bigint, @nLen int;
-	SELECT @sBegin = sBeginCode, @sEndReceiptCode = sEndCode FROM ReceiptBooks WHERE nReceiptBookID = @nBookID;
+	-- the pages compare the end code as a string: never NULL
+	SET @sEndReceiptCode = '';
+	SELECT @sBegin = sBeginCode, @sEndReceiptCode = ISNULL(sEndCode, '') FROM ReceiptBooks WHERE nReceiptBookID = @nBookID;
 	IF @sBegin IS NULL
 	BEGIN
 		SELECT CAST('' AS nvarchar(200));
@@ -2476,7 +2478,9 @@ CREATE PROCEDURE sp_Invoices_GetInvoiceCode
 	@strMaxInvoiceCode nvarchar(4000) OUTPUT
 AS
 	DECLARE @sBegin nvarchar(200), @nMax bigint, @nLen int;
-	SELECT @sBegin = sBeginCode, @strMaxInvoiceCode = sEndCode FROM InvoiceBooks WHERE nInvoiceBookID = @nBookID;
+	-- the page compares the end code as a string: never NULL
+	SET @strMaxInvoiceCode = '';
+	SELECT @sBegin = sBeginCode, @strMaxInvoiceCode = ISNULL(sEndCode, '') FROM InvoiceBooks WHERE nInvoiceBookID = @nBookID;
 	IF @sBegin IS NULL
 	BEGIN
 		SELECT CAST('' AS nvarchar(200));

@@ -11,7 +11,7 @@ namespace CALDETEC.Common.Data
 	public class ContractPaymentDetail
 	{
 		public decimal dlPaidAmount { get; set; }
-		public int dlOutOfPayment { get; set; }
+		public decimal dlOutOfPayment { get; set; }
 		public decimal dlTotalAmount { get; set; }
 		public decimal dlPaidOtherAmount { get; set; }
 		public decimal dlPaidLastFee { get; set; }
