@@ -83,10 +83,15 @@ CREATE TABLE ActionProcesses (
 	nOpportunityPhaseID int NULL
 );
 GO
+-- The customer's action processes with the name of their action (the pages' grid: the process id
+-- first, the action name fifth, which looks up the action's script).
 CREATE PROCEDURE sp_ActionProcesses_rGetActionProcessesByCustomerID
 	@nCustomerID int
 AS
-	SELECT * FROM ActionProcesses WHERE nCustomerID = @nCustomerID;
+	SELECT a.nActionProcessID, a.sCustomerName, t.sActionTopic, a.nFinishStatus, t.sActionName, a.sFeedbackMind
+	FROM ActionProcesses a LEFT JOIN ActionTemplates t ON t.nActionTemplateID = a.nActionTemplateID
+	WHERE a.nCustomerID = @nCustomerID
+	ORDER BY a.nActionProcessID;
 GO
 
 CREATE TABLE ActionTemplates (
@@ -309,10 +314,17 @@ CREATE TABLE Companies (
 	nLevel int NULL
 );
 GO
+-- The company first, then the companies under it at any depth, as CompanyID and CompanyName
+-- (the pages' company lists and rights checks).
 CREATE PROCEDURE sp_Companies_GetCompanies
 	@nCompanyID int
 AS
-	SELECT * FROM Companies WHERE nCompanyID = @nCompanyID;
+	WITH Tree (nCompanyID, sCompanyName, nDepth) AS (
+		SELECT c.nCompanyID, c.sCompanyName, 0 FROM Companies c WHERE c.nCompanyID = @nCompanyID
+		UNION ALL
+		SELECT c.nCompanyID, c.sCompanyName, t.nDepth + 1 FROM Companies c JOIN Tree t ON c.nUpCompanyID = t.nCompanyID
+		WHERE c.nCompanyID <> t.nCompanyID)
+	SELECT nCompanyID AS CompanyID, sCompanyName AS CompanyName FROM Tree ORDER BY nDepth, nCompanyID;
 GO
 
 CREATE TABLE CompetitorBuilding (
@@ -577,7 +589,10 @@ CREATE PROCEDURE sp_CustomerAnalysisGroup_rGetCustomerAnalysisGroup
 	@nUserID int,
 	@nType int
 AS
-	SELECT * FROM CustomerAnalysisGroup WHERE nUserID = @nUserID AND nType = @nType;
+	-- nType 4: all the groups the user sees, the system's (type 1) and his own
+	SELECT * FROM CustomerAnalysisGroup
+	WHERE (@nType = 4 AND (nType = 1 OR nUserID = @nUserID)) OR (@nType <> 4 AND nUserID = @nUserID AND nType = @nType)
+	ORDER BY nOrder, nCustomerAnalysisGroupID;
 GO
 
 CREATE TABLE CustomerEvents (
@@ -1032,10 +1047,13 @@ CREATE TABLE FundType2SystemOperate (
 	nID int NULL
 );
 GO
+-- The page's grid reads the fund type, the operation, the company and the row's key in this order.
 CREATE PROCEDURE sp_FundType2SystemOperate_rGetFundType2SystemOperate
 	@nCompanyID int
 AS
-	SELECT * FROM FundType2SystemOperate WHERE nCompanyID = @nCompanyID;
+	SELECT nFundTypeID, nSystemOperateID, nCompanyID, nFundType2SystemOperateID AS nID
+	FROM FundType2SystemOperate WHERE nCompanyID = @nCompanyID
+	ORDER BY nFundType2SystemOperateID;
 GO
 
 CREATE TABLE FundTypes (
@@ -1380,7 +1398,11 @@ GO
 CREATE PROCEDURE sp_HouseRentExpense_dtGetRentExpenseByContractID
 	@nContractID int
 AS
-	SELECT * FROM HouseRentExpense WHERE nContractID = @nContractID;
+	-- the rent expense number first: the pages' grid reads it from the first cell
+	SELECT nRentExpenseID, nContractID, sCurrencyType, nExchangeRateType, nExpenseProjectID, sExpenseProjectName, nParentProjectID,
+		sPaymentCycle, dtPaymentDate, nPaymentModeID, dlPaymentValue, sRemark, nUserID, sPaymentModeName, sPaymentModeType, nHouseRentExpenseID
+	FROM HouseRentExpense WHERE nContractID = @nContractID
+	ORDER BY nRentExpenseID;
 GO
 
 CREATE TABLE HouseRentPaymentMode (
@@ -2169,10 +2191,20 @@ CREATE TABLE QuestionSheets (
 	nProjectID int NULL
 );
 GO
+-- For each option of each question of the sheet, the share (in %) of the sheet's answers that chose it.
 CREATE PROCEDURE sp_QuestionSheets_rStatQuestionSheet
 	@nQuestionSheetID int
 AS
-	SELECT * FROM QuestionSheets WHERE nQuestionSheetID = @nQuestionSheetID;
+	SET NOCOUNT ON;
+	DECLARE @nTotal int;
+	SELECT @nTotal = COUNT(*) FROM AnswerSheets WHERE nQuestionSheetID = @nQuestionSheetID;
+	SELECT i.nQuestionID, o.sOptionText AS sSelectOptionName,
+		CASE WHEN @nTotal = 0 THEN CAST(0 AS decimal(18,2)) ELSE CAST(ROUND(100.0 * (SELECT COUNT(*) FROM AnswerSheets a
+			WHERE a.nQuestionSheetID = @nQuestionSheetID
+				AND ',' + REPLACE(ISNULL(a.sOptionIDs, ''), ' ', '') + ',' LIKE '%,' + CAST(o.nOptionID AS varchar(20)) + ',%') / @nTotal, 2) AS decimal(18,2)) END AS dlOdds
+	FROM QuestionSheetItems i JOIN AnswerOptions o ON o.nQuestionID = i.nQuestionID
+	WHERE i.nQuestionSheetID = @nQuestionSheetID
+	ORDER BY i.nOrderNo, o.nOptionID;
 GO
 
 CREATE TABLE Questions (

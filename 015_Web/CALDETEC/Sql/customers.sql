@@ -78,7 +78,8 @@ AS
 			AND (c.nOperatorID = @nUserID OR @bProject = 1) AND c.dtRegisterSystemTime >= @dtFrom AND c.dtRegisterSystemTime < @dtTo) AS nNewCustomer;
 GO
 
--- The customers a user registered in a period (nStatType as in sp_Customers_rStatMyCustomer).
+-- The customers a user registered from the day of @StartDate to the end of the day of @EndDate
+-- (the range the receiving page shows: today, week, month, quarter, year, from a date).
 CREATE PROCEDURE sp_Customers_rGetMyCustomer
 	@nOperatorID int,
 	@StartDate datetime,
@@ -89,16 +90,8 @@ CREATE PROCEDURE sp_Customers_rGetMyCustomer
 AS
 	SET NOCOUNT ON;
 	DECLARE @dtFrom datetime, @dtTo datetime;
-	IF @nStatType = 2
-	BEGIN
-		SET @dtFrom = DATEADD(month, DATEDIFF(month, 0, @StartDate), 0);
-		SET @dtTo = DATEADD(month, 1, @dtFrom);
-	END
-	ELSE
-	BEGIN
-		SET @dtFrom = DATEADD(day, DATEDIFF(day, 0, @StartDate), 0);
-		SET @dtTo = DATEADD(day, DATEDIFF(day, 0, @EndDate) + 1, 0);
-	END
+	SET @dtFrom = DATEADD(day, DATEDIFF(day, 0, @StartDate), 0);
+	SET @dtTo = DATEADD(day, DATEDIFF(day, 0, @EndDate) + 1, 0);
 	SELECT c.* FROM Customers c
 	WHERE c.nProjectID = @nProjectID AND c.nAvailableStatus <> 0
 		AND (c.nOperatorID = @nOperatorID OR EXISTS (SELECT 1 FROM Roles r WHERE r.nRoleID = @nRoleID AND r.nSystemRole = 4))
@@ -982,7 +975,7 @@ AS
 		AND p.nProjectID <> @nSourceProjectID;
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 	VALUES (GETDATE(), @nCompanyID, @nSourceProjectID, @nOperatorID,
-		ISNULL(NULLIF(@sDescription, N''), N'customers ' + @sCustIDStr + N' to projects ' + @sProjectIDStr), @nSystemOperateID);
+		LEFT(ISNULL(NULLIF(@sDescription, N''), N'customers ' + @sCustIDStr + N' to projects ' + @sProjectIDStr), 200), @nSystemOperateID);
 	RETURN 0;
 GO
 
@@ -1593,7 +1586,8 @@ CREATE PROCEDURE sp_CustomerRelation_GetCustomerRelation
 AS
 	SET NOCOUNT ON;
 	SELECT r.sRelationName AS RelationName, r.nCustomerRelationID AS RelationID, r.sRelationFirstTelephone AS RelationFirstTelephone,
-		l.sRelationName AS RelationTypeName, r.nRelationLeaderID AS RelationLeaderID
+		l.sRelationName AS RelationTypeName, r.nRelationLeaderID AS RelationLeaderID,
+		l.sRelationName AS RelationLeaderName, r.sRelationHeadshipName AS RelationHeadshipName
 	FROM CustomerRelation r LEFT JOIN CustomerRelation l ON l.nCustomerRelationID = r.nRelationLeaderID
 	WHERE r.nCustomerID = @nCustomerID
 	ORDER BY r.nCustomerRelationID;
@@ -1601,8 +1595,9 @@ GO
 
 -- ---------- CustomerEvents ----------
 
--- A user's calls (@nStatObjectType 2) or visits (3) in a period, or (1) the customers he registered
--- in it as events of the day they came; nStatType as in sp_Customers_rStatMyCustomer.
+-- A user's calls (@nStatObjectType 2) or visits (3) from the day of @StartDate to the end of the
+-- day of @EndDate (the receiving page's range), or (1) the customers he registered in it as events
+-- of the day they came.
 CREATE PROCEDURE sp_CustomerEvents_rGetMyCustomerDetail
 	@nUserID int,
 	@StartDate datetime,
@@ -1613,16 +1608,8 @@ CREATE PROCEDURE sp_CustomerEvents_rGetMyCustomerDetail
 AS
 	SET NOCOUNT ON;
 	DECLARE @dtFrom datetime, @dtTo datetime;
-	IF @nStatType = 2
-	BEGIN
-		SET @dtFrom = DATEADD(month, DATEDIFF(month, 0, @StartDate), 0);
-		SET @dtTo = DATEADD(month, 1, @dtFrom);
-	END
-	ELSE
-	BEGIN
-		SET @dtFrom = DATEADD(day, DATEDIFF(day, 0, @StartDate), 0);
-		SET @dtTo = DATEADD(day, DATEDIFF(day, 0, @EndDate) + 1, 0);
-	END
+	SET @dtFrom = DATEADD(day, DATEDIFF(day, 0, @StartDate), 0);
+	SET @dtTo = DATEADD(day, DATEDIFF(day, 0, @EndDate) + 1, 0);
 	IF @nStatObjectType = 1
 		SELECT c.nCustomerID, c.dtRegisterSystemTime AS dtEventTime, c.nProjectID, c.nOperatorID AS nUserID,
 			c.sName AS sDescription, c.sProjectName

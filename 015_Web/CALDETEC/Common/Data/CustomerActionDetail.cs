@@ -10,5 +10,11 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class CustomerActionDetail
 	{
+		public int nActionProcessID { get; set; }
+		public string sCustomerName { get; set; }
+		public string sActionTopic { get; set; }
+		public int nFinishStatus { get; set; }
+		public string sActionName { get; set; }
+		public string sFeedbackMind { get; set; }
 	}
 }

@@ -10,5 +10,8 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class QuestionSheetStatDetail
 	{
+		public int nQuestionID { get; set; }
+		public string sSelectOptionName { get; set; }
+		public decimal dlOdds { get; set; }
 	}
 }
