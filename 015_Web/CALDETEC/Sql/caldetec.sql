@@ -83,12 +83,13 @@ CREATE TABLE ActionProcesses (
 	nOpportunityPhaseID int NULL
 );
 GO
--- The customer's action processes with the name of their action (the pages' grid: the process id
--- first, the action name fifth, which looks up the action's script).
+-- The customer's action processes with the name and topic of their action (CustomerActionDetail,
+-- whose members the pages' grid shows in order: the process id, the action name fifth, which looks up
+-- the action's script, then the success and finish flags and the action's template).
 CREATE PROCEDURE sp_ActionProcesses_rGetActionProcessesByCustomerID
 	@nCustomerID int
 AS
-	SELECT a.nActionProcessID, a.sCustomerName, t.sActionTopic, a.nFinishStatus, t.sActionName, a.sFeedbackMind
+	SELECT a.nActionProcessID, a.sCustomerName, t.sActionTopic, a.sFeedbackMind, t.sActionName, a.nSuccessContact, a.nFinishStatus, a.nActionTemplateID
 	FROM ActionProcesses a LEFT JOIN ActionTemplates t ON t.nActionTemplateID = a.nActionTemplateID
 	WHERE a.nCustomerID = @nCustomerID
 	ORDER BY a.nActionProcessID;

@@ -13,8 +13,10 @@ namespace CALDETEC.Common.Data
 		public int nActionProcessID { get; set; }
 		public string sCustomerName { get; set; }
 		public string sActionTopic { get; set; }
-		public int nFinishStatus { get; set; }
-		public string sActionName { get; set; }
 		public string sFeedbackMind { get; set; }
+		public string sActionName { get; set; }
+		public int nSuccessContact { get; set; }
+		public int nFinishStatus { get; set; }
+		public int nActionTemplateID { get; set; }
 	}
 }

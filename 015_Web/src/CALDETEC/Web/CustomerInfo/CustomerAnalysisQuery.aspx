@@ -12,7 +12,7 @@
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:Table ID="tabControl" runat="server" />
 <asp:Label ID="lblScript" runat="server" />
-<asp:DataGrid ID="dgdAnalysisGroup" runat="server" />
+<asp:DataGrid ID="dgdAnalysisGroup" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData3" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nCustomerAnalysisGroupID" /><asp:BoundColumn DataField="sAnalysisGroupName" /><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="nOrder" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSelectIndex" runat="server" />
 <asp:TextBox ID="txtAnalysisGroupID" runat="server" />
 <asp:TextBox ID="txtOrder" runat="server" />

@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdAnalysisGroup" runat="server" />
+<asp:DataGrid ID="dgdAnalysisGroup" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerAnalysisGroupID" /><asp:BoundColumn DataField="nType" /><asp:BoundColumn DataField="sAnalysisGroupName" /><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="nOrder" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtCreateDate" runat="server" />
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:TextBox ID="txtOrder" runat="server" />

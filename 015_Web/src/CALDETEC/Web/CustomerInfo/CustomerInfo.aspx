@@ -14,7 +14,7 @@
 <asp:Label ID="lblIdCard" runat="server" />
 <asp:TextBox ID="txtsIDCard" runat="server" />
 <div id="Div1" runat="server"></div>
-<asp:DataGrid ID="dgdCustomerInfo" runat="server" />
+<asp:DataGrid ID="dgdCustomerInfo" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="nEntityTypeID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sWorkshopName" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="dtRegisteredTime" /><asp:BoundColumn DataField="dtRegisterSystemTime" /><asp:BoundColumn DataField="sDevelopType" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtnCustomerID" runat="server" />
 <asp:Label ID="lblListFrame" runat="server" />
 <asp:TextBox ID="txtsTelephone" runat="server" />

@@ -9,7 +9,7 @@
 <asp:DropDownList ID="ddlNoteType" runat="server" />
 <asp:ImageButton ID="ibtDelCust" runat="server" />
 <asp:ImageButton ID="ibtAddCust" runat="server" />
-<asp:DataGrid ID="dgdCustomerInfo" runat="server" />
+<asp:DataGrid ID="dgdCustomerInfo" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sFirstTelephone" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ImgBtnAdd" runat="server" />
 <asp:TextBox ID="txtnCurProjectID" runat="server" />
 <div id="Div1" runat="server"></div>

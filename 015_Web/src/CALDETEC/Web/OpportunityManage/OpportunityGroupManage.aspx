@@ -27,7 +27,7 @@
 <asp:TextBox ID="txtsCustDescription" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:TextBox ID="txtsGroupSumUP" runat="server" />
-<asp:DataGrid ID="dgdGroupCust" runat="server" />
+<asp:DataGrid ID="dgdGroupCust" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData2" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sFirstTelephone" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtCustomerData2" runat="server" />
 <asp:ImageButton ID="ibtCustomerConnection2" runat="server" />
 <asp:ImageButton ID="ibtCustomerEvent2" runat="server" />
