@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:DataGrid ID="dgdRelation" runat="server" />
 <asp:DropDownList ID="ddlCertificationName" runat="server" />
-<asp:DropDownList ID="ddlRelationLeaderID" runat="server" />
+<asp:DropDownList ID="ddlRelationLeaderID" runat="server" DataTextField="RelationName" DataValueField="RelationID" />
 <asp:TextBox ID="txtCertificationNo" runat="server" />
 <asp:TextBox ID="txtHeadShip" runat="server" />
 <asp:TextBox ID="txtnCustomerID" runat="server" />

@@ -867,7 +867,7 @@ namespace CALDETEC.Web.CustomerInfo
                 {
                     new CALDETEC.BusinessRules.CustomerMng().nInsertCustomerHistory(oCustomersDetail, int.Parse(Session["nUserID"].ToString()));
                     nCustomerID = new CALDETEC.BusinessRules.CustomerMng().nUpdateCustomer(oCustomersDetail, oOperatorDetail);
-                    new CALDETEC.BusinessRules.CustomerMng().nInsertCustomerFamilyStructure(nCustomerID, sFamilyStuctureList, oOperatorDetail);
+                    new CALDETEC.BusinessRules.CustomerMng().nInsertCustomerFamilyStructure(oCustomersDetail.nCustomerID, sFamilyStuctureList, oOperatorDetail);
                     //复制数据到CustomerInfo;
                     this.CustomerInfoComeFromInsert(oCustomersDetail.nCustomerID, iSaveStatus);
                     this.CustomerEventTypeInsert(oCustomersDetail.nCustomerID, oCustomersDetail.nCompanyID, oCustomersDetail.nProjectID);
