@@ -12,8 +12,8 @@
 <asp:TextBox ID="txtOperator" runat="server" />
 <asp:TextBox ID="txtnCurProject" runat="server" />
 <asp:TextBox ID="txtnCurCompany" runat="server" />
-<asp:DataGrid ID="dgdProject" runat="server" />
-<asp:DataGrid ID="dgdCust" runat="server" />
+<asp:DataGrid ID="dgdProject" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProjectID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sProjectName" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdCust" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData2" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="sRegisteredAddress" /></Columns></asp:DataGrid>
 <asp:DataGrid ID="dgdC2O" runat="server" />
 <asp:TextBox ID="txtnTemplateID" runat="server" />
 <asp:TextBox ID="txtnPageType" runat="server" />
