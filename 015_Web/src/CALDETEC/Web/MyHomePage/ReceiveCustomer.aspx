@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdPublicInfo" runat="server" />
+<asp:DataGrid ID="dgdPublicInfo" runat="server"><Columns><asp:BoundColumn DataField="nCustomerID" /></Columns></asp:DataGrid>
 <div id="Div1" runat="server"></div>
 <asp:LinkButton ID="LnkBtnReceive" runat="server" />
 <asp:LinkButton ID="LnkBtnVisit" runat="server" />
