@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdRelation" runat="server" />
+<asp:DataGrid ID="dgdRelation" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="RelationName" /><asp:BoundColumn DataField="RelationID" /><asp:BoundColumn DataField="RelationFirstTelephone" /><asp:BoundColumn DataField="RelationLeaderName" /><asp:BoundColumn DataField="RelationHeadshipName" /><asp:BoundColumn DataField="RelationLeaderID" /></Columns></asp:DataGrid>
 <asp:DropDownList ID="ddlCertificationName" runat="server" />
 <asp:DropDownList ID="ddlRelationLeaderID" runat="server" DataTextField="RelationName" DataValueField="RelationID" />
 <asp:TextBox ID="txtCertificationNo" runat="server" />

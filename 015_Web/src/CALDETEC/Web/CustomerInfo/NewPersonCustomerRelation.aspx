@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdRelation" runat="server" />
+<asp:DataGrid ID="dgdRelation" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="RelationName" /><asp:BoundColumn DataField="RelationID" /><asp:BoundColumn DataField="RelationFirstTelephone" /><asp:BoundColumn DataField="RelationTypeName" /><asp:BoundColumn DataField="RelationLeaderID" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtRelationName" runat="server" />
 <asp:RadioButtonList ID="rblRelationSex" runat="server" />
 <asp:DropDownList ID="ddlCertificationName" runat="server" />
