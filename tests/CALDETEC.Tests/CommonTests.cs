@@ -21,6 +21,12 @@ namespace CALDETEC.Tests
 			DataTable empty = ArraryToDataTable.rConvertArraryToDataTable(null, typeof(UsersDetail));
 			Assert.Equal(0, empty.Rows.Count);
 			Assert.True(empty.Columns.Contains("sUserCode"));
+
+			// the display form CustomerInfo binds: text columns (it reads nDevelopTypeID as a string), dates formatted
+			var customers = new[] { new CustomersDetail { nDevelopTypeID = 4, dtRegisteredTime = new DateTime(2005, 3, 7, 9, 30, 0) } };
+			DataTable shown = ArraryToDataTable.rConvertArraryToDataTable(customers, typeof(CustomersDetail), 2, new[] { "dtRegisteredTime" });
+			Assert.Equal("4", (string)shown.Rows[0]["nDevelopTypeID"]);
+			Assert.Equal("2005-03-07", shown.Rows[0]["dtRegisteredTime"]);
 		}
 
 		[Fact]

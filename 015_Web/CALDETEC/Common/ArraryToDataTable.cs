@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Data;
 using System.Reflection;
 
@@ -42,21 +44,23 @@ namespace CALDETEC.Common
 		public static DataTable rConvertArraryToDataTable(object[] rDetails, Type type, int nDateFormat, string[] sDateTimeCols)
 		{
 			DataTable dt = rConvertArraryToDataTable(rDetails, type);
-			if (sDateTimeCols == null)
-				return dt;
 			string sFormat = nDateFormat == 2 ? "yyyy-MM-dd" : nDateFormat == 3 ? "HH:mm:ss" : "yyyy-MM-dd HH:mm:ss";
-			foreach (string sCol in sDateTimeCols)
+			// For display: every column becomes text (the page reads DataBinder.Eval(.., "nDevelopTypeID") as a
+			// string), the date columns named in sDateTimeCols in the format asked for.
+			foreach (DataColumn col in new List<DataColumn>(dt.Columns.Cast<DataColumn>()))
 			{
-				if (!dt.Columns.Contains(sCol))
+				if (col.DataType == typeof(string))
 					continue;
+				string sCol = col.ColumnName;
+				bool bDate = sDateTimeCols != null && Array.IndexOf(sDateTimeCols, sCol) >= 0;
 				DataColumn text = dt.Columns.Add(sCol + "_text", typeof(string));
 				foreach (DataRow row in dt.Rows)
 				{
 					object o = row[sCol];
-					row[text] = o is DateTime && (DateTime)o != DateTime.MinValue ? ((DateTime)o).ToString(sFormat) : "";
+					row[text] = !bDate ? Convert.ToString(o) : o is DateTime && (DateTime)o != DateTime.MinValue ? ((DateTime)o).ToString(sFormat) : "";
 				}
-				int nOrdinal = dt.Columns[sCol].Ordinal;
-				dt.Columns.Remove(sCol);
+				int nOrdinal = col.Ordinal;
+				dt.Columns.Remove(col);
 				text.ColumnName = sCol;
 				text.SetOrdinal(nOrdinal);
 			}
