@@ -208,6 +208,8 @@ namespace CALDETEC.Tests
 				foreach (string column in names.Columns)
 					if (!known.Contains(column) && !DateParts.Contains(column))
 						yield return "column " + column + " is in none of its tables";
+				foreach (string variable in names.Declared.Where(v => proc.Parameters.ContainsKey(v.TrimStart('@'))).Concat(names.DeclaredTwice))
+					yield return "variable " + variable + " is declared twice";
 				foreach (string variable in names.Variables)
 					if (!proc.Parameters.ContainsKey(variable.TrimStart('@')) && !names.Declared.Contains(variable))
 						yield return "variable " + variable + " is not declared";
@@ -360,8 +362,20 @@ namespace CALDETEC.Tests
 
 			public override void Visit(QuerySpecification node) { Queries.Add(node); }
 			public override void Visit(VariableReference node) { Variables.Add(node.Name); }
-			public override void Visit(DeclareVariableElement node) { Declared.Add(node.VariableName.Value); }
-			public override void Visit(DeclareTableVariableBody node) { Declared.Add(node.VariableName.Value); }
+			public readonly List<string> DeclaredTwice = new List<string>();
+
+			public override void Visit(DeclareVariableElement node)
+			{
+				if (!(node is ProcedureParameter))
+					Declare(node.VariableName.Value);
+			}
+			public override void Visit(DeclareTableVariableBody node) { Declare(node.VariableName.Value); }
+
+			void Declare(string name)
+			{
+				if (!Declared.Add(name))
+					DeclaredTwice.Add(name);
+			}
 
 			public override void Visit(InsertSpecification node)
 			{
