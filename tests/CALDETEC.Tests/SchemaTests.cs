@@ -213,6 +213,9 @@ namespace CALDETEC.Tests
 				foreach (string variable in names.Variables)
 					if (!proc.Parameters.ContainsKey(variable.TrimStart('@')) && !names.Declared.Contains(variable))
 						yield return "variable " + variable + " is not declared";
+				foreach (var w in names.Written)
+					if (Tables.ContainsKey(w.Key) && !Tables[w.Key].Contains(w.Value))
+						yield return "column " + w.Value + " written is not in " + w.Key;
 				foreach (string insert in names.BadInserts)
 					yield return "insert into " + insert + " gives another number of values than of columns";
 				foreach (QuerySpecification query in names.Queries)
@@ -377,8 +380,22 @@ namespace CALDETEC.Tests
 					DeclaredTwice.Add(name);
 			}
 
+			public readonly List<KeyValuePair<string, string>> Written = new List<KeyValuePair<string, string>>(); // table, column
+
+			public override void Visit(UpdateSpecification node)
+			{
+				NamedTableReference target = node.Target as NamedTableReference;
+				if (target != null && node.FromClause == null)
+					foreach (AssignmentSetClause set in node.SetClauses.OfType<AssignmentSetClause>().Where(c => c.Column != null))
+						Written.Add(new KeyValuePair<string, string>(target.SchemaObject.BaseIdentifier.Value, set.Column.MultiPartIdentifier.Identifiers.Last().Value));
+			}
+
 			public override void Visit(InsertSpecification node)
 			{
+				NamedTableReference target = node.Target as NamedTableReference;
+				if (target != null)
+					foreach (ColumnReferenceExpression c in node.Columns)
+						Written.Add(new KeyValuePair<string, string>(target.SchemaObject.BaseIdentifier.Value, c.MultiPartIdentifier.Identifiers.Last().Value));
 				ValuesInsertSource values = node.InsertSource as ValuesInsertSource;
 				if (values != null && node.Columns.Count > 0 && values.RowValues.Any(r => r.ColumnValues.Count != node.Columns.Count))
 					BadInserts.Add(node.Target is NamedTableReference ? ((NamedTableReference)node.Target).SchemaObject.BaseIdentifier.Value : "a table");
