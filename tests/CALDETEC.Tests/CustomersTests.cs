@@ -57,6 +57,12 @@ namespace CALDETEC.Tests
 			// the overload without a date leaves the contact date out
 			ps.Clear();
 			Assert.DoesNotContain("dtContactDate", CustomersDB.BuildTemplateQuery(null, 5, 9, 4, DateTime.MinValue, ps));
+
+			// the same items shown back in the query form (GetTemplateCustomerInfo): the customer columns they name
+			CustomersDetail shown = CustomersDB.TemplateCustomer(items.Take(5).ToArray());
+			Assert.Equal(3, shown.nMarriageID);
+			Assert.Equal("Bank", shown.sWorkshopName);
+			Assert.Null(CustomersDB.TemplateCustomer(items.Skip(2).Take(3).ToArray()));
 		}
 	}
 }

@@ -64,6 +64,36 @@ namespace CALDETEC.Tests
 			Assert.True(faults.Count == 0, string.Join("\n", faults));
 		}
 
+		[Fact]
+		public void SchemaTablesHoldTheColumnsTheLayersSelectInsertAndUpdate()
+		{
+			List<string> faults = new List<string>();
+			foreach (string dir in new[] { "DataAccess", "BusinessRules" })
+				foreach (string file in Directory.GetFiles(Path.Combine(Root, "015_Web/CALDETEC", dir), "*.cs"))
+				{
+					string text = File.ReadAllText(file);
+					foreach (Match m in Regex.Matches(text, "Build(Insert|Update)\\(\"(\\w+)\",\\s*(\\w+),\\s*\"(\\w+)\"\\)"))
+					{
+						string table = m.Groups[2].Value, key = m.Groups[4].Value;
+						Match decl = Regex.Match(text.Substring(0, m.Index), @"(\w+)\s+" + m.Groups[3].Value + @"\b", RegexOptions.RightToLeft);
+						Type type = decl.Success ? typeof(DbHelper).Assembly.GetTypes().FirstOrDefault(t => t.Name == decl.Groups[1].Value) : null;
+						if (type == null || !Sql.Tables.ContainsKey(table))
+						{
+							faults.Add(Path.GetFileName(file) + ": " + m.Value + " writes a table or detail the schema doesn't know");
+							continue;
+						}
+						foreach (var kv in DbHelper.DetailValues(Activator.CreateInstance(type)))
+							if (!Sql.Tables[table].Contains(kv.Key) || (!kv.Key.Equals(key, StringComparison.OrdinalIgnoreCase) && Sql.Computed.Contains(table + "." + kv.Key)))
+								faults.Add(Path.GetFileName(file) + ": " + type.Name + "." + kv.Key + " is no column " + table + " can take");
+					}
+					foreach (Match m in Regex.Matches(text, "Build(SelectBy|Delete)\\(\"(\\w+)\"((,\\s*\"\\w+\")+)\\)"))
+						foreach (Match c in Regex.Matches(m.Groups[3].Value, "\"(\\w+)\""))
+							if (!Sql.Tables.ContainsKey(m.Groups[2].Value) || !Sql.Tables[m.Groups[2].Value].Contains(c.Groups[1].Value))
+								faults.Add(Path.GetFileName(file) + ": " + m.Value + " names no column of the table");
+				}
+			Assert.True(faults.Count == 0, string.Join("\n", faults.Distinct()));
+		}
+
 		// ---------- the layers' calls, read from their source ----------
 
 		class Call
@@ -128,6 +158,7 @@ namespace CALDETEC.Tests
 			public readonly List<string> Errors = new List<string>();
 			public readonly Dictionary<string, HashSet<string>> Tables = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
 			public readonly Dictionary<string, Procedure> Procedures = new Dictionary<string, Procedure>(StringComparer.OrdinalIgnoreCase);
+			public readonly HashSet<string> Computed = new HashSet<string>(StringComparer.OrdinalIgnoreCase); // Table.column
 
 			public Schema(string[] files)
 			{
@@ -156,6 +187,8 @@ namespace CALDETEC.Tests
 					if (Tables.ContainsKey(name))
 						Errors.Add(file + ": table " + name + " is created twice");
 					Tables[name] = new HashSet<string>(ct.Definition.ColumnDefinitions.Select(c => c.ColumnIdentifier.Value), StringComparer.OrdinalIgnoreCase);
+					foreach (ColumnDefinition c in ct.Definition.ColumnDefinitions.Where(c => c.ComputedColumnExpression != null))
+						Computed.Add(name + "." + c.ColumnIdentifier.Value);
 				}
 				else if (st is AlterTableAddTableElementStatement)
 				{
@@ -214,8 +247,8 @@ namespace CALDETEC.Tests
 					if (!proc.Parameters.ContainsKey(variable.TrimStart('@')) && !names.Declared.Contains(variable))
 						yield return "variable " + variable + " is not declared";
 				foreach (var w in names.Written)
-					if (Tables.ContainsKey(w.Key) && !Tables[w.Key].Contains(w.Value))
-						yield return "column " + w.Value + " written is not in " + w.Key;
+					if (Tables.ContainsKey(w.Key) && (!Tables[w.Key].Contains(w.Value) || Computed.Contains(w.Key + "." + w.Value)))
+						yield return "column " + w.Value + " written is not a column of " + w.Key;
 				foreach (string insert in names.BadInserts)
 					yield return "insert into " + insert + " gives another number of values than of columns";
 				foreach (QuerySpecification query in names.Queries)

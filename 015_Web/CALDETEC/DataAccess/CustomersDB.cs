@@ -93,10 +93,36 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Scalar<int>("sp_Customers_nGetCustomerNumber", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+		/// <summary>The customer a saved query template describes: the template's conditions on
+		/// vw_Customers_GetInfo (CustomerQuery.SetData writes each as the column's name without its type
+		/// prefix) set the members of that name; null when the template holds none.</summary>
 		public CustomersDetail GetTemplateCustomerInfo(int nTemplateID)
 		{
-			string sSql = DbHelper.BuildSelectBy("Customers", "nTemplateID");
-			return DbHelper.SelectOne<CustomersDetail>(sSql, CommandType.Text, DbHelper.Param("nTemplateID", nTemplateID));
+			return TemplateCustomer(new QueryTemplateItemDB().GetTemplateItems(nTemplateID));
+		}
+
+		public static CustomersDetail TemplateCustomer(QueryTemplateItemDetail[] items)
+		{
+			CustomersDetail customer = null;
+			foreach (QueryTemplateItemDetail item in items ?? new QueryTemplateItemDetail[0])
+			{
+				if (!string.Equals(item.sViewName, "vw_Customers_GetInfo", StringComparison.OrdinalIgnoreCase))
+					continue;
+				foreach (System.Reflection.PropertyInfo p in typeof(CustomersDetail).GetProperties())
+					if (p.CanWrite && CustomersDetail.sGetDataBaseField(p.Name) == item.sFieldName)
+					{
+						try
+						{
+							object value = DbHelper.ConvertTo(item.sFieldValue, p.PropertyType);
+							customer = customer ?? new CustomersDetail();
+							p.SetValue(customer, value, null);
+						}
+						catch (FormatException)
+						{
+						}
+					}
+			}
+			return customer;
 		}
 
 		public CustomrerNumberDistributingDetail[] rStatAllCustomerByAttribute(int nProjectID, string sParameterValues, string sActionTypeIDs)
