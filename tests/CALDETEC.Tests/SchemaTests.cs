@@ -64,6 +64,36 @@ namespace CALDETEC.Tests
 			Assert.True(faults.Count == 0, string.Join("\n", faults));
 		}
 
+		[Fact]
+		public void SchemaTablesHoldTheColumnsTheLayersSelectInsertAndUpdate()
+		{
+			List<string> faults = new List<string>();
+			foreach (string dir in new[] { "DataAccess", "BusinessRules" })
+				foreach (string file in Directory.GetFiles(Path.Combine(Root, "015_Web/CALDETEC", dir), "*.cs"))
+				{
+					string text = File.ReadAllText(file);
+					foreach (Match m in Regex.Matches(text, "Build(Insert|Update)\\(\"(\\w+)\",\\s*(\\w+),\\s*\"(\\w+)\"\\)"))
+					{
+						string table = m.Groups[2].Value, key = m.Groups[4].Value;
+						Match decl = Regex.Match(text.Substring(0, m.Index), @"(\w+)\s+" + m.Groups[3].Value + @"\b", RegexOptions.RightToLeft);
+						Type type = decl.Success ? typeof(DbHelper).Assembly.GetTypes().FirstOrDefault(t => t.Name == decl.Groups[1].Value) : null;
+						if (type == null || !Sql.Tables.ContainsKey(table))
+						{
+							faults.Add(Path.GetFileName(file) + ": " + m.Value + " writes a table or detail the schema doesn't know");
+							continue;
+						}
+						foreach (var kv in DbHelper.DetailValues(Activator.CreateInstance(type)))
+							if (!Sql.Tables[table].Contains(kv.Key) || (!kv.Key.Equals(key, StringComparison.OrdinalIgnoreCase) && Sql.Computed.Contains(table + "." + kv.Key)))
+								faults.Add(Path.GetFileName(file) + ": " + type.Name + "." + kv.Key + " is no column " + table + " can take");
+					}
+					foreach (Match m in Regex.Matches(text, "Build(SelectBy|Delete)\\(\"(\\w+)\"((,\\s*\"\\w+\")+)\\)"))
+						foreach (Match c in Regex.Matches(m.Groups[3].Value, "\"(\\w+)\""))
+							if (!Sql.Tables.ContainsKey(m.Groups[2].Value) || !Sql.Tables[m.Groups[2].Value].Contains(c.Groups[1].Value))
+								faults.Add(Path.GetFileName(file) + ": " + m.Value + " names no column of the table");
+				}
+			Assert.True(faults.Count == 0, string.Join("\n", faults.Distinct()));
+		}
+
 		// ---------- the layers' calls, read from their source ----------
 
 		class Call
@@ -128,6 +158,7 @@ namespace CALDETEC.Tests
 			public readonly List<string> Errors = new List<string>();
 			public readonly Dictionary<string, HashSet<string>> Tables = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
 			public readonly Dictionary<string, Procedure> Procedures = new Dictionary<string, Procedure>(StringComparer.OrdinalIgnoreCase);
+			public readonly HashSet<string> Computed = new HashSet<string>(StringComparer.OrdinalIgnoreCase); // Table.column
 
 			public Schema(string[] files)
 			{
@@ -156,6 +187,8 @@ namespace CALDETEC.Tests
 					if (Tables.ContainsKey(name))
 						Errors.Add(file + ": table " + name + " is created twice");
 					Tables[name] = new HashSet<string>(ct.Definition.ColumnDefinitions.Select(c => c.ColumnIdentifier.Value), StringComparer.OrdinalIgnoreCase);
+					foreach (ColumnDefinition c in ct.Definition.ColumnDefinitions.Where(c => c.ComputedColumnExpression != null))
+						Computed.Add(name + "." + c.ColumnIdentifier.Value);
 				}
 				else if (st is AlterTableAddTableElementStatement)
 				{
@@ -208,6 +241,113 @@ namespace CALDETEC.Tests
 				foreach (string column in names.Columns)
 					if (!known.Contains(column) && !DateParts.Contains(column))
 						yield return "column " + column + " is in none of its tables";
+				foreach (string variable in names.Declared.Where(v => proc.Parameters.ContainsKey(v.TrimStart('@'))).Concat(names.DeclaredTwice))
+					yield return "variable " + variable + " is declared twice";
+				foreach (string variable in names.Variables)
+					if (!proc.Parameters.ContainsKey(variable.TrimStart('@')) && !names.Declared.Contains(variable))
+						yield return "variable " + variable + " is not declared";
+				foreach (var w in names.Written)
+					if (Tables.ContainsKey(w.Key) && (!Tables[w.Key].Contains(w.Value) || Computed.Contains(w.Key + "." + w.Value)))
+						yield return "column " + w.Value + " written is not a column of " + w.Key;
+				foreach (string insert in names.BadInserts)
+					yield return "insert into " + insert + " gives another number of values than of columns";
+				foreach (QuerySpecification query in names.Queries)
+				{
+					foreach (string column in Ambiguous(query))
+						yield return "column " + column + " is in more than one table of its FROM";
+					foreach (string column in Ungrouped(query))
+						yield return "column " + column + " is selected neither grouped nor in an aggregate";
+				}
+			}
+
+			static readonly HashSet<string> Aggregates = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "COUNT", "SUM", "AVG", "MIN", "MAX" };
+
+			static string Text(ColumnReferenceExpression c)
+			{
+				return string.Join(".", c.MultiPartIdentifier.Identifiers.Select(i => i.Value)).ToLowerInvariant();
+			}
+
+			/// <summary>The columns a grouping query (GROUP BY, or an aggregate in its select list) selects outside an
+			/// aggregate, a subquery and its GROUP BY.</summary>
+			static IEnumerable<string> Ungrouped(QuerySpecification query)
+			{
+				Collector<ScalarSubquery> subqueries = new Collector<ScalarSubquery>();
+				Collector<FunctionCall> calls = new Collector<FunctionCall>();
+				foreach (SelectElement e in query.SelectElements)
+				{
+					e.Accept(subqueries);
+					e.Accept(calls);
+				}
+				HashSet<FunctionCall> nestedCalls = new HashSet<FunctionCall>();
+				foreach (ScalarSubquery q in subqueries.Found)
+				{
+					Collector<FunctionCall> c = new Collector<FunctionCall>();
+					q.Accept(c);
+					nestedCalls.UnionWith(c.Found);
+				}
+				List<FunctionCall> aggregates = calls.Found.Where(f => !nestedCalls.Contains(f) && Aggregates.Contains(f.FunctionName.Value) && f.OverClause == null).ToList();
+				if (query.GroupByClause == null && aggregates.Count == 0)
+					yield break;
+				HashSet<TSqlFragment> skipped = new HashSet<TSqlFragment>();
+				Collector<ColumnReferenceExpression> grouped = new Collector<ColumnReferenceExpression>();
+				if (query.GroupByClause != null)
+					query.GroupByClause.Accept(grouped);
+				HashSet<string> groupedText = new HashSet<string>(grouped.Found.Where(c => c.MultiPartIdentifier != null).Select(Text));
+				foreach (TSqlFragment f in aggregates.Cast<TSqlFragment>().Concat(subqueries.Found))
+				{
+					Collector<ColumnReferenceExpression> inside = new Collector<ColumnReferenceExpression>();
+					f.Accept(inside);
+					skipped.UnionWith(inside.Found);
+				}
+				foreach (SelectElement e in query.SelectElements)
+				{
+					Collector<ColumnReferenceExpression> refs = new Collector<ColumnReferenceExpression>();
+					e.Accept(refs);
+					foreach (ColumnReferenceExpression c in refs.Found)
+						if (!skipped.Contains(c) && c.ColumnType == ColumnType.Regular && c.MultiPartIdentifier != null
+							&& !groupedText.Contains(Text(c)) && !groupedText.Any(g => g.EndsWith("." + c.MultiPartIdentifier.Identifiers.Last().Value.ToLowerInvariant()) && c.MultiPartIdentifier.Count == 1))
+							yield return Text(c);
+				}
+			}
+
+			/// <summary>The unqualified columns of a query (not of its subqueries) that two or more of its tables hold.</summary>
+			IEnumerable<string> Ambiguous(QuerySpecification query)
+			{
+				if (query.FromClause == null)
+					yield break;
+				Collector<NamedTableReference> from = new Collector<NamedTableReference>();
+				foreach (TableReference t in query.FromClause.TableReferences)
+					t.Accept(from);
+				Collector<QueryDerivedTable> derived = new Collector<QueryDerivedTable>();
+				query.FromClause.Accept(derived);
+				if (derived.Found.Count > 0 || from.Found.Any(t => !Tables.ContainsKey(t.SchemaObject.BaseIdentifier.Value)))
+					yield break; // a table whose columns the scripts don't give
+				Collector<ColumnReferenceExpression> all = new Collector<ColumnReferenceExpression>();
+				query.Accept(all);
+				Collector<QuerySpecification> inner = new Collector<QuerySpecification>();
+				query.Accept(inner);
+				HashSet<ColumnReferenceExpression> nested = new HashSet<ColumnReferenceExpression>();
+				foreach (QuerySpecification q in inner.Found.Where(q => q != query))
+				{
+					Collector<ColumnReferenceExpression> c = new Collector<ColumnReferenceExpression>();
+					q.Accept(c);
+					nested.UnionWith(c.Found);
+				}
+				HashSet<string> aliases = new HashSet<string>(query.SelectElements.OfType<SelectScalarExpression>().Where(e => e.ColumnName != null).Select(e => e.ColumnName.Value), StringComparer.OrdinalIgnoreCase);
+				foreach (string column in all.Found.Where(c => !nested.Contains(c) && c.ColumnType == ColumnType.Regular && c.MultiPartIdentifier != null && c.MultiPartIdentifier.Count == 1)
+					.Select(c => c.MultiPartIdentifier.Identifiers[0].Value).Distinct(StringComparer.OrdinalIgnoreCase))
+					if (!aliases.Contains(column) && from.Found.Select(t => t.SchemaObject.BaseIdentifier.Value).Distinct(StringComparer.OrdinalIgnoreCase).Count(t => Tables[t].Contains(column)) > 1)
+						yield return column;
+			}
+		}
+
+		class Collector<T> : TSqlFragmentVisitor where T : TSqlFragment
+		{
+			public readonly List<T> Found = new List<T>();
+			public override void Visit(TSqlFragment node)
+			{
+				if (node is T)
+					Found.Add((T)node);
 			}
 		}
 
@@ -248,6 +388,50 @@ namespace CALDETEC.Tests
 					Outputs.Add(node.ColumnName.Value);
 				else if (node.Expression is ColumnReferenceExpression && ((ColumnReferenceExpression)node.Expression).MultiPartIdentifier != null)
 					Outputs.Add(((ColumnReferenceExpression)node.Expression).MultiPartIdentifier.Identifiers.Last().Value);
+			}
+
+			public readonly HashSet<string> Variables = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			public readonly HashSet<string> Declared = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+			public readonly List<string> BadInserts = new List<string>();
+
+			public readonly List<QuerySpecification> Queries = new List<QuerySpecification>();
+
+			public override void Visit(QuerySpecification node) { Queries.Add(node); }
+			public override void Visit(VariableReference node) { Variables.Add(node.Name); }
+			public readonly List<string> DeclaredTwice = new List<string>();
+
+			public override void Visit(DeclareVariableElement node)
+			{
+				if (!(node is ProcedureParameter))
+					Declare(node.VariableName.Value);
+			}
+			public override void Visit(DeclareTableVariableBody node) { Declare(node.VariableName.Value); }
+
+			void Declare(string name)
+			{
+				if (!Declared.Add(name))
+					DeclaredTwice.Add(name);
+			}
+
+			public readonly List<KeyValuePair<string, string>> Written = new List<KeyValuePair<string, string>>(); // table, column
+
+			public override void Visit(UpdateSpecification node)
+			{
+				NamedTableReference target = node.Target as NamedTableReference;
+				if (target != null && node.FromClause == null)
+					foreach (AssignmentSetClause set in node.SetClauses.OfType<AssignmentSetClause>().Where(c => c.Column != null))
+						Written.Add(new KeyValuePair<string, string>(target.SchemaObject.BaseIdentifier.Value, set.Column.MultiPartIdentifier.Identifiers.Last().Value));
+			}
+
+			public override void Visit(InsertSpecification node)
+			{
+				NamedTableReference target = node.Target as NamedTableReference;
+				if (target != null)
+					foreach (ColumnReferenceExpression c in node.Columns)
+						Written.Add(new KeyValuePair<string, string>(target.SchemaObject.BaseIdentifier.Value, c.MultiPartIdentifier.Identifiers.Last().Value));
+				ValuesInsertSource values = node.InsertSource as ValuesInsertSource;
+				if (values != null && node.Columns.Count > 0 && values.RowValues.Any(r => r.ColumnValues.Count != node.Columns.Count))
+					BadInserts.Add(node.Target is NamedTableReference ? ((NamedTableReference)node.Target).SchemaObject.BaseIdentifier.Value : "a table");
 			}
 
 			public override void Visit(ColumnReferenceExpression node)

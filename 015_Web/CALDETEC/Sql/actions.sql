@@ -21,7 +21,7 @@ CREATE PROCEDURE sp_ActionProcesses_rGetActionProcessesByCustomerID
 	@nCustomerID int
 AS
 	SELECT p.nActionProcessID, t.sActionName AS sActionTemplateName, g.sGroupName, r.sParameterValue AS sActionTemplateType,
-		t.sActionName, p.nSuccessContact, p.nFinishStatus, p.nCustomerID, p.sCustomerName, p.nActionTemplateID,
+		t.sActionName, p.nSuccessContact, p.nFinishStatus, p.nCustomerID, p.sCustomerName, p.nActionTemplateID, t.sActionTopic,
 		p.sFeedbackMind, p.dlSubjectiveRate, p.nCustomerOpportunityID, p.nOpportunityPhaseID
 	FROM ActionProcesses p
 		LEFT JOIN ActionTemplates t ON t.nActionTemplateID = p.nActionTemplateID
@@ -37,27 +37,27 @@ GO
 -- checked (nChecked 1) when the sheet's sOptionIDs holds it, as the answer pages draw them.
 CREATE VIEW AnswerSelects AS
 	SELECT a.nAnswerSheetID, qi.nQuestionID AS nAnswerQuestionID, o.nQuestionID, o.nOptionID, o.sOptionText,
-		CASE WHEN ',' + a.sOptionIDs + ',' LIKE '%,' + CAST(o.nOptionID AS varchar(20)) + ',%' THEN 1 ELSE 0 END AS nChecked
+		CASE WHEN ',' + REPLACE(ISNULL(a.sOptionIDs, ''), ' ', '') + ',' LIKE '%,' + CAST(o.nOptionID AS varchar(20)) + ',%' THEN 1 ELSE 0 END AS nChecked
 	FROM AnswerSheets a
 		INNER JOIN QuestionSheetItems qi ON qi.nQuestionSheetID = a.nQuestionSheetID
 		INNER JOIN AnswerOptions o ON o.nQuestionID = qi.nQuestionID;
 GO
 
--- The statistics of a questionnaire (QuestionnaireQuery): for each option of its questions, the share in
--- percent of its answer sheets that chose it.
+-- For each option of each question of the sheet, the share (in %) of the sheet's answers that chose it
+-- (QuestionnaireQuery).
 CREATE PROCEDURE sp_QuestionSheets_rStatQuestionSheet
 	@nQuestionSheetID int
 AS
-	DECLARE @nAnswers int;
-	SELECT @nAnswers = COUNT(*) FROM AnswerSheets WHERE nQuestionSheetID = @nQuestionSheetID;
-	SELECT o.nQuestionID, o.nOptionID, o.sOptionText AS sSelectOptionName,
-		CAST(CASE WHEN @nAnswers = 0 THEN 0
-			ELSE 100.0 * (SELECT COUNT(*) FROM AnswerSheets a WHERE a.nQuestionSheetID = @nQuestionSheetID
-				AND ',' + a.sOptionIDs + ',' LIKE '%,' + CAST(o.nOptionID AS varchar(20)) + ',%') / @nAnswers END AS decimal(18,2)) AS dlOdds
-	FROM QuestionSheetItems qi
-		INNER JOIN AnswerOptions o ON o.nQuestionID = qi.nQuestionID
-	WHERE qi.nQuestionSheetID = @nQuestionSheetID
-	ORDER BY qi.nOrderNo, o.nOptionID;
+	SET NOCOUNT ON;
+	DECLARE @nTotal int;
+	SELECT @nTotal = COUNT(*) FROM AnswerSheets WHERE nQuestionSheetID = @nQuestionSheetID;
+	SELECT i.nQuestionID, o.sOptionText AS sSelectOptionName,
+		CASE WHEN @nTotal = 0 THEN CAST(0 AS decimal(18,2)) ELSE CAST(ROUND(100.0 * (SELECT COUNT(*) FROM AnswerSheets a
+			WHERE a.nQuestionSheetID = @nQuestionSheetID
+				AND ',' + REPLACE(ISNULL(a.sOptionIDs, ''), ' ', '') + ',' LIKE '%,' + CAST(o.nOptionID AS varchar(20)) + ',%') / @nTotal, 2) AS decimal(18,2)) END AS dlOdds
+	FROM QuestionSheetItems i JOIN AnswerOptions o ON o.nQuestionID = i.nQuestionID
+	WHERE i.nQuestionSheetID = @nQuestionSheetID
+	ORDER BY i.nOrderNo, o.nOptionID;
 GO
 
 CREATE PROCEDURE sp_Questionnaire_nInsertAnswerSheet

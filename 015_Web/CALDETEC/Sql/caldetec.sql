@@ -296,10 +296,17 @@ CREATE TABLE Companies (
 	nLevel int NULL
 );
 GO
+-- The company first, then the companies under it at any depth, as CompanyID and CompanyName
+-- (the pages' company lists and rights checks).
 CREATE PROCEDURE sp_Companies_GetCompanies
 	@nCompanyID int
 AS
-	SELECT * FROM Companies WHERE nCompanyID = @nCompanyID;
+	WITH Tree (nCompanyID, sCompanyName, nDepth) AS (
+		SELECT c.nCompanyID, c.sCompanyName, 0 FROM Companies c WHERE c.nCompanyID = @nCompanyID
+		UNION ALL
+		SELECT c.nCompanyID, c.sCompanyName, t.nDepth + 1 FROM Companies c JOIN Tree t ON c.nUpCompanyID = t.nCompanyID
+		WHERE c.nCompanyID <> t.nCompanyID)
+	SELECT nCompanyID AS CompanyID, sCompanyName AS CompanyName FROM Tree ORDER BY nDepth, nCompanyID;
 GO
 
 CREATE TABLE CompetitorBuilding (
@@ -562,7 +569,10 @@ CREATE PROCEDURE sp_CustomerAnalysisGroup_rGetCustomerAnalysisGroup
 	@nUserID int,
 	@nType int
 AS
-	SELECT * FROM CustomerAnalysisGroup WHERE nUserID = @nUserID AND nType = @nType;
+	-- nType 4: all the groups the user sees, the system's (type 1) and his own
+	SELECT * FROM CustomerAnalysisGroup
+	WHERE (@nType = 4 AND (nType = 1 OR nUserID = @nUserID)) OR (@nType <> 4 AND nUserID = @nUserID AND nType = @nType)
+	ORDER BY nOrder, nCustomerAnalysisGroupID;
 GO
 
 CREATE TABLE CustomerEvents (
@@ -865,8 +875,9 @@ CREATE TABLE DocumentValue (
 );
 GO
 
+-- The texts of the error codes the layers return (-31602, -10021, ...): the code is the key.
 CREATE TABLE ErrorInformations (
-	nErrorInformationID int IDENTITY(1,1) PRIMARY KEY,
+	nErrorInformationID int PRIMARY KEY,
 	sErrorDescription nvarchar(200) NULL
 );
 GO
@@ -1012,10 +1023,13 @@ CREATE TABLE FundType2SystemOperate (
 	nSystemOperateID int NULL
 );
 GO
+-- The page's grid reads the fund type, the operation, the company and the row's key in this order.
 CREATE PROCEDURE sp_FundType2SystemOperate_rGetFundType2SystemOperate
 	@nCompanyID int
 AS
-	SELECT * FROM FundType2SystemOperate WHERE nCompanyID = @nCompanyID;
+	SELECT nFundTypeID, nSystemOperateID, nCompanyID, nID
+	FROM FundType2SystemOperate WHERE nCompanyID = @nCompanyID
+	ORDER BY nID;
 GO
 
 CREATE TABLE FundTypes (
@@ -1362,7 +1376,11 @@ GO
 CREATE PROCEDURE sp_HouseRentExpense_dtGetRentExpenseByContractID
 	@nContractID int
 AS
-	SELECT * FROM HouseRentExpense WHERE nContractID = @nContractID;
+	-- the rent expense number first: the pages' grid reads it from the first cell
+	SELECT nRentExpenseID, nContractID, sCurrencyType, nExchangeRateType, nExpenseProjectID, sExpenseProjectName, nParentProjectID,
+		sPaymentCycle, dtPaymentDate, nPaymentModeID, dlPaymentValue, sRemark, nUserID, sPaymentModeName, sPaymentModeType, nHouseRentExpenseID
+	FROM HouseRentExpense WHERE nContractID = @nContractID
+	ORDER BY nRentExpenseID;
 GO
 
 CREATE TABLE HouseRentPaymentMode (

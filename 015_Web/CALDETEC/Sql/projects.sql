@@ -619,7 +619,7 @@ AS
 	RETURN 0;
 GO
 
--- The sale process of a new precedency right: one step (product type 3, precedency) that asks for its
+-- The sale process of a new precedency right: one step (product type 4, precedency, as UCProcessDetail numbers it) that asks for its
 -- sincerity amount by the sales time. Returns the step's id.
 CREATE PROCEDURE sp_Precedency_nCreatePrecedencySaleProcess
 	@nPaymentTemplateID int,
@@ -659,18 +659,18 @@ CREATE PROCEDURE sp_Precedency_nCreatePrecedencySaleProcess
 AS
 	INSERT INTO ProcessEntry (nContractID, nProductType, nHouseStatus, sItemName, sDescription, dtFinishTimeLimit, dlMoneyToPay,
 			dlMoneyPayed, dlMoneyPayLeft, sCurrencySystemCode, nCompleteStatus, nUserID, nProjectID, nSystemOperateID)
-		VALUES (@nPrecedencyContractID, 3, 20, N'诚意金', @sPriorityNo, @SalesTime, @dlSincerityAmount,
+		VALUES (@nPrecedencyContractID, 4, 20, N'诚意金', @sPriorityNo, @SalesTime, @dlSincerityAmount,
 			0, @dlSincerityAmount, @sCurrencySystem, 0, @nOperatorID, @nProjectID, @nSystemOperateID);
 	RETURN CAST(SCOPE_IDENTITY() AS int);
 GO
 
--- The payments (product type 3) of the precedency right that became a contract.
+-- The payments (product type 4, as the payment pages keep a precedency right's) of the precedency right that became a contract.
 CREATE PROCEDURE sp_Precedency_GetPrecedencyPayments
 	@nContractID int
 AS
 	SELECT p.* FROM Payments p
 		JOIN PrecedencyContracts pc ON pc.nPrecedencyContractID = p.nContractID
-	WHERE p.nProductType = 3 AND pc.nContractID = @nContractID
+	WHERE p.nProductType = 4 AND pc.nContractID = @nContractID
 	ORDER BY p.nPaymentID;
 GO
 
@@ -1171,8 +1171,9 @@ AS
 	RETURN CAST(SCOPE_IDENTITY() AS int);
 GO
 
--- Before a payment: a contract (product type 1 parking, 3 precedency, 5 rent, else house) in the special status 3 goes
--- back to valid (nActivityStatus 1). 0 when the contract is valid then, -1 when it is missing, void (0) or history.
+-- Before a payment: a contract (product type 2 parking, 3 fitment, 4 precedency, 5 rent, else house, as the payment
+-- pages pass it) in the special status 3 goes back to valid (nActivityStatus 1). 0 when the contract is valid then,
+-- -1 when it is missing, void (0) or history.
 CREATE PROCEDURE sp_Contracts_nCancelSpecialStatusContract
 	@nContractID int,
 	@nProductType int,
@@ -1187,13 +1188,19 @@ CREATE PROCEDURE sp_Contracts_nCancelSpecialStatusContract
 	@nSystemOperateID int
 AS
 	DECLARE @nStatus int;
-	IF @nProductType = 1
+	IF @nProductType = 2
 	BEGIN
 		SELECT @nStatus = nActivityStatus FROM ParkingContracts WHERE nParkingContractID = @nContractID;
 		IF @nStatus = 3
 			UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @nContractID;
 	END
 	ELSE IF @nProductType = 3
+	BEGIN
+		SELECT @nStatus = nActivityStatus FROM FitmentContracts WHERE nFitmentContractID = @nContractID;
+		IF @nStatus = 3
+			UPDATE FitmentContracts SET nActivityStatus = 1 WHERE nFitmentContractID = @nContractID;
+	END
+	ELSE IF @nProductType = 4
 		SELECT @nStatus = nActivityStatus FROM PrecedencyContracts WHERE nPrecedencyContractID = @nContractID;
 	ELSE IF @nProductType = 5
 		SELECT @nStatus = 1 FROM HouseRentContract WHERE nContractID = @nContractID;

@@ -20,6 +20,7 @@ namespace CALDETEC.Common.Data
 		public int nCustomerID { get; set; }
 		public string sCustomerName { get; set; }
 		public int nActionTemplateID { get; set; }
+		public string sActionTopic { get; set; }
 		public string sFeedbackMind { get; set; }
 		public decimal dlSubjectiveRate { get; set; }
 		public int nCustomerOpportunityID { get; set; }

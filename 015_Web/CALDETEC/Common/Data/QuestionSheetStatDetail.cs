@@ -11,7 +11,6 @@ namespace CALDETEC.Common.Data
 	public class QuestionSheetStatDetail
 	{
 		public int nQuestionID { get; set; }
-		public int nOptionID { get; set; }
 		public string sSelectOptionName { get; set; }
 		public decimal dlOdds { get; set; }
 	}

@@ -4,11 +4,11 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdAnalysisGroup" runat="server" />
+<asp:DataGrid ID="dgdAnalysisGroup" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerAnalysisGroupID" /><asp:BoundColumn DataField="nType" /><asp:BoundColumn DataField="sAnalysisGroupName" /><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="nOrder" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtCreateDate" runat="server" />
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:TextBox ID="txtOrder" runat="server" />
-<asp:DropDownList ID="ddlSystemGroup" runat="server" />
+<asp:DropDownList ID="ddlSystemGroup" runat="server" DataValueField="nCustomerAnalysisKindID" DataTextField="sKindName" />
 <asp:ImageButton ID="ibtnLeft" runat="server" />
 <asp:ImageButton ID="ibtnLeftAll" runat="server" />
 <asp:ImageButton ID="ibtnRightAll" runat="server" />
