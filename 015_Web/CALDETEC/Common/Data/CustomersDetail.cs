@@ -10,6 +10,7 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class CustomersDetail
 	{
+		public int nCustomerID { get; set; }
 		public string sName { get; set; }
 		public string sFirstTelephone { get; set; }
 		public string sRegisteredAddress { get; set; }
@@ -46,7 +47,6 @@ namespace CALDETEC.Common.Data
 		public string sOperatorName { get; set; }
 		public string sCompanyName { get; set; }
 		public int nDevelopTypeID { get; set; }
-		public int nCustomerID { get; set; }
 		public string sFamilyTelephone { get; set; }
 		public string sCompanyPostalNo { get; set; }
 		public string sContactPerson { get; set; }
