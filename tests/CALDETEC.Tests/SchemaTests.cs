@@ -206,6 +206,18 @@ namespace CALDETEC.Tests
 					CreateViewStatement cv = (CreateViewStatement)st;
 					Names names = new Names();
 					cv.SelectStatement.Accept(names);
+					// t.* / * give the columns of the tables they stand for
+					Collector<NamedTableReference> from = new Collector<NamedTableReference>();
+					cv.SelectStatement.Accept(from);
+					Collector<SelectStarExpression> stars = new Collector<SelectStarExpression>();
+					cv.SelectStatement.Accept(stars);
+					foreach (SelectStarExpression star in stars.Found)
+						foreach (NamedTableReference t in from.Found)
+						{
+							string table = t.SchemaObject.BaseIdentifier.Value, alias = t.Alias != null ? t.Alias.Value : table;
+							if (Tables.ContainsKey(table) && (star.Qualifier == null || string.Equals(star.Qualifier.Identifiers.Last().Value, alias, StringComparison.OrdinalIgnoreCase)))
+								names.Outputs.UnionWith(Tables[table]);
+						}
 					Tables[cv.SchemaObjectName.BaseIdentifier.Value] = names.Outputs;
 				}
 				else if (st is CreateProcedureStatement)
