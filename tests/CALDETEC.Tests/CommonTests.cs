@@ -15,14 +15,16 @@ namespace CALDETEC.Tests
 			var users = new[] { new UsersDetail { nUserID = 1, sName = "A" }, null, new UsersDetail { nUserID = 2, sName = "B" } };
 			DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(users, typeof(UsersDetail));
 			Assert.Equal(2, dt.Rows.Count);
-			Assert.Equal(typeof(int), dt.Columns["nUserID"].DataType);
 			Assert.Equal("B", dt.Rows[1]["sName"]);
+			// text columns: the settings pages write a caption over a status code
+			dt.Rows[0]["nUserID"] = "有效";
+			Assert.Equal("2", dt.Rows[1]["nUserID"]);
 
 			DataTable empty = ArraryToDataTable.rConvertArraryToDataTable(null, typeof(UsersDetail));
 			Assert.Equal(0, empty.Rows.Count);
 			Assert.True(empty.Columns.Contains("sUserCode"));
 
-			// the display form CustomerInfo binds: text columns (it reads nDevelopTypeID as a string), dates formatted
+			// the display form CustomerInfo binds: it reads nDevelopTypeID as a string; the dates it names formatted
 			var customers = new[] { new CustomersDetail { nDevelopTypeID = 4, dtRegisteredTime = new DateTime(2005, 3, 7, 9, 30, 0) } };
 			DataTable shown = ArraryToDataTable.rConvertArraryToDataTable(customers, typeof(CustomersDetail), 2, new[] { "dtRegisteredTime" });
 			Assert.Equal("4", (string)shown.Rows[0]["nDevelopTypeID"]);

@@ -1,27 +1,40 @@
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using System.Data;
 using System.Reflection;
 
 namespace CALDETEC.Common
 {
 	/// <summary>
-	/// Turns an array of detail objects into a DataTable for binding: one column per public property or field
-	/// of the detail type, one row per element.
+	/// Turns an array of detail objects into a DataTable for binding: one text column per public property or
+	/// field of the detail type, one row per element. The columns are text as the pages use them: they write a
+	/// caption into a code column (dr["nAccountSetStatus"] = "有效") and read codes back as strings.
 	/// </summary>
 	public class ArraryToDataTable
 	{
 		public static DataTable rConvertArraryToDataTable(object[] rDetails, Type type)
 		{
+			return rConvert(rDetails, type, null, null);
+		}
+
+		/// <summary>As above; the date columns named in sDateTimeCols are written in a date format
+		/// (1: date and time, 2: date, 3: time), empty for no date.</summary>
+		public static DataTable rConvertArraryToDataTable(object[] rDetails, Type type, int nDateFormat, string[] sDateTimeCols)
+		{
+			string sFormat = nDateFormat == 2 ? "yyyy-MM-dd" : nDateFormat == 3 ? "HH:mm:ss" : "yyyy-MM-dd HH:mm:ss";
+			return rConvert(rDetails, type, sFormat, sDateTimeCols ?? new string[0]);
+		}
+
+		static DataTable rConvert(object[] rDetails, Type type, string sDateFormat, string[] sDateTimeCols)
+		{
 			DataTable dt = new DataTable(type.Name);
-			PropertyInfo[] props = type.GetProperties(BindingFlags.Public | BindingFlags.Instance);
-			FieldInfo[] fields = type.GetFields(BindingFlags.Public | BindingFlags.Instance);
-			foreach (PropertyInfo p in props)
+			List<MemberInfo> members = new List<MemberInfo>();
+			foreach (PropertyInfo p in type.GetProperties(BindingFlags.Public | BindingFlags.Instance))
 				if (p.GetIndexParameters().Length == 0)
-					dt.Columns.Add(p.Name, ColumnType(p.PropertyType));
-			foreach (FieldInfo f in fields)
-				dt.Columns.Add(f.Name, ColumnType(f.FieldType));
+					members.Add(p);
+			members.AddRange(type.GetFields(BindingFlags.Public | BindingFlags.Instance));
+			foreach (MemberInfo m in members)
+				dt.Columns.Add(m.Name, typeof(string));
 			if (rDetails == null)
 				return dt;
 			foreach (object o in rDetails)
@@ -29,40 +42,15 @@ namespace CALDETEC.Common
 				if (o == null)
 					continue;
 				DataRow row = dt.NewRow();
-				foreach (PropertyInfo p in props)
-					if (p.GetIndexParameters().Length == 0)
-						row[p.Name] = p.GetValue(o, null) ?? DBNull.Value;
-				foreach (FieldInfo f in fields)
-					row[f.Name] = f.GetValue(o) ?? DBNull.Value;
-				dt.Rows.Add(row);
-			}
-			return dt;
-		}
-
-		/// <summary>As above; the date columns named in sDateTimeCols become text in a date format
-		/// (1: date and time, 2: date, 3: time).</summary>
-		public static DataTable rConvertArraryToDataTable(object[] rDetails, Type type, int nDateFormat, string[] sDateTimeCols)
-		{
-			DataTable dt = rConvertArraryToDataTable(rDetails, type);
-			string sFormat = nDateFormat == 2 ? "yyyy-MM-dd" : nDateFormat == 3 ? "HH:mm:ss" : "yyyy-MM-dd HH:mm:ss";
-			// For display: every column becomes text (the page reads DataBinder.Eval(.., "nDevelopTypeID") as a
-			// string), the date columns named in sDateTimeCols in the format asked for.
-			foreach (DataColumn col in new List<DataColumn>(dt.Columns.Cast<DataColumn>()))
-			{
-				if (col.DataType == typeof(string))
-					continue;
-				string sCol = col.ColumnName;
-				bool bDate = sDateTimeCols != null && Array.IndexOf(sDateTimeCols, sCol) >= 0;
-				DataColumn text = dt.Columns.Add(sCol + "_text", typeof(string));
-				foreach (DataRow row in dt.Rows)
+				foreach (MemberInfo m in members)
 				{
-					object o = row[sCol];
-					row[text] = !bDate ? Convert.ToString(o) : o is DateTime && (DateTime)o != DateTime.MinValue ? ((DateTime)o).ToString(sFormat) : "";
+					object value = m is PropertyInfo ? ((PropertyInfo)m).GetValue(o, null) : ((FieldInfo)m).GetValue(o);
+					if (sDateTimeCols != null && Array.IndexOf(sDateTimeCols, m.Name) >= 0)
+						row[m.Name] = value is DateTime && (DateTime)value != DateTime.MinValue ? ((DateTime)value).ToString(sDateFormat) : "";
+					else
+						row[m.Name] = value == null ? (object)DBNull.Value : Convert.ToString(value);
 				}
-				int nOrdinal = col.Ordinal;
-				dt.Columns.Remove(col);
-				text.ColumnName = sCol;
-				text.SetOrdinal(nOrdinal);
+				dt.Rows.Add(row);
 			}
 			return dt;
 		}
@@ -70,14 +58,6 @@ namespace CALDETEC.Common
 		public static DataTable rConvertDetailArraryToDataTable(object[] rDetails, Type type)
 		{
 			return rConvertArraryToDataTable(rDetails, type);
-		}
-
-		static Type ColumnType(Type t)
-		{
-			Type u = Nullable.GetUnderlyingType(t);
-			if (u != null)
-				return u;
-			return t.IsArray ? typeof(object) : t;
 		}
 	}
 }
