@@ -12,7 +12,7 @@ namespace CALDETEC.DataAccess
 
 		public AccountSetAllotDetail[] GetAccountSetAllotInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("AccountSetAllot", sFields, sFieldNames, sConditions);
+			string sSql = DbHelper.BuildSelect("vw_AccountSetAllot_AccountSets", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<AccountSetAllotDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

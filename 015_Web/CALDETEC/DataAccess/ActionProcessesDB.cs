@@ -12,7 +12,7 @@ namespace CALDETEC.DataAccess
 
 		public ActionProcessesDetail[] GetActionProcessesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("ActionProcesses", sFields, sFieldNames, sConditions);
+			string sSql = DbHelper.BuildSelect("vw_ActionProcesses_Customers", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ActionProcessesDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -30,7 +30,7 @@ namespace CALDETEC.DataAccess
 
 		public CustomerEventsDetail[] GetCustomerEventsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("CustomerEvents", sFields, sFieldNames, sConditions);
+			string sSql = DbHelper.BuildSelect("vw_CustomerEvents_EventType", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CustomerEventsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

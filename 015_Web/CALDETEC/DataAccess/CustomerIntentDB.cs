@@ -32,7 +32,7 @@ namespace CALDETEC.DataAccess
 
 		public CustomerIntentDetail[] GetCustomerIntentInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("CustomerIntent", sFields, sFieldNames, sConditions);
+			string sSql = DbHelper.BuildSelect("vw_CustomerIntent_SaleStatus", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CustomerIntentDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

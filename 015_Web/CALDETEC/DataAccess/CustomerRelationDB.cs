@@ -43,7 +43,7 @@ namespace CALDETEC.DataAccess
 
 		public CustomerRelationDetail[] GetCustomerRelationInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("CustomerRelation", sFields, sFieldNames, sConditions);
+			string sSql = DbHelper.BuildSelect("vw_CustomerRelation_Leader", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<CustomerRelationDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 	}

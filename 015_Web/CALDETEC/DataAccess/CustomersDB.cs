@@ -166,7 +166,7 @@ namespace CALDETEC.DataAccess
 
 		public CustomersDetail[] GetCustomersInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Customers", sFields, null, null);
+			string sSql = DbHelper.BuildSelect("vw_Customers_GetInfo", sFields, null, null);
 			string sWhere = sCustomerWhere(sFieldNames, sConditions);
 			if (sWhere != "")
 				sSql += " where " + sWhere;

@@ -12,7 +12,9 @@ namespace CALDETEC.DataAccess
 
 		public HouseRentContractDetail[] GetHouseRentContractInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("HouseRentContract", sFields, sFieldNames, sConditions);
+			// a rent contract's houses are its HouseRentContractHouseExtends rows: asked by house, one row per house
+			string sTable = sFieldNames != null && Array.IndexOf(sFieldNames, "nHouseID") >= 0 ? "vw_HouseRentContract_Houses" : "HouseRentContract";
+			string sSql = DbHelper.BuildSelect(sTable, sFields, sFieldNames, sConditions);
 			return DbHelper.Select<HouseRentContractDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

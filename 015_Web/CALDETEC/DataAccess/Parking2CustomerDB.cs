@@ -12,7 +12,7 @@ namespace CALDETEC.DataAccess
 
 		public Parking2CustomerDetail[] GetParking2CustomerInfo(string sFields, string sFieldName, string sCondition)
 		{
-			string sSql = DbHelper.BuildSelect("Parking2Customer", sFields, sFieldName, sCondition);
+			string sSql = DbHelper.BuildSelect("vw_Parking2Customer_House", sFields, sFieldName, sCondition);
 			return DbHelper.Select<Parking2CustomerDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -94,7 +94,9 @@ namespace CALDETEC.DataAccess
 
 		public UsersDetail[] GetUsersInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("Users", sFields, sFieldNames, sConditions);
+			// a user's projects are those he has a role in (UserAndRole): asked by project, one row per project
+			string sTable = sFieldNames != null && Array.IndexOf(sFieldNames, "nProjectID") >= 0 ? "vw_Users_Projects" : "Users";
+			string sSql = DbHelper.BuildSelect(sTable, sFields, sFieldNames, sConditions);
 			return DbHelper.Select<UsersDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

@@ -618,7 +618,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                             vInvoicesDetail.nCustomerID = rParking2Customer[0].nCustomerID;
                             break;
                         case "3":
-                            FitmentContractsDetail[] rFitmentContracts2Customer = new FitmentContractsDB().GetFitmentContractsInfo("nCustomerID", "nContractID", "=" + int.Parse(txtnContractID.Text));
+                            FitmentContractsDetail[] rFitmentContracts2Customer = new FitmentContractsDB().GetFitmentContractsInfo("nHouse2CustomerID", "nContractID", "=" + int.Parse(txtnContractID.Text));
                             House2CustomerDetail[] rHouse2Customer1 = new House2CustomerDB().GetHouse2CustomerInfo("nCustomerID", "nHouse2CustomerID", "=" + rFitmentContracts2Customer[0].nHouse2CustomerID);
                             vInvoicesDetail.nCustomerID = rHouse2Customer1[0].nCustomerID;
                             break;

@@ -770,7 +770,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                         InvoiceInfo.nCustomerID = _objP2Cs[0].nCustomerID;
                         break;
                     case "3":
-                        CALDETEC.Common.Data.FitmentContractsDetail[] _objFCs = new CALDETEC.DataAccess.FitmentContractsDB().GetFitmentContractsInfo("nCustomerID", "nContractID", "=" + InvoiceInfo.nContractID);
+                        CALDETEC.Common.Data.FitmentContractsDetail[] _objFCs = new CALDETEC.DataAccess.FitmentContractsDB().GetFitmentContractsInfo("nHouse2CustomerID", "nContractID", "=" + InvoiceInfo.nContractID);
                         CALDETEC.Common.Data.House2CustomerDetail[] _objHs = new CALDETEC.DataAccess.House2CustomerDB().GetHouse2CustomerInfo("nCustomerID", "nHouse2CustomerID", "=" + _objFCs[0].nHouse2CustomerID);
                         InvoiceInfo.nCustomerID = _objHs[0].nCustomerID;
                         break;
