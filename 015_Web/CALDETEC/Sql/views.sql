@@ -19,9 +19,11 @@ CREATE VIEW vw_ActionProcesses_Customers AS
 GO
 
 -- CustomersDB.GetCustomersInfo: the row of the customer's link to his operator (nO2CID) and the phase
--- of his latest opportunity phase row (the one whose name Customers.sOpportunityPhaseName keeps), 0 for none.
+-- of his latest opportunity phase row (the one whose name Customers.sOpportunityPhaseName keeps), 0 for none;
+-- and the columns the pages' conditions name without their type prefix, as the query templates name them.
 CREATE VIEW vw_Customers_GetInfo AS
-	SELECT t.*,
+	SELECT t.*, t.nCustomerID AS CustomerID, t.sName AS Name, t.sIDCard AS IDCard, t.sFirstTelephone AS FirstTelephone,
+		t.sPostalNo AS PostalNo, t.sAddress AS Address,
 		(SELECT MAX(o.nOperator2CustomerID) FROM Operator2Customer o
 			WHERE o.nCustomerID = t.nCustomerID AND o.nOperatorID = t.nOperatorID) AS nO2CID,
 		ISNULL((SELECT TOP 1 p.nOpportunityPhaseID FROM CustomerOpportunityPhase p
