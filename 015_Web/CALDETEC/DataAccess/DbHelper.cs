@@ -216,8 +216,9 @@ namespace CALDETEC.DataAccess
 			List<KeyValuePair<string, object>> values = new List<KeyValuePair<string, object>>();
 			if (detail == null)
 				return values;
+			// a member with a non-public setter is read through a view of joined tables and never written
 			foreach (PropertyInfo p in detail.GetType().GetProperties(BindingFlags.Public | BindingFlags.Instance))
-				if (p.CanRead && p.GetIndexParameters().Length == 0 && IsColumnType(p.PropertyType))
+				if (p.CanRead && p.GetIndexParameters().Length == 0 && IsColumnType(p.PropertyType) && !(p.CanWrite && p.GetSetMethod() == null))
 					values.Add(new KeyValuePair<string, object>(p.Name, NullDate(p.GetValue(detail, null))));
 			foreach (FieldInfo f in detail.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
 				if (IsColumnType(f.FieldType))

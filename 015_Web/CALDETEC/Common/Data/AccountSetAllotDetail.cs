@@ -15,5 +15,8 @@ namespace CALDETEC.Common.Data
 		public int nAllotEntityID { get; set; }
 		public int nAllotStatus { get; set; }
 		public int nAccountSetAllotID { get; set; }
+
+		// read through a view of the tables the row joins (Sql/views.sql); never written
+		public string sAccountSetName { get; internal set; }
 	}
 }

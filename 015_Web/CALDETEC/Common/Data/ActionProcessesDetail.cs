@@ -20,5 +20,11 @@ namespace CALDETEC.Common.Data
 		public int nActionTemplateID { get; set; }
 		public int nFinishStatus { get; set; }
 		public int nOpportunityPhaseID { get; set; }
+
+		// read through a view of the tables the row joins (Sql/views.sql); never written
+		public string sTelephone { get; internal set; }
+		public DateTime dtContactDate { get; internal set; }
+		public int nO2CID { get; internal set; }
+		public string sCustomerOpportynityName { get; internal set; }
 	}
 }

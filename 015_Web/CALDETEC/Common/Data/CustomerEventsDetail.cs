@@ -25,5 +25,8 @@ namespace CALDETEC.Common.Data
 		public int nClubEventTypeID { get; set; }
 		public int nCustomerEventID { get; set; }
 		public DateTime dtSystemTime { get; set; }
+
+		// read through a view of the tables the row joins (Sql/views.sql); never written
+		public string sEventTypeName { get; internal set; }
 	}
 }

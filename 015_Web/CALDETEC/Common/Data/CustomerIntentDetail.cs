@@ -18,5 +18,8 @@ namespace CALDETEC.Common.Data
 		public string sHouseCode { get; set; }
 		public string sHouseType { get; set; }
 		public int nCustomerIntentID { get; set; }
+
+		// read through a view of the tables the row joins (Sql/views.sql); never written
+		public string sSaleStatusName { get; internal set; }
 	}
 }

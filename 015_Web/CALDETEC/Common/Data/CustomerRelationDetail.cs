@@ -28,5 +28,8 @@ namespace CALDETEC.Common.Data
 		public int nRelationisOwner { get; set; }
 		public int nRelationHeadshipID { get; set; }
 		public int nRelationID { get; set; }
+
+		// read through a view of the tables the row joins (Sql/views.sql); never written
+		public string sRelationLeaderName { get; internal set; }
 	}
 }

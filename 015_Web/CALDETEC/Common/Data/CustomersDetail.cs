@@ -119,5 +119,9 @@ namespace CALDETEC.Common.Data
 		{
 			return System.Text.RegularExpressions.Regex.Replace(sFieldName ?? "", "^(dt|dl|str|n|s|b|f|d)(?=[A-Z])", "");
 		}
+
+		// read through a view of the tables the row joins (Sql/views.sql); never written
+		public int nO2CID { get; internal set; }
+		public int nOpportunityPhaseID { get; internal set; }
 	}
 }
