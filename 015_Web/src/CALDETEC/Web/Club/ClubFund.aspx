@@ -15,7 +15,7 @@
 <asp:TextBox ID="txtID" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
-<asp:DataGrid ID="dgdClubEventType" runat="server" />
+<asp:DataGrid ID="dgdClubEventType" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="nClubPoint" /></Columns></asp:DataGrid>
 <asp:RadioButtonList ID="rbActive" runat="server" />
 <asp:RegularExpressionValidator ID="vnumDiscount" runat="server" Visible="false" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />

@@ -27,7 +27,7 @@
 <asp:TextBox ID="txtxsOldName" runat="server" />
 <asp:Label ID="lblDemandSpecially" runat="server" />
 <div id="Div1" runat="server"></div>
-<asp:DataGrid ID="dgdCustomerEvent" runat="server" />
+<asp:DataGrid ID="dgdCustomerEvent" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerEventID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="dtEventTime" /><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="sProjectName" /><asp:BoundColumn DataField="sHouseName" /></Columns></asp:DataGrid>
 <div id="Div2" runat="server"></div>
 <asp:Label ID="lblEventType" runat="server" />
 <asp:Label ID="lblEventTime" runat="server" />

@@ -17,7 +17,7 @@
 <asp:TextBox ID="txtPayment" runat="server" />
 <asp:TextBox ID="txtDiscount" runat="server" />
 <asp:TextBox ID="txtnCurProjectID" runat="server" />
-<asp:DataGrid ID="dgdGeneralDis" runat="server" />
+<asp:DataGrid ID="dgdGeneralDis" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nTemplateID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sTemplateName" /><asp:BoundColumn DataField="dlDiscount" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtCurTemplateID" runat="server" />
 <asp:ImageButton ID="ibtConfirm" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />

@@ -17,7 +17,7 @@
 <asp:Label ID="lblCreateDateStart" runat="server" />
 <asp:Label ID="lblCreateDateEnd" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
-<asp:DataGrid ID="dgdQuestions" runat="server" />
+<asp:DataGrid ID="dgdQuestions" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nQuestionID" /><asp:ButtonColumn CommandName="Select" DataTextField="sQuestionText" /><asp:BoundColumn DataField="nOrderNo" /><asp:BoundColumn DataField="dtCreateDate" /></Columns></asp:DataGrid>
 <asp:ValidationSummary ID="vds" runat="server" />
 <asp:TextBox ID="txtnQuestionID" runat="server" />
 <asp:Label ID="lblQuestionText" runat="server" />

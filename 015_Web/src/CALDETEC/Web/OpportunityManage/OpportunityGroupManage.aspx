@@ -42,7 +42,7 @@
 <asp:Label ID="lblListFrame2" runat="server" />
 <asp:ImageButton ID="ibtAddCust" runat="server" />
 <asp:ImageButton ID="ibtDelCust" runat="server" />
-<asp:DataGrid ID="dgdOpptAction" runat="server" />
+<asp:DataGrid ID="dgdOpptAction" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nActionTemplateID" /><asp:BoundColumn DataField="sActionName" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sActionTopic" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtnCurUserID" runat="server" />
 <asp:TextBox ID="txtnCurDependID" runat="server" />
 <asp:TextBox ID="txtnCurCompanyID" runat="server" />

@@ -4,13 +4,13 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgProject" runat="server" />
+<asp:DataGrid ID="dgProject" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" DataTextField="sProjectName" /><asp:BoundColumn DataField="nProjectID" /><asp:BoundColumn DataField="sCompanyName" /></Columns></asp:DataGrid>
 <asp:Label ID="Label3" runat="server" />
 <asp:DropDownList ID="ddlDataSource" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:TextBox ID="txtDocName" runat="server" />
 <asp:Label ID="lable" runat="server" />
-<asp:DataGrid ID="dgDocumentType" runat="server" />
+<asp:DataGrid ID="dgDocumentType" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="sDocumentName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:ButtonColumn CommandName="Delete" Text="删除" /><asp:BoundColumn DataField="nDocumentType" /><asp:BoundColumn DataField="nDataObjectID" /><asp:BoundColumn DataField="nPrintType" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtStatus" runat="server" />
 <asp:DropDownList ID="ddlPrintType" runat="server" />
 <uc1:UCButtonList ID="UCDocList" runat="server" />

@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:DropDownList ID="ddlCurrencyNo" runat="server" />
 <asp:DropDownList ID="ddlPurposeNo" runat="server" />
-<asp:DataGrid ID="dgdReceipt" runat="server" />
+<asp:DataGrid ID="dgdReceipt" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dtCreateDate" /></Columns></asp:DataGrid>
 <div id="Div2" runat="server"></div>
 <asp:TextBox ID="txtOldContractID" runat="server" />
 <asp:TextBox ID="txtNewContractID" runat="server" />
@@ -51,7 +51,7 @@
 <asp:Label ID="lblnTransferMode" runat="server" />
 <asp:RadioButtonList ID="rbtnTransferMode" runat="server" />
 <asp:ImageButton ID="ibtBackMoney" runat="server" />
-<asp:DataGrid ID="dgdPayment" runat="server" />
+<asp:DataGrid ID="dgdPayment" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPaymentID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="款项类型" /><asp:BoundColumn DataField="应交日期" /><asp:BoundColumn DataField="dlConvertAmount" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtTempCancelSubscribe" runat="server" />
 <asp:Label ID="lblsBackReceiptCode" runat="server" />
 <asp:TextBox ID="txtsBackReceiptCode" runat="server" />

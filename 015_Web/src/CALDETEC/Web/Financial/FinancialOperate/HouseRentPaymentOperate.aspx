@@ -9,15 +9,15 @@
 <asp:TextBox ID="txtNewContractID" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtnHistoryStatus" runat="server" />
-<asp:DataGrid ID="dgdList" runat="server" />
+<asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRentProcessID" /><asp:ButtonColumn CommandName="Select" DataTextField="sItemName" /><asp:BoundColumn DataField="sPaymentTypeName" /><asp:BoundColumn DataField="dtFinishTimeLimit" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dlMoneyPayLeft" /><asp:BoundColumn DataField="nCompleteStatus" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtCollectMoney" runat="server" />
 <asp:Image ID="imgCollectMoney" runat="server" />
 <asp:ImageButton ID="ibtBackMoney" runat="server" />
 <asp:Image ID="imgBackMoney" runat="server" />
 <asp:RadioButtonList ID="rblReceipt" runat="server" />
-<asp:DataGrid ID="dgdReceipt" runat="server" />
+<asp:DataGrid ID="dgdReceipt" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:ButtonColumn CommandName="Select" DataTextField="sReceiptCode" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dtCreateDate" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlReceiptList" runat="server" />
-<asp:DataGrid ID="dgdReceiptBack" runat="server" />
+<asp:DataGrid ID="dgdReceiptBack" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="dlMoneyPayed" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtReceiptBack" runat="server" />
 <asp:ImageButton ID="ibtClose" runat="server" />
 <asp:Panel ID="pnlReceiptBack" runat="server" />

@@ -28,7 +28,7 @@
 <asp:DropDownList ID="ddlUseEntityName" runat="server" />
 <asp:TextBox ID="txtDigital" runat="server" />
 <asp:Label ID="LblCompanyName" runat="server" />
-<asp:DataGrid ID="DGdInvoiceBooks" runat="server" />
+<asp:DataGrid ID="DGdInvoiceBooks" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nInvoiceBookID" /><asp:ButtonColumn CommandName="Select" DataTextField="sBookCode" /><asp:BoundColumn DataField="sBeginCode" /><asp:BoundColumn DataField="sEndCode" /><asp:BoundColumn DataField="sUseEntityName" /><asp:BoundColumn DataField="sCurrentState" /></Columns></asp:DataGrid>
 <asp:Label ID="LblInvoiceBooksCode" runat="server" />
 <asp:TextBox ID="txtEditMode" runat="server" />
 <asp:TextBox ID="txtSUserID" runat="server" />

@@ -7,7 +7,7 @@
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="lblCompanyName" runat="server" />
-<asp:DataGrid ID="dgdReceiptBooks" runat="server" />
+<asp:DataGrid ID="dgdReceiptBooks" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptBookID" /><asp:ButtonColumn CommandName="Select" DataTextField="sBookCode" /><asp:BoundColumn DataField="sPrefixCode" /><asp:BoundColumn DataField="sBeginCode" /><asp:BoundColumn DataField="sEndCode" /><asp:BoundColumn DataField="sUseEntityName" /><asp:BoundColumn DataField="sCurrentState" /></Columns></asp:DataGrid>
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtUserID" runat="server" />
 <asp:TextBox ID="txtState" runat="server" />

@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:DropDownList ID="ddlBankAccount" runat="server" />
 <asp:Label ID="lblBankAccount" runat="server" />
-<asp:DataGrid ID="dgdBankAccount" runat="server" />
+<asp:DataGrid ID="dgdBankAccount" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sBankAccountCode" /><asp:BoundColumn DataField="nAllotTypeID" /><asp:BoundColumn DataField="sCurrencySystemCode" /><asp:BoundColumn DataField="dlPosRate" /><asp:BoundColumn DataField="nBankAccountID" /><asp:BoundColumn DataField="nBankID" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtState" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />

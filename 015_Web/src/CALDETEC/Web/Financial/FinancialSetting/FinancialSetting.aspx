@@ -72,7 +72,7 @@
 <asp:Label ID="lblnDebitCheckCode1" runat="server" />
 <asp:Label ID="lblsDebitSubjectCode1" runat="server" />
 <asp:DropDownList ID="ddlOperateD" runat="server" />
-<asp:DataGrid ID="dgdFinance" runat="server" />
+<asp:DataGrid ID="dgdFinance" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="sVoucherWord" /><asp:BoundColumn DataField="sDebitSubjectName1" /><asp:BoundColumn DataField="sCreditSubjectName1" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtQuery" runat="server" />
 <asp:ImageButton ID="ibtSetting" runat="server" />
 <asp:Label ID="Label1" runat="server" />

@@ -12,7 +12,7 @@
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtPaySet" runat="server" />
 <asp:Label ID="lblBamkName" runat="server" />
-<asp:DataGrid ID="dgdPaySet" runat="server" />
+<asp:DataGrid ID="dgdPaySet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sPayedMannerName" /><asp:BoundColumn DataField="nPayedMannerStatus" /><asp:BoundColumn DataField="nPayedMannerID" /></Columns></asp:DataGrid>
 <div id="Div1" runat="server"></div>
 <asp:Label ID="Label2" runat="server" />
 <asp:RequiredFieldValidator ID="rfvPaySet" runat="server" ControlToValidate="txtPaySet" />

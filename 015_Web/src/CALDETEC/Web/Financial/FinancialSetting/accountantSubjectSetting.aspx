@@ -14,7 +14,7 @@
 <asp:Label ID="lblBamkName" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:TextBox ID="txtState" runat="server" />
-<asp:DataGrid ID="dgdAccountantSubjectSet" runat="server" />
+<asp:DataGrid ID="dgdAccountantSubjectSet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sSubjectCode" /><asp:BoundColumn DataField="sSubjectName" /><asp:BoundColumn DataField="sSubjectNameEng" /><asp:BoundColumn DataField="nStatisticStatus" /><asp:BoundColumn DataField="nSubjectID" /></Columns></asp:DataGrid>
 <asp:DropDownList ID="ddlAccountSet" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:DropDownList ID="ddlFloor" runat="server" />

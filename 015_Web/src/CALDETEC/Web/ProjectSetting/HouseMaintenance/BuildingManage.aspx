@@ -9,7 +9,7 @@
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:Label ID="lbl" runat="server" />
 <asp:DropDownList ID="ddlRegion" runat="server" />
-<asp:DataGrid ID="dgdBuilding" runat="server" />
+<asp:DataGrid ID="dgdBuilding" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nBuildingID" /><asp:ButtonColumn CommandName="Select" DataTextField="sBuildingName" /><asp:BoundColumn DataField="sBuildingCode" /><asp:BoundColumn DataField="sRegionName" /></Columns></asp:DataGrid>
 <uc1:UCBuildingDetail ID="MyUCBuildingDetail" runat="server" />
 <uc2:UCButtonList ID="MyUCButtonList" runat="server" />
 </form>

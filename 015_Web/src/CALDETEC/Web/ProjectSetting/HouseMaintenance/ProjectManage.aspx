@@ -9,7 +9,7 @@
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 <uc2:UCProjectDetail ID="myUCProjectDetail" runat="server" />
 <asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:DataGrid ID="dgdProject" runat="server" />
+<asp:DataGrid ID="dgdProject" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProjectID" /><asp:ButtonColumn CommandName="Select" DataTextField="sProjectName" /><asp:BoundColumn DataField="sCompanyName" /></Columns></asp:DataGrid>
 <div id="Div2" runat="server"></div>
 </form>
 </body>

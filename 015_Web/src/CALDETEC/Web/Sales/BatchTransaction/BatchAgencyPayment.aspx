@@ -21,7 +21,7 @@
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:CheckBox ID="chkSelectAll" runat="server" />
-<asp:DataGrid ID="dgdHouse" runat="server" />
+<asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="nPaymentID" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sFinishFlag" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="sReceiptCode" /></Columns></asp:DataGrid>
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:ImageButton ID="ibtHouseOpen" runat="server" />

@@ -15,7 +15,7 @@
 <asp:ImageButton ID="ibtQuery" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:ImageButton ID="ibtSelRoom" runat="server" />
-<asp:DataGrid ID="dgdList" runat="server" />
+<asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:ButtonColumn CommandName="Select" DataTextField="sHouseName" /><asp:BoundColumn DataField="sAllCustomerName" /><asp:BoundColumn DataField="sItemName" /></Columns></asp:DataGrid>
 <asp:Panel ID="Panel1" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:ImageButton ID="ibtSale" runat="server" />

@@ -45,7 +45,7 @@
 <asp:ImageButton ID="ibtPrior" runat="server" />
 <asp:ImageButton ID="ibtContractPrior" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
+<asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSaleArea" runat="server" />
 <asp:ImageButton ID="ibtCreateProcessAgain" runat="server" />
 <asp:Label ID="txtFirstPay" runat="server" />
@@ -57,7 +57,7 @@
 <asp:LinkButton ID="lbtStart" runat="server" />
 <asp:LinkButton ID="lbtAdjuestProcess" runat="server" />
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
-<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtSelectCustomer" runat="server" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
@@ -124,7 +124,7 @@
 <asp:TextBox ID="txtName" runat="server" />
 <asp:TextBox ID="txtAddress" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
-<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
 <asp:DropDownList ID="ddlOperator" runat="server" />

@@ -54,7 +54,7 @@
 <asp:ImageButton ID="ibtPayment" runat="server" />
 <asp:Label ID="lblActivityStatus" runat="server" />
 <asp:Label ID="lblSincerityAmount" runat="server" />
-<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sCustomerName" /><asp:BoundColumn DataField="sCertificateNo" /><asp:BoundColumn DataField="sMobile" /></Columns></asp:DataGrid>
 <asp:Label ID="lblPostalCode" runat="server" />
 <asp:Label ID="lblMobile" runat="server" />
 <asp:Label ID="lblHouseType" runat="server" />

@@ -42,7 +42,7 @@
 <asp:Label ID="Label2" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:ImageButton ID="ibtCustomerOpen" runat="server" />
-<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" />
@@ -93,7 +93,7 @@
 <asp:ImageButton ID="ibtDeleteProcess" runat="server" />
 <asp:ImageButton ID="ibtEditProcess" runat="server" />
 <asp:ImageButton ID="ibtAddProcess" runat="server" />
-<asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
+<asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtProcessOpen" runat="server" />
 <asp:ImageButton ID="ibtSubscribeOpen" runat="server" />
 <asp:Panel ID="pnlProcessInfo" runat="server" />
@@ -104,7 +104,7 @@
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:ImageButton ID="ibtPreProcess" runat="server" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
-<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:RadioButtonList ID="rblCustomerName" runat="server" />
