@@ -10,7 +10,7 @@
 <asp:Label ID="recordCountLabel" runat="server" />
 <asp:LinkButton ID="cmdsave" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:DropDownList ID="lqgzmc" runat="server" /><asp:TextBox ID="TBlqgzdm" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "lqgzmc") %>' /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="yxsh" SortExpression="yxsh" /><asp:BoundColumn DataField="xsmc" SortExpression="xsmc" /></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:TextBox ID="otherRuleTextBox" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblNum" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="ksbh" /><asp:BoundColumn DataField="xm" /><asp:BoundColumn DataField="bkyxsmc" /><asp:BoundColumn DataField="kch" /><asp:BoundColumn DataField="dydm" /><asp:BoundColumn DataField="zwh" /><asp:ButtonColumn CommandName="Update" Text="分配" /></Columns></asp:DataGrid>
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="txtAssignNo" runat="server" />
 <asp:Button ID="btnDel1" runat="server" />

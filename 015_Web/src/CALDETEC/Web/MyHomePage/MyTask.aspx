@@ -7,7 +7,7 @@
 <asp:TextBox ID="txtnProjectID" runat="server" />
 <asp:TextBox ID="txtnUserID" runat="server" />
 <asp:TextBox ID="txtnRoleID" runat="server" />
-<asp:DataGrid ID="dgdTask" runat="server" />
+<asp:DataGrid ID="dgdTask" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="nHouseID" /><asp:BoundColumn DataField="nSystemOperateID" /><asp:ButtonColumn CommandName="Select" DataTextField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dtFinishTimeLimit" /></Columns></asp:DataGrid>
 </form>
 </body>
 </html>

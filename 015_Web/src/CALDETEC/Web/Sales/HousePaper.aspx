@@ -48,7 +48,7 @@
 <asp:Image ID="Image1" runat="server" />
 <asp:ImageButton ID="ibtHousePaper" runat="server" />
 <asp:ImageButton ID="ibtDetail" runat="server" />
-<asp:DataGrid ID="dgdAppendDetail" runat="server" />
+<asp:DataGrid ID="dgdAppendDetail" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHousePapersDataExtendID" /><asp:ButtonColumn CommandName="Select" DataTextField="sHousePaperDataName" /><asp:BoundColumn DataField="sCustomerSortName" /><asp:BoundColumn DataField="sAcceptState" /><asp:BoundColumn DataField="sAcceptName" /><asp:BoundColumn DataField="dtAcceptTime" /></Columns></asp:DataGrid>
 <asp:RadioButtonList ID="rdoAcceptState" runat="server" />
 <asp:Panel ID="pnlAppendDetail" runat="server" />
 <asp:TextBox ID="txtMark" runat="server" />

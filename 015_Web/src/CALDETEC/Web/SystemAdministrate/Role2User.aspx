@@ -10,7 +10,7 @@
 <asp:Label ID="lblsCompanyName" runat="server" />
 <asp:Label ID="lblsProjectName" runat="server" />
 <asp:DropDownList ID="ddlsProjectName" runat="server" />
-<asp:DataGrid ID="dgdRole" runat="server" />
+<asp:DataGrid ID="dgdRole" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRoleID" /><asp:ButtonColumn CommandName="Select" DataTextField="sRoleName" /><asp:BoundColumn DataField="sRoleDescription" /></Columns></asp:DataGrid>
 <asp:DropDownList ID="DropDownList1" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:DropDownList ID="DropDownList2" runat="server" />

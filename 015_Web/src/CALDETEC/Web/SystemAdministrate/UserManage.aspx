@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
-<asp:DataGrid ID="dgdUser" runat="server" />
+<asp:DataGrid ID="dgdUser" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nUserID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sUserCode" /></Columns></asp:DataGrid>
 <asp:Label ID="lblnUserID" runat="server" />
 <asp:TextBox ID="txtnUserID" runat="server" />
 <asp:Label ID="lblsUserCode" runat="server" />
@@ -28,7 +28,7 @@
 <asp:DropDownList ID="ddlsCompanyName" runat="server" />
 <asp:Label ID="lblsProjectName" runat="server" />
 <asp:Label ID="lblsCompanyName" runat="server" />
-<asp:DataGrid ID="dgdCompany" runat="server" />
+<asp:DataGrid ID="dgdCompany" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="CompanyID" /><asp:ButtonColumn CommandName="Select" DataTextField="CompanyName" /></Columns></asp:DataGrid>
 <asp:CheckBox ID="chkDisplayAll" runat="server" />
 <asp:RequiredFieldValidator ID="rfvsUserCode" runat="server" ControlToValidate="txtsUserCode" />
 <asp:RequiredFieldValidator ID="rfvsName" runat="server" Visible="false" />
