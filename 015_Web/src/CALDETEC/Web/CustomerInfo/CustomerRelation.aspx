@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdRelation" runat="server" />
+<asp:DataGrid ID="dgdRelation" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRelationID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sRelationName" /><asp:BoundColumn DataField="sRelationFirstTelephone" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlListEvents" runat="server" />
 <asp:TextBox ID="txtRelationName" runat="server" />
 <asp:RadioButtonList ID="rblRelationSex" runat="server" />

@@ -19,7 +19,7 @@
 <asp:Image ID="Image1" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
-<asp:DataGrid ID="dgdRoom" runat="server" />
+<asp:DataGrid ID="dgdRoom" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sBuildingName" /><asp:BoundColumn DataField="sHouseNo" /><asp:BoundColumn DataField="dlBuildArea" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtsHouse" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="lblsHouseName" runat="server" />

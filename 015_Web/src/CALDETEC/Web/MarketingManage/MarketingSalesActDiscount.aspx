@@ -41,7 +41,7 @@
 <asp:Panel ID="pnlRoom" runat="server" />
 <asp:Panel ID="pnlIden" runat="server" />
 <asp:Panel ID="pnlPayment" runat="server" />
-<asp:DataGrid ID="dgdRoom" runat="server" />
+<asp:DataGrid ID="dgdRoom" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sDiscountEntityTypeName" /><asp:BoundColumn DataField="sDiscountEntityName" /></Columns></asp:DataGrid>
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
@@ -54,7 +54,7 @@
 <asp:TextBox ID="txtTitle" runat="server" />
 <asp:TextBox ID="txtReson" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />
-<asp:DataGrid ID="dgdSalesActDis" runat="server" />
+<asp:DataGrid ID="dgdSalesActDis" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nDiscountID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sDiscountName" /><asp:BoundColumn DataField="dlDiscount" /><asp:BoundColumn DataField="dtStartTime" /><asp:BoundColumn DataField="dtFinishTime" /></Columns></asp:DataGrid>
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />

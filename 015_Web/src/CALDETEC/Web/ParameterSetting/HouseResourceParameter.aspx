@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:TextBox ID="txtsParameterValue" runat="server" />
-<asp:DataGrid ID="dgdHouseResource" runat="server" />
+<asp:DataGrid ID="dgdHouseResource" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="sParameterCaption" /><asp:BoundColumn DataField="sParameterValue" /><asp:BoundColumn DataField="sParameterName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:DropDownList ID="ddlHouseResource" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:TextBox ID="txtsName" runat="server" />

@@ -42,7 +42,7 @@
 <asp:DataGrid ID="dgdPayment" runat="server" />
 <asp:ImageButton ID="ibtOutOfPayment" runat="server" />
 <asp:TextBox ID="txtReceiptID" runat="server" />
-<asp:DataGrid ID="dgdReceipt" runat="server" />
+<asp:DataGrid ID="dgdReceipt" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="sReceiptStatus" /></Columns></asp:DataGrid>
 <asp:Label ID="lbldtReceiptDate" runat="server" />
 <asp:Label ID="txtdtReceiptDate" runat="server" />
 <asp:Label ID="lblsPayedMannerName" runat="server" />

@@ -31,7 +31,7 @@
 <asp:TextBox ID="txtAllNoget" runat="server" />
 <asp:Label ID="lblOutOfPayment" runat="server" />
 <asp:TextBox ID="txtOutOfPayment" runat="server" />
-<asp:DataGrid ID="dgdReceipt" runat="server" />
+<asp:DataGrid ID="dgdReceipt" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="sReceiptCode" /></Columns></asp:DataGrid>
 <asp:DataGrid ID="dgdPayment" runat="server" />
 <asp:TextBox ID="txtProductType" runat="server" />
 <asp:ImageButton ID="ibtClose" runat="server" />

@@ -7,7 +7,7 @@
 <asp:Label ID="lblBamkName" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:TextBox ID="txtState" runat="server" />
-<asp:DataGrid ID="dgdAccountSet" runat="server" />
+<asp:DataGrid ID="dgdAccountSet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sAccountSetName" /><asp:BoundColumn DataField="nAccountSetStatus" /><asp:BoundColumn DataField="nAccountSetID" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtAccountSet" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Button ID="btnActive" runat="server" />

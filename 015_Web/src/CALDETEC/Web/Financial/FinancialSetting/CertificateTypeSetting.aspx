@@ -12,7 +12,7 @@
 <asp:TextBox ID="txtCertificateTypeName" runat="server" />
 <asp:TextBox ID="txtCertificateTypeCode" runat="server" />
 <asp:DropDownList ID="ddlSaleStatus" runat="server" />
-<asp:DataGrid ID="dgdCertificateType" runat="server" />
+<asp:DataGrid ID="dgdCertificateType" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nCertificateTypeID" /><asp:BoundColumn DataField="sCertificateTypeName" /><asp:BoundColumn DataField="nSaleStatusID" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtState" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:Label ID="Label3" runat="server" />

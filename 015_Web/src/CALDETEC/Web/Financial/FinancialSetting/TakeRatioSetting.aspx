@@ -8,7 +8,7 @@
 <asp:TextBox ID="txtState" runat="server" />
 <asp:Label ID="lblBamkName" runat="server" />
 <asp:TextBox ID="txtDegree" runat="server" />
-<asp:DataGrid ID="dgdTakeRatioDegreeSet" runat="server" />
+<asp:DataGrid ID="dgdTakeRatioDegreeSet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nBankID" /><asp:BoundColumn DataField="nProjectID" /><asp:BoundColumn DataField="sCurrencySystemCode" /><asp:BoundColumn DataField="dlTakeRatioAmount" /><asp:BoundColumn DataField="nTakeRatioDegreeID" /></Columns></asp:DataGrid>
 <asp:Label ID="lblCompany" runat="server" />
 <asp:DropDownList ID="ddlProjectID" runat="server" />
 <asp:Label ID="Label3" runat="server" />
