@@ -6,9 +6,9 @@
 <asp:Button ID="btnSelectPic" runat="server" />
 <asp:ImageButton ID="btnSaveLocation" runat="server" />
 <asp:ImageButton ID="btnChoose" runat="server" />
-<asp:DataGrid ID="dgFieldList" runat="server" />
-<asp:DataGrid ID="dgField" runat="server" />
-<asp:DataGrid ID="dgPage" runat="server" />
+<asp:DataGrid ID="dgFieldList" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFieldName" /><asp:BoundColumn DataField="sFieldNameCHN" /><asp:BoundColumn DataField="sType" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgField" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sObjectName" /><asp:BoundColumn DataField="sTableFieldName" /><asp:BoundColumn DataField="nShowType" /><asp:BoundColumn DataField="nShowWidth" /><asp:BoundColumn DataField="nShowHeight" /><asp:BoundColumn DataField="nLeftSite" /><asp:BoundColumn DataField="nTopSite" /><asp:BoundColumn DataField="nDocumentStructureID" /><asp:BoundColumn DataField="sDefaultValue" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgPage" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nDocumentPageNum" /><asp:BoundColumn DataField="sBackImage" /><asp:BoundColumn DataField="nLeftMargin" /><asp:BoundColumn DataField="nTopMargin" /><asp:BoundColumn DataField="nID" /></Columns></asp:DataGrid>
 <asp:CheckBox ID="fixedchkTableField" runat="server" />
 <asp:TextBox ID="fixedDocType" runat="server" />
 <asp:Image ID="fixedimgBack" runat="server" />

@@ -16,7 +16,7 @@
 <asp:Label ID="lbl" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
-<asp:DataGrid ID="dgdParking" runat="server" />
+<asp:DataGrid ID="dgdParking" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nparkingID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sparkingCode" /><asp:BoundColumn DataField="sParkingTypeName" /><asp:BoundColumn DataField="dlArea" /><asp:BoundColumn DataField="sSaleStatusDesc" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:ImageButton ID="ibtGo" runat="server" />
 <asp:TextBox ID="txtnType" runat="server" />

@@ -13,7 +13,7 @@
 <uc4:UCPaymentListTemplate ID="myUCPaymentListTemplate" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DataGrid ID="dgdPaymentTemplate" runat="server" />
+<asp:DataGrid ID="dgdPaymentTemplate" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nTemplateID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sTemplateName" /><asp:BoundColumn DataField="dtEstablishTime" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtMyUCPT" runat="server" />
 <asp:ImageButton ID="ibtMyUCPTA" runat="server" />
 <asp:ImageButton ID="ibtMyUCPLT" runat="server" />

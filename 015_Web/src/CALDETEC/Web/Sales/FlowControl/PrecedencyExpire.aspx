@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdPrecedency" runat="server" />
+<asp:DataGrid ID="dgdPrecedency" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPrecedencyContractID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sPriorityNo" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dtExpireDate" /></Columns></asp:DataGrid>
 <asp:DataGrid ID="dgdProcess" runat="server" />
 <asp:ImageButton ID="ibtChange" runat="server" />
 <asp:ImageButton ID="ibtQuit" runat="server" />

@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdParking" runat="server" />
+<asp:DataGrid ID="dgdParking" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="ParkingID" /><asp:BoundColumn DataField="ParkingCode" /><asp:BoundColumn DataField="SalePrice" /><asp:BoundColumn DataField="JoinHouseContract" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="ParkingTotalPrice" /><asp:BoundColumn DataField="JoinHouseContractName" /></Columns></asp:DataGrid>
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 <asp:CheckBox ID="cboJoinHouse" runat="server" />
 <asp:Label ID="lblParkingName" runat="server" />
