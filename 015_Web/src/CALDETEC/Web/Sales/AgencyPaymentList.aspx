@@ -11,7 +11,7 @@
 <div id="Div1" runat="server"></div>
 <asp:DropDownList ID="ddlFundTypeName" runat="server" />
 <asp:TextBox ID="txtSaveStatus" runat="server" />
-<asp:DataGrid ID="dgdAgencyPayment" runat="server" />
+<asp:DataGrid ID="dgdAgencyPayment" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="ProcessID" /><asp:BoundColumn DataField="FundTypeName" /><asp:BoundColumn DataField="MoneyToPay" /><asp:BoundColumn DataField="MoneyPayed" /><asp:BoundColumn DataField="CurrencySystemCode" /><asp:BoundColumn DataField="FinishTimeLimit" /><asp:BoundColumn DataField="FundTypeID" /><asp:BoundColumn DataField="CompleteStatus" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>
 </body>

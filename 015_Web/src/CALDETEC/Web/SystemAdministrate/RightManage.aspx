@@ -10,7 +10,7 @@
 <asp:DropDownList ID="ddlsCompanyName" runat="server" />
 <asp:Label ID="lblsProjectName" runat="server" />
 <asp:DropDownList ID="ddlsProjectName" runat="server" />
-<asp:DataGrid ID="dgdRole" runat="server" />
+<asp:DataGrid ID="dgdRole" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRoleID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sRoleName" /><asp:BoundColumn DataField="sRoleDescription" /></Columns></asp:DataGrid>
 <asp:Label ID="lblFrame" runat="server" />
 <div id="treeModify" runat="server"></div>
 <asp:Label ID="Label1" runat="server" />

@@ -7,7 +7,7 @@
 <asp:Label ID="lblArea" runat="server" />
 <asp:Label ID="lblParkingType" runat="server" />
 <asp:Label ID="lblStatus" runat="server" />
-<asp:DataGrid ID="dgdParkingEvent" runat="server" />
+<asp:DataGrid ID="dgdParkingEvent" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nEventType" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nParkingEventID" /><asp:BoundColumn DataField="dtHappenDateTime" /><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="sExecutor" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtParkingID" runat="server" />
 <asp:Label ID="lblName" runat="server" />
 <asp:Label ID="lblType" runat="server" />

@@ -54,7 +54,7 @@
 <asp:ImageButton ID="ibtPreRename" runat="server" />
 <asp:ImageButton ID="ibtNextRename" runat="server" />
 <asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Enabled="false" />
-<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlRenameInfo" runat="server" />
 <asp:TextBox ID="txtOldContractID" runat="server" />
 <asp:TextBox ID="txtNewContractID" runat="server" />
@@ -101,7 +101,7 @@
 <asp:RadioButtonList ID="rblCustomerName" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
-<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
 <asp:Panel ID="pnlCustomer" runat="server" />

@@ -2,7 +2,7 @@
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <asp:TextBox ID="txtGroupName" runat="server" />
 <asp:TextBox ID="txtUserID" runat="server" />
-<asp:DataGrid ID="dgdGroup" runat="server" />
+<asp:DataGrid ID="dgdGroup" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="Field" /><asp:BoundColumn DataField="FieldName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <div id="Div1" runat="server"></div>
 <asp:ImageButton ID="ibtDown" runat="server" />
 <asp:ImageButton ID="ibtUp" runat="server" />

@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:DataList ID="dltCustAddr" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DataGrid ID="dgdAddr" runat="server" />
+<asp:DataGrid ID="dgdAddr" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sPostalNo" /><asp:BoundColumn DataField="sAddress" /></Columns></asp:DataGrid>
 <asp:LinkButton ID="btnNext" runat="server" />
 <asp:LinkButton ID="btnLast" runat="server" />
 <asp:LinkButton ID="btnPrior" runat="server" />
