@@ -1742,7 +1742,8 @@ CREATE PROCEDURE sp_Financial_nMortgageOver
 	@nReceiptBookID int,
 	@sReceiptBookCode nvarchar(200),
 	@CredenceNo nvarchar(200),
-	@sStatus nvarchar(200)
+	@sStatus nvarchar(200),
+	@nHouseEventID int = NULL
 AS
 	DECLARE @nNewReceiptID int, @nContractIDOf int, @sCurrency nvarchar(200);
 	SELECT @nContractIDOf = nContractID, @sItemName = sItemName, @sCurrency = sCurrencySystemCode FROM ProcessEntry WHERE nProcessID = @ProcessID;

@@ -880,7 +880,8 @@ CREATE PROCEDURE sp_Process_nHouseSale
 	@nRoleID int,
 	@sUserName nvarchar(4000),
 	@sOperatorCode nvarchar(4000),
-	@nModuleID int
+	@nModuleID int,
+	@nHouseEventID int = NULL
 AS
 	DECLARE @nID int;
 	INSERT INTO HouseEvents (dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nContractID, nSystemOperateID,
@@ -1018,7 +1019,8 @@ CREATE PROCEDURE sp_Process_nHouseBack
 	@dtMoneyBackDate datetime,
 	@dtSaleControlAuditDate datetime,
 	@sSaleControl nvarchar(4000),
-	@dlMoneyBackConfirm decimal(18,4)
+	@dlMoneyBackConfirm decimal(18,4),
+	@nHouseEventID int = NULL
 AS
 	DECLARE @nID int;
 	INSERT INTO HouseEvents (dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nContractID, nSystemOperateID,

@@ -10,6 +10,7 @@ namespace CALDETEC.Common.Data
 	[Serializable]
 	public class HouseEventsDetail
 	{
+		public int nHouseEventID { get; set; }
 		public DateTime dtApplyDate { get; set; }
 		public DateTime dtCheckDate { get; set; }
 		public DateTime dtConfirmDate { get; set; }
