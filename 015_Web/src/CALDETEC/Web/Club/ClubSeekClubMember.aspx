@@ -51,7 +51,7 @@
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:TextBox ID="txtsMemberActivityID" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DataGrid ID="dgdClubMember" runat="server" />
+<asp:DataGrid ID="dgdClubMember" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nMasterCustomerID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData3" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sClubNo" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="sCertificateNo" /></Columns></asp:DataGrid>
 </form>
 </body>
 </html>

@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdIntent" runat="server" />
+<asp:DataGrid ID="dgdIntent" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sHouseCode" /><asp:BoundColumn DataField="sHouseType" /><asp:BoundColumn DataField="sPrecedenceLevel" /><asp:BoundColumn DataField="sRemark" /><asp:BoundColumn DataField="sSaleHouse" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlListEvents" runat="server" />
 <asp:TextBox ID="txtSaveStatus" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />

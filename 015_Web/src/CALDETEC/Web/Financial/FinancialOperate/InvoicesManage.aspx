@@ -20,7 +20,7 @@
 <asp:Label ID="lblRegion" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:CheckBox ID="chkSelectAll" runat="server" />
-<asp:DataGrid ID="dgdInvoices" runat="server" />
+<asp:DataGrid ID="dgdInvoices" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nInvoiceID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="sInvoiceCode" /><asp:BoundColumn DataField="dtCreatDate" /><asp:BoundColumn DataField="sInvoiceStatus" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlRegisterMoney" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="lblCompany" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:TextBox ID="txtnInvoiceID" runat="server" />
@@ -35,7 +35,7 @@
 <asp:TextBox ID="txtsPayerCompany" runat="server" />
 <asp:TextBox ID="txtsDocket" runat="server" />
 <asp:Panel ID="pnlInvoices" runat="server" />
-<asp:DataGrid ID="dgdHInvoices" runat="server" />
+<asp:DataGrid ID="dgdHInvoices" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nInvoiceID" /><asp:BoundColumn DataField="sInvoiceCode" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlRegisterMoney" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtNewInvoiceCode" runat="server" />
 <asp:ImageButton ID="ibtSave" runat="server" />
 <asp:ImageButton ID="ibtClose" runat="server" />

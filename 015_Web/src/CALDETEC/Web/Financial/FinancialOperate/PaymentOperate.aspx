@@ -23,12 +23,12 @@
 <asp:TextBox ID="txtAllNoget" runat="server" />
 <asp:Label ID="lblOutOfPayment" runat="server" />
 <asp:TextBox ID="txtOutOfPayment" runat="server" />
-<asp:DataGrid ID="dgdList" runat="server" />
+<asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="sProcessOrder" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="nCompleteStatus" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dlMoneyPayLeft" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtCollectMoney" runat="server" />
 <asp:ImageButton ID="ibtChangeProductHold" runat="server" />
 <asp:ImageButton ID="ibtAjustPark" runat="server" />
 <asp:ImageButton ID="ibtBackMoney" runat="server" />
-<asp:DataGrid ID="dgdReceipt" runat="server" />
+<asp:DataGrid ID="dgdReceipt" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dtReceiptDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <div id="Div2" runat="server"></div>
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtProductType" runat="server" />
@@ -48,7 +48,7 @@
 <asp:Image ID="imgBackMoney" runat="server" />
 <asp:Panel ID="pnlReceiptList" runat="server" />
 <div id="Div4" runat="server"></div>
-<asp:DataGrid ID="dgdReceiptBack" runat="server" />
+<asp:DataGrid ID="dgdReceiptBack" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dtReceiptDate" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlReceiptBack" runat="server" />
 <asp:ImageButton ID="ibtClose" runat="server" />
 <asp:TextBox ID="txtNewContractID" runat="server" />

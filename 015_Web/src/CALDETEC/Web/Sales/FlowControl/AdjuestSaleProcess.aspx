@@ -10,7 +10,7 @@
 <asp:ImageButton ID="ibtSaleProcess" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:ImageButton ID="ibtEditProcess" runat="server" />
-<asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
+<asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="sCurrencySystemCode" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:ImageButton ID="ibtPrior" runat="server" />

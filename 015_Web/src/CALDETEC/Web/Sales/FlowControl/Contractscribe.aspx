@@ -15,7 +15,7 @@
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:ImageButton ID="ibtCustomerOpen" runat="server" />
-<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtSelectCustomer" runat="server" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
@@ -113,7 +113,7 @@
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:ImageButton ID="Imagebutton9" runat="server" />
-<asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
+<asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="ProcessID" /><asp:BoundColumn DataField="ItemName" /><asp:BoundColumn DataField="MoneyToPay" /><asp:BoundColumn DataField="CurrencySystemCode" /><asp:BoundColumn DataField="FinishTimeLimit" /><asp:BoundColumn DataField="FinishTime" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="txtDistruMoney" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
 <asp:ImageButton ID="ibtAddProcess" runat="server" />
