@@ -17,11 +17,11 @@
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label9" runat="server" />
 <asp:Label ID="Label10" runat="server" />
-<asp:DataGrid ID="dgdHouseMes" runat="server" />
+<asp:DataGrid ID="dgdHouseMes" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:BoundColumn DataField="sBuildingName" /><asp:BoundColumn DataField="sHouseNo" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="dlHouseRentPrice" /></Columns></asp:DataGrid>
 <asp:Label ID="lblHouseRentPrice" runat="server" />
 <asp:Label ID="lblHouseRentTotalPrice" runat="server" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
-<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server" />

@@ -8,7 +8,7 @@
 <asp:LinkButton ID="lbtIdentityDis" runat="server" />
 <asp:LinkButton ID="lbtSalesActDis" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:DataGrid ID="dgdIdentityDis" runat="server" />
+<asp:DataGrid ID="dgdIdentityDis" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nDiscountID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sDiscountName" /><asp:BoundColumn DataField="dlDiscount" /></Columns></asp:DataGrid>
 <asp:Label ID="lblIdentity" runat="server" />
 <asp:Image ID="imgGeneral" runat="server" />
 <asp:Image ID="imgIdentity" runat="server" />

@@ -17,7 +17,7 @@
 <asp:ImageButton ID="ibtCustomerEvent" runat="server" />
 <asp:ImageButton ID="ibtCustomerConnection" runat="server" />
 <asp:ImageButton ID="ibtCustomerData" runat="server" />
-<asp:DataGrid ID="dgdO2C" runat="server" />
+<asp:DataGrid ID="dgdO2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sMobile" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtsIdenID" runat="server" />
 <asp:TextBox ID="txtPhaseName" runat="server" />
 <asp:TextBox ID="txtsOperator" runat="server" />

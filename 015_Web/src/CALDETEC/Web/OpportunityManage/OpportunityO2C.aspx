@@ -49,7 +49,7 @@
 <asp:ImageButton ID="ibtW" runat="server" />
 <asp:ImageButton ID="ibtX" runat="server" />
 <asp:ImageButton ID="ibtY" runat="server" />
-<asp:DataGrid ID="dgdO2C" runat="server" />
+<asp:DataGrid ID="dgdO2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sTelephone" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtCustomerData" runat="server" />
 <asp:ImageButton ID="ibtCustomerConnection" runat="server" />
 <asp:ImageButton ID="ibtCustomerEvent" runat="server" />

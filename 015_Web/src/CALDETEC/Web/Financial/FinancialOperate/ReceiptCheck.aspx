@@ -23,7 +23,7 @@
 <asp:DropDownList ID="ddlProductType" runat="server" />
 <asp:Label ID="lblProductType" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:DataGrid ID="dgdPayment" runat="server" />
+<asp:DataGrid ID="dgdPayment" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPaymentID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="序号" /><asp:BoundColumn DataField="sProductName" /><asp:BoundColumn DataField="款项类型" /><asp:BoundColumn DataField="应交日期" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="dlDebitAmount1" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:RadioButtonList ID="rdoAuditStatus" runat="server" />
 <asp:ListBox ID="lstErrorMessage" runat="server" />
 <asp:Panel ID="pnlValidResult" runat="server" />

@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:TextBox ID="txtID" runat="server" />
 <asp:TextBox ID="txtState" runat="server" />
-<asp:DataGrid ID="dgdAccountSetAllot" runat="server" />
+<asp:DataGrid ID="dgdAccountSetAllot" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nAccountSetID" /><asp:BoundColumn DataField="nAllotTypeID" /><asp:BoundColumn DataField="nAccountSetAllotID" /><asp:BoundColumn DataField="nAllotStatus" /></Columns></asp:DataGrid>
 <asp:DropDownList ID="ddlAccountID" runat="server" />
 <asp:Label ID="lblBamkName" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblBamkName" runat="server" />
-<asp:DataGrid ID="dgdBankName" runat="server" />
+<asp:DataGrid ID="dgdBankName" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sBankName" /><asp:BoundColumn DataField="nBankID" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtBankName" runat="server" />
 <asp:TextBox ID="txtState" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />

@@ -12,7 +12,7 @@
 <asp:DropDownList ID="ddlFundType" runat="server" />
 <asp:RadioButtonList ID="rbtIsBanlace" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
-<asp:DataGrid ID="dgdFundType2AccSubjectSet" runat="server" />
+<asp:DataGrid ID="dgdFundType2AccSubjectSet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nFundTypeID" /><asp:BoundColumn DataField="nSubjectID" /><asp:BoundColumn DataField="nisBalance" /><asp:BoundColumn DataField="nFundType2AccSubjectID" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtAllotID" runat="server" />
 <asp:DropDownList ID="ddlAccSubject" runat="server" />
 <div id="Div1" runat="server"></div>

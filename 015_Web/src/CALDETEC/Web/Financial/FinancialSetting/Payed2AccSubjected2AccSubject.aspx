@@ -8,7 +8,7 @@
 <asp:TextBox ID="txtState" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="lblBamkName" runat="server" />
-<asp:DataGrid ID="dgdPayed2AccSubjectSet" runat="server" />
+<asp:DataGrid ID="dgdPayed2AccSubjectSet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nPayedMannerID" /><asp:BoundColumn DataField="nSubjectID" /><asp:BoundColumn DataField="sVoucherWord" /><asp:BoundColumn DataField="sDeVoucherWord" /><asp:BoundColumn DataField="nPayedManner2AccSubjectID" /></Columns></asp:DataGrid>
 <asp:Label ID="Label3" runat="server" />
 <asp:DropDownList ID="ddlAccSubject" runat="server" />
 <asp:DropDownList ID="ddlPay" runat="server" />
