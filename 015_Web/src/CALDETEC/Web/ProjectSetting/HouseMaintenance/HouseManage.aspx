@@ -7,7 +7,7 @@
 <form runat="server">
 <div id="Div1" runat="server"></div>
 <uc1:UCHouseDetail ID="myUCHouseDetail" runat="server" />
-<asp:DataGrid ID="dgdHouse" runat="server" />
+<asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:BoundColumn DataField="sHouseCode" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sHouseTypeName" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="sSaleStatusDesc" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:Label ID="lbl" runat="server" />

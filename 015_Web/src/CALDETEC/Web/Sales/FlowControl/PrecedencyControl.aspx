@@ -8,7 +8,7 @@
 <asp:Label ID="lblHouseArea" runat="server" />
 <asp:Label ID="lblHouseType" runat="server" />
 <asp:Label ID="lblStatus" runat="server" />
-<asp:DataGrid ID="dgdPrecedency" runat="server" />
+<asp:DataGrid ID="dgdPrecedency" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPrecedencyContractID" /><asp:BoundColumn DataField="sPriorityNo" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sContactPhone" /><asp:BoundColumn DataField="dtSalesTime" /><asp:BoundColumn DataField="dtExpireDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtViewContract" runat="server" />
 <asp:ImageButton ID="ibtVise" runat="server" />
 <asp:CheckBox ID="chkDirectHouse" runat="server" />
