@@ -12,7 +12,7 @@
 <asp:Label ID="lblnResidenceNum" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <div id="Div2" runat="server"></div>
-<asp:DataGrid ID="dgdResidencePaper" runat="server" />
+<asp:DataGrid ID="dgdResidencePaper" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nResidentID" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dtApplyDate" /><asp:BoundColumn DataField="dtSendCheckDate" /><asp:BoundColumn DataField="dtPassDate" /><asp:BoundColumn DataField="dtPayFeeDate" /><asp:BoundColumn DataField="sRemark" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtStatus" runat="server" />
 <asp:TextBox ID="txtsCustomerName" runat="server" />
 <asp:TextBox ID="txtdtApplyDate" runat="server" />

@@ -85,7 +85,7 @@
 <asp:ImageButton ID="ibtQuerySubmit" runat="server" />
 <asp:ImageButton ID="ibtNext" runat="server" />
 <asp:TextBox ID="txtIsNew" runat="server" />
-<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="igbQuery" runat="server" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" />

@@ -14,7 +14,7 @@
 <asp:ImageButton ID="ibtViewContract" runat="server" />
 <asp:ImageButton ID="ibtVise" runat="server" />
 <asp:CheckBox ID="chkDirectHouse" runat="server" />
-<asp:DataGrid ID="dgdPrecedency" runat="server" />
+<asp:DataGrid ID="dgdPrecedency" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPrecedencyContractID" /><asp:BoundColumn DataField="sPriorityNo" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sContactPhone" /><asp:BoundColumn DataField="dtSalesTime" /><asp:BoundColumn DataField="dtExpireDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSignDateStart" runat="server" />
 <asp:TextBox ID="txtdtSignDateEnd" runat="server" />
 <asp:DropDownList ID="ddlActivityStatus" runat="server" />

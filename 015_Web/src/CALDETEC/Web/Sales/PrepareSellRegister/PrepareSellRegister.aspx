@@ -20,7 +20,7 @@
 <asp:RadioButtonList ID="rblFinishFlag" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:Image ID="Image2" runat="server" />
-<asp:DataGrid ID="dgdHouse" runat="server" />
+<asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="CompleteStatus" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sHouseTypeName" /><asp:BoundColumn DataField="dlSaleArea" /><asp:BoundColumn DataField="sFinishFlag" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:ImageButton ID="ibtHouseOpen" runat="server" />
