@@ -1,6 +1,6 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.ReportDisplay.UCCustomField" %>
 <%@ Register Src="~/CALDETEC/Web/StatisticReport/ReportDisplay/UCRPTFieldGroup.ascx" TagName="UCRPTFieldGroup" TagPrefix="uc1" %>
-<asp:DataGrid ID="dgdSelected" runat="server" />
+<asp:DataGrid ID="dgdSelected" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="Field" /><asp:BoundColumn DataField="FieldName" /><asp:BoundColumn DataField="IsFilter" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkGroup" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="IsTotal" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkTotal" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="GroupName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <div id="Div1" runat="server"></div>
 <asp:ImageButton ID="ibtnRight" runat="server" />
 <asp:ImageButton ID="ibtnRightAll" runat="server" />

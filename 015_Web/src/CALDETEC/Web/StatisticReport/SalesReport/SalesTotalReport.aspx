@@ -7,7 +7,7 @@
 <asp:DropDownList ID="ddlProjectID" runat="server" />
 <asp:DropDownList ID="ddlHouseTypeID" runat="server" />
 <asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:DataGrid ID="dgdSalesReport" runat="server" />
+<asp:DataGrid ID="dgdSalesReport" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="sRegionName" /><asp:BoundColumn DataField="nSaleCount" /><asp:BoundColumn DataField="dlSaleAmount" /><asp:BoundColumn DataField="dlSaleArea" /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn DataField="nHouseCount" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="dlTotalPrices" /><asp:BoundColumn /></Columns></asp:DataGrid>
 <asp:Label ID="lblTital" runat="server" />
 <asp:TextBox ID="txtTotalType" runat="server" />
 <asp:Image ID="Image5" runat="server" />
