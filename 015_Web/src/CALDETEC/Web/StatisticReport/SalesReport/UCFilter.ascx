@@ -1,6 +1,6 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.UserControl.UCFilter" %>
 <asp:ImageButton ID="ibtnSelect" runat="server" />
-<asp:DataGrid ID="dgdProject" runat="server" />
+<asp:DataGrid ID="dgdProject" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:Button ID="btnSure" runat="server" />
 <asp:Button ID="btnCancel" runat="server" />
 <asp:TextBox ID="txtValue" runat="server" />
