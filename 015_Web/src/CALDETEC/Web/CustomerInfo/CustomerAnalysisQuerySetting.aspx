@@ -14,7 +14,7 @@
 <asp:ImageButton ID="ibtnRightAll" runat="server" />
 <asp:ImageButton ID="ibtnRight" runat="server" />
 <asp:ListBox ID="lstSelect" runat="server" />
-<asp:DataGrid ID="dgdSelected" runat="server" />
+<asp:DataGrid ID="dgdSelected" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="SystemAnalysisItemID" /><asp:BoundColumn DataField="FieldCHNName" /><asp:TemplateColumn><ItemTemplate><asp:DropDownList ID="ddl" runat="server"><asp:ListItem Value="=" Text="=" /><asp:ListItem Value="<>" Text="<>" /><asp:ListItem Value=">" Text=">" /><asp:ListItem Value="<" Text="<" /><asp:ListItem Value=">=" Text=">=" /><asp:ListItem Value="<=" Text="<=" /><asp:ListItem Value="like" Text="like" /></asp:DropDownList></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="MatchingCondition" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:CheckBox ID="chkDisplayFlag" runat="server" />
 <asp:TextBox ID="txtAnalysisGroupName" runat="server" />
 <table id="tabHidden" runat="server"></table>

@@ -19,9 +19,9 @@
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
 <asp:Label ID="lblTotalArea" runat="server" />
 <asp:Label ID="Label9" runat="server" />
-<asp:DataGrid ID="dgdHouseMes" runat="server" />
+<asp:DataGrid ID="dgdHouseMes" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:BoundColumn DataField="sBuildingName" /><asp:BoundColumn DataField="sHouseNo" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="dlHouseRentPrice" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlCustomerData" runat="server" />
-<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="Select" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtSelectCustomer" runat="server" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" />

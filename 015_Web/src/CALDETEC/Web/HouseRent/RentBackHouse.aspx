@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblHouseName" runat="server" />
-<asp:DataGrid ID="dgdHouseMes" runat="server" />
+<asp:DataGrid ID="dgdHouseMes" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:BoundColumn DataField="sBuildingName" /><asp:BoundColumn DataField="sHouseNo" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="dlHouseRentPrice" /></Columns></asp:DataGrid>
 <asp:Label ID="Label9" runat="server" />
 <asp:Label ID="lblTotalArea" runat="server" />
 <asp:Label ID="Label1" runat="server" />
@@ -15,7 +15,7 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:ImageButton ID="ibtCustomerOpen" runat="server" />
 <div id="Div1" runat="server"></div>
-<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="Select" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server" />
@@ -64,7 +64,7 @@
 <asp:TextBox ID="txtEditType" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:DataGrid ID="dgdExpense" runat="server" />
+<asp:DataGrid ID="dgdExpense" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRentExpenseID" /><asp:BoundColumn DataField="sExpenseProjectName" /><asp:BoundColumn DataField="sPaymentCycle" /><asp:BoundColumn DataField="dtPaymentDate" /><asp:BoundColumn DataField="sPaymentModeName" /><asp:BoundColumn DataField="dlPaymentValue" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtModifyExpense" runat="server" />
 <asp:Panel ID="pnlContractData" runat="server" />
 <asp:ImageButton ID="ibtContractPrior" runat="server" />
