@@ -8,7 +8,7 @@
 <asp:Label ID="lbldlSubjectiveRate" runat="server" />
 <asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
 <asp:Label ID="lblnPhaseStatus" runat="server" />
-<asp:DataGrid ID="dgdCustomerAct" runat="server" />
+<asp:DataGrid ID="dgdCustomerAct" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nActionProcessID" /><asp:BoundColumn DataField="sActionTemplateName" /><asp:BoundColumn DataField="sGroupName" /><asp:BoundColumn DataField="sActionTemplateType" /><asp:BoundColumn DataField="sActionName" /><asp:BoundColumn DataField="nSuccessContact" /><asp:BoundColumn DataField="nFinishStatus" /><asp:BoundColumn DataField="nActionTemplateID" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtStatus" runat="server" />
 <asp:Button ID="btnCancel" runat="server" />
 <asp:DropDownList ID="ddlPhaseID" runat="server" />
@@ -42,7 +42,7 @@
 <asp:ImageButton ID="ibtSaveSumup" runat="server" />
 <asp:Label ID="lblSumup" runat="server" />
 <asp:RadioButtonList ID="RblGroupState" runat="server" />
-<asp:DataGrid ID="dgdActProcess" runat="server" />
+<asp:DataGrid ID="dgdActProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dlSubjectiveRate" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:Button ID="Button2" runat="server" />
 </form>
 </body>

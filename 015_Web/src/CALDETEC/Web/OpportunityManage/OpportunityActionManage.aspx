@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <uc1:UCButtonList ID="MyUCButtonList" runat="server" />
-<asp:DataGrid ID="dgdOpptAction" runat="server" />
+<asp:DataGrid ID="dgdOpptAction" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nActionTemplateID" /><asp:BoundColumn DataField="sActionName" /><asp:BoundColumn DataField="sActionTopic" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtsActionName" runat="server" />
 <asp:TextBox ID="txtsStatus" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />

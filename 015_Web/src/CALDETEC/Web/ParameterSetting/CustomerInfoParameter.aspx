@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdCustomerMaintain" runat="server" />
+<asp:DataGrid ID="dgdCustomerMaintain" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="sParameterCaption" /><asp:BoundColumn DataField="sParameterValue" /><asp:BoundColumn DataField="sParameterName" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtsName" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:TextBox ID="txtsParameterCaption" runat="server" />

@@ -28,7 +28,7 @@
 <asp:TextBox ID="txtsCustomerName" runat="server" />
 <asp:ImageButton ID="ibtEnter" runat="server" />
 <asp:CheckBox ID="chkSelectAll" runat="server" />
-<asp:DataGrid ID="dgdPayment" runat="server" />
+<asp:DataGrid ID="dgdPayment" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nReceiptID" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="dtReceiptDate" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlConvertAmount" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtAutoChenck" runat="server" />
 <asp:Panel ID="pnlMain" runat="server" />
 <asp:ImageButton ID="ibtSave" runat="server" />

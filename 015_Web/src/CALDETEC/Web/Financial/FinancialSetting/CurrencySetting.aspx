@@ -20,7 +20,7 @@
 <asp:RadioButtonList ID="rbtIsLocal" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:TextBox ID="txtState" runat="server" />
-<asp:DataGrid ID="dgdCurrency" runat="server" />
+<asp:DataGrid ID="dgdCurrency" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="Select" /><asp:BoundColumn DataField="sCurrencySystemName" /><asp:BoundColumn DataField="sCurrencySystemCode" /><asp:BoundColumn DataField="nIsLocalSystem" /><asp:BoundColumn DataField="dlInExchangeRate" /><asp:BoundColumn DataField="dlOutExchangeRate" /><asp:BoundColumn DataField="dtStartDate" /><asp:BoundColumn DataField="dtEndDate" /><asp:BoundColumn DataField="nID" /></Columns></asp:DataGrid>
 <asp:Label ID="lblCompany" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:RequiredFieldValidator ID="rfvCurrencyCode" runat="server" ControlToValidate="txtCurrencyCode" />

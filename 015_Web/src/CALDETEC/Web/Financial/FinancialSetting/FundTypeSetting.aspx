@@ -8,7 +8,7 @@
 <asp:TextBox ID="txtState" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="lblBamkName" runat="server" />
-<asp:DataGrid ID="dgdFundTypeSet" runat="server" />
+<asp:DataGrid ID="dgdFundTypeSet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="Select" /><asp:BoundColumn DataField="sFundTypeName" /><asp:BoundColumn DataField="dlLateFeeRate" /><asp:BoundColumn DataField="nFundTypeStatus" /><asp:BoundColumn DataField="nFundTypeID" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtFundTypeSet" runat="server" />
 <asp:TextBox ID="txtLateFeeRate" runat="server" />
 <asp:Button ID="btnType" runat="server" />
