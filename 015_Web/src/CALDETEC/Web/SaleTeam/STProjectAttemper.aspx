@@ -13,7 +13,7 @@
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:TextBox ID="txtnCurCompany" runat="server" />
 <asp:TextBox ID="txtnCurProject" runat="server" />
-<asp:DataGrid ID="dgdCust" runat="server" />
+<asp:DataGrid ID="dgdCust" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData2" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sIDCard" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="nOperatorID" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlCustData" runat="server" />
 <asp:Panel ID="pnlRepet" runat="server" />
 <asp:Label ID="lblsName" runat="server" />
@@ -43,7 +43,7 @@
 <asp:ImageButton ID="ibtCheckRepet" runat="server" />
 <asp:ImageButton ID="ibtDel" runat="server" />
 <asp:ImageButton ID="ibtDelRepet" runat="server" />
-<asp:DataGrid ID="dgdRepet" runat="server" />
+<asp:DataGrid ID="dgdRepet" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="nOperatorID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtnPageType" runat="server" />
 <asp:TextBox ID="txtnTemplateID" runat="server" />
 <asp:ImageButton ID="ibtCustQry" runat="server" />

@@ -26,7 +26,7 @@
 <asp:DropDownList ID="ddlHouseType" runat="server" />
 <asp:Label ID="lblSaleArea1" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
-<asp:DataGrid ID="dgdHouse" runat="server" />
+<asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="nFinishFlag" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dlSaleArea" /><asp:BoundColumn DataField="dlFinishBuildArea" /><asp:BoundColumn DataField="dlMarginArea" /><asp:BoundColumn DataField="sFinishFlag" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSaleArea" runat="server" />
 <asp:Label ID="lblMorg" runat="server" />
 <asp:Label ID="lblMorgatPrecent" runat="server" />

@@ -46,7 +46,7 @@
 <asp:Panel ID="Panel4" runat="server" />
 <asp:ImageButton ID="ibtSave" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:DataGrid ID="dgdList" runat="server" />
+<asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sAllCustomerName" /><asp:BoundColumn DataField="dtFinishTimeLimit" /><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="dtFinishTime" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:ListBox ID="lstCust" runat="server" />
 <asp:RadioButtonList ID="rbgOprt" runat="server" />
 <asp:Label ID="Label2" runat="server" />
