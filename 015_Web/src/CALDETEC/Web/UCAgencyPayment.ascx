@@ -11,7 +11,7 @@
 <asp:DropDownList ID="ddlPaymentTypeItemName" runat="server" />
 <asp:Panel ID="pnlSaleTempProcess" runat="server" />
 <asp:TextBox ID="txtOrderNo" runat="server" />
-<asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
+<asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dlMoneyPayLeft" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSaveStatus" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />

@@ -61,7 +61,7 @@
 <asp:ImageButton ID="Imagebutton1" runat="server" />
 <asp:TextBox ID="txtAppendAgreementNo" runat="server" />
 <asp:Button ID="btnUpLoad1" runat="server" />
-<asp:DataGrid ID="dgdAppendAgreement" runat="server" />
+<asp:DataGrid ID="dgdAppendAgreement" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractAppendAgreementExtendID" /><asp:BoundColumn DataField="sAppendAgreementNo" /><asp:BoundColumn DataField="sSubscribe" /><asp:BoundColumn DataField="dtSubscribeTime" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:HyperLink ID="hlkAppend" runat="server" />
 <asp:Panel ID="pnlAppendAgreement" runat="server" />
 <uc3:UCButtonList ID="myUCButtonList" runat="server" />

@@ -41,7 +41,7 @@
 <asp:TextBox ID="txtDirectHouse" runat="server" />
 <asp:Label ID="Label7" runat="server" />
 <asp:TextBox ID="txtFirstTel" runat="server" />
-<asp:DataGrid ID="dgdPrecedency" runat="server" />
+<asp:DataGrid ID="dgdPrecedency" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPrecedencyContractID" /><asp:BoundColumn DataField="sPriorityNo" /><asp:BoundColumn DataField="sCustomerName" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 </form>
 </body>
 </html>

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:TextBox ID="txtDiscount" runat="server" />
-<asp:DataGrid ID="dgdList" runat="server" />
+<asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="DiscountName" /><asp:BoundColumn DataField="Discount" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtNew" runat="server" />
 <asp:ImageButton ID="ibtDelete" runat="server" />
 <div id="Div1" runat="server"></div>

@@ -82,7 +82,7 @@
 <asp:Label ID="txtPublicArea" runat="server" />
 <asp:Label ID="txtHouseCode" runat="server" />
 <asp:Label ID="txtUnitPrice" runat="server" />
-<asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
+<asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtAddProcess" runat="server" />
 <asp:ImageButton ID="ibtEditProcess" runat="server" />
 <asp:ImageButton ID="ibtDeleteProcess" runat="server" />

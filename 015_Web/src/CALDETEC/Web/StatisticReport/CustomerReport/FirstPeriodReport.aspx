@@ -8,7 +8,7 @@
 <asp:Label ID="lblReportTitle" runat="server" />
 <asp:Label ID="lblReportName" runat="server" />
 <div id="DivSaleData" runat="server"></div>
-<asp:DataGrid ID="dgdReport" runat="server" />
+<asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="dlSaleUnitPrice" /><asp:BoundColumn DataField="dlTotalPrices" /><asp:BoundColumn DataField="dlDiscount" /><asp:BoundColumn DataField="dlSaleTotalPrices" /><asp:BoundColumn DataField="dlFirstMoney" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dlMoneyPayLeft" /><asp:BoundColumn DataField="dtContractTime" /><asp:BoundColumn DataField="dlDiscount" /><asp:BoundColumn DataField="sPaymentMethod" /></Columns></asp:DataGrid>
 <uc1:UCReportSelect ID="myUCReportSelect" runat="server" />
 </form>
 </body>

@@ -14,7 +14,7 @@
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:ImageButton ID="btnSaveLocation" runat="server" />
-<asp:DataGrid ID="dgPage" runat="server" />
+<asp:DataGrid ID="dgPage" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="nDocumentPageNum" /><asp:BoundColumn DataField="sBackImage" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtDataObjectID" runat="server" />
 <asp:TextBox ID="txtValue" runat="server" />
 <asp:TextBox ID="txtDocType" runat="server" />
