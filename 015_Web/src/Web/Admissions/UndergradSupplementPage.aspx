@@ -10,7 +10,7 @@
 <asp:Label ID="TotalCountLabel" runat="server" />
 <asp:LinkButton ID="cmdsave" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="ksbh" /><asp:BoundColumn DataField="xm" /><asp:BoundColumn DataField="yxsm" /><asp:BoundColumn DataField="zymc" /><asp:BoundColumn DataField="xsmc" /><asp:BoundColumn DataField="ksly" /><asp:BoundColumn DataField="lqlb" /><asp:BoundColumn DataField="blzgnx" /><asp:TemplateColumn><ItemTemplate><asp:DropDownList ID="drpblzgnx" runat="server" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="ExamNumberLabel" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
