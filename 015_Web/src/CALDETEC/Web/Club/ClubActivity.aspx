@@ -29,7 +29,7 @@
 <asp:Label ID="lblBeginDate" runat="server" />
 <asp:TextBox ID="txtBeginDate" runat="server" />
 <asp:Label ID="lblEndDate" runat="server" />
-<asp:DataGrid ID="dgdAct" runat="server" />
+<asp:DataGrid ID="dgdAct" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nMemberActivityID" /><asp:BoundColumn DataField="sMemberActivityName" /><asp:BoundColumn DataField="dtBeginDate" /><asp:BoundColumn DataField="dtEndDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:DropDownList ID="ddlClubEventTypeID" runat="server" />
 <asp:DropDownList ID="ddlActivityStatus" runat="server" />
@@ -48,7 +48,7 @@
 <asp:ImageButton ID="ibtPageActData" runat="server" />
 <asp:ImageButton ID="ibtSelMember" runat="server" />
 <asp:TextBox ID="txtMemberStr" runat="server" />
-<asp:DataGrid ID="dgdActMember" runat="server" />
+<asp:DataGrid ID="dgdActMember" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nMasterCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="sClubNo" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:RadioButtonList ID="rbgAttend" runat="server" />
 <asp:ImageButton ID="ibtComfirmAttend" runat="server" />
 <asp:TextBox ID="txtAddPoint" runat="server" />

@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdIntent" runat="server" />
+<asp:DataGrid ID="dgdIntent" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="HouseID" /><asp:BoundColumn DataField="HouseCode" /><asp:BoundColumn DataField="HouseType" /><asp:BoundColumn DataField="PrecedenceLevel" /><asp:BoundColumn DataField="SaleStatusName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="lblIntentFrame" runat="server" />
 <asp:Label ID="lblSaleStatus" runat="server" />
 <uc1:UCButtonList ID="myIntentUCButtonList" runat="server" />

@@ -6,7 +6,7 @@
 <body>
 <form runat="server">
 <div id="Div2" runat="server"></div>
-<asp:DataGrid ID="dgdMarketingActivity" runat="server" />
+<asp:DataGrid ID="dgdMarketingActivity" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nMarkingActivityID" /><asp:BoundColumn DataField="sMarkingActivityTopic" /><asp:BoundColumn DataField="dtBeginDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <div id="Div1" runat="server"></div>
 <uc1:UCMArkrtingActivity ID="myUCMarkrtingActivity" runat="server" />
 <asp:RadioButton ID="rbtCompany" runat="server" />

@@ -58,7 +58,7 @@
 <asp:ImageButton ID="ibtSearchQuestion" runat="server" />
 <asp:TextBox ID="txtStartDatetime" runat="server" />
 <asp:TextBox ID="txtEndDatetime" runat="server" />
-<asp:DataGrid ID="dgdQuestionSheet" runat="server" />
+<asp:DataGrid ID="dgdQuestionSheet" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nQuestionSheetID" /><asp:BoundColumn DataField="sSheetSubject" /><asp:BoundColumn DataField="dtDateCreated" /><asp:BoundColumn DataField="sDescription" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 </form>
 </body>
 </html>

@@ -19,7 +19,7 @@
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:TextBox ID="txtDays" runat="server" />
 <asp:Label ID="lblName" runat="server" />
-<asp:DataGrid ID="dgdSaleProcess" runat="server" />
+<asp:DataGrid ID="dgdSaleProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nSystemOperateID" /><asp:BoundColumn DataField="sSystemOperateName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtMarketingActive" runat="server" />
 <asp:Panel ID="pnlMarketing" runat="server" />
 <table id="tableAwoke" runat="server"></table>

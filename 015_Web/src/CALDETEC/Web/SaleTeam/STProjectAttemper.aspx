@@ -51,7 +51,7 @@
 <asp:TextBox ID="txtOprType" runat="server" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:ListBox ID="lstCust" runat="server" />
-<asp:DataGrid ID="dgdC2O" runat="server" />
+<asp:DataGrid ID="dgdC2O" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nUserID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="nCustomerNumber" /><asp:BoundColumn DataField="dlSuccessRatio" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
 <asp:Label ID="Label2" runat="server" />
 <asp:TextBox ID="txtStatus" runat="server" />
 <asp:DataGrid ID="dgdRole" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRoleID" /><asp:BoundColumn DataField="sRoleName" /><asp:BoundColumn DataField="sRoleDescription" /><asp:BoundColumn DataField="nProjectID" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
-<asp:DataGrid ID="dgdCompany" runat="server" />
+<asp:DataGrid ID="dgdCompany" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="CompanyID" /><asp:BoundColumn DataField="CompanyName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="lblsRoleName" runat="server" />
 <asp:Label ID="lblsDefaultURL" runat="server" />
 <asp:TextBox ID="txtsDefaultURL" runat="server" />

@@ -9,7 +9,7 @@
 <asp:Label ID="Label5" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:TextBox ID="txtState" runat="server" />
-<asp:DataGrid ID="dgdAccountantSubjectItem" runat="server" />
+<asp:DataGrid ID="dgdAccountantSubjectItem" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="sSubjectItemCode" /><asp:BoundColumn DataField="sSubjectItemName" /><asp:BoundColumn DataField="sSubjectItemNameEng" /><asp:BoundColumn DataField="sCurrencySystemCode" /><asp:BoundColumn DataField="nSubjectID" /><asp:BoundColumn DataField="nAccountantSubjectItemID" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:DropDownList ID="ddlAccountSet" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Label ID="Label3" runat="server" />

@@ -15,7 +15,7 @@
 <asp:TextBox ID="txtVerificationName" runat="server" />
 <asp:TextBox ID="txtVerificationCode" runat="server" />
 <asp:TextBox ID="txtState" runat="server" />
-<asp:DataGrid ID="dgdHouse" runat="server" />
+<asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="nTypeID" /><asp:BoundColumn DataField="sTypeName" /><asp:BoundColumn DataField="sProductName" /><asp:BoundColumn DataField="sVerificationCode" /><asp:BoundColumn DataField="sVerificationName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="Label2" runat="server" />
 <asp:DropDownList ID="ddlAreaID" runat="server" />
 <asp:DropDownList ID="ddlProductType" runat="server" />

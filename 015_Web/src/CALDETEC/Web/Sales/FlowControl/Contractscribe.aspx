@@ -53,7 +53,7 @@
 <asp:RadioButtonList ID="rblCustomerName" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
-<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sCertificateNo" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtCustomerSelectConfirm" runat="server" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
 <asp:Panel ID="pnlCustomer" runat="server" />

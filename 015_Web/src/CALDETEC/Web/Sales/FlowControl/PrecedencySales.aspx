@@ -76,7 +76,7 @@
 <asp:RadioButtonList ID="rblCustomerName" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
-<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sIDCard" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlCustomer" runat="server" />
 <asp:Image ID="imgCustomer" runat="server" />
 <asp:Image ID="imgPrecedency" runat="server" />
