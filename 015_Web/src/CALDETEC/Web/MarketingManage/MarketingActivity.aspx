@@ -16,7 +16,7 @@
 <asp:TextBox ID="txtnEntityID" runat="server" />
 <asp:TextBox ID="txtnEntityType" runat="server" />
 <asp:TextBox ID="txtEntityName" runat="server" />
-<asp:DataGrid ID="dgdCustomerInfo" runat="server" />
+<asp:DataGrid ID="dgdCustomerInfo" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sWorkshopName" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="sTelephone" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlCustomer" runat="server" />
 <div id="Div3" runat="server"></div>
 <asp:Panel ID="pnlMarkting" runat="server" />

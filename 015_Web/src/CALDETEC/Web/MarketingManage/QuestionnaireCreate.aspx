@@ -41,7 +41,7 @@
 <asp:LinkButton ID="lbtInsert" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:Panel ID="pnlQuestionSelect" runat="server" />
-<asp:DataGrid ID="dgdQuestionSelect" runat="server" />
+<asp:DataGrid ID="dgdQuestionSelect" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nQuestionID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sQuestionText" /><asp:BoundColumn DataField="dtCreateDate" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtQuerySubmit" runat="server" />
 <div id="Div3" runat="server"></div>
 <asp:CheckBox ID="chkSelectAll" runat="server" />
