@@ -6,7 +6,7 @@
 <body>
 <form runat="server">
 <div id="Div2" runat="server"></div>
-<asp:DataGrid ID="dgdMarketingActivity" runat="server" />
+<asp:DataGrid ID="dgdMarketingActivity" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nMarkingActivityID" /><asp:BoundColumn DataField="sMarkingActivityTopic" /><asp:BoundColumn DataField="dtBeginDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <div id="Div1" runat="server"></div>
 <uc1:UCMArkrtingActivity ID="myUCMarkrtingActivity" runat="server" />
 <asp:RadioButton ID="rbtCompany" runat="server" />
@@ -16,7 +16,7 @@
 <asp:TextBox ID="txtnEntityID" runat="server" />
 <asp:TextBox ID="txtnEntityType" runat="server" />
 <asp:TextBox ID="txtEntityName" runat="server" />
-<asp:DataGrid ID="dgdCustomerInfo" runat="server" />
+<asp:DataGrid ID="dgdCustomerInfo" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sWorkshopName" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="sTelephone" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlCustomer" runat="server" />
 <div id="Div3" runat="server"></div>
 <asp:Panel ID="pnlMarkting" runat="server" />

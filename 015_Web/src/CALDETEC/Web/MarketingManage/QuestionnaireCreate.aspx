@@ -41,7 +41,7 @@
 <asp:LinkButton ID="lbtInsert" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:Panel ID="pnlQuestionSelect" runat="server" />
-<asp:DataGrid ID="dgdQuestionSelect" runat="server" />
+<asp:DataGrid ID="dgdQuestionSelect" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nQuestionID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sQuestionText" /><asp:BoundColumn DataField="dtCreateDate" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtQuerySubmit" runat="server" />
 <div id="Div3" runat="server"></div>
 <asp:CheckBox ID="chkSelectAll" runat="server" />
@@ -58,7 +58,7 @@
 <asp:ImageButton ID="ibtSearchQuestion" runat="server" />
 <asp:TextBox ID="txtStartDatetime" runat="server" />
 <asp:TextBox ID="txtEndDatetime" runat="server" />
-<asp:DataGrid ID="dgdQuestionSheet" runat="server" />
+<asp:DataGrid ID="dgdQuestionSheet" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nQuestionSheetID" /><asp:BoundColumn DataField="sSheetSubject" /><asp:BoundColumn DataField="dtDateCreated" /><asp:BoundColumn DataField="sDescription" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 </form>
 </body>
 </html>
