@@ -120,8 +120,10 @@ namespace CALDETEC.Common.Data
 			return System.Text.RegularExpressions.Regex.Replace(sFieldName ?? "", "^(dt|dl|str|n|s|b|f|d)(?=[A-Z])", "");
 		}
 
-		// read through a view of the tables the row joins (Sql/views.sql); never written
+		// read through a view of the tables the row joins (Sql/views.sql), or kept by the procedures
+		// (the last contact); never written from the detail
 		public int nO2CID { get; internal set; }
+		public DateTime dtContactDate { get; internal set; }
 		public int nOpportunityPhaseID { get; internal set; }
 	}
 }
