@@ -644,7 +644,7 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
     /// <param name="count">结果集大小</param>
     /// <param name="contextKey">传至数据集的参数 用‘|'隔开</param>
     /// <returns></returns>
-    [WebMethod]
+    [WebMethod(MessageName = "GetDataByContextKey")]
     public string[] GetData(string prefixText, int count, string contextKey)
     {
         string[] items = new string[5];

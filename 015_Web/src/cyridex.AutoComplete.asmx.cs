@@ -10,7 +10,7 @@ using System.Text;
 using System.Collections;
 
 [WebService(Namespace = "http://tempuri.org/")]
-[WebServiceBinding(ConformsTo = WsiProfiles.BasicProfile1_1)]
+[WebServiceBinding(ConformsTo = WsiProfiles.None)]
 [System.Web.Script.Services.ScriptService]
 public partial class cyridex_AutoComplete : System.Web.Services.WebService
 {
