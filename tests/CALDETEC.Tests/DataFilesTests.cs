@@ -11,7 +11,7 @@ namespace CALDETEC.Tests
 	/// <summary>The data files the pages load, shipped beside their views, read by the program's own code.</summary>
 	public class DataFilesTests : IDisposable
 	{
-		static readonly string Root = FindRoot();
+		static readonly string Root = SchemaTests.Root;
 		static readonly string Web = Path.Combine(Root, "015_Web/src/CALDETEC/Web");
 		readonly string dir = Path.Combine(Path.GetTempPath(), "datafiles-" + Guid.NewGuid().ToString("N"));
 
@@ -19,13 +19,6 @@ namespace CALDETEC.Tests
 
 		public void Dispose() { Directory.Delete(dir, true); }
 
-		static string FindRoot()
-		{
-			string d = AppDomain.CurrentDomain.BaseDirectory;
-			while (!File.Exists(Path.Combine(d, "Enterprise.sln")))
-				d = Path.GetDirectoryName(d.TrimEnd('/', '\\'));
-			return d;
-		}
 
 		[Fact]
 		public void SaleFlowTemplate_BecomesTheUsersFileWithTheNodesTheFlowWritesInto()

@@ -17,7 +17,7 @@ namespace CALDETEC.Tests
 	/// writers' layouts, read as the pages read them.</summary>
 	public class ReportFilesTests : IDisposable
 	{
-		static readonly string Root = FindRoot();
+		static readonly string Root = SchemaTests.Root;
 		static readonly string Pages = Path.Combine(Root, "015_Web/src");
 		readonly string dir = Path.Combine(Path.GetTempPath(), "reportfiles-" + Guid.NewGuid().ToString("N"));
 
@@ -25,13 +25,6 @@ namespace CALDETEC.Tests
 
 		public void Dispose() { Directory.Delete(dir, true); }
 
-		static string FindRoot()
-		{
-			string d = AppDomain.CurrentDomain.BaseDirectory;
-			while (!File.Exists(Path.Combine(d, "Enterprise.sln")))
-				d = Path.GetDirectoryName(d.TrimEnd('/', '\\'));
-			return d;
-		}
 
 		/// <summary>The view (.aspx) of a code-behind file: the one whose Inherits names its class.</summary>
 		static string ViewOf(string sCodeFile)

@@ -14,7 +14,7 @@ namespace CALDETEC.Tests
 	/// checked against its definition and the tables it reads.</summary>
 	public class SchemaTests
 	{
-		static readonly string Root = FindRoot();
+		internal static readonly string Root = FindRoot(); // the checkout: the other tests read its files too
 		static readonly Schema Sql = new Schema(Directory.GetFiles(Path.Combine(Root, "015_Web/CALDETEC/Sql"), "*.sql"));
 
 		static string FindRoot()
