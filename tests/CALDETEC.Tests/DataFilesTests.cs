@@ -19,7 +19,6 @@ namespace CALDETEC.Tests
 
 		public void Dispose() { Directory.Delete(dir, true); }
 
-
 		[Fact]
 		public void SaleFlowTemplate_BecomesTheUsersFileWithTheNodesTheFlowWritesInto()
 		{

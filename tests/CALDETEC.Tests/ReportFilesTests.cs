@@ -25,7 +25,6 @@ namespace CALDETEC.Tests
 
 		public void Dispose() { Directory.Delete(dir, true); }
 
-
 		/// <summary>The view (.aspx) of a code-behind file: the one whose Inherits names its class.</summary>
 		static string ViewOf(string sCodeFile)
 		{
