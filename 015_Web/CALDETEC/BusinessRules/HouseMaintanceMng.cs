@@ -38,11 +38,7 @@ namespace CALDETEC.BusinessRules
 
 		public int nUpdateParking(ParkingsDetail oIP, OperatorDetail x)
 		{
-			List<SqlParameter> ps = new List<SqlParameter>();
-			ps.Add(DbHelper.Param("nParkingID", oIP.nparkingID));
-			DbHelper.AddDetail(ps, oIP);
-			DbHelper.AddDetail(ps, x);
-			return DbHelper.ExecuteNonQuery("sp_HouseMaintance_nUpdateParking", CommandType.StoredProcedure, ps.ToArray());
+			return new ParkingMng().nUpdateParking(oIP, x);
 		}
 
 		public int nDeleteRegion(int nRegionID, OperatorDetail myOperator)

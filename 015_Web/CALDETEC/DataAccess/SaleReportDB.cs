@@ -405,7 +405,7 @@ namespace CALDETEC.DataAccess
 			DbHelper.AddDetail(ps, objReportCondition);
 			ps.Add(DbHelper.Param("StatStart", StatStart));
 			ps.Add(DbHelper.Param("StatEnd", StatEnd));
-			return DbHelper.Select<ContractsItemDetail>("sp_SaleReport_rGetContractsItemDetail", CommandType.StoredProcedure, ps.ToArray());
+			return DbHelper.Select<ContractsItemDetail>("sp_SaleReport_dtGetContractsItem", CommandType.StoredProcedure, ps.ToArray());
 		}
 
 		public DataTable dtGetRPTFormalDealItem(ReportConditionDetail reportConditionDetailTemp, DateTime StatStart, DateTime StatEnd)

@@ -597,68 +597,6 @@ AS
 	RETURN @nNewID;
 GO
 
--- The parking is known by nParkingID (HouseMaintanceMng passes it beside the detail).
-CREATE PROCEDURE sp_HouseMaintance_nUpdateParking
-	@nParkingID int,
-	@sparkingCode nvarchar(200),
-	@sParkingTypeName nvarchar(200),
-	@dlArea decimal(18,4),
-	@dlUnitPrice decimal(18,4),
-	@dlTotalPrices decimal(18,4),
-	@sSaleStatusDesc nvarchar(200),
-	@nSaleStatusID int,
-	@nAllotTypeID int,
-	@nRegionID int,
-	@nBuildingID int,
-	@sProjectName nvarchar(200),
-	@sRegionName nvarchar(200),
-	@sBuildingName nvarchar(200),
-	@nParkingTypeID int,
-	@sParkingVerificationCode nvarchar(200),
-	@sParkingVerificationName nvarchar(200),
-	@sCurrencySystem nvarchar(200),
-	@sDescription nvarchar(200),
-	@nProjectID int,
-	@nKindID int,
-	@dtOperatorDate datetime,
-	@nCompanyID int,
-	@nOperatorID int,
-	@nRoleID int,
-	@sUserName nvarchar(200),
-	@sOperatorCode nvarchar(200),
-	@nModuleID int,
-	@nSystemOperateID int
-AS
-	SET NOCOUNT ON;
-	UPDATE Parkings SET
-		sparkingCode = @sparkingCode,
-		sParkingTypeName = @sParkingTypeName,
-		dlArea = @dlArea,
-		dlUnitPrice = @dlUnitPrice,
-		dlTotalPrices = @dlTotalPrices,
-		sSaleStatusDesc = @sSaleStatusDesc,
-		nSaleStatusID = @nSaleStatusID,
-		nAllotTypeID = @nAllotTypeID,
-		nRegionID = @nRegionID,
-		nBuildingID = @nBuildingID,
-		sProjectName = @sProjectName,
-		sRegionName = @sRegionName,
-		sBuildingName = @sBuildingName,
-		nParkingTypeID = @nParkingTypeID,
-		sParkingVerificationCode = @sParkingVerificationCode,
-		sParkingVerificationName = @sParkingVerificationName,
-		sCurrencySystem = @sCurrencySystem,
-		sDescription = @sDescription,
-		nProjectID = @nProjectID,
-		nKindID = @nKindID
-		WHERE nParkingID = @nParkingID;
-	IF @@ROWCOUNT = 0
-		RETURN -1;
-	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
-		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'parking updated', @nSystemOperateID);
-	RETURN 0;
-GO
-
 CREATE PROCEDURE sp_HouseMaintance_nDeleteRegion
 	@nRegionID int,
 	@dtOperatorDate datetime,

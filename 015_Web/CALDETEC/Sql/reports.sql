@@ -984,48 +984,6 @@ AS
 	ORDER BY pc.dtSalesTime, h.sHouseName;
 GO
 
--- Contracts signed from StatStart to StatEnd.
-CREATE PROCEDURE sp_SaleReport_rGetContractsItemDetail
-	@nProjectID int,
-	@nRegionID int,
-	@nBuildingID int,
-	@nUnitSN int,
-	@nFloorNO int,
-	@sHouseName nvarchar(200),
-	@sCustomerName nvarchar(200),
-	@dtBegingDate datetime,
-	@dtEndDate datetime,
-	@nHouseUseID int,
-	@StatStart datetime,
-	@StatEnd datetime
-AS
-	SELECT c.nContractID,
-		h.sHouseName,
-		c.sCustomerName,
-		c.sContractNo,
-		c.dtContractTime,
-		c.dlBargainArea,
-		c.dlSaleUnitPrice,
-		c.dlSaleTotalPrices,
-		CONVERT(varchar(20), CAST(c.dlDiscount AS decimal(18,2))) AS dlDiscount,
-		c.sPaymentMethod,
-		c.sSales
-	FROM Contracts c
-	JOIN Houses h ON h.nHouseID = c.nHouseID
-	WHERE c.nActivityStatus = 1
-		AND c.dtContractTime >= @StatStart
-		AND c.dtContractTime < DATEADD(day, 1, @StatEnd)
-		AND (@nProjectID <= 0 OR h.nProjectID = @nProjectID)
-		AND (@nRegionID <= 0 OR h.nRegionID = @nRegionID)
-		AND (@nBuildingID <= 0 OR h.nBuildingID = @nBuildingID)
-		AND (@nUnitSN <= 0 OR h.nUnitSN = @nUnitSN)
-		AND (@nFloorNO <= 0 OR h.nFloorNo = @nFloorNO)
-		AND (@nHouseUseID <= 0 OR h.nHouseUseID = @nHouseUseID)
-		AND (ISNULL(@sHouseName, '') IN ('', '0', '-1') OR h.sHouseName LIKE '%' + @sHouseName + '%' OR h.sHouseCode = @sHouseName OR CAST(h.nHouseID AS varchar(20)) = @sHouseName)
-		AND (ISNULL(@sCustomerName, '') = '' OR c.sCustomerName LIKE '%' + @sCustomerName + '%')
-	ORDER BY c.dtContractTime, h.sHouseName;
-GO
-
 -- Calls, visits, new customers, orders and signings of each day of the month of @dtMonth in a project.
 CREATE PROCEDURE sp_SaleReport_GetCustomerVisitRpt
 	@nProjectID int,
@@ -1200,7 +1158,7 @@ AS
 	EXEC sp_executesql @sql, N'@dtFirst datetime, @dayCount int, @nProjectID int', @dtFirst, @dayCount, @nProjectID;
 GO
 
--- Contracts signed from StatStart to StatEnd, as a table.
+-- Contracts signed from StatStart to StatEnd (SaleReportDB reads it as a table and as ContractsItemDetail rows).
 CREATE PROCEDURE sp_SaleReport_dtGetContractsItem
 	@nProjectID int,
 	@nRegionID int,
