@@ -1,6 +1,5 @@
 using System;
-using System.Diagnostics;
-using System.IO;
+using Host.Tests;
 using Xunit;
 
 namespace Community.Tests
@@ -9,19 +8,13 @@ namespace Community.Tests
     /// GetQYXXFromWebservice and ZJService) against the registry's stand-in, served by host/start.sh.</summary>
     public class RegistryServiceTests : IDisposable
     {
-        static readonly string Root = FindRoot();
-        const int Port = 8252;
+        readonly SiteHost host = new SiteHost("community-registry", 8252, "stubs/CommunityServices/QueryInterface");
 
-        public RegistryServiceTests()
+        public void Dispose() => host.Dispose();
+
+        global::Web.QueryInterface.QueryInterfaceService Proxy()
         {
-            Run("host/start.sh", "NOBUILD=1 NAME=community-registry APP=stubs/CommunityServices/QueryInterface PORT=" + Port);
-        }
-
-        public void Dispose() => Run("host/stop.sh", "", "community-registry");
-
-        static global::Web.QueryInterface.QueryInterfaceService Proxy()
-        {
-            return new global::Web.QueryInterface.QueryInterfaceService { Url = "http://127.0.0.1:" + Port + "/QueryInterfaceService.asmx", Timeout = 180000 };
+            return new global::Web.QueryInterface.QueryInterfaceService { Url = host.Url("QueryInterfaceService.asmx"), Timeout = 180000 };
         }
 
         [Fact]
@@ -38,25 +31,6 @@ namespace Community.Tests
                 Assert.Null(proxy.QueryByName("无此公司", "", ""));
                 Assert.Null(proxy.QueryByRegNo("3100001000001", "someone", "x"));
             }
-        }
-
-        static void Run(string script, string env, string args = "")
-        {
-            var psi = new ProcessStartInfo("/usr/bin/env", env + " bash " + Path.Combine(Root, script) + " " + args)
-            { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, WorkingDirectory = Root };
-            using (var p = Process.Start(psi))
-            {
-                string output = p.StandardOutput.ReadToEnd() + p.StandardError.ReadToEnd();
-                p.WaitForExit();
-                if (p.ExitCode != 0) throw new InvalidOperationException(script + " failed: " + output);
-            }
-        }
-
-        static string FindRoot()
-        {
-            var dir = new DirectoryInfo(AppDomain.CurrentDomain.BaseDirectory);
-            while (dir != null && !File.Exists(Path.Combine(dir.FullName, "Enterprise.sln"))) dir = dir.Parent;
-            return dir.FullName;
         }
     }
 }

@@ -92,9 +92,11 @@ namespace Devart.Tests
 
     public class ParserTests
     {
-        private static string Lexems(string sql)
+        private static string Lexems(string sql) => Lexems(new TMyParser(sql));
+
+        /// <summary>The lexems a provider's parser gives, each in brackets.</summary>
+        internal static string Lexems(TParser p)
         {
-            TMyParser p = new TMyParser(sql);
             StringBuilder sb = new StringBuilder();
             string lexem;
             while (p.GetNext(out lexem) != 0)

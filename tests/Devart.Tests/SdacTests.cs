@@ -66,15 +66,7 @@ namespace Devart.Tests
 
     public class SdacRuleTests
     {
-        private static string Lexems(string sql)
-        {
-            TMSParser p = new TMSParser(sql);
-            StringBuilder sb = new StringBuilder();
-            string lexem;
-            while (p.GetNext(out lexem) != 0)
-                sb.Append('[').Append(lexem).Append(']');
-            return sb.ToString();
-        }
+        private static string Lexems(string sql) => ParserTests.Lexems(new TMSParser(sql));
 
         [Fact]
         public void TransactSqlQuotesVariablesAndKeywords()
