@@ -149,8 +149,8 @@ namespace Clients.Tests
         {
             // The stand-in refuses a goal whose fixture, player or minute did not arrive.
             var proxy = new UpdateScore.net.elvalin.www1.UpdateScore { Url = host.Url("UpdateScore.asmx") };
-            proxy.AddScorer(4, true, 7, 33);
-            proxy.EndUpdateScore(proxy.BeginUpdateScore(4, false, 8, 90, null, null));
+            Assert.Null(Record.Exception(() => proxy.AddScorer(4, true, 7, 33)));
+            Assert.Null(Record.Exception(() => proxy.EndUpdateScore(proxy.BeginUpdateScore(4, false, 8, 90, null, null))));
         }
 
         [Fact]
