@@ -1,9 +1,10 @@
 #!/usr/bin/env bash
-# Builds the solution and serves the web application 015_Web/src on http://127.0.0.1:$PORT/
-# through nginx and fastcgi-mono-server4 (both bound to 127.0.0.1).
+# Builds the solution, starts the SQL Server stand-in (stubs/SqlServer) on 127.0.0.1:1433 and serves the
+# web application 015_Web/src on http://127.0.0.1:$PORT/ through nginx and fastcgi-mono-server4 (all on 127.0.0.1).
 #   host/start.sh                  build, then serve the site (NAME=site, PORT=8080)
 #   NAME=x APP=dir PORT=n NOBUILD=1 host/start.sh   serve another application folder
-# host/stop.sh NAME ends what this started; the state (pids, logs) is kept in .host/NAME.
+# host/stop.sh NAME ends what this started; the state (pids, logs) is kept in .host/NAME, the stand-in's
+# databases and log in .host/sqlserver (a new one is loaded from the areas' Sql scripts; delete it to begin again).
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 NAME=${NAME:-site}
@@ -17,6 +18,40 @@ if [ -z "${NOBUILD:-}" ]; then
 fi
 "$root/host/stop.sh" "$NAME" >/dev/null 2>&1 || true
 mkdir -p "$state"
+
+# The SQL Server stand-in, unless one already answers on 1433. A new state is loaded with each database's
+# scripts (run in this order, split at GO); a script that fails stops the start with the stand-in's message.
+sql=$root/.host/sqlserver
+standin="mono $root/stubs/SqlServer/bin/Debug/net48/SqlServer.exe"
+listening() { (exec 3<>/dev/tcp/127.0.0.1/"$1") 2>/dev/null; }
+if ! listening 1433; then
+    new=
+    [ -d "$sql/data" ] || new=1
+    mkdir -p "$sql"
+    setsid $standin --port 1433 --state "$sql/data" --login sa:sa </dev/null >>"$sql/server.log" 2>&1 &
+    echo $! > "$sql/server.pid"
+    for i in $(seq 1 30); do listening 1433 && break; sleep 1; done
+    if [ -n "$new" ]; then
+        w=$root/015_Web
+        load() {
+            db=$1; shift
+            if ! $standin --run "$db" --port 1433 --login sa:sa "$@"; then
+                echo "loading $db into the SQL Server stand-in failed; see $sql/server.log" >&2
+                kill -- -"$(cat "$sql/server.pid")" 2>/dev/null; rm -rf "$sql/data" "$sql/server.pid"
+                exit 1
+            fi
+        }
+        c=$w/CALDETEC/Sql
+        load CALDETEC $c/caldetec.sql $c/actions.sql $c/customers.sql $c/queries.sql $c/process.sql \
+            $c/reports.sql $c/financial.sql $c/houses.sql $c/projects.sql $c/views.sql
+        load HIS $(ls $w/Admissions5/Sql/*.sql 2>/dev/null)
+        load fire2 $w/Community/Sql/fire2.sql
+        load Shop $w/Community/Sql/Shop.sql
+        load QYXX $w/Community/Sql/QYXX.sql
+        load QYXX_ip26 $w/Community/Sql/QYXX.sql
+    fi
+fi
+
 sed -e "s|@STATE@|$state|g" -e "s|@APP@|$APP|g" -e "s|@PORT@|$PORT|g" -e "s|@FCGIPORT@|$FCGIPORT|g" \
     "$root/host/nginx.conf" > "$state/nginx.conf"
 export MONO_IOMAP=all

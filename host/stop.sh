@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Ends the nginx and fastcgi-mono-server4 that host/start.sh started for NAME (default: site).
+# Ends the nginx and fastcgi-mono-server4 that host/start.sh started for NAME (default: site), and the
+# SQL Server stand-in (its databases stay in .host/sqlserver).
 root=$(cd "$(dirname "$0")/.." && pwd)
 state=$root/.host/${1:-site}
 if [ -f "$state/nginx.pid" ]; then
@@ -10,5 +11,10 @@ if [ -f "$state/fastcgi.pid" ]; then
     pid=$(cat "$state/fastcgi.pid")
     kill -- -"$pid" 2>/dev/null || kill "$pid" 2>/dev/null && echo "fastcgi-mono-server4 stopped"
     rm -f "$state/fastcgi.pid"
+fi
+if [ -f "$root/.host/sqlserver/server.pid" ]; then
+    pid=$(cat "$root/.host/sqlserver/server.pid")
+    kill -- -"$pid" 2>/dev/null || kill "$pid" 2>/dev/null && echo "SQL Server stand-in stopped"
+    rm -f "$root/.host/sqlserver/server.pid"
 fi
 exit 0

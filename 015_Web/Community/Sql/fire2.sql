@@ -80,6 +80,7 @@ create table F2_Lock (lockvalue nvarchar(100) primary key);          -- locked I
 create table F2_Province (pid int primary key, pro nvarchar(50) not null);
 create table F2_City (cid int primary key, pid int not null, city nvarchar(50) not null);
 create table F2_IPTable (ipfromint bigint not null primary key, iptoint bigint not null, Pid int null, Cid int null, Type nvarchar(20) null, IsBar nvarchar(10) null, IPAddress nvarchar(100) null);
+insert into F2_IPTable (ipfromint, iptoint) values (0, 4294967295);   -- one range for every address: the start's hash levels need a row
 create table F2_Notice (id int identity primary key, title nvarchar(200) not null, url nvarchar(200) null, addtime datetime not null default getdate());
 create table F2_ChangePic (id int identity primary key, title nvarchar(200) null, picurl nvarchar(200) not null, linkurl nvarchar(200) null, sortno int not null default 0);
 create table F2_QuestionUser (id int identity primary key, qid int not null, username nvarchar(50) null, sex int null, age int null, education int null, salary int null,
