@@ -74,3 +74,12 @@ create table Comment (
     InformationId int not null default -1,
     TopNewsId     int not null default -1
 );
+
+-- Lookup rows: the five categories the pages name (AddTopNews, AddGoods, IndexPageDAO) and one
+-- subcategory each, which AddGoods needs to file goods under (no page adds categories).
+insert into category(CategoryId, CategoryName) values (1, N'电脑');
+insert into category(CategoryId, CategoryName) values (2, N'手机');
+insert into category(CategoryId, CategoryName) values (3, N'数码相机');
+insert into category(CategoryId, CategoryName) values (4, N'MP3');
+insert into category(CategoryId, CategoryName) values (5, N'办公外设');
+insert into SubCategory(CategoryId, SubCateName) select CategoryId, CategoryName from category order by CategoryId;

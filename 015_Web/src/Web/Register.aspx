@@ -12,7 +12,7 @@
 <asp:TextBox ID="PassWord" runat="server" />
 <asp:TextBox ID="PassWord2" runat="server" />
 <asp:CompareValidator ID="CompareValidator1" runat="server" Visible="false" />
-<asp:TextBox ID="ValidateCode" runat="server" />
+<asp:TextBox ID="ValidateCode" runat="server" /><img src="ValidateCode.ashx" alt="" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <uc2:bottom1 ID="Bottom1" runat="server" />
 </form>

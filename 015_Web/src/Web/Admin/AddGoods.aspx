@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form id="Form1" runat="server">
-<asp:DropDownList ID="DropDownList1" runat="server" OnSelectedIndexChanged="DropDownList1_SelectedIndexChanged" />
+<asp:DropDownList ID="DropDownList1" runat="server" OnSelectedIndexChanged="DropDownList1_SelectedIndexChanged" AutoPostBack="true" />
 <asp:DropDownList ID="DropDownList2" runat="server" />
 <asp:LinkButton ID="LinkButton1" runat="server" />
 <asp:TextBox ID="TextBox1" runat="server" />

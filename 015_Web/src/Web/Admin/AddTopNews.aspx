@@ -4,8 +4,8 @@
 <body>
 <form id="MainForm" runat="server">
 <asp:TextBox ID="TextBox1" runat="server" />
-<asp:DropDownList ID="DropDownList1" runat="server" />
-<asp:CheckBox ID="CheckBox2" runat="server" OnCheckedChanged="CheckBox2_CheckedChanged" />
+<asp:DropDownList ID="DropDownList1" runat="server"><asp:ListItem Value="1">电脑</asp:ListItem><asp:ListItem Value="2">手机</asp:ListItem><asp:ListItem Value="3">数码相机</asp:ListItem><asp:ListItem Value="4">MP3</asp:ListItem><asp:ListItem Value="5">办公外设</asp:ListItem></asp:DropDownList>
+<asp:CheckBox ID="CheckBox2" runat="server" AutoPostBack="true" OnCheckedChanged="CheckBox2_CheckedChanged" />
 <asp:CheckBox ID="CheckBox1" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
 <asp:Panel ID="Panel1" runat="server" />

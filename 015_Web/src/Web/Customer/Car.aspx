@@ -5,13 +5,24 @@
 <body>
 <form id="Form1" runat="server">
 <uc1:head1 ID="Head1" runat="server" />
-<asp:Panel ID="Panel1" runat="server" />
-<asp:DataGrid ID="DataGrid1" runat="server" />
-<asp:Panel ID="Panel2" runat="server" />
+<asp:Panel ID="Panel1" runat="server">
+<asp:DataGrid ID="DataGrid1" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:Label ID="id" runat="server" Text='<%# Eval("Id") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="GoodsName" />
+<asp:BoundColumn DataField="Price" />
+<asp:TemplateColumn><ItemTemplate><asp:TextBox ID="TextBox1" runat="server" Text='<%# Eval("Number") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="Total" />
+<asp:ButtonColumn CommandName="Update" Text="修改" />
+<asp:ButtonColumn CommandName="Delete" Text="删除" />
+</Columns>
+</asp:DataGrid>
 <table><tr><td id="totalPrice" runat="server"></td></tr></table>
 <asp:ImageButton ID="ImageButton3" runat="server" />
 <asp:ImageButton ID="ImageButton4" runat="server" />
 <asp:ImageButton ID="ImageButton5" runat="server" />
+</asp:Panel>
+<asp:Panel ID="Panel2" runat="server">购物车中没有商品</asp:Panel>
 </form>
 </body>
 </html>

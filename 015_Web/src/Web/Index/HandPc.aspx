@@ -6,8 +6,8 @@
 <body>
 <form id="Form1" runat="server">
 <uc1:head1 ID="Head1" runat="server" />
-<asp:DataList ID="DataList1" runat="server" />
-<asp:DataList ID="DataList2" runat="server" />
+<asp:DataList ID="DataList1" runat="server"><ItemTemplate><a href="Information.aspx?InformationId=<%# Eval("InformationId") %>"><%# Eval("Title") %></a></ItemTemplate></asp:DataList>
+<asp:DataList ID="DataList2" runat="server"><ItemTemplate><a href="../Products/ProductsDetail.aspx?GoodsId=<%# Eval("GoodsId") %>"><%# Eval("GoodsName") %></a></ItemTemplate></asp:DataList>
 <asp:DataList ID="DataList3" runat="server" />
 <asp:DataList ID="Datalist4" runat="server" />
 <asp:DataList ID="Datalist5" runat="server" />
