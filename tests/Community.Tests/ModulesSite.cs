@@ -10,8 +10,26 @@ namespace Community.Tests
     /// ends the SQL Server stand-in, so the tests that use it run one after another on one host.</summary>
     public sealed class ModulesSite : IDisposable
     {
-        public readonly SiteHost Host = new SiteHost("community-modules", 8262);
-        public void Dispose() => Host.Dispose();
+        public readonly SiteHost Registry, Host;
+
+        public ModulesSite()
+        {
+            // The registry's stand-in where the site's Web.QueryInterface.Reference points (port 8090), then the site. Each start
+            // first ends the stand-in the last one started and may find it still answering (then it starts none): the site is
+            // started again, which starts one, when 1433 is found closed.
+            Registry = new SiteHost("community-registry", 8090, "stubs/CommunityServices/QueryInterface");
+            Host = new SiteHost("community-modules", 8262);
+            System.Threading.Thread.Sleep(2000);
+            if (!Listening(1433)) Host = new SiteHost("community-modules", 8262);
+        }
+
+        static bool Listening(int port)
+        {
+            try { using (new System.Net.Sockets.TcpClient("127.0.0.1", port)) return true; }
+            catch (System.Net.Sockets.SocketException) { return false; }
+        }
+
+        public void Dispose() { Host.Dispose(); Registry.Dispose(); }
 
         /// <summary>A name no earlier run has used (the stand-in's databases stay between runs).</summary>
         public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);

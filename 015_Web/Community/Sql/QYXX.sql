@@ -132,8 +132,8 @@ create table GGBM (                          -- the code lists the pages read (B
     BMMC nvarchar(200) not null,
     BMLX nvarchar(50) not null
 );
--- The registry's copy on the server "ip26" (appSettings NorneliaConnection_ip26) holds QYXX_GS and
--- TZZXX_GS as above, and:
--- create table HY  (HYID nvarchar(50) primary key, HYBH nvarchar(50) not null);
--- create table QY  (QY_ID int identity primary key, QY_YYZZZCH nvarchar(200) not null);
--- create table TZZ (QY_ID int not null, TZZMC nvarchar(200) not null);
+-- The registry's copy on the server "ip26" (appSettings NorneliaConnection_ip26, loaded from this
+-- script too) holds QYXX_GS and TZZXX_GS as above, and its trades, companies and shareholders:
+create table HY  (HYID nvarchar(50) primary key, HYBH nvarchar(50) not null);
+create table QY  (QY_ID int identity primary key, QY_YYZZZCH nvarchar(200) not null);
+create table TZZ (QY_ID int not null, TZZMC nvarchar(200) not null);

@@ -4,10 +4,14 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="DDListTye" runat="server" />
+<asp:DropDownList ID="DDListTye" runat="server"><asp:ListItem Value="0">企业名称</asp:ListItem><asp:ListItem Value="1">注册号</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtKey" runat="server" />
 <asp:Button ID="btnSerch" runat="server" />
-<control:ViewData ID="rptContent" runat="server" />
+<table>
+<control:ViewData ID="rptContent" runat="server" OnPageIndexChanged="PageChanged" Cols="4">
+<ItemTemplate><tr><td><%# Eval("QYMC_GS") %></td><td><%# Eval("YYZZZCH_GS") %></td><td><%# Eval("FDDBR_GS") %></td><td><%# Eval("ZCDZ_GS") %></td></tr></ItemTemplate>
+</control:ViewData>
+</table>
 </form>
 </body>
 </html>

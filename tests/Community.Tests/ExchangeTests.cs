@@ -1,0 +1,60 @@
+using System.Text;
+using Xunit;
+
+namespace Community.Tests
+{
+    /// <summary>The enterprise-information exchange through the host: ZJServer/ZJService (over the registry's stand-in),
+    /// the export and import of Web/WebForm, and the company search of Web/WebForm/SerchQYXX (Com's ViewData).</summary>
+    [Collection("modules site")]
+    public class ExchangeTests
+    {
+        readonly ModulesSite site;
+        public ExchangeTests(ModulesSite site) { this.site = site; }
+
+        string Soap(Visitor v, string method, string parameters)
+        {
+            string body = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
+                          "<" + method + " xmlns=\"http://tempuri.org/\">" + parameters + "</" + method + "></soap:Body></soap:Envelope>";
+            return v.Send("ZJServer/ZJService.asmx", "text/xml; charset=utf-8", Encoding.UTF8.GetBytes(body), "SOAPAction: \"http://tempuri.org/" + method + "\"");
+        }
+
+        const string Account = "<userName>service_user_b</userName><password>&lt;PASSWORD_B&gt;</password>";
+
+        [Fact]
+        public void ServiceFetchesACompanyFromTheRegistryWhichTheExportThenWritesOut()
+        {
+            var v = new Visitor(site.Host);
+            Assert.Contains("您没有权限调用!", Soap(v, "GetGSDataById", "<keyValue>3100001000001</keyValue><userName>someone</userName><password>x</password>"));
+            string answer = Soap(v, "GetGSDataById", "<keyValue>3100001000001</keyValue>" + Account);
+            Assert.Contains("<corpName>示例科技有限公司</corpName>", answer);
+            Assert.Contains("<stockName>李四</stockName>", answer);
+
+            // The service kept the company (QYXQ_ZJ): the export page writes it out as the XML the import reads back.
+            byte[] export = v.GetBytes("Web/WebForm/ExportData.aspx?yyzzzch=3100001000001");
+            string xml = Encoding.Unicode.GetString(export);
+            Assert.Contains("<jgmc mc=\"机构名称\"><value>示例科技有限公司</value></jgmc>", xml);
+            Assert.Contains("<zjhm mc=\"法人身份证件号码\"><value>310000197001010000</value></zjhm>", xml);
+            Assert.Contains("没有查询到营业注册号", v.Get("Web/WebForm/ExportData.aspx?yyzzzch=0000"));
+
+            v.Get("Web/WebForm/DumpData.aspx");
+            Assert.Contains("数据导入成功", v.PostFile("btnDump", "dataFile", "3100001000001.xml", export));
+
+            Assert.Contains("<UpdateGAAuditDataResult>1</UpdateGAAuditDataResult>", Soap(v, "UpdateGAAuditData",
+                "<gaAuditInfo><auditResult>同意</auditResult><regNo>3100001000001</regNo><corpName>示例科技有限公司</corpName><operName>王</operName>" +
+                "<handleStartTime>2020-01-02T00:00:00</handleStartTime><handleEndTime>2020-01-03T00:00:00</handleEndTime></gaAuditInfo>" + Account));
+        }
+
+        [Fact]
+        public void CompanySearchShowsTheCompaniesKeptByName()
+        {
+            var v = new Visitor(site.Host);
+            v.Get("Web/WebForm/WebForm1.aspx");                  // keeps its company (QYXX_GS)
+            v.Get("Web/WebForm/SerchQYXX.aspx");
+            Assert.Contains("共有0条记录", v.Page);
+            v.Post("btnSerch", ("DDListTye", "0"), ("txtKey", "示范建材"));
+            Assert.Contains("<td>示范建材科技有限公司</td><td>320586734332445332</td><td>张三</td>", v.Page);
+            v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", "320586734332445332"));
+            Assert.Contains("<td>示范建材科技有限公司</td>", v.Page);
+        }
+    }
+}
