@@ -44,7 +44,7 @@ if ! listening 1433; then
         c=$w/CALDETEC/Sql
         load CALDETEC $c/caldetec.sql $c/actions.sql $c/customers.sql $c/queries.sql $c/process.sql \
             $c/reports.sql $c/financial.sql $c/houses.sql $c/projects.sql $c/views.sql
-        load HIS $(ls $w/Admissions5/Sql/*.sql 2>/dev/null)
+        load HIS $(ls $w/Admissions5/Sql/*.sql 2>/dev/null) $w/Community/Sql/HIS.sql
         load fire2 $w/Community/Sql/fire2.sql
         load Shop $w/Community/Sql/Shop.sql
         load QYXX $w/Community/Sql/QYXX.sql

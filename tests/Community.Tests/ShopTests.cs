@@ -15,7 +15,10 @@ namespace Community.Tests
             var v = new Visitor(site.Host);
             v.Get("Web/Register.aspx");
             string code = ShopCode.Read(v.GetBytes("Web/ValidateCode.ashx"));
+            v.FollowRedirects = false;
             v.Post("ImageButton1.img", ("Name", name), ("Email", name + "@shop.cn"), ("PassWord", "pw"), ("PassWord2", "pw"), ("ValidateCode", code));
+            Assert.EndsWith("Login.aspx", v.Location);                  // the sign-in the shop's pages send a customer to
+            v.FollowRedirects = true;
             v.Get("Web/Login.2.aspx");
             v.Post("ImageButton1.img", ("LoginName", name), ("LoginPwd", "pw"));
             return v;

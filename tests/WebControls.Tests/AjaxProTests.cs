@@ -13,7 +13,7 @@ namespace WebControls.Tests
         // made here as the handler that web.config registers for ajaxpro/*.ashx makes it: in this
         // process, hosted on 015_Web/src (its web.config), in a request with a session, to the
         // [AjaxMethod] of Web/UserDesk/CheckVersion.
-        const string Path = "/ajaxpro/Web.UserDesk.CheckVersion,Community.ashx";
+        const string Path = "/ajaxpro/Web.UserDesk.CheckVersion,Web.ashx";
 
         [Fact]
         public void TheBrowsersCallReachesThePagesAjaxMethod()

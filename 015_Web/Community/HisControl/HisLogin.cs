@@ -15,7 +15,7 @@ namespace HisControl
         public static string DefaultHtml = "UserDesk/mainFrame.aspx";
 
         /// <summary>The sign-in page a page without a session is sent to.</summary>
-        public static string LoginUrl = "~/zksignin.aspx";
+        public static string LoginUrl = "~/Web/zksignin.aspx";
 
         /// <summary>Signs in with account and password into a department of a hospital;
         /// 1 when the account and password are right (the session is filled), 0 when not.</summary>

@@ -3,6 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
+<script type="text/javascript"><%= strTree %></script>
 </form>
 </body>
 </html>

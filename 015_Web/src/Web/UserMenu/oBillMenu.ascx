@@ -7,3 +7,4 @@
 <asp:TextBox ID="txt_PatientID" runat="server" />
 <asp:TextBox ID="txt_VisitNo" runat="server" />
 <asp:TextBox ID="txtInvoiceNo" runat="server" />
+<span class="rights"><%= strRights %></span>

@@ -1,5 +1,5 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.WebForm.ApplySerch" %>
-<%@ Register TagPrefix="control" Namespace="Com.Nornelia.Apply.Control" Assembly="Community" %>
+<%@ Register TagPrefix="control" Namespace="Com.Nornelia.Apply.Control" Assembly="Web" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,0 +1,74 @@
+using System;
+using System.Linq;
+using System.Text;
+using Xunit;
+
+namespace Community.Tests
+{
+    /// <summary>The HIS desktop through the host: the sign-in of Web/zksignin (its AjaxPro lists, then the hand-over to
+    /// UserDesk/login.aspx), Web/UserDesk's pages and AjaxPro call, and Web/UserMenu's menus, as the first administrator.</summary>
+    [Collection("modules site")]
+    public class HisDeskTests
+    {
+        readonly ModulesSite site;
+        public HisDeskTests(ModulesSite site) { this.site = site; }
+
+        static string Ajax(Visitor v, string type, string method, string args)
+        {
+            return v.Send("ajaxpro/" + type + ",Web.ashx", "application/json; charset=utf-8", Encoding.UTF8.GetBytes(args), "X-AjaxPro-Method: " + method);
+        }
+
+        /// <summary>Signs in as the sign-in page's script does: the hospitals and departments of the account, then the form.</summary>
+        internal static Visitor SignIn(ModulesSite site)
+        {
+            var v = new Visitor(site.Host);
+            v.Get("Web/zksignin.aspx");
+            Assert.Equal("{\"value\":\"11,医院\",\"error\":null}", Ajax(v, "Web.zksignin", "GetUserAsHospital", "{\"UserName\":\"admin\"}"));
+            Assert.Equal("{\"value\":\"01,信息科#01\",\"error\":null}", Ajax(v, "Web.zksignin", "GetUserAsDept", "{\"UserName\":\"admin\",\"HospitalID\":\"11\"}"));
+            v.Send("Web/zksignin.aspx", "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes("drpHospitalID=11&ID=admin&pass=admin&ddl_Dept=01"));
+            Assert.Contains("value=\"UserDesk/mainFrame.aspx\"", v.Page);      // the desktop the sign-in opens
+            return v;
+        }
+
+        [Fact]
+        public void AdministratorSetsTheSubsystemHisDesktopOpens()
+        {
+            var v = SignIn(site);
+            v.Get("Web/UserDesk/mainFrame.aspx");
+            Assert.Contains("<td>Regist</td><td>门诊挂号</td><td>管理员</td>", v.Get("Web/UserDesk/DeskList.aspx"));
+
+            foreach (var (id, name, other) in new[] { ("Regist", "门诊挂号", "<td>Maint</td><td>系统管理</td>"), ("Maint", "系统管理", "<td>Regist</td><td>门诊挂号</td>") })
+            {
+                Assert.Equal("{\"value\":\"1\",\"error\":null}", Ajax(v, "Web.UserDesk.DeskList", "SetDefaultSubSys", "{\"SubSysID\":\"" + id + "\"}"));
+                Assert.Contains("<span id=\"defaultSubSys\">" + id + "</span>", v.Get("Web/UserDesk/top.aspx"));
+                Assert.Contains("<td>" + id + "</td><td>" + name + "</td><td>管理员</td><td>1</td>", v.Get("Web/UserDesk/DeskList.aspx"));
+                Assert.Contains(other + "<td>管理员</td><td>0</td>", v.Page);
+            }
+
+            Assert.Equal("TRUE", v.Get("Web/UserDesk/SSOSetting.aspx?SSOUrl=" + Uri.EscapeDataString("http://127.0.0.1/sso")));
+            Assert.Contains("value=\"http://127.0.0.1/sso\"", v.Get("Web/UserDesk/bottom.aspx"));
+            Assert.Contains("<option selected=\"selected\" value=\"01\">信息科</option>", v.Page);
+        }
+
+        [Fact]
+        public void DesktopWithoutSignInSendsTheVisitorToTheSignIn()
+        {
+            var v = new Visitor(site.Host);
+            Assert.Contains("top.location.href='/Web/zksignin.aspx'", v.Get("Web/UserDesk/DeskList.aspx"));
+            Assert.DoesNotContain("subsys", v.Page);
+        }
+
+        [Fact]
+        public void SubsystemMenusOpenWithTheAdministratorsRights()
+        {
+            var v = SignIn(site);
+            v.Get("Web/UserDesk/taskListFmNew.aspx?fun=REGIST");
+            Assert.Contains("value=\"REGIST\"", v.Page);
+            Assert.Contains("name=\"ctl01$ddlDeptID\"", v.Page);            // REGISTMenu: the clinics to register in
+            v.Get("Web/UserDesk/taskListFmNew.aspx?fun=MAINT");
+            Assert.Contains("value=\"MAINT\"", v.Page);
+            Assert.Contains("<span class=\"rights\">", v.Page);           // SYSTEM: the account's rights in Maint
+            Assert.DoesNotContain("请重新登录", v.Get("Web/UserDesk/Menu.aspx"));
+        }
+    }
+}
