@@ -13,14 +13,6 @@ namespace Community.Tests
     public class LayersTests
     {
         [Fact]
-        public void SearchPageBuildsItsQueryFromTableFieldsAndConditions()
-        {
-            Assert.Equal("select DeptID,DeptName from G_B_Dept where HospitalID='11' and ClinicFlag = 1",
-                global::Web.ClassBase.SearchData.Get_SQL("G_B_Dept", "DeptID,DeptName", new ArrayList { "HospitalID='11'", "ClinicFlag = 1" }));
-            Assert.Equal("select * from G_B_Dept where 1=1", global::Web.ClassBase.SearchData.Get_SQL("G_B_Dept", "*", null));
-        }
-
-        [Fact]
         public void ExchangeRowsAreWrittenWithOneParameterAColumn()
         {
             var info = new Com.Nornelia.Model.GAAuditDataInfo { regNo = "R1", corpName = "C", MSG_OP = 2, handleStartTime = new DateTime(2020, 1, 2) };

@@ -143,6 +143,11 @@ namespace BLL
         {
             return SeletTable(new string[] { table }, fields, where, null, true);
         }
+        /// <summary>The rows of a query in an order (the select method of ClassBase/SearchData's data source).</summary>
+        public static DataTable GetOnePageData(string strSQL, string order, string orderType)
+        {
+            return SqlHelper.ExecuteDataset(CBase.strConn, CommandType.Text, strSQL + (string.IsNullOrEmpty(order) ? "" : " order by " + order + " " + orderType)).Tables[0];
+        }
     }
 
     /// <summary>Inserts, updates and deletes rows of a table: the values go as parameters, the conditions are literal.</summary>

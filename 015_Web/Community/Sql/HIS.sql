@@ -78,13 +78,24 @@ create table G_S_IfInvoice_Config (          -- the invoice interfaces (CheckVer
     ServicePath nvarchar(200) null
 );
 create table G_B_Fee_Type (                  -- the fee types (PrintModel's list)
-    No               int not null primary key,
+    No               int not null,
+    HospitalID       nvarchar(20) not null,
     FeeType          nvarchar(50) not null,
     PriceNumerator   int not null default 1,
     PriceDenominator int not null default 1,
     PriceFlag        int not null default 0,
     InvoicePrintFlag int not null default 0,
-    ArrearageFlag    int not null default 0
+    ArrearageFlag    int not null default 0,
+    primary key (No, HospitalID)
+);
+create table PrintModel (                    -- the print models (PrintModel_action adds, changes and drops them; PrtMPath its file in PrintFormat)
+    PrtModelID   int identity primary key,
+    PrtModelName nvarchar(100) not null,
+    HospitalID   nvarchar(20) not null,
+    PrtMPath     nvarchar(200) null,
+    PMType       nvarchar(20) null,
+    FeeType      nvarchar(50) null,
+    Flag         nvarchar(10) null
 );
 create table PrintModel_Field (              -- the fields a print model of a kind of bill can print
     PMType     nvarchar(20) not null,

@@ -6,6 +6,11 @@
 <asp:Label ID="HospitalIDName" runat="server" />
 <asp:Label ID="Versions" runat="server" />
 <input type="hidden" id="hidHospitalCount" runat="server" />
+<select name="drpHospitalID"></select>
+<input type="text" name="ID" />
+<input type="password" name="pass" />
+<select name="ddl_Dept"></select>
+<input type="submit" value="登录" />
 </form>
 </body>
 </html>

@@ -3,6 +3,10 @@
 <head><title></title></head>
 <body>
 <form runat="server">
+<input type="hidden" id="PrintMID" value="<%= strPrintMID %>" />
+<input type="hidden" id="PrintName" value="<%= strPrtMName %>" />
+<input type="hidden" id="PrtMPath" value="<%= strPrtMPath %>" />
+<input type="hidden" id="ModelType" value="<%= strPMType %>" />
 </form>
 </body>
 </html>

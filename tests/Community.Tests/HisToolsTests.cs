@@ -1,0 +1,80 @@
+using System;
+using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Community.Tests
+{
+    /// <summary>The HIS desktop's tools through the host: the products' sign-in pages of Web/Demo, the print models of
+    /// Web/PrintModel and the lookup list of Web/ClassBase, as the first administrator.</summary>
+    [Collection("modules site")]
+    public class HisToolsTests
+    {
+        readonly ModulesSite site;
+        public HisToolsTests(ModulesSite site) { this.site = site; }
+
+        /// <summary>Posts a form as the desktop's scripts do.</summary>
+        static string Form(Visitor v, string path, params (string Name, string Value)[] fields)
+        {
+            string body = string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Name) + "=" + Uri.EscapeDataString(f.Value)));
+            return v.Send(path, "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes(body));
+        }
+
+        /// <summary>Adds a print model as the model designer does; its id from the hospital's list.</summary>
+        static string AddModel(Visitor v, string name)
+        {
+            Form(v, "Web/PrintModel/PrintModel_action.aspx", ("Act", "add"), ("PrintName", name), ("PrtMPath", name + ".xml"),
+                 ("select_ModelType", "oBillInvoice"), ("FeeType", ""), ("Flag", "0"));
+            return Regex.Match(v.Get("Web/PrintModel/GetPrintList.aspx?HospitalID=11"), "<option value=\"(\\d+)\" Mpath=\"" + name + ".xml\">" + name + "\\(").Groups[1].Value;
+        }
+
+        [Fact]
+        public void EachProductsSignInHandsOverToTheDesktop()
+        {
+            foreach (string page in new[] { "ZKBAGL", "ZKBLZLGL", "ZKCMPDY", "ZKEMR", "ZKHLYY", "ZKLCXXGL", "ZKSBGL", "ZKSSMZ", "ZKWZGL", "ZKYWTJ" })
+            {
+                var v = new Visitor(site.Host);
+                Assert.Contains("<span id=\"HospitalIDName\">医院</span>", v.Get("Web/Demo/" + page + ".aspx"));
+                Form(v, "Web/Demo/" + page + ".aspx", ("drpHospitalID", "11"), ("ID", "admin"), ("pass", "admin"), ("ddl_Dept", "01"));
+                Assert.Contains("value=\"UserDesk/mainFrame.aspx\"", v.Page);
+                Assert.Contains("<span id=\"defaultSubSys\">", v.Get("Web/UserDesk/top.aspx"));
+            }
+        }
+
+        [Fact]
+        public void PrintModelIsSavedWithItsFileListedAndDropped()
+        {
+            var v = HisDeskTests.SignIn(site);
+            Assert.Contains("<option value=\"\" selected>==全部==</option>", v.Get("Web/PrintModel/PrintModel.aspx"));
+            string name = ModulesSite.Unique("发票"), id = AddModel(v, name);
+            Assert.NotEqual("", id);
+            Assert.Contains("<option value=\"" + id + "\" Mpath=\"" + name + ".xml\">" + name + "(" + name + ".xml)</option>",
+                            v.Get("Web/PrintModel/PrintModel_Handler.ashx?PrintModelType=oBillInvoice"));
+
+            string file = "<Root><FileName>" + name + ".xml</FileName><FileData>" + Convert.ToBase64String(Encoding.UTF8.GetBytes("<Model>" + name + "</Model>")) + "</FileData></Root>";
+            Assert.Equal(name + ".xml", v.Send("Web/PrintModel/SavePrintFormat.aspx", "text/xml", Encoding.UTF8.GetBytes(file)));
+            Assert.Equal("<Model>" + name + "</Model>", v.Get("Web/PrintModel/GetPrintFormat.aspx?FileName=" + Uri.EscapeDataString(name + ".xml")));
+            Assert.Contains("id=\"PrintName\" value=\"" + name + "\"", Form(v, "Web/PrintModel/PrintModel_action.aspx", ("Models", id)));
+
+            Form(v, "Web/PrintModel/PrintModel_action.aspx", ("Act", "del"), ("Models", id));
+            Assert.DoesNotContain(name, v.Get("Web/PrintModel/GetPrintList.aspx?HospitalID=11"));
+            Assert.Equal("", v.Get("Web/PrintModel/GetPrintFormat.aspx?FileName=" + Uri.EscapeDataString(name + ".xml")));
+        }
+
+        [Fact]
+        public void LookupListShowsTheRowsOfATableAndSortsThem()
+        {
+            var v = HisDeskTests.SignIn(site);
+            string a = "a" + ModulesSite.Unique(""), b = "b" + a.Substring(1);
+            AddModel(v, b); AddModel(v, a);
+            string url = "Web/ClassBase/SearchData.aspx?iframeName=f&strTitle=t&strTable=PrintModel&strFields=PrtModelName,PrtMPath&orderField=PrtModelName&orderType=asc&condition=&strPriKeyField=PrtModelName";
+            string page = v.Get(url);
+            Assert.Contains("<td>" + a + "</td><td>" + a + ".xml</td>", page);
+            Assert.True(page.IndexOf(a + "</td>") < page.IndexOf(b + "</td>"));
+            v.Post("$ItemGridView", ("__EVENTARGUMENT", "Sort$PrtModelName"));       // the column's header: sorted the other way
+            v.Post("$ItemGridView", ("__EVENTARGUMENT", "Sort$PrtModelName"));
+            Assert.True(v.Page.IndexOf(b + "</td>") < v.Page.IndexOf(a + "</td>"), v.Page);
+        }
+    }
+}
