@@ -45,6 +45,34 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void ApplicationForAKeptCompanyIsSavedFoundEditedAndPrinted()
+        {
+            var v = new Visitor(site.Host);
+            v.Get("Web/WebForm/WebForm1.aspx");
+            v.Get("Web/WebForm/SerchQYXX.aspx");
+            v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", "320586734332445332"));
+            string edit = System.Text.RegularExpressions.Regex.Match(v.Page, "href=\"(ApplyEdit.aspx\\?yYZZZCH_GS=320586734332445332)\"").Groups[1].Value;
+            Assert.Contains("value=\"张三\" name=\"txtArtificial_Person_Name\"", v.Get("Web/WebForm/" + edit));   // filled from the company
+
+            string no = ModulesSite.Unique("A"), org = ModulesSite.Unique("示范");
+            Assert.Contains("保存成功", v.Post("btnAdd", ("txtApply_ID", no), ("txtOrganization_Name", org), ("txtApply_Copy_Num", "2"), ("txtApplyPerson_Name", "李四"),
+                ("rblApply_Project$0", "BF"), ("rblApply_Project$6", "XSB"), ("rblIsLinkCNSecret", "0")));
+            Assert.Contains("编号已存在", v.Post("btnAdd", ("txtApply_ID", no), ("txtApply_Copy_Num", "2"), ("rblIsLinkCNSecret", "0")));
+
+            v.Get("Web/WebForm/ApplySerch.aspx");
+            v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", no));
+            string id = System.Text.RegularExpressions.Regex.Match(v.Page, "ApplyEdit.aspx\\?GSApplysID=(\\d+)\">" + org + "</a></td><td>" + no + "</td>").Groups[1].Value;
+            v.Get("Web/WebForm/ApplyEdit.aspx?GSApplysID=" + id);
+            Assert.Contains("name=\"rblApply_Project$6\" checked=\"checked\" value=\"XSB\"", v.Page);
+            Assert.Contains("修改成功", v.Post("btnEdit", ("txtOrganization_Name", org), ("txtRmark", "加急"), ("rblApply_Project$1", "BG")));
+
+            v.Get("Web/WebForm/PrintSerch.aspx");
+            v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", no));
+            Assert.Contains("<a href=\"ApplyPrint.aspx?GSApplysID=" + id + "\">", v.Page);
+            Assert.Contains("id=\"CrystalReportPrint\"", v.Get("Web/WebForm/ApplyPrint.aspx?GSApplysID=" + id));
+        }
+
+        [Fact]
         public void CompanySearchShowsTheCompaniesKeptByName()
         {
             var v = new Visitor(site.Host);
@@ -52,9 +80,9 @@ namespace Community.Tests
             v.Get("Web/WebForm/SerchQYXX.aspx");
             Assert.Contains("共有0条记录", v.Page);
             v.Post("btnSerch", ("DDListTye", "0"), ("txtKey", "示范建材"));
-            Assert.Contains("<td>示范建材科技有限公司</td><td>320586734332445332</td><td>张三</td>", v.Page);
+            Assert.Contains(">示范建材科技有限公司</a></td><td>320586734332445332</td><td>张三</td>", v.Page);
             v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", "320586734332445332"));
-            Assert.Contains("<td>示范建材科技有限公司</td>", v.Page);
+            Assert.Contains(">示范建材科技有限公司</a></td>", v.Page);
         }
     }
 }

@@ -87,7 +87,7 @@ namespace Com.Nornelia.Model
         public string regNo { get; set; }
     }
 
-    /// <summary>An application for an organisation code (table GSApply).</summary>
+    /// <summary>An application for an organisation code (table GSApplys).</summary>
     public class GSApplyInfo
     {
         public int ID { get; set; }

@@ -189,29 +189,29 @@ namespace Com.Nornelia.SQLHelperDAL
         public int UpdateQYXX_ZJByMSG_ID(QYXX_ZJInfo info) { return db.Update("QYXX_ZJ", info, "MSG_ID"); }
     }
 
-    /// <summary>The applications for an organisation code (GSApply).</summary>
+    /// <summary>The applications for an organisation code (GSApplys).</summary>
     public class GSApply
     {
         private readonly SQLHelper db = new SQLHelper("NorneliaConnection");
 
         /// <summary>The applications; strWhere is the literal rest of the query (" and ... order by ...").</summary>
-        public DataSet GetDataSetGSApply(string strWhere) { return db.DataSet("select * from GSApply where 1=1 " + strWhere); }
+        public DataSet GetDataSetGSApply(string strWhere) { return db.DataSet("select * from GSApplys where 1=1 " + strWhere); }
         public DataSet GetDataSetGSApplyBySQL(string sql) { return db.DataSet(sql); }
-        public GSApplyInfo GetGSApplyInfoByID(int id) { return db.One<GSApplyInfo>("select * from GSApply where ID=@ID", new SqlParameter("@ID", id)); }
-        public GSApplyInfo GetGSApplyInfoByApplyID(string applyId) { return db.One<GSApplyInfo>("select * from GSApply where Apply_ID=@Apply_ID", new SqlParameter("@Apply_ID", applyId ?? "")); }
-        public GSApplyInfo GetGSApplyInfoByQYMC(string name) { return db.One<GSApplyInfo>("select * from GSApply where Organization_Name=@Organization_Name", new SqlParameter("@Organization_Name", name ?? "")); }
+        public GSApplyInfo GetGSApplyInfoByID(int id) { return db.One<GSApplyInfo>("select * from GSApplys where ID=@ID", new SqlParameter("@ID", id)); }
+        public GSApplyInfo GetGSApplyInfoByApplyID(string applyId) { return db.One<GSApplyInfo>("select * from GSApplys where Apply_ID=@Apply_ID", new SqlParameter("@Apply_ID", applyId ?? "")); }
+        public GSApplyInfo GetGSApplyInfoByQYMC(string name) { return db.One<GSApplyInfo>("select * from GSApplys where Organization_Name=@Organization_Name", new SqlParameter("@Organization_Name", name ?? "")); }
 
         /// <summary>Adds an application (its ID is given by the table).</summary>
         public int InsertGSApply(GSApplyInfo info)
         {
             SqlParameter[] ps;
-            string sql = SQLHelper.InsertSql("GSApply", info, out ps);
+            string sql = SQLHelper.InsertSql("GSApplys", info, out ps);
             List<SqlParameter> rest = new List<SqlParameter>(ps);
             rest.RemoveAll(p => p.ParameterName == "@ID");
             return db.Execute(sql.Replace("(ID,", "(").Replace("values(@ID,", "values("), rest.ToArray());
         }
 
-        public int UpdateGSApplyByID(GSApplyInfo info) { return db.Update("GSApply", info, "ID"); }
+        public int UpdateGSApplyByID(GSApplyInfo info) { return db.Update("GSApplys", info, "ID"); }
     }
 
     /// <summary>The public security's audits of companies (GAAuditData), one per registration number.</summary>

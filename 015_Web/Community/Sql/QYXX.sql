@@ -22,7 +22,7 @@ create table QYXQ_ZJ (
 create table QYXX_GS (
     ID decimal(18,0) not null primary key,
     CLRQ_GS datetime null,
-    CYRY decimal(18,4) null,
+    CYRY decimal(18,0) null,                 -- the number employed
     FDDBRSFZJH_GS nvarchar(200) null,
     FDDBR_GS nvarchar(200) null,
     GJBM nvarchar(200) null,
@@ -71,7 +71,7 @@ create table GAAuditData (
     handleStartTime datetime null,
     operName nvarchar(200) null
 );
-create table GSApply (
+create table GSApplys (                      -- the applications for an organisation code (Web/WebForm/ApplyEdit)
     ID int identity primary key,
     ApplyPerson_Name nvarchar(200) null,
     Apply_Copy_Num int null,
@@ -132,6 +132,55 @@ create table GGBM (                          -- the code lists the pages read (B
     BMMC nvarchar(200) not null,
     BMLX nvarchar(50) not null
 );
+go
+
+-- ApplyPrint's columns: a text with a space after each character (the boxes of the printed form) and,
+-- for each item of an application's Apply_Project (the codes of ApplyEdit's list), a tick when it is applied for.
+create function dbo.addCharSapace(@s nvarchar(200)) returns nvarchar(400)
+as
+begin
+    declare @r nvarchar(400), @i int
+    set @r = ''
+    set @i = 1
+    while @i <= len(isnull(@s, ''))
+    begin
+        set @r = @r + substring(@s, @i, 1) + ' '
+        set @i = @i + 1
+    end
+    return rtrim(@r)
+end
+go
+create function dbo.addCharSapaceParent(@s nvarchar(200)) returns nvarchar(400)
+as
+begin
+    return dbo.addCharSapace(@s)
+end
+go
+create function dbo.applyProjectMark(@ID int, @item nvarchar(10)) returns nvarchar(2)
+as
+begin
+    return (select case when charindex(@item, isnull(Apply_Project, '')) > 0 then N'√' else '' end from GSApplys where ID = @ID)
+end
+go
+create function dbo.getBF(@ID int) returns nvarchar(2) as begin return dbo.applyProjectMark(@ID, 'BF') end
+go
+create function dbo.getBG(@ID int) returns nvarchar(2) as begin return dbo.applyProjectMark(@ID, 'BG') end
+go
+create function dbo.getHZ(@ID int) returns nvarchar(2) as begin return dbo.applyProjectMark(@ID, 'HZ') end
+go
+create function dbo.getIC(@ID int) returns nvarchar(2) as begin return dbo.applyProjectMark(@ID, 'IC') end
+go
+create function dbo.getNO(@ID int) returns nvarchar(2) as begin return dbo.applyProjectMark(@ID, 'NO') end
+go
+create function dbo.getQZ(@ID int) returns nvarchar(2) as begin return dbo.applyProjectMark(@ID, 'QZ') end
+go
+create function dbo.getXSB(@ID int) returns nvarchar(2) as begin return dbo.applyProjectMark(@ID, 'XSB') end
+go
+create function dbo.getYES(@ID int) returns nvarchar(2) as begin return dbo.applyProjectMark(@ID, 'YES') end
+go
+create function dbo.getYZ(@ID int) returns nvarchar(2) as begin return dbo.applyProjectMark(@ID, 'YZ') end
+go
+
 -- The registry's copy on the server "ip26" (appSettings NorneliaConnection_ip26, loaded from this
 -- script too) holds QYXX_GS and TZZXX_GS as above, and its trades, companies and shareholders:
 create table HY  (HYID nvarchar(50) primary key, HYBH nvarchar(50) not null);

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:TextBox ID="txtApply_ID" runat="server" />
-<asp:RadioButtonList ID="rblIsLinkCNSecret" runat="server" />
+<asp:RadioButtonList ID="rblIsLinkCNSecret" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtOrganization_Name" runat="server" />
 <asp:TextBox ID="txtArtificial_Person_Name" runat="server" />
 <asp:TextBox ID="txtCertificale_Type" runat="server" />
@@ -58,7 +58,7 @@
 <asp:Button ID="btnAddPrint" runat="server" />
 <asp:Button ID="btnEditPrint" runat="server" />
 <asp:Button ID="Button1" runat="server" />
-<asp:CheckBoxList ID="rblApply_Project" runat="server" />
+<asp:CheckBoxList ID="rblApply_Project" runat="server"><asp:ListItem Value="BF">BF</asp:ListItem><asp:ListItem Value="BG">BG</asp:ListItem><asp:ListItem Value="HZ">HZ</asp:ListItem><asp:ListItem Value="IC">IC</asp:ListItem><asp:ListItem Value="NO">NO</asp:ListItem><asp:ListItem Value="QZ">QZ</asp:ListItem><asp:ListItem Value="XSB">XSB</asp:ListItem><asp:ListItem Value="YES">YES</asp:ListItem><asp:ListItem Value="YZ">YZ</asp:ListItem></asp:CheckBoxList>
 <asp:DropDownList ID="DDownListConfirm_Unit_Name" runat="server" />
 <asp:Button ID="btnExport" runat="server" />
 <asp:Button ID="btnAdd" runat="server" />

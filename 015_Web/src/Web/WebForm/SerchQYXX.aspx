@@ -9,7 +9,7 @@
 <asp:Button ID="btnSerch" runat="server" />
 <table>
 <control:ViewData ID="rptContent" runat="server" OnPageIndexChanged="PageChanged" Cols="4">
-<ItemTemplate><tr><td><%# Eval("QYMC_GS") %></td><td><%# Eval("YYZZZCH_GS") %></td><td><%# Eval("FDDBR_GS") %></td><td><%# Eval("ZCDZ_GS") %></td></tr></ItemTemplate>
+<ItemTemplate><tr><td><a href="ApplyEdit.aspx?yYZZZCH_GS=<%# Eval("YYZZZCH_GS") %>"><%# Eval("QYMC_GS") %></a></td><td><%# Eval("YYZZZCH_GS") %></td><td><%# Eval("FDDBR_GS") %></td><td><%# Eval("ZCDZ_GS") %></td></tr></ItemTemplate>
 </control:ViewData>
 </table>
 </form>
