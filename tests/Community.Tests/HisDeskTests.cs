@@ -51,6 +51,17 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void AccountIsSwitchedOnlyWithItsPassword()
+        {
+            var v = SignIn(site);
+            Assert.Contains("id=\"hidHospitalCount\" type=\"hidden\" value=\"1\"", v.Get("Web/ChangeAcount.aspx"));
+            Assert.Equal("{\"value\":\"11,医院\",\"error\":null}", Ajax(v, "Web.ChangeAcount", "GetUserAsHospital", "{\"UserName\":\"admin\"}"));
+            Assert.Equal("1", v.Get("Web/ChangeAcountLogin.ashx?checkAdmin=admin&drpHospitalID=11"));           // an administrator
+            Assert.Equal("0", v.Get("Web/ChangeAcountLogin.ashx?ID=admin&pass=wrong&drpHospitalID=11&DeptID=01"));
+            Assert.Equal("1", v.Get("Web/ChangeAcountLogin.ashx?ID=admin&pass=admin&drpHospitalID=11&DeptID=01"));
+        }
+
+        [Fact]
         public void DesktopWithoutSignInSendsTheVisitorToTheSignIn()
         {
             var v = new Visitor(site.Host);

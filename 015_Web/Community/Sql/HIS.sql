@@ -125,13 +125,15 @@ as
 go
 
 -- Before any user can act: the hospital (the pages' default 11), its first department, the first
--- administrator (account admin, password admin) serving it, and the subsystems the desktop opens
+-- administrator (account admin, password admin) serving it, the flag that one hospital uses the system
+-- (ChangeAcount reads it; zksignin takes 1 when it is missing), and the subsystems the desktop opens
 -- the code names (taskListFmNew's modules with their names, under the ids their menus read the rights of),
 -- each with the administrator's row.
 insert into G_B_hospital(HospitalID, HospitalName, versions) values ('11', N'医院', '1.0');
 insert into G_B_Dept(DeptID, HospitalID, DeptName, BelongToDeptID) values ('01', '11', N'信息科', '01');
 insert into G_B_Worker(WorkerID, HospitalID, WorkerName, DeptIDServe) values ('0001', '11', N'管理员', '01');
 insert into G_B_account(Account, HospitalID, PassWord, WorkerID) values ('admin', '11', 'admin', '0001');
+insert into G_B_flow_parameter(PName, HospitalID, PValue, PText, Module, PDisableFlag) values (N'一家医院使用标志', '11', '1', '', '', '0');
 insert into G_S_subsys(SubSysID, SubSysNo, SubSysName, SubSysAlias, SubSysIconFile, module) values ('Maint', 1, N'系统管理', N'系统管理', '', '1');
 insert into G_S_subsys(SubSysID, SubSysNo, SubSysName, SubSysAlias, SubSysIconFile, module) values ('AUTHOR', 2, N'权限', N'权限', '', '1');
 insert into G_S_subsys(SubSysID, SubSysNo, SubSysName, SubSysAlias, SubSysIconFile, module) values ('Regist', 3, N'门诊挂号', N'门诊挂号', '', '1');

@@ -12,7 +12,7 @@ namespace Web
     /// <summary>
     /// ChangeAcountLogin 的摘要说明
     /// </summary>
-    public class ChangeAcountLogin : System.Web.UI.Page
+    public class ChangeAcountLogin : System.Web.UI.Page, System.Web.SessionState.IRequiresSessionState
     {
         protected System.Web.UI.HtmlControls.HtmlHead Head1;
 
