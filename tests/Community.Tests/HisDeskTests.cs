@@ -45,6 +45,9 @@ namespace Community.Tests
                 Assert.Contains(other + "<td>管理员</td><td>0</td>", v.Page);
             }
 
+            // The version page's AjaxPro call answers its table of the web server's figures.
+            Assert.Contains("tab_web_detail", Ajax(v, "Web.UserDesk.CheckVersion", "BuildWebServerInfo", "{}"));
+
             Assert.Equal("TRUE", v.Get("Web/UserDesk/SSOSetting.aspx?SSOUrl=" + Uri.EscapeDataString("http://127.0.0.1/sso")));
             Assert.Contains("value=\"http://127.0.0.1/sso\"", v.Get("Web/UserDesk/bottom.aspx"));
             Assert.Contains("<option selected=\"selected\" value=\"01\">信息科</option>", v.Page);
