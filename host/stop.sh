@@ -16,5 +16,6 @@ if [ -f "$root/.host/sqlserver/server.pid" ]; then
     pid=$(cat "$root/.host/sqlserver/server.pid")
     kill -- -"$pid" 2>/dev/null || kill "$pid" 2>/dev/null && echo "SQL Server stand-in stopped"
     rm -f "$root/.host/sqlserver/server.pid"
+    for i in $(seq 1 20); do kill -0 "$pid" 2>/dev/null || break; sleep 0.5; done
 fi
 exit 0

@@ -1,6 +1,7 @@
 // Stand-in for Microsoft SQL Server: T-SQL's built-in functions, registered in SQLite (t_...) with T-SQL's meaning.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using System.Text;
@@ -15,6 +16,7 @@ namespace SqlServerStandIn
         object GetSlot(int slot);
         object SetSlot(int slot, object value);
         object CallFunction(string name, object[] args);
+        IList<ColumnDef> Columns(string table);
     }
 
     public static class Functions
@@ -562,6 +564,33 @@ namespace SqlServerStandIn
 
         [SqliteFunction(Name = "t_set", Arguments = -1, FuncType = FunctionType.Scalar)]
         sealed class Set : F { protected override object Run(object[] a) => Host.SetSlot(I(a[0]), a[1]); }
+
+        /// <summary>COL_LENGTH: a column's size in bytes, null when the table has no such column.</summary>
+        [SqliteFunction(Name = "t_col_length", Arguments = -1, FuncType = FunctionType.Scalar)]
+        sealed class ColLength : F
+        {
+            protected override object Run(object[] a)
+            {
+                if (a[0] == null || a[1] == null) return null;
+                string table = S(a[0]);
+                var col = Host.Columns(table.Substring(table.LastIndexOf('.') + 1).Trim('[', ']'))?.FirstOrDefault(c => string.Equals(c.Name, S(a[1]), StringComparison.OrdinalIgnoreCase));
+                if (col == null) return null;
+                var t = col.Type;
+                if (t == null) return 8L;
+                if (t.Length < 0) return -1L;
+                switch (t.Kind)
+                {
+                    case TKind.Bit: case TKind.TinyInt: return 1L;
+                    case TKind.SmallInt: return 2L;
+                    case TKind.Int: case TKind.Real: case TKind.SmallMoney: case TKind.SmallDateTime: return 4L;
+                    case TKind.Decimal: return t.Precision <= 9 ? 5L : t.Precision <= 19 ? 9L : t.Precision <= 28 ? 13L : 17L;
+                    case TKind.Guid: return 16L;
+                    case TKind.NChar: case TKind.NVarChar: return (long)t.Length * 2;
+                    case TKind.Char: case TKind.VarChar: case TKind.Binary: case TKind.VarBinary: return (long)t.Length;
+                    default: return 8L;
+                }
+            }
+        }
 
         [SqliteFunction(Name = "t_udf", Arguments = -1, FuncType = FunctionType.Scalar)]
         sealed class Udf : F { protected override object Run(object[] a) => Host.CallFunction(S(a[0]), a.Skip(1).ToArray()); }

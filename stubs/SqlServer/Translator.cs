@@ -71,7 +71,12 @@ namespace SqlServerStandIn
         {
             public string Alias, Table;
             public IList<ColumnDef> Columns;
+            /// <summary>For CROSS/OUTER APPLY of a one-row query: each column's correlated subquery.</summary>
+            public Dictionary<string, string> Applied;
         }
+
+        /// <summary>Conditions that a CROSS APPLY adds to the query's WHERE (its query must return a row).</summary>
+        List<string> applyConditions;
 
         sealed class Scope
         {
@@ -273,7 +278,7 @@ namespace SqlServerStandIn
             {
                 case "count": case "len": case "charindex": case "patindex": case "datediff": case "datepart": case "year": case "month": case "day":
                 case "row_number": case "rank": case "dense_rank": case "ntile": case "isnumeric": case "isdate": case "ascii": case "unicode":
-                case "datalength": case "sign" when Arg0()?.IsInteger == true: case "checksum": case "object_id": case "db_id": case "@@rowcount":
+                case "datalength": case "sign" when Arg0()?.IsInteger == true: case "checksum": case "col_length": case "object_id": case "db_id": case "@@rowcount":
                     return TType.Int;
                 case "count_big": return TType.BigInt;
                 case "getdate": case "getutcdate": case "sysdatetime": case "dateadd": case "current_timestamp":
@@ -396,6 +401,10 @@ namespace SqlServerStandIn
             }
             var ids = c.MultiPartIdentifier.Identifiers;
             string column = ids[ids.Count - 1].Value;
+            {
+                var (applied, _) = ids.Count == 1 ? Resolve(c.MultiPartIdentifier) : (FindSource(ids[ids.Count - 2].Value, out _), null);
+                if (applied?.Applied != null && applied.Applied.TryGetValue(column, out string subquery)) return subquery;
+            }
             if (ids.Count == 1)
             {
                 if (qualify)
@@ -486,7 +495,7 @@ namespace SqlServerStandIn
 
         static string DatePart(ScalarExpression e)
         {
-            string p = e is ColumnReferenceExpression c ? c.MultiPartIdentifier.Identifiers.Last().Value : e is StringLiteral s ? s.Value : e.ToString();
+            string p = e is ColumnReferenceExpression c ? c.MultiPartIdentifier.Identifiers.Last().Value : e is Literal l ? l.Value : e.ToString();
             return Lit(p.ToLowerInvariant());
         }
 
@@ -556,6 +565,7 @@ namespace SqlServerStandIn
                 case "error_message": case "error_number": case "error_severity": case "error_state": case "error_line": case "error_procedure":
                     return Arg(cx.Global(name.ToUpperInvariant()));
                 case "checksum": case "binary_checksum": return "t_checksum(" + All() + ")";
+                case "col_length": return "t_col_length(" + A(0) + "," + A(1) + ")";
                 default:
                     if (cx.IsFunction(name)) return "t_udf(" + Lit(name) + (a.Count > 0 ? "," + All() : "") + ")";
                     throw new TsqlException(195, "'" + f.FunctionName.Value + "' is not a recognized built-in function name.");
@@ -718,6 +728,8 @@ namespace SqlServerStandIn
         string Specification(QuerySpecification spec, IList<string> aliases, IList<SelectSetVariable> assign)
         {
             var from = new StringBuilder();
+            var outerApply = applyConditions;
+            applyConditions = null;
             if (spec.FromClause != null)
             {
                 bool first = true;
@@ -728,6 +740,8 @@ namespace SqlServerStandIn
                     first = false;
                 }
             }
+            var applied = applyConditions;
+            applyConditions = outerApply;
             var cols = new List<OutColumn>();
             var select = new List<string>();
             int index = 0;
@@ -777,11 +791,14 @@ namespace SqlServerStandIn
             if (spec.UniqueRowFilter == UniqueRowFilter.Distinct) sb.Append("DISTINCT ");
             sb.Append(string.Join(", ", select));
             if (from.Length > 0) sb.Append(" FROM ").Append(from);
+            var where = new List<string>();
+            if (applied != null) where.AddRange(applied);
             if (spec.WhereClause != null)
             {
                 if (spec.WhereClause.Cursor != null) throw NotSupported(spec, "WHERE CURRENT OF");
-                sb.Append(" WHERE ").Append(Bool(spec.WhereClause.SearchCondition));
+                where.Add(Bool(spec.WhereClause.SearchCondition));
             }
+            if (where.Count > 0) sb.Append(" WHERE ").Append(string.Join(" AND ", where));
             if (spec.GroupByClause != null)
                 sb.Append(" GROUP BY ").Append(string.Join(",", spec.GroupByClause.GroupingSpecifications.Select(g =>
                     g is ExpressionGroupingSpecification eg ? Expr(eg.Expression) : throw NotSupported(g, "GROUP BY " + g.GetType().Name))));
@@ -901,8 +918,12 @@ namespace SqlServerStandIn
                 }
                 case UnqualifiedJoin u:
                 {
-                    if (u.UnqualifiedJoinType != UnqualifiedJoinType.CrossJoin) throw NotSupported(u, u.UnqualifiedJoinType.ToString());
-                    return TableRef(u.FirstTableReference) + " CROSS JOIN " + TableRef(u.SecondTableReference);
+                    if (u.UnqualifiedJoinType == UnqualifiedJoinType.CrossJoin)
+                        return TableRef(u.FirstTableReference) + " CROSS JOIN " + TableRef(u.SecondTableReference);
+                    string left = TableRef(u.FirstTableReference);
+                    Apply(u.SecondTableReference as QueryDerivedTable ?? throw NotSupported(u, "APPLY of " + u.SecondTableReference.GetType().Name),
+                          u.UnqualifiedJoinType == UnqualifiedJoinType.CrossApply);
+                    return left;
                 }
                 case JoinParenthesisTableReference jp: return "(" + TableRef(jp.Join) + ")";
                 case QueryDerivedTable d:
@@ -930,6 +951,51 @@ namespace SqlServerStandIn
                 default: throw NotSupported(t, "the table source " + t.GetType().Name);
             }
         }
+
+        /// <summary>
+        /// CROSS/OUTER APPLY of a query that gives one row (TOP 1, an aggregate, or expressions without FROM): SQLite has
+        /// no lateral join, so each of its columns becomes a correlated subquery where the outer query names it; a CROSS
+        /// APPLY whose query may give no row keeps only the rows for which it gives one.
+        /// </summary>
+        void Apply(QueryDerivedTable d, bool cross)
+        {
+            if (!(d.QueryExpression is QuerySpecification spec))
+                throw NotSupported(d, "APPLY of " + d.QueryExpression.GetType().Name);
+            bool oneRow = spec.TopRowFilter != null || spec.FromClause == null ||
+                          spec.GroupByClause == null && spec.SelectElements.OfType<SelectScalarExpression>().Any(e => IsAggregate(e.Expression));
+            if (!oneRow) throw NotSupported(d, "APPLY of a query that may give more than one row");
+            var elements = spec.SelectElements.ToList();
+            var source = new Source { Alias = d.Alias?.Value, Columns = new List<ColumnDef>(), Applied = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase) };
+            string first = null;
+            try
+            {
+                foreach (var el in elements)
+                {
+                    var sse = el as SelectScalarExpression ?? throw NotSupported(el, "APPLY of " + el.GetType().Name);
+                    string name = sse.ColumnName?.Value ?? (sse.Expression as ColumnReferenceExpression)?.MultiPartIdentifier.Identifiers.Last().Value;
+                    spec.SelectElements.Clear();
+                    spec.SelectElements.Add(el);
+                    string sql = spec.FromClause == null ? null : "(" + Query(spec, new[] { "v" }, true) + ")";
+                    var type = spec.FromClause == null ? TypeOf(sse.Expression) : Output[0].Type;
+                    if (sql == null) sql = "(" + Expr(sse.Expression) + ")";
+                    first = first ?? sql;
+                    source.Applied[name] = sql;
+                    source.Columns.Add(new ColumnDef { Name = name, Type = type });
+                }
+            }
+            finally
+            {
+                spec.SelectElements.Clear();
+                foreach (var el in elements) spec.SelectElements.Add(el);
+            }
+            if (cross && spec.FromClause != null && spec.TopRowFilter != null)
+                (applyConditions = applyConditions ?? new List<string>()).Add("EXISTS " + first);
+            scope.Sources.Add(source);
+        }
+
+        static bool IsAggregate(ScalarExpression e) =>
+            e is FunctionCall f && f.OverClause == null &&
+            new[] { "count", "sum", "min", "max", "avg", "count_big" }.Contains(f.FunctionName.Value.ToLowerInvariant());
 
         /// <summary>Variables assigned row by row (SELECT @v = ...): the query with an ORDER BY is sorted first, then assigned.</summary>
         public string AssignQuery(QuerySpecification spec)
@@ -1079,22 +1145,27 @@ namespace SqlServerStandIn
             }
         }
 
-        /// <summary>UPDATE, with FROM and joins as SQLite's UPDATE ... FROM takes them.</summary>
+        /// <summary>
+        /// UPDATE. With FROM: when the target is one of the FROM's tables, each new value is a correlated subquery over
+        /// the FROM for the target's row (SQLite's UPDATE ... FROM can't join the target itself); otherwise SQLite's
+        /// UPDATE ... FROM takes the statement as it is.
+        /// </summary>
         public string Update(UpdateSpecification u, string table, string targetName)
         {
             scope = new Scope(null);
             var targetColumns = cx.Columns(table) ?? throw new TsqlException(208, "Invalid object name '" + targetName + "'.");
-            string from = null, match = null;
+            string from = null, key = null, where = null;
             if (u.FromClause != null)
             {
                 qualify = true;
                 from = string.Join(", ", u.FromClause.TableReferences.Select(TableRef));
                 var target = scope.Sources.FirstOrDefault(s => string.Equals(s.Alias, targetName, StringComparison.OrdinalIgnoreCase))
                              ?? scope.Sources.FirstOrDefault(s => string.Equals(s.Table, table, StringComparison.OrdinalIgnoreCase));
-                if (target != null) match = Q("__u") + ".rowid = " + Q(target.Alias) + ".rowid";
+                if (target != null) key = Q(target.Alias) + ".rowid";
                 else AddTable(table, targetName);
             }
             else AddTable(table, targetName);
+            if (u.WhereClause != null) where = Bool(u.WhereClause.SearchCondition);
             var sets = new List<string>();
             foreach (var set in u.SetClauses)
             {
@@ -1105,19 +1176,24 @@ namespace SqlServerStandIn
                           ?? throw new TsqlException(207, "Invalid column name '" + name + "'.");
                 string value = Stored(a.NewValue, col.Type);
                 if (a.AssignmentKind != AssignmentKind.Equals)
-                    value = CompoundValue(a.AssignmentKind, match != null ? Q("__u") + "." + Q(col.Name) : Q(col.Name), value, col.Type);
+                    value = CompoundValue(a.AssignmentKind, key != null ? Q("__u") + "." + Q(col.Name) : Q(col.Name), value, col.Type);
+                if (key != null)
+                    value = "(SELECT " + value + " FROM " + from + " WHERE " + key + " = " + Q("__u") + ".rowid" + (where != null ? " AND " + where : "") + " LIMIT 1)";
                 sets.Add(Q(col.Name) + " = " + value);
             }
             var sb = new StringBuilder("UPDATE ").Append(Q(table));
-            if (match != null) sb.Append(" AS ").Append(Q("__u"));
+            var conditions = new List<string>();
+            if (key != null)
+            {
+                sb.Append(" AS ").Append(Q("__u"));
+                conditions.Add(Q("__u") + ".rowid IN (SELECT " + key + " FROM " + from + (where != null ? " WHERE " + where : "") + ")");
+            }
+            else if (where != null) conditions.Add(where);
             sb.Append(" SET ").Append(string.Join(", ", sets));
-            if (from != null) sb.Append(" FROM ").Append(from);
-            var where = new List<string>();
-            if (match != null) where.Add(match);
-            if (u.WhereClause != null) where.Add(Bool(u.WhereClause.SearchCondition));
+            if (from != null && key == null) sb.Append(" FROM ").Append(from);
             if (u.TopRowFilter != null)
-                where.Add(Q(table) + ".rowid IN (SELECT rowid FROM " + Q(table) + " LIMIT " + Expr(u.TopRowFilter.Expression) + ")");
-            if (where.Count > 0) sb.Append(" WHERE ").Append(string.Join(" AND ", where));
+                conditions.Add(Q(table) + ".rowid IN (SELECT rowid FROM " + Q(table) + " LIMIT " + Expr(u.TopRowFilter.Expression) + ")");
+            if (conditions.Count > 0) sb.Append(" WHERE ").Append(string.Join(" AND ", conditions));
             qualify = false;
             return sb.ToString();
         }
