@@ -896,7 +896,7 @@ namespace SqlServerStandIn
             bool temp = s.Into.BaseIdentifier.Value.StartsWith("#");
             // The new table's columns take the query's types: read them from a run that returns no row.
             var shape = Query("SELECT * FROM (" + query + ") LIMIT 0", t.Args, t.Output);
-            var cols = shape.Columns.Select((c, i) => Translator.Q(c.Name.Length == 0 ? "column" + i : c.Name) + " " + c.Type + (c.Type.IsString ? " COLLATE NOCASE" : ""));
+            var cols = shape.Columns.Select((c, i) => Translator.Q(c.Name.Length == 0 ? "column" + i : c.Name) + " " + c.Type.Declared + (c.Type.IsString ? " COLLATE NOCASE" : ""));
             Sqlite("CREATE " + (temp ? "TEMP " : "") + "TABLE " + Translator.Q(table) + " (" + string.Join(", ", cols) + ")", null);
             if (temp) Temps().Add(table);
             db.Forget(table);
@@ -1040,7 +1040,7 @@ namespace SqlServerStandIn
             var list = db.Triggers(table).Where(m => ((TriggerStatementBody)Parsed(m)).TriggerActions.Any(a => a.TriggerActionType == action)).ToList();
             if (list.Count == 0) return null;
             var cols = Columns(table);
-            string defs = string.Join(", ", cols.Select(c => Translator.Q(c.Name) + " " + (c.Type?.ToString() ?? "")));
+            string defs = string.Join(", ", cols.Select(c => Translator.Q(c.Name) + " " + (c.Type?.Declared ?? "")));
             string ins = "__inserted_" + table, del = "__deleted_" + table;
             Raw("CREATE TEMP TABLE IF NOT EXISTS " + Translator.Q(ins) + " (" + defs + ")");
             Raw("CREATE TEMP TABLE IF NOT EXISTS " + Translator.Q(del) + " (" + defs + ")");

@@ -1264,12 +1264,12 @@ namespace SqlServerStandIn
                         if (inlinePk && pk != null) pk = null;
                         continue;
                     }
-                    sb.Append(type).Append(" identity");
+                    sb.Append(type.Declared).Append(" identity");
                     after.Add("CREATE " + (temp ? "TEMP " : "") + "TRIGGER " + Q("__identity_" + table) + " AFTER INSERT ON " + Q(table) +
                               " WHEN new." + Q(name) + " IS NULL BEGIN UPDATE " + Q(table) + " SET " + Q(name) + " = new.rowid + " + (seed - 1) +
                               " WHERE rowid = new.rowid; END");
                 }
-                else sb.Append(type);
+                else sb.Append(type.Declared);
                 if (type.IsString) sb.Append(" COLLATE NOCASE");
                 foreach (var con in c.Constraints)
                 {
@@ -1315,9 +1315,17 @@ namespace SqlServerStandIn
         public string ColumnDefinition(ColumnDefinition c)
         {
             var type = DataType(c.DataType) ?? TType.NVarChar;
-            var sb = new StringBuilder(Q(c.ColumnIdentifier.Value)).Append(' ').Append(type);
+            var sb = new StringBuilder(Q(c.ColumnIdentifier.Value)).Append(' ').Append(type.Declared);
             if (type.IsString) sb.Append(" COLLATE NOCASE");
-            if (c.DefaultConstraint != null) sb.Append(" DEFAULT (" + DefaultValue(c.DefaultConstraint.Expression, type) + ")");
+            if (c.Constraints.OfType<NullableConstraintDefinition>().Any(n => !n.Nullable)) sb.Append(" NOT NULL");
+            if (c.DefaultConstraint != null)
+            {
+                // SQLite adds a column only with a constant default, written without parentheses.
+                string value = DefaultValue(c.DefaultConstraint.Expression, type);
+                var e = c.DefaultConstraint.Expression;
+                while (e is ParenthesisExpression p) e = p.Expression;
+                sb.Append(e is Literal || e is UnaryExpression u && u.Expression is Literal ? " DEFAULT " + value : " DEFAULT (" + value + ")");
+            }
             if (type.IsString && type.Length > 0 && type.Kind != TKind.Text && type.Kind != TKind.NText)
                 sb.Append(" CONSTRAINT " + Q("__length") + " CHECK (length(" + Q(c.ColumnIdentifier.Value) + ") <= " + type.Length + ")");
             return sb.ToString();

@@ -104,6 +104,9 @@ namespace SqlServerStandIn
             }
         }
 
+        /// <summary>The type as SQLite keeps it as a column's declared type ((max) as (-1), which SQLite's grammar takes).</summary>
+        public string Declared => ToString().Replace("(max)", "(-1)");
+
         /// <summary>T-SQL's data type precedence: the higher one wins when two types meet.</summary>
         public int Precedence
         {
