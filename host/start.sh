@@ -16,7 +16,7 @@ state=$root/.host/$NAME
 if [ -z "${NOBUILD:-}" ]; then
     dotnet build "$root/Enterprise.sln" -nologo -v q -clp:NoSummary
 fi
-"$root/host/stop.sh" "$NAME" >/dev/null 2>&1 || true
+KEEP_SQL=1 "$root/host/stop.sh" "$NAME" >/dev/null 2>&1 || true
 mkdir -p "$state"
 
 # The SQL Server stand-in, unless one already answers on 1433. A new state is loaded with each database's

@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Ends the nginx and fastcgi-mono-server4 that host/start.sh started for NAME (default: site), and the
-# SQL Server stand-in (its databases stay in .host/sqlserver).
+# SQL Server stand-in when no other site runs (its databases stay in .host/sqlserver).
 root=$(cd "$(dirname "$0")/.." && pwd)
 state=$root/.host/${1:-site}
 if [ -f "$state/nginx.pid" ]; then
@@ -12,7 +12,12 @@ if [ -f "$state/fastcgi.pid" ]; then
     kill -- -"$pid" 2>/dev/null || kill "$pid" 2>/dev/null && echo "fastcgi-mono-server4 stopped"
     rm -f "$state/fastcgi.pid"
 fi
-if [ -f "$root/.host/sqlserver/server.pid" ]; then
+# The stand-in ends with the last site (host/start.sh keeps it: KEEP_SQL=1).
+others=
+for f in "$root"/.host/*/fastcgi.pid; do
+    [ -f "$f" ] && kill -0 "$(cat "$f")" 2>/dev/null && others=1
+done
+if [ -z "${KEEP_SQL:-}" ] && [ -z "$others" ] && [ -f "$root/.host/sqlserver/server.pid" ]; then
     pid=$(cat "$root/.host/sqlserver/server.pid")
     kill -- -"$pid" 2>/dev/null || kill "$pid" 2>/dev/null && echo "SQL Server stand-in stopped"
     rm -f "$root/.host/sqlserver/server.pid"
