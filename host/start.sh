@@ -28,7 +28,7 @@ if ! listening 1433; then
     new=
     [ -d "$sql/data" ] || new=1
     mkdir -p "$sql"
-    setsid $standin --port 1433 --state "$sql/data" --login sa:sa </dev/null >>"$sql/server.log" 2>&1 &
+    setsid $standin --port 1433 --state "$sql/data" --login sa:sa ${SQL_VERBOSE:+--verbose} </dev/null >>"$sql/server.log" 2>&1 &
     echo $! > "$sql/server.pid"
     for i in $(seq 1 30); do listening 1433 && break; sleep 1; done
     if [ -n "$new" ]; then

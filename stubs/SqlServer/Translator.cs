@@ -532,8 +532,9 @@ namespace SqlServerStandIn
                 case "stdev": return "t_stdev(" + A(0) + ")" + over;
                 case "isnull":
                 {
+                    // The replacement takes the checked value's type, as in T-SQL (ISNULL(n, '') is 0 for a number).
                     var t = TypeOf(a[0]);
-                    return "ifnull(" + A(0) + "," + Operand(a[1], t) + ")";
+                    return "ifnull(" + A(0) + "," + (t != null && (t.IsNumeric || t.IsDate) ? Stored(a[1], t) : Operand(a[1], t)) + ")";
                 }
                 case "len": return "t_len(" + A(0) + ")";
                 case "datalength": return "t_datalength(" + A(0) + "," + (TypeOf(a[0])?.IsUnicode == false ? "0" : "1") + ")";
