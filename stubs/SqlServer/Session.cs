@@ -599,7 +599,7 @@ namespace SqlServerStandIn
                 case "@@NESTLEVEL": return (long)depth;
                 case "@@DATEFIRST": return 7L;
                 case "@@LANGUAGE": return "us_english";
-                case "@@VERSION": return "Microsoft SQL Server 2008 (stand-in over SQLite)";
+                case "@@VERSION": return "Microsoft SQL Server 2008 (RTM) - 10.0.1600.22 (SQL Server stand-in over SQLite)";
                 case "@@SERVERNAME": return server.Name;
                 case "DB_NAME": return db.Name;
                 case "ERROR_MESSAGE": return caught?.Message;
@@ -608,6 +608,19 @@ namespace SqlServerStandIn
                 case "ERROR_STATE": return caught == null ? null : (object)(long)caught.State;
                 case "ERROR_LINE": return caught == null ? null : (object)(long)caught.Line;
                 case "ERROR_PROCEDURE": return caught?.Procedure;
+            }
+            if (name.StartsWith("SERVERPROPERTY:"))
+            {
+                // What the stand-in tells of itself: the SQL Server 2008 it answers as.
+                switch (name.Substring(15))
+                {
+                    case "productversion": return "10.0.1600.22";
+                    case "productlevel": return "RTM";
+                    case "edition": return "Developer Edition (SQL Server stand-in)";
+                    case "servername": case "machinename": return server.Name;
+                    case "collation": return "Chinese_PRC_CI_AS";
+                    default: return null;
+                }
             }
             if (name.StartsWith("OBJECT_ID:"))
             {

@@ -308,7 +308,7 @@ namespace SqlServerStandIn
                 case "replicate": case "left": case "right":
                     return StringResult(args);
                 case "space": case "str": case "char": case "datename": case "db_name": case "user_name": case "suser_sname": case "host_name":
-                case "app_name": case "system_user": case "quotename": case "error_message": case "object_name": case "nchar":
+                case "app_name": case "system_user": case "quotename": case "error_message": case "object_name": case "nchar": case "serverproperty":
                     return TType.NVarChar;
                 case "error_number": case "error_severity": case "error_state": case "error_line": return TType.Int;
                 case "scope_identity": case "ident_current": return new TType(TKind.Decimal, 0, 38, 0);
@@ -560,6 +560,7 @@ namespace SqlServerStandIn
                 case "ident_current": return Arg(cx.Global("IDENT_CURRENT:" + (a[0] as StringLiteral)?.Value));
                 case "object_id": return Arg(cx.Global("OBJECT_ID:" + (a[0] as StringLiteral)?.Value));
                 case "db_name": return Arg(cx.Global("DB_NAME"));
+                case "serverproperty": return Arg(cx.Global("SERVERPROPERTY:" + ((a[0] as StringLiteral)?.Value ?? "").ToLowerInvariant()));
                 case "user_name": case "suser_sname": case "system_user": case "current_user": return Arg("dbo");
                 case "host_name": return Arg(Environment.MachineName);
                 case "app_name": return Arg(".Net SqlClient Data Provider");
