@@ -1,0 +1,150 @@
+-- Admissions5: the rows without which nobody can act. SQL Server (T-SQL).
+
+-- The first administrator (password admin; UserManager/UseEdit change it), of every college
+-- (ssyx empty), in the group 01 that holds every module.
+INSERT INTO sys_user (userid, username, passwd, ssyx, role, status) VALUES ('admin', N'系统管理员', 'admin', '', '', '0');
+INSERT INTO t_comm_usergroup (groupcode, groupdesc) VALUES ('01', N'系统管理员');
+INSERT INTO t_comm_useringroup (userid, groupcode) VALUES ('admin', '01');
+GO
+
+-- The modules: one per area (level 1) and its screens (level 2, filename relative to Web/, where the
+-- staff login lists the modules of the user's groups).
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('10', N'系统设置', 1, '0', NULL, NULL, NULL, 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1001', N'用户管理', 2, '10', 'SystemManage/UserManager.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1002', N'用户组', 2, '10', 'SystemManage/UserGroupList.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1003', N'本校招生设置', 2, '10', 'SystemManage/UnitInfoPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1004', N'硕士专业', 2, '10', 'SystemManage/MajorManagePage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1005', N'博士专业', 2, '10', 'SystemManage/MajorManagePage2.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1006', N'硕士院系', 2, '10', 'SystemManage/dmwh_yx.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1007', N'博士院系', 2, '10', 'SystemManage/dmwh_yx_bs.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1008', N'报名点', 2, '10', 'SystemManage/RegistrationPointPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1009', N'年度初始化', 2, '10', 'SystemManage/systeminit.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('20', N'报名管理', 1, '0', NULL, NULL, NULL, 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('2001', N'硕士报名录入', 2, '20', 'Enrollment/bmgladd_ss.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('2002', N'博士报名管理', 2, '20', 'Enrollment/bmgl_bs.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('2003', N'硕士考试时间', 2, '20', 'Enrollment/kssjsz_ss.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('2004', N'博士考试时间', 2, '20', 'Enrollment/kssjsz_bs.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('2005', N'报名点统计', 2, '20', 'Enrollment/RegistrationStatsPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('30', N'网上报名审核', 1, '0', NULL, NULL, NULL, 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('3001', N'网报数据审核', 2, '30', 'Bswb/wbsjsh.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('3002', N'报名材料与报名费', 2, '30', 'Bswb/ApplicantRegistrationPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('40', N'招生目录与科目', 1, '0', NULL, NULL, NULL, 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('4001', N'硕士考试科目', 2, '40', 'Admissions2/SubjectPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('4002', N'博士考试科目', 2, '40', 'Admissions2/SubjectCodePage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('4003', N'复试科目', 2, '40', 'Admissions2/RetestSubjectPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('4004', N'硕士招生目录', 2, '40', 'Admissions2/zsml_ss.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('4005', N'博士招生目录', 2, '40', 'Admissions2/zsml_bs.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('50', N'考场与名册', 1, '0', NULL, NULL, NULL, 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('5001', N'考场安排', 2, '50', 'Admissions3/ExamRoomAssignmentPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('5002', N'监考安排', 2, '50', 'Admissions3/InvigilatorAssignmentPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('5003', N'报名点统计', 2, '50', 'Admissions3/RegistrationListPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('5004', N'复试名册', 2, '50', 'Admissions3/RetestRosterPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('60', N'成绩管理', 1, '0', NULL, NULL, NULL, 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('6001', N'成绩录入', 2, '60', 'Scores/ScoreEntryPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('6002', N'成绩导入', 2, '60', 'Scores/ScoreImportPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('6003', N'成绩修改', 2, '60', 'Scores/ScoreEditPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('6004', N'成绩查询', 2, '60', 'Scores/ScoreListPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('6005', N'成绩分布', 2, '60', 'Scores/ScoreDistributionPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('70', N'复试管理', 1, '0', NULL, NULL, NULL, 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('7001', N'复试分数线', 2, '70', 'Retest/RetestLinePage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('7002', N'硕士复试名单', 2, '70', 'Retest/Fsmdqd_ss.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('7003', N'博士复试名单', 2, '70', 'Retest/fsmdqd_bs.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('7004', N'复试通知', 2, '70', 'Retest/RetestNoticePage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('7005', N'复试成绩录入', 2, '70', 'Retest/jscjlr_ss.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('80', N'录取管理', 1, '0', NULL, NULL, NULL, 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('8001', N'硕士拟录取', 2, '80', 'Admissions/AdmissionManagementPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('8002', N'博士拟录取', 2, '80', 'Admissions/nlqgl_bs.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('8003', N'录取名单', 2, '80', 'Admissions/AdmissionListPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('8004', N'录取审批', 2, '80', 'Admissions/AdmissionReviewPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('90', N'推免生管理', 1, '0', NULL, NULL, NULL, 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('9001', N'申请审核', 2, '90', 'Tmsgl/ApplicationReviewPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('9002', N'面试通知', 2, '90', 'Tmsgl/PublishInterviewPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('9003', N'拟录取', 2, '90', 'Tmsgl/tmsnlqgl.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('95', N'通知公告', 1, '0', NULL, NULL, NULL, 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('9501', N'发布通知', 2, '95', 'tzgg/tzgg_add.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_groupmodule (groupcode, modulecode) SELECT '01', modulecode FROM t_comm_module;
+GO
+
+-- The current year of the school's admissions (UnitInfoPage keeps the rest of the row) and the
+-- current term of the doctoral online registration, open through the year.
+INSERT INTO zs_dwxx (zsnd) VALUES (CONVERT(varchar(4), YEAR(GETDATE())));
+INSERT INTO zs_bszsbmsz (currentxq, zsnd, rxjj, wbksrq, wbjzrq)
+	VALUES ('1', CONVERT(varchar(4), YEAR(GETDATE())), CONVERT(varchar(4), YEAR(GETDATE())),
+		CONVERT(datetime, CONVERT(varchar(4), YEAR(GETDATE())) + '0101', 112), CONVERT(datetime, CONVERT(varchar(4), YEAR(GETDATE())) + '1231', 112));
+GO
+
+-- National code lists the forms choose from: ID types, ethnic groups (GB 3304), political status (GB/T 4762).
+INSERT INTO dm_zjlxm (zjlxm, zjlx) VALUES ('01', N'居民身份证');
+INSERT INTO dm_zjlxm (zjlxm, zjlx) VALUES ('02', N'军官证');
+INSERT INTO dm_zjlxm (zjlxm, zjlx) VALUES ('03', N'港澳台居民身份证');
+INSERT INTO dm_zjlxm (zjlxm, zjlx) VALUES ('04', N'护照');
+INSERT INTO dm_mz (mzm, mz) VALUES ('01', N'汉族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('02', N'蒙古族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('03', N'回族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('04', N'藏族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('05', N'维吾尔族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('06', N'苗族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('07', N'彝族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('08', N'壮族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('09', N'布依族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('10', N'朝鲜族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('11', N'满族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('12', N'侗族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('13', N'瑶族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('14', N'白族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('15', N'土家族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('16', N'哈尼族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('17', N'哈萨克族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('18', N'傣族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('19', N'黎族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('20', N'傈僳族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('21', N'佤族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('22', N'畲族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('23', N'高山族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('24', N'拉祜族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('25', N'水族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('26', N'东乡族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('27', N'纳西族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('28', N'景颇族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('29', N'柯尔克孜族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('30', N'土族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('31', N'达斡尔族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('32', N'仫佬族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('33', N'羌族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('34', N'布朗族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('35', N'撒拉族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('36', N'毛南族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('37', N'仡佬族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('38', N'锡伯族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('39', N'阿昌族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('40', N'普米族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('41', N'塔吉克族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('42', N'怒族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('43', N'乌孜别克族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('44', N'俄罗斯族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('45', N'鄂温克族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('46', N'德昂族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('47', N'保安族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('48', N'裕固族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('49', N'京族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('50', N'塔塔尔族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('51', N'独龙族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('52', N'鄂伦春族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('53', N'赫哲族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('54', N'门巴族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('55', N'珞巴族');
+INSERT INTO dm_mz (mzm, mz) VALUES ('56', N'基诺族');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('01', N'中共党员');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('02', N'中共预备党员');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('03', N'共青团员');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('04', N'民革会员');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('05', N'民盟盟员');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('06', N'民建会员');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('07', N'民进会员');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('08', N'农工党党员');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('09', N'致公党党员');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('10', N'九三学社社员');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('11', N'台盟盟员');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('12', N'无党派民主人士');
+INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('13', N'群众');
+GO
