@@ -311,3 +311,286 @@ AS
 		ORDER BY 1;
 	SELECT c.ksbh, c.kskmdm, c.cj, k.mfz FROM zs_bs_cscj c JOIN zs_bs_kskm k ON k.kskmdm = c.kskmdm WHERE c.cj > k.mfz ORDER BY c.ksbh;
 GO
+
+-- ---------- retest lines ----------
+
+-- Marks the year's masters' applicants for the retest (zs_sbm.fsbj '1', else '0') by the school's
+-- lines of the category @hxlb (zs_ss_xxfsbzk; a line's zydm is the major or its leading digits, its
+-- ksfsm the exam type, empty for every one): each subject and the total at least the line's. With
+-- @jfbj '1' the school's deduction rule (zs_ss_fsdkjfgzb, yxsh '999': fs1 above the total line lets
+-- one subject fall short by at most fs2) applies too.
+CREATE PROCEDURE p_ss_fshx_apply
+	@hxlb varchar(10),
+	@jfbj varchar(2) = '0'
+AS
+	DECLARE @nd varchar(10), @fs1 decimal(10, 2), @fs2 decimal(10, 2);
+	SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT @fs1 = fs1, @fs2 = fs2 FROM zs_ss_fsdkjfgzb WHERE nd = @nd AND yxsh = '999';
+	IF ISNULL(@jfbj, '0') <> '1' SELECT @fs1 = NULL, @fs2 = NULL;
+	UPDATE zs_sbm SET fsbj = CASE WHEN
+			(c.zzllcj >= x.zzcj AND c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf)
+			OR (@fs1 IS NOT NULL AND c.zf >= x.zf + @fs1
+				AND (CASE WHEN c.zzllcj < x.zzcj THEN 1 ELSE 0 END + CASE WHEN c.wgycj < x.wgycj THEN 1 ELSE 0 END
+					+ CASE WHEN c.ywk1cj < x.ywk1cj THEN 1 ELSE 0 END + CASE WHEN c.ywk2cj < x.ywk2cj THEN 1 ELSE 0 END) = 1
+				AND c.zzllcj >= x.zzcj - @fs2 AND c.wgycj >= x.wgycj - @fs2 AND c.ywk1cj >= x.ywk1cj - @fs2 AND c.ywk2cj >= x.ywk2cj - @fs2)
+			THEN '1' ELSE '0' END
+	FROM zs_sbm
+		JOIN v_zs_ss_cjk c ON c.nd = zs_sbm.nd AND c.ksbh = zs_sbm.ksbh
+		JOIN zs_ss_xxfsbzk x ON x.nd = zs_sbm.nd AND x.hxlb = @hxlb AND zs_sbm.bkzydm LIKE x.zydm + '%'
+			AND (ISNULL(x.ksfsm, '') = '' OR x.ksfsm = zs_sbm.ksfsm)
+	WHERE zs_sbm.nd = @nd AND ISNULL(zs_sbm.ksfsm, '') <> '22';
+GO
+
+-- RetestStandardPage, category 02: the national lines.
+CREATE PROCEDURE zs_ss_proc_fshx_gj
+AS
+	EXEC p_ss_fshx_apply '02', '0';
+GO
+
+-- RetestStandardPage, the school's own lines (category 01), with the deduction rule when @jfbj is '1'.
+CREATE PROCEDURE zs_ss_proc_fshx_xxgj
+	@jfbj varchar(2) = '0'
+AS
+	EXEC p_ss_fshx_apply '01', @jfbj;
+GO
+
+-- RetestStandardPage2: a trial line: keeps the school's deduction rule (@fs_zf above the total, one
+-- subject short by at most @jf_dkjffs) and shows, per line of the category @tzxlx, how many
+-- applicants would be marked, without marking them.
+CREATE PROCEDURE zs_ss_proc_fsmnhx
+	@tzxlx nvarchar(10) = '01',
+	@jfbj nvarchar(2) = '0',
+	@fs_zf nvarchar(20) = NULL,
+	@jf_dkjffs nvarchar(20) = NULL
+AS
+	DECLARE @nd varchar(10);
+	SELECT @nd = zsnd FROM zs_dwxx;
+	IF ISNULL(@fs_zf, '') <> '' AND ISNULL(@jf_dkjffs, '') <> ''
+	BEGIN
+		DELETE FROM zs_ss_fsdkjfgzb WHERE nd = @nd AND yxsh = '999';
+		INSERT INTO zs_ss_fsdkjfgzb (nd, yxsh, zydm, fs1, fs2) VALUES (@nd, '999', '999999', CONVERT(decimal(10, 2), @fs_zf), CONVERT(decimal(10, 2), @jf_dkjffs));
+	END
+	SELECT x.zydm, x.zyms, x.ksfsm, x.zf,
+		SUM(CASE WHEN c.zzllcj >= x.zzcj AND c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf THEN 1 ELSE 0 END) AS sxrs
+	FROM zs_ss_xxfsbzk x
+		LEFT JOIN zs_sbm s ON s.nd = x.nd AND s.bkzydm LIKE x.zydm + '%' AND (ISNULL(x.ksfsm, '') = '' OR x.ksfsm = s.ksfsm)
+		LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE x.nd = @nd AND x.hxlb = @tzxlx
+	GROUP BY x.zydm, x.zyms, x.ksfsm, x.zf
+	ORDER BY x.zydm;
+GO
+
+-- RetestLinePage: marks the year's applicants of the college(s) @yxsh for the retest by the
+-- colleges' lines of their majors (zs_ss_yxfsbzk), with the college's deduction rule of the major
+-- (zs_ss_fsdkjfgzb) where there is one.
+CREATE PROCEDURE zs_ss_proc_yxfshx
+	@yxsh varchar(10) = '%'
+AS
+	DECLARE @nd varchar(10);
+	SELECT @nd = zsnd FROM zs_dwxx;
+	UPDATE zs_sbm SET fsbj = CASE WHEN
+			(c.zzllcj >= y.zzcj AND c.wgycj >= y.wgycj AND c.ywk1cj >= y.ywk1cj AND c.ywk2cj >= y.ywk2cj AND c.zf >= y.zf)
+			OR (j.fs1 IS NOT NULL AND c.zf >= y.zf + j.fs1
+				AND (CASE WHEN c.zzllcj < y.zzcj THEN 1 ELSE 0 END + CASE WHEN c.wgycj < y.wgycj THEN 1 ELSE 0 END
+					+ CASE WHEN c.ywk1cj < y.ywk1cj THEN 1 ELSE 0 END + CASE WHEN c.ywk2cj < y.ywk2cj THEN 1 ELSE 0 END) = 1
+				AND c.zzllcj >= y.zzcj - j.fs2 AND c.wgycj >= y.wgycj - j.fs2 AND c.ywk1cj >= y.ywk1cj - j.fs2 AND c.ywk2cj >= y.ywk2cj - j.fs2)
+			THEN '1' ELSE '0' END
+	FROM zs_sbm
+		JOIN v_zs_ss_cjk c ON c.nd = zs_sbm.nd AND c.ksbh = zs_sbm.ksbh
+		JOIN zs_ss_yxfsbzk y ON y.nd = zs_sbm.nd AND y.yxsh = zs_sbm.yxsm AND y.zydm = zs_sbm.bkzydm
+		LEFT JOIN zs_ss_fsdkjfgzb j ON j.nd = y.nd AND j.yxsh = y.yxsh AND j.zydm = y.zydm
+	WHERE zs_sbm.nd = @nd AND zs_sbm.yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%') AND ISNULL(zs_sbm.ksfsm, '') <> '22';
+GO
+
+-- CandidateReviewPage: one row, '1' when the applicant's scores reach the college's line of the
+-- major (zs_ss_yxfsbzk), else '0'.
+CREATE PROCEDURE p_yzfsbz_ss_proc
+	@ksbh varchar(20) = NULL,
+	@yxsh varchar(10) = NULL,
+	@zydm varchar(10) = NULL
+AS
+	SELECT CASE WHEN EXISTS (
+		SELECT 1 FROM v_zs_ss_cjk c JOIN zs_ss_yxfsbzk y ON y.nd = c.nd AND y.yxsh = @yxsh AND y.zydm = @zydm
+		WHERE c.ksbh = @ksbh AND c.zzllcj >= y.zzcj AND c.wgycj >= y.wgycj AND c.ywk1cj >= y.ywk1cj AND c.ywk2cj >= y.ywk2cj AND c.zf >= y.zf)
+		THEN '1' ELSE '0' END AS jg;
+GO
+
+-- XxfsbzkSettingsPage: marks the doctoral applicants (zs_bbk.fsbj) by the year's doctoral lines of
+-- the category @tzxlx (zs_bs_xxfsbzk; zydm the major or its leading digits).
+CREATE PROCEDURE zs_bs_proc_fsmnhx
+	@tzxlx varchar(10) = NULL
+AS
+	DECLARE @nd varchar(10);
+	SELECT @nd = zsnd FROM zs_dwxx;
+	UPDATE zs_bbk SET fsbj = CASE WHEN c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf THEN '1' ELSE '0' END
+	FROM zs_bbk
+		JOIN v_zs_bs_cjk c ON c.ksbh = zs_bbk.ksbh
+		JOIN zs_bs_xxfsbzk x ON x.nd = @nd AND x.hxlb = @tzxlx AND zs_bbk.bkzydm LIKE x.zydm + '%'
+	WHERE zs_bbk.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
+GO
+
+-- XxfsbzkSettingsPage export: the year's doctoral lines of the category with the applicants reaching each.
+CREATE PROCEDURE p_bsfsxdc_proc
+	@hxlb varchar(10) = NULL
+AS
+	SELECT x.nd, x.hxlb, x.zydm, x.wgycj, x.ywk1cj, x.ywk2cj, x.zf,
+		(SELECT COUNT(*) FROM zs_bbk b JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
+			WHERE b.bkzydm LIKE x.zydm + '%' AND c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf) AS sxrs
+	FROM zs_bs_xxfsbzk x
+	WHERE x.nd = (SELECT zsnd FROM zs_dwxx) AND (ISNULL(@hxlb, '') = '' OR x.hxlb = @hxlb)
+	ORDER BY x.zydm;
+GO
+
+-- ---------- admission (masters) ----------
+
+-- AdmissionManagementPage: the year's applicants marked for the retest (zs_sbm.fsbj '1') of the
+-- college, major, exam type and examinee number or name given (empty: every one), with their
+-- scores and their admission (zs_ss_lqb): @cxfs 'wlq' those not admitted, 'ylq' those admitted,
+-- else all. lqfs is the admission ('1' the college's, '2' the graduate school's, '0' refused).
+CREATE PROCEDURE zs_ss_nlqgl
+	@yxsh nvarchar(10) = '',
+	@zydm nvarchar(10) = '',
+	@ksfsm nvarchar(10) = '',
+	@cxfs nvarchar(10) = '',
+	@ksbh nvarchar(50) = ''
+AS
+	DECLARE @nd varchar(10);
+	SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.ksbh, s.xm, s.yxsm, y.yxmc, s.bkzydm, z.zymc, s.ksfsm, (SELECT ksfs FROM dm_ksfs WHERE ksfsm = s.ksfsm) AS ksfs,
+		c.zzllcj, c.wgycj, c.ywk1cj, c.ywk2cj, c.zf, f.fscj, f.zhcj,
+		ISNULL(l.lqbj, '0') AS lqfs, l.lqlbm, (SELECT lqlbmc FROM dm_lqlb WHERE lqlbm = l.lqlbm) AS lqlb,
+		l.zydm AS lqzydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = l.yxsm AND zydm = l.zydm) AS lqzy,
+		l.dsbh, (SELECT TOP 1 dsxm FROM zs_dsxx WHERE dsbh = l.dsbh) AS ds, l.jxjlb, (SELECT lbmc FROM zs_dm_jxjlb WHERE lbdm = l.jxjlb) AS jxj,
+		ISNULL(l.tjbj, '0') AS tjbj
+	FROM zs_sbm s
+		LEFT JOIN zs_ss_yxsh y ON y.nd = s.nd AND y.yxsh = s.yxsm
+		LEFT JOIN zs_ss_zydm z ON z.nd = s.nd AND z.yxsh = s.yxsm AND z.zydm = s.bkzydm
+		LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+		LEFT JOIN zs_ss_fscj f ON f.nd = s.nd AND f.ksbh = s.ksbh
+		LEFT JOIN zs_ss_lqb l ON l.nd = s.nd AND l.ksbh = s.ksbh
+	WHERE s.nd = @nd AND s.fsbj = '1'
+		AND (ISNULL(@yxsh, '') = '' OR s.yxsm = @yxsh)
+		AND (ISNULL(@zydm, '') = '' OR s.bkzydm = @zydm)
+		AND (ISNULL(@ksfsm, '') = '' OR s.ksfsm = @ksfsm)
+		AND (ISNULL(@ksbh, '') = '' OR s.ksbh LIKE '%' + @ksbh + '%' OR s.xm LIKE '%' + @ksbh + '%')
+		AND (ISNULL(@cxfs, '') NOT IN ('wlq', 'ylq')
+			OR (@cxfs = 'wlq' AND ISNULL(l.lqbj, '0') NOT IN ('1', '2'))
+			OR (@cxfs = 'ylq' AND l.lqbj IN ('1', '2')))
+	ORDER BY s.yxsm, s.bkzydm, c.zf DESC;
+GO
+
+-- AdmissionManagementPage: records the admission of an applicant of the current year: @lqfs '1'
+-- admits him to the major @zydm (his registered major when empty) with the admission category,
+-- supervisor and scholarship given, as the college's proposal (@lx '0', '1': lqbj '1') or the
+-- graduate school's decision (@lx '2', '3': lqbj '2'); any other @lqfs refuses him (lqbj '0'). The
+-- one row's Rvalue is the message the page shows.
+CREATE PROCEDURE proc_zs_ss_nlqqd
+	@ksbh nvarchar(20) = NULL,
+	@lqlbm nvarchar(10) = NULL,
+	@lqfs nvarchar(10) = NULL,
+	@dsdm nvarchar(20) = NULL,
+	@jxjdm nvarchar(10) = NULL,
+	@lx nvarchar(10) = NULL,
+	@zydm nvarchar(10) = NULL
+AS
+	DECLARE @nd varchar(10), @lqbj nvarchar(2);
+	SELECT @nd = zsnd FROM zs_dwxx;
+	IF NOT EXISTS (SELECT 1 FROM zs_sbm WHERE nd = @nd AND ksbh = @ksbh)
+	BEGIN
+		SELECT N'考生不存在!' AS Rvalue;
+		RETURN;
+	END
+	IF NOT EXISTS (SELECT 1 FROM zs_ss_lqb WHERE nd = @nd AND ksbh = @ksbh)
+		INSERT INTO zs_ss_lqb (nd, ksbh, bmh, xm, xmpy, xbm, zjlx, zjhm, csrq, mzm, zzmmm, hfm, jgszdm, csdm, hkszdm, hkszdxxdz,
+			xlm, xwm, bydwm, bydwmc, byzydm, byzymc, byny, xlzsbh, xwzsbh, kslym, xxgzdw, xxgzjl, jtcy, txdz, yzbm, lxdh, dzxx,
+			daszdw, daszdwdz, daszdwssm, daszdwyzbm, xyjrm, ksfsm, bklbm, bkdwm, yxsm, zydm, yjfxm, zxjh,
+			zzllm, zzllmc, wgym, wgymc, ywk1m, ywk1mc, ywk2m, ywk2mc, lqbj, lqzt, tjbj)
+		SELECT nd, ksbh, bmh, xm, xmpy, xbm, zjlx, zjhm, csrq, mzm, zzmmm, hfm, jgszdm, csdm, hkszdm, hkszdxxdz,
+			xlm, xwm, bydwm, bydwmc, byzydm, byzymc, byny, xlzsbh, xwzsbh, kslym, xxgzdw, xxgzjl, jtcy, txdz, yzbm, lxdh, dzxx,
+			daszdw, daszdwdz, daszdwssm, daszdwyzbm, xyjrm, ksfsm, bklbm, bkdwdm, yxsm, bkzydm, yjfxm, zxjh,
+			zzllm, zzllmc, wgym, wgymc, ywk1m, ywk1mc, ywk2m, ywk2mc, '0', '0', '0'
+		FROM zs_sbm WHERE nd = @nd AND ksbh = @ksbh;
+	IF ISNULL(@lqfs, '') <> '1'
+	BEGIN
+		UPDATE zs_ss_lqb SET lqbj = '0', lqzt = '0' WHERE nd = @nd AND ksbh = @ksbh;
+		UPDATE zs_sbm SET lqbj = '0' WHERE nd = @nd AND ksbh = @ksbh;
+		SELECT N'已设为不录取!' AS Rvalue;
+		RETURN;
+	END
+	SET @lqbj = CASE WHEN @lx IN ('2', '3') THEN '2' ELSE '1' END;
+	UPDATE zs_ss_lqb SET zydm = ISNULL(NULLIF(@zydm, ''), zydm), lqlbm = NULLIF(@lqlbm, ''), dsbh = NULLIF(@dsdm, ''),
+		jxjlb = NULLIF(@jxjdm, ''), lqbj = @lqbj, lqzt = '1'
+		WHERE nd = @nd AND ksbh = @ksbh;
+	UPDATE zs_sbm SET lqbj = @lqbj WHERE nd = @nd AND ksbh = @ksbh;
+	SELECT N'录取成功!' AS Rvalue;
+GO
+
+-- AdmissionSubmitPage: the college's proposed admissions of the current year by major (first result
+-- set) and whether they may be submitted (second: Rvalue '1' when there is at least one not yet
+-- submitted, else '0'); @tjlx '1' submits them (tjbj '1').
+CREATE PROCEDURE proc_zs_ss_lqtj
+	@yxsh nvarchar(10) = NULL,
+	@tjlx nvarchar(2) = '0'
+AS
+	DECLARE @nd varchar(10);
+	SELECT @nd = zsnd FROM zs_dwxx;
+	IF @tjlx = '1'
+		UPDATE zs_ss_lqb SET tjbj = '1' WHERE nd = @nd AND yxsm = @yxsh AND lqbj IN ('1', '2');
+	SELECT l.zydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = @yxsh AND zydm = l.zydm) AS zymc,
+		COUNT(*) AS lqrs, SUM(CASE WHEN ISNULL(l.tjbj, '0') = '1' THEN 1 ELSE 0 END) AS tjrs
+	FROM zs_ss_lqb l
+	WHERE l.nd = @nd AND l.yxsm = @yxsh AND l.lqbj IN ('1', '2')
+	GROUP BY l.zydm
+	ORDER BY l.zydm;
+	SELECT CASE WHEN EXISTS (SELECT 1 FROM zs_ss_lqb WHERE nd = @nd AND yxsm = @yxsh AND lqbj IN ('1', '2') AND ISNULL(tjbj, '0') <> '1')
+		THEN '1' ELSE '0' END AS Rvalue;
+GO
+
+-- AdmissionReplyPage: the graduate school's answer to the college's proposals of the current year:
+-- @cxlx '1' those it confirmed (lqbj '2'), '0' those still proposed (lqbj '1').
+CREATE PROCEDURE proc_zs_ss_nlqshcx
+	@yxsh varchar(10) = NULL,
+	@cxlx varchar(3) = '1'
+AS
+	DECLARE @nd varchar(10);
+	SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT l.ksbh, l.xm, l.yxsm, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = l.yxsm) AS yxmc,
+		l.zydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = l.yxsm AND zydm = l.zydm) AS zymc,
+		(SELECT lqlbmc FROM dm_lqlb WHERE lqlbm = l.lqlbm) AS lqlb, (SELECT TOP 1 dsxm FROM zs_dsxx WHERE dsbh = l.dsbh) AS dsxm,
+		CASE WHEN l.lqbj = '2' THEN N'同意' ELSE N'待审核' END AS shjg
+	FROM zs_ss_lqb l
+	WHERE l.nd = @nd AND (ISNULL(@yxsh, '') = '' OR l.yxsm = @yxsh) AND l.lqbj = CASE WHEN @cxlx = '1' THEN '2' ELSE '1' END
+	ORDER BY l.yxsm, l.zydm, l.ksbh;
+GO
+
+-- AdmissionRuleSettingsPage: sets the college's admission rule of the current year (zs_ss_xylqgzb).
+CREATE PROCEDURE proc_zs_ss_lqgzsz
+	@yxsh varchar(10) = NULL,
+	@lqgzdm varchar(10) = NULL
+AS
+	DECLARE @nd varchar(10);
+	SELECT @nd = zsnd FROM zs_dwxx;
+	IF EXISTS (SELECT 1 FROM zs_ss_xylqgzb WHERE nd = @nd AND yxsh = @yxsh)
+		UPDATE zs_ss_xylqgzb SET lqgzdm = @lqgzdm WHERE nd = @nd AND yxsh = @yxsh;
+	ELSE
+		INSERT INTO zs_ss_xylqgzb (nd, yxsh, lqgzdm) VALUES (@nd, @yxsh, @lqgzdm);
+GO
+
+-- AdmissionStatsPage: the admissions of the current year of the college(s) (@yxsm, '%' every one)
+-- by major: admitted, proposed, by category.
+CREATE PROCEDURE zs_ss_lqjgtj
+	@yxsm varchar(10) = '%'
+AS
+	DECLARE @nd varchar(10);
+	SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT l.yxsm, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = l.yxsm) AS yxmc,
+		l.zydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = l.yxsm AND zydm = l.zydm) AS zymc,
+		COUNT(*) AS lqrs,
+		SUM(CASE WHEN l.lqbj = '2' THEN 1 ELSE 0 END) AS qdrs,
+		SUM(CASE WHEN l.lqbj = '1' THEN 1 ELSE 0 END) AS nlqrs,
+		SUM(CASE WHEN l.ksfsm = '22' THEN 1 ELSE 0 END) AS tmrs
+	FROM zs_ss_lqb l
+	WHERE l.nd = @nd AND l.yxsm LIKE ISNULL(NULLIF(@yxsm, ''), '%') AND l.lqbj IN ('1', '2')
+	GROUP BY l.yxsm, l.zydm
+	ORDER BY l.yxsm, l.zydm;
+GO
