@@ -594,3 +594,246 @@ AS
 	GROUP BY l.yxsm, l.zydm
 	ORDER BY l.yxsm, l.zydm;
 GO
+
+-- ---------- admission lists, student numbers and exports ----------
+
+-- MasterAdmissionListQuery (with @sslx: '1' the college's proposals, '2' the graduate school's
+-- admissions, else both) and dynlqmd_print_ss: the year's admitted masters' applicants of the
+-- college, major, exam type and examinee number or name given.
+CREATE PROCEDURE p_nlqmdcxdy_ss1
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '',
+	@ksbhxm varchar(50) = '',
+	@zydm varchar(10) = '',
+	@ksfs varchar(10) = '',
+	@sslx varchar(10) = ''
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT l.ksbh, l.xm, (SELECT ksfs FROM dm_ksfs WHERE ksfsm = l.ksfsm) AS ksfs,
+		(SELECT yxmc FROM zs_ss_yxsh WHERE nd = l.nd AND yxsh = l.yxsm) AS lqyx,
+		(SELECT zymc FROM zs_ss_zydm WHERE nd = l.nd AND yxsh = l.yxsm AND zydm = l.zydm) AS lqzy,
+		(SELECT lqlbmc FROM dm_lqlb WHERE lqlbm = l.lqlbm) AS lqlb,
+		(SELECT TOP 1 dsxm FROM zs_dsxx WHERE dsbh = l.dsbh) AS dsxm,
+		(SELECT lbmc FROM zs_dm_jxjlb WHERE lbdm = l.jxjlb) AS jxjdj,
+		f.zhcj, CASE WHEN l.lqbj = '2' THEN N'录取' ELSE N'拟录取' END AS lqqk,
+		l.yxsm, l.zydm, l.ksfsm
+	FROM zs_ss_lqb l LEFT JOIN zs_ss_fscj f ON f.nd = l.nd AND f.ksbh = l.ksbh
+	WHERE l.nd = @nd AND l.lqbj IN ('1', '2')
+		AND (ISNULL(@yxsh, '') IN ('', '%') OR l.yxsm = @yxsh)
+		AND (ISNULL(@zydm, '') IN ('', '%') OR l.zydm = @zydm)
+		AND (ISNULL(@ksfs, '') IN ('', '%') OR l.ksfsm = @ksfs)
+		AND (ISNULL(@ksbhxm, '') IN ('', '%') OR l.ksbh LIKE '%' + @ksbhxm + '%' OR l.xm LIKE '%' + @ksbhxm + '%')
+		AND (ISNULL(@sslx, '') NOT IN ('1', '2') OR l.lqbj = @sslx)
+	ORDER BY l.yxsm, l.zydm, l.ksbh;
+GO
+
+CREATE PROCEDURE p_nlqmdcxdy_ss
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '',
+	@ksbhxm varchar(50) = '',
+	@zydm varchar(10) = '',
+	@ksfs varchar(10) = ''
+AS
+	EXEC p_nlqmdcxdy_ss1 @nd, @yxsh, @ksbhxm, @zydm, @ksfs, '';
+GO
+
+-- scnlqk_ss: the year's proposed and admitted masters' applicants of the college(s) with their
+-- registration data, for export.
+CREATE PROCEDURE p_ss_nlqksb_proc
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT l.nd, l.ksbh, l.xm, l.xbm, l.zjhm, l.csrq, l.mzm, l.zzmmm, l.yxsm, l.zydm, l.lqlbm, l.dsbh, l.jxjlb, l.lqbj,
+		l.bydwmc, l.byzymc, l.byny, l.xlm, l.xwm, l.kslym, l.txdz, l.yzbm, l.lxdh
+	FROM zs_ss_lqb l
+	WHERE l.nd = @nd AND l.lqbj IN ('1', '2') AND l.yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	ORDER BY l.yxsm, l.zydm, l.ksbh;
+GO
+
+-- scnlqk_bs: the same for the doctoral admissions (zs_bs_lqb, registrations zs_bbk).
+CREATE PROCEDURE p_bs_nlqksb_proc
+	@yxsh varchar(10) = '%'
+AS
+	SELECT l.ksbh, b.xm, b.xbm, b.zjhm, b.csrq, b.mzm, b.zzmmm, l.yxsm, l.zydm, l.lqlbm, l.dsbh, l.jxjlb, l.lqbj,
+		b.ssbydw, b.ssbyzymc, b.ssbyny, b.xlm, b.xwm, b.kslym, b.txdz, b.yzbm, b.lxdh
+	FROM zs_bs_lqb l JOIN zs_bbk b ON b.ksbh = l.ksbh
+	WHERE l.lqbj IN ('1', '2') AND l.yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	ORDER BY l.yxsm, l.zydm, l.ksbh;
+GO
+
+-- dylqscb_ss: the year's admitted masters' applicants of the college(s) for the admission review
+-- form: education, graduation, contact.
+CREATE PROCEDURE p_ss_dylqscb_proc
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT l.ksbh, l.xm, (SELECT xl FROM dm_zhxl WHERE xlm = l.xlm) AS xl, l.byny,
+		ISNULL(l.txdz, '') + ' ' + ISNULL(l.lxdh, '') AS kslxfs, l.yxsm, l.zydm
+	FROM zs_ss_lqb l
+	WHERE l.nd = @nd AND l.lqbj IN ('1', '2') AND l.yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	ORDER BY l.yxsm, l.zydm, l.ksbh;
+GO
+
+-- dylqscb_bs: the same for the doctoral admissions: the master's degree unit, the supervisor.
+CREATE PROCEDURE p_bs_dylqscb_proc
+	@yxsh varchar(10) = '%'
+AS
+	SELECT l.ksbh, b.xm, b.ssbydw, ISNULL(b.txdz, '') + ' ' + ISNULL(b.lxdh, '') AS kslxfs,
+		(SELECT TOP 1 dsxm FROM zs_bs_dsxx WHERE dsbh = l.dsbh) AS zs, l.yxsm, l.zydm
+	FROM zs_bs_lqb l JOIN zs_bbk b ON b.ksbh = l.ksbh
+	WHERE l.lqbj IN ('1', '2') AND l.yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	ORDER BY l.yxsm, l.zydm, l.ksbh;
+GO
+
+-- xls_xhbh: numbers the admitted students of the year @nd (student numbers in the roll zs_ss_xjybk):
+-- those not in the roll are added, and each without a number gets the year, the student kind @xslb,
+-- the college and a running number within the college.
+CREATE PROCEDURE p_xj_xhbp
+	@nd varchar(10) = NULL,
+	@xslb varchar(2) = '2'
+AS
+	DECLARE @ksbh nvarchar(100), @yxsh nvarchar(100), @n int;
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	INSERT INTO zs_ss_xjybk (nd, ksbh, yxsh, zydm, ksfsm)
+		SELECT nd, ksbh, yxsm, zydm, ksfsm FROM zs_ss_lqb l
+		WHERE nd = @nd AND lqbj IN ('1', '2') AND ISNULL(blbj, '0') <> '1'
+			AND NOT EXISTS (SELECT 1 FROM zs_ss_xjybk x WHERE x.nd = l.nd AND x.ksbh = l.ksbh);
+	SELECT TOP 1 @ksbh = ksbh, @yxsh = ISNULL(yxsh, '') FROM zs_ss_xjybk WHERE nd = @nd AND ISNULL(xh, '') = '' ORDER BY yxsh, zydm, ksbh;
+	WHILE @@ROWCOUNT > 0
+	BEGIN
+		SELECT @n = ISNULL(MAX(CONVERT(int, RIGHT(xh, 3))), 0) + 1 FROM zs_ss_xjybk WHERE nd = @nd AND xh LIKE @nd + @xslb + @yxsh + '___';
+		UPDATE zs_ss_xjybk SET xh = @nd + @xslb + @yxsh + RIGHT('000' + CONVERT(varchar(10), @n), 3) WHERE nd = @nd AND ksbh = @ksbh;
+		SELECT TOP 1 @ksbh = ksbh, @yxsh = ISNULL(yxsh, '') FROM zs_ss_xjybk WHERE nd = @nd AND ISNULL(xh, '') = '' ORDER BY yxsh, zydm, ksbh;
+	END
+GO
+
+-- ExamineeRecordPage: the same for the current year's masters.
+CREATE PROCEDURE p_xjybkxhbp_ss_proc
+AS
+	DECLARE @nd varchar(10);
+	SELECT @nd = zsnd FROM zs_dwxx;
+	EXEC p_xj_xhbp @nd, '2';
+GO
+
+-- ExamPhotoExportPage, xls_xhbh, ExamineeRecordPage: the roll of the year's admitted masters of the
+-- college(s) and examinee number(s) given ('%' every one): student number, ID number, the photo's
+-- file name.
+CREATE PROCEDURE p_scxjybk_ss_proc
+	@nd nvarchar(10) = NULL,
+	@yxsh nvarchar(10) = '%',
+	@ksbh nvarchar(50) = '%',
+	@zplx nvarchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT x.ksbh, x.xh, l.xm, l.zjhm, x.yxsh, x.zydm, x.ksbh + '.jpg' AS zpmc
+	FROM zs_ss_xjybk x LEFT JOIN zs_ss_lqb l ON l.nd = x.nd AND l.ksbh = x.ksbh
+	WHERE x.nd = @nd AND ISNULL(x.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%') AND x.ksbh LIKE ISNULL(NULLIF(@ksbh, ''), '%')
+	ORDER BY x.xh;
+GO
+
+-- StudentTransferPage: the roll (as p_scxjybk_ss_proc) of those already taken into the student
+-- records (xj) when @zrbj is '1', else of those not yet.
+CREATE PROCEDURE p_scxjybk_ss_proc2
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%',
+	@ksbh varchar(50) = '%',
+	@zrbj varchar(2) = '0'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT x.ksbh, x.xh, l.xm, l.zjhm, x.yxsh, x.zydm, x.ksbh + '.jpg' AS zpmc
+	FROM zs_ss_xjybk x LEFT JOIN zs_ss_lqb l ON l.nd = x.nd AND l.ksbh = x.ksbh
+	WHERE x.nd = @nd AND ISNULL(x.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%') AND x.ksbh LIKE ISNULL(NULLIF(@ksbh, ''), '%')
+		AND CASE WHEN EXISTS (SELECT 1 FROM xj WHERE xj.xh = x.xh) THEN '1' ELSE '0' END = @zrbj
+	ORDER BY x.xh;
+GO
+
+-- StudentIdAssignPage: the doctoral roll (zs_bs_xjybk) of the college(s): those admitted and not
+-- yet in it are added first and numbered as the masters' are (student kind 3).
+CREATE PROCEDURE p_scxjybk_bs_proc
+	@yxsh varchar(10) = '%'
+AS
+	DECLARE @nd varchar(10), @ksbh nvarchar(100), @yx nvarchar(100), @n int;
+	SELECT @nd = zsnd FROM zs_dwxx;
+	INSERT INTO zs_bs_xjybk (ksbh, yxsh, ksfsm)
+		SELECT l.ksbh, l.yxsm, b.ksfsm FROM zs_bs_lqb l JOIN zs_bbk b ON b.ksbh = l.ksbh
+		WHERE l.lqbj IN ('1', '2') AND l.yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+			AND NOT EXISTS (SELECT 1 FROM zs_bs_xjybk x WHERE x.ksbh = l.ksbh);
+	SELECT TOP 1 @ksbh = ksbh, @yx = ISNULL(yxsh, '') FROM zs_bs_xjybk WHERE ISNULL(xh, '') = '' ORDER BY yxsh, ksbh;
+	WHILE @@ROWCOUNT > 0
+	BEGIN
+		SELECT @n = ISNULL(MAX(CONVERT(int, RIGHT(xh, 3))), 0) + 1 FROM zs_bs_xjybk WHERE xh LIKE @nd + '3' + @yx + '___';
+		UPDATE zs_bs_xjybk SET xh = @nd + '3' + @yx + RIGHT('000' + CONVERT(varchar(10), @n), 3) WHERE ksbh = @ksbh;
+		SELECT TOP 1 @ksbh = ksbh, @yx = ISNULL(yxsh, '') FROM zs_bs_xjybk WHERE ISNULL(xh, '') = '' ORDER BY yxsh, ksbh;
+	END
+	SELECT x.ksbh, x.xh, b.xm, b.zjhm, x.yxsh, x.ksbh + '.jpg' AS zpmc
+	FROM zs_bs_xjybk x LEFT JOIN zs_bbk b ON b.ksbh = x.ksbh
+	WHERE ISNULL(x.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	ORDER BY x.xh;
+GO
+
+-- ExamineeRecordPage export (dcsjdcw): the current year's masters' roll with the students' records.
+CREATE PROCEDURE p_dcsjdcw_ss_proc
+	@yxsh nvarchar(10) = '%'
+AS
+	SELECT x.xh, x.ksbh, l.xm, l.xbm, l.csrq, l.zjhm, l.mzm, l.zzmmm, l.jgszdm, x.yxsh, x.zydm, l.dsbh, l.lqlbm, l.ksfsm, l.kslym,
+		l.bydwmc, l.byzymc, l.byny, l.xlm, l.xwm, l.txdz, l.yzbm, l.lxdh, l.yhkh
+	FROM zs_ss_xjybk x JOIN zs_ss_lqb l ON l.nd = x.nd AND l.ksbh = x.ksbh
+	WHERE x.nd = (SELECT zsnd FROM zs_dwxx) AND ISNULL(x.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	ORDER BY x.xh;
+GO
+
+-- StudentIdAssignPage export: the doctoral roll with the students' records.
+CREATE PROCEDURE p_dcsjdcw_bs_proc
+	@yxsh varchar(10) = '%'
+AS
+	SELECT x.xh, x.ksbh, b.xm, b.xbm, b.csrq, b.zjhm, b.mzm, b.zzmmm, b.jgdm, x.yxsh, l.zydm, l.dsbh, l.lqlbm, b.ksfsm, b.kslym,
+		b.ssbydw, b.ssbyzymc, b.ssbyny, b.xlm, b.xwm, b.txdz, b.yzbm, b.lxdh
+	FROM zs_bs_xjybk x JOIN zs_bs_lqb l ON l.ksbh = x.ksbh JOIN zs_bbk b ON b.ksbh = x.ksbh
+	WHERE ISNULL(x.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	ORDER BY x.xh;
+GO
+
+-- GraduateReportListPage: the year's admitted masters of the college(s) with the data the report to
+-- the education authorities (and the archive) asks for.
+CREATE PROCEDURE p_scsbdagsj_ss_proc
+	@nd nvarchar(10) = NULL,
+	@yxsh nvarchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT l.ksbh, l.xm, l.xbm, l.csrq, l.zjhm, l.mzm, l.zzmmm, l.hkszdm, l.yxsm, l.zydm, l.lqlbm, l.ksfsm, l.kslym, l.xlm, l.xwm,
+		l.bydwm, l.bydwmc, l.byzymc, l.byny, l.daszdw, l.daszdwdz, l.daszdwyzbm, l.dasdbj,
+		(SELECT xh FROM zs_ss_xjybk x WHERE x.nd = l.nd AND x.ksbh = l.ksbh) AS xh
+	FROM zs_ss_lqb l
+	WHERE l.nd = @nd AND l.lqbj IN ('1', '2') AND l.yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	ORDER BY l.yxsm, l.zydm, l.ksbh;
+GO
+
+-- UndergradReportListPage: the same for the doctoral admissions.
+CREATE PROCEDURE p_scsbdagsj_bs_proc
+	@yxsh nvarchar(10) = '%'
+AS
+	SELECT l.ksbh, b.xm, b.xbm, b.csrq, b.zjhm, b.mzm, b.zzmmm, b.hkszdm, l.yxsm, l.zydm, l.lqlbm, b.ksfsm, b.kslym, b.xlm, b.xwm,
+		b.ssbydw, b.ssbyzymc, b.ssbyny, b.daszdw, b.daszdwdz, b.daszdwyzbm, l.dabj,
+		(SELECT xh FROM zs_bs_xjybk x WHERE x.ksbh = l.ksbh) AS xh
+	FROM zs_bs_lqb l JOIN zs_bbk b ON b.ksbh = l.ksbh
+	WHERE l.lqbj IN ('1', '2') AND l.yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	ORDER BY l.yxsm, l.zydm, l.ksbh;
+GO
+
+-- UndergradDataExportPage: the doctoral data to report: @lb '1' the registrations (zs_bbk), '2'
+-- the admissions.
+CREATE PROCEDURE p_bs_scsbsj_proc
+	@lb nvarchar(2) = '1',
+	@yxsh nvarchar(10) = '%'
+AS
+	IF @lb = '2'
+		EXEC p_scsbdagsj_bs_proc @yxsh;
+	ELSE
+		SELECT b.ksbh, b.xm, b.xbm, b.csrq, b.zjlx, b.zjhm, b.mzm, b.zzmmm, b.bkyxsm, b.bkzydm, b.bklbm, b.ksfsm, b.kslym,
+			b.xlm, b.xwm, b.ssbydw, b.ssbyzymc, b.ssbyny, b.txdz, b.yzbm, b.lxdh
+		FROM zs_bbk b
+		WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1') AND ISNULL(b.bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+		ORDER BY b.bkyxsm, b.bkzydm, b.ksbh;
+GO
