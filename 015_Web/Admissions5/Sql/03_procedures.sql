@@ -837,3 +837,320 @@ AS
 		WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1') AND ISNULL(b.bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
 		ORDER BY b.bkyxsm, b.bkzydm, b.ksbh;
 GO
+
+-- ---------- transfers and recommended students ----------
+
+-- ExamStatsImportPage: the national transfer pool imported for the year (zs_sstjk): @lb '1' takes
+-- each applicant into the year's transfer records (zs_ss_tjxxb), with his scores and the college and
+-- major he is transferred to, updating those already there; '2' lists the pool's applicants not in
+-- the records; '3' those in them.
+CREATE PROCEDURE p_ss_gjtjkgxcl_proc
+	@nd nvarchar(10) = NULL,
+	@lb nvarchar(2) = '1'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	IF @lb = '1'
+	BEGIN
+		UPDATE zs_ss_tjxxb SET tjyxsm = t.tj_yxsm, tjzydm = t.tj_zydm, tjdwdm = t.tj_dwdm,
+			zzllcj = t.zzll, wgycj = t.wgy, ywk1cj = t.ywk1, ywk2cj = t.ywk2, zcj = t.zf, xgsj = GETDATE()
+		FROM zs_ss_tjxxb JOIN zs_sstjk t ON t.nd = zs_ss_tjxxb.nd AND t.ksbh = zs_ss_tjxxb.ksbh
+		WHERE zs_ss_tjxxb.nd = @nd;
+		INSERT INTO zs_ss_tjxxb (nd, ksbh, bmh, bmddm, xm, xmpy, zjlx, zjhm, csrq, mzm, xbm, hfm, zzmmm, jgszdm, csdm, hkszdm, hkszdxxdz,
+			xlm, xwm, bydwm, bydwmc, byzydm, byzymc, byny, xlzsbh, xwzsbh, kslym, xxgzdw, xxgzjl, jtcy, jlcf, txdz, yzbm, lxdh, dzxx,
+			daszdw, daszdwdz, daszdwssm, daszdwyzbm, xyjrm, ksfsm, bklbm, bkdwdm, bkzydm, yjfxm, zxjh, kzyxx, jfbz, bmsj,
+			zzllm, zzllmc, wgym, wgymc, ywk1m, ywk1mc, ywk2m, ywk2mc, zzllcj, wgycj, ywk1cj, ywk2cj, zcj,
+			tjyxsm, tjzydm, tjdwdm, shbj, drbj, qrsj)
+		SELECT nd, ksbh, bmh, bmddm, xm, xmpy, zjlx, zjhm, csrq, mzm, xbm, hfm, zzmmm, jgszdm, csdm, hkszdm, hkszdxxdz,
+			xlm, xwm, bydwm, bydwmc, NULL, byzymc, byny, xlzsbh, xwzsbh, kslym, xxgzdw, xxgzjl, jtcy, jlcf, txdz, yzbm, lxdh, dzxx,
+			daszdw, daszdwdz, daszdwssm, daszdwyzbm, xyjrm, ksfsm, bklbm, bkdwdm, bkzydm, yjfxm, zxjh, kzyxx, jfbz, bmsj,
+			zzllm, zzllmc, wgym, wgymc, ywk1m, ywk1mc, ywk2m, ywk2mc, zzll, wgy, ywk1, ywk2, zf,
+			tj_yxsm, tj_zydm, tj_dwdm, '0', '1', GETDATE()
+		FROM zs_sstjk t
+		WHERE t.nd = @nd AND NOT EXISTS (SELECT 1 FROM zs_ss_tjxxb x WHERE x.nd = t.nd AND x.ksbh = t.ksbh);
+	END
+	ELSE
+		SELECT t.nd, t.ksbh, t.xm, t.zjhm, t.ksfsm, t.bkdwdm, t.bkzydm, t.tj_dwdm, t.tj_dwmc, t.tj_yxsm, t.tj_yxsmc, t.tj_zydm, t.tj_zymc, t.zf
+		FROM zs_sstjk t
+		WHERE t.nd = @nd AND CASE WHEN EXISTS (SELECT 1 FROM zs_ss_tjxxb x WHERE x.nd = t.nd AND x.ksbh = t.ksbh AND x.xm = t.xm) THEN '3' ELSE '2' END = @lb
+		ORDER BY t.ksbh;
+GO
+
+-- The mailings of the transfer-out materials of the year (the applicants of the transfer pool
+-- zs_sstjk transferred to another unit, the unit's address zs_yzdw_txdz): @bb '1' the mailing
+-- register and '2' the hand-over list (one row per unit: its name, the post office, the postcode,
+-- the contact's number and name), '3' and '4' the address labels (address, recipient, postcode),
+-- '5' the applicants with the unit and their subjects.
+CREATE PROCEDURE p_xwdc_yjdy_proc
+	@nd varchar(10) = NULL,
+	@bb varchar(2) = '1'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	IF @bb = '5'
+		SELECT t.ksbh, t.xm, t.tj_dwdm AS tjdwdm, t.tj_dwmc AS tjdwmc, t.yzbm, t.zzllm, t.zzllmc, t.wgym, t.wgymc, t.ywk1m, t.ywk1mc, t.ywk2m, t.ywk2mc
+		FROM zs_sstjk t
+		WHERE t.nd = @nd AND ISNULL(t.tj_dwdm, '') <> '' AND t.tj_dwdm NOT IN (SELECT ISNULL(dwdm, '') FROM zs_dwxx)
+		ORDER BY t.tj_dwdm, t.ksbh;
+	ELSE IF @bb IN ('3', '4')
+		SELECT d.dz, ISNULL(d.lxr, '') + ' ' + ISNULL(d.dwmc, '') AS sjr, d.yzbm
+		FROM zs_yzdw_txdz d
+		WHERE d.dwdm IN (SELECT tj_dwdm FROM zs_sstjk WHERE nd = @nd)
+		ORDER BY d.dwdm;
+	ELSE
+		SELECT d.dwmc, d.dz AS jdjm, d.yzbm AS lxbm, d.lxdh AS sjhm, d.lxr AS sjjm,
+			CONVERT(nvarchar(20), (SELECT COUNT(*) FROM zs_sstjk WHERE nd = @nd AND tj_dwdm = d.dwdm)) + N'人' AS bz
+		FROM zs_yzdw_txdz d
+		WHERE d.dwdm IN (SELECT tj_dwdm FROM zs_sstjk WHERE nd = @nd)
+		ORDER BY d.dwdm;
+GO
+
+-- The mailings to the recommended students' departments of the year (zs_tmsxxb, application
+-- numbers beginning with the year): @bb '1' and '2' the register and hand-over list, '3' the labels.
+CREATE PROCEDURE p_tmsdy_proc
+	@nd nvarchar(10) = NULL,
+	@bb nvarchar(2) = '1'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	IF RTRIM(@bb) = '3'
+		SELECT t.zgbmtxdz AS dz, ISNULL(t.tmzgbm, '') + ' ' + ISNULL(t.xm, '') AS sjr, t.yzbm
+		FROM zs_tmsxxb t
+		WHERE t.sqbh LIKE RTRIM(@nd) + '%' AND t.sqshzt >= '2'
+		ORDER BY t.sqbh;
+	ELSE
+		SELECT t.tmzgbm AS dwmc, t.zgbmtxdz AS jdjm, t.yzbm AS lxbm, t.lxdh AS sjhm, t.xm AS sjjm, t.sqbh AS bz
+		FROM zs_tmsxxb t
+		WHERE t.sqbh LIKE RTRIM(@nd) + '%' AND t.sqshzt >= '2'
+		ORDER BY t.sqbh;
+GO
+
+-- RecommendationStatistics: the year's recommended students' applications per college: applied,
+-- passed the review, invited to the interview, admitted.
+CREATE PROCEDURE p_tmstj
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT t.sqyxsh AS yxsh, (SELECT TOP 1 yxmc FROM zs_ss_yxsh WHERE yxsh = t.sqyxsh AND nd = @nd) AS yxmc,
+		COUNT(*) AS sqrs,
+		SUM(CASE WHEN t.sqshzt >= '2' THEN 1 ELSE 0 END) AS shtgrs,
+		SUM(CASE WHEN t.sqbh IN (SELECT sqbh FROM zs_tmsmstz) THEN 1 ELSE 0 END) AS msrs,
+		SUM(CASE WHEN t.lqbj = '1' THEN 1 ELSE 0 END) AS lqrs
+	FROM zs_tmsxxb t
+	WHERE t.sqbh LIKE @nd + '%' AND ISNULL(t.sqyxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY t.sqyxsh
+	ORDER BY t.sqyxsh;
+GO
+
+-- ---------- statistics ----------
+-- The registrations' codes as the national registration data gives them: kslym (source: 1 this
+-- year's graduate, 2 research staff, 3 university teacher, 4 school teacher, 5 other employed, 6
+-- other; the last digit), zzmmm (01 party member, 03 league member), xlm (2 bachelor, 3 college),
+-- xyjrm (not 0: serving soldier), ksfsm (22 and 23 exempt from the exam, 21 the school's own exam).
+
+-- RegistrationStatsPage, dybmdtjb_ss_print: the year's masters' registrations per registration
+-- point: in all, by education, political status, source and age.
+CREATE PROCEDURE abmdtjqkb_ss_proc
+	@nd varchar(10) = NULL
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.bmddm, (SELECT bmdmc FROM zs_dm_bmd WHERE bmddm = s.bmddm) AS bmdmc, @nd AS zsnd,
+		(SELECT dwmc FROM zs_dwxx) AS dwmc, (SELECT fzr FROM zs_dwxx) AS fzr,
+		COUNT(*) AS bmrs,
+		SUM(CASE WHEN s.xlm = '2' THEN 1 ELSE 0 END) AS brs,
+		SUM(CASE WHEN s.xlm = '3' THEN 1 ELSE 0 END) AS grs,
+		SUM(CASE WHEN s.zzmmm IN ('01', '02') THEN 1 ELSE 0 END) AS zgdyrs,
+		SUM(CASE WHEN s.zzmmm = '03' THEN 1 ELSE 0 END) AS gqtyrs,
+		SUM(CASE WHEN ISNULL(s.zzmmm, '') NOT IN ('01', '02', '03') THEN 1 ELSE 0 END) AS qtmmrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END) AS yjbkrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '2' THEN 1 ELSE 0 END) AS kjryrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '3' THEN 1 ELSE 0 END) AS gxjsrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '4' THEN 1 ELSE 0 END) AS zjjsrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '5' THEN 1 ELSE 0 END) AS qtzzrs,
+		SUM(CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END) AS xjrs,
+		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) <= 25 THEN 1 ELSE 0 END) AS nl25yxrs,
+		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) BETWEEN 26 AND 35 THEN 1 ELSE 0 END) AS nl26to35rs,
+		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) > 35 THEN 1 ELSE 0 END) AS nl35ysrs
+	FROM zs_sbm s
+	WHERE s.nd = @nd
+	GROUP BY s.bmddm
+	ORDER BY s.bmddm;
+GO
+
+-- dyzytjb_ss: the same per registered major, with the major's national plan.
+CREATE PROCEDURE azytjqkb_ss_proc
+	@nd varchar(10) = NULL
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.bkzydm, (SELECT TOP 1 zymc FROM zs_ss_zydm WHERE nd = @nd AND zydm = s.bkzydm) AS zymc, @nd AS zsnd,
+		(SELECT dwmc FROM zs_dwxx) AS dwmc, (SELECT fzr FROM zs_dwxx) AS fzr,
+		(SELECT SUM(nzsrs) FROM zs_ss_zyyjfx WHERE zydm = s.bkzydm) AS gjzsjhrs,
+		COUNT(*) AS bmrs,
+		SUM(CASE WHEN s.xlm = '2' THEN 1 ELSE 0 END) AS brs,
+		SUM(CASE WHEN s.xlm = '3' THEN 1 ELSE 0 END) AS grs,
+		SUM(CASE WHEN s.zzmmm IN ('01', '02') THEN 1 ELSE 0 END) AS zgdyrs,
+		SUM(CASE WHEN s.zzmmm = '03' THEN 1 ELSE 0 END) AS gqtyrs,
+		SUM(CASE WHEN ISNULL(s.zzmmm, '') NOT IN ('01', '02', '03') THEN 1 ELSE 0 END) AS qtmmrs,
+		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) <= 25 THEN 1 ELSE 0 END) AS nl25yxrs,
+		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) BETWEEN 26 AND 35 THEN 1 ELSE 0 END) AS nl26to35rs,
+		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) > 35 THEN 1 ELSE 0 END) AS nl35ysrs
+	FROM zs_sbm s
+	WHERE s.nd = @nd
+	GROUP BY s.bkzydm
+	ORDER BY s.bkzydm;
+GO
+
+-- abmddyhzb_ss: the year's registrations of the registration point (@bmddm, empty every one) per
+-- college and major.
+CREATE PROCEDURE abmdhztjdy_ss
+	@nd varchar(10) = NULL,
+	@bmddm varchar(20) = ''
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.bmddm, (SELECT bmdmc FROM zs_dm_bmd WHERE bmddm = s.bmddm) AS bmdmc,
+		s.yxsm, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = s.yxsm) AS yxmc,
+		s.bkzydm, (SELECT TOP 1 zymc FROM zs_ss_zydm WHERE nd = @nd AND zydm = s.bkzydm) AS zymc,
+		COUNT(*) AS bmrs
+	FROM zs_sbm s
+	WHERE s.nd = @nd AND (ISNULL(@bmddm, '') IN ('', '%') OR s.bmddm = @bmddm)
+	GROUP BY s.bmddm, s.yxsm, s.bkzydm
+	ORDER BY s.bmddm, s.yxsm, s.bkzydm;
+GO
+
+-- MasterApplicationStatsPage, dyyxbktjb_ss_print: the year's registrations of the college (@yxsh,
+-- '%' every one) per college: registered, by exam (own exam dk, national exam tk, exempt ms), each
+-- from this school (bd: graduated here), from elsewhere (wd) and in all (zt), and by source (zmts1..4:
+-- this year's graduates, teachers and researchers, other employed, others).
+CREATE PROCEDURE ayxtjbkqkb_ss_proc
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%'
+AS
+	DECLARE @dw nvarchar(20);
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT @dw = ISNULL(dwdm, '') FROM zs_dwxx;
+	SELECT s.yxsm, ISNULL(s.yxsm, '') + ' ' + ISNULL((SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = s.yxsm), '') AS yxsmmc,
+		COUNT(*) AS bmrs,
+		SUM(CASE WHEN s.ksfsm NOT IN ('22', '23') THEN 1 ELSE 0 END) AS ksrs,
+		SUM(CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END) AS msrs,
+		SUM(CASE WHEN s.bydwm = @dw AND s.ksfsm = '21' THEN 1 ELSE 0 END) AS bddkrs,
+		SUM(CASE WHEN s.bydwm = @dw AND ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END) AS bdtkrs,
+		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND s.ksfsm = '21' THEN 1 ELSE 0 END) AS wddkrs,
+		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END) AS wdtkrs,
+		SUM(CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END) AS ztdkrs,
+		SUM(CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END) AS zttkrs,
+		SUM(CASE WHEN s.bydwm = @dw AND RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END) AS bdzmts1,
+		SUM(CASE WHEN s.bydwm = @dw AND RIGHT(s.kslym, 1) IN ('2', '3', '4') THEN 1 ELSE 0 END) AS bdzmts2,
+		SUM(CASE WHEN s.bydwm = @dw AND RIGHT(s.kslym, 1) = '5' THEN 1 ELSE 0 END) AS bdzmts3,
+		SUM(CASE WHEN s.bydwm = @dw AND ISNULL(RIGHT(s.kslym, 1), '') NOT IN ('1', '2', '3', '4', '5') THEN 1 ELSE 0 END) AS bdzmts4,
+		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END) AS wdzmts1,
+		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND RIGHT(s.kslym, 1) IN ('2', '3', '4') THEN 1 ELSE 0 END) AS wdzmts2,
+		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND RIGHT(s.kslym, 1) = '5' THEN 1 ELSE 0 END) AS wdzmts3,
+		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND ISNULL(RIGHT(s.kslym, 1), '') NOT IN ('1', '2', '3', '4', '5') THEN 1 ELSE 0 END) AS wdzmts4,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END) AS ztzmts1,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) IN ('2', '3', '4') THEN 1 ELSE 0 END) AS ztzmts2,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '5' THEN 1 ELSE 0 END) AS ztzmts3,
+		SUM(CASE WHEN ISNULL(RIGHT(s.kslym, 1), '') NOT IN ('1', '2', '3', '4', '5') THEN 1 ELSE 0 END) AS ztzmts4
+	FROM zs_sbm s
+	WHERE s.nd = @nd AND ISNULL(s.yxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY s.yxsm
+	ORDER BY s.yxsm;
+GO
+
+-- RegistrationListPage, dyabmdtjsjrs_ss_print: the year's examinees of the registration point
+-- (empty: every one) per exam subject.
+CREATE PROCEDURE p_abmdtjsjrs_ss_proc
+	@nd varchar(10) = NULL,
+	@bmddm varchar(20) = ''
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT x.bmddm, (SELECT bmdmc FROM zs_dm_bmd WHERE bmddm = x.bmddm) AS bmdmc, x.kskmdm,
+		(SELECT TOP 1 kskmmc FROM v_ss_kskm WHERE nd = @nd AND kskmdm = x.kskmdm) AS kskmmc, COUNT(*) AS ksrs
+	FROM (
+		SELECT bmddm, zzllm AS kskmdm FROM zs_sbm WHERE nd = @nd AND ISNULL(zzllm, '') <> ''
+		UNION ALL SELECT bmddm, wgym FROM zs_sbm WHERE nd = @nd AND ISNULL(wgym, '') <> ''
+		UNION ALL SELECT bmddm, ywk1m FROM zs_sbm WHERE nd = @nd AND ISNULL(ywk1m, '') <> ''
+		UNION ALL SELECT bmddm, ywk2m FROM zs_sbm WHERE nd = @nd AND ISNULL(ywk2m, '') <> ''
+	) x
+	WHERE ISNULL(@bmddm, '') IN ('', '%') OR x.bmddm = @bmddm
+	GROUP BY x.bmddm, x.kskmdm
+	ORDER BY x.bmddm, x.kskmdm;
+GO
+
+-- SubjectListPage, dyakskmtjsjrs_ss_print: the year's examinees of the subject (empty: every one):
+-- in all, at this school's registration point (bd) and at others (wb).
+CREATE PROCEDURE p_akskmtjsjrs_ss_proc
+	@nd nvarchar(10) = NULL,
+	@kskmdm nvarchar(20) = ''
+AS
+	DECLARE @bmd nvarchar(20);
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT @bmd = ISNULL(bmddm, '') FROM zs_dwxx;
+	SELECT x.kskmdm, (SELECT TOP 1 kskmmc FROM v_ss_kskm WHERE nd = @nd AND kskmdm = x.kskmdm) AS kskmmc,
+		COUNT(*) AS zrs, SUM(CASE WHEN x.bmddm = @bmd THEN 1 ELSE 0 END) AS bdbmdrs, SUM(CASE WHEN ISNULL(x.bmddm, '') <> @bmd THEN 1 ELSE 0 END) AS wbmdrs
+	FROM (
+		SELECT bmddm, zzllm AS kskmdm FROM zs_sbm WHERE nd = @nd AND ISNULL(zzllm, '') <> ''
+		UNION ALL SELECT bmddm, wgym FROM zs_sbm WHERE nd = @nd AND ISNULL(wgym, '') <> ''
+		UNION ALL SELECT bmddm, ywk1m FROM zs_sbm WHERE nd = @nd AND ISNULL(ywk1m, '') <> ''
+		UNION ALL SELECT bmddm, ywk2m FROM zs_sbm WHERE nd = @nd AND ISNULL(ywk2m, '') <> ''
+	) x
+	WHERE ISNULL(@kskmdm, '') IN ('', '%') OR x.kskmdm = @kskmdm
+	GROUP BY x.kskmdm
+	ORDER BY x.kskmdm;
+GO
+
+-- bmdlxfs_print, bmdyjbq_print: the registration points with their contacts and the year's
+-- registrations (bkrs in all, zkrs taking the exam, bzkrs exempt).
+CREATE PROCEDURE p_ss_bmdlxfs_proc
+	@nd varchar(10) = NULL
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT b.bmddm AS id, b.bmddm, b.bmdmc, b.lxr, b.dh, b.cz, b.dz, b.yb, b.lxbm, b.dzxx AS qq, b.dh AS sj, b.lxr AS jsr,
+		N'邮寄' AS stfs,
+		(SELECT COUNT(*) FROM zs_sbm WHERE nd = @nd AND bmddm = b.bmddm) AS bkrs,
+		(SELECT COUNT(*) FROM zs_sbm WHERE nd = @nd AND bmddm = b.bmddm AND ISNULL(ksfsm, '') NOT IN ('22', '23')) AS zkrs,
+		(SELECT COUNT(*) FROM zs_sbm WHERE nd = @nd AND bmddm = b.bmddm AND ksfsm IN ('22', '23')) AS bzkrs
+	FROM zs_dm_bmd b
+	ORDER BY b.bmddm;
+GO
+
+-- dycscjmcfzy_ss: the year's initial scores of the college, major and exam type given (empty:
+-- every one), in order of the total, with the rank in the major.
+CREATE PROCEDURE dycscjmcfzy_ss_proc
+	@nd nvarchar(10) = NULL,
+	@yxsm nvarchar(10) = '',
+	@bkzydm nvarchar(10) = '',
+	@ksfsm nvarchar(10) = ''
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.yxsm, s.bkzydm, s.ksbh, s.xm, s.ksfsm, c.zzllcj, c.wgycj, c.ywk1cj, c.ywk2cj, c.zf,
+		(SELECT COUNT(*) + 1 FROM zs_sbm s2 JOIN v_zs_ss_cjk c2 ON c2.nd = s2.nd AND c2.ksbh = s2.ksbh
+			WHERE s2.nd = s.nd AND s2.bkzydm = s.bkzydm AND c2.zf > c.zf) AS mc
+	FROM zs_sbm s JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE s.nd = @nd AND (ISNULL(@yxsm, '') IN ('', '%') OR s.yxsm = @yxsm) AND (ISNULL(@bkzydm, '') IN ('', '%') OR s.bkzydm = @bkzydm)
+		AND (ISNULL(@ksfsm, '') IN ('', '%') OR s.ksfsm = @ksfsm)
+	ORDER BY s.yxsm, s.bkzydm, c.zf DESC;
+GO
+
+-- SubjectReportPage: the doctoral exam subjects of the college(s) with their examinees.
+CREATE PROCEDURE p_kmtjsjfs_bs_proc
+	@yxsh varchar(10) = '%'
+AS
+	SELECT x.kskmdm, (SELECT kskmmc FROM zs_bs_kskm WHERE kskmdm = x.kskmdm) AS kskmmc, COUNT(*) AS ksrs
+	FROM (
+		SELECT wgym AS kskmdm FROM zs_bbk WHERE ISNULL(wgym, '') <> '' AND ISNULL(bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+		UNION ALL SELECT ywk1m FROM zs_bbk WHERE ISNULL(ywk1m, '') <> '' AND ISNULL(bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+		UNION ALL SELECT ywk2m FROM zs_bbk WHERE ISNULL(ywk2m, '') <> '' AND ISNULL(bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	) x
+	GROUP BY x.kskmdm
+	ORDER BY x.kskmdm;
+GO
+
+-- FacultyReportPage: the doctoral registrations of the college(s) per college and major.
+CREATE PROCEDURE p_yxtjsjfs_bs_proc
+	@yxsh varchar(10) = '%'
+AS
+	SELECT b.bkyxsm AS yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = b.bkyxsm) AS yxmc,
+		b.bkzydm AS zydm, (SELECT zymc FROM zs_bs_zydm WHERE yxsh = b.bkyxsm AND zydm = b.bkzydm) AS zymc, COUNT(*) AS bmrs
+	FROM zs_bbk b
+	WHERE ISNULL(b.bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY b.bkyxsm, b.bkzydm
+	ORDER BY b.bkyxsm, b.bkzydm;
+GO
