@@ -1154,3 +1154,546 @@ AS
 	GROUP BY b.bkyxsm, b.bkzydm
 	ORDER BY b.bkyxsm, b.bkzydm;
 GO
+
+-- mlfyxsxfx_print, ExportReportPage: the year's masters' registrations of the discipline (@xkdm, the
+-- leading two digits of the major) per discipline and college: by the national exam (tk) and the
+-- school's own (dk), reaching the school's lowest line (mnx), absent from a paper (qj), 20 above the
+-- line (c20f); 1 registered, 2 marked for the retest.
+CREATE PROCEDURE p_ss_amlfyxsxfx_proc
+	@nd varchar(10) = NULL,
+	@xkdm varchar(10) = ''
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
+		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
+		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
+		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
+	INTO #f
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE s.nd = @nd;
+	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(dk) AS dk1rs, SUM(CASE WHEN sx = 1 THEN dk ELSE 0 END) AS dk2rs, SUM(mnx) AS mnx1rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx2rs, SUM(qj) AS qj1rs, SUM(CASE WHEN sx = 1 THEN qj ELSE 0 END) AS qj2rs, SUM(c20f) AS c20f1rs, SUM(CASE WHEN sx = 1 THEN c20f ELSE 0 END) AS c20f2rs
+	FROM #f f
+	WHERE (ISNULL(@xkdm, '') IN ('', '%') OR f.xkdm = @xkdm)
+	GROUP BY f.xkdm, f.yxsh
+	ORDER BY f.xkdm, f.yxsh;
+	DROP TABLE #f;
+GO
+
+-- yxfmlsxfx_print, SubjectStatisticsPrint, ExportReportPage: the same per college (@yxsh, '%' every
+-- one) and discipline, 3 admitted; with the totals: registered (ntrs), marked (qnsxxxrs), admitted
+-- (qnlqs), exempt (msrs), own exam (dkrs), absent (qjrs), 20 above (c20frs), serving soldiers (gbrs),
+-- this year's graduates (zbrs), and the marked by exam (stjx1..3rs: national, own, exempt).
+CREATE PROCEDURE p_ss_ayxfmlsxfx_proc
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
+		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
+		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
+		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
+	INTO #f
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE s.nd = @nd;
+	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tk3rs, SUM(dk) AS dk1rs, SUM(CASE WHEN sx = 1 THEN dk ELSE 0 END) AS dk2rs, SUM(CASE WHEN lq = 1 THEN dk ELSE 0 END) AS dk3rs, SUM(mnx) AS mnx1rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx2rs, SUM(CASE WHEN lq = 1 THEN mnx ELSE 0 END) AS mnx3rs, SUM(qj) AS qj1rs, SUM(CASE WHEN sx = 1 THEN qj ELSE 0 END) AS qj2rs, SUM(CASE WHEN lq = 1 THEN qj ELSE 0 END) AS qj3rs, SUM(c20f) AS c20f1rs, SUM(CASE WHEN sx = 1 THEN c20f ELSE 0 END) AS c20f2rs, SUM(CASE WHEN lq = 1 THEN c20f ELSE 0 END) AS c20f3rs, SUM(1) AS ntrs, SUM(sx) AS qnsxxxrs, SUM(lq) AS qnlqs, SUM(ms) AS msrs, SUM(dk) AS dkrs, SUM(qj) AS qjrs, SUM(c20f) AS c20frs, SUM(jr) AS gbrs, SUM(yj) AS zbrs, SUM(CASE WHEN sx = 1 AND tk = 1 THEN 1 ELSE 0 END) AS stjx1rs, SUM(CASE WHEN sx = 1 AND dk = 1 THEN 1 ELSE 0 END) AS stjx2rs, SUM(CASE WHEN sx = 1 AND ms = 1 THEN 1 ELSE 0 END) AS stjx3rs
+	FROM #f f
+	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY f.yxsh, f.xkdm
+	ORDER BY f.yxsh, f.xkdm;
+	DROP TABLE #f;
+GO
+
+-- yxhzsxfx_print, ExportReportPage: the year's masters' registrations of the majors under the lines of
+-- the category @hxlb per college: in all, marked, own exam, exempt, absent, 20 above, the college's
+-- planned places and its places within the plan.
+CREATE PROCEDURE p_ss_ayxhzsxfx_proc
+	@nd varchar(10) = NULL,
+	@hxlb varchar(10) = ''
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
+		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
+		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
+		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
+	INTO #f
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE s.nd = @nd;
+	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(1) AS hj, SUM(sx) AS fhtjrs, SUM(dk) AS dkrs, SUM(ms) AS msrs, SUM(qj) AS qjrs, SUM(c20f) AS zfc20frs, (SELECT SUM(nzsrs) FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxzbjhs, (SELECT SUM(nzjhnrs) FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS xdjhs
+	FROM #f f
+	WHERE (ISNULL(@hxlb, '') IN ('', '%') OR f.zydm IN (SELECT s2.bkzydm FROM zs_sbm s2 JOIN zs_ss_xxfsbzk x ON x.nd = s2.nd AND s2.bkzydm LIKE x.zydm + '%' WHERE x.hxlb = @hxlb AND s2.nd = @nd))
+	GROUP BY f.yxsh
+	ORDER BY f.yxsh;
+	DROP TABLE #f;
+GO
+
+-- ExportReportPage: the same per discipline.
+CREATE PROCEDURE p_ss_axkmlsxfx_proc
+	@nd varchar(10) = NULL,
+	@hxlb varchar(10) = ''
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
+		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
+		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
+		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
+	INTO #f
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE s.nd = @nd;
+	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, SUM(1) AS hj, SUM(sx) AS fhtjrs, SUM(dk) AS dkrs, SUM(ms) AS msrs, SUM(qj) AS qjrs, SUM(c20f) AS zfc20frs
+	FROM #f f
+	WHERE (ISNULL(@hxlb, '') IN ('', '%') OR f.zydm IN (SELECT s2.bkzydm FROM zs_sbm s2 JOIN zs_ss_xxfsbzk x ON x.nd = s2.nd AND s2.bkzydm LIKE x.zydm + '%' WHERE x.hxlb = @hxlb AND s2.nd = @nd))
+	GROUP BY f.xkdm
+	ORDER BY f.xkdm;
+	DROP TABLE #f;
+GO
+
+-- fsqktj_ss: the year's masters' retest per college and major: registered, marked for the retest,
+-- admitted.
+CREATE PROCEDURE p_ss_fsqktjb_proc
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
+		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
+		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
+		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
+	INTO #f
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE s.nd = @nd;
+	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, f.zydm, (SELECT TOP 1 zymc FROM zs_ss_zydm WHERE nd = @nd AND zydm = f.zydm) AS zymc, SUM(1) AS bmrs, SUM(sx) AS fsrs, SUM(lq) AS lqrs
+	FROM #f f
+	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY f.yxsh, f.zydm
+	ORDER BY f.yxsh, f.zydm;
+	DROP TABLE #f;
+GO
+
+-- MajorStatisticsPage: the same with the exam kinds.
+CREATE PROCEDURE p_ss_fzysxqktj_proc
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
+		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
+		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
+		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
+	INTO #f
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE s.nd = @nd;
+	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, f.zydm, (SELECT TOP 1 zymc FROM zs_ss_zydm WHERE nd = @nd AND zydm = f.zydm) AS zymc, SUM(1) AS bmrs, SUM(tk) AS tkrs, SUM(dk) AS dkrs, SUM(ms) AS msrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs
+	FROM #f f
+	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY f.yxsh, f.zydm
+	ORDER BY f.yxsh, f.zydm;
+	DROP TABLE #f;
+GO
+
+-- sycstjb_ss: the year's masters' registrations per college: registered, sitting the exam, absent
+-- from a paper, marked.
+CREATE PROCEDURE p_ss_fyxsycstjb_proc
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
+		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
+		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
+		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
+	INTO #f
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE s.nd = @nd;
+	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(1) AS bmrs, SUM(1 - ms) AS ksrs, SUM(qj) AS qjrs, SUM(sx) AS sxrs
+	FROM #f f
+	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY f.yxsh
+	ORDER BY f.yxsh;
+	DROP TABLE #f;
+GO
+
+-- AdmissionStatisticsPage: the year's masters' admissions per college and major (@lb '2' per college
+-- only): registered, marked, admitted, admitted exempt.
+CREATE PROCEDURE p_ss_fzynlqqktj_proc
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%',
+	@lb varchar(10) = ''
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
+		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
+		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
+		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
+	INTO #f
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE s.nd = @nd;
+	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, CASE WHEN @lb = '2' THEN '' ELSE f.zydm END AS zydm, SUM(1) AS bmrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs, SUM(CASE WHEN lq = 1 THEN ms ELSE 0 END) AS mslqrs
+	FROM #f f
+	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY f.yxsh, CASE WHEN @lb = '2' THEN '' ELSE f.zydm END
+	ORDER BY f.yxsh, CASE WHEN @lb = '2' THEN '' ELSE f.zydm END;
+	DROP TABLE #f;
+GO
+
+-- AdmissionStatsPage (Admissions4): the year's masters' admissions per college.
+CREATE PROCEDURE p_ss_nlqqktj_proc
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
+		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
+		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
+		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
+	INTO #f
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE s.nd = @nd;
+	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(1) AS bmrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs, SUM(CASE WHEN lq = 1 THEN ms ELSE 0 END) AS mslqrs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tklqrs
+	FROM #f f
+	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY f.yxsh
+	ORDER BY f.yxsh;
+	DROP TABLE #f;
+GO
+
+-- ksfsksb: the year's masters' applicants marked for the retest per college and exam type.
+CREATE PROCEDURE p_ss_fsksb_proc
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
+		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
+		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
+		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
+	INTO #f
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE s.nd = @nd;
+	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, f.ksfsm, (SELECT ksfs FROM dm_ksfs WHERE ksfsm = f.ksfsm) AS ksfs, SUM(1) AS fsrs
+	FROM #f f
+	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+		AND f.sx = 1
+	GROUP BY f.yxsh, f.ksfsm
+	ORDER BY f.yxsh, f.ksfsm;
+	DROP TABLE #f;
+GO
+
+-- Scfskmtj_ss: the year's retest subjects chosen per college and subject.
+CREATE PROCEDURE p_scyxfskmtj_ss_proc
+	@nd varchar(10) = NULL,
+	@yxsh varchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
+		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
+		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
+		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
+	INTO #f
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE s.nd = @nd;
+	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, k.fskmdm, (SELECT TOP 1 fskmmc FROM zs_ss_fskm WHERE nd = @nd AND fskmdm = k.fskmdm) AS fskmmc, SUM(1) AS ksrs
+	FROM #f f
+	JOIN zs_ss_ksfskm k ON k.nd = @nd AND k.ksbh = f.ksbh
+	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY f.yxsh, k.fskmdm
+	ORDER BY f.yxsh, k.fskmdm;
+	DROP TABLE #f;
+GO
+
+-- mlfyxsxfx_bs_print, PrintReportPage: the current term's doctoral registrations of the discipline
+-- per discipline and college: by exam (tk), ordinary (pt), master-doctor (sbld), early doctoral
+-- (tqgb), commissioned (wp); 1 registered, 2 marked; reaching the lowest line (mnx1), 20 above (mnx2).
+CREATE PROCEDURE p_bs_amlfyxsxfx_proc
+	@xkdm varchar(10) = ''
+AS
+	SELECT b.ksbh, b.bkyxsm AS yxsh, LEFT(b.bkzydm, 2) AS xkdm, b.bkzydm AS zydm, ISNULL(b.ksfsm, '') AS ksfsm,
+		(SELECT TOP 1 dsbh FROM zs_bs_lqb l WHERE l.ksbh = b.ksbh) AS dsbh,
+		CASE WHEN b.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN b.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN ISNULL(b.ksfsm, '') IN ('', '11') THEN 1 ELSE 0 END AS pt,
+		CASE WHEN b.ksfsm = '12' THEN 1 ELSE 0 END AS sbld,
+		CASE WHEN b.ksfsm = '13' THEN 1 ELSE 0 END AS tqgb,
+		CASE WHEN b.bklbm IN ('2', '12', '22') THEN 1 ELSE 0 END AS wp,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_bs_cscj q WHERE q.ksbh = b.ksbh) THEN 1 ELSE 0 END AS tk,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS mnx2
+	INTO #f
+	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
+	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
+	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(pt) AS pt1rs, SUM(CASE WHEN sx = 1 THEN pt ELSE 0 END) AS pt2rs, SUM(sbld) AS sbld1rs, SUM(CASE WHEN sx = 1 THEN sbld ELSE 0 END) AS sbld2rs, SUM(tqgb) AS tqgb1rs, SUM(CASE WHEN sx = 1 THEN tqgb ELSE 0 END) AS tqgb2rs, SUM(wp) AS wp1rs, SUM(CASE WHEN sx = 1 THEN wp ELSE 0 END) AS wp2rs, SUM(mnx) AS mnx1rs, SUM(mnx2) AS mnx2rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx3rs
+	FROM #f f
+	WHERE (ISNULL(@xkdm, '') IN ('', '%') OR f.xkdm = @xkdm)
+	GROUP BY f.xkdm, f.yxsh
+	ORDER BY f.xkdm, f.yxsh;
+	DROP TABLE #f;
+GO
+
+-- yxfmlsxfx_bs_print, PrintReportPage: the same per college and discipline.
+CREATE PROCEDURE p_bs_ayxfmlsxfx_proc
+	@yxsh varchar(10) = '%'
+AS
+	SELECT b.ksbh, b.bkyxsm AS yxsh, LEFT(b.bkzydm, 2) AS xkdm, b.bkzydm AS zydm, ISNULL(b.ksfsm, '') AS ksfsm,
+		(SELECT TOP 1 dsbh FROM zs_bs_lqb l WHERE l.ksbh = b.ksbh) AS dsbh,
+		CASE WHEN b.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN b.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN ISNULL(b.ksfsm, '') IN ('', '11') THEN 1 ELSE 0 END AS pt,
+		CASE WHEN b.ksfsm = '12' THEN 1 ELSE 0 END AS sbld,
+		CASE WHEN b.ksfsm = '13' THEN 1 ELSE 0 END AS tqgb,
+		CASE WHEN b.bklbm IN ('2', '12', '22') THEN 1 ELSE 0 END AS wp,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_bs_cscj q WHERE q.ksbh = b.ksbh) THEN 1 ELSE 0 END AS tk,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS mnx2
+	INTO #f
+	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
+	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
+	SELECT f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(pt) AS pt1rs, SUM(CASE WHEN sx = 1 THEN pt ELSE 0 END) AS pt2rs, SUM(sbld) AS sbld1rs, SUM(CASE WHEN sx = 1 THEN sbld ELSE 0 END) AS sbld2rs, SUM(tqgb) AS tqgb1rs, SUM(CASE WHEN sx = 1 THEN tqgb ELSE 0 END) AS tqgb2rs, SUM(wp) AS wp1rs, SUM(CASE WHEN sx = 1 THEN wp ELSE 0 END) AS wp2rs, SUM(mnx) AS mnx1rs, SUM(mnx2) AS mnx2rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx3rs
+	FROM #f f
+	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY f.yxsh, f.xkdm
+	ORDER BY f.yxsh, f.xkdm;
+	DROP TABLE #f;
+GO
+
+-- yxhzsxfx_bs_print, PrintReportPage: the doctoral registrations under the lines of the category per
+-- college: in all and by kind.
+CREATE PROCEDURE p_bs_ayxhzsxfx_proc
+	@hxlb varchar(10) = ''
+AS
+	SELECT b.ksbh, b.bkyxsm AS yxsh, LEFT(b.bkzydm, 2) AS xkdm, b.bkzydm AS zydm, ISNULL(b.ksfsm, '') AS ksfsm,
+		(SELECT TOP 1 dsbh FROM zs_bs_lqb l WHERE l.ksbh = b.ksbh) AS dsbh,
+		CASE WHEN b.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN b.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN ISNULL(b.ksfsm, '') IN ('', '11') THEN 1 ELSE 0 END AS pt,
+		CASE WHEN b.ksfsm = '12' THEN 1 ELSE 0 END AS sbld,
+		CASE WHEN b.ksfsm = '13' THEN 1 ELSE 0 END AS tqgb,
+		CASE WHEN b.bklbm IN ('2', '12', '22') THEN 1 ELSE 0 END AS wp,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_bs_cscj q WHERE q.ksbh = b.ksbh) THEN 1 ELSE 0 END AS tk,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS mnx2
+	INTO #f
+	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
+	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
+	SELECT f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, SUM(1) AS hj, SUM(pt) AS ptrs, SUM(sbld) AS sbldrs, SUM(tk) AS tkrs, SUM(tqgb) AS tqgbrs, SUM(wp) AS wprs
+	FROM #f f
+	WHERE (ISNULL(@hxlb, '') IN ('', '%') OR EXISTS (SELECT 1 FROM zs_bs_xxfsbzk x WHERE x.hxlb = @hxlb AND f.zydm LIKE x.zydm + '%'))
+	GROUP BY f.yxsh
+	ORDER BY f.yxsh;
+	DROP TABLE #f;
+GO
+
+-- ayxfdssxfx_bs_print, PrintReportPage: the same per college and supervisor.
+CREATE PROCEDURE p_bs_ayxfdssxfx_proc
+	@hxlb varchar(10) = ''
+AS
+	SELECT b.ksbh, b.bkyxsm AS yxsh, LEFT(b.bkzydm, 2) AS xkdm, b.bkzydm AS zydm, ISNULL(b.ksfsm, '') AS ksfsm,
+		(SELECT TOP 1 dsbh FROM zs_bs_lqb l WHERE l.ksbh = b.ksbh) AS dsbh,
+		CASE WHEN b.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN b.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN ISNULL(b.ksfsm, '') IN ('', '11') THEN 1 ELSE 0 END AS pt,
+		CASE WHEN b.ksfsm = '12' THEN 1 ELSE 0 END AS sbld,
+		CASE WHEN b.ksfsm = '13' THEN 1 ELSE 0 END AS tqgb,
+		CASE WHEN b.bklbm IN ('2', '12', '22') THEN 1 ELSE 0 END AS wp,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_bs_cscj q WHERE q.ksbh = b.ksbh) THEN 1 ELSE 0 END AS tk,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS mnx2
+	INTO #f
+	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
+	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
+	SELECT f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, f.dsbh, (SELECT TOP 1 dsxm FROM zs_bs_dsxx WHERE dsbh = f.dsbh) AS dsxm, SUM(1) AS bmrs, SUM(pt) AS ptrs, SUM(sbld) AS sbldrs, SUM(tk) AS tkrs, SUM(tqgb) AS tqgbrs, SUM(wp) AS wprs
+	FROM #f f
+	WHERE (ISNULL(@hxlb, '') IN ('', '%') OR EXISTS (SELECT 1 FROM zs_bs_xxfsbzk x WHERE x.hxlb = @hxlb AND f.zydm LIKE x.zydm + '%'))
+	GROUP BY f.yxsh, f.dsbh
+	ORDER BY f.yxsh, f.dsbh;
+	DROP TABLE #f;
+GO
+
+-- fsqktj_bs: the doctoral retest per college and major: registered, marked, admitted.
+CREATE PROCEDURE p_bs_fsqktjb_proc
+	@yxsh varchar(10) = '%'
+AS
+	SELECT b.ksbh, b.bkyxsm AS yxsh, LEFT(b.bkzydm, 2) AS xkdm, b.bkzydm AS zydm, ISNULL(b.ksfsm, '') AS ksfsm,
+		(SELECT TOP 1 dsbh FROM zs_bs_lqb l WHERE l.ksbh = b.ksbh) AS dsbh,
+		CASE WHEN b.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN b.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN ISNULL(b.ksfsm, '') IN ('', '11') THEN 1 ELSE 0 END AS pt,
+		CASE WHEN b.ksfsm = '12' THEN 1 ELSE 0 END AS sbld,
+		CASE WHEN b.ksfsm = '13' THEN 1 ELSE 0 END AS tqgb,
+		CASE WHEN b.bklbm IN ('2', '12', '22') THEN 1 ELSE 0 END AS wp,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_bs_cscj q WHERE q.ksbh = b.ksbh) THEN 1 ELSE 0 END AS tk,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS mnx2
+	INTO #f
+	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
+	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
+	SELECT f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, f.zydm, (SELECT zymc FROM zs_bs_zydm WHERE yxsh = f.yxsh AND zydm = f.zydm) AS zymc, SUM(1) AS bmrs, SUM(sx) AS fsrs, SUM(lq) AS lqrs
+	FROM #f f
+	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY f.yxsh, f.zydm
+	ORDER BY f.yxsh, f.zydm;
+	DROP TABLE #f;
+GO
+
+-- Fzysxtjb_bs: the same with the kinds.
+CREATE PROCEDURE p_bs_fzysxqktj_proc
+	@yxsh varchar(10) = '%'
+AS
+	SELECT b.ksbh, b.bkyxsm AS yxsh, LEFT(b.bkzydm, 2) AS xkdm, b.bkzydm AS zydm, ISNULL(b.ksfsm, '') AS ksfsm,
+		(SELECT TOP 1 dsbh FROM zs_bs_lqb l WHERE l.ksbh = b.ksbh) AS dsbh,
+		CASE WHEN b.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN b.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN ISNULL(b.ksfsm, '') IN ('', '11') THEN 1 ELSE 0 END AS pt,
+		CASE WHEN b.ksfsm = '12' THEN 1 ELSE 0 END AS sbld,
+		CASE WHEN b.ksfsm = '13' THEN 1 ELSE 0 END AS tqgb,
+		CASE WHEN b.bklbm IN ('2', '12', '22') THEN 1 ELSE 0 END AS wp,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_bs_cscj q WHERE q.ksbh = b.ksbh) THEN 1 ELSE 0 END AS tk,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS mnx2
+	INTO #f
+	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
+	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
+	SELECT f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, f.zydm, (SELECT zymc FROM zs_bs_zydm WHERE yxsh = f.yxsh AND zydm = f.zydm) AS zymc, SUM(1) AS bmrs, SUM(pt) AS ptrs, SUM(sbld) AS sbldrs, SUM(tqgb) AS tqgbrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs
+	FROM #f f
+	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY f.yxsh, f.zydm
+	ORDER BY f.yxsh, f.zydm;
+	DROP TABLE #f;
+GO
+
+-- DoctoralAdmissionStatistics: the doctoral admissions per college.
+CREATE PROCEDURE p_bs_nlqqktj_proc
+	@yxsh varchar(10) = '%'
+AS
+	SELECT b.ksbh, b.bkyxsm AS yxsh, LEFT(b.bkzydm, 2) AS xkdm, b.bkzydm AS zydm, ISNULL(b.ksfsm, '') AS ksfsm,
+		(SELECT TOP 1 dsbh FROM zs_bs_lqb l WHERE l.ksbh = b.ksbh) AS dsbh,
+		CASE WHEN b.fsbj = '1' THEN 1 ELSE 0 END AS sx,
+		CASE WHEN b.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
+		CASE WHEN ISNULL(b.ksfsm, '') IN ('', '11') THEN 1 ELSE 0 END AS pt,
+		CASE WHEN b.ksfsm = '12' THEN 1 ELSE 0 END AS sbld,
+		CASE WHEN b.ksfsm = '13' THEN 1 ELSE 0 END AS tqgb,
+		CASE WHEN b.bklbm IN ('2', '12', '22') THEN 1 ELSE 0 END AS wp,
+		CASE WHEN EXISTS (SELECT 1 FROM zs_bs_cscj q WHERE q.ksbh = b.ksbh) THEN 1 ELSE 0 END AS tk,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
+		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS mnx2
+	INTO #f
+	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
+	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
+	SELECT f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, SUM(1) AS bmrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs, SUM(CASE WHEN lq = 1 THEN wp ELSE 0 END) AS wplqrs
+	FROM #f f
+	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY f.yxsh
+	ORDER BY f.yxsh;
+	DROP TABLE #f;
+GO
+
+-- fslqxzwh_ss_print: the year's retest lines of the college(s) per major (the college's line, the
+-- deduction rule fs1/fs2), the applicants marked (sxrs), the places planned (q1), the ratio of
+-- marked to planned (fsbl) and the marked in steps of ten points above the line's total (z1 .. z11).
+CREATE PROCEDURE p_scyxfslqgy_ss_proc
+	@nd nvarchar(10) = NULL,
+	@yxsh nvarchar(10) = '%'
+AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT y.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = y.yxsh) AS xsmc, y.zydm,
+		(SELECT TOP 1 zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = y.yxsh AND zydm = y.zydm) AS zymc,
+		y.zzcj, y.wgycj, y.ywk1cj, y.ywk2cj, y.zf,
+		(SELECT fs1 FROM zs_ss_fsdkjfgzb WHERE nd = @nd AND yxsh = y.yxsh AND zydm = y.zydm) AS fs1,
+		(SELECT fs2 FROM zs_ss_fsdkjfgzb WHERE nd = @nd AND yxsh = y.yxsh AND zydm = y.zydm) AS fs2,
+		SUM(CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END) AS sxrs,
+		(SELECT SUM(nzsrs) FROM zs_ss_zyyjfx WHERE zydm = y.zydm) AS q1,
+		CASE WHEN ISNULL((SELECT SUM(nzsrs) FROM zs_ss_zyyjfx WHERE zydm = y.zydm), 0) = 0 THEN NULL
+			ELSE CONVERT(decimal(10, 2), 1.0 * SUM(CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END) / (SELECT SUM(nzsrs) FROM zs_ss_zyyjfx WHERE zydm = y.zydm)) END AS fsbl,
+		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 0 AND c.zf - y.zf < 10 THEN 1 ELSE 0 END) AS z1,
+		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 10 AND c.zf - y.zf < 20 THEN 1 ELSE 0 END) AS z2,
+		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 20 AND c.zf - y.zf < 30 THEN 1 ELSE 0 END) AS z3,
+		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 30 AND c.zf - y.zf < 40 THEN 1 ELSE 0 END) AS z4,
+		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 40 AND c.zf - y.zf < 50 THEN 1 ELSE 0 END) AS z5,
+		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 50 AND c.zf - y.zf < 60 THEN 1 ELSE 0 END) AS z6,
+		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 60 AND c.zf - y.zf < 70 THEN 1 ELSE 0 END) AS z7,
+		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 70 AND c.zf - y.zf < 80 THEN 1 ELSE 0 END) AS z8,
+		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 80 AND c.zf - y.zf < 90 THEN 1 ELSE 0 END) AS z9,
+		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 90 AND c.zf - y.zf < 100 THEN 1 ELSE 0 END) AS z10,
+		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 100  THEN 1 ELSE 0 END) AS z11
+	FROM zs_ss_yxfsbzk y
+		LEFT JOIN zs_sbm s ON s.nd = y.nd AND s.yxsm = y.yxsh AND s.bkzydm = y.zydm
+		LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	WHERE y.nd = @nd AND y.yxsh LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY y.yxsh, y.zydm, y.zzcj, y.wgycj, y.ywk1cj, y.ywk2cj, y.zf
+	ORDER BY y.yxsh, y.zydm;
+GO
