@@ -1124,10 +1124,14 @@ CREATE TABLE zs_ss_cscjtmp (
 	ksbh nvarchar(100) NULL,
 	ksfsm nvarchar(100) NULL,
 	wgy decimal(10,2) NULL,
+	wgym nvarchar(100) NULL,
 	ywk1 decimal(10,2) NULL,
+	ywk1m nvarchar(100) NULL,
 	ywk2 decimal(10,2) NULL,
+	ywk2m nvarchar(100) NULL,
 	zf decimal(10,2) NULL,
-	zzll decimal(10,2) NULL
+	zzll decimal(10,2) NULL,
+	zzllm nvarchar(100) NULL
 );
 GO
 

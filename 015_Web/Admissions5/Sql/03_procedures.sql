@@ -20,9 +20,6 @@ AS
 	IF NOT EXISTS (SELECT 1 FROM zs_ss_zydm WHERE nd = @nd)
 		INSERT INTO zs_ss_zydm (nd, yxsh, zydm, zymc, jc, jzgbrs, wpjf, zcjf)
 		SELECT @nd, yxsh, zydm, zymc, jc, jzgbrs, wpjf, zcjf FROM zs_ss_zydm WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_yjfx WHERE nd = @nd)
-		INSERT INTO zs_ss_yjfx (nd, yxsh, zydm, bkzydm, yjfxm, yjfxmc, tjbj)
-		SELECT @nd, yxsh, zydm, bkzydm, yjfxm, yjfxmc, '0' FROM zs_ss_yjfx WHERE nd = @prev;
 	IF NOT EXISTS (SELECT 1 FROM zs_ss_kskm WHERE nd = @nd)
 		INSERT INTO zs_ss_kskm (nd, kskmdm, dydm, kskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz)
 		SELECT @nd, kskmdm, dydm, kskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz FROM zs_ss_kskm WHERE nd = @prev;
@@ -460,8 +457,7 @@ AS
 		c.zzllcj, c.wgycj, c.ywk1cj, c.ywk2cj, c.zf, f.fscj, f.zhcj,
 		ISNULL(l.lqbj, '0') AS lqfs, l.lqlbm, (SELECT lqlbmc FROM dm_lqlb WHERE lqlbm = l.lqlbm) AS lqlb,
 		l.zydm AS lqzydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = l.yxsm AND zydm = l.zydm) AS lqzy,
-		l.dsbh, (SELECT TOP 1 dsxm FROM zs_dsxx WHERE dsbh = l.dsbh) AS ds, l.jxjlb, (SELECT lbmc FROM zs_dm_jxjlb WHERE lbdm = l.jxjlb) AS jxj,
-		ISNULL(l.tjbj, '0') AS tjbj
+		l.dsbh, (SELECT TOP 1 dsxm FROM zs_dsxx WHERE dsbh = l.dsbh) AS ds, l.jxjlb, (SELECT lbmc FROM zs_dm_jxjlb WHERE lbdm = l.jxjlb) AS jxj
 	FROM zs_sbm s
 		LEFT JOIN zs_ss_yxsh y ON y.nd = s.nd AND y.yxsh = s.yxsm
 		LEFT JOIN zs_ss_zydm z ON z.nd = s.nd AND z.yxsh = s.yxsm AND z.zydm = s.bkzydm
@@ -504,11 +500,11 @@ AS
 		INSERT INTO zs_ss_lqb (nd, ksbh, bmh, xm, xmpy, xbm, zjlx, zjhm, csrq, mzm, zzmmm, hfm, jgszdm, csdm, hkszdm, hkszdxxdz,
 			xlm, xwm, bydwm, bydwmc, byzydm, byzymc, byny, xlzsbh, xwzsbh, kslym, xxgzdw, xxgzjl, jtcy, txdz, yzbm, lxdh, dzxx,
 			daszdw, daszdwdz, daszdwssm, daszdwyzbm, xyjrm, ksfsm, bklbm, bkdwm, yxsm, zydm, yjfxm, zxjh,
-			zzllm, zzllmc, wgym, wgymc, ywk1m, ywk1mc, ywk2m, ywk2mc, lqbj, lqzt, tjbj)
+			zzllm, zzllmc, wgym, wgymc, ywk1m, ywk1mc, ywk2m, ywk2mc, lqbj, lqzt)
 		SELECT nd, ksbh, bmh, xm, xmpy, xbm, zjlx, zjhm, csrq, mzm, zzmmm, hfm, jgszdm, csdm, hkszdm, hkszdxxdz,
 			xlm, xwm, bydwm, bydwmc, byzydm, byzymc, byny, xlzsbh, xwzsbh, kslym, xxgzdw, xxgzjl, jtcy, txdz, yzbm, lxdh, dzxx,
 			daszdw, daszdwdz, daszdwssm, daszdwyzbm, xyjrm, ksfsm, bklbm, bkdwdm, yxsm, bkzydm, yjfxm, zxjh,
-			zzllm, zzllmc, wgym, wgymc, ywk1m, ywk1mc, ywk2m, ywk2mc, '0', '0', '0'
+			zzllm, zzllmc, wgym, wgymc, ywk1m, ywk1mc, ywk2m, ywk2mc, '0', '0'
 		FROM zs_sbm WHERE nd = @nd AND ksbh = @ksbh;
 	IF ISNULL(@lqfs, '') <> '1'
 	BEGIN
@@ -525,25 +521,22 @@ AS
 	SELECT N'录取成功!' AS Rvalue;
 GO
 
--- AdmissionSubmitPage: the college's proposed admissions of the current year by major (first result
--- set) and whether they may be submitted (second: Rvalue '1' when there is at least one not yet
--- submitted, else '0'); @tjlx '1' submits them (tjbj '1').
+-- AdmissionSubmitPage: the college's proposed and confirmed admissions of the current year by
+-- major (first result set) and whether there is any to submit (second: Rvalue '1', else '0'); the
+-- page itself closes the college's admission function when it submits (@tjlx '1').
 CREATE PROCEDURE proc_zs_ss_lqtj
 	@yxsh nvarchar(10) = NULL,
 	@tjlx nvarchar(2) = '0'
 AS
 	DECLARE @nd varchar(10);
 	SELECT @nd = zsnd FROM zs_dwxx;
-	IF @tjlx = '1'
-		UPDATE zs_ss_lqb SET tjbj = '1' WHERE nd = @nd AND yxsm = @yxsh AND lqbj IN ('1', '2');
 	SELECT l.zydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = @yxsh AND zydm = l.zydm) AS zymc,
-		COUNT(*) AS lqrs, SUM(CASE WHEN ISNULL(l.tjbj, '0') = '1' THEN 1 ELSE 0 END) AS tjrs
+		COUNT(*) AS lqrs, SUM(CASE WHEN l.lqbj = '2' THEN 1 ELSE 0 END) AS qdrs
 	FROM zs_ss_lqb l
 	WHERE l.nd = @nd AND l.yxsm = @yxsh AND l.lqbj IN ('1', '2')
 	GROUP BY l.zydm
 	ORDER BY l.zydm;
-	SELECT CASE WHEN EXISTS (SELECT 1 FROM zs_ss_lqb WHERE nd = @nd AND yxsm = @yxsh AND lqbj IN ('1', '2') AND ISNULL(tjbj, '0') <> '1')
-		THEN '1' ELSE '0' END AS Rvalue;
+	SELECT CASE WHEN EXISTS (SELECT 1 FROM zs_ss_lqb WHERE nd = @nd AND yxsm = @yxsh AND lqbj IN ('1', '2')) THEN '1' ELSE '0' END AS Rvalue;
 GO
 
 -- AdmissionReplyPage: the graduate school's answer to the college's proposals of the current year:
