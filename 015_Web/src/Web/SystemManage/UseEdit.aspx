@@ -12,7 +12,7 @@
 <asp:DropDownList ID="drpyhz" runat="server" />
 <asp:TextBox ID="txtPass" runat="server" />
 <asp:LinkButton ID="lnkExit" runat="server" />
-<asp:RadioButtonList ID="drozt" runat="server" />
+<asp:RadioButtonList ID="drozt" runat="server"><asp:ListItem Value="0" Selected="True">有效</asp:ListItem><asp:ListItem Value="1">无效</asp:ListItem></asp:RadioButtonList>
 </form>
 </body>
 </html>

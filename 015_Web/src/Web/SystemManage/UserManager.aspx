@@ -11,7 +11,12 @@
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:DropDownList ID="UserGroupList" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" DataKeyField="userid" AllowPaging="true" AllowSorting="true">
+<Columns>
+<asp:HyperLinkColumn Text="修改" DataNavigateUrlField="userid" DataNavigateUrlFormatString="UseEdit.aspx?id={0}" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 </form>
 </body>
 </html>
