@@ -55,10 +55,10 @@ namespace Admissions5.Tests
 			return Send(target, body);
 		}
 
-		/// <summary>The name of the control whose id ends with <paramref name="id"/> (controls inside grids get prefixes).</summary>
+		/// <summary>The name (or the postback target of a link button) of the control whose id ends with <paramref name="id"/> (controls inside grids get prefixes).</summary>
 		public string Name(string id)
 		{
-			Match m = Regex.Match(Html, "name=\"([^\"]*\\$" + Regex.Escape(id) + "|" + Regex.Escape(id) + ")\"");
+			Match m = Regex.Match(Html, "(?:name=\"|__doPostBack\\(&#39;|__doPostBack\\(')([^\"'&]*\\$" + Regex.Escape(id) + "|" + Regex.Escape(id) + ")[\"'&]");
 			if (!m.Success) throw new InvalidOperationException(id + " is not on " + Url);
 			return m.Groups[1].Value;
 		}
