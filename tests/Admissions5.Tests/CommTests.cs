@@ -26,9 +26,9 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
-		public void Scalar_text_is_null_for_no_row_and_empty_for_a_database_null()
+		public void Scalar_text_is_empty_for_no_row_and_for_a_database_null()
 		{
-			Assert.Null(Comm.ScalarText(null));
+			Assert.Equal("", Comm.ScalarText(null));
 			Assert.Equal("", Comm.ScalarText(DBNull.Value));
 			Assert.Equal("12", Comm.ScalarText(12));
 		}
@@ -77,7 +77,8 @@ namespace Admissions5.Tests
 			t.Columns.Add("wgycj", typeof(int));
 			t.Columns.Add("csrq", typeof(DateTime));
 			t.Columns.Add("bmsj", typeof(DateTime));
-			t.Rows.Add("2008", "1001", 352m, DBNull.Value, new DateTime(1985, 3, 1), new DateTime(2008, 1, 2, 9, 30, 0));
+			t.Columns.Add("xm");
+			t.Rows.Add("2008", "1001", 352m, DBNull.Value, new DateTime(1985, 3, 1), new DateTime(2008, 1, 2, 9, 30, 0), DBNull.Value);
 
 			zs_ss_tjxxbData d = TransferRecordService.ToData(t.Rows[0]);
 			Assert.Equal("2008", d.nd);
@@ -86,7 +87,8 @@ namespace Admissions5.Tests
 			Assert.Null(d.wgycj);
 			Assert.Equal("1985-03-01", d.csrq);
 			Assert.Equal("2008-01-02 09:30:00", d.bmsj);
-			Assert.Null(d.xm);
+			Assert.Equal("", d.xm);
+			Assert.Null(d.bz);
 			Assert.NotNull(TransferRecordService.ToData(null));
 		}
 	}

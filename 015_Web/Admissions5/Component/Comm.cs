@@ -154,8 +154,8 @@ namespace Admissions5.Component
 		}
 
 		/// <summary>
-		/// The first column of the first row as text: null when the query gives no row, "" for
-		/// a database null.
+		/// The first column of the first row as text, "" when the query gives no row or a database
+		/// null: the pages call ToString() on it, lookups of a code that has no row included.
 		/// </summary>
 		public string ExecuteScalar(string strSql)
 		{
@@ -170,7 +170,7 @@ namespace Admissions5.Component
 
 		public static string ScalarText(object value)
 		{
-			return value == null ? null : value.ToString();
+			return value == null ? "" : value.ToString();
 		}
 
 		/// <summary>Runs a stored procedure with the given parameters and returns its result sets.</summary>

@@ -61,7 +61,9 @@ namespace Admissions5.Component
 			get { return typeof(T).GetFields(BindingFlags.Public | BindingFlags.Instance); }
 		}
 
-		/// <summary>The row as a data object: each field gets its column's value (text or number), null for a database null.</summary>
+		/// <summary>The row as a data object: each field gets its column's value (text or number); a database null
+		/// is "" in a text field (the pages call string methods on the fields of a row that is there), null in a
+		/// number.</summary>
 		public static T ToData(DataRow row)
 		{
 			T data = new T();
@@ -70,7 +72,7 @@ namespace Admissions5.Component
 			{
 				if (!row.Table.Columns.Contains(f.Name)) continue;
 				object v = row[f.Name];
-				if (v is DBNull) f.SetValue(data, null);
+				if (v is DBNull) f.SetValue(data, f.FieldType == typeof(string) ? "" : null);
 				else if (f.FieldType == typeof(string)) f.SetValue(data, Text(v));
 				else f.SetValue(data, System.Convert.ChangeType(v, Nullable.GetUnderlyingType(f.FieldType) ?? f.FieldType, System.Globalization.CultureInfo.InvariantCulture));
 			}

@@ -73,7 +73,7 @@ INSERT INTO zs_bszsbmsz (currentxq, zsnd, rxjj, wbksrq, wbjzrq)
 		CONVERT(datetime, CONVERT(varchar(4), YEAR(GETDATE())) + '0101', 112), CONVERT(datetime, CONVERT(varchar(4), YEAR(GETDATE())) + '1231', 112));
 GO
 
--- National code lists the forms choose from: ID types, ethnic groups (GB 3304), political status (GB/T 4762).
+-- National code lists the forms choose from (no screen keeps them): ID types, ethnic groups (GB 3304), political status (GB/T 4762).
 INSERT INTO dm_zjlxm (zjlxm, zjlx) VALUES ('01', N'居民身份证');
 INSERT INTO dm_zjlxm (zjlxm, zjlx) VALUES ('02', N'军官证');
 INSERT INTO dm_zjlxm (zjlxm, zjlx) VALUES ('03', N'港澳台居民身份证');
@@ -147,4 +147,70 @@ INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('10', N'九三学社社员');
 INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('11', N'台盟盟员');
 INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('12', N'无党派民主人士');
 INSERT INTO dm_zzmm (zzmmm, zzmm) VALUES ('13', N'群众');
+GO
+
+-- The applicants' source (考生来源), masters and doctoral (the pages compare two-digit codes).
+INSERT INTO dm_ksly (kslym, ksly) VALUES ('11', N'应届本科毕业生');
+INSERT INTO dm_ksly (kslym, ksly) VALUES ('12', N'科学研究人员');
+INSERT INTO dm_ksly (kslym, ksly) VALUES ('13', N'高校教师');
+INSERT INTO dm_ksly (kslym, ksly) VALUES ('14', N'中等学校教师');
+INSERT INTO dm_ksly (kslym, ksly) VALUES ('15', N'其他在职人员');
+INSERT INTO dm_ksly (kslym, ksly) VALUES ('16', N'其他人员');
+INSERT INTO dm_ksly_bs (kslym, ksly) VALUES ('11', N'应届硕士毕业生');
+INSERT INTO dm_ksly_bs (kslym, ksly) VALUES ('12', N'科学研究人员');
+INSERT INTO dm_ksly_bs (kslym, ksly) VALUES ('13', N'高校教师');
+INSERT INTO dm_ksly_bs (kslym, ksly) VALUES ('14', N'中等学校教师');
+INSERT INTO dm_ksly_bs (kslym, ksly) VALUES ('15', N'其他在职人员');
+INSERT INTO dm_ksly_bs (kslym, ksly) VALUES ('16', N'其他人员');
+-- The last education and degree (最后学历, 最后学位).
+INSERT INTO dm_zhxl (xlm, xl) VALUES ('1', N'研究生');
+INSERT INTO dm_zhxl (xlm, xl) VALUES ('2', N'本科');
+INSERT INTO dm_zhxl (xlm, xl) VALUES ('3', N'高职高专');
+INSERT INTO dm_zhxl (xlm, xl) VALUES ('4', N'其他');
+INSERT INTO dm_zhxl_bs (xlm, xl) VALUES ('1', N'研究生');
+INSERT INTO dm_zhxl_bs (xlm, xl) VALUES ('2', N'本科');
+INSERT INTO dm_zhxl_bs (xlm, xl) VALUES ('3', N'高职高专');
+INSERT INTO dm_zhxl_bs (xlm, xl) VALUES ('4', N'其他');
+INSERT INTO dm_zhxw (xwm, xw) VALUES ('1', N'博士');
+INSERT INTO dm_zhxw (xwm, xw) VALUES ('2', N'硕士');
+INSERT INTO dm_zhxw (xwm, xw) VALUES ('3', N'学士');
+INSERT INTO dm_zhxw (xwm, xw) VALUES ('4', N'无');
+-- How the last education and the master's degree were taken, the kind of the applicant's unit.
+INSERT INTO dm_bkxxxs_ss (dm, dmmc) VALUES ('1', N'普通全日制');
+INSERT INTO dm_bkxxxs_ss (dm, dmmc) VALUES ('2', N'成人教育');
+INSERT INTO dm_bkxxxs_ss (dm, dmmc) VALUES ('3', N'自学考试');
+INSERT INTO dm_bkxxxs_ss (dm, dmmc) VALUES ('4', N'网络教育');
+INSERT INTO dm_bkxxxs_ss (dm, dmmc) VALUES ('5', N'获境外学历');
+INSERT INTO dm_bkxxxs_bs (dm, dmmc) VALUES ('1', N'普通全日制');
+INSERT INTO dm_bkxxxs_bs (dm, dmmc) VALUES ('2', N'成人教育');
+INSERT INTO dm_bkxxxs_bs (dm, dmmc) VALUES ('3', N'自学考试');
+INSERT INTO dm_bkxxxs_bs (dm, dmmc) VALUES ('4', N'网络教育');
+INSERT INTO dm_bkxxxs_bs (dm, dmmc) VALUES ('5', N'获境外学历');
+INSERT INTO dm_xwfs_bs (xwfsm, xwfs) VALUES ('1', N'全日制研究生');
+INSERT INTO dm_xwfs_bs (xwfsm, xwfs) VALUES ('2', N'在职攻读');
+INSERT INTO dm_xwfs_bs (xwfsm, xwfs) VALUES ('3', N'同等学力申请');
+INSERT INTO dm_dwxz_bs (dwxzm, dwxz) VALUES ('1', N'高等学校');
+INSERT INTO dm_dwxz_bs (dwxzm, dwxz) VALUES ('2', N'科研单位');
+INSERT INTO dm_dwxz_bs (dwxzm, dwxz) VALUES ('3', N'中初教单位');
+INSERT INTO dm_dwxz_bs (dwxzm, dwxz) VALUES ('4', N'国家机关');
+INSERT INTO dm_dwxz_bs (dwxzm, dwxz) VALUES ('5', N'企业');
+INSERT INTO dm_dwxz_bs (dwxzm, dwxz) VALUES ('6', N'其他');
+-- The exam types the pages name: 11 the national exam, 21 the school's own, 22 exempt (masters);
+-- 11 ordinary, 12 master-doctor, 13 early doctoral (doctoral). Serving soldiers as the pages show them.
+INSERT INTO dm_ksfs (ksfsm, ksfs) VALUES ('11', N'全国统考');
+INSERT INTO dm_ksfs (ksfsm, ksfs) VALUES ('21', N'单独考试');
+INSERT INTO dm_ksfs (ksfsm, ksfs) VALUES ('22', N'推荐免试');
+INSERT INTO dm_ksfs_bs (dm, dmmc) VALUES ('11', N'普通招考');
+INSERT INTO dm_ksfs_bs (dm, dmmc) VALUES ('12', N'硕博连读');
+INSERT INTO dm_ksfs_bs (dm, dmmc) VALUES ('13', N'提前攻博');
+INSERT INTO dm_xyjr (xyjrdm, xyjrmc) VALUES ('0', N'否');
+INSERT INTO dm_xyjr (xyjrdm, xyjrmc) VALUES ('1', N'军队在职干部');
+INSERT INTO dm_xyjr (xyjrdm, xyjrmc) VALUES ('2', N'军校学员');
+-- The doctoral registration categories and the special programme the registration form checks:
+-- 12 directed (定向) and 21 commissioned (委培), the only ones programme 4 takes.
+INSERT INTO dm_bklbm_bs (bklbm, bklb) VALUES ('11', N'非定向');
+INSERT INTO dm_bklbm_bs (bklbm, bklb) VALUES ('12', N'定向');
+INSERT INTO dm_bklbm_bs (bklbm, bklb) VALUES ('21', N'委培');
+INSERT INTO dm_bklbm_bs (bklbm, bklb) VALUES ('24', N'自筹');
+INSERT INTO dm_zxjh (zxjhm, zxjh) VALUES ('4', N'少数民族骨干计划');
 GO

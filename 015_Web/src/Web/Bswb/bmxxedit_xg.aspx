@@ -10,10 +10,10 @@
 <asp:TextBox ID="txtzjhm" runat="server" />
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 <asp:DropDownList ID="drpmz" runat="server" />
-<asp:DropDownList ID="drpxb" runat="server" />
-<asp:DropDownList ID="drphf" runat="server" />
+<asp:DropDownList ID="drpxb" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="drphf" runat="server"><asp:ListItem Value="0">未婚</asp:ListItem><asp:ListItem Value="1">已婚</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="drpzzmm" runat="server" />
-<asp:DropDownList ID="drpxyjr" runat="server" />
+<asp:DropDownList ID="drpxyjr" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">军队在职干部</asp:ListItem><asp:ListItem Value="2">军校学员</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtdaszdw" runat="server" />
 <asp:TextBox ID="txtdaszdwdz" runat="server" />
 <asp:TextBox ID="txtdaszdwyzbm" runat="server" />
