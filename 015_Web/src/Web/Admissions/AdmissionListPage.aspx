@@ -9,7 +9,7 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
 <asp:TextBox ID="ExamNumberBox" runat="server" />

@@ -4,8 +4,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:TextBox ID="ExamNumberTextBox" runat="server" />

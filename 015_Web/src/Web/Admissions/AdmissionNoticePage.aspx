@@ -4,9 +4,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
 <asp:TextBox ID="ExamNoFromBox" runat="server" />
 <asp:TextBox ID="ExamNoToBox" runat="server" />

@@ -11,12 +11,12 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="drpnd" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:TextBox ID="txtksbh" runat="server" />
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="drpnd1" runat="server" />
+<asp:DropDownList ID="drpnd1" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -12,11 +12,11 @@
 <asp:Label ID="ExamNumberLabel" runat="server" />
 <asp:DropDownList ID="ExamMethodList" runat="server" />
 <asp:DropDownList ID="MajorList" runat="server" />
-<asp:DropDownList ID="DepartmentList" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
-<asp:RadioButton ID="DeliveredRadio" runat="server" />
-<asp:RadioButton ID="UndeliveredRadio" runat="server" />
+<asp:RadioButton ID="DeliveredRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="UndeliveredRadio" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

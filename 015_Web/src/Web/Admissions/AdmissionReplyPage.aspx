@@ -4,13 +4,13 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image1" runat="server" />
 <asp:TextBox ID="CollegeReplyTextBox" runat="server" />
-<asp:RadioButton ID="YesRadio" runat="server" />
-<asp:RadioButton ID="NoRadio" runat="server" />
+<asp:RadioButton ID="YesRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="NoRadio" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

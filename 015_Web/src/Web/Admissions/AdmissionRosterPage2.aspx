@@ -14,9 +14,9 @@
 <asp:TextBox ID="txtjsdm" runat="server" />
 <asp:CheckBox ID="Chktxdz" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drplqlb" runat="server" />
 <igtxt:WebDateTimeEdit ID="txtksrq" runat="server" />
 <igtxt:WebDateTimeEdit ID="txtjsrq" runat="server" />

@@ -4,9 +4,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="yearDropDown" runat="server" />
+<asp:DropDownList ID="yearDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnOk" runat="server" />
-<asp:DropDownList ID="collegeDropDown" runat="server" />
+<asp:DropDownList ID="collegeDropDown" runat="server" AutoPostBack="true" />
 <asp:Label ID="recordCountLabel" runat="server" />
 <asp:LinkButton ID="cmdsave" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />

@@ -11,12 +11,12 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="ExamineeNumberLabel" runat="server" />
 <asp:DropDownList ID="ExamTypeList" runat="server" />
-<asp:DropDownList ID="MajorList" runat="server" />
-<asp:DropDownList ID="CollegeList" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
-<asp:RadioButton ID="ArchivedRadio" runat="server" />
-<asp:RadioButton ID="UnarchivedRadio" runat="server" />
+<asp:RadioButton ID="ArchivedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="UnarchivedRadio" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:TextBox ID="ExamNoStart" runat="server" />
 <asp:TextBox ID="ExamNoEnd" runat="server" />
-<asp:DropDownList ID="CollegeList" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorList" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />

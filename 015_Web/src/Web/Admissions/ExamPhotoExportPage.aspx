@@ -12,8 +12,8 @@
 <input type="image" id="Image3" runat="server" />
 <asp:LinkButton ID="Linkbutton1" runat="server" />
 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
-<asp:RadioButton ID="CollectedRadio" runat="server" />
-<asp:RadioButton ID="UncollectedRadio" runat="server" />
+<asp:RadioButton ID="CollectedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="UncollectedRadio" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>

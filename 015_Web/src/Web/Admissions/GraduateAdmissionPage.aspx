@@ -28,7 +28,7 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:RadioButton ID="FirstRadio" runat="server" />
 <asp:RadioButton ID="SecondRadio" runat="server" />

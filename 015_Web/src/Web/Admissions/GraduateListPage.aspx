@@ -14,8 +14,8 @@
 <asp:TextBox ID="ExamNumberToBox" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:DropDownList ID="MajorList" runat="server" />
-<asp:DropDownList ID="CollegeList" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="AdmissionTypeList" runat="server" />
 <igtxt:WebDateTimeEdit ID="ReceiptDateEdit" runat="server" />
 </form>

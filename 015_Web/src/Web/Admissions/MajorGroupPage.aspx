@@ -3,8 +3,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="YearList" runat="server" />
-<asp:DropDownList ID="DepartmentList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="zbdm" /><asp:BoundColumn DataField="zbmc" /><asp:TemplateColumn><ItemTemplate><asp:DropDownList ID="drpgz" runat="server" /><asp:Label ID="lblgzdm" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem, "gzdm") %>' /></ItemTemplate></asp:TemplateColumn><asp:TemplateColumn><ItemTemplate><asp:TextBox ID="txtrs" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "nzrs") %>' /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="zydm" /><asp:BoundColumn DataField="zymc" /><asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton2" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>

@@ -8,14 +8,14 @@
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <input type="image" id="Image1" runat="server" />
 <asp:TextBox ID="ExamineeNameBox" runat="server" />
 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <asp:RadioButton ID="AcademicRadio" runat="server" />
 <asp:RadioButton ID="ProfessionalRadio" runat="server" />

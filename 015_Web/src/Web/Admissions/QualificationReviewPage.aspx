@@ -11,12 +11,12 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="ExamineeNumberLabel" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="DepartmentDropDown" runat="server" />
-<asp:RadioButton ID="NotRecheckedRadio" runat="server" />
-<asp:RadioButton ID="RecheckedRadio" runat="server" />
-<asp:RadioButton ID="rdoysh" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="NotRecheckedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="RecheckedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdoysh" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="TargetYearDropDown" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
 <input type="file" id="upFile" runat="server" />

@@ -7,8 +7,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="CollegeList" runat="server" />
-<asp:DropDownList ID="MajorList" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="BaseTotalScoreBox" runat="server" />
@@ -38,7 +38,7 @@
 <asp:Label ID="ExamNumberLabel" runat="server" />
 <asp:TextBox ID="ExamNumberBox" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ExamTypeList" runat="server" />
 <input type="image" id="Image3" runat="server" />
 <asp:TextBox ID="ReviewOpinionBox" runat="server" />
@@ -49,7 +49,7 @@
 <asp:ImageButton ID="RejectButton" runat="server" />
 <asp:DropDownList ID="AwardLevelList" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
-<asp:DropDownList ID="AwardLevelFilterList" runat="server" />
+<asp:DropDownList ID="AwardLevelFilterList" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <uc1:SearchNd ID="SearchNd2" runat="server" />
 </form>

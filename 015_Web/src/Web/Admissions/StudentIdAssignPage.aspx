@@ -7,12 +7,12 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
-<asp:DropDownList ID="FacultyList" runat="server" />
+<asp:DropDownList ID="FacultyList" runat="server" AutoPostBack="true" />
 <input type="image" id="Image3" runat="server" />
 <input type="image" id="Image1" runat="server" />
 <asp:LinkButton ID="ExportDataButton" runat="server" />
 <asp:LinkButton ID="cmdsave" runat="server" />
-<asp:DropDownList ID="ExamTypeList" runat="server" />
+<asp:DropDownList ID="ExamTypeList" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="binClear" runat="server" />
 <asp:TextBox ID="ExamNoTextBox" runat="server" />
 </form>

@@ -7,7 +7,7 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="FacultyDropDown" runat="server" />
+<asp:DropDownList ID="FacultyDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="txtbszf" runat="server" />
@@ -37,7 +37,7 @@
 <asp:Label ID="lblksbh" runat="server" />
 <asp:TextBox ID="ExamNumberBox" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <input type="image" id="Image3" runat="server" />
 <asp:Button ID="Button1" runat="server" />
 <asp:Label ID="lbljlzs" runat="server" />

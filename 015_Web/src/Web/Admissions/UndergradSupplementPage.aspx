@@ -5,8 +5,8 @@
 <body>
 <form runat="server">
 <asp:ImageButton ID="Ibselect" runat="server" />
-<asp:RadioButton ID="UnsupplementedRadio" runat="server" />
-<asp:RadioButton ID="SupplementedRadio" runat="server" />
+<asp:RadioButton ID="UnsupplementedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="SupplementedRadio" runat="server" AutoPostBack="true" />
 <asp:Label ID="TotalCountLabel" runat="server" />
 <asp:LinkButton ID="cmdsave" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
@@ -14,8 +14,8 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="ExamNumberLabel" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
 </form>
 </body>

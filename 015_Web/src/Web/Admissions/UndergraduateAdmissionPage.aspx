@@ -14,13 +14,13 @@
 <asp:TextBox ID="EndCodeBox" runat="server" />
 <asp:CheckBox ID="MailAddressCheck" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
 <igtxt:WebDateTimeEdit ID="ExamStartDate" runat="server" />
 <igtxt:WebDateTimeEdit ID="ExamEndDate" runat="server" />
-<asp:RadioButton ID="ConfirmedRadio" runat="server" />
-<asp:RadioButton ID="UnconfirmedRadio" runat="server" />
+<asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="UnconfirmedRadio" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

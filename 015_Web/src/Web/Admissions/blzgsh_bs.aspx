@@ -11,9 +11,9 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="lbksbh" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:RadioButton ID="rdoysh" runat="server" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdoysh" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtksbh" runat="server" />
 <asp:RadioButton ID="rdowsh" runat="server" />
 </form>

@@ -4,18 +4,18 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:TextBox ID="ExamineeIdTextBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="DispatchYearDropDown" runat="server" />
+<asp:DropDownList ID="DispatchYearDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="EnrollCategoryDropDown" runat="server" />
-<asp:RadioButton ID="ConfirmedRadio" runat="server" />
-<asp:RadioButton ID="UnconfirmedRadio" runat="server" />
+<asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="UnconfirmedRadio" runat="server" AutoPostBack="true" />
 <asp:CheckBoxList ID="EnrollCategoryList" runat="server" />
 <input type="image" id="Image1" runat="server" />
 <asp:Button ID="Button1" runat="server" />

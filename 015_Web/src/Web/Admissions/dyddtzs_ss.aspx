@@ -9,8 +9,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:TextBox ID="ExamNoStartBox" runat="server" />
 <asp:TextBox ID="ExamNoEndBox" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />

@@ -8,7 +8,7 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" />
 <asp:DropDownList ID="drplqlb" runat="server" />
 <asp:TextBox ID="txtksbh" runat="server" />

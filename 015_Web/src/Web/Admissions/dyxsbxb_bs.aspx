@@ -13,7 +13,7 @@
 <asp:TextBox ID="ExamNoEnd" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <igtxt:WebDateTimeEdit ID="TransferDate" runat="server" />
 </form>
 </body>

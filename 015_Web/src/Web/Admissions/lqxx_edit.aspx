@@ -41,9 +41,9 @@
 <asp:TextBox ID="FileUnitAddressTextBox" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
 <asp:TextBox ID="FileUnitPostalCodeTextBox" runat="server" />
-<asp:DropDownList ID="ApplyCollegeDropDown" runat="server" />
-<asp:DropDownList ID="ApplyMajorDropDown" runat="server" />
-<asp:DropDownList ID="TutorDropDown" runat="server" />
+<asp:DropDownList ID="ApplyCollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ApplyMajorDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="TutorDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ResearchDirectionDropDown" runat="server" />
 <asp:DropDownList ID="ApplyCategoryDropDown" runat="server" />
 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
@@ -87,7 +87,7 @@
 <asp:DropDownList ID="AdmissionCategoryDropDown" runat="server" />
 <asp:DropDownList ID="AdmissionMajorDropDown" runat="server" />
 <asp:DropDownList ID="ScholarshipDropDown" runat="server" />
-<asp:DropDownList ID="AdmissionCollegeDropDown" runat="server" />
+<asp:DropDownList ID="AdmissionCollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="AdmissionTutorDropDown" runat="server" />
 <asp:ImageButton ID="cmdSaveExi" runat="server" />
 </form>

@@ -8,9 +8,9 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
 <input type="image" id="Image1" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:TextBox ID="txtksbhxm" runat="server" />
 <asp:Label ID="lbljlzs" runat="server" />

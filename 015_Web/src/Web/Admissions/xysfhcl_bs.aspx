@@ -14,13 +14,13 @@
 <asp:TextBox ID="ExamEndNumberBox" runat="server" />
 <asp:CheckBox ID="ShowAddressCheck" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
 <igtxt:WebDateTimeEdit ID="ExamStartDateBox" runat="server" />
 <igtxt:WebDateTimeEdit ID="ExamEndDateBox" runat="server" />
-<asp:RadioButton ID="ReportedRadio" runat="server" />
-<asp:RadioButton ID="UnreportedRadio" runat="server" />
+<asp:RadioButton ID="ReportedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="UnreportedRadio" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -5,8 +5,8 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="txtbszf" runat="server" />
@@ -32,7 +32,7 @@
 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:LinkButton ID="btntj" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
-<asp:DropDownList ID="drpsf" runat="server" />
+<asp:DropDownList ID="drpsf" runat="server" AutoPostBack="true" />
 <input type="image" id="Image3" runat="server" />
 <asp:TextBox ID="txtksbh" runat="server" />
 </form>

@@ -4,8 +4,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgData" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:TextBox ID="txtzsfzr" runat="server" />

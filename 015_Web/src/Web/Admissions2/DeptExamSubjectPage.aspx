@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="DeptDropDown" runat="server" />
+<asp:DropDownList ID="DeptDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="WrittenTotalScoreBox" runat="server" />
@@ -27,7 +27,7 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="ShowDetailsCheckBox" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />

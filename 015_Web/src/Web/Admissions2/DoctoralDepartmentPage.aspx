@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="DepartmentList" runat="server" />
+<asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgData" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:TextBox ID="EnrollmentLeaderBox" runat="server" />

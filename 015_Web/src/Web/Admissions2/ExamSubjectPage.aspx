@@ -9,7 +9,7 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="file" id="upFile" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpyx" runat="server" />
 <input type="image" id="Image2" runat="server" />
 </form>

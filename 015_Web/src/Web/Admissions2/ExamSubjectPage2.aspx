@@ -4,8 +4,8 @@
 <body>
 <form runat="server">
 <asp:Button ID="btnTj" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:ListBox ID="Subject2List" runat="server" />
 <asp:ListBox ID="Subject3List" runat="server" />
 <asp:Button ID="AddSubject2Button" runat="server" />
@@ -32,7 +32,7 @@
 <asp:Button ID="AddDirectionButton" runat="server" />
 <asp:Button ID="btnDelyjfx" runat="server" />
 <asp:Label ID="GroupCodeLabel" runat="server" />
-<asp:DropDownList ID="GroupDropDown" runat="server" />
+<asp:DropDownList ID="GroupDropDown" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="TutorDirectionTextBox" runat="server" />
 <asp:Label ID="GroupNameLabel" runat="server" />
 <asp:Button ID="DeleteGroupButton" runat="server" />

@@ -3,8 +3,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="YearList" runat="server" />
-<asp:DropDownList ID="DepartmentList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorList" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />

@@ -9,8 +9,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="file" id="upFile" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
-<asp:DropDownList ID="DropYear" runat="server" />
-<asp:DropDownList ID="DropFaculty" runat="server" />
+<asp:DropDownList ID="DropYear" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="DropFaculty" runat="server" AutoPostBack="true" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="TxtCourseName" runat="server" />
 <asp:TextBox ID="TxtCourseCode" runat="server" />

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpyx" runat="server" />
 <input type="image" id="Image3" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />

@@ -7,8 +7,8 @@
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <input type="image" id="Image2" runat="server" />
-<asp:DropDownList ID="majorList" runat="server" />
-<asp:DropDownList ID="departmentList" runat="server" />
+<asp:DropDownList ID="majorList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="departmentList" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
 <input type="file" id="upFile" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />

@@ -6,8 +6,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="txtbszf" runat="server" />
@@ -28,7 +28,7 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="chksftms" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
 </form>

@@ -9,13 +9,13 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
 <asp:DropDownList ID="drpExamType" runat="server" />
-<asp:TextBox ID="txtExamNo" runat="server" />
+<asp:TextBox ID="txtExamNo" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtStartNo" runat="server" />
 <asp:TextBox ID="txtEndNo" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:DropDownList ID="drpMajor" runat="server" />
-<asp:DropDownList ID="drpDepartment" runat="server" />
-<asp:DropDownList ID="drpYear" runat="server" />
+<asp:DropDownList ID="drpDepartment" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpYear" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="chkIncludeOtherUnits" runat="server" />
 </form>
 </body>

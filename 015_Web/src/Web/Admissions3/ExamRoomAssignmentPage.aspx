@@ -13,22 +13,22 @@
 <asp:Button ID="btnRemoveAssign" runat="server" />
 <asp:DataGrid ID="roomGrid" runat="server" />
 <asp:Label ID="roomCountLabel" runat="server" />
-<asp:RadioButton ID="rdowp" runat="server" />
-<asp:RadioButton ID="rdoyp" runat="server" />
+<asp:RadioButton ID="rdowp" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdoyp" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtSearchRoom" runat="server" />
 <asp:LinkButton ID="Linkbutton4" runat="server" />
 <table id="tblRoomInfo" runat="server"></table>
-<asp:CheckBox ID="chkSelectAll" runat="server" />
-<asp:CheckBox ID="chkUnit1" runat="server" />
-<asp:CheckBox ID="chkUnit2" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
+<asp:CheckBox ID="chkUnit1" runat="server" AutoPostBack="true" />
+<asp:CheckBox ID="chkUnit2" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSearch" runat="server" />
 <asp:TextBox ID="txtExamNoEnd" runat="server" />
 <asp:TextBox ID="txtExamNoStart" runat="server" />
-<asp:CheckBox ID="chkPracticalCourse" runat="server" />
+<asp:CheckBox ID="chkPracticalCourse" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblAssignedSeatTotal" runat="server" />
 <asp:Label ID="lblSeatsRemaining" runat="server" />
-<asp:CheckBox ID="chkAllUnits" runat="server" />
-<asp:CheckBox ID="chkUnit3" runat="server" />
+<asp:CheckBox ID="chkAllUnits" runat="server" AutoPostBack="true" />
+<asp:CheckBox ID="chkUnit3" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -6,8 +6,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="CollegeList" runat="server" />
-<asp:DropDownList ID="MajorList" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="BachelorTotalScoreBox" runat="server" />
@@ -28,7 +28,7 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="ConfirmedCheckBox" runat="server" />
 <asp:DropDownList ID="ExamMethodList" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />

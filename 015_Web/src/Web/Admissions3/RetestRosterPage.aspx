@@ -6,8 +6,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="BsTotalBox" runat="server" />
@@ -28,14 +28,14 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:RadioButton ID="SortByScoreRadio" runat="server" />
-<asp:RadioButton ID="ShowSpecialRadio" runat="server" />
-<asp:RadioButton ID="ResearchFilterRadio" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="SortByScoreRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="ShowSpecialRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="ResearchFilterRadio" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="ConfirmCheckBox" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
-<asp:DropDownList ID="ExamMethodDropDown" runat="server" />
-<asp:RadioButton ID="ShowAllRadio" runat="server" />
+<asp:DropDownList ID="ExamMethodDropDown" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="ShowAllRadio" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="ExamineeIdBox" runat="server" />
 </form>
 </body>

@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
@@ -28,12 +28,12 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="chksftms" runat="server" />
 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
-<asp:RadioButton ID="AdjustmentRadio" runat="server" />
-<asp:RadioButton ID="FirstChoiceRadio" runat="server" />
+<asp:RadioButton ID="AdjustmentRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="FirstChoiceRadio" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdPint" runat="server" />
 </form>
 </body>

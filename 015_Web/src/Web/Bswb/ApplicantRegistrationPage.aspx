@@ -7,8 +7,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="UndergradScore" runat="server" />
@@ -37,7 +37,7 @@
 <asp:RadioButton ID="Radiobutton1" runat="server" />
 <asp:RadioButton ID="Radiobutton2" runat="server" />
 <asp:RadioButton ID="Radiobutton3" runat="server" />
-<asp:DropDownList ID="SupervisorDropDown" runat="server" />
+<asp:DropDownList ID="SupervisorDropDown" runat="server" AutoPostBack="true" />
 <asp:Button ID="FeePaidButton" runat="server" />
 <asp:Button ID="Button1" runat="server" />
 <asp:Button ID="ShowDetailsButton" runat="server" />
@@ -46,8 +46,8 @@
 <asp:Label ID="PendingCountLabel" runat="server" />
 <asp:Label ID="PaidCountLabel" runat="server" />
 <asp:DataGrid ID="dgDataXd" runat="server" />
-<asp:RadioButton ID="FeeUnpaidRadio" runat="server" />
-<asp:RadioButton ID="FeePaidRadio" runat="server" />
+<asp:RadioButton ID="FeeUnpaidRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="FeePaidRadio" runat="server" AutoPostBack="true" />
 <igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
 </form>
 </body>

@@ -10,12 +10,12 @@
 <table id="tab1" runat="server"></table>
 <asp:TextBox ID="txtdwdm" runat="server" />
 <asp:TextBox ID="txtdwmc" runat="server" />
-<asp:DropDownList ID="drpbkyx" runat="server" />
-<asp:DropDownList ID="drpbkzy" runat="server" />
-<asp:DropDownList ID="drpyjfx" runat="server" />
-<asp:DropDownList ID="drpds" runat="server" />
-<asp:DropDownList ID="drpksfs" runat="server" />
-<asp:DropDownList ID="drpbklb" runat="server" />
+<asp:DropDownList ID="drpbkyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpbkzy" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpyjfx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpds" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpksfs" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpbklb" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtgddh" runat="server" />
 <asp:TextBox ID="txtyddh" runat="server" />
 <asp:TextBox ID="txtksdzyx" runat="server" />

@@ -10,19 +10,19 @@
 <table id="tab1" runat="server"></table>
 <asp:TextBox ID="txtdwdm" runat="server" />
 <asp:TextBox ID="txtdwmc" runat="server" />
-<asp:DropDownList ID="drpbkyx" runat="server" />
-<asp:DropDownList ID="drpbkzy" runat="server" />
-<asp:DropDownList ID="drpyjfx" runat="server" />
-<asp:DropDownList ID="drpds" runat="server" />
+<asp:DropDownList ID="drpbkyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpbkzy" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpyjfx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpds" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpksfs" runat="server" />
-<asp:DropDownList ID="drpbklb" runat="server" />
+<asp:DropDownList ID="drpbklb" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtgddh" runat="server" />
 <asp:TextBox ID="txtyddh" runat="server" />
 <asp:TextBox ID="txtksdzyx" runat="server" />
 <asp:TextBox ID="txtkstxdz" runat="server" />
 <asp:TextBox ID="txtkstxdzyzbm" runat="server" />
 <asp:TextBox ID="txtdxwpdw" runat="server" />
-<asp:DropDownList ID="drpkskm" runat="server" />
+<asp:DropDownList ID="drpkskm" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtbyxx" runat="server" />
 <asp:TextBox ID="txtbyxx1" runat="server" />
 <asp:TextBox ID="txtbyxx2" runat="server" />
@@ -37,7 +37,7 @@
 <asp:Button ID="btn1" runat="server" />
 <asp:TextBox ID="txtdxwpdwszdm" runat="server" />
 <asp:TextBox ID="txtdxwpdwszd" runat="server" />
-<asp:DropDownList ID="drpzxjh" runat="server" />
+<asp:DropDownList ID="drpzxjh" runat="server" AutoPostBack="true" />
 <table><tr id="HtmlWpdwdz" runat="server"></tr></table>
 <asp:RequiredFieldValidator ID="RequiredFieldValidator16" runat="server" Visible="false" />
 </form>

@@ -14,7 +14,7 @@
 <asp:TextBox ID="txtname" runat="server" />
 <asp:Label ID="lbltitle" runat="server" />
 <asp:Label ID="lblmlmc" runat="server" />
-<asp:DropDownList ID="drpml" runat="server" />
+<asp:DropDownList ID="drpml" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="TextBox1" runat="server" />

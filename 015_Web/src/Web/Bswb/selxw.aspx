@@ -14,7 +14,7 @@
 <asp:TextBox ID="txtname" runat="server" />
 <asp:Label ID="lbltitle" runat="server" />
 <asp:Label ID="lblmlmc" runat="server" />
-<asp:DropDownList ID="drplb" runat="server" />
+<asp:DropDownList ID="drplb" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="cmdCancel" runat="server" />
 </form>
 </body>

@@ -7,8 +7,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="SubmittedTotalBox" runat="server" />
@@ -36,23 +36,23 @@
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:TextBox ID="SearchTextBox" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
-<asp:RadioButton ID="SubmittedRadio" runat="server" />
-<asp:RadioButton ID="NotSubmittedRadio" runat="server" />
+<asp:RadioButton ID="SubmittedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="NotSubmittedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="Radiobutton1" runat="server" />
 <asp:RadioButton ID="Radiobutton2" runat="server" />
 <asp:RadioButton ID="Radiobutton3" runat="server" />
-<asp:DropDownList ID="SupervisorDropDown" runat="server" />
-<asp:RadioButton ID="rdoshtg" runat="server" />
-<asp:RadioButton ID="rdoclsd" runat="server" />
-<asp:RadioButton ID="FeeReceivedRadio" runat="server" />
+<asp:DropDownList ID="SupervisorDropDown" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdoshtg" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdoclsd" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="FeeReceivedRadio" runat="server" AutoPostBack="true" />
 <asp:Button ID="ApproveButton" runat="server" />
 <asp:Button ID="CloseButton" runat="server" />
 <asp:Button ID="IncompleteButton" runat="server" />
-<asp:RadioButton ID="IncompleteCheckBox" runat="server" />
+<asp:RadioButton ID="IncompleteCheckBox" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpList" runat="server" />
 <asp:Panel ID="ResultPanel" runat="server" />
 <asp:Button ID="Button1" runat="server" />
-<asp:RadioButton ID="AllRadio" runat="server" />
+<asp:RadioButton ID="AllRadio" runat="server" AutoPostBack="true" />
 <asp:Button ID="Button2" runat="server" />
 </form>
 </body>

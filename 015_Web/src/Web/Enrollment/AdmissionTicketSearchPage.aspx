@@ -9,14 +9,14 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
 <asp:DropDownList ID="ExamModeDropDown" runat="server" />
-<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+<asp:TextBox ID="ExamNumberTextBox" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="StartNumberTextBox" runat="server" />
 <asp:TextBox ID="EndNumberTextBox" runat="server" />
 <asp:CheckBox ID="PrintMailingAddressCheckBox" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

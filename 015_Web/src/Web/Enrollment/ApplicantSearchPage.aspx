@@ -38,8 +38,8 @@
 <asp:ImageButton ID="btnSearch" runat="server" />
 <asp:TextBox ID="txtjsdm" runat="server" />
 <asp:TextBox ID="txtksdm" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

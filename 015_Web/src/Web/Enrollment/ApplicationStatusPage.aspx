@@ -12,12 +12,12 @@
 <asp:TextBox ID="ExamineeStartBox" runat="server" />
 <asp:TextBox ID="ExamineeEndBox" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:RadioButton ID="RadioInfoError" runat="server" />
-<asp:RadioButton ID="rdoclsd" runat="server" />
-<asp:RadioButton ID="rdoshtg" runat="server" />
-<asp:RadioButton ID="RadioNotSubmitted" runat="server" />
-<asp:RadioButton ID="RadioSubmitted" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="RadioInfoError" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdoclsd" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdoshtg" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="RadioNotSubmitted" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="RadioSubmitted" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -8,8 +8,8 @@
 <asp:ImageButton ID="btnSearch" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="NameOrNumberTextBox" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />

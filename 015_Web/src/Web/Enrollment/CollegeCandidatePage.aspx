@@ -8,7 +8,7 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="CollegeList" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSearch" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <asp:TextBox ID="CandidateIdBox" runat="server" />

@@ -6,7 +6,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
-<asp:DropDownList ID="DepartmentDropDown" runat="server" />
+<asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
 </form>

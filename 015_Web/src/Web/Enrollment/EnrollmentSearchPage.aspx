@@ -10,8 +10,8 @@
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="MajorList" runat="server" />
-<asp:DropDownList ID="DepartmentList" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="EnrolleeSearchBox" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>

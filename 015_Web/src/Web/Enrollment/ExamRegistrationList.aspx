@@ -13,7 +13,7 @@
 <asp:TextBox ID="txtjsdm" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:DropDownList ID="drpzy" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -11,11 +11,11 @@
 <input type="image" id="Image2" runat="server" />
 <asp:Button ID="btnDel1" runat="server" />
 <asp:Button ID="btnDelXs1" runat="server" />
-<asp:DropDownList ID="CollegeList" runat="server" />
+<asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorList" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
-<asp:RadioButton ID="rdotms" runat="server" />
-<asp:RadioButton ID="RegularExamRadio" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdotms" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="RegularExamRadio" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="NumberLabel" runat="server" />
 <asp:RadioButton ID="NumberingOneRadio" runat="server" />

@@ -5,17 +5,17 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblNum" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="SerialNumberTextBox" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:Button ID="btnDel1" runat="server" />
 <asp:Button ID="btnDelXs1" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:RadioButton ID="AllRadio" runat="server" />
-<asp:RadioButton ID="rdowp" runat="server" />
+<asp:RadioButton ID="AllRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdowp" runat="server" AutoPostBack="true" />
 <input type="image" id="AutoArrangeImage" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <input type="file" id="upFile" runat="server" />

@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:CheckBox ID="chkSel" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />

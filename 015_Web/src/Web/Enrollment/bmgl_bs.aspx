@@ -37,7 +37,7 @@
 <asp:ImageButton ID="btnSearch" runat="server" />
 <asp:TextBox ID="txtbmhxm" runat="server" />
 <asp:DropDownList ID="drpzy" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:DropDownList ID="DepartmentList" runat="server" />
-<asp:DropDownList ID="MajorList" runat="server" />
+<asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="NameBox" runat="server" />
 <asp:TextBox ID="PinyinBox" runat="server" />
 <asp:DropDownList ID="GenderList" runat="server" />
@@ -60,7 +60,7 @@
 <asp:Label ID="SubmittedExamNoLabel" runat="server" />
 <asp:DropDownList ID="ResearchDirectionList" runat="server" />
 <asp:TextBox ID="ExamNoBox" runat="server" />
-<asp:DropDownList ID="AdmissionSchoolList" runat="server" />
+<asp:DropDownList ID="AdmissionSchoolList" runat="server" AutoPostBack="true" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator4" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator2" runat="server" Visible="false" />

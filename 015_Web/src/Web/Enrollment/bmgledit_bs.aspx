@@ -41,9 +41,9 @@
 <asp:TextBox ID="FileUnitAddressTextBox" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
 <asp:TextBox ID="FileUnitPostcodeTextBox" runat="server" />
-<asp:DropDownList ID="UndergradCollegeDropDown" runat="server" />
-<asp:DropDownList ID="UndergradMajorDropDown" runat="server" />
-<asp:DropDownList ID="TutorDropDown" runat="server" />
+<asp:DropDownList ID="UndergradCollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="UndergradMajorDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="TutorDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ResearchDirectionDropDown" runat="server" />
 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:DropDownList ID="drpbmd" runat="server" />
-<asp:DropDownList ID="drpbkzy" runat="server" />
+<asp:DropDownList ID="drpbkzy" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtxm" runat="server" />
 <asp:TextBox ID="txtpy" runat="server" />
 <asp:DropDownList ID="drpxb" runat="server" />
@@ -79,7 +79,7 @@
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator28" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator9" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator39" runat="server" Visible="false" />
-<asp:DropDownList ID="drpbkyx" runat="server" />
+<asp:DropDownList ID="drpbkyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpyjfx" runat="server" />
 <asp:TextBox ID="txtksbh" runat="server" />
 <asp:DropDownList ID="drpywk1" runat="server" />

@@ -13,8 +13,8 @@
 <asp:TextBox ID="EndExamNoBox" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="DepartmentDropDown" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="AllRadio" runat="server" />
 <asp:RadioButton ID="ReportedRadio" runat="server" />
 <asp:RadioButton ID="RetestRadio" runat="server" />

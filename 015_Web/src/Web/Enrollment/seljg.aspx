@@ -12,7 +12,7 @@
 <asp:TextBox ID="txtempid" runat="server" />
 <asp:TextBox ID="txttype" runat="server" />
 <asp:TextBox ID="txtname" runat="server" />
-<asp:DropDownList ID="RegionDropDown" runat="server" />
+<asp:DropDownList ID="RegionDropDown" runat="server" AutoPostBack="true" />
 <asp:Label ID="lbltitle" runat="server" />
 <asp:ImageButton ID="cmdCancel" runat="server" />
 </form>

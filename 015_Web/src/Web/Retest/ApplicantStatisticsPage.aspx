@@ -7,8 +7,8 @@
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="BachelorTotalBox" runat="server" />
@@ -30,15 +30,15 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="ExamNumberBox" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <input type="image" id="Image1" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:HyperLink ID="cmdExit" runat="server" />
 <asp:Button ID="ConfirmButton" runat="server" />
 <asp:Button ID="CancelButton" runat="server" />
-<asp:RadioButton ID="ReviewedOptionRadio" runat="server" />
-<asp:RadioButton ID="DegreeOptionRadio" runat="server" />
-<asp:RadioButton ID="AnnualOptionRadio" runat="server" />
+<asp:RadioButton ID="ReviewedOptionRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="DegreeOptionRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="AnnualOptionRadio" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

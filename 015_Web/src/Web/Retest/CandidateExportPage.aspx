@@ -8,13 +8,13 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="FacultyList" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSearch" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <asp:DropDownList ID="TypeList" runat="server" />
 <asp:TextBox ID="CandidateSearchBox" runat="server" />
-<asp:RadioButton ID="OptionTwoRadio" runat="server" />
-<asp:RadioButton ID="OptionOneRadio" runat="server" />
+<asp:RadioButton ID="OptionTwoRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="OptionOneRadio" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="ScoreExportLink" runat="server" />
 </form>
 </body>

@@ -49,10 +49,10 @@
 <asp:TextBox ID="Subject2ScoreBox" runat="server" />
 <asp:TextBox ID="TotalScoreBox" runat="server" />
 <asp:TextBox ID="ExtraInfoBox" runat="server" />
-<asp:DropDownList ID="RecommendMajorDrop" runat="server" />
+<asp:DropDownList ID="RecommendMajorDrop" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="RecommendDirectionDrop" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:DropDownList ID="RecommendCollegeDrop" runat="server" />
+<asp:DropDownList ID="RecommendCollegeDrop" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <asp:Label ID="RecommendExamNoLabel" runat="server" />
 <asp:TextBox ID="Subject1NameBox" runat="server" />

@@ -7,8 +7,8 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="ddlMajor" runat="server" />
-<asp:DropDownList ID="ddlCollege" runat="server" />
-<asp:DropDownList ID="ddlYear" runat="server" />
+<asp:DropDownList ID="ddlCollege" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtSearch" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />

@@ -7,8 +7,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="WrittenTotalScore" runat="server" />
@@ -30,15 +30,15 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="ExamNumberBox" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <input type="image" id="Image1" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:HyperLink ID="cmdExit" runat="server" />
 <asp:Button ID="ConfirmRetestButton" runat="server" />
 <asp:Button ID="CancelRetestButton" runat="server" />
-<asp:RadioButton ID="ApprovedRadio" runat="server" />
-<asp:RadioButton ID="PendingRadio" runat="server" />
+<asp:RadioButton ID="ApprovedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="PendingRadio" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="ReviewOpinionBox" runat="server" />
 <asp:ImageButton ID="ApproveButton" runat="server" />
 <asp:ImageButton ID="RevokeButton" runat="server" />

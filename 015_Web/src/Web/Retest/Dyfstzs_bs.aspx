@@ -7,7 +7,7 @@
 <asp:TextBox ID="Instructions" runat="server" />
 <asp:TextBox ID="Venue" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSave" runat="server" />
 <asp:ImageButton ID="btnprint" runat="server" />
 <asp:ImageButton ID="btnclose" runat="server" />

@@ -7,8 +7,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="UndergradScoreBox" runat="server" />
@@ -30,14 +30,14 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="ExamineeSearchBox" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <input type="image" id="Image1" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:HyperLink ID="cmdExit" runat="server" />
 <asp:Button ID="ConfirmScoreButton" runat="server" />
 <asp:Button ID="CancelScoreButton" runat="server" />
-<asp:DropDownList ID="TransferMajorDropDown" runat="server" />
-<asp:DropDownList ID="TransferCollegeDropDown" runat="server" />
+<asp:DropDownList ID="TransferMajorDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="TransferCollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ConfirmTransferButton" runat="server" />
 <asp:ImageButton ID="CancelTransferButton" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />

@@ -12,8 +12,8 @@
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <asp:DropDownList ID="ExamTypeList" runat="server" />
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
-<asp:RadioButton ID="FilterTwoRadio" runat="server" />
-<asp:RadioButton ID="FilterOneRadio" runat="server" />
+<asp:RadioButton ID="FilterTwoRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="FilterOneRadio" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

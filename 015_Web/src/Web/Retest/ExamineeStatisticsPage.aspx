@@ -7,8 +7,8 @@
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="SubmittedTotalScore" runat="server" />
@@ -30,14 +30,14 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <input type="image" id="Image1" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:HyperLink ID="cmdExit" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
 <asp:LinkButton ID="btnPrint" runat="server" />
-<asp:CheckBox ID="DuplicateOnlyCheckBox" runat="server" />
+<asp:CheckBox ID="DuplicateOnlyCheckBox" runat="server" AutoPostBack="true" />
 <asp:Label ID="DuplicateNoticeLabel" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>

@@ -7,8 +7,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="collegeList" runat="server" />
-<asp:DropDownList ID="majorList" runat="server" />
+<asp:DropDownList ID="collegeList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="majorList" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="bsTotalScore" runat="server" />
@@ -30,15 +30,15 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="examineeNoBox" runat="server" />
-<asp:DropDownList ID="yearList" runat="server" />
+<asp:DropDownList ID="yearList" runat="server" AutoPostBack="true" />
 <input type="image" id="Image1" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:HyperLink ID="cmdExit" runat="server" />
 <asp:Button ID="confirmTransferButton" runat="server" />
 <asp:Button ID="cancelTransferButton" runat="server" />
-<asp:RadioButton ID="transferYesRadio" runat="server" />
-<asp:RadioButton ID="transferNoRadio" runat="server" />
+<asp:RadioButton ID="transferYesRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="transferNoRadio" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="confirmExportButton" runat="server" />
 <asp:ImageButton ID="cancelExportButton" runat="server" />
 <asp:DropDownList ID="targetSchoolList" runat="server" />

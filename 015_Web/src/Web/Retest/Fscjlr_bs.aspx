@@ -7,8 +7,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
@@ -32,7 +32,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:LinkButton ID="btntj" runat="server" />
-<asp:DropDownList ID="drpksfs" runat="server" />
+<asp:DropDownList ID="drpksfs" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdPint" runat="server" />
 <asp:TextBox ID="Textbox2" runat="server" />
 </form>

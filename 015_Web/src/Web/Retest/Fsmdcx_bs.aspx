@@ -6,8 +6,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="txtbszf" runat="server" />
@@ -30,8 +30,8 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:RadioButton ID="rdo1" runat="server" />
 <asp:RadioButton ID="rdo2" runat="server" />
-<asp:RadioButton ID="rdo3" runat="server" />
-<asp:RadioButton ID="rdo4" runat="server" />
+<asp:RadioButton ID="rdo3" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdo4" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="chksftms" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" />

@@ -7,8 +7,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="txtbszf" runat="server" />
@@ -41,7 +41,7 @@
 <asp:TextBox ID="txtksbh" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnqdfs" runat="server" />
 <asp:ImageButton ID="btnqxfs" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" />

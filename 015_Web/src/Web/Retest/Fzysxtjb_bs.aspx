@@ -26,7 +26,7 @@
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 </form>
 </body>

@@ -6,8 +6,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="drpCollege" runat="server" />
-<asp:DropDownList ID="drpMajor" runat="server" />
+<asp:DropDownList ID="drpCollege" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpMajor" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="txtPrintedPassFail" runat="server" />
@@ -29,7 +29,7 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="txtExamineeSearch" runat="server" />
-<asp:DropDownList ID="drpYear" runat="server" />
+<asp:DropDownList ID="drpYear" runat="server" AutoPostBack="true" />
 <input type="image" id="Image1" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:HyperLink ID="cmdExit" runat="server" />

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:DropDownList ID="DepartmentDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="NameTextBox" runat="server" />
 <asp:TextBox ID="PinyinTextBox" runat="server" />
 <asp:DropDownList ID="GenderDropDown" runat="server" />
@@ -33,7 +33,7 @@
 <asp:TextBox ID="ArchivePostalCodeTextBox" runat="server" />
 <asp:TextBox ID="ArchiveAddressTextBox" runat="server" />
 <asp:TextBox ID="WorkUnitTextBox" runat="server" />
-<asp:TextBox ID="MailingAddressTextBox" runat="server" />
+<asp:TextBox ID="MailingAddressTextBox" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="PostalCodeTextBox" runat="server" />
 <asp:TextBox ID="PhoneTextBox" runat="server" />
 <asp:TextBox ID="AwardsTextBox" runat="server" />

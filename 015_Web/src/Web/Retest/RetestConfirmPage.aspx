@@ -4,16 +4,16 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:TextBox ID="ExamineeNoTextBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:RadioButton ID="ConfirmedRadio" runat="server" />
-<asp:RadioButton ID="rdowqr" runat="server" />
+<asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdowqr" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <asp:CheckBox ID="AdmittedOnlyCheckBox" runat="server" />
 <input type="image" id="Image3" runat="server" />

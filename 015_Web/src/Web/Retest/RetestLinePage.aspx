@@ -22,11 +22,11 @@
 <asp:Button ID="btnGx" runat="server" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <input type="image" id="Image3" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -7,8 +7,8 @@
 <asp:TextBox ID="NoticeItemsBox" runat="server" />
 <asp:TextBox ID="VenueBox" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="FacultyDropDown" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="FacultyDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSave" runat="server" />
 <asp:ImageButton ID="btnprint" runat="server" />
 <asp:ImageButton ID="btnclose" runat="server" />

@@ -7,8 +7,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="BsTotalScoreBox" runat="server" />
@@ -41,7 +41,7 @@
 <asp:TextBox ID="ExamineeNoBox" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ConfirmRetestButton" runat="server" />
 <asp:ImageButton ID="CancelRetestButton" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />

@@ -24,8 +24,8 @@
 <asp:Button ID="btnGx" runat="server" />
 <asp:TextBox ID="AdmitTotalTextBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DropDownList ID="LineCategoryList" runat="server" />
-<asp:DropDownList ID="ExamModeList" runat="server" />
+<asp:DropDownList ID="LineCategoryList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ExamModeList" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
@@ -37,7 +37,7 @@
 <asp:Label ID="TotalScoreLabel" runat="server" />
 <asp:TextBox ID="TotalScoreTextBox" runat="server" />
 <asp:Label ID="EnableLabel" runat="server" />
-<asp:CheckBox ID="chksel" runat="server" />
+<asp:CheckBox ID="chksel" runat="server" AutoPostBack="true" />
 <asp:Button ID="Button1" runat="server" />
 <uc1:SearchNd ID="SearchNd1" runat="server" />
 </form>

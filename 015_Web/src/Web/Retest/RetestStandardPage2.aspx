@@ -24,8 +24,8 @@
 <asp:Button ID="btnGx" runat="server" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DropDownList ID="drphxlb" runat="server" />
-<asp:DropDownList ID="drpksfs" runat="server" />
+<asp:DropDownList ID="drphxlb" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpksfs" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
@@ -37,7 +37,7 @@
 <asp:Label ID="lbl2" runat="server" />
 <asp:TextBox ID="txtzfc" runat="server" />
 <asp:Label ID="lbl1" runat="server" />
-<asp:CheckBox ID="chksel" runat="server" />
+<asp:CheckBox ID="chksel" runat="server" AutoPostBack="true" />
 <uc1:SearchNd ID="SearchNd1" runat="server" />
 </form>
 </body>

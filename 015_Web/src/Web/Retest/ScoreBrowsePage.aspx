@@ -7,8 +7,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="FacultyDrop" runat="server" />
-<asp:DropDownList ID="MajorDrop" runat="server" />
+<asp:DropDownList ID="FacultyDrop" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDrop" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="WrittenScoreFactorBox" runat="server" />

@@ -26,7 +26,7 @@
 <asp:DropDownList ID="drpyx11" runat="server" />
 <asp:DropDownList ID="drpzy11" runat="server" />
 <asp:DataGrid ID="dgData11" runat="server" />
-<asp:DropDownList ID="drpyx1" runat="server" />
+<asp:DropDownList ID="drpyx1" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="lnkExit1" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />

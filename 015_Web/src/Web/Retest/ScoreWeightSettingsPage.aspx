@@ -3,14 +3,14 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSave" runat="server" />
 <asp:ImageButton ID="btnClose" runat="server" />
 <table id="NationalExamTable" runat="server"></table>
 <table id="MbaTable" runat="server"></table>
 <table id="RecommendedTable" runat="server"></table>
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <input type="image" id="Image3" runat="server" />
 <asp:TextBox ID="NationalFirstExamFullScore" runat="server" />
 <asp:TextBox ID="NationalMajorTestRatio" runat="server" />

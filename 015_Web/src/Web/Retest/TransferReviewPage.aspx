@@ -6,8 +6,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <asp:TextBox ID="WrittenScoreBox" runat="server" />
 <asp:TextBox ID="WrittenWeightBox" runat="server" />
@@ -26,7 +26,7 @@
 <asp:TextBox ID="ReviewScoreBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="cmdExit" runat="server" />
 <input type="image" id="Image1" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
@@ -35,9 +35,9 @@
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:CheckBox ID="RowSelectCheck" runat="server" />
 <asp:TextBox ID="CollegeOpinionBox" runat="server" />
-<asp:RadioButton ID="UnreviewedRadio" runat="server" />
-<asp:RadioButton ID="VoidedRadio" runat="server" />
-<asp:RadioButton ID="ReviewedRadio" runat="server" />
+<asp:RadioButton ID="UnreviewedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="VoidedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="ReviewedRadio" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

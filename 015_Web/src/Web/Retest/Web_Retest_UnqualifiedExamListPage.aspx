@@ -7,15 +7,15 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="SearchTextBox" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:CheckBox ID="chkSel" runat="server" />
-<asp:RadioButton ID="QualifiedRadio" runat="server" />
-<asp:RadioButton ID="rdowhg" runat="server" />
+<asp:RadioButton ID="QualifiedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdowhg" runat="server" AutoPostBack="true" />
 <asp:Button ID="Button1" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />

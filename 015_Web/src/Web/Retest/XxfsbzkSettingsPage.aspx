@@ -33,8 +33,8 @@
 <asp:Label ID="SecondLabel" runat="server" />
 <asp:TextBox ID="txtzfc" runat="server" />
 <asp:Label ID="FirstLabel" runat="server" />
-<asp:DropDownList ID="drphxlb" runat="server" />
-<asp:DropDownList ID="drpxkml" runat="server" />
+<asp:DropDownList ID="drphxlb" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpxkml" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtwgycj" runat="server" />
 <asp:TextBox ID="txtywk1cj" runat="server" />
 <asp:TextBox ID="txtzf" runat="server" />

@@ -7,7 +7,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="ddlMajor" runat="server" />
-<asp:DropDownList ID="ddlCollege" runat="server" />
+<asp:DropDownList ID="ddlCollege" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtExamineeNameOrNo" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />

@@ -26,8 +26,8 @@
 <asp:RadioButton ID="rdo2" runat="server" />
 <asp:CheckBox ID="chksftms" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtsj" runat="server" />
 <asp:TextBox ID="txtdd" runat="server" />
 <FTB:FreeTextBox ID="txtContext" runat="server" />

@@ -26,7 +26,7 @@
 <asp:RadioButton ID="rdo2" runat="server" />
 <asp:CheckBox ID="chksftms" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtsj" runat="server" />
 <asp:TextBox ID="txtdd" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />

@@ -5,8 +5,8 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="txtbszf" runat="server" />
@@ -27,18 +27,18 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdo1" runat="server" />
 <asp:RadioButton ID="rdo2" runat="server" />
-<asp:RadioButton ID="rdo3" runat="server" />
-<asp:RadioButton ID="rdo4" runat="server" />
+<asp:RadioButton ID="rdo3" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdo4" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="chksftms" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <asp:LinkButton ID="Linkbutton1" runat="server" />
-<asp:DropDownList ID="drpyjfx" runat="server" />
-<asp:CheckBox ID="chkjfxx" runat="server" />
+<asp:DropDownList ID="drpyjfx" runat="server" AutoPostBack="true" />
+<asp:CheckBox ID="chkjfxx" runat="server" AutoPostBack="true" />
 <input type="image" id="Image3" runat="server" />
 <table><tr id="jfh" runat="server"></tr></table>
 <asp:TextBox ID="txtksbh" runat="server" />

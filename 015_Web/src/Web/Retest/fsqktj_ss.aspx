@@ -28,7 +28,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <asp:DropDownList ID="DepartmentList" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

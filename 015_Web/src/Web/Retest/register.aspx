@@ -52,14 +52,14 @@
 <asp:TextBox ID="Subject2ScoreBox" runat="server" />
 <asp:TextBox ID="TotalScoreBox" runat="server" />
 <asp:TextBox ID="ExtraInfoBox" runat="server" />
-<asp:DropDownList ID="SubmitMajorList" runat="server" />
+<asp:DropDownList ID="SubmitMajorList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="SubmitDirectionList" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator3" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator23" runat="server" Visible="false" />
-<asp:DropDownList ID="SubmitCollegeList" runat="server" />
+<asp:DropDownList ID="SubmitCollegeList" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="ExamineeNoBox" runat="server" />
 <asp:ImageButton ID="cmdSaveExi" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />

@@ -6,8 +6,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <asp:TextBox ID="BachelorTotalScoreBox" runat="server" />
 <asp:TextBox ID="BachelorSubjectCountBox" runat="server" />
@@ -26,11 +26,11 @@
 <asp:TextBox ID="ListeningTotalScoreBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="ExamineeSearchBox" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="cmdExit" runat="server" />
 <input type="image" id="Image1" runat="server" />
-<asp:RadioButton ID="YesRadio" runat="server" />
-<asp:RadioButton ID="NoRadio" runat="server" />
+<asp:RadioButton ID="YesRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="NoRadio" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ConfirmRetestButton" runat="server" />
 <asp:ImageButton ID="CancelRetestButton" runat="server" />
 <asp:TextBox ID="TextBox1" runat="server" />

@@ -7,7 +7,7 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSearch" runat="server" />
 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
 <asp:RadioButton ID="rdow" runat="server" />

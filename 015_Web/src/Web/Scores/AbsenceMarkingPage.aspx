@@ -10,11 +10,11 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <asp:TextBox ID="ExamNoBox" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="DepartmentDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
-<asp:DropDownList ID="SubjectDropDown" runat="server" />
+<asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
 <asp:Button ID="CancelAbsenceButton" runat="server" />
 <asp:Button ID="MarkAbsenceButton" runat="server" />
 <asp:Button ID="MarkViolationButton" runat="server" />

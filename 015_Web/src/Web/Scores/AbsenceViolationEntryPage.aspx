@@ -10,12 +10,12 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:RadioButton ID="RadioAbsence" runat="server" />
 <asp:RadioButton ID="RadioViolation" runat="server" />
-<asp:CheckBox ID="CheckAllSubjects" runat="server" />
+<asp:CheckBox ID="CheckAllSubjects" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="CheckForeignLanguage1" runat="server" />
 <asp:CheckBox ID="CheckForeignLanguage2" runat="server" />
 <asp:TextBox ID="TxtExamineeNo" runat="server" />
 <asp:Button ID="BtnConfirmMark" runat="server" />
-<asp:DropDownList ID="DropCollege" runat="server" />
+<asp:DropDownList ID="DropCollege" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="DropMajor" runat="server" />
 <asp:ImageButton ID="BtnMark" runat="server" />
 <asp:CheckBox ID="CheckPoliticsSubject" runat="server" />

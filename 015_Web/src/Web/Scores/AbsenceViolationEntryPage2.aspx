@@ -9,17 +9,17 @@
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:RadioButton ID="AbsenceRadio" runat="server" />
+<asp:RadioButton ID="AbsenceRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="ViolationRadio" runat="server" />
-<asp:CheckBox ID="CheckAllBox" runat="server" />
+<asp:CheckBox ID="CheckAllBox" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="ZhengzhiCheck" runat="server" />
 <asp:CheckBox ID="ForeignLanguageCheck" runat="server" />
 <asp:CheckBox ID="Elective1Check" runat="server" />
 <asp:CheckBox ID="Elective2Check" runat="server" />
 <asp:TextBox ID="ExamineeNoBox" runat="server" />
 <asp:Button ID="ConfirmMarkButton" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:ImageButton ID="MarkButton" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />

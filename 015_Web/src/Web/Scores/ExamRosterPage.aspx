@@ -7,7 +7,7 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:RadioButton ID="rdodk" runat="server" />
 <asp:RadioButton ID="SubjectRangeRadio" runat="server" />
-<asp:DropDownList ID="SubjectDropDown" runat="server" />
+<asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="StartCandidateBox" runat="server" />
 <asp:CheckBox ID="PrintNameCheck" runat="server" />
 <asp:TextBox ID="EndCandidateBox" runat="server" />
@@ -15,11 +15,11 @@
 <asp:RadioButton ID="PrintAbsenceListRadio" runat="server" />
 <asp:RadioButton ID="PrintAllRadio" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:RadioButton ID="CustomCollegeRadio" runat="server" />
+<asp:RadioButton ID="CustomCollegeRadio" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:RadioButton ID="CollegeOptionRadio" runat="server" />
+<asp:RadioButton ID="CollegeOptionRadio" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -9,14 +9,14 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
 <asp:DropDownList ID="ExamModeList" runat="server" />
-<asp:TextBox ID="CandidateNoBox" runat="server" />
+<asp:TextBox ID="CandidateNoBox" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="CandidateCodeBox" runat="server" />
 <asp:TextBox ID="TeacherCodeBox" runat="server" />
 <asp:CheckBox ID="PrintAddressCheck" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:DropDownList ID="MajorList" runat="server" />
-<asp:DropDownList ID="DepartmentList" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="PrintFormulaCheck" runat="server" />
 <asp:CheckBox ID="StudentOnlyCheck" runat="server" />
 </form>

@@ -8,7 +8,7 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:DropDownList ID="drpkskm" runat="server" />
 <asp:RadioButton ID="rdwj" runat="server" />

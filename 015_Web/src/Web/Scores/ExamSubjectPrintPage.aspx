@@ -7,7 +7,7 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:RadioButton ID="rdodk" runat="server" />
 <asp:RadioButton ID="SubjectRangeRadio" runat="server" />
-<asp:DropDownList ID="SubjectList" runat="server" />
+<asp:DropDownList ID="SubjectList" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="StartNumberBox" runat="server" />
 <asp:CheckBox ID="PrintNamesCheck" runat="server" />
 <asp:TextBox ID="EndNumberBox" runat="server" />
@@ -15,12 +15,12 @@
 <asp:RadioButton ID="PrintAbsentRadio" runat="server" />
 <asp:RadioButton ID="PrintAllRadio" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:RadioButton ID="FacultyFilterRadio" runat="server" />
+<asp:RadioButton ID="FacultyFilterRadio" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="FacultyList" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:RadioButton ID="ClassFilterRadio" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+<asp:RadioButton ID="ClassFilterRadio" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ClassList" runat="server" />
 </form>
 </body>

@@ -11,8 +11,8 @@
 <asp:TextBox ID="CandidateNoBox" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

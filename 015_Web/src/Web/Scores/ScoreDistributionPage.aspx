@@ -8,7 +8,7 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
-<asp:DropDownList ID="ddlFullScore" runat="server" />
+<asp:DropDownList ID="ddlFullScore" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:DropDownList ID="ddlYear" runat="server" />
 <asp:TextBox ID="rangeStart1" runat="server" />

@@ -8,9 +8,9 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="SubjectDropDown" runat="server" />
+<asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSearch" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
 </form>
 </body>

@@ -8,7 +8,7 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
-<asp:DropDownList ID="FullScoreDropDown" runat="server" />
+<asp:DropDownList ID="FullScoreDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="linkPrint" runat="server" />
 <asp:TextBox ID="Band1From" runat="server" />
 <asp:TextBox ID="Band1To" runat="server" />

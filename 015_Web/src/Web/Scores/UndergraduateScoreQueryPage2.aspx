@@ -10,7 +10,7 @@
 <asp:ImageButton ID="btnSearch" runat="server" />
 <asp:TextBox ID="CandidateNoBox" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="Linkbutton4" runat="server" />
 </form>
 </body>

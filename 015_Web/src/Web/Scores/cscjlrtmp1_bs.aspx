@@ -11,7 +11,7 @@
 <asp:CheckBox ID="chkgv" runat="server" />
 <asp:Label ID="lbljlzs" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="drpkskm" runat="server" />
+<asp:DropDownList ID="drpkskm" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

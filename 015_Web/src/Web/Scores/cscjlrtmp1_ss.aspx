@@ -9,8 +9,8 @@
 <asp:LinkButton ID="cmdsave" runat="server" />
 <asp:CheckBox ID="GvCheckBox" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="SubjectDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
 <asp:CheckBox ID="GvCheckBox" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="SubjectDropDown" runat="server" />
+<asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

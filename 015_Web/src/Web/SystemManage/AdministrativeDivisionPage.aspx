@@ -11,7 +11,7 @@
 <input type="file" id="upFile" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="CityDropDown" runat="server" />
+<asp:DropDownList ID="CityDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="DistrictDropDown" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
 </form>

@@ -7,10 +7,17 @@
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <input type="image" id="Image2" runat="server" />
-<asp:DropDownList ID="DepartmentDropDown" runat="server" />
+<asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
 <input type="file" id="upFile" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" ShowFooter="true" AllowPaging="true" PageSize="15">
+<Columns>
+<asp:TemplateColumn HeaderText="专业代码"><ItemTemplate><asp:Label ID="lbldm" runat="server" Text='<%# Eval("zydm") %>' /></ItemTemplate><EditItemTemplate><asp:Label ID="lbldm1" runat="server" Text='<%# Eval("zydm") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtdm" runat="server" /></FooterTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="专业名称"><ItemTemplate><%# Eval("zymc") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtmc1" runat="server" Text='<%# Eval("zymc") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtmc" runat="server" /></FooterTemplate></asp:TemplateColumn>
+<asp:EditCommandColumn EditText="修改" UpdateText="保存" CancelText="取消" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate><FooterTemplate><asp:LinkButton ID="cmdAddRow" runat="server" CommandName="Update" Text="添加" /></FooterTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:ImageButton ID="FetchMajorsButton" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 </form>

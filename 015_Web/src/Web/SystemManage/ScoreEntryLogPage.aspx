@@ -9,7 +9,7 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="ScoreTypeDropDown" runat="server" />
+<asp:DropDownList ID="ScoreTypeDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 </form>
 </body>

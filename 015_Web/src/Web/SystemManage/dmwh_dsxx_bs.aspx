@@ -14,8 +14,8 @@
 <asp:ImageButton ID="Imagebutton1" runat="server" />
 <input type="file" id="upFile" runat="server" />
 <asp:DropDownList ID="drpcszy" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 </form>
 </body>

@@ -12,8 +12,8 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
-<asp:DropDownList ID="CategoryList" runat="server" />
-<asp:DropDownList ID="DisciplineList" runat="server" />
+<asp:DropDownList ID="CategoryList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="DisciplineList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorList" runat="server" />
 </form>
 </body>

@@ -6,7 +6,7 @@
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="Chkyxqy" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>

@@ -7,8 +7,8 @@
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
@@ -33,9 +33,9 @@
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:TextBox ID="Textbox2" runat="server" />
 <asp:TextBox ID="Textbox3" runat="server" />
-<asp:RadioButton ID="rdowx" runat="server" />
-<asp:RadioButton ID="OwnSchoolRadio" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:RadioButton ID="rdowx" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="OwnSchoolRadio" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

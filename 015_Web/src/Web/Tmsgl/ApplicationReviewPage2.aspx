@@ -7,8 +7,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="RecommendTotalScoreBox" runat="server" />
@@ -34,8 +34,8 @@
 <asp:RadioButton ID="SecondChoiceRadio" runat="server" />
 <asp:CheckBox ID="InterviewedCheckBox" runat="server" />
 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
-<asp:RadioButton ID="rdows" runat="server" />
-<asp:RadioButton ID="rdoys" runat="server" />
+<asp:RadioButton ID="rdows" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdoys" runat="server" AutoPostBack="true" />
 <input type="image" id="Image1" runat="server" />
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <input type="image" id="Image4" runat="server" />

@@ -34,8 +34,8 @@
 <asp:DropDownList ID="MajorDrop" runat="server" />
 <asp:DropDownList ID="SourceDrop" runat="server" />
 <asp:TextBox ID="ExamNumberBox" runat="server" />
-<asp:RadioButton ID="UnpublishedRadio" runat="server" />
-<asp:RadioButton ID="PublishedRadio" runat="server" />
+<asp:RadioButton ID="UnpublishedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="PublishedRadio" runat="server" AutoPostBack="true" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />

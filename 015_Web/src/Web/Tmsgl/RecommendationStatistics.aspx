@@ -26,7 +26,7 @@
 <asp:Button ID="btnGx" runat="server" />
 <asp:TextBox ID="TeamTotalBox" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="ChoiceOneRadio" runat="server" />
 <asp:RadioButton ID="ChoiceTwoRadio" runat="server" />
 <asp:CheckBox ID="ExemptionCheck" runat="server" />

@@ -14,7 +14,7 @@
 <asp:TextBox ID="OffsiteBasicTestMaxMark" runat="server" />
 <asp:TextBox ID="SchoolTotalScore" runat="server" />
 <asp:TextBox ID="OffsiteTotalScore" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="RegularScoreMaxMark" runat="server" />
 <asp:TextBox ID="OffsiteRetestMaxMark" runat="server" />
 <asp:TextBox ID="RetestWeight" runat="server" />

@@ -35,7 +35,7 @@
 <input type="image" id="Image5" runat="server" />
 <input type="image" id="Image4" runat="server" />
 <input type="image" id="Image1" runat="server" />
-<asp:DropDownList ID="drptjyx" runat="server" />
+<asp:DropDownList ID="drptjyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drptjzy" runat="server" />
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 </form>

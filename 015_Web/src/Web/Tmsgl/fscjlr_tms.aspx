@@ -7,8 +7,8 @@
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
@@ -34,14 +34,14 @@
 <asp:LinkButton ID="btntj" runat="server" />
 <asp:TextBox ID="Textbox2" runat="server" />
 <asp:TextBox ID="Textbox3" runat="server" />
-<asp:RadioButton ID="rdowx" runat="server" />
-<asp:RadioButton ID="rdobx" runat="server" />
+<asp:RadioButton ID="rdowx" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdobx" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdPint" runat="server" />
 <table><tr id="jccs" runat="server"></tr></table>
 <asp:DropDownList ID="drpnd1" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
 <input type="file" id="upFile" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

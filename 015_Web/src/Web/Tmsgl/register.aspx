@@ -13,7 +13,7 @@
 <asp:TextBox ID="txtxm" runat="server" />
 <asp:DropDownList ID="drpxb" runat="server" />
 <asp:TextBox ID="txtzjhm" runat="server" />
-<asp:DropDownList ID="drpbyyx" runat="server" />
+<asp:DropDownList ID="drpbyyx" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtbyzy" runat="server" />
 <asp:TextBox ID="txtbzyrs" runat="server" />
 <asp:TextBox ID="txtbzypm" runat="server" />
@@ -24,7 +24,7 @@
 <asp:TextBox ID="txtzgbm" runat="server" />
 <asp:TextBox ID="txtyzbm" runat="server" />
 <asp:TextBox ID="txtzgbmtxdz" runat="server" />
-<asp:DropDownList ID="drpsqyx" runat="server" />
+<asp:DropDownList ID="drpsqyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpsqzy" runat="server" />
 <FTB:FreeTextBox ID="txtsqrhjqk" runat="server" />
 <asp:Button ID="cmdJBXXSave" runat="server" />

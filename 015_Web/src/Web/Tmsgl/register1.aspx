@@ -28,7 +28,7 @@
 <asp:TextBox ID="txtyzbm" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator3" runat="server" Visible="false" />
 <asp:TextBox ID="txtzgbmtxdz" runat="server" />
-<asp:DropDownList ID="drpsqyx" runat="server" />
+<asp:DropDownList ID="drpsqyx" runat="server" AutoPostBack="true" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />
 <asp:DropDownList ID="drpsqzy" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator8" runat="server" Visible="false" />

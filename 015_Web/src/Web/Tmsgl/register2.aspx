@@ -17,7 +17,7 @@
 <asp:TextBox ID="txtzgbm" runat="server" />
 <asp:TextBox ID="txtyzbm" runat="server" />
 <asp:TextBox ID="txtzgbmtxdz" runat="server" />
-<asp:DropDownList ID="drpsqyx" runat="server" />
+<asp:DropDownList ID="drpsqyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpsqzy" runat="server" />
 <asp:TextBox ID="txtsqrhjqk" runat="server" />
 <asp:Button ID="Button1" runat="server" />

@@ -8,7 +8,7 @@
 <asp:RequiredFieldValidator ID="RequiredFieldValidator8" runat="server" Visible="false" />
 <asp:DropDownList ID="AppliedMajorDropDown" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />
-<asp:DropDownList ID="AppliedCollegeDropDown" runat="server" />
+<asp:DropDownList ID="AppliedCollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="WorkUnitAddressTextBox" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator3" runat="server" Visible="false" />
 <asp:TextBox ID="PostalCodeTextBox" runat="server" />

@@ -7,8 +7,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="txtbszf" runat="server" />
@@ -36,9 +36,9 @@
 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:TextBox ID="txtksbh" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
-<asp:RadioButton ID="rdowcl" runat="server" />
-<asp:RadioButton ID="rdoblq" runat="server" />
-<asp:RadioButton ID="rdonlq" runat="server" />
+<asp:RadioButton ID="rdowcl" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdoblq" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdonlq" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdPint1" runat="server" />
 <asp:DataGrid ID="dgExcel" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />

@@ -7,8 +7,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
+<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="txtbszf" runat="server" />
@@ -34,8 +34,8 @@
 <asp:RadioButton ID="rdo2" runat="server" />
 <asp:CheckBox ID="chksftms" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" />
-<asp:RadioButton ID="rdows" runat="server" />
-<asp:RadioButton ID="rdoys" runat="server" />
+<asp:RadioButton ID="rdows" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdoys" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtksbh" runat="server" />
 <input type="image" id="Image6" runat="server" />
 <input type="image" id="Image7" runat="server" />

@@ -10,7 +10,7 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:DropDownList ID="drpPosition" runat="server" />
+<asp:DropDownList ID="drpPosition" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdSeachEmp" runat="server" />
 <asp:TextBox ID="txtSeach" runat="server" />
 <asp:Label ID="Label1" runat="server" />

@@ -11,7 +11,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <input type="file" id="upFile" runat="server" />
 <asp:CheckBoxList ID="ChkListYx" runat="server" />
-<asp:CheckBox ID="ChkAll" runat="server" />
+<asp:CheckBox ID="ChkAll" runat="server" AutoPostBack="true" />
 <igtxt:WebDateTimeEdit ID="txtfbrq" runat="server" />
 </form>
 </body>
