@@ -46,8 +46,9 @@ namespace Admissions5.Tests
 			}
 			if (button != null)
 			{
-				if (button.EndsWith(".x")) { form[button] = "1"; form[button.Substring(0, button.Length - 2) + ".y"] = "1"; }
-				else form[button] = Regex.Match(Html, "name=\"" + Regex.Escape(button) + "\"[^>]*value=\"([^\"]*)\"").Groups[1].Value;
+				Match tag = Regex.Match(Html, "<input[^>]*name=\"" + Regex.Escape(button) + "\"[^>]*>");
+				if (Regex.IsMatch(tag.Value, "type=\"image\"", RegexOptions.IgnoreCase)) { form[button + ".x"] = "1"; form[button + ".y"] = "1"; }
+				else form[button] = Attr(tag.Value, "value") ?? "";
 			}
 			Match action = Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"", RegexOptions.IgnoreCase);
 			Uri target = action.Success ? new Uri(new Uri(Url), HttpUtility.HtmlDecode(action.Groups[1].Value)) : new Uri(Url);
