@@ -26,12 +26,13 @@ namespace Admissions5.Tests
 
 		public string Get(string path)
 		{
-			return Send(new Uri(new Uri(baseUrl), path), null);
+			return Send(new Uri(new Uri(baseUrl), path), null, null);
 		}
 
 		/// <summary>Posts the page's form back: its fields as the last answer holds them, then <paramref name="fields"/>
-		/// (a name with a null value is left out), and the pressed button (name=value) or __EVENTTARGET for a link button.</summary>
-		public string Post(IDictionary<string, string> fields, string button = null, string eventTarget = null)
+		/// (a name with a null value is left out), and the pressed button (name=value) or __EVENTTARGET for a link button;
+		/// <paramref name="files"/> gives a file box its file as "name\ncontent".</summary>
+		public string Post(IDictionary<string, string> fields, string button = null, string eventTarget = null, IDictionary<string, string> files = null)
 		{
 			Dictionary<string, string> form = Fields(Html);
 			foreach (KeyValuePair<string, string> f in fields)
@@ -52,8 +53,24 @@ namespace Admissions5.Tests
 			}
 			Match action = Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"", RegexOptions.IgnoreCase);
 			Uri target = action.Success ? new Uri(new Uri(Url), HttpUtility.HtmlDecode(action.Groups[1].Value)) : new Uri(Url);
-			string body = string.Join("&", form.Select(f => HttpUtility.UrlEncode(f.Key) + "=" + HttpUtility.UrlEncode(f.Value)));
-			return Send(target, body);
+			if (!Regex.IsMatch(Html, "<form[^>]*multipart/form-data", RegexOptions.IgnoreCase))
+				return Send(target, string.Join("&", form.Select(f => HttpUtility.UrlEncode(f.Key) + "=" + HttpUtility.UrlEncode(f.Value))), null);
+			// A form with a file box goes as multipart/form-data, each file box with its file (name, then content), or empty.
+			string boundary = "----adm" + Guid.NewGuid().ToString("N");
+			StringBuilder sb = new StringBuilder();
+			foreach (KeyValuePair<string, string> f in form)
+				sb.Append("--").Append(boundary).Append("\r\nContent-Disposition: form-data; name=\"").Append(f.Key).Append("\"\r\n\r\n").Append(f.Value).Append("\r\n");
+			foreach (Match input in Regex.Matches(Html, "<input\\b[^>]*type=\"file\"[^>]*>", RegexOptions.IgnoreCase))
+			{
+				string name = Attr(input.Value, "name");
+				string file = null;
+				if (files != null) files.TryGetValue(name, out file);
+				string[] parts = file == null ? new[] { "", "" } : file.Split(new[] { '\n' }, 2);
+				sb.Append("--").Append(boundary).Append("\r\nContent-Disposition: form-data; name=\"").Append(name).Append("\"; filename=\"").Append(parts[0])
+					.Append("\"\r\nContent-Type: application/octet-stream\r\n\r\n").Append(parts[1]).Append("\r\n");
+			}
+			sb.Append("--").Append(boundary).Append("--\r\n");
+			return Send(target, sb.ToString(), "multipart/form-data; boundary=" + boundary);
 		}
 
 		/// <summary>The name (or the postback target of a link button) of the control whose id ends with <paramref name="id"/> (controls inside grids get prefixes).</summary>
@@ -64,7 +81,7 @@ namespace Admissions5.Tests
 			return m.Groups[1].Value;
 		}
 
-		string Send(Uri uri, string body)
+		string Send(Uri uri, string body, string contentType)
 		{
 			for (int hop = 0; hop < 10; hop++)
 			{
@@ -75,7 +92,7 @@ namespace Admissions5.Tests
 				if (body != null)
 				{
 					request.Method = "POST";
-					request.ContentType = "application/x-www-form-urlencoded";
+					request.ContentType = contentType ?? "application/x-www-form-urlencoded";
 					byte[] bytes = Encoding.UTF8.GetBytes(body);
 					using (Stream s = request.GetRequestStream()) s.Write(bytes, 0, bytes.Length);
 				}
@@ -92,6 +109,7 @@ namespace Admissions5.Tests
 					{
 						uri = new Uri(uri, response.Headers["Location"]);
 						body = null;
+						contentType = null;
 						continue;
 					}
 					return Html;

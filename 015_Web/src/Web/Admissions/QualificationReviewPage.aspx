@@ -3,7 +3,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form runat="server" enctype="multipart/form-data">
 <asp:ImageButton ID="Ibselect" runat="server" />
 <asp:Label ID="ResultCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />

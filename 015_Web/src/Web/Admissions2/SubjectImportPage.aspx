@@ -2,7 +2,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form runat="server" enctype="multipart/form-data">
 <input type="file" id="upFile" runat="server" />
 <asp:DropDownList ID="drpnd" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />

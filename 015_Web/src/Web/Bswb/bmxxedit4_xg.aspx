@@ -3,7 +3,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form runat="server" enctype="multipart/form-data">
 <asp:Button ID="btnback" runat="server" />
 <asp:Button ID="Button1" runat="server" />
 <asp:ValidationSummary ID="valSum" runat="server" />

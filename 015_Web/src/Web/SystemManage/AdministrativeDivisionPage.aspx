@@ -3,7 +3,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form runat="server" enctype="multipart/form-data">
 <asp:Label ID="lblNum" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />

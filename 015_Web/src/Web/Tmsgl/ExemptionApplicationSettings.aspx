@@ -4,7 +4,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form runat="server" enctype="multipart/form-data">
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:RadioButton ID="ShowOnRadio" runat="server" />

@@ -2,7 +2,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form runat="server" enctype="multipart/form-data">
 <asp:Button ID="UploadImage" runat="server" />
 <asp:Button ID="DeleteImage" runat="server" />
 <asp:Literal ID="ResultsMessage" runat="server" />

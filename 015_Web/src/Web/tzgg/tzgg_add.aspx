@@ -4,7 +4,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form runat="server" enctype="multipart/form-data">
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:TextBox ID="txttm" runat="server" />
 <FTB:FreeTextBox ID="txtContext" runat="server" />
