@@ -7,7 +7,7 @@
 <asp:Label ID="lblmsg" runat="server" />
 <asp:TextBox ID="txtxm" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" Visible="false" />
-<asp:DropDownList ID="drpxb" runat="server" />
+<asp:DropDownList ID="drpxb" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
 <asp:RequiredFieldValidator ID="RequiredFieldValidator17" runat="server" Visible="false" />
 <asp:TextBox ID="txtzjhm" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator4" runat="server" Visible="false" />
@@ -19,7 +19,7 @@
 <asp:RequiredFieldValidator ID="RequiredFieldValidator23" runat="server" Visible="false" />
 <asp:TextBox ID="txtbzypm" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator7" runat="server" Visible="false" />
-<asp:DropDownList ID="drpsfqhb" runat="server" />
+<asp:DropDownList ID="drpsfqhb" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 <asp:RequiredFieldValidator ID="RequiredFieldValidator18" runat="server" Visible="false" />
 <asp:TextBox ID="txtlxdh" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />

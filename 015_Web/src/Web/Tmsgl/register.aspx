@@ -11,13 +11,13 @@
 <table id="tab2" runat="server"></table>
 <asp:ValidationSummary ID="valSum" runat="server" />
 <asp:TextBox ID="txtxm" runat="server" />
-<asp:DropDownList ID="drpxb" runat="server" />
+<asp:DropDownList ID="drpxb" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtzjhm" runat="server" />
 <asp:DropDownList ID="drpbyyx" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtbyzy" runat="server" />
 <asp:TextBox ID="txtbzyrs" runat="server" />
 <asp:TextBox ID="txtbzypm" runat="server" />
-<asp:DropDownList ID="drpsfqhb" runat="server" />
+<asp:DropDownList ID="drpsfqhb" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtcet4" runat="server" />
 <asp:TextBox ID="txtcet6" runat="server" />
 <asp:TextBox ID="txtlxdh" runat="server" />
@@ -29,7 +29,7 @@
 <FTB:FreeTextBox ID="txtsqrhjqk" runat="server" />
 <asp:Button ID="cmdJBXXSave" runat="server" />
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
-<asp:DropDownList ID="drpsblb" runat="server" />
+<asp:DropDownList ID="drpsblb" runat="server"><asp:ListItem Value="">--请选择--</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txdz" runat="server" />
 <asp:TextBox ID="yzbm" runat="server" />
 <asp:TextBox ID="txtxh" runat="server" />

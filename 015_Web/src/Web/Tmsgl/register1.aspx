@@ -8,7 +8,7 @@
 <asp:Label ID="lblmsg" runat="server" />
 <asp:TextBox ID="txtxm" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" Visible="false" />
-<asp:DropDownList ID="drpxb" runat="server" />
+<asp:DropDownList ID="drpxb" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
 <asp:RequiredFieldValidator ID="RequiredFieldValidator17" runat="server" Visible="false" />
 <asp:TextBox ID="txtzjhm" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator4" runat="server" Visible="false" />
@@ -35,7 +35,7 @@
 <asp:TextBox ID="txtsqrhjqk" runat="server" />
 <asp:Button ID="Button1" runat="server" />
 <table id="tab2" runat="server"></table>
-<asp:DropDownList ID="drpsfqhb" runat="server" />
+<asp:DropDownList ID="drpsfqhb" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtcet4" runat="server" />
 <asp:TextBox ID="txtcet6" runat="server" />
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />

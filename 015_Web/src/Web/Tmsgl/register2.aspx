@@ -7,7 +7,7 @@
 <asp:Label ID="lblmsg" runat="server" />
 <asp:TextBox ID="txtxm" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" Visible="false" />
-<asp:DropDownList ID="drpxb" runat="server" />
+<asp:DropDownList ID="drpxb" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtzjhm" runat="server" />
 <asp:DropDownList ID="drpbyyx" runat="server" />
 <asp:TextBox ID="txtbyzy" runat="server" />
@@ -23,7 +23,7 @@
 <asp:Button ID="Button1" runat="server" />
 <table id="tab1" runat="server"></table>
 <table id="tab2" runat="server"></table>
-<asp:DropDownList ID="drpsfqhb" runat="server" />
+<asp:DropDownList ID="drpsfqhb" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtcet4" runat="server" />
 <asp:TextBox ID="txtcet6" runat="server" />
 <asp:ValidationSummary ID="valSum" runat="server" />
