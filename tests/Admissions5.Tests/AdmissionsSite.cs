@@ -24,6 +24,28 @@ namespace Admissions5.Tests
 			return b;
 		}
 
+		/// <summary>The masters' college 8xx and its major 0812xx of the current year, made once a run through
+		/// SystemManage's screens (dmwh_yx, MajorManagePage).</summary>
+		public string[] MastersCollegeAndMajor(Browser b)
+		{
+			string college = "8" + Run.Substring(4), major = "0812" + Run.Substring(4);
+			lock (this)
+			{
+				if (!madeMasters)
+				{
+					b.Get("Web/SystemManage/dmwh_yx.aspx");
+					b.Post(new Dictionary<string, string> { { b.Name("txtdm"), college }, { b.Name("txtmc"), "学院" + college } }, null, b.Name("cmdAddRow"));
+					b.Get("Web/SystemManage/MajorManagePage.aspx");
+					b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+					b.Post(new Dictionary<string, string> { { b.Name("txtdm"), major }, { b.Name("txtmc"), "专业" + major } }, null, b.Name("cmdAddRow"));
+					Assert.Contains("专业" + major, b.Html);
+					madeMasters = true;
+				}
+			}
+			return new[] { college, major };
+		}
+		bool madeMasters;
+
 		public void Dispose() => Host.Dispose();
 	}
 

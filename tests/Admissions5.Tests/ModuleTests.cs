@@ -34,5 +34,45 @@ namespace Admissions5.Tests
 			b.Get("Web/Retest/RetestNoticePage.aspx");
 			Assert.Equal(venue, Browser.Fields(b.Html)["VenueBox"]);
 		}
+	
+		[Fact]
+		public void Notices_are_published()
+		{
+			Browser b = site.Staff();
+			b.Get("Web/tzgg/tzgg_add.aspx");
+			b.Post(new Dictionary<string, string> { { "txttm", "复试通知" + site.Run }, { "txtContext", "请准时参加" } }, null, "cmdAdd");
+			Assert.Contains("发布成功", b.Html);
+		}
+
+		[Fact]
+		public void Tmsgl_a_recommended_student_applies_logs_in_and_sees_his_application()
+		{
+			Browser staff = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(staff);
+			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
+			staff.Post(new Dictionary<string, string> { { "ApplyStartDateBox", "2000-01-01" }, { "ApplyEndDateBox", "2099-12-31" }, { "txtContext", "接收推免生" }, { "ShowOnRadio", "ShowOnRadio" } }, null, "cmdAdd");
+			Assert.Contains("保存成功", staff.Html);
+			staff.Get("Web/SystemManage/qggxsz.aspx");
+			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile",
+				"gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table><dwdm>10001</dwdm><dwmc>北京大学</dwmc></Table></NewDataSet>" } });
+			Assert.Contains("导入成功", staff.Html);
+
+			Browser student = new Browser(site.Host.Url(""));
+			student.Get("Web/Tmsgl/register.aspx");
+			student.Post(new Dictionary<string, string> { { "drpsqyx", cm[0] } }, null, "drpsqyx");
+			string id = "1101012003050" + site.Run;
+			student.Post(new Dictionary<string, string> { { "txtxm", "王芳" }, { "txtcsrq", "2003-05-01" }, { "txtzjhm", id }, { "drpxb", "2" }, { "drpbyyx", "10001" },
+				{ "txtbyzy", "计算机" }, { "txtbzyrs", "100" }, { "txtbzypm", "3" }, { "drpsfqhb", "0" }, { "txtlxdh", "13800000000" }, { "txtzgbm", "北京大学教务处" },
+				{ "txtyzbm", "100871" }, { "txtzgbmtxdz", "北京" }, { "drpsqzy", cm[1] }, { "drpsblb", "0" } }, "Button1");
+			Assert.Contains("result.aspx", student.Url);
+			string sqbh = System.Text.RegularExpressions.Regex.Match(student.Html, "\\b\\d{8}\\b").Value;
+
+			Browser again = new Browser(site.Host.Url(""));
+			again.Get("Web/Tmsgl/login.aspx?oid=search");
+			again.Post(new Dictionary<string, string> { { "txt_user", sqbh }, { "txt_password", id } }, "Button1");
+			Assert.Contains("sqztcx.aspx", again.Url);
+			Assert.Contains("王芳", again.Html);
+			Assert.Contains(sqbh, again.Html);
+		}
 	}
 }
