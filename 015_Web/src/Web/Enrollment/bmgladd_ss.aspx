@@ -7,16 +7,16 @@
 <asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="NameBox" runat="server" />
 <asp:TextBox ID="PinyinBox" runat="server" />
-<asp:DropDownList ID="GenderList" runat="server" />
+<asp:DropDownList ID="GenderList" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="BirthDateBox" runat="server" />
 <asp:DropDownList ID="IdTypeList" runat="server" />
 <asp:TextBox ID="IdNumberBox" runat="server" />
 <asp:DropDownList ID="EthnicList" runat="server" />
-<asp:DropDownList ID="HukouList" runat="server" />
+<asp:DropDownList ID="HukouList" runat="server"><asp:ListItem Value="0">未婚</asp:ListItem><asp:ListItem Value="1">已婚</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="PoliticalStatusList" runat="server" />
 <asp:DropDownList ID="EducationList" runat="server" />
 <asp:DropDownList ID="DegreeList" runat="server" />
-<asp:DropDownList ID="ServiceStatusList" runat="server" />
+<asp:DropDownList ID="ServiceStatusList" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">军队在职干部</asp:ListItem><asp:ListItem Value="2">军校学员</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ExamSourceList" runat="server" />
 <asp:DropDownList ID="ExamModeList" runat="server" />
 <asp:DropDownList ID="ApplicantTypeList" runat="server" />

@@ -7,16 +7,16 @@
 <asp:DropDownList ID="drpbkzy" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtxm" runat="server" />
 <asp:TextBox ID="txtpy" runat="server" />
-<asp:DropDownList ID="drpxb" runat="server" />
+<asp:DropDownList ID="drpxb" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtcsrq" runat="server" />
 <asp:DropDownList ID="drpzjlx" runat="server" />
 <asp:TextBox ID="txtzjhm" runat="server" />
 <asp:DropDownList ID="drpmz" runat="server" />
-<asp:DropDownList ID="drphf" runat="server" />
+<asp:DropDownList ID="drphf" runat="server"><asp:ListItem Value="0">未婚</asp:ListItem><asp:ListItem Value="1">已婚</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="drpzzmm" runat="server" />
 <asp:DropDownList ID="drpxl" runat="server" />
 <asp:DropDownList ID="drpxw" runat="server" />
-<asp:DropDownList ID="drpxyjr" runat="server" />
+<asp:DropDownList ID="drpxyjr" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">军队在职干部</asp:ListItem><asp:ListItem Value="2">军校学员</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="drpksly" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:DropDownList ID="drpbklb" runat="server" />

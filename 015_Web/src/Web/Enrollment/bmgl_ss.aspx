@@ -1,0 +1,19 @@
+<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Enrollment.EnrollmentSearchPage" %>
+<%@ Register TagPrefix="webdiyer" Namespace="Wuqi.Webdiyer" Assembly="Stubs.WebControls" %>
+<html>
+<head><title></title></head>
+<body>
+<form runat="server">
+<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:HyperLink ID="lnkExit" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" />
+<webdiyer:AspNetPager ID="pager" runat="server" />
+<asp:DropDownList ID="MajorList" runat="server" />
+<asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="EnrolleeSearchBox" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" />
+</form>
+</body>
+</html>
