@@ -102,5 +102,24 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "SubjectDropDown", subject } }, null, "SubjectDropDown");
 			Assert.Contains("value=\"120.00\"", b.Html);
 		}
+	
+		[Fact]
+		public void Exports_write_the_colleges_as_dBase_and_the_applications_as_CSV()
+		{
+			Browser b = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(b);
+			b.Get("Web/SystemManage/dmwh_yx.aspx");
+			b.Post(new Dictionary<string, string>(), null, "lnkToExcel");
+			Assert.Contains("window.open('../dbf/yxxx.dbf')", b.Html);
+			byte[] dbf = new System.Net.WebClient().DownloadData(site.Host.Url("Web/dbf/yxxx.dbf"));
+			Assert.Equal(3, dbf[0]);
+			Assert.Contains(cm[0], System.Text.Encoding.ASCII.GetString(dbf));
+
+			b.Get("Web/Tmsgl/ApplicationReviewPage.aspx");
+			b.Post(new Dictionary<string, string>(), null, "lnkToExcel");
+			Assert.Contains("window.open('../dbf/tmsxx.csv')", b.Html);
+			string csv = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 }.DownloadString(site.Host.Url("Web/dbf/tmsxx.csv"));
+			Assert.StartsWith("sqbh,xm,byyx", csv.TrimStart('\uFEFF'));
+		}
 	}
 }
