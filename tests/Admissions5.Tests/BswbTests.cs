@@ -88,6 +88,14 @@ namespace Admissions5.Tests
 			a.Get("Web/Bswb/bmztcx.aspx");
 			Assert.Contains("李明", a.Html);
 			Assert.Contains("目前报名信息己提交等待招办审核", a.Html);
+			string userid = System.Text.RegularExpressions.Regex.Match(a.Html, "id=\"lblsqbh\">(\\d+)<").Groups[1].Value;
+
+			b.Get("Web/Bswb/wbsjsh.aspx");
+			string check = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"(dgData\\$ctl\\d+\\$chkSel)\"[^>]*>(?:</span>)?</td><td>" + userid + "<").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { check, "on" } }, "ApproveButton");
+			Assert.Contains("审核成功", b.Html);
+			a.Get("Web/Bswb/bmztcx.aspx");
+			Assert.Contains("招办审核通过", a.Html);
 		}
 	}
 }

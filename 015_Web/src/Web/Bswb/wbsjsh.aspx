@@ -5,7 +5,14 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="sqbh1" HeaderText="编号" />
+<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="xb" HeaderText="性别" /><asp:BoundColumn DataField="ksly" HeaderText="考生来源" /><asp:BoundColumn DataField="bkyx" HeaderText="报考院系" /><asp:BoundColumn DataField="bkzy" HeaderText="报考专业" /><asp:BoundColumn DataField="bklb" HeaderText="报考类别" /><asp:BoundColumn DataField="ds" HeaderText="导师" /><asp:BoundColumn DataField="ksfs" HeaderText="考试方式" /><asp:BoundColumn DataField="sqshzt" HeaderText="状态" /><asp:BoundColumn DataField="bmfbj" HeaderText="报名费" /><asp:BoundColumn DataField="sqrq" HeaderText="申请日期" /><asp:BoundColumn DataField="xxywps" HeaderText="信息有误批示" />
+<asp:TemplateColumn><ItemTemplate><asp:Label ID="lblsqbh1" runat="server" Visible="false" Text='<%# Eval("sqbh1") %>' /><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
