@@ -70,7 +70,7 @@ GO
 INSERT INTO zs_dwxx (zsnd) VALUES (CONVERT(varchar(4), YEAR(GETDATE())));
 INSERT INTO zs_bszsbmsz (currentxq, zsnd, rxjj, wbksrq, wbjzrq)
 	VALUES ('1', CONVERT(varchar(4), YEAR(GETDATE())), CONVERT(varchar(4), YEAR(GETDATE())),
-		CONVERT(datetime, CONVERT(varchar(4), YEAR(GETDATE())) + '0101', 112), CONVERT(datetime, CONVERT(varchar(4), YEAR(GETDATE())) + '1231', 112));
+		CONVERT(datetime, CONVERT(varchar(4), YEAR(GETDATE())) + '0101', 112), CONVERT(datetime, CONVERT(varchar(4), YEAR(GETDATE())) + '-12-31 23:59:59', 120));
 GO
 
 -- National code lists the forms choose from (no screen keeps them): ID types, ethnic groups (GB 3304), political status (GB/T 4762).
