@@ -284,8 +284,9 @@ AS
 	ORDER BY k.kskmdm;
 GO
 
--- MultiGridPagerPage: the masters' subject scores checked in three ways (three result sets): scores
--- without a registration, registrations of subjects without a score, and scores above the full score.
+-- MultiGridPagerPage: the masters' subject scores checked in four ways (four result sets): scores
+-- without a registration, registrations of subjects without a score, scores above the full score, and
+-- the absences and breaches of the rules (-1, -2).
 CREATE PROCEDURE p_kmcjjd_ss_proc
 AS
 	DECLARE @nd varchar(10);
@@ -296,6 +297,7 @@ AS
 		SELECT s.ksbh, s.xm, s.ywk2m FROM zs_sbm s WHERE s.nd = @nd AND ISNULL(s.ywk2m, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_ss_cscj c WHERE c.nd = s.nd AND c.ksbh = s.ksbh AND c.kskmdm = s.ywk2m)
 		ORDER BY 1;
 	SELECT c.ksbh, c.kskmdm, c.cj, k.mfz FROM zs_ss_cscj c JOIN v_ss_kskm k ON k.nd = c.nd AND k.kskmdm = c.kskmdm WHERE c.nd = @nd AND c.cj > k.mfz ORDER BY c.ksbh;
+	SELECT c.ksbh, c.kskmdm, c.cj FROM zs_ss_cscj c WHERE c.nd = @nd AND c.cj < 0 ORDER BY c.ksbh;
 GO
 
 -- PagedDataPage: the same checks of the doctoral subject scores.
@@ -307,6 +309,7 @@ AS
 		SELECT b.ksbh, b.xm, b.ywk2m FROM zs_bbk b WHERE ISNULL(b.ywk2m, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_bs_cscj c WHERE c.ksbh = b.ksbh AND c.kskmdm = b.ywk2m)
 		ORDER BY 1;
 	SELECT c.ksbh, c.kskmdm, c.cj, k.mfz FROM zs_bs_cscj c JOIN zs_bs_kskm k ON k.kskmdm = c.kskmdm WHERE c.cj > k.mfz ORDER BY c.ksbh;
+	SELECT c.ksbh, c.kskmdm, c.cj FROM zs_bs_cscj c WHERE c.cj < 0 ORDER BY c.ksbh;
 GO
 
 -- ---------- retest lines ----------
