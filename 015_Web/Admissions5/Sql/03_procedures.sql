@@ -284,32 +284,45 @@ AS
 	ORDER BY k.kskmdm;
 GO
 
--- MultiGridPagerPage: the masters' subject scores checked in four ways (four result sets): scores
--- without a registration, registrations of subjects without a score, scores above the full score, and
--- the absences and breaches of the rules (-1, -2).
+-- MultiGridPagerPage: the checks of the year's masters' subject scores, one result set each: scores
+-- without a registration; registrations without the score of their politics, foreign language, first
+-- and second subject papers; scores above the subject's full score; absences and breaches of the rules
+-- (-1, -2); a subject scored twice; a score of a subject the registration does not name; scores
+-- entered twice that differ (the two entries, zs_ss_cscjtmp1 and zs_ss_cscjtmp2).
 CREATE PROCEDURE p_kmcjjd_ss_proc
 AS
 	DECLARE @nd varchar(10);
 	SELECT @nd = zsnd FROM zs_dwxx;
 	SELECT c.ksbh, c.kskmdm, c.cj FROM zs_ss_cscj c WHERE c.nd = @nd AND NOT EXISTS (SELECT 1 FROM zs_sbm s WHERE s.nd = c.nd AND s.ksbh = c.ksbh) ORDER BY c.ksbh;
-	SELECT s.ksbh, s.xm, s.ywk1m AS kskmdm FROM zs_sbm s WHERE s.nd = @nd AND ISNULL(s.ywk1m, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_ss_cscj c WHERE c.nd = s.nd AND c.ksbh = s.ksbh AND c.kskmdm = s.ywk1m)
-		UNION ALL
-		SELECT s.ksbh, s.xm, s.ywk2m FROM zs_sbm s WHERE s.nd = @nd AND ISNULL(s.ywk2m, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_ss_cscj c WHERE c.nd = s.nd AND c.ksbh = s.ksbh AND c.kskmdm = s.ywk2m)
-		ORDER BY 1;
+	SELECT r.ksbh, r.xm, r.zzllm AS kskmdm FROM zs_sbm r WHERE r.nd = @nd AND ISNULL(r.zzllm, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_ss_cscj c WHERE c.nd = r.nd AND c.ksbh = r.ksbh AND c.kskmdm = r.zzllm) ORDER BY r.ksbh;
+	SELECT r.ksbh, r.xm, r.wgym AS kskmdm FROM zs_sbm r WHERE r.nd = @nd AND ISNULL(r.wgym, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_ss_cscj c WHERE c.nd = r.nd AND c.ksbh = r.ksbh AND c.kskmdm = r.wgym) ORDER BY r.ksbh;
+	SELECT r.ksbh, r.xm, r.ywk1m AS kskmdm FROM zs_sbm r WHERE r.nd = @nd AND ISNULL(r.ywk1m, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_ss_cscj c WHERE c.nd = r.nd AND c.ksbh = r.ksbh AND c.kskmdm = r.ywk1m) ORDER BY r.ksbh;
+	SELECT r.ksbh, r.xm, r.ywk2m AS kskmdm FROM zs_sbm r WHERE r.nd = @nd AND ISNULL(r.ywk2m, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_ss_cscj c WHERE c.nd = r.nd AND c.ksbh = r.ksbh AND c.kskmdm = r.ywk2m) ORDER BY r.ksbh;
 	SELECT c.ksbh, c.kskmdm, c.cj, k.mfz FROM zs_ss_cscj c JOIN v_ss_kskm k ON k.nd = c.nd AND k.kskmdm = c.kskmdm WHERE c.nd = @nd AND c.cj > k.mfz ORDER BY c.ksbh;
 	SELECT c.ksbh, c.kskmdm, c.cj FROM zs_ss_cscj c WHERE c.nd = @nd AND c.cj < 0 ORDER BY c.ksbh;
+	SELECT c.ksbh, c.kskmdm, COUNT(*) AS cs FROM zs_ss_cscj c WHERE c.nd = @nd GROUP BY c.ksbh, c.kskmdm HAVING COUNT(*) > 1 ORDER BY c.ksbh;
+	SELECT c.ksbh, c.kskmdm, c.cj FROM zs_ss_cscj c JOIN zs_sbm s ON s.nd = c.nd AND s.ksbh = c.ksbh
+		WHERE c.nd = @nd AND c.kskmdm NOT IN (ISNULL(s.zzllm, ''), ISNULL(s.wgym, ''), ISNULL(s.ywk1m, ''), ISNULL(s.ywk2m, '')) ORDER BY c.ksbh;
+	SELECT t1.ksbh, t1.kskmdm, t1.cj AS cj1, t2.cj AS cj2 FROM zs_ss_cscjtmp1 t1 JOIN zs_ss_cscjtmp2 t2 ON t2.nd = t1.nd AND t2.ksbh = t1.ksbh AND t2.kskmdm = t1.kskmdm
+		WHERE t1.nd = @nd AND ISNULL(t1.cj, -9) <> ISNULL(t2.cj, -9) ORDER BY t1.ksbh;
 GO
 
--- PagedDataPage: the same checks of the doctoral subject scores.
+-- PagedDataPage: the same checks of the doctoral subject scores (no politics paper, so its list is empty;
+-- the foreign language and two papers; the entries zs_bs_cscjtmp1 and zs_bs_cscjtmp2).
 CREATE PROCEDURE p_kmcjjd_bs_proc
 AS
 	SELECT c.ksbh, c.kskmdm, c.cj FROM zs_bs_cscj c WHERE NOT EXISTS (SELECT 1 FROM zs_bbk b WHERE b.ksbh = c.ksbh) ORDER BY c.ksbh;
-	SELECT b.ksbh, b.xm, b.ywk1m AS kskmdm FROM zs_bbk b WHERE ISNULL(b.ywk1m, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_bs_cscj c WHERE c.ksbh = b.ksbh AND c.kskmdm = b.ywk1m)
-		UNION ALL
-		SELECT b.ksbh, b.xm, b.ywk2m FROM zs_bbk b WHERE ISNULL(b.ywk2m, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_bs_cscj c WHERE c.ksbh = b.ksbh AND c.kskmdm = b.ywk2m)
-		ORDER BY 1;
+	SELECT r.ksbh, r.xm, CAST(NULL AS nvarchar(100)) AS kskmdm FROM zs_bbk r WHERE 1 = 0;
+	SELECT r.ksbh, r.xm, r.wgym AS kskmdm FROM zs_bbk r WHERE ISNULL(r.wgym, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_bs_cscj c WHERE c.ksbh = r.ksbh AND c.kskmdm = r.wgym) ORDER BY r.ksbh;
+	SELECT r.ksbh, r.xm, r.ywk1m AS kskmdm FROM zs_bbk r WHERE ISNULL(r.ywk1m, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_bs_cscj c WHERE c.ksbh = r.ksbh AND c.kskmdm = r.ywk1m) ORDER BY r.ksbh;
+	SELECT r.ksbh, r.xm, r.ywk2m AS kskmdm FROM zs_bbk r WHERE ISNULL(r.ywk2m, '') <> '' AND NOT EXISTS (SELECT 1 FROM zs_bs_cscj c WHERE c.ksbh = r.ksbh AND c.kskmdm = r.ywk2m) ORDER BY r.ksbh;
 	SELECT c.ksbh, c.kskmdm, c.cj, k.mfz FROM zs_bs_cscj c JOIN zs_bs_kskm k ON k.kskmdm = c.kskmdm WHERE c.cj > k.mfz ORDER BY c.ksbh;
 	SELECT c.ksbh, c.kskmdm, c.cj FROM zs_bs_cscj c WHERE c.cj < 0 ORDER BY c.ksbh;
+	SELECT c.ksbh, c.kskmdm, COUNT(*) AS cs FROM zs_bs_cscj c GROUP BY c.ksbh, c.kskmdm HAVING COUNT(*) > 1 ORDER BY c.ksbh;
+	SELECT c.ksbh, c.kskmdm, c.cj FROM zs_bs_cscj c JOIN zs_bbk b ON b.ksbh = c.ksbh
+		WHERE c.kskmdm NOT IN (ISNULL(b.wgym, ''), ISNULL(b.ywk1m, ''), ISNULL(b.ywk2m, '')) ORDER BY c.ksbh;
+	SELECT t1.ksbh, t1.kskmdm, t1.cj AS cj1, t2.cj AS cj2 FROM zs_bs_cscjtmp1 t1 JOIN zs_bs_cscjtmp2 t2 ON t2.ksbh = t1.ksbh AND t2.kskmdm = t1.kskmdm
+		WHERE ISNULL(t1.cj, -9) <> ISNULL(t2.cj, -9) ORDER BY t1.ksbh;
 GO
 
 -- ---------- retest lines ----------
