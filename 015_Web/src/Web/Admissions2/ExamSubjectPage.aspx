@@ -2,14 +2,14 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form runat="server" enctype="multipart/form-data">
 <asp:Label ID="lblNum" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="file" id="upFile" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpyx" runat="server" />
 <input type="image" id="Image2" runat="server" />
 </form>

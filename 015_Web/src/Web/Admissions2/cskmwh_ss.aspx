@@ -2,15 +2,15 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form runat="server" enctype="multipart/form-data">
 <asp:Label ID="lblNum" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="file" id="upFile" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
-<asp:DropDownList ID="DropYear" runat="server" />
-<asp:DropDownList ID="DropFaculty" runat="server" />
+<asp:DropDownList ID="DropYear" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="DropFaculty" runat="server" AutoPostBack="true" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="TxtCourseName" runat="server" />
 <asp:TextBox ID="TxtCourseCode" runat="server" />

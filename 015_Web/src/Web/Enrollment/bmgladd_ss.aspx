@@ -4,19 +4,19 @@
 <body>
 <form runat="server">
 <asp:DropDownList ID="DepartmentList" runat="server" />
-<asp:DropDownList ID="MajorList" runat="server" />
+<asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="NameBox" runat="server" />
 <asp:TextBox ID="PinyinBox" runat="server" />
-<asp:DropDownList ID="GenderList" runat="server" />
+<asp:DropDownList ID="GenderList" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="BirthDateBox" runat="server" />
 <asp:DropDownList ID="IdTypeList" runat="server" />
 <asp:TextBox ID="IdNumberBox" runat="server" />
 <asp:DropDownList ID="EthnicList" runat="server" />
-<asp:DropDownList ID="HukouList" runat="server" />
+<asp:DropDownList ID="HukouList" runat="server"><asp:ListItem Value="0">未婚</asp:ListItem><asp:ListItem Value="1">已婚</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="PoliticalStatusList" runat="server" />
 <asp:DropDownList ID="EducationList" runat="server" />
 <asp:DropDownList ID="DegreeList" runat="server" />
-<asp:DropDownList ID="ServiceStatusList" runat="server" />
+<asp:DropDownList ID="ServiceStatusList" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">军队在职干部</asp:ListItem><asp:ListItem Value="2">军校学员</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ExamSourceList" runat="server" />
 <asp:DropDownList ID="ExamModeList" runat="server" />
 <asp:DropDownList ID="ApplicantTypeList" runat="server" />
@@ -60,7 +60,7 @@
 <asp:Label ID="SubmittedExamNoLabel" runat="server" />
 <asp:DropDownList ID="ResearchDirectionList" runat="server" />
 <asp:TextBox ID="ExamNoBox" runat="server" />
-<asp:DropDownList ID="AdmissionSchoolList" runat="server" />
+<asp:DropDownList ID="AdmissionSchoolList" runat="server" AutoPostBack="true" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator4" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator2" runat="server" Visible="false" />

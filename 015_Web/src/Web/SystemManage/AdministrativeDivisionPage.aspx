@@ -3,7 +3,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form runat="server" enctype="multipart/form-data">
 <asp:Label ID="lblNum" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
@@ -11,7 +11,7 @@
 <input type="file" id="upFile" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="CityDropDown" runat="server" />
+<asp:DropDownList ID="CityDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="DistrictDropDown" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
 </form>

@@ -4,14 +4,14 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form runat="server" enctype="multipart/form-data">
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:TextBox ID="txttm" runat="server" />
 <FTB:FreeTextBox ID="txtContext" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <input type="file" id="upFile" runat="server" />
 <asp:CheckBoxList ID="ChkListYx" runat="server" />
-<asp:CheckBox ID="ChkAll" runat="server" />
+<asp:CheckBox ID="ChkAll" runat="server" AutoPostBack="true" />
 <igtxt:WebDateTimeEdit ID="txtfbrq" runat="server" />
 </form>
 </body>
