@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web._Default" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Default_aspx" Inherits="CALDETEC.Web._Default" %>
 <!DOCTYPE html>
 <html>
 <head><title>CALDETEC</title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.HouseAutoCreate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseAutoCreate_aspx" Inherits="CALDETEC.Web.HouseAutoCreate" %>
 <html>
 <head><title></title></head>
 <body>

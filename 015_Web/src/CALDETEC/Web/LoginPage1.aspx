@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.LoginPage1" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="LoginPage1_aspx" Inherits="CALDETEC.Web.LoginPage1" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ChartReport.RptPlaneChart" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RptPlaneChart_aspx" Inherits="CALDETEC.Web.ChartReport.RptPlaneChart" %>
 <html>
 <head><title></title></head>
 <body>

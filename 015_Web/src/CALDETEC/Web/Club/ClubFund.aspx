@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Club.ClubFund" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ClubFund_aspx" Inherits="CALDETEC.Web.Club.ClubFund" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

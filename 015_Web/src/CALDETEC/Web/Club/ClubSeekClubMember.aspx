@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Club.ClubSeekClubMember" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ClubSeekClubMember_aspx" Inherits="CALDETEC.Web.Club.ClubSeekClubMember" %>
 <html>
 <head><title></title></head>
 <body>

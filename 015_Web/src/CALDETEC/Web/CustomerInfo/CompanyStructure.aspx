@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CompanyStructure" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CompanyStructure_aspx" Inherits="CALDETEC.Web.CustomerInfo.CompanyStructure" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

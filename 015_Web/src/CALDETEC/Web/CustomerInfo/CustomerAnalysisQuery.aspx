@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerAnalysisQuery" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerAnalysisQuery_aspx" Inherits="CALDETEC.Web.CustomerInfo.CustomerAnalysisQuery" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerConnection" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerConnection_aspx" Inherits="CALDETEC.Web.CustomerInfo.CustomerConnection" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.CustomerInfo.CustomerHistory" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerHistory_aspx" Inherits="SaleWeb.CustomerInfo.CustomerHistory" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerInfo" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerInfo_aspx" Inherits="CALDETEC.Web.CustomerInfo.CustomerInfo" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerPersonData" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerPersonData_aspx" Inherits="CALDETEC.Web.CustomerInfo.CustomerPersonData" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

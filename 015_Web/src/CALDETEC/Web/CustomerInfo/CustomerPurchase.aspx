@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerPurchase" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerPurchase_aspx" Inherits="CALDETEC.Web.CustomerPurchase" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

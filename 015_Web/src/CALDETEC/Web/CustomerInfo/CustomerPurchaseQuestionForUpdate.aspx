@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerPurchaseQuestionForUpdate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerPurchaseQuestionForUpdate_aspx" Inherits="CALDETEC.Web.CustomerInfo.CustomerPurchaseQuestionForUpdate" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.CustomerQuestionnaireList" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerQuestionnaireList_aspx" Inherits="CALDETEC.Web.CustomerInfo.CustomerQuestionnaireList" %>
 <html>
 <head><title></title></head>
 <body>

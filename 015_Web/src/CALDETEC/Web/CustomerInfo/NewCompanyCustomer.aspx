@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.NewCompanyCustomer" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="NewCompanyCustomer_aspx" Inherits="CALDETEC.Web.CustomerInfo.NewCompanyCustomer" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc2" %>
 <html>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.NewPersonCustomer" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="NewPersonCustomer_aspx" Inherits="CALDETEC.Web.CustomerInfo.NewPersonCustomer" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc2" %>
 <html>

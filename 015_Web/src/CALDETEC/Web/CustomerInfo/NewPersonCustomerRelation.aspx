@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.NewPersonCustomerRelation" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="NewPersonCustomerRelation_aspx" Inherits="CALDETEC.Web.CustomerInfo.NewPersonCustomerRelation" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.PublicCustomerinfo" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PublicCustomerinfo_aspx" Inherits="CALDETEC.Web.CustomerInfo.PublicCustomerinfo" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.QuestionnaireQuery" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="QuestionnaireQuery_aspx" Inherits="CALDETEC.Web.CustomerInfo.QuestionnaireQuery" %>
 <html>
 <head><title></title></head>
 <body>

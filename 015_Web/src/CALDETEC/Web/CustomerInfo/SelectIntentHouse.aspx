@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.SelectIntentHouse" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SelectIntentHouse_aspx" Inherits="CALDETEC.Web.CustomerInfo.SelectIntentHouse" %>
 <html>
 <head><title></title></head>
 <body>

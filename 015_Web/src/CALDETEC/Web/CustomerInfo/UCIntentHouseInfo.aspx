@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.UCIntentHouseInfo" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="UCIntentHouseInfo_aspx" Inherits="CALDETEC.Web.CustomerInfo.UCIntentHouseInfo" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.UpdatePersonCustomer" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="UpdatePersonCustomer_aspx" Inherits="CALDETEC.Web.CustomerInfo.UpdatePersonCustomer" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc2" %>
 <html>

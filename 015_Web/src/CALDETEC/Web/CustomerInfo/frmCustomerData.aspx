@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomerInfo.frmCustomerData" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="frmCustomerData_aspx" Inherits="CALDETEC.Web.CustomerInfo.frmCustomerData" %>
 <html>
 <head><title></title></head>
 <body>

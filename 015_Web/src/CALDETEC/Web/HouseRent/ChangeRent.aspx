@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ChangeRent" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ChangeRent_aspx" Inherits="CALDETEC.Web.ChangeRent" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.EntrustManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="EntrustManage_aspx" Inherits="CALDETEC.Web.EntrustManage" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.HandBackRent" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HandBackRent_aspx" Inherits="CALDETEC.Web.HandBackRent" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.HouseRent.HouseRentEventHistory" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseRentEventHistory_aspx" Inherits="CALDETEC.Web.HouseRent.HouseRentEventHistory" %>
 <html>
 <head><title></title></head>
 <body>

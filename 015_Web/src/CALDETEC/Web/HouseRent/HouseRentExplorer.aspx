@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.HouseRent.HouseRentExplorer" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseRentExplorer_aspx" Inherits="Web.HouseRent.HouseRentExplorer" %>
 <html>
 <head><title></title></head>
 <body>

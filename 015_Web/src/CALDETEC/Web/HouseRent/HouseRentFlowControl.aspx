@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.HouseRent.HouseRentFlowControl" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseRentFlowControl_aspx" Inherits="Web.HouseRent.HouseRentFlowControl" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.HouseRent.HouseRentFlowControlRelationCustomer" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseRentFlowControlRelationCustomer_aspx" Inherits="Web.HouseRent.HouseRentFlowControlRelationCustomer" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.InformOccupy" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="InformOccupy_aspx" Inherits="CALDETEC.Web.InformOccupy" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PreConcert" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PreConcert_aspx" Inherits="CALDETEC.Web.PreConcert" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.RentAdjustExpense" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RentAdjustExpense_aspx" Inherits="CALDETEC.Web.RentAdjustExpense" %>
 <%@ Register Src="~/CALDETEC/Web/TempProcessDetail.ascx" TagName="UCTempProcessDetail" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.RentBackHouse" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RentBackHouse_aspx" Inherits="CALDETEC.Web.RentBackHouse" %>
 <%@ Register Src="~/CALDETEC/Web/TempProcessDetail.ascx" TagName="UCTempProcessDetail" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.HouseRent.RentHouseInfo" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RentHouseInfo_aspx" Inherits="Web.HouseRent.RentHouseInfo" %>
 <html>
 <head><title></title></head>
 <body>

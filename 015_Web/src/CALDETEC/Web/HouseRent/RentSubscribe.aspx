@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.RentSubscribe" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RentSubscribe_aspx" Inherits="CALDETEC.Web.RentSubscribe" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Include.OperatorMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="OperatorMain_aspx" Inherits="CALDETEC.Web.Include.OperatorMain" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCHead.ascx" TagName="UCHead" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -25,7 +25,7 @@
 <asp:Label ID="lblSecMenu" runat="server" />
 <asp:Image ID="imgTools" runat="server" />
 <asp:Image ID="imgIndex2" runat="server" />
-<asp:Table ID="tblBackColor" runat="server" />
+<asp:Table ID="tblBackColor" runat="server"><asp:TableRow><asp:TableCell ID="celBackColor" /></asp:TableRow></asp:Table>
 <asp:Panel ID="pnlIndex3" runat="server" />
 <asp:Image ID="imgIndex4" runat="server" />
 <asp:Panel ID="pnlIndex1" runat="server" />

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Include.WaitAndRedirect" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="WaitAndRedirect_aspx" Inherits="CALDETEC.Web.Include.WaitAndRedirect" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Include.WebSample" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="WebSample_aspx" Inherits="CALDETEC.Web.Include.WebSample" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.BuildingFrame" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BuildingFrame_aspx" Inherits="CALDETEC.Web.MarketingManage.BuildingFrame" %>
 <html>
 <head><title></title></head>
 <body>

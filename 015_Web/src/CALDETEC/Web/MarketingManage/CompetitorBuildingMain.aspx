@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.CompetitorBuildingMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CompetitorBuildingMain_aspx" Inherits="CALDETEC.Web.MarketingManage.CompetitorBuildingMain" %>
 <html>
 <head><title></title></head>
 <body>

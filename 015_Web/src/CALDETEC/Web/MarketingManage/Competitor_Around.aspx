@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.Competitor_Around" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Competitor_Around_aspx" Inherits="CALDETEC.Web.MarketingManage.Competitor_Around" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.Competitor_Equipment" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Competitor_Equipment_aspx" Inherits="CALDETEC.Web.MarketingManage.Competitor_Equipment" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.Competitor_Extend" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Competitor_Extend_aspx" Inherits="CALDETEC.Web.MarketingManage.Competitor_Extend" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

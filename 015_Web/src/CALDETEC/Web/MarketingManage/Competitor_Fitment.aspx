@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.Competitor_Fitment" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Competitor_Fitment_aspx" Inherits="CALDETEC.Web.MarketingManage.Competitor_Fitment" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.Competitor_HouseTypeAnalysys" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Competitor_HouseTypeAnalysys_aspx" Inherits="CALDETEC.Web.MarketingManage.Competitor_HouseTypeAnalysys" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.Competitor_ProjectWhole" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Competitor_ProjectWhole_aspx" Inherits="CALDETEC.Web.MarketingManage.Competitor_ProjectWhole" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

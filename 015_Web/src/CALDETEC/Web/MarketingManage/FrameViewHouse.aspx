@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.FrameViewHouse" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="FrameViewHouse_aspx" Inherits="CALDETEC.Web.MarketingManage.FrameViewHouse" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.HousePricePlan" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HousePricePlan_aspx" Inherits="CALDETEC.Web.MarketingManage.HousePricePlan" %>
 <%@ Register Src="~/CALDETEC/Web/MarketingManage/UCPriceManageLeft.ascx" TagName="UCPriceManageLeft" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

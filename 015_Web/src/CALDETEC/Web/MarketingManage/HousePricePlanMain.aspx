@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.HousePricePlanMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HousePricePlanMain_aspx" Inherits="CALDETEC.Web.MarketingManage.HousePricePlanMain" %>
 <html>
 <head><title></title></head>
 <body>

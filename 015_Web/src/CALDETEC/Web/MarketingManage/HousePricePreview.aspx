@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.HousePricePreview" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HousePricePreview_aspx" Inherits="CALDETEC.Web.MarketingManage.HousePricePreview" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCHouseSelect.ascx" TagName="UCHouseSelect" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.MarketingActivity" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MarketingActivity_aspx" Inherits="CALDETEC.Web.MarketingManage.MarketingActivity" %>
 <%@ Register Src="~/CALDETEC/Web/MarketingManage/UCMArkrtingActivity.ascx" TagName="UCMArkrtingActivity" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc2" %>
 <html>

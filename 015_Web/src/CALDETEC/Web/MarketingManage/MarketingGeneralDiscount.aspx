@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.MarketingGeneralDiscount" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MarketingGeneralDiscount_aspx" Inherits="CALDETEC.Web.MarketingManage.MarketingGeneralDiscount" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.MarketingRoomDiscount" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MarketingRoomDiscount_aspx" Inherits="CALDETEC.Web.MarketingManage.MarketingRoomDiscount" %>
 <html>
 <head><title></title></head>
 <body>

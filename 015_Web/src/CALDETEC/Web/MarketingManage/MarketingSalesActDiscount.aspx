@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.MarketingSalesActDiscount" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MarketingSalesActDiscount_aspx" Inherits="CALDETEC.Web.MarketingManage.MarketingSalesActDiscount" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

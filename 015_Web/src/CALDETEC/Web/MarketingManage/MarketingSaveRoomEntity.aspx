@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.MarketingSaveRoomEntity" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MarketingSaveRoomEntity_aspx" Inherits="CALDETEC.Web.MarketingManage.MarketingSaveRoomEntity" %>
 <html>
 <head><title></title></head>
 <body>

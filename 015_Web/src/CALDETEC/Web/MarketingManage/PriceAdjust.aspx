@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceAdjust" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PriceAdjust_aspx" Inherits="CALDETEC.Web.MarketingManage.PriceAdjust" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceBuildingStat" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PriceBuildingStat_aspx" Inherits="CALDETEC.Web.MarketingManage.PriceBuildingStat" %>
 <%@ Register Src="~/CALDETEC/Web/MarketingManage/UCPriceManageLeft.ascx" TagName="UCPriceManageLeft" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

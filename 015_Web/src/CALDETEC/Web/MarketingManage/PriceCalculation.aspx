@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceCalculation" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PriceCalculation_aspx" Inherits="CALDETEC.Web.MarketingManage.PriceCalculation" %>
 <%@ Register Src="~/CALDETEC/Web/MarketingManage/UCPriceManageLeft.ascx" TagName="UCPriceManageLeft" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

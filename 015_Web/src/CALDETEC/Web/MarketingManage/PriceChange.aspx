@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceChange" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PriceChange_aspx" Inherits="CALDETEC.Web.MarketingManage.PriceChange" %>
 <html>
 <head><title></title></head>
 <body>

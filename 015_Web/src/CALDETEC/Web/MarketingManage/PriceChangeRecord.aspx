@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceChangeRecord" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PriceChangeRecord_aspx" Inherits="CALDETEC.Web.MarketingManage.PriceChangeRecord" %>
 <html>
 <head><title></title></head>
 <body>

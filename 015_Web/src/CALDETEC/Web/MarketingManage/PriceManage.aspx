@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PriceManage_aspx" Inherits="CALDETEC.Web.MarketingManage.PriceManage" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceManangeBottom" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PriceManangeBottom_aspx" Inherits="CALDETEC.Web.MarketingManage.PriceManangeBottom" %>
 <html>
 <head><title></title></head>
 <body>

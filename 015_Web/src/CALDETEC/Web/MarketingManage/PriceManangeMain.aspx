@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceManangeMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PriceManangeMain_aspx" Inherits="CALDETEC.Web.MarketingManage.PriceManangeMain" %>
 <html>
 <head><title></title></head>
 <body>

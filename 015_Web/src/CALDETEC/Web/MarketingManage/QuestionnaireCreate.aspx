@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.QuestionnaireCreate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="QuestionnaireCreate_aspx" Inherits="CALDETEC.Web.MarketingManage.QuestionnaireCreate" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.QuestionnaireManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="QuestionnaireManage_aspx" Inherits="CALDETEC.Web.MarketingManage.QuestionnaireManage" %>
 <html>
 <head><title></title></head>
 <body>

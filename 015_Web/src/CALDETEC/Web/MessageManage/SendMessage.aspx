@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MessageManage.SendMessage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SendMessage_aspx" Inherits="CALDETEC.Web.MessageManage.SendMessage" %>
 <html>
 <head><title></title></head>
 <body>

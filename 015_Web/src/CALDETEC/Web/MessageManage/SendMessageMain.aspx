@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MessageManage.SendMessageMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SendMessageMain_aspx" Inherits="CALDETEC.Web.MessageManage.SendMessageMain" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MessageManage.SendMessageS2C" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SendMessageS2C_aspx" Inherits="CALDETEC.Web.MessageManage.SendMessageS2C" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MessageManage.SucceedMessage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SucceedMessage_aspx" Inherits="CALDETEC.Web.MessageManage.SucceedMessage" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MessageManage.WaitMessage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="WaitMessage_aspx" Inherits="CALDETEC.Web.MessageManage.WaitMessage" %>
 <html>
 <head><title></title></head>
 <body>

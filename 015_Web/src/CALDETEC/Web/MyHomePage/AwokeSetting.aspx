@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.MyHomePage.AwokeSetting" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="AwokeSetting_aspx" Inherits="SaleWeb.MyHomePage.AwokeSetting" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.MyHomePage.ComanySaleSummarize" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ComanySaleSummarize_aspx" Inherits="Web.MyHomePage.ComanySaleSummarize" %>
 <html>
 <head><title></title></head>
 <body>

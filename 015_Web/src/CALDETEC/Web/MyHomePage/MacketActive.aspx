@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.MyHomePage.MacketActive" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MacketActive_aspx" Inherits="SaleWeb.MyHomePage.MacketActive" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,9 +1,9 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.MyHomePage.MyInstance" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MyInstance_aspx" Inherits="SaleWeb.MyHomePage.MyInstance" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="ddlDates" runat="server" />
+<asp:DropDownList ID="ddlDates" runat="server" AutoPostBack="true"><asp:ListItem Value="1">当前日期</asp:ListItem><asp:ListItem Value="2">一周前</asp:ListItem><asp:ListItem Value="3">一月前</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblMyCustomer" runat="server" />
 <asp:Table ID="tableSale" runat="server" />
 <asp:TextBox ID="txtScript" runat="server" />

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.MyHomePage.MySaleDetailCount" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MySaleDetailCount_aspx" Inherits="Web.MyHomePage.MySaleDetailCount" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.MyHomePage.MyTask" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MyTask_aspx" Inherits="SaleWeb.MyHomePage.MyTask" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.MyHomePage.PersonSaleSummarize" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PersonSaleSummarize_aspx" Inherits="Web.MyHomePage.PersonSaleSummarize" %>
 <html>
 <head><title></title></head>
 <body>

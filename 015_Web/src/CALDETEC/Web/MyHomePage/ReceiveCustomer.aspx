@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.MyHomePage.ReceiveCustomer" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReceiveCustomer_aspx" Inherits="Web.MyHomePage.ReceiveCustomer" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.MyHomePage.SaleFromCharge" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SaleFromCharge_aspx" Inherits="Web.MyHomePage.SaleFromCharge" %>
 <html>
 <head><title></title></head>
 <body>

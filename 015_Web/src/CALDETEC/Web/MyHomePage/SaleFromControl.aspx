@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.MyHomePage.SaleFromControl" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SaleFromControl_aspx" Inherits="Web.MyHomePage.SaleFromControl" %>
 <html>
 <head><title></title></head>
 <body>

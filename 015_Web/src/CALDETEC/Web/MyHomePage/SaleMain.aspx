@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.MyHomePage.SaleMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SaleMain_aspx" Inherits="Web.MyHomePage.SaleMain" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.MyHomePage.SaleManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SaleManage_aspx" Inherits="Web.MyHomePage.SaleManage" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MyHomePage.SaleManageHomePage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SaleManageHomePage_aspx" Inherits="CALDETEC.Web.MyHomePage.SaleManageHomePage" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.ActionEvaluate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ActionEvaluate_aspx" Inherits="CALDETEC.Web.OpportunityManage.ActionEvaluate" %>
 <html>
 <head><title></title></head>
 <body>

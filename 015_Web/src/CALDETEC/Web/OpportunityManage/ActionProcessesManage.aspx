@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.ActionProcessesManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ActionProcessesManage_aspx" Inherits="CALDETEC.Web.OpportunityManage.ActionProcessesManage" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.BarImage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BarImage_aspx" Inherits="CALDETEC.Web.OpportunityManage.BarImage" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.CustomerEvaluate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerEvaluate_aspx" Inherits="CALDETEC.Web.OpportunityManage.CustomerEvaluate" %>
 <html>
 <head><title></title></head>
 <body>

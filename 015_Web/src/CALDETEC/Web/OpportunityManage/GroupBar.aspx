@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.GroupBar" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="GroupBar_aspx" Inherits="CALDETEC.Web.OpportunityManage.GroupBar" %>
 <html>
 <head><title></title></head>
 <body>

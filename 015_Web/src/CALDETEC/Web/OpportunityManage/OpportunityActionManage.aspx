@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityActionManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="OpportunityActionManage_aspx" Inherits="CALDETEC.Web.OpportunityManage.OpportunityActionManage" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

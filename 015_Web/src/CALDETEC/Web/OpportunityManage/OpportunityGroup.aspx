@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityGroup" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="OpportunityGroup_aspx" Inherits="CALDETEC.Web.OpportunityManage.OpportunityGroup" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityGroupManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="OpportunityGroupManage_aspx" Inherits="CALDETEC.Web.OpportunityManage.OpportunityGroupManage" %>
 <html>
 <head><title></title></head>
 <body>

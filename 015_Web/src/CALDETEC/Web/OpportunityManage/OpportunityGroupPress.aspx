@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityGroupPress" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="OpportunityGroupPress_aspx" Inherits="CALDETEC.Web.OpportunityManage.OpportunityGroupPress" %>
 <html>
 <head><title></title></head>
 <body>

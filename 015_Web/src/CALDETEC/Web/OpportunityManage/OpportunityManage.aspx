@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="OpportunityManage_aspx" Inherits="CALDETEC.Web.OpportunityManage.OpportunityManage" %>
 <%@ Register Src="~/CALDETEC/Web/OpportunityManage/CustomerEvaluateCtrl.ascx" TagName="CustomerEvaluateCtrl" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityO2C" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="OpportunityO2C_aspx" Inherits="CALDETEC.Web.OpportunityManage.OpportunityO2C" %>
 <html>
 <head><title></title></head>
 <body>

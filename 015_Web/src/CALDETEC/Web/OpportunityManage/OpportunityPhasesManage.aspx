@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityPhasesManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="OpportunityPhasesManage_aspx" Inherits="CALDETEC.Web.OpportunityManage.OpportunityPhasesManage" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.RadarImage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RadarImage_aspx" Inherits="CALDETEC.Web.OpportunityManage.RadarImage" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ParameterSetting.ClubManageParameter" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ClubManageParameter_aspx" Inherits="CALDETEC.Web.ParameterSetting.ClubManageParameter" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

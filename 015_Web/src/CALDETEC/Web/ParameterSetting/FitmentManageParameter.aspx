@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ParameterSetting.FitmentManageParameter" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="FitmentManageParameter_aspx" Inherits="CALDETEC.Web.ParameterSetting.FitmentManageParameter" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

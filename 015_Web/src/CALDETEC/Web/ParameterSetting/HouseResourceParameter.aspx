@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ParameterSetting.HouseResourceParameter" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseResourceParameter_aspx" Inherits="CALDETEC.Web.ParameterSetting.HouseResourceParameter" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

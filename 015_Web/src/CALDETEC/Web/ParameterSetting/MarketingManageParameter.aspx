@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ParameterSetting.MarketingManageParameter" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MarketingManageParameter_aspx" Inherits="CALDETEC.Web.ParameterSetting.MarketingManageParameter" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

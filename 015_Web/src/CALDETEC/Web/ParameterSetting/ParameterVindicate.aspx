@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ParameterSetting.ParameterVindicate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParameterVindicate_aspx" Inherits="CALDETEC.Web.ParameterSetting.ParameterVindicate" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocumentBatchPrint" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DocumentBatchPrint_aspx" Inherits="CALDETEC.Web.PrintTemplate.DocumentBatchPrint" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocumentDesign" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DocumentDesign_aspx" Inherits="CALDETEC.Web.PrintTemplate.DocumentDesign" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocumentList" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DocumentList_aspx" Inherits="CALDETEC.Web.PrintTemplate.DocumentList" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocumentPrint" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DocumentPrint_aspx" Inherits="CALDETEC.Web.PrintTemplate.DocumentPrint" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocumentSet" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DocumentSet_aspx" Inherits="CALDETEC.Web.PrintTemplate.DocumentSet" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.SetingWizard" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SetingWizard_aspx" Inherits="CALDETEC.Web.ProjectSetting.SetingWizard" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="sale.PublicPage.ChangePassword" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ChangePassword_aspx" Inherits="sale.PublicPage.ChangePassword" %>
 <html>
 <head><title></title></head>
 <body>

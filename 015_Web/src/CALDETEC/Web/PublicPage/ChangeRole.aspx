@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PublicPage.ChangeRole" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ChangeRole_aspx" Inherits="CALDETEC.Web.PublicPage.ChangeRole" %>
 <html>
 <head><title></title></head>
 <body>

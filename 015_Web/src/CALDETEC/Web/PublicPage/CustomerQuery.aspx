@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PublicPage.CustomerQuery" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerQuery_aspx" Inherits="CALDETEC.Web.PublicPage.CustomerQuery" %>
 <html>
 <head><title></title></head>
 <body>

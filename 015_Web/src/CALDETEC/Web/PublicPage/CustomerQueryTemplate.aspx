@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PublicPage.CustomerQueryTemplate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerQueryTemplate_aspx" Inherits="CALDETEC.Web.PublicPage.CustomerQueryTemplate" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PublicPage.ErrorPage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ErrorPage_aspx" Inherits="CALDETEC.Web.PublicPage.ErrorPage" %>
 <html>
 <head><title></title></head>
 <body>

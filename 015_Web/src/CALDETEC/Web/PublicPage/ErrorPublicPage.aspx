@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PublicPage.ErrorPublicPage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ErrorPublicPage_aspx" Inherits="CALDETEC.Web.PublicPage.ErrorPublicPage" %>
 <html>
 <head><title></title></head>
 <body>

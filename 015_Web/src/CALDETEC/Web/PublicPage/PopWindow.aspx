@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PublicPage.PopWindow" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PopWindow_aspx" Inherits="CALDETEC.Web.PublicPage.PopWindow" %>
 <html>
 <head><title></title></head>
 <body>

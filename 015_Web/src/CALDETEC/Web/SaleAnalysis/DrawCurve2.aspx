@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleAnalysis.DrawCurve2" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DrawCurve2_aspx" Inherits="CALDETEC.Web.SaleAnalysis.DrawCurve2" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleAnalysis.DrawSalseCurve" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DrawSalseCurve_aspx" Inherits="CALDETEC.Web.SaleAnalysis.DrawSalseCurve" %>
 <html>
 <head><title></title></head>
 <body>

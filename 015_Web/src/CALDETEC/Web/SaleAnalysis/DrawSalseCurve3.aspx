@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleAnalysis.DrawSalseCurve3" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DrawSalseCurve3_aspx" Inherits="CALDETEC.Web.SaleAnalysis.DrawSalseCurve3" %>
 <html>
 <head><title></title></head>
 <body>

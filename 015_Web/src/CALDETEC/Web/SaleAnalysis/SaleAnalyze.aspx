@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleAnalysis.SaleAnalyze" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SaleAnalyze_aspx" Inherits="CALDETEC.Web.SaleAnalysis.SaleAnalyze" %>
 <html>
 <head><title></title></head>
 <body>

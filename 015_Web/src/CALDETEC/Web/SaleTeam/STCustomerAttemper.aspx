@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleTeam.STCustomerAttemper" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="STCustomerAttemper_aspx" Inherits="CALDETEC.Web.SaleTeam.STCustomerAttemper" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleTeam.STProjectAttemper" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="STProjectAttemper_aspx" Inherits="CALDETEC.Web.SaleTeam.STProjectAttemper" %>
 <html>
 <head><title></title></head>
 <body>

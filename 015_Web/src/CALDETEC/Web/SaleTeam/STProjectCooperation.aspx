@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleTeam.STProjectCooperation" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="STProjectCooperation_aspx" Inherits="CALDETEC.Web.SaleTeam.STProjectCooperation" %>
 <html>
 <head><title></title></head>
 <body>

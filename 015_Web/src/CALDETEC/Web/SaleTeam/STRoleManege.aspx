@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleTeam.STRoleManege" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="STRoleManege_aspx" Inherits="CALDETEC.Web.SaleTeam.STRoleManege" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleTeam.STScoreBar" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="STScoreBar_aspx" Inherits="CALDETEC.Web.SaleTeam.STScoreBar" %>
 <html>
 <head><title></title></head>
 <body>

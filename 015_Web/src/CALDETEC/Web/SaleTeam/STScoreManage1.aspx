@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleTeam.STScoreManage1" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="STScoreManage1_aspx" Inherits="CALDETEC.Web.SaleTeam.STScoreManage1" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.ActiveX" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ActiveX_aspx" Inherits="Web.Sales.ActiveX" %>
 <html>
 <head><title></title></head>
 <body>

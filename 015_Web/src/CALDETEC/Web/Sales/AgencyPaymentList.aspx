@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.AgencyPaymentList" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="AgencyPaymentList_aspx" Inherits="Web.Sales.AgencyPaymentList" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

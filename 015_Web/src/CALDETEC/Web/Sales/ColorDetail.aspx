@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.ColorDetail" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ColorDetail_aspx" Inherits="Web.Sales.ColorDetail" %>
 <html>
 <head><title></title></head>
 <body>

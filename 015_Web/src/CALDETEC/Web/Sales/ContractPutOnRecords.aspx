@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.ContractPutOnRecords" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ContractPutOnRecords_aspx" Inherits="Web.Sales.ContractPutOnRecords" %>
 <html>
 <head><title></title></head>
 <body>

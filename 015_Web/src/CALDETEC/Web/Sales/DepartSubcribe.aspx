@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales_product_web.Sales.DepartSubcribe" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DepartSubcribe_aspx" Inherits="Sales_product_web.Sales.DepartSubcribe" %>
 <html>
 <head><title></title></head>
 <body>

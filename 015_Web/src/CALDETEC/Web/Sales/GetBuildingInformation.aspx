@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.GetBuildingInformation" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="GetBuildingInformation_aspx" Inherits="Web.Sales.GetBuildingInformation" %>
 <html>
 <head><title></title></head>
 <body>

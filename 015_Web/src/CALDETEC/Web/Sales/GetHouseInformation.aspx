@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales_web.Sales.GetHouseInformation" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="GetHouseInformation_aspx" Inherits="Sales_web.Sales.GetHouseInformation" %>
 <html>
 <head><title></title></head>
 <body>

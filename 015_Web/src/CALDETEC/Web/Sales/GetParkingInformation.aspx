@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.GetParkingInformation" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="GetParkingInformation_aspx" Inherits="Web.Sales.GetParkingInformation" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.HouseGuaranty" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseGuaranty_aspx" Inherits="Web.Sales.HouseGuaranty" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.HousePaper" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HousePaper_aspx" Inherits="Web.Sales.HousePaper" %>
 <%@ Register Src="~/CALDETEC/Web/UCAgencyPayment.ascx" TagName="UCAgencyPayment" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc2" %>
 <html>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.MoveInTransact" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MoveInTransact_aspx" Inherits="CALDETEC.Web.Sales.MoveInTransact" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.ParkingActiveX" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingActiveX_aspx" Inherits="Web.Sales.ParkingActiveX" %>
 <html>
 <head><title></title></head>
 <body>

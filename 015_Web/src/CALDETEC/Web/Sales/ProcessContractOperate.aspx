@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProcessContractOperate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ProcessContractOperate_aspx" Inherits="CALDETEC.Web.ProcessContractOperate" %>
 <%@ Register Src="~/CALDETEC/Web/Sales/UCSalesFlow.ascx" TagName="UCSalesFlow" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

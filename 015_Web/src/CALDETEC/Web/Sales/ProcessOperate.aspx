@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProcessOperate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ProcessOperate_aspx" Inherits="CALDETEC.Web.ProcessOperate" %>
 <%@ Register Src="~/CALDETEC/Web/Sales/UCSalesFlow.ascx" TagName="UCSalesFlow" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

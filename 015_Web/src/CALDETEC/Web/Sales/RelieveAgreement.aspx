@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.RelieveAgreement" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RelieveAgreement_aspx" Inherits="Web.Sales.RelieveAgreement" %>
 <html>
 <head><title></title></head>
 <body>

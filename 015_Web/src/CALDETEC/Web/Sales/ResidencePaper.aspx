@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.ResidencePaper" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ResidencePaper_aspx" Inherits="CALDETEC.Web.Sales.ResidencePaper" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

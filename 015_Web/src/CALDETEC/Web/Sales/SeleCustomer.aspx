@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.SeleCustomer" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SeleCustomer_aspx" Inherits="Web.Sales.SeleCustomer" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SelectHouse" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SelectHouse_aspx" Inherits="CALDETEC.Web.Sales.SelectHouse" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SelectParking" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SelectParking_aspx" Inherits="CALDETEC.Web.Sales.SelectParking" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SelectparkingMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SelectparkingMain_aspx" Inherits="CALDETEC.Web.Sales.SelectparkingMain" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.TakeDeal" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="TakeDeal_aspx" Inherits="Web.Sales.TakeDeal" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.TodayTask" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="TodayTask_aspx" Inherits="CALDETEC.Web.Sales.TodayTask" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.UCHouseInfo" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="UCHouseInfo_aspx" Inherits="CALDETEC.Web.Sales.UCHouseInfo" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.VelvaRia" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="VelvaRia_aspx" Inherits="Web.Sales.VelvaRia" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Flowcontrol" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="flowcontrol_aspx" Inherits="Web.Sales.Flowcontrol" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.SalesControl.ControlSelect" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ControlSelect_aspx" Inherits="Web.SalesControl.ControlSelect" %>
 <html>
 <head><title></title></head>
 <body>

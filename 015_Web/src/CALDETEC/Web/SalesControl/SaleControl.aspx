@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.SalesControl.SaleControl" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SaleControl_aspx" Inherits="Web.SalesControl.SaleControl" %>
 <html>
 <head><title></title></head>
 <body>

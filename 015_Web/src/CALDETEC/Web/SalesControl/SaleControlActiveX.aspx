@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.SalesControl.SaleControlActiveX" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SaleControlActiveX_aspx" Inherits="Web.SalesControl.SaleControlActiveX" %>
 <html>
 <head><title></title></head>
 <body>

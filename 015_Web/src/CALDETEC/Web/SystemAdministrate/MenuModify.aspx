@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.MenuModify" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MenuModify_aspx" Inherits="CALDETEC.Web.SystemAdministrate.MenuModify" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

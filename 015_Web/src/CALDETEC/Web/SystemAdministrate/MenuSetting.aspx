@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.MenuSetting" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MenuSetting_aspx" Inherits="CALDETEC.Web.SystemAdministrate.MenuSetting" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Stubs.WebControls" %>
 <html>
 <head><title></title></head>

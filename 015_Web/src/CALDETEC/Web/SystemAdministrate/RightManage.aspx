@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.RightManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RightManage_aspx" Inherits="CALDETEC.Web.SystemAdministrate.RightManage" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <%@ Register TagPrefix="iewc" Namespace="Microsoft.Web.UI.WebControls" Assembly="Stubs.WebControls" %>
 <html>

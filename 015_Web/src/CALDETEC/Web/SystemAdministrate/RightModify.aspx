@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.RightModify" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RightModify_aspx" Inherits="CALDETEC.Web.SystemAdministrate.RightModify" %>
 <html>
 <head><title></title></head>
 <body>

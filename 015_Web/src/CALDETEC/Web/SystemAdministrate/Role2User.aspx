@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.Role2User" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Role2User_aspx" Inherits="CALDETEC.Web.SystemAdministrate.Role2User" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

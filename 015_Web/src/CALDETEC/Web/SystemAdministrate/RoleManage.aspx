@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.RoleManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RoleManage_aspx" Inherits="CALDETEC.Web.SystemAdministrate.RoleManage" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

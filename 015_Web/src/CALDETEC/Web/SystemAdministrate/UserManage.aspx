@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.UserManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="UserManage_aspx" Inherits="CALDETEC.Web.SystemAdministrate.UserManage" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

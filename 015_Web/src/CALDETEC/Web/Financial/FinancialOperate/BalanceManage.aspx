@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.BalanceManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BalanceManage_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.BalanceManage" %>
 <html>
 <head><title></title></head>
 <body>

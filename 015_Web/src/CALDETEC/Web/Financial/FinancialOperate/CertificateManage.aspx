@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.CertificateManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CertificateManage_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.CertificateManage" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCHouseSelect.ascx" TagName="UCHouseSelect" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/Financial/FinancialOperate/UCCertificate.ascx" TagName="UCCertificate" TagPrefix="uc2" %>
 <%@ Register Src="~/CALDETEC/Web/Financial/FinancialOperate/UCNewCertificate.ascx" TagName="UCNewCertificate" TagPrefix="uc3" %>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.ChangeManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ChangeManage_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.ChangeManage" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.FinanceInterface" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="FinanceInterface_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.FinanceInterface" %>
 <html>
 <head><title></title></head>
 <body>

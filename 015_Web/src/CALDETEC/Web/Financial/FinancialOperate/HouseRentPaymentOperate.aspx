@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.HouseRentPaymentOperate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseRentPaymentOperate_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.HouseRentPaymentOperate" %>
 <html>
 <head><title></title></head>
 <body>

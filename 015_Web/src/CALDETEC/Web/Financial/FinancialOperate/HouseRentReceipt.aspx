@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.HouseRentReceipt" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseRentReceipt_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.HouseRentReceipt" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.InvoiceBooks" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="InvoiceBooks_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.InvoiceBooks" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

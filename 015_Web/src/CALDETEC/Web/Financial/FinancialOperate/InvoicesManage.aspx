@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.InvoicesManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="InvoicesManage_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.InvoicesManage" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.MortgageBatch" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MortgageBatch_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.MortgageBatch" %>
 <html>
 <head><title></title></head>
 <body>

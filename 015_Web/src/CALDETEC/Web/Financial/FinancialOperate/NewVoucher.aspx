@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.NewVoucher" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="NewVoucher_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.NewVoucher" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.OutOfPayment" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="OutOfPayment_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.OutOfPayment" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.PaymentManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PaymentManage_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.PaymentManage" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCHouseSelect.ascx" TagName="UCHouseSelect" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

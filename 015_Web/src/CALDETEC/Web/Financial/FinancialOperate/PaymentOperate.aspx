@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.PaymentOperate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PaymentOperate_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.PaymentOperate" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.PaymentView" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PaymentView_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.PaymentView" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.Receipt" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Receipt_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.Receipt" %>
 <html>
 <head><title></title></head>
 <body>

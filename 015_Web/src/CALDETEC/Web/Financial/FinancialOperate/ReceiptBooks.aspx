@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptBooks" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReceiptBooks_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptBooks" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptCheck" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReceiptCheck_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptCheck" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCHouseSelect.ascx" TagName="UCHouseSelect" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

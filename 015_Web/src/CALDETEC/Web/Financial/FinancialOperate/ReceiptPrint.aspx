@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptPrint" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReceiptPrint_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptPrint" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptSplit" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReceiptSplit_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptSplit" %>
 <html>
 <head><title></title></head>
 <body>

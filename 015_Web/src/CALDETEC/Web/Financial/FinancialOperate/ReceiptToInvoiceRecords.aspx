@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptToInvoiceRecords" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReceiptToInvoiceRecords_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptToInvoiceRecords" %>
 <html>
 <head><title></title></head>
 <body>

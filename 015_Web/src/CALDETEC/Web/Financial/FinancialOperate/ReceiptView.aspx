@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptView" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReceiptView_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.ReceiptView" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.RefundmentReceipt" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RefundmentReceipt_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.RefundmentReceipt" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.TakeRatioManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="TakeRatioManage_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.TakeRatioManage" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.BankAcountSetting" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BankAccount_aspx" Inherits="CALDETEC.Web.Financial.FinancialSetting.BankAcountSetting" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

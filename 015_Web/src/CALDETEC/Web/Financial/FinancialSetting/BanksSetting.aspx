@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.BanksSetting" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BanksSetting_aspx" Inherits="CALDETEC.Web.Financial.FinancialSetting.BanksSetting" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.FinancialSetting" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="FinancialSetting_aspx" Inherits="CALDETEC.Web.Financial.FinancialSetting.FinancialSetting" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.FundType2SystemOperate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="FundType2SystemOperate_aspx" Inherits="CALDETEC.Web.Financial.FinancialSetting.FundType2SystemOperate" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

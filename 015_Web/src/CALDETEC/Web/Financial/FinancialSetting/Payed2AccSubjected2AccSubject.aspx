@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.Payed2AccSubjected2AccSubject" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Payed2AccSubjected2AccSubject_aspx" Inherits="CALDETEC.Web.Financial.FinancialSetting.Payed2AccSubjected2AccSubject" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

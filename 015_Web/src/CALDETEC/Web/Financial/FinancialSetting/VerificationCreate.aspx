@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.VerificationCreate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="VerificationCreate_aspx" Inherits="CALDETEC.Web.Financial.FinancialSetting.VerificationCreate" %>
 <html>
 <head><title></title></head>
 <body>

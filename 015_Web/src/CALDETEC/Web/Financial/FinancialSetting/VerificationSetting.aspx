@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.VerificationSetting" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="VerificationSetting_aspx" Inherits="CALDETEC.Web.Financial.FinancialSetting.VerificationSetting" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.FitmentTemplateManage.FitmentManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="FitmentManage_aspx" Inherits="CALDETEC.Web.ProjectSetting.FitmentTemplateManage.FitmentManage" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

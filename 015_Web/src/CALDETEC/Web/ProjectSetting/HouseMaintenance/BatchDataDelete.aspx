@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BatchDataDelete" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BatchDataDelete_aspx" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BatchDataDelete" %>
 <html>
 <head><title></title></head>
 <body>

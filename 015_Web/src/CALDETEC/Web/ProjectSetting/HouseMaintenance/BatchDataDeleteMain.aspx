@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BatchDataDeleteMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BatchDataDeleteMain_aspx" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BatchDataDeleteMain" %>
 <html>
 <head><title></title></head>
 <body>

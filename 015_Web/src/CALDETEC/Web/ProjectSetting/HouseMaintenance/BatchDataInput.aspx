@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BatchDataInput" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BatchDataInput_aspx" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BatchDataInput" %>
 <html>
 <head><title></title></head>
 <body>

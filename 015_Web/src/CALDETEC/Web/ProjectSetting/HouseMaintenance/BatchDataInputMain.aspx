@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BatchDataInputMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BatchDataInputMain_aspx" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BatchDataInputMain" %>
 <html>
 <head><title></title></head>
 <body>

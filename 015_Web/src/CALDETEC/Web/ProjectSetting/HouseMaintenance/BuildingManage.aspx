@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BuildingManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BuildingManage_aspx" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.BuildingManage" %>
 <%@ Register Src="~/CALDETEC/Web/ProjectSetting/HouseMaintenance/UCBuildingDetail.ascx" TagName="UCBuildingDetail" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc2" %>
 <html>

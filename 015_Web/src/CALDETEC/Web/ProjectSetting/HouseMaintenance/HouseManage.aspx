@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.HouseManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseManage_aspx" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.HouseManage" %>
 <%@ Register Src="~/CALDETEC/Web/ProjectSetting/HouseMaintenance/HouseDetail.ascx" TagName="UCHouseDetail" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc2" %>
 <html>

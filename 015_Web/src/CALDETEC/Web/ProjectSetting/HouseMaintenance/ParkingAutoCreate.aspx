@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.ParkingAutoCreate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingAutoCreate_aspx" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.ParkingAutoCreate" %>
 <html>
 <head><title></title></head>
 <body>

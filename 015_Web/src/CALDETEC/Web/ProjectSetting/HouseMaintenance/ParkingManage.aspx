@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.ParkingManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingManage_aspx" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.ParkingManage" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/ProjectSetting/HouseMaintenance/UCParkingDetail.ascx" TagName="UCParkingDetail" TagPrefix="uc2" %>
 <html>

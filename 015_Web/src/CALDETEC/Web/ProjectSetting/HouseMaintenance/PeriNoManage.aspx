@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.PeriNoManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PeriNoManage_aspx" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.PeriNoManage" %>
 <%@ Register Src="~/CALDETEC/Web/ProjectSetting/UCPeriNoDetail.ascx" TagName="UCPeriNoDetail" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc2" %>
 <html>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.ProjectManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ProjectManage_aspx" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.ProjectManage" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/ProjectSetting/HouseMaintenance/UCProjectDetail.ascx" TagName="UCProjectDetail" TagPrefix="uc2" %>
 <html>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.RegionManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RegionManage_aspx" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.RegionManage" %>
 <%@ Register Src="~/CALDETEC/Web/ProjectSetting/HouseMaintenance/UCRegionDetail.ascx" TagName="UCRegionDetail" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc2" %>
 <html>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.PaymentTemplate.PaymentListTemplate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PaymentListTemplate_aspx" Inherits="CALDETEC.Web.ProjectSetting.PaymentTemplate.PaymentListTemplate" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

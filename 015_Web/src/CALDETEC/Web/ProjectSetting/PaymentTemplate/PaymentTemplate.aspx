@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.PaymentTemplate.PaymentTemplate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PaymentTemplate_aspx" Inherits="CALDETEC.Web.ProjectSetting.PaymentTemplate.PaymentTemplate" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/ProjectSetting/PaymentTemplate/UCTemplate.ascx" TagName="UCTemplate" TagPrefix="uc2" %>
 <%@ Register Src="~/CALDETEC/Web/ProjectSetting/PaymentTemplate/UCPaymentTemplateAnjie.ascx" TagName="UCPaymentTemplateAnjie" TagPrefix="uc3" %>

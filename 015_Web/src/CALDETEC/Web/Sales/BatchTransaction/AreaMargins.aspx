@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.BatchTransaction.AreaMargins" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="AreaMargins_aspx" Inherits="CALDETEC.Web.Sales.BatchTransaction.AreaMargins" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.BatchTransaction.BatchAgencyPayment" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BatchAgencyPayment_aspx" Inherits="CALDETEC.Web.Sales.BatchTransaction.BatchAgencyPayment" %>
 <html>
 <head><title></title></head>
 <body>

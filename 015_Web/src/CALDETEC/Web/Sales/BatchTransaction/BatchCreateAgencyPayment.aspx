@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.BatchTransaction.BatchCreateAgencyPayment" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BatchCreateAgencyPayment_aspx" Inherits="CALDETEC.Web.Sales.BatchTransaction.BatchCreateAgencyPayment" %>
 <html>
 <head><title></title></head>
 <body>

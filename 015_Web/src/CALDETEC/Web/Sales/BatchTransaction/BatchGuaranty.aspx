@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.BatchTransaction.BatchGuaranty" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BatchGuaranty_aspx" Inherits="CALDETEC.Web.Sales.BatchTransaction.BatchGuaranty" %>
 <html>
 <head><title></title></head>
 <body>

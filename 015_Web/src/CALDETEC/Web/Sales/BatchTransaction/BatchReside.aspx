@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.BatchTransaction.BatchReside" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BatchReside_aspx" Inherits="CALDETEC.Web.Sales.BatchTransaction.BatchReside" %>
 <html>
 <head><title></title></head>
 <body>

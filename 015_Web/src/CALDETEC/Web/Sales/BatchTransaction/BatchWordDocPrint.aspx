@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.BatchTransaction.BatchWordDocPrint" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BatchWordDocPrint_aspx" Inherits="CALDETEC.Web.Sales.BatchTransaction.BatchWordDocPrint" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.AdjuestSaleProcess" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="AdjuestSaleProcess_aspx" Inherits="CALDETEC.Web.AdjuestSaleProcess" %>
 <%@ Register Src="~/CALDETEC/Web/UCSaleTempProcessDetail.ascx" TagName="UCSaleTempProcessDetail" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.BigSubscribe" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BigSubscribe_aspx" Inherits="CALDETEC.Web.BigSubscribe" %>
 <%@ Register Src="~/CALDETEC/Web/UCSaleTempProcessDetail.ascx" TagName="UCSaleTempProcessDetail" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc2" %>
 <html>

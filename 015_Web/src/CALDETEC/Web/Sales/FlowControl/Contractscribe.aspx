@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Contractscribe" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Contractscribe_aspx" Inherits="CALDETEC.Web.Contractscribe" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/Sales/FlowControl/UCProcessDetail.ascx" TagName="UCProcessDetail" TagPrefix="uc2" %>
 <html>

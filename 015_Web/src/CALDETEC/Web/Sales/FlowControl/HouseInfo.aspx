@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FollowControl.HouseInfo" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseInfo_aspx" Inherits="CALDETEC.Web.Sales.FollowControl.HouseInfo" %>
 <html>
 <head><title></title></head>
 <body>

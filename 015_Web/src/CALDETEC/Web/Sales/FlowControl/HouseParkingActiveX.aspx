@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.Sales.FlowControl.HouseParkingActiveX" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseParkingActiveX_aspx" Inherits="SaleWeb.Sales.FlowControl.HouseParkingActiveX" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.MonTakeDetail" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MonTakeDetail_aspx" Inherits="CALDETEC.Web.Sales.FlowControl.MonTakeDetail" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.MonthTakeMoney" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MonthTakeMoney_aspx" Inherits="CALDETEC.Web.Sales.FlowControl.MonthTakeMoney" %>
 <html>
 <head><title></title></head>
 <body>

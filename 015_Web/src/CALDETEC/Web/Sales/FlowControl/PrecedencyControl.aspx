@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencyControl" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PrecedencyControl_aspx" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencyControl" %>
 <html>
 <head><title></title></head>
 <body>

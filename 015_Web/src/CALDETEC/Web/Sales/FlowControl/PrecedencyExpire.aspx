@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencyExpire" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PrecedencyExpire_aspx" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencyExpire" %>
 <html>
 <head><title></title></head>
 <body>

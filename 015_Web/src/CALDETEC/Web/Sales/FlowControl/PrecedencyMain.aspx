@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencyMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PrecedencyMain_aspx" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencyMain" %>
 <html>
 <head><title></title></head>
 <body>

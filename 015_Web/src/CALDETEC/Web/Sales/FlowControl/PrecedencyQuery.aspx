@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencyQuery" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PrecedencyQuery_aspx" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencyQuery" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencySales" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PrecedencySales_aspx" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencySales" %>
 <html>
 <head><title></title></head>
 <body>

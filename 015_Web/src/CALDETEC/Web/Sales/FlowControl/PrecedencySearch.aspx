@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencySearch" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PrecedencySearch_aspx" Inherits="CALDETEC.Web.Sales.FlowControl.PrecedencySearch" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.PrecendencyMainNoHouse" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PrecendencyMainNoHouse_aspx" Inherits="CALDETEC.Web.Sales.FlowControl.PrecendencyMainNoHouse" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.Sales.FlowControl.SelectHouseParking" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SelectHouseParking_aspx" Inherits="SaleWeb.Sales.FlowControl.SelectHouseParking" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.Sales.FlowControl.SelectHouseParkingDetail" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SelectHouseParkingDetail_aspx" Inherits="SaleWeb.Sales.FlowControl.SelectHouseParkingDetail" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.SelectHouseParkingMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SelectHouseParkingMain_aspx" Inherits="CALDETEC.Web.Sales.FlowControl.SelectHouseParkingMain" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

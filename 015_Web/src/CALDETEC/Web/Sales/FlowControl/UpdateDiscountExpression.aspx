@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.UpdateDiscountExpression" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="UpdateDiscountExpression_aspx" Inherits="CALDETEC.Web.Sales.FlowControl.UpdateDiscountExpression" %>
 <html>
 <head><title></title></head>
 <body>

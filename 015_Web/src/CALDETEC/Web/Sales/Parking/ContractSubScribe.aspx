@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="ZenlaNor.Sales.Parking.ContractSubScribe" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ContractSubScribe_aspx" Inherits="ZenlaNor.Sales.Parking.ContractSubScribe" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingCancel" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingCancel_aspx" Inherits="Web.Sales.Parking.ParkingCancel" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.Parking.ParkingChange" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingChange_aspx" Inherits="CALDETEC.Web.Sales.Parking.ParkingChange" %>
 <%@ Register Src="~/CALDETEC/Web/UCSaleTempProcessDetail.ascx" TagName="UCSaleTempProcessDetail" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingDrawProof" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingDrawProof_aspx" Inherits="Web.Sales.Parking.ParkingDrawProof" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingEventHistory" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingEventHistory_aspx" Inherits="Web.Sales.Parking.ParkingEventHistory" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingFlowControl" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingFlowControl_aspx" Inherits="Web.Sales.Parking.ParkingFlowControl" %>
 <html>
 <head><title></title></head>
 <body>

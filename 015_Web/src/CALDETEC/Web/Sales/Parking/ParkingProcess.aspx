@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.Parking.ParkingProcess" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingProcess_aspx" Inherits="CALDETEC.Web.Sales.Parking.ParkingProcess" %>
 <%@ Register Src="~/CALDETEC/Web/Sales/Parking/ParkingFlow.ascx" TagName="ParkingFlow" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

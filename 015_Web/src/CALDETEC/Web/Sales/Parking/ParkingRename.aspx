@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.Parking.ParkingRename" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingRename_aspx" Inherits="CALDETEC.Web.Sales.Parking.ParkingRename" %>
 <html>
 <head><title></title></head>
 <body>

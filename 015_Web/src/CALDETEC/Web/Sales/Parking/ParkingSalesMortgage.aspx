@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingSalesMortgage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingSalesMortgage_aspx" Inherits="Web.Sales.Parking.ParkingSalesMortgage" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingSignSubscribe" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingSignSubscribe_aspx" Inherits="Web.Sales.Parking.ParkingSignSubscribe" %>
 <html>
 <head><title></title></head>
 <body>

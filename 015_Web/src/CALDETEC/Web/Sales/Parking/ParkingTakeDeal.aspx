@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingTakeDeal" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingTakeDeal_aspx" Inherits="Web.Sales.Parking.ParkingTakeDeal" %>
 <html>
 <head><title></title></head>
 <body>

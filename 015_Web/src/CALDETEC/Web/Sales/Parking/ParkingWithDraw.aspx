@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingWithDraw" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingWithDraw_aspx" Inherits="Web.Sales.Parking.ParkingWithDraw" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ParkingSpot" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Parkingspot_aspx" Inherits="Web.Sales.Parking.ParkingSpot" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.Parking.ProcessDeal" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ProcessDeal_aspx" Inherits="Web.Sales.Parking.ProcessDeal" %>
 <html>
 <head><title></title></head>
 <body>

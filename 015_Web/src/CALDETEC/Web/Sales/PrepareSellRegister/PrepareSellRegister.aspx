@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.PrepareSellRegister.PrepareSellRegister" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PrepareSellRegister_aspx" Inherits="CALDETEC.Web.Sales.PrepareSellRegister.PrepareSellRegister" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.ChangeDiscount" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ChangeDiscount_aspx" Inherits="CALDETEC.Web.Sales.SalesSpecial.ChangeDiscount" %>
 <%@ Register Src="~/CALDETEC/Web/UCSaleTempProcessDetail.ascx" TagName="UCSaleTempProcessDetail" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.SalesSpecial.HouseCancel" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseCancel_aspx" Inherits="Web.Sales.SalesSpecial.HouseCancel" %>
 <html>
 <head><title></title></head>
 <body>

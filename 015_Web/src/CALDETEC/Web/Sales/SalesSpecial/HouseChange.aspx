@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseChange" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseChange_aspx" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseChange" %>
 <%@ Register Src="~/CALDETEC/Web/UCSaleTempProcessDetail.ascx" TagName="UCSaleTempProcessDetail" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseEventHistory" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseEventHistory_aspx" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseEventHistory" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseEventMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseEventMain_aspx" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseEventMain" %>
 <html>
 <head><title></title></head>
 <body>

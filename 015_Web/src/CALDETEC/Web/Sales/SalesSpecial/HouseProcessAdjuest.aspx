@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseProcessAdjuest" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseProcessAdjuest_aspx" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseProcessAdjuest" %>
 <%@ Register Src="~/CALDETEC/Web/UCSaleTempProcessDetail.ascx" TagName="UCSaleTempProcessDetail" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

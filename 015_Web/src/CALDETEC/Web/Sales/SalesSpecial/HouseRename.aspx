@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseRename" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseRename_aspx" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseRename" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.SalesSpecial.HouseWithdraw" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseWithdraw_aspx" Inherits="Web.Sales.SalesSpecial.HouseWithdraw" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.ParkingEspecial" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingEspecial_aspx" Inherits="CALDETEC.Web.Sales.SalesSpecial.ParkingEspecial" %>
 <html>
 <head><title></title></head>
 <body>

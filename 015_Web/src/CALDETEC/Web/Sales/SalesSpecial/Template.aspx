@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.Template" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Template_aspx" Inherits="CALDETEC.Web.Sales.SalesSpecial.Template" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CompanyReport.CompanyMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CompanyMain_aspx" Inherits="CALDETEC.Web.StatisticReport.CompanyReport.CompanyMain" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CompanyReport.CompanyMonthReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CompanyMonthReport_aspx" Inherits="CALDETEC.Web.StatisticReport.CompanyReport.CompanyMonthReport" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CompanyReport.CompanyReportMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CompanyReportMain_aspx" Inherits="CALDETEC.Web.StatisticReport.CompanyReport.CompanyReportMain" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CompanyReport.ReportNavigatorMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportNavigatorMain_aspx" Inherits="CALDETEC.Web.StatisticReport.CompanyReport.ReportNavigatorMain" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomDesignPerview" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomDesignPerview_aspx" Inherits="CALDETEC.Web.CustomDesignPerview" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomDesignReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomDesignReport_aspx" Inherits="CALDETEC.Web.CustomDesignReport" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomDesignReportOpenModal" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomDesignReportOpenModal_aspx" Inherits="CALDETEC.Web.CustomDesignReportOpenModal" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomDesignReportStep1" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomDesignReportStep1_aspx" Inherits="CALDETEC.Web.CustomDesignReportStep1" %>
 <html>
 <head><title></title></head>
 <body>

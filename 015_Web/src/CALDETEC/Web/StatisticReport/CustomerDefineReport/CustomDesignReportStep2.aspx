@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomDesignReportStep2" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomDesignReportStep2_aspx" Inherits="CALDETEC.Web.CustomDesignReportStep2" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomDesignReportStep3" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomDesignReportStep3_aspx" Inherits="CALDETEC.Web.CustomDesignReportStep3" %>
 <html>
 <head><title></title></head>
 <body>

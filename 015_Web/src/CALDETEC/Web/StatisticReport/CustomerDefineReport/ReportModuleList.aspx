@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportModuleList" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportModuleList_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportModuleList" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportStep1" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportStep1_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportStep1" %>
 <html>
 <head><title></title></head>
 <body>

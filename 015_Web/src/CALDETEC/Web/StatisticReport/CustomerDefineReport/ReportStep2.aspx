@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportStep2" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportStep2_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportStep2" %>
 <html>
 <head><title></title></head>
 <body>

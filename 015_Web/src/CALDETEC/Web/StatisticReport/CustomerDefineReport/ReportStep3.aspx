@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportStep3" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportStep3_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportStep3" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.CustomerReportMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerReportMain_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.CustomerReportMain" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.HousePapersReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HousePapersReport_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.HousePapersReport" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCReportSelect.ascx" TagName="UCReportSelect" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

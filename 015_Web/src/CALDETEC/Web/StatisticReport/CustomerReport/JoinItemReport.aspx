@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.JoinItemReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="JoinItemReport_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.JoinItemReport" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCReportSelect.ascx" TagName="UCReportSelect" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.RPTCustAddr" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTCustAddr_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.RPTCustAddr" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.RPTCustAddrSelCust" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTCustAddrSelCust_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.RPTCustAddrSelCust" %>
 <html>
 <head><title></title></head>
 <body>

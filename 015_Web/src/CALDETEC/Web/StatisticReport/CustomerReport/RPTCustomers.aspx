@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.RPTCustomers" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTCustomers_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.RPTCustomers" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomerAnalyse" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportCustomerAnalyse_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomerAnalyse" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomerAnalyse_Data" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportCustomerAnalyse_Data_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomerAnalyse_Data" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomerVisitDetail_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportCustomerVisitDetail_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomerVisitDetail_Select" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomer_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportCustomer_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomer_Select" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportHouseOwnerDetail_Data" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportHouseOwnerDetail_Data_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportHouseOwnerDetail_Data" %>
 <%@ Register Src="~/CALDETEC/Web/StatisticReport/ReportDisplay/UCCustomField.ascx" TagName="UCCustomField" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

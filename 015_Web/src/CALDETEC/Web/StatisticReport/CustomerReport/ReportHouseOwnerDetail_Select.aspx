@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportHouseOwnerDetail_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportHouseOwnerDetail_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportHouseOwnerDetail_Select" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/ProjectSelect.ascx" TagName="Project" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales.StatisticReport.SpecialAction" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SpecialAction_aspx" Inherits="Sales.StatisticReport.SpecialAction" %>
 <html>
 <head><title></title></head>
 <body>

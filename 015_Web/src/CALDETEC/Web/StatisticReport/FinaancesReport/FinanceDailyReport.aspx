@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.FinanceDailyReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="FinanceDailyReport_aspx" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.FinanceDailyReport" %>
 <html>
 <head><title></title></head>
 <body>

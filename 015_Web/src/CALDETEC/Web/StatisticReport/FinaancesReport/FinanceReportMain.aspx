@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.FinanceReportMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="FinanceReportMain_aspx" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.FinanceReportMain" %>
 <html>
 <head><title></title></head>
 <body>

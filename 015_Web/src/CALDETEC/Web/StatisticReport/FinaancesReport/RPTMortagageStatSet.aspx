@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.RPTMortagageStatSet" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTMortagageStatSet_aspx" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.RPTMortagageStatSet" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.ReportMortagageStat_SolbeVio_Data" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportMortagageStat_SolbeVio_Data_aspx" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.ReportMortagageStat_SolbeVio_Data" %>
 <html>
 <head><title></title></head>
 <body>

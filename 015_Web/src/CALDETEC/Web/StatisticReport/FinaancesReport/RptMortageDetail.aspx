@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales.StatisticReport.FinaancesReport.RptMortageDetail" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RptMortageDetail_aspx" Inherits="Sales.StatisticReport.FinaancesReport.RptMortageDetail" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCReportSelect.ascx" TagName="UCReportSelect" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales.StatisticReport.FinaancesReport.RptOweStatistic" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RptOweStatistic_aspx" Inherits="Sales.StatisticReport.FinaancesReport.RptOweStatistic" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales.StatisticReport.FinaancesReport.RptResidentPaper" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RptResidentPaper_aspx" Inherits="Sales.StatisticReport.FinaancesReport.RptResidentPaper" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCReportSelect.ascx" TagName="UCReportSelect" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.SignReturnReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SignReturnReport_aspx" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.SignReturnReport" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.GroupReport.ReportGroupMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportGroupMain_aspx" Inherits="CALDETEC.Web.StatisticReport.GroupReport.ReportGroupMain" %>
 <html>
 <head><title></title></head>
 <body>

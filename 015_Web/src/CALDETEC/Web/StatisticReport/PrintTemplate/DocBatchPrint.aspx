@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocBatchPrint" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DocBatchPrint_aspx" Inherits="CALDETEC.Web.PrintTemplate.DocBatchPrint" %>
 <html>
 <head><title></title></head>
 <body>

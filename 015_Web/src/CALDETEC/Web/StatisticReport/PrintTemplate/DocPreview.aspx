@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales.StatisticReport.PrintTemplate.Print" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DocPreview_aspx" Inherits="Sales.StatisticReport.PrintTemplate.Print" %>
 <html>
 <head><title></title></head>
 <body>

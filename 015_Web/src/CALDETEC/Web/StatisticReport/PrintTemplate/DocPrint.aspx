@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales.StatisticReport.PrintTemplate.DocPrint" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DocPrint_aspx" Inherits="Sales.StatisticReport.PrintTemplate.DocPrint" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.DocPrintOne" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DocPrintOne_aspx" Inherits="CALDETEC.Web.PrintTemplate.DocPrintOne" %>
 <html>
 <head><title></title></head>
 <body>

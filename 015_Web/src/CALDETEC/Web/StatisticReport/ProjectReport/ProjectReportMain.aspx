@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.ProjectReport.ProjectReportMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ProjectReportMain_aspx" Inherits="CALDETEC.Web.StatisticReport.ProjectReport.ProjectReportMain" %>
 <html>
 <head><title></title></head>
 <body>

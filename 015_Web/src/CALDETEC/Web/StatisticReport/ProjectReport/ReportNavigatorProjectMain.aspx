@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.ProjectReport.ReportNavigatorProjectMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportNavigatorProjectMain_aspx" Inherits="CALDETEC.Web.StatisticReport.ProjectReport.ReportNavigatorProjectMain" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SaleFlowReport.SaleFlowReportMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SaleFlowReportMain_aspx" Inherits="CALDETEC.Web.StatisticReport.SaleFlowReport.SaleFlowReportMain" %>
 <html>
 <head><title></title></head>
 <body>

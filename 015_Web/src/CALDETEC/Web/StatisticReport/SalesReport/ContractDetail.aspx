@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ContractDetail" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ContractDetail_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ContractDetail" %>
 <html>
 <head><title></title></head>
 <body>

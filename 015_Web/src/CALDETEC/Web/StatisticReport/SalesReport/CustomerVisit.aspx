@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sale1214.StatisticReport.SalesReport.CustomerVisit" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerVisit_aspx" Inherits="Sale1214.StatisticReport.SalesReport.CustomerVisit" %>
 <html>
 <head><title></title></head>
 <body>

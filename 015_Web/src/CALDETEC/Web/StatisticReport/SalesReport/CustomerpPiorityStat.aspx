@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.CustomerpPiorityStat" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerpPiorityStat_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.CustomerpPiorityStat" %>
 <html>
 <head><title></title></head>
 <body>

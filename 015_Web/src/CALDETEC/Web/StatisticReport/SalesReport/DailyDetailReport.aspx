@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.DailyDetailReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DailyDetailReport_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.DailyDetailReport" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.DailySimpleReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DailySimpleReport_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.DailySimpleReport" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="SaleWeb.StatisticReport.SalesReport.EmptyHouseDetail_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="EmptyHouseDetail_Select_aspx" Inherits="SaleWeb.StatisticReport.SalesReport.EmptyHouseDetail_Select" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/ProjectSelect.ascx" TagName="Project" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.EnabeldSaleClassStat" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="EnabeldSaleClassStat_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.EnabeldSaleClassStat" %>
 <html>
 <head><title></title></head>
 <body>

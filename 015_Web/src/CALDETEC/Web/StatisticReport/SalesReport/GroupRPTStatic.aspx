@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.GroupRPTStatic" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="GroupRPTStatic_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.GroupRPTStatic" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.GroupReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="GroupReport_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.GroupReport" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTBackAndChangeHouseItem" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTBackAndChangeHouseItem_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTBackAndChangeHouseItem" %>
 <html>
 <head><title></title></head>
 <body>

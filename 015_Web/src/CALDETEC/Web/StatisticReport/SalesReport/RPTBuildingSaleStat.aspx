@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTBuildingSaleStat" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTBuildingSaleStat_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTBuildingSaleStat" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTContracts" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTContracts_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTContracts" %>
 <html>
 <head><title></title></head>
 <body>

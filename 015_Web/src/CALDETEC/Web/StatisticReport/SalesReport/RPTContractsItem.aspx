@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTContractsItem" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTContractsItem_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTContractsItem" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTCustomersStat" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTCustomersStat_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTCustomersStat" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTFormalDealBack" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTFormalDealBack_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTFormalDealBack" %>
 <html>
 <head><title></title></head>
 <body>

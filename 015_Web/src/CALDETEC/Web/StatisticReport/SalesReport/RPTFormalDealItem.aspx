@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTFormalDealItem" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTFormalDealItem_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTFormalDealItem" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTHouseLock" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTHouseLock_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTHouseLock" %>
 <html>
 <head><title></title></head>
 <body>

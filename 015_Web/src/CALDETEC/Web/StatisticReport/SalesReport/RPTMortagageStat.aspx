@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTMortagageStat" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTMortagageStat_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTMortagageStat" %>
 <html>
 <head><title></title></head>
 <body>

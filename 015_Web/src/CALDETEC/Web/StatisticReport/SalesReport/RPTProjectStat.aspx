@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTProjectStat" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTProjectStat_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTProjectStat" %>
 <html>
 <head><title></title></head>
 <body>

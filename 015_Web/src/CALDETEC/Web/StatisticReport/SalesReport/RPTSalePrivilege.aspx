@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTSalePrivilege" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTSalePrivilege_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTSalePrivilege" %>
 <html>
 <head><title></title></head>
 <body>

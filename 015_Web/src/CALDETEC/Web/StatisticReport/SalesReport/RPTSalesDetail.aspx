@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTSalesDetail" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTSalesDetail_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTSalesDetail" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTTeleAndVisit" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTTeleAndVisit_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTTeleAndVisit" %>
 <html>
 <head><title></title></head>
 <body>

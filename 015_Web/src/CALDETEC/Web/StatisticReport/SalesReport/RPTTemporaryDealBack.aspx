@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTTemporaryDealBack" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTTemporaryDealBack_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTTemporaryDealBack" %>
 <html>
 <head><title></title></head>
 <body>

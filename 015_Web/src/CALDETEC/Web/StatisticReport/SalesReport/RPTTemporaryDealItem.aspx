@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTTemporaryDealItem" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTTemporaryDealItem_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTTemporaryDealItem" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTCustAddr" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPT_CustAddr_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTCustAddr" %>
 <html>
 <head><title></title></head>
 <body>

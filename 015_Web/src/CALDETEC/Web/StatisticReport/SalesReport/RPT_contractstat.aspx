@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTContractstat" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPT_contractstat_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTContractstat" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportBalance" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportBalance_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportBalance" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/ProjectSelect.ascx" TagName="Project" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

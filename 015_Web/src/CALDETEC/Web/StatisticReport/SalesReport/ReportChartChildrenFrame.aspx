@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportChartChildrenFrame" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportChartChildrenFrame_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportChartChildrenFrame" %>
 <html>
 <head><title></title></head>
 <body>

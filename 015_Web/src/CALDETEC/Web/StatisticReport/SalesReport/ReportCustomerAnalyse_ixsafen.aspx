@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomerAnalyse_ixsafen" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportCustomerAnalyse_ixsafen_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomerAnalyse_ixsafen" %>
 <html>
 <head><title></title></head>
 <body>

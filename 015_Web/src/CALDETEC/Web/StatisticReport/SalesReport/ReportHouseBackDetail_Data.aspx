@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportHouseBackDetail_Data" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportHouseBackDetail_Data_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportHouseBackDetail_Data" %>
 <%@ Register Src="~/CALDETEC/Web/StatisticReport/ReportDisplay/UCCustomField.ascx" TagName="UCCustomField" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportMoneyToReceive" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportMoneyToReceive_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportMoneyToReceive" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportPaymentDetail_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportPaymentDetail_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportPaymentDetail_Select" %>
 <%@ Register Src="~/CALDETEC/Web/UserControl/UCProject.ascx" TagName="UCProject" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>

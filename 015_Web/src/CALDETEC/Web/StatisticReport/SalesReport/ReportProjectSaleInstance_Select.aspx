@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportProjectSaleInstance_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportProjectSaleInstance_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportProjectSaleInstance_Select" %>
 <html>
 <head><title></title></head>
 <body>

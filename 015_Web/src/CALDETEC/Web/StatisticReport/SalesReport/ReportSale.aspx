@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleAnalyse" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportSale_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleAnalyse" %>
 <html>
 <head><title></title></head>
 <body>

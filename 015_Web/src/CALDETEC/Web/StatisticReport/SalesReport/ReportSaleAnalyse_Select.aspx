@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleAnalyse_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportSaleAnalyse_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleAnalyse_Select" %>
 <html>
 <head><title></title></head>
 <body>

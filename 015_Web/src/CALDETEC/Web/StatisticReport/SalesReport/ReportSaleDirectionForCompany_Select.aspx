@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleDirectionForCompany_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportSaleDirectionForCompany_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleDirectionForCompany_Select" %>
 <html>
 <head><title></title></head>
 <body>

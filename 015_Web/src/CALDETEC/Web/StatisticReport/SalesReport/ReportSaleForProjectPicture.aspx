@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleForProjectPicture" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportSaleForProjectPicture_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleForProjectPicture" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleJob_Data" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportSaleJob_Data_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleJob_Data" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleStat_ixsaFen_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportSaleStat_ixsaFen_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleStat_ixsaFen_Select" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSale_Data" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportSale_Data_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSale_Data" %>
 <html>
 <head><title></title></head>
 <body>

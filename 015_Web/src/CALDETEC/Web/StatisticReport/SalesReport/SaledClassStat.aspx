@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.SaledClassStat" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SaledClassStat_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.SaledClassStat" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesDailyReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SalesDailyReport_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesDailyReport" %>
 <html>
 <head><title></title></head>
 <body>

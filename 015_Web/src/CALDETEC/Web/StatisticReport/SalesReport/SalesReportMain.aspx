@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.SalesReportMain" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SalesReportMain_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.SalesReportMain" %>
 <html>
 <head><title></title></head>
 <body>

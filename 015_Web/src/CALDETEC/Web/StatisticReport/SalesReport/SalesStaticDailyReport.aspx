@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.SalesStaticDailyReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SalesStaticDailyReport_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.SalesStaticDailyReport" %>
 <html>
 <head><title></title></head>
 <body>

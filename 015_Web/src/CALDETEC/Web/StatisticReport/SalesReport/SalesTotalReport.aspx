@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.SalesTotalReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SalesTotalReport_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.SalesTotalReport" %>
 <html>
 <head><title></title></head>
 <body>

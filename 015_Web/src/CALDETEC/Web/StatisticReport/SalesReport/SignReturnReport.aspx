@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.SignReturnReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SignReturnReport_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.SignReturnReport" %>
 <html>
 <head><title></title></head>
 <body>

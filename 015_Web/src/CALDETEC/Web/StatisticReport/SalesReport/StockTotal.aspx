@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.StockTotal" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="StockTotal_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.StockTotal" %>
 <html>
 <head><title></title></head>
 <body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.StockTotal2" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="StockTotal2_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.StockTotal2" %>
 <html>
 <head><title></title></head>
 <body>
