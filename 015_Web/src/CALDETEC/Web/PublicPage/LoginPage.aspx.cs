@@ -38,7 +38,7 @@ namespace CALDETEC.Web.PublicPage
             this.lblDisplay.Visible = false;
 			if (!IsPostBack) 
 			{
-				string sApplicationPath = Server.MapPath(@"");
+				string sApplicationPath = Server.MapPath(@".");
 				new CALDETEC.BusinessRules.RunTimeParameterMng().ChangeRunTimeParameterToXml(sApplicationPath);
 			}
 		}
@@ -137,7 +137,7 @@ namespace CALDETEC.Web.PublicPage
 				Session["sUserName"]=URDetail.sUserName;
 				
 				//Xml方式的项目设置
-				string sApplicationPath = Server.MapPath(@"");
+				string sApplicationPath = Server.MapPath(@".");
 				new CALDETEC.BusinessRules.ProjectMng().ChangeProjectToXml(sApplicationPath,URDetail.nCompanyID);
             }
             else
