@@ -33,8 +33,13 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.DetailParams(p1));
 		}
 
+		/// <summary>A new code of a set (the parameter pages give none) is numbered after the set's last one,
+		/// since the pages pick, change and delete a code by its set and number.</summary>
 		public int nInsertRunTimeParameter(RunTimeParameterDetail nRunTimeParameterDetail)
 		{
+			if (nRunTimeParameterDetail.nID == 0)
+				nRunTimeParameterDetail.nID = DbHelper.Scalar<int>("select isnull(max(nID), 0) + 1 from RunTimeParameter where sParameterName = @sParameterName",
+					CommandType.Text, DbHelper.Param("sParameterName", nRunTimeParameterDetail.sParameterName));
 			string sSql = DbHelper.BuildInsert("RunTimeParameter", nRunTimeParameterDetail, "nRunTimeParameterID");
 			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(nRunTimeParameterDetail, "nRunTimeParameterID"));
 		}

@@ -248,6 +248,14 @@ AS
 		WHERE nHouseID = @nHouseID;
 	IF @@ROWCOUNT = 0
 		RETURN -1;
+	-- As the auto-created houses: the building's project, region and names, the period's and use's names, the
+	-- sale status's text, and the code as the name when the page gives none.
+	UPDATE Houses SET nRegionID = b.nRegionID, sRegionName = b.sRegionName, sBuildingName = b.sBuildingName, sProjectName = b.sProjectName,
+		sPeriodName = (SELECT TOP 1 p.sPeriodName FROM ProjectPeriods p WHERE p.nID = Houses.nPeriodID AND p.nProjectID = b.nProjectID),
+		sHouseUseName = (SELECT TOP 1 r.sParameterValue FROM RunTimeParameter r WHERE r.sParameterName = 'HouseUseID' AND r.nID = Houses.nHouseUseID),
+		sSaleStatusDesc = ISNULL(Houses.sSaleStatusDesc, (SELECT s.sSaleStatusName FROM SaleStatus s WHERE s.nSaleStatusID = Houses.nSaleStatusID)),
+		sHouseName = ISNULL(NULLIF(Houses.sHouseName, ''), Houses.sHouseCode)
+		FROM Buildings b WHERE b.nBuildingID = Houses.nBuildingID AND Houses.nHouseID = @nHouseID;
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'house status changed', @nSystemOperateID);
 	RETURN 0;
@@ -486,6 +494,14 @@ AS
 		VALUES (@sSaleStatusDesc, @sHouseName, @dlBuildArea, @dlUseArea, @dlFinishBuildArea, @dlFinishUseArea, @dlGardenArea, @dlFinishGardenArea, @dlBasementArea, @dlFinishBasementArea, @sBuildType, @dlPublicArea, @dlUnitPrice, @dlTotalPrices, @sHouseCode, @nBuildingID, @sHouseTypeName, @dlTerraceArea, @dlFinishPublicArea, @nSaleStatusID, @sPeriodName, @dtBeginSaleDate, @sUnitName, @sFloorName, @sHouseNo, @dlFlatArea, @sContractHouseNo, @sFaceTo, @sStructure, @sHouseUseName, @sCurrencySystem, @sHouseBuildStructure, @nIsBalanced, @sDevelopCompany, @sEquipment, @sDescription, @sHouseTypePicture, @sRegionName, @sBuildingName, @nHouseTypeID, @sProjectName, @sHouseVerificationCode, @sHouseVerificationName, @sOutGarageCode, @sFitmentVerificationCode, @sFitmentVerificationName, @nProjectID, @dlFinishFlatArea, @sFitmentStandard, @sDoorNumber, @nUnitSN, @nFloorNo, @nHouseStyleID, @nHouseSN, @sHouseTypePictureDesc, @sStructurePicture, @dlLowest, @nPeriodID, @nHouseUseID, @dlConstructionArea, @dlConstructionAreaUnitPrice, @sHouseStyle, @nRegionID);
 	DECLARE @nNewID int;
 	SET @nNewID = CAST(SCOPE_IDENTITY() AS int);
+	-- As the auto-created houses: the building's project, region and names, the period's and use's names, the
+	-- sale status's text, and the code as the name when the page gives none.
+	UPDATE Houses SET nRegionID = b.nRegionID, sRegionName = b.sRegionName, sBuildingName = b.sBuildingName, sProjectName = b.sProjectName,
+		sPeriodName = (SELECT TOP 1 p.sPeriodName FROM ProjectPeriods p WHERE p.nID = Houses.nPeriodID AND p.nProjectID = b.nProjectID),
+		sHouseUseName = (SELECT TOP 1 r.sParameterValue FROM RunTimeParameter r WHERE r.sParameterName = 'HouseUseID' AND r.nID = Houses.nHouseUseID),
+		sSaleStatusDesc = ISNULL(Houses.sSaleStatusDesc, (SELECT s.sSaleStatusName FROM SaleStatus s WHERE s.nSaleStatusID = Houses.nSaleStatusID)),
+		sHouseName = ISNULL(NULLIF(Houses.sHouseName, ''), Houses.sHouseCode)
+		FROM Buildings b WHERE b.nBuildingID = Houses.nBuildingID AND Houses.nHouseID = @nNewID;
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 		VALUES (GETDATE(), @nCompanyID, @nProjectID, @nOperatorID, N'house added', @nSystemOperateID);
 	RETURN @nNewID;

@@ -4,21 +4,21 @@
 <body>
 <form runat="server">
 <asp:Panel ID="PanelUC" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBuildings" runat="server" />
-<asp:DropDownList ID="ddlIntervalChar" runat="server" />
-<asp:RadioButton ID="rbtUnitChar" runat="server" />
+<asp:DropDownList ID="ddlIntervalChar" runat="server"><asp:ListItem Value="">无</asp:ListItem><asp:ListItem Value="-">-</asp:ListItem><asp:ListItem Value="_">_</asp:ListItem></asp:DropDownList>
+<asp:RadioButton ID="rbtUnitChar" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtUnitCodeStr" runat="server" />
-<asp:RadioButton ID="rbtUnitInt" runat="server" />
+<asp:RadioButton ID="rbtUnitInt" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtUnitNumBegin" runat="server" />
 <asp:TextBox ID="txtUnitNumEnd" runat="server" />
 <asp:TextBox ID="txtFloorNumBegin" runat="server" />
 <asp:TextBox ID="txtFloorNumEnd" runat="server" />
-<asp:RadioButton ID="rbtHouseNoChar" runat="server" />
+<asp:RadioButton ID="rbtHouseNoChar" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtHouseCodeStr" runat="server" />
-<asp:RadioButton ID="rbtHouseNoInt" runat="server" />
+<asp:RadioButton ID="rbtHouseNoInt" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtHouseNumBegin" runat="server" />
 <asp:TextBox ID="txtHouseNumEnd" runat="server" />
 <asp:CompareValidator ID="cpvUnit" runat="server" Visible="false" />

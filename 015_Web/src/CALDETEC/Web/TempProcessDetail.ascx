@@ -18,7 +18,7 @@
 <asp:TextBox ID="TxtParentID" runat="server" />
 <asp:DropDownList ID="ddlSystemOperateID" runat="server" />
 <asp:DropDownList ID="ddlHouseStatus" runat="server" />
-<asp:DropDownList ID="ddlPaymentTypeName" runat="server" />
+<asp:DropDownList ID="ddlPaymentTypeName" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPaymentTypeItemName" runat="server" />
 <asp:TextBox ID="txtPrincipalDeratePay" runat="server" />
 <asp:TextBox ID="txtXMLPath" runat="server" />

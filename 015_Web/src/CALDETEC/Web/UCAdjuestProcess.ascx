@@ -12,7 +12,7 @@
 <asp:DropDownList ID="ddlCurrencyName" runat="server" />
 <asp:TextBox ID="txtMoneyToPay" runat="server" />
 <asp:DropDownList ID="ddlPaymentTypeItemName" runat="server" />
-<asp:DropDownList ID="ddlPaymentTypeName" runat="server" />
+<asp:DropDownList ID="ddlPaymentTypeName" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtOperateType" runat="server" />
 <asp:DropDownList ID="ddlFixPrepareProcess" runat="server" />
 <asp:TextBox ID="txtItemName" runat="server" />

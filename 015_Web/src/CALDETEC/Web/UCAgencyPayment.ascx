@@ -1,6 +1,6 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.UCAgencyPayment" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
-<asp:DropDownList ID="ddlPaymentTypeName" runat="server" />
+<asp:DropDownList ID="ddlPaymentTypeName" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtMoneyToPay" runat="server" />
 <asp:DropDownList ID="ddlCurrencyName" runat="server" />
 <asp:TextBox ID="txtDescripte" runat="server" />

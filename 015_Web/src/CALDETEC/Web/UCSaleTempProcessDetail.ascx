@@ -9,7 +9,7 @@
 <asp:TextBox ID="txtFinishTimeLimit" runat="server" />
 <asp:TextBox ID="txtDescripte" runat="server" />
 <asp:DropDownList ID="ddlHouseStatus" runat="server" />
-<asp:DropDownList ID="ddlPaymentTypeName" runat="server" />
+<asp:DropDownList ID="ddlPaymentTypeName" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPaymentTypeItemName" runat="server" />
 <asp:TextBox ID="txtMoneyToPay" runat="server" />
 <asp:TextBox ID="txtMoneyPayed" runat="server" />

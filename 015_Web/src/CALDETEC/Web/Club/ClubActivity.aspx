@@ -68,7 +68,7 @@
 <asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
 <asp:RangeValidator ID="RangeValidator3" runat="server" Visible="false" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
-<asp:RadioButtonList ID="rbgStatus" runat="server" />
+<asp:RadioButtonList ID="rbgStatus" runat="server" AutoPostBack="true" />
 <uc1:UCButtonList ID="MyUCButtonList" runat="server" />
 </form>
 </body>

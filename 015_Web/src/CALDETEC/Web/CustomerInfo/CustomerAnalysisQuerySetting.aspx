@@ -8,14 +8,14 @@
 <asp:TextBox ID="txtCreateDate" runat="server" />
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:TextBox ID="txtOrder" runat="server" />
-<asp:DropDownList ID="ddlSystemGroup" runat="server" DataValueField="nCustomerAnalysisKindID" DataTextField="sKindName" />
+<asp:DropDownList ID="ddlSystemGroup" runat="server" AutoPostBack="true" DataValueField="nCustomerAnalysisKindID" DataTextField="sKindName" />
 <asp:ImageButton ID="ibtnLeft" runat="server" />
 <asp:ImageButton ID="ibtnLeftAll" runat="server" />
 <asp:ImageButton ID="ibtnRightAll" runat="server" />
 <asp:ImageButton ID="ibtnRight" runat="server" />
 <asp:ListBox ID="lstSelect" runat="server" />
 <asp:DataGrid ID="dgdSelected" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="SystemAnalysisItemID" /><asp:BoundColumn DataField="FieldCHNName" /><asp:TemplateColumn><ItemTemplate><asp:DropDownList ID="ddl" runat="server"><asp:ListItem Value="=" Text="=" /><asp:ListItem Value="<>" Text="<>" /><asp:ListItem Value=">" Text=">" /><asp:ListItem Value="<" Text="<" /><asp:ListItem Value=">=" Text=">=" /><asp:ListItem Value="<=" Text="<=" /><asp:ListItem Value="like" Text="like" /></asp:DropDownList></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="MatchingCondition" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
-<asp:CheckBox ID="chkDisplayFlag" runat="server" />
+<asp:CheckBox ID="chkDisplayFlag" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtAnalysisGroupName" runat="server" />
 <table id="tabHidden" runat="server"></table>
 <asp:Panel ID="pnlAnalysisGroup" runat="server" />

@@ -66,17 +66,17 @@
 <asp:TextBox ID="txtnTemplateID" runat="server" />
 <asp:HyperLink ID="hplTemplateQuery" runat="server" />
 <asp:Label ID="lblOperator" runat="server" />
-<asp:DropDownList ID="ddlOperator" runat="server" />
+<asp:DropDownList ID="ddlOperator" runat="server" AutoPostBack="true" />
 <table id="tblCustomer" runat="server"></table>
 <asp:Label ID="lblNewCustomerFrame" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:ImageButton ID="ibtnCompanyIncorporator" runat="server" />
 <asp:ImageButton ID="ibtnIntent" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtsCustomerIDs" runat="server" />
 <asp:Label ID="lblDevelopType" runat="server" />
 <asp:DropDownList ID="ddlDevelopType" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtCustomerHistory" runat="server" />
 <asp:ImageButton ID="ibtElse" runat="server" />
 <asp:ImageButton ID="ibtHouseResouce" runat="server" />

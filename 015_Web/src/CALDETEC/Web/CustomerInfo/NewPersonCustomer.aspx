@@ -7,7 +7,7 @@
 <form runat="server">
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
-<asp:DropDownList ID="ddlEntityType" runat="server" />
+<asp:DropDownList ID="ddlEntityType" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlSaleActor" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:TextBox ID="txtsNameSpell" runat="server" />

@@ -31,7 +31,7 @@
 <asp:DropDownList ID="ddlCustomerSex" runat="server" />
 <asp:DropDownList ID="ddlOperator" runat="server" />
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlCompany" runat="server" />
 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 <asp:TextBox ID="txtIncorporator_com" runat="server" />

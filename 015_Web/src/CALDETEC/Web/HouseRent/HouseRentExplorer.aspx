@@ -12,7 +12,7 @@
 <asp:Table ID="tblLockColor" runat="server" />
 <asp:Table ID="tblMoveInTransactColor" runat="server" />
 <asp:ImageButton ID="ImgBtnColor" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtCompanyFlag" runat="server" />
 <asp:TextBox ID="txtOldProjectID" runat="server" />
 <asp:Table ID="tblNullHouseColor" runat="server" />

@@ -21,7 +21,7 @@
 <asp:DropDownList ID="ddlCustomerSex" runat="server" />
 <asp:DropDownList ID="ddlOperator" runat="server" />
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegisterTime_com" runat="server" />
 <asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
 <asp:TextBox ID="txtNameSpell_com" runat="server" />
@@ -89,7 +89,7 @@
 <div id="DIV_Expense" runat="server"></div>
 <asp:TextBox ID="txtPaymentDate" runat="server" />
 <asp:DropDownList ID="ddlPaymentMode" runat="server" />
-<asp:DropDownList ID="ddlPaymentType" runat="server" />
+<asp:DropDownList ID="ddlPaymentType" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPaymentTypeItem" runat="server" />
 <asp:TextBox ID="txtExpenseOperate" runat="server" />
 <asp:TextBox ID="txtLocation" runat="server" />
@@ -110,7 +110,7 @@
 <asp:ImageButton ID="Imagebutton9" runat="server" />
 <asp:ImageButton ID="ibtPrior" runat="server" />
 <asp:Panel ID="pnlProcessData" runat="server" />
-<asp:RadioButtonList ID="rblProcess" runat="server" />
+<asp:RadioButtonList ID="rblProcess" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdList" runat="server" />
 <asp:ImageButton ID="imgBtnFinanceProcess" runat="server" />
 <uc1:UCTempProcessDetail ID="UCTempProcessDetail1" runat="server" />

@@ -1,10 +1,10 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Include.UCReportSelect" %>
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblUnit" runat="server" />
 <asp:DropDownList ID="ddlUnit" runat="server" />
 <asp:Label ID="lblFloor" runat="server" />
@@ -26,5 +26,5 @@
 <asp:Label ID="lblSaleDate" runat="server" />
 <asp:Label ID="lblTo" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />

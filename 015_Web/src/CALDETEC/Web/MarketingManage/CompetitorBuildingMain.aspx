@@ -5,8 +5,8 @@
 <form runat="server">
 <asp:Label ID="Label32" runat="server" />
 <asp:ImageButton ID="ibtSeek" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdCE" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nObjectID" /><asp:BoundColumn DataField="sObjectName" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="sDeveloper" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtElse" runat="server" />
 <asp:Label ID="lblListFrame" runat="server" />

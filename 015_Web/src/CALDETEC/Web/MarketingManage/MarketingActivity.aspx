@@ -9,10 +9,10 @@
 <asp:DataGrid ID="dgdMarketingActivity" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nMarkingActivityID" /><asp:BoundColumn DataField="sMarkingActivityTopic" /><asp:BoundColumn DataField="dtBeginDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <div id="Div1" runat="server"></div>
 <uc1:UCMArkrtingActivity ID="myUCMarkrtingActivity" runat="server" />
-<asp:RadioButton ID="rbtCompany" runat="server" />
+<asp:RadioButton ID="rbtCompany" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlCompany" runat="server" />
-<asp:RadioButton ID="rbtProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:RadioButton ID="rbtProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtnEntityID" runat="server" />
 <asp:TextBox ID="txtnEntityType" runat="server" />
 <asp:TextBox ID="txtEntityName" runat="server" />
@@ -20,7 +20,7 @@
 <asp:Panel ID="pnlCustomer" runat="server" />
 <div id="Div3" runat="server"></div>
 <asp:Panel ID="pnlMarkting" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtSubmit" runat="server" />
 <uc2:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

@@ -3,14 +3,14 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:RadioButton ID="rbAllBuilding" runat="server" />
-<asp:RadioButton ID="rbAllPeriod" runat="server" />
-<asp:RadioButton ID="rbAllRegion" runat="server" />
+<asp:RadioButton ID="rbAllBuilding" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rbAllPeriod" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rbAllRegion" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBuilding" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:RadioButton ID="rbtDefault" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rbtDefault" runat="server" AutoPostBack="true" />
 <asp:Table ID="tblSales" runat="server" />
 <asp:TextBox ID="txtnDiscountID" runat="server" />
 <asp:TextBox ID="txtTitle" runat="server" />
@@ -26,10 +26,10 @@
 <asp:Label ID="lblBuilding" runat="server" />
 <asp:Label ID="lblBuildingActiveX" runat="server" />
 <asp:Label ID="lblContent" runat="server" />
-<asp:RadioButton ID="rbAllProject" runat="server" />
+<asp:RadioButton ID="rbAllProject" runat="server" AutoPostBack="true" />
 <asp:Button ID="Button1" runat="server" />
 <asp:Panel ID="pnlBuildTable" runat="server" />
-<asp:CheckBoxList ID="cklstProduct" runat="server" />
+<asp:CheckBoxList ID="cklstProduct" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlProdTable" runat="server" />
 <asp:TextBox ID="txtNo" runat="server" />
 <asp:TextBox ID="txtROP" runat="server" />

@@ -55,8 +55,8 @@
 <asp:TextBox ID="txtReson" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:DataGrid ID="dgdSalesActDis" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nDiscountID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sDiscountName" /><asp:BoundColumn DataField="dlDiscount" /><asp:BoundColumn DataField="dtStartTime" /><asp:BoundColumn DataField="dtFinishTime" /></Columns></asp:DataGrid>
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
 <uc1:UCButtonList ID="MyUCButtonList" runat="server" />

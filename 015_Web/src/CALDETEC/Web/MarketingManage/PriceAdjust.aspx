@@ -11,9 +11,9 @@
 <asp:Label ID="Label7" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBuilding" runat="server" />
 <asp:TextBox ID="txtPrice" runat="server" />
 <asp:CheckBox ID="chknAdjustFlag" runat="server" />

@@ -9,7 +9,7 @@
 <iframe id="PriceFrame" runat="server"></iframe>
 <asp:Label ID="lblMainFrame" runat="server" />
 <asp:Label ID="lblListHouse" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtnBuildingID" runat="server" />
 <asp:TextBox ID="txtsIsBack" runat="server" />

@@ -44,10 +44,10 @@
 <asp:DataGrid ID="dgdQuestionSelect" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nQuestionID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sQuestionText" /><asp:BoundColumn DataField="dtCreateDate" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtQuerySubmit" runat="server" />
 <div id="Div3" runat="server"></div>
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
-<asp:RadioButtonList ID="rblQuestion" runat="server" />
+<asp:RadioButtonList ID="rblQuestion" runat="server" AutoPostBack="true" />
 <asp:Label ID="labQuestionKind" runat="server" />
 <asp:DropDownList ID="ddlQuestionKind" runat="server" />
 <asp:Label ID="labQuestionType" runat="server" />

@@ -45,7 +45,7 @@
 <asp:RangeValidator ID="rgvCreateDate" runat="server" ControlToValidate="txtCreateDate" Enabled="false" />
 <asp:Panel ID="pnlAnswerOption" runat="server" />
 <asp:HyperLink ID="hplQuestionnaireCreate" runat="server" />
-<asp:RadioButtonList ID="rblQuestion" runat="server" />
+<asp:RadioButtonList ID="rblQuestion" runat="server" AutoPostBack="true" />
 <div id="Div2" runat="server"></div>
 </form>
 </body>

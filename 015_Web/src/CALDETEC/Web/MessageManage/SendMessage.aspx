@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:TextBox ID="txtSendTime" runat="server" />
 <asp:Panel ID="pnlSendTime" runat="server" />
-<asp:RadioButtonList ID="rbtSendTime" runat="server" />
+<asp:RadioButtonList ID="rbtSendTime" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlNoteType" runat="server" />
 <asp:ImageButton ID="ibtDelCust" runat="server" />
 <asp:ImageButton ID="ibtAddCust" runat="server" />

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="ddlTaskType" runat="server" />
+<asp:DropDownList ID="ddlTaskType" runat="server" AutoPostBack="true" />
 <asp:ListBox ID="listNew" runat="server" />
 <asp:ImageButton ID="ibtClear" runat="server" />
 <asp:ImageButton ID="ibtDelete" runat="server" />
@@ -11,7 +11,7 @@
 <asp:ListBox ID="listInhere" runat="server" />
 <asp:Label ID="lblNew" runat="server" />
 <asp:Label ID="lblInhere" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtSave" runat="server" />
 <asp:TextBox ID="txtSystemOperateID" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />

@@ -71,7 +71,7 @@
 <asp:TextBox ID="txtReturnType" runat="server" />
 <asp:LinkButton ID="lnkbtnGroup" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:CheckBox ID="chkMarketAct" runat="server" />
+<asp:CheckBox ID="chkMarketAct" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtsCurNo" runat="server" />
 <asp:TextBox ID="txtSpell2" runat="server" />
 </form>

@@ -10,7 +10,7 @@
 <asp:TextBox ID="txtModule" runat="server" />
 <asp:TextBox ID="txtnID" runat="server" />
 <asp:TextBox ID="txtsName" runat="server" />
-<asp:DropDownList ID="ddlParameter" runat="server" />
+<asp:DropDownList ID="ddlParameter" runat="server" AutoPostBack="true"><asp:ListItem Value="VoucherWord">凭证字</asp:ListItem><asp:ListItem Value="AllotTypeID">核算类型</asp:ListItem><asp:ListItem Value="OperateType">业务类型</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtSatus" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

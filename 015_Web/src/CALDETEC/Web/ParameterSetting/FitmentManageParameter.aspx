@@ -10,7 +10,7 @@
 <asp:TextBox ID="txtModule" runat="server" />
 <asp:TextBox ID="txtnID" runat="server" />
 <asp:TextBox ID="txtsName" runat="server" />
-<asp:DropDownList ID="ddlParameter" runat="server" />
+<asp:DropDownList ID="ddlParameter" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtSatus" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

@@ -10,7 +10,7 @@
 <asp:TextBox ID="txtModule" runat="server" />
 <asp:TextBox ID="txtnID" runat="server" />
 <asp:TextBox ID="txtsName" runat="server" />
-<asp:DropDownList ID="ddlParameter" runat="server" />
+<asp:DropDownList ID="ddlParameter" runat="server" AutoPostBack="true"><asp:ListItem Value="MarkingActivityTypeID">营销活动类型</asp:ListItem><asp:ListItem Value="AnswerType">答案类型</asp:ListItem><asp:ListItem Value="ActionTemplateType">行动模板类型</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtSatus" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

@@ -10,7 +10,7 @@
 <asp:TextBox ID="txtModule" runat="server" />
 <asp:TextBox ID="txtnID" runat="server" />
 <asp:TextBox ID="txtsName" runat="server" />
-<asp:DropDownList ID="ddlParameter" runat="server" />
+<asp:DropDownList ID="ddlParameter" runat="server" AutoPostBack="true"><asp:ListItem Value="StatisticPoint">统计点</asp:ListItem><asp:ListItem Value="CustomerSortID">客户类别</asp:ListItem><asp:ListItem Value="HousePaperDataName">房产证资料</asp:ListItem><asp:ListItem Value="HouseTaxRate">契税税率</asp:ListItem><asp:ListItem Value="PrintProperty">打印属性</asp:ListItem><asp:ListItem Value="RentPayment">租赁费用项目</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtSatus" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

@@ -45,7 +45,7 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:ListBox ID="lbFiles" runat="server" />
+<asp:ListBox ID="lbFiles" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlfile" runat="server" />
 <asp:RangeValidator ID="RangeValidator3" runat="server" Visible="false" />
 <asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />

@@ -4,10 +4,10 @@
 <body>
 <form runat="server">
 <asp:Panel ID="Panel1" runat="server" />
-<asp:CheckBox ID="chkFamilyStructure" runat="server" />
-<asp:CheckBox ID="chkWork" runat="server" />
-<asp:CheckBox ID="chkPhase" runat="server" />
-<asp:CheckBox ID="chkBaseInfo" runat="server" />
+<asp:CheckBox ID="chkFamilyStructure" runat="server" AutoPostBack="true" />
+<asp:CheckBox ID="chkWork" runat="server" AutoPostBack="true" />
+<asp:CheckBox ID="chkPhase" runat="server" AutoPostBack="true" />
+<asp:CheckBox ID="chkBaseInfo" runat="server" AutoPostBack="true" />
 <asp:RangeValidator ID="rgvSubjectiveRate" runat="server" ControlToValidate="txtdlSubjectiveRate" Enabled="false" />
 <asp:RangeValidator ID="RangeValidator3" runat="server" Visible="false" />
 <asp:ValidationSummary ID="ValidationSummary5" runat="server" />
@@ -77,7 +77,7 @@
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:ImageButton ID="btnTrace" runat="server" />
-<asp:CheckBox ID="chkTrace" runat="server" />
+<asp:CheckBox ID="chkTrace" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlEventTypeID" runat="server" />
 </form>
 </body>

@@ -8,5 +8,5 @@
 <asp:TextBox ID="txtBuildingRegions" runat="server" />
 <asp:TextBox ID="txtBuildings" runat="server" />
 <div id="pnl" runat="server"></div>
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtName" runat="server" />

@@ -5,14 +5,14 @@
 <form runat="server">
 <div id="DivSaleData" runat="server"></div>
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblSaleData" runat="server" />
 <div id="DivSaleCurve" runat="server"></div>
 <asp:Label ID="lblCurve1Title" runat="server" />
 <asp:Label ID="lblCurve2Title" runat="server" />
 <asp:Label ID="lblCurve3Title" runat="server" />
 <asp:Label ID="lblStatPoint" runat="server" />
-<asp:DropDownList ID="ddlStatPoint" runat="server" />
+<asp:DropDownList ID="ddlStatPoint" runat="server" AutoPostBack="true" />
 <asp:Image ID="ibtSaleCurve1" runat="server" />
 <asp:Image ID="ibtSaleCurve2" runat="server" />
 <asp:Image ID="ibtSaleCurve3" runat="server" />

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:ImageButton ID="ibtSave" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPhase" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />

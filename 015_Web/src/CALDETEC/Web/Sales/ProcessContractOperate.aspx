@@ -57,7 +57,7 @@
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server" />
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlPublic" runat="server" />
 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 <asp:TextBox ID="txtIncorporator_com" runat="server" />

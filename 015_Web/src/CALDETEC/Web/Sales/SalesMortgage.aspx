@@ -31,7 +31,7 @@
 <asp:TextBox ID="txtAccounted" runat="server" />
 <asp:TextBox ID="txtAccounting" runat="server" />
 <asp:TextBox ID="txtCredenceNo" runat="server" />
-<asp:DropDownList ID="ddlCredenceBookNo" runat="server" />
+<asp:DropDownList ID="ddlCredenceBookNo" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPayBank" runat="server" />
 <asp:TextBox ID="txtPrefixCode" runat="server" />
 </form>

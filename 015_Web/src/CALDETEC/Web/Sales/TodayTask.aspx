@@ -16,8 +16,8 @@
 <asp:RadioButtonList ID="rbtQueryType" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:TextBox ID="txtUserID" runat="server" />
-<asp:DropDownList ID="ddlAreaID" runat="server" />
-<asp:DropDownList ID="ddlBuildID" runat="server" />
+<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlBuildID" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlUnitID" runat="server" />
 <asp:DropDownList ID="ddlFloorNo" runat="server" />
 <asp:TextBox ID="txtDate" runat="server" />
@@ -27,7 +27,7 @@
 <asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -11,7 +11,7 @@
 <asp:Table ID="tblMoveInTransactColor" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:TextBox ID="txtnBuildingID" runat="server" />

@@ -9,7 +9,7 @@
 <asp:ImageButton ID="ibtDelete" runat="server" />
 <asp:Label ID="lblsCompanyName" runat="server" />
 <asp:Label ID="lblsProjectName" runat="server" />
-<asp:DropDownList ID="ddlsProjectName" runat="server" />
+<asp:DropDownList ID="ddlsProjectName" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdRole" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRoleID" /><asp:ButtonColumn CommandName="Select" DataTextField="sRoleName" /><asp:BoundColumn DataField="sRoleDescription" /></Columns></asp:DataGrid>
 <asp:DropDownList ID="DropDownList1" runat="server" />
 <asp:Label ID="Label1" runat="server" />
@@ -21,7 +21,7 @@
 <asp:Image ID="imgInsert" runat="server" />
 <asp:Image ID="imgDelete" runat="server" />
 <asp:Image ID="imgClear" runat="server" />
-<asp:DropDownList ID="ddlsCompanyName" runat="server" />
+<asp:DropDownList ID="ddlsCompanyName" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -16,17 +16,17 @@
 <asp:Label ID="lblsRoleDescription" runat="server" />
 <asp:TextBox ID="txtsRoleDescription" runat="server" />
 <asp:Label ID="lblsCompanyName" runat="server" />
-<asp:DropDownList ID="ddlsCompanyName" runat="server" />
+<asp:DropDownList ID="ddlsCompanyName" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblsProjectName" runat="server" />
 <asp:DropDownList ID="ddlsProjectName" runat="server" />
 <asp:TextBox ID="txtsRoleName" runat="server" />
 <asp:TextBox ID="txtnRoleID" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Label ID="lblnSystemRole" runat="server" />
-<asp:DropDownList ID="ddlnSystemRole" runat="server" />
+<asp:DropDownList ID="ddlnSystemRole" runat="server" AutoPostBack="true" />
 <asp:RequiredFieldValidator ID="rfvnSystemRole" runat="server" ControlToValidate="ddlnSystemRole" />
 <asp:RequiredFieldValidator ID="rfvsRoleName" runat="server" ControlToValidate="txtsRoleName" />
-<asp:CheckBox ID="chkDisplayAll" runat="server" />
+<asp:CheckBox ID="chkDisplayAll" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -25,11 +25,11 @@
 <asp:TextBox ID="txtsCreateDate" runat="server" />
 <asp:TextBox ID="txtStatus" runat="server" />
 <asp:DropDownList ID="ddlsProjectName" runat="server" />
-<asp:DropDownList ID="ddlsCompanyName" runat="server" />
+<asp:DropDownList ID="ddlsCompanyName" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblsProjectName" runat="server" />
 <asp:Label ID="lblsCompanyName" runat="server" />
 <asp:DataGrid ID="dgdCompany" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="CompanyID" /><asp:ButtonColumn CommandName="Select" DataTextField="CompanyName" /></Columns></asp:DataGrid>
-<asp:CheckBox ID="chkDisplayAll" runat="server" />
+<asp:CheckBox ID="chkDisplayAll" runat="server" AutoPostBack="true" />
 <asp:RequiredFieldValidator ID="rfvsUserCode" runat="server" ControlToValidate="txtsUserCode" />
 <asp:RequiredFieldValidator ID="rfvsName" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="rfvsPassword" runat="server" ControlToValidate="txtsPassword" />

@@ -6,24 +6,24 @@
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblPeriod" runat="server" />
 <asp:DropDownList ID="ddlPeriod" runat="server" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblFloor" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblUnit" runat="server" />
-<asp:DropDownList ID="ddlUnit" runat="server" />
+<asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblHouseNo" runat="server" />
 <asp:DropDownList ID="ddlHouse" runat="server" />
 <asp:Label ID="lblProductType" runat="server" />
 <asp:DropDownList ID="ddlProductType" runat="server" />
 <asp:ImageButton ID="igbEnter" runat="server" />
-<asp:RadioButtonList ID="rblBalanceStatus" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:RadioButtonList ID="rblBalanceStatus" runat="server" AutoPostBack="true" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdBalance" runat="server" />
 <asp:Label ID="lbldlRadio" runat="server" />
 <asp:Label ID="lblPercent" runat="server" />

@@ -45,7 +45,7 @@
 <asp:ImageButton ID="ibtTransform" runat="server" />
 <asp:TextBox ID="txtnEventType" runat="server" />
 <asp:Label ID="lblnSourceMode" runat="server" />
-<asp:RadioButtonList ID="rbtnSourceMode" runat="server" />
+<asp:RadioButtonList ID="rbtnSourceMode" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblnTargetMode" runat="server" />
 <asp:DropDownList ID="ddlnTargetMode" runat="server" />
 <asp:Label ID="lblnTransferMode" runat="server" />

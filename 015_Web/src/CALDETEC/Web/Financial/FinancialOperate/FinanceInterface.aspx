@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:ImageButton ID="ibtNewVoucher" runat="server" />
 <asp:DropDownList ID="ddlAccountSets" runat="server" />
-<asp:RadioButtonList ID="rbtSelect" runat="server" />
+<asp:RadioButtonList ID="rbtSelect" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:TextBox ID="txtBgnDate" runat="server" />
 <asp:Label ID="lblDate" runat="server" />

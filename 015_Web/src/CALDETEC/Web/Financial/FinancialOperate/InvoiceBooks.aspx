@@ -24,7 +24,7 @@
 <asp:TextBox ID="txtEndCode" runat="server" />
 <asp:TextBox ID="txtBeginCode" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />
-<asp:DropDownList ID="ddlUseEntityType" runat="server" />
+<asp:DropDownList ID="ddlUseEntityType" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlUseEntityName" runat="server" />
 <asp:TextBox ID="txtDigital" runat="server" />
 <asp:Label ID="LblCompanyName" runat="server" />

@@ -12,14 +12,14 @@
 <asp:Label ID="lblUnit" runat="server" />
 <asp:DropDownList ID="ddlFloor" runat="server" />
 <asp:Label ID="lblFloor" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
 <asp:DropDownList ID="ddlPeriod" runat="server" />
 <asp:Label ID="lblPeriod" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdInvoices" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nInvoiceID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="sInvoiceCode" /><asp:BoundColumn DataField="dtCreatDate" /><asp:BoundColumn DataField="sInvoiceStatus" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlRegisterMoney" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="lblCompany" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />

@@ -3,12 +3,12 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:CheckBox ID="CheckBox1" runat="server" />
+<asp:CheckBox ID="CheckBox1" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtID" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
-<asp:DropDownList ID="ddlAreaID" runat="server" />
-<asp:DropDownList ID="ddlPeriodID" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdMartgageBatch" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sProductName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dlMortgageAmount" /><asp:BoundColumn DataField="sBankName" /><asp:BoundColumn DataField="sMortgageCode" /><asp:BoundColumn DataField="dtFinishTime" /><asp:BoundColumn DataField="nContractID" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="Label5" runat="server" />
 <asp:Label ID="Label6" runat="server" />

@@ -98,7 +98,7 @@
 <asp:TextBox ID="txtHouseNotPayed" runat="server" />
 <asp:TextBox ID="txtNoget" runat="server" />
 <asp:TextBox ID="txtLeftCashAmount" runat="server" />
-<asp:RadioButtonList ID="rblReceipt" runat="server" />
+<asp:RadioButtonList ID="rblReceipt" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -19,8 +19,8 @@
 <asp:Label ID="lblPayer" runat="server" />
 <asp:Label ID="lblPayHouse" runat="server" />
 <asp:Label ID="lbltDocket" runat="server" />
-<asp:DropDownList ID="ddlPayMethod" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystemPayed" runat="server" />
+<asp:DropDownList ID="ddlPayMethod" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlCurrencySystemPayed" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblPayMethod" runat="server" />
 <asp:Label ID="lblMoneyPayed" runat="server" />
 <asp:Label ID="lblCurrencySystemPayed" runat="server" />
@@ -31,14 +31,14 @@
 <asp:Label ID="lblPosFee" runat="server" />
 <asp:Label ID="lblRelationReceiptCode" runat="server" />
 <asp:Label ID="lblReceiver" runat="server" />
-<asp:DropDownList ID="ddlInBank" runat="server" />
-<asp:DropDownList ID="ddlInAccount" runat="server" />
+<asp:DropDownList ID="ddlInBank" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlInAccount" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblFundUsage" runat="server" />
-<asp:DropDownList ID="ddlFundUsage" runat="server" />
+<asp:DropDownList ID="ddlFundUsage" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtConfirm" runat="server" />
 <asp:Label ID="lblRemark" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />
-<asp:DropDownList ID="ddlReceiptBookCode" runat="server" />
+<asp:DropDownList ID="ddlReceiptBookCode" runat="server" AutoPostBack="true" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" Visible="false" />

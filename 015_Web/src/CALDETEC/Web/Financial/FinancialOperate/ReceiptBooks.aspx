@@ -17,7 +17,7 @@
 <asp:Label ID="Label4" runat="server" />
 <asp:TextBox ID="txtPurchaseDate" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:DropDownList ID="ddlUseEntityType" runat="server" />
+<asp:DropDownList ID="ddlUseEntityType" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label13" runat="server" />
 <asp:DropDownList ID="ddlUseEntityName" runat="server" />
 <asp:Label ID="Label11" runat="server" />
@@ -30,7 +30,7 @@
 <asp:TextBox ID="txtEndCode" runat="server" />
 <asp:Label ID="Label14" runat="server" />
 <asp:TextBox ID="txtVerifyCancelDate" runat="server" />
-<asp:CheckBox ID="chkIsCheck" runat="server" />
+<asp:CheckBox ID="chkIsCheck" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label10" runat="server" />
 <div id="Div2" runat="server"></div>
 <div id="Div1" runat="server"></div>

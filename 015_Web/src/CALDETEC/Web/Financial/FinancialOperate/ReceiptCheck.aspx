@@ -10,15 +10,15 @@
 <asp:Label ID="lblPeriod" runat="server" />
 <asp:DropDownList ID="ddlHouse" runat="server" />
 <asp:Label ID="lblHouseNo" runat="server" />
-<asp:DropDownList ID="ddlUnit" runat="server" />
+<asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblUnit" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblFloor" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:DropDownList ID="ddlProductType" runat="server" />
 <asp:Label ID="lblProductType" runat="server" />
@@ -36,7 +36,7 @@
 <asp:ImageButton ID="ibtAutoChenck" runat="server" />
 <asp:ImageButton ID="ibtEnter" runat="server" />
 <uc1:UCHouseSelect ID="myUCHouseSelect" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblsCustomerName" runat="server" />
 <asp:TextBox ID="txtsCustomerName" runat="server" />
 <asp:Label ID="lbldtAuditDate" runat="server" />

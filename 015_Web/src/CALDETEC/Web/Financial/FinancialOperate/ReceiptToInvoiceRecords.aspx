@@ -6,17 +6,17 @@
 <asp:Label ID="lblCompany" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblPeriod" runat="server" />
 <asp:DropDownList ID="ddlPeriod" runat="server" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblFloor" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblUnit" runat="server" />
-<asp:DropDownList ID="ddlUnit" runat="server" />
+<asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblHouseNo" runat="server" />
 <asp:DropDownList ID="ddlHouse" runat="server" />
 <asp:Label ID="lblProductType" runat="server" />
@@ -27,7 +27,7 @@
 <asp:Label ID="lblsCustomerName" runat="server" />
 <asp:TextBox ID="txtsCustomerName" runat="server" />
 <asp:ImageButton ID="ibtEnter" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdPayment" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nReceiptID" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="dtReceiptDate" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlConvertAmount" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtAutoChenck" runat="server" />
 <asp:Panel ID="pnlMain" runat="server" />
@@ -91,7 +91,7 @@
 <asp:DropDownList ID="ddlReceiptBookCode" runat="server" />
 <asp:TextBox ID="txtReceiptCode" runat="server" />
 <asp:TextBox ID="txtsPayer" runat="server" />
-<asp:DropDownList ID="ddlnInvoiceBookID" runat="server" />
+<asp:DropDownList ID="ddlnInvoiceBookID" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtnInvoiceID" runat="server" />
 <asp:TextBox ID="txtdtCreatDate" runat="server" />
 <asp:TextBox ID="txtsKeeper" runat="server" />

@@ -7,9 +7,9 @@
 <asp:Label ID="lblCompany" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:Button ID="btnCount" runat="server" />
-<asp:DropDownList ID="ddlBankID" runat="server" />
+<asp:DropDownList ID="ddlBankID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label4" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label3" runat="server" />
 <asp:DataGrid ID="dgdTakeRatio" runat="server" />
 </form>

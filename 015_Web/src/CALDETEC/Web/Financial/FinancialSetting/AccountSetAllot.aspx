@@ -15,13 +15,13 @@
 <div id="Div1" runat="server"></div>
 <asp:Label ID="Label5" runat="server" />
 <asp:RequiredFieldValidator ID="rqv" runat="server" Visible="false" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
-<asp:DropDownList ID="ddlPeriodID" runat="server" />
-<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label6" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlAllotTypeID" runat="server" />
+<asp:DropDownList ID="ddlAllotTypeID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 </form>

@@ -10,10 +10,10 @@
 <asp:Label ID="Label6" runat="server" />
 <asp:TextBox ID="txtState" runat="server" />
 <asp:DataGrid ID="dgdAccountantSubjectItem" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="sSubjectItemCode" /><asp:BoundColumn DataField="sSubjectItemName" /><asp:BoundColumn DataField="sSubjectItemNameEng" /><asp:BoundColumn DataField="sCurrencySystemCode" /><asp:BoundColumn DataField="nSubjectID" /><asp:BoundColumn DataField="nAccountantSubjectItemID" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
-<asp:DropDownList ID="ddlAccountSet" runat="server" />
+<asp:DropDownList ID="ddlAccountSet" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:DropDownList ID="ddlSubjectID" runat="server" />
+<asp:DropDownList ID="ddlSubjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="lbl" runat="server" />
 <asp:TextBox ID="txtSubjectItemEng" runat="server" />
 <asp:TextBox ID="txtSubjectItemCode" runat="server" />
@@ -27,13 +27,13 @@
 <asp:RequiredFieldValidator ID="rfvAccountSet" runat="server" ControlToValidate="ddlAccountSet" />
 <asp:RequiredFieldValidator ID="rfvSubjectID" runat="server" ControlToValidate="ddlSubjectID" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
-<asp:DropDownList ID="ddlPeriodID" runat="server" />
-<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlAllotTypeID" runat="server" />
+<asp:DropDownList ID="ddlAllotTypeID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

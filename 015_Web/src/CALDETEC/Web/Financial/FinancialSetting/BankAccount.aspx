@@ -27,13 +27,13 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label12" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
-<asp:DropDownList ID="ddlPeriodID" runat="server" />
-<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlAllotTypeID" runat="server" />
+<asp:DropDownList ID="ddlAllotTypeID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
 <asp:Label ID="Label11" runat="server" />
 <asp:RequiredFieldValidator ID="rfvAccount" runat="server" ControlToValidate="txtAccount" />

@@ -7,7 +7,7 @@
 <asp:DropDownList ID="ddlFundType" runat="server" />
 <asp:DropDownList ID="ddlPay" runat="server" />
 <asp:DropDownList ID="ddlCurrency" runat="server" />
-<asp:DropDownList ID="ddlBank" runat="server" />
+<asp:DropDownList ID="ddlBank" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBankAccount" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:DropDownList ID="ddlBalance" runat="server" />
@@ -21,7 +21,7 @@
 <asp:Label ID="lblnCreditCheckTypeName2" runat="server" />
 <asp:DropDownList ID="ddlnCreditCheckName2" runat="server" />
 <asp:Label ID="lblnCreditCheckName2" runat="server" />
-<asp:DropDownList ID="ddlsCreditSubjectName2" runat="server" />
+<asp:DropDownList ID="ddlsCreditSubjectName2" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblsCreditSubjectName2" runat="server" />
 <asp:DropDownList ID="ddlnCreditCheckCode2" runat="server" />
 <asp:Label ID="lblnCreditCheckCode2" runat="server" />
@@ -36,7 +36,7 @@
 <asp:Label ID="lblnCreditCheckTypeName1" runat="server" />
 <asp:DropDownList ID="ddlnCreditCheckName1" runat="server" />
 <asp:Label ID="lblnCreditCheckName1" runat="server" />
-<asp:DropDownList ID="ddlsCreditSubjectName1" runat="server" />
+<asp:DropDownList ID="ddlsCreditSubjectName1" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblsCreditSubjectName1" runat="server" />
 <asp:DropDownList ID="ddlnCreditCheckCode1" runat="server" />
 <asp:Label ID="lblnCreditCheckCode1" runat="server" />
@@ -51,7 +51,7 @@
 <asp:Label ID="lblnDebitCheckTypeName2" runat="server" />
 <asp:DropDownList ID="ddlnDebitCheckName2" runat="server" />
 <asp:Label ID="lblnDebitCheckName2" runat="server" />
-<asp:DropDownList ID="ddlsDebitSubjectName2" runat="server" />
+<asp:DropDownList ID="ddlsDebitSubjectName2" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblsDebitSubjectName2" runat="server" />
 <asp:DropDownList ID="ddlnDebitCheckCode2" runat="server" />
 <asp:Label ID="lblnDebitCheckCode2" runat="server" />
@@ -66,7 +66,7 @@
 <asp:Label ID="lblnDebitCheckTypeName1" runat="server" />
 <asp:DropDownList ID="ddlnDebitCheckName1" runat="server" />
 <asp:Label ID="lblnDebitCheckName1" runat="server" />
-<asp:DropDownList ID="ddlsDebitSubjectName1" runat="server" />
+<asp:DropDownList ID="ddlsDebitSubjectName1" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblsDebitSubjectName1" runat="server" />
 <asp:DropDownList ID="ddlnDebitCheckCode1" runat="server" />
 <asp:Label ID="lblnDebitCheckCode1" runat="server" />
@@ -76,7 +76,7 @@
 <asp:ImageButton ID="ibtQuery" runat="server" />
 <asp:ImageButton ID="ibtSetting" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlAccountID" runat="server" />
+<asp:DropDownList ID="ddlAccountID" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtsDebitSubjectCode2" runat="server" />
 <asp:TextBox ID="txtsCreditSubjectCode1" runat="server" />
 <asp:TextBox ID="txtsCreditSubjectCode2" runat="server" />

@@ -19,13 +19,13 @@
 <asp:RequiredFieldValidator ID="rfvFundName" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="rfvSubjectID" runat="server" Visible="false" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
-<asp:DropDownList ID="ddlPeriodID" runat="server" />
-<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label3" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlAllotTypeID" runat="server" />
+<asp:DropDownList ID="ddlAllotTypeID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

@@ -19,13 +19,13 @@
 <asp:RequiredFieldValidator ID="rfvPay" runat="server" ControlToValidate="ddlPay" />
 <asp:RequiredFieldValidator ID="rfvAccSubject" runat="server" ControlToValidate="ddlAccSubject" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
-<asp:DropDownList ID="ddlPeriodID" runat="server" />
-<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label4" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlAllotTypeID" runat="server" />
+<asp:DropDownList ID="ddlAllotTypeID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

@@ -10,12 +10,12 @@
 <asp:TextBox ID="txtDegree" runat="server" />
 <asp:DataGrid ID="dgdTakeRatioDegreeSet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nBankID" /><asp:BoundColumn DataField="nProjectID" /><asp:BoundColumn DataField="sCurrencySystemCode" /><asp:BoundColumn DataField="dlTakeRatioAmount" /><asp:BoundColumn DataField="nTakeRatioDegreeID" /></Columns></asp:DataGrid>
 <asp:Label ID="lblCompany" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label3" runat="server" />
-<asp:DropDownList ID="ddlBankID" runat="server" />
+<asp:DropDownList ID="ddlBankID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:DropDownList ID="ddlCurrencyCode" runat="server" />
+<asp:DropDownList ID="ddlCurrencyCode" runat="server" AutoPostBack="true" />
 <asp:RequiredFieldValidator ID="rfvDegree" runat="server" ControlToValidate="txtDegree" />
 <asp:RangeValidator ID="rvDegree" runat="server" ControlToValidate="txtDegree" Enabled="false" />
 <div id="Div1" runat="server"></div>

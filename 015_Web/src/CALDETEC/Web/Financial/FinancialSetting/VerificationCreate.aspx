@@ -8,10 +8,10 @@
 <asp:TextBox ID="txtVerificationCode" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:DataGrid ID="dgdHouse" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
-<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label2" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />

@@ -15,15 +15,15 @@
 <asp:TextBox ID="txtID" runat="server" />
 <asp:TextBox ID="txtState" runat="server" />
 <asp:DataGrid ID="dgdAccountantSubjectSet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sSubjectCode" /><asp:BoundColumn DataField="sSubjectName" /><asp:BoundColumn DataField="sSubjectNameEng" /><asp:BoundColumn DataField="nStatisticStatus" /><asp:BoundColumn DataField="nSubjectID" /></Columns></asp:DataGrid>
-<asp:DropDownList ID="ddlAccountSet" runat="server" />
+<asp:DropDownList ID="ddlAccountSet" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblCompany" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
-<asp:DropDownList ID="ddlPeriodID" runat="server" />
-<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label6" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlAllotTypeID" runat="server" />
+<asp:DropDownList ID="ddlAllotTypeID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:RequiredFieldValidator ID="rfvSubjectCode" runat="server" ControlToValidate="txtSubjectCode" />

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtdlArea" runat="server" />
 <asp:TextBox ID="txtsConfirmBy" runat="server" />
 <asp:TextBox ID="txtsCreator" runat="server" />

@@ -10,12 +10,12 @@
 <asp:Label ID="lblActiveFrame" runat="server" />
 <asp:Label ID="lblMainFrame" runat="server" />
 <asp:DataGrid ID="dgdBuilding" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <div id="Div4" runat="server"></div>
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnChecked" runat="server" />
-<asp:DropDownList ID="ddlSelectType" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlSelectType" runat="server" AutoPostBack="true"><asp:ListItem Value="11">楼栋</asp:ListItem><asp:ListItem Value="1">房间</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -6,7 +6,7 @@
 <asp:TextBox ID="txtProductIDSerial" runat="server" />
 <asp:TextBox ID="txtnProductType" runat="server" />
 <asp:RequiredFieldValidator ID="rfvHouse" runat="server" Visible="false" />
-<asp:DropDownList ID="ddlInputName" runat="server" />
+<asp:DropDownList ID="ddlInputName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtInputValue" runat="server" />
 <asp:TextBox ID="txtSuccess" runat="server" />

@@ -15,7 +15,7 @@
 <asp:Label ID="lblnBuilding" runat="server" />
 <asp:Label ID="lblBuildingName" runat="server" />
 <asp:Label ID="lblnPeriodID" runat="server" />
-<asp:DropDownList ID="ddlPeriNo" runat="server" />
+<asp:DropDownList ID="ddlPeriNo" DataTextField="sPeriodName" DataValueField="nID" runat="server" />
 <asp:Label ID="lbldtBeginSaleDate" runat="server" />
 <asp:TextBox ID="txtdtBeginSaleDate" runat="server" />
 <asp:Label ID="lblsUnitName" runat="server" />
@@ -43,23 +43,23 @@
 <asp:TextBox ID="txtdlBuildArea" runat="server" />
 <asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" Enabled="false" />
 <asp:Label ID="lblsStructure" runat="server" />
-<asp:DropDownList ID="ddlStructure" runat="server" />
+<asp:DropDownList ID="ddlStructure" DataTextField="sParameterValue" DataValueField="nID" runat="server" />
 <asp:Label ID="lbldlUnitPrice" runat="server" />
 <asp:TextBox ID="txtdlUnitPrice" runat="server" />
 <asp:RegularExpressionValidator ID="revdlUnitPrice" runat="server" ControlToValidate="txtdlUnitPrice" Enabled="false" />
 <asp:Label ID="lblsHouseUse" runat="server" />
 <asp:Label ID="lblsBuildType" runat="server" />
-<asp:DropDownList ID="ddlBuildType" runat="server" />
+<asp:DropDownList ID="ddlBuildType" DataTextField="sParameterValue" DataValueField="nID" runat="server" />
 <asp:Label ID="lblsHouseBuildStructure" runat="server" />
 <asp:TextBox ID="txtsHouseBuildStructure" runat="server" />
 <asp:Label ID="lblnHouseTypeID" runat="server" />
-<asp:DropDownList ID="ddlHouseType" runat="server" />
+<asp:DropDownList ID="ddlHouseType" DataTextField="sHouseTypeName" DataValueField="nHouseTypeID" runat="server" />
 <asp:Label ID="lblsCurrencySystem" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" />
+<asp:DropDownList ID="ddlCurrencySystem" DataTextField="sCurrencySystemName" DataValueField="sCurrencySystemCode" runat="server" />
 <asp:Label ID="lblnSaleStatusID" runat="server" />
 <asp:DropDownList ID="ddlSaleStatus" runat="server" />
 <asp:Label ID="lblnIsBalanced" runat="server" />
-<asp:DropDownList ID="ddlIsBalanced" runat="server" />
+<asp:DropDownList ID="ddlIsBalanced" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lbldlTotalPrices" runat="server" />
 <asp:Label ID="lblsDevelopCompany" runat="server" />
 <asp:TextBox ID="txtsDevelopCompany" runat="server" />
@@ -103,8 +103,8 @@
 <asp:RegularExpressionValidator ID="revFinishBasementArea" runat="server" ControlToValidate="txtdlFinishBasementArea" Enabled="false" />
 <asp:RegularExpressionValidator ID="revFinishFlatArea" runat="server" ControlToValidate="txtdlFinishFlatArea" Enabled="false" />
 <asp:Label ID="lbldlFinishFlatArea" runat="server" />
-<asp:DropDownList ID="ddlHouseUse" runat="server" />
-<asp:DropDownList ID="ddlFaceTo" runat="server" />
+<asp:DropDownList ID="ddlHouseUse" DataTextField="sParameterValue" DataValueField="nID" runat="server" />
+<asp:DropDownList ID="ddlFaceTo" DataTextField="sParameterValue" DataValueField="nID" runat="server" />
 <asp:TextBox ID="txtLowest" runat="server" />
 <asp:TextBox ID="txtsFitmentStandard" runat="server" />
 <asp:Label ID="lblsFitmentStandard" runat="server" />
@@ -115,4 +115,4 @@
 <asp:Label ID="lblConstructionArea" runat="server" />
 <asp:TextBox ID="txtConstructionArea" runat="server" />
 <asp:RegularExpressionValidator ID="revConstructionArea" runat="server" ControlToValidate="txtConstructionArea" Enabled="false" />
-<asp:DropDownList ID="ddlHouseStyle" runat="server" />
+<asp:DropDownList ID="ddlHouseStyle" runat="server"><asp:ListItem Value="1">平层</asp:ListItem><asp:ListItem Value="2">跃层</asp:ListItem><asp:ListItem Value="3">复式</asp:ListItem></asp:DropDownList>

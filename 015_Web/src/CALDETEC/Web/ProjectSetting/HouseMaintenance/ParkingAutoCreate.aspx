@@ -7,12 +7,12 @@
 <asp:Label ID="lblActiveFrame" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlBuildings" runat="server" />
+<asp:DropDownList ID="ddlBuildings" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:RadioButtonList ID="rblnAllotTypeID" runat="server" />
+<asp:RadioButtonList ID="rblnAllotTypeID" runat="server" AutoPostBack="true"><asp:ListItem Value="1" Selected="True">项目</asp:ListItem><asp:ListItem Value="2">区域</asp:ListItem><asp:ListItem Value="3">楼栋</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblRegion" runat="server" />
 <div id="Div3" runat="server"></div>
 <asp:ImageButton ID="ibtSave" runat="server" />

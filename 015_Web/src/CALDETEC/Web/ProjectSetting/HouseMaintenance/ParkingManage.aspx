@@ -12,9 +12,9 @@
 <asp:TextBox ID="txtnBuildingID" runat="server" />
 <asp:DropDownList ID="ddlBuildings" runat="server" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lbl" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:DataGrid ID="dgdParking" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nparkingID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sparkingCode" /><asp:BoundColumn DataField="sParkingTypeName" /><asp:BoundColumn DataField="dlArea" /><asp:BoundColumn DataField="sSaleStatusDesc" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtnCompanyID" runat="server" />

@@ -45,7 +45,7 @@
 <asp:TextBox ID="txtdlBuildingHight" runat="server" />
 <asp:Label ID="lblsDescription" runat="server" />
 <asp:TextBox ID="txtsDescription" runat="server" />
-<asp:DropDownList ID="ddlnPeriodID" runat="server" />
+<asp:DropDownList ID="ddlnPeriodID" DataTextField="sPeriodName" DataValueField="nID" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtsBuildType" runat="server" />
 <asp:TextBox ID="txtsStatus" runat="server" />
 <asp:TextBox ID="txtProjectID" runat="server" />

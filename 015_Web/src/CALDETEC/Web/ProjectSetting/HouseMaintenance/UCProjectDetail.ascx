@@ -52,16 +52,16 @@
 <asp:Label ID="lblsLandUsingCertNo" runat="server" />
 <asp:TextBox ID="txtSaleCertType" runat="server" />
 <asp:Label ID="lblsPlanCertNo" runat="server" />
-<asp:DropDownList ID="ddlStatus" runat="server" />
+<asp:DropDownList ID="ddlStatus" DataTextField="sParameterValue" DataValueField="nID" runat="server" />
 <asp:TextBox ID="txtsDescription" runat="server" />
 <asp:Label ID="lblnCompanyID" runat="server" />
-<asp:DropDownList ID="ddlCompanyName" runat="server" />
+<asp:DropDownList ID="ddlCompanyName" DataTextField="sCompanyName" DataValueField="nCompanyID" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:TextBox ID="txtnCityID" runat="server" />
 <asp:Label ID="lbldtBeginUsingTime" runat="server" />
 <asp:RequiredFieldValidator ID="rfvProjectName" runat="server" ControlToValidate="txtsProjectName" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:DropDownList ID="ddlRoundType" runat="server" />
+<asp:DropDownList ID="ddlRoundType" DataTextField="sParameterValue" DataValueField="nID" runat="server" />
 <asp:TextBox ID="txtsCityName" runat="server" />
 <asp:TextBox ID="txtSaveStatus" runat="server" />
 <asp:ValidationSummary ID="vdsProject" runat="server" />

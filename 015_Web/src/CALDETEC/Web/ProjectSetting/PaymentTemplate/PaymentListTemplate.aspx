@@ -5,16 +5,16 @@
 <body>
 <form runat="server">
 <asp:TextBox ID="txtSaveStatus" runat="server" />
-<asp:RadioButtonList ID="rblStartType" runat="server" />
+<asp:RadioButtonList ID="rblStartType" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlStartID" runat="server" />
 <asp:TextBox ID="txtnTimeInterval" runat="server" />
 <asp:RadioButtonList ID="rblTimeIntervalUnit" runat="server" />
-<asp:DropDownList ID="ddlPaymentType" runat="server" />
-<asp:RadioButtonList ID="rblPaymentSetType" runat="server" />
+<asp:DropDownList ID="ddlPaymentType" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rblPaymentSetType" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtdlPaymentRatio" runat="server" />
 <asp:TextBox ID="txtdlPaymentMoney" runat="server" />
 <asp:DropDownList ID="ddlPaymentHouseType" runat="server" />
-<asp:CheckBox ID="chkSpecialEvent" runat="server" />
+<asp:CheckBox ID="chkSpecialEvent" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtdlAdjustSpecially" runat="server" />
 <asp:TextBox ID="txtsDescription" runat="server" />
 <asp:DropDownList ID="ddlHouseStatus" runat="server" />

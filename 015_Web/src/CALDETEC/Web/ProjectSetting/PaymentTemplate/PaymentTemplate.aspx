@@ -12,7 +12,7 @@
 <uc3:UCPaymentTemplateAnjie ID="myUCPaymentTemplateAnjie" runat="server" />
 <uc4:UCPaymentListTemplate ID="myUCPaymentListTemplate" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdPaymentTemplate" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nTemplateID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sTemplateName" /><asp:BoundColumn DataField="dtEstablishTime" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtMyUCPT" runat="server" />
 <asp:ImageButton ID="ibtMyUCPTA" runat="server" />
@@ -22,7 +22,7 @@
 <div id="Div2" runat="server"></div>
 <asp:TextBox ID="txtTemplateType" runat="server" />
 <asp:TextBox ID="txtSaveStatus" runat="server" />
-<asp:DropDownList ID="ddlProductType" runat="server" />
+<asp:DropDownList ID="ddlProductType" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProductType" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:ImageButton ID="ibtCopy" runat="server" />

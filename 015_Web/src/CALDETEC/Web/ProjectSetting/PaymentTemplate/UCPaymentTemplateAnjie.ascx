@@ -1,11 +1,11 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.PaymentTemplate.UCPaymentTemplateAnjie" %>
 <asp:DropDownList ID="ddlBank" runat="server" />
-<asp:RadioButton ID="rbtFirstPeriodRatio" runat="server" />
+<asp:RadioButton ID="rbtFirstPeriodRatio" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlFirstPeriodRatio" runat="server" />
-<asp:RadioButton ID="rbtFirstPeriodMoney" runat="server" />
+<asp:RadioButton ID="rbtFirstPeriodMoney" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtdlFirstPeriodMoney" runat="server" />
-<asp:RadioButton ID="rbtYear" runat="server" />
-<asp:RadioButton ID="rbtPeriod" runat="server" />
+<asp:RadioButton ID="rbtYear" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rbtPeriod" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBankTakeRatio" runat="server" />
 <asp:DropDownList ID="ddlPeriod" runat="server" />
 <asp:TextBox ID="txtdlBankTakeMonthInterestRate" runat="server" />

@@ -8,7 +8,7 @@
 <asp:Label ID="lblTempleteCode" runat="server" />
 <asp:TextBox ID="txtsTempleteCode" runat="server" />
 <asp:Label ID="lblTempleteType" runat="server" />
-<asp:DropDownList ID="ddlTempleteType" runat="server" />
+<asp:DropDownList ID="ddlTempleteType" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblEstablishTime" runat="server" />
 <asp:TextBox ID="txtdtEstablishTime" runat="server" />
 <asp:RequiredFieldValidator ID="rfvsTempLateName" runat="server" Visible="false" />

@@ -3,11 +3,11 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:Label ID="lblUnit" runat="server" />
 <asp:DropDownList ID="ddlUnit" runat="server" />
@@ -72,7 +72,7 @@
 <asp:TextBox ID="txtFinishBasementArea" runat="server" />
 <asp:TextBox ID="txtGardenArea1" runat="server" />
 <asp:Image ID="Image1" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtAreaMargins" runat="server" />
 <asp:Panel ID="pnlAreaMargins" runat="server" />
 </form>

@@ -4,11 +4,11 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblUnit" runat="server" />
 <asp:DropDownList ID="ddlUnit" runat="server" />
 <asp:Label ID="lblHouseType" runat="server" />
@@ -20,7 +20,7 @@
 <asp:DropDownList ID="ddlPaymentTypeItem" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:Image ID="Image2" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="PaymentTypeName" /><asp:BoundColumn DataField="MoneyToPay" /><asp:BoundColumn DataField="sFinishFlag" /><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="sHouseTypeName" /><asp:BoundColumn DataField="dlSaleArea" /><asp:BoundColumn DataField="dtFinishTimeLimit" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />

@@ -4,11 +4,11 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblPeriod" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" />
 <asp:Image ID="Image1" runat="server" />
@@ -56,7 +56,7 @@
 <asp:TextBox ID="txtOppr" runat="server" />
 <asp:Label ID="lblOppr" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBuilding" runat="server" />
 </form>
 </body>

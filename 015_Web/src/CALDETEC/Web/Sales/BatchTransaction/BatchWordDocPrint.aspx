@@ -5,11 +5,11 @@
 <form runat="server">
 <asp:Label ID="lblOppr" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblPeriod" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
 <asp:DropDownList ID="ddlBuilding" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" />
@@ -42,7 +42,7 @@
 <asp:Panel ID="Panel2" runat="server" />
 <asp:ListBox ID="lstCust" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
-<asp:DropDownList ID="ddlDocType" runat="server" />
+<asp:DropDownList ID="ddlDocType" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtPrint" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:DropDownList ID="ddlSystemOperate" runat="server" />
@@ -50,7 +50,7 @@
 <asp:RadioButtonList ID="rbgCondt" runat="server" />
 <asp:TextBox ID="txtDataObjectID" runat="server" />
 <asp:DropDownList ID="ddlDocType1" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -14,8 +14,8 @@
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtMortgagePercent" runat="server" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" />
+<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtEditType" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Image ID="Image1" runat="server" />
@@ -67,7 +67,7 @@
 <asp:Label ID="lblSex" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server" />
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlCompany" runat="server" />
 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 <asp:TextBox ID="txtIncorporator_com" runat="server" />
@@ -86,10 +86,10 @@
 <asp:TextBox ID="txtPrecedencyMoney" runat="server" />
 <asp:ImageButton ID="Imagebutton2" runat="server" />
 <asp:Label ID="txtDistruMoney" runat="server" />
-<asp:DropDownList ID="ddlSaleAreaType" runat="server" />
+<asp:DropDownList ID="ddlSaleAreaType" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtSalesTime" runat="server" />
 <asp:TextBox ID="txtMortgage" runat="server" />
-<asp:CheckBox ID="ckbCacl" runat="server" />
+<asp:CheckBox ID="ckbCacl" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblSaleArea" runat="server" />
 <asp:Label ID="txtBuildArea" runat="server" />
 <asp:Label ID="txtPublicArea" runat="server" />
@@ -156,7 +156,7 @@
 <asp:ImageButton ID="ibtUpdateExpression" runat="server" />
 <asp:Label ID="lblControl" runat="server" />
 <asp:TextBox ID="txtDiscountStatus" runat="server" />
-<asp:RadioButtonList ID="rblBargainType" runat="server" />
+<asp:RadioButtonList ID="rblBargainType" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

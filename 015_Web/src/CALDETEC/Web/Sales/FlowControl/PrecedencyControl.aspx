@@ -11,7 +11,7 @@
 <asp:DataGrid ID="dgdPrecedency" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPrecedencyContractID" /><asp:BoundColumn DataField="sPriorityNo" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sContactPhone" /><asp:BoundColumn DataField="dtSalesTime" /><asp:BoundColumn DataField="dtExpireDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtViewContract" runat="server" />
 <asp:ImageButton ID="ibtVise" runat="server" />
-<asp:CheckBox ID="chkDirectHouse" runat="server" />
+<asp:CheckBox ID="chkDirectHouse" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:LinkButton ID="lbtCustomerSearch" runat="server" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />

@@ -6,13 +6,13 @@
 <asp:ImageButton ID="ibtQuit" runat="server" />
 <asp:ImageButton ID="ibtChange" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
-<asp:DropDownList ID="ddlPeriodID" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtComtomer" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:ImageButton ID="ibtGo" runat="server" />
-<asp:DropDownList ID="ddlRegionID" runat="server" />
-<asp:DropDownList ID="ddlBuildingID" runat="server" />
+<asp:DropDownList ID="ddlRegionID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlBuildingID" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlHouseID" runat="server" />
 <asp:CheckBox ID="cbxNoPointHouse" runat="server" />
 <asp:Label ID="lblMobile" runat="server" />

@@ -6,7 +6,7 @@
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server" />
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtPriorityNo" runat="server" />
 <asp:TextBox ID="txtMortgagePercent" runat="server" />
 <asp:TextBox ID="txtSincerity" runat="server" />
@@ -115,7 +115,7 @@
 <asp:Label ID="txtHouseType" runat="server" />
 <asp:Label ID="txtUnitPrice" runat="server" />
 <asp:Label ID="txtHouseCode" runat="server" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" />
+<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtDiscount" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtEAddress" runat="server" />

@@ -13,11 +13,11 @@
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:ImageButton ID="ibtViewContract" runat="server" />
 <asp:ImageButton ID="ibtVise" runat="server" />
-<asp:CheckBox ID="chkDirectHouse" runat="server" />
+<asp:CheckBox ID="chkDirectHouse" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdPrecedency" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPrecedencyContractID" /><asp:BoundColumn DataField="sPriorityNo" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sContactPhone" /><asp:BoundColumn DataField="dtSalesTime" /><asp:BoundColumn DataField="dtExpireDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSignDateStart" runat="server" />
 <asp:TextBox ID="txtdtSignDateEnd" runat="server" />
-<asp:DropDownList ID="ddlActivityStatus" runat="server" />
+<asp:DropDownList ID="ddlActivityStatus" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:RangeValidator ID="rgvSignDateStart" runat="server" ControlToValidate="txtSignDateStart" Enabled="false" />
 <asp:RangeValidator ID="rgvSignDateEnd" runat="server" ControlToValidate="txtdtSignDateEnd" Enabled="false" />
@@ -35,7 +35,7 @@
 <asp:RangeValidator ID="rgvSincerityDateEnd" runat="server" ControlToValidate="txtSincerityDateEnd" Enabled="false" />
 <asp:Label ID="Label6" runat="server" />
 <asp:TextBox ID="txtPriorityNo" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

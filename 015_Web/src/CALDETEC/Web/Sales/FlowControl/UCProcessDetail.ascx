@@ -1,7 +1,7 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.FlowControl.UCProcessDetail" %>
 <asp:TextBox ID="txtItemName" runat="server" />
 <asp:DropDownList ID="ddlCurrencyName" runat="server" />
-<asp:DropDownList ID="ddlPaymentTypeName" runat="server" />
+<asp:DropDownList ID="ddlPaymentTypeName" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPaymentTypeItemName" runat="server" />
 <asp:DropDownList ID="ddlSystemOperateID" runat="server" />
 <asp:DropDownList ID="ddlHouseStatus" runat="server" />

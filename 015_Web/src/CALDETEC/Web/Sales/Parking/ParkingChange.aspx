@@ -67,8 +67,8 @@
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:ImageButton ID="ibtNewContractOpen" runat="server" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" />
+<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtMortgagePercent" runat="server" />
 <asp:TextBox ID="txtDiscount" runat="server" />
 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />

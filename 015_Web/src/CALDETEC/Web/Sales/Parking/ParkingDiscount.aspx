@@ -54,8 +54,8 @@
 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />
 <asp:TextBox ID="txtDiscount" runat="server" />
 <asp:TextBox ID="txtMortgagePercent" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" />
+<asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlNewContractInfo" runat="server" />
 <asp:ImageButton ID="ibtNewContractOpen" runat="server" />
 <asp:Label ID="Label3" runat="server" />

@@ -76,7 +76,7 @@
 <asp:TextBox ID="Textbox1" runat="server" />
 <asp:TextBox ID="Textbox2" runat="server" />
 <asp:ImageButton ID="ibtCreateProcessAgain" runat="server" />
-<asp:CheckBox ID="chkIsContract" runat="server" />
+<asp:CheckBox ID="chkIsContract" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtSaleProcess" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:TextBox ID="txtUserName" runat="server" />
@@ -85,8 +85,8 @@
 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />
 <asp:TextBox ID="txtDiscount" runat="server" />
 <asp:TextBox ID="txtSalesTime" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" />
+<asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlSubscribeInfo" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label4" runat="server" />
@@ -98,7 +98,7 @@
 <asp:ImageButton ID="ibtSubscribeOpen" runat="server" />
 <asp:Panel ID="pnlProcessInfo" runat="server" />
 <asp:Panel ID="pnlCoustomerInfo" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtFirstPhone" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />

@@ -57,8 +57,8 @@
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:ImageButton ID="ibtWithdrawOpen" runat="server" />
-<asp:CheckBox ID="cboBackMoney" runat="server" />
-<asp:DropDownList ID="lstBackHouseType" runat="server" />
+<asp:CheckBox ID="cboBackMoney" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="lstBackHouseType" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblMoneyName" runat="server" />
 <asp:TextBox ID="txtDiscountedMoney" runat="server" />
 <asp:TextBox ID="txtSalePrice" runat="server" />

@@ -4,11 +4,11 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblUnit" runat="server" />
 <asp:DropDownList ID="ddlUnit" runat="server" />
 <asp:Label ID="lblHouseType" runat="server" />
@@ -62,7 +62,7 @@
 <asp:TextBox ID="txtContractBookCopyCount" runat="server" />
 <asp:TextBox ID="txtFinishTime" runat="server" />
 <asp:TextBox ID="txtPreSellTime" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <div id="Div2" runat="server"></div>
 </form>
 </body>

@@ -71,8 +71,8 @@
 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />
 <asp:TextBox ID="txtDiscount" runat="server" />
 <asp:TextBox ID="txtMortgagePercent" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" />
+<asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="TextBox25" runat="server" />
 <asp:Label ID="txtTotalPrices" runat="server" />
 <asp:Label ID="txtGardenArea" runat="server" />

@@ -71,7 +71,7 @@
 <asp:DropDownList ID="ddlCustomerSex" runat="server" />
 <asp:DropDownList ID="ddlOperator" runat="server" />
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtMobile_com" runat="server" />
 <asp:TextBox ID="txtAddress" runat="server" />
 <asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />

@@ -45,8 +45,8 @@
 <asp:LinkButton ID="lbtApply" runat="server" />
 <asp:Image ID="imgCheck" runat="server" />
 <asp:LinkButton ID="lbtCheck" runat="server" />
-<asp:CheckBox ID="cboBackMoney" runat="server" />
-<asp:DropDownList ID="lstBackHouseType" runat="server" />
+<asp:CheckBox ID="cboBackMoney" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="lstBackHouseType" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblMoneyName" runat="server" />
 <asp:TextBox ID="txtDiscountedMoney" runat="server" />
 <asp:TextBox ID="txtSalePrice" runat="server" />

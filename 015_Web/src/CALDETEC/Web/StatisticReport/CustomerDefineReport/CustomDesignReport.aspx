@@ -21,7 +21,7 @@
 <asp:TextBox ID="tbModalCode" runat="server" />
 <asp:TextBox ID="tbModalName" runat="server" />
 <asp:Label ID="Label10" runat="server" />
-<asp:RadioButtonList ID="rblRoType" runat="server" />
+<asp:RadioButtonList ID="rblRoType" runat="server" AutoPostBack="true" />
 <asp:Label ID="lbWidth" runat="server" />
 <asp:TextBox ID="tbWidth" runat="server" />
 <asp:Label ID="Label11" runat="server" />

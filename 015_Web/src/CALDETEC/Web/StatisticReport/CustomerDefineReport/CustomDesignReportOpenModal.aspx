@@ -12,14 +12,14 @@
 <asp:TextBox ID="tbObjectID" runat="server" />
 <asp:TextBox ID="tbFieldStatistic" runat="server" />
 <asp:TextBox ID="tbCustomCondition" runat="server" />
-<asp:ListBox ID="lbField" runat="server" />
+<asp:ListBox ID="lbField" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label6" runat="server" />
 <asp:DropDownList ID="ddlStatement" runat="server" />
 <asp:Label ID="Label7" runat="server" />
 <asp:TextBox ID="tbValue" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:ListBox ID="lbStatement" runat="server" />
-<asp:DropDownList ID="ddlDesignReportModal" runat="server" />
+<asp:DropDownList ID="ddlDesignReportModal" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label14" runat="server" />

@@ -6,7 +6,7 @@
 <asp:Label ID="Label2" runat="server" />
 <asp:TextBox ID="tbDataView" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:ListBox ID="lbField" runat="server" />
+<asp:ListBox ID="lbField" runat="server" AutoPostBack="true" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:DropDownList ID="ddlStatement" runat="server" />

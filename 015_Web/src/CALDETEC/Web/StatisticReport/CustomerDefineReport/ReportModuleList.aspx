@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:ListBox ID="lbField" runat="server" />
+<asp:ListBox ID="lbField" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:DropDownList ID="ddlStatement" runat="server" />
@@ -33,11 +33,11 @@
 <asp:ImageButton ID="btPrintView" runat="server" />
 <asp:ImageButton ID="btnAddModule" runat="server" />
 <asp:ImageButton ID="btnNext" runat="server" />
-<asp:DropDownList ID="ddlDesignReportModal" runat="server" />
+<asp:DropDownList ID="ddlDesignReportModal" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
 <asp:ImageButton ID="ibtDel" runat="server" />
 <asp:Label ID="Label15" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

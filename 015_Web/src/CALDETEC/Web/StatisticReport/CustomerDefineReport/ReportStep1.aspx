@@ -18,10 +18,10 @@
 <asp:ImageButton ID="btUpItem" runat="server" />
 <asp:ImageButton ID="btNext" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label2" runat="server" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:DropDownList ID="ddlDataView" runat="server" />
+<asp:DropDownList ID="ddlDataView" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -4,15 +4,15 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlDataFormat" runat="server" />
-<asp:DropDownList ID="ddlStatistic" runat="server" />
-<asp:DropDownList ID="ddlDataSort" runat="server" />
-<asp:ListBox ID="lbField" runat="server" />
+<asp:DropDownList ID="ddlDataFormat" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlStatistic" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlDataSort" runat="server" AutoPostBack="true" />
+<asp:ListBox ID="lbField" runat="server" AutoPostBack="true" />
 <asp:ListBox ID="lbFormat" runat="server" />
 <asp:ListBox ID="lbStatistic" runat="server" />
 <asp:RadioButtonList ID="rblSortType" runat="server" />
 <asp:ListBox ID="lbSortList" runat="server" />
-<asp:DropDownList ID="ddlGroupField" runat="server" />
+<asp:DropDownList ID="ddlGroupField" runat="server" AutoPostBack="true" />
 <asp:ListBox ID="lbGroupField" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:TextBox ID="tbDataView" runat="server" />

@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:ListBox ID="lbField" runat="server" />
+<asp:ListBox ID="lbField" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:DropDownList ID="ddlStatement" runat="server" />

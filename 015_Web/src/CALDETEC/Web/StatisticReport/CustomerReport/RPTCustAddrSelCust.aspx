@@ -22,7 +22,7 @@
 <asp:TextBox ID="txtsGroupName" runat="server" />
 <asp:TextBox ID="txtsCustlst" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblCustName" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:Label ID="lblSpell" runat="server" />

@@ -8,7 +8,7 @@
 <asp:DropDownList ID="ddlType" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:Label ID="lblEndDate" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblData" runat="server" />
 </form>
 </body>

@@ -5,11 +5,11 @@
 <form runat="server">
 <asp:Label ID="lblStartDate" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" />
-<asp:DropDownList ID="ddlEventType" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlEventType" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblEventType" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:Label ID="lblRegion" runat="server" />
 <asp:DropDownList ID="ddlRegion" runat="server" />

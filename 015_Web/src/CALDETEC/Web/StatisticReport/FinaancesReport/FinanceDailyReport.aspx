@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblStatContact" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" />
@@ -15,7 +15,7 @@
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
 <asp:DropDownList ID="ddlBuilding" runat="server" />
 <asp:Label ID="lblPeriod" runat="server" />

@@ -3,11 +3,11 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label4" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label3" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label2" runat="server" />
 <asp:DropDownList ID="ddlBuilding" runat="server" />
 <asp:Label ID="Label1" runat="server" />

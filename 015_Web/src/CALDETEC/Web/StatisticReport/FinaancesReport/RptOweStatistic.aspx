@@ -15,9 +15,9 @@
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label3" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label5" runat="server" />
 <asp:DropDownList ID="ddlBuilding" runat="server" />
 <asp:Label ID="Label6" runat="server" />

@@ -6,7 +6,7 @@
 <asp:Image ID="imageBack" runat="server" />
 <asp:Panel ID="pnlDoc" runat="server" />
 <asp:Label ID="lblVersion" runat="server" />
-<asp:DropDownList ID="ddlDocType" runat="server" />
+<asp:DropDownList ID="ddlDocType" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSaveData" runat="server" />
 <asp:ImageButton ID="btnAdjust" runat="server" />
 <asp:ImageButton ID="btnPrint" runat="server" />

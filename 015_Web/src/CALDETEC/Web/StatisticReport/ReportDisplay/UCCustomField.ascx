@@ -12,7 +12,7 @@
 <asp:ImageButton ID="ibtDown" runat="server" />
 <asp:TextBox ID="txtTempSelect" runat="server" />
 <asp:TextBox ID="txtTempPath" runat="server" />
-<asp:DropDownList ID="ddlGroup" runat="server" />
+<asp:DropDownList ID="ddlGroup" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtGroup" runat="server" />
 <table id="tableCustome" runat="server"></table>
 <asp:ImageButton ID="ibtSave" runat="server" />

@@ -8,8 +8,8 @@
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:DropDownList ID="ddlBanks" runat="server" />
 <asp:DropDownList ID="ddlPaymentTemplate" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBuilding" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />

@@ -4,17 +4,17 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label13" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label5" runat="server" />
 <asp:TextBox ID="txtStatStart" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label12" runat="server" />
-<asp:DropDownList ID="ddlUnit" runat="server" />
+<asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label14" runat="server" />
 <asp:DropDownList ID="ddlHouse" runat="server" />
 <asp:Label ID="Label6" runat="server" />
@@ -30,7 +30,7 @@
 <asp:Label ID="Label2" runat="server" />
 <asp:DropDownList ID="ddlSaleState" runat="server" />
 <asp:Label ID="Label10" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" />
 <asp:Label ID="lblRptName" runat="server" />

@@ -75,7 +75,7 @@
 <asp:TextBox ID="txtPhaseName" runat="server" />
 <asp:TextBox ID="txtsIdenID" runat="server" />
 <asp:DataGrid ID="dgdO2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /></Columns></asp:DataGrid>
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="lblAddress" runat="server" />
 <asp:TextBox ID="txtnProjectID" runat="server" />

@@ -20,10 +20,10 @@
 <asp:ImageButton ID="btnPage3" runat="server" />
 <asp:Panel ID="PanPage31" runat="server" />
 <asp:Panel ID="PanPage3" runat="server" />
-<asp:DropDownList ID="ddlYear" runat="server" />
+<asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:DropDownList ID="ddlMonth" runat="server" />
-<asp:DropDownList ID="ddlYearEnd" runat="server" />
+<asp:DropDownList ID="ddlYearEnd" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlMonthEnd" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblDaySale" runat="server" />

@@ -26,10 +26,10 @@
 <asp:Panel ID="PanPage41" runat="server" />
 <asp:Label ID="lblSaleRate" runat="server" />
 <asp:Label ID="lblAveragePrice" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlYear" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlMonth" runat="server" />
-<asp:DropDownList ID="ddlYearEnd" runat="server" />
+<asp:DropDownList ID="ddlYearEnd" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlMonthEnd" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" />
 <asp:DropDownList ID="ddlSalesPointID" runat="server" />

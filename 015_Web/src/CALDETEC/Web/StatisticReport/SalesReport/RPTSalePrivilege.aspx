@@ -4,13 +4,13 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label10" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label3" runat="server" />
 <asp:TextBox ID="txtPutStart" runat="server" />
 <asp:Label ID="Label4" runat="server" />
@@ -32,8 +32,8 @@
 <asp:Label ID="Label12" runat="server" />
 <asp:Label ID="Label13" runat="server" />
 <asp:Label ID="Label14" runat="server" />
-<asp:DropDownList ID="ddlUnit" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
+<asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlHouse" runat="server" />
 <asp:TextBox ID="txtCustName" runat="server" />
 <asp:Label ID="Label15" runat="server" />
@@ -47,7 +47,7 @@
 <asp:RangeValidator ID="rngStatStart" runat="server" ControlToValidate="txtStatStart" Enabled="false" />
 <asp:RangeValidator ID="rngStatEnd" runat="server" ControlToValidate="txtStatEnd" Enabled="false" />
 <asp:Label ID="lblRptName" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <div id="DivSaleData" runat="server"></div>
 </form>
 </body>

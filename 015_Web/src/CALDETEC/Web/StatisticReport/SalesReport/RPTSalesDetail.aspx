@@ -16,16 +16,16 @@
 <asp:Label ID="Label6" runat="server" />
 <asp:DropDownList ID="ddlBuilding" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label9" runat="server" />
 <asp:TextBox ID="txtPutStart" runat="server" />
 <asp:TextBox ID="txtPutEnd" runat="server" />
 <asp:TextBox ID="txtStatStart" runat="server" />
 <asp:TextBox ID="txtStatEnd" runat="server" />
 <asp:DropDownList ID="ddlHouseUse" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" />
+<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label10" runat="server" />
 <asp:Label ID="Label11" runat="server" />
 <asp:DataGrid ID="dgdSale" runat="server" />

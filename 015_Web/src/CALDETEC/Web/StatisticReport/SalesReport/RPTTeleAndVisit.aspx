@@ -4,9 +4,9 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label5" runat="server" />
-<asp:DropDownList ID="ddlYear" runat="server" />
+<asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlMonth" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" />

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label5" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" />
@@ -17,7 +17,7 @@
 <asp:RequiredFieldValidator ID="rfvStatStart" runat="server" Visible="false" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
-<asp:DropDownList ID="ddlYear" runat="server" />
+<asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlMonth" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 </form>

@@ -5,11 +5,11 @@
 <form runat="server">
 <asp:DropDownList ID="ddlGroupName" runat="server" />
 <asp:DropDownList ID="ddlStatTypeName" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlHouseType" runat="server" />
 <asp:Label ID="lblData" runat="server" />
 <asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:DropDownList ID="ddlRegion" runat="server" />

@@ -6,7 +6,7 @@
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:Label ID="lblEndDate" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />

@@ -5,12 +5,12 @@
 <form runat="server">
 <asp:Label ID="lblStartDate" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblCompany" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlDate" runat="server" />
+<asp:DropDownList ID="ddlDate" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblEndDate" runat="server" />
 <asp:DropDownList ID="ddlRegion" runat="server" />
 <asp:Label ID="lblData" runat="server" />

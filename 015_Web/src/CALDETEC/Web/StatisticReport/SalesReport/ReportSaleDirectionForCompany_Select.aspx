@@ -6,7 +6,7 @@
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:Label ID="lblData" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:Label ID="lblStatLevel" runat="server" />

@@ -7,7 +7,7 @@
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:Label ID="lblData" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
@@ -16,7 +16,7 @@
 <asp:Label ID="lblStatLevel" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
-<asp:DropDownList ID="ddlDate" runat="server" />
+<asp:DropDownList ID="ddlDate" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

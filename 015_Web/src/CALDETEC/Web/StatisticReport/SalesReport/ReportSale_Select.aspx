@@ -6,7 +6,7 @@
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:DropDownList ID="ddlType" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:Label ID="lblData" runat="server" />
 </form>

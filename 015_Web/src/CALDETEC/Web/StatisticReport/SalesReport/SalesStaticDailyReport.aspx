@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblStatContact" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" />
 <asp:Label ID="lblSalesdailyReportTitle" runat="server" />
@@ -13,7 +13,7 @@
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:ValidationSummary ID="vdsSaleStat" runat="server" />
 <asp:RangeValidator ID="rgvDate" runat="server" Visible="false" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
 <asp:DropDownList ID="ddlBuilding" runat="server" />
 <asp:Label ID="lblBuilding" runat="server" />

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:DropDownList ID="ddlPeriodID" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlHouseTypeID" runat="server" />
 <asp:TextBox ID="txtCompanyID" runat="server" />
 <asp:DataGrid ID="dgdSalesReport" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="sRegionName" /><asp:BoundColumn DataField="nSaleCount" /><asp:BoundColumn DataField="dlSaleAmount" /><asp:BoundColumn DataField="dlSaleArea" /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn DataField="nHouseCount" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="dlTotalPrices" /><asp:BoundColumn /></Columns></asp:DataGrid>
@@ -37,7 +37,7 @@
 <asp:DropDownList ID="ddlTotalType" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -11,8 +11,8 @@
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBuildID" runat="server" />
 <asp:DropDownList ID="ddlPeriodID" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
@@ -29,7 +29,7 @@
 <asp:TextBox ID="txtBeginBuildArea" runat="server" />
 <asp:TextBox ID="txtEndBuildArea" runat="server" />
 <asp:ImageButton ID="ibtOutExecl" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
 </form>
 </body>

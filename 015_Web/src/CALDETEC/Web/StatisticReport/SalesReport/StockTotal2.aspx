@@ -13,8 +13,8 @@
 <asp:Label ID="Label11" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBuildID" runat="server" />
 <asp:DropDownList ID="ddlPeriodID" runat="server" />
 <asp:DropDownList ID="ddlSalesPointID" runat="server" />

@@ -1,0 +1,84 @@
+using System.Collections.Generic;
+using System.Linq;
+using Xunit;
+
+namespace CALDETEC.Tests
+{
+	[Collection("site")]
+	public class ProjectSettingTests
+	{
+		readonly CaldetecSite site;
+		public ProjectSettingTests(CaldetecSite site) { this.site = site; }
+
+		[Fact]
+		public void Administrator_sets_up_a_project_a_building_its_houses_and_parkings()
+		{
+			Browser b = site.Login();
+			// a house use added to its code set
+			string use = "用途" + site.Run;
+			b.Get("CALDETEC/Web/ParameterSetting/HouseResourceParameter.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlHouseResource", "HouseUseID" } }, null, "ddlHouseResource");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtsParameterValue", use }, { "txtsParameterCaption", use } }, "myUCButtonList$ibtSave");
+			string[] code = b.Grid("dgdHouseResource").First(r => r.Contains(use));
+			Assert.Equal("HouseUseID", code[3]);
+
+			string project = "项目" + site.Run;
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ProjectManage.aspx");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "myUCProjectDetail$txtsProjectName", project }, { "myUCProjectDetail$txtdtCreateDate", "2024-01-01" },
+				{ "myUCProjectDetail$txtdtBeginSale", "2024-02-01" }, { "myUCProjectDetail$txtdtBeginUsingTime", "2024-01-01" }, { "myUCProjectDetail$txtdtEndUsingTime", "2094-01-01" } },
+				"myUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdProject"), r => r.Contains(project));
+
+			// the seed's project gets a region and a building, whose houses are made in one go
+			string building = "楼" + site.Run;
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/RegionManage.aspx");
+			if (b.Grid("dgdRegion").Count < 2)
+			{
+				b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtInsert");
+				b.Post(new Dictionary<string, string> { { "MyUCRegionDetail$txtsRegionName", "东区" }, { "MyUCRegionDetail$txtsRegionCode", "E" },
+					{ "MyUCRegionDetail$txtdtStartTime", "2024-01-01" }, { "MyUCRegionDetail$txtdtFinishTime", "2025-01-01" } }, "MyUCButtonList$ibtSave");
+				Assert.Contains(b.Grid("dgdRegion"), r => r.Contains("东区"));
+			}
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/BuildingManage.aspx");
+			b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "MyUCBuildingDetail$txtsBuildingName", building }, { "MyUCBuildingDetail$txtsBuildingCode", "B" + site.Run },
+				{ "MyUCBuildingDetail$txtnFloorNumber", "2" }, { "MyUCBuildingDetail$txtdtStartTime", "2024-01-01" }, { "MyUCBuildingDetail$txtdtFinishTime", "2025-01-01" },
+				{ "MyUCBuildingDetail$txtdtLiveInTime", "2025-06-01" }, { "MyUCBuildingDetail$txtdtBeginSaleDate", "2024-03-01" } }, "MyUCButtonList$ibtSave");
+			string buildingID = b.Grid("dgdBuilding").First(r => r.Contains(building))[0];
+
+			b.Get("CALDETEC/Web/HouseAutoCreate.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", buildingID } }, null, "ddlBuildings");
+			b.Post(new Dictionary<string, string> { { "txtUnitNumBegin", "1" }, { "txtUnitNumEnd", "1" }, { "txtFloorNumBegin", "1" }, { "txtFloorNumEnd", "2" },
+				{ "txtHouseNumBegin", "1" }, { "txtHouseNumEnd", "2" }, { "ddlIntervalChar", "-" } }, "btnSave");
+			Assert.Contains("批量生成房间操作成功", b.Html);
+
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/HouseManage.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", buildingID } }, null, "ddlBuildings");
+			List<string[]> houses = b.Grid("dgdHouse").Skip(1).ToList();
+			Assert.Equal(new[] { "1-101", "1-102", "1-201", "1-202" }, houses.Select(r => r[1]));
+			Assert.All(houses, r => Assert.Equal("可售", r[5]));
+			// the house page offers the new use under its own number
+			Assert.Matches("<option[^>]*value=\"" + code[0] + "\">" + use + "</option>", b.Html);
+
+		}
+
+		[Fact]
+		public void Administrator_numbers_the_parkings_of_the_project_and_gives_one_its_area()
+		{
+			Browser b = site.Login();
+			string prefix = "P" + site.Run;
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ParkingAutoCreate.aspx");
+			b.Post(new Dictionary<string, string> { { "txtsPrefix", prefix }, { "txtnStartCode", "1" }, { "txtnEndCode", "2" } }, "ibtSave");
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ParkingManage.aspx");
+			b.Post(new Dictionary<string, string>(), "ibtGo");
+			int row = b.Grid("dgdParking").FindIndex(r => r.Length > 2 && r[2] == prefix + "1");
+			Assert.True(row > 0);
+			b.Post(new Dictionary<string, string>(), null, "dgdParking$ctl" + row.ToString("00") + "$ctl00");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
+			b.Post(new Dictionary<string, string> { { "myUCParkingDetail$txtdlArea", "12.5" } }, "myUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdParking"), r => r.Length > 4 && r[2] == prefix + "1" && r[4] == "12.5000");
+		}
+	}
+}
