@@ -1,10 +1,10 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SaleTeam.STProjectCooperation" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="STProjectCooperation_aspx" Inherits="CALDETEC.Web.SaleTeam.STProjectCooperation" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
 <asp:ImageButton ID="ibtSave" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPhase" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />

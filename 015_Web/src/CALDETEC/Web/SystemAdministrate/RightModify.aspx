@@ -1,10 +1,10 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.RightModify" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RightModify_aspx" Inherits="CALDETEC.Web.SystemAdministrate.RightModify" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgdSystemOperate" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nSystemOperateID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" OnCheckedChanged="chk_CheckedChanged" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sSystemOperateName" /></Columns></asp:DataGrid>
-<asp:CheckBox ID="chkSelectAll" runat="server" />
+<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtsPageCode" runat="server" />
 </form>
 </body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.InvoiceBooks" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="InvoiceBooks_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.InvoiceBooks" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
@@ -24,7 +24,7 @@
 <asp:TextBox ID="txtEndCode" runat="server" />
 <asp:TextBox ID="txtBeginCode" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />
-<asp:DropDownList ID="ddlUseEntityType" runat="server" />
+<asp:DropDownList ID="ddlUseEntityType" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlUseEntityName" runat="server" />
 <asp:TextBox ID="txtDigital" runat="server" />
 <asp:Label ID="LblCompanyName" runat="server" />

@@ -1,11 +1,11 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.FitmentTemplateManage.FitmentManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="FitmentManage_aspx" Inherits="CALDETEC.Web.ProjectSetting.FitmentTemplateManage.FitmentManage" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtdlArea" runat="server" />
 <asp:TextBox ID="txtsConfirmBy" runat="server" />
 <asp:TextBox ID="txtsCreator" runat="server" />

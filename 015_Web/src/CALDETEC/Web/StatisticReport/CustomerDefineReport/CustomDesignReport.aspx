@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.CustomDesignReport" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomDesignReport_aspx" Inherits="CALDETEC.Web.CustomDesignReport" %>
 <html>
 <head><title></title></head>
 <body>
@@ -21,7 +21,7 @@
 <asp:TextBox ID="tbModalCode" runat="server" />
 <asp:TextBox ID="tbModalName" runat="server" />
 <asp:Label ID="Label10" runat="server" />
-<asp:RadioButtonList ID="rblRoType" runat="server" />
+<asp:RadioButtonList ID="rblRoType" runat="server" AutoPostBack="true" />
 <asp:Label ID="lbWidth" runat="server" />
 <asp:TextBox ID="tbWidth" runat="server" />
 <asp:Label ID="Label11" runat="server" />

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomerVisitDetail_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportCustomerVisitDetail_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomerVisitDetail_Select" %>
 <html>
 <head><title></title></head>
 <body>
@@ -8,7 +8,7 @@
 <asp:DropDownList ID="ddlType" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:Label ID="lblEndDate" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblData" runat="server" />
 </form>
 </body>

@@ -1,12 +1,12 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTBuildingSaleStat" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="RPTBuildingSaleStat_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.RPTBuildingSaleStat" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label5" runat="server" />
-<asp:DropDownList ID="ddlYear" runat="server" />
+<asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlMonth" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" />
