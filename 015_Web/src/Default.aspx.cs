@@ -107,8 +107,8 @@ public partial class _Default : System.Web.UI.Page {
     {
         Hashtable ht = new Hashtable();
         Random random = new Random();
-        int[] returnData = new int[5];
-        for (int i = 0; i < 5; i++)
+        int[] returnData = new int[Math.Min(number, 5)];
+        for (int i = 0; i < returnData.Length; i++)
         {
             int num = random.Next(number);
             if (!ht.Contains(num))

@@ -5,6 +5,8 @@
 <body>
 <form runat="server">
 <uc1:Module_Top ID="Top1" runat="server" />
+<p class="info"><%= info %></p>
+<%= enter %>
 </form>
 </body>
 </html>

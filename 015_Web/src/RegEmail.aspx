@@ -2,7 +2,6 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
-</form>
+<p>激活邮件已发送到 <%= email %></p>
 </body>
 </html>

@@ -2,7 +2,6 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
-</form>
+<p>邀请已发出</p>
 </body>
 </html>

@@ -2,7 +2,6 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
-</form>
+<p><a href="register.aspx">注册</a> <a href="RegCode.aspx">美女招募</a></p>
 </body>
 </html>

@@ -1,6 +1,8 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="Module_WebLogin" %>
+<%= msg %>
+<div id="divlog" runat="server">
 <input type="text" id="userName" runat="server" />
 <input type="password" id="password" runat="server" />
-<div id="divlog" runat="server"></div>
-<div id="dstate" runat="server"></div>
 <asp:ImageButton ID="ImageButton1" runat="server" OnClick="ImageButton1_Click" />
+</div>
+<div id="dstate" runat="server"><a href="my_space.aspx"><%= nickname %></a> <a href="LoginOut.aspx">[登出]</a></div>

@@ -3,7 +3,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:Repeater ID="rptList" runat="server" />
+<asp:Repeater ID="rptList" runat="server"><ItemTemplate><p class="album"><a href="PicList.aspx?aid=<%# Eval("aid") %>"><img src="<%# Eval("acover") %>" /><%# Eval("aname") %></a> <%# Eval("nickname") %></p></ItemTemplate></asp:Repeater>
+<%= divPageNum %>
 </form>
 </body>
 </html>

@@ -94,7 +94,7 @@ public class register : Page
             return;
         }
 
-        String e = Server.HtmlEncode(FormsAuthentication.HashPasswordForStoringInConfigFile(Request.Form["password_cnf"], "md5").Trim().ToLower());
+        String e = Server.HtmlEncode(encrypttools.Encrypt(Request.Form["password_cnf"].Trim(), encrypttools.myKey));
 
         int g = radiobutton1.Checked ? 1 : 0;
         DateTime dt = DateTime.Now;

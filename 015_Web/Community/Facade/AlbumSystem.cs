@@ -22,7 +22,7 @@ namespace Facade
 
         /// <summary>Type 1: recommended albums; type 2: the hot search keys.</summary>
         public static DataTable RecommendAlbumOrSearchKey(int type) { return F2.Table("F2_Album_RecommendOrSearchKey", "@type", type); }
-        public static DataTable GetIndexHotAlbum() { return F2.Table("F2_Album_IndexHot"); }
+        public static DataTable GetIndexHotAlbum() { return F2.Encrypted(F2.Table("F2_Album_IndexHot"), "caid", "aid"); }
 
         /// <summary>The count of members and of today's pictures.</summary>
         public static int[] GetUserAndTodayPicCount()
@@ -40,7 +40,7 @@ namespace Facade
         /// <summary>A page of the members' spaces: the two filters (sex and member type, or ranking and order) as the pages pass them.</summary>
         public static DataTable belleSpace(int filter1, int filter2, int pageIndex, int pageSize, ref int total)
         {
-            return F2.Paged("F2_BelleSpace", out total, "@filter1", filter1, "@filter2", filter2, "@PageIndex", pageIndex, "@PageSize", pageSize);
+            return F2.Encrypted(F2.Paged("F2_BelleSpace", out total, "@filter1", filter1, "@filter2", filter2, "@PageIndex", pageIndex, "@PageSize", pageSize), "cfid", "fid");
         }
 
         public static IList<PicInfo> GetAlbumPicByPage(int aid, int pageIndex, int pageSize, out int pageCount)

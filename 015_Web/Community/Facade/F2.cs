@@ -61,6 +61,13 @@ namespace Facade
             return dt;
         }
 
+        /// <summary>Fills an (empty) column with the encrypted id of another, as the links of the pages carry it.</summary>
+        internal static DataTable Encrypted(DataTable dt, string column, string idColumn)
+        {
+            foreach (DataRow r in dt.Rows) r[column] = encrypttools.Encrypt(r[idColumn].ToString(), encrypttools.myKey);
+            return dt;
+        }
+
         /// <summary>The values of the first column.</summary>
         internal static ArrayList Column(DataTable dt)
         {
@@ -119,8 +126,8 @@ namespace Facade
             PicInfo p = new PicInfo();
             p.PicId = Get<int>(r, "pid");
             p.AlbumId = Get<int>(r, "aid");
-            p.PicUrl = Get<string>(r, "picurl");
-            p.SmallPicUrl = Get<string>(r, "smallpicurl");
+            p.PicUrl = Get<string>(r, "purl");
+            p.SmallPicUrl = Get<string>(r, "spurl");
             p.PicDesc = Get<string>(r, "picdesc");
             p.Width = Get<int>(r, "width");
             p.Height = Get<int>(r, "height");

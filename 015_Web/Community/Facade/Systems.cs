@@ -114,7 +114,15 @@ namespace Facade
 
         public static int QuestionUpdateItemCount(int itemid, int answer) { return F2.Execute("F2_Question_UpdateItemCount", "@itemid", itemid, "@answer", answer); }
         public static DataTable QuestionResult(int qid) { return F2.Table("F2_Question_Result", "@qid", qid); }
-        public static DataTable QuestionResultB(int qid) { return F2.Table("F2_Question_ResultB", "@qid", qid); }
+        /// <summary>The answers by sex, age, education and salary; ExtendedProperties["result"]: how many answered.</summary>
+        public static DataTable QuestionResultB(int qid)
+        {
+            DataTable dt = F2.Table("F2_Question_ResultB", "@qid", qid);
+            int n = 0;
+            foreach (DataRow r in dt.Rows) n += F2.Get<int>(r, "count");
+            dt.ExtendedProperties["result"] = string.Format("共有{0}人参与调查", n);
+            return dt;
+        }
     }
 
     public static class RankSystem

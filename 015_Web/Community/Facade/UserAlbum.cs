@@ -63,7 +63,7 @@ namespace Facade
 
         public static DataTable GetTagAlbumList(string tagkey, int pageIndex, int pageSize, out int count)
         {
-            return F2.Paged("F2_Album_GetTagAlbumList", out count, "@tagkey", tagkey, "@PageIndex", pageIndex, "@PageSize", pageSize);
+            return F2.Encrypted(F2.Paged("F2_Album_GetTagAlbumList", out count, "@tagkey", tagkey, "@PageIndex", pageIndex, "@PageSize", pageSize), "caid", "aid");
         }
     }
 }

@@ -1,7 +1,8 @@
 -- The community and album site's database (web.config appSettings fire2): the tables and the F2_...
 -- stored procedures that the Facade layer (015_Web/Community/Facade) calls. SQL Server 2005 or later.
 -- Pages are 0-based (@PageIndex); a paged procedure gives the count of all rows in @total.
--- Columns the pages fill in themselves (caid, cfid, s: encrypted ids, small picture) come back empty.
+-- The pages add the encrypted ids (caid, cfid) and small pictures (s) they need themselves; where a page
+-- reads one it does not add, the procedure gives an empty column and the Facade fills it in.
 -- ADO.NET finds a column whatever the case of its name: one column serves fireNum and firenum.
 
 create table F2_Member (                     -- the accounts of registered members
@@ -36,7 +37,7 @@ create table F2_User (                       -- the members shown by the site: r
     chestline   int not null default 0, waistline int not null default 0, hipline int not null default 0,
     job         nvarchar(50) null, star int not null default 0, chartype int not null default 0,
     tag         nvarchar(200) null,
-    is5show     bit not null default 0, isvip bit not null default 0,
+    isvip       bit not null default 0,
     addtime     datetime not null default getdate()
 );
 create table F2_Album (
@@ -49,7 +50,6 @@ create table F2_Album (
     giftcount int not null default 0, tagcount int not null default 0,
     tagsview nvarchar(1000) null,
     type     int not null default 0,
-    ishot    bit not null default 0, isqq360 bit not null default 0,
     addtime  datetime not null default getdate()
 );
 create table F2_Pic (
@@ -82,7 +82,6 @@ create table F2_City (cid int primary key, pid int not null, city nvarchar(50) n
 create table F2_IPTable (ipfromint bigint not null primary key, iptoint bigint not null, Pid int null, Cid int null, Type nvarchar(20) null, IsBar nvarchar(10) null, IPAddress nvarchar(100) null);
 insert into F2_IPTable (ipfromint, iptoint) values (0, 4294967295);   -- one range for every address: the start's hash levels need a row
 create table F2_Notice (id int identity primary key, title nvarchar(200) not null, url nvarchar(200) null, addtime datetime not null default getdate());
-create table F2_ChangePic (id int identity primary key, title nvarchar(200) null, picurl nvarchar(200) not null, linkurl nvarchar(200) null, sortno int not null default 0);
 create table F2_QuestionUser (id int identity primary key, qid int not null, username nvarchar(50) null, sex int null, age int null, education int null, salary int null,
     usertel nvarchar(50) null, useraddress nvarchar(200) null, remark nvarchar(1000) null, userip nvarchar(50) null, addtime datetime not null default getdate());
 create table F2_QuestionItem (itemid int not null, answer int not null, qid int not null, itemname nvarchar(200) null, answername nvarchar(200) null, count int not null default 0, primary key (itemid, answer));
@@ -90,12 +89,56 @@ create table F2_Poll (id int identity primary key, fid int not null, ip nvarchar
 create table F2_Game (gameid nvarchar(50) primary key, email nvarchar(100) not null, ip nvarchar(50) null, sharetimes int not null default 0, addtime datetime not null default getdate());
 create table F2_GameFriend (gameid nvarchar(50) not null, ip nvarchar(50) not null, addtime datetime not null default getdate());
 create table F2_Invite (email nvarchar(100) not null, code nvarchar(200) not null, job nvarchar(50) null, pic nvarchar(200) null, xml ntext null, addtime datetime not null default getdate());
-create table F2_HotKeyword (keyword nvarchar(50) primary key, sortno int not null default 0);
-create table F2_Job (id int primary key, JobName nvarchar(50) not null);
+create table F2_Job (id int primary key, JobName nvarchar(50) not null, TypeId int not null, TypeName nvarchar(50) not null, UseIntro nvarchar(50) null);   -- jobs in their groups
 create table F2_Type (TypeId int primary key, TypeName nvarchar(50) not null, UseIntro nvarchar(200) null);
 create table F2_TypeTag (TypeId int not null, TagName nvarchar(50) not null);
-create table F2_Recommend (id int identity primary key, type int not null, category nvarchar(50) null, categoryname nvarchar(50) null,
-    subcategoryname nvarchar(100) null, subcategoryurl nvarchar(200) null, addtime datetime not null default getdate());
+-- Lookup rows: provinces and their cities (cid: the province's number times 100 plus the city's).
+insert into F2_Province (pid, pro) values (1, N'北京'), (2, N'天津'), (3, N'河北'), (4, N'山西'), (5, N'内蒙古'), (6, N'辽宁'), (7, N'吉林'), (8, N'黑龙江'), (9, N'上海'), (10, N'江苏'), (11, N'浙江'), (12, N'安徽'), (13, N'福建'), (14, N'江西'), (15, N'山东'), (16, N'河南'), (17, N'湖北'), (18, N'湖南'), (19, N'广东'), (20, N'广西'), (21, N'海南'), (22, N'重庆'), (23, N'四川'), (24, N'贵州'), (25, N'云南'), (26, N'西藏'), (27, N'陕西'), (28, N'甘肃'), (29, N'青海'), (30, N'宁夏'), (31, N'新疆'), (32, N'香港'), (33, N'澳门'), (34, N'台湾');
+insert into F2_City (cid, pid, city) values (101, 1, N'东城'), (102, 1, N'西城'), (103, 1, N'朝阳'), (104, 1, N'海淀'), (105, 1, N'丰台'), (106, 1, N'石景山'), (107, 1, N'门头沟'), (108, 1, N'房山'), (109, 1, N'通州'), (110, 1, N'顺义'), (111, 1, N'昌平'), (112, 1, N'大兴'), (113, 1, N'怀柔'), (114, 1, N'平谷'), (115, 1, N'密云'), (116, 1, N'延庆');
+insert into F2_City (cid, pid, city) values (201, 2, N'和平'), (202, 2, N'河东'), (203, 2, N'河西'), (204, 2, N'南开'), (205, 2, N'河北'), (206, 2, N'红桥'), (207, 2, N'东丽'), (208, 2, N'西青'), (209, 2, N'津南'), (210, 2, N'北辰'), (211, 2, N'武清'), (212, 2, N'宝坻'), (213, 2, N'滨海新区'), (214, 2, N'宁河'), (215, 2, N'静海'), (216, 2, N'蓟州');
+insert into F2_City (cid, pid, city) values (301, 3, N'石家庄'), (302, 3, N'唐山'), (303, 3, N'秦皇岛'), (304, 3, N'邯郸'), (305, 3, N'邢台'), (306, 3, N'保定'), (307, 3, N'张家口'), (308, 3, N'承德'), (309, 3, N'沧州'), (310, 3, N'廊坊'), (311, 3, N'衡水');
+insert into F2_City (cid, pid, city) values (401, 4, N'太原'), (402, 4, N'大同'), (403, 4, N'阳泉'), (404, 4, N'长治'), (405, 4, N'晋城'), (406, 4, N'朔州'), (407, 4, N'晋中'), (408, 4, N'运城'), (409, 4, N'忻州'), (410, 4, N'临汾'), (411, 4, N'吕梁');
+insert into F2_City (cid, pid, city) values (501, 5, N'呼和浩特'), (502, 5, N'包头'), (503, 5, N'乌海'), (504, 5, N'赤峰'), (505, 5, N'通辽'), (506, 5, N'鄂尔多斯'), (507, 5, N'呼伦贝尔'), (508, 5, N'巴彦淖尔'), (509, 5, N'乌兰察布'), (510, 5, N'兴安盟'), (511, 5, N'锡林郭勒盟'), (512, 5, N'阿拉善盟');
+insert into F2_City (cid, pid, city) values (601, 6, N'沈阳'), (602, 6, N'大连'), (603, 6, N'鞍山'), (604, 6, N'抚顺'), (605, 6, N'本溪'), (606, 6, N'丹东'), (607, 6, N'锦州'), (608, 6, N'营口'), (609, 6, N'阜新'), (610, 6, N'辽阳'), (611, 6, N'盘锦'), (612, 6, N'铁岭'), (613, 6, N'朝阳'), (614, 6, N'葫芦岛');
+insert into F2_City (cid, pid, city) values (701, 7, N'长春'), (702, 7, N'吉林'), (703, 7, N'四平'), (704, 7, N'辽源'), (705, 7, N'通化'), (706, 7, N'白山'), (707, 7, N'松原'), (708, 7, N'白城'), (709, 7, N'延边');
+insert into F2_City (cid, pid, city) values (801, 8, N'哈尔滨'), (802, 8, N'齐齐哈尔'), (803, 8, N'鸡西'), (804, 8, N'鹤岗'), (805, 8, N'双鸭山'), (806, 8, N'大庆'), (807, 8, N'伊春'), (808, 8, N'佳木斯'), (809, 8, N'七台河'), (810, 8, N'牡丹江'), (811, 8, N'黑河'), (812, 8, N'绥化'), (813, 8, N'大兴安岭');
+insert into F2_City (cid, pid, city) values (901, 9, N'黄浦'), (902, 9, N'徐汇'), (903, 9, N'长宁'), (904, 9, N'静安'), (905, 9, N'普陀'), (906, 9, N'虹口'), (907, 9, N'杨浦'), (908, 9, N'闵行'), (909, 9, N'宝山'), (910, 9, N'嘉定'), (911, 9, N'浦东新区'), (912, 9, N'金山'), (913, 9, N'松江'), (914, 9, N'青浦'), (915, 9, N'奉贤'), (916, 9, N'崇明');
+insert into F2_City (cid, pid, city) values (1001, 10, N'南京'), (1002, 10, N'无锡'), (1003, 10, N'徐州'), (1004, 10, N'常州'), (1005, 10, N'苏州'), (1006, 10, N'南通'), (1007, 10, N'连云港'), (1008, 10, N'淮安'), (1009, 10, N'盐城'), (1010, 10, N'扬州'), (1011, 10, N'镇江'), (1012, 10, N'泰州'), (1013, 10, N'宿迁');
+insert into F2_City (cid, pid, city) values (1101, 11, N'杭州'), (1102, 11, N'宁波'), (1103, 11, N'温州'), (1104, 11, N'嘉兴'), (1105, 11, N'湖州'), (1106, 11, N'绍兴'), (1107, 11, N'金华'), (1108, 11, N'衢州'), (1109, 11, N'舟山'), (1110, 11, N'台州'), (1111, 11, N'丽水');
+insert into F2_City (cid, pid, city) values (1201, 12, N'合肥'), (1202, 12, N'芜湖'), (1203, 12, N'蚌埠'), (1204, 12, N'淮南'), (1205, 12, N'马鞍山'), (1206, 12, N'淮北'), (1207, 12, N'铜陵'), (1208, 12, N'安庆'), (1209, 12, N'黄山'), (1210, 12, N'滁州'), (1211, 12, N'阜阳'), (1212, 12, N'宿州'), (1213, 12, N'六安'), (1214, 12, N'亳州'), (1215, 12, N'池州'), (1216, 12, N'宣城');
+insert into F2_City (cid, pid, city) values (1301, 13, N'福州'), (1302, 13, N'厦门'), (1303, 13, N'莆田'), (1304, 13, N'三明'), (1305, 13, N'泉州'), (1306, 13, N'漳州'), (1307, 13, N'南平'), (1308, 13, N'龙岩'), (1309, 13, N'宁德');
+insert into F2_City (cid, pid, city) values (1401, 14, N'南昌'), (1402, 14, N'景德镇'), (1403, 14, N'萍乡'), (1404, 14, N'九江'), (1405, 14, N'新余'), (1406, 14, N'鹰潭'), (1407, 14, N'赣州'), (1408, 14, N'吉安'), (1409, 14, N'宜春'), (1410, 14, N'抚州'), (1411, 14, N'上饶');
+insert into F2_City (cid, pid, city) values (1501, 15, N'济南'), (1502, 15, N'青岛'), (1503, 15, N'淄博'), (1504, 15, N'枣庄'), (1505, 15, N'东营'), (1506, 15, N'烟台'), (1507, 15, N'潍坊'), (1508, 15, N'济宁'), (1509, 15, N'泰安'), (1510, 15, N'威海'), (1511, 15, N'日照'), (1512, 15, N'临沂'), (1513, 15, N'德州'), (1514, 15, N'聊城'), (1515, 15, N'滨州'), (1516, 15, N'菏泽');
+insert into F2_City (cid, pid, city) values (1601, 16, N'郑州'), (1602, 16, N'开封'), (1603, 16, N'洛阳'), (1604, 16, N'平顶山'), (1605, 16, N'安阳'), (1606, 16, N'鹤壁'), (1607, 16, N'新乡'), (1608, 16, N'焦作'), (1609, 16, N'濮阳'), (1610, 16, N'许昌'), (1611, 16, N'漯河'), (1612, 16, N'三门峡'), (1613, 16, N'南阳'), (1614, 16, N'商丘'), (1615, 16, N'信阳'), (1616, 16, N'周口'), (1617, 16, N'驻马店'), (1618, 16, N'济源');
+insert into F2_City (cid, pid, city) values (1701, 17, N'武汉'), (1702, 17, N'黄石'), (1703, 17, N'十堰'), (1704, 17, N'宜昌'), (1705, 17, N'襄阳'), (1706, 17, N'鄂州'), (1707, 17, N'荆门'), (1708, 17, N'孝感'), (1709, 17, N'荆州'), (1710, 17, N'黄冈'), (1711, 17, N'咸宁'), (1712, 17, N'随州'), (1713, 17, N'恩施'), (1714, 17, N'仙桃'), (1715, 17, N'潜江'), (1716, 17, N'天门'), (1717, 17, N'神农架');
+insert into F2_City (cid, pid, city) values (1801, 18, N'长沙'), (1802, 18, N'株洲'), (1803, 18, N'湘潭'), (1804, 18, N'衡阳'), (1805, 18, N'邵阳'), (1806, 18, N'岳阳'), (1807, 18, N'常德'), (1808, 18, N'张家界'), (1809, 18, N'益阳'), (1810, 18, N'郴州'), (1811, 18, N'永州'), (1812, 18, N'怀化'), (1813, 18, N'娄底'), (1814, 18, N'湘西');
+insert into F2_City (cid, pid, city) values (1901, 19, N'广州'), (1902, 19, N'韶关'), (1903, 19, N'深圳'), (1904, 19, N'珠海'), (1905, 19, N'汕头'), (1906, 19, N'佛山'), (1907, 19, N'江门'), (1908, 19, N'湛江'), (1909, 19, N'茂名'), (1910, 19, N'肇庆'), (1911, 19, N'惠州'), (1912, 19, N'梅州'), (1913, 19, N'汕尾'), (1914, 19, N'河源'), (1915, 19, N'阳江'), (1916, 19, N'清远'), (1917, 19, N'东莞'), (1918, 19, N'中山'), (1919, 19, N'潮州'), (1920, 19, N'揭阳'), (1921, 19, N'云浮');
+insert into F2_City (cid, pid, city) values (2001, 20, N'南宁'), (2002, 20, N'柳州'), (2003, 20, N'桂林'), (2004, 20, N'梧州'), (2005, 20, N'北海'), (2006, 20, N'防城港'), (2007, 20, N'钦州'), (2008, 20, N'贵港'), (2009, 20, N'玉林'), (2010, 20, N'百色'), (2011, 20, N'贺州'), (2012, 20, N'河池'), (2013, 20, N'来宾'), (2014, 20, N'崇左');
+insert into F2_City (cid, pid, city) values (2101, 21, N'海口'), (2102, 21, N'三亚'), (2103, 21, N'三沙'), (2104, 21, N'儋州');
+insert into F2_City (cid, pid, city) values (2201, 22, N'万州'), (2202, 22, N'涪陵'), (2203, 22, N'渝中'), (2204, 22, N'大渡口'), (2205, 22, N'江北'), (2206, 22, N'沙坪坝'), (2207, 22, N'九龙坡'), (2208, 22, N'南岸'), (2209, 22, N'北碚'), (2210, 22, N'渝北'), (2211, 22, N'巴南'), (2212, 22, N'黔江'), (2213, 22, N'长寿'), (2214, 22, N'江津'), (2215, 22, N'合川'), (2216, 22, N'永川'), (2217, 22, N'南川');
+insert into F2_City (cid, pid, city) values (2301, 23, N'成都'), (2302, 23, N'自贡'), (2303, 23, N'攀枝花'), (2304, 23, N'泸州'), (2305, 23, N'德阳'), (2306, 23, N'绵阳'), (2307, 23, N'广元'), (2308, 23, N'遂宁'), (2309, 23, N'内江'), (2310, 23, N'乐山'), (2311, 23, N'南充'), (2312, 23, N'眉山'), (2313, 23, N'宜宾'), (2314, 23, N'广安'), (2315, 23, N'达州'), (2316, 23, N'雅安'), (2317, 23, N'巴中'), (2318, 23, N'资阳'), (2319, 23, N'阿坝'), (2320, 23, N'甘孜'), (2321, 23, N'凉山');
+insert into F2_City (cid, pid, city) values (2401, 24, N'贵阳'), (2402, 24, N'六盘水'), (2403, 24, N'遵义'), (2404, 24, N'安顺'), (2405, 24, N'毕节'), (2406, 24, N'铜仁'), (2407, 24, N'黔西南'), (2408, 24, N'黔东南'), (2409, 24, N'黔南');
+insert into F2_City (cid, pid, city) values (2501, 25, N'昆明'), (2502, 25, N'曲靖'), (2503, 25, N'玉溪'), (2504, 25, N'保山'), (2505, 25, N'昭通'), (2506, 25, N'丽江'), (2507, 25, N'普洱'), (2508, 25, N'临沧'), (2509, 25, N'楚雄'), (2510, 25, N'红河'), (2511, 25, N'文山'), (2512, 25, N'西双版纳'), (2513, 25, N'大理'), (2514, 25, N'德宏'), (2515, 25, N'怒江'), (2516, 25, N'迪庆');
+insert into F2_City (cid, pid, city) values (2601, 26, N'拉萨'), (2602, 26, N'日喀则'), (2603, 26, N'昌都'), (2604, 26, N'林芝'), (2605, 26, N'山南'), (2606, 26, N'那曲'), (2607, 26, N'阿里');
+insert into F2_City (cid, pid, city) values (2701, 27, N'西安'), (2702, 27, N'铜川'), (2703, 27, N'宝鸡'), (2704, 27, N'咸阳'), (2705, 27, N'渭南'), (2706, 27, N'延安'), (2707, 27, N'汉中'), (2708, 27, N'榆林'), (2709, 27, N'安康'), (2710, 27, N'商洛');
+insert into F2_City (cid, pid, city) values (2801, 28, N'兰州'), (2802, 28, N'嘉峪关'), (2803, 28, N'金昌'), (2804, 28, N'白银'), (2805, 28, N'天水'), (2806, 28, N'武威'), (2807, 28, N'张掖'), (2808, 28, N'平凉'), (2809, 28, N'酒泉'), (2810, 28, N'庆阳'), (2811, 28, N'定西'), (2812, 28, N'陇南'), (2813, 28, N'临夏'), (2814, 28, N'甘南');
+insert into F2_City (cid, pid, city) values (2901, 29, N'西宁'), (2902, 29, N'海东'), (2903, 29, N'海北'), (2904, 29, N'黄南'), (2905, 29, N'海南'), (2906, 29, N'果洛'), (2907, 29, N'玉树'), (2908, 29, N'海西');
+insert into F2_City (cid, pid, city) values (3001, 30, N'银川'), (3002, 30, N'石嘴山'), (3003, 30, N'吴忠'), (3004, 30, N'固原'), (3005, 30, N'中卫');
+insert into F2_City (cid, pid, city) values (3101, 31, N'乌鲁木齐'), (3102, 31, N'克拉玛依'), (3103, 31, N'吐鲁番'), (3104, 31, N'哈密'), (3105, 31, N'昌吉'), (3106, 31, N'博尔塔拉'), (3107, 31, N'巴音郭楞'), (3108, 31, N'阿克苏'), (3109, 31, N'克孜勒苏'), (3110, 31, N'喀什'), (3111, 31, N'和田'), (3112, 31, N'伊犁'), (3113, 31, N'塔城'), (3114, 31, N'阿勒泰'), (3115, 31, N'石河子');
+insert into F2_City (cid, pid, city) values (3201, 32, N'香港');
+insert into F2_City (cid, pid, city) values (3301, 33, N'澳门');
+insert into F2_City (cid, pid, city) values (3401, 34, N'台北'), (3402, 34, N'新北'), (3403, 34, N'桃园'), (3404, 34, N'台中'), (3405, 34, N'台南'), (3406, 34, N'高雄'), (3407, 34, N'基隆'), (3408, 34, N'新竹'), (3409, 34, N'嘉义');
+-- Lookup rows: jobs, album types and their tags, gift types, the questionnaire's questions and answers.
+insert into F2_Job (id, JobName, TypeId, TypeName, UseIntro) values (1, N'大学生', 1, N'学生', N'职业'), (2, N'研究生', 1, N'学生', N'职业'),
+    (3, N'白领', 2, N'职场', N'职业'), (4, N'教师', 2, N'职场', N'职业'), (5, N'护士', 2, N'职场', N'职业'), (6, N'空姐', 2, N'职场', N'职业'), (7, N'销售', 2, N'职场', N'职业'),
+    (8, N'模特', 3, N'演艺', N'职业'), (9, N'演员', 3, N'演艺', N'职业'), (10, N'歌手', 3, N'演艺', N'职业'), (11, N'舞蹈', 3, N'演艺', N'职业'),
+    (12, N'自由职业', 4, N'其他', N'职业'), (13, N'其他', 4, N'其他', N'职业');
+insert into F2_Type (TypeId, TypeName, UseIntro) values (1, N'风格', N'类型特征'), (2, N'身材', N'类型特征'), (3, N'场景', N'类型特征');
+insert into F2_TypeTag (TypeId, TagName) values (1, N'性感'), (1, N'清纯'), (1, N'可爱'), (2, N'美腿'), (2, N'美胸'), (3, N'浴室'), (3, N'内衣');
+insert into F2_GiftType (gifttype, GiftName, GiftMoney, FireNum) values (1, N'鲜花', 10, 1), (2, N'巧克力', 20, 2), (3, N'香水', 50, 5), (4, N'钻戒', 100, 10);
+insert into F2_QuestionItem (itemid, answer, qid, itemname, answername) values (1, 1, 1, N'您是怎样知道本站的？', N'朋友介绍'), (1, 2, 1, N'您是怎样知道本站的？', N'搜索引擎'),
+    (1, 3, 1, N'您是怎样知道本站的？', N'网站链接'), (1, 4, 1, N'您是怎样知道本站的？', N'其他'),
+    (2, 1, 1, N'您最喜欢本站的哪些栏目？', N'美女相册'), (2, 2, 1, N'您最喜欢本站的哪些栏目？', N'美女PK'), (2, 3, 1, N'您最喜欢本站的哪些栏目？', N'人气排行'), (2, 4, 1, N'您最喜欢本站的哪些栏目？', N'图片游戏');
 go
 
 -- Users and members ------------------------------------------------------------------------------
@@ -130,11 +173,11 @@ create procedure F2_User_UpdateInfo @fid int, @nickname nvarchar(50), @birthday 
         chestline=@chestline, waistline=@waistline, hipline=@hipline, job=@job where fid=@fid;
 go
 create procedure F2_Select_5ShowUser as
-    select top 5 * from F2_User where is5show=1 and hidden=0 order by firenums desc;
+    select top 5 * from F2_User where type=1 and hidden=0 order by firenums desc;
 go
 create procedure F2_Select_5ShowUserAll @PageIndex int, @PageSize int, @total int output as
-    select @total=count(*) from F2_User where is5show=1 and hidden=0;
-    select * from (select row_number() over(order by firenums desc) rn, * from F2_User where is5show=1 and hidden=0) t
+    select @total=count(*) from F2_User where type=1 and hidden=0;
+    select * from (select row_number() over(order by firenums desc) rn, * from F2_User where type=1 and hidden=0) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
 create procedure F2_Member_CheckEmailExists @email nvarchar(100) as
@@ -165,14 +208,16 @@ go
 create procedure F2_Member_InsertInviteCode @email nvarchar(100), @job nvarchar(50), @pic nvarchar(200), @xml ntext, @code nvarchar(200) as
     insert into F2_Invite(email, code, job, pic, xml) values(@email, @code, @job, @pic, @xml);
 go
--- The new member's id and space; 0 when the name is taken.
+-- The new member's id and space (birthday yyyymmdd, the names of province and city); 0 when the name is taken.
 create procedure F2_Member_Insert @userid nvarchar(50), @nickname nvarchar(50), @password nvarchar(100), @sex int, @age int, @birthday nvarchar(8),
     @province int, @city int, @level int, @email nvarchar(100), @ip nvarchar(50), @regsource int, @introducer nvarchar(50) as
     if exists(select 1 from F2_Member where userid=@userid) begin select 0; return; end
     insert into F2_Member(userid, nickname, useremail, userpwd, sex, age, birthday, province, city, level, regip, regsource, introducer)
         values(@userid, @nickname, @email, @password, @sex, @age, @birthday, @province, @city, @level, @ip, @regsource, @introducer);
     declare @id int; set @id = scope_identity();
-    insert into F2_User(nickname, type, memberid, email) values(@nickname, 1, @id, @email);
+    insert into F2_User(fname, nickname, type, memberid, email, birthday, province, city)
+        values(@userid, @nickname, 1, @id, @email, case when isdate(@birthday)=1 then convert(datetime, @birthday, 112) end,
+            (select pro from F2_Province where pid=@province), (select city from F2_City where cid=@city));
     select @id;
 go
 create procedure F2_Member_UpdateStatByDate @userid nvarchar(50) as
@@ -221,32 +266,37 @@ create procedure F2_Album_GetByPage @fid int, @PageIndex int, @PageSize int, @to
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
 create procedure F2_Album_GetTagAlbumList @tagkey nvarchar(50), @PageIndex int, @PageSize int, @total int output as
-    select @total=count(distinct a.aid) from F2_Album a join F2_Tag t on t.aid=a.aid where t.tagname=@tagkey;
+    select @total=count(distinct a.aid) from F2_Album a join F2_Tag t on t.aid=a.aid where t.tagname like @tagkey;
     select * from (select row_number() over(order by a.viewNum desc) rn, a.*, u.nickname, '' caid from F2_Album a join F2_User u on u.fid=a.fid
-        where a.aid in (select aid from F2_Tag where tagname=@tagkey)) t
+        where a.aid in (select aid from F2_Tag where tagname like @tagkey)) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
 create procedure F2_Album_IndexHot as
-    select top 20 a.*, u.nickname, '' caid from F2_Album a join F2_User u on u.fid=a.fid where a.ishot=1 order by a.viewNum desc;
+    select top 20 a.*, u.nickname, '' caid from F2_Album a join F2_User u on u.fid=a.fid order by a.viewNum desc;
 go
 create procedure F2_Album_Novelty @fid int as
-    select top 12 p.*, p.aid, '' caid, '' s from F2_Pic p where p.fid=@fid order by p.pid desc;
+    select top 12 p.* from F2_Pic p where p.fid=@fid order by p.pid desc;
 go
 create procedure F2_Album_NoveltyByMemberId @fid int as
-    select top 12 p.*, '' caid, '' s from F2_Pic p where p.fid=(select fid from F2_User where memberid=@fid) order by p.pid desc;
+    select top 12 p.* from F2_Pic p where p.fid=(select fid from F2_User where memberid=@fid) order by p.pid desc;
 go
 create procedure F2_Album_PhotoShow @aid int as
     select pid, purl, spurl, picdesc from F2_Pic where aid=@aid order by pid;
 go
--- 1: the recommended albums, 2: the hot search keys.
+-- 1: the recommended albums (by their first tag), 2: the hot search keys (the tags used most).
 create procedure F2_Album_RecommendOrSearchKey @type int as
-    select top 20 * from F2_Recommend where type=@type order by addtime desc;
+    if @type = 1
+        select top 20 t.tagname category, t.tagname categoryname, a.aname subcategoryname, 'SearchResult.aspx?query=' + a.aname subcategoryurl, a.addtime
+        from F2_Album a join (select aid, min(tagname) tagname from F2_Tag group by aid) t on t.aid=a.aid order by t.tagname, a.viewNum desc;
+    else
+        select top 20 tagname category, tagname categoryname, tagname subcategoryname, 'SearchResult.aspx?query=' + tagname subcategoryurl, max(addtime) addtime
+        from F2_Tag group by tagname order by count(*) desc;
 go
 create procedure F2_Album_Someones @fid int as
-    select aid, aname, acover, anum, '' caid from F2_Album where fid=@fid order by aid desc;
+    select aid, aname, acover, anum from F2_Album where fid=@fid order by aid desc;
 go
 create procedure F2_Album_SomeonesByMemberId @fid int as
-    select aid, aname, acover, anum, '' caid from F2_Album where fid=(select fid from F2_User where memberid=@fid) order by aid desc;
+    select aid, aname, acover, anum from F2_Album where fid=(select fid from F2_User where memberid=@fid) order by aid desc;
 go
 create procedure F2_Album_Add @fid int, @aname nvarchar(100) as
     insert into F2_Album(fid, aname) select fid, @aname from F2_User where memberid=@fid;
@@ -265,7 +315,7 @@ go
 create procedure F2_Pic_Add @fid int, @aid int, @picurl nvarchar(200), @smallpicurl nvarchar(200), @picdesc nvarchar(200), @width int, @height int, @size int as
     insert into F2_Pic(aid, fid, purl, spurl, picdesc, width, height, size)
         select @aid, fid, @picurl, @smallpicurl, @picdesc, @width, @height, @size from F2_Album where aid=@aid and fid=(select fid from F2_User where memberid=@fid);
-    update F2_Album set anum=(select count(*) from F2_Pic where aid=@aid) where aid=@aid;
+    update F2_Album set anum=(select count(*) from F2_Pic where aid=@aid), acover=isnull(acover, @smallpicurl) where aid=@aid;
     insert into F2_Action(fid, aid, action) select fid, @aid, 1 from F2_Album where aid=@aid;
 go
 create procedure F2_Pic_Delete @fid int, @aid int, @pid int as
@@ -284,17 +334,19 @@ create procedure F2_Select_TypeAndTag as
     select t.TypeId, t.TypeName, t.UseIntro, g.TagName from F2_Type t join F2_TypeTag g on g.TypeId=t.TypeId order by t.TypeId;
 go
 create procedure F2_Select_Job as
-    select id, JobName from F2_Job order by id;
+    select id, JobName, TypeId, TypeName, UseIntro from F2_Job order by TypeId, id;
 go
 create procedure F2_Stat_UserAndTodayPic as
     select (select count(*) from F2_User) usercount, (select count(*) from F2_Pic where datediff(day, addtime, getdate())=0) todaypics;
 go
--- The spaces: @filter1/@filter2 are sex and member type (mm_Space) or ranking and order (mm_show).
+-- The spaces, newest first (@filter1 1: mm_Space, mm_show's time list), by fire points (2) or by views (3); @filter2
+-- (member type, or mm_show's period) is not kept apart. vdate: the time of the member's newest picture.
 create procedure F2_BelleSpace @filter1 int, @filter2 int, @PageIndex int, @PageSize int, @total int output as
-    select @total=count(*) from F2_User where hidden=0 and (@filter2<>2 or isvip=1);
-    select * from (select row_number() over(order by case when @filter1=1 then viewnums else firenums end desc) rn, u.*, '' cfid,
-            (select top 1 acover from F2_Album where fid=u.fid order by aid desc) acover
-        from F2_User u where hidden=0 and (@filter2<>2 or isvip=1)) t
+    select @total=count(*) from F2_User where hidden=0;
+    select * from (select row_number() over(order by case @filter1 when 2 then u.firenums when 3 then u.viewnums else 0 end desc, u.vdate desc) rn,
+            u.*, '' cfid, (select top 1 acover from F2_Album where fid=u.fid order by aid desc) acover
+        from (select *, firenums fireNum, viewnums viewNum, isnull((select max(addtime) from F2_Pic p where p.fid=F2_User.fid), addtime) vdate
+            from F2_User where hidden=0) u) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
 create procedure F2_Fav_List @fid nvarchar(20), @PageIndex int, @PageSize int, @total int output as
@@ -313,20 +365,20 @@ go
 
 -- Albums of the QQ/360 pages ---------------------------------------------------------------------
 create procedure F2_QQ360_UpAlbum @aid int as
-    select top 1 aid, acover from F2_Album where isqq360=1 and aid<@aid order by aid desc;
+    select top 1 aid, acover from F2_Album where anum>0 order by case when aid<@aid then 0 else 1 end, aid desc;
 go
 create procedure F2_QQ360_DownAlbum @aid int as
-    select top 1 aid, acover from F2_Album where isqq360=1 and aid>@aid order by aid;
+    select top 1 aid, acover from F2_Album where anum>0 order by case when aid>@aid then 0 else 1 end, aid;
 go
 create procedure F2_QQ360_MMInfo @aid int as
     select u.nickname, u.birthday, u.job, u.province, u.tag, a.viewNum, a.giftcount view_ocur, a.dingcount, a.favcount
     from F2_Album a join F2_User u on u.fid=a.fid where a.aid=@aid;
 go
 create procedure F2_QQ360_UpPic @aid int, @idx int as
-    select purl from (select row_number() over(order by pid) rn, purl from F2_Pic where aid=@aid) t where rn=@idx;
+    select purl from (select row_number() over(order by pid) rn, purl from F2_Pic where aid=@aid) t where rn=@idx+1;
 go
 create procedure F2_QQ360_DownPic @aid int, @idx int as
-    select purl from (select row_number() over(order by pid) rn, purl from F2_Pic where aid=@aid) t where rn=@idx+2;
+    select purl from (select row_number() over(order by pid) rn, purl from F2_Pic where aid=@aid) t where rn=@idx+1;
 go
 
 -- Actions: ding, favourites, tags, gifts, comments -----------------------------------------------
@@ -453,7 +505,7 @@ go
 
 -- Ranks, popularity, notices, questionnaire, provinces, IP table, search ---------------------------
 create procedure F2_Rank_mmRank @top int as
-    select top (@top) fid, nickname, userheadpic, firenums fireNum, s_uid, sitename Acount, '' cfid from F2_User where hidden=0 order by firenums desc;
+    select top (@top) fid, nickname, userheadpic, firenums fireNum, s_uid, sitename Acount from F2_User where hidden=0 order by firenums desc;
 go
 create procedure F2_Rank_Offer @top int as
     select top (@top) g.useridx offerid, m.nickname Myname, u.fid, u.nickname Nickname, u.userheadpic UserHeadPic, sum(g.firenum) FireNum
@@ -462,7 +514,7 @@ create procedure F2_Rank_Offer @top int as
 go
 create procedure F2_Rank_HotKeywords as
     declare @s nvarchar(1000); set @s = '';
-    select @s = @s + case when @s='' then '' else ',' end + keyword from F2_HotKeyword order by sortno;
+    select @s = @s + case when @s='' then '' else ',' end + tagname from (select top 10 tagname from F2_Tag group by tagname order by count(*) desc) t;
     select @s;
 go
 create procedure F2_Rank_SearchAlbum @PageIndex int, @PageSize int, @type int, @char int, @age int, @job int, @star int, @bust int, @waist int,
@@ -494,7 +546,7 @@ create procedure F2_Popularity_NewSpaces as
     where u.hidden=0 order by u.addtime desc;
 go
 create procedure F2_Info_DefaultChangePic as
-    select * from F2_ChangePic order by sortno;
+    select top 5 aname title, acover picurl, 'my_space.aspx?uid=' + convert(varchar(10), fid) linkurl from F2_Album where acover is not null order by addtime desc;
 go
 create procedure F2_Info_Notices as
     select top 10 * from F2_Notice order by addtime desc;
@@ -532,24 +584,24 @@ go
 
 -- The photo service of the site (the first commit's WebService.asmx) ---------------------------------
 create procedure F2_Select_5ShowPhoto @PageIndex int, @PageSize int as
-    select * from (select row_number() over(order by firenums desc) rn, fid, nickname, userheadpic, firenums from F2_User where is5show=1 and hidden=0) t
+    select * from (select row_number() over(order by firenums desc) rn, fid, nickname, userheadpic, firenums from F2_User where type=1 and hidden=0) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
 create procedure F2_Select_5ShowPhotoByType @PageIndex int, @PageSize int, @type varchar(50) as
     select * from (select row_number() over(order by u.firenums desc) rn, u.fid, u.nickname, u.userheadpic, u.firenums from F2_User u
-        where u.is5show=1 and u.hidden=0 and exists(select 1 from F2_Album a join F2_Type t on t.TypeId=a.type where a.fid=u.fid and t.TypeName=@type)) t
+        where u.type=1 and u.hidden=0 and exists(select 1 from F2_Album a join F2_Type t on t.TypeId=a.type where a.fid=u.fid and t.TypeName=@type)) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
 create procedure F2_Select_5ShowPhotoByKey @PageIndex int, @PageSize int, @key varchar(50) as
     select * from (select row_number() over(order by firenums desc) rn, fid, nickname, userheadpic, firenums from F2_User
-        where is5show=1 and hidden=0 and (nickname like '%'+@key+'%' or tag like '%'+@key+'%')) t
+        where type=1 and hidden=0 and (nickname like '%'+@key+'%' or tag like '%'+@key+'%')) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
 create procedure F2_Select_5ShowPhotoTypeList as
     select TypeId, TypeName from F2_Type order by TypeId;
 go
 create procedure F2_Select_5ShowPhotoHotSearch as
-    select keyword from F2_HotKeyword order by sortno;
+    select top 10 tagname keyword from F2_Tag group by tagname order by count(*) desc;
 go
 create procedure F2_Select_5ShowPhotoPicByFID @PageIndex int, @PageSize int, @fid int as
     select * from (select row_number() over(order by pid desc) rn, pid, aid, purl, spurl, picdesc from F2_Pic where fid=@fid) t
