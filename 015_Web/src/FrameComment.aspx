@@ -3,9 +3,9 @@
 <head><title></title></head>
 <body>
 <form id="form1" runat="server">
-<asp:CheckBox ID="cbSecret" runat="server" />
-<asp:TextBox ID="txtContent" runat="server" />
-<asp:Button ID="btnSave" runat="server" OnClick="btnSave_Click" />
+<asp:TextBox ID="txtContent" runat="server" TextMode="MultiLine" />
+<asp:CheckBox ID="cbSecret" runat="server" Text="悄悄话" />
+<asp:Button ID="btnSave" runat="server" Text="发表" OnClick="btnSave_Click" />
 </form>
 </body>
 </html>

@@ -2,7 +2,6 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
-</form>
+<p class="info"><%= info %></p>
 </body>
 </html>

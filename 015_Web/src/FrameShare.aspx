@@ -2,7 +2,6 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
-</form>
+<p class="share"><a href="<%= info %>"><%= HttpUtility.UrlDecode(title) %></a></p>
 </body>
 </html>

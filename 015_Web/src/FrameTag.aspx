@@ -3,8 +3,9 @@
 <head id="Head1" runat="server"></head>
 <body>
 <form id="form1" runat="server">
+<p class="info"><%= info %></p>
 <asp:TextBox ID="txtTag" runat="server" />
-<asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" />
+<asp:Button ID="btnAdd" runat="server" Text="添加" OnClick="btnAdd_Click" />
 </form>
 </body>
 </html>

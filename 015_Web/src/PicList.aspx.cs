@@ -224,6 +224,7 @@ public partial class appqq_PicList : System.Web.UI.Page
 
             stream = myHttpWebRequest.GetResponse().GetResponseStream();
             srcImage = System.Drawing.Image.FromStream(stream);
+            stream.Close();
             int width = srcImage.Width;
             int height = srcImage.Height;
             int swith = 0;

@@ -260,6 +260,7 @@ public partial class app360_PicList : System.Web.UI.Page
           
             
             image = System.Drawing.Image.FromStream(loo);
+            loo.Close();
 
             int width = image.Width;
             int heigh = image.Height;

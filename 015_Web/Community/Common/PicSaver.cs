@@ -1,5 +1,5 @@
-// Saves the site's pictures under ~/upload/yyyyMM/: uploads as they come, and crops of a picture
-// of the site (head pictures and album covers).
+// Saves the site's pictures under ~/upload/yyyyMM/ and gives their addresses on the site: uploads as they come,
+// and crops of a picture of the site (head pictures and album covers).
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
@@ -18,14 +18,22 @@ namespace Common
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, virtualPath.TrimStart('~', '/').Replace('/', Path.DirectorySeparatorChar));
         }
 
+        // A new picture's name: the pages take "...1.jpg" for the middle size of a picture and "....jpg" for the big one.
         private static string NewVirtualPath(string prefix)
         {
             string dir = "/upload/" + DateTime.Now.ToString("yyyyMM") + "/";
             Directory.CreateDirectory(MapPath(dir));
-            return dir + prefix + Guid.NewGuid().ToString("N") + ".jpg";
+            return dir + prefix + Guid.NewGuid().ToString("N") + "1.jpg";
         }
 
-        /// <summary>Saves an uploaded picture as JPEG; gives its address and size.</summary>
+        // The address of a picture of the site, as the pages show it and fetch it (PicList reads its size over HTTP).
+        private static string Url(string virtualPath)
+        {
+            if (HttpContext.Current == null) return virtualPath;
+            return HttpContext.Current.Request.Url.GetLeftPart(UriPartial.Authority) + virtualPath;
+        }
+
+        /// <summary>Saves an uploaded picture as JPEG (the middle and the big size are the same picture); gives its address and size.</summary>
         public static bool SaveImage(Stream input, string fileName, out string srcfile, out int width, out int height)
         {
             srcfile = null; width = 0; height = 0;
@@ -33,10 +41,12 @@ namespace Common
             {
                 using (System.Drawing.Image img = System.Drawing.Image.FromStream(input))
                 {
-                    srcfile = NewVirtualPath("");
+                    string path = NewVirtualPath("");
                     width = img.Width;
                     height = img.Height;
-                    img.Save(MapPath(srcfile), ImageFormat.Jpeg);
+                    img.Save(MapPath(path), ImageFormat.Jpeg);
+                    img.Save(MapPath(path.Substring(0, path.Length - 5) + ".jpg"), ImageFormat.Jpeg);
+                    srcfile = Url(path);
                 }
                 return true;
             }
@@ -61,8 +71,9 @@ namespace Common
                 {
                     using (Graphics g = Graphics.FromImage(dst))
                         g.DrawImage(src, new Rectangle(0, 0, w, h), new Rectangle(x, y, w, h), GraphicsUnit.Pixel);
-                    savePath = NewVirtualPath(type == 1 ? "h_" : "c_");
-                    dst.Save(MapPath(savePath), ImageFormat.Jpeg);
+                    string saved = NewVirtualPath(type == 1 ? "h_" : "c_");
+                    dst.Save(MapPath(saved), ImageFormat.Jpeg);
+                    savePath = Url(saved);
                 }
                 return true;
             }

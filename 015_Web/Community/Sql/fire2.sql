@@ -355,11 +355,12 @@ create procedure F2_Fav_List @fid nvarchar(20), @PageIndex int, @PageSize int, @
         from F2_Action x join F2_Album a on a.aid=x.aid join F2_User u on u.fid=a.fid where x.kind='fav' and x.userid=@fid) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
+-- The gifts a member sent (my_space: "送给" whom, and send again).
 create procedure F2_Gift_UserList @fid nvarchar(20), @PageIndex int, @PageSize int, @total int output as
-    select @total=count(*) from F2_Gift where fid=@fid;
+    select @total=count(*) from F2_Gift where useridx=@fid;
     select * from (select row_number() over(order by g.sendTime desc) rn, g.offerId, g.sendTime, t.GiftName, t.GiftImg, g.fid, m.nickname Myname,
             u.nickname nickName, g.userface userheadpic, g.firenum fireNum
-        from F2_Gift g join F2_GiftType t on t.gifttype=g.gifttype join F2_User u on u.fid=g.fid left join F2_Member m on m.useridx=g.useridx where g.fid=@fid) t
+        from F2_Gift g join F2_GiftType t on t.gifttype=g.gifttype join F2_User u on u.fid=g.fid left join F2_Member m on m.useridx=g.useridx where g.useridx=@fid) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
 
@@ -371,7 +372,7 @@ create procedure F2_QQ360_DownAlbum @aid int as
     select top 1 aid, acover from F2_Album where anum>0 order by case when aid>@aid then 0 else 1 end, aid;
 go
 create procedure F2_QQ360_MMInfo @aid int as
-    select u.nickname, u.birthday, u.job, u.province, u.tag, a.viewNum, a.giftcount view_ocur, a.dingcount, a.favcount
+    select u.nickname, u.birthday, u.job, u.province, a.tagsview tag, a.viewNum, a.giftcount view_ocur, a.dingcount, a.favcount
     from F2_Album a join F2_User u on u.fid=a.fid where a.aid=@aid;
 go
 create procedure F2_QQ360_UpPic @aid int, @idx int as
@@ -388,9 +389,9 @@ go
 create procedure F2_Action_InfoByMemberId @fid int as
     select top 50 * from F2_Action where fid=(select fid from F2_User where memberid=@fid) and action in (1,2,3) order by addtime desc;
 go
--- 1: done, 0: done before by this member.
+-- 1: done, 0: done before (a ding: today) by this member or IP. A ding gives the member 1 fire point, a favourite 5.
 create procedure F2_Action_InsertDing @aid int, @userid nvarchar(50), @headurl nvarchar(200) as
-    if exists(select 1 from F2_Action where aid=@aid and userid=@userid and kind='ding') begin select 0; return; end
+    if exists(select 1 from F2_Action where aid=@aid and userid=@userid and kind='ding' and datediff(day, addtime, getdate())=0) begin select 0; return; end
     insert into F2_Action(fid, aid, userid, headurl, action, kind) select fid, @aid, @userid, @headurl, 0, 'ding' from F2_Album where aid=@aid;
     update F2_Album set dingcount=dingcount+1 where aid=@aid;
     update F2_User set firenums=firenums+1 where fid=(select fid from F2_Album where aid=@aid);
@@ -400,6 +401,7 @@ create procedure F2_Action_InsertFav @aid int, @userid nvarchar(50), @headurl nv
     if exists(select 1 from F2_Action where aid=@aid and userid=@userid and kind='fav') begin select 0; return; end
     insert into F2_Action(fid, aid, userid, headurl, action, kind) select fid, @aid, @userid, @headurl, 0, 'fav' from F2_Album where aid=@aid;
     update F2_Album set favcount=favcount+1 where aid=@aid;
+    update F2_User set firenums=firenums+5 where fid=(select fid from F2_Album where aid=@aid);
     select 1;
 go
 create procedure F2_Action_InsertGift @userid nvarchar(50), @useridx int, @userface nvarchar(200), @fid int, @giftname nvarchar(50),
@@ -426,6 +428,7 @@ go
 create procedure F2_Tag_Set @aid int, @userid nvarchar(50), @photo nvarchar(200), @tagname nvarchar(50) as
     insert into F2_Tag(aid, userid, photo, tagname) values(@aid, @userid, @photo, @tagname);
     update F2_Album set tagcount=tagcount+1 where aid=@aid;
+    update F2_User set firenums=firenums+1 where fid=(select fid from F2_Album where aid=@aid);
 go
 create procedure F2_Tag_GetByAlbum @aid int as
     select tagname, count(*) useNum from F2_Tag where aid=@aid group by tagname order by count(*) desc;
