@@ -110,7 +110,7 @@ public partial class appqq_MMpk : System.Web.UI.Page
         string date = time.ToString();
         int results = Facade.PopularityTopSystem.InsertPollUserInfo(fid, pkey);
         int countcount = Facade.PopularityTopSystem.SelectPollListCount();
-        if (results > 0)
+        if (results <= 0)
         {
             msg = "<script>alert('一天只能给她投一次票噢！')</script>";
             if (Convert.ToInt32(Session["i"]) < countcount)

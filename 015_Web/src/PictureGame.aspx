@@ -2,7 +2,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
-</form>
+<%= msg %>
+<p class="share"><%= url %></p>
 </body>
 </html>

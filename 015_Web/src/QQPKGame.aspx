@@ -2,7 +2,5 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
-</form>
 </body>
 </html>

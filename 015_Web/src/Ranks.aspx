@@ -5,6 +5,8 @@
 <body>
 <form runat="server">
 <uc1:Module_Top ID="Top1" runat="server" />
+<div class="mmrank"><%= mmRank %></div>
+<div class="offrank"><%= offRank %></div>
 </form>
 </body>
 </html>

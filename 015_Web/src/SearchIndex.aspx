@@ -2,7 +2,9 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
-</form>
+<div class="keyindex"><%= KeyIndex %></div>
+<a name="p"></a><div class="procity"><%= ProCity %></div>
+<a name="c"></a><div class="typetag"><%= TypeTag %></div>
+<a name="j"></a><div class="job"><%= Job %></div>
 </body>
 </html>

@@ -154,9 +154,9 @@ public partial class PollGame : Page
 
         int test = Facade.PopularityTopSystem.InsertPollUserInfo(akd, ip);
         int count = Facade.PopularityTopSystem.SelectPollListCount();
-        if (test > 0)
+        if (test <= 0)
         {
-            msg = "<script>alert('一天只能给她投一次票噢！')</script";
+            msg = "<script>alert('一天只能给她投一次票噢！')</script>";
             if (Convert.ToInt32(Session["i"]) < count)
             {
                 Session["i"] = Convert.ToInt32(Session["i"]) + 1;
@@ -171,7 +171,7 @@ public partial class PollGame : Page
         }
         else
         {
-            msg = "<script>alert('投票成功！')</script";
+            msg = "<script>alert('投票成功！')</script>";
             Facade.PopularityTopSystem.InsertUser(akd, ip, dt);
             if (Convert.ToInt32(Session["i"]) < count)
             {

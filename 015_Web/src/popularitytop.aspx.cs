@@ -161,7 +161,7 @@ public partial class PopularityTop : System.Web.UI.Page
                 sb.Append("</div>");
                 sb.Append("<div class=\"BL_RigContPic\">");
                 sb.Append("<ul class=\"BL_RigContCell\">");
-                for (int i = 0; i < 20; i++)
+                for (int i = 0; i < 20 && i < mmData.Count; i++)
                 {
                     DataRow row = (DataRow)mmData[i];
                     sb.Append("<li>");

@@ -18,7 +18,8 @@ namespace Common
             return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, virtualPath.TrimStart('~', '/').Replace('/', Path.DirectorySeparatorChar));
         }
 
-        // A new picture's name: the pages take "...1.jpg" for the middle size of a picture and "....jpg" for the big one.
+        // A new picture's name: the pages take "...0.jpg" for the small size of a picture, "...1.jpg" for the middle
+        // and "....jpg" for the big one; the three are the same picture here.
         private static string NewVirtualPath(string prefix)
         {
             string dir = "/upload/" + DateTime.Now.ToString("yyyyMM") + "/";
@@ -33,7 +34,14 @@ namespace Common
             return HttpContext.Current.Request.Url.GetLeftPart(UriPartial.Authority) + virtualPath;
         }
 
-        /// <summary>Saves an uploaded picture as JPEG (the middle and the big size are the same picture); gives its address and size.</summary>
+        private static void Save(System.Drawing.Image img, string path)
+        {
+            string name = path.Substring(0, path.Length - 5);
+            foreach (string size in new string[] { "0", "1", "" })
+                img.Save(MapPath(name + size + ".jpg"), ImageFormat.Jpeg);
+        }
+
+        /// <summary>Saves an uploaded picture as JPEG; gives its address (the middle size) and size.</summary>
         public static bool SaveImage(Stream input, string fileName, out string srcfile, out int width, out int height)
         {
             srcfile = null; width = 0; height = 0;
@@ -44,8 +52,7 @@ namespace Common
                     string path = NewVirtualPath("");
                     width = img.Width;
                     height = img.Height;
-                    img.Save(MapPath(path), ImageFormat.Jpeg);
-                    img.Save(MapPath(path.Substring(0, path.Length - 5) + ".jpg"), ImageFormat.Jpeg);
+                    Save(img, path);
                     srcfile = Url(path);
                 }
                 return true;
@@ -72,7 +79,7 @@ namespace Common
                     using (Graphics g = Graphics.FromImage(dst))
                         g.DrawImage(src, new Rectangle(0, 0, w, h), new Rectangle(x, y, w, h), GraphicsUnit.Pixel);
                     string saved = NewVirtualPath(type == 1 ? "h_" : "c_");
-                    dst.Save(MapPath(saved), ImageFormat.Jpeg);
+                    Save(dst, saved);
                     savePath = Url(saved);
                 }
                 return true;

@@ -23,7 +23,17 @@ namespace Facade
 
         internal static DataTable Table(string proc, params object[] pairs)
         {
-            return DAL.SqlHelper.ExecuteDataset(Conn.fire2, CommandType.StoredProcedure, proc, Params(pairs)).Tables[0];
+            return First(DAL.SqlHelper.ExecuteDataset(Conn.fire2, CommandType.StoredProcedure, proc, Params(pairs)));
+        }
+
+        /// <summary>The first table of a result, on its own and without a name, as a reader's rows loaded into a table
+        /// come (the pages put several copies of one into a DataSet).</summary>
+        private static DataTable First(DataSet ds)
+        {
+            DataTable dt = ds.Tables[0];
+            ds.Tables.Remove(dt);
+            dt.TableName = "";
+            return dt;
         }
 
         internal static int Execute(string proc, params object[] pairs)
@@ -56,7 +66,7 @@ namespace Facade
             SqlParameter t = new SqlParameter(outName, SqlDbType.Int);
             t.Direction = ParameterDirection.Output;
             ps.Add(t);
-            DataTable dt = DAL.SqlHelper.ExecuteDataset(Conn.fire2, CommandType.StoredProcedure, proc, ps.ToArray()).Tables[0];
+            DataTable dt = First(DAL.SqlHelper.ExecuteDataset(Conn.fire2, CommandType.StoredProcedure, proc, ps.ToArray()));
             total = t.Value == null || t.Value == DBNull.Value ? 0 : Convert.ToInt32(t.Value);
             return dt;
         }

@@ -1,6 +1,7 @@
 // The album search: ReBuildIndex writes an index of every album's words (name, tags, owner, city,
-// job) to App_Data/search.idx from the site's database; SearchByQuery finds the albums that hold
-// every word of a query, one page (20) at a time.
+// job) to App_Data/search.idx from the site's database (the start's timer does it at 04:30, and the
+// first search after the start); SearchByQuery finds the albums that hold every word of a query,
+// one page (20) at a time.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -14,6 +15,7 @@ namespace Facade
         public const int PageSize = 20;
         private static readonly object sync = new object();
         private static List<KeyValuePair<int, string>> index;
+        private static bool built;
 
         public static string IndexPath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "App_Data", "search.idx");
 
@@ -21,6 +23,7 @@ namespace Facade
         public static void ReBuildIndex()
         {
             WriteIndex(F2.Table("F2_Search_IndexSource"));
+            built = true;
         }
 
         /// <summary>Writes one line "aid TAB words" for each row: the first column is the album id, the others its words.</summary>
@@ -47,6 +50,7 @@ namespace Facade
         {
             lock (sync)
             {
+                if (!built) ReBuildIndex();
                 if (index != null) return index;
                 List<KeyValuePair<int, string>> list = new List<KeyValuePair<int, string>>();
                 if (File.Exists(IndexPath))

@@ -49,7 +49,6 @@ create table F2_Album (
     viewNum  int not null default 0, dingcount int not null default 0, favcount int not null default 0,
     giftcount int not null default 0, tagcount int not null default 0,
     tagsview nvarchar(1000) null,
-    type     int not null default 0,
     addtime  datetime not null default getdate()
 );
 create table F2_Pic (
@@ -90,7 +89,7 @@ create table F2_Game (gameid nvarchar(50) primary key, email nvarchar(100) not n
 create table F2_GameFriend (gameid nvarchar(50) not null, ip nvarchar(50) not null, addtime datetime not null default getdate());
 create table F2_Invite (email nvarchar(100) not null, code nvarchar(200) not null, job nvarchar(50) null, pic nvarchar(200) null, xml ntext null, addtime datetime not null default getdate());
 create table F2_Job (id int primary key, JobName nvarchar(50) not null, TypeId int not null, TypeName nvarchar(50) not null, UseIntro nvarchar(50) null);   -- jobs in their groups
-create table F2_Type (TypeId int primary key, TypeName nvarchar(50) not null, UseIntro nvarchar(200) null);
+create table F2_Type (TypeId int primary key, TypeName nvarchar(50) not null, UseIntro nvarchar(200) null);   -- album types: an album is of the types of its tags
 create table F2_TypeTag (TypeId int not null, TagName nvarchar(50) not null);
 -- Lookup rows: provinces and their cities (cid: the province's number times 100 plus the city's).
 insert into F2_Province (pid, pro) values (1, N'北京'), (2, N'天津'), (3, N'河北'), (4, N'山西'), (5, N'内蒙古'), (6, N'辽宁'), (7, N'吉林'), (8, N'黑龙江'), (9, N'上海'), (10, N'江苏'), (11, N'浙江'), (12, N'安徽'), (13, N'福建'), (14, N'江西'), (15, N'山东'), (16, N'河南'), (17, N'湖北'), (18, N'湖南'), (19, N'广东'), (20, N'广西'), (21, N'海南'), (22, N'重庆'), (23, N'四川'), (24, N'贵州'), (25, N'云南'), (26, N'西藏'), (27, N'陕西'), (28, N'甘肃'), (29, N'青海'), (30, N'宁夏'), (31, N'新疆'), (32, N'香港'), (33, N'澳门'), (34, N'台湾');
@@ -454,19 +453,23 @@ create procedure F2_Comment_DeleteOne @cid int as
 go
 
 -- Polls and games --------------------------------------------------------------------------------
--- The @result'th member of the PK poll (and the one after, against), with the count of votes.
+-- The members of the PK poll are those with an album, in turn: the @result'th (counted round) and, against her, the one after.
 create procedure F2_Poll_GetGame @ip nvarchar(50), @result int as
+    declare @n int; select @n=count(*) from F2_User u where u.hidden=0 and exists(select 1 from F2_Album where fid=u.fid);
     select fid, nickname, acover, countPoll from (select row_number() over(order by u.fid) rn, u.fid, u.nickname,
         (select top 1 acover from F2_Album where fid=u.fid order by aid desc) acover, (select count(*) from F2_Poll where fid=u.fid) countPoll
-        from F2_User u where u.hidden=0) t where rn=@result;
+        from F2_User u where u.hidden=0 and exists(select 1 from F2_Album where fid=u.fid)) t
+    where rn = case when @n=0 then 0 else (@result-1)%@n+1 end;
 go
 create procedure F2_Poll_GetGameAgainst @ip nvarchar(50), @result int as
+    declare @n int; select @n=count(*) from F2_User u where u.hidden=0 and exists(select 1 from F2_Album where fid=u.fid);
     select fid, nickname, acover, countPoll from (select row_number() over(order by u.fid) rn, u.fid, u.nickname,
         (select top 1 acover from F2_Album where fid=u.fid order by aid desc) acover, (select count(*) from F2_Poll where fid=u.fid) countPoll
-        from F2_User u where u.hidden=0) t where rn=@result+1;
+        from F2_User u where u.hidden=0 and exists(select 1 from F2_Album where fid=u.fid)) t
+    where rn = case when @n=0 then 0 else @result%@n+1 end;
 go
 create procedure F2_Poll_ListCount as
-    select count(*) from F2_Poll;
+    select count(*) from F2_User u where u.hidden=0 and exists(select 1 from F2_Album where fid=u.fid);
 go
 -- One vote a day for an IP and a member.
 create procedure F2_Poll_InsertUser @fid int, @ip nvarchar(50) as
@@ -520,6 +523,7 @@ create procedure F2_Rank_HotKeywords as
     select @s = @s + case when @s='' then '' else ',' end + tagname from (select top 10 tagname from F2_Tag group by tagname order by count(*) desc) t;
     select @s;
 go
+-- The members found by two of their features (_Search); an album type is found by the tags of the type.
 create procedure F2_Rank_SearchAlbum @PageIndex int, @PageSize int, @type int, @char int, @age int, @job int, @star int, @bust int, @waist int,
     @hips int, @height int, @weight int, @pro nvarchar(50), @city nvarchar(50), @pro2 nvarchar(50), @city2 nvarchar(50), @total int output as
     select * into #m from F2_User u where hidden=0
@@ -528,7 +532,7 @@ create procedure F2_Rank_SearchAlbum @PageIndex int, @PageSize int, @type int, @
         and (@bust=0 or chestline=@bust) and (@waist=0 or waistline=@waist) and (@hips=0 or hipline=@hips)
         and (@height=0 or bodyheight=@height) and (@weight=0 or bodyweight=@weight)
         and (@pro='' or province=@pro) and (@city='' or city=@city) and (@pro2='' or province=@pro2) and (@city2='' or homecity=@city2)
-        and (@type=0 or exists(select 1 from F2_Album where fid=u.fid and type=@type));
+        and (@type=0 or exists(select 1 from F2_Album a join F2_Tag g on g.aid=a.aid join F2_TypeTag tt on tt.TagName=g.tagname where a.fid=u.fid and tt.TypeId=@type));
     select @total=count(*) from #m;
     select * from (select row_number() over(order by m.firenums desc) rn, m.fid, m.nickname,
             (select top 1 aid from F2_Album where fid=m.fid order by aid desc) aid,
@@ -536,12 +540,13 @@ create procedure F2_Rank_SearchAlbum @PageIndex int, @PageSize int, @type int, @
             (select count(*) from F2_Pic where fid=m.fid) picNum from #m m) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
+-- The members by fire points (popularitytop's first list) and by views (its second); source: the site a member came from.
 create procedure F2_Popularity_Rank @size int as
-    select top (@size) fid, nickname Nickname, userheadpic UserHeadPic, firenums FireNum, row_number() over(order by firenums desc) number, sitename source
+    select top (@size) fid, nickname Nickname, userheadpic UserHeadPic, firenums FireNum, row_number() over(order by firenums desc) number, s_id source, job
     from F2_User where hidden=0 order by firenums desc;
 go
 create procedure F2_Popularity_AlbumTop @size int as
-    select top (@size) u.fid, u.nickname, u.job, a.acover, a.anum from F2_Album a join F2_User u on u.fid=a.fid where u.hidden=0 order by a.viewNum desc;
+    select top (@size) fid, nickname Nickname, userheadpic UserHeadPic, viewnums number, s_id source, job from F2_User where hidden=0 order by viewnums desc;
 go
 create procedure F2_Popularity_NewSpaces as
     select top 20 u.fid, u.nickname, u.job, a.acover, a.anum from F2_User u
@@ -592,7 +597,8 @@ create procedure F2_Select_5ShowPhoto @PageIndex int, @PageSize int as
 go
 create procedure F2_Select_5ShowPhotoByType @PageIndex int, @PageSize int, @type varchar(50) as
     select * from (select row_number() over(order by u.firenums desc) rn, u.fid, u.nickname, u.userheadpic, u.firenums from F2_User u
-        where u.type=1 and u.hidden=0 and exists(select 1 from F2_Album a join F2_Type t on t.TypeId=a.type where a.fid=u.fid and t.TypeName=@type)) t
+        where u.type=1 and u.hidden=0 and exists(select 1 from F2_Album a join F2_Tag g on g.aid=a.aid join F2_TypeTag tt on tt.TagName=g.tagname join F2_Type t on t.TypeId=tt.TypeId
+            where a.fid=u.fid and t.TypeName=@type)) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
 create procedure F2_Select_5ShowPhotoByKey @PageIndex int, @PageSize int, @key varchar(50) as
