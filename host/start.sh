@@ -16,7 +16,7 @@ state=$root/.host/$NAME
 if [ -z "${NOBUILD:-}" ]; then
     dotnet build "$root/Enterprise.sln" -nologo -v q -clp:NoSummary
 fi
-"$root/host/stop.sh" "$NAME" >/dev/null 2>&1 || true
+KEEP_SQL=1 "$root/host/stop.sh" "$NAME" >/dev/null 2>&1 || true
 mkdir -p "$state"
 
 # The SQL Server stand-in, unless one already answers on 1433. A new state is loaded with each database's
@@ -28,7 +28,7 @@ if ! listening 1433; then
     new=
     [ -d "$sql/data" ] || new=1
     mkdir -p "$sql"
-    setsid $standin --port 1433 --state "$sql/data" --login sa:sa </dev/null >>"$sql/server.log" 2>&1 &
+    setsid $standin --port 1433 --state "$sql/data" --login sa:sa ${SQL_VERBOSE:+--verbose} </dev/null >>"$sql/server.log" 2>&1 &
     echo $! > "$sql/server.pid"
     for i in $(seq 1 30); do listening 1433 && break; sleep 1; done
     if [ -n "$new" ]; then
