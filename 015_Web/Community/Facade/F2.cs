@@ -23,7 +23,17 @@ namespace Facade
 
         internal static DataTable Table(string proc, params object[] pairs)
         {
-            return DAL.SqlHelper.ExecuteDataset(Conn.fire2, CommandType.StoredProcedure, proc, Params(pairs)).Tables[0];
+            return First(DAL.SqlHelper.ExecuteDataset(Conn.fire2, CommandType.StoredProcedure, proc, Params(pairs)));
+        }
+
+        /// <summary>The first table of a result, on its own and without a name, as a reader's rows loaded into a table
+        /// come (the pages put several copies of one into a DataSet).</summary>
+        private static DataTable First(DataSet ds)
+        {
+            DataTable dt = ds.Tables[0];
+            ds.Tables.Remove(dt);
+            dt.TableName = "";
+            return dt;
         }
 
         internal static int Execute(string proc, params object[] pairs)
@@ -56,8 +66,15 @@ namespace Facade
             SqlParameter t = new SqlParameter(outName, SqlDbType.Int);
             t.Direction = ParameterDirection.Output;
             ps.Add(t);
-            DataTable dt = DAL.SqlHelper.ExecuteDataset(Conn.fire2, CommandType.StoredProcedure, proc, ps.ToArray()).Tables[0];
+            DataTable dt = First(DAL.SqlHelper.ExecuteDataset(Conn.fire2, CommandType.StoredProcedure, proc, ps.ToArray()));
             total = t.Value == null || t.Value == DBNull.Value ? 0 : Convert.ToInt32(t.Value);
+            return dt;
+        }
+
+        /// <summary>Fills an (empty) column with the encrypted id of another, as the links of the pages carry it.</summary>
+        internal static DataTable Encrypted(DataTable dt, string column, string idColumn)
+        {
+            foreach (DataRow r in dt.Rows) r[column] = encrypttools.Encrypt(r[idColumn].ToString(), encrypttools.myKey);
             return dt;
         }
 
@@ -119,8 +136,8 @@ namespace Facade
             PicInfo p = new PicInfo();
             p.PicId = Get<int>(r, "pid");
             p.AlbumId = Get<int>(r, "aid");
-            p.PicUrl = Get<string>(r, "picurl");
-            p.SmallPicUrl = Get<string>(r, "smallpicurl");
+            p.PicUrl = Get<string>(r, "purl");
+            p.SmallPicUrl = Get<string>(r, "spurl");
             p.PicDesc = Get<string>(r, "picdesc");
             p.Width = Get<int>(r, "width");
             p.Height = Get<int>(r, "height");
