@@ -11,7 +11,7 @@ namespace Community.Tests
         readonly ModulesSite site;
         public ExchangeTests(ModulesSite site) { this.site = site; }
 
-        string Soap(Visitor v, string method, string parameters)
+        string Soap(ModuleVisitor v, string method, string parameters)
         {
             string body = "<?xml version=\"1.0\" encoding=\"utf-8\"?><soap:Envelope xmlns:soap=\"http://schemas.xmlsoap.org/soap/envelope/\"><soap:Body>" +
                           "<" + method + " xmlns=\"http://tempuri.org/\">" + parameters + "</" + method + "></soap:Body></soap:Envelope>";
@@ -23,7 +23,7 @@ namespace Community.Tests
         [Fact]
         public void ServiceFetchesACompanyFromTheRegistryWhichTheExportThenWritesOut()
         {
-            var v = new Visitor(site.Host);
+            var v = new ModuleVisitor(site.Host);
             Assert.Contains("您没有权限调用!", Soap(v, "GetGSDataById", "<keyValue>3100001000001</keyValue><userName>someone</userName><password>x</password>"));
             string answer = Soap(v, "GetGSDataById", "<keyValue>3100001000001</keyValue>" + Account);
             Assert.Contains("<corpName>示例科技有限公司</corpName>", answer);
@@ -47,7 +47,7 @@ namespace Community.Tests
         [Fact]
         public void ApplicationForAKeptCompanyIsSavedFoundEditedAndPrinted()
         {
-            var v = new Visitor(site.Host);
+            var v = new ModuleVisitor(site.Host);
             v.Get("Web/WebForm/WebForm1.aspx");
             v.Get("Web/WebForm/SerchQYXX.aspx");
             v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", "320586734332445332"));
@@ -75,7 +75,7 @@ namespace Community.Tests
         [Fact]
         public void CompanySearchShowsTheCompaniesKeptByName()
         {
-            var v = new Visitor(site.Host);
+            var v = new ModuleVisitor(site.Host);
             v.Get("Web/WebForm/WebForm1.aspx");                  // keeps its company (QYXX_GS)
             v.Get("Web/WebForm/SerchQYXX.aspx");
             Assert.Contains("共有0条记录", v.Page);

@@ -13,15 +13,15 @@ namespace Community.Tests
         readonly ModulesSite site;
         public HisDeskTests(ModulesSite site) { this.site = site; }
 
-        static string Ajax(Visitor v, string type, string method, string args)
+        static string Ajax(ModuleVisitor v, string type, string method, string args)
         {
             return v.Send("ajaxpro/" + type + ",Web.ashx", "application/json; charset=utf-8", Encoding.UTF8.GetBytes(args), "X-AjaxPro-Method: " + method);
         }
 
         /// <summary>Signs in as the sign-in page's script does: the hospitals and departments of the account, then the form.</summary>
-        internal static Visitor SignIn(ModulesSite site)
+        internal static ModuleVisitor SignIn(ModulesSite site)
         {
-            var v = new Visitor(site.Host);
+            var v = new ModuleVisitor(site.Host);
             v.Get("Web/zksignin.aspx");
             Assert.Equal("{\"value\":\"11,医院\",\"error\":null}", Ajax(v, "Web.zksignin", "GetUserAsHospital", "{\"UserName\":\"admin\"}"));
             Assert.Equal("{\"value\":\"01,信息科#01\",\"error\":null}", Ajax(v, "Web.zksignin", "GetUserAsDept", "{\"UserName\":\"admin\",\"HospitalID\":\"11\"}"));
@@ -67,7 +67,7 @@ namespace Community.Tests
         [Fact]
         public void DesktopWithoutSignInSendsTheVisitorToTheSignIn()
         {
-            var v = new Visitor(site.Host);
+            var v = new ModuleVisitor(site.Host);
             Assert.Contains("top.location.href='/Web/zksignin.aspx'", v.Get("Web/UserDesk/DeskList.aspx"));
             Assert.DoesNotContain("subsys", v.Page);
         }

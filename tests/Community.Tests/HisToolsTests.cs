@@ -15,14 +15,14 @@ namespace Community.Tests
         public HisToolsTests(ModulesSite site) { this.site = site; }
 
         /// <summary>Posts a form as the desktop's scripts do.</summary>
-        static string Form(Visitor v, string path, params (string Name, string Value)[] fields)
+        static string Form(ModuleVisitor v, string path, params (string Name, string Value)[] fields)
         {
             string body = string.Join("&", fields.Select(f => Uri.EscapeDataString(f.Name) + "=" + Uri.EscapeDataString(f.Value)));
             return v.Send(path, "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes(body));
         }
 
         /// <summary>Adds a print model as the model designer does; its id from the hospital's list.</summary>
-        static string AddModel(Visitor v, string name)
+        static string AddModel(ModuleVisitor v, string name)
         {
             Form(v, "Web/PrintModel/PrintModel_action.aspx", ("Act", "add"), ("PrintName", name), ("PrtMPath", name + ".xml"),
                  ("select_ModelType", "oBillInvoice"), ("FeeType", ""), ("Flag", "0"));
@@ -34,7 +34,7 @@ namespace Community.Tests
         {
             foreach (string page in new[] { "ZKBAGL", "ZKBLZLGL", "ZKCMPDY", "ZKEMR", "ZKHLYY", "ZKLCXXGL", "ZKSBGL", "ZKSSMZ", "ZKWZGL", "ZKYWTJ" })
             {
-                var v = new Visitor(site.Host);
+                var v = new ModuleVisitor(site.Host);
                 Assert.Contains("<span id=\"HospitalIDName\">医院</span>", v.Get("Web/Demo/" + page + ".aspx"));
                 Form(v, "Web/Demo/" + page + ".aspx", ("drpHospitalID", "11"), ("ID", "admin"), ("pass", "admin"), ("ddl_Dept", "01"));
                 Assert.Contains("value=\"UserDesk/mainFrame.aspx\"", v.Page);

@@ -6,27 +6,17 @@ using Xunit;
 
 namespace Community.Tests
 {
-    /// <summary>One site for the tests of the Web modules, started with host/start.sh from the site's start: host/stop.sh also
-    /// ends the SQL Server stand-in, so the tests that use it run one after another on one host.</summary>
+    /// <summary>One site for the tests of the Web modules, started with host/start.sh from the site's start, with the
+    /// registry's stand-in the exchange calls.</summary>
     public sealed class ModulesSite : IDisposable
     {
         public readonly SiteHost Registry, Host;
 
         public ModulesSite()
         {
-            // The registry's stand-in where the site's Web.QueryInterface.Reference points (port 8090), then the site. Each start
-            // first ends the stand-in the last one started and may find it still answering (then it starts none): the site is
-            // started again, which starts one, when 1433 is found closed.
+            // The registry's stand-in where the site's Web.QueryInterface.Reference points (port 8090), then the site.
             Registry = new SiteHost("community-registry", 8090, "stubs/CommunityServices/QueryInterface");
             Host = new SiteHost("community-modules", 8262);
-            System.Threading.Thread.Sleep(2000);
-            if (!Listening(1433)) Host = new SiteHost("community-modules", 8262);
-        }
-
-        static bool Listening(int port)
-        {
-            try { using (new System.Net.Sockets.TcpClient("127.0.0.1", port)) return true; }
-            catch (System.Net.Sockets.SocketException) { return false; }
         }
 
         public void Dispose() { Host.Dispose(); Registry.Dispose(); }

@@ -10,9 +10,9 @@ namespace Community.Tests
         public ShopTests(ModulesSite site) { this.site = site; }
 
         /// <summary>Signs a new customer up (with the code of the picture) and in.</summary>
-        Visitor Customer(string name)
+        ModuleVisitor Customer(string name)
         {
-            var v = new Visitor(site.Host);
+            var v = new ModuleVisitor(site.Host);
             v.Get("Web/Register.aspx");
             string code = ShopCode.Read(v.GetBytes("Web/ValidateCode.ashx"));
             v.FollowRedirects = false;
@@ -28,7 +28,7 @@ namespace Community.Tests
         public void GoodsTheAdminAddsAreOrderedByACustomerAndDealt()
         {
             string goods = ModulesSite.Unique("手机"), name = ModulesSite.Unique("buyer");
-            var admin = new Visitor(site.Host);
+            var admin = new ModuleVisitor(site.Host);
             admin.Get("Web/Admin/AddGoods.aspx");
             admin.Post("$DropDownList1", ("DropDownList1", "2"));
             Assert.Contains("商品已经添加", admin.Post("Button2", ("TextBox1", goods), ("Textbox2", "3200"), ("TextBox3", "3000"), ("Textbox4", "好手机")));
@@ -56,7 +56,7 @@ namespace Community.Tests
         public void NewsTheAdminAddsShowsOnTheFrontPageWithTheCustomersComments()
         {
             string title = ModulesSite.Unique("新品上市"), info = ModulesSite.Unique("电脑资讯"), name = ModulesSite.Unique("reader");
-            var admin = new Visitor(site.Host);
+            var admin = new ModuleVisitor(site.Host);
             admin.Get("Web/Admin/AddTopNews.aspx");
             Assert.Contains("新闻已经添加", admin.Post("btnAdd", ("TextBox1", title), ("TextBox2", "手机到货"), ("DropDownList1", "2"), ("CheckBox1", "on")));
             admin.Get("Web/Admin/AddOther.aspx");

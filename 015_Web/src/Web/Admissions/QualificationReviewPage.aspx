@@ -3,7 +3,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form runat="server" enctype="multipart/form-data">
 <asp:ImageButton ID="Ibselect" runat="server" />
 <asp:Label ID="ResultCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
@@ -11,12 +11,12 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="ExamineeNumberLabel" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="DepartmentDropDown" runat="server" />
-<asp:RadioButton ID="NotRecheckedRadio" runat="server" />
-<asp:RadioButton ID="RecheckedRadio" runat="server" />
-<asp:RadioButton ID="rdoysh" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="NotRecheckedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="RecheckedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdoysh" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="TargetYearDropDown" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
 <input type="file" id="upFile" runat="server" />

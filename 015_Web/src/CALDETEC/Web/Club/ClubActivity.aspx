@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Club.ClubActivity" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ClubActivity_aspx" Inherits="CALDETEC.Web.Club.ClubActivity" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
@@ -68,7 +68,7 @@
 <asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
 <asp:RangeValidator ID="RangeValidator3" runat="server" Visible="false" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
-<asp:RadioButtonList ID="rbgStatus" runat="server" />
+<asp:RadioButtonList ID="rbgStatus" runat="server" AutoPostBack="true" />
 <uc1:UCButtonList ID="MyUCButtonList" runat="server" />
 </form>
 </body>

@@ -1,11 +1,11 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.PriceChange" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PriceChange_aspx" Inherits="CALDETEC.Web.MarketingManage.PriceChange" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
 <asp:Label ID="lblBuildingActiveX" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblViewHouse" runat="server" />
 </form>
 </body>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.Sales.SalesMortgage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SalesMortgage_aspx" Inherits="Web.Sales.SalesMortgage" %>
 <%@ Register Src="~/CALDETEC/Web/Sales/HouseResource.ascx" TagName="HouseResource" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/Sales/CustomerListInfomation.ascx" TagName="CustomerListInfomation" TagPrefix="uc2" %>
 <html>
@@ -31,7 +31,7 @@
 <asp:TextBox ID="txtAccounted" runat="server" />
 <asp:TextBox ID="txtAccounting" runat="server" />
 <asp:TextBox ID="txtCredenceNo" runat="server" />
-<asp:DropDownList ID="ddlCredenceBookNo" runat="server" />
+<asp:DropDownList ID="ddlCredenceBookNo" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPayBank" runat="server" />
 <asp:TextBox ID="txtPrefixCode" runat="server" />
 </form>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.SystemAdministrate.Role2User" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="Role2User_aspx" Inherits="CALDETEC.Web.SystemAdministrate.Role2User" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
@@ -9,7 +9,7 @@
 <asp:ImageButton ID="ibtDelete" runat="server" />
 <asp:Label ID="lblsCompanyName" runat="server" />
 <asp:Label ID="lblsProjectName" runat="server" />
-<asp:DropDownList ID="ddlsProjectName" runat="server" />
+<asp:DropDownList ID="ddlsProjectName" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdRole" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRoleID" /><asp:ButtonColumn CommandName="Select" DataTextField="sRoleName" /><asp:BoundColumn DataField="sRoleDescription" /></Columns></asp:DataGrid>
 <asp:DropDownList ID="DropDownList1" runat="server" />
 <asp:Label ID="Label1" runat="server" />
@@ -21,7 +21,7 @@
 <asp:Image ID="imgInsert" runat="server" />
 <asp:Image ID="imgDelete" runat="server" />
 <asp:Image ID="imgClear" runat="server" />
-<asp:DropDownList ID="ddlsCompanyName" runat="server" />
+<asp:DropDownList ID="ddlsCompanyName" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="Sales.StatisticReport.PrintTemplate.Print" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="DocPreview_aspx" Inherits="Sales.StatisticReport.PrintTemplate.Print" %>
 <html>
 <head><title></title></head>
 <body>
@@ -6,7 +6,7 @@
 <asp:Image ID="imageBack" runat="server" />
 <asp:Panel ID="pnlDoc" runat="server" />
 <asp:Label ID="lblVersion" runat="server" />
-<asp:DropDownList ID="ddlDocType" runat="server" />
+<asp:DropDownList ID="ddlDocType" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSaveData" runat="server" />
 <asp:ImageButton ID="btnAdjust" runat="server" />
 <asp:ImageButton ID="btnPrint" runat="server" />
