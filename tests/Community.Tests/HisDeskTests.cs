@@ -45,7 +45,8 @@ namespace Community.Tests
                 Assert.Contains(other + "<td>管理员</td><td>0</td>", v.Page);
             }
 
-            // The version page's AjaxPro call answers its table of the web server's figures.
+            // The version page: the database it runs on, and its AjaxPro call's table of the web server's figures.
+            Assert.Matches("<td>数据库</td>\\s*<td>SQL SERVER 2008", v.Get("Web/UserDesk/CheckVersion.aspx"));
             Assert.Contains("tab_web_detail", Ajax(v, "Web.UserDesk.CheckVersion", "BuildWebServerInfo", "{}"));
 
             Assert.Equal("TRUE", v.Get("Web/UserDesk/SSOSetting.aspx?SSOUrl=" + Uri.EscapeDataString("http://127.0.0.1/sso")));

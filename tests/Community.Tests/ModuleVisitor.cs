@@ -112,6 +112,7 @@ namespace Community.Tests
             request.CookieContainer = cookies;
             request.Timeout = 180000;
             request.AllowAutoRedirect = FollowRedirects;
+            request.UserAgent = "Mozilla/5.0 (X11; Linux x86_64)";          // as a browser: the pages read it
             return request;
         }
 

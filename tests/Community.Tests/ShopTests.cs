@@ -46,6 +46,7 @@ namespace Community.Tests
             Assert.Contains("购物车中没有商品", customer.Page);
             Assert.Contains(goods + "</td><td>2</td>", customer.Get("Web/Customer/MyBookGoods.aspx"));
 
+            Assert.Contains(name + "</td><td>" + goods, admin.Get("Web/Admin/TodaySell.aspx?Day=Today"));     // today's sales
             Assert.Contains(name + "</td><td>" + goods, admin.Get("Web/Admin/UndealBook.aspx?Do=Undeal"));
             admin.Post(admin.Link("处理", name));
             Assert.DoesNotContain(name, admin.Page);
