@@ -71,6 +71,7 @@ namespace Community.Tests
             var v = new ModuleVisitor(site.Host);
             Assert.Contains("top.location.href='/Web/zksignin.aspx'", v.Get("Web/UserDesk/DeskList.aspx"));
             Assert.DoesNotContain("subsys", v.Page);
+            Assert.Contains("top.location.href='/Web/zksignin.aspx'", v.Get("Web/default.aspx"));      // the HIS's first page
         }
 
         [Fact]

@@ -61,12 +61,14 @@ namespace HisControl
             s["BelongToDeptName"] = dept.Rows.Count > 0 ? dept.Rows[0]["BelongToDeptName"].ToString().Trim() : "";
         }
 
-        /// <summary>Sends a request without a signed-in account to the sign-in page (url, else LoginUrl) and ends it.</summary>
+        /// <summary>Sends a request without a signed-in account to the sign-in page (url, else LoginUrl) and ends it;
+        /// a url that names no page (Web/default.aspx passes "Default") takes LoginUrl too.</summary>
         public static void ChkSession(string url)
         {
             HttpContext ctx = HttpContext.Current;
             if (ctx.Session != null && ctx.Session["AccountID"] != null && ctx.Session["HospitalID"] != null) return;
-            string target = VirtualPathUtility.ToAbsolute(string.IsNullOrEmpty(url) ? LoginUrl : url);
+            bool page = !string.IsNullOrEmpty(url) && (url.StartsWith("~/") || url.StartsWith("/"));
+            string target = VirtualPathUtility.ToAbsolute(page ? url : LoginUrl);
             ctx.Response.Write("<script type=\"text/javascript\">top.location.href='" + HttpUtility.JavaScriptStringEncode(target) + "';</script>");
             ctx.Response.End();
         }
