@@ -732,7 +732,10 @@ namespace SqlServerStandIn
             var from = new StringBuilder();
             var outerApply = applyConditions;
             applyConditions = null;
-            if (spec.FromClause != null)
+            string oldJoinWhere = null;
+            if (spec.FromClause != null && spec.WhereClause?.SearchCondition != null && OldOuterJoins(spec.WhereClause.SearchCondition).Any())
+                from.Append(OldOuterJoinFrom(spec, out oldJoinWhere));
+            else if (spec.FromClause != null)
             {
                 bool first = true;
                 foreach (var t in spec.FromClause.TableReferences)
@@ -795,7 +798,8 @@ namespace SqlServerStandIn
             if (from.Length > 0) sb.Append(" FROM ").Append(from);
             var where = new List<string>();
             if (applied != null) where.AddRange(applied);
-            if (spec.WhereClause != null)
+            if (oldJoinWhere != null) { if (oldJoinWhere.Length > 0) where.Add(oldJoinWhere); }
+            else if (spec.WhereClause != null)
             {
                 if (spec.WhereClause.Cursor != null) throw NotSupported(spec, "WHERE CURRENT OF");
                 where.Add(Bool(spec.WhereClause.SearchCondition));
@@ -819,6 +823,60 @@ namespace SqlServerStandIn
             }
             Output = cols;
             return sb.ToString();
+        }
+
+        static IEnumerable<BooleanExpression> Conjuncts(BooleanExpression b)
+        {
+            while (b is BooleanParenthesisExpression p) b = p.Expression;
+            if (b is BooleanBinaryExpression bb && bb.BinaryExpressionType == BooleanBinaryExpressionType.And)
+                return Conjuncts(bb.FirstExpression).Concat(Conjuncts(bb.SecondExpression));
+            return new[] { b };
+        }
+
+        static IEnumerable<BooleanComparisonExpression> OldOuterJoins(BooleanExpression where) =>
+            Conjuncts(where).OfType<BooleanComparisonExpression>().Where(c =>
+                c.ComparisonType == BooleanComparisonType.LeftOuterJoin || c.ComparisonType == BooleanComparisonType.RightOuterJoin);
+
+        /// <summary>
+        /// The old outer join (a.x *= b.y in WHERE, compatibility level 80): the inner table is LEFT JOINed to the others
+        /// on its join conditions and on the other conditions that read only its columns; the rest stays in WHERE.
+        /// </summary>
+        string OldOuterJoinFrom(QuerySpecification spec, out string where)
+        {
+            var items = spec.FromClause.TableReferences.Select(t =>
+            {
+                int before = scope.Sources.Count;
+                string sql = TableRef(t);
+                return (sql, alias: scope.Sources.Count > before ? scope.Sources[before].Alias : null);
+            }).ToList();
+            string Owner(ColumnReferenceExpression c) => Resolve(c.MultiPartIdentifier).Item1?.Alias;
+            var on = new Dictionary<string, List<string>>(StringComparer.OrdinalIgnoreCase);
+            var conjuncts = Conjuncts(spec.WhereClause.SearchCondition).ToList();
+            foreach (var j in OldOuterJoins(spec.WhereClause.SearchCondition))
+            {
+                var inner = (j.ComparisonType == BooleanComparisonType.LeftOuterJoin ? j.SecondExpression : j.FirstExpression) as ColumnReferenceExpression;
+                string alias = inner == null ? null : Owner(inner);
+                if (alias == null) throw NotSupported(j, "an old outer join (*=, =*) whose inner side is not a column of a table of the FROM");
+                if (!on.TryGetValue(alias, out var list)) on[alias] = list = new List<string>();
+                list.Add("(" + Expr(j.FirstExpression) + " = " + Expr(j.SecondExpression) + ")");
+                conjuncts.Remove(j);
+            }
+            foreach (var c in conjuncts.ToList())
+            {
+                var refs = new List<ColumnReferenceExpression>();
+                CollectColumns(c, refs);
+                var owners = refs.Select(Owner).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+                if (refs.Count > 0 && owners.Count == 1 && owners[0] != null && on.TryGetValue(owners[0], out var list))
+                {
+                    list.Add(Bool(c));
+                    conjuncts.Remove(c);
+                }
+            }
+            var from = new StringBuilder(string.Join(", ", items.Where(i => i.alias == null || !on.ContainsKey(i.alias)).Select(i => i.sql)));
+            foreach (var i in items.Where(i => i.alias != null && on.ContainsKey(i.alias)))
+                from.Append(" LEFT JOIN ").Append(i.sql).Append(" ON ").Append(string.Join(" AND ", on[i.alias]));
+            where = string.Join(" AND ", conjuncts.Select(Bool));
+            return from.ToString();
         }
 
         public static string CompoundValue(AssignmentKind kind, string current, string value, TType type)
