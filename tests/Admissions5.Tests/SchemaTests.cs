@@ -42,7 +42,7 @@ namespace Admissions5.Tests
 			foreach (string file in folders.SelectMany(d => Directory.GetFiles(Path.Combine(src, d), "*.cs", SearchOption.AllDirectories)))
 			{
 				string text = File.ReadAllText(file);
-				foreach (Match call in Regex.Matches(text, "ExecuteStored\\(\\s*\"(\\w+)\"|\"exec (\\w+) "))
+				foreach (Match call in Regex.Matches(text, "ExecuteStored\\s*\\(\\s*\"(\\w+)\"|\"exec (\\w+) "))
 				{
 					string name = call.Groups[1].Success ? call.Groups[1].Value : call.Groups[2].Value;
 					HashSet<string> parameters;

@@ -1706,3 +1706,51 @@ AS
 	GROUP BY y.yxsh, y.zydm, y.zzcj, y.wgycj, y.ywk1cj, y.ywk2cj, y.zf
 	ORDER BY y.yxsh, y.zydm;
 GO
+
+-- dyzkkstjb: the year's masters' registrations taking the exam (not exempt) per college and major:
+-- in all, from this province and elsewhere (the household's province against the school's
+-- registration point's), with a postgraduate or a bachelor's education, from a university, this
+-- year's graduates, Han and other ethnic groups, men and women.
+CREATE PROCEDURE p_ss_zkkstj_proc
+	@nd varchar(10) = NULL
+AS
+	DECLARE @sf nvarchar(10);
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT @sf = LEFT(ISNULL(bmddm, ''), 2) FROM zs_dwxx;
+	SELECT (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = s.yxsm) AS yx, s.bkzydm AS zydm,
+		(SELECT TOP 1 zymc FROM zs_ss_zydm WHERE nd = @nd AND zydm = s.bkzydm) AS zy,
+		COUNT(*) AS hjrs,
+		SUM(CASE WHEN LEFT(ISNULL(s.hkszdm, ''), 2) = @sf THEN 1 ELSE 0 END) AS snrs,
+		SUM(CASE WHEN LEFT(ISNULL(s.hkszdm, ''), 2) <> @sf THEN 1 ELSE 0 END) AS swrs,
+		SUM(CASE WHEN s.xlm = '1' THEN 1 ELSE 0 END) AS yjsrs,
+		SUM(CASE WHEN s.xlm = '2' THEN 1 ELSE 0 END) AS bkrs,
+		SUM(CASE WHEN s.bydwm IN (SELECT yxdm FROM dm_gdyxdw) THEN 1 ELSE 0 END) AS bkyxrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END) AS yjbkrs,
+		SUM(CASE WHEN s.mzm = '01' THEN 1 ELSE 0 END) AS hzrs,
+		SUM(CASE WHEN ISNULL(s.mzm, '01') <> '01' THEN 1 ELSE 0 END) AS ssmzrs,
+		SUM(CASE WHEN s.xbm = '1' THEN 1 ELSE 0 END) AS nanrs,
+		SUM(CASE WHEN s.xbm = '2' THEN 1 ELSE 0 END) AS nvrs
+	FROM zs_sbm s
+	WHERE s.nd = @nd AND ISNULL(s.ksfsm, '') NOT IN ('22', '23')
+	GROUP BY s.yxsm, s.bkzydm
+	ORDER BY s.yxsm, s.bkzydm;
+GO
+
+-- Tmsgl index: the recommended students of the year (@nd, '%' every one) of the college and major
+-- applied for ('%' every one), by review score: the admitted (first result set), then the others.
+CREATE PROCEDURE p_nlqpmkhcx_tms
+	@nd varchar(10) = '%',
+	@yxsh varchar(10) = '%',
+	@zydm varchar(10) = '%'
+AS
+	SELECT t.id, t.sqbh, t.xm, t.byyx, t.byzy, t.bzypm, t.bzyrs, t.sqyxsh, t.sqzydm, c.zcj, c.pm
+	FROM zs_tmsxxb t LEFT JOIN zs_ss_tmscj c ON c.sqbh = t.sqbh
+	WHERE t.sqbh LIKE ISNULL(NULLIF(@nd, '%'), '') + '%' AND ISNULL(t.sqyxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+		AND ISNULL(t.sqzydm, '') LIKE ISNULL(NULLIF(@zydm, ''), '%') AND t.lqbj = '1'
+	ORDER BY c.zcj DESC;
+	SELECT t.id, t.sqbh, t.xm, t.byyx, t.byzy, t.bzypm, t.bzyrs, t.sqyxsh, t.sqzydm, c.zcj, c.pm
+	FROM zs_tmsxxb t LEFT JOIN zs_ss_tmscj c ON c.sqbh = t.sqbh
+	WHERE t.sqbh LIKE ISNULL(NULLIF(@nd, '%'), '') + '%' AND ISNULL(t.sqyxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+		AND ISNULL(t.sqzydm, '') LIKE ISNULL(NULLIF(@zydm, ''), '%') AND ISNULL(t.lqbj, '0') <> '1'
+	ORDER BY c.zcj DESC;
+GO
