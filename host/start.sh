@@ -16,7 +16,7 @@ state=$root/.host/$NAME
 if [ -z "${NOBUILD:-}" ]; then
     dotnet build "$root/Enterprise.sln" -nologo -v q -clp:NoSummary
 fi
-"$root/host/stop.sh" "$NAME" >/dev/null 2>&1 || true
+KEEP_SQL=1 "$root/host/stop.sh" "$NAME" >/dev/null 2>&1 || true
 mkdir -p "$state"
 
 # The SQL Server stand-in, unless one already answers on 1433. A new state is loaded with each database's
@@ -28,7 +28,7 @@ if ! listening 1433; then
     new=
     [ -d "$sql/data" ] || new=1
     mkdir -p "$sql"
-    setsid $standin --port 1433 --state "$sql/data" --login sa:sa </dev/null >>"$sql/server.log" 2>&1 &
+    setsid $standin --port 1433 --state "$sql/data" --login sa:sa ${SQL_VERBOSE:+--verbose} </dev/null >>"$sql/server.log" 2>&1 &
     echo $! > "$sql/server.pid"
     for i in $(seq 1 30); do listening 1433 && break; sleep 1; done
     if [ -n "$new" ]; then
@@ -43,7 +43,7 @@ if ! listening 1433; then
         }
         c=$w/CALDETEC/Sql
         load CALDETEC $c/caldetec.sql $c/actions.sql $c/customers.sql $c/queries.sql $c/process.sql \
-            $c/reports.sql $c/financial.sql $c/houses.sql $c/projects.sql $c/views.sql
+            $c/reports.sql $c/financial.sql $c/houses.sql $c/projects.sql $c/views.sql $c/seed.sql
         load HIS $(ls $w/Admissions5/Sql/*.sql 2>/dev/null)
         load fire2 $w/Community/Sql/fire2.sql
         load Shop $w/Community/Sql/Shop.sql

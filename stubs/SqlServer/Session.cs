@@ -599,7 +599,7 @@ namespace SqlServerStandIn
                 case "@@NESTLEVEL": return (long)depth;
                 case "@@DATEFIRST": return 7L;
                 case "@@LANGUAGE": return "us_english";
-                case "@@VERSION": return "Microsoft SQL Server 2008 (stand-in over SQLite)";
+                case "@@VERSION": return "Microsoft SQL Server 2008 (RTM) - 10.0.1600.22 (SQL Server stand-in over SQLite)";
                 case "@@SERVERNAME": return server.Name;
                 case "DB_NAME": return db.Name;
                 case "ERROR_MESSAGE": return caught?.Message;
@@ -608,6 +608,19 @@ namespace SqlServerStandIn
                 case "ERROR_STATE": return caught == null ? null : (object)(long)caught.State;
                 case "ERROR_LINE": return caught == null ? null : (object)(long)caught.Line;
                 case "ERROR_PROCEDURE": return caught?.Procedure;
+            }
+            if (name.StartsWith("SERVERPROPERTY:"))
+            {
+                // What the stand-in tells of itself: the SQL Server 2008 it answers as.
+                switch (name.Substring(15))
+                {
+                    case "productversion": return "10.0.1600.22";
+                    case "productlevel": return "RTM";
+                    case "edition": return "Developer Edition (SQL Server stand-in)";
+                    case "servername": case "machinename": return server.Name;
+                    case "collation": return "Chinese_PRC_CI_AS";
+                    default: return null;
+                }
             }
             if (name.StartsWith("OBJECT_ID:"))
             {
@@ -896,7 +909,7 @@ namespace SqlServerStandIn
             bool temp = s.Into.BaseIdentifier.Value.StartsWith("#");
             // The new table's columns take the query's types: read them from a run that returns no row.
             var shape = Query("SELECT * FROM (" + query + ") LIMIT 0", t.Args, t.Output);
-            var cols = shape.Columns.Select((c, i) => Translator.Q(c.Name.Length == 0 ? "column" + i : c.Name) + " " + c.Type + (c.Type.IsString ? " COLLATE NOCASE" : ""));
+            var cols = shape.Columns.Select((c, i) => Translator.Q(c.Name.Length == 0 ? "column" + i : c.Name) + " " + c.Type.Declared + (c.Type.IsString ? " COLLATE NOCASE" : ""));
             Sqlite("CREATE " + (temp ? "TEMP " : "") + "TABLE " + Translator.Q(table) + " (" + string.Join(", ", cols) + ")", null);
             if (temp) Temps().Add(table);
             db.Forget(table);
@@ -1040,7 +1053,7 @@ namespace SqlServerStandIn
             var list = db.Triggers(table).Where(m => ((TriggerStatementBody)Parsed(m)).TriggerActions.Any(a => a.TriggerActionType == action)).ToList();
             if (list.Count == 0) return null;
             var cols = Columns(table);
-            string defs = string.Join(", ", cols.Select(c => Translator.Q(c.Name) + " " + (c.Type?.ToString() ?? "")));
+            string defs = string.Join(", ", cols.Select(c => Translator.Q(c.Name) + " " + (c.Type?.Declared ?? "")));
             string ins = "__inserted_" + table, del = "__deleted_" + table;
             Raw("CREATE TEMP TABLE IF NOT EXISTS " + Translator.Q(ins) + " (" + defs + ")");
             Raw("CREATE TEMP TABLE IF NOT EXISTS " + Translator.Q(del) + " (" + defs + ")");

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PreConcert" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PreConcert_aspx" Inherits="CALDETEC.Web.PreConcert" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
@@ -39,7 +39,7 @@
 <asp:DropDownList ID="ddlCustomerSex" runat="server" />
 <asp:DropDownList ID="ddlOperator" runat="server" />
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlCompany" runat="server" />
 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 <asp:TextBox ID="txtIncorporator_com" runat="server" />

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProcessOperate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ProcessOperate_aspx" Inherits="CALDETEC.Web.ProcessOperate" %>
 <%@ Register Src="~/CALDETEC/Web/Sales/UCSalesFlow.ascx" TagName="UCSalesFlow" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
@@ -57,7 +57,7 @@
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server" />
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlPublic" runat="server" />
 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 <asp:TextBox ID="txtIncorporator_com" runat="server" />

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialSetting.BankAcountSetting" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BankAccount_aspx" Inherits="CALDETEC.Web.Financial.FinancialSetting.BankAcountSetting" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
@@ -27,13 +27,13 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label12" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" />
-<asp:DropDownList ID="ddlPeriodID" runat="server" />
-<asp:DropDownList ID="ddlAreaID" runat="server" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" />
+<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlAllotTypeID" runat="server" />
+<asp:DropDownList ID="ddlAllotTypeID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
 <asp:Label ID="Label11" runat="server" />
 <asp:RequiredFieldValidator ID="rfvAccount" runat="server" ControlToValidate="txtAccount" />

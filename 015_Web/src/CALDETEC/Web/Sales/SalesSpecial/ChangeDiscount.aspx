@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.ChangeDiscount" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ChangeDiscount_aspx" Inherits="CALDETEC.Web.Sales.SalesSpecial.ChangeDiscount" %>
 <%@ Register Src="~/CALDETEC/Web/UCSaleTempProcessDetail.ascx" TagName="UCSaleTempProcessDetail" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
@@ -62,8 +62,8 @@
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:ImageButton ID="ibtNewContractOpen" runat="server" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" />
+<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtMortgagePercent" runat="server" />
 <asp:TextBox ID="txtDiscount" runat="server" />
 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />

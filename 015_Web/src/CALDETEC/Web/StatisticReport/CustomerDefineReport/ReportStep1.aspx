@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportStep1" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportStep1_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportStep1" %>
 <html>
 <head><title></title></head>
 <body>
@@ -18,10 +18,10 @@
 <asp:ImageButton ID="btUpItem" runat="server" />
 <asp:ImageButton ID="btNext" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label2" runat="server" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:DropDownList ID="ddlDataView" runat="server" />
+<asp:DropDownList ID="ddlDataView" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

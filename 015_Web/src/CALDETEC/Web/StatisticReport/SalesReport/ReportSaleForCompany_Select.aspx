@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleForCompany_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportSaleForCompany_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleForCompany_Select" %>
 <html>
 <head><title></title></head>
 <body>
@@ -7,7 +7,7 @@
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:Label ID="lblData" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
@@ -16,7 +16,7 @@
 <asp:Label ID="lblStatLevel" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
-<asp:DropDownList ID="ddlDate" runat="server" />
+<asp:DropDownList ID="ddlDate" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

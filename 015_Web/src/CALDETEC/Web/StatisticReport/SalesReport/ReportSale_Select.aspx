@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSale_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportSale_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSale_Select" %>
 <html>
 <head><title></title></head>
 <body>
@@ -6,7 +6,7 @@
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:DropDownList ID="ddlType" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:Label ID="lblData" runat="server" />
 </form>
