@@ -507,7 +507,7 @@ CREATE TABLE zs_bs_fstzsbz (
 	fsdd nvarchar(100) NULL,
 	fssj nvarchar(100) NULL,
 	bz nvarchar(2000) NULL,
-	zysx nvarchar(4000) NULL
+	zysx nvarchar(max) NULL
 );
 GO
 
@@ -956,7 +956,7 @@ CREATE TABLE zs_fstzsz (
 	yxsh nvarchar(100) NULL,
 	mssj nvarchar(100) NULL,
 	msdz nvarchar(100) NULL,
-	sm nvarchar(4000) NULL,
+	sm nvarchar(max) NULL,
 	tmsfs nvarchar(100) NULL,
 	shzt nvarchar(100) NULL,
 	tjbj nvarchar(100) NULL
@@ -967,8 +967,8 @@ CREATE TABLE zs_fstzsz_bs (
 	yxsh nvarchar(100) NULL,
 	mssj nvarchar(100) NULL,
 	msdz nvarchar(100) NULL,
-	fstz nvarchar(4000) NULL,
-	fsxz nvarchar(4000) NULL,
+	fstz nvarchar(max) NULL,
+	fsxz nvarchar(max) NULL,
 	shzt nvarchar(100) NULL,
 	tjbj nvarchar(100) NULL
 );
@@ -1246,7 +1246,7 @@ CREATE TABLE zs_ss_fstzsbz (
 	fsdd nvarchar(100) NULL,
 	fssj nvarchar(100) NULL,
 	bz nvarchar(2000) NULL,
-	zysx nvarchar(4000) NULL
+	zysx nvarchar(max) NULL
 );
 GO
 
@@ -1570,7 +1570,7 @@ CREATE TABLE zs_ss_tmscj (
 GO
 
 CREATE TABLE zs_ss_wstjsqcsb (
-	tjsm nvarchar(4000) NULL,
+	tjsm nvarchar(max) NULL,
 	tjxtmc nvarchar(100) NULL
 );
 GO
@@ -1897,7 +1897,7 @@ CREATE TABLE zs_tjssqszb (
 	sfyxckzt nvarchar(100) NULL,
 	sqjzrq datetime NULL,
 	sqksrq datetime NULL,
-	sqsm nvarchar(4000) NULL,
+	sqsm nvarchar(max) NULL,
 	tjxtmc nvarchar(100) NULL
 );
 GO
@@ -1906,7 +1906,7 @@ CREATE TABLE zs_tmsmstz (
 	sqbh nvarchar(100) NULL,
 	mssj nvarchar(100) NULL,
 	msdz nvarchar(100) NULL,
-	sm nvarchar(4000) NULL,
+	sm nvarchar(max) NULL,
 	bz nvarchar(2000) NULL
 );
 GO
@@ -1973,7 +1973,7 @@ CREATE TABLE zs_tzgg (
 	fjlx nvarchar(100) NULL,
 	fjmc nvarchar(100) NULL,
 	fjnr image NULL,
-	nr nvarchar(4000) NULL,
+	nr nvarchar(max) NULL,
 	path nvarchar(100) NULL,
 	tm nvarchar(100) NULL
 );
