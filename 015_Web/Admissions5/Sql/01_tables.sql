@@ -507,7 +507,7 @@ CREATE TABLE zs_bs_fstzsbz (
 	fsdd nvarchar(100) NULL,
 	fssj nvarchar(100) NULL,
 	bz nvarchar(2000) NULL,
-	zysx nvarchar(4000) NULL
+	zysx nvarchar(max) NULL
 );
 GO
 
@@ -605,7 +605,6 @@ CREATE TABLE zs_bs_lqb (
 	nlqpm nvarchar(100) NULL,
 	tjbj nvarchar(100) NULL,
 	xh nvarchar(100) NULL,
-	xm nvarchar(100) NULL,
 	xysbj nvarchar(100) NULL,
 	yxsm nvarchar(100) NULL,
 	zsbbj nvarchar(100) NULL,
@@ -957,7 +956,7 @@ CREATE TABLE zs_fstzsz (
 	yxsh nvarchar(100) NULL,
 	mssj nvarchar(100) NULL,
 	msdz nvarchar(100) NULL,
-	sm nvarchar(4000) NULL,
+	sm nvarchar(max) NULL,
 	tmsfs nvarchar(100) NULL,
 	shzt nvarchar(100) NULL,
 	tjbj nvarchar(100) NULL
@@ -968,8 +967,8 @@ CREATE TABLE zs_fstzsz_bs (
 	yxsh nvarchar(100) NULL,
 	mssj nvarchar(100) NULL,
 	msdz nvarchar(100) NULL,
-	fstz nvarchar(4000) NULL,
-	fsxz nvarchar(4000) NULL,
+	fstz nvarchar(max) NULL,
+	fsxz nvarchar(max) NULL,
 	shzt nvarchar(100) NULL,
 	tjbj nvarchar(100) NULL
 );
@@ -1247,7 +1246,7 @@ CREATE TABLE zs_ss_fstzsbz (
 	fsdd nvarchar(100) NULL,
 	fssj nvarchar(100) NULL,
 	bz nvarchar(2000) NULL,
-	zysx nvarchar(4000) NULL
+	zysx nvarchar(max) NULL
 );
 GO
 
@@ -1423,6 +1422,7 @@ CREATE TABLE zs_ss_lqb (
 	ywk2mc nvarchar(100) NULL,
 	yxsm nvarchar(100) NULL,
 	yzbm nvarchar(100) NULL,
+	yzy nvarchar(100) NULL,
 	zcj decimal(10,2) NULL,
 	zf decimal(10,2) NULL,
 	zhcj decimal(10,2) NULL,
@@ -1570,7 +1570,7 @@ CREATE TABLE zs_ss_tmscj (
 GO
 
 CREATE TABLE zs_ss_wstjsqcsb (
-	tjsm nvarchar(4000) NULL,
+	tjsm nvarchar(max) NULL,
 	tjxtmc nvarchar(100) NULL
 );
 GO
@@ -1897,7 +1897,7 @@ CREATE TABLE zs_tjssqszb (
 	sfyxckzt nvarchar(100) NULL,
 	sqjzrq datetime NULL,
 	sqksrq datetime NULL,
-	sqsm nvarchar(4000) NULL,
+	sqsm nvarchar(max) NULL,
 	tjxtmc nvarchar(100) NULL
 );
 GO
@@ -1906,7 +1906,7 @@ CREATE TABLE zs_tmsmstz (
 	sqbh nvarchar(100) NULL,
 	mssj nvarchar(100) NULL,
 	msdz nvarchar(100) NULL,
-	sm nvarchar(4000) NULL,
+	sm nvarchar(max) NULL,
 	bz nvarchar(2000) NULL
 );
 GO
@@ -1973,7 +1973,7 @@ CREATE TABLE zs_tzgg (
 	fjlx nvarchar(100) NULL,
 	fjmc nvarchar(100) NULL,
 	fjnr image NULL,
-	nr nvarchar(4000) NULL,
+	nr nvarchar(max) NULL,
 	path nvarchar(100) NULL,
 	tm nvarchar(100) NULL
 );
