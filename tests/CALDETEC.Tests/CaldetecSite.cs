@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using Xunit;
 
 namespace CALDETEC.Tests
@@ -33,6 +34,51 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/PublicPage/LoginPage.aspx");
 			b.Post(new Dictionary<string, string> { { "NAME", user }, { "PWD", password } }, "LoginButton");
 			return b;
+		}
+
+		List<string> houses;
+
+		/// <summary>The ids of the four houses (2 floors x 2) of a building of the seed's project made for this run through
+		/// the building and batch house screens; made at the first call.</summary>
+		public List<string> Houses()
+		{
+			if (houses != null)
+				return houses;
+			Browser b = Login();
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/RegionManage.aspx");
+			if (b.Grid("dgdRegion").Count < 2)
+			{
+				b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtInsert");
+				b.Post(new Dictionary<string, string> { { "MyUCRegionDetail$txtsRegionName", "东区" }, { "MyUCRegionDetail$txtsRegionCode", "E" },
+					{ "MyUCRegionDetail$txtdtStartTime", "2024-01-01" }, { "MyUCRegionDetail$txtdtFinishTime", "2025-01-01" } }, "MyUCButtonList$ibtSave");
+			}
+			string building = "楼" + Run;
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/BuildingManage.aspx");
+			b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "MyUCBuildingDetail$txtsBuildingName", building }, { "MyUCBuildingDetail$txtsBuildingCode", "B" + Run },
+				{ "MyUCBuildingDetail$txtnFloorNumber", "2" }, { "MyUCBuildingDetail$txtdtStartTime", "2024-01-01" }, { "MyUCBuildingDetail$txtdtFinishTime", "2025-01-01" },
+				{ "MyUCBuildingDetail$txtdtLiveInTime", "2025-06-01" }, { "MyUCBuildingDetail$txtdtBeginSaleDate", "2024-03-01" } }, "MyUCButtonList$ibtSave");
+			BuildingID = b.Grid("dgdBuilding").Find(r => r.Length > 1 && r[1] == building)[0];
+			b.Get("CALDETEC/Web/HouseAutoCreate.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", BuildingID } }, null, "ddlBuildings");
+			b.Post(new Dictionary<string, string> { { "txtUnitNumBegin", "1" }, { "txtUnitNumEnd", "1" }, { "txtFloorNumBegin", "1" }, { "txtFloorNumEnd", "2" },
+				{ "txtHouseNumBegin", "1" }, { "txtHouseNumEnd", "2" }, { "ddlIntervalChar", "-" } }, "btnSave");
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/HouseManage.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", BuildingID } }, null, "ddlBuildings");
+			houses = b.Grid("dgdHouse").Skip(1).Select(r => r[0]).ToList();
+			return houses;
+		}
+
+		public string BuildingID;
+
+		/// <summary>Registers a person customer of the seed's project on the new-customer screen; returns his id from the
+		/// customer list.</summary>
+		public string AddCustomer(Browser b, string name, string telephone)
+		{
+			b.Get("CALDETEC/Web/CustomerInfo/NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=1&nProjectID=1&nCustomerID=&nEntityTypeID=1&sPageCode=CustomerInfo");
+			b.Post(new Dictionary<string, string> { { "txtCustomerName", name }, { "txtsFirstTelephone", telephone }, { "txtsMobile", telephone } }, "myUCButtonList$ibtSave");
+			b.Get("CALDETEC/Web/CustomerInfo/CustomerInfo.aspx");
+			return b.Grid("dgdCustomerInfo").Find(r => r.Length > 2 && r[2] == name)?[0];
 		}
 
 		public void Dispose() => Script("host/stop.sh", "", Name);

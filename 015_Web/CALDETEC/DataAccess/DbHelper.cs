@@ -281,7 +281,8 @@ namespace CALDETEC.DataAccess
 				{
 					string sName = sFieldNames[i] == null ? "" : sFieldNames[i].Trim();
 					string sCond = sConditions != null && i < sConditions.Length && sConditions[i] != null ? sConditions[i].Trim() : "";
-					if (sName == "" && sCond == "")
+					// a bare field without a condition sets none (OpportunityGroup asks "nProjectID" with "")
+					if (sCond == "" && (sName == "" || System.Text.RegularExpressions.Regex.IsMatch(sName, @"^\w+$")))
 						continue;
 					parts.Add((sName + " " + sCond).Trim());
 				}

@@ -37,6 +37,14 @@ INSERT INTO SaleStatus (nSaleStatusID, sSaleStatusName, nUseStatus) VALUES
 SET IDENTITY_INSERT SaleStatus OFF;
 GO
 
+-- The customer event types the code counts by number (1 subscription, as the subscribe pages write it; 2 calls and
+-- 3 visits, as the home pages and reports count them); other codes of the set are added on ParameterSetting.
+INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameterValue, sParameterCaption) VALUES
+	(N'EventTypeID', N'客户事件类型', 1, N'认购', N'认购'),
+	(N'EventTypeID', N'客户事件类型', 2, N'来电', N'来电'),
+	(N'EventTypeID', N'客户事件类型', 3, N'来访', N'来访');
+GO
+
 -- The pages (ids from 1001; the lower ids are the sale process operations the code names).
 SET IDENTITY_INSERT SystemOperate ON;
 INSERT INTO SystemOperate (nSystemOperateID, sOperatePageCode, sSystemOperateCode, sSystemOperateName, sPageURL) VALUES

@@ -11,7 +11,7 @@
 <asp:Panel ID="pnlConnection" runat="server" />
 <asp:TextBox ID="txtIncorporator" runat="server" />
 <asp:DropDownList ID="ddlIncorporatorNational" runat="server" />
-<asp:RadioButtonList ID="rblIncorporatorSex" runat="server" />
+<asp:RadioButtonList ID="rblIncorporatorSex" runat="server"><asp:ListItem Value="男" Selected="True">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="ddlIncorporatorCertificationName" runat="server" />
 <asp:TextBox ID="txtIncorporatorCertificationNo" runat="server" />
 <asp:TextBox ID="txtIncorporatorTel" runat="server" />

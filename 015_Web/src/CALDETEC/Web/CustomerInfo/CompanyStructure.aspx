@@ -7,7 +7,7 @@
 <asp:DataGrid ID="dgdRelation" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRelationID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sRelationName" /><asp:BoundColumn DataField="sRelationFirstTelephone" /><asp:BoundColumn DataField="sRelationHeadshipName" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlListEvents" runat="server" />
 <asp:TextBox ID="txtRelationName" runat="server" />
-<asp:RadioButtonList ID="rblRelationSex" runat="server" />
+<asp:RadioButtonList ID="rblRelationSex" runat="server"><asp:ListItem Value="男" Selected="True">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="ddlCertificationName" runat="server" />
 <asp:TextBox ID="txtCertificationNo" runat="server" />
 <asp:TextBox ID="txtRelationMobile" runat="server" />
@@ -15,7 +15,7 @@
 <asp:TextBox ID="txtRelationFax" runat="server" />
 <asp:TextBox ID="txtRelationTelephone" runat="server" />
 <asp:Label ID="lblRelationLeaderID" runat="server" />
-<asp:DropDownList ID="ddlRelationLeaderID" runat="server" />
+<asp:DropDownList ID="ddlRelationLeaderID" DataTextField="sRelationName" DataValueField="nRelationID" runat="server" />
 <asp:TextBox ID="txtRelationEmail" runat="server" />
 <asp:TextBox ID="txtRelationRemark" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />

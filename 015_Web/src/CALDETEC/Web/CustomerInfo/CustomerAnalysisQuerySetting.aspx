@@ -13,7 +13,7 @@
 <asp:ImageButton ID="ibtnLeftAll" runat="server" />
 <asp:ImageButton ID="ibtnRightAll" runat="server" />
 <asp:ImageButton ID="ibtnRight" runat="server" />
-<asp:ListBox ID="lstSelect" runat="server" />
+<asp:ListBox ID="lstSelect" DataTextField="FieldCHNName" DataValueField="SystemAnalysisItemID" runat="server" />
 <asp:DataGrid ID="dgdSelected" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="SystemAnalysisItemID" /><asp:BoundColumn DataField="FieldCHNName" /><asp:TemplateColumn><ItemTemplate><asp:DropDownList ID="ddl" runat="server"><asp:ListItem Value="=" Text="=" /><asp:ListItem Value="<>" Text="<>" /><asp:ListItem Value=">" Text=">" /><asp:ListItem Value="<" Text="<" /><asp:ListItem Value=">=" Text=">=" /><asp:ListItem Value="<=" Text="<=" /><asp:ListItem Value="like" Text="like" /></asp:DropDownList></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="MatchingCondition" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:CheckBox ID="chkDisplayFlag" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtAnalysisGroupName" runat="server" />

@@ -66,7 +66,7 @@
 <asp:TextBox ID="txtnTemplateID" runat="server" />
 <asp:HyperLink ID="hplTemplateQuery" runat="server" />
 <asp:Label ID="lblOperator" runat="server" />
-<asp:DropDownList ID="ddlOperator" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" AutoPostBack="true" />
 <table id="tblCustomer" runat="server"></table>
 <asp:Label ID="lblNewCustomerFrame" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
@@ -83,7 +83,7 @@
 <asp:TextBox ID="txtnUserID" runat="server" />
 <asp:TextBox ID="txtdtDate" runat="server" />
 <asp:TextBox ID="txtnRoleID" runat="server" />
-<asp:TextBox ID="txtsCustomerType" runat="server" />
+<asp:TextBox ID="txtsCustomerType" runat="server" Text="0" />
 <asp:ImageButton ID="ibtnCompanyStructure" runat="server" />
 </form>
 </body>

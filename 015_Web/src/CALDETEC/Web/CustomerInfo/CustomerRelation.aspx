@@ -7,7 +7,7 @@
 <asp:DataGrid ID="dgdRelation" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRelationID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sRelationName" /><asp:BoundColumn DataField="sRelationFirstTelephone" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlListEvents" runat="server" />
 <asp:TextBox ID="txtRelationName" runat="server" />
-<asp:RadioButtonList ID="rblRelationSex" runat="server" />
+<asp:RadioButtonList ID="rblRelationSex" runat="server"><asp:ListItem Value="男" Selected="True">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="ddlCertificationName" runat="server" />
 <asp:TextBox ID="txtCertificationNo" runat="server" />
 <asp:TextBox ID="txtRelationMobile" runat="server" />
@@ -23,7 +23,7 @@
 <asp:TextBox ID="txtnProjectID" runat="server" />
 <asp:TextBox ID="txtnCustomerRelationID" runat="server" />
 <div id="Div2" runat="server"></div>
-<asp:DropDownList ID="ddlRelationLeaderID" runat="server" />
+<asp:DropDownList ID="ddlRelationLeaderID" runat="server"><asp:ListItem Value="1">家人</asp:ListItem><asp:ListItem Value="2">朋友</asp:ListItem><asp:ListItem Value="3">同事</asp:ListItem><asp:ListItem Value="4">其他</asp:ListItem></asp:DropDownList>
 <div id="Div1" runat="server"></div>
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

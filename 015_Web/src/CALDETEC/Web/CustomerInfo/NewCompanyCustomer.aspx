@@ -9,7 +9,7 @@
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblEntityTypeID" runat="server" />
 <asp:DropDownList ID="ddlEntityType" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlSaleActor" runat="server" />
+<asp:DropDownList ID="ddlSaleActor" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:TextBox ID="txtsNameSpell" runat="server" />
 <asp:DropDownList ID="ddlPersonSize" runat="server" />
@@ -38,7 +38,7 @@
 <asp:Image ID="Image4" runat="server" />
 <asp:TextBox ID="txtIncorporator" runat="server" />
 <asp:DropDownList ID="ddlIncorporatorNational" runat="server" />
-<asp:RadioButtonList ID="rblIncorporatorSex" runat="server" />
+<asp:RadioButtonList ID="rblIncorporatorSex" runat="server"><asp:ListItem Value="男" Selected="True">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="ddlIncorporatorCertificationName" runat="server" />
 <asp:Label ID="lblBirthday" runat="server" />
 <asp:TextBox ID="txtIncorporatorCertificationNo" runat="server" />

@@ -23,7 +23,7 @@
 <asp:TextBox ID="txtRelationTelephone" runat="server" />
 <asp:TextBox ID="txtSaveStatus" runat="server" />
 <uc1:UCButtonList ID="myRelationUCButtonList" runat="server" />
-<asp:RadioButtonList ID="rblRelationSex" runat="server" />
+<asp:RadioButtonList ID="rblRelationSex" runat="server"><asp:ListItem Value="男" Selected="True">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:RadioButtonList>
 </form>
 </body>
 </html>

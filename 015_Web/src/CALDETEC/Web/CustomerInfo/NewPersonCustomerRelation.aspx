@@ -6,14 +6,14 @@
 <form runat="server">
 <asp:DataGrid ID="dgdRelation" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="RelationName" /><asp:BoundColumn DataField="RelationID" /><asp:BoundColumn DataField="RelationFirstTelephone" /><asp:BoundColumn DataField="RelationTypeName" /><asp:BoundColumn DataField="RelationLeaderID" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtRelationName" runat="server" />
-<asp:RadioButtonList ID="rblRelationSex" runat="server" />
+<asp:RadioButtonList ID="rblRelationSex" runat="server"><asp:ListItem Value="男" Selected="True">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="ddlCertificationName" runat="server" />
 <asp:TextBox ID="txtCertificationNo" runat="server" />
 <asp:TextBox ID="txtRelationMobile" runat="server" />
 <asp:TextBox ID="txtRelationFirstTelephone" runat="server" />
 <asp:TextBox ID="txtRelationFax" runat="server" />
 <asp:TextBox ID="txtRelationTelephone" runat="server" />
-<asp:DropDownList ID="ddlRelationLeaderID" runat="server" />
+<asp:DropDownList ID="ddlRelationLeaderID" runat="server"><asp:ListItem Value="1">家人</asp:ListItem><asp:ListItem Value="2">朋友</asp:ListItem><asp:ListItem Value="3">同事</asp:ListItem><asp:ListItem Value="4">其他</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtRelationEmail" runat="server" />
 <asp:TextBox ID="txtRelationRemark" runat="server" />
 <asp:TextBox ID="txtSaveStatus" runat="server" />

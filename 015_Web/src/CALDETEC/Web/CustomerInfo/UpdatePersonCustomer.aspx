@@ -8,11 +8,11 @@
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:DropDownList ID="ddlEntityType" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlSaleActor" runat="server" />
+<asp:DropDownList ID="ddlSaleActor" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:TextBox ID="txtsNameSpell" runat="server" />
 <asp:DropDownList ID="ddlNational" runat="server" />
-<asp:RadioButtonList ID="rblSex" runat="server" />
+<asp:RadioButtonList ID="rblSex" runat="server"><asp:ListItem Value="男" Selected="True">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="ddlCertificationName" runat="server" />
 <asp:TextBox ID="txtsCertificateNo" runat="server" />
 <asp:DropDownList ID="ddlCertificationName2" runat="server" />

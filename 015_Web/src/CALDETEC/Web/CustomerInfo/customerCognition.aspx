@@ -9,7 +9,7 @@
 <asp:TextBox ID="txtnCustomerID" runat="server" />
 <asp:TextBox ID="txtSaveStatus" runat="server" />
 <asp:Label ID="lblInfoComeType" runat="server" />
-<asp:DropDownList ID="ddlInfoComeType" runat="server" />
+<asp:DropDownList ID="ddlInfoComeType" DataTextField="sParameterValue" DataValueField="nID" runat="server" />
 <asp:Label ID="lblTopicConcept" runat="server" />
 <asp:TextBox ID="txtTopicConcept" runat="server" />
 <asp:Label ID="lblFeedBack" runat="server" />

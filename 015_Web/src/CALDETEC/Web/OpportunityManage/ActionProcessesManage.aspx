@@ -11,7 +11,7 @@
 <asp:DataGrid ID="dgdCustomerAct" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nActionProcessID" /><asp:BoundColumn DataField="sActionTemplateName" /><asp:BoundColumn DataField="sGroupName" /><asp:BoundColumn DataField="sActionTemplateType" /><asp:BoundColumn DataField="sActionName" /><asp:BoundColumn DataField="nSuccessContact" /><asp:BoundColumn DataField="nFinishStatus" /><asp:BoundColumn DataField="nActionTemplateID" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtStatus" runat="server" />
 <asp:Button ID="btnCancel" runat="server" />
-<asp:DropDownList ID="ddlPhaseID" runat="server" />
+<asp:DropDownList ID="ddlPhaseID" DataTextField="sPhaseName" DataValueField="nOpportunityPhaseID" runat="server" />
 <asp:TextBox ID="Textbox5" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Table ID="tblComment" runat="server" />

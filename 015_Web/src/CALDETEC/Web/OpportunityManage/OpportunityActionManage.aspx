@@ -33,7 +33,7 @@
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RequiredFieldValidator ID="vreqTitle" runat="server" ControlToValidate="txtTitle" />
 <asp:Label ID="lblActType" runat="server" />
-<asp:DropDownList ID="ddlActType" runat="server" />
+<asp:DropDownList ID="ddlActType" DataTextField="sParameterValue" DataValueField="nID" runat="server" />
 <asp:TextBox ID="txtOldURL" runat="server" />
 <asp:TextBox ID="txtCurURL" runat="server" />
 <asp:Image ID="Image5" runat="server" />

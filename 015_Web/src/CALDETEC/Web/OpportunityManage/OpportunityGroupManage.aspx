@@ -14,7 +14,7 @@
 <asp:TextBox ID="txtsGroupName" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:Label ID="lblMarketAct" runat="server" />
-<asp:DropDownList ID="ddlMarketing" runat="server" />
+<asp:DropDownList ID="ddlMarketing" DataTextField="sMarkingActivityTopic" DataValueField="nMarkingActivityID" runat="server" />
 <asp:Label ID="lbldtPlanBeginDate" runat="server" />
 <asp:TextBox ID="txtdtPlanBeginDate" runat="server" />
 <asp:Label ID="lbldtPlanFinishDate" runat="server" />

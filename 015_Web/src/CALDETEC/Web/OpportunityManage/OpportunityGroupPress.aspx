@@ -16,7 +16,7 @@
 <asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
 <asp:RegularExpressionValidator ID="revSubrate" runat="server" Visible="false" />
 <asp:Label ID="lblnPhaseStatus" runat="server" />
-<asp:DropDownList ID="ddlPhaseID" runat="server" />
+<asp:DropDownList ID="ddlPhaseID" DataTextField="sPhaseName" DataValueField="nOpportunityPhaseID" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Table ID="tblComment" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />

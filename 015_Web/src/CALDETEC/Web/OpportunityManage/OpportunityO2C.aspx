@@ -18,7 +18,7 @@
 <asp:Label ID="lblIden" runat="server" />
 <asp:TextBox ID="txtIdentity" runat="server" />
 <asp:Label ID="lblPhase" runat="server" />
-<asp:DropDownList ID="ddlPhaseID" runat="server" />
+<asp:DropDownList ID="ddlPhaseID" DataTextField="sPhaseName" DataValueField="nOpportunityPhaseID" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" />
 <asp:HyperLink ID="hlkCustQry" runat="server" />
 <asp:ImageButton ID="ibtCustQry" runat="server" />

@@ -34,7 +34,7 @@
 <asp:ImageButton ID="btnPage1" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
-<asp:DataGrid ID="dgdOpportunity" runat="server" />
+<asp:DataGrid ID="dgdOpportunity" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nOpportunityPhaseID" /><asp:BoundColumn DataField="sPhaseName" /><asp:BoundColumn DataField="dlPhaseRate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 </form>
 </body>
 </html>
