@@ -71,8 +71,83 @@ namespace CALDETEC.Tests
 
 		public string BuildingID;
 
+		bool saleSetUp;
+
+		/// <summary>What a sale needs before anyone sells, made once per run through the screens: the local currency and
+		/// a bank (Financial settings), a payment template of the project whose steps are the subscription (operation 3,
+		/// house status 3), the contract (5, status 4) and the price (66, fund type 110), prices on the houses, and a
+		/// salesperson (a role of system role 1 and a user holding it).</summary>
+		public void SaleSetUp()
+		{
+			if (saleSetUp)
+				return;
+			List<string> ids = Houses();
+			Browser b = Login();
+			b.Get("CALDETEC/Web/Financial/FinancialSetting/CurrencySetting.aspx");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtCurrencyCode", "RMB" }, { "txtCurrencyName", "人民币" }, { "rbtIsLocal", "1" } }, "myUCButtonList$ibtSave");
+			b.Get("CALDETEC/Web/Financial/FinancialSetting/BanksSetting.aspx");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtBankName", "银行" + Run } }, "myUCButtonList$ibtSave");
+
+			string template = "一次性付款" + Run;
+			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentTemplate.aspx");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "myUCTemplate$txtsTempleteName", template }, { "myUCTemplate$ddlTempleteType", "1" },
+				{ "myUCTemplate$txtdtEstablishTime", "2024-01-01" } }, "myUCButtonList$ibtSave");
+			TemplateID = b.Grid("dgdPaymentTemplate").Find(r => r.Length > 2 && r[2] == template)[0];
+			TemplateItem("认购", "3", "3", "0", "0");
+			TemplateItem("签约", "5", "4", "0", "0");
+			TemplateItem("房款", "66", "4", "110", "100");
+
+			foreach (string id in ids)
+				HousePrice(b, id);
+
+			string role = "销售员" + Run;
+			b.Get("CALDETEC/Web/SystemAdministrate/RoleManage.aspx");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlnSystemRole", "1" } }, null, "ddlnSystemRole");
+			b.Post(new Dictionary<string, string> { { "txtsRoleName", role } }, "myUCButtonList$ibtSave");
+			b.Get("CALDETEC/Web/SystemAdministrate/UserManage.aspx");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtsUserCode", "s" + Run }, { "txtsName", "销售" + Run }, { "txtsPassword", "pw" } }, "myUCButtonList$ibtSave");
+			string user = b.Grid("dgdUser").Find(r => r.Length > 2 && r[2] == "s" + Run)[0];
+			b.Get("CALDETEC/Web/SystemAdministrate/Role2User.aspx");
+			int row = b.Grid("dgdRole").FindIndex(r => r.Length > 1 && r[1] == role);
+			b.Post(new Dictionary<string, string>(), null, System.Text.RegularExpressions.Regex.Match(b.Html, "__doPostBack\\(&#39;(dgdRole\\$ctl" + row.ToString("00") + "\\$\\w+)&#39;").Groups[1].Value);
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
+			b.Post(new Dictionary<string, string> { { "lstAllUser", user } }, "ibtInsert");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtSave");
+			saleSetUp = true;
+		}
+
+		public string TemplateID;
+
+		void TemplateItem(string name, string operation, string status, string fund, string ratio)
+		{
+			Browser b = Login();
+			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentListTemplate.aspx?nTemplateItemID=0&nTemplateID=" + TemplateID);
+			if (fund != "0")
+				b.Post(new Dictionary<string, string> { { "ddlPaymentType", fund } }, null, "ddlPaymentType");
+			b.Post(new Dictionary<string, string> { { "txtItemName", name }, { "ddlSystemOperateID", operation }, { "ddlHouseStatus", status }, { "ddlPaymentType", fund },
+				{ "rblPaymentSetType", "1" }, { "txtdlPaymentRatio", ratio }, { "txtnMoneyPrecision", "2" } }, "myUCButtonList$ibtSave");
+		}
+
+		/// <summary>Gives a house of the run's building 100 m2 at 8000 on the house screen.</summary>
+		void HousePrice(Browser b, string houseID)
+		{
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/HouseManage.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", BuildingID } }, null, "ddlBuildings");
+			int row = b.Grid("dgdHouse").FindIndex(r => r.Length > 0 && r[0] == houseID);
+			if (row > 1)
+				b.Post(new Dictionary<string, string>(), null, "dgdHouse$ctl" + row.ToString("00") + "$ctl00");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
+			b.Post(new Dictionary<string, string> { { "myUCHouseDetail$txtdlBuildArea", "100" }, { "myUCHouseDetail$txtdlUnitPrice", "8000" },
+				{ "myUCHouseDetail$txtdlTotalPrices", "800000" } }, "myUCButtonList$ibtSave");
+		}
+
 		/// <summary>Registers a person customer of the seed's project on the new-customer screen; returns his id from the
-		/// customer list.</summary>
+		/// customer list (the administrator sees the whole project's customers).</summary>
 		public string AddCustomer(Browser b, string name, string telephone)
 		{
 			b.Get("CALDETEC/Web/CustomerInfo/NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=1&nProjectID=1&nCustomerID=&nEntityTypeID=1&sPageCode=CustomerInfo");

@@ -32,7 +32,7 @@ namespace CALDETEC.Tests
 			Assert.Contains(b.Grid("dgdProject"), r => r.Contains(project));
 
 			// the seed's project gets a region and a building, whose houses are made in one go
-			string building = "楼" + site.Run;
+			string building = "栋" + site.Run;
 			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/RegionManage.aspx");
 			if (b.Grid("dgdRegion").Count < 2)
 			{

@@ -265,7 +265,8 @@ namespace CALDETEC.DataAccess
 		public static string BuildSelect(string sTable, string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
 			StringBuilder sb = new StringBuilder("select ");
-			string sList = sFields == null ? "" : string.Join(",", sFields).Trim();
+			// the callers size their field arrays generously: the entries they leave empty name no field (flowcontrol)
+			string sList = sFields == null ? "" : string.Join(",", Array.FindAll(sFields, f => f != null && f.Trim() != "")).Trim();
 			sb.Append(sList == "" ? "*" : sList).Append(" from ").Append(sTable);
 			string sWhere = BuildWhere(sFieldNames, sConditions);
 			if (sWhere != "")

@@ -8,7 +8,8 @@ GO
 
 -- ---------- Houses ----------
 
--- After a step of a contract's sale process is done: the house takes the status of the last finished step that sets one (a step without a status keeps 0).
+-- After a step of a contract's sale process is done: the house takes the status of the furthest finished step (in the
+-- process's order) that sets one (a step without a status keeps 0).
 CREATE PROCEDURE sp_Houses_nModifyStatusByContract
 	@ContractID int
 AS
@@ -19,7 +20,7 @@ AS
 		RETURN -1;
 	SELECT TOP 1 @nStatus = nHouseStatus FROM ProcessEntry
 		WHERE nContractID = @ContractID AND nCompleteStatus = 1 AND ISNULL(nHouseStatus, 0) > 0 AND ISNULL(nProductType, 1) = 1
-		ORDER BY dtFinishTime DESC, nProcessEntryID DESC;
+		ORDER BY nProcessEntryID DESC;
 	IF @nStatus IS NOT NULL
 		UPDATE Houses SET nSaleStatusID = @nStatus,
 			sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nStatus)
@@ -896,7 +897,7 @@ AS
 		FOR XML PATH(''), TYPE).value('.', 'nvarchar(max)') AS sParkingInfo;
 GO
 
--- After a step of a parking contract's sale process is done: the parking takes the status of the last finished step.
+-- After a step of a parking contract's sale process is done: the parking takes the status of the furthest finished step.
 CREATE PROCEDURE sp_Parkings_nModifyParkingStatusbyContract
 	@ContractID int
 AS
@@ -907,7 +908,7 @@ AS
 		RETURN -1;
 	SELECT TOP 1 @nStatus = nHouseStatus FROM ProcessEntry
 		WHERE nContractID = @ContractID AND nCompleteStatus = 1 AND ISNULL(nHouseStatus, 0) > 0 AND nProductType = 2
-		ORDER BY dtFinishTime DESC, nProcessEntryID DESC;
+		ORDER BY nProcessEntryID DESC;
 	IF @nStatus IS NOT NULL
 		UPDATE Parkings SET nSaleStatusID = @nStatus,
 			sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = @nStatus)

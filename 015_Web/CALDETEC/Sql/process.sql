@@ -631,8 +631,10 @@ CREATE PROCEDURE sp_Process_nUnLockProduct
 	@sUserName nvarchar(4000),
 	@dtLockDatetime datetime
 AS
+	-- a caller without its user (ContractSubScribe on a postback passes 0) releases the product's lock
 	UPDATE ProductLock SET nLockStatus = 1, dtLockDatetime = ISNULL(@dtLockDatetime, GETDATE())
-	WHERE nProductID = @nProductID AND nProductType = @nProductType AND nLockUserID = @nLockUserID AND nLockStatus = 0;
+	WHERE nProductID = @nProductID AND nProductType = @nProductType AND nLockStatus = 0
+		AND (ISNULL(@nLockUserID, 0) = 0 OR nLockUserID = @nLockUserID);
 	RETURN @@ROWCOUNT;
 GO
 
@@ -890,8 +892,12 @@ AS
 		@nEventType, @nHouseID, ISNULL(@sExecutor, @sUserName), @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID, @nProcessID, @nFinishSatus);
 	SET @nID = SCOPE_IDENTITY();
 	IF @nEventType = 1
+	BEGIN
 		UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = ISNULL(@dtHappenDateTime, GETDATE())
 		WHERE nProcessID = @nProcessID AND ISNULL(nCompleteStatus, 0) = 0;
+		-- the house takes the status of the step done (the subscription locks it first)
+		EXEC sp_Houses_nModifyStatusByContract @nContractID;
+	END
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
 	RETURN @nID;
@@ -915,7 +921,9 @@ GO
 
 -- Makes the working copy of a new contract's processes from its payment template: each item's money is
 -- its fixed sum or its ratio of the price, the mortgage item (system operation 9) takes the mortgage
--- (price less paid, times nPercent), each due nTimeInterval days (months: unit 2) after Today. Returns the
+-- (price less paid, times nPercent), each due nTimeInterval days (months: unit 2) after Today; its fund type
+-- item (nPaymentTypeItem) is the item's nPaymentHouseType, and it waits for the item nStartID only when it
+-- starts after another (nStartType 1). Returns the
 -- mortgage money. A house and a parking contract can bear the same number: only the working copy of the
 -- payment template's product type is replaced, and the house procedures below copy only house rows.
 CREATE PROCEDURE sp_Process_nCreateProcessTemplate
@@ -934,7 +942,7 @@ AS
 	INSERT INTO SaleProcessTemplate (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
 		dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
 		nContractID, nCompleteStatus)
-	SELECT m.dlMoney, @sCurrencySystem, t.nTemplateItemID, t.nStartID, 0, m.dlMoney,
+	SELECT m.dlMoney, @sCurrencySystem, t.nPaymentHouseType, CASE WHEN t.nStartType = 1 THEN t.nStartID ELSE 0 END, 0, m.dlMoney,
 		CASE WHEN t.nTimeIntervalUnit = 2 THEN DATEADD(month, ISNULL(t.nTimeInterval, 0), ISNULL(t.dtStartTime, @Today))
 			ELSE DATEADD(day, ISNULL(t.nTimeInterval, 0), ISNULL(t.dtStartTime, @Today)) END,
 		CAST(ISNULL(t.nItemOrder, 0) AS nvarchar(20)), t.sDescription, t.sItemName, t.nPaymentType, t.nSystemOperateID, t.nHouseStatus,
@@ -1616,7 +1624,7 @@ AS
 	INSERT INTO SaleProcessTemplate (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
 		dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
 		nContractID, nCompleteStatus)
-	SELECT m.dlMoney, @sCurrencySystem, t.nTemplateItemID, t.nStartID, 0, m.dlMoney,
+	SELECT m.dlMoney, @sCurrencySystem, t.nPaymentHouseType, CASE WHEN t.nStartType = 1 THEN t.nStartID ELSE 0 END, 0, m.dlMoney,
 		CASE WHEN t.nTimeIntervalUnit = 2 THEN DATEADD(month, ISNULL(t.nTimeInterval, 0), ISNULL(t.dtStartTime, @Today))
 			ELSE DATEADD(day, ISNULL(t.nTimeInterval, 0), ISNULL(t.dtStartTime, @Today)) END,
 		CAST(ISNULL(t.nItemOrder, 0) AS nvarchar(20)), t.sDescription, t.sItemName, t.nPaymentType, t.nSystemOperateID, t.nHouseStatus,

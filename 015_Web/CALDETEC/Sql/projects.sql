@@ -489,7 +489,9 @@ AS
 	SELECT TOP 1 * FROM UserAndRole WHERE sUserCode = @sLogin ORDER BY nUserAndRoleID;
 GO
 
--- Makes the users of a list "5,9" the holders of a role (Role2User); the others lose it (also in UserAndRole). Returns 0.
+-- Makes the users of a list "5,9" the holders of a role (Role2User); the others lose it. UserAndRole, the users'
+-- roles as the login and the user lists read them, follows: a new holder gets the role's project, company, system
+-- role and default page, and the module whose menu holds that page (else the first module). Returns 0.
 CREATE PROCEDURE sp_Role2User_nUpdateBatch
 	@nRoleID int,
 	@sUserIDsList nvarchar(4000)
@@ -500,6 +502,14 @@ AS
 		SELECT @nRoleID, u.nUserID FROM Users u
 		WHERE ',' + @sUserIDsList + ',' LIKE '%,' + CAST(u.nUserID AS varchar(20)) + ',%'
 			AND NOT EXISTS (SELECT 1 FROM Role2User r WHERE r.nRoleID = @nRoleID AND r.nUserID = u.nUserID);
+	INSERT INTO UserAndRole (nUserID, nRoleID, nProjectID, nCompanyID, nModuleID, sDefaultURL, nSystemRole, sUserCode, sUserName)
+		SELECT u.nUserID, r.nRoleID, r.nProjectID, ISNULL(r.nCompanyID, u.nCompanyID),
+			ISNULL((SELECT TOP 1 m.nModuleID FROM MenuDictionary m JOIN SystemOperate so ON so.nSystemOperateID = m.nSystemOperateID
+				WHERE so.sPageURL = r.sDefaultURL), (SELECT MIN(nModuleID) FROM Modules)),
+			r.sDefaultURL, r.nSystemRole, u.sUserCode, u.sName
+		FROM Users u JOIN Role2User ru ON ru.nUserID = u.nUserID JOIN Roles r ON r.nRoleID = ru.nRoleID
+		WHERE ru.nRoleID = @nRoleID
+			AND NOT EXISTS (SELECT 1 FROM UserAndRole ur WHERE ur.nRoleID = @nRoleID AND ur.nUserID = u.nUserID);
 	RETURN 0;
 GO
 

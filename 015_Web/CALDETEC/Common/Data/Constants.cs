@@ -17,13 +17,14 @@ namespace CALDETEC.Common.Data
 		public const int Precedency = 4;
 		public const int Garage = 2;
 	}
-	/// <summary>The codes of SaleStatus that the pages compare and store.</summary>
+	/// <summary>The codes of SaleStatus that the pages compare and store: the numbers the pages write raw (1 for sale,
+	/// as a new house is; 5 held, the sale control's default; 2 locked) and the contract step's status of the seed.</summary>
 	public static class SaleStatus
 	{
-		public const int Available = 0;
-		public const int Hold = 1;
+		public const int Available = 1;
+		public const int Hold = 5;
 		public const int Locked = 2;
-		public const int Sign = 3;
+		public const int Sign = 4;
 	}
 	/// <summary>The codes of EventType that the pages compare and store.</summary>
 	public static class EventType

@@ -43,10 +43,10 @@ namespace CALDETEC.Common.Debug
 		{
 			public const int ParameterMsg = 0;
 		}
-		/// <summary>The codes of HouseUseStatus that the pages compare and store.</summary>
+		/// <summary>The codes of HouseUseStatus that the pages compare and store: a sale status in use (SaleStatus.nUseStatus).</summary>
 		public static class HouseUseStatus
 		{
-			public const int Valid = 0;
+			public const int Valid = 1;
 		}
 		/// <summary>The codes of DebugLevel that the pages compare and store.</summary>
 		public static class DebugLevel

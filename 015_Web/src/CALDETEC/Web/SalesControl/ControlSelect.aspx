@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:ImageButton ID="ImgBtnSave" runat="server" />
 <asp:ImageButton ID="ImgBtnSale" runat="server" />
-<asp:DropDownList ID="ddlHold" runat="server" />
+<asp:DropDownList ID="ddlHold" runat="server"><asp:ListItem Value="5">保留</asp:ListItem><asp:ListItem Value="23">内部保留</asp:ListItem></asp:DropDownList>
 </form>
 </body>
 </html>

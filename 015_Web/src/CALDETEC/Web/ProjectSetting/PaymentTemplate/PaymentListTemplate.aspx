@@ -5,12 +5,12 @@
 <body>
 <form runat="server">
 <asp:TextBox ID="txtSaveStatus" runat="server" />
-<asp:RadioButtonList ID="rblStartType" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rblStartType" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Selected="True">签约后</asp:ListItem><asp:ListItem Value="1">其他环节完成后</asp:ListItem><asp:ListItem Value="2">指定日期</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="ddlStartID" runat="server" />
 <asp:TextBox ID="txtnTimeInterval" runat="server" />
-<asp:RadioButtonList ID="rblTimeIntervalUnit" runat="server" />
+<asp:RadioButtonList ID="rblTimeIntervalUnit" runat="server"><asp:ListItem Value="1" Selected="True">天</asp:ListItem><asp:ListItem Value="2">月</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="ddlPaymentType" runat="server" AutoPostBack="true" />
-<asp:RadioButtonList ID="rblPaymentSetType" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rblPaymentSetType" runat="server" AutoPostBack="true"><asp:ListItem Value="0">按金额</asp:ListItem><asp:ListItem Value="1" Selected="True">按比例</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtdlPaymentRatio" runat="server" />
 <asp:TextBox ID="txtdlPaymentMoney" runat="server" />
 <asp:DropDownList ID="ddlPaymentHouseType" runat="server" />
@@ -37,7 +37,7 @@
 <asp:Label ID="lblListName" runat="server" />
 <asp:Label ID="lblTemplateName" runat="server" />
 <asp:TextBox ID="txtItemName" runat="server" />
-<asp:DropDownList ID="ddlMoneyInElse" runat="server" />
+<asp:DropDownList ID="ddlMoneyInElse" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>
 </body>

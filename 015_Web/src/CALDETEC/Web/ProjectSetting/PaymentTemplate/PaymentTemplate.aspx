@@ -22,7 +22,7 @@
 <div id="Div2" runat="server"></div>
 <asp:TextBox ID="txtTemplateType" runat="server" />
 <asp:TextBox ID="txtSaveStatus" runat="server" />
-<asp:DropDownList ID="ddlProductType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlProductType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">房屋</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem><asp:ListItem Value="3">装修</asp:ListItem><asp:ListItem Value="4">优先权</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblProductType" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:ImageButton ID="ibtCopy" runat="server" />

@@ -8,7 +8,7 @@
 <asp:Label ID="lblTempleteCode" runat="server" />
 <asp:TextBox ID="txtsTempleteCode" runat="server" />
 <asp:Label ID="lblTempleteType" runat="server" />
-<asp:DropDownList ID="ddlTempleteType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlTempleteType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">一次性付款</asp:ListItem><asp:ListItem Value="2">商业按揭</asp:ListItem><asp:ListItem Value="3">公积金按揭</asp:ListItem><asp:ListItem Value="4">分期付款</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblEstablishTime" runat="server" />
 <asp:TextBox ID="txtdtEstablishTime" runat="server" />
 <asp:RequiredFieldValidator ID="rfvsTempLateName" runat="server" Visible="false" />

@@ -11,12 +11,12 @@
 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />
 <asp:ImageButton ID="ibtOK" runat="server" />
 <asp:Panel ID="pnlCustomer" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="txtMortgagePercent" runat="server" />
+<asp:TextBox ID="txtMortgagePercent" runat="server" Text="0" />
 <asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtEditType" runat="server" />
+<asp:TextBox ID="txtEditType" runat="server" Text="0" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
@@ -65,9 +65,9 @@
 <asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
-<asp:DropDownList ID="ddlCustomerSex" runat="server" />
+<asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
 <asp:Panel ID="pnlCompany" runat="server" />
 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 <asp:TextBox ID="txtIncorporator_com" runat="server" />
@@ -82,13 +82,13 @@
 <asp:TextBox ID="txtCompanyName" runat="server" />
 <asp:TextBox ID="txtMobile" runat="server" />
 <asp:ImageButton ID="ibtCustomerNext" runat="server" />
-<asp:TextBox ID="txtPrecedencyID" runat="server" />
+<asp:TextBox ID="txtPrecedencyID" runat="server" Text="0" />
 <asp:TextBox ID="txtPrecedencyMoney" runat="server" />
 <asp:ImageButton ID="Imagebutton2" runat="server" />
 <asp:Label ID="txtDistruMoney" runat="server" />
-<asp:DropDownList ID="ddlSaleAreaType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlSaleAreaType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">销售面积</asp:ListItem><asp:ListItem Value="2">套内面积</asp:ListItem><asp:ListItem Value="3">协议面积</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtSalesTime" runat="server" />
-<asp:TextBox ID="txtMortgage" runat="server" />
+<asp:TextBox ID="txtMortgage" runat="server" Text="0" />
 <asp:CheckBox ID="ckbCacl" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblSaleArea" runat="server" />
 <asp:Label ID="txtBuildArea" runat="server" />
@@ -119,16 +119,16 @@
 <asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
 <asp:Label ID="txtClosed" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlUsers" runat="server" />
-<asp:RadioButtonList ID="rblCustomerName" runat="server" />
+<asp:DropDownList ID="ddlUsers" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
+<asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtName" runat="server" />
 <asp:TextBox ID="txtAddress" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
-<asp:DropDownList ID="ddlOperator" runat="server" />
-<asp:TextBox ID="txtPreferentialPrice" runat="server" />
+<asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
+<asp:TextBox ID="txtPreferentialPrice" runat="server" Text="0" />
 <asp:Label ID="lblMortgagePercent" runat="server" />
 <asp:TextBox ID="txtSaleTotalPriceCopy" runat="server" />
 <asp:DropDownList ID="ddlIncorporatorNational" runat="server" />
@@ -140,10 +140,10 @@
 <asp:Label ID="lblRegisterTime" runat="server" />
 <asp:TextBox ID="txtScript" runat="server" />
 <uc2:County ID="UCCounty" runat="server" />
-<asp:TextBox ID="txtTemplateTypeID" runat="server" />
+<asp:TextBox ID="txtTemplateTypeID" runat="server" Text="0" />
 <asp:Label ID="lblMortgage" runat="server" />
 <asp:Label ID="txtHouseName" runat="server" />
-<asp:TextBox ID="txtTakePeriod" runat="server" />
+<asp:TextBox ID="txtTakePeriod" runat="server" Text="0" />
 <asp:TextBox ID="txtMortagageBar" runat="server" />
 <asp:Label ID="lblTakePeriod" runat="server" />
 <asp:Label ID="lblTakeBank" runat="server" />
@@ -156,7 +156,7 @@
 <asp:ImageButton ID="ibtUpdateExpression" runat="server" />
 <asp:Label ID="lblControl" runat="server" />
 <asp:TextBox ID="txtDiscountStatus" runat="server" />
-<asp:RadioButtonList ID="rblBargainType" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rblBargainType" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Selected="True">按面积计价</asp:ListItem><asp:ListItem Value="1">按套计价</asp:ListItem></asp:RadioButtonList>
 </form>
 </body>
 </html>

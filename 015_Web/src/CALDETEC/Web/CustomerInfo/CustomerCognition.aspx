@@ -1,0 +1,1 @@
+customerCognition.aspx

@@ -1,0 +1,1 @@
+PublicCustomerinfo.aspx

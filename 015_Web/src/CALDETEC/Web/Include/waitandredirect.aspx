@@ -1,0 +1,1 @@
+WaitAndRedirect.aspx

@@ -1,0 +1,1 @@
+saleFlowParameter.aspx

@@ -1,0 +1,1 @@
+ParkingSignSubscribe.aspx

@@ -1,0 +1,1 @@
+Parkingspot.aspx

@@ -1,0 +1,1 @@
+ParkingWithDraw.aspx

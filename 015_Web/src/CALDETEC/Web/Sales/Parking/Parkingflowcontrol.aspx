@@ -1,0 +1,1 @@
+ParkingFlowControl.aspx

@@ -1,0 +1,1 @@
+../FlowControl/HouseParkingActiveX.aspx

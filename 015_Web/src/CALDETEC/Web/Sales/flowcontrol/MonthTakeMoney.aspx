@@ -1,0 +1,1 @@
+../FlowControl/MonthTakeMoney.aspx

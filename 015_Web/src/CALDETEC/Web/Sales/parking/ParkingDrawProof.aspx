@@ -1,0 +1,1 @@
+../Parking/ParkingDrawProof.aspx

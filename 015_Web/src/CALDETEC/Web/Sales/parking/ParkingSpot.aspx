@@ -1,0 +1,1 @@
+../Parking/ParkingSpot.aspx

@@ -1,0 +1,1 @@
+../Parking/ParkingSubscribe.aspx

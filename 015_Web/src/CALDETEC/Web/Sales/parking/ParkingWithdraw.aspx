@@ -1,0 +1,1 @@
+../Parking/ParkingWithdraw.aspx

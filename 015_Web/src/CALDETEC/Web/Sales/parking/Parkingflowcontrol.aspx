@@ -1,0 +1,1 @@
+../Parking/Parkingflowcontrol.aspx

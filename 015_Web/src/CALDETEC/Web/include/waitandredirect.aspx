@@ -1,0 +1,1 @@
+../Include/waitandredirect.aspx

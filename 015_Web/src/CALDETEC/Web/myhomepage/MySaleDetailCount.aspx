@@ -1,0 +1,1 @@
+../MyHomePage/MySaleDetailCount.aspx

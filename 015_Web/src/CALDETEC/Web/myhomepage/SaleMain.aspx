@@ -1,0 +1,1 @@
+../MyHomePage/SaleMain.aspx

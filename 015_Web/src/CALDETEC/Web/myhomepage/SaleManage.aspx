@@ -1,0 +1,1 @@
+../MyHomePage/SaleManage.aspx

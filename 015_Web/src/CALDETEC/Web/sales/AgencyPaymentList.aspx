@@ -1,0 +1,1 @@
+../Sales/AgencyPaymentList.aspx

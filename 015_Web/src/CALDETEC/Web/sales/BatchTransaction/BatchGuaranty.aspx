@@ -1,0 +1,1 @@
+../../Sales/BatchTransaction/BatchGuaranty.aspx

@@ -1,0 +1,1 @@
+../../Sales/BatchTransaction/BatchReside.aspx

@@ -1,0 +1,1 @@
+../../Sales/BatchTransaction/BatchWordDocPrint.aspx

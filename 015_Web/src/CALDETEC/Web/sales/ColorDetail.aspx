@@ -1,0 +1,1 @@
+../Sales/ColorDetail.aspx

@@ -1,0 +1,1 @@
+../Sales/DepartSubcribe.aspx

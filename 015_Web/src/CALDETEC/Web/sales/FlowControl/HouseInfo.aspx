@@ -1,0 +1,1 @@
+../../Sales/FlowControl/HouseInfo.aspx

@@ -1,0 +1,1 @@
+../../Sales/FlowControl/SelectHouseParkingDetail.aspx

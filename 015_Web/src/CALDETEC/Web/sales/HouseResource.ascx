@@ -1,0 +1,1 @@
+../Sales/HouseResource.ascx

@@ -1,0 +1,1 @@
+../../Sales/PrepareSellRegister/PrepareSellRegister.aspx

@@ -1,0 +1,1 @@
+../Sales/ProcessOperate.aspx

@@ -1,0 +1,1 @@
+../Sales/ResidencePaper.aspx

@@ -1,0 +1,1 @@
+../../Sales/SalesSpecial/HouseChange.aspx

@@ -1,0 +1,1 @@
+../../Sales/SalesSpecial/HouseEventMain.aspx

@@ -1,0 +1,1 @@
+../Sales/flowcontrol.aspx

@@ -1,0 +1,1 @@
+../../Sales/FlowControl/PrecedencyQuery.aspx

@@ -1,0 +1,1 @@
+../../Sales/Parking/ParkingCancel.aspx

@@ -1,0 +1,1 @@
+../../Sales/Parking/ParkingChange.aspx

@@ -1,0 +1,1 @@
+../Sales/velvaria.aspx
