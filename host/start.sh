@@ -43,7 +43,7 @@ if ! listening 1433; then
         }
         c=$w/CALDETEC/Sql
         load CALDETEC $c/caldetec.sql $c/actions.sql $c/customers.sql $c/queries.sql $c/process.sql \
-            $c/reports.sql $c/financial.sql $c/houses.sql $c/projects.sql $c/views.sql $c/seed.sql
+            $c/reports.sql $c/financial.sql $c/houses.sql $c/projects.sql $c/views.sql $c/designer.sql $c/seed.sql
         load HIS $(ls $w/Admissions5/Sql/*.sql 2>/dev/null)
         load fire2 $w/Community/Sql/fire2.sql
         load Shop $w/Community/Sql/Shop.sql
