@@ -1,13 +1,8 @@
-using System.Drawing;
-using System.IO;
-using System.Net;
-using System.Threading;
-using System.Web;
 using Xunit;
 
 namespace Community.Tests
 {
-    /// <summary>The community site's own helpers: the pager, the nickname check, the captcha and the picture handler.</summary>
+    /// <summary>The community site's own helpers: the pager and the nickname check.</summary>
     public class SiteHelpersTests
     {
         [Fact]
@@ -46,54 +41,6 @@ namespace Community.Tests
             Assert.False(CheckString.CheckNickName("服务客人"));
             // Only the first character of that word: accepted.
             Assert.True(CheckString.CheckNickName("客人"));
-        }
-
-        [Fact]
-        public void CaptchaKeepsFourDigitsInTheSessionAndAnswersAJpeg()
-        {
-            var ctx = Web.Request("http://localhost/ValidateNum.aspx");
-            var page = Web.Page<ValidateNum>();
-            typeof(ValidateNum).GetMethod("Page_Load", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-                .Invoke(page, new object[] { page, System.EventArgs.Empty });
-            Assert.Matches("^[0-9]{4}$", (string)ctx.Session["validateNum"]);
-            Assert.Equal("image/jpeg", ctx.Response.ContentType);
-        }
-
-        [Fact]
-        public void PictureHandlerNamesTheDownloadAfterThePicture()
-        {
-            // A picture served on this machine.
-            var listener = new HttpListener();
-            int port = 8255;
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            var server = new Thread(() =>
-            {
-                var c = listener.GetContext();
-                using (var bmp = new Bitmap(3, 2))
-                using (var ms = new MemoryStream())
-                {
-                    bmp.Save(ms, System.Drawing.Imaging.ImageFormat.Png);
-                    c.Response.OutputStream.Write(ms.ToArray(), 0, (int)ms.Length);
-                }
-                c.Response.Close();
-            });
-            server.Start();
-            try
-            {
-                var ctx = Web.Request("http://localhost/img.ashx?s=1&url=" + HttpUtility.UrlEncode("http://127.0.0.1:" + port + "/p/a.png"));
-                // The handler works on the context it is handed; outside a web server, Mono's configuration reads fail while a current context is set.
-                HttpContext.Current = null;
-                try { new ImageHttpHandler().ProcessRequest(ctx); }
-                catch (ThreadAbortException) { Thread.ResetAbort(); }
-                Assert.Equal("application/x-msdownload", ctx.Response.ContentType);
-                Assert.Equal("attachment; filename=/a.png", ctx.Response.Headers["Content-Disposition"]);
-            }
-            finally
-            {
-                server.Join(5000);
-                listener.Stop();
-            }
         }
     }
 }

@@ -176,7 +176,7 @@ create procedure F2_Select_5ShowUser as
 go
 create procedure F2_Select_5ShowUserAll @PageIndex int, @PageSize int, @total int output as
     select @total=count(*) from F2_User where type=1 and hidden=0;
-    select * from (select row_number() over(order by firenums desc) rn, * from F2_User where type=1 and hidden=0) t
+    select * from (select row_number() over(order by firenums desc, fid desc) rn, * from F2_User where type=1 and hidden=0) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
 create procedure F2_Member_CheckEmailExists @email nvarchar(100) as
@@ -266,12 +266,12 @@ create procedure F2_Album_GetByPage @fid int, @PageIndex int, @PageSize int, @to
 go
 create procedure F2_Album_GetTagAlbumList @tagkey nvarchar(50), @PageIndex int, @PageSize int, @total int output as
     select @total=count(distinct a.aid) from F2_Album a join F2_Tag t on t.aid=a.aid where t.tagname like @tagkey;
-    select * from (select row_number() over(order by a.viewNum desc) rn, a.*, u.nickname, '' caid from F2_Album a join F2_User u on u.fid=a.fid
+    select * from (select row_number() over(order by a.viewNum desc, a.aid desc) rn, a.*, u.nickname, '' caid from F2_Album a join F2_User u on u.fid=a.fid
         where a.aid in (select aid from F2_Tag where tagname like @tagkey)) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
 create procedure F2_Album_IndexHot as
-    select top 20 a.*, u.nickname, '' caid from F2_Album a join F2_User u on u.fid=a.fid order by a.viewNum desc;
+    select top 20 a.*, u.nickname, '' caid from F2_Album a join F2_User u on u.fid=a.fid order by a.viewNum desc, a.aid desc;
 go
 create procedure F2_Album_Novelty @fid int as
     select top 12 p.* from F2_Pic p where p.fid=@fid order by p.pid desc;
@@ -405,6 +405,7 @@ create procedure F2_Action_InsertFav @aid int, @userid nvarchar(50), @headurl nv
 go
 create procedure F2_Action_InsertGift @userid nvarchar(50), @useridx int, @userface nvarchar(200), @fid int, @giftname nvarchar(50),
     @gifttype int, @giftcount int, @giftmoney int, @firenum int as
+    if isnull(@giftname, '') = '' select @giftname=GiftName from F2_GiftType where gifttype=@gifttype;
     insert into F2_Gift(fid, useridx, userid, userface, gifttype, giftname, giftcount, giftmoney, firenum)
         values(@fid, @useridx, @userid, @userface, @gifttype, @giftname, @giftcount, @giftmoney, @firenum);
     update F2_User set firenums=firenums+@firenum where fid=@fid;
@@ -415,10 +416,12 @@ create procedure F2_Gift_SelectType as
     select * from F2_GiftType order by gifttype;
 go
 create procedure F2_Gift_Someones @fid int as
-    select top 20 g.*, t.GiftName, t.GiftImg from F2_Gift g join F2_GiftType t on t.gifttype=g.gifttype where g.fid=@fid order by g.sendTime desc;
+    select top 20 g.offerId, g.fid, g.useridx, g.userid, g.userface, g.gifttype, g.giftcount, g.sendTime, t.GiftName, t.GiftImg
+    from F2_Gift g join F2_GiftType t on t.gifttype=g.gifttype where g.fid=@fid order by g.sendTime desc;
 go
 create procedure F2_Gift_SomeonesByMemberId @fid int as
-    select top 20 g.*, t.GiftName, t.GiftImg from F2_Gift g join F2_GiftType t on t.gifttype=g.gifttype
+    select top 20 g.offerId, g.fid, g.useridx, g.userid, g.userface, g.gifttype, g.giftcount, g.sendTime, t.GiftName, t.GiftImg
+    from F2_Gift g join F2_GiftType t on t.gifttype=g.gifttype
     where g.fid=(select fid from F2_User where memberid=@fid) order by g.sendTime desc;
 go
 create procedure F2_Tag_CountByUser @aid int, @userid nvarchar(50) as
@@ -481,7 +484,7 @@ create procedure F2_Poll_InsertUserDate @fid int, @ip nvarchar(50), @date nvarch
 go
 create procedure F2_Poll_DayMore @ip nvarchar(50), @PageIndex int, @PageSize int, @total int output as
     select @total=count(distinct fid) from F2_Poll where datediff(day, polldate, getdate())=0;
-    select * from (select row_number() over(order by count(*) desc) rn, p.fid, u.nickname, count(*) countPoll
+    select * from (select row_number() over(order by count(*) desc, p.fid desc) rn, p.fid, u.nickname, count(*) countPoll
         from F2_Poll p join F2_User u on u.fid=p.fid where datediff(day, p.polldate, getdate())=0 group by p.fid, u.nickname) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
@@ -534,7 +537,7 @@ create procedure F2_Rank_SearchAlbum @PageIndex int, @PageSize int, @type int, @
         and (@pro='' or province=@pro) and (@city='' or city=@city) and (@pro2='' or province=@pro2) and (@city2='' or homecity=@city2)
         and (@type=0 or exists(select 1 from F2_Album a join F2_Tag g on g.aid=a.aid join F2_TypeTag tt on tt.TagName=g.tagname where a.fid=u.fid and tt.TypeId=@type));
     select @total=count(*) from #m;
-    select * from (select row_number() over(order by m.firenums desc) rn, m.fid, m.nickname,
+    select * from (select row_number() over(order by m.firenums desc, m.fid desc) rn, m.fid, m.nickname,
             (select top 1 aid from F2_Album where fid=m.fid order by aid desc) aid,
             (select top 1 acover from F2_Album where fid=m.fid order by aid desc) acover,
             (select count(*) from F2_Pic where fid=m.fid) picNum from #m m) t
