@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MarketingManage.MarketingGeneralDiscount" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="MarketingGeneralDiscount_aspx" Inherits="CALDETEC.Web.MarketingManage.MarketingGeneralDiscount" %>
 <html>
 <head><title></title></head>
 <body>
@@ -7,7 +7,7 @@
 <asp:LinkButton ID="lbtIdentityDis" runat="server" />
 <asp:LinkButton ID="lbtSalesActDis" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Image ID="imgGeneral" runat="server" />
 <asp:Image ID="imgIdentity" runat="server" />

@@ -1,11 +1,11 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.MessageManage.SendMessage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="SendMessage_aspx" Inherits="CALDETEC.Web.MessageManage.SendMessage" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
 <asp:TextBox ID="txtSendTime" runat="server" />
 <asp:Panel ID="pnlSendTime" runat="server" />
-<asp:RadioButtonList ID="rbtSendTime" runat="server" />
+<asp:RadioButtonList ID="rbtSendTime" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlNoteType" runat="server" />
 <asp:ImageButton ID="ibtDelCust" runat="server" />
 <asp:ImageButton ID="ibtAddCust" runat="server" />

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Financial.FinancialOperate.PaymentOperate" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="PaymentOperate_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.PaymentOperate" %>
 <html>
 <head><title></title></head>
 <body>
@@ -98,7 +98,7 @@
 <asp:TextBox ID="txtHouseNotPayed" runat="server" />
 <asp:TextBox ID="txtNoget" runat="server" />
 <asp:TextBox ID="txtLeftCashAmount" runat="server" />
-<asp:RadioButtonList ID="rblReceipt" runat="server" />
+<asp:RadioButtonList ID="rblReceipt" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.ParkingManage" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ParkingManage_aspx" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.ParkingManage" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/ProjectSetting/HouseMaintenance/UCParkingDetail.ascx" TagName="UCParkingDetail" TagPrefix="uc2" %>
 <html>
@@ -12,9 +12,9 @@
 <asp:TextBox ID="txtnBuildingID" runat="server" />
 <asp:DropDownList ID="ddlBuildings" runat="server" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lbl" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:DataGrid ID="dgdParking" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nparkingID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sparkingCode" /><asp:BoundColumn DataField="sParkingTypeName" /><asp:BoundColumn DataField="dlArea" /><asp:BoundColumn DataField="sSaleStatusDesc" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtnCompanyID" runat="server" />

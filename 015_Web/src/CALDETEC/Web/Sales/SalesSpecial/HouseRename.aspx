@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseRename" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseRename_aspx" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseRename" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
@@ -71,7 +71,7 @@
 <asp:DropDownList ID="ddlCustomerSex" runat="server" />
 <asp:DropDownList ID="ddlOperator" runat="server" />
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtMobile_com" runat="server" />
 <asp:TextBox ID="txtAddress" runat="server" />
 <asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />

@@ -1,11 +1,11 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportStep3" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportStep3_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerDefineReport.ReportStep3" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:ListBox ID="lbField" runat="server" />
+<asp:ListBox ID="lbField" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:DropDownList ID="ddlStatement" runat="server" />

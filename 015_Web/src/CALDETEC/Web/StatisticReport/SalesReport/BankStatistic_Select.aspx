@@ -1,4 +1,4 @@
-<%@ Page Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.StatisticReport.SalesReport.BankStatistic_Select" %>
+<%@ Page Language="C#" AutoEventWireup="false" ClassName="BankStatistic_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.BankStatistic_Select" %>
 <html>
 <head><title></title></head>
 <body>
@@ -8,8 +8,8 @@
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:DropDownList ID="ddlBanks" runat="server" />
 <asp:DropDownList ID="ddlPaymentTemplate" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBuilding" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />
