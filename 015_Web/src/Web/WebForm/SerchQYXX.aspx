@@ -1,13 +1,17 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.WebForm.SerchQYXX" %>
-<%@ Register TagPrefix="control" Namespace="Com.Nornelia.Apply.Control" Assembly="Community" %>
+<%@ Register TagPrefix="control" Namespace="Com.Nornelia.Apply.Control" Assembly="Web" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="DDListTye" runat="server" />
+<asp:DropDownList ID="DDListTye" runat="server"><asp:ListItem Value="0">企业名称</asp:ListItem><asp:ListItem Value="1">注册号</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtKey" runat="server" />
 <asp:Button ID="btnSerch" runat="server" />
-<control:ViewData ID="rptContent" runat="server" />
+<table>
+<control:ViewData ID="rptContent" runat="server" OnPageIndexChanged="PageChanged" Cols="4">
+<ItemTemplate><tr><td><a href="ApplyEdit.aspx?yYZZZCH_GS=<%# Eval("YYZZZCH_GS") %>"><%# Eval("QYMC_GS") %></a></td><td><%# Eval("YYZZZCH_GS") %></td><td><%# Eval("FDDBR_GS") %></td><td><%# Eval("ZCDZ_GS") %></td></tr></ItemTemplate>
+</control:ViewData>
+</table>
 </form>
 </body>
 </html>
