@@ -79,8 +79,10 @@ namespace SqlServerStandIn
 
     public sealed class Database
     {
-        public readonly string Name;
+        public readonly string Name, File;
         public readonly SqliteConnection Connection;
+        /// <summary>The other databases this one's connection has attached (three-part names: db.dbo.table).</summary>
+        public readonly HashSet<string> Attached = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         public Session TransactionOwner;
         readonly Dictionary<string, Module> modules = new Dictionary<string, Module>(StringComparer.OrdinalIgnoreCase);
         readonly Dictionary<string, IList<ColumnDef>> columns = new Dictionary<string, IList<ColumnDef>>(StringComparer.OrdinalIgnoreCase);
@@ -88,6 +90,7 @@ namespace SqlServerStandIn
         public Database(string name, string file)
         {
             Name = name;
+            File = file;
             Connection = new SqliteConnection("Data Source=" + file + ";Version=3;Journal Mode=WAL;Synchronous=Off");
             Connection.Open();
             Run("PRAGMA case_sensitive_like=OFF");

@@ -570,9 +570,18 @@ namespace SqlServerStandIn
                 if (b.Equals("deleted", StringComparison.OrdinalIgnoreCase)) return Translator.Q(f.Deleted);
                 break;
             }
-            if (name.DatabaseIdentifier != null && !name.DatabaseIdentifier.Value.Equals(db.Name, StringComparison.OrdinalIgnoreCase) &&
-                !name.DatabaseIdentifier.Value.Equals("tempdb", StringComparison.OrdinalIgnoreCase))
-                throw new TsqlException(40000, "The SQL Server stand-in does not join databases (" + name.DatabaseIdentifier.Value + "." + b + ").");
+            string other = name.DatabaseIdentifier?.Value;
+            if (other != null && !other.Equals(db.Name, StringComparison.OrdinalIgnoreCase) && !other.Equals("tempdb", StringComparison.OrdinalIgnoreCase))
+            {
+                // Another database of the server: its SQLite file attached to this database's connection.
+                var target = server.Get(other);
+                if (db.Attached.Add(target.Name))
+                {
+                    try { Raw("ATTACH DATABASE '" + target.File.Replace("'", "''") + "' AS " + Translator.Q(target.Name)); }
+                    catch (SqliteException e) { db.Attached.Remove(target.Name); throw Map(e, "ATTACH"); }
+                }
+                return Translator.Q(target.Name) + "." + Translator.Q(b);
+            }
             return Translator.Q(b);
         }
 
@@ -841,7 +850,7 @@ namespace SqlServerStandIn
             return new TsqlException(40001, "The SQL Server stand-in could not run a statement in SQLite: " + m);
         }
 
-        static string Unquote(string q) => q.StartsWith("\"") ? q.Substring(1, q.Length - 2).Replace("\"\"", "\"") : q;
+        static string Unquote(string q) => Translator.Unquote(q);
 
         // ---------------------------------------------------------------- results
 

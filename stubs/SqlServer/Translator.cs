@@ -59,7 +59,14 @@ namespace SqlServerStandIn
         }
 
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
-        public static string Q(string name) => "\"" + name.Replace("\"", "\"\"") + "\"";
+        /// <summary>A quoted name. Backquotes: SQLite would read a double-quoted name that names no column as a text.</summary>
+        public static string Q(string name) => "`" + name.Replace("`", "``") + "`";
+        public static string Unquote(string q)
+        {
+            int dot = q.LastIndexOf("`.`", StringComparison.Ordinal);
+            if (dot >= 0) q = q.Substring(dot + 2);
+            return q.StartsWith("`") ? q.Substring(1, q.Length - 2).Replace("``", "`") : q;
+        }
         static string Lit(string s) => "'" + s.Replace("'", "''") + "'";
 
         static TsqlException NotSupported(TSqlFragment f, string what) =>
@@ -267,7 +274,6 @@ namespace SqlServerStandIn
             }
         }
 
-        static string Unquote(string q) => q.StartsWith("\"") ? q.Substring(1, q.Length - 2).Replace("\"\"", "\"") : q;
 
         TType FunctionType(FunctionCall f)
         {
@@ -653,8 +659,8 @@ namespace SqlServerStandIn
                     string sub = Query(s.Subquery.QueryExpression, new[] { "v" }, true);
                     string x = Expr(s.Expression);
                     if (s.SubqueryComparisonPredicateType == SubqueryComparisonPredicateType.All)
-                        return "(NOT EXISTS (SELECT 1 FROM (" + sub + ") WHERE NOT (" + x + " " + op + " \"v\")))";
-                    return "(EXISTS (SELECT 1 FROM (" + sub + ") WHERE " + x + " " + op + " \"v\"))";
+                        return "(NOT EXISTS (SELECT 1 FROM (" + sub + ") WHERE NOT (" + x + " " + op + " " + Q("v") + ")))";
+                    return "(EXISTS (SELECT 1 FROM (" + sub + ") WHERE " + x + " " + op + " " + Q("v") + "))";
                 }
                 default: throw NotSupported(b, "the condition " + b.GetType().Name);
             }
