@@ -95,6 +95,14 @@ namespace SqlServerStandIn
             Connection.Open();
             Run("PRAGMA case_sensitive_like=OFF");
             Run("CREATE TABLE IF NOT EXISTS __modules (name TEXT PRIMARY KEY COLLATE NOCASE, kind TEXT, parent TEXT COLLATE NOCASE, definition TEXT)");
+            // SQL Server's catalogue views as the project's SQL reads them: the user tables, views and modules, and the columns.
+            Run("CREATE TEMP VIEW sysobjects AS SELECT name, t_objectid(name) AS id, CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS xtype, " +
+                "CASE type WHEN 'table' THEN 'U' ELSE 'V' END AS type, 1 AS uid FROM main.sqlite_master " +
+                "WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite%' AND substr(name, 1, 2) <> '__' " +
+                "UNION ALL SELECT name, t_objectid(name), kind, kind, 1 FROM main.__modules WHERE kind <> 'V'");
+            Run("CREATE TEMP VIEW syscolumns AS SELECT p.name AS name, t_objectid(m.name) AS id, p.cid + 1 AS colid, " +
+                "CASE WHEN p.`notnull` = 0 THEN 1 ELSE 0 END AS isnullable FROM main.sqlite_master m, pragma_table_info(m.name) p " +
+                "WHERE m.type IN ('table', 'view') AND substr(m.name, 1, 2) <> '__'");
             using (var cmd = Connection.CreateCommand())
             {
                 cmd.CommandText = "SELECT name, kind, parent, definition FROM __modules";

@@ -592,6 +592,9 @@ namespace SqlServerStandIn
             }
         }
 
+        [SqliteFunction(Name = "t_objectid", Arguments = -1, FuncType = FunctionType.Scalar)]
+        sealed class ObjectId : F { protected override object Run(object[] a) => a[0] == null ? null : (object)Values.ObjectId(S(a[0])); }
+
         [SqliteFunction(Name = "t_udf", Arguments = -1, FuncType = FunctionType.Scalar)]
         sealed class Udf : F { protected override object Run(object[] a) => Host.CallFunction(S(a[0]), a.Skip(1).ToArray()); }
     }

@@ -635,8 +635,8 @@ namespace SqlServerStandIn
             {
                 string n = name.Substring(10);
                 n = n.Substring(n.LastIndexOf('.') + 1).Trim('[', ']');
-                if (n.StartsWith("#")) return Columns(n + "~" + Id) != null ? (object)(long)Math.Abs(n.GetHashCode()) : null;
-                return db.ObjectExists(n) ? (object)(long)Math.Abs(n.ToLowerInvariant().GetHashCode()) : null;
+                if (n.StartsWith("#")) return Columns(n + "~" + Id) != null ? (object)Values.ObjectId(n) : null;
+                return db.ObjectExists(n) ? (object)Values.ObjectId(n) : null;
             }
             if (name.StartsWith("IDENT_CURRENT:"))
             {

@@ -860,9 +860,11 @@ namespace SqlServerStandIn
             var conjuncts = Conjuncts(spec.WhereClause.SearchCondition).ToList();
             foreach (var j in OldOuterJoins(spec.WhereClause.SearchCondition))
             {
-                var inner = (j.ComparisonType == BooleanComparisonType.LeftOuterJoin ? j.SecondExpression : j.FirstExpression) as ColumnReferenceExpression;
-                string alias = inner == null ? null : Owner(inner);
-                if (alias == null) throw NotSupported(j, "an old outer join (*=, =*) whose inner side is not a column of a table of the FROM");
+                var innerRefs = new List<ColumnReferenceExpression>();
+                CollectColumns(j.ComparisonType == BooleanComparisonType.LeftOuterJoin ? j.SecondExpression : j.FirstExpression, innerRefs);
+                var innerOwners = innerRefs.Select(Owner).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
+                string alias = innerOwners.Count == 1 ? innerOwners[0] : null;
+                if (alias == null) throw NotSupported(j, "an old outer join (*=, =*) whose inner side reads no table, or more than one, of the FROM");
                 if (!on.TryGetValue(alias, out var list)) on[alias] = list = new List<string>();
                 list.Add("(" + Expr(j.FirstExpression) + " = " + Expr(j.SecondExpression) + ")");
                 conjuncts.Remove(j);

@@ -191,6 +191,9 @@ namespace SqlServerStandIn
 
         public static bool IsNull(object v) => v == null || v is DBNull;
 
+        /// <summary>The id OBJECT_ID and the catalogue views give an object: the same for a name whatever its case.</summary>
+        public static long ObjectId(string name) => Math.Abs((long)name.ToLowerInvariant().GetHashCode()) % 2000000000 + 1;
+
         /// <summary>CAST/CONVERT of a stored value to a T-SQL type; the source type tells how to read it when known.</summary>
         public static object Convert(object v, TType to, int style = -1, TType from = null)
         {
