@@ -5,7 +5,6 @@ using System.Linq;
 using System.Net;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Web;
 
 namespace CALDETEC.Tests
 {
@@ -52,9 +51,9 @@ namespace CALDETEC.Tests
 				else form[button] = Attr(tag.Value, "value") ?? "";
 			}
 			Match action = Regex.Match(Html, "<form[^>]*action=\"([^\"]*)\"", RegexOptions.IgnoreCase);
-			Uri target = action.Success ? new Uri(new Uri(Url), HttpUtility.HtmlDecode(action.Groups[1].Value)) : new Uri(Url);
+			Uri target = action.Success ? new Uri(new Uri(Url), WebUtility.HtmlDecode(action.Groups[1].Value)) : new Uri(Url);
 			if (!Regex.IsMatch(Html, "<form[^>]*multipart/form-data", RegexOptions.IgnoreCase))
-				return Send(target, string.Join("&", form.Select(f => HttpUtility.UrlEncode(f.Key) + "=" + HttpUtility.UrlEncode(f.Value))), null);
+				return Send(target, string.Join("&", form.Select(f => WebUtility.UrlEncode(f.Key) + "=" + WebUtility.UrlEncode(f.Value))), null);
 			// A form with a file box goes as multipart/form-data, each file box with its file (name, then content), or empty.
 			string boundary = "----adm" + Guid.NewGuid().ToString("N");
 			StringBuilder sb = new StringBuilder();
@@ -80,7 +79,7 @@ namespace CALDETEC.Tests
 			List<string[]> rows = new List<string[]>();
 			foreach (Match tr in Regex.Matches(table.Value, "<tr[^>]*>(.*?)</tr>", RegexOptions.Singleline))
 				rows.Add(Regex.Matches(tr.Groups[1].Value, "<td[^>]*>(.*?)</td>", RegexOptions.Singleline).Cast<Match>()
-					.Select(td => HttpUtility.HtmlDecode(Regex.Replace(td.Groups[1].Value, "<[^>]+>", "")).Trim()).ToArray());
+					.Select(td => WebUtility.HtmlDecode(Regex.Replace(td.Groups[1].Value, "<[^>]+>", "")).Trim()).ToArray());
 			return rows;
 		}
 
@@ -147,7 +146,7 @@ namespace CALDETEC.Tests
 				string name = Attr(tag, "name"), type = (Attr(tag, "type") ?? "text").ToLowerInvariant();
 				if (name == null || type == "submit" || type == "image" || type == "button" || type == "file" || type == "reset") continue;
 				if ((type == "checkbox" || type == "radio") && !Regex.IsMatch(tag, "\\bchecked\\b", RegexOptions.IgnoreCase)) continue;
-				form[name] = HttpUtility.HtmlDecode(Attr(tag, "value") ?? (type == "checkbox" ? "on" : ""));
+				form[name] = WebUtility.HtmlDecode(Attr(tag, "value") ?? (type == "checkbox" ? "on" : ""));
 			}
 			foreach (Match select in Regex.Matches(html, "<select\\b([^>]*)>(.*?)</select>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
 			{
@@ -156,12 +155,12 @@ namespace CALDETEC.Tests
 				MatchCollection options = Regex.Matches(select.Groups[2].Value, "<option\\b([^>]*)>", RegexOptions.IgnoreCase);
 				Match chosen = options.Cast<Match>().FirstOrDefault(o => Regex.IsMatch(o.Groups[1].Value, "\\bselected\\b", RegexOptions.IgnoreCase))
 					?? options.Cast<Match>().FirstOrDefault();
-				if (chosen != null) form[name] = HttpUtility.HtmlDecode(Attr(chosen.Groups[1].Value, "value") ?? "");
+				if (chosen != null) form[name] = WebUtility.HtmlDecode(Attr(chosen.Groups[1].Value, "value") ?? "");
 			}
 			foreach (Match area in Regex.Matches(html, "<textarea\\b([^>]*)>(.*?)</textarea>", RegexOptions.IgnoreCase | RegexOptions.Singleline))
 			{
 				string name = Attr(area.Groups[1].Value, "name");
-				if (name != null) form[name] = HttpUtility.HtmlDecode(area.Groups[2].Value);
+				if (name != null) form[name] = WebUtility.HtmlDecode(area.Groups[2].Value);
 			}
 			return form;
 		}

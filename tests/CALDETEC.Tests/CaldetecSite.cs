@@ -42,8 +42,16 @@ namespace CALDETEC.Tests
 		/// the building and batch house screens; made at the first call.</summary>
 		public List<string> Houses()
 		{
-			if (houses != null)
-				return houses;
+			if (houses == null)
+				houses = Building("楼" + Run, 2, 2, out BuildingID);
+			return houses;
+		}
+
+		/// <summary>Makes a building of the seed's project (in its first region, made if there is none) with a unit of
+		/// <paramref name="floors"/> floors of <paramref name="perFloor"/> houses on the building and batch house screens;
+		/// returns the houses' ids.</summary>
+		public List<string> Building(string building, int floors, int perFloor, out string buildingID)
+		{
 			Browser b = Login();
 			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/RegionManage.aspx");
 			if (b.Grid("dgdRegion").Count < 2)
@@ -52,21 +60,19 @@ namespace CALDETEC.Tests
 				b.Post(new Dictionary<string, string> { { "MyUCRegionDetail$txtsRegionName", "东区" }, { "MyUCRegionDetail$txtsRegionCode", "E" },
 					{ "MyUCRegionDetail$txtdtStartTime", "2024-01-01" }, { "MyUCRegionDetail$txtdtFinishTime", "2025-01-01" } }, "MyUCButtonList$ibtSave");
 			}
-			string building = "楼" + Run;
 			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/BuildingManage.aspx");
 			b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "MyUCBuildingDetail$txtsBuildingName", building }, { "MyUCBuildingDetail$txtsBuildingCode", "B" + Run },
-				{ "MyUCBuildingDetail$txtnFloorNumber", "2" }, { "MyUCBuildingDetail$txtdtStartTime", "2024-01-01" }, { "MyUCBuildingDetail$txtdtFinishTime", "2025-01-01" },
+				{ "MyUCBuildingDetail$txtnFloorNumber", floors.ToString() }, { "MyUCBuildingDetail$txtdtStartTime", "2024-01-01" }, { "MyUCBuildingDetail$txtdtFinishTime", "2025-01-01" },
 				{ "MyUCBuildingDetail$txtdtLiveInTime", "2025-06-01" }, { "MyUCBuildingDetail$txtdtBeginSaleDate", "2024-03-01" } }, "MyUCButtonList$ibtSave");
-			BuildingID = b.Grid("dgdBuilding").Find(r => r.Length > 1 && r[1] == building)[0];
+			buildingID = b.Grid("dgdBuilding").Find(r => r.Length > 1 && r[1] == building)[0];
 			b.Get("CALDETEC/Web/HouseAutoCreate.aspx");
-			b.Post(new Dictionary<string, string> { { "ddlBuildings", BuildingID } }, null, "ddlBuildings");
-			b.Post(new Dictionary<string, string> { { "txtUnitNumBegin", "1" }, { "txtUnitNumEnd", "1" }, { "txtFloorNumBegin", "1" }, { "txtFloorNumEnd", "2" },
-				{ "txtHouseNumBegin", "1" }, { "txtHouseNumEnd", "2" }, { "ddlIntervalChar", "-" } }, "btnSave");
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", buildingID } }, null, "ddlBuildings");
+			b.Post(new Dictionary<string, string> { { "txtUnitNumBegin", "1" }, { "txtUnitNumEnd", "1" }, { "txtFloorNumBegin", "1" }, { "txtFloorNumEnd", floors.ToString() },
+				{ "txtHouseNumBegin", "1" }, { "txtHouseNumEnd", perFloor.ToString() }, { "ddlIntervalChar", "-" } }, "btnSave");
 			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/HouseManage.aspx");
-			b.Post(new Dictionary<string, string> { { "ddlBuildings", BuildingID } }, null, "ddlBuildings");
-			houses = b.Grid("dgdHouse").Skip(1).Select(r => r[0]).ToList();
-			return houses;
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", buildingID } }, null, "ddlBuildings");
+			return b.Grid("dgdHouse").Skip(1).Select(r => r[0]).ToList();
 		}
 
 		public string BuildingID;

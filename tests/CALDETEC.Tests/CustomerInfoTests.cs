@@ -17,6 +17,11 @@ namespace CALDETEC.Tests
 		{
 			string house = site.Houses()[0];
 			Browser b = site.Login();
+			// a facing in its code set (house resource parameters), which the liked facings offer
+			b.Get("CALDETEC/Web/ParameterSetting/HouseResourceParameter.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlHouseResource", "FaceTo" } }, null, "ddlHouseResource");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtsParameterValue", "南" + site.Run }, { "txtsParameterCaption", "南" + site.Run } }, "myUCButtonList$ibtSave");
 			string name = "客户" + site.Run;
 			string id = site.AddCustomer(b, name, "138" + site.Run);
 			Assert.NotNull(id);

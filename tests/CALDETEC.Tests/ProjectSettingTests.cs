@@ -80,5 +80,29 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "myUCParkingDetail$txtdlArea", "12.5" } }, "myUCButtonList$ibtSave");
 			Assert.Contains(b.Grid("dgdParking"), r => r.Length > 4 && r[2] == prefix + "1" && r[4] == "12.5000");
 		}
+
+		[Fact]
+		public void Administrator_gives_chosen_houses_one_area_and_deletes_them_in_one_go()
+		{
+			string building;
+			List<string> ids = site.Building("批" + site.Run, 1, 2, out building);
+			Browser b = site.Login();
+			// the batch pages' house picker hands the chosen houses on as nHouseID=id;id;
+			string chosen = string.Join(";", ids) + ";";
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/BatchDataInputMain.aspx?nProjectID=1&nProductType=1&nHouseID=" + chosen);
+			b.Post(new Dictionary<string, string> { { "ddlInputName", "3" } }, null, "ddlInputName");
+			b.Post(new Dictionary<string, string> { { "txtInputValue", "88.5" } }, "btnChecked");
+			Assert.Contains("批量数据录入成功", b.Html);
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/HouseManage.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", building } }, null, "ddlBuildings");
+			Assert.Equal(new[] { "88.5000", "88.5000" }, b.Grid("dgdHouse").Skip(1).Select(r => r[4]));
+
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/BatchDataDeleteMain.aspx?nProjectID=1&nProductType=1&nHouseID=" + chosen);
+			Assert.Equal(ids, b.Grid("dgdData").Skip(1).Select(r => r[0]));
+			b.Post(new Dictionary<string, string>(), "btnChecked");
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/HouseManage.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", building } }, null, "ddlBuildings");
+			Assert.Empty(b.Grid("dgdHouse").Skip(1));
+		}
 	}
 }

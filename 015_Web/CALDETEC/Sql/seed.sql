@@ -103,6 +103,19 @@ INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameter
 	(N'EventTypeID', N'客户事件类型', 3, N'来访', N'来访');
 GO
 
+-- The fields the batch input (ProjectSetting/HouseMaintenance/BatchDataInputMain) offers, a set no screen maintains:
+-- sParameterGroup the table (Buildings, Houses, Parkings), sParameterValue the column it sets, sValueType the kind of
+-- value the page checks (datetime, money, numeric); nParameterType 1: a choice among the codes of the set named by
+-- sParameterValue1.
+INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameterValue, sParameterCaption, sParameterGroup, sValueType, nParameterType, sParameterValue1) VALUES
+	(N'BatchInputFieldNameID', N'批量录入字段', 1, N'dtLiveInTime', N'入伙时间', N'Buildings', N'datetime', 0, NULL),
+	(N'BatchInputFieldNameID', N'批量录入字段', 2, N'dlUnitPrice', N'单价', N'Houses', N'money', 0, NULL),
+	(N'BatchInputFieldNameID', N'批量录入字段', 3, N'dlBuildArea', N'建筑面积', N'Houses', N'numeric', 0, NULL),
+	(N'BatchInputFieldNameID', N'批量录入字段', 4, N'sFaceTo', N'朝向', N'Houses', N'', 1, N'FaceTo'),
+	(N'BatchInputFieldNameID', N'批量录入字段', 5, N'dlUnitPrice', N'单价', N'Parkings', N'money', 0, NULL),
+	(N'BatchInputFieldNameID', N'批量录入字段', 6, N'dlArea', N'面积', N'Parkings', N'numeric', 0, NULL);
+GO
+
 -- The pages (ids from 2001: a payment template's steps are the operations below 2000).
 SET IDENTITY_INSERT SystemOperate ON;
 INSERT INTO SystemOperate (nSystemOperateID, sOperatePageCode, sSystemOperateCode, sSystemOperateName, sPageURL) VALUES

@@ -7,7 +7,7 @@
 <asp:TextBox ID="txtnProductType" runat="server" />
 <asp:TextBox ID="txtProductIDSerial" runat="server" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:DataGrid ID="dgdData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdData" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:BoundColumn DataField="sHouseName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="lblTotalPrices" runat="server" />
 <asp:Label ID="lblBuildArea" runat="server" />
 <asp:Label ID="lblsHouseTypeName" runat="server" />

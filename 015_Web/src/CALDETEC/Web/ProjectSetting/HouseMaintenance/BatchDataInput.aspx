@@ -9,7 +9,7 @@
 <asp:TextBox ID="txtCompanyID" runat="server" />
 <asp:Label ID="lblActiveFrame" runat="server" />
 <asp:Label ID="lblMainFrame" runat="server" />
-<asp:DataGrid ID="dgdBuilding" runat="server" />
+<asp:DataGrid ID="dgdBuilding" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nBuildingID" /><asp:BoundColumn DataField="sBuildingName" /></Columns></asp:DataGrid>
 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <div id="Div4" runat="server"></div>
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
