@@ -124,7 +124,8 @@ namespace CALDETEC.Tests
 					Html = reader.ReadToEnd();
 					if (Status >= 300 && Status < 400 && response.Headers["Location"] != null)
 					{
-						uri = new Uri(uri, response.Headers["Location"]);
+						// the server writes the address's characters as UTF-8 bytes, which the header gives back one a byte
+						uri = new Uri(uri, Encoding.UTF8.GetString(Encoding.GetEncoding("ISO-8859-1").GetBytes(response.Headers["Location"])));
 						body = null;
 						contentType = null;
 						continue;

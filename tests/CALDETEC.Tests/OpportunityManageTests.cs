@@ -33,6 +33,44 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "txtTitle", topic }, { "txtsActionTopic", topic }, { "txtsActionDescription", "电话回访" } }, "MyUCButtonList$ibtSave");
 			Assert.Contains(b.Grid("dgdOpptAction"), r => r.Contains(topic));
+
+			// a group: its action template ticked, two customers picked on OpportunityO2C, saved and listed
+			string first = "组客户" + site.Run, second = "组客户二" + site.Run, group = "组" + site.Run;
+			site.AddCustomer(b, first, "131" + site.Run);
+			site.AddCustomer(b, second, "132" + site.Run);
+			b.Get("CALDETEC/Web/OpportunityManage/OpportunityGroupManage.aspx");
+			int act = b.Grid("dgdOpptAction").FindIndex(r => r.Length > 3 && r[3] == topic);
+			b.Post(new Dictionary<string, string> { { "txtsGroupName", group }, { "txtnFinishStatus", "0" }, { "dgdOpptAction$ctl" + act.ToString("00") + "$chkData", "on" } }, "ibtAddCust");
+			b.Post(new Dictionary<string, string> { { "txtName", "组客户" } }, "ibtQuery");
+			List<string[]> found = b.Grid("dgdO2C");
+			var picks = new Dictionary<string, string>();
+			foreach (string name in new[] { first, second })
+				picks["dgdO2C$ctl" + found.FindIndex(r => r.Length > 1 && r[1] == name).ToString("00") + "$chkData1"] = "on";
+			b.Post(picks, "ibtComfirmCustSel");
+			Assert.Equal(new[] { first, second }, b.Grid("dgdGroupCust").Skip(1).Select(r => r[1]));
+			b.Post(new Dictionary<string, string>(), "ibtSave");
+			b.Get("CALDETEC/Web/OpportunityManage/OpportunityGroup.aspx");
+			string link = System.Text.RegularExpressions.Regex.Match(b.Html, "OpportunityGroupPress.aspx\\?nGroupID=(\\d+)[^']*'>\\d+\\. " + group + "\\(").Groups[1].Value;
+			Assert.NotEqual("", link);
+
+			// the group's first customer gets his action's feedback, rate and phase
+			b.Get("CALDETEC/Web/OpportunityManage/OpportunityGroupPress.aspx?nGroupID=" + link);
+			Assert.Equal(new[] { first, second }, b.Grid("dgdActProcess").Skip(1).Select(r => r[1]));
+			b.Post(new Dictionary<string, string> { { "txtsFeedbackMind", "有意向" }, { "txtdlSubjectiveRate", "60" }, { "Succeed", "rbSuced" }, { "Finish", "rbtFinished" },
+				{ "ddlPhaseID", System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + phase + "<").Groups[1].Value } }, "ibtConfirm");
+			Assert.Equal(new[] { first, phase, "60.00" }, b.Grid("dgdActProcess")[1].Skip(1).Where((c, i) => i == 0 || i == 3 || i == 4));
+			Assert.Equal(new[] { "1", "1" }, b.Grid("dgdCustomerAct")[1].Skip(5).Take(2));
+		}
+
+		[Fact]
+		public void A_group_without_customers_is_not_saved()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/OpportunityManage/OpportunityGroupManage.aspx");
+			b.Post(new Dictionary<string, string> { { "txtsGroupName", "空组" + site.Run }, { "txtnFinishStatus", "0" }, { "dgdOpptAction$ctl01$chkData", "on" } }, "ibtSave");
+			Assert.Contains("没有选择客户或机会行动", b.Html);
+			b.Get("CALDETEC/Web/OpportunityManage/OpportunityGroup.aspx");
+			Assert.DoesNotContain("空组" + site.Run, b.Html);
 		}
 	}
 }

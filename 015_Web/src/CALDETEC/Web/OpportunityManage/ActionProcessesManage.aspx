@@ -18,18 +18,18 @@
 <asp:ImageButton ID="ibtMantance" runat="server" />
 <asp:ImageButton ID="ibtConfirm" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:RadioButton ID="rbtContinue" runat="server" />
-<asp:RadioButton ID="rbtFinished" runat="server" />
+<asp:RadioButton ID="rbtContinue" GroupName="Finish" runat="server" />
+<asp:RadioButton ID="rbtFinished" GroupName="Finish" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RegularExpressionValidator ID="revSubrate" runat="server" Visible="false" />
 <asp:Label ID="lblSuceed" runat="server" />
-<asp:RadioButton ID="rbSucno" runat="server" />
-<asp:RadioButton ID="rbSuced" runat="server" />
+<asp:RadioButton ID="rbSucno" GroupName="Succeed" runat="server" />
+<asp:RadioButton ID="rbSuced" GroupName="Succeed" runat="server" />
 <asp:Button ID="Button1" runat="server" />
 <asp:HyperLink ID="lbtReturn" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:RadioButton ID="rbtprsno" runat="server" />
-<asp:RadioButton ID="rbtprssuc" runat="server" />
+<asp:RadioButton ID="rbtprsno" GroupName="Press" runat="server" />
+<asp:RadioButton ID="rbtprssuc" GroupName="Press" runat="server" />
 <asp:TextBox ID="txtnActionProcessID" runat="server" />
 <asp:TextBox ID="txtCurProjectID" runat="server" />
 <asp:TextBox ID="txtO2CID" runat="server" />
@@ -41,7 +41,7 @@
 <asp:TextBox ID="txtSumUp" runat="server" />
 <asp:ImageButton ID="ibtSaveSumup" runat="server" />
 <asp:Label ID="lblSumup" runat="server" />
-<asp:RadioButtonList ID="RblGroupState" runat="server" />
+<asp:RadioButtonList ID="RblGroupState" runat="server"><asp:ListItem Value="3">执行中</asp:ListItem><asp:ListItem Value="10">已完成</asp:ListItem></asp:RadioButtonList>
 <asp:DataGrid ID="dgdActProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dlSubjectiveRate" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:Button ID="Button2" runat="server" />
 </form>

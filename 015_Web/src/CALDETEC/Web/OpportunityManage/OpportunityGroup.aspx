@@ -11,7 +11,7 @@
 <asp:DataGrid ID="DataGrid1" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:ImageButton ID="btnAppend" runat="server" />
-<asp:DataList ID="listGroup" runat="server" />
+<asp:DataList ID="listGroup" runat="server"><ItemTemplate><img src='<%# DataBinder.Eval(Container.DataItem, "imageURL") %>' /><a href='<%# DataBinder.Eval(Container.DataItem, "URL") %>'><%# DataBinder.Eval(Container.DataItem, "TEXT") %></a> <%# DataBinder.Eval(Container.DataItem, "Des") %></ItemTemplate></asp:DataList>
 <asp:LinkButton ID="lbtOpportunityPhaseManager" runat="server" />
 </form>
 </body>

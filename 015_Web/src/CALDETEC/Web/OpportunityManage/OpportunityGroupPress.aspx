@@ -11,7 +11,7 @@
 <asp:TextBox ID="txtCurGroupID" runat="server" />
 <asp:TextBox ID="txtCurURL" runat="server" />
 <asp:TextBox ID="txtOldURL" runat="server" />
-<asp:DataGrid ID="dgdActProcess" runat="server" />
+<asp:DataGrid ID="dgdActProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="dtContactDate" /><asp:BoundColumn DataField="sCustomerOpportynityName" /><asp:BoundColumn DataField="dlSubjectiveRate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="lbldlSubjectiveRate" runat="server" />
 <asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
 <asp:RegularExpressionValidator ID="revSubrate" runat="server" Visible="false" />
@@ -24,14 +24,14 @@
 <asp:Label ID="lblsFeedbackMind" runat="server" />
 <asp:TextBox ID="txtsFeedbackMind" runat="server" />
 <asp:Label ID="lblSuceed" runat="server" />
-<asp:RadioButton ID="rbSucno" runat="server" />
-<asp:RadioButton ID="rbSuced" runat="server" />
+<asp:RadioButton ID="rbSucno" GroupName="Succeed" runat="server" />
+<asp:RadioButton ID="rbSuced" GroupName="Succeed" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:RadioButton ID="rbtContinue" runat="server" />
-<asp:RadioButton ID="rbtFinished" runat="server" />
+<asp:RadioButton ID="rbtContinue" GroupName="Finish" runat="server" />
+<asp:RadioButton ID="rbtFinished" GroupName="Finish" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:RadioButton ID="rbtprsno" runat="server" />
-<asp:RadioButton ID="rbtprssuc" runat="server" />
+<asp:RadioButton ID="rbtprsno" GroupName="Press" runat="server" />
+<asp:RadioButton ID="rbtprssuc" GroupName="Press" runat="server" />
 <asp:ImageButton ID="ibtConfirm" runat="server" />
 <asp:Panel ID="pnlGroupCust" runat="server" />
 <asp:Label ID="Label4" runat="server" />
@@ -56,7 +56,7 @@
 <asp:Panel ID="pnlButton" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" />
 <asp:TextBox ID="txtsCurNo" runat="server" />
-<asp:DataGrid ID="dgdCustomerAct" runat="server" />
+<asp:DataGrid ID="dgdCustomerAct" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nActionProcessID" /><asp:BoundColumn DataField="sActionTemplateName" /><asp:BoundColumn DataField="sGroupName" /><asp:BoundColumn DataField="sActionTemplateType" /><asp:BoundColumn DataField="sActionName" /><asp:BoundColumn DataField="nSuccessContact" /><asp:BoundColumn DataField="nFinishStatus" /><asp:BoundColumn DataField="nActionTemplateID" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 </form>
 </body>
 </html>

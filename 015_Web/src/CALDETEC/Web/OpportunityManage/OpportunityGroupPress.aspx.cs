@@ -452,7 +452,7 @@ namespace CALDETEC.Web.OpportunityManage
 			CheckData check = new CheckData();
 			//bug 32-548
 			if(check.IfStrToDecimal(txtdlSubjectiveRate.Text))
-				detail.dlSubjectiveRate	= decimal.Parse(txtdlSubjectiveRate.Text);
+				detail.dlSubjectiveRate	= decimal.Parse(txtdlSubjectiveRate.Text)/100;
 			detail.sFeedbackMind = txtsFeedbackMind.Text;
 			detail.nActionTemplateID	= int.Parse(((TableRow)dgdCustomerAct.SelectedItem).Cells[7].Text);
 			if (rbtContinue.Checked)
