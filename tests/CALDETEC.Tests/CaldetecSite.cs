@@ -38,12 +38,12 @@ namespace CALDETEC.Tests
 
 		List<string> houses;
 
-		/// <summary>The ids of the four houses (2 floors x 2) of a building of the seed's project made for this run through
+		/// <summary>The ids of the six houses (2 floors x 3) of a building of the seed's project made for this run through
 		/// the building and batch house screens; made at the first call.</summary>
 		public List<string> Houses()
 		{
 			if (houses == null)
-				houses = Building("楼" + Run, 2, 2, out BuildingID);
+				houses = Building("楼" + Run, 2, 3, out BuildingID);
 			return houses;
 		}
 
@@ -96,12 +96,7 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "txtBankName", "银行" + Run } }, "myUCButtonList$ibtSave");
 
-			string template = "一次性付款" + Run;
-			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentTemplate.aspx");
-			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
-			b.Post(new Dictionary<string, string> { { "myUCTemplate$txtsTempleteName", template }, { "myUCTemplate$ddlTempleteType", "1" },
-				{ "myUCTemplate$txtdtEstablishTime", "2024-01-01" } }, "myUCButtonList$ibtSave");
-			TemplateID = b.Grid("dgdPaymentTemplate").Find(r => r.Length > 2 && r[2] == template)[0];
+			TemplateID = PaymentTemplate("一次性付款" + Run, "1");
 			TemplateItem("认购", "3", "3", "0", "0");
 			TemplateItem("签约", "5", "4", "0", "0");
 			TemplateItem("房款", "66", "4", "110", "100");
@@ -129,10 +124,25 @@ namespace CALDETEC.Tests
 
 		public string TemplateID;
 
-		void TemplateItem(string name, string operation, string status, string fund, string ratio)
+		/// <summary>Makes a payment template of the seed's project for a product (1 houses, 2 parkings) on the template screen;
+		/// returns its id.</summary>
+		public string PaymentTemplate(string name, string productType)
 		{
 			Browser b = Login();
-			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentListTemplate.aspx?nTemplateItemID=0&nTemplateID=" + TemplateID);
+			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentTemplate.aspx");
+			if (productType != "1")
+				b.Post(new Dictionary<string, string> { { "ddlProductType", productType } }, null, "ddlProductType");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "myUCTemplate$txtsTempleteName", name }, { "myUCTemplate$ddlTempleteType", "1" },
+				{ "myUCTemplate$txtdtEstablishTime", "2024-01-01" } }, "myUCButtonList$ibtSave");
+			return b.Grid("dgdPaymentTemplate").Find(r => r.Length > 2 && r[2] == name)[0];
+		}
+
+		/// <summary>Adds a step to a payment template on its step screen.</summary>
+		public void TemplateItem(string name, string operation, string status, string fund, string ratio, string template = null)
+		{
+			Browser b = Login();
+			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentListTemplate.aspx?nTemplateItemID=0&nTemplateID=" + (template ?? TemplateID));
 			if (fund != "0")
 				b.Post(new Dictionary<string, string> { { "ddlPaymentType", fund } }, null, "ddlPaymentType");
 			b.Post(new Dictionary<string, string> { { "txtItemName", name }, { "ddlSystemOperateID", operation }, { "ddlHouseStatus", status }, { "ddlPaymentType", fund },
@@ -150,6 +160,22 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
 			b.Post(new Dictionary<string, string> { { "myUCHouseDetail$txtdlBuildArea", "100" }, { "myUCHouseDetail$txtdlUnitPrice", "8000" },
 				{ "myUCHouseDetail$txtdlTotalPrices", "800000" } }, "myUCButtonList$ibtSave");
+		}
+
+		/// <summary>Subscribes a house for a customer on the subscription screen (BigSubscribe) as the sale flow opens it, on
+		/// the given payment template (the sale set-up's by default); returns the contract's id.</summary>
+		public string Subscribe(Browser b, string house, string customer, string template = null)
+		{
+			b.Get("CALDETEC/Web/Sales/FlowControl/BigSubscribe.aspx?nHouseID=" + house + "&nProductType=1");
+			b.Post(new Dictionary<string, string> { { "ddlPaymentMethod", template ?? TemplateID } }, null, "ddlPaymentMethod");
+			b.Post(new Dictionary<string, string>(), "ibtSelectCustomer");
+			b.Post(new Dictionary<string, string> { { "rblCustomerName", "1" }, { "txtName", customer } }, "ibtSearch");
+			b.Post(new Dictionary<string, string>(), null, System.Text.RegularExpressions.Regex.Match(b.Html, "dgdCustomer\\$ctl\\d+\\$ctl\\d+").Value);
+			b.Post(new Dictionary<string, string>(), "ImageButton1");
+			b.Post(new Dictionary<string, string>(), "ibtOK");
+			string contract = b.Field("txtContractID");
+			b.Post(new Dictionary<string, string>(), "ibtSaleProcess");
+			return contract;
 		}
 
 		/// <summary>Registers a person customer of the seed's project on the new-customer screen; returns his id from the

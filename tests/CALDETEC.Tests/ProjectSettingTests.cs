@@ -104,5 +104,21 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "ddlBuildings", building } }, null, "ddlBuildings");
 			Assert.Empty(b.Grid("dgdHouse").Skip(1));
 		}
+
+		[Fact]
+		public void A_batch_delete_keeps_a_house_a_contract_holds()
+		{
+			site.SaleSetUp();
+			string house = site.Houses()[5];
+			Browser b = site.Login();
+			string buyer = "留房买家" + site.Run;
+			site.AddCustomer(b, buyer, "131" + site.Run);
+			site.Subscribe(b, house, buyer);
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/BatchDataDeleteMain.aspx?nProjectID=1&nProductType=1&nHouseID=" + house + ";");
+			b.Post(new Dictionary<string, string>(), "btnChecked");
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/HouseManage.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", site.BuildingID } }, null, "ddlBuildings");
+			Assert.Contains(b.Grid("dgdHouse"), r => r[0] == house && r[5] == "认购");
+		}
 	}
 }

@@ -466,8 +466,11 @@ CREATE TABLE ContractRelieveExtends (
 );
 GO
 
+-- The contracts of the four products are numbered in their own ranges, which the process controls read the product
+-- from (UCSaleTempProcessDetail, TempProcessDetail, UCAgencyPayment): houses 1xxxxxxx, parkings 2xxxxxxx, fitments
+-- 3xxxxxxx, precedencies 4xxxxxxx.
 CREATE TABLE Contracts (
-	nContractID int IDENTITY(1,1) PRIMARY KEY,
+	nContractID int IDENTITY(10000001,1) PRIMARY KEY,
 	sCustomerName nvarchar(200) NULL,
 	dtSalesTime datetime NULL,
 	sPaymentMethod nvarchar(200) NULL,
@@ -952,7 +955,7 @@ CREATE TABLE FinanceSetting (
 GO
 
 CREATE TABLE FitmentContracts (
-	nFitmentContractID int IDENTITY(1,1) PRIMARY KEY,
+	nFitmentContractID int IDENTITY(30000001,1) PRIMARY KEY,
 	dlTotalPrices decimal(18,4) NULL,
 	nJoinHouseContract int NULL,
 	nFitmentID int NULL,
@@ -1794,7 +1797,7 @@ CREATE TABLE ParkingChanges (
 GO
 
 CREATE TABLE ParkingContracts (
-	nParkingContractID int IDENTITY(1,1) PRIMARY KEY,
+	nParkingContractID int IDENTITY(20000001,1) PRIMARY KEY,
 	dtGiveParkingTime datetime NULL,
 	dlUnitPriceManagement decimal(18,4) NULL,
 	sSalesCertificateNo nvarchar(200) NULL,
@@ -2082,7 +2085,7 @@ CREATE TABLE Payments (
 GO
 
 CREATE TABLE PrecedencyContracts (
-	nPrecedencyContractID int IDENTITY(1,1) PRIMARY KEY,
+	nPrecedencyContractID int IDENTITY(40000001,1) PRIMARY KEY,
 	nPaymentTemplateID int NULL,
 	dlDiscount decimal(18,4) NULL,
 	dlSincerityAmount decimal(18,4) NULL,

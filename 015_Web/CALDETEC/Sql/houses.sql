@@ -15,6 +15,12 @@ CREATE PROCEDURE sp_Houses_nModifyStatusByContract
 AS
 	SET NOCOUNT ON;
 	DECLARE @nHouseID int, @nStatus int;
+	-- a parking contract (2xxxxxxx): the parking's status (ParkingProcess's contract step calls this for its parking)
+	IF @ContractID BETWEEN 20000000 AND 29999999
+	BEGIN
+		EXEC @nStatus = sp_Parkings_nModifyParkingStatusbyContract @ContractID;
+		RETURN @nStatus;
+	END
 	SELECT @nHouseID = nHouseID FROM Contracts WHERE nContractID = @ContractID;
 	IF @nHouseID IS NULL
 		RETURN -1;

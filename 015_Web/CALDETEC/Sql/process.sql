@@ -885,7 +885,7 @@ CREATE PROCEDURE sp_Process_nHouseSale
 	@nModuleID int,
 	@nHouseEventID int = NULL
 AS
-	DECLARE @nID int;
+	DECLARE @nID int, @nStep int;
 	INSERT INTO HouseEvents (dtApplyDate, dtCheckDate, dtConfirmDate, dtFinanceCheckDate, dtHappenDateTime, nContractID, nSystemOperateID,
 		nEventType, nHouseID, sExecutor, sFinanceChecker, sRemark, sDescription, nProjectID, nCustomerID, nProcessID, nFinishSatus)
 	VALUES (@dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nContractID, @nSystemOperateID,
@@ -893,8 +893,11 @@ AS
 	SET @nID = SCOPE_IDENTITY();
 	IF @nEventType = 1
 	BEGIN
+		-- the subscription page names the step by the id its list showed before the processes were put in force: the
+		-- working copy's row, whose process is now the one nSaveSaleProcesses made
+		SELECT @nStep = nProcessID FROM SaleProcessTemplate WHERE nContractID = @nContractID AND nSaleProcessTemplateID = @nProcessID;
 		UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = ISNULL(@dtHappenDateTime, GETDATE())
-		WHERE nProcessID = @nProcessID AND ISNULL(nCompleteStatus, 0) = 0;
+		WHERE nProcessID = ISNULL(@nStep, @nProcessID) AND ISNULL(nCompleteStatus, 0) = 0;
 		-- the house takes the status of the step done (the subscription locks it first)
 		EXEC sp_Houses_nModifyStatusByContract @nContractID;
 	END
@@ -1041,13 +1044,13 @@ AS
 		dtLawDepartmentConfirmDate, sLawDepartmentConfirmProcessMind, sConfirmByFinancialPrincipal, dtFinancialPrincipalConfirmDate,
 		sFinancialParincipalProcessMind, sConfirmByProjectPrincipal, dtProjectPrincipalConfirmDate, sProjectPrincipalProcessMind,
 		dlDiscountAmount, dlBackHouseAmount, dlHandlingCharge, sHouseBackMode, dtHandlingChargeDate, dtMoneyBackDate, dtSaleControlAuditDate,
-		sSaleControl, nProjectID, dlMoneyBackConfirm)
+		sSaleControl, nProjectID, dlMoneyBackConfirm, nHouseEventID)
 	VALUES (@nContractID, @dtApplyDate, @sReason, @sConfirmByCharge, @dtChargeConfirmDate, @sChargeProcessMind, @sConfirmByManager,
 		@dtManagerConfirmDate, @sManagerProcessMind, @sEngineer, @dtEngineerAuditDate, @sEngineerOpinion, @sConfirmByLawDepartmentPrincipal,
 		@dtLawDepartmentConfirmDate, @sLawDepartmentConfirmProcessMind, @sConfirmByFinancialPrincipal, @dtFinancialPrincipalConfirmDate,
 		@sFinancialParincipalProcessMind, @sConfirmByProjectPrincipal, @dtProjectPrincipalConfirmDate, @sProjectPrincipalProcessMind,
 		@dlDiscountAmount, @dlBackHouseAmount, @dlHandlingCharge, @sHouseBackMode, @dtHandlingChargeDate, @dtMoneyBackDate, @dtSaleControlAuditDate,
-		@sSaleControl, @nProjectID, @dlMoneyBackConfirm);
+		@sSaleControl, @nProjectID, @dlMoneyBackConfirm, @nID);
 	UPDATE Contracts SET nActivityStatus = 2, nCancelSign = 1 WHERE nContractID = @nContractID;
 	DELETE FROM ProcessEntry WHERE nContractID = @nContractID AND nProductType = 1 AND ISNULL(nCompleteStatus, 0) = 0;
 	UPDATE House2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nContractID = @nContractID;
@@ -1206,6 +1209,11 @@ AS
 		@dlOldPrices, @dlNewPrices, @sMoneyBackExecutor, @sCurrencySystemCode);
 	UPDATE Contracts SET nActivityStatus = 1 WHERE nContractID = @nNewContractID;
 	UPDATE Contracts SET nActivityStatus = 2 WHERE nContractID = @nOldContractID;
+	-- the pages make the new contract alone: its buyers are the old contract's
+	IF NOT EXISTS (SELECT * FROM House2Customer WHERE nContractID = @nNewContractID)
+		INSERT INTO House2Customer (nCustomerID, dtCreateTime, dtUpdateTime, nActivityStatus, nContractID, nHouseID, nProjectID)
+		SELECT h.nCustomerID, GETDATE(), GETDATE(), 1, @nNewContractID, c.nHouseID, h.nProjectID
+		FROM House2Customer h, Contracts c WHERE h.nContractID = @nOldContractID AND c.nContractID = @nNewContractID;
 	UPDATE House2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nContractID = @nNewContractID;
 	UPDATE House2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nContractID = @nOldContractID;
 	DELETE FROM ProcessEntry WHERE nContractID = @nOldContractID AND nProductType = 1 AND ISNULL(nCompleteStatus, 0) = 0;
@@ -1223,6 +1231,13 @@ AS
 		VALUES (@nNewContractID, 1, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
 			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
 	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewContractID AND nProcessID IS NULL;
+	-- a step without money that the old contract finished (the subscription, the contract) stays finished, and the
+	-- house takes the status of the furthest one
+	UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = (SELECT MAX(o.dtFinishTime) FROM ProcessEntry o
+		WHERE o.nContractID = @nOldContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID AND o.nCompleteStatus = 1)
+	WHERE nContractID = @nNewContractID AND ISNULL(nCompleteStatus, 0) = 0 AND ISNULL(dlMoneyToPay, 0) = 0 AND EXISTS (SELECT * FROM ProcessEntry o
+		WHERE o.nContractID = @nOldContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID AND o.nCompleteStatus = 1);
+	EXEC sp_Houses_nModifyStatusByContract @nNewContractID;
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
 	RETURN @nID;
@@ -1309,6 +1324,11 @@ AS
 		@dlOldDiscount, @dlNewDiscount, @dlOldPrices, @dlNewPrices, @sMoneyBackExecutor, @sCurrencySystemCode, @dtHandlingChargeDate, @nOldHouseID);
 	UPDATE Contracts SET nActivityStatus = 1 WHERE nContractID = @nNewContractID;
 	UPDATE Contracts SET nActivityStatus = 2 WHERE nContractID = @nOldContractID;
+	-- the pages make the new contract alone: its buyers are the old contract's
+	IF NOT EXISTS (SELECT * FROM House2Customer WHERE nContractID = @nNewContractID)
+		INSERT INTO House2Customer (nCustomerID, dtCreateTime, dtUpdateTime, nActivityStatus, nContractID, nHouseID, nProjectID)
+		SELECT h.nCustomerID, GETDATE(), GETDATE(), 1, @nNewContractID, c.nHouseID, h.nProjectID
+		FROM House2Customer h, Contracts c WHERE h.nContractID = @nOldContractID AND c.nContractID = @nNewContractID;
 	UPDATE House2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nContractID = @nNewContractID;
 	UPDATE House2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nContractID = @nOldContractID;
 	DELETE FROM ProcessEntry WHERE nContractID = @nOldContractID AND nProductType = 1 AND ISNULL(nCompleteStatus, 0) = 0;
@@ -1326,6 +1346,13 @@ AS
 		VALUES (@nNewContractID, 1, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
 			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
 	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewContractID AND nProcessID IS NULL;
+	-- a step without money that the old contract finished (the subscription, the contract) stays finished, and the
+	-- house takes the status of the furthest one
+	UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = (SELECT MAX(o.dtFinishTime) FROM ProcessEntry o
+		WHERE o.nContractID = @nOldContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID AND o.nCompleteStatus = 1)
+	WHERE nContractID = @nNewContractID AND ISNULL(nCompleteStatus, 0) = 0 AND ISNULL(dlMoneyToPay, 0) = 0 AND EXISTS (SELECT * FROM ProcessEntry o
+		WHERE o.nContractID = @nOldContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID AND o.nCompleteStatus = 1);
+	EXEC sp_Houses_nModifyStatusByContract @nNewContractID;
 	IF @nOldHouseID <> @nNewHouseID
 		UPDATE Houses SET nSaleStatusID = 1, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 1)
 		WHERE nHouseID = @nOldHouseID;
@@ -1430,6 +1457,7 @@ AS
 	VALUES (@nParkingContractID, @dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nEventType,
 		@nParkingID, @sExecutor, @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID);
 	SET @nID = SCOPE_IDENTITY();
+	UPDATE ParkingBacks SET nParkingEventID = @nID WHERE nParkingBackID = (SELECT MAX(nParkingBackID) FROM ParkingBacks WHERE nParkingContractID = @nParkingContractID);
 	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nParkingContractID;
 	DELETE FROM ProcessEntry WHERE nContractID = @nParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0;
 	UPDATE Parking2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nParkingContractID;
@@ -1701,6 +1729,14 @@ AS
 	VALUES (@nParkingContractID, @dtApplyDate, @dtCheckDate, @dtConfirmDate, @dtFinanceCheckDate, @dtHappenDateTime, @nEventType,
 		@nParkingID, ISNULL(@sExecutor, @sUserName), @sFinanceChecker, @sRemark, @sDescription, @nProjectID, @nCustomerID);
 	SET @nID = SCOPE_IDENTITY();
+	-- the subscription (event 1) finishes the contract's subscription step (operation 3), as a house's does, and the
+	-- parking takes its status
+	IF @nEventType = 1
+	BEGIN
+		UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = ISNULL(@dtHappenDateTime, GETDATE())
+		WHERE nContractID = @nParkingContractID AND nProductType = 2 AND nSystemOperateID = 3 AND ISNULL(nCompleteStatus, 0) = 0;
+		EXEC sp_Parkings_nModifyParkingStatusbyContract @nParkingContractID;
+	END
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, ISNULL(@sDescription, N'认购车位'), @nSystemOperateID);
 	RETURN @nID;

@@ -15,7 +15,7 @@
 <asp:TextBox ID="txtPrecedencyID" runat="server" />
 <asp:TextBox ID="txtPrecedencyMoney" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RadioButtonList ID="rblCustomerName" runat="server" />
+<asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtName" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:DataGrid ID="dgdCustomer" runat="server" />
@@ -36,10 +36,10 @@
 <asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
-<asp:DropDownList ID="ddlCustomerSex" runat="server" />
-<asp:DropDownList ID="ddlOperator" runat="server" />
+<asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
 <asp:Panel ID="pnlCompany" runat="server" />
 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 <asp:TextBox ID="txtIncorporator_com" runat="server" />

@@ -27,7 +27,7 @@
 <asp:TextBox ID="txtDemo" runat="server" />
 <asp:ImageButton ID="imgbtnTempPrint" runat="server" />
 <asp:ImageButton ID="imgbtnSubscribePrint" runat="server" />
-<asp:DropDownList ID="ddlOperator" runat="server" />
+<asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 </form>
 </body>
 </html>

@@ -22,10 +22,10 @@
 <asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
-<asp:DropDownList ID="ddlCustomerSex" runat="server" />
-<asp:DropDownList ID="ddlOperator" runat="server" />
+<asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" />
+<asp:DropDownList ID="ddlCustomerType" runat="server"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblRegisterTime_com" runat="server" />
 <asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
 <asp:TextBox ID="txtNameSpell_com" runat="server" />
@@ -50,7 +50,7 @@
 <asp:Panel ID="pnlPersonal" runat="server" />
 <asp:ImageButton ID="ibtCustomerNext" runat="server" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
-<asp:RadioButtonList ID="rblCustomerName" runat="server" />
+<asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtName" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sCertificateNo" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>

@@ -4,9 +4,9 @@
 <body>
 <form runat="server">
 <asp:TextBox ID="txtCustomerName" runat="server" />
-<asp:DropDownList ID="ddlCustomerSex" runat="server" />
+<asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtPriorityNo" runat="server" />
 <asp:TextBox ID="txtMortgagePercent" runat="server" />
 <asp:TextBox ID="txtSincerity" runat="server" />
@@ -73,7 +73,7 @@
 <asp:LinkButton ID="lbtCustomer" runat="server" />
 <asp:LinkButton ID="lbtPrecedencyContract" runat="server" />
 <asp:Panel ID="pnlCustomerInfo" runat="server" />
-<asp:RadioButtonList ID="rblCustomerName" runat="server" />
+<asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtName" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sIDCard" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
@@ -125,7 +125,7 @@
 <asp:RequiredFieldValidator ID="rfvPrityNo" runat="server" Visible="false" />
 <asp:ValidationSummary ID="ValidationSummary2" runat="server" />
 <asp:DropDownList ID="ddlUsers" runat="server" />
-<asp:DropDownList ID="ddlOperator" runat="server" />
+<asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 <asp:DropDownList ID="ddlGraduate" runat="server" />
 <asp:TextBox ID="txtRegisterAddress" runat="server" />
 <asp:RequiredFieldValidator ID="rfvFirstTelephone" runat="server" Visible="false" />

@@ -19,7 +19,7 @@
 <asp:TextBox ID="txtContractTime" runat="server" />
 <asp:TextBox ID="txtNotarialState" runat="server" />
 <asp:TextBox ID="TxtAribitrationMethod" runat="server" />
-<asp:TextBox ID="txtUnitPriceOfManagement" runat="server" />
+<asp:TextBox ID="txtUnitPriceOfManagement" runat="server" Text="0" />
 <asp:TextBox ID="txtsCntNo" runat="server" />
 <asp:ImageButton ID="ibtDetail" runat="server" />
 <asp:RangeValidator ID="rgvDiscountMoney" runat="server" Visible="false" />

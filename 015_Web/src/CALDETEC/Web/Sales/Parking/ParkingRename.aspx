@@ -9,7 +9,7 @@
 <asp:DataGrid ID="dgdCustomer" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
-<asp:RadioButtonList ID="rblCustomerName" runat="server" />
+<asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="pnlCustomer" runat="server" />
 <asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Enabled="false" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />

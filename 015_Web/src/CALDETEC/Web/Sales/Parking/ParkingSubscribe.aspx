@@ -98,16 +98,16 @@
 <asp:ImageButton ID="ibtSubscribeOpen" runat="server" />
 <asp:Panel ID="pnlProcessInfo" runat="server" />
 <asp:Panel ID="pnlCoustomerInfo" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerSex" runat="server" />
+<asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:ImageButton ID="ibtPreProcess" runat="server" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
-<asp:RadioButtonList ID="rblCustomerName" runat="server" />
+<asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="pnlCustomer" runat="server" />
 <asp:TextBox ID="txtParkingID" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
@@ -124,9 +124,9 @@
 <asp:LinkButton ID="lbtSubscribe" runat="server" />
 <asp:RangeValidator ID="rgvRegisterTime" runat="server" ControlToValidate="txtRegisterTime" Enabled="false" />
 <asp:RangeValidator ID="rgvRegisterTime_Com" runat="server" ControlToValidate="txtRegisterTime_com" Enabled="false" />
-<asp:TextBox ID="txtParkingContractID" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
-<asp:TextBox ID="txtNewContractID" runat="server" />
+<asp:TextBox ID="txtParkingContractID" runat="server" Text="0" />
+<asp:TextBox ID="txtContractID" runat="server" Text="0" />
+<asp:TextBox ID="txtNewContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtMortgagePercent" runat="server" />
 <asp:Label ID="txtFirstPay" runat="server" />
 <asp:Label ID="txtMortgage" runat="server" />

@@ -58,13 +58,13 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:ImageButton ID="ibtWithdrawOpen" runat="server" />
 <asp:CheckBox ID="cboBackMoney" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="lstBackHouseType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="lstBackHouseType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">退车位</asp:ListItem><asp:ListItem Value="2">挞定</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblMoneyName" runat="server" />
-<asp:TextBox ID="txtDiscountedMoney" runat="server" />
+<asp:TextBox ID="txtDiscountedMoney" runat="server" Text="0" />
 <asp:TextBox ID="txtSalePrice" runat="server" />
 <asp:TextBox ID="txtMoneyPayed" runat="server" />
 <asp:TextBox ID="txtTotalBack" runat="server" />
-<asp:TextBox ID="txtHandlingCharge" runat="server" />
+<asp:TextBox ID="txtHandlingCharge" runat="server" Text="0" />
 <asp:Panel ID="pnlWithdrawHouse" runat="server" />
 <asp:ImageButton ID="ibtFinish" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />

@@ -17,7 +17,7 @@
 <asp:TextBox ID="txtSaleArea" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtsCustomerName" runat="server" />
-<asp:RadioButtonList ID="rblFinishFlag" runat="server" />
+<asp:RadioButtonList ID="rblFinishFlag" runat="server"><asp:ListItem Value="0" Selected="true">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem></asp:RadioButtonList>
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="CompleteStatus" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sHouseTypeName" /><asp:BoundColumn DataField="dlSaleArea" /><asp:BoundColumn DataField="sFinishFlag" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>

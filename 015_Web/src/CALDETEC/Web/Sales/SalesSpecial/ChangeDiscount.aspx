@@ -82,8 +82,8 @@
 <asp:Label ID="Label4" runat="server" />
 <asp:ImageButton ID="ibtPoundageOpen" runat="server" />
 <asp:TextBox ID="txtSales" runat="server" />
-<asp:TextBox ID="txtAmount" runat="server" />
-<asp:TextBox ID="txtPoundage" runat="server" />
+<asp:TextBox ID="txtAmount" runat="server" Text="0" />
+<asp:TextBox ID="txtPoundage" runat="server" Text="0" />
 <asp:ImageButton ID="ibtPrePoundage" runat="server" />
 <asp:ImageButton ID="ibtNextPoundage" runat="server" />
 <asp:Panel ID="pnlPoundageInfo" runat="server" />
@@ -115,7 +115,7 @@
 <div id="Div2" runat="server"></div>
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
-<asp:TextBox ID="txtNewContractID" runat="server" />
+<asp:TextBox ID="txtNewContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtOldContractID" runat="server" />
 <asp:TextBox ID="txtIsQuery" runat="server" />
 <asp:Label ID="lblOldHouseCode" runat="server" />
@@ -127,7 +127,7 @@
 <asp:Label ID="txtJoinAmount" runat="server" />
 <asp:LinkButton ID="lbtApply" runat="server" />
 <asp:TextBox ID="txtMortgage" runat="server" />
-<asp:TextBox ID="txtPreferentialPrice" runat="server" />
+<asp:TextBox ID="txtPreferentialPrice" runat="server" Text="0" />
 <asp:TextBox ID="txtSaleTotalPriceCopy" runat="server" />
 <asp:Label ID="lblPreferentialPrice" runat="server" />
 </form>

@@ -134,14 +134,14 @@
 <asp:RangeValidator ID="rgvTotalPrice" runat="server" Visible="false" />
 <asp:RangeValidator ID="rgvSalesArea" runat="server" Visible="false" />
 <asp:TextBox ID="txtSales" runat="server" />
-<asp:TextBox ID="txtAmount" runat="server" />
-<asp:TextBox ID="txtPoundage" runat="server" />
+<asp:TextBox ID="txtAmount" runat="server" Text="0" />
+<asp:TextBox ID="txtPoundage" runat="server" Text="0" />
 <asp:RangeValidator ID="rgvAmount" runat="server" ControlToValidate="txtAmount" Enabled="false" />
 <asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Enabled="false" />
 <asp:TextBox ID="txtNewHouseID" runat="server" />
 <asp:ImageButton ID="ibtPreApply" runat="server" />
 <asp:Panel ID="pnlCheckInfo" runat="server" />
-<asp:TextBox ID="txtNewContractID" runat="server" />
+<asp:TextBox ID="txtNewContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtOldContractID" runat="server" />
 <asp:Label ID="lblOldHouseCode" runat="server" />
 <asp:TextBox ID="txtIsQuery" runat="server" />

@@ -9,7 +9,7 @@
 <asp:Label ID="lblHouseArea" runat="server" />
 <asp:Label ID="lblArea" runat="server" />
 <asp:Label ID="lblHouseName" runat="server" />
-<asp:DataGrid ID="dgdHouseEvent" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nEventType" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="dtHappenDateTime" /><asp:BoundColumn DataField="sExecutor" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdHouseEvent" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nEventType" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nHouseEventID" /><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="dtHappenDateTime" /><asp:BoundColumn DataField="sExecutor" /></Columns></asp:DataGrid>
 <div id="Div1" runat="server"></div>
 </form>
 </body>

@@ -46,12 +46,12 @@
 <asp:Image ID="imgCheck" runat="server" />
 <asp:LinkButton ID="lbtCheck" runat="server" />
 <asp:CheckBox ID="cboBackMoney" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="lstBackHouseType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="lstBackHouseType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">退房</asp:ListItem><asp:ListItem Value="2">挞定</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblMoneyName" runat="server" />
-<asp:TextBox ID="txtDiscountedMoney" runat="server" />
+<asp:TextBox ID="txtDiscountedMoney" runat="server" Text="0" />
 <asp:TextBox ID="txtSalePrice" runat="server" />
 <asp:TextBox ID="txtMoneyPayed" runat="server" />
-<asp:TextBox ID="txtHandlingCharge" runat="server" />
+<asp:TextBox ID="txtHandlingCharge" runat="server" Text="0" />
 <asp:TextBox ID="txtTotalBack" runat="server" />
 <table id="tableBackMoney" runat="server"></table>
 <asp:LinkButton ID="lbtWithDraw" runat="server" />
