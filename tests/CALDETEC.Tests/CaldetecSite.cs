@@ -104,25 +104,32 @@ namespace CALDETEC.Tests
 			foreach (string id in ids)
 				HousePrice(b, id);
 
-			string role = "销售员" + Run;
 			b.Get("CALDETEC/Web/SystemAdministrate/RoleManage.aspx");
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "ddlnSystemRole", "1" } }, null, "ddlnSystemRole");
-			b.Post(new Dictionary<string, string> { { "txtsRoleName", role } }, "myUCButtonList$ibtSave");
+			b.Post(new Dictionary<string, string> { { "txtsRoleName", "销售员" + Run } }, "myUCButtonList$ibtSave");
+			SalesmanID = AddSalesman("s" + Run, "销售" + Run);
+			saleSetUp = true;
+		}
+
+		public string TemplateID, SalesmanID;
+
+		/// <summary>Adds a user on the user screen and gives him the run's salesperson role (Role2User); returns his id.</summary>
+		public string AddSalesman(string code, string name)
+		{
+			Browser b = Login();
 			b.Get("CALDETEC/Web/SystemAdministrate/UserManage.aspx");
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
-			b.Post(new Dictionary<string, string> { { "txtsUserCode", "s" + Run }, { "txtsName", "销售" + Run }, { "txtsPassword", "pw" } }, "myUCButtonList$ibtSave");
-			string user = b.Grid("dgdUser").Find(r => r.Length > 2 && r[2] == "s" + Run)[0];
+			b.Post(new Dictionary<string, string> { { "txtsUserCode", code }, { "txtsName", name }, { "txtsPassword", "pw" } }, "myUCButtonList$ibtSave");
+			string user = b.Grid("dgdUser").Find(r => r.Length > 2 && r[2] == code)[0];
 			b.Get("CALDETEC/Web/SystemAdministrate/Role2User.aspx");
-			int row = b.Grid("dgdRole").FindIndex(r => r.Length > 1 && r[1] == role);
+			int row = b.Grid("dgdRole").FindIndex(r => r.Length > 1 && r[1] == "销售员" + Run);
 			b.Post(new Dictionary<string, string>(), null, System.Text.RegularExpressions.Regex.Match(b.Html, "__doPostBack\\(&#39;(dgdRole\\$ctl" + row.ToString("00") + "\\$\\w+)&#39;").Groups[1].Value);
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
 			b.Post(new Dictionary<string, string> { { "lstAllUser", user } }, "ibtInsert");
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtSave");
-			saleSetUp = true;
+			return user;
 		}
-
-		public string TemplateID;
 
 		/// <summary>Makes a payment template of the seed's project for a product (1 houses, 2 parkings) on the template screen;
 		/// returns its id.</summary>

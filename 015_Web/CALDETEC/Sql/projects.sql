@@ -421,7 +421,7 @@ AS
 	WHERE u.nUserID IN (SELECT c.nOperatorID FROM Customers c WHERE ',' + @customerIDs + ',' LIKE '%,' + CAST(c.nCustomerID AS varchar(20)) + ',%');
 GO
 
--- All users below a user (User2User, every level down) who have a role in the project.
+-- All users below a user (User2User, every level down; an administrator's role: everyone) who have a role in the project.
 CREATE PROCEDURE sp_Users_rGetAllLowerLevelUser
 	@nUserID int,
 	@nRoleID int,
@@ -433,7 +433,9 @@ AS
 		SELECT uu.nLowerUserID, l.nLevel + 1 FROM User2User uu JOIN LowerUsers l ON uu.nUserID = l.nUserID WHERE l.nLevel < 32
 	)
 	SELECT u.* FROM Users u
-	WHERE u.nUserID IN (SELECT nUserID FROM LowerUsers)
+	WHERE (u.nUserID IN (SELECT nUserID FROM LowerUsers)
+			-- a role of system role 4 (the administrator's) has the whole project below it
+			OR EXISTS (SELECT 1 FROM Roles r WHERE r.nRoleID = @nRoleID AND r.nSystemRole = 4))
 		AND u.nUserID <> @nUserID
 		AND EXISTS (SELECT 1 FROM UserAndRole ur WHERE ur.nUserID = u.nUserID AND ur.nProjectID = @nProjectID)
 	ORDER BY u.nUserID;

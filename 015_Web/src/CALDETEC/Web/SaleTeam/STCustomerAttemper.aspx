@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdCust" runat="server" />
+<asp:DataGrid ID="dgdCust" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData3" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sWorkshopName" /><asp:BoundColumn DataField="dtContactDate" /><asp:BoundColumn DataField="sOperatorName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSpell" runat="server" />
 <asp:TextBox ID="txtQryType" runat="server" />
 <asp:TextBox ID="txtnTemplateID" runat="server" />
@@ -17,8 +17,8 @@
 <asp:ImageButton ID="ibtMarster" runat="server" />
 <asp:ImageButton ID="ibtShare" runat="server" />
 <asp:ImageButton ID="ibtAttemper" runat="server" />
-<asp:RadioButton ID="rb1" runat="server" />
-<asp:RadioButton ID="rb2" runat="server" />
+<asp:RadioButton ID="rb1" GroupName="Status" Checked="true" runat="server" />
+<asp:RadioButton ID="rb2" GroupName="Status" runat="server" />
 <asp:ListBox ID="lstCust" runat="server" />
 <asp:Label ID="lblListCustomer1" runat="server" />
 <asp:Label ID="lblListTotalCustomer" runat="server" />
@@ -67,8 +67,8 @@
 <asp:TextBox ID="txtnCurProject" runat="server" />
 <asp:ImageButton ID="ibtZ" runat="server" />
 <asp:TextBox ID="txtDate" runat="server" />
-<asp:DataGrid ID="dgdC2O" runat="server" />
-<asp:DataGrid ID="dgdC2OO" runat="server" />
+<asp:DataGrid ID="dgdC2O" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nOperatorID" /><asp:BoundColumn DataField="nHoldStatusID" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="sHoldStatusName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdC2OO" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nUserID" /><asp:BoundColumn DataField="nCustomerNumber" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="dlSuccessRatio" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="Label2" runat="server" />
 </form>
 </body>

@@ -5,11 +5,11 @@
 <form runat="server">
 <asp:ImageButton ID="ibtSave" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+<asp:DropDownList ID="ddlProject" DataTextField="sProjectName" DataValueField="nProjectID" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:TextBox ID="txtTel" runat="server" />
 <asp:TextBox ID="txtOperator" runat="server" />
-<asp:DropDownList ID="ddlPhase" runat="server" />
+<asp:DropDownList ID="ddlPhase" DataTextField="sPhaseName" DataValueField="nOpportunityPhaseID" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:TextBox ID="txtnCurCompany" runat="server" />
 <asp:TextBox ID="txtnCurProject" runat="server" />

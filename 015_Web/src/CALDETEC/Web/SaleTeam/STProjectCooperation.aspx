@@ -4,8 +4,8 @@
 <body>
 <form runat="server">
 <asp:ImageButton ID="ibtSave" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlPhase" runat="server" />
+<asp:DropDownList ID="ddlProject" DataTextField="sProjectName" DataValueField="nProjectID" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPhase" DataTextField="sPhaseName" DataValueField="nOpportunityPhaseID" runat="server"><asp:ListItem Value="-1">==选择所有==</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:TextBox ID="txtTel" runat="server" />

@@ -10,10 +10,10 @@
 <asp:ImageButton ID="ibtSave" runat="server" />
 <asp:DataGrid ID="Datagrid1" runat="server" />
 <asp:DataGrid ID="dgdC2O" runat="server" />
-<asp:DataGrid ID="dgdSalesCmd" runat="server" />
+<asp:DataGrid ID="dgdSalesCmd" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nUserID" /><asp:BoundColumn DataField="sUserCode" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:ListBox ID="ListBox2" runat="server" />
-<asp:ListBox ID="listAllUser" runat="server" />
-<asp:ListBox ID="listLowerUser" runat="server" />
+<asp:ListBox ID="listAllUser" DataTextField="sName" DataValueField="nUserID" SelectionMode="Multiple" runat="server" />
+<asp:ListBox ID="listLowerUser" DataTextField="sName" DataValueField="nUserID" SelectionMode="Multiple" runat="server" />
 </form>
 </body>
 </html>
