@@ -32,7 +32,7 @@
 <asp:DataGrid ID="dgdAct" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nMemberActivityID" /><asp:BoundColumn DataField="sMemberActivityName" /><asp:BoundColumn DataField="dtBeginDate" /><asp:BoundColumn DataField="dtEndDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:DropDownList ID="ddlClubEventTypeID" runat="server" />
-<asp:DropDownList ID="ddlActivityStatus" runat="server" />
+<asp:DropDownList ID="ddlActivityStatus" runat="server"><asp:ListItem Value="0">计划</asp:ListItem><asp:ListItem Value="3">实施</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtAMID" runat="server" />
 <asp:TextBox ID="txtMasterCustomerID" runat="server" />
 <asp:TextBox ID="Textbox1" runat="server" />
@@ -49,7 +49,7 @@
 <asp:ImageButton ID="ibtSelMember" runat="server" />
 <asp:TextBox ID="txtMemberStr" runat="server" />
 <asp:DataGrid ID="dgdActMember" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nMasterCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="sClubNo" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
-<asp:RadioButtonList ID="rbgAttend" runat="server" />
+<asp:RadioButtonList ID="rbgAttend" runat="server"><asp:ListItem Value="0">未参加</asp:ListItem><asp:ListItem Value="1">参加</asp:ListItem></asp:RadioButtonList>
 <asp:ImageButton ID="ibtComfirmAttend" runat="server" />
 <asp:TextBox ID="txtAddPoint" runat="server" />
 <asp:ImageButton ID="ibtSelCust" runat="server" />
@@ -60,7 +60,7 @@
 <asp:ImageButton ID="ibtSaveRemark" runat="server" />
 <asp:ImageButton ID="ibtCancelRemark" runat="server" />
 <asp:TextBox ID="TextBox2" runat="server" />
-<asp:RadioButtonList ID="rbgContact" runat="server" />
+<asp:RadioButtonList ID="rbgContact" runat="server"><asp:ListItem Value="0">未联系</asp:ListItem><asp:ListItem Value="1">已联系</asp:ListItem></asp:RadioButtonList>
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RegularExpressionValidator ID="rngClubPoint" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="rfvName" runat="server" Visible="false" />
@@ -68,7 +68,7 @@
 <asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
 <asp:RangeValidator ID="RangeValidator3" runat="server" Visible="false" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
-<asp:RadioButtonList ID="rbgStatus" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rbgStatus" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Selected="True">计划</asp:ListItem><asp:ListItem Value="1">实施</asp:ListItem></asp:RadioButtonList>
 <uc1:UCButtonList ID="MyUCButtonList" runat="server" />
 </form>
 </body>

@@ -16,7 +16,7 @@
 <asp:Panel ID="Panel1" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
 <asp:DataGrid ID="dgdClubEventType" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="nClubPoint" /></Columns></asp:DataGrid>
-<asp:RadioButtonList ID="rbActive" runat="server" />
+<asp:RadioButtonList ID="rbActive" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:RadioButtonList>
 <asp:RegularExpressionValidator ID="vnumDiscount" runat="server" Visible="false" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <uc1:UCButtonList ID="MyUCButtonList" runat="server" />
