@@ -13,7 +13,7 @@ namespace CALDETEC.Tests
 	public sealed class Browser
 	{
 		readonly string baseUrl;
-		readonly CookieContainer cookies = new CookieContainer();
+		CookieContainer cookies = new CookieContainer();
 		public string Url { get; private set; }
 		public string Html { get; private set; }
 		public int Status { get; private set; }
@@ -21,6 +21,14 @@ namespace CALDETEC.Tests
 		public Browser(string baseUrl)
 		{
 			this.baseUrl = baseUrl.TrimEnd('/') + "/";
+		}
+
+		/// <summary>A browser for a frame of this page: the same session, a document of its own.</summary>
+		public Browser Frame()
+		{
+			Browser frame = new Browser(baseUrl);
+			frame.cookies = cookies;
+			return frame;
 		}
 
 		public string Get(string path)

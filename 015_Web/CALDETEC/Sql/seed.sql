@@ -556,19 +556,20 @@ INSERT INTO SystemOperate (nSystemOperateID, sOperatePageCode, sSystemOperateCod
 SET IDENTITY_INSERT SystemOperate OFF;
 GO
 
+-- A first-level menu has parent 0 (the menu and right settings build their trees from parent 0).
 INSERT INTO MenuDictionary (nMenuID, sMenuName, nSystemOperateID, nModuleID, nMenuOrder, nMenuLevel, nParentMenuID, nRootID, nMenuStatus) VALUES
-	(1, N'我的主页', 2137, 1, 1, 1, NULL, 1, 1),
-	(2, N'项目设置', 2183, 1, 2, 1, NULL, 2, 1),
-	(3, N'客户管理', 2016, 1, 3, 1, NULL, 3, 1),
-	(4, N'销售管理', 2280, 1, 4, 1, NULL, 4, 1),
-	(5, N'销售团队', 2287, 1, 5, 1, NULL, 5, 1),
-	(6, N'租赁管理', 2084, 1, 6, 1, NULL, 6, 1),
-	(7, N'会员俱乐部', 2002, 1, 7, 1, NULL, 7, 1),
-	(8, N'财务管理', 2050, 1, 8, 1, NULL, 8, 1),
-	(9, N'营销管理', 2112, 1, 9, 1, NULL, 9, 1),
-	(10, N'信息管理', 2130, 1, 10, 1, NULL, 10, 1),
-	(11, N'统计报表', 2422, 1, 11, 1, NULL, 11, 1),
-	(12, N'系统管理', 2434, 1, 12, 1, NULL, 12, 1),
+	(1, N'我的主页', 2137, 1, 1, 1, 0, 1, 1),
+	(2, N'项目设置', 2183, 1, 2, 1, 0, 2, 1),
+	(3, N'客户管理', 2016, 1, 3, 1, 0, 3, 1),
+	(4, N'销售管理', 2280, 1, 4, 1, 0, 4, 1),
+	(5, N'销售团队', 2287, 1, 5, 1, 0, 5, 1),
+	(6, N'租赁管理', 2084, 1, 6, 1, 0, 6, 1),
+	(7, N'会员俱乐部', 2002, 1, 7, 1, 0, 7, 1),
+	(8, N'财务管理', 2050, 1, 8, 1, 0, 8, 1),
+	(9, N'营销管理', 2112, 1, 9, 1, 0, 9, 1),
+	(10, N'信息管理', 2130, 1, 10, 1, 0, 10, 1),
+	(11, N'统计报表', 2422, 1, 11, 1, 0, 11, 1),
+	(12, N'系统管理', 2434, 1, 12, 1, 0, 12, 1),
 	(101, N'我的情况', 2137, 1, 1, 2, 1, 1, 1),
 	(102, N'销售主页', 2144, 1, 2, 2, 1, 1, 1),
 	(103, N'销售经理主页', 2145, 1, 3, 2, 1, 1, 1),
