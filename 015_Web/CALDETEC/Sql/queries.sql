@@ -332,7 +332,10 @@ AS
 		AND ISNULL(pe.nCompleteStatus, 0) = 0
 		AND pe.dtFinishTimeLimit IS NOT NULL
 		AND DATEDIFF(day, GETDATE(), pe.dtFinishTimeLimit) <= ISNULL(ta.nAwoketime, 0)
-		AND ',' + ISNULL(ta.sRoleIDOrUserID, '') + ',' LIKE '%,' + CASE ta.nAwokeType WHEN 1 THEN @nRoleID ELSE @nUserID END + ',%'
+		-- a reminder for roles names system roles (AwokeSetting lists the SystemRole codes): the user's role's
+		AND ',' + ISNULL(ta.sRoleIDOrUserID, '') + ',' LIKE '%,' + CASE ta.nAwokeType
+			WHEN 1 THEN (SELECT CAST(r.nSystemRole AS nvarchar(20)) FROM Roles r WHERE CAST(r.nRoleID AS nvarchar(20)) = @nRoleID)
+			ELSE @nUserID END + ',%'
 	ORDER BY pe.dtFinishTimeLimit;
 GO
 

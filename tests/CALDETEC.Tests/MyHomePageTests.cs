@@ -1,0 +1,38 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace CALDETEC.Tests
+{
+	[Collection("site")]
+	public class MyHomePageTests
+	{
+		readonly CaldetecSite site;
+		public MyHomePageTests(CaldetecSite site) { this.site = site; }
+
+		[Fact]
+		public void A_reminder_set_for_administrators_puts_a_subscribed_house_s_contract_step_on_their_home_page()
+		{
+			site.SaleSetUp();
+			string house = site.Houses()[6];
+			Browser b = site.Login();
+			string buyer = "提醒买家" + site.Run;
+			site.AddCustomer(b, buyer, "129" + site.Run);
+			site.Subscribe(b, house, buyer);
+
+			// the contract step (operation 5) reminds the administrators (system role 4) five days ahead
+			b.Get("CALDETEC/Web/MyHomePage/AwokeSetting.aspx");
+			List<string[]> steps = b.Grid("dgdSaleProcess").Where(r => r.Length > 2 && r[r.Length - 1] == "选择").ToList();
+			b.Post(new Dictionary<string, string>(), null, Regex.Matches(b.Html, "__doPostBack\\(&#39;(dgdSaleProcess\\$ctl\\d+\\$ctl00)&#39;")[steps.FindIndex(r => r[0] == "5")].Groups[1].Value);
+			if (!Regex.IsMatch(b.Html, "<select name=\"listNew\"[^>]*>\\s*<option[^>]*value=\"4\""))
+				b.Post(new Dictionary<string, string> { { "listInhere", "4" } }, "ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtDays", "5" } }, "ibtSave");
+
+			b.Get("CALDETEC/Web/MyHomePage/MyInstance.aspx");
+			Assert.Matches("临时任务（[1-9]\\d*）", b.Html);
+			b.Get("CALDETEC/Web/MyHomePage/MyTask.aspx?nProjectID=1&nRoleID=1&nUserID=1&TaskType=1");
+			Assert.Contains(b.Grid("dgdTask"), r => r.Contains(buyer) && r.Contains("签约"));
+		}
+	}
+}
