@@ -1,0 +1,54 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace CALDETEC.Tests
+{
+	[Collection("site")]
+	public class ParameterSettingTests
+	{
+		readonly CaldetecSite site;
+		public ParameterSettingTests(CaldetecSite site) { this.site = site; }
+
+		static List<string[]> Hobbies(Browser b)
+		{
+			b.Get("CALDETEC/Web/ParameterSetting/CustomerInfoParameter.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlCustomerInfo", "HabitID" } }, null, "ddlCustomerInfo");
+			return b.Grid("dgdCustomerMaintain").Where(r => r.Length > 3 && r[r.Length - 1] == "Select").ToList();
+		}
+
+		static void Select(Browser b, List<string[]> rows, string caption)
+		{
+			b.Post(new Dictionary<string, string>(), null,
+				Regex.Matches(b.Html, "__doPostBack\\(&#39;(dgdCustomerMaintain\\$ctl\\d+\\$ctl00)&#39;")[rows.FindIndex(r => r[1] == caption)].Groups[1].Value);
+		}
+
+		[Fact]
+		public void Administrator_adds_changes_and_deletes_a_customer_code()
+		{
+			Browser b = site.Login();
+			// the parameter page frames the code pages of each module
+			b.Get("CALDETEC/Web/ParameterSetting/ParameterVindicate.aspx");
+			b.Post(new Dictionary<string, string>(), null, "lbtCustomerInfo");
+			Assert.Contains("src='CustomerInfoParameter.aspx'", b.Html);
+
+			string hobby = "高尔夫" + site.Run, other = "网球" + site.Run;
+			Hobbies(b);
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtsParameterCaption", hobby }, { "txtsParameterValue", hobby } }, "myUCButtonList$ibtSave");
+			List<string[]> rows = Hobbies(b);
+			Assert.Contains(rows, r => r[1] == hobby && r[3] == "HabitID");
+
+			Select(b, rows, hobby);
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
+			b.Post(new Dictionary<string, string> { { "txtsParameterCaption", other }, { "txtsParameterValue", other } }, "myUCButtonList$ibtSave");
+			rows = Hobbies(b);
+			Assert.DoesNotContain(rows, r => r[1] == hobby);
+
+			Select(b, rows, other);
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtDelete");
+			Assert.DoesNotContain(Hobbies(b), r => r[1] == other);
+		}
+	}
+}
