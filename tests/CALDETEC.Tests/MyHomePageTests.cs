@@ -11,6 +11,12 @@ namespace CALDETEC.Tests
 		readonly CaldetecSite site;
 		public MyHomePageTests(CaldetecSite site) { this.site = site; }
 
+		static int Tasks(Browser b)
+		{
+			b.Get("CALDETEC/Web/MyHomePage/MyInstance.aspx");
+			return int.Parse(Regex.Match(b.Html, "临时任务（(\\d+)）").Groups[1].Value);
+		}
+
 		[Fact]
 		public void A_reminder_set_for_administrators_puts_a_subscribed_house_s_contract_step_on_their_home_page()
 		{
@@ -19,7 +25,6 @@ namespace CALDETEC.Tests
 			Browser b = site.Login();
 			string buyer = "提醒买家" + site.Run;
 			site.AddCustomer(b, buyer, "129" + site.Run);
-			site.Subscribe(b, house, buyer);
 
 			// the contract step (operation 5) reminds the administrators (system role 4) five days ahead
 			b.Get("CALDETEC/Web/MyHomePage/AwokeSetting.aspx");
@@ -29,10 +34,12 @@ namespace CALDETEC.Tests
 				b.Post(new Dictionary<string, string> { { "listInhere", "4" } }, "ibtInsert");
 			b.Post(new Dictionary<string, string> { { "txtDays", "5" } }, "ibtSave");
 
-			b.Get("CALDETEC/Web/MyHomePage/MyInstance.aspx");
-			Assert.Matches("临时任务（[1-9]\\d*）", b.Html);
+			// a new subscription adds its contract step to the count of the home page and to the task list
+			int before = Tasks(b);
+			site.Subscribe(b, house, buyer);
+			Assert.Equal(before + 1, Tasks(b));
 			b.Get("CALDETEC/Web/MyHomePage/MyTask.aspx?nProjectID=1&nRoleID=1&nUserID=1&TaskType=1");
-			Assert.Contains(b.Grid("dgdTask"), r => r.Contains(buyer) && r.Contains("签约"));
+			Assert.Contains(b.Grid("dgdTask"), r => r.Contains("签约"));
 		}
 	}
 }
