@@ -38,12 +38,20 @@ namespace CALDETEC.Tests
 
 		List<string> houses;
 
-		/// <summary>The ids of the four houses (2 floors x 2) of a building of the seed's project made for this run through
+		/// <summary>The ids of the eight houses (2 floors x 4) of a building of the seed's project made for this run through
 		/// the building and batch house screens; made at the first call.</summary>
 		public List<string> Houses()
 		{
-			if (houses != null)
-				return houses;
+			if (houses == null)
+				houses = Building("楼" + Run, 2, 4, out BuildingID);
+			return houses;
+		}
+
+		/// <summary>Makes a building of the seed's project (in its first region, made if there is none) with a unit of
+		/// <paramref name="floors"/> floors of <paramref name="perFloor"/> houses on the building and batch house screens;
+		/// returns the houses' ids.</summary>
+		public List<string> Building(string building, int floors, int perFloor, out string buildingID)
+		{
 			Browser b = Login();
 			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/RegionManage.aspx");
 			if (b.Grid("dgdRegion").Count < 2)
@@ -52,21 +60,19 @@ namespace CALDETEC.Tests
 				b.Post(new Dictionary<string, string> { { "MyUCRegionDetail$txtsRegionName", "东区" }, { "MyUCRegionDetail$txtsRegionCode", "E" },
 					{ "MyUCRegionDetail$txtdtStartTime", "2024-01-01" }, { "MyUCRegionDetail$txtdtFinishTime", "2025-01-01" } }, "MyUCButtonList$ibtSave");
 			}
-			string building = "楼" + Run;
 			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/BuildingManage.aspx");
 			b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "MyUCBuildingDetail$txtsBuildingName", building }, { "MyUCBuildingDetail$txtsBuildingCode", "B" + Run },
-				{ "MyUCBuildingDetail$txtnFloorNumber", "2" }, { "MyUCBuildingDetail$txtdtStartTime", "2024-01-01" }, { "MyUCBuildingDetail$txtdtFinishTime", "2025-01-01" },
+				{ "MyUCBuildingDetail$txtnFloorNumber", floors.ToString() }, { "MyUCBuildingDetail$txtdtStartTime", "2024-01-01" }, { "MyUCBuildingDetail$txtdtFinishTime", "2025-01-01" },
 				{ "MyUCBuildingDetail$txtdtLiveInTime", "2025-06-01" }, { "MyUCBuildingDetail$txtdtBeginSaleDate", "2024-03-01" } }, "MyUCButtonList$ibtSave");
-			BuildingID = b.Grid("dgdBuilding").Find(r => r.Length > 1 && r[1] == building)[0];
+			buildingID = b.Grid("dgdBuilding").Find(r => r.Length > 1 && r[1] == building)[0];
 			b.Get("CALDETEC/Web/HouseAutoCreate.aspx");
-			b.Post(new Dictionary<string, string> { { "ddlBuildings", BuildingID } }, null, "ddlBuildings");
-			b.Post(new Dictionary<string, string> { { "txtUnitNumBegin", "1" }, { "txtUnitNumEnd", "1" }, { "txtFloorNumBegin", "1" }, { "txtFloorNumEnd", "2" },
-				{ "txtHouseNumBegin", "1" }, { "txtHouseNumEnd", "2" }, { "ddlIntervalChar", "-" } }, "btnSave");
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", buildingID } }, null, "ddlBuildings");
+			b.Post(new Dictionary<string, string> { { "txtUnitNumBegin", "1" }, { "txtUnitNumEnd", "1" }, { "txtFloorNumBegin", "1" }, { "txtFloorNumEnd", floors.ToString() },
+				{ "txtHouseNumBegin", "1" }, { "txtHouseNumEnd", perFloor.ToString() }, { "ddlIntervalChar", "-" } }, "btnSave");
 			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/HouseManage.aspx");
-			b.Post(new Dictionary<string, string> { { "ddlBuildings", BuildingID } }, null, "ddlBuildings");
-			houses = b.Grid("dgdHouse").Skip(1).Select(r => r[0]).ToList();
-			return houses;
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", buildingID } }, null, "ddlBuildings");
+			return b.Grid("dgdHouse").Skip(1).Select(r => r[0]).ToList();
 		}
 
 		public string BuildingID;
@@ -90,12 +96,7 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "txtBankName", "银行" + Run } }, "myUCButtonList$ibtSave");
 
-			string template = "一次性付款" + Run;
-			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentTemplate.aspx");
-			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
-			b.Post(new Dictionary<string, string> { { "myUCTemplate$txtsTempleteName", template }, { "myUCTemplate$ddlTempleteType", "1" },
-				{ "myUCTemplate$txtdtEstablishTime", "2024-01-01" } }, "myUCButtonList$ibtSave");
-			TemplateID = b.Grid("dgdPaymentTemplate").Find(r => r.Length > 2 && r[2] == template)[0];
+			TemplateID = PaymentTemplate("一次性付款" + Run, "1");
 			TemplateItem("认购", "3", "3", "0", "0");
 			TemplateItem("签约", "5", "4", "0", "0");
 			TemplateItem("房款", "66", "4", "110", "100");
@@ -103,30 +104,52 @@ namespace CALDETEC.Tests
 			foreach (string id in ids)
 				HousePrice(b, id);
 
-			string role = "销售员" + Run;
 			b.Get("CALDETEC/Web/SystemAdministrate/RoleManage.aspx");
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "ddlnSystemRole", "1" } }, null, "ddlnSystemRole");
-			b.Post(new Dictionary<string, string> { { "txtsRoleName", role } }, "myUCButtonList$ibtSave");
+			b.Post(new Dictionary<string, string> { { "txtsRoleName", "销售员" + Run } }, "myUCButtonList$ibtSave");
+			SalesmanID = AddSalesman("s" + Run, "销售" + Run);
+			saleSetUp = true;
+		}
+
+		public string TemplateID, SalesmanID;
+
+		/// <summary>Adds a user on the user screen and gives him the run's salesperson role (Role2User); returns his id.</summary>
+		public string AddSalesman(string code, string name)
+		{
+			Browser b = Login();
 			b.Get("CALDETEC/Web/SystemAdministrate/UserManage.aspx");
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
-			b.Post(new Dictionary<string, string> { { "txtsUserCode", "s" + Run }, { "txtsName", "销售" + Run }, { "txtsPassword", "pw" } }, "myUCButtonList$ibtSave");
-			string user = b.Grid("dgdUser").Find(r => r.Length > 2 && r[2] == "s" + Run)[0];
+			b.Post(new Dictionary<string, string> { { "txtsUserCode", code }, { "txtsName", name }, { "txtsPassword", "pw" } }, "myUCButtonList$ibtSave");
+			string user = b.Grid("dgdUser").Find(r => r.Length > 2 && r[2] == code)[0];
 			b.Get("CALDETEC/Web/SystemAdministrate/Role2User.aspx");
-			int row = b.Grid("dgdRole").FindIndex(r => r.Length > 1 && r[1] == role);
+			int row = b.Grid("dgdRole").FindIndex(r => r.Length > 1 && r[1] == "销售员" + Run);
 			b.Post(new Dictionary<string, string>(), null, System.Text.RegularExpressions.Regex.Match(b.Html, "__doPostBack\\(&#39;(dgdRole\\$ctl" + row.ToString("00") + "\\$\\w+)&#39;").Groups[1].Value);
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
 			b.Post(new Dictionary<string, string> { { "lstAllUser", user } }, "ibtInsert");
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtSave");
-			saleSetUp = true;
+			return user;
 		}
 
-		public string TemplateID;
-
-		void TemplateItem(string name, string operation, string status, string fund, string ratio)
+		/// <summary>Makes a payment template of the seed's project for a product (1 houses, 2 parkings) on the template screen;
+		/// returns its id.</summary>
+		public string PaymentTemplate(string name, string productType)
 		{
 			Browser b = Login();
-			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentListTemplate.aspx?nTemplateItemID=0&nTemplateID=" + TemplateID);
+			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentTemplate.aspx");
+			if (productType != "1")
+				b.Post(new Dictionary<string, string> { { "ddlProductType", productType } }, null, "ddlProductType");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "myUCTemplate$txtsTempleteName", name }, { "myUCTemplate$ddlTempleteType", "1" },
+				{ "myUCTemplate$txtdtEstablishTime", "2024-01-01" } }, "myUCButtonList$ibtSave");
+			return b.Grid("dgdPaymentTemplate").Find(r => r.Length > 2 && r[2] == name)[0];
+		}
+
+		/// <summary>Adds a step to a payment template on its step screen.</summary>
+		public void TemplateItem(string name, string operation, string status, string fund, string ratio, string template = null)
+		{
+			Browser b = Login();
+			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentListTemplate.aspx?nTemplateItemID=0&nTemplateID=" + (template ?? TemplateID));
 			if (fund != "0")
 				b.Post(new Dictionary<string, string> { { "ddlPaymentType", fund } }, null, "ddlPaymentType");
 			b.Post(new Dictionary<string, string> { { "txtItemName", name }, { "ddlSystemOperateID", operation }, { "ddlHouseStatus", status }, { "ddlPaymentType", fund },
@@ -144,6 +167,22 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
 			b.Post(new Dictionary<string, string> { { "myUCHouseDetail$txtdlBuildArea", "100" }, { "myUCHouseDetail$txtdlUnitPrice", "8000" },
 				{ "myUCHouseDetail$txtdlTotalPrices", "800000" } }, "myUCButtonList$ibtSave");
+		}
+
+		/// <summary>Subscribes a house for a customer on the subscription screen (BigSubscribe) as the sale flow opens it, on
+		/// the given payment template (the sale set-up's by default); returns the contract's id.</summary>
+		public string Subscribe(Browser b, string house, string customer, string template = null)
+		{
+			b.Get("CALDETEC/Web/Sales/FlowControl/BigSubscribe.aspx?nHouseID=" + house + "&nProductType=1");
+			b.Post(new Dictionary<string, string> { { "ddlPaymentMethod", template ?? TemplateID } }, null, "ddlPaymentMethod");
+			b.Post(new Dictionary<string, string>(), "ibtSelectCustomer");
+			b.Post(new Dictionary<string, string> { { "rblCustomerName", "1" }, { "txtName", customer } }, "ibtSearch");
+			b.Post(new Dictionary<string, string>(), null, System.Text.RegularExpressions.Regex.Match(b.Html, "dgdCustomer\\$ctl\\d+\\$ctl\\d+").Value);
+			b.Post(new Dictionary<string, string>(), "ImageButton1");
+			b.Post(new Dictionary<string, string>(), "ibtOK");
+			string contract = b.Field("txtContractID");
+			b.Post(new Dictionary<string, string>(), "ibtSaleProcess");
+			return contract;
 		}
 
 		/// <summary>Registers a person customer of the seed's project on the new-customer screen; returns his id from the
