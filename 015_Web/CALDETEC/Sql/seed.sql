@@ -612,3 +612,13 @@ INSERT INTO Navigation (nNavigationID, sPageName, sNavigationName, nParentNaviga
 	(24, N'SendMessageMain.aspx', N'待发短信', 2, N'WaitMessage.aspx');
 SET IDENTITY_INSERT Navigation OFF;
 GO
+
+-- The allotment types of the account sets, by the number the financial pages switch on (1 the company, 2 a project,
+-- 3 a region, 4 a period, 5 a building: the entity an account set, its subjects and items are allotted to).
+INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameterValue, sParameterCaption) VALUES
+	(N'AllotTypeID', N'核算类型', 1, N'公司', N'公司'),
+	(N'AllotTypeID', N'核算类型', 2, N'项目', N'项目'),
+	(N'AllotTypeID', N'核算类型', 3, N'区域', N'区域'),
+	(N'AllotTypeID', N'核算类型', 4, N'期', N'期'),
+	(N'AllotTypeID', N'核算类型', 5, N'楼栋', N'楼栋');
+GO

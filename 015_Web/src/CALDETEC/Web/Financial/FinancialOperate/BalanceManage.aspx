@@ -20,9 +20,9 @@
 <asp:Label ID="lblHouseNo" runat="server" />
 <asp:DropDownList ID="ddlHouse" runat="server" />
 <asp:Label ID="lblProductType" runat="server" />
-<asp:DropDownList ID="ddlProductType" runat="server" />
+<asp:DropDownList ID="ddlProductType" runat="server"><asp:ListItem Value="1">房屋</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="igbEnter" runat="server" />
-<asp:RadioButtonList ID="rblBalanceStatus" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rblBalanceStatus" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="0">未结算</asp:ListItem><asp:ListItem Value="1">已结算</asp:ListItem></asp:RadioButtonList>
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdBalance" runat="server" />
 <asp:Label ID="lbldlRadio" runat="server" />

@@ -45,11 +45,11 @@
 <asp:ImageButton ID="ibtTransform" runat="server" />
 <asp:TextBox ID="txtnEventType" runat="server" />
 <asp:Label ID="lblnSourceMode" runat="server" />
-<asp:RadioButtonList ID="rbtnSourceMode" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rbtnSourceMode" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">收据</asp:ListItem><asp:ListItem Value="2">交款</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblnTargetMode" runat="server" />
 <asp:DropDownList ID="ddlnTargetMode" runat="server" />
 <asp:Label ID="lblnTransferMode" runat="server" />
-<asp:RadioButtonList ID="rbtnTransferMode" runat="server" />
+<asp:RadioButtonList ID="rbtnTransferMode" runat="server"><asp:ListItem Selected="True" Value="1">转款</asp:ListItem></asp:RadioButtonList>
 <asp:ImageButton ID="ibtBackMoney" runat="server" />
 <asp:DataGrid ID="dgdPayment" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPaymentID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="款项类型" /><asp:BoundColumn DataField="应交日期" /><asp:BoundColumn DataField="dlConvertAmount" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtTempCancelSubscribe" runat="server" />

@@ -5,12 +5,12 @@
 <form runat="server">
 <asp:ImageButton ID="ibtNewVoucher" runat="server" />
 <asp:DropDownList ID="ddlAccountSets" runat="server" />
-<asp:RadioButtonList ID="rbtSelect" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rbtSelect" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="0">全部</asp:ListItem><asp:ListItem Value="1">按日期</asp:ListItem><asp:ListItem Value="2">按日期所有数据</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:TextBox ID="txtBgnDate" runat="server" />
 <asp:Label ID="lblDate" runat="server" />
 <asp:Label ID="lblto" runat="server" />
-<asp:RadioButtonList ID="RadioButtonList1" runat="server" />
+<asp:RadioButtonList ID="RadioButtonList1" runat="server"><asp:ListItem Selected="True" Value="0">未审核</asp:ListItem><asp:ListItem Value="1">已审核</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 </form>
 </body>

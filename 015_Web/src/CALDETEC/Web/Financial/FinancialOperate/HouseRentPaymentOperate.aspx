@@ -14,7 +14,7 @@
 <asp:Image ID="imgCollectMoney" runat="server" />
 <asp:ImageButton ID="ibtBackMoney" runat="server" />
 <asp:Image ID="imgBackMoney" runat="server" />
-<asp:RadioButtonList ID="rblReceipt" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rblReceipt" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">有效</asp:ListItem><asp:ListItem Value="2">已开发票</asp:ListItem></asp:RadioButtonList>
 <asp:DataGrid ID="dgdReceipt" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:ButtonColumn CommandName="Select" DataTextField="sReceiptCode" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dtCreateDate" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlReceiptList" runat="server" />
 <asp:DataGrid ID="dgdReceiptBack" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="dlMoneyPayed" /></Columns></asp:DataGrid>
@@ -23,7 +23,7 @@
 <asp:Panel ID="pnlReceiptBack" runat="server" />
 <div id="Div2" runat="server"></div>
 <div id="Div1" runat="server"></div>
-<asp:RadioButtonList ID="rblProcess" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rblProcess" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="0">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem><asp:ListItem Value="2">全部</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblsBackReceiptCode" runat="server" />
 <asp:TextBox ID="txtsBackReceiptCode" runat="server" />
 <asp:Label ID="lbldtBackReceiptDate" runat="server" />

@@ -24,7 +24,7 @@
 <asp:TextBox ID="txtEndCode" runat="server" />
 <asp:TextBox ID="txtBeginCode" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />
-<asp:DropDownList ID="ddlUseEntityType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlUseEntityType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">公司</asp:ListItem><asp:ListItem Value="2">项目</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlUseEntityName" runat="server" />
 <asp:TextBox ID="txtDigital" runat="server" />
 <asp:Label ID="LblCompanyName" runat="server" />
@@ -50,9 +50,12 @@
 <asp:RangeValidator ID="rvdVerifyCancelDate" runat="server" Visible="false" />
 <asp:Label ID="lblVerifyCancelDate" runat="server" />
 <asp:Label ID="lblUseDate" runat="server" />
-<asp:DropDownList ID="ddlDigital" runat="server" />
+<asp:DropDownList ID="ddlDigital" runat="server"><asp:ListItem Value="8">8</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblPurchaseDate" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
+<input type="text" name="txtPurchaseDate" />
+<input type="text" name="txtUseDate" />
+<input type="text" name="txtVerifyCancelDate" />
 </form>
 </body>
 </html>

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:ImageButton ID="ibtEnter" runat="server" />
-<asp:DropDownList ID="ddlProductType" runat="server" />
+<asp:DropDownList ID="ddlProductType" runat="server"><asp:ListItem Value="1">房屋</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblProductType" runat="server" />
 <asp:DropDownList ID="ddlHouse" runat="server" />
 <asp:Label ID="lblHouseNo" runat="server" />
@@ -54,7 +54,7 @@
 <asp:TextBox ID="txtDocketDetail" runat="server" />
 <asp:TextBox ID="txtCompanyDetail" runat="server" />
 <asp:TextBox ID="txtMoneyDetail" runat="server" />
-<asp:RadioButtonList ID="rdoInvoiceStatus" runat="server" />
+<asp:RadioButtonList ID="rdoInvoiceStatus" runat="server"><asp:ListItem Selected="True" Value="1">有效</asp:ListItem><asp:ListItem Value="0">作废</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtsInvoicesCode" runat="server" />
 <asp:TextBox ID="txtsCustomerName" runat="server" />
 <asp:Label ID="lblProject" runat="server" />

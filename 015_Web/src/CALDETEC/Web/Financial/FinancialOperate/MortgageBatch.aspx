@@ -23,7 +23,7 @@
 <asp:ImageButton ID="igbQuery" runat="server" />
 <asp:ImageButton ID="igbEnter" runat="server" />
 <asp:Panel ID="pnlMortgageInfo" runat="server" />
-<asp:RadioButtonList ID="rbtMortgage" runat="server" />
+<asp:RadioButtonList ID="rbtMortgage" runat="server"><asp:ListItem Selected="True" Value="0">未到帐</asp:ListItem><asp:ListItem Value="1">已到帐</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblProductID" runat="server" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Label ID="lblPrice" runat="server" />

@@ -98,7 +98,7 @@
 <asp:TextBox ID="txtHouseNotPayed" runat="server" />
 <asp:TextBox ID="txtNoget" runat="server" />
 <asp:TextBox ID="txtLeftCashAmount" runat="server" />
-<asp:RadioButtonList ID="rblReceipt" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rblReceipt" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">有效</asp:ListItem><asp:ListItem Value="2">已开发票</asp:ListItem></asp:RadioButtonList>
 </form>
 </body>
 </html>

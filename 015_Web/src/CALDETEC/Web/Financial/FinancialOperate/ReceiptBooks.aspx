@@ -17,7 +17,7 @@
 <asp:Label ID="Label4" runat="server" />
 <asp:TextBox ID="txtPurchaseDate" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:DropDownList ID="ddlUseEntityType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlUseEntityType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">公司</asp:ListItem><asp:ListItem Value="2">项目</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label13" runat="server" />
 <asp:DropDownList ID="ddlUseEntityName" runat="server" />
 <asp:Label ID="Label11" runat="server" />

@@ -20,11 +20,11 @@
 <asp:Label ID="lblRegion" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProductType" runat="server" />
+<asp:DropDownList ID="ddlProductType" runat="server"><asp:ListItem Value="1">房屋</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblProductType" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:DataGrid ID="dgdPayment" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPaymentID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="序号" /><asp:BoundColumn DataField="sProductName" /><asp:BoundColumn DataField="款项类型" /><asp:BoundColumn DataField="应交日期" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="dlDebitAmount1" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
-<asp:RadioButtonList ID="rdoAuditStatus" runat="server" />
+<asp:RadioButtonList ID="rdoAuditStatus" runat="server"><asp:ListItem Selected="True" Value="0">未审核</asp:ListItem><asp:ListItem Value="1">已审核</asp:ListItem></asp:RadioButtonList>
 <asp:ListBox ID="lstErrorMessage" runat="server" />
 <asp:Panel ID="pnlValidResult" runat="server" />
 <asp:ImageButton ID="ibtClose" runat="server" />

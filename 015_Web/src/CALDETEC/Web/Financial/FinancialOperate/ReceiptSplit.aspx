@@ -39,7 +39,7 @@
 <div id="Div1" runat="server"></div>
 <asp:Label ID="lblSplitAmount" runat="server" />
 <asp:Label ID="lblSplitType" runat="server" />
-<asp:RadioButtonList ID="rbtSplitType" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rbtSplitType" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">按金额拆分</asp:ListItem><asp:ListItem Value="2">按款项拆分</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtSplitAmount" runat="server" />
 <asp:ImageButton ID="ibtSplit" runat="server" />
 <asp:RangeValidator ID="rgvSplitAmount" runat="server" ControlToValidate="txtSplitAmount" Enabled="false" />

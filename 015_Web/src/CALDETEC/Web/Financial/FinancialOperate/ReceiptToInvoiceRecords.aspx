@@ -20,10 +20,10 @@
 <asp:Label ID="lblHouseNo" runat="server" />
 <asp:DropDownList ID="ddlHouse" runat="server" />
 <asp:Label ID="lblProductType" runat="server" />
-<asp:DropDownList ID="ddlProductType" runat="server" />
+<asp:DropDownList ID="ddlProductType" runat="server"><asp:ListItem Value="1">房屋</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label7" runat="server" />
 <asp:DropDownList ID="ddlPayType" runat="server" />
-<asp:RadioButtonList ID="rdoAuditStatus" runat="server" />
+<asp:RadioButtonList ID="rdoAuditStatus" runat="server"><asp:ListItem Selected="True" Value="0">未审核</asp:ListItem><asp:ListItem Value="1">已审核</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblsCustomerName" runat="server" />
 <asp:TextBox ID="txtsCustomerName" runat="server" />
 <asp:ImageButton ID="ibtEnter" runat="server" />

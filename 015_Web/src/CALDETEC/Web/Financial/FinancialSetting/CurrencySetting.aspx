@@ -17,7 +17,7 @@
 <asp:Label ID="lblEndDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:Label ID="lblCurentCurrency" runat="server" />
-<asp:RadioButtonList ID="rbtIsLocal" runat="server" />
+<asp:RadioButtonList ID="rbtIsLocal" runat="server"><asp:ListItem Selected="True" Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtID" runat="server" />
 <asp:TextBox ID="txtState" runat="server" />
 <asp:DataGrid ID="dgdCurrency" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="Select" /><asp:BoundColumn DataField="sCurrencySystemName" /><asp:BoundColumn DataField="sCurrencySystemCode" /><asp:BoundColumn DataField="nIsLocalSystem" /><asp:BoundColumn DataField="dlInExchangeRate" /><asp:BoundColumn DataField="dlOutExchangeRate" /><asp:BoundColumn DataField="dtStartDate" /><asp:BoundColumn DataField="dtEndDate" /><asp:BoundColumn DataField="nID" /></Columns></asp:DataGrid>

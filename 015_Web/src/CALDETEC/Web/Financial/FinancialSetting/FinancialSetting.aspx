@@ -3,14 +3,14 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="ddlProductType" runat="server" />
+<asp:DropDownList ID="ddlProductType" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem><asp:ListItem Value="1">房屋</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlFundType" runat="server" />
 <asp:DropDownList ID="ddlPay" runat="server" />
 <asp:DropDownList ID="ddlCurrency" runat="server" />
 <asp:DropDownList ID="ddlBank" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBankAccount" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
-<asp:DropDownList ID="ddlBalance" runat="server" />
+<asp:DropDownList ID="ddlBalance" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem><asp:ListItem Value="0">结算前</asp:ListItem><asp:ListItem Value="1">结算后</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlnCreditCheckName22" runat="server" />
 <asp:Label ID="lblnCreditCheckName22" runat="server" />
 <asp:DropDownList ID="ddlnCreditCheckTypeName22" runat="server" />
@@ -71,7 +71,7 @@
 <asp:DropDownList ID="ddlnDebitCheckCode1" runat="server" />
 <asp:Label ID="lblnDebitCheckCode1" runat="server" />
 <asp:Label ID="lblsDebitSubjectCode1" runat="server" />
-<asp:DropDownList ID="ddlOperateD" runat="server" />
+<asp:DropDownList ID="ddlOperateD" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem></asp:DropDownList>
 <asp:DataGrid ID="dgdFinance" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="sVoucherWord" /><asp:BoundColumn DataField="sDebitSubjectName1" /><asp:BoundColumn DataField="sCreditSubjectName1" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtQuery" runat="server" />
 <asp:ImageButton ID="ibtSetting" runat="server" />

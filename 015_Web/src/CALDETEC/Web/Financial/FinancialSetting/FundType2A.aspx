@@ -10,7 +10,7 @@
 <asp:Label ID="lblBamkName" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:DropDownList ID="ddlFundType" runat="server" />
-<asp:RadioButtonList ID="rbtIsBanlace" runat="server" />
+<asp:RadioButtonList ID="rbtIsBanlace" runat="server"><asp:ListItem Selected="True" Value="0">结算前</asp:ListItem><asp:ListItem Value="1">结算后</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblCompany" runat="server" />
 <asp:DataGrid ID="dgdFundType2AccSubjectSet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nFundTypeID" /><asp:BoundColumn DataField="nSubjectID" /><asp:BoundColumn DataField="nisBalance" /><asp:BoundColumn DataField="nFundType2AccSubjectID" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtAllotID" runat="server" />

@@ -8,7 +8,7 @@
 <asp:TextBox ID="txtState" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Button ID="btnType" runat="server" />
-<asp:DropDownList ID="ddlPayType" runat="server" />
+<asp:DropDownList ID="ddlPayType" runat="server"><asp:ListItem Value="1">现金</asp:ListItem><asp:ListItem Value="2">银行</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtPaySet" runat="server" />
 <asp:Label ID="lblBamkName" runat="server" />

@@ -28,7 +28,7 @@
 <asp:ImageButton ID="ibtClear" runat="server" />
 <asp:ListBox ID="lstAllSelect" runat="server" />
 <asp:ListBox ID="lstSelected" runat="server" />
-<asp:DropDownList ID="ddlLinkChar" runat="server" />
+<asp:DropDownList ID="ddlLinkChar" runat="server"><asp:ListItem Value="-">-</asp:ListItem><asp:ListItem Value="_">_</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblFormulateValue" runat="server" />
 <asp:Label ID="lblFormulateName" runat="server" />
 <asp:Panel ID="pnlFormulate" runat="server" />

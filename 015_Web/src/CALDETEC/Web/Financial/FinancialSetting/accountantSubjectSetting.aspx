@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:RadioButtonList ID="rbtIsTotal" runat="server" />
+<asp:RadioButtonList ID="rbtIsTotal" runat="server"><asp:ListItem Selected="True" Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="Label3" runat="server" />
 <asp:TextBox ID="txtSubjectENG" runat="server" />
 <asp:Label ID="Label2" runat="server" />

@@ -10,6 +10,8 @@
 <asp:Label ID="lblEndDate" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblData" runat="server" />
+<input type="text" name="txtStartDate" />
+<input type="text" name="txtEndDate" />
 </form>
 </body>
 </html>

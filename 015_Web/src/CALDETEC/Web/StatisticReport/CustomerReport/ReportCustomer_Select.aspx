@@ -15,6 +15,7 @@
 <asp:DropDownList ID="ddlRegion" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Label ID="lblData" runat="server" />
+<input type="text" name="txtStartDate" />
 </form>
 </body>
 </html>

@@ -11,6 +11,8 @@
 <asp:Label ID="lblData" runat="server" />
 <asp:DropDownList ID="ddlType" runat="server" />
 <uc1:Project ID="UCProject" runat="server" />
+<input type="text" name="txtStartDate" />
+<input type="text" name="txtEndDate" />
 </form>
 </body>
 </html>

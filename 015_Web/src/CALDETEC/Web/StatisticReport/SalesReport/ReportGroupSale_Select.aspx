@@ -8,6 +8,7 @@
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:Label ID="lblData" runat="server" />
+<input type="text" name="txtStartDate" />
 </form>
 </body>
 </html>

@@ -14,6 +14,8 @@
 <asp:Label ID="lblEndDate" runat="server" />
 <asp:DropDownList ID="ddlRegion" runat="server" />
 <asp:Label ID="lblData" runat="server" />
+<input type="text" name="txtStartDate" />
+<input type="text" name="txtEndDate" />
 </form>
 </body>
 </html>
