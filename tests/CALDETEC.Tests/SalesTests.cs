@@ -13,7 +13,7 @@ namespace CALDETEC.Tests
 
 		/// <summary>Subscribes a house for a customer on the subscription screen (BigSubscribe) as the sale flow opens it;
 		/// returns the contract's id.</summary>
-		string Subscribe(Browser b, string house, string customer)
+		internal string Subscribe(Browser b, string house, string customer)
 		{
 			b.Get("CALDETEC/Web/Sales/FlowControl/BigSubscribe.aspx?nHouseID=" + house + "&nProductType=1");
 			b.Post(new Dictionary<string, string> { { "ddlPaymentMethod", site.TemplateID } }, null, "ddlPaymentMethod");

@@ -124,9 +124,12 @@ namespace CALDETEC.DataAccess
 				foreach (DataColumn col in dt.Columns)
 				{
 					object value = row[col];
+					PropertyInfo p = typeof(T).GetProperty(col.ColumnName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+					// an empty text column reads as "" (the pages call ToString()/Trim() on the texts they show)
+					if (value == DBNull.Value && p != null && p.CanWrite && p.PropertyType == typeof(string))
+						value = "";
 					if (value == DBNull.Value)
 						continue;
-					PropertyInfo p = typeof(T).GetProperty(col.ColumnName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
 					if (p != null && p.CanWrite)
 					{
 						p.SetValue(boxed, ConvertTo(value, p.PropertyType), null);

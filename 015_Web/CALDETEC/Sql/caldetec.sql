@@ -449,13 +449,6 @@ CREATE TABLE ContractCustomerExtends (
 );
 GO
 
-CREATE TABLE ContractHouseExtends (
-	nContractHouseExtendID int IDENTITY(1,1) PRIMARY KEY,
-	sHouseName nvarchar(200) NULL,
-	nContractID int NULL
-);
-GO
-
 CREATE TABLE ContractRelieveExtends (
 	nContractRelieveExtendID int IDENTITY(1,1) PRIMARY KEY,
 	sTransactName nvarchar(200) NULL,

@@ -2953,3 +2953,10 @@ AS
 		LEFT JOIN AccountantSubjects cs ON cs.nSubjectID = ft.nSubjectID
 ;
 GO
+
+-- ContractHouseExtendsDB.GetContractHouseExtendsInfo (the payment page's house name of a contract): nothing writes it,
+-- it is the contract's house under its full name.
+CREATE VIEW ContractHouseExtends AS
+	SELECT c.nContractID, h.sHouseName
+	FROM Contracts c JOIN Houses h ON h.nHouseID = c.nHouseID;
+GO

@@ -696,3 +696,9 @@ INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameter
 	(N'AllotTypeID', N'核算类型', 4, N'期', N'期'),
 	(N'AllotTypeID', N'核算类型', 5, N'楼栋', N'楼栋');
 GO
+
+-- The states of a payment the receipt check names by number (nHistoryStatus: 1 the payment counts, 0 it was undone).
+INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameterValue, sParameterCaption) VALUES
+	(N'HistoryStatus', N'交款状态', 0, N'历史', N'历史'),
+	(N'HistoryStatus', N'交款状态', 1, N'有效', N'有效');
+GO

@@ -3,6 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
+<input type="hidden" name="FormSubmit" value="<%= (int)Session["FormSubmit"] + 1 %>" />
 <asp:TextBox ID="txtReceiptID" runat="server" />
 <asp:TextBox ID="txtProductID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />

@@ -93,7 +93,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
         /// <param name="e"></param>
         private void ibtDown_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
-            string path = Request.PhysicalApplicationPath + "Financial\\FinancialOperate\\Vouchers\\";
+            string path = Server.MapPath("Vouchers") + "\\";
             int nCompanyID = nGetCompanyID();
 
             string strDesFileName = "";

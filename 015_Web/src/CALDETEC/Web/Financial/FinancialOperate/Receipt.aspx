@@ -3,6 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
+<input type="hidden" name="FormSubmit" value="<%= (int)Session["FormSubmit"] + 1 %>" />
 <asp:TextBox ID="txtDocket" runat="server" />
 <asp:TextBox ID="txtMoneyPayed" runat="server" />
 <asp:TextBox ID="txtPosFeeRate" runat="server" />
