@@ -494,7 +494,6 @@ INSERT INTO SystemOperate (nSystemOperateID, sOperatePageCode, sSystemOperateCod
 	(2386, N'ReportSaleDirectionForCompany_Select', N'ReportSaleDirectionForCompany_Select', N'StatisticReport/SalesReport/ReportSaleDirectionForCompany_Select.aspx', NULL),
 	(2387, N'ReportSaleForCompany_Data', N'ReportSaleForCompany_Data', N'StatisticReport/SalesReport/ReportSaleForCompany_Data.aspx', NULL),
 	(2388, N'ReportSaleForCompany_Select', N'ReportSaleForCompany_Select', N'StatisticReport/SalesReport/ReportSaleForCompany_Select.aspx', NULL),
-	(2389, N'ReportSaleForProjectPicture', N'ReportSaleForProjectPicture', N'StatisticReport/SalesReport/ReportSaleForProjectPicture.aspx', NULL),
 	(2390, N'ReportSaleInstanceForDay_Data', N'ReportSaleInstanceForDay_Data', N'StatisticReport/SalesReport/ReportSaleInstanceForDay_Data.aspx', NULL),
 	(2391, N'ReportSaleInstanceForDay_Select', N'ReportSaleInstanceForDay_Select', N'StatisticReport/SalesReport/ReportSaleInstanceForDay_Select.aspx', NULL),
 	(2392, N'ReportSaleJob_Data', N'ReportSaleJob_Data', N'StatisticReport/SalesReport/ReportSaleJob_Data.aspx', NULL),
@@ -701,4 +700,114 @@ GO
 INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameterValue, sParameterCaption) VALUES
 	(N'HistoryStatus', N'交款状态', 0, N'历史', N'历史'),
 	(N'HistoryStatus', N'交款状态', 1, N'有效', N'有效');
+GO
+
+-- The statistic points of the sale reports: the sale operation whose step, once done, counts a house as sold (the
+-- operations above that a payment template can hold).
+INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameterValue, sParameterCaption) VALUES
+	(N'StatisticPoint', N'统计点', 3, N'认购', N'认购'),
+	(N'StatisticPoint', N'统计点', 5, N'合同生成', N'合同生成'),
+	(N'StatisticPoint', N'统计点', 6, N'合同签署', N'合同签署'),
+	(N'StatisticPoint', N'统计点', 7, N'合同草签', N'合同草签');
+GO
+
+-- The report menus (SystemReport): each group's page (销售报表 SalesReportMain, 客户事务报表 CustomerReportMain, 财务报表
+-- FinanceReportMain, 分公司报表 CompanyReportMain) lists the reports of its group, by nID, under their page's name; a report is
+-- a page of the group's folder that no other page opens (the *_Select pages open their *_Data pages).
+INSERT INTO SystemReport (nID, sReportName, sPageURL, sGroupName) VALUES
+	(1, N'BankStatistic_Select', N'SalesReport/BankStatistic_Select.aspx', N'销售报表'),
+	(2, N'ContractDetail', N'SalesReport/ContractDetail.aspx', N'销售报表'),
+	(3, N'CustomerVisit', N'SalesReport/CustomerVisit.aspx', N'销售报表'),
+	(4, N'CustomerpPiorityStat', N'SalesReport/CustomerpPiorityStat.aspx', N'销售报表'),
+	(5, N'DailyDetailReport', N'SalesReport/DailyDetailReport.aspx', N'销售报表'),
+	(6, N'DailySimpleReport', N'SalesReport/DailySimpleReport.aspx', N'销售报表'),
+	(7, N'EmptyHouseDetail_Select', N'SalesReport/EmptyHouseDetail_Select.aspx', N'销售报表'),
+	(8, N'EnabeldSaleClassStat', N'SalesReport/EnabeldSaleClassStat.aspx', N'销售报表'),
+	(9, N'GroupRPTStatic', N'SalesReport/GroupRPTStatic.aspx', N'销售报表'),
+	(10, N'RPTBuildingSaleStat', N'SalesReport/RPTBuildingSaleStat.aspx', N'销售报表'),
+	(11, N'RPTContracts', N'SalesReport/RPTContracts.aspx', N'销售报表'),
+	(12, N'RPTCustAddrSelCust', N'SalesReport/RPTCustAddrSelCust.aspx', N'销售报表'),
+	(13, N'RPTCustomersStat', N'SalesReport/RPTCustomersStat.aspx', N'销售报表'),
+	(14, N'RPTFormalDealBack', N'SalesReport/RPTFormalDealBack.aspx', N'销售报表'),
+	(15, N'RPTFormalDealItem', N'SalesReport/RPTFormalDealItem.aspx', N'销售报表'),
+	(16, N'RPTHouseLock', N'SalesReport/RPTHouseLock.aspx', N'销售报表'),
+	(17, N'RPTMortagageStatSet', N'SalesReport/RPTMortagageStatSet.aspx', N'销售报表'),
+	(18, N'RPTProjectStat', N'SalesReport/RPTProjectStat.aspx', N'销售报表'),
+	(19, N'RPTSalePrivilege', N'SalesReport/RPTSalePrivilege.aspx', N'销售报表'),
+	(20, N'RPTTeleAndVisit', N'SalesReport/RPTTeleAndVisit.aspx', N'销售报表'),
+	(21, N'RPTTemporaryDealBack', N'SalesReport/RPTTemporaryDealBack.aspx', N'销售报表'),
+	(22, N'RPTTemporaryDealItem', N'SalesReport/RPTTemporaryDealItem.aspx', N'销售报表'),
+	(23, N'RPT_CustAddr', N'SalesReport/RPT_CustAddr.aspx?nFirstLoad=1', N'销售报表'),
+	(24, N'RPT_contractstat', N'SalesReport/RPT_contractstat.aspx', N'销售报表'),
+	(25, N'ReportBalance', N'SalesReport/ReportBalance.aspx', N'销售报表'),
+	(26, N'ReportGroupSale_Select', N'SalesReport/ReportGroupSale_Select.aspx', N'销售报表'),
+	(27, N'ReportHouseChanges_Select', N'SalesReport/ReportHouseChanges_Select.aspx', N'销售报表'),
+	(28, N'ReportHousesSaleAnalyse_Select', N'SalesReport/ReportHousesSaleAnalyse_Select.aspx', N'销售报表'),
+	(29, N'ReportMoneyToReceive', N'SalesReport/ReportMoneyToReceive.aspx', N'销售报表'),
+	(30, N'ReportPaymentDetail_Select', N'SalesReport/ReportPaymentDetail_Select.aspx', N'销售报表'),
+	(31, N'ReportProjectSaleInstance_Select', N'SalesReport/ReportProjectSaleInstance_Select.aspx', N'销售报表'),
+	(32, N'ReportSaleAnalyse_Select', N'SalesReport/ReportSaleAnalyse_Select.aspx', N'销售报表'),
+	(33, N'ReportSaleInstanceForDay_Select', N'SalesReport/ReportSaleInstanceForDay_Select.aspx', N'销售报表'),
+	(34, N'ReportSaleJob_Select', N'SalesReport/ReportSaleJob_Select.aspx', N'销售报表'),
+	(35, N'ReportSaleStat_ixsaFen_Select', N'SalesReport/ReportSaleStat_ixsaFen_Select.aspx', N'销售报表'),
+	(36, N'ReportSale_Select', N'SalesReport/ReportSale_Select.aspx', N'销售报表'),
+	(37, N'ReportSubscribe_Select', N'SalesReport/ReportSubscribe_Select.aspx', N'销售报表'),
+	(38, N'SaledClassStat', N'SalesReport/SaledClassStat.aspx', N'销售报表'),
+	(39, N'SalesDailyReport', N'SalesReport/SalesDailyReport.aspx', N'销售报表'),
+	(40, N'SalesStaticDailyReport', N'SalesReport/SalesStaticDailyReport.aspx', N'销售报表'),
+	(41, N'SignReturnReport', N'SalesReport/SignReturnReport.aspx', N'销售报表'),
+	(42, N'StockTotal', N'SalesReport/StockTotal.aspx', N'销售报表'),
+	(43, N'StockTotal2', N'SalesReport/StockTotal2.aspx', N'销售报表'),
+	(44, N'AreaMarginsItemReport', N'CustomerReport/AreaMarginsItemReport.aspx', N'客户事务报表'),
+	(45, N'ArrivalMortagage', N'CustomerReport/ArrivalMortagage.aspx', N'客户事务报表'),
+	(46, N'FirstPeriodReport', N'CustomerReport/FirstPeriodReport.aspx', N'客户事务报表'),
+	(47, N'HousePapersReport', N'CustomerReport/HousePapersReport.aspx', N'客户事务报表'),
+	(48, N'JoinItemReport', N'CustomerReport/JoinItemReport.aspx', N'客户事务报表'),
+	(49, N'MortagageReport', N'CustomerReport/MortagageReport.aspx', N'客户事务报表'),
+	(50, N'NotarizationReport', N'CustomerReport/NotarizationReport.aspx', N'客户事务报表'),
+	(51, N'PutOneRecordReport', N'CustomerReport/PutOneRecordReport.aspx', N'客户事务报表'),
+	(52, N'RPTCustAddrSelCust', N'CustomerReport/RPTCustAddrSelCust.aspx', N'客户事务报表'),
+	(53, N'RPTCustomers', N'CustomerReport/RPTCustomers.aspx', N'客户事务报表'),
+	(54, N'ReportCustomerVisitDetail_Select', N'CustomerReport/ReportCustomerVisitDetail_Select.aspx', N'客户事务报表'),
+	(55, N'ReportCustomer_Select', N'CustomerReport/ReportCustomer_Select.aspx', N'客户事务报表'),
+	(56, N'ReportFirstPeriodDetail_Select', N'CustomerReport/ReportFirstPeriodDetail_Select.aspx', N'客户事务报表'),
+	(57, N'ReportHouseOwnerDetail_Select', N'CustomerReport/ReportHouseOwnerDetail_Select.aspx', N'客户事务报表'),
+	(58, N'SignReport', N'CustomerReport/SignReport.aspx', N'客户事务报表'),
+	(59, N'SpecialAction', N'CustomerReport/SpecialAction.aspx', N'客户事务报表'),
+	(60, N'WaitJoinItemReport', N'CustomerReport/WaitJoinItemReport.aspx', N'客户事务报表'),
+	(61, N'WaitMortagageReport', N'CustomerReport/WaitMortagageReport.aspx', N'客户事务报表'),
+	(62, N'WaitSignReport', N'CustomerReport/WaitSignReport.aspx', N'客户事务报表'),
+	(63, N'processMortagageReport', N'CustomerReport/processMortagageReport.aspx', N'客户事务报表'),
+	(64, N'FinanceDailyReport', N'FinaancesReport/FinanceDailyReport.aspx', N'财务报表'),
+	(65, N'RPTMortagageStatSet', N'FinaancesReport/RPTMortagageStatSet.aspx', N'财务报表'),
+	(66, N'ReportMortagageStat_Select', N'FinaancesReport/ReportMortagageStat_Select.aspx', N'财务报表'),
+	(67, N'ReportMortagageStat_SolbeVio_Select', N'FinaancesReport/ReportMortagageStat_SolbeVio_Select.aspx', N'财务报表'),
+	(68, N'ReportMortageDetail_Select', N'FinaancesReport/ReportMortageDetail_Select.aspx', N'财务报表'),
+	(69, N'RptMortageDetail', N'FinaancesReport/RptMortageDetail.aspx', N'财务报表'),
+	(70, N'RptOweStatistic', N'FinaancesReport/RptOweStatistic.aspx', N'财务报表'),
+	(71, N'RptPaymentItem', N'FinaancesReport/RptPaymentItem.aspx', N'财务报表'),
+	(72, N'RptReceiptItem', N'FinaancesReport/RptReceiptItem.aspx', N'财务报表'),
+	(73, N'RptResidentPaper', N'FinaancesReport/RptResidentPaper.aspx', N'财务报表'),
+	(74, N'SignReturnReport', N'FinaancesReport/SignReturnReport.aspx', N'财务报表'),
+	(75, N'CompanyMonthReport', N'CompanyReport/CompanyMonthReport.aspx', N'分公司报表'),
+	(76, N'ReportSaleForCompany_Select', N'SalesReport/ReportSaleForCompany_Select.aspx', N'分公司报表'),
+	(77, N'ReportSaleTotalForCompany_Select', N'SalesReport/ReportSaleTotalForCompany_Select.aspx', N'分公司报表'),
+	(78, N'ReportSaleDirectionForCompany_Select', N'SalesReport/ReportSaleDirectionForCompany_Select.aspx', N'分公司报表');
+GO
+
+-- The data dictionary of the report designer (ReportModuleList, ReportStep1-3): the objects a report may be made of
+-- (nObjectID, the table, its caption) and their fields (name, caption, SQL type the steps compare, length).
+INSERT INTO DataDictionaryMaster (nObjectID, sObjectName, sObjectNameCHN, nProjectID) VALUES
+	(1, N'Contracts', N'合同', 0),
+	(2, N'Customers', N'客户', 0);
+INSERT INTO DataDictionaryDetail (nObjectID, sFieldName, sFieldNameCHN, sType, nFieldLength) VALUES
+	(1, N'sCustomerName', N'客户', N'nvarchar', 200),
+	(1, N'sHouseName', N'房间', N'nvarchar', 200),
+	(1, N'dtContractTime', N'签约日期', N'datetime', 8),
+	(1, N'dlBargainArea', N'面积', N'decimal', 9),
+	(1, N'dlSaleTotalPrices', N'总价', N'decimal', 9),
+	(2, N'sName', N'姓名', N'nvarchar', 200),
+	(2, N'sMobile', N'手机', N'nvarchar', 200),
+	(2, N'sFirstTelephone', N'电话', N'nvarchar', 200),
+	(2, N'dtContactDate', N'联系日期', N'datetime', 8);
 GO

@@ -7,7 +7,7 @@
 <asp:LinkButton ID="lbtIdentityDis" runat="server" />
 <asp:LinkButton ID="lbtSalesActDis" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlProject" DataValueField="nProjectID" DataTextField="sProjectName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Image ID="imgGeneral" runat="server" />
 <asp:Image ID="imgIdentity" runat="server" />

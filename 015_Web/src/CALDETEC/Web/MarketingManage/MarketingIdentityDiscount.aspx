@@ -18,7 +18,7 @@
 <asp:TextBox ID="txtDiscountID" runat="server" />
 <asp:TextBox ID="txtnCurRelationEntityID" runat="server" />
 <asp:TextBox ID="txtType" runat="server" />
-<asp:DropDownList ID="ddlIdentity" runat="server" />
+<asp:DropDownList ID="ddlIdentity" DataValueField="nID" DataTextField="sParameterValue" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
 <uc1:UCButtonList ID="MyUCButtonList" runat="server" />

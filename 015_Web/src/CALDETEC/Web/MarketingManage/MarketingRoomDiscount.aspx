@@ -6,10 +6,10 @@
 <asp:RadioButton ID="rbAllBuilding" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rbAllPeriod" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rbAllRegion" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlBuilding" DataValueField="nBuildingID" DataTextField="sBuildingName" runat="server" />
+<asp:DropDownList ID="ddlPeriod" DataValueField="nID" DataTextField="sPeriodName" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlRegion" DataValueField="nRegionID" DataTextField="sRegionName" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlProject" DataValueField="nProjectID" DataTextField="sProjectName" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rbtDefault" runat="server" AutoPostBack="true" />
 <asp:Table ID="tblSales" runat="server" />
 <asp:TextBox ID="txtnDiscountID" runat="server" />

@@ -11,10 +11,10 @@
 <asp:Label ID="Label7" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlProject" DataValueField="nProjectID" DataTextField="sProjectName" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlRegion" DataValueField="nRegionID" DataTextField="sRegionName" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriod" DataValueField="nID" DataTextField="sPeriodName" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlBuilding" DataValueField="nBuildingID" DataTextField="sBuildingName" runat="server" />
 <asp:TextBox ID="txtPrice" runat="server" />
 <asp:CheckBox ID="chknAdjustFlag" runat="server" />
 <asp:CheckBox ID="chkss1" runat="server" />

@@ -12,7 +12,7 @@
 <uc3:UCNewCertificate ID="UCNewCertificate1" runat="server" />
 <uc3:UCNewCertificate ID="myUCNewCertificate" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlCertificateType" runat="server" />
+<asp:DropDownList ID="ddlCertificateType" DataValueField="nCertificateTypeID" DataTextField="sCertificateTypeName" runat="server" />
 <asp:DataGrid ID="dgdCertificate" runat="server" />
 <asp:TextBox ID="txtCompanyID" runat="server" />
 <div id="Div1" runat="server"></div>

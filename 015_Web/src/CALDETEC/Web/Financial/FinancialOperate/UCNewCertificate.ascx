@@ -2,7 +2,7 @@
 <%@ Register Src="~/CALDETEC/Web/Include/UCHouseSelect.ascx" TagName="UCHouseSelect" TagPrefix="uc1" %>
 <uc1:UCHouseSelect ID="myUCHouseSelect" runat="server" />
 <asp:ImageButton ID="ibtNewCertificate" runat="server" />
-<asp:DropDownList ID="ddlCertificateType" runat="server" />
+<asp:DropDownList ID="ddlCertificateType" DataValueField="nCertificateTypeID" DataTextField="sCertificateTypeName" runat="server" />
 <asp:DataGrid ID="dgdCertificate" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sContractNo" /><asp:BoundColumn DataField="sCustomerName" /></Columns></asp:DataGrid>
 <asp:Label ID="lblCertificateType" runat="server" />
 <asp:ImageButton ID="ibtGo" runat="server" />

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblStatPoint" runat="server" />
-<asp:DropDownList ID="ddlStatPoint" runat="server" />
+<asp:DropDownList ID="ddlStatPoint" runat="server"><asp:ListItem Value="3">临定</asp:ListItem><asp:ListItem Value="4">足定</asp:ListItem><asp:ListItem Value="7">签约</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblStatContact" runat="server" />
 <asp:TextBox ID="txtdtBeginDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />

@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:Label ID="lblStartDate" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="1">日</asp:ListItem><asp:ListItem Value="2">周</asp:ListItem><asp:ListItem Value="3">月</asp:ListItem><asp:ListItem Value="4">季</asp:ListItem><asp:ListItem Value="5">半年</asp:ListItem><asp:ListItem Value="6">年</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:Label ID="lblEndDate" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />

@@ -4,9 +4,9 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlRptType" runat="server" />
+<asp:DropDownList ID="ddlRptType" runat="server"><asp:ListItem Value="1">日报</asp:ListItem><asp:ListItem Value="2">周报</asp:ListItem><asp:ListItem Value="3">月报</asp:ListItem><asp:ListItem Value="4">年报</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label2" runat="server" />
-<asp:DropDownList ID="ddlSaleState" runat="server" />
+<asp:DropDownList ID="ddlSaleState" runat="server"><asp:ListItem Value="3">临定</asp:ListItem><asp:ListItem Value="4">足定</asp:ListItem><asp:ListItem Value="7">签约</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label24" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />

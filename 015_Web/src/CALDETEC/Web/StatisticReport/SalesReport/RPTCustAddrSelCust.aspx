@@ -30,7 +30,7 @@
 <asp:Label ID="lblIden" runat="server" />
 <asp:TextBox ID="txtIdentity" runat="server" />
 <asp:Label ID="lblPhase" runat="server" />
-<asp:DropDownList ID="ddlPhaseID" runat="server" />
+<asp:DropDownList ID="ddlPhaseID" DataValueField="nOpportunityPhaseID" DataTextField="sPhaseName" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" />
 <asp:TextBox ID="txtQryType" runat="server" />
 <asp:TextBox ID="txtSpell2" runat="server" />

@@ -6,15 +6,15 @@
 <asp:Label ID="Label9" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlRegion" DataValueField="nRegionID" DataTextField="sRegionName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlBuilding" DataValueField="nBuildingID" DataTextField="sBuildingName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label12" runat="server" />
-<asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">=所有=</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label13" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">=所有=</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label14" runat="server" />
-<asp:DropDownList ID="ddlHouse" runat="server" />
+<asp:DropDownList ID="ddlHouse" runat="server"><asp:ListItem Value="-1">=所有=</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label1" runat="server" />
 <asp:DropDownList ID="ddlHouseUse" runat="server" />
 <asp:Label ID="Label2" runat="server" />
@@ -27,7 +27,7 @@
 <asp:Label ID="Label6" runat="server" />
 <asp:TextBox ID="txtStatEnd" runat="server" />
 <asp:Label ID="Label10" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriod" DataValueField="nID" DataTextField="sPeriodName" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />

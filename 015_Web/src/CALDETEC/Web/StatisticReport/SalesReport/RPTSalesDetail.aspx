@@ -9,14 +9,14 @@
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:DropDownList ID="ddlSaleState" runat="server" />
+<asp:DropDownList ID="ddlSaleState" runat="server"><asp:ListItem Value="3">认购</asp:ListItem><asp:ListItem Value="4">签约</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" DataValueField="nBuildingID" DataTextField="sBuildingName" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlRegion" DataValueField="nRegionID" DataTextField="sRegionName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label8" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label9" runat="server" />
@@ -25,7 +25,7 @@
 <asp:TextBox ID="txtStatStart" runat="server" />
 <asp:TextBox ID="txtStatEnd" runat="server" />
 <asp:DropDownList ID="ddlHouseUse" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriod" DataValueField="nID" DataTextField="sPeriodName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label10" runat="server" />
 <asp:Label ID="Label11" runat="server" />
 <asp:DataGrid ID="dgdSale" runat="server" />

@@ -3,10 +3,10 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="ddlGroupName" runat="server" />
-<asp:DropDownList ID="ddlStatTypeName" runat="server" />
+<asp:DropDownList ID="ddlGroupName" runat="server"><asp:ListItem Value="0">所有</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="ddlStatTypeName" runat="server"><asp:ListItem Value="0">所有</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlHouseType" runat="server" />
+<asp:DropDownList ID="ddlHouseType" runat="server"><asp:ListItem Value="0">所有</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblData" runat="server" />
 <asp:TextBox ID="txtCompanyID" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />

@@ -1,16 +1,16 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportPaymentDetail_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportPaymentDetail_Select" %>
-<%@ Register Src="~/CALDETEC/Web/UserControl/UCProject.ascx" TagName="UCProject" TagPrefix="uc1" %>
+<%@ Register Src="~/CALDETEC/Web/PublicPage/ProjectSelect.ascx" TagName="Project" TagPrefix="uc1" %>
 <html>
 <head><title></title></head>
 <body>
 <form runat="server">
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:Label ID="lblData" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
-<uc1:UCProject ID="UCProject" runat="server" />
+<uc1:Project ID="UCProject" runat="server" />
 </form>
 </body>
 </html>

@@ -10,7 +10,7 @@
 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlDate" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlDate" runat="server" AutoPostBack="true"><asp:ListItem Value="日报">日报</asp:ListItem><asp:ListItem Value="周报">周报</asp:ListItem><asp:ListItem Value="月报">月报</asp:ListItem><asp:ListItem Value="季报">季报</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblEndDate" runat="server" />
 <asp:DropDownList ID="ddlRegion" runat="server" />
 <asp:Label ID="lblData" runat="server" />

@@ -12,11 +12,11 @@
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:TextBox ID="txtReportLevel" runat="server" />
-<asp:DropDownList ID="ddlStatLevel" runat="server" />
+<asp:DropDownList ID="ddlStatLevel" runat="server"><asp:ListItem Value="0">项目</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblStatLevel" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
-<asp:DropDownList ID="ddlDate" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlDate" runat="server" AutoPostBack="true"><asp:ListItem Value="日报">日报</asp:ListItem><asp:ListItem Value="周报">周报</asp:ListItem><asp:ListItem Value="月报">月报</asp:ListItem><asp:ListItem Value="季报">季报</asp:ListItem></asp:DropDownList>
 </form>
 </body>
 </html>

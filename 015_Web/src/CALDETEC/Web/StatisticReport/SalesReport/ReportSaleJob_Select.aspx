@@ -8,7 +8,7 @@
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtEndDate" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">日报</asp:ListItem><asp:ListItem Value="2">周报</asp:ListItem><asp:ListItem Value="3">月报</asp:ListItem><asp:ListItem Value="4">季报</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:Label ID="lblData" runat="server" />
 </form>

@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:DropDownList ID="ddlPeriodID" runat="server" />
 <asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlHouseTypeID" runat="server" />
+<asp:DropDownList ID="ddlHouseTypeID" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtCompanyID" runat="server" />
 <asp:DataGrid ID="dgdSalesReport" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="sRegionName" /><asp:BoundColumn DataField="nSaleCount" /><asp:BoundColumn DataField="dlSaleAmount" /><asp:BoundColumn DataField="dlSaleArea" /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn DataField="nHouseCount" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="dlTotalPrices" /><asp:BoundColumn /></Columns></asp:DataGrid>
 <asp:Label ID="lblTital" runat="server" />
@@ -34,7 +34,7 @@
 <asp:Label ID="lblAveragePrice" runat="server" />
 <asp:DropDownList ID="ddlSalesPointID" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" />
-<asp:DropDownList ID="ddlTotalType" runat="server" />
+<asp:DropDownList ID="ddlTotalType" runat="server"><asp:ListItem Value="1">区域</asp:ListItem><asp:ListItem Value="2">楼栋</asp:ListItem><asp:ListItem Value="3">户型</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />

@@ -24,10 +24,10 @@
 <asp:Label ID="Label10" runat="server" />
 <asp:Label ID="Label11" runat="server" />
 <asp:DropDownList ID="ddlSalesPointID" runat="server" />
-<asp:TextBox ID="txtBeginUseArea" runat="server" />
-<asp:TextBox ID="txtEndUseArea" runat="server" />
-<asp:TextBox ID="txtBeginBuildArea" runat="server" />
-<asp:TextBox ID="txtEndBuildArea" runat="server" />
+<asp:TextBox ID="txtBeginUseArea" runat="server" Text="0" />
+<asp:TextBox ID="txtEndUseArea" runat="server" Text="0" />
+<asp:TextBox ID="txtBeginBuildArea" runat="server" Text="0" />
+<asp:TextBox ID="txtEndBuildArea" runat="server" Text="0" />
 <asp:ImageButton ID="ibtOutExecl" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />

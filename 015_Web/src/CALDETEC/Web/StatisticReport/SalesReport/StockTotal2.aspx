@@ -18,10 +18,10 @@
 <asp:DropDownList ID="ddlBuildID" runat="server" />
 <asp:DropDownList ID="ddlPeriodID" runat="server" />
 <asp:DropDownList ID="ddlSalesPointID" runat="server" />
-<asp:TextBox ID="txtBeginUseArea" runat="server" />
-<asp:TextBox ID="txtEndUseArea" runat="server" />
-<asp:TextBox ID="txtBeginBuildArea" runat="server" />
-<asp:TextBox ID="txtEndBuildArea" runat="server" />
+<asp:TextBox ID="txtBeginUseArea" runat="server" Text="0" />
+<asp:TextBox ID="txtEndUseArea" runat="server" Text="0" />
+<asp:TextBox ID="txtBeginBuildArea" runat="server" Text="0" />
+<asp:TextBox ID="txtEndBuildArea" runat="server" Text="0" />
 <asp:ImageButton ID="ibtQuery" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:DataGrid ID="dgdSalesReport" runat="server" />

@@ -1,0 +1,90 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Text.RegularExpressions;
+using System.Web;
+using Xunit;
+
+namespace CALDETEC.Tests
+{
+	/// <summary>The statistic reports from their menus, and the report designer from its template list to the preview.</summary>
+	[Collection("site")]
+	public class StatisticReportTests
+	{
+		readonly CaldetecSite site;
+		public StatisticReportTests(CaldetecSite site) { this.site = site; }
+
+		static Dictionary<string, string> None => new Dictionary<string, string>();
+
+		static string customer;
+
+		/// <summary>A house of the run subscribed for a customer of the run, once.</summary>
+		string Subscribed(Browser b)
+		{
+			if (customer != null)
+				return customer;
+			site.SaleSetUp();
+			string name = "报表客户" + site.Run;
+			site.AddCustomer(b, name, "134" + site.Run);
+			new SalesTests(site).Subscribe(b, site.Houses()[3], name);
+			customer = name;
+			return customer;
+		}
+
+		/// <summary>The page a frame or window of the last answer opens (its src or window.open address).</summary>
+		static string Opened(Browser b, string page)
+		{
+			Match m = Regex.Match(b.Html, "(?:src='|window.open \\(')(" + Regex.Escape(page) + "[^']*)'");
+			Assert.True(m.Success, page + " is not opened by " + b.Url);
+			return Regex.Unescape(HttpUtility.HtmlDecode(m.Groups[1].Value));
+		}
+
+		[Fact]
+		public void The_sales_report_menu_opens_the_subscription_report_which_lists_the_subscribed_house()
+		{
+			Browser b = site.Login();
+			string name = Subscribed(b);
+			// the report menu lists the group's reports, each opened in the operator frame with the company
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/SalesReportMain.aspx");
+			Match link = Regex.Match(b.Html, "ShowUrl=\\.\\./StatisticReport/(SalesReport/ReportSubscribe_Select\\.aspx\\?nCompanyID=1)");
+			Assert.True(link.Success);
+			b.Get("CALDETEC/Web/StatisticReport/" + link.Groups[1].Value);
+			b.Post(new Dictionary<string, string> { { "UCProject$txtProject", "1" }, { "txtStartDate", "2000-01-01" }, { "txtEndDate", "2100-01-01" } }, "ibtGO");
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + Opened(b, "ReportSubscribe_Data.aspx"));
+			List<string[]> rows = b.Grid("dgdReport");
+			Assert.Equal("认购日期", rows[0][1]);
+			Assert.Contains(rows, r => r.Length > 9 && r[5] == name && r[7] == "100.0000" && r[9] == "800000.0000");
+			Assert.StartsWith("总计：", rows.Last()[0]);
+		}
+
+		[Fact]
+		public void A_report_designed_from_the_contracts_object_previews_the_contracts()
+		{
+			Browser b = site.Login();
+			string name = Subscribed(b);
+			// a new template: the contracts object of the data dictionary, all its fields, the default layout
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(None, "btnAddModule");
+			string contracts = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">合同</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "ddlDataView", contracts } }, null, "ddlDataView");
+			b.Post(None, "btAllout");
+			b.Post(None, "btNext");
+			Assert.Contains("ReportStep2.aspx", b.Url);
+			b.Post(None, "btNext");
+			Assert.Contains("ReportStep3.aspx", b.Url);
+			b.Post(new Dictionary<string, string> { { "tbTableLines", "1000" } }, "btNext");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignReport.aspx"));
+			string template = "合同表" + site.Run;
+			b.Post(new Dictionary<string, string> { { "tbModalCode", "R" + site.Run }, { "tbModalName", template } }, "ibtSave");
+
+			// the template list offers it; its preview lists the contracts under the fields' captions
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			string id = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + template + "&lt;R" + site.Run + "&gt;</option>").Groups[1].Value;
+			Assert.NotEqual("", id);
+			b.Post(new Dictionary<string, string> { { "ddlDesignReportModal", id } }, null, "ddlDesignReportModal");
+			b.Post(None, "btPrintView");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignPerview.aspx"));
+			Assert.Contains("签约日期", b.Html);
+			Assert.Contains(name, b.Html);
+		}
+	}
+}
