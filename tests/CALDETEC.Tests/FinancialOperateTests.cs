@@ -19,7 +19,7 @@ namespace CALDETEC.Tests
 
 		/// <summary>The postback target of the select link in the row of the grid whose cell <paramref name="column"/> is
 		/// <paramref name="cell"/> (the row's controls are named by its place, which a pager row shifts).</summary>
-		static string Row(Browser b, string grid, int column, string cell)
+		internal static string Row(Browser b, string grid, int column, string cell)
 		{
 			int row = b.Grid(grid).FindIndex(r => r.Length > column && r[column] == cell);
 			Assert.True(row >= 0, cell + " is not in " + grid);

@@ -35,11 +35,17 @@ namespace CALDETEC.BusinessRules
 			doc.Save(xmlSrcFile);
 		}
 
-		/// <summary>Clears the user's report file, with the history it keeps, when a report menu opens.</summary>
+		/// <summary>Clears the back history (HistoryUrl/Url) of the user's report file when a report menu opens; what
+		/// else the file holds (the customers chosen for a message, the customer analysis) stays.</summary>
 		public void DeleteAllHistoryUrl(string xmlPath)
 		{
-			if (File.Exists(xmlPath))
-				File.Delete(xmlPath);
+			if (!File.Exists(xmlPath))
+				return;
+			XmlDocument doc = new XmlDocument();
+			doc.Load(xmlPath);
+			foreach (XmlNode url in doc.SelectNodes("//HistoryUrl/Url"))
+				url.ParentNode.RemoveChild(url);
+			doc.Save(xmlPath);
 		}
 
 		/// <summary>The customer events (visits, calls: the event types sEventType, "-1" for all) of the

@@ -8,7 +8,7 @@
 <asp:Image ID="Image3" runat="server" />
 <asp:TextBox ID="txtObjectName" runat="server" />
 <asp:TextBox ID="txtTelephone" runat="server" />
-<asp:DropDownList ID="ddlSaleType" runat="server" />
+<asp:DropDownList ID="ddlSaleType" runat="server"><asp:ListItem Value="1">期房</asp:ListItem><asp:ListItem Value="2">现房</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtLocation" runat="server" />
 <asp:TextBox ID="txtHouseUse" runat="server" />
 <asp:TextBox ID="txtDeveloper" runat="server" />

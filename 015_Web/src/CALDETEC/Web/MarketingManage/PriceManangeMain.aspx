@@ -31,12 +31,12 @@
 <asp:RangeValidator ID="rgvbuildingID" runat="server" Visible="false" />
 <asp:TextBox ID="txtnFixPriceFactorGroupID" runat="server" />
 <asp:TextBox ID="txtnMaxFloorGroupID" runat="server" />
-<asp:RadioButtonList ID="rblSetMode1" runat="server" AutoPostBack="true" />
-<asp:RadioButtonList ID="rblSetMode2" runat="server" AutoPostBack="true" />
-<asp:RadioButtonList ID="rblSetMode3" runat="server" AutoPostBack="true" />
-<asp:RadioButtonList ID="rblSetMode4" runat="server" AutoPostBack="true" />
-<asp:RadioButtonList ID="rblSetMode5" runat="server" AutoPostBack="true" />
-<asp:RadioButtonList ID="rblSetMode6" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rblSetMode1" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">差价</asp:ListItem><asp:ListItem Value="2">比例</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rblSetMode2" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">差价</asp:ListItem><asp:ListItem Value="2">比例</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rblSetMode3" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">差价</asp:ListItem><asp:ListItem Value="2">比例</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rblSetMode4" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">差价</asp:ListItem><asp:ListItem Value="2">比例</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rblSetMode5" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">差价</asp:ListItem><asp:ListItem Value="2">比例</asp:ListItem></asp:RadioButtonList>
+<asp:RadioButtonList ID="rblSetMode6" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">差价</asp:ListItem><asp:ListItem Value="2">比例</asp:ListItem></asp:RadioButtonList>
 <div id="DivPriceMng" runat="server"></div>
 </form>
 </body>

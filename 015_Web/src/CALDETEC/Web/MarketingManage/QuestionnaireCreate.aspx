@@ -47,11 +47,11 @@
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
-<asp:RadioButtonList ID="rblQuestion" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rblQuestion" runat="server" AutoPostBack="true"><asp:ListItem Value="0">题目维护</asp:ListItem><asp:ListItem Selected="True" Value="1">问卷生成</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="labQuestionKind" runat="server" />
 <asp:DropDownList ID="ddlQuestionKind" runat="server" />
 <asp:Label ID="labQuestionType" runat="server" />
-<asp:DropDownList ID="ddlQuestionType" runat="server" />
+<asp:DropDownList ID="ddlQuestionType" runat="server"><asp:ListItem Value="1">单选</asp:ListItem><asp:ListItem Value="2">多选</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label3" runat="server" />

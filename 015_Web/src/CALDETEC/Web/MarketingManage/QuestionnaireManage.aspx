@@ -13,7 +13,7 @@
 <asp:TextBox ID="txtCreateDateStart" runat="server" />
 <asp:TextBox ID="txtCreateDateEnd" runat="server" />
 <asp:DropDownList ID="ddlBusinessType" runat="server" />
-<asp:DropDownList ID="ddlQuestionType" runat="server" />
+<asp:DropDownList ID="ddlQuestionType" runat="server"><asp:ListItem Value="1">单选</asp:ListItem><asp:ListItem Value="2">多选</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblCreateDateStart" runat="server" />
 <asp:Label ID="lblCreateDateEnd" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
@@ -35,17 +35,18 @@
 <asp:ImageButton ID="ibtSave" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:RequiredFieldValidator ID="rfvQuextionText" runat="server" ControlToValidate="txtQuextionText" />
+<asp:RangeValidator ID="rgvOrderNO" runat="server" ControlToValidate="txtOrderNo" Enabled="false" />
+<asp:RangeValidator ID="rgvCreateDate" runat="server" ControlToValidate="txtCreateDate" Enabled="false" />
+<asp:Panel ID="pnlAnswerOption" runat="server">
 <asp:DataGrid ID="dgdAnswerOption" runat="server" />
 <asp:LinkButton ID="lbtInsert" runat="server" />
 <asp:CheckBox ID="chkData" runat="server" />
 <asp:TextBox ID="txtsOptionText" runat="server" />
 <asp:RequiredFieldValidator ID="rfvOptionText" runat="server" ControlToValidate="txtsOptionText" />
-<asp:RequiredFieldValidator ID="rfvQuextionText" runat="server" ControlToValidate="txtQuextionText" />
-<asp:RangeValidator ID="rgvOrderNO" runat="server" ControlToValidate="txtOrderNo" Enabled="false" />
-<asp:RangeValidator ID="rgvCreateDate" runat="server" ControlToValidate="txtCreateDate" Enabled="false" />
-<asp:Panel ID="pnlAnswerOption" runat="server" />
+</asp:Panel>
 <asp:HyperLink ID="hplQuestionnaireCreate" runat="server" />
-<asp:RadioButtonList ID="rblQuestion" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rblQuestion" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="0">题目维护</asp:ListItem><asp:ListItem Value="1">问卷生成</asp:ListItem></asp:RadioButtonList>
 <div id="Div2" runat="server"></div>
 </form>
 </body>

@@ -463,6 +463,7 @@ namespace CALDETEC.Web.MarketingManage
 
        private void ddlSelected(int nID,DropDownList ddlObject)
        {
+           ddlObject.ClearSelection();
            for (int m = 0;m<ddlObject.Items.Count;m++)
                if (int.Parse (ddlObject.Items[m].Value)==nID)              
                    ddlObject.Items[m].Selected =true; 

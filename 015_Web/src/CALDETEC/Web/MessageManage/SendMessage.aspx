@@ -5,8 +5,8 @@
 <form runat="server">
 <asp:TextBox ID="txtSendTime" runat="server" />
 <asp:Panel ID="pnlSendTime" runat="server" />
-<asp:RadioButtonList ID="rbtSendTime" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlNoteType" runat="server" />
+<asp:RadioButtonList ID="rbtSendTime" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="0">立即发送</asp:ListItem><asp:ListItem Value="1">定时发送</asp:ListItem></asp:RadioButtonList>
+<asp:DropDownList ID="ddlNoteType" runat="server"><asp:ListItem Value="1">短信</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="ibtDelCust" runat="server" />
 <asp:ImageButton ID="ibtAddCust" runat="server" />
 <asp:DataGrid ID="dgdCustomerInfo" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sFirstTelephone" /></Columns></asp:DataGrid>

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:TextBox ID="txtMobile" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="1">短信</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtSendBegin" runat="server" />
 <asp:TextBox ID="txtSendEnd" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" />

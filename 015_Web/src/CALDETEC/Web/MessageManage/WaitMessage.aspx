@@ -4,8 +4,8 @@
 <body>
 <form runat="server">
 <asp:TextBox ID="txtMobile" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" />
-<asp:DataGrid ID="dgdNoteMessage" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="sName" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sNoteContent" /><asp:BoundColumn DataField="dtSendTime" /></Columns></asp:DataGrid>
+<asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="1">短信</asp:ListItem></asp:DropDownList>
+<asp:DataGrid ID="dgdNoteMessage" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="sName" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sNoteContent" /><asp:BoundColumn DataField="nTryNumber" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtDelete" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" />
 <div id="Div2" runat="server"></div>

@@ -15,7 +15,7 @@
 <asp:Panel ID="pnlTemplate" runat="server" />
 <asp:TextBox ID="fixedtxtHeight" runat="server" />
 <asp:TextBox ID="fixedtxtLeft" runat="server" />
-<asp:TextBox ID="fixedtxtPage" runat="server" />
+<asp:TextBox ID="fixedtxtPage" runat="server" Text="1" />
 <asp:TextBox ID="fixedtxtProperty" runat="server" />
 <asp:TextBox ID="fixedtxtTop" runat="server" />
 <asp:TextBox ID="fixedtxtWidth" runat="server" />

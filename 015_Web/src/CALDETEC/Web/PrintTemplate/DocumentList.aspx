@@ -12,7 +12,7 @@
 <asp:Label ID="lable" runat="server" />
 <asp:DataGrid ID="dgDocumentType" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="sDocumentName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:ButtonColumn CommandName="Delete" Text="删除" /><asp:BoundColumn DataField="nDocumentType" /><asp:BoundColumn DataField="nDataObjectID" /><asp:BoundColumn DataField="nPrintType" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtStatus" runat="server" />
-<asp:DropDownList ID="ddlPrintType" runat="server" />
+<asp:DropDownList ID="ddlPrintType" runat="server"><asp:ListItem Value="1">打印</asp:ListItem><asp:ListItem Value="0">不打印</asp:ListItem></asp:DropDownList>
 <uc1:UCButtonList ID="UCDocList" runat="server" />
 </form>
 </body>

@@ -20,7 +20,7 @@
 <asp:ImageButton ID="ibtControlCancel" runat="server" />
 <asp:DataGrid ID="dgFieldList" runat="server" />
 <asp:TextBox ID="fixedDocType" runat="server" />
-<asp:TextBox ID="fixedtxtPage" runat="server" />
+<asp:TextBox ID="fixedtxtPage" runat="server" Text="1" />
 <asp:TextBox ID="txtEditStatus" runat="server" />
 <asp:TextBox ID="txtControlEditStatus" runat="server" />
 <asp:TextBox ID="txtCurrentObject" runat="server" />
