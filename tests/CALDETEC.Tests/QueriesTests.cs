@@ -56,11 +56,12 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
-		public void ReportHistory_DeleteAllRemovesTheUsersFile()
+		public void ReportHistory_DeleteAllClearsTheBackHistoryAndKeepsTheRestOfTheUsersFile()
 		{
-			string sPath = File("9.xml", "<SaleReport><HistoryUrl><Url Value=\"a.aspx\" /></HistoryUrl></SaleReport>");
+			string sPath = File("9.xml", "<SaleReport><HistoryUrl><Url Value=\"a.aspx\" /><Url Value=\"b.aspx\" /></HistoryUrl><Message><MessageCustomerID>3</MessageCustomerID></Message></SaleReport>");
 			new ReportMng().DeleteAllHistoryUrl(sPath);
-			Assert.False(System.IO.File.Exists(sPath));
+			Assert.Equal("", new ReportMng().GetHistoryUrl(sPath));
+			Assert.Contains("<MessageCustomerID>3</MessageCustomerID>", System.IO.File.ReadAllText(sPath));
 		}
 
 		const string Query = "<CustomerAnalysisQuery><QueryConditionPart>"

@@ -41,7 +41,12 @@ namespace CALDETEC.DataAccess
 		public static DataTable ExecuteTable(string sSql, CommandType type, params SqlParameter[] parameters)
 		{
 			DataSet ds = ExecuteDataSet(sSql, type, parameters);
-			return ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+			if (ds.Tables.Count == 0)
+				return new DataTable();
+			// the table stands alone, as one filled by itself: the pages add it to data sets of their own
+			DataTable table = ds.Tables[0];
+			ds.Tables.Remove(table);
+			return table;
 		}
 
 		public static int ExecuteNonQuery(string sSql, CommandType type, params SqlParameter[] parameters)

@@ -6,7 +6,7 @@
 <asp:DataGrid ID="dgdCustomerHistory" runat="server" />
 <asp:Panel ID="pnlHistory" runat="server" />
 <asp:TextBox ID="txtCustomerID" runat="server" />
-<asp:TextBox ID="txtHistoryID" runat="server" />
+<asp:TextBox ID="txtHistoryID" runat="server" Text="0" />
 <asp:TextBox ID="txtDescription" runat="server" />
 <div id="Div2" runat="server"></div>
 </form>

@@ -10,7 +10,7 @@
 <asp:Label ID="lblHouseSquare" runat="server" />
 <asp:Label ID="lblHousePrice" runat="server" />
 <div id="divInner" runat="server"></div>
-<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" Text="0" />
 <asp:LinkButton ID="lbtHouseEvent" runat="server" />
 <asp:LinkButton ID="LnkCustomName" runat="server" />
 <asp:TextBox ID="txtsHouse" runat="server" />

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="ddlTaskType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlTaskType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">销售流程</asp:ListItem><asp:ListItem Value="2">营销活动</asp:ListItem></asp:DropDownList>
 <asp:ListBox ID="listNew" runat="server" />
 <asp:ImageButton ID="ibtClear" runat="server" />
 <asp:ImageButton ID="ibtDelete" runat="server" />
@@ -11,7 +11,7 @@
 <asp:ListBox ID="listInhere" runat="server" />
 <asp:Label ID="lblNew" runat="server" />
 <asp:Label ID="lblInhere" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">按角色</asp:ListItem><asp:ListItem Value="2">按用户</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="ibtSave" runat="server" />
 <asp:TextBox ID="txtSystemOperateID" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
