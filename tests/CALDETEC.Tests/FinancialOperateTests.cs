@@ -86,7 +86,14 @@ namespace CALDETEC.Tests
 			// the step: 800000 asked, 300000 paid, 500000 left; the receipt of the book's first number in the contract's list
 			Assert.Contains(b.Grid("dgdList"), r => r.Length > 6 && r[2] == "房款" && r[4] == "800000.0000" && r[5] == "300000.0000" && r[6] == "500000.0000");
 			Assert.Equal("0001", receiptCode);
-			Assert.Contains(b.Grid("dgdReceipt"), r => r.Length > 4 && r[2] == "0001" && r[4] == "300000.0000");
+			List<string[]> receipts = b.Grid("dgdReceipt");
+			if (!receipts.Any(r => r.Length > 2 && r[2] == "0001"))
+			{
+				// an invoiced receipt (the other test turns it into an invoice) is listed among the invoiced ones
+				b.Post(new Dictionary<string, string> { { "rblReceipt", "2" } }, null, "rblReceipt$1");
+				receipts = b.Grid("dgdReceipt");
+			}
+			Assert.Contains(receipts, r => r.Length > 4 && r[2] == "0001" && r[4] == "300000.0000");
 			Assert.Equal("500000.0000", b.Field("txtAllNoget"));
 		}
 

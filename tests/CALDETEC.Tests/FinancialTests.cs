@@ -41,8 +41,8 @@ namespace CALDETEC.Tests
 			string sPath = WriteAgencyList("1");
 			try
 			{
-				// no server listens at the configured connection: the write fails, the list is kept for the next save
-				Assert.ThrowsAny<SqlException>(() => new FundTypesMng().nUpdateAgencyPaymentList(1, 10, sPath, 2));
+				// no server listens at the configured connection (or none is configured): the write fails, the list is kept for the next save
+				Assert.ThrowsAny<Exception>(() => new FundTypesMng().nUpdateAgencyPaymentList(1, 10, sPath, 2));
 				Assert.True(File.Exists(sPath));
 			}
 			finally
