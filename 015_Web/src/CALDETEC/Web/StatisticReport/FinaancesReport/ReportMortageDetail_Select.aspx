@@ -9,8 +9,10 @@
 <asp:Label ID="lblEndDate" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:Label ID="lblData" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem></asp:DropDownList>
 <uc1:Project ID="UCProject" runat="server" />
+<input type="text" name="txtStartDate" />
+<input type="text" name="txtEndDate" />
 </form>
 </body>
 </html>

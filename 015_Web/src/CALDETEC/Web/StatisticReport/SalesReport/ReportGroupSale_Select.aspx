@@ -4,10 +4,11 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblStartDate" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="1">日报</asp:ListItem><asp:ListItem Value="2">周报</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:Label ID="lblData" runat="server" />
+<input type="text" name="txtStartDate" />
 </form>
 </body>
 </html>
