@@ -50,7 +50,8 @@ CREATE TABLE dm_gdyxdw (
 GO
 
 CREATE TABLE dm_hxlb (
-	hxlbdm nvarchar(100) NULL
+	hxlbdm nvarchar(100) NULL,
+	hxmc nvarchar(100) NULL
 );
 GO
 

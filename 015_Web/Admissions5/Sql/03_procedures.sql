@@ -110,10 +110,14 @@ AS
 			AND NOT EXISTS (SELECT 1 FROM zs_ss_zydm d WHERE d.nd = (SELECT zsnd FROM zs_dwxx) AND d.yxsh = x.xsbh AND d.zydm = x.zydm);
 GO
 
--- TutorInfoPage: the masters' supervisors (zs_dsxx) with their college and major.
+-- TutorInfoPage ("gather the supervisors"): the supervisors imported (zs_bs_dsxx, the page's import)
+-- that the supervisors' list (zs_dsxx) lacks join it with their college and major, as doctoral
+-- supervisors (dslb '1').
 CREATE PROCEDURE p_zs_dshq_proc
 AS
-	SELECT dsbh, dsxm, yxsh, zydm, dslb AS dssx FROM zs_dsxx ORDER BY yxsh, zydm, dsbh;
+	INSERT INTO zs_dsxx (yxsh, zydm, dsbh, dslb, dsxm)
+	SELECT yxsh, zydm, dsbh, '1', dsxm FROM zs_bs_dsxx b
+	WHERE NOT EXISTS (SELECT 1 FROM zs_dsxx d WHERE d.dsbh = b.dsbh);
 GO
 
 -- dmwh_dsxx_bs: the doctoral supervisors (zs_bs_dsxx).
@@ -327,9 +331,10 @@ GO
 
 -- ---------- retest lines ----------
 
--- Marks the year's masters' applicants for the retest (zs_sbm.fsbj '1', else '0') by the school's
--- lines of the category @hxlb (zs_ss_xxfsbzk; a line's zydm is the major or its leading digits, its
--- ksfsm the exam type, empty for every one): each subject and the total at least the line's. With
+-- Marks the year's masters' applicants above the line (zs_sbm.sxbj '1', else '0'; the retest lists
+-- Fsmdqd_ss then confirm them for the retest, fsbj) by the school's lines of the category @hxlb
+-- (zs_ss_xxfsbzk; a line's zydm is the major or its leading digits, its ksfsm the exam type, empty for
+-- every one): each subject and the total at least the line's (a score or line not there counts 0). With
 -- @jfbj '1' the school's deduction rule (zs_ss_fsdkjfgzb, yxsh '999': fs1 above the total line lets
 -- one subject fall short by at most fs2) applies too.
 CREATE PROCEDURE p_ss_fshx_apply
@@ -340,7 +345,7 @@ AS
 	SELECT @nd = zsnd FROM zs_dwxx;
 	SELECT @fs1 = fs1, @fs2 = fs2 FROM zs_ss_fsdkjfgzb WHERE nd = @nd AND yxsh = '999';
 	IF ISNULL(@jfbj, '0') <> '1' SELECT @fs1 = NULL, @fs2 = NULL;
-	UPDATE zs_sbm SET fsbj = CASE WHEN
+	UPDATE zs_sbm SET sxbj = CASE WHEN
 			(c.zzllcj >= x.zzcj AND c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf)
 			OR (@fs1 IS NOT NULL AND c.zf >= x.zf + @fs1
 				AND (CASE WHEN c.zzllcj < x.zzcj THEN 1 ELSE 0 END + CASE WHEN c.wgycj < x.wgycj THEN 1 ELSE 0 END
@@ -348,8 +353,10 @@ AS
 				AND c.zzllcj >= x.zzcj - @fs2 AND c.wgycj >= x.wgycj - @fs2 AND c.ywk1cj >= x.ywk1cj - @fs2 AND c.ywk2cj >= x.ywk2cj - @fs2)
 			THEN '1' ELSE '0' END
 	FROM zs_sbm
-		JOIN v_zs_ss_cjk c ON c.nd = zs_sbm.nd AND c.ksbh = zs_sbm.ksbh
-		JOIN zs_ss_xxfsbzk x ON x.nd = zs_sbm.nd AND x.hxlb = @hxlb AND zs_sbm.bkzydm LIKE x.zydm + '%'
+		JOIN (SELECT nd, ksbh, ISNULL(zzllcj, 0) AS zzllcj, ISNULL(wgycj, 0) AS wgycj, ISNULL(ywk1cj, 0) AS ywk1cj, ISNULL(ywk2cj, 0) AS ywk2cj, ISNULL(zf, 0) AS zf
+			FROM v_zs_ss_cjk) c ON c.nd = zs_sbm.nd AND c.ksbh = zs_sbm.ksbh
+		JOIN (SELECT nd, hxlb, zydm, ksfsm, ISNULL(zzcj, 0) AS zzcj, ISNULL(wgycj, 0) AS wgycj, ISNULL(ywk1cj, 0) AS ywk1cj, ISNULL(ywk2cj, 0) AS ywk2cj, ISNULL(zf, 0) AS zf
+			FROM zs_ss_xxfsbzk) x ON x.nd = zs_sbm.nd AND x.hxlb = @hxlb AND zs_sbm.bkzydm LIKE x.zydm + '%'
 			AND (ISNULL(x.ksfsm, '') = '' OR x.ksfsm = zs_sbm.ksfsm)
 	WHERE zs_sbm.nd = @nd AND ISNULL(zs_sbm.ksfsm, '') <> '22';
 GO
@@ -428,14 +435,15 @@ AS
 		THEN '1' ELSE '0' END AS jg;
 GO
 
--- XxfsbzkSettingsPage: marks the doctoral applicants (zs_bbk.fsbj) by the year's doctoral lines of
+-- XxfsbzkSettingsPage: marks the doctoral applicants above the line (zs_bbk.sxbj; fsmdqd_bs confirms them
+-- for the retest, fsbj) by the year's doctoral lines of
 -- the category @tzxlx (zs_bs_xxfsbzk; zydm the major or its leading digits).
 CREATE PROCEDURE zs_bs_proc_fsmnhx
 	@tzxlx varchar(10) = NULL
 AS
 	DECLARE @nd varchar(10);
 	SELECT @nd = zsnd FROM zs_dwxx;
-	UPDATE zs_bbk SET fsbj = CASE WHEN c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf THEN '1' ELSE '0' END
+	UPDATE zs_bbk SET sxbj = CASE WHEN c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf THEN '1' ELSE '0' END
 	FROM zs_bbk
 		JOIN v_zs_bs_cjk c ON c.ksbh = zs_bbk.ksbh
 		JOIN zs_bs_xxfsbzk x ON x.nd = @nd AND x.hxlb = @tzxlx AND zs_bbk.bkzydm LIKE x.zydm + '%'
@@ -458,8 +466,8 @@ GO
 
 -- AdmissionManagementPage: the year's applicants marked for the retest (zs_sbm.fsbj '1') of the
 -- college, major, exam type and examinee number or name given (empty: every one), with their
--- scores and their admission (zs_ss_lqb): @cxfs 'wlq' those not admitted, 'ylq' those admitted,
--- else all. lqfs is the admission ('1' the college's, '2' the graduate school's, '0' refused).
+-- scores and their admission (zs_ss_lqb): @cxfs 'wlq' those not proposed or admitted, 'nlq' those
+-- proposed or admitted, else all. lqfs is the admission ('2' proposed, '1' admitted, '0' refused).
 CREATE PROCEDURE zs_ss_nlqgl
 	@yxsh nvarchar(10) = '',
 	@zydm nvarchar(10) = '',
@@ -469,7 +477,7 @@ CREATE PROCEDURE zs_ss_nlqgl
 AS
 	DECLARE @nd varchar(10);
 	SELECT @nd = zsnd FROM zs_dwxx;
-	SELECT s.ksbh, s.xm, s.yxsm, y.yxmc, s.bkzydm, z.zymc, s.ksfsm, (SELECT ksfs FROM dm_ksfs WHERE ksfsm = s.ksfsm) AS ksfs,
+	SELECT s.ksbh, s.xm, s.yxsm, y.yxmc, s.bkzydm, z.zymc, s.bklbm, s.ksfsm, (SELECT ksfs FROM dm_ksfs WHERE ksfsm = s.ksfsm) AS ksfs,
 		c.zzllcj, c.wgycj, c.ywk1cj, c.ywk2cj, c.zf, f.fscj, f.zhcj,
 		ISNULL(l.lqbj, '0') AS lqfs, l.lqlbm, (SELECT lqlbmc FROM dm_lqlb WHERE lqlbm = l.lqlbm) AS lqlb,
 		l.zydm AS lqzydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = l.yxsm AND zydm = l.zydm) AS lqzy,
@@ -487,15 +495,15 @@ AS
 		AND (ISNULL(@ksbh, '') = '' OR s.ksbh LIKE '%' + @ksbh + '%' OR s.xm LIKE '%' + @ksbh + '%')
 		AND (ISNULL(@cxfs, '') NOT IN ('wlq', 'ylq')
 			OR (@cxfs = 'wlq' AND ISNULL(l.lqbj, '0') NOT IN ('1', '2'))
-			OR (@cxfs = 'ylq' AND l.lqbj IN ('1', '2')))
+			OR (@cxfs = 'nlq' AND l.lqbj IN ('1', '2')))
 	ORDER BY s.yxsm, s.bkzydm, c.zf DESC;
 GO
 
--- AdmissionManagementPage: records the admission of an applicant of the current year: @lqfs '1'
--- admits him to the major @zydm (his registered major when empty) with the admission category,
--- supervisor and scholarship given, as the college's proposal (@lx '0', '1': lqbj '1') or the
--- graduate school's decision (@lx '2', '3': lqbj '2'); any other @lqfs refuses him (lqbj '0'). The
--- one row's Rvalue is the message the page shows.
+-- AdmissionManagementPage: records the proposed admission of an applicant of the current year:
+-- @lqfs '1' proposes him (lqbj '2', which AdmissionReviewPage2 approves: lqbj '1') for the major
+-- @zydm (his registered major when empty) with the admission category, supervisor and scholarship
+-- given, whether a college (@lx '0', '1') or the graduate school (@lx '2', '3') saves it; any other
+-- @lqfs refuses him (lqbj '0'). The one row's Rvalue is the message the page shows.
 CREATE PROCEDURE proc_zs_ss_nlqqd
 	@ksbh nvarchar(20) = NULL,
 	@lqlbm nvarchar(10) = NULL,
@@ -529,7 +537,7 @@ AS
 		SELECT N'已设为不录取!' AS Rvalue;
 		RETURN;
 	END
-	SET @lqbj = CASE WHEN @lx IN ('2', '3') THEN '2' ELSE '1' END;
+	SET @lqbj = '2';
 	UPDATE zs_ss_lqb SET zydm = ISNULL(NULLIF(@zydm, ''), zydm), lqlbm = NULLIF(@lqlbm, ''), dsbh = NULLIF(@dsdm, ''),
 		jxjlb = NULLIF(@jxjdm, ''), lqbj = @lqbj, lqzt = '1'
 		WHERE nd = @nd AND ksbh = @ksbh;
@@ -537,7 +545,7 @@ AS
 	SELECT N'录取成功!' AS Rvalue;
 GO
 
--- AdmissionSubmitPage: the college's proposed and confirmed admissions of the current year by
+-- AdmissionSubmitPage: the college's proposed and approved admissions of the current year by
 -- major (first result set) and whether there is any to submit (second: Rvalue '1', else '0'); the
 -- page itself closes the college's admission function when it submits (@tjlx '1').
 CREATE PROCEDURE proc_zs_ss_lqtj
@@ -547,7 +555,7 @@ AS
 	DECLARE @nd varchar(10);
 	SELECT @nd = zsnd FROM zs_dwxx;
 	SELECT l.zydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = @yxsh AND zydm = l.zydm) AS zymc,
-		COUNT(*) AS lqrs, SUM(CASE WHEN l.lqbj = '2' THEN 1 ELSE 0 END) AS qdrs
+		COUNT(*) AS lqrs, SUM(CASE WHEN l.lqbj = '1' THEN 1 ELSE 0 END) AS qdrs
 	FROM zs_ss_lqb l
 	WHERE l.nd = @nd AND l.yxsm = @yxsh AND l.lqbj IN ('1', '2')
 	GROUP BY l.zydm
@@ -556,7 +564,7 @@ AS
 GO
 
 -- AdmissionReplyPage: the graduate school's answer to the college's proposals of the current year:
--- @cxlx '1' those it confirmed (lqbj '2'), '0' those still proposed (lqbj '1').
+-- @cxlx '1' those it approved (lqbj '1'), '0' those still proposed (lqbj '2').
 CREATE PROCEDURE proc_zs_ss_nlqshcx
 	@yxsh varchar(10) = NULL,
 	@cxlx varchar(3) = '1'
@@ -566,9 +574,9 @@ AS
 	SELECT l.ksbh, l.xm, l.yxsm, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = l.yxsm) AS yxmc,
 		l.zydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = l.yxsm AND zydm = l.zydm) AS zymc,
 		(SELECT lqlbmc FROM dm_lqlb WHERE lqlbm = l.lqlbm) AS lqlb, (SELECT TOP 1 dsxm FROM zs_dsxx WHERE dsbh = l.dsbh) AS dsxm,
-		CASE WHEN l.lqbj = '2' THEN N'同意' ELSE N'待审核' END AS shjg
+		CASE WHEN l.lqbj = '1' THEN N'同意' ELSE N'待审核' END AS shjg
 	FROM zs_ss_lqb l
-	WHERE l.nd = @nd AND (ISNULL(@yxsh, '') = '' OR l.yxsm = @yxsh) AND l.lqbj = CASE WHEN @cxlx = '1' THEN '2' ELSE '1' END
+	WHERE l.nd = @nd AND (ISNULL(@yxsh, '') = '' OR l.yxsm = @yxsh) AND l.lqbj = CASE WHEN @cxlx = '1' THEN '1' ELSE '2' END
 	ORDER BY l.yxsm, l.zydm, l.ksbh;
 GO
 
@@ -595,8 +603,8 @@ AS
 	SELECT l.yxsm, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = l.yxsm) AS yxmc,
 		l.zydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = l.yxsm AND zydm = l.zydm) AS zymc,
 		COUNT(*) AS lqrs,
-		SUM(CASE WHEN l.lqbj = '2' THEN 1 ELSE 0 END) AS qdrs,
-		SUM(CASE WHEN l.lqbj = '1' THEN 1 ELSE 0 END) AS nlqrs,
+		SUM(CASE WHEN l.lqbj = '1' THEN 1 ELSE 0 END) AS qdrs,
+		SUM(CASE WHEN l.lqbj = '2' THEN 1 ELSE 0 END) AS nlqrs,
 		SUM(CASE WHEN l.ksfsm = '22' THEN 1 ELSE 0 END) AS tmrs
 	FROM zs_ss_lqb l
 	WHERE l.nd = @nd AND l.yxsm LIKE ISNULL(NULLIF(@yxsm, ''), '%') AND l.lqbj IN ('1', '2')
@@ -606,9 +614,9 @@ GO
 
 -- ---------- admission lists, student numbers and exports ----------
 
--- MasterAdmissionListQuery (with @sslx: '1' the college's proposals, '2' the graduate school's
--- admissions, else both) and dynlqmd_print_ss: the year's admitted masters' applicants of the
--- college, major, exam type and examinee number or name given.
+-- MasterAdmissionListQuery (with @sslx: '1' the academic majors, '0' the professional ones, whose
+-- code has a 5 as third digit, else both) and dynlqmd_print_ss: the year's proposed and admitted
+-- masters' applicants of the college, major, exam type and examinee number or name given.
 CREATE PROCEDURE p_nlqmdcxdy_ss1
 	@nd varchar(10) = NULL,
 	@yxsh varchar(10) = '',
@@ -624,7 +632,7 @@ AS
 		(SELECT lqlbmc FROM dm_lqlb WHERE lqlbm = l.lqlbm) AS lqlb,
 		(SELECT TOP 1 dsxm FROM zs_dsxx WHERE dsbh = l.dsbh) AS dsxm,
 		(SELECT lbmc FROM zs_dm_jxjlb WHERE lbdm = l.jxjlb) AS jxjdj,
-		f.zhcj, CASE WHEN l.lqbj = '2' THEN N'录取' ELSE N'拟录取' END AS lqqk,
+		f.zhcj, CASE WHEN l.lqbj = '1' THEN N'录取' ELSE N'拟录取' END AS lqqk,
 		l.yxsm, l.zydm, l.ksfsm
 	FROM zs_ss_lqb l LEFT JOIN zs_ss_fscj f ON f.nd = l.nd AND f.ksbh = l.ksbh
 	WHERE l.nd = @nd AND l.lqbj IN ('1', '2')
@@ -632,7 +640,7 @@ AS
 		AND (ISNULL(@zydm, '') IN ('', '%') OR l.zydm = @zydm)
 		AND (ISNULL(@ksfs, '') IN ('', '%') OR l.ksfsm = @ksfs)
 		AND (ISNULL(@ksbhxm, '') IN ('', '%') OR l.ksbh LIKE '%' + @ksbhxm + '%' OR l.xm LIKE '%' + @ksbhxm + '%')
-		AND (ISNULL(@sslx, '') NOT IN ('1', '2') OR l.lqbj = @sslx)
+		AND (ISNULL(@sslx, '') NOT IN ('0', '1') OR (@sslx = '1' AND SUBSTRING(l.zydm, 3, 1) <> '5') OR (@sslx = '0' AND SUBSTRING(l.zydm, 3, 1) = '5'))
 	ORDER BY l.yxsm, l.zydm, l.ksbh;
 GO
 

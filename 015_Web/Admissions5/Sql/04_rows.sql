@@ -195,11 +195,12 @@ INSERT INTO dm_dwxz_bs (dwxzm, dwxz) VALUES ('3', N'中初教单位');
 INSERT INTO dm_dwxz_bs (dwxzm, dwxz) VALUES ('4', N'国家机关');
 INSERT INTO dm_dwxz_bs (dwxzm, dwxz) VALUES ('5', N'企业');
 INSERT INTO dm_dwxz_bs (dwxzm, dwxz) VALUES ('6', N'其他');
--- The exam types the pages name: 11 the national exam, 21 the school's own, 22 exempt (masters);
--- 11 ordinary, 12 master-doctor, 13 early doctoral (doctoral). Serving soldiers as the pages show them.
-INSERT INTO dm_ksfs (ksfsm, ksfs) VALUES ('11', N'全国统考');
-INSERT INTO dm_ksfs (ksfsm, ksfs) VALUES ('21', N'单独考试');
+-- The exam types the pages name: 21 the national exam (whose lines RetestStandardPage checks), 22
+-- exempt (listed as 免研生), 23 the school's own (masters); 11 ordinary, 12 master-doctor, 13 early
+-- doctoral (doctoral). Serving soldiers as the pages show them.
+INSERT INTO dm_ksfs (ksfsm, ksfs) VALUES ('21', N'全国统考');
 INSERT INTO dm_ksfs (ksfsm, ksfs) VALUES ('22', N'推荐免试');
+INSERT INTO dm_ksfs (ksfsm, ksfs) VALUES ('23', N'单独考试');
 INSERT INTO dm_ksfs_bs (dm, dmmc) VALUES ('11', N'普通招考');
 INSERT INTO dm_ksfs_bs (dm, dmmc) VALUES ('12', N'硕博连读');
 INSERT INTO dm_ksfs_bs (dm, dmmc) VALUES ('13', N'提前攻博');
@@ -213,4 +214,25 @@ INSERT INTO dm_bklbm_bs (bklbm, bklb) VALUES ('12', N'定向');
 INSERT INTO dm_bklbm_bs (bklbm, bklb) VALUES ('21', N'委培');
 INSERT INTO dm_bklbm_bs (bklbm, bklb) VALUES ('24', N'自筹');
 INSERT INTO dm_zxjh (zxjhm, zxjh) VALUES ('4', N'少数民族骨干计划');
+GO
+
+-- The categories of the retest lines (RetestStandardPage: 01 the school's line; XxfsbzkSettingsPage:
+-- 05 the doctoral line), the admission categories the admission screens check (11 non-directed, 12
+-- directed, 23 commissioned, 24 self-financed; the masters' registration categories the same) and the
+-- scholarship grades they choose from.
+INSERT INTO dm_hxlb (hxlbdm, hxmc) VALUES ('01', N'校复试线');
+INSERT INTO dm_hxlb (hxlbdm, hxmc) VALUES ('05', N'博士复试线');
+INSERT INTO dm_lqlb (lqlbm, lqlbmc) VALUES ('11', N'非定向');
+INSERT INTO dm_lqlb (lqlbm, lqlbmc) VALUES ('12', N'定向');
+INSERT INTO dm_lqlb (lqlbm, lqlbmc) VALUES ('23', N'委培');
+INSERT INTO dm_lqlb (lqlbm, lqlbmc) VALUES ('24', N'自筹');
+INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('11', N'非定向');
+INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('12', N'定向');
+INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('23', N'委培');
+INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('24', N'自筹');
+INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('1', N'一等奖学金');
+INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('2', N'二等奖学金');
+INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('3', N'三等奖学金');
+INSERT INTO zs_bs_jxjlb (lbdm, lbmc, px) VALUES ('1', N'一等奖学金', 1);
+INSERT INTO zs_bs_jxjlb (lbdm, lbmc, px) VALUES ('2', N'二等奖学金', 2);
 GO

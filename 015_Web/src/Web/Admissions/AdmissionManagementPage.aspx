@@ -6,14 +6,35 @@
 <form runat="server">
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="8">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:TemplateColumn HeaderText="考生编号" SortExpression="ksbh"><ItemTemplate><asp:Label ID="lblksbh" runat="server" Text='<%# Eval("ksbh") %>' /><asp:Label ID="lblbklbm" runat="server" Visible="false" Text='<%# Eval("bklbm") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="yxmc" HeaderText="院系" SortExpression="yxmc" />
+<asp:BoundColumn DataField="zymc" HeaderText="报考专业" SortExpression="zymc" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" SortExpression="ksfs" />
+<asp:BoundColumn DataField="zf" HeaderText="初试总分" SortExpression="zf" />
+<asp:BoundColumn DataField="fscj" HeaderText="复试成绩" SortExpression="fscj" />
+<asp:BoundColumn DataField="zhcj" HeaderText="综合成绩" SortExpression="zhcj" />
+<asp:TemplateColumn HeaderText="录取"><ItemTemplate><asp:Label ID="lbllqfs" runat="server" Visible="false" Text='<%# Eval("lqfs") %>' /><asp:DropDownList ID="drplqfs" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drplqfs_SelectedIndexChanged"><asp:ListItem Value="">请选择</asp:ListItem><asp:ListItem Value="1">录取</asp:ListItem><asp:ListItem Value="2">不录取</asp:ListItem></asp:DropDownList></ItemTemplate><EditItemTemplate><asp:Label ID="lbllqfs1" runat="server" Visible="false" Text='<%# Eval("lqfs") %>' /><asp:DropDownList ID="drplqfs1" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drplqfs1_SelectedIndexChanged"><asp:ListItem Value="">请选择</asp:ListItem><asp:ListItem Value="1">录取</asp:ListItem><asp:ListItem Value="2">不录取</asp:ListItem></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="录取类别"><ItemTemplate><asp:Label ID="lbllqlb" runat="server" Visible="false" Text='<%# Eval("lqlbm") %>' /><asp:DropDownList ID="drplqlb" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drplqlb_SelectedIndexChanged" /></ItemTemplate><EditItemTemplate><asp:Label ID="lbllqlb1" runat="server" Visible="false" Text='<%# Eval("lqlbm") %>' /><asp:DropDownList ID="drplqlb1" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drplqlb1_SelectedIndexChanged" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="录取专业"><ItemTemplate><asp:Label ID="lbllqzy" runat="server" Visible="false" Text='<%# Eval("lqzydm") %>' /><asp:DropDownList ID="drplqzy" runat="server" /></ItemTemplate><EditItemTemplate><asp:Label ID="lbllqzy1" runat="server" Visible="false" Text='<%# Eval("lqzydm") %>' /><asp:DropDownList ID="drplqzy1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="导师"><ItemTemplate><asp:Label ID="lblds" runat="server" Visible="false" Text='<%# Eval("dsbh") %>' /><asp:DropDownList ID="drpds" runat="server" /></ItemTemplate><EditItemTemplate><asp:Label ID="lblds1" runat="server" Visible="false" Text='<%# Eval("dsbh") %>' /><asp:DropDownList ID="drpds1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="奖学金"><ItemTemplate><asp:Label ID="lbljxj" runat="server" Visible="false" Text='<%# Eval("jxjlb") %>' /><asp:DropDownList ID="drpjxj" runat="server" /></ItemTemplate><EditItemTemplate><asp:Label ID="lbljxj1" runat="server" Visible="false" Text='<%# Eval("jxjlb") %>' /><asp:DropDownList ID="drpjxj1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="lqlb" HeaderText="录取类别" />
+<asp:BoundColumn DataField="ds" HeaderText="导师" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdSave" runat="server" CommandName="Delete" Text="确定" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="确定" /> <asp:LinkButton ID="cmdCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="Ibselect" runat="server" />
 <asp:Label ID="ExamineeNoLabel" runat="server" />
 <asp:TextBox ID="ExamineeNoTextBox" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="QueryTypeDropDown" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="QueryTypeDropDown" runat="server" AutoPostBack="true"><asp:ListItem Value="wlq">未录取</asp:ListItem><asp:ListItem Value="nlq">拟录取</asp:ListItem></asp:DropDownList>
 <asp:LinkButton ID="SubmitLinkButton" runat="server" />
 <asp:DropDownList ID="ScholarshipDropDown" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />

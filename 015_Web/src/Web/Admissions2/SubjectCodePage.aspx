@@ -15,7 +15,7 @@
 <asp:TemplateColumn HeaderText="命题院系"><ItemTemplate><%# Eval("mtyxmc") %></ItemTemplate><EditItemTemplate><asp:Label ID="lblmtyx1" runat="server" Visible="false" Text='<%# Eval("mtyx") %>' /><asp:DropDownList ID="drpmtyx1" runat="server" /></EditItemTemplate><FooterTemplate><asp:DropDownList ID="drpmtyx" runat="server" /></FooterTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="满分值"><ItemTemplate><%# Eval("mfz") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtmfz1" runat="server" Text='<%# Eval("mfz") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtmfz" runat="server" /></FooterTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="是否实考"><ItemTemplate><%# Eval("sjkm") %></ItemTemplate><EditItemTemplate><asp:Label ID="lblsj1" runat="server" Visible="false" Text='<%# Eval("sjkm") %>' /><asp:CheckBox ID="chksj1" runat="server" /></EditItemTemplate><FooterTemplate><asp:CheckBox ID="chksj1" runat="server" /></FooterTemplate></asp:TemplateColumn>
-<asp:EditCommandColumn EditText="修改" UpdateText="保存" CancelText="取消" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="保存" /> <asp:LinkButton ID="cmdCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate><FooterTemplate><asp:LinkButton ID="cmdAddRow" runat="server" CommandName="Update" Text="添加" /></FooterTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>

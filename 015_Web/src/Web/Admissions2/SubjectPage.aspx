@@ -17,7 +17,7 @@
 <asp:TemplateColumn HeaderText="单考"><ItemTemplate><%# Eval("dkbjmc") %></ItemTemplate><EditItemTemplate><asp:Label ID="lbldkbj1" runat="server" Visible="false" Text='<%# Eval("dkbj") %>' /><asp:CheckBox ID="chkdkbj1" runat="server" /></EditItemTemplate><FooterTemplate><asp:CheckBox ID="chkdkbj" runat="server" /></FooterTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="参考书目"><ItemTemplate><%# Eval("cksm") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtcksm1" runat="server" Text='<%# Eval("cksm") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtcksm" runat="server" /></FooterTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="备注"><ItemTemplate><%# Eval("bz") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtbz1" runat="server" Text='<%# Eval("bz") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtbz" runat="server" /></FooterTemplate></asp:TemplateColumn>
-<asp:EditCommandColumn EditText="修改" UpdateText="保存" CancelText="取消" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="保存" /> <asp:LinkButton ID="cmdCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate><FooterTemplate><asp:LinkButton ID="cmdAddRow" runat="server" CommandName="Update" Text="添加" /></FooterTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>

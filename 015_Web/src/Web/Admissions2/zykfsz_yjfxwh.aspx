@@ -17,7 +17,7 @@
 <asp:TemplateColumn HeaderText="研究方向名称"><ItemTemplate><%# Eval("yjfxmc") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtmc1" runat="server" Text='<%# Eval("yjfxmc") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtmc" runat="server" /></FooterTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="专业代码"><ItemTemplate><%# Eval("zydm") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtzydm1" runat="server" Text='<%# Eval("zydm") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtzydm" runat="server" /></FooterTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="提交"><ItemTemplate><asp:Label ID="lbltjbj" runat="server" Text='<%# Eval("tjbj") %>' /></ItemTemplate></asp:TemplateColumn>
-<asp:EditCommandColumn EditText="修改" UpdateText="保存" CancelText="取消" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="保存" /> <asp:LinkButton ID="cmdCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /><asp:LinkButton ID="Linkbutton3" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><FooterTemplate><asp:LinkButton ID="cmdAddRow" runat="server" CommandName="Update" Text="添加" /></FooterTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>

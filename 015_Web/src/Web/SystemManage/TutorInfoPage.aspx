@@ -5,7 +5,16 @@
 <body>
 <form runat="server" enctype="multipart/form-data">
 <asp:LinkButton ID="cmdRefresh" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="15">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:TemplateColumn HeaderText="导师编号"><ItemTemplate><asp:Label ID="lbldsbh" runat="server" Text='<%# Eval("dsbh") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="dsxm" HeaderText="导师姓名" />
+<asp:BoundColumn DataField="dslb" HeaderText="导师类别" />
+<asp:BoundColumn DataField="zymc" HeaderText="专业" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" />
