@@ -188,8 +188,10 @@ GO
 
 -- ---------- doctoral online registration ----------
 
--- bmxxedit2: the exam subjects an applicant of the college, major, research direction and
--- supervisor chooses from (zs_bs_kmcj, their names from zs_bs_kskm), each as "code name".
+-- bmxxedit2: the subject groups an applicant of the college, major, research direction and
+-- supervisor chooses from (zs_bs_kmcj, one group a kskmzbh), each as the page splits it: its foreign
+-- language, first and second paper (by the unit dydm 1, 2, 3 of zs_bs_kskm), each the code followed
+-- by the name, joined by '|'.
 CREATE PROCEDURE p_bswb_kmxz_proc
 	@yxsh nvarchar(10) = NULL,
 	@zydm nvarchar(10) = NULL,
@@ -197,11 +199,17 @@ CREATE PROCEDURE p_bswb_kmxz_proc
 	@dsbh nvarchar(20) = NULL,
 	@userid nvarchar(20) = NULL
 AS
-	SELECT DISTINCT k.kskmdm + ' ' + ISNULL(s.kskmmc, '') AS km
-	FROM zs_bs_kmcj k LEFT JOIN zs_bs_kskm s ON s.kskmdm = k.kskmdm
-	WHERE k.yxsh = RTRIM(@yxsh) AND k.zydm = RTRIM(@zydm)
-		AND (ISNULL(RTRIM(@yjfxm), '') = '' OR k.yjfxdm = RTRIM(@yjfxm))
-		AND (ISNULL(RTRIM(@dsbh), '') = '' OR k.dsbh = RTRIM(@dsbh))
+	SELECT DISTINCT
+		(SELECT TOP 1 k.kskmdm + ISNULL(s.kskmmc, '') FROM zs_bs_kmcj k JOIN zs_bs_kskm s ON s.kskmdm = k.kskmdm
+			WHERE k.id = g.id AND k.kskmzbh = g.kskmzbh AND s.dydm = '1') + '|'
+		+ (SELECT TOP 1 k.kskmdm + ISNULL(s.kskmmc, '') FROM zs_bs_kmcj k JOIN zs_bs_kskm s ON s.kskmdm = k.kskmdm
+			WHERE k.id = g.id AND k.kskmzbh = g.kskmzbh AND s.dydm = '2') + '|'
+		+ (SELECT TOP 1 k.kskmdm + ISNULL(s.kskmmc, '') FROM zs_bs_kmcj k JOIN zs_bs_kskm s ON s.kskmdm = k.kskmdm
+			WHERE k.id = g.id AND k.kskmzbh = g.kskmzbh AND s.dydm = '3') AS km
+	FROM zs_bs_kmcj g
+	WHERE g.yxsh = RTRIM(@yxsh) AND g.zydm = RTRIM(@zydm)
+		AND (ISNULL(RTRIM(@yjfxm), '') = '' OR g.yjfxdm = RTRIM(@yjfxm))
+		AND (ISNULL(RTRIM(@dsbh), '') = '' OR g.dsbh = RTRIM(@dsbh))
 	ORDER BY 1;
 GO
 

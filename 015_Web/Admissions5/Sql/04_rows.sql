@@ -55,19 +55,33 @@ INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('8001', N'硕士拟录取', 2, '80', 'Admissions/AdmissionManagementPage.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('8002', N'博士拟录取', 2, '80', 'Admissions/nlqgl_bs.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('8003', N'录取名单', 2, '80', 'Admissions/AdmissionListPage.aspx', NULL, '_blank', 0, '1');
-INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('8004', N'录取审批', 2, '80', 'Admissions/AdmissionReviewPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('8004', N'博士录取审批', 2, '80', 'Admissions/AdmissionReviewPage.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('90', N'推免生管理', 1, '0', NULL, NULL, NULL, 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('9001', N'申请审核', 2, '90', 'Tmsgl/ApplicationReviewPage.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('9002', N'面试通知', 2, '90', 'Tmsgl/PublishInterviewPage.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('9003', N'拟录取', 2, '90', 'Tmsgl/tmsnlqgl.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('95', N'通知公告', 1, '0', NULL, NULL, NULL, 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('9501', N'发布通知', 2, '95', 'tzgg/tzgg_add.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1010', N'导师', 2, '10', 'SystemManage/TutorInfoPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1011', N'博士导师', 2, '10', 'SystemManage/dmwh_dsxx_bs.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('2006', N'博士准考证号', 2, '20', 'Enrollment/UndergraduateTicketArrangementPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('4006', N'博士院系招生信息', 2, '40', 'Admissions2/DoctoralDepartmentPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('6006', N'硕士成绩一次录入', 2, '60', 'Scores/cscjlrtmp1_ss.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('6007', N'硕士成绩校验转入', 2, '60', 'Scores/ScoreTransferPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('6008', N'博士成绩一次录入', 2, '60', 'Scores/cscjlrtmp1_bs.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('6009', N'博士成绩二次录入', 2, '60', 'Scores/cscjlrtmp2_bs.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('6010', N'博士成绩校验转入', 2, '60', 'Scores/ScoreReviewPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('7006', N'校复试线', 2, '70', 'Retest/RetestStandardPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('7007', N'博士复试线', 2, '70', 'Retest/XxfsbzkSettingsPage.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('7008', N'博士复试成绩录入', 2, '70', 'Retest/Fscjlr_bs.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('8005', N'硕士录取审批', 2, '80', 'Admissions/AdmissionReviewPage2.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_groupmodule (groupcode, modulecode) SELECT '01', modulecode FROM t_comm_module;
 GO
 
--- The current year of the school's admissions (UnitInfoPage keeps the rest of the row) and the
+-- The current year of the school's admissions (UnitInfoPage keeps the rest of the row, which its save
+-- finds by the school's code, empty until then) and the
 -- current term of the doctoral online registration, open through the year.
-INSERT INTO zs_dwxx (zsnd) VALUES (CONVERT(varchar(4), YEAR(GETDATE())));
+INSERT INTO zs_dwxx (dwdm, zsnd) VALUES ('', CONVERT(varchar(4), YEAR(GETDATE())));
 INSERT INTO zs_bszsbmsz (currentxq, zsnd, rxjj, wbksrq, wbjzrq)
 	VALUES ('1', CONVERT(varchar(4), YEAR(GETDATE())), CONVERT(varchar(4), YEAR(GETDATE())),
 		CONVERT(datetime, CONVERT(varchar(4), YEAR(GETDATE())) + '0101', 112), CONVERT(datetime, CONVERT(varchar(4), YEAR(GETDATE())) + '-12-31 23:59:59', 120));

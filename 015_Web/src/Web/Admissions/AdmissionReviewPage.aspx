@@ -8,9 +8,29 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <input type="image" id="Image3" runat="server" />
 <input type="image" id="Image1" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
-<asp:RadioButton ID="UnadmittedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="AdmittedRadio" runat="server" AutoPostBack="true" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="10">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:BoundColumn DataField="yxsm" HeaderText="录取院系" />
+<asp:BoundColumn DataField="bkyxsm" HeaderText="报考院系" />
+<asp:BoundColumn DataField="bkzymc" HeaderText="报考专业" />
+<asp:BoundColumn DataField="lqzymc" HeaderText="录取专业" />
+<asp:BoundColumn DataField="bklb" HeaderText="报考类别" />
+<asp:BoundColumn DataField="lqlb" HeaderText="录取类别" />
+<asp:BoundColumn DataField="bkds" HeaderText="报考导师" />
+<asp:BoundColumn DataField="lqds" HeaderText="录取导师" />
+<asp:BoundColumn DataField="cscj" HeaderText="初试成绩" SortExpression="cscj" />
+<asp:BoundColumn DataField="fscj" HeaderText="复试成绩" SortExpression="fscj" />
+<asp:BoundColumn DataField="lqlbm" Visible="false" />
+<asp:TemplateColumn HeaderText="录取类别"><ItemTemplate><asp:DropDownList ID="drplqlb" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="录取"><ItemTemplate><%# GetSflq(Eval("lqbj").ToString()) %></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
+<asp:RadioButton ID="UnadmittedRadio" runat="server" AutoPostBack="true" GroupName="lqzt" Text="未审核" />
+<asp:RadioButton ID="AdmittedRadio" runat="server" AutoPostBack="true" GroupName="lqzt" Text="已审核" />
 <asp:Label ID="lblcolor" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />

@@ -4,7 +4,17 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="15">
+<Columns>
+<asp:BoundColumn DataField="yxmc" HeaderText="院系" />
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" />
+<asp:BoundColumn DataField="cscj" HeaderText="初试成绩" />
+<asp:TemplateColumn HeaderText="复试成绩"><ItemTemplate><asp:TextBox ID="txtfscj" runat="server" Text='<%# Eval("fscj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="tjbj" Visible="false" />
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
