@@ -73,6 +73,23 @@ namespace Admissions5.Tests
 			return Send(target, sb.ToString(), "multipart/form-data; boundary=" + boundary);
 		}
 
+		/// <summary>Sends a plain form (not the page's Web Forms postback) to <paramref name="action"/>, relative to the page: name, value, name, value, ... (a name may come again).</summary>
+		public string Submit(string action, params string[] nameValues)
+		{
+			StringBuilder body = new StringBuilder();
+			for (int i = 0; i + 1 < nameValues.Length; i += 2)
+				body.Append(body.Length == 0 ? "" : "&").Append(HttpUtility.UrlEncode(nameValues[i])).Append('=').Append(HttpUtility.UrlEncode(nameValues[i + 1]));
+			return Send(new Uri(new Uri(Url), action), body.ToString(), null);
+		}
+
+		/// <summary>The name of the check box (id ending with <paramref name="id"/>) in the grid row whose next cell reads <paramref name="cell"/>.</summary>
+		public string CheckBoxBefore(string cell, string id = "chkSel")
+		{
+			Match m = Regex.Match(Html, "name=\"([^\"]*\\$" + Regex.Escape(id) + ")\"[^>]*>(?:</span>)?</td><td>" + Regex.Escape(cell) + "<");
+			if (!m.Success) throw new InvalidOperationException("no row of " + cell + " on " + Url);
+			return m.Groups[1].Value;
+		}
+
 		/// <summary>The name (or the postback target of a link button) of the control whose id ends with <paramref name="id"/> (controls inside grids get prefixes).</summary>
 		public string Name(string id)
 		{

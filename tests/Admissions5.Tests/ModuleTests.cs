@@ -76,31 +76,22 @@ namespace Admissions5.Tests
 		}
 	
 		[Fact]
-		public void Scores_a_subject_of_the_year_and_a_registration_of_it_get_their_score_entered()
+		public void Scores_entered_twice_are_checked_transferred_and_listed()
 		{
 			Browser b = site.Staff();
-			string[] cm = site.MastersCollegeAndMajor(b);
-			string subject = "S" + site.Run;
-			b.Get("Web/Admissions2/SubjectPage.aspx");
-			b.Post(new Dictionary<string, string> { { b.Name("txtkskmdm"), subject }, { b.Name("txtdydm"), "01" }, { b.Name("txtkskmmc"), "专业基础" + site.Run }, { b.Name("txtmfz"), "150" } }, null, b.Name("cmdAddRow"));
-			Assert.Contains("专业基础" + site.Run, b.Html);
+			string[] applicant = site.MastersApplicant(b);
+			b.Get("Web/Scores/ScoreListPage.aspx");
+			b.Post(new Dictionary<string, string>(), "btnSearch");
+			Assert.Matches(applicant[0] + "</td><td>钱进</td>.*<td>120.00</td>", b.Html);
+		}
 
-			string ksbh = "1000126" + site.Run + "01";
-			b.Get("Web/Enrollment/bmgladd_ss.aspx");
-			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "B" + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "钱进" }, { "GenderList", "1" },
-				{ "BirthDateBox", "2000-02-02" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012000020" + site.Run }, { "AdmissionSchoolList", cm[0] },
-				{ "MajorList", cm[1] }, { "ExamModeList", "11" }, { "ForeignLangExam1List", subject } }, "Imagebutton1");
-			Assert.Contains("bmgl_ss.aspx", b.Url);
-			Assert.Contains("钱进", b.Html);
-
-			b.Get("Web/Scores/ScoreEntryPage.aspx");
-			b.Post(new Dictionary<string, string> { { "SubjectDropDown", subject } }, null, "SubjectDropDown");
+		[Fact]
+		public void Retest_the_schools_line_marks_the_applicant_whom_the_list_confirms_and_the_roster_shows()
+		{
+			Browser b = site.Staff();
+			string ksbh = site.MastersRetestApplicant(b);
+			b.Get("Web/Admissions3/RetestRosterPage.aspx");
 			Assert.Contains(ksbh, b.Html);
-			b.Post(new Dictionary<string, string> { { b.Name("txtCJ"), "120" } }, null, "cmdsave");
-			Assert.Contains("保存成功", b.Html);
-			b.Get("Web/Scores/ScoreEntryPage.aspx");
-			b.Post(new Dictionary<string, string> { { "SubjectDropDown", subject } }, null, "SubjectDropDown");
-			Assert.Contains("value=\"120.00\"", b.Html);
 		}
 	
 		[Fact]

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using Xunit;
 
@@ -26,6 +27,62 @@ namespace Admissions5.Tests
 
 			Browser teacher = site.Staff(user, "pw");
 			Assert.Contains("张老师 已登录", teacher.Html);
+		}
+
+		[Fact]
+		public void A_group_gets_its_modules_and_users_and_its_user_sees_only_those_modules()
+		{
+			Browser b = site.Staff();
+			string group = "G" + site.Run.Substring(2), user = "g" + site.Run;
+			b.Get("Web/SystemManage/UserGroupList.aspx");
+			b.Post(new Dictionary<string, string>(), null, "cmdAdd");
+			b.Post(new Dictionary<string, string> { { "txtgroupcode", group }, { "txtgroupdesc", "成绩组" + site.Run } }, null, "cmdAdd");
+			Assert.Contains("UserGroupList.aspx", b.Url);
+			Assert.Contains("成绩组" + site.Run, b.Html);
+			b.Get("Web/SystemManage/UseEdit.aspx");
+			b.Post(new Dictionary<string, string> { { "txtyhh", user }, { "txtxm", "赵秘书" }, { "txtPass", "pw" }, { "drodw", "" }, { "drpyhz", group } }, null, "cmdAdd");
+			Assert.Contains("UserManager.aspx", b.Url);
+			// The group's modules: the score entry and the score list.
+			b.Get("Web/SystemManage/UserGroupManageModule.aspx?id=" + group);
+			b.Submit("UserGroupManageModule.aspx?id=" + group, "dowhat", "1", "moduleValueID", "6001", "moduleValueID", "6004");
+			Assert.Contains("UserGroupList.aspx", b.Url);
+			// Its users: the new one is there; the administrator is moved over too.
+			b.Get("Web/SystemManage/UserGroupManageUser.aspx?id=" + group);
+			Assert.Matches("msel_SelectTo0[^/]*<option[^>]*value=\"" + user + "\"", b.Html);
+			b.Post(new Dictionary<string, string> { { "msel_SelectFrom0", "admin" } }, null, "msel_Add0");
+			b.Post(new Dictionary<string, string>(), null, "cmdAdd");
+			b.Get("Web/SystemManage/UserGroupManageUser.aspx?id=" + group);
+			Assert.Matches("msel_SelectTo0[^/]*<option[^>]*value=\"admin\"", b.Html);
+
+			Browser clerk = site.Staff(user, "pw");
+			Assert.Contains("Scores/ScoreEntryPage.aspx", clerk.Html);
+			Assert.Contains("Scores/ScoreListPage.aspx", clerk.Html);
+			Assert.DoesNotContain("SystemManage/UserManager.aspx", clerk.Html);
+		}
+
+		[Fact]
+		public void A_new_year_gets_the_colleges_and_majors_of_the_year_before()
+		{
+			Browser b = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(b);
+			b.Get("Web/SystemManage/UnitInfoPage.aspx");
+			string year = Browser.Fields(b.Html)["txtzsnd"], next = (int.Parse(year) + 1).ToString();
+			b.Post(new Dictionary<string, string> { { "txtzsnd", next } }, "cmdAdd");
+			try
+			{
+				b.Get("Web/SystemManage/systeminit.aspx");
+				Assert.Contains(">" + next + "<", b.Html);
+				b.Post(new Dictionary<string, string>(), "ImageButton1");
+				Assert.Contains("初始化系统成功", b.Html);
+				b.Get("Web/SystemManage/MajorManagePage.aspx");
+				b.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+				Assert.Contains("专业" + cm[1], b.Html);
+			}
+			finally
+			{
+				b.Get("Web/SystemManage/UnitInfoPage.aspx");
+				b.Post(new Dictionary<string, string> { { "txtzsnd", year } }, "cmdAdd");
+			}
 		}
 	}
 }

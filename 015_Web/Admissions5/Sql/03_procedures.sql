@@ -5,34 +5,35 @@
 
 -- ---------- system set-up ----------
 
--- systeminit: initialises the year @nd: the per-year settings (colleges, majors, research
--- directions, subjects, retest subjects, group quotas) that the year lacks are copied from the year
--- before.
+-- systeminit: initialises the year @nd: the per-year settings (colleges, majors, subjects, retest
+-- subjects, group quotas) of the year before that the year lacks are copied into it.
 CREATE PROCEDURE p_GzsInit_proc
 	@nd varchar(10) = NULL
 AS
 	DECLARE @prev varchar(10);
 	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
 	SET @prev = CONVERT(varchar(10), CONVERT(int, @nd) - 1);
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_yxsh WHERE nd = @nd)
-		INSERT INTO zs_ss_yxsh (nd, yxsh, yxmc, bz, jzgbrs, lxfs, nfsrs, nzjhnrs, nzsrs, yjdz, yjsms, yzbm, zsfzr, zsjhxds)
-		SELECT @nd, yxsh, yxmc, bz, jzgbrs, lxfs, nfsrs, nzjhnrs, nzsrs, yjdz, yjsms, yzbm, zsfzr, zsjhxds FROM zs_ss_yxsh WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_zydm WHERE nd = @nd)
-		INSERT INTO zs_ss_zydm (nd, yxsh, zydm, zymc, jc, jzgbrs, wpjf, zcjf)
-		SELECT @nd, yxsh, zydm, zymc, jc, jzgbrs, wpjf, zcjf FROM zs_ss_zydm WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_kskm WHERE nd = @nd)
-		INSERT INTO zs_ss_kskm (nd, kskmdm, dydm, kskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz)
-		SELECT @nd, kskmdm, dydm, kskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz FROM zs_ss_kskm WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_tkkm WHERE nd = @nd)
-		INSERT INTO zs_ss_tkkm (nd, kskmdm, kskmmc, mfz, xzbj, dkbj)
-		SELECT @nd, kskmdm, kskmmc, mfz, xzbj, dkbj FROM zs_ss_tkkm WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_jcfskm WHERE nd = @nd)
-		INSERT INTO zs_ss_jcfskm (nd, fskmdm, fskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz)
-		SELECT @nd, fskmdm, fskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz FROM zs_ss_jcfskm WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_zb WHERE nd = @nd)
-		INSERT INTO zs_ss_zb (nd, yxsh, zbdm, zbmc) SELECT @nd, yxsh, zbdm, zbmc FROM zs_ss_zb WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_zbzy WHERE nd = @nd)
-		INSERT INTO zs_ss_zbzy (nd, yxsh, zbdm, zydm) SELECT @nd, yxsh, zbdm, zydm FROM zs_ss_zbzy WHERE nd = @prev;
+	INSERT INTO zs_ss_yxsh (nd, yxsh, yxmc, bz, jzgbrs, lxfs, nfsrs, nzjhnrs, nzsrs, yjdz, yjsms, yzbm, zsfzr, zsjhxds)
+	SELECT @nd, yxsh, yxmc, bz, jzgbrs, lxfs, nfsrs, nzjhnrs, nzsrs, yjdz, yjsms, yzbm, zsfzr, zsjhxds FROM zs_ss_yxsh p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_yxsh t WHERE t.nd = @nd AND t.yxsh = p.yxsh);
+	INSERT INTO zs_ss_zydm (nd, yxsh, zydm, zymc, jc, jzgbrs, wpjf, zcjf)
+	SELECT @nd, yxsh, zydm, zymc, jc, jzgbrs, wpjf, zcjf FROM zs_ss_zydm p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_zydm t WHERE t.nd = @nd AND t.yxsh = p.yxsh AND t.zydm = p.zydm);
+	INSERT INTO zs_ss_kskm (nd, kskmdm, dydm, kskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz)
+	SELECT @nd, kskmdm, dydm, kskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz FROM zs_ss_kskm p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_kskm t WHERE t.nd = @nd AND t.kskmdm = p.kskmdm);
+	INSERT INTO zs_ss_tkkm (nd, kskmdm, kskmmc, mfz, xzbj, dkbj)
+	SELECT @nd, kskmdm, kskmmc, mfz, xzbj, dkbj FROM zs_ss_tkkm p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_tkkm t WHERE t.nd = @nd AND t.kskmdm = p.kskmdm);
+	INSERT INTO zs_ss_jcfskm (nd, fskmdm, fskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz)
+	SELECT @nd, fskmdm, fskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz FROM zs_ss_jcfskm p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_jcfskm t WHERE t.nd = @nd AND t.fskmdm = p.fskmdm);
+	INSERT INTO zs_ss_zb (nd, yxsh, zbdm, zbmc)
+	SELECT @nd, yxsh, zbdm, zbmc FROM zs_ss_zb p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_zb t WHERE t.nd = @nd AND t.yxsh = p.yxsh AND t.zbdm = p.zbdm);
+	INSERT INTO zs_ss_zbzy (nd, yxsh, zbdm, zydm)
+	SELECT @nd, yxsh, zbdm, zydm FROM zs_ss_zbzy p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_zbzy t WHERE t.nd = @nd AND t.yxsh = p.yxsh AND t.zbdm = p.zbdm AND t.zydm = p.zydm);
 GO
 
 -- The functions each college may use (zs_ss_zykfsz: category lb, function gndm, in order xh; syzt '1'

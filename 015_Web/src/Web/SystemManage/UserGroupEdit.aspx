@@ -2,7 +2,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form id="Form1" runat="server">
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="txtgroupcode" runat="server" />

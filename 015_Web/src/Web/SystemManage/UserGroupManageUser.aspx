@@ -6,14 +6,14 @@
 <asp:Label ID="lbgroupcode" runat="server" />
 <asp:Label ID="lbgroupdesc" runat="server" />
 <asp:TextBox ID="groupID" runat="server" />
-<select id="msel_SelectFrom0" runat="server"></select>
-<select id="msel_SelectTo0" runat="server"></select>
+<select id="msel_SelectFrom0" runat="server" multiple="true" size="10" DataTextField="username" DataValueField="userid"></select>
+<select id="msel_SelectTo0" runat="server" multiple="true" size="10" DataTextField="username" DataValueField="userid"></select>
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
-<button id="msel_AddAll0" runat="server"></button>
-<button id="msel_Remove0" runat="server"></button>
-<button id="msel_RemoveAll0" runat="server"></button>
-<button id="msel_Add0" runat="server"></button>
+<button id="msel_AddAll0" runat="server">&gt;&gt;</button>
+<button id="msel_Remove0" runat="server">&lt;</button>
+<button id="msel_RemoveAll0" runat="server">&lt;&lt;</button>
+<button id="msel_Add0" runat="server">&gt;</button>
 </form>
 </body>
 </html>

@@ -1,0 +1,118 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Admissions5.Tests
+{
+	/// <summary>Admission: the applicants confirmed for the retest are proposed for admission on the admission screens
+	/// and the proposals approved (Admissions, Admissions2).</summary>
+	[Collection("site")]
+	public class AdmissionTests
+	{
+		readonly AdmissionsSite site;
+		public AdmissionTests(AdmissionsSite site) { this.site = site; }
+
+		static string Alert(Browser b) => Regex.Match(b.Html, "alert\\('([^']*)'").Groups[1].Value;
+
+		[Fact]
+		public void A_masters_applicant_is_proposed_and_the_proposal_approved()
+		{
+			Browser b = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(b);
+			string ksbh = site.MastersRetestApplicant(b), tutor = site.Supervisors(b)[0];
+			b.Get("Web/Admissions/AdmissionManagementPage.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
+			Assert.Contains(">" + ksbh + "<", b.Html);
+			b.Post(new Dictionary<string, string> { { b.Name("drplqfs"), "1" } }, null, b.Name("drplqfs"));
+			b.Post(new Dictionary<string, string> { { b.Name("drplqlb"), "12" }, { b.Name("drplqzy"), cm[1] }, { b.Name("drpds"), tutor } }, null, b.Name("cmdSave"));
+			Assert.Equal("录取成功!", Alert(b));
+			b.Post(new Dictionary<string, string> { { "QueryTypeDropDown", "nlq" } }, null, "QueryTypeDropDown");
+			Assert.Contains(">" + ksbh + "<", b.Html);
+
+			b.Get("Web/Admissions/AdmissionReviewPage2.aspx");
+			b.Post(new Dictionary<string, string> { { "YearList", System.DateTime.Now.Year.ToString() } }, null, "YearList");
+			b.Post(new Dictionary<string, string> { { "CollegeList", cm[0] } }, null, "CollegeList");
+			b.Post(new Dictionary<string, string> { { "shzt", "Rdows" } }, null, "Rdows");
+			Assert.Contains(">" + ksbh + "<", b.Html);
+			b.Post(new Dictionary<string, string>(), "ReviewButton");
+			Assert.Equal("审核成功!", Alert(b));
+			Assert.DoesNotContain(">" + ksbh + "<", b.Html);
+			b.Post(new Dictionary<string, string> { { "shzt", "rdoys" } }, null, "rdoys");
+			Assert.Contains(">" + ksbh + "<", b.Html);
+
+			b.Get("Web/Admissions/MasterAdmissionListQuery.aspx");
+			Assert.Matches(ksbh + "</td><td>钱进</td>.*<td>录取</td>", b.Html);
+			b.Get("Web/Admissions/AdmissionStatsPage.aspx");
+			Assert.Matches(cm[1] + "</td><td>专业" + cm[1] + "</td><td>1</td><td>1</td>", b.Html);
+		}
+
+		[Fact]
+		public void A_doctoral_applicant_is_numbered_scored_confirmed_proposed_and_approved()
+		{
+			Browser b = site.Staff();
+			string[] cm = site.DoctoralCollegeAndMajor(b);
+			string college = cm[0], major = cm[1], r = cm[2], tutor = site.Supervisors(b)[1], userid = site.DoctoralApplicant(b).Item1;
+			// The approved online registrations are taken into the registrations and numbered by the school's code.
+			b.Get("Web/Bswb/wbsjsh.aspx");
+			b.Post(new Dictionary<string, string>(), "Button2");
+			Assert.Equal("转入成功!", Alert(b));
+			b.Get("Web/SystemManage/UnitInfoPage.aspx");
+			b.Post(new Dictionary<string, string> { { "txtdwdm", "10001" } }, "cmdAdd");
+			Assert.Equal("保存成功！", Alert(b));
+			b.Get("Web/Enrollment/UndergraduateTicketArrangementPage.aspx");
+			b.Post(new Dictionary<string, string>(), "AutoArrangeImage");
+			string ksbh = Regex.Match(b.Html, userid + "</td><td>李明</td><td>[^<]*</td><td>[^<]*</td><td>(10001\\d{10})</td>").Groups[1].Value;
+			Assert.NotEqual("", ksbh);
+			// Each of his three subjects scored twice (80), the entries compared and transferred.
+			foreach (string[] entry in new[] { new[] { "Web/Scores/cscjlrtmp1_bs.aspx", "drpkskm" }, new[] { "Web/Scores/cscjlrtmp2_bs.aspx", "SubjectDropDown" } })
+				foreach (string unit in new[] { "1", "2", "3" })
+				{
+					b.Get(entry[0]);
+					b.Post(new Dictionary<string, string> { { entry[1], unit + r } }, null, entry[1]);
+					b.Post(new Dictionary<string, string> { { b.Name("txtCJ"), "80" } }, null, "cmdsave");
+					Assert.Equal("保存成功！", Alert(b));
+				}
+			b.Get("Web/Scores/ScoreReviewPage.aspx");
+			b.Post(new Dictionary<string, string>(), "TransferButton");
+			Assert.Equal("成绩转入成功！", Alert(b));
+			// Confirmed for the retest; below any line, the confirmation asks for the reason (PgDailog_bs).
+			b.Get("Web/Retest/fsmdqd_bs.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", college } }, null, "CollegeDropDown");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "ConfirmRetestButton");
+			Assert.Contains("PgDailog_bs.aspx", b.Html);
+			b.Get("Web/Retest/PgDailog_bs.aspx");
+			b.Post(new Dictionary<string, string> { { "txtpgyy", "成绩优秀" } }, "btnSave");
+			b.Get("Web/Retest/fsmdqd_bs.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", college } }, null, "CollegeDropDown");
+			Assert.Matches(ksbh + "</td>.*复试己确定", b.Html);
+			// His retest score (85) entered and submitted; the college's places (DoctoralDepartmentPage).
+			b.Get("Web/Retest/Fscjlr_bs.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			b.Post(new Dictionary<string, string> { { b.Name("txtfscj"), "85" } }, null, "cmdAdd");
+			Assert.Equal("保存成功", Alert(b));
+			b.Post(new Dictionary<string, string>(), null, "btntj");
+			Assert.Equal("提交成功！", Alert(b));
+			b.Get("Web/Admissions2/DoctoralDepartmentPage.aspx");
+			b.Post(new Dictionary<string, string> { { "DepartmentList", college } }, null, "DepartmentList");
+			b.Post(new Dictionary<string, string> { { "NewPlanCountBox", "5" } }, "btsave");
+
+			// Proposed (nlqgl_bs), then changed in the proposals' list, which submits him; approved (AdmissionReviewPage).
+			b.Get("Web/Admissions/nlqgl_bs.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			Assert.Contains(">" + ksbh + "<", b.Html);
+			b.Post(new Dictionary<string, string> { { b.Name("drplqfs"), "1" } }, null, b.Name("drplqfs"));
+			b.Post(new Dictionary<string, string> { { b.Name("drplqlb"), "11" }, { b.Name("drplqzy"), major }, { b.Name("drpds"), tutor } }, null, b.Name("cmdSave"));
+			b.Post(new Dictionary<string, string> { { "drpcxfs", "nlq" } }, null, "drpcxfs");
+			b.Post(new Dictionary<string, string>(), null, b.Name("cmdEdit"));
+			Assert.Equal(major, Browser.Fields(b.Html)[b.Name("drplqzy1")]);
+			b.Post(new Dictionary<string, string>(), null, b.Name("cmdUpdate"));
+			b.Get("Web/Admissions/AdmissionReviewPage.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", college } }, null, "CollegeDropDown");
+			b.Post(new Dictionary<string, string> { { "lqzt", "UnadmittedRadio" } }, null, "UnadmittedRadio");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "Image1");
+			Assert.Equal("审核完毕!", Alert(b));
+			b.Post(new Dictionary<string, string> { { "lqzt", "AdmittedRadio" } }, null, "AdmittedRadio");
+			Assert.Matches(new Regex(ksbh + "</td><td>李明</td>.*?己录取", RegexOptions.Singleline), b.Html);
+		}
+	}
+}
