@@ -255,7 +255,8 @@ GO
 
 -- ScoreDistributionPage, dydkcjtjb_ss_print: per masters' subject of the year whose full score is
 -- @mfz (empty: every one), the examinees, the average, those passing (60% of the full score), the
--- pass rate and the examinees in each fifth of the full score (fs1drs lowest .. fs5drs highest).
+-- pass rate and the examinees in each band of scores the year keeps for that full score
+-- (zs_ss_fsqjwh, fs1 to fs11 .. fs5 to fs51), else in each fifth of the full score (fs1drs lowest).
 CREATE PROCEDURE p_ss_dydkcjtjb
 	@nd varchar(10) = NULL,
 	@mfz varchar(10) = NULL
@@ -266,34 +267,39 @@ AS
 		CONVERT(decimal(10, 2), AVG(CASE WHEN c.cj >= 0 THEN c.cj END)) AS pjf,
 		SUM(CASE WHEN c.cj >= k.mfz * 0.6 THEN 1 ELSE 0 END) AS jgrs,
 		CASE WHEN COUNT(c.ksbh) = 0 THEN 0 ELSE CONVERT(decimal(10, 2), 100.0 * SUM(CASE WHEN c.cj >= k.mfz * 0.6 THEN 1 ELSE 0 END) / COUNT(c.ksbh)) END AS jgl,
-		SUM(CASE WHEN c.cj >= 0 AND c.cj < k.mfz * 0.2 THEN 1 ELSE 0 END) AS fs1drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.2 AND c.cj < k.mfz * 0.4 THEN 1 ELSE 0 END) AS fs2drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.4 AND c.cj < k.mfz * 0.6 THEN 1 ELSE 0 END) AS fs3drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.6 AND c.cj < k.mfz * 0.8 THEN 1 ELSE 0 END) AS fs4drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.8 THEN 1 ELSE 0 END) AS fs5drs
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0 AND c.cj < k.mfz * 0.2 THEN 1 WHEN c.cj >= q.fs1 AND c.cj <= q.fs11 THEN 1 ELSE 0 END) AS fs1drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.2 AND c.cj < k.mfz * 0.4 THEN 1 WHEN c.cj >= q.fs2 AND c.cj <= q.fs21 THEN 1 ELSE 0 END) AS fs2drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.4 AND c.cj < k.mfz * 0.6 THEN 1 WHEN c.cj >= q.fs3 AND c.cj <= q.fs31 THEN 1 ELSE 0 END) AS fs3drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.6 AND c.cj < k.mfz * 0.8 THEN 1 WHEN c.cj >= q.fs4 AND c.cj <= q.fs41 THEN 1 ELSE 0 END) AS fs4drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.8 THEN 1 WHEN c.cj >= q.fs5 AND c.cj <= q.fs51 THEN 1 ELSE 0 END) AS fs5drs
 	FROM v_ss_kskm k LEFT JOIN zs_ss_cscj c ON c.nd = k.nd AND c.kskmdm = k.kskmdm
+		LEFT JOIN zs_ss_fsqjwh q ON q.nd = k.nd AND q.mfz = k.mfz
 	WHERE k.nd = @nd AND (ISNULL(@mfz, '') = '' OR k.mfz = CONVERT(decimal(10, 2), @mfz))
-	GROUP BY k.kskmdm, k.kskmmc, k.mfz
+	GROUP BY k.kskmdm, k.kskmmc, k.mfz, q.mfz, q.fs1, q.fs11, q.fs2, q.fs21, q.fs3, q.fs31, q.fs4, q.fs41, q.fs5, q.fs51
 	ORDER BY k.kskmdm;
 GO
 
--- SubjectScoreSummaryPage, dydkcjtjb_bs_print: the same for the doctoral subjects (zs_bs_kskm).
+-- SubjectScoreSummaryPage, dydkcjtjb_bs_print: the same for the doctoral subjects (zs_bs_kskm, bands
+-- zs_bs_fsqjwh of the current year).
 CREATE PROCEDURE p_bs_dydkcjtjb
 	@nd varchar(10) = NULL,
 	@mfz varchar(10) = NULL
 AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
 	SELECT k.kskmdm + ' ' + k.kskmmc AS kskm, k.mfz,
 		COUNT(c.ksbh) AS ksrs,
 		CONVERT(decimal(10, 2), AVG(CASE WHEN c.cj >= 0 THEN c.cj END)) AS pjf,
 		SUM(CASE WHEN c.cj >= k.mfz * 0.6 THEN 1 ELSE 0 END) AS jgrs,
 		CASE WHEN COUNT(c.ksbh) = 0 THEN 0 ELSE CONVERT(decimal(10, 2), 100.0 * SUM(CASE WHEN c.cj >= k.mfz * 0.6 THEN 1 ELSE 0 END) / COUNT(c.ksbh)) END AS jgl,
-		SUM(CASE WHEN c.cj >= 0 AND c.cj < k.mfz * 0.25 THEN 1 ELSE 0 END) AS fs1drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.25 AND c.cj < k.mfz * 0.5 THEN 1 ELSE 0 END) AS fs2drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.5 AND c.cj < k.mfz * 0.75 THEN 1 ELSE 0 END) AS fs3drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.75 THEN 1 ELSE 0 END) AS fs4drs
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0 AND c.cj < k.mfz * 0.2 THEN 1 WHEN c.cj >= q.fs1 AND c.cj <= q.fs11 THEN 1 ELSE 0 END) AS fs1drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.2 AND c.cj < k.mfz * 0.4 THEN 1 WHEN c.cj >= q.fs2 AND c.cj <= q.fs21 THEN 1 ELSE 0 END) AS fs2drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.4 AND c.cj < k.mfz * 0.6 THEN 1 WHEN c.cj >= q.fs3 AND c.cj <= q.fs31 THEN 1 ELSE 0 END) AS fs3drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.6 AND c.cj < k.mfz * 0.8 THEN 1 WHEN c.cj >= q.fs4 AND c.cj <= q.fs41 THEN 1 ELSE 0 END) AS fs4drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.8 THEN 1 WHEN c.cj >= q.fs5 AND c.cj <= q.fs51 THEN 1 ELSE 0 END) AS fs5drs
 	FROM zs_bs_kskm k LEFT JOIN zs_bs_cscj c ON c.kskmdm = k.kskmdm
+		LEFT JOIN zs_bs_fsqjwh q ON q.nd = @nd AND q.mfz = k.mfz
 	WHERE ISNULL(@mfz, '') = '' OR k.mfz = CONVERT(decimal(10, 2), @mfz)
-	GROUP BY k.kskmdm, k.kskmmc, k.mfz
+	GROUP BY k.kskmdm, k.kskmmc, k.mfz, q.mfz, q.fs1, q.fs11, q.fs2, q.fs21, q.fs3, q.fs31, q.fs4, q.fs41, q.fs5, q.fs51
 	ORDER BY k.kskmdm;
 GO
 
@@ -970,10 +976,12 @@ GO
 -- The registrations' codes as the national registration data gives them: kslym (source: 1 this
 -- year's graduate, 2 research staff, 3 university teacher, 4 school teacher, 5 other employed, 6
 -- other; the last digit), zzmmm (01 party member, 03 league member), xlm (2 bachelor, 3 college),
--- xyjrm (not 0: serving soldier), ksfsm (22 and 23 exempt from the exam, 21 the school's own exam).
+-- xyjrm (not 0: serving soldier), ksfsm (21 the national exam, 22 exempt, 23 the school's own exam).
 
 -- RegistrationStatsPage, dybmdtjb_ss_print: the year's masters' registrations per registration
--- point: in all, by education, political status, source and age.
+-- point: in all, by education, political status, source, age, exam type (21 national, 22 exempt, 23
+-- the school's own; the joint exams of business administration 1251 and law 0351 by major) and
+-- special programme (4; the other programmes the form names have no code in dm_zxjh, so 0).
 CREATE PROCEDURE abmdtjqkb_ss_proc
 	@nd varchar(10) = NULL
 AS
@@ -994,7 +1002,19 @@ AS
 		SUM(CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END) AS xjrs,
 		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) <= 25 THEN 1 ELSE 0 END) AS nl25yxrs,
 		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) BETWEEN 26 AND 35 THEN 1 ELSE 0 END) AS nl26to35rs,
-		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) > 35 THEN 1 ELSE 0 END) AS nl35ysrs
+		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) > 35 THEN 1 ELSE 0 END) AS nl35ysrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '1' AND ISNULL(s.xxxs, '') NOT IN ('', '1') THEN 1 ELSE 0 END) AS cryjbkrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '6' THEN 1 ELSE 0 END) AS qtryrs,
+		SUM(CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END) AS qgtkrs,
+		SUM(CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END) AS tjmsrs,
+		SUM(CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END) AS ddksrs,
+		SUM(CASE WHEN s.bkzydm LIKE '1251%' THEN 1 ELSE 0 END) AS gsglsslkrs,
+		SUM(CASE WHEN s.bkzydm LIKE '0351%' THEN 1 ELSE 0 END) AS flsslkrs,
+		SUM(CASE WHEN s.zxjh = '4' THEN 1 ELSE 0 END) AS ssmzjhrs,
+		0 AS qjjhrs, 0 AS yzjhrs, 0 AS ncjyssrs,
+		SUM(CASE WHEN s.xlm = '1' THEN 1 ELSE 0 END) AS yjsrs,
+		SUM(CASE WHEN s.xlm = '2' THEN 1 ELSE 0 END) AS bkrs,
+		SUM(CASE WHEN ISNULL(s.xlm, '') NOT IN ('1', '2') THEN 1 ELSE 0 END) AS tdxlrs
 	FROM zs_sbm s
 	WHERE s.nd = @nd
 	GROUP BY s.bmddm
@@ -1015,9 +1035,27 @@ AS
 		SUM(CASE WHEN s.zzmmm IN ('01', '02') THEN 1 ELSE 0 END) AS zgdyrs,
 		SUM(CASE WHEN s.zzmmm = '03' THEN 1 ELSE 0 END) AS gqtyrs,
 		SUM(CASE WHEN ISNULL(s.zzmmm, '') NOT IN ('01', '02', '03') THEN 1 ELSE 0 END) AS qtmmrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END) AS yjbkrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '2' THEN 1 ELSE 0 END) AS kjryrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '3' THEN 1 ELSE 0 END) AS gxjsrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '4' THEN 1 ELSE 0 END) AS zjjsrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '5' THEN 1 ELSE 0 END) AS qtzzrs,
+		SUM(CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END) AS xjrs,
 		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) <= 25 THEN 1 ELSE 0 END) AS nl25yxrs,
 		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) BETWEEN 26 AND 35 THEN 1 ELSE 0 END) AS nl26to35rs,
-		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) > 35 THEN 1 ELSE 0 END) AS nl35ysrs
+		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) > 35 THEN 1 ELSE 0 END) AS nl35ysrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '1' AND ISNULL(s.xxxs, '') NOT IN ('', '1') THEN 1 ELSE 0 END) AS cryjbkrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '6' THEN 1 ELSE 0 END) AS qtryrs,
+		SUM(CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END) AS qgtkrs,
+		SUM(CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END) AS tjmsrs,
+		SUM(CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END) AS ddksrs,
+		SUM(CASE WHEN s.bkzydm LIKE '1251%' THEN 1 ELSE 0 END) AS gsglsslkrs,
+		SUM(CASE WHEN s.bkzydm LIKE '0351%' THEN 1 ELSE 0 END) AS flsslkrs,
+		SUM(CASE WHEN s.zxjh = '4' THEN 1 ELSE 0 END) AS ssmzjhrs,
+		0 AS qjjhrs, 0 AS yzjhrs, 0 AS ncjyssrs,
+		SUM(CASE WHEN s.xlm = '1' THEN 1 ELSE 0 END) AS yjsrs,
+		SUM(CASE WHEN s.xlm = '2' THEN 1 ELSE 0 END) AS bkrs,
+		SUM(CASE WHEN ISNULL(s.xlm, '') NOT IN ('1', '2') THEN 1 ELSE 0 END) AS tdxlrs
 	FROM zs_sbm s
 	WHERE s.nd = @nd
 	GROUP BY s.bkzydm
@@ -1054,14 +1092,14 @@ AS
 	SELECT @dw = ISNULL(dwdm, '') FROM zs_dwxx;
 	SELECT s.yxsm, ISNULL(s.yxsm, '') + ' ' + ISNULL((SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = s.yxsm), '') AS yxsmmc,
 		COUNT(*) AS bmrs,
-		SUM(CASE WHEN s.ksfsm NOT IN ('22', '23') THEN 1 ELSE 0 END) AS ksrs,
-		SUM(CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END) AS msrs,
-		SUM(CASE WHEN s.bydwm = @dw AND s.ksfsm = '21' THEN 1 ELSE 0 END) AS bddkrs,
-		SUM(CASE WHEN s.bydwm = @dw AND ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END) AS bdtkrs,
-		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND s.ksfsm = '21' THEN 1 ELSE 0 END) AS wddkrs,
-		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END) AS wdtkrs,
-		SUM(CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END) AS ztdkrs,
-		SUM(CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END) AS zttkrs,
+		SUM(CASE WHEN ISNULL(s.ksfsm, '') <> '22' THEN 1 ELSE 0 END) AS ksrs,
+		SUM(CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END) AS msrs,
+		SUM(CASE WHEN s.bydwm = @dw AND s.ksfsm = '23' THEN 1 ELSE 0 END) AS bddkrs,
+		SUM(CASE WHEN s.bydwm = @dw AND ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END) AS bdtkrs,
+		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND s.ksfsm = '23' THEN 1 ELSE 0 END) AS wddkrs,
+		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END) AS wdtkrs,
+		SUM(CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END) AS ztdkrs,
+		SUM(CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END) AS zttkrs,
 		SUM(CASE WHEN s.bydwm = @dw AND RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END) AS bdzmts1,
 		SUM(CASE WHEN s.bydwm = @dw AND RIGHT(s.kslym, 1) IN ('2', '3', '4') THEN 1 ELSE 0 END) AS bdzmts2,
 		SUM(CASE WHEN s.bydwm = @dw AND RIGHT(s.kslym, 1) = '5' THEN 1 ELSE 0 END) AS bdzmts3,
@@ -1193,9 +1231,9 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
@@ -1204,7 +1242,7 @@ AS
 	INTO #f
 	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
-	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(dk) AS dk1rs, SUM(CASE WHEN sx = 1 THEN dk ELSE 0 END) AS dk2rs, SUM(mnx) AS mnx1rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx2rs, SUM(qj) AS qj1rs, SUM(CASE WHEN sx = 1 THEN qj ELSE 0 END) AS qj2rs, SUM(c20f) AS c20f1rs, SUM(CASE WHEN sx = 1 THEN c20f ELSE 0 END) AS c20f2rs
+	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tk3rs, SUM(dk) AS dk1rs, SUM(CASE WHEN sx = 1 THEN dk ELSE 0 END) AS dk2rs, SUM(CASE WHEN lq = 1 THEN dk ELSE 0 END) AS dk3rs, SUM(mnx) AS mnx1rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx2rs, SUM(CASE WHEN lq = 1 THEN mnx ELSE 0 END) AS mnx3rs, SUM(qj) AS qj1rs, SUM(CASE WHEN sx = 1 THEN qj ELSE 0 END) AS qj2rs, SUM(CASE WHEN lq = 1 THEN qj ELSE 0 END) AS qj3rs, SUM(c20f) AS c20f1rs, SUM(CASE WHEN sx = 1 THEN c20f ELSE 0 END) AS c20f2rs, SUM(CASE WHEN lq = 1 THEN c20f ELSE 0 END) AS c20f3rs, SUM(ms) AS msrs
 	FROM #f f
 	WHERE (ISNULL(@xkdm, '') IN ('', '%') OR f.xkdm = @xkdm)
 	GROUP BY f.xkdm, f.yxsh
@@ -1224,9 +1262,9 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
@@ -1254,9 +1292,9 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
@@ -1282,9 +1320,9 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
@@ -1311,9 +1349,9 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
@@ -1339,9 +1377,9 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
@@ -1368,9 +1406,9 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
@@ -1398,9 +1436,9 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
@@ -1426,9 +1464,9 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
@@ -1454,9 +1492,9 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
@@ -1483,9 +1521,9 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
@@ -1523,7 +1561,7 @@ AS
 	INTO #f
 	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
 	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
-	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(pt) AS pt1rs, SUM(CASE WHEN sx = 1 THEN pt ELSE 0 END) AS pt2rs, SUM(sbld) AS sbld1rs, SUM(CASE WHEN sx = 1 THEN sbld ELSE 0 END) AS sbld2rs, SUM(tqgb) AS tqgb1rs, SUM(CASE WHEN sx = 1 THEN tqgb ELSE 0 END) AS tqgb2rs, SUM(wp) AS wp1rs, SUM(CASE WHEN sx = 1 THEN wp ELSE 0 END) AS wp2rs, SUM(mnx) AS mnx1rs, SUM(mnx2) AS mnx2rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx3rs
+	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tk3rs, SUM(pt) AS pt1rs, SUM(CASE WHEN sx = 1 THEN pt ELSE 0 END) AS pt2rs, SUM(CASE WHEN lq = 1 THEN pt ELSE 0 END) AS pt3rs, SUM(sbld) AS sbld1rs, SUM(CASE WHEN sx = 1 THEN sbld ELSE 0 END) AS sbld2rs, SUM(CASE WHEN lq = 1 THEN sbld ELSE 0 END) AS sbld3rs, SUM(tqgb) AS tqgb1rs, SUM(CASE WHEN sx = 1 THEN tqgb ELSE 0 END) AS tqgb2rs, SUM(CASE WHEN lq = 1 THEN tqgb ELSE 0 END) AS tqgb3rs, SUM(wp) AS wp1rs, SUM(CASE WHEN sx = 1 THEN wp ELSE 0 END) AS wp2rs, SUM(CASE WHEN lq = 1 THEN wp ELSE 0 END) AS wp3rs, SUM(mnx) AS mnx1rs, SUM(mnx2) AS mnx2rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx3rs
 	FROM #f f
 	WHERE (ISNULL(@xkdm, '') IN ('', '%') OR f.xkdm = @xkdm)
 	GROUP BY f.xkdm, f.yxsh
@@ -1549,7 +1587,7 @@ AS
 	INTO #f
 	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
 	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
-	SELECT f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(pt) AS pt1rs, SUM(CASE WHEN sx = 1 THEN pt ELSE 0 END) AS pt2rs, SUM(sbld) AS sbld1rs, SUM(CASE WHEN sx = 1 THEN sbld ELSE 0 END) AS sbld2rs, SUM(tqgb) AS tqgb1rs, SUM(CASE WHEN sx = 1 THEN tqgb ELSE 0 END) AS tqgb2rs, SUM(wp) AS wp1rs, SUM(CASE WHEN sx = 1 THEN wp ELSE 0 END) AS wp2rs, SUM(mnx) AS mnx1rs, SUM(mnx2) AS mnx2rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx3rs
+	SELECT f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tk3rs, SUM(pt) AS pt1rs, SUM(CASE WHEN sx = 1 THEN pt ELSE 0 END) AS pt2rs, SUM(CASE WHEN lq = 1 THEN pt ELSE 0 END) AS pt3rs, SUM(sbld) AS sbld1rs, SUM(CASE WHEN sx = 1 THEN sbld ELSE 0 END) AS sbld2rs, SUM(CASE WHEN lq = 1 THEN sbld ELSE 0 END) AS sbld3rs, SUM(tqgb) AS tqgb1rs, SUM(CASE WHEN sx = 1 THEN tqgb ELSE 0 END) AS tqgb2rs, SUM(CASE WHEN lq = 1 THEN tqgb ELSE 0 END) AS tqgb3rs, SUM(wp) AS wp1rs, SUM(CASE WHEN sx = 1 THEN wp ELSE 0 END) AS wp2rs, SUM(CASE WHEN lq = 1 THEN wp ELSE 0 END) AS wp3rs, SUM(mnx) AS mnx1rs, SUM(mnx2) AS mnx2rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx3rs
 	FROM #f f
 	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
 	GROUP BY f.yxsh, f.xkdm
