@@ -4,5 +4,6 @@
 <body>
 <form runat="server">
 </form>
+<script type="text/javascript"><%= stmp %></script>
 </body>
 </html>
