@@ -659,6 +659,8 @@ AS
 	ORDER BY l.yxsm, l.zydm, l.ksbh;
 GO
 
+-- dynlqmd_print_ss (from AdmissionManagementPage): the same list, then one row lqqk, the count of the
+-- proposed and of the admitted for the print's heading.
 CREATE PROCEDURE p_nlqmdcxdy_ss
 	@nd varchar(10) = NULL,
 	@yxsh varchar(10) = '',
@@ -667,6 +669,12 @@ CREATE PROCEDURE p_nlqmdcxdy_ss
 	@ksfs varchar(10) = ''
 AS
 	EXEC p_nlqmdcxdy_ss1 @nd, @yxsh, @ksbhxm, @zydm, @ksfs, '';
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT N'拟录取 ' + CONVERT(nvarchar(10), SUM(CASE WHEN lqbj = '2' THEN 1 ELSE 0 END)) + N' 人，录取 '
+		+ CONVERT(nvarchar(10), SUM(CASE WHEN lqbj = '1' THEN 1 ELSE 0 END)) + N' 人' AS lqqk
+	FROM zs_ss_lqb
+	WHERE nd = @nd AND lqbj IN ('1', '2') AND (ISNULL(@yxsh, '') IN ('', '%') OR yxsm = @yxsh)
+		AND (ISNULL(@zydm, '') IN ('', '%') OR zydm = @zydm) AND (ISNULL(@ksfs, '') IN ('', '%') OR ksfsm = @ksfs);
 GO
 
 -- scnlqk_ss: the year's proposed and admitted masters' applicants of the college(s) with their

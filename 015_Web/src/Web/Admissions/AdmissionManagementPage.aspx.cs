@@ -1074,6 +1074,8 @@ namespace Web.Admissions
 			Session["yxsh"]=CollegeDropDown.SelectedValue;
 			Session["yxmc"]=this.CollegeDropDown.SelectedItem.Text;
 			Session["ksbhxm"]="%";		
+			Session["zydm"]=MajorDropDown.SelectedValue;
+			Session["ksfs"]=ExamTypeDropDown.SelectedValue;
 			Page.RegisterStartupScript("1","<script language=javascript>window.open('dynlqmd_print_ss.aspx')</script>");				
 
 		}
