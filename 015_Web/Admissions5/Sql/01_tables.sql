@@ -472,6 +472,7 @@ CREATE TABLE zs_bs_dsxx (
 	dsbh nvarchar(100) NULL,
 	dssx nvarchar(100) NULL,
 	dsxm nvarchar(100) NULL,
+	zjlx nvarchar(100) NULL,
 	zjhm nvarchar(100) NULL,
 	zsrs int NULL
 );

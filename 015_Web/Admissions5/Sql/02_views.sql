@@ -10,8 +10,9 @@ GO
 
 -- A masters' applicant's initial scores (zs_ss_cscj) by the subjects of the registration (zs_sbm):
 -- politics, foreign language, the two subject papers, and the total (an absence, -1 or -2, counts 0).
+-- No year column: the pages join it to zs_sbm by the examinee number and name zs_sbm's nd unqualified.
 CREATE VIEW v_zs_ss_cjk AS
-	SELECT s.nd, s.ksbh,
+	SELECT s.ksbh,
 		(SELECT SUM(c.cj) FROM zs_ss_cscj c WHERE c.nd = s.nd AND c.ksbh = s.ksbh AND c.kskmdm = s.zzllm) AS zzllcj,
 		(SELECT SUM(c.cj) FROM zs_ss_cscj c WHERE c.nd = s.nd AND c.ksbh = s.ksbh AND c.kskmdm = s.wgym) AS wgycj,
 		(SELECT SUM(c.cj) FROM zs_ss_cscj c WHERE c.nd = s.nd AND c.ksbh = s.ksbh AND c.kskmdm = s.ywk1m) AS ywk1cj,

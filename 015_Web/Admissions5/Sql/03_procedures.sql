@@ -368,8 +368,8 @@ AS
 				AND c.zzllcj >= x.zzcj - @fs2 AND c.wgycj >= x.wgycj - @fs2 AND c.ywk1cj >= x.ywk1cj - @fs2 AND c.ywk2cj >= x.ywk2cj - @fs2)
 			THEN '1' ELSE '0' END
 	FROM zs_sbm
-		JOIN (SELECT nd, ksbh, ISNULL(zzllcj, 0) AS zzllcj, ISNULL(wgycj, 0) AS wgycj, ISNULL(ywk1cj, 0) AS ywk1cj, ISNULL(ywk2cj, 0) AS ywk2cj, ISNULL(zf, 0) AS zf
-			FROM v_zs_ss_cjk) c ON c.nd = zs_sbm.nd AND c.ksbh = zs_sbm.ksbh
+		JOIN (SELECT ksbh, ISNULL(zzllcj, 0) AS zzllcj, ISNULL(wgycj, 0) AS wgycj, ISNULL(ywk1cj, 0) AS ywk1cj, ISNULL(ywk2cj, 0) AS ywk2cj, ISNULL(zf, 0) AS zf
+			FROM v_zs_ss_cjk) c ON c.ksbh = zs_sbm.ksbh
 		JOIN (SELECT nd, hxlb, zydm, ksfsm, ISNULL(zzcj, 0) AS zzcj, ISNULL(wgycj, 0) AS wgycj, ISNULL(ywk1cj, 0) AS ywk1cj, ISNULL(ywk2cj, 0) AS ywk2cj, ISNULL(zf, 0) AS zf
 			FROM zs_ss_xxfsbzk) x ON x.nd = zs_sbm.nd AND x.hxlb = @hxlb AND zs_sbm.bkzydm LIKE x.zydm + '%'
 			AND (ISNULL(x.ksfsm, '') = '' OR x.ksfsm = zs_sbm.ksfsm)
@@ -409,7 +409,7 @@ AS
 		SUM(CASE WHEN c.zzllcj >= x.zzcj AND c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf THEN 1 ELSE 0 END) AS sxrs
 	FROM zs_ss_xxfsbzk x
 		LEFT JOIN zs_sbm s ON s.nd = x.nd AND s.bkzydm LIKE x.zydm + '%' AND (ISNULL(x.ksfsm, '') = '' OR x.ksfsm = s.ksfsm)
-		LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+		LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE x.nd = @nd AND x.hxlb = @tzxlx
 	GROUP BY x.zydm, x.zyms, x.ksfsm, x.zf
 	ORDER BY x.zydm;
@@ -431,7 +431,7 @@ AS
 				AND c.zzllcj >= y.zzcj - j.fs2 AND c.wgycj >= y.wgycj - j.fs2 AND c.ywk1cj >= y.ywk1cj - j.fs2 AND c.ywk2cj >= y.ywk2cj - j.fs2)
 			THEN '1' ELSE '0' END
 	FROM zs_sbm
-		JOIN v_zs_ss_cjk c ON c.nd = zs_sbm.nd AND c.ksbh = zs_sbm.ksbh
+		JOIN v_zs_ss_cjk c ON c.ksbh = zs_sbm.ksbh
 		JOIN zs_ss_yxfsbzk y ON y.nd = zs_sbm.nd AND y.yxsh = zs_sbm.yxsm AND y.zydm = zs_sbm.bkzydm
 		LEFT JOIN zs_ss_fsdkjfgzb j ON j.nd = y.nd AND j.yxsh = y.yxsh AND j.zydm = y.zydm
 	WHERE zs_sbm.nd = @nd AND zs_sbm.yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%') AND ISNULL(zs_sbm.ksfsm, '') <> '22';
@@ -445,7 +445,7 @@ CREATE PROCEDURE p_yzfsbz_ss_proc
 	@zydm varchar(10) = NULL
 AS
 	SELECT CASE WHEN EXISTS (
-		SELECT 1 FROM v_zs_ss_cjk c JOIN zs_ss_yxfsbzk y ON y.nd = c.nd AND y.yxsh = @yxsh AND y.zydm = @zydm
+		SELECT 1 FROM v_zs_ss_cjk c JOIN zs_ss_yxfsbzk y ON y.nd = (SELECT zsnd FROM zs_dwxx) AND y.yxsh = @yxsh AND y.zydm = @zydm
 		WHERE c.ksbh = @ksbh AND c.zzllcj >= y.zzcj AND c.wgycj >= y.wgycj AND c.ywk1cj >= y.ywk1cj AND c.ywk2cj >= y.ywk2cj AND c.zf >= y.zf)
 		THEN '1' ELSE '0' END AS jg;
 GO
@@ -500,7 +500,7 @@ AS
 	FROM zs_sbm s
 		LEFT JOIN zs_ss_yxsh y ON y.nd = s.nd AND y.yxsh = s.yxsm
 		LEFT JOIN zs_ss_zydm z ON z.nd = s.nd AND z.yxsh = s.yxsm AND z.zydm = s.bkzydm
-		LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+		LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 		LEFT JOIN zs_ss_fscj f ON f.nd = s.nd AND f.ksbh = s.ksbh
 		LEFT JOIN zs_ss_lqb l ON l.nd = s.nd AND l.ksbh = s.ksbh
 	WHERE s.nd = @nd AND s.fsbj = '1'
@@ -1193,9 +1193,9 @@ CREATE PROCEDURE dycscjmcfzy_ss_proc
 AS
 	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
 	SELECT s.yxsm, s.bkzydm, s.ksbh, s.xm, s.ksfsm, c.zzllcj, c.wgycj, c.ywk1cj, c.ywk2cj, c.zf,
-		(SELECT COUNT(*) + 1 FROM zs_sbm s2 JOIN v_zs_ss_cjk c2 ON c2.nd = s2.nd AND c2.ksbh = s2.ksbh
+		(SELECT COUNT(*) + 1 FROM zs_sbm s2 JOIN v_zs_ss_cjk c2 ON c2.ksbh = s2.ksbh
 			WHERE s2.nd = s.nd AND s2.bkzydm = s.bkzydm AND c2.zf > c.zf) AS mc
-	FROM zs_sbm s JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd AND (ISNULL(@yxsm, '') IN ('', '%') OR s.yxsm = @yxsm) AND (ISNULL(@bkzydm, '') IN ('', '%') OR s.bkzydm = @bkzydm)
 		AND (ISNULL(@ksfsm, '') IN ('', '%') OR s.ksfsm = @ksfsm)
 	ORDER BY s.yxsm, s.bkzydm, c.zf DESC;
@@ -1248,7 +1248,7 @@ AS
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tk3rs, SUM(dk) AS dk1rs, SUM(CASE WHEN sx = 1 THEN dk ELSE 0 END) AS dk2rs, SUM(CASE WHEN lq = 1 THEN dk ELSE 0 END) AS dk3rs, SUM(mnx) AS mnx1rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx2rs, SUM(CASE WHEN lq = 1 THEN mnx ELSE 0 END) AS mnx3rs, SUM(qj) AS qj1rs, SUM(CASE WHEN sx = 1 THEN qj ELSE 0 END) AS qj2rs, SUM(CASE WHEN lq = 1 THEN qj ELSE 0 END) AS qj3rs, SUM(c20f) AS c20f1rs, SUM(CASE WHEN sx = 1 THEN c20f ELSE 0 END) AS c20f2rs, SUM(CASE WHEN lq = 1 THEN c20f ELSE 0 END) AS c20f3rs, SUM(ms) AS msrs
 	FROM #f f
@@ -1279,7 +1279,7 @@ AS
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tk3rs, SUM(dk) AS dk1rs, SUM(CASE WHEN sx = 1 THEN dk ELSE 0 END) AS dk2rs, SUM(CASE WHEN lq = 1 THEN dk ELSE 0 END) AS dk3rs, SUM(mnx) AS mnx1rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx2rs, SUM(CASE WHEN lq = 1 THEN mnx ELSE 0 END) AS mnx3rs, SUM(qj) AS qj1rs, SUM(CASE WHEN sx = 1 THEN qj ELSE 0 END) AS qj2rs, SUM(CASE WHEN lq = 1 THEN qj ELSE 0 END) AS qj3rs, SUM(c20f) AS c20f1rs, SUM(CASE WHEN sx = 1 THEN c20f ELSE 0 END) AS c20f2rs, SUM(CASE WHEN lq = 1 THEN c20f ELSE 0 END) AS c20f3rs, SUM(1) AS ntrs, SUM(sx) AS qnsxxxrs, SUM(lq) AS qnlqs, SUM(ms) AS msrs, SUM(dk) AS dkrs, SUM(qj) AS qjrs, SUM(c20f) AS c20frs, SUM(jr) AS gbrs, SUM(yj) AS zbrs, SUM(CASE WHEN sx = 1 AND tk = 1 THEN 1 ELSE 0 END) AS stjx1rs, SUM(CASE WHEN sx = 1 AND dk = 1 THEN 1 ELSE 0 END) AS stjx2rs, SUM(CASE WHEN sx = 1 AND ms = 1 THEN 1 ELSE 0 END) AS stjx3rs
 	FROM #f f
@@ -1309,7 +1309,7 @@ AS
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(1) AS hj, SUM(sx) AS fhtjrs, SUM(dk) AS dkrs, SUM(ms) AS msrs, SUM(qj) AS qjrs, SUM(c20f) AS zfc20frs, (SELECT SUM(nzsrs) FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxzbjhs, (SELECT SUM(nzjhnrs) FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS xdjhs
 	FROM #f f
@@ -1337,7 +1337,7 @@ AS
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, SUM(1) AS hj, SUM(sx) AS fhtjrs, SUM(dk) AS dkrs, SUM(ms) AS msrs, SUM(qj) AS qjrs, SUM(c20f) AS zfc20frs
 	FROM #f f
@@ -1366,7 +1366,7 @@ AS
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, f.zydm, (SELECT TOP 1 zymc FROM zs_ss_zydm WHERE nd = @nd AND zydm = f.zydm) AS zymc, SUM(1) AS bmrs, SUM(sx) AS fsrs, SUM(lq) AS lqrs
 	FROM #f f
@@ -1394,7 +1394,7 @@ AS
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, f.zydm, (SELECT TOP 1 zymc FROM zs_ss_zydm WHERE nd = @nd AND zydm = f.zydm) AS zymc, SUM(1) AS bmrs, SUM(tk) AS tkrs, SUM(dk) AS dkrs, SUM(ms) AS msrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs
 	FROM #f f
@@ -1423,7 +1423,7 @@ AS
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(1) AS bmrs, SUM(1 - ms) AS ksrs, SUM(qj) AS qjrs, SUM(sx) AS sxrs
 	FROM #f f
@@ -1453,7 +1453,7 @@ AS
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, CASE WHEN @lb = '2' THEN '' ELSE f.zydm END AS zydm, SUM(1) AS bmrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs, SUM(CASE WHEN lq = 1 THEN ms ELSE 0 END) AS mslqrs
 	FROM #f f
@@ -1481,7 +1481,7 @@ AS
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(1) AS bmrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs, SUM(CASE WHEN lq = 1 THEN ms ELSE 0 END) AS mslqrs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tklqrs
 	FROM #f f
@@ -1509,7 +1509,7 @@ AS
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, f.ksfsm, (SELECT ksfs FROM dm_ksfs WHERE ksfsm = f.ksfsm) AS ksfs, SUM(1) AS fsrs
 	FROM #f f
@@ -1538,7 +1538,7 @@ AS
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, k.fskmdm, (SELECT TOP 1 fskmmc FROM zs_ss_fskm WHERE nd = @nd AND fskmdm = k.fskmdm) AS fskmmc, SUM(1) AS ksrs
 	FROM #f f
@@ -1764,7 +1764,7 @@ AS
 		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 100  THEN 1 ELSE 0 END) AS z11
 	FROM zs_ss_yxfsbzk y
 		LEFT JOIN zs_sbm s ON s.nd = y.nd AND s.yxsm = y.yxsh AND s.bkzydm = y.zydm
-		LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+		LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE y.nd = @nd AND y.yxsh LIKE ISNULL(NULLIF(@yxsh, ''), '%')
 	GROUP BY y.yxsh, y.zydm, y.zzcj, y.wgycj, y.ywk1cj, y.ywk2cj, y.zf
 	ORDER BY y.yxsh, y.zydm;
