@@ -1708,30 +1708,33 @@ AS
 	DROP TABLE #f;
 GO
 
--- DoctoralAdmissionStatistics: the doctoral admissions per college.
+-- DoctoralAdmissionStatistics: the current term's doctoral applicants per college (the page blanks the
+-- zeros of the columns 1 to 15): registered, scored, above the line, confirmed for the retest,
+-- proposed (zs_bs_lqb lqbj 2), admitted (lqbj 1); the proposed and admitted by exam type (ordinary,
+-- master-doctor, early doctoral), by admission category (non-directed 11, directed 12, commissioned
+-- 21, self-financed 24) and those with a scholarship.
 CREATE PROCEDURE p_bs_nlqqktj_proc
 	@yxsh varchar(10) = '%'
 AS
-	SELECT b.ksbh, b.bkyxsm AS yxsh, LEFT(b.bkzydm, 2) AS xkdm, b.bkzydm AS zydm, ISNULL(b.ksfsm, '') AS ksfsm,
-		(SELECT TOP 1 dsbh FROM zs_bs_lqb l WHERE l.ksbh = b.ksbh) AS dsbh,
-		CASE WHEN b.fsbj = '1' THEN 1 ELSE 0 END AS sx,
-		CASE WHEN b.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN ISNULL(b.ksfsm, '') IN ('', '11') THEN 1 ELSE 0 END AS pt,
-		CASE WHEN b.ksfsm = '12' THEN 1 ELSE 0 END AS sbld,
-		CASE WHEN b.ksfsm = '13' THEN 1 ELSE 0 END AS tqgb,
-		CASE WHEN b.bklbm IN ('2', '12', '22') THEN 1 ELSE 0 END AS wp,
-		CASE WHEN EXISTS (SELECT 1 FROM zs_bs_cscj q WHERE q.ksbh = b.ksbh) THEN 1 ELSE 0 END AS tk,
-		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
-		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS mnx2
-	INTO #f
-	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
-	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
-	SELECT f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, SUM(1) AS bmrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs, SUM(CASE WHEN lq = 1 THEN wp ELSE 0 END) AS wplqrs
-	FROM #f f
-	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
-	GROUP BY f.yxsh
-	ORDER BY f.yxsh;
-	DROP TABLE #f;
+	SELECT b.bkyxsm AS yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = b.bkyxsm) AS yxmc,
+		COUNT(*) AS bmrs,
+		SUM(CASE WHEN EXISTS (SELECT 1 FROM zs_bs_cscj q WHERE q.ksbh = b.ksbh) THEN 1 ELSE 0 END) AS tkrs,
+		SUM(CASE WHEN b.sxbj = '1' THEN 1 ELSE 0 END) AS sxrs,
+		SUM(CASE WHEN b.fsbj = '1' THEN 1 ELSE 0 END) AS fsrs,
+		SUM(CASE WHEN l.lqbj = '2' THEN 1 ELSE 0 END) AS nlqrs,
+		SUM(CASE WHEN l.lqbj = '1' THEN 1 ELSE 0 END) AS lqrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND ISNULL(b.ksfsm, '') IN ('', '11') THEN 1 ELSE 0 END) AS ptrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND b.ksfsm = '12' THEN 1 ELSE 0 END) AS sbldrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND b.ksfsm = '13' THEN 1 ELSE 0 END) AS tqgbrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND l.lqlbm = '11' THEN 1 ELSE 0 END) AS fdxrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND l.lqlbm = '12' THEN 1 ELSE 0 END) AS dxrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND l.lqlbm = '21' THEN 1 ELSE 0 END) AS wprs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND l.lqlbm = '24' THEN 1 ELSE 0 END) AS zcrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND ISNULL(l.jxjlb, '') NOT IN ('', '00') THEN 1 ELSE 0 END) AS jxjrs
+	FROM zs_bbk b LEFT JOIN zs_bs_lqb l ON l.ksbh = b.ksbh
+	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1') AND ISNULL(b.bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY b.bkyxsm
+	ORDER BY b.bkyxsm;
 GO
 
 -- fslqxzwh_ss_print: the year's retest lines of the college(s) per major (the college's line, the
