@@ -8,7 +8,15 @@
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="Chkyxqy" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:TemplateColumn HeaderText="序号"><ItemTemplate><asp:Label ID="lblxh" runat="server" Text='<%# Eval("xh") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="类别"><ItemTemplate><asp:Label ID="lbllb" runat="server" Text='<%# Eval("lb") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="功能"><ItemTemplate><asp:Label ID="lblgndm" runat="server" Text='<%# Eval("gndm") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="使用"><ItemTemplate><asp:Label ID="lblsyzt" runat="server" Visible="false" Text='<%# Eval("syzt") %>' /><asp:RadioButtonList ID="rdosyzt" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">使用</asp:ListItem><asp:ListItem Value="0">关闭</asp:ListItem></asp:RadioButtonList></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="操作"><ItemTemplate><asp:Label ID="lblczzt" runat="server" Visible="false" Text='<%# Eval("czzt") %>' /><asp:RadioButtonList ID="rdoczzt" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">开放</asp:ListItem><asp:ListItem Value="0">锁定</asp:ListItem></asp:RadioButtonList></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 </form>
 </body>
 </html>
