@@ -50,7 +50,8 @@ CREATE TABLE dm_gdyxdw (
 GO
 
 CREATE TABLE dm_hxlb (
-	hxlbdm nvarchar(100) NULL
+	hxlbdm nvarchar(100) NULL,
+	hxmc nvarchar(100) NULL
 );
 GO
 
@@ -471,6 +472,7 @@ CREATE TABLE zs_bs_dsxx (
 	dsbh nvarchar(100) NULL,
 	dssx nvarchar(100) NULL,
 	dsxm nvarchar(100) NULL,
+	zjlx nvarchar(100) NULL,
 	zjhm nvarchar(100) NULL,
 	zsrs int NULL
 );
