@@ -1,14 +1,19 @@
-<%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.Login" %>
+<%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Login" %>
+<%@ Register Src="~/Web/Controls/bottom1.ascx" TagName="bottom1" TagPrefix="uc1" %>
+<%-- The shop's sign-in (code in Login.2.aspx.cs), where its pages send a customer (../Login.aspx?Return=...);
+     the HIS desktop's sign-in (Login.aspx.cs) is seen at UserDesk/login.aspx, where zksignin hands it over. --%>
 <html>
-<head id="Head1" runat="server"></head>
+<head><title></title>
+<script type="text/javascript">
+function checkEmpty(box) { if (box.value.replace(/\s/g, '') == '') { alert('请输入'); box.focus(); return false; } return true; }
+</script>
+</head>
 <body>
-<form id="form1" runat="server">
-<asp:HiddenField ID="hidSource" runat="server" />
-<asp:HiddenField ID="hidAccountFlag" runat="server" />
-<asp:HiddenField ID="hidMutiWindows" runat="server" />
-<asp:HiddenField ID="hidModeWindows" runat="server" />
-<asp:HiddenField ID="hidRootURL" runat="server" />
-<asp:HiddenField ID="hidUrlFilePath" runat="server" />
+<form id="Form1" runat="server">
+<asp:TextBox ID="LoginName" runat="server" />
+<asp:TextBox ID="LoginPwd" runat="server" TextMode="Password" />
+<asp:ImageButton ID="ImageButton1" runat="server" />
+<uc1:bottom1 ID="Bottom1" runat="server" />
 </form>
 </body>
 </html>
