@@ -47,7 +47,7 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
-		public void A_doctoral_applicant_is_numbered_scored_confirmed_proposed_and_approved()
+		public void A_doctoral_applicant_is_numbered_scored_above_the_line_confirmed_proposed_and_approved()
 		{
 			Browser b = site.Staff();
 			string[] cm = site.DoctoralCollegeAndMajor(b);
@@ -75,15 +75,33 @@ namespace Admissions5.Tests
 			b.Get("Web/Scores/ScoreReviewPage.aspx");
 			b.Post(new Dictionary<string, string>(), "TransferButton");
 			Assert.Equal("成绩转入成功！", Alert(b));
-			// Confirmed for the retest; below any line, the confirmation asks for the reason (PgDailog_bs).
+			// The doctoral lines of his major's subject category 07 (dmwh_Ml, XxfsbzkSettingsPage): the category's 60 a subject
+			// and 180 in all, his major's own total 250 (saved from its row); applied, his 240 is below his major's line, so
+			// the confirmation for the retest asks for the reason (PgDailog_bs). With his major on the category's line he is
+			// above it and confirmed at once.
+			b.Get("Web/SystemManage/dmwh_Ml.aspx");
+			if (!b.Html.Contains(">07<")) AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtmldm", "07" }, { "txtmlmc", "理学" } });
+			b.Get("Web/Retest/XxfsbzkSettingsPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpxkml", "07" } }, null, "drpxkml");
+			string row = Regex.Match(b.Html, major + "博士专业" + r + "</td><td><input[^>]*name=\"([^\"]*)\\$txtwgycj1\"").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "txtwgycj", "60" }, { "txtywk1cj", "60" }, { "txtywk2cj", "60" }, { "txtzf", "180" }, { row + "$txtwgycj1", "60" },
+				{ row + "$txtywk1cj1", "60" }, { row + "$txtywk2cj1", "60" }, { row + "$txtzf1", "250" } }, null, "cmdAdd");
+			Assert.Equal("保存成功!", Alert(b));
+			b.Post(new Dictionary<string, string>(), "Image4");
+			Assert.Equal("博士复试线划线成功！", Alert(b));
 			b.Get("Web/Retest/fsmdqd_bs.aspx");
 			b.Post(new Dictionary<string, string> { { "CollegeDropDown", college } }, null, "CollegeDropDown");
 			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "ConfirmRetestButton");
 			Assert.Contains("PgDailog_bs.aspx", b.Html);
-			b.Get("Web/Retest/PgDailog_bs.aspx");
-			b.Post(new Dictionary<string, string> { { "txtpgyy", "成绩优秀" } }, "btnSave");
+			b.Get("Web/Retest/XxfsbzkSettingsPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpxkml", "07" } }, null, "drpxkml");
+			b.Post(new Dictionary<string, string>(), "Image1");
+			Assert.Equal("保存成功!", Alert(b));
+			b.Post(new Dictionary<string, string>(), "Image4");
 			b.Get("Web/Retest/fsmdqd_bs.aspx");
 			b.Post(new Dictionary<string, string> { { "CollegeDropDown", college } }, null, "CollegeDropDown");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "ConfirmRetestButton");
+			Assert.DoesNotContain("PgDailog_bs.aspx", b.Html);
 			Assert.Matches(ksbh + "</td>.*复试己确定", b.Html);
 			// His retest score (85) entered and submitted; the college's places (DoctoralDepartmentPage).
 			b.Get("Web/Retest/Fscjlr_bs.aspx");

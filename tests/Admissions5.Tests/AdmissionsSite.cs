@@ -40,7 +40,7 @@ namespace Admissions5.Tests
 
 		static string Alert(Browser b) => Regex.Match(b.Html, "alert\\('([^']*)'").Groups[1].Value;
 
-		static void AddRow(Browser b, Dictionary<string, string> fields)
+		internal static void AddRow(Browser b, Dictionary<string, string> fields)
 		{
 			Dictionary<string, string> named = new Dictionary<string, string>();
 			foreach (KeyValuePair<string, string> f in fields) named[b.Name(f.Key)] = f.Value;

@@ -451,8 +451,9 @@ AS
 GO
 
 -- XxfsbzkSettingsPage: marks the doctoral applicants above the line (zs_bbk.sxbj; fsmdqd_bs confirms them
--- for the retest, fsbj) by the year's doctoral lines of
--- the category @tzxlx (zs_bs_xxfsbzk; zydm the major or its leading digits).
+-- for the retest, fsbj) by the year's doctoral line of the category @tzxlx (zs_bs_xxfsbzk): the line of
+-- his major in his college (zydm, hxyxsm) where the page saved one, else that of the major's subject
+-- category (zydm its first two digits, no college).
 CREATE PROCEDURE zs_bs_proc_fsmnhx
 	@tzxlx varchar(10) = NULL
 AS
@@ -461,7 +462,10 @@ AS
 	UPDATE zs_bbk SET sxbj = CASE WHEN c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf THEN '1' ELSE '0' END
 	FROM zs_bbk
 		JOIN v_zs_bs_cjk c ON c.ksbh = zs_bbk.ksbh
-		JOIN zs_bs_xxfsbzk x ON x.nd = @nd AND x.hxlb = @tzxlx AND zs_bbk.bkzydm LIKE x.zydm + '%'
+		JOIN zs_bs_xxfsbzk x ON x.nd = @nd AND x.hxlb = @tzxlx
+			AND ((x.zydm = zs_bbk.bkzydm AND x.hxyxsm = zs_bbk.bkyxsm)
+				OR (x.hxyxsm IS NULL AND x.zydm = LEFT(zs_bbk.bkzydm, 2) AND NOT EXISTS (SELECT 1 FROM zs_bs_xxfsbzk m
+					WHERE m.nd = @nd AND m.hxlb = @tzxlx AND m.zydm = zs_bbk.bkzydm AND m.hxyxsm = zs_bbk.bkyxsm)))
 	WHERE zs_bbk.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
 GO
 

@@ -64,6 +64,7 @@ INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('9501', N'发布通知', 2, '95', 'tzgg/tzgg_add.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1010', N'导师', 2, '10', 'SystemManage/TutorInfoPage.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1011', N'博士导师', 2, '10', 'SystemManage/dmwh_dsxx_bs.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1012', N'学科门类', 2, '10', 'SystemManage/dmwh_Ml.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('2006', N'博士准考证号', 2, '20', 'Enrollment/UndergraduateTicketArrangementPage.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('4006', N'博士院系招生信息', 2, '40', 'Admissions2/DoctoralDepartmentPage.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('6006', N'硕士成绩一次录入', 2, '60', 'Scores/cscjlrtmp1_ss.aspx', NULL, '_blank', 0, '1');

@@ -3,7 +3,19 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:BoundColumn DataField="yxmc" HeaderText="院系" />
+<asp:BoundColumn DataField="zymc" HeaderText="专业" />
+<asp:TemplateColumn HeaderText="外国语"><ItemTemplate><asp:TextBox ID="txtwgycj1" runat="server" Text='<%# Eval("wgycj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="业务课一"><ItemTemplate><asp:TextBox ID="txtywk1cj1" runat="server" Text='<%# Eval("ywk1cj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="业务课二"><ItemTemplate><asp:TextBox ID="txtywk2cj1" runat="server" Text='<%# Eval("ywk2cj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="总分"><ItemTemplate><asp:TextBox ID="txtzf1" runat="server" Text='<%# Eval("zf") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="yxsh" HeaderText="院系代码" />
+<asp:BoundColumn DataField="zydm" HeaderText="专业代码" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
 <asp:TextBox ID="txtbszf" runat="server" />

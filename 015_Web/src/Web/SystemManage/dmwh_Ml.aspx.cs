@@ -189,6 +189,12 @@ namespace Web.SystemManage
 		private void InitializeComponent()
 		{    
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
+			this.dgData.ItemCreated += new DataGridItemEventHandler(this.dgData_ItemCreated);
+			this.dgData.PageIndexChanged += new DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+			this.dgData.CancelCommand += new DataGridCommandEventHandler(this.dgData_CancelCommand);
+			this.dgData.EditCommand += new DataGridCommandEventHandler(this.dgData_EditCommand);
+			this.dgData.UpdateCommand += new DataGridCommandEventHandler(this.dgData_UpdateCommand);
+			this.dgData.DeleteCommand += new DataGridCommandEventHandler(this.dgData_DeleteCommand);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
