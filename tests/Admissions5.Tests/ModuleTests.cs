@@ -112,5 +112,21 @@ namespace Admissions5.Tests
 			string csv = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 }.DownloadString(site.Host.Url("Web/dbf/tmsxx.csv"));
 			Assert.StartsWith("sqbh,xm,byyx", csv.TrimStart('\uFEFF'));
 		}
+
+		[Fact]
+		public void Exports_the_chosen_columns_of_a_table_for_the_year_as_dBase()
+		{
+			Browser b = site.Staff();
+			string ksbh = site.MastersApplicant(b)[0];
+			b.Get("Web/Admissions2/FieldExportPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpmc", "zs_sbm" } }, null, "drpmc");
+			string box = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"(CheckBoxList1\\$\\d+)\" value=\"ksbh\"").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { box, "ksbh" }, { "drpnd", System.DateTime.Now.Year.ToString() } }, null, "lnkToExcel");
+			Assert.Contains("window.open('../dbf/zs_sbm.dbf')", b.Html);
+			string dbf = System.Text.Encoding.ASCII.GetString(new System.Net.WebClient().DownloadData(site.Host.Url("Web/dbf/zs_sbm.dbf")));
+			Assert.StartsWith("KSBH\0", dbf.Substring(32));
+			Assert.Equal('\r', dbf[64]);
+			Assert.Contains(ksbh, dbf);
+		}
 	}
 }
