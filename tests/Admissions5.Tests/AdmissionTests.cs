@@ -131,6 +131,11 @@ namespace Admissions5.Tests
 			Assert.Equal("审核完毕!", Alert(b));
 			b.Post(new Dictionary<string, string> { { "lqzt", "AdmittedRadio" } }, null, "AdmittedRadio");
 			Assert.Matches(new Regex(ksbh + "</td><td>李明</td>.*?己录取", RegexOptions.Singleline), b.Html);
+			// His admission review form printed (dylqscb_bs: the cell report's commands with his row and the supervisor).
+			b.Get("Web/Admissions/dylqscb_bs.aspx");
+			b.Post(new Dictionary<string, string>(), null, "cmdPint");
+			b.Get("Web/Admissions/dylqscb_print_bs.aspx");
+			Assert.Matches("拟录取共：\\d+人 '\\);.*'" + ksbh + "'\\); .*'李明'\\); .*'张教授'\\); .*'□'", b.Html);
 		}
 	}
 }

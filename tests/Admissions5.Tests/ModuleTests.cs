@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using Xunit;
 
@@ -94,6 +95,40 @@ namespace Admissions5.Tests
 			Assert.Contains(ksbh, b.Html);
 		}
 	
+		[Fact]
+		public void Retest_the_applicants_transferred_out_get_address_labels_and_a_list_to_find_their_papers_by()
+		{
+			Browser b = site.Staff();
+			string unit = "9" + site.Run.Substring(2), ksbh = "1000126" + site.Run + "77";
+			b.Get("Web/SystemManage/yzdwtxdz.aspx");
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "dw.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table>"
+				+ "<dwdm>" + unit + "</dwdm><dwmc>人民大学</dwmc><lxbm>研招办</lxbm><dz>海淀区59号</dz><yzbm>100872</yzbm><lxr>张老师</lxr><lxdh>1</lxdh><yddh /><fax /><email /></Table></NewDataSet>" } });
+			Assert.Contains("导入成功", b.Html);
+			// The year's transfer pool: an applicant sent to that unit, with his subjects and scores.
+			Dictionary<string, string> row = new Dictionary<string, string>();
+			foreach (string c in ("bmh,bmddm,xmpy,zjlx,zjhm,mzm,jgszdm,xbm,hfm,zzmmm,hkszdm,hkszdxxdz,csdm,xxgzdw,lxdh,dzxx,byny,xlm,xlzsbh,xwm,xwzsbh,bydwm,bydw,byzydm,byzymc,"
+				+ "kslym,bklbm,daszdw,daszdwdz,daszdwyzbm,jlcf,byxx,byxx1,byxx2,byxx3,jtcy,xxgzjl,bkdwdm,bkzydm,ksfsm,bkyxsm,yjfxm,zzllm,zzllmc,xyjrm,zxjh,kzyxx,jfbz,zxbz,"
+				+ "tj_yxsm,tj_yxsmc,tj_zydm,tj_zymc,yddh,zcxh,xxxs,dxwpdwszdm,dxwpdw").Split(',')) row[c] = "";
+			foreach (string[] v in new[] { new[] { "ksbh", ksbh }, new[] { "xm", "赵调" }, new[] { "txdz", "徐汇区1号" }, new[] { "yzbm", "200030" }, new[] { "csrq", "2000-01-01" },
+				new[] { "bmsj", "2025-10-10" }, new[] { "wgym", "201" }, new[] { "wgymc", "英语一" }, new[] { "ywk1m", "301" }, new[] { "ywk1mc", "数学一" }, new[] { "ywk2m", "408" },
+				new[] { "ywk2mc", "专业基础" }, new[] { "zzll", "60" }, new[] { "wgy", "55" }, new[] { "ywk1", "100" }, new[] { "ywk2", "90" }, new[] { "zf", "305" },
+				new[] { "tj_dwdm", unit }, new[] { "tj_dwmc", "人民大学" } }) row[v[0]] = v[1];
+			b.Get("Web/Retest/ExamStatsImportPage.aspx");
+			b.Post(new Dictionary<string, string> { { "YearDropDown", System.DateTime.Now.Year.ToString() } }, "Imagebutton1", null, new Dictionary<string, string> { { "upFile",
+				"tj.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table>" + string.Concat(row.Select(c => "<" + c.Key + ">" + c.Value + "</" + c.Key + ">")) + "</Table></NewDataSet>" } });
+			Assert.Contains("导入成功", b.Html);
+			// The labels (eight a sheet): the unit's, then the applicant's own; the list of his papers by subject.
+			b.Get("Web/Retest/PrintStatusPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpdyList", "2" } }, null, "Linkbutton1");
+			Assert.Contains("window.open('dydzbq8_print_ss.aspx')", b.Html);
+			b.Get("Web/Retest/dydzbq8_print_ss.aspx");
+			Assert.Matches("'海淀区59号'.*'张老师 人民大学'.*'徐汇区1号'.*'赵调'", b.Html);
+			b.Get("Web/Retest/PrintStatusPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpdyList", "6" } }, null, "Linkbutton1");
+			b.Get("Web/Retest/dyjssjkmczqd_print_ss.aspx");
+			Assert.Matches("打印科目查找清单'\\); .*'301'\\); .*'数学一'\\); .*'" + ksbh + "'\\); .*'赵调'", b.Html);
+		}
+
 		[Fact]
 		public void Exports_write_the_colleges_as_dBase_and_the_applications_as_CSV()
 		{

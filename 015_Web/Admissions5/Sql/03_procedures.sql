@@ -706,26 +706,37 @@ AS
 	ORDER BY l.yxsm, l.zydm, l.ksbh;
 GO
 
--- dylqscb_ss: the year's admitted masters' applicants of the college(s) for the admission review
--- form: education, graduation, contact.
+-- dylqscb_ss (print dylqscb_print_ss): the year's admitted masters' applicants of the college(s) for the
+-- admission review form: contact, education, graduation, source, exam type, admission category, college,
+-- major, and the documents the form has a box for (tjb the statistics sheet, xy the agreement, xsqkb the
+-- student's record, da the file): no screen records which an applicant needs, so each row gets all four.
 CREATE PROCEDURE p_ss_dylqscb_proc
 	@nd varchar(10) = NULL,
 	@yxsh varchar(10) = '%'
 AS
 	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
-	SELECT l.ksbh, l.xm, (SELECT xl FROM dm_zhxl WHERE xlm = l.xlm) AS xl, l.byny,
-		ISNULL(l.txdz, '') + ' ' + ISNULL(l.lxdh, '') AS kslxfs, l.yxsm, l.zydm
+	SELECT l.ksbh, l.xm, ISNULL(l.txdz, '') + ' ' + ISNULL(l.lxdh, '') AS kslxfs, (SELECT xl FROM dm_zhxl WHERE xlm = l.xlm) AS xl, l.byny,
+		(SELECT ksly FROM dm_ksly WHERE kslym = l.kslym) AS ksly, (SELECT ksfs FROM dm_ksfs WHERE ksfsm = l.ksfsm) AS ksfs,
+		(SELECT lqlbmc FROM dm_lqlb WHERE lqlbm = l.lqlbm) AS lqlb, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = l.nd AND yxsh = l.yxsm) AS yxmc,
+		(SELECT zymc FROM zs_ss_zydm WHERE nd = l.nd AND yxsh = l.yxsm AND zydm = l.zydm) AS zymc,
+		'1' AS tjb, '1' AS xy, '1' AS xsqkb, '1' AS da, l.yxsm, l.zydm
 	FROM zs_ss_lqb l
 	WHERE l.nd = @nd AND l.lqbj IN ('1', '2') AND l.yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%')
 	ORDER BY l.yxsm, l.zydm, l.ksbh;
 GO
 
--- dylqscb_bs: the same for the doctoral admissions: the master's degree unit, the supervisor.
+-- dylqscb_bs (print dylqscb_print_bs): the same for the doctoral admissions, with their number (zs), the
+-- master's unit and graduation, the highest degree, the commissioning unit, the supervisor.
 CREATE PROCEDURE p_bs_dylqscb_proc
 	@yxsh varchar(10) = '%'
 AS
-	SELECT l.ksbh, b.xm, b.ssbydw, ISNULL(b.txdz, '') + ' ' + ISNULL(b.lxdh, '') AS kslxfs,
-		(SELECT TOP 1 dsxm FROM zs_bs_dsxx WHERE dsbh = l.dsbh) AS zs, l.yxsm, l.zydm
+	SELECT (SELECT COUNT(*) FROM zs_bs_lqb WHERE lqbj IN ('1', '2') AND yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%')) AS zs,
+		l.ksbh, b.xm, ISNULL(b.txdz, '') + ' ' + ISNULL(b.lxdh, '') AS kslxfs, b.ssbydw, b.ssbyny AS byny,
+		(SELECT xw FROM dm_zhxw WHERE xwm = b.xwm) AS xw, (SELECT ksly FROM dm_ksly_bs WHERE kslym = b.kslym) AS ksly,
+		(SELECT dmmc FROM dm_ksfs_bs WHERE dm = b.ksfsm) AS ksfs, (SELECT bklb FROM dm_bklbm_bs WHERE bklbm = l.lqlbm) AS lqlb,
+		b.dxwpdw AS wpdw, (SELECT zymc FROM zs_bs_zydm WHERE yxsh = l.yxsm AND zydm = l.zydm) AS zymc,
+		(SELECT TOP 1 dsxm FROM zs_bs_dsxx WHERE dsbh = l.dsbh) AS dsxm,
+		'1' AS tjb, '1' AS xy, '1' AS xsqkb, '1' AS da, l.yxsm, l.zydm
 	FROM zs_bs_lqb l JOIN zs_bbk b ON b.ksbh = l.ksbh
 	WHERE l.lqbj IN ('1', '2') AND l.yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%')
 	ORDER BY l.yxsm, l.zydm, l.ksbh;
@@ -922,23 +933,42 @@ GO
 -- The mailings of the transfer-out materials of the year (the applicants of the transfer pool
 -- zs_sstjk transferred to another unit, the unit's address zs_yzdw_txdz): @bb '1' the mailing
 -- register and '2' the hand-over list (one row per unit: its name, the post office, the postcode,
--- the contact's number and name), '3' and '4' the address labels (address, recipient, postcode),
--- '5' the applicants with the unit and their subjects.
+-- the contact's number and name), '3' the units' address labels (address, recipient, postcode), '4' those
+-- and then the applicants' own (a second result), '5' the applicants with the unit and their subjects, then
+-- each subject's applicants (kmdm, kmmc, ksbh, xm: the list to find their papers by).
 CREATE PROCEDURE p_xwdc_yjdy_proc
 	@nd varchar(10) = NULL,
 	@bb varchar(2) = '1'
 AS
 	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
 	IF @bb = '5'
+	BEGIN
 		SELECT t.ksbh, t.xm, t.tj_dwdm AS tjdwdm, t.tj_dwmc AS tjdwmc, t.yzbm, t.zzllm, t.zzllmc, t.wgym, t.wgymc, t.ywk1m, t.ywk1mc, t.ywk2m, t.ywk2mc
 		FROM zs_sstjk t
 		WHERE t.nd = @nd AND ISNULL(t.tj_dwdm, '') <> '' AND t.tj_dwdm NOT IN (SELECT ISNULL(dwdm, '') FROM zs_dwxx)
 		ORDER BY t.tj_dwdm, t.ksbh;
+		SELECT k.kmdm, k.kmmc, k.ksbh, k.xm
+		FROM (
+			SELECT zzllm AS kmdm, zzllmc AS kmmc, ksbh, xm, tj_dwdm FROM zs_sstjk WHERE nd = @nd AND ISNULL(zzllm, '') <> ''
+			UNION ALL SELECT wgym, wgymc, ksbh, xm, tj_dwdm FROM zs_sstjk WHERE nd = @nd AND ISNULL(wgym, '') <> ''
+			UNION ALL SELECT ywk1m, ywk1mc, ksbh, xm, tj_dwdm FROM zs_sstjk WHERE nd = @nd AND ISNULL(ywk1m, '') <> ''
+			UNION ALL SELECT ywk2m, ywk2mc, ksbh, xm, tj_dwdm FROM zs_sstjk WHERE nd = @nd AND ISNULL(ywk2m, '') <> ''
+		) k
+		WHERE ISNULL(k.tj_dwdm, '') <> '' AND k.tj_dwdm NOT IN (SELECT ISNULL(dwdm, '') FROM zs_dwxx)
+		ORDER BY k.kmdm, k.ksbh;
+	END
 	ELSE IF @bb IN ('3', '4')
+	BEGIN
 		SELECT d.dz, ISNULL(d.lxr, '') + ' ' + ISNULL(d.dwmc, '') AS sjr, d.yzbm
 		FROM zs_yzdw_txdz d
 		WHERE d.dwdm IN (SELECT tj_dwdm FROM zs_sstjk WHERE nd = @nd)
 		ORDER BY d.dwdm;
+		IF @bb = '4'
+			SELECT t.txdz AS dz, t.xm AS sjr, t.yzbm
+			FROM zs_sstjk t
+			WHERE t.nd = @nd AND ISNULL(t.tj_dwdm, '') <> '' AND t.tj_dwdm NOT IN (SELECT ISNULL(dwdm, '') FROM zs_dwxx)
+			ORDER BY t.tj_dwdm, t.ksbh;
+	END
 	ELSE
 		SELECT d.dwmc, d.dz AS jdjm, d.yzbm AS lxbm, d.lxdh AS sjhm, d.lxr AS sjjm,
 			CONVERT(nvarchar(20), (SELECT COUNT(*) FROM zs_sstjk WHERE nd = @nd AND tj_dwdm = d.dwdm)) + N'人' AS bz
@@ -948,17 +978,25 @@ AS
 GO
 
 -- The mailings to the recommended students' departments of the year (zs_tmsxxb, application
--- numbers beginning with the year): @bb '1' and '2' the register and hand-over list, '3' the labels.
+-- numbers beginning with the year): @bb '1' and '2' the register and hand-over list, '3' the labels
+-- (ysydy, three a sheet), '4' those and then the students' own (tmsydy, eight a sheet; a second result).
 CREATE PROCEDURE p_tmsdy_proc
 	@nd nvarchar(10) = NULL,
 	@bb nvarchar(2) = '1'
 AS
 	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
-	IF RTRIM(@bb) = '3'
+	IF RTRIM(@bb) IN ('3', '4')
+	BEGIN
 		SELECT t.zgbmtxdz AS dz, ISNULL(t.tmzgbm, '') + ' ' + ISNULL(t.xm, '') AS sjr, t.yzbm
 		FROM zs_tmsxxb t
 		WHERE t.sqbh LIKE RTRIM(@nd) + '%' AND t.sqshzt >= '2'
 		ORDER BY t.sqbh;
+		IF RTRIM(@bb) = '4'
+			SELECT t.txdz_ks AS dz, t.xm AS sjr, t.yzbm_ks AS yzbm
+			FROM zs_tmsxxb t
+			WHERE t.sqbh LIKE RTRIM(@nd) + '%' AND t.sqshzt >= '2'
+			ORDER BY t.sqbh;
+	END
 	ELSE
 		SELECT t.tmzgbm AS dwmc, t.zgbmtxdz AS jdjm, t.yzbm AS lxbm, t.lxdh AS sjhm, t.xm AS sjjm, t.sqbh AS bz
 		FROM zs_tmsxxb t
@@ -1205,30 +1243,42 @@ AS
 	ORDER BY s.yxsm, s.bkzydm, c.zf DESC;
 GO
 
--- SubjectReportPage: the doctoral exam subjects of the college(s) with their examinees.
+-- SubjectReportPage (print kmtjsjqd_bs_print): the papers of each doctoral exam subject that the current
+-- term's applicants of the college(s) sit: the subject (kmdm, kmmc), the department setting it (mtyxsmc:
+-- zs_bs_kskm.mtyx, a department of py_xs, as SubjectCodePage keeps it), the number of papers (sjfs).
 CREATE PROCEDURE p_kmtjsjfs_bs_proc
 	@yxsh varchar(10) = '%'
 AS
-	SELECT x.kskmdm, (SELECT kskmmc FROM zs_bs_kskm WHERE kskmdm = x.kskmdm) AS kskmmc, COUNT(*) AS ksrs
+	SELECT x.kskmdm AS kmdm, k.kskmmc AS kmmc, (SELECT TOP 1 xsmc FROM py_xs WHERE xsbh = k.mtyx) AS mtyxsmc, COUNT(*) AS sjfs
 	FROM (
 		SELECT wgym AS kskmdm FROM zs_bbk WHERE ISNULL(wgym, '') <> '' AND ISNULL(bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+			AND rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1')
 		UNION ALL SELECT ywk1m FROM zs_bbk WHERE ISNULL(ywk1m, '') <> '' AND ISNULL(bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+			AND rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1')
 		UNION ALL SELECT ywk2m FROM zs_bbk WHERE ISNULL(ywk2m, '') <> '' AND ISNULL(bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
-	) x
-	GROUP BY x.kskmdm
+			AND rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1')
+	) x LEFT JOIN zs_bs_kskm k ON k.kskmdm = x.kskmdm
+	GROUP BY x.kskmdm, k.kskmmc, k.mtyx
 	ORDER BY x.kskmdm;
 GO
 
--- FacultyReportPage: the doctoral registrations of the college(s) per college and major.
+-- FacultyReportPage (print yxtjsjqd_bs_print): the same papers per college of the applicants (bkyxsm,
+-- bkyxsmc) and subject.
 CREATE PROCEDURE p_yxtjsjfs_bs_proc
 	@yxsh varchar(10) = '%'
 AS
-	SELECT b.bkyxsm AS yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = b.bkyxsm) AS yxmc,
-		b.bkzydm AS zydm, (SELECT zymc FROM zs_bs_zydm WHERE yxsh = b.bkyxsm AND zydm = b.bkzydm) AS zymc, COUNT(*) AS bmrs
-	FROM zs_bbk b
-	WHERE ISNULL(b.bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
-	GROUP BY b.bkyxsm, b.bkzydm
-	ORDER BY b.bkyxsm, b.bkzydm;
+	SELECT x.bkyxsm, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = x.bkyxsm) AS bkyxsmc, x.kskmdm AS kmdm, k.kskmmc AS kmmc,
+		(SELECT TOP 1 xsmc FROM py_xs WHERE xsbh = k.mtyx) AS mtyxsmc, COUNT(*) AS sjfs
+	FROM (
+		SELECT bkyxsm, wgym AS kskmdm FROM zs_bbk WHERE ISNULL(wgym, '') <> '' AND ISNULL(bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+			AND rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1')
+		UNION ALL SELECT bkyxsm, ywk1m FROM zs_bbk WHERE ISNULL(ywk1m, '') <> '' AND ISNULL(bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+			AND rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1')
+		UNION ALL SELECT bkyxsm, ywk2m FROM zs_bbk WHERE ISNULL(ywk2m, '') <> '' AND ISNULL(bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+			AND rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1')
+	) x LEFT JOIN zs_bs_kskm k ON k.kskmdm = x.kskmdm
+	GROUP BY x.bkyxsm, x.kskmdm, k.kskmmc, k.mtyx
+	ORDER BY x.bkyxsm, x.kskmdm;
 GO
 
 -- mlfyxsxfx_print, ExportReportPage: the year's masters' registrations of the discipline (@xkdm, the

@@ -41,7 +41,14 @@
 <asp:LinkButton ID="cmdPrintLabel3" runat="server" />
 <asp:LinkButton ID="cmdPrintExamNotice" runat="server" />
 <asp:LinkButton ID="cmdPrintScoreList" runat="server" />
-<asp:DropDownList ID="drpdyList" runat="server" />
+<asp:DropDownList ID="drpdyList" runat="server">
+<asp:ListItem Value="1" Text="邮寄登记表" />
+<asp:ListItem Value="2" Text="地址标签(每页8个)" />
+<asp:ListItem Value="3" Text="地址标签(每页3个)" />
+<asp:ListItem Value="4" Text="交接单" />
+<asp:ListItem Value="5" Text="调剂外校统计表" />
+<asp:ListItem Value="6" Text="寄送试卷考生及科目查找清单" />
+</asp:DropDownList>
 <asp:LinkButton ID="Linkbutton1" runat="server" />
 <asp:LinkButton ID="btnSave" runat="server" />
 <asp:RadioButton ID="rdoReceivedTime" runat="server" />
