@@ -44,6 +44,14 @@ namespace Admissions5.Tests
 			Assert.Matches(ksbh + "</td><td>钱进</td>.*<td>录取</td>", b.Html);
 			b.Get("Web/Admissions/AdmissionStatsPage.aspx");
 			Assert.Matches(cm[1] + "</td><td>专业" + cm[1] + "</td><td>1</td><td>1</td>", b.Html);
+			// He is awarded a first-class scholarship (ScholarshipAwardPage), which its list prints (ScholarshipListPage).
+			b.Get("Web/Admissions/ScholarshipAwardPage.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeList", cm[0] } }, null, "CollegeList");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" }, { "AwardLevelList", "01" } }, "AssignAwardButton");
+			Assert.Matches(ksbh + "</td>.*<td>一等奖学金</td>", b.Html);
+			b.Post(new Dictionary<string, string>(), null, "linkPrint");
+			b.Get("Web/Admissions/ScholarshipListPage.aspx");
+			Assert.Matches("一等奖学金：1.*奖学金名单'\\); .*'" + ksbh + "'\\); .*'钱进'", b.Html);
 		}
 
 		[Fact]

@@ -27,6 +27,11 @@ namespace Admissions5.Tests
 
 			Browser teacher = site.Staff(user, "pw");
 			Assert.Contains("张老师 已登录", teacher.Html);
+			// He makes two admission groups of his college (GroupQuotaPage: the college is his login's).
+			teacher.Get("Web/Admissions/GroupQuotaPage.aspx");
+			teacher.Post(new Dictionary<string, string> { { "GroupCountBox", "2" } }, null, "Linkbutton2");
+			Assert.Contains("组别信息共有：(2)条", teacher.Html);
+			Assert.Contains("统一排队录取专业2组", teacher.Html);
 		}
 
 		[Fact]

@@ -234,7 +234,8 @@ GO
 -- The categories of the retest lines (RetestStandardPage: 01 the school's line; XxfsbzkSettingsPage:
 -- 05 the doctoral line), the admission categories the admission screens check (11 non-directed, 12
 -- directed, 23 commissioned, 24 self-financed; the masters' registration categories the same) and the
--- scholarship grades they choose from.
+-- scholarship grades they choose from (05 special, 01 to 03 first to third, the codes ScholarshipAwardPage
+-- counts).
 INSERT INTO dm_hxlb (hxlbdm, hxmc) VALUES ('01', N'校复试线');
 INSERT INTO dm_hxlb (hxlbdm, hxmc) VALUES ('05', N'博士复试线');
 INSERT INTO dm_lqlb (lqlbm, lqlbmc) VALUES ('11', N'非定向');
@@ -245,9 +246,10 @@ INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('11', N'非定向');
 INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('12', N'定向');
 INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('23', N'委培');
 INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('24', N'自筹');
-INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('1', N'一等奖学金');
-INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('2', N'二等奖学金');
-INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('3', N'三等奖学金');
+INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('05', N'特等奖学金');
+INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('01', N'一等奖学金');
+INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('02', N'二等奖学金');
+INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('03', N'三等奖学金');
 INSERT INTO zs_bs_jxjlb (lbdm, lbmc, px) VALUES ('1', N'一等奖学金', 1);
 INSERT INTO zs_bs_jxjlb (lbdm, lbmc, px) VALUES ('2', N'二等奖学金', 2);
 GO

@@ -14,7 +14,8 @@ namespace Web
 	/// "../Loging.aspx" redirects lead). Checks the user against sys_user (kept by SystemManage's
 	/// UserManager/UseEdit: status '1' is an invalid user) and sets the session values the pages read:
 	/// Zsgl_LoginUserId, Zsgl_LoginUserName, Zsgl_LoginUserYx (the user's college; empty for every
-	/// college) and the current year (zs_dwxx.zsnd) as nd and zsnd. Then it lists the modules granted
+	/// college), that college also as yx (the college a page works for until one of its lists sets it,
+	/// e.g. GroupQuotaPage's) and the current year (zs_dwxx.zsnd) as nd and zsnd. Then it lists the modules granted
 	/// to the user's groups (t_comm_groupmodule, t_comm_module).
 	/// </summary>
 	public class Loging : System.Web.UI.Page
@@ -50,6 +51,7 @@ namespace Web
 			Session["Zsgl_LoginUserId"] = userid;
 			Session["Zsgl_LoginUserName"] = Tools.IsDBNull(dt.Rows[0]["username"], "").ToString();
 			Session["Zsgl_LoginUserYx"] = Tools.IsDBNull(dt.Rows[0]["ssyx"], "").ToString();
+			Session["yx"] = Session["Zsgl_LoginUserYx"];
 			string zsnd = comm.ExecuteScalar("select zsnd from zs_dwxx");
 			Session["nd"] = zsnd ?? "";
 			Session["zsnd"] = zsnd ?? "";

@@ -7,7 +7,13 @@
 <asp:Label ID="lblNum" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:BoundColumn DataField="zbdm" HeaderText="组别代码" />
+<asp:BoundColumn DataField="zbmc" HeaderText="组别名称" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:DropDownList ID="drpyx" runat="server" />
 <asp:LinkButton ID="Linkbutton2" runat="server" />
 <asp:TextBox ID="GroupCountBox" runat="server" />

@@ -5,7 +5,20 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" />
+<asp:BoundColumn DataField="xsmc" HeaderText="院系" />
+<asp:BoundColumn DataField="zymc" HeaderText="专业" />
+<asp:BoundColumn DataField="zhcj" HeaderText="综合成绩" />
+<asp:BoundColumn DataField="jxjdj" HeaderText="奖学金等级" />
+<asp:BoundColumn DataField="jxjzt" HeaderText="审核状态" />
+<asp:BoundColumn DataField="jxjyj" HeaderText="审核意见" />
+</Columns>
+</asp:DataGrid>
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
