@@ -485,7 +485,8 @@ namespace SqlServerStandIn
                 if (x is string) x = Number.Of(x);
                 if (y is string) y = Number.Of(y);
                 if (Values.ToDouble(y) == 0) throw new TsqlException(8134, "Divide by zero error encountered.");
-                if (x is long xl && y is long yl) return xl / yl;
+                string kind = a.Length > 2 ? S(a[2]) : "";
+                if (kind != "f" && x is long xl && y is long yl) return xl / yl;
                 return Values.ToDouble(x) / Values.ToDouble(y);
             }
         }

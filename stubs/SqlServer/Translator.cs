@@ -194,14 +194,8 @@ namespace SqlServerStandIn
                     }
                     if ((l != null && l.IsString) && r == null || (r != null && r.IsString) && l == null) return TType.Higher(l, r);
                     var t = TType.Higher(l, r);
-                    if (t != null && t.Kind == TKind.Decimal && l != null && r != null && (l.Kind == TKind.Decimal || r.Kind == TKind.Decimal))
-                    {
-                        byte scale = Math.Max(l.Kind == TKind.Decimal ? l.Scale : (byte)0, r.Kind == TKind.Decimal ? r.Scale : (byte)0);
-                        if (b.BinaryExpressionType == BinaryExpressionType.Multiply)
-                            scale = (byte)Math.Min(38, (l.Kind == TKind.Decimal ? l.Scale : 0) + (r.Kind == TKind.Decimal ? r.Scale : 0));
-                        if (b.BinaryExpressionType == BinaryExpressionType.Divide) scale = (byte)Math.Max(6, (int)scale);
-                        return new TType(TKind.Decimal, 0, 38, scale);
-                    }
+                    if (t != null && t.Kind == TKind.Decimal && l != null && r != null && l.IsNumeric && r.IsNumeric)
+                        return DecimalResult(b.BinaryExpressionType, l, r);
                     return t;
                 }
                 case CastCall cc: return DataType(cc.DataType);
@@ -220,6 +214,30 @@ namespace SqlServerStandIn
                 case FunctionCall f: return FunctionType(f);
                 default: return null;
             }
+        }
+
+        /// <summary>The precision and scale of decimal arithmetic, by SQL Server's rules (capped at 38 digits).</summary>
+        static TType DecimalResult(BinaryExpressionType op, TType l, TType r)
+        {
+            (int p, int s) D(TType t) => t.Kind == TKind.Decimal ? (t.Precision, t.Scale) : t.Kind == TKind.BigInt ? (19, 0)
+                : t.Kind == TKind.SmallInt ? (5, 0) : t.Kind == TKind.TinyInt || t.Kind == TKind.Bit ? (3, 0) : t.Kind == TKind.Int ? (10, 0) : (19, 4);
+            var (p1, s1) = D(l);
+            var (p2, s2) = D(r);
+            int p, sc;
+            switch (op)
+            {
+                case BinaryExpressionType.Multiply: p = p1 + p2 + 1; sc = s1 + s2; break;
+                case BinaryExpressionType.Divide: sc = Math.Max(6, s1 + p2 + 1); p = p1 - s1 + s2 + sc; break;
+                case BinaryExpressionType.Add: case BinaryExpressionType.Subtract:
+                    sc = Math.Max(s1, s2); p = sc + Math.Max(p1 - s1, p2 - s2) + 1; break;
+                default: sc = Math.Max(s1, s2); p = Math.Max(p1, p2); break;
+            }
+            if (p > 38)
+            {
+                sc = Math.Max(Math.Min(sc, 6), sc - (p - 38));
+                p = 38;
+            }
+            return new TType(TKind.Decimal, 0, (byte)p, (byte)sc);
         }
 
         TType StringResult(IList<ScalarExpression> args)
@@ -468,8 +486,12 @@ namespace SqlServerStandIn
                 case BinaryExpressionType.Multiply: op = " * "; break;
                 case BinaryExpressionType.Divide:
                 {
-                    string a = Expr(b.FirstExpression), c = Expr(b.SecondExpression);
-                    return "t_divide(" + a + "," + c + ")";
+                    // Integers divide as integers; a decimal, money or float on either side gives a fraction (SQLite keeps a
+                    // whole decimal as an integer, so the types tell).
+                    TType l = TypeOf(b.FirstExpression), r = TypeOf(b.SecondExpression);
+                    bool exact = l != null && r != null && l.IsInteger && r.IsInteger;
+                    bool fraction = l != null && l.IsNumeric && !l.IsInteger || r != null && r.IsNumeric && !r.IsInteger;
+                    return "t_divide(" + Expr(b.FirstExpression) + "," + Expr(b.SecondExpression) + "," + (exact ? "'i'" : fraction ? "'f'" : "''") + ")";
                 }
                 case BinaryExpressionType.Modulo: op = " % "; break;
                 case BinaryExpressionType.BitwiseAnd: op = " & "; break;
@@ -894,7 +916,7 @@ namespace SqlServerStandIn
                 case AssignmentKind.AddEquals: return type != null && type.IsString ? "(" + current + " || " + value + ")" : "(" + current + " + " + value + ")";
                 case AssignmentKind.SubtractEquals: return "(" + current + " - " + value + ")";
                 case AssignmentKind.MultiplyEquals: return "(" + current + " * " + value + ")";
-                case AssignmentKind.DivideEquals: return "t_divide(" + current + "," + value + ")";
+                case AssignmentKind.DivideEquals: return "t_divide(" + current + "," + value + "," + (type != null && type.IsNumeric && !type.IsInteger ? "'f'" : "''") + ")";
                 case AssignmentKind.ModEquals: return "(" + current + " % " + value + ")";
                 default: return value;
             }
