@@ -804,8 +804,11 @@ AS
 	FROM SaleProcessTemplate t
 	WHERE ProcessEntry.nContractID = @ContractID AND t.nContractID = ProcessEntry.nContractID AND t.nProcessID = ProcessEntry.nProcessID;
 	DECLARE @nTemplateID int, @nID int;
-	SELECT @nTemplateID = MIN(t.nSaleProcessTemplateID) FROM SaleProcessTemplate t
+	-- the rows still to put in force are fixed first: a process made below may take the number a later row still holds
+	DECLARE @todo TABLE (nID int);
+	INSERT INTO @todo (nID) SELECT t.nSaleProcessTemplateID FROM SaleProcessTemplate t
 	WHERE t.nContractID = @ContractID AND NOT EXISTS (SELECT * FROM ProcessEntry p WHERE p.nContractID = t.nContractID AND p.nProcessID = t.nProcessID);
+	SELECT @nTemplateID = MIN(nID) FROM @todo;
 	WHILE @nTemplateID IS NOT NULL
 	BEGIN
 		INSERT INTO ProcessEntry (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
@@ -818,9 +821,7 @@ AS
 		SET @nID = SCOPE_IDENTITY();
 		UPDATE ProcessEntry SET nProcessID = @nID WHERE nProcessEntryID = @nID;
 		UPDATE SaleProcessTemplate SET nProcessID = @nID WHERE nSaleProcessTemplateID = @nTemplateID;
-		SELECT @nTemplateID = MIN(t.nSaleProcessTemplateID) FROM SaleProcessTemplate t
-		WHERE t.nContractID = @ContractID AND t.nSaleProcessTemplateID > @nTemplateID
-			AND NOT EXISTS (SELECT * FROM ProcessEntry p WHERE p.nContractID = t.nContractID AND p.nProcessID = t.nProcessID);
+		SELECT @nTemplateID = MIN(nID) FROM @todo WHERE nID > @nTemplateID;
 	END
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, N'进程表生效 ' + CAST(@ContractID AS nvarchar(20)), @nSystemOperateID);
