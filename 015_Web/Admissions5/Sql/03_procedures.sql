@@ -5,34 +5,35 @@
 
 -- ---------- system set-up ----------
 
--- systeminit: initialises the year @nd: the per-year settings (colleges, majors, research
--- directions, subjects, retest subjects, group quotas) that the year lacks are copied from the year
--- before.
+-- systeminit: initialises the year @nd: the per-year settings (colleges, majors, subjects, retest
+-- subjects, group quotas) of the year before that the year lacks are copied into it.
 CREATE PROCEDURE p_GzsInit_proc
 	@nd varchar(10) = NULL
 AS
 	DECLARE @prev varchar(10);
 	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
 	SET @prev = CONVERT(varchar(10), CONVERT(int, @nd) - 1);
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_yxsh WHERE nd = @nd)
-		INSERT INTO zs_ss_yxsh (nd, yxsh, yxmc, bz, jzgbrs, lxfs, nfsrs, nzjhnrs, nzsrs, yjdz, yjsms, yzbm, zsfzr, zsjhxds)
-		SELECT @nd, yxsh, yxmc, bz, jzgbrs, lxfs, nfsrs, nzjhnrs, nzsrs, yjdz, yjsms, yzbm, zsfzr, zsjhxds FROM zs_ss_yxsh WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_zydm WHERE nd = @nd)
-		INSERT INTO zs_ss_zydm (nd, yxsh, zydm, zymc, jc, jzgbrs, wpjf, zcjf)
-		SELECT @nd, yxsh, zydm, zymc, jc, jzgbrs, wpjf, zcjf FROM zs_ss_zydm WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_kskm WHERE nd = @nd)
-		INSERT INTO zs_ss_kskm (nd, kskmdm, dydm, kskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz)
-		SELECT @nd, kskmdm, dydm, kskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz FROM zs_ss_kskm WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_tkkm WHERE nd = @nd)
-		INSERT INTO zs_ss_tkkm (nd, kskmdm, kskmmc, mfz, xzbj, dkbj)
-		SELECT @nd, kskmdm, kskmmc, mfz, xzbj, dkbj FROM zs_ss_tkkm WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_jcfskm WHERE nd = @nd)
-		INSERT INTO zs_ss_jcfskm (nd, fskmdm, fskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz)
-		SELECT @nd, fskmdm, fskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz FROM zs_ss_jcfskm WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_zb WHERE nd = @nd)
-		INSERT INTO zs_ss_zb (nd, yxsh, zbdm, zbmc) SELECT @nd, yxsh, zbdm, zbmc FROM zs_ss_zb WHERE nd = @prev;
-	IF NOT EXISTS (SELECT 1 FROM zs_ss_zbzy WHERE nd = @nd)
-		INSERT INTO zs_ss_zbzy (nd, yxsh, zbdm, zydm) SELECT @nd, yxsh, zbdm, zydm FROM zs_ss_zbzy WHERE nd = @prev;
+	INSERT INTO zs_ss_yxsh (nd, yxsh, yxmc, bz, jzgbrs, lxfs, nfsrs, nzjhnrs, nzsrs, yjdz, yjsms, yzbm, zsfzr, zsjhxds)
+	SELECT @nd, yxsh, yxmc, bz, jzgbrs, lxfs, nfsrs, nzjhnrs, nzsrs, yjdz, yjsms, yzbm, zsfzr, zsjhxds FROM zs_ss_yxsh p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_yxsh t WHERE t.nd = @nd AND t.yxsh = p.yxsh);
+	INSERT INTO zs_ss_zydm (nd, yxsh, zydm, zymc, jc, jzgbrs, wpjf, zcjf)
+	SELECT @nd, yxsh, zydm, zymc, jc, jzgbrs, wpjf, zcjf FROM zs_ss_zydm p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_zydm t WHERE t.nd = @nd AND t.yxsh = p.yxsh AND t.zydm = p.zydm);
+	INSERT INTO zs_ss_kskm (nd, kskmdm, dydm, kskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz)
+	SELECT @nd, kskmdm, dydm, kskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz FROM zs_ss_kskm p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_kskm t WHERE t.nd = @nd AND t.kskmdm = p.kskmdm);
+	INSERT INTO zs_ss_tkkm (nd, kskmdm, kskmmc, mfz, xzbj, dkbj)
+	SELECT @nd, kskmdm, kskmmc, mfz, xzbj, dkbj FROM zs_ss_tkkm p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_tkkm t WHERE t.nd = @nd AND t.kskmdm = p.kskmdm);
+	INSERT INTO zs_ss_jcfskm (nd, fskmdm, fskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz)
+	SELECT @nd, fskmdm, fskmmc, mtyx, mfz, xzbj, dkbj, cksm, bz FROM zs_ss_jcfskm p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_jcfskm t WHERE t.nd = @nd AND t.fskmdm = p.fskmdm);
+	INSERT INTO zs_ss_zb (nd, yxsh, zbdm, zbmc)
+	SELECT @nd, yxsh, zbdm, zbmc FROM zs_ss_zb p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_zb t WHERE t.nd = @nd AND t.yxsh = p.yxsh AND t.zbdm = p.zbdm);
+	INSERT INTO zs_ss_zbzy (nd, yxsh, zbdm, zydm)
+	SELECT @nd, yxsh, zbdm, zydm FROM zs_ss_zbzy p
+	WHERE p.nd = @prev AND NOT EXISTS (SELECT 1 FROM zs_ss_zbzy t WHERE t.nd = @nd AND t.yxsh = p.yxsh AND t.zbdm = p.zbdm AND t.zydm = p.zydm);
 GO
 
 -- The functions each college may use (zs_ss_zykfsz: category lb, function gndm, in order xh; syzt '1'
@@ -110,10 +111,14 @@ AS
 			AND NOT EXISTS (SELECT 1 FROM zs_ss_zydm d WHERE d.nd = (SELECT zsnd FROM zs_dwxx) AND d.yxsh = x.xsbh AND d.zydm = x.zydm);
 GO
 
--- TutorInfoPage: the masters' supervisors (zs_dsxx) with their college and major.
+-- TutorInfoPage ("gather the supervisors"): the supervisors imported (zs_bs_dsxx, the page's import)
+-- that the supervisors' list (zs_dsxx) lacks join it with their college and major, as doctoral
+-- supervisors (dslb '1').
 CREATE PROCEDURE p_zs_dshq_proc
 AS
-	SELECT dsbh, dsxm, yxsh, zydm, dslb AS dssx FROM zs_dsxx ORDER BY yxsh, zydm, dsbh;
+	INSERT INTO zs_dsxx (yxsh, zydm, dsbh, dslb, dsxm)
+	SELECT yxsh, zydm, dsbh, '1', dsxm FROM zs_bs_dsxx b
+	WHERE NOT EXISTS (SELECT 1 FROM zs_dsxx d WHERE d.dsbh = b.dsbh);
 GO
 
 -- dmwh_dsxx_bs: the doctoral supervisors (zs_bs_dsxx).
@@ -184,8 +189,10 @@ GO
 
 -- ---------- doctoral online registration ----------
 
--- bmxxedit2: the exam subjects an applicant of the college, major, research direction and
--- supervisor chooses from (zs_bs_kmcj, their names from zs_bs_kskm), each as "code name".
+-- bmxxedit2: the subject groups an applicant of the college, major, research direction and
+-- supervisor chooses from (zs_bs_kmcj, one group a kskmzbh), each as the page splits it: its foreign
+-- language, first and second paper (by the unit dydm 1, 2, 3 of zs_bs_kskm), each the code followed
+-- by the name, joined by '|'.
 CREATE PROCEDURE p_bswb_kmxz_proc
 	@yxsh nvarchar(10) = NULL,
 	@zydm nvarchar(10) = NULL,
@@ -193,11 +200,17 @@ CREATE PROCEDURE p_bswb_kmxz_proc
 	@dsbh nvarchar(20) = NULL,
 	@userid nvarchar(20) = NULL
 AS
-	SELECT DISTINCT k.kskmdm + ' ' + ISNULL(s.kskmmc, '') AS km
-	FROM zs_bs_kmcj k LEFT JOIN zs_bs_kskm s ON s.kskmdm = k.kskmdm
-	WHERE k.yxsh = RTRIM(@yxsh) AND k.zydm = RTRIM(@zydm)
-		AND (ISNULL(RTRIM(@yjfxm), '') = '' OR k.yjfxdm = RTRIM(@yjfxm))
-		AND (ISNULL(RTRIM(@dsbh), '') = '' OR k.dsbh = RTRIM(@dsbh))
+	SELECT DISTINCT
+		(SELECT TOP 1 k.kskmdm + ISNULL(s.kskmmc, '') FROM zs_bs_kmcj k JOIN zs_bs_kskm s ON s.kskmdm = k.kskmdm
+			WHERE k.id = g.id AND k.kskmzbh = g.kskmzbh AND s.dydm = '1') + '|'
+		+ (SELECT TOP 1 k.kskmdm + ISNULL(s.kskmmc, '') FROM zs_bs_kmcj k JOIN zs_bs_kskm s ON s.kskmdm = k.kskmdm
+			WHERE k.id = g.id AND k.kskmzbh = g.kskmzbh AND s.dydm = '2') + '|'
+		+ (SELECT TOP 1 k.kskmdm + ISNULL(s.kskmmc, '') FROM zs_bs_kmcj k JOIN zs_bs_kskm s ON s.kskmdm = k.kskmdm
+			WHERE k.id = g.id AND k.kskmzbh = g.kskmzbh AND s.dydm = '3') AS km
+	FROM zs_bs_kmcj g
+	WHERE g.yxsh = RTRIM(@yxsh) AND g.zydm = RTRIM(@zydm)
+		AND (ISNULL(RTRIM(@yjfxm), '') = '' OR g.yjfxdm = RTRIM(@yjfxm))
+		AND (ISNULL(RTRIM(@dsbh), '') = '' OR g.dsbh = RTRIM(@dsbh))
 	ORDER BY 1;
 GO
 
@@ -242,7 +255,8 @@ GO
 
 -- ScoreDistributionPage, dydkcjtjb_ss_print: per masters' subject of the year whose full score is
 -- @mfz (empty: every one), the examinees, the average, those passing (60% of the full score), the
--- pass rate and the examinees in each fifth of the full score (fs1drs lowest .. fs5drs highest).
+-- pass rate and the examinees in each band of scores the year keeps for that full score
+-- (zs_ss_fsqjwh, fs1 to fs11 .. fs5 to fs51), else in each fifth of the full score (fs1drs lowest).
 CREATE PROCEDURE p_ss_dydkcjtjb
 	@nd varchar(10) = NULL,
 	@mfz varchar(10) = NULL
@@ -253,34 +267,39 @@ AS
 		CONVERT(decimal(10, 2), AVG(CASE WHEN c.cj >= 0 THEN c.cj END)) AS pjf,
 		SUM(CASE WHEN c.cj >= k.mfz * 0.6 THEN 1 ELSE 0 END) AS jgrs,
 		CASE WHEN COUNT(c.ksbh) = 0 THEN 0 ELSE CONVERT(decimal(10, 2), 100.0 * SUM(CASE WHEN c.cj >= k.mfz * 0.6 THEN 1 ELSE 0 END) / COUNT(c.ksbh)) END AS jgl,
-		SUM(CASE WHEN c.cj >= 0 AND c.cj < k.mfz * 0.2 THEN 1 ELSE 0 END) AS fs1drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.2 AND c.cj < k.mfz * 0.4 THEN 1 ELSE 0 END) AS fs2drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.4 AND c.cj < k.mfz * 0.6 THEN 1 ELSE 0 END) AS fs3drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.6 AND c.cj < k.mfz * 0.8 THEN 1 ELSE 0 END) AS fs4drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.8 THEN 1 ELSE 0 END) AS fs5drs
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0 AND c.cj < k.mfz * 0.2 THEN 1 WHEN c.cj >= q.fs1 AND c.cj <= q.fs11 THEN 1 ELSE 0 END) AS fs1drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.2 AND c.cj < k.mfz * 0.4 THEN 1 WHEN c.cj >= q.fs2 AND c.cj <= q.fs21 THEN 1 ELSE 0 END) AS fs2drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.4 AND c.cj < k.mfz * 0.6 THEN 1 WHEN c.cj >= q.fs3 AND c.cj <= q.fs31 THEN 1 ELSE 0 END) AS fs3drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.6 AND c.cj < k.mfz * 0.8 THEN 1 WHEN c.cj >= q.fs4 AND c.cj <= q.fs41 THEN 1 ELSE 0 END) AS fs4drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.8 THEN 1 WHEN c.cj >= q.fs5 AND c.cj <= q.fs51 THEN 1 ELSE 0 END) AS fs5drs
 	FROM v_ss_kskm k LEFT JOIN zs_ss_cscj c ON c.nd = k.nd AND c.kskmdm = k.kskmdm
+		LEFT JOIN zs_ss_fsqjwh q ON q.nd = k.nd AND q.mfz = k.mfz
 	WHERE k.nd = @nd AND (ISNULL(@mfz, '') = '' OR k.mfz = CONVERT(decimal(10, 2), @mfz))
-	GROUP BY k.kskmdm, k.kskmmc, k.mfz
+	GROUP BY k.kskmdm, k.kskmmc, k.mfz, q.mfz, q.fs1, q.fs11, q.fs2, q.fs21, q.fs3, q.fs31, q.fs4, q.fs41, q.fs5, q.fs51
 	ORDER BY k.kskmdm;
 GO
 
--- SubjectScoreSummaryPage, dydkcjtjb_bs_print: the same for the doctoral subjects (zs_bs_kskm).
+-- SubjectScoreSummaryPage, dydkcjtjb_bs_print: the same for the doctoral subjects (zs_bs_kskm, bands
+-- zs_bs_fsqjwh of the current year).
 CREATE PROCEDURE p_bs_dydkcjtjb
 	@nd varchar(10) = NULL,
 	@mfz varchar(10) = NULL
 AS
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
 	SELECT k.kskmdm + ' ' + k.kskmmc AS kskm, k.mfz,
 		COUNT(c.ksbh) AS ksrs,
 		CONVERT(decimal(10, 2), AVG(CASE WHEN c.cj >= 0 THEN c.cj END)) AS pjf,
 		SUM(CASE WHEN c.cj >= k.mfz * 0.6 THEN 1 ELSE 0 END) AS jgrs,
 		CASE WHEN COUNT(c.ksbh) = 0 THEN 0 ELSE CONVERT(decimal(10, 2), 100.0 * SUM(CASE WHEN c.cj >= k.mfz * 0.6 THEN 1 ELSE 0 END) / COUNT(c.ksbh)) END AS jgl,
-		SUM(CASE WHEN c.cj >= 0 AND c.cj < k.mfz * 0.25 THEN 1 ELSE 0 END) AS fs1drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.25 AND c.cj < k.mfz * 0.5 THEN 1 ELSE 0 END) AS fs2drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.5 AND c.cj < k.mfz * 0.75 THEN 1 ELSE 0 END) AS fs3drs,
-		SUM(CASE WHEN c.cj >= k.mfz * 0.75 THEN 1 ELSE 0 END) AS fs4drs
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0 AND c.cj < k.mfz * 0.2 THEN 1 WHEN c.cj >= q.fs1 AND c.cj <= q.fs11 THEN 1 ELSE 0 END) AS fs1drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.2 AND c.cj < k.mfz * 0.4 THEN 1 WHEN c.cj >= q.fs2 AND c.cj <= q.fs21 THEN 1 ELSE 0 END) AS fs2drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.4 AND c.cj < k.mfz * 0.6 THEN 1 WHEN c.cj >= q.fs3 AND c.cj <= q.fs31 THEN 1 ELSE 0 END) AS fs3drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.6 AND c.cj < k.mfz * 0.8 THEN 1 WHEN c.cj >= q.fs4 AND c.cj <= q.fs41 THEN 1 ELSE 0 END) AS fs4drs,
+		SUM(CASE WHEN q.mfz IS NULL AND c.cj >= k.mfz * 0.8 THEN 1 WHEN c.cj >= q.fs5 AND c.cj <= q.fs51 THEN 1 ELSE 0 END) AS fs5drs
 	FROM zs_bs_kskm k LEFT JOIN zs_bs_cscj c ON c.kskmdm = k.kskmdm
+		LEFT JOIN zs_bs_fsqjwh q ON q.nd = @nd AND q.mfz = k.mfz
 	WHERE ISNULL(@mfz, '') = '' OR k.mfz = CONVERT(decimal(10, 2), @mfz)
-	GROUP BY k.kskmdm, k.kskmmc, k.mfz
+	GROUP BY k.kskmdm, k.kskmmc, k.mfz, q.mfz, q.fs1, q.fs11, q.fs2, q.fs21, q.fs3, q.fs31, q.fs4, q.fs41, q.fs5, q.fs51
 	ORDER BY k.kskmdm;
 GO
 
@@ -327,9 +346,10 @@ GO
 
 -- ---------- retest lines ----------
 
--- Marks the year's masters' applicants for the retest (zs_sbm.fsbj '1', else '0') by the school's
--- lines of the category @hxlb (zs_ss_xxfsbzk; a line's zydm is the major or its leading digits, its
--- ksfsm the exam type, empty for every one): each subject and the total at least the line's. With
+-- Marks the year's masters' applicants above the line (zs_sbm.sxbj '1', else '0'; the retest lists
+-- Fsmdqd_ss then confirm them for the retest, fsbj) by the school's lines of the category @hxlb
+-- (zs_ss_xxfsbzk; a line's zydm is the major or its leading digits, its ksfsm the exam type, empty for
+-- every one): each subject and the total at least the line's (a score or line not there counts 0). With
 -- @jfbj '1' the school's deduction rule (zs_ss_fsdkjfgzb, yxsh '999': fs1 above the total line lets
 -- one subject fall short by at most fs2) applies too.
 CREATE PROCEDURE p_ss_fshx_apply
@@ -340,7 +360,7 @@ AS
 	SELECT @nd = zsnd FROM zs_dwxx;
 	SELECT @fs1 = fs1, @fs2 = fs2 FROM zs_ss_fsdkjfgzb WHERE nd = @nd AND yxsh = '999';
 	IF ISNULL(@jfbj, '0') <> '1' SELECT @fs1 = NULL, @fs2 = NULL;
-	UPDATE zs_sbm SET fsbj = CASE WHEN
+	UPDATE zs_sbm SET sxbj = CASE WHEN
 			(c.zzllcj >= x.zzcj AND c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf)
 			OR (@fs1 IS NOT NULL AND c.zf >= x.zf + @fs1
 				AND (CASE WHEN c.zzllcj < x.zzcj THEN 1 ELSE 0 END + CASE WHEN c.wgycj < x.wgycj THEN 1 ELSE 0 END
@@ -348,8 +368,10 @@ AS
 				AND c.zzllcj >= x.zzcj - @fs2 AND c.wgycj >= x.wgycj - @fs2 AND c.ywk1cj >= x.ywk1cj - @fs2 AND c.ywk2cj >= x.ywk2cj - @fs2)
 			THEN '1' ELSE '0' END
 	FROM zs_sbm
-		JOIN v_zs_ss_cjk c ON c.nd = zs_sbm.nd AND c.ksbh = zs_sbm.ksbh
-		JOIN zs_ss_xxfsbzk x ON x.nd = zs_sbm.nd AND x.hxlb = @hxlb AND zs_sbm.bkzydm LIKE x.zydm + '%'
+		JOIN (SELECT ksbh, ISNULL(zzllcj, 0) AS zzllcj, ISNULL(wgycj, 0) AS wgycj, ISNULL(ywk1cj, 0) AS ywk1cj, ISNULL(ywk2cj, 0) AS ywk2cj, ISNULL(zf, 0) AS zf
+			FROM v_zs_ss_cjk) c ON c.ksbh = zs_sbm.ksbh
+		JOIN (SELECT nd, hxlb, zydm, ksfsm, ISNULL(zzcj, 0) AS zzcj, ISNULL(wgycj, 0) AS wgycj, ISNULL(ywk1cj, 0) AS ywk1cj, ISNULL(ywk2cj, 0) AS ywk2cj, ISNULL(zf, 0) AS zf
+			FROM zs_ss_xxfsbzk) x ON x.nd = zs_sbm.nd AND x.hxlb = @hxlb AND zs_sbm.bkzydm LIKE x.zydm + '%'
 			AND (ISNULL(x.ksfsm, '') = '' OR x.ksfsm = zs_sbm.ksfsm)
 	WHERE zs_sbm.nd = @nd AND ISNULL(zs_sbm.ksfsm, '') <> '22';
 GO
@@ -387,7 +409,7 @@ AS
 		SUM(CASE WHEN c.zzllcj >= x.zzcj AND c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf THEN 1 ELSE 0 END) AS sxrs
 	FROM zs_ss_xxfsbzk x
 		LEFT JOIN zs_sbm s ON s.nd = x.nd AND s.bkzydm LIKE x.zydm + '%' AND (ISNULL(x.ksfsm, '') = '' OR x.ksfsm = s.ksfsm)
-		LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+		LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE x.nd = @nd AND x.hxlb = @tzxlx
 	GROUP BY x.zydm, x.zyms, x.ksfsm, x.zf
 	ORDER BY x.zydm;
@@ -409,7 +431,7 @@ AS
 				AND c.zzllcj >= y.zzcj - j.fs2 AND c.wgycj >= y.wgycj - j.fs2 AND c.ywk1cj >= y.ywk1cj - j.fs2 AND c.ywk2cj >= y.ywk2cj - j.fs2)
 			THEN '1' ELSE '0' END
 	FROM zs_sbm
-		JOIN v_zs_ss_cjk c ON c.nd = zs_sbm.nd AND c.ksbh = zs_sbm.ksbh
+		JOIN v_zs_ss_cjk c ON c.ksbh = zs_sbm.ksbh
 		JOIN zs_ss_yxfsbzk y ON y.nd = zs_sbm.nd AND y.yxsh = zs_sbm.yxsm AND y.zydm = zs_sbm.bkzydm
 		LEFT JOIN zs_ss_fsdkjfgzb j ON j.nd = y.nd AND j.yxsh = y.yxsh AND j.zydm = y.zydm
 	WHERE zs_sbm.nd = @nd AND zs_sbm.yxsm LIKE ISNULL(NULLIF(@yxsh, ''), '%') AND ISNULL(zs_sbm.ksfsm, '') <> '22';
@@ -423,19 +445,20 @@ CREATE PROCEDURE p_yzfsbz_ss_proc
 	@zydm varchar(10) = NULL
 AS
 	SELECT CASE WHEN EXISTS (
-		SELECT 1 FROM v_zs_ss_cjk c JOIN zs_ss_yxfsbzk y ON y.nd = c.nd AND y.yxsh = @yxsh AND y.zydm = @zydm
+		SELECT 1 FROM v_zs_ss_cjk c JOIN zs_ss_yxfsbzk y ON y.nd = (SELECT zsnd FROM zs_dwxx) AND y.yxsh = @yxsh AND y.zydm = @zydm
 		WHERE c.ksbh = @ksbh AND c.zzllcj >= y.zzcj AND c.wgycj >= y.wgycj AND c.ywk1cj >= y.ywk1cj AND c.ywk2cj >= y.ywk2cj AND c.zf >= y.zf)
 		THEN '1' ELSE '0' END AS jg;
 GO
 
--- XxfsbzkSettingsPage: marks the doctoral applicants (zs_bbk.fsbj) by the year's doctoral lines of
+-- XxfsbzkSettingsPage: marks the doctoral applicants above the line (zs_bbk.sxbj; fsmdqd_bs confirms them
+-- for the retest, fsbj) by the year's doctoral lines of
 -- the category @tzxlx (zs_bs_xxfsbzk; zydm the major or its leading digits).
 CREATE PROCEDURE zs_bs_proc_fsmnhx
 	@tzxlx varchar(10) = NULL
 AS
 	DECLARE @nd varchar(10);
 	SELECT @nd = zsnd FROM zs_dwxx;
-	UPDATE zs_bbk SET fsbj = CASE WHEN c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf THEN '1' ELSE '0' END
+	UPDATE zs_bbk SET sxbj = CASE WHEN c.wgycj >= x.wgycj AND c.ywk1cj >= x.ywk1cj AND c.ywk2cj >= x.ywk2cj AND c.zf >= x.zf THEN '1' ELSE '0' END
 	FROM zs_bbk
 		JOIN v_zs_bs_cjk c ON c.ksbh = zs_bbk.ksbh
 		JOIN zs_bs_xxfsbzk x ON x.nd = @nd AND x.hxlb = @tzxlx AND zs_bbk.bkzydm LIKE x.zydm + '%'
@@ -458,8 +481,8 @@ GO
 
 -- AdmissionManagementPage: the year's applicants marked for the retest (zs_sbm.fsbj '1') of the
 -- college, major, exam type and examinee number or name given (empty: every one), with their
--- scores and their admission (zs_ss_lqb): @cxfs 'wlq' those not admitted, 'ylq' those admitted,
--- else all. lqfs is the admission ('1' the college's, '2' the graduate school's, '0' refused).
+-- scores and their admission (zs_ss_lqb): @cxfs 'wlq' those not proposed or admitted, 'nlq' those
+-- proposed or admitted, else all. lqfs is the admission ('2' proposed, '1' admitted, '0' refused).
 CREATE PROCEDURE zs_ss_nlqgl
 	@yxsh nvarchar(10) = '',
 	@zydm nvarchar(10) = '',
@@ -469,7 +492,7 @@ CREATE PROCEDURE zs_ss_nlqgl
 AS
 	DECLARE @nd varchar(10);
 	SELECT @nd = zsnd FROM zs_dwxx;
-	SELECT s.ksbh, s.xm, s.yxsm, y.yxmc, s.bkzydm, z.zymc, s.ksfsm, (SELECT ksfs FROM dm_ksfs WHERE ksfsm = s.ksfsm) AS ksfs,
+	SELECT s.ksbh, s.xm, s.yxsm, y.yxmc, s.bkzydm, z.zymc, s.bklbm, s.ksfsm, (SELECT ksfs FROM dm_ksfs WHERE ksfsm = s.ksfsm) AS ksfs,
 		c.zzllcj, c.wgycj, c.ywk1cj, c.ywk2cj, c.zf, f.fscj, f.zhcj,
 		ISNULL(l.lqbj, '0') AS lqfs, l.lqlbm, (SELECT lqlbmc FROM dm_lqlb WHERE lqlbm = l.lqlbm) AS lqlb,
 		l.zydm AS lqzydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = l.yxsm AND zydm = l.zydm) AS lqzy,
@@ -477,7 +500,7 @@ AS
 	FROM zs_sbm s
 		LEFT JOIN zs_ss_yxsh y ON y.nd = s.nd AND y.yxsh = s.yxsm
 		LEFT JOIN zs_ss_zydm z ON z.nd = s.nd AND z.yxsh = s.yxsm AND z.zydm = s.bkzydm
-		LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+		LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 		LEFT JOIN zs_ss_fscj f ON f.nd = s.nd AND f.ksbh = s.ksbh
 		LEFT JOIN zs_ss_lqb l ON l.nd = s.nd AND l.ksbh = s.ksbh
 	WHERE s.nd = @nd AND s.fsbj = '1'
@@ -487,15 +510,15 @@ AS
 		AND (ISNULL(@ksbh, '') = '' OR s.ksbh LIKE '%' + @ksbh + '%' OR s.xm LIKE '%' + @ksbh + '%')
 		AND (ISNULL(@cxfs, '') NOT IN ('wlq', 'ylq')
 			OR (@cxfs = 'wlq' AND ISNULL(l.lqbj, '0') NOT IN ('1', '2'))
-			OR (@cxfs = 'ylq' AND l.lqbj IN ('1', '2')))
+			OR (@cxfs = 'nlq' AND l.lqbj IN ('1', '2')))
 	ORDER BY s.yxsm, s.bkzydm, c.zf DESC;
 GO
 
--- AdmissionManagementPage: records the admission of an applicant of the current year: @lqfs '1'
--- admits him to the major @zydm (his registered major when empty) with the admission category,
--- supervisor and scholarship given, as the college's proposal (@lx '0', '1': lqbj '1') or the
--- graduate school's decision (@lx '2', '3': lqbj '2'); any other @lqfs refuses him (lqbj '0'). The
--- one row's Rvalue is the message the page shows.
+-- AdmissionManagementPage: records the proposed admission of an applicant of the current year:
+-- @lqfs '1' proposes him (lqbj '2', which AdmissionReviewPage2 approves: lqbj '1') for the major
+-- @zydm (his registered major when empty) with the admission category, supervisor and scholarship
+-- given, whether a college (@lx '0', '1') or the graduate school (@lx '2', '3') saves it; any other
+-- @lqfs refuses him (lqbj '0'). The one row's Rvalue is the message the page shows.
 CREATE PROCEDURE proc_zs_ss_nlqqd
 	@ksbh nvarchar(20) = NULL,
 	@lqlbm nvarchar(10) = NULL,
@@ -529,7 +552,7 @@ AS
 		SELECT N'已设为不录取!' AS Rvalue;
 		RETURN;
 	END
-	SET @lqbj = CASE WHEN @lx IN ('2', '3') THEN '2' ELSE '1' END;
+	SET @lqbj = '2';
 	UPDATE zs_ss_lqb SET zydm = ISNULL(NULLIF(@zydm, ''), zydm), lqlbm = NULLIF(@lqlbm, ''), dsbh = NULLIF(@dsdm, ''),
 		jxjlb = NULLIF(@jxjdm, ''), lqbj = @lqbj, lqzt = '1'
 		WHERE nd = @nd AND ksbh = @ksbh;
@@ -537,7 +560,7 @@ AS
 	SELECT N'录取成功!' AS Rvalue;
 GO
 
--- AdmissionSubmitPage: the college's proposed and confirmed admissions of the current year by
+-- AdmissionSubmitPage: the college's proposed and approved admissions of the current year by
 -- major (first result set) and whether there is any to submit (second: Rvalue '1', else '0'); the
 -- page itself closes the college's admission function when it submits (@tjlx '1').
 CREATE PROCEDURE proc_zs_ss_lqtj
@@ -547,7 +570,7 @@ AS
 	DECLARE @nd varchar(10);
 	SELECT @nd = zsnd FROM zs_dwxx;
 	SELECT l.zydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = @yxsh AND zydm = l.zydm) AS zymc,
-		COUNT(*) AS lqrs, SUM(CASE WHEN l.lqbj = '2' THEN 1 ELSE 0 END) AS qdrs
+		COUNT(*) AS lqrs, SUM(CASE WHEN l.lqbj = '1' THEN 1 ELSE 0 END) AS qdrs
 	FROM zs_ss_lqb l
 	WHERE l.nd = @nd AND l.yxsm = @yxsh AND l.lqbj IN ('1', '2')
 	GROUP BY l.zydm
@@ -556,7 +579,7 @@ AS
 GO
 
 -- AdmissionReplyPage: the graduate school's answer to the college's proposals of the current year:
--- @cxlx '1' those it confirmed (lqbj '2'), '0' those still proposed (lqbj '1').
+-- @cxlx '1' those it approved (lqbj '1'), '0' those still proposed (lqbj '2').
 CREATE PROCEDURE proc_zs_ss_nlqshcx
 	@yxsh varchar(10) = NULL,
 	@cxlx varchar(3) = '1'
@@ -566,9 +589,9 @@ AS
 	SELECT l.ksbh, l.xm, l.yxsm, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = l.yxsm) AS yxmc,
 		l.zydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = l.yxsm AND zydm = l.zydm) AS zymc,
 		(SELECT lqlbmc FROM dm_lqlb WHERE lqlbm = l.lqlbm) AS lqlb, (SELECT TOP 1 dsxm FROM zs_dsxx WHERE dsbh = l.dsbh) AS dsxm,
-		CASE WHEN l.lqbj = '2' THEN N'同意' ELSE N'待审核' END AS shjg
+		CASE WHEN l.lqbj = '1' THEN N'同意' ELSE N'待审核' END AS shjg
 	FROM zs_ss_lqb l
-	WHERE l.nd = @nd AND (ISNULL(@yxsh, '') = '' OR l.yxsm = @yxsh) AND l.lqbj = CASE WHEN @cxlx = '1' THEN '2' ELSE '1' END
+	WHERE l.nd = @nd AND (ISNULL(@yxsh, '') = '' OR l.yxsm = @yxsh) AND l.lqbj = CASE WHEN @cxlx = '1' THEN '1' ELSE '2' END
 	ORDER BY l.yxsm, l.zydm, l.ksbh;
 GO
 
@@ -595,8 +618,8 @@ AS
 	SELECT l.yxsm, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = l.yxsm) AS yxmc,
 		l.zydm, (SELECT zymc FROM zs_ss_zydm WHERE nd = @nd AND yxsh = l.yxsm AND zydm = l.zydm) AS zymc,
 		COUNT(*) AS lqrs,
-		SUM(CASE WHEN l.lqbj = '2' THEN 1 ELSE 0 END) AS qdrs,
-		SUM(CASE WHEN l.lqbj = '1' THEN 1 ELSE 0 END) AS nlqrs,
+		SUM(CASE WHEN l.lqbj = '1' THEN 1 ELSE 0 END) AS qdrs,
+		SUM(CASE WHEN l.lqbj = '2' THEN 1 ELSE 0 END) AS nlqrs,
 		SUM(CASE WHEN l.ksfsm = '22' THEN 1 ELSE 0 END) AS tmrs
 	FROM zs_ss_lqb l
 	WHERE l.nd = @nd AND l.yxsm LIKE ISNULL(NULLIF(@yxsm, ''), '%') AND l.lqbj IN ('1', '2')
@@ -606,9 +629,9 @@ GO
 
 -- ---------- admission lists, student numbers and exports ----------
 
--- MasterAdmissionListQuery (with @sslx: '1' the college's proposals, '2' the graduate school's
--- admissions, else both) and dynlqmd_print_ss: the year's admitted masters' applicants of the
--- college, major, exam type and examinee number or name given.
+-- MasterAdmissionListQuery (with @sslx: '1' the academic majors, '0' the professional ones, whose
+-- code has a 5 as third digit, else both) and dynlqmd_print_ss: the year's proposed and admitted
+-- masters' applicants of the college, major, exam type and examinee number or name given.
 CREATE PROCEDURE p_nlqmdcxdy_ss1
 	@nd varchar(10) = NULL,
 	@yxsh varchar(10) = '',
@@ -624,7 +647,7 @@ AS
 		(SELECT lqlbmc FROM dm_lqlb WHERE lqlbm = l.lqlbm) AS lqlb,
 		(SELECT TOP 1 dsxm FROM zs_dsxx WHERE dsbh = l.dsbh) AS dsxm,
 		(SELECT lbmc FROM zs_dm_jxjlb WHERE lbdm = l.jxjlb) AS jxjdj,
-		f.zhcj, CASE WHEN l.lqbj = '2' THEN N'录取' ELSE N'拟录取' END AS lqqk,
+		f.zhcj, CASE WHEN l.lqbj = '1' THEN N'录取' ELSE N'拟录取' END AS lqqk,
 		l.yxsm, l.zydm, l.ksfsm
 	FROM zs_ss_lqb l LEFT JOIN zs_ss_fscj f ON f.nd = l.nd AND f.ksbh = l.ksbh
 	WHERE l.nd = @nd AND l.lqbj IN ('1', '2')
@@ -632,10 +655,12 @@ AS
 		AND (ISNULL(@zydm, '') IN ('', '%') OR l.zydm = @zydm)
 		AND (ISNULL(@ksfs, '') IN ('', '%') OR l.ksfsm = @ksfs)
 		AND (ISNULL(@ksbhxm, '') IN ('', '%') OR l.ksbh LIKE '%' + @ksbhxm + '%' OR l.xm LIKE '%' + @ksbhxm + '%')
-		AND (ISNULL(@sslx, '') NOT IN ('1', '2') OR l.lqbj = @sslx)
+		AND (ISNULL(@sslx, '') NOT IN ('0', '1') OR (@sslx = '1' AND SUBSTRING(l.zydm, 3, 1) <> '5') OR (@sslx = '0' AND SUBSTRING(l.zydm, 3, 1) = '5'))
 	ORDER BY l.yxsm, l.zydm, l.ksbh;
 GO
 
+-- dynlqmd_print_ss (from AdmissionManagementPage): the same list, then one row lqqk, the count of the
+-- proposed and of the admitted for the print's heading.
 CREATE PROCEDURE p_nlqmdcxdy_ss
 	@nd varchar(10) = NULL,
 	@yxsh varchar(10) = '',
@@ -644,6 +669,12 @@ CREATE PROCEDURE p_nlqmdcxdy_ss
 	@ksfs varchar(10) = ''
 AS
 	EXEC p_nlqmdcxdy_ss1 @nd, @yxsh, @ksbhxm, @zydm, @ksfs, '';
+	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
+	SELECT N'拟录取 ' + CONVERT(nvarchar(10), SUM(CASE WHEN lqbj = '2' THEN 1 ELSE 0 END)) + N' 人，录取 '
+		+ CONVERT(nvarchar(10), SUM(CASE WHEN lqbj = '1' THEN 1 ELSE 0 END)) + N' 人' AS lqqk
+	FROM zs_ss_lqb
+	WHERE nd = @nd AND lqbj IN ('1', '2') AND (ISNULL(@yxsh, '') IN ('', '%') OR yxsm = @yxsh)
+		AND (ISNULL(@zydm, '') IN ('', '%') OR zydm = @zydm) AND (ISNULL(@ksfs, '') IN ('', '%') OR ksfsm = @ksfs);
 GO
 
 -- scnlqk_ss: the year's proposed and admitted masters' applicants of the college(s) with their
@@ -953,10 +984,12 @@ GO
 -- The registrations' codes as the national registration data gives them: kslym (source: 1 this
 -- year's graduate, 2 research staff, 3 university teacher, 4 school teacher, 5 other employed, 6
 -- other; the last digit), zzmmm (01 party member, 03 league member), xlm (2 bachelor, 3 college),
--- xyjrm (not 0: serving soldier), ksfsm (22 and 23 exempt from the exam, 21 the school's own exam).
+-- xyjrm (not 0: serving soldier), ksfsm (21 the national exam, 22 exempt, 23 the school's own exam).
 
 -- RegistrationStatsPage, dybmdtjb_ss_print: the year's masters' registrations per registration
--- point: in all, by education, political status, source and age.
+-- point: in all, by education, political status, source, age, exam type (21 national, 22 exempt, 23
+-- the school's own; the joint exams of business administration 1251 and law 0351 by major) and
+-- special programme (4; the other programmes the form names have no code in dm_zxjh, so 0).
 CREATE PROCEDURE abmdtjqkb_ss_proc
 	@nd varchar(10) = NULL
 AS
@@ -977,7 +1010,19 @@ AS
 		SUM(CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END) AS xjrs,
 		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) <= 25 THEN 1 ELSE 0 END) AS nl25yxrs,
 		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) BETWEEN 26 AND 35 THEN 1 ELSE 0 END) AS nl26to35rs,
-		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) > 35 THEN 1 ELSE 0 END) AS nl35ysrs
+		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) > 35 THEN 1 ELSE 0 END) AS nl35ysrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '1' AND ISNULL(s.xxxs, '') NOT IN ('', '1') THEN 1 ELSE 0 END) AS cryjbkrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '6' THEN 1 ELSE 0 END) AS qtryrs,
+		SUM(CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END) AS qgtkrs,
+		SUM(CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END) AS tjmsrs,
+		SUM(CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END) AS ddksrs,
+		SUM(CASE WHEN s.bkzydm LIKE '1251%' THEN 1 ELSE 0 END) AS gsglsslkrs,
+		SUM(CASE WHEN s.bkzydm LIKE '0351%' THEN 1 ELSE 0 END) AS flsslkrs,
+		SUM(CASE WHEN s.zxjh = '4' THEN 1 ELSE 0 END) AS ssmzjhrs,
+		0 AS qjjhrs, 0 AS yzjhrs, 0 AS ncjyssrs,
+		SUM(CASE WHEN s.xlm = '1' THEN 1 ELSE 0 END) AS yjsrs,
+		SUM(CASE WHEN s.xlm = '2' THEN 1 ELSE 0 END) AS bkrs,
+		SUM(CASE WHEN ISNULL(s.xlm, '') NOT IN ('1', '2') THEN 1 ELSE 0 END) AS tdxlrs
 	FROM zs_sbm s
 	WHERE s.nd = @nd
 	GROUP BY s.bmddm
@@ -998,9 +1043,27 @@ AS
 		SUM(CASE WHEN s.zzmmm IN ('01', '02') THEN 1 ELSE 0 END) AS zgdyrs,
 		SUM(CASE WHEN s.zzmmm = '03' THEN 1 ELSE 0 END) AS gqtyrs,
 		SUM(CASE WHEN ISNULL(s.zzmmm, '') NOT IN ('01', '02', '03') THEN 1 ELSE 0 END) AS qtmmrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END) AS yjbkrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '2' THEN 1 ELSE 0 END) AS kjryrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '3' THEN 1 ELSE 0 END) AS gxjsrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '4' THEN 1 ELSE 0 END) AS zjjsrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '5' THEN 1 ELSE 0 END) AS qtzzrs,
+		SUM(CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END) AS xjrs,
 		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) <= 25 THEN 1 ELSE 0 END) AS nl25yxrs,
 		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) BETWEEN 26 AND 35 THEN 1 ELSE 0 END) AS nl26to35rs,
-		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) > 35 THEN 1 ELSE 0 END) AS nl35ysrs
+		SUM(CASE WHEN DATEDIFF(year, s.csrq, GETDATE()) > 35 THEN 1 ELSE 0 END) AS nl35ysrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '1' AND ISNULL(s.xxxs, '') NOT IN ('', '1') THEN 1 ELSE 0 END) AS cryjbkrs,
+		SUM(CASE WHEN RIGHT(s.kslym, 1) = '6' THEN 1 ELSE 0 END) AS qtryrs,
+		SUM(CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END) AS qgtkrs,
+		SUM(CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END) AS tjmsrs,
+		SUM(CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END) AS ddksrs,
+		SUM(CASE WHEN s.bkzydm LIKE '1251%' THEN 1 ELSE 0 END) AS gsglsslkrs,
+		SUM(CASE WHEN s.bkzydm LIKE '0351%' THEN 1 ELSE 0 END) AS flsslkrs,
+		SUM(CASE WHEN s.zxjh = '4' THEN 1 ELSE 0 END) AS ssmzjhrs,
+		0 AS qjjhrs, 0 AS yzjhrs, 0 AS ncjyssrs,
+		SUM(CASE WHEN s.xlm = '1' THEN 1 ELSE 0 END) AS yjsrs,
+		SUM(CASE WHEN s.xlm = '2' THEN 1 ELSE 0 END) AS bkrs,
+		SUM(CASE WHEN ISNULL(s.xlm, '') NOT IN ('1', '2') THEN 1 ELSE 0 END) AS tdxlrs
 	FROM zs_sbm s
 	WHERE s.nd = @nd
 	GROUP BY s.bkzydm
@@ -1037,14 +1100,14 @@ AS
 	SELECT @dw = ISNULL(dwdm, '') FROM zs_dwxx;
 	SELECT s.yxsm, ISNULL(s.yxsm, '') + ' ' + ISNULL((SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = s.yxsm), '') AS yxsmmc,
 		COUNT(*) AS bmrs,
-		SUM(CASE WHEN s.ksfsm NOT IN ('22', '23') THEN 1 ELSE 0 END) AS ksrs,
-		SUM(CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END) AS msrs,
-		SUM(CASE WHEN s.bydwm = @dw AND s.ksfsm = '21' THEN 1 ELSE 0 END) AS bddkrs,
-		SUM(CASE WHEN s.bydwm = @dw AND ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END) AS bdtkrs,
-		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND s.ksfsm = '21' THEN 1 ELSE 0 END) AS wddkrs,
-		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END) AS wdtkrs,
-		SUM(CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END) AS ztdkrs,
-		SUM(CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END) AS zttkrs,
+		SUM(CASE WHEN ISNULL(s.ksfsm, '') <> '22' THEN 1 ELSE 0 END) AS ksrs,
+		SUM(CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END) AS msrs,
+		SUM(CASE WHEN s.bydwm = @dw AND s.ksfsm = '23' THEN 1 ELSE 0 END) AS bddkrs,
+		SUM(CASE WHEN s.bydwm = @dw AND ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END) AS bdtkrs,
+		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND s.ksfsm = '23' THEN 1 ELSE 0 END) AS wddkrs,
+		SUM(CASE WHEN ISNULL(s.bydwm, '') <> @dw AND ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END) AS wdtkrs,
+		SUM(CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END) AS ztdkrs,
+		SUM(CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END) AS zttkrs,
 		SUM(CASE WHEN s.bydwm = @dw AND RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END) AS bdzmts1,
 		SUM(CASE WHEN s.bydwm = @dw AND RIGHT(s.kslym, 1) IN ('2', '3', '4') THEN 1 ELSE 0 END) AS bdzmts2,
 		SUM(CASE WHEN s.bydwm = @dw AND RIGHT(s.kslym, 1) = '5' THEN 1 ELSE 0 END) AS bdzmts3,
@@ -1130,9 +1193,9 @@ CREATE PROCEDURE dycscjmcfzy_ss_proc
 AS
 	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
 	SELECT s.yxsm, s.bkzydm, s.ksbh, s.xm, s.ksfsm, c.zzllcj, c.wgycj, c.ywk1cj, c.ywk2cj, c.zf,
-		(SELECT COUNT(*) + 1 FROM zs_sbm s2 JOIN v_zs_ss_cjk c2 ON c2.nd = s2.nd AND c2.ksbh = s2.ksbh
+		(SELECT COUNT(*) + 1 FROM zs_sbm s2 JOIN v_zs_ss_cjk c2 ON c2.ksbh = s2.ksbh
 			WHERE s2.nd = s.nd AND s2.bkzydm = s.bkzydm AND c2.zf > c.zf) AS mc
-	FROM zs_sbm s JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd AND (ISNULL(@yxsm, '') IN ('', '%') OR s.yxsm = @yxsm) AND (ISNULL(@bkzydm, '') IN ('', '%') OR s.bkzydm = @bkzydm)
 		AND (ISNULL(@ksfsm, '') IN ('', '%') OR s.ksfsm = @ksfsm)
 	ORDER BY s.yxsm, s.bkzydm, c.zf DESC;
@@ -1176,18 +1239,18 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
-	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(dk) AS dk1rs, SUM(CASE WHEN sx = 1 THEN dk ELSE 0 END) AS dk2rs, SUM(mnx) AS mnx1rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx2rs, SUM(qj) AS qj1rs, SUM(CASE WHEN sx = 1 THEN qj ELSE 0 END) AS qj2rs, SUM(c20f) AS c20f1rs, SUM(CASE WHEN sx = 1 THEN c20f ELSE 0 END) AS c20f2rs
+	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tk3rs, SUM(dk) AS dk1rs, SUM(CASE WHEN sx = 1 THEN dk ELSE 0 END) AS dk2rs, SUM(CASE WHEN lq = 1 THEN dk ELSE 0 END) AS dk3rs, SUM(mnx) AS mnx1rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx2rs, SUM(CASE WHEN lq = 1 THEN mnx ELSE 0 END) AS mnx3rs, SUM(qj) AS qj1rs, SUM(CASE WHEN sx = 1 THEN qj ELSE 0 END) AS qj2rs, SUM(CASE WHEN lq = 1 THEN qj ELSE 0 END) AS qj3rs, SUM(c20f) AS c20f1rs, SUM(CASE WHEN sx = 1 THEN c20f ELSE 0 END) AS c20f2rs, SUM(CASE WHEN lq = 1 THEN c20f ELSE 0 END) AS c20f3rs, SUM(ms) AS msrs
 	FROM #f f
 	WHERE (ISNULL(@xkdm, '') IN ('', '%') OR f.xkdm = @xkdm)
 	GROUP BY f.xkdm, f.yxsh
@@ -1207,16 +1270,16 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tk3rs, SUM(dk) AS dk1rs, SUM(CASE WHEN sx = 1 THEN dk ELSE 0 END) AS dk2rs, SUM(CASE WHEN lq = 1 THEN dk ELSE 0 END) AS dk3rs, SUM(mnx) AS mnx1rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx2rs, SUM(CASE WHEN lq = 1 THEN mnx ELSE 0 END) AS mnx3rs, SUM(qj) AS qj1rs, SUM(CASE WHEN sx = 1 THEN qj ELSE 0 END) AS qj2rs, SUM(CASE WHEN lq = 1 THEN qj ELSE 0 END) AS qj3rs, SUM(c20f) AS c20f1rs, SUM(CASE WHEN sx = 1 THEN c20f ELSE 0 END) AS c20f2rs, SUM(CASE WHEN lq = 1 THEN c20f ELSE 0 END) AS c20f3rs, SUM(1) AS ntrs, SUM(sx) AS qnsxxxrs, SUM(lq) AS qnlqs, SUM(ms) AS msrs, SUM(dk) AS dkrs, SUM(qj) AS qjrs, SUM(c20f) AS c20frs, SUM(jr) AS gbrs, SUM(yj) AS zbrs, SUM(CASE WHEN sx = 1 AND tk = 1 THEN 1 ELSE 0 END) AS stjx1rs, SUM(CASE WHEN sx = 1 AND dk = 1 THEN 1 ELSE 0 END) AS stjx2rs, SUM(CASE WHEN sx = 1 AND ms = 1 THEN 1 ELSE 0 END) AS stjx3rs
 	FROM #f f
@@ -1237,16 +1300,16 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(1) AS hj, SUM(sx) AS fhtjrs, SUM(dk) AS dkrs, SUM(ms) AS msrs, SUM(qj) AS qjrs, SUM(c20f) AS zfc20frs, (SELECT SUM(nzsrs) FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxzbjhs, (SELECT SUM(nzjhnrs) FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS xdjhs
 	FROM #f f
@@ -1265,16 +1328,16 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, SUM(1) AS hj, SUM(sx) AS fhtjrs, SUM(dk) AS dkrs, SUM(ms) AS msrs, SUM(qj) AS qjrs, SUM(c20f) AS zfc20frs
 	FROM #f f
@@ -1294,16 +1357,16 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, f.zydm, (SELECT TOP 1 zymc FROM zs_ss_zydm WHERE nd = @nd AND zydm = f.zydm) AS zymc, SUM(1) AS bmrs, SUM(sx) AS fsrs, SUM(lq) AS lqrs
 	FROM #f f
@@ -1322,16 +1385,16 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, f.zydm, (SELECT TOP 1 zymc FROM zs_ss_zydm WHERE nd = @nd AND zydm = f.zydm) AS zymc, SUM(1) AS bmrs, SUM(tk) AS tkrs, SUM(dk) AS dkrs, SUM(ms) AS msrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs
 	FROM #f f
@@ -1351,16 +1414,16 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(1) AS bmrs, SUM(1 - ms) AS ksrs, SUM(qj) AS qjrs, SUM(sx) AS sxrs
 	FROM #f f
@@ -1381,16 +1444,16 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, CASE WHEN @lb = '2' THEN '' ELSE f.zydm END AS zydm, SUM(1) AS bmrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs, SUM(CASE WHEN lq = 1 THEN ms ELSE 0 END) AS mslqrs
 	FROM #f f
@@ -1409,16 +1472,16 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, SUM(1) AS bmrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs, SUM(CASE WHEN lq = 1 THEN ms ELSE 0 END) AS mslqrs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tklqrs
 	FROM #f f
@@ -1437,16 +1500,16 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, f.ksfsm, (SELECT ksfs FROM dm_ksfs WHERE ksfsm = f.ksfsm) AS ksfs, SUM(1) AS fsrs
 	FROM #f f
@@ -1466,16 +1529,16 @@ AS
 	SELECT s.ksbh, s.yxsm AS yxsh, LEFT(s.bkzydm, 2) AS xkdm, s.bkzydm AS zydm, ISNULL(s.ksfsm, '') AS ksfsm,
 		CASE WHEN s.fsbj = '1' THEN 1 ELSE 0 END AS sx,
 		CASE WHEN s.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN s.ksfsm IN ('22', '23') THEN 1 ELSE 0 END AS ms,
-		CASE WHEN s.ksfsm = '21' THEN 1 ELSE 0 END AS dk,
-		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('21', '22', '23') THEN 1 ELSE 0 END AS tk,
+		CASE WHEN s.ksfsm = '22' THEN 1 ELSE 0 END AS ms,
+		CASE WHEN s.ksfsm = '23' THEN 1 ELSE 0 END AS dk,
+		CASE WHEN ISNULL(s.ksfsm, '') NOT IN ('22', '23') THEN 1 ELSE 0 END AS tk,
 		CASE WHEN EXISTS (SELECT 1 FROM zs_ss_cscj q WHERE q.nd = s.nd AND q.ksbh = s.ksbh AND q.cj < 0) THEN 1 ELSE 0 END AS qj,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
 		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_ss_xxfsbzk x WHERE x.nd = s.nd AND s.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS c20f,
 		CASE WHEN ISNULL(s.xyjrm, '0') NOT IN ('', '0') THEN 1 ELSE 0 END AS jr,
 		CASE WHEN RIGHT(s.kslym, 1) = '1' THEN 1 ELSE 0 END AS yj
 	INTO #f
-	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+	FROM zs_sbm s LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd;
 	SELECT f.yxsh, (SELECT yxmc FROM zs_ss_yxsh WHERE nd = @nd AND yxsh = f.yxsh) AS yxmc, k.fskmdm, (SELECT TOP 1 fskmmc FROM zs_ss_fskm WHERE nd = @nd AND fskmdm = k.fskmdm) AS fskmmc, SUM(1) AS ksrs
 	FROM #f f
@@ -1506,7 +1569,7 @@ AS
 	INTO #f
 	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
 	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
-	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(pt) AS pt1rs, SUM(CASE WHEN sx = 1 THEN pt ELSE 0 END) AS pt2rs, SUM(sbld) AS sbld1rs, SUM(CASE WHEN sx = 1 THEN sbld ELSE 0 END) AS sbld2rs, SUM(tqgb) AS tqgb1rs, SUM(CASE WHEN sx = 1 THEN tqgb ELSE 0 END) AS tqgb2rs, SUM(wp) AS wp1rs, SUM(CASE WHEN sx = 1 THEN wp ELSE 0 END) AS wp2rs, SUM(mnx) AS mnx1rs, SUM(mnx2) AS mnx2rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx3rs
+	SELECT f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tk3rs, SUM(pt) AS pt1rs, SUM(CASE WHEN sx = 1 THEN pt ELSE 0 END) AS pt2rs, SUM(CASE WHEN lq = 1 THEN pt ELSE 0 END) AS pt3rs, SUM(sbld) AS sbld1rs, SUM(CASE WHEN sx = 1 THEN sbld ELSE 0 END) AS sbld2rs, SUM(CASE WHEN lq = 1 THEN sbld ELSE 0 END) AS sbld3rs, SUM(tqgb) AS tqgb1rs, SUM(CASE WHEN sx = 1 THEN tqgb ELSE 0 END) AS tqgb2rs, SUM(CASE WHEN lq = 1 THEN tqgb ELSE 0 END) AS tqgb3rs, SUM(wp) AS wp1rs, SUM(CASE WHEN sx = 1 THEN wp ELSE 0 END) AS wp2rs, SUM(CASE WHEN lq = 1 THEN wp ELSE 0 END) AS wp3rs, SUM(mnx) AS mnx1rs, SUM(mnx2) AS mnx2rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx3rs
 	FROM #f f
 	WHERE (ISNULL(@xkdm, '') IN ('', '%') OR f.xkdm = @xkdm)
 	GROUP BY f.xkdm, f.yxsh
@@ -1532,7 +1595,7 @@ AS
 	INTO #f
 	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
 	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
-	SELECT f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(pt) AS pt1rs, SUM(CASE WHEN sx = 1 THEN pt ELSE 0 END) AS pt2rs, SUM(sbld) AS sbld1rs, SUM(CASE WHEN sx = 1 THEN sbld ELSE 0 END) AS sbld2rs, SUM(tqgb) AS tqgb1rs, SUM(CASE WHEN sx = 1 THEN tqgb ELSE 0 END) AS tqgb2rs, SUM(wp) AS wp1rs, SUM(CASE WHEN sx = 1 THEN wp ELSE 0 END) AS wp2rs, SUM(mnx) AS mnx1rs, SUM(mnx2) AS mnx2rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx3rs
+	SELECT f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, f.xkdm, (SELECT TOP 1 mlmc FROM xk_ml WHERE mldm = f.xkdm) AS xkmc, SUM(tk) AS tk1rs, SUM(CASE WHEN sx = 1 THEN tk ELSE 0 END) AS tk2rs, SUM(CASE WHEN lq = 1 THEN tk ELSE 0 END) AS tk3rs, SUM(pt) AS pt1rs, SUM(CASE WHEN sx = 1 THEN pt ELSE 0 END) AS pt2rs, SUM(CASE WHEN lq = 1 THEN pt ELSE 0 END) AS pt3rs, SUM(sbld) AS sbld1rs, SUM(CASE WHEN sx = 1 THEN sbld ELSE 0 END) AS sbld2rs, SUM(CASE WHEN lq = 1 THEN sbld ELSE 0 END) AS sbld3rs, SUM(tqgb) AS tqgb1rs, SUM(CASE WHEN sx = 1 THEN tqgb ELSE 0 END) AS tqgb2rs, SUM(CASE WHEN lq = 1 THEN tqgb ELSE 0 END) AS tqgb3rs, SUM(wp) AS wp1rs, SUM(CASE WHEN sx = 1 THEN wp ELSE 0 END) AS wp2rs, SUM(CASE WHEN lq = 1 THEN wp ELSE 0 END) AS wp3rs, SUM(mnx) AS mnx1rs, SUM(mnx2) AS mnx2rs, SUM(CASE WHEN sx = 1 THEN mnx ELSE 0 END) AS mnx3rs
 	FROM #f f
 	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
 	GROUP BY f.yxsh, f.xkdm
@@ -1645,30 +1708,33 @@ AS
 	DROP TABLE #f;
 GO
 
--- DoctoralAdmissionStatistics: the doctoral admissions per college.
+-- DoctoralAdmissionStatistics: the current term's doctoral applicants per college (the page blanks the
+-- zeros of the columns 1 to 15): registered, scored, above the line, confirmed for the retest,
+-- proposed (zs_bs_lqb lqbj 2), admitted (lqbj 1); the proposed and admitted by exam type (ordinary,
+-- master-doctor, early doctoral), by admission category (non-directed 11, directed 12, commissioned
+-- 21, self-financed 24) and those with a scholarship.
 CREATE PROCEDURE p_bs_nlqqktj_proc
 	@yxsh varchar(10) = '%'
 AS
-	SELECT b.ksbh, b.bkyxsm AS yxsh, LEFT(b.bkzydm, 2) AS xkdm, b.bkzydm AS zydm, ISNULL(b.ksfsm, '') AS ksfsm,
-		(SELECT TOP 1 dsbh FROM zs_bs_lqb l WHERE l.ksbh = b.ksbh) AS dsbh,
-		CASE WHEN b.fsbj = '1' THEN 1 ELSE 0 END AS sx,
-		CASE WHEN b.lqbj IN ('1', '2') THEN 1 ELSE 0 END AS lq,
-		CASE WHEN ISNULL(b.ksfsm, '') IN ('', '11') THEN 1 ELSE 0 END AS pt,
-		CASE WHEN b.ksfsm = '12' THEN 1 ELSE 0 END AS sbld,
-		CASE WHEN b.ksfsm = '13' THEN 1 ELSE 0 END AS tqgb,
-		CASE WHEN b.bklbm IN ('2', '12', '22') THEN 1 ELSE 0 END AS wp,
-		CASE WHEN EXISTS (SELECT 1 FROM zs_bs_cscj q WHERE q.ksbh = b.ksbh) THEN 1 ELSE 0 END AS tk,
-		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') THEN 1 ELSE 0 END AS mnx,
-		CASE WHEN c.zf >= (SELECT MIN(x.zf) FROM zs_bs_xxfsbzk x WHERE b.bkzydm LIKE x.zydm + '%') + 20 THEN 1 ELSE 0 END AS mnx2
-	INTO #f
-	FROM zs_bbk b LEFT JOIN v_zs_bs_cjk c ON c.ksbh = b.ksbh
-	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1');
-	SELECT f.yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = f.yxsh) AS yxmc, SUM(1) AS bmrs, SUM(sx) AS sxrs, SUM(lq) AS lqrs, SUM(CASE WHEN lq = 1 THEN wp ELSE 0 END) AS wplqrs
-	FROM #f f
-	WHERE ISNULL(f.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
-	GROUP BY f.yxsh
-	ORDER BY f.yxsh;
-	DROP TABLE #f;
+	SELECT b.bkyxsm AS yxsh, (SELECT yxmc FROM zs_bs_yxsh WHERE yxsh = b.bkyxsm) AS yxmc,
+		COUNT(*) AS bmrs,
+		SUM(CASE WHEN EXISTS (SELECT 1 FROM zs_bs_cscj q WHERE q.ksbh = b.ksbh) THEN 1 ELSE 0 END) AS tkrs,
+		SUM(CASE WHEN b.sxbj = '1' THEN 1 ELSE 0 END) AS sxrs,
+		SUM(CASE WHEN b.fsbj = '1' THEN 1 ELSE 0 END) AS fsrs,
+		SUM(CASE WHEN l.lqbj = '2' THEN 1 ELSE 0 END) AS nlqrs,
+		SUM(CASE WHEN l.lqbj = '1' THEN 1 ELSE 0 END) AS lqrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND ISNULL(b.ksfsm, '') IN ('', '11') THEN 1 ELSE 0 END) AS ptrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND b.ksfsm = '12' THEN 1 ELSE 0 END) AS sbldrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND b.ksfsm = '13' THEN 1 ELSE 0 END) AS tqgbrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND l.lqlbm = '11' THEN 1 ELSE 0 END) AS fdxrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND l.lqlbm = '12' THEN 1 ELSE 0 END) AS dxrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND l.lqlbm = '21' THEN 1 ELSE 0 END) AS wprs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND l.lqlbm = '24' THEN 1 ELSE 0 END) AS zcrs,
+		SUM(CASE WHEN l.lqbj IN ('1', '2') AND ISNULL(l.jxjlb, '') NOT IN ('', '00') THEN 1 ELSE 0 END) AS jxjrs
+	FROM zs_bbk b LEFT JOIN zs_bs_lqb l ON l.ksbh = b.ksbh
+	WHERE b.rxjj = (SELECT rxjj FROM zs_bszsbmsz WHERE currentxq = '1') AND ISNULL(b.bkyxsm, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%')
+	GROUP BY b.bkyxsm
+	ORDER BY b.bkyxsm;
 GO
 
 -- fslqxzwh_ss_print: the year's retest lines of the college(s) per major (the college's line, the
@@ -1701,7 +1767,7 @@ AS
 		SUM(CASE WHEN s.fsbj = '1' AND c.zf - y.zf >= 100  THEN 1 ELSE 0 END) AS z11
 	FROM zs_ss_yxfsbzk y
 		LEFT JOIN zs_sbm s ON s.nd = y.nd AND s.yxsm = y.yxsh AND s.bkzydm = y.zydm
-		LEFT JOIN v_zs_ss_cjk c ON c.nd = s.nd AND c.ksbh = s.ksbh
+		LEFT JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE y.nd = @nd AND y.yxsh LIKE ISNULL(NULLIF(@yxsh, ''), '%')
 	GROUP BY y.yxsh, y.zydm, y.zzcj, y.wgycj, y.ywk1cj, y.ywk2cj, y.zf
 	ORDER BY y.yxsh, y.zydm;

@@ -41,7 +41,12 @@ namespace CALDETEC.DataAccess
 		public static DataTable ExecuteTable(string sSql, CommandType type, params SqlParameter[] parameters)
 		{
 			DataSet ds = ExecuteDataSet(sSql, type, parameters);
-			return ds.Tables.Count > 0 ? ds.Tables[0] : new DataTable();
+			if (ds.Tables.Count == 0)
+				return new DataTable();
+			// the table stands alone, as one filled by itself: the pages add it to data sets of their own
+			DataTable table = ds.Tables[0];
+			ds.Tables.Remove(table);
+			return table;
 		}
 
 		public static int ExecuteNonQuery(string sSql, CommandType type, params SqlParameter[] parameters)
@@ -124,9 +129,12 @@ namespace CALDETEC.DataAccess
 				foreach (DataColumn col in dt.Columns)
 				{
 					object value = row[col];
+					PropertyInfo p = typeof(T).GetProperty(col.ColumnName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
+					// an empty text column reads as "" (the pages call ToString()/Trim() on the texts they show)
+					if (value == DBNull.Value && p != null && p.CanWrite && p.PropertyType == typeof(string))
+						value = "";
 					if (value == DBNull.Value)
 						continue;
-					PropertyInfo p = typeof(T).GetProperty(col.ColumnName, BindingFlags.Public | BindingFlags.Instance | BindingFlags.IgnoreCase);
 					if (p != null && p.CanWrite)
 					{
 						p.SetValue(boxed, ConvertTo(value, p.PropertyType), null);

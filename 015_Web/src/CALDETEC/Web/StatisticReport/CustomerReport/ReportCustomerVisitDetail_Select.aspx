@@ -5,11 +5,13 @@
 <form runat="server">
 <asp:Label ID="lblStartDate" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server" />
+<asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="1">日</asp:ListItem><asp:ListItem Value="2">周</asp:ListItem><asp:ListItem Value="3">月</asp:ListItem><asp:ListItem Value="4">季</asp:ListItem><asp:ListItem Value="5">半年</asp:ListItem><asp:ListItem Value="6">年</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:Label ID="lblEndDate" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblData" runat="server" />
+<input type="text" name="txtStartDate" />
+<input type="text" name="txtEndDate" />
 </form>
 </body>
 </html>
