@@ -61,7 +61,7 @@ namespace CALDETEC.Tests
 		public void A_subscription_is_renamed_its_discount_and_its_house_changed_and_the_house_given_back()
 		{
 			site.SaleSetUp();
-			string house = site.Houses()[2], other = site.Houses()[3];
+			string house = site.Houses()[7], other = site.Houses()[8];
 			Browser b = site.Login();
 			string buyer = "原买家" + site.Run, heir = "承继人" + site.Run;
 			site.AddCustomer(b, buyer, "135" + site.Run);

@@ -50,7 +50,9 @@ GO
 -- CustomerRelationDB.GetCustomerRelationInfo: the name of the relation person's leader, another relation
 -- person of the same customer.
 CREATE VIEW vw_CustomerRelation_Leader AS
-	SELECT t.*, l.sRelationName AS sRelationLeaderName
+	SELECT t.*, l.sRelationName AS sRelationLeaderName,
+		-- the kind's name, as the relation page offers the kinds (nRelationTypeID)
+		CASE t.nRelationTypeID WHEN 1 THEN N'家人' WHEN 2 THEN N'朋友' WHEN 3 THEN N'同事' WHEN 4 THEN N'其他' END AS sRelationTypeName
 	FROM CustomerRelation t LEFT JOIN CustomerRelation l ON l.nRelationID = t.nRelationLeaderID;
 GO
 
