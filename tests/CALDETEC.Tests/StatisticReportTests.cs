@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using System.Web;
 using Xunit;
 
 namespace CALDETEC.Tests
@@ -35,7 +34,7 @@ namespace CALDETEC.Tests
 		{
 			Match m = Regex.Match(b.Html, "(?:src='|window.open \\(')(" + Regex.Escape(page) + "[^']*)'");
 			Assert.True(m.Success, page + " is not opened by " + b.Url);
-			return Regex.Unescape(HttpUtility.HtmlDecode(m.Groups[1].Value));
+			return Regex.Unescape(System.Net.WebUtility.HtmlDecode(m.Groups[1].Value));
 		}
 
 		[Fact]
