@@ -782,6 +782,21 @@ namespace SqlServerStandIn
             {
                 switch (el)
                 {
+                    case SelectStarExpression star when scope.Sources.Any(x => x.Applied != null):
+                    {
+                        // A CROSS/OUTER APPLY's columns are subqueries, not a table SQLite can expand: each source is listed.
+                        string q = star.Qualifier == null ? null : QualifierName(star.Qualifier.Identifiers.Last().Value);
+                        foreach (var src in scope.Sources.Where(x => q == null || string.Equals(x.Alias, q, StringComparison.OrdinalIgnoreCase)))
+                        {
+                            if (src.Applied == null) { select.Add(Q(src.Alias ?? src.Table) + ".*"); AddStar(cols, src); continue; }
+                            foreach (var c in src.Columns)
+                            {
+                                select.Add(src.Applied[c.Name] + " AS " + Q(c.Name));
+                                cols.Add(new OutColumn { Name = c.Name, Type = c.Type });
+                            }
+                        }
+                        break;
+                    }
                     case SelectStarExpression star:
                     {
                         if (star.Qualifier == null)
