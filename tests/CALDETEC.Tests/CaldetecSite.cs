@@ -156,11 +156,11 @@ namespace CALDETEC.Tests
 				{ "rblPaymentSetType", "1" }, { "txtdlPaymentRatio", ratio }, { "txtnMoneyPrecision", "2" } }, "myUCButtonList$ibtSave");
 		}
 
-		/// <summary>Gives a house of the run's building 100 m2 at 8000 on the house screen.</summary>
-		void HousePrice(Browser b, string houseID)
+		/// <summary>Gives a house of the run's building (or of the given one) 100 m2 at 8000 on the house screen.</summary>
+		public void HousePrice(Browser b, string houseID, string building = null)
 		{
 			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/HouseManage.aspx");
-			b.Post(new Dictionary<string, string> { { "ddlBuildings", BuildingID } }, null, "ddlBuildings");
+			b.Post(new Dictionary<string, string> { { "ddlBuildings", building ?? BuildingID } }, null, "ddlBuildings");
 			int row = b.Grid("dgdHouse").FindIndex(r => r.Length > 0 && r[0] == houseID);
 			if (row > 1)
 				b.Post(new Dictionary<string, string>(), null, "dgdHouse$ctl" + row.ToString("00") + "$ctl00");
@@ -170,8 +170,9 @@ namespace CALDETEC.Tests
 		}
 
 		/// <summary>Subscribes a house for a customer on the subscription screen (BigSubscribe) as the sale flow opens it, on
-		/// the given payment template (the sale set-up's by default); returns the contract's id.</summary>
-		public string Subscribe(Browser b, string house, string customer, string template = null)
+		/// the given payment template (the sale set-up's by default; a mortgage template's loan takes the given percent of the
+		/// price); returns the contract's id.</summary>
+		public string Subscribe(Browser b, string house, string customer, string template = null, string mortgagePercent = null)
 		{
 			b.Get("CALDETEC/Web/Sales/FlowControl/BigSubscribe.aspx?nHouseID=" + house + "&nProductType=1");
 			b.Post(new Dictionary<string, string> { { "ddlPaymentMethod", template ?? TemplateID } }, null, "ddlPaymentMethod");
@@ -179,7 +180,7 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "rblCustomerName", "1" }, { "txtName", customer } }, "ibtSearch");
 			b.Post(new Dictionary<string, string>(), null, System.Text.RegularExpressions.Regex.Match(b.Html, "dgdCustomer\\$ctl\\d+\\$ctl\\d+").Value);
 			b.Post(new Dictionary<string, string>(), "ImageButton1");
-			b.Post(new Dictionary<string, string>(), "ibtOK");
+			b.Post(mortgagePercent == null ? new Dictionary<string, string>() : new Dictionary<string, string> { { "txtMortgagePercent", mortgagePercent } }, "ibtOK");
 			string contract = b.Field("txtContractID");
 			b.Post(new Dictionary<string, string>(), "ibtSaleProcess");
 			return contract;

@@ -36,8 +36,8 @@ namespace CALDETEC.Tests
 			b.Post(fields, "myUCButtonList$ibtSave");
 		}
 
-		/// <summary>A house of the run subscribed for a customer, with a receipt book and an active payed manner; the money
-		/// paid on the contract's price step, from the contract's payment page, once per run.</summary>
+		/// <summary>A house of the run subscribed for a customer; the money paid on the contract's price step, from the
+		/// contract's payment page, once per run.</summary>
 		string PaidContract(Browser b)
 		{
 			if (contract != null)
@@ -46,35 +46,45 @@ namespace CALDETEC.Tests
 			string customer = "付款人" + site.Run;
 			site.AddCustomer(b, customer, "135" + site.Run);
 			contract = site.Subscribe(b, site.Houses()[2], customer);
+			receiptCode = Pay(b, site, contract, "房款", "300000");
+			return contract;
+		}
 
-			string book = "SJ" + site.Run;
-			b.Get("CALDETEC/Web/Financial/FinancialOperate/ReceiptBooks.aspx");
-			b.Post(None, "myUCButtonList$ibtInsert");
-			b.Post(new Dictionary<string, string> { { "txtBookCode", book }, { "txtPrefixCode", book }, { "txtBeginCode", "0001" }, { "txtEndCode", "0050" },
-				{ "txtPurchaseDate", "2024-01-02" }, { "txtUseDate", "2024-01-03" }, { "txtGetUser", "出纳" } }, "myUCButtonList$ibtSave");
-			// an active cash manner (the receipt page takes no bank for a manner named 现金)
-			b.Get("CALDETEC/Web/Financial/FinancialSetting/PaySetting.aspx");
-			manner = b.Grid("dgdPaySet").Where(r => r.Length > 3 && r[1] == "现金" && r[2] == "有效").Select(r => r[3]).FirstOrDefault();
-			if (manner == null)
+		static string book;
+
+		/// <summary>Pays money on a step of a house contract from the contract's payment page (the step, then the receipt of
+		/// the money paid on it), in cash on a receipt book of the run, both made at the first call; returns the receipt's code.</summary>
+		internal static string Pay(Browser b, CaldetecSite site, string contractID, string step, string amount)
+		{
+			if (book == null)
 			{
-				Add(b, "FinancialSetting/PaySetting.aspx", new Dictionary<string, string> { { "txtPaySet", "现金" }, { "ddlPayType", "1" } });
-				manner = b.Grid("dgdPaySet").Where(r => r.Length > 3 && r[1] == "现金").Select(r => r[3]).OrderBy(int.Parse).Last();
-				b.Post(None, null, Row(b, "dgdPaySet", 3, manner));
-				b.Post(None, "btnType");
-				Assert.Contains(b.Grid("dgdPaySet"), r => r.Length > 3 && r[3] == manner && r[2] == "有效");
+				b.Get("CALDETEC/Web/Financial/FinancialOperate/ReceiptBooks.aspx");
+				b.Post(None, "myUCButtonList$ibtInsert");
+				b.Post(new Dictionary<string, string> { { "txtBookCode", "SJ" + site.Run }, { "txtPrefixCode", "SJ" + site.Run }, { "txtBeginCode", "0001" }, { "txtEndCode", "0050" },
+					{ "txtPurchaseDate", "2024-01-02" }, { "txtUseDate", "2024-01-03" }, { "txtGetUser", "出纳" } }, "myUCButtonList$ibtSave");
+				// an active cash manner (the receipt page takes no bank for a manner named 现金)
+				b.Get("CALDETEC/Web/Financial/FinancialSetting/PaySetting.aspx");
+				manner = b.Grid("dgdPaySet").Where(r => r.Length > 3 && r[1] == "现金" && r[2] == "有效").Select(r => r[3]).FirstOrDefault();
+				if (manner == null)
+				{
+					Add(b, "FinancialSetting/PaySetting.aspx", new Dictionary<string, string> { { "txtPaySet", "现金" }, { "ddlPayType", "1" } });
+					manner = b.Grid("dgdPaySet").Where(r => r.Length > 3 && r[1] == "现金").Select(r => r[3]).OrderBy(int.Parse).Last();
+					b.Post(None, null, Row(b, "dgdPaySet", 3, manner));
+					b.Post(None, "btnType");
+					Assert.Contains(b.Grid("dgdPaySet"), r => r.Length > 3 && r[3] == manner && r[2] == "有效");
+				}
+				book = "SJ" + site.Run;
 			}
-
-			// the contract's payment page: its price step, then the receipt of the money paid on it
-			b.Get("CALDETEC/Web/Financial/FinancialOperate/PaymentOperate.aspx?nContractID=" + contract + "&nProductType=1");
-			b.Post(None, null, Row(b, "dgdList", 2, "房款"));
+			b.Get("CALDETEC/Web/Financial/FinancialOperate/PaymentOperate.aspx?nContractID=" + contractID + "&nProductType=1");
+			b.Post(None, null, Row(b, "dgdList", 2, step));
 			b.Post(None, "ibtCollectMoney");
 			Assert.Contains("nProcessID=", b.Url);
 			string bookID = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + book + "</option>").Groups[1].Value;
 			b.Post(new Dictionary<string, string> { { "ddlPayMethod", manner } }, null, "ddlPayMethod");
 			b.Post(new Dictionary<string, string> { { "ddlReceiptBookCode", bookID } }, null, "ddlReceiptBookCode");
-			receiptCode = b.Field("txtReceiptCode");
-			b.Post(new Dictionary<string, string> { { "txtMoneyPayed", "300000" }, { "txtConvertAmount_L", "300000" }, { "ddlFundUsage", "110" } }, "ibtConfirm");
-			return contract;
+			string code = b.Field("txtReceiptCode");
+			b.Post(new Dictionary<string, string> { { "txtMoneyPayed", amount }, { "txtConvertAmount_L", amount }, { "ddlFundUsage", "110" } }, "ibtConfirm");
+			return code;
 		}
 
 		[Fact]
@@ -83,17 +93,17 @@ namespace CALDETEC.Tests
 			Browser b = site.Login();
 			string id = PaidContract(b);
 			b.Get("CALDETEC/Web/Financial/FinancialOperate/PaymentOperate.aspx?nContractID=" + id + "&nProductType=1");
-			// the step: 800000 asked, 300000 paid, 500000 left; the receipt of the book's first number in the contract's list
+			// the step: 800000 asked, 300000 paid, 500000 left; the receipt of the book's next number in the contract's list
 			Assert.Contains(b.Grid("dgdList"), r => r.Length > 6 && r[2] == "房款" && r[4] == "800000.0000" && r[5] == "300000.0000" && r[6] == "500000.0000");
-			Assert.Equal("0001", receiptCode);
+			Assert.Matches("^00[0-4]\\d$", receiptCode);
 			List<string[]> receipts = b.Grid("dgdReceipt");
-			if (!receipts.Any(r => r.Length > 2 && r[2] == "0001"))
+			if (!receipts.Any(r => r.Length > 2 && r[2] == receiptCode))
 			{
 				// an invoiced receipt (the other test turns it into an invoice) is listed among the invoiced ones
 				b.Post(new Dictionary<string, string> { { "rblReceipt", "2" } }, null, "rblReceipt$1");
 				receipts = b.Grid("dgdReceipt");
 			}
-			Assert.Contains(receipts, r => r.Length > 4 && r[2] == "0001" && r[4] == "300000.0000");
+			Assert.Contains(receipts, r => r.Length > 4 && r[2] == receiptCode && r[4] == "300000.0000");
 			Assert.Equal("500000.0000", b.Field("txtAllNoget"));
 		}
 

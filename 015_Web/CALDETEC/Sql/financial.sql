@@ -1337,8 +1337,12 @@ AS
 	IF @nTargetMode = 0
 		SELECT TOP 1 @nFundType = pe.nPaymentType FROM Payments p JOIN ProcessEntry pe ON pe.nProcessID = p.nProcessID AND pe.nContractID = p.nContractID
 			WHERE p.nReceiptID = @nReceiptID AND p.nHistoryStatus = 1 AND p.nProcessID <> 0 ORDER BY p.nPaymentID;
+	-- a change of the contract took its open steps away: the receipt's own fund usage (its first)
+	IF @nTargetMode = 0 AND @nFundType = 0
+		SELECT @nFundType = CAST(CASE WHEN CHARINDEX(',', sFundUsageIDs) > 0 THEN LEFT(sFundUsageIDs, CHARINDEX(',', sFundUsageIDs) - 1) ELSE sFundUsageIDs END AS int)
+			FROM Receipts WHERE nReceiptID = @nReceiptID AND ISNULL(sFundUsageIDs, '') <> '';
 	SELECT TOP 1 @nTargetProcessID = nProcessID, @sItemName = sItemName FROM ProcessEntry
-		WHERE nContractID = @nNewContractID AND nPaymentType = @nFundType AND ISNULL(nCompleteStatus, 0) = 0
+		WHERE nContractID = @nNewContractID AND nPaymentType = @nFundType AND ISNULL(nCompleteStatus, 0) = 0 AND ISNULL(dlMoneyToPay, 0) <> 0
 		ORDER BY dtFinishTimeLimit, nProcessID;
 	SET @nTargetProcessID = ISNULL(@nTargetProcessID, 0);
 	-- what the receipt gives its contract: its counting payments, or the receipt itself when it has none
@@ -1464,8 +1468,12 @@ AS
 	IF @nTargetMode = 0
 		SELECT @nFundType = pe.nPaymentType FROM Payments p JOIN ProcessEntry pe ON pe.nProcessID = p.nProcessID AND pe.nContractID = p.nContractID
 			WHERE p.nPaymentID = @nPaymentID;
+	-- a change of the contract took its open steps away: the fund usage of the payment's receipt (its first)
+	IF @nTargetMode = 0 AND @nFundType = 0
+		SELECT @nFundType = CAST(CASE WHEN CHARINDEX(',', r.sFundUsageIDs) > 0 THEN LEFT(r.sFundUsageIDs, CHARINDEX(',', r.sFundUsageIDs) - 1) ELSE r.sFundUsageIDs END AS int)
+			FROM Payments p JOIN Receipts r ON r.nReceiptID = p.nReceiptID WHERE p.nPaymentID = @nPaymentID AND ISNULL(r.sFundUsageIDs, '') <> '';
 	SELECT TOP 1 @nTargetProcessID = nProcessID, @sItemName = sItemName FROM ProcessEntry
-		WHERE nContractID = @nNewContractID AND nPaymentType = @nFundType AND ISNULL(nCompleteStatus, 0) = 0
+		WHERE nContractID = @nNewContractID AND nPaymentType = @nFundType AND ISNULL(nCompleteStatus, 0) = 0 AND ISNULL(dlMoneyToPay, 0) <> 0
 		ORDER BY dtFinishTimeLimit, nProcessID;
 	SET @nTargetProcessID = ISNULL(@nTargetProcessID, 0);
 	INSERT INTO Payments (nReceiptID, nProcessID, nContractID, dlConvertAmount, dtCreateDate, sCreator, nProductID, nProductType, nProjectID, sReceiptCode, dtReceiptDate, nPayedMannerID, sPayedCurrencySystemCode, sFixedCurrencySystemCode, dlInExchangeRate, dlOutExchangeRate, dlPosFee, sDocket, nUserID, sUserName, sProcessName, nAuditStatus, nOutputStatus, nHistoryStatus, dtStatusUpdateDate)

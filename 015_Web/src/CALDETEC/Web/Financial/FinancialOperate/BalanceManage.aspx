@@ -24,7 +24,7 @@
 <asp:ImageButton ID="igbEnter" runat="server" />
 <asp:RadioButtonList ID="rblBalanceStatus" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="0">未结算</asp:ListItem><asp:ListItem Value="1">已结算</asp:ListItem></asp:RadioButtonList>
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
-<asp:DataGrid ID="dgdBalance" runat="server" />
+<asp:DataGrid ID="dgdBalance" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProductID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="序号" /><asp:BoundColumn DataField="sProductName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dlTotalPrices" /><asp:BoundColumn DataField="dlPaidAmount" /><asp:BoundColumn DataField="dlPaidRadio" /></Columns></asp:DataGrid>
 <asp:Label ID="lbldlRadio" runat="server" />
 <asp:Label ID="lblPercent" runat="server" />
 <asp:TextBox ID="txtdlRadio" runat="server" />
