@@ -86,5 +86,24 @@ namespace CALDETEC.Tests
 			Assert.Contains("签约日期", b.Html);
 			Assert.Contains(name, b.Html);
 		}
+
+		[Fact]
+		public void A_months_sale_forecast_is_edited_and_shown_on_the_sale_analysis()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/SaleAnalysis/SaleAnalyze.aspx");
+			// the forecast of the next six months, one row a month; the second month is edited
+			List<string[]> months = b.Grid("dgdSaleAnalyze");
+			Assert.Equal(7, months.Count);
+			string month = months[2][0];
+			b.Post(None, null, FinancialOperateTests.Row(b, "dgdSaleAnalyze", 0, month));
+			string row = Regex.Match(b.Html, "name=\"(dgdSaleAnalyze\\$ctl\\d+)\\$txtSaleCount\"").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { row + "$txtSaleCount", "3" }, { row + "$txtSaleArea", "300" }, { row + "$txtSaleAmount", "2400000" },
+				{ row + "$txtForecastReturn", "1000000" } }, null, row + "$ctl00");
+			Assert.Contains(b.Grid("dgdSaleAnalyze"), r => r.Length > 5 && r[0] == month && r[1] == "编辑" && r[2] == "3" && r[3] == "300.0000" && r[4] == "2400000.0000" && r[5] == "1000000.0000");
+			// the saved forecast is read again
+			b.Get("CALDETEC/Web/SaleAnalysis/SaleAnalyze.aspx");
+			Assert.Contains(b.Grid("dgdSaleAnalyze"), r => r.Length > 5 && r[0] == month && r[2] == "3" && r[4] == "2400000.0000");
+		}
 	}
 }
