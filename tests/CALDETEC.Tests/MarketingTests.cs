@@ -108,5 +108,155 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "txtPageNum", "1" }, { "txtTopMargin", "10" }, { "txtLeftMargin", "10" } }, "ibtSave");
 			Assert.Contains(b.Grid("dgPage"), r => r.Length > 6 && r[2] == row[3] && r[5] == "1");
 		}
+
+		/// <summary>The name of the control <paramref name="id"/> (or the first postback target when id is null) in the row
+		/// of the grid (table id) whose cells hold <paramref name="cell"/>.</summary>
+		static string InRow(Browser b, string table, string cell, string id = null)
+		{
+			string grid = Regex.Match(b.Html, "<table[^>]*id=\"" + table + "\".*?</table>", RegexOptions.Singleline).Value;
+			string tr = Regex.Matches(grid, "<tr[^>]*>.*?</tr>", RegexOptions.Singleline).Cast<Match>().First(m => m.Value.Contains(">" + cell + "<")).Value;
+			return id == null ? Regex.Match(tr, "__doPostBack\\(&#39;([^&]*)&#39;").Groups[1].Value : Regex.Match(tr, "name=\"([^\"]*\\$" + id + ")\"").Groups[1].Value;
+		}
+
+		[Fact]
+		public void A_price_plan_tried_on_a_building_and_applied_prices_its_houses_and_a_house_price_is_adjusted()
+		{
+			Browser b = site.Login();
+			string building;
+			List<string> houses = site.Building("价" + site.Run, 2, 1, out building);
+			foreach (string house in houses)
+				site.HousePrice(b, house, building);
+			// the building picked in the pricing page's tree opens its factors; the second floor is 5% dearer
+			b.Get("CALDETEC/Web/MarketingManage/PriceManage.aspx");
+			b.Get("CALDETEC/Web/MarketingManage/PriceManangeMain.aspx?nBuildingID=" + building);
+			b.Post(None, null, InRow(b, "dgd1", "2"));
+			string floor = InRow(b, "dgd1", "2", "ctl00");
+			b.Post(new Dictionary<string, string> { { floor, "5" } }, null, floor.Replace("$ctl00", "$ctl01"));
+			Assert.Contains(b.Grid("dgd1"), r => r.Length > 1 && r[0] == "2" && r[1] == "5");
+			b.Post(new Dictionary<string, string> { { "txtdlBasePrice", "8000" } }, "ibtPricecalculation");
+			string plan = Regex.Match(b.Html, "PriceCalculation\\.aspx\\?nBuildingID=" + building + "\\|\\|nFixPricePlanID=(\\d+)").Groups[1].Value;
+			Assert.NotEqual("", plan);
+			// the trial is saved under a name and applied; it is among the building's plans
+			b.Get("CALDETEC/Web/MarketingManage/PriceCalculation.aspx?nBuildingID=" + building + "&nFixPricePlanID=" + plan);
+			b.Post(None, "myUCPriceManageLeft$ibtSave");
+			b.Post(new Dictionary<string, string> { { "myUCPriceManageLeft$txtsFixPriceName", "方案" + site.Run } }, "myUCPriceManageLeft$ibtSubmit");
+			b.Post(None, "myUCPriceManageLeft$ibtApply");
+			Assert.Contains("应用当前方案保存成功", b.Html);
+			b.Post(None, "myUCPriceManageLeft$ibtOther");
+			Assert.Contains(b.Grid("myUCPriceManageLeft_dgdHousePricePlan"), r => r.Length > 4 && r[0] == plan && r[1] == building && r[2] == "方案" + site.Run && r[4] == "2");
+
+			b.Get("CALDETEC/Web/MarketingManage/PriceAdjust.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlBuilding", building } }, "ibtQuery");
+			List<string[]> prices = b.Grid("dgdHousePrice");
+			Assert.Contains(prices, r => r.Length > 5 && r[0] == houses[0] && r[4] == "8000.0000");
+			Assert.Contains(prices, r => r.Length > 5 && r[0] == houses[1] && r[4] == "8400.0000" && r[5] == "840000.0000");
+			// the first floor's house, chosen among those for sale, 100 a m2 dearer
+			b.Post(None, InRow(b, "dgdHousePrice", houses[0], "btnSel"));
+			b.Post(new Dictionary<string, string> { { "txtPrice", "100" }, { "chkss1", "on" } }, "ibtConfirm");
+			Assert.Contains(b.Grid("dgdHousePrice"), r => r.Length > 5 && r[0] == houses[0] && r[4] == "8100.0000" && r[5] == "810000.0000");
+		}
+
+		[Fact]
+		public void A_payment_templates_general_discount_is_set()
+		{
+			Browser b = site.Login();
+			string name = "九八折" + site.Run;
+			string template = site.PaymentTemplate(name, "1");
+			b.Get("CALDETEC/Web/MarketingManage/MarketingGeneralDiscount.aspx");
+			b.Post(None, null, FinancialOperateTests.Row(b, "dgdGeneralDis", 0, template));
+			Assert.Equal(name, b.Field("txtPayment"));
+			b.Post(new Dictionary<string, string> { { "txtDiscount", "98" } }, "ibtConfirm");
+			b.Get("CALDETEC/Web/MarketingManage/MarketingGeneralDiscount.aspx");
+			Assert.Contains(b.Grid("dgdGeneralDis"), r => r.Length > 3 && r[0] == template && r[3] == "0.9800");
+		}
+
+		[Fact]
+		public void An_identity_discount_is_added_changed_and_deleted()
+		{
+			Browser b = site.Login();
+			// an identity type of the customer codes
+			string identity = "军人" + site.Run;
+			b.Get("CALDETEC/Web/ParameterSetting/CustomerInfoParameter.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlCustomerInfo", "IdentityTypeID" } }, null, "ddlCustomerInfo");
+			b.Post(None, "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtsParameterCaption", identity }, { "txtsParameterValue", identity } }, "myUCButtonList$ibtSave");
+
+			b.Get("CALDETEC/Web/MarketingManage/MarketingIdentityDiscount.aspx");
+			b.Post(None, "MyUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlIdentity", Option(b, identity) }, { "txtDiscount", "95" } }, "MyUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdIdentityDis"), r => r.Length > 3 && r[2] == identity && r[3] == "0.9500");
+			b.Post(None, null, FinancialOperateTests.Row(b, "dgdIdentityDis", 2, identity));
+			b.Post(None, "MyUCButtonList$ibtUpdate");
+			b.Post(new Dictionary<string, string> { { "txtDiscount", "90" } }, "MyUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdIdentityDis"), r => r.Length > 3 && r[2] == identity && r[3] == "0.9000");
+			b.Post(None, null, FinancialOperateTests.Row(b, "dgdIdentityDis", 2, identity));
+			b.Post(None, "MyUCButtonList$ibtDelete");
+			Assert.DoesNotContain(b.Grid("dgdIdentityDis"), r => r.Length > 2 && r[2] == identity);
+		}
+
+		[Fact]
+		public void A_sales_activity_discount_names_its_payment_template_and_a_building()
+		{
+			Browser b = site.Login();
+			site.Houses();
+			string template = "活动付款" + site.Run;
+			site.PaymentTemplate(template, "1");
+			string title = "开盘优惠" + site.Run;
+			b.Get("CALDETEC/Web/MarketingManage/MarketingSalesActDiscount.aspx");
+			b.Post(None, "MyUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtTitle", title }, { "txtDiscount", "97" }, { "txtStartDate", "2024-05-01" }, { "txtEndDate", "2024-05-31" },
+				{ "txtReson", "开盘" } }, "MyUCButtonList$ibtSave");
+			string discount = b.Grid("dgdSalesActDis").First(r => r.Length > 3 && r[2] == title && r[3] == "0.9700")[0];
+
+			// its payment template, ticked on the list of the project's templates
+			b.Post(None, null, FinancialOperateTests.Row(b, "dgdSalesActDis", 2, title));
+			Match item = Regex.Match(b.Html, "name=\"(cklstPayment\\$\\d+)\" value=\"(\\d+)\" /><label[^>]*>" + template + "<");
+			b.Post(new Dictionary<string, string> { { item.Groups[1].Value, item.Groups[2].Value } }, "ibtSavePmtEntity");
+			b.Get("CALDETEC/Web/MarketingManage/MarketingSalesActDiscount.aspx?nMarkingActivityID=" + discount);
+			Assert.Matches("name=\"" + Regex.Escape(item.Groups[1].Value) + "\" checked=\"checked\" value=\"" + item.Groups[2].Value + "\"", b.Html);
+
+			// a building of the project, chosen on the room discount page, saved by its frame once
+			b.Post(None, "ibtAddRoon");
+			b.Post(new Dictionary<string, string> { { "rbAllBuilding", "rbAllBuilding" } }, null, "rbAllBuilding");
+			string building = Regex.Match(b.Html, "name=\"(cklstProduct\\$\\d+)\" value=\"" + site.BuildingID + "\"").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { building, site.BuildingID } }, null, building);
+			Browser frame = b.Frame();
+			frame.Get("CALDETEC/Web/MarketingManage/" + System.Net.WebUtility.HtmlDecode(Regex.Match(b.Html, "src='(MarketingSaveRoomEntity\\.aspx[^']*)'").Groups[1].Value));
+			frame.Post(None, "ibtSaveRoomEntity");
+			b.Get("CALDETEC/Web/MarketingManage/MarketingSalesActDiscount.aspx?nMarkingActivityID=" + discount);
+			b.Post(None, "ibtRoom");
+			Assert.Single(b.Grid("dgdRoom").Skip(1));
+		}
+
+		[Fact]
+		public void A_competing_building_is_added_changed_and_deleted()
+		{
+			Browser b = site.Login();
+			string name = "竞品" + site.Run, other = "竞品二期" + site.Run;
+			b.Get("CALDETEC/Web/MarketingManage/CompetitorBuildingMain.aspx");
+			b.Post(None, "ibtProjectBase");
+			Browser frame = b.Frame();
+			frame.Get("CALDETEC/Web/MarketingManage/" + Regex.Match(b.Html, "src='(Competitor_ProjectBase\\.aspx[^']*)'").Groups[1].Value);
+			frame.Post(None, "myUCButtonList$ibtInsert");
+			b.Get("CALDETEC/Web/MarketingManage/" + Regex.Match(frame.Html, "href='(Competitor_New\\.aspx[^']*sSaveStatus=Insert)'").Groups[1].Value);
+			b.Post(new Dictionary<string, string> { { "txtObjectName", name }, { "txtTelephone", "555" + site.Run }, { "txtDeveloper", "开发商" } }, "myUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdCE"), r => r.Length > 3 && r[1] == name && r[3] == "开发商");
+
+			// the chosen one's base page offers its change, then its deletion
+			b.Post(None, "ibtProjectBase");
+			b.Post(None, null, FinancialOperateTests.Row(b, "dgdCE", 1, name));
+			string page = Regex.Match(b.Html, "src='(Competitor_ProjectBase\\.aspx[^']*)'").Groups[1].Value;
+			frame.Get("CALDETEC/Web/MarketingManage/" + page);
+			Assert.Equal(name, frame.Field("txtObjectName"));
+			frame.Post(None, "myUCButtonList$ibtUpdate");
+			b.Get("CALDETEC/Web/MarketingManage/" + Regex.Match(frame.Html, "href='(Competitor_New\\.aspx[^']*sSaveStatus=Update)'").Groups[1].Value);
+			b.Post(new Dictionary<string, string> { { "txtObjectName", other } }, "myUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdCE"), r => r.Length > 1 && r[1] == other);
+			frame.Get("CALDETEC/Web/MarketingManage/" + page);
+			frame.Post(None, "myUCButtonList$ibtDelete");
+			Assert.Contains("CompetitorBuildingMain.aspx", frame.Html);
+			b.Get("CALDETEC/Web/MarketingManage/CompetitorBuildingMain.aspx");
+			Assert.DoesNotContain(b.Grid("dgdCE"), r => r.Length > 1 && r[1] == other);
+		}
 	}
 }

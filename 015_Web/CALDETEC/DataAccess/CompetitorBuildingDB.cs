@@ -25,7 +25,8 @@ namespace CALDETEC.DataAccess
 		public int nDeleteCompetitorBuilding(int intObjectID)
 		{
 			string sSql = DbHelper.BuildDelete("CompetitorBuilding", "nObjectID");
-			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nObjectID", intObjectID));
+			// 0 when the competitor is deleted (the page's test of success), -31603 when there was none
+			return DbHelper.ExecuteNonQuery(sSql, CommandType.Text, DbHelper.Param("nObjectID", intObjectID)) > 0 ? 0 : -31603;
 		}
 
 		public int nInsertCompetitorBuilding(CompetitorBuildingDetail CompetitorBuildingInfo)

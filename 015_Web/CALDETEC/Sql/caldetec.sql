@@ -340,6 +340,8 @@ CREATE TABLE CompetitorBuilding (
 	sInvestigater nvarchar(200) NULL,
 	dtInvestigateDate datetime NULL,
 	nCityID int NULL,
+	-- the city name the competitor list shows and searches (LIKE); nothing of the program writes it, cities are in PublicPage/China.xml
+	sCityName nvarchar(200) NOT NULL DEFAULT N'',
 	nSaleType int NULL,
 	sBuildArea nvarchar(200) NULL,
 	sTotalArea nvarchar(200) NULL,

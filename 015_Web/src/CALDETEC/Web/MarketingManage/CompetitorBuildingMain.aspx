@@ -17,7 +17,7 @@
 <asp:TextBox ID="txtCustomerSource" runat="server" />
 <asp:TextBox ID="txtSaleAnalyse" runat="server" />
 <asp:TextBox ID="txtsReturnStatus" runat="server" />
-<asp:TextBox ID="txtObjectID" runat="server" />
+<asp:TextBox ID="txtObjectID" runat="server" Text="0" />
 <asp:ImageButton ID="ibtProjectBase" runat="server" />
 <asp:ImageButton ID="ibtAround" runat="server" />
 <asp:ImageButton ID="ibtProjectWhole" runat="server" />

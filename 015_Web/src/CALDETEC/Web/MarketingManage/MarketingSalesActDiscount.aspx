@@ -20,8 +20,8 @@
 <asp:ImageButton ID="ibtRoom" runat="server" />
 <asp:ImageButton ID="ibtIdentity" runat="server" />
 <asp:ImageButton ID="ibtPayment" runat="server" />
-<asp:CheckBoxList ID="cklstIdentity" runat="server" />
-<asp:CheckBoxList ID="cklstPayment" runat="server" />
+<asp:CheckBoxList ID="cklstIdentity" DataValueField="nID" DataTextField="sParameterValue" runat="server" />
+<asp:CheckBoxList ID="cklstPayment" DataValueField="nTemplateID" DataTextField="sTemplateName" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtDiscount" runat="server" />
@@ -50,7 +50,7 @@
 <asp:RadioButton ID="rbUse" runat="server" />
 <asp:RadioButton ID="rbNo" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:DropDownList ID="ddlSalesAct" runat="server" />
+<asp:DropDownList ID="ddlSalesAct" DataValueField="nMarkingActivityID" DataTextField="sMarkingActivityTopic" runat="server" />
 <asp:TextBox ID="txtTitle" runat="server" />
 <asp:TextBox ID="txtReson" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />

@@ -97,8 +97,8 @@ namespace CALDETEC.Web.MarketingManage
                 sLst=sLst.Substring(nPos+1,sLst.Length-nPos-1);
                 nPos=sLst.IndexOf(",",0);
             }
-            if(sLst.Trim()!="")sID=sLst;
-            lst.Items.Add(new ListItem(sID,sID));
+            if(sLst.Trim()!="")
+                lst.Items.Add(new ListItem(sLst,sLst));
             #endregion
 
             #region 从ListBox容器中取出元素，并保存到整型数组中

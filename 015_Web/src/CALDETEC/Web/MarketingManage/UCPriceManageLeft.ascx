@@ -9,7 +9,7 @@
 <asp:TextBox ID="txtnFixPricePlanID" runat="server" />
 <asp:Panel ID="pnl1" runat="server" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:DataGrid ID="dgdHousePricePlan" runat="server" />
+<asp:DataGrid ID="dgdHousePricePlan" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nFixPricePlanMasterID" /><asp:BoundColumn DataField="nAllotEntityID" /><asp:BoundColumn DataField="sFixPricePlanMasterName" /><asp:BoundColumn DataField="dlBasePrice" /><asp:BoundColumn DataField="nActivityStatus" /><asp:BoundColumn DataField="dtUpdateDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:LinkButton ID="lbtClose" runat="server" />
 <asp:TextBox ID="txtnBuidingID" runat="server" />
 <div id="Div1" runat="server"></div>
