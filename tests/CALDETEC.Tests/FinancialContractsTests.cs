@@ -19,14 +19,14 @@ namespace CALDETEC.Tests
 		static List<string> houses;
 		static string mortgaged, mortgagor;
 
-		/// <summary>A house of a building of the finance tests, priced 800000 (four made at the first call).</summary>
+		/// <summary>A house of a building of the finance tests, priced 800000 (five made at the first call).</summary>
 		string House(int i)
 		{
 			if (houses == null)
 			{
 				site.SaleSetUp();
 				string building;
-				houses = site.Building("财" + site.Run, 1, 4, out building);
+				houses = site.Building("财" + site.Run, 1, 5, out building);
 				Browser b = site.Login();
 				foreach (string house in houses)
 					site.HousePrice(b, house, building);
@@ -154,11 +154,9 @@ namespace CALDETEC.Tests
 		public void A_smaller_measured_area_makes_a_refund_step_that_the_refund_receipt_pays_back()
 		{
 			Browser b = site.Login();
-			string template = Template("补差" + site.Run, "1", new[] { "认购", "3", "3", "0", "0" }, new[] { "签约", "5", "4", "0", "0" },
-				new[] { "房款", "66", "4", "110", "100" }, new[] { "面积补差", "12", "4", "0", "0" }, new[] { "补差款", "64", "4", "110", "0" });
 			string house = House(2), customer = "补差人" + site.Run;
 			site.AddCustomer(b, customer, "130" + site.Run);
-			string contract = site.Subscribe(b, house, customer, template);
+			string contract = site.Subscribe(b, house, customer, AreaTemplate());
 			// the measured area, 95 m2 of the 100 sold: 3 m2 at the price, 2 m2 twice, refunded; its confirmation sets the refund step
 			string compensation = AreaStep(b, contract, house);
 			for (int i = 0; i < 2; i++)
@@ -176,6 +174,45 @@ namespace CALDETEC.Tests
 			b.Post(None, "ibtConfirm");
 			Assert.Contains(b.Grid("dgdList"), r => r.Length > 6 && r[2] == "补差款" && r[3] == "是" && r[5] == "-56000.0000" && r[6] == "0.0000");
 			Assert.Contains(b.Grid("dgdReceipt"), r => r.Length > 4 && r[3] == customer && r[4] == "-56000.0000");
+		}
+
+		static string areaTemplate;
+
+		/// <summary>A payment template whose steps after the price are the area compensation (operation 12) and the
+		/// compensation money (64), once.</summary>
+		string AreaTemplate() => areaTemplate ?? (areaTemplate = Template("补差" + site.Run, "1", new[] { "认购", "3", "3", "0", "0" },
+			new[] { "签约", "5", "4", "0", "0" }, new[] { "房款", "66", "4", "110", "100" }, new[] { "面积补差", "12", "4", "0", "0" }, new[] { "补差款", "64", "4", "110", "0" }));
+
+		[Fact]
+		public void An_agency_fee_listed_for_a_step_becomes_a_step_of_the_contract_when_the_step_is_done()
+		{
+			Browser b = site.Login();
+			// a fund type of the company collected for others at the area compensation
+			string fund = "维修基金" + site.Run;
+			b.Get("CALDETEC/Web/Financial/FinancialSetting/FundTypeSetting.aspx");
+			b.Post(None, "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtFundTypeSet", fund } }, "myUCButtonList$ibtSave");
+			string id = b.Grid("dgdFundTypeSet").First(r => r.Length > 4 && r[1] == fund)[4];
+			b.Get("CALDETEC/Web/Financial/FinancialSetting/FundType2SystemOperate.aspx");
+			b.Post(None, "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlFundUsage", id }, { "ddlSystemOperate", "12" } }, "myUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdFundType"), r => r.Length > 1 && r[0] == id && r[1] == "12");
+
+			string house = House(4), customer = "代收人" + site.Run;
+			site.AddCustomer(b, customer, "127" + site.Run);
+			string contract = site.Subscribe(b, house, customer, AreaTemplate());
+			string step = AreaStep(b, contract, house);
+			// the step's agency fee list (Web/Sales) takes the fee, which the step's confirmation adds to the contract
+			b.Get("CALDETEC/Web/Sales/AgencyPaymentList.aspx?nContractID=" + contract + "&nSystemOperateID=12");
+			b.Post(None, "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlFundTypeName", id }, { "txtMoneyToPay", "2000" }, { "txtMoneyPayed", "0" }, { "txtFinishTimeLimit", "2024-07-01" } },
+				"myUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdAgencyPayment"), r => r.Length > 7 && r[0] == "0" && r[1] == fund && r[2] == "2000" && r[7] == "未收");
+			b.Get("CALDETEC/Web/Sales/AreaCompensate.aspx?nProcessID=" + step + "&nHouseID=" + house + "&nContractID=" + contract);
+			b.Post(None, "ImgBtnAdd");
+			b.Get("CALDETEC/Web/Sales/AgencyPaymentList.aspx?nContractID=" + contract + "&nSystemOperateID=12");
+			Assert.Contains(b.Grid("dgdAgencyPayment"), r => r.Length > 7 && r[0] != "0" && r[1] == fund && r[2] == "2000.0000" && r[7] == "未收");
+			Assert.Contains(Steps(b, contract), r => r.Length > 6 && r[2] == "代收费" && r[4] == "2000.0000" && r[6] == "2000.0000");
 		}
 
 		/// <summary>The id of the contract's area compensation step (operation 12), as the contract's process page links it.</summary>

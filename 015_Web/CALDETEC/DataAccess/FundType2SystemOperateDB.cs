@@ -20,7 +20,8 @@ namespace CALDETEC.DataAccess
 		public FundType2SystemOperateDetail[] GetFundType2SystemOperateInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
 			string sSql = DbHelper.BuildSelect("FundType2SystemOperate", sFields, sFieldNames, sConditions);
-			return DbHelper.Select<FundType2SystemOperateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
+			// its caller counts the rows found (Length): none found is an empty list
+			return DbHelper.Select<FundType2SystemOperateDetail>(sSql, CommandType.Text, new SqlParameter[0]) ?? new FundType2SystemOperateDetail[0];
 		}
 
 		public int nInsertFundType2SystemOperate(FundType2SystemOperateDetail objFundType2SystemOperate)
