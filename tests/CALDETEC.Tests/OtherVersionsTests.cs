@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -27,6 +28,38 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/SalesControl/SaleControl.aspx");
 			Assert.Equal(200, b.Status);
 			Assert.Contains("可", b.Html);
+		}
+
+		[Fact]
+		public void A_house_is_held_and_offered_again_on_the_sale_controls_house_page()
+		{
+			Browser b = site.Login();
+			string house = site.Houses()[7];
+			// the page the sale control's building view opens for a house (Web/SalesControl)
+			b.Get("CALDETEC/Web/SalesControl/ControlSelect.aspx?houseid=" + house);
+			b.Post(new Dictionary<string, string> { { "ddlHold", "5" } }, "ImgBtnSave");
+			Assert.Contains("SaleControl.aspx?nHouseID=" + house, b.Url);
+			b.Get("CALDETEC/Web/Sales/flowcontrol.aspx?HouseID=" + house);
+			Assert.Contains("<span id=\"lblHouseStatus\">保留</span>", b.Html);
+			b.Get("CALDETEC/Web/SalesControl/ControlSelect.aspx?houseid=" + house);
+			b.Post(new Dictionary<string, string>(), "ImgBtnSale");
+			b.Get("CALDETEC/Web/Sales/flowcontrol.aspx?HouseID=" + house);
+			Assert.Contains("<span id=\"lblHouseStatus\">可售</span>", b.Html);
+		}
+
+		[Fact]
+		public void A_user_changes_his_password_and_logs_in_with_the_new_one()
+		{
+			site.SaleSetUp();
+			string code = "p" + site.Run;
+			site.AddSalesman(code, "改密" + site.Run);
+			Browser b = site.Login(code, "pw");
+			// the password page of the sale version (sale/PublicPage)
+			b.Get("CALDETEC/Web/PublicPage/ChangePassword.aspx");
+			b.Post(new Dictionary<string, string> { { "txtOldPass", "pw" }, { "txtNewPass", "new" + site.Run }, { "txtSecondPass", "new" + site.Run } }, "ibtChange");
+			Assert.Contains("你已经成功更改你的密码", b.Html);
+			Assert.Contains("LoginPage.aspx", site.Login(code, "pw").Url);
+			Assert.Contains("OperatorMain.aspx", site.Login(code, "new" + site.Run).Url);
 		}
 	}
 }
