@@ -44,7 +44,8 @@ namespace CALDETEC.Tests
 			int row = b.Grid(grid).FindIndex(r => r.Length > column && r[column] == cell);
 			Assert.True(row >= 0, cell + " is not in " + grid);
 			string tr = Regex.Matches(table, "<tr[^>]*>(.*?)</tr>", RegexOptions.Singleline)[row].Value;
-			return Regex.Match(tr, "name=\"(" + grid + "\\$ctl\\d+\\$" + id + ")\"").Groups[1].Value;
+			// a grid inside a user control: its table id joins the names with '_', its controls' names with '$'
+			return Regex.Match(tr, "name=\"(" + Regex.Escape(grid.Replace('_', '$')) + "\\$ctl\\d+\\$" + id + ")\"").Groups[1].Value;
 		}
 
 		/// <summary>A payment template of the given type (1 at once, 2 commercial mortgage) with its steps (name, operation,
@@ -260,6 +261,27 @@ namespace CALDETEC.Tests
 			b.Post(None, "ibtPrint");
 			Assert.Contains("ReceiptPrint.aspx", b.Url);
 			Assert.Equal(new[] { code, "100000.00", mortgagor }, new[] { b.Field("txtReceiptCode"), b.Field("txtMoneyPayed"), b.Field("txtPayer") });
+		}
+
+		[Fact]
+		public void A_certificate_made_for_a_subscribed_house_is_listed_with_its_contract()
+		{
+			Browser b = site.Login();
+			string contract = Mortgaged(b), house = House(0), type = "入住证明" + site.Run;
+			b.Get("CALDETEC/Web/Financial/FinancialSetting/CertificateTypeSetting.aspx");
+			b.Post(None, "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtCertificateTypeName", type }, { "txtCertificateTypeCode", "21" }, { "ddlSaleStatus", "3" } }, "myUCButtonList$ibtSave");
+			string id = b.Grid("dgdCertificateType").First(r => r.Length > 2 && r[2] == type)[1];
+			// the new certificate panel lists the project's sold houses; the chosen one gets its certificate
+			b.Get("CALDETEC/Web/Financial/FinancialOperate/CertificateManage.aspx");
+			b.Post(None, "ibtNewCertificate");
+			b.Post(new Dictionary<string, string> { { "myUCNewCertificate$ddlCertificateType", id } }, "myUCNewCertificate$ibtGo");
+			b.Post(new Dictionary<string, string> { { Control(b, "myUCNewCertificate_dgdCertificate", 0, house, "chkSelect"), "on" },
+				{ "myUCNewCertificate$ddlCertificateType", id } }, "myUCNewCertificate$ibtNewCertificate");
+			Assert.Contains("已成功生成证明", b.Html);
+			b.Get("CALDETEC/Web/Financial/FinancialOperate/CertificateManage.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlCertificateType", id } }, "ibtGo");
+			Assert.Contains(b.Grid("dgdCertificate"), r => r.Length > 4 && r[1] == contract && r[4] == id + "-" + contract);
 		}
 	}
 }
