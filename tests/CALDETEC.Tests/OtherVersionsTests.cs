@@ -34,7 +34,7 @@ namespace CALDETEC.Tests
 		public void A_house_is_held_and_offered_again_on_the_sale_controls_house_page()
 		{
 			Browser b = site.Login();
-			string house = site.Houses()[7];
+			string house = site.Houses()[9];
 			// the page the sale control's building view opens for a house (Web/SalesControl)
 			b.Get("CALDETEC/Web/SalesControl/ControlSelect.aspx?houseid=" + house);
 			b.Post(new Dictionary<string, string> { { "ddlHold", "5" } }, "ImgBtnSave");
