@@ -64,6 +64,7 @@ INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('9501', N'发布通知', 2, '95', 'tzgg/tzgg_add.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1010', N'导师', 2, '10', 'SystemManage/TutorInfoPage.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1011', N'博士导师', 2, '10', 'SystemManage/dmwh_dsxx_bs.aspx', NULL, '_blank', 0, '1');
+INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('1012', N'学科门类', 2, '10', 'SystemManage/dmwh_Ml.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('2006', N'博士准考证号', 2, '20', 'Enrollment/UndergraduateTicketArrangementPage.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('4006', N'博士院系招生信息', 2, '40', 'Admissions2/DoctoralDepartmentPage.aspx', NULL, '_blank', 0, '1');
 INSERT INTO t_comm_module (modulecode, moduledesc, levelid, toplevelid, filename, imagename, target, state, visible) VALUES ('6006', N'硕士成绩一次录入', 2, '60', 'Scores/cscjlrtmp1_ss.aspx', NULL, '_blank', 0, '1');
@@ -233,7 +234,8 @@ GO
 -- The categories of the retest lines (RetestStandardPage: 01 the school's line; XxfsbzkSettingsPage:
 -- 05 the doctoral line), the admission categories the admission screens check (11 non-directed, 12
 -- directed, 23 commissioned, 24 self-financed; the masters' registration categories the same) and the
--- scholarship grades they choose from.
+-- scholarship grades they choose from (05 special, 01 to 03 first to third, the codes ScholarshipAwardPage
+-- counts).
 INSERT INTO dm_hxlb (hxlbdm, hxmc) VALUES ('01', N'校复试线');
 INSERT INTO dm_hxlb (hxlbdm, hxmc) VALUES ('05', N'博士复试线');
 INSERT INTO dm_lqlb (lqlbm, lqlbmc) VALUES ('11', N'非定向');
@@ -244,9 +246,10 @@ INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('11', N'非定向');
 INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('12', N'定向');
 INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('23', N'委培');
 INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('24', N'自筹');
-INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('1', N'一等奖学金');
-INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('2', N'二等奖学金');
-INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('3', N'三等奖学金');
+INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('05', N'特等奖学金');
+INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('01', N'一等奖学金');
+INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('02', N'二等奖学金');
+INSERT INTO zs_dm_jxjlb (lbdm, lbmc) VALUES ('03', N'三等奖学金');
 INSERT INTO zs_bs_jxjlb (lbdm, lbmc, px) VALUES ('1', N'一等奖学金', 1);
 INSERT INTO zs_bs_jxjlb (lbdm, lbmc, px) VALUES ('2', N'二等奖学金', 2);
 GO
