@@ -596,6 +596,58 @@ namespace SqlServerStandIn
         [SqliteFunction(Name = "t_objectid", Arguments = -1, FuncType = FunctionType.Scalar)]
         sealed class ObjectId : F { protected override object Run(object[] a) => a[0] == null ? null : (object)Values.ObjectId(S(a[0])); }
 
+        /// <summary>
+        /// The database's collation, Chinese_PRC_CI_AS: Chinese by pinyin, case and width ignored, trailing spaces ignored. It
+        /// hands the order on to ICU's Chinese collation (Debian's libicu); without ICU, text compares by code point, case ignored.
+        /// </summary>
+        [SqliteFunction(Name = "TSQL", FuncType = FunctionType.Collation)]
+        sealed class Collation : SqliteFunction
+        {
+            public override int Compare(string x, string y) => Icu.Compare((x ?? "").TrimEnd(' '), (y ?? "").TrimEnd(' '));
+        }
+
+        static class Icu
+        {
+            const string Lib = "libicui18n.so.72";
+            [System.Runtime.InteropServices.DllImport(Lib, EntryPoint = "ucol_open_72")]
+            static extern IntPtr Open(string locale, ref int status);
+            [System.Runtime.InteropServices.DllImport(Lib, EntryPoint = "ucol_setStrength_72")]
+            static extern void SetStrength(IntPtr collator, int strength);
+            [System.Runtime.InteropServices.DllImport(Lib, EntryPoint = "ucol_setReorderCodes_72")]
+            static extern void SetReorderCodes(IntPtr collator, int[] codes, int length, ref int status);
+            [System.Runtime.InteropServices.DllImport(Lib, EntryPoint = "ucol_strcoll_72", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+            static extern int StrColl(IntPtr collator, string a, int alength, string b, int blength);
+
+            static readonly object Gate = new object();
+            static IntPtr collator;
+            static bool tried;
+
+            public static int Compare(string a, string b)
+            {
+                lock (Gate)
+                {
+                    if (!tried)
+                    {
+                        tried = true;
+                        try
+                        {
+                            int status = 0;
+                            var c = Open("zh", ref status);
+                            if (status <= 0 && c != IntPtr.Zero)
+                            {
+                                SetStrength(c, 1);
+                                SetReorderCodes(c, new[] { 103 }, 1, ref status);   // no reordering: Latin before Chinese, as SQL Server
+                                collator = c;
+                            }
+                        }
+                        catch (Exception e) { SqlServerStandIn.Log.Write("ICU not found, text compares by code point: " + e.Message); }
+                    }
+                    if (collator != IntPtr.Zero) return StrColl(collator, a, a.Length, b, b.Length);
+                }
+                return string.Compare(a, b, StringComparison.OrdinalIgnoreCase);
+            }
+        }
+
         [SqliteFunction(Name = "t_udf", Arguments = -1, FuncType = FunctionType.Scalar)]
         sealed class Udf : F { protected override object Run(object[] a) => Host.CallFunction(S(a[0]), a.Skip(1).ToArray()); }
     }

@@ -39,6 +39,7 @@ namespace SqlServerStandIn
             public readonly Dictionary<string, Cursor> Cursors = new Dictionary<string, Cursor>(StringComparer.OrdinalIgnoreCase);
             public object ScopeIdentity;
             public string Inserted, Deleted;
+            public bool IsFunction;
             public object ReturnValue;
         }
 
@@ -330,12 +331,19 @@ namespace SqlServerStandIn
                 case DeclareTableVariableStatement dt:
                 {
                     var v = Declare(dt.Body.VariableName.Value, null);
-                    v.Table = "@" + dt.Body.VariableName.Value.TrimStart('@') + "~" + frame.Id;
+                    // In a function (called while SQLite runs a statement, where no table may be dropped) the table is kept
+                    // for the function's next call and emptied then; elsewhere it is dropped when its scope ends.
+                    v.Table = "@" + dt.Body.VariableName.Value.TrimStart('@') + "~" + (frame.IsFunction ? frame.Procedure + "~" + depth + "~" + Id : frame.Id.ToString());
+                    if (frame.IsFunction && Columns(v.Table) != null)
+                    {
+                        Sqlite("DELETE FROM " + Translator.Q(v.Table), null);
+                        return Flow.Normal;
+                    }
                     var t = NewTranslator();
                     string sql = t.CreateTable(v.Table, dt.Body.Definition, true, out var after);
                     Sqlite(sql, null);
                     foreach (var a in after) Sqlite(a, null);
-                    frame.Temps.Add(v.Table);
+                    (frame.IsFunction ? sessionTemps : frame.Temps).Add(v.Table);
                     return Flow.Normal;
                 }
                 case SetVariableStatement sv: SetVariable(sv); return Flow.Normal;
@@ -713,6 +721,7 @@ namespace SqlServerStandIn
         long Sqlite(string sql, IList<object> args, bool changes = false, IList<object> extra = null)
         {
             if (Log.Verbose) Log.Write("[" + Id + "]   sqlite: " + sql);
+            if (frame != null && frame.IsFunction) changes = false;   // a function writes only its own table variables
             if (changes) Raw("SAVEPOINT __statement");
             try
             {
@@ -918,7 +927,7 @@ namespace SqlServerStandIn
             bool temp = s.Into.BaseIdentifier.Value.StartsWith("#");
             // The new table's columns take the query's types: read them from a run that returns no row.
             var shape = Query("SELECT * FROM (" + query + ") LIMIT 0", t.Args, t.Output);
-            var cols = shape.Columns.Select((c, i) => Translator.Q(c.Name.Length == 0 ? "column" + i : c.Name) + " " + c.Type.Declared + (c.Type.IsString ? " COLLATE NOCASE" : ""));
+            var cols = shape.Columns.Select((c, i) => Translator.Q(c.Name.Length == 0 ? "column" + i : c.Name) + " " + c.Type.Declared + (c.Type.IsString ? " COLLATE TSQL" : ""));
             Sqlite("CREATE " + (temp ? "TEMP " : "") + "TABLE " + Translator.Q(table) + " (" + string.Join(", ", cols) + ")", null);
             if (temp) Temps().Add(table);
             db.Forget(table);
@@ -1377,6 +1386,7 @@ namespace SqlServerStandIn
             var body = (FunctionStatementBody)Parsed(m);
             var caller = frame;
             frame = NewFrame(m.Name, caller);
+            frame.IsFunction = true;
             depth++;
             try
             {

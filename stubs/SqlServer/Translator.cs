@@ -539,7 +539,7 @@ namespace SqlServerStandIn
                 throw NotSupported(f, "the method " + name);
             }
             if (f.CallTarget is MultiPartIdentifierCallTarget && !cx.IsFunction(name))
-                throw NotSupported(f, "the function " + f.FunctionName.Value);
+                throw new TsqlException(4121, "Cannot find either column \"dbo\" or the user-defined function or aggregate \"dbo." + f.FunctionName.Value + "\", or the name is ambiguous.");
             string over = f.OverClause == null ? "" : " " + Over(f.OverClause);
             string distinct = f.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "";
             switch (name)
@@ -634,9 +634,9 @@ namespace SqlServerStandIn
                         case BooleanComparisonType.NotEqualToBrackets: case BooleanComparisonType.NotEqualToExclamation: op = " <> "; break;
                         default: throw NotSupported(c, "the comparison " + c.ComparisonType);
                     }
-                    // Text against text: T-SQL's default collation ignores case and trailing spaces.
+                    // Text against text: the database's collation (a column brings its own).
                     if (l != null && r != null && l.IsString && r.IsString && !(c.FirstExpression is ColumnReferenceExpression) && !(c.SecondExpression is ColumnReferenceExpression))
-                        return "(rtrim(" + a + ",' ') COLLATE NOCASE" + op + "rtrim(" + d + ",' '))";
+                        return "(" + a + " COLLATE TSQL" + op + d + ")";
                     if (l != null && l.IsNumeric && r != null && r.IsString && !(c.SecondExpression is ColumnReferenceExpression))
                         d = "t_number(" + d + ")";
                     if (r != null && r.IsNumeric && l != null && l.IsString && !(c.FirstExpression is ColumnReferenceExpression))
@@ -1375,7 +1375,7 @@ namespace SqlServerStandIn
                               " WHERE rowid = new.rowid; END");
                 }
                 else sb.Append(type.Declared);
-                if (type.IsString) sb.Append(" COLLATE NOCASE");
+                if (type.IsString) sb.Append(" COLLATE TSQL");
                 foreach (var con in c.Constraints)
                 {
                     switch (con)
@@ -1421,7 +1421,7 @@ namespace SqlServerStandIn
         {
             var type = DataType(c.DataType) ?? TType.NVarChar;
             var sb = new StringBuilder(Q(c.ColumnIdentifier.Value)).Append(' ').Append(type.Declared);
-            if (type.IsString) sb.Append(" COLLATE NOCASE");
+            if (type.IsString) sb.Append(" COLLATE TSQL");
             if (c.Constraints.OfType<NullableConstraintDefinition>().Any(n => !n.Nullable)) sb.Append(" NOT NULL");
             if (c.DefaultConstraint != null)
             {
