@@ -111,8 +111,9 @@ namespace Community.Tests
             Assert.StartsWith("/Web/Login.aspx?Return=", v.Address);
             Assert.Contains("<td>" + name + "</td>", v.PostBack(v.Address.Substring(1), login, "LoginName", name, "LoginPwd", "pw", "ImageButton1.x", "1", "ImageButton1.y", "1"));
             Assert.Equal("/Web/Customer/MyInformation.aspx", v.Address);
-            // The HIS desktop's check of a user answers as XML.
+            // The HIS desktop's check of a user answers as XML, without a name and with hers: its users (cUserInfo) are none of the shop's.
             Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><root><logined>0</logined></root>", v.Get("Web/CheckLogin.aspx"));
+            Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><root><logined>0</logined></root>", v.Get("Web/CheckLogin.aspx?UserName=" + name + "&PassWord=pw"));
         }
 
         [Fact]

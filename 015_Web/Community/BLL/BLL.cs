@@ -194,11 +194,12 @@ namespace BLL
     /// <summary>The users of the check-login page (table cUserInfo).</summary>
     public class cUserInfo
     {
-        /// <summary>1 when a user with this name and password exists, else 0.</summary>
+        /// <summary>1 when a user with this name and password exists, else 0. The page hands them over with their quotes
+        /// doubled for SQL text (PublicClass.StrR); as parameters they are taken back as typed.</summary>
         public int ExistsUserInfo(Model.cUserInfoInfo info)
         {
             object o = SqlHelper.ExecuteScalar(CBase.strConn, CommandType.Text, "select count(*) from cUserInfo where U_Name=@U_Name and U_Pass=@U_Pass",
-                new SqlParameter("@U_Name", info.U_Name ?? ""), new SqlParameter("@U_Pass", info.U_Pass ?? ""));
+                new SqlParameter("@U_Name", (info.U_Name ?? "").Replace("''", "'")), new SqlParameter("@U_Pass", (info.U_Pass ?? "").Replace("''", "'")));
             return Convert.ToInt32(o) > 0 ? 1 : 0;
         }
     }

@@ -105,6 +105,10 @@ create table PrintModel_Field (              -- the fields a print model of a ki
     FieldName  nvarchar(50) not null,
     FieldText  nvarchar(50) not null
 );
+create table cUserInfo (                     -- the users Web/CheckLogin checks by name and password (BLL.cUserInfo); no page of the program adds one
+    U_Name nvarchar(50) not null primary key,
+    U_Pass nvarchar(50) not null
+);
 create table NUR_Consumable_Item (           -- the nurses' consumable items (loaded once into Application by the desktop)
     ItemID     nvarchar(20) not null,
     HospitalID nvarchar(20) not null,
