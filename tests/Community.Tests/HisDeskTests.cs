@@ -86,5 +86,17 @@ namespace Community.Tests
             Assert.Contains("<span class=\"rights\">", v.Page);           // SYSTEM: the account's rights in Maint
             Assert.DoesNotContain("请重新登录", v.Get("Web/UserDesk/Menu.aspx"));
         }
+
+        [Fact]
+        public void WorkerLookupFindsTheAdministratorsWorkerInHisDepartment()
+        {
+            var v = SignIn(site);
+            // As the pages' AutoComplete boxes call the service: its script-service call with the desktop's session.
+            string Lookup(string method, string context) => v.Send("cyridex_AutoComplete.asmx/" + method, "application/json; charset=utf-8", Encoding.UTF8.GetBytes(
+                "{\"prefixText\":\"管理\",\"count\":10,\"AutoTextshow\":\"WorkerID,Name,DeptNameServe\",\"contextKey\":\"" + context + "\"}"));
+            Assert.Equal("{\"d\":[\"0001|管理员|信息科|\"]}", Lookup("GetWorkerList", "py|01|"));
+            Assert.Equal("{\"d\":[]}", Lookup("GetWorkerList", "py|02|"));                  // another department
+            Assert.Equal("{\"d\":[]}", Lookup("GetWorkerListByDeptType", "py|1|"));         // no operating department
+        }
     }
 }
