@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Community.Tests
 {
-    /// <summary>The web shop (Web/Admin, Register, Login.2, WebForm1.2, Index, Products, Customer, TopNews) through the host.</summary>
+    /// <summary>The web shop (Web/Admin, Register, Login, WebForm1.2, Index, Products, Customer, TopNews) through the host.</summary>
     [Collection("modules site")]
     public class ShopTests
     {
@@ -19,7 +19,7 @@ namespace Community.Tests
             v.Post("ImageButton1.img", ("Name", name), ("Email", name + "@shop.cn"), ("PassWord", "pw"), ("PassWord2", "pw"), ("ValidateCode", code));
             Assert.EndsWith("Login.aspx", v.Location);                  // the sign-in the shop's pages send a customer to
             v.FollowRedirects = true;
-            v.Get("Web/Login.2.aspx");
+            v.Get("Web/Login.aspx");
             v.Post("ImageButton1.img", ("LoginName", name), ("LoginPwd", "pw"));
             return v;
         }

@@ -16,7 +16,7 @@ namespace web.Controls
             {
                 object name = Session["LoginName"];
                 return name == null
-                    ? "<a href=\"" + ResolveUrl("~/Web/Login.2.aspx") + "\">登录</a>"
+                    ? "<a href=\"" + ResolveUrl("~/Web/Login.aspx") + "\">登录</a>"
                     : "欢迎您，" + HttpUtility.HtmlEncode(name.ToString());
             }
         }
