@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Community.Tests
 {
-    /// <summary>The web shop (Web/Admin, Register, Login, WebForm1.2, Index, Products, Customer, TopNews) through the host.</summary>
+    /// <summary>The web shop (Web/Admin, Register, Login, Index (WebForm1.2), Index/, Products, Customer, TopNews) through the host.</summary>
     [Collection("modules site")]
     public class ShopTests
     {
@@ -20,7 +20,8 @@ namespace Community.Tests
             Assert.EndsWith("Login.aspx", v.Location);                  // the sign-in the shop's pages send a customer to
             v.FollowRedirects = true;
             v.Get("Web/Login.aspx");
-            v.Post("ImageButton1.img", ("LoginName", name), ("LoginPwd", "pw"));
+            Assert.Contains("欢迎您，" + name, v.Post("ImageButton1.img", ("LoginName", name), ("LoginPwd", "pw")));
+            Assert.Equal("/Web/Index.aspx", v.PagePath);                // signed in: the shop's front page
             return v;
         }
 
@@ -32,7 +33,7 @@ namespace Community.Tests
             admin.Get("Web/Admin/AddGoods.aspx");
             admin.Post("$DropDownList1", ("DropDownList1", "2"));
             Assert.Contains("商品已经添加", admin.Post("Button2", ("TextBox1", goods), ("Textbox2", "3200"), ("TextBox3", "3000"), ("Textbox4", "好手机")));
-            Assert.Contains(goods, admin.Get("Web/WebForm1.2.aspx"));
+            Assert.Contains(goods, admin.Get("Web/Index.aspx"));
 
             var customer = Customer(name);
             Assert.Contains("欢迎您，" + name, customer.Get("Web/Index/ProdectShow.aspx?CategoryId=2"));
@@ -64,7 +65,7 @@ namespace Community.Tests
             Assert.Contains("新闻已经添加", admin.Post("btnAdd", ("TextBox1", info), ("TextBox2", "新电脑"), ("DropDownList1", "1")));
 
             var customer = Customer(name);
-            Assert.Contains(title, customer.Get("Web/WebForm1.2.aspx"));
+            Assert.Contains(title, customer.Get("Web/Index.aspx"));
             Assert.Contains("手机到货", customer.Get("Web/TopNews/TopNews.aspx"));
             customer.Post("submit1", ("TextBox3", "好消息"));
             Assert.Contains("<b>" + name + "</b>", customer.Page);
