@@ -44,10 +44,18 @@ namespace Admissions5.Tests
 			Assert.Matches(ksbh + "</td><td>钱进</td>.*<td>录取</td>", b.Html);
 			b.Get("Web/Admissions/AdmissionStatsPage.aspx");
 			Assert.Matches(cm[1] + "</td><td>专业" + cm[1] + "</td><td>1</td><td>1</td>", b.Html);
+			// He is awarded a first-class scholarship (ScholarshipAwardPage), which its list prints (ScholarshipListPage).
+			b.Get("Web/Admissions/ScholarshipAwardPage.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeList", cm[0] } }, null, "CollegeList");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" }, { "AwardLevelList", "01" } }, "AssignAwardButton");
+			Assert.Matches(ksbh + "</td>.*<td>一等奖学金</td>", b.Html);
+			b.Post(new Dictionary<string, string>(), null, "linkPrint");
+			b.Get("Web/Admissions/ScholarshipListPage.aspx");
+			Assert.Matches("一等奖学金：1.*奖学金名单'\\); .*'" + ksbh + "'\\); .*'钱进'", b.Html);
 		}
 
 		[Fact]
-		public void A_doctoral_applicant_is_numbered_scored_confirmed_proposed_and_approved()
+		public void A_doctoral_applicant_is_numbered_scored_above_the_line_confirmed_proposed_and_approved()
 		{
 			Browser b = site.Staff();
 			string[] cm = site.DoctoralCollegeAndMajor(b);
@@ -75,15 +83,33 @@ namespace Admissions5.Tests
 			b.Get("Web/Scores/ScoreReviewPage.aspx");
 			b.Post(new Dictionary<string, string>(), "TransferButton");
 			Assert.Equal("成绩转入成功！", Alert(b));
-			// Confirmed for the retest; below any line, the confirmation asks for the reason (PgDailog_bs).
+			// The doctoral lines of his major's subject category 07 (dmwh_Ml, XxfsbzkSettingsPage): the category's 60 a subject
+			// and 180 in all, his major's own total 250 (saved from its row); applied, his 240 is below his major's line, so
+			// the confirmation for the retest asks for the reason (PgDailog_bs). With his major on the category's line he is
+			// above it and confirmed at once.
+			b.Get("Web/SystemManage/dmwh_Ml.aspx");
+			if (!b.Html.Contains(">07<")) AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtmldm", "07" }, { "txtmlmc", "理学" } });
+			b.Get("Web/Retest/XxfsbzkSettingsPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpxkml", "07" } }, null, "drpxkml");
+			string row = Regex.Match(b.Html, major + "博士专业" + r + "</td><td><input[^>]*name=\"([^\"]*)\\$txtwgycj1\"").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "txtwgycj", "60" }, { "txtywk1cj", "60" }, { "txtywk2cj", "60" }, { "txtzf", "180" }, { row + "$txtwgycj1", "60" },
+				{ row + "$txtywk1cj1", "60" }, { row + "$txtywk2cj1", "60" }, { row + "$txtzf1", "250" } }, null, "cmdAdd");
+			Assert.Equal("保存成功!", Alert(b));
+			b.Post(new Dictionary<string, string>(), "Image4");
+			Assert.Equal("博士复试线划线成功！", Alert(b));
 			b.Get("Web/Retest/fsmdqd_bs.aspx");
 			b.Post(new Dictionary<string, string> { { "CollegeDropDown", college } }, null, "CollegeDropDown");
 			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "ConfirmRetestButton");
 			Assert.Contains("PgDailog_bs.aspx", b.Html);
-			b.Get("Web/Retest/PgDailog_bs.aspx");
-			b.Post(new Dictionary<string, string> { { "txtpgyy", "成绩优秀" } }, "btnSave");
+			b.Get("Web/Retest/XxfsbzkSettingsPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpxkml", "07" } }, null, "drpxkml");
+			b.Post(new Dictionary<string, string>(), "Image1");
+			Assert.Equal("保存成功!", Alert(b));
+			b.Post(new Dictionary<string, string>(), "Image4");
 			b.Get("Web/Retest/fsmdqd_bs.aspx");
 			b.Post(new Dictionary<string, string> { { "CollegeDropDown", college } }, null, "CollegeDropDown");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "ConfirmRetestButton");
+			Assert.DoesNotContain("PgDailog_bs.aspx", b.Html);
 			Assert.Matches(ksbh + "</td>.*复试己确定", b.Html);
 			// His retest score (85) entered and submitted; the college's places (DoctoralDepartmentPage).
 			b.Get("Web/Retest/Fscjlr_bs.aspx");
@@ -113,6 +139,11 @@ namespace Admissions5.Tests
 			Assert.Equal("审核完毕!", Alert(b));
 			b.Post(new Dictionary<string, string> { { "lqzt", "AdmittedRadio" } }, null, "AdmittedRadio");
 			Assert.Matches(new Regex(ksbh + "</td><td>李明</td>.*?己录取", RegexOptions.Singleline), b.Html);
+			// His admission review form printed (dylqscb_bs: the cell report's commands with his row and the supervisor).
+			b.Get("Web/Admissions/dylqscb_bs.aspx");
+			b.Post(new Dictionary<string, string>(), null, "cmdPint");
+			b.Get("Web/Admissions/dylqscb_print_bs.aspx");
+			Assert.Matches("拟录取共：\\d+人 '\\);.*'" + ksbh + "'\\); .*'李明'\\); .*'张教授'\\); .*'□'", b.Html);
 		}
 	}
 }
