@@ -198,10 +198,10 @@ namespace SqlServerStandIn
                         return DecimalResult(b.BinaryExpressionType, l, r);
                     return t;
                 }
-                case CastCall cc: return DataType(cc.DataType);
-                case ConvertCall cv: return DataType(cv.DataType);
-                case TryCastCall tc: return DataType(tc.DataType);
-                case TryConvertCall tv: return DataType(tv.DataType);
+                case CastCall cc: return DataType(cc.DataType, true);
+                case ConvertCall cv: return DataType(cv.DataType, true);
+                case TryCastCall tc: return DataType(tc.DataType, true);
+                case TryConvertCall tv: return DataType(tv.DataType, true);
                 case CoalesceExpression ce: return ce.Expressions.Select(TypeOf).FirstOrDefault(t => t != null);
                 case NullIfExpression ni: return TypeOf(ni.FirstExpression);
                 case IIfCall iif: return TypeOf(iif.ThenExpression) ?? TypeOf(iif.ElseExpression);
@@ -324,7 +324,9 @@ namespace SqlServerStandIn
                     if (t.Kind == TKind.Decimal) return new TType(TKind.Decimal, 0, 38, (byte)Math.Max(6, (int)t.Scale));
                     return t;
                 }
-                case "min": case "max": case "abs": case "round": case "ceiling": case "floor": return Arg0();
+                case "min": case "max": return Arg0();
+                case "abs": case "round": case "ceiling": case "floor":
+                    return Arg0() != null && Arg0().IsString ? TType.Float : Arg0();   // text is read as a float
                 case "isnull": return Arg0() ?? (args.Count > 1 ? TypeOf(args[1]) : null);
                 case "power": case "sqrt": case "exp": case "log": case "log10": case "pi": case "rand": case "square": case "stdev": case "var":
                     return TType.Float;
@@ -342,12 +344,14 @@ namespace SqlServerStandIn
             }
         }
 
-        public static TType DataType(DataTypeReference d)
+        /// <summary>A declared type; in CAST and CONVERT a (n)(var)char without a length is 30 long, elsewhere 1.</summary>
+        public static TType DataType(DataTypeReference d, bool cast = false)
         {
             if (d == null) return null;
             string name = d.Name.BaseIdentifier.Value;
             if (d is ParameterizedDataTypeReference p && p.Parameters.Count > 0)
                 name += "(" + string.Join(",", p.Parameters.Select(l => l is MaxLiteral ? "max" : l.Value)) + ")";
+            else if (cast && (TType.Parse(name)?.IsString ?? false) && TType.Parse(name).Length == 1) name += "(30)";
             return TType.Parse(name) ?? TType.NVarChar;
         }
 
@@ -380,9 +384,9 @@ namespace SqlServerStandIn
                         default: return Expr(u.Expression);
                     }
                 case BinaryExpression b: return Binary(b);
-                case CastCall cc: return Convert(cc.Parameter, DataType(cc.DataType), null);
-                case ConvertCall cv: return Convert(cv.Parameter, DataType(cv.DataType), cv.Style);
-                case TryCastCall tc: return "t_tryconvert(" + Expr(tc.Parameter) + "," + Lit(DataType(tc.DataType).ToString()) + ",-1," + Lit(TypeOf(tc.Parameter)?.ToString() ?? "") + ")";
+                case CastCall cc: return Convert(cc.Parameter, DataType(cc.DataType, true), null);
+                case ConvertCall cv: return Convert(cv.Parameter, DataType(cv.DataType, true), cv.Style);
+                case TryCastCall tc: return "t_tryconvert(" + Expr(tc.Parameter) + "," + Lit(DataType(tc.DataType, true).ToString()) + ",-1," + Lit(TypeOf(tc.Parameter)?.ToString() ?? "") + ")";
                 case CoalesceExpression ce: return "coalesce(" + string.Join(",", ce.Expressions.Select(Expr)) + ")";
                 case NullIfExpression ni: return "nullif(" + Expr(ni.FirstExpression) + "," + Expr(ni.SecondExpression) + ")";
                 case IIfCall iif: return "(CASE WHEN " + Bool(iif.Predicate) + " THEN " + Expr(iif.ThenExpression) + " ELSE " + Expr(iif.ElseExpression) + " END)";
