@@ -46,7 +46,7 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
-		public void Tmsgl_a_recommended_student_applies_logs_in_and_sees_his_application()
+		public void Tmsgl_a_recommended_student_applies_the_college_chooses_him_for_the_interview_and_his_status_and_the_labels_show_it()
 		{
 			Browser staff = site.Staff();
 			string[] cm = site.MastersCollegeAndMajor(staff);
@@ -55,18 +55,30 @@ namespace Admissions5.Tests
 			Assert.Contains("保存成功", staff.Html);
 			staff.Get("Web/SystemManage/qggxsz.aspx");
 			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile",
-				"gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table><dwdm>10001</dwdm><dwmc>北京大学</dwmc></Table></NewDataSet>" } });
+				"gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table><dwdm>10288</dwdm><dwmc>本校</dwmc></Table></NewDataSet>" } });
 			Assert.Contains("导入成功", staff.Html);
 
+			// A graduate of the school (10288, who gives his student number) goes straight to his college's review (status 1).
 			Browser student = new Browser(site.Host.Url(""));
 			student.Get("Web/Tmsgl/register.aspx");
 			student.Post(new Dictionary<string, string> { { "drpsqyx", cm[0] } }, null, "drpsqyx");
-			string id = "1101012003050" + site.Run;
-			student.Post(new Dictionary<string, string> { { "txtxm", "王芳" }, { "txtcsrq", "2003-05-01" }, { "txtzjhm", id }, { "drpxb", "2" }, { "drpbyyx", "10001" },
-				{ "txtbyzy", "计算机" }, { "txtbzyrs", "100" }, { "txtbzypm", "3" }, { "drpsfqhb", "0" }, { "txtlxdh", "13800000000" }, { "txtzgbm", "北京大学教务处" },
+			student.Post(new Dictionary<string, string> { { "drpbyyx", "10288" } }, null, "drpbyyx");
+			string id = "1101012003050" + site.Run, unit = "教务处" + site.Run;
+			student.Post(new Dictionary<string, string> { { "txtxm", "王芳" }, { "txtcsrq", "2003-05-01" }, { "txtzjhm", id }, { "drpxb", "2" }, { "txtxh", "09" + site.Run },
+				{ "txtbyzy", "计算机" }, { "txtbzyrs", "100" }, { "txtbzypm", "3" }, { "drpsfqhb", "0" }, { "txtlxdh", "13800000000" }, { "txtzgbm", unit },
 				{ "txtyzbm", "100871" }, { "txtzgbmtxdz", "北京" }, { "drpsqzy", cm[1] }, { "drpsblb", "0" } }, "Button1");
 			Assert.Contains("result.aspx", student.Url);
 			string sqbh = System.Text.RegularExpressions.Regex.Match(student.Html, "\\b\\d{8}\\b").Value;
+
+			// The college's review: his row, 拟面试 (which opens the interview major), the major, 确定.
+			staff.Get("Web/Tmsgl/ApplicationReviewPage.aspx");
+			staff.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+			string row = System.Text.RegularExpressions.Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$chkSel\"[^>]*></td><td><a [^>]*>" + sqbh + "</a>").Groups[1].Value;
+			Assert.NotEqual("", row);
+			staff.Post(new Dictionary<string, string> { { row + "$drpshzt", "1" } }, null, row + "$drpshzt");
+			staff.Post(new Dictionary<string, string> { { row + "$drpnmszy", cm[1] } }, null, row + "$cmdSave");
+			Assert.Contains("审核通过!", staff.Html);
+			Assert.DoesNotContain(">" + sqbh + "</a>", staff.Html);
 
 			Browser again = new Browser(site.Host.Url(""));
 			again.Get("Web/Tmsgl/login.aspx?oid=search");
@@ -74,6 +86,14 @@ namespace Admissions5.Tests
 			Assert.Contains("sqztcx.aspx", again.Url);
 			Assert.Contains("王芳", again.Html);
 			Assert.Contains(sqbh, again.Html);
+			Assert.Contains("己被院系拟面试等待招办确认", again.Html);
+			// The mailing labels of those the colleges passed, his unit's among them (8, then 3 a sheet); each print takes the
+			// year out of the session, so the second one is opened after a new login.
+			staff.Get("Web/Tmsgl/tmsydy.aspx");
+			Assert.Contains("'" + unit + " 王芳'", staff.Html);
+			staff = site.Staff();
+			staff.Get("Web/Tmsgl/ysydy.aspx");
+			Assert.Contains("'" + unit + " 王芳'", staff.Html);
 		}
 	
 		[Fact]

@@ -5,7 +5,27 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" />
+<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" />
+<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" />
+<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" />
+<asp:BoundColumn DataField="pm" HeaderText="专业排名" ReadOnly="true" />
+<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" />
+<asp:BoundColumn DataField="sqzy" HeaderText="申请专业" ReadOnly="true" />
+<asp:TemplateColumn HeaderText="院系审核"><ItemTemplate><asp:Label ID="lblshzt" runat="server" Visible="false" Text='<%# Eval("shzt") %>' /><asp:DropDownList ID="drpshzt" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drpshzt_SelectedIndexChanged"><asp:ListItem Value="">--请选择--</asp:ListItem><asp:ListItem Value="1">拟面试</asp:ListItem><asp:ListItem Value="0">不合格</asp:ListItem></asp:DropDownList></ItemTemplate><EditItemTemplate><asp:Label ID="lblshzt1" runat="server" Visible="false" Text='<%# Eval("shzt") %>' /><asp:DropDownList ID="drpshzt1" runat="server"><asp:ListItem Value="">--请选择--</asp:ListItem><asp:ListItem Value="1">拟面试</asp:ListItem><asp:ListItem Value="0">不合格</asp:ListItem></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="面试专业"><ItemTemplate><asp:Label ID="lblmszy" runat="server" Visible="false" Text='<%# Eval("mszy") %>' /><asp:DropDownList ID="drpnmszy" runat="server" /></ItemTemplate><EditItemTemplate><asp:Label ID="lblmszy1" runat="server" Visible="false" Text='<%# Eval("mszy") %>' /><asp:DropDownList ID="drpnmszy1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdSave" runat="server" CommandName="Delete" Text="确定" /> <asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="Linkbutton1" runat="server" CommandName="Update" Text="撤消" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="sqbh1" ReadOnly="true" Visible="false" />
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
@@ -34,12 +54,12 @@
 <asp:RadioButton ID="rdo2" runat="server" />
 <asp:CheckBox ID="chksftms" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" />
-<asp:RadioButton ID="rdows" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdoys" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdows" runat="server" AutoPostBack="true" GroupName="shzt" Text="未审核" Checked="true" />
+<asp:RadioButton ID="rdoys" runat="server" AutoPostBack="true" GroupName="shzt" Text="已审核" />
 <asp:TextBox ID="txtksbh" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <asp:DataGrid ID="dgExcel" runat="server" />
-<asp:DropDownList ID="drpksly" runat="server" />
+<asp:DropDownList ID="drpksly" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 </form>
 </body>
