@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Collections.Generic;
 using Xunit;
@@ -46,7 +47,7 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
-		public void Tmsgl_a_recommended_student_applies_the_college_chooses_him_for_the_interview_and_his_status_and_the_labels_show_it()
+		public void Tmsgl_recommended_students_apply_the_office_and_the_colleges_review_them_and_the_prints_show_them()
 		{
 			Browser staff = site.Staff();
 			string[] cm = site.MastersCollegeAndMajor(staff);
@@ -54,46 +55,75 @@ namespace Admissions5.Tests
 			staff.Post(new Dictionary<string, string> { { "ApplyStartDateBox", "2000-01-01" }, { "ApplyEndDateBox", "2099-12-31" }, { "txtContext", "接收推免生" }, { "ShowOnRadio", "ShowOnRadio" } }, null, "cmdAdd");
 			Assert.Contains("保存成功", staff.Html);
 			staff.Get("Web/SystemManage/qggxsz.aspx");
-			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile",
-				"gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table><dwdm>10288</dwdm><dwmc>本校</dwmc></Table></NewDataSet>" } });
+			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
+				+ "<Table><dwdm>10288</dwdm><dwmc>本校</dwmc></Table><Table><dwdm>10001</dwdm><dwmc>北京大学</dwmc></Table></NewDataSet>" } });
 			Assert.Contains("导入成功", staff.Html);
+			Func<string, string> row = sqbh => System.Text.RegularExpressions.Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$chkSel\"[^>]*></td><td><a [^>]*>" + sqbh + "</a>").Groups[1].Value;
 
-			// A graduate of the school (10288, who gives his student number) goes straight to his college's review (status 1).
-			Browser student = new Browser(site.Host.Url(""));
-			student.Get("Web/Tmsgl/register.aspx");
-			student.Post(new Dictionary<string, string> { { "drpsqyx", cm[0] } }, null, "drpsqyx");
-			student.Post(new Dictionary<string, string> { { "drpbyyx", "10288" } }, null, "drpbyyx");
-			string id = "1101012003050" + site.Run, unit = "教务处" + site.Run;
-			student.Post(new Dictionary<string, string> { { "txtxm", "王芳" }, { "txtcsrq", "2003-05-01" }, { "txtzjhm", id }, { "drpxb", "2" }, { "txtxh", "09" + site.Run },
-				{ "txtbyzy", "计算机" }, { "txtbzyrs", "100" }, { "txtbzypm", "3" }, { "drpsfqhb", "0" }, { "txtlxdh", "13800000000" }, { "txtzgbm", unit },
-				{ "txtyzbm", "100871" }, { "txtzgbmtxdz", "北京" }, { "drpsqzy", cm[1] }, { "drpsblb", "0" } }, "Button1");
-			Assert.Contains("result.aspx", student.Url);
-			string sqbh = System.Text.RegularExpressions.Regex.Match(student.Html, "\\b\\d{8}\\b").Value;
+			// A graduate of the school (10288, who gives his student number) goes straight to his college's review (status 1),
+			// one of another school (10001) waits for the office (status 0).
+			string unit = "教务处" + site.Run, id = "1101012003050" + site.Run;
+			string sqbh1 = Apply(cm, "王芳", id, "10288", unit), sqbh2 = Apply(cm, "刘洋", "1101012003060" + site.Run, "10001", "北大教务部");
 
-			// The college's review: his row, 拟面试 (which opens the interview major), the major, 确定.
+			// The office passes the other school's applicant on to his college.
+			staff.Get("Web/Tmsgl/ApplicationReviewPage2.aspx");
+			staff.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
+			Assert.DoesNotContain(">" + sqbh1 + "</a>", staff.Html);
+			staff.Post(new Dictionary<string, string> { { row(sqbh2) + "$chkSel", "on" } }, "Image1");
+			Assert.Contains("审核成功!", staff.Html);
+
+			// The college's review: each row, 拟面试 (which opens the interview major), the major, 确定; the reviewed list
+			// shows them, and 撤消 sends the second back to the unreviewed list.
 			staff.Get("Web/Tmsgl/ApplicationReviewPage.aspx");
 			staff.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
-			string row = System.Text.RegularExpressions.Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$chkSel\"[^>]*></td><td><a [^>]*>" + sqbh + "</a>").Groups[1].Value;
-			Assert.NotEqual("", row);
-			staff.Post(new Dictionary<string, string> { { row + "$drpshzt", "1" } }, null, row + "$drpshzt");
-			staff.Post(new Dictionary<string, string> { { row + "$drpnmszy", cm[1] } }, null, row + "$cmdSave");
-			Assert.Contains("审核通过!", staff.Html);
-			Assert.DoesNotContain(">" + sqbh + "</a>", staff.Html);
+			foreach (string sqbh in new[] { sqbh1, sqbh2 })
+			{
+				string r = row(sqbh);
+				staff.Post(new Dictionary<string, string> { { r + "$drpshzt", "1" } }, null, r + "$drpshzt");
+				staff.Post(new Dictionary<string, string> { { r + "$drpnmszy", cm[1] } }, null, r + "$cmdSave");
+				Assert.Contains("审核通过!", staff.Html);
+				Assert.DoesNotContain(">" + sqbh + "</a>", staff.Html);
+			}
+			staff.Post(new Dictionary<string, string> { { "shzt", "rdoys" } }, null, "rdoys");
+			Assert.Contains(">" + sqbh1 + "</a>", staff.Html);
+			staff.Post(new Dictionary<string, string>(), null, row(sqbh2) + "$Linkbutton1");
+			Assert.DoesNotContain(">" + sqbh2 + "</a>", staff.Html);
+			staff.Post(new Dictionary<string, string> { { "shzt", "rdows" } }, null, "rdows");
+			Assert.Matches(">" + sqbh2 + "</a>.*申请信息招办审核合格递交院系审核", staff.Html);
 
 			Browser again = new Browser(site.Host.Url(""));
 			again.Get("Web/Tmsgl/login.aspx?oid=search");
-			again.Post(new Dictionary<string, string> { { "txt_user", sqbh }, { "txt_password", id } }, "Button1");
+			again.Post(new Dictionary<string, string> { { "txt_user", sqbh1 }, { "txt_password", id } }, "Button1");
 			Assert.Contains("sqztcx.aspx", again.Url);
 			Assert.Contains("王芳", again.Html);
-			Assert.Contains(sqbh, again.Html);
+			Assert.Contains(sqbh1, again.Html);
 			Assert.Contains("己被院系拟面试等待招办确认", again.Html);
-			// The mailing labels of those the colleges passed, his unit's among them (8, then 3 a sheet); each print takes the
-			// year out of the session, so the second one is opened after a new login.
-			staff.Get("Web/Tmsgl/tmsydy.aspx");
-			Assert.Contains("'" + unit + " 王芳'", staff.Html);
-			staff = site.Staff();
-			staff.Get("Web/Tmsgl/ysydy.aspx");
-			Assert.Contains("'" + unit + " 王芳'", staff.Html);
+			// The prints of the print screen for those the colleges passed: the mailing register (the departments', then the
+			// students' own), the labels of their departments and their own (8 a sheet), the labels (3 a sheet).
+			foreach (string[] print in new[] { new[] { "1", "dyyjdjb_print_tms", "'王芳'\\); .*'" + sqbh1 + "'" },
+				new[] { "2", "dydzbq8_print_tms", "'" + unit + " 王芳'" }, new[] { "3", "dydzbq3_print_tms", "'" + unit + " 王芳'" } })
+			{
+				staff.Get("Web/Tmsgl/dytmsjsh.aspx");
+				staff.Post(new Dictionary<string, string> { { "drpdyList", print[0] } }, null, "Linkbutton2");
+				Assert.Contains("window.open('" + print[1] + ".aspx')", staff.Html);
+				staff.Get("Web/Tmsgl/" + print[1] + ".aspx");
+				Assert.Matches(print[2], staff.Html);
+			}
+		}
+
+		/// <summary>A recommended student of the graduate school <paramref name="school"/> applies (register) for the masters'
+		/// major; returns his application number (result).</summary>
+		string Apply(string[] cm, string name, string id, string school, string unit)
+		{
+			Browser student = new Browser(site.Host.Url(""));
+			student.Get("Web/Tmsgl/register.aspx");
+			student.Post(new Dictionary<string, string> { { "drpsqyx", cm[0] } }, null, "drpsqyx");
+			student.Post(new Dictionary<string, string> { { "drpbyyx", school } }, null, "drpbyyx");
+			student.Post(new Dictionary<string, string> { { "txtxm", name }, { "txtcsrq", "2003-05-01" }, { "txtzjhm", id }, { "drpxb", "2" }, { "txtxh", "09" + site.Run },
+				{ "txtbyzy", "计算机" }, { "txtbzyrs", "100" }, { "txtbzypm", "3" }, { "drpsfqhb", "0" }, { "txtlxdh", "13800000000" }, { "txtzgbm", unit },
+				{ "txtyzbm", "100871" }, { "txtzgbmtxdz", "北京" }, { "drpsqzy", cm[1] }, { "drpsblb", "0" } }, "Button1");
+			Assert.Contains("result.aspx", student.Url);
+			return System.Text.RegularExpressions.Regex.Match(student.Html, "\\b\\d{8}\\b").Value;
 		}
 	
 		[Fact]
@@ -137,7 +167,11 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "YearDropDown", System.DateTime.Now.Year.ToString() } }, "Imagebutton1", null, new Dictionary<string, string> { { "upFile",
 				"tj.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table>" + string.Concat(row.Select(c => "<" + c.Key + ">" + c.Value + "</" + c.Key + ">")) + "</Table></NewDataSet>" } });
 			Assert.Contains("导入成功", b.Html);
-			// The labels (eight a sheet): the unit's, then the applicant's own; the list of his papers by subject.
+			// The mailing register and the labels (eight a sheet): the unit's, then the applicant's own; the list of his papers by subject.
+			b.Get("Web/Retest/PrintStatusPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpdyList", "1" } }, null, "Linkbutton1");
+			b.Get("Web/Retest/dyyjdjb_print_ss.aspx");
+			Assert.Matches("'张老师'.*'海淀区59号'.*'赵调'.*'徐汇区1号'.*'" + ksbh + "'", b.Html);
 			b.Get("Web/Retest/PrintStatusPage.aspx");
 			b.Post(new Dictionary<string, string> { { "drpdyList", "2" } }, null, "Linkbutton1");
 			Assert.Contains("window.open('dydzbq8_print_ss.aspx')", b.Html);

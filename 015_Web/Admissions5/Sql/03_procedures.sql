@@ -932,8 +932,8 @@ GO
 
 -- The mailings of the transfer-out materials of the year (the applicants of the transfer pool
 -- zs_sstjk transferred to another unit, the unit's address zs_yzdw_txdz): @bb '1' the mailing
--- register and '2' the hand-over list (one row per unit: its name, the post office, the postcode,
--- the contact's number and name), '3' the units' address labels (address, recipient, postcode), '4' those
+-- register (then the applicants' own: a second result) and '2' the hand-over list (one row per unit: its
+-- name, the post office, the postcode, the contact's number and name), '3' the units' address labels (address, recipient, postcode), '4' those
 -- and then the applicants' own (a second result), '5' the applicants with the unit and their subjects, then
 -- each subject's applicants (kmdm, kmmc, ksbh, xm: the list to find their papers by).
 CREATE PROCEDURE p_xwdc_yjdy_proc
@@ -970,16 +970,24 @@ AS
 			ORDER BY t.tj_dwdm, t.ksbh;
 	END
 	ELSE
+	BEGIN
 		SELECT d.dwmc, d.dz AS jdjm, d.yzbm AS lxbm, d.lxdh AS sjhm, d.lxr AS sjjm,
 			CONVERT(nvarchar(20), (SELECT COUNT(*) FROM zs_sstjk WHERE nd = @nd AND tj_dwdm = d.dwdm)) + N'人' AS bz
 		FROM zs_yzdw_txdz d
 		WHERE d.dwdm IN (SELECT tj_dwdm FROM zs_sstjk WHERE nd = @nd)
 		ORDER BY d.dwdm;
+		IF @bb = '1'
+			SELECT t.xm AS dwmc, t.txdz AS jdjm, t.yzbm AS lxbm, t.lxdh AS sjhm, t.xm AS sjjm, t.ksbh AS bz
+			FROM zs_sstjk t
+			WHERE t.nd = @nd AND ISNULL(t.tj_dwdm, '') <> '' AND t.tj_dwdm NOT IN (SELECT ISNULL(dwdm, '') FROM zs_dwxx)
+			ORDER BY t.tj_dwdm, t.ksbh;
+	END
 GO
 
 -- The mailings to the recommended students' departments of the year (zs_tmsxxb, application
--- numbers beginning with the year): @bb '1' and '2' the register and hand-over list, '3' the labels
--- (ysydy, three a sheet), '4' those and then the students' own (tmsydy, eight a sheet; a second result).
+-- numbers beginning with the year): @bb '1' the register (the departments', then the students' own: a
+-- second result) and '2' the hand-over list, '3' the labels (dydzbq3_print_tms, three a sheet), '4' those
+-- and then the students' own (dydzbq8_print_tms, eight a sheet; a second result).
 CREATE PROCEDURE p_tmsdy_proc
 	@nd nvarchar(10) = NULL,
 	@bb nvarchar(2) = '1'
@@ -998,10 +1006,17 @@ AS
 			ORDER BY t.sqbh;
 	END
 	ELSE
+	BEGIN
 		SELECT t.tmzgbm AS dwmc, t.zgbmtxdz AS jdjm, t.yzbm AS lxbm, t.lxdh AS sjhm, t.xm AS sjjm, t.sqbh AS bz
 		FROM zs_tmsxxb t
 		WHERE t.sqbh LIKE RTRIM(@nd) + '%' AND t.sqshzt >= '2'
 		ORDER BY t.sqbh;
+		IF RTRIM(@bb) = '1'
+			SELECT t.xm AS dwmc, t.txdz_ks AS jdjm, t.yzbm_ks AS lxbm, t.lxdh AS sjhm, t.xm AS sjjm, t.sqbh AS bz
+			FROM zs_tmsxxb t
+			WHERE t.sqbh LIKE RTRIM(@nd) + '%' AND t.sqshzt >= '2'
+			ORDER BY t.sqbh;
+	END
 GO
 
 -- RecommendationStatistics: the year's recommended students' applications per college: applied,

@@ -5,7 +5,24 @@
 <head><title></title></head>
 <body>
 <form runat="server" enctype="multipart/form-data">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
+<asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" />
+<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" />
+<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" />
+<asp:BoundColumn DataField="pm" HeaderText="专业排名" ReadOnly="true" />
+<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" />
+<asp:BoundColumn DataField="sqzy" HeaderText="申请专业" ReadOnly="true" />
+<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Update" Text="修改" /> <asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
@@ -34,8 +51,8 @@
 <asp:RadioButton ID="SecondChoiceRadio" runat="server" />
 <asp:CheckBox ID="InterviewedCheckBox" runat="server" />
 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
-<asp:RadioButton ID="rdows" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdoys" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdows" runat="server" AutoPostBack="true" GroupName="shzt" Text="未审核" Checked="true" />
+<asp:RadioButton ID="rdoys" runat="server" AutoPostBack="true" GroupName="shzt" Text="已审核" />
 <input type="image" id="Image1" runat="server" />
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <input type="image" id="Image4" runat="server" />
@@ -46,7 +63,7 @@
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <input type="image" id="Image8" runat="server" />
 <asp:DropDownList ID="ClassCategoryDropDown" runat="server" />
-<asp:DropDownList ID="ExamSourceDropDown" runat="server" />
+<asp:DropDownList ID="ExamSourceDropDown" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="Imagebutton1" runat="server" />
 <input type="file" id="upFile" runat="server" />
 <igtxt:WebDateTimeEdit ID="BirthDateBox" runat="server" />

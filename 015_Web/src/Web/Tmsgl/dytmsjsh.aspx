@@ -5,7 +5,26 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="sqbh1" ReadOnly="true" Visible="false" />
+<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" />
+<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" />
+<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" />
+<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" />
+<asp:BoundColumn DataField="sqzy" HeaderText="申请专业" ReadOnly="true" />
+<asp:BoundColumn DataField="lqyx" HeaderText="录取院系" ReadOnly="true" />
+<asp:BoundColumn DataField="lqzy" HeaderText="录取专业" ReadOnly="true" />
+<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" />
+<asp:TemplateColumn HeaderText="接收函打印"><ItemTemplate><asp:Label ID="lbljsbj" runat="server" Visible="false" Text='<%# Eval("jshdybj") %>' /><asp:DropDownList ID="drpbj" runat="server"><asp:ListItem Value="0">未打印</asp:ListItem><asp:ListItem Value="1">已打印</asp:ListItem></asp:DropDownList></ItemTemplate><EditItemTemplate><asp:Label ID="lblsqbh" runat="server" Visible="false" Text='<%# Eval("sqbh1") %>' /><asp:Label ID="lbljsbj1" runat="server" Visible="false" Text='<%# Eval("jshdybj") %>' /><asp:DropDownList ID="drpbj_edit" runat="server"><asp:ListItem Value="0">未打印</asp:ListItem><asp:ListItem Value="1">已打印</asp:ListItem></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="更新" /> <asp:LinkButton ID="cmdCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
@@ -35,10 +54,16 @@
 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:TextBox ID="txtksbh" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DropDownList ID="drpdyList" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpdyList" runat="server" AutoPostBack="true">
+<asp:ListItem Value="1" Text="邮寄登记表" />
+<asp:ListItem Value="2" Text="地址标签(每页8个)" />
+<asp:ListItem Value="3" Text="地址标签(每页3个)" />
+<asp:ListItem Value="4" Text="交接单" />
+<asp:ListItem Value="5" Text="接收函" />
+</asp:DropDownList>
 <asp:LinkButton ID="Linkbutton2" runat="server" />
 <asp:LinkButton ID="btnbjqb" runat="server" />
-<asp:DropDownList ID="drpksly" runat="server" />
+<asp:DropDownList ID="drpksly" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 </form>
 </body>
