@@ -63,7 +63,7 @@ namespace CALDETEC.BusinessRules
 
 		/// <summary>Saves the rent expenses of a contract as the page edited them in its flow file: a row with
 		/// ModifyFlag 1 is added, one with 2 changed (added when the contract has no such expense yet), 0 left
-		/// as it is; each house of the contract gets an adjust-rent event (3). Returns the rows saved.</summary>
+		/// as it is; each house of the contract gets an adjust-rent event (5, which the rent history reopens on this page). Returns the rows saved.</summary>
 		public int nAdjustRentExpense(int[] nHouseID, int[] nCustomerID, string strCustomerName, int nContractID, DataTable HouseRentExpense, OperatorDetail rOperatorDetail)
 		{
 			int nSaved = 0;
@@ -88,7 +88,7 @@ namespace CALDETEC.BusinessRules
 			if (nHouseID != null)
 				foreach (int nHouse in nHouseID)
 					DbHelper.ExecuteNonQuery("insert into HouseRentEvent (nContractID, nEventType, nHouseID, nProjectID, nUserID, nOperaterID, dtOccorDate, sEventDec)"
-						+ " values (@nContractID, 3, @nHouseID, @nProjectID, @nUserID, @nUserID, @dtOccorDate, @sEventDec)", CommandType.Text,
+						+ " values (@nContractID, 5, @nHouseID, @nProjectID, @nUserID, @nUserID, @dtOccorDate, @sEventDec)", CommandType.Text,
 						DbHelper.Param("nContractID", nContractID), DbHelper.Param("nHouseID", nHouse),
 						DbHelper.Param("nProjectID", rOperatorDetail == null ? 0 : rOperatorDetail.nProjectID),
 						DbHelper.Param("nUserID", rOperatorDetail == null ? 0 : rOperatorDetail.nOperatorID),

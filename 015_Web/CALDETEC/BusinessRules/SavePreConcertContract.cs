@@ -15,7 +15,7 @@ namespace CALDETEC.BusinessRules
 	public class SavePreConcertContract
 	{
 		/// <summary>Saves a rent contract as the page left it in the user's nodes (sFunction xmlNode) of the
-		/// scratch files: the contract, its houses and tenants (strFile: RentHouse/HouseItem, Customer/HouseItem),
+		/// scratch files: the contract, its houses and tenants (strFile: RentHouse/HouseItem, Customer/HouseItem with their nContractType, 0 a rent),
 		/// its expenses (strExpenseFile: RentExpense/ExpenseItem) and processes (strProcessFile:
 		/// RentProcess/ProcessItem) by their sOperateFlag (New, Modify, Delete), the houses' rent status for the
 		/// step SysOperateID (93 temporary agreement, 94 formal contract, 100 renewal, 101 reservation), an event
@@ -34,9 +34,9 @@ namespace CALDETEC.BusinessRules
 				DbHelper.ExecuteNonQuery("delete from HouseRentContractCustomerExtends where nContractID=@nContractID", CommandType.Text, DbHelper.Param("nContractID", nContractID));
 				if (user != null)
 					foreach (XmlElement customer in user.SelectNodes("Customer/HouseItem"))
-						DbHelper.ExecuteNonQuery("insert into HouseRentContractCustomerExtends (nContractID, nCustomerID, sCustomerName) values (@nContractID, @nCustomerID, @sCustomerName)", CommandType.Text,
+						DbHelper.ExecuteNonQuery("insert into HouseRentContractCustomerExtends (nContractID, nCustomerID, sCustomerName, nContractType) values (@nContractID, @nCustomerID, @sCustomerName, @nContractType)", CommandType.Text,
 							DbHelper.Param("nContractID", nContractID), DbHelper.Param("nCustomerID", DbHelper.ConvertTo(customer.GetAttribute("nCustomerID"), typeof(int))),
-							DbHelper.Param("sCustomerName", customer.GetAttribute("sCustomerName")));
+							DbHelper.Param("sCustomerName", customer.GetAttribute("sCustomerName")), DbHelper.Param("nContractType", DbHelper.ConvertTo(customer.GetAttribute("nContractType"), typeof(int))));
 				SaveItems(UserNode(strExpenseFile, nUserID, xmlNode), "RentExpense/ExpenseItem", "HouseRentExpense", "nRentExpenseID", typeof(HouseRentExpenseDetail), nContractID);
 				SaveItems(UserNode(strProcessFile, nUserID, xmlNode), "RentProcess/ProcessItem", "HouseRentProcess", "nRentProcessID", typeof(HouseRentProcessDetail), nContractID);
 				int nRentStatus = SysOperateID == 101 ? 203 : SysOperateID == 93 ? 202 : SysOperateID == 94 || SysOperateID == 100 ? 201 : 0;

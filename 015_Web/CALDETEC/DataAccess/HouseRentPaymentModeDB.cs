@@ -18,8 +18,8 @@ namespace CALDETEC.DataAccess
 
 		public HouseRentPaymentModeDetail GetHouseRentPaymentModeInfo(int SelectedItem)
 		{
-			string sSql = DbHelper.BuildSelectBy("HouseRentPaymentMode", "nHouseRentPaymentModeID");
-			return DbHelper.SelectOne<HouseRentPaymentModeDetail>(sSql, CommandType.Text, DbHelper.Param("nHouseRentPaymentModeID", SelectedItem));
+			string sSql = DbHelper.BuildSelectBy("HouseRentPaymentMode", "nPaymentModeID");
+			return DbHelper.SelectOne<HouseRentPaymentModeDetail>(sSql, CommandType.Text, DbHelper.Param("nPaymentModeID", SelectedItem));
 		}
 	}
 }

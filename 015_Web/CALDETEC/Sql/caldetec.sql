@@ -396,8 +396,11 @@ CREATE TABLE CompetitorBuilding (
 );
 GO
 
+-- A consignment contract's houses and events stand beside the rent contracts' (HouseRentContractHouseExtends,
+-- HouseRentEvent) and its owners beside the sale contracts' (ContractCustomerExtends), all by contract id: its ids are
+-- a range of their own, 5xxxxxxx.
 CREATE TABLE ConsignContract (
-	nConsignContractID int IDENTITY(1,1) PRIMARY KEY,
+	nConsignContractID int IDENTITY(50000001,1) PRIMARY KEY,
 	sCustomerName nvarchar(200) NULL,
 	nContractID int NULL,
 	sConsignToUser nvarchar(200) NULL,
@@ -527,7 +530,8 @@ CREATE TABLE Contracts (
 	nBargainType int NULL,
 	dlParkingAmount decimal(18,4) NULL,
 	dlFitmentAmount int NULL,
-	nHistoryStatus int NULL
+	nHistoryStatus int NULL,
+	nContractState int NULL
 );
 GO
 
@@ -1380,7 +1384,8 @@ AS
 GO
 
 CREATE TABLE HouseRentPaymentMode (
-	nHouseRentPaymentModeID int IDENTITY(1,1) PRIMARY KEY,
+	nPaymentModeID int IDENTITY(1,1) PRIMARY KEY,
+	sPaymentCycle nvarchar(200) NULL,
 	sPaymentModeName nvarchar(200) NULL,
 	sPaymentModeType nvarchar(200) NULL
 );

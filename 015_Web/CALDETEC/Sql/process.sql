@@ -2079,18 +2079,18 @@ CREATE PROCEDURE sp_SaveChangeRent_ChangeRentSaveControl
 	@nSubModeID int,
 	@nRentLogID int
 AS
-	DECLARE @n int, @sEventIDs nvarchar(200);
+	DECLARE @n int, @sEventIDs nvarchar(200), @nLastEventID int;
 	IF NOT EXISTS (SELECT * FROM HouseRentContract WHERE nContractID = @ncid)
 		RETURN -1;
-	DECLARE @events TABLE (nID int);
+	SELECT @nLastEventID = ISNULL(MAX(nHouseRentEventID), 0) FROM HouseRentEvent;
 	INSERT INTO HouseRentEvent (nContractID, nEventType, nHouseID, nProjectID, nUserID, nOperaterID, dtOccorDate, dtRatifyDate,
 		sEventRatifier, sRatifyContain, sEventDec)
-	OUTPUT inserted.nHouseRentEventID INTO @events
 	SELECT @ncid, @nEventType, h.nHouseID, @nProjectID, @nUserID, @nOperaterID, @dtOccorDate, @dtRatifyDate,
 		@sEventRatifier, @sRatifyContain, @sEventDec
 	FROM Houses h WHERE ',' + @strHouseID + ',' LIKE '%,' + CAST(h.nHouseID AS varchar(20)) + ',%';
 	SET @n = @@ROWCOUNT;
-	SET @sEventIDs = STUFF((SELECT ',' + CAST(nID AS varchar(20)) FROM @events ORDER BY nID FOR XML PATH('')), 1, 1, '');
+	SET @sEventIDs = STUFF((SELECT ',' + CAST(nHouseRentEventID AS varchar(20)) FROM HouseRentEvent
+		WHERE nHouseRentEventID > @nLastEventID AND nContractID = @ncid ORDER BY nHouseRentEventID FOR XML PATH('')), 1, 1, '');
 	INSERT INTO HouseRentChangeRentEvent (dlTotalPrice, dlRentPrice, dtChangeRentDate, dtChangeRentRatifyDate, sChangeRentRatifyMes, sRemark,
 		sChangeRentRatifier, nContractID, nHouseRentEventID, nChangeRentEventID, sCurrencyType, dlOldRentPrice, dlOldTotalPrice)
 	VALUES (@dlTotalPrice, @dlRentPrice, @dtChangeRentDate, @dtChangeRentRatifyDate, @sChangeRentRatifyMes, @sRemark,

@@ -116,6 +116,23 @@ INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameter
 	(N'BatchInputFieldNameID', N'批量录入字段', 6, N'dlArea', N'面积', N'Parkings', N'numeric', 0, NULL);
 GO
 
+-- The rent contract's lookups (HouseRent/PreConcert), sets no screen maintains but the first: its rent expense item
+-- 1302 (RentPayment, the code the contract's rent is read from; other items are added on SaleFlowParameter), the payment
+-- cycles of an expense (HouseRentPaymentMode), and the rent process template 22000001 the page makes a contract's
+-- processes from: the temporary agreement (93), the formal contract (94) and the move-in notice (97), the operations
+-- the rent flow controls dispatch on, each nTimeInterval days after the one before.
+INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameterValue, sParameterCaption) VALUES
+	(N'RentPayment', N'租赁费用项目', 1302, N'房租', N'房租');
+INSERT INTO HouseRentPaymentMode (sPaymentCycle, sPaymentModeName, sPaymentModeType) VALUES
+	(N'一次性', N'一次性', N'一次性'),
+	(N'月', N'每月', N'周期');
+INSERT INTO HouseRentProcessTemplate (nTemplateID, nRentProcessID, nSystemOperateID, sItemName, nProcessOrder, nPrefixProcess, nTimeInterval,
+	nCompleteStatus, nProductType, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft) VALUES
+	(22000001, 1, 93, N'签定临时协议', 1, 0, 0, 0, 1, 0, 0, 0),
+	(22000001, 2, 94, N'签定正式合同', 2, 0, 7, 0, 1, 0, 0, 0),
+	(22000001, 3, 97, N'通知入住', 3, 0, 30, 0, 1, 0, 0, 0);
+GO
+
 -- The pages (ids from 2001: a payment template's steps are the operations below 2000).
 SET IDENTITY_INSERT SystemOperate ON;
 INSERT INTO SystemOperate (nSystemOperateID, sOperatePageCode, sSystemOperateCode, sSystemOperateName, sPageURL) VALUES

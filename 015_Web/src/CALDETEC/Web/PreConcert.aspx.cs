@@ -1566,6 +1566,7 @@ namespace CALDETEC.Web
 			HouseRentContractDetail oPreContract = new HouseRentContractDetail();
 			oPreContract.nContractID = int.Parse(this.txtContractID.Text);
 			oPreContract.nProjectID = this.nGetProjectID();
+			oPreContract.sCustomerName = sCustomerName;
 
 			//取合同的应收总价、租赁总价、租赁单价
 			decimal nRentPrice = this.GetContractRentPrice(int.Parse(this.txtContractID.Text));

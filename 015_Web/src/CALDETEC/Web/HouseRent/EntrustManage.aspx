@@ -14,7 +14,7 @@
 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtName" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
-<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sCertificateNo" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
 <asp:Label ID="lblTotalArea" runat="server" />
@@ -64,7 +64,7 @@
 <asp:Panel ID="pnlContractData" runat="server" />
 <div id="FONT1" runat="server"></div>
 <asp:TextBox ID="txtRemark" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtEditType" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
@@ -86,14 +86,17 @@
 <asp:Label ID="Label17" runat="server" />
 <div id="Font3" runat="server"></div>
 <asp:DropDownList ID="ddlsCurrencyRent" runat="server" />
-<asp:TextBox ID="txtHopeRent" runat="server" />
+<asp:TextBox ID="txtHopeRent" runat="server" Text="0" />
 <asp:RangeValidator ID="rvRentMomey" runat="server" Visible="false" />
-<asp:TextBox ID="txtCommission" runat="server" />
+<asp:TextBox ID="txtCommission" runat="server" Text="0" />
 <asp:DropDownList ID="ddlsCurrencyCommission" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:RangeValidator ID="rvCommission" runat="server" ControlToValidate="txtCommission" Enabled="false" />
 <asp:TextBox ID="txtConsignToUser" runat="server" />
 <asp:Label ID="Label21" runat="server" />
+<input type="text" name="txtlblRentBeginDate" />
+<input type="text" name="txtlblRentEndDate" />
+<input type="text" name="txtlblFormalContractDate" />
 </form>
 </body>
 </html>

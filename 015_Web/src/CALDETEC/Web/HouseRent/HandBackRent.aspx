@@ -109,6 +109,14 @@
 <asp:TextBox ID="txtRatifyContain" runat="server" />
 <asp:TextBox ID="txtEventDec" runat="server" />
 <asp:TextBox ID="txtOldContractID" runat="server" />
+<input type="text" name="txtlblRentBeginDate" />
+<input type="text" name="txtlblRentEndDate" />
+<input type="text" name="txtlblTempContractDate" />
+<input type="text" name="txtlblFormalContractDate" />
+<input type="text" name="txtlblFitmentBeginDate" />
+<input type="text" name="txtlblFitmentFinishDate" />
+<input type="text" name="txtlblHandBackDate" />
+<input type="text" name="txtlblRatifyDate" />
 </form>
 </body>
 </html>

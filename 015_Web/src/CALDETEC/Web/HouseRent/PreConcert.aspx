@@ -18,18 +18,18 @@
 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtName" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
-<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sCertificateNo" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
 <asp:Label ID="lblTotalArea" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label9" runat="server" />
 <asp:Label ID="Label10" runat="server" />
-<asp:DataGrid ID="dgdHouseMes" runat="server" />
+<asp:DataGrid ID="dgdHouseMes" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:BoundColumn DataField="sBuildingName" /><asp:BoundColumn DataField="sHouseNo" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="dlHouseRentPrice" /></Columns></asp:DataGrid>
 <asp:Label ID="lblHouseRentPrice" runat="server" />
 <asp:Label ID="lblHouseRentTotalPrice" runat="server" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
-<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtSelectCustomer" runat="server" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
@@ -68,9 +68,9 @@
 <asp:Panel ID="pnlContractData" runat="server" />
 <div id="FONT1" runat="server"></div>
 <asp:TextBox ID="txtRemark" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="txtEditType" runat="server" />
+<asp:TextBox ID="txtContractID" runat="server" Text="0" />
+<asp:TextBox ID="txtHouseID" runat="server" Text="0" />
+<asp:TextBox ID="txtEditType" runat="server" Text="0" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Panel ID="pnlHouseData" runat="server" />
@@ -81,7 +81,7 @@
 <asp:Label ID="Label5" runat="server" />
 <asp:ImageButton ID="Imagebutton9" runat="server" />
 <asp:Panel ID="pnlProcessData" runat="server" />
-<asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
+<asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRentProcessID" ReadOnly="true" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" ReadOnly="true" /><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "dtFinishTimeLimit") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtFinishTimeLimit" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "dtFinishTimeLimit") %>' /></EditItemTemplate></asp:TemplateColumn><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "sDescription") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtDescription" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "sDescription") %>' /></EditItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nCompleteStatus" ReadOnly="true" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtEditProcess" runat="server" />
 <asp:ImageButton ID="ibtPrior" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
@@ -91,7 +91,7 @@
 <asp:Label ID="lblFitmentBeginDate" runat="server" />
 <asp:Label ID="lblRentEndDate" runat="server" />
 <asp:Label ID="lblFitmentFinishDate" runat="server" />
-<asp:DataGrid ID="dgdExpense" runat="server" />
+<asp:DataGrid ID="dgdExpense" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRentExpenseID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sExpenseProjectName" /><asp:BoundColumn DataField="sPaymentCycle" /><asp:BoundColumn DataField="dtPaymentDate" /><asp:BoundColumn DataField="dlPaymentValue" /><asp:BoundColumn DataField="sCurrencyType" /><asp:BoundColumn DataField="nExchangeRateType" /><asp:BoundColumn DataField="sRemark" /></Columns></asp:DataGrid>
 <asp:Label ID="Label8" runat="server" />
 <asp:Label ID="Label11" runat="server" />
 <asp:Label ID="Label12" runat="server" />
@@ -108,7 +108,7 @@
 <asp:DropDownList ID="ddlExpenseProjectName" runat="server" />
 <asp:DropDownList ID="ddlPaymentCycle" runat="server" />
 <asp:DropDownList ID="ddlsCurrencyType" runat="server" />
-<asp:DropDownList ID="ddlExchangeRateType" runat="server" />
+<asp:DropDownList ID="ddlExchangeRateType" runat="server"><asp:ListItem Value="0">实际汇率</asp:ListItem><asp:ListItem Value="1">合同汇率</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlParentProjectID" runat="server" />
 <asp:TextBox ID="txtPaymentValue" runat="server" />
 <asp:RangeValidator ID="rvMomey" runat="server" Visible="false" />
@@ -142,7 +142,7 @@
 <asp:TextBox ID="txtnRentProcessID" runat="server" />
 <asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
 <asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
-<asp:TextBox ID="txtOldContractID" runat="server" />
+<asp:TextBox ID="txtOldContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtScript" runat="server" />
 <asp:TextBox ID="txtRentBeginDate" runat="server" />
 <asp:TextBox ID="txtRentEndDate" runat="server" />
@@ -150,6 +150,15 @@
 <asp:TextBox ID="txtFitmentBeginDate" runat="server" />
 <asp:TextBox ID="txtFitmentFinishDate" runat="server" />
 <asp:TextBox ID="txtFormalContractDate" runat="server" />
+<input type="text" name="txtlblRegisterTime" />
+<input type="text" name="txtlblRegisterTime_com" />
+<input type="text" name="txtlblRentBeginDate" />
+<input type="text" name="txtlblRentEndDate" />
+<input type="text" name="txtlblTempContractDate" />
+<input type="text" name="txtlblFormalContractDate" />
+<input type="text" name="txtlblFitmentBeginDate" />
+<input type="text" name="txtlblFitmentFinishDate" />
+<input type="text" name="txtlblPaymentDate" />
 </form>
 </body>
 </html>

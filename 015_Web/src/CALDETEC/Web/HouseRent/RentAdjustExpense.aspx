@@ -81,17 +81,17 @@
 <asp:Label ID="lblRegisterTime" runat="server" />
 <asp:TextBox ID="txtScript" runat="server" />
 <asp:DropDownList ID="ddlExpenseProjectName" runat="server" />
-<asp:DropDownList ID="ddlPaymentCycle" runat="server" />
+<asp:DropDownList ID="ddlPaymentCycle" runat="server"><asp:ListItem Value="1">月</asp:ListItem><asp:ListItem Value="3">季</asp:ListItem><asp:ListItem Value="12">年</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtPaymentValue" runat="server" />
-<asp:DropDownList ID="ddlParentProjectID" runat="server" />
+<asp:DropDownList ID="ddlParentProjectID" runat="server"><asp:ListItem Value="-1">不属于其他项目</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtExpenseRemark" runat="server" />
 <asp:ImageButton ID="ibtExpenseSave" runat="server" />
 <asp:ImageButton ID="ibtExpenseCancle" runat="server" />
 <asp:RangeValidator ID="rvMomey" runat="server" Visible="false" />
-<asp:DropDownList ID="ddlExchangeRateType" runat="server" />
+<asp:DropDownList ID="ddlExchangeRateType" runat="server"><asp:ListItem Value="0">合同汇率</asp:ListItem><asp:ListItem Value="1">实际汇率</asp:ListItem></asp:DropDownList>
 <div id="DIV_Expense" runat="server"></div>
 <asp:TextBox ID="txtPaymentDate" runat="server" />
-<asp:DropDownList ID="ddlPaymentMode" runat="server" />
+<asp:DropDownList ID="ddlPaymentMode" runat="server"><asp:ListItem Value="1">一次性</asp:ListItem><asp:ListItem Value="2">周期</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlPaymentType" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPaymentTypeItem" runat="server" />
 <asp:TextBox ID="txtExpenseOperate" runat="server" />

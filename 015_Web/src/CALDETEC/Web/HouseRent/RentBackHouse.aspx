@@ -64,7 +64,7 @@
 <asp:TextBox ID="txtEditType" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:DataGrid ID="dgdExpense" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRentExpenseID" /><asp:BoundColumn DataField="sExpenseProjectName" /><asp:BoundColumn DataField="sPaymentCycle" /><asp:BoundColumn DataField="dtPaymentDate" /><asp:BoundColumn DataField="sPaymentModeName" /><asp:BoundColumn DataField="dlPaymentValue" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdExpense" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="RentExpenseID" /><asp:BoundColumn DataField="ExpenseProjectName" /><asp:BoundColumn DataField="PaymentCycle" /><asp:BoundColumn DataField="PaymentDate" /><asp:BoundColumn DataField="PaymentModeName" /><asp:BoundColumn DataField="PaymentValue" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtModifyExpense" runat="server" />
 <asp:Panel ID="pnlContractData" runat="server" />
 <asp:ImageButton ID="ibtContractPrior" runat="server" />
@@ -110,7 +110,7 @@
 <asp:ImageButton ID="Imagebutton9" runat="server" />
 <asp:ImageButton ID="ibtPrior" runat="server" />
 <asp:Panel ID="pnlProcessData" runat="server" />
-<asp:RadioButtonList ID="rblProcess" runat="server" AutoPostBack="true" />
+<asp:RadioButtonList ID="rblProcess" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Selected="True">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem><asp:ListItem Value="2">全部</asp:ListItem></asp:RadioButtonList>
 <asp:DataGrid ID="dgdList" runat="server" />
 <asp:ImageButton ID="imgBtnFinanceProcess" runat="server" />
 <uc1:UCTempProcessDetail ID="UCTempProcessDetail1" runat="server" />
