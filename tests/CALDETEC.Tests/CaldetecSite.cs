@@ -38,12 +38,12 @@ namespace CALDETEC.Tests
 
 		List<string> houses;
 
-		/// <summary>The ids of the ten houses (2 floors x 5) of a building of the seed's project made for this run through
+		/// <summary>The ids of the fourteen houses (2 floors x 7) of a building of the seed's project made for this run through
 		/// the building and batch house screens; made at the first call.</summary>
 		public List<string> Houses()
 		{
 			if (houses == null)
-				houses = Building("楼" + Run, 2, 5, out BuildingID);
+				houses = Building("楼" + Run, 2, 7, out BuildingID);
 			return houses;
 		}
 

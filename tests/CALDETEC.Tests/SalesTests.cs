@@ -188,5 +188,215 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/Sales/Parking/ParkingFlowControl.aspx?nParkingID=" + parking);
 			Assert.Equal("签约", Status(b));
 		}
+
+		/// <summary>Makes two parkings of the seed's project (prefix C&lt;run&gt;&lt;suffix&gt;), priced 12 m2 at 10000 on the parking
+		/// screen, and a parking payment template (subscription, contract, price as fund type 260); the first parking is
+		/// subscribed for the buyer. Returns the parkings; <paramref name="contract"/> the subscription's contract.</summary>
+		string[] ParkingSale(Browser b, string suffix, string buyer, out string contract)
+		{
+			string template = site.PaymentTemplate("车位付款" + site.Run + suffix, "2");
+			site.TemplateItem("认购", "3", "3", "0", "0", template);
+			site.TemplateItem("签约", "5", "4", "0", "0", template);
+			site.TemplateItem("车位款", "66", "4", "260", "100", template);
+			string prefix = "C" + site.Run + suffix;
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ParkingAutoCreate.aspx");
+			b.Post(new Dictionary<string, string> { { "txtsPrefix", prefix }, { "txtnStartCode", "1" }, { "txtnEndCode", "2" } }, "ibtSave");
+			string[] parkings = new string[2];
+			for (int i = 0; i < 2; i++)
+			{
+				b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ParkingManage.aspx");
+				b.Post(new Dictionary<string, string>(), "ibtGo");
+				int row = b.Grid("dgdParking").FindIndex(r => r.Length > 2 && r[2] == prefix + (i + 1));
+				parkings[i] = b.Grid("dgdParking")[row][0];
+				b.Post(new Dictionary<string, string>(), null, "dgdParking$ctl" + row.ToString("00") + "$ctl00");
+				b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
+				b.Post(new Dictionary<string, string> { { "myUCParkingDetail$txtdlArea", "12" }, { "myUCParkingDetail$txtdlUnitPrice", "10000" } }, "myUCButtonList$ibtSave");
+			}
+			b.Get("CALDETEC/Web/Sales/Parking/ParkingSubscribe.aspx?nParkingID=" + parkings[0] + "&nProductType=2");
+			b.Post(new Dictionary<string, string> { { "ddlPaymentMethod", template } }, "ibtNextParking");
+			b.Post(new Dictionary<string, string>(), "ibtNextParking2House");
+			b.Post(new Dictionary<string, string>(), "ibtSelectCustomer");
+			b.Post(new Dictionary<string, string> { { "rblCustomerName", "1" }, { "txtName", buyer } }, "ibtSearch");
+			b.Post(new Dictionary<string, string>(), null, Regex.Match(b.Html, "dgdCustomer\\$ctl\\d+\\$ctl00").Value);
+			b.Post(new Dictionary<string, string>(), "ibtOkSearch");
+			b.Post(new Dictionary<string, string>(), "ibtNextCustomer");
+			b.Post(new Dictionary<string, string>(), "ibtNextSubscribe");
+			contract = b.Field("txtParkingContractID");
+			b.Post(new Dictionary<string, string>(), "ibtSaleProcess");
+			return parkings;
+		}
+
+		/// <summary>The parking's sale flow, which names its buyer, its status and the contract in force.</summary>
+		static void ParkingFlow(Browser b, string parking) => b.Get("CALDETEC/Web/Sales/Parking/ParkingFlowControl.aspx?nParkingID=" + parking);
+
+		/// <summary>Chooses a special event in the parking's flow (2 rename, 3 change, 7 discount, 8 give-back, 12 cancel) and
+		/// opens the page it hands on.</summary>
+		static void ParkingEvent(Browser b, string parking, string eventType)
+		{
+			ParkingFlow(b, parking);
+			b.Post(new Dictionary<string, string> { { "ddlEspecialEvents", eventType } }, "lnkEventSubmit");
+			string show = Regex.Match(b.Url, "ShowUrl=\\.\\./Sales/Parking/(.*?)\\|\\|ReturnUrl=").Groups[1].Value;
+			b.Get("CALDETEC/Web/Sales/Parking/" + show.Replace("$$", "&"));
+		}
+
+		[Fact]
+		public void A_parking_is_renamed_its_discount_and_its_place_changed_and_the_place_given_back()
+		{
+			site.SaleSetUp();
+			Browser b = site.Login();
+			string buyer = "车位原主" + site.Run, heir = "车位承继" + site.Run;
+			site.AddCustomer(b, buyer, "122" + site.Run);
+			site.AddCustomer(b, heir, "121" + site.Run);
+			string contract;
+			string[] parkings = ParkingSale(b, "R", buyer, out contract);
+
+			// the rename gives the subscription to the heir
+			ParkingEvent(b, parkings[0], "2");
+			b.Post(new Dictionary<string, string>(), "ibtAddName");
+			b.Post(new Dictionary<string, string> { { "rblCustomerName", "1" }, { "txtName", heir } }, "ibtSearch");
+			b.Post(new Dictionary<string, string>(), null, Regex.Match(b.Html, "dgdCustomer\\$ctl\\d+\\$ctl00").Value);
+			b.Post(new Dictionary<string, string>(), "ImageButton2");
+			b.Post(new Dictionary<string, string>(), null, Regex.Match(b.Html, "dgdH2C\\$ctl\\d+\\$ctl00").Value);
+			b.Post(new Dictionary<string, string>(), "ibtDelName");
+			Assert.Equal(new[] { heir }, b.Grid("dgdH2C").Skip(1).Select(r => r[1]));
+			b.Post(new Dictionary<string, string> { { "txtReason", "转名" }, { "txtPoundage", "200" } }, "ibtFinish");
+			ParkingFlow(b, parkings[0]);
+			Assert.Equal("认购", Status(b));
+			Assert.Contains(heir, b.Html);
+			Assert.DoesNotContain(buyer, b.Html);
+
+			// the discount goes to 90%: a new contract at 108000 keeps the heir and the finished subscription
+			ParkingEvent(b, parkings[0], "7");
+			b.Post(new Dictionary<string, string> { { "ckbCacl", "on" }, { "txtDiscount", "90" }, { "txtReason", "老客户" } }, "ibtNextNewContract");
+			Assert.Equal("108,000", b.Field("txtSaleTotalPrices"));
+			b.Post(new Dictionary<string, string> { { "txtPoundage", "100" }, { "txtAmount", "0" } }, "ibtFinish");
+			ParkingFlow(b, parkings[0]);
+			Assert.Equal("认购", Status(b));
+			Assert.Contains(heir, b.Html);
+			Assert.Contains("smile.gif", b.Html);
+
+			// the heir changes to the other place, as the parking picker hands it on: the first is for sale again
+			ParkingEvent(b, parkings[0], "3");
+			b.Get("CALDETEC/Web/Sales/SelectparkingMain.aspx?nParkingID=" + parkings[1] + "&nOldParkingID=" + parkings[0]);
+			b.Post(new Dictionary<string, string>(), "ibtSelect");
+			b.Get("CALDETEC/Web/Sales/" + Regex.Match(b.Html, "parent.location.href='([^']*)'").Groups[1].Value.Replace("\\u0026", "&"));
+			b.Post(new Dictionary<string, string> { { "txtReason", "换车位" } }, "ibtNextNewContract");
+			b.Post(new Dictionary<string, string> { { "txtPoundage", "100" }, { "txtAmount", "0" } }, "ibtFinish");
+			ParkingFlow(b, parkings[1]);
+			Assert.Equal("认购", Status(b));
+			Assert.Contains(heir, b.Html);
+			ParkingFlow(b, parkings[0]);
+			Assert.Equal("可售", Status(b));
+
+			// he gives the place back: it is for sale again, the events of both places are kept
+			ParkingEvent(b, parkings[1], "8");
+			b.Post(new Dictionary<string, string> { { "cboBackMoney", "on" } }, null, "cboBackMoney");
+			b.Post(new Dictionary<string, string> { { "txtReason", "不要了" } }, "ibtFinish");
+			ParkingFlow(b, parkings[1]);
+			Assert.Equal("可售", Status(b));
+			b.Get("CALDETEC/Web/Sales/Parking/ParkingEventHistory.aspx?nParkingID=" + parkings[0]);
+			Assert.Contains("--更名", b.Html);
+			Assert.Contains("--更改为:90.00%", b.Html);
+		}
+
+		[Fact]
+		public void A_parking_subscription_is_cancelled()
+		{
+			site.SaleSetUp();
+			Browser b = site.Login();
+			string buyer = "撤销车位" + site.Run;
+			site.AddCustomer(b, buyer, "119" + site.Run);
+			string contract;
+			string[] parkings = ParkingSale(b, "X", buyer, out contract);
+			ParkingEvent(b, parkings[0], "12");
+			b.Post(new Dictionary<string, string>(), "ImgBtnOk");
+			ParkingFlow(b, parkings[0]);
+			Assert.Equal("可售", Status(b));
+			Assert.DoesNotContain(buyer, b.Html);
+			b.Get("CALDETEC/Web/Sales/Parking/ParkingEventHistory.aspx?nParkingID=" + parkings[0]);
+			Assert.Contains("特殊撤销", b.Html);
+		}
+
+		[Fact]
+		public void A_house_subscription_is_cancelled()
+		{
+			site.SaleSetUp();
+			string house = site.Houses()[10];
+			Browser b = site.Login();
+			string buyer = "撤销人" + site.Run;
+			site.AddCustomer(b, buyer, "118" + site.Run);
+			string contract = site.Subscribe(b, house, buyer);
+			Flow(b, house);
+			b.Post(new Dictionary<string, string> { { "ddlEspecialEvents", "12" } }, "lnkEventSubmit");
+			Assert.Contains("SalesSpecial/HouseCancel.aspx?nHouseID=" + house + "$$nContractID=" + contract, b.Url);
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseCancel.aspx?nHouseID=" + house + "&nContractID=" + contract);
+			b.Post(new Dictionary<string, string>(), "ImgBtnOk");
+			Flow(b, house);
+			Assert.Equal("可售", Status(b));
+			Assert.Contains("BigSubscribe.aspx?nHouseID=" + house + "||", b.Html);
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseEventHistory.aspx?nHouseID=" + house);
+			Assert.Contains(b.Grid("dgdHouseEvent"), r => r.Length > 3 && r[3] == "特殊撤销");
+		}
+
+		/// <summary>Opens the adjustment of a subscribed house's steps from its sale flow (event 13, 进程调整).</summary>
+		static void Adjustment(Browser b, string house, string contract)
+		{
+			Flow(b, house);
+			b.Post(new Dictionary<string, string> { { "ddlEspecialEvents", "13" } }, "lnkEventSubmit");
+			Assert.Contains("SalesSpecial/HouseProcessAdjuest.aspx?nHouseID=" + house + "$$nContractID=" + contract, b.Url);
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseProcessAdjuest.aspx?nHouseID=" + house + "&nContractID=" + contract);
+		}
+
+		/// <summary>Selects the step of the given name in the adjustment's list.</summary>
+		static void SelectStep(Browser b, string step)
+		{
+			int row = b.Grid("dgdSaleTempProcess").FindIndex(r => r.Length > 1 && r[1] == step);
+			b.Post(new Dictionary<string, string>(), null, Regex.Matches(b.Html, "dgdSaleTempProcess\\$ctl\\d+\\$ctl00")[row - 1].Value);
+		}
+
+		[Fact]
+		public void A_subscribed_house_s_contract_step_is_put_off()
+		{
+			site.SaleSetUp();
+			string house = site.Houses()[11];
+			Browser b = site.Login();
+			string buyer = "进程客户" + site.Run;
+			site.AddCustomer(b, buyer, "117" + site.Run);
+			string contract = site.Subscribe(b, house, buyer);
+			Adjustment(b, house, contract);
+			SelectStep(b, "签约");
+			b.Post(new Dictionary<string, string>(), "ibtEditProcess");
+			b.Post(new Dictionary<string, string> { { "UCSaleTempProcessDetail1$txtFinishTimeLimit", "2030-03-01" } }, "UCSaleTempProcessDetail1$ibtSave");
+			b.Post(new Dictionary<string, string>(), "ibtSaleProcess");
+			Flow(b, house);
+			Assert.Equal("认购", Status(b));
+			Assert.Matches(">签约</a></td><td><span>0?3/0?1/2030</span>", b.Html);
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseEventHistory.aspx?nHouseID=" + house);
+			Assert.Contains(b.Grid("dgdHouseEvent"), r => r.Length > 3 && r[3].EndsWith("调整购房进程"));
+		}
+
+		[Fact]
+		public void The_adjustment_keeps_finished_steps_and_puts_in_force_only_steps_that_make_up_the_price()
+		{
+			site.SaleSetUp();
+			string house = site.Houses()[12];
+			Browser b = site.Login();
+			string buyer = "规则客户" + site.Run;
+			site.AddCustomer(b, buyer, "116" + site.Run);
+			string contract = site.Subscribe(b, house, buyer);
+			Adjustment(b, house, contract);
+			SelectStep(b, "认购");
+			b.Post(new Dictionary<string, string>(), "ibtEditProcess");
+			Assert.Contains("此进程已完成，不可更改", b.Html);
+			SelectStep(b, "房款");
+			b.Post(new Dictionary<string, string>(), "ibtDeleteProcess");
+			Assert.DoesNotContain(b.Grid("dgdSaleTempProcess"), r => r.Length > 1 && r[1] == "房款");
+			b.Post(new Dictionary<string, string>(), "ibtSaleProcess");
+			Assert.Contains("房款分配不正确", b.Html);
+			// the contract's steps are unchanged: opened again, the adjustment copies its price step again
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseProcessAdjuest.aspx?nHouseID=" + house + "&nContractID=" + contract);
+			Assert.Contains(b.Grid("dgdSaleTempProcess"), r => r.Length > 1 && r[1] == "房款");
+			b.Post(new Dictionary<string, string>(), "ibtCancel");
+		}
 	}
 }

@@ -16,10 +16,16 @@ namespace CALDETEC.DataAccess
 			return DbHelper.Select<SaleProcessTemplateDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 
+		/// <summary>Adds a row to a working copy; a new process (nProcessID 0) takes the row's key as its nProcessID, by which the
+		/// pages find it. Returns the key.</summary>
 		public int nInsertSaleProcessTemplate(SaleProcessTemplateDetail SaleProcessTemplateInfo)
 		{
 			string sSql = DbHelper.BuildInsert("SaleProcessTemplate", SaleProcessTemplateInfo, "nSaleProcessTemplateID");
-			return DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(SaleProcessTemplateInfo, "nSaleProcessTemplateID"));
+			int nID = DbHelper.Scalar<int>(sSql, CommandType.Text, DbHelper.DetailParams(SaleProcessTemplateInfo, "nSaleProcessTemplateID"));
+			if (SaleProcessTemplateInfo.nProcessID == 0)
+				DbHelper.ExecuteNonQuery("update SaleProcessTemplate set nProcessID = nSaleProcessTemplateID where nSaleProcessTemplateID = @nID",
+					CommandType.Text, DbHelper.Param("nID", nID));
+			return nID;
 		}
 
 		public int nUpdateSaleProcessTemplate(SaleProcessTemplateDetail SaleProcessTemplateInfo)

@@ -2512,8 +2512,10 @@ CREATE TABLE SaleMonthBalance (
 );
 GO
 
+-- A contract's working copy of its processes: a row copied from ProcessEntry keeps its nProcessID, a new row takes its
+-- own key, and the pages find a row by nProcessID alone: the keys are a range of their own, apart from ProcessEntry's.
 CREATE TABLE SaleProcessTemplate (
-	nSaleProcessTemplateID int IDENTITY(1,1) PRIMARY KEY,
+	nSaleProcessTemplateID int IDENTITY(900000001,1) PRIMARY KEY,
 	dlMoneyToPay decimal(18,4) NULL,
 	sCurrencySystemCode nvarchar(200) NULL,
 	nPaymentTypeItem int NULL,

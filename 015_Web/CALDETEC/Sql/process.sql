@@ -1541,9 +1541,9 @@ AS
 GO
 
 -- A parking contract's price or discount changed: the discount record and the event are kept, the new
--- contract comes in force with its buyers and the processes of its working copy, the old one goes out of
--- force with its open processes; the handling charge becomes a process of the new contract. Returns the
--- event's id.
+-- contract comes in force with the old one's buyers (the page makes it alone), the processes of its working
+-- copy and the finished steps without money, the old one goes out of force with its open processes; the
+-- handling charge becomes a process of the new contract, the parking takes its status. Returns the event's id.
 CREATE PROCEDURE sp_ParkingProcess_nParkingChangeDiscount
 	@nOldParkingContractID int,
 	@sReason nvarchar(4000),
@@ -1611,6 +1611,11 @@ AS
 		@sCurrencySystemCode);
 	UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @nNewParkingContractID;
 	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nOldParkingContractID;
+	-- the pages make the new contract alone: its buyers are the old contract's
+	IF NOT EXISTS (SELECT * FROM Parking2Customer WHERE nParkingContractID = @nNewParkingContractID)
+		INSERT INTO Parking2Customer (nCustomerID, dtCreateTime, dtUpdateTime, nActivityStatus, nParkingContractID, nParkingID, nProjectID)
+		SELECT p.nCustomerID, GETDATE(), GETDATE(), 1, @nNewParkingContractID, c.nParkingID, p.nProjectID
+		FROM Parking2Customer p, ParkingContracts c WHERE p.nParkingContractID = @nOldParkingContractID AND c.nParkingContractID = @nNewParkingContractID;
 	UPDATE Parking2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nNewParkingContractID;
 	UPDATE Parking2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nOldParkingContractID;
 	DELETE FROM ProcessEntry WHERE nContractID = @nOldParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0;
@@ -1628,6 +1633,13 @@ AS
 		VALUES (@nNewParkingContractID, 2, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
 			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
 	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewParkingContractID AND nProcessID IS NULL;
+	-- a step without money that the old contract finished stays finished, and the parking takes the status of the furthest one
+	UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = (SELECT MAX(o.dtFinishTime) FROM ProcessEntry o
+		WHERE o.nContractID = @nOldParkingContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID AND o.nCompleteStatus = 1)
+	WHERE nContractID = @nNewParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0 AND ISNULL(dlMoneyToPay, 0) = 0
+		AND EXISTS (SELECT * FROM ProcessEntry o WHERE o.nContractID = @nOldParkingContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID
+		AND o.nCompleteStatus = 1);
+	EXEC sp_Parkings_nModifyParkingStatusbyContract @nNewParkingContractID;
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
 	RETURN @nID;
@@ -1812,6 +1824,11 @@ AS
 	SELECT @nOldParkingID = nParkingID FROM ParkingContracts WHERE nParkingContractID = @nOldParkingContractID;
 	UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @nNewParkingContractID;
 	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nOldParkingContractID;
+	-- the pages make the new contract alone: its buyers are the old contract's
+	IF NOT EXISTS (SELECT * FROM Parking2Customer WHERE nParkingContractID = @nNewParkingContractID)
+		INSERT INTO Parking2Customer (nCustomerID, dtCreateTime, dtUpdateTime, nActivityStatus, nParkingContractID, nParkingID, nProjectID)
+		SELECT p.nCustomerID, GETDATE(), GETDATE(), 1, @nNewParkingContractID, c.nParkingID, p.nProjectID
+		FROM Parking2Customer p, ParkingContracts c WHERE p.nParkingContractID = @nOldParkingContractID AND c.nParkingContractID = @nNewParkingContractID;
 	UPDATE Parking2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nNewParkingContractID;
 	UPDATE Parking2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nOldParkingContractID;
 	DELETE FROM ProcessEntry WHERE nContractID = @nOldParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0;
@@ -1829,6 +1846,13 @@ AS
 		VALUES (@nNewParkingContractID, 2, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
 			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
 	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewParkingContractID AND nProcessID IS NULL;
+	-- a step without money that the old contract finished stays finished, and the parking takes the status of the furthest one
+	UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = (SELECT MAX(o.dtFinishTime) FROM ProcessEntry o
+		WHERE o.nContractID = @nOldParkingContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID AND o.nCompleteStatus = 1)
+	WHERE nContractID = @nNewParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0 AND ISNULL(dlMoneyToPay, 0) = 0
+		AND EXISTS (SELECT * FROM ProcessEntry o WHERE o.nContractID = @nOldParkingContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID
+		AND o.nCompleteStatus = 1);
+	EXEC sp_Parkings_nModifyParkingStatusbyContract @nNewParkingContractID;
 	IF @nOldParkingID <> @nNewParkingID
 		UPDATE Parkings SET nSaleStatusID = 1, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 1)
 		WHERE nParkingID = @nOldParkingID;

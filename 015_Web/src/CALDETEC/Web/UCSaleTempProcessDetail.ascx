@@ -16,7 +16,7 @@
 <asp:TextBox ID="txtMoneyPayLeft" runat="server" />
 <asp:DropDownList ID="ddlCurrencyName" runat="server" />
 <asp:TextBox ID="txtOperateType" runat="server" />
-<asp:DropDownList ID="ddlFixPrepareProcess" runat="server" />
+<asp:DropDownList ID="ddlFixPrepareProcess" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 <asp:CheckBox ID="ckbAllFinishedTime" runat="server" />
 <asp:TextBox ID="txtItemName" runat="server" />
 <asp:TextBox ID="TxtParentID" runat="server" />

@@ -111,7 +111,7 @@
 <asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtDate2" Enabled="false" />
 <div id="Div2" runat="server"></div>
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
-<asp:TextBox ID="txtNewContractID" runat="server" />
+<asp:TextBox ID="txtNewContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtOldContractID" runat="server" />
 <asp:TextBox ID="txtIsQuery" runat="server" />

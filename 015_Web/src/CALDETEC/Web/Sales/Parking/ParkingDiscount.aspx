@@ -24,7 +24,7 @@
 <asp:ImageButton ID="ibtDeleteProcess" runat="server" />
 <asp:ImageButton ID="ibtEditProcess" runat="server" />
 <asp:ImageButton ID="ibtAddProcess" runat="server" />
-<asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
+<asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlProcessInfo" runat="server" />
 <asp:ImageButton ID="ibtProcessOpen" runat="server" />
 <asp:Label ID="Label5" runat="server" />

@@ -10,7 +10,7 @@
 <asp:Label ID="lblHousePrice" runat="server" />
 <asp:LinkButton ID="LnkCustomName" runat="server" />
 <asp:LinkButton ID="lbtHouseEvent" runat="server" />
-<asp:DropDownList ID="ddlEspecialEvents" runat="server" />
+<asp:DropDownList ID="ddlEspecialEvents" runat="server"><asp:ListItem Value="-1">请选择</asp:ListItem><asp:ListItem Value="2">更名</asp:ListItem><asp:ListItem Value="3">换车位</asp:ListItem><asp:ListItem Value="7">补充折扣协议</asp:ListItem><asp:ListItem Value="8">退车位</asp:ListItem><asp:ListItem Value="12">撤销</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="lnkEventSubmit" runat="server" />
 <asp:ImageButton ID="ImgUnlock" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />

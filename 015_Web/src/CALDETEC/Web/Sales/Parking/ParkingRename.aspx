@@ -6,7 +6,7 @@
 <asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Enabled="false" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
 <asp:ImageButton ID="ImageButton2" runat="server" />
-<asp:DataGrid ID="dgdCustomer" runat="server" />
+<asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
@@ -26,7 +26,7 @@
 <asp:ImageButton ID="ibtPreRename" runat="server" />
 <asp:ImageButton ID="ibtDelName" runat="server" />
 <asp:ImageButton ID="ibtAddName" runat="server" />
-<asp:DataGrid ID="dgdH2C" runat="server" />
+<asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlRenameInfo" runat="server" />
 <asp:ImageButton ID="ibtRenameOpen" runat="server" />
 <asp:Label ID="Label3" runat="server" />

@@ -37,8 +37,7 @@
 <asp:Image ID="imgAdjuest" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <div id="Div2" runat="server"></div>
-<uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
-<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
+<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" Visible="false"><uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" /></asp:Panel>
 <asp:ImageButton ID="ImgAdjuestOpen" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
 <asp:Label ID="txtDistruMoney" runat="server" />
