@@ -198,10 +198,10 @@ namespace SqlServerStandIn
                         return DecimalResult(b.BinaryExpressionType, l, r);
                     return t;
                 }
-                case CastCall cc: return DataType(cc.DataType);
-                case ConvertCall cv: return DataType(cv.DataType);
-                case TryCastCall tc: return DataType(tc.DataType);
-                case TryConvertCall tv: return DataType(tv.DataType);
+                case CastCall cc: return DataType(cc.DataType, true);
+                case ConvertCall cv: return DataType(cv.DataType, true);
+                case TryCastCall tc: return DataType(tc.DataType, true);
+                case TryConvertCall tv: return DataType(tv.DataType, true);
                 case CoalesceExpression ce: return ce.Expressions.Select(TypeOf).FirstOrDefault(t => t != null);
                 case NullIfExpression ni: return TypeOf(ni.FirstExpression);
                 case IIfCall iif: return TypeOf(iif.ThenExpression) ?? TypeOf(iif.ElseExpression);
@@ -324,7 +324,9 @@ namespace SqlServerStandIn
                     if (t.Kind == TKind.Decimal) return new TType(TKind.Decimal, 0, 38, (byte)Math.Max(6, (int)t.Scale));
                     return t;
                 }
-                case "min": case "max": case "abs": case "round": case "ceiling": case "floor": return Arg0();
+                case "min": case "max": return Arg0();
+                case "abs": case "round": case "ceiling": case "floor":
+                    return Arg0() != null && Arg0().IsString ? TType.Float : Arg0();   // text is read as a float
                 case "isnull": return Arg0() ?? (args.Count > 1 ? TypeOf(args[1]) : null);
                 case "power": case "sqrt": case "exp": case "log": case "log10": case "pi": case "rand": case "square": case "stdev": case "var":
                     return TType.Float;
@@ -342,12 +344,14 @@ namespace SqlServerStandIn
             }
         }
 
-        public static TType DataType(DataTypeReference d)
+        /// <summary>A declared type; in CAST and CONVERT a (n)(var)char without a length is 30 long, elsewhere 1.</summary>
+        public static TType DataType(DataTypeReference d, bool cast = false)
         {
             if (d == null) return null;
             string name = d.Name.BaseIdentifier.Value;
             if (d is ParameterizedDataTypeReference p && p.Parameters.Count > 0)
                 name += "(" + string.Join(",", p.Parameters.Select(l => l is MaxLiteral ? "max" : l.Value)) + ")";
+            else if (cast && (TType.Parse(name)?.IsString ?? false) && TType.Parse(name).Length == 1) name += "(30)";
             return TType.Parse(name) ?? TType.NVarChar;
         }
 
@@ -380,9 +384,9 @@ namespace SqlServerStandIn
                         default: return Expr(u.Expression);
                     }
                 case BinaryExpression b: return Binary(b);
-                case CastCall cc: return Convert(cc.Parameter, DataType(cc.DataType), null);
-                case ConvertCall cv: return Convert(cv.Parameter, DataType(cv.DataType), cv.Style);
-                case TryCastCall tc: return "t_tryconvert(" + Expr(tc.Parameter) + "," + Lit(DataType(tc.DataType).ToString()) + ",-1," + Lit(TypeOf(tc.Parameter)?.ToString() ?? "") + ")";
+                case CastCall cc: return Convert(cc.Parameter, DataType(cc.DataType, true), null);
+                case ConvertCall cv: return Convert(cv.Parameter, DataType(cv.DataType, true), cv.Style);
+                case TryCastCall tc: return "t_tryconvert(" + Expr(tc.Parameter) + "," + Lit(DataType(tc.DataType, true).ToString()) + ",-1," + Lit(TypeOf(tc.Parameter)?.ToString() ?? "") + ")";
                 case CoalesceExpression ce: return "coalesce(" + string.Join(",", ce.Expressions.Select(Expr)) + ")";
                 case NullIfExpression ni: return "nullif(" + Expr(ni.FirstExpression) + "," + Expr(ni.SecondExpression) + ")";
                 case IIfCall iif: return "(CASE WHEN " + Bool(iif.Predicate) + " THEN " + Expr(iif.ThenExpression) + " ELSE " + Expr(iif.ElseExpression) + " END)";
@@ -539,7 +543,7 @@ namespace SqlServerStandIn
                 throw NotSupported(f, "the method " + name);
             }
             if (f.CallTarget is MultiPartIdentifierCallTarget && !cx.IsFunction(name))
-                throw NotSupported(f, "the function " + f.FunctionName.Value);
+                throw new TsqlException(4121, "Cannot find either column \"dbo\" or the user-defined function or aggregate \"dbo." + f.FunctionName.Value + "\", or the name is ambiguous.");
             string over = f.OverClause == null ? "" : " " + Over(f.OverClause);
             string distinct = f.UniqueRowFilter == UniqueRowFilter.Distinct ? "DISTINCT " : "";
             switch (name)
@@ -634,9 +638,9 @@ namespace SqlServerStandIn
                         case BooleanComparisonType.NotEqualToBrackets: case BooleanComparisonType.NotEqualToExclamation: op = " <> "; break;
                         default: throw NotSupported(c, "the comparison " + c.ComparisonType);
                     }
-                    // Text against text: T-SQL's default collation ignores case and trailing spaces.
+                    // Text against text: the database's collation (a column brings its own).
                     if (l != null && r != null && l.IsString && r.IsString && !(c.FirstExpression is ColumnReferenceExpression) && !(c.SecondExpression is ColumnReferenceExpression))
-                        return "(rtrim(" + a + ",' ') COLLATE NOCASE" + op + "rtrim(" + d + ",' '))";
+                        return "(" + a + " COLLATE TSQL" + op + d + ")";
                     if (l != null && l.IsNumeric && r != null && r.IsString && !(c.SecondExpression is ColumnReferenceExpression))
                         d = "t_number(" + d + ")";
                     if (r != null && r.IsNumeric && l != null && l.IsString && !(c.FirstExpression is ColumnReferenceExpression))
@@ -782,6 +786,21 @@ namespace SqlServerStandIn
             {
                 switch (el)
                 {
+                    case SelectStarExpression star when scope.Sources.Any(x => x.Applied != null):
+                    {
+                        // A CROSS/OUTER APPLY's columns are subqueries, not a table SQLite can expand: each source is listed.
+                        string q = star.Qualifier == null ? null : QualifierName(star.Qualifier.Identifiers.Last().Value);
+                        foreach (var src in scope.Sources.Where(x => q == null || string.Equals(x.Alias, q, StringComparison.OrdinalIgnoreCase)))
+                        {
+                            if (src.Applied == null) { select.Add(Q(src.Alias ?? src.Table) + ".*"); AddStar(cols, src); continue; }
+                            foreach (var c in src.Columns)
+                            {
+                                select.Add(src.Applied[c.Name] + " AS " + Q(c.Name));
+                                cols.Add(new OutColumn { Name = c.Name, Type = c.Type });
+                            }
+                        }
+                        break;
+                    }
                     case SelectStarExpression star:
                     {
                         if (star.Qualifier == null)
@@ -1360,7 +1379,7 @@ namespace SqlServerStandIn
                               " WHERE rowid = new.rowid; END");
                 }
                 else sb.Append(type.Declared);
-                if (type.IsString) sb.Append(" COLLATE NOCASE");
+                if (type.IsString) sb.Append(" COLLATE TSQL");
                 foreach (var con in c.Constraints)
                 {
                     switch (con)
@@ -1406,7 +1425,7 @@ namespace SqlServerStandIn
         {
             var type = DataType(c.DataType) ?? TType.NVarChar;
             var sb = new StringBuilder(Q(c.ColumnIdentifier.Value)).Append(' ').Append(type.Declared);
-            if (type.IsString) sb.Append(" COLLATE NOCASE");
+            if (type.IsString) sb.Append(" COLLATE TSQL");
             if (c.Constraints.OfType<NullableConstraintDefinition>().Any(n => !n.Nullable)) sb.Append(" NOT NULL");
             if (c.DefaultConstraint != null)
             {

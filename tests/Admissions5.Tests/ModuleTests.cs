@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Collections.Generic;
 using Xunit;
 
@@ -45,7 +46,7 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
-		public void Tmsgl_a_recommended_student_applies_logs_in_and_sees_his_application()
+		public void Tmsgl_a_recommended_student_applies_the_college_chooses_him_for_the_interview_and_his_status_and_the_labels_show_it()
 		{
 			Browser staff = site.Staff();
 			string[] cm = site.MastersCollegeAndMajor(staff);
@@ -54,18 +55,30 @@ namespace Admissions5.Tests
 			Assert.Contains("保存成功", staff.Html);
 			staff.Get("Web/SystemManage/qggxsz.aspx");
 			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile",
-				"gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table><dwdm>10001</dwdm><dwmc>北京大学</dwmc></Table></NewDataSet>" } });
+				"gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table><dwdm>10288</dwdm><dwmc>本校</dwmc></Table></NewDataSet>" } });
 			Assert.Contains("导入成功", staff.Html);
 
+			// A graduate of the school (10288, who gives his student number) goes straight to his college's review (status 1).
 			Browser student = new Browser(site.Host.Url(""));
 			student.Get("Web/Tmsgl/register.aspx");
 			student.Post(new Dictionary<string, string> { { "drpsqyx", cm[0] } }, null, "drpsqyx");
-			string id = "1101012003050" + site.Run;
-			student.Post(new Dictionary<string, string> { { "txtxm", "王芳" }, { "txtcsrq", "2003-05-01" }, { "txtzjhm", id }, { "drpxb", "2" }, { "drpbyyx", "10001" },
-				{ "txtbyzy", "计算机" }, { "txtbzyrs", "100" }, { "txtbzypm", "3" }, { "drpsfqhb", "0" }, { "txtlxdh", "13800000000" }, { "txtzgbm", "北京大学教务处" },
+			student.Post(new Dictionary<string, string> { { "drpbyyx", "10288" } }, null, "drpbyyx");
+			string id = "1101012003050" + site.Run, unit = "教务处" + site.Run;
+			student.Post(new Dictionary<string, string> { { "txtxm", "王芳" }, { "txtcsrq", "2003-05-01" }, { "txtzjhm", id }, { "drpxb", "2" }, { "txtxh", "09" + site.Run },
+				{ "txtbyzy", "计算机" }, { "txtbzyrs", "100" }, { "txtbzypm", "3" }, { "drpsfqhb", "0" }, { "txtlxdh", "13800000000" }, { "txtzgbm", unit },
 				{ "txtyzbm", "100871" }, { "txtzgbmtxdz", "北京" }, { "drpsqzy", cm[1] }, { "drpsblb", "0" } }, "Button1");
 			Assert.Contains("result.aspx", student.Url);
 			string sqbh = System.Text.RegularExpressions.Regex.Match(student.Html, "\\b\\d{8}\\b").Value;
+
+			// The college's review: his row, 拟面试 (which opens the interview major), the major, 确定.
+			staff.Get("Web/Tmsgl/ApplicationReviewPage.aspx");
+			staff.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+			string row = System.Text.RegularExpressions.Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$chkSel\"[^>]*></td><td><a [^>]*>" + sqbh + "</a>").Groups[1].Value;
+			Assert.NotEqual("", row);
+			staff.Post(new Dictionary<string, string> { { row + "$drpshzt", "1" } }, null, row + "$drpshzt");
+			staff.Post(new Dictionary<string, string> { { row + "$drpnmszy", cm[1] } }, null, row + "$cmdSave");
+			Assert.Contains("审核通过!", staff.Html);
+			Assert.DoesNotContain(">" + sqbh + "</a>", staff.Html);
 
 			Browser again = new Browser(site.Host.Url(""));
 			again.Get("Web/Tmsgl/login.aspx?oid=search");
@@ -73,6 +86,14 @@ namespace Admissions5.Tests
 			Assert.Contains("sqztcx.aspx", again.Url);
 			Assert.Contains("王芳", again.Html);
 			Assert.Contains(sqbh, again.Html);
+			Assert.Contains("己被院系拟面试等待招办确认", again.Html);
+			// The mailing labels of those the colleges passed, his unit's among them (8, then 3 a sheet); each print takes the
+			// year out of the session, so the second one is opened after a new login.
+			staff.Get("Web/Tmsgl/tmsydy.aspx");
+			Assert.Contains("'" + unit + " 王芳'", staff.Html);
+			staff = site.Staff();
+			staff.Get("Web/Tmsgl/ysydy.aspx");
+			Assert.Contains("'" + unit + " 王芳'", staff.Html);
 		}
 	
 		[Fact]
@@ -95,6 +116,40 @@ namespace Admissions5.Tests
 		}
 	
 		[Fact]
+		public void Retest_the_applicants_transferred_out_get_address_labels_and_a_list_to_find_their_papers_by()
+		{
+			Browser b = site.Staff();
+			string unit = "9" + site.Run.Substring(2), ksbh = "1000126" + site.Run + "77";
+			b.Get("Web/SystemManage/yzdwtxdz.aspx");
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "dw.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table>"
+				+ "<dwdm>" + unit + "</dwdm><dwmc>人民大学</dwmc><lxbm>研招办</lxbm><dz>海淀区59号</dz><yzbm>100872</yzbm><lxr>张老师</lxr><lxdh>1</lxdh><yddh /><fax /><email /></Table></NewDataSet>" } });
+			Assert.Contains("导入成功", b.Html);
+			// The year's transfer pool: an applicant sent to that unit, with his subjects and scores.
+			Dictionary<string, string> row = new Dictionary<string, string>();
+			foreach (string c in ("bmh,bmddm,xmpy,zjlx,zjhm,mzm,jgszdm,xbm,hfm,zzmmm,hkszdm,hkszdxxdz,csdm,xxgzdw,lxdh,dzxx,byny,xlm,xlzsbh,xwm,xwzsbh,bydwm,bydw,byzydm,byzymc,"
+				+ "kslym,bklbm,daszdw,daszdwdz,daszdwyzbm,jlcf,byxx,byxx1,byxx2,byxx3,jtcy,xxgzjl,bkdwdm,bkzydm,ksfsm,bkyxsm,yjfxm,zzllm,zzllmc,xyjrm,zxjh,kzyxx,jfbz,zxbz,"
+				+ "tj_yxsm,tj_yxsmc,tj_zydm,tj_zymc,yddh,zcxh,xxxs,dxwpdwszdm,dxwpdw").Split(',')) row[c] = "";
+			foreach (string[] v in new[] { new[] { "ksbh", ksbh }, new[] { "xm", "赵调" }, new[] { "txdz", "徐汇区1号" }, new[] { "yzbm", "200030" }, new[] { "csrq", "2000-01-01" },
+				new[] { "bmsj", "2025-10-10" }, new[] { "wgym", "201" }, new[] { "wgymc", "英语一" }, new[] { "ywk1m", "301" }, new[] { "ywk1mc", "数学一" }, new[] { "ywk2m", "408" },
+				new[] { "ywk2mc", "专业基础" }, new[] { "zzll", "60" }, new[] { "wgy", "55" }, new[] { "ywk1", "100" }, new[] { "ywk2", "90" }, new[] { "zf", "305" },
+				new[] { "tj_dwdm", unit }, new[] { "tj_dwmc", "人民大学" } }) row[v[0]] = v[1];
+			b.Get("Web/Retest/ExamStatsImportPage.aspx");
+			b.Post(new Dictionary<string, string> { { "YearDropDown", System.DateTime.Now.Year.ToString() } }, "Imagebutton1", null, new Dictionary<string, string> { { "upFile",
+				"tj.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table>" + string.Concat(row.Select(c => "<" + c.Key + ">" + c.Value + "</" + c.Key + ">")) + "</Table></NewDataSet>" } });
+			Assert.Contains("导入成功", b.Html);
+			// The labels (eight a sheet): the unit's, then the applicant's own; the list of his papers by subject.
+			b.Get("Web/Retest/PrintStatusPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpdyList", "2" } }, null, "Linkbutton1");
+			Assert.Contains("window.open('dydzbq8_print_ss.aspx')", b.Html);
+			b.Get("Web/Retest/dydzbq8_print_ss.aspx");
+			Assert.Matches("'海淀区59号'.*'张老师 人民大学'.*'徐汇区1号'.*'赵调'", b.Html);
+			b.Get("Web/Retest/PrintStatusPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpdyList", "6" } }, null, "Linkbutton1");
+			b.Get("Web/Retest/dyjssjkmczqd_print_ss.aspx");
+			Assert.Matches("打印科目查找清单'\\); .*'301'\\); .*'数学一'\\); .*'" + ksbh + "'\\); .*'赵调'", b.Html);
+		}
+
+		[Fact]
 		public void Exports_write_the_colleges_as_dBase_and_the_applications_as_CSV()
 		{
 			Browser b = site.Staff();
@@ -111,6 +166,22 @@ namespace Admissions5.Tests
 			Assert.Contains("window.open('../dbf/tmsxx.csv')", b.Html);
 			string csv = new System.Net.WebClient { Encoding = System.Text.Encoding.UTF8 }.DownloadString(site.Host.Url("Web/dbf/tmsxx.csv"));
 			Assert.StartsWith("sqbh,xm,byyx", csv.TrimStart('\uFEFF'));
+		}
+
+		[Fact]
+		public void Exports_the_chosen_columns_of_a_table_for_the_year_as_dBase()
+		{
+			Browser b = site.Staff();
+			string ksbh = site.MastersApplicant(b)[0];
+			b.Get("Web/Admissions2/FieldExportPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpmc", "zs_sbm" } }, null, "drpmc");
+			string box = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"(CheckBoxList1\\$\\d+)\" value=\"ksbh\"").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { box, "ksbh" }, { "drpnd", System.DateTime.Now.Year.ToString() } }, null, "lnkToExcel");
+			Assert.Contains("window.open('../dbf/zs_sbm.dbf')", b.Html);
+			string dbf = System.Text.Encoding.ASCII.GetString(new System.Net.WebClient().DownloadData(site.Host.Url("Web/dbf/zs_sbm.dbf")));
+			Assert.StartsWith("KSBH\0", dbf.Substring(32));
+			Assert.Equal('\r', dbf[64]);
+			Assert.Contains(ksbh, dbf);
 		}
 	}
 }
