@@ -398,8 +398,11 @@ CREATE TABLE CompetitorBuilding (
 );
 GO
 
+-- A consignment contract's houses and events stand beside the rent contracts' (HouseRentContractHouseExtends,
+-- HouseRentEvent) and its owners beside the sale contracts' (ContractCustomerExtends), all by contract id: its ids are
+-- a range of their own, 5xxxxxxx.
 CREATE TABLE ConsignContract (
-	nConsignContractID int IDENTITY(1,1) PRIMARY KEY,
+	nConsignContractID int IDENTITY(50000001,1) PRIMARY KEY,
 	sCustomerName nvarchar(200) NULL,
 	nContractID int NULL,
 	sConsignToUser nvarchar(200) NULL,
@@ -529,7 +532,8 @@ CREATE TABLE Contracts (
 	nBargainType int NULL,
 	dlParkingAmount decimal(18,4) NULL,
 	dlFitmentAmount int NULL,
-	nHistoryStatus int NULL
+	nHistoryStatus int NULL,
+	nContractState int NULL
 );
 GO
 
@@ -1382,7 +1386,8 @@ AS
 GO
 
 CREATE TABLE HouseRentPaymentMode (
-	nHouseRentPaymentModeID int IDENTITY(1,1) PRIMARY KEY,
+	nPaymentModeID int IDENTITY(1,1) PRIMARY KEY,
+	sPaymentCycle nvarchar(200) NULL,
 	sPaymentModeName nvarchar(200) NULL,
 	sPaymentModeType nvarchar(200) NULL
 );
@@ -2509,8 +2514,10 @@ CREATE TABLE SaleMonthBalance (
 );
 GO
 
+-- A contract's working copy of its processes: a row copied from ProcessEntry keeps its nProcessID, a new row takes its
+-- own key, and the pages find a row by nProcessID alone: the keys are a range of their own, apart from ProcessEntry's.
 CREATE TABLE SaleProcessTemplate (
-	nSaleProcessTemplateID int IDENTITY(1,1) PRIMARY KEY,
+	nSaleProcessTemplateID int IDENTITY(900000001,1) PRIMARY KEY,
 	dlMoneyToPay decimal(18,4) NULL,
 	sCurrencySystemCode nvarchar(200) NULL,
 	nPaymentTypeItem int NULL,
