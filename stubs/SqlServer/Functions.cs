@@ -611,6 +611,10 @@ namespace SqlServerStandIn
             const string Lib = "libicui18n.so.72";
             [System.Runtime.InteropServices.DllImport(Lib, EntryPoint = "ucol_open_72")]
             static extern IntPtr Open(string locale, ref int status);
+            [System.Runtime.InteropServices.DllImport(Lib, EntryPoint = "ucol_getRules_72")]
+            static extern IntPtr GetRules(IntPtr collator, out int length);
+            [System.Runtime.InteropServices.DllImport(Lib, EntryPoint = "ucol_openRules_72", CharSet = System.Runtime.InteropServices.CharSet.Unicode)]
+            static extern IntPtr OpenRules(string rules, int length, int normalization, int strength, IntPtr parseError, ref int status);
             [System.Runtime.InteropServices.DllImport(Lib, EntryPoint = "ucol_setStrength_72")]
             static extern void SetStrength(IntPtr collator, int strength);
             [System.Runtime.InteropServices.DllImport(Lib, EntryPoint = "ucol_setReorderCodes_72")]
@@ -633,6 +637,10 @@ namespace SqlServerStandIn
                         {
                             int status = 0;
                             var c = Open("zh", ref status);
+                            // ICU reads 吖 as ya and 嘸 as fu; SQL Server's Chinese order has them first of A and of M.
+                            int length;
+                            string rules = System.Runtime.InteropServices.Marshal.PtrToStringUni(GetRules(c, out length), length) + "&'\uFDD0A'<吖&'\uFDD0M'<嘸";
+                            c = OpenRules(rules, rules.Length, -1, -1, IntPtr.Zero, ref status);
                             if (status <= 0 && c != IntPtr.Zero)
                             {
                                 SetStrength(c, 1);

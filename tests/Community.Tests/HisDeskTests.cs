@@ -98,5 +98,14 @@ namespace Community.Tests
             Assert.Equal("{\"d\":[]}", Lookup("GetWorkerList", "py|02|"));                  // another department
             Assert.Equal("{\"d\":[]}", Lookup("GetWorkerListByDeptType", "py|1|"));         // no operating department
         }
+
+        [Fact]
+        public void ParameterLookupFindsAParameterByThePinyinInitialsOfItsName()
+        {
+            var v = SignIn(site);
+            // 一家医院使用标志: 一 and 医 under Y, 家 under J (the initials by the Chinese collation's order).
+            Assert.Contains("一家医院使用标志", v.Send("cyridex_AutoComplete.asmx/GetPName", "application/json; charset=utf-8", Encoding.UTF8.GetBytes(
+                "{\"prefixText\":\"YJYY\",\"count\":10,\"AutoTextshow\":\"PName,PValue\",\"contextKey\":\"11|\"}")));
+        }
     }
 }
