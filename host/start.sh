@@ -1,5 +1,6 @@
 #!/usr/bin/env bash
-# Builds the solution, starts the SQL Server stand-in (stubs/SqlServer) on 127.0.0.1:1433 and serves the
+# Builds the solution, starts the SQL Server stand-in (stubs/SqlServer) on 127.0.0.1:1433, the mail server
+# (Debian's aiosmtpd, the e-mails in .host/mail/Maildir) on 127.0.0.1:25 and serves the
 # web application 015_Web/src on http://127.0.0.1:$PORT/ through nginx and fastcgi-mono-server4 (all on 127.0.0.1).
 #   host/start.sh                  build, then serve the site (NAME=site, PORT=8080)
 #   NAME=x APP=dir PORT=n NOBUILD=1 host/start.sh   serve another application folder
@@ -51,6 +52,23 @@ if ! listening 1433; then
         load QYXX $w/Community/Sql/QYXX.sql
         load QYXX_ip26 $w/Community/Sql/QYXX.sql
     fi
+fi
+
+# The mail server the site's e-mails go to (the code names mail.portal.example and mail.branora.example, port 25;
+# a line of /etc/hosts points them at this machine): Debian's aiosmtpd on 127.0.0.1:25, unless one already answers,
+# taking any account's sign-in and delivering each message to the Maildir .host/mail/Maildir.
+grep -q "mail.portal.example" /etc/hosts || echo "127.0.0.1 mail.portal.example mail.branora.example" >> /etc/hosts
+if ! listening 25; then
+    mkdir -p "$root/.host/mail"
+    setsid /usr/bin/python3 -c 'import sys, time
+from aiosmtpd.controller import Controller
+from aiosmtpd.handlers import Mailbox
+from aiosmtpd.smtp import AuthResult
+Controller(Mailbox(sys.argv[1]), hostname="127.0.0.1", port=25, auth_require_tls=False,
+           authenticator=lambda *a: AuthResult(success=True)).start()
+while True: time.sleep(3600)' "$root/.host/mail/Maildir" </dev/null >>"$root/.host/mail/server.log" 2>&1 &
+    echo $! > "$root/.host/mail/server.pid"
+    for i in $(seq 1 30); do listening 25 && break; sleep 1; done
 fi
 
 sed -e "s|@STATE@|$state|g" -e "s|@APP@|$APP|g" -e "s|@PORT@|$PORT|g" -e "s|@FCGIPORT@|$FCGIPORT|g" \

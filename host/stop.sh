@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
 # Ends the nginx and fastcgi-mono-server4 that host/start.sh started for NAME (default: site), and the
-# SQL Server stand-in when no other site runs (its databases stay in .host/sqlserver).
+# SQL Server stand-in and the mail server when no other site runs (the stand-in's databases stay in .host/sqlserver).
 root=$(cd "$(dirname "$0")/.." && pwd)
 state=$root/.host/${1:-site}
 if [ -f "$state/nginx.pid" ]; then
@@ -22,5 +22,10 @@ if [ -z "${KEEP_SQL:-}" ] && [ -z "$others" ] && [ -f "$root/.host/sqlserver/ser
     kill -- -"$pid" 2>/dev/null || kill "$pid" 2>/dev/null && echo "SQL Server stand-in stopped"
     rm -f "$root/.host/sqlserver/server.pid"
     for i in $(seq 1 20); do kill -0 "$pid" 2>/dev/null || break; sleep 0.5; done
+fi
+# The mail server ends with the last site too (its Maildir stays in .host/mail).
+if [ -z "${KEEP_SQL:-}" ] && [ -z "$others" ] && [ -f "$root/.host/mail/server.pid" ]; then
+    kill -- -"$(cat "$root/.host/mail/server.pid")" 2>/dev/null && echo "mail server stopped"
+    rm -f "$root/.host/mail/server.pid"
 fi
 exit 0
