@@ -62,7 +62,7 @@ namespace Community.Tests
         }
 
         [Fact]
-        public void VisitorRegistersActivatesSignsInEditsHerSpaceAndSignsOut()
+        public void VisitorRegistersSignsInEditsHerSpaceAndSignsOut()
         {
             var v = site.Member("reg", "小红" + site.Run);
             // Signed in through logdone.aspx: the start page greets her.
@@ -71,12 +71,6 @@ namespace Community.Tests
             Assert.Contains("<span id='city'>长宁</span>", space);
             Assert.Contains("1990-05-01", space);
             string fid = Match(space, "my_space.aspx\\?uid=(\\d+)&type=3");
-
-            // The activation link of the e-mail RegEmail.aspx sends (the address, encrypted).
-            var mail = new Visitor(site.Host);
-            string code = Common.encrypttools.Encrypt(site.Email("reg"), "fire2key");
-            Assert.Contains("恭喜您激活完成", mail.Get("RegActive.aspx?code=" + HttpUtility.UrlEncode(code)));
-            Assert.Contains("您已经激活过", mail.Get("RegActive.aspx?code=" + HttpUtility.UrlEncode(code)));
 
             // Her profile, edited in her space (AjaxUser.aspx), then shown there and on her page for visitors.
             Assert.Contains("更新成功", v.Post("AjaxUser.aspx", "t", "upuser", "member_id", fid, "bodyheight", "168", "job", "模特"));
@@ -94,6 +88,53 @@ namespace Community.Tests
                 "WebLogin1$ImageButton1.x", "1", "WebLogin1$ImageButton1.y", "1");
             Assert.Contains("小红" + site.Run, Visitor.Inner(signedIn, "id=\"WebLogin1_dstate\"") ?? signedIn);
             Assert.Contains("小红" + site.Run, Visitor.Inner(v.Get("Default.aspx"), "id=\"dstate\""));
+        }
+
+        /// <summary>The address of a link of a mail (on the site's own host name), as a path on the site served here.</summary>
+        static string LinkOf(string body, string page) => Match(body, "href='http://[^/']+/(" + page + "[^']*)'");
+
+        [Fact]
+        public void RegisteredMemberActivatesFromTheMailRegEmailSends()
+        {
+            site.Member("act", "小青" + site.Run);
+            // RegEmail.aspx takes her address, encrypted (the code of the site's activation links), and mails her the link.
+            var v = new Visitor(site.Host);
+            string code = Common.encrypttools.Encrypt(site.Email("act"), "fire2key");
+            Assert.Contains("激活邮件已发送到 " + site.Email("act"), v.Get("RegEmail.aspx?code=" + HttpUtility.UrlEncode(code)));
+            var mail = Mailbox.To(site.Email("act"));
+            Assert.Equal("netmaster@portal.example", mail.From);
+            string link = LinkOf(mail.Body, "RegActive.aspx");
+            Assert.Contains("恭喜您激活完成", v.Get(link));
+            // The link signed her in: her space is hers.
+            Assert.Contains("小青" + site.Run, v.Get("my_space.aspx"));
+            Assert.Contains("您已经激活过", new Visitor(site.Host).Get(link));
+        }
+
+        [Fact]
+        public void MemberInvitesAFriendByMail()
+        {
+            var v = new Visitor(site.Host);
+            string page = v.Get("RegFans.aspx");
+            // Sent, the page's script sends her on to RegFansOk.aspx.
+            Assert.Contains("regCodeFans.regCodeResult()", v.PostBack("RegFans.aspx", page, "txtEmail", site.Email("friend"), "btnReg", "邀请"));
+            Assert.Contains("邀请已发出", v.Get("RegFansOk.aspx"));
+            var mail = Mailbox.To(site.Email("friend"));
+            Assert.Equal("netmaster@branora.example", mail.From);
+            // The invitation code of the mail is one the site keeps.
+            string code = Match(mail.Body, "<b>邀请码：</b><br /><b>([^<]+)</b>");
+            Assert.Equal(code, LinkOf(mail.Body, "RegMember.aspx").Substring("RegMember.aspx?code=".Length));
+            Assert.Equal("1", v.Post("Ajax_MemberOp.aspx", "op", "2", "code", code));
+        }
+
+        [Fact]
+        public void ActivationMailIsSentAgainOnRequest()
+        {
+            // Ajax_MemberOp op 4: the activation mail to the address of the code.
+            string code = Common.encrypttools.Encrypt(site.Email("again"), "fire2key");
+            Assert.Equal("1", new Visitor(site.Host).Post("Ajax_MemberOp.aspx", "op", "4", "code", code));
+            var mail = Mailbox.To(site.Email("again"));
+            Assert.Equal("netmaster@portal.example", mail.From);
+            Assert.Equal("RegActive.aspx?code=" + code, LinkOf(mail.Body, "RegActive.aspx"));
         }
 
         [Fact]
