@@ -57,7 +57,8 @@ fi
 # The mail server the site's e-mails go to (the code names mail.portal.example and mail.branora.example, port 25;
 # a line of /etc/hosts points them at this machine): Debian's aiosmtpd on 127.0.0.1:25, unless one already answers,
 # taking any account's sign-in and delivering each message to the Maildir .host/mail/Maildir.
-grep -q "mail.portal.example" /etc/hosts || echo "127.0.0.1 mail.portal.example mail.branora.example" >> /etc/hosts
+grep -q "mail.portal.example" /etc/hosts || echo "127.0.0.1 mail.portal.example mail.branora.example" >> /etc/hosts \
+    || echo "add '127.0.0.1 mail.portal.example mail.branora.example' to /etc/hosts for the site's e-mails" >&2
 if ! listening 25; then
     mkdir -p "$root/.host/mail"
     setsid /usr/bin/python3 -c 'import sys, time
