@@ -56,6 +56,17 @@ namespace CALDETEC.Tests
 		/// the money paid on it), in cash on a receipt book of the run, both made at the first call; returns the receipt's code.</summary>
 		internal static string Pay(Browser b, CaldetecSite site, string contractID, string step, string amount)
 		{
+			Book(b, site);
+			b.Get("CALDETEC/Web/Financial/FinancialOperate/PaymentOperate.aspx?nContractID=" + contractID + "&nProductType=1");
+			b.Post(None, null, Row(b, "dgdList", 2, step));
+			b.Post(None, "ibtCollectMoney");
+			Assert.Contains("nProcessID=", b.Url);
+			return Receive(b, amount);
+		}
+
+		/// <summary>The receipt book of the run and an active cash manner, made at the first call.</summary>
+		internal static void Book(Browser b, CaldetecSite site)
+		{
 			if (book == null)
 			{
 				b.Get("CALDETEC/Web/Financial/FinancialOperate/ReceiptBooks.aspx");
@@ -75,10 +86,11 @@ namespace CALDETEC.Tests
 				}
 				book = "SJ" + site.Run;
 			}
-			b.Get("CALDETEC/Web/Financial/FinancialOperate/PaymentOperate.aspx?nContractID=" + contractID + "&nProductType=1");
-			b.Post(None, null, Row(b, "dgdList", 2, step));
-			b.Post(None, "ibtCollectMoney");
-			Assert.Contains("nProcessID=", b.Url);
+		}
+
+		/// <summary>On a step's receipt page: the money paid in cash on the run's book; returns the receipt's code.</summary>
+		internal static string Receive(Browser b, string amount)
+		{
 			string bookID = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + book + "</option>").Groups[1].Value;
 			b.Post(new Dictionary<string, string> { { "ddlPayMethod", manner } }, null, "ddlPayMethod");
 			b.Post(new Dictionary<string, string> { { "ddlReceiptBookCode", bookID } }, null, "ddlReceiptBookCode");

@@ -184,6 +184,34 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void A_tenant_s_rent_is_taken_on_a_receipt_from_the_contract_s_rent_step()
+		{
+			site.SaleSetUp();
+			string building;
+			string house = site.Building("收租楼" + site.Run, 1, 1, out building)[0];
+			Browser b = site.Login();
+			string tenant = "交租人" + site.Run;
+			site.AddCustomer(b, tenant, "125" + site.Run);
+			string contract = Reserve(b, house, tenant, "2500");
+			FinancialOperateTests.Book(b, site);
+
+			// the rent step (收租金) of the explorer's flow opens the contract's payment page, which asks the rent
+			Browser f = Explorer(b, house);
+			string show = Regex.Match(WebUtilityDecode(Link(f, "HouseRentPaymentOperate.aspx")), "ShowUrl=\\.\\./(.*?)\\|\\|").Groups[1].Value;
+			f.Get("CALDETEC/Web/" + show);
+			Assert.Contains(f.Grid("dgdList"), r => r.Length > 6 && r[1] == "收租金" && r[4] == "2500.0000" && r[6] == "2500.0000");
+			f.Post(new Dictionary<string, string>(), null, FinancialOperateTests.Row(f, "dgdList", 1, "收租金"));
+			f.Post(new Dictionary<string, string>(), "ibtCollectMoney");
+			Assert.Contains("HouseRentReceipt.aspx", f.Url);
+			string code = FinancialOperateTests.Receive(f, "2500");
+
+			// the step is paid and the receipt is listed on the contract's payment page
+			f.Get("CALDETEC/Web/" + show);
+			Assert.DoesNotContain(f.Grid("dgdList"), r => r.Length > 1 && r[1] == "收租金");
+			Assert.Contains(f.Grid("dgdReceipt"), r => r.Length > 3 && r[1] == code && r[3] == "2500.0000");
+		}
+
+		[Fact]
 		public void A_let_house_is_given_back_from_the_explorer_s_flow()
 		{
 			site.SaleSetUp();

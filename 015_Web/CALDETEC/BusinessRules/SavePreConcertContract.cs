@@ -17,7 +17,8 @@ namespace CALDETEC.BusinessRules
 		/// <summary>Saves a rent contract as the page left it in the user's nodes (sFunction xmlNode) of the
 		/// scratch files: the contract, its houses and tenants (strFile: RentHouse/HouseItem, Customer/HouseItem with their nContractType, 0 a rent),
 		/// its expenses (strExpenseFile: RentExpense/ExpenseItem) and processes (strProcessFile:
-		/// RentProcess/ProcessItem) by their sOperateFlag (New, Modify, Delete), the houses' rent status for the
+		/// RentProcess/ProcessItem) by their sOperateFlag (New, Modify, Delete; an open process of an expense item asks the
+		/// contract's first expense of that item), the houses' rent status for the
 		/// step SysOperateID (93 temporary agreement, 94 formal contract, 100 renewal, 101 reservation), an event
 		/// for each house and the rent log line. Returns the contract's id, -1 when the save fails.</summary>
 		public int PreConcertSaveControl(string strFile, HouseRentContractDetail oPreContract, HouseRentEventDetail oRentEvent, int nUserID, string xmlNode, string HouseID, string strExpenseFile, string strProcessFile, int SysOperateID, HouseRentLogDetail oRentLog)
@@ -38,7 +39,13 @@ namespace CALDETEC.BusinessRules
 							DbHelper.Param("nContractID", nContractID), DbHelper.Param("nCustomerID", DbHelper.ConvertTo(customer.GetAttribute("nCustomerID"), typeof(int))),
 							DbHelper.Param("sCustomerName", customer.GetAttribute("sCustomerName")), DbHelper.Param("nContractType", DbHelper.ConvertTo(customer.GetAttribute("nContractType"), typeof(int))));
 				SaveItems(UserNode(strExpenseFile, nUserID, xmlNode), "RentExpense/ExpenseItem", "HouseRentExpense", "nRentExpenseID", typeof(HouseRentExpenseDetail), nContractID);
-				SaveItems(UserNode(strProcessFile, nUserID, xmlNode), "RentProcess/ProcessItem", "HouseRentProcess", "nRentProcessID", typeof(HouseRentProcessDetail), nContractID);
+				SaveItems(UserNode(strProcessFile, nUserID, xmlNode), "RentProcess/ProcessItem", "HouseRentProcess", "nRentProcessID", typeof(HouseRentProcessDetail), nContractID, "nHouseRentProcessID");
+				// a process of an expense item (the rent step 99 of item 1302) asks the contract's expense of that item
+				DbHelper.ExecuteNonQuery("update HouseRentProcess set dlMoneyToPay=isnull((select top 1 e.dlPaymentValue from HouseRentExpense e"
+					+ " where e.nContractID=HouseRentProcess.nContractID and e.nExpenseProjectID=HouseRentProcess.nExpenseProjectID order by e.nHouseRentExpenseID), 0)"
+					+ " where nContractID=@nContractID and isnull(nExpenseProjectID, 0)>0 and isnull(dlMoneyToPay, 0)=0 and isnull(nCompleteStatus, 0)=0;"
+					+ " update HouseRentProcess set dlMoneyPayLeft=dlMoneyToPay-isnull(dlMoneyPayed, 0) where nContractID=@nContractID and isnull(nExpenseProjectID, 0)>0",
+					CommandType.Text, DbHelper.Param("nContractID", nContractID));
 				int nRentStatus = SysOperateID == 101 ? 203 : SysOperateID == 93 ? 202 : SysOperateID == 94 || SysOperateID == 100 ? 201 : 0;
 				foreach (int nHouseID in houses)
 				{
@@ -115,8 +122,9 @@ namespace CALDETEC.BusinessRules
 		}
 
 		/// <summary>Writes the items of the user's node to their table for the contract: New adds the row, Modify
-		/// changes the contract's row of the same sKey (adds it when there is none), Delete removes it.</summary>
-		internal static void SaveItems(XmlNode user, string sPath, string sTable, string sKey, Type detailType, int nContractID)
+		/// changes the contract's row of the same sKey (adds it when there is none), Delete removes it. An added row takes its
+		/// key sRowKey, when given, as its sKey (the template's numbers repeat in every contract).</summary>
+		internal static void SaveItems(XmlNode user, string sPath, string sTable, string sKey, Type detailType, int nContractID, string sRowKey = null)
 		{
 			if (user == null)
 				return;
@@ -133,7 +141,11 @@ namespace CALDETEC.BusinessRules
 					DbHelper.ExecuteNonQuery("delete from " + sTable + " where " + sKey + "=@" + sKey + " and nContractID=@nContractID", CommandType.Text, ps);
 				else if (sFlag == "New" || (sFlag == "Modify"
 					&& DbHelper.ExecuteNonQuery(DbHelper.BuildUpdate(sTable, detail, sKey) + " and nContractID=@nContractID", CommandType.Text, ps) == 0))
-					DbHelper.ExecuteScalar(DbHelper.BuildInsert(sTable, detail, ""), CommandType.Text, DbHelper.DetailParams(detail));
+				{
+					object nRowID = DbHelper.ExecuteScalar(DbHelper.BuildInsert(sTable, detail, ""), CommandType.Text, DbHelper.DetailParams(detail));
+					if (sRowKey != null)
+						DbHelper.ExecuteNonQuery("update " + sTable + " set " + sKey + "=" + sRowKey + " where " + sRowKey + "=@nRowID", CommandType.Text, DbHelper.Param("nRowID", Convert.ToInt32(nRowID)));
+				}
 			}
 		}
 	}

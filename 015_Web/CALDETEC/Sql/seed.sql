@@ -119,8 +119,9 @@ GO
 -- The rent contract's lookups (HouseRent/PreConcert), sets no screen maintains but the first: its rent expense item
 -- 1302 (RentPayment, the code the contract's rent is read from; other items are added on SaleFlowParameter), the payment
 -- cycles of an expense (HouseRentPaymentMode), and the rent process template 22000001 the page makes a contract's
--- processes from: the temporary agreement (93), the formal contract (94) and the move-in notice (97), the operations
--- the rent flow controls dispatch on, each nTimeInterval days after the one before.
+-- processes from: the temporary agreement (93), the formal contract (94), the move-in notice (97) and the rent (99, of
+-- the expense item 1302: the contract's rent of that item is what it asks), the operations the rent flow controls
+-- dispatch on, each nTimeInterval days after the one before.
 INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameterValue, sParameterCaption) VALUES
 	(N'RentPayment', N'租赁费用项目', 1302, N'房租', N'房租');
 INSERT INTO HouseRentPaymentMode (sPaymentCycle, sPaymentModeName, sPaymentModeType) VALUES
@@ -131,6 +132,9 @@ INSERT INTO HouseRentProcessTemplate (nTemplateID, nRentProcessID, nSystemOperat
 	(22000001, 1, 93, N'签定临时协议', 1, 0, 0, 0, 1, 0, 0, 0),
 	(22000001, 2, 94, N'签定正式合同', 2, 0, 7, 0, 1, 0, 0, 0),
 	(22000001, 3, 97, N'通知入住', 3, 0, 30, 0, 1, 0, 0, 0);
+INSERT INTO HouseRentProcessTemplate (nTemplateID, nRentProcessID, nSystemOperateID, sItemName, nProcessOrder, nPrefixProcess, nTimeInterval,
+	nCompleteStatus, nProductType, nExpenseProjectID, sExpenseProjectName, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft) VALUES
+	(22000001, 4, 99, N'收租金', 4, 0, 0, 0, 1, 1302, N'房租', 0, 0, 0);
 GO
 
 -- The pages (ids from 2001: a payment template's steps are the operations below 2000).
