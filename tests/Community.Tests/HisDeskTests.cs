@@ -84,6 +84,8 @@ namespace Community.Tests
             v.Get("Web/UserDesk/taskListFmNew.aspx?fun=MAINT");
             Assert.Contains("value=\"MAINT\"", v.Page);
             Assert.Contains("<span class=\"rights\">", v.Page);           // SYSTEM: the account's rights in Maint
+            foreach (string fun in new[] { "DRUG", "SURGRY", "RECKON" })    // controls loaded by names of another case than their code's
+                Assert.Contains("value=\"" + fun + "\"", v.Get("Web/UserDesk/taskListFmNew.aspx?fun=" + fun));
             Assert.DoesNotContain("请重新登录", v.Get("Web/UserDesk/Menu.aspx"));
         }
 
