@@ -110,7 +110,8 @@ CREATE TABLE dm_xq (
 GO
 
 CREATE TABLE dm_xsxwdw_bs (
-	yxdm nvarchar(100) NULL
+	yxdm nvarchar(100) NULL,
+	yxmc nvarchar(100) NULL
 );
 GO
 
@@ -517,6 +518,8 @@ CREATE TABLE zs_bs_jkls (
 	id int IDENTITY(1,1) NOT NULL,
 	bm nvarchar(100) NULL,
 	bz nvarchar(2000) NULL,
+	sfzjk nvarchar(100) NULL,
+	xb nvarchar(100) NULL,
 	xm nvarchar(100) NULL,
 	zbh nvarchar(100) NULL
 );
@@ -1766,7 +1769,9 @@ GO
 
 CREATE TABLE zs_ss_zydm_ftk (
 	yxsh nvarchar(100) NULL,
-	zydm nvarchar(100) NULL
+	zydm nvarchar(100) NULL,
+	nd nvarchar(100) NULL,
+	ksfsm nvarchar(100) NULL
 );
 GO
 
@@ -1995,7 +2000,8 @@ CREATE TABLE zs_xj (
 GO
 
 CREATE TABLE zs_xs_zydm (
-	zydm nvarchar(100) NULL
+	zydm nvarchar(100) NULL,
+	zymc nvarchar(100) NULL
 );
 GO
 
