@@ -2,7 +2,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form id="Form1" runat="server">
 <asp:ListBox ID="lstEmp" runat="server" />
 <asp:ListBox ID="lstSelEmp" runat="server" />
 <asp:Button ID="cmdAdd" runat="server" />

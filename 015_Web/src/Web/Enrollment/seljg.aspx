@@ -2,7 +2,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form id="Form1" runat="server">
 <asp:ListBox ID="EmployeeList" runat="server" />
 <asp:ListBox ID="SelectedEmployeeList" runat="server" />
 <asp:Button ID="cmdAdd" runat="server" />

@@ -4,7 +4,7 @@
 <html>
 <head><title></title></head>
 <body>
-<form runat="server">
+<form id="Form1" runat="server">
 <asp:Label ID="lblmsg" runat="server" />
 <asp:Button ID="Button1" runat="server" />
 <table id="tab1" runat="server"></table>
