@@ -56,6 +56,7 @@ namespace Admissions5.Tests
 			Assert.Matches("msel_SelectTo0[^/]*<option[^>]*value=\"" + user + "\"", b.Html);
 			b.Post(new Dictionary<string, string> { { "msel_SelectFrom0", "admin" } }, null, "msel_Add0");
 			b.Post(new Dictionary<string, string>(), null, "cmdAdd");
+			Assert.Contains("成绩组" + site.Run, b.Html);
 			b.Get("Web/SystemManage/UserGroupManageUser.aspx?id=" + group);
 			Assert.Matches("msel_SelectTo0[^/]*<option[^>]*value=\"admin\"", b.Html);
 

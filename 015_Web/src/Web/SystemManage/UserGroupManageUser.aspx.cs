@@ -113,7 +113,7 @@ namespace Web.SystemManage
 							sql+= " and 1=2";
 						new Comm().ExecuteSql(sql);
 					}
-					Response.Redirect("UserGrouplist.aspx");
+					Response.Redirect("UserGroupList.aspx");
 				}
 				catch(Exception ds)
 				{
