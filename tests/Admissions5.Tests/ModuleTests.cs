@@ -98,6 +98,10 @@ namespace Admissions5.Tests
 			Assert.Contains("王芳", again.Html);
 			Assert.Contains(sqbh1, again.Html);
 			Assert.Contains("己被院系拟面试等待招办确认", again.Html);
+			// Logged in without a query, he gets his form, read only once his college has reviewed it.
+			again.Get("Web/Tmsgl/login.aspx");
+			again.Post(new Dictionary<string, string> { { "txt_user", sqbh1 }, { "txt_password", id } }, "Button1");
+			Assert.Contains("申请信息院系已审核不可以修改", again.Html);
 			// The prints of the print screen for those the colleges passed: the mailing register (the departments', then the
 			// students' own), the labels of their departments and their own (8 a sheet), the labels (3 a sheet).
 			foreach (string[] print in new[] { new[] { "1", "dyyjdjb_print_tms", "'王芳'\\); .*'" + sqbh1 + "'" },
