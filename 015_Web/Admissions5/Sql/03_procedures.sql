@@ -1241,7 +1241,10 @@ AS
 GO
 
 -- dycscjmcfzy_ss: the year's initial scores of the college, major and exam type given (empty:
--- every one), in order of the total, with the rank in the major.
+-- every one), in order of the total, with the rank in the major; the first set also holds what its
+-- print (dycscjmcfzy_ss1, the initial candidates' roster, 31 a sheet, each major on sheets of its own)
+-- writes: the names of the codes, the line in the major (hh, from 0) and the sheet (yh, from 0); the
+-- second set the number of sheets (zys).
 CREATE PROCEDURE dycscjmcfzy_ss_proc
 	@nd nvarchar(10) = NULL,
 	@yxsm nvarchar(10) = '',
@@ -1249,13 +1252,37 @@ CREATE PROCEDURE dycscjmcfzy_ss_proc
 	@ksfsm nvarchar(10) = ''
 AS
 	IF ISNULL(@nd, '') = '' SELECT @nd = zsnd FROM zs_dwxx;
-	SELECT s.yxsm, s.bkzydm, s.ksbh, s.xm, s.ksfsm, c.zzllcj, c.wgycj, c.ywk1cj, c.ywk2cj, c.zf,
-		(SELECT COUNT(*) + 1 FROM zs_sbm s2 JOIN v_zs_ss_cjk c2 ON c2.ksbh = s2.ksbh
-			WHERE s2.nd = s.nd AND s2.bkzydm = s.bkzydm AND c2.zf > c.zf) AS mc
+	SELECT s.nd, s.yxsm, s.bkzydm, s.ksbh, s.xm, s.ksfsm, s.xbm, s.mzm, s.hkszdm, s.zzmmm, s.kslym, s.yjfxm,
+		s.bydwmc, s.byzymc, s.xlm, s.xwm, s.xxgzdw, c.zzllcj, c.wgycj, c.ywk1cj, c.ywk2cj, ISNULL(c.zf, 0) AS zf
+	INTO #f
 	FROM zs_sbm s JOIN v_zs_ss_cjk c ON c.ksbh = s.ksbh
 	WHERE s.nd = @nd AND (ISNULL(@yxsm, '') IN ('', '%') OR s.yxsm = @yxsm) AND (ISNULL(@bkzydm, '') IN ('', '%') OR s.bkzydm = @bkzydm)
-		AND (ISNULL(@ksfsm, '') IN ('', '%') OR s.ksfsm = @ksfsm)
-	ORDER BY s.yxsm, s.bkzydm, c.zf DESC;
+		AND (ISNULL(@ksfsm, '') IN ('', '%') OR s.ksfsm = @ksfsm);
+	SELECT yxsm, bkzydm, COUNT(*) AS n INTO #m FROM #f GROUP BY yxsm, bkzydm;
+	SELECT f.yxsm, f.bkzydm, f.ksbh, f.xm, f.ksfsm, f.zzllcj, f.wgycj, f.ywk1cj, f.ywk2cj, f.zf,
+		(SELECT COUNT(*) + 1 FROM zs_sbm s2 JOIN v_zs_ss_cjk c2 ON c2.ksbh = s2.ksbh
+			WHERE s2.nd = f.nd AND s2.bkzydm = f.bkzydm AND c2.zf > f.zf) AS mc,
+		f.xm AS xm1, CASE f.xbm WHEN '1' THEN N'男' WHEN '2' THEN N'女' ELSE '' END AS xb,
+		(SELECT TOP 1 mz FROM dm_mz WHERE mzm = f.mzm) AS mz,
+		(SELECT TOP 1 dqmc FROM dm_xzqh WHERE xzqh = f.hkszdm) AS hkszd,
+		(SELECT TOP 1 zzmm FROM dm_zzmm WHERE zzmmm = f.zzmmm) AS zzmm,
+		(SELECT TOP 1 ksly FROM dm_ksly WHERE kslym = f.kslym) AS ksly,
+		(SELECT TOP 1 yxmc FROM zs_ss_yxsh WHERE nd = f.nd AND yxsh = f.yxsm) AS xsmc,
+		(SELECT TOP 1 zymc FROM zs_ss_zydm WHERE nd = f.nd AND zydm = f.bkzydm) AS bkzy,
+		(SELECT TOP 1 yjfxmc FROM zs_ss_yjfx WHERE yxsh = f.yxsm AND zydm = f.bkzydm AND yjfxm = f.yjfxm) AS yjfx,
+		(SELECT TOP 1 ksfs FROM dm_ksfs WHERE ksfsm = f.ksfsm) AS ksfs,
+		f.bydwmc AS byyx, f.byzymc,
+		(SELECT TOP 1 xl FROM dm_zhxl WHERE xlm = f.xlm) AS xl,
+		(SELECT TOP 1 xw FROM dm_zhxw WHERE xwm = f.xwm) AS xw,
+		f.zzllcj AS zzll, f.wgycj AS wgy, f.ywk1cj AS ywk1, f.ywk2cj AS ywk2, f.xxgzdw,
+		h.hh, (SELECT ISNULL(SUM((m.n + 30) / 31), 0) FROM #m m
+			WHERE m.yxsm < f.yxsm OR (m.yxsm = f.yxsm AND m.bkzydm < f.bkzydm)) + h.hh / 31 AS yh
+	FROM #f f CROSS APPLY (SELECT COUNT(*) AS hh FROM #f f2 WHERE f2.yxsm = f.yxsm AND f2.bkzydm = f.bkzydm
+		AND (f2.zf > f.zf OR (f2.zf = f.zf AND f2.ksbh < f.ksbh))) h
+	ORDER BY f.yxsm, f.bkzydm, f.zf DESC, f.ksbh;
+	SELECT ISNULL(SUM((n + 30) / 31), 0) AS zys FROM #m;
+	DROP TABLE #f;
+	DROP TABLE #m;
 GO
 
 -- SubjectReportPage (print kmtjsjqd_bs_print): the papers of each doctoral exam subject that the current
