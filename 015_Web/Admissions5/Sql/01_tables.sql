@@ -450,6 +450,7 @@ CREATE TABLE zs_bs_cscj (
 GO
 
 CREATE TABLE zs_bs_cscjtmp1 (
+	id int IDENTITY(1,1) NOT NULL,
 	ksbh nvarchar(100) NULL,
 	bz nvarchar(2000) NULL,
 	cj decimal(10,2) NULL,
