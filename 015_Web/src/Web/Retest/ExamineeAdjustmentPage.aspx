@@ -4,7 +4,18 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="xsmc" HeaderText="院系" ReadOnly="true" />
+<asp:BoundColumn DataField="zymc" HeaderText="专业" ReadOnly="true" />
+<asp:BoundColumn DataField="bklb" HeaderText="报考类别" ReadOnly="true" />
+<asp:BoundColumn DataField="ksly" HeaderText="考生来源" ReadOnly="true" />
+<asp:BoundColumn DataField="dczt" HeaderText="调剂状态" ReadOnly="true" />
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
