@@ -141,6 +141,33 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Retest_an_applicant_of_the_retest_is_transferred_within_the_school_and_back()
+		{
+			Browser b = site.Staff();
+			string ksbh = site.MastersRetestApplicant(b);
+			string[] cm = site.MastersCollegeAndMajor(b);
+			b.Get("Web/Retest/ExamineeAdjustmentPage.aspx");
+			b.Post(new Dictionary<string, string> { { "TransferCollegeDropDown", cm[0] } }, null, "TransferCollegeDropDown");
+			b.Post(new Dictionary<string, string> { { "TransferMajorDropDown", cm[1] }, { b.CheckBoxBefore(ksbh), "on" } }, "ConfirmTransferButton");
+			Assert.Matches(ksbh + "</td>.*已校内调剂", b.Html);
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "CancelTransferButton");
+			Assert.Contains("取消成功!", b.Html);
+			Assert.DoesNotMatch(ksbh + "</td>.*已校内调剂", b.Html);
+		}
+
+		[Fact]
+		public void Admissions2_the_doctoral_supervisors_planned_places_are_saved()
+		{
+			Browser b = site.Staff();
+			string college = site.DoctoralCollegeAndMajor(b)[0], tutor = site.Supervisors(b)[1];
+			b.Get("Web/Admissions2/dsnzrswh_bs.aspx");
+			b.Post(new Dictionary<string, string> { { "DropFaculty", college } }, null, "DropFaculty");
+			b.Post(new Dictionary<string, string> { { b.Name("txtnzsrs"), "3" } }, null, "btnSave");
+			Assert.Contains("保存成功!", b.Html);
+			Assert.Matches(tutor + "</td>.*value=\"3\" name=\"[^\"]*txtnzsrs\"", b.Html);
+		}
+
+		[Fact]
 		public void Retest_the_schools_line_marks_the_applicant_whom_the_list_confirms_and_the_roster_shows()
 		{
 			Browser b = site.Staff();
