@@ -98,6 +98,10 @@ namespace Admissions5.Tests
 			Assert.Contains("王芳", again.Html);
 			Assert.Contains(sqbh1, again.Html);
 			Assert.Contains("己被院系拟面试等待招办确认", again.Html);
+			// Logged in without a query, he gets his form, read only once his college has reviewed it.
+			again.Get("Web/Tmsgl/login.aspx");
+			again.Post(new Dictionary<string, string> { { "txt_user", sqbh1 }, { "txt_password", id } }, "Button1");
+			Assert.Contains("申请信息院系已审核不可以修改", again.Html);
 			// The prints of the print screen for those the colleges passed: the mailing register (the departments', then the
 			// students' own), the labels of their departments and their own (8 a sheet), the labels (3 a sheet).
 			foreach (string[] print in new[] { new[] { "1", "dyyjdjb_print_tms", "'王芳'\\); .*'" + sqbh1 + "'" },
@@ -134,6 +138,33 @@ namespace Admissions5.Tests
 			b.Get("Web/Scores/ScoreListPage.aspx");
 			b.Post(new Dictionary<string, string>(), "btnSearch");
 			Assert.Matches(applicant[0] + "</td><td>钱进</td>.*<td>120.00</td>", b.Html);
+		}
+
+		[Fact]
+		public void Retest_an_applicant_of_the_retest_is_transferred_within_the_school_and_back()
+		{
+			Browser b = site.Staff();
+			string ksbh = site.MastersRetestApplicant(b);
+			string[] cm = site.MastersCollegeAndMajor(b);
+			b.Get("Web/Retest/ExamineeAdjustmentPage.aspx");
+			b.Post(new Dictionary<string, string> { { "TransferCollegeDropDown", cm[0] } }, null, "TransferCollegeDropDown");
+			b.Post(new Dictionary<string, string> { { "TransferMajorDropDown", cm[1] }, { b.CheckBoxBefore(ksbh), "on" } }, "ConfirmTransferButton");
+			Assert.Matches(ksbh + "</td>.*已校内调剂", b.Html);
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "CancelTransferButton");
+			Assert.Contains("取消成功!", b.Html);
+			Assert.DoesNotMatch(ksbh + "</td>.*已校内调剂", b.Html);
+		}
+
+		[Fact]
+		public void Admissions2_the_doctoral_supervisors_planned_places_are_saved()
+		{
+			Browser b = site.Staff();
+			string college = site.DoctoralCollegeAndMajor(b)[0], tutor = site.Supervisors(b)[1];
+			b.Get("Web/Admissions2/dsnzrswh_bs.aspx");
+			b.Post(new Dictionary<string, string> { { "DropFaculty", college } }, null, "DropFaculty");
+			b.Post(new Dictionary<string, string> { { b.Name("txtnzsrs"), "3" } }, null, "btnSave");
+			Assert.Contains("保存成功!", b.Html);
+			Assert.Matches(tutor + "</td>.*value=\"3\" name=\"[^\"]*txtnzsrs\"", b.Html);
 		}
 
 		[Fact]
