@@ -5,7 +5,21 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
+<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" ReadOnly="true" />
+<asp:BoundColumn DataField="sqbh1" ReadOnly="true" Visible="false" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" />
+<asp:BoundColumn DataField="mszy" HeaderText="面试专业" ReadOnly="true" />
+<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" />
+<asp:BoundColumn DataField="mssj" HeaderText="面试时间" SortExpression="mssj" ReadOnly="true" />
+<asp:BoundColumn DataField="msdz" HeaderText="面试地点" ReadOnly="true" />
+<asp:BoundColumn DataField="sm" HeaderText="说明" ReadOnly="true" />
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
@@ -32,10 +46,10 @@
 <asp:DropDownList ID="YearDrop" runat="server" />
 <asp:DropDownList ID="CollegeDrop" runat="server" />
 <asp:DropDownList ID="MajorDrop" runat="server" />
-<asp:DropDownList ID="SourceDrop" runat="server" />
+<asp:DropDownList ID="SourceDrop" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="ExamNumberBox" runat="server" />
-<asp:RadioButton ID="UnpublishedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="PublishedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="UnpublishedRadio" runat="server" AutoPostBack="true" GroupName="fbzt" Text="未发布" Checked="true" />
+<asp:RadioButton ID="PublishedRadio" runat="server" AutoPostBack="true" GroupName="fbzt" Text="已发布" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />

@@ -5,7 +5,20 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
+<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" />
+<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" />
+<asp:BoundColumn DataField="mszy" HeaderText="面试专业" ReadOnly="true" />
+<asp:BoundColumn DataField="mssj" HeaderText="面试时间" SortExpression="mssj" ReadOnly="true" />
+<asp:BoundColumn DataField="msdz" HeaderText="面试地点" ReadOnly="true" />
+<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" />
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
@@ -35,10 +48,10 @@
 <asp:DropDownList ID="YearList" runat="server" />
 <asp:DropDownList ID="CollegeList" runat="server" />
 <asp:DropDownList ID="MajorList" runat="server" />
-<asp:DropDownList ID="SourceList" runat="server" />
+<asp:DropDownList ID="SourceList" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
-<asp:RadioButton ID="rdowqr" runat="server" />
-<asp:RadioButton ID="ConfirmedRadio" runat="server" />
+<asp:RadioButton ID="rdowqr" runat="server" GroupName="qrzt" Text="未确认" Checked="true" />
+<asp:RadioButton ID="ConfirmedRadio" runat="server" GroupName="qrzt" Text="已确认" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <igtxt:WebDateTimeEdit ID="BirthDateBox" runat="server" />
