@@ -5,7 +5,27 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
+<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="mszy" HeaderText="面试专业" ReadOnly="true" />
+<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" />
+<asp:BoundColumn DataField="byyx" HeaderText="毕业学校" ReadOnly="true" />
+<asp:BoundColumn DataField="jccscj" HeaderText="基础成绩" ReadOnly="true" />
+<asp:BoundColumn DataField="bkzhcj" HeaderText="本科综合成绩" ReadOnly="true" />
+<asp:BoundColumn DataField="fscj" HeaderText="复试成绩" ReadOnly="true" />
+<asp:BoundColumn DataField="zcj" HeaderText="总成绩" SortExpression="zcj" ReadOnly="true" />
+<asp:TemplateColumn HeaderText="审核状态"><ItemTemplate><asp:Label ID="lblsqshzt" runat="server" Visible="false" Text='<%# Eval("sqshzt") %>' /><%# Eval("status") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="录取状态"><ItemTemplate><asp:Label ID="lbllqbj" runat="server" Visible="false" Text='<%# Eval("lqbj") %>' /><asp:DropDownList ID="drplqfs" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drplqfs_SelectedIndexChanged"><asp:ListItem Value="">请选择</asp:ListItem><asp:ListItem Value="1">拟录取</asp:ListItem><asp:ListItem Value="0">不录取</asp:ListItem></asp:DropDownList></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="录取专业"><ItemTemplate><asp:Label ID="lbllqzy" runat="server" Visible="false" Text='<%# Eval("lqzydm") %>' /><asp:DropDownList ID="drplqzy" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="导师"><ItemTemplate><asp:Label ID="lblds" runat="server" Visible="false" Text='<%# Eval("dsbh") %>' /><asp:DropDownList ID="drpds" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="btnSave" runat="server" CommandName="Update" Text="保存" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
@@ -36,13 +56,13 @@
 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:TextBox ID="txtksbh" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
-<asp:RadioButton ID="rdowcl" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdoblq" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdonlq" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdPint1" runat="server" />
+<asp:RadioButton ID="rdowcl" runat="server" AutoPostBack="true" GroupName="lqzt" Text="未处理" Checked="true" />
+<asp:RadioButton ID="rdoblq" runat="server" AutoPostBack="true" GroupName="lqzt" Text="不录取" />
+<asp:RadioButton ID="rdonlq" runat="server" AutoPostBack="true" GroupName="lqzt" Text="拟录取" />
+<asp:LinkButton ID="cmdPint1" runat="server" Text="打印录取审核表" />
 <asp:DataGrid ID="dgExcel" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
-<asp:DropDownList ID="drpksly" runat="server" />
+<asp:DropDownList ID="drpksly" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 </form>
 </body>
