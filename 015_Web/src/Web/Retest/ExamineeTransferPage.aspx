@@ -4,7 +4,23 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" ReadOnly="true" />
+<asp:BoundColumn DataField="zzllcj" HeaderText="政治" ReadOnly="true" />
+<asp:BoundColumn DataField="wgycj" HeaderText="外语" ReadOnly="true" />
+<asp:BoundColumn DataField="ywk1cj" HeaderText="业务课一" ReadOnly="true" />
+<asp:BoundColumn DataField="ywk2cj" HeaderText="业务课二" ReadOnly="true" />
+<asp:BoundColumn DataField="zf" HeaderText="总分" SortExpression="zf" ReadOnly="true" />
+<asp:BoundColumn DataField="dczt" HeaderText="调出状态" ReadOnly="true" />
+<asp:BoundColumn DataField="tjdw" HeaderText="调剂单位" ReadOnly="true" />
+<asp:BoundColumn DataField="bz" HeaderText="时间段" ReadOnly="true" />
+<asp:BoundColumn DataField="bz1" HeaderText="调剂记录" ReadOnly="true" />
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="collegeList" runat="server" AutoPostBack="true" />
@@ -37,23 +53,23 @@
 <asp:HyperLink ID="cmdExit" runat="server" />
 <asp:Button ID="confirmTransferButton" runat="server" />
 <asp:Button ID="cancelTransferButton" runat="server" />
-<asp:RadioButton ID="transferYesRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="transferNoRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="transferYesRadio" runat="server" AutoPostBack="true" GroupName="dczt" Text="已调出" />
+<asp:RadioButton ID="transferNoRadio" runat="server" AutoPostBack="true" GroupName="dczt" Text="未调出" Checked="true" />
 <asp:ImageButton ID="confirmExportButton" runat="server" />
 <asp:ImageButton ID="cancelExportButton" runat="server" />
 <asp:DropDownList ID="targetSchoolList" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" />
 <asp:CheckBox ID="timeSlotCheck" runat="server" />
 <asp:CheckBox ID="transferRecordCheck" runat="server" />
-<asp:RadioButton ID="admittedRadio" runat="server" />
-<asp:RadioButton ID="rdowfs" runat="server" />
-<asp:RadioButton ID="nationalLineRadio" runat="server" />
+<asp:RadioButton ID="admittedRadio" runat="server" GroupName="tj" />
+<asp:RadioButton ID="rdowfs" runat="server" GroupName="tj" />
+<asp:RadioButton ID="nationalLineRadio" runat="server" GroupName="tj" />
 <asp:LinkButton ID="printNoticeLink" runat="server" />
 <asp:LinkButton ID="printReceipt8Link" runat="server" />
 <asp:LinkButton ID="printReceipt3Link" runat="server" />
 <asp:LinkButton ID="printAdmitLink" runat="server" />
 <asp:LinkButton ID="printTimetableLink" runat="server" />
-<asp:LinkButton ID="Linkbutton1" runat="server" />
+<asp:LinkButton ID="Linkbutton1" runat="server" Text="打印" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>
