@@ -113,6 +113,31 @@ namespace Admissions5.Tests
 				staff.Get("Web/Tmsgl/" + print[1] + ".aspx");
 				Assert.Matches(print[2], staff.Html);
 			}
+
+			// The office publishes his interview (PublishInterviewPage) and confirms it (RecommendedAdmissionPage, status 3); his
+			// college proposes him for admission (tmsnlqgl: 拟录取, the major, the supervisor, 保存; status 4), its proposed list
+			// and both prints (the list, his review form) show him.
+			staff.Get("Web/Tmsgl/PublishInterviewPage.aspx");
+			staff.Post(new Dictionary<string, string> { { row(sqbh1) + "$chkSel", "on" }, { "InterviewTimeBox", "3月1日" }, { "InterviewPlaceBox", "主楼101" } }, "Image1");
+			Assert.Contains("发布成功!", staff.Html);
+			staff.Get("Web/Tmsgl/RecommendedAdmissionPage.aspx");
+			staff.Post(new Dictionary<string, string> { { row(sqbh1) + "$chkSel", "on" } }, "Image1");
+			Assert.Contains("保存成功!", staff.Html);
+			staff.Get("Web/Tmsgl/tmsnlqgl.aspx");
+			staff.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+			string r1 = row(sqbh1);
+			staff.Post(new Dictionary<string, string> { { r1 + "$drplqfs", "1" } }, null, r1 + "$drplqfs");
+			string tutor = System.Text.RegularExpressions.Regex.Match(staff.Html, "name=\"" + System.Text.RegularExpressions.Regex.Escape(r1) + "\\$drpds\"[^>]*>\\s*<option value=\"\">[^<]*</option>\\s*<option value=\"([^\"]+)\"").Groups[1].Value;
+			staff.Post(new Dictionary<string, string> { { r1 + "$drplqzy", cm[1] }, { r1 + "$drpds", tutor } }, null, r1 + "$btnSave");
+			Assert.Contains("保存成功！", staff.Html);
+			staff.Post(new Dictionary<string, string> { { "lqzt", "rdonlq" } }, null, "rdonlq");
+			Assert.Matches(">" + sqbh1 + "</a>.*己被院系拟录取等待招办确认", staff.Html);
+			staff.Post(new Dictionary<string, string> { { row(sqbh1) + "$chkSel", "on" } }, null, "cmdPint1");
+			Assert.Contains("window.open('lqshb_print.aspx')", staff.Html);
+			staff.Get("Web/Tmsgl/lqshb_print.aspx");
+			Assert.Matches("'王芳'.*'" + unit + "'", staff.Html);
+			staff.Get("Web/Tmsgl/tmsnlqPint.aspx");
+			Assert.Matches("拟录取考生一览表'.*'" + sqbh1 + "'\\); .*'王芳'", staff.Html);
 		}
 
 		/// <summary>A recommended student of the graduate school <paramref name="school"/> applies (register) for the masters'
@@ -153,6 +178,57 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "CancelTransferButton");
 			Assert.Contains("取消成功!", b.Html);
 			Assert.DoesNotMatch(ksbh + "</td>.*已校内调剂", b.Html);
+		}
+
+		[Fact]
+		public void Retest_an_applicant_is_transferred_out_to_another_unit_printed_and_taken_back()
+		{
+			Browser b = site.Staff();
+			string ksbh = site.MastersApplicant(b)[0], unit = "9" + site.Run.Substring(2);
+			b.Get("Web/SystemManage/PostalUnitSettings.aspx");
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "dw.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table>"
+				+ "<dwdm>" + unit + "</dwdm><dwmc>人民大学</dwmc><zgbmm /><zgbm /><xzlbm /><xzlb /><cclbm /><cclb /><szssm /><szss /></Table></NewDataSet>" } });
+			Assert.Contains("导入成功", b.Html);
+			b.Get("Web/Retest/ExamineeTransferPage.aspx");
+			b.Post(new Dictionary<string, string> { { "examineeNoBox", ksbh } }, "Image1");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" }, { "targetSchoolList", unit }, { "timeSlotCheck", "on" } }, "confirmExportButton");
+			Assert.Contains("提交成功!", b.Html);
+			b.Post(new Dictionary<string, string> { { "dczt", "transferYesRadio" } }, null, "transferYesRadio");
+			Assert.Matches(ksbh + "</td>.*己调出.*人民大学</td><td>是", b.Html);
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, null, "Linkbutton1");
+			Assert.Contains("window.open('Kstjwxdccl_print_ss.aspx')", b.Html);
+			b.Get("Web/Retest/Kstjwxdccl_print_ss.aspx");
+			Assert.Matches("'钱进'.*'" + ksbh + "'.*'人民大学'", b.Html);
+			b.Get("Web/Retest/ExamineeTransferPage.aspx");
+			b.Post(new Dictionary<string, string> { { "dczt", "transferYesRadio" } }, null, "transferYesRadio");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "cancelExportButton");
+			Assert.DoesNotContain(ksbh, b.Html);
+		}
+
+		[Fact]
+		public void Retest_a_transfer_applicant_applies_logs_in_changes_his_form_and_sees_it_under_review()
+		{
+			string[] cm = site.MastersCollegeAndMajor(site.Staff());
+			string ksbh = "1000166" + site.Run + "55", id = "1101012000030" + site.Run;
+			Browser a = new Browser(site.Host.Url(""));
+			a.Get("Web/Retest/register.aspx");
+			a.Post(new Dictionary<string, string> { { "SubmitCollegeList", cm[0] } }, null, "SubmitCollegeList");
+			a.Post(new Dictionary<string, string> { { "SubmitMajorList", cm[1] } }, null, "SubmitMajorList");
+			a.Post(new Dictionary<string, string> { { "ExamineeNoBox", ksbh }, { "NameBox", "孙调" }, { "IdNumberBox", id }, { "BirthDateBox", "2000-03-03" },
+				{ "ExamMethodList", "21" }, { "IdTypeList", "01" }, { "PoliticalTheoryScoreBox", "60" }, { "ForeignLanguageScoreBox", "55" }, { "Subject1ScoreBox", "100" },
+				{ "Subject2ScoreBox", "90" }, { "TotalScoreBox", "305" }, { "Subject1NameBox", "数学一" }, { "Subject2NameBox", "专业基础" }, { "PhoneBox", "139" } }, "Imagebutton1");
+			Assert.Contains("result.aspx", a.Url);
+			Assert.Contains(ksbh, a.Html);
+			a = new Browser(site.Host.Url(""));
+			a.Get("Web/Retest/login.aspx");
+			a.Post(new Dictionary<string, string> { { "txt_user", ksbh }, { "txt_password", id } }, "Button1");
+			Assert.Contains("tjxxedit_ss.aspx", a.Url);
+			Assert.Equal("孙调", Browser.Fields(a.Html)["NameBox"]);
+			a.Post(new Dictionary<string, string> { { "PhoneBox", "13900000000" } }, "Imagebutton1");
+			Assert.Contains("修改成功！", a.Html);
+			Assert.Equal("13900000000", Browser.Fields(a.Html)["PhoneBox"]);
+			a.Get("Web/Retest/ReviewStatusPage.aspx");
+			Assert.Contains("审核中", a.Html);
 		}
 
 		[Fact]
