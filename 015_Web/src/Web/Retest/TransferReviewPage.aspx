@@ -4,7 +4,23 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:BoundColumn DataField="ksbh" ReadOnly="true" Visible="false" />
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" ReadOnly="true" />
+<asp:BoundColumn DataField="ybkdw" HeaderText="原报考单位" ReadOnly="true" />
+<asp:BoundColumn DataField="ybkzy" HeaderText="原报考专业" ReadOnly="true" />
+<asp:BoundColumn DataField="tjyx" HeaderText="调剂院系" ReadOnly="true" />
+<asp:BoundColumn DataField="nd" ReadOnly="true" Visible="false" />
+<asp:BoundColumn DataField="tjzy" HeaderText="调剂专业" ReadOnly="true" />
+<asp:BoundColumn DataField="bklb" HeaderText="报考类别" ReadOnly="true" />
+<asp:BoundColumn DataField="ksly" HeaderText="考生来源" ReadOnly="true" />
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Update" Text="修改" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
@@ -35,9 +51,9 @@
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:CheckBox ID="RowSelectCheck" runat="server" />
 <asp:TextBox ID="CollegeOpinionBox" runat="server" />
-<asp:RadioButton ID="UnreviewedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="VoidedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="ReviewedRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="UnreviewedRadio" runat="server" AutoPostBack="true" GroupName="shzt" Text="未审核" Checked="true" />
+<asp:RadioButton ID="VoidedRadio" runat="server" AutoPostBack="true" GroupName="shzt" Text="已作废" />
+<asp:RadioButton ID="ReviewedRadio" runat="server" AutoPostBack="true" GroupName="shzt" Text="已审核" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

@@ -4,7 +4,23 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:BoundColumn DataField="ksbh" ReadOnly="true" Visible="false" />
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" ReadOnly="true" />
+<asp:BoundColumn DataField="ybkdw" HeaderText="原报考单位" ReadOnly="true" />
+<asp:BoundColumn DataField="ybkzy" HeaderText="原报考专业" ReadOnly="true" />
+<asp:BoundColumn DataField="tjyx" HeaderText="调剂院系" ReadOnly="true" />
+<asp:BoundColumn DataField="nd" ReadOnly="true" Visible="false" />
+<asp:BoundColumn DataField="tjzy" HeaderText="调剂专业" ReadOnly="true" />
+<asp:BoundColumn DataField="status" HeaderText="复试状态" ReadOnly="true" />
+<asp:BoundColumn DataField="shyj" HeaderText="审核意见" ReadOnly="true" />
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Update" Text="修改" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
@@ -29,8 +45,8 @@
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="cmdExit" runat="server" />
 <input type="image" id="Image1" runat="server" />
-<asp:RadioButton ID="YesRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="NoRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="YesRadio" runat="server" AutoPostBack="true" GroupName="qdzt" Text="已确定" />
+<asp:RadioButton ID="NoRadio" runat="server" AutoPostBack="true" GroupName="qdzt" Text="未确定" Checked="true" />
 <asp:ImageButton ID="ConfirmRetestButton" runat="server" />
 <asp:ImageButton ID="CancelRetestButton" runat="server" />
 <asp:TextBox ID="TextBox1" runat="server" />
