@@ -206,7 +206,7 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
-		public void Retest_a_transfer_applicant_applies_logs_in_changes_his_form_and_sees_it_under_review()
+		public void Retest_a_transfer_applicant_applies_logs_in_changes_his_form_and_is_passed_by_his_college_and_the_office()
 		{
 			string[] cm = site.MastersCollegeAndMajor(site.Staff());
 			string ksbh = "1000166" + site.Run + "55", id = "1101012000030" + site.Run;
@@ -228,7 +228,25 @@ namespace Admissions5.Tests
 			Assert.Contains("修改成功！", a.Html);
 			Assert.Equal("13900000000", Browser.Fields(a.Html)["PhoneBox"]);
 			a.Get("Web/Retest/ReviewStatusPage.aspx");
-			Assert.Contains("审核中", a.Html);
+			Assert.Contains("审核中......", a.Html);
+
+			// His college passes him (TransferReviewPage), the office confirms him for the retest (tjksfssh_ss: he is put among
+			// the registrations, marked for the retest), and he sees each step.
+			Browser staff = site.Staff();
+			Func<string> box = () => System.Text.RegularExpressions.Regex.Match(staff.Html, "<td>" + ksbh + "</td>.*?name=\"([^\"]*\\$chkSel)\"").Groups[1].Value;
+			staff.Get("Web/Retest/TransferReviewPage.aspx");
+			staff.Post(new Dictionary<string, string> { { box(), "on" }, { "CollegeOpinionBox", "同意调剂" } }, "ConfirmPassButton");
+			Assert.Contains("提交成功!", staff.Html);
+			a.Get("Web/Retest/ReviewStatusPage.aspx");
+			Assert.Contains("院系己审核,招办审核中", a.Html);
+			Assert.Contains("同意调剂", a.Html);
+			staff.Get("Web/Retest/tjksfssh_ss.aspx");
+			staff.Post(new Dictionary<string, string> { { box(), "on" }, { "ReviewOpinionBox", "准予复试" } }, "ConfirmRetestButton");
+			Assert.Contains("提交成功!", staff.Html);
+			staff.Post(new Dictionary<string, string> { { "qdzt", "YesRadio" } }, null, "YesRadio");
+			Assert.Matches(ksbh + "</td><td>.*复试己确定", staff.Html);
+			a.Get("Web/Retest/ReviewStatusPage.aspx");
+			Assert.Contains("招办己审核", a.Html);
 		}
 
 		[Fact]
