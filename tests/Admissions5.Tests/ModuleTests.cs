@@ -47,7 +47,7 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
-		public void Tmsgl_recommended_students_apply_the_office_and_the_colleges_review_them_and_the_prints_show_them()
+		public void Tmsgl_recommended_students_apply_are_reviewed_interviewed_proposed_for_admission_and_confirmed_and_the_prints_show_them()
 		{
 			Browser staff = site.Staff();
 			string[] cm = site.MastersCollegeAndMajor(staff);
@@ -138,6 +138,15 @@ namespace Admissions5.Tests
 			Assert.Matches("'王芳'.*'" + unit + "'", staff.Html);
 			staff.Get("Web/Tmsgl/tmsnlqPint.aspx");
 			Assert.Matches("拟录取考生一览表'.*'" + sqbh1 + "'\\); .*'王芳'", staff.Html);
+			// The office confirms the proposal (zbylqsh, status 5), and he sees it.
+			staff.Get("Web/Tmsgl/zbylqsh.aspx");
+			staff.Post(new Dictionary<string, string> { { row(sqbh1) + "$chkSel", "on" } }, "Image6");
+			Assert.Contains("审核成功!", staff.Html);
+			staff.Post(new Dictionary<string, string> { { "shzt", "rdoys" } }, null, "rdoys");
+			Assert.Matches(">" + sqbh1 + "</a>.*招办确认拟录取", staff.Html);
+			again.Get("Web/Tmsgl/login.aspx?oid=search");
+			again.Post(new Dictionary<string, string> { { "txt_user", sqbh1 }, { "txt_password", id } }, "Button1");
+			Assert.Contains("招办确认拟录取", again.Html);
 		}
 
 		/// <summary>A recommended student of the graduate school <paramref name="school"/> applies (register) for the masters'
