@@ -13,7 +13,7 @@
 <asp:Label ID="Label6" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:RadioButtonList ID="rbtQueryType" runat="server" />
+<asp:RadioButtonList ID="rbtQueryType" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:TextBox ID="txtUserID" runat="server" />
 <asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
@@ -21,7 +21,7 @@
 <asp:DropDownList ID="ddlUnitID" runat="server" />
 <asp:DropDownList ID="ddlFloorNo" runat="server" />
 <asp:TextBox ID="txtDate" runat="server" />
-<asp:DropDownList ID="ddlFunctionID" runat="server" />
+<asp:DropDownList ID="ddlFunctionID" runat="server"><asp:ListItem Value="-1">全部</asp:ListItem><asp:ListItem Value="3">认购</asp:ListItem><asp:ListItem Value="5">合同生成</asp:ListItem><asp:ListItem Value="6">合同签署</asp:ListItem><asp:ListItem Value="8">办理收楼</asp:ListItem><asp:ListItem Value="9">办理按揭</asp:ListItem><asp:ListItem Value="66">付款</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label5" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
