@@ -731,6 +731,15 @@ INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameter
 	(N'AllotTypeID', N'核算类型', 5, N'楼栋', N'楼栋');
 GO
 
+-- The product types the verification codes are set for, by the number VerificationSetting switches on (-1 all of them,
+-- 1 houses, 2 parkings, 3 fitments).
+INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameterValue, sParameterCaption) VALUES
+	(N'ProductType', N'产品类型', -1, N'集合', N'集合'),
+	(N'ProductType', N'产品类型', 1, N'房屋', N'房屋'),
+	(N'ProductType', N'产品类型', 2, N'车位', N'车位'),
+	(N'ProductType', N'产品类型', 3, N'装修', N'装修');
+GO
+
 -- The states of a payment the receipt check names by number (nHistoryStatus: 1 the payment counts, 0 it was undone).
 INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameterValue, sParameterCaption) VALUES
 	(N'HistoryStatus', N'交款状态', 0, N'历史', N'历史'),
