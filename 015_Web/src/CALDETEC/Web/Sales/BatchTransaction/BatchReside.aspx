@@ -4,11 +4,11 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" DataValueField="nProjectID" DataTextField="sProjectName" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" DataValueField="nRegionID" DataTextField="sRegionName" />
 <asp:Label ID="lblPeriod" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" DataValueField="nID" DataTextField="sPeriodName" />
 <asp:Label ID="lblBuilding" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" />
 <asp:Image ID="Image1" runat="server" />
@@ -57,7 +57,7 @@
 <asp:Label ID="lblOppr" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+<asp:DropDownList ID="ddlBuilding" runat="server" DataValueField="nBuildingID" DataTextField="sBuildingName" />
 </form>
 </body>
 </html>
