@@ -58,7 +58,7 @@
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
-<asp:RadioButtonList ID="rblFinishFlag" runat="server" />
+<asp:RadioButtonList ID="rblFinishFlag" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">未生成</asp:ListItem><asp:ListItem Value="1">已生成</asp:ListItem></asp:RadioButtonList>
 <asp:DropDownList ID="ddlCurrencySystem" runat="server" />
 <asp:TextBox ID="txtMoneyToPay" runat="server" />
 <asp:DropDownList ID="ddlSaleActor" runat="server" />
