@@ -8,11 +8,11 @@
 <asp:TextBox ID="txtOnRecordDate" runat="server" />
 <asp:TextBox ID="txtHaveRecordDate" runat="server" />
 <asp:TextBox ID="txtHousePaperCode" runat="server" />
-<asp:TextBox ID="txtHousePaperCharge" runat="server" />
+<asp:TextBox ID="txtHousePaperCharge" runat="server" Text="0" />
 <asp:TextBox ID="txtTransactDate" runat="server" />
 <asp:TextBox ID="txtStampTax" runat="server" />
-<asp:TextBox ID="txtOtherCharge" runat="server" />
-<asp:TextBox ID="txtContractTax" runat="server" />
+<asp:TextBox ID="txtOtherCharge" runat="server" Text="0" />
+<asp:TextBox ID="txtContractTax" runat="server" Text="0" />
 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
@@ -26,8 +26,8 @@
 <asp:RangeValidator ID="rgvDate6" runat="server" Visible="false" />
 <asp:ImageButton ID="ImgBtnAdd" runat="server" />
 <asp:ImageButton ID="ImgBtnClose" runat="server" />
-<asp:TextBox ID="txtApplique" runat="server" />
-<asp:TextBox ID="txtBlueStampJoinCharge" runat="server" />
+<asp:TextBox ID="txtApplique" runat="server" Text="0" />
+<asp:TextBox ID="txtBlueStampJoinCharge" runat="server" Text="0" />
 <asp:TextBox ID="txtTotal" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
@@ -37,9 +37,9 @@
 <asp:RegularExpressionValidator ID="RegularExpressionValidator6" runat="server" Visible="false" />
 <asp:RegularExpressionValidator ID="revGreenArea" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
-<asp:TextBox ID="txtMappingMoney" runat="server" />
-<asp:TextBox ID="txtPublicMaintainFund" runat="server" />
-<asp:TextBox ID="txtTradeCharge" runat="server" />
+<asp:TextBox ID="txtMappingMoney" runat="server" Text="0" />
+<asp:TextBox ID="txtPublicMaintainFund" runat="server" Text="0" />
+<asp:TextBox ID="txtTradeCharge" runat="server" Text="0" />
 <asp:RegularExpressionValidator ID="Regularexpressionvalidator7" runat="server" Visible="false" />
 <asp:ImageButton ID="ibtAgencyPayment1" runat="server" />
 <asp:Panel ID="pnlUC" runat="server" />
@@ -59,7 +59,7 @@
 <asp:TextBox ID="txtTakePaperCertificate" runat="server" />
 <asp:ImageButton ID="ibtnSave" runat="server" />
 <asp:TextBox ID="txtHousePaperTogetherCode" runat="server" />
-<asp:TextBox ID="txtHousePaperID" runat="server" />
+<asp:TextBox ID="txtHousePaperID" runat="server" Text="0" />
 <asp:TextBox ID="txtTakePaperMan" runat="server" />
 <asp:TextBox ID="txtUnitiveCode" runat="server" />
 <asp:DropDownList ID="ddlDataName" runat="server" />
