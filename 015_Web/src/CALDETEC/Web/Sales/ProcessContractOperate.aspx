@@ -38,7 +38,7 @@
 <asp:LinkButton ID="lbtSelectCustomer" runat="server" />
 <asp:LinkButton ID="lbtStart" runat="server" />
 <asp:LinkButton ID="lbtAdjuestProcess" runat="server" />
-<asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdH2C" runat="server" SelectedIndex="0" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
