@@ -64,10 +64,10 @@
 <asp:LinkButton ID="lbtAdjuestProcess" runat="server" />
 <asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
 <asp:RangeValidator ID="rvSaleTime" runat="server" Visible="false" />
-<asp:TextBox ID="txtPrecedencyID" runat="server" />
+<asp:TextBox ID="txtPrecedencyID" runat="server" Text="0" />
 <asp:TextBox ID="txtPrecedencyMoney" runat="server" />
 <asp:TextBox ID="txtSaleTotalPriceCopy" runat="server" />
-<asp:TextBox ID="txtTemplateTypeID" runat="server" />
+<asp:TextBox ID="txtTemplateTypeID" runat="server" Text="0" />
 <asp:Image ID="Image6" runat="server" />
 <asp:Label ID="txtHouseName" runat="server" />
 <asp:Label ID="txtUnitPrice" runat="server" />
@@ -87,13 +87,13 @@
 <asp:DropDownList ID="ddlPaymentMethod" runat="server" />
 <asp:DropDownList ID="ddlCurrencySystem" runat="server" />
 <asp:Label ID="lblMortgagePercent" runat="server" />
-<asp:TextBox ID="txtMortgagePercent" runat="server" />
+<asp:TextBox ID="txtMortgagePercent" runat="server" Text="0" />
 <asp:TextBox ID="txtDiscount" runat="server" />
-<asp:TextBox ID="txtPreferentialPrice" runat="server" />
+<asp:TextBox ID="txtPreferentialPrice" runat="server" Text="0" />
 <asp:Label ID="lblSaleArea" runat="server" />
 <asp:TextBox ID="txtSaleArea" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlSaleAreaType" runat="server" />
+<asp:DropDownList ID="ddlSaleAreaType" runat="server"><asp:ListItem Value="1">销售面积</asp:ListItem><asp:ListItem Value="2">套内面积</asp:ListItem><asp:ListItem Value="3">协议面积</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />
 <asp:TextBox ID="txtSaleTotalPrices" runat="server" />
 <asp:DropDownList ID="ddlUsers" runat="server" />
@@ -104,7 +104,7 @@
 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="txtEditType" runat="server" />
+<asp:TextBox ID="txtEditType" runat="server" Text="0" />
 <asp:CheckBox ID="ckbCacl" runat="server" />
 <asp:ImageButton ID="ibtCreateProcessAgain" runat="server" />
 <asp:ImageButton ID="ibtContractPrior" runat="server" />
