@@ -17,7 +17,7 @@
 <asp:DataGrid ID="dgdPrecedency" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPrecedencyContractID" /><asp:BoundColumn DataField="sPriorityNo" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sContactPhone" /><asp:BoundColumn DataField="dtSalesTime" /><asp:BoundColumn DataField="dtExpireDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSignDateStart" runat="server" />
 <asp:TextBox ID="txtdtSignDateEnd" runat="server" />
-<asp:DropDownList ID="ddlActivityStatus" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="ddlActivityStatus" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">全部</asp:ListItem><asp:ListItem Value="1">有效</asp:ListItem><asp:ListItem Value="0">退出</asp:ListItem><asp:ListItem Value="2">已转合同</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="ibtSearch" runat="server" />
 <asp:RangeValidator ID="rgvSignDateStart" runat="server" ControlToValidate="txtSignDateStart" Enabled="false" />
 <asp:RangeValidator ID="rgvSignDateEnd" runat="server" ControlToValidate="txtdtSignDateEnd" Enabled="false" />
