@@ -54,7 +54,7 @@
 <asp:Label ID="Label8" runat="server" />
 <asp:DropDownList ID="ddlGraduate" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlEntityType" runat="server" />
+<asp:DropDownList ID="ddlEntityType" runat="server"><asp:ListItem Value="0"></asp:ListItem><asp:ListItem Value="1">个人客户</asp:ListItem><asp:ListItem Value="2">公司客户</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label9" runat="server" />
 <asp:DropDownList ID="ddlDevelopType" runat="server" />
 <asp:Label ID="Label10" runat="server" />
