@@ -52,11 +52,11 @@
 <asp:Label ID="Label7" runat="server" />
 <asp:ImageButton ID="btnBaseInfo" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlGraduate" runat="server" />
+<asp:DropDownList ID="ddlGraduate" runat="server" DataValueField="nID" DataTextField="sParameterCaption" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlEntityType" runat="server"><asp:ListItem Value="0"></asp:ListItem><asp:ListItem Value="1">个人客户</asp:ListItem><asp:ListItem Value="2">公司客户</asp:ListItem></asp:DropDownList>
+<asp:DropDownList ID="ddlEntityType" runat="server"><asp:ListItem Value="0" Text="" /><asp:ListItem Value="1">个人客户</asp:ListItem><asp:ListItem Value="2">公司客户</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlDevelopType" runat="server" />
+<asp:DropDownList ID="ddlDevelopType" runat="server" DataValueField="nID" DataTextField="sParameterCaption" />
 <asp:Label ID="Label10" runat="server" />
 <asp:TextBox ID="txtNativePlace" runat="server" />
 <asp:Label ID="Label11" runat="server" />
