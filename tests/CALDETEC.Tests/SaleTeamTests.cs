@@ -58,5 +58,22 @@ namespace CALDETEC.Tests
 			Select(b, "dgdCust", 2, customer);
 			Assert.Contains(b.Grid("dgdC2O"), r => r.Length > 3 && r[2] == member && r[3] == "信息共享");
 		}
+
+		[Fact]
+		public void The_customer_query_of_the_lead_salesman_page_selects_customers_by_kind()
+		{
+			Browser b = site.Login();
+			string customer = "查询客户" + site.Run;
+			site.AddCustomer(b, customer, "131" + site.Run);
+			// STProjectAttemper's query (CustomerQuery, base information): its customers of a kind; the registration and
+			// birth dates the query fills in for a new template are cleared (they are open, see README)
+			foreach (string kind in new[] { "2", "1" })
+			{
+				b.Get("CALDETEC/Web/SaleTeam/STProjectAttemper.aspx");
+				b.Post(new Dictionary<string, string>(), "ibtCustQry");
+				b.Post(new Dictionary<string, string> { { "chkBaseInfo", "on" }, { "ddlEntityType", kind }, { "txtBirthDay", "" }, { "txtRegisteredTimeStart", "" } }, "btnOK");
+				Assert.Equal(kind == "1", b.Grid("dgdCust").Any(r => r.Contains(customer)));
+			}
+		}
 	}
 }
