@@ -217,6 +217,14 @@ namespace CALDETEC.DataAccess
 
 		public ProcessEntryDetail[] GetSaleProcessesInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
+			// the move-in pages (InformResident, MoveInTransact, BatchReside) hand the conditions before the field names
+			if (sFieldNames != null && sConditions != null && Array.TrueForAll(sConditions, c => c != null && System.Text.RegularExpressions.Regex.IsMatch(c, @"^\s*\w+\s*$"))
+				&& Array.TrueForAll(sFieldNames, c => c != null && !System.Text.RegularExpressions.Regex.IsMatch(c, @"^\s*\w+\s*$")))
+			{
+				string[] sNames = sConditions;
+				sConditions = sFieldNames;
+				sFieldNames = sNames;
+			}
 			string sSql = DbHelper.BuildSelect("ProcessEntry", sFields, sFieldNames, sConditions);
 			return DbHelper.Select<ProcessEntryDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
