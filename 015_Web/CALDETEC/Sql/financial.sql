@@ -2629,10 +2629,10 @@ AS
 	END
 	SELECT TOP 1 @dlIn = CASE WHEN ISNULL(nIsLocalSystem, 0) = 1 OR ISNULL(dlInExchangeRate, 0) = 0 THEN 1 ELSE dlInExchangeRate END
 		FROM CurrencySystems WHERE nCompanyID = @nCompanyID AND sCurrencySystemCode = @sCurrencySystemCode
-		ORDER BY CASE WHEN GETDATE() >= ISNULL(dtStartDate, GETDATE()) AND GETDATE() < DATEADD(day, 1, ISNULL(dtEndDate, GETDATE())) THEN 0 ELSE 1 END, dtStartDate DESC;
+		ORDER BY CASE WHEN GETDATE() >= ISNULL(dtStartDate, GETDATE()) AND DATEDIFF(day, GETDATE(), ISNULL(dtEndDate, GETDATE())) >= 0 THEN 0 ELSE 1 END, dtStartDate DESC;
 	SELECT TOP 1 @dlOut = CASE WHEN ISNULL(nIsLocalSystem, 0) = 1 OR ISNULL(dlOutExchangeRate, 0) = 0 THEN 1 ELSE dlOutExchangeRate END
 		FROM CurrencySystems WHERE nCompanyID = @nCompanyID AND sCurrencySystemCode = @sSaleCurrencySystemCode
-		ORDER BY CASE WHEN GETDATE() >= ISNULL(dtStartDate, GETDATE()) AND GETDATE() < DATEADD(day, 1, ISNULL(dtEndDate, GETDATE())) THEN 0 ELSE 1 END, dtStartDate DESC;
+		ORDER BY CASE WHEN GETDATE() >= ISNULL(dtStartDate, GETDATE()) AND DATEDIFF(day, GETDATE(), ISNULL(dtEndDate, GETDATE())) >= 0 THEN 0 ELSE 1 END, dtStartDate DESC;
 	SELECT CAST(ISNULL(@dlIn, 1) / ISNULL(@dlOut, 1) AS decimal(18,8));
 GO
 
