@@ -4,7 +4,21 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:BoundColumn DataField="sqbh" ReadOnly="true" />
+<asp:BoundColumn DataField="bkxh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="byyx" ReadOnly="true" />
+<asp:BoundColumn DataField="sqyx" ReadOnly="true" />
+<asp:BoundColumn DataField="mszy" ReadOnly="true" />
+<asp:TemplateColumn><ItemTemplate><asp:TextBox ID="txtjccscj" runat="server" AutoPostBack="true" OnTextChanged="txtjccscj_TextChanged" Text='<%# DataBinder.Eval(Container.DataItem,"jccscj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:TextBox ID="txtbkzhcj" runat="server" AutoPostBack="true" OnTextChanged="txtbkzhcj_TextChanged" Text='<%# DataBinder.Eval(Container.DataItem,"bkzhcj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:TextBox ID="txtfscj" runat="server" AutoPostBack="true" OnTextChanged="txtfscj_TextChanged" Text='<%# DataBinder.Eval(Container.DataItem,"fscj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:Label ID="lblzcj" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"zcj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="tjbj" ReadOnly="true" />
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
