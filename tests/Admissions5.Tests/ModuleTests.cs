@@ -123,6 +123,20 @@ namespace Admissions5.Tests
 			staff.Get("Web/Tmsgl/RecommendedAdmissionPage.aspx");
 			staff.Post(new Dictionary<string, string> { { row(sqbh1) + "$chkSel", "on" } }, "Image1");
 			Assert.Contains("保存成功!", staff.Html);
+			// The weights of his scores (TitleScoreSettingsPage); his college enters and submits them (fscjlr_tms: the
+			// base test 80, the undergraduate 90, the retest 85 give 80*30%+90*30%+85*40% = 85; submitted, tjbj 1).
+			staff.Get("Web/Tmsgl/TitleScoreSettingsPage.aspx");
+			staff.Post(new Dictionary<string, string> { { "RegularScoreWeight", "30" }, { "RegularScoreMaxMark", "100" }, { "BasicTestWeight", "30" },
+				{ "BasicTestMaxMark", "100" }, { "RetestWeight", "40" }, { "RetestMaxMark", "100" }, { "SchoolTotalScore", "100" }, { "OffsiteBasicTestWeight", "50" },
+				{ "OffsiteBasicTestMaxMark", "100" }, { "OffsiteRetestWeight", "50" }, { "OffsiteRetestMaxMark", "100" }, { "OffsiteTotalScore", "100" } }, "btnSave");
+			Assert.Contains("保存成功！", staff.Html);
+			staff.Get("Web/Tmsgl/fscjlr_tms.aspx");
+			staff.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+			string s1 = System.Text.RegularExpressions.Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$txtjccscj\"").Groups[1].Value;
+			staff.Post(new Dictionary<string, string> { { s1 + "$txtjccscj", "80" }, { s1 + "$txtbkzhcj", "90" }, { s1 + "$txtfscj", "85" } }, null, "cmdAdd");
+			Assert.Contains("保存成功", staff.Html);
+			staff.Post(new Dictionary<string, string>(), null, "btntj");
+			Assert.Matches(sqbh1 + "</td>.*王芳.*value=\"80.00\".*value=\"90.00\".*value=\"85.00\".*>85.00</span></td><td>1</td>", staff.Html);
 			staff.Get("Web/Tmsgl/tmsnlqgl.aspx");
 			staff.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
 			string r1 = row(sqbh1);
