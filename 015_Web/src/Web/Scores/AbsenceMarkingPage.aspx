@@ -8,7 +8,17 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="ksbh" SortExpression="ksbh" ReadOnly="true" />
+<asp:BoundColumn DataField="bmh" SortExpression="bmh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" SortExpression="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="xb" SortExpression="xb" ReadOnly="true" />
+<asp:BoundColumn DataField="zjhm" SortExpression="zjhm" ReadOnly="true" />
+<asp:BoundColumn DataField="kmcj" SortExpression="kmcj" ReadOnly="true" />
+</Columns>
+</asp:DataGrid>
 <asp:TextBox ID="ExamNoBox" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
