@@ -189,6 +189,26 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Scores_an_applicant_marked_absent_has_his_score_corrected()
+		{
+			Browser b = site.Staff();
+			string[] applicant = site.MastersApplicant(b);
+			// AbsenceMarkingPage: the subject, his row chosen, 缺考 (-1); ScoreCorrectionPage: found by his number, 修改, 120, 更新.
+			b.Get("Web/Scores/AbsenceMarkingPage.aspx");
+			b.Post(new Dictionary<string, string> { { "SubjectDropDown", applicant[1] } }, null, "SubjectDropDown");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(applicant[0]), "on" } }, "MarkAbsenceButton");
+			Assert.Contains("标记 缺考 成功!", b.Html);
+			Assert.Matches(applicant[0] + "</td>.*钱进.*<td>-1.00</td>", b.Html);
+			b.Get("Web/Scores/ScoreCorrectionPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ExamNumberBox", applicant[0] } }, "btnSearch");
+			Assert.Contains(">-1.00</span>", b.Html);
+			b.Post(new Dictionary<string, string>(), null, b.Name("lnkEdit"));
+			b.Post(new Dictionary<string, string> { { b.Name("txtcj1"), "120" } }, null, b.Name("lnkUpdate"));
+			Assert.Matches(applicant[1] + "</span>.*>120.00</span>", b.Html);
+			Assert.DoesNotContain("txtcj1", b.Html);
+		}
+
+		[Fact]
 		public void Retest_an_applicant_of_the_retest_is_transferred_within_the_school_and_back()
 		{
 			Browser b = site.Staff();
