@@ -632,8 +632,10 @@ CREATE TABLE zs_bs_rxjj (
 GO
 
 CREATE TABLE zs_bs_xjybk (
+	nd nvarchar(100) NULL,
 	ksbh nvarchar(100) NULL,
 	yxsh nvarchar(100) NULL,
+	zydm nvarchar(100) NULL,
 	ksfsm nvarchar(100) NULL,
 	xh nvarchar(100) NULL
 );

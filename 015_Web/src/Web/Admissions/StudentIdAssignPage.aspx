@@ -5,7 +5,16 @@
 <form runat="server">
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:TextBox ID="txtxh" runat="server" MaxLength="6" Text='<%# DataBinder.Eval(Container.DataItem,"xh") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="ksbh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="lqlb" ReadOnly="true" />
+<asp:BoundColumn DataField="lqds" ReadOnly="true" />
+<asp:BoundColumn DataField="lqzymc" ReadOnly="true" />
+</Columns>
+</asp:DataGrid>
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <asp:DropDownList ID="FacultyList" runat="server" AutoPostBack="true" />
 <input type="image" id="Image3" runat="server" />
