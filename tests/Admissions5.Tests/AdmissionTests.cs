@@ -144,6 +144,13 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), null, "cmdPint");
 			b.Get("Web/Admissions/dylqscb_print_bs.aspx");
 			Assert.Matches("拟录取共：\\d+人 '\\);.*'" + ksbh + "'\\); .*'李明'\\); .*'张教授'\\); .*'□'", b.Html);
+			// His student number typed into his row and saved (StudentIdAssignPage), then shown in it.
+			b.Get("Web/Admissions/StudentIdAssignPage.aspx");
+			b.Post(new Dictionary<string, string>(), "Image3");
+			string box = Regex.Match(b.Html, "name=\"([^\"]*\\$txtxh)\"[^>]*></td><td>" + ksbh + "<").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { box, site.Run } }, null, "cmdsave");
+			Assert.Equal("分配成功！", Alert(b));
+			Assert.Matches("value=\"" + site.Run + "\"[^>]*></td><td>" + ksbh + "</td><td>李明</td>", b.Html);
 		}
 	}
 }
