@@ -242,6 +242,9 @@ INSERT INTO dm_lqlb (lqlbm, lqlbmc) VALUES ('11', N'非定向');
 INSERT INTO dm_lqlb (lqlbm, lqlbmc) VALUES ('12', N'定向');
 INSERT INTO dm_lqlb (lqlbm, lqlbmc) VALUES ('23', N'委培');
 INSERT INTO dm_lqlb (lqlbm, lqlbmc) VALUES ('24', N'自筹');
+-- The proposed admission's state (AdmissionListPage2: 1 yes, 2 no, as its lists show them).
+INSERT INTO lqzt (dm, dmmc) VALUES ('1', N'是');
+INSERT INTO lqzt (dm, dmmc) VALUES ('2', N'否');
 INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('11', N'非定向');
 INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('12', N'定向');
 INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('23', N'委培');

@@ -6,11 +6,32 @@
 <form runat="server">
 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ExamTypeList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="QueryModeList" runat="server" />
+<asp:DropDownList ID="QueryModeList" runat="server"><asp:ListItem Value="wlq">未录取</asp:ListItem><asp:ListItem Value="nlq">拟录取</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="Ibselect" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:TemplateColumn HeaderText="考生编号" SortExpression="ksbh"><ItemTemplate><asp:Label ID="lblksbh" runat="server" Text='<%# Eval("ksbh") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="姓名" SortExpression="xm"><ItemTemplate><asp:Label ID="lblxm" runat="server" Text='<%# Eval("xm") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="报考专业" SortExpression="bkzymc"><ItemTemplate><asp:Label ID="lblbkzy" runat="server" Text='<%# Eval("bkzymc") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="专业代码" SortExpression="bkzydm"><ItemTemplate><asp:Label ID="lblbkzydm" runat="server" Text='<%# Eval("bkzydm") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="报考类别" SortExpression="bklb"><ItemTemplate><asp:Label ID="lblbklb" runat="server" Text='<%# Eval("bklb") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="综合成绩" SortExpression="zhcj"><ItemTemplate><asp:Label ID="lblzhcj" runat="server" Text='<%# Eval("zhcj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="名次" SortExpression="pm"><ItemTemplate><asp:Label ID="lblpm" runat="server" Text='<%# Eval("pm") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="备注" SortExpression="ssmzbj"><ItemTemplate><asp:Label ID="txtbz" runat="server" Text='<%# Eval("ssmzbj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="状态" SortExpression="lqbj"><ItemTemplate><asp:Label ID="lbllqbj" runat="server" Text='<%# Eval("lqbj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="录取状态"><ItemTemplate><%# Eval("lqzt") %></ItemTemplate><EditItemTemplate><asp:DropDownList ID="drplqzt" runat="server" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="录取类别"><ItemTemplate><%# Eval("lqlbmc") %></ItemTemplate><EditItemTemplate><asp:DropDownList ID="drplqlb1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="录取专业"><ItemTemplate><%# Eval("zymc") %></ItemTemplate><EditItemTemplate><asp:DropDownList ID="drplqzy1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="导师"><ItemTemplate><%# Eval("dsxm") %></ItemTemplate><EditItemTemplate><asp:DropDownList ID="drpdsbh1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="奖学金"><ItemTemplate><%# Eval("jxjlbmc") %></ItemTemplate><EditItemTemplate><asp:DropDownList ID="drpjxj1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="定向委培单位"><ItemTemplate><%# Eval("dxwpdw") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtdxwpdw" runat="server" Text='<%# Eval("dxwpdw") %>' /><asp:DropDownList ID="drpdxwpdwssm" runat="server" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton3" runat="server" CommandName="Edit" Text="拟录取" /></ItemTemplate><EditItemTemplate><asp:LinkButton ID="LinkButton4" runat="server" CommandName="Update" Text="确定" /> <asp:LinkButton ID="LinkButton5" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton6" runat="server" CommandName="Delete" Text="取消录取" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:DropDownList ID="GroupList" runat="server" AutoPostBack="true" />
 <asp:Label ID="GroupSummaryLabel" runat="server" />
 <asp:LinkButton ID="SubmitButton" runat="server" />
