@@ -52,6 +52,29 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), null, "linkPrint");
 			b.Get("Web/Admissions/ScholarshipListPage.aspx");
 			Assert.Matches("一等奖学金：1.*奖学金名单'\\); .*'" + ksbh + "'\\); .*'钱进'", b.Html);
+
+			// An exempt applicant (22) of the college: its decision recorded on AdmissionListPage2 (拟录取, the state 否, the
+			// category, the major, 确定), listed among the proposals (拟录取), withdrawn (取消录取) and unadmitted again.
+			string exempt = "1000126" + site.Run + "02";
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", cm[0] } }, null, "AdmissionSchoolList");
+			b.Post(new Dictionary<string, string> { { "MajorList", cm[1] } }, null, "MajorList");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "E" + site.Run }, { "ExamNoBox", exempt }, { "NameBox", "孙免" }, { "GenderList", "1" },
+				{ "BirthDateBox", "2001-01-01" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012001010" + site.Run }, { "ExamModeList", "22" }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
+			Assert.Contains("孙免", b.Html);
+			b.Get("Web/Admissions/AdmissionListPage2.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeList", cm[0] } }, null, "CollegeList");
+			b.Post(new Dictionary<string, string> { { "ExamTypeList", "22" } }, null, "ExamTypeList");
+			b.Post(new Dictionary<string, string>(), "Ibselect");
+			Assert.Matches(">" + exempt + "<.*>未录取<", b.Html);
+			b.Post(new Dictionary<string, string>(), null, b.Name("LinkButton3"));
+			b.Post(new Dictionary<string, string> { { b.Name("drplqzt"), "2" }, { b.Name("drplqlb1"), "11" }, { b.Name("drplqzy1"), cm[1] } }, null, b.Name("LinkButton4"));
+			Assert.DoesNotContain(">" + exempt + "<", b.Html);
+			b.Post(new Dictionary<string, string> { { "QueryModeList", "nlq" } }, "Ibselect");
+			Assert.Matches(">" + exempt + "<.*>拟录取<.*否.*非定向", b.Html);
+			b.Post(new Dictionary<string, string>(), null, b.Name("LinkButton6"));
+			b.Post(new Dictionary<string, string> { { "QueryModeList", "wlq" } }, "Ibselect");
+			Assert.Matches(">" + exempt + "<.*>未录取<", b.Html);
 		}
 
 		[Fact]
