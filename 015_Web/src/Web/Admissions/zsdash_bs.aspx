@@ -4,7 +4,27 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:BoundColumn DataField="xh" SortExpression="xh" ReadOnly="true" />
+<asp:BoundColumn DataField="ksbh" SortExpression="ksbh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" SortExpression="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="xsmc" SortExpression="xsmc" ReadOnly="true" />
+<asp:BoundColumn DataField="kslym" SortExpression="kslym" ReadOnly="true" />
+<asp:BoundColumn DataField="bkzy" SortExpression="bkzy" ReadOnly="true" />
+<asp:BoundColumn DataField="ksfs" SortExpression="ksfs" ReadOnly="true" />
+<asp:BoundColumn DataField="lqlb" SortExpression="lqlb" ReadOnly="true" />
+<asp:BoundColumn DataField="xxgzdw" SortExpression="xxgzdw" ReadOnly="true" />
+<asp:BoundColumn DataField="sfyjs" SortExpression="sfyjs" ReadOnly="true" />
+<asp:BoundColumn DataField="xddf" SortExpression="xddf" ReadOnly="true" />
+<asp:BoundColumn DataField="dadf" SortExpression="dadf" ReadOnly="true" />
+<asp:BoundColumn DataField="zsbfhf" SortExpression="zsbfhf" ReadOnly="true" />
+<asp:TemplateColumn><ItemTemplate><asp:Label ID="lblzsjg" runat="server" Visible="false" Text='<%# Eval("zsjg") %>' /><asp:DropDownList ID="drpzsjg" runat="server"><asp:ListItem Value="1">合格</asp:ListItem><asp:ListItem Value="2">不合格</asp:ListItem></asp:DropDownList></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:Label ID="lblzsb" runat="server" Visible="false" Text='<%# Eval("zsbbj") %>' /><asp:RadioButtonList ID="rdozsb" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:Label ID="lblda" runat="server" Visible="false" Text='<%# Eval("dabj") %>' /><asp:RadioButtonList ID="rdoda" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="1">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
@@ -32,7 +52,7 @@
 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:LinkButton ID="btntj" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
-<asp:DropDownList ID="drpsf" runat="server" AutoPostBack="true" />
+<asp:DropDownList ID="drpsf" runat="server" AutoPostBack="true"><asp:ListItem Value="0">全部</asp:ListItem><asp:ListItem Value="1">非定向(推免)</asp:ListItem><asp:ListItem Value="2">非定向(统考)</asp:ListItem><asp:ListItem Value="3">定向委培</asp:ListItem></asp:DropDownList>
 <input type="image" id="Image3" runat="server" />
 <asp:TextBox ID="txtksbh" runat="server" />
 </form>
