@@ -47,6 +47,7 @@ if ! listening 1433; then
             $c/reports.sql $c/financial.sql $c/houses.sql $c/projects.sql $c/views.sql $c/designer.sql $c/seed.sql
         load HIS $(ls $w/Admissions5/Sql/*.sql 2>/dev/null) $w/Community/Sql/HIS.sql
         load gmis $w/Admissions5/Sql/gmis/gmis.sql
+        load gmis_mellelia $w/Admissions5/Sql/gmis/gmis_mellelia.sql
         load fire2 $w/Community/Sql/fire2.sql
         load Shop $w/Community/Sql/Shop.sql
         load QYXX $w/Community/Sql/QYXX.sql

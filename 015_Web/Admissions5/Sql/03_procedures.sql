@@ -789,7 +789,7 @@ AS
 GO
 
 -- StudentTransferPage: the roll (as p_scxjybk_ss_proc) of those already taken into the student
--- records (xj) when @zrbj is '1', else of those not yet.
+-- records (gmis_mellelia.dbo.xj, where the page writes them) when @zrbj is '1', else of those not yet.
 CREATE PROCEDURE p_scxjybk_ss_proc2
 	@nd varchar(10) = NULL,
 	@yxsh varchar(10) = '%',
@@ -800,7 +800,7 @@ AS
 	SELECT x.ksbh, x.xh, l.xm, l.zjhm, x.yxsh, x.zydm, x.ksbh + '.jpg' AS zpmc
 	FROM zs_ss_xjybk x LEFT JOIN zs_ss_lqb l ON l.nd = x.nd AND l.ksbh = x.ksbh
 	WHERE x.nd = @nd AND ISNULL(x.yxsh, '') LIKE ISNULL(NULLIF(@yxsh, ''), '%') AND x.ksbh LIKE ISNULL(NULLIF(@ksbh, ''), '%')
-		AND CASE WHEN EXISTS (SELECT 1 FROM xj WHERE xj.xh = x.xh) THEN '1' ELSE '0' END = @zrbj
+		AND CASE WHEN EXISTS (SELECT 1 FROM gmis_mellelia.dbo.xj g WHERE g.xh = x.xh) THEN '1' ELSE '0' END = @zrbj
 	ORDER BY x.xh;
 GO
 

@@ -6,7 +6,18 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="xh" SortExpression="xh" ReadOnly="true" />
+<asp:BoundColumn DataField="ksbh" SortExpression="ksbh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" SortExpression="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="zjhm" SortExpression="zjhm" ReadOnly="true" />
+<asp:BoundColumn DataField="yxsh" SortExpression="yxsh" ReadOnly="true" />
+<asp:BoundColumn DataField="zydm" SortExpression="zydm" ReadOnly="true" />
+</Columns>
+</asp:DataGrid>
 <asp:DropDownList ID="FacultyDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" />
 <input type="image" id="Image2" runat="server" />
@@ -43,8 +54,8 @@
 <asp:Label ID="lbljlzs" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
 <uc1:SearchNd ID="SearchNd2" runat="server" />
-<asp:RadioButton ID="NotAdmittedRadio" runat="server" />
-<asp:RadioButton ID="rdok" runat="server" />
+<asp:RadioButton ID="NotAdmittedRadio" runat="server" GroupName="zrbj" />
+<asp:RadioButton ID="rdok" runat="server" GroupName="zrbj" />
 <igtxt:WebDateTimeEdit ID="txtrxrq" runat="server" />
 </form>
 </body>
