@@ -53,6 +53,24 @@ namespace Admissions5.Tests
 			b.Get("Web/Admissions/ScholarshipListPage.aspx");
 			Assert.Matches("一等奖学金：1.*奖学金名单'\\); .*'" + ksbh + "'\\); .*'钱进'", b.Html);
 
+			// His review form and file returned and his review passed (EnrollmentDashboard), listed under 合格; his student
+			// number imported (AdmissionRecordPage) and he is taken into the graduate system (StudentTransferPage, 转入).
+			b.Get("Web/Admissions/EnrollmentDashboard.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
+			string row = b.Name("drpzsjg").Replace("$drpzsjg", "");
+			b.Post(new Dictionary<string, string> { { row + "$drpzsjg", "1" }, { row + "$rdozsb", "1" }, { row + "$rdoda", "1" } }, null, "cmdAdd");
+			Assert.Equal("保存成功!", Alert(b));
+			b.Post(new Dictionary<string, string> { { "zsjg", "QualifiedRadio" } }, null, "QualifiedRadio");
+			Assert.Matches(ksbh + "</td><td>钱进</td>.*<td>是</td><td>是</td>", b.Html);
+			b.Get("Web/Admissions/AdmissionRecordPage.aspx");
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "xh.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
+				+ "<Table><ksbh>" + ksbh + "</ksbh><xh>26" + site.Run + "</xh><yhkh>6222</yhkh><xf>0</xf></Table></NewDataSet>" } });
+			Assert.Equal("导入成功", Alert(b));
+			b.Get("Web/Admissions/StudentTransferPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ExamNumberBox", ksbh } }, "Image3");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore("26" + site.Run), "on" }, { "txtrxrq", "2026-09-01" } }, "Button1");
+			Assert.Equal("转入成功!", Alert(b));
+
 			// An exempt applicant (22) of the college: its decision recorded on AdmissionListPage2 (拟录取, the state 否, the
 			// category, the major, 确定), listed among the proposals (拟录取), withdrawn (取消录取) and unadmitted again.
 			string exempt = "1000126" + site.Run + "02";
