@@ -52,6 +52,47 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), null, "linkPrint");
 			b.Get("Web/Admissions/ScholarshipListPage.aspx");
 			Assert.Matches("一等奖学金：1.*奖学金名单'\\); .*'" + ksbh + "'\\); .*'钱进'", b.Html);
+
+			// His review form and file returned and his review passed (EnrollmentDashboard), listed under 合格; his student
+			// number imported (AdmissionRecordPage) and he is taken into the graduate system (StudentTransferPage, 转入).
+			b.Get("Web/Admissions/EnrollmentDashboard.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
+			string row = b.Name("drpzsjg").Replace("$drpzsjg", "");
+			b.Post(new Dictionary<string, string> { { row + "$drpzsjg", "1" }, { row + "$rdozsb", "1" }, { row + "$rdoda", "1" } }, null, "cmdAdd");
+			Assert.Equal("保存成功!", Alert(b));
+			b.Post(new Dictionary<string, string> { { "zsjg", "QualifiedRadio" } }, null, "QualifiedRadio");
+			Assert.Matches(ksbh + "</td><td>钱进</td>.*<td>是</td><td>是</td>", b.Html);
+			b.Get("Web/Admissions/AdmissionRecordPage.aspx");
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "xh.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
+				+ "<Table><ksbh>" + ksbh + "</ksbh><xh>26" + site.Run + "</xh><yhkh>6222</yhkh><xf>0</xf></Table></NewDataSet>" } });
+			Assert.Equal("导入成功", Alert(b));
+			b.Get("Web/Admissions/StudentTransferPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ExamNumberBox", ksbh } }, "Image3");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore("26" + site.Run), "on" }, { "txtrxrq", "2026-09-01" } }, "Button1");
+			Assert.Equal("转入成功!", Alert(b));
+
+			// An exempt applicant (22) of the college: its decision recorded on AdmissionListPage2 (拟录取, the state 否, the
+			// category, the major, 确定), listed among the proposals (拟录取), withdrawn (取消录取) and unadmitted again.
+			string exempt = "1000126" + site.Run + "02";
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", cm[0] } }, null, "AdmissionSchoolList");
+			b.Post(new Dictionary<string, string> { { "MajorList", cm[1] } }, null, "MajorList");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "E" + site.Run }, { "ExamNoBox", exempt }, { "NameBox", "孙免" }, { "GenderList", "1" },
+				{ "BirthDateBox", "2001-01-01" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012001010" + site.Run }, { "ExamModeList", "22" }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
+			Assert.Contains("孙免", b.Html);
+			b.Get("Web/Admissions/AdmissionListPage2.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeList", cm[0] } }, null, "CollegeList");
+			b.Post(new Dictionary<string, string> { { "ExamTypeList", "22" } }, null, "ExamTypeList");
+			b.Post(new Dictionary<string, string>(), "Ibselect");
+			Assert.Matches(">" + exempt + "<.*>未录取<", b.Html);
+			b.Post(new Dictionary<string, string>(), null, b.Name("LinkButton3"));
+			b.Post(new Dictionary<string, string> { { b.Name("drplqzt"), "2" }, { b.Name("drplqlb1"), "11" }, { b.Name("drplqzy1"), cm[1] } }, null, b.Name("LinkButton4"));
+			Assert.DoesNotContain(">" + exempt + "<", b.Html);
+			b.Post(new Dictionary<string, string> { { "QueryModeList", "nlq" } }, "Ibselect");
+			Assert.Matches(">" + exempt + "<.*>拟录取<.*否.*非定向", b.Html);
+			b.Post(new Dictionary<string, string>(), null, b.Name("LinkButton6"));
+			b.Post(new Dictionary<string, string> { { "QueryModeList", "wlq" } }, "Ibselect");
+			Assert.Matches(">" + exempt + "<.*>未录取<", b.Html);
 		}
 
 		[Fact]
@@ -144,6 +185,13 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), null, "cmdPint");
 			b.Get("Web/Admissions/dylqscb_print_bs.aspx");
 			Assert.Matches("拟录取共：\\d+人 '\\);.*'" + ksbh + "'\\); .*'李明'\\); .*'张教授'\\); .*'□'", b.Html);
+			// His student number typed into his row and saved (StudentIdAssignPage), then shown in it.
+			b.Get("Web/Admissions/StudentIdAssignPage.aspx");
+			b.Post(new Dictionary<string, string>(), "Image3");
+			string box = Regex.Match(b.Html, "name=\"([^\"]*\\$txtxh)\"[^>]*></td><td>" + ksbh + "<").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { box, site.Run } }, null, "cmdsave");
+			Assert.Equal("分配成功！", Alert(b));
+			Assert.Matches("value=\"" + site.Run + "\"[^>]*></td><td>" + ksbh + "</td><td>李明</td>", b.Html);
 		}
 	}
 }

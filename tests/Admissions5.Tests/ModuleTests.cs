@@ -123,6 +123,20 @@ namespace Admissions5.Tests
 			staff.Get("Web/Tmsgl/RecommendedAdmissionPage.aspx");
 			staff.Post(new Dictionary<string, string> { { row(sqbh1) + "$chkSel", "on" } }, "Image1");
 			Assert.Contains("保存成功!", staff.Html);
+			// The weights of his scores (TitleScoreSettingsPage); his college enters and submits them (fscjlr_tms: the
+			// base test 80, the undergraduate 90, the retest 85 give 80*30%+90*30%+85*40% = 85; submitted, tjbj 1).
+			staff.Get("Web/Tmsgl/TitleScoreSettingsPage.aspx");
+			staff.Post(new Dictionary<string, string> { { "RegularScoreWeight", "30" }, { "RegularScoreMaxMark", "100" }, { "BasicTestWeight", "30" },
+				{ "BasicTestMaxMark", "100" }, { "RetestWeight", "40" }, { "RetestMaxMark", "100" }, { "SchoolTotalScore", "100" }, { "OffsiteBasicTestWeight", "50" },
+				{ "OffsiteBasicTestMaxMark", "100" }, { "OffsiteRetestWeight", "50" }, { "OffsiteRetestMaxMark", "100" }, { "OffsiteTotalScore", "100" } }, "btnSave");
+			Assert.Contains("保存成功！", staff.Html);
+			staff.Get("Web/Tmsgl/fscjlr_tms.aspx");
+			staff.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+			string s1 = System.Text.RegularExpressions.Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$txtjccscj\"").Groups[1].Value;
+			staff.Post(new Dictionary<string, string> { { s1 + "$txtjccscj", "80" }, { s1 + "$txtbkzhcj", "90" }, { s1 + "$txtfscj", "85" } }, null, "cmdAdd");
+			Assert.Contains("保存成功", staff.Html);
+			staff.Post(new Dictionary<string, string>(), null, "btntj");
+			Assert.Matches(sqbh1 + "</td>.*王芳.*value=\"80.00\".*value=\"90.00\".*value=\"85.00\".*>85.00</span></td><td>1</td>", staff.Html);
 			staff.Get("Web/Tmsgl/tmsnlqgl.aspx");
 			staff.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
 			string r1 = row(sqbh1);
@@ -172,6 +186,26 @@ namespace Admissions5.Tests
 			b.Get("Web/Scores/ScoreListPage.aspx");
 			b.Post(new Dictionary<string, string>(), "btnSearch");
 			Assert.Matches(applicant[0] + "</td><td>钱进</td>.*<td>120.00</td>", b.Html);
+		}
+
+		[Fact]
+		public void Scores_an_applicant_marked_absent_has_his_score_corrected()
+		{
+			Browser b = site.Staff();
+			string[] applicant = site.MastersApplicant(b);
+			// AbsenceMarkingPage: the subject, his row chosen, 缺考 (-1); ScoreCorrectionPage: found by his number, 修改, 120, 更新.
+			b.Get("Web/Scores/AbsenceMarkingPage.aspx");
+			b.Post(new Dictionary<string, string> { { "SubjectDropDown", applicant[1] } }, null, "SubjectDropDown");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(applicant[0]), "on" } }, "MarkAbsenceButton");
+			Assert.Contains("标记 缺考 成功!", b.Html);
+			Assert.Matches(applicant[0] + "</td>.*钱进.*<td>-1.00</td>", b.Html);
+			b.Get("Web/Scores/ScoreCorrectionPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ExamNumberBox", applicant[0] } }, "btnSearch");
+			Assert.Contains(">-1.00</span>", b.Html);
+			b.Post(new Dictionary<string, string>(), null, b.Name("lnkEdit"));
+			b.Post(new Dictionary<string, string> { { b.Name("txtcj1"), "120" } }, null, b.Name("lnkUpdate"));
+			Assert.Matches(applicant[1] + "</span>.*>120.00</span>", b.Html);
+			Assert.DoesNotContain("txtcj1", b.Html);
 		}
 
 		[Fact]
@@ -243,6 +277,15 @@ namespace Admissions5.Tests
 			// the registrations, marked for the retest), and he sees each step.
 			Browser staff = site.Staff();
 			Func<string> box = () => System.Text.RegularExpressions.Regex.Match(staff.Html, "<td>" + ksbh + "</td>.*?name=\"([^\"]*\\$chkSel)\"").Groups[1].Value;
+			// The staff change his form from the college's list (修改: Lrtjks_Edit, 保存, which then leads to Lrtjks_ss.aspx, a page
+			// the first commit lacks); it keeps the change.
+			staff.Get("Web/Retest/TransferReviewPage.aspx");
+			staff.Post(new Dictionary<string, string>(), null, System.Text.RegularExpressions.Regex.Match(staff.Html, "<td>" + ksbh + "</td>.*?__doPostBack\\(&#39;([^&]*\\$cmdEdit)&#39;").Groups[1].Value);
+			Assert.Contains("Lrtjks_Edit.aspx?ksbh=" + ksbh, staff.Url);
+			Assert.Equal("孙调", Browser.Fields(staff.Html)["NameBox"]);
+			staff.Post(new Dictionary<string, string> { { "PhoneBox", "13911112222" } }, "Imagebutton1");
+			staff.Get("Web/Retest/Lrtjks_Edit.aspx?ksbh=" + ksbh + "&nd=" + DateTime.Now.Year);
+			Assert.Equal("13911112222", Browser.Fields(staff.Html)["PhoneBox"]);
 			staff.Get("Web/Retest/TransferReviewPage.aspx");
 			staff.Post(new Dictionary<string, string> { { box(), "on" }, { "CollegeOpinionBox", "同意调剂" } }, "ConfirmPassButton");
 			Assert.Contains("提交成功!", staff.Html);
