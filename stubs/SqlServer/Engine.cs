@@ -181,11 +181,14 @@ namespace SqlServerStandIn
         {
             if (columns.TryGetValue(table, out var cached)) return cached;
             var list = new List<ColumnDef>();
-            foreach (string schema in new[] { "temp", "main" })
+            // A table of another database (attached): its own schema.
+            int other = table.IndexOf(Translator.DatabaseSeparator);
+            string name = other < 0 ? table : table.Substring(other + 1);
+            foreach (string schema in other < 0 ? new[] { "temp", "main" } : new[] { Translator.Q(table.Substring(0, other)) })
             {
                 using (var cmd = Connection.CreateCommand())
                 {
-                    cmd.CommandText = "PRAGMA " + schema + ".table_xinfo(" + Translator.Q(table) + ")";
+                    cmd.CommandText = "PRAGMA " + schema + ".table_xinfo(" + Translator.Q(name) + ")";
                     using (var r = cmd.ExecuteReader())
                         while (r.Read())
                         {

@@ -1122,7 +1122,7 @@ namespace SqlServerStandIn
             string name = ct.SchemaObjectName.BaseIdentifier.Value;
             bool temp = name.StartsWith("#");
             string table = Unquote(TableName(ct.SchemaObjectName));
-            if (temp ? Columns(table) != null : db.ObjectExists(table))
+            if (temp || table.IndexOf(Translator.DatabaseSeparator) >= 0 ? Columns(table) != null : db.ObjectExists(table))
                 throw new TsqlException(2714, "There is already an object named '" + name + "' in the database.");
             var t = NewTranslator();
             string sql = t.CreateTable(table, ct.Definition, temp, out var after);
@@ -1160,7 +1160,7 @@ namespace SqlServerStandIn
                     throw new TsqlException(3701, "Cannot drop the table '" + o.BaseIdentifier.Value + "', because it does not exist or you do not have permission.");
                 }
                 bool temp = o.BaseIdentifier.Value.StartsWith("#");
-                Sqlite("DROP TABLE " + (temp ? "temp." : "main.") + Translator.Q(table), null);
+                Sqlite("DROP TABLE " + (temp ? "temp." : table.IndexOf(Translator.DatabaseSeparator) >= 0 ? "" : "main.") + Translator.Q(table), null);
                 foreach (var tr in db.Triggers(table).ToList()) db.DropModule(tr.Name, "TR");
                 sessionTemps.Remove(table);
                 frame.Temps.Remove(table);

@@ -60,11 +60,18 @@ namespace SqlServerStandIn
 
         static readonly CultureInfo Inv = CultureInfo.InvariantCulture;
         /// <summary>A quoted name. Backquotes: SQLite would read a double-quoted name that names no column as a text.</summary>
-        public static string Q(string name) => "`" + name.Replace("`", "``") + "`";
+        /// <summary>Joins the name of another database of the server and its table in one name (quoted as `db`.`table`).</summary>
+        public const char DatabaseSeparator = '\u0001';
+        public static string Q(string name)
+        {
+            int i = name.IndexOf(DatabaseSeparator);
+            if (i >= 0) return Q(name.Substring(0, i)) + "." + Q(name.Substring(i + 1));
+            return "`" + name.Replace("`", "``") + "`";
+        }
         public static string Unquote(string q)
         {
             int dot = q.LastIndexOf("`.`", StringComparison.Ordinal);
-            if (dot >= 0) q = q.Substring(dot + 2);
+            if (dot >= 0) return Unquote(q.Substring(0, dot + 1)) + DatabaseSeparator + Unquote(q.Substring(dot + 2));
             return q.StartsWith("`") ? q.Substring(1, q.Length - 2).Replace("``", "`") : q;
         }
         static string Lit(string s) => "'" + s.Replace("'", "''") + "'";

@@ -70,6 +70,8 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "ExamNumberBox", ksbh } }, "Image3");
 			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore("26" + site.Run), "on" }, { "txtrxrq", "2026-09-01" } }, "Button1");
 			Assert.Equal("转入成功!", Alert(b));
+			b.Post(new Dictionary<string, string> { { "ExamNumberBox", ksbh }, { "zrbj", "rdok" } }, "Image3");     // 已转入: the graduate system's roll
+			Assert.Contains("26" + site.Run, b.Html);
 
 			// An exempt applicant (22) of the college: its decision recorded on AdmissionListPage2 (拟录取, the state 否, the
 			// category, the major, 确定), listed among the proposals (拟录取), withdrawn (取消录取) and unadmitted again.
