@@ -1229,7 +1229,7 @@ CREATE TABLE zs_ss_fskmtmp (
 	fskmdm nvarchar(100) NULL,
 	fskmmc nvarchar(100) NULL,
 	kmlb nvarchar(100) NULL,
-	mfz decimal(10,2) NULL,
+	mfz nvarchar(100) NULL,
 	mtyx nvarchar(100) NULL
 );
 GO

@@ -6,7 +6,17 @@
 <asp:Label ID="lblNum" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <input type="image" id="Image2" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
+<Columns>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:BoundColumn DataField="xlm" HeaderText="学历" />
+<asp:TemplateColumn HeaderText="复试科目"><ItemTemplate><asp:DropDownList ID="drpfskm" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="fskmdm" HeaderText="科目代码" />
+<asp:BoundColumn DataField="tjbj" HeaderText="提交" />
+<asp:BoundColumn DataField="bkzydm" HeaderText="报考专业" />
+</Columns>
+</asp:DataGrid>
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdAdd" runat="server" />
