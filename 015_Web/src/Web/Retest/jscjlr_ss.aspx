@@ -5,7 +5,18 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:TemplateColumn HeaderText="加试科目一"><ItemTemplate><asp:TextBox ID="txtjskm1" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"jskm1") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="加试成绩一"><ItemTemplate><asp:TextBox ID="txtjscj" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"jscj1") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="加试科目二"><ItemTemplate><asp:TextBox ID="txtjskm2" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"jskm2") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="加试成绩二"><ItemTemplate><asp:TextBox ID="txtjscj2" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"jscj2") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="备注"><ItemTemplate><asp:TextBox ID="txtbz" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"bz") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="tjbj" HeaderText="提交" />
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />

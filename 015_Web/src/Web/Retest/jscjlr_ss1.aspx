@@ -4,7 +4,28 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:BoundColumn DataField="xsmc" HeaderText="院系" />
+<asp:BoundColumn DataField="zymc" HeaderText="专业" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" />
+<asp:BoundColumn DataField="cscj" HeaderText="初试成绩" />
+<asp:TemplateColumn HeaderText="加试科目一"><ItemTemplate><asp:TextBox ID="txtjskm1" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"jskm1") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="加试成绩一"><ItemTemplate><asp:TextBox ID="txtjscj1" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"jscj1") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="加试科目二"><ItemTemplate><asp:TextBox ID="txtjskm2" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"jskm2") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="加试成绩二"><ItemTemplate><asp:TextBox ID="txtjscj2" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"jscj2") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="面试成绩"><ItemTemplate><asp:TextBox ID="txtmscj" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"mscj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="fscj" HeaderText="复试成绩" />
+<asp:BoundColumn DataField="zhcj" HeaderText="综合成绩" />
+<asp:BoundColumn DataField="tjbj" HeaderText="提交" />
+<asp:BoundColumn DataField="nd" HeaderText="年度" />
+<asp:BoundColumn DataField="yxsm" HeaderText="院系码" />
+<asp:BoundColumn DataField="bkzydm" HeaderText="专业码" />
+<asp:BoundColumn DataField="ksfsm" HeaderText="考试方式码" />
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
@@ -31,8 +52,8 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:LinkButton ID="btntj" runat="server" />
-<asp:RadioButton ID="rdbtjks" runat="server" />
-<asp:RadioButton ID="rdbyzy" runat="server" />
+<asp:RadioButton ID="rdbtjks" runat="server" GroupName="ly" Text="调剂考生" />
+<asp:RadioButton ID="rdbyzy" runat="server" GroupName="ly" Text="一志愿" />
 <asp:LinkButton ID="lnkToExcel" runat="server" />
 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 </form>
