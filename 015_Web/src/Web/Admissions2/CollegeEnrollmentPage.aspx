@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn HeaderText="专业代码"><ItemTemplate><asp:Label ID="lblzydm" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"zydm") %>' /><asp:Label ID="lblyxsh" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"yxsh") %>' /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="zymc" HeaderText="专业名称" /><asp:TemplateColumn HeaderText="拟招人数"><ItemTemplate><asp:TextBox ID="txtjzgbrs" runat="server" Width="50" AutoPostBack="true" OnTextChanged="txtjzgbrs_TextChanged" Text='<%# DataBinder.Eval(Container.DataItem,"jzgbrs") %>' /></ItemTemplate></asp:TemplateColumn><asp:TemplateColumn HeaderText="外聘经费"><ItemTemplate><asp:TextBox ID="txtwpjf" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"wpjf") %>' /></ItemTemplate></asp:TemplateColumn><asp:TemplateColumn HeaderText="自筹经费"><ItemTemplate><asp:TextBox ID="txtzcjf" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"zcjf") %>' /></ItemTemplate></asp:TemplateColumn><asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:TextBox ID="txtzsfzr" runat="server" />
 <asp:TextBox ID="txtnzsrs" runat="server" />
