@@ -5,7 +5,23 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="sqbh1" HeaderText="申请号" SortExpression="sqbh1" />
+<asp:BoundColumn DataField="sqbh" HeaderText="详细" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="xb" HeaderText="性别" />
+<asp:BoundColumn DataField="bkyx" HeaderText="报考院系" />
+<asp:BoundColumn DataField="bkzy" HeaderText="报考专业" />
+<asp:BoundColumn DataField="ds" HeaderText="导师" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" />
+<asp:BoundColumn DataField="sqrq" HeaderText="申请日期" />
+<asp:BoundColumn DataField="zt" HeaderText="报名费" />
+<asp:TemplateColumn><ItemTemplate><asp:Label ID="lblsqbh1" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"sqbh1") %>' /><asp:LinkButton ID="Linkbutton1" runat="server" CommandName="Delete" Text="撤消" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
@@ -46,8 +62,8 @@
 <asp:Label ID="PendingCountLabel" runat="server" />
 <asp:Label ID="PaidCountLabel" runat="server" />
 <asp:DataGrid ID="dgDataXd" runat="server" />
-<asp:RadioButton ID="FeeUnpaidRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="FeePaidRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="FeeUnpaidRadio" runat="server" GroupName="bmf" AutoPostBack="true" />
+<asp:RadioButton ID="FeePaidRadio" runat="server" GroupName="bmf" AutoPostBack="true" />
 <igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
 </form>
 </body>
