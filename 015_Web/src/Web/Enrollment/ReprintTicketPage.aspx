@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblNum" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" DataKeyField="bmh"><PagerStyle Visible="false" /><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="bmh" HeaderText="报名号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="xb" HeaderText="性别" /><asp:BoundColumn DataField="zjhm" HeaderText="证件号码" /><asp:BoundColumn DataField="ksbh" HeaderText="考生编号" /></Columns></asp:DataGrid>
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="TicketNoTextBox" runat="server" />
 <input type="image" id="Image2" runat="server" />
@@ -14,19 +14,19 @@
 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorList" runat="server" />
 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdotms" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="RegularExamRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="rdotms" runat="server" GroupName="kslb" AutoPostBack="true" />
+<asp:RadioButton ID="RegularExamRadio" runat="server" GroupName="kslb" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="NumberLabel" runat="server" />
-<asp:RadioButton ID="NumberingOneRadio" runat="server" />
-<asp:RadioButton ID="NumberingTwoRadio" runat="server" />
+<asp:RadioButton ID="NumberingOneRadio" runat="server" GroupName="bmgz" />
+<asp:RadioButton ID="NumberingTwoRadio" runat="server" GroupName="bmgz" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:RadioButton ID="AllRadio" runat="server" />
-<asp:RadioButton ID="rdowp" runat="server" />
-<asp:RadioButton ID="SortOption1Radio" runat="server" />
-<asp:RadioButton ID="SortOption2Radio" runat="server" />
-<asp:RadioButton ID="SortOption3Radio" runat="server" />
+<asp:RadioButton ID="AllRadio" runat="server" GroupName="lb" />
+<asp:RadioButton ID="rdowp" runat="server" GroupName="lb" />
+<asp:RadioButton ID="SortOption1Radio" runat="server" GroupName="pxfs" />
+<asp:RadioButton ID="SortOption2Radio" runat="server" GroupName="pxfs" />
+<asp:RadioButton ID="SortOption3Radio" runat="server" GroupName="pxfs" />
 <input type="image" id="ReprintButton" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
