@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="10"><PagerStyle Visible="false" /><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" /><asp:BoundColumn DataField="ybkdw" HeaderText="原报考单位" /><asp:BoundColumn DataField="bklb" HeaderText="报考类别" /><asp:BoundColumn DataField="xsmc" HeaderText="院系" /><asp:BoundColumn DataField="zymc" HeaderText="专业" /><asp:BoundColumn DataField="tjyx" HeaderText="调剂院系" /><asp:BoundColumn DataField="tjzy" HeaderText="调剂专业" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="ksly" HeaderText="考生来源" /></Columns></asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
@@ -36,9 +36,9 @@
 <asp:HyperLink ID="cmdExit" runat="server" />
 <asp:Button ID="ConfirmButton" runat="server" />
 <asp:Button ID="CancelButton" runat="server" />
-<asp:RadioButton ID="ReviewedOptionRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="DegreeOptionRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="AnnualOptionRadio" runat="server" AutoPostBack="true" />
+<asp:RadioButton ID="ReviewedOptionRadio" runat="server" GroupName="lb" AutoPostBack="true" />
+<asp:RadioButton ID="DegreeOptionRadio" runat="server" GroupName="lb" AutoPostBack="true" />
+<asp:RadioButton ID="AnnualOptionRadio" runat="server" GroupName="lb" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

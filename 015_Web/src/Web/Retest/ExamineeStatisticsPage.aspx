@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true"><PagerStyle Visible="false" /><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="tjksbh" HeaderText="考生编号" SortExpression="tjksbh" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="ybkdw" HeaderText="原报考单位" /><asp:BoundColumn DataField="ybkzy" HeaderText="原报考专业" /><asp:BoundColumn DataField="tjyx" HeaderText="调剂院系" /><asp:BoundColumn DataField="tjzy" HeaderText="调剂专业" /><asp:BoundColumn DataField="bklb" HeaderText="报考类别" /><asp:BoundColumn DataField="ksly" HeaderText="考生来源" /><asp:BoundColumn DataField="nd" HeaderText="年度" /><asp:BoundColumn DataField="shbj" HeaderText="审核" /><asp:BoundColumn DataField="tjzydm" HeaderText="调剂专业码" /><asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="Linkbutton4" runat="server" CommandName="Update" Text="修改" /> <asp:LinkButton ID="Linkbutton5" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
