@@ -95,6 +95,27 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), null, b.Name("LinkButton6"));
 			b.Post(new Dictionary<string, string> { { "QueryModeList", "wlq" } }, "Ibselect");
 			Assert.Matches(">" + exempt + "<.*>未录取<", b.Html);
+			// The college's plan (CollegeEnrollmentPage) and an admission group holding his major with its places (MajorGroupPage):
+			// the state 是 then takes a place of that group, and he is listed among the proposals with 是.
+			b.Get("Web/Admissions2/CollegeEnrollmentPage.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
+			b.Post(new Dictionary<string, string> { { "txtxdjhrs", "10" } }, "btsave");
+			Assert.Equal("保存成功！", Alert(b));
+			b.Get("Web/Admissions/MajorGroupPage.aspx");
+			b.Post(new Dictionary<string, string> { { "DepartmentList", cm[0] } }, null, "DepartmentList");
+			b.Post(new Dictionary<string, string>(), null, "Linkbutton1");
+			b.Post(new Dictionary<string, string>(), null, b.Name("LinkButton3"));
+			b.Post(new Dictionary<string, string> { { b.Name("txtrs"), "3" } }, null, "cmdsave");
+			Assert.Equal("保存成功!", Alert(b));
+			Assert.Matches("(?s)统一排队录取专业1组</td>.*" + cm[1], b.Html);
+			b.Get("Web/Admissions/AdmissionListPage2.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeList", cm[0] } }, null, "CollegeList");
+			b.Post(new Dictionary<string, string> { { "ExamTypeList", "22" } }, null, "ExamTypeList");
+			b.Post(new Dictionary<string, string>(), "Ibselect");
+			b.Post(new Dictionary<string, string>(), null, b.Name("LinkButton3"));
+			b.Post(new Dictionary<string, string> { { b.Name("drplqzt"), "1" }, { b.Name("drplqlb1"), "11" }, { b.Name("drplqzy1"), cm[1] } }, null, b.Name("LinkButton4"));
+			b.Post(new Dictionary<string, string> { { "QueryModeList", "nlq" } }, "Ibselect");
+			Assert.Matches(">" + exempt + "<.*>拟录取<.*是.*非定向", b.Html);
 		}
 
 		[Fact]

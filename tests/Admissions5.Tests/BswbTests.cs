@@ -20,5 +20,17 @@ namespace Admissions5.Tests
 			Assert.Contains("李明", a.Html);
 			Assert.Contains("招办审核通过", a.Html);
 		}
+
+		[Fact]
+		public void The_office_marks_an_applicants_registration_fee_received()
+		{
+			Browser b = site.Staff();
+			string userid = site.DoctoralApplicant(b).Item1;
+			b.Get("Web/Bswb/ApplicantRegistrationPage.aspx");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(userid), "on" } }, "FeePaidButton");
+			Assert.Contains("保存成功!", b.Html);
+			b.Post(new Dictionary<string, string> { { "bmf", "FeePaidRadio" } }, null, "FeePaidRadio");
+			Assert.Matches(userid + "</td>.*报名费收到", b.Html);
+		}
 	}
 }

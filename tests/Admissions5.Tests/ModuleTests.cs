@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Admissions5.Tests
@@ -322,6 +323,39 @@ namespace Admissions5.Tests
 			Assert.Contains(ksbh, b.Html);
 		}
 	
+		[Fact]
+		public void Retest_the_subjects_imported_for_the_major_are_chosen_for_the_applicant_and_saved()
+		{
+			Browser b = site.Staff();
+			string ksbh = site.MastersRetestApplicant(b), code = "F" + site.Run;
+			string[] cm = site.MastersCollegeAndMajor(b);
+			b.Get("Web/Admissions2/RetestSubjectPage2.aspx");
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "fskm.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
+				+ "<Table><yxsh>" + cm[0] + "</yxsh><fskmdm>" + code + "</fskmdm><fskmmc>专业综合</fskmmc><zydm>" + cm[1] + "</zydm></Table></NewDataSet>" } });
+			Assert.Contains("导入成功", b.Html);
+			b.Get("Web/Retest/Qdksfskm_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+			b.Post(new Dictionary<string, string> { { "drpzy", cm[1] } }, null, "drpzy");
+			string box = Regex.Match(b.Html, ksbh + "</td>.*?name=\"([^\"]*\\$drpfskm)\"", RegexOptions.Singleline).Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { box, code } }, null, "cmdAdd");
+			Assert.Contains("保存成功", b.Html);
+			Assert.Matches("(?s)" + ksbh + "</td>.*?<option selected=\"selected\" value=\"" + code + "\">", b.Html);
+		}
+
+		[Fact]
+		public void Retest_the_extra_test_and_interview_scores_of_the_retest_applicant_are_saved()
+		{
+			Browser b = site.Staff();
+			string ksbh = site.MastersRetestApplicant(b);
+			b.Get("Web/Retest/jscjlr_ss1.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", site.MastersCollegeAndMajor(b)[0] } }, null, "drpyx");
+			string row = Regex.Match(b.Html, ksbh + "</td>.*?name=\"([^\"]*)\\$txtjskm1\"", RegexOptions.Singleline).Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { row + "$txtjskm1", "专业课" }, { row + "$txtjscj1", "80" }, { row + "$txtmscj", "85" } }, null, "cmdAdd");
+			Assert.Contains("保存成功", b.Html);
+			Assert.Equal("80.00", Browser.Fields(b.Html)[row + "$txtjscj1"]);
+			Assert.Equal("85.00", Browser.Fields(b.Html)[row + "$txtmscj"]);
+		}
+
 		[Fact]
 		public void Retest_the_applicants_transferred_out_get_address_labels_and_a_list_to_find_their_papers_by()
 		{
