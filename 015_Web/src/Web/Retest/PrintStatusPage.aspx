@@ -4,7 +4,22 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="10">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" ReadOnly="true" />
+<asp:BoundColumn DataField="zf" HeaderText="总分" SortExpression="zf" ReadOnly="true" />
+<asp:BoundColumn DataField="dczt" HeaderText="调出" ReadOnly="true" />
+<asp:BoundColumn DataField="tjdw" HeaderText="调入单位" ReadOnly="true" />
+<asp:BoundColumn DataField="bz" HeaderText="寄试卷" ReadOnly="true" />
+<asp:BoundColumn DataField="bz1" HeaderText="寄调剂表" ReadOnly="true" />
+<asp:TemplateColumn HeaderText="试卷已打印"><ItemTemplate><asp:Label ID="lblsjdybj" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"sjdybj") %>' /><asp:DropDownList ID="drpbj" runat="server"><asp:ListItem Value="0" Text="否" /><asp:ListItem Value="1" Text="是" /></asp:DropDownList></ItemTemplate><EditItemTemplate><asp:Label ID="lblsjdybj" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"sjdybj") %>' /><asp:DropDownList ID="drpbj_edit" runat="server"><asp:ListItem Value="0" Text="否" /><asp:ListItem Value="1" Text="是" /></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="调剂表已打印"><ItemTemplate><asp:Label ID="lbltjbdybj" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"tjbdybj") %>' /><asp:DropDownList ID="drpbj1" runat="server"><asp:ListItem Value="0" Text="否" /><asp:ListItem Value="1" Text="是" /></asp:DropDownList></ItemTemplate><EditItemTemplate><asp:Label ID="lbltjbdybj" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"tjbdybj") %>' /><asp:DropDownList ID="drpbj1_eidt" runat="server"><asp:ListItem Value="0" Text="否" /><asp:ListItem Value="1" Text="是" /></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:Label ID="lblksbh" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"ksbh") %>' /><asp:Label ID="lblbz" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"bz") %>' /><asp:Label ID="lblbz1" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"bz1") %>' /><asp:LinkButton ID="lnkEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:Label ID="lblksbh" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"ksbh") %>' /><asp:Label ID="lblbz" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"bz") %>' /><asp:Label ID="lblbz1" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"bz1") %>' /><asp:LinkButton ID="lnkUpdate" runat="server" CommandName="Update" Text="更新" /> <asp:LinkButton ID="lnkCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:DropDownList ID="drpCollege" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpMajor" runat="server" AutoPostBack="true" />
@@ -51,8 +66,8 @@
 </asp:DropDownList>
 <asp:LinkButton ID="Linkbutton1" runat="server" />
 <asp:LinkButton ID="btnSave" runat="server" />
-<asp:RadioButton ID="rdoReceivedTime" runat="server" />
-<asp:RadioButton ID="rdoSummaryTable" runat="server" />
+<asp:RadioButton ID="rdoReceivedTime" runat="server" GroupName="dy" />
+<asp:RadioButton ID="rdoSummaryTable" runat="server" GroupName="dy" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:LinkButton ID="Linkbutton2" runat="server" />
 </form>
