@@ -4,7 +4,19 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:TemplateColumn HeaderText="加试科目一"><ItemTemplate><asp:TextBox ID="txtkm1mc" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"jskm1") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="加试成绩一"><ItemTemplate><asp:TextBox ID="txtjscj1" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"jscj1") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="加试科目二"><ItemTemplate><asp:TextBox ID="txtkm2mc" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"jskm2") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="加试成绩二"><ItemTemplate><asp:TextBox ID="txtjscj2" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"jscj2") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="政治理论"><ItemTemplate><asp:TextBox ID="txtzzllcj" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"zzllcj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="备注"><ItemTemplate><asp:TextBox ID="txtbz" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"bz") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="tjbj" HeaderText="提交" />
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
