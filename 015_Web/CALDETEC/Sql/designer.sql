@@ -6,21 +6,12 @@
 -- page reads (StatName "n:...", TakeBank, HouseCount, Amount, AverageReturnDays, AverageOverDays, TID, OverMaxDays).
 CREATE PROCEDURE sp_Contracts_MortagageStatRpt
 AS
-	SELECT m.nTID AS TID, CAST(m.nTID AS varchar(2)) + ':' + CASE m.nTID WHEN 1 THEN N'已放款' WHEN 2 THEN N'办理中' WHEN 3 THEN N'未办理' ELSE N'逾期' END AS StatName,
-		ISNULL(m.sTakeBank, N'') AS TakeBank, COUNT(*) AS HouseCount, ISNULL(SUM(m.dlTakeMoney), 0) AS Amount,
-		ISNULL(AVG(CASE WHEN m.nTID = 1 THEN DATEDIFF(day, m.dtContractTime, m.dtDone) END), 0) AS AverageReturnDays,
-		ISNULL(AVG(CASE WHEN m.nTID = 4 THEN DATEDIFF(day, m.dtLimit, GETDATE()) END), 0) AS AverageOverDays,
-		ISNULL(MAX(CASE WHEN m.nTID = 4 THEN DATEDIFF(day, m.dtLimit, GETDATE()) END), 0) AS OverMaxDays
-	FROM (
-		SELECT c.sTakeBank, c.dlTakeMoney, c.dtContractTime, t.dtDone, t.dtLimit,
-			CASE WHEN t.dtDone IS NOT NULL THEN 1 WHEN t.dtLimit IS NULL THEN 3 WHEN t.dtLimit >= GETDATE() THEN 2 ELSE 4 END AS nTID
-		FROM Contracts c
-		OUTER APPLY (SELECT MAX(CASE WHEN p.nCompleteStatus = 1 THEN p.dtFinishTime END) AS dtDone, MIN(p.dtFinishTimeLimit) AS dtLimit
-			FROM ProcessEntry p WHERE p.nContractID = c.nContractID AND p.sItemName LIKE N'%按揭%') t
-		WHERE c.nActivityStatus = 1 AND ISNULL(c.dlTakeMoney, 0) > 0
-	) m
-	GROUP BY m.nTID, m.sTakeBank
-	ORDER BY m.nTID, m.sTakeBank;
+	CREATE TABLE #m (nTID int, sStatName nvarchar(100), sTakeBank nvarchar(4000), nHouseCount int, dlAmount decimal(38,4),
+		nAverageReturnDays int, nOverMaxDays int, nAverageOverDays int);
+	INSERT INTO #m EXEC sp_SaleReport_rMortagageStatRpt -1, -1, -1, -1, -1, -1, -1, -1, '1753-01-01', '9999-12-30';
+	SELECT nTID AS TID, sStatName AS StatName, ISNULL(sTakeBank, N'') AS TakeBank, nHouseCount AS HouseCount, dlAmount AS Amount,
+		nAverageReturnDays AS AverageReturnDays, nAverageOverDays AS AverageOverDays, nOverMaxDays AS OverMaxDays
+	FROM #m ORDER BY nTID, sTakeBank;
 GO
 
 -- CustomDesignReportDB.nInsertRecord: a new report template; its nTemplateID is its key, handed back in @TemplateID.

@@ -1540,6 +1540,53 @@ AS
 	RETURN @nID;
 GO
 
+-- A parking's discount or place change puts the new contract in force in the old one's stead: the new contract
+-- valid with the old one's buyers, the old one out of force with its open processes, the processes of the new one's
+-- working copy, the handling charge as its process 手续费 and the finished steps without money; the parking takes
+-- the new contract's status.
+CREATE PROCEDURE sp_ParkingProcess_nPutNewContractInForce
+	@nOldParkingContractID int,
+	@nNewParkingContractID int,
+	@nProjectID int,
+	@nOperatorID int,
+	@dlHandlingCharge decimal(18,4),
+	@sReason nvarchar(4000),
+	@sCurrencySystemCode nvarchar(4000),
+	@dtHandlingChargeDate datetime
+AS
+	UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @nNewParkingContractID;
+	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nOldParkingContractID;
+	-- the pages make the new contract alone: its buyers are the old contract's
+	IF NOT EXISTS (SELECT * FROM Parking2Customer WHERE nParkingContractID = @nNewParkingContractID)
+		INSERT INTO Parking2Customer (nCustomerID, dtCreateTime, dtUpdateTime, nActivityStatus, nParkingContractID, nParkingID, nProjectID)
+		SELECT p.nCustomerID, GETDATE(), GETDATE(), 1, @nNewParkingContractID, c.nParkingID, p.nProjectID
+		FROM Parking2Customer p, ParkingContracts c WHERE p.nParkingContractID = @nOldParkingContractID AND c.nParkingContractID = @nNewParkingContractID;
+	UPDATE Parking2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nNewParkingContractID;
+	UPDATE Parking2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nOldParkingContractID;
+	DELETE FROM ProcessEntry WHERE nContractID = @nOldParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0;
+	IF NOT EXISTS (SELECT * FROM ProcessEntry WHERE nContractID = @nNewParkingContractID AND nProductType = 2)
+		INSERT INTO ProcessEntry (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
+			nContractID, nCompleteStatus, nUserID, nProjectID)
+		SELECT dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
+			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, 2,
+			nContractID, nCompleteStatus, @nOperatorID, @nProjectID
+		FROM SaleProcessTemplate WHERE nContractID = @nNewParkingContractID AND nProductType = 2;
+	IF ISNULL(@dlHandlingCharge, 0) > 0
+		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
+			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
+		VALUES (@nNewParkingContractID, 2, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
+			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
+	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewParkingContractID AND nProcessID IS NULL;
+	-- a step without money that the old contract finished stays finished, and the parking takes the status of the furthest one
+	UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = (SELECT MAX(o.dtFinishTime) FROM ProcessEntry o
+		WHERE o.nContractID = @nOldParkingContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID AND o.nCompleteStatus = 1)
+	WHERE nContractID = @nNewParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0 AND ISNULL(dlMoneyToPay, 0) = 0
+		AND EXISTS (SELECT * FROM ProcessEntry o WHERE o.nContractID = @nOldParkingContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID
+		AND o.nCompleteStatus = 1);
+	EXEC sp_Parkings_nModifyParkingStatusbyContract @nNewParkingContractID;
+GO
+
 -- A parking contract's price or discount changed: the discount record and the event are kept, the new
 -- contract comes in force with the old one's buyers (the page makes it alone), the processes of its working
 -- copy and the finished steps without money, the old one goes out of force with its open processes; the
@@ -1609,37 +1656,8 @@ AS
 		@dtFinancialPrincipalConfirmDate, @sConfirmByCompanyLeader, @sCompanyLeaderProcessMind, @dtCompanyLeaderConfirmDate, @dlMoneyBackConfirm,
 		@dlHandlingCharge, @nNewParkingContractID, @nProjectID, @dlOldDiscount, @dlNewDiscount, @dlOldPrices, @dlNewPrices, @sMoneyBackExecutor,
 		@sCurrencySystemCode);
-	UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @nNewParkingContractID;
-	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nOldParkingContractID;
-	-- the pages make the new contract alone: its buyers are the old contract's
-	IF NOT EXISTS (SELECT * FROM Parking2Customer WHERE nParkingContractID = @nNewParkingContractID)
-		INSERT INTO Parking2Customer (nCustomerID, dtCreateTime, dtUpdateTime, nActivityStatus, nParkingContractID, nParkingID, nProjectID)
-		SELECT p.nCustomerID, GETDATE(), GETDATE(), 1, @nNewParkingContractID, c.nParkingID, p.nProjectID
-		FROM Parking2Customer p, ParkingContracts c WHERE p.nParkingContractID = @nOldParkingContractID AND c.nParkingContractID = @nNewParkingContractID;
-	UPDATE Parking2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nNewParkingContractID;
-	UPDATE Parking2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nOldParkingContractID;
-	DELETE FROM ProcessEntry WHERE nContractID = @nOldParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0;
-	IF NOT EXISTS (SELECT * FROM ProcessEntry WHERE nContractID = @nNewParkingContractID AND nProductType = 2)
-		INSERT INTO ProcessEntry (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
-			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
-			nContractID, nCompleteStatus, nUserID, nProjectID)
-		SELECT dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
-			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, 2,
-			nContractID, nCompleteStatus, @nOperatorID, @nProjectID
-		FROM SaleProcessTemplate WHERE nContractID = @nNewParkingContractID AND nProductType = 2;
-	IF ISNULL(@dlHandlingCharge, 0) > 0
-		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
-			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
-		VALUES (@nNewParkingContractID, 2, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
-			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
-	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewParkingContractID AND nProcessID IS NULL;
-	-- a step without money that the old contract finished stays finished, and the parking takes the status of the furthest one
-	UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = (SELECT MAX(o.dtFinishTime) FROM ProcessEntry o
-		WHERE o.nContractID = @nOldParkingContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID AND o.nCompleteStatus = 1)
-	WHERE nContractID = @nNewParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0 AND ISNULL(dlMoneyToPay, 0) = 0
-		AND EXISTS (SELECT * FROM ProcessEntry o WHERE o.nContractID = @nOldParkingContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID
-		AND o.nCompleteStatus = 1);
-	EXEC sp_Parkings_nModifyParkingStatusbyContract @nNewParkingContractID;
+	EXEC sp_ParkingProcess_nPutNewContractInForce @nOldParkingContractID, @nNewParkingContractID, @nProjectID, @nOperatorID,
+		@dlHandlingCharge, @sReason, @sCurrencySystemCode, @dtHandlingChargeDate;
 	INSERT INTO EventLogs (dtEventTime, nCompanyID, nProjectID, nUserID, sDescription, nSystemOperateID)
 	VALUES (ISNULL(@dtOperatorDate, GETDATE()), @nCompanyID, @nProjectID, @nOperatorID, @sDescription, @nSystemOperateID);
 	RETURN @nID;
@@ -1822,37 +1840,8 @@ AS
 		@sMoneyBackConfirmMind, @dtMoneyBackConfirmDate, @sLeader, @sLeaderOpinion, @dtLeaderCheckDate, @dlMoneyBackConfirm, @dlHandlingCharge,
 		@nProjectID, @dlOldDiscount, @dlNewDiscount, @dlOldPrices, @dlNewPrices, @sMoneyBackExecutor, @sCurrencySystemCode);
 	SELECT @nOldParkingID = nParkingID FROM ParkingContracts WHERE nParkingContractID = @nOldParkingContractID;
-	UPDATE ParkingContracts SET nActivityStatus = 1 WHERE nParkingContractID = @nNewParkingContractID;
-	UPDATE ParkingContracts SET nActivityStatus = 2 WHERE nParkingContractID = @nOldParkingContractID;
-	-- the pages make the new contract alone: its buyers are the old contract's
-	IF NOT EXISTS (SELECT * FROM Parking2Customer WHERE nParkingContractID = @nNewParkingContractID)
-		INSERT INTO Parking2Customer (nCustomerID, dtCreateTime, dtUpdateTime, nActivityStatus, nParkingContractID, nParkingID, nProjectID)
-		SELECT p.nCustomerID, GETDATE(), GETDATE(), 1, @nNewParkingContractID, c.nParkingID, p.nProjectID
-		FROM Parking2Customer p, ParkingContracts c WHERE p.nParkingContractID = @nOldParkingContractID AND c.nParkingContractID = @nNewParkingContractID;
-	UPDATE Parking2Customer SET nActivityStatus = 1, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nNewParkingContractID;
-	UPDATE Parking2Customer SET nActivityStatus = 0, dtUpdateTime = GETDATE() WHERE nParkingContractID = @nOldParkingContractID;
-	DELETE FROM ProcessEntry WHERE nContractID = @nOldParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0;
-	IF NOT EXISTS (SELECT * FROM ProcessEntry WHERE nContractID = @nNewParkingContractID AND nProductType = 2)
-		INSERT INTO ProcessEntry (dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
-			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, nProductType,
-			nContractID, nCompleteStatus, nUserID, nProjectID)
-		SELECT dlMoneyToPay, sCurrencySystemCode, nPaymentTypeItem, nPrefixProcess, dlMoneyPayed, dlMoneyPayLeft,
-			dtFinishTimeLimit, sProcessOrder, sDescription, sItemName, nPaymentType, nSystemOperateID, nHouseStatus, 2,
-			nContractID, nCompleteStatus, @nOperatorID, @nProjectID
-		FROM SaleProcessTemplate WHERE nContractID = @nNewParkingContractID AND nProductType = 2;
-	IF ISNULL(@dlHandlingCharge, 0) > 0
-		INSERT INTO ProcessEntry (nContractID, nProductType, sItemName, sDescription, dlMoneyToPay, dlMoneyPayed, dlMoneyPayLeft,
-			sCurrencySystemCode, dtFinishTimeLimit, nCompleteStatus, nProjectID, nUserID, nSystemOperateID)
-		VALUES (@nNewParkingContractID, 2, N'手续费', @sReason, @dlHandlingCharge, 0, @dlHandlingCharge, @sCurrencySystemCode,
-			ISNULL(@dtHandlingChargeDate, GETDATE()), 0, @nProjectID, @nOperatorID, 0);
-	UPDATE ProcessEntry SET nProcessID = nProcessEntryID WHERE nContractID = @nNewParkingContractID AND nProcessID IS NULL;
-	-- a step without money that the old contract finished stays finished, and the parking takes the status of the furthest one
-	UPDATE ProcessEntry SET nCompleteStatus = 1, dtFinishTime = (SELECT MAX(o.dtFinishTime) FROM ProcessEntry o
-		WHERE o.nContractID = @nOldParkingContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID AND o.nCompleteStatus = 1)
-	WHERE nContractID = @nNewParkingContractID AND nProductType = 2 AND ISNULL(nCompleteStatus, 0) = 0 AND ISNULL(dlMoneyToPay, 0) = 0
-		AND EXISTS (SELECT * FROM ProcessEntry o WHERE o.nContractID = @nOldParkingContractID AND o.nSystemOperateID = ProcessEntry.nSystemOperateID
-		AND o.nCompleteStatus = 1);
-	EXEC sp_Parkings_nModifyParkingStatusbyContract @nNewParkingContractID;
+	EXEC sp_ParkingProcess_nPutNewContractInForce @nOldParkingContractID, @nNewParkingContractID, @nProjectID, @nOperatorID,
+		@dlHandlingCharge, @sReason, @sCurrencySystemCode, @dtHandlingChargeDate;
 	IF @nOldParkingID <> @nNewParkingID
 		UPDATE Parkings SET nSaleStatusID = 1, sSaleStatusDesc = (SELECT sSaleStatusName FROM SaleStatus WHERE nSaleStatusID = 1)
 		WHERE nParkingID = @nOldParkingID;
