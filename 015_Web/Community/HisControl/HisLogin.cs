@@ -18,13 +18,16 @@ namespace HisControl
         public static string LoginUrl = "~/Web/zksignin.aspx";
 
         /// <summary>Signs in with account and password into a department of a hospital;
-        /// 1 when the account and password are right (the session is filled), 0 when not.</summary>
+        /// 1 when the account and password are right (the session is filled), 0 when not; the sign-in form
+        /// (source "His", whose page reads no answer) is sent back to the page it was posted from with ?error=.</summary>
         public static int GetSession(string source, string account, string password, string deptId, string hospitalId)
         {
             DataTable dt = SqlHelper.ExecuteDataset(CBase.strConn, CommandType.Text,
                 "select Account,HospitalName from G_B_account inner join G_B_hospital on G_B_account.HospitalID=G_B_hospital.HospitalID " +
                 "where Account=@Account and PassWord=@PassWord and G_B_account.HospitalID=@HospitalID",
                 new SqlParameter("@Account", account ?? ""), new SqlParameter("@PassWord", password ?? ""), new SqlParameter("@HospitalID", hospitalId ?? "")).Tables[0];
+            if (dt.Rows.Count == 0 && source == "His")
+                HttpContext.Current.Response.Redirect(HttpContext.Current.Request.RawUrl.Split('?')[0] + "?error=" + HttpUtility.UrlEncode("登陆失败,用户名或密码不对！"));
             if (dt.Rows.Count == 0) return 0;
             Fill(account, hospitalId, dt.Rows[0]["HospitalName"].ToString().Trim(), deptId);
             return 1;

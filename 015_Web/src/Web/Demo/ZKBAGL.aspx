@@ -11,6 +11,7 @@
 <input type="password" name="pass" />
 <select name="ddl_Dept"></select>
 <input type="submit" value="登录" />
+<p><%: strError %></p>
 </form>
 </body>
 </html>
