@@ -298,6 +298,7 @@ create procedure F2_Album_SomeonesByMemberId @fid int as
     select aid, aname, acover, anum from F2_Album where fid=(select fid from F2_User where memberid=@fid) order by aid desc;
 go
 create procedure F2_Album_Add @fid int, @aname nvarchar(100) as
+    if exists(select 1 from F2_Album a join F2_User u on u.fid=a.fid where u.memberid=@fid and a.aname=@aname) begin select -1; return; end
     insert into F2_Album(fid, aname) select fid, @aname from F2_User where memberid=@fid;
     select isnull(scope_identity(), 0);
 go

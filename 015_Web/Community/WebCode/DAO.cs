@@ -20,10 +20,10 @@ namespace web.Code
         public DataSet getMyInformation(string name) { return DataOperater.Query("select * from Customer where CustomerName=@n", "@n", name); }
         public int updatePwd(string name, string pwd) { return DataOperater.Execute("update Customer set PassWord=@p where CustomerName=@n", "@p", pwd, "@n", name); }
 
-        /// <summary>Adds a customer; 0 when the name is taken.</summary>
+        /// <summary>Adds a customer; -1 when the name is taken (Register sends her to Error.aspx).</summary>
         public int insertCustomer(CustomerVO c)
         {
-            if (getUserId(c.CustomerName) != 0) return 0;
+            if (getUserId(c.CustomerName) != 0) return -1;
             return DataOperater.Execute("insert into Customer(CustomerName,PassWord,Email,IsLogin) values(@n,@p,@e,0)", "@n", c.CustomerName, "@p", c.PassWord, "@e", c.Email);
         }
 
