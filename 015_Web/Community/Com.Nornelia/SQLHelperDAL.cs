@@ -46,11 +46,12 @@ namespace Com.Nornelia.SQLHelperDAL
             return dt.Rows.Count == 0 ? default(T) : Map<T>(dt.Rows[0]);
         }
 
+        /// <summary>A text column that is NULL reads "" (as its ToString() gives it): a page that saved none gets back an empty text.</summary>
         public static T Map<T>(DataRow row) where T : new()
         {
             T o = new T();
             foreach (PropertyInfo p in typeof(T).GetProperties())
-                if (row.Table.Columns.Contains(p.Name) && row[p.Name] != DBNull.Value)
+                if (row.Table.Columns.Contains(p.Name) && (row[p.Name] != DBNull.Value || p.PropertyType == typeof(string)))
                     p.SetValue(o, Convert.ChangeType(row[p.Name], p.PropertyType), null);
             return o;
         }
