@@ -1,6 +1,7 @@
 #!/usr/bin/env bash
 # Builds the solution, starts the SQL Server stand-in (stubs/SqlServer) on 127.0.0.1:1433, the mail server
-# (Debian's aiosmtpd, the e-mails in .host/mail/Maildir) on 127.0.0.1:25 and serves the
+# (Debian's aiosmtpd, the e-mails in .host/mail/Maildir) on 127.0.0.1:25, the registry's stand-in
+# (stubs/CommunityServices/QueryInterface) on http://127.0.0.1:8090/ and serves the
 # web application 015_Web/src on http://127.0.0.1:$PORT/ through nginx and fastcgi-mono-server4 (all on 127.0.0.1).
 #   host/start.sh                  build, then serve the site (NAME=site, PORT=8080)
 #   NAME=x APP=dir PORT=n NOBUILD=1 host/start.sh   serve another application folder
@@ -71,6 +72,13 @@ Controller(Mailbox(sys.argv[1]), hostname="127.0.0.1", port=25, auth_require_tls
 while True: time.sleep(3600)' "$root/.host/mail/Maildir" </dev/null >>"$root/.host/mail/server.log" 2>&1 &
     echo $! > "$root/.host/mail/server.pid"
     for i in $(seq 1 30); do listening 25 && break; sleep 1; done
+fi
+
+# The registry's stand-in the exchange calls (web.config's Web.QueryInterface.Reference, 127.0.0.1:8090), unless one
+# already answers: stubs/CommunityServices/QueryInterface served the same way as "queryinterface"; it ends with the last site.
+qi=$root/stubs/CommunityServices/QueryInterface
+if [ "$APP" != "$qi" ] && ! listening 8090; then
+    NAME=queryinterface APP=$qi PORT=8090 NOBUILD=1 "$root/host/start.sh"
 fi
 
 sed -e "s|@STATE@|$state|g" -e "s|@APP@|$APP|g" -e "s|@PORT@|$PORT|g" -e "s|@FCGIPORT@|$FCGIPORT|g" \

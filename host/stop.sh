@@ -1,6 +1,6 @@
 #!/usr/bin/env bash
-# Ends the nginx and fastcgi-mono-server4 that host/start.sh started for NAME (default: site), and the
-# SQL Server stand-in and the mail server when no other site runs (the stand-in's databases stay in .host/sqlserver).
+# Ends the nginx and fastcgi-mono-server4 that host/start.sh started for NAME (default: site), and the registry's
+# stand-in, the SQL Server stand-in and the mail server when no other site runs (the stand-in's databases stay in .host/sqlserver).
 root=$(cd "$(dirname "$0")/.." && pwd)
 state=$root/.host/${1:-site}
 if [ -f "$state/nginx.pid" ]; then
@@ -15,8 +15,13 @@ fi
 # The stand-in ends with the last site (host/start.sh keeps it: KEEP_SQL=1).
 others=
 for f in "$root"/.host/*/fastcgi.pid; do
+    [ "$f" = "$root/.host/queryinterface/fastcgi.pid" ] && continue
     [ -f "$f" ] && kill -0 "$(cat "$f")" 2>/dev/null && others=1
 done
+# The registry's stand-in that host/start.sh served as "queryinterface" ends with the last site.
+if [ -z "${KEEP_SQL:-}" ] && [ -z "$others" ] && [ -f "$root/.host/queryinterface/fastcgi.pid" ]; then
+    KEEP_SQL=1 "$root/host/stop.sh" queryinterface >/dev/null && echo "registry stand-in stopped"
+fi
 if [ -z "${KEEP_SQL:-}" ] && [ -z "$others" ] && [ -f "$root/.host/sqlserver/server.pid" ]; then
     pid=$(cat "$root/.host/sqlserver/server.pid")
     kill -- -"$pid" 2>/dev/null || kill "$pid" 2>/dev/null && echo "SQL Server stand-in stopped"

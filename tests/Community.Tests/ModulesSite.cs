@@ -6,20 +6,15 @@ using Xunit;
 
 namespace Community.Tests
 {
-    /// <summary>One site for the tests of the Web modules, started with host/start.sh from the site's start, with the
-    /// registry's stand-in the exchange calls.</summary>
+    /// <summary>One site for the tests of the Web modules, started with host/start.sh from the site's start, which also serves
+    /// the registry's stand-in the exchange calls.</summary>
     public sealed class ModulesSite : IDisposable
     {
-        public readonly SiteHost Registry, Host;
+        public readonly SiteHost Host;
 
-        public ModulesSite()
-        {
-            // The registry's stand-in where the site's Web.QueryInterface.Reference points (port 8090), then the site.
-            Registry = new SiteHost("community-registry", 8090, "stubs/CommunityServices/QueryInterface");
-            Host = new SiteHost("community-modules", 8262);
-        }
+        public ModulesSite() { Host = new SiteHost("community-modules", 8262); }
 
-        public void Dispose() { Host.Dispose(); Registry.Dispose(); }
+        public void Dispose() { Host.Dispose(); }
 
         /// <summary>A name no earlier run has used (the stand-in's databases stay between runs).</summary>
         public static string Unique(string prefix) => prefix + Guid.NewGuid().ToString("N").Substring(0, 8);
