@@ -13,10 +13,18 @@ function GetCity(v) {
     var names = x.responseText.split('&');
     for (var i = 1; i < names.length; i++) c.options.add(new Option(names[i], p * 100 + i));
 }
+// An address another member has is refused before the form goes (Ajax_MemberOp.aspx op=1 answers 1 for it).
+function checkEmail() {
+    var x = new XMLHttpRequest();
+    x.open('GET', 'Ajax_MemberOp.aspx?op=1&email=' + encodeURIComponent(document.getElementById('email').value.trim()), false);
+    x.send();
+    if (x.responseText == '1') { alert('邮箱已存在!'); return false; }
+    return true;
+}
 </script>
 </head>
 <body>
-<form id="frmReg" runat="server">
+<form id="frmReg" runat="server" onsubmit="return checkEmail();">
 <p>用户名 <input type="text" id="username" runat="server" /></p>
 <p>昵称 <input type="text" id="usernick" runat="server" /></p>
 <p>密码 <input type="password" name="password_cnf" /></p>
