@@ -3,6 +3,7 @@
 <head><title></title></head>
 <body>
 <form id="subFrame" runat="server">
+<script type="text/javascript">document.getElementById('subFrame').name = 'subFrame'; // the code's script reads document.subFrame</script>
 <input type="file" id="upFile" runat="server" />
 <asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
 <asp:Image ID="Image1" runat="server" />

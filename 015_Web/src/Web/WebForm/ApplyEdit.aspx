@@ -1,6 +1,23 @@
 <%@ Page Language="C#" AutoEventWireup="false" Inherits="Web.WebForm.ApplyEdit" %>
 <html>
-<head><title></title></head>
+<head><title></title>
+<script type="text/javascript">
+// Before saving: the boxes the save reads as numbers hold numbers.
+function check() {
+    var numbers = { txtApply_Copy_Num: /^\d+$/, txtUnit_PersonNum: /^\d+$/, txtRegister_Financing: /^\d+(\.\d+)?$/ };
+    for (var id in numbers) {
+        var box = document.getElementById(id);
+        if (!numbers[id].test(box.value.trim())) { alert('请输入数字！！'); box.focus(); return false; }
+    }
+    return true;
+}
+// Before printing: the frame beside the page (the menu on the left of the frame set that holds it) is closed.
+function closeLeft() {
+    var frames = window != parent ? parent.document.querySelectorAll('frameset') : [];
+    for (var i = 0; i < frames.length; i++) if (frames[i].cols) frames[i].cols = '0,*';
+}
+</script>
+</head>
 <body>
 <form runat="server">
 <asp:TextBox ID="txtApply_ID" runat="server" />
