@@ -1,14 +1,14 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="web.Customer.update_pwd" %>
 <%@ Register Src="~/Web/Controls/head1.ascx" TagName="head1" TagPrefix="uc1" %>
 <html>
-<head><title></title></head>
+<head><title></title><script type="text/javascript" src="../checkEmpty.js"></script></head>
 <body>
 <form id="Form1" runat="server">
 <uc1:head1 ID="Head1" runat="server" />
 <asp:TextBox ID="pwd0" runat="server" />
 <asp:TextBox ID="pwd1" runat="server" />
 <asp:TextBox ID="pwd2" runat="server" />
-<asp:CompareValidator ID="CompareValidator1" runat="server" Visible="false" />
+<asp:CompareValidator ID="CompareValidator1" runat="server" ControlToValidate="pwd2" ControlToCompare="pwd1" ErrorMessage="两次输入的密码不一致!" />
 <asp:Button ID="submitbn" runat="server" OnClick="submitbn_Click" />
 </form>
 </body>
