@@ -4,9 +4,7 @@
      the HIS desktop's sign-in (Login.aspx.cs) is seen at UserDesk/login.aspx, where zksignin hands it over. --%>
 <html>
 <head><title></title>
-<script type="text/javascript">
-function checkEmpty(box) { if (box.value.replace(/\s/g, '') == '') { alert('请输入'); box.focus(); return false; } return true; }
-</script>
+<script type="text/javascript" src="checkEmpty.js"></script>
 </head>
 <body>
 <form id="Form1" runat="server">
