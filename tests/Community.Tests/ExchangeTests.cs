@@ -84,5 +84,20 @@ namespace Community.Tests
             v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", "320586734332445332"));
             Assert.Contains(">示范建材科技有限公司</a></td>", v.Page);
         }
+
+        [Fact]
+        public void ApplicationSavedWithNoProjectOpens()
+        {
+            var v = new ModuleVisitor(site.Host);
+            v.Get("Web/WebForm/WebForm1.aspx");
+            v.Get("Web/WebForm/ApplyEdit.aspx?yYZZZCH_GS=320586734332445332");
+            string no = ModulesSite.Unique("N"), org = ModulesSite.Unique("无项目");
+            Assert.Contains("保存成功", v.Post("btnAdd", ("txtApply_ID", no), ("txtOrganization_Name", org), ("txtApply_Copy_Num", "1"), ("rblIsLinkCNSecret", "0")));
+            v.Get("Web/WebForm/ApplySerch.aspx");
+            v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", no));
+            string id = System.Text.RegularExpressions.Regex.Match(v.Page, "ApplyEdit.aspx\\?GSApplysID=(\\d+)\">" + org + "<").Groups[1].Value;
+            Assert.Contains("value=\"" + no + "\" name=\"txtApply_ID\"", v.Get("Web/WebForm/ApplyEdit.aspx?GSApplysID=" + id));
+            Assert.DoesNotContain("checked=\"checked\" value=\"BF\"", v.Page);
+        }
     }
 }

@@ -109,5 +109,18 @@ namespace Community.Tests
             Assert.Contains("一家医院使用标志", v.Send("cyridex_AutoComplete.asmx/GetPName", "application/json; charset=utf-8", Encoding.UTF8.GetBytes(
                 "{\"prefixText\":\"YJYY\",\"count\":10,\"AutoTextshow\":\"PName,PValue\",\"contextKey\":\"11|\"}")));
         }
+
+        [Fact]
+        public void WrongPasswordIsSentBackToTheSignInRefused()
+        {
+            var v = new ModuleVisitor(site.Host);
+            foreach (string page in new[] { "Web/zksignin.aspx", "Web/Demo/ZKEMR.aspx" })
+            {
+                v.Get(page);
+                v.Send(page, "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes("drpHospitalID=11&ID=admin&pass=wrong&ddl_Dept=01"));
+                Assert.Equal("/" + page, v.PagePath);
+                Assert.Contains("<p>登陆失败,用户名或密码不对！</p>", v.Page);
+            }
+        }
     }
 }

@@ -93,5 +93,31 @@ namespace Community.Tests
             Assert.Contains("初始密码错误", customer.Post("submitbn", ("pwd0", "wrong"), ("pwd1", "new"), ("pwd2", "new")));
             Assert.Contains("修改密码成功", customer.Post("submitbn", ("pwd0", "pw"), ("pwd1", "new"), ("pwd2", "new")));
         }
+
+        [Fact]
+        public void TakenNameIsSentToTheErrorPage()
+        {
+            string name = ModulesSite.Unique("taken");
+            Customer(name);
+            var v = new ModuleVisitor(site.Host);
+            v.Get("Web/Register.aspx");
+            string code = ShopCode.Read(v.GetBytes("Web/ValidateCode.ashx"));
+            v.FollowRedirects = false;
+            v.Post("ImageButton1.img", ("Name", name), ("Email", name + "@shop.cn"), ("PassWord", "other"), ("PassWord2", "other"), ("ValidateCode", code));
+            Assert.EndsWith("Error.aspx", v.Location);
+        }
+
+        [Fact]
+        public void HeadersHomeLinkOpensTheFrontPage()
+        {
+            var v = new ModuleVisitor(site.Host);
+            foreach (string page in new[] { "Web/Register.aspx", "Web/Products/ProductList.aspx" })    // head.ascx, head1.ascx
+            {
+                string home = System.Text.RegularExpressions.Regex.Match(v.Get(page), "<a href=\"([^\"]*)\">首页</a>").Groups[1].Value;
+                v.Get(home.TrimStart('/'));
+                Assert.Equal("/Web/Index.aspx", v.PagePath);
+                Assert.Contains("id=\"TopNewsTitle\"", v.Page);           // the front page's news
+            }
+        }
     }
 }

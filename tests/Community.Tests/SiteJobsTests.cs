@@ -138,6 +138,26 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void SecondAlbumOfTheSameNameIsRefused()
+        {
+            var member = site.Member("twice", "小双" + site.Run);
+            Assert.Contains("添加新相册成功", member.Post("AjaxUser.aspx", "t", "addalbum", "aname", "秋天" + site.Run));
+            Assert.Contains("请不要重复添加相同名字的相册", member.Post("AjaxUser.aspx", "t", "addalbum", "aname", "秋天" + site.Run));
+        }
+
+        [Fact]
+        public void RegistrationAsksWhetherTheAddressIsTaken()
+        {
+            site.Member("mail", "小邮");
+            var v = new Visitor(site.Host);
+            // The page's script asks before the form goes, and refuses a taken address with 邮箱已存在!.
+            string page = v.Get("register.aspx");
+            Assert.Contains("onsubmit=\"return checkEmail();\"", page);
+            Assert.Contains("'Ajax_MemberOp.aspx?op=1&email='", page);
+            Assert.Equal("1", v.Get("Ajax_MemberOp.aspx?op=1&email=" + HttpUtility.UrlEncode(site.Email("mail"))));
+        }
+
+        [Fact]
         public void ShopCustomerSignsInWhereTheShopsPagesSendHer()
         {
             string name = "shopper" + site.Run;
