@@ -251,8 +251,9 @@ CREATE TABLE t_comm_module (
 GO
 
 CREATE TABLE t_comm_usergroup (
-	groupcode nvarchar(100) NULL,
-	groupdesc nvarchar(100) NULL
+	groupcode nvarchar(100) NOT NULL,
+	groupdesc nvarchar(100) NULL,
+	CONSTRAINT PK_t_comm_usergroup PRIMARY KEY (groupcode)
 );
 GO
 
@@ -996,9 +997,9 @@ CREATE TABLE zs_jsjbxx (
 GO
 
 CREATE TABLE zs_sbm (
-	nd nvarchar(100) NULL,
+	nd nvarchar(100) NOT NULL,
 	ksbh nvarchar(100) NULL,
-	bmh nvarchar(100) NULL,
+	bmh nvarchar(100) NOT NULL,
 	bkdwdm nvarchar(100) NULL,
 	bklbm nvarchar(100) NULL,
 	bkzydm nvarchar(100) NULL,
@@ -1111,7 +1112,8 @@ CREATE TABLE zs_sbm (
 	zxjh nvarchar(100) NULL,
 	zzllm nvarchar(100) NULL,
 	zzllmc nvarchar(100) NULL,
-	zzmmm nvarchar(100) NULL
+	zzmmm nvarchar(100) NULL,
+	CONSTRAINT PK_zs_sbm PRIMARY KEY (nd, bmh)
 );
 GO
 
