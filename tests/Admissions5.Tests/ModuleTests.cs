@@ -48,6 +48,15 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Tmsgl_register_lists_what_is_missing_one_line_each()
+		{
+			Browser b = new Browser(site.Host.Url(""));
+			b.Get("Web/Tmsgl/register.aspx");
+			b.Post(new Dictionary<string, string>(), "Button1");
+			Assert.Contains("alert('请输入您的姓名!\\n\\r请输入您的出生日期!\\n\\r", b.Html);
+		}
+
+		[Fact]
 		public void Tmsgl_recommended_students_apply_are_reviewed_interviewed_proposed_for_admission_and_confirmed_and_the_prints_show_them()
 		{
 			Browser staff = site.Staff();
@@ -258,7 +267,7 @@ namespace Admissions5.Tests
 			a.Get("Web/Retest/register.aspx");
 			a.Post(new Dictionary<string, string> { { "SubmitCollegeList", cm[0] } }, null, "SubmitCollegeList");
 			a.Post(new Dictionary<string, string> { { "SubmitMajorList", cm[1] } }, null, "SubmitMajorList");
-			a.Post(new Dictionary<string, string> { { "ExamineeNoBox", ksbh }, { "NameBox", "孙调" }, { "IdNumberBox", id }, { "BirthDateBox", "2000-03-03" },
+			a.Post(new Dictionary<string, string> { { "RegistrationNoBox", "T" + site.Run }, { "ExamineeNoBox", ksbh }, { "NameBox", "孙调" }, { "IdNumberBox", id }, { "BirthDateBox", "2000-03-03" },
 				{ "ExamMethodList", "21" }, { "IdTypeList", "01" }, { "PoliticalTheoryScoreBox", "60" }, { "ForeignLanguageScoreBox", "55" }, { "Subject1ScoreBox", "100" },
 				{ "Subject2ScoreBox", "90" }, { "TotalScoreBox", "305" }, { "Subject1NameBox", "数学一" }, { "Subject2NameBox", "专业基础" }, { "PhoneBox", "139" } }, "Imagebutton1");
 			Assert.Contains("result.aspx", a.Url);

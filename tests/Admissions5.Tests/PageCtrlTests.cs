@@ -38,6 +38,13 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void A_line_break_the_page_writes_as_an_escape_stays_one_and_other_backslashes_are_text()
+		{
+			Assert.Equal("请输入您的姓名!\\n\\r请输入您的学号!\\n\\r", PageCtrl.JsText("请输入您的姓名!\\n\\r请输入您的学号!\\n\\r"));
+			Assert.Equal("..\\\\dbf\\\\x.dbf", PageCtrl.JsText("..\\dbf\\x.dbf"));
+		}
+
+		[Fact]
 		public void Csv_export_takes_the_bound_columns_of_the_range_from_the_grid_source()
 		{
 			DataTable t = new DataTable();

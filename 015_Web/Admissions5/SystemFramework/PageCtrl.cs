@@ -13,16 +13,18 @@ namespace Admissions5.SystemFramework
 		/// <summary>The folder, relative to the pages, where exported files are written.</summary>
 		public const string ExportFolder = "../dbf/";
 
-		/// <summary>The message as a JavaScript single-quoted string body.</summary>
+		/// <summary>The message as a JavaScript single-quoted string body. The line breaks the pages write
+		/// as escapes themselves ("\\n\\r") stay line breaks; any other backslash is text.</summary>
 		public static string JsText(string value)
 		{
 			if (value == null) return "";
 			StringBuilder sb = new StringBuilder(value.Length);
-			foreach (char c in value)
+			for (int i = 0; i < value.Length; i++)
 			{
+				char c = value[i];
 				switch (c)
 				{
-					case '\\': sb.Append("\\\\"); break;
+					case '\\': sb.Append(i + 1 < value.Length && (value[i + 1] == 'n' || value[i + 1] == 'r') ? "\\" : "\\\\"); break;
 					case '\'': sb.Append("\\'"); break;
 					case '"': sb.Append("\\\""); break;
 					case '\r': sb.Append("\\r"); break;
