@@ -82,6 +82,12 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "E" + site.Run }, { "ExamNoBox", exempt }, { "NameBox", "孙免" }, { "GenderList", "1" },
 				{ "BirthDateBox", "2001-01-01" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012001010" + site.Run }, { "ExamModeList", "22" }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
 			Assert.Contains("孙免", b.Html);
+			// Another registration under his registration number of the year is not saved.
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "E" + site.Run }, { "ExamNoBox", exempt + "9" }, { "NameBox", "孙重" } }, "Imagebutton1");
+			Assert.Contains("bmgladd_ss.aspx", b.Url);
+			b.Get("Web/Enrollment/bmgl_ss.aspx");
+			Assert.DoesNotContain("孙重", b.Html);
 			b.Get("Web/Admissions/AdmissionListPage2.aspx");
 			b.Post(new Dictionary<string, string> { { "CollegeList", cm[0] } }, null, "CollegeList");
 			b.Post(new Dictionary<string, string> { { "ExamTypeList", "22" } }, null, "ExamTypeList");

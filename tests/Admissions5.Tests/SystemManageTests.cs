@@ -44,6 +44,10 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "txtgroupcode", group }, { "txtgroupdesc", "成绩组" + site.Run } }, null, "cmdAdd");
 			Assert.Contains("UserGroupList.aspx", b.Url);
 			Assert.Contains("成绩组" + site.Run, b.Html);
+			// A second group under the same code is refused.
+			b.Get("Web/SystemManage/UserGroupEdit.aspx");
+			b.Post(new Dictionary<string, string> { { "txtgroupcode", group }, { "txtgroupdesc", "重复组" } }, null, "cmdAdd");
+			Assert.Contains("alert('保存出错!", b.Html);
 			b.Get("Web/SystemManage/UseEdit.aspx");
 			b.Post(new Dictionary<string, string> { { "txtyhh", user }, { "txtxm", "赵秘书" }, { "txtPass", "pw" }, { "drodw", "" }, { "drpyhz", group } }, null, "cmdAdd");
 			Assert.Contains("UserManager.aspx", b.Url);
