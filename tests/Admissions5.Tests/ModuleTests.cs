@@ -57,6 +57,20 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void The_logins_refuse_an_empty_number_or_password_with_their_message()
+		{
+			Browser b = new Browser(site.Host.Url(""));
+			b.Get("Web/Retest/login.aspx");
+			b.Post(new Dictionary<string, string> { { "txt_user", "" }, { "txt_password", "x" } }, "Button1");
+			Assert.Contains("请输入考生编号!", b.Html);
+			Assert.DoesNotContain("请输入密码!", b.Html);
+			b.Get("Web/Tmsgl/login.aspx");
+			b.Post(new Dictionary<string, string> { { "txt_user", "1" }, { "txt_password", "" } }, "Button1");
+			Assert.Contains("请输入密码!", b.Html);
+			Assert.DoesNotContain("请输入申请编号!", b.Html);
+		}
+
+		[Fact]
 		public void Tmsgl_recommended_students_apply_are_reviewed_interviewed_proposed_for_admission_and_confirmed_and_the_prints_show_them()
 		{
 			Browser staff = site.Staff();

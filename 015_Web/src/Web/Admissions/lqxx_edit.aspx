@@ -39,7 +39,7 @@
 <asp:TextBox ID="FileUnitTextBox" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator3" runat="server" Visible="false" />
 <asp:TextBox ID="FileUnitAddressTextBox" runat="server" />
-<asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="FileUnitPostalCodeTextBox" ErrorMessage="请正确输入邮政编码!" ValidationExpression="\d{6}" />
 <asp:TextBox ID="FileUnitPostalCodeTextBox" runat="server" />
 <asp:DropDownList ID="ApplyCollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ApplyMajorDropDown" runat="server" AutoPostBack="true" />

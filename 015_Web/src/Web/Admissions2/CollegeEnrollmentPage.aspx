@@ -17,7 +17,7 @@
 <asp:TextBox ID="txtxdjhrs" runat="server" />
 <asp:TextBox ID="txtyjzgbrs" runat="server" />
 <asp:TextBox ID="txtyzbm" runat="server" />
-<asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="txtyzbm" ErrorMessage="请正确输入邮政编码!" ValidationExpression="\d{6}" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:TextBox ID="txtnzjhnrs" runat="server" />
 <asp:TextBox ID="txttxdz" runat="server" />

@@ -16,7 +16,7 @@
 <asp:TextBox ID="NewPlanCountBox" runat="server" />
 <asp:TextBox ID="TutorCountBox" runat="server" />
 <asp:TextBox ID="PostalCodeBox" runat="server" />
-<asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="PostalCodeBox" ErrorMessage="请正确输入邮政编码!" ValidationExpression="\d{6}" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:TextBox ID="GraduateCountBox" runat="server" />
 <asp:TextBox ID="AddressBox" runat="server" />

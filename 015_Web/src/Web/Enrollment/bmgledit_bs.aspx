@@ -39,7 +39,7 @@
 <asp:TextBox ID="FileUnitTextBox" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator3" runat="server" Visible="false" />
 <asp:TextBox ID="FileUnitAddressTextBox" runat="server" />
-<asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="FileUnitPostcodeTextBox" ErrorMessage="请正确输入邮政编码!" ValidationExpression="\d{6}" />
 <asp:TextBox ID="FileUnitPostcodeTextBox" runat="server" />
 <asp:DropDownList ID="UndergradCollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="UndergradMajorDropDown" runat="server" AutoPostBack="true" />

@@ -6,9 +6,9 @@
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Label ID="lblInfo" runat="server" />
 <asp:Button ID="Button1" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txt_password" ErrorMessage="请输入密码!" />
 <asp:TextBox ID="txt_password" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txt_user" ErrorMessage="请输入考生编号!" />
 <asp:TextBox ID="txt_user" runat="server" />
 </form>
 </body>

@@ -8,7 +8,7 @@
 <asp:DropDownList ID="drodw" runat="server" />
 <asp:TextBox ID="txtyhh" runat="server" />
 <asp:TextBox ID="txtxm" runat="server" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" ControlToValidate="txtxm" ErrorMessage="姓名不可为空!" />
 <asp:DropDownList ID="drpyhz" runat="server" />
 <asp:TextBox ID="txtPass" runat="server" />
 <asp:LinkButton ID="lnkExit" runat="server" />

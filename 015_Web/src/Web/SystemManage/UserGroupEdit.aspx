@@ -6,9 +6,9 @@
 <asp:LinkButton ID="cmdAdd" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="txtgroupcode" runat="server" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" ControlToValidate="txtgroupcode" ErrorMessage="用户组代码不可为空!" />
 <asp:TextBox ID="txtgroupdesc" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtgroupdesc" ErrorMessage="用户组名称不可为空!" />
 <asp:ValidationSummary ID="valSum" runat="server" />
 </form>
 </body>

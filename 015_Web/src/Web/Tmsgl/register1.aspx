@@ -7,31 +7,31 @@
 <table id="tab1" runat="server"></table>
 <asp:Label ID="lblmsg" runat="server" />
 <asp:TextBox ID="txtxm" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" ControlToValidate="txtxm" ErrorMessage="请输入您的姓名!" />
 <asp:DropDownList ID="drpxb" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
-<asp:RequiredFieldValidator ID="RequiredFieldValidator17" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator17" runat="server" ControlToValidate="drpxb" ErrorMessage="请选择您的性别!" />
 <asp:TextBox ID="txtzjhm" runat="server" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator4" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator4" runat="server" ControlToValidate="txtzjhm" ErrorMessage="请输入您的身份证号!" />
 <asp:DropDownList ID="drpbyyx" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator10" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator10" runat="server" ControlToValidate="drpbyyx" ErrorMessage="请选择您的毕业院校!" />
 <asp:TextBox ID="txtbyzy" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator21" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator21" runat="server" ControlToValidate="txtbyzy" ErrorMessage="请输入您的所学专业!" />
 <asp:TextBox ID="txtbzyrs" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator23" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator23" runat="server" ControlToValidate="txtbzyrs" ErrorMessage="请填写本专业人数!" />
 <asp:TextBox ID="txtbzypm" runat="server" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator7" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator18" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator7" runat="server" ControlToValidate="txtbzypm" ErrorMessage="请填写您的专业排名!" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator18" runat="server" ControlToValidate="drpsfqhb" ErrorMessage="请选择是否取得推免资格!" />
 <asp:TextBox ID="txtlxdh" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txtlxdh" ErrorMessage="请填写您的联系电话!" />
 <asp:TextBox ID="txtzgbm" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtzgbm" ErrorMessage="请输入推免工作主管部门" />
 <asp:TextBox ID="txtyzbm" runat="server" />
-<asp:RegularExpressionValidator ID="RegularExpressionValidator3" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator3" runat="server" ControlToValidate="txtyzbm" ErrorMessage="请正确输入邮政编码!" ValidationExpression="\d{6}" />
 <asp:TextBox ID="txtzgbmtxdz" runat="server" />
 <asp:DropDownList ID="drpsqyx" runat="server" AutoPostBack="true" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="drpsqyx" ErrorMessage="请选择申请院系!" />
 <asp:DropDownList ID="drpsqzy" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator8" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator8" runat="server" ControlToValidate="drpsqzy" ErrorMessage="请选择申请专业!" />
 <asp:TextBox ID="txtsqrhjqk" runat="server" />
 <asp:Button ID="Button1" runat="server" />
 <table id="tab2" runat="server"></table>
