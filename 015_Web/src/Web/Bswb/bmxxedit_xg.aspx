@@ -69,7 +69,7 @@
 <asp:RequiredFieldValidator ID="RequiredFieldValidator11" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator12" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator13" runat="server" Visible="false" />
-<asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="txtdaszdwyzbm" ErrorMessage="请正确输入邮政编码!" ValidationExpression="\d{6}" />
 <asp:TextBox ID="txtny0" runat="server" />
 <asp:TextBox ID="txtzhdw0" runat="server" />
 <asp:TextBox ID="txtzhdw1" runat="server" />
