@@ -490,8 +490,8 @@ namespace CALDETEC.Web.SaleAnalysis
 			string sYearMonth = "";
 			for(int  i = 0; i < nCount; i++)
 			{
-				sYearMonth = dt.Rows[i][21].ToString();
-				dt.Rows[i][21] = sYearMonth.Substring(0,4) + "年" +  sYearMonth.Substring(4,2) + "月";
+				sYearMonth = dt.Rows[i]["nYearMonth"].ToString();
+				dt.Rows[i]["nYearMonth"] = sYearMonth.Substring(0,4) + "年" +  sYearMonth.Substring(4,2) + "月";
 			}
 
 			int nTotalCount = dt.Rows.Count;//获取数据表总行数
