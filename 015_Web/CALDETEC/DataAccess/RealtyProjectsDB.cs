@@ -18,9 +18,11 @@ namespace CALDETEC.DataAccess
 			return DbHelper.ExecuteTable("sp_RealtyProjects_GetProjects", CommandType.StoredProcedure, ps.ToArray());
 		}
 
+		/// <summary>The projects' fields asked; their company's name (sCompanyName) is the one Companies holds.</summary>
 		public RealtyProjectsDetail[] GetRealtyProjectsInfo(string[] sFields, string[] sFieldNames, string[] sConditions)
 		{
-			string sSql = DbHelper.BuildSelect("RealtyProjects", sFields, sFieldNames, sConditions);
+			string[] sAsked = Array.ConvertAll(sFields, f => f == "sCompanyName" ? "(select sCompanyName from Companies where Companies.nCompanyID = RealtyProjects.nCompanyID) as sCompanyName" : f);
+			string sSql = DbHelper.BuildSelect("RealtyProjects", sAsked, sFieldNames, sConditions);
 			return DbHelper.Select<RealtyProjectsDetail>(sSql, CommandType.Text, new SqlParameter[0]);
 		}
 

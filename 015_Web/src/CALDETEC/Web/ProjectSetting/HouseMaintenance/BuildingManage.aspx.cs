@@ -301,9 +301,10 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 		{
 			int nReturn = -1;
 			//准备结果集
-			string[] _Field = new String[3] {"nBuildingID",
+			string[] _Field = new String[4] {"nBuildingID",
 											 "sBuildingName",
-											 "sBuildingCode"};
+											 "sBuildingCode",
+											 "sRegionName"};
 			string[] _Table = new String[2] {"nProjectID","nRegionID"};
 			string[] _Where = new String[2]{" = "+nProjectID,
 											" = "+nRegionID};

@@ -119,7 +119,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			int nResult=0;
 
 			//设置查找条件
-			string[] ColumnName={"nProjectID","nCompanyID","nCityID","sProjectName"};
+			string[] ColumnName={"nProjectID","nCompanyID","nCityID","sProjectName","sCompanyName"};
 			string[] nProjectID = {"nCompanyID"};
 			string[] Operation = {"="+nCompanyID.ToString()};
 

@@ -104,7 +104,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			int nResult=-1;
 
 			//设置查找条件
-			string[] ColumnName={"nRegionID","sRegionCode","sRegionName"};
+			string[] ColumnName={"nRegionID","sRegionCode","sRegionName","sPeriodNo"};
 			string[] sReference = {"nProjectID"};
 			string[] Operation = {"="+nProjectID.ToString()};
 
