@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="CompanyIncorporator_aspx" Inherits="CALDETEC.Web.CustomerInfo.CompanyIncorporator" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:TextBox ID="txtnCompanyID" runat="server" />

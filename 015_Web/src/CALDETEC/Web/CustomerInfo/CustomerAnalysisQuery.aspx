@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="CustomerAnalysisQuery_aspx" Inherits="CALDETEC.Web.CustomerInfo.CustomerAnalysisQuery" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc1" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgdCustomerList" runat="server" />

@@ -2,7 +2,7 @@
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc2" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Image ID="Image3" runat="server" />
@@ -98,6 +98,7 @@
 <asp:Panel ID="pnlNote" runat="server" />
 <asp:DropDownList ID="ddlIdentityTypeID" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<script>SetValue(0,'ddlMarriage','MarriageID');SetValue(2,'ddlDevelopType','DevelopTypeID');SetValue(0,'ddlGraduate','Graduate');SetValue(0,'ddlCertificationName2','Certification');SetValue(0,'ddlCertificationName','Certification');SetValue(0,'ddlProfession','CompanyWay');SetValue(0,'ddlHeadShip','HeadShip');SetValue(100,'ddlNational','CountryID');SetValue(0,'ddlAgeRange','AgeRangeID');SetValue(0,'ddlHousingArea','HousingArea');SetValue(0,'ddlHousingKind','HousingKind');SetValue(0,'ddlHousingType','HousingType');SetValue(0,'ddlCarCount','CarCount');SetValue(0,'ddlHousingCount','HousingCount');SetValue(0,'ddlFamilyMonthIncome','FamilyMonthIncomeID');SetValue(0,'ddlIdentityTypeID','IdentityTypeID');loadInfoCome(-1);GetCognizeMedia(-1,'');</script>
 </form>
 </body>
 </html>

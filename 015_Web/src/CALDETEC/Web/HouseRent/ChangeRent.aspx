@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="ChangeRent_aspx" Inherits="CALDETEC.Web.ChangeRent" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Label ID="lblHouse" runat="server" />
@@ -123,14 +123,6 @@
 <asp:TextBox ID="txtOldRentPrice" runat="server" />
 <asp:TextBox ID="txtOldTotalPrice" runat="server" />
 <asp:TextBox ID="txtOldContractID" runat="server" />
-<input type="text" name="txtlblRentBeginDate" />
-<input type="text" name="txtlblRentEndDate" />
-<input type="text" name="txtlblTempContractDate" />
-<input type="text" name="txtlblFormalContractDate" />
-<input type="text" name="txtlblFitmentBeginDate" />
-<input type="text" name="txtlblFitmentFinishDate" />
-<input type="text" name="txtlblHandBackDate" />
-<input type="text" name="txtlblRatifyDate" />
 </form>
 </body>
 </html>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="EntrustManage_aspx" Inherits="CALDETEC.Web.EntrustManage" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Label ID="lblHouse" runat="server" />
@@ -94,9 +94,6 @@
 <asp:RangeValidator ID="rvCommission" runat="server" ControlToValidate="txtCommission" Enabled="false" />
 <asp:TextBox ID="txtConsignToUser" runat="server" />
 <asp:Label ID="Label21" runat="server" />
-<input type="text" name="txtlblRentBeginDate" />
-<input type="text" name="txtlblRentEndDate" />
-<input type="text" name="txtlblFormalContractDate" />
 </form>
 </body>
 </html>

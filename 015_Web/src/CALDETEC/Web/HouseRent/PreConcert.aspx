@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="PreConcert_aspx" Inherits="CALDETEC.Web.PreConcert" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc1" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Label ID="lblHouse" runat="server" />
@@ -150,15 +150,6 @@
 <asp:TextBox ID="txtFitmentBeginDate" runat="server" />
 <asp:TextBox ID="txtFitmentFinishDate" runat="server" />
 <asp:TextBox ID="txtFormalContractDate" runat="server" />
-<input type="text" name="txtlblRegisterTime" />
-<input type="text" name="txtlblRegisterTime_com" />
-<input type="text" name="txtlblRentBeginDate" />
-<input type="text" name="txtlblRentEndDate" />
-<input type="text" name="txtlblTempContractDate" />
-<input type="text" name="txtlblFormalContractDate" />
-<input type="text" name="txtlblFitmentBeginDate" />
-<input type="text" name="txtlblFitmentFinishDate" />
-<input type="text" name="txtlblPaymentDate" />
 </form>
 </body>
 </html>

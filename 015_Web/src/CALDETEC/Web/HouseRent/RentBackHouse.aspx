@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="RentBackHouse_aspx" Inherits="CALDETEC.Web.RentBackHouse" %>
 <%@ Register Src="~/CALDETEC/Web/TempProcessDetail.ascx" TagName="UCTempProcessDetail" TagPrefix="uc1" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Label ID="lblHouseName" runat="server" />

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="flowcontrol_aspx" Inherits="Web.Sales.Flowcontrol" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Table ID="tblSaleProcess" runat="server" />

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="InvoiceBooks_aspx" Inherits="CALDETEC.Web.Financial.FinancialOperate.InvoiceBooks" %>
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Label ID="Label1" runat="server" />
@@ -53,9 +53,6 @@
 <asp:DropDownList ID="ddlDigital" runat="server"><asp:ListItem Value="8">8</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblPurchaseDate" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
-<input type="text" name="txtPurchaseDate" />
-<input type="text" name="txtUseDate" />
-<input type="text" name="txtVerifyCancelDate" />
 </form>
 </body>
 </html>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="BatchWordDocPrint_aspx" Inherits="CALDETEC.Web.Sales.BatchTransaction.BatchWordDocPrint" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Label ID="lblOppr" runat="server" />

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="UpdateDiscountExpression_aspx" Inherits="CALDETEC.Web.Sales.FlowControl.UpdateDiscountExpression" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:TextBox ID="txtDiscount" runat="server" />

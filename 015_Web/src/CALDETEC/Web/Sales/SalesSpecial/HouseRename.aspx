@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="HouseRename_aspx" Inherits="CALDETEC.Web.Sales.SalesSpecial.HouseRename" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc1" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form id="HouseChange" runat="server">
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />

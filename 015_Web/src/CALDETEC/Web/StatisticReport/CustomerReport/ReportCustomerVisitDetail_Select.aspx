@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportCustomerVisitDetail_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomerVisitDetail_Select" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Label ID="lblStartDate" runat="server" />
@@ -10,8 +10,6 @@
 <asp:Label ID="lblEndDate" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblData" runat="server" />
-<input type="text" name="txtStartDate" />
-<input type="text" name="txtEndDate" />
 </form>
 </body>
 </html>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportCustomer_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportCustomer_Select" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Label ID="lblStartDate" runat="server" />
@@ -15,7 +15,6 @@
 <asp:DropDownList ID="ddlRegion" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Label ID="lblData" runat="server" />
-<input type="text" name="txtStartDate" />
 </form>
 </body>
 </html>

@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportMortageDetail_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.FinaancesReport.ReportMortageDetail_Select" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/ProjectSelect.ascx" TagName="Project" TagPrefix="uc1" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:TextBox ID="txtCustomerName" runat="server" />
@@ -11,8 +11,6 @@
 <asp:Label ID="lblData" runat="server" />
 <asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem></asp:DropDownList>
 <uc1:Project ID="UCProject" runat="server" />
-<input type="text" name="txtStartDate" />
-<input type="text" name="txtEndDate" />
 </form>
 </body>
 </html>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportGroupSale_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportGroupSale_Select" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Label ID="lblStartDate" runat="server" />
@@ -8,7 +8,6 @@
 <asp:ImageButton ID="ibtGO" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:Label ID="lblData" runat="server" />
-<input type="text" name="txtStartDate" />
 </form>
 </body>
 </html>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportSaleAnalyse_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesReport.ReportSaleAnalyse_Select" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Label ID="lblStartDate" runat="server" />
@@ -14,8 +14,6 @@
 <asp:Label ID="lblEndDate" runat="server" />
 <asp:DropDownList ID="ddlRegion" runat="server" />
 <asp:Label ID="lblData" runat="server" />
-<input type="text" name="txtStartDate" />
-<input type="text" name="txtEndDate" />
 </form>
 </body>
 </html>

@@ -1,6 +1,6 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="SalesDailyReport_aspx" Inherits="CALDETEC.Web.StatisticReport.SalesDailyReport" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />

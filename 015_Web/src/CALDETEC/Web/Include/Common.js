@@ -1,0 +1,154 @@
+// The client scripts the CALDETEC pages' code writes calls to (date boxes, code lists, windows, menus, print).
+// A view that uses them loads this file in its head.
+
+var sIncludeFolder = document.currentScript ? document.currentScript.src.replace(/[^\/]*$/, "") : "";
+
+function sTwoDigits(n) {
+	return (n < 10 ? "0" : "") + n;
+}
+
+// new rlCtrl('RegisteredTime', y, m, d): a date box with that date, written where the call stands and posted as
+// "txt" + name (the pages read Request.Params["txt" + name]) in the form yyyy-mm-dd.
+function rlCtrl(sName, nYear, nMonth, nDay) {
+	var sYear = String(nYear);
+	while (sYear.length < 4)
+		sYear = "0" + sYear;
+	var sValue = sYear + "-" + sTwoDigits(nMonth) + "-" + sTwoDigits(nDay);
+	document.write('<input type="text" name="txt' + sName + '" id="txt' + sName + '" value="' + sValue + '" size="10" />');
+	this.input = document.getElementById("txt" + sName);
+}
+
+// The run-time parameters the login page writes to PublicPage/RunTimeParameter.xml, read once per page.
+var oParameters = null, arrParameterCalls = null;
+
+function WithParameters(fCall) {
+	if (oParameters) {
+		fCall(oParameters);
+		return;
+	}
+	if (arrParameterCalls) {
+		arrParameterCalls.push(fCall);
+		return;
+	}
+	arrParameterCalls = [fCall];
+	var oRequest = new XMLHttpRequest();
+	oRequest.open("GET", sIncludeFolder + "../PublicPage/RunTimeParameter.xml");
+	oRequest.onload = function () {
+		oParameters = oRequest.responseXML || document.implementation.createDocument("", "RunTimeParameter", null);
+		var arrCalls = arrParameterCalls;
+		for (var i = 0; i < arrCalls.length; i++)
+			arrCalls[i](oParameters);
+	};
+	oRequest.send();
+}
+
+function sParameterField(oParameter, sField) {
+	var oNode = oParameter.getElementsByTagName(sField)[0];
+	return oNode ? oNode.textContent : "";
+}
+
+// The codes (nID, caption) of one parameter group.
+function arrParameterGroup(oDoc, sGroup) {
+	var arrCodes = [];
+	var arrNodes = oDoc.getElementsByTagName("Parameter");
+	for (var i = 0; i < arrNodes.length; i++)
+		if (sParameterField(arrNodes[i], "sParameterName") == sGroup)
+			arrCodes.push({ id: sParameterField(arrNodes[i], "nID"), caption: sParameterField(arrNodes[i], "sParameterCaption"), group: sParameterField(arrNodes[i], "sParameterGroup") });
+	return arrCodes;
+}
+
+// Adds the codes to the list (those it lacks; an empty list first gets "- -" for none) and selects sValue.
+function FillList(oList, arrCodes, sValue) {
+	if (oList.options.length == 0)
+		oList.options.add(new Option("- -", "0"));
+	for (var i = 0; i < arrCodes.length; i++) {
+		var bHeld = false;
+		for (var j = 0; j < oList.options.length; j++)
+			if (oList.options[j].value == arrCodes[i].value)
+				bHeld = true;
+		if (!bHeld)
+			oList.options.add(new Option(arrCodes[i].text, arrCodes[i].value));
+	}
+	for (var k = 0; k < oList.options.length; k++)
+		if (oList.options[k].value == String(sValue))
+			oList.selectedIndex = k;
+}
+
+// SetValue(value, 'ddlMarriage', 'MarriageID'): the list holds the codes of that parameter group, value chosen.
+function SetValue(sValue, sListID, sGroup) {
+	WithParameters(function (oDoc) {
+		var oList = document.getElementById(sListID);
+		if (!oList)
+			return;
+		var arrCodes = arrParameterGroup(oDoc, sGroup);
+		FillList(oList, arrCodes.map(function (c) { return { value: c.id, text: c.caption }; }), sValue);
+	});
+}
+
+// The customer's information source (group InfoComeType) in ddlInfoComeType; choosing one offers its media.
+function loadInfoCome(sType) {
+	SetValue(sType, "ddlInfoComeType", "InfoComeType");
+	var oList = document.getElementById("ddlInfoComeType");
+	if (oList)
+		oList.onchange = function () { GetCognizeMedia(oList.value, ""); };
+}
+
+// The media (group CognizeMedia, those of the source sType or of none) in ddlCognizeMedia, posted by their name;
+// sMedia chosen.
+function GetCognizeMedia(sType, sMedia) {
+	WithParameters(function (oDoc) {
+		var oList = document.getElementById("ddlCognizeMedia");
+		if (!oList)
+			return;
+		for (var i = oList.options.length - 1; i >= 0; i--)
+			if (oList.options[i].value != "-1")
+				oList.remove(i);
+		var arrCodes = arrParameterGroup(oDoc, "CognizeMedia").filter(function (c) { return c.group == "" || c.group == String(sType); });
+		FillList(oList, arrCodes.map(function (c) { return { value: c.caption, text: c.caption }; }), sMedia);
+	});
+}
+
+// A page scrolled down to the part its code names.
+function ScrollPage(nTop) {
+	window.scrollTo(0, nTop);
+}
+
+// PopWindow(url, width, height[, field]): the page in a window of its own; what it hands back with SetReturnValue
+// goes into the field of that id.
+var sPopReturnField = null;
+
+function PopWindow(sUrl, nWidth, nHeight, sReturnField) {
+	sPopReturnField = sReturnField || null;
+	window.open(sUrl, "_blank", "width=" + nWidth + ",height=" + nHeight + ",resizable=yes,scrollbars=yes");
+}
+
+function SetReturnValue(sValue) {
+	var oOpener = window.top.opener;
+	if (oOpener && oOpener.sPopReturnField) {
+		var oField = oOpener.document.getElementById(oOpener.sPopReturnField);
+		if (oField)
+			oField.value = sValue;
+	}
+	window.top.close();
+}
+
+// The menu shown while the pointer is over its button or itself.
+function DisplayMemu(oMenu) {
+	oMenu.style.display = "";
+	oMenu.style.visibility = "visible";
+}
+
+function CloseMenu(oMenu) {
+	oMenu.style.visibility = "hidden";
+}
+
+function printdoc() {
+	window.print();
+}
+
+// The calls a page's code leaves in its txtScript box run once the page has loaded.
+window.addEventListener("load", function () {
+	var oScript = document.getElementById("txtScript");
+	if (oScript && oScript.value)
+		(0, eval)(oScript.value);
+});
