@@ -567,13 +567,16 @@ AS
 GO
 
 -- 1 when the role holds the operation @sSystemOperateCode of the page @sCurrentPageCode (a page is the operation
--- whose code is the page code), else 0.
+-- whose code is the page code), else 0; 1 for a page that is no operation.
 CREATE PROCEDURE sp_Login_nHaveFunctionRight
 	@nOperatorID int,
 	@nRoleID int,
 	@sCurrentPageCode nvarchar(4000),
 	@sSystemOperateCode nvarchar(4000)
 AS
+	-- a page that is no operation (the main frame) is given to no role and refused to none
+	IF NOT EXISTS (SELECT 1 FROM SystemOperate WHERE sSystemOperateCode = @sSystemOperateCode)
+		RETURN 1;
 	IF EXISTS (SELECT 1 FROM Role2SystemOperate rs JOIN SystemOperate so ON so.nSystemOperateID = rs.nSystemOperateID
 		WHERE rs.nRoleID = @nRoleID AND so.sSystemOperateCode = @sSystemOperateCode
 			AND (so.sOperatePageCode = @sCurrentPageCode OR so.sSystemOperateCode = @sCurrentPageCode))

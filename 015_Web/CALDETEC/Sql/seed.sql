@@ -232,7 +232,6 @@ INSERT INTO SystemOperate (nSystemOperateID, sOperatePageCode, sSystemOperateCod
 	(2090, N'RentBackHouse', N'RentBackHouse', N'HouseRent/RentBackHouse.aspx', NULL),
 	(2091, N'RentHouseInfo', N'RentHouseInfo', N'HouseRent/RentHouseInfo.aspx', NULL),
 	(2092, N'RentSubscribe', N'RentSubscribe', N'HouseRent/RentSubscribe.aspx', NULL),
-	(2093, N'OperatorMain', N'OperatorMain', N'Include/OperatorMain.aspx', NULL),
 	(2094, N'WaitAndRedirect', N'WaitAndRedirect', N'Include/WaitAndRedirect.aspx', NULL),
 	(2095, N'WebSample', N'WebSample', N'Include/WebSample.aspx', NULL),
 	(2096, N'LoginPage1', N'LoginPage1', N'LoginPage1.aspx', NULL),
@@ -697,6 +696,15 @@ SET IDENTITY_INSERT SystemOperate ON;
 INSERT INTO SystemOperate (nSystemOperateID, sOperatePageCode, sSystemOperateCode, sSystemOperateName)
 	VALUES (3001, N'FlowControl', N'LnkTemp', N'flowcontrol: 认购');
 SET IDENTITY_INSERT SystemOperate OFF;
+GO
+
+-- A page's tabs are operations of that page: the rights screen offers them with it (RightModify lists the operations
+-- of its page code). The main frame (Include/OperatorMain.aspx), which opens every menu entry, is no operation.
+UPDATE SystemOperate SET sOperatePageCode = N'CustomerInfo' WHERE sSystemOperateCode IN (N'frmCustomerData', N'CustomerPersonData',
+	N'CustomerCompanyData', N'CustomerEvent', N'CustomerIntentHouse', N'CustomerRelation', N'CustomerFamily', N'customerCognition',
+	N'CustomerProfession', N'CustomerPurchase', N'CustomerPurchaseQuestion', N'CustomerHistory', N'CustomerOpportunityInfo',
+	N'CustomerConnection', N'CustomerAction', N'CustomerAnalysisQuery', N'NewPersonCustomer', N'NewPersonCustomerRelation',
+	N'NewCompanyCustomer', N'NewCompanyCustomerIntent', N'UpdatePersonCustomer');
 GO
 
 -- The administrator's role holds every operation.
