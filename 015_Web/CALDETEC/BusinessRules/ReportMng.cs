@@ -578,8 +578,8 @@ namespace CALDETEC.BusinessRules
 		public void WriteSubscribeItemToXml(DateTime dtStartDate, DateTime dtEndDate, string ProjectID, string RegionID, string BuildingID, int nUserID, string sPath)
 		{
 			string sSql = "select c.dtSalesTime as Date, h.sProjectName as ProjectName, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
-				+ " c.sCustomerName as CustomerName, isnull(c.sSubscribeNo, c.nContractID) as SubscribeNo, c.dlBuildArea as BuildArea, c.dlSaleUnitPrice as UnitPrice,"
-				+ " c.dlSaleTotalPrices as TotalPrices, isnull(c.sSales, u.sUserName) as Sales"
+				+ " c.sCustomerName as CustomerName, isnull(nullif(c.sSubscribeNo, ''), c.nContractID) as SubscribeNo, c.dlBuildArea as BuildArea, c.dlSaleUnitPrice as UnitPrice,"
+				+ " c.dlSaleTotalPrices as TotalPrices, isnull(nullif(c.sSales, ''), u.sName) as Sales"
 				+ " from Contracts c inner join Houses h on h.nHouseID = c.nHouseID left join Users u on u.nUserID = c.nUserID"
 				+ " where isnull(c.nCancelSign, 0) = 0 and c.dtSalesTime >= @dtStart and c.dtSalesTime < dateadd(day, 1, @dtEnd)" + HouseFilter
 				+ " order by c.dtSalesTime";
