@@ -114,8 +114,8 @@ namespace CALDETEC.Tests
 
 		public string TemplateID, SalesmanID;
 
-		/// <summary>Adds a user on the user screen and gives him the run's salesperson role (Role2User); returns his id.</summary>
-		public string AddSalesman(string code, string name)
+		/// <summary>Adds a user on the user screen and gives him the run's salesperson role (or the named one) (Role2User); returns his id.</summary>
+		public string AddSalesman(string code, string name, string role = null)
 		{
 			Browser b = Login();
 			b.Get("CALDETEC/Web/SystemAdministrate/UserManage.aspx");
@@ -123,7 +123,7 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "txtsUserCode", code }, { "txtsName", name }, { "txtsPassword", "pw" } }, "myUCButtonList$ibtSave");
 			string user = b.Grid("dgdUser").Find(r => r.Length > 2 && r[2] == code)[0];
 			b.Get("CALDETEC/Web/SystemAdministrate/Role2User.aspx");
-			int row = b.Grid("dgdRole").FindIndex(r => r.Length > 1 && r[1] == "销售员" + Run);
+			int row = b.Grid("dgdRole").FindIndex(r => r.Length > 1 && r[1] == (role ?? "销售员" + Run));
 			b.Post(new Dictionary<string, string>(), null, System.Text.RegularExpressions.Regex.Match(b.Html, "__doPostBack\\(&#39;(dgdRole\\$ctl" + row.ToString("00") + "\\$\\w+)&#39;").Groups[1].Value);
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
 			b.Post(new Dictionary<string, string> { { "lstAllUser", user } }, "ibtInsert");
