@@ -29,11 +29,11 @@ namespace CALDETEC.Tests
 			return code.Groups[1].Value;
 		}
 
-		static bool Found(Browser b, string name, string day)
+		static bool Found(Browser b, string name, string from, string to)
 		{
 			b.Get("CALDETEC/Web/PublicPage/CustomerQuery.aspx");
 			b.Post(new Dictionary<string, string> { { "chkBaseInfo", "on" }, { "txtBirthDay", "" }, { "txtBirthDayTo", "" },
-				{ "txtRegisteredTimeStart", day }, { "txtRegisteredTimeEnd", day } }, "btnOK");
+				{ "txtRegisteredTimeStart", from }, { "txtRegisteredTimeEnd", to } }, "btnOK");
 			Assert.Contains("nTemplateID=", b.Url);
 			return b.Grid("dgdCustomerInfo").Any(r => r.Contains(name));
 		}
@@ -66,8 +66,9 @@ namespace CALDETEC.Tests
 			b.Post(lists, "myUCButtonList$ibtSave");
 			Assert.Equal(200, b.Status);
 
-			Assert.True(Found(b, name, "2023-05-17"));
-			Assert.False(Found(b, name, "2023-05-18"));
+			Assert.True(Found(b, name, "2023-05-17", "2023-05-17"));
+			// (the query is kept as the user's template: the last one sets no upper bound, which other queries keep)
+			Assert.False(Found(b, name, "2023-05-18", ""));
 		}
 
 		[Fact]

@@ -175,7 +175,7 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/Financial/FinancialOperate/InvoiceBooks.aspx");
 			b.Post(None, "myUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "txtBookCode", invoices }, { "txtBeginCode", "00000001" }, { "txtEndCode", "00000050" },
-				{ "txtGetUser", "出纳" }, { "txtPurchaseDate", "2024-01-02" }, { "txtUseDate", "2024-01-03" } }, "myUCButtonList$ibtSave");
+				{ "txtGetUser", "出纳" }, { "txtPurchaseDate", "2024-01-02" }, { "txtUseDate", "2024-01-03" }, { "txtVerifyCancelDate", "2024-12-31" } }, "myUCButtonList$ibtSave");
 			b.Get("CALDETEC/Web/Financial/FinancialOperate/ReceiptToInvoiceRecords.aspx");
 			string invoiceBook = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + invoices + "</option>").Groups[1].Value;
 			b.Post(new Dictionary<string, string> { { "rdoAuditStatus", "1" } }, "ibtEnter");

@@ -30,7 +30,7 @@ namespace CALDETEC.Tests
 			// in the frame the page's operation is ticked for the role
 			Browser frame = b.Frame();
 			frame.Get("CALDETEC/Web/SystemAdministrate/RightModify.aspx?sPageCode=CustomerInfo");
-			string box = Regex.Match(frame.Html, "name=\"(dgdSystemOperate\\$ctl\\d+\\$chkSelect)\"").Groups[1].Value;
+			string box = Regex.Match(frame.Html, "name=\"(dgdSystemOperate\\$ctl\\d+\\$chkSelect)\"[^<]*(?:<[^>]*>){0,2}CustomerInfo/CustomerInfo.aspx<").Groups[1].Value;
 			frame.Post(new Dictionary<string, string> { { box, "on" } }, null, box);
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtSave");
 
