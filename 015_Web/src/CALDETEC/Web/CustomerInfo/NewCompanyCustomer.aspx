@@ -85,6 +85,7 @@
 <asp:DropDownList ID="ddlDevelopType" runat="server" />
 <asp:DropDownList ID="ddlIdentityTypeID" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<script>SetValue(0,'ddlCompanyWay','CompanyWay');SetValue(2,'ddlDevelopType','DevelopTypeID');SetValue(0,'ddlCompanyTurnOver','CompanyTurnOver');SetValue(0,'ddlCarCount','CarCount');SetValue(0,'ddlPersonSize','PersonSize');SetValue(100,'ddlIncorporatorNational','CountryID');SetValue(0,'ddlIncorporatorCertificationName','Certification');SetValue(0,'ddlCompanyType','CompanyType');SetValue(0,'ddlHouseServiceType','HouseServiceType');SetValue(0,'ddlIdentityTypeID','IdentityTypeID');</script>
 </form>
 </body>
 </html>

@@ -146,9 +146,175 @@ function printdoc() {
 	window.print();
 }
 
-// The calls a page's code leaves in its txtScript box run once the page has loaded.
+// The pickers PublicPage/County.ascx (province, city, county and region from China.xml) and
+// PublicPage/ProjectSelect.ascx (project, region and building from PublicPage/<company>/Project.xml), their ids
+// prefixed with sPage: each level's list filled from the file, its choice kept in its box (txtProvince, txtCity,
+// txtCounty, txtRegion; txtProject, txtBuildingRegions, txtBuildings; 0 for none). Positions are 1-based, 0 is "- -".
+var oPickerDocs = {};
+
+function LoadPicker(sPath, sPage, sFirstList, sCode, sName, fLoaded) {
+	oPickerDocs[sPage] = { doc: null, calls: [] };
+	var oRequest = new XMLHttpRequest();
+	oRequest.open("GET", sPath);
+	oRequest.onload = function () {
+		var oEntry = oPickerDocs[sPage];
+		oEntry.doc = oRequest.responseXML;
+		FillArea(sPage, sFirstList, oEntry.doc ? oEntry.doc.documentElement.children : [], sCode, sName);
+		if (fLoaded)
+			fLoaded();
+		for (var i = 0; i < oEntry.calls.length; i++)
+			oEntry.calls[i](oEntry.doc);
+	};
+	oRequest.send();
+}
+
+function loadXML(sPath, sPage) {
+	LoadPicker(sPath, sPage, "ddlProvince", "Code", "Name");
+}
+
+function WithPicker(sPage, fCall) {
+	var oEntry = oPickerDocs[sPage];
+	if (!oEntry)
+		return;
+	if (oEntry.doc)
+		fCall(oEntry.doc);
+	else
+		oEntry.calls.push(fCall);
+}
+
+function FillArea(sPage, sList, arrNodes, sCode, sName) {
+	var oList = document.getElementById(sPage + sList);
+	if (!oList)
+		return;
+	oList.options.length = 0;
+	oList.options.add(new Option("- -", "0"));
+	for (var i = 0; i < arrNodes.length; i++)
+		oList.options.add(new Option(arrNodes[i].getAttribute(sName), arrNodes[i].getAttribute(sCode)));
+}
+
+function KeepArea(sPage, sBox, sList) {
+	var oBox = document.getElementById(sPage + sBox), oList = document.getElementById(sPage + sList);
+	if (oBox)
+		oBox.value = oList && oList.selectedIndex > 0 ? oList.value : "0";
+}
+
+function AreaNode(oDoc, nFirst, nSecond, nThird) {
+	var oNode = oDoc.documentElement;
+	var arrPositions = [nFirst, nSecond, nThird];
+	for (var i = 0; i < arrPositions.length && oNode; i++) {
+		if (arrPositions[i] === undefined)
+			break;
+		oNode = arrPositions[i] > 0 ? oNode.children[arrPositions[i] - 1] : null;
+	}
+	return oNode;
+}
+
+function setCity(nProvince, sPage) {
+	WithPicker(sPage, function (oDoc) {
+		var oNode = AreaNode(oDoc, nProvince);
+		FillArea(sPage, "ddlCity", oNode ? oNode.children : [], "CityCode", "CityName");
+		FillArea(sPage, "ddlCounty", [], "", "");
+		FillArea(sPage, "ddlRegion", [], "", "");
+		KeepArea(sPage, "txtProvince", "ddlProvince");
+		KeepArea(sPage, "txtCity", "ddlCity");
+		KeepArea(sPage, "txtCounty", "ddlCounty");
+		KeepArea(sPage, "txtRegion", "ddlRegion");
+	});
+}
+
+function setCounty(nProvince, nCity, sPage) {
+	WithPicker(sPage, function (oDoc) {
+		var oNode = AreaNode(oDoc, nProvince, nCity);
+		FillArea(sPage, "ddlCounty", oNode ? oNode.children : [], "CountyCode", "CountyName");
+		FillArea(sPage, "ddlRegion", [], "", "");
+		KeepArea(sPage, "txtCity", "ddlCity");
+		KeepArea(sPage, "txtCounty", "ddlCounty");
+		KeepArea(sPage, "txtRegion", "ddlRegion");
+	});
+}
+
+function setRegion(nProvince, nCity, nCounty, sPage) {
+	WithPicker(sPage, function (oDoc) {
+		var oNode = AreaNode(oDoc, nProvince, nCity, nCounty);
+		FillArea(sPage, "ddlRegion", oNode ? oNode.children : [], "RegionCode", "RegionName");
+		KeepArea(sPage, "txtCounty", "ddlCounty");
+		KeepArea(sPage, "txtRegion", "ddlRegion");
+	});
+}
+
+function ChangeRegion(sValue, sPage) {
+	WithPicker(sPage, function () {
+		var oBox = document.getElementById(sPage + "txtRegion");
+		if (oBox)
+			oBox.value = sValue;
+	});
+}
+
+function ShowArea(sPage, sList, sBox, nPosition) {
+	WithPicker(sPage, function () {
+		var oList = document.getElementById(sPage + sList);
+		if (oList && nPosition < oList.options.length)
+			oList.selectedIndex = nPosition;
+		KeepArea(sPage, sBox, sList);
+	});
+}
+
+function ShowProvince(nPosition, sPage) { ShowArea(sPage, "ddlProvince", "txtProvince", nPosition); }
+function ShowCity(nPosition, sPage) { ShowArea(sPage, "ddlCity", "txtCity", nPosition); }
+function ShowCounty(nPosition, sPage) { ShowArea(sPage, "ddlCounty", "txtCounty", nPosition); }
+function ShowRegion(nPosition, sPage) { ShowArea(sPage, "ddlRegion", "txtRegion", nPosition); }
+
+function loadProjectXML(sPage, sPath) {
+	LoadPicker(sPath, sPage, "ddlProject", "ProjectID", "ProjectName");
+}
+
+// A user who works in one project: the list starts on it (nIndex is its Index in the file).
+function loadWithProjectXML(sPage, sPath, nIndex) {
+	LoadPicker(sPath, sPage, "ddlProject", "ProjectID", "ProjectName", function () {
+		ShowArea(sPage, "ddlProject", "txtProject", parseInt(nIndex, 10) + 1);
+	});
+}
+
+function setBuildingRegions(nProject, sPage) {
+	WithPicker(sPage, function (oDoc) {
+		var oNode = AreaNode(oDoc, nProject);
+		FillArea(sPage, "ddlBuildingRegions", oNode ? oNode.children : [], "RegionID", "RegionName");
+		FillArea(sPage, "ddlBuildings", [], "", "");
+		KeepArea(sPage, "txtProject", "ddlProject");
+		KeepArea(sPage, "txtBuildingRegions", "ddlBuildingRegions");
+		KeepArea(sPage, "txtBuildings", "ddlBuildings");
+		var oList = document.getElementById(sPage + "ddlProject"), oName = document.getElementById(sPage + "txtName");
+		if (oList && oName && oList.selectedIndex > 0)
+			oName.value = oList.options[oList.selectedIndex].text;
+	});
+}
+
+function setBuildings(nProject, nRegion, sPage) {
+	WithPicker(sPage, function (oDoc) {
+		var oNode = AreaNode(oDoc, nProject, nRegion);
+		FillArea(sPage, "ddlBuildings", oNode ? oNode.children : [], "BuildingID", "BuildingName");
+		KeepArea(sPage, "txtBuildingRegions", "ddlBuildingRegions");
+		KeepArea(sPage, "txtBuildings", "ddlBuildings");
+	});
+}
+
+function ChangeBuildings(sValue, sPage) {
+	WithPicker(sPage, function () {
+		var oBox = document.getElementById(sPage + "txtBuildings");
+		if (oBox)
+			oBox.value = sValue;
+	});
+}
+
+function ShowProject(nPosition, sPage) { ShowArea(sPage, "ddlProject", "txtProject", nPosition); }
+function ShowBuildingRegions(nPosition, sPage) { ShowArea(sPage, "ddlBuildingRegions", "txtBuildingRegions", nPosition); }
+function ShowBuildings(nPosition, sPage) { ShowArea(sPage, "ddlBuildings", "txtBuildings", nPosition); }
+
+// The calls a page's code leaves in its txtScript box (and a picker in its txtscript) run once the page has
+// loaded, each on its own.
 window.addEventListener("load", function () {
-	var oScript = document.getElementById("txtScript");
-	if (oScript && oScript.value)
-		(0, eval)(oScript.value);
+	var arrBoxes = document.querySelectorAll("input");
+	for (var i = 0; i < arrBoxes.length; i++)
+		if (/(^|_)txtscript$/i.test(arrBoxes[i].id) && arrBoxes[i].value)
+			window.setTimeout(arrBoxes[i].value, 0);
 });

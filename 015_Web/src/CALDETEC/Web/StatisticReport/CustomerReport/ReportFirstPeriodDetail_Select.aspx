@@ -1,7 +1,7 @@
 <%@ Page Language="C#" AutoEventWireup="false" ClassName="ReportFirstPeriodDetail_Select_aspx" Inherits="CALDETEC.Web.StatisticReport.CustomerReport.ReportFirstPeriodDetail_Select" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/ProjectSelect.ascx" TagName="Project" TagPrefix="uc1" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:TextBox ID="txtStartDate" runat="server" />
