@@ -537,7 +537,7 @@ namespace CALDETEC.BusinessRules
 				+ " round((isnull(c.dlSaleTotalPrices, 0) + isnull(c.dlAreaCompensateMoney, 0)) / h.dlFinishBuildArea, 2) as FinishUnitPrice,"
 				+ " isnull(c.dlSaleTotalPrices, 0) + isnull(c.dlAreaCompensateMoney, 0) as FinishSaleTotalPrices,"
 				+ " isnull(c.dlAreaCompensateMoney, 0) as AreaCompensateMoney, c.sSpecialReason as SpecialReason,"
-				+ " h.sDevelopCompany as DevelopCompany, c.sSales as UserName, '' as SalesControl"
+				+ " h.sDevelopCompany as DevelopCompany, isnull(nullif(c.sSales, ''), (select u.sName from Users u where u.nUserID = c.nUserID)) as UserName, '' as SalesControl"
 				+ sFrom + " order by c.dtContractTime";
 			string sProcess = "select pe.nContractID as ContractID, pe.sItemName as ItemName, pe.dtFinishTimeLimit as FinishTimeLimit, pe.dtFinishTime as FinishTime,"
 				+ " isnull(pe.dlMoneyToPay, 0) as MoneyToPay, isnull(pe.dlMoneyPayed, 0) as MoneyPayed, isnull(pe.dlMoneyPayLeft, 0) as MoneyPayLeft,"
@@ -773,7 +773,7 @@ namespace CALDETEC.BusinessRules
 		{
 			string sSql = "select c.dtContractTime as SignContractDate, h.sProjectName as ProjectName, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
 				+ " c.sCustomerName as CustomerName, c.sContractNo as ContractNo, c.dlBargainArea as BargainArea, c.dlSaleUnitPrice as UnitPrice,"
-				+ " c.dlSaleTotalPrices as TotalPrices, c.sPaymentMethod as PaymentMethod, c.sSales as Sales, c.dtGiveHouseTime as GiveHouseTime,"
+				+ " c.dlSaleTotalPrices as TotalPrices, c.sPaymentMethod as PaymentMethod, isnull(nullif(c.sSales, ''), (select u.sName from Users u where u.nUserID = c.nUserID)) as Sales, c.dtGiveHouseTime as GiveHouseTime,"
 				+ " (select max(g.dtGuarantyRecordDate) from Guaranty g where g.nContractID = c.nContractID) as TransactMortgageDate,"
 				+ " (select max(hp.dtTakePaperDate) from HousePapers hp where hp.nHouseID = c.nHouseID) as HousePapersDate"
 				+ " from Contracts c inner join Houses h on h.nHouseID = c.nHouseID"
@@ -838,7 +838,7 @@ namespace CALDETEC.BusinessRules
 		{
 			string sSql = "select c.dtContractTime as SignContractDate, h.sProjectName as ProjectName, h.sBuildingName as BuildingName, h.sHouseName as HouseName,"
 				+ " c.sCustomerName as CustomerName, c.sContractNo as ContractNo, c.dlBargainArea as BargainArea, c.dlSaleUnitPrice as UnitPrice,"
-				+ " c.dlSaleTotalPrices as TotalPrices, c.sPaymentMethod as PaymentMethod, c.sSales as Sales, c.dtGiveHouseTime as GiveHouseTime,"
+				+ " c.dlSaleTotalPrices as TotalPrices, c.sPaymentMethod as PaymentMethod, isnull(nullif(c.sSales, ''), (select u.sName from Users u where u.nUserID = c.nUserID)) as Sales, c.dtGiveHouseTime as GiveHouseTime,"
 				+ " (select max(g.dtGuarantyRecordDate) from Guaranty g where g.nContractID = c.nContractID) as TransactMortgageDate,"
 				+ " (select max(hp.dtTakePaperDate) from HousePapers hp where hp.nHouseID = c.nHouseID) as HousePapersDate"
 				+ " from Contracts c inner join Houses h on h.nHouseID = c.nHouseID"
