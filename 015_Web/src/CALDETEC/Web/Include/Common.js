@@ -108,6 +108,26 @@ function GetCognizeMedia(sType, sMedia) {
 	});
 }
 
+// The customer analysis query's lists (Toolkit/CheckData): the codes of their parameter group are loaded when the
+// pointer first comes over the list; the list posts its own choice.
+function beginloadXML(sListID, sGroup) {
+	var oList = document.getElementById(sListID);
+	if (oList && !oList.bLoaded) {
+		oList.bLoaded = true;
+		SetValue(oList.value, sListID, sGroup);
+	}
+}
+
+function GetValue(nIndex, sListID) {
+}
+
+// The date box beside its ".." button: the date typed in the dialog (yyyy-mm-dd) goes into the box.
+function fPopUpCalendarDlg(oBox) {
+	var sDate = window.prompt("yyyy-mm-dd", oBox.value);
+	if (sDate !== null)
+		oBox.value = sDate;
+}
+
 // A page scrolled down to the part its code names.
 function ScrollPage(nTop) {
 	window.scrollTo(0, nTop);
