@@ -2,7 +2,7 @@
 <%@ Register Src="~/CALDETEC/Web/Include/UCButtonList.ascx" TagName="UCButtonList" TagPrefix="uc1" %>
 <%@ Register Src="~/CALDETEC/Web/PublicPage/County.ascx" TagName="County" TagPrefix="uc2" %>
 <html>
-<head><title></title></head>
+<head><title></title><script src="../Include/Common.js"></script></head>
 <body>
 <form runat="server">
 <asp:Image ID="Image3" runat="server" />
@@ -85,6 +85,7 @@
 <asp:DropDownList ID="ddlDevelopType" runat="server" />
 <asp:DropDownList ID="ddlIdentityTypeID" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<script>SetValue(0,'ddlCompanyWay','CompanyWay');SetValue(2,'ddlDevelopType','DevelopTypeID');SetValue(0,'ddlCompanyTurnOver','CompanyTurnOver');SetValue(0,'ddlCarCount','CarCount');SetValue(0,'ddlPersonSize','PersonSize');SetValue(100,'ddlIncorporatorNational','CountryID');SetValue(0,'ddlIncorporatorCertificationName','Certification');SetValue(0,'ddlCompanyType','CompanyType');SetValue(0,'ddlHouseServiceType','HouseServiceType');SetValue(0,'ddlIdentityTypeID','IdentityTypeID');</script>
 </form>
 </body>
 </html>
