@@ -39,7 +39,7 @@
 <asp:RangeValidator ID="rgvOrderNO" runat="server" ControlToValidate="txtOrderNo" Enabled="false" />
 <asp:RangeValidator ID="rgvCreateDate" runat="server" ControlToValidate="txtCreateDate" Enabled="false" />
 <asp:Panel ID="pnlAnswerOption" runat="server">
-<asp:DataGrid ID="dgdAnswerOption" runat="server" />
+<asp:DataGrid ID="dgdAnswerOption" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nOptionID" ReadOnly="true" /><asp:BoundColumn DataField="sOptionText" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkChecked" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:EditCommandColumn EditText="编辑" UpdateText="保存" CancelText="取消" /><asp:ButtonColumn CommandName="Delete" Text="删除" CausesValidation="false" /></Columns></asp:DataGrid>
 <asp:LinkButton ID="lbtInsert" runat="server" />
 <asp:CheckBox ID="chkData" runat="server" />
 <asp:TextBox ID="txtsOptionText" runat="server" />

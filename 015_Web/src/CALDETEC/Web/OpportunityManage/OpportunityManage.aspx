@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:RadioButtonList ID="RblSearch" runat="server" />
-<asp:DataGrid ID="DataGrid1" runat="server" />
+<asp:DataGrid ID="DataGrid1" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" DataTextField="机会组" /><asp:BoundColumn DataField="描述" /><asp:BoundColumn DataField="完成期限" /></Columns></asp:DataGrid>
 <asp:Image ID="Image5" runat="server" />
 <asp:ImageButton ID="btnPage1" runat="server" />
 <asp:Panel ID="PanPage11" runat="server" />
@@ -49,7 +49,7 @@
 <asp:Label ID="lblsGroupName" runat="server" />
 <asp:ImageButton ID="ibtElse" runat="server" />
 <asp:Label ID="lblListFrame2" runat="server" />
-<asp:DataGrid ID="dgdGroupCust" runat="server" />
+<asp:DataGrid ID="dgdGroupCust" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="dtContactDate" /><asp:BoundColumn DataField="sOpportunityPhaseName" /></Columns></asp:DataGrid>
 <uc1:CustomerEvaluateCtrl ID="UserCtrl" runat="server" />
 <asp:ImageButton ID="ibtCustomerConnection2" runat="server" />
 <asp:ImageButton ID="ibtCustomerEvent2" runat="server" />

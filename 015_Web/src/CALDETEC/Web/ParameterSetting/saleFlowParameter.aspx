@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdParameter" runat="server" />
+<asp:DataGrid ID="dgdParameter" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="sParameterName" /><asp:BoundColumn DataField="sParameterCaption" /><asp:BoundColumn DataField="sParameterValue" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtParameterName" runat="server" />
 <asp:TextBox ID="txtParameterValue" runat="server" />
 <asp:TextBox ID="txtModule" runat="server" />

@@ -7,7 +7,7 @@
 <asp:ValidationSummary ID="ValidationSummary5" runat="server" />
 <asp:TextBox ID="fixedtxtProperty" runat="server" />
 <asp:Label ID="Label14" runat="server" />
-<asp:DataGrid ID="dgField" runat="server" />
+<asp:DataGrid ID="dgField" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sTableFieldName" /><asp:BoundColumn DataField="sObjectName" /><asp:BoundColumn DataField="nShowType" /><asp:BoundColumn DataField="nLeftSite" /><asp:BoundColumn DataField="nTopSite" /><asp:BoundColumn DataField="nShowWidth" /><asp:BoundColumn DataField="nShowHeight" /><asp:BoundColumn DataField="nDocumentStructureID" /><asp:BoundColumn DataField="sDefaultValue" /></Columns></asp:DataGrid>
 <asp:Label ID="Label8" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:TextBox ID="txtDefault" runat="server" />
@@ -18,7 +18,7 @@
 <asp:ImageButton ID="ibtControlDelete" runat="server" />
 <asp:ImageButton ID="ibtControlSave" runat="server" />
 <asp:ImageButton ID="ibtControlCancel" runat="server" />
-<asp:DataGrid ID="dgFieldList" runat="server" />
+<asp:DataGrid ID="dgFieldList" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFieldName" /><asp:BoundColumn DataField="sFieldNameCHN" /></Columns></asp:DataGrid>
 <asp:TextBox ID="fixedDocType" runat="server" />
 <asp:TextBox ID="fixedtxtPage" runat="server" Text="1" />
 <asp:TextBox ID="txtEditStatus" runat="server" />
@@ -36,7 +36,7 @@
 <asp:TextBox ID="txtPageNum" runat="server" />
 <asp:Label ID="Label12" runat="server" />
 <asp:Label ID="Label13" runat="server" />
-<asp:DataGrid ID="dgPage" runat="server" />
+<asp:DataGrid ID="dgPage" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nDocumentPageNum" /><asp:BoundColumn DataField="sBackImage" /><asp:BoundColumn DataField="nLeftMargin" /><asp:BoundColumn DataField="nTopMargin" /><asp:BoundColumn DataField="nID" /></Columns></asp:DataGrid>
 <asp:LinkButton ID="lbtUpLoad" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:ImageButton ID="ibtUpPic" runat="server" />

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdGeneralDis" runat="server" />
+<asp:DataGrid ID="dgdGeneralDis" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" DataTextField="sOperatorName" /><asp:BoundColumn DataField="nOrigialOpportunity" /><asp:BoundColumn DataField="nCurrentOpportunity" /><asp:BoundColumn DataField="nNewCustomer" /><asp:BoundColumn DataField="nFailedOpportunity" /><asp:BoundColumn DataField="dlPlanSaleAmount" /><asp:BoundColumn DataField="dlFactSaleAmount" /><asp:BoundColumn DataField="dlPlanBackAmount" /><asp:BoundColumn DataField="dlFactBackAmount" /></Columns></asp:DataGrid>
 <asp:Label ID="labSeledName" runat="server" />
 <asp:Image ID="imgBar1" runat="server" />
 <asp:Image ID="imgBar2" runat="server" />

@@ -15,7 +15,7 @@
 <asp:TextBox ID="txtsRemark" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <div id="Div2" runat="server"></div>
-<asp:DataGrid ID="dgdFitmentManage" runat="server" />
+<asp:DataGrid ID="dgdFitmentManage" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:ButtonColumn CommandName="Select" DataTextField="sFitmentName" /><asp:BoundColumn DataField="sFitmentCode" /><asp:BoundColumn DataField="dlArea" /><asp:BoundColumn DataField="dlTotalPrices" /><asp:BoundColumn DataField="dtCreatDate" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtsStatus" runat="server" />
 <asp:TextBox ID="txtsFitmentName" runat="server" />
 <div id="Div1" runat="server"></div>

@@ -15,8 +15,8 @@
 <asp:DataGrid ID="dgdLastSaleTitle" runat="server" />
 <asp:DataGrid ID="dgdLastSale" runat="server" />
 <asp:DataGrid ID="dgdSaleTitle" runat="server" />
-<asp:DataGrid ID="dgdTotalSaleTitle" runat="server" />
-<asp:DataGrid ID="dgdStorageTitle" runat="server" />
+<asp:DataGrid ID="dgdTotalSaleTitle" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="Title" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdStorageTitle" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="Title" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:DataGrid ID="dgdSale" runat="server" />
 <asp:DataGrid ID="dgdTotalSale" runat="server" />
 <asp:DataGrid ID="dgdStorage" runat="server" />
