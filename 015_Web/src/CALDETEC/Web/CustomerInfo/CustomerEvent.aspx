@@ -45,7 +45,7 @@
 <asp:Label ID="lblHouse" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblHouseName" runat="server" />
-<asp:RangeValidator ID="rgvEventTime" runat="server" ControlToValidate="txtdtEventTime" Enabled="false" />
+<asp:RangeValidator ID="rgvEventTime" runat="server" ControlToValidate="txtdtEventTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="事件时间不是有效的日期！" />
 <asp:TextBox ID="txtnCustomerEventID" runat="server" />
 <asp:ValidationSummary ID="vdsCustomerEvent" runat="server" />
 <asp:TextBox ID="txtdlSubjectiveRate" runat="server" />

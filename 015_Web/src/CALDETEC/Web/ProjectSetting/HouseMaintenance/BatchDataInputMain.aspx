@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:TextBox ID="txtProductIDSerial" runat="server" />
 <asp:TextBox ID="txtnProductType" runat="server" />
-<asp:RequiredFieldValidator ID="rfvHouse" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvHouse" runat="server" ControlToValidate="txtProductIDSerial" ErrorMessage="请选择房间！" />
 <asp:DropDownList ID="ddlInputName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtInputValue" runat="server" />
@@ -13,13 +13,13 @@
 <asp:ImageButton ID="btnChecked" runat="server" />
 <asp:ImageButton ID="btnCancel" runat="server" />
 <asp:ValidationSummary ID="vdsBatchDataInput" runat="server" />
-<asp:RangeValidator ID="rgvDateTime" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvInteger" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvMoney" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvNumernic" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDateTime" runat="server" ControlToValidate="txtInputValue" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="请输入有效的日期！" />
+<asp:RangeValidator ID="rgvInteger" runat="server" ControlToValidate="txtInputValue" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="请输入整数！" />
+<asp:RangeValidator ID="rgvMoney" runat="server" ControlToValidate="txtInputValue" Type="Currency" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="请输入金额！" />
+<asp:RangeValidator ID="rgvNumernic" runat="server" ControlToValidate="txtInputValue" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="请输入数字！" />
 <asp:DropDownList ID="ddlInputValue" runat="server" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:RequiredFieldValidator ID="rfv" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfv" runat="server" ControlToValidate="txtInputValue" ErrorMessage="请输入数据！" />
 </form>
 </body>
 </html>
