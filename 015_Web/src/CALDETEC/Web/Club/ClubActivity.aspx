@@ -62,12 +62,12 @@
 <asp:TextBox ID="TextBox2" runat="server" />
 <asp:RadioButtonList ID="rbgContact" runat="server"><asp:ListItem Value="0">未联系</asp:ListItem><asp:ListItem Value="1">已联系</asp:ListItem></asp:RadioButtonList>
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RegularExpressionValidator ID="rngClubPoint" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="rfvName" runat="server" Visible="false" />
-<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
-<asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
-<asp:RangeValidator ID="RangeValidator3" runat="server" Visible="false" />
-<asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="rngClubPoint" runat="server" ControlToValidate="txtAddPoint" ValidationExpression="\d+" ErrorMessage="积分必须是整数！" />
+<asp:RequiredFieldValidator ID="rfvName" runat="server" ControlToValidate="txtMemberActivityName" ErrorMessage="活动名称不能为空！" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtPlanEndDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="计划结束日期不是有效的日期！" />
+<asp:RangeValidator ID="RangeValidator2" runat="server" ControlToValidate="txtBeginDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
+<asp:RangeValidator ID="RangeValidator3" runat="server" ControlToValidate="txtEndDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="结束日期不是有效的日期！" />
+<asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="txtActivityCost" ValidationExpression="\d+(\.\d+)?" ErrorMessage="活动费用必须是数字！" />
 <asp:RadioButtonList ID="rbgStatus" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Selected="True">计划</asp:ListItem><asp:ListItem Value="1">实施</asp:ListItem></asp:RadioButtonList>
 <uc1:UCButtonList ID="MyUCButtonList" runat="server" />
 </form>

@@ -17,7 +17,7 @@
 <asp:Panel ID="Panel2" runat="server" />
 <asp:DataGrid ID="dgdClubEventType" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="nClubPoint" /></Columns></asp:DataGrid>
 <asp:RadioButtonList ID="rbActive" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:RadioButtonList>
-<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtClubPoint" ValidationExpression="\d+" ErrorMessage="积分必须是整数！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <uc1:UCButtonList ID="MyUCButtonList" runat="server" />
 </form>
