@@ -16,7 +16,7 @@
 <asp:TextBox ID="txtnCustomerID" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:ValidationSummary ID="vdsOpportunityInfo" runat="server" />
-<asp:RangeValidator ID="rgvSubjectiveRate" runat="server" ControlToValidate="txtdlSubjectiveRate" Enabled="false" />
+<asp:RangeValidator ID="rgvSubjectiveRate" runat="server" ControlToValidate="txtdlSubjectiveRate" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="主观概率应在0到100之间！" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>
 </body>

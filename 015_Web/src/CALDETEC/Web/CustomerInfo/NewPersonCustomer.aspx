@@ -83,7 +83,7 @@
 <asp:DropDownList ID="ddlPhaseID2" runat="server" />
 <asp:DropDownList ID="ddlEventType" runat="server" />
 <asp:TextBox ID="txtdtEventTime" runat="server" />
-<asp:RangeValidator ID="rgvEventTime" runat="server" ControlToValidate="txtdtEventTime" Enabled="false" />
+<asp:RangeValidator ID="rgvEventTime" runat="server" ControlToValidate="txtdtEventTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="事件时间不是有效的日期！" />
 <asp:ValidationSummary ID="vdsCustomerEvent" runat="server" />
 <asp:TextBox ID="txtsDescription" runat="server" />
 <asp:Panel ID="PanelEvent" runat="server" />
