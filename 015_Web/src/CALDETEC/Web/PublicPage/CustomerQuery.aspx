@@ -8,8 +8,8 @@
 <asp:CheckBox ID="chkWork" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="chkPhase" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="chkBaseInfo" runat="server" AutoPostBack="true" />
-<asp:RangeValidator ID="rgvSubjectiveRate" runat="server" ControlToValidate="txtdlSubjectiveRate" Enabled="false" />
-<asp:RangeValidator ID="RangeValidator3" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvSubjectiveRate" runat="server" ControlToValidate="txtdlSubjectiveRate" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="主观概率应在0到100之间！" />
+<asp:RangeValidator ID="RangeValidator3" runat="server" ControlToValidate="txtdlSubjectiveRateTo" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="主观概率应在0到100之间！" />
 <asp:ValidationSummary ID="ValidationSummary5" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
@@ -65,8 +65,8 @@
 <asp:Label ID="lblRegisteredTime" runat="server" />
 <asp:TextBox ID="txtRegisteredTimeStart" runat="server" />
 <asp:TextBox ID="txtRegisteredTimeEnd" runat="server" />
-<asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
-<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator2" runat="server" ControlToValidate="txtRegisteredTimeStart" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="登记时间不是有效的日期！" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtRegisteredTimeEnd" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="登记时间不是有效的日期！" />
 <asp:Panel ID="pnlBaseInfo" runat="server" />
 <asp:Panel ID="Panel3" runat="server" />
 <asp:ImageButton ID="btnOK" runat="server" />

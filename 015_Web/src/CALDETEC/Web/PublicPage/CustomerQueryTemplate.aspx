@@ -31,7 +31,7 @@
 <asp:TextBox ID="txtsCurrentLivingStatus" runat="server" />
 <asp:TextBox ID="txtsRemark" runat="server" />
 <asp:Label ID="lblRemark" runat="server" />
-<asp:RangeValidator ID="rgvSignDate" runat="server" ControlToValidate="txtSignDate" Enabled="false" />
+<asp:RangeValidator ID="rgvSignDate" runat="server" ControlToValidate="txtSignDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="签约日期不是有效的日期！" />
 <asp:TextBox ID="txtSignDate" runat="server" />
 <asp:Label ID="lblSignDate" runat="server" />
 <asp:CheckBoxList ID="chlTotalPrice" runat="server" />
@@ -81,7 +81,7 @@
 <asp:Label ID="lblsFeedbackMind" runat="server" />
 <asp:DropDownList ID="ddlPhaseID2" runat="server" />
 <asp:Label ID="lblnPhaseStatus" runat="server" />
-<asp:RangeValidator ID="rgvSubjectiveRate" runat="server" ControlToValidate="txtdlSubjectiveRate" Enabled="false" />
+<asp:RangeValidator ID="rgvSubjectiveRate" runat="server" ControlToValidate="txtdlSubjectiveRate" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="主观概率应在0到100之间！" />
 <asp:ValidationSummary ID="vdsOpportunityInfo" runat="server" />
 <asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
 <asp:Label ID="lbldlSubjectiveRate" runat="server" />

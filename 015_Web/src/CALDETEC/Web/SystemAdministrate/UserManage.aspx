@@ -31,7 +31,7 @@
 <asp:DataGrid ID="dgdCompany" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="CompanyID" /><asp:ButtonColumn CommandName="Select" DataTextField="CompanyName" /></Columns></asp:DataGrid>
 <asp:CheckBox ID="chkDisplayAll" runat="server" AutoPostBack="true" />
 <asp:RequiredFieldValidator ID="rfvsUserCode" runat="server" ControlToValidate="txtsUserCode" />
-<asp:RequiredFieldValidator ID="rfvsName" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvsName" runat="server" ControlToValidate="txtsName" ErrorMessage="姓名不能为空！" />
 <asp:RequiredFieldValidator ID="rfvsPassword" runat="server" ControlToValidate="txtsPassword" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" />
