@@ -21,7 +21,7 @@
 <asp:RadioButton ID="rbtContinue" GroupName="Finish" runat="server" />
 <asp:RadioButton ID="rbtFinished" GroupName="Finish" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RegularExpressionValidator ID="revSubrate" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="revSubrate" runat="server" ControlToValidate="txtdlSubjectiveRate" ValidationExpression="\d+(\.\d+)?" ErrorMessage="主观概率必须是数字！" />
 <asp:Label ID="lblSuceed" runat="server" />
 <asp:RadioButton ID="rbSucno" GroupName="Succeed" runat="server" />
 <asp:RadioButton ID="rbSuced" GroupName="Succeed" runat="server" />

@@ -14,7 +14,7 @@
 <asp:DataGrid ID="dgdActProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="dtContactDate" /><asp:BoundColumn DataField="sCustomerOpportynityName" /><asp:BoundColumn DataField="dlSubjectiveRate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="lbldlSubjectiveRate" runat="server" />
 <asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
-<asp:RegularExpressionValidator ID="revSubrate" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="revSubrate" runat="server" ControlToValidate="txtdlSubjectiveRate" ValidationExpression="\d+(\.\d+)?" ErrorMessage="主观概率必须是数字！" />
 <asp:Label ID="lblnPhaseStatus" runat="server" />
 <asp:DropDownList ID="ddlPhaseID" DataTextField="sPhaseName" DataValueField="nOpportunityPhaseID" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />

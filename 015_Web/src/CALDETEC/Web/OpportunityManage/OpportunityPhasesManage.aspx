@@ -25,11 +25,11 @@
 <asp:Table ID="tblComment" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:RegularExpressionValidator ID="revSubrate" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="revSubrate" runat="server" ControlToValidate="txtdlPhaseRate" ValidationExpression="\d+(\.\d+)?" ErrorMessage="阶段概率必须是数字！" />
 <asp:RequiredFieldValidator ID="vreqPhaseName" runat="server" ControlToValidate="txtsPhaseName" />
 <asp:TextBox ID="txtOldURL" runat="server" />
 <asp:TextBox ID="txtCurURL" runat="server" />
-<asp:RangeValidator ID="vrngPhaseRate" runat="server" ControlToValidate="txtdlPhaseRate" Enabled="false" />
+<asp:RangeValidator ID="vrngPhaseRate" runat="server" ControlToValidate="txtdlPhaseRate" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="阶段概率应在0到100之间！" />
 <asp:Image ID="Image5" runat="server" />
 <asp:ImageButton ID="btnPage1" runat="server" />
 <asp:Image ID="Image1" runat="server" />
