@@ -21,17 +21,17 @@
 <asp:RadioButton ID="rbtHouseNoInt" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtHouseNumBegin" runat="server" />
 <asp:TextBox ID="txtHouseNumEnd" runat="server" />
-<asp:CompareValidator ID="cpvUnit" runat="server" Visible="false" />
-<asp:CompareValidator ID="cpvFloor" runat="server" Visible="false" />
-<asp:CompareValidator ID="cpvHouse" runat="server" Visible="false" />
+<asp:CompareValidator ID="cpvUnit" runat="server" ControlToValidate="txtUnitNumEnd" ControlToCompare="txtUnitNumBegin" Operator="GreaterThanEqual" Type="Integer" ErrorMessage="结束单元号不能小于开始单元号！" />
+<asp:CompareValidator ID="cpvFloor" runat="server" ControlToValidate="txtFloorNumEnd" ControlToCompare="txtFloorNumBegin" Operator="GreaterThanEqual" Type="Integer" ErrorMessage="结束楼层不能小于开始楼层！" />
+<asp:CompareValidator ID="cpvHouse" runat="server" ControlToValidate="txtHouseNumEnd" ControlToCompare="txtHouseNumBegin" Operator="GreaterThanEqual" Type="Integer" ErrorMessage="结束房号不能小于开始房号！" />
 <asp:RequiredFieldValidator ID="rfvUnitCodeStr" runat="server" ControlToValidate="txtUnitCodeStr" />
-<asp:RangeValidator ID="rgvUnitNumBegin" runat="server" ControlToValidate="txtUnitNumBegin" Enabled="false" />
-<asp:RangeValidator ID="rgvUnitNumEnd" runat="server" ControlToValidate="txtUnitNumEnd" Enabled="false" />
-<asp:RangeValidator ID="RangeValidatorFloorNumEnd" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvFloorNUmBegin" runat="server" ControlToValidate="txtFloorNumBegin" Enabled="false" />
+<asp:RangeValidator ID="rgvUnitNumBegin" runat="server" ControlToValidate="txtUnitNumBegin" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="开始单元号必须是整数！" />
+<asp:RangeValidator ID="rgvUnitNumEnd" runat="server" ControlToValidate="txtUnitNumEnd" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="结束单元号必须是整数！" />
+<asp:RangeValidator ID="RangeValidatorFloorNumEnd" runat="server" ControlToValidate="txtFloorNumEnd" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="结束楼层必须是整数！" />
+<asp:RangeValidator ID="rgvFloorNUmBegin" runat="server" ControlToValidate="txtFloorNumBegin" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="开始楼层必须是整数！" />
 <asp:RequiredFieldValidator ID="rfvHouseCodeStr" runat="server" ControlToValidate="txtHouseCodeStr" />
-<asp:RangeValidator ID="rgvHouseNumBegin" runat="server" ControlToValidate="txtHouseNumBegin" Enabled="false" />
-<asp:RangeValidator ID="rgvHouseNumEnd" runat="server" ControlToValidate="txtHouseNumEnd" Enabled="false" />
+<asp:RangeValidator ID="rgvHouseNumBegin" runat="server" ControlToValidate="txtHouseNumBegin" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="开始房号必须是整数！" />
+<asp:RangeValidator ID="rgvHouseNumEnd" runat="server" ControlToValidate="txtHouseNumEnd" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="结束房号必须是整数！" />
 <asp:ValidationSummary ID="vdsAutoCreateHouse" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:ImageButton ID="btnReset" runat="server" />
