@@ -12,7 +12,7 @@
 <asp:TextBox ID="txtProjectName" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:RequiredFieldValidator ID="rfvRegionCode" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="rfvReginName" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvRegionCode" runat="server" ControlToValidate="txtsPeriodCode" ErrorMessage="期数编码不能为空！" />
+<asp:RequiredFieldValidator ID="rfvReginName" runat="server" ControlToValidate="txtsPeriodName" ErrorMessage="期数名称不能为空！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:TextBox ID="txtsStatus" runat="server" />

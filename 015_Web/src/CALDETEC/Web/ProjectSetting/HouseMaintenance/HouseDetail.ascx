@@ -22,31 +22,31 @@
 <asp:TextBox ID="txtsUnitName" runat="server" />
 <asp:Label ID="lbldlUseArea" runat="server" />
 <asp:TextBox ID="txtdlUseArea" runat="server" />
-<asp:RegularExpressionValidator ID="revUseArea" runat="server" ControlToValidate="txtdlUseArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revUseArea" runat="server" ControlToValidate="txtdlUseArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="套内面积必须是数字！" />
 <asp:Label ID="lblsFloorName" runat="server" />
 <asp:TextBox ID="txtsFloorName" runat="server" />
 <asp:Label ID="lbldlGardenArea" runat="server" />
 <asp:TextBox ID="txtdlGardenArea" runat="server" />
-<asp:RegularExpressionValidator ID="revGardenArea" runat="server" ControlToValidate="txtdlGardenArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revGardenArea" runat="server" ControlToValidate="txtdlGardenArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="花园面积必须是数字！" />
 <asp:Label ID="lblsHouseNo" runat="server" />
 <asp:TextBox ID="txtsHouseNo" runat="server" />
 <asp:Label ID="lbldlFlatArea" runat="server" />
 <asp:TextBox ID="txtdlFlatArea" runat="server" />
-<asp:RegularExpressionValidator ID="revFlatArea" runat="server" ControlToValidate="txtdlFlatArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revFlatArea" runat="server" ControlToValidate="txtdlFlatArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="平台面积必须是数字！" />
 <asp:Label ID="lblsContractHouseNo" runat="server" />
 <asp:TextBox ID="txtsContractHouseNo" runat="server" />
 <asp:Label ID="lbldlPublicArea" runat="server" />
 <asp:TextBox ID="txtdlPublicArea" runat="server" />
-<asp:RegularExpressionValidator ID="revPublicArea" runat="server" ControlToValidate="txtdlPublicArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revPublicArea" runat="server" ControlToValidate="txtdlPublicArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="公摊面积必须是数字！" />
 <asp:Label ID="lblsFaceTo" runat="server" />
 <asp:Label ID="lbldlBuildArea" runat="server" />
 <asp:TextBox ID="txtdlBuildArea" runat="server" />
-<asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="建筑面积必须是数字！" />
 <asp:Label ID="lblsStructure" runat="server" />
 <asp:DropDownList ID="ddlStructure" DataTextField="sParameterValue" DataValueField="nID" runat="server" />
 <asp:Label ID="lbldlUnitPrice" runat="server" />
 <asp:TextBox ID="txtdlUnitPrice" runat="server" />
-<asp:RegularExpressionValidator ID="revdlUnitPrice" runat="server" ControlToValidate="txtdlUnitPrice" Enabled="false" />
+<asp:RegularExpressionValidator ID="revdlUnitPrice" runat="server" ControlToValidate="txtdlUnitPrice" ValidationExpression="\d+(\.\d+)?" ErrorMessage="单价必须是数字！" />
 <asp:Label ID="lblsHouseUse" runat="server" />
 <asp:Label ID="lblsBuildType" runat="server" />
 <asp:DropDownList ID="ddlBuildType" DataTextField="sParameterValue" DataValueField="nID" runat="server" />
@@ -80,28 +80,28 @@
 <asp:TextBox ID="txtCompanyID" runat="server" />
 <asp:Label ID="lblFinishBuildArea" runat="server" />
 <asp:TextBox ID="txtdlFinishBuildArea" runat="server" />
-<asp:RegularExpressionValidator ID="rgvFinishBuildArea" runat="server" ControlToValidate="txtdlFinishBuildArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="rgvFinishBuildArea" runat="server" ControlToValidate="txtdlFinishBuildArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="竣工建筑面积必须是数字！" />
 <asp:Label ID="Label2" runat="server" />
 <asp:TextBox ID="txtdlFinishUseArea" runat="server" />
-<asp:RegularExpressionValidator ID="rgvFinishUseArea" runat="server" ControlToValidate="txtdlFinishUseArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="rgvFinishUseArea" runat="server" ControlToValidate="txtdlFinishUseArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="竣工套内面积必须是数字！" />
 <asp:Label ID="lblFinishPublicArea" runat="server" />
 <asp:TextBox ID="txtdlFinishPublicArea" runat="server" />
-<asp:RegularExpressionValidator ID="rgvFinishPublicArea" runat="server" ControlToValidate="txtdlFinishPublicArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="rgvFinishPublicArea" runat="server" ControlToValidate="txtdlFinishPublicArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="竣工公摊面积必须是数字！" />
 <asp:TextBox ID="txtdlTotalPrices" runat="server" />
-<asp:RegularExpressionValidator ID="revTotalPrice" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="revTotalPrice" runat="server" ControlToValidate="txtdlTotalPrices" ValidationExpression="\d+(\.\d+)?" ErrorMessage="总价必须是数字！" />
 <asp:Label ID="Label1" runat="server" />
-<asp:RegularExpressionValidator ID="revLimitPrice" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="revLimitPrice" runat="server" ControlToValidate="txtLowest" ValidationExpression="\d+(\.\d+)?" ErrorMessage="最低价必须是数字！" />
 <asp:TextBox ID="txtdlFinishFlatArea" runat="server" />
 <asp:Label ID="lbldlFinishGardenArea" runat="server" />
 <asp:TextBox ID="txtdlFinishGardenArea" runat="server" />
-<asp:RegularExpressionValidator ID="revFinishGardenArea" runat="server" ControlToValidate="txtdlFinishGardenArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revFinishGardenArea" runat="server" ControlToValidate="txtdlFinishGardenArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="竣工花园面积必须是数字！" />
 <asp:Label ID="lbldlBasementArea" runat="server" />
 <asp:TextBox ID="txtdlBasementArea" runat="server" />
 <asp:Label ID="lbldlFinishBasementArea" runat="server" />
 <asp:TextBox ID="txtdlFinishBasementArea" runat="server" />
-<asp:RegularExpressionValidator ID="revBasementArea" runat="server" ControlToValidate="txtdlBasementArea" Enabled="false" />
-<asp:RegularExpressionValidator ID="revFinishBasementArea" runat="server" ControlToValidate="txtdlFinishBasementArea" Enabled="false" />
-<asp:RegularExpressionValidator ID="revFinishFlatArea" runat="server" ControlToValidate="txtdlFinishFlatArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revBasementArea" runat="server" ControlToValidate="txtdlBasementArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="地下室面积必须是数字！" />
+<asp:RegularExpressionValidator ID="revFinishBasementArea" runat="server" ControlToValidate="txtdlFinishBasementArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="竣工地下室面积必须是数字！" />
+<asp:RegularExpressionValidator ID="revFinishFlatArea" runat="server" ControlToValidate="txtdlFinishFlatArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="竣工平台面积必须是数字！" />
 <asp:Label ID="lbldlFinishFlatArea" runat="server" />
 <asp:DropDownList ID="ddlHouseUse" DataTextField="sParameterValue" DataValueField="nID" runat="server" />
 <asp:DropDownList ID="ddlFaceTo" DataTextField="sParameterValue" DataValueField="nID" runat="server" />
@@ -114,5 +114,5 @@
 <asp:TextBox ID="txtConstructionAreaUnitPrice" runat="server" />
 <asp:Label ID="lblConstructionArea" runat="server" />
 <asp:TextBox ID="txtConstructionArea" runat="server" />
-<asp:RegularExpressionValidator ID="revConstructionArea" runat="server" ControlToValidate="txtConstructionArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revConstructionArea" runat="server" ControlToValidate="txtConstructionArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="建筑面积必须是数字！" />
 <asp:DropDownList ID="ddlHouseStyle" runat="server"><asp:ListItem Value="1">平层</asp:ListItem><asp:ListItem Value="2">跃层</asp:ListItem><asp:ListItem Value="3">复式</asp:ListItem></asp:DropDownList>

@@ -25,9 +25,9 @@
 <asp:TextBox ID="txtnStartCode" runat="server" />
 <asp:Label ID="lblnEndCode" runat="server" />
 <asp:TextBox ID="txtnEndCode" runat="server" />
-<asp:RangeValidator ID="rgvstartCode" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvEndCode" runat="server" ControlToValidate="txtnEndCode" Enabled="false" />
-<asp:RequiredFieldValidator ID="rfvsPreffix" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvstartCode" runat="server" ControlToValidate="txtnStartCode" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="开始编号必须是整数！" />
+<asp:RangeValidator ID="rgvEndCode" runat="server" ControlToValidate="txtnEndCode" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="结束编号必须是整数！" />
+<asp:RequiredFieldValidator ID="rfvsPreffix" runat="server" ControlToValidate="txtsPrefix" ErrorMessage="前缀不能为空！" />
 <asp:RequiredFieldValidator ID="rfvEndCode" runat="server" ControlToValidate="txtnEndCode" />
 <asp:RequiredFieldValidator ID="rfvStartCode" runat="server" ControlToValidate="txtnStartCode" />
 <asp:ValidationSummary ID="vds" runat="server" />

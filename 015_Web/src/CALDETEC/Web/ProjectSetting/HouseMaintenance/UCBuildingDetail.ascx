@@ -54,21 +54,21 @@
 <asp:Label ID="Label9" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:RequiredFieldValidator ID="rfvBuildName" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="rfvBuildCode" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvStartTime" runat="server" ControlToValidate="txtdtStartTime" Enabled="false" />
-<asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" Enabled="false" />
-<asp:RangeValidator ID="rgvEndTime" runat="server" Visible="false" />
-<asp:RegularExpressionValidator ID="revGreenArea" runat="server" ControlToValidate="txtdlGreenArea" Enabled="false" />
-<asp:RangeValidator ID="rgvOutTime" runat="server" Visible="false" />
-<asp:RegularExpressionValidator ID="revUseArea" runat="server" ControlToValidate="txtdlUseArea" Enabled="false" />
-<asp:RangeValidator ID="rgvLiveinTime" runat="server" ControlToValidate="txtdtLiveInTime" Enabled="false" />
-<asp:RegularExpressionValidator ID="revPriceExcept" runat="server" Visible="false" />
-<asp:RegularExpressionValidator ID="revFloorHigh" runat="server" Visible="false" />
-<asp:RegularExpressionValidator ID="revFloornum" runat="server" Visible="false" />
-<asp:RegularExpressionValidator ID="revBuildHigh" runat="server" Visible="false" />
-<asp:RegularExpressionValidator ID="revSubFloornum" runat="server" Visible="false" />
-<asp:RegularExpressionValidator ID="revHousenum" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvBuildName" runat="server" ControlToValidate="txtsBuildingName" ErrorMessage="楼栋名称不能为空！" />
+<asp:RequiredFieldValidator ID="rfvBuildCode" runat="server" ControlToValidate="txtsBuildingCode" ErrorMessage="楼栋编码不能为空！" />
+<asp:RangeValidator ID="rgvStartTime" runat="server" ControlToValidate="txtdtStartTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开工时间不是有效的日期！" />
+<asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="建筑面积必须是数字！" />
+<asp:RangeValidator ID="rgvEndTime" runat="server" ControlToValidate="txtdtFinishTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="竣工时间不是有效的日期！" />
+<asp:RegularExpressionValidator ID="revGreenArea" runat="server" ControlToValidate="txtdlGreenArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="绿化面积必须是数字！" />
+<asp:RangeValidator ID="rgvOutTime" runat="server" ControlToValidate="txtdtBeginSaleDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开盘时间不是有效的日期！" />
+<asp:RegularExpressionValidator ID="revUseArea" runat="server" ControlToValidate="txtdlUseArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="使用面积必须是数字！" />
+<asp:RangeValidator ID="rgvLiveinTime" runat="server" ControlToValidate="txtdtLiveInTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="入住时间不是有效的日期！" />
+<asp:RegularExpressionValidator ID="revPriceExcept" runat="server" ControlToValidate="txtdlPriceExpected" ValidationExpression="\d+(\.\d+)?" ErrorMessage="预期价格必须是数字！" />
+<asp:RegularExpressionValidator ID="revFloorHigh" runat="server" ControlToValidate="txtdlFloorHight" ValidationExpression="\d+(\.\d+)?" ErrorMessage="层高必须是数字！" />
+<asp:RegularExpressionValidator ID="revFloornum" runat="server" ControlToValidate="txtnFloorNumber" ValidationExpression="\d+" ErrorMessage="楼层数必须是整数！" />
+<asp:RegularExpressionValidator ID="revBuildHigh" runat="server" ControlToValidate="txtdlBuildingHight" ValidationExpression="\d+(\.\d+)?" ErrorMessage="楼高必须是数字！" />
+<asp:RegularExpressionValidator ID="revSubFloornum" runat="server" ControlToValidate="txtnSubFloorNumber" ValidationExpression="\d+" ErrorMessage="地下楼层数必须是整数！" />
+<asp:RegularExpressionValidator ID="revHousenum" runat="server" ControlToValidate="txtnHouseNumber" ValidationExpression="\d+" ErrorMessage="户数必须是整数！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Image ID="imgPicture1" runat="server" />
 <asp:Image ID="imgPicture2" runat="server" />

@@ -65,23 +65,23 @@
 <asp:TextBox ID="txtsCityName" runat="server" />
 <asp:TextBox ID="txtSaveStatus" runat="server" />
 <asp:ValidationSummary ID="vdsProject" runat="server" />
-<asp:RangeValidator ID="rgvCreatedate" runat="server" ControlToValidate="txtdtCreateDate" Enabled="false" />
-<asp:RangeValidator ID="rgvBeginSale" runat="server" ControlToValidate="txtdtBeginSale" Enabled="false" />
-<asp:RangeValidator ID="rgvBeginUsingTime" runat="server" ControlToValidate="txtdtBeginUsingTime" Enabled="false" />
-<asp:RangeValidator ID="rgvEndUsingTime" runat="server" ControlToValidate="txtdtEndUsingTime" Enabled="false" />
-<asp:RegularExpressionValidator ID="revLandArea" runat="server" ControlToValidate="txtdlLandArea" Enabled="false" />
-<asp:RegularExpressionValidator ID="revBaseArea" runat="server" ControlToValidate="txtdlBaseArea" Enabled="false" />
-<asp:RegularExpressionValidator ID="revPublicArea" runat="server" ControlToValidate="txtdlPublicArea" Enabled="false" />
-<asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" Enabled="false" />
-<asp:RegularExpressionValidator ID="revSubscription" runat="server" ControlToValidate="txtdlSubscription" Enabled="false" />
-<asp:RegularExpressionValidator ID="revSincerityAmount" runat="server" ControlToValidate="txtdlSincerityAmount" Enabled="false" />
+<asp:RangeValidator ID="rgvCreatedate" runat="server" ControlToValidate="txtdtCreateDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="创建日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvBeginSale" runat="server" ControlToValidate="txtdtBeginSale" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开盘日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvBeginUsingTime" runat="server" ControlToValidate="txtdtBeginUsingTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="土地使用开始日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvEndUsingTime" runat="server" ControlToValidate="txtdtEndUsingTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="土地使用结束日期不是有效的日期！" />
+<asp:RegularExpressionValidator ID="revLandArea" runat="server" ControlToValidate="txtdlLandArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="占地面积必须是数字！" />
+<asp:RegularExpressionValidator ID="revBaseArea" runat="server" ControlToValidate="txtdlBaseArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="基底面积必须是数字！" />
+<asp:RegularExpressionValidator ID="revPublicArea" runat="server" ControlToValidate="txtdlPublicArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="公共面积必须是数字！" />
+<asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="建筑面积必须是数字！" />
+<asp:RegularExpressionValidator ID="revSubscription" runat="server" ControlToValidate="txtdlSubscription" ValidationExpression="\d+(\.\d+)?" ErrorMessage="定金必须是数字！" />
+<asp:RegularExpressionValidator ID="revSincerityAmount" runat="server" ControlToValidate="txtdlSincerityAmount" ValidationExpression="\d+(\.\d+)?" ErrorMessage="诚意金必须是数字！" />
 <asp:Label ID="lblRoundDigit" runat="server" />
 <asp:TextBox ID="txtnRoundDigit" runat="server" />
 <asp:Label ID="lbldtDevelopEngConPreNo" runat="server" />
 <asp:Label ID="lblnCarTotal" runat="server" />
 <asp:Label ID="lblsLandUsingSaleContNo" runat="server" />
 <asp:TextBox ID="txtnCarTotal" runat="server" />
-<asp:RangeValidator ID="rgvRoundDigit" runat="server" ControlToValidate="txtnRoundDigit" Enabled="false" />
+<asp:RangeValidator ID="rgvRoundDigit" runat="server" ControlToValidate="txtnRoundDigit" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="取整位数必须是整数！" />
 <asp:TextBox ID="txtsLandUsingSaleContNo" runat="server" />
 <asp:TextBox ID="txtdtPublicLandUsingCertNoGetDate" runat="server" />
 <asp:TextBox ID="txtdtDevelopEngProPreNoGetDate" runat="server" />

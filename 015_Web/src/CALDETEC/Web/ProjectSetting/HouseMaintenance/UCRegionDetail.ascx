@@ -10,28 +10,28 @@
 <asp:TextBox ID="txtsPeriodNo" runat="server" />
 <asp:Label ID="lbldlBuildArea" runat="server" />
 <asp:TextBox ID="txtdlBuildArea" runat="server" />
-<asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="建筑面积必须是数字！" />
 <asp:Label ID="lblsRegionCode" runat="server" />
 <asp:TextBox ID="txtsRegionCode" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="lbldlUseArea" runat="server" />
 <asp:TextBox ID="txtdlUseArea" runat="server" />
-<asp:RegularExpressionValidator ID="revUserArea" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="revUserArea" runat="server" ControlToValidate="txtdlUseArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="使用面积必须是数字！" />
 <asp:Label ID="lbldtStartTime" runat="server" />
 <asp:TextBox ID="txtdtStartTime" runat="server" />
 <asp:Label ID="lbldlGreenArea" runat="server" />
 <asp:TextBox ID="txtdlGreenArea" runat="server" />
-<asp:RegularExpressionValidator ID="revGreenArea" runat="server" ControlToValidate="txtdlGreenArea" Enabled="false" />
+<asp:RegularExpressionValidator ID="revGreenArea" runat="server" ControlToValidate="txtdlGreenArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="绿化面积必须是数字！" />
 <asp:Label ID="lbldtFinishTime" runat="server" />
 <asp:TextBox ID="txtdtFinishTime" runat="server" />
 <asp:Label ID="lbldlHouseAmount" runat="server" />
 <asp:TextBox ID="txtdlHouseAmount" runat="server" />
-<asp:RegularExpressionValidator ID="revHouseAmount" runat="server" ControlToValidate="txtdlHouseAmount" Enabled="false" />
+<asp:RegularExpressionValidator ID="revHouseAmount" runat="server" ControlToValidate="txtdlHouseAmount" ValidationExpression="\d+(\.\d+)?" ErrorMessage="住宅面积必须是数字！" />
 <asp:Label ID="lblsPlace" runat="server" />
 <asp:TextBox ID="txtsPlace" runat="server" />
 <asp:Label ID="lbldlPriceExpected" runat="server" />
 <asp:TextBox ID="txtdlPriceExpected" runat="server" />
-<asp:RegularExpressionValidator ID="revPriceExpect" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="revPriceExpect" runat="server" ControlToValidate="txtdlPriceExpected" ValidationExpression="\d+(\.\d+)?" ErrorMessage="预期价格必须是数字！" />
 <asp:Label ID="lblsDescription" runat="server" />
 <asp:TextBox ID="txtsDescription" runat="server" />
 <asp:Label ID="lblsPlanePicture" runat="server" />
@@ -39,10 +39,10 @@
 <asp:Button ID="btnUpLoad1" runat="server" />
 <asp:Button ID="btnClear1" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RequiredFieldValidator ID="rfvReginName" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvReginName" runat="server" ControlToValidate="txtsRegionName" ErrorMessage="区域名称不能为空！" />
 <asp:RequiredFieldValidator ID="rfvRegionCode" runat="server" ControlToValidate="txtsRegionCode" />
-<asp:RangeValidator ID="rgvStarttime" runat="server" ControlToValidate="txtdtStartTime" Enabled="false" />
-<asp:RangeValidator ID="rgvEndtime" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvStarttime" runat="server" ControlToValidate="txtdtStartTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开工时间不是有效的日期！" />
+<asp:RangeValidator ID="rgvEndtime" runat="server" ControlToValidate="txtdtFinishTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="竣工时间不是有效的日期！" />
 <asp:Label ID="Label2" runat="server" />
 <asp:ImageButton ID="ibtUpPic" runat="server" />
 <asp:ImageButton ID="ibtCnlPic" runat="server" />

@@ -15,7 +15,7 @@
 <asp:RadioButtonList ID="rblCountMethod" runat="server" />
 <asp:DropDownList ID="ddlMonthsOfYear" runat="server" />
 <asp:TextBox ID="txtdlMoneyPrecision" runat="server" />
-<asp:RangeValidator ID="rgvMoneyPrecision" runat="server" ControlToValidate="txtdlMoneyPrecision" Enabled="false" />
+<asp:RangeValidator ID="rgvMoneyPrecision" runat="server" ControlToValidate="txtdlMoneyPrecision" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="金额精度必须是整数！" />
 <asp:TextBox ID="txtnTemplateID" runat="server" />
 <asp:TextBox ID="txtsTemplateType" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />

@@ -11,7 +11,7 @@
 <asp:DropDownList ID="ddlTempleteType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">一次性付款</asp:ListItem><asp:ListItem Value="2">商业按揭</asp:ListItem><asp:ListItem Value="3">公积金按揭</asp:ListItem><asp:ListItem Value="4">分期付款</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblEstablishTime" runat="server" />
 <asp:TextBox ID="txtdtEstablishTime" runat="server" />
-<asp:RequiredFieldValidator ID="rfvsTempLateName" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvsTempLateName" runat="server" ControlToValidate="txtsTempleteName" ErrorMessage="模板名称不能为空！" />
 <asp:TextBox ID="txtnTemplateID" runat="server" />
 <asp:ValidationSummary ID="vds1" runat="server" />
 <asp:TextBox ID="txtProductType" runat="server" />
