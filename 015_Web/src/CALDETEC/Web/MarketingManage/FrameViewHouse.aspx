@@ -34,7 +34,7 @@
 <asp:ImageButton ID="btnPage2" runat="server" />
 <asp:DataGrid ID="Datagrid1" runat="server" />
 <asp:ImageButton ID="ibtReccord" runat="server" />
-<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" Visible="false" />
+<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtPrice" ValidationExpression="\d+(\.\d+)?" ErrorMessage="价格必须是数字！" />
 </form>
 </body>
 </html>

@@ -21,7 +21,7 @@
 <asp:TextBox ID="txtCurTemplateID" runat="server" />
 <asp:ImageButton ID="ibtConfirm" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
+<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtDiscount" ValidationExpression="\d+(\.\d+)?" ErrorMessage="折扣必须是数字！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 </form>
 </body>

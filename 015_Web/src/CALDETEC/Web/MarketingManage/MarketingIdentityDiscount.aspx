@@ -20,7 +20,7 @@
 <asp:TextBox ID="txtType" runat="server" />
 <asp:DropDownList ID="ddlIdentity" DataValueField="nID" DataTextField="sParameterValue" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
+<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtDiscount" ValidationExpression="\d+(\.\d+)?" ErrorMessage="折扣必须是数字！" />
 <uc1:UCButtonList ID="MyUCButtonList" runat="server" />
 </form>
 </body>

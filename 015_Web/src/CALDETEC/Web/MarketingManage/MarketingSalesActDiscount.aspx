@@ -27,9 +27,9 @@
 <asp:TextBox ID="txtDiscount" runat="server" />
 <asp:TextBox ID="txtnDiscountID" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RangeValidator ID="vranStartDate" runat="server" ControlToValidate="txtStartDate" Enabled="false" />
-<asp:RangeValidator ID="vranEndDate" runat="server" ControlToValidate="txtEndDate" Enabled="false" />
-<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
+<asp:RangeValidator ID="vranStartDate" runat="server" ControlToValidate="txtStartDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
+<asp:RangeValidator ID="vranEndDate" runat="server" ControlToValidate="txtEndDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="结束日期不是有效的日期！" />
+<asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtDiscount" ValidationExpression="\d+(\.\d+)?" ErrorMessage="折扣必须是数字！" />
 <asp:TextBox ID="txtNewIdenlst" runat="server" />
 <asp:TextBox ID="txtOldIdenlst" runat="server" />
 <asp:TextBox ID="txtIDIdenlst" runat="server" />

@@ -25,10 +25,10 @@
 <asp:Panel ID="pnl5" runat="server" />
 <asp:TextBox ID="txtsdgdName" runat="server" />
 <asp:RequiredFieldValidator ID="rfvBasePrice" runat="server" ControlToValidate="txtdlBasePrice" />
-<asp:RangeValidator ID="rgvBasePrice" runat="server" ControlToValidate="txtdlBasePrice" Enabled="false" />
+<asp:RangeValidator ID="rgvBasePrice" runat="server" ControlToValidate="txtdlBasePrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="基价必须是数字！" />
 <asp:ValidationSummary ID="vdsPriceMannage" runat="server" />
 <asp:RequiredFieldValidator ID="rfvBuildingID" runat="server" ControlToValidate="txtBuildingID" />
-<asp:RangeValidator ID="rgvbuildingID" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvbuildingID" runat="server" ControlToValidate="txtBuildingID" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="请选择楼栋！" />
 <asp:TextBox ID="txtnFixPriceFactorGroupID" runat="server" />
 <asp:TextBox ID="txtnMaxFloorGroupID" runat="server" />
 <asp:RadioButtonList ID="rblSetMode1" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">差价</asp:ListItem><asp:ListItem Value="2">比例</asp:ListItem></asp:RadioButtonList>

@@ -28,10 +28,10 @@
 <asp:TextBox ID="txtSaveStatus" runat="server" />
 <asp:Label ID="lblQuestionText" runat="server" />
 <asp:TextBox ID="txtSheetSubject" runat="server" />
-<asp:RequiredFieldValidator ID="rfvQuextionText" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvQuextionText" runat="server" ControlToValidate="txtSheetSubject" ErrorMessage="试卷主题不能为空！" />
 <asp:Label ID="lblDateCreate" runat="server" />
 <asp:TextBox ID="txtDateCreate" runat="server" />
-<asp:RangeValidator ID="rgvCreateDate" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvCreateDate" runat="server" ControlToValidate="txtDateCreate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="创建日期不是有效的日期！" />
 <asp:Label ID="lblDefaultUsing" runat="server" />
 <asp:CheckBox ID="chkDefaultUsing" runat="server" />
 <asp:Label ID="lblDescription" runat="server" />

@@ -20,5 +20,5 @@
 <asp:TextBox ID="txtsFixPriceName" runat="server" />
 <asp:ImageButton ID="ibtSubmit" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:RequiredFieldValidator ID="rfvFixPricePlanName" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvFixPricePlanName" runat="server" ControlToValidate="txtsFixPriceName" ErrorMessage="定价方案名称不能为空！" />
 <asp:ValidationSummary ID="vds1" runat="server" />
