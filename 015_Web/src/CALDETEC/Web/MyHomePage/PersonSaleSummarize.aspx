@@ -11,7 +11,7 @@
 <asp:LinkButton ID="LnkBtnQuarter" runat="server" />
 <asp:LinkButton ID="LnkBtnYear" runat="server" />
 <asp:LinkButton ID="LnkBtnStartDate" runat="server" />
-<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtInputStartDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
 <asp:ImageButton ID="ImgBtnOK" runat="server" />
 <asp:Panel ID="pnlStartDate" runat="server" />
 </form>
