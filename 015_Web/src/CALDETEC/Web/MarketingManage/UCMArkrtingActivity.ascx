@@ -20,11 +20,11 @@
 <asp:RequiredFieldValidator ID="revsMarkingActivityTopic" runat="server" ControlToValidate="txtsMarkingActivityTopic" />
 <asp:RangeValidator ID="rgvBeginDate" runat="server" ControlToValidate="txtdtBeginDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvEndDate" runat="server" ControlToValidate="txtdtEndDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="结束日期不是有效的日期！" />
-<asp:RangeValidator ID="rgvBudgetCost" runat="server" ControlToValidate="txtdlBudgetCost" Type="Currency" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="预算费用必须是金额！" />
+<asp:RangeValidator ID="rgvBudgetCost" runat="server" ControlToValidate="txtdlBudgetCost" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="预算费用必须是金额！" />
 <asp:ValidationSummary ID="vdsMarkerting" runat="server" />
 <asp:Label ID="lblActivityCost" runat="server" />
 <asp:TextBox ID="txtdlActivityCost" runat="server" />
-<asp:RangeValidator ID="rgvActivityCost" runat="server" ControlToValidate="txtdlActivityCost" Type="Currency" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="活动费用必须是金额！" />
+<asp:RangeValidator ID="rgvActivityCost" runat="server" ControlToValidate="txtdlActivityCost" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="活动费用必须是金额！" />
 <asp:RangeValidator ID="rgvEffectDays" runat="server" ControlToValidate="txtnEffectDays" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="有效天数必须是整数！" />
 <asp:Label ID="lblEntittyName" runat="server" />
 <asp:TextBox ID="txtSaveStatus" runat="server" />

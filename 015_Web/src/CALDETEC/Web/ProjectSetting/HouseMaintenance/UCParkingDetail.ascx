@@ -12,8 +12,8 @@
 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
 <asp:TextBox ID="txtsSaleStatusName" runat="server" />
 <asp:RangeValidator ID="rgvArea" runat="server" ControlToValidate="txtdlArea" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="面积必须是数字！" />
-<asp:RangeValidator ID="rgvTotalPrice" runat="server" ControlToValidate="txttdlTotalPrice" Type="Currency" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="总价必须是金额！" />
-<asp:RangeValidator ID="rgvUnitPrice" runat="server" ControlToValidate="txtdlUnitPrice" Type="Currency" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="单价必须是金额！" />
+<asp:RangeValidator ID="rgvTotalPrice" runat="server" ControlToValidate="txttdlTotalPrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="总价必须是金额！" />
+<asp:RangeValidator ID="rgvUnitPrice" runat="server" ControlToValidate="txtdlUnitPrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="单价必须是金额！" />
 <asp:ValidationSummary ID="vds" runat="server" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
 <asp:TextBox ID="txtnRegionID" runat="server" />

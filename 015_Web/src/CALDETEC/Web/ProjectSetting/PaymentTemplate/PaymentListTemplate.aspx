@@ -33,7 +33,7 @@
 <asp:ValidationSummary ID="vds" runat="server" />
 <asp:RangeValidator ID="rgvTimeInterval" runat="server" ControlToValidate="txtnTimeInterval" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="时间间隔必须是整数！" />
 <asp:RangeValidator ID="rgvPaymentRatio" runat="server" ControlToValidate="txtdlPaymentRatio" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="付款比例应在0到100之间！" />
-<asp:RangeValidator ID="rgvPaymentMoney" runat="server" ControlToValidate="txtdlPaymentMoney" Type="Currency" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="付款金额必须是金额！" />
+<asp:RangeValidator ID="rgvPaymentMoney" runat="server" ControlToValidate="txtdlPaymentMoney" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="付款金额必须是金额！" />
 <asp:Label ID="lblListName" runat="server" />
 <asp:Label ID="lblTemplateName" runat="server" />
 <asp:TextBox ID="txtItemName" runat="server" />
