@@ -111,8 +111,8 @@
 <asp:TextBox ID="txtRentPrice" runat="server" />
 <asp:TextBox ID="txtTotalPrice" runat="server" />
 <asp:TextBox ID="txtEventRatifier" runat="server" />
-<asp:RangeValidator ID="rvMomey" runat="server" Visible="false" />
-<asp:RangeValidator ID="Rangevalidator2" runat="server" Visible="false" />
+<asp:RangeValidator ID="rvMomey" runat="server" ControlToValidate="txtRentPrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="租金必须是金额！" />
+<asp:RangeValidator ID="Rangevalidator2" runat="server" ControlToValidate="txtTotalPrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="总金额必须是金额！" />
 <asp:Label ID="Label8" runat="server" />
 <asp:Label ID="Label11" runat="server" />
 <asp:Label ID="Label12" runat="server" />

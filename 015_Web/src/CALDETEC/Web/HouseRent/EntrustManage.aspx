@@ -87,11 +87,11 @@
 <div id="Font3" runat="server"></div>
 <asp:DropDownList ID="ddlsCurrencyRent" runat="server" />
 <asp:TextBox ID="txtHopeRent" runat="server" Text="0" />
-<asp:RangeValidator ID="rvRentMomey" runat="server" Visible="false" />
+<asp:RangeValidator ID="rvRentMomey" runat="server" ControlToValidate="txtHopeRent" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="期望租金必须是金额！" />
 <asp:TextBox ID="txtCommission" runat="server" Text="0" />
 <asp:DropDownList ID="ddlsCurrencyCommission" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:RangeValidator ID="rvCommission" runat="server" ControlToValidate="txtCommission" Enabled="false" />
+<asp:RangeValidator ID="rvCommission" runat="server" ControlToValidate="txtCommission" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="佣金必须是金额！" />
 <asp:TextBox ID="txtConsignToUser" runat="server" />
 <asp:Label ID="Label21" runat="server" />
 <input type="text" name="txtlblRentBeginDate" />

@@ -111,7 +111,7 @@
 <asp:DropDownList ID="ddlExchangeRateType" runat="server"><asp:ListItem Value="0">实际汇率</asp:ListItem><asp:ListItem Value="1">合同汇率</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlParentProjectID" runat="server" />
 <asp:TextBox ID="txtPaymentValue" runat="server" />
-<asp:RangeValidator ID="rvMomey" runat="server" Visible="false" />
+<asp:RangeValidator ID="rvMomey" runat="server" ControlToValidate="txtPaymentValue" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="费用金额必须是金额！" />
 <div id="DIV_Expense" runat="server"></div>
 <asp:ImageButton ID="ibtExpenseSave" runat="server" />
 <asp:ImageButton ID="ibtSaveContract" runat="server" />

@@ -87,7 +87,7 @@
 <asp:TextBox ID="txtExpenseRemark" runat="server" />
 <asp:ImageButton ID="ibtExpenseSave" runat="server" />
 <asp:ImageButton ID="ibtExpenseCancle" runat="server" />
-<asp:RangeValidator ID="rvMomey" runat="server" Visible="false" />
+<asp:RangeValidator ID="rvMomey" runat="server" ControlToValidate="txtPaymentValue" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="费用金额必须是金额！" />
 <asp:DropDownList ID="ddlExchangeRateType" runat="server"><asp:ListItem Value="0">合同汇率</asp:ListItem><asp:ListItem Value="1">实际汇率</asp:ListItem></asp:DropDownList>
 <div id="DIV_Expense" runat="server"></div>
 <asp:TextBox ID="txtPaymentDate" runat="server" />
