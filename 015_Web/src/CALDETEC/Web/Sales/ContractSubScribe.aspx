@@ -23,8 +23,8 @@
 <asp:Image ID="Image2" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtGiveHouseTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="交房日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtContractTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="签约日期不是有效的日期！" />
 <asp:ImageButton ID="ibtPrint" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:ImageButton ID="ImgBtnLogout" runat="server" />
@@ -37,7 +37,7 @@
 <asp:Image ID="Image1" runat="server" />
 <asp:TextBox ID="txtBankName" runat="server" />
 <asp:TextBox ID="txtPeriod" runat="server" />
-<asp:RequiredFieldValidator ID="rvFContractNo" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rvFContractNo" runat="server" ControlToValidate="txtContractNo" ErrorMessage="合同编号不能为空！" />
 <asp:Label ID="lblStampTax" runat="server" />
 <asp:Label ID="lblContractTax" runat="server" />
 <asp:TextBox ID="txtContractTax" runat="server" />

@@ -21,8 +21,8 @@
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtFinishTimeLimit" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="完成期限不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtFinishTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="完成时间不是有效的日期！" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
 </form>

@@ -21,10 +21,10 @@
 <asp:TextBox ID="txtdtPayFeeDate" runat="server" />
 <asp:TextBox ID="txtsRemark" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
-<asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
-<asp:RangeValidator ID="RangeValidator3" runat="server" Visible="false" />
-<asp:RangeValidator ID="RangeValidator4" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtdtApplyDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="申请日期不是有效的日期！" />
+<asp:RangeValidator ID="RangeValidator2" runat="server" ControlToValidate="txtdtSendCheckDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="送审日期不是有效的日期！" />
+<asp:RangeValidator ID="RangeValidator3" runat="server" ControlToValidate="txtdtPassDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="通过日期不是有效的日期！" />
+<asp:RangeValidator ID="RangeValidator4" runat="server" ControlToValidate="txtdtPayFeeDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="缴费日期不是有效的日期！" />
 </form>
 </body>
 </html>

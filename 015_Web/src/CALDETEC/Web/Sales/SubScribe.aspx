@@ -8,10 +8,10 @@
 <asp:TextBox ID="TxtMoney" runat="server" />
 <uc1:HouseResource ID="myUCHouse" runat="server" />
 <uc2:CustomerListInfomation ID="myH2C" runat="server" />
-<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="TxtMoney" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="金额必须是金额！" />
 <asp:Image ID="Image2" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="TxtSaleDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="认购日期不是有效的日期！" />
 <asp:Label ID="lblContractCode" runat="server" />
 <asp:TextBox ID="TxtContractCode" runat="server" />
 <asp:Label ID="lblDemo" runat="server" />

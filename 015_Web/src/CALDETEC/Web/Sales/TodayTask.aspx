@@ -24,7 +24,7 @@
 <asp:DropDownList ID="ddlFunctionID" runat="server"><asp:ListItem Value="-1">全部</asp:ListItem><asp:ListItem Value="3">认购</asp:ListItem><asp:ListItem Value="5">合同生成</asp:ListItem><asp:ListItem Value="6">合同签署</asp:ListItem><asp:ListItem Value="8">办理收楼</asp:ListItem><asp:ListItem Value="9">办理按揭</asp:ListItem><asp:ListItem Value="66">付款</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label5" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
-<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="日期不是有效的日期！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Label ID="Label8" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />

@@ -115,7 +115,7 @@
 <asp:TextBox ID="txtEPostNo" runat="server" />
 <asp:TextBox ID="txtPAddress" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RangeValidator ID="rvSaleTime" runat="server" Visible="false" />
+<asp:RangeValidator ID="rvSaleTime" runat="server" ControlToValidate="txtSalesTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="销售日期不是有效的日期！" />
 <asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
 <asp:Label ID="txtClosed" runat="server" />
 <asp:Label ID="Label8" runat="server" />

@@ -63,7 +63,7 @@
 <asp:LinkButton ID="lbtStart" runat="server" />
 <asp:LinkButton ID="lbtAdjuestProcess" runat="server" />
 <asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
-<asp:RangeValidator ID="rvSaleTime" runat="server" Visible="false" />
+<asp:RangeValidator ID="rvSaleTime" runat="server" ControlToValidate="txtSalesTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="销售日期不是有效的日期！" />
 <asp:TextBox ID="txtPrecedencyID" runat="server" Text="0" />
 <asp:TextBox ID="txtPrecedencyMoney" runat="server" />
 <asp:TextBox ID="txtSaleTotalPriceCopy" runat="server" />

@@ -56,14 +56,14 @@
 <asp:ImageButton ID="ibtPrecedencyContractOpen" runat="server" />
 <asp:Panel ID="pnlPrecedencyContract" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RangeValidator ID="rgvDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
-<asp:RequiredFieldValidator ID="rfvCustomerName" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvExpireDate" runat="server" ControlToValidate="txtExpireDate" Enabled="false" />
-<asp:RangeValidator ID="rgvTime" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvTotal" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvPrice" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvSincerity" runat="server" ControlToValidate="txtSincerity" Enabled="false" />
-<asp:RangeValidator ID="rgvMortgagePercent" runat="server" ControlToValidate="txtMortgagePercent" Enabled="false" />
+<asp:RangeValidator ID="rgvDiscount" runat="server" ControlToValidate="txtDiscount" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="折扣应在0到100之间！" />
+<asp:RequiredFieldValidator ID="rfvCustomerName" runat="server" ControlToValidate="txtCustomerName" ErrorMessage="客户名称不能为空！" />
+<asp:RangeValidator ID="rgvExpireDate" runat="server" ControlToValidate="txtExpireDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="到期日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvTime" runat="server" ControlToValidate="txtSalesTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="销售日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvTotal" runat="server" ControlToValidate="txtSaleTotalPrices" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="总价必须是金额！" />
+<asp:RangeValidator ID="rgvPrice" runat="server" ControlToValidate="txtSaleUnitPrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="单价必须是金额！" />
+<asp:RangeValidator ID="rgvSincerity" runat="server" ControlToValidate="txtSincerity" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="诚意金必须是金额！" />
+<asp:RangeValidator ID="rgvMortgagePercent" runat="server" ControlToValidate="txtMortgagePercent" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="按揭成数应在0到100之间！" />
 <div id="Div2" runat="server"></div>
 <asp:Label ID="lblHouseName" runat="server" />
 <asp:ImageButton ID="Imagebutton2" runat="server" />
@@ -122,13 +122,13 @@
 <asp:TextBox ID="txtPostNo" runat="server" />
 <asp:TextBox ID="txtPAddress" runat="server" />
 <asp:TextBox ID="txtPPostNo" runat="server" />
-<asp:RequiredFieldValidator ID="rfvPrityNo" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvPrityNo" runat="server" ControlToValidate="txtPriorityNo" ErrorMessage="优先号不能为空！" />
 <asp:ValidationSummary ID="ValidationSummary2" runat="server" />
 <asp:DropDownList ID="ddlUsers" runat="server" />
 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 <asp:DropDownList ID="ddlGraduate" runat="server" />
 <asp:TextBox ID="txtRegisterAddress" runat="server" />
-<asp:RequiredFieldValidator ID="rfvFirstTelephone" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvFirstTelephone" runat="server" ControlToValidate="txtFirstPhone" ErrorMessage="联系电话不能为空！" />
 <asp:ImageButton ID="ibtExpire" runat="server" />
 </form>
 </body>

@@ -19,8 +19,8 @@
 <asp:TextBox ID="txtdtSignDateEnd" runat="server" />
 <asp:DropDownList ID="ddlActivityStatus" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">全部</asp:ListItem><asp:ListItem Value="1">有效</asp:ListItem><asp:ListItem Value="0">退出</asp:ListItem><asp:ListItem Value="2">已转合同</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="ibtSearch" runat="server" />
-<asp:RangeValidator ID="rgvSignDateStart" runat="server" ControlToValidate="txtSignDateStart" Enabled="false" />
-<asp:RangeValidator ID="rgvSignDateEnd" runat="server" ControlToValidate="txtdtSignDateEnd" Enabled="false" />
+<asp:RangeValidator ID="rgvSignDateStart" runat="server" ControlToValidate="txtSignDateStart" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="签约日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvSignDateEnd" runat="server" ControlToValidate="txtdtSignDateEnd" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="签约日期不是有效的日期！" />
 <asp:TextBox ID="txtProjectID" runat="server" />
 <asp:TextBox ID="txtddlActivityStatus" runat="server" />
 <div id="Div2" runat="server"></div>
@@ -31,8 +31,8 @@
 <asp:Label ID="lblSincerityDate" runat="server" />
 <asp:TextBox ID="txtSincerityDateStart" runat="server" />
 <asp:TextBox ID="txtSincerityDateEnd" runat="server" />
-<asp:RangeValidator ID="rgvtSincerityDateStart" runat="server" ControlToValidate="txtSincerityDateStart" Enabled="false" />
-<asp:RangeValidator ID="rgvSincerityDateEnd" runat="server" ControlToValidate="txtSincerityDateEnd" Enabled="false" />
+<asp:RangeValidator ID="rgvtSincerityDateStart" runat="server" ControlToValidate="txtSincerityDateStart" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="诚意金日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvSincerityDateEnd" runat="server" ControlToValidate="txtSincerityDateEnd" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="诚意金日期不是有效的日期！" />
 <asp:Label ID="Label6" runat="server" />
 <asp:TextBox ID="txtPriorityNo" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />

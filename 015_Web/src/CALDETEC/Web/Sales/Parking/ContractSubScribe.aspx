@@ -23,8 +23,8 @@
 <asp:TextBox ID="txtsCntNo" runat="server" />
 <asp:ImageButton ID="ibtDetail" runat="server" />
 <asp:RangeValidator ID="rgvDiscountMoney" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtContractTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="签约日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtGiveHouseTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="交付日期不是有效的日期！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 </form>

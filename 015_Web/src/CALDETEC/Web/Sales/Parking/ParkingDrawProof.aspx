@@ -13,8 +13,8 @@
 <asp:ImageButton ID="ImgBtnAdd" runat="server" />
 <asp:ImageButton ID="ImgBtnClose" runat="server" />
 <asp:TextBox ID="txtParkingID" runat="server" />
-<asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtFinishTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="完成时间不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtFinishTimeLimit" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="完成期限不是有效的日期！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 </form>
 </body>

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form id="HouseChange" runat="server">
-<asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Enabled="false" />
+<asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="手续费必须是金额！" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" />
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
@@ -11,7 +11,7 @@
 <asp:TextBox ID="txtName" runat="server" />
 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="pnlCustomer" runat="server" />
-<asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Enabled="false" />
+<asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="申请日期不是有效的日期！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:ImageButton ID="ibtFinish" runat="server" />

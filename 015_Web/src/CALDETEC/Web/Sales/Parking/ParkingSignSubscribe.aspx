@@ -13,7 +13,7 @@
 <asp:TextBox ID="txtParkingID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="TxtSaleDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="签约日期不是有效的日期！" />
 </form>
 </body>
 </html>

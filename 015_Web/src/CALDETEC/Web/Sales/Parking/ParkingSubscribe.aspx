@@ -115,15 +115,15 @@
 <asp:Label ID="Label5" runat="server" />
 <asp:TextBox ID="lblParkingCode" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RangeValidator ID="rgvSalesTime" runat="server" ControlToValidate="txtSalesTime" Enabled="false" />
-<asp:RangeValidator ID="rgvDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
-<asp:RangeValidator ID="rgvSaleUnitPrice" runat="server" ControlToValidate="txtSaleUnitPrice" Enabled="false" />
-<asp:RangeValidator ID="rgvSaleTotalPrice" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvSaleArea" runat="server" ControlToValidate="txtSaleArea" Enabled="false" />
+<asp:RangeValidator ID="rgvSalesTime" runat="server" ControlToValidate="txtSalesTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="销售日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDiscount" runat="server" ControlToValidate="txtDiscount" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="折扣应在0到100之间！" />
+<asp:RangeValidator ID="rgvSaleUnitPrice" runat="server" ControlToValidate="txtSaleUnitPrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="单价必须是金额！" />
+<asp:RangeValidator ID="rgvSaleTotalPrice" runat="server" ControlToValidate="txtSaleTotalPrices" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="总价必须是金额！" />
+<asp:RangeValidator ID="rgvSaleArea" runat="server" ControlToValidate="txtSaleArea" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="面积必须是数字！" />
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
 <asp:LinkButton ID="lbtSubscribe" runat="server" />
-<asp:RangeValidator ID="rgvRegisterTime" runat="server" ControlToValidate="txtRegisterTime" Enabled="false" />
-<asp:RangeValidator ID="rgvRegisterTime_Com" runat="server" ControlToValidate="txtRegisterTime_com" Enabled="false" />
+<asp:RangeValidator ID="rgvRegisterTime" runat="server" ControlToValidate="txtRegisterTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="登记日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvRegisterTime_Com" runat="server" ControlToValidate="txtRegisterTime_com" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="登记日期不是有效的日期！" />
 <asp:TextBox ID="txtParkingContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtNewContractID" runat="server" Text="0" />

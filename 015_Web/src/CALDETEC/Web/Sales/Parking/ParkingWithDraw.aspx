@@ -69,14 +69,14 @@
 <asp:ImageButton ID="ibtFinish" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Enabled="false" />
-<asp:RangeValidator ID="rgvDate1" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvDate5" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvDate6" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvDiscountMoney" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvBackAmount" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvPoundage" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="申请日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtChargeConfirmDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="确认日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtManagerConfirmDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="确认日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate5" runat="server" ControlToValidate="txtFinancialPrincipalConfirmDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="确认日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate6" runat="server" ControlToValidate="txtProjectPrincipalDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="确认日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDiscountMoney" runat="server" ControlToValidate="txtDiscountedMoney" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="折扣金额必须是金额！" />
+<asp:RangeValidator ID="rgvBackAmount" runat="server" ControlToValidate="txtTotalBack" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="退款金额必须是金额！" />
+<asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtHandlingCharge" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="手续费必须是金额！" />
 <div id="Div2" runat="server"></div>
 <table id="tableBackMoney" runat="server"></table>
 <asp:Label ID="lblParkingName" runat="server" />

@@ -120,24 +120,24 @@
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Enabled="false" />
-<asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtDate1" Enabled="false" />
-<asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtDate2" Enabled="false" />
-<asp:RangeValidator ID="rgvDate3" runat="server" ControlToValidate="txtDate3" Enabled="false" />
-<asp:RangeValidator ID="rgvDate4" runat="server" ControlToValidate="txtDate4" Enabled="false" />
-<asp:RangeValidator ID="rgvDate5" runat="server" ControlToValidate="txtDate5" Enabled="false" />
-<asp:RangeValidator ID="rgvDate6" runat="server" ControlToValidate="txtDate6" Enabled="false" />
-<asp:RangeValidator ID="rgvMortgagePercent" runat="server" ControlToValidate="txtMortgagePercent" Enabled="false" />
-<asp:RangeValidator ID="rgvSalesDate" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvDiscount" runat="server" ControlToValidate="txtDiscount" Enabled="false" />
-<asp:RangeValidator ID="rgvSalesUnitPrice" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvTotalPrice" runat="server" Visible="false" />
-<asp:RangeValidator ID="rgvSalesArea" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="申请日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtDate1" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="审批日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtDate2" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="审批日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate3" runat="server" ControlToValidate="txtDate3" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="审批日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate4" runat="server" ControlToValidate="txtDate4" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="审批日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate5" runat="server" ControlToValidate="txtDate5" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="审批日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDate6" runat="server" ControlToValidate="txtDate6" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="审批日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvMortgagePercent" runat="server" ControlToValidate="txtMortgagePercent" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="按揭成数应在0到100之间！" />
+<asp:RangeValidator ID="rgvSalesDate" runat="server" ControlToValidate="txtSalesTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="销售日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvDiscount" runat="server" ControlToValidate="txtDiscount" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="折扣应在0到100之间！" />
+<asp:RangeValidator ID="rgvSalesUnitPrice" runat="server" ControlToValidate="txtSaleUnitPrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="单价必须是金额！" />
+<asp:RangeValidator ID="rgvTotalPrice" runat="server" ControlToValidate="txtSaleTotalPrices" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="总价必须是金额！" />
+<asp:RangeValidator ID="rgvSalesArea" runat="server" ControlToValidate="txtSaleArea" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="面积必须是数字！" />
 <asp:TextBox ID="txtSales" runat="server" />
 <asp:TextBox ID="txtAmount" runat="server" Text="0" />
 <asp:TextBox ID="txtPoundage" runat="server" Text="0" />
-<asp:RangeValidator ID="rgvAmount" runat="server" ControlToValidate="txtAmount" Enabled="false" />
-<asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Enabled="false" />
+<asp:RangeValidator ID="rgvAmount" runat="server" ControlToValidate="txtAmount" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="金额必须是金额！" />
+<asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="手续费必须是金额！" />
 <asp:TextBox ID="txtNewHouseID" runat="server" />
 <asp:ImageButton ID="ibtPreApply" runat="server" />
 <asp:Panel ID="pnlCheckInfo" runat="server" />

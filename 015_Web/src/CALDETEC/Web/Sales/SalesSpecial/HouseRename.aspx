@@ -53,13 +53,13 @@
 <asp:Image ID="imgRename" runat="server" />
 <asp:ImageButton ID="ibtPreRename" runat="server" />
 <asp:ImageButton ID="ibtNextRename" runat="server" />
-<asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Enabled="false" />
+<asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="申请日期不是有效的日期！" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlRenameInfo" runat="server" />
 <asp:TextBox ID="txtOldContractID" runat="server" />
 <asp:TextBox ID="txtNewContractID" runat="server" />
 <asp:TextBox ID="txtIsQuery" runat="server" />
-<asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Enabled="false" />
+<asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="手续费必须是金额！" />
 <asp:TextBox ID="txtSales" runat="server" />
 <asp:TextBox ID="txtPoundage" runat="server" />
 <asp:TextBox ID="TextBox25" runat="server" />
