@@ -28,7 +28,7 @@
 <asp:Label ID="lbldlRadio" runat="server" />
 <asp:Label ID="lblPercent" runat="server" />
 <asp:TextBox ID="txtdlRadio" runat="server" />
-<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtdlRadio" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="比例应在0到100之间！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:TextBox ID="txtsCustomerName" runat="server" />
 <asp:ImageButton ID="ibtBalance" runat="server" />

@@ -17,7 +17,7 @@
 <asp:RequiredFieldValidator ID="rfvddlReceiptBookCode" runat="server" ControlToValidate="ddlReceiptBookCode" />
 <asp:Label ID="lblReceiptCode" runat="server" />
 <asp:TextBox ID="txtReceiptCode" runat="server" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator6" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator6" runat="server" ControlToValidate="txtReceiptCode" ErrorMessage="收据编号不能为空！" />
 <asp:RangeValidator ID="rgvReceiptCode" runat="server" ControlToValidate="txtReceiptCode" />
 <asp:Label ID="lblExchangeHouse" runat="server" />
 <asp:TextBox ID="txtExchangeHouse" runat="server" />
@@ -34,19 +34,19 @@
 <asp:TextBox ID="txtPayer" runat="server" />
 <asp:Label ID="lblFundUsage" runat="server" />
 <asp:DropDownList ID="ddlFundUsage" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="ddlFundUsage" ErrorMessage="请选择款项用途！" />
 <asp:Label ID="lbltDocket" runat="server" />
 <asp:TextBox ID="txtDocket" runat="server" />
 <asp:Label ID="lblPayMethod" runat="server" />
 <asp:DropDownList ID="ddlPayMethod" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="ddlPayMethod" ErrorMessage="请选择付款方式！" />
 <asp:Label ID="lblCurrencySystemPayed" runat="server" />
 <asp:DropDownList ID="ddlCurrencySystemPayed" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" ControlToValidate="ddlCurrencySystemPayed" ErrorMessage="请选择付款币种！" />
 <asp:Label ID="lblMoneyPayed" runat="server" />
 <asp:TextBox ID="txtMoneyPayed" runat="server" />
-<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtMoneyPayed" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="付款金额必须是金额！" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" ControlToValidate="txtMoneyPayed" ErrorMessage="付款金额不能为空！" />
 <asp:Label ID="lblRemark" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:Label ID="lblConvertAmount_C" runat="server" />
@@ -65,15 +65,15 @@
 <asp:TextBox ID="txtPosFeeRate" runat="server" />
 <asp:Label ID="lblReceiptDate" runat="server" />
 <asp:TextBox ID="txtReceiptDate" runat="server" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
-<asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" ControlToValidate="txtReceiptDate" ErrorMessage="收据日期不能为空！" />
+<asp:RangeValidator ID="RangeValidator2" runat="server" ControlToValidate="txtReceiptDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="收据日期不是有效的日期！" />
 <asp:Label ID="lblInAccount" runat="server" />
 <asp:DropDownList ID="ddlInAccount" runat="server" />
 <asp:Label ID="lblPosFee" runat="server" />
 <asp:TextBox ID="txtPosFee" runat="server" />
 <asp:Label ID="lbldtGetInDate" runat="server" />
 <asp:TextBox ID="txtdtGetInDate" runat="server" />
-<asp:RangeValidator ID="rgvdtGetInDate" runat="server" ControlToValidate="txtdtGetInDate" Enabled="false" />
+<asp:RangeValidator ID="rgvdtGetInDate" runat="server" ControlToValidate="txtdtGetInDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="到账日期不是有效的日期！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:ImageButton ID="ibtConfirm" runat="server" />
 <asp:ImageButton ID="ibtModify" runat="server" />

@@ -40,13 +40,13 @@
 <asp:Label ID="lblRemark" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:DropDownList ID="ddlReceiptBookCode" runat="server" AutoPostBack="true" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="ddlFundUsage" ErrorMessage="请选择款项用途！" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="ddlPayMethod" ErrorMessage="请选择付款方式！" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" ControlToValidate="ddlCurrencySystemPayed" ErrorMessage="请选择付款币种！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator6" runat="server" Visible="false" />
-<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator6" runat="server" ControlToValidate="txtReceiptCode" ErrorMessage="收据编号不能为空！" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtMoneyPayed" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="付款金额必须是金额！" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" ControlToValidate="txtMoneyPayed" ErrorMessage="付款金额不能为空！" />
 <asp:RequiredFieldValidator ID="rfvddlReceiptBookCode" runat="server" ControlToValidate="ddlReceiptBookCode" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:TextBox ID="txtExchangeProductID" runat="server" />
@@ -62,8 +62,8 @@
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:Label ID="lblReceiptDate" runat="server" />
 <asp:TextBox ID="txtReceiptDate" runat="server" />
-<asp:RangeValidator ID="RangeValidator2" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator2" runat="server" ControlToValidate="txtReceiptDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="收据日期不是有效的日期！" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" ControlToValidate="txtReceiptDate" ErrorMessage="收据日期不能为空！" />
 <asp:Label ID="lblConvertAmount_C" runat="server" />
 <asp:Label ID="lblConvertAmount_L" runat="server" />
 <asp:TextBox ID="txtConvertAmount_C" runat="server" />
@@ -76,7 +76,7 @@
 <asp:ImageButton ID="ibtPrint" runat="server" />
 <asp:Label ID="lbldtGetInDate" runat="server" />
 <asp:TextBox ID="txtdtGetInDate" runat="server" />
-<asp:RangeValidator ID="rgvdtGetInDate" runat="server" ControlToValidate="txtdtGetInDate" Enabled="false" />
+<asp:RangeValidator ID="rgvdtGetInDate" runat="server" ControlToValidate="txtdtGetInDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="到账日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvReceiptCode" runat="server" ControlToValidate="txtReceiptCode" />
 <asp:ImageButton ID="ibtCheck" runat="server" />
 <asp:Label ID="lblLateFeeToPay" runat="server" />

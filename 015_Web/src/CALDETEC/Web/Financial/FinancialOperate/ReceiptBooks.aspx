@@ -38,16 +38,16 @@
 <asp:CheckBox ID="chkVerifyCancel" runat="server" />
 <asp:RequiredFieldValidator ID="rfvBookCode" runat="server" ControlToValidate="txtBookCode" />
 <asp:ValidationSummary ID="vdsReceiptBooks" runat="server" />
-<asp:RangeValidator ID="rgvPurchaseDate" runat="server" ControlToValidate="txtPurchaseDate" Enabled="false" />
-<asp:RangeValidator ID="rgvUseDate" runat="server" ControlToValidate="txtUseDate" Enabled="false" />
-<asp:RangeValidator ID="rgvVerifyCancelDate" runat="server" ControlToValidate="txtVerifyCancelDate" Enabled="false" />
+<asp:RangeValidator ID="rgvPurchaseDate" runat="server" ControlToValidate="txtPurchaseDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="购买日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvUseDate" runat="server" ControlToValidate="txtUseDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="领用日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvVerifyCancelDate" runat="server" ControlToValidate="txtVerifyCancelDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="核销日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvDateChk" runat="server" Visible="false" />
 <asp:Label ID="Label15" runat="server" />
 <asp:Label ID="Label8" runat="server" />
 <asp:RequiredFieldValidator ID="rfvBeginCode" runat="server" ControlToValidate="txtBeginCode" />
 <asp:RequiredFieldValidator ID="rfvEndCode" runat="server" ControlToValidate="txtEndCode" />
 <asp:Label ID="Label9" runat="server" />
-<asp:CompareValidator ID="cpvbgn_end" runat="server" Visible="false" />
+<asp:CompareValidator ID="cpvbgn_end" runat="server" ControlToValidate="txtEndCode" ControlToCompare="txtBeginCode" Operator="GreaterThanEqual" Type="Double" ErrorMessage="结束编号不能小于开始编号！" />
 <asp:TextBox ID="txtUseCompanyID1" runat="server" />
 <asp:TextBox ID="txtUseProjectID1" runat="server" />
 <asp:TextBox ID="txtPrefixCode" runat="server" />

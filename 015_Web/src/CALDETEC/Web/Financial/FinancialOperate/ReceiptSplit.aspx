@@ -42,7 +42,7 @@
 <asp:RadioButtonList ID="rbtSplitType" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">按金额拆分</asp:ListItem><asp:ListItem Value="2">按款项拆分</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtSplitAmount" runat="server" />
 <asp:ImageButton ID="ibtSplit" runat="server" />
-<asp:RangeValidator ID="rgvSplitAmount" runat="server" ControlToValidate="txtSplitAmount" Enabled="false" />
+<asp:RangeValidator ID="rgvSplitAmount" runat="server" ControlToValidate="txtSplitAmount" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="拆分金额超出收据金额！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RequiredFieldValidator ID="rfvSplitAmount" runat="server" ControlToValidate="txtSplitAmount" />
 <div id="Div2" runat="server"></div>

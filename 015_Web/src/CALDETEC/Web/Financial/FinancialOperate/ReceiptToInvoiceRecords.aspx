@@ -104,7 +104,7 @@
 <asp:TextBox ID="txtdtReceiptDate" runat="server" />
 <asp:TextBox ID="txtsAccountNo" runat="server" />
 <asp:RangeValidator ID="rgvReceiptCode" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator6" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator6" runat="server" ControlToValidate="txtReceiptCode" ErrorMessage="收据编号不能为空！" />
 <asp:TextBox ID="txtnReceiptBookID" runat="server" />
 <asp:TextBox ID="txtnCustomerID" runat="server" />
 <asp:TextBox ID="txtnTransferBankID" runat="server" />

@@ -20,7 +20,7 @@
 <asp:TextBox ID="txtHistoryStatus" runat="server" />
 <asp:Label ID="lblReceiptCode" runat="server" />
 <asp:TextBox ID="txtReceiptCode" runat="server" />
-<asp:RequiredFieldValidator ID="Requiredfieldvalidator6" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="Requiredfieldvalidator6" runat="server" ControlToValidate="txtReceiptCode" ErrorMessage="收据编号不能为空！" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Label ID="lblPayHouse" runat="server" />
 <asp:TextBox ID="txtPayHouse" runat="server" />
@@ -28,19 +28,19 @@
 <asp:TextBox ID="txtPayer" runat="server" />
 <asp:Label ID="lblFundUsage" runat="server" />
 <asp:DropDownList ID="ddlFundUsage" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="ddlFundUsage" ErrorMessage="请选择款项用途！" />
 <asp:Label ID="lbltDocket" runat="server" />
 <asp:TextBox ID="txtDocket" runat="server" />
 <asp:Label ID="lblPayMethod" runat="server" />
 <asp:DropDownList ID="ddlPayMethod" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="ddlPayMethod" ErrorMessage="请选择付款方式！" />
 <asp:Label ID="lblCurrencySystemPayed" runat="server" />
 <asp:DropDownList ID="ddlCurrencySystemPayed" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" ControlToValidate="ddlCurrencySystemPayed" ErrorMessage="请选择付款币种！" />
 <asp:Label ID="lblMoneyPayed" runat="server" />
 <asp:TextBox ID="txtMoneyPayed" runat="server" />
-<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtMoneyPayed" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="付款金额必须是金额！" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" ControlToValidate="txtMoneyPayed" ErrorMessage="付款金额不能为空！" />
 <asp:Label ID="lblRemark" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:Label ID="lblExchangeHouse" runat="server" />

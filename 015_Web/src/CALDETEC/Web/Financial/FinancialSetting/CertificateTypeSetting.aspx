@@ -17,9 +17,9 @@
 <div id="Div1" runat="server"></div>
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:RangeValidator ID="rgvCode" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="rfvCode" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="rfvName" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvCode" runat="server" ControlToValidate="txtCertificateTypeCode" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="证明类型编码必须是整数！" />
+<asp:RequiredFieldValidator ID="rfvCode" runat="server" ControlToValidate="txtCertificateTypeCode" ErrorMessage="证明类型编码不能为空！" />
+<asp:RequiredFieldValidator ID="rfvName" runat="server" ControlToValidate="txtCertificateTypeName" ErrorMessage="证明类型名称不能为空！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

@@ -25,13 +25,13 @@
 <div id="Div1" runat="server"></div>
 <asp:RequiredFieldValidator ID="rfvCurrencyCode" runat="server" ControlToValidate="txtCurrencyCode" />
 <asp:RequiredFieldValidator ID="rfvCurrencyName" runat="server" ControlToValidate="txtCurrencyName" />
-<asp:RangeValidator ID="rvCurrToRate" runat="server" ControlToValidate="txtCurrToRate" Enabled="false" />
+<asp:RangeValidator ID="rvCurrToRate" runat="server" ControlToValidate="txtCurrToRate" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="汇率必须是数字！" />
 <asp:RequiredFieldValidator ID="rfvCurrToRate" runat="server" ControlToValidate="txtCurrToRate" />
-<asp:RangeValidator ID="rvToCurrRate" runat="server" ControlToValidate="txtToCurrRate" Enabled="false" />
+<asp:RangeValidator ID="rvToCurrRate" runat="server" ControlToValidate="txtToCurrRate" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="汇率必须是数字！" />
 <asp:RequiredFieldValidator ID="rfvToCurrRate" runat="server" ControlToValidate="txtToCurrRate" />
-<asp:RangeValidator ID="rvBeginDate" runat="server" ControlToValidate="txtBeginDate" Enabled="false" />
+<asp:RangeValidator ID="rvBeginDate" runat="server" ControlToValidate="txtBeginDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
 <asp:RequiredFieldValidator ID="rfvBeginDate" runat="server" ControlToValidate="txtBeginDate" />
-<asp:RangeValidator ID="rvEndDate" runat="server" ControlToValidate="txtEndDate" Enabled="false" />
+<asp:RangeValidator ID="rvEndDate" runat="server" ControlToValidate="txtEndDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="结束日期不是有效的日期！" />
 <asp:RequiredFieldValidator ID="rfvEndDate" runat="server" ControlToValidate="txtEndDate" />
 <asp:Label ID="Label1" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />

@@ -16,8 +16,8 @@
 <asp:TextBox ID="txtAllotID" runat="server" />
 <asp:DropDownList ID="ddlAccSubject" runat="server" />
 <div id="Div1" runat="server"></div>
-<asp:RequiredFieldValidator ID="rfvFundName" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="rfvSubjectID" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvFundName" runat="server" ControlToValidate="ddlFundType" ErrorMessage="请选择款项类型！" />
+<asp:RequiredFieldValidator ID="rfvSubjectID" runat="server" ControlToValidate="ddlAccSubject" ErrorMessage="请选择会计科目！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />

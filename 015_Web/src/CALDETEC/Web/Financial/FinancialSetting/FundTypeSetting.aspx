@@ -14,7 +14,7 @@
 <asp:Button ID="btnType" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:RequiredFieldValidator ID="rfvFundTypeSet" runat="server" ControlToValidate="txtFundTypeSet" />
-<asp:RangeValidator ID="rvLatefee" runat="server" Visible="false" />
+<asp:RangeValidator ID="rvLatefee" runat="server" ControlToValidate="txtLateFeeRate" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="滞纳金比率应在0到100之间！" />
 <div id="Div1" runat="server"></div>
 <asp:Label ID="Label2" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />

@@ -17,7 +17,7 @@
 <asp:Label ID="Label5" runat="server" />
 <asp:DropDownList ID="ddlCurrencyCode" runat="server" AutoPostBack="true" />
 <asp:RequiredFieldValidator ID="rfvDegree" runat="server" ControlToValidate="txtDegree" />
-<asp:RangeValidator ID="rvDegree" runat="server" ControlToValidate="txtDegree" Enabled="false" />
+<asp:RangeValidator ID="rvDegree" runat="server" ControlToValidate="txtDegree" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="提成额度必须是数字！" />
 <div id="Div1" runat="server"></div>
 <asp:Label ID="Label2" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />

@@ -18,8 +18,8 @@
 <asp:TextBox ID="txtProduct" runat="server" />
 <asp:ImageButton ID="igbBegin" runat="server" />
 <asp:ImageButton ID="igbCancel" runat="server" />
-<asp:RequiredFieldValidator ID="rfvCode" runat="server" Visible="false" />
-<asp:RequiredFieldValidator ID="rfvName" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvCode" runat="server" ControlToValidate="txtVerificationCode" ErrorMessage="核算编码不能为空！" />
+<asp:RequiredFieldValidator ID="rfvName" runat="server" ControlToValidate="txtVerificationName" ErrorMessage="核算名称不能为空！" />
 <asp:Label ID="Label9" runat="server" />
 <asp:Label ID="Label10" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
