@@ -19,8 +19,8 @@
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" />
 <asp:TextBox ID="txtdtEndDate" runat="server" />
 <asp:ValidationSummary ID="vdsSaleStat" runat="server" />
-<asp:RangeValidator ID="rgvBeginDate" runat="server" ControlToValidate="txtdtBeginDate" Enabled="false" />
-<asp:RangeValidator ID="rgvEndDate" runat="server" ControlToValidate="txtdtEndDate" Enabled="false" />
+<asp:RangeValidator ID="rgvBeginDate" runat="server" ControlToValidate="txtdtBeginDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
+<asp:RangeValidator ID="rgvEndDate" runat="server" ControlToValidate="txtdtEndDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="结束日期不是有效的日期！" />
 <asp:TextBox ID="txtBeginSaleEndDate" runat="server" />
 <asp:TextBox ID="txtBeginSaleStartDate" runat="server" />
 <asp:Label ID="lblSaleDate" runat="server" />

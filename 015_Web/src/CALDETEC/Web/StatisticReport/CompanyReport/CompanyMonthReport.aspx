@@ -12,8 +12,8 @@
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" />
 <asp:TextBox ID="txtnType" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
-<asp:RangeValidator ID="Rangevalidator1" runat="server" Visible="false" />
-<asp:RangeValidator ID="Rangevalidator2" runat="server" Visible="false" />
+<asp:RangeValidator ID="Rangevalidator1" runat="server" ControlToValidate="txtdtBeginDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
+<asp:RangeValidator ID="Rangevalidator2" runat="server" ControlToValidate="txtEndDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="结束日期不是有效的日期！" />
 <asp:ValidationSummary ID="Validationsummary1" runat="server" />
 <asp:Label ID="lblCompanyMonthReportTitle" runat="server" />
 <asp:DataGrid ID="dgdCompanyMonthRpt" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>

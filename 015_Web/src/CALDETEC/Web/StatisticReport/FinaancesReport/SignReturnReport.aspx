@@ -15,9 +15,9 @@
 <asp:Label ID="lblReportName" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtYear" ErrorMessage="年份不能为空！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtYear" Type="Integer" MinimumValue="1900" MaximumValue="9999" ErrorMessage="年份必须是1900到9999之间的整数！" />
 <div id="DivSaleData" runat="server"></div>
 </form>
 </body>

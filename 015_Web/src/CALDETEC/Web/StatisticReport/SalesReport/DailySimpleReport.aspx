@@ -16,8 +16,8 @@
 <asp:ImageButton ID="ImageButton2" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
-<asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txtYear" ErrorMessage="年份不能为空！" />
+<asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtYear" Type="Integer" MinimumValue="1900" MaximumValue="9999" ErrorMessage="年份必须是1900到9999之间的整数！" />
 <div id="DivSaleData" runat="server"></div>
 </form>
 </body>

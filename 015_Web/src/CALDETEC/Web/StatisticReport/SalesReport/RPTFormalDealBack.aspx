@@ -37,8 +37,8 @@
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:DataGrid ID="dgdSale" runat="server" />
-<asp:RangeValidator ID="rngStatEnd" runat="server" ControlToValidate="txtStatEnd" Enabled="false" />
-<asp:RangeValidator ID="rngStatStart" runat="server" ControlToValidate="txtStatStart" Enabled="false" />
+<asp:RangeValidator ID="rngStatEnd" runat="server" ControlToValidate="txtStatEnd" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="结束日期不是有效的日期！" />
+<asp:RangeValidator ID="rngStatStart" runat="server" ControlToValidate="txtStatStart" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
 <asp:RequiredFieldValidator ID="rfvStatEnd" runat="server" ControlToValidate="txtStatEnd" />
 <asp:RequiredFieldValidator ID="rfvStatStart" runat="server" ControlToValidate="txtStatStart" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />

@@ -36,10 +36,10 @@
 <asp:RequiredFieldValidator ID="rfvPutEnd" runat="server" ControlToValidate="txtPutEnd" />
 <asp:RequiredFieldValidator ID="rfvStatStart" runat="server" ControlToValidate="txtStatStart" />
 <asp:RequiredFieldValidator ID="rfvStatEnd" runat="server" ControlToValidate="txtStatEnd" />
-<asp:RangeValidator ID="rngPutStart" runat="server" ControlToValidate="txtPutStart" Enabled="false" />
-<asp:RangeValidator ID="rngPutEnd" runat="server" ControlToValidate="txtPutEnd" Enabled="false" />
-<asp:RangeValidator ID="rngStatStart" runat="server" ControlToValidate="txtStatStart" Enabled="false" />
-<asp:RangeValidator ID="rngStatEnd" runat="server" ControlToValidate="txtStatEnd" Enabled="false" />
+<asp:RangeValidator ID="rngPutStart" runat="server" ControlToValidate="txtPutStart" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
+<asp:RangeValidator ID="rngPutEnd" runat="server" ControlToValidate="txtPutEnd" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="结束日期不是有效的日期！" />
+<asp:RangeValidator ID="rngStatStart" runat="server" ControlToValidate="txtStatStart" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
+<asp:RangeValidator ID="rngStatEnd" runat="server" ControlToValidate="txtStatEnd" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="结束日期不是有效的日期！" />
 <asp:Label ID="lblRptName" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 </form>

@@ -27,7 +27,7 @@
 <asp:Label ID="lblnSignCustomerNumber" runat="server" />
 <asp:Label ID="lblStatType" runat="server" />
 <asp:TextBox ID="txtnStatDatetimeType" runat="server" />
-<asp:RangeValidator ID="rgvDate" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvDate" runat="server" ControlToValidate="txtdlStatContact" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="统计日期不是有效的日期！" />
 <asp:ValidationSummary ID="vdsSaleStat" runat="server" />
 <asp:Panel ID="PanPage1" runat="server" />
 <asp:Image ID="Image5" runat="server" />
