@@ -37,7 +37,7 @@
 <asp:Image ID="Image1" runat="server" />
 <asp:TextBox ID="txtBankName" runat="server" />
 <asp:TextBox ID="txtPeriod" runat="server" />
-<asp:RequiredFieldValidator ID="rvFContractNo" runat="server" ControlToValidate="txtContractNo" ErrorMessage="合同编号不能为空！" />
+<asp:RequiredFieldValidator ID="rvFContractNo" runat="server" ControlToValidate="txtsCntNo" ErrorMessage="合同编号不能为空！" />
 <asp:Label ID="lblStampTax" runat="server" />
 <asp:Label ID="lblContractTax" runat="server" />
 <asp:TextBox ID="txtContractTax" runat="server" />
