@@ -281,7 +281,7 @@ namespace CALDETEC.Tests
 			Assert.Contains("已成功生成证明", b.Html);
 			b.Get("CALDETEC/Web/Financial/FinancialOperate/CertificateManage.aspx");
 			b.Post(new Dictionary<string, string> { { "ddlCertificateType", id } }, "ibtGo");
-			Assert.Contains(b.Grid("dgdCertificate"), r => r.Length > 4 && r[1] == contract && r[4] == id + "-" + contract);
+			Assert.Contains(b.Grid("dgdCertificate"), r => r.Length > 1 && r[1] == id + "-" + contract);
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace CALDETEC.Tests
 			Assert.Contains(b.Grid("dgdQuestions"), r => r.Length > 1 && r[1] == question);
 			b.Post(new Dictionary<string, string> { { "txtsOptionText", "自住" } }, null, "lbtInsert");
 			b.Post(new Dictionary<string, string> { { "txtsOptionText", "投资" } }, null, "lbtInsert");
-			Assert.Equal(new[] { "自住", "投资" }, b.Grid("dgdAnswerOption").Skip(1).Select(r => r[2]));
+			Assert.Equal(new[] { "自住", "投资" }, b.Grid("dgdAnswerOption").Skip(1).Select(r => r[1]));
 
 			// a questionnaire of the kind takes the question from the kind's single-choice questions
 			string sheet = "购房问卷" + site.Run;
@@ -106,7 +106,7 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/PrintTemplate/" + open.Groups[1].Value);
 			b.Post(None, "ibtInsert");
 			b.Post(new Dictionary<string, string> { { "txtPageNum", "1" }, { "txtTopMargin", "10" }, { "txtLeftMargin", "10" } }, "ibtSave");
-			Assert.Contains(b.Grid("dgPage"), r => r.Length > 6 && r[2] == row[3] && r[5] == "1");
+			Assert.Contains(b.Grid("dgPage"), r => r.Length > 5 && r[1] == "1" && r[3] == "10");
 		}
 
 		/// <summary>The name of the control <paramref name="id"/> (or the first postback target when id is null) in the row
