@@ -77,7 +77,7 @@
 <asp:Label ID="lblFitmentBeginDate" runat="server" />
 <asp:Label ID="lblRentEndDate" runat="server" />
 <asp:Label ID="lblFitmentFinishDate" runat="server" />
-<asp:DataGrid ID="dgdExpense" runat="server" />
+<asp:DataGrid ID="dgdExpense" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRentExpenseID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sExpenseProjectName" /><asp:BoundColumn DataField="sPaymentCycle" /><asp:BoundColumn DataField="dtPaymentDate" /><asp:BoundColumn DataField="dlPaymentValue" /><asp:BoundColumn DataField="sCurrencyType" /><asp:BoundColumn DataField="nExchangeRateType" /><asp:BoundColumn DataField="sRemark" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtSaveContract" runat="server" />
 <asp:ImageButton ID="ibtPrint" runat="server" />
 <asp:ImageButton ID="ibtPayment" runat="server" />

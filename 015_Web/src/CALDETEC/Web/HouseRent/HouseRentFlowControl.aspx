@@ -20,7 +20,7 @@
 <asp:Label ID="lblRentFinishDate" runat="server" />
 <asp:LinkButton ID="lblRentCustomer" runat="server" />
 <asp:TextBox ID="txtSalse2nContractID" runat="server" />
-<asp:DataGrid ID="dgdOtherCustomer" runat="server" />
+<asp:DataGrid ID="dgdOtherCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractID" /><asp:ButtonColumn CommandName="Select" DataTextField="sCustomerName" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtEntrust1" runat="server" />
 <asp:ImageButton ID="ibtEntrust1B" runat="server" />
 <asp:ImageButton ID="ibtPreConcert1" runat="server" />

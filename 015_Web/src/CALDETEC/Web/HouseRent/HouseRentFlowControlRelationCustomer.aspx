@@ -32,7 +32,7 @@
 <asp:ImageButton ID="ibtChangeTenancy1B" runat="server" />
 <asp:ImageButton ID="ibtChargeRent1B" runat="server" />
 <asp:ImageButton ID="ibtPreConcert1" runat="server" />
-<asp:DataGrid ID="dgdOtherCustomer" runat="server" />
+<asp:DataGrid ID="dgdOtherCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractID" /><asp:ButtonColumn CommandName="Select" DataTextField="sCustomerName" /></Columns></asp:DataGrid>
 </form>
 </body>
 </html>
