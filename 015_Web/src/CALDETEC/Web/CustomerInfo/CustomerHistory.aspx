@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdCustomerHistory" runat="server" />
+<asp:DataGrid ID="dgdCustomerHistory" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHistoryID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sOtherInfo" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlHistory" runat="server" />
 <asp:TextBox ID="txtCustomerID" runat="server" />
 <asp:TextBox ID="txtHistoryID" runat="server" Text="0" />

@@ -9,7 +9,7 @@
 <asp:TextBox ID="txtSendEnd" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" />
 <asp:ImageButton ID="ibtDelete" runat="server" />
-<asp:DataGrid ID="dgdSucceedMessage" runat="server" />
+<asp:DataGrid ID="dgdSucceedMessage" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="sName" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sNoteContent" /><asp:BoundColumn DataField="dtSendTime" /></Columns></asp:DataGrid>
 <div id="Div2" runat="server"></div>
 <asp:TextBox ID="txtName" runat="server" />
 </form>
