@@ -37,7 +37,7 @@
 <asp:Label ID="lblDescription" runat="server" />
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:Panel ID="pnlAnswerOption" runat="server" />
-<asp:DataGrid ID="dgdQuestion" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nQuestionID" /><asp:BoundColumn DataField="sQuestionText" /><asp:BoundColumn DataField="nQuestionType" /><asp:ButtonColumn CommandName="Delete" Text="删除" CausesValidation="false" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdQuestion" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nQuestionID" /><asp:BoundColumn DataField="sQuestionText" /><asp:BoundColumn DataField="nQuestionType" /><asp:TemplateColumn><ItemTemplate><asp:LinkButton runat="server" CommandName="Delete" Text="删除" CausesValidation="false" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:LinkButton ID="lbtInsert" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:Panel ID="pnlQuestionSelect" runat="server" />

@@ -39,7 +39,7 @@
 <asp:RangeValidator ID="rgvOrderNO" runat="server" ControlToValidate="txtOrderNo" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="序号必须是整数！" />
 <asp:RangeValidator ID="rgvCreateDate" runat="server" ControlToValidate="txtCreateDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="创建日期不是有效的日期！" />
 <asp:Panel ID="pnlAnswerOption" runat="server">
-<asp:DataGrid ID="dgdAnswerOption" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nOptionID" ReadOnly="true" /><asp:BoundColumn DataField="sOptionText" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkChecked" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:EditCommandColumn EditText="编辑" UpdateText="保存" CancelText="取消" /><asp:ButtonColumn CommandName="Delete" Text="删除" CausesValidation="false" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdAnswerOption" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nOptionID" ReadOnly="true" /><asp:BoundColumn DataField="sOptionText" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkChecked" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:EditCommandColumn EditText="编辑" UpdateText="保存" CancelText="取消" /><asp:TemplateColumn><ItemTemplate><asp:LinkButton runat="server" CommandName="Delete" Text="删除" CausesValidation="false" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:LinkButton ID="lbtInsert" runat="server" />
 <asp:CheckBox ID="chkData" runat="server" />
 <asp:TextBox ID="txtsOptionText" runat="server" />
