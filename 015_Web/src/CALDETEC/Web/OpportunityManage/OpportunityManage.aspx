@@ -49,7 +49,7 @@
 <asp:Label ID="lblsGroupName" runat="server" />
 <asp:ImageButton ID="ibtElse" runat="server" />
 <asp:Label ID="lblListFrame2" runat="server" />
-<asp:DataGrid ID="dgdGroupCust" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="dtContactDate" /><asp:BoundColumn DataField="sOpportunityPhaseName" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdGroupCust" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="dtContactDate" /></Columns></asp:DataGrid>
 <uc1:CustomerEvaluateCtrl ID="UserCtrl" runat="server" />
 <asp:ImageButton ID="ibtCustomerConnection2" runat="server" />
 <asp:ImageButton ID="ibtCustomerEvent2" runat="server" />
