@@ -28,16 +28,16 @@
 <asp:TextBox ID="txtSaveStatus" runat="server" />
 <asp:Label ID="lblQuestionText" runat="server" />
 <asp:TextBox ID="txtSheetSubject" runat="server" />
-<asp:RequiredFieldValidator ID="rfvQuextionText" runat="server" Visible="false" />
+<asp:RequiredFieldValidator ID="rfvQuextionText" runat="server" ControlToValidate="txtSheetSubject" ErrorMessage="试卷主题不能为空！" />
 <asp:Label ID="lblDateCreate" runat="server" />
 <asp:TextBox ID="txtDateCreate" runat="server" />
-<asp:RangeValidator ID="rgvCreateDate" runat="server" Visible="false" />
+<asp:RangeValidator ID="rgvCreateDate" runat="server" ControlToValidate="txtDateCreate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="创建日期不是有效的日期！" />
 <asp:Label ID="lblDefaultUsing" runat="server" />
 <asp:CheckBox ID="chkDefaultUsing" runat="server" />
 <asp:Label ID="lblDescription" runat="server" />
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:Panel ID="pnlAnswerOption" runat="server" />
-<asp:DataGrid ID="dgdQuestion" runat="server" />
+<asp:DataGrid ID="dgdQuestion" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nQuestionID" /><asp:BoundColumn DataField="sQuestionText" /><asp:BoundColumn DataField="nQuestionType" /><asp:TemplateColumn><ItemTemplate><asp:LinkButton runat="server" CommandName="Delete" Text="删除" CausesValidation="false" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:LinkButton ID="lbtInsert" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:Panel ID="pnlQuestionSelect" runat="server" />
