@@ -700,11 +700,84 @@ GO
 
 -- A page's tabs are operations of that page: the rights screen offers them with it (RightModify lists the operations
 -- of its page code). The main frame (Include/OperatorMain.aspx), which opens every menu entry, is no operation.
+-- So are the tabs, frames, links and redirects of each other menu page's screens (the report menus' reports of
+-- SystemReport and their data pages, the house and parking pickers' frames by the mode their caller gives), where no
+-- other menu page reaches them; a page that several menu pages reach (e.g. the sale flow's flowcontrol, opened from
+-- VelvaRia and SaleControl, and the pages it leads to) keeps its own code.
 UPDATE SystemOperate SET sOperatePageCode = N'CustomerInfo' WHERE sSystemOperateCode IN (N'frmCustomerData', N'CustomerPersonData',
 	N'CustomerCompanyData', N'CustomerEvent', N'CustomerIntentHouse', N'CustomerRelation', N'CustomerFamily', N'customerCognition',
 	N'CustomerProfession', N'CustomerPurchase', N'CustomerPurchaseQuestion', N'CustomerHistory', N'CustomerOpportunityInfo',
 	N'CustomerConnection', N'CustomerAction', N'CustomerAnalysisQuery', N'NewPersonCustomer', N'NewPersonCustomerRelation',
 	N'NewCompanyCustomer', N'NewCompanyCustomerIntent', N'UpdatePersonCustomer');
+UPDATE SystemOperate SET sOperatePageCode = N'FinanceInterface' WHERE sSystemOperateCode IN (N'NewVoucher');
+UPDATE SystemOperate SET sOperatePageCode = N'HouseRentExplorer' WHERE sSystemOperateCode IN (N'ChangeRent',
+	N'EntrustManage', N'HandBackRent', N'HouseRentEventHistory', N'HouseRentFlowControl',
+	N'HouseRentFlowControlRelationCustomer', N'HouseRentPaymentOperate', N'HouseRentReceipt', N'InformOccupy',
+	N'PreConcert', N'RentAdjustExpense', N'RentBackHouse', N'RentHouseInfo', N'RentSubscribe');
+UPDATE SystemOperate SET sOperatePageCode = N'CompetitorBuildingMain' WHERE sSystemOperateCode IN (N'Competitor_Around',
+	N'Competitor_Equipment', N'Competitor_Extend', N'Competitor_Fitment', N'Competitor_HouseTypeAnalysys',
+	N'Competitor_New', N'Competitor_ProjectBase', N'Competitor_ProjectWhole', N'Competitor_Sale');
+UPDATE SystemOperate SET sOperatePageCode = N'MarketingGeneralDiscount' WHERE sSystemOperateCode IN
+	(N'MarketingIdentityDiscount', N'MarketingRoomDiscount', N'MarketingSalesActDiscount', N'MarketingSaveRoomEntity');
+UPDATE SystemOperate SET sOperatePageCode = N'PriceChange' WHERE sSystemOperateCode IN (N'FrameViewHouse',
+	N'PriceChangeRecord');
+UPDATE SystemOperate SET sOperatePageCode = N'PriceManage' WHERE sSystemOperateCode IN (N'PriceCalculation',
+	N'PriceManangeBottom', N'PriceManangeMain');
+UPDATE SystemOperate SET sOperatePageCode = N'QuestionnaireManage' WHERE sSystemOperateCode IN (N'QuestionnaireCreate');
+UPDATE SystemOperate SET sOperatePageCode = N'SendMessageMain' WHERE sSystemOperateCode IN (N'SendMessage',
+	N'SendMessageS2C');
+UPDATE SystemOperate SET sOperatePageCode = N'MyInstance' WHERE sSystemOperateCode IN (N'AwokeSetting', N'MacketActive',
+	N'MyTask');
+UPDATE SystemOperate SET sOperatePageCode = N'OpportunityGroup' WHERE sSystemOperateCode IN (N'GroupBar',
+	N'OpportunityGroupManage', N'OpportunityGroupPress', N'OpportunityO2C');
+UPDATE SystemOperate SET sOperatePageCode = N'OpportunityPhasesManage' WHERE sSystemOperateCode IN
+	(N'OpportunityActionManage');
+UPDATE SystemOperate SET sOperatePageCode = N'ParameterVindicate' WHERE sSystemOperateCode IN (N'ClubManageParameter',
+	N'CustomerInfoParameter', N'FinanceManageParameter', N'FitmentManageParameter', N'HouseResourceParameter',
+	N'MarketingManageParameter', N'saleFlowParameter');
+UPDATE SystemOperate SET sOperatePageCode = N'DocumentList' WHERE sSystemOperateCode IN (N'DocumentSet');
+UPDATE SystemOperate SET sOperatePageCode = N'BatchDataDelete' WHERE sSystemOperateCode IN (N'BatchDataDeleteMain');
+UPDATE SystemOperate SET sOperatePageCode = N'BatchDataInput' WHERE sSystemOperateCode IN (N'BatchDataInputMain');
+UPDATE SystemOperate SET sOperatePageCode = N'PaymentTemplate' WHERE sSystemOperateCode IN (N'PaymentListTemplate');
+UPDATE SystemOperate SET sOperatePageCode = N'SaleAnalyze' WHERE sSystemOperateCode IN (N'DrawCurve2',
+	N'DrawSalseCurve', N'DrawSalseCurve3');
+UPDATE SystemOperate SET sOperatePageCode = N'BatchWordDocPrint' WHERE sSystemOperateCode IN (N'DocBatchPrint');
+UPDATE SystemOperate SET sOperatePageCode = N'Parkingspot' WHERE sSystemOperateCode IN (N'ColorDetail');
+UPDATE SystemOperate SET sOperatePageCode = N'VelvaRia' WHERE sSystemOperateCode IN (N'SeleCustomer');
+UPDATE SystemOperate SET sOperatePageCode = N'STScoreManage1' WHERE sSystemOperateCode IN (N'STScoreBar');
+UPDATE SystemOperate SET sOperatePageCode = N'CompanyReportMain' WHERE sSystemOperateCode IN (N'CompanyMonthReport',
+	N'ReportSaleDirectionForCompany_Data', N'ReportSaleDirectionForCompany_Select', N'ReportSaleForCompany_Data',
+	N'ReportSaleForCompany_Select', N'ReportSaleTotalForCompany_Data', N'ReportSaleTotalForCompany_Select');
+UPDATE SystemOperate SET sOperatePageCode = N'ReportModuleList' WHERE sSystemOperateCode IN (N'CustomDesignReport',
+	N'ReportStep1', N'ReportStep2', N'ReportStep3');
+UPDATE SystemOperate SET sOperatePageCode = N'CustomerReportMain' WHERE sSystemOperateCode IN (N'AreaMarginsItemReport',
+	N'ArrivalMortagage', N'FirstPeriodReport', N'HousePapersReport', N'JoinItemReport', N'MortagageReport',
+	N'NotarizationReport', N'PutOneRecordReport', N'RPTCustomers', N'ReportCustomerVisitDetail_Data',
+	N'ReportCustomerVisitDetail_Select', N'ReportCustomer_Select', N'ReportFirstPeriodDetail_Data',
+	N'ReportFirstPeriodDetail_Select', N'ReportHouseOwnerDetail_Data', N'ReportHouseOwnerDetail_Select',
+	N'ReportProcessMortagage_Data', N'ReportProcessMortagage_Select', N'SignReport', N'SpecialAction',
+	N'WaitJoinItemReport', N'WaitMortagageReport', N'WaitSignReport', N'processMortagageReport');
+UPDATE SystemOperate SET sOperatePageCode = N'FinanceReportMain' WHERE sSystemOperateCode IN (N'FinanceDailyReport',
+	N'ReportMortagageStat_Data', N'ReportMortagageStat_Select', N'ReportMortagageStat_SolbeVio_Data',
+	N'ReportMortagageStat_SolbeVio_Select', N'ReportMortageDetail_Data', N'ReportMortageDetail_Select',
+	N'RptMortageDetail', N'RptOweStatistic', N'RptPaymentItem', N'RptReceiptItem', N'RptResidentPaper');
+UPDATE SystemOperate SET sOperatePageCode = N'ReportGroupMain' WHERE sSystemOperateCode IN (N'ReportNavigatorMain',
+	N'ReportNavigatorProjectMain');
+UPDATE SystemOperate SET sOperatePageCode = N'SalesReportMain' WHERE sSystemOperateCode IN (N'BankStatistic_Data',
+	N'BankStatistic_Select', N'ContractDetail', N'CustomerVisit', N'CustomerpPiorityStat', N'DailyDetailReport',
+	N'DailySimpleReport', N'EmptyHouseDetail_Data', N'EmptyHouseDetail_Select', N'EnabeldSaleClassStat', N'GroupRPTStatic',
+	N'RPTBackAndChangeHouseItem', N'RPTBuildingSaleStat', N'RPTContracts', N'RPTContractsItem', N'RPTCustomersStat',
+	N'RPTFormalDealBack', N'RPTFormalDealItem', N'RPTHouseLock', N'RPTProjectStat', N'RPTSalePrivilege', N'RPTSalesDetail',
+	N'RPTTeleAndVisit', N'RPTTemporaryDealBack', N'RPTTemporaryDealItem', N'RPT_CustAddr', N'RPT_contractstat',
+	N'ReportBalance', N'ReportGroupSale_Data', N'ReportGroupSale_Select', N'ReportHouseChanges_Data',
+	N'ReportHouseChanges_Select', N'ReportHousesSaleAnalyse_Data', N'ReportHousesSaleAnalyse_Select',
+	N'ReportMoneyToReceive', N'ReportPaymentDetail_Data', N'ReportPaymentDetail_Select', N'ReportProjectSaleInstance_Data',
+	N'ReportProjectSaleInstance_Select', N'ReportSaleAnalyse_Select', N'ReportSaleInstanceForDay_Data',
+	N'ReportSaleInstanceForDay_Select', N'ReportSaleJob_Data', N'ReportSaleJob_Select', N'ReportSaleStat_ixsaFen_Data',
+	N'ReportSaleStat_ixsaFen_Select', N'ReportSale_Select', N'SaledClassStat', N'SalesDailyReport',
+	N'SalesStaticDailyReport', N'SalesTotalReport', N'StockTotal', N'StockTotal2');
+UPDATE SystemOperate SET sOperatePageCode = N'MenuSetting' WHERE sSystemOperateCode IN (N'MenuModify');
+UPDATE SystemOperate SET sOperatePageCode = N'RightManage' WHERE sSystemOperateCode IN (N'RightModify');
 GO
 
 -- The administrator's role holds every operation.
