@@ -108,7 +108,8 @@ namespace CALDETEC.Tests
 
 			Browser clerk = site.Login(user, "pw");
 			foreach (string page in new[] { "Include/OperatorMain.aspx?sPageCode=CustomerInfo&ShowUrl=../CustomerInfo/CustomerInfo.aspx",
-				"CustomerInfo/CustomerInfo.aspx", "CustomerInfo/CustomerEvent.aspx?nCustomerID=0&nProjectID=1&nCompanyID=1" })
+				"CustomerInfo/CustomerInfo.aspx", "CustomerInfo/CustomerEvent.aspx?nCustomerID=0&nProjectID=1&nCompanyID=1",
+				"CustomerInfo/CompanyStructure.aspx?nCustomerID=0&nProjectID=1&nCompanyID=1" })
 			{
 				clerk.Get("CALDETEC/Web/" + page);
 				Assert.DoesNotContain("您没有访问本页面的权限", clerk.Html);

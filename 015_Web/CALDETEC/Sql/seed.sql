@@ -708,7 +708,8 @@ UPDATE SystemOperate SET sOperatePageCode = N'CustomerInfo' WHERE sSystemOperate
 	N'CustomerCompanyData', N'CustomerEvent', N'CustomerIntentHouse', N'CustomerRelation', N'CustomerFamily', N'customerCognition',
 	N'CustomerProfession', N'CustomerPurchase', N'CustomerPurchaseQuestion', N'CustomerHistory', N'CustomerOpportunityInfo',
 	N'CustomerConnection', N'CustomerAction', N'CustomerAnalysisQuery', N'NewPersonCustomer', N'NewPersonCustomerRelation',
-	N'NewCompanyCustomer', N'NewCompanyCustomerIntent', N'UpdatePersonCustomer');
+	N'NewCompanyCustomer', N'NewCompanyCustomerIntent', N'UpdatePersonCustomer', N'CompanyIncorporator', N'CompanyStructure',
+	N'NewCompanyCustomerRelation', N'SelectIntentHouse', N'CustomerPurchaseQuestionForUpdate');
 UPDATE SystemOperate SET sOperatePageCode = N'FinanceInterface' WHERE sSystemOperateCode IN (N'NewVoucher');
 UPDATE SystemOperate SET sOperatePageCode = N'HouseRentExplorer' WHERE sSystemOperateCode IN (N'ChangeRent',
 	N'EntrustManage', N'HandBackRent', N'HouseRentEventHistory', N'HouseRentFlowControl',
