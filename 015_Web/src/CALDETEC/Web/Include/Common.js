@@ -118,6 +118,8 @@ function beginloadXML(sListID, sGroup) {
 	}
 }
 
+// The lists' onchange: the page reads the chosen code from the posted list itself (Request.Params), so there is
+// nothing to keep on the client.
 function GetValue(nIndex, sListID) {
 }
 
