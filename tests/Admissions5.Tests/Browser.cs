@@ -98,6 +98,23 @@ namespace Admissions5.Tests
 			return m.Groups[1].Value;
 		}
 
+		/// <summary>What a user finds by <paramref name="words"/> on the page: the name (or the postback target) of the image
+		/// button, button or link button that shows them, or the address of the link that reads them.</summary>
+		public string Shown(string words)
+		{
+			foreach (Match tag in Regex.Matches(Html, "<input\\b[^>]*>|<a\\b([^>]*)>(.*?)</a>", RegexOptions.Singleline | RegexOptions.IgnoreCase))
+			{
+				string shown = tag.Value.StartsWith("<a", StringComparison.OrdinalIgnoreCase)
+					? WebUtility.HtmlDecode(Regex.Replace(tag.Groups[2].Value, "<[^>]+>", "")).Trim()
+					: WebUtility.HtmlDecode(Attr(tag.Value, Regex.IsMatch(tag.Value, "type=\"image\"", RegexOptions.IgnoreCase) ? "alt" : "value") ?? "");
+				if (shown != words) continue;
+				Match target = Regex.Match(tag.Value, "__doPostBack\\((?:&#39;|')([^'&]*)");
+				if (target.Success) return target.Groups[1].Value;
+				return tag.Groups[1].Success ? WebUtility.HtmlDecode(Attr(tag.Groups[1].Value, "href")) : Attr(tag.Value, "name");
+			}
+			throw new InvalidOperationException("nothing shows " + words + " on " + Url);
+		}
+
 		string Send(Uri uri, string body, string contentType)
 		{
 			for (int hop = 0; hop < 10; hop++)
