@@ -7,13 +7,13 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:DropDownList ID="ExamModeDropDown" runat="server" />
 <asp:TextBox ID="ExamNumberTextBox" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="StartNumberTextBox" runat="server" />
 <asp:TextBox ID="EndNumberTextBox" runat="server" />
 <asp:CheckBox ID="PrintMailingAddressCheckBox" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />

@@ -7,7 +7,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:TextBox ID="ExamineeStartBox" runat="server" />
 <asp:TextBox ID="ExamineeEndBox" runat="server" />

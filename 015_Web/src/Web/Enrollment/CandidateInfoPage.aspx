@@ -5,13 +5,13 @@
 <body>
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="NameOrNumberTextBox" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>
 </body>

@@ -9,8 +9,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="CollegeList" runat="server" />
 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="btnSearch" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:TextBox ID="CandidateIdBox" runat="server" />
 </form>
 </body>

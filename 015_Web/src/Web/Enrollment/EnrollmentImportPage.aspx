@@ -4,13 +4,13 @@
 <head><title></title></head>
 <body>
 <form runat="server" enctype="multipart/form-data">
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <input type="file" id="upFile" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="YearList" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 </form>
 </body>
 </html>

@@ -6,8 +6,8 @@
 <body>
 <form runat="server" enctype="multipart/form-data">
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="BsFeeText" runat="server" />
 <asp:TextBox ID="BsCountText" runat="server" />
 <asp:TextBox ID="MsFeeText" runat="server" />
@@ -21,7 +21,7 @@
 <asp:TextBox ID="BzTotalText" runat="server" />
 <asp:TextBox ID="TlStudentText" runat="server" />
 <asp:TextBox ID="BzText" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TlFeeText" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
@@ -33,11 +33,11 @@
 <asp:RadioButton ID="Radiobutton1" runat="server" />
 <asp:RadioButton ID="Radiobutton2" runat="server" />
 <asp:RadioButton ID="Radiobutton3" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="转入报名库" />
 <igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
 <asp:Label ID="ImportCountLabel" runat="server" />
-<asp:ImageButton ID="Imagebutton2" runat="server" />
-<asp:ImageButton ID="Imagebutton3" runat="server" />
+<asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="导出" />
+<asp:ImageButton ID="Imagebutton3" runat="server" AlternateText="导入" />
 <input type="file" id="upFile" runat="server" />
 </form>
 </body>

@@ -8,9 +8,9 @@
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" DataKeyField="bmh"><PagerStyle Visible="false" /><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="bmh" HeaderText="报名号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="xb" HeaderText="性别" /><asp:BoundColumn DataField="zjhm" HeaderText="证件号码" /><asp:BoundColumn DataField="ksbh" HeaderText="考生编号" /></Columns></asp:DataGrid>
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="TicketNoTextBox" runat="server" />
-<input type="image" id="Image2" runat="server" />
-<asp:Button ID="btnDel1" runat="server" />
-<asp:Button ID="btnDelXs1" runat="server" />
+<input type="image" id="Image2" runat="server" alt="查询" />
+<asp:Button ID="btnDel1" runat="server" Text="删除" />
+<asp:Button ID="btnDelXs1" runat="server" Text="删除学生" />
 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorList" runat="server" />
 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
@@ -27,7 +27,7 @@
 <asp:RadioButton ID="SortOption1Radio" runat="server" GroupName="pxfs" />
 <asp:RadioButton ID="SortOption2Radio" runat="server" GroupName="pxfs" />
 <asp:RadioButton ID="SortOption3Radio" runat="server" GroupName="pxfs" />
-<input type="image" id="ReprintButton" runat="server" />
+<input type="image" id="ReprintButton" runat="server" alt="重新编排" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

@@ -6,8 +6,8 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="txtbszf" runat="server" />
 <asp:TextBox ID="txtbsxs" runat="server" />
 <asp:TextBox ID="txtmszf" runat="server" />
@@ -21,7 +21,7 @@
 <asp:TextBox ID="txtbzz" runat="server" />
 <asp:TextBox ID="txttlxs" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
@@ -34,7 +34,7 @@
 <asp:RadioButton ID="Radiobutton2" runat="server" />
 <asp:RadioButton ID="Radiobutton3" runat="server" />
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtbmhxm" runat="server" />
 <asp:DropDownList ID="drpzy" runat="server" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />

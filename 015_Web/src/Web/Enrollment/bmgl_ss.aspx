@@ -4,10 +4,10 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="MajorList" runat="server" />
 <asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />

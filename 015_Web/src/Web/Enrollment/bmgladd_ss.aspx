@@ -41,7 +41,7 @@
 <asp:DropDownList ID="PostExamList" runat="server" />
 <asp:DropDownList ID="ForeignLangExam2List" runat="server" />
 <asp:TextBox ID="SupplementBox" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="保存" />
 <asp:TextBox ID="txtemail" runat="server" />
 <asp:DropDownList ID="ExamSubjectList" runat="server" />
 <asp:TextBox ID="RegistrationNoBox" runat="server" />
@@ -100,7 +100,7 @@
 <asp:TextBox ID="DegreeReviewUnitBox" runat="server" />
 <asp:DropDownList ID="DegreeReviewProvinceList" runat="server" />
 <asp:TextBox ID="MobilePhoneBox" runat="server" />
-<asp:ImageButton ID="cmdSaveExi" runat="server" />
+<asp:ImageButton ID="cmdSaveExi" runat="server" AlternateText="返回" />
 </form>
 </body>
 </html>

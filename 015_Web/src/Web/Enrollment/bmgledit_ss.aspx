@@ -38,7 +38,7 @@
 <asp:TextBox ID="txthdjl" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
 <asp:DropDownList ID="drpygw" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="保存" />
 <asp:TextBox ID="txtemail" runat="server" />
 <asp:DropDownList ID="drpzzll" runat="server" />
 <asp:TextBox ID="txtbmh" runat="server" />
@@ -100,7 +100,7 @@
 <asp:TextBox ID="txtzcxh" runat="server" />
 <asp:DropDownList ID="drpdxwpdwszdm" runat="server" />
 <asp:TextBox ID="txtdxwpdw" runat="server" />
-<asp:ImageButton ID="cmdSaveExi" runat="server" />
+<asp:ImageButton ID="cmdSaveExi" runat="server" AlternateText="返回" />
 </form>
 </body>
 </html>

@@ -7,11 +7,11 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:TextBox ID="StartExamNoBox" runat="server" />
 <asp:TextBox ID="EndExamNoBox" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />

@@ -10,8 +10,8 @@
 <asp:TextBox ID="Period3Time" runat="server" />
 <asp:TextBox ID="Period4Time" runat="server" />
 <asp:TextBox ID="Period5Time" runat="server" />
-<asp:ImageButton ID="btsave" runat="server" />
-<asp:ImageButton ID="btnexit" runat="server" />
+<asp:ImageButton ID="btsave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="btnexit" runat="server" AlternateText="退出" />
 <igtxt:WebDateTimeEdit ID="Period1Date" runat="server" />
 <igtxt:WebDateTimeEdit ID="Period2Date" runat="server" />
 <igtxt:WebDateTimeEdit ID="Period3Date" runat="server" />

@@ -3,8 +3,8 @@
 <head><title></title></head>
 <body>
 <form runat="server" enctype="multipart/form-data">
-<asp:Button ID="UploadImage" runat="server" />
-<asp:Button ID="DeleteImage" runat="server" />
+<asp:Button ID="UploadImage" runat="server" Text="上传" />
+<asp:Button ID="DeleteImage" runat="server" Text="删除" />
 <asp:Literal ID="ResultsMessage" runat="server" />
 <input type="hidden" id="FileToDelete" runat="server" />
 <input type="hidden" id="RootImagesFolder" runat="server" />
