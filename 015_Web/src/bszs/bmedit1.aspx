@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="MessageLabel" runat="server" />
-<asp:Button ID="btnSave" runat="server" />
+<asp:Button ID="btnSave" runat="server" Text="下一步" />
 <asp:ValidationSummary ID="valSum" runat="server" />
 <table id="NotOpenTable" runat="server"></table>
 <table id="FormTable" runat="server"></table>
@@ -27,7 +27,7 @@
 <igtxt:WebDateTimeEdit ID="DoctorDegreeDate" runat="server" />
 <igtxt:WebDateTimeEdit ID="DoctorGraduationDate" runat="server" />
 <igtxt:WebDateTimeEdit ID="UndergradGraduationDate" runat="server" />
-<asp:Button ID="btnback" runat="server" />
+<asp:Button ID="btnback" runat="server" Text="上一步" />
 <asp:TextBox ID="MasterMajorCode" runat="server" />
 <asp:DropDownList ID="MasterDegreeModeDrop" runat="server" />
 <asp:TextBox ID="MasterDegreeCertNo" runat="server" />
@@ -44,15 +44,15 @@
 <asp:TextBox ID="BachelorMajorCode" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator16" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
-<asp:Button ID="ClearBachelorUnitButton" runat="server" />
-<asp:Button ID="Button1" runat="server" />
-<asp:Button ID="Button2" runat="server" />
-<asp:Button ID="Button3" runat="server" />
-<asp:Button ID="Button4" runat="server" />
-<asp:Button ID="Button5" runat="server" />
-<asp:Button ID="Button6" runat="server" />
-<asp:Button ID="Button7" runat="server" />
-<asp:Button ID="Button8" runat="server" />
+<asp:Button ID="ClearBachelorUnitButton" runat="server" Text="清除学士学位单位" />
+<asp:Button ID="Button1" runat="server" Text="清除学士学位专业" />
+<asp:Button ID="Button2" runat="server" Text="清除本科毕业单位" />
+<asp:Button ID="Button3" runat="server" Text="清除本科毕业专业" />
+<asp:Button ID="Button4" runat="server" Text="清除硕士学位单位" />
+<asp:Button ID="Button5" runat="server" Text="清除硕士学位专业" />
+<asp:Button ID="Button6" runat="server" Text="清除硕士毕业单位" />
+<asp:Button ID="Button7" runat="server" Text="清除硕士毕业专业" />
+<asp:Button ID="Button8" runat="server" Text="清除学位" />
 <asp:TextBox ID="DoctorUnit" runat="server" />
 <asp:TextBox ID="DoctorMajor" runat="server" />
 <asp:TextBox ID="DoctorUnitCode" runat="server" />

@@ -22,11 +22,11 @@
 <asp:TemplateColumn><ItemTemplate><asp:Label ID="lblsqbh1" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"sqbh1") %>' /><asp:LinkButton ID="Linkbutton1" runat="server" CommandName="Delete" Text="撤消" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="UndergradScore" runat="server" />
 <asp:TextBox ID="UndergradCount" runat="server" />
 <asp:TextBox ID="InterviewScore" runat="server" />
@@ -40,7 +40,7 @@
 <asp:TextBox ID="RemarkDetail" runat="server" />
 <asp:TextBox ID="TotalCount" runat="server" />
 <asp:TextBox ID="RemarkText" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TotalScore" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
@@ -54,11 +54,11 @@
 <asp:RadioButton ID="Radiobutton2" runat="server" />
 <asp:RadioButton ID="Radiobutton3" runat="server" />
 <asp:DropDownList ID="SupervisorDropDown" runat="server" AutoPostBack="true" />
-<asp:Button ID="FeePaidButton" runat="server" />
-<asp:Button ID="Button1" runat="server" />
-<asp:Button ID="ShowDetailsButton" runat="server" />
+<asp:Button ID="FeePaidButton" runat="server" Text="报名费收到" />
+<asp:Button ID="Button1" runat="server" Text="撤消收费" />
+<asp:Button ID="ShowDetailsButton" runat="server" Text="查看不符" />
 <asp:Panel ID="DetailPanel" runat="server" />
-<asp:LinkButton ID="Linkbutton1" runat="server" />
+<asp:LinkButton ID="Linkbutton1" runat="server" Text="导出不符" />
 <asp:Label ID="PendingCountLabel" runat="server" />
 <asp:Label ID="PaidCountLabel" runat="server" />
 <asp:DataGrid ID="dgDataXd" runat="server" />

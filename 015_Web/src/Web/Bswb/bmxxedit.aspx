@@ -43,7 +43,7 @@
 <asp:TextBox ID="txtlxdh3" runat="server" />
 <asp:TextBox ID="txtgzdw4" runat="server" />
 <asp:TextBox ID="txtlxdh4" runat="server" />
-<asp:Button ID="btnSave" runat="server" />
+<asp:Button ID="btnSave" runat="server" Text="下一步" />
 <asp:ValidationSummary ID="valSum" runat="server" />
 <table id="tab2" runat="server"></table>
 <table id="tab1" runat="server"></table>
@@ -109,10 +109,10 @@
 <table id="Htmllwzz" runat="server"></table>
 <asp:TextBox ID="txtgzdw1" runat="server" />
 <asp:TextBox ID="txtlxdh1" runat="server" />
-<asp:Button ID="btn1" runat="server" />
-<asp:Button ID="btn2" runat="server" />
-<asp:Button ID="btn3" runat="server" />
-<asp:Button ID="btn4" runat="server" />
+<asp:Button ID="btn1" runat="server" Text="清除出生地" />
+<asp:Button ID="btn2" runat="server" Text="清除籍贯" />
+<asp:Button ID="btn3" runat="server" Text="清除户口所在地" />
+<asp:Button ID="btn4" runat="server" Text="清除档案所在地" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator4" runat="server" Visible="false" />
 <asp:TextBox ID="txtkw5" runat="server" />
 <asp:TextBox ID="txtlwzzmc5" runat="server" />

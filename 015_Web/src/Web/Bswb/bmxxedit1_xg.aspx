@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:Button ID="btnSave" runat="server" />
+<asp:Button ID="btnSave" runat="server" Text="下一步" />
 <asp:ValidationSummary ID="valSum" runat="server" />
 <table id="tab1" runat="server"></table>
 <igtxt:WebDateTimeEdit ID="txthswny" runat="server" />
@@ -23,7 +23,7 @@
 <asp:TextBox ID="txthssxwdwm" runat="server" />
 <igtxt:WebDateTimeEdit ID="txthssxwny" runat="server" />
 <igtxt:WebDateTimeEdit ID="txtbkbyny" runat="server" />
-<asp:Button ID="btnback" runat="server" />
+<asp:Button ID="btnback" runat="server" Text="上一步" />
 <asp:TextBox ID="txtssbyzym" runat="server" />
 <asp:DropDownList ID="drphssxwfs" runat="server" />
 <asp:TextBox ID="txthssxwzsbh" runat="server" />
@@ -40,15 +40,15 @@
 <asp:TextBox ID="txthxsxwzym" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator16" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
-<asp:Button ID="btn1" runat="server" />
-<asp:Button ID="Button1" runat="server" />
-<asp:Button ID="Button2" runat="server" />
-<asp:Button ID="Button3" runat="server" />
-<asp:Button ID="Button4" runat="server" />
-<asp:Button ID="Button5" runat="server" />
-<asp:Button ID="Button6" runat="server" />
-<asp:Button ID="Button7" runat="server" />
-<asp:Button ID="Button8" runat="server" />
+<asp:Button ID="btn1" runat="server" Text="清除学士学位单位" />
+<asp:Button ID="Button1" runat="server" Text="清除学士学位专业" />
+<asp:Button ID="Button2" runat="server" Text="清除本科毕业单位" />
+<asp:Button ID="Button3" runat="server" Text="清除本科毕业专业" />
+<asp:Button ID="Button4" runat="server" Text="清除硕士学位单位" />
+<asp:Button ID="Button5" runat="server" Text="清除硕士学位专业" />
+<asp:Button ID="Button6" runat="server" Text="清除硕士毕业单位" />
+<asp:Button ID="Button7" runat="server" Text="清除硕士毕业专业" />
+<asp:Button ID="Button8" runat="server" Text="清除学位" />
 <asp:TextBox ID="txthbsxwdw" runat="server" />
 <asp:TextBox ID="txthbsxwdwm" runat="server" />
 <asp:TextBox ID="txthbsxwzy" runat="server" />

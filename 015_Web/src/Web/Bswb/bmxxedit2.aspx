@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblmsg" runat="server" />
-<asp:Button ID="btnSave" runat="server" />
+<asp:Button ID="btnSave" runat="server" Text="下一步" />
 <asp:ValidationSummary ID="valSum" runat="server" />
 <table id="tab2" runat="server"></table>
 <table id="tab1" runat="server"></table>
@@ -27,14 +27,14 @@
 <asp:TextBox ID="txtbyxx1" runat="server" />
 <asp:TextBox ID="txtbyxx2" runat="server" />
 <asp:TextBox ID="txtbyxx3" runat="server" />
-<asp:Button ID="btnback" runat="server" />
+<asp:Button ID="btnback" runat="server" Text="上一步" />
 <table><tr id="HtmlWpdwszd" runat="server"></tr></table>
 <table><tr id="HtmlWpdw" runat="server"></tr></table>
 <asp:Label ID="lblbyxx" runat="server" />
 <asp:Label ID="lblbyxx1" runat="server" />
 <asp:Label ID="lblbyxx2" runat="server" />
 <asp:Label ID="lblbyxx3" runat="server" />
-<asp:Button ID="btn1" runat="server" />
+<asp:Button ID="btn1" runat="server" Text="清除定向委培单位所在地" />
 <asp:TextBox ID="txtdxwpdwszdm" runat="server" />
 <asp:TextBox ID="txtdxwpdwszd" runat="server" />
 <asp:DropDownList ID="drpzxjh" runat="server" />

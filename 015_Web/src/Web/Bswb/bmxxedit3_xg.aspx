@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:Button ID="btnSave" runat="server" />
+<asp:Button ID="btnSave" runat="server" Text="下一步" />
 <asp:ValidationSummary ID="valSum" runat="server" />
 <table id="tab1" runat="server"></table>
 <asp:TextBox ID="txtdwdm" runat="server" />
@@ -28,10 +28,10 @@
 <asp:TextBox ID="txtbyxx1" runat="server" />
 <asp:TextBox ID="txtbyxx2" runat="server" />
 <asp:TextBox ID="txtbyxx3" runat="server" />
-<asp:Button ID="btnback" runat="server" />
+<asp:Button ID="btnback" runat="server" Text="上一步" />
 <table><tr id="HtmlWpdwszd" runat="server"></tr></table>
 <table><tr id="HtmlWpdw" runat="server"></tr></table>
-<asp:Button ID="btn1" runat="server" />
+<asp:Button ID="btn1" runat="server" Text="清除定向委培单位所在地" />
 <asp:Label ID="lblbyxx" runat="server" />
 <asp:Label ID="lblbyxx1" runat="server" />
 <asp:Label ID="lblbyxx2" runat="server" />

@@ -4,8 +4,8 @@
 <head><title></title></head>
 <body>
 <form runat="server" enctype="multipart/form-data">
-<asp:Button ID="btnback" runat="server" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="btnback" runat="server" Text="上一步" />
+<asp:Button ID="Button1" runat="server" Text="提交" />
 <asp:ValidationSummary ID="valSum" runat="server" />
 <table id="tab1" runat="server"></table>
 <asp:TextBox ID="txtcbcg" runat="server" />
@@ -18,11 +18,11 @@
 <asp:TextBox ID="txtjsxmjzc" runat="server" />
 <asp:TextBox ID="txtjttxc" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:Button ID="btnsave" runat="server" />
+<asp:Button ID="btnsave" runat="server" Text="保存" />
 <asp:TextBox ID="txtbrzyjjly" runat="server" />
 <asp:Image ID="imgPhoto" runat="server" />
 <input type="file" id="file1" runat="server" />
-<asp:LinkButton ID="LinkButton1" runat="server" />
+<asp:LinkButton ID="LinkButton1" runat="server" Text="上传照片" />
 <asp:TextBox ID="txtbslwtm" runat="server" />
 <asp:TextBox ID="txtwysp" runat="server" />
 <asp:TextBox ID="txtkszs" runat="server" />

@@ -5,22 +5,22 @@
 <form id="Form1" runat="server">
 <asp:ListBox ID="lstEmp" runat="server" />
 <asp:ListBox ID="lstSelEmp" runat="server" />
-<asp:Button ID="cmdAdd" runat="server" />
-<asp:Button ID="cmdDel" runat="server" />
+<asp:Button ID="cmdAdd" runat="server" Text="选择" />
+<asp:Button ID="cmdDel" runat="server" Text="移除" />
 <asp:Label ID="Label5" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:TextBox ID="txtempid" runat="server" />
 <asp:TextBox ID="txttype" runat="server" />
 <asp:TextBox ID="txtname" runat="server" />
 <asp:Label ID="lbltitle" runat="server" />
-<asp:LinkButton ID="cmdSeachEmp" runat="server" />
+<asp:LinkButton ID="cmdSeachEmp" runat="server" Text="查询" />
 <asp:TextBox ID="txtsearch" runat="server" />
 <asp:Label ID="lblgjz" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:Button ID="Button1" runat="server" />
-<asp:ImageButton ID="cmdCancel" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="添加" />
+<asp:ImageButton ID="cmdCancel" runat="server" AlternateText="关闭" />
 </form>
 </body>
 </html>

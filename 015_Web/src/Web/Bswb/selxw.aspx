@@ -5,8 +5,8 @@
 <form id="Form1" runat="server">
 <asp:ListBox ID="lstEmp" runat="server" />
 <asp:ListBox ID="lstSelEmp" runat="server" />
-<asp:Button ID="cmdAdd" runat="server" />
-<asp:Button ID="cmdDel" runat="server" />
+<asp:Button ID="cmdAdd" runat="server" Text="选择" />
+<asp:Button ID="cmdDel" runat="server" Text="移除" />
 <asp:Label ID="Label5" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:TextBox ID="txtempid" runat="server" />
@@ -15,7 +15,7 @@
 <asp:Label ID="lbltitle" runat="server" />
 <asp:Label ID="lblmlmc" runat="server" />
 <asp:DropDownList ID="drplb" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="cmdCancel" runat="server" />
+<asp:ImageButton ID="cmdCancel" runat="server" AlternateText="关闭" />
 </form>
 </body>
 </html>

@@ -13,11 +13,11 @@
 <asp:TemplateColumn><ItemTemplate><asp:Label ID="lblsqbh1" runat="server" Visible="false" Text='<%# Eval("sqbh1") %>' /><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="SubmittedTotalBox" runat="server" />
 <asp:TextBox ID="SubmittedCountBox" runat="server" />
 <asp:TextBox ID="ReviewTotalBox" runat="server" />
@@ -31,7 +31,7 @@
 <asp:TextBox ID="StandardTotalBox" runat="server" />
 <asp:TextBox ID="TotalCreditBox" runat="server" />
 <asp:TextBox ID="RemarkBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TotalScoreBox" runat="server" />
 <igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
@@ -42,7 +42,7 @@
 <asp:CheckBox ID="IsInterviewCheckBox" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:TextBox ID="SearchTextBox" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:RadioButton ID="SubmittedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="NotSubmittedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="Radiobutton1" runat="server" />
@@ -52,15 +52,15 @@
 <asp:RadioButton ID="rdoshtg" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdoclsd" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="FeeReceivedRadio" runat="server" AutoPostBack="true" />
-<asp:Button ID="ApproveButton" runat="server" />
-<asp:Button ID="CloseButton" runat="server" />
-<asp:Button ID="IncompleteButton" runat="server" />
+<asp:Button ID="ApproveButton" runat="server" Text="审核通过" />
+<asp:Button ID="CloseButton" runat="server" Text="材料收到" />
+<asp:Button ID="IncompleteButton" runat="server" Text="信息有误" />
 <asp:RadioButton ID="IncompleteCheckBox" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpList" runat="server" />
 <asp:Panel ID="ResultPanel" runat="server" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="报名费收到" />
 <asp:RadioButton ID="AllRadio" runat="server" AutoPostBack="true" />
-<asp:Button ID="Button2" runat="server" />
+<asp:Button ID="Button2" runat="server" Text="转入" />
 </form>
 </body>
 </html>

@@ -4,8 +4,8 @@
 <body>
 <form runat="server">
 <asp:TextBox ID="noteBox" runat="server" />
-<asp:Button ID="btnSave" runat="server" />
-<asp:Button ID="btnClose" runat="server" />
+<asp:Button ID="btnSave" runat="server" Text="保存" />
+<asp:Button ID="btnClose" runat="server" Text="关闭" />
 </form>
 </body>
 </html>
