@@ -7,7 +7,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:DropDownList ID="YearDropDown" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
@@ -15,7 +15,7 @@
 <asp:TextBox ID="ExamNumberBox" runat="server" />
 <asp:TextBox ID="StartExamNumberBox" runat="server" />
 <asp:TextBox ID="EndExamNumberBox" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 </form>
 </body>
 </html>

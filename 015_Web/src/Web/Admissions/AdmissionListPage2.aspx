@@ -7,7 +7,7 @@
 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ExamTypeList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="QueryModeList" runat="server"><asp:ListItem Value="wlq">未录取</asp:ListItem><asp:ListItem Value="nlq">拟录取</asp:ListItem></asp:DropDownList>
-<asp:ImageButton ID="Ibselect" runat="server" />
+<asp:ImageButton ID="Ibselect" runat="server" AlternateText="查询" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
@@ -34,14 +34,14 @@
 </asp:DataGrid>
 <asp:DropDownList ID="GroupList" runat="server" AutoPostBack="true" />
 <asp:Label ID="GroupSummaryLabel" runat="server" />
-<asp:LinkButton ID="SubmitButton" runat="server" />
+<asp:LinkButton ID="SubmitButton" runat="server" Text="提交" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="Dropdownlist1" runat="server" />
 <asp:DropDownList ID="Dropdownlist2" runat="server" />
 <asp:DropDownList ID="Dropdownlist3" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:DropDownList ID="Dropdownlist4" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="刷新" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="GroupLabel" runat="server" />
 <asp:Label ID="Label3" runat="server" />
@@ -51,7 +51,7 @@
 <asp:TextBox ID="AddCandidateNumberBox" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="CheckBox1" runat="server" />
 <asp:CheckBox ID="SubmittedOnlyCheckBox" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="Imagebutton2" runat="server" />
+<asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="追加" />
 <asp:Label ID="Label4" runat="server" />
 </form>
 </body>

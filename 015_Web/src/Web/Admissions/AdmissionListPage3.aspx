@@ -10,10 +10,10 @@
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <asp:DataGrid ID="dgData" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 </form>
 </body>
 </html>

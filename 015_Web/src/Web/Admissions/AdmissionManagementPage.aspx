@@ -30,14 +30,14 @@
 </asp:DataGrid>
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="Ibselect" runat="server" />
+<asp:ImageButton ID="Ibselect" runat="server" AlternateText="查询" />
 <asp:Label ID="ExamineeNoLabel" runat="server" />
 <asp:TextBox ID="ExamineeNoTextBox" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="QueryTypeDropDown" runat="server" AutoPostBack="true"><asp:ListItem Value="wlq">未录取</asp:ListItem><asp:ListItem Value="nlq">拟录取</asp:ListItem></asp:DropDownList>
-<asp:LinkButton ID="SubmitLinkButton" runat="server" />
+<asp:LinkButton ID="SubmitLinkButton" runat="server" Text="提交" />
 <asp:DropDownList ID="ScholarshipDropDown" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

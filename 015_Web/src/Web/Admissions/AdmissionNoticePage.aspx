@@ -10,7 +10,7 @@
 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
 <asp:TextBox ID="ExamNoFromBox" runat="server" />
 <asp:TextBox ID="ExamNoToBox" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />

@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:TextBox ID="IdNumberBox" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 </form>
 </body>
 </html>

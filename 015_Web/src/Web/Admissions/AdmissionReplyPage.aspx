@@ -7,7 +7,7 @@
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<input type="image" id="Image1" runat="server" />
+<input type="image" id="Image1" runat="server" alt="回复" />
 <asp:TextBox ID="CollegeReplyTextBox" runat="server" />
 <asp:RadioButton ID="YesRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="NoRadio" runat="server" AutoPostBack="true" />

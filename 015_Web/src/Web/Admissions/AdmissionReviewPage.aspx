@@ -6,8 +6,8 @@
 <form runat="server">
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<input type="image" id="Image3" runat="server" />
-<input type="image" id="Image1" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
+<input type="image" id="Image1" runat="server" alt="审核" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="10">
 <PagerStyle Visible="false" />
 <Columns>
@@ -33,7 +33,7 @@
 <asp:RadioButton ID="AdmittedRadio" runat="server" AutoPostBack="true" GroupName="lqzt" Text="已审核" />
 <asp:Label ID="lblcolor" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

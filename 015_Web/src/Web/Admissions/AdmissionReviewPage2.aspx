@@ -7,7 +7,7 @@
 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:RadioButton ID="rdoys" runat="server" AutoPostBack="true" GroupName="shzt" Text="已审核" />
-<asp:ImageButton ID="Ibselect" runat="server" />
+<asp:ImageButton ID="Ibselect" runat="server" AlternateText="查询" />
 <asp:RadioButton ID="Rdows" runat="server" AutoPostBack="true" GroupName="shzt" Text="未审核" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="100">
 <PagerStyle Visible="false" />
@@ -29,8 +29,8 @@
 </Columns>
 </asp:DataGrid>
 <asp:DropDownList ID="ExamTypeList" runat="server" AutoPostBack="true" />
-<asp:Button ID="ReviewButton" runat="server" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="ReviewButton" runat="server" Text="审核" />
+<asp:Button ID="Button1" runat="server" Text="审核统计" />
 <asp:TextBox ID="ExamNumberBox" runat="server" />
 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />

@@ -8,12 +8,12 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtksbh" runat="server" />
 <asp:TextBox ID="txtksdm" runat="server" />
 <asp:TextBox ID="txtjsdm" runat="server" />
 <asp:CheckBox ID="Chktxdz" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />

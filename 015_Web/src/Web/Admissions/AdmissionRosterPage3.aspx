@@ -10,13 +10,13 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:DropDownList ID="YearDropDown" runat="server" />
-<input type="image" id="Image1" runat="server" />
+<input type="image" id="Image1" runat="server" alt="查询" />
 <asp:TextBox ID="ExamNoOrNameTextBox" runat="server" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <uc1:SearchYxZy ID="SearchYxZy1" runat="server" />
 </form>
 </body>

@@ -12,8 +12,8 @@
 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorList" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <igtxt:WebDateTimeEdit ID="DispatchDate" runat="server" />
 </form>
 </body>

@@ -27,8 +27,8 @@
 </asp:DataGrid>
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="SupplementFeeText" runat="server" />
 <asp:TextBox ID="SupplementCountText" runat="server" />
 <asp:TextBox ID="InterviewFeeText" runat="server" />
@@ -42,19 +42,19 @@
 <asp:TextBox ID="SupplementRemarkText" runat="server" />
 <asp:TextBox ID="TotalQuantityText" runat="server" />
 <asp:TextBox ID="RemarkText" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TotalFeeText" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="IsInterviewCheckBox" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
-<asp:LinkButton ID="SubmitReviewButton" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="SubmitReviewButton" runat="server" Text="提交" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" AutoPostBack="true"><asp:ListItem Value="0">全部</asp:ListItem><asp:ListItem Value="1">非定向(推免)</asp:ListItem><asp:ListItem Value="2">非定向(统考)</asp:ListItem><asp:ListItem Value="3">定向委培</asp:ListItem></asp:DropDownList>
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:RadioButton ID="QualifiedRadio" runat="server" AutoPostBack="true" GroupName="zsjg" />
 <asp:RadioButton ID="UnqualifiedRadio" runat="server" AutoPostBack="true" GroupName="zsjg" />
 <asp:TextBox ID="ExamNumberText" runat="server" />

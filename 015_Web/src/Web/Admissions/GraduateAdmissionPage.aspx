@@ -6,8 +6,8 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="BsTotalScoreBox" runat="server" />
 <asp:TextBox ID="BsSubScoreBox" runat="server" />
 <asp:TextBox ID="MsTotalScoreBox" runat="server" />
@@ -21,9 +21,9 @@
 <asp:TextBox ID="BzTotalBox" runat="server" />
 <asp:TextBox ID="TlCountBox" runat="server" />
 <asp:TextBox ID="BzBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TlScoreBox" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="NameOrIdBox" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />

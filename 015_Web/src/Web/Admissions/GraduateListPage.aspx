@@ -8,11 +8,11 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="ExamNumberBox" runat="server" />
 <asp:TextBox ID="ExamNumberFromBox" runat="server" />
 <asp:TextBox ID="ExamNumberToBox" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:DropDownList ID="MajorList" runat="server" />
 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />

@@ -7,11 +7,11 @@
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:DropDownList ID="YearDropDown" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" />
 <asp:TextBox ID="ExamNumberBox" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:DropDownList ID="drpnd" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
 <Columns>
@@ -15,7 +15,7 @@
 </Columns>
 </asp:DataGrid>
 <asp:DropDownList ID="drpyx" runat="server" />
-<asp:LinkButton ID="Linkbutton2" runat="server" />
+<asp:LinkButton ID="Linkbutton2" runat="server" Text="生成组别" />
 <asp:TextBox ID="GroupCountBox" runat="server" />
 </form>
 </body>

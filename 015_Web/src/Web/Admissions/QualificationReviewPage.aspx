@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server" enctype="multipart/form-data">
-<asp:ImageButton ID="Ibselect" runat="server" />
+<asp:ImageButton ID="Ibselect" runat="server" AlternateText="查询" />
 <asp:Label ID="ResultCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
@@ -18,7 +18,7 @@
 <asp:RadioButton ID="rdoysh" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="TargetYearDropDown" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <input type="file" id="upFile" runat="server" />
 <asp:TextBox ID="ExamineeNumberTextBox" runat="server" />
 </form>

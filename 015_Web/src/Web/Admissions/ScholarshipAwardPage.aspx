@@ -22,8 +22,8 @@
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="BaseTotalScoreBox" runat="server" />
 <asp:TextBox ID="BaseStudentCountBox" runat="server" />
 <asp:TextBox ID="MeanTotalScoreBox" runat="server" />
@@ -37,7 +37,7 @@
 <asp:TextBox ID="StandardTotalBox" runat="server" />
 <asp:TextBox ID="TotalLevelCountBox" runat="server" />
 <asp:TextBox ID="StandardBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TotalLevelScoreBox" runat="server" />
 <asp:DropDownList ID="CollegeList2" runat="server" />
 <asp:DropDownList ID="MajorList2" runat="server" />
@@ -53,17 +53,17 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ExamTypeList" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:TextBox ID="ReviewOpinionBox" runat="server" />
 <asp:Label ID="ReviewOpinionLabel" runat="server" />
 <asp:CheckBox ID="chksel" runat="server" />
-<asp:ImageButton ID="AssignAwardButton" runat="server" />
-<asp:ImageButton ID="ApproveButton" runat="server" />
-<asp:ImageButton ID="RejectButton" runat="server" />
+<asp:ImageButton ID="AssignAwardButton" runat="server" AlternateText="确定" />
+<asp:ImageButton ID="ApproveButton" runat="server" AlternateText="通过" />
+<asp:ImageButton ID="RejectButton" runat="server" AlternateText="不通过" />
 <asp:DropDownList ID="AwardLevelList" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
 <asp:DropDownList ID="AwardLevelFilterList" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <uc1:SearchNd ID="SearchNd2" runat="server" />
 </form>
 </body>

@@ -15,14 +15,14 @@
 <asp:BoundColumn DataField="lqzymc" ReadOnly="true" />
 </Columns>
 </asp:DataGrid>
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:DropDownList ID="FacultyList" runat="server" AutoPostBack="true" />
-<input type="image" id="Image3" runat="server" />
-<input type="image" id="Image1" runat="server" />
-<asp:LinkButton ID="ExportDataButton" runat="server" />
-<asp:LinkButton ID="cmdsave" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
+<input type="image" id="Image1" runat="server" alt="自动分配" />
+<asp:LinkButton ID="ExportDataButton" runat="server" Text="导出数据" />
+<asp:LinkButton ID="cmdsave" runat="server" Text="保存" />
 <asp:DropDownList ID="ExamTypeList" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="binClear" runat="server" />
+<asp:LinkButton ID="binClear" runat="server" Text="清除" />
 <asp:TextBox ID="ExamNoTextBox" runat="server" />
 </form>
 </body>

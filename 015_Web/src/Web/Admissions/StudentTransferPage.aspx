@@ -19,8 +19,8 @@
 </Columns>
 </asp:DataGrid>
 <asp:DropDownList ID="FacultyDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="txtbszf" runat="server" />
 <asp:TextBox ID="txtbsxs" runat="server" />
 <asp:TextBox ID="txtmszf" runat="server" />
@@ -34,7 +34,7 @@
 <asp:TextBox ID="txtbzz" runat="server" />
 <asp:TextBox ID="txttlxs" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <asp:DropDownList ID="drpyx11" runat="server" />
 <asp:DropDownList ID="drpzy11" runat="server" />
@@ -49,8 +49,8 @@
 <asp:TextBox ID="ExamNumberBox" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<input type="image" id="Image3" runat="server" />
-<asp:Button ID="Button1" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
+<asp:Button ID="Button1" runat="server" Text="转入" />
 <asp:Label ID="lbljlzs" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
 <uc1:SearchNd ID="SearchNd2" runat="server" />

@@ -4,11 +4,11 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="Ibselect" runat="server" />
+<asp:ImageButton ID="Ibselect" runat="server" AlternateText="查询" />
 <asp:RadioButton ID="UnsupplementedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="SupplementedRadio" runat="server" AutoPostBack="true" />
 <asp:Label ID="TotalCountLabel" runat="server" />
-<asp:LinkButton ID="cmdsave" runat="server" />
+<asp:LinkButton ID="cmdsave" runat="server" Text="保存" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="ksbh" /><asp:BoundColumn DataField="xm" /><asp:BoundColumn DataField="yxsm" /><asp:BoundColumn DataField="zymc" /><asp:BoundColumn DataField="xsmc" /><asp:BoundColumn DataField="ksly" /><asp:BoundColumn DataField="lqlb" /><asp:BoundColumn DataField="blzgnx" /><asp:TemplateColumn><ItemTemplate><asp:DropDownList ID="drpblzgnx" runat="server" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />

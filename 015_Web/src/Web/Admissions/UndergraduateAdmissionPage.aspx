@@ -8,12 +8,12 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="ExamNoBox" runat="server" />
 <asp:TextBox ID="StartCodeBox" runat="server" />
 <asp:TextBox ID="EndCodeBox" runat="server" />
 <asp:CheckBox ID="MailAddressCheck" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />

@@ -17,9 +17,9 @@
 <asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="UnconfirmedRadio" runat="server" AutoPostBack="true" />
 <asp:CheckBoxList ID="EnrollCategoryList" runat="server" />
-<input type="image" id="Image1" runat="server" />
-<asp:Button ID="Button1" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image1" runat="server" alt="生成调档名单" />
+<asp:Button ID="Button1" runat="server" Text="追加" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 </form>
 </body>
 </html>

@@ -13,8 +13,8 @@
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <igtxt:WebDateTimeEdit ID="DispatchDateBox" runat="server" />
 </form>
 </body>

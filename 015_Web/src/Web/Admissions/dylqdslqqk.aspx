@@ -8,7 +8,7 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:TextBox ID="CandidateNoBox" runat="server" />
 <asp:CheckBox ID="MailingAddressCheck" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <igtxt:WebDateTimeEdit ID="StartDatePicker" runat="server" />
 <igtxt:WebDateTimeEdit ID="EndDatePicker" runat="server" />
 </form>

@@ -9,8 +9,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
-<input type="image" id="Image1" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
+<input type="image" id="Image1" runat="server" alt="查询" />
 </form>
 </body>
 </html>

@@ -8,10 +8,10 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="ExamNoStart" runat="server" />
 <asp:TextBox ID="ExamNoEnd" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <igtxt:WebDateTimeEdit ID="TransferDate" runat="server" />

@@ -20,7 +20,7 @@
 <asp:DropDownList ID="PoliticalStatusDropDown" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator16" runat="server" Visible="false" />
 <asp:DropDownList ID="ServiceStatusDropDown" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="保存" />
 <asp:TextBox ID="BirthPlaceCodeTextBox" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator8" runat="server" Visible="false" />
 <asp:TextBox ID="BirthPlaceTextBox" runat="server" />
@@ -89,7 +89,7 @@
 <asp:DropDownList ID="ScholarshipDropDown" runat="server" />
 <asp:DropDownList ID="AdmissionCollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="AdmissionTutorDropDown" runat="server" />
-<asp:ImageButton ID="cmdSaveExi" runat="server" />
+<asp:ImageButton ID="cmdSaveExi" runat="server" AlternateText="返回" />
 </form>
 </body>
 </html>

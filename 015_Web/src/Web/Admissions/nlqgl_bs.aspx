@@ -31,14 +31,14 @@
 </asp:DataGrid>
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="Ibselect" runat="server" />
+<asp:ImageButton ID="Ibselect" runat="server" AlternateText="查询" />
 <asp:Label ID="lbksbh" runat="server" />
 <asp:TextBox ID="Tbksbh" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpcxfs" runat="server" AutoPostBack="true"><asp:ListItem Value="wlq">未录取</asp:ListItem><asp:ListItem Value="nlq">拟录取</asp:ListItem></asp:DropDownList>
-<asp:LinkButton ID="btntj" runat="server" />
+<asp:LinkButton ID="btntj" runat="server" Text="提交" />
 <asp:DropDownList ID="drpjxj1" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:Label ID="lbllqrs" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>

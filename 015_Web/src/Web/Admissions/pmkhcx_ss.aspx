@@ -6,8 +6,8 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
-<input type="image" id="Image1" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
+<input type="image" id="Image1" runat="server" alt="查询" />
 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />

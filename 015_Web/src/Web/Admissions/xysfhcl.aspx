@@ -8,12 +8,12 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="ExamNumberBox" runat="server" />
 <asp:TextBox ID="ExamStartNumberBox" runat="server" />
 <asp:TextBox ID="ExamEndNumberBox" runat="server" />
 <asp:CheckBox ID="ShowAddressCheck" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />

@@ -27,8 +27,8 @@
 </asp:DataGrid>
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="txtbszf" runat="server" />
 <asp:TextBox ID="txtbsxs" runat="server" />
 <asp:TextBox ID="txtmszf" runat="server" />
@@ -42,18 +42,18 @@
 <asp:TextBox ID="txtbzz" runat="server" />
 <asp:TextBox ID="txttlxs" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:CheckBox ID="chksftms" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:DropDownList ID="drpksfs" runat="server" />
-<asp:LinkButton ID="btntj" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="btntj" runat="server" Text="提交" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <asp:DropDownList ID="drpsf" runat="server" AutoPostBack="true"><asp:ListItem Value="0">全部</asp:ListItem><asp:ListItem Value="1">非定向(推免)</asp:ListItem><asp:ListItem Value="2">非定向(统考)</asp:ListItem><asp:ListItem Value="3">定向委培</asp:ListItem></asp:DropDownList>
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:TextBox ID="txtksbh" runat="server" />
 </form>
 </body>

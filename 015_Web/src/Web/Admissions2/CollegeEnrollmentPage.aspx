@@ -12,8 +12,8 @@
 <asp:TextBox ID="txtnzsrs" runat="server" />
 <asp:TextBox ID="txtyjsms" runat="server" />
 <asp:TextBox ID="txtlxfs" runat="server" />
-<input type="image" id="btnexit" runat="server" />
-<input type="image" id="btsave" runat="server" />
+<input type="image" id="btnexit" runat="server" alt="退出" />
+<input type="image" id="btsave" runat="server" alt="保存" />
 <asp:TextBox ID="txtxdjhrs" runat="server" />
 <asp:TextBox ID="txtyjzgbrs" runat="server" />
 <asp:TextBox ID="txtyzbm" runat="server" />
@@ -23,10 +23,10 @@
 <asp:TextBox ID="txttxdz" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
 <asp:TextBox ID="txtnfsrs" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:Label ID="lblSum" runat="server" />
 <asp:TextBox ID="TextBox1" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<input type="image" id="Image2" runat="server" alt="查询" />
 </form>
 </body>
 </html>

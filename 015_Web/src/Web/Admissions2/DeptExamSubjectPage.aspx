@@ -5,10 +5,10 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:DropDownList ID="DeptDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="WrittenTotalScoreBox" runat="server" />
 <asp:TextBox ID="WrittenStudentCountBox" runat="server" />
 <asp:TextBox ID="OralTotalScoreBox" runat="server" />
@@ -22,15 +22,15 @@
 <asp:TextBox ID="RemarkDetailBox" runat="server" />
 <asp:TextBox ID="TotalCountBox" runat="server" />
 <asp:TextBox ID="RemarkBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TotalScoreBox" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="ShowDetailsCheckBox" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>
 </body>
 </html>

@@ -11,8 +11,8 @@
 <asp:TextBox ID="AnnualEnrollmentBox" runat="server" />
 <asp:TextBox ID="PlanNoteBox" runat="server" />
 <asp:TextBox ID="ContactMethodBox" runat="server" />
-<input type="image" id="btnexit" runat="server" />
-<input type="image" id="btsave" runat="server" />
+<input type="image" id="btnexit" runat="server" alt="退出" />
+<input type="image" id="btsave" runat="server" alt="保存" />
 <asp:TextBox ID="NewPlanCountBox" runat="server" />
 <asp:TextBox ID="TutorCountBox" runat="server" />
 <asp:TextBox ID="PostalCodeBox" runat="server" />
@@ -24,8 +24,8 @@
 <asp:TextBox ID="YearlyApplicantBox" runat="server" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:Label ID="lblSum" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
+<input type="image" id="Image2" runat="server" alt="查询" />
 </form>
 </body>
 </html>

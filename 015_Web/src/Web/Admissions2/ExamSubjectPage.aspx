@@ -4,14 +4,14 @@
 <body>
 <form runat="server" enctype="multipart/form-data">
 <asp:Label ID="lblNum" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="file" id="upFile" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpyx" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 </form>
 </body>
 </html>

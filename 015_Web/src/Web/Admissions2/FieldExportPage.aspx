@@ -7,7 +7,7 @@
 <asp:DropDownList ID="drpnd" runat="server" />
 <asp:CheckBoxList ID="CheckBoxList1" runat="server" />
 <asp:CheckBox ID="CheckBox1" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 </form>
 </body>

@@ -8,11 +8,11 @@
 <asp:DropDownList ID="MajorList" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:LinkButton ID="btnSave" runat="server" />
-<asp:LinkButton ID="SubmitButton" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<asp:LinkButton ID="btnSave" runat="server" Text="保存" />
+<asp:LinkButton ID="SubmitButton" runat="server" Text="提交" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 </form>
 </body>
 </html>

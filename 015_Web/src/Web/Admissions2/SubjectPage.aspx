@@ -4,9 +4,9 @@
 <body>
 <form runat="server" enctype="multipart/form-data">
 <asp:Label ID="lblNum" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<input type="image" id="Image2" runat="server" alt="查询" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" ShowFooter="true" AllowPaging="true" PageSize="15">
 <Columns>
 <asp:TemplateColumn HeaderText="科目代码"><ItemTemplate><asp:Label ID="lblkskmdm" runat="server" Text='<%# Eval("kskmdm") %>' /></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtkskmdm1" runat="server" Text='<%# Eval("kskmdm") %>' /><asp:TextBox ID="txtkskmdm11" runat="server" Visible="false" Text='<%# Eval("kskmdm") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtkskmdm" runat="server" /></FooterTemplate></asp:TemplateColumn>
@@ -21,10 +21,10 @@
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate><FooterTemplate><asp:LinkButton ID="cmdAddRow" runat="server" CommandName="Update" Text="添加" /></FooterTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <input type="file" id="upFile" runat="server" />
 <asp:DropDownList ID="DropYear" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>
 </body>
 </html>

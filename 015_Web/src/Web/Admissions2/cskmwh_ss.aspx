@@ -4,17 +4,17 @@
 <body>
 <form runat="server" enctype="multipart/form-data">
 <asp:Label ID="lblNum" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="file" id="upFile" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <asp:DropDownList ID="DropYear" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="DropFaculty" runat="server" AutoPostBack="true" />
-<input type="image" id="Image2" runat="server" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="TxtCourseName" runat="server" />
 <asp:TextBox ID="TxtCourseCode" runat="server" />
-<asp:Button ID="btnSave" runat="server" />
+<asp:Button ID="btnSave" runat="server" Text="保存" />
 </form>
 </body>
 </html>

@@ -19,11 +19,11 @@
 </asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="DropMajor" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="BtnStatistics" runat="server" />
-<asp:LinkButton ID="btnSave" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<asp:LinkButton ID="BtnStatistics" runat="server" Text="统计" />
+<asp:LinkButton ID="btnSave" runat="server" Text="保存" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 </form>
 </body>
 </html>

@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:DropDownList ID="drpyx" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>
 </body>

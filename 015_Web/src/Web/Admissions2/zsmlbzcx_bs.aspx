@@ -4,10 +4,10 @@
 <body>
 <form runat="server">
 <asp:DropDownList ID="drpyx" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<input type="image" id="Image3" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 </form>
 </body>
 </html>

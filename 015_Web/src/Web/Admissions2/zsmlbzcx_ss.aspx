@@ -5,10 +5,10 @@
 <form runat="server">
 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpyx" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 </form>
 </body>
 </html>

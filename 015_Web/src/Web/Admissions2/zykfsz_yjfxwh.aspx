@@ -4,12 +4,12 @@
 <body>
 <form runat="server" enctype="multipart/form-data">
 <asp:Label ID="lblNum" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<input type="image" id="Image2" runat="server" alt="查询" />
 <asp:DropDownList ID="majorList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="departmentList" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <input type="file" id="upFile" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" ShowFooter="true" AllowPaging="true" PageSize="15">
 <Columns>
@@ -22,8 +22,8 @@
 </Columns>
 </asp:DataGrid>
 <table><tr id="restrictedRow" runat="server"></tr></table>
-<asp:LinkButton ID="submitButton" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="submitButton" runat="server" Text="提交" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>
 </body>
 </html>

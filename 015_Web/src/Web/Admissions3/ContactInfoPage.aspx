@@ -8,8 +8,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
-<asp:LinkButton ID="btnPrint1" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="btnPrint1" runat="server" Text="打印标签" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 </form>
 </body>
 </html>

@@ -7,21 +7,21 @@
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="ksbh" /><asp:BoundColumn DataField="xm" /><asp:BoundColumn DataField="bkyxsmc" /><asp:BoundColumn DataField="kch" /><asp:BoundColumn DataField="dydm" /><asp:BoundColumn DataField="zwh" /><asp:ButtonColumn CommandName="Update" Text="分配" /></Columns></asp:DataGrid>
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="txtAssignNo" runat="server" />
-<asp:Button ID="btnDel1" runat="server" />
-<asp:Button ID="btnDelXs1" runat="server" />
-<asp:Button ID="btnAutoAssign" runat="server" />
-<asp:Button ID="btnRemoveAssign" runat="server" />
+<asp:Button ID="btnDel1" runat="server" Text="删除" />
+<asp:Button ID="btnDelXs1" runat="server" Text="删除学生" />
+<asp:Button ID="btnAutoAssign" runat="server" Text="自动分配" />
+<asp:Button ID="btnRemoveAssign" runat="server" Text="取消分配" />
 <asp:DataGrid ID="roomGrid" runat="server" />
 <asp:Label ID="roomCountLabel" runat="server" />
 <asp:RadioButton ID="rdowp" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdoyp" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtSearchRoom" runat="server" />
-<asp:LinkButton ID="Linkbutton4" runat="server" />
+<asp:LinkButton ID="Linkbutton4" runat="server" Text="查询教室" />
 <table id="tblRoomInfo" runat="server"></table>
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="chkUnit1" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="chkUnit2" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtExamNoEnd" runat="server" />
 <asp:TextBox ID="txtExamNoStart" runat="server" />
 <asp:CheckBox ID="chkPracticalCourse" runat="server" AutoPostBack="true" />

@@ -5,8 +5,8 @@
 <body>
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <igtxt:WebDateTimeEdit ID="txtksrq" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:TextBox ID="txtkmdm1" runat="server" />

@@ -6,7 +6,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:LinkButton ID="Linkbutton2" runat="server" />
+<asp:LinkButton ID="Linkbutton2" runat="server" Text="打印" />
 </form>
 </body>
 </html>
