@@ -12,7 +12,7 @@
 <asp:CheckBox ID="chkkskm" runat="server" />
 <asp:CheckBox ID="chkzyyjfx" runat="server" />
 <asp:CheckBox ID="chkkmkm" runat="server" />
-<asp:Button ID="Button1" runat="server" Text="转入" />
+<asp:Button ID="Button1" runat="server" Text="生成" />
 <input type="file" id="upFile1" runat="server" />
 </form>
 </body>

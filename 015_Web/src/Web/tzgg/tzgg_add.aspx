@@ -5,7 +5,7 @@
 <head><title></title></head>
 <body>
 <form runat="server" enctype="multipart/form-data">
-<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="发布" />
 <asp:TextBox ID="txttm" runat="server" />
 <FTB:FreeTextBox ID="txtContext" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
