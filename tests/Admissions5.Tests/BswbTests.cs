@@ -22,15 +22,18 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
-		public void The_office_marks_an_applicants_registration_fee_received()
+		public void The_office_marks_an_applicants_registration_fee_received_and_takes_it_back()
 		{
 			Browser b = site.Staff();
 			string userid = site.DoctoralApplicant(b).Item1;
 			b.Get("Web/Bswb/ApplicantRegistrationPage.aspx");
-			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(userid), "on" } }, "FeePaidButton");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(userid), "on" } }, b.Shown("报名费收到"));
 			Assert.Contains("保存成功!", b.Html);
 			b.Post(new Dictionary<string, string> { { "bmf", "FeePaidRadio" } }, null, "FeePaidRadio");
 			Assert.Matches(userid + "</td>.*报名费收到", b.Html);
+			// 撤消收费 takes it back: he leaves the list of the paid.
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(userid), "on" } }, b.Shown("撤消收费"));
+			Assert.DoesNotContain(userid + "</td>", b.Html);
 		}
 	}
 }

@@ -1,0 +1,53 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Admissions5.Tests
+{
+	/// <summary>The staff's screens used by the words their buttons, image buttons and link buttons show, as a user finds them.</summary>
+	[Collection("site")]
+	public class ShownWordsTests
+	{
+		readonly AdmissionsSite site;
+		public ShownWordsTests(AdmissionsSite site) { this.site = site; }
+
+		[Fact]
+		public void Enrollment_the_registrations_are_listed_by_查询_and_新增_opens_the_form_whose_返回_leads_back()
+		{
+			Browser b = site.Staff();
+			site.MastersApplicant(b);
+			b.Get("Web/Enrollment/bmgl_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "EnrolleeSearchBox", "B" + site.Run } }, b.Shown("查询"));
+			Assert.Matches("B" + site.Run + "</td><td>钱进</td>", b.Html);
+			b.Post(new Dictionary<string, string>(), null, b.Shown("新增"));
+			Assert.Contains("bmgladd_ss.aspx", b.Url);
+			b.Post(new Dictionary<string, string>(), b.Shown("返回"));
+			Assert.Contains("bmgl_ss.aspx", b.Url);
+		}
+
+		[Fact]
+		public void Admissions2_a_subject_groups_supervisor_is_added_and_removed_by_the_words_of_his_list()
+		{
+			Browser b = site.Staff();
+			string[] cm = site.DoctoralCollegeAndMajor(b);
+			string tutor = site.Supervisors(b)[1];
+			b.Get("Web/Admissions2/ExamSubjectPage2.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
+			b.Post(new Dictionary<string, string> { { "MajorDropDown", cm[1] } }, null, "MajorDropDown");
+			b.Post(new Dictionary<string, string>(), b.Shown("新增科目组"));
+			b.Post(new Dictionary<string, string> { { "TutorList", tutor } }, b.Shown("添加导师"));
+			Assert.Matches("name=\"SelectedTutorList\"[^>]*>\\s*<option[^>]*value=\"" + tutor + "\"", b.Html);
+			b.Post(new Dictionary<string, string> { { "SelectedTutorList", tutor } }, b.Shown("移除导师"));
+			Assert.DoesNotMatch("name=\"SelectedTutorList\"[^>]*>\\s*<option", b.Html);
+		}
+
+		[Fact]
+		public void A_notice_without_a_title_is_refused_by_发布()
+		{
+			Browser b = site.Staff();
+			b.Get("Web/tzgg/tzgg_add.aspx");
+			b.Post(new Dictionary<string, string> { { "txtContext", "请准时参加" } }, null, b.Shown("发布"));
+			Assert.Equal("标题不能为空！", Regex.Match(b.Html, "alert\\('([^']*)'").Groups[1].Value);
+		}
+	}
+}
