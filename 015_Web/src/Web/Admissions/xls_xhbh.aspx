@@ -12,7 +12,7 @@
 <asp:DropDownList ID="CollegeDropDown" runat="server" />
 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />
-<input type="image" id="Image1" runat="server" alt="生成学号" />
+<input type="image" id="Image1" runat="server" alt="编排学号" />
 <asp:LinkButton ID="ExportDataLinkButton" runat="server" Text="导出数据" />
 <asp:LinkButton ID="Linkbutton1" runat="server" Text="导出照片" />
 <asp:DropDownList ID="ZpDropDown" runat="server" />
