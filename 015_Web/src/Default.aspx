@@ -7,7 +7,7 @@
 <div id="divlog" runat="server">
 <input type="text" id="userName" runat="server" />
 <input type="password" id="password" runat="server" />
-<asp:ImageButton ID="ImageButton" runat="server" OnClick="ImageButton_Click" />
+<asp:ImageButton ID="ImageButton" runat="server" AlternateText="登录" OnClick="ImageButton_Click" />
 </div>
 <div id="dstate" runat="server"><a href="my_space.aspx"><%= nickname %></a> <a href="LoginOut.aspx">LoginOut</a></div>
 <asp:Repeater ID="rptView" runat="server"><ItemTemplate><a href="<%# Eval("linkurl") %>"><img src="<%# Eval("picurl") %>" alt="<%# Eval("title") %>" /></a></ItemTemplate></asp:Repeater>

@@ -35,7 +35,7 @@ public partial class TempFunction : System.Web.UI.Page
         int useridx = Common.MediaUtil.ReturnUserIDX();
         if (useridx == 0)
         {
-            landinfo = "<a href='RegMember.aspx' class='bt_login'><span class='one'></span></a><a href='#@' onclick='loginLand();' class='bt_login' style='margin-left: 20px;'><span class='one two'></span></a>";
+            landinfo = "<a href='RegMember.aspx' class='bt_login'><span class='one'>注册</span></a><a href='#@' onclick='loginLand();' class='bt_login' style='margin-left: 20px;'><span class='one two'>登录</span></a>";
         }
         else
         {

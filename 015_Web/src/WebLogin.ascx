@@ -3,6 +3,6 @@
 <div id="divlog" runat="server">
 <input type="text" id="userName" runat="server" />
 <input type="password" id="password" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" OnClick="ImageButton1_Click" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="登录" OnClick="ImageButton1_Click" />
 </div>
 <div id="dstate" runat="server"><a href="my_space.aspx"><%= nickname %></a> <a href="LoginOut.aspx">[登出]</a></div>

@@ -4,8 +4,8 @@
 <body>
 <form runat="server">
 <input type="hidden" id="tfid" runat="server" />
-<asp:Button ID="btn_Next" runat="server" OnClick="btn_Next_Click" />
-<asp:Button ID="btn_Poll" runat="server" OnClick="btn_Poll_Click" />
+<asp:Button ID="btn_Next" runat="server" Text="下一组" OnClick="btn_Next_Click" />
+<asp:Button ID="btn_Poll" runat="server" Text="投票" OnClick="btn_Poll_Click" />
 </form>
 </body>
 </html>

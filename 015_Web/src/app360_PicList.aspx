@@ -3,8 +3,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:Button ID="btnpre" runat="server" OnClick="btnpre_Click" />
-<asp:Button ID="btnnext" runat="server" OnClick="btnnext_Click" />
+<asp:Button ID="btnpre" runat="server" Text="上一张" OnClick="btnpre_Click" />
+<asp:Button ID="btnnext" runat="server" Text="下一张" OnClick="btnnext_Click" />
 </form>
 </body>
 </html>

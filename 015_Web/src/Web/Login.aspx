@@ -10,7 +10,7 @@
 <form id="Form1" runat="server">
 <asp:TextBox ID="LoginName" runat="server" />
 <asp:TextBox ID="LoginPwd" runat="server" TextMode="Password" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="登录" />
 <uc1:bottom1 ID="Bottom1" runat="server" />
 </form>
 </body>

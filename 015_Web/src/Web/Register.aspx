@@ -13,7 +13,7 @@
 <asp:TextBox ID="PassWord2" runat="server" />
 <asp:CompareValidator ID="CompareValidator1" runat="server" ControlToValidate="PassWord2" ControlToCompare="PassWord" ErrorMessage="两次输入的密码不一致!" />
 <asp:TextBox ID="ValidateCode" runat="server" /><img src="ValidateCode.ashx" alt="" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="注册" />
 <uc2:bottom1 ID="Bottom1" runat="server" />
 </form>
 </body>

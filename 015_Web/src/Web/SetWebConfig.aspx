@@ -3,9 +3,9 @@
 <head><title></title></head>
 <body>
 <form id="form1" runat="server">
-<asp:Button ID="btn" runat="server" OnClick="btn_Click" />
-<asp:Button ID="btnRefresh" runat="server" OnClick="btnRefresh_Click" />
-<asp:Button ID="btnSetConfig" runat="server" OnClick="btn_SetConfig" />
+<asp:Button ID="btn" runat="server" Text="加载" OnClick="btn_Click" />
+<asp:Button ID="btnRefresh" runat="server" Text="刷新" OnClick="btnRefresh_Click" />
+<asp:Button ID="btnSetConfig" runat="server" Text="保存" OnClick="btn_SetConfig" />
 <asp:DropDownList ID="drpDataBase" runat="server" />
 <asp:DropDownList ID="drpSqlserver" runat="server" />
 <div id="labMessage" runat="server"></div>

@@ -45,7 +45,7 @@ function checkInput(form) {
 <asp:TextBox ID="txtsz" runat="server" />
 <asp:TextBox ID="txtje" runat="server" />
 <asp:TextBox ID="txtsl" runat="server" />
-<asp:Button ID="btnsubmint" runat="server" />
+<asp:Button ID="btnsubmint" runat="server" Text="提交" />
 </form>
 </body>
 </html>

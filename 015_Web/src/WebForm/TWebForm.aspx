@@ -5,10 +5,10 @@
 <form id="Form1" runat="server">
 <asp:Label ID="lbTitle" runat="server" />
 <asp:Label ID="lbInfo" runat="server" />
-<asp:Button ID="btInsertRecord" runat="server" />
-<asp:Button ID="btUpdate" runat="server" />
+<asp:Button ID="btInsertRecord" runat="server" Text="Insert Record" />
+<asp:Button ID="btUpdate" runat="server" Text="Update Database" />
 <asp:Label ID="Label2" runat="server" />
-<asp:Button ID="btFill" runat="server" />
+<asp:Button ID="btFill" runat="server" Text="Fill" />
 <asp:TextBox ID="tbSQL" runat="server" />
 <asp:Label ID="lbResult" runat="server" />
 <asp:Label ID="lbError" runat="server" />
@@ -17,7 +17,7 @@
 <asp:TextBox ID="tbPassword" runat="server" />
 <asp:TextBox ID="tbServer" runat="server" />
 <asp:Label ID="lbState" runat="server" />
-<asp:Button ID="btTest" runat="server" />
+<asp:Button ID="btTest" runat="server" Text="Test Connection" />
 <asp:DropDownList ID="dlProviderName" runat="server" />
 <asp:DataGrid ID="dataGrid" runat="server">
 <Columns>

@@ -5,15 +5,15 @@
 <form id="Form1" runat="server">
 <asp:DropDownList ID="DropDownList1" runat="server" OnSelectedIndexChanged="DropDownList1_SelectedIndexChanged" AutoPostBack="true" />
 <asp:DropDownList ID="DropDownList2" runat="server" />
-<asp:LinkButton ID="LinkButton1" runat="server" />
+<asp:LinkButton ID="LinkButton1" runat="server" Text="刷新" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:CheckBox ID="CheckBox1" runat="server" />
 <asp:TextBox ID="Textbox2" runat="server" />
 <asp:TextBox ID="TextBox3" runat="server" />
 <input type="file" id="upFile" runat="server" />
-<asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
+<asp:Button ID="Button1" runat="server" Text="上传" OnClick="Button1_Click" />
 <asp:TextBox ID="Textbox4" runat="server" />
-<asp:Button ID="Button2" runat="server" OnClick="Button2_Click" />
+<asp:Button ID="Button2" runat="server" Text="新增" OnClick="Button2_Click" />
 </form>
 </body>
 </html>

@@ -5,9 +5,9 @@
 <form id="MainForm" runat="server">
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:DropDownList ID="DropDownList1" runat="server"><asp:ListItem Value="1">电脑</asp:ListItem><asp:ListItem Value="2">手机</asp:ListItem><asp:ListItem Value="3">数码相机</asp:ListItem><asp:ListItem Value="4">MP3</asp:ListItem><asp:ListItem Value="5">办公外设</asp:ListItem></asp:DropDownList>
-<asp:ImageButton ID="ImageButton1" runat="server" data-dialog="updown1.aspx" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="插入图片" data-dialog="updown1.aspx" />
 <asp:TextBox ID="TextBox2" runat="server" />
-<asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" />
+<asp:Button ID="btnAdd" runat="server" Text="新增" OnClick="btnAdd_Click" />
 </form>
 </body>
 </html>

@@ -10,10 +10,10 @@
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="TextBox1" ErrorMessage="标题不能为空!" />
 <asp:Panel ID="Panel1" runat="server" />
 <input type="file" id="up1" runat="server" />
-<asp:Button ID="Button1" runat="server" OnClick="Button1_Click" />
-<asp:ImageButton ID="ImageButton1" runat="server" data-dialog="updown.aspx" />
+<asp:Button ID="Button1" runat="server" Text="上传" OnClick="Button1_Click" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="插入图片" data-dialog="updown.aspx" />
 <asp:TextBox ID="TextBox2" runat="server" />
-<asp:Button ID="btnAdd" runat="server" OnClick="btnAdd_Click" />
+<asp:Button ID="btnAdd" runat="server" Text="新增" OnClick="btnAdd_Click" />
 <img id="IMG1" runat="server" />
 </form>
 </body>

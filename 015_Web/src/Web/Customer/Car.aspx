@@ -18,9 +18,9 @@
 </Columns>
 </asp:DataGrid>
 <table><tr><td id="totalPrice" runat="server"></td></tr></table>
-<asp:ImageButton ID="ImageButton3" runat="server" />
-<asp:ImageButton ID="ImageButton4" runat="server" />
-<asp:ImageButton ID="ImageButton5" runat="server" />
+<asp:ImageButton ID="ImageButton3" runat="server" AlternateText="继续购物" />
+<asp:ImageButton ID="ImageButton4" runat="server" AlternateText="清空购物车" />
+<asp:ImageButton ID="ImageButton5" runat="server" AlternateText="购买" />
 </asp:Panel>
 <asp:Panel ID="Panel2" runat="server">购物车中没有商品</asp:Panel>
 </form>

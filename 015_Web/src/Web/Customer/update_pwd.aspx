@@ -9,7 +9,7 @@
 <asp:TextBox ID="pwd1" runat="server" />
 <asp:TextBox ID="pwd2" runat="server" />
 <asp:CompareValidator ID="CompareValidator1" runat="server" ControlToValidate="pwd2" ControlToCompare="pwd1" ErrorMessage="两次输入的密码不一致!" />
-<asp:Button ID="submitbn" runat="server" OnClick="submitbn_Click" />
+<asp:Button ID="submitbn" runat="server" Text="修改" OnClick="submitbn_Click" />
 </form>
 </body>
 </html>

@@ -15,7 +15,7 @@
 <asp:TextBox ID="TextBox2" runat="server" />
 <asp:CheckBox ID="CheckBox1" runat="server" />
 <asp:TextBox ID="TextBox3" runat="server" />
-<asp:Button ID="submit1" runat="server" OnClick="submit1_Click" />
+<asp:Button ID="submit1" runat="server" Text="发表评论" OnClick="submit1_Click" />
 <uc2:bottom1 ID="Bottom1" runat="server" />
 </form>
 </body>

@@ -7,7 +7,7 @@
 <uc1:head1 ID="Head1" runat="server" />
 <table><tr><td id="ProductImg" runat="server"></td></tr></table>
 <table><tr><td id="ProductInfo" runat="server"></td></tr></table>
-<asp:LinkButton ID="LinkButton1" runat="server" OnClick="LinkButton1_Click" />
+<asp:LinkButton ID="LinkButton1" runat="server" Text="加入购物车" OnClick="LinkButton1_Click" />
 <table><tr><td id="Info" runat="server"></td></tr></table>
 <table><tr><td id="Conmments" runat="server"></td></tr></table>
 <asp:Panel ID="panel3" runat="server" />
@@ -15,7 +15,7 @@
 <asp:TextBox ID="TextBox2" runat="server" />
 <asp:CheckBox ID="CheckBox1" runat="server" />
 <asp:TextBox ID="TextBox3" runat="server" />
-<asp:Button ID="submit1" runat="server" OnClick="submit1_Click" />
+<asp:Button ID="submit1" runat="server" Text="发表评论" OnClick="submit1_Click" />
 </form>
 </body>
 </html>

@@ -8,7 +8,7 @@
 <asp:Label ID="SeverDeptID" runat="server" />
 <asp:DropDownList ID="ddl_Dept" runat="server" OnSelectedIndexChanged="ddl_Dept_SelectedIndexChanged" />
 <asp:HiddenField ID="hidSSOUrl" runat="server" />
-<asp:Button ID="Clear" runat="server" OnClick="Clear_Click" />
+<asp:Button ID="Clear" runat="server" Text="清除缓存" OnClick="Clear_Click" />
 </form>
 </body>
 </html>

@@ -8,10 +8,10 @@
 <asp:TextBox ID="txt_VisitNo" runat="server" />
 <asp:RadioButton ID="radPatientID" runat="server" />
 <asp:TextBox ID="txt_PatientID" runat="server" />
-<asp:ImageButton ID="oBill_btn_Query" runat="server" />
+<asp:ImageButton ID="oBill_btn_Query" runat="server" AlternateText="查询" />
 <asp:RadioButton ID="RadioButton3" runat="server" />
 <asp:TextBox ID="txtInvoiceNo" runat="server" />
-<asp:ImageButton ID="oBill_imgbtn_Query" runat="server" />
+<asp:ImageButton ID="oBill_imgbtn_Query" runat="server" AlternateText="查询" />
 </form>
 </body>
 </html>

@@ -1,6 +1,6 @@
 <%@ Control Language="C#" AutoEventWireup="true" Inherits="Web.UserMenu.oBillMenu" %>
-<asp:ImageButton ID="oBill_btn_Query" runat="server" />
-<asp:ImageButton ID="oBill_imgbtn_Query" runat="server" />
+<asp:ImageButton ID="oBill_btn_Query" runat="server" AlternateText="查询" />
+<asp:ImageButton ID="oBill_imgbtn_Query" runat="server" AlternateText="查询" />
 <asp:RadioButton ID="radPatientID" runat="server" />
 <asp:RadioButton ID="radVisitNo" runat="server" />
 <asp:RadioButton ID="RadioButton3" runat="server" />

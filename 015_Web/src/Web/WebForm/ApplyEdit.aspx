@@ -65,20 +65,20 @@ function closeLeft() {
 <asp:TextBox ID="txtApplyPerson_Name" runat="server" />
 <asp:TextBox ID="txtApply_DateN" runat="server" />
 <asp:TextBox ID="txtRmark" runat="server" />
-<asp:Button ID="btnEdit" runat="server" />
+<asp:Button ID="btnEdit" runat="server" Text="修改" />
 <asp:TextBox ID="txtSucceed_BeginDateY" runat="server" />
 <asp:TextBox ID="txtSucceed_BeginDateR" runat="server" />
 <asp:TextBox ID="txtSucceed_EndDateY" runat="server" />
 <asp:TextBox ID="txtSucceed_EndDateR" runat="server" />
 <asp:TextBox ID="txtApply_DateY" runat="server" />
 <asp:TextBox ID="txtApply_DateR" runat="server" />
-<asp:Button ID="btnAddPrint" runat="server" />
-<asp:Button ID="btnEditPrint" runat="server" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="btnAddPrint" runat="server" Text="保存并打印" />
+<asp:Button ID="btnEditPrint" runat="server" Text="修改并打印" />
+<asp:Button ID="Button1" runat="server" Text="打印" />
 <asp:CheckBoxList ID="rblApply_Project" runat="server"><asp:ListItem Value="BF">BF</asp:ListItem><asp:ListItem Value="BG">BG</asp:ListItem><asp:ListItem Value="HZ">HZ</asp:ListItem><asp:ListItem Value="IC">IC</asp:ListItem><asp:ListItem Value="NO">NO</asp:ListItem><asp:ListItem Value="QZ">QZ</asp:ListItem><asp:ListItem Value="XSB">XSB</asp:ListItem><asp:ListItem Value="YES">YES</asp:ListItem><asp:ListItem Value="YZ">YZ</asp:ListItem></asp:CheckBoxList>
 <asp:DropDownList ID="DDownListConfirm_Unit_Name" runat="server" />
-<asp:Button ID="btnExport" runat="server" />
-<asp:Button ID="btnAdd" runat="server" />
+<asp:Button ID="btnExport" runat="server" Text="导出" />
+<asp:Button ID="btnAdd" runat="server" Text="保存" />
 </form>
 </body>
 </html>

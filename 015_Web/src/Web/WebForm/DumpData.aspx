@@ -16,7 +16,7 @@ function checkIsNull() {
 <asp:Literal ID="LScript" runat="server" />
 <asp:Label ID="lblErr" runat="server" />
 <input type="file" name="dataFile" />
-<asp:Button ID="btnDump" runat="server" />
+<asp:Button ID="btnDump" runat="server" Text="导入" />
 </form>
 </body>
 </html>
