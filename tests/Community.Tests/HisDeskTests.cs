@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Community.Tests
@@ -26,7 +27,11 @@ namespace Community.Tests
             Assert.Equal("{\"value\":\"11,医院\",\"error\":null}", Ajax(v, "Web.zksignin", "GetUserAsHospital", "{\"UserName\":\"admin\"}"));
             Assert.Equal("{\"value\":\"01,信息科#01\",\"error\":null}", Ajax(v, "Web.zksignin", "GetUserAsDept", "{\"UserName\":\"admin\",\"HospitalID\":\"11\"}"));
             v.Send("Web/zksignin.aspx", "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes("drpHospitalID=11&ID=admin&pass=admin&ddl_Dept=01"));
-            Assert.Contains("value=\"UserDesk/mainFrame.aspx\"", v.Page);      // the desktop the sign-in opens
+            // The answer's script goes on to the desktop: the base it writes and the page of hidUrlFilePath.
+            string desk = Regex.Match(v.Page, "location.replace\\(\"([^\"]*)\" \\+ url\\)").Groups[1].Value + Regex.Match(v.Page, "name=\"hidUrlFilePath\" value=\"([^\"]*)\"").Groups[1].Value;
+            Assert.Equal("/Web/UserDesk/mainFrame.aspx", desk);
+            v.Get(desk.TrimStart('/'));
+            Assert.Equal("/Web/UserDesk/mainFrame.aspx", v.PagePath);
             return v;
         }
 

@@ -11,5 +11,10 @@
 <asp:HiddenField ID="hidRootURL" runat="server" />
 <asp:HiddenField ID="hidUrlFilePath" runat="server" />
 </form>
+<script type="text/javascript">
+// Signed in: on to the desk (hidUrlFilePath, under Web/).
+var url = document.getElementById("hidUrlFilePath").value;
+if (url) location.replace("<%= ResolveUrl("~/Web/") %>" + url);
+</script>
 </body>
 </html>
