@@ -53,6 +53,14 @@ namespace Community.Tests
             return Send(path, "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes(body.ToString()));
         }
 
+        /// <summary>The button of the page last read that shows these words (a button's text, an image button's alternate text), named as Post takes it.</summary>
+        public string Shown(string words)
+        {
+            var m = Regex.Match(Page, "<input type=\"(submit|image)\" name=\"([^\"]*)\"[^>]*(?:value|alt)=\"" + Regex.Escape(words) + "\"");
+            if (!m.Success) throw new InvalidOperationException("no button shows " + words);
+            return m.Groups[2].Value + (m.Groups[1].Value == "image" ? ".img" : "");
+        }
+
         /// <summary>Posts the form of the page last read as multipart/form-data, with one file.</summary>
         public string PostFile(string button, string fileField, string fileName, byte[] content)
         {

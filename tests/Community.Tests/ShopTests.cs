@@ -102,9 +102,8 @@ namespace Community.Tests
             var v = new ModuleVisitor(site.Host);
             v.Get("Web/Register.aspx");
             string code = ShopCode.Read(v.GetBytes("Web/ValidateCode.ashx"));
-            v.FollowRedirects = false;
-            v.Post("ImageButton1.img", ("Name", name), ("Email", name + "@shop.cn"), ("PassWord", "other"), ("PassWord2", "other"), ("ValidateCode", code));
-            Assert.EndsWith("Error.aspx", v.Location);
+            Assert.Contains("注册失败", v.Post(v.Shown("注册"), ("Name", name), ("Email", name + "@shop.cn"), ("PassWord", "other"), ("PassWord2", "other"), ("ValidateCode", code)));
+            Assert.Equal("/Web/Error.aspx", v.PagePath);
         }
 
         [Fact]
