@@ -9,7 +9,8 @@ function post(data) {
     x.open('POST', 'AjaxUser.aspx', false);
     x.setRequestHeader('Content-Type', 'application/x-www-form-urlencoded');
     x.send(data);
-    alert(x.responseText);
+    var m = /'msg':'([^']*)'/.exec(x.responseText);
+    alert(m ? m[1] : x.responseText);
     location.reload();
 }
 function showUpFile() { var n = prompt('相册名称'); if (n) post('t=addalbum&aname=' + encodeURIComponent(n)); }
@@ -25,6 +26,7 @@ function actGift(fid) { location.href = 'frame_gift.aspx?fid=' + fid; }
 <uc1:Module_Top2 ID="Top2_1" runat="server" />
 <ul class="mminfo"><%= mmInfoShow %></ul>
 <p class="tabs"><a class="<%= c3 %>" href="my_space.aspx?uid=<%= uid %>&type=3">相册</a> <a class="<%= c1 %>" href="my_space.aspx?uid=<%= uid %>&type=1">收藏</a> <a class="<%= c2 %>" href="my_space.aspx?uid=<%= uid %>&type=2">礼物</a></p>
+<% if (CanAdmin && type == "3") { %><a href="javascript:void(0);" onclick="showUpFile();">新增相册</a><% } %>
 <%= EmptyInfo %>
 <asp:Repeater ID="rptMyAlbum" runat="server"><ItemTemplate><div class="album"><a href="<%# GetAlbumUrl(Common.encrypttools.Encrypt(Eval("AlbumId").ToString(), Common.encrypttools.myKey), Eval("UserIdx"), Eval("AlbumId")) %>"><img src="<%# Eval("Cover") %>" /></a><%# GetAdminDiv(Eval("AlbumId"), Eval("UserIdx"), Eval("AlbumName")) %><span class="anum"><%# Eval("AlbumNumber") %></span></div></ItemTemplate></asp:Repeater>
 <asp:Repeater ID="rptList" runat="server"><ItemTemplate><div class="fav"><img src="<%# Eval("acover") %>" /><p><%# Eval("aname") %></p><p><%# str(Eval("nickName")) %></p></div></ItemTemplate></asp:Repeater>

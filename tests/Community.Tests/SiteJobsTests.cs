@@ -142,6 +142,7 @@ namespace Community.Tests
         {
             var member = site.Member("twice", "小双" + site.Run);
             Assert.Contains("添加新相册成功", member.Post("AjaxUser.aspx", "t", "addalbum", "aname", "秋天" + site.Run));
+            Assert.Contains("onclick=\"showUpFile();\">新增相册</a>", member.Get("my_space.aspx"));     // her space with one album still adds one
             Assert.Contains("请不要重复添加相同名字的相册", member.Post("AjaxUser.aspx", "t", "addalbum", "aname", "秋天" + site.Run));
         }
 
@@ -175,6 +176,20 @@ namespace Community.Tests
             // The HIS desktop's check of a user answers as XML, without a name and with hers: its users (cUserInfo) are none of the shop's.
             Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><root><logined>0</logined></root>", v.Get("Web/CheckLogin.aspx"));
             Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><root><logined>0</logined></root>", v.Get("Web/CheckLogin.aspx?UserName=" + name + "&PassWord=pw"));
+        }
+
+        [Fact]
+        public void VisitorSentToTheFrameSignInGoesOnToTheGiftPage()
+        {
+            string fid = Match(site.Member("giver", "小礼" + site.Run).Get("my_space.aspx"), "my_space.aspx\\?uid=(\\d+)&type=3");
+            var v = new Visitor(site.Host);
+            string go = Match(v.Get("frame_gift.aspx?fid=" + fid), "location.href='(FrameLogin.aspx\\?go=[^']*)'");
+            string page = v.Get(go);
+            string button = Match(page, "<input type=\"image\" name=\"([^\"]*)\"[^>]*alt=\"登录\"");
+            string back = Match(v.PostBack(go, page, "WebLogin1$userName", site.Email("giver"), "WebLogin1$password", "pw123", button + ".x", "1", button + ".y", "1"),
+                "location.href = '([^']*)'");
+            Assert.Equal("/frame_gift.aspx?fid=" + fid, new Uri(back).PathAndQuery);
+            Assert.Contains("巧克力", v.Get("frame_gift.aspx?fid=" + fid));          // signed in: the gifts to send
         }
 
         [Fact]
