@@ -19,6 +19,11 @@ namespace CALDETEC.Tests
 			Assert.Contains("src='../MyHomePage/MyInstance.aspx'", b.Html);
 			b.Get("CALDETEC/Web/MyHomePage/MyInstance.aspx");
 			Assert.Contains("任务提醒", b.Html);
+
+			// a first-level menu found by its words opens its page
+			b.Get("CALDETEC/Web/Include/OperatorMain.aspx?sPageCode=MyInstance&ShowUrl=../MyHomePage/MyInstance.aspx");
+			b.Post(new Dictionary<string, string>(), b.Shown("统计报表"));
+			Assert.Contains("ShowUrl=../StatisticReport/SalesReport/SalesReportMain.aspx", b.Url);
 		}
 
 		[Fact]

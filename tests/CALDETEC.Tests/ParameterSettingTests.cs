@@ -35,8 +35,8 @@ namespace CALDETEC.Tests
 
 			string hobby = "高尔夫" + site.Run, other = "网球" + site.Run;
 			Hobbies(b);
-			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
-			b.Post(new Dictionary<string, string> { { "txtsParameterCaption", hobby }, { "txtsParameterValue", hobby } }, "myUCButtonList$ibtSave");
+			b.Post(new Dictionary<string, string>(), b.Shown("新增"));
+			b.Post(new Dictionary<string, string> { { "txtsParameterCaption", hobby }, { "txtsParameterValue", hobby } }, b.Shown("保存"));
 			List<string[]> rows = Hobbies(b);
 			Assert.Contains(rows, r => r[1] == hobby && r[3] == "HabitID");
 

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblShowIframe" runat="server" />
-<asp:HyperLink ID="HyperLinkClose" runat="server" />
+<asp:HyperLink ID="HyperLinkClose" runat="server" Text="关闭" />
 <div id="Div1" runat="server"></div>
 <uc1:UCHead ID="UCHead1" runat="server" />
 </form>

@@ -145,6 +145,7 @@ namespace CALDETEC.Web.Include
 							moduleName=myMenuStruDetailArray[i].sMenuName;
 						}
 						((ImageButton)this.FindControl("ibtMenu"+(i+1).ToString())).ImageUrl=rootPath.ToString()+"/Images/"+myMenuStruDetailArray[i].sImageURL;  
+						((ImageButton)this.FindControl("ibtMenu"+(i+1).ToString())).AlternateText=myMenuStruDetailArray[i].sMenuName;
 						((ImageButton)this.FindControl("ibtMenu"+(i+1).ToString())).CommandArgument=rootPath.ToString()+myMenuStruDetailArray[i].sPageURL;;
 						((ImageButton)this.FindControl("ibtMenu"+(i+1).ToString())).Visible=true;
 						CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"界面层 UCHEAD","Page_Load 系统生成URL=",rootPath.ToString()+myMenuStruDetailArray[i].sPageURL);
