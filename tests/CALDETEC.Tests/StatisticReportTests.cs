@@ -32,7 +32,7 @@ namespace CALDETEC.Tests
 		/// <summary>The page a frame or window of the last answer opens (its src or window.open address).</summary>
 		static string Opened(Browser b, string page)
 		{
-			Match m = Regex.Match(b.Html, "(?:src='|window.open \\(')(" + Regex.Escape(page) + "[^']*)'");
+			Match m = Regex.Match(b.Html, "(?:src=['\"]|window.open \\(')(" + Regex.Escape(page) + "[^'\"]*)['\"]");
 			Assert.True(m.Success, page + " is not opened by " + b.Url);
 			return Regex.Unescape(System.Net.WebUtility.HtmlDecode(m.Groups[1].Value));
 		}
@@ -53,6 +53,46 @@ namespace CALDETEC.Tests
 			Assert.Equal("认购日期", rows[0][1]);
 			Assert.Contains(rows, r => r.Length > 9 && r[5] == name && r[7] == "100.0000" && r[9] == "800000.0000");
 			Assert.StartsWith("总计：", rows.Last()[0]);
+		}
+
+		[Fact]
+		public void The_customer_address_visit_and_house_change_reports_open_in_their_frames_with_the_screens_rows()
+		{
+			Browser b = site.Login();
+			site.SaleSetUp();
+			string name = "换房客户" + site.Run, building;
+			// a customer with a postal code and an address, which the address report lists
+			b.Get("CALDETEC/Web/CustomerInfo/NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=1&nProjectID=1&nCustomerID=&nEntityTypeID=1&sPageCode=CustomerInfo");
+			b.Post(new Dictionary<string, string> { { "txtCustomerName", name }, { "txtsMobile", "137" + site.Run }, { "txtsPostalNo", "100000" }, { "txtsAddress", "长安街1号" } }, "myUCButtonList$ibtSave");
+			b.Get("CALDETEC/Web/CustomerInfo/CustomerInfo.aspx");
+			string id = b.Grid("dgdCustomerInfo").Find(r => r.Length > 2 && r[2] == name)[0];
+			List<string> houses = site.Building("换房楼" + site.Run, 1, 2, out building);
+			foreach (string house in houses)
+				site.HousePrice(b, house, building);
+			site.Subscribe(b, houses[0], name);
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseChange.aspx?nNewHouseID=" + houses[1] + "&nHouseID=" + houses[0]);
+			b.Post(new Dictionary<string, string> { { "txtReason", "换房" } }, "ibtNextNewContract");
+			b.Post(None, "ibtFinish");
+			b.Get("CALDETEC/Web/CustomerInfo/CustomerEvent.aspx?nReturnStatus=1&nCompanyID=1&nProjectID=1&nCustomerID=" + id);
+			b.Post(None, "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlEventType", "2" }, { "txtdtEventTime", System.DateTime.Today.ToString("yyyy-MM-dd") }, { "txtsDescription", "来电" } }, "myUCButtonList$ibtSave");
+
+			// the sales menu's customer address selection frames the customer address report
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/RPTCustAddrSelCust.aspx");
+			b.Post(new Dictionary<string, string> { { "txtName", name } }, "ibtQuery");
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + Opened(b, "../CustomerReport/RPTCustAddr.aspx"));
+			Assert.Contains(name, b.Html);
+			// the customer visit report's menu entry hands on its data page, which lists today's call
+			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/CustomerReportMain.aspx");
+			b.Get("CALDETEC/Web/StatisticReport/" + Regex.Match(b.Html, "ShowUrl=\\.\\./StatisticReport/(CustomerReport/ReportCustomerVisitDetail_Select[^&]*)&amp;").Groups[1].Value.Replace("||", "&"));
+			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/" + Opened(b, "ReportCustomerVisitDetail_Data.aspx"));
+			Assert.Contains(name, b.Html);
+			// the daily report's link read as 换房明细表 opens the house change report, which lists the change of any use
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/SalesDailyReport.aspx");
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + b.Shown("换房明细表"));
+			b.Post(new Dictionary<string, string> { { "UCProject$txtProject", "1" }, { "UCProject$txtBuildingRegions", "0" }, { "UCProject$txtBuildings", "0" }, { "ddlHouseUse", "-1" } }, b.Shown("查询"));
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + Opened(b, "ReportHouseChanges_Data.aspx"));
+			Assert.Contains(name, b.Html);
 		}
 
 		[Fact]

@@ -894,7 +894,7 @@ INSERT INTO SystemReport (nID, sReportName, sPageURL, sGroupName) VALUES
 	(51, N'PutOneRecordReport', N'CustomerReport/PutOneRecordReport.aspx', N'客户事务报表'),
 	(52, N'RPTCustAddrSelCust', N'CustomerReport/RPTCustAddrSelCust.aspx', N'客户事务报表'),
 	(53, N'RPTCustomers', N'CustomerReport/RPTCustomers.aspx', N'客户事务报表'),
-	(54, N'ReportCustomerVisitDetail_Select', N'CustomerReport/ReportCustomerVisitDetail_Select.aspx', N'客户事务报表'),
+	(54, N'ReportCustomerVisitDetail_Select', N'CustomerReport/ReportCustomerVisitDetail_Select.aspx?sShowPage=ReportCustomerVisitDetail_Data.aspx', N'客户事务报表'),
 	(55, N'ReportCustomer_Select', N'CustomerReport/ReportCustomer_Select.aspx', N'客户事务报表'),
 	(56, N'ReportFirstPeriodDetail_Select', N'CustomerReport/ReportFirstPeriodDetail_Select.aspx', N'客户事务报表'),
 	(57, N'ReportHouseOwnerDetail_Select', N'CustomerReport/ReportHouseOwnerDetail_Select.aspx', N'客户事务报表'),

@@ -30,11 +30,11 @@
 <asp:Label ID="lblShcool" runat="server" />
 <asp:TextBox ID="txtsGraduatedFrom" runat="server" />
 <asp:Label ID="lblProfession" runat="server" />
-<asp:DropDownList ID="ddlWork" runat="server" />
+<asp:DropDownList ID="ddlWork" runat="server" DataValueField="nID" DataTextField="sParameterCaption" />
 <asp:Label ID="lblWorkShopName" runat="server" />
 <asp:TextBox ID="txtWorkShopName" runat="server" />
 <asp:Label ID="lblDuty" runat="server" />
-<asp:DropDownList ID="ddlHeadShip" runat="server" />
+<asp:DropDownList ID="ddlHeadShip" runat="server" DataValueField="nID" DataTextField="sParameterCaption" />
 <asp:Panel ID="pnlWork" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label5" runat="server" />

@@ -228,7 +228,7 @@ namespace CALDETEC.Web.StatisticReport
             this.hplSalesTotalReport.NavigateUrl = "SalesTotalReport.aspx?nCompanyID=" + nCompanyID;
             this.hplRPTSalesDetail.NavigateUrl = "RPTSalesDetail.aspx?nCompanyID=" + nCompanyID;
             this.hplRPTBackAndChangeHouseItem.NavigateUrl = "RPTBackAndChangeHouseItem.aspx?nCompanyID=" + nCompanyID;
-            this.hplRPTHouseChanges.NavigateUrl = "RPTHouseChanges.aspx?nCompanyID=" + nCompanyID;
+            this.hplRPTHouseChanges.NavigateUrl = "ReportHouseChanges_Select.aspx?nCompanyID=" + nCompanyID;
             this.hplRPTContractsItem.NavigateUrl = "RPTContractsItem.aspx?nCompanyID=" + nCompanyID;
         }
 

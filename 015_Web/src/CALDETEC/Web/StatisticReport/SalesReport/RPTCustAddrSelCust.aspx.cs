@@ -323,7 +323,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             // letter search always sends an empty phase name, so the phase list has no effect
             // here.
             lblAddress.Text  = "<IFRAME id='Addr' name='CustAddr' align='top'  frameBorder='no' width='100%' scrolling='auto' height='100%' src='" +
-                         HttpUtility.HtmlAttributeEncode("RPTCustAddr.aspx?nFirstLoad=2&" +
+                         HttpUtility.HtmlAttributeEncode("../CustomerReport/RPTCustAddr.aspx?nFirstLoad=2&" +
                          "sOperatorID=" + sUrlParam(sOperatorID) + "&sName=" + sUrlParam(sName) + "&sTelphone=" + sUrlParam(sTelphone) + "&sSpell=" + sUrlParam(sSpell) + "&sIdenID=" + sUrlParam(sIdenID) + "&sPhaseName=" +
                          sUrlParam(sPhaseName) + "&sProjectID=" + sUrlParam(sProjectID) + "&sRoleID=" + sUrlParam(sRoleID)) + "'></IFRAME>";
 			
@@ -363,7 +363,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
             // Same frame markup as the letter search; only the spell and phase values differ.
             lblAddress.Text  = "<IFRAME id='Addr' name='CustAddr' align='top'  frameBorder='no' width='100%' scrolling='auto' height='100%' src='" +
-                        HttpUtility.HtmlAttributeEncode("RPTCustAddr.aspx?nFirstLoad=2&" +
+                        HttpUtility.HtmlAttributeEncode("../CustomerReport/RPTCustAddr.aspx?nFirstLoad=2&" +
                         "sOperatorID=" + sUrlParam(sOperatorID) + "&sName=" + sUrlParam(sName) + "&sTelphone=" + sUrlParam(sTelphone) + "&sSpell=" + sUrlParam(sSpell) + "&sIdenID=" + sUrlParam(sIdenID) + "&sPhaseName=" +
                         sUrlParam(sPhaseName) + "&sProjectID=" + sUrlParam(sProjectID) + "&sRoleID=" + sUrlParam(sRoleID)) + "'></IFRAME>";
 

@@ -9,7 +9,7 @@
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblData" runat="server" />
 <asp:DropDownList ID="ddlHouseUse" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <uc1:Project ID="UCProject" runat="server" />
 </form>
 </body>
