@@ -17,7 +17,7 @@
 <asp:Label ID="lblFamilyStructure" runat="server" />
 <asp:Table ID="tabFamilyStructure" runat="server" />
 <asp:Label ID="lblMarriage" runat="server" />
-<asp:DropDownList ID="ddlMarrige" runat="server" />
+<asp:DropDownList ID="ddlMarrige" runat="server" DataValueField="nID" DataTextField="sParameterCaption" />
 <asp:DropDownList ID="ddlCarCount" runat="server" />
 <asp:DropDownList ID="ddlHousingType" runat="server" />
 <asp:DropDownList ID="ddlHousingArea" runat="server" />
