@@ -97,6 +97,7 @@ namespace CALDETEC.Web.StatisticReport.CompanyReport
 					string url1="CompanyReportMain.aspx?sPageCode="+strPageCode+"&nCompanyID="+dtCompanies.Rows[i]["CompanyID"].ToString();
 					hlImage1.NavigateUrl=url1;
 					hlImage1.ImageUrl="../../images/report_normal.gif";
+					hlImage1.Text=dtCompanies.Rows[i]["CompanyName"].ToString();
 					tcImage1.Controls.Add(hlImage1);
 					trImage.Cells.Add(tcImage1);
 		
@@ -118,6 +119,7 @@ namespace CALDETEC.Web.StatisticReport.CompanyReport
 					string url2="CompanyReportMain.aspx?sPageCode="+strPageCode+"&nCompanyID="+dtCompanies.Rows[i+1]["CompanyID"].ToString();
 					hlImage2.NavigateUrl=url2;
 					hlImage2.ImageUrl="../../images/report_normal1.gif";
+					hlImage2.Text=dtCompanies.Rows[i+1]["CompanyName"].ToString();
 					tcImage2.Controls.Add(hlImage2);
 					}
 					trImage.Cells.Add(tcImage2);
@@ -142,6 +144,7 @@ namespace CALDETEC.Web.StatisticReport.CompanyReport
 					string url3="CompanyReportMain.aspx?sPageCode="+strPageCode+"&nCompanyID="+dtCompanies.Rows[i+2]["CompanyID"].ToString();
 					hlImage3.NavigateUrl=url3;
 					hlImage3.ImageUrl="../../images/report_normal1.gif";
+					hlImage3.Text=dtCompanies.Rows[i+2]["CompanyName"].ToString();
 					tcImage3.Controls.Add(hlImage3);
 					}
 					trImage.Cells.Add(tcImage3);
@@ -166,6 +169,7 @@ namespace CALDETEC.Web.StatisticReport.CompanyReport
 					string url4="CompanyReportMain.aspx?sPageCode="+strPageCode+"&nCompanyID="+dtCompanies.Rows[i+3]["CompanyID"].ToString();
 					hlImage4.NavigateUrl=url4;
 					hlImage4.ImageUrl="../../images/report_normal1.gif";
+					hlImage4.Text=dtCompanies.Rows[i+3]["CompanyName"].ToString();
 					tcImage4.Controls.Add(hlImage4);
 					}
 					trImage.Cells.Add(tcImage4);

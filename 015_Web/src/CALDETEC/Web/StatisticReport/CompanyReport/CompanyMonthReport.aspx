@@ -8,8 +8,8 @@
 <asp:Label ID="lblStatContact" runat="server" />
 <asp:TextBox ID="txtdtBeginDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:TextBox ID="txtnType" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:RangeValidator ID="Rangevalidator1" runat="server" ControlToValidate="txtdtBeginDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />

@@ -134,6 +134,7 @@ namespace CALDETEC.Web.StatisticReport.CompanyReport
 
                     link1.NavigateUrl = sURL;
                     link1.ImageUrl = "../../images/report_normal.gif";
+                    link1.Text = detaillist[i].sReportName;
                     tblHCell1.Controls.Add(link1);
 
                     tblHRow.Cells.Add(tblHCell1);
@@ -170,6 +171,7 @@ namespace CALDETEC.Web.StatisticReport.CompanyReport
 
                         link1.NavigateUrl = sURL;
                         link1.ImageUrl = "../../images/report_normal1.gif";
+                        link1.Text = detaillist[i + 1].sReportName;
                         tblHCell2.Controls.Add(link1);
                     }
                     tblHRow.Cells.Add(tblHCell2);
@@ -208,6 +210,7 @@ namespace CALDETEC.Web.StatisticReport.CompanyReport
 
                         link1.NavigateUrl = sURL;
                         link1.ImageUrl = "../../images/report_normal1.gif";
+                        link1.Text = detaillist[i + 2].sReportName;
                         tblHCell3.Controls.Add(link1);
                     }
                     tblHRow.Cells.Add(tblHCell3);
@@ -246,6 +249,7 @@ namespace CALDETEC.Web.StatisticReport.CompanyReport
 
                         link1.NavigateUrl = sURL;
                         link1.ImageUrl = "../../images/report_normal1.gif";
+                        link1.Text = detaillist[i + 3].sReportName;
                         tblHCell4.Controls.Add(link1);
                     }
                     tblHRow.Cells.Add(tblHCell4);

@@ -15,12 +15,12 @@
 <asp:TextBox ID="tbMaxPageNo" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:TextBox ID="txtTotalPage" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
-<asp:ImageButton ID="ImageButton4" runat="server" />
-<asp:ImageButton ID="ImageButton5" runat="server" />
-<asp:ImageButton ID="ImageButton6" runat="server" />
-<asp:ImageButton ID="ImageButton2" runat="server" />
-<asp:ImageButton ID="ImageButton3" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="打印" />
+<asp:ImageButton ID="ImageButton4" runat="server" AlternateText="下一页" />
+<asp:ImageButton ID="ImageButton5" runat="server" AlternateText="末页" />
+<asp:ImageButton ID="ImageButton6" runat="server" AlternateText="导出" />
+<asp:ImageButton ID="ImageButton2" runat="server" AlternateText="首页" />
+<asp:ImageButton ID="ImageButton3" runat="server" AlternateText="上一页" />
 <asp:Label ID="lblPageNo" runat="server" />
 </form>
 </body>

@@ -36,9 +36,9 @@
 <asp:Panel ID="plHead" runat="server" />
 <asp:Panel ID="plDetail" runat="server" />
 <asp:Panel ID="plFooter" runat="server" />
-<asp:ImageButton ID="ibtAddCom" runat="server" />
-<asp:ImageButton ID="ibtDelCom" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtAddCom" runat="server" AlternateText="添加" />
+<asp:ImageButton ID="ibtDelCom" runat="server" AlternateText="删除" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:TextBox ID="txtsAOM" runat="server" />
 <asp:Label ID="Label7" runat="server" />

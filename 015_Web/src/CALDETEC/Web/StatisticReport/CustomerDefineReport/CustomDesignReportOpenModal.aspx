@@ -36,12 +36,12 @@
 <asp:TextBox ID="tbPageRight" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:TextBox ID="tbTableLines" runat="server" />
-<asp:ImageButton ID="ImageButton3" runat="server" />
-<asp:ImageButton ID="btNext" runat="server" />
-<asp:ImageButton ID="btOutToExcel" runat="server" />
-<asp:ImageButton ID="btPrintView" runat="server" />
-<asp:ImageButton ID="btAdd" runat="server" />
-<asp:ImageButton ID="btRemove" runat="server" />
+<asp:ImageButton ID="ImageButton3" runat="server" AlternateText="新增" />
+<asp:ImageButton ID="btNext" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="btOutToExcel" runat="server" AlternateText="导出" />
+<asp:ImageButton ID="btPrintView" runat="server" AlternateText="预览" />
+<asp:ImageButton ID="btAdd" runat="server" AlternateText="添加" />
+<asp:ImageButton ID="btRemove" runat="server" AlternateText="移除" />
 <asp:TextBox ID="tbPageHeight" runat="server" />
 </form>
 </body>

@@ -11,14 +11,14 @@
 <asp:Label ID="Label4" runat="server" />
 <asp:DropDownList ID="ddlDataView" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label6" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
-<asp:ImageButton ID="btOut" runat="server" />
-<asp:ImageButton ID="btAllout" runat="server" />
-<asp:ImageButton ID="btIn" runat="server" />
-<asp:ImageButton ID="btInAll" runat="server" />
-<asp:ImageButton ID="btNext" runat="server" />
-<asp:ImageButton ID="btUpItem" runat="server" />
-<asp:ImageButton ID="btDownItem" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="打开" />
+<asp:ImageButton ID="btOut" runat="server" AlternateText="添加" />
+<asp:ImageButton ID="btAllout" runat="server" AlternateText="全部添加" />
+<asp:ImageButton ID="btIn" runat="server" AlternateText="移除" />
+<asp:ImageButton ID="btInAll" runat="server" AlternateText="全部移除" />
+<asp:ImageButton ID="btNext" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="btUpItem" runat="server" AlternateText="上移" />
+<asp:ImageButton ID="btDownItem" runat="server" AlternateText="下移" />
 </form>
 </body>
 </html>

@@ -15,14 +15,14 @@
 <asp:RadioButtonList ID="rblSortType" runat="server" />
 <asp:ListBox ID="lbSortList" runat="server" />
 <asp:DropDownList ID="ddlGroupField" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="ImageButton4" runat="server" />
-<asp:ImageButton ID="ImageButton5" runat="server" />
-<asp:ImageButton ID="ImageButton6" runat="server" />
-<asp:ImageButton ID="ImageButton7" runat="server" />
-<asp:ImageButton ID="btnNext" runat="server" />
-<asp:ImageButton ID="btUpItem" runat="server" />
-<asp:ImageButton ID="btDownItem" runat="server" />
-<asp:ImageButton ID="Button1" runat="server" />
+<asp:ImageButton ID="ImageButton4" runat="server" AlternateText="分组上移" />
+<asp:ImageButton ID="ImageButton5" runat="server" AlternateText="分组下移" />
+<asp:ImageButton ID="ImageButton6" runat="server" AlternateText="分组移除" />
+<asp:ImageButton ID="ImageButton7" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="btnNext" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="btUpItem" runat="server" AlternateText="排序上移" />
+<asp:ImageButton ID="btDownItem" runat="server" AlternateText="排序下移" />
+<asp:ImageButton ID="Button1" runat="server" AlternateText="排序移除" />
 <asp:ListBox ID="lbGroupField" runat="server" />
 </form>
 </body>

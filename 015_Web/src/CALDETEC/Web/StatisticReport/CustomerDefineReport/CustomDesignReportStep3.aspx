@@ -26,17 +26,17 @@
 <asp:Label ID="Label9" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
-<asp:ImageButton ID="btnAdd" runat="server" />
+<asp:ImageButton ID="btnAdd" runat="server" AlternateText="添加" />
 <asp:Label ID="Label8" runat="server" />
 <asp:TextBox ID="tbPageWidth" runat="server" />
 <asp:Label ID="Label13" runat="server" />
 <asp:TextBox ID="tbPageHeight" runat="server" />
 <asp:Label ID="Label14" runat="server" />
-<asp:ImageButton ID="btnRemove" runat="server" />
-<asp:ImageButton ID="btOutToExcel" runat="server" />
-<asp:ImageButton ID="btnPreview" runat="server" />
-<asp:ImageButton ID="btnNext" runat="server" />
-<asp:ImageButton ID="btnPrior" runat="server" />
+<asp:ImageButton ID="btnRemove" runat="server" AlternateText="移除" />
+<asp:ImageButton ID="btOutToExcel" runat="server" AlternateText="导出" />
+<asp:ImageButton ID="btnPreview" runat="server" AlternateText="预览" />
+<asp:ImageButton ID="btnNext" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="btnPrior" runat="server" AlternateText="上一步" />
 </form>
 </body>
 </html>

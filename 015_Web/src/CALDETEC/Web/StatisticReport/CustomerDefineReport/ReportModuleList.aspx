@@ -11,8 +11,8 @@
 <asp:DropDownList ID="ddlStatement" runat="server" />
 <asp:Label ID="Label7" runat="server" />
 <asp:TextBox ID="tbValue" runat="server" />
-<asp:ImageButton ID="btAdd" runat="server" />
-<asp:ImageButton ID="btRemove" runat="server" />
+<asp:ImageButton ID="btAdd" runat="server" AlternateText="添加" />
+<asp:ImageButton ID="btRemove" runat="server" AlternateText="移除" />
 <asp:ListBox ID="lbStatement" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label14" runat="server" />
@@ -30,12 +30,12 @@
 <asp:TextBox ID="tbPageRight" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:TextBox ID="tbTableLines" runat="server" />
-<asp:ImageButton ID="btPrintView" runat="server" />
-<asp:ImageButton ID="btnAddModule" runat="server" />
-<asp:ImageButton ID="btnNext" runat="server" />
+<asp:ImageButton ID="btPrintView" runat="server" AlternateText="预览" />
+<asp:ImageButton ID="btnAddModule" runat="server" AlternateText="新增" />
+<asp:ImageButton ID="btnNext" runat="server" AlternateText="下一步" />
 <asp:DropDownList ID="ddlDesignReportModal" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:ImageButton ID="ibtDel" runat="server" />
+<asp:ImageButton ID="ibtDel" runat="server" AlternateText="删除" />
 <asp:Label ID="Label15" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 </form>

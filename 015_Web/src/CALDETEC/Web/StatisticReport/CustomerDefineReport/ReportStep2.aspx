@@ -16,15 +16,15 @@
 <asp:ListBox ID="lbGroupField" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:TextBox ID="tbDataView" runat="server" />
-<asp:ImageButton ID="btnPrior" runat="server" />
-<asp:ImageButton ID="btNext" runat="server" />
+<asp:ImageButton ID="btnPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="btNext" runat="server" AlternateText="下一步" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:ImageButton ID="ibtRemoveGroup" runat="server" />
-<asp:ImageButton ID="ibtUpGroup" runat="server" />
-<asp:ImageButton ID="ibtDownGroup" runat="server" />
-<asp:ImageButton ID="ibtUpOrder" runat="server" />
-<asp:ImageButton ID="ibtDownOrder" runat="server" />
-<asp:ImageButton ID="ibtRemoveOrder" runat="server" />
+<asp:ImageButton ID="ibtRemoveGroup" runat="server" AlternateText="分组移除" />
+<asp:ImageButton ID="ibtUpGroup" runat="server" AlternateText="分组上移" />
+<asp:ImageButton ID="ibtDownGroup" runat="server" AlternateText="分组下移" />
+<asp:ImageButton ID="ibtUpOrder" runat="server" AlternateText="排序上移" />
+<asp:ImageButton ID="ibtDownOrder" runat="server" AlternateText="排序下移" />
+<asp:ImageButton ID="ibtRemoveOrder" runat="server" AlternateText="排序移除" />
 <asp:ListBox ID="lstOrderField" runat="server" />
 <asp:ListBox ID="lstGroupField" runat="server" />
 <asp:ListBox ID="lstFmt" runat="server" />

@@ -11,8 +11,8 @@
 <asp:DropDownList ID="ddlStatement" runat="server" />
 <asp:Label ID="Label7" runat="server" />
 <asp:TextBox ID="tbValue" runat="server" />
-<asp:ImageButton ID="btAdd" runat="server" />
-<asp:ImageButton ID="btRemove" runat="server" />
+<asp:ImageButton ID="btAdd" runat="server" AlternateText="添加" />
+<asp:ImageButton ID="btRemove" runat="server" AlternateText="移除" />
 <asp:ListBox ID="lbStatement" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label14" runat="server" />
@@ -30,10 +30,10 @@
 <asp:TextBox ID="tbPageRight" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:TextBox ID="tbTableLines" runat="server" />
-<asp:ImageButton ID="btPrintView" runat="server" />
+<asp:ImageButton ID="btPrintView" runat="server" AlternateText="预览" />
 <asp:TextBox ID="tbDataView" runat="server" />
-<asp:ImageButton ID="btnPrior" runat="server" />
-<asp:ImageButton ID="btNext" runat="server" />
+<asp:ImageButton ID="btnPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="btNext" runat="server" AlternateText="下一步" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
 </form>
 </body>

@@ -117,6 +117,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 						sURL1 += "?nCompanyID="+nCompany.ToString()+"&ReturnUrl=../StatisticReport/CustomerReport/CustomerReportMain.aspx";
 					imgUrl1.NavigateUrl = sURL1;
 					imgUrl1.ImageUrl = "../../images/report_normal.gif";
+					imgUrl1.Text = rSystemReportList[i].sReportName;
 					tbcImage1.Controls.Add(imgUrl1);
 					tbrImageUrl.Cells.Add(tbcImage1);
 
@@ -144,6 +145,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 						sURL2 += "?nCompanyID="+nCompany.ToString()+"&ReturnUrl=../StatisticReport/CustomerReport/CustomerReportMain.aspx";
 					imgUrl2.NavigateUrl = sURL2;
 					imgUrl2.ImageUrl = "../../images/report_normal1.gif";
+					imgUrl2.Text = rSystemReportList[i+1].sReportName;
 					tbcImage2.Controls.Add(imgUrl2);
 					}
 					tbrImageUrl.Cells.Add(tbcImage2);
@@ -173,6 +175,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 						sURL3 += "?nCompanyID="+nCompany.ToString()+"&ReturnUrl=../StatisticReport/CustomerReport/CustomerReportMain.aspx";
 					imgUrl3.NavigateUrl = sURL3;
 					imgUrl3.ImageUrl = "../../images/report_normal1.gif";
+					imgUrl3.Text = rSystemReportList[i+2].sReportName;
 					tbcImage3.Controls.Add(imgUrl3);
 					}
 					tbrImageUrl.Cells.Add(tbcImage3);
@@ -202,6 +205,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 						sURL4 += "?nCompanyID="+nCompany.ToString()+"&ReturnUrl=../StatisticReport/CustomerReport/CustomerReportMain.aspx";
 					imgUrl4.NavigateUrl =sURL4;
 					imgUrl4.ImageUrl = "../../images/report_normal1.gif";
+					imgUrl4.Text = rSystemReportList[i+3].sReportName;
 					tbcImage4.Controls.Add(imgUrl4);
 					}
 					tbrImageUrl.Cells.Add(tbcImage4);

@@ -7,11 +7,11 @@
 <asp:DataList ID="dltCustAddr" runat="server" />
 <asp:DataGrid ID="dgdAddr" runat="server" />
 <asp:TextBox ID="txtnCurPageNo" runat="server" />
-<asp:LinkButton ID="btnFirst" runat="server" />
-<asp:LinkButton ID="btnPrior" runat="server" />
-<asp:LinkButton ID="btnNext" runat="server" />
-<asp:LinkButton ID="lnkPrint" runat="server" />
-<asp:LinkButton ID="btnLast" runat="server" />
+<asp:LinkButton ID="btnFirst" runat="server" Text="首页" />
+<asp:LinkButton ID="btnPrior" runat="server" Text="上一页" />
+<asp:LinkButton ID="btnNext" runat="server" Text="下一页" />
+<asp:LinkButton ID="lnkPrint" runat="server" Text="打印" />
+<asp:LinkButton ID="btnLast" runat="server" Text="末页" />
 </form>
 </body>
 </html>

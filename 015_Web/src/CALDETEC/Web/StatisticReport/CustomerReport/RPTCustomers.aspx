@@ -13,8 +13,8 @@
 <asp:RangeValidator ID="rngStatStart" runat="server" ControlToValidate="txtStatStart" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
 <asp:RangeValidator ID="rngStatEnd" runat="server" ControlToValidate="txtStatEnd" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="结束日期不是有效的日期！" />
 <asp:Label ID="lblRptName" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtStatEnd" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:TextBox ID="txtStatStart" runat="server" />

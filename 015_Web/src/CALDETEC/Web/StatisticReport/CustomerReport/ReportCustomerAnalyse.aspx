@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblTitle" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:Label ID="lbldgd" runat="server" />
 <asp:TextBox ID="txtType" runat="server" />

@@ -6,7 +6,7 @@
 <asp:Label ID="lblStartDate" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="1">日</asp:ListItem><asp:ListItem Value="2">周</asp:ListItem><asp:ListItem Value="3">月</asp:ListItem><asp:ListItem Value="4">季</asp:ListItem><asp:ListItem Value="5">半年</asp:ListItem><asp:ListItem Value="6">年</asp:ListItem></asp:DropDownList>
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:Label ID="lblEndDate" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblData" runat="server" />

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblStartDate" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">日</asp:ListItem><asp:ListItem Value="2">周</asp:ListItem><asp:ListItem Value="3">月</asp:ListItem><asp:ListItem Value="4">季</asp:ListItem><asp:ListItem Value="5">半年</asp:ListItem><asp:ListItem Value="6">年</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlEventType" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">所有</asp:ListItem><asp:ListItem Value="2">来电</asp:ListItem><asp:ListItem Value="3">来访</asp:ListItem></asp:DropDownList>

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblTitle" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />
 <asp:TextBox ID="txtBuildingID" runat="server" />
@@ -15,10 +15,10 @@
 <asp:TextBox ID="txtProjectID" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 <asp:TextBox ID="txtLocation" runat="server" />
-<asp:ImageButton ID="ibtHistoryback" runat="server" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
 <asp:TextBox ID="txtHistoryUrl" runat="server" />
 <asp:Table ID="tblHead" runat="server" />
-<asp:ImageButton ID="ibtSet" runat="server" />
+<asp:ImageButton ID="ibtSet" runat="server" AlternateText="设置" />
 <div id="Div2" runat="server"></div>
 <uc1:UCCustomField ID="MyUCCustomField" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />

@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:DropDownList ID="ddlRegion" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <uc1:Project ID="UCProject" runat="server" />
 <asp:Label ID="lblRegion" runat="server" />
 <asp:Label ID="lblData" runat="server" />

@@ -8,7 +8,7 @@
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:Label ID="lblData" runat="server" />
 <uc1:Project ID="UCProject" runat="server" />
 </form>

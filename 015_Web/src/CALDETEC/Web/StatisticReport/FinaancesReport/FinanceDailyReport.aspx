@@ -6,8 +6,8 @@
 <asp:Label ID="lblProject" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblStatContact" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:RangeValidator ID="rgvDate" runat="server" Visible="false" />
 <asp:ValidationSummary ID="vdsSaleStat" runat="server" />
 <asp:Label ID="lblSalesdailyReportTitle" runat="server" />

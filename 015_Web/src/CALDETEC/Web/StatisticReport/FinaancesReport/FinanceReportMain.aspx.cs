@@ -146,6 +146,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 
 					hlReport.NavigateUrl = myUrl;
 					hlReport.ImageUrl = "../../images/report_normal.gif";
+					hlReport.Text = objSystemReports[i].sReportName;
 					oCellReport.Controls.Add(hlReport);
 
 					oTrReport.Cells.Add(oCellReport);
@@ -181,6 +182,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 
 						hlReport.NavigateUrl = myUrl;
 						hlReport.ImageUrl = "../../images/report_normal1.gif";
+						hlReport.Text = objSystemReports[i + 1].sReportName;
 						oCellReport2.Controls.Add(hlReport);
 					}
 
@@ -216,6 +218,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 
 						hlReport.NavigateUrl = myUrl;
 						hlReport.ImageUrl = "../../images/report_normal1.gif";
+						hlReport.Text = objSystemReports[i + 2].sReportName;
 						oCellReport3.Controls.Add(hlReport);
 					}
 
@@ -250,6 +253,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 
 						hlReport.NavigateUrl = myUrl;
 						hlReport.ImageUrl = "../../images/report_normal1.gif";
+						hlReport.Text = objSystemReports[i + 3].sReportName;
 						oCellReport4.Controls.Add(hlReport);
 					}
 

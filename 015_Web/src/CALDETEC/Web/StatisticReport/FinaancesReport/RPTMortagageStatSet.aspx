@@ -16,7 +16,7 @@
 <asp:TextBox ID="txtTimeFm" runat="server" />
 <asp:TextBox ID="txtTimeTo" runat="server" />
 <asp:Label ID="lblMortagageStatRpt" runat="server" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 </form>
 </body>
 </html>

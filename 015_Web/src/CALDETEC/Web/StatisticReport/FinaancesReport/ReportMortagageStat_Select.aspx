@@ -4,7 +4,7 @@
 <head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:Label ID="lblData" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />

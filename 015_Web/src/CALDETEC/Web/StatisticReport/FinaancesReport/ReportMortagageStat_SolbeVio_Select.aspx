@@ -6,7 +6,7 @@
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:DropDownList ID="ddlProjectID" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:Label ID="lblData" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:DropDownList ID="ddlRegion" runat="server" />

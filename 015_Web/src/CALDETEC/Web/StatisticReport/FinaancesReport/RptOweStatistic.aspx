@@ -8,7 +8,7 @@
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" />
 <div id="DivSaleData" runat="server"></div>
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="Label4" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:Label ID="Label1" runat="server" />
@@ -24,7 +24,7 @@
 <asp:DropDownList ID="ddlPeriod" runat="server" />
 <asp:Label ID="lblProduct" runat="server" />
 <asp:DropDownList ID="ddlProduct" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 </form>
 </body>
 </html>

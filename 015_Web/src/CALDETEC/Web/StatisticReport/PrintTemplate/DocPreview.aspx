@@ -7,13 +7,13 @@
 <asp:Panel ID="pnlDoc" runat="server" />
 <asp:Label ID="lblVersion" runat="server" />
 <asp:DropDownList ID="ddlDocType" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="btnSaveData" runat="server" />
-<asp:ImageButton ID="btnAdjust" runat="server" />
-<asp:ImageButton ID="btnPrint" runat="server" />
+<asp:ImageButton ID="btnSaveData" runat="server" AlternateText="保存数据" />
+<asp:ImageButton ID="btnAdjust" runat="server" AlternateText="调整" />
+<asp:ImageButton ID="btnPrint" runat="server" AlternateText="打印" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="btnSaveLocation" runat="server" />
+<asp:ImageButton ID="btnSaveLocation" runat="server" AlternateText="保存位置" />
 <asp:DataGrid ID="dgPage" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="nDocumentPageNum" /><asp:BoundColumn DataField="sBackImage" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtDataObjectID" runat="server" />
 <asp:TextBox ID="txtValue" runat="server" />

@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:DropDownList ID="ddlDocType" runat="server" />
 <asp:DropDownList ID="ddlDocType1" runat="server" />
-<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 <asp:TextBox ID="txtLink" runat="server" />
 </form>
 </body>

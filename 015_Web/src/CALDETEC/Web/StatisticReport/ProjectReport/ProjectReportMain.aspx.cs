@@ -119,6 +119,7 @@ namespace CALDETEC.Web.StatisticReport.ProjectReport
 						surl = surl+"?nCompanyID="+nCompanyID.ToString()+"||nProjectID="+nProjectID.ToString()+"&ReturnUrl=../StatisticReport/ProjectReport/ProjectReportMain.aspx?"+"sPageCode="+sPageCode+"||nCompanyID="+nCompanyID.ToString()+"||nProjectID="+nProjectID.ToString(); 
 					hlinkSale.NavigateUrl = surl;
 					hlinkSale.ImageUrl = "../../images/report_normal.gif";
+					hlinkSale.Text = oSysRptDetail[i].sReportName;
 					cellSale.Controls.Add(hlinkSale);
 					tableRow2.Cells.Add(cellSale);
 
@@ -144,6 +145,7 @@ namespace CALDETEC.Web.StatisticReport.ProjectReport
 							surl = surl+"?nCompanyID="+nCompanyID.ToString()+"||nProjectID="+nProjectID.ToString()+"&ReturnUrl=../StatisticReport/ProjectReport/ProjectReportMain.aspx?"+"sPageCode="+sPageCode+"||nCompanyID="+nCompanyID.ToString()+"||nProjectID="+nProjectID.ToString(); 
 						hlinkSale.NavigateUrl = surl;
 						hlinkSale.ImageUrl = "../../images/report_normal1.gif";
+						hlinkSale.Text = oSysRptDetail[i+1].sReportName;
 						cellfringe.Controls.Add(hlinkSale);
 					}
 					tableRow2.Cells.Add(cellfringe);
@@ -171,6 +173,7 @@ namespace CALDETEC.Web.StatisticReport.ProjectReport
 							surl = surl+"?nCompanyID="+nCompanyID.ToString()+"||nProjectID="+nProjectID.ToString()+"&ReturnUrl=../StatisticReport/ProjectReport/ProjectReportMain.aspx?"+"sPageCode="+sPageCode+"||nCompanyID="+nCompanyID.ToString()+"||nProjectID="+nProjectID.ToString(); 
 						hlinkSale.NavigateUrl = surl;
 						hlinkSale.ImageUrl = "../../images/report_normal1.gif";
+						hlinkSale.Text = oSysRptDetail[i+2].sReportName;
 						cellbare_house.Controls.Add(hlinkSale);
 					}
 					tableRow2.Cells.Add(cellbare_house);
@@ -198,6 +201,7 @@ namespace CALDETEC.Web.StatisticReport.ProjectReport
 							surl = surl+"?nCompanyID="+nCompanyID.ToString()+"||nProjectID="+nProjectID.ToString()+"&ReturnUrl=../StatisticReport/ProjectReport/ProjectReportMain.aspx?"+"sPageCode="+sPageCode+"||nCompanyID="+nCompanyID.ToString()+"||nProjectID="+nProjectID.ToString(); 
 						hlinkSale.NavigateUrl = surl;
 						hlinkSale.ImageUrl = "../../images/report_normal1.gif";
+						hlinkSale.Text = oSysRptDetail[i+3].sReportName;
 						cellResSaler.Controls.Add(hlinkSale);
 					}
 					tableRow2.Cells.Add(cellResSaler);

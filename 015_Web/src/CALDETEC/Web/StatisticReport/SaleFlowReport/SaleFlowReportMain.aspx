@@ -8,11 +8,11 @@
 <asp:HyperLink ID="HyperLink4" runat="server" />
 <asp:HyperLink ID="HyperLink5" runat="server" />
 <asp:Image ID="Image2" runat="server" />
-<asp:LinkButton ID="LinkButton1" runat="server" />
+<asp:LinkButton ID="LinkButton1" runat="server" Text="第一栏" />
 <asp:Image ID="Image3" runat="server" />
-<asp:LinkButton ID="LinkButton2" runat="server" />
+<asp:LinkButton ID="LinkButton2" runat="server" Text="第二栏" />
 <asp:Image ID="Image4" runat="server" />
-<asp:LinkButton ID="LinkButton3" runat="server" />
+<asp:LinkButton ID="LinkButton3" runat="server" Text="第三栏" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:HyperLink ID="HyperLink8" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />

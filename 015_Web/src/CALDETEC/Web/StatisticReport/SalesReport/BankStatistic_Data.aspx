@@ -6,9 +6,9 @@
 <form runat="server">
 <asp:TextBox ID="Textbox1" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
-<asp:ImageButton ID="ibtHistoryback" runat="server" />
-<asp:ImageButton ID="ibtSet" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
+<asp:ImageButton ID="ibtSet" runat="server" AlternateText="设置" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:TextBox ID="txtLocation" runat="server" />
 <asp:Table ID="tblHead" runat="server" />

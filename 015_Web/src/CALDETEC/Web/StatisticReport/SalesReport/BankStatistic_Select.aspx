@@ -12,7 +12,7 @@
 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBuilding" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 </form>
 </body>
 </html>

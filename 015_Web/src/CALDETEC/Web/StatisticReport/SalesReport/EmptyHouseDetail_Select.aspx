@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblData" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <uc1:Project ID="UCProject" runat="server" />
 </form>
 </body>

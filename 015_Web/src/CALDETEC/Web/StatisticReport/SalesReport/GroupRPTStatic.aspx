@@ -9,8 +9,8 @@
 <asp:DropDownList ID="ddlSaleState" runat="server"><asp:ListItem Value="3">临定</asp:ListItem><asp:ListItem Value="4">足定</asp:ListItem><asp:ListItem Value="7">签约</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label24" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblRptName" runat="server" />
 <asp:Label ID="lblGroupName" runat="server" />
 <asp:TextBox ID="txtGroupName" runat="server" />

@@ -124,6 +124,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					
 					hlink2.NavigateUrl=sUrl;         
 		            hlink2.ImageUrl="../../images/report_normal.gif"; 
+		            hlink2.Text=info[i].sReportName;
 					
 					tcBody.Controls.Add(hlink2);
 					trBody2.Cells.Add(tcBody);
@@ -151,6 +152,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				
 						hlink2.NavigateUrl=sUrl;         
 						hlink2.ImageUrl="../../images/report_normal1.gif"; 
+						hlink2.Text=info[i+1].sReportName;
 				
 						tcBody1.Controls.Add(hlink2);
 					}
@@ -184,6 +186,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				
 						hlink2.NavigateUrl=sUrl;         
 						hlink2.ImageUrl="../../images/report_normal1.gif"; 
+						hlink2.Text=info[i+2].sReportName;
 				
 						tcBody2.Controls.Add(hlink2);
 					}
@@ -212,6 +215,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				
 						hlink2.NavigateUrl=sUrl;         
 						hlink2.ImageUrl="../../images/report_normal1.gif"; 
+						hlink2.Text=info[i+3].sReportName;
 				
 						tcBody3.Controls.Add(hlink2);
 					}

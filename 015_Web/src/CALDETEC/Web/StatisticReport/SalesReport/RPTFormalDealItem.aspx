@@ -31,8 +31,8 @@
 <asp:DropDownList ID="ddlSaleState" runat="server" />
 <asp:Label ID="Label10" runat="server" />
 <asp:DropDownList ID="ddlPeriod" DataValueField="nID" DataTextField="sPeriodName" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="ibtGO" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblRptName" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgdMortagageStat" runat="server" />
-<asp:ImageButton ID="ibtOutToExcel" runat="server" />
+<asp:ImageButton ID="ibtOutToExcel" runat="server" AlternateText="导出" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:TextBox ID="txtProject" runat="server" />
 <asp:TextBox ID="txtTimeTo" runat="server" />

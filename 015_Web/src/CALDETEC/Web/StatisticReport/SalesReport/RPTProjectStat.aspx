@@ -3,26 +3,26 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" AlternateText="第一栏" />
 <asp:Panel ID="PanPage11" runat="server" />
 <asp:DataGrid ID="dgdSalesReport" runat="server" />
 <asp:Panel ID="PanPage1" runat="server" />
 <asp:Image ID="Image1" runat="server" />
-<asp:ImageButton ID="btnPage2" runat="server" />
+<asp:ImageButton ID="btnPage2" runat="server" AlternateText="客户成交率趋势" />
 <asp:Panel ID="PanPage21" runat="server" />
 <asp:Label ID="lblDaySale" runat="server" />
 <asp:Label ID="lblDaySincerSale" runat="server" />
 <asp:Panel ID="PanPage2" runat="server" />
 <asp:Image ID="Image2" runat="server" />
-<asp:ImageButton ID="btnPage3" runat="server" />
+<asp:ImageButton ID="btnPage3" runat="server" AlternateText="客户数量走势" />
 <asp:Panel ID="PanPage31" runat="server" />
 <asp:Label ID="lblSaleTotalAnaly" runat="server" />
 <asp:Label ID="lblSinereSaleTotal" runat="server" />
 <asp:Panel ID="PanPage3" runat="server" />
 <asp:Image ID="Image3" runat="server" />
-<asp:ImageButton ID="btnPage4" runat="server" />
+<asp:ImageButton ID="btnPage4" runat="server" AlternateText="销售比较分析" />
 <asp:Panel ID="PanPage41" runat="server" />
 <asp:Label ID="lblSaleRate" runat="server" />
 <asp:Label ID="lblAveragePrice" runat="server" />
@@ -31,7 +31,7 @@
 <asp:DropDownList ID="ddlMonth" runat="server" />
 <asp:DropDownList ID="ddlYearEnd" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlMonthEnd" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:DropDownList ID="ddlSalesPointID" runat="server" />
 <asp:Label ID="lblTital" runat="server" />
 <asp:Label ID="lblProject" runat="server" />

@@ -19,8 +19,8 @@
 <asp:TextBox ID="txtStatStart" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:TextBox ID="txtStatEnd" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="Label11" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />

@@ -8,8 +8,8 @@
 <asp:Label ID="Label5" runat="server" />
 <asp:DropDownList ID="ddlYear" runat="server" />
 <asp:DropDownList ID="ddlMonth" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblRptName" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />

@@ -6,8 +6,8 @@
 <asp:Label ID="Label9" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label5" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblRptName" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:DataGrid ID="dgdSale" runat="server"><Columns><asp:BoundColumn /></Columns></asp:DataGrid>

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:TextBox ID="txtCustomerName" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtLocation" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
 <div id="DivSaleData" runat="server"></div>
@@ -13,7 +13,7 @@
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:Label ID="lblData" runat="server" />
 <uc1:Project ID="UCProject" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 </form>
 </body>
 </html>

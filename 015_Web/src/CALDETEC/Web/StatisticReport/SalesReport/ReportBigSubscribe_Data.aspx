@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lbltable" runat="server" />
 <asp:TextBox ID="txtBuildingID" runat="server" />
 <asp:TextBox ID="txtProjectID" runat="server" />
@@ -16,8 +16,8 @@
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:TextBox ID="txtLocation" runat="server" />
-<asp:ImageButton ID="ibtHistoryback" runat="server" />
-<asp:ImageButton ID="ibtSet" runat="server" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
+<asp:ImageButton ID="ibtSet" runat="server" AlternateText="设置" />
 <asp:Table ID="tblHead" runat="server" />
 <uc1:UCCustomField ID="MyUCCustomField" runat="server" />
 <div id="Div2" runat="server"></div>

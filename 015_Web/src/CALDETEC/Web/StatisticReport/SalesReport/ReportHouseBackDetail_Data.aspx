@@ -7,9 +7,9 @@
 <div id="Div2" runat="server"></div>
 <div id="DivSaleData" runat="server"></div>
 <uc1:UCCustomField ID="MyUCCustomField" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
-<asp:ImageButton ID="ibtHistoryback" runat="server" />
-<asp:ImageButton ID="ibtSet" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
+<asp:ImageButton ID="ibtSet" runat="server" AlternateText="设置" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />

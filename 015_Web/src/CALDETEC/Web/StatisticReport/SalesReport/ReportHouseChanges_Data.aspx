@@ -5,9 +5,9 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblTitle" runat="server" />
-<asp:ImageButton ID="ibtHistoryback" runat="server" />
-<asp:ImageButton ID="ibtSet" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
+<asp:ImageButton ID="ibtSet" runat="server" AlternateText="设置" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:TextBox ID="txtLocation" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />

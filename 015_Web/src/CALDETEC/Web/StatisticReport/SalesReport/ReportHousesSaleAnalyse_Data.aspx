@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblTitle" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />
 <asp:TextBox ID="txtGroupName" runat="server" />
@@ -16,8 +16,8 @@
 <div id="DivSaleData" runat="server"></div>
 <asp:TextBox ID="txtStatisticPoint" runat="server" />
 <asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:ImageButton ID="ibtHistoryback" runat="server" />
-<asp:ImageButton ID="ibtSet" runat="server" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
+<asp:ImageButton ID="ibtSet" runat="server" AlternateText="设置" />
 <asp:TextBox ID="txtLocation" runat="server" />
 <asp:Table ID="tblHead" runat="server" />
 <asp:TextBox ID="txtProjectID" runat="server" />

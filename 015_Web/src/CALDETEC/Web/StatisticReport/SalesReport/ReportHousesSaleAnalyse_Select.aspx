@@ -13,7 +13,7 @@
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:DropDownList ID="ddlRegion" runat="server" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 </form>
 </body>
 </html>

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblTitle" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:Table ID="tbl1" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />
@@ -19,8 +19,8 @@
 <asp:TextBox ID="txtType" runat="server" />
 <asp:TextBox ID="txtLocation" runat="server" />
 <asp:Table ID="tblHead" runat="server" />
-<asp:ImageButton ID="ibtSet" runat="server" />
-<asp:ImageButton ID="ibtHistoryback" runat="server" />
+<asp:ImageButton ID="ibtSet" runat="server" AlternateText="设置" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
 <uc1:UCCustomField ID="MyUCCustomField" runat="server" />
 <div id="Div2" runat="server"></div>
 </form>

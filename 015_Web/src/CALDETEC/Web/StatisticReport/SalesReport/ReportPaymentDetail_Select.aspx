@@ -4,7 +4,7 @@
 <head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:Label ID="lblData" runat="server" />
 <asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtCustomerName" runat="server" />

@@ -5,15 +5,15 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblTitle" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:TextBox ID="txtProjectID" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />
-<asp:ImageButton ID="ibtHistoryback" runat="server" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
 <asp:TextBox ID="txtHistoryUrl" runat="server" />
-<asp:ImageButton ID="ibtSet" runat="server" />
+<asp:ImageButton ID="ibtSet" runat="server" AlternateText="设置" />
 <asp:Table ID="tblHead" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 <asp:TextBox ID="txtLocation" runat="server" />

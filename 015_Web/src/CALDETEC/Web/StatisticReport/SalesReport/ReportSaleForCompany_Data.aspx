@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblTitle" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
@@ -16,7 +16,7 @@
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="lblFirst" runat="server" />
 <asp:Panel ID="PanPage2" runat="server" />
-<asp:ImageButton ID="ibtHistoryback" runat="server" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
 <asp:TextBox ID="txtHistoryUrl" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 </form>

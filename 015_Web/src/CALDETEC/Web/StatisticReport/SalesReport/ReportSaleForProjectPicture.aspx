@@ -17,7 +17,7 @@
 <asp:TextBox ID="txtCompanyID" runat="server" />
 <asp:TextBox ID="txtReportLevel" runat="server" />
 <asp:TextBox ID="txtStatLevel" runat="server" />
-<asp:ImageButton ID="ibtHistoryback" runat="server" />
+<asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
 <asp:TextBox ID="txtHistoryUrl" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 </form>

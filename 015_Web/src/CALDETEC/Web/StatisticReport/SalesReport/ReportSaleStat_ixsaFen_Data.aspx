@@ -9,7 +9,7 @@
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtRegionID" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:DataGrid ID="dgdReport" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 <asp:DataGrid ID="dgdLastSaleTitle" runat="server" />

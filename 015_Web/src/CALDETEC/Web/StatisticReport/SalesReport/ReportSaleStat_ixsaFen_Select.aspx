@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPeriodID" runat="server" />
 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />

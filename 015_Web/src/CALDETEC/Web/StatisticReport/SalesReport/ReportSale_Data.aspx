@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lbltable" runat="server" />
 <asp:TextBox ID="txtProjectID" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="1">日报</asp:ListItem><asp:ListItem Value="2">周报</asp:ListItem><asp:ListItem Value="3">月报</asp:ListItem><asp:ListItem Value="4">季报</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />

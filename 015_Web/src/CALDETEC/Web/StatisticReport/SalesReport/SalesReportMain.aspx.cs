@@ -109,6 +109,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						sUrl+="?nCompanyID="+nCompanyID.ToString()+"&ReturnUrl=../StatisticReport/SalesReport/SalesReportMain.aspx";
 					hl1.NavigateUrl=sUrl;
 					hl1.ImageUrl="../../images/report_normal.gif";
+					hl1.Text=SRDetail[i].sReportName;
 					tcInfo1.Controls.Add(hl1);
 					trInfo.Cells.Add(tcInfo1);
 
@@ -134,6 +135,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 							sUrl+="?nCompanyID="+nCompanyID.ToString()+"&ReturnUrl=../StatisticReport/SalesReport/SalesReportMain.aspx";
 						hl1.NavigateUrl=sUrl;
 						hl1.ImageUrl="../../images/report_normal1.gif";
+						hl1.Text=SRDetail[i+1].sReportName;
 						tcInfo2.Controls.Add(hl1);
 					}
 					trInfo.Cells.Add(tcInfo2);
@@ -161,6 +163,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 							sUrl+="?nCompanyID="+nCompanyID.ToString()+"&ReturnUrl=../StatisticReport/SalesReport/SalesReportMain.aspx";
 						hl1.NavigateUrl=sUrl;
 						hl1.ImageUrl="../../images/report_normal1.gif";
+						hl1.Text=SRDetail[i+2].sReportName;
 						tcInfo3.Controls.Add(hl1);
 					}
 					trInfo.Cells.Add(tcInfo3);
@@ -188,6 +191,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 							sUrl+="?nCompanyID="+nCompanyID.ToString()+"&ReturnUrl=../StatisticReport/SalesReport/SalesReportMain.aspx";
 						hl1.NavigateUrl=sUrl;
 						hl1.ImageUrl="../../images/report_normal1.gif";
+						hl1.Text=SRDetail[i+3].sReportName;
 						tcInfo4.Controls.Add(hl1);
 					}
 					trInfo.Cells.Add(tcInfo4);

@@ -6,7 +6,7 @@
 <asp:Label ID="lblProject" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblStatContact" runat="server" />
-<asp:ImageButton ID="ibtConcertToExcel" runat="server" />
+<asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblSalesdailyReportTitle" runat="server" />
 <asp:TextBox ID="txtnStatDatetimeType" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
@@ -27,7 +27,7 @@
 <asp:DataGrid ID="dgdCanceHouse" runat="server" />
 <asp:DataGrid ID="dgdSalesAccount" runat="server" />
 <asp:TextBox ID="txtdtBeginDate" runat="server" />
-<asp:ImageButton ID="ibtGO" runat="server" />
+<asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtEndDate" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 </form>

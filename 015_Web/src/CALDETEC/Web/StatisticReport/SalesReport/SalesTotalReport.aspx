@@ -11,29 +11,29 @@
 <asp:Label ID="lblTital" runat="server" />
 <asp:TextBox ID="txtTotalType" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" AlternateText="第一栏" />
 <asp:Panel ID="PanPage11" runat="server" />
 <asp:Panel ID="PanPage1" runat="server" />
 <asp:Image ID="Image1" runat="server" />
-<asp:ImageButton ID="btnPage2" runat="server" />
+<asp:ImageButton ID="btnPage2" runat="server" AlternateText="第二栏" />
 <asp:Panel ID="PanPage21" runat="server" />
 <asp:Label ID="lblDaySale" runat="server" />
 <asp:Label ID="lblDaySincerSale" runat="server" />
 <asp:Panel ID="PanPage2" runat="server" />
 <asp:Image ID="Image2" runat="server" />
-<asp:ImageButton ID="btnPage3" runat="server" />
+<asp:ImageButton ID="btnPage3" runat="server" AlternateText="第三栏" />
 <asp:Panel ID="PanPage31" runat="server" />
 <asp:Label ID="lblSaleTotalAnaly" runat="server" />
 <asp:Label ID="lblSinereSaleTotal" runat="server" />
 <asp:Panel ID="PanPage3" runat="server" />
 <asp:Image ID="Image3" runat="server" />
-<asp:ImageButton ID="btnPage4" runat="server" />
+<asp:ImageButton ID="btnPage4" runat="server" AlternateText="第四栏" />
 <asp:Panel ID="PanPage41" runat="server" />
 <asp:Panel ID="PanPage4" runat="server" />
 <asp:Label ID="lblSaleRate" runat="server" />
 <asp:Label ID="lblAveragePrice" runat="server" />
 <asp:DropDownList ID="ddlSalesPointID" runat="server" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:DropDownList ID="ddlTotalType" runat="server"><asp:ListItem Value="1">区域</asp:ListItem><asp:ListItem Value="2">楼栋</asp:ListItem><asp:ListItem Value="3">户型</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />

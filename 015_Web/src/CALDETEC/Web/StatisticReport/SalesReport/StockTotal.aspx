@@ -16,7 +16,7 @@
 <asp:DropDownList ID="ddlBuildID" runat="server" />
 <asp:DropDownList ID="ddlPeriodID" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdSalesReport" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label8" runat="server" />
@@ -28,7 +28,7 @@
 <asp:TextBox ID="txtEndUseArea" runat="server" Text="0" />
 <asp:TextBox ID="txtBeginBuildArea" runat="server" Text="0" />
 <asp:TextBox ID="txtEndBuildArea" runat="server" Text="0" />
-<asp:ImageButton ID="ibtOutExecl" runat="server" />
+<asp:ImageButton ID="ibtOutExecl" runat="server" AlternateText="导出" />
 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
 </form>

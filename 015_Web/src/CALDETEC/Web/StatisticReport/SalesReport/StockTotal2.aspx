@@ -22,10 +22,10 @@
 <asp:TextBox ID="txtEndUseArea" runat="server" Text="0" />
 <asp:TextBox ID="txtBeginBuildArea" runat="server" Text="0" />
 <asp:TextBox ID="txtEndBuildArea" runat="server" Text="0" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:DataGrid ID="dgdSalesReport" runat="server" />
-<asp:ImageButton ID="ibtOutExecl" runat="server" />
+<asp:ImageButton ID="ibtOutExecl" runat="server" AlternateText="导出" />
 <div id="DivSaleData" runat="server"></div>
 </form>
 </body>
