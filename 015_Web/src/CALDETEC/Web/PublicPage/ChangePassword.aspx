@@ -3,8 +3,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtExit" runat="server" />
-<asp:ImageButton ID="ibtChange" runat="server" />
+<asp:ImageButton ID="ibtExit" runat="server" AlternateText="返回" />
+<asp:ImageButton ID="ibtChange" runat="server" AlternateText="修改" />
 <asp:TextBox ID="txtSecondPass" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:TextBox ID="txtNewPass" runat="server" />

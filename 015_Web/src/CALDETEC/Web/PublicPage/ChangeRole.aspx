@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgdRole" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRoleID" /><asp:ButtonColumn CommandName="Select" DataTextField="sRoleName" /><asp:BoundColumn DataField="sRoleDescription" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtBack" runat="server" />
+<asp:ImageButton ID="ibtBack" runat="server" AlternateText="返回" />
 </form>
 </body>
 </html>

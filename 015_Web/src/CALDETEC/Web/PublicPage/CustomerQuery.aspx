@@ -13,7 +13,7 @@
 <asp:ValidationSummary ID="ValidationSummary5" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:ImageButton ID="btnPage2" runat="server" />
+<asp:ImageButton ID="btnPage2" runat="server" AlternateText="家庭" />
 <asp:Label ID="lblFamilyStructure" runat="server" />
 <asp:Table ID="tabFamilyStructure" runat="server" />
 <asp:Label ID="lblMarriage" runat="server" />
@@ -26,7 +26,7 @@
 <asp:Panel ID="pnlFamily" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:ImageButton ID="btnPage4" runat="server" />
+<asp:ImageButton ID="btnPage4" runat="server" AlternateText="工作" />
 <asp:Label ID="lblShcool" runat="server" />
 <asp:TextBox ID="txtsGraduatedFrom" runat="server" />
 <asp:Label ID="lblProfession" runat="server" />
@@ -38,7 +38,7 @@
 <asp:Panel ID="pnlWork" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:ImageButton ID="btnPage5" runat="server" />
+<asp:ImageButton ID="btnPage5" runat="server" AlternateText="阶段" />
 <asp:Label ID="lbldlSubjectiveRate" runat="server" />
 <asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
 <asp:TextBox ID="txtdlSubjectiveRateTo" runat="server" />
@@ -50,7 +50,7 @@
 <asp:Panel ID="pnlPhase" runat="server" />
 <asp:Image ID="Image6" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:ImageButton ID="btnBaseInfo" runat="server" />
+<asp:ImageButton ID="btnBaseInfo" runat="server" AlternateText="基本信息" />
 <asp:Label ID="Label8" runat="server" />
 <asp:DropDownList ID="ddlGraduate" runat="server" DataValueField="nID" DataTextField="sParameterCaption" />
 <asp:Label ID="Label1" runat="server" />
@@ -69,14 +69,14 @@
 <asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtRegisteredTimeEnd" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="登记时间不是有效的日期！" />
 <asp:Panel ID="pnlBaseInfo" runat="server" />
 <asp:Panel ID="Panel3" runat="server" />
-<asp:ImageButton ID="btnOK" runat="server" />
-<asp:ImageButton ID="btnCancel" runat="server" />
+<asp:ImageButton ID="btnOK" runat="server" AlternateText="确定" />
+<asp:ImageButton ID="btnCancel" runat="server" AlternateText="取消" />
 <div id="Div1" runat="server"></div>
 <asp:TextBox ID="txtTraceDay" runat="server" />
 <asp:Panel ID="pnlTrace" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="btnTrace" runat="server" />
+<asp:ImageButton ID="btnTrace" runat="server" AlternateText="跟踪" />
 <asp:CheckBox ID="chkTrace" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlEventTypeID" runat="server" />
 </form>

@@ -91,7 +91,7 @@
 <asp:Panel ID="pnlOpportunityaInfo" runat="server" />
 <asp:Panel ID="Panel5" runat="server" />
 <asp:Button ID="Button1" runat="server" />
-<asp:Button ID="Button2" runat="server" />
+<asp:Button ID="Button2" runat="server" Text="添加" />
 <asp:DataGrid ID="DataGrid1" runat="server" />
 </form>
 </body>

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:LinkButton ID="lbtBack" runat="server" />
+<asp:LinkButton ID="lbtBack" runat="server" Text="返回" />
 </form>
 </body>
 </html>

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtBack" runat="server" />
+<asp:ImageButton ID="ibtBack" runat="server" AlternateText="返回" />
 </form>
 </body>
 </html>
