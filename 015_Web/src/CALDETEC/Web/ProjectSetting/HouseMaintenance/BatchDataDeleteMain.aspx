@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="btnChecked" runat="server" />
+<asp:ImageButton ID="btnChecked" runat="server" AlternateText="删除" />
 <asp:TextBox ID="txtnProductType" runat="server" />
 <asp:TextBox ID="txtProductIDSerial" runat="server" />
 <asp:TextBox ID="txtnProjectID" runat="server" />

@@ -13,7 +13,7 @@
 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <div id="Div4" runat="server"></div>
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="btnChecked" runat="server" />
+<asp:ImageButton ID="btnChecked" runat="server" AlternateText="确定" />
 <asp:DropDownList ID="ddlSelectType" runat="server" AutoPostBack="true"><asp:ListItem Value="11">楼栋</asp:ListItem><asp:ListItem Value="1">房间</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem></asp:DropDownList>
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 </form>

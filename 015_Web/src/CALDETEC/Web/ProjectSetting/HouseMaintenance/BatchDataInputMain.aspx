@@ -10,8 +10,8 @@
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtInputValue" runat="server" />
 <asp:TextBox ID="txtSuccess" runat="server" />
-<asp:ImageButton ID="btnChecked" runat="server" />
-<asp:ImageButton ID="btnCancel" runat="server" />
+<asp:ImageButton ID="btnChecked" runat="server" AlternateText="确定" />
+<asp:ImageButton ID="btnCancel" runat="server" AlternateText="取消" />
 <asp:ValidationSummary ID="vdsBatchDataInput" runat="server" />
 <asp:RangeValidator ID="rgvDateTime" runat="server" ControlToValidate="txtInputValue" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="请输入有效的日期！" />
 <asp:RangeValidator ID="rgvInteger" runat="server" ControlToValidate="txtInputValue" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="请输入整数！" />

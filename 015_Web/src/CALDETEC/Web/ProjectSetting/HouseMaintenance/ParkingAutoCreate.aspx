@@ -15,7 +15,7 @@
 <asp:RadioButtonList ID="rblnAllotTypeID" runat="server" AutoPostBack="true"><asp:ListItem Value="1" Selected="True">项目</asp:ListItem><asp:ListItem Value="2">区域</asp:ListItem><asp:ListItem Value="3">楼栋</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblRegion" runat="server" />
 <div id="Div3" runat="server"></div>
-<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:ImageButton ID="ibtDelete" runat="server" />
 <asp:Label ID="lblAllotType" runat="server" />
 <asp:Label ID="lblAllotTypeName" runat="server" />

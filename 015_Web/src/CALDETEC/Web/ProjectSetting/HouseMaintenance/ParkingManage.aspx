@@ -18,7 +18,7 @@
 <asp:Label ID="lblProject" runat="server" />
 <asp:DataGrid ID="dgdParking" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nparkingID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sparkingCode" /><asp:BoundColumn DataField="sParkingTypeName" /><asp:BoundColumn DataField="dlArea" /><asp:BoundColumn DataField="sSaleStatusDesc" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:ImageButton ID="ibtGo" runat="server" />
+<asp:ImageButton ID="ibtGo" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtnType" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 <uc2:UCParkingDetail ID="myUCParkingDetail" runat="server" />

@@ -72,13 +72,13 @@
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Image ID="imgPicture1" runat="server" />
 <asp:Image ID="imgPicture2" runat="server" />
-<asp:Button ID="btnClear1" runat="server" />
-<asp:Button ID="btnUpLoad1" runat="server" />
-<asp:Button ID="btnClear2" runat="server" />
-<asp:Button ID="btnUpLoad2" runat="server" />
+<asp:Button ID="btnClear1" runat="server" Text="清除外观图" />
+<asp:Button ID="btnUpLoad1" runat="server" Text="上传外观图" />
+<asp:Button ID="btnClear2" runat="server" Text="清除平面图" />
+<asp:Button ID="btnUpLoad2" runat="server" Text="上传平面图" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtUpPic" runat="server" />
-<asp:ImageButton ID="ibtCnlPic" runat="server" />
+<asp:ImageButton ID="ibtUpPic" runat="server" AlternateText="上传" />
+<asp:ImageButton ID="ibtCnlPic" runat="server" AlternateText="取消" />
 <asp:Panel ID="pnlSelPic" runat="server" />
 <asp:TextBox ID="txtPicno" runat="server" />
 <asp:TextBox ID="txtRegionName" runat="server" />

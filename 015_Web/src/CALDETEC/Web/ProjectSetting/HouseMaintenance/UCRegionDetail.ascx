@@ -36,15 +36,15 @@
 <asp:TextBox ID="txtsDescription" runat="server" />
 <asp:Label ID="lblsPlanePicture" runat="server" />
 <asp:Image ID="imgPicture1" runat="server" />
-<asp:Button ID="btnUpLoad1" runat="server" />
-<asp:Button ID="btnClear1" runat="server" />
+<asp:Button ID="btnUpLoad1" runat="server" Text="上传" />
+<asp:Button ID="btnClear1" runat="server" Text="清除" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RequiredFieldValidator ID="rfvReginName" runat="server" ControlToValidate="txtsRegionName" ErrorMessage="区域名称不能为空！" />
 <asp:RequiredFieldValidator ID="rfvRegionCode" runat="server" ControlToValidate="txtsRegionCode" />
 <asp:RangeValidator ID="rgvStarttime" runat="server" ControlToValidate="txtdtStartTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开工时间不是有效的日期！" />
 <asp:RangeValidator ID="rgvEndtime" runat="server" ControlToValidate="txtdtFinishTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="竣工时间不是有效的日期！" />
 <asp:Label ID="Label2" runat="server" />
-<asp:ImageButton ID="ibtUpPic" runat="server" />
-<asp:ImageButton ID="ibtCnlPic" runat="server" />
+<asp:ImageButton ID="ibtUpPic" runat="server" AlternateText="上传" />
+<asp:ImageButton ID="ibtCnlPic" runat="server" AlternateText="取消" />
 <asp:Panel ID="pnlSelPic" runat="server" />
 <asp:TextBox ID="txtPicno" runat="server" />

@@ -14,9 +14,9 @@
 <asp:Label ID="lblProject" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdPaymentTemplate" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nTemplateID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sTemplateName" /><asp:BoundColumn DataField="dtEstablishTime" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtMyUCPT" runat="server" />
-<asp:ImageButton ID="ibtMyUCPTA" runat="server" />
-<asp:ImageButton ID="ibtMyUCPLT" runat="server" />
+<asp:ImageButton ID="ibtMyUCPT" runat="server" AlternateText="付款模板" />
+<asp:ImageButton ID="ibtMyUCPTA" runat="server" AlternateText="按揭" />
+<asp:ImageButton ID="ibtMyUCPLT" runat="server" AlternateText="付款清单" />
 <div id="Div1" runat="server"></div>
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <div id="Div2" runat="server"></div>
@@ -24,8 +24,8 @@
 <asp:TextBox ID="txtSaveStatus" runat="server" />
 <asp:DropDownList ID="ddlProductType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">房屋</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem><asp:ListItem Value="3">装修</asp:ListItem><asp:ListItem Value="4">优先权</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblProductType" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtCopy" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtCopy" runat="server" AlternateText="复制" />
 </form>
 </body>
 </html>
