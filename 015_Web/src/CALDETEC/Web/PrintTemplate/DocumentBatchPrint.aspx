@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:TextBox ID="txtLink" runat="server" />
 <asp:Label ID="lblSHow" runat="server" />
-<asp:LinkButton ID="btnDownload" runat="server" />
+<asp:LinkButton ID="btnDownload" runat="server" Text="下载" />
 </form>
 </body>
 </html>

@@ -3,9 +3,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:Button ID="btnSelectPic" runat="server" />
-<asp:ImageButton ID="btnSaveLocation" runat="server" />
-<asp:ImageButton ID="btnChoose" runat="server" />
+<asp:Button ID="btnSelectPic" runat="server" Text="选择图片" />
+<asp:ImageButton ID="btnSaveLocation" runat="server" AlternateText="保存位置" />
+<asp:ImageButton ID="btnChoose" runat="server" AlternateText="确定" />
 <asp:DataGrid ID="dgFieldList" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFieldName" /><asp:BoundColumn DataField="sFieldNameCHN" /><asp:BoundColumn DataField="sType" /></Columns></asp:DataGrid>
 <asp:DataGrid ID="dgField" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sObjectName" /><asp:BoundColumn DataField="sTableFieldName" /><asp:BoundColumn DataField="nShowType" /><asp:BoundColumn DataField="nShowWidth" /><asp:BoundColumn DataField="nShowHeight" /><asp:BoundColumn DataField="nLeftSite" /><asp:BoundColumn DataField="nTopSite" /><asp:BoundColumn DataField="nDocumentStructureID" /><asp:BoundColumn DataField="sDefaultValue" /></Columns></asp:DataGrid>
 <asp:DataGrid ID="dgPage" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nDocumentPageNum" /><asp:BoundColumn DataField="sBackImage" /><asp:BoundColumn DataField="nLeftMargin" /><asp:BoundColumn DataField="nTopMargin" /><asp:BoundColumn DataField="nID" /></Columns></asp:DataGrid>
@@ -19,18 +19,18 @@
 <asp:TextBox ID="fixedtxtProperty" runat="server" />
 <asp:TextBox ID="fixedtxtTop" runat="server" />
 <asp:TextBox ID="fixedtxtWidth" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtControlDelete" runat="server" />
-<asp:ImageButton ID="ibtControlCancel" runat="server" />
-<asp:ImageButton ID="ibtControlInsert" runat="server" />
-<asp:ImageButton ID="ibtControlSave" runat="server" />
-<asp:ImageButton ID="ibtControlUpdate" runat="server" />
-<asp:ImageButton ID="ibtDelete" runat="server" />
-<asp:ImageButton ID="ibtInsert" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
-<asp:ImageButton ID="ibtUpdate" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtControlDelete" runat="server" AlternateText="删除字段" />
+<asp:ImageButton ID="ibtControlCancel" runat="server" AlternateText="取消字段" />
+<asp:ImageButton ID="ibtControlInsert" runat="server" AlternateText="新增字段" />
+<asp:ImageButton ID="ibtControlSave" runat="server" AlternateText="保存字段" />
+<asp:ImageButton ID="ibtControlUpdate" runat="server" AlternateText="修改字段" />
+<asp:ImageButton ID="ibtDelete" runat="server" AlternateText="删除页" />
+<asp:ImageButton ID="ibtInsert" runat="server" AlternateText="新增页" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存页" />
+<asp:ImageButton ID="ibtUpdate" runat="server" AlternateText="修改页" />
 <asp:Image ID="ImagePreview" runat="server" />
-<asp:ImageButton ID="ImageButton3" runat="server" />
+<asp:ImageButton ID="ImageButton3" runat="server" AlternateText="关闭" />
 <asp:Label ID="Label10" runat="server" />
 <asp:Label ID="Label11" runat="server" />
 <asp:Label ID="Label12" runat="server" />

@@ -13,22 +13,22 @@
 <asp:TextBox ID="txtDefault" runat="server" />
 <asp:CheckBox ID="fixedchkTableField" runat="server" />
 <asp:CheckBox ID="chkTextBox" runat="server" />
-<asp:ImageButton ID="ibtControlInsert" runat="server" />
-<asp:ImageButton ID="ibtControlUpdate" runat="server" />
-<asp:ImageButton ID="ibtControlDelete" runat="server" />
-<asp:ImageButton ID="ibtControlSave" runat="server" />
-<asp:ImageButton ID="ibtControlCancel" runat="server" />
+<asp:ImageButton ID="ibtControlInsert" runat="server" AlternateText="新增字段" />
+<asp:ImageButton ID="ibtControlUpdate" runat="server" AlternateText="修改字段" />
+<asp:ImageButton ID="ibtControlDelete" runat="server" AlternateText="删除字段" />
+<asp:ImageButton ID="ibtControlSave" runat="server" AlternateText="保存字段" />
+<asp:ImageButton ID="ibtControlCancel" runat="server" AlternateText="取消字段" />
 <asp:DataGrid ID="dgFieldList" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFieldName" /><asp:BoundColumn DataField="sFieldNameCHN" /></Columns></asp:DataGrid>
 <asp:TextBox ID="fixedDocType" runat="server" />
 <asp:TextBox ID="fixedtxtPage" runat="server" Text="1" />
 <asp:TextBox ID="txtEditStatus" runat="server" />
 <asp:TextBox ID="txtControlEditStatus" runat="server" />
 <asp:TextBox ID="txtCurrentObject" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
-<asp:ImageButton ID="ibtDelete" runat="server" />
-<asp:ImageButton ID="ibtUpdate" runat="server" />
-<asp:ImageButton ID="ibtInsert" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存页" />
+<asp:ImageButton ID="ibtDelete" runat="server" AlternateText="删除页" />
+<asp:ImageButton ID="ibtUpdate" runat="server" AlternateText="修改字段" />
+<asp:ImageButton ID="ibtInsert" runat="server" AlternateText="新增页" />
 <asp:TextBox ID="txtTopMargin" runat="server" />
 <asp:Label ID="Label9" runat="server" />
 <asp:TextBox ID="txtLeftMargin" runat="server" />
@@ -39,8 +39,8 @@
 <asp:DataGrid ID="dgPage" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nDocumentPageNum" /><asp:BoundColumn DataField="sBackImage" /><asp:BoundColumn DataField="nLeftMargin" /><asp:BoundColumn DataField="nTopMargin" /><asp:BoundColumn DataField="nID" /></Columns></asp:DataGrid>
 <asp:LinkButton ID="lbtUpLoad" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:ImageButton ID="ibtUpPic" runat="server" />
-<asp:ImageButton ID="ibtCnlPic" runat="server" />
+<asp:ImageButton ID="ibtUpPic" runat="server" AlternateText="上传" />
+<asp:ImageButton ID="ibtCnlPic" runat="server" AlternateText="取消上传" />
 <asp:Panel ID="pnlSelPic" runat="server" />
 <asp:TextBox ID="txtFilePath" runat="server" />
 <asp:TextBox ID="txtField" runat="server" />
