@@ -16,14 +16,14 @@
 <asp:Image ID="ibtSaleCurve1" runat="server" />
 <asp:Image ID="ibtSaleCurve2" runat="server" />
 <asp:Image ID="ibtSaleCurve3" runat="server" />
-<asp:LinkButton ID="lbtSlaeList1" runat="server" />
+<asp:LinkButton ID="lbtSlaeList1" runat="server" Text="近六个月销售" />
 <asp:DataGrid ID="dgdSaleList" runat="server" />
 <div id="DivSaleList" runat="server"></div>
 <asp:Label ID="lblSaleList" runat="server" />
 <asp:Panel ID="pnlSaleList" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:DataGrid ID="dgdSaleAnalyze" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nYearMonth" ReadOnly="true" /><asp:EditCommandColumn EditText="编辑" UpdateText="保存" CancelText="取消" /><asp:BoundColumn DataField="nProjectID" ReadOnly="true" Visible="false" /><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "nSaleCount") %></ItemTemplate><EditItemTemplate> <asp:TextBox ID="txtSaleCount" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "nSaleCount") %>' /></EditItemTemplate></asp:TemplateColumn><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "dlSaleArea") %></ItemTemplate><EditItemTemplate> <asp:TextBox ID="txtSaleArea" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "dlSaleArea") %>' /></EditItemTemplate></asp:TemplateColumn><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "dlSaleAmount") %></ItemTemplate><EditItemTemplate> <asp:TextBox ID="txtSaleAmount" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "dlSaleAmount") %>' /></EditItemTemplate></asp:TemplateColumn><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "dlForecastReturn") %></ItemTemplate><EditItemTemplate> <asp:TextBox ID="txtForecastReturn" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "dlForecastReturn") %>' /></EditItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="dlForecastReturnTotal" ReadOnly="true" Visible="false" /><asp:BoundColumn DataField="nUserID" ReadOnly="true" Visible="false" /><asp:TemplateColumn Visible="false" /><asp:BoundColumn DataField="nSFID" ReadOnly="true" Visible="false" /><asp:TemplateColumn Visible="false" /><asp:TemplateColumn Visible="false" /><asp:TemplateColumn Visible="false" /></Columns></asp:DataGrid>
-<asp:LinkButton ID="lbtSlaeList2" runat="server" />
+<asp:LinkButton ID="lbtSlaeList2" runat="server" Text="前六个月销售" />
 </form>
 </body>
 </html>

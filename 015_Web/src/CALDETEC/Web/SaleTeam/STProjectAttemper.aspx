@@ -3,14 +3,14 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtSave" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:DropDownList ID="ddlProject" DataTextField="sProjectName" DataValueField="nProjectID" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:TextBox ID="txtTel" runat="server" />
 <asp:TextBox ID="txtOperator" runat="server" />
 <asp:DropDownList ID="ddlPhase" DataTextField="sPhaseName" DataValueField="nOpportunityPhaseID" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtnCurCompany" runat="server" />
 <asp:TextBox ID="txtnCurProject" runat="server" />
 <asp:DataGrid ID="dgdCust" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData2" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sIDCard" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="nOperatorID" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
@@ -39,15 +39,15 @@
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtOperatorName" runat="server" />
 <asp:TextBox ID="txtOperatorID" runat="server" />
-<asp:ImageButton ID="ibtSetOperator" runat="server" />
-<asp:ImageButton ID="ibtCheckRepet" runat="server" />
-<asp:ImageButton ID="ibtDel" runat="server" />
-<asp:ImageButton ID="ibtDelRepet" runat="server" />
+<asp:ImageButton ID="ibtSetOperator" runat="server" AlternateText="指定业务员" />
+<asp:ImageButton ID="ibtCheckRepet" runat="server" AlternateText="检查重复" />
+<asp:ImageButton ID="ibtDel" runat="server" AlternateText="删除" />
+<asp:ImageButton ID="ibtDelRepet" runat="server" AlternateText="删除重复" />
 <asp:DataGrid ID="dgdRepet" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="nOperatorID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtnPageType" runat="server" />
 <asp:TextBox ID="txtnTemplateID" runat="server" />
-<asp:ImageButton ID="ibtCustQry" runat="server" />
-<asp:ImageButton ID="ibtUpdate" runat="server" />
+<asp:ImageButton ID="ibtCustQry" runat="server" AlternateText="客户查询" />
+<asp:ImageButton ID="ibtUpdate" runat="server" AlternateText="修改" />
 <asp:TextBox ID="txtOprType" runat="server" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:ListBox ID="lstCust" runat="server" />

@@ -3,10 +3,10 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:DropDownList ID="ddlProject" DataTextField="sProjectName" DataValueField="nProjectID" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPhase" DataTextField="sPhaseName" DataValueField="nOpportunityPhaseID" runat="server"><asp:ListItem Value="-1">==选择所有==</asp:ListItem></asp:DropDownList>
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:TextBox ID="txtTel" runat="server" />
 <asp:TextBox ID="txtOperator" runat="server" />
@@ -17,10 +17,10 @@
 <asp:DataGrid ID="dgdC2O" runat="server" />
 <asp:TextBox ID="txtnTemplateID" runat="server" />
 <asp:TextBox ID="txtnPageType" runat="server" />
-<asp:ImageButton ID="ibtCustQry" runat="server" />
-<asp:ImageButton ID="ibtUpdate" runat="server" />
+<asp:ImageButton ID="ibtCustQry" runat="server" AlternateText="客户查询" />
+<asp:ImageButton ID="ibtUpdate" runat="server" AlternateText="修改" />
 <asp:ListBox ID="lstCust" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 </form>
 </body>
 </html>

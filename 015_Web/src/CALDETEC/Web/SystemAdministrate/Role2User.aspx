@@ -5,8 +5,8 @@
 <body>
 <form runat="server">
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
-<asp:ImageButton ID="ibtInsert" runat="server" />
-<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:ImageButton ID="ibtInsert" runat="server" AlternateText="添加" />
+<asp:ImageButton ID="ibtDelete" runat="server" AlternateText="移除" />
 <asp:Label ID="lblsCompanyName" runat="server" />
 <asp:Label ID="lblsProjectName" runat="server" />
 <asp:DropDownList ID="ddlsProjectName" runat="server" AutoPostBack="true" />
@@ -17,7 +17,7 @@
 <asp:Label ID="Label2" runat="server" />
 <asp:ListBox ID="lstRole2User" runat="server" />
 <asp:ListBox ID="lstAllUser" runat="server" />
-<asp:ImageButton ID="ibtClear" runat="server" />
+<asp:ImageButton ID="ibtClear" runat="server" AlternateText="全部移除" />
 <asp:Image ID="imgInsert" runat="server" />
 <asp:Image ID="imgDelete" runat="server" />
 <asp:Image ID="imgClear" runat="server" />

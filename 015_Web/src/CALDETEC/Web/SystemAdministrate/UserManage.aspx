@@ -34,7 +34,7 @@
 <asp:RequiredFieldValidator ID="rfvsName" runat="server" ControlToValidate="txtsName" ErrorMessage="姓名不能为空！" />
 <asp:RequiredFieldValidator ID="rfvsPassword" runat="server" ControlToValidate="txtsPassword" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:DropDownList ID="ddlnWorkGrade" runat="server" />
 </form>
