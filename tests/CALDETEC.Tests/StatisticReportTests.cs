@@ -79,7 +79,7 @@ namespace CALDETEC.Tests
 
 			// the sales menu's customer address selection frames the customer address report
 			b.Get("CALDETEC/Web/StatisticReport/SalesReport/RPTCustAddrSelCust.aspx");
-			b.Post(new Dictionary<string, string> { { "txtName", name } }, "ibtQuery");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" }, { "txtName", name } }, "ibtQuery");
 			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + Opened(b, "../CustomerReport/RPTCustAddr.aspx"));
 			Assert.Contains(name, b.Html);
 			// the customer visit report's menu entry hands on its data page, which lists today's call
