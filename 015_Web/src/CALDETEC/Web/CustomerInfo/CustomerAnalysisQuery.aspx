@@ -6,10 +6,10 @@
 <form runat="server">
 <asp:DataGrid ID="dgdCustomerList" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
-<asp:ImageButton ID="ibtPreview" runat="server" />
-<asp:ImageButton ID="ibtReset" runat="server" />
-<asp:ImageButton ID="ibtFinish" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtPreview" runat="server" AlternateText="预览" />
+<asp:ImageButton ID="ibtReset" runat="server" AlternateText="重置" />
+<asp:ImageButton ID="ibtFinish" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:Table ID="tabControl" runat="server" />
 <asp:Label ID="lblScript" runat="server" />
 <asp:DataGrid ID="dgdAnalysisGroup" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData3" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nCustomerAnalysisGroupID" /><asp:BoundColumn DataField="sAnalysisGroupName" /><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="nOrder" /></Columns></asp:DataGrid>

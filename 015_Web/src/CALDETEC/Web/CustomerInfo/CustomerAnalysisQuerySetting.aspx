@@ -9,10 +9,10 @@
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:TextBox ID="txtOrder" runat="server" />
 <asp:DropDownList ID="ddlSystemGroup" runat="server" AutoPostBack="true" DataValueField="nCustomerAnalysisKindID" DataTextField="sKindName" />
-<asp:ImageButton ID="ibtnLeft" runat="server" />
-<asp:ImageButton ID="ibtnLeftAll" runat="server" />
-<asp:ImageButton ID="ibtnRightAll" runat="server" />
-<asp:ImageButton ID="ibtnRight" runat="server" />
+<asp:ImageButton ID="ibtnLeft" runat="server" AlternateText="左移" />
+<asp:ImageButton ID="ibtnLeftAll" runat="server" AlternateText="全部左移" />
+<asp:ImageButton ID="ibtnRightAll" runat="server" AlternateText="全部右移" />
+<asp:ImageButton ID="ibtnRight" runat="server" AlternateText="右移" />
 <asp:ListBox ID="lstSelect" DataTextField="FieldCHNName" DataValueField="SystemAnalysisItemID" runat="server" />
 <asp:DataGrid ID="dgdSelected" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="SystemAnalysisItemID" /><asp:BoundColumn DataField="FieldCHNName" /><asp:TemplateColumn><ItemTemplate><asp:DropDownList ID="ddl" runat="server"><asp:ListItem Value="=" Text="=" /><asp:ListItem Value="<>" Text="<>" /><asp:ListItem Value=">" Text=">" /><asp:ListItem Value="<" Text="<" /><asp:ListItem Value=">=" Text=">=" /><asp:ListItem Value="<=" Text="<=" /><asp:ListItem Value="like" Text="like" /></asp:DropDownList></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="MatchingCondition" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:CheckBox ID="chkDisplayFlag" runat="server" AutoPostBack="true" />
@@ -22,7 +22,7 @@
 <asp:TextBox ID="txtSaveStatus" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 <div id="Div1" runat="server"></div>
-<asp:HyperLink ID="hlkQuery" runat="server" />
+<asp:HyperLink ID="hlkQuery" runat="server" Text="查询" />
 </form>
 </body>
 </html>

@@ -18,41 +18,41 @@
 <asp:TextBox ID="txtnCustomerID" runat="server" />
 <asp:Label ID="lblListFrame" runat="server" />
 <asp:TextBox ID="txtsTelephone" runat="server" />
-<asp:ImageButton ID="ibtCustomerData" runat="server" />
-<asp:ImageButton ID="ibtCustomerEvent" runat="server" />
-<asp:ImageButton ID="ibtCustomerFamily" runat="server" />
-<asp:ImageButton ID="ibtCustomerProfession" runat="server" />
-<asp:ImageButton ID="ibtCustomerCognition" runat="server" />
-<asp:ImageButton ID="ibtCustomerPurchase" runat="server" />
-<asp:ImageButton ID="ibtCustomerQuestionnaire" runat="server" />
-<asp:ImageButton ID="ibtCustomerAction" runat="server" />
-<asp:ImageButton ID="ibtA" runat="server" />
-<asp:ImageButton ID="ibtB" runat="server" />
-<asp:ImageButton ID="ibtC" runat="server" />
-<asp:ImageButton ID="ibtD" runat="server" />
-<asp:ImageButton ID="ibtE" runat="server" />
-<asp:ImageButton ID="ibtF" runat="server" />
-<asp:ImageButton ID="ibtG" runat="server" />
-<asp:ImageButton ID="ibtH" runat="server" />
-<asp:ImageButton ID="ibtI" runat="server" />
-<asp:ImageButton ID="ibtJ" runat="server" />
-<asp:ImageButton ID="ibtK" runat="server" />
-<asp:ImageButton ID="ibtL" runat="server" />
-<asp:ImageButton ID="ibtM" runat="server" />
-<asp:ImageButton ID="ibtN" runat="server" />
-<asp:ImageButton ID="ibtO" runat="server" />
-<asp:ImageButton ID="ibtP" runat="server" />
-<asp:ImageButton ID="ibtQ" runat="server" />
-<asp:ImageButton ID="ibtR" runat="server" />
-<asp:ImageButton ID="ibtS" runat="server" />
-<asp:ImageButton ID="ibtT" runat="server" />
-<asp:ImageButton ID="ibtU" runat="server" />
-<asp:ImageButton ID="ibtV" runat="server" />
-<asp:ImageButton ID="ibtW" runat="server" />
-<asp:ImageButton ID="ibtX" runat="server" />
-<asp:ImageButton ID="ibtY" runat="server" />
-<asp:ImageButton ID="ibtZ" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtCustomerData" runat="server" AlternateText="客户资料" />
+<asp:ImageButton ID="ibtCustomerEvent" runat="server" AlternateText="客户事件" />
+<asp:ImageButton ID="ibtCustomerFamily" runat="server" AlternateText="家庭结构" />
+<asp:ImageButton ID="ibtCustomerProfession" runat="server" AlternateText="职业信息" />
+<asp:ImageButton ID="ibtCustomerCognition" runat="server" AlternateText="认知途径" />
+<asp:ImageButton ID="ibtCustomerPurchase" runat="server" AlternateText="购房偏好" />
+<asp:ImageButton ID="ibtCustomerQuestionnaire" runat="server" AlternateText="问卷调查" />
+<asp:ImageButton ID="ibtCustomerAction" runat="server" AlternateText="客户行动" />
+<asp:ImageButton ID="ibtA" runat="server" AlternateText="A" />
+<asp:ImageButton ID="ibtB" runat="server" AlternateText="B" />
+<asp:ImageButton ID="ibtC" runat="server" AlternateText="C" />
+<asp:ImageButton ID="ibtD" runat="server" AlternateText="D" />
+<asp:ImageButton ID="ibtE" runat="server" AlternateText="E" />
+<asp:ImageButton ID="ibtF" runat="server" AlternateText="F" />
+<asp:ImageButton ID="ibtG" runat="server" AlternateText="G" />
+<asp:ImageButton ID="ibtH" runat="server" AlternateText="H" />
+<asp:ImageButton ID="ibtI" runat="server" AlternateText="I" />
+<asp:ImageButton ID="ibtJ" runat="server" AlternateText="J" />
+<asp:ImageButton ID="ibtK" runat="server" AlternateText="K" />
+<asp:ImageButton ID="ibtL" runat="server" AlternateText="L" />
+<asp:ImageButton ID="ibtM" runat="server" AlternateText="M" />
+<asp:ImageButton ID="ibtN" runat="server" AlternateText="N" />
+<asp:ImageButton ID="ibtO" runat="server" AlternateText="O" />
+<asp:ImageButton ID="ibtP" runat="server" AlternateText="P" />
+<asp:ImageButton ID="ibtQ" runat="server" AlternateText="Q" />
+<asp:ImageButton ID="ibtR" runat="server" AlternateText="R" />
+<asp:ImageButton ID="ibtS" runat="server" AlternateText="S" />
+<asp:ImageButton ID="ibtT" runat="server" AlternateText="T" />
+<asp:ImageButton ID="ibtU" runat="server" AlternateText="U" />
+<asp:ImageButton ID="ibtV" runat="server" AlternateText="V" />
+<asp:ImageButton ID="ibtW" runat="server" AlternateText="W" />
+<asp:ImageButton ID="ibtX" runat="server" AlternateText="X" />
+<asp:ImageButton ID="ibtY" runat="server" AlternateText="Y" />
+<asp:ImageButton ID="ibtZ" runat="server" AlternateText="Z" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:Label ID="lblListTotalCustomer" runat="server" />
 <asp:Label ID="lblCustomer3" runat="server" />
 <asp:Label ID="lblCureent" runat="server" />
@@ -61,30 +61,30 @@
 <asp:TextBox ID="txtnPageType" runat="server" />
 <asp:TextBox ID="sQuickSearchStr" runat="server" />
 <asp:TextBox ID="txtsReturnStatus" runat="server" />
-<asp:ImageButton ID="ibtCustomerConnection" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpportunityInfo" runat="server" />
+<asp:ImageButton ID="ibtCustomerConnection" runat="server" AlternateText="联系方式" />
+<asp:ImageButton ID="ibtCustomerOpportunityInfo" runat="server" AlternateText="机会信息" />
 <asp:TextBox ID="txtnTemplateID" runat="server" />
-<asp:HyperLink ID="hplTemplateQuery" runat="server" />
+<asp:HyperLink ID="hplTemplateQuery" runat="server" Text="模板查询" />
 <asp:Label ID="lblOperator" runat="server" />
 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" AutoPostBack="true" />
 <table id="tblCustomer" runat="server"></table>
 <asp:Label ID="lblNewCustomerFrame" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:ImageButton ID="ibtnCompanyIncorporator" runat="server" />
-<asp:ImageButton ID="ibtnIntent" runat="server" />
+<asp:ImageButton ID="ibtnCompanyIncorporator" runat="server" AlternateText="公司法人" />
+<asp:ImageButton ID="ibtnIntent" runat="server" AlternateText="意向房源" />
 <asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtsCustomerIDs" runat="server" />
 <asp:Label ID="lblDevelopType" runat="server" />
 <asp:DropDownList ID="ddlDevelopType" runat="server" />
 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="ibtCustomerHistory" runat="server" />
-<asp:ImageButton ID="ibtElse" runat="server" />
-<asp:ImageButton ID="ibtHouseResouce" runat="server" />
+<asp:ImageButton ID="ibtCustomerHistory" runat="server" AlternateText="客户历史" />
+<asp:ImageButton ID="ibtElse" runat="server" AlternateText="其他" />
+<asp:ImageButton ID="ibtHouseResouce" runat="server" AlternateText="房源信息" />
 <asp:TextBox ID="txtnUserID" runat="server" />
 <asp:TextBox ID="txtdtDate" runat="server" />
 <asp:TextBox ID="txtnRoleID" runat="server" />
 <asp:TextBox ID="txtsCustomerType" runat="server" Text="0" />
-<asp:ImageButton ID="ibtnCompanyStructure" runat="server" />
+<asp:ImageButton ID="ibtnCompanyStructure" runat="server" AlternateText="组织结构" />
 </form>
 </body>
 </html>

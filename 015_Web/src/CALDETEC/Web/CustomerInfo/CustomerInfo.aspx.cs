@@ -494,6 +494,7 @@ namespace CALDETEC.Web.CustomerInfo
 			if(sEntityTypeID=="1")//表示是个人客户
 			{
 				ibtnCompanyStructure.ImageUrl="../Images/cus-an14.gif";
+				ibtnCompanyStructure.AlternateText="客户关系";
 				int nRoleID=nGetRoleID();
 				CALDETEC.Common.Data.RolesDetail objRolesDetail=new CALDETEC.Common.Data.RolesDetail();
 				objRolesDetail=new RolesDB().GetRolesInfo(nRoleID);
@@ -526,6 +527,7 @@ namespace CALDETEC.Web.CustomerInfo
 				ibtCustomerCognition.Visible=false;
 				ibtCustomerPurchase.Visible=true;
 				ibtnCompanyStructure.ImageUrl="../Images/cus-an12.gif";
+				ibtnCompanyStructure.AlternateText="组织结构";
 				ibtnCompanyIncorporator.Visible=true;
 			}
 		}

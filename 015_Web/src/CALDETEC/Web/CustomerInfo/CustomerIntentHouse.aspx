@@ -19,7 +19,7 @@
 <asp:TextBox ID="txtPrecedenceLevel" runat="server" />
 <asp:Label ID="txtHouseType" runat="server" />
 <asp:Label ID="txtHouseCode" runat="server" />
-<asp:ImageButton ID="ibtnSearch" runat="server" />
+<asp:ImageButton ID="ibtnSearch" runat="server" AlternateText="选择房源" />
 <asp:Label ID="lblSaleStatus" runat="server" />
 <asp:TextBox ID="txtHouseStatus" runat="server" />
 <asp:Label ID="txtTotalPrices" runat="server" />

@@ -14,11 +14,11 @@
 <asp:TextBox ID="txtsSheetSubject" runat="server" />
 <asp:TextBox ID="txtdtAnswerDate" runat="server" />
 <asp:TextBox ID="nCustomerAnswerType" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
-<asp:ImageButton ID="ibtInsert" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
-<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtInsert" runat="server" AlternateText="新增" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
+<asp:ImageButton ID="ibtDelete" runat="server" AlternateText="删除" />
 <asp:TextBox ID="txtnCustomerAnswerType" runat="server" />
 </form>
 </body>

@@ -58,7 +58,7 @@
 <asp:Label ID="lblRelationFrame" runat="server" />
 <asp:Panel ID="pnlRelation" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="ibtnSearch" runat="server" />
+<asp:ImageButton ID="ibtnSearch" runat="server" AlternateText="选择房源" />
 <asp:Label ID="lblIntentFrame" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
 <asp:TextBox ID="txtSystemRole" runat="server" />
@@ -79,8 +79,8 @@
 <asp:RequiredFieldValidator ID="rfvFirstTelephone" runat="server" ControlToValidate="txtsFirstTelephone" />
 <asp:TextBox ID="txtBirthday" runat="server" />
 <asp:Label ID="lblNote" runat="server" />
-<asp:ImageButton ID="ibtSureAdd" runat="server" />
-<asp:ImageButton ID="ibtCancelAdd" runat="server" />
+<asp:ImageButton ID="ibtSureAdd" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtCancelAdd" runat="server" AlternateText="返回" />
 <asp:Panel ID="pnlNote" runat="server" />
 <asp:DropDownList ID="ddlDevelopType" runat="server" />
 <asp:DropDownList ID="ddlIdentityTypeID" runat="server" />

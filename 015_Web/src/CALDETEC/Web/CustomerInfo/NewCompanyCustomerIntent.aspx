@@ -15,7 +15,7 @@
 <asp:TextBox ID="txtHouseStatus" runat="server" />
 <asp:Label ID="txtHouseType" runat="server" />
 <asp:Label ID="txtHouseTypeCode" runat="server" />
-<asp:ImageButton ID="ibtnSearch" runat="server" />
+<asp:ImageButton ID="ibtnSearch" runat="server" AlternateText="选择房源" />
 <asp:TextBox ID="txtnCustomerID" runat="server" />
 <asp:TextBox ID="txtPrecedenceLevel" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />

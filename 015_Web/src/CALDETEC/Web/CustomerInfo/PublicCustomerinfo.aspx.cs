@@ -267,6 +267,7 @@ namespace CALDETEC.Web.CustomerInfo{
 			if(sEntityTypeID == "1")//个人
 			{
 				ibtnCompanyStructure.ImageUrl      = "../Images/cus-an14.gif";
+				ibtnCompanyStructure.AlternateText      = "客户关系";
 				ibtCustomerEvent.Visible                = true;
 				ibtCustomerConnection.Visible           = true; 
 				ibtCustomerFamily.Visible         = true;	
@@ -283,6 +284,7 @@ namespace CALDETEC.Web.CustomerInfo{
 				ibtCustomerCognition.Visible         = false;
 				ibtCustomerPurchase.Visible                = false;
 				ibtnCompanyStructure.ImageUrl      = "../Images/cus-an12.gif";
+				ibtnCompanyStructure.AlternateText      = "组织结构";
 				ibtnCompanyIncorporator.Visible       = true;
 			}
 		}

@@ -6,7 +6,7 @@
 <asp:Table ID="tabQuestionArea" runat="server" />
 <asp:TextBox ID="txtnQuestionSheetID" runat="server" />
 <asp:Panel ID="pnlCustomerQuestionnaire" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="txtnCustomerID" runat="server" />
 <asp:Label ID="lblQuestionnaireStab" runat="server" />
 <div id="Div1" runat="server"></div>

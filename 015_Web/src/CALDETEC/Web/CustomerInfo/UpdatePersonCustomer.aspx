@@ -58,7 +58,7 @@
 <asp:TextBox ID="txtWorkShopName" runat="server" />
 <asp:Panel ID="Panel4" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="ibtnSearch" runat="server" />
+<asp:ImageButton ID="ibtnSearch" runat="server" AlternateText="选择房源" />
 <asp:Label ID="lblIntentFrame" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
 <asp:Image ID="Image7" runat="server" />
@@ -93,8 +93,8 @@
 <asp:DropDownList ID="ddlHousingCount" runat="server" />
 <asp:DropDownList ID="ddlFamilyMonthIncome" runat="server" />
 <asp:Label ID="lblNote" runat="server" />
-<asp:ImageButton ID="ibtSureAdd" runat="server" />
-<asp:ImageButton ID="ibtCancelAdd" runat="server" />
+<asp:ImageButton ID="ibtSureAdd" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtCancelAdd" runat="server" AlternateText="返回" />
 <asp:Panel ID="pnlNote" runat="server" />
 </form>
 </body>
