@@ -43,22 +43,22 @@
 <asp:Panel ID="pnlMemo" runat="server" />
 <asp:Panel ID="pnlActMember" runat="server" />
 <asp:DataGrid ID="Datagrid1" runat="server" />
-<asp:ImageButton ID="ibtPageMemo" runat="server" />
-<asp:ImageButton ID="ibtPageMember" runat="server" />
-<asp:ImageButton ID="ibtPageActData" runat="server" />
-<asp:ImageButton ID="ibtSelMember" runat="server" />
+<asp:ImageButton ID="ibtPageMemo" runat="server" AlternateText="备注" />
+<asp:ImageButton ID="ibtPageMember" runat="server" AlternateText="参与会员" />
+<asp:ImageButton ID="ibtPageActData" runat="server" AlternateText="活动资料" />
+<asp:ImageButton ID="ibtSelMember" runat="server" AlternateText="选择会员" />
 <asp:TextBox ID="txtMemberStr" runat="server" />
 <asp:DataGrid ID="dgdActMember" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nMasterCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="sClubNo" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:RadioButtonList ID="rbgAttend" runat="server"><asp:ListItem Value="0">未参加</asp:ListItem><asp:ListItem Value="1">参加</asp:ListItem></asp:RadioButtonList>
-<asp:ImageButton ID="ibtComfirmAttend" runat="server" />
+<asp:ImageButton ID="ibtComfirmAttend" runat="server" AlternateText="确认参与" />
 <asp:TextBox ID="txtAddPoint" runat="server" />
-<asp:ImageButton ID="ibtSelCust" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtSelCust" runat="server" AlternateText="选择客户" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:ListBox ID="lstCust" runat="server" />
-<asp:ImageButton ID="ibtDelMember" runat="server" />
+<asp:ImageButton ID="ibtDelMember" runat="server" AlternateText="删除会员" />
 <asp:TextBox ID="txtRemark" runat="server" />
-<asp:ImageButton ID="ibtSaveRemark" runat="server" />
-<asp:ImageButton ID="ibtCancelRemark" runat="server" />
+<asp:ImageButton ID="ibtSaveRemark" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtCancelRemark" runat="server" AlternateText="取消修改" />
 <asp:TextBox ID="TextBox2" runat="server" />
 <asp:RadioButtonList ID="rbgContact" runat="server"><asp:ListItem Value="0">未联系</asp:ListItem><asp:ListItem Value="1">已联系</asp:ListItem></asp:RadioButtonList>
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
