@@ -12,10 +12,10 @@
 <asp:CheckBox ID="chkss2" runat="server" />
 <asp:CheckBox ID="chkss3" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:ImageButton ID="ibtConfirm" runat="server" />
+<asp:ImageButton ID="ibtConfirm" runat="server" AlternateText="确定" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" AlternateText="调整价格" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
@@ -31,9 +31,9 @@
 <asp:Label ID="lblTotalPrices" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="lblsHouseTypeName" runat="server" />
-<asp:ImageButton ID="btnPage2" runat="server" />
+<asp:ImageButton ID="btnPage2" runat="server" AlternateText="房间信息" />
 <asp:DataGrid ID="Datagrid1" runat="server" />
-<asp:ImageButton ID="ibtReccord" runat="server" />
+<asp:ImageButton ID="ibtReccord" runat="server" AlternateText="调价记录" />
 <asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtPrice" ValidationExpression="\d+(\.\d+)?" ErrorMessage="价格必须是数字！" />
 </form>
 </body>

@@ -11,9 +11,9 @@
 <asp:TextBox ID="txtnBuildingID" runat="server" />
 <asp:TextBox ID="txtnStartType" runat="server" />
 <asp:TextBox ID="txtnTempNo" runat="server" />
-<asp:ImageButton ID="ibtPrevious" runat="server" />
+<asp:ImageButton ID="ibtPrevious" runat="server" AlternateText="上一步" />
 <div id="Div2" runat="server"></div>
-<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:Label ID="lblActiveFrame" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:Label ID="lblMainFrame" runat="server" />

@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtGo" runat="server" />
+<asp:ImageButton ID="ibtGo" runat="server" AlternateText="刷新" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:TextBox ID="txtnBuildingRegionID" runat="server" />
@@ -13,10 +13,10 @@
 <asp:TextBox ID="txtnTempNo" runat="server" />
 <asp:Label ID="lblHousePriceTab" runat="server" />
 <asp:TextBox ID="txtsFixPricePlan" runat="server" />
-<asp:ImageButton ID="ibtPrevious" runat="server" />
-<asp:ImageButton ID="ibtNext" runat="server" />
+<asp:ImageButton ID="ibtPrevious" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNext" runat="server" AlternateText="下一步" />
 <asp:Label ID="lblFixPricePlan" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:DataGrid ID="dgdFixPricePlan" runat="server" />
 <div id="Div2" runat="server"></div>
 <asp:RequiredFieldValidator ID="rfvFixPricePlan" runat="server" ControlToValidate="txtsFixPricePlan" />

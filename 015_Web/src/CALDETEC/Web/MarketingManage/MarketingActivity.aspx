@@ -21,7 +21,7 @@
 <div id="Div3" runat="server"></div>
 <asp:Panel ID="pnlMarkting" runat="server" />
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="ibtSubmit" runat="server" />
+<asp:ImageButton ID="ibtSubmit" runat="server" AlternateText="确定" />
 <uc2:UCButtonList ID="myUCButtonList" runat="server" />
 </form>
 </body>

@@ -4,9 +4,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:LinkButton ID="lbtGeneralDis" runat="server" />
-<asp:LinkButton ID="lbtIdentityDis" runat="server" />
-<asp:LinkButton ID="lbtSalesActDis" runat="server" />
+<asp:LinkButton ID="lbtGeneralDis" runat="server" Text="常规折扣" />
+<asp:LinkButton ID="lbtIdentityDis" runat="server" Text="身份折扣" />
+<asp:LinkButton ID="lbtSalesActDis" runat="server" Text="促销折扣" />
 <asp:Label ID="Label4" runat="server" />
 <asp:DataGrid ID="dgdIdentityDis" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nDiscountID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sDiscountName" /><asp:BoundColumn DataField="dlDiscount" /></Columns></asp:DataGrid>
 <asp:Label ID="lblIdentity" runat="server" />

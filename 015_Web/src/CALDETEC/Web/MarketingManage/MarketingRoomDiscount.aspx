@@ -27,14 +27,14 @@
 <asp:Label ID="lblBuildingActiveX" runat="server" />
 <asp:Label ID="lblContent" runat="server" />
 <asp:RadioButton ID="rbAllProject" runat="server" AutoPostBack="true" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="确定" />
 <asp:Panel ID="pnlBuildTable" runat="server" />
 <asp:CheckBoxList ID="cklstProduct" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlProdTable" runat="server" />
 <asp:TextBox ID="txtNo" runat="server" />
 <asp:TextBox ID="txtROP" runat="server" />
 <asp:TextBox ID="txtnMarkingActivityID" runat="server" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 </form>
 </body>
 </html>

@@ -4,22 +4,22 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:LinkButton ID="lbtGeneralDis" runat="server" />
-<asp:LinkButton ID="lbtIdentityDis" runat="server" />
-<asp:LinkButton ID="lbtSalesActDis" runat="server" />
+<asp:LinkButton ID="lbtGeneralDis" runat="server" Text="常规折扣" />
+<asp:LinkButton ID="lbtIdentityDis" runat="server" Text="身份折扣" />
+<asp:LinkButton ID="lbtSalesActDis" runat="server" Text="促销折扣" />
 <asp:Image ID="imgGeneral" runat="server" />
 <asp:Label ID="lblDate" runat="server" />
 <asp:Label ID="lblDiscount" runat="server" />
 <asp:Image ID="imgSalesAct" runat="server" />
-<asp:ImageButton ID="ibtAddRoon" runat="server" />
-<asp:ImageButton ID="ibtDelRoom" runat="server" />
+<asp:ImageButton ID="ibtAddRoon" runat="server" AlternateText="添加房间" />
+<asp:ImageButton ID="ibtDelRoom" runat="server" AlternateText="删除房间" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
 <asp:Panel ID="Panel3" runat="server" />
 <asp:Image ID="imgIdentity" runat="server" />
-<asp:ImageButton ID="ibtRoom" runat="server" />
-<asp:ImageButton ID="ibtIdentity" runat="server" />
-<asp:ImageButton ID="ibtPayment" runat="server" />
+<asp:ImageButton ID="ibtRoom" runat="server" AlternateText="房间折扣" />
+<asp:ImageButton ID="ibtIdentity" runat="server" AlternateText="身份折扣" />
+<asp:ImageButton ID="ibtPayment" runat="server" AlternateText="付款方式折扣" />
 <asp:CheckBoxList ID="cklstIdentity" DataValueField="nID" DataTextField="sParameterValue" runat="server" />
 <asp:CheckBoxList ID="cklstPayment" DataValueField="nTemplateID" DataTextField="sTemplateName" runat="server" />
 <asp:TextBox ID="txtEndDate" runat="server" />
@@ -33,8 +33,8 @@
 <asp:TextBox ID="txtNewIdenlst" runat="server" />
 <asp:TextBox ID="txtOldIdenlst" runat="server" />
 <asp:TextBox ID="txtIDIdenlst" runat="server" />
-<asp:ImageButton ID="ibtSaveIdenEntity" runat="server" />
-<asp:ImageButton ID="ibtSavePmtEntity" runat="server" />
+<asp:ImageButton ID="ibtSaveIdenEntity" runat="server" AlternateText="保存身份折扣" />
+<asp:ImageButton ID="ibtSavePmtEntity" runat="server" AlternateText="保存付款方式折扣" />
 <asp:TextBox ID="txtNewPmtlst" runat="server" />
 <asp:TextBox ID="txtOldPmtlst" runat="server" />
 <asp:TextBox ID="txtIDPmtlst" runat="server" />

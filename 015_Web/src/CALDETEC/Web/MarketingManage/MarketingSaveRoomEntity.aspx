@@ -8,8 +8,8 @@
 <asp:TextBox ID="txtNo" runat="server" />
 <asp:TextBox ID="txtnMarkingActivityID" runat="server" />
 <asp:TextBox ID="txtSaveOK" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtSaveRoomEntity" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="返回" />
+<asp:ImageButton ID="ibtSaveRoomEntity" runat="server" AlternateText="保存" />
 </form>
 </body>
 </html>

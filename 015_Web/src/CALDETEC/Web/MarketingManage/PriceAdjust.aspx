@@ -20,10 +20,10 @@
 <asp:CheckBox ID="chkss1" runat="server" />
 <asp:CheckBox ID="chkss2" runat="server" />
 <asp:CheckBox ID="chkss3" runat="server" />
-<asp:ImageButton ID="ibtConfirm" runat="server" />
+<asp:ImageButton ID="ibtConfirm" runat="server" AlternateText="调整价格" />
 <asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtPrice" ValidationExpression="\d+(\.\d+)?" ErrorMessage="价格必须是数字！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdHousePrice" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sSaleStatusDesc" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="dlUnitPrice" /><asp:BoundColumn DataField="dlTotalPrices" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:TemplateColumn><ItemTemplate><asp:Button ID="btnSel" runat="server" CommandName="SelectItem" Text="选中" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:ListBox ID="lstProductID" runat="server" />
 <div id="Div1" runat="server"></div>

@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:Label ID="lblBasePrice" runat="server" />
 <asp:TextBox ID="txtdlBasePrice" runat="server" />
-<asp:ImageButton ID="ibtPricecalculation" runat="server" />
+<asp:ImageButton ID="ibtPricecalculation" runat="server" AlternateText="试算" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:Label ID="lblNavigateUrl" runat="server" />

@@ -5,10 +5,10 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgdHousePrice" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
-<asp:LinkButton ID="lbtHouseType" runat="server" />
-<asp:LinkButton ID="lbtFaceTo" runat="server" />
-<asp:LinkButton ID="lbtBuildingType" runat="server" />
-<asp:LinkButton ID="lbtBuildArea" runat="server" />
+<asp:LinkButton ID="lbtHouseType" runat="server" Text="户型" />
+<asp:LinkButton ID="lbtFaceTo" runat="server" Text="朝向" />
+<asp:LinkButton ID="lbtBuildingType" runat="server" Text="楼型" />
+<asp:LinkButton ID="lbtBuildArea" runat="server" Text="面积" />
 <asp:TextBox ID="txtnFixPricePlanID" runat="server" />
 <asp:TextBox ID="txtnBuildingID" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />

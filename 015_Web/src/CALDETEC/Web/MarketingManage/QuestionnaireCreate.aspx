@@ -8,17 +8,17 @@
 <asp:Label ID="lblCreateDateRange" runat="server" />
 <asp:Label ID="lblCreateDateStart" runat="server" />
 <asp:Label ID="lblCreateDateEnd" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:ValidationSummary ID="vds" runat="server" />
 <asp:TextBox ID="txtBusinessType" runat="server" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:ImageButton ID="ibtInsert" runat="server" />
-<asp:ImageButton ID="ibtModify" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
-<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:ImageButton ID="ibtInsert" runat="server" AlternateText="新增" />
+<asp:ImageButton ID="ibtModify" runat="server" AlternateText="修改" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtDelete" runat="server" AlternateText="删除" />
 <div id="Div2" runat="server"></div>
-<asp:HyperLink ID="hplQuestionnaireManage" runat="server" />
+<asp:HyperLink ID="hplQuestionnaireManage" runat="server" Text="题目管理" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:TextBox ID="txtCreateDateStart" runat="server" />
@@ -38,15 +38,15 @@
 <asp:TextBox ID="txtDescription" runat="server" />
 <asp:Panel ID="pnlAnswerOption" runat="server" />
 <asp:DataGrid ID="dgdQuestion" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nQuestionID" /><asp:BoundColumn DataField="sQuestionText" /><asp:BoundColumn DataField="nQuestionType" /><asp:TemplateColumn><ItemTemplate><asp:LinkButton runat="server" CommandName="Delete" Text="删除" CausesValidation="false" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
-<asp:LinkButton ID="lbtInsert" runat="server" />
+<asp:LinkButton ID="lbtInsert" runat="server" Text="添加题目" />
 <div id="Div1" runat="server"></div>
 <asp:Panel ID="pnlQuestionSelect" runat="server" />
 <asp:DataGrid ID="dgdQuestionSelect" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nQuestionID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sQuestionText" /><asp:BoundColumn DataField="dtCreateDate" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtQuerySubmit" runat="server" />
+<asp:ImageButton ID="ibtQuerySubmit" runat="server" AlternateText="确定" />
 <div id="Div3" runat="server"></div>
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="关闭" />
 <asp:RadioButtonList ID="rblQuestion" runat="server" AutoPostBack="true"><asp:ListItem Value="0">题目维护</asp:ListItem><asp:ListItem Selected="True" Value="1">问卷生成</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="labQuestionKind" runat="server" />
 <asp:DropDownList ID="ddlQuestionKind" runat="server" />
@@ -55,7 +55,7 @@
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtSearchQuestion" runat="server" />
+<asp:ImageButton ID="ibtSearchQuestion" runat="server" AlternateText="查询题目" />
 <asp:TextBox ID="txtStartDatetime" runat="server" />
 <asp:TextBox ID="txtEndDatetime" runat="server" />
 <asp:DataGrid ID="dgdQuestionSheet" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nQuestionSheetID" /><asp:BoundColumn DataField="sSheetSubject" /><asp:BoundColumn DataField="dtDateCreated" /><asp:BoundColumn DataField="sDescription" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>

@@ -36,7 +36,7 @@
 <asp:Label ID="lblsCustomerIDSerial" runat="server" />
 <asp:TextBox ID="txtsCustomerIDSerial" runat="server" />
 <asp:TextBox ID="txtsCustomerJoinStatus" runat="server" />
-<asp:LinkButton ID="lbtSelectCustomer" runat="server" />
+<asp:LinkButton ID="lbtSelectCustomer" runat="server" Text="选择客户" />
 <asp:TextBox ID="txtsCustomerNameSerial" runat="server" />
 <asp:TextBox ID="txtsCharacterDescript" runat="server" />
 <asp:TextBox ID="txtnAllotTypeID" runat="server" />
