@@ -5,18 +5,18 @@
 <form runat="server">
 <asp:DropDownList ID="ddlTaskType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">销售进程</asp:ListItem><asp:ListItem Value="2">营销活动</asp:ListItem></asp:DropDownList>
 <asp:ListBox ID="listNew" runat="server" />
-<asp:ImageButton ID="ibtClear" runat="server" />
-<asp:ImageButton ID="ibtDelete" runat="server" />
-<asp:ImageButton ID="ibtInsert" runat="server" />
+<asp:ImageButton ID="ibtClear" runat="server" AlternateText="全部移除" />
+<asp:ImageButton ID="ibtDelete" runat="server" AlternateText="移除" />
+<asp:ImageButton ID="ibtInsert" runat="server" AlternateText="添加" />
 <asp:ListBox ID="listInhere" runat="server" />
 <asp:Label ID="lblNew" runat="server" />
 <asp:Label ID="lblInhere" runat="server" />
 <asp:DropDownList ID="ddlType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">角色</asp:ListItem><asp:ListItem Value="2">用户</asp:ListItem></asp:DropDownList>
-<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:TextBox ID="txtSystemOperateID" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:TextBox ID="txtDays" runat="server" />
 <asp:Label ID="lblName" runat="server" />
 <asp:DataGrid ID="dgdSaleProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nSystemOperateID" /><asp:BoundColumn DataField="sSystemOperateName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>

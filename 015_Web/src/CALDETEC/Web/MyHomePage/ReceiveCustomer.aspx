@@ -5,15 +5,15 @@
 <form runat="server">
 <asp:DataGrid ID="dgdPublicInfo" runat="server"><Columns><asp:BoundColumn DataField="nCustomerID" /></Columns></asp:DataGrid>
 <div id="Div1" runat="server"></div>
-<asp:LinkButton ID="LnkBtnReceive" runat="server" />
-<asp:LinkButton ID="LnkBtnVisit" runat="server" />
-<asp:LinkButton ID="LnkBtnAddCustomer" runat="server" />
-<asp:LinkButton ID="LnkBtnToday" runat="server" />
-<asp:LinkButton ID="LnkBtnWeek" runat="server" />
-<asp:LinkButton ID="LnkBtnMonth" runat="server" />
-<asp:LinkButton ID="LnkBtnQuarter" runat="server" />
-<asp:LinkButton ID="LnkBtnYear" runat="server" />
-<asp:LinkButton ID="LnkBtnStartDate" runat="server" />
+<asp:LinkButton ID="LnkBtnReceive" runat="server" Text="接待来电" />
+<asp:LinkButton ID="LnkBtnVisit" runat="server" Text="接待来访" />
+<asp:LinkButton ID="LnkBtnAddCustomer" runat="server" Text="新增客户" />
+<asp:LinkButton ID="LnkBtnToday" runat="server" Text="今天" />
+<asp:LinkButton ID="LnkBtnWeek" runat="server" Text="本周" />
+<asp:LinkButton ID="LnkBtnMonth" runat="server" Text="本月" />
+<asp:LinkButton ID="LnkBtnQuarter" runat="server" Text="本季度" />
+<asp:LinkButton ID="LnkBtnYear" runat="server" Text="本年" />
+<asp:LinkButton ID="LnkBtnStartDate" runat="server" Text="日期范围" />
 <asp:TextBox ID="TxtSaveStyle" runat="server" />
 <asp:TextBox ID="txtSaveDate" runat="server" />
 <asp:TextBox ID="txtStartDate" runat="server" />
@@ -22,18 +22,18 @@
 <asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtInputStartDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
 <asp:Panel ID="pnlStartDate" runat="server" />
 <asp:Label ID="lblShowStyle" runat="server" />
-<asp:ImageButton ID="ImgBtnOK" runat="server" />
-<asp:ImageButton ID="ibtCustomerData" runat="server" />
-<asp:ImageButton ID="ibtCustomerConnection" runat="server" />
-<asp:ImageButton ID="ibtCustomerEvent" runat="server" />
-<asp:ImageButton ID="ibtCustomerAction" runat="server" />
-<asp:ImageButton ID="ibtCustomerFamily" runat="server" />
-<asp:ImageButton ID="ibtCustomerProfession" runat="server" />
-<asp:ImageButton ID="ibtCustomerCognition" runat="server" />
-<asp:ImageButton ID="ibtCustomerPurchase" runat="server" />
-<asp:ImageButton ID="ibtCustomerQuestionnaire" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpportunityInfo" runat="server" />
-<asp:ImageButton ID="ibtElse" runat="server" />
+<asp:ImageButton ID="ImgBtnOK" runat="server" AlternateText="确定" />
+<asp:ImageButton ID="ibtCustomerData" runat="server" AlternateText="客户资料" />
+<asp:ImageButton ID="ibtCustomerConnection" runat="server" AlternateText="联系方式" />
+<asp:ImageButton ID="ibtCustomerEvent" runat="server" AlternateText="客户事件" />
+<asp:ImageButton ID="ibtCustomerAction" runat="server" AlternateText="客户行动" />
+<asp:ImageButton ID="ibtCustomerFamily" runat="server" AlternateText="家庭结构" />
+<asp:ImageButton ID="ibtCustomerProfession" runat="server" AlternateText="职业信息" />
+<asp:ImageButton ID="ibtCustomerCognition" runat="server" AlternateText="认知途径" />
+<asp:ImageButton ID="ibtCustomerPurchase" runat="server" AlternateText="购房偏好" />
+<asp:ImageButton ID="ibtCustomerQuestionnaire" runat="server" AlternateText="问卷调查" />
+<asp:ImageButton ID="ibtCustomerOpportunityInfo" runat="server" AlternateText="机会信息" />
+<asp:ImageButton ID="ibtElse" runat="server" AlternateText="其他" />
 <asp:Label ID="lblListFrame" runat="server" />
 <asp:TextBox ID="txtnCustomerID" runat="server" />
 <asp:TextBox ID="txtsReturnStatus" runat="server" />

@@ -10,16 +10,16 @@
 <asp:LinkButton ID="LnkBtnSupervise" runat="server" />
 <asp:LinkButton ID="LnkBtnPress" runat="server" />
 <asp:LinkButton ID="LnkBtnPromote" runat="server" />
-<asp:LinkButton ID="LnkProjectSum" runat="server" />
+<asp:LinkButton ID="LnkProjectSum" runat="server" Text="销售业绩" />
 <asp:Label ID="lblPjtSubscribeMoney" runat="server" />
 <asp:Label ID="lblPjtSubscribe" runat="server" />
 <asp:Label ID="lblPjtBigSubscribe" runat="server" />
-<asp:LinkButton ID="LnkBtnSaleDetail" runat="server" />
-<asp:LinkButton ID="LnkBtnSaleSum" runat="server" />
+<asp:LinkButton ID="LnkBtnSaleDetail" runat="server" Text="销售明细" />
+<asp:LinkButton ID="LnkBtnSaleSum" runat="server" Text="销售绩效" />
 <asp:Label ID="lblSubscribeMoney" runat="server" />
 <asp:Label ID="lblSubscribeNum" runat="server" />
 <asp:Label ID="lblBigSubscribe" runat="server" />
-<asp:LinkButton ID="LnkBtnReceiveSum" runat="server" />
+<asp:LinkButton ID="LnkBtnReceiveSum" runat="server" Text="接待客户" />
 <asp:Label ID="lblAddCustomer" runat="server" />
 <asp:Label ID="lblReceiveVisit" runat="server" />
 <asp:Label ID="lblReceiveCalll" runat="server" />

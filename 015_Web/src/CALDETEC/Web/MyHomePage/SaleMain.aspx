@@ -20,11 +20,11 @@
 <asp:LinkButton ID="LnkBtnAction" runat="server" />
 <asp:LinkButton ID="LnkBtnCollaboration" runat="server" />
 <asp:LinkButton ID="LnkBtnMarkingAction" runat="server" />
-<asp:LinkButton ID="LnkBtnReceiveSum" runat="server" />
-<asp:LinkButton ID="LnkBtnSaleSum" runat="server" />
-<asp:LinkButton ID="LnkProjectSum" runat="server" />
+<asp:LinkButton ID="LnkBtnReceiveSum" runat="server" Text="接待客户" />
+<asp:LinkButton ID="LnkBtnSaleSum" runat="server" Text="销售绩效" />
+<asp:LinkButton ID="LnkProjectSum" runat="server" Text="销售业绩" />
 <asp:TextBox ID="txtSelectIndex" runat="server" />
-<asp:LinkButton ID="LnkBtnSaleDetail" runat="server" />
+<asp:LinkButton ID="LnkBtnSaleDetail" runat="server" Text="销售明细" />
 </form>
 </body>
 </html>
