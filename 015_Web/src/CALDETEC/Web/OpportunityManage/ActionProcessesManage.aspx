@@ -10,13 +10,13 @@
 <asp:Label ID="lblnPhaseStatus" runat="server" />
 <asp:DataGrid ID="dgdCustomerAct" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nActionProcessID" /><asp:BoundColumn DataField="sActionTemplateName" /><asp:BoundColumn DataField="sGroupName" /><asp:BoundColumn DataField="sActionTemplateType" /><asp:BoundColumn DataField="sActionName" /><asp:BoundColumn DataField="nSuccessContact" /><asp:BoundColumn DataField="nFinishStatus" /><asp:BoundColumn DataField="nActionTemplateID" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtStatus" runat="server" />
-<asp:Button ID="btnCancel" runat="server" />
+<asp:Button ID="btnCancel" runat="server" Text="取消" />
 <asp:DropDownList ID="ddlPhaseID" DataTextField="sPhaseName" DataValueField="nOpportunityPhaseID" runat="server" />
 <asp:TextBox ID="Textbox5" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Table ID="tblComment" runat="server" />
-<asp:ImageButton ID="ibtMantance" runat="server" />
-<asp:ImageButton ID="ibtConfirm" runat="server" />
+<asp:ImageButton ID="ibtMantance" runat="server" AlternateText="维护客户" />
+<asp:ImageButton ID="ibtConfirm" runat="server" AlternateText="确定" />
 <asp:Label ID="Label1" runat="server" />
 <asp:RadioButton ID="rbtContinue" GroupName="Finish" runat="server" />
 <asp:RadioButton ID="rbtFinished" GroupName="Finish" runat="server" />
@@ -25,8 +25,8 @@
 <asp:Label ID="lblSuceed" runat="server" />
 <asp:RadioButton ID="rbSucno" GroupName="Succeed" runat="server" />
 <asp:RadioButton ID="rbSuced" GroupName="Succeed" runat="server" />
-<asp:Button ID="Button1" runat="server" />
-<asp:HyperLink ID="lbtReturn" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="确定" />
+<asp:HyperLink ID="lbtReturn" runat="server" Text="返回" />
 <asp:Label ID="Label2" runat="server" />
 <asp:RadioButton ID="rbtprsno" GroupName="Press" runat="server" />
 <asp:RadioButton ID="rbtprssuc" GroupName="Press" runat="server" />
@@ -39,11 +39,11 @@
 <asp:TextBox ID="txtCurURL" runat="server" />
 <asp:TextBox ID="txtOldURL" runat="server" />
 <asp:TextBox ID="txtSumUp" runat="server" />
-<asp:ImageButton ID="ibtSaveSumup" runat="server" />
+<asp:ImageButton ID="ibtSaveSumup" runat="server" AlternateText="保存总结" />
 <asp:Label ID="lblSumup" runat="server" />
 <asp:RadioButtonList ID="RblGroupState" runat="server"><asp:ListItem Value="3">执行中</asp:ListItem><asp:ListItem Value="10">已完成</asp:ListItem></asp:RadioButtonList>
 <asp:DataGrid ID="dgdActProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dlSubjectiveRate" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
-<asp:Button ID="Button2" runat="server" />
+<asp:Button ID="Button2" runat="server" Text="确定" />
 </form>
 </body>
 </html>

@@ -29,7 +29,7 @@
 <asp:Label ID="lblTotalAmount" runat="server" />
 <asp:Label ID="lblCurAmount" runat="server" />
 <asp:TextBox ID="txtTitle" runat="server" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RequiredFieldValidator ID="vreqTitle" runat="server" ControlToValidate="txtTitle" />
 <asp:Label ID="lblActType" runat="server" />
@@ -37,9 +37,9 @@
 <asp:TextBox ID="txtOldURL" runat="server" />
 <asp:TextBox ID="txtCurURL" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" AlternateText="机会阶段" />
 <asp:Image ID="Image1" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="返回" />
 <asp:RequiredFieldValidator ID="vTitle" runat="server" ControlToValidate="txtTitle" />
 </form>
 </body>

@@ -1,5 +1,5 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.OpportunityManage.OpportunityEvaluateCtrl" %>
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="保存" />
 <asp:RadioButtonList ID="RblGroupState" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="TextBox1" runat="server" />

@@ -20,7 +20,7 @@
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Table ID="tblComment" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:ImageButton ID="ibtMantance" runat="server" />
+<asp:ImageButton ID="ibtMantance" runat="server" AlternateText="维护机会组" />
 <asp:Label ID="lblsFeedbackMind" runat="server" />
 <asp:TextBox ID="txtsFeedbackMind" runat="server" />
 <asp:Label ID="lblSuceed" runat="server" />
@@ -32,29 +32,29 @@
 <asp:Label ID="Label2" runat="server" />
 <asp:RadioButton ID="rbtprsno" GroupName="Press" runat="server" />
 <asp:RadioButton ID="rbtprssuc" GroupName="Press" runat="server" />
-<asp:ImageButton ID="ibtConfirm" runat="server" />
+<asp:ImageButton ID="ibtConfirm" runat="server" AlternateText="确定" />
 <asp:Panel ID="pnlGroupCust" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Panel ID="pnlGroupData" runat="server" />
-<asp:ImageButton ID="ibtCustomerData" runat="server" />
-<asp:ImageButton ID="ibtCustomerConnection" runat="server" />
-<asp:ImageButton ID="ibtCustomerEvent" runat="server" />
-<asp:ImageButton ID="ibtCustomerAction" runat="server" />
-<asp:ImageButton ID="ibtCustomerFamily" runat="server" />
-<asp:ImageButton ID="ibtCustomerProfession" runat="server" />
-<asp:ImageButton ID="ibtCustomerCognition" runat="server" />
-<asp:ImageButton ID="ibtCustomerPurchase" runat="server" />
-<asp:ImageButton ID="ibtCustomerQuestionnaire" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpportunityInfo" runat="server" />
-<asp:ImageButton ID="ibtElse" runat="server" />
+<asp:ImageButton ID="ibtCustomerData" runat="server" AlternateText="客户资料" />
+<asp:ImageButton ID="ibtCustomerConnection" runat="server" AlternateText="联系方式" />
+<asp:ImageButton ID="ibtCustomerEvent" runat="server" AlternateText="客户事件" />
+<asp:ImageButton ID="ibtCustomerAction" runat="server" AlternateText="客户行动" />
+<asp:ImageButton ID="ibtCustomerFamily" runat="server" AlternateText="家庭结构" />
+<asp:ImageButton ID="ibtCustomerProfession" runat="server" AlternateText="职业信息" />
+<asp:ImageButton ID="ibtCustomerCognition" runat="server" AlternateText="认知途径" />
+<asp:ImageButton ID="ibtCustomerPurchase" runat="server" AlternateText="购房偏好" />
+<asp:ImageButton ID="ibtCustomerQuestionnaire" runat="server" AlternateText="问卷调查" />
+<asp:ImageButton ID="ibtCustomerOpportunityInfo" runat="server" AlternateText="机会信息" />
+<asp:ImageButton ID="ibtElse" runat="server" AlternateText="其他" />
 <asp:Label ID="lblListFrame" runat="server" />
 <asp:TextBox ID="txtnCurCompanyID" runat="server" />
 <asp:TextBox ID="txtnCurProjectID" runat="server" />
 <asp:TextBox ID="txtnCurCustID" runat="server" />
-<asp:ImageButton ID="ibtProcess" runat="server" />
-<asp:ImageButton ID="ibtCust" runat="server" />
+<asp:ImageButton ID="ibtProcess" runat="server" AlternateText="机会组资料" />
+<asp:ImageButton ID="ibtCust" runat="server" AlternateText="机会组客户" />
 <asp:Panel ID="pnlButton" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="确定" />
 <asp:TextBox ID="txtsCurNo" runat="server" />
 <asp:DataGrid ID="dgdCustomerAct" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nActionProcessID" /><asp:BoundColumn DataField="sActionTemplateName" /><asp:BoundColumn DataField="sGroupName" /><asp:BoundColumn DataField="sActionTemplateType" /><asp:BoundColumn DataField="sActionName" /><asp:BoundColumn DataField="nSuccessContact" /><asp:BoundColumn DataField="nFinishStatus" /><asp:BoundColumn DataField="nActionTemplateID" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 </form>

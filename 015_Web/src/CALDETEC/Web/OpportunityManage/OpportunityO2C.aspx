@@ -19,51 +19,51 @@
 <asp:TextBox ID="txtIdentity" runat="server" />
 <asp:Label ID="lblPhase" runat="server" />
 <asp:DropDownList ID="ddlPhaseID" DataTextField="sPhaseName" DataValueField="nOpportunityPhaseID" runat="server" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
-<asp:HyperLink ID="hlkCustQry" runat="server" />
-<asp:ImageButton ID="ibtCustQry" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
+<asp:HyperLink ID="hlkCustQry" runat="server" Text="详细查询" />
+<asp:ImageButton ID="ibtCustQry" runat="server" AlternateText="详细查询" />
 <asp:TextBox ID="txtQryType" runat="server" />
 <asp:TextBox ID="txtSpell2" runat="server" />
-<asp:ImageButton ID="ibtA" runat="server" />
-<asp:ImageButton ID="ibtB" runat="server" />
-<asp:ImageButton ID="ibtC" runat="server" />
-<asp:ImageButton ID="ibtD" runat="server" />
-<asp:ImageButton ID="ibtE" runat="server" />
-<asp:ImageButton ID="ibtF" runat="server" />
-<asp:ImageButton ID="ibtG" runat="server" />
-<asp:ImageButton ID="ibtH" runat="server" />
-<asp:ImageButton ID="ibtI" runat="server" />
-<asp:ImageButton ID="ibtJ" runat="server" />
-<asp:ImageButton ID="ibtK" runat="server" />
-<asp:ImageButton ID="ibtL" runat="server" />
-<asp:ImageButton ID="ibtM" runat="server" />
-<asp:ImageButton ID="ibtN" runat="server" />
-<asp:ImageButton ID="ibtO" runat="server" />
-<asp:ImageButton ID="ibtP" runat="server" />
-<asp:ImageButton ID="ibtQ" runat="server" />
-<asp:ImageButton ID="ibtR" runat="server" />
-<asp:ImageButton ID="ibtS" runat="server" />
-<asp:ImageButton ID="ibtT" runat="server" />
-<asp:ImageButton ID="ibtU" runat="server" />
-<asp:ImageButton ID="ibtV" runat="server" />
-<asp:ImageButton ID="ibtW" runat="server" />
-<asp:ImageButton ID="ibtX" runat="server" />
-<asp:ImageButton ID="ibtY" runat="server" />
+<asp:ImageButton ID="ibtA" runat="server" AlternateText="A" />
+<asp:ImageButton ID="ibtB" runat="server" AlternateText="B" />
+<asp:ImageButton ID="ibtC" runat="server" AlternateText="C" />
+<asp:ImageButton ID="ibtD" runat="server" AlternateText="D" />
+<asp:ImageButton ID="ibtE" runat="server" AlternateText="E" />
+<asp:ImageButton ID="ibtF" runat="server" AlternateText="F" />
+<asp:ImageButton ID="ibtG" runat="server" AlternateText="G" />
+<asp:ImageButton ID="ibtH" runat="server" AlternateText="H" />
+<asp:ImageButton ID="ibtI" runat="server" AlternateText="I" />
+<asp:ImageButton ID="ibtJ" runat="server" AlternateText="J" />
+<asp:ImageButton ID="ibtK" runat="server" AlternateText="K" />
+<asp:ImageButton ID="ibtL" runat="server" AlternateText="L" />
+<asp:ImageButton ID="ibtM" runat="server" AlternateText="M" />
+<asp:ImageButton ID="ibtN" runat="server" AlternateText="N" />
+<asp:ImageButton ID="ibtO" runat="server" AlternateText="O" />
+<asp:ImageButton ID="ibtP" runat="server" AlternateText="P" />
+<asp:ImageButton ID="ibtQ" runat="server" AlternateText="Q" />
+<asp:ImageButton ID="ibtR" runat="server" AlternateText="R" />
+<asp:ImageButton ID="ibtS" runat="server" AlternateText="S" />
+<asp:ImageButton ID="ibtT" runat="server" AlternateText="T" />
+<asp:ImageButton ID="ibtU" runat="server" AlternateText="U" />
+<asp:ImageButton ID="ibtV" runat="server" AlternateText="V" />
+<asp:ImageButton ID="ibtW" runat="server" AlternateText="W" />
+<asp:ImageButton ID="ibtX" runat="server" AlternateText="X" />
+<asp:ImageButton ID="ibtY" runat="server" AlternateText="Y" />
 <asp:DataGrid ID="dgdO2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sTelephone" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtCustomerData" runat="server" />
-<asp:ImageButton ID="ibtCustomerConnection" runat="server" />
-<asp:ImageButton ID="ibtCustomerEvent" runat="server" />
-<asp:ImageButton ID="ibtCustomerAction" runat="server" />
-<asp:ImageButton ID="ibtCustomerFamily" runat="server" />
-<asp:ImageButton ID="ibtCustomerProfession" runat="server" />
-<asp:ImageButton ID="ibtCustomerCognition" runat="server" />
-<asp:ImageButton ID="ibtCustomerPurchase" runat="server" />
-<asp:ImageButton ID="ibtCustomerQuestionnaire" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpportunityInfo" runat="server" />
-<asp:ImageButton ID="ImageButton4" runat="server" />
+<asp:ImageButton ID="ibtCustomerData" runat="server" AlternateText="客户资料" />
+<asp:ImageButton ID="ibtCustomerConnection" runat="server" AlternateText="联系方式" />
+<asp:ImageButton ID="ibtCustomerEvent" runat="server" AlternateText="客户事件" />
+<asp:ImageButton ID="ibtCustomerAction" runat="server" AlternateText="客户行动" />
+<asp:ImageButton ID="ibtCustomerFamily" runat="server" AlternateText="家庭结构" />
+<asp:ImageButton ID="ibtCustomerProfession" runat="server" AlternateText="职业信息" />
+<asp:ImageButton ID="ibtCustomerCognition" runat="server" AlternateText="认知途径" />
+<asp:ImageButton ID="ibtCustomerPurchase" runat="server" AlternateText="购房偏好" />
+<asp:ImageButton ID="ibtCustomerQuestionnaire" runat="server" AlternateText="问卷调查" />
+<asp:ImageButton ID="ibtCustomerOpportunityInfo" runat="server" AlternateText="机会信息" />
+<asp:ImageButton ID="ImageButton4" runat="server" AlternateText="其他" />
 <asp:Label ID="lblListFrame" runat="server" />
-<asp:ImageButton ID="ibtComfirmCustSel" runat="server" />
-<asp:ImageButton ID="ibtCancelCustSel" runat="server" />
+<asp:ImageButton ID="ibtComfirmCustSel" runat="server" AlternateText="确定" />
+<asp:ImageButton ID="ibtCancelCustSel" runat="server" AlternateText="取消" />
 <asp:ListBox ID="lstCust" runat="server" />
 <asp:TextBox ID="txtnGroupID" runat="server" />
 <asp:TextBox ID="txtnCurProjectID" runat="server" />
@@ -90,7 +90,7 @@
 <asp:TextBox ID="txtsCustlst" runat="server" />
 <asp:TextBox ID="txtReturnType" runat="server" />
 <asp:TextBox ID="txtsCurNo" runat="server" />
-<asp:ImageButton ID="ibtZ" runat="server" />
+<asp:ImageButton ID="ibtZ" runat="server" AlternateText="Z" />
 </form>
 </body>
 </html>

@@ -31,9 +31,9 @@
 <asp:TextBox ID="txtCurURL" runat="server" />
 <asp:RangeValidator ID="vrngPhaseRate" runat="server" ControlToValidate="txtdlPhaseRate" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="阶段概率应在0到100之间！" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" AlternateText="行动模板" />
 <asp:Image ID="Image1" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="行动模板" />
 <asp:DataGrid ID="dgdOpportunity" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nOpportunityPhaseID" /><asp:BoundColumn DataField="sPhaseName" /><asp:BoundColumn DataField="dlPhaseRate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 </form>
 </body>
