@@ -5,7 +5,7 @@
 <asp:ImageButton ID="ibtPre" runat="server" AlternateText="上一步" />
 <asp:ImageButton ID="ibtApply" runat="server" AlternateText="应用方案" />
 <asp:ImageButton ID="ibtOther" runat="server" AlternateText="其他方案" />
-<asp:ImageButton ID="ibtSave" runat="server" AlternateText="另存方案" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存方案" />
 <asp:TextBox ID="txtnFixPricePlanID" runat="server" />
 <asp:Panel ID="pnl1" runat="server" />
 <asp:TextBox ID="txtnProjectID" runat="server" />
@@ -13,7 +13,7 @@
 <asp:LinkButton ID="lbtClose" runat="server" Text="关闭" />
 <asp:TextBox ID="txtnBuidingID" runat="server" />
 <div id="Div1" runat="server"></div>
-<asp:HyperLink ID="hpl4" runat="server" Text="定价方案说明" />
+<asp:HyperLink ID="hpl4" runat="server" Text="房价表说明" />
 <asp:TextBox ID="txtrReturn" runat="server" />
 <asp:Panel ID="pnl2" runat="server" />
 <div id="Div2" runat="server"></div>
