@@ -25,7 +25,7 @@
 <asp:Label ID="lblSuceed" runat="server" />
 <asp:RadioButton ID="rbSucno" GroupName="Succeed" runat="server" />
 <asp:RadioButton ID="rbSuced" GroupName="Succeed" runat="server" />
-<asp:Button ID="Button1" runat="server" Text="确定" />
+<asp:Button ID="Button1" runat="server" Text="刷新" />
 <asp:HyperLink ID="lbtReturn" runat="server" Text="返回" />
 <asp:Label ID="Label2" runat="server" />
 <asp:RadioButton ID="rbtprsno" GroupName="Press" runat="server" />
@@ -43,7 +43,7 @@
 <asp:Label ID="lblSumup" runat="server" />
 <asp:RadioButtonList ID="RblGroupState" runat="server"><asp:ListItem Value="3">执行中</asp:ListItem><asp:ListItem Value="10">已完成</asp:ListItem></asp:RadioButtonList>
 <asp:DataGrid ID="dgdActProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dlSubjectiveRate" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
-<asp:Button ID="Button2" runat="server" Text="确定" />
+<asp:Button ID="Button2" runat="server" Text="刷新" />
 </form>
 </body>
 </html>

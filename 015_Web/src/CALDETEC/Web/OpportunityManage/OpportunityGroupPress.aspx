@@ -54,7 +54,7 @@
 <asp:ImageButton ID="ibtProcess" runat="server" AlternateText="机会组资料" />
 <asp:ImageButton ID="ibtCust" runat="server" AlternateText="机会组客户" />
 <asp:Panel ID="pnlButton" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="确定" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="刷新" />
 <asp:TextBox ID="txtsCurNo" runat="server" />
 <asp:DataGrid ID="dgdCustomerAct" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nActionProcessID" /><asp:BoundColumn DataField="sActionTemplateName" /><asp:BoundColumn DataField="sGroupName" /><asp:BoundColumn DataField="sActionTemplateType" /><asp:BoundColumn DataField="sActionName" /><asp:BoundColumn DataField="nSuccessContact" /><asp:BoundColumn DataField="nFinishStatus" /><asp:BoundColumn DataField="nActionTemplateID" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 </form>
