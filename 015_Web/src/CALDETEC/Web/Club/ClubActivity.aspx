@@ -57,7 +57,7 @@
 <asp:ListBox ID="lstCust" runat="server" />
 <asp:ImageButton ID="ibtDelMember" runat="server" AlternateText="删除会员" />
 <asp:TextBox ID="txtRemark" runat="server" />
-<asp:ImageButton ID="ibtSaveRemark" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtSaveRemark" runat="server" AlternateText="保存备注" />
 <asp:ImageButton ID="ibtCancelRemark" runat="server" AlternateText="取消修改" />
 <asp:TextBox ID="TextBox2" runat="server" />
 <asp:RadioButtonList ID="rbgContact" runat="server"><asp:ListItem Value="0">未联系</asp:ListItem><asp:ListItem Value="1">已联系</asp:ListItem></asp:RadioButtonList>
