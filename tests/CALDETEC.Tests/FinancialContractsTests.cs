@@ -274,13 +274,13 @@ namespace CALDETEC.Tests
 			string id = b.Grid("dgdCertificateType").First(r => r.Length > 2 && r[2] == type)[1];
 			// the new certificate panel lists the project's sold houses; the chosen one gets its certificate
 			b.Get("CALDETEC/Web/Financial/FinancialOperate/CertificateManage.aspx");
-			b.Post(None, "ibtNewCertificate");
+			b.Post(None, b.Shown("新增"));
 			b.Post(new Dictionary<string, string> { { "myUCNewCertificate$ddlCertificateType", id } }, "myUCNewCertificate$ibtGo");
 			b.Post(new Dictionary<string, string> { { Control(b, "myUCNewCertificate_dgdCertificate", 0, house, "chkSelect"), "on" },
 				{ "myUCNewCertificate$ddlCertificateType", id } }, "myUCNewCertificate$ibtNewCertificate");
 			Assert.Contains("已成功生成证明", b.Html);
 			b.Get("CALDETEC/Web/Financial/FinancialOperate/CertificateManage.aspx");
-			b.Post(new Dictionary<string, string> { { "ddlCertificateType", id } }, "ibtGo");
+			b.Post(new Dictionary<string, string> { { "ddlCertificateType", id } }, b.Shown("查询"));
 			Assert.Contains(b.Grid("dgdCertificate"), r => r.Length > 1 && r[1] == id + "-" + contract);
 		}
 	}

@@ -190,5 +190,20 @@ namespace CALDETEC.Tests
 			b.Post(None, "ibtEnter");
 			Assert.Contains(b.Grid("dgdInvoices"), r => r.Length > 7 && r[3] == "00000001" && r[5] == "有效" && r[7] == "300000.0000");
 		}
+
+		[Fact]
+		public void The_verification_code_s_formula_is_changed_from_its_change_link()
+		{
+			site.Houses();
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/Financial/FinancialSetting/VerificationCreate.aspx");
+			// a new formula, the prefix alone, is saved as the code's formula and its panel closes; 修改 opens it again
+			b.Post(None, b.Shown("添加"));
+			b.Post(None, b.Shown("保存"));
+			Assert.Contains("<span id=\"lblFormulateName\">前缀</span>", b.Html);
+			Assert.DoesNotContain("id=\"pnlFormulate\"", b.Html);
+			b.Post(None, null, b.Shown("修改"));
+			Assert.Contains("id=\"pnlFormulate\"", b.Html);
+		}
 	}
 }

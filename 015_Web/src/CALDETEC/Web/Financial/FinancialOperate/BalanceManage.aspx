@@ -21,7 +21,7 @@
 <asp:DropDownList ID="ddlHouse" runat="server" />
 <asp:Label ID="lblProductType" runat="server" />
 <asp:DropDownList ID="ddlProductType" runat="server"><asp:ListItem Value="1">房屋</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem></asp:DropDownList>
-<asp:ImageButton ID="igbEnter" runat="server" />
+<asp:ImageButton ID="igbEnter" runat="server" AlternateText="查询" />
 <asp:RadioButtonList ID="rblBalanceStatus" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="0">未结算</asp:ListItem><asp:ListItem Value="1">已结算</asp:ListItem></asp:RadioButtonList>
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdBalance" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProductID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="序号" /><asp:BoundColumn DataField="sProductName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dlTotalPrices" /><asp:BoundColumn DataField="dlPaidAmount" /><asp:BoundColumn DataField="dlPaidRadio" /></Columns></asp:DataGrid>
@@ -31,10 +31,10 @@
 <asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtdlRadio" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="比例应在0到100之间！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:TextBox ID="txtsCustomerName" runat="server" />
-<asp:ImageButton ID="ibtBalance" runat="server" />
-<asp:ImageButton ID="imgBackBalance" runat="server" />
-<asp:ImageButton ID="ibtBackBalance" runat="server" />
-<asp:ImageButton ID="imgBalance" runat="server" />
+<asp:ImageButton ID="ibtBalance" runat="server" AlternateText="结算" />
+<asp:ImageButton ID="imgBackBalance" runat="server" AlternateText="反结算" />
+<asp:ImageButton ID="ibtBackBalance" runat="server" AlternateText="反结算" />
+<asp:ImageButton ID="imgBalance" runat="server" AlternateText="结算" />
 <asp:Label ID="lblsCustomerName" runat="server" />
 </form>
 </body>

@@ -17,10 +17,10 @@
 <asp:TextBox ID="txtCompanyID" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:Panel ID="pnlCertificateList" runat="server" />
-<asp:LinkButton ID="lbtClose" runat="server" />
-<asp:ImageButton ID="imgPrint" runat="server" />
-<asp:ImageButton ID="ibtGo" runat="server" />
-<asp:ImageButton ID="ibtNewCertificate" runat="server" />
+<asp:LinkButton ID="lbtClose" runat="server" Text="关闭" />
+<asp:ImageButton ID="imgPrint" runat="server" AlternateText="打印" />
+<asp:ImageButton ID="ibtGo" runat="server" AlternateText="查询" />
+<asp:ImageButton ID="ibtNewCertificate" runat="server" AlternateText="新增" />
 <div id="Div2" runat="server"></div>
 </form>
 </body>

@@ -38,11 +38,11 @@
 <asp:TextBox ID="txtHouseAllName" runat="server" />
 <asp:Label ID="lblHouseAllName" runat="server" />
 <asp:Label ID="Label13" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:Label ID="txtChangeType" runat="server" />
 <asp:Label ID="lblCurrencyNo" runat="server" />
 <asp:Label ID="lblPurposeNo" runat="server" />
-<asp:ImageButton ID="ibtTransform" runat="server" />
+<asp:ImageButton ID="ibtTransform" runat="server" AlternateText="转款" />
 <asp:TextBox ID="txtnEventType" runat="server" />
 <asp:Label ID="lblnSourceMode" runat="server" />
 <asp:RadioButtonList ID="rbtnSourceMode" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">收据</asp:ListItem><asp:ListItem Value="2">交款</asp:ListItem></asp:RadioButtonList>
@@ -50,9 +50,9 @@
 <asp:DropDownList ID="ddlnTargetMode" runat="server" />
 <asp:Label ID="lblnTransferMode" runat="server" />
 <asp:RadioButtonList ID="rbtnTransferMode" runat="server"><asp:ListItem Selected="True" Value="1">转款</asp:ListItem></asp:RadioButtonList>
-<asp:ImageButton ID="ibtBackMoney" runat="server" />
+<asp:ImageButton ID="ibtBackMoney" runat="server" AlternateText="退款" />
 <asp:DataGrid ID="dgdPayment" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPaymentID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="款项类型" /><asp:BoundColumn DataField="应交日期" /><asp:BoundColumn DataField="dlConvertAmount" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtTempCancelSubscribe" runat="server" />
+<asp:ImageButton ID="ibtTempCancelSubscribe" runat="server" AlternateText="暂停办理" />
 <asp:Label ID="lblsBackReceiptCode" runat="server" />
 <asp:TextBox ID="txtsBackReceiptCode" runat="server" />
 <asp:Label ID="lbldtBackReceiptDate" runat="server" />
@@ -61,7 +61,7 @@
 <asp:TextBox ID="txtsBackReceiptCreator" runat="server" />
 <asp:Label ID="lblsBackPayManner" runat="server" />
 <asp:DropDownList ID="ddlsBackPayManner" runat="server" />
-<asp:ImageButton ID="ibtSubmit" runat="server" />
+<asp:ImageButton ID="ibtSubmit" runat="server" AlternateText="提交" />
 <asp:Panel ID="pnlBack" runat="server" />
 <asp:Label ID="lblChangeType" runat="server" />
 </form>

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtNewVoucher" runat="server" />
+<asp:ImageButton ID="ibtNewVoucher" runat="server" AlternateText="生成凭证" />
 <asp:DropDownList ID="ddlAccountSets" runat="server" />
 <asp:RadioButtonList ID="rbtSelect" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="0">全部</asp:ListItem><asp:ListItem Value="1">按日期</asp:ListItem><asp:ListItem Value="2">按日期所有数据</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtEndDate" runat="server" />

@@ -10,16 +10,16 @@
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtnHistoryStatus" runat="server" />
 <asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRentProcessID" /><asp:ButtonColumn CommandName="Select" DataTextField="sItemName" /><asp:BoundColumn DataField="sPaymentTypeName" /><asp:BoundColumn DataField="dtFinishTimeLimit" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dlMoneyPayLeft" /><asp:BoundColumn DataField="nCompleteStatus" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtCollectMoney" runat="server" />
+<asp:ImageButton ID="ibtCollectMoney" runat="server" AlternateText="收款" />
 <asp:Image ID="imgCollectMoney" runat="server" />
-<asp:ImageButton ID="ibtBackMoney" runat="server" />
+<asp:ImageButton ID="ibtBackMoney" runat="server" AlternateText="退款" />
 <asp:Image ID="imgBackMoney" runat="server" />
 <asp:RadioButtonList ID="rblReceipt" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">有效</asp:ListItem><asp:ListItem Value="2">已开发票</asp:ListItem></asp:RadioButtonList>
 <asp:DataGrid ID="dgdReceipt" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:ButtonColumn CommandName="Select" DataTextField="sReceiptCode" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dtCreateDate" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlReceiptList" runat="server" />
 <asp:DataGrid ID="dgdReceiptBack" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="dlMoneyPayed" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtReceiptBack" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtReceiptBack" runat="server" AlternateText="退款收据" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:Panel ID="pnlReceiptBack" runat="server" />
 <div id="Div2" runat="server"></div>
 <div id="Div1" runat="server"></div>
@@ -34,17 +34,17 @@
 <asp:DropDownList ID="ddlsBackPayManner" runat="server" />
 <asp:Label ID="lblsMark" runat="server" />
 <asp:TextBox ID="txtsMark" runat="server" />
-<asp:ImageButton ID="ibtSubmit" runat="server" />
-<asp:ImageButton ID="ibtCancle" runat="server" />
+<asp:ImageButton ID="ibtSubmit" runat="server" AlternateText="提交" />
+<asp:ImageButton ID="ibtCancle" runat="server" AlternateText="取消" />
 <asp:Panel ID="pnlBack" runat="server" />
-<asp:ImageButton ID="ibtDerateExpense" runat="server" />
-<asp:ImageButton ID="imgDerateExpense" runat="server" />
+<asp:ImageButton ID="ibtDerateExpense" runat="server" AlternateText="减免" />
+<asp:ImageButton ID="imgDerateExpense" runat="server" AlternateText="减免" />
 <asp:TextBox ID="txtLateFeePayed" runat="server" />
 <asp:TextBox ID="txtLateDeratePay" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:TextBox ID="txtNote" runat="server" />
-<asp:ImageButton ID="ibtNodeSubmit" runat="server" />
-<asp:ImageButton ID="ibtNodeCancel" runat="server" />
+<asp:ImageButton ID="ibtNodeSubmit" runat="server" AlternateText="保存备注" />
+<asp:ImageButton ID="ibtNodeCancel" runat="server" AlternateText="取消备注" />
 <asp:Panel ID="pnlNote" runat="server" />
 <asp:TextBox ID="txtTotalMoneyToPay" runat="server" />
 <asp:TextBox ID="txtTotalLateFeeToPay" runat="server" />

@@ -75,13 +75,13 @@
 <asp:TextBox ID="txtdtGetInDate" runat="server" />
 <asp:RangeValidator ID="rgvdtGetInDate" runat="server" ControlToValidate="txtdtGetInDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="到账日期不是有效的日期！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:ImageButton ID="ibtConfirm" runat="server" />
-<asp:ImageButton ID="ibtModify" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
-<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:ImageButton ID="ibtConfirm" runat="server" AlternateText="确定" />
+<asp:ImageButton ID="ibtModify" runat="server" AlternateText="修改" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="作废" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 <asp:TextBox ID="txtRentExpense" runat="server" />
-<asp:ImageButton ID="ibtCheck" runat="server" />
+<asp:ImageButton ID="ibtCheck" runat="server" AlternateText="校验" />
 <asp:TextBox ID="txtPrefixCode" runat="server" />
 </form>
 </body>

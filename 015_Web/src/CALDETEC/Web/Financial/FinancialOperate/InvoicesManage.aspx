@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtEnter" runat="server" />
+<asp:ImageButton ID="ibtEnter" runat="server" AlternateText="查询" />
 <asp:DropDownList ID="ddlProductType" runat="server"><asp:ListItem Value="1">房屋</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblProductType" runat="server" />
 <asp:DropDownList ID="ddlHouse" runat="server" />
@@ -24,8 +24,8 @@
 <asp:Label ID="lblCompany" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:TextBox ID="txtnInvoiceID" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtMerge" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="作废" />
+<asp:ImageButton ID="ibtMerge" runat="server" AlternateText="合并" />
 <asp:Panel ID="pnlMain" runat="server" />
 <asp:TextBox ID="txtsPayer" runat="server" />
 <asp:TextBox ID="txtdtCreatDate" runat="server" />
@@ -37,15 +37,15 @@
 <asp:Panel ID="pnlInvoices" runat="server" />
 <asp:DataGrid ID="dgdHInvoices" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nInvoiceID" /><asp:BoundColumn DataField="sInvoiceCode" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlRegisterMoney" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtNewInvoiceCode" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="txtnProductID" runat="server" />
 <asp:TextBox ID="txtnContractID" runat="server" />
 <asp:TextBox ID="Textbox8" runat="server" />
 <asp:TextBox ID="Textbox10" runat="server" />
 <asp:Panel ID="pnlInvoiceDetail" runat="server" />
 <asp:TextBox ID="txtInvoiceDetail" runat="server" />
-<asp:ImageButton ID="ibtInvoiceClose" runat="server" />
+<asp:ImageButton ID="ibtInvoiceClose" runat="server" AlternateText="关闭" />
 <asp:DataGrid ID="dgdInvoiceDetail" runat="server" />
 <asp:TextBox ID="txtPayerDetail" runat="server" />
 <asp:TextBox ID="txtCreatDateDetail" runat="server" />

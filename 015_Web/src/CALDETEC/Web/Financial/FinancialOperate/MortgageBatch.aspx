@@ -14,14 +14,14 @@
 <asp:Label ID="Label6" runat="server" />
 <asp:Label ID="Label7" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:ImageButton ID="imgCancel" runat="server" />
-<asp:ImageButton ID="igbOK" runat="server" />
+<asp:ImageButton ID="imgCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="igbOK" runat="server" AlternateText="确定" />
 <asp:DropDownList ID="ddlBankID" runat="server" />
 <asp:TextBox ID="txtDate" runat="server" />
 <asp:TextBox ID="txtBillNO" runat="server" />
 <asp:TextBox ID="txtUserID" runat="server" />
-<asp:ImageButton ID="igbQuery" runat="server" />
-<asp:ImageButton ID="igbEnter" runat="server" />
+<asp:ImageButton ID="igbQuery" runat="server" AlternateText="查询" />
+<asp:ImageButton ID="igbEnter" runat="server" AlternateText="按揭" />
 <asp:Panel ID="pnlMortgageInfo" runat="server" />
 <asp:RadioButtonList ID="rbtMortgage" runat="server"><asp:ListItem Selected="True" Value="0">未到帐</asp:ListItem><asp:ListItem Value="1">已到帐</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblProductID" runat="server" />

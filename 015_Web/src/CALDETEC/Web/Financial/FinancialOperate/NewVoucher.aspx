@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtDown" runat="server" />
+<asp:ImageButton ID="ibtDown" runat="server" AlternateText="下载" />
 <asp:TextBox ID="txtbgnDate" runat="server" />
 <asp:TextBox ID="txtendDate" runat="server" />
 <asp:TextBox ID="txtnSelectType" runat="server" />
@@ -11,7 +11,7 @@
 <asp:DataGrid ID="dgdFinanceInterface" runat="server" />
 <asp:Label ID="lblMessage" runat="server" />
 <div id="Div1" runat="server"></div>
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 </form>
 </body>
 </html>

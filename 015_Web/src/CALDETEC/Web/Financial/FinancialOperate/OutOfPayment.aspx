@@ -36,11 +36,11 @@
 <div id="Div2" runat="server"></div>
 <asp:Label ID="Label9" runat="server" />
 <asp:Label ID="Label10" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:Label ID="txtsReceiptCode" runat="server" />
 <asp:Label ID="lblsReceiptCode" runat="server" />
 <asp:DataGrid ID="dgdPayment" runat="server" />
-<asp:ImageButton ID="ibtOutOfPayment" runat="server" />
+<asp:ImageButton ID="ibtOutOfPayment" runat="server" AlternateText="退款" />
 <asp:TextBox ID="txtReceiptID" runat="server" />
 <asp:DataGrid ID="dgdReceipt" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="sReceiptStatus" /></Columns></asp:DataGrid>
 <asp:Label ID="lbldtReceiptDate" runat="server" />
@@ -84,7 +84,7 @@
 <asp:TextBox ID="txtsBackReceiptCreator" runat="server" />
 <asp:Label ID="lblsBackPayManner" runat="server" />
 <asp:DropDownList ID="ddlsBackPayManner" runat="server" />
-<asp:ImageButton ID="ibtSubmit" runat="server" />
+<asp:ImageButton ID="ibtSubmit" runat="server" AlternateText="提交" />
 <asp:Panel ID="pnlBack" runat="server" />
 <asp:Label ID="txtsReceiver" runat="server" />
 </form>

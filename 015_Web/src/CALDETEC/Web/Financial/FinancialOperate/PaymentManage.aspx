@@ -6,8 +6,8 @@
 <form runat="server">
 <uc1:UCHouseSelect ID="myUCHouseSelect" runat="server" />
 <asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:ImageButton ID="imgPaymentOperate" runat="server" />
-<asp:ImageButton ID="ibtGo" runat="server" />
+<asp:ImageButton ID="imgPaymentOperate" runat="server" AlternateText="交款操作" />
+<asp:ImageButton ID="ibtGo" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="sContractNo" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sProductName" /><asp:BoundColumn DataField="dlTotalPrices" /><asp:BoundColumn DataField="dtContractTime" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <div id="Div2" runat="server"></div>
 <asp:Panel ID="pnlList" runat="server" />

@@ -24,10 +24,10 @@
 <asp:Label ID="lblOutOfPayment" runat="server" />
 <asp:TextBox ID="txtOutOfPayment" runat="server" />
 <asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="sProcessOrder" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="nCompleteStatus" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dlMoneyPayLeft" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtCollectMoney" runat="server" />
-<asp:ImageButton ID="ibtChangeProductHold" runat="server" />
-<asp:ImageButton ID="ibtAjustPark" runat="server" />
-<asp:ImageButton ID="ibtBackMoney" runat="server" />
+<asp:ImageButton ID="ibtCollectMoney" runat="server" AlternateText="收款" />
+<asp:ImageButton ID="ibtChangeProductHold" runat="server" AlternateText="换房保留转款" />
+<asp:ImageButton ID="ibtAjustPark" runat="server" AlternateText="转款" />
+<asp:ImageButton ID="ibtBackMoney" runat="server" AlternateText="退款" />
 <asp:DataGrid ID="dgdReceipt" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dtReceiptDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <div id="Div2" runat="server"></div>
 <asp:TextBox ID="txtContractID" runat="server" />
@@ -39,30 +39,30 @@
 <asp:Image ID="imgChangeDiscount" runat="server" />
 <asp:Image ID="imgAdjuestFitment" runat="server" />
 <asp:Image ID="imgMoreGet" runat="server" />
-<asp:ImageButton ID="ibtChangeProduct" runat="server" />
+<asp:ImageButton ID="ibtChangeProduct" runat="server" AlternateText="换房转款" />
 <asp:Image ID="imgChangeProductHold" runat="server" />
 <asp:Image ID="imgAjustPark" runat="server" />
-<asp:ImageButton ID="ibtChangeDiscount" runat="server" />
-<asp:ImageButton ID="ibtAdjuestFitment" runat="server" />
-<asp:ImageButton ID="ibtMoreGet" runat="server" />
+<asp:ImageButton ID="ibtChangeDiscount" runat="server" AlternateText="换折扣转款" />
+<asp:ImageButton ID="ibtAdjuestFitment" runat="server" AlternateText="装修转款" />
+<asp:ImageButton ID="ibtMoreGet" runat="server" AlternateText="多收退款" />
 <asp:Image ID="imgBackMoney" runat="server" />
 <asp:Panel ID="pnlReceiptList" runat="server" />
 <div id="Div4" runat="server"></div>
 <asp:DataGrid ID="dgdReceiptBack" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="dtReceiptDate" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlReceiptBack" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="txtNewContractID" runat="server" />
-<asp:ImageButton ID="ibtPrecedency" runat="server" />
+<asp:ImageButton ID="ibtPrecedency" runat="server" AlternateText="优先权转款" />
 <asp:Image ID="imgPrecedency" runat="server" />
-<asp:ImageButton ID="ibtBackProduct" runat="server" />
+<asp:ImageButton ID="ibtBackProduct" runat="server" AlternateText="退房转款" />
 <asp:Image ID="imgBackProduct" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtnHistoryStatus" runat="server" />
-<asp:ImageButton ID="ibtReceiptSplit" runat="server" />
+<asp:ImageButton ID="ibtReceiptSplit" runat="server" AlternateText="收据拆分" />
 <asp:Image ID="imgReceiptSplit" runat="server" />
-<asp:ImageButton ID="ibtSubmit" runat="server" />
-<asp:ImageButton ID="ibtCancle" runat="server" />
-<asp:ImageButton ID="ibtReceiptBack" runat="server" />
+<asp:ImageButton ID="ibtSubmit" runat="server" AlternateText="提交" />
+<asp:ImageButton ID="ibtCancle" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtReceiptBack" runat="server" AlternateText="退款收据" />
 <asp:Panel ID="pnlBack" runat="server" />
 <asp:Label ID="lblsBackReceiptCode" runat="server" />
 <asp:TextBox ID="txtsBackReceiptCode" runat="server" />
@@ -80,9 +80,9 @@
 <asp:TextBox ID="txtsMark" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:TextBox ID="txtNote" runat="server" />
-<asp:ImageButton ID="ibtNodeSubmit" runat="server" />
-<asp:ImageButton ID="ibtNodeCancel" runat="server" />
-<asp:ImageButton ID="ibtNote" runat="server" />
+<asp:ImageButton ID="ibtNodeSubmit" runat="server" AlternateText="保存备注" />
+<asp:ImageButton ID="ibtNodeCancel" runat="server" AlternateText="取消备注" />
+<asp:ImageButton ID="ibtNote" runat="server" AlternateText="备注" />
 <asp:Image ID="imgNote" runat="server" />
 <asp:Panel ID="pnlNote" runat="server" />
 <asp:TextBox ID="txtLateFeeToPay" runat="server" />

@@ -36,7 +36,7 @@
 <asp:DropDownList ID="ddlInAccount" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblFundUsage" runat="server" />
 <asp:DropDownList ID="ddlFundUsage" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="ibtConfirm" runat="server" />
+<asp:ImageButton ID="ibtConfirm" runat="server" AlternateText="确定" />
 <asp:Label ID="lblRemark" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:DropDownList ID="ddlReceiptBookCode" runat="server" AutoPostBack="true" />
@@ -69,19 +69,19 @@
 <asp:TextBox ID="txtConvertAmount_C" runat="server" />
 <asp:TextBox ID="txtConvertAmount_L" runat="server" />
 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtModify" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="作废" />
+<asp:ImageButton ID="ibtModify" runat="server" AlternateText="修改" />
 <asp:Label ID="lblDateTime" runat="server" />
 <asp:TextBox ID="txtDateTime" runat="server" />
-<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 <asp:Label ID="lbldtGetInDate" runat="server" />
 <asp:TextBox ID="txtdtGetInDate" runat="server" />
 <asp:RangeValidator ID="rgvdtGetInDate" runat="server" ControlToValidate="txtdtGetInDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="到账日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvReceiptCode" runat="server" ControlToValidate="txtReceiptCode" />
-<asp:ImageButton ID="ibtCheck" runat="server" />
+<asp:ImageButton ID="ibtCheck" runat="server" AlternateText="校验" />
 <asp:Label ID="lblLateFeeToPay" runat="server" />
 <asp:DropDownList ID="ddlOutBank" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="txtPrefixCode" runat="server" />
 </form>
 </body>

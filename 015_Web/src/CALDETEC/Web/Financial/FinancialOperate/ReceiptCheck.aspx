@@ -27,14 +27,14 @@
 <asp:RadioButtonList ID="rdoAuditStatus" runat="server"><asp:ListItem Selected="True" Value="0">未审核</asp:ListItem><asp:ListItem Value="1">已审核</asp:ListItem></asp:RadioButtonList>
 <asp:ListBox ID="lstErrorMessage" runat="server" />
 <asp:Panel ID="pnlValidResult" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
-<asp:ImageButton ID="ibtBatchCheck" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
+<asp:ImageButton ID="ibtBatchCheck" runat="server" AlternateText="批量审核" />
 <asp:Image ID="imgAutoChenck" runat="server" />
 <asp:Image ID="imgBatchCheck" runat="server" />
-<asp:ImageButton ID="ibtCancelCheck" runat="server" />
+<asp:ImageButton ID="ibtCancelCheck" runat="server" AlternateText="取消审核" />
 <asp:Image ID="imgCancelCheck" runat="server" />
-<asp:ImageButton ID="ibtAutoChenck" runat="server" />
-<asp:ImageButton ID="ibtEnter" runat="server" />
+<asp:ImageButton ID="ibtAutoChenck" runat="server" AlternateText="自动校验" />
+<asp:ImageButton ID="ibtEnter" runat="server" AlternateText="查询" />
 <uc1:UCHouseSelect ID="myUCHouseSelect" runat="server" />
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblsCustomerName" runat="server" />
@@ -182,10 +182,10 @@
 <asp:Label ID="lblsVoucherWord" runat="server" />
 <asp:TextBox ID="txtsVoucherWord" runat="server" />
 <asp:Panel ID="pnlPaymentView" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtFill" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtFill" runat="server" AlternateText="填写" />
 <asp:Panel ID="pnlMain" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:Label ID="lblCompany" runat="server" />
 </form>
 </body>

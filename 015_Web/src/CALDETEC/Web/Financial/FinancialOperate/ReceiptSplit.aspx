@@ -34,14 +34,14 @@
 <asp:DataGrid ID="dgdReceipt" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nReceiptID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="sBookCode" /><asp:BoundColumn DataField="sReceiptCode" /></Columns></asp:DataGrid>
 <asp:DataGrid ID="dgdPayment" runat="server" />
 <asp:TextBox ID="txtProductType" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:Label ID="lblSplitAmount" runat="server" />
 <asp:Label ID="lblSplitType" runat="server" />
 <asp:RadioButtonList ID="rbtSplitType" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="1">按金额拆分</asp:ListItem><asp:ListItem Value="2">按款项拆分</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtSplitAmount" runat="server" />
-<asp:ImageButton ID="ibtSplit" runat="server" />
+<asp:ImageButton ID="ibtSplit" runat="server" AlternateText="拆分" />
 <asp:RangeValidator ID="rgvSplitAmount" runat="server" ControlToValidate="txtSplitAmount" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="拆分金额超出收据金额！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RequiredFieldValidator ID="rfvSplitAmount" runat="server" ControlToValidate="txtSplitAmount" />

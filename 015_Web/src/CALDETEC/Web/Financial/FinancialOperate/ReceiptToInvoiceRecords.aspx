@@ -26,14 +26,14 @@
 <asp:RadioButtonList ID="rdoAuditStatus" runat="server"><asp:ListItem Selected="True" Value="0">未审核</asp:ListItem><asp:ListItem Value="1">已审核</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblsCustomerName" runat="server" />
 <asp:TextBox ID="txtsCustomerName" runat="server" />
-<asp:ImageButton ID="ibtEnter" runat="server" />
+<asp:ImageButton ID="ibtEnter" runat="server" AlternateText="查询" />
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdPayment" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nReceiptID" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="dtReceiptDate" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlConvertAmount" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtAutoChenck" runat="server" />
+<asp:ImageButton ID="ibtAutoChenck" runat="server" AlternateText="自动校验" />
 <asp:Panel ID="pnlMain" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:Label ID="lblnReceiptID" runat="server" />
 <asp:TextBox ID="txtnReceiptID" runat="server" />
 <asp:Label ID="lblnProjectID" runat="server" />
@@ -83,7 +83,7 @@
 <asp:TextBox ID="txtdlOutExchangeRate" runat="server" />
 <asp:Label ID="lbldlInExchangeRate" runat="server" />
 <asp:TextBox ID="txtdlInExchangeRate" runat="server" />
-<asp:ImageButton ID="ibtReceiptToInvoiceRecords" runat="server" />
+<asp:ImageButton ID="ibtReceiptToInvoiceRecords" runat="server" AlternateText="开发票" />
 <asp:Label ID="lblnReceiptStatus" runat="server" />
 <asp:TextBox ID="txtnReceiptStatus" runat="server" />
 <asp:TextBox ID="txtdlRegisterMoney" runat="server" />

@@ -3,9 +3,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtPrint" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="作废" />
 <asp:TextBox ID="txtReceiptID" runat="server" />
 <asp:TextBox ID="txtProductID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
@@ -68,7 +68,7 @@
 <asp:TextBox ID="txtConvertAmount_C" runat="server" />
 <asp:Label ID="lblConvertAmount_C" runat="server" />
 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
-<asp:ImageButton ID="ibtModify" runat="server" />
+<asp:ImageButton ID="ibtModify" runat="server" AlternateText="修改" />
 </form>
 </body>
 </html>

@@ -6,7 +6,7 @@
 <asp:TextBox ID="Textbox1" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
-<asp:Button ID="btnCount" runat="server" />
+<asp:Button ID="btnCount" runat="server" Text="计算" />
 <asp:DropDownList ID="ddlBankID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label4" runat="server" />
 <asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />

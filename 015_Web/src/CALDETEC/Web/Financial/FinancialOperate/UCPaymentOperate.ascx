@@ -2,7 +2,7 @@
 <asp:DataGrid ID="dgdList" runat="server" />
 <asp:TextBox ID="txtCompanyID" runat="server" />
 <div id="Div2" runat="server"></div>
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:Label ID="Label13" runat="server" />
 <asp:Label ID="Label14" runat="server" />
 <asp:TextBox ID="txtAllNoget" runat="server" />

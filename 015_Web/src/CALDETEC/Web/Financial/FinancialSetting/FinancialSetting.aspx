@@ -73,16 +73,16 @@
 <asp:Label ID="lblsDebitSubjectCode1" runat="server" />
 <asp:DropDownList ID="ddlOperateD" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem></asp:DropDownList>
 <asp:DataGrid ID="dgdFinance" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="sVoucherWord" /><asp:BoundColumn DataField="sDebitSubjectName1" /><asp:BoundColumn DataField="sCreditSubjectName1" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtQuery" runat="server" />
-<asp:ImageButton ID="ibtSetting" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
+<asp:ImageButton ID="ibtSetting" runat="server" AlternateText="设置" />
 <asp:Label ID="Label1" runat="server" />
 <asp:DropDownList ID="ddlAccountID" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtsDebitSubjectCode2" runat="server" />
 <asp:TextBox ID="txtsCreditSubjectCode1" runat="server" />
 <asp:TextBox ID="txtsCreditSubjectCode2" runat="server" />
 <asp:TextBox ID="txtsDebitSubjectCode1" runat="server" />
-<asp:Button ID="btnAll" runat="server" />
-<asp:Button ID="btnNo" runat="server" />
+<asp:Button ID="btnAll" runat="server" Text="全选" />
+<asp:Button ID="btnNo" runat="server" Text="全不选" />
 <asp:Label ID="Label2" runat="server" />
 <asp:DropDownList ID="ddlEvidence" runat="server" />
 <asp:DropDownList ID="ddlOperateType" runat="server" />

@@ -16,28 +16,28 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
 <asp:TextBox ID="txtProduct" runat="server" />
-<asp:ImageButton ID="igbBegin" runat="server" />
-<asp:ImageButton ID="igbCancel" runat="server" />
+<asp:ImageButton ID="igbBegin" runat="server" AlternateText="生成" />
+<asp:ImageButton ID="igbCancel" runat="server" AlternateText="返回" />
 <asp:RequiredFieldValidator ID="rfvCode" runat="server" ControlToValidate="txtVerificationCode" ErrorMessage="核算编码不能为空！" />
 <asp:RequiredFieldValidator ID="rfvName" runat="server" ControlToValidate="txtVerificationName" ErrorMessage="核算名称不能为空！" />
 <asp:Label ID="Label9" runat="server" />
 <asp:Label ID="Label10" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:ImageButton ID="ibtInsert" runat="server" />
-<asp:ImageButton ID="ibtDelete" runat="server" />
-<asp:ImageButton ID="ibtClear" runat="server" />
+<asp:ImageButton ID="ibtInsert" runat="server" AlternateText="添加" />
+<asp:ImageButton ID="ibtDelete" runat="server" AlternateText="删除" />
+<asp:ImageButton ID="ibtClear" runat="server" AlternateText="全部删除" />
 <asp:ListBox ID="lstAllSelect" runat="server" />
 <asp:ListBox ID="lstSelected" runat="server" />
 <asp:DropDownList ID="ddlLinkChar" runat="server"><asp:ListItem Value="-">-</asp:ListItem><asp:ListItem Value="_">_</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblFormulateValue" runat="server" />
 <asp:Label ID="lblFormulateName" runat="server" />
 <asp:Panel ID="pnlFormulate" runat="server" />
-<asp:LinkButton ID="lbtUpdate" runat="server" />
+<asp:LinkButton ID="lbtUpdate" runat="server" Text="修改" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="lblFormulateNamePre" runat="server" />
 <asp:Label ID="lblFormulateValuePre" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:Label ID="Label1" runat="server" />
 </form>
 </body>

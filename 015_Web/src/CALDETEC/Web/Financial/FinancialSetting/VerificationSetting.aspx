@@ -22,7 +22,7 @@
 <asp:Label ID="lblCompany" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />
-<asp:ImageButton ID="igbCreateCode" runat="server" />
+<asp:ImageButton ID="igbCreateCode" runat="server" AlternateText="生成" />
 <div id="Div1" runat="server"></div>
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>
