@@ -42,7 +42,7 @@ namespace CALDETEC.Tests
 		/// events as its row opens them.</summary>
 		static List<string> History(Browser f)
 		{
-			f.Post(new Dictionary<string, string>(), null, "lbtHouseEvent");
+			f.Post(new Dictionary<string, string>(), null, f.Shown("事件"));
 			List<string> events = new List<string>();
 			foreach (string row in Regex.Matches(f.Html, "name=\"(IbtTotal\\d+)\"").Cast<Match>().Select(m => m.Groups[1].Value).ToList())
 			{

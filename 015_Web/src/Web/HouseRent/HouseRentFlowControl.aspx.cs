@@ -108,6 +108,7 @@ namespace Web.HouseRent
                 tcPreRent1 = new TableCell();
                 hypPreRent1.Target = "_parent";
                 hypPreRent1.ImageUrl = "../images/Rentstar.gif";
+                hypPreRent1.Text = "预租";
                 string strReturnFirstUrl = "HouseRentExplorer.aspx?nHouseID=" + sHouseID;
                 // The inner page's own parameters are joined with "$$" and the outer parts with
                 // "||" rather than '&' and '?'. That keeps them inside the single ReturnUrl value
@@ -131,6 +132,7 @@ namespace Web.HouseRent
                 tcCancelRent = new TableCell();
                 hypCancelRent.Target = "_parent";
                 hypCancelRent.ImageUrl = "../images/CancelSelf.gif";
+                hypCancelRent.Text = "取消自用";
                 string strReturnFirstUrl = "HouseRentExplorer.aspx?nHouseID=" + sHouseID;
                 string HyperLinkReturnUrl = "../include/WaitAndRedirect.aspx?ReturnUrl=OperatorMain.aspx?sPageCode=HouseRentExplorer||ShowUrl=../HouseRent/RentHouseInfo.aspx?nHouseID="
                                 + sHouseID + "$$nHouseRentStatus=204||ReturnUrl=../HouseRent/" + strReturnFirstUrl;

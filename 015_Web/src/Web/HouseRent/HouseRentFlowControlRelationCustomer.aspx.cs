@@ -100,6 +100,7 @@ namespace Web.HouseRent
                 htd = new TableCell();
                 taskLink.Target = "_parent";
                 taskLink.ImageUrl = "../images/Rentstar.gif";
+                taskLink.Text = "预租";
                 string returnUrl = "HouseRentExplorer.aspx?nHouseID=" + strHouseID;
                 string strUrl = "../include/WaitAndRedirect.aspx?ReturnUrl=OperatorMain.aspx?sPageCode=HouseRentExplorer||ShowUrl=../HouseRent/PreConcert.aspx?nHouseID=" + strHouseID
                     + "$$SysOperateID=101||ReturnUrl=../HouseRent/" + returnUrl;
@@ -118,6 +119,7 @@ namespace Web.HouseRent
                 htd = new TableCell();
                 taskLink.Target = "_parent";
                 taskLink.ImageUrl = "../images/CancelSelf.gif";
+                taskLink.Text = "取消自用";
                 string returnUrl = "HouseRentExplorer.aspx?nHouseID=" + strHouseID;
                 string strUrl = "../include/WaitAndRedirect.aspx?ReturnUrl=OperatorMain.aspx?sPageCode=HouseRentExplorer||ShowUrl=../HouseRent/RentHouseInfo.aspx?nHouseID=" + strHouseID
                     + "$$nHouseRentStatus=204||ReturnUrl=../HouseRent/" + returnUrl;

@@ -6,7 +6,7 @@
 <asp:Label ID="lblHouse" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
 <asp:Label ID="lblHouseName" runat="server" />
 <div id="Div2" runat="server"></div>
 <asp:CheckBox ID="chkPre" runat="server" />
@@ -55,7 +55,7 @@
 <asp:TextBox ID="txtPPostNo" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" AlternateText="合同信息" />
 <asp:Panel ID="pnlContractData" runat="server" />
 <div id="FONT1" runat="server"></div>
 <asp:TextBox ID="txtRemark" runat="server" />
@@ -67,10 +67,10 @@
 <asp:Panel ID="pnlHouseData" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:ImageButton ID="Imagebutton9" runat="server" />
+<asp:ImageButton ID="Imagebutton9" runat="server" AlternateText="进程" />
 <asp:Panel ID="pnlProcessData" runat="server" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:Label ID="lblRentBeginDate" runat="server" />
 <asp:Label ID="lblTempContractDate" runat="server" />
 <asp:Label ID="lblFormalContractDate" runat="server" />
@@ -78,9 +78,9 @@
 <asp:Label ID="lblRentEndDate" runat="server" />
 <asp:Label ID="lblFitmentFinishDate" runat="server" />
 <asp:DataGrid ID="dgdExpense" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRentExpenseID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sExpenseProjectName" /><asp:BoundColumn DataField="sPaymentCycle" /><asp:BoundColumn DataField="dtPaymentDate" /><asp:BoundColumn DataField="dlPaymentValue" /><asp:BoundColumn DataField="sCurrencyType" /><asp:BoundColumn DataField="nExchangeRateType" /><asp:BoundColumn DataField="sRemark" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtSaveContract" runat="server" />
-<asp:ImageButton ID="ibtPrint" runat="server" />
-<asp:ImageButton ID="ibtPayment" runat="server" />
+<asp:ImageButton ID="ibtSaveContract" runat="server" AlternateText="保存合同" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
+<asp:ImageButton ID="ibtPayment" runat="server" AlternateText="收款" />
 <asp:TextBox ID="txtAdvertisementplaceDec" runat="server" />
 <asp:TextBox ID="txtBreachContractDec" runat="server" />
 <asp:TextBox ID="txtMobilePlace" runat="server" />
@@ -101,7 +101,7 @@
 <asp:Label ID="lblTempContract" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="lblHandBackDate" runat="server" />
-<asp:ImageButton ID="ibtHandBackOpen" runat="server" />
+<asp:ImageButton ID="ibtHandBackOpen" runat="server" AlternateText="退租信息" />
 <asp:Panel ID="pnlHandBack" runat="server" />
 <asp:Label ID="lblRatifyDate" runat="server" />
 <asp:DropDownList ID="ddlOperaterID" runat="server" />

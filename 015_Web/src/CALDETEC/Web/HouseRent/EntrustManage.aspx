@@ -7,25 +7,25 @@
 <asp:Panel ID="pnlCustomer" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
 <asp:Label ID="lblHouseName" runat="server" />
 <div id="Div2" runat="server"></div>
 <asp:CheckBox ID="chkPre" runat="server" />
 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtName" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sCertificateNo" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ImageButton1" runat="server" />
-<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="确定选择" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="取消选择" />
 <asp:Label ID="lblTotalArea" runat="server" />
 <asp:Label ID="Label9" runat="server" />
 <asp:DataGrid ID="dgdHouseMes" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:BoundColumn DataField="sBuildingName" /><asp:BoundColumn DataField="sHouseNo" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="dlHouseRentPrice" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlCustomerData" runat="server" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="Select" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtSelectCustomer" runat="server" />
-<asp:ImageButton ID="ibtNewCustomer" runat="server" />
-<asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
-<asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
+<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="选择客户" />
+<asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
+<asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
+<asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
@@ -57,22 +57,22 @@
 <asp:TextBox ID="txtMobile" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:TextBox ID="txtPPostNo" runat="server" />
-<asp:ImageButton ID="ibtCustomerNext" runat="server" />
+<asp:ImageButton ID="ibtCustomerNext" runat="server" AlternateText="下一步" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" AlternateText="合同信息" />
 <asp:Panel ID="pnlContractData" runat="server" />
 <div id="FONT1" runat="server"></div>
 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtEditType" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:Label ID="lblRentBeginDate" runat="server" />
 <asp:Label ID="lblFormalContractDate" runat="server" />
 <asp:Label ID="lblRentEndDate" runat="server" />
-<asp:ImageButton ID="ibtSaveContract" runat="server" />
-<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:ImageButton ID="ibtSaveContract" runat="server" AlternateText="保存合同" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 <asp:TextBox ID="txtAdvertisementplaceDec" runat="server" />
 <asp:TextBox ID="txtBreachContractDec" runat="server" />
 <asp:TextBox ID="txtMobilePlace" runat="server" />

@@ -115,6 +115,7 @@ namespace CALDETEC.Web.HouseRent
 				lbt = new ImageButton();
 				lbt.Height = 13;
 				lbt.Width = 32;
+				lbt.AlternateText = "明细";
                 
 				if(Session["DisplayDetailRows"] != null && (string)Session["DisplayDetailRows"] != "")
 				{

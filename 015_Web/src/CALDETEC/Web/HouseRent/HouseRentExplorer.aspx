@@ -11,7 +11,7 @@
 <asp:Table ID="tblHoldColor" runat="server" />
 <asp:Table ID="tblLockColor" runat="server" />
 <asp:Table ID="tblMoveInTransactColor" runat="server" />
-<asp:ImageButton ID="ImgBtnColor" runat="server" />
+<asp:ImageButton ID="ImgBtnColor" runat="server" AlternateText="颜色说明" />
 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtCompanyFlag" runat="server" />
 <asp:TextBox ID="txtOldProjectID" runat="server" />

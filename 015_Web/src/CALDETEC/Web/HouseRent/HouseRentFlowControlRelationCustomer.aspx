@@ -11,7 +11,7 @@
 <asp:Label ID="lblHousePrice" runat="server" />
 <div id="divInner" runat="server"></div>
 <asp:TextBox ID="txtContractID" runat="server" Text="0" />
-<asp:LinkButton ID="lbtHouseEvent" runat="server" />
+<asp:LinkButton ID="lbtHouseEvent" runat="server" Text="事件" />
 <asp:LinkButton ID="LnkCustomName" runat="server" />
 <asp:TextBox ID="txtsHouse" runat="server" />
 <asp:Table ID="tblHouseLink" runat="server" />
@@ -20,18 +20,18 @@
 <asp:Label ID="lblRentFinishDate" runat="server" />
 <asp:LinkButton ID="lblRentCustomer" runat="server" />
 <asp:TextBox ID="txtSalse2nContractID" runat="server" />
-<asp:ImageButton ID="ibtChargeRent1" runat="server" />
-<asp:ImageButton ID="ibtEntrust1" runat="server" />
-<asp:ImageButton ID="ibtChangeTenancy1" runat="server" />
-<asp:ImageButton ID="ibtRelet1" runat="server" />
-<asp:ImageButton ID="ibtHandbackTenancy1" runat="server" />
-<asp:ImageButton ID="ibtPreConcert1B" runat="server" />
-<asp:ImageButton ID="ibtEntrust1B" runat="server" />
-<asp:ImageButton ID="ibtHandbackTenancy1B" runat="server" />
-<asp:ImageButton ID="ibtRelet1B" runat="server" />
-<asp:ImageButton ID="ibtChangeTenancy1B" runat="server" />
-<asp:ImageButton ID="ibtChargeRent1B" runat="server" />
-<asp:ImageButton ID="ibtPreConcert1" runat="server" />
+<asp:ImageButton ID="ibtChargeRent1" runat="server" AlternateText="收租" />
+<asp:ImageButton ID="ibtEntrust1" runat="server" AlternateText="委托" />
+<asp:ImageButton ID="ibtChangeTenancy1" runat="server" AlternateText="变更" />
+<asp:ImageButton ID="ibtRelet1" runat="server" AlternateText="续租" />
+<asp:ImageButton ID="ibtHandbackTenancy1" runat="server" AlternateText="退租" />
+<asp:ImageButton ID="ibtPreConcert1B" runat="server" AlternateText="预租" />
+<asp:ImageButton ID="ibtEntrust1B" runat="server" AlternateText="委托" />
+<asp:ImageButton ID="ibtHandbackTenancy1B" runat="server" AlternateText="退租" />
+<asp:ImageButton ID="ibtRelet1B" runat="server" AlternateText="续租" />
+<asp:ImageButton ID="ibtChangeTenancy1B" runat="server" AlternateText="变更" />
+<asp:ImageButton ID="ibtChargeRent1B" runat="server" AlternateText="收租" />
+<asp:ImageButton ID="ibtPreConcert1" runat="server" AlternateText="预租" />
 <asp:DataGrid ID="dgdOtherCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractID" /><asp:ButtonColumn CommandName="Select" DataTextField="sCustomerName" /></Columns></asp:DataGrid>
 </form>
 </body>

@@ -6,7 +6,7 @@
 <asp:Label ID="lblHouse" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
 <asp:Label ID="lblHouseName" runat="server" />
 <div id="Div2" runat="server"></div>
 <asp:CheckBox ID="chkPre" runat="server" />
@@ -55,18 +55,18 @@
 <asp:TextBox ID="txtPPostNo" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" AlternateText="合同信息" />
 <asp:Panel ID="pnlContractData" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtEditType" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:Label ID="lblRentBeginDate" runat="server" />
 <asp:Label ID="lblFitmentBeginDate" runat="server" />
 <asp:Label ID="lblRentEndDate" runat="server" />
 <asp:Label ID="lblFitmentFinishDate" runat="server" />
-<asp:ImageButton ID="ibtSaveContract" runat="server" />
-<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:ImageButton ID="ibtSaveContract" runat="server" AlternateText="保存合同" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 <asp:TextBox ID="txtAdvertisementplaceDec" runat="server" />
 <asp:TextBox ID="txtMobilePlace" runat="server" />
 <asp:TextBox ID="txtTelephoneDec" runat="server" />
@@ -76,7 +76,7 @@
 <asp:TextBox ID="txtOtherDec" runat="server" />
 <asp:TextBox ID="txtSysOperate" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="ibtHandBackOpen" runat="server" />
+<asp:ImageButton ID="ibtHandBackOpen" runat="server" AlternateText="退租信息" />
 <asp:Panel ID="pnlHandBack" runat="server" />
 <div id="Font3" runat="server"></div>
 <asp:TextBox ID="txtOldContractID" runat="server" />

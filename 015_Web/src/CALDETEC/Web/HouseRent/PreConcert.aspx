@@ -8,7 +8,7 @@
 <asp:Panel ID="pnlCustomer" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
 <asp:Label ID="lblHouseName" runat="server" />
 <div id="Div2" runat="server"></div>
 <asp:CheckBox ID="chkPre" runat="server" />
@@ -17,10 +17,10 @@
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtName" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sCertificateNo" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ImageButton1" runat="server" />
-<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="确定选择" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="取消选择" />
 <asp:Label ID="lblTotalArea" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label9" runat="server" />
@@ -30,10 +30,10 @@
 <asp:Label ID="lblHouseRentTotalPrice" runat="server" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtSelectCustomer" runat="server" />
-<asp:ImageButton ID="ibtNewCustomer" runat="server" />
-<asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
-<asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
+<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="选择客户" />
+<asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
+<asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
+<asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
@@ -61,10 +61,10 @@
 <asp:TextBox ID="txtMobile" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:TextBox ID="txtPPostNo" runat="server" />
-<asp:ImageButton ID="ibtCustomerNext" runat="server" />
+<asp:ImageButton ID="ibtCustomerNext" runat="server" AlternateText="下一步" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" AlternateText="合同信息" />
 <asp:Panel ID="pnlContractData" runat="server" />
 <div id="FONT1" runat="server"></div>
 <asp:TextBox ID="txtRemark" runat="server" />
@@ -74,17 +74,17 @@
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Panel ID="pnlHouseData" runat="server" />
-<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" />
-<asp:ImageButton ID="ibtContractPrior" runat="server" />
-<asp:ImageButton ID="ibtOK" runat="server" />
+<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
+<asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtOK" runat="server" AlternateText="确定" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:ImageButton ID="Imagebutton9" runat="server" />
+<asp:ImageButton ID="Imagebutton9" runat="server" AlternateText="进程" />
 <asp:Panel ID="pnlProcessData" runat="server" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRentProcessID" ReadOnly="true" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" ReadOnly="true" /><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "dtFinishTimeLimit") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtFinishTimeLimit" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "dtFinishTimeLimit") %>' /></EditItemTemplate></asp:TemplateColumn><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "sDescription") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtDescription" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "sDescription") %>' /></EditItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nCompleteStatus" ReadOnly="true" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtEditProcess" runat="server" />
-<asp:ImageButton ID="ibtPrior" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
+<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:Label ID="lblRentBeginDate" runat="server" />
 <asp:Label ID="lblTempContractDate" runat="server" />
 <asp:Label ID="lblFormalContractDate" runat="server" />
@@ -101,10 +101,10 @@
 <asp:Label ID="Label16" runat="server" />
 <asp:Label ID="Label18" runat="server" />
 <asp:Label ID="lblPaymentDate" runat="server" />
-<asp:ImageButton ID="ibtCreateExpense" runat="server" />
-<asp:ImageButton ID="ibtModifyExpense" runat="server" />
-<asp:ImageButton ID="ibtDelExpense" runat="server" />
-<asp:ImageButton ID="ibtExpenseCancle" runat="server" />
+<asp:ImageButton ID="ibtCreateExpense" runat="server" AlternateText="新增费用" />
+<asp:ImageButton ID="ibtModifyExpense" runat="server" AlternateText="修改费用" />
+<asp:ImageButton ID="ibtDelExpense" runat="server" AlternateText="删除费用" />
+<asp:ImageButton ID="ibtExpenseCancle" runat="server" AlternateText="取消编辑" />
 <asp:DropDownList ID="ddlExpenseProjectName" runat="server" />
 <asp:DropDownList ID="ddlPaymentCycle" runat="server" />
 <asp:DropDownList ID="ddlsCurrencyType" runat="server" />
@@ -113,10 +113,10 @@
 <asp:TextBox ID="txtPaymentValue" runat="server" />
 <asp:RangeValidator ID="rvMomey" runat="server" ControlToValidate="txtPaymentValue" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="费用金额必须是金额！" />
 <div id="DIV_Expense" runat="server"></div>
-<asp:ImageButton ID="ibtExpenseSave" runat="server" />
-<asp:ImageButton ID="ibtSaveContract" runat="server" />
-<asp:ImageButton ID="ibtPrint" runat="server" />
-<asp:ImageButton ID="ibtPayment" runat="server" />
+<asp:ImageButton ID="ibtExpenseSave" runat="server" AlternateText="保存费用" />
+<asp:ImageButton ID="ibtSaveContract" runat="server" AlternateText="保存合同" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
+<asp:ImageButton ID="ibtPayment" runat="server" AlternateText="收款" />
 <asp:TextBox ID="txtAdvertisementplaceDec" runat="server" />
 <asp:TextBox ID="txtBreachContractDec" runat="server" />
 <asp:TextBox ID="txtMobilePlace" runat="server" />
@@ -138,7 +138,7 @@
 <asp:Label ID="lblTempContract" runat="server" />
 <asp:Label ID="lblRegisterTime" runat="server" />
 <asp:Label ID="lblRegisterTime_com" runat="server" />
-<asp:ImageButton ID="ibtProcessSave" runat="server" />
+<asp:ImageButton ID="ibtProcessSave" runat="server" AlternateText="保存进程" />
 <asp:TextBox ID="txtnRentProcessID" runat="server" />
 <asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
 <asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />

@@ -13,7 +13,7 @@
 <asp:Label ID="Label10" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
 <div id="Div1" runat="server"></div>
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="Select" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtCustomerName" runat="server" />
@@ -43,11 +43,11 @@
 <asp:TextBox ID="txtCompanyName" runat="server" />
 <asp:TextBox ID="txtPAddress" runat="server" />
 <asp:Panel ID="pnlPersonal" runat="server" />
-<asp:ImageButton ID="ibtCustomerNext" runat="server" />
+<asp:ImageButton ID="ibtCustomerNext" runat="server" AlternateText="下一步" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" AlternateText="合同信息" />
 <asp:TextBox ID="txtTempContractNo" runat="server" />
 <asp:TextBox ID="txtInExchangeRate" runat="server" />
 <asp:TextBox ID="txtRentCourse" runat="server" />
@@ -65,10 +65,10 @@
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:DataGrid ID="dgdExpense" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="RentExpenseID" /><asp:BoundColumn DataField="ExpenseProjectName" /><asp:BoundColumn DataField="PaymentCycle" /><asp:BoundColumn DataField="PaymentDate" /><asp:BoundColumn DataField="PaymentModeName" /><asp:BoundColumn DataField="PaymentValue" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtModifyExpense" runat="server" />
+<asp:ImageButton ID="ibtModifyExpense" runat="server" AlternateText="修改费用" />
 <asp:Panel ID="pnlContractData" runat="server" />
-<asp:ImageButton ID="ibtContractPrior" runat="server" />
-<asp:ImageButton ID="ibtOK" runat="server" />
+<asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtOK" runat="server" AlternateText="确定" />
 <asp:Label ID="txtDistruMoney" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
 <asp:TextBox ID="txtSignProtocolDate" runat="server" />
@@ -83,7 +83,7 @@
 <asp:TextBox ID="txtPaymentValue" runat="server" />
 <asp:DropDownList ID="ddlParentProjectID" runat="server" />
 <asp:TextBox ID="txtExpenseRemark" runat="server" />
-<asp:ImageButton ID="ibtExpenseCancle" runat="server" />
+<asp:ImageButton ID="ibtExpenseCancle" runat="server" AlternateText="取消编辑" />
 <asp:RangeValidator ID="rvMomey" runat="server" ControlToValidate="txtPaymentValue" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="费用金额必须是金额！" />
 <asp:DropDownList ID="ddlExchangeRateType" runat="server" />
 <div id="DIV_Expense" runat="server"></div>
@@ -102,17 +102,17 @@
 <asp:DropDownList ID="ddlSignContractOperator" runat="server" />
 <asp:TextBox ID="txtSignContractDate" runat="server" />
 <asp:TextBox ID="txtReadOnly" runat="server" />
-<asp:ImageButton ID="imgBtnComplete" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="imgBtnComplete" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:TextBox ID="txtHouseRentEventID" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:ImageButton ID="Imagebutton9" runat="server" />
-<asp:ImageButton ID="ibtPrior" runat="server" />
+<asp:ImageButton ID="Imagebutton9" runat="server" AlternateText="进程" />
+<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步" />
 <asp:Panel ID="pnlProcessData" runat="server" />
 <asp:RadioButtonList ID="rblProcess" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Selected="True">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem><asp:ListItem Value="2">全部</asp:ListItem></asp:RadioButtonList>
 <asp:DataGrid ID="dgdList" runat="server" />
-<asp:ImageButton ID="imgBtnFinanceProcess" runat="server" />
+<asp:ImageButton ID="imgBtnFinanceProcess" runat="server" AlternateText="财务操作" />
 <uc1:UCTempProcessDetail ID="UCTempProcessDetail1" runat="server" />
 </form>
 </body>

@@ -61,7 +61,7 @@
 <asp:TextBox ID="txtSaleStatus" runat="server" />
 <asp:TextBox ID="txtHouseType" runat="server" />
 <asp:Image ID="ImgHouseStyle" runat="server" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="设为空房" />
 <asp:CheckBox ID="chkIsBalanced" runat="server" />
 </form>
 </body>
