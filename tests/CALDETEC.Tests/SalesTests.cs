@@ -20,9 +20,9 @@ namespace CALDETEC.Tests
 			string customer = "买家" + site.Run;
 			site.AddCustomer(b, customer, "137" + site.Run);
 
-			// the sale flow of a house for sale offers the subscription
+			// the sale flow of a house for sale offers the subscription (its link's picture reads 认购)
 			b.Get("CALDETEC/Web/Sales/flowcontrol.aspx?HouseID=" + house);
-			Assert.Contains("BigSubscribe.aspx?nHouseID=" + house + "||", b.Html);
+			Assert.Matches("BigSubscribe.aspx\\?nHouseID=" + house + "\\|\\|[^\"]*\"[^>]*><img[^>]*alt=\"认购\"", b.Html);
 			string contract = site.Subscribe(b, house, customer);
 			Assert.NotEqual("0", contract);
 
@@ -33,7 +33,7 @@ namespace CALDETEC.Tests
 			// the contract step: its number and date
 			string sign = Regex.Matches(b.Html, "ProcessOperate.aspx\\?nContractID=" + contract + "\\|\\|nProcessID=(\\d+)").Cast<Match>().Last().Groups[1].Value;
 			b.Get("CALDETEC/Web/Sales/ContractSubScribe.aspx?nContractID=" + contract + "&nHouseID=" + house + "&nProcessID=" + sign);
-			b.Post(new Dictionary<string, string> { { "txtsCntNo", "HT" + site.Run }, { "txtContractTime", "2024-06-01" }, { "txtGiveHouseTime", "2025-06-01" } }, "ImgBtnAdd");
+			b.Post(new Dictionary<string, string> { { "txtsCntNo", "HT" + site.Run }, { "txtContractTime", "2024-06-01" }, { "txtGiveHouseTime", "2025-06-01" } }, b.Shown("完成"));
 			b.Get("CALDETEC/Web/Sales/flowcontrol.aspx?HouseID=" + house);
 			Assert.Contains("<span id=\"lblHouseStatus\">签约</span>", b.Html);
 		}

@@ -1,7 +1,7 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.UCAdjuestProcess" %>
 <asp:Panel ID="pnlSaleTempProcess" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtOrderNo" runat="server" />

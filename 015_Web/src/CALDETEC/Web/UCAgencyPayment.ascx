@@ -7,7 +7,7 @@
 <asp:TextBox ID="txtFinishTimeLimit" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭明细" />
 <asp:DropDownList ID="ddlPaymentTypeItemName" runat="server" />
 <asp:Panel ID="pnlSaleTempProcess" runat="server" />
 <asp:TextBox ID="txtOrderNo" runat="server" />

@@ -229,6 +229,7 @@ namespace Web.Sales
 					theCell = new TableCell();
 					theLink.Target = "_parent";
 					theLink.ImageUrl = "../images/flowstar.gif";
+					theLink.Text = "认购";
 					URL2 = "";
 					URL = "";
 

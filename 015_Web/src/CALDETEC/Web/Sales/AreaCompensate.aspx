@@ -26,11 +26,11 @@
 <asp:TextBox ID="txtBasementArea" runat="server" />
 <asp:TextBox ID="txtFinishGardenArea" runat="server" />
 <asp:TextBox ID="txtFinishBasementArea" runat="server" />
-<asp:ImageButton ID="ImgBtnClose" runat="server" />
-<asp:ImageButton ID="ImgBtnAdd" runat="server" />
-<asp:ImageButton ID="ibtnSave" runat="server" />
+<asp:ImageButton ID="ImgBtnClose" runat="server" AlternateText="关闭" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ibtnSave" runat="server" AlternateText="保存" />
 <asp:TextBox ID="txtSaleAreaType" runat="server" />
-<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 </form>
 </body>
 </html>

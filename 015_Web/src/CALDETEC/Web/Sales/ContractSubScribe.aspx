@@ -17,20 +17,20 @@
 <asp:TextBox ID="txtGiveHouseTime" runat="server" />
 <uc1:HouseResource ID="myUCHouse" runat="server" />
 <uc2:CustomerListInfomation ID="myH2C" runat="server" />
-<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" AlternateText="完成" />
 <asp:TextBox ID="TxtAribitrationMethod" runat="server" />
-<asp:ImageButton ID="ImgBtnClose" runat="server" />
+<asp:ImageButton ID="ImgBtnClose" runat="server" AlternateText="关闭" />
 <asp:Image ID="Image2" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtGiveHouseTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="交房日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtContractTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="签约日期不是有效的日期！" />
-<asp:ImageButton ID="ibtPrint" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ImgBtnLogout" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ImgBtnLogout" runat="server" AlternateText="注销" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
-<asp:ImageButton ID="ibtDetail" runat="server" />
+<asp:ImageButton ID="ibtDetail" runat="server" AlternateText="合同明细" />
 <asp:TextBox ID="txtsCntNo" runat="server" />
 <asp:Label ID="lblDemo" runat="server" />
 <asp:TextBox ID="txtDemo" runat="server" />
@@ -49,20 +49,20 @@
 <asp:RangeValidator ID="rgvDiscountMoney" runat="server" Visible="false" />
 <asp:Label ID="lblPublicMaintainFund" runat="server" />
 <asp:TextBox ID="txtPublicMaintainFund" runat="server" />
-<asp:ImageButton ID="ibtAgencyPayment" runat="server" />
-<asp:ImageButton ID="ibtAgencyPayment1" runat="server" />
+<asp:ImageButton ID="ibtAgencyPayment" runat="server" AlternateText="代收费" />
+<asp:ImageButton ID="ibtAgencyPayment1" runat="server" AlternateText="代收费明细" />
 <asp:TextBox ID="txtOrder" runat="server" />
 <asp:Image ID="Image3" runat="server" />
-<asp:ImageButton ID="ibtAppendDetail" runat="server" />
+<asp:ImageButton ID="ibtAppendDetail" runat="server" AlternateText="补充协议" />
 <asp:Label ID="Label2" runat="server" />
-<asp:ImageButton ID="ibtUpPic" runat="server" />
-<asp:ImageButton ID="ibtCnlPic" runat="server" />
+<asp:ImageButton ID="ibtUpPic" runat="server" AlternateText="上传" />
+<asp:ImageButton ID="ibtCnlPic" runat="server" AlternateText="取消上传" />
 <asp:Panel ID="pnlSelPic" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="其他信息" />
 <asp:TextBox ID="txtAppendAgreementNo" runat="server" />
-<asp:Button ID="btnUpLoad1" runat="server" />
+<asp:Button ID="btnUpLoad1" runat="server" Text="上传附件" />
 <asp:DataGrid ID="dgdAppendAgreement" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractAppendAgreementExtendID" /><asp:BoundColumn DataField="sAppendAgreementNo" /><asp:BoundColumn DataField="sSubscribe" /><asp:BoundColumn DataField="dtSubscribeTime" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
-<asp:HyperLink ID="hlkAppend" runat="server" />
+<asp:HyperLink ID="hlkAppend" runat="server" Text="附件" />
 <asp:Panel ID="pnlAppendAgreement" runat="server" />
 <uc3:UCButtonList ID="myUCButtonList" runat="server" />
 <asp:Panel ID="pnlUC" runat="server" />
@@ -73,7 +73,7 @@
 <asp:DropDownList ID="ddlTakeBank" runat="server" />
 <asp:TextBox ID="txtMortagageBar" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:ImageButton ID="ibtnSave" runat="server" />
+<asp:ImageButton ID="ibtnSave" runat="server" AlternateText="保存" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 </form>

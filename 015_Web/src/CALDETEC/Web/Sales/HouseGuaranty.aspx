@@ -7,8 +7,8 @@
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
-<asp:ImageButton ID="ImgBtnAdd" runat="server" />
-<asp:ImageButton ID="ImgBtnClose" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ImgBtnClose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:TextBox ID="txtTelephone" runat="server" />
 <asp:TextBox ID="txtFinishDate" runat="server" />
@@ -22,7 +22,7 @@
 <asp:TextBox ID="txtHypothecUserIDCard" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:DropDownList ID="ddlSaleActor" runat="server" />
-<asp:ImageButton ID="ibtnSave" runat="server" />
+<asp:ImageButton ID="ibtnSave" runat="server" AlternateText="保存" />
 <asp:TextBox ID="txtGuarantyRecordDate" runat="server" />
 <asp:TextBox ID="txtPresellContractToBarDate" runat="server" />
 <asp:TextBox ID="txtPresellContractToBankDate" runat="server" />

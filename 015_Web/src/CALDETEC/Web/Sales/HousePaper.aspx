@@ -24,8 +24,8 @@
 <asp:RangeValidator ID="rgvDate2" runat="server" Visible="false" />
 <asp:RangeValidator ID="rgvDate5" runat="server" Visible="false" />
 <asp:RangeValidator ID="rgvDate6" runat="server" Visible="false" />
-<asp:ImageButton ID="ImgBtnAdd" runat="server" />
-<asp:ImageButton ID="ImgBtnClose" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ImgBtnClose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="txtApplique" runat="server" Text="0" />
 <asp:TextBox ID="txtBlueStampJoinCharge" runat="server" Text="0" />
 <asp:TextBox ID="txtTotal" runat="server" />
@@ -41,13 +41,13 @@
 <asp:TextBox ID="txtPublicMaintainFund" runat="server" Text="0" />
 <asp:TextBox ID="txtTradeCharge" runat="server" Text="0" />
 <asp:RegularExpressionValidator ID="Regularexpressionvalidator7" runat="server" Visible="false" />
-<asp:ImageButton ID="ibtAgencyPayment1" runat="server" />
+<asp:ImageButton ID="ibtAgencyPayment1" runat="server" AlternateText="代收费明细" />
 <asp:Panel ID="pnlUC" runat="server" />
 <asp:TextBox ID="txtOrder" runat="server" />
 <asp:Panel ID="pnlHousePaper" runat="server" />
 <asp:Image ID="Image1" runat="server" />
-<asp:ImageButton ID="ibtHousePaper" runat="server" />
-<asp:ImageButton ID="ibtDetail" runat="server" />
+<asp:ImageButton ID="ibtHousePaper" runat="server" AlternateText="房产证" />
+<asp:ImageButton ID="ibtDetail" runat="server" AlternateText="合同明细" />
 <asp:DataGrid ID="dgdAppendDetail" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHousePapersDataExtendID" /><asp:ButtonColumn CommandName="Select" DataTextField="sHousePaperDataName" /><asp:BoundColumn DataField="sCustomerSortName" /><asp:BoundColumn DataField="sAcceptState" /><asp:BoundColumn DataField="sAcceptName" /><asp:BoundColumn DataField="dtAcceptTime" /></Columns></asp:DataGrid>
 <asp:RadioButtonList ID="rdoAcceptState" runat="server" />
 <asp:Panel ID="pnlAppendDetail" runat="server" />
@@ -57,7 +57,7 @@
 <asp:TextBox ID="txtAcceptTime" runat="server" />
 <asp:TextBox ID="txtTakePaperDate" runat="server" />
 <asp:TextBox ID="txtTakePaperCertificate" runat="server" />
-<asp:ImageButton ID="ibtnSave" runat="server" />
+<asp:ImageButton ID="ibtnSave" runat="server" AlternateText="保存" />
 <asp:TextBox ID="txtHousePaperTogetherCode" runat="server" />
 <asp:TextBox ID="txtHousePaperID" runat="server" Text="0" />
 <asp:TextBox ID="txtTakePaperMan" runat="server" />

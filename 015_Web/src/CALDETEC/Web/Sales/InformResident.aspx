@@ -14,14 +14,14 @@
 <asp:TextBox ID="txtFinishTime" runat="server" />
 <uc1:HouseResource ID="myUCHouse" runat="server" />
 <uc2:CustomerListInfomation ID="myH2C" runat="server" />
-<asp:ImageButton ID="ImgBtnClose" runat="server" />
-<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:ImageButton ID="ImgBtnClose" runat="server" AlternateText="关闭" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" AlternateText="完成" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:Image ID="Image2" runat="server" />
-<asp:ImageButton ID="ibtnSave" runat="server" />
+<asp:ImageButton ID="ibtnSave" runat="server" AlternateText="保存" />
 </form>
 </body>
 </html>

@@ -6,8 +6,8 @@
 <asp:Label ID="lblTitle" runat="server" />
 <asp:TextBox ID="txtMaintainMoney" runat="server" />
 <asp:TextBox ID="txtHandCharge" runat="server" />
-<asp:ImageButton ID="imgBtnFinish" runat="server" />
-<asp:ImageButton ID="imgBtnCancel" runat="server" />
+<asp:ImageButton ID="imgBtnFinish" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="imgBtnCancel" runat="server" AlternateText="取消" />
 <asp:TextBox ID="txtTradeCharge" runat="server" />
 <asp:TextBox ID="txtContractTax" runat="server" />
 <asp:TextBox ID="txtOutGarageCode" runat="server" />
@@ -22,7 +22,7 @@
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtOrder" runat="server" />
-<asp:ImageButton ID="ibtnSave" runat="server" />
+<asp:ImageButton ID="ibtnSave" runat="server" AlternateText="保存" />
 </form>
 </body>
 </html>

@@ -9,9 +9,9 @@
 <asp:DataGrid ID="dgdCustomer" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:RadioButtonList ID="rblCustomerName" runat="server" />
-<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="取消选择" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Image ID="Image2" runat="server" />
@@ -29,15 +29,15 @@
 <asp:Label ID="txtPublicArea" runat="server" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
 <asp:Panel ID="pnlContractData" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
-<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" AlternateText="合同信息" />
 <asp:Panel ID="pnlProcessData" runat="server" />
 <asp:Label ID="lblHouseName" runat="server" />
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
-<asp:LinkButton ID="lbtSelectCustomer" runat="server" />
-<asp:LinkButton ID="lbtStart" runat="server" />
-<asp:LinkButton ID="lbtAdjuestProcess" runat="server" />
+<asp:LinkButton ID="lbtSelectCustomer" runat="server" Text="选择客户" />
+<asp:LinkButton ID="lbtStart" runat="server" Text="开始" />
+<asp:LinkButton ID="lbtAdjuestProcess" runat="server" Text="调整进程" />
 <asp:DataGrid ID="dgdH2C" runat="server" SelectedIndex="0" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
@@ -88,7 +88,7 @@
 <asp:Panel ID="pnlPersonal" runat="server" />
 <asp:Label ID="lblSubNo" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:ImageButton ID="ibtPark_fitment" runat="server" />
+<asp:ImageButton ID="ibtPark_fitment" runat="server" AlternateText="车位装修" />
 <asp:Panel ID="pnlPark_Fitment" runat="server" />
 <asp:Label ID="txtBuildArea1" runat="server" />
 <asp:Label ID="txtPublicArea1" runat="server" />
@@ -96,8 +96,8 @@
 <asp:Label ID="txtClosed" runat="server" />
 <asp:Label ID="txtHouseName" runat="server" />
 <asp:DataGrid ID="dgdParking" runat="server" />
-<asp:ImageButton ID="ibtAddParking" runat="server" />
-<asp:ImageButton ID="ibtDelParking" runat="server" />
+<asp:ImageButton ID="ibtAddParking" runat="server" AlternateText="新增车位" />
+<asp:ImageButton ID="ibtDelParking" runat="server" AlternateText="删除车位" />
 <asp:DropDownList ID="dgdFitment" runat="server" />
 <asp:TextBox ID="txtFitmentMenoy" runat="server" />
 <asp:CheckBox ID="cboFitmentJoin" runat="server" />

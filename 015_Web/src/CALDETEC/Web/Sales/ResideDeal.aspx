@@ -14,8 +14,8 @@
 <asp:TextBox ID="txtUserID" runat="server" />
 <uc1:HouseResource ID="myUCHouse" runat="server" />
 <uc2:CustomerListInfomation ID="myH2C" runat="server" />
-<asp:ImageButton ID="ImgBtnAdd" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:Image ID="Image2" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />

@@ -6,7 +6,7 @@
 <form runat="server">
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 <asp:Image ID="Image2" runat="server" />
-<asp:ImageButton ID="ImgBtnClose" runat="server" />
+<asp:ImageButton ID="ImgBtnClose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:Label ID="lblnResidenceNum" runat="server" />

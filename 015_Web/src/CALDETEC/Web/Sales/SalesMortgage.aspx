@@ -23,9 +23,9 @@
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="TxtDealDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="办理日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="TxtTakeDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="放款日期不是有效的日期！" />
-<asp:ImageButton ID="ibtnSave" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:ImageButton ID="ibtnSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" AlternateText="完成" />
 <asp:TextBox ID="txtMortagageDetail" runat="server" />
 <asp:DropDownList ID="ddlCredenceType" runat="server" />
 <asp:TextBox ID="txtAccounted" runat="server" />

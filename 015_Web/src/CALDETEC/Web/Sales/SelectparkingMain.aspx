@@ -11,7 +11,7 @@
 <asp:TextBox ID="txtParkingID" runat="server" />
 <asp:Label ID="lblParkingCode" runat="server" />
 <asp:Label ID="lblStatus" runat="server" />
-<asp:ImageButton ID="ibtSelect" runat="server" />
+<asp:ImageButton ID="ibtSelect" runat="server" AlternateText="选择" />
 <asp:Label ID="lblStatusID" runat="server" />
 <asp:TextBox ID="txtOldParkingID" runat="server" />
 </form>

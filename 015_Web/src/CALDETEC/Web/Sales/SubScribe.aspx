@@ -22,11 +22,11 @@
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
-<asp:ImageButton ID="ImgClose" runat="server" />
-<asp:ImageButton ID="ImgBtn" runat="server" />
+<asp:ImageButton ID="ImgClose" runat="server" AlternateText="关闭" />
+<asp:ImageButton ID="ImgBtn" runat="server" AlternateText="完成" />
 <asp:TextBox ID="txtDemo" runat="server" />
-<asp:ImageButton ID="imgbtnTempPrint" runat="server" />
-<asp:ImageButton ID="imgbtnSubscribePrint" runat="server" />
+<asp:ImageButton ID="imgbtnTempPrint" runat="server" AlternateText="打印临时认购书" />
+<asp:ImageButton ID="imgbtnSubscribePrint" runat="server" AlternateText="打印认购书" />
 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 </form>
 </body>

@@ -5,7 +5,7 @@
 <form id="SalesTotalReport" runat="server">
 <asp:DataGrid ID="dgdSalesReport" runat="server" />
 <asp:Label ID="lblTital" runat="server" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:Label ID="Label7" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="Label3" runat="server" />

@@ -8,7 +8,7 @@
 <asp:Label ID="lblHouseArea" runat="server" />
 <asp:Label ID="lblArea" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="确定选择" />
 <asp:TextBox ID="txtOldHouseID" runat="server" />
 <asp:TextBox ID="txtReturnUrl" runat="server" />
 <asp:Label ID="lblHouseName" runat="server" />

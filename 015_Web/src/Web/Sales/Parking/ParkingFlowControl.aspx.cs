@@ -228,6 +228,7 @@ namespace Web.Sales.Parking
 						HyperLink l=new HyperLink();
 						l.Target="_parent";	
 						l.ImageUrl="../../images/flowstar.gif";
+						l.Text="认购";
 						strURL="";
 						string url="Parking/Parkingspot.aspx?nParkingID="+nParkingID.ToString();
 						strURL="../../include/OperatorMain.aspx?sPageCode=Parkingspot"+"&"+"ShowUrl="+"../sales/Parking/ParkingSubscribe.aspx?nParkingID="+nParkingID.ToString()+"||nProductType=2&ReturnUrl=../Sales/"+url;

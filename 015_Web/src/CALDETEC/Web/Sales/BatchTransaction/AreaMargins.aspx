@@ -25,7 +25,7 @@
 <asp:Label ID="lblHouseType" runat="server" />
 <asp:DropDownList ID="ddlHouseType" runat="server" />
 <asp:Label ID="lblSaleArea1" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="nFinishFlag" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dlSaleArea" /><asp:BoundColumn DataField="dlFinishBuildArea" /><asp:BoundColumn DataField="dlMarginArea" /><asp:BoundColumn DataField="sFinishFlag" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSaleArea" runat="server" />
 <asp:Label ID="lblMorg" runat="server" />
@@ -35,12 +35,12 @@
 <asp:Label ID="lblSaleDate" runat="server" />
 <asp:Label ID="lblContractCode" runat="server" />
 <asp:Panel ID="pnlContractData" runat="server" />
-<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" AlternateText="合同信息" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:DataGrid ID="dgdH2C" runat="server" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="txtTotalPrices" runat="server" />
@@ -52,7 +52,7 @@
 <asp:Label ID="txtPublicArea" runat="server" />
 <asp:Label ID="txtHouseCode" runat="server" />
 <asp:Panel ID="pnlHouseData" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <asp:Label ID="Label2" runat="server" />
 <div id="Div2" runat="server"></div>
 <asp:Label ID="lblDiscount" runat="server" />
@@ -62,7 +62,7 @@
 <asp:TextBox ID="txtnCompanyID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
-<asp:ImageButton ID="ibtAdd" runat="server" />
+<asp:ImageButton ID="ibtAdd" runat="server" AlternateText="批量办理" />
 <asp:TextBox ID="txtsCustomerName" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtSaleTotalPrice" runat="server" />
@@ -73,7 +73,7 @@
 <asp:TextBox ID="txtGardenArea1" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="ibtAreaMargins" runat="server" />
+<asp:ImageButton ID="ibtAreaMargins" runat="server" AlternateText="面积补差" />
 <asp:Panel ID="pnlAreaMargins" runat="server" />
 </form>
 </body>

@@ -10,7 +10,7 @@
 <asp:Label ID="lblPeriod" runat="server" />
 <asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" DataValueField="nID" DataTextField="sPeriodName" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:Image ID="Image2" runat="server" />
@@ -39,13 +39,13 @@
 <asp:TextBox ID="txtFinishTimeLimit" runat="server" />
 <asp:TextBox ID="txtFinishTime" runat="server" />
 <asp:Label ID="lblReside" runat="server" />
-<asp:ImageButton ID="ibtSelRoom" runat="server" />
-<asp:ImageButton ID="ibtSale" runat="server" />
-<asp:ImageButton ID="ibtImfo" runat="server" />
+<asp:ImageButton ID="ibtSelRoom" runat="server" AlternateText="选择房间" />
+<asp:ImageButton ID="ibtSale" runat="server" AlternateText="销售信息" />
+<asp:ImageButton ID="ibtImfo" runat="server" AlternateText="入伙信息" />
 <asp:DataGrid ID="dgdH2C" runat="server" />
 <asp:Panel ID="Panel4" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sAllCustomerName" /><asp:BoundColumn DataField="dtFinishTimeLimit" /><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="dtFinishTime" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:ListBox ID="lstCust" runat="server" />
 <asp:RadioButtonList ID="rbgOprt" runat="server" />

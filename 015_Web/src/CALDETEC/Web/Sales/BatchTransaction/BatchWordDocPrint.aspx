@@ -12,13 +12,13 @@
 <asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" DataValueField="nID" DataTextField="sPeriodName" />
 <asp:Label ID="lblBuilding" runat="server" />
 <asp:DropDownList ID="ddlBuilding" runat="server" DataValueField="nBuildingID" DataTextField="sBuildingName" />
-<asp:ImageButton ID="ibtQuery" runat="server" />
+<asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:Image ID="Image1" runat="server" />
-<asp:ImageButton ID="ibtSelRoom" runat="server" />
+<asp:ImageButton ID="ibtSelRoom" runat="server" AlternateText="选择房间" />
 <asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:ButtonColumn CommandName="Select" DataTextField="sHouseName" /><asp:BoundColumn DataField="sAllCustomerName" /><asp:BoundColumn DataField="sItemName" /></Columns></asp:DataGrid>
 <asp:Panel ID="Panel1" runat="server" />
 <asp:Image ID="Image2" runat="server" />
-<asp:ImageButton ID="ibtSale" runat="server" />
+<asp:ImageButton ID="ibtSale" runat="server" AlternateText="销售信息" />
 <asp:DataGrid ID="dgdH2C" runat="server" />
 <asp:Panel ID="Panel4" runat="server" />
 <asp:Label ID="txtHouseCode" runat="server" />
@@ -43,7 +43,7 @@
 <asp:ListBox ID="lstCust" runat="server" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:DropDownList ID="ddlDocType" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 <asp:Label ID="Label3" runat="server" />
 <asp:DropDownList ID="ddlSystemOperate" runat="server" />
 <asp:Label ID="Label2" runat="server" />

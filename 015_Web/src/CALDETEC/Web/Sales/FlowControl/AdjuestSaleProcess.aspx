@@ -5,15 +5,15 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgdH2C" runat="server" />
-<asp:ImageButton ID="ibtAddProcess" runat="server" />
-<asp:ImageButton ID="ibtDeleteProcess" runat="server" />
-<asp:ImageButton ID="ibtSaleProcess" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtEditProcess" runat="server" />
+<asp:ImageButton ID="ibtAddProcess" runat="server" AlternateText="新增进程" />
+<asp:ImageButton ID="ibtDeleteProcess" runat="server" AlternateText="删除进程" />
+<asp:ImageButton ID="ibtSaleProcess" runat="server" AlternateText="进程生效" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="sCurrencySystemCode" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
-<asp:ImageButton ID="ibtPrior" runat="server" />
+<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步" />
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
 <asp:Label ID="txtPaymentTypeName" runat="server" />
 <asp:Label ID="txtCurrencyName" runat="server" />

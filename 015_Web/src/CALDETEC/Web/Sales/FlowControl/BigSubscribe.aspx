@@ -9,7 +9,7 @@
 <asp:TextBox ID="txtDiscount" runat="server" />
 <asp:TextBox ID="txtSaleTotalPrices" runat="server" />
 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />
-<asp:ImageButton ID="ibtOK" runat="server" />
+<asp:ImageButton ID="ibtOK" runat="server" AlternateText="确定" />
 <asp:Panel ID="pnlCustomer" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtHouseID" runat="server" />
@@ -26,7 +26,7 @@
 <asp:Label ID="Label4" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:ImageButton ID="Imagebutton9" runat="server" />
+<asp:ImageButton ID="Imagebutton9" runat="server" AlternateText="进程" />
 <asp:Panel ID="pnlHouseData" runat="server" />
 <asp:Label ID="txtHouseType" runat="server" />
 <asp:Label ID="txtUnitPrice" runat="server" />
@@ -34,35 +34,35 @@
 <asp:Label ID="txtTotalPrices" runat="server" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
 <asp:Panel ID="pnlContractData" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
-<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" AlternateText="合同信息" />
 <asp:Panel ID="pnlProcessData" runat="server" />
-<asp:ImageButton ID="ibtDeleteProcess" runat="server" />
-<asp:ImageButton ID="ibtEditProcess" runat="server" />
-<asp:ImageButton ID="ibtAddProcess" runat="server" />
-<asp:ImageButton ID="ibtSaleProcess" runat="server" />
-<asp:ImageButton ID="ibtPrior" runat="server" />
-<asp:ImageButton ID="ibtContractPrior" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtDeleteProcess" runat="server" AlternateText="删除进程" />
+<asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
+<asp:ImageButton ID="ibtAddProcess" runat="server" AlternateText="新增进程" />
+<asp:ImageButton ID="ibtSaleProcess" runat="server" AlternateText="进程生效" />
+<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSaleArea" runat="server" />
-<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" />
+<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
 <asp:Label ID="txtFirstPay" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
 <asp:Label ID="lblHouseName" runat="server" />
 <div id="Div2" runat="server"></div>
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
-<asp:LinkButton ID="lbtSelectCustomer" runat="server" />
-<asp:LinkButton ID="lbtStart" runat="server" />
-<asp:LinkButton ID="lbtAdjuestProcess" runat="server" />
+<asp:LinkButton ID="lbtSelectCustomer" runat="server" Text="选择客户" />
+<asp:LinkButton ID="lbtStart" runat="server" Text="开始" />
+<asp:LinkButton ID="lbtAdjuestProcess" runat="server" Text="调整进程" />
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtSelectCustomer" runat="server" />
-<asp:ImageButton ID="ibtNewCustomer" runat="server" />
-<asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
+<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="选择客户" />
+<asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
+<asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
 <asp:CheckBox ID="chkPre" runat="server" />
-<asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
+<asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
@@ -81,10 +81,10 @@
 <asp:TextBox ID="txtIDCode" runat="server" />
 <asp:TextBox ID="txtCompanyName" runat="server" />
 <asp:TextBox ID="txtMobile" runat="server" />
-<asp:ImageButton ID="ibtCustomerNext" runat="server" />
+<asp:ImageButton ID="ibtCustomerNext" runat="server" AlternateText="下一步" />
 <asp:TextBox ID="txtPrecedencyID" runat="server" Text="0" />
 <asp:TextBox ID="txtPrecedencyMoney" runat="server" />
-<asp:ImageButton ID="Imagebutton2" runat="server" />
+<asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="优先权查询" />
 <asp:Label ID="txtDistruMoney" runat="server" />
 <asp:DropDownList ID="ddlSaleAreaType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">销售面积</asp:ListItem><asp:ListItem Value="2">套内面积</asp:ListItem><asp:ListItem Value="3">协议面积</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtSalesTime" runat="server" />
@@ -123,10 +123,10 @@
 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtName" runat="server" />
 <asp:TextBox ID="txtAddress" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ImageButton1" runat="server" />
-<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="确定选择" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="取消选择" />
 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 <asp:TextBox ID="txtPreferentialPrice" runat="server" Text="0" />
 <asp:Label ID="lblMortgagePercent" runat="server" />
@@ -150,10 +150,10 @@
 <asp:TextBox ID="txtMortagageBankDetail" runat="server" />
 <asp:DropDownList ID="ddlTakeBank" runat="server" />
 <asp:Label ID="lblMorgageBar" runat="server" />
-<asp:ImageButton ID="ibtMortagageDetail" runat="server" />
+<asp:ImageButton ID="ibtMortagageDetail" runat="server" AlternateText="按揭明细" />
 <asp:Label ID="lblshow" runat="server" />
 <asp:TextBox ID="txtDiscountExpression" runat="server" />
-<asp:ImageButton ID="ibtUpdateExpression" runat="server" />
+<asp:ImageButton ID="ibtUpdateExpression" runat="server" AlternateText="修改折扣" />
 <asp:Label ID="lblControl" runat="server" />
 <asp:TextBox ID="txtDiscountStatus" runat="server" />
 <asp:RadioButtonList ID="rblBargainType" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Selected="True">按面积计价</asp:ListItem><asp:ListItem Value="1">按套计价</asp:ListItem></asp:RadioButtonList>

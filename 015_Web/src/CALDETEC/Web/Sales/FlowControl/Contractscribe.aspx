@@ -14,12 +14,12 @@
 <asp:Label ID="Label7" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtSelectCustomer" runat="server" />
-<asp:ImageButton ID="ibtNewCustomer" runat="server" />
-<asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
-<asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
+<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="选择客户" />
+<asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
+<asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
+<asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
@@ -48,20 +48,20 @@
 <asp:TextBox ID="txtCompanyName" runat="server" />
 <asp:TextBox ID="txtPAddress" runat="server" />
 <asp:Panel ID="pnlPersonal" runat="server" />
-<asp:ImageButton ID="ibtCustomerNext" runat="server" />
+<asp:ImageButton ID="ibtCustomerNext" runat="server" AlternateText="下一步" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtName" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sCertificateNo" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtCustomerSelectConfirm" runat="server" />
-<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:ImageButton ID="ibtCustomerSelectConfirm" runat="server" AlternateText="确定选择" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="取消选择" />
 <asp:Panel ID="pnlCustomer" runat="server" />
 <asp:TextBox ID="txtScript" runat="server" />
 <div id="Div1" runat="server"></div>
-<asp:LinkButton ID="lbtSelectCustomer" runat="server" />
-<asp:LinkButton ID="lbtStart" runat="server" />
-<asp:LinkButton ID="lbtAdjuestProcess" runat="server" />
+<asp:LinkButton ID="lbtSelectCustomer" runat="server" Text="选择客户" />
+<asp:LinkButton ID="lbtStart" runat="server" Text="开始" />
+<asp:LinkButton ID="lbtAdjuestProcess" runat="server" Text="调整进程" />
 <asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
 <asp:RangeValidator ID="rvSaleTime" runat="server" ControlToValidate="txtSalesTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="销售日期不是有效的日期！" />
 <asp:TextBox ID="txtPrecedencyID" runat="server" Text="0" />
@@ -83,7 +83,7 @@
 <asp:Panel ID="pnlHouseData" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" AlternateText="合同信息" />
 <asp:DropDownList ID="ddlPaymentMethod" runat="server" />
 <asp:DropDownList ID="ddlCurrencySystem" runat="server" />
 <asp:Label ID="lblMortgagePercent" runat="server" />
@@ -106,49 +106,49 @@
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtEditType" runat="server" Text="0" />
 <asp:CheckBox ID="ckbCacl" runat="server" />
-<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" />
-<asp:ImageButton ID="ibtContractPrior" runat="server" />
-<asp:ImageButton ID="ibtOK" runat="server" />
+<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
+<asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtOK" runat="server" AlternateText="确定" />
 <asp:Panel ID="pnlContractData" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:ImageButton ID="Imagebutton9" runat="server" />
+<asp:ImageButton ID="Imagebutton9" runat="server" AlternateText="进程" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="ProcessID" /><asp:BoundColumn DataField="ItemName" /><asp:BoundColumn DataField="MoneyToPay" /><asp:BoundColumn DataField="CurrencySystemCode" /><asp:BoundColumn DataField="FinishTimeLimit" /><asp:BoundColumn DataField="FinishTime" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="txtDistruMoney" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
-<asp:ImageButton ID="ibtAddProcess" runat="server" />
-<asp:ImageButton ID="ibtEditProcess" runat="server" />
-<asp:ImageButton ID="ibtDeleteProcess" runat="server" />
-<asp:ImageButton ID="ibtPrior" runat="server" />
+<asp:ImageButton ID="ibtAddProcess" runat="server" AlternateText="新增进程" />
+<asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
+<asp:ImageButton ID="ibtDeleteProcess" runat="server" AlternateText="删除进程" />
+<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:Panel ID="pnlProcessData" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:ImageButton ID="ibtParking" runat="server" />
+<asp:ImageButton ID="ibtParking" runat="server" AlternateText="车位信息" />
 <asp:Label ID="lblParkingFrame" runat="server" />
 <asp:Panel ID="pnlParking" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label9" runat="server" />
-<asp:ImageButton ID="ibtFitment" runat="server" />
+<asp:ImageButton ID="ibtFitment" runat="server" AlternateText="装修" />
 <asp:DropDownList ID="dgdFitment" runat="server" />
 <asp:TextBox ID="txtFitmentTotalPrice" runat="server" />
 <asp:TextBox ID="txtFitmentSalePrice" runat="server" />
 <asp:CheckBox ID="cboFitmentJoin" runat="server" />
 <asp:Panel ID="pnlFitment" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <uc1:County ID="UCCounty" runat="server" />
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
 <uc2:UCProcessDetail ID="UCProcessDetail1" runat="server" />
-<asp:LinkButton ID="lbtHouse" runat="server" />
-<asp:LinkButton ID="lbtFitment" runat="server" />
-<asp:LinkButton ID="lbtParking" runat="server" />
-<asp:ImageButton ID="ibtSaveContract" runat="server" />
-<asp:ImageButton ID="imgBtnComplete" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
+<asp:LinkButton ID="lbtFitment" runat="server" Text="装修" />
+<asp:LinkButton ID="lbtParking" runat="server" Text="车位信息" />
+<asp:ImageButton ID="ibtSaveContract" runat="server" AlternateText="保存合同" />
+<asp:ImageButton ID="imgBtnComplete" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 <asp:TextBox ID="txtXMLPath" runat="server" />
 <asp:TextBox ID="txtLocation" runat="server" />
-<asp:ImageButton ID="ibtMortagageDetail" runat="server" />
+<asp:ImageButton ID="ibtMortagageDetail" runat="server" AlternateText="按揭明细" />
 <asp:Label ID="lblshow" runat="server" />
 </form>
 </body>

@@ -9,7 +9,7 @@
 <asp:Label ID="lblTypeName" runat="server" />
 <asp:DataGrid ID="dgdDetail" runat="server" />
 <asp:Label ID="lblMonthRate" runat="server" />
-<asp:ImageButton ID="ibtPrint" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 <a id="hylRe" runat="server"></a>
 <asp:Label ID="lblYear" runat="server" />
 </form>

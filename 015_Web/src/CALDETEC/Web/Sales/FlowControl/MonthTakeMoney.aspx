@@ -8,7 +8,7 @@
 <asp:TextBox ID="txtYear" runat="server" />
 <asp:TextBox ID="txtLow" runat="server" />
 <asp:TextBox ID="txtHigh" runat="server" />
-<asp:Button ID="btnRun" runat="server" />
+<asp:Button ID="btnRun" runat="server" Text="计算" />
 <asp:RadioButtonList ID="rbtType" runat="server" />
 </form>
 </body>

@@ -9,14 +9,14 @@
 <asp:Label ID="lblHouseType" runat="server" />
 <asp:Label ID="lblStatus" runat="server" />
 <asp:DataGrid ID="dgdPrecedency" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPrecedencyContractID" /><asp:BoundColumn DataField="sPriorityNo" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sContactPhone" /><asp:BoundColumn DataField="dtSalesTime" /><asp:BoundColumn DataField="dtExpireDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtViewContract" runat="server" />
-<asp:ImageButton ID="ibtVise" runat="server" />
+<asp:ImageButton ID="ibtViewContract" runat="server" AlternateText="查看合同" />
+<asp:ImageButton ID="ibtVise" runat="server" AlternateText="新增" />
 <asp:CheckBox ID="chkDirectHouse" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtHouseID" runat="server" />
-<asp:LinkButton ID="lbtCustomerSearch" runat="server" />
-<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:LinkButton ID="lbtCustomerSearch" runat="server" Text="查找客户" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="取消选择" />
 <asp:Panel ID="pnlCustomer" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:Label ID="lblActivityStatus" runat="server" />

@@ -5,8 +5,8 @@
 <form runat="server">
 <asp:DataGrid ID="dgdPrecedency" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPrecedencyContractID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sPriorityNo" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="dtExpireDate" /></Columns></asp:DataGrid>
 <asp:DataGrid ID="dgdProcess" runat="server" />
-<asp:ImageButton ID="ibtChange" runat="server" />
-<asp:ImageButton ID="ibtQuit" runat="server" />
+<asp:ImageButton ID="ibtChange" runat="server" AlternateText="转认购" />
+<asp:ImageButton ID="ibtQuit" runat="server" AlternateText="作废" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Label ID="lblFirstPhone" runat="server" />
 <asp:Label ID="lblDate" runat="server" />
@@ -37,7 +37,7 @@
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtProjectID" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
-<asp:ImageButton ID="ibtPayment" runat="server" />
+<asp:ImageButton ID="ibtPayment" runat="server" AlternateText="收款" />
 <asp:Label ID="lblClosed" runat="server" />
 <asp:Label ID="lblWorkTel" runat="server" />
 </form>

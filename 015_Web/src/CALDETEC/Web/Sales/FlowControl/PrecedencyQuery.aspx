@@ -3,14 +3,14 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="ibtQuit" runat="server" />
-<asp:ImageButton ID="ibtChange" runat="server" />
+<asp:ImageButton ID="ibtQuit" runat="server" AlternateText="作废" />
+<asp:ImageButton ID="ibtChange" runat="server" AlternateText="转认购" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtComtomer" runat="server" />
 <asp:TextBox ID="txtID" runat="server" />
-<asp:ImageButton ID="ibtGo" runat="server" />
+<asp:ImageButton ID="ibtGo" runat="server" AlternateText="查询" />
 <asp:DropDownList ID="ddlRegionID" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlBuildingID" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlHouseID" runat="server" />

@@ -17,8 +17,8 @@
 <asp:TextBox ID="txtCustomerID" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtProjectID" runat="server" />
-<asp:ImageButton ID="ibtPayment" runat="server" />
-<asp:ImageButton ID="ibtOK" runat="server" />
+<asp:ImageButton ID="ibtPayment" runat="server" AlternateText="收款" />
+<asp:ImageButton ID="ibtOK" runat="server" AlternateText="确定" />
 <asp:Panel ID="pnlPersonal" runat="server" />
 <asp:TextBox ID="txtIDCode_Com" runat="server" />
 <asp:TextBox ID="txtIDName_Com" runat="server" />
@@ -47,13 +47,13 @@
 <asp:DropDownList ID="ddlCurrencySystem" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="lblHouse" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <asp:Panel ID="pnlHouseInfo" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="lblCustomer" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="lblPrecedencyContract" runat="server" />
-<asp:ImageButton ID="ibtPrecedencyContractOpen" runat="server" />
+<asp:ImageButton ID="ibtPrecedencyContractOpen" runat="server" AlternateText="优先权合同" />
 <asp:Panel ID="pnlPrecedencyContract" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RangeValidator ID="rgvDiscount" runat="server" ControlToValidate="txtDiscount" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="折扣应在0到100之间！" />
@@ -66,30 +66,30 @@
 <asp:RangeValidator ID="rgvMortgagePercent" runat="server" ControlToValidate="txtMortgagePercent" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="按揭成数应在0到100之间！" />
 <div id="Div2" runat="server"></div>
 <asp:Label ID="lblHouseName" runat="server" />
-<asp:ImageButton ID="Imagebutton2" runat="server" />
+<asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="优先权查询" />
 <asp:Label ID="lblPrecedency" runat="server" />
 <asp:Image ID="imgHouse" runat="server" />
-<asp:LinkButton ID="lbtHouse" runat="server" />
-<asp:LinkButton ID="lbtCustomer" runat="server" />
-<asp:LinkButton ID="lbtPrecedencyContract" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
+<asp:LinkButton ID="lbtCustomer" runat="server" Text="客户信息" />
+<asp:LinkButton ID="lbtPrecedencyContract" runat="server" Text="优先权合同" />
 <asp:Panel ID="pnlCustomerInfo" runat="server" />
 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtName" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sIDCard" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlCustomer" runat="server" />
 <asp:Image ID="imgCustomer" runat="server" />
 <asp:Image ID="imgPrecedency" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
-<asp:ImageButton ID="ibtCancelSearch" runat="server" />
-<asp:ImageButton ID="ibtQuerySubmit" runat="server" />
-<asp:ImageButton ID="ibtNext" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="取消选择" />
+<asp:ImageButton ID="ibtQuerySubmit" runat="server" AlternateText="确定选择" />
+<asp:ImageButton ID="ibtNext" runat="server" AlternateText="下一步" />
 <asp:TextBox ID="txtIsNew" runat="server" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="igbQuery" runat="server" />
-<asp:ImageButton ID="ibtRemoveCustomer" runat="server" />
-<asp:ImageButton ID="ibtNewCustomer" runat="server" />
-<asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
+<asp:ImageButton ID="igbQuery" runat="server" AlternateText="选择客户" />
+<asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
+<asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
+<asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />
 <asp:TextBox ID="txtEditType" runat="server" />
 <asp:Panel ID="pnlPublic" runat="server" />
 <asp:TextBox ID="txtUserName" runat="server" />
@@ -129,7 +129,7 @@
 <asp:DropDownList ID="ddlGraduate" runat="server" />
 <asp:TextBox ID="txtRegisterAddress" runat="server" />
 <asp:RequiredFieldValidator ID="rfvFirstTelephone" runat="server" ControlToValidate="txtFirstPhone" ErrorMessage="联系电话不能为空！" />
-<asp:ImageButton ID="ibtExpire" runat="server" />
+<asp:ImageButton ID="ibtExpire" runat="server" AlternateText="过期" />
 </form>
 </body>
 </html>

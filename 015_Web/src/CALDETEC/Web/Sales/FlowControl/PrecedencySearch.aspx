@@ -4,17 +4,17 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblHouseName" runat="server" />
-<asp:ImageButton ID="Imagebutton2" runat="server" />
+<asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="优先权查询" />
 <asp:Label ID="lblPrecedency" runat="server" />
 <asp:Image ID="imgHouse" runat="server" />
-<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
 <asp:Image ID="imgCustomer" runat="server" />
-<asp:LinkButton ID="lbtCustomer" runat="server" />
+<asp:LinkButton ID="lbtCustomer" runat="server" Text="客户信息" />
 <asp:Image ID="imgPrecedency" runat="server" />
-<asp:LinkButton ID="lbtPrecedencyContract" runat="server" />
+<asp:LinkButton ID="lbtPrecedencyContract" runat="server" Text="优先权合同" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="lblHouse" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <asp:TextBox ID="txtHouseCode" runat="server" />
 <asp:TextBox ID="txtBuildArea" runat="server" />
 <asp:TextBox ID="txtPublicArea" runat="server" />
@@ -24,11 +24,11 @@
 <asp:TextBox ID="txtTotalPrices" runat="server" />
 <asp:Panel ID="pnlHouseInfo" runat="server" />
 <asp:Image ID="Image4" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
 <asp:Panel ID="pnlCustomerInfo" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="lblPrecedencyContract" runat="server" />
-<asp:ImageButton ID="ibtPrecedencyContractOpen" runat="server" />
+<asp:ImageButton ID="ibtPrecedencyContractOpen" runat="server" AlternateText="优先权合同" />
 <asp:Panel ID="pnlPrecedencyContract" runat="server" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Label ID="lblFirstPhone" runat="server" />
@@ -46,12 +46,12 @@
 <asp:Label ID="lblPayType" runat="server" />
 <asp:Label ID="lblCurrency" runat="server" />
 <asp:Label ID="lblUserName" runat="server" />
-<asp:ImageButton ID="ibtChange" runat="server" />
-<asp:ImageButton ID="ibtQuit" runat="server" />
+<asp:ImageButton ID="ibtChange" runat="server" AlternateText="转认购" />
+<asp:ImageButton ID="ibtQuit" runat="server" AlternateText="作废" />
 <asp:TextBox ID="txtDirectHouse" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtnPrecedencyContractID" runat="server" />
-<asp:ImageButton ID="ibtPayment" runat="server" />
+<asp:ImageButton ID="ibtPayment" runat="server" AlternateText="收款" />
 <asp:Label ID="lblActivityStatus" runat="server" />
 <asp:Label ID="lblSincerityAmount" runat="server" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sCustomerName" /><asp:BoundColumn DataField="sCertificateNo" /><asp:BoundColumn DataField="sMobile" /></Columns></asp:DataGrid>

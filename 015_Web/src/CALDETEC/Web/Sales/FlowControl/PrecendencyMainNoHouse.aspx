@@ -11,14 +11,14 @@
 <asp:Label ID="lblContractTime" runat="server" />
 <asp:Label ID="lblActivityStatus" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
-<asp:ImageButton ID="ibtViewContract" runat="server" />
-<asp:ImageButton ID="ibtVise" runat="server" />
+<asp:ImageButton ID="ibtViewContract" runat="server" AlternateText="查看合同" />
+<asp:ImageButton ID="ibtVise" runat="server" AlternateText="新增" />
 <asp:CheckBox ID="chkDirectHouse" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdPrecedency" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nPrecedencyContractID" /><asp:BoundColumn DataField="sPriorityNo" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sContactPhone" /><asp:BoundColumn DataField="dtSalesTime" /><asp:BoundColumn DataField="dtExpireDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSignDateStart" runat="server" />
 <asp:TextBox ID="txtdtSignDateEnd" runat="server" />
 <asp:DropDownList ID="ddlActivityStatus" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">全部</asp:ListItem><asp:ListItem Value="1">有效</asp:ListItem><asp:ListItem Value="0">退出</asp:ListItem><asp:ListItem Value="2">已转合同</asp:ListItem></asp:DropDownList>
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:RangeValidator ID="rgvSignDateStart" runat="server" ControlToValidate="txtSignDateStart" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="签约日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvSignDateEnd" runat="server" ControlToValidate="txtdtSignDateEnd" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="签约日期不是有效的日期！" />
 <asp:TextBox ID="txtProjectID" runat="server" />

@@ -13,8 +13,8 @@
 <asp:Label ID="lblTotalPrice" runat="server" />
 <asp:Label ID="lblStatus" runat="server" />
 <asp:Label ID="lblStatusID" runat="server" />
-<asp:ImageButton ID="ibtSelect" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtSelect" runat="server" AlternateText="选择" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 </form>
 </body>
 </html>

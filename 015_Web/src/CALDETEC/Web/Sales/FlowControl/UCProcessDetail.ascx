@@ -18,6 +18,6 @@
 <asp:TextBox ID="txtXMLPath" runat="server" />
 <asp:DropDownList ID="ddlFixPrepareProcess" runat="server" />
 <asp:CheckBox ID="ckbAllFinishedTime" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" />
-<asp:ImageButton ID="ibtClose" runat="server" />
+<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:Panel ID="pnlSaleTempProcess" runat="server" />

@@ -3,13 +3,13 @@
 <head><title></title></head>
 <body>
 <form id="ProjectManage" runat="server">
-<asp:ImageButton ID="ibtPrint" runat="server" />
-<asp:ImageButton ID="ImgBtnLogout" runat="server" />
+<asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
+<asp:ImageButton ID="ImgBtnLogout" runat="server" AlternateText="注销" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" AlternateText="完成" />
 <asp:TextBox ID="txtPayBankAccount" runat="server" />
 <asp:TextBox ID="txtPayBank" runat="server" />
 <asp:TextBox ID="txtExportCertificateNo" runat="server" />
@@ -21,7 +21,7 @@
 <asp:TextBox ID="TxtAribitrationMethod" runat="server" />
 <asp:TextBox ID="txtUnitPriceOfManagement" runat="server" Text="0" />
 <asp:TextBox ID="txtsCntNo" runat="server" />
-<asp:ImageButton ID="ibtDetail" runat="server" />
+<asp:ImageButton ID="ibtDetail" runat="server" AlternateText="合同明细" />
 <asp:RangeValidator ID="rgvDiscountMoney" runat="server" Visible="false" />
 <asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtContractTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="签约日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtGiveHouseTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="交付日期不是有效的日期！" />

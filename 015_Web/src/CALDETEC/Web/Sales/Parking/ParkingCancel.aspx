@@ -6,12 +6,12 @@
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Image ID="imgHouse" runat="server" />
-<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
 <asp:Image ID="imgCancel" runat="server" />
-<asp:LinkButton ID="lbtCancel" runat="server" />
+<asp:LinkButton ID="lbtCancel" runat="server" Text="撤销信息" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Label ID="lblDate" runat="server" />
 <asp:Label ID="lblPaymentType" runat="server" />
@@ -24,9 +24,9 @@
 <asp:Panel ID="pnlHouseInfo" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:ImageButton ID="ibtCancelOpen" runat="server" />
-<asp:ImageButton ID="ImgBtnOk" runat="server" />
-<asp:ImageButton ID="ImgBtnCancel" runat="server" />
+<asp:ImageButton ID="ibtCancelOpen" runat="server" AlternateText="撤销信息" />
+<asp:ImageButton ID="ImgBtnOk" runat="server" AlternateText="确定" />
+<asp:ImageButton ID="ImgBtnCancel" runat="server" AlternateText="取消" />
 <asp:Panel ID="pnlCanleSubmit" runat="server" />
 <div id="Div2" runat="server"></div>
 <asp:Label ID="lblParkingName" runat="server" />

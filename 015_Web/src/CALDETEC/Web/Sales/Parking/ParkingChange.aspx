@@ -10,18 +10,18 @@
 <asp:Image ID="imgHouse" runat="server" />
 <asp:Image ID="imgNewHouse" runat="server" />
 <asp:Image ID="imgApply" runat="server" />
-<asp:LinkButton ID="lbtApply" runat="server" />
+<asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
 <asp:Image ID="imgCheck" runat="server" />
-<asp:LinkButton ID="lbtCheck" runat="server" />
+<asp:LinkButton ID="lbtCheck" runat="server" Text="审核信息" />
 <asp:Image ID="imgNewContract" runat="server" />
-<asp:LinkButton ID="lbtNewContract" runat="server" />
+<asp:LinkButton ID="lbtNewContract" runat="server" Text="新合同" />
 <asp:Image ID="imgPoungage" runat="server" />
-<asp:LinkButton ID="lbtPoundage" runat="server" />
+<asp:LinkButton ID="lbtPoundage" runat="server" Text="手续费" />
 <asp:Image ID="imgProcess" runat="server" />
-<asp:LinkButton ID="lbtProcess" runat="server" />
+<asp:LinkButton ID="lbtProcess" runat="server" Text="进程" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Label ID="lblDate" runat="server" />
 <asp:Label ID="lblPaymentType" runat="server" />
@@ -35,20 +35,20 @@
 <asp:Panel ID="pnlHouseInfo" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:ImageButton ID="ibtNewHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtNewHouseOpen" runat="server" AlternateText="新房屋" />
 <asp:Label ID="txtUnitPrice" runat="server" />
 <asp:Panel ID="pnlNewHouseInfo" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:ImageButton ID="ibtApplyOpen" runat="server" />
+<asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
 <asp:TextBox ID="txtApplyDate" runat="server" />
 <asp:TextBox ID="txtReason" runat="server" />
-<asp:ImageButton ID="ibtPreApply" runat="server" />
-<asp:ImageButton ID="ibtNextApply" runat="server" />
+<asp:ImageButton ID="ibtPreApply" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:ImageButton ID="ibtCheckOpen" runat="server" />
+<asp:ImageButton ID="ibtCheckOpen" runat="server" AlternateText="审核信息" />
 <asp:TextBox ID="txtConfirm1" runat="server" />
 <asp:TextBox ID="txtDate1" runat="server" />
 <asp:TextBox ID="txtMind1" runat="server" />
@@ -61,12 +61,12 @@
 <asp:TextBox ID="txtConfirm6" runat="server" />
 <asp:TextBox ID="txtDate6" runat="server" />
 <asp:TextBox ID="txtMind6" runat="server" />
-<asp:ImageButton ID="ibtPreCheck" runat="server" />
-<asp:ImageButton ID="ibtNextCheck" runat="server" />
+<asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步" />
 <asp:Panel ID="pnlCheckInfo" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtNewContractOpen" runat="server" />
+<asp:ImageButton ID="ibtNewContractOpen" runat="server" AlternateText="新合同" />
 <asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtMortgagePercent" runat="server" />
@@ -78,33 +78,33 @@
 <asp:Label ID="txtMortgage" runat="server" />
 <asp:DropDownList ID="ddlUserName" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
-<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" />
+<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
 <asp:TextBox ID="Textbox22" runat="server" />
 <asp:TextBox ID="Textbox21" runat="server" />
 <asp:TextBox ID="txtEditType" runat="server" />
-<asp:ImageButton ID="ibtPreNewContract" runat="server" />
-<asp:ImageButton ID="ibtNextNewContract" runat="server" />
+<asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步" />
 <asp:Panel ID="pnlNewContractInfo" runat="server" />
 <asp:Image ID="Image6" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:ImageButton ID="ibtPoundageOpen" runat="server" />
+<asp:ImageButton ID="ibtPoundageOpen" runat="server" AlternateText="手续费" />
 <asp:TextBox ID="txtSales" runat="server" />
 <asp:TextBox ID="txtAmount" runat="server" />
 <asp:TextBox ID="txtPoundage" runat="server" />
-<asp:ImageButton ID="ibtPrePoundage" runat="server" />
-<asp:ImageButton ID="ibtNextPoundage" runat="server" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步" />
 <asp:Panel ID="pnlPoundageInfo" runat="server" />
 <asp:Image ID="Image7" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:ImageButton ID="ibtProcessOpen" runat="server" />
+<asp:ImageButton ID="ibtProcessOpen" runat="server" AlternateText="进程" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtAddProcess" runat="server" />
-<asp:ImageButton ID="ibtEditProcess" runat="server" />
-<asp:ImageButton ID="ibtDeleteProcess" runat="server" />
-<asp:ImageButton ID="ibtPreProcess" runat="server" />
+<asp:ImageButton ID="ibtAddProcess" runat="server" AlternateText="新增进程" />
+<asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
+<asp:ImageButton ID="ibtDeleteProcess" runat="server" AlternateText="删除进程" />
+<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步" />
 <asp:Panel ID="pnlProcessInfo" runat="server" />
-<asp:ImageButton ID="ibtFinish" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtFinish" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="申请日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtDate1" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="审批日期不是有效的日期！" />
@@ -117,10 +117,10 @@
 <asp:TextBox ID="txtIsQuery" runat="server" />
 <asp:TextBox ID="txtParkingID" runat="server" />
 <asp:TextBox ID="txtNewParkingID" runat="server" />
-<asp:LinkButton ID="lbtParking" runat="server" />
-<asp:LinkButton ID="lbtNewParking" runat="server" />
-<asp:ImageButton ID="ibtSelectParking" runat="server" />
-<asp:ImageButton ID="ibtNextNewParking" runat="server" />
+<asp:LinkButton ID="lbtParking" runat="server" Text="车位信息" />
+<asp:LinkButton ID="lbtNewParking" runat="server" Text="新车位" />
+<asp:ImageButton ID="ibtSelectParking" runat="server" AlternateText="选择车位" />
+<asp:ImageButton ID="ibtNextNewParking" runat="server" AlternateText="下一步" />
 <asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="手续费必须是金额！" />
 <asp:RangeValidator ID="rgvAmount" runat="server" ControlToValidate="txtAmount" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="金额必须是金额！" />
 <asp:RangeValidator ID="rgvSalesDate" runat="server" ControlToValidate="txtSalesTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="销售日期不是有效的日期！" />

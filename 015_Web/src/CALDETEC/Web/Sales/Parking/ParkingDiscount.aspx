@@ -18,32 +18,32 @@
 <asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtDate1" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="审批日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="申请日期不是有效的日期！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtFinish" runat="server" />
-<asp:ImageButton ID="ibtPreProcess" runat="server" />
-<asp:ImageButton ID="ibtDeleteProcess" runat="server" />
-<asp:ImageButton ID="ibtEditProcess" runat="server" />
-<asp:ImageButton ID="ibtAddProcess" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtFinish" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtDeleteProcess" runat="server" AlternateText="删除进程" />
+<asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
+<asp:ImageButton ID="ibtAddProcess" runat="server" AlternateText="新增进程" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlProcessInfo" runat="server" />
-<asp:ImageButton ID="ibtProcessOpen" runat="server" />
+<asp:ImageButton ID="ibtProcessOpen" runat="server" AlternateText="进程" />
 <asp:Label ID="Label5" runat="server" />
 <asp:Image ID="Image7" runat="server" />
-<asp:ImageButton ID="ibtNextPoundage" runat="server" />
-<asp:ImageButton ID="ibtPrePoundage" runat="server" />
+<asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步" />
 <asp:TextBox ID="txtPoundage" runat="server" />
 <asp:TextBox ID="txtAmount" runat="server" />
 <asp:TextBox ID="txtSales" runat="server" />
 <asp:Panel ID="pnlPoundageInfo" runat="server" />
-<asp:ImageButton ID="ibtPoundageOpen" runat="server" />
+<asp:ImageButton ID="ibtPoundageOpen" runat="server" AlternateText="手续费" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Image ID="Image6" runat="server" />
-<asp:ImageButton ID="ibtNextNewContract" runat="server" />
-<asp:ImageButton ID="ibtPreNewContract" runat="server" />
+<asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步" />
 <asp:TextBox ID="txtEditType" runat="server" />
 <asp:TextBox ID="Textbox21" runat="server" />
 <asp:TextBox ID="Textbox22" runat="server" />
-<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" />
+<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
 <asp:TextBox ID="txtUserName" runat="server" />
 <asp:Label ID="txtMortgage" runat="server" />
@@ -57,11 +57,11 @@
 <asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlNewContractInfo" runat="server" />
-<asp:ImageButton ID="ibtNewContractOpen" runat="server" />
+<asp:ImageButton ID="ibtNewContractOpen" runat="server" AlternateText="新合同" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="ibtNextCheck" runat="server" />
-<asp:ImageButton ID="ibtPreCheck" runat="server" />
+<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步" />
 <asp:TextBox ID="txtMind6" runat="server" />
 <asp:TextBox ID="txtDate6" runat="server" />
 <asp:TextBox ID="txtConfirm6" runat="server" />
@@ -75,14 +75,14 @@
 <asp:TextBox ID="txtDate1" runat="server" />
 <asp:TextBox ID="txtConfirm1" runat="server" />
 <asp:Panel ID="pnlCheckInfo" runat="server" />
-<asp:ImageButton ID="ibtCheckOpen" runat="server" />
+<asp:ImageButton ID="ibtCheckOpen" runat="server" AlternateText="审核信息" />
 <asp:Label ID="Label8" runat="server" />
 <asp:Image ID="Image3" runat="server" />
-<asp:ImageButton ID="ibtNextApply" runat="server" />
+<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步" />
 <asp:TextBox ID="txtReason" runat="server" />
 <asp:TextBox ID="txtApplyDate" runat="server" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
-<asp:ImageButton ID="ibtApplyOpen" runat="server" />
+<asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
 <asp:Label ID="Label7" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="lblSales" runat="server" />
@@ -95,21 +95,21 @@
 <asp:Label ID="lblDate" runat="server" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Panel ID="pnlHouseInfo" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <asp:Label ID="Label6" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:TextBox ID="txtIsQuery" runat="server" />
-<asp:LinkButton ID="lbtProcess" runat="server" />
+<asp:LinkButton ID="lbtProcess" runat="server" Text="进程" />
 <asp:Image ID="imgProcess" runat="server" />
-<asp:LinkButton ID="lbtPoundage" runat="server" />
+<asp:LinkButton ID="lbtPoundage" runat="server" Text="手续费" />
 <asp:Image ID="imgPoungage" runat="server" />
-<asp:LinkButton ID="lbtNewContract" runat="server" />
+<asp:LinkButton ID="lbtNewContract" runat="server" Text="新合同" />
 <asp:Image ID="imgNewContract" runat="server" />
-<asp:LinkButton ID="lbtCheck" runat="server" />
+<asp:LinkButton ID="lbtCheck" runat="server" Text="审核信息" />
 <asp:Image ID="imgCheck" runat="server" />
-<asp:LinkButton ID="lbtApply" runat="server" />
+<asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
 <asp:Image ID="imgApply" runat="server" />
-<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
 <asp:Image ID="imgHouse" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtNewParkingContractID" runat="server" />

@@ -15,12 +15,12 @@
 <asp:Label ID="lblSaleDate" runat="server" />
 <asp:Label ID="lblContractCode" runat="server" />
 <asp:Panel ID="pnlContractData" runat="server" />
-<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" AlternateText="合同信息" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:DataGrid ID="dgdH2C" runat="server" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="txtTotalPrices" runat="server" />
 <asp:Label ID="txtUnitPrice" runat="server" />
@@ -35,7 +35,7 @@
 <asp:Label ID="txtParkingType" runat="server" />
 <asp:Label ID="txtCurrency" runat="server" />
 <asp:Label ID="txtArea" runat="server" />
-<asp:ImageButton ID="ibtParkingOpen" runat="server" />
+<asp:ImageButton ID="ibtParkingOpen" runat="server" AlternateText="车位信息" />
 <asp:Panel ID="pnlParkingData" runat="server" />
 <div id="Div2" runat="server"></div>
 <asp:Label ID="lblMorgatPrecent" runat="server" />

@@ -14,9 +14,9 @@
 <asp:TextBox ID="txtUserName" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
-<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" AlternateText="完成" />
 <asp:TextBox ID="txtParkingID" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="TxtDealDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="办理日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="TxtTakeDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="放款日期不是有效的日期！" />

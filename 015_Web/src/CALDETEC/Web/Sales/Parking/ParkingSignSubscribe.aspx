@@ -7,8 +7,8 @@
 <asp:TextBox ID="TxtContractCode" runat="server" />
 <asp:TextBox ID="TxtSaleDate" runat="server" />
 <asp:TextBox ID="txtUserName" runat="server" />
-<asp:ImageButton ID="ImgBtn" runat="server" />
-<asp:ImageButton ID="ImgClose" runat="server" />
+<asp:ImageButton ID="ImgBtn" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ImgClose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtParkingID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />

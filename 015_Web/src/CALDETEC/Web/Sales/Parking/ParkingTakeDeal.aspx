@@ -10,8 +10,8 @@
 <asp:TextBox ID="txtFinishTime" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
-<asp:ImageButton ID="ImgBtnAdd" runat="server" />
-<asp:ImageButton ID="ImgBtnClose" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ImgBtnClose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="txtParkingID" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtFinishTimeLimit" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="完成期限不是有效的日期！" />

@@ -11,9 +11,9 @@
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:Image ID="Image2" runat="server" />
-<asp:ImageButton ID="ImgBtnAdd" runat="server" />
+<asp:ImageButton ID="ImgBtnAdd" runat="server" AlternateText="完成" />
 <asp:TextBox ID="txtParkingID" runat="server" />
-<asp:ImageButton ID="ImgBtnClose" runat="server" />
+<asp:ImageButton ID="ImgBtnClose" runat="server" AlternateText="关闭" />
 </form>
 </body>
 </html>

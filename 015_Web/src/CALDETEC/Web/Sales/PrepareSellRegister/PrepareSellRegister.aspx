@@ -18,12 +18,12 @@
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtsCustomerName" runat="server" />
 <asp:RadioButtonList ID="rblFinishFlag" runat="server"><asp:ListItem Value="0" Selected="true">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem></asp:RadioButtonList>
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:Image ID="Image2" runat="server" />
 <asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="CompleteStatus" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sHouseTypeName" /><asp:BoundColumn DataField="dlSaleArea" /><asp:BoundColumn DataField="sFinishFlag" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <asp:Label ID="txtHouseCode" runat="server" />
 <asp:Label ID="txtBuildArea" runat="server" />
 <asp:Label ID="txtHouseType" runat="server" />
@@ -36,12 +36,12 @@
 <asp:Panel ID="pnlHouseData" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtCustomerOpen" runat="server" />
+<asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
 <asp:DataGrid ID="dgdH2C" runat="server" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:ImageButton ID="ibtContractOpen" runat="server" />
+<asp:ImageButton ID="ibtContractOpen" runat="server" AlternateText="合同信息" />
 <asp:Label ID="lblContractCode" runat="server" />
 <asp:Label ID="lblSaleDate" runat="server" />
 <asp:Label ID="lblPaymentName" runat="server" />
@@ -51,7 +51,7 @@
 <asp:Label ID="lblMorg" runat="server" />
 <asp:Panel ID="pnlContractData" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="ibtAdd" runat="server" />
+<asp:ImageButton ID="ibtAdd" runat="server" AlternateText="批量办理" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtnCompanyID" runat="server" />

@@ -8,7 +8,7 @@
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:Label ID="lblHouseName" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Image ID="Image2" runat="server" />
@@ -28,21 +28,21 @@
 <asp:Label ID="Label7" runat="server" />
 <asp:Label ID="Label8" runat="server" />
 <asp:Panel ID="pnlNewContractInfo" runat="server" />
-<asp:LinkButton ID="lbtHouse" runat="server" />
-<asp:LinkButton ID="lbtApply" runat="server" />
-<asp:LinkButton ID="lbtCheck" runat="server" />
-<asp:LinkButton ID="lbtNewHouse" runat="server" />
-<asp:LinkButton ID="lbtNewContract" runat="server" />
-<asp:LinkButton ID="lbtPoundage" runat="server" />
-<asp:LinkButton ID="lbtProcess" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
+<asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
+<asp:LinkButton ID="lbtCheck" runat="server" Text="审核信息" />
+<asp:LinkButton ID="lbtNewHouse" runat="server" Text="新房屋" />
+<asp:LinkButton ID="lbtNewContract" runat="server" Text="新合同" />
+<asp:LinkButton ID="lbtPoundage" runat="server" Text="手续费" />
+<asp:LinkButton ID="lbtProcess" runat="server" Text="进程" />
 <asp:Panel ID="pnlPoundageInfo" runat="server" />
 <asp:Panel ID="pnlProcessInfo" runat="server" />
-<asp:ImageButton ID="ibtApplyOpen" runat="server" />
-<asp:ImageButton ID="ibtCheckOpen" runat="server" />
-<asp:ImageButton ID="ibtNewHouseOpen" runat="server" />
-<asp:ImageButton ID="ibtNewContractOpen" runat="server" />
-<asp:ImageButton ID="ibtPoundageOpen" runat="server" />
-<asp:ImageButton ID="ibtProcessOpen" runat="server" />
+<asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
+<asp:ImageButton ID="ibtCheckOpen" runat="server" AlternateText="审核信息" />
+<asp:ImageButton ID="ibtNewHouseOpen" runat="server" AlternateText="新房屋" />
+<asp:ImageButton ID="ibtNewContractOpen" runat="server" AlternateText="新合同" />
+<asp:ImageButton ID="ibtPoundageOpen" runat="server" AlternateText="手续费" />
+<asp:ImageButton ID="ibtProcessOpen" runat="server" AlternateText="进程" />
 <asp:Image ID="imgApply" runat="server" />
 <asp:Image ID="imgCheck" runat="server" />
 <asp:Image ID="imgNewHouse" runat="server" />
@@ -63,7 +63,7 @@
 <asp:TextBox ID="txtEditType" runat="server" />
 <asp:TextBox ID="Textbox21" runat="server" />
 <asp:TextBox ID="Textbox22" runat="server" />
-<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" />
+<asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
 <asp:Label ID="txtFirstPay" runat="server" />
 <asp:TextBox ID="txtSalesTime" runat="server" />
 <asp:TextBox ID="txtSaleTotalPrices" runat="server" />
@@ -83,10 +83,10 @@
 <asp:Label ID="txtHouseCode" runat="server" />
 <asp:Label ID="txtUnitPrice" runat="server" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtAddProcess" runat="server" />
-<asp:ImageButton ID="ibtEditProcess" runat="server" />
-<asp:ImageButton ID="ibtDeleteProcess" runat="server" />
-<asp:ImageButton ID="ibtNextApply" runat="server" />
+<asp:ImageButton ID="ibtAddProcess" runat="server" AlternateText="新增进程" />
+<asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
+<asp:ImageButton ID="ibtDeleteProcess" runat="server" AlternateText="删除进程" />
+<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步" />
 <asp:TextBox ID="txtConfirm1" runat="server" />
 <asp:TextBox ID="txtDate1" runat="server" />
 <asp:TextBox ID="txtMind1" runat="server" />
@@ -105,17 +105,17 @@
 <asp:TextBox ID="txtConfirm6" runat="server" />
 <asp:TextBox ID="txtDate6" runat="server" />
 <asp:TextBox ID="txtMind6" runat="server" />
-<asp:ImageButton ID="ibtPreCheck" runat="server" />
-<asp:ImageButton ID="ibtNextCheck" runat="server" />
-<asp:ImageButton ID="ibtNextNewHouse" runat="server" />
-<asp:ImageButton ID="ibtSelectHouse" runat="server" />
-<asp:ImageButton ID="ibtPreNewContract" runat="server" />
-<asp:ImageButton ID="ibtNextNewContract" runat="server" />
-<asp:ImageButton ID="ibtPreProcess" runat="server" />
-<asp:ImageButton ID="ibtNextPoundage" runat="server" />
-<asp:ImageButton ID="ibtPrePoundage" runat="server" />
-<asp:ImageButton ID="ibtFinish" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtNextNewHouse" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtSelectHouse" runat="server" AlternateText="选择房屋" />
+<asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtFinish" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <div id="Div2" runat="server"></div>
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
@@ -139,7 +139,7 @@
 <asp:RangeValidator ID="rgvAmount" runat="server" ControlToValidate="txtAmount" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="金额必须是金额！" />
 <asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="手续费必须是金额！" />
 <asp:TextBox ID="txtNewHouseID" runat="server" />
-<asp:ImageButton ID="ibtPreApply" runat="server" />
+<asp:ImageButton ID="ibtPreApply" runat="server" AlternateText="上一步" />
 <asp:Panel ID="pnlCheckInfo" runat="server" />
 <asp:TextBox ID="txtNewContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtOldContractID" runat="server" />

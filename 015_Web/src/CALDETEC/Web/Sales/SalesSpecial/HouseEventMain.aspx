@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="txtPrecedency" runat="server" />
-<asp:ImageButton ID="ibtQuickFind" runat="server" />
+<asp:ImageButton ID="ibtQuickFind" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtCustomerID" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:Label ID="lblActiveX" runat="server" />

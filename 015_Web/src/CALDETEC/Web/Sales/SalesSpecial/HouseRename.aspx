@@ -8,12 +8,12 @@
 <asp:TextBox ID="txtNewHouseID" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
-<asp:LinkButton ID="lbtPoundage" runat="server" />
+<asp:LinkButton ID="lbtPoundage" runat="server" Text="手续费" />
 <asp:Image ID="imgPoungage" runat="server" />
-<asp:LinkButton ID="lbtApply" runat="server" />
+<asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
 <asp:Image ID="imgApply" runat="server" />
-<asp:LinkButton ID="lbtNewHouse" runat="server" />
-<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:LinkButton ID="lbtNewHouse" runat="server" Text="新房屋" />
+<asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
 <asp:Image ID="imgHouse" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" />
@@ -21,7 +21,7 @@
 <div id="Div2" runat="server"></div>
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <asp:Panel ID="pnlHouseInfo" runat="server" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Label ID="lblDate" runat="server" />
@@ -34,25 +34,25 @@
 <asp:Label ID="lblSales" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:ImageButton ID="ibtApplyOpen" runat="server" />
+<asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
 <asp:TextBox ID="txtApplyDate" runat="server" />
 <asp:TextBox ID="txtReason" runat="server" />
-<asp:ImageButton ID="ibtNextApply" runat="server" />
+<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Image ID="Image6" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:ImageButton ID="ibtPoundageOpen" runat="server" />
+<asp:ImageButton ID="ibtPoundageOpen" runat="server" AlternateText="手续费" />
 <asp:Panel ID="pnlPoundageInfo" runat="server" />
-<asp:ImageButton ID="ibtFinish" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
-<asp:ImageButton ID="ibtAddName" runat="server" />
-<asp:ImageButton ID="ibtDelName" runat="server" />
-<asp:ImageButton ID="ibtRenameOpen" runat="server" />
+<asp:ImageButton ID="ibtFinish" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtAddName" runat="server" AlternateText="添加客户" />
+<asp:ImageButton ID="ibtDelName" runat="server" AlternateText="移除客户" />
+<asp:ImageButton ID="ibtRenameOpen" runat="server" AlternateText="更名信息" />
 <asp:Image ID="imgRename" runat="server" />
-<asp:ImageButton ID="ibtPreRename" runat="server" />
-<asp:ImageButton ID="ibtNextRename" runat="server" />
+<asp:ImageButton ID="ibtPreRename" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextRename" runat="server" AlternateText="下一步" />
 <asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="申请日期不是有效的日期！" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlRenameInfo" runat="server" />
@@ -63,9 +63,9 @@
 <asp:TextBox ID="txtSales" runat="server" />
 <asp:TextBox ID="txtPoundage" runat="server" />
 <asp:TextBox ID="TextBox25" runat="server" />
-<asp:ImageButton ID="ibtPrePoundage" runat="server" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步" />
 <asp:Label ID="lblDemo" runat="server" />
-<asp:ImageButton ID="ibtNewCustomer" runat="server" />
+<asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
@@ -94,16 +94,16 @@
 <asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
 <asp:Label ID="lblRegisterTime" runat="server" />
 <asp:Panel ID="pnlPersonal" runat="server" />
-<asp:ImageButton ID="ibtSaveCustomerData" runat="server" />
+<asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />
 <asp:TextBox ID="txtScript" runat="server" />
 <uc1:County ID="UCCounty" runat="server" />
 <asp:TextBox ID="txtEditType" runat="server" />
 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtName" runat="server" />
-<asp:ImageButton ID="ibtSearch" runat="server" />
+<asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ImageButton2" runat="server" />
-<asp:ImageButton ID="ibtCancelSearch" runat="server" />
+<asp:ImageButton ID="ImageButton2" runat="server" AlternateText="确定选择" />
+<asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="取消选择" />
 <asp:Panel ID="pnlCustomer" runat="server" />
 </form>
 </body>

@@ -10,7 +10,7 @@
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Label ID="lblDate" runat="server" />
 <asp:Label ID="lblPaymentType" runat="server" />
@@ -23,28 +23,28 @@
 <asp:Panel ID="pnlHouseInfo" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:ImageButton ID="ibtApplyOpen" runat="server" />
+<asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
 <asp:TextBox ID="txtApplyDate" runat="server" />
 <asp:TextBox ID="txtReason" runat="server" />
-<asp:ImageButton ID="ibtNextApply" runat="server" />
+<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:ImageButton ID="ibtCheckOpen" runat="server" />
-<asp:ImageButton ID="ibtPreCheck" runat="server" />
-<asp:ImageButton ID="ibtNextCheck" runat="server" />
+<asp:ImageButton ID="ibtCheckOpen" runat="server" AlternateText="审核信息" />
+<asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步" />
 <asp:Panel ID="pnlChechInfo" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtFinish" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtFinish" runat="server" AlternateText="完成" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <div id="Div2" runat="server"></div>
 <asp:Image ID="imgHouse" runat="server" />
-<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
 <asp:Image ID="imgApply" runat="server" />
-<asp:LinkButton ID="lbtApply" runat="server" />
+<asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
 <asp:Image ID="imgCheck" runat="server" />
-<asp:LinkButton ID="lbtCheck" runat="server" />
+<asp:LinkButton ID="lbtCheck" runat="server" Text="审核信息" />
 <asp:CheckBox ID="cboBackMoney" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="lstBackHouseType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">退房</asp:ListItem><asp:ListItem Value="2">挞定</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblMoneyName" runat="server" />
@@ -54,9 +54,9 @@
 <asp:TextBox ID="txtHandlingCharge" runat="server" Text="0" />
 <asp:TextBox ID="txtTotalBack" runat="server" />
 <table id="tableBackMoney" runat="server"></table>
-<asp:LinkButton ID="lbtWithDraw" runat="server" />
+<asp:LinkButton ID="lbtWithDraw" runat="server" Text="退房信息" />
 <asp:Panel ID="pnlWithdrawHouse" runat="server" />
-<asp:ImageButton ID="ibtWithdrawOpen" runat="server" />
+<asp:ImageButton ID="ibtWithdrawOpen" runat="server" AlternateText="退房信息" />
 <asp:Image ID="imgWithdrawHouse" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />

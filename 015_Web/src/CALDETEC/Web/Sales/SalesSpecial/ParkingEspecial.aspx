@@ -6,11 +6,11 @@
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Image ID="imgHouse" runat="server" />
-<asp:LinkButton ID="lbtHouse" runat="server" />
+<asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
 <asp:Image ID="imgCancel" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Label ID="lblDate" runat="server" />
 <asp:Label ID="lblPaymentType" runat="server" />
@@ -21,7 +21,7 @@
 <asp:Label ID="lblSales" runat="server" />
 <asp:Panel ID="pnlHouseInfo" runat="server" />
 <asp:Image ID="Image2" runat="server" />
-<asp:LinkButton ID="ibtParking" runat="server" />
+<asp:LinkButton ID="ibtParking" runat="server" Text="车位信息" />
 <asp:Label ID="Label7" runat="server" />
 <asp:Label ID="lblCustomerName2" runat="server" />
 <asp:Label ID="lblDate2" runat="server" />
@@ -31,10 +31,10 @@
 <asp:Label ID="lblTotalPrice2" runat="server" />
 <asp:Label ID="lblDiscount2" runat="server" />
 <asp:Label ID="lblSales2" runat="server" />
-<asp:ImageButton ID="ibtParkingOpen" runat="server" />
+<asp:ImageButton ID="ibtParkingOpen" runat="server" AlternateText="车位信息" />
 <asp:Panel ID="pnlParking" runat="server" />
-<asp:ImageButton ID="ibtToFinance" runat="server" />
-<asp:ImageButton ID="ibtCancel" runat="server" />
+<asp:ImageButton ID="ibtToFinance" runat="server" AlternateText="财务操作" />
+<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:TextBox ID="txtHouseEventID" runat="server" />
 <asp:TextBox ID="txtParkingContractID" runat="server" />
 <asp:TextBox ID="txtHouseID" runat="server" />
