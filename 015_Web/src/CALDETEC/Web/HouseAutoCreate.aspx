@@ -34,10 +34,10 @@
 <asp:RangeValidator ID="rgvHouseNumEnd" runat="server" ControlToValidate="txtHouseNumEnd" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="结束房号必须是整数！" />
 <asp:ValidationSummary ID="vdsAutoCreateHouse" runat="server" />
 <div id="Div1" runat="server"></div>
-<asp:ImageButton ID="btnReset" runat="server" />
-<asp:ImageButton ID="btnSave" runat="server" />
-<asp:ImageButton ID="btnCancel" runat="server" />
-<asp:ImageButton ID="btnChecked" runat="server" />
+<asp:ImageButton ID="btnReset" runat="server" AlternateText="重置" />
+<asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="btnCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="btnChecked" runat="server" AlternateText="删除房间" />
 <asp:Label ID="lblInsertError" runat="server" />
 </form>
 </body>

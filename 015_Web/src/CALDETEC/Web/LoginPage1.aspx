@@ -9,7 +9,7 @@
 <asp:TextBox ID="NAME" runat="server" />
 <asp:TextBox ID="PWD" runat="server" />
 <asp:DropDownList ID="LoginPosList" runat="server" />
-<asp:ImageButton ID="LoginButton" runat="server" />
+<asp:ImageButton ID="LoginButton" runat="server" AlternateText="登录" />
 </form>
 </body>
 </html>

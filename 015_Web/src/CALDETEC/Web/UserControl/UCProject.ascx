@@ -1,8 +1,8 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.UserControl.UCProject" %>
-<asp:ImageButton ID="ibtnSelect" runat="server" />
+<asp:ImageButton ID="ibtnSelect" runat="server" AlternateText="选择项目" />
 <asp:DataGrid ID="dgdProject" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
-<asp:Button ID="btnSure" runat="server" />
-<asp:Button ID="btnCancel" runat="server" />
+<asp:Button ID="btnSure" runat="server" Text="确定" />
+<asp:Button ID="btnCancel" runat="server" Text="取消" />
 <asp:TextBox ID="txtValue" runat="server" />
 <asp:TextBox ID="txtText" runat="server" />
 <div id="div1" runat="server"></div>
