@@ -23,21 +23,21 @@
 <asp:Label ID="Label9" runat="server" />
 <asp:Label ID="Label10" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:ImageButton ID="ibtInsert" runat="server" AlternateText="添加" />
-<asp:ImageButton ID="ibtDelete" runat="server" AlternateText="删除" />
-<asp:ImageButton ID="ibtClear" runat="server" AlternateText="全部删除" />
+<asp:ImageButton ID="ibtInsert" runat="server" CausesValidation="false" AlternateText="添加" />
+<asp:ImageButton ID="ibtDelete" runat="server" CausesValidation="false" AlternateText="删除" />
+<asp:ImageButton ID="ibtClear" runat="server" CausesValidation="false" AlternateText="全部删除" />
 <asp:ListBox ID="lstAllSelect" runat="server" />
 <asp:ListBox ID="lstSelected" runat="server" />
 <asp:DropDownList ID="ddlLinkChar" runat="server"><asp:ListItem Value="-">-</asp:ListItem><asp:ListItem Value="_">_</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblFormulateValue" runat="server" />
 <asp:Label ID="lblFormulateName" runat="server" />
 <asp:Panel ID="pnlFormulate" runat="server" />
-<asp:LinkButton ID="lbtUpdate" runat="server" Text="修改" />
+<asp:LinkButton ID="lbtUpdate" runat="server" Text="修改" CausesValidation="false" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="lblFormulateNamePre" runat="server" />
 <asp:Label ID="lblFormulateValuePre" runat="server" />
-<asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
-<asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
+<asp:ImageButton ID="ibtSave" runat="server" CausesValidation="false" AlternateText="保存" />
+<asp:ImageButton ID="ibtCancel" runat="server" CausesValidation="false" AlternateText="取消" />
 <asp:Label ID="Label1" runat="server" />
 </form>
 </body>
