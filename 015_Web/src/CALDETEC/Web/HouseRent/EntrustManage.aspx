@@ -22,7 +22,7 @@
 <asp:DataGrid ID="dgdHouseMes" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:BoundColumn DataField="sBuildingName" /><asp:BoundColumn DataField="sHouseNo" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="dlHouseRentPrice" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlCustomerData" runat="server" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="Select" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="选择客户" />
+<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="查找客户" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
 <asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />

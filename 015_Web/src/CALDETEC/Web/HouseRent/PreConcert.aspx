@@ -30,7 +30,7 @@
 <asp:Label ID="lblHouseRentTotalPrice" runat="server" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="选择客户" />
+<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="查找客户" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
 <asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />
@@ -75,7 +75,7 @@
 <asp:Label ID="Label2" runat="server" />
 <asp:Panel ID="pnlHouseData" runat="server" />
 <asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
-<asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步（客户信息）" />
 <asp:ImageButton ID="ibtOK" runat="server" AlternateText="确定" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label5" runat="server" />
@@ -83,7 +83,7 @@
 <asp:Panel ID="pnlProcessData" runat="server" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRentProcessID" ReadOnly="true" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" ReadOnly="true" /><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "dtFinishTimeLimit") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtFinishTimeLimit" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "dtFinishTimeLimit") %>' /></EditItemTemplate></asp:TemplateColumn><asp:TemplateColumn><ItemTemplate><%# DataBinder.Eval(Container.DataItem, "sDescription") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtDescription" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "sDescription") %>' /></EditItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nCompleteStatus" ReadOnly="true" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
-<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步（合同信息）" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:Label ID="lblRentBeginDate" runat="server" />
 <asp:Label ID="lblTempContractDate" runat="server" />

@@ -67,7 +67,7 @@
 <asp:DataGrid ID="dgdExpense" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="RentExpenseID" /><asp:BoundColumn DataField="ExpenseProjectName" /><asp:BoundColumn DataField="PaymentCycle" /><asp:BoundColumn DataField="PaymentDate" /><asp:BoundColumn DataField="PaymentModeName" /><asp:BoundColumn DataField="PaymentValue" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtModifyExpense" runat="server" AlternateText="修改费用" />
 <asp:Panel ID="pnlContractData" runat="server" />
-<asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步（客户信息）" />
 <asp:ImageButton ID="ibtOK" runat="server" AlternateText="确定" />
 <asp:Label ID="txtDistruMoney" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
@@ -108,7 +108,7 @@
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:ImageButton ID="Imagebutton9" runat="server" AlternateText="进程" />
-<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步（合同信息）" />
 <asp:Panel ID="pnlProcessData" runat="server" />
 <asp:RadioButtonList ID="rblProcess" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Selected="True">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem><asp:ListItem Value="2">全部</asp:ListItem></asp:RadioButtonList>
 <asp:DataGrid ID="dgdList" runat="server" />

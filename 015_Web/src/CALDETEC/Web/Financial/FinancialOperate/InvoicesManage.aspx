@@ -45,7 +45,7 @@
 <asp:TextBox ID="Textbox10" runat="server" />
 <asp:Panel ID="pnlInvoiceDetail" runat="server" />
 <asp:TextBox ID="txtInvoiceDetail" runat="server" />
-<asp:ImageButton ID="ibtInvoiceClose" runat="server" AlternateText="关闭" />
+<asp:ImageButton ID="ibtInvoiceClose" runat="server" AlternateText="关闭明细" />
 <asp:DataGrid ID="dgdInvoiceDetail" runat="server" />
 <asp:TextBox ID="txtPayerDetail" runat="server" />
 <asp:TextBox ID="txtCreatDateDetail" runat="server" />

@@ -42,8 +42,8 @@
 <asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
 <asp:ImageButton ID="ibtAddProcess" runat="server" AlternateText="新增进程" />
 <asp:ImageButton ID="ibtSaleProcess" runat="server" AlternateText="进程生效" />
-<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步（合同信息）" />
+<asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步（客户信息）" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSaleArea" runat="server" />
@@ -58,7 +58,7 @@
 <asp:LinkButton ID="lbtAdjuestProcess" runat="server" Text="调整进程" />
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="选择客户" />
+<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="查找客户" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
 <asp:CheckBox ID="chkPre" runat="server" />

@@ -16,7 +16,7 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="选择客户" />
+<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="查找客户" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
 <asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />
@@ -107,7 +107,7 @@
 <asp:TextBox ID="txtEditType" runat="server" Text="0" />
 <asp:CheckBox ID="ckbCacl" runat="server" />
 <asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
-<asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步（客户信息）" />
 <asp:ImageButton ID="ibtOK" runat="server" AlternateText="确定" />
 <asp:Panel ID="pnlContractData" runat="server" />
 <asp:Image ID="Image3" runat="server" />
@@ -119,7 +119,7 @@
 <asp:ImageButton ID="ibtAddProcess" runat="server" AlternateText="新增进程" />
 <asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
 <asp:ImageButton ID="ibtDeleteProcess" runat="server" AlternateText="删除进程" />
-<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步（合同信息）" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:Panel ID="pnlProcessData" runat="server" />
 <asp:Image ID="Image4" runat="server" />

@@ -86,7 +86,7 @@
 <asp:ImageButton ID="ibtNext" runat="server" AlternateText="下一步" />
 <asp:TextBox ID="txtIsNew" runat="server" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
-<asp:ImageButton ID="igbQuery" runat="server" AlternateText="选择客户" />
+<asp:ImageButton ID="igbQuery" runat="server" AlternateText="查找客户" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
 <asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />

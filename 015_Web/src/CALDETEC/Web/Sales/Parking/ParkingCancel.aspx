@@ -6,12 +6,12 @@
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Image ID="imgHouse" runat="server" />
-<asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
+<asp:LinkButton ID="lbtHouse" runat="server" Text="车位信息" />
 <asp:Image ID="imgCancel" runat="server" />
 <asp:LinkButton ID="lbtCancel" runat="server" Text="撤销信息" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="车位信息" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Label ID="lblDate" runat="server" />
 <asp:Label ID="lblPaymentType" runat="server" />

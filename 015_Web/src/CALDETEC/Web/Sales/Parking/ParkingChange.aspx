@@ -21,7 +21,7 @@
 <asp:LinkButton ID="lbtProcess" runat="server" Text="进程" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="车位信息" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Label ID="lblDate" runat="server" />
 <asp:Label ID="lblPaymentType" runat="server" />
@@ -35,7 +35,7 @@
 <asp:Panel ID="pnlHouseInfo" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:ImageButton ID="ibtNewHouseOpen" runat="server" AlternateText="新房屋" />
+<asp:ImageButton ID="ibtNewHouseOpen" runat="server" AlternateText="新车位" />
 <asp:Label ID="txtUnitPrice" runat="server" />
 <asp:Panel ID="pnlNewHouseInfo" runat="server" />
 <asp:Image ID="Image2" runat="server" />
@@ -43,8 +43,8 @@
 <asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
 <asp:TextBox ID="txtApplyDate" runat="server" />
 <asp:TextBox ID="txtReason" runat="server" />
-<asp:ImageButton ID="ibtPreApply" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPreApply" runat="server" AlternateText="上一步（新车位）" />
+<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（审核信息）" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label8" runat="server" />
@@ -61,8 +61,8 @@
 <asp:TextBox ID="txtConfirm6" runat="server" />
 <asp:TextBox ID="txtDate6" runat="server" />
 <asp:TextBox ID="txtMind6" runat="server" />
-<asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步（申请信息）" />
+<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步（新合同）" />
 <asp:Panel ID="pnlCheckInfo" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
@@ -82,8 +82,8 @@
 <asp:TextBox ID="Textbox22" runat="server" />
 <asp:TextBox ID="Textbox21" runat="server" />
 <asp:TextBox ID="txtEditType" runat="server" />
-<asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步（审核信息）" />
+<asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步（手续费）" />
 <asp:Panel ID="pnlNewContractInfo" runat="server" />
 <asp:Image ID="Image6" runat="server" />
 <asp:Label ID="Label4" runat="server" />
@@ -91,8 +91,8 @@
 <asp:TextBox ID="txtSales" runat="server" />
 <asp:TextBox ID="txtAmount" runat="server" />
 <asp:TextBox ID="txtPoundage" runat="server" />
-<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（新合同）" />
+<asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步（进程）" />
 <asp:Panel ID="pnlPoundageInfo" runat="server" />
 <asp:Image ID="Image7" runat="server" />
 <asp:Label ID="Label5" runat="server" />
@@ -101,7 +101,7 @@
 <asp:ImageButton ID="ibtAddProcess" runat="server" AlternateText="新增进程" />
 <asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
 <asp:ImageButton ID="ibtDeleteProcess" runat="server" AlternateText="删除进程" />
-<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步（手续费）" />
 <asp:Panel ID="pnlProcessInfo" runat="server" />
 <asp:ImageButton ID="ibtFinish" runat="server" AlternateText="完成" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
@@ -120,7 +120,7 @@
 <asp:LinkButton ID="lbtParking" runat="server" Text="车位信息" />
 <asp:LinkButton ID="lbtNewParking" runat="server" Text="新车位" />
 <asp:ImageButton ID="ibtSelectParking" runat="server" AlternateText="选择车位" />
-<asp:ImageButton ID="ibtNextNewParking" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtNextNewParking" runat="server" AlternateText="下一步（申请信息）" />
 <asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="手续费必须是金额！" />
 <asp:RangeValidator ID="rgvAmount" runat="server" ControlToValidate="txtAmount" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="金额必须是金额！" />
 <asp:RangeValidator ID="rgvSalesDate" runat="server" ControlToValidate="txtSalesTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="销售日期不是有效的日期！" />

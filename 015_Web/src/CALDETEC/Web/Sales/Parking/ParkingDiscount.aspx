@@ -20,7 +20,7 @@
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:ImageButton ID="ibtFinish" runat="server" AlternateText="完成" />
-<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步（手续费）" />
 <asp:ImageButton ID="ibtDeleteProcess" runat="server" AlternateText="删除进程" />
 <asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
 <asp:ImageButton ID="ibtAddProcess" runat="server" AlternateText="新增进程" />
@@ -29,8 +29,8 @@
 <asp:ImageButton ID="ibtProcessOpen" runat="server" AlternateText="进程" />
 <asp:Label ID="Label5" runat="server" />
 <asp:Image ID="Image7" runat="server" />
-<asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步" />
-<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步（进程）" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（新合同）" />
 <asp:TextBox ID="txtPoundage" runat="server" />
 <asp:TextBox ID="txtAmount" runat="server" />
 <asp:TextBox ID="txtSales" runat="server" />
@@ -38,8 +38,8 @@
 <asp:ImageButton ID="ibtPoundageOpen" runat="server" AlternateText="手续费" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Image ID="Image6" runat="server" />
-<asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步" />
-<asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步（手续费）" />
+<asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步（审核信息）" />
 <asp:TextBox ID="txtEditType" runat="server" />
 <asp:TextBox ID="Textbox21" runat="server" />
 <asp:TextBox ID="Textbox22" runat="server" />
@@ -60,8 +60,8 @@
 <asp:ImageButton ID="ibtNewContractOpen" runat="server" AlternateText="新合同" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步" />
-<asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步（新合同）" />
+<asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步（申请信息）" />
 <asp:TextBox ID="txtMind6" runat="server" />
 <asp:TextBox ID="txtDate6" runat="server" />
 <asp:TextBox ID="txtConfirm6" runat="server" />
@@ -78,7 +78,7 @@
 <asp:ImageButton ID="ibtCheckOpen" runat="server" AlternateText="审核信息" />
 <asp:Label ID="Label8" runat="server" />
 <asp:Image ID="Image3" runat="server" />
-<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（审核信息）" />
 <asp:TextBox ID="txtReason" runat="server" />
 <asp:TextBox ID="txtApplyDate" runat="server" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
@@ -95,7 +95,7 @@
 <asp:Label ID="lblDate" runat="server" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Panel ID="pnlHouseInfo" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="车位信息" />
 <asp:Label ID="Label6" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:TextBox ID="txtIsQuery" runat="server" />
@@ -109,7 +109,7 @@
 <asp:Image ID="imgCheck" runat="server" />
 <asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
 <asp:Image ID="imgApply" runat="server" />
-<asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
+<asp:LinkButton ID="lbtHouse" runat="server" Text="车位信息" />
 <asp:Image ID="imgHouse" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtNewParkingContractID" runat="server" />

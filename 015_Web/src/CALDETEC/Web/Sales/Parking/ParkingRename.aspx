@@ -15,15 +15,15 @@
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:ImageButton ID="ibtFinish" runat="server" AlternateText="完成" />
-<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（更名信息）" />
 <asp:TextBox ID="txtPoundage" runat="server" />
 <asp:TextBox ID="txtSales" runat="server" />
 <asp:Panel ID="pnlPoundageInfo" runat="server" />
 <asp:ImageButton ID="ibtPoundageOpen" runat="server" AlternateText="手续费" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Image ID="Image6" runat="server" />
-<asp:ImageButton ID="ibtNextRename" runat="server" AlternateText="下一步" />
-<asp:ImageButton ID="ibtPreRename" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextRename" runat="server" AlternateText="下一步（手续费）" />
+<asp:ImageButton ID="ibtPreRename" runat="server" AlternateText="上一步（申请信息）" />
 <asp:ImageButton ID="ibtDelName" runat="server" AlternateText="移除客户" />
 <asp:ImageButton ID="ibtAddName" runat="server" AlternateText="添加客户" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /></Columns></asp:DataGrid>
@@ -31,7 +31,7 @@
 <asp:ImageButton ID="ibtRenameOpen" runat="server" AlternateText="更名信息" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（更名信息）" />
 <asp:TextBox ID="txtReason" runat="server" />
 <asp:TextBox ID="txtApplyDate" runat="server" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />

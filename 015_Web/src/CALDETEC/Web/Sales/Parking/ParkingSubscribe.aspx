@@ -19,7 +19,7 @@
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:ImageButton ID="ibtParkingOpen" runat="server" AlternateText="车位信息" />
-<asp:ImageButton ID="ibtNextParking" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtNextParking" runat="server" AlternateText="下一步（所属房屋）" />
 <asp:Label ID="lblParkingType" runat="server" />
 <asp:Label ID="lblPackingTotalPrice" runat="server" />
 <asp:Label ID="lblParkingUnitPrice" runat="server" />
@@ -28,8 +28,8 @@
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label7" runat="server" />
 <asp:ImageButton ID="ibtParking2HouseOpen" runat="server" AlternateText="所属房屋" />
-<asp:ImageButton ID="ibtNextParking2House" runat="server" AlternateText="下一步" />
-<asp:ImageButton ID="ibtPreParking2House" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextParking2House" runat="server" AlternateText="下一步（客户信息）" />
+<asp:ImageButton ID="ibtPreParking2House" runat="server" AlternateText="上一步（车位信息）" />
 <asp:Label ID="txtTotalPrices" runat="server" />
 <asp:Label ID="txtUnitPrice" runat="server" />
 <asp:Label ID="txtGardenArea" runat="server" />
@@ -46,7 +46,7 @@
 <asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
-<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="选择客户" />
+<asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="查找客户" />
 <asp:TextBox ID="txtMobile" runat="server" />
 <asp:TextBox ID="txtCompanyName" runat="server" />
 <asp:TextBox ID="txtIDCode" runat="server" />
@@ -66,12 +66,12 @@
 <asp:TextBox ID="txtIncorporator_com" runat="server" />
 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 <asp:Panel ID="pnlCompany" runat="server" />
-<asp:ImageButton ID="ibtNextCustomer" runat="server" AlternateText="下一步" />
-<asp:ImageButton ID="ibtPreCustomer" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextCustomer" runat="server" AlternateText="下一步（认购信息）" />
+<asp:ImageButton ID="ibtPreCustomer" runat="server" AlternateText="上一步（所属房屋）" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtNextSubscribe" runat="server" AlternateText="下一步" />
-<asp:ImageButton ID="ibtPreSubscribe" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtNextSubscribe" runat="server" AlternateText="下一步（进程）" />
+<asp:ImageButton ID="ibtPreSubscribe" runat="server" AlternateText="上一步（客户信息）" />
 <asp:TextBox ID="txtEditType" runat="server" />
 <asp:TextBox ID="Textbox1" runat="server" />
 <asp:TextBox ID="Textbox2" runat="server" />
@@ -102,7 +102,7 @@
 <asp:TextBox ID="txtFirstPhone" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtCustomerName" runat="server" />
-<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步（认购信息）" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="取消选择" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />

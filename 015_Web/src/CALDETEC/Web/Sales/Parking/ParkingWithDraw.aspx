@@ -6,19 +6,19 @@
 <asp:ImageButton ID="ImageButton1" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Image ID="imgHouse" runat="server" />
-<asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
+<asp:LinkButton ID="lbtHouse" runat="server" Text="车位信息" />
 <asp:Image ID="imgApply" runat="server" />
 <asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
 <asp:Image ID="imgCheck" runat="server" />
 <asp:LinkButton ID="lbtCheck" runat="server" Text="审核信息" />
 <asp:Image ID="imgWithdrawHouse" runat="server" />
-<asp:LinkButton ID="lbtWithDraw" runat="server" Text="退房信息" />
+<asp:LinkButton ID="lbtWithDraw" runat="server" Text="退车位信息" />
 <asp:TextBox ID="txtHouseID" runat="server" />
 <asp:TextBox ID="txtContractID" runat="server" />
 <asp:TextBox ID="txtProcessID" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
+<asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="车位信息" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Label ID="lblDate" runat="server" />
 <asp:Label ID="lblPaymentType" runat="server" />
@@ -34,7 +34,7 @@
 <asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
 <asp:TextBox ID="txtApplyDate" runat="server" />
 <asp:TextBox ID="txtReason" runat="server" />
-<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（审核信息）" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label8" runat="server" />
@@ -52,11 +52,11 @@
 <asp:TextBox ID="txtProjectPrincipalDate" runat="server" />
 <asp:TextBox ID="txtProjectPrincipalProcessMind" runat="server" />
 <asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步（退车位信息）" />
 <asp:Panel ID="pnlChechInfo" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:ImageButton ID="ibtWithdrawOpen" runat="server" AlternateText="退房信息" />
+<asp:ImageButton ID="ibtWithdrawOpen" runat="server" AlternateText="退车位信息" />
 <asp:CheckBox ID="cboBackMoney" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="lstBackHouseType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">退车位</asp:ListItem><asp:ListItem Value="2">挞定</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblMoneyName" runat="server" />

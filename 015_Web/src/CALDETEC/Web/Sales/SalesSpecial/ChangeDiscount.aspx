@@ -39,7 +39,7 @@
 <asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
 <asp:TextBox ID="txtApplyDate" runat="server" />
 <asp:TextBox ID="txtReason" runat="server" />
-<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（审核信息）" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label8" runat="server" />
@@ -56,8 +56,8 @@
 <asp:TextBox ID="txtConfirm6" runat="server" />
 <asp:TextBox ID="txtDate6" runat="server" />
 <asp:TextBox ID="txtMind6" runat="server" />
-<asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步（申请信息）" />
+<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步（新合同）" />
 <asp:Panel ID="pnlCheckInfo" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
@@ -75,8 +75,8 @@
 <asp:TextBox ID="Textbox22" runat="server" />
 <asp:TextBox ID="Textbox21" runat="server" />
 <asp:TextBox ID="txtEditType" runat="server" />
-<asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步（审核信息）" />
+<asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步（手续费）" />
 <asp:Panel ID="pnlNewContractInfo" runat="server" />
 <asp:Image ID="Image6" runat="server" />
 <asp:Label ID="Label4" runat="server" />
@@ -84,8 +84,8 @@
 <asp:TextBox ID="txtSales" runat="server" />
 <asp:TextBox ID="txtAmount" runat="server" Text="0" />
 <asp:TextBox ID="txtPoundage" runat="server" Text="0" />
-<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（新合同）" />
+<asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步（进程）" />
 <asp:Panel ID="pnlPoundageInfo" runat="server" />
 <asp:Image ID="Image7" runat="server" />
 <asp:Label ID="Label5" runat="server" />
@@ -94,7 +94,7 @@
 <asp:ImageButton ID="ibtAddProcess" runat="server" AlternateText="新增进程" />
 <asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
 <asp:ImageButton ID="ibtDeleteProcess" runat="server" AlternateText="删除进程" />
-<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步（手续费）" />
 <asp:Panel ID="pnlProcessInfo" runat="server" />
 <asp:ImageButton ID="ibtFinish" runat="server" AlternateText="完成" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />

@@ -86,7 +86,7 @@
 <asp:ImageButton ID="ibtAddProcess" runat="server" AlternateText="新增进程" />
 <asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
 <asp:ImageButton ID="ibtDeleteProcess" runat="server" AlternateText="删除进程" />
-<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（审核信息）" />
 <asp:TextBox ID="txtConfirm1" runat="server" />
 <asp:TextBox ID="txtDate1" runat="server" />
 <asp:TextBox ID="txtMind1" runat="server" />
@@ -105,15 +105,15 @@
 <asp:TextBox ID="txtConfirm6" runat="server" />
 <asp:TextBox ID="txtDate6" runat="server" />
 <asp:TextBox ID="txtMind6" runat="server" />
-<asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步" />
-<asp:ImageButton ID="ibtNextNewHouse" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步（申请信息）" />
+<asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步（新合同）" />
+<asp:ImageButton ID="ibtNextNewHouse" runat="server" AlternateText="下一步（申请信息）" />
 <asp:ImageButton ID="ibtSelectHouse" runat="server" AlternateText="选择房屋" />
-<asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步" />
-<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步" />
-<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步（审核信息）" />
+<asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步（手续费）" />
+<asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步（手续费）" />
+<asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步（进程）" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（新合同）" />
 <asp:ImageButton ID="ibtFinish" runat="server" AlternateText="完成" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <div id="Div2" runat="server"></div>
@@ -139,7 +139,7 @@
 <asp:RangeValidator ID="rgvAmount" runat="server" ControlToValidate="txtAmount" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="金额必须是金额！" />
 <asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="手续费必须是金额！" />
 <asp:TextBox ID="txtNewHouseID" runat="server" />
-<asp:ImageButton ID="ibtPreApply" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtPreApply" runat="server" AlternateText="上一步（新房屋）" />
 <asp:Panel ID="pnlCheckInfo" runat="server" />
 <asp:TextBox ID="txtNewContractID" runat="server" Text="0" />
 <asp:TextBox ID="txtOldContractID" runat="server" />

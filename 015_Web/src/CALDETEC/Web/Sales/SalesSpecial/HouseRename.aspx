@@ -12,7 +12,7 @@
 <asp:Image ID="imgPoungage" runat="server" />
 <asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
 <asp:Image ID="imgApply" runat="server" />
-<asp:LinkButton ID="lbtNewHouse" runat="server" Text="新房屋" />
+<asp:LinkButton ID="lbtNewHouse" runat="server" Text="更名信息" />
 <asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
 <asp:Image ID="imgHouse" runat="server" />
 <asp:Label ID="Label1" runat="server" />
@@ -38,7 +38,7 @@
 <asp:Panel ID="pnlApplyInfo" runat="server" />
 <asp:TextBox ID="txtApplyDate" runat="server" />
 <asp:TextBox ID="txtReason" runat="server" />
-<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（更名信息）" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Image ID="Image6" runat="server" />
@@ -51,8 +51,8 @@
 <asp:ImageButton ID="ibtDelName" runat="server" AlternateText="移除客户" />
 <asp:ImageButton ID="ibtRenameOpen" runat="server" AlternateText="更名信息" />
 <asp:Image ID="imgRename" runat="server" />
-<asp:ImageButton ID="ibtPreRename" runat="server" AlternateText="上一步" />
-<asp:ImageButton ID="ibtNextRename" runat="server" AlternateText="下一步" />
+<asp:ImageButton ID="ibtPreRename" runat="server" AlternateText="上一步（申请信息）" />
+<asp:ImageButton ID="ibtNextRename" runat="server" AlternateText="下一步（手续费）" />
 <asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="申请日期不是有效的日期！" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlRenameInfo" runat="server" />
@@ -63,7 +63,7 @@
 <asp:TextBox ID="txtSales" runat="server" />
 <asp:TextBox ID="txtPoundage" runat="server" />
 <asp:TextBox ID="TextBox25" runat="server" />
-<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步" />
+<asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（更名信息）" />
 <asp:Label ID="lblDemo" runat="server" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
 <asp:TextBox ID="txtCustomerName" runat="server" />
