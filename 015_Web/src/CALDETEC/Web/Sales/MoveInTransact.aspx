@@ -15,7 +15,7 @@
 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:TextBox ID="txtFinishTimeLimit" runat="server" />
 <asp:TextBox ID="txtFinishTime" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="刷新" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
 <asp:TextBox ID="txtHouseID" runat="server" />

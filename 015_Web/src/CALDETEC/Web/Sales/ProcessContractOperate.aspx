@@ -7,7 +7,7 @@
 <asp:Label ID="lblHouse" runat="server" />
 <asp:Panel ID="pnlCustomer" runat="server" />
 <asp:DataGrid ID="dgdCustomer" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="刷新" />
 <asp:TextBox ID="txtName" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:RadioButtonList ID="rblCustomerName" runat="server" />

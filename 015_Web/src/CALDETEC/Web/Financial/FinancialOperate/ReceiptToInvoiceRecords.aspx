@@ -72,9 +72,9 @@
 <asp:TextBox ID="txtsRemark" runat="server" />
 <asp:TextBox ID="txtnAuditStatus" runat="server" />
 <asp:Panel ID="pnlReceipts" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
-<asp:ImageButton ID="Imagebutton2" runat="server" />
-<asp:ImageButton ID="Imagebutton3" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="刷新" />
+<asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="刷新" />
+<asp:ImageButton ID="Imagebutton3" runat="server" AlternateText="刷新" />
 <asp:Label ID="lbldlMoneyPayed" runat="server" />
 <asp:TextBox ID="txtdlMoneyPayed" runat="server" />
 <asp:Label ID="lbldlConvertAmount" runat="server" />

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="刷新" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Image ID="imgHouse" runat="server" />
 <asp:Image ID="imgNewHouse" runat="server" />

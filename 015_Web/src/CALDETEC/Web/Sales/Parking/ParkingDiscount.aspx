@@ -117,7 +117,7 @@
 <asp:TextBox ID="txtParkingID" runat="server" />
 <div id="Div2" runat="server"></div>
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
-<asp:LinkButton ID="lbtHousezzz" runat="server" />
+<asp:LinkButton ID="lbtHousezzz" runat="server" Text="刷新" />
 <table id="Table4" runat="server"></table>
 <asp:CheckBox ID="ckbCacl" runat="server" />
 <asp:Label ID="lblParkingName" runat="server" />

@@ -56,7 +56,7 @@
 <asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
 <asp:Image ID="imgApply" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="刷新" />
 <div id="Div2" runat="server"></div>
 <asp:Label ID="lblParkingName" runat="server" />
 <asp:Image ID="imgParking" runat="server" />

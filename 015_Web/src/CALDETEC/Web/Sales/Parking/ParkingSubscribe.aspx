@@ -134,7 +134,7 @@
 <asp:ImageButton ID="ibtSelectHouse" runat="server" AlternateText="选择房屋" />
 <asp:TextBox ID="txtProductType" runat="server" />
 <asp:CheckBox ID="ckbCacl" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="刷新" />
 <asp:ImageButton ID="ibtSelectParking" runat="server" AlternateText="选择车位" />
 <asp:Label ID="txtClosed" runat="server" />
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />

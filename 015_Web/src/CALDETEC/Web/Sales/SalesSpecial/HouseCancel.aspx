@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblHouseName" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="刷新" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Image ID="Image2" runat="server" />

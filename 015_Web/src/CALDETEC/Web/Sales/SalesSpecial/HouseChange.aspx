@@ -9,7 +9,7 @@
 <asp:Label ID="lblHouseName" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="刷新" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Image ID="Image5" runat="server" />

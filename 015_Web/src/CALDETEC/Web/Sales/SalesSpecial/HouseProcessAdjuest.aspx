@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblHouseName" runat="server" />
-<asp:ImageButton ID="ImageButton1" runat="server" />
+<asp:ImageButton ID="ImageButton1" runat="server" AlternateText="刷新" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Image ID="imgHouse" runat="server" />
 <asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
