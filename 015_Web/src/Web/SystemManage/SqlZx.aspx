@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:TextBox ID="txtbszf" runat="server" />
 <asp:TextBox ID="txtbsxs" runat="server" />
 <asp:TextBox ID="txtmszf" runat="server" />
@@ -20,26 +20,26 @@
 <asp:TextBox ID="txtbzz" runat="server" />
 <asp:TextBox ID="txttlxs" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:HyperLink ID="cmdExit" runat="server" />
-<input type="image" id="Image1" runat="server" />
+<input type="image" id="Image1" runat="server" alt="查询" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:CheckBox ID="chkSel" runat="server" />
-<asp:ImageButton ID="btnqdfs" runat="server" />
+<asp:ImageButton ID="btnqdfs" runat="server" AlternateText="执行" />
 <asp:TextBox ID="txtsqlyj" runat="server" />
 <asp:TextBox ID="txtSqlCxyj" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
-<asp:Button ID="btnycgxk" runat="server" />
-<asp:Button ID="btnxsgxk" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
+<asp:Button ID="btnycgxk" runat="server" Text="隐藏执行框" />
+<asp:Button ID="btnxsgxk" runat="server" Text="显示执行框" />
 <table id="Table4" runat="server"></table>
-<asp:Button ID="btnyccxk" runat="server" />
-<asp:Button ID="btnxscxk" runat="server" />
+<asp:Button ID="btnyccxk" runat="server" Text="隐藏查询框" />
+<asp:Button ID="btnxscxk" runat="server" Text="显示查询框" />
 <table><tr id="trcxk" runat="server"></tr></table>
-<asp:Button ID="btn" runat="server" />
+<asp:Button ID="btn" runat="server" Text="解锁" />
 <asp:TextBox ID="txtyzm" runat="server" />
-<asp:Button ID="LockButton" runat="server" />
+<asp:Button ID="LockButton" runat="server" Text="加锁" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

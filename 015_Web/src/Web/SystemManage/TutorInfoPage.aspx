@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server" enctype="multipart/form-data">
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="15">
 <PagerStyle Visible="false" />
 <Columns>
@@ -17,12 +17,12 @@
 </asp:DataGrid>
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:DropDownList ID="TutorTypeDropDown" runat="server" />
 <asp:TextBox ID="SearchTextBox" runat="server" />
-<asp:Button ID="FetchTutorsButton" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:Button ID="FetchTutorsButton" runat="server" Text="获取导师" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <input type="file" id="upFile" runat="server" />
 </form>
 </body>

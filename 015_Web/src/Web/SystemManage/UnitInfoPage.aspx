@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="txtlxbm" runat="server" />
 <asp:TextBox ID="txtdwdz" runat="server" />

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form id="Form1" runat="server">
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="txtgroupcode" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" ControlToValidate="txtgroupcode" ErrorMessage="用户组代码不可为空!" />

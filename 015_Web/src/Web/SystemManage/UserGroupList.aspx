@@ -6,8 +6,8 @@
 <form runat="server">
 <asp:DropDownList ID="dropInfoClass" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" DataKeyField="groupcode" AllowPaging="true" AllowSorting="true">
 <PagerStyle Visible="false" />
 <Columns>
@@ -20,7 +20,7 @@
 </asp:DataGrid>
 <asp:DropDownList ID="dropproductlist" runat="server" />
 <asp:DropDownList ID="dropspeclist" runat="server" />
-<input type="image" id="cmdQuery" runat="server" />
+<input type="image" id="cmdQuery" runat="server" alt="查询" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>

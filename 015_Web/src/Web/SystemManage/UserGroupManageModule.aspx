@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:TextBox ID="groupID" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:Label ID="lbgroupcode" runat="server" />
 <asp:Label ID="lbgroupdesc" runat="server" />

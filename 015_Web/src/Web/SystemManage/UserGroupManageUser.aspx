@@ -9,7 +9,7 @@
 <select id="msel_SelectFrom0" runat="server" multiple="true" size="10" DataTextField="username" DataValueField="userid"></select>
 <select id="msel_SelectTo0" runat="server" multiple="true" size="10" DataTextField="username" DataValueField="userid"></select>
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <button id="msel_AddAll0" runat="server">&gt;&gt;</button>
 <button id="msel_Remove0" runat="server">&lt;</button>
 <button id="msel_RemoveAll0" runat="server">&lt;&lt;</button>

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblNum" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" ShowFooter="true" AllowPaging="true" PageSize="15">
 <Columns>
 <asp:TemplateColumn HeaderText="门类代码"><ItemTemplate><asp:Label ID="lblmldm" runat="server" Text='<%# Eval("MLDM") %>' /></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtmldm1" runat="server" Text='<%# Eval("MLDM") %>' /><asp:TextBox ID="txtmldm11" runat="server" Text='<%# Eval("MLDM") %>' Visible="false" /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtmldm" runat="server" /></FooterTemplate></asp:TemplateColumn>

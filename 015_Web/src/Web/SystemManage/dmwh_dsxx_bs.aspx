@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server" enctype="multipart/form-data">
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
 <Columns>
 <asp:TemplateColumn HeaderText="导师编号"><ItemTemplate><asp:Label ID="lbldsbh" runat="server" Text='<%# Eval("dsbh") %>' /></ItemTemplate></asp:TemplateColumn>
@@ -18,15 +18,15 @@
 </asp:DataGrid>
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtdsbhxm" runat="server" />
-<asp:Button ID="btnhqds" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:Button ID="btnhqds" runat="server" Text="获取导师" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <input type="file" id="upFile" runat="server" />
 <asp:DropDownList ID="drpcszy" runat="server" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>
 </body>
 </html>

@@ -3,9 +3,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:CheckBox ID="Chkyxqy" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
