@@ -23,11 +23,11 @@
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Update" Text="修改" /> <asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="RecommendTotalScoreBox" runat="server" />
 <asp:TextBox ID="RecommendCoefficientBox" runat="server" />
 <asp:TextBox ID="InterviewTotalScoreBox" runat="server" />
@@ -41,7 +41,7 @@
 <asp:TextBox ID="StandardTotalBox" runat="server" />
 <asp:TextBox ID="ComprehensiveRatioBox" runat="server" />
 <asp:TextBox ID="RemarkBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="ComprehensiveTotalScoreBox" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
@@ -53,18 +53,18 @@
 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
 <asp:RadioButton ID="rdows" runat="server" AutoPostBack="true" GroupName="shzt" Text="未审核" Checked="true" />
 <asp:RadioButton ID="rdoys" runat="server" AutoPostBack="true" GroupName="shzt" Text="已审核" />
-<input type="image" id="Image1" runat="server" />
+<input type="image" id="Image1" runat="server" alt="审核合格" />
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
-<input type="image" id="Image4" runat="server" />
-<input type="image" id="Image5" runat="server" />
-<input type="image" id="Image6" runat="server" />
-<input type="image" id="Image7" runat="server" />
+<input type="image" id="Image4" runat="server" alt="审核不合格" />
+<input type="image" id="Image5" runat="server" alt="撤消" />
+<input type="image" id="Image6" runat="server" alt="调剂" />
+<input type="image" id="Image7" runat="server" alt="取消资格" />
 <asp:DropDownList ID="ApplyStatusDropDown" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
-<input type="image" id="Image8" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
+<input type="image" id="Image8" runat="server" alt="标记材料" />
 <asp:DropDownList ID="ClassCategoryDropDown" runat="server" />
 <asp:DropDownList ID="ExamSourceDropDown" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <input type="file" id="upFile" runat="server" />
 <igtxt:WebDateTimeEdit ID="BirthDateBox" runat="server" />
 </form>

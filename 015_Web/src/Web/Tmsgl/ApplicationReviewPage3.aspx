@@ -6,11 +6,11 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="txtbszf" runat="server" />
 <asp:TextBox ID="txtbsxs" runat="server" />
 <asp:TextBox ID="txtmszf" runat="server" />
@@ -24,7 +24,7 @@
 <asp:TextBox ID="txtbzz" runat="server" />
 <asp:TextBox ID="txttlxs" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
@@ -37,8 +37,8 @@
 <asp:RadioButton ID="rdows" runat="server" />
 <asp:RadioButton ID="rdoys" runat="server" />
 <asp:TextBox ID="txtksbh" runat="server" />
-<input type="image" id="Image5" runat="server" />
-<input type="image" id="Image4" runat="server" />
+<input type="image" id="Image5" runat="server" alt="撤消" />
+<input type="image" id="Image4" runat="server" alt="审核不合格" />
 <asp:DropDownList ID="drpsqzt" runat="server" />
 <asp:DropDownList ID="drpksly" runat="server" />
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />

@@ -5,7 +5,7 @@
 <head><title></title></head>
 <body>
 <form runat="server" enctype="multipart/form-data">
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:RadioButton ID="ShowOnRadio" runat="server" />
 <asp:RadioButton ID="ShowOffRadio" runat="server" />
@@ -16,7 +16,7 @@
 <input type="file" id="upFile" runat="server" />
 <asp:TextBox ID="txtfilename" runat="server" />
 <asp:ValidationSummary ID="valSum" runat="server" />
-<asp:Button ID="btnDel" runat="server" />
+<asp:Button ID="btnDel" runat="server" Text="删除" />
 </form>
 </body>
 </html>

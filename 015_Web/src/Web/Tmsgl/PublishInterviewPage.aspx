@@ -20,9 +20,9 @@
 <asp:BoundColumn DataField="sm" HeaderText="说明" ReadOnly="true" />
 </Columns>
 </asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="WrittenTotalScore" runat="server" />
 <asp:TextBox ID="WrittenStudentCount" runat="server" />
 <asp:TextBox ID="InterviewTotalScore" runat="server" />
@@ -36,13 +36,13 @@
 <asp:TextBox ID="BonusScore" runat="server" />
 <asp:TextBox ID="TotalStudents" runat="server" />
 <asp:TextBox ID="Remark" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TotalScore" runat="server" />
 <asp:RadioButton ID="FilterAllRadio" runat="server" />
 <asp:RadioButton ID="FilterOtherRadio" runat="server" />
 <asp:CheckBox ID="IsInterviewCheckBox" runat="server" />
 <asp:DropDownList ID="ExamTypeDrop" runat="server" />
-<input type="image" id="Image1" runat="server" />
+<input type="image" id="Image1" runat="server" alt="发布" />
 <asp:DropDownList ID="YearDrop" runat="server" />
 <asp:DropDownList ID="CollegeDrop" runat="server" />
 <asp:DropDownList ID="MajorDrop" runat="server" />
@@ -51,7 +51,7 @@
 <asp:RadioButton ID="UnpublishedRadio" runat="server" AutoPostBack="true" GroupName="fbzt" Text="未发布" Checked="true" />
 <asp:RadioButton ID="PublishedRadio" runat="server" AutoPostBack="true" GroupName="fbzt" Text="已发布" />
 <asp:Label ID="RecordCountLabel" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="InterviewTimeBox" runat="server" />
 <asp:TextBox ID="InterviewPlaceBox" runat="server" />

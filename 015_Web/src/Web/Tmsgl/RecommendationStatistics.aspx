@@ -8,8 +8,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="BachelorTotalBox" runat="server" />
 <asp:TextBox ID="BachelorCountBox" runat="server" />
 <asp:TextBox ID="MasterTotalBox" runat="server" />
@@ -23,7 +23,7 @@
 <asp:TextBox ID="StandardTotalBox" runat="server" />
 <asp:TextBox ID="TeamStudentBox" runat="server" />
 <asp:TextBox ID="StandardBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TeamTotalBox" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
@@ -31,7 +31,7 @@
 <asp:RadioButton ID="ChoiceTwoRadio" runat="server" />
 <asp:CheckBox ID="ExemptionCheck" runat="server" />
 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:HyperLink ID="Hyperlink1" runat="server" />
 <asp:HyperLink ID="Hyperlink3" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />

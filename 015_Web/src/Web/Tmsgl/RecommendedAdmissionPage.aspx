@@ -19,9 +19,9 @@
 <asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" />
 </Columns>
 </asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="BachelorFeeBox" runat="server" />
 <asp:TextBox ID="BachelorStudentCountBox" runat="server" />
 <asp:TextBox ID="MasterFeeBox" runat="server" />
@@ -35,7 +35,7 @@
 <asp:TextBox ID="StandardScoreBox" runat="server" />
 <asp:TextBox ID="TotalStudentBox" runat="server" />
 <asp:TextBox ID="StandardBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TotalFeeBox" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
@@ -43,8 +43,8 @@
 <asp:RadioButton ID="SecondOptionRadio" runat="server" />
 <asp:CheckBox ID="InterviewCheckBox" runat="server" />
 <asp:DropDownList ID="ExamTypeList" runat="server" />
-<input type="image" id="Image1" runat="server" />
-<input type="image" id="Image4" runat="server" />
+<input type="image" id="Image1" runat="server" alt="确认" />
+<input type="image" id="Image4" runat="server" alt="撤消" />
 <asp:DropDownList ID="YearList" runat="server" />
 <asp:DropDownList ID="CollegeList" runat="server" />
 <asp:DropDownList ID="MajorList" runat="server" />
@@ -53,7 +53,7 @@
 <asp:RadioButton ID="rdowqr" runat="server" GroupName="qrzt" Text="未确认" Checked="true" />
 <asp:RadioButton ID="ConfirmedRadio" runat="server" GroupName="qrzt" Text="已确认" />
 <asp:Label ID="RecordCountLabel" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <igtxt:WebDateTimeEdit ID="BirthDateBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 </form>

@@ -3,8 +3,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="btnSave" runat="server" />
-<asp:ImageButton ID="btnClose" runat="server" />
+<asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="btnClose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="RegularScoreWeight" runat="server" />
 <asp:TextBox ID="BasicTestWeight" runat="server" />
 <asp:TextBox ID="BasicTestMaxMark" runat="server" />

@@ -34,7 +34,7 @@
 <asp:RequiredFieldValidator ID="RequiredFieldValidator8" runat="server" ControlToValidate="drpsqzy" ErrorMessage="请选择申请专业!" />
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 <asp:TextBox ID="txtsqrhjqk" runat="server" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="保存" />
 <asp:Label ID="lblid" runat="server" />
 <table id="tab2" runat="server"></table>
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />

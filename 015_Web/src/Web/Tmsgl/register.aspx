@@ -6,7 +6,7 @@
 <body>
 <form id="Form1" runat="server">
 <asp:Label ID="lblmsg" runat="server" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="提交" />
 <table id="tab1" runat="server"></table>
 <table id="tab2" runat="server"></table>
 <asp:ValidationSummary ID="valSum" runat="server" />
@@ -27,7 +27,7 @@
 <asp:DropDownList ID="drpsqyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpsqzy" runat="server" />
 <FTB:FreeTextBox ID="txtsqrhjqk" runat="server" />
-<asp:Button ID="cmdJBXXSave" runat="server" />
+<asp:Button ID="cmdJBXXSave" runat="server" Text="保存" />
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 <asp:DropDownList ID="drpsblb" runat="server"><asp:ListItem Value="">--请选择--</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txdz" runat="server" />
@@ -36,7 +36,7 @@
 <table><tr id="sbld" runat="server"></tr></table>
 <table><tr id="bkxh" runat="server"></tr></table>
 <asp:Label ID="Label1" runat="server" />
-<input type="button" id="Reset1" runat="server" />
+<input type="button" id="Reset1" runat="server" value="重置" />
 </form>
 </body>
 </html>

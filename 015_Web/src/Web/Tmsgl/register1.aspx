@@ -33,7 +33,7 @@
 <asp:DropDownList ID="drpsqzy" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator8" runat="server" ControlToValidate="drpsqzy" ErrorMessage="请选择申请专业!" />
 <asp:TextBox ID="txtsqrhjqk" runat="server" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="提交" />
 <table id="tab2" runat="server"></table>
 <asp:DropDownList ID="drpsfqhb" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtcet4" runat="server" />

@@ -20,7 +20,7 @@
 <asp:DropDownList ID="drpsqyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpsqzy" runat="server" />
 <asp:TextBox ID="txtsqrhjqk" runat="server" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="提交" />
 <table id="tab1" runat="server"></table>
 <table id="tab2" runat="server"></table>
 <asp:DropDownList ID="drpsfqhb" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="查看" />
 <asp:Label ID="lblmsg1" runat="server" />
 <asp:Label ID="lblsqbh" runat="server" />
 <asp:Label ID="lblpwd" runat="server" />

@@ -3,9 +3,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:Button ID="btnSave" runat="server" />
+<asp:Button ID="btnSave" runat="server" Text="保存" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnClose" runat="server" />
+<asp:Button ID="btnClose" runat="server" Text="关闭" />
 </form>
 </body>
 </html>

@@ -34,7 +34,7 @@
 <asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" ControlToValidate="NameTextBox" ErrorMessage="请输入您的姓名!" />
 <asp:TextBox ID="NameTextBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <asp:TextBox ID="txtcet4" runat="server" />
 <asp:TextBox ID="txtcet6" runat="server" />
 <asp:ValidationSummary ID="valSum" runat="server" />

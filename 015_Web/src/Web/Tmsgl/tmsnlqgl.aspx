@@ -26,11 +26,11 @@
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="btnSave" runat="server" CommandName="Update" Text="保存" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="txtbszf" runat="server" />
 <asp:TextBox ID="txtbsxs" runat="server" />
 <asp:TextBox ID="txtmszf" runat="server" />
@@ -44,7 +44,7 @@
 <asp:TextBox ID="txtbzz" runat="server" />
 <asp:TextBox ID="txttlxs" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
@@ -55,13 +55,13 @@
 <asp:CheckBox ID="chksftms" runat="server" />
 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:TextBox ID="txtksbh" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:RadioButton ID="rdowcl" runat="server" AutoPostBack="true" GroupName="lqzt" Text="未处理" Checked="true" />
 <asp:RadioButton ID="rdoblq" runat="server" AutoPostBack="true" GroupName="lqzt" Text="不录取" />
 <asp:RadioButton ID="rdonlq" runat="server" AutoPostBack="true" GroupName="lqzt" Text="拟录取" />
 <asp:LinkButton ID="cmdPint1" runat="server" Text="打印录取审核表" />
 <asp:DataGrid ID="dgExcel" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:DropDownList ID="drpksly" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 </form>

@@ -6,7 +6,7 @@
 <asp:Label ID="MessageLabel" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <table id="FormTable" runat="server"></table>
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:Label ID="NameLabel" runat="server" />
 <asp:Label ID="GenderLabel" runat="server" />
 <asp:Label ID="BirthDateLabel" runat="server" />
