@@ -4,9 +4,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
@@ -23,13 +23,13 @@
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="查看名单" />
 <asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
-<asp:Button ID="CancelAbsenceButton" runat="server" />
-<asp:Button ID="MarkAbsenceButton" runat="server" />
-<asp:Button ID="MarkViolationButton" runat="server" />
-<asp:Button ID="CancelViolationButton" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:Button ID="CancelAbsenceButton" runat="server" Text="取消缺考" />
+<asp:Button ID="MarkAbsenceButton" runat="server" Text="标记缺考" />
+<asp:Button ID="MarkViolationButton" runat="server" Text="标记违纪" />
+<asp:Button ID="CancelViolationButton" runat="server" Text="取消违纪" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 </form>
 </body>
 </html>

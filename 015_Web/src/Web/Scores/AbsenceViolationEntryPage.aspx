@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
@@ -14,15 +14,15 @@
 <asp:CheckBox ID="CheckForeignLanguage1" runat="server" />
 <asp:CheckBox ID="CheckForeignLanguage2" runat="server" />
 <asp:TextBox ID="TxtExamineeNo" runat="server" />
-<asp:Button ID="BtnConfirmMark" runat="server" />
+<asp:Button ID="BtnConfirmMark" runat="server" Text="确定标记" />
 <asp:DropDownList ID="DropCollege" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="DropMajor" runat="server" />
-<asp:ImageButton ID="BtnMark" runat="server" />
+<asp:ImageButton ID="BtnMark" runat="server" AlternateText="标记" />
 <asp:CheckBox ID="CheckPoliticsSubject" runat="server" />
 <asp:RadioButton ID="RadioAll" runat="server" />
 <asp:RadioButton ID="RadioWithRecords" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 </form>
 </body>
 </html>

@@ -4,9 +4,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:RadioButton ID="AbsenceRadio" runat="server" AutoPostBack="true" />
@@ -17,13 +17,13 @@
 <asp:CheckBox ID="Elective1Check" runat="server" />
 <asp:CheckBox ID="Elective2Check" runat="server" />
 <asp:TextBox ID="ExamineeNoBox" runat="server" />
-<asp:Button ID="ConfirmMarkButton" runat="server" />
+<asp:Button ID="ConfirmMarkButton" runat="server" Text="确定标记" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:ImageButton ID="MarkButton" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="MarkButton" runat="server" AlternateText="标记" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="查看名单" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 </form>
 </body>
 </html>

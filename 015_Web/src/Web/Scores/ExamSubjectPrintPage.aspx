@@ -17,7 +17,7 @@
 <asp:Label ID="Label2" runat="server" />
 <asp:RadioButton ID="FacultyFilterRadio" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="FacultyList" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:RadioButton ID="ClassFilterRadio" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />

@@ -20,7 +20,7 @@
 <asp:Label ID="StudentNameLabel" runat="server" />
 <asp:Label ID="TotalScoreLabel" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 </form>
 </body>
 </html>

@@ -7,8 +7,8 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:ImageButton ID="Imagebutton2" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="导出" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <input type="file" id="upFile" runat="server" />
 </form>
 </body>

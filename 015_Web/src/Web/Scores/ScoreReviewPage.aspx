@@ -7,8 +7,8 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:Label ID="ListCountLabel" runat="server" />
-<asp:Button ID="SearchButton" runat="server" />
-<asp:Button ID="TransferButton" runat="server" />
+<asp:Button ID="SearchButton" runat="server" Text="查询" />
+<asp:Button ID="TransferButton" runat="server" Text="转入" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:RadioButton ID="ScoreYesRadio" runat="server" />
 <asp:RadioButton ID="ScoreNoRadio" runat="server" />

@@ -9,9 +9,9 @@
 <asp:Label ID="RecordCountLabel" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="转入" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="校验" />
 </form>
 </body>
 </html>

@@ -7,7 +7,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="examNumberBox" runat="server" />
 <asp:DropDownList ID="subjectDropDown" runat="server" />
 <asp:Label ID="maxScoreLabel" runat="server" />

@@ -7,11 +7,11 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="CandidateNoBox" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="Linkbutton4" runat="server" />
+<asp:LinkButton ID="Linkbutton4" runat="server" Text="导出" />
 </form>
 </body>
 </html>

@@ -5,9 +5,9 @@
 <body>
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgData" runat="server" AllowSorting="true" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="ksbh" SortExpression="ksbh" /><asp:BoundColumn DataField="xm" SortExpression="xm" /><asp:TemplateColumn SortExpression="cj"><ItemTemplate><asp:TextBox ID="txtCJ" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "cj") %>' /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
-<asp:LinkButton ID="cmdsave" runat="server" />
+<asp:LinkButton ID="cmdsave" runat="server" Text="保存" />
 <asp:CheckBox ID="chkgv" runat="server" />
 <asp:Label ID="lbljlzs" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
