@@ -5,12 +5,12 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="10"><PagerStyle Visible="false" /><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" /><asp:BoundColumn DataField="ybkdw" HeaderText="原报考单位" /><asp:BoundColumn DataField="bklb" HeaderText="报考类别" /><asp:BoundColumn DataField="xsmc" HeaderText="院系" /><asp:BoundColumn DataField="zymc" HeaderText="专业" /><asp:BoundColumn DataField="tjyx" HeaderText="调剂院系" /><asp:BoundColumn DataField="tjzy" HeaderText="调剂专业" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="ksly" HeaderText="考生来源" /></Columns></asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="刷新" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="BachelorTotalBox" runat="server" />
 <asp:TextBox ID="BachelorCountBox" runat="server" />
 <asp:TextBox ID="ExemptTotalBox" runat="server" />
@@ -24,18 +24,18 @@
 <asp:TextBox ID="BackupTotalBox" runat="server" />
 <asp:TextBox ID="AdjustCountBox" runat="server" />
 <asp:TextBox ID="RemarkBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="AdjustTotalBox" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="ExamNumberBox" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<input type="image" id="Image1" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<input type="image" id="Image1" runat="server" alt="查询" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <asp:HyperLink ID="cmdExit" runat="server" />
-<asp:Button ID="ConfirmButton" runat="server" />
-<asp:Button ID="CancelButton" runat="server" />
+<asp:Button ID="ConfirmButton" runat="server" Text="确定" />
+<asp:Button ID="CancelButton" runat="server" Text="取消" />
 <asp:RadioButton ID="ReviewedOptionRadio" runat="server" GroupName="lb" AutoPostBack="true" />
 <asp:RadioButton ID="DegreeOptionRadio" runat="server" GroupName="lb" AutoPostBack="true" />
 <asp:RadioButton ID="AnnualOptionRadio" runat="server" GroupName="lb" AutoPostBack="true" />

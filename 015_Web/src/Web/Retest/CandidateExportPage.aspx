@@ -9,13 +9,13 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="FacultyList" runat="server" />
 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="btnSearch" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:DropDownList ID="TypeList" runat="server" />
 <asp:TextBox ID="CandidateSearchBox" runat="server" />
 <asp:RadioButton ID="OptionTwoRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="OptionOneRadio" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="ScoreExportLink" runat="server" />
+<asp:LinkButton ID="ScoreExportLink" runat="server" Text="导出成绩" />
 </form>
 </body>
 </html>

@@ -5,12 +5,12 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="刷新" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="WrittenTotalScore" runat="server" />
 <asp:TextBox ID="WrittenCoefficient" runat="server" />
 <asp:TextBox ID="InterviewTotalScore" runat="server" />
@@ -24,24 +24,24 @@
 <asp:TextBox ID="RemarkExtra" runat="server" />
 <asp:TextBox ID="ComprehensiveCoefficient" runat="server" />
 <asp:TextBox ID="Remark" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="ComprehensiveTotalScore" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="ExamNumberBox" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<input type="image" id="Image1" runat="server" />
+<input type="image" id="Image1" runat="server" alt="查询" />
 <input type="checkbox" id="SelAll" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <asp:HyperLink ID="cmdExit" runat="server" />
-<asp:Button ID="ConfirmRetestButton" runat="server" />
-<asp:Button ID="CancelRetestButton" runat="server" />
+<asp:Button ID="ConfirmRetestButton" runat="server" Text="确定复试" />
+<asp:Button ID="CancelRetestButton" runat="server" Text="取消复试" />
 <asp:RadioButton ID="ApprovedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="PendingRadio" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="ReviewOpinionBox" runat="server" />
-<asp:ImageButton ID="ApproveButton" runat="server" />
-<asp:ImageButton ID="RevokeButton" runat="server" />
+<asp:ImageButton ID="ApproveButton" runat="server" AlternateText="审核通过" />
+<asp:ImageButton ID="RevokeButton" runat="server" AlternateText="撤消" />
 <asp:CheckBox ID="chksel" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>

@@ -8,18 +8,18 @@
 <asp:TextBox ID="Venue" runat="server" />
 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="btnSave" runat="server" />
-<asp:ImageButton ID="btnprint" runat="server" />
-<asp:ImageButton ID="btnclose" runat="server" />
+<asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="btnprint" runat="server" AlternateText="打印通知" />
+<asp:ImageButton ID="btnclose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="Remarks" runat="server" />
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
-<asp:LinkButton ID="ExportAddressLink" runat="server" />
+<asp:LinkButton ID="ExportAddressLink" runat="server" Text="导出地址" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:CheckBox ID="SelectAllCheckBox" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
-<asp:LinkButton ID="btnprint1" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
+<asp:LinkButton ID="btnprint1" runat="server" Text="打印标签" />
 <asp:TextBox ID="RetestTime" runat="server" />
 </form>
 </body>

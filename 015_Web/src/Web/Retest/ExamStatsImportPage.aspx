@@ -8,14 +8,14 @@
 <input type="file" id="upFile" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:ImageButton ID="BatchUpdateButton" runat="server" />
-<asp:ImageButton ID="Imagebutton2" runat="server" />
-<asp:ImageButton ID="Imagebutton3" runat="server" />
+<asp:ImageButton ID="BatchUpdateButton" runat="server" AlternateText="批量更新" />
+<asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="查看" />
+<asp:ImageButton ID="Imagebutton3" runat="server" AlternateText="追加" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 </form>

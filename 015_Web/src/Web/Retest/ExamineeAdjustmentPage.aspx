@@ -16,12 +16,12 @@
 <asp:BoundColumn DataField="dczt" HeaderText="调剂状态" ReadOnly="true" />
 </Columns>
 </asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="刷新" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="UndergradScoreBox" runat="server" />
 <asp:TextBox ID="UndergradRatioBox" runat="server" />
 <asp:TextBox ID="InterviewScoreBox" runat="server" />
@@ -35,23 +35,23 @@
 <asp:TextBox ID="RemarkTotalBox" runat="server" />
 <asp:TextBox ID="TotalCoefficientBox" runat="server" />
 <asp:TextBox ID="RemarkBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TotalScoreBox" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="ExamineeSearchBox" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<input type="image" id="Image1" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<input type="image" id="Image1" runat="server" alt="查询" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <asp:HyperLink ID="cmdExit" runat="server" />
-<asp:Button ID="ConfirmScoreButton" runat="server" />
-<asp:Button ID="CancelScoreButton" runat="server" />
+<asp:Button ID="ConfirmScoreButton" runat="server" Text="确定成绩" />
+<asp:Button ID="CancelScoreButton" runat="server" Text="取消成绩" />
 <asp:DropDownList ID="TransferMajorDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="TransferCollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="ConfirmTransferButton" runat="server" />
-<asp:ImageButton ID="CancelTransferButton" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:ImageButton ID="ConfirmTransferButton" runat="server" AlternateText="确定调剂" />
+<asp:ImageButton ID="CancelTransferButton" runat="server" AlternateText="取消调剂" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <table id="LayoutTable" runat="server"></table>
 <asp:CheckBox ID="TransferredOnlyCheckBox" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />

@@ -8,8 +8,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DropDownList ID="CollegeList" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:DropDownList ID="ExamTypeList" runat="server" />
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <asp:RadioButton ID="FilterTwoRadio" runat="server" AutoPostBack="true" />

@@ -21,12 +21,12 @@
 <asp:BoundColumn DataField="bz1" HeaderText="调剂记录" ReadOnly="true" />
 </Columns>
 </asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="刷新" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="collegeList" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="majorList" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="bsTotalScore" runat="server" />
 <asp:TextBox ID="bsCount" runat="server" />
 <asp:TextBox ID="msTotalScore" runat="server" />
@@ -40,35 +40,35 @@
 <asp:TextBox ID="bzScore" runat="server" />
 <asp:TextBox ID="tlHeadcount" runat="server" />
 <asp:TextBox ID="bzTotal" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="tlTotalScore" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="examineeNoBox" runat="server" />
 <asp:DropDownList ID="yearList" runat="server" AutoPostBack="true" />
-<input type="image" id="Image1" runat="server" />
+<input type="image" id="Image1" runat="server" alt="查询" />
 <input type="checkbox" id="SelAll" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <asp:HyperLink ID="cmdExit" runat="server" />
-<asp:Button ID="confirmTransferButton" runat="server" />
-<asp:Button ID="cancelTransferButton" runat="server" />
+<asp:Button ID="confirmTransferButton" runat="server" Text="确定调剂" />
+<asp:Button ID="cancelTransferButton" runat="server" Text="取消调剂" />
 <asp:RadioButton ID="transferYesRadio" runat="server" AutoPostBack="true" GroupName="dczt" Text="已调出" />
 <asp:RadioButton ID="transferNoRadio" runat="server" AutoPostBack="true" GroupName="dczt" Text="未调出" Checked="true" />
-<asp:ImageButton ID="confirmExportButton" runat="server" />
-<asp:ImageButton ID="cancelExportButton" runat="server" />
+<asp:ImageButton ID="confirmExportButton" runat="server" AlternateText="确定调出" />
+<asp:ImageButton ID="cancelExportButton" runat="server" AlternateText="取消调出" />
 <asp:DropDownList ID="targetSchoolList" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:CheckBox ID="timeSlotCheck" runat="server" />
 <asp:CheckBox ID="transferRecordCheck" runat="server" />
 <asp:RadioButton ID="admittedRadio" runat="server" GroupName="tj" />
 <asp:RadioButton ID="rdowfs" runat="server" GroupName="tj" />
 <asp:RadioButton ID="nationalLineRadio" runat="server" GroupName="tj" />
-<asp:LinkButton ID="printNoticeLink" runat="server" />
-<asp:LinkButton ID="printReceipt8Link" runat="server" />
-<asp:LinkButton ID="printReceipt3Link" runat="server" />
-<asp:LinkButton ID="printAdmitLink" runat="server" />
-<asp:LinkButton ID="printTimetableLink" runat="server" />
+<asp:LinkButton ID="printNoticeLink" runat="server" Text="打印通知" />
+<asp:LinkButton ID="printReceipt8Link" runat="server" Text="打印标签(8个)" />
+<asp:LinkButton ID="printReceipt3Link" runat="server" Text="打印标签(3个)" />
+<asp:LinkButton ID="printAdmitLink" runat="server" Text="打印录取" />
+<asp:LinkButton ID="printTimetableLink" runat="server" Text="打印日程" />
 <asp:LinkButton ID="Linkbutton1" runat="server" Text="打印" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>

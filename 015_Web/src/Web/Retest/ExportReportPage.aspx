@@ -3,19 +3,19 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="PrintXkmlButton" runat="server" />
-<asp:ImageButton ID="PrintCategoryButton" runat="server" />
+<asp:ImageButton ID="PrintXkmlButton" runat="server" AlternateText="打印按学科门类" />
+<asp:ImageButton ID="PrintCategoryButton" runat="server" AlternateText="打印按门类分院系" />
 <asp:DropDownList ID="CategoryDropDown" runat="server" />
-<asp:ImageButton ID="PrintYxfmlsButton" runat="server" />
-<asp:ImageButton ID="PrintHxlbButton" runat="server" />
-<asp:ImageButton ID="PeriodButton" runat="server" />
-<asp:ImageButton ID="BackToSettingsButton" runat="server" />
+<asp:ImageButton ID="PrintYxfmlsButton" runat="server" AlternateText="打印按院系分门类" />
+<asp:ImageButton ID="PrintHxlbButton" runat="server" AlternateText="打印按院系汇总" />
+<asp:ImageButton ID="PeriodButton" runat="server" AlternateText="时段" />
+<asp:ImageButton ID="BackToSettingsButton" runat="server" AlternateText="返回设置" />
 <asp:DropDownList ID="XkmlHxlbDropDown" runat="server" />
 <asp:DropDownList ID="HxlbDropDown" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
-<asp:LinkButton ID="Linkbutton1" runat="server" />
-<asp:LinkButton ID="Linkbutton2" runat="server" />
-<asp:LinkButton ID="Linkbutton3" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
+<asp:LinkButton ID="Linkbutton1" runat="server" Text="导出按门类分院系" />
+<asp:LinkButton ID="Linkbutton2" runat="server" Text="导出按院系分门类" />
+<asp:LinkButton ID="Linkbutton3" runat="server" Text="导出按院系汇总" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <asp:DataGrid ID="dgData2" runat="server" />
 <asp:DataGrid ID="dgData3" runat="server" />

@@ -22,8 +22,8 @@
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="txtbszf" runat="server" />
 <asp:TextBox ID="txtbsxs" runat="server" />
 <asp:TextBox ID="txtmszf" runat="server" />
@@ -37,7 +37,7 @@
 <asp:TextBox ID="txtbzz" runat="server" />
 <asp:TextBox ID="txttlxs" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <asp:DropDownList ID="drpyx11" runat="server" />
 <asp:DropDownList ID="drpzy11" runat="server" />
@@ -55,13 +55,13 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="btnqdfs" runat="server" />
-<asp:ImageButton ID="btnqxfs" runat="server" />
+<asp:ImageButton ID="btnqdfs" runat="server" AlternateText="确定复试" />
+<asp:ImageButton ID="btnqxfs" runat="server" AlternateText="取消复试" />
 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:CheckBox ID="chkfs" runat="server" />
 <asp:CheckBox ID="chkpg" runat="server" />
-<input type="image" id="Image3" runat="server" />
-<asp:ImageButton ID="btnqxpgbj" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
+<asp:ImageButton ID="btnqxpgbj" runat="server" AlternateText="取消破格" />
 <asp:TextBox ID="txtzbyj" runat="server" />
 <asp:Label ID="lblzbyj" runat="server" />
 <asp:CheckBox ID="chksel" runat="server" />

@@ -37,7 +37,7 @@
 <asp:TextBox ID="RewardPunishmentBox" runat="server" />
 <asp:TextBox ID="RemarkBox" runat="server" />
 <asp:DropDownList ID="ForeignLanguageList" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="保存" />
 <asp:TextBox ID="txtemail" runat="server" />
 <asp:DropDownList ID="PoliticalTheoryList" runat="server" />
 <asp:TextBox ID="RegistrationNoBox" runat="server" />
@@ -95,7 +95,7 @@
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator4" runat="server" Visible="false" />
 <asp:Label ID="ExamineeNoLabel" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator9" runat="server" Visible="false" />
-<asp:ImageButton ID="cmdSaveExi" runat="server" />
+<asp:ImageButton ID="cmdSaveExi" runat="server" AlternateText="返回" />
 </form>
 </body>
 </html>

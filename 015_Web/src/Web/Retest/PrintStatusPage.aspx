@@ -20,11 +20,11 @@
 <asp:TemplateColumn><ItemTemplate><asp:Label ID="lblksbh" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"ksbh") %>' /><asp:Label ID="lblbz" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"bz") %>' /><asp:Label ID="lblbz1" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"bz1") %>' /><asp:LinkButton ID="lnkEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:Label ID="lblksbh" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"ksbh") %>' /><asp:Label ID="lblbz" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"bz") %>' /><asp:Label ID="lblbz1" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"bz1") %>' /><asp:LinkButton ID="lnkUpdate" runat="server" CommandName="Update" Text="更新" /> <asp:LinkButton ID="lnkCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="刷新" />
 <asp:DropDownList ID="drpCollege" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpMajor" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="txtPrintedPassFail" runat="server" />
 <asp:TextBox ID="txtPrintedCount" runat="server" />
 <asp:TextBox ID="txtUnprintedPassFail" runat="server" />
@@ -38,24 +38,24 @@
 <asp:TextBox ID="txtRemarkTotal" runat="server" />
 <asp:TextBox ID="txtTotalCount" runat="server" />
 <asp:TextBox ID="txtRemark" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txtTotalPassFail" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="txtExamineeSearch" runat="server" />
 <asp:DropDownList ID="drpYear" runat="server" AutoPostBack="true" />
-<input type="image" id="Image1" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<input type="image" id="Image1" runat="server" alt="查询" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <asp:HyperLink ID="cmdExit" runat="server" />
-<asp:Button ID="btnConfirmScore" runat="server" />
-<asp:Button ID="btnCancelScore" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
-<asp:LinkButton ID="cmdPrintReceipt" runat="server" />
-<asp:LinkButton ID="cmdPrintLabel8" runat="server" />
-<asp:LinkButton ID="cmdPrintLabel3" runat="server" />
-<asp:LinkButton ID="cmdPrintExamNotice" runat="server" />
-<asp:LinkButton ID="cmdPrintScoreList" runat="server" />
+<asp:Button ID="btnConfirmScore" runat="server" Text="确定成绩" />
+<asp:Button ID="btnCancelScore" runat="server" Text="取消成绩" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印列表" />
+<asp:LinkButton ID="cmdPrintReceipt" runat="server" Text="打印回执" />
+<asp:LinkButton ID="cmdPrintLabel8" runat="server" Text="打印标签(8个)" />
+<asp:LinkButton ID="cmdPrintLabel3" runat="server" Text="打印标签(3个)" />
+<asp:LinkButton ID="cmdPrintExamNotice" runat="server" Text="打印通知" />
+<asp:LinkButton ID="cmdPrintScoreList" runat="server" Text="打印成绩单" />
 <asp:DropDownList ID="drpdyList" runat="server">
 <asp:ListItem Value="1" Text="邮寄登记表" />
 <asp:ListItem Value="2" Text="地址标签(每页8个)" />
@@ -64,12 +64,12 @@
 <asp:ListItem Value="5" Text="调剂外校统计表" />
 <asp:ListItem Value="6" Text="寄送试卷考生及科目查找清单" />
 </asp:DropDownList>
-<asp:LinkButton ID="Linkbutton1" runat="server" />
-<asp:LinkButton ID="btnSave" runat="server" />
+<asp:LinkButton ID="Linkbutton1" runat="server" Text="打印" />
+<asp:LinkButton ID="btnSave" runat="server" Text="保存" />
 <asp:RadioButton ID="rdoReceivedTime" runat="server" GroupName="dy" />
 <asp:RadioButton ID="rdoSummaryTable" runat="server" GroupName="dy" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:LinkButton ID="Linkbutton2" runat="server" />
+<asp:LinkButton ID="Linkbutton2" runat="server" Text="标记" />
 </form>
 </body>
 </html>

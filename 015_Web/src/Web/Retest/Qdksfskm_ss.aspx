@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:Label ID="lblNum" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<input type="image" id="Image2" runat="server" alt="查询" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
 <Columns>
 <asp:BoundColumn DataField="ksbh" HeaderText="考生编号" />
@@ -19,9 +19,9 @@
 </asp:DataGrid>
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
-<asp:LinkButton ID="linkfskmtj" runat="server" />
-<asp:LinkButton ID="btntj" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
+<asp:LinkButton ID="linkfskmtj" runat="server" Text="复试科目统计" />
+<asp:LinkButton ID="btntj" runat="server" Text="提交" />
 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 </form>
 </body>

@@ -17,13 +17,13 @@
 <asp:BoundColumn DataField="tjbj" HeaderText="提交" />
 </Columns>
 </asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="RecommendedTotalBox" runat="server" />
 <asp:TextBox ID="RecommendedCountBox" runat="server" />
 <asp:TextBox ID="InterviewTotalBox" runat="server" />
@@ -37,7 +37,7 @@
 <asp:TextBox ID="RemarkExtraBox" runat="server" />
 <asp:TextBox ID="TotalCutoffBox" runat="server" />
 <asp:TextBox ID="RemarkBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TotalScoreBox" runat="server" />
 <asp:DropDownList ID="PreviewCollegeDropDown" runat="server" />
 <asp:DropDownList ID="PreviewMajorDropDown" runat="server" />

@@ -39,7 +39,7 @@
 <asp:TextBox ID="AwardsTextBox" runat="server" />
 <asp:TextBox ID="RemarksTextBox" runat="server" />
 <asp:DropDownList ID="ForeignLanguageDropDown" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="保存" />
 <asp:TextBox ID="txtemail" runat="server" />
 <asp:DropDownList ID="FirstSubjectDropDown" runat="server" />
 <asp:TextBox ID="RegistrationNumberTextBox" runat="server" />
@@ -72,7 +72,7 @@
 <asp:DropDownList ID="ResearchDirectionDropDown" runat="server" />
 <asp:DropDownList ID="Subject1DropDown" runat="server" />
 <asp:DropDownList ID="Subject2DropDown" runat="server" />
-<asp:ImageButton ID="cmdSaveExi" runat="server" />
+<asp:ImageButton ID="cmdSaveExi" runat="server" AlternateText="返回" />
 </form>
 </body>
 </html>

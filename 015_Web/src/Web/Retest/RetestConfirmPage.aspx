@@ -14,9 +14,9 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdowqr" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:CheckBox ID="AdmittedOnlyCheckBox" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 </form>
 </body>
 </html>

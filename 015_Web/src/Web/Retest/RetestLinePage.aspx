@@ -4,8 +4,8 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="txtbszf" runat="server" />
 <asp:TextBox ID="txtbsxs" runat="server" />
 <asp:TextBox ID="txtmszf" runat="server" />
@@ -19,13 +19,13 @@
 <asp:TextBox ID="txtbzz" runat="server" />
 <asp:TextBox ID="txttlxs" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
-<input type="image" id="Image3" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
+<input type="image" id="Image3" runat="server" alt="查询" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 </form>
 </body>

@@ -22,8 +22,8 @@
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="BsTotalScoreBox" runat="server" />
 <asp:TextBox ID="BsCoefficientBox" runat="server" />
 <asp:TextBox ID="MsTotalScoreBox" runat="server" />
@@ -37,7 +37,7 @@
 <asp:TextBox ID="BzTotalBox" runat="server" />
 <asp:TextBox ID="TlSubScoreBox" runat="server" />
 <asp:TextBox ID="RemarkBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TlTotalScoreBox" runat="server" />
 <asp:DropDownList ID="SecondCollegeDropDown" runat="server" />
 <asp:DropDownList ID="SecondMajorDropDown" runat="server" />
@@ -55,11 +55,11 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="ConfirmRetestButton" runat="server" />
-<asp:ImageButton ID="CancelRetestButton" runat="server" />
+<asp:ImageButton ID="ConfirmRetestButton" runat="server" AlternateText="确认" />
+<asp:ImageButton ID="CancelRetestButton" runat="server" AlternateText="取消" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:CheckBox ID="ReviewedCheck" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:CheckBox ID="chksel" runat="server" />
 <uc1:SearchNd ID="SearchNd2" runat="server" />
 </form>

@@ -17,9 +17,9 @@
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate><FooterTemplate><asp:LinkButton ID="cmdAddRow" runat="server" CommandName="Update" Text="添加" /></FooterTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="SupplementTotalTextBox" runat="server" />
 <asp:TextBox ID="SupplementRatioTextBox" runat="server" />
 <asp:TextBox ID="InterviewTotalTextBox" runat="server" />
@@ -33,7 +33,7 @@
 <asp:TextBox ID="WrittenTotalTextBox" runat="server" />
 <asp:TextBox ID="AdmitCoefTextBox" runat="server" />
 <asp:TextBox ID="RemarkTextBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="AdmitTotalTextBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DropDownList ID="LineCategoryList" runat="server" AutoPostBack="true" />
@@ -41,8 +41,8 @@
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
-<asp:ImageButton ID="btnSave" runat="server" />
-<input type="image" id="Image4" runat="server" />
+<asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
+<input type="image" id="Image4" runat="server" alt="保存标准" />
 <asp:Label ID="DeductUnitLabel" runat="server" />
 <asp:TextBox ID="DeductScoreTextBox" runat="server" />
 <asp:Label ID="DeductLabel" runat="server" />
@@ -50,7 +50,7 @@
 <asp:TextBox ID="TotalScoreTextBox" runat="server" />
 <asp:Label ID="EnableLabel" runat="server" />
 <asp:CheckBox ID="chksel" runat="server" AutoPostBack="true" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="复试名单" />
 <uc1:SearchNd ID="SearchNd1" runat="server" />
 </form>
 </body>

@@ -5,9 +5,9 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
-<input type="image" id="Image3" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="txtbszf" runat="server" />
 <asp:TextBox ID="txtbsxs" runat="server" />
 <asp:TextBox ID="txtmszf" runat="server" />
@@ -21,7 +21,7 @@
 <asp:TextBox ID="txtbzz" runat="server" />
 <asp:TextBox ID="txttlxs" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DropDownList ID="drphxlb" runat="server" AutoPostBack="true" />
@@ -29,8 +29,8 @@
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
-<asp:ImageButton ID="btnSave" runat="server" />
-<input type="image" id="Image4" runat="server" />
+<asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
+<input type="image" id="Image4" runat="server" alt="保存标准" />
 <asp:Label ID="lbl4" runat="server" />
 <asp:TextBox ID="txtdkj" runat="server" />
 <asp:Label ID="lbl3" runat="server" />

@@ -5,10 +5,10 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="txtbszf" runat="server" />
 <asp:TextBox ID="txtbsxs" runat="server" />
 <asp:TextBox ID="txtmszf" runat="server" />
@@ -22,12 +22,12 @@
 <asp:TextBox ID="txtbzz" runat="server" />
 <asp:TextBox ID="txttlxs" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
-<asp:LinkButton ID="Linkbutton1" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
+<asp:LinkButton ID="Linkbutton1" runat="server" Text="完成情况" />
 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 </form>
 </body>

@@ -10,10 +10,10 @@
 <asp:Label ID="SecondScoreLabel" runat="server" />
 <asp:TextBox ID="Subject1ScoreBox" runat="server" />
 <asp:TextBox ID="PrelimScoreBox" runat="server" />
-<asp:Button ID="btnSave1" runat="server" />
-<asp:Button ID="btnclose1" runat="server" />
-<asp:ImageButton ID="btnSave" runat="server" />
-<asp:ImageButton ID="btnclose" runat="server" />
+<asp:Button ID="btnSave1" runat="server" Text="保存" />
+<asp:Button ID="btnclose1" runat="server" Text="关闭" />
+<asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="btnclose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="Subject1NameBox" runat="server" />
 <asp:TextBox ID="Subject2NameBox" runat="server" />
 <table><tr id="SubjectRowSecondary" runat="server"></tr></table>

@@ -4,14 +4,14 @@
 <head><title></title></head>
 <body>
 <form runat="server" enctype="multipart/form-data">
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <input type="file" id="upFile" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="drpnd" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="txtksbh" runat="server" />
 <asp:DropDownList ID="drpyx" runat="server" />
 </form>

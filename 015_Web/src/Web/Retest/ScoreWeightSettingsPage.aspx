@@ -5,13 +5,13 @@
 <form runat="server">
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:ImageButton ID="btnSave" runat="server" />
-<asp:ImageButton ID="btnClose" runat="server" />
+<asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="btnClose" runat="server" AlternateText="关闭" />
 <table id="NationalExamTable" runat="server"></table>
 <table id="MbaTable" runat="server"></table>
 <table id="RecommendedTable" runat="server"></table>
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 <asp:TextBox ID="NationalFirstExamFullScore" runat="server" />
 <asp:TextBox ID="NationalMajorTestRatio" runat="server" />
 <asp:TextBox ID="NationalMajorTestFullScore" runat="server" />

@@ -4,8 +4,8 @@
 <body>
 <form runat="server">
 <asp:TextBox ID="ReasonBox" runat="server" />
-<asp:ImageButton ID="btnSave" runat="server" />
-<asp:ImageButton ID="btnClose" runat="server" />
+<asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
+<asp:ImageButton ID="btnClose" runat="server" AlternateText="关闭" />
 <asp:TextBox ID="RemarkBox" runat="server" />
 </form>
 </body>

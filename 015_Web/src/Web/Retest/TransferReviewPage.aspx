@@ -24,7 +24,7 @@
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:TextBox ID="WrittenScoreBox" runat="server" />
 <asp:TextBox ID="WrittenWeightBox" runat="server" />
 <asp:TextBox ID="InterviewScoreBox" runat="server" />
@@ -38,16 +38,16 @@
 <asp:TextBox ID="ExtraScoreBox" runat="server" />
 <asp:TextBox ID="ReviewCoefficientBox" runat="server" />
 <asp:TextBox ID="RemarkBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="ReviewScoreBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="cmdExit" runat="server" />
-<input type="image" id="Image1" runat="server" />
+<input type="image" id="Image1" runat="server" alt="查询" />
 <input type="checkbox" id="SelAll" runat="server" />
-<asp:ImageButton ID="ConfirmPassButton" runat="server" />
-<asp:ImageButton ID="ConfirmCancelButton" runat="server" />
+<asp:ImageButton ID="ConfirmPassButton" runat="server" AlternateText="审核通过" />
+<asp:ImageButton ID="ConfirmCancelButton" runat="server" AlternateText="取消审核" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:CheckBox ID="RowSelectCheck" runat="server" />
 <asp:TextBox ID="CollegeOpinionBox" runat="server" />

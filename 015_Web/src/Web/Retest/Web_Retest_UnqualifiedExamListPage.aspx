@@ -10,13 +10,13 @@
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="SearchTextBox" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:CheckBox ID="chkSel" runat="server" />
 <asp:RadioButton ID="QualifiedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdowhg" runat="server" AutoPostBack="true" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="标记不合格" />
 <input type="checkbox" id="SelAll" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>

@@ -16,8 +16,8 @@
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="txtbszf" runat="server" />
 <asp:TextBox ID="txtbsxs" runat="server" />
 <asp:TextBox ID="txtmszf" runat="server" />
@@ -31,14 +31,14 @@
 <asp:TextBox ID="txtbzz" runat="server" />
 <asp:TextBox ID="txttlxs" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
-<asp:ImageButton ID="btnSave" runat="server" />
-<input type="image" id="Image4" runat="server" />
+<asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
+<input type="image" id="Image4" runat="server" alt="划线" />
 <asp:Label ID="FourthLabel" runat="server" />
 <asp:TextBox ID="txtdkj" runat="server" />
 <asp:Label ID="ThirdLabel" runat="server" />
@@ -51,10 +51,10 @@
 <asp:TextBox ID="txtywk1cj" runat="server" />
 <asp:TextBox ID="txtzf" runat="server" />
 <asp:TextBox ID="txtzyms" runat="server" />
-<input type="image" id="Image1" runat="server" />
+<input type="image" id="Image1" runat="server" alt="保存分数" />
 <asp:TextBox ID="txtywk2cj" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:CheckBox ID="chksel" runat="server" />
 </form>
 </body>

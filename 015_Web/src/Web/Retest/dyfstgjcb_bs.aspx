@@ -9,8 +9,8 @@
 <asp:DropDownList ID="ddlMajor" runat="server" />
 <asp:DropDownList ID="ddlCollege" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtExamineeNameOrNo" runat="server" />
-<asp:LinkButton ID="linkPrint" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:DropDownList ID="ddlExamType" runat="server" />
 <asp:CheckBox ID="chkSel" runat="server" />
 <asp:CheckBox ID="chkse1l" runat="server" />

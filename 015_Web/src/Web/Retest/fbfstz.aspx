@@ -5,8 +5,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="txtbszf" runat="server" />
 <asp:TextBox ID="txtbsxs" runat="server" />
 <asp:TextBox ID="txtmszf" runat="server" />
@@ -20,7 +20,7 @@
 <asp:TextBox ID="txtbzz" runat="server" />
 <asp:TextBox ID="txttlxs" runat="server" />
 <asp:TextBox ID="txtbz" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="txttlzf" runat="server" />
 <asp:RadioButton ID="rdo1" runat="server" />
 <asp:RadioButton ID="rdo2" runat="server" />
@@ -32,7 +32,7 @@
 <asp:TextBox ID="txtdd" runat="server" />
 <FTB:FreeTextBox ID="txtContext" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:LinkButton ID="cmdAdd" runat="server" />
+<asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 </form>
 </body>

@@ -3,11 +3,11 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="PrintButton" runat="server" />
-<asp:ImageButton ID="OptionButton" runat="server" />
-<asp:ImageButton ID="DepartmentSetupButton" runat="server" />
-<asp:ImageButton ID="WeightSetupButton" runat="server" />
-<asp:ImageButton ID="AdmissionRuleButton" runat="server" />
+<asp:ImageButton ID="PrintButton" runat="server" AlternateText="打印" />
+<asp:ImageButton ID="OptionButton" runat="server" AlternateText="选项" />
+<asp:ImageButton ID="DepartmentSetupButton" runat="server" AlternateText="院系复试标准" />
+<asp:ImageButton ID="WeightSetupButton" runat="server" AlternateText="综合成绩权重" />
+<asp:ImageButton ID="AdmissionRuleButton" runat="server" AlternateText="录取规则" />
 <asp:DropDownList ID="DepartmentDropDown" runat="server" />
 <asp:ValidationSummary ID="valSum" runat="server" />
 </form>

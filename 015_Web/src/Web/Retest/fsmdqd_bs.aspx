@@ -24,8 +24,8 @@
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="UndergradTotalScoreBox" runat="server" />
 <asp:TextBox ID="UndergradCountBox" runat="server" />
 <asp:TextBox ID="MasterTotalScoreBox" runat="server" />
@@ -39,7 +39,7 @@
 <asp:TextBox ID="StandardTotalBox" runat="server" />
 <asp:TextBox ID="TotalCountBox" runat="server" />
 <asp:TextBox ID="StandardBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TotalScoreBox" runat="server" />
 <asp:DropDownList ID="CollegeDropDownSecond" runat="server" />
 <asp:DropDownList ID="MajorDropDownSecond" runat="server" />
@@ -56,16 +56,16 @@
 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
-<asp:ImageButton ID="ConfirmRetestButton" runat="server" />
-<asp:ImageButton ID="CancelRetestButton" runat="server" />
+<asp:ImageButton ID="ConfirmRetestButton" runat="server" AlternateText="确定复试" />
+<asp:ImageButton ID="CancelRetestButton" runat="server" AlternateText="取消复试" />
 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
 <asp:CheckBox ID="RetestConfirmedCheck" runat="server" />
-<asp:LinkButton ID="SubmitButton" runat="server" />
+<asp:LinkButton ID="SubmitButton" runat="server" Text="提交" />
 <asp:CheckBox ID="EvaluatedCheck" runat="server" />
-<asp:ImageButton ID="CancelEvaluationButton" runat="server" />
+<asp:ImageButton ID="CancelEvaluationButton" runat="server" AlternateText="取消破格" />
 <asp:Label ID="RemarkLabel" runat="server" />
 <asp:TextBox ID="RemarkBox" runat="server" />
-<input type="image" id="Image3" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
 </form>
 </body>
 </html>

@@ -5,9 +5,9 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<input type="image" id="Image3" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="PhdTotalScoreBox" runat="server" />
 <asp:TextBox ID="PhdCountBox" runat="server" />
 <asp:TextBox ID="MasterTotalScoreBox" runat="server" />
@@ -21,12 +21,12 @@
 <asp:TextBox ID="StandardTotalBox" runat="server" />
 <asp:TextBox ID="TotalNumberBox" runat="server" />
 <asp:TextBox ID="StandardBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="TotalScoreBox" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:LinkButton ID="lnkToExcel" runat="server" />
+<asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:DropDownList ID="DepartmentList" runat="server" />
 </form>
 </body>

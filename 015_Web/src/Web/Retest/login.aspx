@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Label ID="lblInfo" runat="server" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="登录" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="txt_password" ErrorMessage="请输入密码!" />
 <asp:TextBox ID="txt_password" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" ControlToValidate="txt_user" ErrorMessage="请输入考生编号!" />

@@ -5,9 +5,9 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<input type="image" id="Image3" runat="server" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
-<input type="image" id="Image2" runat="server" />
+<input type="image" id="Image3" runat="server" alt="查询" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
+<input type="image" id="Image2" runat="server" alt="刷新" />
 <asp:TextBox ID="BsTotalScore" runat="server" />
 <asp:TextBox ID="BsScoreCount" runat="server" />
 <asp:TextBox ID="MsTotalScore" runat="server" />
@@ -21,7 +21,7 @@
 <asp:TextBox ID="RemarkTotal" runat="server" />
 <asp:TextBox ID="ListeningScoreCount" runat="server" />
 <asp:TextBox ID="Remark" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="ListeningTotalScore" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />

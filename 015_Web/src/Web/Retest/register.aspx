@@ -61,8 +61,8 @@
 <asp:RequiredFieldValidator ID="RequiredFieldValidator23" runat="server" Visible="false" />
 <asp:DropDownList ID="SubmitCollegeList" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="ExamineeNoBox" runat="server" />
-<asp:ImageButton ID="cmdSaveExi" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="cmdSaveExi" runat="server" AlternateText="返回" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="保存" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" Visible="false" />

@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:Label ID="lblmsg1" runat="server" />
 <asp:Label ID="lblpwd" runat="server" />
-<asp:Button ID="btnView" runat="server" />
+<asp:Button ID="btnView" runat="server" Text="查看" />
 <asp:Label ID="lblbmh" runat="server" />
 </form>
 </body>

@@ -24,7 +24,7 @@
 <asp:Label ID="lblNum" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:LinkButton ID="cmdRefresh" runat="server" />
+<asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:TextBox ID="BachelorTotalScoreBox" runat="server" />
 <asp:TextBox ID="BachelorSubjectCountBox" runat="server" />
 <asp:TextBox ID="MasterTotalScoreBox" runat="server" />
@@ -38,22 +38,22 @@
 <asp:TextBox ID="StandardTotalBox" runat="server" />
 <asp:TextBox ID="ListeningSubjectBox" runat="server" />
 <asp:TextBox ID="RemarkBox" runat="server" />
-<asp:Button ID="btnGx" runat="server" />
+<asp:Button ID="btnGx" runat="server" Text="更新" />
 <asp:TextBox ID="ListeningTotalScoreBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:TextBox ID="ExamineeSearchBox" runat="server" />
 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="cmdExit" runat="server" />
-<input type="image" id="Image1" runat="server" />
+<input type="image" id="Image1" runat="server" alt="查询" />
 <asp:RadioButton ID="YesRadio" runat="server" AutoPostBack="true" GroupName="qdzt" Text="已确定" />
 <asp:RadioButton ID="NoRadio" runat="server" AutoPostBack="true" GroupName="qdzt" Text="未确定" Checked="true" />
-<asp:ImageButton ID="ConfirmRetestButton" runat="server" />
-<asp:ImageButton ID="CancelRetestButton" runat="server" />
+<asp:ImageButton ID="ConfirmRetestButton" runat="server" AlternateText="审核通过" />
+<asp:ImageButton ID="CancelRetestButton" runat="server" AlternateText="取消审核" />
 <asp:TextBox ID="TextBox1" runat="server" />
 <asp:TextBox ID="ReviewOpinionBox" runat="server" />
-<asp:LinkButton ID="cmdPint" runat="server" />
+<asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:CheckBox ID="chksel" runat="server" />
-<asp:LinkButton ID="RetestListButton" runat="server" />
+<asp:LinkButton ID="RetestListButton" runat="server" Text="打印清单" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <input type="checkbox" id="SelAll" runat="server" />
 </form>

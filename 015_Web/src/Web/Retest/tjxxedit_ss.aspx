@@ -62,8 +62,8 @@
 <asp:RequiredFieldValidator ID="RequiredFieldValidator23" runat="server" Visible="false" />
 <asp:DropDownList ID="SubmitCollegeSelectList" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="ExamNoBox" runat="server" />
-<asp:ImageButton ID="cmdSaveExi" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="cmdSaveExi" runat="server" AlternateText="返回" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="保存" />
 <asp:Label ID="MessageLabel" runat="server" />
 <asp:Label ID="SubmitExamNoLabel" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />

@@ -7,7 +7,7 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:ImageButton ID="btnSearch" runat="server" />
+<asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
 <asp:RadioButton ID="rdow" runat="server" />
 <asp:RadioButton ID="rdoy" runat="server" />
