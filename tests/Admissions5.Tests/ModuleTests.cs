@@ -76,7 +76,7 @@ namespace Admissions5.Tests
 			Browser staff = site.Staff();
 			string[] cm = site.MastersCollegeAndMajor(staff);
 			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
-			staff.Post(new Dictionary<string, string> { { "ApplyStartDateBox", "2000-01-01" }, { "ApplyEndDateBox", "2099-12-31" }, { "txtContext", "接收推免生" }, { "ShowOnRadio", "ShowOnRadio" } }, null, "cmdAdd");
+			staff.Post(new Dictionary<string, string> { { "ApplyStartDateBox", "2000-01-01" }, { "ApplyEndDateBox", "2099-12-31" }, { "txtContext", "接收推免生" }, { "ShowOnRadio", "ShowOnRadio" } }, null, staff.Shown("保存"));
 			Assert.Contains("保存成功", staff.Html);
 			staff.Get("Web/SystemManage/qggxsz.aspx");
 			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
@@ -117,7 +117,7 @@ namespace Admissions5.Tests
 
 			Browser again = new Browser(site.Host.Url(""));
 			again.Get("Web/Tmsgl/login.aspx?oid=search");
-			again.Post(new Dictionary<string, string> { { "txt_user", sqbh1 }, { "txt_password", id } }, "Button1");
+			again.Post(new Dictionary<string, string> { { "txt_user", sqbh1 }, { "txt_password", id } }, again.Shown("登录"));
 			Assert.Contains("sqztcx.aspx", again.Url);
 			Assert.Contains("王芳", again.Html);
 			Assert.Contains(sqbh1, again.Html);
@@ -197,7 +197,7 @@ namespace Admissions5.Tests
 			student.Post(new Dictionary<string, string> { { "drpbyyx", school } }, null, "drpbyyx");
 			student.Post(new Dictionary<string, string> { { "txtxm", name }, { "txtcsrq", "2003-05-01" }, { "txtzjhm", id }, { "drpxb", "2" }, { "txtxh", "09" + site.Run },
 				{ "txtbyzy", "计算机" }, { "txtbzyrs", "100" }, { "txtbzypm", "3" }, { "drpsfqhb", "0" }, { "txtlxdh", "13800000000" }, { "txtzgbm", unit },
-				{ "txtyzbm", "100871" }, { "txtzgbmtxdz", "北京" }, { "drpsqzy", cm[1] }, { "drpsblb", "0" } }, "Button1");
+				{ "txtyzbm", "100871" }, { "txtzgbmtxdz", "北京" }, { "drpsqzy", cm[1] }, { "drpsblb", "0" } }, student.Shown("提交"));
 			Assert.Contains("result.aspx", student.Url);
 			return System.Text.RegularExpressions.Regex.Match(student.Html, "\\b\\d{8}\\b").Value;
 		}
@@ -288,7 +288,7 @@ namespace Admissions5.Tests
 			Assert.Contains(ksbh, a.Html);
 			a = new Browser(site.Host.Url(""));
 			a.Get("Web/Retest/login.aspx");
-			a.Post(new Dictionary<string, string> { { "txt_user", ksbh }, { "txt_password", id } }, "Button1");
+			a.Post(new Dictionary<string, string> { { "txt_user", ksbh }, { "txt_password", id } }, a.Shown("登录"));
 			Assert.Contains("tjxxedit_ss.aspx", a.Url);
 			Assert.Equal("孙调", Browser.Fields(a.Html)["NameBox"]);
 			a.Post(new Dictionary<string, string> { { "PhoneBox", "13900000000" } }, "Imagebutton1");

@@ -40,8 +40,8 @@ namespace Admissions5.Tests
 			Browser b = site.Staff();
 			string group = "G" + site.Run.Substring(2), user = "g" + site.Run;
 			b.Get("Web/SystemManage/UserGroupList.aspx");
-			b.Post(new Dictionary<string, string>(), null, "cmdAdd");
-			b.Post(new Dictionary<string, string> { { "txtgroupcode", group }, { "txtgroupdesc", "成绩组" + site.Run } }, null, "cmdAdd");
+			b.Post(new Dictionary<string, string>(), null, b.Shown("新增"));
+			b.Post(new Dictionary<string, string> { { "txtgroupcode", group }, { "txtgroupdesc", "成绩组" + site.Run } }, null, b.Shown("保存"));
 			Assert.Contains("UserGroupList.aspx", b.Url);
 			Assert.Contains("成绩组" + site.Run, b.Html);
 			// A second group under the same code is refused.
