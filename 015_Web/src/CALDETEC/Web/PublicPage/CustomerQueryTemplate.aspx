@@ -90,7 +90,7 @@
 <asp:TextBox ID="Textbox13" runat="server" />
 <asp:Panel ID="pnlOpportunityaInfo" runat="server" />
 <asp:Panel ID="Panel5" runat="server" />
-<asp:Button ID="Button1" runat="server" />
+<asp:Button ID="Button1" runat="server" Text="刷新" />
 <asp:Button ID="Button2" runat="server" Text="添加" />
 <asp:DataGrid ID="DataGrid1" runat="server" />
 </form>

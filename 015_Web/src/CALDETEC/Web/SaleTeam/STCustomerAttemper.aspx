@@ -8,7 +8,7 @@
 <asp:TextBox ID="txtQryType" runat="server" />
 <asp:TextBox ID="txtnTemplateID" runat="server" />
 <asp:TextBox ID="txtnPageType" runat="server" />
-<asp:ImageButton ID="ibtCust" runat="server" />
+<asp:ImageButton ID="ibtCust" runat="server" AlternateText="客户" />
 <asp:HyperLink ID="HyperLink1" runat="server" />
 <asp:ImageButton ID="ibtCustQry" runat="server" AlternateText="客户查询" />
 <asp:ImageButton ID="ibtUpdate" runat="server" AlternateText="修改" />

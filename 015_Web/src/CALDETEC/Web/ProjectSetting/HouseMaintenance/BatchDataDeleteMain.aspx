@@ -21,7 +21,7 @@
 <asp:Label ID="lblParkingType" runat="server" />
 <asp:Label ID="lblArea" runat="server" />
 <asp:Label ID="lblTotalPricePK" runat="server" />
-<asp:ImageButton ID="btnCancel" runat="server" />
+<asp:ImageButton ID="btnCancel" runat="server" AlternateText="取消" />
 </form>
 </body>
 </html>

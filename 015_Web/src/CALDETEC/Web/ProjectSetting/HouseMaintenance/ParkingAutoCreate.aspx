@@ -16,7 +16,7 @@
 <asp:Label ID="lblRegion" runat="server" />
 <div id="Div3" runat="server"></div>
 <asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
-<asp:ImageButton ID="ibtDelete" runat="server" />
+<asp:ImageButton ID="ibtDelete" runat="server" AlternateText="删除" />
 <asp:Label ID="lblAllotType" runat="server" />
 <asp:Label ID="lblAllotTypeName" runat="server" />
 <asp:Label ID="lblsPrefix" runat="server" />

@@ -18,21 +18,21 @@
 <asp:TextBox ID="txtEndDate1" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:ImageButton ID="btnPage1" runat="server" />
+<asp:ImageButton ID="btnPage1" runat="server" AlternateText="第一栏" />
 <asp:Panel ID="PanPage11" runat="server" />
 <asp:Panel ID="PanPage1" runat="server" />
 <asp:Image ID="Image1" runat="server" />
-<asp:ImageButton ID="btnPage2" runat="server" />
+<asp:ImageButton ID="btnPage2" runat="server" AlternateText="第二栏" />
 <asp:Panel ID="PanPage21" runat="server" />
 <asp:Panel ID="PanPage2" runat="server" />
 <asp:Image ID="Image2" runat="server" />
-<asp:ImageButton ID="Imagebutton1" runat="server" />
+<asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="刷新" />
 <asp:Image ID="Image3" runat="server" />
-<asp:ImageButton ID="Imagebutton2" runat="server" />
+<asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="刷新" />
 <asp:Image ID="Image4" runat="server" />
-<asp:ImageButton ID="Imagebutton3" runat="server" />
+<asp:ImageButton ID="Imagebutton3" runat="server" AlternateText="刷新" />
 <asp:Image ID="Image6" runat="server" />
-<asp:ImageButton ID="Imagebutton4" runat="server" />
+<asp:ImageButton ID="Imagebutton4" runat="server" AlternateText="刷新" />
 <asp:Panel ID="PanPage31" runat="server" />
 <asp:Panel ID="PanPage41" runat="server" />
 <asp:Panel ID="PanPage4" runat="server" />
