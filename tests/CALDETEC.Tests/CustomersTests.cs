@@ -8,8 +8,25 @@ using Xunit;
 
 namespace CALDETEC.Tests
 {
+	[Collection("site")]
 	public class CustomersTests
 	{
+		readonly CaldetecSite site;
+		public CustomersTests(CaldetecSite site) { this.site = site; }
+
+		[Fact]
+		public void A_user_without_a_query_template_finds_his_customers_by_the_customer_query()
+		{
+			// the query shows no dates for his empty template, so it sets none
+			string code = "q" + site.Run, name = "无模板客户" + site.Run;
+			site.AddSalesman(code, "查询员" + site.Run, "系统管理员");
+			Browser b = site.Login(code, "pw");
+			site.AddCustomer(b, name, "137" + site.Run);
+			b.Get("CALDETEC/Web/PublicPage/CustomerQuery.aspx");
+			b.Post(new Dictionary<string, string> { { "chkBaseInfo", "on" }, { "ddlEntityType", "1" } }, "btnOK");
+			Assert.Contains(b.Grid("dgdCustomerInfo"), r => r.Contains(name));
+		}
+
 		[Fact]
 		public void CustomerListConditionTurnsTheRoleIntoAProjectWideView()
 		{

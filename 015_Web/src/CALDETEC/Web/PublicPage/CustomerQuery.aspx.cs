@@ -854,13 +854,13 @@ namespace CALDETEC.Web.PublicPage
 				this.txtsGraduatedFrom.Text = CustomersDetail.sGraduatedFrom;
 
 				//出生日期
-				if (CustomersDetail.dtBirthday.ToShortDateString() != "1900-1-1")
+				if (CustomersDetail.dtBirthday > new DateTime(1900,1,1))
 				{ 
 					this.txtBirthDay.Text = CustomersDetail.dtBirthday.ToShortDateString();				
 					this.txtBirthDayTo.Text = this.GetEndObject("vw_customers_getinfo","birthday");
 				}
 				//登记时间
-				if (CustomersDetail.dtRegisteredTime.ToShortDateString() != "1900-1-1")
+				if (CustomersDetail.dtRegisteredTime > new DateTime(1900,1,1))
 				{ 
 					this.txtRegisteredTimeStart.Text = CustomersDetail.dtRegisteredTime.ToShortDateString();				
 					this.txtRegisteredTimeEnd.Text = this.GetEndObject("vw_customers_getinfo","registeredTime");
