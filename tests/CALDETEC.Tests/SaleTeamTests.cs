@@ -66,7 +66,7 @@ namespace CALDETEC.Tests
 			string customer = "查询客户" + site.Run;
 			site.AddCustomer(b, customer, "131" + site.Run);
 			// STProjectAttemper's query (CustomerQuery, base information): its customers of a kind; the registration and
-			// birth dates the query fills in for a new template are cleared (they are open, see README)
+			// birth dates an earlier query's template holds are cleared
 			foreach (string kind in new[] { "2", "1" })
 			{
 				b.Get("CALDETEC/Web/SaleTeam/STProjectAttemper.aspx");
