@@ -84,8 +84,8 @@ fi
 sed -e "s|@STATE@|$state|g" -e "s|@APP@|$APP|g" -e "s|@PORT@|$PORT|g" -e "s|@FCGIPORT@|$FCGIPORT|g" \
     "$root/host/nginx.conf" > "$state/nginx.conf"
 export MONO_IOMAP=all
-# Mono's polling file watcher: its default takes an inotify instance a watched folder, of the 128 a user has on the
-# machine, and an application started when none is left answers its first request with 500.
+# Mono's polling file watcher: its default takes inotify instances, of the 128 a user has on the machine; with several
+# sites side by side, an application started while they were spent answered its first request with 500.
 export MONO_MANAGED_WATCHER=1
 # setsid: the server gets a process group of its own, which stop.sh ends as a whole.
 setsid fastcgi-mono-server4 /applications=/:"$APP" /socket=tcp:127.0.0.1:"$FCGIPORT" \
