@@ -10,7 +10,7 @@
 <Columns>
 <asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
 <asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
-<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh" ReadOnly="true" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
 <asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" />
@@ -24,49 +24,49 @@
 </Columns>
 </asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="查询" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="RecommendTotalScoreBox" runat="server" />
-<asp:TextBox ID="RecommendCoefficientBox" runat="server" />
-<asp:TextBox ID="InterviewTotalScoreBox" runat="server" />
-<asp:TextBox ID="InterviewCoefficientBox" runat="server" />
-<asp:TextBox ID="AdmissionScoreBox" runat="server" />
-<asp:TextBox ID="ResearchTotalScoreBox" runat="server" />
-<asp:TextBox ID="ResearchCoefficientBox" runat="server" />
-<asp:TextBox ID="ResearchScoreBox" runat="server" />
-<asp:TextBox ID="ResearchRatioBox" runat="server" />
-<asp:TextBox ID="ComprehensiveCoefficientBox" runat="server" />
-<asp:TextBox ID="StandardTotalBox" runat="server" />
-<asp:TextBox ID="ComprehensiveRatioBox" runat="server" />
-<asp:TextBox ID="RemarkBox" runat="server" />
+笔试总分 <asp:TextBox ID="RecommendTotalScoreBox" runat="server" />
+笔试系数 <asp:TextBox ID="RecommendCoefficientBox" runat="server" />
+面试总分 <asp:TextBox ID="InterviewTotalScoreBox" runat="server" />
+面试系数 <asp:TextBox ID="InterviewCoefficientBox" runat="server" />
+折算分数 <asp:TextBox ID="AdmissionScoreBox" runat="server" />
+口语总分 <asp:TextBox ID="ResearchTotalScoreBox" runat="server" />
+口语系数 <asp:TextBox ID="ResearchCoefficientBox" runat="server" />
+口语总分 <asp:TextBox ID="ResearchScoreBox" runat="server" />
+口语系数 <asp:TextBox ID="ResearchRatioBox" runat="server" />
+听力系数 <asp:TextBox ID="ComprehensiveCoefficientBox" runat="server" />
+备注 <asp:TextBox ID="StandardTotalBox" runat="server" />
+听力系数 <asp:TextBox ID="ComprehensiveRatioBox" runat="server" />
+备注 <asp:TextBox ID="RemarkBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
-<asp:TextBox ID="ComprehensiveTotalScoreBox" runat="server" />
+听力总分 <asp:TextBox ID="ComprehensiveTotalScoreBox" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" />
 <asp:RadioButton ID="FirstChoiceRadio" runat="server" />
 <asp:RadioButton ID="SecondChoiceRadio" runat="server" />
-<asp:CheckBox ID="InterviewedCheckBox" runat="server" />
-<asp:DropDownList ID="ExamMethodDropDown" runat="server" />
+推免生 <asp:CheckBox ID="InterviewedCheckBox" runat="server" />
+考试方式 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
 <asp:RadioButton ID="rdows" runat="server" AutoPostBack="true" GroupName="shzt" Text="未审核" Checked="true" />
 <asp:RadioButton ID="rdoys" runat="server" AutoPostBack="true" GroupName="shzt" Text="已审核" />
 <input type="image" id="Image1" runat="server" alt="审核合格" />
-<asp:TextBox ID="ExamineeNumberBox" runat="server" />
+申请编号或姓名 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <input type="image" id="Image4" runat="server" alt="审核不合格" />
 <input type="image" id="Image5" runat="server" alt="撤消" />
 <input type="image" id="Image6" runat="server" alt="调剂" />
 <input type="image" id="Image7" runat="server" alt="取消资格" />
-<asp:DropDownList ID="ApplyStatusDropDown" runat="server" />
+申请状态 <asp:DropDownList ID="ApplyStatusDropDown" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <input type="image" id="Image8" runat="server" alt="标记材料" />
-<asp:DropDownList ID="ClassCategoryDropDown" runat="server" />
-<asp:DropDownList ID="ExamSourceDropDown" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
+高校性质 <asp:DropDownList ID="ClassCategoryDropDown" runat="server" />
+考生来源 <asp:DropDownList ID="ExamSourceDropDown" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
-<igtxt:WebDateTimeEdit ID="BirthDateBox" runat="server" />
+数据文件 <input type="file" id="upFile" runat="server" />
+出生日期 <igtxt:WebDateTimeEdit ID="BirthDateBox" runat="server" />
 </form>
 </body>
 </html>

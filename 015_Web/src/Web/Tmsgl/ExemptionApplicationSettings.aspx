@@ -9,12 +9,12 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:RadioButton ID="ShowOnRadio" runat="server" />
 <asp:RadioButton ID="ShowOffRadio" runat="server" />
-<FTB:FreeTextBox ID="txtContext" runat="server" />
-<igtxt:WebDateTimeEdit ID="ApplyStartDateBox" runat="server" />
-<igtxt:WebDateTimeEdit ID="ApplyEndDateBox" runat="server" />
-<asp:TextBox ID="txtUrl" runat="server" />
-<input type="file" id="upFile" runat="server" />
-<asp:TextBox ID="txtfilename" runat="server" />
+申请说明 <FTB:FreeTextBox ID="txtContext" runat="server" />
+申请开始日期 <igtxt:WebDateTimeEdit ID="ApplyStartDateBox" runat="server" />
+申请截止日期 <igtxt:WebDateTimeEdit ID="ApplyEndDateBox" runat="server" />
+申请网址 <asp:TextBox ID="txtUrl" runat="server" />
+文件 <input type="file" id="upFile" runat="server" />
+文件名 <asp:TextBox ID="txtfilename" runat="server" />
 <asp:ValidationSummary ID="valSum" runat="server" />
 <asp:Button ID="btnDel" runat="server" Text="删除" />
 </form>

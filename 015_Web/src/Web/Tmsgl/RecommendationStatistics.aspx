@@ -6,31 +6,31 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="BachelorTotalBox" runat="server" />
-<asp:TextBox ID="BachelorCountBox" runat="server" />
-<asp:TextBox ID="MasterTotalBox" runat="server" />
-<asp:TextBox ID="MasterCountBox" runat="server" />
-<asp:TextBox ID="RecruitTotalBox" runat="server" />
-<asp:TextBox ID="ResearchTotalFullBox" runat="server" />
-<asp:TextBox ID="ResearchCountFullBox" runat="server" />
-<asp:TextBox ID="ResearchTotalBox" runat="server" />
-<asp:TextBox ID="ResearchCountBox" runat="server" />
-<asp:TextBox ID="TeamCountFullBox" runat="server" />
-<asp:TextBox ID="StandardTotalBox" runat="server" />
-<asp:TextBox ID="TeamStudentBox" runat="server" />
-<asp:TextBox ID="StandardBox" runat="server" />
+笔试总分 <asp:TextBox ID="BachelorTotalBox" runat="server" />
+笔试系数 <asp:TextBox ID="BachelorCountBox" runat="server" />
+面试总分 <asp:TextBox ID="MasterTotalBox" runat="server" />
+面试系数 <asp:TextBox ID="MasterCountBox" runat="server" />
+折算分数 <asp:TextBox ID="RecruitTotalBox" runat="server" />
+口语总分 <asp:TextBox ID="ResearchTotalFullBox" runat="server" />
+口语系数 <asp:TextBox ID="ResearchCountFullBox" runat="server" />
+口语总分 <asp:TextBox ID="ResearchTotalBox" runat="server" />
+口语系数 <asp:TextBox ID="ResearchCountBox" runat="server" />
+听力系数 <asp:TextBox ID="TeamCountFullBox" runat="server" />
+备注 <asp:TextBox ID="StandardTotalBox" runat="server" />
+听力系数 <asp:TextBox ID="TeamStudentBox" runat="server" />
+备注 <asp:TextBox ID="StandardBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
-<asp:TextBox ID="TeamTotalBox" runat="server" />
+听力总分 <asp:TextBox ID="TeamTotalBox" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="ChoiceOneRadio" runat="server" />
 <asp:RadioButton ID="ChoiceTwoRadio" runat="server" />
-<asp:CheckBox ID="ExemptionCheck" runat="server" />
-<asp:DropDownList ID="ExamMethodDropDown" runat="server" />
+推免生 <asp:CheckBox ID="ExemptionCheck" runat="server" />
+考试方式 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 <asp:HyperLink ID="Hyperlink1" runat="server" />
 <asp:HyperLink ID="Hyperlink3" runat="server" />
@@ -38,7 +38,7 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:Label ID="DetailCountLabel" runat="server" />
-<igtxt:WebDateTimeEdit ID="BirthDateBox" runat="server" />
+出生日期 <igtxt:WebDateTimeEdit ID="BirthDateBox" runat="server" />
 </form>
 </body>
 </html>

@@ -9,7 +9,7 @@
 <PagerStyle Visible="false" />
 <Columns>
 <asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
-<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="sqbh1" ReadOnly="true" Visible="false" />
 <asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" ReadOnly="true" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
@@ -26,35 +26,35 @@
 </Columns>
 </asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="查询" />
-<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="txtbszf" runat="server" />
-<asp:TextBox ID="txtbsxs" runat="server" />
-<asp:TextBox ID="txtmszf" runat="server" />
-<asp:TextBox ID="txtmsxs" runat="server" />
-<asp:TextBox ID="txtzsfs" runat="server" />
-<asp:TextBox ID="txtkyzff" runat="server" />
-<asp:TextBox ID="txtkyxss" runat="server" />
-<asp:TextBox ID="txtkyzf" runat="server" />
-<asp:TextBox ID="txtkyxs" runat="server" />
-<asp:TextBox ID="txttlxss" runat="server" />
-<asp:TextBox ID="txtbzz" runat="server" />
-<asp:TextBox ID="txttlxs" runat="server" />
-<asp:TextBox ID="txtbz" runat="server" />
+笔试总分 <asp:TextBox ID="txtbszf" runat="server" />
+笔试系数 <asp:TextBox ID="txtbsxs" runat="server" />
+面试总分 <asp:TextBox ID="txtmszf" runat="server" />
+面试系数 <asp:TextBox ID="txtmsxs" runat="server" />
+折算分数 <asp:TextBox ID="txtzsfs" runat="server" />
+口语总分 <asp:TextBox ID="txtkyzff" runat="server" />
+口语系数 <asp:TextBox ID="txtkyxss" runat="server" />
+口语总分 <asp:TextBox ID="txtkyzf" runat="server" />
+口语系数 <asp:TextBox ID="txtkyxs" runat="server" />
+听力系数 <asp:TextBox ID="txttlxss" runat="server" />
+备注 <asp:TextBox ID="txtbzz" runat="server" />
+听力系数 <asp:TextBox ID="txttlxs" runat="server" />
+备注 <asp:TextBox ID="txtbz" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
-<asp:TextBox ID="txttlzf" runat="server" />
+听力总分 <asp:TextBox ID="txttlzf" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+年度 <asp:DropDownList ID="drpnd" runat="server" />
 <asp:RadioButton ID="rdo1" runat="server" />
 <asp:RadioButton ID="rdo2" runat="server" />
-<asp:CheckBox ID="chksftms" runat="server" />
-<asp:DropDownList ID="drpksfs" runat="server" />
-<asp:TextBox ID="txtksbh" runat="server" />
+推免生 <asp:CheckBox ID="chksftms" runat="server" />
+考试方式 <asp:DropDownList ID="drpksfs" runat="server" />
+申请编号或姓名 <asp:TextBox ID="txtksbh" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DropDownList ID="drpdyList" runat="server" AutoPostBack="true">
+打印内容 <asp:DropDownList ID="drpdyList" runat="server" AutoPostBack="true">
 <asp:ListItem Value="1" Text="邮寄登记表" />
 <asp:ListItem Value="2" Text="地址标签(每页8个)" />
 <asp:ListItem Value="3" Text="地址标签(每页3个)" />
@@ -63,8 +63,8 @@
 </asp:DropDownList>
 <asp:LinkButton ID="Linkbutton2" runat="server" Text="打印" />
 <asp:LinkButton ID="btnbjqb" runat="server" Text="标记全部" />
-<asp:DropDownList ID="drpksly" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
-<igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
+考生来源 <asp:DropDownList ID="drpksly" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
+出生日期 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 </form>
 </body>
 </html>

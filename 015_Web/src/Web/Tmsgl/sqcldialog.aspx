@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Button ID="btnSave" runat="server" Text="保存" />
-<asp:TextBox ID="txtbz" runat="server" />
+备注 <asp:TextBox ID="txtbz" runat="server" />
 <asp:Button ID="btnClose" runat="server" Text="关闭" />
 </form>
 </body>

@@ -9,7 +9,7 @@
 <Columns>
 <asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
 <asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
-<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="sqbh" HeaderText="申请编号" ReadOnly="true" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
 <asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" />
@@ -21,41 +21,41 @@
 </Columns>
 </asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="查询" />
-<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="txtbszf" runat="server" />
-<asp:TextBox ID="txtbsxs" runat="server" />
-<asp:TextBox ID="txtmszf" runat="server" />
-<asp:TextBox ID="txtmsxs" runat="server" />
-<asp:TextBox ID="txtzsfs" runat="server" />
-<asp:TextBox ID="txtkyzff" runat="server" />
-<asp:TextBox ID="txtkyxss" runat="server" />
-<asp:TextBox ID="txtkyzf" runat="server" />
-<asp:TextBox ID="txtkyxs" runat="server" />
-<asp:TextBox ID="txttlxss" runat="server" />
-<asp:TextBox ID="txtbzz" runat="server" />
-<asp:TextBox ID="txttlxs" runat="server" />
-<asp:TextBox ID="txtbz" runat="server" />
+笔试总分 <asp:TextBox ID="txtbszf" runat="server" />
+笔试系数 <asp:TextBox ID="txtbsxs" runat="server" />
+面试总分 <asp:TextBox ID="txtmszf" runat="server" />
+面试系数 <asp:TextBox ID="txtmsxs" runat="server" />
+折算分数 <asp:TextBox ID="txtzsfs" runat="server" />
+口语总分 <asp:TextBox ID="txtkyzff" runat="server" />
+口语系数 <asp:TextBox ID="txtkyxss" runat="server" />
+口语总分 <asp:TextBox ID="txtkyzf" runat="server" />
+口语系数 <asp:TextBox ID="txtkyxs" runat="server" />
+听力系数 <asp:TextBox ID="txttlxss" runat="server" />
+备注 <asp:TextBox ID="txtbzz" runat="server" />
+听力系数 <asp:TextBox ID="txttlxs" runat="server" />
+备注 <asp:TextBox ID="txtbz" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
-<asp:TextBox ID="txttlzf" runat="server" />
+听力总分 <asp:TextBox ID="txttlzf" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+年度 <asp:DropDownList ID="drpnd" runat="server" />
 <asp:RadioButton ID="rdo1" runat="server" />
 <asp:RadioButton ID="rdo2" runat="server" />
-<asp:CheckBox ID="chksftms" runat="server" />
-<asp:DropDownList ID="drpksfs" runat="server" />
+推免生 <asp:CheckBox ID="chksftms" runat="server" />
+考试方式 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:RadioButton ID="rdows" runat="server" AutoPostBack="true" GroupName="shzt" Text="未审核" Checked="true" />
 <asp:RadioButton ID="rdoys" runat="server" AutoPostBack="true" GroupName="shzt" Text="已审核" />
-<asp:TextBox ID="txtksbh" runat="server" />
+申请编号或姓名 <asp:TextBox ID="txtksbh" runat="server" />
 <input type="image" id="Image6" runat="server" alt="审核" />
 <input type="image" id="Image7" runat="server" alt="撤消" />
 <asp:Label ID="lblnum" runat="server" />
-<asp:DropDownList ID="drpksly" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
-<igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
+考生来源 <asp:DropDownList ID="drpksly" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
+出生日期 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 </form>
 </body>
 </html>
