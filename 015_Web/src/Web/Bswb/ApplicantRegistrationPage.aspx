@@ -8,7 +8,7 @@
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
 <PagerStyle Visible="false" />
 <Columns>
-<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="sqbh1" HeaderText="申请号" SortExpression="sqbh1" />
 <asp:BoundColumn DataField="sqbh" HeaderText="详细" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
@@ -23,37 +23,37 @@
 </Columns>
 </asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="查询" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="UndergradScore" runat="server" />
-<asp:TextBox ID="UndergradCount" runat="server" />
-<asp:TextBox ID="InterviewScore" runat="server" />
-<asp:TextBox ID="InterviewCount" runat="server" />
-<asp:TextBox ID="AdmissionScore" runat="server" />
-<asp:TextBox ID="ExamScoreTotal" runat="server" />
-<asp:TextBox ID="ExamCountTotal" runat="server" />
-<asp:TextBox ID="ExamScore" runat="server" />
-<asp:TextBox ID="ExamCount" runat="server" />
-<asp:TextBox ID="TotalCandidateCount" runat="server" />
-<asp:TextBox ID="RemarkDetail" runat="server" />
-<asp:TextBox ID="TotalCount" runat="server" />
-<asp:TextBox ID="RemarkText" runat="server" />
+笔试总分 <asp:TextBox ID="UndergradScore" runat="server" />
+笔试系数 <asp:TextBox ID="UndergradCount" runat="server" />
+面试总分 <asp:TextBox ID="InterviewScore" runat="server" />
+面试系数 <asp:TextBox ID="InterviewCount" runat="server" />
+折算分数 <asp:TextBox ID="AdmissionScore" runat="server" />
+口语总分 <asp:TextBox ID="ExamScoreTotal" runat="server" />
+口语系数 <asp:TextBox ID="ExamCountTotal" runat="server" />
+口语总分 <asp:TextBox ID="ExamScore" runat="server" />
+口语系数 <asp:TextBox ID="ExamCount" runat="server" />
+听力系数 <asp:TextBox ID="TotalCandidateCount" runat="server" />
+备注 <asp:TextBox ID="RemarkDetail" runat="server" />
+听力系数 <asp:TextBox ID="TotalCount" runat="server" />
+备注 <asp:TextBox ID="RemarkText" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
-<asp:TextBox ID="TotalScore" runat="server" />
+听力总分 <asp:TextBox ID="TotalScore" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:RadioButton ID="FilterRadioOne" runat="server" />
 <asp:RadioButton ID="FilterRadioTwo" runat="server" />
-<asp:CheckBox ID="InterviewCheckBox" runat="server" />
-<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
-<asp:TextBox ID="CandidateNumberBox" runat="server" />
+推免生 <asp:CheckBox ID="InterviewCheckBox" runat="server" />
+考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+申请编号或姓名 <asp:TextBox ID="CandidateNumberBox" runat="server" />
 <asp:RadioButton ID="Radiobutton1" runat="server" />
 <asp:RadioButton ID="Radiobutton2" runat="server" />
 <asp:RadioButton ID="Radiobutton3" runat="server" />
-<asp:DropDownList ID="SupervisorDropDown" runat="server" AutoPostBack="true" />
+报考博导 <asp:DropDownList ID="SupervisorDropDown" runat="server" AutoPostBack="true" />
 <asp:Button ID="FeePaidButton" runat="server" Text="报名费收到" />
 <asp:Button ID="Button1" runat="server" Text="撤消收费" />
 <asp:Button ID="ShowDetailsButton" runat="server" Text="查看不符" />
@@ -64,7 +64,7 @@
 <asp:DataGrid ID="dgDataXd" runat="server" />
 <asp:RadioButton ID="FeeUnpaidRadio" runat="server" GroupName="bmf" AutoPostBack="true" />
 <asp:RadioButton ID="FeePaidRadio" runat="server" GroupName="bmf" AutoPostBack="true" />
-<igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
+出生日期 <igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
 </form>
 </body>
 </html>

@@ -7,48 +7,48 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
 <Columns>
-<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="sqbh1" HeaderText="编号" />
 <asp:BoundColumn DataField="sqbh" HeaderText="申请编号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="xb" HeaderText="性别" /><asp:BoundColumn DataField="ksly" HeaderText="考生来源" /><asp:BoundColumn DataField="bkyx" HeaderText="报考院系" /><asp:BoundColumn DataField="bkzy" HeaderText="报考专业" /><asp:BoundColumn DataField="bklb" HeaderText="报考类别" /><asp:BoundColumn DataField="ds" HeaderText="导师" /><asp:BoundColumn DataField="ksfs" HeaderText="考试方式" /><asp:BoundColumn DataField="sqshzt" HeaderText="状态" /><asp:BoundColumn DataField="bmfbj" HeaderText="报名费" /><asp:BoundColumn DataField="sqrq" HeaderText="申请日期" /><asp:BoundColumn DataField="xxywps" HeaderText="信息有误批示" />
 <asp:TemplateColumn><ItemTemplate><asp:Label ID="lblsqbh1" runat="server" Visible="false" Text='<%# Eval("sqbh1") %>' /><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="查询" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="SubmittedTotalBox" runat="server" />
-<asp:TextBox ID="SubmittedCountBox" runat="server" />
-<asp:TextBox ID="ReviewTotalBox" runat="server" />
-<asp:TextBox ID="ReviewCountBox" runat="server" />
-<asp:TextBox ID="AdmissionScoreBox" runat="server" />
-<asp:TextBox ID="ResearchTotalBox" runat="server" />
-<asp:TextBox ID="ResearchCountBox" runat="server" />
-<asp:TextBox ID="ResearchScoreBox" runat="server" />
-<asp:TextBox ID="ResearchCreditBox" runat="server" />
-<asp:TextBox ID="TotalCountBox" runat="server" />
-<asp:TextBox ID="StandardTotalBox" runat="server" />
-<asp:TextBox ID="TotalCreditBox" runat="server" />
-<asp:TextBox ID="RemarkBox" runat="server" />
+笔试总分 <asp:TextBox ID="SubmittedTotalBox" runat="server" />
+笔试系数 <asp:TextBox ID="SubmittedCountBox" runat="server" />
+面试总分 <asp:TextBox ID="ReviewTotalBox" runat="server" />
+面试系数 <asp:TextBox ID="ReviewCountBox" runat="server" />
+折算分数 <asp:TextBox ID="AdmissionScoreBox" runat="server" />
+口语总分 <asp:TextBox ID="ResearchTotalBox" runat="server" />
+口语系数 <asp:TextBox ID="ResearchCountBox" runat="server" />
+口语总分 <asp:TextBox ID="ResearchScoreBox" runat="server" />
+口语系数 <asp:TextBox ID="ResearchCreditBox" runat="server" />
+听力系数 <asp:TextBox ID="TotalCountBox" runat="server" />
+备注 <asp:TextBox ID="StandardTotalBox" runat="server" />
+听力系数 <asp:TextBox ID="TotalCreditBox" runat="server" />
+备注 <asp:TextBox ID="RemarkBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
-<asp:TextBox ID="TotalScoreBox" runat="server" />
-<igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
+听力总分 <asp:TextBox ID="TotalScoreBox" runat="server" />
+出生日期 <igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:RadioButton ID="FirstOptionRadio" runat="server" />
 <asp:RadioButton ID="SecondOptionRadio" runat="server" />
-<asp:CheckBox ID="IsInterviewCheckBox" runat="server" />
-<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
-<asp:TextBox ID="SearchTextBox" runat="server" />
+推免生 <asp:CheckBox ID="IsInterviewCheckBox" runat="server" />
+考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+申请编号或姓名 <asp:TextBox ID="SearchTextBox" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:RadioButton ID="SubmittedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="NotSubmittedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="Radiobutton1" runat="server" />
 <asp:RadioButton ID="Radiobutton2" runat="server" />
 <asp:RadioButton ID="Radiobutton3" runat="server" />
-<asp:DropDownList ID="SupervisorDropDown" runat="server" AutoPostBack="true" />
+报考博导 <asp:DropDownList ID="SupervisorDropDown" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdoshtg" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdoclsd" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="FeeReceivedRadio" runat="server" AutoPostBack="true" />
@@ -56,7 +56,7 @@
 <asp:Button ID="CloseButton" runat="server" Text="材料收到" />
 <asp:Button ID="IncompleteButton" runat="server" Text="信息有误" />
 <asp:RadioButton ID="IncompleteCheckBox" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpList" runat="server" />
+审核状态 <asp:DropDownList ID="drpList" runat="server" />
 <asp:Panel ID="ResultPanel" runat="server" />
 <asp:Button ID="Button1" runat="server" Text="报名费收到" />
 <asp:RadioButton ID="AllRadio" runat="server" AutoPostBack="true" />

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="noteBox" runat="server" />
+信息有误说明 <asp:TextBox ID="noteBox" runat="server" />
 <asp:Button ID="btnSave" runat="server" Text="保存" />
 <asp:Button ID="btnClose" runat="server" Text="关闭" />
 </form>
