@@ -8,13 +8,13 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
-<asp:TextBox ID="ExamNumberBox" runat="server" />
-<asp:TextBox ID="StartExamNumberBox" runat="server" />
-<asp:TextBox ID="EndExamNumberBox" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
+录取类别 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
+考生编号 <asp:TextBox ID="ExamNumberBox" runat="server" />
+开始编号 <asp:TextBox ID="StartExamNumberBox" runat="server" />
+结束编号 <asp:TextBox ID="EndExamNumberBox" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 </form>
 </body>

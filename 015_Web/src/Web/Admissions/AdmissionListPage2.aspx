@@ -4,9 +4,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ExamTypeList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="QueryModeList" runat="server"><asp:ListItem Value="wlq">未录取</asp:ListItem><asp:ListItem Value="nlq">拟录取</asp:ListItem></asp:DropDownList>
+院系 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
+考试方式 <asp:DropDownList ID="ExamTypeList" runat="server" AutoPostBack="true" />
+查询方式 <asp:DropDownList ID="QueryModeList" runat="server"><asp:ListItem Value="wlq">未录取</asp:ListItem><asp:ListItem Value="nlq">拟录取</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="Ibselect" runat="server" AlternateText="查询" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
@@ -32,25 +32,25 @@
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton6" runat="server" CommandName="Delete" Text="取消录取" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<asp:DropDownList ID="GroupList" runat="server" AutoPostBack="true" />
+组别 <asp:DropDownList ID="GroupList" runat="server" AutoPostBack="true" />
 <asp:Label ID="GroupSummaryLabel" runat="server" />
 <asp:LinkButton ID="SubmitButton" runat="server" Text="提交" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="Dropdownlist1" runat="server" />
-<asp:DropDownList ID="Dropdownlist2" runat="server" />
-<asp:DropDownList ID="Dropdownlist3" runat="server" />
+备用列表1 <asp:DropDownList ID="Dropdownlist1" runat="server" />
+备用列表2 <asp:DropDownList ID="Dropdownlist2" runat="server" />
+备用列表3 <asp:DropDownList ID="Dropdownlist3" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="Dropdownlist4" runat="server" />
+备用列表4 <asp:DropDownList ID="Dropdownlist4" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="刷新" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="GroupLabel" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:TextBox ID="TextBox1" runat="server" />
-<asp:CheckBox ID="RankedOnlyCheckBox" runat="server" AutoPostBack="true" />
+备用文本 <asp:TextBox ID="TextBox1" runat="server" />
+只显示有排名的 <asp:CheckBox ID="RankedOnlyCheckBox" runat="server" AutoPostBack="true" />
 <asp:Label ID="AddCandidateLabel" runat="server" />
-<asp:TextBox ID="AddCandidateNumberBox" runat="server" AutoPostBack="true" />
-<asp:CheckBox ID="CheckBox1" runat="server" />
-<asp:CheckBox ID="SubmittedOnlyCheckBox" runat="server" AutoPostBack="true" />
+追加考生编号 <asp:TextBox ID="AddCandidateNumberBox" runat="server" AutoPostBack="true" />
+备用选项 <asp:CheckBox ID="CheckBox1" runat="server" />
+只显示已提交的 <asp:CheckBox ID="SubmittedOnlyCheckBox" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="追加" />
 <asp:Label ID="Label4" runat="server" />
 </form>

@@ -28,15 +28,15 @@
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="确定" /> <asp:LinkButton ID="cmdCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="Ibselect" runat="server" AlternateText="查询" />
 <asp:Label ID="ExamineeNoLabel" runat="server" />
-<asp:TextBox ID="ExamineeNoTextBox" runat="server" />
-<asp:DropDownList ID="ExamTypeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="QueryTypeDropDown" runat="server" AutoPostBack="true"><asp:ListItem Value="wlq">未录取</asp:ListItem><asp:ListItem Value="nlq">拟录取</asp:ListItem></asp:DropDownList>
+考生编号 <asp:TextBox ID="ExamineeNoTextBox" runat="server" />
+考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" AutoPostBack="true" />
+查询方式 <asp:DropDownList ID="QueryTypeDropDown" runat="server" AutoPostBack="true"><asp:ListItem Value="wlq">未录取</asp:ListItem><asp:ListItem Value="nlq">拟录取</asp:ListItem></asp:DropDownList>
 <asp:LinkButton ID="SubmitLinkButton" runat="server" Text="提交" />
-<asp:DropDownList ID="ScholarshipDropDown" runat="server" />
+奖学金 <asp:DropDownList ID="ScholarshipDropDown" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>

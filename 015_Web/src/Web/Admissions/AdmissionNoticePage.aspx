@@ -4,12 +4,12 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
-<asp:TextBox ID="ExamNoFromBox" runat="server" />
-<asp:TextBox ID="ExamNoToBox" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+录取类别 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
+开始编号 <asp:TextBox ID="ExamNoFromBox" runat="server" />
+结束编号 <asp:TextBox ID="ExamNoToBox" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />

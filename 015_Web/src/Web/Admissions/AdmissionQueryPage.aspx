@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:TextBox ID="IdNumberBox" runat="server" />
+证件号码 <asp:TextBox ID="IdNumberBox" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 </form>
 </body>

@@ -10,11 +10,11 @@
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="ExamNumberLabel" runat="server" />
-<asp:DropDownList ID="ExamMethodList" runat="server" />
-<asp:DropDownList ID="MajorList" runat="server" />
-<asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+考试方式 <asp:DropDownList ID="ExamMethodList" runat="server" />
+专业 <asp:DropDownList ID="MajorList" runat="server" />
+院系 <asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+考生编号 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
 <asp:RadioButton ID="DeliveredRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="UndeliveredRadio" runat="server" AutoPostBack="true" />
 </form>

@@ -4,11 +4,11 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image1" runat="server" alt="回复" />
-<asp:TextBox ID="CollegeReplyTextBox" runat="server" />
+院系回复 <asp:TextBox ID="CollegeReplyTextBox" runat="server" />
 <asp:RadioButton ID="YesRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="NoRadio" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />

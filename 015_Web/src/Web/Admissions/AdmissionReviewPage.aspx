@@ -4,14 +4,14 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 <input type="image" id="Image1" runat="server" alt="审核" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="10">
 <PagerStyle Visible="false" />
 <Columns>
-<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" />
 <asp:BoundColumn DataField="yxsm" HeaderText="录取院系" />
@@ -32,7 +32,7 @@
 <asp:RadioButton ID="UnadmittedRadio" runat="server" AutoPostBack="true" GroupName="lqzt" Text="未审核" />
 <asp:RadioButton ID="AdmittedRadio" runat="server" AutoPostBack="true" GroupName="lqzt" Text="已审核" />
 <asp:Label ID="lblcolor" runat="server" />
-<asp:DropDownList ID="ExamTypeDropDown" runat="server" AutoPostBack="true" />
+考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>

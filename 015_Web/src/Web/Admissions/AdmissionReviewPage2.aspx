@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:RadioButton ID="rdoys" runat="server" AutoPostBack="true" GroupName="shzt" Text="已审核" />
 <asp:ImageButton ID="Ibselect" runat="server" AlternateText="查询" />
@@ -28,11 +28,11 @@
 <asp:TemplateColumn HeaderText="录取专业"><ItemTemplate><asp:Label ID="lbllqzy" runat="server" Visible="false" Text='<%# Eval("zydm") %>' /><asp:DropDownList ID="drplqzy" runat="server" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<asp:DropDownList ID="ExamTypeList" runat="server" AutoPostBack="true" />
+考试方式 <asp:DropDownList ID="ExamTypeList" runat="server" AutoPostBack="true" />
 <asp:Button ID="ReviewButton" runat="server" Text="审核" />
 <asp:Button ID="Button1" runat="server" Text="审核统计" />
-<asp:TextBox ID="ExamNumberBox" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+考生编号 <asp:TextBox ID="ExamNumberBox" runat="server" />
+年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

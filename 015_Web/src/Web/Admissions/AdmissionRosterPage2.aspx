@@ -9,17 +9,17 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="txtksbh" runat="server" />
-<asp:TextBox ID="txtksdm" runat="server" />
-<asp:TextBox ID="txtjsdm" runat="server" />
-<asp:CheckBox ID="Chktxdz" runat="server" />
+考生编号 <asp:TextBox ID="txtksbh" runat="server" />
+开始编号 <asp:TextBox ID="txtksdm" runat="server" />
+结束编号 <asp:TextBox ID="txtjsdm" runat="server" />
+通讯地址 <asp:CheckBox ID="Chktxdz" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drplqlb" runat="server" />
-<igtxt:WebDateTimeEdit ID="txtksrq" runat="server" />
-<igtxt:WebDateTimeEdit ID="txtjsrq" runat="server" />
+专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
+录取类别 <asp:DropDownList ID="drplqlb" runat="server" />
+开始日期 <igtxt:WebDateTimeEdit ID="txtksrq" runat="server" />
+结束日期 <igtxt:WebDateTimeEdit ID="txtjsrq" runat="server" />
 </form>
 </body>
 </html>

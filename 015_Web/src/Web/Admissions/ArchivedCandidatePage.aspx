@@ -10,11 +10,11 @@
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="ExamineeNumberLabel" runat="server" />
-<asp:DropDownList ID="ExamTypeList" runat="server" />
-<asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="ExamineeNumberBox" runat="server" />
+考试方式 <asp:DropDownList ID="ExamTypeList" runat="server" />
+专业 <asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+考生编号 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <asp:RadioButton ID="ArchivedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="UnarchivedRadio" runat="server" AutoPostBack="true" />
 </form>

@@ -7,14 +7,14 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:TextBox ID="ExamNoStart" runat="server" />
-<asp:TextBox ID="ExamNoEnd" runat="server" />
-<asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorList" runat="server" />
+开始编号 <asp:TextBox ID="ExamNoStart" runat="server" />
+结束编号 <asp:TextBox ID="ExamNoEnd" runat="server" />
+院系 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorList" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<igtxt:WebDateTimeEdit ID="DispatchDate" runat="server" />
+调档日期 <igtxt:WebDateTimeEdit ID="DispatchDate" runat="server" />
 </form>
 </body>
 </html>

@@ -7,11 +7,11 @@
 <asp:Label ID="RecordTotalLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 <asp:LinkButton ID="Linkbutton1" runat="server" Text="导出照片" />
-<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+考生编号 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
 <asp:RadioButton ID="CollectedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="UncollectedRadio" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />

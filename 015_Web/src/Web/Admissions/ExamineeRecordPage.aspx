@@ -8,14 +8,14 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" />
+考生编号 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 <input type="image" id="Image1" runat="server" alt="编排学号" />
 <asp:LinkButton ID="ExportDbfButton" runat="server" Text="导出数据" />
 <asp:LinkButton ID="Linkbutton1" runat="server" Text="导出照片" />
-<asp:DropDownList ID="PhotoNamingDropDown" runat="server" />
+照片命名方式 <asp:DropDownList ID="PhotoNamingDropDown" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

@@ -9,15 +9,15 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="ExamNumberBox" runat="server" />
-<asp:TextBox ID="ExamNumberFromBox" runat="server" />
-<asp:TextBox ID="ExamNumberToBox" runat="server" />
+考生编号 <asp:TextBox ID="ExamNumberBox" runat="server" />
+开始编号 <asp:TextBox ID="ExamNumberFromBox" runat="server" />
+结束编号 <asp:TextBox ID="ExamNumberToBox" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="MajorList" runat="server" />
-<asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="AdmissionTypeList" runat="server" />
-<igtxt:WebDateTimeEdit ID="ReceiptDateEdit" runat="server" />
+专业 <asp:DropDownList ID="MajorList" runat="server" />
+院系 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+录取类别 <asp:DropDownList ID="AdmissionTypeList" runat="server" />
+调档日期 <igtxt:WebDateTimeEdit ID="ReceiptDateEdit" runat="server" />
 </form>
 </body>
 </html>

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="drpnd" runat="server" />
+年度 <asp:DropDownList ID="drpnd" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
@@ -14,9 +14,9 @@
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<asp:DropDownList ID="drpyx" runat="server" />
+院系 <asp:DropDownList ID="drpyx" runat="server" />
 <asp:LinkButton ID="Linkbutton2" runat="server" Text="生成组别" />
-<asp:TextBox ID="GroupCountBox" runat="server" />
+组别数目 <asp:TextBox ID="GroupCountBox" runat="server" />
 </form>
 </body>
 </html>

@@ -8,14 +8,14 @@
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <input type="image" id="Image1" runat="server" alt="查询" />
-<asp:TextBox ID="ExamineeNameBox" runat="server" />
-<asp:DropDownList ID="ExamMethodDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+考生编号或姓名 <asp:TextBox ID="ExamineeNameBox" runat="server" />
+考试方式 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:RadioButton ID="AcademicRadio" runat="server" />
 <asp:RadioButton ID="ProfessionalRadio" runat="server" />

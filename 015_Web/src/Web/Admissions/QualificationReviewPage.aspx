@@ -10,17 +10,17 @@
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="ExamineeNumberLabel" runat="server" />
-<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
+考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="NotRecheckedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="RecheckedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdoysh" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="TargetYearDropDown" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+转入年度 <asp:DropDownList ID="TargetYearDropDown" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
-<asp:TextBox ID="ExamineeNumberTextBox" runat="server" />
+数据文件 <input type="file" id="upFile" runat="server" />
+考生编号 <asp:TextBox ID="ExamineeNumberTextBox" runat="server" />
 </form>
 </body>
 </html>

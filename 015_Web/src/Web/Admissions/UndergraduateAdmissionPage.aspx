@@ -9,16 +9,16 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="ExamNoBox" runat="server" />
-<asp:TextBox ID="StartCodeBox" runat="server" />
-<asp:TextBox ID="EndCodeBox" runat="server" />
-<asp:CheckBox ID="MailAddressCheck" runat="server" />
+考生编号 <asp:TextBox ID="ExamNoBox" runat="server" />
+开始编号 <asp:TextBox ID="StartCodeBox" runat="server" />
+结束编号 <asp:TextBox ID="EndCodeBox" runat="server" />
+通讯地址 <asp:CheckBox ID="MailAddressCheck" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
-<igtxt:WebDateTimeEdit ID="ExamStartDate" runat="server" />
-<igtxt:WebDateTimeEdit ID="ExamEndDate" runat="server" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+录取类别 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
+开始日期 <igtxt:WebDateTimeEdit ID="ExamStartDate" runat="server" />
+结束日期 <igtxt:WebDateTimeEdit ID="ExamEndDate" runat="server" />
 <asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="UnconfirmedRadio" runat="server" AutoPostBack="true" />
 </form>

@@ -10,11 +10,11 @@
 <asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="lbksbh" runat="server" />
-<asp:DropDownList ID="drpksfs" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+考试方式 <asp:DropDownList ID="drpksfs" runat="server" />
+专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdoysh" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtksbh" runat="server" />
+考生编号 <asp:TextBox ID="txtksbh" runat="server" />
 <asp:RadioButton ID="rdowsh" runat="server" />
 </form>
 </body>

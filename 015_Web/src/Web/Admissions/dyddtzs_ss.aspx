@@ -7,15 +7,15 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:TextBox ID="ExamNoStartBox" runat="server" />
-<asp:TextBox ID="ExamNoEndBox" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+开始编号 <asp:TextBox ID="ExamNoStartBox" runat="server" />
+结束编号 <asp:TextBox ID="ExamNoEndBox" runat="server" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<igtxt:WebDateTimeEdit ID="DispatchDateBox" runat="server" />
+调档日期 <igtxt:WebDateTimeEdit ID="DispatchDateBox" runat="server" />
 </form>
 </body>
 </html>

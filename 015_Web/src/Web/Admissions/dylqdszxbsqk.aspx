@@ -6,11 +6,11 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:TextBox ID="CandidateNoBox" runat="server" />
-<asp:CheckBox ID="MailingAddressCheck" runat="server" />
+考生编号 <asp:TextBox ID="CandidateNoBox" runat="server" />
+通讯地址 <asp:CheckBox ID="MailingAddressCheck" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<igtxt:WebDateTimeEdit ID="StartDatePicker" runat="server" />
-<igtxt:WebDateTimeEdit ID="EndDatePicker" runat="server" />
+开始日期 <igtxt:WebDateTimeEdit ID="StartDatePicker" runat="server" />
+结束日期 <igtxt:WebDateTimeEdit ID="EndDatePicker" runat="server" />
 </form>
 </body>
 </html>

@@ -8,10 +8,10 @@
 <asp:Label ID="lbljlzs" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
-<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <input type="image" id="Image1" runat="server" alt="查询" />
 <uc1:SearchYxZy ID="SearchYxZy1" runat="server" />
 </form>

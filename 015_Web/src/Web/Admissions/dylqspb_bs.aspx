@@ -8,13 +8,13 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpzy" runat="server" />
-<asp:DropDownList ID="drplqlb" runat="server" />
-<asp:TextBox ID="txtksbh" runat="server" />
-<asp:TextBox ID="txtksdm" runat="server" />
-<asp:TextBox ID="txtjsdm" runat="server" />
-<asp:DropDownList ID="drprxjj" runat="server" />
+院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="drpzy" runat="server" />
+录取类别 <asp:DropDownList ID="drplqlb" runat="server" />
+考生编号 <asp:TextBox ID="txtksbh" runat="server" />
+开始编号 <asp:TextBox ID="txtksdm" runat="server" />
+结束编号 <asp:TextBox ID="txtjsdm" runat="server" />
+入学季节 <asp:DropDownList ID="drprxjj" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 </form>
 </body>

@@ -9,12 +9,12 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="ExamNoStart" runat="server" />
-<asp:TextBox ID="ExamNoEnd" runat="server" />
+开始编号 <asp:TextBox ID="ExamNoStart" runat="server" />
+结束编号 <asp:TextBox ID="ExamNoEnd" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<igtxt:WebDateTimeEdit ID="TransferDate" runat="server" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+调档日期 <igtxt:WebDateTimeEdit ID="TransferDate" runat="server" />
 </form>
 </body>
 </html>

@@ -8,11 +8,11 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <input type="image" id="Image1" runat="server" alt="查询" />
-<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpksfs" runat="server" />
-<asp:TextBox ID="txtksbhxm" runat="server" />
+年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
+考试方式 <asp:DropDownList ID="drpksfs" runat="server" />
+考生编号或姓名 <asp:TextBox ID="txtksbhxm" runat="server" />
 <asp:Label ID="lbljlzs" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />

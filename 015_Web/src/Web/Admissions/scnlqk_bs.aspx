@@ -8,8 +8,8 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:TextBox ID="txtksbh" runat="server" />
+院系 <asp:DropDownList ID="drpyx" runat="server" />
+考生编号 <asp:TextBox ID="txtksbh" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>

@@ -9,16 +9,16 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="ExamNumberBox" runat="server" />
-<asp:TextBox ID="ExamStartNumberBox" runat="server" />
-<asp:TextBox ID="ExamEndNumberBox" runat="server" />
-<asp:CheckBox ID="ShowAddressCheck" runat="server" />
+考生编号 <asp:TextBox ID="ExamNumberBox" runat="server" />
+开始编号 <asp:TextBox ID="ExamStartNumberBox" runat="server" />
+结束编号 <asp:TextBox ID="ExamEndNumberBox" runat="server" />
+通讯地址 <asp:CheckBox ID="ShowAddressCheck" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
-<igtxt:WebDateTimeEdit ID="ExamStartDateBox" runat="server" />
-<igtxt:WebDateTimeEdit ID="ExamEndDateBox" runat="server" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+录取类别 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
+开始日期 <igtxt:WebDateTimeEdit ID="ExamStartDateBox" runat="server" />
+结束日期 <igtxt:WebDateTimeEdit ID="ExamEndDateBox" runat="server" />
 <asp:RadioButton ID="ReportedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="UnreportedRadio" runat="server" AutoPostBack="true" />
 </form>
