@@ -4,28 +4,28 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn HeaderText="专业代码"><ItemTemplate><asp:Label ID="lblzydm" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"zydm") %>' /><asp:Label ID="lblyxsh" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"yxsh") %>' /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="zymc" HeaderText="专业名称" /><asp:TemplateColumn HeaderText="拟招人数"><ItemTemplate><asp:TextBox ID="txtjzgbrs" runat="server" Width="50" AutoPostBack="true" OnTextChanged="txtjzgbrs_TextChanged" Text='<%# DataBinder.Eval(Container.DataItem,"jzgbrs") %>' /></ItemTemplate></asp:TemplateColumn><asp:TemplateColumn HeaderText="外聘经费"><ItemTemplate><asp:TextBox ID="txtwpjf" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"wpjf") %>' /></ItemTemplate></asp:TemplateColumn><asp:TemplateColumn HeaderText="自筹经费"><ItemTemplate><asp:TextBox ID="txtzcjf" runat="server" Width="50" Text='<%# DataBinder.Eval(Container.DataItem,"zcjf") %>' /></ItemTemplate></asp:TemplateColumn><asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:TextBox ID="txtzsfzr" runat="server" />
-<asp:TextBox ID="txtnzsrs" runat="server" />
-<asp:TextBox ID="txtyjsms" runat="server" />
-<asp:TextBox ID="txtlxfs" runat="server" />
+招生负责人 <asp:TextBox ID="txtzsfzr" runat="server" />
+拟招生总人数 <asp:TextBox ID="txtnzsrs" runat="server" />
+研究生秘书 <asp:TextBox ID="txtyjsms" runat="server" />
+联系方式 <asp:TextBox ID="txtlxfs" runat="server" />
 <input type="image" id="btnexit" runat="server" alt="退出" />
 <input type="image" id="btsave" runat="server" alt="保存" />
-<asp:TextBox ID="txtxdjhrs" runat="server" />
-<asp:TextBox ID="txtyjzgbrs" runat="server" />
-<asp:TextBox ID="txtyzbm" runat="server" />
+下达计划人数 <asp:TextBox ID="txtxdjhrs" runat="server" />
+拟招人数 <asp:TextBox ID="txtyjzgbrs" runat="server" />
+邮政编码 <asp:TextBox ID="txtyzbm" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="txtyzbm" ErrorMessage="请正确输入邮政编码!" ValidationExpression="\d{6}" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:TextBox ID="txtnzjhnrs" runat="server" />
-<asp:TextBox ID="txttxdz" runat="server" />
-<asp:TextBox ID="txtbz" runat="server" />
-<asp:TextBox ID="txtnfsrs" runat="server" />
+拟招计划内人数 <asp:TextBox ID="txtnzjhnrs" runat="server" />
+邮寄地址 <asp:TextBox ID="txttxdz" runat="server" />
+备注 <asp:TextBox ID="txtbz" runat="server" />
+拟复试人数 <asp:TextBox ID="txtnfsrs" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:Label ID="lblSum" runat="server" />
-<asp:TextBox ID="TextBox1" runat="server" />
+<asp:TextBox ID="TextBox1" style="display:none" runat="server" />
 <input type="image" id="Image2" runat="server" alt="查询" />
 </form>
 </body>

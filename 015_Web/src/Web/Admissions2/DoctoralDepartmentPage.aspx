@@ -4,25 +4,25 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgData" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:TextBox ID="EnrollmentLeaderBox" runat="server" />
-<asp:TextBox ID="AnnualEnrollmentBox" runat="server" />
-<asp:TextBox ID="PlanNoteBox" runat="server" />
-<asp:TextBox ID="ContactMethodBox" runat="server" />
+招生负责人 <asp:TextBox ID="EnrollmentLeaderBox" runat="server" />
+拟招生总人数 <asp:TextBox ID="AnnualEnrollmentBox" runat="server" />
+研究生秘书 <asp:TextBox ID="PlanNoteBox" runat="server" />
+联系方式 <asp:TextBox ID="ContactMethodBox" runat="server" />
 <input type="image" id="btnexit" runat="server" alt="退出" />
 <input type="image" id="btsave" runat="server" alt="保存" />
-<asp:TextBox ID="NewPlanCountBox" runat="server" />
-<asp:TextBox ID="TutorCountBox" runat="server" />
-<asp:TextBox ID="PostalCodeBox" runat="server" />
+下达计划人数 <asp:TextBox ID="NewPlanCountBox" runat="server" />
+拟招人数 <asp:TextBox ID="TutorCountBox" runat="server" />
+邮政编码 <asp:TextBox ID="PostalCodeBox" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" ControlToValidate="PostalCodeBox" ErrorMessage="请正确输入邮政编码!" ValidationExpression="\d{6}" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:TextBox ID="GraduateCountBox" runat="server" />
-<asp:TextBox ID="AddressBox" runat="server" />
-<asp:TextBox ID="RemarkBox" runat="server" />
-<asp:TextBox ID="YearlyApplicantBox" runat="server" />
-<asp:TextBox ID="TextBox1" runat="server" />
+拟招计划内人数 <asp:TextBox ID="GraduateCountBox" runat="server" />
+邮寄地址 <asp:TextBox ID="AddressBox" runat="server" />
+备注 <asp:TextBox ID="RemarkBox" runat="server" />
+拟复试人数 <asp:TextBox ID="YearlyApplicantBox" runat="server" />
+<asp:TextBox ID="TextBox1" style="display:none" runat="server" />
 <asp:Label ID="lblSum" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <input type="image" id="Image2" runat="server" alt="查询" />

@@ -8,9 +8,9 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <input type="image" id="Image2" runat="server" alt="查询" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+院系 <asp:DropDownList ID="drpyx" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
 </form>
 </body>
 </html>

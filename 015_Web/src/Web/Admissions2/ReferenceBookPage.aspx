@@ -3,8 +3,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="FacultyDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+院系 <asp:DropDownList ID="FacultyDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="btnSave" runat="server" Text="保存" />

@@ -3,9 +3,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorList" runat="server" />
+年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorList" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="btnSave" runat="server" Text="保存" />

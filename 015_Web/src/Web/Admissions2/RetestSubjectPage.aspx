@@ -9,8 +9,8 @@
 <input type="image" id="Image2" runat="server" alt="查询" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+数据文件 <input type="file" id="upFile" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>
 </body>

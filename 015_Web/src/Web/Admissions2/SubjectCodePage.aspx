@@ -20,7 +20,7 @@
 </Columns>
 </asp:DataGrid>
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
+数据文件 <input type="file" id="upFile" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>
 </body>

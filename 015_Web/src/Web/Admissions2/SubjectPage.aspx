@@ -22,8 +22,8 @@
 </Columns>
 </asp:DataGrid>
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
-<asp:DropDownList ID="DropYear" runat="server" />
+数据文件 <input type="file" id="upFile" runat="server" />
+年度 <asp:DropDownList ID="DropYear" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>
 </body>

@@ -7,13 +7,13 @@
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<input type="file" id="upFile" runat="server" />
+数据文件 <input type="file" id="upFile" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<asp:DropDownList ID="DropYear" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="DropFaculty" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="DropYear" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="DropFaculty" runat="server" AutoPostBack="true" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="TxtCourseName" runat="server" />
-<asp:TextBox ID="TxtCourseCode" runat="server" />
+科目名称 <asp:TextBox ID="TxtCourseName" runat="server" />
+科目代码 <asp:TextBox ID="TxtCourseCode" runat="server" />
 <asp:Button ID="btnSave" runat="server" Text="保存" />
 </form>
 </body>

@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="DropFaculty" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="DropFaculty" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true">
 <Columns>
@@ -18,7 +18,7 @@
 </Columns>
 </asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="DropMajor" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="DropMajor" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="BtnStatistics" runat="server" Text="统计" />
 <asp:LinkButton ID="btnSave" runat="server" Text="保存" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />

@@ -3,8 +3,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpyx" runat="server" />
+年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="drpyx" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />

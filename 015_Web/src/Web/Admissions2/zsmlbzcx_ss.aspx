@@ -3,8 +3,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpyx" runat="server" />
+年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="drpyx" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:HyperLink ID="lnkExit" runat="server" />

@@ -7,10 +7,10 @@
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <input type="image" id="Image2" runat="server" alt="查询" />
-<asp:DropDownList ID="majorList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="departmentList" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="majorList" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="departmentList" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
+数据文件 <input type="file" id="upFile" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" ShowFooter="true" AllowPaging="true" PageSize="15">
 <Columns>
 <asp:TemplateColumn HeaderText="研究方向码"><ItemTemplate><asp:Label ID="lbldm1" runat="server" Visible="false" Text='<%# Eval("id") %>' /><%# Eval("yjfxm") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtdm11" runat="server" Visible="false" Text='<%# Eval("id") %>' /><asp:TextBox ID="txtdm1" runat="server" Text='<%# Eval("yjfxm") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtdm" runat="server" /></FooterTemplate></asp:TemplateColumn>

@@ -6,9 +6,9 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="drpyx" runat="server" />
+院系 <asp:DropDownList ID="drpyx" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="drpkc" runat="server" />
+考场 <asp:DropDownList ID="drpkc" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>
 </body>

@@ -4,9 +4,9 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblNum" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="ksbh" /><asp:BoundColumn DataField="xm" /><asp:BoundColumn DataField="bkyxsmc" /><asp:BoundColumn DataField="kch" /><asp:BoundColumn DataField="dydm" /><asp:BoundColumn DataField="zwh" /><asp:ButtonColumn CommandName="Update" Text="分配" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="ksbh" /><asp:BoundColumn DataField="xm" /><asp:BoundColumn DataField="bkyxsmc" /><asp:BoundColumn DataField="kch" /><asp:BoundColumn DataField="dydm" /><asp:BoundColumn DataField="zwh" /><asp:ButtonColumn CommandName="Update" Text="分配" /></Columns></asp:DataGrid>
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:TextBox ID="txtAssignNo" runat="server" />
+备用文本 <asp:TextBox ID="txtAssignNo" runat="server" />
 <asp:Button ID="btnDel1" runat="server" Text="删除" />
 <asp:Button ID="btnDelXs1" runat="server" Text="删除学生" />
 <asp:Button ID="btnAutoAssign" runat="server" Text="自动分配" />
@@ -15,20 +15,20 @@
 <asp:Label ID="roomCountLabel" runat="server" />
 <asp:RadioButton ID="rdowp" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdoyp" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtSearchRoom" runat="server" />
+考场地址 <asp:TextBox ID="txtSearchRoom" runat="server" />
 <asp:LinkButton ID="Linkbutton4" runat="server" Text="查询教室" />
 <table id="tblRoomInfo" runat="server"></table>
-<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
-<asp:CheckBox ID="chkUnit1" runat="server" AutoPostBack="true" />
-<asp:CheckBox ID="chkUnit2" runat="server" AutoPostBack="true" />
+全选 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
+一单元未安排 <asp:CheckBox ID="chkUnit1" runat="server" AutoPostBack="true" />
+二单元未安排 <asp:CheckBox ID="chkUnit2" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="txtExamNoEnd" runat="server" />
-<asp:TextBox ID="txtExamNoStart" runat="server" />
-<asp:CheckBox ID="chkPracticalCourse" runat="server" AutoPostBack="true" />
+结束编号 <asp:TextBox ID="txtExamNoEnd" runat="server" />
+开始编号 <asp:TextBox ID="txtExamNoStart" runat="server" />
+实践科目 <asp:CheckBox ID="chkPracticalCourse" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblAssignedSeatTotal" runat="server" />
 <asp:Label ID="lblSeatsRemaining" runat="server" />
-<asp:CheckBox ID="chkAllUnits" runat="server" AutoPostBack="true" />
-<asp:CheckBox ID="chkUnit3" runat="server" AutoPostBack="true" />
+全部单元未安排 <asp:CheckBox ID="chkAllUnits" runat="server" AutoPostBack="true" />
+三单元未安排 <asp:CheckBox ID="chkUnit3" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:ImageButton ID="Imagebutton3" runat="server" AlternateText="关闭" />
-<asp:TextBox ID="InvigilatorSearchBox" runat="server" />
+监考人员姓名 <asp:TextBox ID="InvigilatorSearchBox" runat="server" />
 <asp:LinkButton ID="Linkbutton4" runat="server" Text="查询" />
 <asp:DataGrid ID="InvigilatorGrid" runat="server" />
 <table id="InvigilatorTable" runat="server"></table>

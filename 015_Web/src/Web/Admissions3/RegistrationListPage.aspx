@@ -8,10 +8,10 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="SubjectDropDown" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+科目 <asp:DropDownList ID="SubjectDropDown" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:TextBox ID="RegistrationCodeBox" runat="server" />
+报名点代码 <asp:TextBox ID="RegistrationCodeBox" runat="server" />
 </form>
 </body>
 </html>

@@ -6,7 +6,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="drpyx" runat="server" />
+院系 <asp:DropDownList ID="drpyx" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 </form>
 </body>
