@@ -1,2 +1,2 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="Web.WebControl.SearchNd" %>
-<asp:DropDownList ID="drpnd" runat="server" />
+年度 <asp:DropDownList ID="drpnd" runat="server" />

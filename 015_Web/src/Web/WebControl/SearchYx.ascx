@@ -1,2 +1,2 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="Web.WebControl.SearchYx" %>
-<asp:DropDownList ID="drpyx" runat="server" />
+院系 <asp:DropDownList ID="drpyx" runat="server" />

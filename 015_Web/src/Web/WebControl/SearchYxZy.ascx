@@ -1,3 +1,3 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="Web.WebControl.SearchYxZy" %>
-<asp:DropDownList ID="drpyx" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" />
+院系 <asp:DropDownList ID="drpyx" runat="server" />
+专业 <asp:DropDownList ID="drpzy" runat="server" />

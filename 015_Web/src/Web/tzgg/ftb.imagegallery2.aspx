@@ -9,7 +9,7 @@
 <input type="hidden" id="FileToDelete" runat="server" />
 <input type="hidden" id="RootImagesFolder" runat="server" />
 <input type="hidden" id="CurrentImagesFolder" runat="server" />
-<input type="file" id="UploadFile" runat="server" />
+图片文件 <input type="file" id="UploadFile" runat="server" />
 </form>
 </body>
 </html>

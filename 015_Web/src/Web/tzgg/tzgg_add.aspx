@@ -6,13 +6,13 @@
 <body>
 <form runat="server" enctype="multipart/form-data">
 <asp:LinkButton ID="cmdAdd" runat="server" Text="发布" />
-<asp:TextBox ID="txttm" runat="server" />
-<FTB:FreeTextBox ID="txtContext" runat="server" />
+标题 <asp:TextBox ID="txttm" runat="server" />
+内容 <FTB:FreeTextBox ID="txtContext" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<input type="file" id="upFile" runat="server" />
-<asp:CheckBoxList ID="ChkListYx" runat="server" />
-<asp:CheckBox ID="ChkAll" runat="server" AutoPostBack="true" />
-<igtxt:WebDateTimeEdit ID="txtfbrq" runat="server" />
+附件 <input type="file" id="upFile" runat="server" />
+院系 <asp:CheckBoxList ID="ChkListYx" runat="server" />
+全部院系 <asp:CheckBox ID="ChkAll" runat="server" AutoPostBack="true" />
+发布日期 <igtxt:WebDateTimeEdit ID="txtfbrq" runat="server" />
 </form>
 </body>
 </html>
