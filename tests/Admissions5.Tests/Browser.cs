@@ -115,6 +115,19 @@ namespace Admissions5.Tests
 			throw new InvalidOperationException("nothing shows " + words + " on " + Url);
 		}
 
+		/// <summary>What a user finds by the name a page gives a field (the text right before it): the field's name, for
+		/// a radio or check box list the name of its first box.</summary>
+		public string Named(string words)
+		{
+			foreach (Match m in Regex.Matches(Html, "([^<>]*)<(input|select|textarea|table|span)\\b[^>]*>", RegexOptions.IgnoreCase))
+			{
+				if (WebUtility.HtmlDecode(m.Groups[1].Value).Trim() != words) continue;
+				Match field = "tablespan".Contains(m.Groups[2].Value.ToLower()) ? Regex.Match(Html.Substring(m.Index), "<input\\b[^>]*>", RegexOptions.IgnoreCase) : m;
+				return Attr(field.Value.Substring(field == m ? m.Groups[1].Length : 0), "name");
+			}
+			throw new InvalidOperationException("no field is named " + words + " on " + Url);
+		}
+
 		string Send(Uri uri, string body, string contentType)
 		{
 			for (int hop = 0; hop < 10; hop++)

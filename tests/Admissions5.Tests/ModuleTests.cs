@@ -117,7 +117,9 @@ namespace Admissions5.Tests
 
 			Browser again = new Browser(site.Host.Url(""));
 			again.Get("Web/Tmsgl/login.aspx?oid=search");
-			again.Post(new Dictionary<string, string> { { "txt_user", sqbh1 }, { "txt_password", id } }, again.Shown("登录"));
+			// The sign-in asks his application number, then his password in a password box, then 登录.
+			Assert.Matches("申请编号 <input type=\"text\"[^>]*>(?:(?!<input)[\\s\\S])*密码 <input type=\"password\"[^>]*>\\s*<input type=\"submit\"[^>]*value=\"登录\"", again.Html);
+			again.Post(new Dictionary<string, string> { { again.Named("申请编号"), sqbh1 }, { again.Named("密码"), id } }, again.Shown("登录"));
 			Assert.Contains("sqztcx.aspx", again.Url);
 			Assert.Contains("王芳", again.Html);
 			Assert.Contains(sqbh1, again.Html);
@@ -161,6 +163,8 @@ namespace Admissions5.Tests
 			Assert.Contains("保存成功", staff.Html);
 			staff.Post(new Dictionary<string, string>(), null, "btntj");
 			Assert.Matches(sqbh1 + "</td>.*王芳.*value=\"80.00\".*value=\"90.00\".*value=\"85.00\".*>85.00</span></td><td>1</td>", staff.Html);
+			// The row index and the column the score boxes hand to the code are not shown as boxes.
+			Assert.DoesNotMatch("<input(?![^>]*display:none)[^>]*value=\"(jccscj|bkzhcj|fscj)\"", staff.Html);
 			staff.Get("Web/Tmsgl/tmsnlqgl.aspx");
 			staff.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
 			string r1 = row(sqbh1);
@@ -193,11 +197,14 @@ namespace Admissions5.Tests
 		{
 			Browser student = new Browser(site.Host.Url(""));
 			student.Get("Web/Tmsgl/register.aspx");
-			student.Post(new Dictionary<string, string> { { "drpsqyx", cm[0] } }, null, "drpsqyx");
-			student.Post(new Dictionary<string, string> { { "drpbyyx", school } }, null, "drpbyyx");
-			student.Post(new Dictionary<string, string> { { "txtxm", name }, { "txtcsrq", "2003-05-01" }, { "txtzjhm", id }, { "drpxb", "2" }, { "txtxh", "09" + site.Run },
-				{ "txtbyzy", "计算机" }, { "txtbzyrs", "100" }, { "txtbzypm", "3" }, { "drpsfqhb", "0" }, { "txtlxdh", "13800000000" }, { "txtzgbm", unit },
-				{ "txtyzbm", "100871" }, { "txtzgbmtxdz", "北京" }, { "drpsqzy", cm[1] }, { "drpsblb", "0" } }, student.Shown("提交"));
+			// Filled by the names the form gives its fields, as a new applicant reads them.
+			student.Post(new Dictionary<string, string> { { student.Named("申请院系"), cm[0] } }, null, student.Named("申请院系"));
+			student.Post(new Dictionary<string, string> { { student.Named("毕业院校"), school } }, null, student.Named("毕业院校"));
+			student.Post(new Dictionary<string, string> { { student.Named("姓名"), name }, { student.Named("出生日期"), "2003-05-01" }, { student.Named("身份证号"), id },
+				{ student.Named("性别"), "2" }, { student.Named("学号"), "09" + site.Run }, { student.Named("所学专业"), "计算机" }, { student.Named("本专业人数"), "100" },
+				{ student.Named("专业排名"), "3" }, { student.Named("是否取得推免资格"), "0" }, { student.Named("联系电话"), "13800000000" }, { student.Named("推免工作主管部门"), unit },
+				{ student.Named("主管部门邮政编码"), "100871" }, { student.Named("主管部门通讯地址"), "北京" }, { student.Named("申请专业"), cm[1] },
+				{ student.Named("是否申请硕博连读"), "0" } }, student.Shown("提交"));
 			Assert.Contains("result.aspx", student.Url);
 			return System.Text.RegularExpressions.Regex.Match(student.Html, "\\b\\d{8}\\b").Value;
 		}
