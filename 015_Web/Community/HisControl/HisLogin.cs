@@ -12,7 +12,7 @@ namespace HisControl
     public static class HisLogin
     {
         /// <summary>The page the desktop opens after the sign-in.</summary>
-        public static string DefaultHtml = "UserDesk/mainFrame.aspx";
+        public static string DefaultHtml = "UserDesk/DeskTopNew.aspx";
 
         /// <summary>The sign-in page a page without a session is sent to.</summary>
         public static string LoginUrl = "~/Web/zksignin.aspx";

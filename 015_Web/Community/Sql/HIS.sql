@@ -605,13 +605,15 @@ begin
 end
 go
 
--- Before any user can act: the hospital (the pages' default 11), its first department, the first
+-- Before any user can act: the hospital (the pages' default 11), its first department (and a second one the
+-- administrator's desk may switch to), the first
 -- administrator (account admin, password admin) serving it, the flag that one hospital uses the system
 -- (ChangeAcount reads it; zksignin takes 1 when it is missing), and the subsystems the desktop opens
 -- the code names (taskListFmNew's modules with their names, under the ids their menus read the rights of),
 -- each with the administrator's row.
 insert into G_B_hospital(HospitalID, HospitalName, versions) values ('11', N'医院', '1.0');
 insert into G_B_Dept(DeptID, HospitalID, DeptName, BelongToDeptID) values ('01', '11', N'信息科', '01');
+insert into G_B_Dept(DeptID, HospitalID, DeptName, BelongToDeptID) values ('02', '11', N'门诊部', '02');
 insert into G_B_Worker(WorkerID, HospitalID, Name, DeptIDServe) values ('0001', '11', N'管理员', '01');
 insert into G_B_account(Account, HospitalID, PassWord, WorkerID) values ('admin', '11', 'admin', '0001');
 insert into G_B_flow_parameter(PName, HospitalID, PValue, PText, Module, PDisableFlag) values (N'一家医院使用标志', '11', '1', '', '', '0');

@@ -6,26 +6,13 @@
 <asp:Label ID="HospitalIDName" runat="server" />
 <asp:Label ID="Versions" runat="server" />
 <input type="hidden" id="hidHospitalCount" runat="server" />
-<select name="drpHospitalID"></select>
-<input type="text" name="ID" />
-<input type="password" name="pass" />
-<select name="ddl_Dept"></select>
+医院 <select name="drpHospitalID"></select>
+用户名 <input type="text" name="ID" />
+密码 <input type="password" name="pass" />
+科室 <select name="ddl_Dept"></select>
 <input type="submit" value="登录" />
 <p><%: strError %></p>
 </form>
-<script type="text/javascript">
-// The account typed fills its hospitals, the hospital its departments (AjaxPro: "id,name|id,name"; the departments then "#" and the worker's own).
-var f = document.getElementById("logon").elements;
-function fill(list, text) { list.options.length = 0; if (text) text.split("|").forEach(function (item) { var p = item.split(","); list.add(new Option(p[1], p[0])); }); }
-function loadDept() {
-    Web.zksignin.GetUserAsDept(f["ID"].value, f["drpHospitalID"].value, function (r) {
-        var parts = (r.value || "").split("#"), list = f["ddl_Dept"];
-        fill(list, parts[0]);
-        for (var i = 0; i < list.options.length; i++) if (list.options[i].value == (parts[1] || "").split(",")[0]) list.selectedIndex = i;
-    });
-}
-f["ID"].onchange = function () { Web.zksignin.GetUserAsHospital(f["ID"].value, function (r) { fill(f["drpHospitalID"], r.value); loadDept(); }); };
-f["drpHospitalID"].onchange = loadDept;
-</script>
+<script type="text/javascript" src="zksignin.js"></script>
 </body>
 </html>

@@ -6,12 +6,13 @@
 <asp:Label ID="HospitalIDName" runat="server" />
 <asp:Label ID="Versions" runat="server" />
 <input type="hidden" id="hidHospitalCount" runat="server" />
-<select name="drpHospitalID"></select>
-<input type="text" name="ID" />
-<input type="password" name="pass" />
-<select name="ddl_Dept"></select>
+医院 <select name="drpHospitalID"></select>
+用户名 <input type="text" name="ID" />
+密码 <input type="password" name="pass" />
+科室 <select name="ddl_Dept"></select>
 <input type="submit" value="登录" />
 <p><%: strError %></p>
 </form>
+<script type="text/javascript" src="../zksignin.js"></script>
 </body>
 </html>

@@ -1,8 +1,9 @@
 <%@ Page Language="C#" AutoEventWireup="true" Inherits="Web.UserDesk.DeskTopNew" %>
 <html>
 <head id="Head2" runat="server"></head>
-<body>
-<form runat="server">
-</form>
-</body>
+<frameset rows="150,*,50">
+<frame name="topFrame" src="top.aspx" />
+<frameset cols="400,*"><frame name="deskList" src="DeskList.aspx" /><frame name="main" src="mainContent.aspx" /></frameset>
+<frame name="bottomFrame" src="bottom.aspx" />
+</frameset>
 </html>

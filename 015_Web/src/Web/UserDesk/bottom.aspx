@@ -6,7 +6,7 @@
 <asp:ScriptManager ID="ScriptManager1" runat="server" />
 <div id="showname" runat="server"></div>
 <asp:Label ID="SeverDeptID" runat="server" />
-<asp:DropDownList ID="ddl_Dept" runat="server" OnSelectedIndexChanged="ddl_Dept_SelectedIndexChanged" />
+科室 <asp:DropDownList ID="ddl_Dept" runat="server" AutoPostBack="true" OnSelectedIndexChanged="ddl_Dept_SelectedIndexChanged" />
 <asp:HiddenField ID="hidSSOUrl" runat="server" />
 <asp:Button ID="Clear" runat="server" Text="清除缓存" OnClick="Clear_Click" />
 </form>
