@@ -86,6 +86,19 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void SearchListsTheCompanyItFetchedFromTheRegistry()
+        {
+            var v = new ModuleVisitor(site.Host);
+            v.Get("Web/WebForm/SerchQYXX.aspx");
+            v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", "3100001000001"));          // the registry's stand-in knows it
+            Assert.Contains(">示例科技有限公司</a></td><td>3100001000001</td>", v.Page);
+            v.Post("btnSerch", ("DDListTye", "0"), ("txtKey", "示例科技"));
+            Assert.Contains(">示例科技有限公司</a></td><td>3100001000001</td>", v.Page);
+            v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", "3100009999999"));          // a number it doesn't know
+            Assert.Contains("共有0条记录", v.Page);
+        }
+
+        [Fact]
         public void ApplicationSavedWithNoProjectOpens()
         {
             var v = new ModuleVisitor(site.Host);

@@ -27,20 +27,23 @@ namespace Community.Tests
             Assert.Equal("{\"value\":\"11,医院\",\"error\":null}", Ajax(v, "Web.zksignin", "GetUserAsHospital", "{\"UserName\":\"admin\"}"));
             Assert.Equal("{\"value\":\"01,信息科#01\",\"error\":null}", Ajax(v, "Web.zksignin", "GetUserAsDept", "{\"UserName\":\"admin\",\"HospitalID\":\"11\"}"));
             v.Send("Web/zksignin.aspx", "application/x-www-form-urlencoded", Encoding.UTF8.GetBytes("drpHospitalID=11&ID=admin&pass=admin&ddl_Dept=01"));
-            // The answer's script goes on to the desktop: the base it writes and the page of hidUrlFilePath.
+            // The answer's script goes on to the desk: the base it writes and the page of hidUrlFilePath.
             string desk = Regex.Match(v.Page, "location.replace\\(\"([^\"]*)\" \\+ url\\)").Groups[1].Value + Regex.Match(v.Page, "name=\"hidUrlFilePath\" value=\"([^\"]*)\"").Groups[1].Value;
-            Assert.Equal("/Web/UserDesk/mainFrame.aspx", desk);
+            Assert.Equal("/Web/UserDesk/DeskTopNew.aspx", desk);
             v.Get(desk.TrimStart('/'));
-            Assert.Equal("/Web/UserDesk/mainFrame.aspx", v.PagePath);
+            Assert.Equal("/Web/UserDesk/DeskTopNew.aspx", v.PagePath);
             return v;
         }
 
         [Fact]
-        public void AdministratorSetsTheSubsystemHisDesktopOpens()
+        public void DeskAfterSignInSetsTheDefaultSubsystemAndTheDepartment()
         {
             var v = SignIn(site);
-            v.Get("Web/UserDesk/mainFrame.aspx");
+            // The desk's frames: top (the default subsystem), DeskList (the subsystems), main (the work) and bottom (the departments).
+            foreach (var (name, page) in new[] { ("topFrame", "top.aspx"), ("deskList", "DeskList.aspx"), ("main", "mainContent.aspx"), ("bottomFrame", "bottom.aspx") })
+                Assert.Contains("<frame name=\"" + name + "\" src=\"" + page + "\"", v.Page);
             Assert.Contains("<td>Regist</td><td>门诊挂号</td><td>管理员</td>", v.Get("Web/UserDesk/DeskList.aspx"));
+            Assert.Contains("onclick=\"setDefault('Regist')\"", v.Page);                                 // its row's 设为默认 calls SetDefaultSubSys
 
             foreach (var (id, name, other) in new[] { ("Regist", "门诊挂号", "<td>Maint</td><td>系统管理</td>"), ("Maint", "系统管理", "<td>Regist</td><td>门诊挂号</td>") })
             {
@@ -57,6 +60,9 @@ namespace Community.Tests
             Assert.Equal("TRUE", v.Get("Web/UserDesk/SSOSetting.aspx?SSOUrl=" + Uri.EscapeDataString("http://127.0.0.1/sso")));
             Assert.Contains("value=\"http://127.0.0.1/sso\"", v.Get("Web/UserDesk/bottom.aspx"));
             Assert.Contains("<option selected=\"selected\" value=\"01\">信息科</option>", v.Page);
+            v.Post("$ddl_Dept", ("ddl_Dept", "02"));                                                      // another department: the list posts back
+            Assert.Contains("<option selected=\"selected\" value=\"02\">门诊部</option>", v.Page);
+            Assert.Contains("top.main.location.href='mainContent.aspx'", v.Page);
         }
 
         [Fact]
