@@ -37,7 +37,7 @@ namespace Community.Tests
                 var v = new ModuleVisitor(site.Host);
                 Assert.Contains("<span id=\"HospitalIDName\">医院</span>", v.Get("Web/Demo/" + page + ".aspx"));
                 Form(v, "Web/Demo/" + page + ".aspx", ("drpHospitalID", "11"), ("ID", "admin"), ("pass", "admin"), ("ddl_Dept", "01"));
-                Assert.Contains("value=\"UserDesk/mainFrame.aspx\"", v.Page);
+                Assert.Contains("value=\"UserDesk/DeskTopNew.aspx\"", v.Page);
                 Assert.Contains("<span id=\"defaultSubSys\">", v.Get("Web/UserDesk/top.aspx"));
             }
         }

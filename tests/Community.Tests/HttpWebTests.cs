@@ -22,7 +22,7 @@ namespace Community.Tests
             using (Stream s = request.GetRequestStream()) s.Write(form, 0, form.Length);
             Assert.Equal("/Web/zksignin.aspx", request.Address.AbsolutePath);
             using (var reader = new StreamReader(request.GetResponse().GetResponseStream(), Encoding.UTF8))
-                Assert.Contains("value=\"UserDesk/mainFrame.aspx\"", reader.ReadToEnd());
+                Assert.Contains("value=\"UserDesk/DeskTopNew.aspx\"", reader.ReadToEnd());
         }
     }
 }
