@@ -7,12 +7,12 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="FacultyList" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="FacultyList" runat="server" />
+年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-<asp:DropDownList ID="TypeList" runat="server" />
-<asp:TextBox ID="CandidateSearchBox" runat="server" />
+考生类别 <asp:DropDownList ID="TypeList" runat="server" />
+考生编号或姓名 <asp:TextBox ID="CandidateSearchBox" runat="server" />
 <asp:RadioButton ID="OptionTwoRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="OptionOneRadio" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="ScoreExportLink" runat="server" Text="导出成绩" />

@@ -3,63 +3,63 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="DepartmentDrop" runat="server" />
-<asp:DropDownList ID="MajorDrop" runat="server" />
-<asp:TextBox ID="NameBox" runat="server" />
-<asp:TextBox ID="PinyinBox" runat="server" />
-<asp:DropDownList ID="GenderDrop" runat="server" />
-<asp:TextBox ID="BirthDateBox" runat="server" />
-<asp:DropDownList ID="IdTypeDrop" runat="server" />
-<asp:TextBox ID="IdNumberBox" runat="server" />
-<asp:DropDownList ID="EthnicityDrop" runat="server" />
-<asp:DropDownList ID="HukouTypeDrop" runat="server" />
-<asp:DropDownList ID="PoliticalStatusDrop" runat="server" />
-<asp:DropDownList ID="EducationDrop" runat="server" />
-<asp:DropDownList ID="DegreeDrop" runat="server" />
-<asp:DropDownList ID="ActiveServiceDrop" runat="server" />
-<asp:DropDownList ID="ExamSourceDrop" runat="server" />
-<asp:DropDownList ID="ExamTypeDrop" runat="server" />
-<asp:DropDownList ID="ApplicantTypeDrop" runat="server" />
-<asp:DropDownList ID="GraduateCollegeDrop" runat="server" />
-<asp:TextBox ID="GraduateMajorBox" runat="server" />
-<asp:TextBox ID="GraduationDateBox" runat="server" />
-<asp:TextBox ID="HukouAddressBox" runat="server" />
-<asp:DropDownList ID="BirthProvinceDrop" runat="server" />
-<asp:TextBox ID="BirthAddressBox" runat="server" />
-<asp:DropDownList ID="drpdass" runat="server" />
-<asp:TextBox ID="ArchiveUnitBox" runat="server" />
-<asp:TextBox ID="ArchivePostcodeBox" runat="server" />
-<asp:TextBox ID="ArchiveAddressBox" runat="server" />
-<asp:TextBox ID="WorkUnitBox" runat="server" />
-<asp:TextBox ID="MailAddressBox" runat="server" />
-<asp:TextBox ID="PostcodeBox" runat="server" />
-<asp:TextBox ID="PhoneBox" runat="server" />
-<asp:TextBox ID="AwardsBox" runat="server" />
-<asp:TextBox ID="RemarkBox" runat="server" />
-<asp:DropDownList ID="ForeignLanguageDrop" runat="server" />
-<asp:TextBox ID="txtemail" runat="server" />
-<asp:DropDownList ID="PoliticsDrop" runat="server" />
-<asp:TextBox ID="RegistrationNoBox" runat="server" />
-<asp:DropDownList ID="RecommendUnitDrop" runat="server" />
-<asp:DropDownList ID="HukouProvinceDrop" runat="server" />
-<asp:DropDownList ID="ApplyCollegeDrop" runat="server" />
-<asp:TextBox ID="PoliticsScoreBox" runat="server" />
-<asp:TextBox ID="ForeignScoreBox" runat="server" />
-<asp:TextBox ID="Subject1ScoreBox" runat="server" />
-<asp:TextBox ID="Subject2ScoreBox" runat="server" />
-<asp:TextBox ID="TotalScoreBox" runat="server" />
-<asp:TextBox ID="ExtraInfoBox" runat="server" />
-<asp:DropDownList ID="RecommendMajorDrop" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="RecommendDirectionDrop" runat="server" />
+报名点 <asp:DropDownList ID="DepartmentDrop" runat="server" />
+报考专业 <asp:DropDownList ID="MajorDrop" runat="server" />
+姓名 <asp:TextBox ID="NameBox" runat="server" />
+姓名拼音 <asp:TextBox ID="PinyinBox" runat="server" />
+性别 <asp:DropDownList ID="GenderDrop" runat="server" />
+出生日期 <asp:TextBox ID="BirthDateBox" runat="server" />
+证件类型 <asp:DropDownList ID="IdTypeDrop" runat="server" />
+证件号码 <asp:TextBox ID="IdNumberBox" runat="server" />
+民族 <asp:DropDownList ID="EthnicityDrop" runat="server" />
+婚否 <asp:DropDownList ID="HukouTypeDrop" runat="server" />
+政治面貌 <asp:DropDownList ID="PoliticalStatusDrop" runat="server" />
+学历 <asp:DropDownList ID="EducationDrop" runat="server" />
+学位 <asp:DropDownList ID="DegreeDrop" runat="server" />
+现役军人 <asp:DropDownList ID="ActiveServiceDrop" runat="server" />
+考生来源 <asp:DropDownList ID="ExamSourceDrop" runat="server" />
+考试方式 <asp:DropDownList ID="ExamTypeDrop" runat="server" />
+报考类别 <asp:DropDownList ID="ApplicantTypeDrop" runat="server" />
+毕业单位 <asp:DropDownList ID="GraduateCollegeDrop" runat="server" />
+毕业专业 <asp:TextBox ID="GraduateMajorBox" runat="server" />
+毕业年月 <asp:TextBox ID="GraduationDateBox" runat="server" />
+户口所在地详细地址 <asp:TextBox ID="HukouAddressBox" runat="server" />
+出生地 <asp:DropDownList ID="BirthProvinceDrop" runat="server" />
+出生地详细地址 <asp:TextBox ID="BirthAddressBox" runat="server" />
+档案所在单位省市 <asp:DropDownList ID="drpdass" runat="server" />
+档案所在单位 <asp:TextBox ID="ArchiveUnitBox" runat="server" />
+档案所在单位邮政编码 <asp:TextBox ID="ArchivePostcodeBox" runat="server" />
+档案所在单位地址 <asp:TextBox ID="ArchiveAddressBox" runat="server" />
+学习与工作单位 <asp:TextBox ID="WorkUnitBox" runat="server" />
+通讯地址 <asp:TextBox ID="MailAddressBox" runat="server" />
+邮政编码 <asp:TextBox ID="PostcodeBox" runat="server" />
+联系电话 <asp:TextBox ID="PhoneBox" runat="server" />
+奖励处分 <asp:TextBox ID="AwardsBox" runat="server" />
+备用信息 <asp:TextBox ID="RemarkBox" runat="server" />
+外国语 <asp:DropDownList ID="ForeignLanguageDrop" runat="server" />
+电子信箱 <asp:TextBox ID="txtemail" runat="server" />
+政治理论 <asp:DropDownList ID="PoliticsDrop" runat="server" />
+报名号 <asp:TextBox ID="RegistrationNoBox" runat="server" />
+推荐单位 <asp:DropDownList ID="RecommendUnitDrop" runat="server" />
+户口所在地 <asp:DropDownList ID="HukouProvinceDrop" runat="server" />
+报考单位 <asp:DropDownList ID="ApplyCollegeDrop" runat="server" />
+政治理论成绩 <asp:TextBox ID="PoliticsScoreBox" runat="server" />
+外国语成绩 <asp:TextBox ID="ForeignScoreBox" runat="server" />
+业务课一成绩 <asp:TextBox ID="Subject1ScoreBox" runat="server" />
+业务课二成绩 <asp:TextBox ID="Subject2ScoreBox" runat="server" />
+总分 <asp:TextBox ID="TotalScoreBox" runat="server" />
+附加信息 <asp:TextBox ID="ExtraInfoBox" runat="server" />
+调剂专业 <asp:DropDownList ID="RecommendMajorDrop" runat="server" AutoPostBack="true" />
+调剂研究方向 <asp:DropDownList ID="RecommendDirectionDrop" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:DropDownList ID="RecommendCollegeDrop" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="ExamineeNumberBox" runat="server" />
+调剂院系 <asp:DropDownList ID="RecommendCollegeDrop" runat="server" AutoPostBack="true" />
+考生编号 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <asp:Label ID="RecommendExamNoLabel" runat="server" />
-<asp:TextBox ID="Subject1NameBox" runat="server" />
-<asp:TextBox ID="Subject2NameBox" runat="server" />
-<asp:TextBox ID="EducationCertBox" runat="server" />
-<asp:TextBox ID="DegreeCertBox" runat="server" />
-<asp:DropDownList ID="NativePlaceDrop" runat="server" />
+业务课一名称 <asp:TextBox ID="Subject1NameBox" runat="server" />
+业务课二名称 <asp:TextBox ID="Subject2NameBox" runat="server" />
+学历证书编号 <asp:TextBox ID="EducationCertBox" runat="server" />
+学位证书编号 <asp:TextBox ID="DegreeCertBox" runat="server" />
+籍贯所在地 <asp:DropDownList ID="NativePlaceDrop" runat="server" />
 </form>
 </body>
 </html>

@@ -6,14 +6,14 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="ddlMajor" runat="server" />
-<asp:DropDownList ID="ddlCollege" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtSearch" runat="server" />
+专业 <asp:DropDownList ID="ddlMajor" runat="server" />
+院系 <asp:DropDownList ID="ddlCollege" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
+考生编号或姓名 <asp:TextBox ID="txtSearch" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="ddlExamType" runat="server" />
-<asp:CheckBox ID="chkSel" runat="server" />
+考试方式 <asp:DropDownList ID="ddlExamType" runat="server" />
+选择 <asp:CheckBox ID="chkSel" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>
 </body>

@@ -4,23 +4,23 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="Instructions" runat="server" />
-<asp:TextBox ID="Venue" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+注意事项 <asp:TextBox ID="Instructions" runat="server" />
+复试地点 <asp:TextBox ID="Venue" runat="server" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
 <asp:ImageButton ID="btnprint" runat="server" AlternateText="打印通知" />
 <asp:ImageButton ID="btnclose" runat="server" AlternateText="关闭" />
-<asp:TextBox ID="Remarks" runat="server" />
-<asp:TextBox ID="ExamineeNumberBox" runat="server" />
+备注 <asp:TextBox ID="Remarks" runat="server" />
+考生编号或姓名 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <asp:LinkButton ID="ExportAddressLink" runat="server" Text="导出地址" />
-<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:CheckBox ID="SelectAllCheckBox" runat="server" />
+全选 <asp:CheckBox ID="SelectAllCheckBox" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:LinkButton ID="btnprint1" runat="server" Text="打印标签" />
-<asp:TextBox ID="RetestTime" runat="server" />
+复试时间 <asp:TextBox ID="RetestTime" runat="server" />
 </form>
 </body>
 </html>

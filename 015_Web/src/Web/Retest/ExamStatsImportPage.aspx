@@ -5,13 +5,13 @@
 <body>
 <form runat="server" enctype="multipart/form-data">
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<input type="file" id="upFile" runat="server" />
+导入文件 <input type="file" id="upFile" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+考生编号或姓名 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:ImageButton ID="BatchUpdateButton" runat="server" AlternateText="批量更新" />
 <asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="查看" />

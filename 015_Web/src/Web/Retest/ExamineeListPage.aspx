@@ -7,11 +7,11 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DropDownList ID="CollegeList" runat="server" />
+院系 <asp:DropDownList ID="CollegeList" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-<asp:DropDownList ID="ExamTypeList" runat="server" />
-<asp:TextBox ID="ExamineeNumberBox" runat="server" />
+考试方式 <asp:DropDownList ID="ExamTypeList" runat="server" />
+考生编号 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <asp:RadioButton ID="FilterTwoRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="FilterOneRadio" runat="server" AutoPostBack="true" />
 </form>

@@ -5,13 +5,13 @@
 <form runat="server">
 <asp:ImageButton ID="PrintXkmlButton" runat="server" AlternateText="打印按学科门类" />
 <asp:ImageButton ID="PrintCategoryButton" runat="server" AlternateText="打印按门类分院系" />
-<asp:DropDownList ID="CategoryDropDown" runat="server" />
+学科门类 <asp:DropDownList ID="CategoryDropDown" runat="server" />
 <asp:ImageButton ID="PrintYxfmlsButton" runat="server" AlternateText="打印按院系分门类" />
 <asp:ImageButton ID="PrintHxlbButton" runat="server" AlternateText="打印按院系汇总" />
 <asp:ImageButton ID="PeriodButton" runat="server" AlternateText="时段" />
 <asp:ImageButton ID="BackToSettingsButton" runat="server" AlternateText="返回设置" />
-<asp:DropDownList ID="XkmlHxlbDropDown" runat="server" />
-<asp:DropDownList ID="HxlbDropDown" runat="server" />
+学科门类划线类别 <asp:DropDownList ID="XkmlHxlbDropDown" runat="server" />
+划线类别 <asp:DropDownList ID="HxlbDropDown" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:LinkButton ID="Linkbutton1" runat="server" Text="导出按门类分院系" />
 <asp:LinkButton ID="Linkbutton2" runat="server" Text="导出按院系分门类" />

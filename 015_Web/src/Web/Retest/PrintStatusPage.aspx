@@ -7,7 +7,7 @@
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="10">
 <PagerStyle Visible="false" />
 <Columns>
-<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" ReadOnly="true" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" ReadOnly="true" />
 <asp:BoundColumn DataField="zf" HeaderText="总分" SortExpression="zf" ReadOnly="true" />
@@ -21,30 +21,30 @@
 </Columns>
 </asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="刷新" />
-<asp:DropDownList ID="drpCollege" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpMajor" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="drpCollege" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="drpMajor" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="txtPrintedPassFail" runat="server" />
-<asp:TextBox ID="txtPrintedCount" runat="server" />
-<asp:TextBox ID="txtUnprintedPassFail" runat="server" />
-<asp:TextBox ID="txtUnprintedCount" runat="server" />
-<asp:TextBox ID="txtTotalScore" runat="server" />
-<asp:TextBox ID="txtAvailPassFail" runat="server" />
-<asp:TextBox ID="txtAvailSubjects" runat="server" />
-<asp:TextBox ID="txtAvailScore" runat="server" />
-<asp:TextBox ID="txtAvailCount" runat="server" />
-<asp:TextBox ID="txtTotalSubjects" runat="server" />
-<asp:TextBox ID="txtRemarkTotal" runat="server" />
-<asp:TextBox ID="txtTotalCount" runat="server" />
-<asp:TextBox ID="txtRemark" runat="server" />
+已打印合格数 <asp:TextBox ID="txtPrintedPassFail" runat="server" />
+已打印人数 <asp:TextBox ID="txtPrintedCount" runat="server" />
+未打印合格数 <asp:TextBox ID="txtUnprintedPassFail" runat="server" />
+未打印人数 <asp:TextBox ID="txtUnprintedCount" runat="server" />
+总分 <asp:TextBox ID="txtTotalScore" runat="server" />
+可用合格数 <asp:TextBox ID="txtAvailPassFail" runat="server" />
+可用科目数 <asp:TextBox ID="txtAvailSubjects" runat="server" />
+可用分数 <asp:TextBox ID="txtAvailScore" runat="server" />
+可用人数 <asp:TextBox ID="txtAvailCount" runat="server" />
+科目总数 <asp:TextBox ID="txtTotalSubjects" runat="server" />
+备注合计 <asp:TextBox ID="txtRemarkTotal" runat="server" />
+总人数 <asp:TextBox ID="txtTotalCount" runat="server" />
+备注 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
-<asp:TextBox ID="txtTotalPassFail" runat="server" />
+合格总数 <asp:TextBox ID="txtTotalPassFail" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:TextBox ID="txtExamineeSearch" runat="server" />
-<asp:DropDownList ID="drpYear" runat="server" AutoPostBack="true" />
+考生编号或姓名 <asp:TextBox ID="txtExamineeSearch" runat="server" />
+年度 <asp:DropDownList ID="drpYear" runat="server" AutoPostBack="true" />
 <input type="image" id="Image1" runat="server" alt="查询" />
 <asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <asp:HyperLink ID="cmdExit" runat="server" />
@@ -56,7 +56,7 @@
 <asp:LinkButton ID="cmdPrintLabel3" runat="server" Text="打印标签(3个)" />
 <asp:LinkButton ID="cmdPrintExamNotice" runat="server" Text="打印通知" />
 <asp:LinkButton ID="cmdPrintScoreList" runat="server" Text="打印成绩单" />
-<asp:DropDownList ID="drpdyList" runat="server">
+打印内容 <asp:DropDownList ID="drpdyList" runat="server">
 <asp:ListItem Value="1" Text="邮寄登记表" />
 <asp:ListItem Value="2" Text="地址标签(每页8个)" />
 <asp:ListItem Value="3" Text="地址标签(每页3个)" />

@@ -17,12 +17,12 @@
 <asp:BoundColumn DataField="bkzydm" HeaderText="报考专业" />
 </Columns>
 </asp:DataGrid>
-<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <asp:LinkButton ID="linkfskmtj" runat="server" Text="复试科目统计" />
 <asp:LinkButton ID="btntj" runat="server" Text="提交" />
-<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

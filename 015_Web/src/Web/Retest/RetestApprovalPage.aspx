@@ -7,35 +7,35 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />
-<asp:DropDownList ID="drpyx" runat="server" />
+院系 <asp:DropDownList ID="drpyx" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="PhdTotalScoreTextBox" runat="server" />
-<asp:TextBox ID="PhdQuotaTextBox" runat="server" />
-<asp:TextBox ID="MasterTotalScoreTextBox" runat="server" />
-<asp:TextBox ID="MasterQuotaTextBox" runat="server" />
-<asp:TextBox ID="AdmissionMethodTextBox" runat="server" />
-<asp:TextBox ID="ResearchScoreTotalTextBox" runat="server" />
-<asp:TextBox ID="ResearchQuotaTextBox" runat="server" />
-<asp:TextBox ID="ResearchScoreTextBox" runat="server" />
-<asp:TextBox ID="ResearchCountTextBox" runat="server" />
-<asp:TextBox ID="TransferQuotaTextBox" runat="server" />
-<asp:TextBox ID="BaseTotalTextBox" runat="server" />
-<asp:TextBox ID="TransferCountTextBox" runat="server" />
-<asp:TextBox ID="RemarkTextBox" runat="server" />
+博士总分 <asp:TextBox ID="PhdTotalScoreTextBox" runat="server" />
+博士名额 <asp:TextBox ID="PhdQuotaTextBox" runat="server" />
+硕士总分 <asp:TextBox ID="MasterTotalScoreTextBox" runat="server" />
+硕士名额 <asp:TextBox ID="MasterQuotaTextBox" runat="server" />
+录取方式 <asp:TextBox ID="AdmissionMethodTextBox" runat="server" />
+科研总分 <asp:TextBox ID="ResearchScoreTotalTextBox" runat="server" />
+科研名额 <asp:TextBox ID="ResearchQuotaTextBox" runat="server" />
+科研成绩 <asp:TextBox ID="ResearchScoreTextBox" runat="server" />
+科研人数 <asp:TextBox ID="ResearchCountTextBox" runat="server" />
+调剂名额 <asp:TextBox ID="TransferQuotaTextBox" runat="server" />
+基本总数 <asp:TextBox ID="BaseTotalTextBox" runat="server" />
+调剂人数 <asp:TextBox ID="TransferCountTextBox" runat="server" />
+备注 <asp:TextBox ID="RemarkTextBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
-<asp:TextBox ID="TransferScoreTextBox" runat="server" />
+调剂分数 <asp:TextBox ID="TransferScoreTextBox" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:RadioButton ID="FirstOptionRadio" runat="server" />
 <asp:RadioButton ID="SecondOptionRadio" runat="server" />
-<asp:CheckBox ID="ExemptCheckBox" runat="server" />
-<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+免试 <asp:CheckBox ID="ExemptCheckBox" runat="server" />
+考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <input type="image" id="Image1" runat="server" alt="审核通过" />
 <asp:RadioButton ID="rdowqr" runat="server" />
 <input type="image" id="Image4" runat="server" alt="撤销审核" />
-<igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
+出生日期 <igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
 <asp:RadioButton ID="rdoysh" runat="server" />
 <asp:RadioButton ID="rdowsh" runat="server" />
 <asp:RadioButton ID="ConfirmedRadio" runat="server" />

@@ -20,36 +20,36 @@
 <input type="image" id="Image3" runat="server" alt="查询" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="SupplementTotalTextBox" runat="server" />
-<asp:TextBox ID="SupplementRatioTextBox" runat="server" />
-<asp:TextBox ID="InterviewTotalTextBox" runat="server" />
-<asp:TextBox ID="InterviewRatioTextBox" runat="server" />
-<asp:TextBox ID="GrandScoreTextBox" runat="server" />
-<asp:TextBox ID="AvailableTotalTextBox" runat="server" />
-<asp:TextBox ID="AvailableRatioTextBox" runat="server" />
-<asp:TextBox ID="AvailableScoreTextBox" runat="server" />
-<asp:TextBox ID="AvailableCoefTextBox" runat="server" />
-<asp:TextBox ID="AdmitRatioTextBox" runat="server" />
-<asp:TextBox ID="WrittenTotalTextBox" runat="server" />
-<asp:TextBox ID="AdmitCoefTextBox" runat="server" />
-<asp:TextBox ID="RemarkTextBox" runat="server" />
+补录总数 <asp:TextBox ID="SupplementTotalTextBox" runat="server" />
+补录比例 <asp:TextBox ID="SupplementRatioTextBox" runat="server" />
+面试总分 <asp:TextBox ID="InterviewTotalTextBox" runat="server" />
+面试比例 <asp:TextBox ID="InterviewRatioTextBox" runat="server" />
+总成绩 <asp:TextBox ID="GrandScoreTextBox" runat="server" />
+可用总数 <asp:TextBox ID="AvailableTotalTextBox" runat="server" />
+可用比例 <asp:TextBox ID="AvailableRatioTextBox" runat="server" />
+可用分数 <asp:TextBox ID="AvailableScoreTextBox" runat="server" />
+可用系数 <asp:TextBox ID="AvailableCoefTextBox" runat="server" />
+录取比例 <asp:TextBox ID="AdmitRatioTextBox" runat="server" />
+笔试总分 <asp:TextBox ID="WrittenTotalTextBox" runat="server" />
+录取系数 <asp:TextBox ID="AdmitCoefTextBox" runat="server" />
+备注 <asp:TextBox ID="RemarkTextBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
-<asp:TextBox ID="AdmitTotalTextBox" runat="server" />
+录取总分 <asp:TextBox ID="AdmitTotalTextBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DropDownList ID="LineCategoryList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ExamModeList" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="TextBox1" runat="server" />
+划线类别 <asp:DropDownList ID="LineCategoryList" runat="server" AutoPostBack="true" />
+考试方式 <asp:DropDownList ID="ExamModeList" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="TextBox1" style="display:none" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator1" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" Visible="false" />
 <asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
 <input type="image" id="Image4" runat="server" alt="保存标准" />
 <asp:Label ID="DeductUnitLabel" runat="server" />
-<asp:TextBox ID="DeductScoreTextBox" runat="server" />
+扣分 <asp:TextBox ID="DeductScoreTextBox" runat="server" />
 <asp:Label ID="DeductLabel" runat="server" />
 <asp:Label ID="TotalScoreLabel" runat="server" />
-<asp:TextBox ID="TotalScoreTextBox" runat="server" />
+总分 <asp:TextBox ID="TotalScoreTextBox" runat="server" />
 <asp:Label ID="EnableLabel" runat="server" />
-<asp:CheckBox ID="chksel" runat="server" AutoPostBack="true" />
+选择 <asp:CheckBox ID="chksel" runat="server" AutoPostBack="true" />
 <asp:Button ID="Button1" runat="server" Text="复试名单" />
 <uc1:SearchNd ID="SearchNd1" runat="server" />
 </form>

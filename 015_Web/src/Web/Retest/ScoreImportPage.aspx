@@ -7,13 +7,13 @@
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<input type="file" id="upFile" runat="server" />
+导入文件 <input type="file" id="upFile" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" />
+年度 <asp:DropDownList ID="drpnd" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="txtksbh" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" />
+考生编号或姓名 <asp:TextBox ID="txtksbh" runat="server" />
+院系 <asp:DropDownList ID="drpyx" runat="server" />
 </form>
 </body>
 </html>

@@ -6,18 +6,18 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="SearchTextBox" runat="server" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+考生编号或姓名 <asp:TextBox ID="SearchTextBox" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
-<asp:CheckBox ID="chkSel" runat="server" />
+考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+选择 <asp:CheckBox ID="chkSel" runat="server" />
 <asp:RadioButton ID="QualifiedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdowhg" runat="server" AutoPostBack="true" />
 <asp:Button ID="Button1" runat="server" Text="标记不合格" />
-<input type="checkbox" id="SelAll" runat="server" />
+全选 <input type="checkbox" id="SelAll" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>
 </body>

@@ -8,7 +8,7 @@
 <asp:ImageButton ID="DepartmentSetupButton" runat="server" AlternateText="院系复试标准" />
 <asp:ImageButton ID="WeightSetupButton" runat="server" AlternateText="综合成绩权重" />
 <asp:ImageButton ID="AdmissionRuleButton" runat="server" AlternateText="录取规则" />
-<asp:DropDownList ID="DepartmentDropDown" runat="server" />
+院系 <asp:DropDownList ID="DepartmentDropDown" runat="server" />
 <asp:ValidationSummary ID="valSum" runat="server" />
 </form>
 </body>

@@ -7,7 +7,7 @@
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
 <PagerStyle Visible="false" />
 <Columns>
-<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" />
 <asp:BoundColumn DataField="xsmc" HeaderText="院系" />
@@ -22,30 +22,30 @@
 </Columns>
 </asp:DataGrid>
 <asp:Label ID="lblNum" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="UndergradTotalScoreBox" runat="server" />
-<asp:TextBox ID="UndergradCountBox" runat="server" />
-<asp:TextBox ID="MasterTotalScoreBox" runat="server" />
-<asp:TextBox ID="MasterCountBox" runat="server" />
-<asp:TextBox ID="TotalAdmitScoreBox" runat="server" />
-<asp:TextBox ID="ResearchScoreSumBox" runat="server" />
-<asp:TextBox ID="ResearchCountSumBox" runat="server" />
-<asp:TextBox ID="ResearchScoreBox" runat="server" />
-<asp:TextBox ID="ResearchCountBox" runat="server" />
-<asp:TextBox ID="TotalLimitCountBox" runat="server" />
-<asp:TextBox ID="StandardTotalBox" runat="server" />
-<asp:TextBox ID="TotalCountBox" runat="server" />
-<asp:TextBox ID="StandardBox" runat="server" />
+本科总分 <asp:TextBox ID="UndergradTotalScoreBox" runat="server" />
+本科人数 <asp:TextBox ID="UndergradCountBox" runat="server" />
+硕士总分 <asp:TextBox ID="MasterTotalScoreBox" runat="server" />
+硕士人数 <asp:TextBox ID="MasterCountBox" runat="server" />
+录取总分 <asp:TextBox ID="TotalAdmitScoreBox" runat="server" />
+科研成绩合计 <asp:TextBox ID="ResearchScoreSumBox" runat="server" />
+科研人数合计 <asp:TextBox ID="ResearchCountSumBox" runat="server" />
+科研成绩 <asp:TextBox ID="ResearchScoreBox" runat="server" />
+科研人数 <asp:TextBox ID="ResearchCountBox" runat="server" />
+限额总数 <asp:TextBox ID="TotalLimitCountBox" runat="server" />
+标准总分 <asp:TextBox ID="StandardTotalBox" runat="server" />
+总人数 <asp:TextBox ID="TotalCountBox" runat="server" />
+标准 <asp:TextBox ID="StandardBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
-<asp:TextBox ID="TotalScoreBox" runat="server" />
-<asp:DropDownList ID="CollegeDropDownSecond" runat="server" />
-<asp:DropDownList ID="MajorDropDownSecond" runat="server" />
+总分 <asp:TextBox ID="TotalScoreBox" runat="server" />
+第二院系 <asp:DropDownList ID="CollegeDropDownSecond" runat="server" />
+第二专业 <asp:DropDownList ID="MajorDropDownSecond" runat="server" />
 <asp:DataGrid ID="dgData11" runat="server" />
-<asp:DropDownList ID="CollegeDropDownThird" runat="server" />
-<asp:DropDownList ID="MajorDropDownThird" runat="server" />
+第三院系 <asp:DropDownList ID="CollegeDropDownThird" runat="server" />
+第三专业 <asp:DropDownList ID="MajorDropDownThird" runat="server" />
 <asp:HyperLink ID="lnkExit1" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
@@ -53,18 +53,18 @@
 <asp:RadioButton ID="rdoSort" runat="server" />
 <asp:RadioButton ID="rdoSort1" runat="server" />
 <asp:Label ID="ExamineeNumberLabel" runat="server" />
-<asp:TextBox ID="ExamineeNumberBox" runat="server" />
+考生编号或姓名 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<input type="checkbox" id="SelAll" runat="server" />
+全选 <input type="checkbox" id="SelAll" runat="server" />
 <asp:ImageButton ID="ConfirmRetestButton" runat="server" AlternateText="确定复试" />
 <asp:ImageButton ID="CancelRetestButton" runat="server" AlternateText="取消复试" />
-<asp:DropDownList ID="ExamMethodDropDown" runat="server" />
-<asp:CheckBox ID="RetestConfirmedCheck" runat="server" />
+考试方式 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
+复试已确定 <asp:CheckBox ID="RetestConfirmedCheck" runat="server" />
 <asp:LinkButton ID="SubmitButton" runat="server" Text="提交" />
-<asp:CheckBox ID="EvaluatedCheck" runat="server" />
+破格 <asp:CheckBox ID="EvaluatedCheck" runat="server" />
 <asp:ImageButton ID="CancelEvaluationButton" runat="server" AlternateText="取消破格" />
 <asp:Label ID="RemarkLabel" runat="server" />
-<asp:TextBox ID="RemarkBox" runat="server" />
+备注 <asp:TextBox ID="RemarkBox" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 </form>
 </body>

@@ -8,26 +8,26 @@
 <input type="image" id="Image3" runat="server" alt="查询" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="BsTotalScore" runat="server" />
-<asp:TextBox ID="BsScoreCount" runat="server" />
-<asp:TextBox ID="MsTotalScore" runat="server" />
-<asp:TextBox ID="MsScoreCount" runat="server" />
-<asp:TextBox ID="EnrollmentScore" runat="server" />
-<asp:TextBox ID="ResearchTotalScore" runat="server" />
-<asp:TextBox ID="ResearchScoreSum" runat="server" />
-<asp:TextBox ID="ResearchScore" runat="server" />
-<asp:TextBox ID="ResearchScoreCount" runat="server" />
-<asp:TextBox ID="ListeningScoreSum" runat="server" />
-<asp:TextBox ID="RemarkTotal" runat="server" />
-<asp:TextBox ID="ListeningScoreCount" runat="server" />
-<asp:TextBox ID="Remark" runat="server" />
+笔试总分 <asp:TextBox ID="BsTotalScore" runat="server" />
+笔试人数 <asp:TextBox ID="BsScoreCount" runat="server" />
+面试总分 <asp:TextBox ID="MsTotalScore" runat="server" />
+面试人数 <asp:TextBox ID="MsScoreCount" runat="server" />
+录取分数 <asp:TextBox ID="EnrollmentScore" runat="server" />
+科研总分 <asp:TextBox ID="ResearchTotalScore" runat="server" />
+科研成绩合计 <asp:TextBox ID="ResearchScoreSum" runat="server" />
+科研成绩 <asp:TextBox ID="ResearchScore" runat="server" />
+科研成绩人数 <asp:TextBox ID="ResearchScoreCount" runat="server" />
+听力成绩合计 <asp:TextBox ID="ListeningScoreSum" runat="server" />
+备注合计 <asp:TextBox ID="RemarkTotal" runat="server" />
+听力人数 <asp:TextBox ID="ListeningScoreCount" runat="server" />
+备注 <asp:TextBox ID="Remark" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
-<asp:TextBox ID="ListeningTotalScore" runat="server" />
+听力总分 <asp:TextBox ID="ListeningTotalScore" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

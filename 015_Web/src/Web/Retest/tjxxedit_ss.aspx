@@ -3,65 +3,65 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="DepartmentList" runat="server" />
-<asp:DropDownList ID="MajorList" runat="server" />
-<asp:TextBox ID="NameBox" runat="server" />
-<asp:TextBox ID="PinyinBox" runat="server" />
-<asp:DropDownList ID="GenderList" runat="server" />
-<asp:TextBox ID="BirthDateBox" runat="server" />
-<asp:DropDownList ID="IdTypeList" runat="server" />
-<asp:TextBox ID="IdNumberBox" runat="server" />
-<asp:DropDownList ID="EthnicityList" runat="server" />
-<asp:DropDownList ID="HukouList" runat="server" />
-<asp:DropDownList ID="PoliticalStatusList" runat="server" />
-<asp:DropDownList ID="EducationList" runat="server" />
-<asp:DropDownList ID="DegreeList" runat="server" />
-<asp:DropDownList ID="SpecialGroupList" runat="server" />
-<asp:DropDownList ID="SourceList" runat="server" />
-<asp:DropDownList ID="ExamTypeList" runat="server" />
-<asp:DropDownList ID="ApplicantCategoryList" runat="server" />
-<asp:DropDownList ID="GraduateCollegeList" runat="server" />
-<asp:TextBox ID="GraduateMajorBox" runat="server" />
-<asp:TextBox ID="GraduationDateBox" runat="server" />
-<asp:TextBox ID="EducationCertNoBox" runat="server" />
-<asp:TextBox ID="DegreeCertNoBox" runat="server" />
-<asp:TextBox ID="HukouAddressBox" runat="server" />
-<asp:DropDownList ID="BirthProvinceList" runat="server" />
-<asp:TextBox ID="BirthAddressBox" runat="server" />
-<asp:DropDownList ID="drpdass" runat="server" />
-<asp:TextBox ID="ArchiveUnitBox" runat="server" />
-<asp:TextBox ID="ArchivePostcodeBox" runat="server" />
-<asp:TextBox ID="ArchiveAddressBox" runat="server" />
-<asp:TextBox ID="WorkUnitBox" runat="server" />
-<asp:TextBox ID="MailingAddressBox" runat="server" />
-<asp:TextBox ID="PostcodeBox" runat="server" />
-<asp:TextBox ID="PhoneBox" runat="server" />
-<asp:TextBox ID="RewardsBox" runat="server" />
-<asp:TextBox ID="RemarksBox" runat="server" />
-<asp:DropDownList ID="ForeignLanguageList" runat="server" />
-<asp:TextBox ID="PersonalNoteBox" runat="server" />
-<asp:TextBox ID="txtemail" runat="server" />
-<asp:DropDownList ID="PoliticsExamList" runat="server" />
-<asp:TextBox ID="DepartmentNoBox" runat="server" />
-<asp:DropDownList ID="SubmitCollegeList" runat="server" />
-<asp:DropDownList ID="HukouDistrictList" runat="server" />
-<asp:DropDownList ID="NativePlaceList" runat="server" />
-<asp:DropDownList ID="ApplyCollegeList" runat="server" />
-<asp:TextBox ID="PoliticsScoreBox" runat="server" />
-<asp:TextBox ID="ForeignScoreBox" runat="server" />
-<asp:TextBox ID="Subject1ScoreBox" runat="server" />
-<asp:TextBox ID="Subject2ScoreBox" runat="server" />
-<asp:TextBox ID="TotalScoreBox" runat="server" />
-<asp:TextBox ID="ExtraInfoBox" runat="server" />
-<asp:DropDownList ID="SubmitMajorList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="SubmitDirectionList" runat="server" />
+报名点 <asp:DropDownList ID="DepartmentList" runat="server" />
+报考专业 <asp:DropDownList ID="MajorList" runat="server" />
+姓名 <asp:TextBox ID="NameBox" runat="server" />
+姓名拼音 <asp:TextBox ID="PinyinBox" runat="server" />
+性别 <asp:DropDownList ID="GenderList" runat="server" />
+出生日期 <asp:TextBox ID="BirthDateBox" runat="server" />
+证件类型 <asp:DropDownList ID="IdTypeList" runat="server" />
+证件号码 <asp:TextBox ID="IdNumberBox" runat="server" />
+民族 <asp:DropDownList ID="EthnicityList" runat="server" />
+婚否 <asp:DropDownList ID="HukouList" runat="server" />
+政治面貌 <asp:DropDownList ID="PoliticalStatusList" runat="server" />
+学历 <asp:DropDownList ID="EducationList" runat="server" />
+学位 <asp:DropDownList ID="DegreeList" runat="server" />
+现役军人 <asp:DropDownList ID="SpecialGroupList" runat="server" />
+考生来源 <asp:DropDownList ID="SourceList" runat="server" />
+考试方式 <asp:DropDownList ID="ExamTypeList" runat="server" />
+报考类别 <asp:DropDownList ID="ApplicantCategoryList" runat="server" />
+毕业单位 <asp:DropDownList ID="GraduateCollegeList" runat="server" />
+毕业专业 <asp:TextBox ID="GraduateMajorBox" runat="server" />
+毕业年月 <asp:TextBox ID="GraduationDateBox" runat="server" />
+学历证书编号 <asp:TextBox ID="EducationCertNoBox" runat="server" />
+学位证书编号 <asp:TextBox ID="DegreeCertNoBox" runat="server" />
+户口所在地详细地址 <asp:TextBox ID="HukouAddressBox" runat="server" />
+出生地 <asp:DropDownList ID="BirthProvinceList" runat="server" />
+出生地详细地址 <asp:TextBox ID="BirthAddressBox" runat="server" />
+档案所在单位省市 <asp:DropDownList ID="drpdass" runat="server" />
+档案所在单位 <asp:TextBox ID="ArchiveUnitBox" runat="server" />
+档案所在单位邮政编码 <asp:TextBox ID="ArchivePostcodeBox" runat="server" />
+档案所在单位地址 <asp:TextBox ID="ArchiveAddressBox" runat="server" />
+学习与工作单位 <asp:TextBox ID="WorkUnitBox" runat="server" />
+通讯地址 <asp:TextBox ID="MailingAddressBox" runat="server" />
+邮政编码 <asp:TextBox ID="PostcodeBox" runat="server" />
+联系电话 <asp:TextBox ID="PhoneBox" runat="server" />
+奖励处分 <asp:TextBox ID="RewardsBox" runat="server" />
+备用信息 <asp:TextBox ID="RemarksBox" runat="server" />
+外国语 <asp:DropDownList ID="ForeignLanguageList" runat="server" />
+个人说明 <asp:TextBox ID="PersonalNoteBox" runat="server" />
+电子信箱 <asp:TextBox ID="txtemail" runat="server" />
+政治理论 <asp:DropDownList ID="PoliticsExamList" runat="server" />
+报名号 <asp:TextBox ID="DepartmentNoBox" runat="server" />
+调剂单位 <asp:DropDownList ID="SubmitCollegeList" runat="server" />
+户口所在地 <asp:DropDownList ID="HukouDistrictList" runat="server" />
+籍贯所在地 <asp:DropDownList ID="NativePlaceList" runat="server" />
+报考单位 <asp:DropDownList ID="ApplyCollegeList" runat="server" />
+政治理论成绩 <asp:TextBox ID="PoliticsScoreBox" runat="server" />
+外国语成绩 <asp:TextBox ID="ForeignScoreBox" runat="server" />
+业务课一成绩 <asp:TextBox ID="Subject1ScoreBox" runat="server" />
+业务课二成绩 <asp:TextBox ID="Subject2ScoreBox" runat="server" />
+总分 <asp:TextBox ID="TotalScoreBox" runat="server" />
+附加信息 <asp:TextBox ID="ExtraInfoBox" runat="server" />
+调剂专业 <asp:DropDownList ID="SubmitMajorList" runat="server" AutoPostBack="true" />
+调剂研究方向 <asp:DropDownList ID="SubmitDirectionList" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator3" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator23" runat="server" Visible="false" />
-<asp:DropDownList ID="SubmitCollegeSelectList" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="ExamNoBox" runat="server" />
+调剂院系 <asp:DropDownList ID="SubmitCollegeSelectList" runat="server" AutoPostBack="true" />
+考生编号 <asp:TextBox ID="ExamNoBox" runat="server" />
 <asp:ImageButton ID="cmdSaveExi" runat="server" AlternateText="返回" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="保存" />
 <asp:Label ID="MessageLabel" runat="server" />
@@ -77,8 +77,8 @@
 <asp:RequiredFieldValidator ID="RequiredFieldValidator7" runat="server" Visible="false" />
 <table id="FormTable" runat="server"></table>
 <table id="ReadOnlyTable" runat="server"></table>
-<asp:TextBox ID="Subject1NameBox" runat="server" />
-<asp:TextBox ID="Subject2NameBox" runat="server" />
+业务课一名称 <asp:TextBox ID="Subject1NameBox" runat="server" />
+业务课二名称 <asp:TextBox ID="Subject2NameBox" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator9" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator10" runat="server" Visible="false" />
 </form>

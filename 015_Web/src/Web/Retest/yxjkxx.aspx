@@ -6,10 +6,10 @@
 <form runat="server">
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+考生编号或姓名 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
 <asp:RadioButton ID="rdow" runat="server" />
 <asp:RadioButton ID="rdoy" runat="server" />
 </form>

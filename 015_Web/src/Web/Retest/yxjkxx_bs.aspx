@@ -6,9 +6,9 @@
 <form runat="server">
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="ExamNumberTextBox" runat="server" />
+考生编号或姓名 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
 <asp:RadioButton ID="rdow" runat="server" />
 <asp:RadioButton ID="rdoy" runat="server" />
 </form>
