@@ -8,38 +8,38 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
-<asp:TextBox ID="txtbszf" runat="server" />
-<asp:TextBox ID="txtbsxs" runat="server" />
-<asp:TextBox ID="txtmszf" runat="server" />
-<asp:TextBox ID="txtmsxs" runat="server" />
-<asp:TextBox ID="txtzsfs" runat="server" />
-<asp:TextBox ID="txtkyzff" runat="server" />
-<asp:TextBox ID="txtkyxss" runat="server" />
-<asp:TextBox ID="txtkyzf" runat="server" />
-<asp:TextBox ID="txtkyxs" runat="server" />
-<asp:TextBox ID="txttlxss" runat="server" />
-<asp:TextBox ID="txtbzz" runat="server" />
-<asp:TextBox ID="txttlxs" runat="server" />
-<asp:TextBox ID="txtbz" runat="server" />
+笔试总分 <asp:TextBox ID="txtbszf" runat="server" />
+笔试系数 <asp:TextBox ID="txtbsxs" runat="server" />
+面试总分 <asp:TextBox ID="txtmszf" runat="server" />
+面试系数 <asp:TextBox ID="txtmsxs" runat="server" />
+折算分数 <asp:TextBox ID="txtzsfs" runat="server" />
+修改口语总分 <asp:TextBox ID="txtkyzff" runat="server" />
+修改口语系数 <asp:TextBox ID="txtkyxss" runat="server" />
+口语总分 <asp:TextBox ID="txtkyzf" runat="server" />
+口语系数 <asp:TextBox ID="txtkyxs" runat="server" />
+修改听力系数 <asp:TextBox ID="txttlxss" runat="server" />
+修改备注 <asp:TextBox ID="txtbzz" runat="server" />
+听力系数 <asp:TextBox ID="txttlxs" runat="server" />
+备注 <asp:TextBox ID="txtbz" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
-<asp:TextBox ID="txttlzf" runat="server" />
+听力总分 <asp:TextBox ID="txttlzf" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:RadioButton ID="FirstRadio" runat="server" />
 <asp:RadioButton ID="SecondRadio" runat="server" />
-<asp:CheckBox ID="chksftms" runat="server" />
-<asp:DropDownList ID="drpksfs" runat="server" />
+是否推免生 <asp:CheckBox ID="chksftms" runat="server" />
+考试方式 <asp:DropDownList ID="drpksfs" runat="server" />
 <asp:RadioButton ID="Radiobutton1" runat="server" />
 <asp:RadioButton ID="Radiobutton2" runat="server" />
 <asp:RadioButton ID="Radiobutton3" runat="server" />
-<igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
+出生日期 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="txtjsdm" runat="server" />
-<asp:TextBox ID="txtksdm" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+结束考生编号 <asp:TextBox ID="txtjsdm" runat="server" />
+开始考生编号 <asp:TextBox ID="txtksdm" runat="server" />
+专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

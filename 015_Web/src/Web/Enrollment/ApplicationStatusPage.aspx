@@ -8,11 +8,11 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
-<asp:TextBox ID="ExamineeStartBox" runat="server" />
-<asp:TextBox ID="ExamineeEndBox" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+开始考生编号 <asp:TextBox ID="ExamineeStartBox" runat="server" />
+结束考生编号 <asp:TextBox ID="ExamineeEndBox" runat="server" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="RadioInfoError" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdoclsd" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdoshtg" runat="server" AutoPostBack="true" />

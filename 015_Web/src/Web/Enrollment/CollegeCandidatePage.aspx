@@ -7,11 +7,11 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="CollegeList" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeList" runat="server" />
+年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-<asp:TextBox ID="CandidateIdBox" runat="server" />
+考生编号或姓名 <asp:TextBox ID="CandidateIdBox" runat="server" />
 </form>
 </body>
 </html>

@@ -6,8 +6,8 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+院系 <asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 </form>
 </body>

@@ -7,9 +7,9 @@
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<input type="file" id="upFile" runat="server" />
+导入文件 <input type="file" id="upFile" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" />
+年度 <asp:DropDownList ID="YearList" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 </form>
 </body>

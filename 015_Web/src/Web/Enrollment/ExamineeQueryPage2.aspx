@@ -7,10 +7,10 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="RegNumberOrNameBox" runat="server" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+报名号或姓名 <asp:TextBox ID="RegNumberOrNameBox" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>

@@ -5,15 +5,15 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblNum" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" DataKeyField="bmh"><PagerStyle Visible="false" /><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="bmh" HeaderText="报名号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="xb" HeaderText="性别" /><asp:BoundColumn DataField="zjhm" HeaderText="证件号码" /><asp:BoundColumn DataField="ksbh" HeaderText="考生编号" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" DataKeyField="bmh"><PagerStyle Visible="false" /><Columns><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="bmh" HeaderText="报名号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="xb" HeaderText="性别" /><asp:BoundColumn DataField="zjhm" HeaderText="证件号码" /><asp:BoundColumn DataField="ksbh" HeaderText="考生编号" /></Columns></asp:DataGrid>
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:TextBox ID="TicketNoTextBox" runat="server" />
+准考证号 <asp:TextBox ID="TicketNoTextBox" runat="server" />
 <input type="image" id="Image2" runat="server" alt="查询" />
 <asp:Button ID="btnDel1" runat="server" Text="删除" />
 <asp:Button ID="btnDelXs1" runat="server" Text="删除学生" />
-<asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorList" runat="server" />
-<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorList" runat="server" />
+年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdotms" runat="server" GroupName="kslb" AutoPostBack="true" />
 <asp:RadioButton ID="RegularExamRadio" runat="server" GroupName="kslb" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />

@@ -7,18 +7,18 @@
 <asp:Label ID="lblNum" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoPostBack="true" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:TextBox ID="SerialNumberTextBox" runat="server" />
+流水号 <asp:TextBox ID="SerialNumberTextBox" runat="server" />
 <input type="image" id="Image2" runat="server" alt="查询" />
 <asp:Button ID="btnDel1" runat="server" Text="删除" />
 <asp:Button ID="btnDelXs1" runat="server" Text="删除学生" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:RadioButton ID="AllRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdowp" runat="server" AutoPostBack="true" />
 <input type="image" id="AutoArrangeImage" runat="server" alt="自动编排" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<input type="file" id="upFile" runat="server" />
+导入文件 <input type="file" id="upFile" runat="server" />
 <asp:ImageButton ID="Imagebutton3" runat="server" AlternateText="导入" />
 </form>
 </body>

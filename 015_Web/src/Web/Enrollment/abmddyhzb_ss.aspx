@@ -6,11 +6,11 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:CheckBox ID="chkSel" runat="server" />
+选择 <asp:CheckBox ID="chkSel" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="drpbmd" runat="server" />
+报名点 <asp:DropDownList ID="drpbmd" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>
 </body>

@@ -9,10 +9,10 @@
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="MajorList" runat="server" />
-<asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="EnrolleeSearchBox" runat="server" />
+专业 <asp:DropDownList ID="MajorList" runat="server" />
+院系 <asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
+姓名或报名号 <asp:TextBox ID="EnrolleeSearchBox" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>
 </body>

@@ -3,64 +3,64 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="DepartmentList" runat="server" />
-<asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="NameBox" runat="server" />
-<asp:TextBox ID="PinyinBox" runat="server" />
-<asp:DropDownList ID="GenderList" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
-<asp:TextBox ID="BirthDateBox" runat="server" />
-<asp:DropDownList ID="IdTypeList" runat="server" />
-<asp:TextBox ID="IdNumberBox" runat="server" />
-<asp:DropDownList ID="EthnicList" runat="server" />
-<asp:DropDownList ID="HukouList" runat="server"><asp:ListItem Value="0">未婚</asp:ListItem><asp:ListItem Value="1">已婚</asp:ListItem></asp:DropDownList>
-<asp:DropDownList ID="PoliticalStatusList" runat="server" />
-<asp:DropDownList ID="EducationList" runat="server" />
-<asp:DropDownList ID="DegreeList" runat="server" />
-<asp:DropDownList ID="ServiceStatusList" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">军队在职干部</asp:ListItem><asp:ListItem Value="2">军校学员</asp:ListItem></asp:DropDownList>
-<asp:DropDownList ID="ExamSourceList" runat="server" />
-<asp:DropDownList ID="ExamModeList" runat="server" />
-<asp:DropDownList ID="ApplicantTypeList" runat="server" />
-<asp:DropDownList ID="GraduateSchoolList" runat="server" />
-<asp:TextBox ID="GraduateMajorBox" runat="server" />
-<asp:TextBox ID="GraduationDateBox" runat="server" />
-<asp:TextBox ID="DegreeCertNoBox" runat="server" />
-<asp:TextBox ID="RegisteredAddressBox" runat="server" />
-<asp:DropDownList ID="BirthProvinceList" runat="server" />
-<asp:TextBox ID="BirthPlaceBox" runat="server" />
-<asp:DropDownList ID="drpdass" runat="server" />
-<asp:TextBox ID="ArchiveUnitBox" runat="server" />
-<asp:TextBox ID="ArchivePostcodeBox" runat="server" />
-<asp:TextBox ID="ArchiveAddressBox" runat="server" />
-<asp:TextBox ID="ExamUnitBox" runat="server" />
-<asp:TextBox ID="MailingAddressBox" runat="server" />
-<asp:TextBox ID="PostcodeBox" runat="server" />
-<asp:TextBox ID="PhoneBox" runat="server" />
-<asp:TextBox ID="RewardRecordBox" runat="server" />
-<asp:TextBox ID="RemarkBox" runat="server" />
-<asp:DropDownList ID="ForeignLangExam1List" runat="server" />
-<asp:DropDownList ID="PostExamList" runat="server" />
-<asp:DropDownList ID="ForeignLangExam2List" runat="server" />
-<asp:TextBox ID="SupplementBox" runat="server" />
+报名点 <asp:DropDownList ID="DepartmentList" runat="server" />
+报考专业 <asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
+姓名 <asp:TextBox ID="NameBox" runat="server" />
+姓名拼音 <asp:TextBox ID="PinyinBox" runat="server" />
+性别 <asp:DropDownList ID="GenderList" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
+出生日期 <asp:TextBox ID="BirthDateBox" runat="server" />
+证件类型 <asp:DropDownList ID="IdTypeList" runat="server" />
+证件号码 <asp:TextBox ID="IdNumberBox" runat="server" />
+民族 <asp:DropDownList ID="EthnicList" runat="server" />
+婚否 <asp:DropDownList ID="HukouList" runat="server"><asp:ListItem Value="0">未婚</asp:ListItem><asp:ListItem Value="1">已婚</asp:ListItem></asp:DropDownList>
+政治面貌 <asp:DropDownList ID="PoliticalStatusList" runat="server" />
+学历 <asp:DropDownList ID="EducationList" runat="server" />
+学位 <asp:DropDownList ID="DegreeList" runat="server" />
+现役军人 <asp:DropDownList ID="ServiceStatusList" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">军队在职干部</asp:ListItem><asp:ListItem Value="2">军校学员</asp:ListItem></asp:DropDownList>
+考生来源 <asp:DropDownList ID="ExamSourceList" runat="server" />
+考试方式 <asp:DropDownList ID="ExamModeList" runat="server" />
+报考类别 <asp:DropDownList ID="ApplicantTypeList" runat="server" />
+毕业单位 <asp:DropDownList ID="GraduateSchoolList" runat="server" />
+毕业专业 <asp:TextBox ID="GraduateMajorBox" runat="server" />
+毕业年月 <asp:TextBox ID="GraduationDateBox" runat="server" />
+学位证书编号 <asp:TextBox ID="DegreeCertNoBox" runat="server" />
+户口所在地详细地址 <asp:TextBox ID="RegisteredAddressBox" runat="server" />
+出生地 <asp:DropDownList ID="BirthProvinceList" runat="server" />
+出生地详细地址 <asp:TextBox ID="BirthPlaceBox" runat="server" />
+档案所在单位省市 <asp:DropDownList ID="drpdass" runat="server" />
+档案所在单位 <asp:TextBox ID="ArchiveUnitBox" runat="server" />
+档案所在单位邮政编码 <asp:TextBox ID="ArchivePostcodeBox" runat="server" />
+档案所在单位地址 <asp:TextBox ID="ArchiveAddressBox" runat="server" />
+学习与工作单位 <asp:TextBox ID="ExamUnitBox" runat="server" />
+通讯地址 <asp:TextBox ID="MailingAddressBox" runat="server" />
+邮政编码 <asp:TextBox ID="PostcodeBox" runat="server" />
+联系电话 <asp:TextBox ID="PhoneBox" runat="server" />
+奖励处分 <asp:TextBox ID="RewardRecordBox" runat="server" />
+备用信息 <asp:TextBox ID="RemarkBox" runat="server" />
+业务课一 <asp:DropDownList ID="ForeignLangExam1List" runat="server" />
+外国语 <asp:DropDownList ID="PostExamList" runat="server" />
+业务课二 <asp:DropDownList ID="ForeignLangExam2List" runat="server" />
+补充信息 <asp:TextBox ID="SupplementBox" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="保存" />
-<asp:TextBox ID="txtemail" runat="server" />
-<asp:DropDownList ID="ExamSubjectList" runat="server" />
-<asp:TextBox ID="RegistrationNoBox" runat="server" />
-<asp:DropDownList ID="HukouProvinceList" runat="server" />
-<asp:DropDownList ID="NativePlaceList" runat="server" />
-<asp:TextBox ID="ExamSubjectScoreBox" runat="server" />
-<asp:TextBox ID="PostScoreBox" runat="server" />
-<asp:TextBox ID="ForeignLang1ScoreBox" runat="server" />
-<asp:TextBox ID="ForeignLang2ScoreBox" runat="server" />
-<asp:TextBox ID="TotalScoreBox" runat="server" />
-<asp:TextBox ID="ReservedInfoBox" runat="server" />
+电子信箱 <asp:TextBox ID="txtemail" runat="server" />
+政治理论 <asp:DropDownList ID="ExamSubjectList" runat="server" />
+报名号 <asp:TextBox ID="RegistrationNoBox" runat="server" />
+户口所在地 <asp:DropDownList ID="HukouProvinceList" runat="server" />
+籍贯所在地 <asp:DropDownList ID="NativePlaceList" runat="server" />
+政治理论成绩 <asp:TextBox ID="ExamSubjectScoreBox" runat="server" />
+外国语成绩 <asp:TextBox ID="PostScoreBox" runat="server" />
+业务课一成绩 <asp:TextBox ID="ForeignLang1ScoreBox" runat="server" />
+业务课二成绩 <asp:TextBox ID="ForeignLang2ScoreBox" runat="server" />
+总分 <asp:TextBox ID="TotalScoreBox" runat="server" />
+附加信息 <asp:TextBox ID="ReservedInfoBox" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator2" runat="server" Visible="false" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator3" runat="server" Visible="false" />
 <asp:Label ID="SubmittedExamNoLabel" runat="server" />
-<asp:DropDownList ID="ResearchDirectionList" runat="server" />
-<asp:TextBox ID="ExamNoBox" runat="server" />
-<asp:DropDownList ID="AdmissionSchoolList" runat="server" AutoPostBack="true" />
+研究方向 <asp:DropDownList ID="ResearchDirectionList" runat="server" />
+考生编号 <asp:TextBox ID="ExamNoBox" runat="server" />
+院系所 <asp:DropDownList ID="AdmissionSchoolList" runat="server" AutoPostBack="true" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator4" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator2" runat="server" Visible="false" />
@@ -94,12 +94,12 @@
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator37" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator36" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator38" runat="server" Visible="false" />
-<asp:TextBox ID="EducationCertNoBox" runat="server" />
-<asp:DropDownList ID="StudyFormList" runat="server" />
-<asp:TextBox ID="TitleSerialNoBox" runat="server" />
-<asp:TextBox ID="DegreeReviewUnitBox" runat="server" />
-<asp:DropDownList ID="DegreeReviewProvinceList" runat="server" />
-<asp:TextBox ID="MobilePhoneBox" runat="server" />
+学历证书编号 <asp:TextBox ID="EducationCertNoBox" runat="server" />
+学习形式 <asp:DropDownList ID="StudyFormList" runat="server" />
+注册学号 <asp:TextBox ID="TitleSerialNoBox" runat="server" />
+定向委培单位 <asp:TextBox ID="DegreeReviewUnitBox" runat="server" />
+定向委培单位所在地 <asp:DropDownList ID="DegreeReviewProvinceList" runat="server" />
+移动电话 <asp:TextBox ID="MobilePhoneBox" runat="server" />
 <asp:ImageButton ID="cmdSaveExi" runat="server" AlternateText="返回" />
 </form>
 </body>

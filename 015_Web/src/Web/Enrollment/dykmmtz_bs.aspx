@@ -7,8 +7,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="txtkmdm1" runat="server" />
-<asp:TextBox ID="txtkmdm2" runat="server" />
+开始科目代码 <asp:TextBox ID="txtkmdm1" runat="server" />
+结束科目代码 <asp:TextBox ID="txtkmdm2" runat="server" />
 </form>
 </body>
 </html>

@@ -8,13 +8,13 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="drpksfs" runat="server" />
-<asp:TextBox ID="txtksdm" runat="server" />
-<asp:TextBox ID="txtjsdm" runat="server" />
+考试方式 <asp:DropDownList ID="drpksfs" runat="server" />
+开始考生编号 <asp:TextBox ID="txtksdm" runat="server" />
+结束考生编号 <asp:TextBox ID="txtjsdm" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="drpzy" runat="server" />
-<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drplb" runat="server" />
+专业 <asp:DropDownList ID="drpzy" runat="server" />
+院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+类别 <asp:DropDownList ID="drplb" runat="server" />
 </form>
 </body>
 </html>

@@ -8,13 +8,13 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="ExamTypeDropDown" runat="server" />
-<asp:TextBox ID="StartExamNoBox" runat="server" />
-<asp:TextBox ID="EndExamNoBox" runat="server" />
+考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
+开始考生编号 <asp:TextBox ID="StartExamNoBox" runat="server" />
+结束考生编号 <asp:TextBox ID="EndExamNoBox" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
+院系 <asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="AllRadio" runat="server" />
 <asp:RadioButton ID="ReportedRadio" runat="server" />
 <asp:RadioButton ID="RetestRadio" runat="server" />

@@ -8,7 +8,7 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 </form>
 </body>

@@ -3,16 +3,16 @@
 <head><title></title></head>
 <body>
 <form id="Form1" runat="server">
-<asp:ListBox ID="EmployeeList" runat="server" />
-<asp:ListBox ID="SelectedEmployeeList" runat="server" />
+可选地区 <asp:ListBox ID="EmployeeList" runat="server" />
+已选地区 <asp:ListBox ID="SelectedEmployeeList" runat="server" />
 <asp:Button ID="cmdAdd" runat="server" Text="选择" />
 <asp:Button ID="cmdDel" runat="server" Text="移除" />
 <asp:Label ID="Label5" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:TextBox ID="txtempid" runat="server" />
-<asp:TextBox ID="txttype" runat="server" />
-<asp:TextBox ID="txtname" runat="server" />
-<asp:DropDownList ID="RegionDropDown" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="txtempid" style="display:none" runat="server" />
+<asp:TextBox ID="txttype" style="display:none" runat="server" />
+<asp:TextBox ID="txtname" style="display:none" runat="server" />
+地区 <asp:DropDownList ID="RegionDropDown" runat="server" AutoPostBack="true" />
 <asp:Label ID="lbltitle" runat="server" />
 <asp:ImageButton ID="cmdCancel" runat="server" AlternateText="关闭" />
 </form>
