@@ -10,7 +10,7 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
-<asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="ksbh" SortExpression="ksbh" ReadOnly="true" />
 <asp:BoundColumn DataField="bmh" SortExpression="bmh" ReadOnly="true" />
 <asp:BoundColumn DataField="xm" SortExpression="xm" ReadOnly="true" />
@@ -19,12 +19,12 @@
 <asp:BoundColumn DataField="kmcj" SortExpression="kmcj" ReadOnly="true" />
 </Columns>
 </asp:DataGrid>
-<asp:TextBox ID="ExamNoBox" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
+考生编号 <asp:TextBox ID="ExamNoBox" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="查看名单" />
-<asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
+考试科目 <asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
 <asp:Button ID="CancelAbsenceButton" runat="server" Text="取消缺考" />
 <asp:Button ID="MarkAbsenceButton" runat="server" Text="标记缺考" />
 <asp:Button ID="MarkViolationButton" runat="server" Text="标记违纪" />

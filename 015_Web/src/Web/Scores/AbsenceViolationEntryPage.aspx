@@ -10,15 +10,15 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:RadioButton ID="RadioAbsence" runat="server" />
 <asp:RadioButton ID="RadioViolation" runat="server" />
-<asp:CheckBox ID="CheckAllSubjects" runat="server" AutoPostBack="true" />
-<asp:CheckBox ID="CheckForeignLanguage1" runat="server" />
-<asp:CheckBox ID="CheckForeignLanguage2" runat="server" />
-<asp:TextBox ID="TxtExamineeNo" runat="server" />
+全部科目 <asp:CheckBox ID="CheckAllSubjects" runat="server" AutoPostBack="true" />
+业务课一 <asp:CheckBox ID="CheckForeignLanguage1" runat="server" />
+业务课二 <asp:CheckBox ID="CheckForeignLanguage2" runat="server" />
+考生编号 <asp:TextBox ID="TxtExamineeNo" runat="server" />
 <asp:Button ID="BtnConfirmMark" runat="server" Text="确定标记" />
-<asp:DropDownList ID="DropCollege" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="DropMajor" runat="server" />
+院系 <asp:DropDownList ID="DropCollege" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="DropMajor" runat="server" />
 <asp:ImageButton ID="BtnMark" runat="server" AlternateText="标记" />
-<asp:CheckBox ID="CheckPoliticsSubject" runat="server" />
+外国语 <asp:CheckBox ID="CheckPoliticsSubject" runat="server" />
 <asp:RadioButton ID="RadioAll" runat="server" />
 <asp:RadioButton ID="RadioWithRecords" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />

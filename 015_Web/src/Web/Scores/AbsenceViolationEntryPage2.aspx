@@ -11,16 +11,16 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:RadioButton ID="AbsenceRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="ViolationRadio" runat="server" />
-<asp:CheckBox ID="CheckAllBox" runat="server" AutoPostBack="true" />
-<asp:CheckBox ID="ZhengzhiCheck" runat="server" />
-<asp:CheckBox ID="ForeignLanguageCheck" runat="server" />
-<asp:CheckBox ID="Elective1Check" runat="server" />
-<asp:CheckBox ID="Elective2Check" runat="server" />
-<asp:TextBox ID="ExamineeNoBox" runat="server" />
+全选 <asp:CheckBox ID="CheckAllBox" runat="server" AutoPostBack="true" />
+政治理论 <asp:CheckBox ID="ZhengzhiCheck" runat="server" />
+外国语 <asp:CheckBox ID="ForeignLanguageCheck" runat="server" />
+业务课一 <asp:CheckBox ID="Elective1Check" runat="server" />
+业务课二 <asp:CheckBox ID="Elective2Check" runat="server" />
+考生编号 <asp:TextBox ID="ExamineeNoBox" runat="server" />
 <asp:Button ID="ConfirmMarkButton" runat="server" Text="确定标记" />
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:ImageButton ID="MarkButton" runat="server" AlternateText="标记" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="查看名单" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />

@@ -8,9 +8,9 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DropDownList ID="drpkskm" runat="server" />
+考试科目 <asp:DropDownList ID="drpkskm" runat="server" />
 <asp:RadioButton ID="rdwj" runat="server" />
 <asp:RadioButton ID="rdqk" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />

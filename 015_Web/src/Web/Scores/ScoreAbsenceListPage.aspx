@@ -8,8 +8,8 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpbmd" runat="server" />
+年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
+报名点 <asp:DropDownList ID="drpbmd" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>

@@ -10,16 +10,16 @@
 <asp:TemplateColumn SortExpression="dydm"><ItemTemplate><asp:Label ID="lbldydm1" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"dydm") %>' /></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn SortExpression="kskmdm"><ItemTemplate><asp:Label ID="lblkskmdm1" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"kskmdm") %>' /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="kskmmc" SortExpression="kskmmc" ReadOnly="true" />
-<asp:TemplateColumn SortExpression="cj"><ItemTemplate><asp:Label ID="lblcj11" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"cj") %>' /></ItemTemplate><EditItemTemplate><asp:Label ID="lblcj11" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"cj") %>' /><asp:TextBox ID="txtcj1" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"cj") %>' /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="cj"><ItemTemplate><asp:Label ID="lblcj11" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"cj") %>' /></ItemTemplate><EditItemTemplate><asp:Label ID="lblcj11" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"cj") %>' />成绩 <asp:TextBox ID="txtcj1" runat="server" Text='<%# DataBinder.Eval(Container.DataItem,"cj") %>' /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="lnkEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:LinkButton ID="lnkUpdate" runat="server" CommandName="Update" Text="更新" /> <asp:LinkButton ID="lnkCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:TextBox ID="ExamineeIdTextBox" runat="server" />
+考生编号或姓名 <asp:TextBox ID="ExamineeIdTextBox" runat="server" />
 <asp:Label ID="ExamineeNameLabel" runat="server" />
 <asp:Label ID="TotalScoreLabel" runat="server" />
-<asp:DropDownList ID="YearDropDown" runat="server" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 </form>
 </body>

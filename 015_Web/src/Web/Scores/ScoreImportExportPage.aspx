@@ -9,7 +9,7 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="导出" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
+导入文件 <input type="file" id="upFile" runat="server" />
 </form>
 </body>
 </html>

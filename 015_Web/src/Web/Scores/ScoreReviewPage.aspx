@@ -12,7 +12,7 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:RadioButton ID="ScoreYesRadio" runat="server" />
 <asp:RadioButton ID="ScoreNoRadio" runat="server" />
-<asp:DropDownList ID="SubjectDropDown" runat="server" />
+考试科目 <asp:DropDownList ID="SubjectDropDown" runat="server" />
 </form>
 </body>
 </html>

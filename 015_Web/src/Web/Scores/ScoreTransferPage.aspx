@@ -8,9 +8,9 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
+考试科目 <asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="转入" />
-<asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
+年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="校验" />
 </form>
 </body>

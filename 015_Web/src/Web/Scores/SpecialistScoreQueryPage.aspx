@@ -8,12 +8,12 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="examNumberBox" runat="server" />
-<asp:DropDownList ID="subjectDropDown" runat="server" />
+考生编号 <asp:TextBox ID="examNumberBox" runat="server" />
+考试科目 <asp:DropDownList ID="subjectDropDown" runat="server" />
 <asp:Label ID="maxScoreLabel" runat="server" />
 <asp:Label ID="minScoreLabel" runat="server" />
 <asp:Label ID="averageScoreLabel" runat="server" />
-<asp:DropDownList ID="yearDropDown" runat="server" />
+年度 <asp:DropDownList ID="yearDropDown" runat="server" />
 </form>
 </body>
 </html>

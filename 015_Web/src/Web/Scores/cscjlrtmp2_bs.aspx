@@ -6,12 +6,12 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="ksbh" SortExpression="ksbh" /><asp:BoundColumn DataField="xm" SortExpression="xm" /><asp:TemplateColumn SortExpression="cj"><ItemTemplate><asp:TextBox ID="txtCJ" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "cj") %>' /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="ksbh" SortExpression="ksbh" /><asp:BoundColumn DataField="xm" SortExpression="xm" /><asp:TemplateColumn SortExpression="cj"><ItemTemplate>成绩 <asp:TextBox ID="txtCJ" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "cj") %>' /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:LinkButton ID="cmdsave" runat="server" Text="保存" />
-<asp:CheckBox ID="GvCheckBox" runat="server" />
+选择 <asp:CheckBox ID="GvCheckBox" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
+考试科目 <asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>
