@@ -8,11 +8,11 @@
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
+导入文件 <input type="file" id="upFile" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DropDownList ID="CityDropDown" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="DistrictDropDown" runat="server" />
+省市 <asp:DropDownList ID="CityDropDown" runat="server" AutoPostBack="true" />
+区县 <asp:DropDownList ID="DistrictDropDown" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 </form>
 </body>

@@ -7,9 +7,9 @@
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <input type="image" id="Image2" runat="server" alt="查询" />
-<asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
+导入文件 <input type="file" id="upFile" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" ShowFooter="true" AllowPaging="true" PageSize="15">
 <Columns>
 <asp:TemplateColumn HeaderText="专业代码"><ItemTemplate><asp:Label ID="lbldm" runat="server" Text='<%# Eval("zydm") %>' /></ItemTemplate><EditItemTemplate><asp:Label ID="lbldm1" runat="server" Text='<%# Eval("zydm") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtdm" runat="server" /></FooterTemplate></asp:TemplateColumn>

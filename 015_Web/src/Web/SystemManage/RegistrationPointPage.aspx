@@ -9,9 +9,9 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="SearchTextBox" runat="server" />
+报名点代码或名称 <asp:TextBox ID="SearchTextBox" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
+导入文件 <input type="file" id="upFile" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 </form>
 </body>

@@ -18,12 +18,12 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="MajorDropDown" runat="server" />
-<asp:DropDownList ID="TutorTypeDropDown" runat="server" />
-<asp:TextBox ID="SearchTextBox" runat="server" />
+专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
+导师类别 <asp:DropDownList ID="TutorTypeDropDown" runat="server" />
+导师编号或姓名 <asp:TextBox ID="SearchTextBox" runat="server" />
 <asp:Button ID="FetchTutorsButton" runat="server" Text="获取导师" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
+导入文件 <input type="file" id="upFile" runat="server" />
 </form>
 </body>
 </html>

@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="dropInfoClass" runat="server" />
+信息类别 <asp:DropDownList ID="dropInfoClass" runat="server" />
 <asp:Label ID="lblNum" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
@@ -18,8 +18,8 @@
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
-<asp:DropDownList ID="dropproductlist" runat="server" />
-<asp:DropDownList ID="dropspeclist" runat="server" />
+产品 <asp:DropDownList ID="dropproductlist" runat="server" />
+规格 <asp:DropDownList ID="dropspeclist" runat="server" />
 <input type="image" id="cmdQuery" runat="server" alt="查询" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />

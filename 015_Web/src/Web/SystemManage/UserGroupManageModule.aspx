@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="groupID" runat="server" />
+<asp:TextBox ID="groupID" style="display:none" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:Label ID="lbgroupcode" runat="server" />

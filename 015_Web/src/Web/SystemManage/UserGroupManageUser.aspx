@@ -5,9 +5,9 @@
 <form runat="server">
 <asp:Label ID="lbgroupcode" runat="server" />
 <asp:Label ID="lbgroupdesc" runat="server" />
-<asp:TextBox ID="groupID" runat="server" />
-<select id="msel_SelectFrom0" runat="server" multiple="true" size="10" DataTextField="username" DataValueField="userid"></select>
-<select id="msel_SelectTo0" runat="server" multiple="true" size="10" DataTextField="username" DataValueField="userid"></select>
+<asp:TextBox ID="groupID" style="display:none" runat="server" />
+可选用户 <select id="msel_SelectFrom0" runat="server" multiple="true" size="10" DataTextField="username" DataValueField="userid"></select>
+已选用户 <select id="msel_SelectTo0" runat="server" multiple="true" size="10" DataTextField="username" DataValueField="userid"></select>
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <button id="msel_AddAll0" runat="server">&gt;&gt;</button>

@@ -4,12 +4,12 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="dlistyx" runat="server" />
+院系 <asp:DropDownList ID="dlistyx" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
-<asp:DropDownList ID="UserGroupList" runat="server" />
+用户组 <asp:DropDownList ID="UserGroupList" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" DataKeyField="userid" AllowPaging="true" AllowSorting="true">
 <Columns>

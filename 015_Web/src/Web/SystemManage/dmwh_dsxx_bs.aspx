@@ -19,13 +19,13 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="txtdsbhxm" runat="server" />
+导师编号或姓名 <asp:TextBox ID="txtdsbhxm" runat="server" />
 <asp:Button ID="btnhqds" runat="server" Text="获取导师" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
+导入文件 <input type="file" id="upFile" runat="server" />
 <asp:DropDownList ID="drpcszy" runat="server" />
-<asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
+院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>
 </body>

@@ -6,7 +6,7 @@
 <asp:Label ID="lblNum" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DropDownList ID="droyjxk" runat="server" />
+一级学科 <asp:DropDownList ID="droyjxk" runat="server" />
 <input type="image" id="Image2" runat="server" alt="查询" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>

@@ -8,13 +8,13 @@
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:DataGrid ID="dgData" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
-<input type="file" id="upFile" runat="server" />
+导入文件 <input type="file" id="upFile" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="CategoryList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="DisciplineList" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="MajorList" runat="server" />
+门类 <asp:DropDownList ID="CategoryList" runat="server" AutoPostBack="true" />
+一级学科 <asp:DropDownList ID="DisciplineList" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorList" runat="server" />
 </form>
 </body>
 </html>

@@ -6,8 +6,8 @@
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
-<asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-<asp:CheckBox ID="Chkyxqy" runat="server" />
+院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
+应用于所有院系 <asp:CheckBox ID="Chkyxqy" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
 <Columns>
 <asp:TemplateColumn HeaderText="序号"><ItemTemplate><asp:Label ID="lblxh" runat="server" Text='<%# Eval("xh") %>' /></ItemTemplate></asp:TemplateColumn>
