@@ -8,7 +8,7 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-选择 <asp:CheckBox ID="chkSel" runat="server" />
+全选 <asp:CheckBox ID="chkSel" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 报名点 <asp:DropDownList ID="drpbmd" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />

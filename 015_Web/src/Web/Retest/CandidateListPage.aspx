@@ -13,7 +13,7 @@
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 考试方式 <asp:DropDownList ID="ddlExamType" runat="server" />
-选择 <asp:CheckBox ID="chkSel" runat="server" />
+全选 <asp:CheckBox ID="chkSel" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>
 </body>

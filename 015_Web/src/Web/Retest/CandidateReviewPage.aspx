@@ -42,7 +42,7 @@
 审核意见 <asp:TextBox ID="ReviewOpinionBox" runat="server" />
 <asp:ImageButton ID="ApproveButton" runat="server" AlternateText="审核通过" />
 <asp:ImageButton ID="RevokeButton" runat="server" AlternateText="撤消" />
-选择 <asp:CheckBox ID="chksel" runat="server" />
+按院系复试标准审核 <asp:CheckBox ID="chksel" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

@@ -64,7 +64,7 @@
 <asp:ImageButton ID="btnqxpgbj" runat="server" AlternateText="取消破格" />
 破格复试理由 <asp:TextBox ID="txtzbyj" runat="server" />
 <asp:Label ID="lblzbyj" runat="server" />
-选择 <asp:CheckBox ID="chksel" runat="server" />
+全部查询结果 <asp:CheckBox ID="chksel" runat="server" />
 <uc1:SearchNd ID="SearchNd2" runat="server" />
 </form>
 </body>

@@ -18,7 +18,7 @@
 考试方式 <asp:DropDownList ID="ExamModeDropDown" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-选择 <asp:CheckBox ID="chkSel" runat="server" />
+全选 <asp:CheckBox ID="chkSel" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:LinkButton ID="btnprint1" runat="server" Text="打印标签" />
 复试时间 <asp:TextBox ID="RetestTimeBox" runat="server" />

@@ -60,7 +60,7 @@
 考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 已破格 <asp:CheckBox ID="ReviewedCheck" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />
-选择 <asp:CheckBox ID="chksel" runat="server" />
+按院系复试标准审核 <asp:CheckBox ID="chksel" runat="server" />
 <uc1:SearchNd ID="SearchNd2" runat="server" />
 </form>
 </body>

@@ -44,12 +44,12 @@
 <asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
 <input type="image" id="Image4" runat="server" alt="保存标准" />
 <asp:Label ID="DeductUnitLabel" runat="server" />
-扣分 <asp:TextBox ID="DeductScoreTextBox" runat="server" />
+单科可低分数 <asp:TextBox ID="DeductScoreTextBox" runat="server" />
 <asp:Label ID="DeductLabel" runat="server" />
 <asp:Label ID="TotalScoreLabel" runat="server" />
-总分 <asp:TextBox ID="TotalScoreTextBox" runat="server" />
+超出总分线分数 <asp:TextBox ID="TotalScoreTextBox" runat="server" />
 <asp:Label ID="EnableLabel" runat="server" />
-选择 <asp:CheckBox ID="chksel" runat="server" AutoPostBack="true" />
+扣分规则 <asp:CheckBox ID="chksel" runat="server" AutoPostBack="true" />
 <asp:Button ID="Button1" runat="server" Text="复试名单" />
 <uc1:SearchNd ID="SearchNd1" runat="server" />
 </form>

@@ -32,12 +32,12 @@
 <asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
 <input type="image" id="Image4" runat="server" alt="保存标准" />
 <asp:Label ID="lbl4" runat="server" />
-单科线 <asp:TextBox ID="txtdkj" runat="server" />
+单科可低分数 <asp:TextBox ID="txtdkj" runat="server" />
 <asp:Label ID="lbl3" runat="server" />
 <asp:Label ID="lbl2" runat="server" />
-总分线 <asp:TextBox ID="txtzfc" runat="server" />
+超出总分线分数 <asp:TextBox ID="txtzfc" runat="server" />
 <asp:Label ID="lbl1" runat="server" />
-选择 <asp:CheckBox ID="chksel" runat="server" AutoPostBack="true" />
+扣分规则 <asp:CheckBox ID="chksel" runat="server" AutoPostBack="true" />
 <uc1:SearchNd ID="SearchNd1" runat="server" />
 </form>
 </body>

@@ -49,7 +49,7 @@
 <asp:ImageButton ID="ConfirmPassButton" runat="server" AlternateText="审核通过" />
 <asp:ImageButton ID="ConfirmCancelButton" runat="server" AlternateText="取消审核" />
 <asp:TextBox ID="TextBox1" style="display:none" runat="server" />
-选择 <asp:CheckBox ID="RowSelectCheck" runat="server" />
+作废标志 <asp:CheckBox ID="RowSelectCheck" runat="server" />
 院系意见 <asp:TextBox ID="CollegeOpinionBox" runat="server" />
 <asp:RadioButton ID="UnreviewedRadio" runat="server" AutoPostBack="true" GroupName="shzt" Text="未审核" Checked="true" />
 <asp:RadioButton ID="VoidedRadio" runat="server" AutoPostBack="true" GroupName="shzt" Text="已作废" />

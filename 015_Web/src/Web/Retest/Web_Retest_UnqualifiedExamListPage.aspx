@@ -13,7 +13,7 @@
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
-选择 <asp:CheckBox ID="chkSel" runat="server" />
+全选 <asp:CheckBox ID="chkSel" runat="server" />
 <asp:RadioButton ID="QualifiedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rdowhg" runat="server" AutoPostBack="true" />
 <asp:Button ID="Button1" runat="server" Text="标记不合格" />

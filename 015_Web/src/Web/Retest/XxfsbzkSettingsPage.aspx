@@ -40,10 +40,10 @@
 <asp:ImageButton ID="btnSave" runat="server" AlternateText="保存" />
 <input type="image" id="Image4" runat="server" alt="划线" />
 <asp:Label ID="FourthLabel" runat="server" />
-单科线 <asp:TextBox ID="txtdkj" runat="server" />
+单科可低分数 <asp:TextBox ID="txtdkj" runat="server" />
 <asp:Label ID="ThirdLabel" runat="server" />
 <asp:Label ID="SecondLabel" runat="server" />
-总分线 <asp:TextBox ID="txtzfc" runat="server" />
+超出总分线分数 <asp:TextBox ID="txtzfc" runat="server" />
 <asp:Label ID="FirstLabel" runat="server" />
 划线类别 <asp:DropDownList ID="drphxlb" runat="server" AutoPostBack="true" />
 学科门类 <asp:DropDownList ID="drpxkml" runat="server" AutoPostBack="true" />
@@ -55,7 +55,7 @@
 业务课二成绩 <asp:TextBox ID="txtywk2cj" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-选择 <asp:CheckBox ID="chksel" runat="server" />
+扣分规则 <asp:CheckBox ID="chksel" runat="server" />
 </form>
 </body>
 </html>

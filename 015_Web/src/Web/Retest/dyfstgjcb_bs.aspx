@@ -12,7 +12,7 @@
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 考试方式 <asp:DropDownList ID="ddlExamType" runat="server" />
-选择 <asp:CheckBox ID="chkSel" runat="server" />
+全选 <asp:CheckBox ID="chkSel" runat="server" />
 打印无效考生 <asp:CheckBox ID="chkse1l" runat="server" />
 备注 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />

@@ -52,7 +52,7 @@
 <asp:TextBox ID="TextBox1" style="display:none" runat="server" />
 审核意见 <asp:TextBox ID="ReviewOpinionBox" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
-选择 <asp:CheckBox ID="chksel" runat="server" />
+按院系复试标准审核 <asp:CheckBox ID="chksel" runat="server" />
 <asp:LinkButton ID="RetestListButton" runat="server" Text="打印清单" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 全选 <input type="checkbox" id="SelAll" runat="server" />

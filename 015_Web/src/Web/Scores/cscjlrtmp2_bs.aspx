@@ -8,7 +8,7 @@
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgData" runat="server" AllowSorting="true" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="ksbh" SortExpression="ksbh" /><asp:BoundColumn DataField="xm" SortExpression="xm" /><asp:TemplateColumn SortExpression="cj"><ItemTemplate>成绩 <asp:TextBox ID="txtCJ" runat="server" Text='<%# DataBinder.Eval(Container.DataItem, "cj") %>' /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:LinkButton ID="cmdsave" runat="server" Text="保存" />
-选择 <asp:CheckBox ID="GvCheckBox" runat="server" />
+全选 <asp:CheckBox ID="GvCheckBox" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 考试科目 <asp:DropDownList ID="SubjectDropDown" runat="server" AutoPostBack="true" />

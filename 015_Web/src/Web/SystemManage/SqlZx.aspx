@@ -26,7 +26,7 @@
 <asp:HyperLink ID="cmdExit" runat="server" />
 <input type="image" id="Image1" runat="server" alt="查询" />
 <asp:TextBox ID="TextBox1" style="display:none" runat="server" />
-选择 <asp:CheckBox ID="chkSel" runat="server" />
+全选 <asp:CheckBox ID="chkSel" runat="server" />
 <asp:ImageButton ID="btnqdfs" runat="server" AlternateText="执行" />
 SQL语句 <asp:TextBox ID="txtsqlyj" runat="server" />
 查询语句 <asp:TextBox ID="txtSqlCxyj" runat="server" />
