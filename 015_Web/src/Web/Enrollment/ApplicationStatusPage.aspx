@@ -13,11 +13,11 @@
 结束考生编号 <asp:TextBox ID="ExamineeEndBox" runat="server" />
 专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
 院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="RadioInfoError" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdoclsd" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdoshtg" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="RadioNotSubmitted" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="RadioSubmitted" runat="server" AutoPostBack="true" />
+信息有误 <asp:RadioButton ID="RadioInfoError" runat="server" AutoPostBack="true" />
+材料收到 <asp:RadioButton ID="rdoclsd" runat="server" AutoPostBack="true" />
+审核通过 <asp:RadioButton ID="rdoshtg" runat="server" AutoPostBack="true" />
+未提交 <asp:RadioButton ID="RadioNotSubmitted" runat="server" AutoPostBack="true" />
+已提交 <asp:RadioButton ID="RadioSubmitted" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -14,19 +14,19 @@
 院系 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 专业 <asp:DropDownList ID="MajorList" runat="server" />
 年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdotms" runat="server" GroupName="kslb" AutoPostBack="true" />
-<asp:RadioButton ID="RegularExamRadio" runat="server" GroupName="kslb" AutoPostBack="true" />
+推免生 <asp:RadioButton ID="rdotms" runat="server" GroupName="kslb" AutoPostBack="true" />
+统考生 <asp:RadioButton ID="RegularExamRadio" runat="server" GroupName="kslb" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="NumberLabel" runat="server" />
-<asp:RadioButton ID="NumberingOneRadio" runat="server" GroupName="bmgz" />
-<asp:RadioButton ID="NumberingTwoRadio" runat="server" GroupName="bmgz" />
+编号规则一 <asp:RadioButton ID="NumberingOneRadio" runat="server" GroupName="bmgz" />
+编号规则二 <asp:RadioButton ID="NumberingTwoRadio" runat="server" GroupName="bmgz" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:RadioButton ID="AllRadio" runat="server" GroupName="lb" />
-<asp:RadioButton ID="rdowp" runat="server" GroupName="lb" />
-<asp:RadioButton ID="SortOption1Radio" runat="server" GroupName="pxfs" />
-<asp:RadioButton ID="SortOption2Radio" runat="server" GroupName="pxfs" />
-<asp:RadioButton ID="SortOption3Radio" runat="server" GroupName="pxfs" />
+全部 <asp:RadioButton ID="AllRadio" runat="server" GroupName="lb" />
+未编号 <asp:RadioButton ID="rdowp" runat="server" GroupName="lb" />
+按院系专业姓名排序 <asp:RadioButton ID="SortOption1Radio" runat="server" GroupName="pxfs" />
+按院系专业报名点姓名排序 <asp:RadioButton ID="SortOption2Radio" runat="server" GroupName="pxfs" />
+按报名点院系专业姓名排序 <asp:RadioButton ID="SortOption3Radio" runat="server" GroupName="pxfs" />
 <input type="image" id="ReprintButton" runat="server" alt="重新编排" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>

@@ -14,8 +14,8 @@
 院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:RadioButton ID="AllRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdowp" runat="server" AutoPostBack="true" />
+全部 <asp:RadioButton ID="AllRadio" runat="server" AutoPostBack="true" />
+未编号 <asp:RadioButton ID="rdowp" runat="server" AutoPostBack="true" />
 <input type="image" id="AutoArrangeImage" runat="server" alt="自动编排" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 导入文件 <input type="file" id="upFile" runat="server" />

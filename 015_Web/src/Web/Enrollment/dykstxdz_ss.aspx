@@ -15,10 +15,10 @@
 专业 <asp:DropDownList ID="MajorDropDown" runat="server" />
 院系 <asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
 年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="AllRadio" runat="server" />
-<asp:RadioButton ID="ReportedRadio" runat="server" />
-<asp:RadioButton ID="RetestRadio" runat="server" />
-<asp:RadioButton ID="AdmittedRadio" runat="server" />
+全部 <asp:RadioButton ID="AllRadio" runat="server" />
+上线 <asp:RadioButton ID="ReportedRadio" runat="server" />
+复试 <asp:RadioButton ID="RetestRadio" runat="server" />
+录取 <asp:RadioButton ID="AdmittedRadio" runat="server" />
 </form>
 </body>
 </html>

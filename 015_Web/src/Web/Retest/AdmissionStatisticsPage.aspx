@@ -28,8 +28,8 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-<asp:RadioButton ID="rdbxs" runat="server" />
-<asp:RadioButton ID="rdbzyxw" runat="server" />
+学术型 <asp:RadioButton ID="rdbxs" runat="server" />
+专业学位 <asp:RadioButton ID="rdbzyxw" runat="server" />
 年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 </form>
 </body>

@@ -36,9 +36,9 @@
 <asp:HyperLink ID="cmdExit" runat="server" />
 <asp:Button ID="ConfirmButton" runat="server" Text="确定" />
 <asp:Button ID="CancelButton" runat="server" Text="取消" />
-<asp:RadioButton ID="ReviewedOptionRadio" runat="server" GroupName="lb" AutoPostBack="true" />
-<asp:RadioButton ID="DegreeOptionRadio" runat="server" GroupName="lb" AutoPostBack="true" />
-<asp:RadioButton ID="AnnualOptionRadio" runat="server" GroupName="lb" AutoPostBack="true" />
+审核 <asp:RadioButton ID="ReviewedOptionRadio" runat="server" GroupName="lb" AutoPostBack="true" />
+校外调出 <asp:RadioButton ID="DegreeOptionRadio" runat="server" GroupName="lb" AutoPostBack="true" />
+校内调出 <asp:RadioButton ID="AnnualOptionRadio" runat="server" GroupName="lb" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

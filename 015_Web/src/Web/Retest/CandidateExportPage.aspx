@@ -13,8 +13,8 @@
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 考生类别 <asp:DropDownList ID="TypeList" runat="server" />
 考生编号或姓名 <asp:TextBox ID="CandidateSearchBox" runat="server" />
-<asp:RadioButton ID="OptionTwoRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="OptionOneRadio" runat="server" AutoPostBack="true" />
+同等学力 <asp:RadioButton ID="OptionTwoRadio" runat="server" AutoPostBack="true" />
+全部 <asp:RadioButton ID="OptionOneRadio" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="ScoreExportLink" runat="server" Text="导出成绩" />
 </form>
 </body>

@@ -37,8 +37,8 @@
 <asp:HyperLink ID="cmdExit" runat="server" />
 <asp:Button ID="ConfirmRetestButton" runat="server" Text="确定复试" />
 <asp:Button ID="CancelRetestButton" runat="server" Text="取消复试" />
-<asp:RadioButton ID="ApprovedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="PendingRadio" runat="server" AutoPostBack="true" />
+已审核 <asp:RadioButton ID="ApprovedRadio" runat="server" AutoPostBack="true" />
+未审核 <asp:RadioButton ID="PendingRadio" runat="server" AutoPostBack="true" />
 审核意见 <asp:TextBox ID="ReviewOpinionBox" runat="server" />
 <asp:ImageButton ID="ApproveButton" runat="server" AlternateText="审核通过" />
 <asp:ImageButton ID="RevokeButton" runat="server" AlternateText="撤消" />

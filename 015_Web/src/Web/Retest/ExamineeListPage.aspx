@@ -12,8 +12,8 @@
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 考试方式 <asp:DropDownList ID="ExamTypeList" runat="server" />
 考生编号 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
-<asp:RadioButton ID="FilterTwoRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="FilterOneRadio" runat="server" AutoPostBack="true" />
+同等学力 <asp:RadioButton ID="FilterTwoRadio" runat="server" AutoPostBack="true" />
+全部 <asp:RadioButton ID="FilterOneRadio" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -61,9 +61,9 @@
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 打印时间段 <asp:CheckBox ID="timeSlotCheck" runat="server" />
 打印调剂记录 <asp:CheckBox ID="transferRecordCheck" runat="server" />
-<asp:RadioButton ID="admittedRadio" runat="server" GroupName="tj" />
-<asp:RadioButton ID="rdowfs" runat="server" GroupName="tj" />
-<asp:RadioButton ID="nationalLineRadio" runat="server" GroupName="tj" />
+未录取 <asp:RadioButton ID="admittedRadio" runat="server" GroupName="tj" />
+未复试 <asp:RadioButton ID="rdowfs" runat="server" GroupName="tj" />
+未上国家线 <asp:RadioButton ID="nationalLineRadio" runat="server" GroupName="tj" />
 <asp:LinkButton ID="printNoticeLink" runat="server" Text="打印通知" />
 <asp:LinkButton ID="printReceipt8Link" runat="server" Text="打印标签(8个)" />
 <asp:LinkButton ID="printReceipt3Link" runat="server" Text="打印标签(3个)" />

@@ -28,10 +28,10 @@
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:RadioButton ID="rdo1" runat="server" />
-<asp:RadioButton ID="rdo2" runat="server" />
-<asp:RadioButton ID="rdo3" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdo4" runat="server" AutoPostBack="true" />
+按成绩排序 <asp:RadioButton ID="rdo1" runat="server" />
+按专业排序 <asp:RadioButton ID="rdo2" runat="server" />
+全部 <asp:RadioButton ID="rdo3" runat="server" AutoPostBack="true" />
+同等学力 <asp:RadioButton ID="rdo4" runat="server" AutoPostBack="true" />
 是否推免生 <asp:CheckBox ID="chksftms" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 考试方式 <asp:DropDownList ID="drpksfs" runat="server" />

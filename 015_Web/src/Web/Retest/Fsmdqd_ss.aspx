@@ -48,8 +48,8 @@
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:RadioButton ID="rdoSort" runat="server" />
-<asp:RadioButton ID="rdoSort1" runat="server" />
+按成绩排序 <asp:RadioButton ID="rdoSort" runat="server" />
+按专业排序 <asp:RadioButton ID="rdoSort1" runat="server" />
 <asp:Label ID="lblksbh" runat="server" />
 考生编号或姓名 <asp:TextBox ID="txtksbh" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />

@@ -66,8 +66,8 @@
 </asp:DropDownList>
 <asp:LinkButton ID="Linkbutton1" runat="server" Text="打印" />
 <asp:LinkButton ID="btnSave" runat="server" Text="保存" />
-<asp:RadioButton ID="rdoReceivedTime" runat="server" GroupName="dy" />
-<asp:RadioButton ID="rdoSummaryTable" runat="server" GroupName="dy" />
+试卷 <asp:RadioButton ID="rdoReceivedTime" runat="server" GroupName="dy" />
+调剂表 <asp:RadioButton ID="rdoSummaryTable" runat="server" GroupName="dy" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:LinkButton ID="Linkbutton2" runat="server" Text="标记" />
 </form>

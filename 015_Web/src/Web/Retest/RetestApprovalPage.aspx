@@ -33,12 +33,12 @@
 免试 <asp:CheckBox ID="ExemptCheckBox" runat="server" />
 考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 <input type="image" id="Image1" runat="server" alt="审核通过" />
-<asp:RadioButton ID="rdowqr" runat="server" />
+未确认 <asp:RadioButton ID="rdowqr" runat="server" />
 <input type="image" id="Image4" runat="server" alt="撤销审核" />
 出生日期 <igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
-<asp:RadioButton ID="rdoysh" runat="server" />
-<asp:RadioButton ID="rdowsh" runat="server" />
-<asp:RadioButton ID="ConfirmedRadio" runat="server" />
+已审核 <asp:RadioButton ID="rdoysh" runat="server" />
+未审核 <asp:RadioButton ID="rdowsh" runat="server" />
+已确认 <asp:RadioButton ID="ConfirmedRadio" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 </form>
 </body>

@@ -12,8 +12,8 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdowqr" runat="server" AutoPostBack="true" />
+已确认 <asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
+未确认 <asp:RadioButton ID="rdowqr" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 只显示已录取 <asp:CheckBox ID="AdmittedOnlyCheckBox" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />

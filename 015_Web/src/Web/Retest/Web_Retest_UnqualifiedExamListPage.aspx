@@ -14,8 +14,8 @@
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 全选 <asp:CheckBox ID="chkSel" runat="server" />
-<asp:RadioButton ID="QualifiedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdowhg" runat="server" AutoPostBack="true" />
+合格 <asp:RadioButton ID="QualifiedRadio" runat="server" AutoPostBack="true" />
+不合格 <asp:RadioButton ID="rdowhg" runat="server" AutoPostBack="true" />
 <asp:Button ID="Button1" runat="server" Text="标记不合格" />
 全选 <input type="checkbox" id="SelAll" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />

@@ -50,8 +50,8 @@
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:RadioButton ID="rdoSort" runat="server" />
-<asp:RadioButton ID="rdoSort1" runat="server" />
+按成绩排序 <asp:RadioButton ID="rdoSort" runat="server" />
+按考生编号排序 <asp:RadioButton ID="rdoSort1" runat="server" />
 <asp:Label ID="ExamineeNumberLabel" runat="server" />
 考生编号或姓名 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />

@@ -9,8 +9,8 @@
 院系 <asp:DropDownList ID="CollegeDropDown" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 考生编号或姓名 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
-<asp:RadioButton ID="rdow" runat="server" />
-<asp:RadioButton ID="rdoy" runat="server" />
+未缴款 <asp:RadioButton ID="rdow" runat="server" />
+已缴款 <asp:RadioButton ID="rdoy" runat="server" />
 </form>
 </body>
 </html>

@@ -8,8 +8,8 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:RadioButton ID="RadioAbsence" runat="server" />
-<asp:RadioButton ID="RadioViolation" runat="server" />
+缺考 <asp:RadioButton ID="RadioAbsence" runat="server" />
+违纪 <asp:RadioButton ID="RadioViolation" runat="server" />
 全部科目 <asp:CheckBox ID="CheckAllSubjects" runat="server" AutoPostBack="true" />
 业务课一 <asp:CheckBox ID="CheckForeignLanguage1" runat="server" />
 业务课二 <asp:CheckBox ID="CheckForeignLanguage2" runat="server" />
@@ -19,8 +19,8 @@
 专业 <asp:DropDownList ID="DropMajor" runat="server" />
 <asp:ImageButton ID="BtnMark" runat="server" AlternateText="标记" />
 外国语 <asp:CheckBox ID="CheckPoliticsSubject" runat="server" />
-<asp:RadioButton ID="RadioAll" runat="server" />
-<asp:RadioButton ID="RadioWithRecords" runat="server" />
+全部 <asp:RadioButton ID="RadioAll" runat="server" />
+有缺考违纪记录 <asp:RadioButton ID="RadioWithRecords" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 </form>

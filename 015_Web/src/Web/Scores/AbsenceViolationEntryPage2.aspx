@@ -9,8 +9,8 @@
 <asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
-<asp:RadioButton ID="AbsenceRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="ViolationRadio" runat="server" />
+缺考 <asp:RadioButton ID="AbsenceRadio" runat="server" AutoPostBack="true" />
+违纪 <asp:RadioButton ID="ViolationRadio" runat="server" />
 全选 <asp:CheckBox ID="CheckAllBox" runat="server" AutoPostBack="true" />
 政治理论 <asp:CheckBox ID="ZhengzhiCheck" runat="server" />
 外国语 <asp:CheckBox ID="ForeignLanguageCheck" runat="server" />

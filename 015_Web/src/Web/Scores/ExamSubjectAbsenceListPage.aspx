@@ -11,8 +11,8 @@
 年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 考试科目 <asp:DropDownList ID="drpkskm" runat="server" />
-<asp:RadioButton ID="rdwj" runat="server" />
-<asp:RadioButton ID="rdqk" runat="server" />
+违纪 <asp:RadioButton ID="rdwj" runat="server" />
+缺考 <asp:RadioButton ID="rdqk" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>
 </body>

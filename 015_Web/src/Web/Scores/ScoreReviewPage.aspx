@@ -10,8 +10,8 @@
 <asp:Button ID="SearchButton" runat="server" Text="查询" />
 <asp:Button ID="TransferButton" runat="server" Text="转入" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:RadioButton ID="ScoreYesRadio" runat="server" />
-<asp:RadioButton ID="ScoreNoRadio" runat="server" />
+已录入 <asp:RadioButton ID="ScoreYesRadio" runat="server" />
+未录入 <asp:RadioButton ID="ScoreNoRadio" runat="server" />
 考试科目 <asp:DropDownList ID="SubjectDropDown" runat="server" />
 </form>
 </body>
