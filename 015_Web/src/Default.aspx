@@ -5,8 +5,8 @@
 <%= msg %>
 <form runat="server">
 <div id="divlog" runat="server">
-<input type="text" id="userName" runat="server" />
-<input type="password" id="password" runat="server" />
+邮箱 <input type="text" id="userName" runat="server" />
+密码 <input type="password" id="password" runat="server" />
 <asp:ImageButton ID="ImageButton" runat="server" AlternateText="登录" OnClick="ImageButton_Click" />
 </div>
 <div id="dstate" runat="server"><a href="my_space.aspx"><%= nickname %></a> <a href="LoginOut.aspx">LoginOut</a></div>

@@ -4,7 +4,7 @@
 <body>
 <form id="form1" runat="server">
 <p class="info"><%= info %></p>
-<asp:TextBox ID="txtTag" runat="server" />
+标签 <asp:TextBox ID="txtTag" runat="server" />
 <asp:Button ID="btnAdd" runat="server" Text="添加" OnClick="btnAdd_Click" />
 </form>
 </body>

@@ -10,7 +10,7 @@
 <asp:Repeater ID="rptOwnerright" runat="server" />
 <asp:Repeater ID="rptNovelty" runat="server" />
 <asp:Repeater ID="rptNovelty2" runat="server" />
-<asp:TextBox ID="txtFID" runat="server" />
+<asp:TextBox ID="txtFID" style="display:none" runat="server" />
 </form>
 </body>
 </html>

@@ -10,7 +10,7 @@ function pick(t) { document.getElementById('txtType').value = t; document.getEle
 <asp:Repeater ID="rptGiftList" runat="server"><ItemTemplate><a href="#" onclick="pick(<%# Eval("gifttype") %>);"><img src="<%# Eval("GiftImg") %>" /><%# Eval("GiftName") %></a> </ItemTemplate></asp:Repeater>
 <input type="text" id="txtType" runat="server" style="display:none" />
 <input type="text" id="txtTotal" runat="server" style="display:none" />
-<asp:TextBox ID="txtCoin" runat="server" ReadOnly="true" />
+金币 <asp:TextBox ID="txtCoin" runat="server" ReadOnly="true" />
 <asp:Button ID="btnAdd" runat="server" Text="送礼" OnClick="btnAdd_Click" />
 </form>
 <div class="info"><%= info %></div>

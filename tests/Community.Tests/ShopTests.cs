@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Community.Tests
@@ -16,11 +17,13 @@ namespace Community.Tests
             v.Get("Web/Register.aspx");
             string code = ShopCode.Read(v.GetBytes("Web/ValidateCode.ashx"));
             v.FollowRedirects = false;
-            v.Post("ImageButton1.img", ("Name", name), ("Email", name + "@shop.cn"), ("PassWord", "pw"), ("PassWord2", "pw"), ("ValidateCode", code));
+            string N(string words) => Visitor.Named(v.Page, words);    // the fields as the page names them
+            Assert.Contains("type=\"password\"", Regex.Match(v.Page, "<input[^>]*name=\"" + N("确认密码") + "\"[^>]*>").Value);
+            v.Post(v.Shown("注册"), (N("用户名"), name), (N("邮箱"), name + "@shop.cn"), (N("密码"), "pw"), (N("确认密码"), "pw"), (N("验证码"), code));
             Assert.EndsWith("Login.aspx", v.Location);                  // the sign-in the shop's pages send a customer to
             v.FollowRedirects = true;
             v.Get("Web/Login.aspx");
-            Assert.Contains("欢迎您，" + name, v.Post("ImageButton1.img", ("LoginName", name), ("LoginPwd", "pw")));
+            Assert.Contains("欢迎您，" + name, v.Post(v.Shown("登录"), (N("用户名"), name), (N("密码"), "pw")));
             Assert.Equal("/Web/Index.aspx", v.PagePath);                // signed in: the shop's front page
             return v;
         }
@@ -102,7 +105,8 @@ namespace Community.Tests
             var v = new ModuleVisitor(site.Host);
             v.Get("Web/Register.aspx");
             string code = ShopCode.Read(v.GetBytes("Web/ValidateCode.ashx"));
-            Assert.Contains("注册失败", v.Post(v.Shown("注册"), ("Name", name), ("Email", name + "@shop.cn"), ("PassWord", "other"), ("PassWord2", "other"), ("ValidateCode", code)));
+            string N(string words) => Visitor.Named(v.Page, words);
+            Assert.Contains("注册失败", v.Post(v.Shown("注册"), (N("用户名"), name), (N("邮箱"), name + "@shop.cn"), (N("密码"), "other"), (N("确认密码"), "other"), (N("验证码"), code)));
             Assert.Equal("/Web/Error.aspx", v.PagePath);
         }
 

@@ -165,13 +165,14 @@ namespace Community.Tests
             var v = new Visitor(site.Host);
             string signUp = v.Get("Web/Register.aspx");
             string code = ShopCode.Read(v.GetBytes("Web/ValidateCode.ashx"));
-            v.PostBack("Web/Register.aspx", signUp, "Name", name, "Email", name + "@shop.cn", "PassWord", "pw", "PassWord2", "pw", "ValidateCode", code,
+            v.PostBack("Web/Register.aspx", signUp, Visitor.Named(signUp, "用户名"), name, Visitor.Named(signUp, "邮箱"), name + "@shop.cn",
+                Visitor.Named(signUp, "密码"), "pw", Visitor.Named(signUp, "确认密码"), "pw", Visitor.Named(signUp, "验证码"), code,
                 "ImageButton1.x", "1", "ImageButton1.y", "1");
             Assert.Equal("/Web/Login.aspx", v.Address);
             // Her information sends her to the sign-in (Web/Login.aspx) and, signed in, back.
             string login = v.Get("Web/Customer/MyInformation.aspx");
             Assert.StartsWith("/Web/Login.aspx?Return=", v.Address);
-            Assert.Contains("<td>" + name + "</td>", v.PostBack(v.Address.Substring(1), login, "LoginName", name, "LoginPwd", "pw", "ImageButton1.x", "1", "ImageButton1.y", "1"));
+            Assert.Contains("<td>" + name + "</td>", v.PostBack(v.Address.Substring(1), login, Visitor.Named(login, "用户名"), name, Visitor.Named(login, "密码"), "pw", "ImageButton1.x", "1", "ImageButton1.y", "1"));
             Assert.Equal("/Web/Customer/MyInformation.aspx", v.Address);
             // The HIS desktop's check of a user answers as XML, without a name and with hers: its users (cUserInfo) are none of the shop's.
             Assert.Equal("<?xml version=\"1.0\" encoding=\"UTF-8\"?><root><logined>0</logined></root>", v.Get("Web/CheckLogin.aspx"));

@@ -4,6 +4,8 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Web;
 using System.Web.SessionState;
 using System.Web.UI.HtmlControls;
@@ -81,14 +83,25 @@ namespace Devart.Tests
             public string Info { get { return lbInfo.Text; } }
             public string Error { get { return lbError.Text; } }
 
+            /// <summary>The connect fields and the query, each found by the name the view gives it (the text right before it).</summary>
             public void Fields(string Provider, string Sql)
             {
-                dlProviderName.SelectedValue = Provider;
-                tbUsername.Text = MariaDb.User;
-                tbPassword.Text = MariaDb.Password;
-                tbDatabase.Text = MariaDb.Database;
-                tbServer.Text = "127.0.0.1";
-                tbSQL.Text = Sql;
+                Named<DropDownList>("Provider").SelectedValue = Provider;
+                Named<TextBox>("Username").Text = MariaDb.User;
+                Named<TextBox>("Password").Text = MariaDb.Password;
+                Named<TextBox>("Database").Text = MariaDb.Database;
+                Named<TextBox>("Server").Text = "127.0.0.1";
+                Named<TextBox>("SQL").Text = Sql;
+            }
+
+            private T Named<T>(string words)
+            {
+                string dir = AppDomain.CurrentDomain.BaseDirectory;
+                while (!File.Exists(Path.Combine(dir, "Enterprise.sln"))) dir = Path.GetDirectoryName(dir.TrimEnd('/'));
+                string view = File.ReadAllText(Path.Combine(dir, "015_Web/src/WebForm/TWebForm.aspx"));
+                string id = Regex.Match(view, "(?m)^" + Regex.Escape(words) + " <asp:\\w+ ID=\"(\\w+)\"").Groups[1].Value;
+                Assert.True(id != "", "no field is named " + words);
+                return (T)typeof(WebForm.TWebForm).GetField(id, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this);
             }
         }
 

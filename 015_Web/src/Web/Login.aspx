@@ -8,8 +8,8 @@
 </head>
 <body>
 <form id="Form1" runat="server">
-<asp:TextBox ID="LoginName" runat="server" />
-<asp:TextBox ID="LoginPwd" runat="server" TextMode="Password" />
+用户名 <asp:TextBox ID="LoginName" runat="server" />
+密码 <asp:TextBox ID="LoginPwd" runat="server" TextMode="Password" />
 <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="登录" />
 <uc1:bottom1 ID="Bottom1" runat="server" />
 </form>

@@ -6,13 +6,13 @@
 <body>
 <form runat="server">
 <uc1:head ID="Head1" runat="server" />
-<asp:TextBox ID="Name" runat="server" />
-<asp:TextBox ID="Email" runat="server" />
+用户名 <asp:TextBox ID="Name" runat="server" />
+邮箱 <asp:TextBox ID="Email" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" ControlToValidate="Email" ValidationExpression="\w+([-+.']\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*" ErrorMessage="邮件信息不正确!" />
-<asp:TextBox ID="PassWord" runat="server" />
-<asp:TextBox ID="PassWord2" runat="server" />
+密码 <asp:TextBox ID="PassWord" TextMode="Password" runat="server" />
+确认密码 <asp:TextBox ID="PassWord2" TextMode="Password" runat="server" />
 <asp:CompareValidator ID="CompareValidator1" runat="server" ControlToValidate="PassWord2" ControlToCompare="PassWord" ErrorMessage="两次输入的密码不一致!" />
-<asp:TextBox ID="ValidateCode" runat="server" /><img src="ValidateCode.ashx" alt="" />
+验证码 <asp:TextBox ID="ValidateCode" runat="server" /><img src="ValidateCode.ashx" alt="" />
 <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="注册" />
 <uc2:bottom1 ID="Bottom1" runat="server" />
 </form>

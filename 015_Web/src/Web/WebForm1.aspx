@@ -40,11 +40,11 @@ function checkInput(form) {
 </head>
 <body>
 <form id="Form1" runat="server">
-<asp:TextBox ID="txtyw" runat="server" />
-<asp:TextBox ID="txtzw" runat="server" />
-<asp:TextBox ID="txtsz" runat="server" />
-<asp:TextBox ID="txtje" runat="server" />
-<asp:TextBox ID="txtsl" runat="server" />
+英文 <asp:TextBox ID="txtyw" runat="server" />
+中文 <asp:TextBox ID="txtzw" runat="server" />
+数字 <asp:TextBox ID="txtsz" runat="server" />
+金额 <asp:TextBox ID="txtje" runat="server" />
+数量 <asp:TextBox ID="txtsl" runat="server" />
 <asp:Button ID="btnsubmint" runat="server" Text="提交" />
 </form>
 </body>

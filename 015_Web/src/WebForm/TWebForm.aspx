@@ -9,16 +9,16 @@
 <asp:Button ID="btUpdate" runat="server" Text="Update Database" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Button ID="btFill" runat="server" Text="Fill" />
-<asp:TextBox ID="tbSQL" runat="server" />
+SQL <asp:TextBox ID="tbSQL" runat="server" />
 <asp:Label ID="lbResult" runat="server" />
 <asp:Label ID="lbError" runat="server" />
-<asp:TextBox ID="tbUsername" runat="server" />
-<asp:TextBox ID="tbDatabase" runat="server" />
-<asp:TextBox ID="tbPassword" runat="server" />
-<asp:TextBox ID="tbServer" runat="server" />
+Username <asp:TextBox ID="tbUsername" runat="server" />
+Database <asp:TextBox ID="tbDatabase" runat="server" />
+Password <asp:TextBox ID="tbPassword" runat="server" />
+Server <asp:TextBox ID="tbServer" runat="server" />
 <asp:Label ID="lbState" runat="server" />
 <asp:Button ID="btTest" runat="server" Text="Test Connection" />
-<asp:DropDownList ID="dlProviderName" runat="server" />
+Provider <asp:DropDownList ID="dlProviderName" runat="server" />
 <asp:DataGrid ID="dataGrid" runat="server">
 <Columns>
 <asp:EditCommandColumn EditText="Edit" UpdateText="Update" CancelText="Cancel" />

@@ -11,7 +11,7 @@
 <asp:TemplateColumn><ItemTemplate><asp:Label ID="id" runat="server" Text='<%# Eval("Id") %>' /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="GoodsName" />
 <asp:BoundColumn DataField="Price" />
-<asp:TemplateColumn><ItemTemplate><asp:TextBox ID="TextBox1" runat="server" Text='<%# Eval("Number") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate>数量 <asp:TextBox ID="TextBox1" runat="server" Text='<%# Eval("Number") %>' /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="Total" />
 <asp:ButtonColumn CommandName="Update" Text="修改" />
 <asp:ButtonColumn CommandName="Delete" Text="删除" />

@@ -5,9 +5,9 @@
 <body>
 <form id="Form1" runat="server">
 <uc1:head1 ID="Head1" runat="server" />
-<asp:TextBox ID="pwd0" runat="server" />
-<asp:TextBox ID="pwd1" runat="server" />
-<asp:TextBox ID="pwd2" runat="server" />
+原密码 <asp:TextBox ID="pwd0" TextMode="Password" runat="server" />
+新密码 <asp:TextBox ID="pwd1" TextMode="Password" runat="server" />
+确认新密码 <asp:TextBox ID="pwd2" TextMode="Password" runat="server" />
 <asp:CompareValidator ID="CompareValidator1" runat="server" ControlToValidate="pwd2" ControlToCompare="pwd1" ErrorMessage="两次输入的密码不一致!" />
 <asp:Button ID="submitbn" runat="server" Text="修改" OnClick="submitbn_Click" />
 </form>

@@ -5,12 +5,12 @@
 <form id="Form1" runat="server">
 <asp:HiddenField ID="h_Flag" runat="server" />
 <asp:RadioButton ID="radVisitNo" runat="server" />
-<asp:TextBox ID="txt_VisitNo" runat="server" />
+就诊号 <asp:TextBox ID="txt_VisitNo" runat="server" />
 <asp:RadioButton ID="radPatientID" runat="server" />
-<asp:TextBox ID="txt_PatientID" runat="server" />
+病人ID <asp:TextBox ID="txt_PatientID" runat="server" />
 <asp:ImageButton ID="oBill_btn_Query" runat="server" AlternateText="查询" />
 <asp:RadioButton ID="RadioButton3" runat="server" />
-<asp:TextBox ID="txtInvoiceNo" runat="server" />
+发票号 <asp:TextBox ID="txtInvoiceNo" runat="server" />
 <asp:ImageButton ID="oBill_imgbtn_Query" runat="server" AlternateText="查询" />
 </form>
 </body>

@@ -4,7 +4,7 @@
 <asp:RadioButton ID="radPatientID" runat="server" />
 <asp:RadioButton ID="radVisitNo" runat="server" />
 <asp:RadioButton ID="RadioButton3" runat="server" />
-<asp:TextBox ID="txt_PatientID" runat="server" />
-<asp:TextBox ID="txt_VisitNo" runat="server" />
-<asp:TextBox ID="txtInvoiceNo" runat="server" />
+病人ID <asp:TextBox ID="txt_PatientID" runat="server" />
+就诊号 <asp:TextBox ID="txt_VisitNo" runat="server" />
+发票号 <asp:TextBox ID="txtInvoiceNo" runat="server" />
 <span class="rights"><%= strRights %></span>

@@ -20,63 +20,63 @@ function closeLeft() {
 </head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtApply_ID" runat="server" />
-<asp:RadioButtonList ID="rblIsLinkCNSecret" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:RadioButtonList>
-<asp:TextBox ID="txtOrganization_Name" runat="server" />
-<asp:TextBox ID="txtArtificial_Person_Name" runat="server" />
-<asp:TextBox ID="txtCertificale_Type" runat="server" />
-<asp:TextBox ID="txtCertificale_ID" runat="server" />
-<asp:TextBox ID="txtUnit_PersonNum" runat="server" />
-<asp:TextBox ID="txtEconomic_Calling_Name" runat="server" />
-<asp:TextBox ID="txtEconomic_Calling_ID" runat="server" />
-<asp:TextBox ID="txtEconomic_Name" runat="server" />
-<asp:TextBox ID="txtEconomic_ID" runat="server" />
-<asp:TextBox ID="txtRegister_Financing" runat="server" />
-<asp:TextBox ID="txtForeign_Invest_Name" runat="server" />
-<asp:TextBox ID="txtForeign_Invest_ID" runat="server" />
-<asp:TextBox ID="txtCoin_TypeName" runat="server" />
-<asp:TextBox ID="txtCoin_TypeID" runat="server" />
-<asp:TextBox ID="txtApply_Unit_Address" runat="server" />
-<asp:TextBox ID="txtFact_Unit_Address" runat="server" />
-<asp:TextBox ID="txtPost_ID" runat="server" />
-<asp:TextBox ID="txtTel_Num" runat="server" />
-<asp:TextBox ID="txtTel_SendNum" runat="server" />
-<asp:TextBox ID="txtTel_GuaNum" runat="server" />
-<asp:TextBox ID="txtTe_FaxNum" runat="server" />
-<asp:TextBox ID="txtCorporation_Scale_ID" runat="server" />
-<asp:TextBox ID="txtFunction_Area" runat="server" />
-<asp:TextBox ID="txtProduce_Name1" runat="server" />
-<asp:TextBox ID="txtProduce_Standard1" runat="server" />
-<asp:TextBox ID="txtProduce_ID1" runat="server" />
-<asp:TextBox ID="txtProduce_Name2" runat="server" />
-<asp:TextBox ID="txtProduce_Standard2" runat="server" />
-<asp:TextBox ID="txtProduce_ID2" runat="server" />
-<asp:TextBox ID="txtProduce_Name3" runat="server" />
-<asp:TextBox ID="txtProduce_Standard3" runat="server" />
-<asp:TextBox ID="txtProduce_ID3" runat="server" />
-<asp:TextBox ID="txtManage_Scale" runat="server" />
-<asp:TextBox ID="txtApply_Copy_Num" runat="server" />
-<asp:TextBox ID="txtParent_Uint_Name" runat="server" />
-<asp:TextBox ID="txtParent_Uint_ID" runat="server" />
-<asp:TextBox ID="txtConfirm_Unit_ID" runat="server" />
-<asp:TextBox ID="txtConfirm_Unit_SN" runat="server" />
-<asp:TextBox ID="txtSucceed_BeginDateN" runat="server" />
-<asp:TextBox ID="txtSucceed_EndDateN" runat="server" />
-<asp:TextBox ID="txtApplyPerson_Name" runat="server" />
-<asp:TextBox ID="txtApply_DateN" runat="server" />
-<asp:TextBox ID="txtRmark" runat="server" />
+申请编号 <asp:TextBox ID="txtApply_ID" runat="server" />
+涉及国家秘密 <asp:RadioButtonList ID="rblIsLinkCNSecret" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:RadioButtonList>
+机构名称 <asp:TextBox ID="txtOrganization_Name" runat="server" />
+法定代表人 <asp:TextBox ID="txtArtificial_Person_Name" runat="server" />
+证件类型 <asp:TextBox ID="txtCertificale_Type" runat="server" />
+证件号码 <asp:TextBox ID="txtCertificale_ID" runat="server" />
+职工人数 <asp:TextBox ID="txtUnit_PersonNum" runat="server" />
+行业代码 <asp:TextBox ID="txtEconomic_Calling_Name" runat="server" />
+行业 <asp:TextBox ID="txtEconomic_Calling_ID" runat="server" />
+经济类型代码 <asp:TextBox ID="txtEconomic_Name" runat="server" />
+经济类型 <asp:TextBox ID="txtEconomic_ID" runat="server" />
+注册资金 <asp:TextBox ID="txtRegister_Financing" runat="server" />
+外方国别代码 <asp:TextBox ID="txtForeign_Invest_Name" runat="server" />
+外方国别 <asp:TextBox ID="txtForeign_Invest_ID" runat="server" />
+货币种类代码 <asp:TextBox ID="txtCoin_TypeName" runat="server" />
+货币种类 <asp:TextBox ID="txtCoin_TypeID" runat="server" />
+注册地址 <asp:TextBox ID="txtApply_Unit_Address" runat="server" />
+实际地址 <asp:TextBox ID="txtFact_Unit_Address" runat="server" />
+邮政编码 <asp:TextBox ID="txtPost_ID" runat="server" />
+电话 <asp:TextBox ID="txtTel_Num" runat="server" />
+电传 <asp:TextBox ID="txtTel_SendNum" runat="server" />
+电报挂号 <asp:TextBox ID="txtTel_GuaNum" runat="server" />
+传真 <asp:TextBox ID="txtTe_FaxNum" runat="server" />
+机构规模 <asp:TextBox ID="txtCorporation_Scale_ID" runat="server" />
+经营范围 <asp:TextBox ID="txtFunction_Area" runat="server" />
+产品名称1 <asp:TextBox ID="txtProduce_Name1" runat="server" />
+产品标准1 <asp:TextBox ID="txtProduce_Standard1" runat="server" />
+产品代码1 <asp:TextBox ID="txtProduce_ID1" runat="server" />
+产品名称2 <asp:TextBox ID="txtProduce_Name2" runat="server" />
+产品标准2 <asp:TextBox ID="txtProduce_Standard2" runat="server" />
+产品代码2 <asp:TextBox ID="txtProduce_ID2" runat="server" />
+产品名称3 <asp:TextBox ID="txtProduce_Name3" runat="server" />
+产品标准3 <asp:TextBox ID="txtProduce_Standard3" runat="server" />
+产品代码3 <asp:TextBox ID="txtProduce_ID3" runat="server" />
+经营规模 <asp:TextBox ID="txtManage_Scale" runat="server" />
+申请份数 <asp:TextBox ID="txtApply_Copy_Num" runat="server" />
+主管单位 <asp:TextBox ID="txtParent_Uint_Name" runat="server" />
+主管单位代码 <asp:TextBox ID="txtParent_Uint_ID" runat="server" />
+批准单位代码 <asp:TextBox ID="txtConfirm_Unit_ID" runat="server" />
+批准文号 <asp:TextBox ID="txtConfirm_Unit_SN" runat="server" />
+成立年 <asp:TextBox ID="txtSucceed_BeginDateN" runat="server" />
+终止年 <asp:TextBox ID="txtSucceed_EndDateN" runat="server" />
+申请人 <asp:TextBox ID="txtApplyPerson_Name" runat="server" />
+申请年 <asp:TextBox ID="txtApply_DateN" runat="server" />
+备注 <asp:TextBox ID="txtRmark" runat="server" />
 <asp:Button ID="btnEdit" runat="server" Text="修改" />
-<asp:TextBox ID="txtSucceed_BeginDateY" runat="server" />
-<asp:TextBox ID="txtSucceed_BeginDateR" runat="server" />
-<asp:TextBox ID="txtSucceed_EndDateY" runat="server" />
-<asp:TextBox ID="txtSucceed_EndDateR" runat="server" />
-<asp:TextBox ID="txtApply_DateY" runat="server" />
-<asp:TextBox ID="txtApply_DateR" runat="server" />
+成立月 <asp:TextBox ID="txtSucceed_BeginDateY" runat="server" />
+成立日 <asp:TextBox ID="txtSucceed_BeginDateR" runat="server" />
+终止月 <asp:TextBox ID="txtSucceed_EndDateY" runat="server" />
+终止日 <asp:TextBox ID="txtSucceed_EndDateR" runat="server" />
+申请月 <asp:TextBox ID="txtApply_DateY" runat="server" />
+申请日 <asp:TextBox ID="txtApply_DateR" runat="server" />
 <asp:Button ID="btnAddPrint" runat="server" Text="保存并打印" />
 <asp:Button ID="btnEditPrint" runat="server" Text="修改并打印" />
 <asp:Button ID="Button1" runat="server" Text="打印" />
-<asp:CheckBoxList ID="rblApply_Project" runat="server"><asp:ListItem Value="BF">BF</asp:ListItem><asp:ListItem Value="BG">BG</asp:ListItem><asp:ListItem Value="HZ">HZ</asp:ListItem><asp:ListItem Value="IC">IC</asp:ListItem><asp:ListItem Value="NO">NO</asp:ListItem><asp:ListItem Value="QZ">QZ</asp:ListItem><asp:ListItem Value="XSB">XSB</asp:ListItem><asp:ListItem Value="YES">YES</asp:ListItem><asp:ListItem Value="YZ">YZ</asp:ListItem></asp:CheckBoxList>
-<asp:DropDownList ID="DDownListConfirm_Unit_Name" runat="server" />
+申请项目 <asp:CheckBoxList ID="rblApply_Project" runat="server"><asp:ListItem Value="BF">BF</asp:ListItem><asp:ListItem Value="BG">BG</asp:ListItem><asp:ListItem Value="HZ">HZ</asp:ListItem><asp:ListItem Value="IC">IC</asp:ListItem><asp:ListItem Value="NO">NO</asp:ListItem><asp:ListItem Value="QZ">QZ</asp:ListItem><asp:ListItem Value="XSB">XSB</asp:ListItem><asp:ListItem Value="YES">YES</asp:ListItem><asp:ListItem Value="YZ">YZ</asp:ListItem></asp:CheckBoxList>
+批准单位 <asp:DropDownList ID="DDownListConfirm_Unit_Name" runat="server" />
 <asp:Button ID="btnExport" runat="server" Text="导出" />
 <asp:Button ID="btnAdd" runat="server" Text="保存" />
 </form>

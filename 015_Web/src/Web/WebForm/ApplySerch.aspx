@@ -4,8 +4,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="DDListTye" runat="server"><asp:ListItem Value="0">机构名称</asp:ListItem><asp:ListItem Value="1">申请编号</asp:ListItem></asp:DropDownList>
-<asp:TextBox ID="txtKey" runat="server" />
+查询条件 <asp:DropDownList ID="DDListTye" runat="server"><asp:ListItem Value="0">机构名称</asp:ListItem><asp:ListItem Value="1">申请编号</asp:ListItem></asp:DropDownList>
+关键字 <asp:TextBox ID="txtKey" runat="server" />
 <asp:Button ID="btnSerch" runat="server" Text="查询" />
 <table>
 <control:ViewData ID="rptContent" runat="server" OnPageIndexChanged="PageChanged" Cols="3">
