@@ -11,10 +11,10 @@
 <asp:Panel ID="plHead" runat="server" />
 <asp:Panel ID="plDetail" runat="server" />
 <asp:Panel ID="plFooter" runat="server" />
-<asp:TextBox ID="tbCurrentPageNo" runat="server" />
-<asp:TextBox ID="tbMaxPageNo" runat="server" />
+当前页 <asp:TextBox ID="tbCurrentPageNo" runat="server" />
+<asp:TextBox ID="tbMaxPageNo" style="display:none" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
-<asp:TextBox ID="txtTotalPage" runat="server" />
+总页数 <asp:TextBox ID="txtTotalPage" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="打印" />
 <asp:ImageButton ID="ImageButton4" runat="server" AlternateText="下一页" />
 <asp:ImageButton ID="ImageButton5" runat="server" AlternateText="末页" />

@@ -4,12 +4,12 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label1" runat="server" />
-<asp:ListBox ID="ltSource" runat="server" AutoPostBack="true" />
-<asp:ListBox ID="ltTarget" runat="server" />
+可选字段 <asp:ListBox ID="ltSource" runat="server" AutoPostBack="true" />
+已选字段 <asp:ListBox ID="ltTarget" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:DropDownList ID="ddlDataView" runat="server" AutoPostBack="true" />
+数据视图 <asp:DropDownList ID="ddlDataView" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label6" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="打开" />
 <asp:ImageButton ID="btOut" runat="server" AlternateText="添加" />

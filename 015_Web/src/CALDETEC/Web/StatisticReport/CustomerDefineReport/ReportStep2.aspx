@@ -4,31 +4,31 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlDataFormat" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlStatistic" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlDataSort" runat="server" AutoPostBack="true" />
-<asp:ListBox ID="lbField" runat="server" AutoPostBack="true" />
-<asp:ListBox ID="lbFormat" runat="server" />
-<asp:ListBox ID="lbStatistic" runat="server" />
-<asp:RadioButtonList ID="rblSortType" runat="server" />
-<asp:ListBox ID="lbSortList" runat="server" />
-<asp:DropDownList ID="ddlGroupField" runat="server" AutoPostBack="true" />
-<asp:ListBox ID="lbGroupField" runat="server" />
+数据格式 <asp:DropDownList ID="ddlDataFormat" runat="server" AutoPostBack="true" />
+统计方式 <asp:DropDownList ID="ddlStatistic" runat="server" AutoPostBack="true" />
+排序字段 <asp:DropDownList ID="ddlDataSort" runat="server" AutoPostBack="true" />
+字段 <asp:ListBox ID="lbField" runat="server" AutoPostBack="true" />
+格式列表 <asp:ListBox ID="lbFormat" runat="server" />
+统计字段 <asp:ListBox ID="lbStatistic" runat="server" />
+排序方式 <asp:RadioButtonList ID="rblSortType" runat="server" />
+排序列表 <asp:ListBox ID="lbSortList" runat="server" />
+分组字段 <asp:DropDownList ID="ddlGroupField" runat="server" AutoPostBack="true" />
+分组列表 <asp:ListBox ID="lbGroupField" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:TextBox ID="tbDataView" runat="server" />
+<asp:TextBox ID="tbDataView" style="display:none" runat="server" />
 <asp:ImageButton ID="btnPrior" runat="server" AlternateText="上一步" />
 <asp:ImageButton ID="btNext" runat="server" AlternateText="下一步" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtRemoveGroup" runat="server" AlternateText="分组移除" />
 <asp:ImageButton ID="ibtUpGroup" runat="server" AlternateText="分组上移" />
 <asp:ImageButton ID="ibtDownGroup" runat="server" AlternateText="分组下移" />
 <asp:ImageButton ID="ibtUpOrder" runat="server" AlternateText="排序上移" />
 <asp:ImageButton ID="ibtDownOrder" runat="server" AlternateText="排序下移" />
 <asp:ImageButton ID="ibtRemoveOrder" runat="server" AlternateText="排序移除" />
-<asp:ListBox ID="lstOrderField" runat="server" />
-<asp:ListBox ID="lstGroupField" runat="server" />
-<asp:ListBox ID="lstFmt" runat="server" />
-<asp:ListBox ID="lstSrt" runat="server" />
+已选排序字段 <asp:ListBox ID="lstOrderField" runat="server" />
+已选分组字段 <asp:ListBox ID="lstGroupField" runat="server" />
+已选格式 <asp:ListBox ID="lstFmt" runat="server" />
+排序 <asp:ListBox ID="lstSrt" runat="server" />
 </form>
 </body>
 </html>

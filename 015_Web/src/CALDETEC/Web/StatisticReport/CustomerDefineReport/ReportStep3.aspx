@@ -5,36 +5,36 @@
 <form runat="server">
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:ListBox ID="lbField" runat="server" AutoPostBack="true" />
+字段 <asp:ListBox ID="lbField" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:DropDownList ID="ddlStatement" runat="server" />
+条件 <asp:DropDownList ID="ddlStatement" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:TextBox ID="tbValue" runat="server" />
+值 <asp:TextBox ID="tbValue" runat="server" />
 <asp:ImageButton ID="btAdd" runat="server" AlternateText="添加" />
 <asp:ImageButton ID="btRemove" runat="server" AlternateText="移除" />
-<asp:ListBox ID="lbStatement" runat="server" />
+条件列表 <asp:ListBox ID="lbStatement" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label14" runat="server" />
-<asp:TextBox ID="tbPageHeight" runat="server" />
+页高 <asp:TextBox ID="tbPageHeight" runat="server" />
 <asp:Label ID="Label13" runat="server" />
-<asp:TextBox ID="tbPageWidth" runat="server" />
+页宽 <asp:TextBox ID="tbPageWidth" runat="server" />
 <asp:Label ID="Label8" runat="server" />
 <asp:Label ID="Label9" runat="server" />
-<asp:TextBox ID="tbPageTop" runat="server" />
+上边距 <asp:TextBox ID="tbPageTop" runat="server" />
 <asp:Label ID="Label10" runat="server" />
-<asp:TextBox ID="tbPageBottom" runat="server" />
+下边距 <asp:TextBox ID="tbPageBottom" runat="server" />
 <asp:Label ID="Label11" runat="server" />
-<asp:TextBox ID="tbPageLeft" runat="server" />
+左边距 <asp:TextBox ID="tbPageLeft" runat="server" />
 <asp:Label ID="Label12" runat="server" />
-<asp:TextBox ID="tbPageRight" runat="server" />
+右边距 <asp:TextBox ID="tbPageRight" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:TextBox ID="tbTableLines" runat="server" />
+表格行数 <asp:TextBox ID="tbTableLines" runat="server" />
 <asp:ImageButton ID="btPrintView" runat="server" AlternateText="预览" />
-<asp:TextBox ID="tbDataView" runat="server" />
+<asp:TextBox ID="tbDataView" style="display:none" runat="server" />
 <asp:ImageButton ID="btnPrior" runat="server" AlternateText="上一步" />
 <asp:ImageButton ID="btNext" runat="server" AlternateText="下一步" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
 </form>
 </body>
 </html>

@@ -6,7 +6,7 @@
 <asp:Label ID="Label1" runat="server" />
 <asp:DataList ID="dltCustAddr" runat="server" />
 <asp:DataGrid ID="dgdAddr" runat="server" />
-<asp:TextBox ID="txtnCurPageNo" runat="server" />
+<asp:TextBox ID="txtnCurPageNo" style="display:none" runat="server" />
 <asp:LinkButton ID="btnFirst" runat="server" Text="首页" />
 <asp:LinkButton ID="btnPrior" runat="server" Text="上一页" />
 <asp:LinkButton ID="btnNext" runat="server" Text="下一页" />

@@ -15,14 +15,14 @@
 <asp:Label ID="lblRptName" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
-<asp:TextBox ID="txtStatEnd" runat="server" />
+统计结束日期 <asp:TextBox ID="txtStatEnd" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:TextBox ID="txtStatStart" runat="server" />
+统计开始日期 <asp:TextBox ID="txtStatStart" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:DropDownList ID="ddlCustState" runat="server" />
+客户状态 <asp:DropDownList ID="ddlCustState" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:TextBox ID="txtCustomerName" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" />
+客户名称 <asp:TextBox ID="txtCustomerName" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 </form>
 </body>

@@ -7,12 +7,12 @@
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:Label ID="lbldgd" runat="server" />
-<asp:TextBox ID="txtType" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtEventType" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
-<asp:TextBox ID="txtStatName" runat="server" />
+<asp:TextBox ID="txtType" style="display:none" runat="server" />
+<asp:TextBox ID="txtStartDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtEventType" style="display:none" runat="server" />
+<asp:TextBox ID="txtEndDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtStatName" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" />
 <asp:DataGrid ID="dgdInfoCome" runat="server" />
 <asp:Image ID="Image1" runat="server" />

@@ -8,20 +8,20 @@
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />
-<asp:TextBox ID="txtBuildingID" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtRegionID" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:TextBox ID="txtBuildingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtStartDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtRegionID" style="display:none" runat="server" />
+<asp:TextBox ID="txtEndDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
 <div id="DivSaleData" runat="server"></div>
-<asp:TextBox ID="txtLocation" runat="server" />
+<asp:TextBox ID="txtLocation" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
-<asp:TextBox ID="txtHistoryUrl" runat="server" />
+<asp:TextBox ID="txtHistoryUrl" style="display:none" runat="server" />
 <asp:Table ID="tblHead" runat="server" />
 <asp:ImageButton ID="ibtSet" runat="server" AlternateText="设置" />
 <div id="Div2" runat="server"></div>
 <uc1:UCCustomField ID="MyUCCustomField" runat="server" />
-<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:TextBox ID="txtCustomerName" style="display:none" runat="server" />
 </form>
 </body>
 </html>

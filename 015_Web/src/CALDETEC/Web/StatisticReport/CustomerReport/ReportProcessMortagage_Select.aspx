@@ -4,10 +4,10 @@
 <head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
+开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:Label ID="lblCustomerName" runat="server" />
-<asp:TextBox ID="txtCustomerName" runat="server" />
+客户名称 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:Label ID="lblData" runat="server" />
 <uc1:Project ID="UCProject" runat="server" />

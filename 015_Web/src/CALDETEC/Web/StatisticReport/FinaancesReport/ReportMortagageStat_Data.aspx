@@ -7,13 +7,13 @@
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" />
-<asp:TextBox ID="txtBuildingID" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtRegionID" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
-<asp:TextBox ID="txtType" runat="server" />
-<asp:TextBox ID="txtCustomerName" runat="server" />
+<asp:TextBox ID="txtBuildingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtStartDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtRegionID" style="display:none" runat="server" />
+<asp:TextBox ID="txtEndDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtType" style="display:none" runat="server" />
+<asp:TextBox ID="txtCustomerName" style="display:none" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 </form>
 </body>

@@ -6,8 +6,8 @@
 <form runat="server">
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:Label ID="lblData" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
+开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
 <uc1:Project ID="UCProject" runat="server" />
 </form>
 </body>

@@ -4,12 +4,12 @@
 <head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtCustomerName" runat="server" />
+客户名称 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblStartDate" runat="server" />
 <asp:Label ID="lblEndDate" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:Label ID="lblData" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem></asp:DropDownList>
+类型 <asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem></asp:DropDownList>
 <uc1:Project ID="UCProject" runat="server" />
 </form>
 </body>

@@ -11,8 +11,8 @@
 <div id="DivSaleData" runat="server"></div>
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:TextBox ID="txtBeginSaleStartDate" runat="server" />
-<asp:TextBox ID="txtBeginSaleEndDate" runat="server" />
+开盘开始日期 <asp:TextBox ID="txtBeginSaleStartDate" runat="server" />
+开盘结束日期 <asp:TextBox ID="txtBeginSaleEndDate" runat="server" />
 <uc1:UCReportSelect ID="myUCReportSelect" runat="server" />
 </form>
 </body>

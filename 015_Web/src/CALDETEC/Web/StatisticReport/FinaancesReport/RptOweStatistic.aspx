@@ -10,20 +10,20 @@
 <div id="DivSaleData" runat="server"></div>
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="Label4" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
+公司 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label3" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label5" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+楼栋 <asp:DropDownList ID="ddlBuilding" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" />
+期数 <asp:DropDownList ID="ddlPeriod" runat="server" />
 <asp:Label ID="lblProduct" runat="server" />
-<asp:DropDownList ID="ddlProduct" runat="server" />
+产品 <asp:DropDownList ID="ddlProduct" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 </form>
 </body>

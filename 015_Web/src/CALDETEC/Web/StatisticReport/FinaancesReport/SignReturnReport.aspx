@@ -4,11 +4,11 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:TextBox ID="txtYear" runat="server" />
+年份 <asp:TextBox ID="txtYear" runat="server" />
 <asp:Label ID="tfrc" runat="server" />
-<asp:DropDownList ID="ddlMonth" runat="server"><asp:ListItem Value="1">1月</asp:ListItem><asp:ListItem Value="2">2月</asp:ListItem><asp:ListItem Value="3">3月</asp:ListItem><asp:ListItem Value="4">4月</asp:ListItem><asp:ListItem Value="5">5月</asp:ListItem><asp:ListItem Value="6">6月</asp:ListItem><asp:ListItem Value="7">7月</asp:ListItem><asp:ListItem Value="8">8月</asp:ListItem><asp:ListItem Value="9">9月</asp:ListItem><asp:ListItem Value="10">10月</asp:ListItem><asp:ListItem Value="11">11月</asp:ListItem><asp:ListItem Value="12">12月</asp:ListItem></asp:DropDownList>
+月份 <asp:DropDownList ID="ddlMonth" runat="server"><asp:ListItem Value="1">1月</asp:ListItem><asp:ListItem Value="2">2月</asp:ListItem><asp:ListItem Value="3">3月</asp:ListItem><asp:ListItem Value="4">4月</asp:ListItem><asp:ListItem Value="5">5月</asp:ListItem><asp:ListItem Value="6">6月</asp:ListItem><asp:ListItem Value="7">7月</asp:ListItem><asp:ListItem Value="8">8月</asp:ListItem><asp:ListItem Value="9">9月</asp:ListItem><asp:ListItem Value="10">10月</asp:ListItem><asp:ListItem Value="11">11月</asp:ListItem><asp:ListItem Value="12">12月</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="查询" />
 <asp:ImageButton ID="ImageButton2" runat="server" AlternateText="导出" />
 <asp:Label ID="lblReportTitle" runat="server" />

@@ -3,10 +3,10 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="ddlDocType" runat="server" />
-<asp:DropDownList ID="ddlDocType1" runat="server" />
+文档类型 <asp:DropDownList ID="ddlDocType" runat="server" />
+<asp:DropDownList ID="ddlDocType1" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
-<asp:TextBox ID="txtLink" runat="server" />
+<asp:TextBox ID="txtLink" style="display:none" runat="server" />
 </form>
 </body>
 </html>

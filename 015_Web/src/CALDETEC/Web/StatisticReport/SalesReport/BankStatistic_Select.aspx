@@ -4,14 +4,14 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblData" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:DropDownList ID="ddlBanks" runat="server" />
-<asp:DropDownList ID="ddlPaymentTemplate" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
+开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
+银行 <asp:DropDownList ID="ddlBanks" runat="server" />
+付款模板 <asp:DropDownList ID="ddlPaymentTemplate" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+楼栋 <asp:DropDownList ID="ddlBuilding" runat="server" />
+公司 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 </form>
 </body>

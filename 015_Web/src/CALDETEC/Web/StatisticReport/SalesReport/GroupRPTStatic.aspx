@@ -4,18 +4,18 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlRptType" runat="server"><asp:ListItem Value="1">日报</asp:ListItem><asp:ListItem Value="2">周报</asp:ListItem><asp:ListItem Value="3">月报</asp:ListItem><asp:ListItem Value="4">年报</asp:ListItem></asp:DropDownList>
+报表类型 <asp:DropDownList ID="ddlRptType" runat="server"><asp:ListItem Value="1">日报</asp:ListItem><asp:ListItem Value="2">周报</asp:ListItem><asp:ListItem Value="3">月报</asp:ListItem><asp:ListItem Value="4">年报</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label2" runat="server" />
-<asp:DropDownList ID="ddlSaleState" runat="server"><asp:ListItem Value="3">临定</asp:ListItem><asp:ListItem Value="4">足定</asp:ListItem><asp:ListItem Value="7">签约</asp:ListItem></asp:DropDownList>
+销售状态 <asp:DropDownList ID="ddlSaleState" runat="server"><asp:ListItem Value="3">临定</asp:ListItem><asp:ListItem Value="4">足定</asp:ListItem><asp:ListItem Value="7">签约</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label24" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblRptName" runat="server" />
 <asp:Label ID="lblGroupName" runat="server" />
-<asp:TextBox ID="txtGroupName" runat="server" />
-<asp:TextBox ID="txtdtBeginDate1" runat="server" />
-<asp:TextBox ID="txtEndDate1" runat="server" />
+组名 <asp:TextBox ID="txtGroupName" runat="server" />
+统计开始日期 <asp:TextBox ID="txtdtBeginDate1" runat="server" />
+统计结束日期 <asp:TextBox ID="txtEndDate1" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:ImageButton ID="btnPage1" runat="server" AlternateText="第一栏" />

@@ -5,8 +5,8 @@
 <form runat="server">
 <asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:Label ID="lblTital" runat="server" />
-<asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:TextBox ID="txtTotalType" runat="server" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtTotalType" style="display:none" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:ImageButton ID="btnPage1" runat="server" AlternateText="第一栏" />
 <asp:Panel ID="PanPage11" runat="server" />
@@ -20,11 +20,11 @@
 <asp:ImageButton ID="btnPage3" runat="server" AlternateText="第三栏" />
 <asp:Panel ID="PanPage31" runat="server" />
 <asp:Panel ID="PanPage3" runat="server" />
-<asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlMonth" runat="server" />
-<asp:DropDownList ID="ddlYearEnd" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlMonthEnd" runat="server" />
+年份 <asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" />
+月份 <asp:DropDownList ID="ddlMonth" runat="server" />
+结束年份 <asp:DropDownList ID="ddlYearEnd" runat="server" AutoPostBack="true" />
+结束月份 <asp:DropDownList ID="ddlMonthEnd" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblDaySale" runat="server" />
 <asp:Label ID="lblSaleTotalAnaly" runat="server" />

@@ -5,13 +5,13 @@
 <form runat="server">
 <asp:DataGrid ID="dgdMortagageStat" runat="server" />
 <asp:ImageButton ID="ibtOutToExcel" runat="server" AlternateText="导出" />
-<asp:TextBox ID="TextBox1" runat="server" />
-<asp:TextBox ID="txtProject" runat="server" />
-<asp:TextBox ID="txtTimeTo" runat="server" />
-<asp:TextBox ID="txtTimeFm" runat="server" />
-<asp:TextBox ID="txtBuild" runat="server" />
-<asp:TextBox ID="txtPeriod" runat="server" />
-<asp:TextBox ID="txtRegion" runat="server" />
+<asp:TextBox ID="TextBox1" style="display:none" runat="server" />
+<asp:TextBox ID="txtProject" style="display:none" runat="server" />
+<asp:TextBox ID="txtTimeTo" style="display:none" runat="server" />
+<asp:TextBox ID="txtTimeFm" style="display:none" runat="server" />
+<asp:TextBox ID="txtBuild" style="display:none" runat="server" />
+<asp:TextBox ID="txtPeriod" style="display:none" runat="server" />
+<asp:TextBox ID="txtRegion" style="display:none" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
 </form>
 </body>

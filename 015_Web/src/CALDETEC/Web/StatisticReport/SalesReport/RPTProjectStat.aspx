@@ -26,13 +26,13 @@
 <asp:Panel ID="PanPage41" runat="server" />
 <asp:Label ID="lblSaleRate" runat="server" />
 <asp:Label ID="lblAveragePrice" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlMonth" runat="server" />
-<asp:DropDownList ID="ddlYearEnd" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlMonthEnd" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+年份 <asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
+月份 <asp:DropDownList ID="ddlMonth" runat="server" />
+结束年份 <asp:DropDownList ID="ddlYearEnd" runat="server" AutoPostBack="true" />
+结束月份 <asp:DropDownList ID="ddlMonthEnd" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
-<asp:DropDownList ID="ddlSalesPointID" runat="server" />
+统计点 <asp:DropDownList ID="ddlSalesPointID" runat="server" />
 <asp:Label ID="lblTital" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:Label ID="lblTotalCount" runat="server" />

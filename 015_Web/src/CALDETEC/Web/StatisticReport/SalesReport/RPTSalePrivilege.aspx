@@ -4,38 +4,38 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlRegion" DataValueField="nRegionID" DataTextField="sRegionName" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlRegion" DataValueField="nRegionID" DataTextField="sRegionName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label10" runat="server" />
-<asp:DropDownList ID="ddlPeriod" DataValueField="nID" DataTextField="sPeriodName" runat="server" AutoPostBack="true" />
+期数 <asp:DropDownList ID="ddlPeriod" DataValueField="nID" DataTextField="sPeriodName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
-<asp:DropDownList ID="ddlBuilding" DataValueField="nBuildingID" DataTextField="sBuildingName" runat="server" AutoPostBack="true" />
+楼栋 <asp:DropDownList ID="ddlBuilding" DataValueField="nBuildingID" DataTextField="sBuildingName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label3" runat="server" />
-<asp:TextBox ID="txtPutStart" runat="server" />
+开始日期 <asp:TextBox ID="txtPutStart" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:TextBox ID="txtPutEnd" runat="server" />
+结束日期 <asp:TextBox ID="txtPutEnd" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:TextBox ID="txtStatStart" runat="server" />
+统计开始日期 <asp:TextBox ID="txtStatStart" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:TextBox ID="txtStatEnd" runat="server" />
+统计结束日期 <asp:TextBox ID="txtStatEnd" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="Label11" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:DataGrid ID="dgdSale" runat="server" />
-<asp:DropDownList ID="ddlSaleState" runat="server" />
+销售状态 <asp:DropDownList ID="ddlSaleState" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:DropDownList ID="ddlHouseUse" runat="server" />
+房屋用途 <asp:DropDownList ID="ddlHouseUse" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label12" runat="server" />
 <asp:Label ID="Label13" runat="server" />
 <asp:Label ID="Label14" runat="server" />
-<asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">=所有=</asp:ListItem></asp:DropDownList>
-<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">=所有=</asp:ListItem></asp:DropDownList>
-<asp:DropDownList ID="ddlHouse" runat="server"><asp:ListItem Value="-1">=所有=</asp:ListItem></asp:DropDownList>
-<asp:TextBox ID="txtCustName" runat="server" />
+单元 <asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">=所有=</asp:ListItem></asp:DropDownList>
+楼层 <asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true"><asp:ListItem Value="-1">=所有=</asp:ListItem></asp:DropDownList>
+房间 <asp:DropDownList ID="ddlHouse" runat="server"><asp:ListItem Value="-1">=所有=</asp:ListItem></asp:DropDownList>
+客户名称 <asp:TextBox ID="txtCustName" runat="server" />
 <asp:Label ID="Label15" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RequiredFieldValidator ID="rfvPutStart" runat="server" ControlToValidate="txtPutStart" />
@@ -47,7 +47,7 @@
 <asp:RangeValidator ID="rngStatStart" runat="server" ControlToValidate="txtStatStart" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
 <asp:RangeValidator ID="rngStatEnd" runat="server" ControlToValidate="txtStatEnd" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="结束日期不是有效的日期！" />
 <asp:Label ID="lblRptName" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
+公司 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <div id="DivSaleData" runat="server"></div>
 </form>
 </body>

@@ -9,27 +9,27 @@
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:DropDownList ID="ddlSaleState" runat="server"><asp:ListItem Value="3">认购</asp:ListItem><asp:ListItem Value="4">签约</asp:ListItem></asp:DropDownList>
+销售状态 <asp:DropDownList ID="ddlSaleState" runat="server"><asp:ListItem Value="3">认购</asp:ListItem><asp:ListItem Value="4">签约</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:DropDownList ID="ddlBuilding" DataValueField="nBuildingID" DataTextField="sBuildingName" runat="server" />
+楼栋 <asp:DropDownList ID="ddlBuilding" DataValueField="nBuildingID" DataTextField="sBuildingName" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:DropDownList ID="ddlRegion" DataValueField="nRegionID" DataTextField="sRegionName" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlRegion" DataValueField="nRegionID" DataTextField="sRegionName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label9" runat="server" />
-<asp:TextBox ID="txtPutStart" runat="server" />
-<asp:TextBox ID="txtPutEnd" runat="server" />
-<asp:TextBox ID="txtStatStart" runat="server" />
-<asp:TextBox ID="txtStatEnd" runat="server" />
-<asp:DropDownList ID="ddlHouseUse" runat="server" />
-<asp:DropDownList ID="ddlPeriod" DataValueField="nID" DataTextField="sPeriodName" runat="server" AutoPostBack="true" />
+开始日期 <asp:TextBox ID="txtPutStart" runat="server" />
+结束日期 <asp:TextBox ID="txtPutEnd" runat="server" />
+统计开始日期 <asp:TextBox ID="txtStatStart" runat="server" />
+统计结束日期 <asp:TextBox ID="txtStatEnd" runat="server" />
+房屋用途 <asp:DropDownList ID="ddlHouseUse" runat="server" />
+期数 <asp:DropDownList ID="ddlPeriod" DataValueField="nID" DataTextField="sPeriodName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label10" runat="server" />
 <asp:Label ID="Label11" runat="server" />
 <asp:DataGrid ID="dgdSale" runat="server" />
-<asp:TextBox ID="txtCustName" runat="server" />
+客户名称 <asp:TextBox ID="txtCustName" runat="server" />
 <asp:Label ID="Label15" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RequiredFieldValidator ID="rfvPutStart" runat="server" ControlToValidate="txtPutStart" />

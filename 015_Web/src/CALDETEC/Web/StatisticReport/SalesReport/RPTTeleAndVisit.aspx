@@ -4,10 +4,10 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label5" runat="server" />
-<asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlMonth" runat="server" />
+年份 <asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
+月份 <asp:DropDownList ID="ddlMonth" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblRptName" runat="server" />

@@ -10,7 +10,7 @@
 <asp:LinkButton ID="btnLast" runat="server" Text="末页" />
 <asp:LinkButton ID="btnPrior" runat="server" Text="上一页" />
 <asp:LinkButton ID="btnFirst" runat="server" Text="首页" />
-<asp:TextBox ID="txtnCurPageNo" runat="server" />
+<asp:TextBox ID="txtnCurPageNo" style="display:none" runat="server" />
 </form>
 </body>
 </html>

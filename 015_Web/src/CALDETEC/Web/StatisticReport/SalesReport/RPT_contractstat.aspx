@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label5" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
@@ -17,8 +17,8 @@
 <asp:RequiredFieldValidator ID="rfvStatStart" runat="server" Visible="false" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
-<asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlMonth" runat="server" />
+年份 <asp:DropDownList ID="ddlYear" runat="server" AutoPostBack="true" />
+月份 <asp:DropDownList ID="ddlMonth" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 </form>
 </body>

@@ -8,11 +8,11 @@
 <asp:Label ID="lblDetail" runat="server" />
 <asp:DataGrid ID="dgdReportTitle" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
-<asp:TextBox ID="txtType" runat="server" />
-<asp:TextBox ID="txtHistoryUrl" runat="server" />
+<asp:TextBox ID="txtStartDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtEndDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtType" style="display:none" runat="server" />
+<asp:TextBox ID="txtHistoryUrl" style="display:none" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 </form>
 </body>

@@ -4,9 +4,9 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblStartDate" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="1">日报</asp:ListItem><asp:ListItem Value="2">周报</asp:ListItem></asp:DropDownList>
+类型 <asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="1">日报</asp:ListItem><asp:ListItem Value="2">周报</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+公司 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:Label ID="lblData" runat="server" />
 </form>
 </body>

@@ -13,13 +13,13 @@
 <asp:Label ID="lblDetail" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />
-<asp:TextBox ID="txtBuildingID" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtLocation" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
-<asp:TextBox ID="txtRegionID" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtStatPoint" runat="server" />
+<asp:TextBox ID="txtBuildingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtEndDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtLocation" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtRegionID" style="display:none" runat="server" />
+<asp:TextBox ID="txtStartDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtStatPoint" style="display:none" runat="server" />
 <asp:Table ID="tblHead" runat="server" />
 </form>
 </body>

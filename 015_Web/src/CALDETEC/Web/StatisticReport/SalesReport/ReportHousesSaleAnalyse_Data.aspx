@@ -8,20 +8,20 @@
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" AutoGenerateColumns="false" />
-<asp:TextBox ID="txtGroupName" runat="server" />
-<asp:TextBox ID="txtHouseType" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtStatTypeName" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:TextBox ID="txtGroupName" style="display:none" runat="server" />
+<asp:TextBox ID="txtHouseType" style="display:none" runat="server" />
+<asp:TextBox ID="txtStartDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtStatTypeName" style="display:none" runat="server" />
+<asp:TextBox ID="txtEndDate" style="display:none" runat="server" />
 <div id="DivSaleData" runat="server"></div>
-<asp:TextBox ID="txtStatisticPoint" runat="server" />
-<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:TextBox ID="txtStatisticPoint" style="display:none" runat="server" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
 <asp:ImageButton ID="ibtSet" runat="server" AlternateText="设置" />
-<asp:TextBox ID="txtLocation" runat="server" />
+<asp:TextBox ID="txtLocation" style="display:none" runat="server" />
 <asp:Table ID="tblHead" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
-<asp:TextBox ID="Textbox1" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="Textbox1" style="display:none" runat="server" />
 <uc1:UCCustomField ID="MyUCCustomField" runat="server" />
 <div id="Div2" runat="server"></div>
 </form>

@@ -3,13 +3,13 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="ddlProject" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:Label ID="lblEndDate" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
+公司 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblCompany" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
+开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:Label ID="lblData" runat="server" />
 </form>
 </body>

@@ -6,15 +6,15 @@
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:Label ID="lblData" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
+公司 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:Label ID="lblStatLevel" runat="server" />
-<asp:DropDownList ID="ddlStatLevel" runat="server"><asp:ListItem Value="0">项目</asp:ListItem></asp:DropDownList>
-<asp:TextBox ID="txtReportLevel" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtName" runat="server" />
+统计级别 <asp:DropDownList ID="ddlStatLevel" runat="server"><asp:ListItem Value="0">项目</asp:ListItem></asp:DropDownList>
+<asp:TextBox ID="txtReportLevel" style="display:none" runat="server" />
+开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
+<asp:TextBox ID="txtName" style="display:none" runat="server" />
 </form>
 </body>
 </html>

@@ -11,14 +11,14 @@
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="lblThird" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
-<asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:TextBox ID="txtReportLevel" runat="server" />
-<asp:TextBox ID="txtStatLevel" runat="server" />
+开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtReportLevel" style="display:none" runat="server" />
+<asp:TextBox ID="txtStatLevel" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
-<asp:TextBox ID="txtHistoryUrl" runat="server" />
+<asp:TextBox ID="txtHistoryUrl" style="display:none" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 </form>
 </body>

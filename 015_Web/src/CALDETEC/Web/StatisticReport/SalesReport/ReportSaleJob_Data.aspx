@@ -7,13 +7,13 @@
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:Label ID="lbldgd" runat="server" />
-<asp:TextBox ID="txtType" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
-<asp:TextBox ID="txtStatName" runat="server" />
+<asp:TextBox ID="txtType" style="display:none" runat="server" />
+<asp:TextBox ID="txtStartDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtEndDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtStatName" style="display:none" runat="server" />
 <div id="DivSaleData" runat="server"></div>
-<asp:TextBox ID="txtStatPoint" runat="server" />
+<asp:TextBox ID="txtStatPoint" style="display:none" runat="server" />
 </form>
 </body>
 </html>

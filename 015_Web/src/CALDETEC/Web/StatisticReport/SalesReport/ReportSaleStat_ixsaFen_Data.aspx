@@ -5,10 +5,10 @@
 <form runat="server">
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Label ID="lblDetail" runat="server" />
-<asp:TextBox ID="txtPeriodID" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtRegionID" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
+<asp:TextBox ID="txtPeriodID" style="display:none" runat="server" />
+<asp:TextBox ID="txtStartDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtRegionID" style="display:none" runat="server" />
+<asp:TextBox ID="txtEndDate" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:DataGrid ID="dgdReport" runat="server" />
 <div id="DivSaleData" runat="server"></div>
@@ -22,8 +22,8 @@
 <asp:DataGrid ID="dgdStorage" runat="server" />
 <asp:DataGrid ID="dgdCancelSaleTitle" runat="server" />
 <asp:DataGrid ID="dgdCancelSale" runat="server" />
-<asp:TextBox ID="txtBuildingID" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:TextBox ID="txtBuildingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
 </form>
 </body>
 </html>

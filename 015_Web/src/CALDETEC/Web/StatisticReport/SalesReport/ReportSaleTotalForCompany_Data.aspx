@@ -7,16 +7,16 @@
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblDetail" runat="server" />
 <asp:DataGrid ID="dgdReport" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
-<asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:TextBox ID="txtReportLevel" runat="server" />
+<asp:TextBox ID="txtStartDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtEndDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtReportLevel" style="display:none" runat="server" />
 <asp:Label ID="lblFirst" runat="server" />
-<asp:TextBox ID="txtStatLevel" runat="server" />
+<asp:TextBox ID="txtStatLevel" style="display:none" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Panel ID="PanPage2" runat="server" />
-<asp:TextBox ID="txtHistoryUrl" runat="server" />
+<asp:TextBox ID="txtHistoryUrl" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtHistoryback" runat="server" AlternateText="返回" />
 <div id="DivSaleData" runat="server"></div>
 </form>

@@ -4,10 +4,10 @@
 <body>
 <form runat="server">
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="ddlProject" runat="server" />
-<asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="1">日报</asp:ListItem><asp:ListItem Value="2">周报</asp:ListItem><asp:ListItem Value="3">月报</asp:ListItem><asp:ListItem Value="4">季报</asp:ListItem></asp:DropDownList>
-<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtStartDate" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" />
+类型 <asp:DropDownList ID="ddlType" runat="server"><asp:ListItem Value="1">日报</asp:ListItem><asp:ListItem Value="2">周报</asp:ListItem><asp:ListItem Value="3">月报</asp:ListItem><asp:ListItem Value="4">季报</asp:ListItem></asp:DropDownList>
+公司 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
+开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
 <asp:Label ID="lblData" runat="server" />
 </form>
 </body>

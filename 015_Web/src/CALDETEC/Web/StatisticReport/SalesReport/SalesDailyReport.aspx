@@ -5,11 +5,11 @@
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" />
 <asp:Label ID="lblSalesdailyReportTitle" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:Label ID="lblStatContact" runat="server" />
-<asp:TextBox ID="txtdlStatContact" runat="server" />
+统计日期 <asp:TextBox ID="txtdlStatContact" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:DataGrid ID="dgdSale" runat="server" />
@@ -26,7 +26,7 @@
 <asp:Label ID="lblnInOrderStorageArea" runat="server" />
 <asp:Label ID="lblnSignCustomerNumber" runat="server" />
 <asp:Label ID="lblStatType" runat="server" />
-<asp:TextBox ID="txtnStatDatetimeType" runat="server" />
+<asp:TextBox ID="txtnStatDatetimeType" style="display:none" runat="server" />
 <asp:RangeValidator ID="rgvDate" runat="server" ControlToValidate="txtdlStatContact" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="统计日期不是有效的日期！" />
 <asp:ValidationSummary ID="vdsSaleStat" runat="server" />
 <asp:Panel ID="PanPage1" runat="server" />

@@ -4,31 +4,31 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblStatContact" runat="server" />
 <asp:ImageButton ID="ibtConcertToExcel" runat="server" AlternateText="导出" />
 <asp:Label ID="lblSalesdailyReportTitle" runat="server" />
-<asp:TextBox ID="txtnStatDatetimeType" runat="server" />
+<asp:TextBox ID="txtnStatDatetimeType" style="display:none" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblStaticsDate" runat="server" />
 <asp:ValidationSummary ID="vdsSaleStat" runat="server" />
 <asp:RangeValidator ID="rgvDate" runat="server" Visible="false" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" />
+楼栋 <asp:DropDownList ID="ddlBuilding" runat="server" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" />
+期数 <asp:DropDownList ID="ddlPeriod" runat="server" />
 <asp:Label ID="lblPeriod" runat="server" />
-<asp:DropDownList ID="ddlStatPoint" runat="server" />
+统计点 <asp:DropDownList ID="ddlStatPoint" runat="server" />
 <asp:Label ID="lblStatPoint" runat="server" />
 <asp:DataGrid ID="dgdSalesDailyRpt" runat="server" />
 <asp:DataGrid ID="dgdSalesChangeRpt" runat="server" />
 <asp:DataGrid ID="dgdContract" runat="server" />
 <asp:DataGrid ID="dgdCanceHouse" runat="server" />
 <asp:DataGrid ID="dgdSalesAccount" runat="server" />
-<asp:TextBox ID="txtdtBeginDate" runat="server" />
+开始日期 <asp:TextBox ID="txtdtBeginDate" runat="server" />
 <asp:ImageButton ID="ibtGO" runat="server" AlternateText="查询" />
-<asp:TextBox ID="txtEndDate" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
 <div id="DivSaleData" runat="server"></div>
 </form>
 </body>

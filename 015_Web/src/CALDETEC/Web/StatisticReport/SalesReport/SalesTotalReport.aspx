@@ -3,13 +3,13 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DropDownList ID="ddlPeriodID" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlHouseTypeID" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem></asp:DropDownList>
-<asp:TextBox ID="txtCompanyID" runat="server" />
+期数 <asp:DropDownList ID="ddlPeriodID" runat="server" />
+项目 <asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
+户型 <asp:DropDownList ID="ddlHouseTypeID" runat="server"><asp:ListItem Value="-1">所有</asp:ListItem></asp:DropDownList>
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdSalesReport" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="sRegionName" /><asp:BoundColumn DataField="nSaleCount" /><asp:BoundColumn DataField="dlSaleAmount" /><asp:BoundColumn DataField="dlSaleArea" /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn DataField="nHouseCount" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="dlTotalPrices" /><asp:BoundColumn /></Columns></asp:DataGrid>
 <asp:Label ID="lblTital" runat="server" />
-<asp:TextBox ID="txtTotalType" runat="server" />
+<asp:TextBox ID="txtTotalType" style="display:none" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:ImageButton ID="btnPage1" runat="server" AlternateText="第一栏" />
 <asp:Panel ID="PanPage11" runat="server" />
@@ -32,12 +32,12 @@
 <asp:Panel ID="PanPage4" runat="server" />
 <asp:Label ID="lblSaleRate" runat="server" />
 <asp:Label ID="lblAveragePrice" runat="server" />
-<asp:DropDownList ID="ddlSalesPointID" runat="server" />
+统计点 <asp:DropDownList ID="ddlSalesPointID" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
-<asp:DropDownList ID="ddlTotalType" runat="server"><asp:ListItem Value="1">区域</asp:ListItem><asp:ListItem Value="2">楼栋</asp:ListItem><asp:ListItem Value="3">户型</asp:ListItem></asp:DropDownList>
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
+汇总方式 <asp:DropDownList ID="ddlTotalType" runat="server"><asp:ListItem Value="1">区域</asp:ListItem><asp:ListItem Value="2">楼栋</asp:ListItem><asp:ListItem Value="3">户型</asp:ListItem></asp:DropDownList>
+开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
+公司 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

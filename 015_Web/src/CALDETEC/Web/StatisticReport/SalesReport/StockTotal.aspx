@@ -3,19 +3,19 @@
 <head><title></title></head>
 <body>
 <form id="SalesTotalReport" runat="server">
-<asp:TextBox ID="txtTotalType" runat="server" />
-<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:TextBox ID="txtTotalType" style="display:none" runat="server" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
 <asp:Label ID="lblTital" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="lblSalesPointID" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlBuildID" runat="server" />
-<asp:DropDownList ID="ddlPeriodID" runat="server" />
-<asp:TextBox ID="txtID" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
+楼栋 <asp:DropDownList ID="ddlBuildID" runat="server" />
+期数 <asp:DropDownList ID="ddlPeriodID" runat="server" />
+<asp:TextBox ID="txtID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdSalesReport" runat="server" />
 <asp:Label ID="Label2" runat="server" />
@@ -23,13 +23,13 @@
 <asp:Label ID="Label9" runat="server" />
 <asp:Label ID="Label10" runat="server" />
 <asp:Label ID="Label11" runat="server" />
-<asp:DropDownList ID="ddlSalesPointID" runat="server" />
-<asp:TextBox ID="txtBeginUseArea" runat="server" Text="0" />
-<asp:TextBox ID="txtEndUseArea" runat="server" Text="0" />
-<asp:TextBox ID="txtBeginBuildArea" runat="server" Text="0" />
-<asp:TextBox ID="txtEndBuildArea" runat="server" Text="0" />
+统计点 <asp:DropDownList ID="ddlSalesPointID" runat="server" />
+套内面积从 <asp:TextBox ID="txtBeginUseArea" runat="server" Text="0" />
+套内面积到 <asp:TextBox ID="txtEndUseArea" runat="server" Text="0" />
+建筑面积从 <asp:TextBox ID="txtBeginBuildArea" runat="server" Text="0" />
+建筑面积到 <asp:TextBox ID="txtEndBuildArea" runat="server" Text="0" />
 <asp:ImageButton ID="ibtOutExecl" runat="server" AlternateText="导出" />
-<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
+公司 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
 </form>
 </body>
