@@ -4,9 +4,9 @@
 <body>
 <form runat="server">
 <asp:ImageButton ID="btnChecked" runat="server" AlternateText="删除" />
-<asp:TextBox ID="txtnProductType" runat="server" />
-<asp:TextBox ID="txtProductIDSerial" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnProductType" style="display:none" runat="server" />
+<asp:TextBox ID="txtProductIDSerial" style="display:none" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdData" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:BoundColumn DataField="sHouseName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="lblTotalPrices" runat="server" />
 <asp:Label ID="lblBuildArea" runat="server" />

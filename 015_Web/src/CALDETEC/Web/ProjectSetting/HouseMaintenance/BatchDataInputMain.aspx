@@ -3,13 +3,13 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtProductIDSerial" runat="server" />
-<asp:TextBox ID="txtnProductType" runat="server" />
+房间 <asp:TextBox ID="txtProductIDSerial" runat="server" />
+<asp:TextBox ID="txtnProductType" style="display:none" runat="server" />
 <asp:RequiredFieldValidator ID="rfvHouse" runat="server" ControlToValidate="txtProductIDSerial" ErrorMessage="请选择房间！" />
-<asp:DropDownList ID="ddlInputName" runat="server" AutoPostBack="true" />
+参数名称 <asp:DropDownList ID="ddlInputName" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />
-<asp:TextBox ID="txtInputValue" runat="server" />
-<asp:TextBox ID="txtSuccess" runat="server" />
+输入值 <asp:TextBox ID="txtInputValue" runat="server" />
+结果 <asp:TextBox ID="txtSuccess" runat="server" />
 <asp:ImageButton ID="btnChecked" runat="server" AlternateText="确定" />
 <asp:ImageButton ID="btnCancel" runat="server" AlternateText="取消" />
 <asp:ValidationSummary ID="vdsBatchDataInput" runat="server" />
@@ -17,8 +17,8 @@
 <asp:RangeValidator ID="rgvInteger" runat="server" ControlToValidate="txtInputValue" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="请输入整数！" />
 <asp:RangeValidator ID="rgvMoney" runat="server" ControlToValidate="txtInputValue" Type="Currency" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="请输入金额！" />
 <asp:RangeValidator ID="rgvNumernic" runat="server" ControlToValidate="txtInputValue" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="请输入数字！" />
-<asp:DropDownList ID="ddlInputValue" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
+选择值 <asp:DropDownList ID="ddlInputValue" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
 <asp:RequiredFieldValidator ID="rfv" runat="server" ControlToValidate="txtInputValue" ErrorMessage="请输入数据！" />
 </form>
 </body>

@@ -8,18 +8,18 @@
 <div id="Div1" runat="server"></div>
 <uc1:UCHouseDetail ID="myUCHouseDetail" runat="server" />
 <asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:BoundColumn DataField="sHouseCode" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sHouseTypeName" /><asp:BoundColumn DataField="dlBuildArea" /><asp:BoundColumn DataField="sSaleStatusDesc" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:Label ID="lbl" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlBuildings" runat="server" AutoPostBack="true" />
+楼栋 <asp:DropDownList ID="ddlBuildings" runat="server" AutoPostBack="true" />
 <div id="Div2" runat="server"></div>
 <asp:Label ID="lblUnit" runat="server" />
 <asp:Label ID="lblFloor" runat="server" />
-<asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtCompanyID" runat="server" />
+单元 <asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true" />
+楼层 <asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
 <uc2:UCButtonList ID="myUCButtonList" runat="server" />
 </form>
 </body>

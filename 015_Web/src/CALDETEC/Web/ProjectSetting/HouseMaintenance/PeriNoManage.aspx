@@ -7,7 +7,7 @@
 <form runat="server">
 <uc1:UCPeriNoDetail ID="UCPeriNoDetail" runat="server" />
 <asp:DataGrid ID="dgdPeriodNo" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nID" /><asp:BoundColumn DataField="sPeriodName" /><asp:BoundColumn DataField="sPeriodCode" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
-<asp:DropDownList ID="ddlProject" DataTextField="sProjectName" DataValueField="nProjectID" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" DataTextField="sProjectName" DataValueField="nProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblProject" runat="server" />
 <uc2:UCButtonList ID="MyUCButtonList" runat="server" />
 </form>

@@ -8,7 +8,7 @@
 <div id="Div1" runat="server"></div>
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 <uc2:UCProjectDetail ID="myUCProjectDetail" runat="server" />
-<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdProject" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProjectID" /><asp:ButtonColumn CommandName="Select" DataTextField="sProjectName" /><asp:BoundColumn DataField="sCompanyName" /></Columns></asp:DataGrid>
 <div id="Div2" runat="server"></div>
 </form>

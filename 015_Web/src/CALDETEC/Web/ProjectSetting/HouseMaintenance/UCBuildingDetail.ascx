@@ -1,56 +1,56 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.UCBuildingDetail" %>
 <asp:Label ID="lblnBuildingID" runat="server" />
-<asp:TextBox ID="txtnBuildingID" runat="server" />
+<asp:TextBox ID="txtnBuildingID" style="display:none" runat="server" />
 <asp:Label ID="lblsContractBuildingNo" runat="server" />
-<asp:TextBox ID="txtsContractBuildingNo" runat="server" />
+合同楼栋号 <asp:TextBox ID="txtsContractBuildingNo" runat="server" />
 <asp:Label ID="lblsBuildingCode" runat="server" />
-<asp:TextBox ID="txtsBuildingCode" runat="server" />
+楼栋编码 <asp:TextBox ID="txtsBuildingCode" runat="server" />
 <asp:Label ID="lblsBuildingName" runat="server" />
-<asp:TextBox ID="txtsBuildingName" runat="server" />
+楼栋名称 <asp:TextBox ID="txtsBuildingName" runat="server" />
 <asp:Label ID="lbldtStartTime" runat="server" />
-<asp:TextBox ID="txtdtStartTime" runat="server" />
+开工时间 <asp:TextBox ID="txtdtStartTime" runat="server" />
 <asp:Label ID="lbldtFinishTime" runat="server" />
-<asp:TextBox ID="txtdtFinishTime" runat="server" />
+竣工时间 <asp:TextBox ID="txtdtFinishTime" runat="server" />
 <asp:Label ID="lblsReportNo" runat="server" />
-<asp:TextBox ID="txtsReportNo" runat="server" />
+报表编号 <asp:TextBox ID="txtsReportNo" runat="server" />
 <asp:Label ID="lbldlBuildArea" runat="server" />
-<asp:TextBox ID="txtdlBuildArea" runat="server" />
+建筑面积 <asp:TextBox ID="txtdlBuildArea" runat="server" />
 <asp:Label ID="lbldlUseArea" runat="server" />
-<asp:TextBox ID="txtdlUseArea" runat="server" />
+套内面积 <asp:TextBox ID="txtdlUseArea" runat="server" />
 <asp:Label ID="lbldlGreenArea" runat="server" />
-<asp:TextBox ID="txtdlGreenArea" runat="server" />
+绿化面积 <asp:TextBox ID="txtdlGreenArea" runat="server" />
 <asp:Label ID="lblnFloorNumber" runat="server" />
-<asp:TextBox ID="txtnFloorNumber" runat="server" />
+楼层数 <asp:TextBox ID="txtnFloorNumber" runat="server" />
 <asp:Label ID="lblnSubFloorNumber" runat="server" />
-<asp:TextBox ID="txtnSubFloorNumber" runat="server" />
+地下楼层数 <asp:TextBox ID="txtnSubFloorNumber" runat="server" />
 <asp:Label ID="lblnHouseNumber" runat="server" />
-<asp:TextBox ID="txtnHouseNumber" runat="server" />
+户数 <asp:TextBox ID="txtnHouseNumber" runat="server" />
 <asp:Label ID="lbldlPriceExpected" runat="server" />
-<asp:TextBox ID="txtdlPriceExpected" runat="server" />
+预期价格 <asp:TextBox ID="txtdlPriceExpected" runat="server" />
 <asp:Label ID="lbldtLiveInTime" runat="server" />
-<asp:TextBox ID="txtdtLiveInTime" runat="server" />
+入住时间 <asp:TextBox ID="txtdtLiveInTime" runat="server" />
 <asp:Label ID="lblsSurfacePicture" runat="server" />
 <asp:Label ID="lblsPlanePicture" runat="server" />
 <asp:Label ID="lblsDevelopCompany" runat="server" />
-<asp:TextBox ID="txtsDevelopCompany" runat="server" />
+开发公司 <asp:TextBox ID="txtsDevelopCompany" runat="server" />
 <asp:Label ID="lbldtBeginSaleDate" runat="server" />
-<asp:TextBox ID="txtdtBeginSaleDate" runat="server" />
+开盘时间 <asp:TextBox ID="txtdtBeginSaleDate" runat="server" />
 <asp:Label ID="lblsPeriodName" runat="server" />
 <asp:Label ID="lblsBuildPlanAreaCode" runat="server" />
-<asp:TextBox ID="txtsBuildPlanAreaCode" runat="server" />
+规划区编码 <asp:TextBox ID="txtsBuildPlanAreaCode" runat="server" />
 <asp:Label ID="lblsBuildType" runat="server" />
 <asp:Label ID="lbldlFloorHight" runat="server" />
-<asp:TextBox ID="txtdlFloorHight" runat="server" />
+层高 <asp:TextBox ID="txtdlFloorHight" runat="server" />
 <asp:Label ID="lbldlBuildingHight" runat="server" />
-<asp:TextBox ID="txtdlBuildingHight" runat="server" />
+楼高 <asp:TextBox ID="txtdlBuildingHight" runat="server" />
 <asp:Label ID="lblsDescription" runat="server" />
-<asp:TextBox ID="txtsDescription" runat="server" />
-<asp:DropDownList ID="ddlnPeriodID" DataTextField="sPeriodName" DataValueField="nID" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtsBuildType" runat="server" />
-<asp:TextBox ID="txtsStatus" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
-<asp:TextBox ID="txtProjectName" runat="server" />
-<asp:TextBox ID="txtRegionID" runat="server" />
+描述 <asp:TextBox ID="txtsDescription" runat="server" />
+期数 <asp:DropDownList ID="ddlnPeriodID" DataTextField="sPeriodName" DataValueField="nID" runat="server" AutoPostBack="true" />
+建筑类型 <asp:TextBox ID="txtsBuildType" runat="server" />
+<asp:TextBox ID="txtsStatus" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
+项目名称 <asp:TextBox ID="txtProjectName" runat="server" />
+<asp:TextBox ID="txtRegionID" style="display:none" runat="server" />
 <asp:Label ID="Label9" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label1" runat="server" />
@@ -80,5 +80,5 @@
 <asp:ImageButton ID="ibtUpPic" runat="server" AlternateText="上传" />
 <asp:ImageButton ID="ibtCnlPic" runat="server" AlternateText="取消" />
 <asp:Panel ID="pnlSelPic" runat="server" />
-<asp:TextBox ID="txtPicno" runat="server" />
-<asp:TextBox ID="txtRegionName" runat="server" />
+<asp:TextBox ID="txtPicno" style="display:none" runat="server" />
+区域名称 <asp:TextBox ID="txtRegionName" runat="server" />

@@ -1,39 +1,39 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.HouseMaintenance.UCRegionDetail" %>
 <asp:Label ID="lblsRegionName" runat="server" />
-<asp:TextBox ID="txtsRegionName" runat="server" />
+区域名称 <asp:TextBox ID="txtsRegionName" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:TextBox ID="txtStatus" runat="server" />
-<asp:TextBox ID="txtProject" runat="server" />
-<asp:TextBox ID="txtProjectName" runat="server" />
-<asp:TextBox ID="txtnRegionID" runat="server" />
+<asp:TextBox ID="txtStatus" style="display:none" runat="server" />
+<asp:TextBox ID="txtProject" style="display:none" runat="server" />
+项目名称 <asp:TextBox ID="txtProjectName" runat="server" />
+<asp:TextBox ID="txtnRegionID" style="display:none" runat="server" />
 <asp:Label ID="lblsPeriodNo" runat="server" />
-<asp:TextBox ID="txtsPeriodNo" runat="server" />
+期数编号 <asp:TextBox ID="txtsPeriodNo" runat="server" />
 <asp:Label ID="lbldlBuildArea" runat="server" />
-<asp:TextBox ID="txtdlBuildArea" runat="server" />
+建筑面积 <asp:TextBox ID="txtdlBuildArea" runat="server" />
 <asp:RegularExpressionValidator ID="revBuildArea" runat="server" ControlToValidate="txtdlBuildArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="建筑面积必须是数字！" />
 <asp:Label ID="lblsRegionCode" runat="server" />
-<asp:TextBox ID="txtsRegionCode" runat="server" />
+区域编码 <asp:TextBox ID="txtsRegionCode" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="lbldlUseArea" runat="server" />
-<asp:TextBox ID="txtdlUseArea" runat="server" />
+套内面积 <asp:TextBox ID="txtdlUseArea" runat="server" />
 <asp:RegularExpressionValidator ID="revUserArea" runat="server" ControlToValidate="txtdlUseArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="使用面积必须是数字！" />
 <asp:Label ID="lbldtStartTime" runat="server" />
-<asp:TextBox ID="txtdtStartTime" runat="server" />
+开工时间 <asp:TextBox ID="txtdtStartTime" runat="server" />
 <asp:Label ID="lbldlGreenArea" runat="server" />
-<asp:TextBox ID="txtdlGreenArea" runat="server" />
+绿化面积 <asp:TextBox ID="txtdlGreenArea" runat="server" />
 <asp:RegularExpressionValidator ID="revGreenArea" runat="server" ControlToValidate="txtdlGreenArea" ValidationExpression="\d+(\.\d+)?" ErrorMessage="绿化面积必须是数字！" />
 <asp:Label ID="lbldtFinishTime" runat="server" />
-<asp:TextBox ID="txtdtFinishTime" runat="server" />
+竣工时间 <asp:TextBox ID="txtdtFinishTime" runat="server" />
 <asp:Label ID="lbldlHouseAmount" runat="server" />
-<asp:TextBox ID="txtdlHouseAmount" runat="server" />
+住宅面积 <asp:TextBox ID="txtdlHouseAmount" runat="server" />
 <asp:RegularExpressionValidator ID="revHouseAmount" runat="server" ControlToValidate="txtdlHouseAmount" ValidationExpression="\d+(\.\d+)?" ErrorMessage="住宅面积必须是数字！" />
 <asp:Label ID="lblsPlace" runat="server" />
-<asp:TextBox ID="txtsPlace" runat="server" />
+地点 <asp:TextBox ID="txtsPlace" runat="server" />
 <asp:Label ID="lbldlPriceExpected" runat="server" />
-<asp:TextBox ID="txtdlPriceExpected" runat="server" />
+预期价格 <asp:TextBox ID="txtdlPriceExpected" runat="server" />
 <asp:RegularExpressionValidator ID="revPriceExpect" runat="server" ControlToValidate="txtdlPriceExpected" ValidationExpression="\d+(\.\d+)?" ErrorMessage="预期价格必须是数字！" />
 <asp:Label ID="lblsDescription" runat="server" />
-<asp:TextBox ID="txtsDescription" runat="server" />
+描述 <asp:TextBox ID="txtsDescription" runat="server" />
 <asp:Label ID="lblsPlanePicture" runat="server" />
 <asp:Image ID="imgPicture1" runat="server" />
 <asp:Button ID="btnUpLoad1" runat="server" Text="上传" />
@@ -47,4 +47,4 @@
 <asp:ImageButton ID="ibtUpPic" runat="server" AlternateText="上传" />
 <asp:ImageButton ID="ibtCnlPic" runat="server" AlternateText="取消" />
 <asp:Panel ID="pnlSelPic" runat="server" />
-<asp:TextBox ID="txtPicno" runat="server" />
+<asp:TextBox ID="txtPicno" style="display:none" runat="server" />

@@ -1,26 +1,26 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.PaymentTemplate.UCPaymentTemplateAnjie" %>
-<asp:DropDownList ID="ddlBank" runat="server" />
+银行 <asp:DropDownList ID="ddlBank" runat="server" />
 <asp:RadioButton ID="rbtFirstPeriodRatio" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlFirstPeriodRatio" runat="server" />
+首期比例 <asp:DropDownList ID="ddlFirstPeriodRatio" runat="server" />
 <asp:RadioButton ID="rbtFirstPeriodMoney" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtdlFirstPeriodMoney" runat="server" />
+首期金额 <asp:TextBox ID="txtdlFirstPeriodMoney" runat="server" />
 <asp:RadioButton ID="rbtYear" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rbtPeriod" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlBankTakeRatio" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" />
-<asp:TextBox ID="txtdlBankTakeMonthInterestRate" runat="server" />
-<asp:DropDownList ID="ddlYear1" runat="server" />
-<asp:DropDownList ID="ddlPeriod1" runat="server" />
-<asp:TextBox ID="txtdlInnerTakeMonthInterestRate" runat="server" />
-<asp:RadioButtonList ID="rblCountMethod" runat="server" />
-<asp:DropDownList ID="ddlMonthsOfYear" runat="server" />
-<asp:TextBox ID="txtdlMoneyPrecision" runat="server" />
+银行按揭成数 <asp:DropDownList ID="ddlBankTakeRatio" runat="server" />
+银行按揭期数 <asp:DropDownList ID="ddlPeriod" runat="server" />
+银行按揭月利率 <asp:TextBox ID="txtdlBankTakeMonthInterestRate" runat="server" />
+内部按揭年限 <asp:DropDownList ID="ddlYear1" runat="server" />
+内部按揭期数 <asp:DropDownList ID="ddlPeriod1" runat="server" />
+内部按揭月利率 <asp:TextBox ID="txtdlInnerTakeMonthInterestRate" runat="server" />
+计算方式 <asp:RadioButtonList ID="rblCountMethod" runat="server" />
+月份 <asp:DropDownList ID="ddlMonthsOfYear" runat="server" />
+金额精度 <asp:TextBox ID="txtdlMoneyPrecision" runat="server" />
 <asp:RangeValidator ID="rgvMoneyPrecision" runat="server" ControlToValidate="txtdlMoneyPrecision" Type="Integer" MinimumValue="0" MaximumValue="2147483647" ErrorMessage="金额精度必须是整数！" />
-<asp:TextBox ID="txtnTemplateID" runat="server" />
-<asp:TextBox ID="txtsTemplateType" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:TextBox ID="txtsTemplateName" runat="server" />
-<asp:DropDownList ID="ddlInnerTakeRatio" runat="server" />
-<asp:TextBox ID="txtSaveStatus" runat="server" />
-<asp:DropDownList ID="ddlYear" runat="server" />
+<asp:TextBox ID="txtnTemplateID" style="display:none" runat="server" />
+<asp:TextBox ID="txtsTemplateType" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
+模板名称 <asp:TextBox ID="txtsTemplateName" runat="server" />
+内部按揭成数 <asp:DropDownList ID="ddlInnerTakeRatio" runat="server" />
+<asp:TextBox ID="txtSaveStatus" style="display:none" runat="server" />
+银行按揭年限 <asp:DropDownList ID="ddlYear" runat="server" />
