@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Panel ID="pnlDoc" runat="server" />
-<asp:TextBox ID="txtLink" runat="server" />
+<asp:TextBox ID="txtLink" style="display:none" runat="server" />
 </form>
 </body>
 </html>

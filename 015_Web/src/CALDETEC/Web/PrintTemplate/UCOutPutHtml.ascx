@@ -1,3 +1,3 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.PrintTemplate.UCOutPutHtml" %>
-<asp:TextBox ID="txtFile" runat="server" />
+文件 <asp:TextBox ID="txtFile" runat="server" />
 <asp:Panel ID="pnlHtml" runat="server" />
