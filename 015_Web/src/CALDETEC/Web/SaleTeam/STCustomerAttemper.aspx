@@ -3,23 +3,23 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgdCust" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData3" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sWorkshopName" /><asp:BoundColumn DataField="dtContactDate" /><asp:BoundColumn DataField="sOperatorName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtSpell" runat="server" />
-<asp:TextBox ID="txtQryType" runat="server" />
-<asp:TextBox ID="txtnTemplateID" runat="server" />
-<asp:TextBox ID="txtnPageType" runat="server" />
+<asp:DataGrid ID="dgdCust" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkData3" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sWorkshopName" /><asp:BoundColumn DataField="dtContactDate" /><asp:BoundColumn DataField="sOperatorName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
+拼音 <asp:TextBox ID="txtSpell" runat="server" />
+<asp:TextBox ID="txtQryType" style="display:none" runat="server" />
+<asp:TextBox ID="txtnTemplateID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnPageType" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtCust" runat="server" AlternateText="客户" />
 <asp:HyperLink ID="HyperLink1" runat="server" />
 <asp:ImageButton ID="ibtCustQry" runat="server" AlternateText="客户查询" />
 <asp:ImageButton ID="ibtUpdate" runat="server" AlternateText="修改" />
-<asp:TextBox ID="txtOprType" runat="server" />
+<asp:TextBox ID="txtOprType" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtRemove" runat="server" AlternateText="移除" />
 <asp:ImageButton ID="ibtMarster" runat="server" AlternateText="主管首选" />
 <asp:ImageButton ID="ibtShare" runat="server" AlternateText="共享" />
 <asp:ImageButton ID="ibtAttemper" runat="server" AlternateText="协作" />
 <asp:RadioButton ID="rb1" GroupName="Status" Checked="true" runat="server" />
 <asp:RadioButton ID="rb2" GroupName="Status" runat="server" />
-<asp:ListBox ID="lstCust" runat="server" />
+客户 <asp:ListBox ID="lstCust" runat="server" />
 <asp:Label ID="lblListCustomer1" runat="server" />
 <asp:Label ID="lblListTotalCustomer" runat="server" />
 <asp:Label ID="lblListCustomer2" runat="server" />
@@ -27,15 +27,15 @@
 <asp:Label ID="lblCureent" runat="server" />
 <asp:Label ID="lblCustomer4" runat="server" />
 <asp:Label ID="lblsName" runat="server" />
-<asp:TextBox ID="txtsName" runat="server" />
+姓名 <asp:TextBox ID="txtsName" runat="server" />
 <asp:Label ID="lblNameSpell" runat="server" />
-<asp:TextBox ID="txtsNameSpell" runat="server" />
+姓名拼音 <asp:TextBox ID="txtsNameSpell" runat="server" />
 <asp:Label ID="lblsTelephone" runat="server" />
-<asp:TextBox ID="txtsTelephone" runat="server" />
+电话 <asp:TextBox ID="txtsTelephone" runat="server" />
 <asp:Label ID="lblIdCard" runat="server" />
-<asp:TextBox ID="txtsIDCard" runat="server" />
+身份证号 <asp:TextBox ID="txtsIDCard" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:TextBox ID="txtOperatorName" runat="server" />
+业务员 <asp:TextBox ID="txtOperatorName" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:ImageButton ID="ibtA" runat="server" AlternateText="A" />
 <asp:ImageButton ID="ibtB" runat="server" AlternateText="B" />
@@ -64,9 +64,9 @@
 <asp:ImageButton ID="ibtY" runat="server" AlternateText="Y" />
 <asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
-<asp:TextBox ID="txtnCurProject" runat="server" />
+<asp:TextBox ID="txtnCurProject" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtZ" runat="server" AlternateText="Z" />
-<asp:TextBox ID="txtDate" runat="server" />
+日期 <asp:TextBox ID="txtDate" runat="server" />
 <asp:DataGrid ID="dgdC2O" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nOperatorID" /><asp:BoundColumn DataField="nHoldStatusID" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="sHoldStatusName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:DataGrid ID="dgdC2OO" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nUserID" /><asp:BoundColumn DataField="nCustomerNumber" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="dlSuccessRatio" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="Label2" runat="server" />
