@@ -7,9 +7,9 @@
 <form runat="server">
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 <asp:Label ID="lblsCompanyName" runat="server" />
-<asp:DropDownList ID="ddlsCompanyName" runat="server" AutoPostBack="true" />
+公司 <asp:DropDownList ID="ddlsCompanyName" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblsProjectName" runat="server" />
-<asp:DropDownList ID="ddlsProjectName" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlsProjectName" runat="server" AutoPostBack="true" />
 <asp:DataGrid ID="dgdRole" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRoleID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sRoleName" /><asp:BoundColumn DataField="sRoleDescription" /></Columns></asp:DataGrid>
 <asp:Label ID="lblFrame" runat="server" />
 <div id="treeModify" runat="server"></div>
