@@ -3,10 +3,10 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtnDiscountID" runat="server" />
-<asp:TextBox ID="txtnMarkingActivityID" runat="server" />
-<asp:TextBox ID="txtReturnUrl" runat="server" />
-<asp:TextBox ID="txtOldHouseID" runat="server" />
+<asp:TextBox ID="txtnDiscountID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnMarkingActivityID" style="display:none" runat="server" />
+<asp:TextBox ID="txtReturnUrl" style="display:none" runat="server" />
+<asp:TextBox ID="txtOldHouseID" style="display:none" runat="server" />
 </form>
 </body>
 </html>

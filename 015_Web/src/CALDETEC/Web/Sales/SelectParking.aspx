@@ -7,7 +7,7 @@
 <div id="Div2" runat="server"></div>
 <asp:Label ID="lblParkingActiveFrame" runat="server" />
 <asp:Label ID="lblMainFrame" runat="server" />
-<asp:TextBox ID="txtReturnUrl" runat="server" />
+<asp:TextBox ID="txtReturnUrl" style="display:none" runat="server" />
 <div id="Div1" runat="server"></div>
 </form>
 </body>

@@ -12,10 +12,10 @@
 <asp:Table ID="tblLockColor" runat="server" />
 <asp:Table ID="tblMoveInTransactColor" runat="server" />
 <asp:ImageButton ID="ImgBtnColor" runat="server" AlternateText="颜色说明" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtCompanyFlag" runat="server" />
-<asp:TextBox ID="txtOldProjectID" runat="server" />
-<asp:TextBox ID="txtCustomerName" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="txtCompanyFlag" style="display:none" runat="server" />
+<asp:TextBox ID="txtOldProjectID" style="display:none" runat="server" />
+客户名称 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblCustomer" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <div id="divInside" runat="server"></div>
