@@ -4,24 +4,24 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
+楼栋 <asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblUnit" runat="server" />
-<asp:DropDownList ID="ddlUnit" runat="server" />
+单元 <asp:DropDownList ID="ddlUnit" runat="server" />
 <asp:Label ID="lblHouseType" runat="server" />
-<asp:DropDownList ID="ddlHouseType" runat="server" />
+户型 <asp:DropDownList ID="ddlHouseType" runat="server" />
 <asp:Label ID="lblSaleArea1" runat="server" />
-<asp:TextBox ID="txtSaleArea" runat="server" />
+面积 <asp:TextBox ID="txtSaleArea" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:TextBox ID="txtsCustomerName" runat="server" />
-<asp:RadioButtonList ID="rblFinishFlag" runat="server" />
+客户名称 <asp:TextBox ID="txtsCustomerName" runat="server" />
+完成情况 <asp:RadioButtonList ID="rblFinishFlag" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:Image ID="Image2" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
-<asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="nPaymentID" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sFinishFlag" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="sReceiptCode" /></Columns></asp:DataGrid>
+全选 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
+<asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="nPaymentID" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sFinishFlag" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyPayed" /><asp:BoundColumn DataField="sReceiptCode" /></Columns></asp:DataGrid>
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
@@ -52,20 +52,20 @@
 <asp:Label ID="lblMorg" runat="server" />
 <asp:Panel ID="pnlContractData" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:TextBox ID="txtFinishDate" runat="server" />
+完成日期 <asp:TextBox ID="txtFinishDate" runat="server" />
 <asp:ImageButton ID="ibtAdd" runat="server" AlternateText="批量办理" />
-<asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
-<asp:DropDownList ID="ddlPaymentTypeItem" runat="server" />
-<asp:DropDownList ID="ddlSaleActor" runat="server" />
-<asp:TextBox ID="txtRemark" runat="server" />
-<asp:TextBox ID="TextBox1" runat="server" />
-<asp:TextBox ID="Textbox2" runat="server" />
-<asp:TextBox ID="txtConfirmBy" runat="server" />
-<asp:TextBox ID="txtReason" runat="server" />
+代收费项目 <asp:DropDownList ID="ddlPaymentTypeItem" runat="server" />
+经办人 <asp:DropDownList ID="ddlSaleActor" runat="server" />
+备注 <asp:TextBox ID="txtRemark" runat="server" />
+<asp:TextBox ID="TextBox1" style="display:none" runat="server" />
+<asp:TextBox ID="Textbox2" style="display:none" runat="server" />
+确认人 <asp:TextBox ID="txtConfirmBy" runat="server" />
+原因 <asp:TextBox ID="txtReason" runat="server" />
 <div id="Div2" runat="server"></div>
 </form>
 </body>

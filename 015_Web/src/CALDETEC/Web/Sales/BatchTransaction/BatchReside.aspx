@@ -4,11 +4,11 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" DataValueField="nProjectID" DataTextField="sProjectName" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" DataValueField="nProjectID" DataTextField="sProjectName" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" DataValueField="nRegionID" DataTextField="sRegionName" />
+区域 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" DataValueField="nRegionID" DataTextField="sRegionName" />
 <asp:Label ID="lblPeriod" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" DataValueField="nID" DataTextField="sPeriodName" />
+分期 <asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" DataValueField="nID" DataTextField="sPeriodName" />
 <asp:Label ID="lblBuilding" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:Image ID="Image1" runat="server" />
@@ -34,10 +34,10 @@
 <asp:Label ID="lblSaleTotalPrice" runat="server" />
 <asp:Label ID="lblMorgatPrecent" runat="server" />
 <asp:Label ID="lblMorg" runat="server" />
-<asp:TextBox ID="txtDescription" runat="server" />
-<asp:TextBox ID="txtRemark" runat="server" />
-<asp:TextBox ID="txtFinishTimeLimit" runat="server" />
-<asp:TextBox ID="txtFinishTime" runat="server" />
+说明 <asp:TextBox ID="txtDescription" runat="server" />
+备注 <asp:TextBox ID="txtRemark" runat="server" />
+完成期限 <asp:TextBox ID="txtFinishTimeLimit" runat="server" />
+完成时间 <asp:TextBox ID="txtFinishTime" runat="server" />
 <asp:Label ID="lblReside" runat="server" />
 <asp:ImageButton ID="ibtSelRoom" runat="server" AlternateText="选择房间" />
 <asp:ImageButton ID="ibtSale" runat="server" AlternateText="销售信息" />
@@ -46,18 +46,18 @@
 <asp:Panel ID="Panel4" runat="server" />
 <asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
-<asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sAllCustomerName" /><asp:BoundColumn DataField="dtFinishTimeLimit" /><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="dtFinishTime" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
-<asp:ListBox ID="lstCust" runat="server" />
-<asp:RadioButtonList ID="rbgOprt" runat="server" />
+<asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sAllCustomerName" /><asp:BoundColumn DataField="dtFinishTimeLimit" /><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="dtFinishTime" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
+<asp:ListBox ID="lstCust" style="display:none" runat="server" />
+业务 <asp:RadioButtonList ID="rbgOprt" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:RadioButtonList ID="rbgCondt" runat="server" />
-<asp:TextBox ID="txtName" runat="server" />
-<asp:TextBox ID="txtOppr" runat="server" />
+完成情况 <asp:RadioButtonList ID="rbgCondt" runat="server" />
+客户名称 <asp:TextBox ID="txtName" runat="server" />
+<asp:TextBox ID="txtOppr" style="display:none" runat="server" />
 <asp:Label ID="lblOppr" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlBuilding" runat="server" DataValueField="nBuildingID" DataTextField="sBuildingName" />
+全选 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
+楼栋 <asp:DropDownList ID="ddlBuilding" runat="server" DataValueField="nBuildingID" DataTextField="sBuildingName" />
 </form>
 </body>
 </html>

@@ -5,17 +5,17 @@
 <form runat="server">
 <asp:Label ID="lblOppr" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" DataValueField="nProjectID" DataTextField="sProjectName" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" DataValueField="nProjectID" DataTextField="sProjectName" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" DataValueField="nRegionID" DataTextField="sRegionName" />
+区域 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" DataValueField="nRegionID" DataTextField="sRegionName" />
 <asp:Label ID="lblPeriod" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" DataValueField="nID" DataTextField="sPeriodName" />
+分期 <asp:DropDownList ID="ddlPeriod" runat="server" AutoPostBack="true" DataValueField="nID" DataTextField="sPeriodName" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" DataValueField="nBuildingID" DataTextField="sBuildingName" />
+楼栋 <asp:DropDownList ID="ddlBuilding" runat="server" DataValueField="nBuildingID" DataTextField="sBuildingName" />
 <asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 <asp:Image ID="Image1" runat="server" />
 <asp:ImageButton ID="ibtSelRoom" runat="server" AlternateText="选择房间" />
-<asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:ButtonColumn CommandName="Select" DataTextField="sHouseName" /><asp:BoundColumn DataField="sAllCustomerName" /><asp:BoundColumn DataField="sItemName" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractID" /><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:ButtonColumn CommandName="Select" DataTextField="sHouseName" /><asp:BoundColumn DataField="sAllCustomerName" /><asp:BoundColumn DataField="sItemName" /></Columns></asp:DataGrid>
 <asp:Panel ID="Panel1" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:ImageButton ID="ibtSale" runat="server" AlternateText="销售信息" />
@@ -40,17 +40,17 @@
 <asp:Label ID="lblMorgatPrecent" runat="server" />
 <asp:Label ID="lblMorg" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
-<asp:ListBox ID="lstCust" runat="server" />
-<asp:TextBox ID="txtName" runat="server" />
-<asp:DropDownList ID="ddlDocType" runat="server" AutoPostBack="true" />
+<asp:ListBox ID="lstCust" style="display:none" runat="server" />
+客户名称 <asp:TextBox ID="txtName" runat="server" />
+文档类型 <asp:DropDownList ID="ddlDocType" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 <asp:Label ID="Label3" runat="server" />
-<asp:DropDownList ID="ddlSystemOperate" runat="server" />
+业务操作 <asp:DropDownList ID="ddlSystemOperate" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:RadioButtonList ID="rbgCondt" runat="server" />
-<asp:TextBox ID="txtDataObjectID" runat="server" />
-<asp:DropDownList ID="ddlDocType1" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
+完成情况 <asp:RadioButtonList ID="rbgCondt" runat="server" />
+<asp:TextBox ID="txtDataObjectID" style="display:none" runat="server" />
+<asp:DropDownList ID="ddlDocType1" style="display:none" runat="server" />
+全选 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>
