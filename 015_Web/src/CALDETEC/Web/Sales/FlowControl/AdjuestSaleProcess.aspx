@@ -11,8 +11,8 @@
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="sCurrencySystemCode" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtContractID" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步" />
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
 <asp:Label ID="txtPaymentTypeName" runat="server" />

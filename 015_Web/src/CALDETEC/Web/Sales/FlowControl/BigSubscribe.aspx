@@ -6,17 +6,17 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblHouse" runat="server" />
-<asp:TextBox ID="txtDiscount" runat="server" />
-<asp:TextBox ID="txtSaleTotalPrices" runat="server" />
-<asp:TextBox ID="txtSaleUnitPrice" runat="server" />
+折扣 <asp:TextBox ID="txtDiscount" runat="server" />
+总价 <asp:TextBox ID="txtSaleTotalPrices" runat="server" />
+单价 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />
 <asp:ImageButton ID="ibtOK" runat="server" AlternateText="确定" />
 <asp:Panel ID="pnlCustomer" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" Text="0" />
-<asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="txtMortgagePercent" runat="server" Text="0" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtEditType" runat="server" Text="0" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" Text="0" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
+按揭成数 <asp:TextBox ID="txtMortgagePercent" runat="server" Text="0" />
+付款方式 <asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
+币种 <asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="txtEditType" style="display:none" runat="server" Text="0" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
@@ -46,7 +46,7 @@
 <asp:ImageButton ID="ibtContractPrior" runat="server" AlternateText="上一步（客户信息）" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="dlMoneyToPay" /><asp:BoundColumn DataField="sFinishTimeLimit" /><asp:BoundColumn DataField="sFinishTime" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtSaleArea" runat="server" />
+面积 <asp:TextBox ID="txtSaleArea" runat="server" />
 <asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
 <asp:Label ID="txtFirstPay" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
@@ -61,35 +61,35 @@
 <asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="查找客户" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
-<asp:CheckBox ID="chkPre" runat="server" />
+<asp:CheckBox ID="chkPre" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />
-<asp:TextBox ID="txtCustomerName" runat="server" />
+客户名称 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
-<asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
+联系电话 <asp:TextBox ID="txtFirstPhone" runat="server" />
+客户类型 <asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
 <asp:Panel ID="pnlCompany" runat="server" />
-<asp:TextBox ID="txtNameSpell_com" runat="server" />
-<asp:TextBox ID="txtIncorporator_com" runat="server" />
-<asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
-<asp:TextBox ID="txtMobile_com" runat="server" />
+名称拼音 <asp:TextBox ID="txtNameSpell_com" runat="server" />
+法人代表 <asp:TextBox ID="txtIncorporator_com" runat="server" />
+营业执照号 <asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
+手机 <asp:TextBox ID="txtMobile_com" runat="server" />
 <asp:Panel ID="pnlPersonal" runat="server" />
-<asp:TextBox ID="txtNameSpell" runat="server" />
-<asp:TextBox ID="txtResidence" runat="server" />
-<asp:TextBox ID="txtRegisterAddress" runat="server" />
-<asp:TextBox ID="txtIDName" runat="server" />
-<asp:TextBox ID="txtIDCode" runat="server" />
-<asp:TextBox ID="txtCompanyName" runat="server" />
-<asp:TextBox ID="txtMobile" runat="server" />
+姓名拼音 <asp:TextBox ID="txtNameSpell" runat="server" />
+居住地址 <asp:TextBox ID="txtResidence" runat="server" />
+户口地址 <asp:TextBox ID="txtRegisterAddress" runat="server" />
+证件名称 <asp:TextBox ID="txtIDName" runat="server" />
+证件号码 <asp:TextBox ID="txtIDCode" runat="server" />
+工作单位 <asp:TextBox ID="txtCompanyName" runat="server" />
+手机 <asp:TextBox ID="txtMobile" runat="server" />
 <asp:ImageButton ID="ibtCustomerNext" runat="server" AlternateText="下一步" />
-<asp:TextBox ID="txtPrecedencyID" runat="server" Text="0" />
-<asp:TextBox ID="txtPrecedencyMoney" runat="server" />
+<asp:TextBox ID="txtPrecedencyID" style="display:none" runat="server" Text="0" />
+诚意金 <asp:TextBox ID="txtPrecedencyMoney" runat="server" />
 <asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="优先权查询" />
 <asp:Label ID="txtDistruMoney" runat="server" />
-<asp:DropDownList ID="ddlSaleAreaType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">销售面积</asp:ListItem><asp:ListItem Value="2">套内面积</asp:ListItem><asp:ListItem Value="3">协议面积</asp:ListItem></asp:DropDownList>
-<asp:TextBox ID="txtSalesTime" runat="server" />
-<asp:TextBox ID="txtMortgage" runat="server" Text="0" />
-<asp:CheckBox ID="ckbCacl" runat="server" AutoPostBack="true" />
+计价面积 <asp:DropDownList ID="ddlSaleAreaType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">销售面积</asp:ListItem><asp:ListItem Value="2">套内面积</asp:ListItem><asp:ListItem Value="3">协议面积</asp:ListItem></asp:DropDownList>
+销售日期 <asp:TextBox ID="txtSalesTime" runat="server" />
+按揭款 <asp:TextBox ID="txtMortgage" runat="server" Text="0" />
+自动计算 <asp:CheckBox ID="ckbCacl" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblSaleArea" runat="server" />
 <asp:Label ID="txtBuildArea" runat="server" />
 <asp:Label ID="txtPublicArea" runat="server" />
@@ -97,7 +97,7 @@
 <asp:Label ID="txtFBuildArea" runat="server" />
 <asp:Label ID="txtFPublicArea" runat="server" />
 <asp:Label ID="txtFUseArea" runat="server" />
-<asp:TextBox ID="txtRemark" runat="server" />
+备注 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:Label ID="lblPrecendyDiscount" runat="server" />
 <asp:Label ID="lblPrecendyMortgagePercent" runat="server" />
 <asp:Label ID="lblPrecedencySalseUnitPrice" runat="server" />
@@ -111,52 +111,52 @@
 <asp:Label ID="lbl5" runat="server" />
 <asp:Label ID="lbl6" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:TextBox ID="txtPPostNo" runat="server" />
-<asp:TextBox ID="txtEPostNo" runat="server" />
-<asp:TextBox ID="txtPAddress" runat="server" />
+邮编 <asp:TextBox ID="txtPPostNo" runat="server" />
+单位邮编 <asp:TextBox ID="txtEPostNo" runat="server" />
+通信地址 <asp:TextBox ID="txtPAddress" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RangeValidator ID="rvSaleTime" runat="server" ControlToValidate="txtSalesTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="销售日期不是有效的日期！" />
 <asp:RangeValidator ID="RangeValidator1" runat="server" Visible="false" />
 <asp:Label ID="txtClosed" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:DropDownList ID="ddlUsers" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
-<asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
-<asp:TextBox ID="txtName" runat="server" />
-<asp:TextBox ID="txtAddress" runat="server" />
+业务员 <asp:DropDownList ID="ddlUsers" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
+查询方式 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
+查找客户 <asp:TextBox ID="txtName" runat="server" />
+单位地址 <asp:TextBox ID="txtAddress" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="确定选择" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="取消选择" />
-<asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
-<asp:TextBox ID="txtPreferentialPrice" runat="server" Text="0" />
+业务员 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
+优惠金额 <asp:TextBox ID="txtPreferentialPrice" runat="server" Text="0" />
 <asp:Label ID="lblMortgagePercent" runat="server" />
-<asp:TextBox ID="txtSaleTotalPriceCopy" runat="server" />
-<asp:DropDownList ID="ddlIncorporatorNational" runat="server" />
-<asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
+<asp:TextBox ID="txtSaleTotalPriceCopy" style="display:none" runat="server" />
+法人国籍 <asp:DropDownList ID="ddlIncorporatorNational" runat="server" />
+注册地 <asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
 <asp:Label ID="lblRegisterTime_com" runat="server" />
-<asp:DropDownList ID="ddlNational" runat="server" />
-<asp:DropDownList ID="ddlCertificationName" runat="server" />
-<asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
+国籍 <asp:DropDownList ID="ddlNational" runat="server" />
+证件名称 <asp:DropDownList ID="ddlCertificationName" runat="server" />
+户口所在地 <asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
 <asp:Label ID="lblRegisterTime" runat="server" />
-<asp:TextBox ID="txtScript" runat="server" />
+<asp:TextBox ID="txtScript" style="display:none" runat="server" />
 <uc2:County ID="UCCounty" runat="server" />
-<asp:TextBox ID="txtTemplateTypeID" runat="server" Text="0" />
+<asp:TextBox ID="txtTemplateTypeID" style="display:none" runat="server" Text="0" />
 <asp:Label ID="lblMortgage" runat="server" />
 <asp:Label ID="txtHouseName" runat="server" />
-<asp:TextBox ID="txtTakePeriod" runat="server" Text="0" />
-<asp:TextBox ID="txtMortagageBar" runat="server" />
+按揭年限 <asp:TextBox ID="txtTakePeriod" runat="server" Text="0" />
+按揭律师行 <asp:TextBox ID="txtMortagageBar" runat="server" />
 <asp:Label ID="lblTakePeriod" runat="server" />
 <asp:Label ID="lblTakeBank" runat="server" />
-<asp:TextBox ID="txtMortagageBankDetail" runat="server" />
-<asp:DropDownList ID="ddlTakeBank" runat="server" />
+按揭银行明细 <asp:TextBox ID="txtMortagageBankDetail" runat="server" />
+按揭银行 <asp:DropDownList ID="ddlTakeBank" runat="server" />
 <asp:Label ID="lblMorgageBar" runat="server" />
 <asp:ImageButton ID="ibtMortagageDetail" runat="server" AlternateText="按揭明细" />
 <asp:Label ID="lblshow" runat="server" />
-<asp:TextBox ID="txtDiscountExpression" runat="server" />
+折扣表达式 <asp:TextBox ID="txtDiscountExpression" runat="server" />
 <asp:ImageButton ID="ibtUpdateExpression" runat="server" AlternateText="修改折扣" />
 <asp:Label ID="lblControl" runat="server" />
-<asp:TextBox ID="txtDiscountStatus" runat="server" />
-<asp:RadioButtonList ID="rblBargainType" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Selected="True">按面积计价</asp:ListItem><asp:ListItem Value="1">按套计价</asp:ListItem></asp:RadioButtonList>
+<asp:TextBox ID="txtDiscountStatus" style="display:none" runat="server" />
+计价方式 <asp:RadioButtonList ID="rblBargainType" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Selected="True">按面积计价</asp:ListItem><asp:ListItem Value="1">按套计价</asp:ListItem></asp:RadioButtonList>
 </form>
 </body>
 </html>

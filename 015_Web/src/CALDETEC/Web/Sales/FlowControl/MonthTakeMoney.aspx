@@ -3,13 +3,13 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtAmount" runat="server" />
-<asp:TextBox ID="txtRate" runat="server" />
-<asp:TextBox ID="txtYear" runat="server" />
-<asp:TextBox ID="txtLow" runat="server" />
-<asp:TextBox ID="txtHigh" runat="server" />
+贷款金额 <asp:TextBox ID="txtAmount" runat="server" />
+利率 <asp:TextBox ID="txtRate" runat="server" />
+年限 <asp:TextBox ID="txtYear" runat="server" />
+起始月 <asp:TextBox ID="txtLow" runat="server" />
+结束月 <asp:TextBox ID="txtHigh" runat="server" />
 <asp:Button ID="btnRun" runat="server" Text="计算" />
-<asp:RadioButtonList ID="rbtType" runat="server" />
+还款方式 <asp:RadioButtonList ID="rbtType" runat="server" />
 </form>
 </body>
 </html>

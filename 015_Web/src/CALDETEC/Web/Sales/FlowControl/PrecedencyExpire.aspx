@@ -34,8 +34,8 @@
 <asp:Label ID="lblGardenArea" runat="server" />
 <asp:Label ID="lblUnitPrice" runat="server" />
 <asp:Label ID="lblTotalPrices" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
 <asp:ImageButton ID="ibtPayment" runat="server" AlternateText="收款" />
 <asp:Label ID="lblClosed" runat="server" />

@@ -5,8 +5,8 @@
 <form runat="server">
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="txtPrecedency" runat="server" />
-<asp:TextBox ID="txtCustomerID" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtCustomerID" style="display:none" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:Table ID="tblLockColor" runat="server" />
 <asp:Table ID="tblHoldColor" runat="server" />
 <asp:Table ID="tblSaleColor" runat="server" />

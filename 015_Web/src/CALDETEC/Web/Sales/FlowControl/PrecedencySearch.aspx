@@ -15,13 +15,13 @@
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="lblHouse" runat="server" />
 <asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
-<asp:TextBox ID="txtHouseCode" runat="server" />
-<asp:TextBox ID="txtBuildArea" runat="server" />
-<asp:TextBox ID="txtPublicArea" runat="server" />
-<asp:TextBox ID="txtUseArea" runat="server" />
-<asp:TextBox ID="txtGardenArea" runat="server" />
-<asp:TextBox ID="txtUnitPrice" runat="server" />
-<asp:TextBox ID="txtTotalPrices" runat="server" />
+房号 <asp:TextBox ID="txtHouseCode" runat="server" />
+建筑面积 <asp:TextBox ID="txtBuildArea" runat="server" />
+公摊面积 <asp:TextBox ID="txtPublicArea" runat="server" />
+套内面积 <asp:TextBox ID="txtUseArea" runat="server" />
+花园面积 <asp:TextBox ID="txtGardenArea" runat="server" />
+单价 <asp:TextBox ID="txtUnitPrice" runat="server" />
+总价 <asp:TextBox ID="txtTotalPrices" runat="server" />
 <asp:Panel ID="pnlHouseInfo" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
@@ -48,9 +48,9 @@
 <asp:Label ID="lblUserName" runat="server" />
 <asp:ImageButton ID="ibtChange" runat="server" AlternateText="转认购" />
 <asp:ImageButton ID="ibtQuit" runat="server" AlternateText="作废" />
-<asp:TextBox ID="txtDirectHouse" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="txtnPrecedencyContractID" runat="server" />
+<asp:TextBox ID="txtDirectHouse" style="display:none" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnPrecedencyContractID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtPayment" runat="server" AlternateText="收款" />
 <asp:Label ID="lblActivityStatus" runat="server" />
 <asp:Label ID="lblSincerityAmount" runat="server" />
@@ -58,22 +58,22 @@
 <asp:Label ID="lblPostalCode" runat="server" />
 <asp:Label ID="lblMobile" runat="server" />
 <asp:Label ID="lblHouseType" runat="server" />
-<asp:CheckBoxList ID="chlHouseType" runat="server" />
+户型 <asp:CheckBoxList ID="chlHouseType" runat="server" />
 <asp:Label ID="lblBuildArea" runat="server" />
-<asp:CheckBoxList ID="chlBuildArea" runat="server" />
+建筑面积 <asp:CheckBoxList ID="chlBuildArea" runat="server" />
 <asp:Label ID="lblFirstPeriodID" runat="server" />
 <asp:Label ID="lblMonthPayID" runat="server" />
-<asp:CheckBoxList ID="chkMonthPayID" runat="server" />
+月供 <asp:CheckBoxList ID="chkMonthPayID" runat="server" />
 <asp:Label ID="lblTotalPrice" runat="server" />
-<asp:CheckBoxList ID="chlTotalPrice" runat="server" />
-<asp:CheckBoxList ID="chlFirstPeriodID" runat="server" />
-<asp:TextBox ID="txtHouseType" runat="server" />
-<asp:TextBox ID="txtFinishUseArea" runat="server" />
-<asp:TextBox ID="txtFinishPublicArea" runat="server" />
-<asp:TextBox ID="txtFinishBuildArea" runat="server" />
-<asp:TextBox ID="txtRemark" runat="server" />
+总价 <asp:CheckBoxList ID="chlTotalPrice" runat="server" />
+首期 <asp:CheckBoxList ID="chlFirstPeriodID" runat="server" />
+户型 <asp:TextBox ID="txtHouseType" runat="server" />
+竣工套内面积 <asp:TextBox ID="txtFinishUseArea" runat="server" />
+竣工公摊面积 <asp:TextBox ID="txtFinishPublicArea" runat="server" />
+竣工建筑面积 <asp:TextBox ID="txtFinishBuildArea" runat="server" />
+备注 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:Label ID="lblnAvtivty" runat="server" />
-<asp:TextBox ID="txtClosed" runat="server" />
+露台面积 <asp:TextBox ID="txtClosed" runat="server" />
 <asp:Label ID="lblDateName" runat="server" />
 <asp:Label ID="lblMobileName" runat="server" />
 <asp:Label ID="lblCustomerTitle" runat="server" />

@@ -6,7 +6,7 @@
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="lblParkingActiveFrame" runat="server" />
 <asp:Label ID="lblMainFrame" runat="server" />
-<asp:TextBox ID="txtReturnUrl" runat="server" />
+<asp:TextBox ID="txtReturnUrl" style="display:none" runat="server" />
 <div id="Div2" runat="server"></div>
 </form>
 </body>

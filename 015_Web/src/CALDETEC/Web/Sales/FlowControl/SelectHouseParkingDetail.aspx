@@ -3,9 +3,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtParkingID" runat="server" />
-<asp:TextBox ID="txtOldParkingID" runat="server" />
-<asp:TextBox ID="txtReturnUrl" runat="server" />
+<asp:TextBox ID="txtParkingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtOldParkingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtReturnUrl" style="display:none" runat="server" />
 <asp:Label ID="lblParkingCode" runat="server" />
 <asp:Label ID="lblArea" runat="server" />
 <asp:Label ID="lblParkingTypeName" runat="server" />

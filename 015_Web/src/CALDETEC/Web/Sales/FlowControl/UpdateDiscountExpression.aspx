@@ -3,7 +3,7 @@
 <head><title></title><script src="../../Include/Common.js"></script></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtDiscount" runat="server" />
+折扣 <asp:TextBox ID="txtDiscount" runat="server" />
 <asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="DiscountName" /><asp:BoundColumn DataField="Discount" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtNew" runat="server" AlternateText="新增" />
 <asp:ImageButton ID="ibtDelete" runat="server" AlternateText="删除" />
