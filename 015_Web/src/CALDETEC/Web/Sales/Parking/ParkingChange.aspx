@@ -41,56 +41,56 @@
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label7" runat="server" />
 <asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
-<asp:TextBox ID="txtApplyDate" runat="server" />
-<asp:TextBox ID="txtReason" runat="server" />
+申请日期 <asp:TextBox ID="txtApplyDate" runat="server" />
+原因 <asp:TextBox ID="txtReason" runat="server" />
 <asp:ImageButton ID="ibtPreApply" runat="server" AlternateText="上一步（新车位）" />
 <asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（审核信息）" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label8" runat="server" />
 <asp:ImageButton ID="ibtCheckOpen" runat="server" AlternateText="审核信息" />
-<asp:TextBox ID="txtConfirm1" runat="server" />
-<asp:TextBox ID="txtDate1" runat="server" />
-<asp:TextBox ID="txtMind1" runat="server" />
-<asp:TextBox ID="txtConfirm2" runat="server" />
-<asp:TextBox ID="txtDate2" runat="server" />
-<asp:TextBox ID="txtMind2" runat="server" />
-<asp:TextBox ID="txtConfirm5" runat="server" />
-<asp:TextBox ID="txtDate5" runat="server" />
-<asp:TextBox ID="txtMind5" runat="server" />
-<asp:TextBox ID="txtConfirm6" runat="server" />
-<asp:TextBox ID="txtDate6" runat="server" />
-<asp:TextBox ID="txtMind6" runat="server" />
+销控审批人 <asp:TextBox ID="txtConfirm1" runat="server" />
+销控审批日期 <asp:TextBox ID="txtDate1" runat="server" />
+销控意见 <asp:TextBox ID="txtMind1" runat="server" />
+销售经理审批人 <asp:TextBox ID="txtConfirm2" runat="server" />
+销售经理审批日期 <asp:TextBox ID="txtDate2" runat="server" />
+销售经理意见 <asp:TextBox ID="txtMind2" runat="server" />
+退款确认人 <asp:TextBox ID="txtConfirm5" runat="server" />
+退款确认日期 <asp:TextBox ID="txtDate5" runat="server" />
+退款确认意见 <asp:TextBox ID="txtMind5" runat="server" />
+领导审批人 <asp:TextBox ID="txtConfirm6" runat="server" />
+领导审批日期 <asp:TextBox ID="txtDate6" runat="server" />
+领导意见 <asp:TextBox ID="txtMind6" runat="server" />
 <asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步（申请信息）" />
 <asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步（新合同）" />
 <asp:Panel ID="pnlCheckInfo" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:ImageButton ID="ibtNewContractOpen" runat="server" AlternateText="新合同" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtMortgagePercent" runat="server" />
-<asp:TextBox ID="txtDiscount" runat="server" />
-<asp:TextBox ID="txtSaleUnitPrice" runat="server" />
-<asp:TextBox ID="txtSaleTotalPrices" runat="server" />
-<asp:TextBox ID="txtSalesTime" runat="server" />
+付款方式 <asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
+币种 <asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
+按揭成数 <asp:TextBox ID="txtMortgagePercent" runat="server" />
+折扣 <asp:TextBox ID="txtDiscount" runat="server" />
+单价 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />
+总价 <asp:TextBox ID="txtSaleTotalPrices" runat="server" />
+销售日期 <asp:TextBox ID="txtSalesTime" runat="server" />
 <asp:Label ID="txtFirstPay" runat="server" />
 <asp:Label ID="txtMortgage" runat="server" />
-<asp:DropDownList ID="ddlUserName" runat="server" />
+经办人 <asp:DropDownList ID="ddlUserName" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
 <asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
-<asp:TextBox ID="Textbox22" runat="server" />
-<asp:TextBox ID="Textbox21" runat="server" />
-<asp:TextBox ID="txtEditType" runat="server" />
+<asp:TextBox ID="Textbox22" style="display:none" runat="server" />
+<asp:TextBox ID="Textbox21" style="display:none" runat="server" />
+<asp:TextBox ID="txtEditType" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步（审核信息）" />
 <asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步（手续费）" />
 <asp:Panel ID="pnlNewContractInfo" runat="server" />
 <asp:Image ID="Image6" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:ImageButton ID="ibtPoundageOpen" runat="server" AlternateText="手续费" />
-<asp:TextBox ID="txtSales" runat="server" />
-<asp:TextBox ID="txtAmount" runat="server" />
-<asp:TextBox ID="txtPoundage" runat="server" />
+经办人 <asp:TextBox ID="txtSales" runat="server" />
+退款金额 <asp:TextBox ID="txtAmount" runat="server" />
+手续费 <asp:TextBox ID="txtPoundage" runat="server" />
 <asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（新合同）" />
 <asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步（进程）" />
 <asp:Panel ID="pnlPoundageInfo" runat="server" />
@@ -111,12 +111,12 @@
 <asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtDate2" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="审批日期不是有效的日期！" />
 <div id="Div2" runat="server"></div>
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
-<asp:TextBox ID="txtNewContractID" runat="server" Text="0" />
-<asp:TextBox ID="txtProcessID" runat="server" />
-<asp:TextBox ID="txtOldContractID" runat="server" />
-<asp:TextBox ID="txtIsQuery" runat="server" />
-<asp:TextBox ID="txtParkingID" runat="server" />
-<asp:TextBox ID="txtNewParkingID" runat="server" />
+<asp:TextBox ID="txtNewContractID" style="display:none" runat="server" Text="0" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
+<asp:TextBox ID="txtOldContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtIsQuery" style="display:none" runat="server" />
+<asp:TextBox ID="txtParkingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtNewParkingID" style="display:none" runat="server" />
 <asp:LinkButton ID="lbtParking" runat="server" Text="车位信息" />
 <asp:LinkButton ID="lbtNewParking" runat="server" Text="新车位" />
 <asp:ImageButton ID="ibtSelectParking" runat="server" AlternateText="选择车位" />
@@ -135,9 +135,9 @@
 <asp:Label ID="txtTotalPrices" runat="server" />
 <asp:Label ID="txtCurrencySystem" runat="server" />
 <asp:Label ID="txtParkingTypeName" runat="server" />
-<asp:TextBox ID="txtParkingArea" runat="server" />
+面积 <asp:TextBox ID="txtParkingArea" runat="server" />
 <asp:RangeValidator ID="rgvParkingArea" runat="server" ControlToValidate="txtParkingArea" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="面积必须是数字！" />
-<asp:CheckBox ID="ckbCacl" runat="server" />
+自动计算 <asp:CheckBox ID="ckbCacl" runat="server" />
 <asp:Label ID="lblParkingName" runat="server" />
 </form>
 </body>

@@ -31,56 +31,56 @@
 <asp:Image ID="Image7" runat="server" />
 <asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步（进程）" />
 <asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（新合同）" />
-<asp:TextBox ID="txtPoundage" runat="server" />
-<asp:TextBox ID="txtAmount" runat="server" />
-<asp:TextBox ID="txtSales" runat="server" />
+手续费 <asp:TextBox ID="txtPoundage" runat="server" />
+退款金额 <asp:TextBox ID="txtAmount" runat="server" />
+经办人 <asp:TextBox ID="txtSales" runat="server" />
 <asp:Panel ID="pnlPoundageInfo" runat="server" />
 <asp:ImageButton ID="ibtPoundageOpen" runat="server" AlternateText="手续费" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Image ID="Image6" runat="server" />
 <asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步（手续费）" />
 <asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步（审核信息）" />
-<asp:TextBox ID="txtEditType" runat="server" />
-<asp:TextBox ID="Textbox21" runat="server" />
-<asp:TextBox ID="Textbox22" runat="server" />
+<asp:TextBox ID="txtEditType" style="display:none" runat="server" />
+<asp:TextBox ID="Textbox21" style="display:none" runat="server" />
+<asp:TextBox ID="Textbox22" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
-<asp:TextBox ID="txtUserName" runat="server" />
+业务员 <asp:TextBox ID="txtUserName" runat="server" />
 <asp:Label ID="txtMortgage" runat="server" />
 <asp:Label ID="txtFirstPay" runat="server" />
-<asp:TextBox ID="txtSalesTime" runat="server" />
-<asp:TextBox ID="txtSaleTotalPrices" runat="server" />
-<asp:TextBox ID="txtSaleArea" runat="server" />
-<asp:TextBox ID="txtSaleUnitPrice" runat="server" />
-<asp:TextBox ID="txtDiscount" runat="server" />
-<asp:TextBox ID="txtMortgagePercent" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
+销售日期 <asp:TextBox ID="txtSalesTime" runat="server" />
+总价 <asp:TextBox ID="txtSaleTotalPrices" runat="server" />
+面积 <asp:TextBox ID="txtSaleArea" runat="server" />
+单价 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />
+折扣 <asp:TextBox ID="txtDiscount" runat="server" />
+按揭成数 <asp:TextBox ID="txtMortgagePercent" runat="server" />
+币种 <asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
+付款方式 <asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlNewContractInfo" runat="server" />
 <asp:ImageButton ID="ibtNewContractOpen" runat="server" AlternateText="新合同" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步（新合同）" />
 <asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步（申请信息）" />
-<asp:TextBox ID="txtMind6" runat="server" />
-<asp:TextBox ID="txtDate6" runat="server" />
-<asp:TextBox ID="txtConfirm6" runat="server" />
-<asp:TextBox ID="txtMind3" runat="server" />
-<asp:TextBox ID="txtDate3" runat="server" />
-<asp:TextBox ID="txtConfirm3" runat="server" />
-<asp:TextBox ID="txtMind2" runat="server" />
-<asp:TextBox ID="txtDate2" runat="server" />
-<asp:TextBox ID="txtConfirm2" runat="server" />
-<asp:TextBox ID="txtMind1" runat="server" />
-<asp:TextBox ID="txtDate1" runat="server" />
-<asp:TextBox ID="txtConfirm1" runat="server" />
+领导意见 <asp:TextBox ID="txtMind6" runat="server" />
+领导审批日期 <asp:TextBox ID="txtDate6" runat="server" />
+领导审批人 <asp:TextBox ID="txtConfirm6" runat="server" />
+财务负责人意见 <asp:TextBox ID="txtMind3" runat="server" />
+财务负责人审批日期 <asp:TextBox ID="txtDate3" runat="server" />
+财务负责人审批人 <asp:TextBox ID="txtConfirm3" runat="server" />
+销售经理意见 <asp:TextBox ID="txtMind2" runat="server" />
+销售经理审批日期 <asp:TextBox ID="txtDate2" runat="server" />
+销售经理审批人 <asp:TextBox ID="txtConfirm2" runat="server" />
+销控意见 <asp:TextBox ID="txtMind1" runat="server" />
+销控审批日期 <asp:TextBox ID="txtDate1" runat="server" />
+销控审批人 <asp:TextBox ID="txtConfirm1" runat="server" />
 <asp:Panel ID="pnlCheckInfo" runat="server" />
 <asp:ImageButton ID="ibtCheckOpen" runat="server" AlternateText="审核信息" />
 <asp:Label ID="Label8" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（审核信息）" />
-<asp:TextBox ID="txtReason" runat="server" />
-<asp:TextBox ID="txtApplyDate" runat="server" />
+原因 <asp:TextBox ID="txtReason" runat="server" />
+申请日期 <asp:TextBox ID="txtApplyDate" runat="server" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
 <asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
 <asp:Label ID="Label7" runat="server" />
@@ -98,7 +98,7 @@
 <asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="车位信息" />
 <asp:Label ID="Label6" runat="server" />
 <asp:Image ID="Image1" runat="server" />
-<asp:TextBox ID="txtIsQuery" runat="server" />
+<asp:TextBox ID="txtIsQuery" style="display:none" runat="server" />
 <asp:LinkButton ID="lbtProcess" runat="server" Text="进程" />
 <asp:Image ID="imgProcess" runat="server" />
 <asp:LinkButton ID="lbtPoundage" runat="server" Text="手续费" />
@@ -112,14 +112,14 @@
 <asp:LinkButton ID="lbtHouse" runat="server" Text="车位信息" />
 <asp:Image ID="imgHouse" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:TextBox ID="txtNewParkingContractID" runat="server" />
-<asp:TextBox ID="txtOldParkingContractID" runat="server" />
-<asp:TextBox ID="txtParkingID" runat="server" />
+<asp:TextBox ID="txtNewParkingContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtOldParkingContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtParkingID" style="display:none" runat="server" />
 <div id="Div2" runat="server"></div>
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
 <asp:LinkButton ID="lbtHousezzz" runat="server" Text="刷新" />
 <table id="Table4" runat="server"></table>
-<asp:CheckBox ID="ckbCacl" runat="server" />
+自动计算 <asp:CheckBox ID="ckbCacl" runat="server" />
 <asp:Label ID="lblParkingName" runat="server" />
 <asp:Label ID="lblParkingPrice" runat="server" />
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />

@@ -26,11 +26,11 @@
 <asp:Label ID="txtUnitPrice" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Image ID="Image1" runat="server" />
-<asp:TextBox ID="txtProcessID" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:TextBox ID="txtParkingID" runat="server" />
+<asp:TextBox ID="txtParkingID" style="display:none" runat="server" />
 <asp:Label ID="txtParkingCode" runat="server" />
 <asp:Label ID="txtParkingType" runat="server" />
 <asp:Label ID="txtCurrency" runat="server" />

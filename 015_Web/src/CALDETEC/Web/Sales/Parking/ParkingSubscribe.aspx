@@ -47,24 +47,24 @@
 <asp:ImageButton ID="ibtRemoveCustomer" runat="server" AlternateText="移除客户" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
 <asp:ImageButton ID="ibtSelectCustomer" runat="server" AlternateText="查找客户" />
-<asp:TextBox ID="txtMobile" runat="server" />
-<asp:TextBox ID="txtCompanyName" runat="server" />
-<asp:TextBox ID="txtIDCode" runat="server" />
-<asp:TextBox ID="txtIDName" runat="server" />
-<asp:TextBox ID="txtRegisterAddress" runat="server" />
-<asp:TextBox ID="txtResidence" runat="server" />
-<asp:TextBox ID="txtRegisterTime" runat="server" />
-<asp:TextBox ID="txtCountry" runat="server" />
-<asp:TextBox ID="txtNameSpell" runat="server" />
+手机 <asp:TextBox ID="txtMobile" runat="server" />
+工作单位 <asp:TextBox ID="txtCompanyName" runat="server" />
+证件号码 <asp:TextBox ID="txtIDCode" runat="server" />
+证件名称 <asp:TextBox ID="txtIDName" runat="server" />
+户口地址 <asp:TextBox ID="txtRegisterAddress" runat="server" />
+居住地址 <asp:TextBox ID="txtResidence" runat="server" />
+登记日期 <asp:TextBox ID="txtRegisterTime" runat="server" />
+国籍 <asp:TextBox ID="txtCountry" runat="server" />
+姓名拼音 <asp:TextBox ID="txtNameSpell" runat="server" />
 <asp:Panel ID="pnlPersonInfo" runat="server" />
-<asp:TextBox ID="txtMobile_com" runat="server" />
-<asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
-<asp:TextBox ID="txtRegisterAddress_com" runat="server" />
-<asp:TextBox ID="txtRegisterTime_com" runat="server" />
-<asp:TextBox ID="txtCountry_com" runat="server" />
-<asp:TextBox ID="txtName_com" runat="server" />
-<asp:TextBox ID="txtIncorporator_com" runat="server" />
-<asp:TextBox ID="txtNameSpell_com" runat="server" />
+手机 <asp:TextBox ID="txtMobile_com" runat="server" />
+营业执照号 <asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
+注册地址 <asp:TextBox ID="txtRegisterAddress_com" runat="server" />
+登记日期 <asp:TextBox ID="txtRegisterTime_com" runat="server" />
+法人国籍 <asp:TextBox ID="txtCountry_com" runat="server" />
+单位名称 <asp:TextBox ID="txtName_com" runat="server" />
+法人代表 <asp:TextBox ID="txtIncorporator_com" runat="server" />
+名称拼音 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 <asp:Panel ID="pnlCompany" runat="server" />
 <asp:ImageButton ID="ibtNextCustomer" runat="server" AlternateText="下一步（认购信息）" />
 <asp:ImageButton ID="ibtPreCustomer" runat="server" AlternateText="上一步（所属房屋）" />
@@ -72,21 +72,21 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:ImageButton ID="ibtNextSubscribe" runat="server" AlternateText="下一步（进程）" />
 <asp:ImageButton ID="ibtPreSubscribe" runat="server" AlternateText="上一步（客户信息）" />
-<asp:TextBox ID="txtEditType" runat="server" />
-<asp:TextBox ID="Textbox1" runat="server" />
-<asp:TextBox ID="Textbox2" runat="server" />
+<asp:TextBox ID="txtEditType" style="display:none" runat="server" />
+<asp:TextBox ID="Textbox1" style="display:none" runat="server" />
+<asp:TextBox ID="Textbox2" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
-<asp:CheckBox ID="chkIsContract" runat="server" AutoPostBack="true" />
+与房屋合同 <asp:CheckBox ID="chkIsContract" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtSaleProcess" runat="server" AlternateText="进程生效" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
-<asp:TextBox ID="txtUserName" runat="server" />
-<asp:TextBox ID="txtSaleTotalPrices" runat="server" />
-<asp:TextBox ID="txtSaleArea" runat="server" />
-<asp:TextBox ID="txtSaleUnitPrice" runat="server" />
-<asp:TextBox ID="txtDiscount" runat="server" />
-<asp:TextBox ID="txtSalesTime" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
+业务员 <asp:TextBox ID="txtUserName" runat="server" />
+总价 <asp:TextBox ID="txtSaleTotalPrices" runat="server" />
+面积 <asp:TextBox ID="txtSaleArea" runat="server" />
+单价 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />
+折扣 <asp:TextBox ID="txtDiscount" runat="server" />
+销售日期 <asp:TextBox ID="txtSalesTime" runat="server" />
+币种 <asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
+付款方式 <asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlSubscribeInfo" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label4" runat="server" />
@@ -98,22 +98,22 @@
 <asp:ImageButton ID="ibtSubscribeOpen" runat="server" AlternateText="认购信息" />
 <asp:Panel ID="pnlProcessInfo" runat="server" />
 <asp:Panel ID="pnlCoustomerInfo" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
-<asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
-<asp:TextBox ID="txtCustomerName" runat="server" />
+客户类型 <asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
+联系电话 <asp:TextBox ID="txtFirstPhone" runat="server" />
+性别 <asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
+客户名称 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:ImageButton ID="ibtPreProcess" runat="server" AlternateText="上一步（认购信息）" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="取消选择" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
-<asp:TextBox ID="txtName" runat="server" />
-<asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
+查找客户 <asp:TextBox ID="txtName" runat="server" />
+查询方式 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
 <asp:Panel ID="pnlCustomer" runat="server" />
-<asp:TextBox ID="txtParkingID" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtParkingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtOkSearch" runat="server" AlternateText="确定选择" />
 <asp:Label ID="Label5" runat="server" />
-<asp:TextBox ID="lblParkingCode" runat="server" />
+车位编号 <asp:TextBox ID="lblParkingCode" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RangeValidator ID="rgvSalesTime" runat="server" ControlToValidate="txtSalesTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="销售日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvDiscount" runat="server" ControlToValidate="txtDiscount" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="折扣应在0到100之间！" />
@@ -124,16 +124,16 @@
 <asp:LinkButton ID="lbtSubscribe" runat="server" Text="认购信息" />
 <asp:RangeValidator ID="rgvRegisterTime" runat="server" ControlToValidate="txtRegisterTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="登记日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvRegisterTime_Com" runat="server" ControlToValidate="txtRegisterTime_com" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="登记日期不是有效的日期！" />
-<asp:TextBox ID="txtParkingContractID" runat="server" Text="0" />
-<asp:TextBox ID="txtContractID" runat="server" Text="0" />
-<asp:TextBox ID="txtNewContractID" runat="server" Text="0" />
-<asp:TextBox ID="txtMortgagePercent" runat="server" />
+<asp:TextBox ID="txtParkingContractID" style="display:none" runat="server" Text="0" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" Text="0" />
+<asp:TextBox ID="txtNewContractID" style="display:none" runat="server" Text="0" />
+按揭成数 <asp:TextBox ID="txtMortgagePercent" runat="server" />
 <asp:Label ID="txtFirstPay" runat="server" />
 <asp:Label ID="txtMortgage" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
 <asp:ImageButton ID="ibtSelectHouse" runat="server" AlternateText="选择房屋" />
-<asp:TextBox ID="txtProductType" runat="server" />
-<asp:CheckBox ID="ckbCacl" runat="server" />
+<asp:TextBox ID="txtProductType" style="display:none" runat="server" />
+自动计算 <asp:CheckBox ID="ckbCacl" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="刷新" />
 <asp:ImageButton ID="ibtSelectParking" runat="server" AlternateText="选择车位" />
 <asp:Label ID="txtClosed" runat="server" />

@@ -4,23 +4,23 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
+楼栋 <asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblUnit" runat="server" />
-<asp:DropDownList ID="ddlUnit" runat="server" />
+单元 <asp:DropDownList ID="ddlUnit" runat="server" />
 <asp:Label ID="lblHouseType" runat="server" />
-<asp:DropDownList ID="ddlHouseType" runat="server" />
+户型 <asp:DropDownList ID="ddlHouseType" runat="server" />
 <asp:Label ID="lblSaleArea1" runat="server" />
-<asp:TextBox ID="txtSaleArea" runat="server" />
+面积 <asp:TextBox ID="txtSaleArea" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:TextBox ID="txtsCustomerName" runat="server" />
-<asp:RadioButtonList ID="rblFinishFlag" runat="server"><asp:ListItem Value="0" Selected="true">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem></asp:RadioButtonList>
+客户名称 <asp:TextBox ID="txtsCustomerName" runat="server" />
+完成情况 <asp:RadioButtonList ID="rblFinishFlag" runat="server"><asp:ListItem Value="0" Selected="true">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem></asp:RadioButtonList>
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:Image ID="Image2" runat="server" />
-<asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="CompleteStatus" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sHouseTypeName" /><asp:BoundColumn DataField="dlSaleArea" /><asp:BoundColumn DataField="sFinishFlag" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="CompleteStatus" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sHouseTypeName" /><asp:BoundColumn DataField="dlSaleArea" /><asp:BoundColumn DataField="sFinishFlag" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
@@ -52,17 +52,17 @@
 <asp:Panel ID="pnlContractData" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:ImageButton ID="ibtAdd" runat="server" AlternateText="批量办理" />
-<asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
-<asp:TextBox ID="txtPreSaleRegisteCount" runat="server" />
-<asp:TextBox ID="txtContractBookCount" runat="server" />
-<asp:TextBox ID="txtContractBookCopyCount" runat="server" />
-<asp:TextBox ID="txtFinishTime" runat="server" />
-<asp:TextBox ID="txtPreSellTime" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
+预售登记份数 <asp:TextBox ID="txtPreSaleRegisteCount" runat="server" />
+合同正本份数 <asp:TextBox ID="txtContractBookCount" runat="server" />
+合同副本份数 <asp:TextBox ID="txtContractBookCopyCount" runat="server" />
+完成时间 <asp:TextBox ID="txtFinishTime" runat="server" />
+预售登记日期 <asp:TextBox ID="txtPreSellTime" runat="server" />
+全选 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <div id="Div2" runat="server"></div>
 </form>
 </body>
