@@ -18,9 +18,9 @@
 <asp:LinkButton ID="lbtPoundage" runat="server" Text="手续费" />
 <asp:Image ID="imgProcess" runat="server" />
 <asp:LinkButton ID="lbtProcess" runat="server" Text="进程" />
-<asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="txtProcessID" runat="server" />
-<asp:TextBox ID="txtNewHouseID" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
+<asp:TextBox ID="txtNewHouseID" style="display:none" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
@@ -37,53 +37,53 @@
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label7" runat="server" />
 <asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
-<asp:TextBox ID="txtApplyDate" runat="server" />
-<asp:TextBox ID="txtReason" runat="server" />
+申请日期 <asp:TextBox ID="txtApplyDate" runat="server" />
+原因 <asp:TextBox ID="txtReason" runat="server" />
 <asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（审核信息）" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label8" runat="server" />
 <asp:ImageButton ID="ibtCheckOpen" runat="server" AlternateText="审核信息" />
-<asp:TextBox ID="txtConfirm1" runat="server" />
-<asp:TextBox ID="txtDate1" runat="server" />
-<asp:TextBox ID="txtMind1" runat="server" />
-<asp:TextBox ID="txtConfirm2" runat="server" />
-<asp:TextBox ID="txtDate2" runat="server" />
-<asp:TextBox ID="txtMind2" runat="server" />
-<asp:TextBox ID="txtConfirm3" runat="server" />
-<asp:TextBox ID="txtDate3" runat="server" />
-<asp:TextBox ID="txtMind3" runat="server" />
-<asp:TextBox ID="txtConfirm6" runat="server" />
-<asp:TextBox ID="txtDate6" runat="server" />
-<asp:TextBox ID="txtMind6" runat="server" />
+销控审批人 <asp:TextBox ID="txtConfirm1" runat="server" />
+销控审批日期 <asp:TextBox ID="txtDate1" runat="server" />
+销控意见 <asp:TextBox ID="txtMind1" runat="server" />
+销售经理审批人 <asp:TextBox ID="txtConfirm2" runat="server" />
+销售经理审批日期 <asp:TextBox ID="txtDate2" runat="server" />
+销售经理意见 <asp:TextBox ID="txtMind2" runat="server" />
+财务负责人审批人 <asp:TextBox ID="txtConfirm3" runat="server" />
+财务负责人审批日期 <asp:TextBox ID="txtDate3" runat="server" />
+财务负责人意见 <asp:TextBox ID="txtMind3" runat="server" />
+领导审批人 <asp:TextBox ID="txtConfirm6" runat="server" />
+领导审批日期 <asp:TextBox ID="txtDate6" runat="server" />
+领导意见 <asp:TextBox ID="txtMind6" runat="server" />
 <asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步（申请信息）" />
 <asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步（新合同）" />
 <asp:Panel ID="pnlCheckInfo" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:ImageButton ID="ibtNewContractOpen" runat="server" AlternateText="新合同" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtMortgagePercent" runat="server" />
-<asp:TextBox ID="txtDiscount" runat="server" />
-<asp:TextBox ID="txtSaleUnitPrice" runat="server" />
-<asp:TextBox ID="txtSaleArea" runat="server" />
-<asp:TextBox ID="txtSaleTotalPrices" runat="server" />
-<asp:TextBox ID="txtSalesTime" runat="server" />
+付款方式 <asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
+币种 <asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
+按揭成数 <asp:TextBox ID="txtMortgagePercent" runat="server" />
+折扣 <asp:TextBox ID="txtDiscount" runat="server" />
+单价 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />
+面积 <asp:TextBox ID="txtSaleArea" runat="server" />
+总价 <asp:TextBox ID="txtSaleTotalPrices" runat="server" />
+销售日期 <asp:TextBox ID="txtSalesTime" runat="server" />
 <asp:Label ID="txtFirstPay" runat="server" />
 <asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
-<asp:TextBox ID="Textbox22" runat="server" />
-<asp:TextBox ID="Textbox21" runat="server" />
-<asp:TextBox ID="txtEditType" runat="server" />
+<asp:TextBox ID="Textbox22" style="display:none" runat="server" />
+<asp:TextBox ID="Textbox21" style="display:none" runat="server" />
+<asp:TextBox ID="txtEditType" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtPreNewContract" runat="server" AlternateText="上一步（审核信息）" />
 <asp:ImageButton ID="ibtNextNewContract" runat="server" AlternateText="下一步（手续费）" />
 <asp:Panel ID="pnlNewContractInfo" runat="server" />
 <asp:Image ID="Image6" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:ImageButton ID="ibtPoundageOpen" runat="server" AlternateText="手续费" />
-<asp:TextBox ID="txtSales" runat="server" />
-<asp:TextBox ID="txtAmount" runat="server" Text="0" />
-<asp:TextBox ID="txtPoundage" runat="server" Text="0" />
+经办人 <asp:TextBox ID="txtSales" runat="server" />
+退款金额 <asp:TextBox ID="txtAmount" runat="server" Text="0" />
+手续费 <asp:TextBox ID="txtPoundage" runat="server" Text="0" />
 <asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（新合同）" />
 <asp:ImageButton ID="ibtNextPoundage" runat="server" AlternateText="下一步（进程）" />
 <asp:Panel ID="pnlPoundageInfo" runat="server" />
@@ -115,20 +115,20 @@
 <div id="Div2" runat="server"></div>
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
 <uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
-<asp:TextBox ID="txtNewContractID" runat="server" Text="0" />
-<asp:TextBox ID="txtOldContractID" runat="server" />
-<asp:TextBox ID="txtIsQuery" runat="server" />
+<asp:TextBox ID="txtNewContractID" style="display:none" runat="server" Text="0" />
+<asp:TextBox ID="txtOldContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtIsQuery" style="display:none" runat="server" />
 <asp:Label ID="lblOldHouseCode" runat="server" />
-<asp:DropDownList ID="ddlUserName" runat="server" />
-<asp:TextBox ID="txtMemo" runat="server" />
-<asp:CheckBox ID="ckbCacl" runat="server" />
+经办人 <asp:DropDownList ID="ddlUserName" runat="server" />
+处理说明 <asp:TextBox ID="txtMemo" runat="server" />
+自动计算 <asp:CheckBox ID="ckbCacl" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
 <asp:Label ID="txtDistruMoney" runat="server" />
 <asp:Label ID="txtJoinAmount" runat="server" />
 <asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
-<asp:TextBox ID="txtMortgage" runat="server" />
-<asp:TextBox ID="txtPreferentialPrice" runat="server" Text="0" />
-<asp:TextBox ID="txtSaleTotalPriceCopy" runat="server" />
+按揭款 <asp:TextBox ID="txtMortgage" runat="server" />
+优惠金额 <asp:TextBox ID="txtPreferentialPrice" runat="server" Text="0" />
+<asp:TextBox ID="txtSaleTotalPriceCopy" style="display:none" runat="server" />
 <asp:Label ID="lblPreferentialPrice" runat="server" />
 </form>
 </body>

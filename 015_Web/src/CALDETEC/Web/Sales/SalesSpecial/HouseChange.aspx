@@ -4,8 +4,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtProcessID" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:Label ID="lblHouseName" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
@@ -58,22 +58,22 @@
 <asp:Label ID="lblDiscount" runat="server" />
 <asp:Label ID="lblCustomerName" runat="server" />
 <asp:Label ID="lblSales" runat="server" />
-<asp:TextBox ID="txtApplyDate" runat="server" />
-<asp:TextBox ID="txtReason" runat="server" />
-<asp:TextBox ID="txtEditType" runat="server" />
-<asp:TextBox ID="Textbox21" runat="server" />
-<asp:TextBox ID="Textbox22" runat="server" />
+申请日期 <asp:TextBox ID="txtApplyDate" runat="server" />
+原因 <asp:TextBox ID="txtReason" runat="server" />
+<asp:TextBox ID="txtEditType" style="display:none" runat="server" />
+<asp:TextBox ID="Textbox21" style="display:none" runat="server" />
+<asp:TextBox ID="Textbox22" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
 <asp:Label ID="txtFirstPay" runat="server" />
-<asp:TextBox ID="txtSalesTime" runat="server" />
-<asp:TextBox ID="txtSaleTotalPrices" runat="server" />
-<asp:TextBox ID="txtSaleArea" runat="server" />
-<asp:TextBox ID="txtSaleUnitPrice" runat="server" />
-<asp:TextBox ID="txtDiscount" runat="server" />
-<asp:TextBox ID="txtMortgagePercent" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="TextBox25" runat="server" />
+销售日期 <asp:TextBox ID="txtSalesTime" runat="server" />
+总价 <asp:TextBox ID="txtSaleTotalPrices" runat="server" />
+面积 <asp:TextBox ID="txtSaleArea" runat="server" />
+单价 <asp:TextBox ID="txtSaleUnitPrice" runat="server" />
+折扣 <asp:TextBox ID="txtDiscount" runat="server" />
+按揭成数 <asp:TextBox ID="txtMortgagePercent" runat="server" />
+币种 <asp:DropDownList ID="ddlCurrencySystem" runat="server" AutoPostBack="true" />
+付款方式 <asp:DropDownList ID="ddlPaymentMethod" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="TextBox25" style="display:none" runat="server" />
 <asp:Label ID="txtTotalPrices" runat="server" />
 <asp:Label ID="txtGardenArea" runat="server" />
 <asp:Label ID="txtBuildArea" runat="server" />
@@ -87,24 +87,24 @@
 <asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
 <asp:ImageButton ID="ibtDeleteProcess" runat="server" AlternateText="删除进程" />
 <asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（审核信息）" />
-<asp:TextBox ID="txtConfirm1" runat="server" />
-<asp:TextBox ID="txtDate1" runat="server" />
-<asp:TextBox ID="txtMind1" runat="server" />
-<asp:TextBox ID="txtConfirm2" runat="server" />
-<asp:TextBox ID="txtDate2" runat="server" />
-<asp:TextBox ID="txtMind2" runat="server" />
-<asp:TextBox ID="txtConfirm3" runat="server" />
-<asp:TextBox ID="txtDate3" runat="server" />
-<asp:TextBox ID="txtMind3" runat="server" />
-<asp:TextBox ID="txtConfirm4" runat="server" />
-<asp:TextBox ID="txtDate4" runat="server" />
-<asp:TextBox ID="txtMind4" runat="server" />
-<asp:TextBox ID="txtConfirm5" runat="server" />
-<asp:TextBox ID="txtDate5" runat="server" />
-<asp:TextBox ID="txtMind5" runat="server" />
-<asp:TextBox ID="txtConfirm6" runat="server" />
-<asp:TextBox ID="txtDate6" runat="server" />
-<asp:TextBox ID="txtMind6" runat="server" />
+销控审批人 <asp:TextBox ID="txtConfirm1" runat="server" />
+销控审批日期 <asp:TextBox ID="txtDate1" runat="server" />
+销控意见 <asp:TextBox ID="txtMind1" runat="server" />
+销售经理审批人 <asp:TextBox ID="txtConfirm2" runat="server" />
+销售经理审批日期 <asp:TextBox ID="txtDate2" runat="server" />
+销售经理意见 <asp:TextBox ID="txtMind2" runat="server" />
+财务负责人审批人 <asp:TextBox ID="txtConfirm3" runat="server" />
+财务负责人审批日期 <asp:TextBox ID="txtDate3" runat="server" />
+财务负责人意见 <asp:TextBox ID="txtMind3" runat="server" />
+项目负责人审批人 <asp:TextBox ID="txtConfirm4" runat="server" />
+项目负责人审批日期 <asp:TextBox ID="txtDate4" runat="server" />
+项目负责人意见 <asp:TextBox ID="txtMind4" runat="server" />
+法律部审批人 <asp:TextBox ID="txtConfirm5" runat="server" />
+法律部审批日期 <asp:TextBox ID="txtDate5" runat="server" />
+法律部意见 <asp:TextBox ID="txtMind5" runat="server" />
+领导审批人 <asp:TextBox ID="txtConfirm6" runat="server" />
+领导审批日期 <asp:TextBox ID="txtDate6" runat="server" />
+领导意见 <asp:TextBox ID="txtMind6" runat="server" />
 <asp:ImageButton ID="ibtPreCheck" runat="server" AlternateText="上一步（申请信息）" />
 <asp:ImageButton ID="ibtNextCheck" runat="server" AlternateText="下一步（新合同）" />
 <asp:ImageButton ID="ibtNextNewHouse" runat="server" AlternateText="下一步（申请信息）" />
@@ -133,24 +133,24 @@
 <asp:RangeValidator ID="rgvSalesUnitPrice" runat="server" ControlToValidate="txtSaleUnitPrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="单价必须是金额！" />
 <asp:RangeValidator ID="rgvTotalPrice" runat="server" ControlToValidate="txtSaleTotalPrices" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="总价必须是金额！" />
 <asp:RangeValidator ID="rgvSalesArea" runat="server" ControlToValidate="txtSaleArea" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="面积必须是数字！" />
-<asp:TextBox ID="txtSales" runat="server" />
-<asp:TextBox ID="txtAmount" runat="server" Text="0" />
-<asp:TextBox ID="txtPoundage" runat="server" Text="0" />
+经办人 <asp:TextBox ID="txtSales" runat="server" />
+退款金额 <asp:TextBox ID="txtAmount" runat="server" Text="0" />
+手续费 <asp:TextBox ID="txtPoundage" runat="server" Text="0" />
 <asp:RangeValidator ID="rgvAmount" runat="server" ControlToValidate="txtAmount" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="金额必须是金额！" />
 <asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="手续费必须是金额！" />
-<asp:TextBox ID="txtNewHouseID" runat="server" />
+<asp:TextBox ID="txtNewHouseID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtPreApply" runat="server" AlternateText="上一步（新房屋）" />
 <asp:Panel ID="pnlCheckInfo" runat="server" />
-<asp:TextBox ID="txtNewContractID" runat="server" Text="0" />
-<asp:TextBox ID="txtOldContractID" runat="server" />
+<asp:TextBox ID="txtNewContractID" style="display:none" runat="server" Text="0" />
+<asp:TextBox ID="txtOldContractID" style="display:none" runat="server" />
 <asp:Label ID="lblOldHouseCode" runat="server" />
-<asp:TextBox ID="txtIsQuery" runat="server" />
-<asp:DropDownList ID="ddlUserName" runat="server" />
-<asp:CheckBox ID="ckbCacl" runat="server" />
+<asp:TextBox ID="txtIsQuery" style="display:none" runat="server" />
+经办人 <asp:DropDownList ID="ddlUserName" runat="server" />
+自动计算 <asp:CheckBox ID="ckbCacl" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
 <asp:Label ID="txtDistruMoney" runat="server" />
 <asp:Label ID="txtJoinAmount" runat="server" />
-<asp:TextBox ID="txtMortgage" runat="server" />
+按揭款 <asp:TextBox ID="txtMortgage" runat="server" />
 <asp:Label ID="lblMortgage" runat="server" />
 </form>
 </body>

@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:Label ID="lblStatus" runat="server" />
 <asp:Label ID="lblHouseType" runat="server" />
 <asp:Label ID="lblHouseArea" runat="server" />

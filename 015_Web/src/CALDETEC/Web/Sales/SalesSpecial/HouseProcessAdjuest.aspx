@@ -10,7 +10,7 @@
 <asp:Image ID="imgHouse" runat="server" />
 <asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
 <asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
-<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
@@ -21,7 +21,7 @@
 <asp:Label ID="lblUnitPrice" runat="server" />
 <asp:Label ID="lblTotalPrice" runat="server" />
 <asp:Label ID="lblDiscount" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" />
 <asp:Label ID="lblStatue" runat="server" />
 <asp:Label ID="lblSales" runat="server" />
 <asp:Panel ID="pnlHouseInfo" runat="server" />
@@ -35,7 +35,7 @@
 <asp:ImageButton ID="ibtSaleProcess" runat="server" AlternateText="进程生效" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:Image ID="imgAdjuest" runat="server" />
-<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
 <div id="Div2" runat="server"></div>
 <asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" Visible="false"><uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" /></asp:Panel>
 <asp:ImageButton ID="ImgAdjuestOpen" runat="server" AlternateText="申请信息" />

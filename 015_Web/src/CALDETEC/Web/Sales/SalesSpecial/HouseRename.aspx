@@ -5,9 +5,9 @@
 <body>
 <form id="HouseChange" runat="server">
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
-<asp:TextBox ID="txtNewHouseID" runat="server" />
-<asp:TextBox ID="txtProcessID" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtNewHouseID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:LinkButton ID="lbtPoundage" runat="server" Text="手续费" />
 <asp:Image ID="imgPoungage" runat="server" />
 <asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
@@ -36,8 +36,8 @@
 <asp:Label ID="Label7" runat="server" />
 <asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
-<asp:TextBox ID="txtApplyDate" runat="server" />
-<asp:TextBox ID="txtReason" runat="server" />
+申请日期 <asp:TextBox ID="txtApplyDate" runat="server" />
+原因 <asp:TextBox ID="txtReason" runat="server" />
 <asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（更名信息）" />
 <asp:Image ID="Image5" runat="server" />
 <asp:Label ID="Label3" runat="server" />
@@ -56,50 +56,50 @@
 <asp:RangeValidator ID="rgvApplyDate" runat="server" ControlToValidate="txtApplyDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="申请日期不是有效的日期！" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlRenameInfo" runat="server" />
-<asp:TextBox ID="txtOldContractID" runat="server" />
-<asp:TextBox ID="txtNewContractID" runat="server" />
-<asp:TextBox ID="txtIsQuery" runat="server" />
+<asp:TextBox ID="txtOldContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtNewContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtIsQuery" style="display:none" runat="server" />
 <asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="手续费必须是金额！" />
-<asp:TextBox ID="txtSales" runat="server" />
-<asp:TextBox ID="txtPoundage" runat="server" />
-<asp:TextBox ID="TextBox25" runat="server" />
+经办人 <asp:TextBox ID="txtSales" runat="server" />
+手续费 <asp:TextBox ID="txtPoundage" runat="server" />
+<asp:TextBox ID="TextBox25" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（更名信息）" />
 <asp:Label ID="lblDemo" runat="server" />
 <asp:ImageButton ID="ibtNewCustomer" runat="server" AlternateText="新增客户" />
-<asp:TextBox ID="txtCustomerName" runat="server" />
+客户名称 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
-<asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
-<asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
-<asp:TextBox ID="txtMobile_com" runat="server" />
-<asp:TextBox ID="txtAddress" runat="server" />
-<asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
-<asp:DropDownList ID="ddlIncorporatorNational" runat="server" />
-<asp:TextBox ID="txtEPostNo" runat="server" />
-<asp:TextBox ID="txtIncorporator_com" runat="server" />
-<asp:TextBox ID="txtNameSpell_com" runat="server" />
-<asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
+业务员 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
+联系电话 <asp:TextBox ID="txtFirstPhone" runat="server" />
+客户类型 <asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
+手机 <asp:TextBox ID="txtMobile_com" runat="server" />
+单位地址 <asp:TextBox ID="txtAddress" runat="server" />
+营业执照号 <asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
+法人国籍 <asp:DropDownList ID="ddlIncorporatorNational" runat="server" />
+单位邮编 <asp:TextBox ID="txtEPostNo" runat="server" />
+法人代表 <asp:TextBox ID="txtIncorporator_com" runat="server" />
+名称拼音 <asp:TextBox ID="txtNameSpell_com" runat="server" />
+注册地 <asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
 <asp:Label ID="lblRegisterTime_com" runat="server" />
 <asp:Panel ID="pnlCompany" runat="server" />
-<asp:TextBox ID="txtPAddress" runat="server" />
-<asp:TextBox ID="txtCompanyName" runat="server" />
-<asp:TextBox ID="txtIDCode" runat="server" />
-<asp:TextBox ID="txtMobile" runat="server" />
-<asp:DropDownList ID="ddlCertificationName" runat="server" />
-<asp:TextBox ID="txtPPostNo" runat="server" />
+通信地址 <asp:TextBox ID="txtPAddress" runat="server" />
+工作单位 <asp:TextBox ID="txtCompanyName" runat="server" />
+证件号码 <asp:TextBox ID="txtIDCode" runat="server" />
+手机 <asp:TextBox ID="txtMobile" runat="server" />
+证件名称 <asp:DropDownList ID="ddlCertificationName" runat="server" />
+邮编 <asp:TextBox ID="txtPPostNo" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:DropDownList ID="ddlNational" runat="server" />
-<asp:TextBox ID="txtNameSpell" runat="server" />
-<asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
+国籍 <asp:DropDownList ID="ddlNational" runat="server" />
+姓名拼音 <asp:TextBox ID="txtNameSpell" runat="server" />
+户口所在地 <asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
 <asp:Label ID="lblRegisterTime" runat="server" />
 <asp:Panel ID="pnlPersonal" runat="server" />
 <asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />
-<asp:TextBox ID="txtScript" runat="server" />
+<asp:TextBox ID="txtScript" style="display:none" runat="server" />
 <uc1:County ID="UCCounty" runat="server" />
-<asp:TextBox ID="txtEditType" runat="server" />
-<asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
-<asp:TextBox ID="txtName" runat="server" />
+<asp:TextBox ID="txtEditType" style="display:none" runat="server" />
+查询方式 <asp:RadioButtonList ID="rblCustomerName" runat="server"><asp:ListItem Value="0" Selected="True">拼音</asp:ListItem><asp:ListItem Value="1">姓名</asp:ListItem></asp:RadioButtonList>
+查找客户 <asp:TextBox ID="txtName" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ImageButton2" runat="server" AlternateText="确定选择" />

@@ -5,9 +5,9 @@
 <form runat="server">
 <asp:Label ID="lblHouseName" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="刷新" />
-<asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
-<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label6" runat="server" />
 <asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
@@ -24,8 +24,8 @@
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label7" runat="server" />
 <asp:ImageButton ID="ibtApplyOpen" runat="server" AlternateText="申请信息" />
-<asp:TextBox ID="txtApplyDate" runat="server" />
-<asp:TextBox ID="txtReason" runat="server" />
+申请日期 <asp:TextBox ID="txtApplyDate" runat="server" />
+原因 <asp:TextBox ID="txtReason" runat="server" />
 <asp:ImageButton ID="ibtNextApply" runat="server" AlternateText="下一步（审核信息）" />
 <asp:Panel ID="pnlApplyInfo" runat="server" />
 <asp:Image ID="Image3" runat="server" />
@@ -45,14 +45,14 @@
 <asp:LinkButton ID="lbtApply" runat="server" Text="申请信息" />
 <asp:Image ID="imgCheck" runat="server" />
 <asp:LinkButton ID="lbtCheck" runat="server" Text="审核信息" />
-<asp:CheckBox ID="cboBackMoney" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="lstBackHouseType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">退房</asp:ListItem><asp:ListItem Value="2">挞定</asp:ListItem></asp:DropDownList>
+退款 <asp:CheckBox ID="cboBackMoney" runat="server" AutoPostBack="true" />
+退房方式 <asp:DropDownList ID="lstBackHouseType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">退房</asp:ListItem><asp:ListItem Value="2">挞定</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblMoneyName" runat="server" />
-<asp:TextBox ID="txtDiscountedMoney" runat="server" Text="0" />
-<asp:TextBox ID="txtSalePrice" runat="server" />
-<asp:TextBox ID="txtMoneyPayed" runat="server" />
-<asp:TextBox ID="txtHandlingCharge" runat="server" Text="0" />
-<asp:TextBox ID="txtTotalBack" runat="server" />
+折扣金额 <asp:TextBox ID="txtDiscountedMoney" runat="server" Text="0" />
+总价 <asp:TextBox ID="txtSalePrice" runat="server" />
+已付金额 <asp:TextBox ID="txtMoneyPayed" runat="server" />
+手续费 <asp:TextBox ID="txtHandlingCharge" runat="server" Text="0" />
+退款金额 <asp:TextBox ID="txtTotalBack" runat="server" />
 <table id="tableBackMoney" runat="server"></table>
 <asp:LinkButton ID="lbtWithDraw" runat="server" Text="退房信息" />
 <asp:Panel ID="pnlWithdrawHouse" runat="server" />
@@ -70,24 +70,24 @@
 <asp:RangeValidator ID="rgvDiscountMoney" runat="server" ControlToValidate="txtDiscountedMoney" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="折扣金额必须是金额！" />
 <asp:RangeValidator ID="rgvBackAmount" runat="server" ControlToValidate="txtTotalBack" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="退款金额必须是金额！" />
 <asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtHandlingCharge" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="手续费必须是金额！" />
-<asp:TextBox ID="txtConfirmByCharge" runat="server" />
-<asp:TextBox ID="txtConfirmByManager" runat="server" />
-<asp:TextBox ID="txtConfirmByLawDepartmentPrincipal" runat="server" />
-<asp:TextBox ID="txtConfirmByFinancialPrincipal" runat="server" />
-<asp:TextBox ID="txtChargeProcessMind" runat="server" />
-<asp:TextBox ID="txtManagerProcessMind" runat="server" />
-<asp:TextBox ID="txtLawDepartmentConfirmProcessMind" runat="server" />
-<asp:TextBox ID="txtFinancialParincipalProcessMind" runat="server" />
-<asp:TextBox ID="txtChargeConfirmDate" runat="server" />
-<asp:TextBox ID="txtManagerConfirmDate" runat="server" />
-<asp:TextBox ID="txtLawDepartmentConfirmDate" runat="server" />
-<asp:TextBox ID="txtFinancialPrincipalConfirmDate" runat="server" />
-<asp:TextBox ID="txtConfirmByEngineer" runat="server" />
-<asp:TextBox ID="txtEngineerConfirmDate" runat="server" />
-<asp:TextBox ID="txtEngineerProcessMind" runat="server" />
-<asp:TextBox ID="txtConfirmByProjectPrincipal" runat="server" />
-<asp:TextBox ID="txtProjectPrincipalDate" runat="server" />
-<asp:TextBox ID="txtProjectPrincipalProcessMind" runat="server" />
+销控确认人 <asp:TextBox ID="txtConfirmByCharge" runat="server" />
+销售经理确认人 <asp:TextBox ID="txtConfirmByManager" runat="server" />
+法律部确认人 <asp:TextBox ID="txtConfirmByLawDepartmentPrincipal" runat="server" />
+财务负责人确认人 <asp:TextBox ID="txtConfirmByFinancialPrincipal" runat="server" />
+销控意见 <asp:TextBox ID="txtChargeProcessMind" runat="server" />
+销售经理意见 <asp:TextBox ID="txtManagerProcessMind" runat="server" />
+法律部意见 <asp:TextBox ID="txtLawDepartmentConfirmProcessMind" runat="server" />
+财务负责人意见 <asp:TextBox ID="txtFinancialParincipalProcessMind" runat="server" />
+销控确认日期 <asp:TextBox ID="txtChargeConfirmDate" runat="server" />
+销售经理确认日期 <asp:TextBox ID="txtManagerConfirmDate" runat="server" />
+法律部确认日期 <asp:TextBox ID="txtLawDepartmentConfirmDate" runat="server" />
+财务负责人确认日期 <asp:TextBox ID="txtFinancialPrincipalConfirmDate" runat="server" />
+工程部确认人 <asp:TextBox ID="txtConfirmByEngineer" runat="server" />
+工程部确认日期 <asp:TextBox ID="txtEngineerConfirmDate" runat="server" />
+工程部意见 <asp:TextBox ID="txtEngineerProcessMind" runat="server" />
+项目负责人确认人 <asp:TextBox ID="txtConfirmByProjectPrincipal" runat="server" />
+项目负责人确认日期 <asp:TextBox ID="txtProjectPrincipalDate" runat="server" />
+项目负责人意见 <asp:TextBox ID="txtProjectPrincipalProcessMind" runat="server" />
 </form>
 </body>
 </html>

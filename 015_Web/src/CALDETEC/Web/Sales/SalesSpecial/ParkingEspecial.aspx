@@ -35,11 +35,11 @@
 <asp:Panel ID="pnlParking" runat="server" />
 <asp:ImageButton ID="ibtToFinance" runat="server" AlternateText="财务操作" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
-<asp:TextBox ID="txtHouseEventID" runat="server" />
-<asp:TextBox ID="txtParkingContractID" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="Textbox1" runat="server" />
-<asp:TextBox ID="txtOldContractID" runat="server" />
+<asp:TextBox ID="txtHouseEventID" style="display:none" runat="server" />
+<asp:TextBox ID="txtParkingContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
+<asp:TextBox ID="Textbox1" style="display:none" runat="server" />
+<asp:TextBox ID="txtOldContractID" style="display:none" runat="server" />
 <asp:Label ID="lblHousePrice" runat="server" />
 <asp:Label ID="lblSumPrice" runat="server" />
 <asp:Label ID="lblParkingPrice" runat="server" />

@@ -39,9 +39,9 @@
 <asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <asp:Label ID="Label6" runat="server" />
 <asp:Image ID="Image1" runat="server" />
-<asp:TextBox ID="txtProcessID" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:LinkButton ID="lbtProcess" runat="server" Text="进程" />
 <asp:Image ID="imgProcess" runat="server" />
 <asp:LinkButton ID="lbtPoundage" runat="server" Text="手续费" />
