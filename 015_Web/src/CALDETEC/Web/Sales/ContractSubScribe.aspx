@@ -6,7 +6,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-合同编号 <asp:TextBox ID="txtContractNo" runat="server" />
+<asp:TextBox ID="txtContractNo" style="display:none" runat="server" />
 公证情况 <asp:TextBox ID="txtNotarialState" runat="server" />
 管理费单价 <asp:TextBox ID="txtUnitPriceOfManagement" runat="server" />
 预售证编号 <asp:TextBox ID="txtSalesCertificateNo" runat="server" />
@@ -35,7 +35,7 @@
 <asp:Label ID="lblDemo" runat="server" />
 特殊原因 <asp:TextBox ID="txtDemo" runat="server" />
 <asp:Image ID="Image1" runat="server" />
-按揭银行 <asp:TextBox ID="txtBankName" runat="server" />
+按揭银行明细 <asp:TextBox ID="txtBankName" runat="server" />
 按揭年限 <asp:TextBox ID="txtPeriod" runat="server" />
 <asp:RequiredFieldValidator ID="rvFContractNo" runat="server" ControlToValidate="txtsCntNo" ErrorMessage="合同编号不能为空！" />
 <asp:Label ID="lblStampTax" runat="server" />

@@ -51,7 +51,7 @@
 <asp:DataGrid ID="dgdAppendDetail" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHousePapersDataExtendID" /><asp:ButtonColumn CommandName="Select" DataTextField="sHousePaperDataName" /><asp:BoundColumn DataField="sCustomerSortName" /><asp:BoundColumn DataField="sAcceptState" /><asp:BoundColumn DataField="sAcceptName" /><asp:BoundColumn DataField="dtAcceptTime" /></Columns></asp:DataGrid>
 受理状态 <asp:RadioButtonList ID="rdoAcceptState" runat="server" />
 <asp:Panel ID="pnlAppendDetail" runat="server" />
-备注 <asp:TextBox ID="txtMark" runat="server" />
+受理备注 <asp:TextBox ID="txtMark" runat="server" />
 <uc1:UCAgencyPayment ID="MyUCAgencyPayment" runat="server" />
 <asp:TextBox ID="txtsStatus" style="display:none" runat="server" />
 受理日期 <asp:TextBox ID="txtAcceptTime" runat="server" />

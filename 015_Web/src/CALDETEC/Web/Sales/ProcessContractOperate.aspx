@@ -63,11 +63,11 @@
 法人代表 <asp:TextBox ID="txtIncorporator_com" runat="server" />
 单位名称 <asp:TextBox ID="txtName_com" runat="server" />
 法人国籍 <asp:TextBox ID="txtCountry_com" runat="server" />
-登记日期 <asp:TextBox ID="txtRegisterTime_com" runat="server" />
+注册日期 <asp:TextBox ID="txtRegisterTime_com" runat="server" />
 单位性质 <asp:TextBox ID="txtType_Com" runat="server" />
 注册地址 <asp:TextBox ID="txtRegisterAddress_com" runat="server" />
 营业执照号 <asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
-手机 <asp:TextBox ID="txtMobile_com" runat="server" />
+单位手机 <asp:TextBox ID="txtMobile_com" runat="server" />
 法人证件名称 <asp:TextBox ID="txtIDName_Com" runat="server" />
 法人证件号码 <asp:TextBox ID="txtIDCode_Com" runat="server" />
 <asp:Panel ID="pnlCompany" runat="server" />

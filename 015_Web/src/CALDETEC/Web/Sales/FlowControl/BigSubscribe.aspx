@@ -72,12 +72,12 @@
 名称拼音 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 法人代表 <asp:TextBox ID="txtIncorporator_com" runat="server" />
 营业执照号 <asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
-手机 <asp:TextBox ID="txtMobile_com" runat="server" />
+单位手机 <asp:TextBox ID="txtMobile_com" runat="server" />
 <asp:Panel ID="pnlPersonal" runat="server" />
 姓名拼音 <asp:TextBox ID="txtNameSpell" runat="server" />
 居住地址 <asp:TextBox ID="txtResidence" runat="server" />
 户口地址 <asp:TextBox ID="txtRegisterAddress" runat="server" />
-证件名称 <asp:TextBox ID="txtIDName" runat="server" />
+<asp:TextBox ID="txtIDName" style="display:none" runat="server" />
 证件号码 <asp:TextBox ID="txtIDCode" runat="server" />
 工作单位 <asp:TextBox ID="txtCompanyName" runat="server" />
 手机 <asp:TextBox ID="txtMobile" runat="server" />
@@ -127,17 +127,17 @@
 <asp:DataGrid ID="dgdCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:ButtonColumn CommandName="Select" DataTextField="sName" /><asp:BoundColumn DataField="sMobile" /><asp:BoundColumn DataField="sIDCard" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="确定选择" />
 <asp:ImageButton ID="ibtCancelSearch" runat="server" AlternateText="取消选择" />
-业务员 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
+客户业务员 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 优惠金额 <asp:TextBox ID="txtPreferentialPrice" runat="server" Text="0" />
 <asp:Label ID="lblMortgagePercent" runat="server" />
 <asp:TextBox ID="txtSaleTotalPriceCopy" style="display:none" runat="server" />
 法人国籍 <asp:DropDownList ID="ddlIncorporatorNational" runat="server" />
 注册地 <asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
-<asp:Label ID="lblRegisterTime_com" runat="server" />
+注册日期 <asp:Label ID="lblRegisterTime_com" runat="server" />
 国籍 <asp:DropDownList ID="ddlNational" runat="server" />
 证件名称 <asp:DropDownList ID="ddlCertificationName" runat="server" />
 户口所在地 <asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
-<asp:Label ID="lblRegisterTime" runat="server" />
+登记日期 <asp:Label ID="lblRegisterTime" runat="server" />
 <asp:TextBox ID="txtScript" style="display:none" runat="server" />
 <uc2:County ID="UCCounty" runat="server" />
 <asp:TextBox ID="txtTemplateTypeID" style="display:none" runat="server" Text="0" />

@@ -10,7 +10,7 @@
 <asp:CheckBox ID="chkPre" style="display:none" runat="server" />
 居住地址 <asp:TextBox ID="txtResidence" runat="server" />
 户口地址 <asp:TextBox ID="txtRegisterAddress" runat="server" />
-证件名称 <asp:TextBox ID="txtIDName" runat="server" />
+<asp:TextBox ID="txtIDName" style="display:none" runat="server" />
 <asp:Label ID="Label7" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
@@ -23,10 +23,10 @@
 客户名称 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
-业务员 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
+客户业务员 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 联系电话 <asp:TextBox ID="txtFirstPhone" runat="server" />
 客户类型 <asp:DropDownList ID="ddlCustomerType" runat="server"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
-<asp:Label ID="lblRegisterTime_com" runat="server" />
+注册日期 <asp:Label ID="lblRegisterTime_com" runat="server" />
 注册地 <asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
 名称拼音 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 法人代表 <asp:TextBox ID="txtIncorporator_com" runat="server" />
@@ -34,9 +34,9 @@
 法人国籍 <asp:DropDownList ID="ddlIncorporatorNational" runat="server" />
 营业执照号 <asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
 单位地址 <asp:TextBox ID="txtAddress" runat="server" />
-手机 <asp:TextBox ID="txtMobile_com" runat="server" />
+单位手机 <asp:TextBox ID="txtMobile_com" runat="server" />
 <asp:Panel ID="pnlCompany" runat="server" />
-<asp:Label ID="lblRegisterTime" runat="server" />
+登记日期 <asp:Label ID="lblRegisterTime" runat="server" />
 户口所在地 <asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
 姓名拼音 <asp:TextBox ID="txtNameSpell" runat="server" />
 国籍 <asp:DropDownList ID="ddlNational" runat="server" />

@@ -22,11 +22,11 @@
 <asp:Panel ID="pnlPersonal" runat="server" />
 法人证件号码 <asp:TextBox ID="txtIDCode_Com" runat="server" />
 法人证件名称 <asp:TextBox ID="txtIDName_Com" runat="server" />
-手机 <asp:TextBox ID="txtMobile_com" runat="server" />
+单位手机 <asp:TextBox ID="txtMobile_com" runat="server" />
 营业执照号 <asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
 注册地址 <asp:TextBox ID="txtRegisterAddress_com" runat="server" />
 单位性质 <asp:TextBox ID="txtType_Com" runat="server" />
-登记日期 <asp:TextBox ID="txtRegisterTime_com" runat="server" />
+注册日期 <asp:TextBox ID="txtRegisterTime_com" runat="server" />
 法人国籍 <asp:TextBox ID="txtCountry_com" runat="server" />
 单位名称 <asp:TextBox ID="txtName_com" runat="server" />
 法人代表 <asp:TextBox ID="txtIncorporator_com" runat="server" />
@@ -94,15 +94,15 @@
 <asp:Panel ID="pnlPublic" runat="server" />
 业务员 <asp:TextBox ID="txtUserName" runat="server" />
 <asp:Label ID="lblHouseType" runat="server" />
-户型 <asp:CheckBoxList ID="chlHouseType" runat="server" />
+意向户型 <asp:CheckBoxList ID="chlHouseType" runat="server" />
 <asp:Label ID="lblBuildArea" runat="server" />
-建筑面积 <asp:CheckBoxList ID="chlBuildArea" runat="server" />
+意向面积 <asp:CheckBoxList ID="chlBuildArea" runat="server" />
 <asp:Label ID="lblTotalPrice" runat="server" />
-总价 <asp:CheckBoxList ID="chlTotalPrice" runat="server" />
+意向总价 <asp:CheckBoxList ID="chlTotalPrice" runat="server" />
 <asp:Label ID="lblFirstPeriodID" runat="server" />
 <asp:Label ID="lblMonthPayID" runat="server" />
-月供 <asp:CheckBoxList ID="chlMonthPayID" runat="server" />
-首期 <asp:CheckBoxList ID="chlFirstPeriodID" runat="server" />
+意向月供 <asp:CheckBoxList ID="chlMonthPayID" runat="server" />
+意向首期 <asp:CheckBoxList ID="chlFirstPeriodID" runat="server" />
 备注 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:Label ID="txtUseArea" runat="server" />
 <asp:Label ID="txtFUseArea" runat="server" />
@@ -124,8 +124,8 @@
 邮编 <asp:TextBox ID="txtPPostNo" runat="server" />
 <asp:RequiredFieldValidator ID="rfvPrityNo" runat="server" ControlToValidate="txtPriorityNo" ErrorMessage="优先号不能为空！" />
 <asp:ValidationSummary ID="ValidationSummary2" runat="server" />
-业务员 <asp:DropDownList ID="ddlUsers" runat="server" />
-业务员 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
+归属业务员 <asp:DropDownList ID="ddlUsers" runat="server" />
+客户业务员 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 学历 <asp:DropDownList ID="ddlGraduate" runat="server" />
 户口地址 <asp:TextBox ID="txtRegisterAddress" runat="server" />
 <asp:RequiredFieldValidator ID="rfvFirstTelephone" runat="server" ControlToValidate="txtFirstPhone" ErrorMessage="联系电话不能为空！" />

@@ -58,15 +58,15 @@
 <asp:Label ID="lblPostalCode" runat="server" />
 <asp:Label ID="lblMobile" runat="server" />
 <asp:Label ID="lblHouseType" runat="server" />
-户型 <asp:CheckBoxList ID="chlHouseType" runat="server" />
+意向户型 <asp:CheckBoxList ID="chlHouseType" runat="server" />
 <asp:Label ID="lblBuildArea" runat="server" />
-建筑面积 <asp:CheckBoxList ID="chlBuildArea" runat="server" />
+意向面积 <asp:CheckBoxList ID="chlBuildArea" runat="server" />
 <asp:Label ID="lblFirstPeriodID" runat="server" />
 <asp:Label ID="lblMonthPayID" runat="server" />
-月供 <asp:CheckBoxList ID="chkMonthPayID" runat="server" />
+意向月供 <asp:CheckBoxList ID="chkMonthPayID" runat="server" />
 <asp:Label ID="lblTotalPrice" runat="server" />
-总价 <asp:CheckBoxList ID="chlTotalPrice" runat="server" />
-首期 <asp:CheckBoxList ID="chlFirstPeriodID" runat="server" />
+意向总价 <asp:CheckBoxList ID="chlTotalPrice" runat="server" />
+意向首期 <asp:CheckBoxList ID="chlFirstPeriodID" runat="server" />
 户型 <asp:TextBox ID="txtHouseType" runat="server" />
 竣工套内面积 <asp:TextBox ID="txtFinishUseArea" runat="server" />
 竣工公摊面积 <asp:TextBox ID="txtFinishPublicArea" runat="server" />

@@ -76,7 +76,7 @@
 销售日期 <asp:TextBox ID="txtSalesTime" runat="server" />
 <asp:Label ID="txtFirstPay" runat="server" />
 <asp:Label ID="txtMortgage" runat="server" />
-经办人 <asp:DropDownList ID="ddlUserName" runat="server" />
+业务员 <asp:DropDownList ID="ddlUserName" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
 <asp:ImageButton ID="ibtCreateProcessAgain" runat="server" AlternateText="生成进程" />
 <asp:TextBox ID="Textbox22" style="display:none" runat="server" />
@@ -88,7 +88,7 @@
 <asp:Image ID="Image6" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:ImageButton ID="ibtPoundageOpen" runat="server" AlternateText="手续费" />
-经办人 <asp:TextBox ID="txtSales" runat="server" />
+退款经办人 <asp:TextBox ID="txtSales" runat="server" />
 退款金额 <asp:TextBox ID="txtAmount" runat="server" />
 手续费 <asp:TextBox ID="txtPoundage" runat="server" />
 <asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（新合同）" />

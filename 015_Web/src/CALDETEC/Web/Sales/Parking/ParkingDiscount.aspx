@@ -33,7 +33,7 @@
 <asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（新合同）" />
 手续费 <asp:TextBox ID="txtPoundage" runat="server" />
 退款金额 <asp:TextBox ID="txtAmount" runat="server" />
-经办人 <asp:TextBox ID="txtSales" runat="server" />
+退款经办人 <asp:TextBox ID="txtSales" runat="server" />
 <asp:Panel ID="pnlPoundageInfo" runat="server" />
 <asp:ImageButton ID="ibtPoundageOpen" runat="server" AlternateText="手续费" />
 <asp:Label ID="Label4" runat="server" />

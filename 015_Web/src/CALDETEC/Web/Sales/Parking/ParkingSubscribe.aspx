@@ -57,10 +57,10 @@
 国籍 <asp:TextBox ID="txtCountry" runat="server" />
 姓名拼音 <asp:TextBox ID="txtNameSpell" runat="server" />
 <asp:Panel ID="pnlPersonInfo" runat="server" />
-手机 <asp:TextBox ID="txtMobile_com" runat="server" />
+单位手机 <asp:TextBox ID="txtMobile_com" runat="server" />
 营业执照号 <asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
 注册地址 <asp:TextBox ID="txtRegisterAddress_com" runat="server" />
-登记日期 <asp:TextBox ID="txtRegisterTime_com" runat="server" />
+注册日期 <asp:TextBox ID="txtRegisterTime_com" runat="server" />
 法人国籍 <asp:TextBox ID="txtCountry_com" runat="server" />
 单位名称 <asp:TextBox ID="txtName_com" runat="server" />
 法人代表 <asp:TextBox ID="txtIncorporator_com" runat="server" />

@@ -81,7 +81,7 @@
 <asp:Image ID="Image6" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:ImageButton ID="ibtPoundageOpen" runat="server" AlternateText="手续费" />
-经办人 <asp:TextBox ID="txtSales" runat="server" />
+退款经办人 <asp:TextBox ID="txtSales" runat="server" />
 退款金额 <asp:TextBox ID="txtAmount" runat="server" Text="0" />
 手续费 <asp:TextBox ID="txtPoundage" runat="server" Text="0" />
 <asp:ImageButton ID="ibtPrePoundage" runat="server" AlternateText="上一步（新合同）" />
@@ -119,7 +119,7 @@
 <asp:TextBox ID="txtOldContractID" style="display:none" runat="server" />
 <asp:TextBox ID="txtIsQuery" style="display:none" runat="server" />
 <asp:Label ID="lblOldHouseCode" runat="server" />
-经办人 <asp:DropDownList ID="ddlUserName" runat="server" />
+业务员 <asp:DropDownList ID="ddlUserName" runat="server" />
 处理说明 <asp:TextBox ID="txtMemo" runat="server" />
 自动计算 <asp:CheckBox ID="ckbCacl" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />

@@ -133,7 +133,7 @@
 <asp:RangeValidator ID="rgvSalesUnitPrice" runat="server" ControlToValidate="txtSaleUnitPrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="单价必须是金额！" />
 <asp:RangeValidator ID="rgvTotalPrice" runat="server" ControlToValidate="txtSaleTotalPrices" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="总价必须是金额！" />
 <asp:RangeValidator ID="rgvSalesArea" runat="server" ControlToValidate="txtSaleArea" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="面积必须是数字！" />
-经办人 <asp:TextBox ID="txtSales" runat="server" />
+退款经办人 <asp:TextBox ID="txtSales" runat="server" />
 退款金额 <asp:TextBox ID="txtAmount" runat="server" Text="0" />
 手续费 <asp:TextBox ID="txtPoundage" runat="server" Text="0" />
 <asp:RangeValidator ID="rgvAmount" runat="server" ControlToValidate="txtAmount" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="金额必须是金额！" />
@@ -145,7 +145,7 @@
 <asp:TextBox ID="txtOldContractID" style="display:none" runat="server" />
 <asp:Label ID="lblOldHouseCode" runat="server" />
 <asp:TextBox ID="txtIsQuery" style="display:none" runat="server" />
-经办人 <asp:DropDownList ID="ddlUserName" runat="server" />
+业务员 <asp:DropDownList ID="ddlUserName" runat="server" />
 自动计算 <asp:CheckBox ID="ckbCacl" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
 <asp:Label ID="txtDistruMoney" runat="server" />

@@ -69,10 +69,10 @@
 客户名称 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
 <asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
-业务员 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
+客户业务员 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 联系电话 <asp:TextBox ID="txtFirstPhone" runat="server" />
 客户类型 <asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
-手机 <asp:TextBox ID="txtMobile_com" runat="server" />
+单位手机 <asp:TextBox ID="txtMobile_com" runat="server" />
 单位地址 <asp:TextBox ID="txtAddress" runat="server" />
 营业执照号 <asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
 法人国籍 <asp:DropDownList ID="ddlIncorporatorNational" runat="server" />
@@ -80,7 +80,7 @@
 法人代表 <asp:TextBox ID="txtIncorporator_com" runat="server" />
 名称拼音 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 注册地 <asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
-<asp:Label ID="lblRegisterTime_com" runat="server" />
+注册日期 <asp:Label ID="lblRegisterTime_com" runat="server" />
 <asp:Panel ID="pnlCompany" runat="server" />
 通信地址 <asp:TextBox ID="txtPAddress" runat="server" />
 工作单位 <asp:TextBox ID="txtCompanyName" runat="server" />
@@ -92,7 +92,7 @@
 国籍 <asp:DropDownList ID="ddlNational" runat="server" />
 姓名拼音 <asp:TextBox ID="txtNameSpell" runat="server" />
 户口所在地 <asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
-<asp:Label ID="lblRegisterTime" runat="server" />
+登记日期 <asp:Label ID="lblRegisterTime" runat="server" />
 <asp:Panel ID="pnlPersonal" runat="server" />
 <asp:ImageButton ID="ibtSaveCustomerData" runat="server" AlternateText="保存客户" />
 <asp:TextBox ID="txtScript" style="display:none" runat="server" />
