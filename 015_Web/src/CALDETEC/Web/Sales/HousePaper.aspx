@@ -26,7 +26,7 @@
 <asp:RangeValidator ID="rgvDate6" runat="server" Visible="false" />
 <asp:ImageButton ID="ImgBtnAdd" runat="server" AlternateText="完成" />
 <asp:ImageButton ID="ImgBtnClose" runat="server" AlternateText="关闭" />
-贴花 <asp:TextBox ID="txtApplique" runat="server" Text="0" />
+贴花费 <asp:TextBox ID="txtApplique" runat="server" Text="0" />
 蓝印联件费 <asp:TextBox ID="txtBlueStampJoinCharge" runat="server" Text="0" />
 合计 <asp:TextBox ID="txtTotal" runat="server" />
 <asp:RegularExpressionValidator ID="RegularExpressionValidator1" runat="server" Visible="false" />
@@ -43,7 +43,7 @@
 <asp:RegularExpressionValidator ID="Regularexpressionvalidator7" runat="server" Visible="false" />
 <asp:ImageButton ID="ibtAgencyPayment1" runat="server" AlternateText="代收费明细" />
 <asp:Panel ID="pnlUC" runat="server" />
-<asp:TextBox ID="txtOrder" style="display:none" runat="server" />
+代收费清单序号 <asp:TextBox ID="txtOrder" runat="server" />
 <asp:Panel ID="pnlHousePaper" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:ImageButton ID="ibtHousePaper" runat="server" AlternateText="房产证" />

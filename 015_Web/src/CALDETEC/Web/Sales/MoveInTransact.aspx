@@ -21,7 +21,7 @@
 <asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
 <asp:TextBox ID="txtContractID" style="display:none" runat="server" />
-<asp:TextBox ID="txtOrder" style="display:none" runat="server" />
+代收费清单序号 <asp:TextBox ID="txtOrder" runat="server" />
 <asp:ImageButton ID="ibtnSave" runat="server" AlternateText="保存" />
 </form>
 </body>
