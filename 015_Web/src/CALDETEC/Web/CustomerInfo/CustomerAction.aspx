@@ -5,9 +5,9 @@
 <body>
 <form runat="server">
 <div id="Div1" runat="server"></div>
-<asp:TextBox ID="txtnCustomerID" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
 <asp:Table ID="tabHabitArea" runat="server" />
 <asp:Label ID="lblHabit" runat="server" />
 <asp:Panel ID="pnlHabit" runat="server" />

@@ -5,15 +5,15 @@
 <body>
 <form runat="server">
 <asp:Label ID="lbldlSubjectiveRate" runat="server" />
-<asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
+主观概率 <asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
 <asp:Label ID="lblnPhaseStatus" runat="server" />
-<asp:DropDownList ID="ddlPhaseID2" runat="server" />
+机会阶段 <asp:DropDownList ID="ddlPhaseID2" runat="server" />
 <asp:Label ID="lblsFeedbackMind" runat="server" />
-<asp:TextBox ID="txtsFeedbackMind" runat="server" />
+反馈意见 <asp:TextBox ID="txtsFeedbackMind" runat="server" />
 <asp:Panel ID="pnlOpportunityaInfo" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:TextBox ID="txtnCustomerID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:ValidationSummary ID="vdsOpportunityInfo" runat="server" />
 <asp:RangeValidator ID="rgvSubjectiveRate" runat="server" ControlToValidate="txtdlSubjectiveRate" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="主观概率应在0到100之间！" />

@@ -6,13 +6,13 @@
 <form runat="server">
 <asp:Table ID="tabQuestionArea" runat="server" />
 <asp:Table ID="tabAnswerArea" runat="server" />
-<asp:TextBox ID="txtnQuestionSheetID" runat="server" />
-<asp:TextBox ID="txtnAnswerSheetID" runat="server" />
-<asp:TextBox ID="txtnCustomerID" runat="server" />
-<asp:TextBox ID="txtsSheetSubject" runat="server" />
-<asp:TextBox ID="txtdtAnswerDate" runat="server" />
-<asp:TextBox ID="nCustomerAnswerType" runat="server" />
-<asp:TextBox ID="txtnCustomerAnswerType" runat="server" />
+<asp:TextBox ID="txtnQuestionSheetID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnAnswerSheetID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" />
+问卷主题 <asp:TextBox ID="txtsSheetSubject" runat="server" />
+答卷日期 <asp:TextBox ID="txtdtAnswerDate" runat="server" />
+<asp:TextBox ID="nCustomerAnswerType" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCustomerAnswerType" style="display:none" runat="server" />
 <asp:Panel ID="pnlCustomerQuestionnaire" runat="server" />
 <div id="Div1" runat="server"></div>
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />

@@ -11,15 +11,15 @@
 <asp:Panel ID="pnlIntent" runat="server" />
 <asp:Label ID="txtBuildArea" runat="server" />
 <asp:Label ID="txtHouseCode" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="txtHouseStatus" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
+房屋状态 <asp:TextBox ID="txtHouseStatus" runat="server" />
 <asp:Label ID="txtHouseType" runat="server" />
 <asp:Label ID="txtHouseTypeCode" runat="server" />
 <asp:ImageButton ID="ibtnSearch" runat="server" AlternateText="选择房源" />
-<asp:TextBox ID="txtnCustomerID" runat="server" />
-<asp:TextBox ID="txtPrecedenceLevel" runat="server" />
-<asp:TextBox ID="txtRemark" runat="server" />
-<asp:TextBox ID="txtSaveStatus" runat="server" />
+<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" />
+优先级 <asp:TextBox ID="txtPrecedenceLevel" runat="server" />
+备注 <asp:TextBox ID="txtRemark" runat="server" />
+<asp:TextBox ID="txtSaveStatus" style="display:none" runat="server" />
 <asp:Label ID="txtTotalPrices" runat="server" />
 <asp:Label ID="txtUnitPrice" runat="server" />
 </form>

@@ -4,11 +4,11 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgdCustomerInfo" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="nEntityTypeID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sWorkshopName" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="dtRegisteredTime" /><asp:BoundColumn DataField="dtRegisterSystemTime" /><asp:BoundColumn DataField="sDevelopType" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtnCustomerID" runat="server" />
-<asp:TextBox ID="txtnPageType" runat="server" />
-<asp:TextBox ID="sQuickSearchStr" runat="server" />
-<asp:TextBox ID="txtsReturnStatus" runat="server" />
-<asp:TextBox ID="txtnTemplateID" runat="server" />
+<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnPageType" style="display:none" runat="server" />
+快速查询 <asp:TextBox ID="sQuickSearchStr" runat="server" />
+<asp:TextBox ID="txtsReturnStatus" style="display:none" runat="server" />
+<asp:TextBox ID="txtnTemplateID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtCustomerData" runat="server" AlternateText="客户资料" />
 <asp:ImageButton ID="ibtCustomerConnection" runat="server" AlternateText="联系方式" />
 <asp:ImageButton ID="ibtCustomerEvent" runat="server" AlternateText="客户事件" />
@@ -21,7 +21,7 @@
 <asp:ImageButton ID="ibtCustomerOpportunityInfo" runat="server" AlternateText="机会信息" />
 <asp:ImageButton ID="ibtElse" runat="server" AlternateText="其他" />
 <asp:Label ID="lblListFrame" runat="server" />
-<asp:TextBox ID="txtsCustomerIDs" runat="server" />
+<asp:TextBox ID="txtsCustomerIDs" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtnCompanyIncorporator" runat="server" AlternateText="公司法人" />
 <asp:ImageButton ID="ibtnCompanyStructure" runat="server" AlternateText="组织结构" />
 <asp:ImageButton ID="ibtnIntent" runat="server" AlternateText="意向房源" />

@@ -7,11 +7,11 @@
 <asp:Label ID="lblHouseType" runat="server" />
 <asp:Label ID="lblHouseArea" runat="server" />
 <asp:Label ID="lblArea" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="返回" />
-<asp:TextBox ID="txtOldHouseID" runat="server" />
-<asp:TextBox ID="txtReturnUrl" runat="server" />
-<asp:TextBox ID="txtReturnStatus" runat="server" />
+<asp:TextBox ID="txtOldHouseID" style="display:none" runat="server" />
+<asp:TextBox ID="txtReturnUrl" style="display:none" runat="server" />
+<asp:TextBox ID="txtReturnStatus" style="display:none" runat="server" />
 <asp:Label ID="lblHouseName" runat="server" />
 </form>
 </body>

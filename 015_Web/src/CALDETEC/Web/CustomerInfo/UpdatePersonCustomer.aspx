@@ -7,91 +7,91 @@
 <form runat="server">
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
-<asp:DropDownList ID="ddlEntityType" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlSaleActor" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
-<asp:TextBox ID="txtCustomerName" runat="server" />
-<asp:TextBox ID="txtsNameSpell" runat="server" />
-<asp:DropDownList ID="ddlNational" runat="server" />
-<asp:RadioButtonList ID="rblSex" runat="server"><asp:ListItem Value="男" Selected="True">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:RadioButtonList>
-<asp:DropDownList ID="ddlCertificationName" runat="server" />
-<asp:TextBox ID="txtsCertificateNo" runat="server" />
-<asp:DropDownList ID="ddlCertificationName2" runat="server" />
-<asp:TextBox ID="txtsCertificateNo2" runat="server" />
-<asp:DropDownList ID="ddlGraduate" runat="server" />
-<asp:DropDownList ID="ddlDevelopType" runat="server" />
-<asp:DropDownList ID="ddlAgeRange" runat="server" />
-<asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
-<asp:TextBox ID="txtsIDCard" runat="server" />
+客户类型 <asp:DropDownList ID="ddlEntityType" runat="server" AutoPostBack="true" />
+业务员 <asp:DropDownList ID="ddlSaleActor" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
+姓名 <asp:TextBox ID="txtCustomerName" runat="server" />
+汉字拼音 <asp:TextBox ID="txtsNameSpell" runat="server" />
+国籍 <asp:DropDownList ID="ddlNational" runat="server" />
+性别 <asp:RadioButtonList ID="rblSex" runat="server"><asp:ListItem Value="男" Selected="True">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:RadioButtonList>
+证件类别 <asp:DropDownList ID="ddlCertificationName" runat="server" />
+证件号码 <asp:TextBox ID="txtsCertificateNo" runat="server" />
+第二证件类别 <asp:DropDownList ID="ddlCertificationName2" runat="server" />
+第二证件号码 <asp:TextBox ID="txtsCertificateNo2" runat="server" />
+最高学历 <asp:DropDownList ID="ddlGraduate" runat="server" />
+发展阶段 <asp:DropDownList ID="ddlDevelopType" runat="server" />
+同龄区间 <asp:DropDownList ID="ddlAgeRange" runat="server" />
+登记项目 <asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
+身份证 <asp:TextBox ID="txtsIDCard" runat="server" />
 <asp:Label ID="lblRegisteredTime" runat="server" />
-<asp:TextBox ID="txtnEntityTypeID" runat="server" />
-<asp:TextBox ID="txtSaveStatus" runat="server" />
-<asp:TextBox ID="txtnCustomerID" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:TextBox ID="txtExpectBirthday" runat="server" />
+<asp:TextBox ID="txtnEntityTypeID" style="display:none" runat="server" />
+<asp:TextBox ID="txtSaveStatus" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
+预计出生日期 <asp:TextBox ID="txtExpectBirthday" runat="server" />
 <asp:Panel ID="pnlContractData" runat="server" />
 <asp:Image ID="Image1" runat="server" />
-<asp:TextBox ID="txtsFirstTelephone" runat="server" />
-<asp:TextBox ID="txtsMobile" runat="server" />
-<asp:TextBox ID="txtsFamilyTelephone" runat="server" />
-<asp:TextBox ID="txtsTelephone" runat="server" />
-<asp:TextBox ID="txtsFax" runat="server" />
-<asp:TextBox ID="txtsEmail" runat="server" />
-<asp:TextBox ID="txtsAddress" runat="server" />
-<asp:TextBox ID="txtsPostalNo" runat="server" />
+第一联系电话 <asp:TextBox ID="txtsFirstTelephone" runat="server" />
+移动电话 <asp:TextBox ID="txtsMobile" runat="server" />
+家庭电话 <asp:TextBox ID="txtsFamilyTelephone" runat="server" />
+办公电话 <asp:TextBox ID="txtsTelephone" runat="server" />
+传真 <asp:TextBox ID="txtsFax" runat="server" />
+电子邮件 <asp:TextBox ID="txtsEmail" runat="server" />
+家庭地址 <asp:TextBox ID="txtsAddress" runat="server" />
+邮编 <asp:TextBox ID="txtsPostalNo" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:Image ID="Image2" runat="server" />
 <asp:Label ID="lblRelationFrame" runat="server" />
 <asp:Panel ID="pnlRelation" runat="server" />
 <asp:Image ID="Image4" runat="server" />
 <asp:Table ID="tabFamilyStructure" runat="server" />
-<asp:DropDownList ID="ddlMarriage" runat="server" />
-<asp:DropDownList ID="ddlCarCount" runat="server" />
-<asp:DropDownList ID="ddlHousingType" runat="server" />
-<asp:DropDownList ID="ddlHousingKind" runat="server" />
-<asp:DropDownList ID="ddlHousingArea" runat="server" />
+婚姻状况 <asp:DropDownList ID="ddlMarriage" runat="server" />
+家庭汽车数量 <asp:DropDownList ID="ddlCarCount" runat="server" />
+房型 <asp:DropDownList ID="ddlHousingType" runat="server" />
+房屋类型 <asp:DropDownList ID="ddlHousingKind" runat="server" />
+面积区间 <asp:DropDownList ID="ddlHousingArea" runat="server" />
 <asp:Panel ID="Panel3" runat="server" />
 <asp:Image ID="Image6" runat="server" />
-<asp:DropDownList ID="ddlProfession" runat="server" />
-<asp:DropDownList ID="ddlHeadShip" runat="server" />
-<asp:TextBox ID="txtsGraduatedFrom" runat="server" />
-<asp:TextBox ID="txtWorkShopName" runat="server" />
+职务 <asp:DropDownList ID="ddlProfession" runat="server" />
+职业 <asp:DropDownList ID="ddlHeadShip" runat="server" />
+毕业学校 <asp:TextBox ID="txtsGraduatedFrom" runat="server" />
+工作单位 <asp:TextBox ID="txtWorkShopName" runat="server" />
 <asp:Panel ID="Panel4" runat="server" />
 <asp:Image ID="Image5" runat="server" />
 <asp:ImageButton ID="ibtnSearch" runat="server" AlternateText="选择房源" />
 <asp:Label ID="lblIntentFrame" runat="server" />
 <asp:Panel ID="Panel2" runat="server" />
 <asp:Image ID="Image7" runat="server" />
-<asp:DropDownList ID="ddlInfoComeType" runat="server" />
-<asp:DropDownList ID="ddlCognizeMedia" runat="server" />
-<asp:TextBox ID="txtTopicConcept" runat="server" />
-<asp:TextBox ID="txtFeedBack" runat="server" />
-<asp:TextBox ID="txtAttentionMedia" runat="server" />
+客户来源类型 <asp:DropDownList ID="ddlInfoComeType" runat="server" />
+接洽媒体 <asp:DropDownList ID="ddlCognizeMedia" runat="server" />
+话题概念 <asp:TextBox ID="txtTopicConcept" runat="server" />
+反馈表 <asp:TextBox ID="txtFeedBack" runat="server" />
+了解媒体 <asp:TextBox ID="txtAttentionMedia" runat="server" />
 <asp:Panel ID="Panel5" runat="server" />
-<asp:TextBox ID="txtSystemRole" runat="server" />
-<asp:TextBox ID="txtUserID" runat="server" />
+<asp:TextBox ID="txtSystemRole" style="display:none" runat="server" />
+<asp:TextBox ID="txtUserID" style="display:none" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 <uc2:County ID="UCCounty" runat="server" />
 <uc2:County ID="UCCounty1" runat="server" />
 <uc2:County ID="UCCounty2" runat="server" />
 <uc2:County ID="UCCounty3" runat="server" />
-<asp:TextBox ID="txtScript" runat="server" />
-<asp:TextBox ID="txtBirthday" runat="server" />
-<asp:TextBox ID="txtnInfoComeID" runat="server" />
+<asp:TextBox ID="txtScript" style="display:none" runat="server" />
+出生日期 <asp:TextBox ID="txtBirthday" runat="server" />
+<asp:TextBox ID="txtnInfoComeID" style="display:none" runat="server" />
 <asp:Image ID="Imagec1" runat="server" />
-<asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
-<asp:DropDownList ID="ddlPhaseID2" runat="server" />
-<asp:DropDownList ID="ddlEventType" runat="server" />
-<asp:TextBox ID="txtdtEventTime" runat="server" />
+主观概率 <asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
+机会阶段 <asp:DropDownList ID="ddlPhaseID2" runat="server" />
+事件类型 <asp:DropDownList ID="ddlEventType" runat="server" />
+事件时间 <asp:TextBox ID="txtdtEventTime" runat="server" />
 <asp:RangeValidator ID="rgvEventTime" runat="server" ControlToValidate="txtdtEventTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="事件时间不是有效的日期！" />
 <asp:ValidationSummary ID="vdsCustomerEvent" runat="server" />
-<asp:TextBox ID="txtsDescription" runat="server" />
+备注 <asp:TextBox ID="txtsDescription" runat="server" />
 <asp:Panel ID="PanelEvent" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RequiredFieldValidator ID="rfvCustomerName" runat="server" ControlToValidate="txtCustomerName" />
 <asp:RequiredFieldValidator ID="rfvFirstTelephone" runat="server" ControlToValidate="txtsFirstTelephone" />
-<asp:DropDownList ID="ddlHousingCount" runat="server" />
-<asp:DropDownList ID="ddlFamilyMonthIncome" runat="server" />
+家庭房产数量 <asp:DropDownList ID="ddlHousingCount" runat="server" />
+家庭月收入 <asp:DropDownList ID="ddlFamilyMonthIncome" runat="server" />
 <asp:Label ID="lblNote" runat="server" />
 <asp:ImageButton ID="ibtSureAdd" runat="server" AlternateText="保存" />
 <asp:ImageButton ID="ibtCancelAdd" runat="server" AlternateText="返回" />
