@@ -3,8 +3,8 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtnMarkingActivityID" runat="server" />
-<asp:TextBox ID="txtnDiscountID" runat="server" />
+<asp:TextBox ID="txtnMarkingActivityID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnDiscountID" style="display:none" runat="server" />
 </form>
 </body>
 </html>

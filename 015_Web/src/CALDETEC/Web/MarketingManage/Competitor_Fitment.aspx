@@ -4,16 +4,16 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtSaveStatus" runat="server" />
-<asp:TextBox ID="txtnCustomerID" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtSaveStatus" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
 <div id="Div1" runat="server"></div>
-<asp:TextBox ID="txtOutsideFitment" runat="server" />
-<asp:TextBox ID="txtCommonFitment" runat="server" />
-<asp:TextBox ID="txtInsideFitment" runat="server" />
+外立面装修 <asp:TextBox ID="txtOutsideFitment" runat="server" />
+公共部位装修 <asp:TextBox ID="txtCommonFitment" runat="server" />
+室内装修 <asp:TextBox ID="txtInsideFitment" runat="server" />
 <asp:Panel ID="pnlFitment" runat="server" />
-<asp:TextBox ID="txtnObjectID" runat="server" />
+<asp:TextBox ID="txtnObjectID" style="display:none" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>
 </body>

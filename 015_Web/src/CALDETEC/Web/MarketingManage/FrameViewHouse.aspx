@@ -4,13 +4,13 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label6" runat="server" />
-<asp:TextBox ID="txtPrice" runat="server" />
+价格 <asp:TextBox ID="txtPrice" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:CheckBox ID="chknAdjustFlag" runat="server" />
+调价标志 <asp:CheckBox ID="chknAdjustFlag" runat="server" />
 <asp:Label ID="Label8" runat="server" />
-<asp:CheckBox ID="chkss1" runat="server" />
-<asp:CheckBox ID="chkss2" runat="server" />
-<asp:CheckBox ID="chkss3" runat="server" />
+可售 <asp:CheckBox ID="chkss1" runat="server" />
+保留 <asp:CheckBox ID="chkss2" runat="server" />
+认证 <asp:CheckBox ID="chkss3" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:ImageButton ID="ibtConfirm" runat="server" AlternateText="确定" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
@@ -20,7 +20,7 @@
 <asp:Panel ID="Panel2" runat="server" />
 <asp:Panel ID="Panel1" runat="server" />
 <asp:DataGrid ID="dgdRoom" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sBuildingName" /><asp:BoundColumn DataField="sHouseNo" /><asp:BoundColumn DataField="dlBuildArea" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtsHouse" runat="server" />
+<asp:TextBox ID="txtsHouse" style="display:none" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="lblsHouseName" runat="server" />
 <asp:Label ID="Label4" runat="server" />

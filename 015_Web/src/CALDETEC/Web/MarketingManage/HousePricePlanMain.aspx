@@ -11,7 +11,7 @@
 <asp:Label ID="lblHouse" runat="server" />
 <asp:Label ID="lblUnitPriceName" runat="server" />
 <asp:Label ID="lblUnitPrice" runat="server" />
-<asp:TextBox ID="txtnFixPricePlanID" runat="server" />
+<asp:TextBox ID="txtnFixPricePlanID" style="display:none" runat="server" />
 </form>
 </body>
 </html>

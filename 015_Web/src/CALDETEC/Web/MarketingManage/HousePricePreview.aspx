@@ -5,14 +5,14 @@
 <body>
 <form runat="server">
 <asp:ImageButton ID="ibtGo" runat="server" AlternateText="刷新" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:TextBox ID="txtnBuildingRegionID" runat="server" />
-<asp:TextBox ID="txtnBuildingID" runat="server" />
-<asp:TextBox ID="txtnStartType" runat="server" />
-<asp:TextBox ID="txtnTempNo" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnBuildingRegionID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnBuildingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnStartType" style="display:none" runat="server" />
+<asp:TextBox ID="txtnTempNo" style="display:none" runat="server" />
 <asp:Label ID="lblHousePriceTab" runat="server" />
-<asp:TextBox ID="txtsFixPricePlan" runat="server" />
+<asp:TextBox ID="txtsFixPricePlan" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtPrevious" runat="server" AlternateText="上一步" />
 <asp:ImageButton ID="ibtNext" runat="server" AlternateText="下一步" />
 <asp:Label ID="lblFixPricePlan" runat="server" />

@@ -10,17 +10,17 @@
 <div id="Div1" runat="server"></div>
 <uc1:UCMArkrtingActivity ID="myUCMarkrtingActivity" runat="server" />
 <asp:RadioButton ID="rbtCompany" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlCompany" runat="server" />
+公司 <asp:DropDownList ID="ddlCompany" runat="server" />
 <asp:RadioButton ID="rbtProject" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtnEntityID" runat="server" />
-<asp:TextBox ID="txtnEntityType" runat="server" />
-<asp:TextBox ID="txtEntityName" runat="server" />
-<asp:DataGrid ID="dgdCustomerInfo" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sWorkshopName" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="sTelephone" /></Columns></asp:DataGrid>
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="txtnEntityID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnEntityType" style="display:none" runat="server" />
+名称 <asp:TextBox ID="txtEntityName" runat="server" />
+<asp:DataGrid ID="dgdCustomerInfo" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sWorkshopName" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="sTelephone" /></Columns></asp:DataGrid>
 <asp:Panel ID="pnlCustomer" runat="server" />
 <div id="Div3" runat="server"></div>
 <asp:Panel ID="pnlMarkting" runat="server" />
-<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
+全选 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtSubmit" runat="server" AlternateText="确定" />
 <uc2:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

@@ -13,12 +13,12 @@
 <asp:Image ID="imgGeneral" runat="server" />
 <asp:Image ID="imgIdentity" runat="server" />
 <asp:Label ID="lblDiscount" runat="server" />
-<asp:TextBox ID="txtDiscount" runat="server" />
+折扣 <asp:TextBox ID="txtDiscount" runat="server" />
 <asp:Image ID="imgSalesAct" runat="server" />
-<asp:TextBox ID="txtDiscountID" runat="server" />
-<asp:TextBox ID="txtnCurRelationEntityID" runat="server" />
-<asp:TextBox ID="txtType" runat="server" />
-<asp:DropDownList ID="ddlIdentity" DataValueField="nID" DataTextField="sParameterValue" runat="server" />
+<asp:TextBox ID="txtDiscountID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCurRelationEntityID" style="display:none" runat="server" />
+<asp:TextBox ID="txtType" style="display:none" runat="server" />
+客户身份 <asp:DropDownList ID="ddlIdentity" DataValueField="nID" DataTextField="sParameterValue" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtDiscount" ValidationExpression="\d+(\.\d+)?" ErrorMessage="折扣必须是数字！" />
 <uc1:UCButtonList ID="MyUCButtonList" runat="server" />

@@ -6,19 +6,19 @@
 <asp:RadioButton ID="rbAllBuilding" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rbAllPeriod" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rbAllRegion" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlBuilding" DataValueField="nBuildingID" DataTextField="sBuildingName" runat="server" />
-<asp:DropDownList ID="ddlPeriod" DataValueField="nID" DataTextField="sPeriodName" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlRegion" DataValueField="nRegionID" DataTextField="sRegionName" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlProject" DataValueField="nProjectID" DataTextField="sProjectName" runat="server" AutoPostBack="true" />
+楼栋 <asp:DropDownList ID="ddlBuilding" DataValueField="nBuildingID" DataTextField="sBuildingName" runat="server" />
+分期 <asp:DropDownList ID="ddlPeriod" DataValueField="nID" DataTextField="sPeriodName" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlRegion" DataValueField="nRegionID" DataTextField="sRegionName" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" DataValueField="nProjectID" DataTextField="sProjectName" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="rbtDefault" runat="server" AutoPostBack="true" />
 <asp:Table ID="tblSales" runat="server" />
-<asp:TextBox ID="txtnDiscountID" runat="server" />
-<asp:TextBox ID="txtTitle" runat="server" />
-<asp:TextBox ID="txtDiscription" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtDiscount" runat="server" />
-<asp:TextBox ID="txtProdIDlst" runat="server" />
+<asp:TextBox ID="txtnDiscountID" style="display:none" runat="server" />
+标题 <asp:TextBox ID="txtTitle" runat="server" />
+描述 <asp:TextBox ID="txtDiscription" runat="server" />
+开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
+折扣 <asp:TextBox ID="txtDiscount" runat="server" />
+<asp:TextBox ID="txtProdIDlst" style="display:none" runat="server" />
 <asp:Label ID="lblSaveRoomEntity" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
 <asp:Label ID="lblRegion" runat="server" />
@@ -29,11 +29,11 @@
 <asp:RadioButton ID="rbAllProject" runat="server" AutoPostBack="true" />
 <asp:Button ID="Button1" runat="server" Text="确定" />
 <asp:Panel ID="pnlBuildTable" runat="server" />
-<asp:CheckBoxList ID="cklstProduct" runat="server" AutoPostBack="true" />
+产品 <asp:CheckBoxList ID="cklstProduct" runat="server" AutoPostBack="true" />
 <asp:Panel ID="pnlProdTable" runat="server" />
-<asp:TextBox ID="txtNo" runat="server" />
-<asp:TextBox ID="txtROP" runat="server" />
-<asp:TextBox ID="txtnMarkingActivityID" runat="server" />
+<asp:TextBox ID="txtNo" style="display:none" runat="server" />
+<asp:TextBox ID="txtROP" style="display:none" runat="server" />
+<asp:TextBox ID="txtnMarkingActivityID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
 </form>
 </body>

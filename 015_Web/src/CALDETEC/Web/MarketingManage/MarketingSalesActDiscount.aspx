@@ -20,24 +20,24 @@
 <asp:ImageButton ID="ibtRoom" runat="server" AlternateText="房间折扣" />
 <asp:ImageButton ID="ibtIdentity" runat="server" AlternateText="身份折扣" />
 <asp:ImageButton ID="ibtPayment" runat="server" AlternateText="付款方式折扣" />
-<asp:CheckBoxList ID="cklstIdentity" DataValueField="nID" DataTextField="sParameterValue" runat="server" />
-<asp:CheckBoxList ID="cklstPayment" DataValueField="nTemplateID" DataTextField="sTemplateName" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtDiscount" runat="server" />
-<asp:TextBox ID="txtnDiscountID" runat="server" />
+客户身份 <asp:CheckBoxList ID="cklstIdentity" DataValueField="nID" DataTextField="sParameterValue" runat="server" />
+付款方式 <asp:CheckBoxList ID="cklstPayment" DataValueField="nTemplateID" DataTextField="sTemplateName" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
+开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
+折扣 <asp:TextBox ID="txtDiscount" runat="server" />
+<asp:TextBox ID="txtnDiscountID" style="display:none" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RangeValidator ID="vranStartDate" runat="server" ControlToValidate="txtStartDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
 <asp:RangeValidator ID="vranEndDate" runat="server" ControlToValidate="txtEndDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="结束日期不是有效的日期！" />
 <asp:RegularExpressionValidator ID="vnumDiscount" runat="server" ControlToValidate="txtDiscount" ValidationExpression="\d+(\.\d+)?" ErrorMessage="折扣必须是数字！" />
-<asp:TextBox ID="txtNewIdenlst" runat="server" />
-<asp:TextBox ID="txtOldIdenlst" runat="server" />
-<asp:TextBox ID="txtIDIdenlst" runat="server" />
+<asp:TextBox ID="txtNewIdenlst" style="display:none" runat="server" />
+<asp:TextBox ID="txtOldIdenlst" style="display:none" runat="server" />
+<asp:TextBox ID="txtIDIdenlst" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtSaveIdenEntity" runat="server" AlternateText="保存身份折扣" />
 <asp:ImageButton ID="ibtSavePmtEntity" runat="server" AlternateText="保存付款方式折扣" />
-<asp:TextBox ID="txtNewPmtlst" runat="server" />
-<asp:TextBox ID="txtOldPmtlst" runat="server" />
-<asp:TextBox ID="txtIDPmtlst" runat="server" />
+<asp:TextBox ID="txtNewPmtlst" style="display:none" runat="server" />
+<asp:TextBox ID="txtOldPmtlst" style="display:none" runat="server" />
+<asp:TextBox ID="txtIDPmtlst" style="display:none" runat="server" />
 <asp:Panel ID="pnlRoom" runat="server" />
 <asp:Panel ID="pnlIden" runat="server" />
 <asp:Panel ID="pnlPayment" runat="server" />
@@ -50,15 +50,15 @@
 <asp:RadioButton ID="rbUse" runat="server" />
 <asp:RadioButton ID="rbNo" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:DropDownList ID="ddlSalesAct" DataValueField="nMarkingActivityID" DataTextField="sMarkingActivityTopic" runat="server" />
-<asp:TextBox ID="txtTitle" runat="server" />
-<asp:TextBox ID="txtReson" runat="server" />
-<asp:TextBox ID="txtRemark" runat="server" />
+销售活动 <asp:DropDownList ID="ddlSalesAct" DataValueField="nMarkingActivityID" DataTextField="sMarkingActivityTopic" runat="server" />
+标题 <asp:TextBox ID="txtTitle" runat="server" />
+原因 <asp:TextBox ID="txtReson" runat="server" />
+备注 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:DataGrid ID="dgdSalesActDis" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nDiscountID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sDiscountName" /><asp:BoundColumn DataField="dlDiscount" /><asp:BoundColumn DataField="dtStartTime" /><asp:BoundColumn DataField="dtFinishTime" /></Columns></asp:DataGrid>
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+公司 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
 <uc1:UCButtonList ID="MyUCButtonList" runat="server" />
 </form>
 </body>

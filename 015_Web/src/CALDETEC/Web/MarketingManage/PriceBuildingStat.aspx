@@ -10,11 +10,11 @@
 <asp:LinkButton ID="lbtBuildArea" runat="server" Text="面积" />
 <asp:DataGrid ID="dgdHousePrice" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
 <div id="Div2" runat="server"></div>
-<asp:TextBox ID="txtnFixPricePlanID" runat="server" />
-<asp:TextBox ID="txtnBuildingID" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:TextBox ID="txtnStartType" runat="server" />
+<asp:TextBox ID="txtnFixPricePlanID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnBuildingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnStartType" style="display:none" runat="server" />
 <uc1:UCPriceManageLeft ID="myUCPriceManageLeft" runat="server" />
 </form>
 </body>

@@ -4,10 +4,10 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
 <div id="Div2" runat="server"></div>
-<asp:TextBox ID="txtnBuildingID" runat="server" />
+<asp:TextBox ID="txtnBuildingID" style="display:none" runat="server" />
 <asp:Label ID="lblTotal" runat="server" />
 <asp:Label ID="lblTotoalPcs" runat="server" />
 <asp:Label ID="lblTotal1" runat="server" />
@@ -24,7 +24,7 @@
 <asp:Label ID="lblTotoalSaleIncome" runat="server" />
 <asp:Label ID="lblSaleIncome1" runat="server" />
 <asp:Label ID="lblSaleIncome" runat="server" />
-<asp:TextBox ID="txtnFixPricePlanID" runat="server" />
+<asp:TextBox ID="txtnFixPricePlanID" style="display:none" runat="server" />
 <asp:Label ID="lblCurrentotalSaleIncom" runat="server" />
 <uc1:UCPriceManageLeft ID="myUCPriceManageLeft" runat="server" />
 </form>

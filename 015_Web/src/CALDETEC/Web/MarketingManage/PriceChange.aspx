@@ -5,7 +5,7 @@
 <form runat="server">
 <asp:Label ID="lblBuildingActiveX" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlProject" DataValueField="nProjectID" DataTextField="sProjectName" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" DataValueField="nProjectID" DataTextField="sProjectName" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblViewHouse" runat="server" />
 </form>
 </body>

@@ -3,17 +3,17 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
 <asp:Label ID="lblActiveFrame" runat="server" />
 <iframe id="PriceFrame" runat="server"></iframe>
 <asp:Label ID="lblMainFrame" runat="server" />
 <asp:Label ID="lblListHouse" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label1" runat="server" />
-<asp:TextBox ID="txtnBuildingID" runat="server" />
-<asp:TextBox ID="txtsIsBack" runat="server" />
-<asp:DropDownList ID="DropDownList1" runat="server" />
+<asp:TextBox ID="txtnBuildingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtsIsBack" style="display:none" runat="server" />
+项目 <asp:DropDownList ID="DropDownList1" runat="server" />
 <asp:Label ID="lblFloorPrice" runat="server" />
 </form>
 </body>

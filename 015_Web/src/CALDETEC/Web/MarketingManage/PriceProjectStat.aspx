@@ -9,11 +9,11 @@
 <asp:LinkButton ID="lbtFaceTo" runat="server" Text="朝向" />
 <asp:LinkButton ID="lbtBuildingType" runat="server" Text="楼型" />
 <asp:LinkButton ID="lbtBuildArea" runat="server" Text="面积" />
-<asp:TextBox ID="txtnFixPricePlanID" runat="server" />
-<asp:TextBox ID="txtnBuildingID" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:TextBox ID="txtnStartType" runat="server" />
+<asp:TextBox ID="txtnFixPricePlanID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnBuildingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnStartType" style="display:none" runat="server" />
 <div id="Div2" runat="server"></div>
 <uc1:UCPriceManageLeft ID="myUCPriceManageLeft" runat="server" />
 </form>
