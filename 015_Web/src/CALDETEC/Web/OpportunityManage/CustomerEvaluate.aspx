@@ -10,7 +10,7 @@
 <asp:Panel ID="PanPage11" runat="server" />
 <asp:ImageButton ID="btnPage2" runat="server" AlternateText="阶段分布" />
 <asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="评估" />
-<asp:CheckBoxList ID="ChlPara" runat="server" AutoPostBack="true" />
+参量 <asp:CheckBoxList ID="ChlPara" runat="server" AutoPostBack="true" />
 <asp:Panel ID="PanPage2" runat="server" />
 <asp:Image ID="Image7" runat="server" />
 <asp:DataGrid ID="DtgPhase" runat="server" />

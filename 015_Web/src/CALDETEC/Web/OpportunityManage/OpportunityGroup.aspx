@@ -3,8 +3,8 @@
 <head><title></title></head>
 <body>
 <form id="template" runat="server">
-<asp:TextBox ID="TextBox1" runat="server" />
-<asp:RadioButtonList ID="rblSearchKey" runat="server" />
+<asp:TextBox ID="TextBox1" style="display:none" runat="server" />
+查询条件 <asp:RadioButtonList ID="rblSearchKey" runat="server" />
 <asp:DataGrid ID="DataGrid2" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:Panel ID="Panel2" runat="server" />

@@ -3,26 +3,26 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtnActionProcessID" runat="server" />
-<asp:TextBox ID="txtCurProjectID" runat="server" />
-<asp:TextBox ID="txtO2CID" runat="server" />
-<asp:TextBox ID="txtGroupID" runat="server" />
-<asp:TextBox ID="txtCustomerID" runat="server" />
-<asp:TextBox ID="txtCurGroupID" runat="server" />
-<asp:TextBox ID="txtCurURL" runat="server" />
-<asp:TextBox ID="txtOldURL" runat="server" />
+<asp:TextBox ID="txtnActionProcessID" style="display:none" runat="server" />
+<asp:TextBox ID="txtCurProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtO2CID" style="display:none" runat="server" />
+<asp:TextBox ID="txtGroupID" style="display:none" runat="server" />
+<asp:TextBox ID="txtCustomerID" style="display:none" runat="server" />
+<asp:TextBox ID="txtCurGroupID" style="display:none" runat="server" />
+<asp:TextBox ID="txtCurURL" style="display:none" runat="server" />
+<asp:TextBox ID="txtOldURL" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdActProcess" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="dtContactDate" /><asp:BoundColumn DataField="sCustomerOpportynityName" /><asp:BoundColumn DataField="dlSubjectiveRate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <asp:Label ID="lbldlSubjectiveRate" runat="server" />
-<asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
+主观概率 <asp:TextBox ID="txtdlSubjectiveRate" runat="server" />
 <asp:RegularExpressionValidator ID="revSubrate" runat="server" ControlToValidate="txtdlSubjectiveRate" ValidationExpression="\d+(\.\d+)?" ErrorMessage="主观概率必须是数字！" />
 <asp:Label ID="lblnPhaseStatus" runat="server" />
-<asp:DropDownList ID="ddlPhaseID" DataTextField="sPhaseName" DataValueField="nOpportunityPhaseID" runat="server" />
+机会阶段 <asp:DropDownList ID="ddlPhaseID" DataTextField="sPhaseName" DataValueField="nOpportunityPhaseID" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Table ID="tblComment" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:ImageButton ID="ibtMantance" runat="server" AlternateText="维护机会组" />
 <asp:Label ID="lblsFeedbackMind" runat="server" />
-<asp:TextBox ID="txtsFeedbackMind" runat="server" />
+反馈意见 <asp:TextBox ID="txtsFeedbackMind" runat="server" />
 <asp:Label ID="lblSuceed" runat="server" />
 <asp:RadioButton ID="rbSucno" GroupName="Succeed" runat="server" />
 <asp:RadioButton ID="rbSuced" GroupName="Succeed" runat="server" />
@@ -48,14 +48,14 @@
 <asp:ImageButton ID="ibtCustomerOpportunityInfo" runat="server" AlternateText="机会信息" />
 <asp:ImageButton ID="ibtElse" runat="server" AlternateText="其他" />
 <asp:Label ID="lblListFrame" runat="server" />
-<asp:TextBox ID="txtnCurCompanyID" runat="server" />
-<asp:TextBox ID="txtnCurProjectID" runat="server" />
-<asp:TextBox ID="txtnCurCustID" runat="server" />
+<asp:TextBox ID="txtnCurCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCurProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCurCustID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtProcess" runat="server" AlternateText="机会组资料" />
 <asp:ImageButton ID="ibtCust" runat="server" AlternateText="机会组客户" />
 <asp:Panel ID="pnlButton" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="刷新" />
-<asp:TextBox ID="txtsCurNo" runat="server" />
+<asp:TextBox ID="txtsCurNo" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdCustomerAct" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nActionProcessID" /><asp:BoundColumn DataField="sActionTemplateName" /><asp:BoundColumn DataField="sGroupName" /><asp:BoundColumn DataField="sActionTemplateType" /><asp:BoundColumn DataField="sActionName" /><asp:BoundColumn DataField="nSuccessContact" /><asp:BoundColumn DataField="nFinishStatus" /><asp:BoundColumn DataField="nActionTemplateID" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 </form>
 </body>

@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:RadioButtonList ID="RblSearch" runat="server" />
+查询条件 <asp:RadioButtonList ID="RblSearch" runat="server" />
 <asp:DataGrid ID="DataGrid1" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" DataTextField="机会组" /><asp:BoundColumn DataField="描述" /><asp:BoundColumn DataField="完成期限" /></Columns></asp:DataGrid>
 <asp:Image ID="Image5" runat="server" />
 <asp:ImageButton ID="btnPage1" runat="server" AlternateText="机会组资料" />
@@ -32,20 +32,20 @@
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="LabUpnum" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:TextBox ID="txtsGroupSumUP" runat="server" />
+机会总结 <asp:TextBox ID="txtsGroupSumUP" runat="server" />
 <asp:Label ID="Label4" runat="server" />
-<asp:TextBox ID="txtsCustDescription" runat="server" />
+客户描述 <asp:TextBox ID="txtsCustDescription" runat="server" />
 <asp:Label ID="Label5" runat="server" />
-<asp:TextBox ID="txtsGroupDescription" runat="server" />
+机会组描述 <asp:TextBox ID="txtsGroupDescription" runat="server" />
 <asp:Label ID="lblsGroupDescription" runat="server" />
-<asp:TextBox ID="txtdtPlanFinishDate" runat="server" />
+计划完成日期 <asp:TextBox ID="txtdtPlanFinishDate" runat="server" />
 <asp:Label ID="lbldtPlanFinishDate" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:TextBox ID="txtdtPlanBeginDate" runat="server" />
+计划开始日期 <asp:TextBox ID="txtdtPlanBeginDate" runat="server" />
 <asp:Label ID="lbldtPlanBeginDate" runat="server" />
-<asp:DropDownList ID="ddlMarketing" runat="server" />
+营销活动 <asp:DropDownList ID="ddlMarketing" runat="server" />
 <asp:Label ID="lblMarketAct" runat="server" />
-<asp:TextBox ID="txtsGroupName" runat="server" />
+机会组名称 <asp:TextBox ID="txtsGroupName" runat="server" />
 <asp:Label ID="lblsGroupName" runat="server" />
 <asp:ImageButton ID="ibtElse" runat="server" AlternateText="其他" />
 <asp:Label ID="lblListFrame2" runat="server" />
