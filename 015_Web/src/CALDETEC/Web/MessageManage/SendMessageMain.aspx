@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtScript" runat="server" />
+<asp:TextBox ID="txtScript" style="display:none" runat="server" />
 <div id="divList" runat="server"></div>
 <asp:Label ID="lblList" runat="server" />
 </form>

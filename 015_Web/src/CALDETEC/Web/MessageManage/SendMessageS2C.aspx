@@ -17,20 +17,20 @@
 <asp:ImageButton ID="ibtCustomerEvent" runat="server" AlternateText="客户事件" />
 <asp:ImageButton ID="ibtCustomerConnection" runat="server" AlternateText="联系方式" />
 <asp:ImageButton ID="ibtCustomerData" runat="server" AlternateText="客户资料" />
-<asp:DataGrid ID="dgdO2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sMobile" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtsIdenID" runat="server" />
-<asp:TextBox ID="txtPhaseName" runat="server" />
-<asp:TextBox ID="txtsOperator" runat="server" />
-<asp:TextBox ID="txtsSpell" runat="server" />
-<asp:TextBox ID="txtsTelphone" runat="server" />
-<asp:TextBox ID="txtsName" runat="server" />
-<asp:TextBox ID="txtnCurProjectID" runat="server" />
-<asp:TextBox ID="txtnCurCompanyID" runat="server" />
-<asp:TextBox ID="txtnCurUserID" runat="server" />
-<asp:TextBox ID="txtnTemplateID" runat="server" />
-<asp:TextBox ID="txtnPageType" runat="server" />
-<asp:TextBox ID="txtnCurCustID" runat="server" />
-<asp:ListBox ID="lstCust" runat="server" />
+<asp:DataGrid ID="dgdO2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sMobile" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
+<asp:TextBox ID="txtsIdenID" style="display:none" runat="server" />
+阶段名称 <asp:TextBox ID="txtPhaseName" runat="server" />
+<asp:TextBox ID="txtsOperator" style="display:none" runat="server" />
+<asp:TextBox ID="txtsSpell" style="display:none" runat="server" />
+电话 <asp:TextBox ID="txtsTelphone" runat="server" />
+姓名 <asp:TextBox ID="txtsName" runat="server" />
+<asp:TextBox ID="txtnCurProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCurCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCurUserID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnTemplateID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnPageType" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCurCustID" style="display:none" runat="server" />
+已选客户 <asp:ListBox ID="lstCust" runat="server" />
 <asp:ImageButton ID="ibtZ" runat="server" AlternateText="Z" />
 <asp:ImageButton ID="ibtY" runat="server" AlternateText="Y" />
 <asp:ImageButton ID="ibtX" runat="server" AlternateText="X" />
@@ -57,36 +57,36 @@
 <asp:ImageButton ID="ibtC" runat="server" AlternateText="C" />
 <asp:ImageButton ID="ibtB" runat="server" AlternateText="B" />
 <asp:ImageButton ID="ibtA" runat="server" AlternateText="A" />
-<asp:TextBox ID="txtSpell2" runat="server" />
-<asp:TextBox ID="txtQryType" runat="server" />
+<asp:TextBox ID="txtSpell2" style="display:none" runat="server" />
+<asp:TextBox ID="txtQryType" style="display:none" runat="server" />
 <asp:HyperLink ID="hlkCustQry" runat="server" Text="详细查询" />
 <asp:ImageButton ID="ibtQuery" runat="server" AlternateText="查询" />
-<asp:TextBox ID="txtIdentity" runat="server" />
+客户身份 <asp:TextBox ID="txtIdentity" runat="server" />
 <asp:Label ID="lblIden" runat="server" />
 <asp:Label ID="lblTel" runat="server" />
-<asp:TextBox ID="txtSpell" runat="server" />
+拼音 <asp:TextBox ID="txtSpell" runat="server" />
 <asp:Label ID="lblSpell" runat="server" />
-<asp:TextBox ID="txtName" runat="server" />
+姓名 <asp:TextBox ID="txtName" runat="server" />
 <asp:Label ID="lblCustName" runat="server" />
-<asp:TextBox ID="txtsCustlst" runat="server" />
-<asp:TextBox ID="txtsGroupName" runat="server" />
-<asp:TextBox ID="txtReturnType" runat="server" />
-<asp:TextBox ID="txtsCurNo" runat="server" />
-<asp:TextBox ID="txtdtPlanBeginDate" runat="server" />
-<asp:TextBox ID="txtdtPlanFinishDate" runat="server" />
-<asp:TextBox ID="txtsGroupDescription" runat="server" />
-<asp:TextBox ID="txtsCustDescription" runat="server" />
-<asp:TextBox ID="txtsGroupSumUP" runat="server" />
-<asp:TextBox ID="txtnFinishStatus" runat="server" />
-<asp:TextBox ID="txtnMarkingActivityID" runat="server" />
-<asp:TextBox ID="txtsActlst" runat="server" />
+<asp:TextBox ID="txtsCustlst" style="display:none" runat="server" />
+<asp:TextBox ID="txtsGroupName" style="display:none" runat="server" />
+<asp:TextBox ID="txtReturnType" style="display:none" runat="server" />
+<asp:TextBox ID="txtsCurNo" style="display:none" runat="server" />
+<asp:TextBox ID="txtdtPlanBeginDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtdtPlanFinishDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtsGroupDescription" style="display:none" runat="server" />
+<asp:TextBox ID="txtsCustDescription" style="display:none" runat="server" />
+<asp:TextBox ID="txtsGroupSumUP" style="display:none" runat="server" />
+<asp:TextBox ID="txtnFinishStatus" style="display:none" runat="server" />
+<asp:TextBox ID="txtnMarkingActivityID" style="display:none" runat="server" />
+<asp:TextBox ID="txtsActlst" style="display:none" runat="server" />
 <asp:Label ID="lblCust4" runat="server" />
 <asp:Label ID="lblCurAmount" runat="server" />
 <asp:Label ID="lblCust3" runat="server" />
 <asp:Label ID="lblCust2" runat="server" />
 <asp:Label ID="lblTotalAmount" runat="server" />
-<asp:TextBox ID="txtMobile" runat="server" />
-<asp:TextBox ID="txtScript" runat="server" />
+移动电话 <asp:TextBox ID="txtMobile" runat="server" />
+<asp:TextBox ID="txtScript" style="display:none" runat="server" />
 <asp:Label ID="lblCust1" runat="server" />
 </form>
 </body>
