@@ -11,14 +11,14 @@
 <asp:Label ID="lblCureent" runat="server" />
 <asp:Label ID="lblCustomer4" runat="server" />
 <asp:Label ID="lblsName" runat="server" />
-<asp:TextBox ID="txtsName" runat="server" />
-<asp:TextBox ID="txtsNameSpell" runat="server" />
+姓名 <asp:TextBox ID="txtsName" runat="server" />
+汉字拼音 <asp:TextBox ID="txtsNameSpell" runat="server" />
 <asp:Label ID="lblsTelephone" runat="server" />
-<asp:TextBox ID="txtsTelephone" runat="server" />
+电话 <asp:TextBox ID="txtsTelephone" runat="server" />
 <asp:Label ID="lblIdCard" runat="server" />
-<asp:TextBox ID="txtsIDCard" runat="server" />
-<asp:TextBox ID="txtQryType" runat="server" />
-<asp:TextBox ID="txtSpell" runat="server" />
+身份证 <asp:TextBox ID="txtsIDCard" runat="server" />
+<asp:TextBox ID="txtQryType" style="display:none" runat="server" />
+<asp:TextBox ID="txtSpell" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:ImageButton ID="ibtA" runat="server" AlternateText="A" />
 <asp:ImageButton ID="ibtB" runat="server" AlternateText="B" />
@@ -46,12 +46,12 @@
 <asp:ImageButton ID="ibtX" runat="server" AlternateText="X" />
 <asp:ImageButton ID="ibtY" runat="server" AlternateText="Y" />
 <asp:ImageButton ID="ibtZ" runat="server" AlternateText="Z" />
-<asp:ListBox ID="lstCust" runat="server" />
+已选客户 <asp:ListBox ID="lstCust" runat="server" />
 <asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="返回" />
-<asp:TextBox ID="txtsMemberActivityID" runat="server" />
+<asp:TextBox ID="txtsMemberActivityID" style="display:none" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DataGrid ID="dgdClubMember" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nMasterCustomerID" /><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkData3" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sClubNo" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="sCertificateNo" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdClubMember" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nMasterCustomerID" /><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkData3" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sClubNo" /><asp:BoundColumn DataField="sTelephone" /><asp:BoundColumn DataField="sCertificateNo" /></Columns></asp:DataGrid>
 </form>
 </body>
 </html>
