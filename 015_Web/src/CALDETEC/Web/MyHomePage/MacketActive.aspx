@@ -3,10 +3,10 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtTaskType" runat="server" />
-<asp:TextBox ID="txtnRoleID" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:TextBox ID="txtnUserID" runat="server" />
+任务类型 <asp:TextBox ID="txtTaskType" runat="server" />
+<asp:TextBox ID="txtnRoleID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnUserID" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdTask" runat="server" />
 </form>
 </body>

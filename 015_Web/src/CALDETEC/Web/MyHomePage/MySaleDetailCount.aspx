@@ -10,7 +10,7 @@
 <asp:LinkButton ID="LnkBtnYear" runat="server" Text="本年" />
 <asp:LinkButton ID="LnkBtnStartDate" runat="server" Text="日期范围" />
 <asp:DataGrid ID="dgdSale" runat="server" />
-<asp:TextBox ID="txtInputStartDate" runat="server" />
+开始日期 <asp:TextBox ID="txtInputStartDate" runat="server" />
 <asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtInputStartDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
 <asp:ImageButton ID="ImgBtnOK" runat="server" AlternateText="确定" />
 <asp:Panel ID="pnlStartDate" runat="server" />

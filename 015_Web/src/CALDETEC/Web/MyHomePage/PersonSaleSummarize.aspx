@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgdSale" runat="server" />
-<asp:TextBox ID="txtInputStartDate" runat="server" />
+开始日期 <asp:TextBox ID="txtInputStartDate" runat="server" />
 <asp:LinkButton ID="LnkBtnToday" runat="server" Text="今天" />
 <asp:LinkButton ID="LnkBtnWeek" runat="server" Text="本周" />
 <asp:LinkButton ID="LnkBtnMonth" runat="server" Text="本月" />

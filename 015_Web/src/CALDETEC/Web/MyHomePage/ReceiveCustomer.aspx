@@ -14,11 +14,11 @@
 <asp:LinkButton ID="LnkBtnQuarter" runat="server" Text="本季度" />
 <asp:LinkButton ID="LnkBtnYear" runat="server" Text="本年" />
 <asp:LinkButton ID="LnkBtnStartDate" runat="server" Text="日期范围" />
-<asp:TextBox ID="TxtSaveStyle" runat="server" />
-<asp:TextBox ID="txtSaveDate" runat="server" />
-<asp:TextBox ID="txtStartDate" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
-<asp:TextBox ID="txtInputStartDate" runat="server" />
+<asp:TextBox ID="TxtSaveStyle" style="display:none" runat="server" />
+<asp:TextBox ID="txtSaveDate" style="display:none" runat="server" />
+开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
+开始日期 <asp:TextBox ID="txtInputStartDate" runat="server" />
 <asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtInputStartDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
 <asp:Panel ID="pnlStartDate" runat="server" />
 <asp:Label ID="lblShowStyle" runat="server" />
@@ -35,8 +35,8 @@
 <asp:ImageButton ID="ibtCustomerOpportunityInfo" runat="server" AlternateText="机会信息" />
 <asp:ImageButton ID="ibtElse" runat="server" AlternateText="其他" />
 <asp:Label ID="lblListFrame" runat="server" />
-<asp:TextBox ID="txtnCustomerID" runat="server" />
-<asp:TextBox ID="txtsReturnStatus" runat="server" />
+<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" />
+<asp:TextBox ID="txtsReturnStatus" style="display:none" runat="server" />
 <asp:Label ID="lblReceiveCall" runat="server" />
 <asp:Label ID="lblReceiveVisit" runat="server" />
 <asp:Label ID="lblAddCustomer" runat="server" />

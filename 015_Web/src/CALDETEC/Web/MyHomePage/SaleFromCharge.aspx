@@ -24,7 +24,7 @@
 <asp:Label ID="lblReceiveVisit" runat="server" />
 <asp:Label ID="lblReceiveCalll" runat="server" />
 <div id="Div1" runat="server"></div>
-<asp:TextBox ID="txtSelectIndex" runat="server" />
+<asp:TextBox ID="txtSelectIndex" style="display:none" runat="server" />
 </form>
 </body>
 </html>

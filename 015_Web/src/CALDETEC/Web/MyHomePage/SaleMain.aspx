@@ -23,7 +23,7 @@
 <asp:LinkButton ID="LnkBtnReceiveSum" runat="server" Text="接待客户" />
 <asp:LinkButton ID="LnkBtnSaleSum" runat="server" Text="销售绩效" />
 <asp:LinkButton ID="LnkProjectSum" runat="server" Text="销售业绩" />
-<asp:TextBox ID="txtSelectIndex" runat="server" />
+<asp:TextBox ID="txtSelectIndex" style="display:none" runat="server" />
 <asp:LinkButton ID="LnkBtnSaleDetail" runat="server" Text="销售明细" />
 </form>
 </body>
