@@ -3,7 +3,6 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:ImageButton ID="LoginButton" runat="server" AlternateText="登录" />
 <asp:Label ID="Label1" runat="server" Text="用户名" />
 <asp:TextBox ID="NAME" runat="server" />
 <asp:Label ID="Label2" runat="server" Text="密码" />
@@ -18,6 +17,7 @@
 <asp:LinkButton ID="LinkButton9" runat="server" />
 <asp:Label ID="lblDisplay" runat="server" Text="用户名或密码错误" />
 <asp:TextBox ID="PWD" runat="server" TextMode="Password" />
+<asp:ImageButton ID="LoginButton" runat="server" AlternateText="登录" />
 </form>
 </body>
 </html>
