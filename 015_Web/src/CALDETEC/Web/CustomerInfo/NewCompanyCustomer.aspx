@@ -27,7 +27,7 @@
 物业类型 <asp:DropDownList ID="ddlHouseServiceType" runat="server" />
 物业租金 <asp:TextBox ID="txtHouseServiceRent" runat="server" />
 人均面积 <asp:TextBox ID="txtAverageArea" runat="server" />
-<asp:Label ID="lblRegisteredTime" runat="server" />
+登记时间 <asp:Label ID="lblRegisteredTime" runat="server" />
 登记项目 <asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
 <asp:TextBox ID="txtnEntityTypeID" style="display:none" runat="server" />
 <asp:TextBox ID="txtSaveStatus" style="display:none" runat="server" />

@@ -22,7 +22,7 @@
 同龄区间 <asp:DropDownList ID="ddlAgeRange" runat="server" />
 登记项目 <asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
 身份证 <asp:TextBox ID="txtsIDCard" runat="server" />
-<asp:Label ID="lblRegisteredTime" runat="server" />
+登记时间 <asp:Label ID="lblRegisteredTime" runat="server" />
 <asp:TextBox ID="txtnEntityTypeID" style="display:none" runat="server" />
 <asp:TextBox ID="txtSaveStatus" style="display:none" runat="server" />
 <asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" />
