@@ -123,6 +123,21 @@ namespace CALDETEC.Tests
 			throw new InvalidOperationException("nothing shows " + words + " on " + Url);
 		}
 
+		/// <summary>What a user finds by the name a page gives a field (the text right before it): the field's name, for
+		/// a radio or check box list the name of its first box.</summary>
+		public string Named(string words)
+		{
+			foreach (Match m in Regex.Matches(Html, "([^<>]*)<(input|select|textarea|table|span)\\b[^>]*>", RegexOptions.IgnoreCase))
+			{
+				if (WebUtility.HtmlDecode(m.Groups[1].Value).Trim() != words) continue;
+				string field = m.Value.Substring(m.Groups[1].Length);
+				if (Regex.IsMatch(m.Groups[2].Value, "^(table|span)$", RegexOptions.IgnoreCase))
+					field = Regex.Match(Html.Substring(m.Index + m.Length), "<input\\b[^>]*>", RegexOptions.IgnoreCase).Value;
+				return Attr(field, "name");
+			}
+			throw new InvalidOperationException("no field is named " + words + " on " + Url);
+		}
+
 		string Send(Uri uri, string body, string contentType)
 		{
 			for (int hop = 0; hop < 10; hop++)

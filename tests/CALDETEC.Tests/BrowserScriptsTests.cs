@@ -48,8 +48,8 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/CustomerInfo/NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=1&nProjectID=1&nCustomerID=&nEntityTypeID=1&sPageCode=CustomerInfo");
 			Assert.Contains("<script src=\"../Include/Common.js\"></script>", b.Html);
 			Assert.Contains("new rlCtrl('RegisteredTime',", b.Html);
-			b.Post(new Dictionary<string, string> { { "txtCustomerName", name }, { "txtsFirstTelephone", "136" + site.Run },
-				{ "ddlMarriage", married }, { "ddlGraduate", graduate }, { "txtRegisteredTime", "2023-05-17" } }, "myUCButtonList$ibtSave");
+			b.Post(new Dictionary<string, string> { { b.Named("姓名"), name }, { b.Named("第一联系电话"), "136" + site.Run },
+				{ b.Named("婚姻状况"), married }, { b.Named("最高学历"), graduate }, { "txtRegisteredTime", "2023-05-17" } }, b.Shown("保存"));
 			b.Get("CALDETEC/Web/CustomerInfo/CustomerInfo.aspx");
 			string id = b.Grid("dgdCustomerInfo").Find(r => r.Length > 2 && r[2] == name)[0];
 

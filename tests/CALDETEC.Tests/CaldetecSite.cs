@@ -191,7 +191,7 @@ namespace CALDETEC.Tests
 		public string AddCustomer(Browser b, string name, string telephone)
 		{
 			b.Get("CALDETEC/Web/CustomerInfo/NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=1&nProjectID=1&nCustomerID=&nEntityTypeID=1&sPageCode=CustomerInfo");
-			b.Post(new Dictionary<string, string> { { "txtCustomerName", name }, { "txtsFirstTelephone", telephone }, { "txtsMobile", telephone } }, "myUCButtonList$ibtSave");
+			b.Post(new Dictionary<string, string> { { b.Named("姓名"), name }, { b.Named("第一联系电话"), telephone }, { b.Named("移动电话"), telephone } }, b.Shown("保存"));
 			b.Get("CALDETEC/Web/CustomerInfo/CustomerInfo.aspx");
 			return b.Grid("dgdCustomerInfo").Find(r => r.Length > 2 && r[2] == name)?[0];
 		}

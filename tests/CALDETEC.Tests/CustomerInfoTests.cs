@@ -13,6 +13,28 @@ namespace CALDETEC.Tests
 		const string Tab = "CALDETEC/Web/CustomerInfo/{0}.aspx?nReturnStatus=1&nCompanyID=1&nProjectID=1&nCustomerID={1}";
 
 		[Fact]
+		public void A_new_customer_filled_by_the_names_the_page_gives_its_fields_is_saved_with_what_was_typed()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/CustomerInfo/NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=1&nProjectID=1&nCustomerID=&nEntityTypeID=1&sPageCode=CustomerInfo");
+			// the page's own state (save status, the customer's, project's and company's ids) is posted but not shown
+			Assert.Contains("value=\"Insert\"", b.Html);
+			foreach (string state in new[] { "txtSaveStatus", "txtnCustomerID", "txtnProjectID", "txtnCompanyID" })
+				Assert.Matches("<input[^>]*name=\"" + state + "\"[^>]*display:none", b.Html);
+			Assert.DoesNotMatch("<input(?![^>]*display:none)[^>]*value=\"Insert\"", b.Html);
+			string name = "名字客户" + site.Run, telephone = "137" + site.Run, address = "名字路" + site.Run;
+			b.Post(new Dictionary<string, string> { { b.Named("姓名"), name }, { b.Named("第一联系电话"), telephone }, { b.Named("家庭地址"), address } }, b.Shown("保存"));
+			b.Get("CALDETEC/Web/CustomerInfo/CustomerInfo.aspx");
+			string id = b.Grid("dgdCustomerInfo").Find(r => r.Length > 2 && r[2] == name)?[0];
+			Assert.NotNull(id);
+			// 修改 shows what was typed in the fields of those names
+			b.Get("CALDETEC/Web/CustomerInfo/NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=1&nProjectID=1&nCustomerID=" + id + "&nEntityTypeID=1&sPageCode=CustomerInfo&sSaveStatus=Update");
+			Assert.Equal(name, b.Field(b.Named("姓名")));
+			Assert.Equal(telephone, b.Field(b.Named("第一联系电话")));
+			Assert.Equal(address, b.Field(b.Named("家庭地址")));
+		}
+
+		[Fact]
 		public void A_registered_customer_gets_a_visit_an_intended_house_a_liked_facing_and_a_relative()
 		{
 			string house = site.Houses()[0];
