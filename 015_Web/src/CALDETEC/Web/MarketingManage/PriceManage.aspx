@@ -13,7 +13,7 @@
 <asp:Label ID="Label1" runat="server" />
 <asp:TextBox ID="txtnBuildingID" style="display:none" runat="server" />
 <asp:TextBox ID="txtsIsBack" style="display:none" runat="server" />
-项目 <asp:DropDownList ID="DropDownList1" runat="server" />
+<asp:DropDownList ID="DropDownList1" style="display:none" runat="server" />
 <asp:Label ID="lblFloorPrice" runat="server" />
 </form>
 </body>

@@ -10,7 +10,7 @@
 <asp:Label ID="lblCreateDateEnd" runat="server" />
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:ValidationSummary ID="vds" runat="server" />
-业务类型 <asp:TextBox ID="txtBusinessType" runat="server" />
+<asp:TextBox ID="txtBusinessType" style="display:none" runat="server" />
 <asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
 <asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtInsert" runat="server" AlternateText="新增" />

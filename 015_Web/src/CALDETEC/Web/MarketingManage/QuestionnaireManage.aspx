@@ -23,8 +23,8 @@
 <asp:Label ID="lblQuestionText" runat="server" />
 <asp:Label ID="lblCreateDateRange" runat="server" />
 <asp:Label ID="lblCreateDate" runat="server" />
-问题类型 <asp:TextBox ID="txtQuestionType" runat="server" />
-业务类型 <asp:TextBox ID="txtBusinessType" runat="server" />
+<asp:TextBox ID="txtQuestionType" style="display:none" runat="server" />
+<asp:TextBox ID="txtBusinessType" style="display:none" runat="server" />
 <asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
 <asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
 <asp:Label ID="lblOrderNo" runat="server" />

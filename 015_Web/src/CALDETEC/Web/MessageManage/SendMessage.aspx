@@ -5,7 +5,7 @@
 <form runat="server">
 发送时间 <asp:TextBox ID="txtSendTime" runat="server" />
 <asp:Panel ID="pnlSendTime" runat="server" />
-发送时间 <asp:RadioButtonList ID="rbtSendTime" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="0">立即发送</asp:ListItem><asp:ListItem Value="1">定时发送</asp:ListItem></asp:RadioButtonList>
+发送方式 <asp:RadioButtonList ID="rbtSendTime" runat="server" AutoPostBack="true"><asp:ListItem Selected="True" Value="0">立即发送</asp:ListItem><asp:ListItem Value="1">定时发送</asp:ListItem></asp:RadioButtonList>
 短信类型 <asp:DropDownList ID="ddlNoteType" runat="server"><asp:ListItem Value="1">短信</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="ibtDelCust" runat="server" AlternateText="删除客户" />
 <asp:ImageButton ID="ibtAddCust" runat="server" AlternateText="添加客户" />

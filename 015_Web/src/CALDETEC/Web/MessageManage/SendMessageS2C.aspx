@@ -22,8 +22,8 @@
 阶段名称 <asp:TextBox ID="txtPhaseName" runat="server" />
 <asp:TextBox ID="txtsOperator" style="display:none" runat="server" />
 <asp:TextBox ID="txtsSpell" style="display:none" runat="server" />
-电话 <asp:TextBox ID="txtsTelphone" runat="server" />
-姓名 <asp:TextBox ID="txtsName" runat="server" />
+客户电话 <asp:TextBox ID="txtsTelphone" runat="server" />
+客户姓名 <asp:TextBox ID="txtsName" runat="server" />
 <asp:TextBox ID="txtnCurProjectID" style="display:none" runat="server" />
 <asp:TextBox ID="txtnCurCompanyID" style="display:none" runat="server" />
 <asp:TextBox ID="txtnCurUserID" style="display:none" runat="server" />

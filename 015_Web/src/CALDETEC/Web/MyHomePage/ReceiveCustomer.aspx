@@ -16,8 +16,8 @@
 <asp:LinkButton ID="LnkBtnStartDate" runat="server" Text="日期范围" />
 <asp:TextBox ID="TxtSaveStyle" style="display:none" runat="server" />
 <asp:TextBox ID="txtSaveDate" style="display:none" runat="server" />
-开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
-结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
+<asp:TextBox ID="txtStartDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtEndDate" style="display:none" runat="server" />
 开始日期 <asp:TextBox ID="txtInputStartDate" runat="server" />
 <asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtInputStartDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="开始日期不是有效的日期！" />
 <asp:Panel ID="pnlStartDate" runat="server" />

@@ -27,7 +27,7 @@
 客户描述 <asp:TextBox ID="txtsCustDescription" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 机会总结 <asp:TextBox ID="txtsGroupSumUP" runat="server" />
-<asp:DataGrid ID="dgdGroupCust" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkData2" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sFirstTelephone" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdGroupCust" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:TemplateColumn><ItemTemplate>选择客户 <asp:CheckBox ID="chkData2" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sFirstTelephone" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtCustomerData2" runat="server" AlternateText="客户资料" />
 <asp:ImageButton ID="ibtCustomerConnection2" runat="server" AlternateText="联系方式" />
 <asp:ImageButton ID="ibtCustomerEvent2" runat="server" AlternateText="客户事件" />
@@ -42,7 +42,7 @@
 <asp:Label ID="lblListFrame2" runat="server" />
 <asp:ImageButton ID="ibtAddCust" runat="server" AlternateText="添加客户" />
 <asp:ImageButton ID="ibtDelCust" runat="server" AlternateText="删除客户" />
-<asp:DataGrid ID="dgdOpptAction" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nActionTemplateID" /><asp:BoundColumn DataField="sActionName" /><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sActionTopic" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgdOpptAction" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nActionTemplateID" /><asp:BoundColumn DataField="sActionName" /><asp:TemplateColumn><ItemTemplate>选择行动 <asp:CheckBox ID="chkData" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sActionTopic" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtnCurUserID" style="display:none" runat="server" />
 <asp:TextBox ID="txtnCurDependID" style="display:none" runat="server" />
 <asp:TextBox ID="txtnCurCompanyID" style="display:none" runat="server" />
@@ -71,7 +71,7 @@
 <asp:TextBox ID="txtReturnType" style="display:none" runat="server" />
 <asp:LinkButton ID="lnkbtnGroup" runat="server" Text="机会组" />
 <asp:Label ID="Label4" runat="server" />
-营销活动 <asp:CheckBox ID="chkMarketAct" runat="server" AutoPostBack="true" />
+关联营销活动 <asp:CheckBox ID="chkMarketAct" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtsCurNo" style="display:none" runat="server" />
 <asp:TextBox ID="txtSpell2" style="display:none" runat="server" />
 </form>

@@ -6,7 +6,7 @@
 <asp:Panel ID="Panel1" runat="server" />
 家庭结构 <asp:CheckBox ID="chkFamilyStructure" runat="server" AutoPostBack="true" />
 职业信息 <asp:CheckBox ID="chkWork" runat="server" AutoPostBack="true" />
-机会阶段 <asp:CheckBox ID="chkPhase" runat="server" AutoPostBack="true" />
+机会信息 <asp:CheckBox ID="chkPhase" runat="server" AutoPostBack="true" />
 基本信息 <asp:CheckBox ID="chkBaseInfo" runat="server" AutoPostBack="true" />
 <asp:RangeValidator ID="rgvSubjectiveRate" runat="server" ControlToValidate="txtdlSubjectiveRate" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="主观概率应在0到100之间！" />
 <asp:RangeValidator ID="RangeValidator3" runat="server" ControlToValidate="txtdlSubjectiveRateTo" Type="Double" MinimumValue="0" MaximumValue="100" ErrorMessage="主观概率应在0到100之间！" />
