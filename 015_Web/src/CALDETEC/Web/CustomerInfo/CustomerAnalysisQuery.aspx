@@ -15,7 +15,7 @@
 <asp:DataGrid ID="dgdAnalysisGroup" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkData3" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nCustomerAnalysisGroupID" /><asp:BoundColumn DataField="sAnalysisGroupName" /><asp:BoundColumn DataField="sDescription" /><asp:BoundColumn DataField="nOrder" /></Columns></asp:DataGrid>
 <asp:TextBox ID="txtSelectIndex" style="display:none" runat="server" />
 <asp:TextBox ID="txtAnalysisGroupID" style="display:none" runat="server" Text="0" />
-顺序 <asp:TextBox ID="txtOrder" runat="server" />
+<asp:TextBox ID="txtOrder" style="display:none" runat="server" />
 <uc1:County ID="UCCounty" runat="server" />
 <div id="Div1" runat="server"></div>
 <div id="Div2" runat="server"></div>

@@ -21,7 +21,7 @@
 <asp:Label ID="txtHouseCode" runat="server" />
 <asp:ImageButton ID="ibtnSearch" runat="server" AlternateText="选择房源" />
 <asp:Label ID="lblSaleStatus" runat="server" />
-房屋状态 <asp:TextBox ID="txtHouseStatus" runat="server" />
+<asp:TextBox ID="txtHouseStatus" style="display:none" runat="server" />
 <asp:Label ID="txtTotalPrices" runat="server" />
 <asp:Label ID="txtBuildArea" runat="server" />
 <asp:Label ID="txtUnitPrice" runat="server" />

@@ -12,7 +12,7 @@
 <asp:Label ID="txtBuildArea" runat="server" />
 <asp:Label ID="txtHouseCode" runat="server" />
 <asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
-房屋状态 <asp:TextBox ID="txtHouseStatus" runat="server" />
+<asp:TextBox ID="txtHouseStatus" style="display:none" runat="server" />
 <asp:Label ID="txtHouseType" runat="server" />
 <asp:Label ID="txtHouseTypeCode" runat="server" />
 <asp:ImageButton ID="ibtnSearch" runat="server" AlternateText="选择房源" />
