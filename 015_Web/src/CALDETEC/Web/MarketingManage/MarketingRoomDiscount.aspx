@@ -13,11 +13,11 @@
 <asp:RadioButton ID="rbtDefault" runat="server" AutoPostBack="true" />
 <asp:Table ID="tblSales" runat="server" />
 <asp:TextBox ID="txtnDiscountID" style="display:none" runat="server" />
-标题 <asp:TextBox ID="txtTitle" runat="server" />
-描述 <asp:TextBox ID="txtDiscription" runat="server" />
-开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
-结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
-折扣 <asp:TextBox ID="txtDiscount" runat="server" />
+<asp:TextBox ID="txtTitle" style="display:none" runat="server" />
+<asp:TextBox ID="txtDiscription" style="display:none" runat="server" />
+<asp:TextBox ID="txtStartDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtEndDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtDiscount" style="display:none" runat="server" />
 <asp:TextBox ID="txtProdIDlst" style="display:none" runat="server" />
 <asp:Label ID="lblSaveRoomEntity" runat="server" />
 <asp:Label ID="lblProject" runat="server" />

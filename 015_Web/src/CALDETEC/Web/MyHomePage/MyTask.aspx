@@ -3,7 +3,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-任务类型 <asp:TextBox ID="txtTaskType" runat="server" />
+<asp:TextBox ID="txtTaskType" style="display:none" runat="server" />
 <asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
 <asp:TextBox ID="txtnUserID" style="display:none" runat="server" />
 <asp:TextBox ID="txtnRoleID" style="display:none" runat="server" />
