@@ -96,7 +96,7 @@ namespace Web.Admissions
 
         private void lnkExit_Click(object sender, System.EventArgs e)
         {
-            Response.Redirect("nlqgl_ss.aspx");
+            Response.Redirect("AdmissionManagementPage.aspx");
         }
 	}
 }

@@ -401,7 +401,7 @@ namespace Web.Admissions
 
 		private void cmdSaveExi_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			Response.Redirect("lqxx_bs.aspx");
+			Response.Redirect("GraduateAdmissionPage.aspx");
 		}
 
 		private void Imagebutton1_Click(object sender, System.Web.UI.ImageClickEventArgs e)

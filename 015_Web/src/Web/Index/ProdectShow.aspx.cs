@@ -159,23 +159,23 @@ namespace web.Index
 		{
 			if( category != null && subcategory != null)
 			{
-				e.PageNumberControl.NavigateUrl = "ProductShow.aspx?CategoryId="+category+"&SubCategoryId="+subcategory+"&PageIndex="+e.PageNumber.ToString();
+				e.PageNumberControl.NavigateUrl = "ProdectShow.aspx?CategoryId="+category+"&SubCategoryId="+subcategory+"&PageIndex="+e.PageNumber.ToString();
 			}
 			else
 			{
 				if(category != null)
 				{
-					e.PageNumberControl.NavigateUrl = "ProductShow.aspx?CategoryId="+category+"&PageIndex="+e.PageNumber.ToString();
+					e.PageNumberControl.NavigateUrl = "ProdectShow.aspx?CategoryId="+category+"&PageIndex="+e.PageNumber.ToString();
 				}
 				else
 				{
 					if(subcategory != null)
 					{
-						e.PageNumberControl.NavigateUrl = "ProductShow.aspx?SubCategoryId="+subcategory+"&PageIndex="+e.PageNumber.ToString();
+						e.PageNumberControl.NavigateUrl = "ProdectShow.aspx?SubCategoryId="+subcategory+"&PageIndex="+e.PageNumber.ToString();
 					}
 					else
 					{
-						e.PageNumberControl.NavigateUrl = "ProductShow.aspx?PageIndex="+e.PageNumber.ToString();
+						e.PageNumberControl.NavigateUrl = "ProdectShow.aspx?PageIndex="+e.PageNumber.ToString();
 					}
 				}
 			}

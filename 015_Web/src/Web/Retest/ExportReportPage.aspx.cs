@@ -128,7 +128,7 @@ namespace Web.Retest
 		{
 			// This page returns to the settings page for this stage, not the one the print page
 			// returns to.
-			Response.Redirect("mnhxsz_ss.aspx");
+			Response.Redirect("RetestStandardPage2.aspx");
 		}
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{

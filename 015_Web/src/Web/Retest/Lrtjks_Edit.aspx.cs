@@ -524,7 +524,7 @@ namespace Web.Retest
 			        model.shbj	=	"1";
                     bll.Add(model);
 				}
-                Response.Redirect("Lrtjks_ss.aspx");
+                Response.Redirect("ExamineeStatisticsPage.aspx");
 			}
 			#endregion
 
@@ -543,7 +543,7 @@ namespace Web.Retest
 
 		private void cmdSaveExi_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			Response.Redirect("Lrtjks_ss.aspx");
+			Response.Redirect("ExamineeStatisticsPage.aspx");
 		}
 
 

@@ -123,7 +123,7 @@ namespace Web.Retest
 
 		private void btnmnhxsz_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			Response.Redirect("mnhxsz_bs.aspx");
+			Response.Redirect("XxfsbzkSettingsPage.aspx");
 		}
 
 		private void Linkbutton1_Click(object sender, System.EventArgs e)

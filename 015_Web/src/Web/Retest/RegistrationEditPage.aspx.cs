@@ -487,7 +487,7 @@ namespace Web.Retest
 				// AddUpdate receives the merged record. On success the user goes back to the list
 				// page.
 				myAction.AddUpdate(myData);
-				Response.Redirect("bmgl_ss.aspx");
+				Response.Redirect("../Enrollment/bmgl_ss.aspx");
 			}
 			catch (Exception ex)
 			{
@@ -503,7 +503,7 @@ namespace Web.Retest
 		/// </summary>
 		private void cmdSaveExi_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			Response.Redirect("bmgl_ss.aspx");
+			Response.Redirect("../Enrollment/bmgl_ss.aspx");
 		}
 		#endregion
 

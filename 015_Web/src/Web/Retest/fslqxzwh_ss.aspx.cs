@@ -71,17 +71,17 @@ namespace Web.Retest
 
 		private void btnyxfsbzwh_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			Response.Redirect("yxfsbzwh_ss.aspx");
+			Response.Redirect("RetestLinePage.aspx");
 		}
 
 		private void btnzhcjqzwh_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			Response.Redirect("zhcjqzwh_ss.aspx");
+			Response.Redirect("ScoreWeightSettingsPage.aspx");
 		}
 
 		private void btnlqmpgzsz_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			Response.Redirect("../lqgl/zylqgz_ss.aspx");
+			Response.Redirect("../Admissions/AdmissionRuleSettingsPage.aspx");
 		}
 
 		private void btnayxfmlsxfx_Click(object sender, System.Web.UI.ImageClickEventArgs e)

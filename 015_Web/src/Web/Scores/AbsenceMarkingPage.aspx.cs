@@ -472,7 +472,7 @@ namespace Web.Scores
 
         private void Imagebutton1_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
-            Response.Redirect("qkwjlist_ss1.aspx");
+            Response.Redirect("ExamSubjectAbsenceListPage.aspx");
         }
 
 

@@ -204,7 +204,7 @@ namespace Web.SystemManage
 
         private void dgData_UpdateCommand(object source, DataGridCommandEventArgs e)
         {
-            Response.Redirect("Lrtjks_Edit.aspx?ksbh=" + e.Item.Cells[0].Text + "&nd=" + e.Item.Cells[6].Text);
+            Response.Redirect("../Retest/Lrtjks_Edit.aspx?ksbh=" + e.Item.Cells[0].Text + "&nd=" + e.Item.Cells[6].Text);
 
         }
 

@@ -509,7 +509,7 @@ namespace CALDETEC.Web.OpportunityManage
 		{
 			CheckData cData = new CheckData();	
 			if(!cData.IfStrToInt(txtCurGroupID.Text)) return;
-			Response.Redirect("../OpportunityManage/Operator2CustomerManage.aspx?nGroupID="+txtCurGroupID.Text+"&nProjectID="+txtCurProjectID.Text);
+			Response.Redirect("../OpportunityManage/OpportunityGroupManage.aspx?nGroupID="+txtCurGroupID.Text+"&nProjectID="+txtCurProjectID.Text);
 		}
 
 		private void ibtConfirm_Click(object sender, System.Web.UI.ImageClickEventArgs e)
