@@ -308,8 +308,8 @@ namespace Admissions5.Tests
 			// the registrations, marked for the retest), and he sees each step.
 			Browser staff = site.Staff();
 			Func<string> box = () => System.Text.RegularExpressions.Regex.Match(staff.Html, "<td>" + ksbh + "</td>.*?name=\"([^\"]*\\$chkSel)\"").Groups[1].Value;
-			// The staff change his form from the college's list (修改: Lrtjks_Edit, 保存, which then leads to Lrtjks_ss.aspx, a page
-			// the first commit lacks); it keeps the change.
+			// The staff change his form from the college's list (修改: Lrtjks_Edit, 保存, which then leads to its list,
+			// ExamineeStatisticsPage); it keeps the change.
 			staff.Get("Web/Retest/TransferReviewPage.aspx");
 			staff.Post(new Dictionary<string, string>(), null, System.Text.RegularExpressions.Regex.Match(staff.Html, "<td>" + ksbh + "</td>.*?__doPostBack\\(&#39;([^&]*\\$cmdEdit)&#39;").Groups[1].Value);
 			Assert.Contains("Lrtjks_Edit.aspx?ksbh=" + ksbh, staff.Url);
