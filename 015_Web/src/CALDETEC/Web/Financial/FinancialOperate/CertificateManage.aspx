@@ -12,9 +12,9 @@
 <uc3:UCNewCertificate ID="UCNewCertificate1" runat="server" />
 <uc3:UCNewCertificate ID="myUCNewCertificate" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlCertificateType" DataValueField="nCertificateTypeID" DataTextField="sCertificateTypeName" runat="server" />
+证明类型 <asp:DropDownList ID="ddlCertificateType" DataValueField="nCertificateTypeID" DataTextField="sCertificateTypeName" runat="server" />
 <asp:DataGrid ID="dgdCertificate" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCertificateID" /><asp:ButtonColumn CommandName="Select" DataTextField="sCertificateCode" /><asp:BoundColumn DataField="sProjectName" /><asp:BoundColumn DataField="sBankName" /><asp:BoundColumn DataField="dtCreateDate" /><asp:BoundColumn DataField="sCreator" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:Panel ID="pnlCertificateList" runat="server" />
 <asp:LinkButton ID="lbtClose" runat="server" Text="关闭" />

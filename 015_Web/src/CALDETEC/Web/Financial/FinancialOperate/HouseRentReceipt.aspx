@@ -4,75 +4,75 @@
 <body>
 <form runat="server">
 <input type="hidden" name="FormSubmit" value="<%= (int)Session["FormSubmit"] + 1 %>" />
-<asp:TextBox ID="txtReceiptID" runat="server" />
-<asp:TextBox ID="txtProductID" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
-<asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
-<asp:TextBox ID="txtProductType" runat="server" />
-<asp:TextBox ID="txtExchangeProductID" runat="server" />
-<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtReceiptID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProductID" style="display:none" runat="server" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProductType" style="display:none" runat="server" />
+<asp:TextBox ID="txtExchangeProductID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
 <asp:Label ID="lblReceiptBookCode" runat="server" />
-<asp:DropDownList ID="ddlReceiptBookCode" runat="server" />
+收据本 <asp:DropDownList ID="ddlReceiptBookCode" runat="server" />
 <asp:RequiredFieldValidator ID="rfvddlReceiptBookCode" runat="server" ControlToValidate="ddlReceiptBookCode" />
 <asp:Label ID="lblReceiptCode" runat="server" />
-<asp:TextBox ID="txtReceiptCode" runat="server" />
+收据编号 <asp:TextBox ID="txtReceiptCode" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator6" runat="server" ControlToValidate="txtReceiptCode" ErrorMessage="收据编号不能为空！" />
 <asp:RangeValidator ID="rgvReceiptCode" runat="server" ControlToValidate="txtReceiptCode" />
 <asp:Label ID="lblExchangeHouse" runat="server" />
-<asp:TextBox ID="txtExchangeHouse" runat="server" />
+换房房号 <asp:TextBox ID="txtExchangeHouse" runat="server" />
 <asp:Label ID="lblHistoryStatus" runat="server" />
-<asp:TextBox ID="txtHistoryStatus" runat="server" />
-<asp:TextBox ID="txtsCurrencySystem" runat="server" />
+收据状态 <asp:TextBox ID="txtHistoryStatus" runat="server" />
+币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Label ID="lblDateTime" runat="server" />
-<asp:TextBox ID="txtDateTime" runat="server" />
+开具日期 <asp:TextBox ID="txtDateTime" runat="server" />
 <asp:Label ID="lblLateFeeToPay" runat="server" />
 <asp:Label ID="lblPayHouse" runat="server" />
-<asp:TextBox ID="txtPayHouse" runat="server" />
+付款房间 <asp:TextBox ID="txtPayHouse" runat="server" />
 <asp:Label ID="lblPayer" runat="server" />
-<asp:TextBox ID="txtPayer" runat="server" />
+付款人 <asp:TextBox ID="txtPayer" runat="server" />
 <asp:Label ID="lblFundUsage" runat="server" />
-<asp:DropDownList ID="ddlFundUsage" runat="server" />
+款项用途 <asp:DropDownList ID="ddlFundUsage" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="ddlFundUsage" ErrorMessage="请选择款项用途！" />
 <asp:Label ID="lbltDocket" runat="server" />
-<asp:TextBox ID="txtDocket" runat="server" />
+摘要 <asp:TextBox ID="txtDocket" runat="server" />
 <asp:Label ID="lblPayMethod" runat="server" />
-<asp:DropDownList ID="ddlPayMethod" runat="server" />
+付款方式 <asp:DropDownList ID="ddlPayMethod" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="ddlPayMethod" ErrorMessage="请选择付款方式！" />
 <asp:Label ID="lblCurrencySystemPayed" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystemPayed" runat="server" />
+付款币种 <asp:DropDownList ID="ddlCurrencySystemPayed" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" ControlToValidate="ddlCurrencySystemPayed" ErrorMessage="请选择付款币种！" />
 <asp:Label ID="lblMoneyPayed" runat="server" />
-<asp:TextBox ID="txtMoneyPayed" runat="server" />
+付款金额 <asp:TextBox ID="txtMoneyPayed" runat="server" />
 <asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtMoneyPayed" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="付款金额必须是金额！" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" ControlToValidate="txtMoneyPayed" ErrorMessage="付款金额不能为空！" />
 <asp:Label ID="lblRemark" runat="server" />
-<asp:TextBox ID="txtRemark" runat="server" />
+备注 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:Label ID="lblConvertAmount_C" runat="server" />
-<asp:TextBox ID="txtConvertAmount_C" runat="server" />
+折算金额 <asp:TextBox ID="txtConvertAmount_C" runat="server" />
 <asp:Label ID="lblConvertAmount_L" runat="server" />
-<asp:TextBox ID="txtConvertAmount_L" runat="server" />
+本位币金额 <asp:TextBox ID="txtConvertAmount_L" runat="server" />
 <asp:Label ID="lblOutBank" runat="server" />
-<asp:TextBox ID="txtOutBank" runat="server" />
+付款银行 <asp:TextBox ID="txtOutBank" runat="server" />
 <asp:Label ID="lblRelationReceiptCode" runat="server" />
-<asp:TextBox ID="txtRelationReceiptCode" runat="server" />
+关联收据编号 <asp:TextBox ID="txtRelationReceiptCode" runat="server" />
 <asp:Label ID="lblReceiver" runat="server" />
-<asp:TextBox ID="txtReceiver" runat="server" />
+收款人 <asp:TextBox ID="txtReceiver" runat="server" />
 <asp:Label ID="lblInBank" runat="server" />
-<asp:DropDownList ID="ddlInBank" runat="server" />
+收款银行 <asp:DropDownList ID="ddlInBank" runat="server" />
 <asp:Label ID="lblPosFeeRate" runat="server" />
-<asp:TextBox ID="txtPosFeeRate" runat="server" />
+POS费率 <asp:TextBox ID="txtPosFeeRate" runat="server" />
 <asp:Label ID="lblReceiptDate" runat="server" />
-<asp:TextBox ID="txtReceiptDate" runat="server" />
+收据日期 <asp:TextBox ID="txtReceiptDate" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" ControlToValidate="txtReceiptDate" ErrorMessage="收据日期不能为空！" />
 <asp:RangeValidator ID="RangeValidator2" runat="server" ControlToValidate="txtReceiptDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="收据日期不是有效的日期！" />
 <asp:Label ID="lblInAccount" runat="server" />
-<asp:DropDownList ID="ddlInAccount" runat="server" />
+收款账户 <asp:DropDownList ID="ddlInAccount" runat="server" />
 <asp:Label ID="lblPosFee" runat="server" />
-<asp:TextBox ID="txtPosFee" runat="server" />
+POS手续费 <asp:TextBox ID="txtPosFee" runat="server" />
 <asp:Label ID="lbldtGetInDate" runat="server" />
-<asp:TextBox ID="txtdtGetInDate" runat="server" />
+到账日期 <asp:TextBox ID="txtdtGetInDate" runat="server" />
 <asp:RangeValidator ID="rgvdtGetInDate" runat="server" ControlToValidate="txtdtGetInDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="到账日期不是有效的日期！" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:ImageButton ID="ibtConfirm" runat="server" AlternateText="确定" />
@@ -80,9 +80,9 @@
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="作废" />
 <asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
-<asp:TextBox ID="txtRentExpense" runat="server" />
+租赁费用 <asp:TextBox ID="txtRentExpense" runat="server" />
 <asp:ImageButton ID="ibtCheck" runat="server" AlternateText="校验" />
-<asp:TextBox ID="txtPrefixCode" runat="server" />
+前缀 <asp:TextBox ID="txtPrefixCode" runat="server" />
 </form>
 </body>
 </html>

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="Label1" runat="server" />
-<asp:TextBox ID="txtInvoiceBookID" runat="server" />
+<asp:TextBox ID="txtInvoiceBookID" style="display:none" runat="server" />
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="Label5" runat="server" />
@@ -16,23 +16,23 @@
 <asp:Label ID="Label11" runat="server" />
 <asp:Label ID="Label12" runat="server" />
 <asp:Label ID="Label14" runat="server" />
-<asp:TextBox ID="txtUserID" runat="server" />
-<asp:CheckBox ID="chkVerifyCancel" runat="server" />
-<asp:CheckBox ID="chkisCheck" runat="server" />
+<asp:TextBox ID="txtUserID" style="display:none" runat="server" />
+核销 <asp:CheckBox ID="chkVerifyCancel" runat="server" />
+是否核销 <asp:CheckBox ID="chkisCheck" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:TextBox ID="txtBookCode" runat="server" />
-<asp:TextBox ID="txtEndCode" runat="server" />
-<asp:TextBox ID="txtBeginCode" runat="server" />
-<asp:TextBox ID="txtRemark" runat="server" />
-<asp:DropDownList ID="ddlUseEntityType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">公司</asp:ListItem><asp:ListItem Value="2">项目</asp:ListItem></asp:DropDownList>
-<asp:DropDownList ID="ddlUseEntityName" runat="server" />
-<asp:TextBox ID="txtDigital" runat="server" />
+本号 <asp:TextBox ID="txtBookCode" runat="server" />
+结束编号 <asp:TextBox ID="txtEndCode" runat="server" />
+开始编号 <asp:TextBox ID="txtBeginCode" runat="server" />
+备注 <asp:TextBox ID="txtRemark" runat="server" />
+使用单位类型 <asp:DropDownList ID="ddlUseEntityType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">公司</asp:ListItem><asp:ListItem Value="2">项目</asp:ListItem></asp:DropDownList>
+使用单位 <asp:DropDownList ID="ddlUseEntityName" runat="server" />
+<asp:TextBox ID="txtDigital" style="display:none" runat="server" />
 <asp:Label ID="LblCompanyName" runat="server" />
 <asp:DataGrid ID="DGdInvoiceBooks" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nInvoiceBookID" /><asp:ButtonColumn CommandName="Select" DataTextField="sBookCode" /><asp:BoundColumn DataField="sBeginCode" /><asp:BoundColumn DataField="sEndCode" /><asp:BoundColumn DataField="sUseEntityName" /><asp:BoundColumn DataField="sCurrentState" /></Columns></asp:DataGrid>
 <asp:Label ID="LblInvoiceBooksCode" runat="server" />
-<asp:TextBox ID="txtEditMode" runat="server" />
-<asp:TextBox ID="txtSUserID" runat="server" />
-<asp:TextBox ID="txtGetUser" runat="server" />
+<asp:TextBox ID="txtEditMode" style="display:none" runat="server" />
+<asp:TextBox ID="txtSUserID" style="display:none" runat="server" />
+领用人 <asp:TextBox ID="txtGetUser" runat="server" />
 <asp:Label ID="Label10" runat="server" />
 <asp:ValidationSummary ID="vdsInvoiceBooks" runat="server" />
 <asp:RequiredFieldValidator ID="rfvBookCode" runat="server" ControlToValidate="txtBookCode" />
@@ -40,8 +40,8 @@
 <asp:RangeValidator ID="rvdDateChk2" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="rvfBeginCode" runat="server" ControlToValidate="txtBeginCode" />
 <asp:RequiredFieldValidator ID="rvfEndCode" runat="server" ControlToValidate="txtEndCode" />
-<asp:TextBox ID="txtSCompanyID" runat="server" />
-<asp:TextBox ID="txtCompanyID" runat="server" />
+<asp:TextBox ID="txtSCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
 <asp:Label ID="Label15" runat="server" />
 <asp:Label ID="Label13" runat="server" />
 <asp:Label ID="Label16" runat="server" />
@@ -50,7 +50,7 @@
 <asp:RangeValidator ID="rvdVerifyCancelDate" runat="server" Visible="false" />
 <asp:Label ID="lblVerifyCancelDate" runat="server" />
 <asp:Label ID="lblUseDate" runat="server" />
-<asp:DropDownList ID="ddlDigital" runat="server"><asp:ListItem Value="8">8</asp:ListItem></asp:DropDownList>
+位数 <asp:DropDownList ID="ddlDigital" runat="server"><asp:ListItem Value="8">8</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblPurchaseDate" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

@@ -4,10 +4,10 @@
 <body>
 <form runat="server">
 <asp:ImageButton ID="ibtDown" runat="server" AlternateText="下载" />
-<asp:TextBox ID="txtbgnDate" runat="server" />
-<asp:TextBox ID="txtendDate" runat="server" />
-<asp:TextBox ID="txtnSelectType" runat="server" />
-<asp:TextBox ID="txtnAccountSetsID" runat="server" />
+开始日期 <asp:TextBox ID="txtbgnDate" runat="server" />
+结束日期 <asp:TextBox ID="txtendDate" runat="server" />
+<asp:TextBox ID="txtnSelectType" style="display:none" runat="server" />
+<asp:TextBox ID="txtnAccountSetsID" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdFinanceInterface" runat="server" />
 <asp:Label ID="lblMessage" runat="server" />
 <div id="Div1" runat="server"></div>

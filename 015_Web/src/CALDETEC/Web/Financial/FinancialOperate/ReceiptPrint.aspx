@@ -3,65 +3,65 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtReceiptID" runat="server" />
-<asp:TextBox ID="txtProductID" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
-<asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
-<asp:TextBox ID="txtProductType" runat="server" />
-<asp:TextBox ID="txtExchangeProductID" runat="server" />
-<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtReceiptID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProductID" style="display:none" runat="server" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProductType" style="display:none" runat="server" />
+<asp:TextBox ID="txtExchangeProductID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
 <asp:Label ID="lblReceiptBookCode" runat="server" />
 <asp:Label ID="lblReceiptCode" runat="server" />
-<asp:TextBox ID="txtReceiptCode" runat="server" />
+收据编号 <asp:TextBox ID="txtReceiptCode" runat="server" />
 <asp:Label ID="lblExchangeHouse" runat="server" />
-<asp:TextBox ID="txtExchangeHouse" runat="server" />
+换房房号 <asp:TextBox ID="txtExchangeHouse" runat="server" />
 <asp:Label ID="lblHistoryStatus" runat="server" />
-<asp:TextBox ID="txtHistoryStatus" runat="server" />
-<asp:TextBox ID="txtsCurrencySystem" runat="server" />
+收据状态 <asp:TextBox ID="txtHistoryStatus" runat="server" />
+币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Label ID="lblDateTime" runat="server" />
-<asp:TextBox ID="txtDateTime" runat="server" />
+开具日期 <asp:TextBox ID="txtDateTime" runat="server" />
 <asp:Label ID="lblLateFeeToPay" runat="server" />
 <asp:Label ID="lblPayHouse" runat="server" />
-<asp:TextBox ID="txtPayHouse" runat="server" />
+付款房间 <asp:TextBox ID="txtPayHouse" runat="server" />
 <asp:Label ID="lblPayer" runat="server" />
-<asp:TextBox ID="txtPayer" runat="server" />
+付款人 <asp:TextBox ID="txtPayer" runat="server" />
 <asp:Label ID="lblFundUsage" runat="server" />
-<asp:DropDownList ID="ddlFundUsage" runat="server" />
+款项用途 <asp:DropDownList ID="ddlFundUsage" runat="server" />
 <asp:Label ID="lbltDocket" runat="server" />
-<asp:TextBox ID="txtDocket" runat="server" />
+摘要 <asp:TextBox ID="txtDocket" runat="server" />
 <asp:Label ID="lblPayMethod" runat="server" />
-<asp:DropDownList ID="ddlPayMethod" runat="server" />
+付款方式 <asp:DropDownList ID="ddlPayMethod" runat="server" />
 <asp:Label ID="lblCurrencySystemPayed" runat="server" />
-<asp:DropDownList ID="ddlCurrencySystemPayed" runat="server" />
+付款币种 <asp:DropDownList ID="ddlCurrencySystemPayed" runat="server" />
 <asp:Label ID="lblMoneyPayed" runat="server" />
-<asp:TextBox ID="txtMoneyPayed" runat="server" />
+付款金额 <asp:TextBox ID="txtMoneyPayed" runat="server" />
 <asp:Label ID="lblRemark" runat="server" />
-<asp:TextBox ID="txtRemark" runat="server" />
+备注 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:Label ID="lblConvertAmount_C" runat="server" />
-<asp:TextBox ID="txtConvertAmount_C" runat="server" />
+折算金额 <asp:TextBox ID="txtConvertAmount_C" runat="server" />
 <asp:Label ID="lblConvertAmount_L" runat="server" />
-<asp:TextBox ID="txtConvertAmount_L" runat="server" />
+本位币金额 <asp:TextBox ID="txtConvertAmount_L" runat="server" />
 <asp:Label ID="lblOutBank" runat="server" />
-<asp:TextBox ID="txtOutBank" runat="server" />
+付款银行 <asp:TextBox ID="txtOutBank" runat="server" />
 <asp:Label ID="lblRelationReceiptCode" runat="server" />
-<asp:TextBox ID="txtRelationReceiptCode" runat="server" />
+关联收据编号 <asp:TextBox ID="txtRelationReceiptCode" runat="server" />
 <asp:Label ID="lblReceiver" runat="server" />
-<asp:TextBox ID="txtReceiver" runat="server" />
+收款人 <asp:TextBox ID="txtReceiver" runat="server" />
 <asp:Label ID="lblInBank" runat="server" />
-<asp:DropDownList ID="ddlInBank" runat="server" />
+收款银行 <asp:DropDownList ID="ddlInBank" runat="server" />
 <asp:Label ID="lblPosFeeRate" runat="server" />
-<asp:TextBox ID="txtPosFeeRate" runat="server" />
+POS费率 <asp:TextBox ID="txtPosFeeRate" runat="server" />
 <asp:Label ID="lblReceiptDate" runat="server" />
-<asp:TextBox ID="txtReceiptDate" runat="server" />
+收据日期 <asp:TextBox ID="txtReceiptDate" runat="server" />
 <asp:Label ID="lblInAccount" runat="server" />
-<asp:DropDownList ID="ddlInAccount" runat="server" />
+收款账户 <asp:DropDownList ID="ddlInAccount" runat="server" />
 <asp:Label ID="lblPosFee" runat="server" />
-<asp:TextBox ID="txtPosFee" runat="server" />
+POS手续费 <asp:TextBox ID="txtPosFee" runat="server" />
 <asp:Label ID="lbldtGetInDate" runat="server" />
-<asp:DropDownList ID="ddlReceiptBookCode" runat="server" />
-<asp:TextBox ID="txtdtGetInDate" runat="server" />
+收据本 <asp:DropDownList ID="ddlReceiptBookCode" runat="server" />
+到账日期 <asp:TextBox ID="txtdtGetInDate" runat="server" />
 </form>
 </body>
 </html>

@@ -4,114 +4,114 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblCompany" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
 <asp:Label ID="lblProject" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblRegion" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblPeriod" runat="server" />
-<asp:DropDownList ID="ddlPeriod" runat="server" />
+期数 <asp:DropDownList ID="ddlPeriod" runat="server" />
 <asp:Label ID="lblBuilding" runat="server" />
-<asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
+楼栋 <asp:DropDownList ID="ddlBuilding" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblFloor" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+楼层 <asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblUnit" runat="server" />
-<asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true" />
+单元 <asp:DropDownList ID="ddlUnit" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblHouseNo" runat="server" />
-<asp:DropDownList ID="ddlHouse" runat="server" />
+房间 <asp:DropDownList ID="ddlHouse" runat="server" />
 <asp:Label ID="lblProductType" runat="server" />
-<asp:DropDownList ID="ddlProductType" runat="server"><asp:ListItem Value="1">房屋</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem></asp:DropDownList>
+产品类型 <asp:DropDownList ID="ddlProductType" runat="server"><asp:ListItem Value="1">房屋</asp:ListItem><asp:ListItem Value="2">车位</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label7" runat="server" />
-<asp:DropDownList ID="ddlPayType" runat="server" />
-<asp:RadioButtonList ID="rdoAuditStatus" runat="server"><asp:ListItem Selected="True" Value="0">未审核</asp:ListItem><asp:ListItem Value="1">已审核</asp:ListItem></asp:RadioButtonList>
+付款类型 <asp:DropDownList ID="ddlPayType" runat="server" />
+审核情况 <asp:RadioButtonList ID="rdoAuditStatus" runat="server"><asp:ListItem Selected="True" Value="0">未审核</asp:ListItem><asp:ListItem Value="1">已审核</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="lblsCustomerName" runat="server" />
-<asp:TextBox ID="txtsCustomerName" runat="server" />
+客户名称 <asp:TextBox ID="txtsCustomerName" runat="server" />
 <asp:ImageButton ID="ibtEnter" runat="server" AlternateText="查询" />
-<asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
-<asp:DataGrid ID="dgdPayment" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate><asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nReceiptID" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="dtReceiptDate" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlConvertAmount" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
+全选 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />
+<asp:DataGrid ID="dgdPayment" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nReceiptID" /><asp:BoundColumn DataField="sReceiptCode" /><asp:BoundColumn DataField="dtReceiptDate" /><asp:BoundColumn DataField="sPayer" /><asp:BoundColumn DataField="dlConvertAmount" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtAutoChenck" runat="server" AlternateText="自动校验" />
 <asp:Panel ID="pnlMain" runat="server" />
 <asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:Label ID="lblnReceiptID" runat="server" />
-<asp:TextBox ID="txtnReceiptID" runat="server" />
+<asp:TextBox ID="txtnReceiptID" style="display:none" runat="server" />
 <asp:Label ID="lblnProjectID" runat="server" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
 <asp:Label ID="lblnProductID" runat="server" />
-<asp:TextBox ID="txtnProductID" runat="server" />
+<asp:TextBox ID="txtnProductID" style="display:none" runat="server" />
 <asp:Label ID="lblnProductType" runat="server" />
-<asp:TextBox ID="txtnProductType" runat="server" />
+<asp:TextBox ID="txtnProductType" style="display:none" runat="server" />
 <asp:Label ID="lblsReceiptCode" runat="server" />
-<asp:TextBox ID="txtsReceiptCode" runat="server" />
+收据编号 <asp:TextBox ID="txtsReceiptCode" runat="server" />
 <asp:Label ID="lblnPayedMannerID" runat="server" />
-<asp:TextBox ID="txtnPayedMannerID" runat="server" />
-<asp:TextBox ID="txtsRelationReceiptCode" runat="server" />
+<asp:TextBox ID="txtnPayedMannerID" style="display:none" runat="server" />
+关联收据编号 <asp:TextBox ID="txtsRelationReceiptCode" runat="server" />
 <asp:Label ID="nBankID" runat="server" />
-<asp:TextBox ID="txtnBankID" runat="server" />
-<asp:TextBox ID="txtsFixedCurrencySystemCode" runat="server" />
+<asp:TextBox ID="txtnBankID" style="display:none" runat="server" />
+应付币种 <asp:TextBox ID="txtsFixedCurrencySystemCode" runat="server" />
 <asp:Label ID="lblsPayedCurrencySystemCode" runat="server" />
-<asp:TextBox ID="txtsPayedCurrencySystemCode" runat="server" />
+付款币种 <asp:TextBox ID="txtsPayedCurrencySystemCode" runat="server" />
 <asp:Label ID="lbldtCreateDate" runat="server" />
-<asp:TextBox ID="txtdtCreateDate" runat="server" />
+创建日期 <asp:TextBox ID="txtdtCreateDate" runat="server" />
 <asp:Label ID="lbldtGetInDate" runat="server" />
-<asp:TextBox ID="txtdtGetInDate" runat="server" />
+到账日期 <asp:TextBox ID="txtdtGetInDate" runat="server" />
 <asp:Label ID="lblsFundUsageIDs" runat="server" />
-<asp:TextBox ID="txtsFundUsageIDs" runat="server" />
+<asp:TextBox ID="txtsFundUsageIDs" style="display:none" runat="server" />
 <asp:Label ID="lblsFundUsageNames" runat="server" />
-<asp:TextBox ID="txtsFundUsageNames" runat="server" />
+款项用途 <asp:TextBox ID="txtsFundUsageNames" runat="server" />
 <asp:Label ID="lbldlPosFee" runat="server" />
-<asp:TextBox ID="txtdlPosFee" runat="server" />
+POS手续费 <asp:TextBox ID="txtdlPosFee" runat="server" />
 <asp:Label ID="lbldlPosFeeRate" runat="server" />
-<asp:TextBox ID="txtdlPosFeeRate" runat="server" />
+POS费率 <asp:TextBox ID="txtdlPosFeeRate" runat="server" />
 <asp:Label ID="lblsTransferBankName" runat="server" />
-<asp:TextBox ID="txtsTransferBankName" runat="server" />
+转账银行 <asp:TextBox ID="txtsTransferBankName" runat="server" />
 <asp:Label ID="lblnContractID" runat="server" />
-<asp:TextBox ID="txtnContractID" runat="server" />
+<asp:TextBox ID="txtnContractID" style="display:none" runat="server" />
 <asp:Label ID="lblsRemark" runat="server" />
-<asp:TextBox ID="txtsRemark" runat="server" />
-<asp:TextBox ID="txtnAuditStatus" runat="server" />
+备注 <asp:TextBox ID="txtsRemark" runat="server" />
+<asp:TextBox ID="txtnAuditStatus" style="display:none" runat="server" />
 <asp:Panel ID="pnlReceipts" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="刷新" />
 <asp:ImageButton ID="Imagebutton2" runat="server" AlternateText="刷新" />
 <asp:ImageButton ID="Imagebutton3" runat="server" AlternateText="刷新" />
 <asp:Label ID="lbldlMoneyPayed" runat="server" />
-<asp:TextBox ID="txtdlMoneyPayed" runat="server" />
+付款金额 <asp:TextBox ID="txtdlMoneyPayed" runat="server" />
 <asp:Label ID="lbldlConvertAmount" runat="server" />
-<asp:TextBox ID="txtdlConvertAmount" runat="server" />
+折算金额 <asp:TextBox ID="txtdlConvertAmount" runat="server" />
 <asp:Label ID="lbldlOutExchangeRate" runat="server" />
-<asp:TextBox ID="txtdlOutExchangeRate" runat="server" />
+汇出汇率 <asp:TextBox ID="txtdlOutExchangeRate" runat="server" />
 <asp:Label ID="lbldlInExchangeRate" runat="server" />
-<asp:TextBox ID="txtdlInExchangeRate" runat="server" />
+汇入汇率 <asp:TextBox ID="txtdlInExchangeRate" runat="server" />
 <asp:ImageButton ID="ibtReceiptToInvoiceRecords" runat="server" AlternateText="开发票" />
 <asp:Label ID="lblnReceiptStatus" runat="server" />
-<asp:TextBox ID="txtnReceiptStatus" runat="server" />
-<asp:TextBox ID="txtdlRegisterMoney" runat="server" />
+<asp:TextBox ID="txtnReceiptStatus" style="display:none" runat="server" />
+开票金额 <asp:TextBox ID="txtdlRegisterMoney" runat="server" />
 <asp:Label ID="lbldlRegisterMoney" runat="server" />
-<asp:DropDownList ID="ddlReceiptBookCode" runat="server" />
-<asp:TextBox ID="txtReceiptCode" runat="server" />
-<asp:TextBox ID="txtsPayer" runat="server" />
-<asp:DropDownList ID="ddlnInvoiceBookID" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtnInvoiceID" runat="server" />
-<asp:TextBox ID="txtdtCreatDate" runat="server" />
-<asp:TextBox ID="txtsKeeper" runat="server" />
+收据本 <asp:DropDownList ID="ddlReceiptBookCode" runat="server" />
+开票收据编号 <asp:TextBox ID="txtReceiptCode" runat="server" />
+付款人 <asp:TextBox ID="txtsPayer" runat="server" />
+发票本 <asp:DropDownList ID="ddlnInvoiceBookID" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="txtnInvoiceID" style="display:none" runat="server" />
+开票日期 <asp:TextBox ID="txtdtCreatDate" runat="server" />
+经手人 <asp:TextBox ID="txtsKeeper" runat="server" />
 <asp:Panel ID="pnlInvoices" runat="server" />
-<asp:TextBox ID="txtsPayerCompany" runat="server" />
+付款单位 <asp:TextBox ID="txtsPayerCompany" runat="server" />
 <asp:Label ID="lbldtExpireData" runat="server" />
-<asp:TextBox ID="txtdtExpireData" runat="server" />
+到期日期 <asp:TextBox ID="txtdtExpireData" runat="server" />
 <asp:Label ID="lblnBankID" runat="server" />
-<asp:TextBox ID="txtnUserID" runat="server" />
-<asp:TextBox ID="txtdtReceiptDate" runat="server" />
-<asp:TextBox ID="txtsAccountNo" runat="server" />
+<asp:TextBox ID="txtnUserID" style="display:none" runat="server" />
+收据日期 <asp:TextBox ID="txtdtReceiptDate" runat="server" />
+账号 <asp:TextBox ID="txtsAccountNo" runat="server" />
 <asp:RangeValidator ID="rgvReceiptCode" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator6" runat="server" ControlToValidate="txtReceiptCode" ErrorMessage="收据编号不能为空！" />
-<asp:TextBox ID="txtnReceiptBookID" runat="server" />
-<asp:TextBox ID="txtnCustomerID" runat="server" />
-<asp:TextBox ID="txtnTransferBankID" runat="server" />
-<asp:TextBox ID="txtInvoiceCode" runat="server" />
-<asp:TextBox ID="txtsDocket" runat="server" />
-<asp:TextBox ID="txtsCreator" runat="server" />
-<asp:TextBox ID="txtnReceiptCode" runat="server" />
+<asp:TextBox ID="txtnReceiptBookID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnTransferBankID" style="display:none" runat="server" />
+发票号 <asp:TextBox ID="txtInvoiceCode" runat="server" />
+摘要 <asp:TextBox ID="txtsDocket" runat="server" />
+创建人 <asp:TextBox ID="txtsCreator" runat="server" />
+明细收据编号 <asp:TextBox ID="txtnReceiptCode" runat="server" />
 </form>
 </body>
 </html>

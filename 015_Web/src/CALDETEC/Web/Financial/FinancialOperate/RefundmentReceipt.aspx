@@ -4,19 +4,19 @@
 <body>
 <form runat="server">
 <input type="hidden" name="FormSubmit" value="<%= (int)Session["FormSubmit"] + 1 %>" />
-<asp:TextBox ID="txtDocket" runat="server" />
-<asp:TextBox ID="txtMoneyPayed" runat="server" />
-<asp:TextBox ID="txtRelationReceiptCode" runat="server" />
-<asp:TextBox ID="txtPayer" runat="server" />
-<asp:TextBox ID="txtReceiver" runat="server" />
+摘要 <asp:TextBox ID="txtDocket" runat="server" />
+退款金额 <asp:TextBox ID="txtMoneyPayed" runat="server" />
+关联收据编号 <asp:TextBox ID="txtRelationReceiptCode" runat="server" />
+付款人 <asp:TextBox ID="txtPayer" runat="server" />
+收款人 <asp:TextBox ID="txtReceiver" runat="server" />
 <asp:Label ID="lblHistoryStatus" runat="server" />
-<asp:TextBox ID="txtHistoryStatus" runat="server" />
-<asp:TextBox ID="txtPayHouse" runat="server" />
+收据状态 <asp:TextBox ID="txtHistoryStatus" runat="server" />
+付款房间 <asp:TextBox ID="txtPayHouse" runat="server" />
 <asp:Label ID="lblPayer" runat="server" />
 <asp:Label ID="lblPayHouse" runat="server" />
 <asp:Label ID="lbltDocket" runat="server" />
-<asp:DropDownList ID="ddlPayMethod" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlCurrencySystemPayed" runat="server" AutoPostBack="true" />
+付款方式 <asp:DropDownList ID="ddlPayMethod" runat="server" AutoPostBack="true" />
+付款币种 <asp:DropDownList ID="ddlCurrencySystemPayed" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblPayMethod" runat="server" />
 <asp:Label ID="lblMoneyPayed" runat="server" />
 <asp:Label ID="lblCurrencySystemPayed" runat="server" />
@@ -25,14 +25,14 @@
 <asp:Label ID="lblInAccount" runat="server" />
 <asp:Label ID="lblRelationReceiptCode" runat="server" />
 <asp:Label ID="lblReceiver" runat="server" />
-<asp:TextBox ID="txtOutBank" runat="server" />
-<asp:DropDownList ID="ddlInBank" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlInAccount" runat="server" AutoPostBack="true" />
+付款银行 <asp:TextBox ID="txtOutBank" runat="server" />
+收款银行 <asp:DropDownList ID="ddlInBank" runat="server" AutoPostBack="true" />
+收款账户 <asp:DropDownList ID="ddlInAccount" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblFundUsage" runat="server" />
-<asp:DropDownList ID="ddlFundUsage" runat="server" AutoPostBack="true" />
+款项用途 <asp:DropDownList ID="ddlFundUsage" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtConfirm" runat="server" AlternateText="确定" />
 <asp:Label ID="lblRemark" runat="server" />
-<asp:TextBox ID="txtRemark" runat="server" />
+备注 <asp:TextBox ID="txtRemark" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator2" runat="server" ControlToValidate="ddlFundUsage" ErrorMessage="请选择款项用途！" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator3" runat="server" ControlToValidate="ddlPayMethod" ErrorMessage="请选择付款方式！" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator5" runat="server" ControlToValidate="ddlCurrencySystemPayed" ErrorMessage="请选择付款币种！" />
@@ -40,32 +40,32 @@
 <asp:RangeValidator ID="RangeValidator1" runat="server" ControlToValidate="txtMoneyPayed" Type="Double" MinimumValue="-999999999999" MaximumValue="999999999999" ErrorMessage="退款金额必须是数字！" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator4" runat="server" ControlToValidate="txtMoneyPayed" ErrorMessage="退款金额不能为空！" />
 <asp:Label ID="lblTitle" runat="server" />
-<asp:TextBox ID="txtExchangeProductID" runat="server" />
-<asp:TextBox ID="txtProductType" runat="server" />
-<asp:TextBox ID="txtProjectID" runat="server" />
-<asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
-<asp:TextBox ID="txtProductID" runat="server" />
-<asp:TextBox ID="txtReceiptID" runat="server" />
+<asp:TextBox ID="txtExchangeProductID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProductType" style="display:none" runat="server" />
+<asp:TextBox ID="txtProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProductID" style="display:none" runat="server" />
+<asp:TextBox ID="txtReceiptID" style="display:none" runat="server" />
 <asp:Label ID="lblExchangeHouse" runat="server" />
-<asp:TextBox ID="txtExchangeHouse" runat="server" />
+换房房号 <asp:TextBox ID="txtExchangeHouse" runat="server" />
 <div id="Div3" runat="server"></div>
-<asp:TextBox ID="txtProcessID" runat="server" />
+<asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
 <asp:Label ID="lblReceiptDate" runat="server" />
-<asp:TextBox ID="txtReceiptDate" runat="server" />
+收据日期 <asp:TextBox ID="txtReceiptDate" runat="server" />
 <asp:RangeValidator ID="RangeValidator2" runat="server" ControlToValidate="txtReceiptDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="收据日期不是有效的日期！" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" ControlToValidate="txtReceiptDate" ErrorMessage="收据日期不能为空！" />
 <asp:Label ID="lblConvertAmount_C" runat="server" />
 <asp:Label ID="lblConvertAmount_L" runat="server" />
-<asp:TextBox ID="txtConvertAmount_C" runat="server" />
-<asp:TextBox ID="txtConvertAmount_L" runat="server" />
-<asp:TextBox ID="txtsCurrencySystem" runat="server" />
+折算金额 <asp:TextBox ID="txtConvertAmount_C" runat="server" />
+本位币金额 <asp:TextBox ID="txtConvertAmount_L" runat="server" />
+币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="作废" />
 <asp:Label ID="lblDateTime" runat="server" />
-<asp:TextBox ID="txtDateTime" runat="server" />
+开具日期 <asp:TextBox ID="txtDateTime" runat="server" />
 <asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 <asp:Label ID="lbldtGetInDate" runat="server" />
-<asp:TextBox ID="txtdtGetInDate" runat="server" />
+到账日期 <asp:TextBox ID="txtdtGetInDate" runat="server" />
 <asp:RangeValidator ID="rgvdtGetInDate" runat="server" ControlToValidate="txtdtGetInDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="到账日期不是有效的日期！" />
 <asp:ImageButton ID="ibtCheck" runat="server" AlternateText="校验" />
 <asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />

@@ -4,10 +4,10 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtID" runat="server" />
-<asp:TextBox ID="txtState" runat="server" />
+<asp:TextBox ID="txtID" style="display:none" runat="server" />
+<asp:TextBox ID="txtState" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdAccountSetAllot" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nAccountSetID" /><asp:BoundColumn DataField="nAllotTypeID" /><asp:BoundColumn DataField="nAccountSetAllotID" /><asp:BoundColumn DataField="nAllotStatus" /></Columns></asp:DataGrid>
-<asp:DropDownList ID="ddlAccountID" runat="server" />
+账套 <asp:DropDownList ID="ddlAccountID" runat="server" />
 <asp:Label ID="lblBamkName" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
@@ -15,13 +15,13 @@
 <div id="Div1" runat="server"></div>
 <asp:Label ID="Label5" runat="server" />
 <asp:RequiredFieldValidator ID="rqv" runat="server" Visible="false" />
-<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
+楼层 <asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+期数 <asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label6" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlAllotTypeID" runat="server" AutoPostBack="true" />
+分配类型 <asp:DropDownList ID="ddlAllotTypeID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 </form>

@@ -5,10 +5,10 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblBamkName" runat="server" />
-<asp:TextBox ID="txtID" runat="server" />
-<asp:TextBox ID="txtState" runat="server" />
+<asp:TextBox ID="txtID" style="display:none" runat="server" />
+<asp:TextBox ID="txtState" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdAccountSet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sAccountSetName" /><asp:BoundColumn DataField="nAccountSetStatus" /><asp:BoundColumn DataField="nAccountSetID" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtAccountSet" runat="server" />
+账套名称 <asp:TextBox ID="txtAccountSet" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Button ID="btnActive" runat="server" />
 <div id="Div1" runat="server"></div>

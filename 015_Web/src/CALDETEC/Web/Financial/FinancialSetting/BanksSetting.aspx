@@ -6,9 +6,9 @@
 <form runat="server">
 <asp:Label ID="lblBamkName" runat="server" />
 <asp:DataGrid ID="dgdBankName" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sBankName" /><asp:BoundColumn DataField="nBankID" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtBankName" runat="server" />
-<asp:TextBox ID="txtState" runat="server" />
-<asp:TextBox ID="txtID" runat="server" />
+银行名称 <asp:TextBox ID="txtBankName" runat="server" />
+<asp:TextBox ID="txtState" style="display:none" runat="server" />
+<asp:TextBox ID="txtID" style="display:none" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:RequiredFieldValidator ID="rfvBankName" runat="server" ControlToValidate="txtBankName" />
 <div id="Div1" runat="server"></div>

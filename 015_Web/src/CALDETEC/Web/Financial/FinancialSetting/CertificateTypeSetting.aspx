@@ -8,12 +8,12 @@
 <asp:Label ID="lblCurrencyName" runat="server" />
 <asp:Label ID="lblSelectCurrency" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
-<asp:TextBox ID="txtID" runat="server" />
-<asp:TextBox ID="txtCertificateTypeName" runat="server" />
-<asp:TextBox ID="txtCertificateTypeCode" runat="server" />
-<asp:DropDownList ID="ddlSaleStatus" runat="server" />
+<asp:TextBox ID="txtID" style="display:none" runat="server" />
+证明类型名称 <asp:TextBox ID="txtCertificateTypeName" runat="server" />
+证明类型编码 <asp:TextBox ID="txtCertificateTypeCode" runat="server" />
+销售状态 <asp:DropDownList ID="ddlSaleStatus" runat="server" />
 <asp:DataGrid ID="dgdCertificateType" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="nCertificateTypeID" /><asp:BoundColumn DataField="sCertificateTypeName" /><asp:BoundColumn DataField="nSaleStatusID" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtState" runat="server" />
+<asp:TextBox ID="txtState" style="display:none" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label1" runat="server" />

@@ -5,21 +5,21 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblSelectCurrency" runat="server" />
-<asp:TextBox ID="txtCurrencyCode" runat="server" />
+币种编码 <asp:TextBox ID="txtCurrencyCode" runat="server" />
 <asp:Label ID="lblCurrencyName" runat="server" />
-<asp:TextBox ID="txtCurrencyName" runat="server" />
+币种名称 <asp:TextBox ID="txtCurrencyName" runat="server" />
 <asp:Label ID="lblCurrToRate" runat="server" />
-<asp:TextBox ID="txtCurrToRate" runat="server" />
+汇率 <asp:TextBox ID="txtCurrToRate" runat="server" />
 <asp:Label ID="lblToCurrRate" runat="server" />
-<asp:TextBox ID="txtToCurrRate" runat="server" />
+反向汇率 <asp:TextBox ID="txtToCurrRate" runat="server" />
 <asp:Label ID="lblBeginDate" runat="server" />
-<asp:TextBox ID="txtBeginDate" runat="server" />
+开始日期 <asp:TextBox ID="txtBeginDate" runat="server" />
 <asp:Label ID="lblEndDate" runat="server" />
-<asp:TextBox ID="txtEndDate" runat="server" />
+结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:Label ID="lblCurentCurrency" runat="server" />
-<asp:RadioButtonList ID="rbtIsLocal" runat="server"><asp:ListItem Value="1" Selected="True">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
-<asp:TextBox ID="txtID" runat="server" />
-<asp:TextBox ID="txtState" runat="server" />
+是否本位币 <asp:RadioButtonList ID="rbtIsLocal" runat="server"><asp:ListItem Value="1" Selected="True">是</asp:ListItem><asp:ListItem Value="0">否</asp:ListItem></asp:RadioButtonList>
+<asp:TextBox ID="txtID" style="display:none" runat="server" />
+<asp:TextBox ID="txtState" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdCurrency" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="Select" /><asp:BoundColumn DataField="sCurrencySystemName" /><asp:BoundColumn DataField="sCurrencySystemCode" /><asp:BoundColumn DataField="nIsLocalSystem" /><asp:BoundColumn DataField="dlInExchangeRate" /><asp:BoundColumn DataField="dlOutExchangeRate" /><asp:BoundColumn DataField="dtStartDate" /><asp:BoundColumn DataField="dtEndDate" /><asp:BoundColumn DataField="nID" /></Columns></asp:DataGrid>
 <asp:Label ID="lblCompany" runat="server" />
 <div id="Div1" runat="server"></div>

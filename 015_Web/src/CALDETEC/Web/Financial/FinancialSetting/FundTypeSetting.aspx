@@ -4,13 +4,13 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtID" runat="server" />
-<asp:TextBox ID="txtState" runat="server" />
+<asp:TextBox ID="txtID" style="display:none" runat="server" />
+<asp:TextBox ID="txtState" style="display:none" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Label ID="lblBamkName" runat="server" />
 <asp:DataGrid ID="dgdFundTypeSet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="Select" /><asp:BoundColumn DataField="sFundTypeName" /><asp:BoundColumn DataField="dlLateFeeRate" /><asp:BoundColumn DataField="nFundTypeStatus" /><asp:BoundColumn DataField="nFundTypeID" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtFundTypeSet" runat="server" />
-<asp:TextBox ID="txtLateFeeRate" runat="server" />
+款项类型名称 <asp:TextBox ID="txtFundTypeSet" runat="server" />
+滞纳金比率 <asp:TextBox ID="txtLateFeeRate" runat="server" />
 <asp:Button ID="btnType" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:RequiredFieldValidator ID="rfvFundTypeSet" runat="server" ControlToValidate="txtFundTypeSet" />

@@ -4,13 +4,13 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtID" runat="server" />
-<asp:TextBox ID="txtState" runat="server" />
+<asp:TextBox ID="txtID" style="display:none" runat="server" />
+<asp:TextBox ID="txtState" style="display:none" runat="server" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Button ID="btnType" runat="server" />
-<asp:DropDownList ID="ddlPayType" runat="server"><asp:ListItem Value="1">现金</asp:ListItem><asp:ListItem Value="2">银行</asp:ListItem></asp:DropDownList>
+付款类型 <asp:DropDownList ID="ddlPayType" runat="server"><asp:ListItem Value="1">现金</asp:ListItem><asp:ListItem Value="2">银行</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label1" runat="server" />
-<asp:TextBox ID="txtPaySet" runat="server" />
+付款方式名称 <asp:TextBox ID="txtPaySet" runat="server" />
 <asp:Label ID="lblBamkName" runat="server" />
 <asp:DataGrid ID="dgdPaySet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sPayedMannerName" /><asp:BoundColumn DataField="nPayedMannerStatus" /><asp:BoundColumn DataField="nPayedMannerID" /></Columns></asp:DataGrid>
 <div id="Div1" runat="server"></div>

@@ -3,19 +3,19 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtVerificationName" runat="server" />
+核算名称 <asp:TextBox ID="txtVerificationName" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:TextBox ID="txtVerificationCode" runat="server" />
+核算编码 <asp:TextBox ID="txtVerificationCode" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 <asp:DataGrid ID="dgdHouse" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
+楼层 <asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label2" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblCompany" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-<asp:TextBox ID="txtID" runat="server" />
-<asp:TextBox ID="txtProduct" runat="server" />
+<asp:TextBox ID="txtID" style="display:none" runat="server" />
+<asp:TextBox ID="txtProduct" style="display:none" runat="server" />
 <asp:ImageButton ID="igbBegin" runat="server" AlternateText="生成" />
 <asp:ImageButton ID="igbCancel" runat="server" AlternateText="返回" />
 <asp:RequiredFieldValidator ID="rfvCode" runat="server" ControlToValidate="txtVerificationCode" ErrorMessage="核算编码不能为空！" />
@@ -26,9 +26,9 @@
 <asp:ImageButton ID="ibtInsert" runat="server" CausesValidation="false" AlternateText="添加" />
 <asp:ImageButton ID="ibtDelete" runat="server" CausesValidation="false" AlternateText="删除" />
 <asp:ImageButton ID="ibtClear" runat="server" CausesValidation="false" AlternateText="全部删除" />
-<asp:ListBox ID="lstAllSelect" runat="server" />
-<asp:ListBox ID="lstSelected" runat="server" />
-<asp:DropDownList ID="ddlLinkChar" runat="server"><asp:ListItem Value="-">-</asp:ListItem><asp:ListItem Value="_">_</asp:ListItem></asp:DropDownList>
+可选项 <asp:ListBox ID="lstAllSelect" runat="server" />
+已选项 <asp:ListBox ID="lstSelected" runat="server" />
+连接符 <asp:DropDownList ID="ddlLinkChar" runat="server"><asp:ListItem Value="-">-</asp:ListItem><asp:ListItem Value="_">_</asp:ListItem></asp:DropDownList>
 <asp:Label ID="lblFormulateValue" runat="server" />
 <asp:Label ID="lblFormulateName" runat="server" />
 <asp:Panel ID="pnlFormulate" runat="server" />

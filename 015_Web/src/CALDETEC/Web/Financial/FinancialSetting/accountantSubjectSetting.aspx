@@ -4,26 +4,26 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:RadioButtonList ID="rbtIsTotal" runat="server"><asp:ListItem Selected="True" Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:RadioButtonList>
+是否统计 <asp:RadioButtonList ID="rbtIsTotal" runat="server"><asp:ListItem Selected="True" Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="Label3" runat="server" />
-<asp:TextBox ID="txtSubjectENG" runat="server" />
+科目英文名 <asp:TextBox ID="txtSubjectENG" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:TextBox ID="txtSubjectName" runat="server" />
+科目名称 <asp:TextBox ID="txtSubjectName" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:TextBox ID="txtSubjectCode" runat="server" />
+科目编码 <asp:TextBox ID="txtSubjectCode" runat="server" />
 <asp:Label ID="lblBamkName" runat="server" />
-<asp:TextBox ID="txtID" runat="server" />
-<asp:TextBox ID="txtState" runat="server" />
+<asp:TextBox ID="txtID" style="display:none" runat="server" />
+<asp:TextBox ID="txtState" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdAccountantSubjectSet" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sSubjectCode" /><asp:BoundColumn DataField="sSubjectName" /><asp:BoundColumn DataField="sSubjectNameEng" /><asp:BoundColumn DataField="nStatisticStatus" /><asp:BoundColumn DataField="nSubjectID" /></Columns></asp:DataGrid>
-<asp:DropDownList ID="ddlAccountSet" runat="server" AutoPostBack="true" />
+账套 <asp:DropDownList ID="ddlAccountSet" runat="server" AutoPostBack="true" />
 <asp:Label ID="lblCompany" runat="server" />
-<asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
+楼层 <asp:DropDownList ID="ddlFloor" runat="server" AutoPostBack="true" />
+期数 <asp:DropDownList ID="ddlPeriodID" runat="server" AutoPostBack="true" />
+区域 <asp:DropDownList ID="ddlAreaID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label6" runat="server" />
-<asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
+项目 <asp:DropDownList ID="ddlProjectID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label9" runat="server" />
-<asp:DropDownList ID="ddlAllotTypeID" runat="server" AutoPostBack="true" />
+分配类型 <asp:DropDownList ID="ddlAllotTypeID" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label7" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:RequiredFieldValidator ID="rfvSubjectCode" runat="server" ControlToValidate="txtSubjectCode" />
