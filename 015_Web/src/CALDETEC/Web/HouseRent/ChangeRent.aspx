@@ -9,9 +9,9 @@
 <asp:ImageButton ID="ibtCustomerOpen" runat="server" AlternateText="客户信息" />
 <asp:Label ID="lblHouseName" runat="server" />
 <div id="Div2" runat="server"></div>
-<asp:CheckBox ID="chkPre" runat="server" />
-<asp:TextBox ID="txtPrecedencyID" runat="server" />
-<asp:TextBox ID="txtPrecedencyMoney" runat="server" />
+使用预定金 <asp:CheckBox ID="chkPre" runat="server" />
+<asp:TextBox ID="txtPrecedencyID" style="display:none" runat="server" />
+预定金 <asp:TextBox ID="txtPrecedencyMoney" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:Label ID="lblTotalArea" runat="server" />
 <asp:Label ID="Label1" runat="server" />
@@ -22,46 +22,46 @@
 <asp:Label ID="lblHouseRentTotalPrice" runat="server" />
 <asp:Panel ID="pnlCustomerData" runat="server" />
 <asp:DataGrid ID="dgdH2C" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sRegisteredAddress" /><asp:BoundColumn DataField="nOperatorID" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtCustomerName" runat="server" />
+客户名称 <asp:TextBox ID="txtCustomerName" runat="server" />
 <asp:Label ID="lblSex" runat="server" />
-<asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
-<asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
-<asp:TextBox ID="txtFirstPhone" runat="server" />
-<asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
+性别 <asp:DropDownList ID="ddlCustomerSex" runat="server"><asp:ListItem Value="男">男</asp:ListItem><asp:ListItem Value="女">女</asp:ListItem></asp:DropDownList>
+经办人 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
+联系电话 <asp:TextBox ID="txtFirstPhone" runat="server" />
+客户类型 <asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
 <asp:Panel ID="pnlCompany" runat="server" />
-<asp:TextBox ID="txtNameSpell_com" runat="server" />
-<asp:TextBox ID="txtIncorporator_com" runat="server" />
-<asp:TextBox ID="txtName_com" runat="server" />
-<asp:TextBox ID="txtCountry_com" runat="server" />
-<asp:TextBox ID="txtRegisterTime_com" runat="server" />
+名称拼音 <asp:TextBox ID="txtNameSpell_com" runat="server" />
+法人代表 <asp:TextBox ID="txtIncorporator_com" runat="server" />
+单位名称 <asp:TextBox ID="txtName_com" runat="server" />
+国别 <asp:TextBox ID="txtCountry_com" runat="server" />
+注册日期 <asp:TextBox ID="txtRegisterTime_com" runat="server" />
 <asp:Label ID="Label7" runat="server" />
-<asp:TextBox ID="txtEPostNo" runat="server" />
-<asp:TextBox ID="txtRegisterAddress_com" runat="server" />
-<asp:TextBox ID="txtAddress" runat="server" />
-<asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
-<asp:TextBox ID="txtMobile_com" runat="server" />
+单位邮编 <asp:TextBox ID="txtEPostNo" runat="server" />
+注册地址 <asp:TextBox ID="txtRegisterAddress_com" runat="server" />
+通讯地址 <asp:TextBox ID="txtAddress" runat="server" />
+营业执照号 <asp:TextBox ID="txtBusinessLicenseNo_com" runat="server" />
+单位手机 <asp:TextBox ID="txtMobile_com" runat="server" />
 <asp:Panel ID="pnlPersonal" runat="server" />
-<asp:TextBox ID="txtNameSpell" runat="server" />
-<asp:TextBox ID="txtCountry" runat="server" />
-<asp:TextBox ID="txtRegisterTime" runat="server" />
-<asp:TextBox ID="txtResidence" runat="server" />
-<asp:TextBox ID="txtRegisterAddress" runat="server" />
-<asp:TextBox ID="txtPAddress" runat="server" />
-<asp:TextBox ID="txtIDName" runat="server" />
-<asp:TextBox ID="txtIDCode" runat="server" />
-<asp:TextBox ID="txtCompanyName" runat="server" />
-<asp:TextBox ID="txtMobile" runat="server" />
+姓名拼音 <asp:TextBox ID="txtNameSpell" runat="server" />
+国籍 <asp:TextBox ID="txtCountry" runat="server" />
+登记日期 <asp:TextBox ID="txtRegisterTime" runat="server" />
+户籍 <asp:TextBox ID="txtResidence" runat="server" />
+户口所在地 <asp:TextBox ID="txtRegisterAddress" runat="server" />
+个人地址 <asp:TextBox ID="txtPAddress" runat="server" />
+证件名称 <asp:TextBox ID="txtIDName" runat="server" />
+证件号码 <asp:TextBox ID="txtIDCode" runat="server" />
+工作单位 <asp:TextBox ID="txtCompanyName" runat="server" />
+手机 <asp:TextBox ID="txtMobile" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:TextBox ID="txtPPostNo" runat="server" />
+个人邮编 <asp:TextBox ID="txtPPostNo" runat="server" />
 <asp:Image ID="Image3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:ImageButton ID="ibtContractOpen" runat="server" AlternateText="合同信息" />
 <asp:Panel ID="pnlContractData" runat="server" />
 <div id="FONT1" runat="server"></div>
-<asp:TextBox ID="txtRemark" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
-<asp:TextBox ID="txtHouseID" runat="server" />
-<asp:TextBox ID="txtEditType" runat="server" />
+备注 <asp:TextBox ID="txtRemark" runat="server" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
+<asp:TextBox ID="txtEditType" style="display:none" runat="server" />
 <asp:Image ID="Image1" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 <asp:Panel ID="pnlHouseData" runat="server" />
@@ -81,18 +81,18 @@
 <asp:ImageButton ID="ibtSaveContract" runat="server" AlternateText="保存合同" />
 <asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 <asp:ImageButton ID="ibtPayment" runat="server" AlternateText="收款" />
-<asp:TextBox ID="txtAdvertisementplaceDec" runat="server" />
-<asp:TextBox ID="txtBreachContractDec" runat="server" />
-<asp:TextBox ID="txtMobilePlace" runat="server" />
-<asp:TextBox ID="txtTelephoneDec" runat="server" />
-<asp:TextBox ID="txtNoRentCourse" runat="server" />
-<asp:TextBox ID="txtTempContractNo" runat="server" />
-<asp:TextBox ID="txtRentCourse" runat="server" />
-<asp:TextBox ID="txtFormalContractNo" runat="server" />
-<asp:TextBox ID="txtExpenseOperate" runat="server" />
-<asp:TextBox ID="txtInExchangeRate" runat="server" />
-<asp:TextBox ID="txtOtherDec" runat="server" />
-<asp:TextBox ID="txtSysOperate" runat="server" />
+广告位说明 <asp:TextBox ID="txtAdvertisementplaceDec" runat="server" />
+违约说明 <asp:TextBox ID="txtBreachContractDec" runat="server" />
+车位说明 <asp:TextBox ID="txtMobilePlace" runat="server" />
+电话说明 <asp:TextBox ID="txtTelephoneDec" runat="server" />
+免租期 <asp:TextBox ID="txtNoRentCourse" runat="server" />
+临时协议编号 <asp:TextBox ID="txtTempContractNo" runat="server" />
+租期 <asp:TextBox ID="txtRentCourse" runat="server" />
+正式合同编号 <asp:TextBox ID="txtFormalContractNo" runat="server" />
+<asp:TextBox ID="txtExpenseOperate" style="display:none" runat="server" />
+汇率 <asp:TextBox ID="txtInExchangeRate" runat="server" />
+其他说明 <asp:TextBox ID="txtOtherDec" runat="server" />
+<asp:TextBox ID="txtSysOperate" style="display:none" runat="server" />
 <asp:Label ID="Label17" runat="server" />
 <asp:Label ID="Label19" runat="server" />
 <asp:Label ID="lblContract" runat="server" />
@@ -104,13 +104,13 @@
 <asp:ImageButton ID="ibtHandBackOpen" runat="server" AlternateText="退租信息" />
 <asp:Panel ID="pnlHandBack" runat="server" />
 <asp:Label ID="lblRatifyDate" runat="server" />
-<asp:DropDownList ID="ddlOperaterID" runat="server" />
-<asp:TextBox ID="txtRatifyContain" runat="server" />
-<asp:TextBox ID="txtEventDec" runat="server" />
-<asp:DropDownList ID="ddlsCurrencyType" runat="server" />
-<asp:TextBox ID="txtRentPrice" runat="server" />
-<asp:TextBox ID="txtTotalPrice" runat="server" />
-<asp:TextBox ID="txtEventRatifier" runat="server" />
+操作员 <asp:DropDownList ID="ddlOperaterID" runat="server" />
+批准内容 <asp:TextBox ID="txtRatifyContain" runat="server" />
+事件说明 <asp:TextBox ID="txtEventDec" runat="server" />
+币种 <asp:DropDownList ID="ddlsCurrencyType" runat="server" />
+租金 <asp:TextBox ID="txtRentPrice" runat="server" />
+总金额 <asp:TextBox ID="txtTotalPrice" runat="server" />
+批准人 <asp:TextBox ID="txtEventRatifier" runat="server" />
 <asp:RangeValidator ID="rvMomey" runat="server" ControlToValidate="txtRentPrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="租金必须是金额！" />
 <asp:RangeValidator ID="Rangevalidator2" runat="server" ControlToValidate="txtTotalPrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="总金额必须是金额！" />
 <asp:Label ID="Label8" runat="server" />
@@ -120,9 +120,9 @@
 <asp:Label ID="Label14" runat="server" />
 <asp:Label ID="Label15" runat="server" />
 <asp:Label ID="Label16" runat="server" />
-<asp:TextBox ID="txtOldRentPrice" runat="server" />
-<asp:TextBox ID="txtOldTotalPrice" runat="server" />
-<asp:TextBox ID="txtOldContractID" runat="server" />
+原租金 <asp:TextBox ID="txtOldRentPrice" runat="server" />
+原总金额 <asp:TextBox ID="txtOldTotalPrice" runat="server" />
+<asp:TextBox ID="txtOldContractID" style="display:none" runat="server" />
 </form>
 </body>
 </html>

@@ -3,9 +3,9 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:TextBox ID="txtHouseID" runat="server" />
+<asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:Table ID="tblEvent" runat="server" />
-<asp:TextBox ID="txtContractID" runat="server" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" />
 <div id="Div1" runat="server"></div>
 </form>
 </body>

@@ -12,9 +12,9 @@
 <asp:Table ID="tblLockColor" runat="server" />
 <asp:Table ID="tblMoveInTransactColor" runat="server" />
 <asp:ImageButton ID="ImgBtnColor" runat="server" AlternateText="颜色说明" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtCompanyFlag" runat="server" />
-<asp:TextBox ID="txtOldProjectID" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="txtCompanyFlag" style="display:none" runat="server" />
+<asp:TextBox ID="txtOldProjectID" style="display:none" runat="server" />
 <asp:Table ID="tblNullHouseColor" runat="server" />
 <div id="divInside" runat="server"></div>
 </form>

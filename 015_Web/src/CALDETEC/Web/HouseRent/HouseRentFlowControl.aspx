@@ -10,16 +10,16 @@
 <asp:Label ID="lblHouseSquare" runat="server" />
 <asp:Label ID="lblHousePrice" runat="server" />
 <div id="divInner" runat="server"></div>
-<asp:TextBox ID="txtContractID" runat="server" Text="0" />
+<asp:TextBox ID="txtContractID" style="display:none" runat="server" Text="0" />
 <asp:LinkButton ID="lbtHouseEvent" runat="server" Text="事件" />
 <asp:LinkButton ID="LnkCustomName" runat="server" />
-<asp:TextBox ID="txtsHouse" runat="server" />
+<asp:TextBox ID="txtsHouse" style="display:none" runat="server" />
 <asp:Table ID="tblHouseLink" runat="server" />
 <asp:HyperLink ID="HyperLink1" runat="server" />
 <asp:Label ID="lblHouseTotalPrice" runat="server" />
 <asp:Label ID="lblRentFinishDate" runat="server" />
 <asp:LinkButton ID="lblRentCustomer" runat="server" />
-<asp:TextBox ID="txtSalse2nContractID" runat="server" />
+<asp:TextBox ID="txtSalse2nContractID" style="display:none" runat="server" />
 <asp:DataGrid ID="dgdOtherCustomer" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nContractID" /><asp:ButtonColumn CommandName="Select" DataTextField="sCustomerName" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtEntrust1" runat="server" AlternateText="委托" />
 <asp:ImageButton ID="ibtEntrust1B" runat="server" AlternateText="委托" />
