@@ -4,23 +4,23 @@
 <body>
 <form runat="server">
 <asp:Panel ID="PanelUC" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtCompanyID" runat="server" />
-<asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
-<asp:DropDownList ID="ddlBuildings" runat="server" />
-<asp:DropDownList ID="ddlIntervalChar" runat="server"><asp:ListItem Value="">无</asp:ListItem><asp:ListItem Value="-">-</asp:ListItem><asp:ListItem Value="_">_</asp:ListItem></asp:DropDownList>
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="txtCompanyID" style="display:none" runat="server" />
+区域 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
+楼栋 <asp:DropDownList ID="ddlBuildings" runat="server" />
+间隔符 <asp:DropDownList ID="ddlIntervalChar" runat="server"><asp:ListItem Value="">无</asp:ListItem><asp:ListItem Value="-">-</asp:ListItem><asp:ListItem Value="_">_</asp:ListItem></asp:DropDownList>
 <asp:RadioButton ID="rbtUnitChar" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtUnitCodeStr" runat="server" />
+单元号格式 <asp:TextBox ID="txtUnitCodeStr" runat="server" />
 <asp:RadioButton ID="rbtUnitInt" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtUnitNumBegin" runat="server" />
-<asp:TextBox ID="txtUnitNumEnd" runat="server" />
-<asp:TextBox ID="txtFloorNumBegin" runat="server" />
-<asp:TextBox ID="txtFloorNumEnd" runat="server" />
+开始单元号 <asp:TextBox ID="txtUnitNumBegin" runat="server" />
+结束单元号 <asp:TextBox ID="txtUnitNumEnd" runat="server" />
+开始楼层 <asp:TextBox ID="txtFloorNumBegin" runat="server" />
+结束楼层 <asp:TextBox ID="txtFloorNumEnd" runat="server" />
 <asp:RadioButton ID="rbtHouseNoChar" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtHouseCodeStr" runat="server" />
+房号格式 <asp:TextBox ID="txtHouseCodeStr" runat="server" />
 <asp:RadioButton ID="rbtHouseNoInt" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtHouseNumBegin" runat="server" />
-<asp:TextBox ID="txtHouseNumEnd" runat="server" />
+开始房号 <asp:TextBox ID="txtHouseNumBegin" runat="server" />
+结束房号 <asp:TextBox ID="txtHouseNumEnd" runat="server" />
 <asp:CompareValidator ID="cpvUnit" runat="server" ControlToValidate="txtUnitNumEnd" ControlToCompare="txtUnitNumBegin" Operator="GreaterThanEqual" Type="Integer" ErrorMessage="结束单元号不能小于开始单元号！" />
 <asp:CompareValidator ID="cpvFloor" runat="server" ControlToValidate="txtFloorNumEnd" ControlToCompare="txtFloorNumBegin" Operator="GreaterThanEqual" Type="Integer" ErrorMessage="结束楼层不能小于开始楼层！" />
 <asp:CompareValidator ID="cpvHouse" runat="server" ControlToValidate="txtHouseNumEnd" ControlToCompare="txtHouseNumBegin" Operator="GreaterThanEqual" Type="Integer" ErrorMessage="结束房号不能小于开始房号！" />

@@ -11,11 +11,11 @@
 <asp:Table ID="tblMoveInTransactColor" runat="server" />
 <asp:Label ID="lblProjectName" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
-<asp:TextBox ID="txtnProjectID" runat="server" />
-<asp:TextBox ID="txtnCompanyID" runat="server" />
-<asp:TextBox ID="txtnBuildingID" runat="server" />
-<asp:TextBox ID="txtsIsBack" runat="server" />
+项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
+<asp:TextBox ID="txtnProjectID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnBuildingID" style="display:none" runat="server" />
+<asp:TextBox ID="txtsIsBack" style="display:none" runat="server" />
 </form>
 </body>
 </html>
