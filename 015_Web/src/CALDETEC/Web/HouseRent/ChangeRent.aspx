@@ -71,12 +71,12 @@
 <asp:Panel ID="pnlProcessData" runat="server" />
 <asp:DataGrid ID="dgdSaleTempProcess" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
-<asp:Label ID="lblRentBeginDate" runat="server" />
-<asp:Label ID="lblTempContractDate" runat="server" />
-<asp:Label ID="lblFormalContractDate" runat="server" />
-<asp:Label ID="lblFitmentBeginDate" runat="server" />
-<asp:Label ID="lblRentEndDate" runat="server" />
-<asp:Label ID="lblFitmentFinishDate" runat="server" />
+租赁开始日期 <asp:Label ID="lblRentBeginDate" runat="server" />
+临时协议日期 <asp:Label ID="lblTempContractDate" runat="server" />
+正式合同日期 <asp:Label ID="lblFormalContractDate" runat="server" />
+装修开始日期 <asp:Label ID="lblFitmentBeginDate" runat="server" />
+租赁结束日期 <asp:Label ID="lblRentEndDate" runat="server" />
+装修完成日期 <asp:Label ID="lblFitmentFinishDate" runat="server" />
 <asp:DataGrid ID="dgdExpense" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRentExpenseID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sExpenseProjectName" /><asp:BoundColumn DataField="sPaymentCycle" /><asp:BoundColumn DataField="dtPaymentDate" /><asp:BoundColumn DataField="dlPaymentValue" /><asp:BoundColumn DataField="sCurrencyType" /><asp:BoundColumn DataField="nExchangeRateType" /><asp:BoundColumn DataField="sRemark" /></Columns></asp:DataGrid>
 <asp:ImageButton ID="ibtSaveContract" runat="server" AlternateText="保存合同" />
 <asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
@@ -100,10 +100,10 @@
 <asp:Label ID="Label21" runat="server" />
 <asp:Label ID="lblTempContract" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-<asp:Label ID="lblHandBackDate" runat="server" />
+退租日期 <asp:Label ID="lblHandBackDate" runat="server" />
 <asp:ImageButton ID="ibtHandBackOpen" runat="server" AlternateText="退租信息" />
 <asp:Panel ID="pnlHandBack" runat="server" />
-<asp:Label ID="lblRatifyDate" runat="server" />
+批准日期 <asp:Label ID="lblRatifyDate" runat="server" />
 操作员 <asp:DropDownList ID="ddlOperaterID" runat="server" />
 批准内容 <asp:TextBox ID="txtRatifyContain" runat="server" />
 事件说明 <asp:TextBox ID="txtEventDec" runat="server" />

@@ -68,9 +68,9 @@
 <asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:TextBox ID="txtEditType" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
-<asp:Label ID="lblRentBeginDate" runat="server" />
-<asp:Label ID="lblFormalContractDate" runat="server" />
-<asp:Label ID="lblRentEndDate" runat="server" />
+租赁开始日期 <asp:Label ID="lblRentBeginDate" runat="server" />
+正式合同日期 <asp:Label ID="lblFormalContractDate" runat="server" />
+租赁结束日期 <asp:Label ID="lblRentEndDate" runat="server" />
 <asp:ImageButton ID="ibtSaveContract" runat="server" AlternateText="保存合同" />
 <asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 广告位说明 <asp:TextBox ID="txtAdvertisementplaceDec" runat="server" />

@@ -85,12 +85,12 @@
 <asp:ImageButton ID="ibtEditProcess" runat="server" AlternateText="修改进程" />
 <asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步（合同信息）" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
-<asp:Label ID="lblRentBeginDate" runat="server" />
-<asp:Label ID="lblTempContractDate" runat="server" />
-<asp:Label ID="lblFormalContractDate" runat="server" />
-<asp:Label ID="lblFitmentBeginDate" runat="server" />
-<asp:Label ID="lblRentEndDate" runat="server" />
-<asp:Label ID="lblFitmentFinishDate" runat="server" />
+租赁开始日期 <asp:Label ID="lblRentBeginDate" runat="server" />
+临时协议日期 <asp:Label ID="lblTempContractDate" runat="server" />
+正式合同日期 <asp:Label ID="lblFormalContractDate" runat="server" />
+装修开始日期 <asp:Label ID="lblFitmentBeginDate" runat="server" />
+租赁结束日期 <asp:Label ID="lblRentEndDate" runat="server" />
+装修完成日期 <asp:Label ID="lblFitmentFinishDate" runat="server" />
 <asp:DataGrid ID="dgdExpense" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nRentExpenseID" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sExpenseProjectName" /><asp:BoundColumn DataField="sPaymentCycle" /><asp:BoundColumn DataField="dtPaymentDate" /><asp:BoundColumn DataField="dlPaymentValue" /><asp:BoundColumn DataField="sCurrencyType" /><asp:BoundColumn DataField="nExchangeRateType" /><asp:BoundColumn DataField="sRemark" /></Columns></asp:DataGrid>
 <asp:Label ID="Label8" runat="server" />
 <asp:Label ID="Label11" runat="server" />
@@ -100,7 +100,7 @@
 <asp:Label ID="Label15" runat="server" />
 <asp:Label ID="Label16" runat="server" />
 <asp:Label ID="Label18" runat="server" />
-<asp:Label ID="lblPaymentDate" runat="server" />
+付款日期 <asp:Label ID="lblPaymentDate" runat="server" />
 <asp:ImageButton ID="ibtCreateExpense" runat="server" AlternateText="新增费用" />
 <asp:ImageButton ID="ibtModifyExpense" runat="server" AlternateText="修改费用" />
 <asp:ImageButton ID="ibtDelExpense" runat="server" AlternateText="删除费用" />
@@ -136,20 +136,20 @@
 <asp:Label ID="Label20" runat="server" />
 <asp:Label ID="Label21" runat="server" />
 <asp:Label ID="lblTempContract" runat="server" />
-<asp:Label ID="lblRegisterTime" runat="server" />
-<asp:Label ID="lblRegisterTime_com" runat="server" />
+登记日期 <asp:Label ID="lblRegisterTime" runat="server" />
+注册日期 <asp:Label ID="lblRegisterTime_com" runat="server" />
 <asp:ImageButton ID="ibtProcessSave" runat="server" AlternateText="保存进程" />
 <asp:TextBox ID="txtnRentProcessID" style="display:none" runat="server" />
 户口所在地 <asp:DropDownList ID="ddlRegisteredAddress" runat="server" />
 注册地 <asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
 <asp:TextBox ID="txtOldContractID" style="display:none" runat="server" Text="0" />
 <asp:TextBox ID="txtScript" style="display:none" runat="server" />
-租赁开始日期 <asp:TextBox ID="txtRentBeginDate" runat="server" />
-租赁结束日期 <asp:TextBox ID="txtRentEndDate" runat="server" />
-临时协议日期 <asp:TextBox ID="txtTempContractDate" runat="server" />
-装修开始日期 <asp:TextBox ID="txtFitmentBeginDate" runat="server" />
-装修完成日期 <asp:TextBox ID="txtFitmentFinishDate" runat="server" />
-正式合同日期 <asp:TextBox ID="txtFormalContractDate" runat="server" />
+<asp:TextBox ID="txtRentBeginDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtRentEndDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtTempContractDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtFitmentBeginDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtFitmentFinishDate" style="display:none" runat="server" />
+<asp:TextBox ID="txtFormalContractDate" style="display:none" runat="server" />
 </form>
 </body>
 </html>

@@ -22,7 +22,7 @@
 经办人 <asp:DropDownList ID="ddlOperator" DataTextField="sUserName" DataValueField="nUserID" runat="server" />
 联系电话 <asp:TextBox ID="txtFirstPhone" runat="server" />
 客户类型 <asp:DropDownList ID="ddlCustomerType" runat="server" AutoPostBack="true"><asp:ListItem Value="1">个人</asp:ListItem><asp:ListItem Value="2">公司</asp:ListItem></asp:DropDownList>
-<asp:Label ID="lblRegisterTime_com" runat="server" />
+注册日期 <asp:Label ID="lblRegisterTime_com" runat="server" />
 注册地 <asp:DropDownList ID="ddlRegisteredAddress_Com" runat="server" />
 名称拼音 <asp:TextBox ID="txtNameSpell_com" runat="server" />
 法人代表 <asp:TextBox ID="txtIncorporator_com" runat="server" />
@@ -76,7 +76,7 @@
 租赁结束日期 <asp:TextBox ID="txtRentEndDate" runat="server" />
 装修开始日期 <asp:TextBox ID="txtFitmentStartDate" runat="server" />
 装修结束日期 <asp:TextBox ID="txtFitmentEndDate" runat="server" />
-<asp:Label ID="lblRegisterTime" runat="server" />
+登记日期 <asp:Label ID="lblRegisterTime" runat="server" />
 <asp:TextBox ID="txtScript" style="display:none" runat="server" />
 费用项目 <asp:DropDownList ID="ddlExpenseProjectName" runat="server" />
 付款周期 <asp:DropDownList ID="ddlPaymentCycle" runat="server" />

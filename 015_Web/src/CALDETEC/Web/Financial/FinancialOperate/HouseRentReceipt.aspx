@@ -23,7 +23,7 @@
 换房房号 <asp:TextBox ID="txtExchangeHouse" runat="server" />
 <asp:Label ID="lblHistoryStatus" runat="server" />
 收据状态 <asp:TextBox ID="txtHistoryStatus" runat="server" />
-币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
+合同币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Label ID="lblDateTime" runat="server" />
 开具日期 <asp:TextBox ID="txtDateTime" runat="server" />
@@ -82,7 +82,7 @@ POS手续费 <asp:TextBox ID="txtPosFee" runat="server" />
 <asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 租赁费用 <asp:TextBox ID="txtRentExpense" runat="server" />
 <asp:ImageButton ID="ibtCheck" runat="server" AlternateText="校验" />
-前缀 <asp:TextBox ID="txtPrefixCode" runat="server" />
+收据前缀 <asp:TextBox ID="txtPrefixCode" runat="server" />
 </form>
 </body>
 </html>

@@ -48,10 +48,10 @@
 <asp:RangeValidator ID="rvdDateChk1" runat="server" Visible="false" />
 <asp:RangeValidator ID="rvdUseDate" runat="server" Visible="false" />
 <asp:RangeValidator ID="rvdVerifyCancelDate" runat="server" Visible="false" />
-<asp:Label ID="lblVerifyCancelDate" runat="server" />
-<asp:Label ID="lblUseDate" runat="server" />
+核销日期 <asp:Label ID="lblVerifyCancelDate" runat="server" />
+领用日期 <asp:Label ID="lblUseDate" runat="server" />
 位数 <asp:DropDownList ID="ddlDigital" runat="server"><asp:ListItem Value="8">8</asp:ListItem></asp:DropDownList>
-<asp:Label ID="lblPurchaseDate" runat="server" />
+购买日期 <asp:Label ID="lblPurchaseDate" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>
 </body>

@@ -68,7 +68,7 @@ POS手续费 <asp:TextBox ID="txtPosFee" runat="server" />
 <asp:Label ID="lblConvertAmount_L" runat="server" />
 折算金额 <asp:TextBox ID="txtConvertAmount_C" runat="server" />
 本位币金额 <asp:TextBox ID="txtConvertAmount_L" runat="server" />
-币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
+合同币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="作废" />
 <asp:ImageButton ID="ibtModify" runat="server" AlternateText="修改" />
 <asp:Label ID="lblDateTime" runat="server" />
@@ -82,7 +82,7 @@ POS手续费 <asp:TextBox ID="txtPosFee" runat="server" />
 <asp:Label ID="lblLateFeeToPay" runat="server" />
 付款银行 <asp:DropDownList ID="ddlOutBank" runat="server" />
 <asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
-前缀 <asp:TextBox ID="txtPrefixCode" runat="server" />
+收据前缀 <asp:TextBox ID="txtPrefixCode" runat="server" />
 </form>
 </body>
 </html>

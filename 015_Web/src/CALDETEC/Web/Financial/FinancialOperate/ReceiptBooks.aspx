@@ -50,7 +50,7 @@
 <asp:CompareValidator ID="cpvbgn_end" runat="server" ControlToValidate="txtEndCode" ControlToCompare="txtBeginCode" Operator="GreaterThanEqual" Type="Double" ErrorMessage="结束编号不能小于开始编号！" />
 <asp:TextBox ID="txtUseCompanyID1" style="display:none" runat="server" />
 <asp:TextBox ID="txtUseProjectID1" style="display:none" runat="server" />
-前缀 <asp:TextBox ID="txtPrefixCode" runat="server" />
+收据前缀 <asp:TextBox ID="txtPrefixCode" runat="server" />
 备注 <asp:TextBox ID="txtRemark" runat="server" />
 </form>
 </body>

@@ -18,7 +18,7 @@
 换房房号 <asp:TextBox ID="txtExchangeHouse" runat="server" />
 <asp:Label ID="lblHistoryStatus" runat="server" />
 收据状态 <asp:TextBox ID="txtHistoryStatus" runat="server" />
-币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
+合同币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
 <asp:Label ID="lblTitle" runat="server" />
 <asp:Label ID="lblDateTime" runat="server" />
 开具日期 <asp:TextBox ID="txtDateTime" runat="server" />

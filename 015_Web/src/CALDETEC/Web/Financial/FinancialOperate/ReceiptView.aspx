@@ -67,7 +67,7 @@ POS手续费 <asp:TextBox ID="txtPosFee" runat="server" />
 <asp:Label ID="lblConvertAmount_L" runat="server" />
 折算金额 <asp:TextBox ID="txtConvertAmount_C" runat="server" />
 <asp:Label ID="lblConvertAmount_C" runat="server" />
-币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
+合同币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
 <asp:ImageButton ID="ibtModify" runat="server" AlternateText="修改" />
 </form>
 </body>

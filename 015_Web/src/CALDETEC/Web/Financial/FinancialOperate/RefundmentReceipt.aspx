@@ -59,7 +59,7 @@
 <asp:Label ID="lblConvertAmount_L" runat="server" />
 折算金额 <asp:TextBox ID="txtConvertAmount_C" runat="server" />
 本位币金额 <asp:TextBox ID="txtConvertAmount_L" runat="server" />
-币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
+合同币种 <asp:TextBox ID="txtsCurrencySystem" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="作废" />
 <asp:Label ID="lblDateTime" runat="server" />
 开具日期 <asp:TextBox ID="txtDateTime" runat="server" />
