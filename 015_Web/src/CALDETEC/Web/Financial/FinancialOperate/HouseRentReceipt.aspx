@@ -80,7 +80,7 @@ POS手续费 <asp:TextBox ID="txtPosFee" runat="server" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="作废" />
 <asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />
 <asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
-租赁费用 <asp:TextBox ID="txtRentExpense" runat="server" />
+费用项目 <asp:TextBox ID="txtRentExpense" runat="server" />
 <asp:ImageButton ID="ibtCheck" runat="server" AlternateText="校验" />
 收据前缀 <asp:TextBox ID="txtPrefixCode" runat="server" />
 </form>

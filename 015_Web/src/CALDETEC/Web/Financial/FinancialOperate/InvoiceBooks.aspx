@@ -17,8 +17,8 @@
 <asp:Label ID="Label12" runat="server" />
 <asp:Label ID="Label14" runat="server" />
 <asp:TextBox ID="txtUserID" style="display:none" runat="server" />
-核销 <asp:CheckBox ID="chkVerifyCancel" runat="server" />
-是否核销 <asp:CheckBox ID="chkisCheck" runat="server" />
+已核销 <asp:CheckBox ID="chkVerifyCancel" runat="server" />
+已审核 <asp:CheckBox ID="chkisCheck" runat="server" />
 <asp:Label ID="Label2" runat="server" />
 本号 <asp:TextBox ID="txtBookCode" runat="server" />
 结束编号 <asp:TextBox ID="txtEndCode" runat="server" />

@@ -17,7 +17,7 @@
 <asp:ImageButton ID="imgCancel" runat="server" AlternateText="取消" />
 <asp:ImageButton ID="igbOK" runat="server" AlternateText="确定" />
 银行 <asp:DropDownList ID="ddlBankID" runat="server" />
-日期 <asp:TextBox ID="txtDate" runat="server" />
+经办日期 <asp:TextBox ID="txtDate" runat="server" />
 单据号 <asp:TextBox ID="txtBillNO" runat="server" />
 经办人 <asp:TextBox ID="txtUserID" runat="server" />
 <asp:ImageButton ID="igbQuery" runat="server" AlternateText="查询" />

@@ -30,12 +30,12 @@
 结束编号 <asp:TextBox ID="txtEndCode" runat="server" />
 <asp:Label ID="Label14" runat="server" />
 核销日期 <asp:TextBox ID="txtVerifyCancelDate" runat="server" />
-是否核销 <asp:CheckBox ID="chkIsCheck" runat="server" AutoPostBack="true" />
+已审核 <asp:CheckBox ID="chkIsCheck" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label10" runat="server" />
 <div id="Div2" runat="server"></div>
 <div id="Div1" runat="server"></div>
 <asp:TextBox ID="txtReceiptBookID" style="display:none" runat="server" />
-核销 <asp:CheckBox ID="chkVerifyCancel" runat="server" />
+已核销 <asp:CheckBox ID="chkVerifyCancel" runat="server" />
 <asp:RequiredFieldValidator ID="rfvBookCode" runat="server" ControlToValidate="txtBookCode" />
 <asp:ValidationSummary ID="vdsReceiptBooks" runat="server" />
 <asp:RangeValidator ID="rgvPurchaseDate" runat="server" ControlToValidate="txtPurchaseDate" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="购买日期不是有效的日期！" />
