@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -27,16 +28,23 @@ namespace CALDETEC.Tests
 			Assert.StartsWith("SalesReport/ReportSale_Select.aspx", Opens(b, "销售报表"));
 			string balance = Opens(b, "房款结算单");
 			Assert.StartsWith("SalesReport/ReportBalance.aspx", balance);
-			Assert.DoesNotContain("alt=\"ReportBalance\"", b.Html);
+			string menus = b.Html;
 
 			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/CustomerReportMain.aspx");
+			menus += b.Html;
 			string sign = Opens(b, "签约明细表");
 			Assert.StartsWith("CustomerReport/SignReport.aspx", sign);
 			Assert.StartsWith("CustomerReport/AreaMarginsItemReport.aspx", Opens(b, "面积补差明细表"));
 			b.Get("CALDETEC/Web/StatisticReport/FinaancesReport/FinanceReportMain.aspx");
+			menus += b.Html;
 			Assert.StartsWith("FinaancesReport/RptOweStatistic.aspx", Opens(b, "不合理欠款列表"));
 			b.Get("CALDETEC/Web/StatisticReport/CompanyReport/CompanyReportMain.aspx");
+			menus += b.Html;
 			Assert.StartsWith("CompanyReport/CompanyMonthReport.aspx", Opens(b, "分公司月报"));
+
+			// no report link of the four menus reads a page's file name
+			Assert.Empty(Regex.Matches(menus, "ShowUrl=\\.\\./StatisticReport/[^\"]*\"><img [^>]*alt=\"([^\"]*)\"").Cast<Match>()
+				.Select(m => m.Groups[1].Value).Where(alt => Regex.IsMatch(alt, "^[A-Za-z0-9_]+$")));
 
 			// two of them open and show that title
 			b.Get("CALDETEC/Web/StatisticReport/" + balance);
