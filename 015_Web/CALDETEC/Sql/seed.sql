@@ -841,7 +841,7 @@ GO
 -- FinanceReportMain, 分公司报表 CompanyReportMain) lists the reports of its group, by nID, under the title the report's code
 -- gives it (its title label, the title it exports, the title of the *_Data page a *_Select page opens, or the name its code
 -- comments give it), without the project, period or level the page puts in front of it or into it; a page whose code names
--- no title keeps its page's name. A report is a page of the group's folder that no other page opens (the *_Select pages
+-- no title reads what the page shows (its columns, the figures it queries). A report is a page of the group's folder that no other page opens (the *_Select pages
 -- open their *_Data pages).
 INSERT INTO SystemReport (nID, sReportName, sPageURL, sGroupName) VALUES
 	(1, N'回款统计表', N'SalesReport/BankStatistic_Select.aspx', N'销售报表'),
