@@ -9,16 +9,16 @@
 区域 <asp:DropDownList ID="ddlRegion" runat="server" AutoPostBack="true" />
 楼栋 <asp:DropDownList ID="ddlBuildings" runat="server" />
 间隔符 <asp:DropDownList ID="ddlIntervalChar" runat="server"><asp:ListItem Value="">无</asp:ListItem><asp:ListItem Value="-">-</asp:ListItem><asp:ListItem Value="_">_</asp:ListItem></asp:DropDownList>
-<asp:RadioButton ID="rbtUnitChar" runat="server" AutoPostBack="true" />
+字符型单元号 <asp:RadioButton ID="rbtUnitChar" runat="server" AutoPostBack="true" />
 单元号格式 <asp:TextBox ID="txtUnitCodeStr" runat="server" />
-<asp:RadioButton ID="rbtUnitInt" runat="server" AutoPostBack="true" />
+数字型单元号 <asp:RadioButton ID="rbtUnitInt" runat="server" AutoPostBack="true" />
 开始单元号 <asp:TextBox ID="txtUnitNumBegin" runat="server" />
 结束单元号 <asp:TextBox ID="txtUnitNumEnd" runat="server" />
 开始楼层 <asp:TextBox ID="txtFloorNumBegin" runat="server" />
 结束楼层 <asp:TextBox ID="txtFloorNumEnd" runat="server" />
-<asp:RadioButton ID="rbtHouseNoChar" runat="server" AutoPostBack="true" />
+字符型房间号 <asp:RadioButton ID="rbtHouseNoChar" runat="server" AutoPostBack="true" />
 房号格式 <asp:TextBox ID="txtHouseCodeStr" runat="server" />
-<asp:RadioButton ID="rbtHouseNoInt" runat="server" AutoPostBack="true" />
+数字型房间号 <asp:RadioButton ID="rbtHouseNoInt" runat="server" AutoPostBack="true" />
 开始房号 <asp:TextBox ID="txtHouseNumBegin" runat="server" />
 结束房号 <asp:TextBox ID="txtHouseNumEnd" runat="server" />
 <asp:CompareValidator ID="cpvUnit" runat="server" ControlToValidate="txtUnitNumEnd" ControlToCompare="txtUnitNumBegin" Operator="GreaterThanEqual" Type="Integer" ErrorMessage="结束单元号不能小于开始单元号！" />

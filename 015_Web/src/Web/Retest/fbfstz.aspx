@@ -30,7 +30,7 @@
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 面试时间 <asp:TextBox ID="txtsj" runat="server" />
 面试地点 <asp:TextBox ID="txtdd" runat="server" />
-<FTB:FreeTextBox ID="txtContext" runat="server" />
+复试通知说明 <FTB:FreeTextBox ID="txtContext" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 出生日期 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />

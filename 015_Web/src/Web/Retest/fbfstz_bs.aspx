@@ -33,8 +33,8 @@
 <asp:LinkButton ID="btntj" runat="server" Text="提交" />
 <asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <asp:Button ID="btnUrl" runat="server" Text="院系情况" />
-<FTB:FreeTextBox ID="txtFstz" runat="server" />
-<FTB:FreeTextBox ID="txtfsxz" runat="server" />
+复试通知 <FTB:FreeTextBox ID="txtFstz" runat="server" />
+复试须知 <FTB:FreeTextBox ID="txtfsxz" runat="server" />
 出生日期 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 </form>
 </body>
