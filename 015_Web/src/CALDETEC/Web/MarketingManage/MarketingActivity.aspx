@@ -9,9 +9,9 @@
 <asp:DataGrid ID="dgdMarketingActivity" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nMarkingActivityID" /><asp:BoundColumn DataField="sMarkingActivityTopic" /><asp:BoundColumn DataField="dtBeginDate" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
 <div id="Div1" runat="server"></div>
 <uc1:UCMArkrtingActivity ID="myUCMarkrtingActivity" runat="server" />
-<asp:RadioButton ID="rbtCompany" runat="server" AutoPostBack="true" />
+公司的营销活动 <asp:RadioButton ID="rbtCompany" runat="server" AutoPostBack="true" />
 公司 <asp:DropDownList ID="ddlCompany" runat="server" />
-<asp:RadioButton ID="rbtProject" runat="server" AutoPostBack="true" />
+项目的营销活动 <asp:RadioButton ID="rbtProject" runat="server" AutoPostBack="true" />
 项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:TextBox ID="txtnEntityID" style="display:none" runat="server" />
 <asp:TextBox ID="txtnEntityType" style="display:none" runat="server" />

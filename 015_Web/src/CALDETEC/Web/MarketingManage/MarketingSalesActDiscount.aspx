@@ -47,8 +47,8 @@
 <asp:Label ID="Label3" runat="server" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-<asp:RadioButton ID="rbUse" runat="server" />
-<asp:RadioButton ID="rbNo" runat="server" />
+启用 <asp:RadioButton ID="rbUse" runat="server" />
+不启用 <asp:RadioButton ID="rbNo" runat="server" />
 <asp:Label ID="Label5" runat="server" />
 销售活动 <asp:DropDownList ID="ddlSalesAct" DataValueField="nMarkingActivityID" DataTextField="sMarkingActivityTopic" runat="server" />
 标题 <asp:TextBox ID="txtTitle" runat="server" />

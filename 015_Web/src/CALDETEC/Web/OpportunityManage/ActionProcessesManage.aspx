@@ -18,18 +18,18 @@
 <asp:ImageButton ID="ibtMantance" runat="server" AlternateText="维护客户" />
 <asp:ImageButton ID="ibtConfirm" runat="server" AlternateText="确定" />
 <asp:Label ID="Label1" runat="server" />
-<asp:RadioButton ID="rbtContinue" GroupName="Finish" runat="server" />
-<asp:RadioButton ID="rbtFinished" GroupName="Finish" runat="server" />
+继续执行 <asp:RadioButton ID="rbtContinue" GroupName="Finish" runat="server" />
+已完成 <asp:RadioButton ID="rbtFinished" GroupName="Finish" runat="server" />
 <asp:ValidationSummary ID="ValidationSummary1" runat="server" />
 <asp:RegularExpressionValidator ID="revSubrate" runat="server" ControlToValidate="txtdlSubjectiveRate" ValidationExpression="\d+(\.\d+)?" ErrorMessage="主观概率必须是数字！" />
 <asp:Label ID="lblSuceed" runat="server" />
-<asp:RadioButton ID="rbSucno" GroupName="Succeed" runat="server" />
-<asp:RadioButton ID="rbSuced" GroupName="Succeed" runat="server" />
+联系未成功 <asp:RadioButton ID="rbSucno" GroupName="Succeed" runat="server" />
+联系成功 <asp:RadioButton ID="rbSuced" GroupName="Succeed" runat="server" />
 <asp:Button ID="Button1" runat="server" Text="刷新" />
 <asp:HyperLink ID="lbtReturn" runat="server" Text="返回" />
 <asp:Label ID="Label2" runat="server" />
-<asp:RadioButton ID="rbtprsno" GroupName="Press" runat="server" />
-<asp:RadioButton ID="rbtprssuc" GroupName="Press" runat="server" />
+推进未成功 <asp:RadioButton ID="rbtprsno" GroupName="Press" runat="server" />
+推进成功 <asp:RadioButton ID="rbtprssuc" GroupName="Press" runat="server" />
 <asp:TextBox ID="txtnActionProcessID" style="display:none" runat="server" />
 <asp:TextBox ID="txtCurProjectID" style="display:none" runat="server" />
 <asp:TextBox ID="txtO2CID" style="display:none" runat="server" />

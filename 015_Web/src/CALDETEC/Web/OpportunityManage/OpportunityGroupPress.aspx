@@ -24,14 +24,14 @@
 <asp:Label ID="lblsFeedbackMind" runat="server" />
 反馈意见 <asp:TextBox ID="txtsFeedbackMind" runat="server" />
 <asp:Label ID="lblSuceed" runat="server" />
-<asp:RadioButton ID="rbSucno" GroupName="Succeed" runat="server" />
-<asp:RadioButton ID="rbSuced" GroupName="Succeed" runat="server" />
+联系未成功 <asp:RadioButton ID="rbSucno" GroupName="Succeed" runat="server" />
+联系成功 <asp:RadioButton ID="rbSuced" GroupName="Succeed" runat="server" />
 <asp:Label ID="Label1" runat="server" />
-<asp:RadioButton ID="rbtContinue" GroupName="Finish" runat="server" />
-<asp:RadioButton ID="rbtFinished" GroupName="Finish" runat="server" />
+继续执行 <asp:RadioButton ID="rbtContinue" GroupName="Finish" runat="server" />
+已完成 <asp:RadioButton ID="rbtFinished" GroupName="Finish" runat="server" />
 <asp:Label ID="Label2" runat="server" />
-<asp:RadioButton ID="rbtprsno" GroupName="Press" runat="server" />
-<asp:RadioButton ID="rbtprssuc" GroupName="Press" runat="server" />
+推进未成功 <asp:RadioButton ID="rbtprsno" GroupName="Press" runat="server" />
+推进成功 <asp:RadioButton ID="rbtprssuc" GroupName="Press" runat="server" />
 <asp:ImageButton ID="ibtConfirm" runat="server" AlternateText="确定" />
 <asp:Panel ID="pnlGroupCust" runat="server" />
 <asp:Label ID="Label4" runat="server" />

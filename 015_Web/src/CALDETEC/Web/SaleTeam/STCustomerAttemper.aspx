@@ -17,8 +17,8 @@
 <asp:ImageButton ID="ibtMarster" runat="server" AlternateText="主管首选" />
 <asp:ImageButton ID="ibtShare" runat="server" AlternateText="共享" />
 <asp:ImageButton ID="ibtAttemper" runat="server" AlternateText="协作" />
-<asp:RadioButton ID="rb1" GroupName="Status" Checked="true" runat="server" />
-<asp:RadioButton ID="rb2" GroupName="Status" runat="server" />
+有效客户 <asp:RadioButton ID="rb1" GroupName="Status" Checked="true" runat="server" />
+无效客户 <asp:RadioButton ID="rb2" GroupName="Status" runat="server" />
 客户 <asp:ListBox ID="lstCust" runat="server" />
 <asp:Label ID="lblListCustomer1" runat="server" />
 <asp:Label ID="lblListTotalCustomer" runat="server" />

@@ -1,11 +1,11 @@
 <%@ Control Language="C#" AutoEventWireup="false" Inherits="CALDETEC.Web.ProjectSetting.PaymentTemplate.UCPaymentTemplateAnjie" %>
 银行 <asp:DropDownList ID="ddlBank" runat="server" />
-<asp:RadioButton ID="rbtFirstPeriodRatio" runat="server" AutoPostBack="true" />
+按首期比例 <asp:RadioButton ID="rbtFirstPeriodRatio" runat="server" AutoPostBack="true" />
 首期比例 <asp:DropDownList ID="ddlFirstPeriodRatio" runat="server" />
-<asp:RadioButton ID="rbtFirstPeriodMoney" runat="server" AutoPostBack="true" />
+按首期金额 <asp:RadioButton ID="rbtFirstPeriodMoney" runat="server" AutoPostBack="true" />
 首期金额 <asp:TextBox ID="txtdlFirstPeriodMoney" runat="server" />
-<asp:RadioButton ID="rbtYear" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rbtPeriod" runat="server" AutoPostBack="true" />
+按年限 <asp:RadioButton ID="rbtYear" runat="server" AutoPostBack="true" />
+按期数 <asp:RadioButton ID="rbtPeriod" runat="server" AutoPostBack="true" />
 银行按揭成数 <asp:DropDownList ID="ddlBankTakeRatio" runat="server" />
 银行按揭期数 <asp:DropDownList ID="ddlPeriod" runat="server" />
 银行按揭月利率 <asp:TextBox ID="txtdlBankTakeMonthInterestRate" runat="server" />
