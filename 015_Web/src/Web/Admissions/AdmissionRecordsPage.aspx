@@ -15,8 +15,8 @@
 院系 <asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
 年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 考生编号 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
-<asp:RadioButton ID="DeliveredRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="UndeliveredRadio" runat="server" AutoPostBack="true" />
+已送达 <asp:RadioButton ID="DeliveredRadio" runat="server" AutoPostBack="true" />
+未送达 <asp:RadioButton ID="UndeliveredRadio" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

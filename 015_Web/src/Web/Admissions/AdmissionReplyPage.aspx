@@ -9,8 +9,8 @@
 <asp:DataGrid ID="dgData" runat="server" />
 <input type="image" id="Image1" runat="server" alt="回复" />
 院系回复 <asp:TextBox ID="CollegeReplyTextBox" runat="server" />
-<asp:RadioButton ID="YesRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="NoRadio" runat="server" AutoPostBack="true" />
+已审核 <asp:RadioButton ID="YesRadio" runat="server" AutoPostBack="true" />
+未审核 <asp:RadioButton ID="NoRadio" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

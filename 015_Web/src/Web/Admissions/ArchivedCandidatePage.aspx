@@ -15,8 +15,8 @@
 院系 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 考生编号 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
-<asp:RadioButton ID="ArchivedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="UnarchivedRadio" runat="server" AutoPostBack="true" />
+档案已送达 <asp:RadioButton ID="ArchivedRadio" runat="server" AutoPostBack="true" />
+档案未送达 <asp:RadioButton ID="UnarchivedRadio" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -55,8 +55,8 @@
 <asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 录取类别 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" AutoPostBack="true"><asp:ListItem Value="0">全部</asp:ListItem><asp:ListItem Value="1">非定向(推免)</asp:ListItem><asp:ListItem Value="2">非定向(统考)</asp:ListItem><asp:ListItem Value="3">定向委培</asp:ListItem></asp:DropDownList>
 <input type="image" id="Image3" runat="server" alt="查询" />
-<asp:RadioButton ID="QualifiedRadio" runat="server" AutoPostBack="true" GroupName="zsjg" />
-<asp:RadioButton ID="UnqualifiedRadio" runat="server" AutoPostBack="true" GroupName="zsjg" />
+政审合格 <asp:RadioButton ID="QualifiedRadio" runat="server" AutoPostBack="true" GroupName="zsjg" />
+政审不合格 <asp:RadioButton ID="UnqualifiedRadio" runat="server" AutoPostBack="true" GroupName="zsjg" />
 考生编号 <asp:TextBox ID="ExamNumberText" runat="server" />
 </form>
 </body>

@@ -20,8 +20,8 @@
 录取类别 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
 开始日期 <igtxt:WebDateTimeEdit ID="ExamStartDate" runat="server" />
 结束日期 <igtxt:WebDateTimeEdit ID="ExamEndDate" runat="server" />
-<asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="UnconfirmedRadio" runat="server" AutoPostBack="true" />
+已复核 <asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
+未复核 <asp:RadioButton ID="UnconfirmedRadio" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -13,9 +13,9 @@
 考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 院系 <asp:DropDownList ID="DepartmentDropDown" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="NotRecheckedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="RecheckedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdoysh" runat="server" AutoPostBack="true" />
+未复核 <asp:RadioButton ID="NotRecheckedRadio" runat="server" AutoPostBack="true" />
+复核通过 <asp:RadioButton ID="RecheckedRadio" runat="server" AutoPostBack="true" />
+已退回 <asp:RadioButton ID="rdoysh" runat="server" AutoPostBack="true" />
 年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 转入年度 <asp:DropDownList ID="TargetYearDropDown" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />

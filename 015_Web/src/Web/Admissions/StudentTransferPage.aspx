@@ -54,8 +54,8 @@
 <asp:Label ID="lbljlzs" runat="server" />
 全选 <input type="checkbox" id="SelAll" runat="server" />
 <uc1:SearchNd ID="SearchNd2" runat="server" />
-<asp:RadioButton ID="NotAdmittedRadio" runat="server" GroupName="zrbj" />
-<asp:RadioButton ID="rdok" runat="server" GroupName="zrbj" />
+未转入学籍 <asp:RadioButton ID="NotAdmittedRadio" runat="server" GroupName="zrbj" />
+已转入学籍 <asp:RadioButton ID="rdok" runat="server" GroupName="zrbj" />
 入学日期 <igtxt:WebDateTimeEdit ID="txtrxrq" runat="server" />
 </form>
 </body>

@@ -13,9 +13,9 @@
 考试方式 <asp:DropDownList ID="drpksfs" runat="server" />
 专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdoysh" runat="server" AutoPostBack="true" />
+已审核 <asp:RadioButton ID="rdoysh" runat="server" AutoPostBack="true" />
 考生编号 <asp:TextBox ID="txtksbh" runat="server" />
-<asp:RadioButton ID="rdowsh" runat="server" />
+未审核 <asp:RadioButton ID="rdowsh" runat="server" />
 </form>
 </body>
 </html>

@@ -14,8 +14,8 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 年度 <asp:DropDownList ID="DispatchYearDropDown" runat="server" AutoPostBack="true" />
 录取类别 <asp:DropDownList ID="EnrollCategoryDropDown" runat="server" />
-<asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="UnconfirmedRadio" runat="server" AutoPostBack="true" />
+确定调档 <asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
+不需调档 <asp:RadioButton ID="UnconfirmedRadio" runat="server" AutoPostBack="true" />
 录取类别 <asp:CheckBoxList ID="EnrollCategoryList" runat="server" />
 <input type="image" id="Image1" runat="server" alt="生成调档名单" />
 <asp:Button ID="Button1" runat="server" Text="追加" />

@@ -20,8 +20,8 @@
 录取类别 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
 开始日期 <igtxt:WebDateTimeEdit ID="ExamStartDateBox" runat="server" />
 结束日期 <igtxt:WebDateTimeEdit ID="ExamEndDateBox" runat="server" />
-<asp:RadioButton ID="ReportedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="UnreportedRadio" runat="server" AutoPostBack="true" />
+已复核 <asp:RadioButton ID="ReportedRadio" runat="server" AutoPostBack="true" />
+未复核 <asp:RadioButton ID="UnreportedRadio" runat="server" AutoPostBack="true" />
 </form>
 </body>
 </html>

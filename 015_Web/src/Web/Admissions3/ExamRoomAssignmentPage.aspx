@@ -13,8 +13,8 @@
 <asp:Button ID="btnRemoveAssign" runat="server" Text="取消分配" />
 <asp:DataGrid ID="roomGrid" runat="server" />
 <asp:Label ID="roomCountLabel" runat="server" />
-<asp:RadioButton ID="rdowp" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdoyp" runat="server" AutoPostBack="true" />
+未分配考场 <asp:RadioButton ID="rdowp" runat="server" AutoPostBack="true" />
+已分配考场 <asp:RadioButton ID="rdoyp" runat="server" AutoPostBack="true" />
 考场地址 <asp:TextBox ID="txtSearchRoom" runat="server" />
 <asp:LinkButton ID="Linkbutton4" runat="server" Text="查询教室" />
 <table id="tblRoomInfo" runat="server"></table>
