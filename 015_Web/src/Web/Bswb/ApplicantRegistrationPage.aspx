@@ -62,8 +62,8 @@
 <asp:Label ID="PendingCountLabel" runat="server" />
 <asp:Label ID="PaidCountLabel" runat="server" />
 <asp:DataGrid ID="dgDataXd" runat="server" />
-<asp:RadioButton ID="FeeUnpaidRadio" runat="server" GroupName="bmf" AutoPostBack="true" />
-<asp:RadioButton ID="FeePaidRadio" runat="server" GroupName="bmf" AutoPostBack="true" />
+报名费未收到 <asp:RadioButton ID="FeeUnpaidRadio" runat="server" GroupName="bmf" AutoPostBack="true" />
+报名费已收到 <asp:RadioButton ID="FeePaidRadio" runat="server" GroupName="bmf" AutoPostBack="true" />
 出生日期 <igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
 </form>
 </body>

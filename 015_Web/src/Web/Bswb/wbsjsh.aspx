@@ -43,23 +43,23 @@
 考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 申请编号或姓名 <asp:TextBox ID="SearchTextBox" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-<asp:RadioButton ID="SubmittedRadio" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="NotSubmittedRadio" runat="server" AutoPostBack="true" />
+已提交 <asp:RadioButton ID="SubmittedRadio" runat="server" AutoPostBack="true" />
+未提交 <asp:RadioButton ID="NotSubmittedRadio" runat="server" AutoPostBack="true" />
 <asp:RadioButton ID="Radiobutton1" runat="server" />
 <asp:RadioButton ID="Radiobutton2" runat="server" />
 <asp:RadioButton ID="Radiobutton3" runat="server" />
 报考博导 <asp:DropDownList ID="SupervisorDropDown" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdoshtg" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdoclsd" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="FeeReceivedRadio" runat="server" AutoPostBack="true" />
+审核通过 <asp:RadioButton ID="rdoshtg" runat="server" AutoPostBack="true" />
+材料收到 <asp:RadioButton ID="rdoclsd" runat="server" AutoPostBack="true" />
+报名费收到 <asp:RadioButton ID="FeeReceivedRadio" runat="server" AutoPostBack="true" />
 <asp:Button ID="ApproveButton" runat="server" Text="审核通过" />
 <asp:Button ID="CloseButton" runat="server" Text="材料收到" />
 <asp:Button ID="IncompleteButton" runat="server" Text="信息有误" />
-<asp:RadioButton ID="IncompleteCheckBox" runat="server" AutoPostBack="true" />
+信息有误 <asp:RadioButton ID="IncompleteCheckBox" runat="server" AutoPostBack="true" />
 审核状态 <asp:DropDownList ID="drpList" runat="server" />
 <asp:Panel ID="ResultPanel" runat="server" />
 <asp:Button ID="Button1" runat="server" Text="报名费收到" />
-<asp:RadioButton ID="AllRadio" runat="server" AutoPostBack="true" />
+材料和报名费都收到 <asp:RadioButton ID="AllRadio" runat="server" AutoPostBack="true" />
 <asp:Button ID="Button2" runat="server" Text="转入" />
 </form>
 </body>

@@ -47,8 +47,8 @@
 <asp:TextBox ID="TextBox1" style="display:none" runat="server" />
 <asp:TextBox ID="Textbox2" style="display:none" runat="server" />
 <asp:TextBox ID="Textbox3" style="display:none" runat="server" />
-<asp:RadioButton ID="rdowx" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="OwnSchoolRadio" runat="server" AutoPostBack="true" />
+外校 <asp:RadioButton ID="rdowx" runat="server" AutoPostBack="true" />
+本校 <asp:RadioButton ID="OwnSchoolRadio" runat="server" AutoPostBack="true" />
 年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 </form>
 </body>

@@ -34,8 +34,8 @@
 <asp:RadioButton ID="rdo2" runat="server" />
 推免生 <asp:CheckBox ID="chksftms" runat="server" />
 考试方式 <asp:DropDownList ID="drpksfs" runat="server" />
-<asp:RadioButton ID="rdows" runat="server" />
-<asp:RadioButton ID="rdoys" runat="server" />
+未审核 <asp:RadioButton ID="rdows" runat="server" />
+已审核 <asp:RadioButton ID="rdoys" runat="server" />
 申请编号或姓名 <asp:TextBox ID="txtksbh" runat="server" />
 <input type="image" id="Image5" runat="server" alt="撤消" />
 <input type="image" id="Image4" runat="server" alt="审核不合格" />

@@ -7,8 +7,8 @@
 <form runat="server" enctype="multipart/form-data">
 <asp:LinkButton ID="cmdAdd" runat="server" Text="保存" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:RadioButton ID="ShowOnRadio" runat="server" />
-<asp:RadioButton ID="ShowOffRadio" runat="server" />
+允许查看 <asp:RadioButton ID="ShowOnRadio" runat="server" />
+不允许查看 <asp:RadioButton ID="ShowOffRadio" runat="server" />
 申请说明 <FTB:FreeTextBox ID="txtContext" runat="server" />
 申请开始日期 <igtxt:WebDateTimeEdit ID="ApplyStartDateBox" runat="server" />
 申请截止日期 <igtxt:WebDateTimeEdit ID="ApplyEndDateBox" runat="server" />

@@ -48,8 +48,8 @@
 <asp:LinkButton ID="btntj" runat="server" Text="提交" />
 <asp:TextBox ID="Textbox2" style="display:none" runat="server" />
 <asp:TextBox ID="Textbox3" style="display:none" runat="server" />
-<asp:RadioButton ID="rdowx" runat="server" AutoPostBack="true" />
-<asp:RadioButton ID="rdobx" runat="server" AutoPostBack="true" />
+外校 <asp:RadioButton ID="rdowx" runat="server" AutoPostBack="true" />
+本校 <asp:RadioButton ID="rdobx" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <table><tr id="jccs" runat="server"></tr></table>
 导入年度 <asp:DropDownList ID="drpnd1" runat="server" />
