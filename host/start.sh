@@ -52,7 +52,6 @@ if ! listening 1433; then
         load fire2 $w/Community/Sql/fire2.sql
         load Shop $w/Community/Sql/Shop.sql
         load QYXX $w/Community/Sql/QYXX.sql
-        load QYXX_ip26 $w/Community/Sql/QYXX.sql
     fi
 fi
 
