@@ -132,6 +132,12 @@ create table GGBM (                          -- the code lists the pages read (B
     BMMC nvarchar(200) not null,
     BMLX nvarchar(50) not null
 );
+-- The codes of the companies the registry's stand-in gives (ApplyEdit shows each code's name): the trade (GB/T 4754),
+-- the economic kind (GB/T 12402), the country (GB/T 2659) and the currency (GB/T 12406).
+insert into GGBM(BM, BMMC, BMLX) values ('I65', N'软件和信息技术服务业', 'HYLXBM');
+insert into GGBM(BM, BMMC, BMLX) values ('150', N'有限责任公司', 'QYLXBM');
+insert into GGBM(BM, BMMC, BMLX) values ('156', N'中国', 'GJBM');
+insert into GGBM(BM, BMMC, BMLX) values ('156', N'人民币', 'HBBM');
 go
 
 -- ApplyPrint's columns: a text with a space after each character (the boxes of the printed form) and,

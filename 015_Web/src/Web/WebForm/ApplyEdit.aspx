@@ -76,7 +76,7 @@ function closeLeft() {
 <asp:Button ID="btnEditPrint" runat="server" Text="修改并打印" />
 <asp:Button ID="Button1" runat="server" Text="打印" />
 申请项目 <asp:CheckBoxList ID="rblApply_Project" runat="server"><asp:ListItem Value="BF">BF</asp:ListItem><asp:ListItem Value="BG">BG</asp:ListItem><asp:ListItem Value="HZ">HZ</asp:ListItem><asp:ListItem Value="IC">IC</asp:ListItem><asp:ListItem Value="NO">NO</asp:ListItem><asp:ListItem Value="QZ">QZ</asp:ListItem><asp:ListItem Value="XSB">XSB</asp:ListItem><asp:ListItem Value="YES">YES</asp:ListItem><asp:ListItem Value="YZ">YZ</asp:ListItem></asp:CheckBoxList>
-批准单位 <asp:DropDownList ID="DDownListConfirm_Unit_Name" runat="server" />
+批准单位 <asp:DropDownList ID="DDownListConfirm_Unit_Name" runat="server"><asp:ListItem Value="工商行政管理局">工商行政管理局</asp:ListItem></asp:DropDownList>
 <asp:Button ID="btnExport" runat="server" Text="导出" />
 <asp:Button ID="btnAdd" runat="server" Text="保存" />
 </form>
