@@ -37,7 +37,7 @@ window.onload = function () { albums(0); comments(0); };
 <div class="rank"><%= rankHtml %></div>
 </form>
 <div id="comments"></div>
-<textarea id="content"></textarea><%= secret1 %><button onclick="comment();">留言</button>
+评论 <textarea id="content"></textarea><%= secret1 %><button onclick="comment();">留言</button>
 <p><a href="frame_gift.aspx?fid=<%= fid %>">送礼</a> <a href="FrameShare.aspx?id=<%= fid %>">分享</a></p>
 </body>
 </html>

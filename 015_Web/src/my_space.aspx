@@ -37,7 +37,7 @@ function actGift(fid) { location.href = 'frame_gift.aspx?fid=' + fid; }
 <% if (CanAdmin && albumId > 0) { %>
 <form method="post" action="uploadify.aspx" enctype="multipart/form-data">
 <input type="hidden" name="mid" value="<%= member_id %>" /><input type="hidden" name="aid" value="<%= albumId %>" />
-<input type="file" name="Filedata" /><input type="submit" value="上传" />
+照片 <input type="file" name="Filedata" /><input type="submit" value="上传" />
 </form>
 <% } %>
 </body>

@@ -6,7 +6,7 @@
 <asp:Label ID="HospitalIDName" runat="server" />
 <asp:Label ID="Versions" runat="server" />
 <input type="hidden" id="hidHospitalCount" runat="server" />
-医院 <select name="drpHospitalID"></select>
+所属医院 <select name="drpHospitalID"></select>
 用户名 <input type="text" name="ID" />
 密码 <input type="password" name="pass" />
 科室 <select name="ddl_Dept"></select>

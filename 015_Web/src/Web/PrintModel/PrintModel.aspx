@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <uc1:TitleTool ID="TitleTool1" runat="server" />
-<select name="FeeType"><%= strFeeType %></select>
+费别 <select name="FeeType"><%= strFeeType %></select>
 </form>
 </body>
 </html>

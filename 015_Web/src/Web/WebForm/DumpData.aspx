@@ -15,7 +15,7 @@ function checkIsNull() {
 <form runat="server" enctype="multipart/form-data">
 <asp:Literal ID="LScript" runat="server" />
 <asp:Label ID="lblErr" runat="server" />
-<input type="file" name="dataFile" />
+数据文件 <input type="file" name="dataFile" />
 <asp:Button ID="btnDump" runat="server" Text="导入" />
 </form>
 </body>
