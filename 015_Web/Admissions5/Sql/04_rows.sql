@@ -245,6 +245,14 @@ INSERT INTO dm_lqlb (lqlbm, lqlbmc) VALUES ('24', N'自筹');
 -- The proposed admission's state (AdmissionListPage2: 1 yes, 2 no, as its lists show them).
 INSERT INTO lqzt (dm, dmmc) VALUES ('1', N'是');
 INSERT INTO lqzt (dm, dmmc) VALUES ('2', N'否');
+-- The applicants' functions SystemManage/ExamAccessSettingsPage opens and closes (lb 2, xh 1 to 6, the names its
+-- list gives them), closed until it opens them (AdmissionQueryPage reads xh 5).
+INSERT INTO zs_ss_kfsz (lb, xh, kfzt) VALUES ('2', '1', '0');
+INSERT INTO zs_ss_kfsz (lb, xh, kfzt) VALUES ('2', '2', '0');
+INSERT INTO zs_ss_kfsz (lb, xh, kfzt) VALUES ('2', '3', '0');
+INSERT INTO zs_ss_kfsz (lb, xh, kfzt) VALUES ('2', '4', '0');
+INSERT INTO zs_ss_kfsz (lb, xh, kfzt) VALUES ('2', '5', '0');
+INSERT INTO zs_ss_kfsz (lb, xh, kfzt) VALUES ('2', '6', '0');
 INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('11', N'非定向');
 INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('12', N'定向');
 INSERT INTO dm_bklbm (bklbm, bklb) VALUES ('23', N'委培');

@@ -23,7 +23,7 @@
 <asp:Button ID="btnhqds" runat="server" Text="获取导师" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 导入文件 <input type="file" id="upFile" runat="server" />
-<asp:DropDownList ID="drpcszy" runat="server" />
+招生专业 <asp:DropDownList ID="drpcszy" runat="server" />
 专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
