@@ -5,7 +5,17 @@
 <body>
 <form runat="server">
 院系 <asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="15">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:TemplateColumn HeaderText="专业代码"><ItemTemplate><asp:Label ID="lblyxsh" runat="server" Visible="false" Text='<%# Eval("yxsh") %>' /><asp:Label ID="lblzydm" runat="server" Text='<%# Eval("zydm") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="zymc" HeaderText="专业名称" />
+<asp:TemplateColumn HeaderText="拟招人数"><ItemTemplate><asp:TextBox ID="txtjzgbrs" runat="server" AutoPostBack="true" OnTextChanged="txtjzgbrs_TextChanged" Text='<%# Eval("jzgbrs") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="委培经费"><ItemTemplate><asp:TextBox ID="txtwpjf" runat="server" Text='<%# Eval("wpjf") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="自筹经费"><ItemTemplate><asp:TextBox ID="txtzcjf" runat="server" Text='<%# Eval("zcjf") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 招生负责人 <asp:TextBox ID="EnrollmentLeaderBox" runat="server" />
 拟招生总人数 <asp:TextBox ID="AnnualEnrollmentBox" runat="server" />

@@ -7,7 +7,7 @@
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <input type="image" id="Image3" runat="server" alt="查询" />
