@@ -7,7 +7,21 @@
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="xb" HeaderText="性别" SortExpression="xb" ReadOnly="true" />
+<asp:BoundColumn DataField="wgymc" HeaderText="外国语" SortExpression="wgymc" ReadOnly="true" />
+<asp:BoundColumn DataField="wgy" HeaderText="外国语成绩" SortExpression="wgy" ReadOnly="true" />
+<asp:BoundColumn DataField="ywk1mc" HeaderText="业务课一" SortExpression="ywk1mc" ReadOnly="true" />
+<asp:BoundColumn DataField="ywk1" HeaderText="业务课一成绩" SortExpression="ywk1" ReadOnly="true" />
+<asp:BoundColumn DataField="ywk2mc" HeaderText="业务课二" SortExpression="ywk2mc" ReadOnly="true" />
+<asp:BoundColumn DataField="ywk2" HeaderText="业务课二成绩" SortExpression="ywk2" ReadOnly="true" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 缺考 <asp:RadioButton ID="RadioAbsence" runat="server" />
 违纪 <asp:RadioButton ID="RadioViolation" runat="server" />
 全部科目 <asp:CheckBox ID="CheckAllSubjects" runat="server" AutoPostBack="true" />

@@ -8,7 +8,20 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <asp:LinkButton ID="cmdAdd" runat="server" Text="新增" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" ReadOnly="true" />
+<asp:BoundColumn DataField="bmh" HeaderText="报名号" SortExpression="bmh" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
+<asp:BoundColumn DataField="xb" HeaderText="性别" SortExpression="xb" ReadOnly="true" />
+<asp:BoundColumn DataField="zjhm" HeaderText="证件号码" SortExpression="zjhm" ReadOnly="true" />
+<asp:BoundColumn DataField="zz" HeaderText="政治理论" SortExpression="zz" ReadOnly="true" />
+<asp:BoundColumn DataField="wy" HeaderText="外国语" SortExpression="wy" ReadOnly="true" />
+<asp:BoundColumn DataField="ywk1" HeaderText="业务课一" SortExpression="ywk1" ReadOnly="true" />
+<asp:BoundColumn DataField="ywk2" HeaderText="业务课二" SortExpression="ywk2" ReadOnly="true" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 缺考 <asp:RadioButton ID="AbsenceRadio" runat="server" AutoPostBack="true" />
 违纪 <asp:RadioButton ID="ViolationRadio" runat="server" />
 全选 <asp:CheckBox ID="CheckAllBox" runat="server" AutoPostBack="true" />
