@@ -12,12 +12,12 @@
 <Columns>
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="ksbh" Visible="false" />
-<asp:TemplateColumn HeaderText="考生编号" SortExpression="ksbh"><HeaderTemplate><asp:LinkButton ID="Sortksbh" runat="server" CommandName="Sort" CommandArgument="ksbh" Text="考生编号" /></HeaderTemplate><ItemTemplate><%# Eval("ksbh") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="报名号" SortExpression="bmh"><HeaderTemplate><asp:LinkButton ID="Sortbmh" runat="server" CommandName="Sort" CommandArgument="bmh" Text="报名号" /></HeaderTemplate><ItemTemplate><%# Eval("bmh") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="姓名" SortExpression="xm"><HeaderTemplate><asp:LinkButton ID="Sortxm" runat="server" CommandName="Sort" CommandArgument="xm" Text="姓名" /></HeaderTemplate><ItemTemplate><%# Eval("xm") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="性别" SortExpression="xb"><HeaderTemplate><asp:LinkButton ID="Sortxb" runat="server" CommandName="Sort" CommandArgument="xb" Text="性别" /></HeaderTemplate><ItemTemplate><%# Eval("xb") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="证件号码" SortExpression="zjhm"><HeaderTemplate><asp:LinkButton ID="Sortzjhm" runat="server" CommandName="Sort" CommandArgument="zjhm" Text="证件号码" /></HeaderTemplate><ItemTemplate><%# Eval("zjhm") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="科目成绩" SortExpression="kmcj"><HeaderTemplate><asp:LinkButton ID="Sortkmcj" runat="server" CommandName="Sort" CommandArgument="kmcj" Text="科目成绩" /></HeaderTemplate><ItemTemplate><%# Eval("kmcj") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortksbh" runat="server" CommandName="Sort" CommandArgument="ksbh" Text="考生编号" /></HeaderTemplate><ItemTemplate><%# Eval("ksbh") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortbmh" runat="server" CommandName="Sort" CommandArgument="bmh" Text="报名号" /></HeaderTemplate><ItemTemplate><%# Eval("bmh") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortxm" runat="server" CommandName="Sort" CommandArgument="xm" Text="姓名" /></HeaderTemplate><ItemTemplate><%# Eval("xm") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortxb" runat="server" CommandName="Sort" CommandArgument="xb" Text="性别" /></HeaderTemplate><ItemTemplate><%# Eval("xb") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortzjhm" runat="server" CommandName="Sort" CommandArgument="zjhm" Text="证件号码" /></HeaderTemplate><ItemTemplate><%# Eval("zjhm") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortkmcj" runat="server" CommandName="Sort" CommandArgument="kmcj" Text="科目成绩" /></HeaderTemplate><ItemTemplate><%# Eval("kmcj") %></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
 考生编号 <asp:TextBox ID="ExamNoBox" runat="server" />

@@ -11,15 +11,15 @@
 <PagerStyle Visible="false" />
 <Columns>
 <asp:BoundColumn DataField="ksbh" Visible="false" />
-<asp:TemplateColumn HeaderText="考生编号" SortExpression="ksbh"><HeaderTemplate><asp:LinkButton ID="Sortksbh" runat="server" CommandName="Sort" CommandArgument="ksbh" Text="考生编号" /></HeaderTemplate><ItemTemplate><%# Eval("ksbh") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="姓名" SortExpression="xm"><HeaderTemplate><asp:LinkButton ID="Sortxm" runat="server" CommandName="Sort" CommandArgument="xm" Text="姓名" /></HeaderTemplate><ItemTemplate><%# Eval("xm") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="性别" SortExpression="xb"><HeaderTemplate><asp:LinkButton ID="Sortxb" runat="server" CommandName="Sort" CommandArgument="xb" Text="性别" /></HeaderTemplate><ItemTemplate><%# Eval("xb") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="外国语" SortExpression="wgymc"><HeaderTemplate><asp:LinkButton ID="Sortwgymc" runat="server" CommandName="Sort" CommandArgument="wgymc" Text="外国语" /></HeaderTemplate><ItemTemplate><%# Eval("wgymc") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="外国语成绩" SortExpression="wgy"><HeaderTemplate><asp:LinkButton ID="Sortwgy" runat="server" CommandName="Sort" CommandArgument="wgy" Text="外国语成绩" /></HeaderTemplate><ItemTemplate><%# Eval("wgy") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="业务课一" SortExpression="ywk1mc"><HeaderTemplate><asp:LinkButton ID="Sortywk1mc" runat="server" CommandName="Sort" CommandArgument="ywk1mc" Text="业务课一" /></HeaderTemplate><ItemTemplate><%# Eval("ywk1mc") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="业务课一成绩" SortExpression="ywk1"><HeaderTemplate><asp:LinkButton ID="Sortywk1" runat="server" CommandName="Sort" CommandArgument="ywk1" Text="业务课一成绩" /></HeaderTemplate><ItemTemplate><%# Eval("ywk1") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="业务课二" SortExpression="ywk2mc"><HeaderTemplate><asp:LinkButton ID="Sortywk2mc" runat="server" CommandName="Sort" CommandArgument="ywk2mc" Text="业务课二" /></HeaderTemplate><ItemTemplate><%# Eval("ywk2mc") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="业务课二成绩" SortExpression="ywk2"><HeaderTemplate><asp:LinkButton ID="Sortywk2" runat="server" CommandName="Sort" CommandArgument="ywk2" Text="业务课二成绩" /></HeaderTemplate><ItemTemplate><%# Eval("ywk2") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortksbh" runat="server" CommandName="Sort" CommandArgument="ksbh" Text="考生编号" /></HeaderTemplate><ItemTemplate><%# Eval("ksbh") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortxm" runat="server" CommandName="Sort" CommandArgument="xm" Text="姓名" /></HeaderTemplate><ItemTemplate><%# Eval("xm") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortxb" runat="server" CommandName="Sort" CommandArgument="xb" Text="性别" /></HeaderTemplate><ItemTemplate><%# Eval("xb") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortwgymc" runat="server" CommandName="Sort" CommandArgument="wgymc" Text="外国语" /></HeaderTemplate><ItemTemplate><%# Eval("wgymc") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortwgy" runat="server" CommandName="Sort" CommandArgument="wgy" Text="外国语成绩" /></HeaderTemplate><ItemTemplate><%# Eval("wgy") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortywk1mc" runat="server" CommandName="Sort" CommandArgument="ywk1mc" Text="业务课一" /></HeaderTemplate><ItemTemplate><%# Eval("ywk1mc") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortywk1" runat="server" CommandName="Sort" CommandArgument="ywk1" Text="业务课一成绩" /></HeaderTemplate><ItemTemplate><%# Eval("ywk1") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortywk2mc" runat="server" CommandName="Sort" CommandArgument="ywk2mc" Text="业务课二" /></HeaderTemplate><ItemTemplate><%# Eval("ywk2mc") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortywk2" runat="server" CommandName="Sort" CommandArgument="ywk2" Text="业务课二成绩" /></HeaderTemplate><ItemTemplate><%# Eval("ywk2") %></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>

@@ -11,15 +11,15 @@
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:BoundColumn DataField="ksbh" Visible="false" />
-<asp:TemplateColumn HeaderText="考生编号" SortExpression="ksbh"><HeaderTemplate><asp:LinkButton ID="Sortksbh" runat="server" CommandName="Sort" CommandArgument="ksbh" Text="考生编号" /></HeaderTemplate><ItemTemplate><%# Eval("ksbh") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="报名号" SortExpression="bmh"><HeaderTemplate><asp:LinkButton ID="Sortbmh" runat="server" CommandName="Sort" CommandArgument="bmh" Text="报名号" /></HeaderTemplate><ItemTemplate><%# Eval("bmh") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="姓名" SortExpression="xm"><HeaderTemplate><asp:LinkButton ID="Sortxm" runat="server" CommandName="Sort" CommandArgument="xm" Text="姓名" /></HeaderTemplate><ItemTemplate><%# Eval("xm") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="性别" SortExpression="xb"><HeaderTemplate><asp:LinkButton ID="Sortxb" runat="server" CommandName="Sort" CommandArgument="xb" Text="性别" /></HeaderTemplate><ItemTemplate><%# Eval("xb") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="证件号码" SortExpression="zjhm"><HeaderTemplate><asp:LinkButton ID="Sortzjhm" runat="server" CommandName="Sort" CommandArgument="zjhm" Text="证件号码" /></HeaderTemplate><ItemTemplate><%# Eval("zjhm") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="政治理论" SortExpression="zz"><HeaderTemplate><asp:LinkButton ID="Sortzz" runat="server" CommandName="Sort" CommandArgument="zz" Text="政治理论" /></HeaderTemplate><ItemTemplate><%# Eval("zz") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="外国语" SortExpression="wy"><HeaderTemplate><asp:LinkButton ID="Sortwy" runat="server" CommandName="Sort" CommandArgument="wy" Text="外国语" /></HeaderTemplate><ItemTemplate><%# Eval("wy") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="业务课一" SortExpression="ywk1"><HeaderTemplate><asp:LinkButton ID="Sortywk1" runat="server" CommandName="Sort" CommandArgument="ywk1" Text="业务课一" /></HeaderTemplate><ItemTemplate><%# Eval("ywk1") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="业务课二" SortExpression="ywk2"><HeaderTemplate><asp:LinkButton ID="Sortywk2" runat="server" CommandName="Sort" CommandArgument="ywk2" Text="业务课二" /></HeaderTemplate><ItemTemplate><%# Eval("ywk2") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortksbh" runat="server" CommandName="Sort" CommandArgument="ksbh" Text="考生编号" /></HeaderTemplate><ItemTemplate><%# Eval("ksbh") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortbmh" runat="server" CommandName="Sort" CommandArgument="bmh" Text="报名号" /></HeaderTemplate><ItemTemplate><%# Eval("bmh") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortxm" runat="server" CommandName="Sort" CommandArgument="xm" Text="姓名" /></HeaderTemplate><ItemTemplate><%# Eval("xm") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortxb" runat="server" CommandName="Sort" CommandArgument="xb" Text="性别" /></HeaderTemplate><ItemTemplate><%# Eval("xb") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortzjhm" runat="server" CommandName="Sort" CommandArgument="zjhm" Text="证件号码" /></HeaderTemplate><ItemTemplate><%# Eval("zjhm") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortzz" runat="server" CommandName="Sort" CommandArgument="zz" Text="政治理论" /></HeaderTemplate><ItemTemplate><%# Eval("zz") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortwy" runat="server" CommandName="Sort" CommandArgument="wy" Text="外国语" /></HeaderTemplate><ItemTemplate><%# Eval("wy") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortywk1" runat="server" CommandName="Sort" CommandArgument="ywk1" Text="业务课一" /></HeaderTemplate><ItemTemplate><%# Eval("ywk1") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortywk2" runat="server" CommandName="Sort" CommandArgument="ywk2" Text="业务课二" /></HeaderTemplate><ItemTemplate><%# Eval("ywk2") %></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>

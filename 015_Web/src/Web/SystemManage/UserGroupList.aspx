@@ -11,8 +11,8 @@
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" DataKeyField="groupcode" AllowPaging="true" AllowSorting="true">
 <PagerStyle Visible="false" />
 <Columns>
-<asp:TemplateColumn HeaderText="用户组代码" SortExpression="groupcode"><HeaderTemplate><asp:LinkButton ID="Sortgroupcode" runat="server" CommandName="Sort" CommandArgument="groupcode" Text="用户组代码" /></HeaderTemplate><ItemTemplate><%# Eval("groupcode") %></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="用户组名称" SortExpression="groupdesc"><HeaderTemplate><asp:LinkButton ID="Sortgroupdesc" runat="server" CommandName="Sort" CommandArgument="groupdesc" Text="用户组名称" /></HeaderTemplate><ItemTemplate><%# Eval("groupdesc") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtgroupdesc" runat="server" Text='<%# Eval("groupdesc") %>' /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortgroupcode" runat="server" CommandName="Sort" CommandArgument="groupcode" Text="用户组代码" /></HeaderTemplate><ItemTemplate><%# Eval("groupcode") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortgroupdesc" runat="server" CommandName="Sort" CommandArgument="groupdesc" Text="用户组名称" /></HeaderTemplate><ItemTemplate><%# Eval("groupdesc") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtgroupdesc" runat="server" Text='<%# Eval("groupdesc") %>' /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><a href='UserGroupManageModule.aspx?id=<%# Eval("groupcode") %>'>模块</a> <a href='UserGroupManageUser.aspx?id=<%# Eval("groupcode") %>'>用户</a></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="保存" /> <asp:LinkButton ID="cmdCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
