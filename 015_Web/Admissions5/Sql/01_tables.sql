@@ -430,6 +430,7 @@ CREATE TABLE zs_bbk (
 	ywk1mc nvarchar(100) NULL,
 	ywk2m nvarchar(100) NULL,
 	ywk2mc nvarchar(100) NULL,
+	ywk3m nvarchar(100) NULL,
 	ywk3mc nvarchar(100) NULL,
 	yzbm nvarchar(100) NULL,
 	zcxh nvarchar(100) NULL,
