@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 年度 <asp:DropDownList ID="YearDropDown" runat="server" />
 院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />

@@ -22,8 +22,8 @@
 <asp:TemplateColumn HeaderText="录取专业"><ItemTemplate><asp:Label ID="lbllqzy" runat="server" Visible="false" Text='<%# Eval("lqzydm") %>' /><asp:DropDownList ID="drplqzy" runat="server" /></ItemTemplate><EditItemTemplate><asp:Label ID="lbllqzy1" runat="server" Visible="false" Text='<%# Eval("lqzydm") %>' /><asp:DropDownList ID="drplqzy1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="导师"><ItemTemplate><asp:Label ID="lblds" runat="server" Visible="false" Text='<%# Eval("dsbh") %>' /><asp:DropDownList ID="drpds" runat="server" /></ItemTemplate><EditItemTemplate><asp:Label ID="lblds1" runat="server" Visible="false" Text='<%# Eval("dsbh") %>' /><asp:DropDownList ID="drpds1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="奖学金"><ItemTemplate><asp:Label ID="lbljxj" runat="server" Visible="false" Text='<%# Eval("jxjlb") %>' /><asp:DropDownList ID="drpjxj" runat="server" /></ItemTemplate><EditItemTemplate><asp:Label ID="lbljxj1" runat="server" Visible="false" Text='<%# Eval("jxjlb") %>' /><asp:DropDownList ID="drpjxj1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
-<asp:BoundColumn DataField="lqlb" HeaderText="录取类别" />
-<asp:BoundColumn DataField="ds" HeaderText="导师" />
+<asp:BoundColumn DataField="lqlb" HeaderText="录取类别" SortExpression="lqlb" />
+<asp:BoundColumn DataField="ds" HeaderText="导师" SortExpression="ds" />
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdSave" runat="server" CommandName="Delete" Text="确定" /></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="确定" /> <asp:LinkButton ID="cmdCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
 </Columns>

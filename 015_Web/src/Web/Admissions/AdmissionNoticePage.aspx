@@ -12,7 +12,7 @@
 结束编号 <asp:TextBox ID="ExamNoToBox" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

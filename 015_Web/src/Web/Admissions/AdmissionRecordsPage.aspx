@@ -7,7 +7,18 @@
 <asp:ImageButton ID="Ibselect" runat="server" AlternateText="查询" />
 <asp:Label ID="RecordSummaryLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="10">
+<Columns>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="xsmc" HeaderText="院系" SortExpression="xsmc" />
+<asp:BoundColumn DataField="zymc" HeaderText="专业" SortExpression="zymc" />
+<asp:BoundColumn DataField="ksly" HeaderText="考生来源" SortExpression="ksly" />
+<asp:BoundColumn DataField="lqlb" HeaderText="录取类别" SortExpression="lqlb" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="恢复" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="送达" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="ExamNumberLabel" runat="server" />
 考试方式 <asp:DropDownList ID="ExamMethodList" runat="server" />
@@ -15,8 +26,8 @@
 院系 <asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
 年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 考生编号 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
-已送达 <asp:RadioButton ID="DeliveredRadio" runat="server" AutoPostBack="true" />
-未送达 <asp:RadioButton ID="UndeliveredRadio" runat="server" AutoPostBack="true" />
+已送达 <asp:RadioButton ID="DeliveredRadio" runat="server" GroupName="sdzt" AutoPostBack="true" />
+未送达 <asp:RadioButton ID="UndeliveredRadio" runat="server" GroupName="sdzt" AutoPostBack="true" />
 </form>
 </body>
 </html>

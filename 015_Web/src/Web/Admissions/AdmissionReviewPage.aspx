@@ -13,15 +13,15 @@
 <Columns>
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
-<asp:BoundColumn DataField="xm" HeaderText="姓名" />
-<asp:BoundColumn DataField="yxsm" HeaderText="录取院系" />
-<asp:BoundColumn DataField="bkyxsm" HeaderText="报考院系" />
-<asp:BoundColumn DataField="bkzymc" HeaderText="报考专业" />
-<asp:BoundColumn DataField="lqzymc" HeaderText="录取专业" />
-<asp:BoundColumn DataField="bklb" HeaderText="报考类别" />
-<asp:BoundColumn DataField="lqlb" HeaderText="录取类别" />
-<asp:BoundColumn DataField="bkds" HeaderText="报考导师" />
-<asp:BoundColumn DataField="lqds" HeaderText="录取导师" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="yxsm" HeaderText="录取院系" SortExpression="yxsm" />
+<asp:BoundColumn DataField="bkyxsm" HeaderText="报考院系" SortExpression="bkyxsm" />
+<asp:BoundColumn DataField="bkzymc" HeaderText="报考专业" SortExpression="bkzymc" />
+<asp:BoundColumn DataField="lqzymc" HeaderText="录取专业" SortExpression="lqzymc" />
+<asp:BoundColumn DataField="bklb" HeaderText="报考类别" SortExpression="bklb" />
+<asp:BoundColumn DataField="lqlb" HeaderText="录取类别" SortExpression="lqlb" />
+<asp:BoundColumn DataField="bkds" HeaderText="报考导师" SortExpression="bkds" />
+<asp:BoundColumn DataField="lqds" HeaderText="录取导师" SortExpression="lqds" />
 <asp:BoundColumn DataField="cscj" HeaderText="初试成绩" SortExpression="cscj" />
 <asp:BoundColumn DataField="fscj" HeaderText="复试成绩" SortExpression="fscj" />
 <asp:BoundColumn DataField="lqlbm" Visible="false" />

@@ -7,7 +7,7 @@
 <form runat="server">
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />

@@ -13,12 +13,12 @@
 面试总分 <asp:TextBox ID="MasterProfessionalCount" runat="server" />
 面试系数 <asp:TextBox ID="MasterAcademicCount" runat="server" />
 折算分数 <asp:TextBox ID="AdmissionScoreBox" runat="server" />
-口语总分 <asp:TextBox ID="ResearchProfessionalFeeBox" runat="server" />
-口语系数 <asp:TextBox ID="ResearchAcademicCountBox" runat="server" />
+修改口语总分 <asp:TextBox ID="ResearchProfessionalFeeBox" runat="server" />
+修改口语系数 <asp:TextBox ID="ResearchAcademicCountBox" runat="server" />
 口语总分 <asp:TextBox ID="ResearchProfessionalBox" runat="server" />
 口语系数 <asp:TextBox ID="ResearchAcademicBox" runat="server" />
-听力系数 <asp:TextBox ID="TotalAcademicCountBox" runat="server" />
-备注 <asp:TextBox ID="RemarkTotalBox" runat="server" />
+修改听力系数 <asp:TextBox ID="TotalAcademicCountBox" runat="server" />
+修改备注 <asp:TextBox ID="RemarkTotalBox" runat="server" />
 听力系数 <asp:TextBox ID="TotalAcademicBox" runat="server" />
 备注 <asp:TextBox ID="RemarkBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />

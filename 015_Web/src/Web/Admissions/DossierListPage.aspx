@@ -6,7 +6,7 @@
 <body>
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 开始编号 <asp:TextBox ID="ExamNoStart" runat="server" />
 结束编号 <asp:TextBox ID="ExamNoEnd" runat="server" />
 院系 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />

@@ -34,12 +34,12 @@
 面试总分 <asp:TextBox ID="InterviewFeeText" runat="server" />
 面试系数 <asp:TextBox ID="InterviewCountText" runat="server" />
 折算分数 <asp:TextBox ID="EnrollmentMethodText" runat="server" />
-口语总分 <asp:TextBox ID="ReserveFeeText" runat="server" />
-口语系数 <asp:TextBox ID="ReserveCountText" runat="server" />
+修改口语总分 <asp:TextBox ID="ReserveFeeText" runat="server" />
+修改口语系数 <asp:TextBox ID="ReserveCountText" runat="server" />
 口语总分 <asp:TextBox ID="ReserveFeeTotalText" runat="server" />
 口语系数 <asp:TextBox ID="ReserveCountTotalText" runat="server" />
-听力系数 <asp:TextBox ID="TotalCountText" runat="server" />
-备注 <asp:TextBox ID="SupplementRemarkText" runat="server" />
+修改听力系数 <asp:TextBox ID="TotalCountText" runat="server" />
+修改备注 <asp:TextBox ID="SupplementRemarkText" runat="server" />
 听力系数 <asp:TextBox ID="TotalQuantityText" runat="server" />
 备注 <asp:TextBox ID="RemarkText" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />

@@ -15,7 +15,7 @@
 <input type="image" id="Image1" runat="server" alt="编排学号" />
 <asp:LinkButton ID="ExportDbfButton" runat="server" Text="导出数据" />
 <asp:LinkButton ID="Linkbutton1" runat="server" Text="导出照片" />
-照片命名方式 <asp:DropDownList ID="PhotoNamingDropDown" runat="server" />
+照片命名方式 <asp:DropDownList ID="PhotoNamingDropDown" runat="server"><asp:ListItem Value="1">学号</asp:ListItem><asp:ListItem Value="2">身份证号</asp:ListItem></asp:DropDownList>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 </form>
 </body>

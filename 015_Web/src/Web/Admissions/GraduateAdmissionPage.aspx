@@ -5,7 +5,21 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15" DataKeyField="userid">
+<Columns>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="xb" HeaderText="性别" SortExpression="xb" />
+<asp:BoundColumn DataField="ksly" HeaderText="考生来源" SortExpression="ksly" />
+<asp:BoundColumn DataField="bkyx" HeaderText="报考院系" SortExpression="bkyx" />
+<asp:BoundColumn DataField="bkzy" HeaderText="报考专业" SortExpression="bkzy" />
+<asp:BoundColumn DataField="bklb" HeaderText="报考类别" SortExpression="bklb" />
+<asp:BoundColumn DataField="ds" HeaderText="导师" SortExpression="ds" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" SortExpression="ksfs" />
+<asp:HyperLinkColumn Text="修改" DataNavigateUrlField="ksbh" DataNavigateUrlFormatString="lqxx_edit.aspx?id={0}" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
 笔试总分 <asp:TextBox ID="BsTotalScoreBox" runat="server" />
@@ -13,12 +27,12 @@
 面试总分 <asp:TextBox ID="MsTotalScoreBox" runat="server" />
 面试系数 <asp:TextBox ID="MsSubScoreBox" runat="server" />
 折算分数 <asp:TextBox ID="TotalScoreBox" runat="server" />
-口语总分 <asp:TextBox ID="KyFullScoreBox" runat="server" />
-口语系数 <asp:TextBox ID="KyStudentCountBox" runat="server" />
+修改口语总分 <asp:TextBox ID="KyFullScoreBox" runat="server" />
+修改口语系数 <asp:TextBox ID="KyStudentCountBox" runat="server" />
 口语总分 <asp:TextBox ID="KyScoreBox" runat="server" />
 口语系数 <asp:TextBox ID="KyCountBox" runat="server" />
-听力系数 <asp:TextBox ID="TlStudentCountBox" runat="server" />
-备注 <asp:TextBox ID="BzTotalBox" runat="server" />
+修改听力系数 <asp:TextBox ID="TlStudentCountBox" runat="server" />
+修改备注 <asp:TextBox ID="BzTotalBox" runat="server" />
 听力系数 <asp:TextBox ID="TlCountBox" runat="server" />
 备注 <asp:TextBox ID="BzBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
@@ -38,7 +52,7 @@
 <asp:RadioButton ID="Radiobutton2" runat="server" />
 <asp:RadioButton ID="Radiobutton3" runat="server" />
 出生日期 <igtxt:WebDateTimeEdit ID="BirthDateEdit" runat="server" />
-入学季节 <asp:DropDownList ID="BatchDropDown" runat="server" />
+入学季节 <asp:DropDownList ID="BatchDropDown" runat="server"><asp:ListItem Value="1">春季入学</asp:ListItem><asp:ListItem Value="2">秋季入学</asp:ListItem></asp:DropDownList>
 </form>
 </body>
 </html>

@@ -104,7 +104,7 @@ namespace Web.Admissions
 		{
 			string strSql;
 			strSql="select ";
-			strSql+="ksbh,xm,case when xbm='1' then '男' else '女' end xb,";
+			strSql+="userid,ksbh,xm,case when xbm='1' then '男' else '女' end xb,";
 			strSql+="ksly=(select ksly from dm_ksly_bs where kslym=zs_bbk.kslym),";
 			strSql+="bkyx=(select yxmc from zs_bs_yxsh where yxsh=zs_bbk.bkyxsm),";
 			strSql+="bkzy=(select zymc from zs_bs_zydm where zydm=zs_bbk.bkzydm and yxsh=zs_bbk.bkyxsm),";

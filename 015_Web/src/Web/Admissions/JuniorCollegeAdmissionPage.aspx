@@ -7,7 +7,21 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="10">
+<Columns>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
+<asp:BoundColumn DataField="xh" HeaderText="学号" SortExpression="xh" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="xb" HeaderText="性别" SortExpression="xb" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" SortExpression="ksfs" />
+<asp:BoundColumn DataField="yxmc" HeaderText="院系" SortExpression="yxmc" />
+<asp:BoundColumn DataField="zymc" HeaderText="专业" SortExpression="zymc" />
+<asp:BoundColumn DataField="lqlb" HeaderText="录取类别" SortExpression="lqlb" />
+<asp:BoundColumn DataField="jxj" HeaderText="奖学金" SortExpression="jxj" />
+<asp:BoundColumn DataField="txdz" HeaderText="通讯地址" SortExpression="txdz" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Edit" Text="复核" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 考生编号 <asp:TextBox ID="ExamNoBox" runat="server" />
 开始编号 <asp:TextBox ID="StartCodeBox" runat="server" />
@@ -20,8 +34,8 @@
 录取类别 <asp:DropDownList ID="AdmissionTypeDropDown" runat="server" />
 开始日期 <igtxt:WebDateTimeEdit ID="ExamStartDate" runat="server" />
 结束日期 <igtxt:WebDateTimeEdit ID="ExamEndDate" runat="server" />
-已复核 <asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
-未复核 <asp:RadioButton ID="UnconfirmedRadio" runat="server" AutoPostBack="true" />
+已复核 <asp:RadioButton ID="ConfirmedRadio" runat="server" GroupName="fhzt" AutoPostBack="true" />
+未复核 <asp:RadioButton ID="UnconfirmedRadio" runat="server" GroupName="fhzt" AutoPostBack="true" />
 </form>
 </body>
 </html>

@@ -5,18 +5,18 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
-<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" />
-<asp:BoundColumn DataField="xm" HeaderText="姓名" />
-<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" />
-<asp:BoundColumn DataField="xsmc" HeaderText="院系" />
-<asp:BoundColumn DataField="zymc" HeaderText="专业" />
-<asp:BoundColumn DataField="zhcj" HeaderText="综合成绩" />
-<asp:BoundColumn DataField="jxjdj" HeaderText="奖学金等级" />
-<asp:BoundColumn DataField="jxjzt" HeaderText="审核状态" />
-<asp:BoundColumn DataField="jxjyj" HeaderText="审核意见" />
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" SortExpression="ksfs" />
+<asp:BoundColumn DataField="xsmc" HeaderText="院系" SortExpression="xsmc" />
+<asp:BoundColumn DataField="zymc" HeaderText="专业" SortExpression="zymc" />
+<asp:BoundColumn DataField="zhcj" HeaderText="综合成绩" SortExpression="zhcj" />
+<asp:BoundColumn DataField="jxjdj" HeaderText="奖学金等级" SortExpression="jxjdj" />
+<asp:BoundColumn DataField="jxjzt" HeaderText="审核状态" SortExpression="jxjzt" />
+<asp:BoundColumn DataField="jxjyj" HeaderText="审核意见" SortExpression="jxjyj" />
 </Columns>
 </asp:DataGrid>
 <asp:Label ID="lblNum" runat="server" />
@@ -29,12 +29,12 @@
 面试总分 <asp:TextBox ID="MeanTotalScoreBox" runat="server" />
 面试系数 <asp:TextBox ID="MeanStudentCountBox" runat="server" />
 折算分数 <asp:TextBox ID="ScoreTotalBox" runat="server" />
-口语总分 <asp:TextBox ID="ResearchTotalScoreBox" runat="server" />
-口语系数 <asp:TextBox ID="ResearchStudentCountBox" runat="server" />
+修改口语总分 <asp:TextBox ID="ResearchTotalScoreBox" runat="server" />
+修改口语系数 <asp:TextBox ID="ResearchStudentCountBox" runat="server" />
 口语总分 <asp:TextBox ID="ResearchScoreBox" runat="server" />
 口语系数 <asp:TextBox ID="ResearchCountBox" runat="server" />
-听力系数 <asp:TextBox ID="TotalLevelStudentBox" runat="server" />
-备注 <asp:TextBox ID="StandardTotalBox" runat="server" />
+修改听力系数 <asp:TextBox ID="TotalLevelStudentBox" runat="server" />
+修改备注 <asp:TextBox ID="StandardTotalBox" runat="server" />
 听力系数 <asp:TextBox ID="TotalLevelCountBox" runat="server" />
 备注 <asp:TextBox ID="StandardBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />

@@ -8,7 +8,7 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 数据文件 <input type="file" id="upFile" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 年度 <asp:DropDownList ID="ImportYearDropDown" runat="server" />

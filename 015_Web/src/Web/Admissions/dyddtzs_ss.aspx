@@ -6,7 +6,7 @@
 <body>
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 开始编号 <asp:TextBox ID="ExamNoStartBox" runat="server" />
 结束编号 <asp:TextBox ID="ExamNoEndBox" runat="server" />
 院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />

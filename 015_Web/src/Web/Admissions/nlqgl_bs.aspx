@@ -37,7 +37,7 @@
 考试方式 <asp:DropDownList ID="drpksfs" runat="server" AutoPostBack="true" />
 查询方式 <asp:DropDownList ID="drpcxfs" runat="server" AutoPostBack="true"><asp:ListItem Value="wlq">未录取</asp:ListItem><asp:ListItem Value="nlq">拟录取</asp:ListItem></asp:DropDownList>
 <asp:LinkButton ID="btntj" runat="server" Text="提交" />
-<asp:DropDownList ID="drpjxj1" runat="server" />
+奖学金 <asp:DropDownList ID="drpjxj1" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <asp:Label ID="lbllqrs" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />

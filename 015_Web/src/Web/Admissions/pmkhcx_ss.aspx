@@ -5,7 +5,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 <input type="image" id="Image1" runat="server" alt="查询" />
 年度 <asp:DropDownList ID="drpnd" runat="server" AutoPostBack="true" />

@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:Label ID="lbljlzs" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 院系 <asp:DropDownList ID="drpyx" runat="server" />
 考生编号 <asp:TextBox ID="txtksbh" runat="server" />

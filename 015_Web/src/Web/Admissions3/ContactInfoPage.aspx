@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:LinkButton ID="btnPrint1" runat="server" Text="打印标签" />

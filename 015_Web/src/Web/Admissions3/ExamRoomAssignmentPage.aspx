@@ -4,17 +4,17 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblNum" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="ksbh" /><asp:BoundColumn DataField="xm" /><asp:BoundColumn DataField="bkyxsmc" /><asp:BoundColumn DataField="kch" /><asp:BoundColumn DataField="dydm" /><asp:BoundColumn DataField="zwh" /><asp:ButtonColumn CommandName="Update" Text="分配" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false"><Columns><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="ksbh" HeaderText="考生编号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="bkyxsmc" HeaderText="报考院系" /><asp:BoundColumn DataField="kch" HeaderText="考场号" /><asp:BoundColumn DataField="dydm" HeaderText="单元" /><asp:BoundColumn DataField="zwh" HeaderText="座位号" /><asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="分配" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:HyperLink ID="lnkExit" runat="server" />
 备用文本 <asp:TextBox ID="txtAssignNo" runat="server" />
 <asp:Button ID="btnDel1" runat="server" Text="删除" />
 <asp:Button ID="btnDelXs1" runat="server" Text="删除学生" />
 <asp:Button ID="btnAutoAssign" runat="server" Text="自动分配" />
 <asp:Button ID="btnRemoveAssign" runat="server" Text="取消分配" />
-<asp:DataGrid ID="roomGrid" runat="server" />
+<asp:DataGrid ID="roomGrid" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="15"><Columns><asp:BoundColumn DataField="jsdm" HeaderText="教室代码" /><asp:BoundColumn DataField="dz" HeaderText="考场地址" /><asp:BoundColumn DataField="ksrl" HeaderText="考试容量" /><asp:BoundColumn DataField="yprs" HeaderText="已排人数" /><asp:BoundColumn DataField="kch" HeaderText="考场号" /><asp:TemplateColumn><ItemTemplate>选择教室 <asp:CheckBox ID="JSchkSel" runat="server" AutoPostBack="true" OnCheckedChanged="JSchkSel_CheckedChanged" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:Label ID="roomCountLabel" runat="server" />
-未分配考场 <asp:RadioButton ID="rdowp" runat="server" AutoPostBack="true" />
-已分配考场 <asp:RadioButton ID="rdoyp" runat="server" AutoPostBack="true" />
+未分配考场 <asp:RadioButton ID="rdowp" runat="server" GroupName="fpzt" AutoPostBack="true" />
+已分配考场 <asp:RadioButton ID="rdoyp" runat="server" GroupName="fpzt" AutoPostBack="true" />
 考场地址 <asp:TextBox ID="txtSearchRoom" runat="server" />
 <asp:LinkButton ID="Linkbutton4" runat="server" Text="查询教室" />
 <table id="tblRoomInfo" runat="server"></table>

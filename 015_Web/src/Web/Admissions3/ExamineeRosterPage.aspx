@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 院系 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
 专业 <asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
@@ -15,12 +15,12 @@
 面试总分 <asp:TextBox ID="InterviewTotalScoreBox" runat="server" />
 面试系数 <asp:TextBox ID="InterviewCountBox" runat="server" />
 折算分数 <asp:TextBox ID="TotalScoreBox" runat="server" />
-口语总分 <asp:TextBox ID="PostgradTotalScoreBox" runat="server" />
-口语系数 <asp:TextBox ID="PostgradSubtotalCountBox" runat="server" />
+修改口语总分 <asp:TextBox ID="PostgradTotalScoreBox" runat="server" />
+修改口语系数 <asp:TextBox ID="PostgradSubtotalCountBox" runat="server" />
 口语总分 <asp:TextBox ID="PostgradScoreBox" runat="server" />
 口语系数 <asp:TextBox ID="PostgradCountBox" runat="server" />
-听力系数 <asp:TextBox ID="RegularSubtotalCountBox" runat="server" />
-备注 <asp:TextBox ID="SecondRemarkBox" runat="server" />
+修改听力系数 <asp:TextBox ID="RegularSubtotalCountBox" runat="server" />
+修改备注 <asp:TextBox ID="SecondRemarkBox" runat="server" />
 听力系数 <asp:TextBox ID="RegularCountBox" runat="server" />
 备注 <asp:TextBox ID="RemarkBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />

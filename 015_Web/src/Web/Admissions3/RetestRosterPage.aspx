@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 院系 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
@@ -15,12 +15,12 @@
 面试总分 <asp:TextBox ID="MsTotalBox" runat="server" />
 面试系数 <asp:TextBox ID="MsCountBox" runat="server" />
 折算分数 <asp:TextBox ID="AdmissionMethodBox" runat="server" />
-口语总分 <asp:TextBox ID="KyTotalBox" runat="server" />
-口语系数 <asp:TextBox ID="KyCountBox" runat="server" />
+修改口语总分 <asp:TextBox ID="KyTotalBox" runat="server" />
+修改口语系数 <asp:TextBox ID="KyCountBox" runat="server" />
 口语总分 <asp:TextBox ID="KyScoreBox" runat="server" />
 口语系数 <asp:TextBox ID="KyStudentBox" runat="server" />
-听力系数 <asp:TextBox ID="TlCountBox" runat="server" />
-备注 <asp:TextBox ID="BzTotalBox" runat="server" />
+修改听力系数 <asp:TextBox ID="TlCountBox" runat="server" />
+修改备注 <asp:TextBox ID="BzTotalBox" runat="server" />
 听力系数 <asp:TextBox ID="TlStudentBox" runat="server" />
 备注 <asp:TextBox ID="BzBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />

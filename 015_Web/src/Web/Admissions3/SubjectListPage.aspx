@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 科目 <asp:DropDownList ID="SubjectDropDown" runat="server" />
 年度 <asp:DropDownList ID="YearDropDown" runat="server" />

@@ -13,12 +13,12 @@
 面试总分 <asp:TextBox ID="MsTotalScore" runat="server" />
 面试系数 <asp:TextBox ID="MsScoreCount" runat="server" />
 折算分数 <asp:TextBox ID="EnrollmentScore" runat="server" />
-口语总分 <asp:TextBox ID="ResearchTotalScore" runat="server" />
-口语系数 <asp:TextBox ID="ResearchScoreSum" runat="server" />
+修改口语总分 <asp:TextBox ID="ResearchTotalScore" runat="server" />
+修改口语系数 <asp:TextBox ID="ResearchScoreSum" runat="server" />
 口语总分 <asp:TextBox ID="ResearchScore" runat="server" />
 口语系数 <asp:TextBox ID="ResearchScoreCount" runat="server" />
-听力系数 <asp:TextBox ID="ListeningScoreSum" runat="server" />
-备注 <asp:TextBox ID="RemarkTotal" runat="server" />
+修改听力系数 <asp:TextBox ID="ListeningScoreSum" runat="server" />
+修改备注 <asp:TextBox ID="RemarkTotal" runat="server" />
 听力系数 <asp:TextBox ID="ListeningScoreCount" runat="server" />
 备注 <asp:TextBox ID="Remark" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
