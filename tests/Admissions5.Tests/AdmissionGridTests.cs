@@ -38,7 +38,7 @@ namespace Admissions5.Tests
 				a.Get("Web/Retest/register.aspx");
 				a.Post(new Dictionary<string, string> { { "SubmitCollegeList", college } }, null, "SubmitCollegeList");
 				a.Post(new Dictionary<string, string> { { "SubmitMajorList", major } }, null, "SubmitMajorList");
-				a.Post(new Dictionary<string, string> { { "RegistrationNoBox", "R" + site.Run }, { "ExamineeNoBox", ksbh }, { "NameBox", "周送" }, { "IdNumberBox", "1101012000040" + site.Run },
+				a.Post(new Dictionary<string, string> { { "RegistrationNoBox", "Q6" + site.Run }, { "ExamineeNoBox", ksbh }, { "NameBox", "周送" }, { "IdNumberBox", "1101012000070" + site.Run },
 					{ "BirthDateBox", "2000-04-04" }, { "ExamMethodList", "21" }, { "IdTypeList", "01" }, { "UndergraduateCollegeList", "10003" }, { "PoliticalTheoryScoreBox", "60" },
 					{ "ForeignLanguageScoreBox", "55" }, { "Subject1ScoreBox", "100" }, { "Subject2ScoreBox", "90" }, { "TotalScoreBox", "305" }, { "Subject1NameBox", "数学一" },
 					{ "Subject2NameBox", "专业基础" }, { "PhoneBox", "139" } }, "Imagebutton1");
