@@ -13,15 +13,15 @@
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
 <PagerStyle Visible="false" />
 <Columns>
-<asp:TemplateColumn HeaderText="考生编号" SortExpression="ksbh"><ItemTemplate><asp:Label ID="lblksbh" runat="server" Text='<%# Eval("ksbh") %>' /></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="姓名" SortExpression="xm"><ItemTemplate><asp:Label ID="lblxm" runat="server" Text='<%# Eval("xm") %>' /></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="报考专业" SortExpression="bkzymc"><ItemTemplate><asp:Label ID="lblbkzy" runat="server" Text='<%# Eval("bkzymc") %>' /></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="专业代码" SortExpression="bkzydm"><ItemTemplate><asp:Label ID="lblbkzydm" runat="server" Text='<%# Eval("bkzydm") %>' /></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="报考类别" SortExpression="bklb"><ItemTemplate><asp:Label ID="lblbklb" runat="server" Text='<%# Eval("bklb") %>' /></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="综合成绩" SortExpression="zhcj"><ItemTemplate><asp:Label ID="lblzhcj" runat="server" Text='<%# Eval("zhcj") %>' /></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="名次" SortExpression="pm"><ItemTemplate><asp:Label ID="lblpm" runat="server" Text='<%# Eval("pm") %>' /></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="备注" SortExpression="ssmzbj"><ItemTemplate><asp:Label ID="txtbz" runat="server" Text='<%# Eval("ssmzbj") %>' /></ItemTemplate></asp:TemplateColumn>
-<asp:TemplateColumn HeaderText="状态" SortExpression="lqbj"><ItemTemplate><asp:Label ID="lbllqbj" runat="server" Text='<%# Eval("lqbj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortksbh" runat="server" CommandName="Sort" CommandArgument="ksbh" Text="考生编号" /></HeaderTemplate><ItemTemplate><asp:Label ID="lblksbh" runat="server" Text='<%# Eval("ksbh") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortxm" runat="server" CommandName="Sort" CommandArgument="xm" Text="姓名" /></HeaderTemplate><ItemTemplate><asp:Label ID="lblxm" runat="server" Text='<%# Eval("xm") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortbkzymc" runat="server" CommandName="Sort" CommandArgument="bkzymc" Text="报考专业" /></HeaderTemplate><ItemTemplate><asp:Label ID="lblbkzy" runat="server" Text='<%# Eval("bkzymc") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortbkzydm" runat="server" CommandName="Sort" CommandArgument="bkzydm" Text="专业代码" /></HeaderTemplate><ItemTemplate><asp:Label ID="lblbkzydm" runat="server" Text='<%# Eval("bkzydm") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortbklb" runat="server" CommandName="Sort" CommandArgument="bklb" Text="报考类别" /></HeaderTemplate><ItemTemplate><asp:Label ID="lblbklb" runat="server" Text='<%# Eval("bklb") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortzhcj" runat="server" CommandName="Sort" CommandArgument="zhcj" Text="综合成绩" /></HeaderTemplate><ItemTemplate><asp:Label ID="lblzhcj" runat="server" Text='<%# Eval("zhcj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortpm" runat="server" CommandName="Sort" CommandArgument="pm" Text="名次" /></HeaderTemplate><ItemTemplate><asp:Label ID="lblpm" runat="server" Text='<%# Eval("pm") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortssmzbj" runat="server" CommandName="Sort" CommandArgument="ssmzbj" Text="备注" /></HeaderTemplate><ItemTemplate><asp:Label ID="txtbz" runat="server" Text='<%# Eval("ssmzbj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortlqbj" runat="server" CommandName="Sort" CommandArgument="lqbj" Text="状态" /></HeaderTemplate><ItemTemplate><asp:Label ID="lbllqbj" runat="server" Text='<%# Eval("lqbj") %>' /></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="录取状态"><ItemTemplate><%# Eval("lqzt") %></ItemTemplate><EditItemTemplate><asp:DropDownList ID="drplqzt" runat="server" /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="录取类别"><ItemTemplate><%# Eval("lqlbmc") %></ItemTemplate><EditItemTemplate><asp:DropDownList ID="drplqlb1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="录取专业"><ItemTemplate><%# Eval("zymc") %></ItemTemplate><EditItemTemplate><asp:DropDownList ID="drplqzy1" runat="server" /></EditItemTemplate></asp:TemplateColumn>

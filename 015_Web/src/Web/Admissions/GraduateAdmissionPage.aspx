@@ -7,15 +7,15 @@
 <form runat="server">
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15" DataKeyField="userid">
 <Columns>
-<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
-<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
-<asp:BoundColumn DataField="xb" HeaderText="性别" SortExpression="xb" />
-<asp:BoundColumn DataField="ksly" HeaderText="考生来源" SortExpression="ksly" />
-<asp:BoundColumn DataField="bkyx" HeaderText="报考院系" SortExpression="bkyx" />
-<asp:BoundColumn DataField="bkzy" HeaderText="报考专业" SortExpression="bkzy" />
-<asp:BoundColumn DataField="bklb" HeaderText="报考类别" SortExpression="bklb" />
-<asp:BoundColumn DataField="ds" HeaderText="导师" SortExpression="ds" />
-<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" SortExpression="ksfs" />
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortksbh" runat="server" CommandName="Sort" CommandArgument="ksbh" Text="考生编号" /></HeaderTemplate><ItemTemplate><%# Eval("ksbh") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortxm" runat="server" CommandName="Sort" CommandArgument="xm" Text="姓名" /></HeaderTemplate><ItemTemplate><%# Eval("xm") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortxb" runat="server" CommandName="Sort" CommandArgument="xb" Text="性别" /></HeaderTemplate><ItemTemplate><%# Eval("xb") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortksly" runat="server" CommandName="Sort" CommandArgument="ksly" Text="考生来源" /></HeaderTemplate><ItemTemplate><%# Eval("ksly") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortbkyx" runat="server" CommandName="Sort" CommandArgument="bkyx" Text="报考院系" /></HeaderTemplate><ItemTemplate><%# Eval("bkyx") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortbkzy" runat="server" CommandName="Sort" CommandArgument="bkzy" Text="报考专业" /></HeaderTemplate><ItemTemplate><%# Eval("bkzy") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortbklb" runat="server" CommandName="Sort" CommandArgument="bklb" Text="报考类别" /></HeaderTemplate><ItemTemplate><%# Eval("bklb") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortds" runat="server" CommandName="Sort" CommandArgument="ds" Text="导师" /></HeaderTemplate><ItemTemplate><%# Eval("ds") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortksfs" runat="server" CommandName="Sort" CommandArgument="ksfs" Text="考试方式" /></HeaderTemplate><ItemTemplate><%# Eval("ksfs") %></ItemTemplate></asp:TemplateColumn>
 <asp:HyperLinkColumn Text="修改" DataNavigateUrlField="ksbh" DataNavigateUrlFormatString="lqxx_edit.aspx?id={0}" />
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>

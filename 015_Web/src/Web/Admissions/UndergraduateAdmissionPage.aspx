@@ -9,15 +9,15 @@
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="10">
 <Columns>
-<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
-<asp:BoundColumn DataField="xh" HeaderText="学号" SortExpression="xh" />
-<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
-<asp:BoundColumn DataField="xb" HeaderText="性别" SortExpression="xb" />
-<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" SortExpression="ksfs" />
-<asp:BoundColumn DataField="yxmc" HeaderText="院系" SortExpression="yxmc" />
-<asp:BoundColumn DataField="zymc" HeaderText="专业" SortExpression="zymc" />
-<asp:BoundColumn DataField="lqlb" HeaderText="录取类别" SortExpression="lqlb" />
-<asp:BoundColumn DataField="txdz" HeaderText="通讯地址" SortExpression="txdz" />
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" />
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortxh" runat="server" CommandName="Sort" CommandArgument="xh" Text="学号" /></HeaderTemplate><ItemTemplate><%# Eval("xh") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortxm" runat="server" CommandName="Sort" CommandArgument="xm" Text="姓名" /></HeaderTemplate><ItemTemplate><%# Eval("xm") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortxb" runat="server" CommandName="Sort" CommandArgument="xb" Text="性别" /></HeaderTemplate><ItemTemplate><%# Eval("xb") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortksfs" runat="server" CommandName="Sort" CommandArgument="ksfs" Text="考试方式" /></HeaderTemplate><ItemTemplate><%# Eval("ksfs") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortyxmc" runat="server" CommandName="Sort" CommandArgument="yxmc" Text="院系" /></HeaderTemplate><ItemTemplate><%# Eval("yxmc") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortzymc" runat="server" CommandName="Sort" CommandArgument="zymc" Text="专业" /></HeaderTemplate><ItemTemplate><%# Eval("zymc") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sortlqlb" runat="server" CommandName="Sort" CommandArgument="lqlb" Text="录取类别" /></HeaderTemplate><ItemTemplate><%# Eval("lqlb") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><HeaderTemplate><asp:LinkButton ID="Sorttxdz" runat="server" CommandName="Sort" CommandArgument="txdz" Text="通讯地址" /></HeaderTemplate><ItemTemplate><%# Eval("txdz") %></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Edit" Text="复核" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
