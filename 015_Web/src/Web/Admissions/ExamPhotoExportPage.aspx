@@ -12,8 +12,8 @@
 <input type="image" id="Image3" runat="server" alt="查询" />
 <asp:LinkButton ID="Linkbutton1" runat="server" Text="导出照片" />
 考生编号 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
-已导出 <asp:RadioButton ID="CollectedRadio" runat="server" AutoPostBack="true" />
-未导出 <asp:RadioButton ID="UncollectedRadio" runat="server" AutoPostBack="true" />
+已导出 <asp:RadioButton ID="CollectedRadio" runat="server" GroupName="dczt" AutoPostBack="true" />
+未导出 <asp:RadioButton ID="UncollectedRadio" runat="server" GroupName="dczt" AutoPostBack="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 <asp:DataGrid ID="dgData" runat="server" />
 </form>

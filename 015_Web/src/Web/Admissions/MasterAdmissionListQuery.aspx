@@ -17,8 +17,8 @@
 考试方式 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
 专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-学术学位 <asp:RadioButton ID="AcademicRadio" runat="server" />
-专业学位 <asp:RadioButton ID="ProfessionalRadio" runat="server" />
+学术学位 <asp:RadioButton ID="AcademicRadio" runat="server" GroupName="xwlx" />
+专业学位 <asp:RadioButton ID="ProfessionalRadio" runat="server" GroupName="xwlx" />
 <uc1:SearchYxZy ID="SearchYxZy1" runat="server" />
 </form>
 </body>

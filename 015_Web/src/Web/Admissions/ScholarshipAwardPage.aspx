@@ -39,11 +39,11 @@
 备注 <asp:TextBox ID="StandardBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
 听力总分 <asp:TextBox ID="TotalLevelScoreBox" runat="server" />
-院系 <asp:DropDownList ID="CollegeList2" runat="server" />
-专业 <asp:DropDownList ID="MajorList2" runat="server" />
+院系二 <asp:DropDownList ID="CollegeList2" runat="server" />
+专业二 <asp:DropDownList ID="MajorList2" runat="server" />
 <asp:DataGrid ID="dgData11" runat="server" />
-院系 <asp:DropDownList ID="CollegeListAlt" runat="server" />
-专业 <asp:DropDownList ID="MajorListAlt" runat="server" />
+备选院系 <asp:DropDownList ID="CollegeListAlt" runat="server" />
+备选专业 <asp:DropDownList ID="MajorListAlt" runat="server" />
 <asp:HyperLink ID="lnkExit1" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
@@ -62,7 +62,7 @@
 <asp:ImageButton ID="RejectButton" runat="server" AlternateText="不通过" />
 奖学金类别 <asp:DropDownList ID="AwardLevelList" runat="server" />
 全选 <input type="checkbox" id="SelAll" runat="server" />
-奖学金类别 <asp:DropDownList ID="AwardLevelFilterList" runat="server" AutoPostBack="true" />
+查询奖学金类别 <asp:DropDownList ID="AwardLevelFilterList" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 <uc1:SearchNd ID="SearchNd2" runat="server" />
 </form>

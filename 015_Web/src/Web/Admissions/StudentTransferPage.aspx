@@ -36,11 +36,11 @@
 备注 <asp:TextBox ID="txtbz" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
 听力总分 <asp:TextBox ID="txttlzf" runat="server" />
-院系 <asp:DropDownList ID="drpyx11" runat="server" />
-专业 <asp:DropDownList ID="drpzy11" runat="server" />
+院系二 <asp:DropDownList ID="drpyx11" runat="server" />
+专业二 <asp:DropDownList ID="drpzy11" runat="server" />
 <asp:DataGrid ID="dgData11" runat="server" />
-院系 <asp:DropDownList ID="drpyx1" runat="server" />
-专业 <asp:DropDownList ID="drpzy1" runat="server" />
+院系一 <asp:DropDownList ID="drpyx1" runat="server" />
+专业一 <asp:DropDownList ID="drpzy1" runat="server" />
 <asp:HyperLink ID="lnkExit1" runat="server" />
 <asp:DataGrid ID="dgData1" runat="server" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />

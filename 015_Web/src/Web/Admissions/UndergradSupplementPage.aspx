@@ -5,8 +5,8 @@
 <body>
 <form runat="server">
 <asp:ImageButton ID="Ibselect" runat="server" AlternateText="查询" />
-未补录 <asp:RadioButton ID="UnsupplementedRadio" runat="server" AutoPostBack="true" />
-已补录 <asp:RadioButton ID="SupplementedRadio" runat="server" AutoPostBack="true" />
+未补录 <asp:RadioButton ID="UnsupplementedRadio" runat="server" GroupName="blzt" AutoPostBack="true" />
+已补录 <asp:RadioButton ID="SupplementedRadio" runat="server" GroupName="blzt" AutoPostBack="true" />
 <asp:Label ID="TotalCountLabel" runat="server" />
 <asp:LinkButton ID="cmdsave" runat="server" Text="保存" />
 <asp:HyperLink ID="lnkExit" runat="server" />

@@ -24,11 +24,11 @@
 </Columns>
 </asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
-年度 <asp:DropDownList ID="DispatchYearDropDown" runat="server" AutoPostBack="true" />
+调档年度 <asp:DropDownList ID="DispatchYearDropDown" runat="server" AutoPostBack="true" />
 录取类别 <asp:DropDownList ID="EnrollCategoryDropDown" runat="server" />
 确定调档 <asp:RadioButton ID="ConfirmedRadio" runat="server" GroupName="ddzt" AutoPostBack="true" />
 不需调档 <asp:RadioButton ID="UnconfirmedRadio" runat="server" GroupName="ddzt" AutoPostBack="true" />
-录取类别 <asp:CheckBoxList ID="EnrollCategoryList" runat="server" />
+调档录取类别 <asp:CheckBoxList ID="EnrollCategoryList" runat="server" />
 <input type="image" id="Image1" runat="server" alt="生成调档名单" />
 <asp:Button ID="Button1" runat="server" Text="追加" />
 <input type="image" id="Image3" runat="server" alt="查询" />

@@ -29,13 +29,13 @@
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
-按成绩排序 <asp:RadioButton ID="SortByScoreRadio" runat="server" AutoPostBack="true" />
-全部 <asp:RadioButton ID="ShowSpecialRadio" runat="server" AutoPostBack="true" />
-同等学力 <asp:RadioButton ID="ResearchFilterRadio" runat="server" AutoPostBack="true" />
+按成绩排序 <asp:RadioButton ID="SortByScoreRadio" runat="server" GroupName="px" AutoPostBack="true" />
+全部 <asp:RadioButton ID="ShowSpecialRadio" runat="server" GroupName="lx" AutoPostBack="true" />
+同等学力 <asp:RadioButton ID="ResearchFilterRadio" runat="server" GroupName="lx" AutoPostBack="true" />
 备用选项 <asp:CheckBox ID="ConfirmCheckBox" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 考试方式 <asp:DropDownList ID="ExamMethodDropDown" runat="server" AutoPostBack="true" />
-按专业排序 <asp:RadioButton ID="ShowAllRadio" runat="server" AutoPostBack="true" />
+按专业排序 <asp:RadioButton ID="ShowAllRadio" runat="server" GroupName="px" AutoPostBack="true" />
 考生编号 <asp:TextBox ID="ExamineeIdBox" runat="server" />
 </form>
 </body>

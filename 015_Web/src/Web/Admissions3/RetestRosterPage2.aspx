@@ -32,8 +32,8 @@
 推免生 <asp:CheckBox ID="chksftms" runat="server" />
 考试方式 <asp:DropDownList ID="ExamMethodDropDown" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-调剂 <asp:RadioButton ID="AdjustmentRadio" runat="server" AutoPostBack="true" />
-一志愿 <asp:RadioButton ID="FirstChoiceRadio" runat="server" AutoPostBack="true" />
+调剂 <asp:RadioButton ID="AdjustmentRadio" runat="server" GroupName="zylx" AutoPostBack="true" />
+一志愿 <asp:RadioButton ID="FirstChoiceRadio" runat="server" GroupName="zylx" AutoPostBack="true" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
 </form>
 </body>
