@@ -572,7 +572,9 @@ namespace SqlServerStandIn
                 case "isnull":
                 {
                     // The replacement takes the checked value's type, as in T-SQL (ISNULL(n, '') is 0 for a number).
-                    var t = TypeOf(a[0]);
+                    TType t = TypeOf(a[0]), r = TypeOf(a[1]);
+                    if (t != null && t.IsString && r != null && r.IsNumeric) // ISNULL(text, 0) is the text '0'
+                        return "ifnull(" + A(0) + ",t_convert(" + A(1) + "," + Lit(t.ToString()) + ",-1," + Lit(r.ToString()) + "))";
                     return "ifnull(" + A(0) + "," + (t != null && (t.IsNumeric || t.IsDate) ? Stored(a[1], t) : Operand(a[1], t)) + ")";
                 }
                 case "len": return "t_len(" + A(0) + ")";
