@@ -134,7 +134,7 @@ namespace Community.Tests
             Assert.Equal("1", new Visitor(site.Host).Post("Ajax_MemberOp.aspx", "op", "4", "code", code));
             var mail = Mailbox.To(site.Email("again"));
             Assert.Equal("netmaster@portal.example", mail.From);
-            Assert.Equal("RegActive.aspx?code=" + code, LinkOf(mail.Body, "RegActive.aspx"));
+            Assert.Equal("RegActive.aspx?code=" + HttpUtility.UrlEncode(code), LinkOf(mail.Body, "RegActive.aspx"));
         }
 
         [Fact]
