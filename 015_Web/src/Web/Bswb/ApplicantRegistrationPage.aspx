@@ -32,12 +32,12 @@
 面试总分 <asp:TextBox ID="InterviewScore" runat="server" />
 面试系数 <asp:TextBox ID="InterviewCount" runat="server" />
 折算分数 <asp:TextBox ID="AdmissionScore" runat="server" />
-口语总分 <asp:TextBox ID="ExamScoreTotal" runat="server" />
-口语系数 <asp:TextBox ID="ExamCountTotal" runat="server" />
+修改口语总分 <asp:TextBox ID="ExamScoreTotal" runat="server" />
+修改口语系数 <asp:TextBox ID="ExamCountTotal" runat="server" />
 口语总分 <asp:TextBox ID="ExamScore" runat="server" />
 口语系数 <asp:TextBox ID="ExamCount" runat="server" />
-听力系数 <asp:TextBox ID="TotalCandidateCount" runat="server" />
-备注 <asp:TextBox ID="RemarkDetail" runat="server" />
+修改听力系数 <asp:TextBox ID="TotalCandidateCount" runat="server" />
+修改备注 <asp:TextBox ID="RemarkDetail" runat="server" />
 听力系数 <asp:TextBox ID="TotalCount" runat="server" />
 备注 <asp:TextBox ID="RemarkText" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />

@@ -23,12 +23,12 @@
 面试总分 <asp:TextBox ID="ReviewTotalBox" runat="server" />
 面试系数 <asp:TextBox ID="ReviewCountBox" runat="server" />
 折算分数 <asp:TextBox ID="AdmissionScoreBox" runat="server" />
-口语总分 <asp:TextBox ID="ResearchTotalBox" runat="server" />
-口语系数 <asp:TextBox ID="ResearchCountBox" runat="server" />
+修改口语总分 <asp:TextBox ID="ResearchTotalBox" runat="server" />
+修改口语系数 <asp:TextBox ID="ResearchCountBox" runat="server" />
 口语总分 <asp:TextBox ID="ResearchScoreBox" runat="server" />
 口语系数 <asp:TextBox ID="ResearchCreditBox" runat="server" />
-听力系数 <asp:TextBox ID="TotalCountBox" runat="server" />
-备注 <asp:TextBox ID="StandardTotalBox" runat="server" />
+修改听力系数 <asp:TextBox ID="TotalCountBox" runat="server" />
+修改备注 <asp:TextBox ID="StandardTotalBox" runat="server" />
 听力系数 <asp:TextBox ID="TotalCreditBox" runat="server" />
 备注 <asp:TextBox ID="RemarkBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />

@@ -8,7 +8,7 @@
 姓名 <asp:TextBox ID="NameTextBox" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator11" runat="server" Visible="false" />
 姓名拼音 <asp:TextBox ID="PinyinTextBox" runat="server" />
-性别 <asp:DropDownList ID="GenderDropDown" runat="server" />
+性别 <asp:DropDownList ID="GenderDropDown" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator12" runat="server" Visible="false" />
 证件类型 <asp:DropDownList ID="IdTypeDropDown" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator13" runat="server" Visible="false" />
@@ -16,10 +16,10 @@
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator14" runat="server" Visible="false" />
 民族 <asp:DropDownList ID="EthnicityDropDown" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator15" runat="server" Visible="false" />
-婚否 <asp:DropDownList ID="HouseholdDropDown" runat="server" />
+婚否 <asp:DropDownList ID="HouseholdDropDown" runat="server"><asp:ListItem Value="0">未婚</asp:ListItem><asp:ListItem Value="1">已婚</asp:ListItem></asp:DropDownList>
 政治面貌 <asp:DropDownList ID="PoliticalStatusDropDown" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator16" runat="server" Visible="false" />
-现役军人 <asp:DropDownList ID="ActiveServiceDropDown" runat="server" />
+现役军人 <asp:DropDownList ID="ActiveServiceDropDown" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">军队在职干部</asp:ListItem><asp:ListItem Value="2">军校学员</asp:ListItem></asp:DropDownList>
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="保存" />
 出生地代码 <asp:TextBox ID="BirthPlaceCodeTextBox" runat="server" />
 <asp:RequiredFieldValidator ID="RequiredFieldValidator8" runat="server" Visible="false" />

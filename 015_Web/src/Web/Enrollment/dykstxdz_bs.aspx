@@ -14,7 +14,7 @@
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
 专业 <asp:DropDownList ID="drpzy" runat="server" />
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
-类别 <asp:DropDownList ID="drplb" runat="server" />
+类别 <asp:DropDownList ID="drplb" runat="server"><asp:ListItem Value="">全部</asp:ListItem><asp:ListItem Value="1">复试</asp:ListItem><asp:ListItem Value="2">录取</asp:ListItem></asp:DropDownList>
 </form>
 </body>
 </html>

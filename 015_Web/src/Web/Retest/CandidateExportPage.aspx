@@ -11,7 +11,7 @@
 年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-考生类别 <asp:DropDownList ID="TypeList" runat="server" />
+考生类别 <asp:DropDownList ID="TypeList" runat="server"><asp:ListItem Value="1">全部</asp:ListItem><asp:ListItem Value="2">上线及免试</asp:ListItem></asp:DropDownList>
 考生编号或姓名 <asp:TextBox ID="CandidateSearchBox" runat="server" />
 同等学力 <asp:RadioButton ID="OptionTwoRadio" runat="server" AutoPostBack="true" />
 全部 <asp:RadioButton ID="OptionOneRadio" runat="server" AutoPostBack="true" />

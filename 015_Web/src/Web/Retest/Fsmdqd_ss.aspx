@@ -65,7 +65,7 @@
 破格复试理由 <asp:TextBox ID="txtzbyj" runat="server" />
 <asp:Label ID="lblzbyj" runat="server" />
 全部查询结果 <asp:CheckBox ID="chksel" runat="server" />
-<uc1:SearchNd ID="SearchNd2" runat="server" />
+<span style="display:none"><uc1:SearchNd ID="SearchNd2" runat="server" /></span>
 </form>
 </body>
 </html>

@@ -7,16 +7,16 @@
 报考专业 <asp:DropDownList ID="AdmissionMajorList" runat="server" />
 姓名 <asp:TextBox ID="NameBox" runat="server" />
 姓名拼音 <asp:TextBox ID="PinyinNameBox" runat="server" />
-性别 <asp:DropDownList ID="GenderList" runat="server" />
+性别 <asp:DropDownList ID="GenderList" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
 出生日期 <asp:TextBox ID="BirthDateBox" runat="server" />
 证件类型 <asp:DropDownList ID="IdTypeList" runat="server" />
 证件号码 <asp:TextBox ID="IdNumberBox" runat="server" />
 民族 <asp:DropDownList ID="EthnicityList" runat="server" />
-婚否 <asp:DropDownList ID="HouseholdTypeList" runat="server" />
+婚否 <asp:DropDownList ID="HouseholdTypeList" runat="server"><asp:ListItem Value="0">未婚</asp:ListItem><asp:ListItem Value="1">已婚</asp:ListItem></asp:DropDownList>
 政治面貌 <asp:DropDownList ID="PoliticalStatusList" runat="server" />
 学历 <asp:DropDownList ID="EducationLevelList" runat="server" />
 学位 <asp:DropDownList ID="DegreeList" runat="server" />
-现役军人 <asp:DropDownList ID="ServiceMemberList" runat="server" />
+现役军人 <asp:DropDownList ID="ServiceMemberList" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">军队在职干部</asp:ListItem><asp:ListItem Value="2">军校学员</asp:ListItem></asp:DropDownList>
 考生来源 <asp:DropDownList ID="ExamSourceList" runat="server" />
 考试方式 <asp:DropDownList ID="ExamMethodList" runat="server" />
 报考类别 <asp:DropDownList ID="AdmissionCategoryList" runat="server" />

@@ -7,16 +7,16 @@
 报考专业 <asp:DropDownList ID="MajorDropDown" runat="server" AutoPostBack="true" />
 姓名 <asp:TextBox ID="NameTextBox" runat="server" />
 姓名拼音 <asp:TextBox ID="PinyinTextBox" runat="server" />
-性别 <asp:DropDownList ID="GenderDropDown" runat="server" />
+性别 <asp:DropDownList ID="GenderDropDown" runat="server"><asp:ListItem Value="1">男</asp:ListItem><asp:ListItem Value="2">女</asp:ListItem></asp:DropDownList>
 出生日期 <asp:TextBox ID="BirthDateTextBox" runat="server" />
 证件类型 <asp:DropDownList ID="IdTypeDropDown" runat="server" />
 证件号码 <asp:TextBox ID="IdNumberTextBox" runat="server" />
 民族 <asp:DropDownList ID="EthnicityDropDown" runat="server" />
-婚否 <asp:DropDownList ID="HukouTypeDropDown" runat="server" />
+婚否 <asp:DropDownList ID="HukouTypeDropDown" runat="server"><asp:ListItem Value="0">未婚</asp:ListItem><asp:ListItem Value="1">已婚</asp:ListItem></asp:DropDownList>
 政治面貌 <asp:DropDownList ID="PoliticalStatusDropDown" runat="server" />
 学历 <asp:DropDownList ID="EducationDropDown" runat="server" />
 学位 <asp:DropDownList ID="DegreeDropDown" runat="server" />
-现役军人 <asp:DropDownList ID="ServiceStatusDropDown" runat="server" />
+现役军人 <asp:DropDownList ID="ServiceStatusDropDown" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">军队在职干部</asp:ListItem><asp:ListItem Value="2">军校学员</asp:ListItem></asp:DropDownList>
 考生来源 <asp:DropDownList ID="ExamSourceDropDown" runat="server" />
 考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 报考类别 <asp:DropDownList ID="ApplicantCategoryDropDown" runat="server" />

@@ -61,7 +61,7 @@
 已破格 <asp:CheckBox ID="ReviewedCheck" runat="server" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 按院系复试标准审核 <asp:CheckBox ID="chksel" runat="server" />
-<uc1:SearchNd ID="SearchNd2" runat="server" />
+<span style="display:none"><uc1:SearchNd ID="SearchNd2" runat="server" /></span>
 </form>
 </body>
 </html>

@@ -4,9 +4,9 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblmsg1" runat="server" />
-<asp:Label ID="lblpwd" runat="server" />
+密码 <asp:Label ID="lblpwd" runat="server" />
 <asp:Button ID="btnView" runat="server" Text="查看" />
-<asp:Label ID="lblbmh" runat="server" />
+考生编号 <asp:Label ID="lblbmh" runat="server" />
 </form>
 </body>
 </html>

@@ -31,12 +31,12 @@
 面试总分 <asp:TextBox ID="MsWeightBox" runat="server" />
 面试系数 <asp:TextBox ID="MsCoefficientBox" runat="server" />
 折算分数 <asp:TextBox ID="TotalScoreBox" runat="server" />
-口语总分 <asp:TextBox ID="ResearchWeightBox" runat="server" />
-口语系数 <asp:TextBox ID="ResearchCoefficientBox" runat="server" />
+修改口语总分 <asp:TextBox ID="ResearchWeightBox" runat="server" />
+修改口语系数 <asp:TextBox ID="ResearchCoefficientBox" runat="server" />
 口语总分 <asp:TextBox ID="ResearchScoreBox" runat="server" />
 口语系数 <asp:TextBox ID="ResearchFactorBox" runat="server" />
-听力系数 <asp:TextBox ID="TotalCoefficientBox" runat="server" />
-备注 <asp:TextBox ID="SpareWeightBox" runat="server" />
+修改听力系数 <asp:TextBox ID="TotalCoefficientBox" runat="server" />
+修改备注 <asp:TextBox ID="SpareWeightBox" runat="server" />
 听力系数 <asp:TextBox ID="TotalFactorBox" runat="server" />
 备注 <asp:TextBox ID="RemarkBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />

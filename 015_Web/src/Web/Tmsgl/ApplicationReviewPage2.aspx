@@ -33,12 +33,12 @@
 面试总分 <asp:TextBox ID="InterviewTotalScoreBox" runat="server" />
 面试系数 <asp:TextBox ID="InterviewCoefficientBox" runat="server" />
 折算分数 <asp:TextBox ID="AdmissionScoreBox" runat="server" />
-口语总分 <asp:TextBox ID="ResearchTotalScoreBox" runat="server" />
-口语系数 <asp:TextBox ID="ResearchCoefficientBox" runat="server" />
+修改口语总分 <asp:TextBox ID="ResearchTotalScoreBox" runat="server" />
+修改口语系数 <asp:TextBox ID="ResearchCoefficientBox" runat="server" />
 口语总分 <asp:TextBox ID="ResearchScoreBox" runat="server" />
 口语系数 <asp:TextBox ID="ResearchRatioBox" runat="server" />
-听力系数 <asp:TextBox ID="ComprehensiveCoefficientBox" runat="server" />
-备注 <asp:TextBox ID="StandardTotalBox" runat="server" />
+修改听力系数 <asp:TextBox ID="ComprehensiveCoefficientBox" runat="server" />
+修改备注 <asp:TextBox ID="StandardTotalBox" runat="server" />
 听力系数 <asp:TextBox ID="ComprehensiveRatioBox" runat="server" />
 备注 <asp:TextBox ID="RemarkBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />

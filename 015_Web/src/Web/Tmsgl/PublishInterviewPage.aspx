@@ -28,12 +28,12 @@
 面试总分 <asp:TextBox ID="InterviewTotalScore" runat="server" />
 面试系数 <asp:TextBox ID="InterviewStudentCount" runat="server" />
 折算分数 <asp:TextBox ID="AdmissionScore" runat="server" />
-口语总分 <asp:TextBox ID="ExamTotalScoreFilter" runat="server" />
-口语系数 <asp:TextBox ID="ExamStudentCount" runat="server" />
+修改口语总分 <asp:TextBox ID="ExamTotalScoreFilter" runat="server" />
+修改口语系数 <asp:TextBox ID="ExamStudentCount" runat="server" />
 口语总分 <asp:TextBox ID="ExamScore" runat="server" />
 口语系数 <asp:TextBox ID="ExamStudentNumber" runat="server" />
-听力系数 <asp:TextBox ID="TotalStudentCount" runat="server" />
-备注 <asp:TextBox ID="BonusScore" runat="server" />
+修改听力系数 <asp:TextBox ID="TotalStudentCount" runat="server" />
+修改备注 <asp:TextBox ID="BonusScore" runat="server" />
 听力系数 <asp:TextBox ID="TotalStudents" runat="server" />
 备注 <asp:TextBox ID="Remark" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />

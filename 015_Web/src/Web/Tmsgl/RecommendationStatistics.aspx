@@ -15,12 +15,12 @@
 面试总分 <asp:TextBox ID="MasterTotalBox" runat="server" />
 面试系数 <asp:TextBox ID="MasterCountBox" runat="server" />
 折算分数 <asp:TextBox ID="RecruitTotalBox" runat="server" />
-口语总分 <asp:TextBox ID="ResearchTotalFullBox" runat="server" />
-口语系数 <asp:TextBox ID="ResearchCountFullBox" runat="server" />
+修改口语总分 <asp:TextBox ID="ResearchTotalFullBox" runat="server" />
+修改口语系数 <asp:TextBox ID="ResearchCountFullBox" runat="server" />
 口语总分 <asp:TextBox ID="ResearchTotalBox" runat="server" />
 口语系数 <asp:TextBox ID="ResearchCountBox" runat="server" />
-听力系数 <asp:TextBox ID="TeamCountFullBox" runat="server" />
-备注 <asp:TextBox ID="StandardTotalBox" runat="server" />
+修改听力系数 <asp:TextBox ID="TeamCountFullBox" runat="server" />
+修改备注 <asp:TextBox ID="StandardTotalBox" runat="server" />
 听力系数 <asp:TextBox ID="TeamStudentBox" runat="server" />
 备注 <asp:TextBox ID="StandardBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />

@@ -27,12 +27,12 @@
 面试总分 <asp:TextBox ID="MasterFeeBox" runat="server" />
 面试系数 <asp:TextBox ID="MasterStudentCountBox" runat="server" />
 折算分数 <asp:TextBox ID="TotalScoreBox" runat="server" />
-口语总分 <asp:TextBox ID="ResearchFeeBox" runat="server" />
-口语系数 <asp:TextBox ID="ResearchStudentCountBox" runat="server" />
+修改口语总分 <asp:TextBox ID="ResearchFeeBox" runat="server" />
+修改口语系数 <asp:TextBox ID="ResearchStudentCountBox" runat="server" />
 口语总分 <asp:TextBox ID="ResearchScoreBox" runat="server" />
 口语系数 <asp:TextBox ID="ResearchStudentBox" runat="server" />
-听力系数 <asp:TextBox ID="TotalStudentCountBox" runat="server" />
-备注 <asp:TextBox ID="StandardScoreBox" runat="server" />
+修改听力系数 <asp:TextBox ID="TotalStudentCountBox" runat="server" />
+修改备注 <asp:TextBox ID="StandardScoreBox" runat="server" />
 听力系数 <asp:TextBox ID="TotalStudentBox" runat="server" />
 备注 <asp:TextBox ID="StandardBox" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />

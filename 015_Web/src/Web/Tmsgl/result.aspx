@@ -5,8 +5,8 @@
 <form runat="server">
 <asp:Button ID="Button1" runat="server" Text="查看" />
 <asp:Label ID="lblmsg1" runat="server" />
-<asp:Label ID="lblsqbh" runat="server" />
-<asp:Label ID="lblpwd" runat="server" />
+申请编号 <asp:Label ID="lblsqbh" runat="server" />
+密码 <asp:Label ID="lblpwd" runat="server" />
 </form>
 </body>
 </html>

@@ -13,12 +13,12 @@
 面试总分 <asp:TextBox ID="txtmszf" runat="server" />
 面试系数 <asp:TextBox ID="txtmsxs" runat="server" />
 折算分数 <asp:TextBox ID="txtzsfs" runat="server" />
-口语总分 <asp:TextBox ID="txtkyzff" runat="server" />
-口语系数 <asp:TextBox ID="txtkyxss" runat="server" />
+修改口语总分 <asp:TextBox ID="txtkyzff" runat="server" />
+修改口语系数 <asp:TextBox ID="txtkyxss" runat="server" />
 口语总分 <asp:TextBox ID="txtkyzf" runat="server" />
 口语系数 <asp:TextBox ID="txtkyxs" runat="server" />
-听力系数 <asp:TextBox ID="txttlxss" runat="server" />
-备注 <asp:TextBox ID="txtbzz" runat="server" />
+修改听力系数 <asp:TextBox ID="txttlxss" runat="server" />
+修改备注 <asp:TextBox ID="txtbzz" runat="server" />
 听力系数 <asp:TextBox ID="txttlxs" runat="server" />
 备注 <asp:TextBox ID="txtbz" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
