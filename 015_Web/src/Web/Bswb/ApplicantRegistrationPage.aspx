@@ -10,16 +10,18 @@
 <Columns>
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="sqbh1" HeaderText="申请号" SortExpression="sqbh1" />
-<asp:BoundColumn DataField="sqbh" HeaderText="详细" />
+<asp:BoundColumn DataField="sqbh" HeaderText="详细" SortExpression="sqbh1" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
-<asp:BoundColumn DataField="xb" HeaderText="性别" />
-<asp:BoundColumn DataField="bkyx" HeaderText="报考院系" />
-<asp:BoundColumn DataField="bkzy" HeaderText="报考专业" />
-<asp:BoundColumn DataField="ds" HeaderText="导师" />
-<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" />
-<asp:BoundColumn DataField="sqrq" HeaderText="申请日期" />
-<asp:BoundColumn DataField="zt" HeaderText="报名费" />
-<asp:TemplateColumn><ItemTemplate><asp:Label ID="lblsqbh1" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"sqbh1") %>' /><asp:LinkButton ID="Linkbutton1" runat="server" CommandName="Delete" Text="撤消" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="xb" HeaderText="性别" SortExpression="xb" />
+<asp:BoundColumn DataField="bkyx" HeaderText="报考院系" SortExpression="bkyx" />
+<asp:BoundColumn DataField="bkzy" HeaderText="报考专业" SortExpression="bkzy" />
+<asp:BoundColumn DataField="ds" HeaderText="导师" SortExpression="ds" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" SortExpression="ksfs" />
+<asp:BoundColumn DataField="sqrq" HeaderText="申请日期" SortExpression="sqrq" />
+<asp:BoundColumn DataField="zt" HeaderText="报名费" SortExpression="zt" />
+<asp:TemplateColumn><ItemTemplate><asp:Label ID="lblsqbh1" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"sqbh1") %>' /><asp:LinkButton ID="Linkbutton1" runat="server" CommandName="Delete" Text="撤消" /> <asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="院系审核"><EditItemTemplate><asp:DropDownList ID="drpshzt" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drpshzt_SelectedIndexChanged"><asp:ListItem Value="">--请选择--</asp:ListItem><asp:ListItem Value="1">拟面试</asp:ListItem><asp:ListItem Value="0">不合格</asp:ListItem></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="面试专业"><EditItemTemplate><asp:DropDownList ID="drpnmszy" runat="server" /></EditItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="查询" />

@@ -5,12 +5,14 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowSorting="true">
 <Columns>
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
-<asp:BoundColumn DataField="sqbh1" HeaderText="编号" />
-<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="xb" HeaderText="性别" /><asp:BoundColumn DataField="ksly" HeaderText="考生来源" /><asp:BoundColumn DataField="bkyx" HeaderText="报考院系" /><asp:BoundColumn DataField="bkzy" HeaderText="报考专业" /><asp:BoundColumn DataField="bklb" HeaderText="报考类别" /><asp:BoundColumn DataField="ds" HeaderText="导师" /><asp:BoundColumn DataField="ksfs" HeaderText="考试方式" /><asp:BoundColumn DataField="sqshzt" HeaderText="状态" /><asp:BoundColumn DataField="bmfbj" HeaderText="报名费" /><asp:BoundColumn DataField="sqrq" HeaderText="申请日期" /><asp:BoundColumn DataField="xxywps" HeaderText="信息有误批示" />
-<asp:TemplateColumn><ItemTemplate><asp:Label ID="lblsqbh1" runat="server" Visible="false" Text='<%# Eval("sqbh1") %>' /><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="sqbh1" HeaderText="编号" SortExpression="sqbh1" />
+<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" /><asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" /><asp:BoundColumn DataField="xb" HeaderText="性别" SortExpression="xb" /><asp:BoundColumn DataField="ksly" HeaderText="考生来源" SortExpression="ksly" /><asp:BoundColumn DataField="bkyx" HeaderText="报考院系" SortExpression="bkyx" /><asp:BoundColumn DataField="bkzy" HeaderText="报考专业" SortExpression="bkzy" /><asp:BoundColumn DataField="bklb" HeaderText="报考类别" SortExpression="bklb" /><asp:BoundColumn DataField="ds" HeaderText="导师" SortExpression="ds" /><asp:BoundColumn DataField="ksfs" HeaderText="考试方式" SortExpression="ksfs" /><asp:BoundColumn DataField="sqshzt" HeaderText="状态" SortExpression="sqshzt" /><asp:BoundColumn DataField="bmfbj" HeaderText="报名费" SortExpression="bmfbj" /><asp:BoundColumn DataField="sqrq" HeaderText="申请日期" SortExpression="sqrq" /><asp:BoundColumn DataField="xxywps" HeaderText="信息有误批示" SortExpression="xxywps" />
+<asp:TemplateColumn><ItemTemplate><asp:Label ID="lblsqbh1" runat="server" Visible="false" Text='<%# Eval("sqbh1") %>' /><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /> <asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="院系审核"><EditItemTemplate><asp:DropDownList ID="drpshzt" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drpshzt_SelectedIndexChanged"><asp:ListItem Value="">--请选择--</asp:ListItem><asp:ListItem Value="1">拟面试</asp:ListItem><asp:ListItem Value="0">不合格</asp:ListItem></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="面试专业"><EditItemTemplate><asp:DropDownList ID="drpnmszy" runat="server" /></EditItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="查询" />
@@ -56,7 +58,7 @@
 <asp:Button ID="CloseButton" runat="server" Text="材料收到" />
 <asp:Button ID="IncompleteButton" runat="server" Text="信息有误" />
 信息有误 <asp:RadioButton ID="IncompleteCheckBox" runat="server" AutoPostBack="true" />
-审核状态 <asp:DropDownList ID="drpList" runat="server" />
+审核状态 <asp:DropDownList ID="drpList" runat="server"><asp:ListItem Value="">全部</asp:ListItem><asp:ListItem Value="1">未提交</asp:ListItem><asp:ListItem Value="2">已提交</asp:ListItem><asp:ListItem Value="3">审核通过</asp:ListItem><asp:ListItem Value="4">材料收到</asp:ListItem><asp:ListItem Value="5">信息有误</asp:ListItem><asp:ListItem Value="6">报名费收到</asp:ListItem><asp:ListItem Value="7">材料和报名费都收到</asp:ListItem></asp:DropDownList>
 <asp:Panel ID="ResultPanel" runat="server" />
 <asp:Button ID="Button1" runat="server" Text="报名费收到" />
 材料和报名费都收到 <asp:RadioButton ID="AllRadio" runat="server" AutoPostBack="true" />

@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 开始考生编号 <asp:TextBox ID="ExamineeStartBox" runat="server" />

@@ -12,7 +12,7 @@
 年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 报名号或姓名 <asp:TextBox ID="NameOrNumberTextBox" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 </form>
 </body>
 </html>

@@ -13,7 +13,7 @@
 院系 <asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
 年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 姓名或报名号 <asp:TextBox ID="EnrolleeSearchBox" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 </form>
 </body>
 </html>

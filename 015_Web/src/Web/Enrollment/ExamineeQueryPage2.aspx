@@ -12,7 +12,7 @@
 年度 <asp:DropDownList ID="YearDropDown" runat="server" AutoPostBack="true" />
 报名号或姓名 <asp:TextBox ID="RegNumberOrNameBox" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 </form>
 </body>
 </html>

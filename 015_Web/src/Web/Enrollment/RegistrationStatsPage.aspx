@@ -6,7 +6,7 @@
 <form runat="server">
 <asp:HyperLink ID="lnkExit" runat="server" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 年度 <asp:DropDownList ID="drpnd" runat="server" />
 <asp:LinkButton ID="linkPrint" runat="server" Text="打印" />

@@ -11,7 +11,7 @@
 全选 <asp:CheckBox ID="chkSel" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 报名点 <asp:DropDownList ID="drpbmd" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 </form>
 </body>
 </html>

@@ -14,7 +14,7 @@
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 考试方式 <asp:DropDownList ID="ddlExamType" runat="server" />
 全选 <asp:CheckBox ID="chkSel" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 </form>
 </body>
 </html>

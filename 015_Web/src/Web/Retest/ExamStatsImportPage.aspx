@@ -6,7 +6,7 @@
 <form runat="server" enctype="multipart/form-data">
 <webdiyer:AspNetPager ID="pager" runat="server" />
 导入文件 <input type="file" id="upFile" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 年度 <asp:DropDownList ID="YearDropDown" runat="server" />
 <asp:ImageButton ID="Imagebutton1" runat="server" AlternateText="导入" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />

@@ -9,11 +9,11 @@
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" ReadOnly="true" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
-<asp:BoundColumn DataField="xsmc" HeaderText="院系" ReadOnly="true" />
-<asp:BoundColumn DataField="zymc" HeaderText="专业" ReadOnly="true" />
-<asp:BoundColumn DataField="bklb" HeaderText="报考类别" ReadOnly="true" />
-<asp:BoundColumn DataField="ksly" HeaderText="考生来源" ReadOnly="true" />
-<asp:BoundColumn DataField="dczt" HeaderText="调剂状态" ReadOnly="true" />
+<asp:BoundColumn DataField="xsmc" HeaderText="院系" ReadOnly="true" SortExpression="xsmc" />
+<asp:BoundColumn DataField="zymc" HeaderText="专业" ReadOnly="true" SortExpression="zymc" />
+<asp:BoundColumn DataField="bklb" HeaderText="报考类别" ReadOnly="true" SortExpression="bklb" />
+<asp:BoundColumn DataField="ksly" HeaderText="考生来源" ReadOnly="true" SortExpression="ksly" />
+<asp:BoundColumn DataField="dczt" HeaderText="调剂状态" ReadOnly="true" SortExpression="dczt" />
 </Columns>
 </asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="刷新" />

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <asp:HyperLink ID="lnkExit" runat="server" />
 院系 <asp:DropDownList ID="CollegeList" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />

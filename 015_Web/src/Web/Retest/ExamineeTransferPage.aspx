@@ -9,16 +9,16 @@
 <Columns>
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" ReadOnly="true" />
-<asp:BoundColumn DataField="xm" HeaderText="姓名" ReadOnly="true" />
-<asp:BoundColumn DataField="zzllcj" HeaderText="政治" ReadOnly="true" />
-<asp:BoundColumn DataField="wgycj" HeaderText="外语" ReadOnly="true" />
-<asp:BoundColumn DataField="ywk1cj" HeaderText="业务课一" ReadOnly="true" />
-<asp:BoundColumn DataField="ywk2cj" HeaderText="业务课二" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" ReadOnly="true" SortExpression="xm" />
+<asp:BoundColumn DataField="zzllcj" HeaderText="政治" ReadOnly="true" SortExpression="zzllcj" />
+<asp:BoundColumn DataField="wgycj" HeaderText="外语" ReadOnly="true" SortExpression="wgycj" />
+<asp:BoundColumn DataField="ywk1cj" HeaderText="业务课一" ReadOnly="true" SortExpression="ywk1cj" />
+<asp:BoundColumn DataField="ywk2cj" HeaderText="业务课二" ReadOnly="true" SortExpression="ywk2cj" />
 <asp:BoundColumn DataField="zf" HeaderText="总分" SortExpression="zf" ReadOnly="true" />
-<asp:BoundColumn DataField="dczt" HeaderText="调出状态" ReadOnly="true" />
-<asp:BoundColumn DataField="tjdw" HeaderText="调剂单位" ReadOnly="true" />
-<asp:BoundColumn DataField="bz" HeaderText="时间段" ReadOnly="true" />
-<asp:BoundColumn DataField="bz1" HeaderText="调剂记录" ReadOnly="true" />
+<asp:BoundColumn DataField="dczt" HeaderText="调出状态" ReadOnly="true" SortExpression="dczt" />
+<asp:BoundColumn DataField="tjdw" HeaderText="调剂单位" ReadOnly="true" SortExpression="tjdw" />
+<asp:BoundColumn DataField="bz" HeaderText="时间段" ReadOnly="true" SortExpression="bz" />
+<asp:BoundColumn DataField="bz1" HeaderText="调剂记录" ReadOnly="true" SortExpression="bz1" />
 </Columns>
 </asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="刷新" />

@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />

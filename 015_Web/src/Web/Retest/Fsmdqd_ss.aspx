@@ -10,13 +10,13 @@
 <Columns>
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
-<asp:BoundColumn DataField="xm" HeaderText="姓名" />
-<asp:BoundColumn DataField="xsmc" HeaderText="院系" />
-<asp:BoundColumn DataField="bkzy" HeaderText="报考专业" />
-<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="xsmc" HeaderText="院系" SortExpression="xsmc" />
+<asp:BoundColumn DataField="bkzy" HeaderText="报考专业" SortExpression="bkzy" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" SortExpression="ksfs" />
 <asp:BoundColumn DataField="zf" HeaderText="总分" SortExpression="zf" />
-<asp:BoundColumn DataField="fsbj" HeaderText="复试" />
-<asp:BoundColumn DataField="zbyj" HeaderText="招办意见" />
+<asp:BoundColumn DataField="fsbj" HeaderText="复试" SortExpression="fsbj" />
+<asp:BoundColumn DataField="zbyj" HeaderText="招办意见" SortExpression="zbyj" />
 </Columns>
 </asp:DataGrid>
 <asp:Label ID="lblNum" runat="server" />

@@ -9,12 +9,12 @@
 <Columns>
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" ReadOnly="true" />
-<asp:BoundColumn DataField="xm" HeaderText="姓名" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" ReadOnly="true" SortExpression="xm" />
 <asp:BoundColumn DataField="zf" HeaderText="总分" SortExpression="zf" ReadOnly="true" />
-<asp:BoundColumn DataField="dczt" HeaderText="调出" ReadOnly="true" />
-<asp:BoundColumn DataField="tjdw" HeaderText="调入单位" ReadOnly="true" />
-<asp:BoundColumn DataField="bz" HeaderText="寄试卷" ReadOnly="true" />
-<asp:BoundColumn DataField="bz1" HeaderText="寄调剂表" ReadOnly="true" />
+<asp:BoundColumn DataField="dczt" HeaderText="调出" ReadOnly="true" SortExpression="dczt" />
+<asp:BoundColumn DataField="tjdw" HeaderText="调入单位" ReadOnly="true" SortExpression="tjdw" />
+<asp:BoundColumn DataField="bz" HeaderText="寄试卷" ReadOnly="true" SortExpression="bz" />
+<asp:BoundColumn DataField="bz1" HeaderText="寄调剂表" ReadOnly="true" SortExpression="bz1" />
 <asp:TemplateColumn HeaderText="试卷已打印"><ItemTemplate><asp:Label ID="lblsjdybj" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"sjdybj") %>' /><asp:DropDownList ID="drpbj" runat="server"><asp:ListItem Value="0" Text="否" /><asp:ListItem Value="1" Text="是" /></asp:DropDownList></ItemTemplate><EditItemTemplate><asp:Label ID="lblsjdybj" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"sjdybj") %>' /><asp:DropDownList ID="drpbj_edit" runat="server"><asp:ListItem Value="0" Text="否" /><asp:ListItem Value="1" Text="是" /></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="调剂表已打印"><ItemTemplate><asp:Label ID="lbltjbdybj" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"tjbdybj") %>' /><asp:DropDownList ID="drpbj1" runat="server"><asp:ListItem Value="0" Text="否" /><asp:ListItem Value="1" Text="是" /></asp:DropDownList></ItemTemplate><EditItemTemplate><asp:Label ID="lbltjbdybj" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"tjbdybj") %>' /><asp:DropDownList ID="drpbj1_eidt" runat="server"><asp:ListItem Value="0" Text="否" /><asp:ListItem Value="1" Text="是" /></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:Label ID="lblksbh" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"ksbh") %>' /><asp:Label ID="lblbz" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"bz") %>' /><asp:Label ID="lblbz1" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"bz1") %>' /><asp:LinkButton ID="lnkEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:Label ID="lblksbh" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"ksbh") %>' /><asp:Label ID="lblbz" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"bz") %>' /><asp:Label ID="lblbz1" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"bz1") %>' /><asp:LinkButton ID="lnkUpdate" runat="server" CommandName="Update" Text="更新" /> <asp:LinkButton ID="lnkCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>

@@ -8,13 +8,13 @@
 <input type="image" id="Image2" runat="server" alt="查询" />
 <asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
 <Columns>
-<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" />
-<asp:BoundColumn DataField="xm" HeaderText="姓名" />
-<asp:BoundColumn DataField="xlm" HeaderText="学历" />
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="xlm" HeaderText="学历" SortExpression="xlm" />
 <asp:TemplateColumn HeaderText="复试科目"><ItemTemplate><asp:DropDownList ID="drpfskm" runat="server" /></ItemTemplate></asp:TemplateColumn>
-<asp:BoundColumn DataField="fskmdm" HeaderText="科目代码" />
-<asp:BoundColumn DataField="tjbj" HeaderText="提交" />
-<asp:BoundColumn DataField="bkzydm" HeaderText="报考专业" />
+<asp:BoundColumn DataField="fskmdm" HeaderText="科目代码" SortExpression="fskmdm" />
+<asp:BoundColumn DataField="tjbj" HeaderText="提交" SortExpression="tjbj" />
+<asp:BoundColumn DataField="bkzydm" HeaderText="报考专业" SortExpression="bkzydm" />
 </Columns>
 </asp:DataGrid>
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />

@@ -10,7 +10,7 @@
 考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
 考生编号或姓名 <asp:TextBox ID="ExamineeNoTextBox" runat="server" />
 <asp:HyperLink ID="lnkExit" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <webdiyer:AspNetPager ID="pager" runat="server" />
 已确认 <asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" />
 未确认 <asp:RadioButton ID="rdowqr" runat="server" AutoPostBack="true" />

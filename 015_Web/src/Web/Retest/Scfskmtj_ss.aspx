@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />

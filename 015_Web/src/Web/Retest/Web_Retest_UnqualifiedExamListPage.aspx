@@ -18,7 +18,7 @@
 不合格 <asp:RadioButton ID="rdowhg" runat="server" AutoPostBack="true" />
 <asp:Button ID="Button1" runat="server" Text="标记不合格" />
 全选 <input type="checkbox" id="SelAll" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 </form>
 </body>
 </html>

@@ -15,7 +15,7 @@
 全选 <asp:CheckBox ID="chkSel" runat="server" />
 打印无效考生 <asp:CheckBox ID="chkse1l" runat="server" />
 备注 <asp:TextBox ID="txtRemark" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 </form>
 </body>
 </html>

@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 <asp:Label ID="lblNum" runat="server" />
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />

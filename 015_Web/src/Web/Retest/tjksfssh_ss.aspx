@@ -9,14 +9,14 @@
 <Columns>
 <asp:BoundColumn DataField="ksbh" ReadOnly="true" Visible="false" />
 <asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" ReadOnly="true" />
-<asp:BoundColumn DataField="xm" HeaderText="姓名" ReadOnly="true" />
-<asp:BoundColumn DataField="ybkdw" HeaderText="原报考单位" ReadOnly="true" />
-<asp:BoundColumn DataField="ybkzy" HeaderText="原报考专业" ReadOnly="true" />
-<asp:BoundColumn DataField="tjyx" HeaderText="调剂院系" ReadOnly="true" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" ReadOnly="true" SortExpression="xm" />
+<asp:BoundColumn DataField="ybkdw" HeaderText="原报考单位" ReadOnly="true" SortExpression="ybkdw" />
+<asp:BoundColumn DataField="ybkzy" HeaderText="原报考专业" ReadOnly="true" SortExpression="ybkzy" />
+<asp:BoundColumn DataField="tjyx" HeaderText="调剂院系" ReadOnly="true" SortExpression="tjyx" />
 <asp:BoundColumn DataField="nd" ReadOnly="true" Visible="false" />
-<asp:BoundColumn DataField="tjzy" HeaderText="调剂专业" ReadOnly="true" />
-<asp:BoundColumn DataField="status" HeaderText="复试状态" ReadOnly="true" />
-<asp:BoundColumn DataField="shyj" HeaderText="审核意见" ReadOnly="true" />
+<asp:BoundColumn DataField="tjzy" HeaderText="调剂专业" ReadOnly="true" SortExpression="tjzy" />
+<asp:BoundColumn DataField="status" HeaderText="复试状态" ReadOnly="true" SortExpression="status" />
+<asp:BoundColumn DataField="shyj" HeaderText="审核意见" ReadOnly="true" SortExpression="shyj" />
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Update" Text="修改" /></ItemTemplate></asp:TemplateColumn>
 </Columns>

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <webdiyer:AspNetPager ID="pager" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 院系 <asp:DropDownList ID="CollegeDropDown" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />
 考生编号或姓名 <asp:TextBox ID="ExamNumberTextBox" runat="server" />

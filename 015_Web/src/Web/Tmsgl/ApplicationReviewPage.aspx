@@ -12,13 +12,13 @@
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" ReadOnly="true" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
-<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" />
-<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" />
-<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" />
-<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" />
-<asp:BoundColumn DataField="pm" HeaderText="专业排名" ReadOnly="true" />
-<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" />
-<asp:BoundColumn DataField="sqzy" HeaderText="申请专业" ReadOnly="true" />
+<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" SortExpression="byyx" />
+<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" SortExpression="cclb" />
+<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" SortExpression="byzy" />
+<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" SortExpression="status" />
+<asp:BoundColumn DataField="pm" HeaderText="专业排名" ReadOnly="true" SortExpression="pm" />
+<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" SortExpression="sqyx" />
+<asp:BoundColumn DataField="sqzy" HeaderText="申请专业" ReadOnly="true" SortExpression="sqzy" />
 <asp:TemplateColumn HeaderText="院系审核"><ItemTemplate><asp:Label ID="lblshzt" runat="server" Visible="false" Text='<%# Eval("shzt") %>' /><asp:DropDownList ID="drpshzt" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drpshzt_SelectedIndexChanged"><asp:ListItem Value="">--请选择--</asp:ListItem><asp:ListItem Value="1">拟面试</asp:ListItem><asp:ListItem Value="0">不合格</asp:ListItem></asp:DropDownList></ItemTemplate><EditItemTemplate><asp:Label ID="lblshzt1" runat="server" Visible="false" Text='<%# Eval("shzt") %>' /><asp:DropDownList ID="drpshzt1" runat="server"><asp:ListItem Value="">--请选择--</asp:ListItem><asp:ListItem Value="1">拟面试</asp:ListItem><asp:ListItem Value="0">不合格</asp:ListItem></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="面试专业"><ItemTemplate><asp:Label ID="lblmszy" runat="server" Visible="false" Text='<%# Eval("mszy") %>' /><asp:DropDownList ID="drpnmszy" runat="server" /></ItemTemplate><EditItemTemplate><asp:Label ID="lblmszy1" runat="server" Visible="false" Text='<%# Eval("mszy") %>' /><asp:DropDownList ID="drpnmszy1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdSave" runat="server" CommandName="Delete" Text="确定" /> <asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate></asp:TemplateColumn>

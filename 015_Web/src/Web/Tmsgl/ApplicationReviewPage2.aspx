@@ -13,13 +13,13 @@
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh" ReadOnly="true" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
-<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" />
-<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" />
-<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" />
-<asp:BoundColumn DataField="pm" HeaderText="专业排名" ReadOnly="true" />
-<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" />
-<asp:BoundColumn DataField="sqzy" HeaderText="申请专业" ReadOnly="true" />
-<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" />
+<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" SortExpression="byyx" />
+<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" SortExpression="cclb" />
+<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" SortExpression="byzy" />
+<asp:BoundColumn DataField="pm" HeaderText="专业排名" ReadOnly="true" SortExpression="pm" />
+<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" SortExpression="sqyx" />
+<asp:BoundColumn DataField="sqzy" HeaderText="申请专业" ReadOnly="true" SortExpression="sqzy" />
+<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" SortExpression="status" />
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Update" Text="修改" /> <asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
@@ -59,7 +59,7 @@
 <input type="image" id="Image5" runat="server" alt="撤消" />
 <input type="image" id="Image6" runat="server" alt="调剂" />
 <input type="image" id="Image7" runat="server" alt="取消资格" />
-申请状态 <asp:DropDownList ID="ApplyStatusDropDown" runat="server" />
+申请状态 <asp:DropDownList ID="ApplyStatusDropDown" runat="server"><asp:ListItem Value="">全部</asp:ListItem><asp:ListItem Value="0">招办等待考生书面申请材料</asp:ListItem><asp:ListItem Value="1">申请信息招办审核合格递交院系审核</asp:ListItem><asp:ListItem Value="-1">申请信息招办审核不合格谢谢申请</asp:ListItem><asp:ListItem Value="2">己被院系拟面试等待招办确认</asp:ListItem><asp:ListItem Value="-2">申请信息院系审核不合格退回招办</asp:ListItem><asp:ListItem Value="3">招办己确认面试资格</asp:ListItem><asp:ListItem Value="-3">申请信息院系审核不合格条件不符合谢谢申请</asp:ListItem><asp:ListItem Value="4">己被院系拟录取等待招办确认</asp:ListItem><asp:ListItem Value="-4">面试不合格退回招办</asp:ListItem><asp:ListItem Value="5">招办确认拟录取</asp:ListItem><asp:ListItem Value="-5">条件不符合谢谢申请</asp:ListItem></asp:DropDownList>
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 <input type="image" id="Image8" runat="server" alt="标记材料" />
 高校性质 <asp:DropDownList ID="ClassCategoryDropDown" runat="server" />

@@ -5,7 +5,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
@@ -39,8 +39,8 @@
 申请编号或姓名 <asp:TextBox ID="txtksbh" runat="server" />
 <input type="image" id="Image5" runat="server" alt="撤消" />
 <input type="image" id="Image4" runat="server" alt="审核不合格" />
-申请状态 <asp:DropDownList ID="drpsqzt" runat="server" />
-考生来源 <asp:DropDownList ID="drpksly" runat="server" />
+申请状态 <asp:DropDownList ID="drpsqzt" runat="server"><asp:ListItem Value="">全部</asp:ListItem><asp:ListItem Value="0">招办等待考生书面申请材料</asp:ListItem><asp:ListItem Value="1">申请信息招办审核合格递交院系审核</asp:ListItem><asp:ListItem Value="-1">申请信息招办审核不合格谢谢申请</asp:ListItem><asp:ListItem Value="2">己被院系拟面试等待招办确认</asp:ListItem><asp:ListItem Value="-2">申请信息院系审核不合格退回招办</asp:ListItem><asp:ListItem Value="3">招办己确认面试资格</asp:ListItem><asp:ListItem Value="-3">申请信息院系审核不合格条件不符合谢谢申请</asp:ListItem><asp:ListItem Value="4">己被院系拟录取等待招办确认</asp:ListItem><asp:ListItem Value="-4">面试不合格退回招办</asp:ListItem><asp:ListItem Value="5">招办确认拟录取</asp:ListItem><asp:ListItem Value="-5">条件不符合谢谢申请</asp:ListItem></asp:DropDownList>
+考生来源 <asp:DropDownList ID="drpksly" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
 出生日期 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 </form>
 </body>

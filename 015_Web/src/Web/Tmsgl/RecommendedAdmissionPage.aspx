@@ -11,12 +11,12 @@
 <asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
 <asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" ReadOnly="true" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
-<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" />
-<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" />
-<asp:BoundColumn DataField="mszy" HeaderText="面试专业" ReadOnly="true" />
+<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" SortExpression="byyx" />
+<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" SortExpression="sqyx" />
+<asp:BoundColumn DataField="mszy" HeaderText="面试专业" ReadOnly="true" SortExpression="mszy" />
 <asp:BoundColumn DataField="mssj" HeaderText="面试时间" SortExpression="mssj" ReadOnly="true" />
-<asp:BoundColumn DataField="msdz" HeaderText="面试地点" ReadOnly="true" />
-<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" />
+<asp:BoundColumn DataField="msdz" HeaderText="面试地点" ReadOnly="true" SortExpression="msdz" />
+<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" SortExpression="status" />
 </Columns>
 </asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="查询" />

@@ -13,14 +13,14 @@
 <asp:BoundColumn DataField="sqbh1" ReadOnly="true" Visible="false" />
 <asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" ReadOnly="true" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
-<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" />
-<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" />
-<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" />
-<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" />
-<asp:BoundColumn DataField="sqzy" HeaderText="申请专业" ReadOnly="true" />
-<asp:BoundColumn DataField="lqyx" HeaderText="录取院系" ReadOnly="true" />
-<asp:BoundColumn DataField="lqzy" HeaderText="录取专业" ReadOnly="true" />
-<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" />
+<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" SortExpression="byyx" />
+<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" SortExpression="cclb" />
+<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" SortExpression="byzy" />
+<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" SortExpression="sqyx" />
+<asp:BoundColumn DataField="sqzy" HeaderText="申请专业" ReadOnly="true" SortExpression="sqzy" />
+<asp:BoundColumn DataField="lqyx" HeaderText="录取院系" ReadOnly="true" SortExpression="lqyx" />
+<asp:BoundColumn DataField="lqzy" HeaderText="录取专业" ReadOnly="true" SortExpression="lqzy" />
+<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" SortExpression="status" />
 <asp:TemplateColumn HeaderText="接收函打印"><ItemTemplate><asp:Label ID="lbljsbj" runat="server" Visible="false" Text='<%# Eval("jshdybj") %>' /><asp:DropDownList ID="drpbj" runat="server"><asp:ListItem Value="0">未打印</asp:ListItem><asp:ListItem Value="1">已打印</asp:ListItem></asp:DropDownList></ItemTemplate><EditItemTemplate><asp:Label ID="lblsqbh" runat="server" Visible="false" Text='<%# Eval("sqbh1") %>' /><asp:Label ID="lbljsbj1" runat="server" Visible="false" Text='<%# Eval("jshdybj") %>' /><asp:DropDownList ID="drpbj_edit" runat="server"><asp:ListItem Value="0">未打印</asp:ListItem><asp:ListItem Value="1">已打印</asp:ListItem></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="更新" /> <asp:LinkButton ID="cmdCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
 </Columns>

@@ -5,7 +5,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
@@ -37,7 +37,7 @@
 考试方式 <asp:DropDownList ID="drpksfs" runat="server" />
 申请编号或姓名 <asp:TextBox ID="txtksbh" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
-考生来源 <asp:DropDownList ID="drpksly" runat="server" />
+考生来源 <asp:DropDownList ID="drpksly" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>
 </body>

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblnum" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 </form>
 </body>
 </html>

@@ -12,12 +12,12 @@
 <asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
 <asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" ReadOnly="true" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
-<asp:BoundColumn DataField="mszy" HeaderText="面试专业" ReadOnly="true" />
-<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" />
-<asp:BoundColumn DataField="byyx" HeaderText="毕业学校" ReadOnly="true" />
-<asp:BoundColumn DataField="jccscj" HeaderText="基础成绩" ReadOnly="true" />
-<asp:BoundColumn DataField="bkzhcj" HeaderText="本科综合成绩" ReadOnly="true" />
-<asp:BoundColumn DataField="fscj" HeaderText="复试成绩" ReadOnly="true" />
+<asp:BoundColumn DataField="mszy" HeaderText="面试专业" ReadOnly="true" SortExpression="mszy" />
+<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" SortExpression="byzy" />
+<asp:BoundColumn DataField="byyx" HeaderText="毕业学校" ReadOnly="true" SortExpression="byyx" />
+<asp:BoundColumn DataField="jccscj" HeaderText="基础成绩" ReadOnly="true" SortExpression="jccscj" />
+<asp:BoundColumn DataField="bkzhcj" HeaderText="本科综合成绩" ReadOnly="true" SortExpression="bkzhcj" />
+<asp:BoundColumn DataField="fscj" HeaderText="复试成绩" ReadOnly="true" SortExpression="fscj" />
 <asp:BoundColumn DataField="zcj" HeaderText="总成绩" SortExpression="zcj" ReadOnly="true" />
 <asp:TemplateColumn HeaderText="审核状态"><ItemTemplate><asp:Label ID="lblsqshzt" runat="server" Visible="false" Text='<%# Eval("sqshzt") %>' /><%# Eval("status") %></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="录取状态"><ItemTemplate><asp:Label ID="lbllqbj" runat="server" Visible="false" Text='<%# Eval("lqbj") %>' /><asp:DropDownList ID="drplqfs" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drplqfs_SelectedIndexChanged"><asp:ListItem Value="">请选择</asp:ListItem><asp:ListItem Value="1">拟录取</asp:ListItem><asp:ListItem Value="0">不录取</asp:ListItem></asp:DropDownList></ItemTemplate></asp:TemplateColumn>

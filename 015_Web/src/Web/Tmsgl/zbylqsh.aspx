@@ -10,13 +10,13 @@
 <asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
 <asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
-<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" ReadOnly="true" />
+<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" ReadOnly="true" SortExpression="sqbh" />
 <asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
-<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" />
-<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" />
-<asp:BoundColumn DataField="nlqyx" HeaderText="拟录取院系" ReadOnly="true" />
-<asp:BoundColumn DataField="nlqzy" HeaderText="拟录取专业" ReadOnly="true" />
-<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" />
+<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" SortExpression="byyx" />
+<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" SortExpression="cclb" />
+<asp:BoundColumn DataField="nlqyx" HeaderText="拟录取院系" ReadOnly="true" SortExpression="nlqyx" />
+<asp:BoundColumn DataField="nlqzy" HeaderText="拟录取专业" ReadOnly="true" SortExpression="nlqzy" />
+<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" SortExpression="status" />
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Update" Text="修改" /> <asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
