@@ -13,7 +13,18 @@
 院系 <asp:DropDownList ID="DepartmentList" runat="server" AutoPostBack="true" />
 年度 <asp:DropDownList ID="YearList" runat="server" AutoPostBack="true" />
 姓名或报名号 <asp:TextBox ID="EnrolleeSearchBox" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowSorting="true" DataKeyField="bmh">
+<Columns>
+<asp:BoundColumn DataField="bmh" HeaderText="报名号" SortExpression="bmh" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="mz" HeaderText="民族" SortExpression="mz" />
+<asp:BoundColumn DataField="xb" HeaderText="性别" SortExpression="xb" />
+<asp:BoundColumn DataField="yxmc" HeaderText="院系" SortExpression="yxmc" />
+<asp:BoundColumn DataField="zymc" HeaderText="专业" SortExpression="zymc" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" SortExpression="ksfs" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 </form>
 </body>
 </html>

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <asp:Label ID="lblNum" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" DataKeyField="bmh"><PagerStyle Visible="false" /><Columns><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="bmh" HeaderText="报名号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="xb" HeaderText="性别" /><asp:BoundColumn DataField="zjhm" HeaderText="证件号码" /><asp:BoundColumn DataField="ksbh" HeaderText="考生编号" /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" DataKeyField="bmh"><PagerStyle Visible="false" /><Columns><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="bmh" HeaderText="报名号" /><asp:BoundColumn DataField="xm" HeaderText="姓名" /><asp:BoundColumn DataField="xb" HeaderText="性别" /><asp:BoundColumn DataField="zjhm" HeaderText="证件号码" /><asp:BoundColumn DataField="ksbh" HeaderText="考生编号" /><asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="Linkbutton2" runat="server" CommandName="Update" Text="删除" /></ItemTemplate></asp:TemplateColumn></Columns></asp:DataGrid>
 <asp:HyperLink ID="lnkExit" runat="server" />
 准考证号 <asp:TextBox ID="TicketNoTextBox" runat="server" />
 <input type="image" id="Image2" runat="server" alt="查询" />

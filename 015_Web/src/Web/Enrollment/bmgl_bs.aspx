@@ -5,7 +5,20 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowSorting="true" DataKeyField="sqbh1">
+<Columns>
+<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="xb" HeaderText="性别" SortExpression="xb" />
+<asp:BoundColumn DataField="ksly" HeaderText="考生来源" SortExpression="ksly" />
+<asp:BoundColumn DataField="bkyx" HeaderText="报考院系" SortExpression="bkyx" />
+<asp:BoundColumn DataField="bkzy" HeaderText="报考专业" SortExpression="bkzy" />
+<asp:BoundColumn DataField="bklb" HeaderText="报考类别" SortExpression="bklb" />
+<asp:BoundColumn DataField="ds" HeaderText="导师" SortExpression="ds" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" SortExpression="ksfs" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
 笔试总分 <asp:TextBox ID="txtbszf" runat="server" />

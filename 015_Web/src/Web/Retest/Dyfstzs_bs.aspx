@@ -15,7 +15,21 @@
 考生编号或姓名 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
 <asp:LinkButton ID="ExportAddressLink" runat="server" Text="导出地址" />
 考试方式 <asp:DropDownList ID="ExamTypeDropDown" runat="server" />
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" PageSize="15">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" />
+<asp:BoundColumn DataField="xsmc" HeaderText="院系" />
+<asp:BoundColumn DataField="bkzy" HeaderText="报考专业" />
+<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" />
+<asp:BoundColumn DataField="wgy" HeaderText="外国语" />
+<asp:BoundColumn DataField="ywk1" HeaderText="业务课一" />
+<asp:BoundColumn DataField="ywk2" HeaderText="业务课二" />
+<asp:BoundColumn DataField="zf" HeaderText="总分" />
+</Columns>
+</asp:DataGrid>
 <webdiyer:AspNetPager ID="pager" runat="server" />
 全选 <asp:CheckBox ID="SelectAllCheckBox" runat="server" />
 <asp:ImageButton ID="btnSearch" runat="server" AlternateText="查询" />

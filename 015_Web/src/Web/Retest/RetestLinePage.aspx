@@ -3,7 +3,20 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false">
+<Columns>
+<asp:BoundColumn DataField="zydm" HeaderText="专业代码" />
+<asp:BoundColumn DataField="zymc" HeaderText="专业名称" />
+<asp:TemplateColumn HeaderText="政治"><ItemTemplate><asp:TextBox ID="txtzzcj" runat="server" Text='<%# Eval("zzcj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="外国语"><ItemTemplate><asp:TextBox ID="txtwgycj" runat="server" Text='<%# Eval("wgycj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="业务课一"><ItemTemplate><asp:TextBox ID="txtywk1cj" runat="server" Text='<%# Eval("ywk1cj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="业务课二"><ItemTemplate><asp:TextBox ID="txtywk2cj" runat="server" Text='<%# Eval("ywk2cj") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="总分"><ItemTemplate><asp:TextBox ID="txtzf" runat="server" Text='<%# Eval("zf") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="超出总分线分数"><ItemTemplate><asp:TextBox ID="txtzfc" runat="server" Text='<%# Eval("fs1") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="单科可低分数"><ItemTemplate><asp:TextBox ID="txtdkj" runat="server" Text='<%# Eval("fs2") %>' /></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="保存" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />
 笔试总分 <asp:TextBox ID="txtbszf" runat="server" />

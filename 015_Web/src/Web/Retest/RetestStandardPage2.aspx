@@ -4,7 +4,19 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server"><Columns><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /><asp:BoundColumn /></Columns></asp:DataGrid>
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" ShowFooter="true" AllowPaging="true" PageSize="15">
+<Columns>
+<asp:TemplateColumn HeaderText="专业"><ItemTemplate><asp:Label ID="lblzydm" runat="server" Text='<%# Eval("zydm") %>' /></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtzydm1" runat="server" Text='<%# Eval("zydm") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtzydm" runat="server" /></FooterTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="专业描述"><ItemTemplate><%# Eval("zyms") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtzyms1" runat="server" Text='<%# Eval("zyms") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtzyms" runat="server" /></FooterTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="政治"><ItemTemplate><%# Eval("zzcj") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtzzcj1" runat="server" Text='<%# Eval("zzcj") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtzzcj" runat="server" /></FooterTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="外国语"><ItemTemplate><%# Eval("wgycj") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtwgycj1" runat="server" Text='<%# Eval("wgycj") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtwgycj" runat="server" /></FooterTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="业务课一"><ItemTemplate><%# Eval("ywk1cj") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtywk1cj1" runat="server" Text='<%# Eval("ywk1cj") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtywk1cj" runat="server" /></FooterTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="业务课二"><ItemTemplate><%# Eval("ywk2cj") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtywk2cj1" runat="server" Text='<%# Eval("ywk2cj") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtywk2cj" runat="server" /></FooterTemplate></asp:TemplateColumn>
+<asp:TemplateColumn HeaderText="总分"><ItemTemplate><%# Eval("zf") %></ItemTemplate><EditItemTemplate><asp:TextBox ID="txtzf1" runat="server" Text='<%# Eval("zf") %>' /></EditItemTemplate><FooterTemplate><asp:TextBox ID="txtzf" runat="server" /></FooterTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate><EditItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="保存" /> <asp:LinkButton ID="cmdCancel" runat="server" CommandName="Cancel" Text="取消" /></EditItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate><FooterTemplate><asp:LinkButton ID="cmdAddRow" runat="server" CommandName="Update" Text="添加" /></FooterTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="查询" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
 <input type="image" id="Image2" runat="server" alt="刷新" />

@@ -4,7 +4,19 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="10">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:BoundColumn DataField="ksbh" HeaderText="考生编号" SortExpression="ksbh" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="cscj" HeaderText="初试成绩" SortExpression="cscj" />
+<asp:BoundColumn DataField="fscj" HeaderText="复试成绩" SortExpression="fscj" />
+<asp:BoundColumn DataField="zhcj" HeaderText="综合成绩" SortExpression="zhcj" />
+<asp:BoundColumn DataField="xlm" HeaderText="学历" SortExpression="xlm" />
+<asp:BoundColumn DataField="xwm" HeaderText="学位" SortExpression="xwm" />
+<asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdUpdate" runat="server" CommandName="Update" Text="修改" /></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="查询" />
 <asp:Label ID="lblNum" runat="server" />
 院系 <asp:DropDownList ID="FacultyDrop" runat="server" AutoPostBack="true" />

@@ -5,7 +5,20 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowPaging="true" AllowSorting="true" PageSize="15">
+<PagerStyle Visible="false" />
+<Columns>
+<asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
+<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh" />
+<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
+<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" SortExpression="sqyx" />
+<asp:BoundColumn DataField="tjyx" HeaderText="调剂院系" SortExpression="tjyx" />
+<asp:BoundColumn DataField="sqzy" HeaderText="申请专业" SortExpression="sqzy" />
+<asp:BoundColumn DataField="tjzy" HeaderText="调剂专业" SortExpression="tjzy" />
+<asp:BoundColumn DataField="status" HeaderText="审核状态" SortExpression="status" />
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="查询" />
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
