@@ -1,0 +1,72 @@
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Xunit;
+
+namespace Admissions5.Tests
+{
+	/// <summary>The lists of a form that save what they were set to, and the grids' row commands: a row's links and
+	/// lists raise the commands and handlers their code wires.</summary>
+	[Collection("site")]
+	public class RowCommandsAndListsTests
+	{
+		readonly AdmissionsSite site;
+		public RowCommandsAndListsTests(AdmissionsSite site) { this.site = site; }
+
+		/// <summary>The postback target of the link <paramref name="id"/> in the grid row that shows <paramref name="cell"/>.</summary>
+		static string LinkOfRow(Browser b, string cell, string id) =>
+			Regex.Match(b.Html, Regex.Escape(cell) + "<.*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
+
+		[Fact]
+		public void Retest_a_registration_saved_unchanged_keeps_his_gender_and_a_change_to_it_is_kept()
+		{
+			Browser b = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(b);
+			string bmh = "G" + site.Run;
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", cm[0] } }, null, "AdmissionSchoolList");
+			b.Post(new Dictionary<string, string> { { "MajorList", cm[1] } }, null, "MajorList");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", bmh }, { "ExamNoBox", "1000126" + site.Run + "08" }, { "NameBox", "郑性" }, { "GenderList", "1" },
+				{ "BirthDateBox", "2000-08-08" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012000080" + site.Run }, { "ExamModeList", "21" }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
+			foreach (string[] step in new[] { new[] { null, "男" }, new[] { "2", "女" } })
+			{
+				b.Get("Web/Retest/RegistrationEditPage.aspx?id=" + bmh);
+				b.Post(step[0] == null ? new Dictionary<string, string>() : new Dictionary<string, string> { { "GenderDropDown", step[0] } }, "Imagebutton1");
+				Assert.Contains("Web/Enrollment/bmgl_ss.aspx", b.Url);
+				b.Post(new Dictionary<string, string> { { "EnrolleeSearchBox", bmh } }, b.Shown("查询"));
+				Assert.Matches(bmh + "</td><td>郑性</td><td>[^<]*</td><td>" + step[1] + "</td>", b.Html);
+			}
+		}
+
+		[Fact]
+		public void Retest_a_line_of_the_doctoral_categories_is_added_changed_and_deleted_in_its_grid()
+		{
+			Browser b = site.Staff();
+			string major = "9" + site.Run;
+			b.Get("Web/Retest/RetestStandardPage2.aspx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtzydm", major }, { "txtzyms", "线" + site.Run }, { "txtzzcj", "40" }, { "txtwgycj", "40" },
+				{ "txtywk1cj", "60" }, { "txtywk2cj", "60" }, { "txtzf", "300" } });
+			Assert.Matches(major + "<.*线" + site.Run, b.Html);
+			b.Post(new Dictionary<string, string>(), null, LinkOfRow(b, major, "cmdEdit"));
+			b.Post(new Dictionary<string, string> { { b.Name("txtzyms1"), "改线" + site.Run } }, null, b.Name("cmdUpdate"));
+			Assert.Contains("改线" + site.Run, b.Html);
+			Assert.DoesNotContain("$txtzyms1", b.Html);
+			b.Post(new Dictionary<string, string>(), null, LinkOfRow(b, major, "LinkButton1"));
+			Assert.DoesNotContain(major + "<", b.Html);
+		}
+
+		[Fact]
+		public void Bswb_a_rows_review_state_posts_back_and_opens_the_interview_major_only_for_拟面试()
+		{
+			Browser b = site.Staff();
+			string userid = site.DoctoralApplicant(b).Item1;
+			b.Get("Web/Bswb/wbsjsh.aspx");
+			b.Post(new Dictionary<string, string>(), null, LinkOfRow(b, userid, "cmdEdit"));
+			// A disabled list is marked by its class (aspNetDisabled).
+			string state = b.Name("drpshzt"), major = "<select name=\"" + Regex.Escape(b.Name("drpnmszy")) + "\"[^>]*(?i:disabled)";
+			b.Post(new Dictionary<string, string> { { state, "0" } }, null, state);
+			Assert.Matches(major, b.Html);
+			b.Post(new Dictionary<string, string> { { state, "1" } }, null, state);
+			Assert.DoesNotMatch(major, b.Html);
+		}
+	}
+}
