@@ -38,6 +38,22 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Enrollment_the_registrations_sort_by_a_headers_link_and_the_other_way_by_a_second_click()
+		{
+			Browser b = site.Staff();
+			site.MastersApplicant(b);
+			string first = "B" + site.Run + "</td>", last = "S" + site.Run + "</td>";
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "S" + site.Run }, { "ExamNoBox", "1000126" + site.Run + "09" }, { "NameBox", "排序" } }, "Imagebutton1");
+			b.Get("Web/Enrollment/bmgl_ss.aspx");
+			b.Post(new Dictionary<string, string>(), null, b.Name("SortBybmh"));
+			Assert.Contains(last, b.Html);
+			Assert.True(b.Html.IndexOf(first) < b.Html.IndexOf(last));
+			b.Post(new Dictionary<string, string>(), null, b.Name("SortBybmh"));
+			Assert.True(b.Html.IndexOf(first) > b.Html.IndexOf(last));
+		}
+
+		[Fact]
 		public void Retest_a_line_of_the_doctoral_categories_is_added_changed_and_deleted_in_its_grid()
 		{
 			Browser b = site.Staff();

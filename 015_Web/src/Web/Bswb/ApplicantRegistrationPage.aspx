@@ -10,15 +10,15 @@
 <Columns>
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
 <asp:BoundColumn DataField="sqbh1" HeaderText="申请号" SortExpression="sqbh1" />
-<asp:BoundColumn DataField="sqbh" HeaderText="详细" SortExpression="sqbh1" />
-<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" />
-<asp:BoundColumn DataField="xb" HeaderText="性别" SortExpression="xb" />
-<asp:BoundColumn DataField="bkyx" HeaderText="报考院系" SortExpression="bkyx" />
-<asp:BoundColumn DataField="bkzy" HeaderText="报考专业" SortExpression="bkzy" />
-<asp:BoundColumn DataField="ds" HeaderText="导师" SortExpression="ds" />
-<asp:BoundColumn DataField="ksfs" HeaderText="考试方式" SortExpression="ksfs" />
-<asp:BoundColumn DataField="sqrq" HeaderText="申请日期" SortExpression="sqrq" />
-<asp:BoundColumn DataField="zt" HeaderText="报名费" SortExpression="zt" />
+<asp:TemplateColumn SortExpression="sqbh1"><HeaderTemplate><asp:LinkButton ID="SortBysqbh" runat="server" CommandName="Sort" CommandArgument="sqbh1" Text="详细" /></HeaderTemplate><ItemTemplate><%# Eval("sqbh") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="xm"><HeaderTemplate><asp:LinkButton ID="SortByxm" runat="server" CommandName="Sort" CommandArgument="xm" Text="姓名" /></HeaderTemplate><ItemTemplate><%# Eval("xm") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="xb"><HeaderTemplate><asp:LinkButton ID="SortByxb" runat="server" CommandName="Sort" CommandArgument="xb" Text="性别" /></HeaderTemplate><ItemTemplate><%# Eval("xb") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="bkyx"><HeaderTemplate><asp:LinkButton ID="SortBybkyx" runat="server" CommandName="Sort" CommandArgument="bkyx" Text="报考院系" /></HeaderTemplate><ItemTemplate><%# Eval("bkyx") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="bkzy"><HeaderTemplate><asp:LinkButton ID="SortBybkzy" runat="server" CommandName="Sort" CommandArgument="bkzy" Text="报考专业" /></HeaderTemplate><ItemTemplate><%# Eval("bkzy") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="ds"><HeaderTemplate><asp:LinkButton ID="SortByds" runat="server" CommandName="Sort" CommandArgument="ds" Text="导师" /></HeaderTemplate><ItemTemplate><%# Eval("ds") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="ksfs"><HeaderTemplate><asp:LinkButton ID="SortByksfs" runat="server" CommandName="Sort" CommandArgument="ksfs" Text="考试方式" /></HeaderTemplate><ItemTemplate><%# Eval("ksfs") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="sqrq"><HeaderTemplate><asp:LinkButton ID="SortBysqrq" runat="server" CommandName="Sort" CommandArgument="sqrq" Text="申请日期" /></HeaderTemplate><ItemTemplate><%# Eval("sqrq") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="zt"><HeaderTemplate><asp:LinkButton ID="SortByzt" runat="server" CommandName="Sort" CommandArgument="zt" Text="报名费" /></HeaderTemplate><ItemTemplate><%# Eval("zt") %></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:Label ID="lblsqbh1" runat="server" Visible="false" Text='<%# DataBinder.Eval(Container.DataItem,"sqbh1") %>' /><asp:LinkButton ID="Linkbutton1" runat="server" CommandName="Delete" Text="撤消" /> <asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="院系审核"><EditItemTemplate><asp:DropDownList ID="drpshzt" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drpshzt_SelectedIndexChanged"><asp:ListItem Value="">--请选择--</asp:ListItem><asp:ListItem Value="1">拟面试</asp:ListItem><asp:ListItem Value="0">不合格</asp:ListItem></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="面试专业"><EditItemTemplate><asp:DropDownList ID="drpnmszy" runat="server" /></EditItemTemplate></asp:TemplateColumn>

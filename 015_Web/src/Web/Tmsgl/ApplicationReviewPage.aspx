@@ -10,15 +10,15 @@
 <Columns>
 <asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
-<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh1" ReadOnly="true" />
-<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
-<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" SortExpression="byyx" />
-<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" SortExpression="cclb" />
-<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" SortExpression="byzy" />
-<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" SortExpression="status" />
-<asp:BoundColumn DataField="pm" HeaderText="专业排名" ReadOnly="true" SortExpression="pm" />
-<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" SortExpression="sqyx" />
-<asp:BoundColumn DataField="sqzy" HeaderText="申请专业" ReadOnly="true" SortExpression="sqzy" />
+<asp:TemplateColumn SortExpression="sqbh1"><HeaderTemplate><asp:LinkButton ID="SortBysqbh" runat="server" CommandName="Sort" CommandArgument="sqbh1" Text="申请编号" /></HeaderTemplate><ItemTemplate><%# Eval("sqbh") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="xm"><HeaderTemplate><asp:LinkButton ID="SortByxm" runat="server" CommandName="Sort" CommandArgument="xm" Text="姓名" /></HeaderTemplate><ItemTemplate><%# Eval("xm") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="byyx"><HeaderTemplate><asp:LinkButton ID="SortBybyyx" runat="server" CommandName="Sort" CommandArgument="byyx" Text="毕业院校" /></HeaderTemplate><ItemTemplate><%# Eval("byyx") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="cclb"><HeaderTemplate><asp:LinkButton ID="SortBycclb" runat="server" CommandName="Sort" CommandArgument="cclb" Text="层次类别" /></HeaderTemplate><ItemTemplate><%# Eval("cclb") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="byzy"><HeaderTemplate><asp:LinkButton ID="SortBybyzy" runat="server" CommandName="Sort" CommandArgument="byzy" Text="毕业专业" /></HeaderTemplate><ItemTemplate><%# Eval("byzy") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="status"><HeaderTemplate><asp:LinkButton ID="SortBystatus" runat="server" CommandName="Sort" CommandArgument="status" Text="审核状态" /></HeaderTemplate><ItemTemplate><%# Eval("status") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="pm"><HeaderTemplate><asp:LinkButton ID="SortBypm" runat="server" CommandName="Sort" CommandArgument="pm" Text="专业排名" /></HeaderTemplate><ItemTemplate><%# Eval("pm") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="sqyx"><HeaderTemplate><asp:LinkButton ID="SortBysqyx" runat="server" CommandName="Sort" CommandArgument="sqyx" Text="申请院系" /></HeaderTemplate><ItemTemplate><%# Eval("sqyx") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="sqzy"><HeaderTemplate><asp:LinkButton ID="SortBysqzy" runat="server" CommandName="Sort" CommandArgument="sqzy" Text="申请专业" /></HeaderTemplate><ItemTemplate><%# Eval("sqzy") %></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="院系审核"><ItemTemplate><asp:Label ID="lblshzt" runat="server" Visible="false" Text='<%# Eval("shzt") %>' /><asp:DropDownList ID="drpshzt" runat="server" AutoPostBack="true" OnSelectedIndexChanged="drpshzt_SelectedIndexChanged"><asp:ListItem Value="">--请选择--</asp:ListItem><asp:ListItem Value="1">拟面试</asp:ListItem><asp:ListItem Value="0">不合格</asp:ListItem></asp:DropDownList></ItemTemplate><EditItemTemplate><asp:Label ID="lblshzt1" runat="server" Visible="false" Text='<%# Eval("shzt") %>' /><asp:DropDownList ID="drpshzt1" runat="server"><asp:ListItem Value="">--请选择--</asp:ListItem><asp:ListItem Value="1">拟面试</asp:ListItem><asp:ListItem Value="0">不合格</asp:ListItem></asp:DropDownList></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn HeaderText="面试专业"><ItemTemplate><asp:Label ID="lblmszy" runat="server" Visible="false" Text='<%# Eval("mszy") %>' /><asp:DropDownList ID="drpnmszy" runat="server" /></ItemTemplate><EditItemTemplate><asp:Label ID="lblmszy1" runat="server" Visible="false" Text='<%# Eval("mszy") %>' /><asp:DropDownList ID="drpnmszy1" runat="server" /></EditItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdSave" runat="server" CommandName="Delete" Text="确定" /> <asp:LinkButton ID="cmdEdit" runat="server" CommandName="Edit" Text="修改" /></ItemTemplate></asp:TemplateColumn>

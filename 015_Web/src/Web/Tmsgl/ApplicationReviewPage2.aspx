@@ -11,15 +11,15 @@
 <asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
 <asp:BoundColumn DataField="id" ReadOnly="true" Visible="false" />
 <asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
-<asp:BoundColumn DataField="sqbh" HeaderText="申请编号" SortExpression="sqbh" ReadOnly="true" />
-<asp:BoundColumn DataField="xm" HeaderText="姓名" SortExpression="xm" ReadOnly="true" />
-<asp:BoundColumn DataField="byyx" HeaderText="毕业院校" ReadOnly="true" SortExpression="byyx" />
-<asp:BoundColumn DataField="cclb" HeaderText="层次类别" ReadOnly="true" SortExpression="cclb" />
-<asp:BoundColumn DataField="byzy" HeaderText="毕业专业" ReadOnly="true" SortExpression="byzy" />
-<asp:BoundColumn DataField="pm" HeaderText="专业排名" ReadOnly="true" SortExpression="pm" />
-<asp:BoundColumn DataField="sqyx" HeaderText="申请院系" ReadOnly="true" SortExpression="sqyx" />
-<asp:BoundColumn DataField="sqzy" HeaderText="申请专业" ReadOnly="true" SortExpression="sqzy" />
-<asp:BoundColumn DataField="status" HeaderText="审核状态" ReadOnly="true" SortExpression="status" />
+<asp:TemplateColumn SortExpression="sqbh"><HeaderTemplate><asp:LinkButton ID="SortBysqbh" runat="server" CommandName="Sort" CommandArgument="sqbh" Text="申请编号" /></HeaderTemplate><ItemTemplate><%# Eval("sqbh") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="xm"><HeaderTemplate><asp:LinkButton ID="SortByxm" runat="server" CommandName="Sort" CommandArgument="xm" Text="姓名" /></HeaderTemplate><ItemTemplate><%# Eval("xm") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="byyx"><HeaderTemplate><asp:LinkButton ID="SortBybyyx" runat="server" CommandName="Sort" CommandArgument="byyx" Text="毕业院校" /></HeaderTemplate><ItemTemplate><%# Eval("byyx") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="cclb"><HeaderTemplate><asp:LinkButton ID="SortBycclb" runat="server" CommandName="Sort" CommandArgument="cclb" Text="层次类别" /></HeaderTemplate><ItemTemplate><%# Eval("cclb") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="byzy"><HeaderTemplate><asp:LinkButton ID="SortBybyzy" runat="server" CommandName="Sort" CommandArgument="byzy" Text="毕业专业" /></HeaderTemplate><ItemTemplate><%# Eval("byzy") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="pm"><HeaderTemplate><asp:LinkButton ID="SortBypm" runat="server" CommandName="Sort" CommandArgument="pm" Text="专业排名" /></HeaderTemplate><ItemTemplate><%# Eval("pm") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="sqyx"><HeaderTemplate><asp:LinkButton ID="SortBysqyx" runat="server" CommandName="Sort" CommandArgument="sqyx" Text="申请院系" /></HeaderTemplate><ItemTemplate><%# Eval("sqyx") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="sqzy"><HeaderTemplate><asp:LinkButton ID="SortBysqzy" runat="server" CommandName="Sort" CommandArgument="sqzy" Text="申请专业" /></HeaderTemplate><ItemTemplate><%# Eval("sqzy") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="status"><HeaderTemplate><asp:LinkButton ID="SortBystatus" runat="server" CommandName="Sort" CommandArgument="status" Text="审核状态" /></HeaderTemplate><ItemTemplate><%# Eval("status") %></ItemTemplate></asp:TemplateColumn>
 <asp:TemplateColumn><ItemTemplate><asp:LinkButton ID="cmdEdit" runat="server" CommandName="Update" Text="修改" /> <asp:LinkButton ID="LinkButton1" runat="server" CommandName="Delete" Text="删除" /></ItemTemplate></asp:TemplateColumn>
 </Columns>
 </asp:DataGrid>
