@@ -5,7 +5,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" />
+<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
 <input type="image" id="Image3" runat="server" alt="查询" />
 院系 <asp:DropDownList ID="drpyx" runat="server" AutoPostBack="true" />
 专业 <asp:DropDownList ID="drpzy" runat="server" AutoPostBack="true" />
@@ -16,13 +16,13 @@
 面试总分 <asp:TextBox ID="txtmszf" runat="server" />
 面试系数 <asp:TextBox ID="txtmsxs" runat="server" />
 折算分数 <asp:TextBox ID="txtzsfs" runat="server" />
-口语总分 <asp:TextBox ID="txtkyzff" runat="server" />
-口语系数 <asp:TextBox ID="txtkyxss" runat="server" />
+修改口语总分 <asp:TextBox ID="txtkyzff" runat="server" />
+修改口语系数 <asp:TextBox ID="txtkyxss" runat="server" />
 口语总分 <asp:TextBox ID="txtkyzf" runat="server" />
 出生日期 <igtxt:WebDateTimeEdit ID="txtcsrq" runat="server" />
 口语系数 <asp:TextBox ID="txtkyxs" runat="server" />
-听力系数 <asp:TextBox ID="txttlxss" runat="server" />
-备注 <asp:TextBox ID="txtbzz" runat="server" />
+修改听力系数 <asp:TextBox ID="txttlxss" runat="server" />
+修改备注 <asp:TextBox ID="txtbzz" runat="server" />
 听力系数 <asp:TextBox ID="txttlxs" runat="server" />
 备注 <asp:TextBox ID="txtbz" runat="server" />
 <asp:Button ID="btnGx" runat="server" Text="更新" />
@@ -37,7 +37,7 @@
 考试方式 <asp:DropDownList ID="drpksfs" runat="server" />
 申请编号或姓名 <asp:TextBox ID="txtksbh" runat="server" />
 <asp:LinkButton ID="cmdPint" runat="server" Text="打印" />
-考生来源 <asp:DropDownList ID="drpksly" runat="server" />
+考生来源 <asp:DropDownList ID="drpksly" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 </form>
 </body>
