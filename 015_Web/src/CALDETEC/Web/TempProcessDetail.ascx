@@ -12,7 +12,7 @@
 币种 <asp:DropDownList ID="ddlCurrencyName" runat="server" />
 应付金额 <asp:TextBox ID="txtMoneyToPay" runat="server" />
 <asp:TextBox ID="txtOperateType" style="display:none" runat="server" />
-固定准备期进程 <asp:DropDownList ID="ddlFixPrepareProcess" runat="server" />
+固定准备期进程 <asp:DropDownList ID="ddlFixPrepareProcess" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 后续进程时限统一 <asp:CheckBox ID="ckbAllFinishedTime" runat="server" />
 进程名称 <asp:TextBox ID="txtItemName" runat="server" />
 <asp:TextBox ID="TxtParentID" style="display:none" runat="server" />

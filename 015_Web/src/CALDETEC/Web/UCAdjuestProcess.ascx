@@ -11,8 +11,8 @@
 已付金额 <asp:TextBox ID="txtMoneyPayed" runat="server" />
 币种 <asp:DropDownList ID="ddlCurrencyName" runat="server" />
 应付金额 <asp:TextBox ID="txtMoneyToPay" runat="server" />
-款项子类型 <asp:DropDownList ID="ddlPaymentTypeItemName" runat="server" />
-款项类型 <asp:DropDownList ID="ddlPaymentTypeName" runat="server" AutoPostBack="true" />
+款项子类型 <asp:DropDownList ID="ddlPaymentTypeItemName" runat="server"><asp:ListItem Value="0">无</asp:ListItem><asp:ListItem Value="410">首期款</asp:ListItem><asp:ListItem Value="420">定金</asp:ListItem><asp:ListItem Value="430">按揭款</asp:ListItem></asp:DropDownList>
+款项类型 <asp:DropDownList ID="ddlPaymentTypeName" runat="server" AutoPostBack="true"><asp:ListItem Value="0">无</asp:ListItem><asp:ListItem Value="110">房款</asp:ListItem><asp:ListItem Value="260">车位款</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtOperateType" style="display:none" runat="server" />
-固定准备期进程 <asp:DropDownList ID="ddlFixPrepareProcess" runat="server" />
+固定准备期进程 <asp:DropDownList ID="ddlFixPrepareProcess" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 进程名称 <asp:TextBox ID="txtItemName" runat="server" />

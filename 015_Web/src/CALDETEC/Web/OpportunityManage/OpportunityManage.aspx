@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-查询条件 <asp:RadioButtonList ID="RblSearch" runat="server" />
+查询条件 <asp:RadioButtonList ID="RblSearch" runat="server" AutoPostBack="true"><asp:ListItem Value="2" Selected="True">所有机会组</asp:ListItem><asp:ListItem Value="1">我的机会组</asp:ListItem></asp:RadioButtonList>
 <asp:DataGrid ID="DataGrid1" runat="server" AutoGenerateColumns="false"><Columns><asp:ButtonColumn CommandName="Select" DataTextField="机会组" /><asp:BoundColumn DataField="描述" /><asp:BoundColumn DataField="完成期限" /></Columns></asp:DataGrid>
 <asp:Image ID="Image5" runat="server" />
 <asp:ImageButton ID="btnPage1" runat="server" AlternateText="机会组资料" />

@@ -10,7 +10,7 @@
 <asp:TextBox ID="txtModule" style="display:none" runat="server" />
 <asp:TextBox ID="txtnID" style="display:none" runat="server" />
 名称 <asp:TextBox ID="txtsName" runat="server" />
-参数 <asp:DropDownList ID="ddlParameter" runat="server" AutoPostBack="true" />
+参数 <asp:DropDownList ID="ddlParameter" runat="server" AutoPostBack="true"><asp:ListItem Value="FitmentStandard">装修标准</asp:ListItem></asp:DropDownList>
 <asp:TextBox ID="txtSatus" style="display:none" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
 </form>

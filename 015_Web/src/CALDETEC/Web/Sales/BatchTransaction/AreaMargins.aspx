@@ -57,7 +57,7 @@
 <div id="Div2" runat="server"></div>
 <asp:Label ID="lblDiscount" runat="server" />
 <asp:Image ID="Image5" runat="server" />
-完成情况 <asp:RadioButtonList ID="rblFinishFlag" runat="server" />
+完成情况 <asp:RadioButtonList ID="rblFinishFlag" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
 <asp:TextBox ID="txtnCompanyID" style="display:none" runat="server" />
 <asp:TextBox ID="txtContractID" style="display:none" runat="server" />

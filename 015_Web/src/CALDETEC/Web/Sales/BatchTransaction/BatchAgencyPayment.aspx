@@ -17,7 +17,7 @@
 面积 <asp:TextBox ID="txtSaleArea" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 客户名称 <asp:TextBox ID="txtsCustomerName" runat="server" />
-完成情况 <asp:RadioButtonList ID="rblFinishFlag" runat="server" />
+完成情况 <asp:RadioButtonList ID="rblFinishFlag" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">未转出</asp:ListItem><asp:ListItem Value="1">已转出</asp:ListItem></asp:RadioButtonList>
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:Image ID="Image2" runat="server" />
 全选 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />

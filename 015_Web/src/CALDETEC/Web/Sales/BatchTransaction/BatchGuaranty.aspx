@@ -17,7 +17,7 @@
 面积 <asp:TextBox ID="txtSaleArea" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 客户名称 <asp:TextBox ID="txtsCustomerName" runat="server" />
-完成情况 <asp:RadioButtonList ID="rblFinishFlag" runat="server" />
+完成情况 <asp:RadioButtonList ID="rblFinishFlag" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem></asp:RadioButtonList>
 <asp:ImageButton ID="ibtSearch" runat="server" AlternateText="查询" />
 <asp:Image ID="Image2" runat="server" />
 <asp:DataGrid ID="dgdHouse" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nHouseID" /><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSelect" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="nProcessID" /><asp:BoundColumn DataField="CompleteStatus" /><asp:ButtonColumn CommandName="Select" Text="选择" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sCustomerName" /><asp:BoundColumn DataField="sFinishFlag" /></Columns></asp:DataGrid>

@@ -48,10 +48,10 @@
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:DataGrid ID="dgdList" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nProcessID" /><asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkData1" runat="server" /></ItemTemplate></asp:TemplateColumn><asp:BoundColumn DataField="sItemName" /><asp:BoundColumn DataField="sHouseName" /><asp:BoundColumn DataField="sAllCustomerName" /><asp:BoundColumn DataField="dtFinishTimeLimit" /><asp:BoundColumn DataField="nContractID" /><asp:BoundColumn DataField="dtFinishTime" /><asp:ButtonColumn CommandName="Select" Text="Select" /></Columns></asp:DataGrid>
 <asp:ListBox ID="lstCust" style="display:none" runat="server" />
-业务 <asp:RadioButtonList ID="rbgOprt" runat="server" />
+业务 <asp:RadioButtonList ID="rbgOprt" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0">入住通知</asp:ListItem><asp:ListItem Value="1">办理入住</asp:ListItem></asp:RadioButtonList>
 <asp:Label ID="Label2" runat="server" />
 <asp:Label ID="Label3" runat="server" />
-完成情况 <asp:RadioButtonList ID="rbgCondt" runat="server" />
+完成情况 <asp:RadioButtonList ID="rbgCondt" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem></asp:RadioButtonList>
 客户名称 <asp:TextBox ID="txtName" runat="server" />
 <asp:TextBox ID="txtOppr" style="display:none" runat="server" />
 <asp:Label ID="lblOppr" runat="server" />

@@ -45,9 +45,9 @@
 文档类型 <asp:DropDownList ID="ddlDocType" runat="server" AutoPostBack="true" />
 <asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
 <asp:Label ID="Label3" runat="server" />
-业务操作 <asp:DropDownList ID="ddlSystemOperate" runat="server" />
+业务操作 <asp:DropDownList ID="ddlSystemOperate" runat="server"><asp:ListItem Value="10">入住通知</asp:ListItem><asp:ListItem Value="11">办理入住</asp:ListItem><asp:ListItem Value="12">面积补差</asp:ListItem><asp:ListItem Value="20">合同备案</asp:ListItem><asp:ListItem Value="24">公证</asp:ListItem><asp:ListItem Value="102">代收费</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label2" runat="server" />
-完成情况 <asp:RadioButtonList ID="rbgCondt" runat="server" />
+完成情况 <asp:RadioButtonList ID="rbgCondt" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="0" Selected="True">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem></asp:RadioButtonList>
 <asp:TextBox ID="txtDataObjectID" style="display:none" runat="server" />
 <asp:DropDownList ID="ddlDocType1" style="display:none" runat="server" />
 全选 <asp:CheckBox ID="chkSelectAll" runat="server" AutoPostBack="true" />

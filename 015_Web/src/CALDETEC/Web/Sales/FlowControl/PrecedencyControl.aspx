@@ -35,7 +35,7 @@
 <asp:Label ID="Label5" runat="server" />
 诚意金结束日期 <asp:TextBox ID="txtSincerityDateEnd" runat="server" />
 所有房屋 <asp:CheckBox ID="chkSlectHouse" runat="server" />
-状态 <asp:DropDownList ID="ddlActivityStatus" runat="server" />
+状态 <asp:DropDownList ID="ddlActivityStatus" runat="server"><asp:ListItem Value="-1">全部</asp:ListItem><asp:ListItem Value="1">有效</asp:ListItem><asp:ListItem Value="0">退出</asp:ListItem><asp:ListItem Value="2">已转合同</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label3" runat="server" />
 优先号 <asp:TextBox ID="txtPriorityNo" runat="server" />
 <div id="Div1" runat="server"></div>

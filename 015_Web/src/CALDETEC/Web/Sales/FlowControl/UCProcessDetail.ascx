@@ -16,7 +16,7 @@
 <asp:TextBox ID="txtOperateType" style="display:none" runat="server" />
 <asp:TextBox ID="TxtParentID" style="display:none" runat="server" />
 <asp:TextBox ID="txtXMLPath" style="display:none" runat="server" />
-前置进程 <asp:DropDownList ID="ddlFixPrepareProcess" runat="server" />
+前置进程 <asp:DropDownList ID="ddlFixPrepareProcess" runat="server"><asp:ListItem Value="0">否</asp:ListItem><asp:ListItem Value="1">是</asp:ListItem></asp:DropDownList>
 全部完成时间 <asp:CheckBox ID="ckbAllFinishedTime" runat="server" />
 <asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:ImageButton ID="ibtClose" runat="server" AlternateText="关闭" />

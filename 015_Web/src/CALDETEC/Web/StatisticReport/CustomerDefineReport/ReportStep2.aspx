@@ -10,7 +10,7 @@
 字段 <asp:ListBox ID="lbField" runat="server" AutoPostBack="true" />
 格式列表 <asp:ListBox ID="lbFormat" runat="server" />
 统计字段 <asp:ListBox ID="lbStatistic" runat="server" />
-排序方式 <asp:RadioButtonList ID="rblSortType" runat="server" />
+排序方式 <asp:RadioButtonList ID="rblSortType" runat="server" RepeatDirection="Horizontal"><asp:ListItem Value="2" Selected="True">升序</asp:ListItem><asp:ListItem Value="1">降序</asp:ListItem></asp:RadioButtonList>
 排序列表 <asp:ListBox ID="lbSortList" runat="server" />
 分组字段 <asp:DropDownList ID="ddlGroupField" runat="server" AutoPostBack="true" />
 分组列表 <asp:ListBox ID="lbGroupField" runat="server" />

@@ -8,7 +8,7 @@
 字段 <asp:ListBox ID="lbField" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label4" runat="server" />
 <asp:Label ID="Label6" runat="server" />
-条件 <asp:DropDownList ID="ddlStatement" runat="server" />
+条件 <asp:DropDownList ID="ddlStatement" runat="server"><asp:ListItem Value="=">等于</asp:ListItem><asp:ListItem Value="&lt;&gt;">不等于</asp:ListItem><asp:ListItem Value="&gt;">大于</asp:ListItem><asp:ListItem Value="&gt;=">大于等于</asp:ListItem><asp:ListItem Value="&lt;">小于</asp:ListItem><asp:ListItem Value="&lt;=">小于等于</asp:ListItem><asp:ListItem Value="like">包含</asp:ListItem></asp:DropDownList>
 <asp:Label ID="Label7" runat="server" />
 值 <asp:TextBox ID="tbValue" runat="server" />
 <asp:ImageButton ID="btAdd" runat="server" AlternateText="添加" />
