@@ -596,13 +596,6 @@ CREATE TABLE CustomerEvents (
 );
 GO
 
-CREATE TABLE CustomerExtends (
-	nCustomerExtendID int IDENTITY(1,1) PRIMARY KEY,
-	sMobile nvarchar(200) NULL,
-	nCustomerID int NULL
-);
-GO
-
 CREATE TABLE CustomerHabit (
 	nCustomerHabitID int IDENTITY(1,1) PRIMARY KEY
 );

@@ -103,6 +103,15 @@ INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameter
 	(N'EventTypeID', N'客户事件类型', 3, N'来访', N'来访');
 GO
 
+-- The customer kinds and the nationality the customer pages select by number once a customer is saved
+-- (SetValue(…,'ddlEntityType','EntityTypeID'), SetValue(…,'ddlNational','CountryID')): 1 a person and 2 a company, as
+-- NewCompanyCustomer offers them; 100 China, the nationality a new customer starts with.
+INSERT INTO RunTimeParameter (sParameterName, sParameterNameCHN, nID, sParameterValue, sParameterCaption) VALUES
+	(N'EntityTypeID', N'客户类型', 1, N'个人客户', N'个人客户'),
+	(N'EntityTypeID', N'客户类型', 2, N'公司客户', N'公司客户'),
+	(N'CountryID', N'国籍', 100, N'中国', N'中国');
+GO
+
 -- The fields the batch input (ProjectSetting/HouseMaintenance/BatchDataInputMain) offers, a set no screen maintains:
 -- sParameterGroup the table (Buildings, Houses, Parkings), sParameterValue the column it sets, sValueType the kind of
 -- value the page checks (datetime, money, numeric); nParameterType 1: a choice among the codes of the set named by

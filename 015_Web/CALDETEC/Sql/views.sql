@@ -18,6 +18,12 @@ CREATE VIEW vw_ActionProcesses_Customers AS
 		LEFT JOIN OpportunityPhases p ON p.nOpportunityPhaseID = t.nOpportunityPhaseID;
 GO
 
+-- CustomerExtendsDB.GetCustomerExtendsInfo (CustomerConnection's 移动电话): the customer's mobile, which the customer
+-- pages (NewPersonCustomer, CustomerConnection's 保存) keep in Customers.sMobile.
+CREATE VIEW CustomerExtends AS
+	SELECT nCustomerID, sMobile FROM Customers;
+GO
+
 -- CustomersDB.GetCustomersInfo: the row of the customer's link to his operator (nO2CID) and the phase
 -- of his latest opportunity phase row (the one whose name Customers.sOpportunityPhaseName keeps), 0 for none;
 -- and the columns the pages' conditions name without their type prefix, as the query templates name them.

@@ -73,10 +73,10 @@
 <asp:TextBox ID="txtSystemRole" style="display:none" runat="server" />
 <asp:TextBox ID="txtUserID" style="display:none" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
-<uc2:County ID="UCCounty" runat="server" />
-<uc2:County ID="UCCounty1" runat="server" />
-<uc2:County ID="UCCounty2" runat="server" />
-<uc2:County ID="UCCounty3" runat="server" />
+居住地址 <uc2:County ID="UCCounty" runat="server" />
+籍贯 <uc2:County ID="UCCounty1" runat="server" />
+住房区域 <uc2:County ID="UCCounty2" runat="server" />
+工作区域 <uc2:County ID="UCCounty3" runat="server" />
 <asp:TextBox ID="txtnInfoComeID" style="display:none" runat="server" />
 <asp:Image ID="Imagec1" runat="server" />
 主观机会率 <asp:TextBox ID="txtdlSubjectiveRate" runat="server" />

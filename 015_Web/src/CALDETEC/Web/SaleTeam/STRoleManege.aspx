@@ -11,7 +11,7 @@
 <asp:DataGrid ID="Datagrid1" runat="server" />
 <asp:DataGrid ID="dgdC2O" runat="server" />
 <asp:DataGrid ID="dgdSalesCmd" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nUserID" /><asp:BoundColumn DataField="sUserCode" /><asp:BoundColumn DataField="sName" /><asp:ButtonColumn CommandName="Select" Text="选择" /></Columns></asp:DataGrid>
-列表框2 <asp:ListBox ID="ListBox2" runat="server" />
+<asp:ListBox ID="ListBox2" style="display:none" runat="server" />
 所有用户 <asp:ListBox ID="listAllUser" DataTextField="sName" DataValueField="nUserID" SelectionMode="Multiple" runat="server" />
 下级用户 <asp:ListBox ID="listLowerUser" DataTextField="sName" DataValueField="nUserID" SelectionMode="Multiple" runat="server" />
 </form>
