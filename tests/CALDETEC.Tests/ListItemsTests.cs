@@ -46,9 +46,11 @@ namespace CALDETEC.Tests
 		[Fact]
 		public void A_mortgage_template_s_ratios_and_years_read_back_as_saved()
 		{
+			// a template of fitments (产品类型 3): the house pages take the project's first house template as their default
 			string name = "按揭" + site.Run;
 			Browser b = site.Login();
 			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentTemplate.aspx");
+			b.Post(new Dictionary<string, string> { { b.Named("产品类型"), "3" } }, null, "ddlProductType");
 			b.Post(None, b.Shown("新增"));
 			b.Post(new Dictionary<string, string> { { b.Named("模板名称"), name }, { b.Named("模板类型"), "2" }, { b.Named("成立时间"), "2024-01-01" } }, b.Shown("保存"));
 			int row = b.Grid("dgdPaymentTemplate").FindIndex(r => r.Length > 2 && r[2] == name);
@@ -59,6 +61,7 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { ucp + "rbtFirstPeriodRatio", "rbtFirstPeriodRatio" }, { ucp + "ddlFirstPeriodRatio", "0.3000" },
 				{ ucp + "ddlBankTakeRatio", "0.7000" }, { ucp + "rbtYear", "rbtYear" }, { ucp + "ddlYear", "20" }, { ucp + "rblCountMethod", "1" } }, b.Shown("保存"));
 			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentTemplate.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlProductType", "3" } }, null, "ddlProductType");
 			b.Post(None, null, "dgdPaymentTemplate$ctl" + row.ToString("00") + "$ctl00");
 			b.Post(None, b.Shown("按揭"));
 			Assert.Equal("0.3000", Selected(b, ucp + "ddlFirstPeriodRatio"));
