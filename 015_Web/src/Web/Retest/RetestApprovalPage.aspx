@@ -5,7 +5,17 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:DataGrid ID="dgData" runat="server" AllowSorting="true" />
+<asp:DataGrid ID="dgData" runat="server" AutoGenerateColumns="false" AllowSorting="true">
+<Columns>
+<asp:TemplateColumn><ItemTemplate>选择 <asp:CheckBox ID="chkSel" runat="server" /></ItemTemplate></asp:TemplateColumn>
+<asp:BoundColumn DataField="yxsh" HeaderText="院系代码" />
+<asp:TemplateColumn SortExpression="yxmc"><HeaderTemplate><asp:LinkButton ID="SortByyxmc" runat="server" CommandName="Sort" CommandArgument="yxmc" Text="院系" /></HeaderTemplate><ItemTemplate><%# Eval("yxmc") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="mssj"><HeaderTemplate><asp:LinkButton ID="SortBymssj" runat="server" CommandName="Sort" CommandArgument="mssj" Text="面试时间" /></HeaderTemplate><ItemTemplate><%# Eval("mssj") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="msdz"><HeaderTemplate><asp:LinkButton ID="SortBymsdz" runat="server" CommandName="Sort" CommandArgument="msdz" Text="面试地点" /></HeaderTemplate><ItemTemplate><%# Eval("msdz") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="fstz"><HeaderTemplate><asp:LinkButton ID="SortByfstz" runat="server" CommandName="Sort" CommandArgument="fstz" Text="复试通知" /></HeaderTemplate><ItemTemplate><%# Eval("fstz") %></ItemTemplate></asp:TemplateColumn>
+<asp:TemplateColumn SortExpression="fsxz"><HeaderTemplate><asp:LinkButton ID="SortByfsxz" runat="server" CommandName="Sort" CommandArgument="fsxz" Text="复试须知" /></HeaderTemplate><ItemTemplate><%# Eval("fsxz") %></ItemTemplate></asp:TemplateColumn>
+</Columns>
+</asp:DataGrid>
 <input type="image" id="Image3" runat="server" alt="查询" />
 院系 <asp:DropDownList ID="drpyx" runat="server" />
 <asp:LinkButton ID="cmdRefresh" runat="server" Text="刷新" />
