@@ -58,18 +58,22 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
-		public void An_admission_of_an_applicant_of_another_unit_is_marked_delivered_and_restored()
+		public void An_admission_never_marked_is_listed_undelivered_then_marked_delivered_and_restored()
 		{
 			Browser b = site.Staff();
 			string ksbh = ProposedTransferApplicant(b)[2], row = ">" + ksbh + "<";
 			b.Get("Web/Admissions/AdmissionRecordsPage.aspx");
 			b.Post(new Dictionary<string, string> { { "ExamNumberTextBox", ksbh } }, "Ibselect");
-			Assert.Contains(row, b.Html);
+			b.Post(new Dictionary<string, string> { { "sdzt", "UndeliveredRadio" } }, null, "UndeliveredRadio");
+			Assert.Contains(row, b.Html); // never marked: his sjsdbj is null
 			b.Post(new Dictionary<string, string>(), null, b.Shown("送达"));
+			Assert.DoesNotContain(row, b.Html);
 			b.Post(new Dictionary<string, string> { { "sdzt", "DeliveredRadio" } }, null, "DeliveredRadio");
 			Assert.Contains(row, b.Html);
 			b.Post(new Dictionary<string, string>(), null, b.Shown("恢复"));
 			Assert.DoesNotContain(row, b.Html);
+			b.Post(new Dictionary<string, string> { { "sdzt", "UndeliveredRadio" } }, null, "UndeliveredRadio");
+			Assert.Contains(row, b.Html);
 		}
 
 		[Fact]
