@@ -81,10 +81,11 @@ GO
 
 -- The current year of the school's admissions (UnitInfoPage keeps the rest of the row, which its save
 -- finds by the school's code, empty until then) and the
--- current term of the doctoral online registration, open through the year.
+-- current term of the doctoral online registration, open through the year, its intake in autumn (the code's seasons
+-- are 1 spring and 2 autumn: the lists of GraduateAdmissionPage and dylqspb_bs, the print dynlqmd_print_bs).
 INSERT INTO zs_dwxx (dwdm, zsnd) VALUES ('', CONVERT(varchar(4), YEAR(GETDATE())));
 INSERT INTO zs_bszsbmsz (currentxq, zsnd, rxjj, wbksrq, wbjzrq)
-	VALUES ('1', CONVERT(varchar(4), YEAR(GETDATE())), CONVERT(varchar(4), YEAR(GETDATE())),
+	VALUES ('1', CONVERT(varchar(4), YEAR(GETDATE())), '2',
 		CONVERT(datetime, CONVERT(varchar(4), YEAR(GETDATE())) + '0101', 112), CONVERT(datetime, CONVERT(varchar(4), YEAR(GETDATE())) + '-12-31 23:59:59', 120));
 GO
 
