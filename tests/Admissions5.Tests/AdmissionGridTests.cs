@@ -14,8 +14,6 @@ namespace Admissions5.Tests
 
 		static readonly Dictionary<string, string[]> made = new Dictionary<string, string[]>();
 
-		static string Alert(Browser b) => Regex.Match(b.Html, "alert\\('([^']*)'").Groups[1].Value;
-
 		/// <summary>The college 6xx with its major 0813xx, and a transfer applicant of it who applied to another unit (10003,
 		/// imported on qggxsz with the units the other tests use): registered (Retest/register), passed by his college
 		/// (TransferReviewPage), confirmed for the retest (tjksfssh_ss) and proposed for admission (AdmissionManagementPage);
@@ -52,7 +50,7 @@ namespace Admissions5.Tests
 				b.Post(new Dictionary<string, string> { { "CollegeDropDown", college } }, null, "CollegeDropDown");
 				b.Post(new Dictionary<string, string> { { b.Name("drplqfs"), "1" } }, null, b.Name("drplqfs"));
 				b.Post(new Dictionary<string, string> { { b.Name("drplqlb"), "11" }, { b.Name("drplqzy"), major }, { b.Name("drpds"), tutor } }, null, b.Name("cmdSave"));
-				Assert.Equal("录取成功!", Alert(b));
+				Assert.Equal("录取成功!", AdmissionsSite.Alert(b));
 				return made[site.Run] = new[] { college, major, ksbh };
 			}
 		}
@@ -85,9 +83,9 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "CollegeDropDown", applicant[0] } }, null, "CollegeDropDown");
 			b.Post(new Dictionary<string, string> { { "shzt", "NoRadio" } }, null, "NoRadio");
 			b.Post(new Dictionary<string, string> { { "CollegeReplyTextBox", "同意" } }, "Image1");
-			Assert.Equal("请选择学生!", Alert(b));
+			Assert.Equal("请选择学生!", AdmissionsSite.Alert(b));
 			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(applicant[2]), "on" }, { "CollegeReplyTextBox", "同意" } }, "Image1");
-			Assert.Equal("保存成功!", Alert(b));
+			Assert.Equal("保存成功!", AdmissionsSite.Alert(b));
 		}
 
 		[Fact]

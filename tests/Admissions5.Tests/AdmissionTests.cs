@@ -12,8 +12,6 @@ namespace Admissions5.Tests
 		readonly AdmissionsSite site;
 		public AdmissionTests(AdmissionsSite site) { this.site = site; }
 
-		static string Alert(Browser b) => Regex.Match(b.Html, "alert\\('([^']*)'").Groups[1].Value;
-
 		[Fact]
 		public void A_masters_applicant_is_proposed_and_the_proposal_approved()
 		{
@@ -25,7 +23,7 @@ namespace Admissions5.Tests
 			Assert.Contains(">" + ksbh + "<", b.Html);
 			b.Post(new Dictionary<string, string> { { b.Name("drplqfs"), "1" } }, null, b.Name("drplqfs"));
 			b.Post(new Dictionary<string, string> { { b.Name("drplqlb"), "12" }, { b.Name("drplqzy"), cm[1] }, { b.Name("drpds"), tutor } }, null, b.Name("cmdSave"));
-			Assert.Equal("录取成功!", Alert(b));
+			Assert.Equal("录取成功!", AdmissionsSite.Alert(b));
 			b.Post(new Dictionary<string, string> { { "QueryTypeDropDown", "nlq" } }, null, "QueryTypeDropDown");
 			Assert.Contains(">" + ksbh + "<", b.Html);
 
@@ -35,7 +33,7 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "shzt", "Rdows" } }, null, "Rdows");
 			Assert.Contains(">" + ksbh + "<", b.Html);
 			b.Post(new Dictionary<string, string>(), "ReviewButton");
-			Assert.Equal("审核成功!", Alert(b));
+			Assert.Equal("审核成功!", AdmissionsSite.Alert(b));
 			Assert.DoesNotContain(">" + ksbh + "<", b.Html);
 			b.Post(new Dictionary<string, string> { { "shzt", "rdoys" } }, null, "rdoys");
 			Assert.Contains(">" + ksbh + "<", b.Html);
@@ -59,17 +57,17 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
 			string row = b.Name("drpzsjg").Replace("$drpzsjg", "");
 			b.Post(new Dictionary<string, string> { { row + "$drpzsjg", "1" }, { row + "$rdozsb", "1" }, { row + "$rdoda", "1" } }, null, "cmdAdd");
-			Assert.Equal("保存成功!", Alert(b));
+			Assert.Equal("保存成功!", AdmissionsSite.Alert(b));
 			b.Post(new Dictionary<string, string> { { "zsjg", "QualifiedRadio" } }, null, "QualifiedRadio");
 			Assert.Matches(ksbh + "</td><td>钱进</td>.*<td>是</td><td>是</td>", b.Html);
 			b.Get("Web/Admissions/AdmissionRecordPage.aspx");
 			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "xh.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
 				+ "<Table><ksbh>" + ksbh + "</ksbh><xh>26" + site.Run + "</xh><yhkh>6222</yhkh><xf>0</xf></Table></NewDataSet>" } });
-			Assert.Equal("导入成功", Alert(b));
+			Assert.Equal("导入成功", AdmissionsSite.Alert(b));
 			b.Get("Web/Admissions/StudentTransferPage.aspx");
 			b.Post(new Dictionary<string, string> { { "ExamNumberBox", ksbh } }, "Image3");
 			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore("26" + site.Run), "on" }, { "txtrxrq", "2026-09-01" } }, "Button1");
-			Assert.Equal("转入成功!", Alert(b));
+			Assert.Equal("转入成功!", AdmissionsSite.Alert(b));
 			b.Post(new Dictionary<string, string> { { "ExamNumberBox", ksbh }, { "zrbj", "rdok" } }, "Image3");     // 已转入: the graduate system's roll
 			Assert.Contains("26" + site.Run, b.Html);
 
@@ -106,13 +104,13 @@ namespace Admissions5.Tests
 			b.Get("Web/Admissions2/CollegeEnrollmentPage.aspx");
 			b.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
 			b.Post(new Dictionary<string, string> { { "txtxdjhrs", "10" } }, "btsave");
-			Assert.Equal("保存成功！", Alert(b));
+			Assert.Equal("保存成功！", AdmissionsSite.Alert(b));
 			b.Get("Web/Admissions/MajorGroupPage.aspx");
 			b.Post(new Dictionary<string, string> { { "DepartmentList", cm[0] } }, null, "DepartmentList");
 			b.Post(new Dictionary<string, string>(), null, "Linkbutton1");
 			b.Post(new Dictionary<string, string>(), null, b.Name("LinkButton3"));
 			b.Post(new Dictionary<string, string> { { b.Name("txtrs"), "3" } }, null, "cmdsave");
-			Assert.Equal("保存成功!", Alert(b));
+			Assert.Equal("保存成功!", AdmissionsSite.Alert(b));
 			Assert.Matches("(?s)统一排队录取专业1组</td>.*" + cm[1], b.Html);
 			b.Get("Web/Admissions/AdmissionListPage2.aspx");
 			b.Post(new Dictionary<string, string> { { "CollegeList", cm[0] } }, null, "CollegeList");
@@ -133,10 +131,10 @@ namespace Admissions5.Tests
 			// The approved online registrations are taken into the registrations and numbered by the school's code.
 			b.Get("Web/Bswb/wbsjsh.aspx");
 			b.Post(new Dictionary<string, string>(), "Button2");
-			Assert.Equal("转入成功!", Alert(b));
+			Assert.Equal("转入成功!", AdmissionsSite.Alert(b));
 			b.Get("Web/SystemManage/UnitInfoPage.aspx");
 			b.Post(new Dictionary<string, string> { { "txtdwdm", "10001" } }, "cmdAdd");
-			Assert.Equal("保存成功！", Alert(b));
+			Assert.Equal("保存成功！", AdmissionsSite.Alert(b));
 			b.Get("Web/Enrollment/UndergraduateTicketArrangementPage.aspx");
 			b.Post(new Dictionary<string, string>(), "AutoArrangeImage");
 			string ksbh = Regex.Match(b.Html, userid + "</td><td>李明</td><td>[^<]*</td><td>[^<]*</td><td>(10001\\d{10})</td>").Groups[1].Value;
@@ -148,11 +146,11 @@ namespace Admissions5.Tests
 					b.Get(entry[0]);
 					b.Post(new Dictionary<string, string> { { entry[1], unit + r } }, null, entry[1]);
 					b.Post(new Dictionary<string, string> { { b.Name("txtCJ"), "80" } }, null, "cmdsave");
-					Assert.Equal("保存成功！", Alert(b));
+					Assert.Equal("保存成功！", AdmissionsSite.Alert(b));
 				}
 			b.Get("Web/Scores/ScoreReviewPage.aspx");
 			b.Post(new Dictionary<string, string>(), "TransferButton");
-			Assert.Equal("成绩转入成功！", Alert(b));
+			Assert.Equal("成绩转入成功！", AdmissionsSite.Alert(b));
 			// The doctoral lines of his major's subject category 07 (dmwh_Ml, XxfsbzkSettingsPage): the category's 60 a subject
 			// and 180 in all, his major's own total 250 (saved from its row); applied, his 240 is below his major's line, so
 			// the confirmation for the retest asks for the reason (PgDailog_bs). With his major on the category's line he is
@@ -164,9 +162,9 @@ namespace Admissions5.Tests
 			string row = Regex.Match(b.Html, major + "博士专业" + r + "</td><td><input[^>]*name=\"([^\"]*)\\$txtwgycj1\"").Groups[1].Value;
 			b.Post(new Dictionary<string, string> { { "txtwgycj", "60" }, { "txtywk1cj", "60" }, { "txtywk2cj", "60" }, { "txtzf", "180" }, { row + "$txtwgycj1", "60" },
 				{ row + "$txtywk1cj1", "60" }, { row + "$txtywk2cj1", "60" }, { row + "$txtzf1", "250" } }, null, "cmdAdd");
-			Assert.Equal("保存成功!", Alert(b));
+			Assert.Equal("保存成功!", AdmissionsSite.Alert(b));
 			b.Post(new Dictionary<string, string>(), "Image4");
-			Assert.Equal("博士复试线划线成功！", Alert(b));
+			Assert.Equal("博士复试线划线成功！", AdmissionsSite.Alert(b));
 			b.Get("Web/Retest/fsmdqd_bs.aspx");
 			b.Post(new Dictionary<string, string> { { "CollegeDropDown", college } }, null, "CollegeDropDown");
 			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "ConfirmRetestButton");
@@ -174,7 +172,7 @@ namespace Admissions5.Tests
 			b.Get("Web/Retest/XxfsbzkSettingsPage.aspx");
 			b.Post(new Dictionary<string, string> { { "drpxkml", "07" } }, null, "drpxkml");
 			b.Post(new Dictionary<string, string>(), "Image1");
-			Assert.Equal("保存成功!", Alert(b));
+			Assert.Equal("保存成功!", AdmissionsSite.Alert(b));
 			b.Post(new Dictionary<string, string>(), "Image4");
 			b.Get("Web/Retest/fsmdqd_bs.aspx");
 			b.Post(new Dictionary<string, string> { { "CollegeDropDown", college } }, null, "CollegeDropDown");
@@ -185,9 +183,9 @@ namespace Admissions5.Tests
 			b.Get("Web/Retest/Fscjlr_bs.aspx");
 			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
 			b.Post(new Dictionary<string, string> { { b.Name("txtfscj"), "85" } }, null, "cmdAdd");
-			Assert.Equal("保存成功", Alert(b));
+			Assert.Equal("保存成功", AdmissionsSite.Alert(b));
 			b.Post(new Dictionary<string, string>(), null, "btntj");
-			Assert.Equal("提交成功！", Alert(b));
+			Assert.Equal("提交成功！", AdmissionsSite.Alert(b));
 			b.Get("Web/Admissions2/DoctoralDepartmentPage.aspx");
 			b.Post(new Dictionary<string, string> { { "DepartmentList", college } }, null, "DepartmentList");
 			b.Post(new Dictionary<string, string> { { "NewPlanCountBox", "5" } }, "btsave");
@@ -206,7 +204,7 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "CollegeDropDown", college } }, null, "CollegeDropDown");
 			b.Post(new Dictionary<string, string> { { "lqzt", "UnadmittedRadio" } }, null, "UnadmittedRadio");
 			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "Image1");
-			Assert.Equal("审核完毕!", Alert(b));
+			Assert.Equal("审核完毕!", AdmissionsSite.Alert(b));
 			b.Post(new Dictionary<string, string> { { "lqzt", "AdmittedRadio" } }, null, "AdmittedRadio");
 			Assert.Matches(new Regex(ksbh + "</td><td>李明</td>.*?己录取", RegexOptions.Singleline), b.Html);
 			// His admission review form printed (dylqscb_bs: the cell report's commands with his row and the supervisor).
@@ -219,7 +217,7 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), "Image3");
 			string box = Regex.Match(b.Html, "name=\"([^\"]*\\$txtxh)\"[^>]*></td><td>" + ksbh + "<").Groups[1].Value;
 			b.Post(new Dictionary<string, string> { { box, site.Run } }, null, "cmdsave");
-			Assert.Equal("分配成功！", Alert(b));
+			Assert.Equal("分配成功！", AdmissionsSite.Alert(b));
 			Assert.Matches("value=\"" + site.Run + "\"[^>]*></td><td>" + ksbh + "</td><td>李明</td>", b.Html);
 		}
 	}

@@ -38,7 +38,11 @@ namespace Admissions5.Tests
 			}
 		}
 
-		static string Alert(Browser b) => Regex.Match(b.Html, "alert\\('([^']*)'").Groups[1].Value;
+		internal static string Alert(Browser b) => Regex.Match(b.Html, "alert\\('([^']*)'").Groups[1].Value;
+
+		/// <summary>The postback target of the link <paramref name="id"/> in the grid row that shows <paramref name="cell"/>.</summary>
+		internal static string LinkOfRow(Browser b, string cell, string id) =>
+			Regex.Match(b.Html, Regex.Escape(cell) + "<.*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
 
 		internal static void AddRow(Browser b, Dictionary<string, string> fields)
 		{

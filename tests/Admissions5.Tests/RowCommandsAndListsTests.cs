@@ -12,10 +12,6 @@ namespace Admissions5.Tests
 		readonly AdmissionsSite site;
 		public RowCommandsAndListsTests(AdmissionsSite site) { this.site = site; }
 
-		/// <summary>The postback target of the link <paramref name="id"/> in the grid row that shows <paramref name="cell"/>.</summary>
-		static string LinkOfRow(Browser b, string cell, string id) =>
-			Regex.Match(b.Html, Regex.Escape(cell) + "<.*?__doPostBack\\(&#39;([^&]*\\$" + id + ")&#39;", RegexOptions.Singleline).Groups[1].Value;
-
 		[Fact]
 		public void Retest_a_registration_saved_unchanged_keeps_his_gender_and_a_change_to_it_is_kept()
 		{
@@ -62,11 +58,11 @@ namespace Admissions5.Tests
 			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtzydm", major }, { "txtzyms", "线" + site.Run }, { "txtzzcj", "40" }, { "txtwgycj", "40" },
 				{ "txtywk1cj", "60" }, { "txtywk2cj", "60" }, { "txtzf", "300" } });
 			Assert.Matches(major + "<.*线" + site.Run, b.Html);
-			b.Post(new Dictionary<string, string>(), null, LinkOfRow(b, major, "cmdEdit"));
+			b.Post(new Dictionary<string, string>(), null, AdmissionsSite.LinkOfRow(b, major, "cmdEdit"));
 			b.Post(new Dictionary<string, string> { { b.Name("txtzyms1"), "改线" + site.Run } }, null, b.Name("cmdUpdate"));
 			Assert.Contains("改线" + site.Run, b.Html);
 			Assert.DoesNotContain("$txtzyms1", b.Html);
-			b.Post(new Dictionary<string, string>(), null, LinkOfRow(b, major, "LinkButton1"));
+			b.Post(new Dictionary<string, string>(), null, AdmissionsSite.LinkOfRow(b, major, "LinkButton1"));
 			Assert.DoesNotContain(major + "<", b.Html);
 		}
 
@@ -76,7 +72,7 @@ namespace Admissions5.Tests
 			Browser b = site.Staff();
 			string userid = site.DoctoralApplicant(b).Item1;
 			b.Get("Web/Bswb/wbsjsh.aspx");
-			b.Post(new Dictionary<string, string>(), null, LinkOfRow(b, userid, "cmdEdit"));
+			b.Post(new Dictionary<string, string>(), null, AdmissionsSite.LinkOfRow(b, userid, "cmdEdit"));
 			// A disabled list is marked by its class (aspNetDisabled).
 			string state = b.Name("drpshzt"), major = "<select name=\"" + Regex.Escape(b.Name("drpnmszy")) + "\"[^>]*(?i:disabled)";
 			b.Post(new Dictionary<string, string> { { state, "0" } }, null, state);

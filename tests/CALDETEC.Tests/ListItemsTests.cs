@@ -14,9 +14,6 @@ namespace CALDETEC.Tests
 
 		static Dictionary<string, string> None => new Dictionary<string, string>();
 
-		static string Selected(Browser b, string list) =>
-			Regex.Match(b.Html, "<select[^>]*name=\"" + Regex.Escape(list) + "\".*?<option selected=\"selected\" value=\"([^\"]*)\"", RegexOptions.Singleline).Groups[1].Value;
-
 		[Fact]
 		public void The_club_parameter_page_opens_and_lists_a_parameter_under_the_kind_it_was_added_to()
 		{
@@ -64,9 +61,9 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "ddlProductType", "3" } }, null, "ddlProductType");
 			b.Post(None, null, "dgdPaymentTemplate$ctl" + row.ToString("00") + "$ctl00");
 			b.Post(None, b.Shown("按揭"));
-			Assert.Equal("0.3000", Selected(b, ucp + "ddlFirstPeriodRatio"));
-			Assert.Equal("0.7000", Selected(b, ucp + "ddlBankTakeRatio"));
-			Assert.Equal("20", Selected(b, ucp + "ddlYear"));
+			Assert.Equal("0.3000", b.Field(ucp + "ddlFirstPeriodRatio"));
+			Assert.Equal("0.7000", b.Field(ucp + "ddlBankTakeRatio"));
+			Assert.Equal("20", b.Field(ucp + "ddlYear"));
 		}
 
 		[Fact]
