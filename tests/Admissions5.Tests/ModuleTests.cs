@@ -450,8 +450,8 @@ namespace Admissions5.Tests
 			string ksbh = site.MastersApplicant(b)[0];
 			b.Get("Web/Admissions2/FieldExportPage.aspx");
 			b.Post(new Dictionary<string, string> { { "drpmc", "zs_sbm" } }, null, "drpmc");
-			string box = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"(CheckBoxList1\\$\\d+)\" value=\"ksbh\"").Groups[1].Value;
-			b.Post(new Dictionary<string, string> { { box, "ksbh" }, { "drpnd", System.DateTime.Now.Year.ToString() } }, null, "lnkToExcel");
+			string box = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"(CheckBoxList1\\$\\d+)\"[^>]*><label[^>]*>ksbh<").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { box, "on" }, { "drpnd", System.DateTime.Now.Year.ToString() } }, null, "lnkToExcel");
 			Assert.Contains("window.open('../dbf/zs_sbm.dbf')", b.Html);
 			string dbf = System.Text.Encoding.ASCII.GetString(new System.Net.WebClient().DownloadData(site.Host.Url("Web/dbf/zs_sbm.dbf")));
 			Assert.StartsWith("KSBH\0", dbf.Substring(32));

@@ -73,8 +73,8 @@ namespace Admissions5.Tests
 			string userid = site.DoctoralApplicant(b).Item1;
 			b.Get("Web/Bswb/wbsjsh.aspx");
 			b.Post(new Dictionary<string, string>(), null, AdmissionsSite.LinkOfRow(b, userid, "cmdEdit"));
-			// A disabled list is marked by its class (aspNetDisabled).
-			string state = b.Name("drpshzt"), major = "<select name=\"" + Regex.Escape(b.Name("drpnmszy")) + "\"[^>]*(?i:disabled)";
+			// A disabled list is rendered disabled, so a browser can't change it.
+			string state = b.Name("drpshzt"), major = "<select name=\"" + Regex.Escape(b.Name("drpnmszy")) + "\"[^>]*disabled=\"disabled\"";
 			b.Post(new Dictionary<string, string> { { state, "0" } }, null, state);
 			Assert.Matches(major, b.Html);
 			b.Post(new Dictionary<string, string> { { state, "1" } }, null, state);

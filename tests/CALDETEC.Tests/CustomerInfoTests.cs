@@ -63,8 +63,7 @@ namespace CALDETEC.Tests
 
 			b.Get(string.Format(Tab, "CustomerPurchase", id));
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
-			string face = System.Text.RegularExpressions.Regex.Match(b.Html, "name=\"chlFaceTo\\$0\"[^>]*value=\"([^\"]*)\"").Groups[1].Value;
-			b.Post(new Dictionary<string, string> { { "chlFaceTo$0", face } }, "myUCButtonList$ibtSave");
+			b.Post(new Dictionary<string, string> { { "chlFaceTo$0", "on" } }, "myUCButtonList$ibtSave");
 			Assert.Matches("name=\"chlFaceTo\\$0\"[^>]*checked", b.Html);
 
 			b.Get(string.Format(Tab, "CustomerRelation", id));

@@ -41,7 +41,7 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
-		public void A_mortgage_template_s_ratios_and_years_read_back_as_saved()
+		public void A_mortgage_template_s_ratios_and_years_read_back_as_saved_and_its_locked_lists_are_disabled()
 		{
 			// a template of fitments (产品类型 3): the house pages take the project's first house template as their default
 			string name = "按揭" + site.Run;
@@ -49,14 +49,17 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentTemplate.aspx");
 			b.Post(new Dictionary<string, string> { { b.Named("产品类型"), "3" } }, null, "ddlProductType");
 			b.Post(None, b.Shown("新增"));
-			b.Post(new Dictionary<string, string> { { b.Named("模板名称"), name }, { b.Named("模板类型"), "2" }, { b.Named("成立时间"), "2024-01-01" } }, b.Shown("保存"));
+			b.Post(new Dictionary<string, string> { { b.Named("模板名称"), name }, { b.Named("模板类型"), "3" }, { b.Named("成立时间"), "2024-01-01" } }, b.Shown("保存"));
 			int row = b.Grid("dgdPaymentTemplate").FindIndex(r => r.Length > 2 && r[2] == name);
 			b.Post(None, null, "dgdPaymentTemplate$ctl" + row.ToString("00") + "$ctl00");
 			b.Post(None, b.Shown("按揭"));
 			b.Post(None, b.Shown("修改"));
 			const string ucp = "myUCPaymentTemplateAnjie$";
+			// the inner mortgage's ratio (公积金按揭, 模板类型 3) stays locked in the browser until 按年限 or 按期数 is chosen
+			Assert.Matches("<select name=\"" + Regex.Escape(ucp) + "ddlInnerTakeRatio\" disabled=\"disabled\"", b.Html);
 			b.Post(new Dictionary<string, string> { { ucp + "rbtFirstPeriodRatio", "rbtFirstPeriodRatio" }, { ucp + "ddlFirstPeriodRatio", "0.3000" },
-				{ ucp + "ddlBankTakeRatio", "0.7000" }, { ucp + "rbtYear", "rbtYear" }, { ucp + "ddlYear", "20" }, { ucp + "rblCountMethod", "1" } }, b.Shown("保存"));
+				{ ucp + "ddlBankTakeRatio", "0.7000" }, { ucp + "rbtYear", "rbtYear" }, { ucp + "ddlYear", "20" }, { ucp + "ddlInnerTakeRatio", "0.3000" },
+				{ ucp + "rblCountMethod", "1" } }, b.Shown("保存"));
 			b.Get("CALDETEC/Web/ProjectSetting/PaymentTemplate/PaymentTemplate.aspx");
 			b.Post(new Dictionary<string, string> { { "ddlProductType", "3" } }, null, "ddlProductType");
 			b.Post(None, null, "dgdPaymentTemplate$ctl" + row.ToString("00") + "$ctl00");
@@ -64,6 +67,7 @@ namespace CALDETEC.Tests
 			Assert.Equal("0.3000", b.Field(ucp + "ddlFirstPeriodRatio"));
 			Assert.Equal("0.7000", b.Field(ucp + "ddlBankTakeRatio"));
 			Assert.Equal("20", b.Field(ucp + "ddlYear"));
+			Assert.Equal("0.3000", b.Field(ucp + "ddlInnerTakeRatio"));
 		}
 
 		[Fact]

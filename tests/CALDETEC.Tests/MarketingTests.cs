@@ -210,10 +210,10 @@ namespace CALDETEC.Tests
 
 			// its payment template, ticked on the list of the project's templates
 			b.Post(None, null, FinancialOperateTests.Row(b, "dgdSalesActDis", 2, title));
-			Match item = Regex.Match(b.Html, "name=\"(cklstPayment\\$\\d+)\" value=\"(\\d+)\" /><label[^>]*>" + template + "<");
-			b.Post(new Dictionary<string, string> { { item.Groups[1].Value, item.Groups[2].Value } }, "ibtSavePmtEntity");
+			Match item = Regex.Match(b.Html, "name=\"(cklstPayment\\$\\d+)\"[^>]*><label[^>]*>" + template + "<");
+			b.Post(new Dictionary<string, string> { { item.Groups[1].Value, "on" } }, "ibtSavePmtEntity");
 			b.Get("CALDETEC/Web/MarketingManage/MarketingSalesActDiscount.aspx?nMarkingActivityID=" + discount);
-			Assert.Matches("name=\"" + Regex.Escape(item.Groups[1].Value) + "\" checked=\"checked\" value=\"" + item.Groups[2].Value + "\"", b.Html);
+			Assert.Matches("name=\"" + Regex.Escape(item.Groups[1].Value) + "\" checked=\"checked\"", b.Html);
 
 			// a building of the project, chosen on the room discount page, saved by its frame once
 			b.Post(None, "ibtAddRoon");

@@ -56,15 +56,15 @@ namespace Community.Tests
 
             string no = ModulesSite.Unique("A"), org = ModulesSite.Unique("示范");
             Assert.Contains("保存成功", v.Post("btnAdd", ("txtApply_ID", no), ("txtOrganization_Name", org), ("txtApply_Copy_Num", "2"), ("txtApplyPerson_Name", "李四"),
-                ("rblApply_Project$0", "BF"), ("rblApply_Project$6", "XSB"), ("rblIsLinkCNSecret", "0")));
+                ("rblApply_Project$0", "on"), ("rblApply_Project$6", "on"), ("rblIsLinkCNSecret", "0")));
             Assert.Contains("编号已存在", v.Post("btnAdd", ("txtApply_ID", no), ("txtApply_Copy_Num", "2"), ("rblIsLinkCNSecret", "0")));
 
             v.Get("Web/WebForm/ApplySerch.aspx");
             v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", no));
             string id = System.Text.RegularExpressions.Regex.Match(v.Page, "ApplyEdit.aspx\\?GSApplysID=(\\d+)\">" + org + "</a></td><td>" + no + "</td>").Groups[1].Value;
             v.Get("Web/WebForm/ApplyEdit.aspx?GSApplysID=" + id);
-            Assert.Contains("name=\"rblApply_Project$6\" checked=\"checked\" value=\"XSB\"", v.Page);
-            Assert.Contains("修改成功", v.Post("btnEdit", ("txtOrganization_Name", org), ("txtRmark", "加急"), ("rblApply_Project$1", "BG")));
+            Assert.Contains("name=\"rblApply_Project$6\" checked=\"checked\"", v.Page);
+            Assert.Contains("修改成功", v.Post("btnEdit", ("txtOrganization_Name", org), ("txtRmark", "加急"), ("rblApply_Project$1", "on")));
 
             v.Get("Web/WebForm/PrintSerch.aspx");
             v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", no));

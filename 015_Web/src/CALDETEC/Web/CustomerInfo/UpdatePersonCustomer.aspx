@@ -71,10 +71,10 @@
 <asp:TextBox ID="txtSystemRole" style="display:none" runat="server" />
 <asp:TextBox ID="txtUserID" style="display:none" runat="server" />
 <uc1:UCButtonList ID="myUCButtonList" runat="server" />
-<uc2:County ID="UCCounty" runat="server" />
-<uc2:County ID="UCCounty1" runat="server" />
-<uc2:County ID="UCCounty2" runat="server" />
-<uc2:County ID="UCCounty3" runat="server" />
+居住地址 <uc2:County ID="UCCounty" runat="server" />
+籍贯 <uc2:County ID="UCCounty1" runat="server" />
+住房区域 <uc2:County ID="UCCounty2" runat="server" />
+工作区域 <uc2:County ID="UCCounty3" runat="server" />
 <asp:TextBox ID="txtScript" style="display:none" runat="server" />
 出生日期 <asp:TextBox ID="txtBirthday" runat="server" />
 <asp:TextBox ID="txtnInfoComeID" style="display:none" runat="server" />

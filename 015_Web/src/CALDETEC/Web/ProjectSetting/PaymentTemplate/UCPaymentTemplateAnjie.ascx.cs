@@ -76,7 +76,7 @@ namespace CALDETEC.Web.ProjectSetting.PaymentTemplate
         {
             PaymentTemplateDetail paymentTemplateDetail = new PaymentTemplateDB().GetPaymentTemplateInfo(nTemplateID);
             if (paymentTemplateDetail.sTemplateType.Trim() != null)
-                sTemplateType = paymentTemplateDetail.sTemplateType.Trim() ;
+                sTemplateType = paymentTemplateDetail.nTemplateTypeID.ToString();
             
             txtsTemplateType.Text = sTemplateType;
             txtnTemplateID.Text = nTemplateID.ToString();
