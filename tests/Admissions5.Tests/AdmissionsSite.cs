@@ -139,17 +139,23 @@ namespace Admissions5.Tests
 			return new[] { ksbh, subject };
 		});
 
-		/// <summary>The masters' applicant, above the school's line of the engineering majors (08) for the national exam
-		/// (RetestStandardPage: the first paper at least 60, the total at least 100, added when the year has none) and
-		/// confirmed for the retest in the list of his college (Fsmdqd_ss); returns his examinee number.</summary>
-		public string MastersRetestApplicant(Browser b) => Once("retest", () =>
+		/// <summary>The school's line of the engineering majors (08) for the national exam (RetestStandardPage: the first
+		/// paper at least 60, the total at least 100, added when the year has none), the page left open.</summary>
+		public void SchoolLine(Browser b)
 		{
-			string ksbh = MastersApplicant(b)[0], college = MastersCollegeAndMajor(b)[0];
 			b.Get("Web/Retest/RetestStandardPage.aspx");
 			if (!b.Html.Contains(">08<"))
 				AddRow(b, new Dictionary<string, string> { { "txtzydm", "08" }, { "txtzyms", "工学" }, { "txtzzcj", "0" }, { "txtwgycj", "0" }, { "txtywk1cj", "60" },
 					{ "txtywk2cj", "0" }, { "txtzf", "100" } });
 			Assert.Contains(">08<", b.Html);
+		}
+
+		/// <summary>The masters' applicant, above the school's line (<see cref="SchoolLine"/>) and confirmed for the retest
+		/// in the list of his college (Fsmdqd_ss); returns his examinee number.</summary>
+		public string MastersRetestApplicant(Browser b) => Once("retest", () =>
+		{
+			string ksbh = MastersApplicant(b)[0], college = MastersCollegeAndMajor(b)[0];
+			SchoolLine(b);
 			b.Post(new Dictionary<string, string>(), "Image4");
 			Assert.Equal("保存成功！", Alert(b));
 			b.Get("Web/Retest/Fsmdqd_ss.aspx");

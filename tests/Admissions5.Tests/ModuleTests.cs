@@ -216,7 +216,7 @@ namespace Admissions5.Tests
 			string[] applicant = site.MastersApplicant(b);
 			b.Get("Web/Scores/ScoreListPage.aspx");
 			b.Post(new Dictionary<string, string>(), "btnSearch");
-			Assert.Matches(applicant[0] + "</td><td>钱进</td>.*<td>120.00</td>", b.Html);
+			Assert.Matches(applicant[0] + "</td><td>钱进</td>.*<td>120</td>", b.Html);
 		}
 
 		[Fact]
@@ -224,18 +224,19 @@ namespace Admissions5.Tests
 		{
 			Browser b = site.Staff();
 			string[] applicant = site.MastersApplicant(b);
-			// AbsenceMarkingPage: the subject, his row chosen, 缺考 (-1); ScoreCorrectionPage: found by his number, 修改, 120, 更新.
+			// AbsenceMarkingPage: the subject, his row chosen, 缺考 (-1); ScoreCorrectionPage: found by his number, 修改, 120, 更新; his total is 120.
 			b.Get("Web/Scores/AbsenceMarkingPage.aspx");
 			b.Post(new Dictionary<string, string> { { "SubjectDropDown", applicant[1] } }, null, "SubjectDropDown");
 			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(applicant[0]), "on" } }, "MarkAbsenceButton");
 			Assert.Contains("标记 缺考 成功!", b.Html);
-			Assert.Matches(applicant[0] + "</td>.*钱进.*<td>-1.00</td>", b.Html);
+			Assert.Matches(applicant[0] + "</td>.*钱进.*<td>-1</td>", b.Html);
 			b.Get("Web/Scores/ScoreCorrectionPage.aspx");
 			b.Post(new Dictionary<string, string> { { "ExamNumberBox", applicant[0] } }, "btnSearch");
-			Assert.Contains(">-1.00</span>", b.Html);
+			Assert.Contains(">-1</span>", b.Html);
 			b.Post(new Dictionary<string, string>(), null, b.Name("lnkEdit"));
 			b.Post(new Dictionary<string, string> { { b.Name("txtcj1"), "120" } }, null, b.Name("lnkUpdate"));
-			Assert.Matches(applicant[1] + "</span>.*>120.00</span>", b.Html);
+			Assert.Matches(applicant[1] + "</span>.*>120</span>", b.Html);
+			Assert.Contains("id=\"TotalScoreLabel\">120</span>", b.Html);
 			Assert.DoesNotContain("txtcj1", b.Html);
 		}
 
@@ -353,6 +354,28 @@ namespace Admissions5.Tests
 			Assert.Contains(ksbh, b.Html);
 		}
 	
+		[Fact]
+		public void Retest_a_colleges_line_below_the_schools_is_refused_and_one_above_it_is_kept()
+		{
+			// RetestLinePage: the college, its major's row against the school's line (ywk1 60, total 100): a total of 99 is
+			// refused; 50, 55, 80, 85, 270 are saved by the row's 保存 and read back as whole numbers.
+			Browser b = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(b);
+			site.SchoolLine(b);
+			b.Get("Web/Retest/RetestLinePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+			string row = Regex.Match(b.Html, cm[1] + "</td>.*?name=\"([^\"]*)\\$txtzzcj\"", RegexOptions.Singleline).Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { row + "$txtywk1cj", "80" }, { row + "$txtzf", "99" } }, null, row + "$cmdUpdate");
+			Assert.Equal("总分不能低于校复试划线标准的总分", AdmissionsSite.Alert(b));
+			b.Post(new Dictionary<string, string> { { row + "$txtzzcj", "50" }, { row + "$txtwgycj", "55" }, { row + "$txtywk1cj", "80" }, { row + "$txtywk2cj", "85" },
+				{ row + "$txtzf", "270" } }, null, row + "$cmdUpdate");
+			Assert.Equal("保存成功！", AdmissionsSite.Alert(b));
+			b.Get("Web/Retest/RetestLinePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+			Dictionary<string, string> shown = Browser.Fields(b.Html);
+			Assert.Equal(new[] { "50", "55", "80", "85", "270" }, new[] { "txtzzcj", "txtwgycj", "txtywk1cj", "txtywk2cj", "txtzf" }.Select(n => shown[row + "$" + n]));
+		}
+
 		[Fact]
 		public void Retest_the_subjects_imported_for_the_major_are_chosen_for_the_applicant_and_saved()
 		{

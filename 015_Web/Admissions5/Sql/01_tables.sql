@@ -445,7 +445,7 @@ CREATE TABLE zs_bs_cscj (
 	id int IDENTITY(1,1) NOT NULL,
 	ksbh nvarchar(100) NULL,
 	bz nvarchar(2000) NULL,
-	cj decimal(10,2) NULL,
+	cj float NULL,
 	dydm nvarchar(100) NULL,
 	kskmdm nvarchar(100) NULL
 );
@@ -455,7 +455,7 @@ CREATE TABLE zs_bs_cscjtmp1 (
 	id int IDENTITY(1,1) NOT NULL,
 	ksbh nvarchar(100) NULL,
 	bz nvarchar(2000) NULL,
-	cj decimal(10,2) NULL,
+	cj float NULL,
 	dydm nvarchar(100) NULL,
 	kskmdm nvarchar(100) NULL
 );
@@ -464,7 +464,7 @@ GO
 CREATE TABLE zs_bs_cscjtmp2 (
 	ksbh nvarchar(100) NULL,
 	bz nvarchar(2000) NULL,
-	cj decimal(10,2) NULL,
+	cj float NULL,
 	dydm nvarchar(100) NULL,
 	kskmdm nvarchar(100) NULL
 );
@@ -530,7 +530,7 @@ GO
 
 CREATE TABLE zs_bs_jscj (
 	ksbh nvarchar(100) NULL,
-	zzllcj decimal(10,2) NULL,
+	zzllcj float NULL,
 	jscj1 decimal(10,2) NULL,
 	jscj2 decimal(10,2) NULL,
 	tjbj nvarchar(100) NULL,
@@ -650,10 +650,10 @@ CREATE TABLE zs_bs_xxfsbzk (
 	zyms nvarchar(100) NULL,
 	hxyxsm nvarchar(100) NULL,
 	ksfsm nvarchar(100) NULL,
-	wgycj decimal(10,2) NULL,
-	ywk1cj decimal(10,2) NULL,
-	ywk2cj decimal(10,2) NULL,
-	zf decimal(10,2) NULL
+	wgycj float NULL,
+	ywk1cj float NULL,
+	ywk2cj float NULL,
+	zf float NULL
 );
 GO
 
@@ -1123,7 +1123,7 @@ CREATE TABLE zs_ss_cscj (
 	nd nvarchar(100) NULL,
 	ksbh nvarchar(100) NULL,
 	bz nvarchar(2000) NULL,
-	cj decimal(10,2) NULL,
+	cj float NULL,
 	dydm nvarchar(100) NULL,
 	kskmdm nvarchar(100) NULL
 );
@@ -1139,7 +1139,7 @@ CREATE TABLE zs_ss_cscjtmp (
 	ywk1m nvarchar(100) NULL,
 	ywk2 decimal(10,2) NULL,
 	ywk2m nvarchar(100) NULL,
-	zf decimal(10,2) NULL,
+	zf float NULL,
 	zzll decimal(10,2) NULL,
 	zzllm nvarchar(100) NULL
 );
@@ -1149,7 +1149,7 @@ CREATE TABLE zs_ss_cscjtmp1 (
 	nd nvarchar(100) NULL,
 	ksbh nvarchar(100) NULL,
 	bz nvarchar(2000) NULL,
-	cj decimal(10,2) NULL,
+	cj float NULL,
 	dydm nvarchar(100) NULL,
 	kskmdm nvarchar(100) NULL
 );
@@ -1159,7 +1159,7 @@ CREATE TABLE zs_ss_cscjtmp2 (
 	nd nvarchar(100) NULL,
 	ksbh nvarchar(100) NULL,
 	bz nvarchar(2000) NULL,
-	cj decimal(10,2) NULL,
+	cj float NULL,
 	dydm nvarchar(100) NULL,
 	kskmdm nvarchar(100) NULL
 );
@@ -1268,7 +1268,7 @@ CREATE TABLE zs_ss_ggkcj (
 	wgy decimal(10,2) NULL,
 	ywk1 decimal(10,2) NULL,
 	ywk2 decimal(10,2) NULL,
-	zf decimal(10,2) NULL,
+	zf float NULL,
 	zzll decimal(10,2) NULL
 );
 GO
@@ -1435,7 +1435,7 @@ CREATE TABLE zs_ss_lqb (
 	yzbm nvarchar(100) NULL,
 	yzy nvarchar(100) NULL,
 	zcj decimal(10,2) NULL,
-	zf decimal(10,2) NULL,
+	zf float NULL,
 	zhcj decimal(10,2) NULL,
 	zjhm nvarchar(100) NULL,
 	zjlx nvarchar(100) NULL,
@@ -1512,7 +1512,7 @@ CREATE TABLE zs_ss_tjxxb (
 	tjyy nvarchar(2000) NULL,
 	tjzydm nvarchar(100) NULL,
 	txdz nvarchar(100) NULL,
-	wgycj decimal(10,2) NULL,
+	wgycj float NULL,
 	wgym nvarchar(100) NULL,
 	wgymc nvarchar(100) NULL,
 	xbm nvarchar(100) NULL,
@@ -1529,22 +1529,22 @@ CREATE TABLE zs_ss_tjxxb (
 	xxgzjl nvarchar(2000) NULL,
 	xyjrm nvarchar(100) NULL,
 	yjfxm nvarchar(100) NULL,
-	ywk1cj decimal(10,2) NULL,
+	ywk1cj float NULL,
 	ywk1m nvarchar(100) NULL,
 	ywk1mc nvarchar(100) NULL,
-	ywk2cj decimal(10,2) NULL,
+	ywk2cj float NULL,
 	ywk2m nvarchar(100) NULL,
 	ywk2mc nvarchar(100) NULL,
 	yxsm nvarchar(100) NULL,
 	yxyj nvarchar(2000) NULL,
 	yzbm nvarchar(100) NULL,
-	zcj decimal(10,2) NULL,
+	zcj float NULL,
 	zfbz nvarchar(100) NULL,
 	zjhm nvarchar(100) NULL,
 	zjlx nvarchar(100) NULL,
 	zxbz nvarchar(100) NULL,
 	zxjh nvarchar(100) NULL,
-	zzllcj decimal(10,2) NULL,
+	zzllcj float NULL,
 	zzllm nvarchar(100) NULL,
 	zzllmc nvarchar(100) NULL,
 	zzmmm nvarchar(100) NULL
@@ -1609,11 +1609,11 @@ CREATE TABLE zs_ss_xxfsbzk (
 	zydm nvarchar(100) NULL,
 	zyms nvarchar(100) NULL,
 	ksfsm nvarchar(100) NULL,
-	zzcj decimal(10,2) NULL,
-	wgycj decimal(10,2) NULL,
-	ywk1cj decimal(10,2) NULL,
-	ywk2cj decimal(10,2) NULL,
-	zf decimal(10,2) NULL
+	zzcj float NULL,
+	wgycj float NULL,
+	ywk1cj float NULL,
+	ywk2cj float NULL,
+	zf float NULL
 );
 GO
 
@@ -1649,11 +1649,11 @@ CREATE TABLE zs_ss_yxfsbzk (
 	nd nvarchar(100) NULL,
 	yxsh nvarchar(100) NULL,
 	zydm nvarchar(100) NULL,
-	zzcj decimal(10,2) NULL,
-	wgycj decimal(10,2) NULL,
-	ywk1cj decimal(10,2) NULL,
-	ywk2cj decimal(10,2) NULL,
-	zf decimal(10,2) NULL
+	zzcj float NULL,
+	wgycj float NULL,
+	ywk1cj float NULL,
+	ywk2cj float NULL,
+	zf float NULL
 );
 GO
 
@@ -1678,7 +1678,7 @@ GO
 CREATE TABLE zs_ss_yytlcj (
 	nd nvarchar(100) NULL,
 	ksbh nvarchar(100) NULL,
-	cj decimal(10,2) NULL
+	cj float NULL
 );
 GO
 
@@ -1878,7 +1878,7 @@ CREATE TABLE zs_sstjk (
 	yxsm nvarchar(100) NULL,
 	yzbm nvarchar(100) NULL,
 	zcxh nvarchar(100) NULL,
-	zf decimal(10,2) NULL,
+	zf float NULL,
 	zjhm nvarchar(100) NULL,
 	zjlx nvarchar(100) NULL,
 	zxbz nvarchar(100) NULL,
