@@ -94,5 +94,20 @@ namespace Admissions5.Tests
 				b.Post(new Dictionary<string, string> { { "txtzsnd", year } }, "cmdAdd");
 			}
 		}
+
+		[Fact]
+		public void A_college_of_a_catalogue_department_takes_its_majors_from_the_catalogue()
+		{
+			// The department 002 of the graduate system's catalogue (the stand-in in Sql/01_tables.sql) and its two masters'
+			// majors; the college may be there from an earlier run.
+			Browser b = site.Staff();
+			b.Get("Web/SystemManage/dmwh_yx.aspx");
+			b.Post(new Dictionary<string, string> { { b.Name("txtdm"), "002" }, { b.Name("txtmc"), "文学院" } }, null, b.Name("cmdAddRow"));
+			b.Get("Web/SystemManage/MajorManagePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", "002" } }, null, "drpyx");
+			b.Post(new Dictionary<string, string>(), "btnhqzy");
+			Assert.Equal("获取成功!", AdmissionsSite.Alert(b));
+			Assert.Matches("(?s)050101<.*文艺学.*050103<.*汉语言文字学", b.Html);
+		}
 	}
 }

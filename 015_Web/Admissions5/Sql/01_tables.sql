@@ -201,7 +201,6 @@ CREATE TABLE lqzt (
 GO
 
 CREATE TABLE py_xs (
-	mtyx nvarchar(100) NULL,
 	xsbh nvarchar(100) NULL,
 	xsmc nvarchar(100) NULL,
 	xwhbh nvarchar(100) NULL
@@ -219,6 +218,22 @@ CREATE TABLE py_zy (
 	zydm nvarchar(100) NULL,
 	mc nvarchar(100) NULL
 );
+GO
+
+-- The stand-in of the graduate management system's data (py_xs, py_zy, py_xs_zy belong to that system; no
+-- screen here keeps them): two departments, each its own degree unit (xwhbh, as SearchYx lists a
+-- department's own unit), each teaching two masters' majors (xslb 0) under codes of the national discipline
+-- catalogue. A college made on dmwh_yx with a department's code takes its majors on MajorManagePage (获取).
+INSERT INTO py_xs (xsbh, xsmc, xwhbh) VALUES ('001', N'经济学院', '001');
+INSERT INTO py_xs (xsbh, xsmc, xwhbh) VALUES ('002', N'文学院', '002');
+INSERT INTO py_zy (zydm, mc) VALUES ('020101', N'政治经济学');
+INSERT INTO py_zy (zydm, mc) VALUES ('020104', N'西方经济学');
+INSERT INTO py_zy (zydm, mc) VALUES ('050101', N'文艺学');
+INSERT INTO py_zy (zydm, mc) VALUES ('050103', N'汉语言文字学');
+INSERT INTO py_xs_zy (xsbh, zydm, xslb) VALUES ('001', '020101', '0');
+INSERT INTO py_xs_zy (xsbh, zydm, xslb) VALUES ('001', '020104', '0');
+INSERT INTO py_xs_zy (xsbh, zydm, xslb) VALUES ('002', '050101', '0');
+INSERT INTO py_xs_zy (xsbh, zydm, xslb) VALUES ('002', '050103', '0');
 GO
 
 CREATE TABLE sys_user (
