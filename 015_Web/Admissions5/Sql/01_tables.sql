@@ -1210,11 +1210,11 @@ CREATE TABLE zs_ss_fscjxsb (
 	bxs decimal(10,2) NULL,
 	cxs decimal(10,2) NULL,
 	dxs decimal(10,2) NULL,
-	azf decimal(10,2) NULL,
-	bzf decimal(10,2) NULL,
-	czf decimal(10,2) NULL,
-	dzf decimal(10,2) NULL,
-	zsfs decimal(10,2) NULL,
+	azf float NULL,
+	bzf float NULL,
+	czf float NULL,
+	dzf float NULL,
+	zsfs float NULL,
 	bz nvarchar(2000) NULL
 );
 GO
