@@ -131,6 +131,17 @@ namespace CALDETEC.Tests
 			return user;
 		}
 
+		/// <summary>Makes a project of the seed's company on the project screen; returns its id.</summary>
+		public string Project(Browser b, string name)
+		{
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ProjectManage.aspx");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "myUCProjectDetail$txtsProjectName", name }, { "myUCProjectDetail$txtdtCreateDate", "2024-01-01" },
+				{ "myUCProjectDetail$txtdtBeginSale", "2024-02-01" }, { "myUCProjectDetail$txtdtBeginUsingTime", "2024-01-01" }, { "myUCProjectDetail$txtdtEndUsingTime", "2094-01-01" } },
+				"myUCButtonList$ibtSave");
+			return b.Grid("dgdProject").Find(r => r.Length > 1 && r[1] == name)?[0];
+		}
+
 		/// <summary>Makes a payment template of the seed's project for a product (1 houses, 2 parkings) on the template screen;
 		/// returns its id.</summary>
 		public string PaymentTemplate(string name, string productType)

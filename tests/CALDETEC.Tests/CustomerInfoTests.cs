@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace CALDETEC.Tests
@@ -32,6 +34,24 @@ namespace CALDETEC.Tests
 			Assert.Equal(name, b.Field(b.Named("姓名")));
 			Assert.Equal(telephone, b.Field(b.Named("第一联系电话")));
 			Assert.Equal(address, b.Field(b.Named("家庭地址")));
+		}
+
+		[Fact]
+		public void A_project_with_no_customer_opens_its_customer_data_and_reaches_new()
+		{
+			Browser b = site.Login();
+			string project = site.Project(b, "空项目" + site.Run);
+			b.Get("CALDETEC/Web/CustomerInfo/CustomerInfo.aspx?nCompanyID=1&nProjectID=" + project);
+			Assert.Single(b.Grid("dgdCustomerInfo"));
+			b.Post(new Dictionary<string, string>(), b.Shown("客户资料"));
+			// the frame opens the empty customer (0), whose page offers 新增; 新增 sends the whole window to the new-customer screen
+			string data = Regex.Match(b.Html, "src='(CustomerData.aspx[^']*)'").Groups[1].Value;
+			Assert.Contains("&nCustomerID=0&", data);
+			Browser frame = b.Frame();
+			frame.Get("CALDETEC/Web/CustomerInfo/" + WebUtility.HtmlDecode(data));
+			frame.Get("CALDETEC/Web/CustomerInfo/" + WebUtility.HtmlDecode(Regex.Match(frame.Html, "src='(CustomerPersonData.aspx[^']*)'").Groups[1].Value));
+			frame.Post(new Dictionary<string, string>(), frame.Shown("新增"));
+			Assert.Contains("parent.parent.location.href='NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=1&nProjectID=" + project + "&nCustomerID=0&", frame.Html);
 		}
 
 		[Fact]

@@ -23,13 +23,7 @@ namespace CALDETEC.Tests
 			string[] code = b.Grid("dgdHouseResource").First(r => r.Contains(use));
 			Assert.Equal("HouseUseID", code[3]);
 
-			string project = "项目" + site.Run;
-			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ProjectManage.aspx");
-			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
-			b.Post(new Dictionary<string, string> { { "myUCProjectDetail$txtsProjectName", project }, { "myUCProjectDetail$txtdtCreateDate", "2024-01-01" },
-				{ "myUCProjectDetail$txtdtBeginSale", "2024-02-01" }, { "myUCProjectDetail$txtdtBeginUsingTime", "2024-01-01" }, { "myUCProjectDetail$txtdtEndUsingTime", "2094-01-01" } },
-				"myUCButtonList$ibtSave");
-			Assert.Contains(b.Grid("dgdProject"), r => r.Contains(project));
+			Assert.NotNull(site.Project(b, "项目" + site.Run));
 
 			// the seed's project gets a region and a building, whose houses are made in one go
 			string building = "栋" + site.Run;

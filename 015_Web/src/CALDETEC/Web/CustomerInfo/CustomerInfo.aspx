@@ -15,7 +15,7 @@
 身份证 <asp:TextBox ID="txtsIDCard" runat="server" />
 <div id="Div1" runat="server"></div>
 <asp:DataGrid ID="dgdCustomerInfo" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="nEntityTypeID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sWorkshopName" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="dtRegisteredTime" /><asp:BoundColumn DataField="dtRegisterSystemTime" /><asp:BoundColumn DataField="sDevelopType" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" Text="0" />
 <asp:Label ID="lblListFrame" runat="server" />
 电话 <asp:TextBox ID="txtsTelephone" runat="server" />
 <asp:ImageButton ID="ibtCustomerData" runat="server" AlternateText="客户资料" />

@@ -4,7 +4,7 @@
 <body>
 <form runat="server">
 <asp:DataGrid ID="dgdCustomerInfo" runat="server" AutoGenerateColumns="false"><Columns><asp:BoundColumn DataField="nCustomerID" /><asp:BoundColumn DataField="nEntityTypeID" /><asp:BoundColumn DataField="sName" /><asp:BoundColumn DataField="sFirstTelephone" /><asp:BoundColumn DataField="sWorkshopName" /><asp:BoundColumn DataField="sOperatorName" /><asp:BoundColumn DataField="dtRegisteredTime" /><asp:BoundColumn DataField="dtRegisterSystemTime" /><asp:BoundColumn DataField="sDevelopType" /></Columns></asp:DataGrid>
-<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" />
+<asp:TextBox ID="txtnCustomerID" style="display:none" runat="server" Text="0" />
 <asp:TextBox ID="txtnPageType" style="display:none" runat="server" />
 快速查询 <asp:TextBox ID="sQuickSearchStr" runat="server" />
 <asp:TextBox ID="txtsReturnStatus" style="display:none" runat="server" />
