@@ -92,6 +92,7 @@ namespace Community.Tests
             v.Get("Web/UserDesk/taskListFmNew.aspx?fun=REGIST");
             Assert.Contains("value=\"REGIST\"", v.Page);
             Assert.Contains("name=\"ctl01$ddlDeptID\"", v.Page);            // REGISTMenu: the clinics to register in
+            Assert.Contains("value=\"02\">门诊部</option>", v.Page);
             v.Get("Web/UserDesk/taskListFmNew.aspx?fun=MAINT");
             Assert.Contains("value=\"MAINT\"", v.Page);
             Assert.Contains("<span class=\"rights\">", v.Page);           // SYSTEM: the account's rights in Maint

@@ -613,7 +613,7 @@ go
 -- each with the administrator's row.
 insert into G_B_hospital(HospitalID, HospitalName, versions) values ('11', N'医院', '1.0');
 insert into G_B_Dept(DeptID, HospitalID, DeptName, BelongToDeptID) values ('01', '11', N'信息科', '01');
-insert into G_B_Dept(DeptID, HospitalID, DeptName, BelongToDeptID) values ('02', '11', N'门诊部', '02');
+insert into G_B_Dept(DeptID, HospitalID, DeptName, BelongToDeptID, ClinicFlag, OutInFlag) values ('02', '11', N'门诊部', '02', 1, 1);
 insert into G_B_Worker(WorkerID, HospitalID, Name, DeptIDServe) values ('0001', '11', N'管理员', '01');
 insert into G_B_account(Account, HospitalID, PassWord, WorkerID) values ('admin', '11', 'admin', '0001');
 insert into G_B_flow_parameter(PName, HospitalID, PValue, PText, Module, PDisableFlag) values (N'一家医院使用标志', '11', '1', '', '', '0');
