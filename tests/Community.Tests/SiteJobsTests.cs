@@ -255,6 +255,28 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void MemberMakesAPictureTheCoverAndHerHeadAndDeletesAnother()
+        {
+            var (member, fid, aid, caid) = MemberWithAlbum("cover", "小雪" + site.Run, "雪天" + site.Run);
+            member.Upload("uploadify.aspx", "Filedata", "雪人.jpg", Jpeg(200, 150), "mid", fid, "aid", aid);
+            string pics = "my_space.aspx?type=4&uid=" + fid + "&aid=" + aid;
+            // The second picture's 设为封面 and 设为头像, the first's 删除, posted as the page's script posts them (the crop: the whole picture).
+            var m = Regex.Matches(member.Get(pics), "setCover\\((\\d+), '([^']+)', (\\d+), (\\d+)\\);\">设为封面</a> .*?deletePic\\((\\d+), (\\d+)\\);\">删除");
+            Assert.Equal(2, m.Count);
+            string G(int pic, int n) => m[pic].Groups[n].Value;
+            Assert.Contains("设置封面成功", member.Post("AjaxUser.aspx", "t", "upcover", "aid", G(1, 1), "u", G(1, 2), "x", "0", "y", "0", "w", G(1, 3), "h", G(1, 4)));
+            Assert.Contains("设置头像成功", member.Post("AjaxUser.aspx", "t", "uphead", "u", G(1, 2), "x", "0", "y", "0", "w", G(1, 3), "h", G(1, 4)));
+            Assert.Contains("照片删除成功", member.Post("AjaxUser.aspx", "t", "depic", "pid", G(0, 5), "aid", G(0, 6)));
+            // Her space: the album's cover is the picture whole; her page shows her head picture; the album keeps the other picture.
+            string cover = Match(member.Get("my_space.aspx"), "<div class=\"album\"><a [^>]*><img src=\"([^\"]+/c_[^\"]+)\"");
+            using (var b = new Bitmap(new MemoryStream(member.GetBytes(new Uri(cover).PathAndQuery)))) Assert.Equal(new Size(200, 150), b.Size);
+            Assert.Matches("<div class=\"head\"><img src=\"[^\"]+/h_", new Visitor(site.Host).Get("GirlShow.aspx?fid=" + fid));
+            string left = member.Get(pics);
+            Assert.Contains("雪人", left);
+            Assert.DoesNotContain("海边", left);
+        }
+
+        [Fact]
         public void VisitorsActOnAnAlbumAndItsOwnerSeesIt()
         {
             var (owner, fid, aid, caid) = MemberWithAlbum("owner", "小秋" + site.Run, "秋天" + site.Run);
