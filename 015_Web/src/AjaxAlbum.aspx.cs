@@ -95,13 +95,13 @@ public partial class AjaxAlbum : Page
         sb.Append("\",\"realname\":\"");
         sb.Append(HttpUtility.HtmlEncode(info[12]));
         sb.Append("\",\"age\":\"");
-        sb.Append(info[13]);
+        sb.Append(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(info[13])));
         sb.Append("\",\"job\":\"");
-        sb.Append(info[14]);
+        sb.Append(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(info[14])));
         sb.Append("\",\"province\":\"");
-        sb.Append(info[15]);
+        sb.Append(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(info[15])));
         sb.Append("\",\"city\":\"");
-        sb.Append(info[16]);
+        sb.Append(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(info[16])));
         sb.Append("\",\"albumcount\":");
         sb.Append(info[17]);
         sb.Append("}");
@@ -121,7 +121,7 @@ public partial class AjaxAlbum : Page
             sb.Append(",\"id\":\"");
             sb.Append(encrypttools.Encrypt(ai.AlbumId.ToString(), encrypttools.myKey));
             sb.Append("\",\"name\":\"");
-            sb.Append(ai.AlbumName);
+            sb.Append(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(ai.AlbumName)));
             sb.Append("\"}");
         }
         else
@@ -139,7 +139,7 @@ public partial class AjaxAlbum : Page
             sb.Append(",\"id\":\"");
             sb.Append(encrypttools.Encrypt(ai.AlbumId.ToString(), encrypttools.myKey));
             sb.Append("\",\"name\":\"");
-            sb.Append(ai.AlbumName);
+            sb.Append(HttpUtility.JavaScriptStringEncode(HttpUtility.HtmlEncode(ai.AlbumName)));
             sb.Append("\"}");
         }
         else
