@@ -70,7 +70,7 @@ public partial class Ajax_Album : System.Web.UI.Page
 
                 sbRetString.Append("{");
                 sbRetString.AppendFormat("\"caid\":\"{0}\",", dr["caid"].ToString());
-                sbRetString.AppendFormat("\"aname\":\"{0}\",", Server.UrlDecode(aname.Trim().Replace("\\\\u", "%u").Replace("\"", "'")));
+                sbRetString.AppendFormat("\"aname\":\"{0}\",", Server.UrlDecode(aname.Trim().Replace("\\\\u", "%u")).Replace("\\", "\\\\").Replace("\"", "'"));
                 sbRetString.AppendFormat("\"acover\":\"{0}\",", dr["acover"]);
                 sbRetString.AppendFormat("\"anum\":\"{0}\"", dr["anum"]);
                 sbRetString.Append("},");
