@@ -55,7 +55,7 @@ public partial class Ajax_Comment : System.Web.UI.Page
 
         if (fans_id == "0")
         {
-            string ip = (Request.Headers["X-Forwarded-For"] == null) ? Request.UserHostAddress : Request.Headers["X-Forwarded-For"].ToString();
+            string ip = Request.UserHostAddress;
             fans_id = ip;
         }
 
