@@ -89,7 +89,7 @@ public partial class AlbumShow : System.Web.UI.Page
         sb.Append("{\"tags\":\"");
         for (int i = 0; i < tab.Rows.Count; i++)
         {
-            sb.Append(tab.Rows[i]["tagname"]);
+            sb.Append(JsonEncode(tab.Rows[i]["tagname"]));
             sb.Append("(");
             sb.Append(tab.Rows[i]["useNum"]);
             sb.Append(")  ");
@@ -108,9 +108,9 @@ public partial class AlbumShow : System.Web.UI.Page
         result.Append("{\"uidx\":");
         result.Append(values[0]);
         result.Append(",\"uname\":\"");
-        result.Append(values[1]);
+        result.Append(JsonEncode(HttpUtility.HtmlEncode(values[1])));
         result.Append("\",\"aname\":\"");
-        result.Append(values[2]);
+        result.Append(JsonEncode(HttpUtility.HtmlEncode(values[2])));
         result.Append("\",\"ding\":");
         result.Append(values[3]);
         result.Append(",\"fav\":");
@@ -148,7 +148,7 @@ public partial class AlbumShow : System.Web.UI.Page
             result.Append("\",\"cover\":\"");
             result.Append(prev.Cover);
             result.Append("\",\"name\":\"");
-            result.Append(prev.AlbumName);
+            result.Append(JsonEncode(HttpUtility.HtmlEncode(prev.AlbumName)));
             result.Append("\"}");
         }
         else
@@ -166,7 +166,7 @@ public partial class AlbumShow : System.Web.UI.Page
             result.Append("\",\"cover\":\"");
             result.Append(next.Cover);
             result.Append("\",\"name\":\"");
-            result.Append(next.AlbumName);
+            result.Append(JsonEncode(HttpUtility.HtmlEncode(next.AlbumName)));
             result.Append("\"}");
         }
         else
@@ -180,6 +180,28 @@ public partial class AlbumShow : System.Web.UI.Page
         return result.ToString();
     }
     #endregion
+
+    private static string JsonEncode(object value)
+    {
+        string s = Convert.ToString(value);
+        if (string.IsNullOrEmpty(s))
+        {
+            return "";
+        }
+        StringBuilder sb = new StringBuilder(s.Length);
+        foreach (char c in s)
+        {
+            if (c == '"' || c == '\\' || c == '<' || c == '>' || c == '&' || c == '\'' || c < ' ' || c == '\u2028' || c == '\u2029')
+            {
+                sb.AppendFormat("\\u{0:x4}", (int)c);
+            }
+            else
+            {
+                sb.Append(c);
+            }
+        }
+        return sb.ToString();
+    }
 
     #region 绑定相册里的照片
     private string BindPhotos(int albumId)
