@@ -492,6 +492,7 @@ namespace CALDETEC.Web
 				
 				if(this.dgdH2C.Items.Count > 0)
 				{
+					this.dgdH2C.SelectedIndex = 0;
 					int nCustomerID = int.Parse(this.dgdH2C.SelectedItem.Cells[0].Text);
 					GetCustomerInfo(nCustomerID);
 					this.txtEditType.Text = "1";
@@ -932,14 +933,15 @@ namespace CALDETEC.Web
 
 				case "3":
 					this.lblSaleArea.Text = "协议面积";
-					this.txtSaleArea.Text = "0";
+					if(this.txtSaleArea.Text.Trim() == "")
+						this.txtSaleArea.Text = "0";
 					this.txtSaleArea.Enabled = true;
 					break;
 			}
 
 			decimal dlArea = decimal.Parse(txtSaleArea.Text);
 			decimal dlExpressionValue=dlGetSaleAmountByExpression();
-			decimal dlUnitPriceValue=dlExpressionValue/dlArea;
+			decimal dlUnitPriceValue=(dlArea == 0) ? 0 : dlExpressionValue/dlArea;
 
 			int nHouseID=int.Parse(this.txtHouseID.Text);
 			CALDETEC.Common.Data.HousesDetail rHousesDetail = new CALDETEC.DataAccess.HousesDB().GetHousesInfo(nHouseID);
@@ -1872,6 +1874,8 @@ namespace CALDETEC.Web
 
 		private void ibtCancel_Unload(object sender, System.EventArgs e)
 		{
+			if(!Response.IsRequestBeingRedirected)
+				return;
 			CALDETEC.Common.Data.ProductLockDetail rProductLockDetail = new CALDETEC.Common.Data.ProductLockDetail();
 			rProductLockDetail.nLockStatus = 1;
 			rProductLockDetail.nLockUserID = this.nUserID;
