@@ -186,8 +186,6 @@ namespace CALDETEC.Web
 				ddlOperatorBind(nGetProjectID());
 				//根据APP形参读出房间信息
 				GetHouseInformation(txtHouseID.Text);
-				//通过合同号读出调租合同信息
-				GetChangeRentInformation(nContractID);				
 				step(1);
 				lblHandBackDate.Visible = true;
 				DateTime curDate = DateTime.Now;
@@ -197,6 +195,8 @@ namespace CALDETEC.Web
 				curDate = DateTime.Now;
 				lblRatifyDate.Text = "<SCRIPT language=javascript>var lblRatifyDate=new rlCtrl('lblRatifyDate'," +
 					curDate.Year+","+curDate.Month+","+curDate.Day+");"+"</SCRIPT>";
+				//通过合同号读出调租合同信息
+				GetChangeRentInformation(nContractID);				
 			}
 		}
 		protected override void OnInit(EventArgs e)
@@ -740,8 +740,12 @@ namespace CALDETEC.Web
 			{
 				txtTotalPrice.Text = ChangeRentDetail[0].dlTotalPrice.ToString();
 				txtRentPrice.Text = ChangeRentDetail[0].dlRentPrice.ToString();
-				lblHandBackDate.Text = ChangeRentDetail[0].dtChangeRentDate.ToString();
-				lblRatifyDate.Text = ChangeRentDetail[0].dtChangeRentRatifyDate.ToString();
+				DateTime dtChangeRentDate = ChangeRentDetail[0].dtChangeRentDate;
+				lblHandBackDate.Text = "<SCRIPT language=javascript>var lblHandBackDate=new rlCtrl('lblHandBackDate'," +
+					dtChangeRentDate.Year+","+dtChangeRentDate.Month+","+dtChangeRentDate.Day+");"+"</SCRIPT>";
+				DateTime dtRatifyDate = ChangeRentDetail[0].dtChangeRentRatifyDate;
+				lblRatifyDate.Text = "<SCRIPT language=javascript>var lblRatifyDate=new rlCtrl('lblRatifyDate'," +
+					dtRatifyDate.Year+","+dtRatifyDate.Month+","+dtRatifyDate.Day+");"+"</SCRIPT>";
 				txtRatifyContain.Text = ChangeRentDetail[0].sChangeRentRatifyMes;
 				txtEventDec.Text = ChangeRentDetail[0].sRemark;
 				txtEventRatifier.Text = ChangeRentDetail[0].sChangeRentRatifier;
