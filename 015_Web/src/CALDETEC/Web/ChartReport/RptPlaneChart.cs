@@ -28,6 +28,8 @@ namespace CALDETEC.Web.ChartReport
 			string sValue = "0";
 
 			nBeginPos = sInputString.IndexOf(sListSeparator);
+			if(nBeginPos == -1)
+				return null;
 			sValue = sInputString.Substring(0,nBeginPos);
 			
 			try
@@ -226,7 +228,7 @@ namespace CALDETEC.Web.ChartReport
 				}
 
 
-				if(sRptDataList[0].Length == 0)
+				if(sRptDataList[0] == null || sRptDataList[0].Length == 0)
 				{
 					Response.Write("<script language = 'javascript'>alert('传入产品种类的分类统计值信息(Y轴信息)无效！');</script>" );
 					return;
