@@ -259,12 +259,16 @@ namespace CALDETEC.Web.Club
 				this.txtEndDate.Text						=	myDetail.dtEndDate.ToShortDateString();
 				this.txtRemark.Text							=   myDetail.sRemark;
 
-				// Status 3 is the only status under which the completion date is shown. Nothing
-				// here sets these two controls visible again.
+				// Status 3 is the only status under which the completion date is shown.
 				if(myDetail.nActivityStatus!=3)	//3-实施
 				{
 					this.lblEndDate.Visible=false;
 					this.txtEndDate.Visible=false;
+				}
+				else
+				{
+					this.lblEndDate.Visible=true;
+					this.txtEndDate.Visible=true;
 				}
 				//活动类别
 				int i=0;
@@ -618,6 +622,7 @@ namespace CALDETEC.Web.Club
 			//填充空的DataGrid
 			InitMemberGride();
 			this.txtMemberStr.Text="";
+			this.txtAMID.Text="";
 			if(!new CALDETEC.Web.Toolkit.CheckData().IfStrToInt(sMemberActivityID))return;
 			//填充会员ID
 			string[] strSubClause = new string[1];
