@@ -304,6 +304,7 @@ namespace CALDETEC.Web.Club
 			CALDETEC.Common.Data.AttendMemberDetail MyAttendMemberDetail = new CALDETEC.Common.Data.AttendMemberDetail();
 
 			int iSaveStatus = 0;
+			bool bSaveFailed = false;
 			for(int i=0;i<this.lstCust.Items.Count;i++)
 			{
 				MyAttendMemberDetail.nMasterCustomerID = int.Parse(this.lstCust.Items[i].Value);
@@ -315,9 +316,11 @@ namespace CALDETEC.Web.Club
 				{
 					string strmes = "<script language= javascript>alert('操作数据库错误：" + CALDETEC.Web.Toolkit.CheckData.nErrorNoToErrorString(iSaveStatus)+ "');</script>";
 					Response.Write(strmes);
+					bSaveFailed = true;
 				}
 			}
-			Response.Redirect("ClubActivity.aspx?nFromPage=2&nMemberActivityID=" + this.txtsMemberActivityID.Text);
+			if (!bSaveFailed)
+				Response.Redirect("ClubActivity.aspx?nFromPage=2&nMemberActivityID=" + this.txtsMemberActivityID.Text);
 		}
 		#endregion
 		#region 获得活动积分
@@ -345,18 +348,22 @@ namespace CALDETEC.Web.Club
 		#region 查询按钮事件
 		private void ibtSearch_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			this.GetCheckCustID();
 			this.txtQryType.Text = "1";
 			this.txtSpell.Text = this.txtsNameSpell.Text;
 			this.dgdClubMemberBind();
+			this.CheckSelCust();
 		}
 		#endregion
 		#region 拼音索引
 		private void ibtA_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			this.GetCheckCustID();
 			this.txtQryType.Text = "2";
 			System.Web.UI.WebControls.ImageButton ibtC=(System.Web.UI.WebControls.ImageButton)sender;
 			this.txtSpell.Text = ibtC.ID.Substring(3,1);
 			this.dgdClubMemberBind();
+			this.CheckSelCust();
 		}
 		#endregion
 		#region 返回按钮
