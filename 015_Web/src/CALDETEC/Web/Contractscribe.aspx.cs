@@ -326,6 +326,10 @@ namespace CALDETEC.Web
 			this.ibtSearch.Click += new System.Web.UI.ImageClickEventHandler(this.ibtSearch_Click);
 			this.ibtCustomerSelectConfirm.Click += new System.Web.UI.ImageClickEventHandler(this.ibtCustomerSelectConfirm_Click);
 			this.ibtCancelSearch.Click += new System.Web.UI.ImageClickEventHandler(this.ibtCancelSearch_Click);
+			this.ibtSaveCustomerData.Click += new System.Web.UI.ImageClickEventHandler(this.ibtSaveCustomerData_Click);
+			this.ibtNewCustomer.Click += new System.Web.UI.ImageClickEventHandler(this.ibtNewCustomer_Click);
+			this.ibtCancel.Click += new System.Web.UI.ImageClickEventHandler(this.ibtCancel_Click);
+			this.ddlPaymentMethod.SelectedIndexChanged += new System.EventHandler(this.ddlPaymentMethod_SelectedIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -461,7 +465,14 @@ namespace CALDETEC.Web
 			if (rHouse2CustomerDetail != null)		//通过当前销售合同查询H2C记录存在
 			{
 				for (int i = 0; i<rHouse2CustomerDetail.Length;i++)			//生成客户数据表
-					this.DisplaySelectCustomerName(rHouse2CustomerDetail[i].nCustomerID);
+				{
+					bool bExists = false;
+					foreach (DataGridItem item in this.dgdH2C.Items)
+						if (item.Cells[0].Text == rHouse2CustomerDetail[i].nCustomerID.ToString())
+							bExists = true;
+					if (!bExists)
+						this.DisplaySelectCustomerName(rHouse2CustomerDetail[i].nCustomerID);
+				}
 			}
 		}
 
@@ -964,7 +975,8 @@ namespace CALDETEC.Web
 			else if (this.ddlSaleAreaType.SelectedItem.Value == "3")
 			{
 				this.lblSaleArea.Text = "协议面积";
-				this.txtSaleArea.Text = "0";
+				if (this.txtSaleArea.Text.Trim() == "")
+					this.txtSaleArea.Text = "0";
 				this.txtSaleArea.Enabled = true;
 			}
 			decimal area = decimal.Parse(this.txtSaleArea.Text);
