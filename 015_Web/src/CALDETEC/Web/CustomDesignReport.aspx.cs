@@ -537,8 +537,8 @@ namespace CALDETEC.Web
 				}
 
 			}
-			// After a failed master insert, the next save goes through the update path.
-			if (!bReFresh && txtsAOM.Text == "Add") txtsAOM.Text = "Mod";
+			// After a successful master insert, the next save goes through the update path.
+			if (bReFresh && txtsAOM.Text == "Add") txtsAOM.Text = "Mod";
 		}
 
 		private void bCheckTableExist()
