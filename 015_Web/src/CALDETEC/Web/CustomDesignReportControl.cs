@@ -155,7 +155,7 @@ namespace CALDETEC.Web
 				//静态文本
 				if(repo[j].roType == 0)
 				{
-					sLabelFormat = sLabelFormat + "\n<DIV style=\"cursor:hand\" id=\"" + HttpUtility.HtmlEncode(repo[j].roId) + "\" name=\"" + HttpUtility.HtmlEncode(repo[j].roId) +"\"  ";
+					sLabelFormat = sLabelFormat + "\n<DIV style=\"cursor:hand\" id=\"" + HttpUtility.HtmlEncode(repo[j].roId) + "\" name=\"" + HttpUtility.HtmlEncode(repo[j].roId) +"\" > ";
 					sLabelFormat = sLabelFormat + "<asp:Label id=\"" + HttpUtility.HtmlEncode(repo[j].roId) + "\" style=\"Z-INDEX: 101" 
 						+ repo[j].roHandleID.ToString().Trim() 
 						+ "; LEFT: " + repo[j].roLeft.ToString().Trim() 
@@ -346,8 +346,10 @@ namespace CALDETEC.Web
 			int iNowPage = iPage;
 
 
-			// iPageLines must be non-zero or this divides by zero; 25 rows at 10 lines per page
+			// A zero iPageLines shows all rows on one page; 25 rows at 10 lines per page
 			// gives 3 pages.
+			if(iPageLines == 0)
+				iPageLines = Math.Max(table.Rows.Count, 1);
 			if(table.Rows.Count % iPageLines == 0)
 				iMaxPage = table.Rows.Count/ iPageLines;
 			else iMaxPage = table.Rows.Count / iPageLines + 1;
