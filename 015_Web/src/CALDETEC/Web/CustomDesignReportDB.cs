@@ -21,6 +21,8 @@ namespace CALDETEC.Web
 
 			SqlConnection myConnection = new SqlConnection(ConfigurationSettings.AppSettings["ConnectionString"]);
 			SqlDataAdapter myCommand = new SqlDataAdapter();
+			try
+			{
 			myConnection.Open();
 
 			SqlCommand command = new SqlCommand(sqlStatement,myConnection);
@@ -28,7 +30,11 @@ namespace CALDETEC.Web
 			
 			myCommand.SelectCommand = command;
 			myCommand.Fill(dt);
+			}
+			finally
+			{
 			myConnection.Close();
+			}
 
 			return dt;
 		}
@@ -63,6 +69,7 @@ namespace CALDETEC.Web
 			sql += " order by TemplateDetailID " ;
 			dt = GetTable(sql);
 			//主要处理表单区有项目ProjectID or CandidateID or...
+			if(dt.Rows.Count == 0 )  return rt;
 			string sqlwhere=dt.Rows[0][0].ToString()  ;
 			
 			for(int i=0;i<=dt.Rows.Count-1;i++)	sqlFieldlist=sqlFieldlist+dt.Rows[i][0].ToString().Trim() + " " + dt.Rows[i][1].ToString().Trim() + "," ;
