@@ -164,6 +164,7 @@ namespace CALDETEC.Web
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.ddlDesignReportModal.SelectedIndexChanged += new System.EventHandler(this.ddlDesignReportModal_SelectedIndexChanged);
 			this.ddlDesignReportModal.SelectedIndexChanged += new System.EventHandler(this.ddlDesignReportModal_SelectedIndexChanged_1);
 			this.lbField.SelectedIndexChanged += new System.EventHandler(this.lbField_SelectedIndexChanged);
 			this.btAdd.Click += new System.Web.UI.ImageClickEventHandler(this.ImageButton5_Click);
@@ -446,7 +447,6 @@ namespace CALDETEC.Web
 			_sqlField=lbField.SelectedItem.Value;
 			_tField=lbField.SelectedItem.Text;
 			_tType="";
-			ddlStatement.SelectedIndex=0;
 			//查找数据库字段类型
 			for(int i=0;i<RPTDetail.Rows.Count;i++)
 			{
@@ -479,6 +479,7 @@ namespace CALDETEC.Web
 			}
 
 			this.lbStatement.Items.Add(new ListItem(_tField , _length));
+			ddlStatement.SelectedIndex=0;
 
 		}
 
@@ -501,6 +502,8 @@ namespace CALDETEC.Web
 
 		private void ImageButton4_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if(this.ddlDesignReportModal.SelectedIndex<=0||!PageSettingsValid())
+				return;
 			int i;
 
 			for(i=0;i<=this.lbStatement.Items.Count-1;i++)
@@ -542,7 +545,7 @@ namespace CALDETEC.Web
 			_url=_url+"&TemplateName="+Server.UrlEncode(reportName);
 
 			string js="<script language='JavaScript'>";
-			js=js+"		window.open ('"+_url+"', 'Print') ";
+			js=js+"		window.open ('"+_url.Replace("'","%27")+"', 'Print') ";
 			js=js+"</script>";
 			Response.Write(js);
 		
@@ -550,6 +553,8 @@ namespace CALDETEC.Web
 
 		private void ImageButton1_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if(!PageSettingsValid())
+				return;
 			int i;
 
 			for(i=0;i<=this.lbStatement.Items.Count-1;i++)
@@ -585,13 +590,15 @@ namespace CALDETEC.Web
 			_url=_url+"&PageNo=1";
 
 			string js="<script language='JavaScript'>";
-			js=js+"		window.open ('"+_url+"', 'PrintView') ";
+			js=js+"		window.open ('"+_url.Replace("'","%27")+"', 'PrintView') ";
 			js=js+"</script>";
 			Response.Write(js);
 		}
 
 		private void btOutToExcel_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if(!PageSettingsValid())
+				return;
 			int i;
 
 			for(i=0;i<=this.lbStatement.Items.Count-1;i++)
@@ -602,6 +609,15 @@ namespace CALDETEC.Web
 			sFieldStatistic=this.tbFieldStatistic.Text;
 
 			string _reportName=ddlDesignReportModal.SelectedItem.Text;
+		}
+
+		private bool PageSettingsValid()
+		{
+			CheckData cd=new CheckData();
+			return cd.IfStrToInt(this.tbPageTop.Text)&&cd.IfStrToInt(this.tbPageBottom.Text)
+				&&cd.IfStrToInt(this.tbPageLeft.Text)&&cd.IfStrToInt(this.tbPageRight.Text)
+				&&cd.IfStrToInt(this.tbTableLines.Text)&&cd.IfStrToInt(this.tbPageWidth.Text)
+				&&cd.IfStrToInt(this.tbPageHeight.Text)&&cd.IfStrToInt(this.tbObjectID.Text);
 		}
 
 		private int nObjectId=0;
