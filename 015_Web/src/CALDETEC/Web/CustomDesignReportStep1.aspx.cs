@@ -184,6 +184,7 @@ namespace CALDETEC.Web
 			// carry over.
 			ltSource.Items.Clear();
 			ltTarget.Items.Clear();
+			RPTDetail.Rows.Clear();
 
 			//数据字典细节
 			DataDictionaryDetailDB dao= new DataDictionaryDetailDB();
@@ -259,6 +260,7 @@ namespace CALDETEC.Web
 
 			li = ltSource.SelectedItem;
 			ltSource.Items.Remove(li);
+			li.Selected = false;
 			ltTarget.Items.Add(li);
 			setButtonStatus();
 
@@ -275,6 +277,7 @@ namespace CALDETEC.Web
 			{
 				li = ltSource.Items[i];
 				ltSource.Items.Remove(li);
+				li.Selected = false;
 				ltTarget.Items.Insert(0,li);
 			}
 			setButtonStatus();
@@ -304,6 +307,7 @@ namespace CALDETEC.Web
 			{
 				li = ltTarget.Items[i];
 				ltTarget.Items.Remove(li);
+				li.Selected = false;
 				ltSource.Items.Insert(0,li);
 			}
 			setButtonStatus();
@@ -315,7 +319,7 @@ namespace CALDETEC.Web
 			string	ObjectID=ddlDataView.SelectedItem.Value;
 
 			//把选中的字段项从RPTDetail中删除
-			for(int j=0;j<ltSource.Items.Count-1;j++)
+			for(int j=0;j<ltSource.Items.Count;j++)
 			{
 				//在字段库 RPTDetail中取出数据
 				for (int i=0;i<RPTDetail.Rows.Count;i++)
