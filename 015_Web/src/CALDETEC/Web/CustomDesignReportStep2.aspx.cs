@@ -532,8 +532,22 @@ namespace CALDETEC.Web
 			if( lbGroupField.SelectedItem == null ) return ;
 			
 			int k = lbGroupField.SelectedIndex ;
-			// Only the group entry is removed. The field keeps its current place in lbField.
+			// The group entry is removed and its field moves to just after the remaining grouped
+			// fields in lbField.
 			lbGroupField.Items.RemoveAt( k );
+			int j = lbGroupField.Items.Count ;
+
+			ListItem li = lbField.Items[k] ;
+			lbField.Items.RemoveAt( k );
+			lbField.Items.Insert( j, li );
+
+			li = lbFormat.Items[k];
+			lbFormat.Items.RemoveAt( k );
+			lbFormat.Items.Insert( j, li );
+
+			li = lbStatistic.Items[k];
+			lbStatistic.Items.RemoveAt( k );
+			lbStatistic.Items.Insert( j, li );
 		}
 	}
 }
