@@ -230,6 +230,8 @@ namespace CALDETEC.Web
 
 		private void ImageButton7_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			sObjectName=tbDataView.Text;
+			sFieldList=Request.QueryString["FieldList"];
 			string cpPathName="CustomDesignReportStep2.aspx?ObjectName="+Server.UrlEncode(sObjectName)+"&ObjectID="+nObjectId+"&FieldList="+Server.UrlEncode(sFieldList);
 			cpPathName=cpPathName+"&ProjectID="+nProjectID.ToString().Trim();
 			Response.Redirect(cpPathName);
@@ -333,6 +335,8 @@ namespace CALDETEC.Web
 					break;
 				}
 			}
+			try
+			{
 			if( sFieldType=="int" || sFieldType=="money" || sFieldType=="float" || sFieldType=="numeric" || sFieldType=="decimal")
 			{
 				cpTexts="条件"+(lbStatement.Items.Count+1)+" : "+cpTexts+" "+ddlStatement.SelectedItem.Text+" "+tbValue.Text;
@@ -347,6 +351,11 @@ namespace CALDETEC.Web
 			{
 				cpTexts="条件"+(lbStatement.Items.Count+1)+" : "+cpTexts+" "+ddlStatement.SelectedItem.Text+" "+tbValue.Text;
 				cpValues=" and " +cpValues+" "+ddlStatement.SelectedItem.Value+" '"+tbValue.Text.Replace("'","''")+"'";
+			}
+			}
+			catch(FormatException)
+			{
+				return;
 			}
 			lbStatement.Items.Add(new ListItem(cpTexts,cpValues));
 		}
