@@ -344,9 +344,15 @@ namespace CALDETEC.Web.CustomerInfo
                     Response.Write(strScript);
                 }
             }
+            catch (System.Threading.ThreadAbortException)
+            {
+                throw;
+            }
             catch
             {
                 CALDETEC.Common.Debug.TraceDebug.nWriteLog(3, "客户信息（客户行为页面层）", "ButtonSave()", "客户行为更新保存错误！");
+                Response.Write("<script language= javascript>alert('客户行为更新保存错误！');</script>");
+                return;
             }
             //锁UC	
             LockmyUC();
