@@ -122,9 +122,9 @@ namespace CALDETEC.Web.CustomerInfo
 			if(nSumPage <= this.dgdAnalysisGroup.CurrentPageIndex || this.dgdAnalysisGroup.CurrentPageIndex < 0)
 				this.dgdAnalysisGroup.CurrentPageIndex = 0;
 
-			// SelectedIndex is checked against the total row count, not the rows on the current
+			// SelectedIndex is checked against the rows remaining from the start of the current
 			// page.
-			if(this.dgdAnalysisGroup.SelectedIndex == -1 || this.dgdAnalysisGroup.SelectedIndex >= nSumRow)
+			if(this.dgdAnalysisGroup.SelectedIndex == -1 || this.dgdAnalysisGroup.SelectedIndex >= nSumRow - this.dgdAnalysisGroup.CurrentPageIndex * nPageSize)
 				this.dgdAnalysisGroup.SelectedIndex = 0;
 			this.dgdAnalysisGroup.DataSource = dtbDgd;
 			this.dgdAnalysisGroup.DataBind();
@@ -604,6 +604,8 @@ namespace CALDETEC.Web.CustomerInfo
 			oCustomerAnalysisGroup.nUserID = nGetUserID();
 			if(this.txtSaveStatus.Text == "Update")
 				oCustomerAnalysisGroup = new CALDETEC.DataAccess.CustomerAnalysisGroupDB().GetCustomerAnalysisGroupInfo(nID);
+			if(oCustomerAnalysisGroup == null)
+				return;
 			// An order that is not an integer is saved as 0.
 			if(oCheck.IfStrToInt(this.txtOrder.Text))
 				oCustomerAnalysisGroup.nOrder = System.Int32.Parse(this.txtOrder.Text);
