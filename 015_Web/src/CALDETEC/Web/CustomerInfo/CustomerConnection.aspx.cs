@@ -61,7 +61,7 @@ namespace CALDETEC.Web.CustomerInfo
 			(myUCButtonList as CALDETEC.Web.Include.UCButtonList).ibtDelete.Click += new System.Web.UI.ImageClickEventHandler(ibtDelete_Click);
 			(myUCButtonList as CALDETEC.Web.Include.UCButtonList).ibtCancel.Click += new System.Web.UI.ImageClickEventHandler(ibtCancel_Click);
 			(myUCButtonList as CALDETEC.Web.Include.UCButtonList).ibtUpdate.Click += new System.Web.UI.ImageClickEventHandler(ibtUpdate_Click);
-			if (Request.Params["nbtlVisible"] !=null && int.Parse (Request.Params["nbtlVisible"]) ==1)
+			if (Request.Params["nbtlVisible"] !=null && Request.Params["nbtlVisible"].Trim()!="" && int.Parse (Request.Params["nbtlVisible"]) ==1)
 				(myUCButtonList as CALDETEC.Web.Include.UCButtonList).Visible = false;
 
 		}
