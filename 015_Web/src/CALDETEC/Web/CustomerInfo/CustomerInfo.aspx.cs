@@ -84,6 +84,7 @@ namespace CALDETEC.Web.CustomerInfo
 					if(nTemplateID>0)
 					{
 						txtnPageType.Text="4";
+						txtsCustomerType.Text="0";
 						nRecordCount=CustomerInfobinding1(nProjectID,nTemplateID);
 					}
 					else if(txtsCustomerType.Text=="0")
@@ -978,6 +979,7 @@ namespace CALDETEC.Web.CustomerInfo
 			string sTelephone=txtsTelephone.Text.Trim();
 			string sIDCard=txtsIDCard.Text.Trim();
 			txtnPageType.Text="3";
+			txtsCustomerType.Text="0";
 			string[] sQueryContent=new String[10];
 			string[] sParamName=new String[5];
 			string[] sParamValue=new String[5];
@@ -1170,6 +1172,7 @@ namespace CALDETEC.Web.CustomerInfo
 		{
 			int nProjectID=0;
 			txtnPageType.Text="4";
+			txtsCustomerType.Text="0";
 			nProjectID=int.Parse(ddlProjectID.SelectedItem.Value);
 			txtnProjectID.Text=nProjectID.ToString();
 			//重新绑定操作员信息
