@@ -260,8 +260,8 @@ namespace CALDETEC.Web.CustomerInfo
 			if (this.txtnProjectID.Text != "" && this.txtnProjectID.Text != "0")
 			{
 				string strUrl = "";
-				strUrl = "NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID="+this.txtnCompanyID.Text+
-					"&nProjectID="+this.txtnProjectID.Text+"&nCustomerID="+this.txtnCustomerID.Text+"&nEntityTypeID=1&sPageCode=CustomerInfo";								
+				strUrl = "NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID="+HttpUtility.UrlEncode(this.txtnCompanyID.Text)+
+					"&nProjectID="+HttpUtility.UrlEncode(this.txtnProjectID.Text)+"&nCustomerID="+HttpUtility.UrlEncode(this.txtnCustomerID.Text)+"&nEntityTypeID=1&sPageCode=CustomerInfo";								
 				Response.Write("<script Language=javascript>parent.parent.location.href='" + strUrl + "';</script>"); 
 			} 
 			else if (this.txtnProjectID.Text == "0" || this.txtnProjectID.Text == "")
@@ -288,8 +288,8 @@ namespace CALDETEC.Web.CustomerInfo
 		/// <param name="e"></param>
 		private void ibtUpdate_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			string strUrl = "NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=" + txtnCompanyID.Text + 
-				"&nProjectID=" + txtnProjectID.Text + "&nCustomerID=" + txtnCustomerID.Text + "&nEntityTypeID=1&sPageCode=CustomerInfo&sSaveStatus=Update";
+			string strUrl = "NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=" + HttpUtility.UrlEncode(txtnCompanyID.Text) + 
+				"&nProjectID=" + HttpUtility.UrlEncode(txtnProjectID.Text) + "&nCustomerID=" + HttpUtility.UrlEncode(txtnCustomerID.Text) + "&nEntityTypeID=1&sPageCode=CustomerInfo&sSaveStatus=Update";
 			if ((Request.Params["nTemplateID"] != null) && (Request.Params["nTemplateID"].ToString() != ""))
 				strUrl = strUrl + "&nTemplateID=" + HttpUtility.UrlEncode(Request.Params["nTemplateID"].ToString());
 
