@@ -54,6 +54,7 @@ namespace CALDETEC.Web.CustomerInfo
 		private void InitializeComponent()
 		{
 			this.dgdRelation.SelectedIndexChanged += new System.EventHandler(this.dgdRelation_SelectedIndexChanged);
+			this.dgdRelation.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgdRelation_PageIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
@@ -435,6 +436,7 @@ namespace CALDETEC.Web.CustomerInfo
 					//刷新数据网格资料
 					dgdRelationBind(nCustomerID);
 					DataRefresh(nInsertResult);
+					txtnCustomerRelationID.Text = nInsertResult.ToString();
 				}
 				else
 				{
