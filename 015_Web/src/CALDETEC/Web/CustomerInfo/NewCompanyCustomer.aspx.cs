@@ -777,7 +777,7 @@ namespace CALDETEC.Web.CustomerInfo
 
 
 			if(Request.Params["nTemplateID"]!=null && Request.Params["nTemplateID"].ToString()!="")
-				s+="||nTemplateID="+Request.Params["nTemplateID"].ToString();
+				s+="||nTemplateID="+this.EncodeQueryValue(Request.Params["nTemplateID"].ToString());
 
 
 			WriteCustomerInfoToXml();
@@ -925,7 +925,7 @@ namespace CALDETEC.Web.CustomerInfo
 
 
 			DateTime RegisteredTime=DateTime.Now;
-			if(new CALDETEC.Web.Toolkit.CheckData().IfStrtoDateTime(OldUser.Attributes["RegisteredTime"].Value))
+			if(OldUser.Attributes["RegisteredTime"]!=null && new CALDETEC.Web.Toolkit.CheckData().IfStrtoDateTime(OldUser.Attributes["RegisteredTime"].Value))
 				RegisteredTime=DateTime.Parse(OldUser.Attributes["RegisteredTime"].Value);
 
 			this.lblRegisteredTime.Text="<SCRIPT language=javascript>var RegisteredTime=new rlCtrl('RegisteredTime'," +
@@ -1116,7 +1116,7 @@ namespace CALDETEC.Web.CustomerInfo
 
 
 
-				this.ddlSelected(this.ddlRegisteredAddress,details.sRegisteredAddress);		//绑定ddlRegisteredAddress
+				this.ddlSelected(this.ddlRegisteredAddress,details.nRegisteredAddressID.ToString());		//绑定ddlRegisteredAddress
 				this.ddlSelected(this.ddlSaleActor,details.nOperatorID.ToString())	;		//绑定ddlSaleActor
 
 				//下拉菜单绑定
