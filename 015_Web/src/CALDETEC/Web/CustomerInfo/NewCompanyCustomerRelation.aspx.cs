@@ -461,7 +461,7 @@ namespace CALDETEC.Web.CustomerInfo
             element.SetAttribute("RelationHeadshipName", this.txtHeadShip.Text);
             try
             {
-                element.SetAttribute("RelationLeaderID", this.ddlRelationLeaderID.SelectedIndex.ToString());
+                element.SetAttribute("RelationLeaderID", this.ddlRelationLeaderID.SelectedItem.Value);
                 element.SetAttribute("RelationLeaderName", this.ddlRelationLeaderID.SelectedItem.Text);
             }
             catch
