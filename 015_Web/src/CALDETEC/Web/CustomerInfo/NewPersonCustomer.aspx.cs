@@ -184,12 +184,12 @@ namespace CALDETEC.Web.CustomerInfo
 			((CALDETEC.Web.Include.UCButtonList)myUCButtonList).ibtListSaveAndCancel();
 			
 			lblRelationFrame.Text = "<IFRAME language='C#' id='ListFrame' style='BACKGROUND-COLOR: transparent;z-index:10'"
-						+ " name='Main' marginWidth='0' marginHeight='0' src='NewPersonCustomerRelation.aspx?sSaveStatus="+sSaveStatus+"&nCustomerID="+this.txtnCustomerID.Text+"'"
+						+ " name='Main' marginWidth='0' marginHeight='0' src='NewPersonCustomerRelation.aspx?sSaveStatus="+HttpUtility.UrlEncode(sSaveStatus)+"&nCustomerID="+this.txtnCustomerID.Text+"'"
 						+ " frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
 			if(Request.Params["nNewHouseID"] == null)
 			{
 				lblIntentFrame.Text = "<IFRAME language='C#' id='ListFrame1' style='BACKGROUND-COLOR: transparent;z-index:10'"
-					+ " name='Main1' marginWidth='0' marginHeight='0' src='NewCompanyCustomerIntent.aspx?sSaveStatus="+sSaveStatus+"&nCustomerID="+this.txtnCustomerID.Text+"'"
+					+ " name='Main1' marginWidth='0' marginHeight='0' src='NewCompanyCustomerIntent.aspx?sSaveStatus="+HttpUtility.UrlEncode(sSaveStatus)+"&nCustomerID="+this.txtnCustomerID.Text+"'"
 					+ " frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
 				if(sSaveStatus=="Update")
 				{
@@ -201,7 +201,7 @@ namespace CALDETEC.Web.CustomerInfo
 			else
 			{
 				lblIntentFrame.Text = "<IFRAME language='C#' id='ListFrame1' style='BACKGROUND-COLOR: transparent;z-index:10'"
-					+ " name='Main1' marginWidth='0' marginHeight='0' src='NewCompanyCustomerIntent.aspx?nNewHouseID="+Request.Params["nNewHouseID"]+"&sSaveStatus="+sSaveStatus+"&nCustomerID="+this.txtnCustomerID.Text+"'"
+					+ " name='Main1' marginWidth='0' marginHeight='0' src='NewCompanyCustomerIntent.aspx?nNewHouseID="+HttpUtility.UrlEncode(Request.Params["nNewHouseID"])+"&sSaveStatus="+HttpUtility.UrlEncode(sSaveStatus)+"&nCustomerID="+this.txtnCustomerID.Text+"'"
 					+ " frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
 				//传递出个人客户Xml文件中的值
 				this.ShowCustomerInfoFromXml();
@@ -494,10 +494,10 @@ namespace CALDETEC.Web.CustomerInfo
 			string nAddString = "";
 			nAddString = "SelectIntentHouse.aspx?nOldHouseID=0&sPageCode=CustomerInfo&";
 			nAddString = "SelectIntentHouse.aspx?nOldHouseID=0&sPageCode=CustomerInfo&" 
-				+ "ReturnUrl=NewPersonCustomer.aspx?sPageCode=CustomerInfo||sSaveStatus="+ txtSaveStatus.Text.Trim() +"||nCustomerID="+ txtnCustomerID.Text
+				+ "ReturnUrl=NewPersonCustomer.aspx?sPageCode=CustomerInfo||sSaveStatus="+ HttpUtility.UrlEncode(txtSaveStatus.Text.Trim()) +"||nCustomerID="+ txtnCustomerID.Text
 				+"||nCompanyID="+ this.txtnCompanyID.Text+"||nProjectID="+ this.txtnProjectID.Text;
 			if(Request.Params["nTemplateID"] != null && Request.Params["nTemplateID"].ToString() != "")
-				nAddString = nAddString + "||nTemplateID=" + Request.Params["nTemplateID"].ToString();
+				nAddString = nAddString + "||nTemplateID=" + HttpUtility.UrlEncode(Request.Params["nTemplateID"].ToString());
 			WriteCustomerInfoToXml();
 			Response.Write("<script Language=javascript>this.location.href='"+nAddString+"';</script>");
 		}
@@ -662,7 +662,7 @@ namespace CALDETEC.Web.CustomerInfo
 			this.txtBirthday.Text = OldUser.Attributes["Birthday"].Value;
 
 			CheckData oCheckData = new CheckData();
-			if(oCheckData.IfStrtoDateTime(OldUser.Attributes["RegisteredTime"].Value))
+			if(OldUser.Attributes["RegisteredTime"]!=null && oCheckData.IfStrtoDateTime(OldUser.Attributes["RegisteredTime"].Value))
 				tempLog = System.DateTime.Parse(OldUser.Attributes["RegisteredTime"].Value);
 			lblRegisteredTime.Text = "<SCRIPT language=javascript>var RegisteredTime=new rlCtrl('RegisteredTime'," + tempLog.Year + "," + tempLog.Month + "," + tempLog.Day +");</SCRIPT>";
 			
