@@ -122,6 +122,7 @@ namespace CALDETEC.Web.CustomerInfo
                     customerrelationinfo = new CustomerRelationDB().GetCustomerRelationInfo(myRelationID);
 
                 customerrelationinfo.sRelationCertificateNo = txtCertificationNo.Text;
+                customerrelationinfo.sRelationCertificateName = ddlCertificationName.SelectedItem.Value;
                 customerrelationinfo.nCustomerID = int.Parse(txtnCustomerID.Text);
                 customerrelationinfo.sRelationEmail = txtRelationEmail.Text;
                 customerrelationinfo.sRelationFax = txtRelationFax.Text;
@@ -159,7 +160,7 @@ namespace CALDETEC.Web.CustomerInfo
             xeRelation.SetAttribute("RelationCertificateNo", txtCertificationNo.Text);
             try
             {
-                xeRelation.SetAttribute("RelationLeaderID", ddlRelationLeaderID.SelectedIndex.ToString());
+                xeRelation.SetAttribute("RelationLeaderID", ddlRelationLeaderID.SelectedItem.Value);
                 xeRelation.SetAttribute("RelationLeaderName", ddlRelationLeaderID.SelectedItem.Text);
             }
             catch
