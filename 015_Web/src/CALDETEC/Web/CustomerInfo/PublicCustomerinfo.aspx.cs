@@ -131,7 +131,7 @@ namespace CALDETEC.Web.CustomerInfo{
 			if(iPageCount <= dgdCustomerInfo.CurrentPageIndex || dgdCustomerInfo.CurrentPageIndex < 0)
 				dgdCustomerInfo.CurrentPageIndex = 0;
 
-			if(dgdCustomerInfo.SelectedIndex == -1 || dgdCustomerInfo.SelectedIndex >= iDataItemCount )
+			if(dgdCustomerInfo.SelectedIndex == -1 || dgdCustomerInfo.SelectedIndex >= iDataItemCount - dgdCustomerInfo.CurrentPageIndex * iPageItemCount )
 				dgdCustomerInfo.SelectedIndex = 0;
 
 			dgdCustomerInfo.DataSource = voResultTable;
