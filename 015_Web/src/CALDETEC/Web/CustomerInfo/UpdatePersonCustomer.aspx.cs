@@ -203,11 +203,11 @@ namespace CALDETEC.Web.CustomerInfo
 			((UCButtonList)myUCButtonList).ibtListSaveAndCancel();
 
 			//客户关系区域
-			lblRelationFrame.Text = @"<IFRAME language='C#' id='ListFrame' style='BACKGROUND-COLOR: transparent;z-index:10' name='Main' marginWidth='0' marginHeight='0' src='NewPersonCustomerRelation.aspx?sSaveStatus="+sSaveStatus+"&nCustomerID="+txtnCustomerID.Text+@"' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
+			lblRelationFrame.Text = @"<IFRAME language='C#' id='ListFrame' style='BACKGROUND-COLOR: transparent;z-index:10' name='Main' marginWidth='0' marginHeight='0' src='NewPersonCustomerRelation.aspx?sSaveStatus="+HttpUtility.UrlEncode(sSaveStatus)+"&nCustomerID="+txtnCustomerID.Text+@"' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
 			if(Request.Params["nNewHouseID"]==null)
 			{
 				//客户意向区域区域
-				lblIntentFrame.Text = @"<IFRAME language='C#' id='ListFrame1' style='BACKGROUND-COLOR: transparent;z-index:10' name='Main1' marginWidth='0' marginHeight='0' src='NewCompanyCustomerIntent.aspx?sSaveStatus="+sSaveStatus+"&nCustomerID="+txtnCustomerID.Text+@"' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
+				lblIntentFrame.Text = @"<IFRAME language='C#' id='ListFrame1' style='BACKGROUND-COLOR: transparent;z-index:10' name='Main1' marginWidth='0' marginHeight='0' src='NewCompanyCustomerIntent.aspx?sSaveStatus="+HttpUtility.UrlEncode(sSaveStatus)+"&nCustomerID="+txtnCustomerID.Text+@"' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
 				if(sSaveStatus == "Update")
 				{
 					//回显客户信息
@@ -218,7 +218,7 @@ namespace CALDETEC.Web.CustomerInfo
 			else
 			{
 				//客户意向区域区域
-				lblIntentFrame.Text = @"<IFRAME language='C#' id='ListFrame1' style='BACKGROUND-COLOR: transparent;z-index:10' name='Main1' marginWidth='0' marginHeight='0' src='NewCompanyCustomerIntent.aspx?nNewHouseID="+Request.Params["nNewHouseID"]+"&sSaveStatus="+sSaveStatus+"&nCustomerID="+txtnCustomerID.Text+@"' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
+				lblIntentFrame.Text = @"<IFRAME language='C#' id='ListFrame1' style='BACKGROUND-COLOR: transparent;z-index:10' name='Main1' marginWidth='0' marginHeight='0' src='NewCompanyCustomerIntent.aspx?nNewHouseID="+HttpUtility.UrlEncode(Request.Params["nNewHouseID"])+"&sSaveStatus="+HttpUtility.UrlEncode(sSaveStatus)+"&nCustomerID="+txtnCustomerID.Text+@"' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
 				
 				//回显客户信息
 				ShowCustomerInfoFromXml();
@@ -579,7 +579,7 @@ namespace CALDETEC.Web.CustomerInfo
 			sUrl=sUrl+@"ReturnUrl=UpdatePersonCustomer.aspx?sPageCode=CustomerInfo||sSaveStatus="+txtSaveStatus.Text.Trim()+@"||nCustomerID="+txtnCustomerID.Text+@"||nCompanyID="+txtnCompanyID.Text+@"||nProjectID="+txtnProjectID.Text;
 			//修正返回页面，重新加载参数时楼盘地点错误的问题
 			if(Request.Params["nTemplateID"]!=null && Request.Params["nTemplateID"].ToString()!="")
-				sUrl=sUrl+@"||nTemplateID="+Request.Params["nTemplateID"].ToString();
+				sUrl=sUrl+@"||nTemplateID="+HttpUtility.UrlEncode(Request.Params["nTemplateID"].ToString());
 			WriteCustomerInfoToXml();
 			Response.Write("<script Language=javascript>this.location.href='"+sUrl+@"';</script>");
 		}
@@ -757,7 +757,7 @@ namespace CALDETEC.Web.CustomerInfo
 
 			txtBirthday.Text=OldUser.Attributes["Birthday"].Value;
 			CheckData myCheckData1 = new CheckData();
-			if(myCheckData1.IfStrtoDateTime(OldUser.Attributes["RegisteredTime"].Value))
+			if(OldUser.Attributes["RegisteredTime"]!=null && myCheckData1.IfStrtoDateTime(OldUser.Attributes["RegisteredTime"].Value))
 				re=System.DateTime.Parse(OldUser.Attributes["RegisteredTime"].Value);
 			lblRegisteredTime.Text="<SCRIPT language=javascript>var RegisteredTime=new rlCtrl('RegisteredTime',"+re.Year+","+re.Month+","+re.Day+");</SCRIPT>";
 			
