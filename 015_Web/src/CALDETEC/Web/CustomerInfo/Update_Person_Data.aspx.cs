@@ -445,7 +445,7 @@ namespace CALDETEC.Web.CustomerInfo
 
 				//登记日期,出生日期
 				if ( myCheckData.IfStrtoDateTime(txtRegisteredTime.Text) )
-					CDetail.dtRegisterSystemTime=DateTime.Parse(Request.Params["txtRegisteredTime"].ToString());
+					CDetail.dtRegisteredTime=DateTime.Parse(txtRegisteredTime.Text);
 
 				if ( myCheckData.IfStrtoDateTime(txtBirthday.Text) )
 					CDetail.dtBirthday=DateTime.Parse(txtBirthday.Text);
@@ -504,6 +504,7 @@ namespace CALDETEC.Web.CustomerInfo
 			catch(Exception ex)
 			{
 				CALDETEC.Common.Debug.TraceDebug.nWriteLog(DebugLevel.Low,"客户信息（客户资料页面层）", "update()",ex.Message);
+				Response.Write("<script language= javascript>"+"alert('保存数据错误，请检查输入内容!');"+"</script>");
 			}
 			#endregion
 		}
