@@ -599,9 +599,8 @@ namespace CALDETEC.Web
 				objData.sRegisteredAddress=txtRegisterAddress.Text;
 				objData.sAddress=txtPAddress.Text;
 				objData.sMobile=txtMobile.Text;
-				// This runs after the txtPAddress assignment and replaces it, so a personal
-				// customer is saved with the company address box's text.
-				objData.sAddress=txtAddress.Text;
+				// A personal customer is saved with the personal address box's text.
+				objData.sAddress=txtPAddress.Text;
 				objData.sNationality=txtCountry.Text;
 				objData.sNameSpell=txtNameSpell.Text;
 				objData.sPostalNo=txtPPostNo.Text;
@@ -753,9 +752,9 @@ namespace CALDETEC.Web
 				{			
 					this.dgdCustomer.CurrentPageIndex = 0;
 				}
-				// SelectedIndex is an index into the rows on the page, but it is compared here
-				// with the total row count.
-				if((this.dgdCustomer.SelectedIndex == -1)||(this.dgdCustomer.SelectedIndex >= rowsnum))
+				// SelectedIndex is an index into the rows on the page, so it is compared here
+				// with the number of rows on the current page.
+				if((this.dgdCustomer.SelectedIndex == -1)||(this.dgdCustomer.SelectedIndex >= rowsnum - this.dgdCustomer.CurrentPageIndex * PageSize))
 					this.dgdCustomer.SelectedIndex = 0;
 			}
 			else
