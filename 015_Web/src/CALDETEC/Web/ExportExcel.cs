@@ -167,7 +167,7 @@ namespace CALDETEC.Web
 					intBegin=strTemp.IndexOf(">");
 					if(intBegin>-1)
 						intEnd=strTemp.LastIndexOf("<");
-					if(intBegin>-1&&intEnd>-1)
+					if(intBegin>-1&&intEnd>intBegin)
 						strTemp=strTemp.Substring(intBegin+1,intEnd-intBegin-1);
 					ReturnStr = ReturnStr+strTemp +Convert.ToChar(9); 
 				} 
@@ -216,7 +216,7 @@ namespace CALDETEC.Web
 								intBegin=strTemp.IndexOf(">");
 								if(intBegin>-1)
 									intEnd=strTemp.LastIndexOf("<");
-								if(intBegin>-1&&intEnd>-1)
+								if(intBegin>-1&&intEnd>intBegin)
 									strTemp=strTemp.Substring(intBegin+1,intEnd-intBegin-1);
 								ReturnStr = ReturnStr+strTemp +Convert.ToChar(9); 
 							} 
