@@ -51,10 +51,10 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			// 在此处放置用户代码以初始化页面
 			if (!this.Page.IsPostBack)
 			{
-				if (this.Request.Params["nCompanyID"] != null)
-					this.txtnCompanyID.Text = this.Request.Params["nCompanyID"].ToString();
-				else if (this.Session["nCompanyID"] != null)
+				if (this.Session["nCompanyID"] != null)
 					this.txtnCompanyID.Text = this.Session["nCompanyID"].ToString();
+				else if (this.Request.Params["nCompanyID"] != null)
+					this.txtnCompanyID.Text = this.Request.Params["nCompanyID"].ToString();
 				else	
 					this.txtnCompanyID.Text = "1";
 
@@ -107,6 +107,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			this.rblBalanceStatus.SelectedIndexChanged += new System.EventHandler(this.rblBalanceStatus_SelectedIndexChanged);
 			this.igbEnter.Click += new System.Web.UI.ImageClickEventHandler(this.igbEnter_Click);
 			this.chkSelectAll.CheckedChanged += new System.EventHandler(this.chkSelectAll_CheckedChanged);
+			this.dgdBalance.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgdBalance_PageIndexChanged);
 			this.ibtBalance.Click += new System.Web.UI.ImageClickEventHandler(this.ibtBalance_Click);
 			this.ibtBackBalance.Click += new System.Web.UI.ImageClickEventHandler(this.ibtBackBalance_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
@@ -124,7 +125,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 		}
 		private void ProjectBind()
 		{
-			int nProjectID = int.Parse(this.ddlProject.SelectedItem.Value); //按项目查找区域
+			int nProjectID = this.ddlProject.SelectedItem == null ? -1 : int.Parse(this.ddlProject.SelectedItem.Value); //按项目查找区域
 			if (nProjectID != -1)
 			{
 				string[] saResultFields	= new string[2]{"nRegionID", "sRegionName"};//查询字段
@@ -189,7 +190,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 		}
 		private void RegionBind()
 		{
-			int nRegionID = int.Parse(this.ddlRegion.SelectedItem.Value);//按区域查找楼宇
+			int nRegionID = this.ddlRegion.SelectedItem == null ? -1 : int.Parse(this.ddlRegion.SelectedItem.Value);//按区域查找楼宇
 			if (nRegionID != -1)
 			{
 				string[] saResultFields	= new string[2]{"nBuildingID", "sBuildingName"};//查询字段
