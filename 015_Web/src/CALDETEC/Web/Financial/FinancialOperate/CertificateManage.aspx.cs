@@ -38,10 +38,10 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			if (!this.Page.IsPostBack)
 			{
 				int nCompanyID = 0;
-				if (this.Request.Params["nCompanyID"] != null)
-					nCompanyID = int.Parse(this.Request.Params["nCompanyID"].ToString());
-				else
+				if (this.Session["nCompanyID"] != null)
 					nCompanyID = int.Parse(this.Session["nCompanyID"].ToString());
+				else
+					nCompanyID = int.Parse(this.Request.Params["nCompanyID"].ToString());
 				this.txtCompanyID.Text = nCompanyID.ToString();
 
 				this.myUCHouseSelect.UCInit(nCompanyID, "1,2,3,4,5");
@@ -174,7 +174,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			this.dgdCertificate.DataSource = dt;
 			this.dgdCertificate.DataBind();
 
-			if (this.dgdCertificate.SelectedIndex == -1)
+			if (this.dgdCertificate.SelectedIndex == -1 || this.dgdCertificate.SelectedIndex >= this.dgdCertificate.Items.Count)
 				this.dgdCertificate.SelectedIndex = 0;
 			if (this.dgdCertificate.Items.Count != 0 && ((TableRow)this.dgdCertificate.SelectedItem).Cells[0].Text != null)
 			{
