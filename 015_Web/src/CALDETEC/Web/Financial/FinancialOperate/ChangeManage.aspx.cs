@@ -389,6 +389,17 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                 default:
                     break;
             }
+            if (res < 0)
+            {
+                ErrorInformationsDetail errorDescriptionInfo = new ErrorInformationsDB().GetErrorInformationsInfo(res);
+                if (errorDescriptionInfo != null)
+                {
+                    string strErrorDescription = "<script language= javascript>alert('操作数据库错误：" + errorDescriptionInfo.sErrorDescription + "');</script>";
+                    Response.Write(strErrorDescription);
+                }
+                PageRefresh(int.Parse(this.txtOldContractID.Text), int.Parse(this.txtProductType.Text));
+                return;
+            }
 
             PageRefresh(int.Parse(this.txtOldContractID.Text), int.Parse(this.txtProductType.Text));
             //如果合同的原始状态未被修改，但目标收据时停止办理，可能影响原合同状态，增加合同状态恢复处理
@@ -541,7 +552,6 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                     if (this.dgdReceipt.Items[i].Cells[0].Text != "" && this.dgdReceipt.Items[i].Cells[0].Text != "&nbsp;")
                     {
                         nReceiptID = int.Parse(this.dgdReceipt.Items[i].Cells[0].Text);
-                        int res = new FinancialMng().nBackMoney(nReceiptID, rOperatorDetail); 		//更改收据为退款
                         BackReceiptDetail backReceipt = new BackReceiptDetail();
                         try
                         {
@@ -554,8 +564,12 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                         }
                         catch
                         {
+                            Response.Write("<script language= javascript>alert('系统提示：请检查退款日期和退款方式！');</script>");
+                            break;
                         }
-                        res = new BackReceiptDB().nInsertBackReceipt(backReceipt);
+                        int res = new FinancialMng().nBackMoney(nReceiptID, rOperatorDetail); 		//更改收据为退款
+                        if (res >= 0)
+                            res = new BackReceiptDB().nInsertBackReceipt(backReceipt);
                         if (res < 0)
                         {
                             ErrorInformationsDetail errorDescriptionInfo = new ErrorInformationsDB().GetErrorInformationsInfo(res);
