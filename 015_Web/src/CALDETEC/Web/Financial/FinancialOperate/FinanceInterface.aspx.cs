@@ -31,10 +31,10 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 		{
 			if (!this.Page.IsPostBack)
 			{
-				if(Request.Params["nCompanyID"]!=null)
-					this.txtnCompanyID.Text = Request.Params["nCompanyID"].ToString();
-				else if(Session["nCompanyID"]!=null)
+				if(Session["nCompanyID"]!=null)
 					this.txtnCompanyID.Text = Session["nCompanyID"].ToString();
+				else if(Request.Params["nCompanyID"]!=null)
+					this.txtnCompanyID.Text = Request.Params["nCompanyID"].ToString();
 				else
 					this.txtnCompanyID.Text = "1";
 
@@ -129,7 +129,9 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 				Response.Redirect("NewVoucher.aspx?sPageCode=FinanceInterface&nAccountSetsID=" + nAccountSetsID.ToString() + "&bgnDate=" + bgnDate.ToShortDateString() + "&endDate=" + endDate.ToShortDateString() + "&nSelectType=" + nSelectType.ToString());
 			}
 			catch
-			{}						
+			{
+				this.RegisterStartupScript("VoucherError", "<script>alert('凭证生成失败，请检查输入的日期。');</script>");
+			}						
 		}
 		#endregion
 		#region 选择方式改变
