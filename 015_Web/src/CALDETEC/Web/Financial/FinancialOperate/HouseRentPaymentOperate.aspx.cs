@@ -425,8 +425,8 @@ namespace CALDETEC.Web.Financial.FinancialOperate
             decimal dlMoneyToPay = decimal.Parse(this.dgdList.SelectedItem.Cells[4].Text);
             decimal dlMoneyPayed = decimal.Parse(this.dgdList.SelectedItem.Cells[5].Text);
             // An item with a negative amount due cannot be collected on. It can be refunded only
-            // while the amount due is below the amount paid. Buttons are not reset here, so their
-            // other states stay as ProcessList left them.
+            // while the amount due is below the amount paid. Any other item restores collecting
+            // and the refund state that ProcessList sets.
             if (dlMoneyToPay < 0)
             {
                 this.imgCollectMoney.Visible = true;
@@ -436,6 +436,19 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                     this.ibtBackMoney.Visible = true;
                     this.imgBackMoney.Visible = false;
                 }
+            }
+            else
+            {
+                this.imgCollectMoney.Visible = false;
+                this.ibtCollectMoney.Visible = true;
+                bool bAnyPayed = false;
+                foreach (DataGridItem rItem in this.dgdList.Items)
+                {
+                    if (decimal.Parse(rItem.Cells[5].Text) > 0)
+                        bAnyPayed = true;
+                }
+                this.ibtBackMoney.Visible = bAnyPayed;
+                this.imgBackMoney.Visible = !bAnyPayed;
             }
         }
         #endregion
@@ -509,10 +522,9 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                 if ((this.dgdReceiptBack.Items[i].Cells[0].Text != "")&&(this.dgdReceiptBack.Items[i].Cells[0].Text != "&nbsp;"))
                 {
                     nReceiptID = int.Parse(this.dgdReceiptBack.Items[i].Cells[0].Text);
-                    nErrorID = new FinancialMng().nRentBackMoney(nReceiptID, rOperatorDetail);
                     BackReceiptDetail rBackReceiptDetail = new BackReceiptDetail();
-                    // If a value fails to parse, the remaining fields keep their defaults, and the
-                    // voucher is still inserted below.
+                    // If a value fails to parse, the receipt is skipped: it is neither refunded nor
+                    // given a voucher.
                     try
                     {
                         rBackReceiptDetail.nReceiptID = nReceiptID;
@@ -525,6 +537,16 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                     }
                     catch
                     {
+                        Response.Write("<script language= javascript>alert('系统提示：请检查退款日期和退款方式！');</script>");
+                        continue;
+                    }
+                    nErrorID = new FinancialMng().nRentBackMoney(nReceiptID, rOperatorDetail);
+                    if (nErrorID < 0)
+                    {
+                        ErrorInformationsDetail rBackErrorDetail = new ErrorInformationsDB().GetErrorInformationsInfo(nErrorID);
+                        string sBackError = (rBackErrorDetail != null) ? rBackErrorDetail.sErrorDescription : nErrorID.ToString();
+                        Response.Write("<script language= javascript>alert('操作数据库错误：" + sBackError + "');</script>");
+                        continue;
                     }
                     
                     
