@@ -104,7 +104,8 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			((WebControl)ibtConfirm).Attributes["OnClick"] = "javascript:return confirm('确认操作？');";
 			((WebControl)ibtModify).Attributes["OnClick"] = "javascript:return confirm('确认修改？');";
 
-			Session["FormSubmit"] = 1;
+			if(!IsPostBack)
+				Session["FormSubmit"] = 1;
 			int nReceiptID = 0;
 			if(Request.Params["nReceiptID"] != null)
 				nReceiptID = int.Parse(Request.Params["nReceiptID"].ToString());
@@ -126,7 +127,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 
 			int nCompanyID = 0;
 			int nProjectID = 0;
-			if(nContractID != 0)
+			if(!IsPostBack && nContractID != 0)
 			{
 				//合同但前进度信息
 				txtReceiver.Text = Session["sUserName"].ToString();
@@ -234,6 +235,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 				{
 					ddlInBank.SelectedIndex = -1;
 					ddlInBank.Items.FindByValue(retReceipt.nBankID.ToString()).Selected = true;
+					InBankAccountBind();
 				}
 				if(retReceipt.sAccountNo != null && retReceipt.sAccountNo.Trim() != "")
 				{
@@ -494,7 +496,11 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 					retReceipt.dlConvertAmount = decimal.Parse(txtConvertAmount_L.Text);
 					retReceipt.nContractID = int.Parse(txtContractID.Text);
 				}
-				catch{}
+				catch
+				{
+					Response.Write("<script language= javascript>alert('汇率换算错误！');</script>");
+					return;
+				}
 
 				//付款方式相关
 				if(this.ddlPayMethod.SelectedItem.Text !="现金" && this.ddlPayMethod.SelectedItem.Text !="减免")
@@ -508,9 +514,6 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 					{}
 					retReceipt.dlPosFeeRate = decimal.Parse(txtPosFeeRate.Text);
 					retReceipt.dlPosFee = retReceipt.dlPosFeeRate * retReceipt.dlMoneyPayed;
-				}
-				else
-				{
 					try
 					{
 						retReceipt.dtGetInDate = System.DateTime.Parse(txtdtGetInDate.Text);
@@ -538,6 +541,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 						string strScript = "<script language= javascript>alert('操作数据库错误：" + eveError.sErrorDescription +"');</script>";
 						Response.Write(strScript);
 					}
+					return;
 				}
 			}
 
@@ -789,14 +793,18 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 				nResult = new BusinessRules.FinancialMng().nRentReceiptCancel(int.Parse(this.txtReceiptID.Text),this.rOperatorDetail);//进账申请
 				TraceDebug.nWriteLog(0,"收据查看","HouseRentReceipt/ibtCancel_Click作废－new ReceiptsDB().nModifyStatus","条件为nReceiptID＝"+this.txtReceiptID.Text);
 			}
-			catch 
+			catch(Exception ex)
 			{
-				if(nResult < 0)
-				{
-					Common.Data.ErrorInformationsDetail eveError = new DataAccess.ErrorInformationsDB().GetErrorInformationsInfo(nResult);
-					if(eveError != null)
-					Response.Write("<script language= javascript>alert('系统错误：" + eveError.sErrorDescription +"');</script>");
-				}
+				TraceDebug.nWriteLog(1,"收据查看","HouseRentReceipt/ibtCancel_Click作废",ex.Message);
+				Response.Write("<script language= javascript>alert('系统错误：作废失败！');</script>");
+				return;
+			}
+			if(nResult < 0)
+			{
+				Common.Data.ErrorInformationsDetail eveError = new DataAccess.ErrorInformationsDB().GetErrorInformationsInfo(nResult);
+				if(eveError != null)
+				Response.Write("<script language= javascript>alert('系统错误：" + eveError.sErrorDescription +"');</script>");
+				return;
 			}
 			int nContractID = 0;
 			try
