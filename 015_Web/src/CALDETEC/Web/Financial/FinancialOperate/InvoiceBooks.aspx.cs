@@ -85,10 +85,10 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			{
 				// 取得公司id
 				this.txtSCompanyID.Text = "";
-				if(Request.Params["nCompanyID"] != null)
-					this.txtSCompanyID.Text = Request.Params["nCompanyID"].ToString();
-				else if(Session["nCompanyID"] != null)
+				if(Session["nCompanyID"] != null)
 					this.txtSCompanyID.Text = Session["nCompanyID"].ToString();
+				else if(Request.Params["nCompanyID"] != null)
+					this.txtSCompanyID.Text = Request.Params["nCompanyID"].ToString();
 				else
 					this.txtSCompanyID.Text ="0";
 
@@ -520,6 +520,8 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 		#region =====删除记录============/
 		private void ibtDelete_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if(txtInvoiceBookID.Text == "")
+				return;
 			int invoiceBookID = int.Parse(txtInvoiceBookID.Text);
 			InvoiceBooksDB myInvoiceBooksDB = new InvoiceBooksDB();
 			int rnReturnValue = myInvoiceBooksDB.nDeleteInvoiceBooks(invoiceBookID);
