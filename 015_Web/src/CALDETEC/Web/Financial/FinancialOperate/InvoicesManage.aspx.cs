@@ -77,10 +77,10 @@ namespace CALDETEC.Web.Financial.FinancialOperate
             // 在此处放置用户代码以初始化页面
             if(!Page.IsPostBack)
             {	
-                if(Request.Params["nCompanyID"] != null)
-                    txtnCompanyID.Text = Request.Params["nCompanyID"].ToString();
-                else if(Session["nCompanyID"] != null)
+                if(Session["nCompanyID"] != null)
                     txtnCompanyID.Text = Session["nCompanyID"].ToString();
+                else if(Request.Params["nCompanyID"] != null)
+                    txtnCompanyID.Text = Request.Params["nCompanyID"].ToString();
                 else
                     txtnCompanyID.Text = "1"; 
 
@@ -311,6 +311,9 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                 {
                     this.lblUnit.Visible = false;
                     this.ddlUnit.Visible = false;
+                    ddlUnit.Items.Clear();
+                    ddlUnit.Items.Add("所有");
+                    ddlUnit.Items[0].Value = "-1";
                 }
                 else
                 {
@@ -633,6 +636,8 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                 catch (Exception exp)
                 {
                     TraceDebug.nWriteLog(3,"合并发票:web层","ibtSave_Click",exp.Message);
+                    this.Response.Write("<script language = 'javascript'>alert('未找到客户信息，保存失败！')</script>");
+                    return;
                 }
                 vInvoicesDetail.nProductType = int.Parse(this.ddlProductType.SelectedItem.Value);
                 vInvoicesDetail.nProjectID = int.Parse(ddlProject.SelectedItem.Value);
