@@ -48,10 +48,10 @@ namespace CALDETEC.Web.Financial.FinancialOperate
         {
             if (!this.Page.IsPostBack)
             {
-                if (Request.Params["nCompanyID"] != null)
-                    this.txtID.Text = Request.Params["nCompanyID"].ToString();
-                else if (Session["nCompanyID"] != null)
+                if (Session["nCompanyID"] != null)
                     this.txtID.Text = Session["nCompanyID"].ToString();
+                else if (Request.Params["nCompanyID"] != null)
+                    this.txtID.Text = Request.Params["nCompanyID"].ToString();
                 else this.txtID.Text = "1";
 
                 //CompaniesInfo
@@ -246,6 +246,8 @@ namespace CALDETEC.Web.Financial.FinancialOperate
             this.ddlAreaID.Items.Clear();
             InitPeriod();
             InitArea();
+            this.ddlFloor.Items.Clear();
+            InitFloor();
         }
 
         /// <summary>
@@ -286,7 +288,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
         private void dgdMartgageBatchBind()
         {
             CALDETEC.Common.Data.ProductBaseDetail pbd = new CALDETEC.Common.Data.ProductBaseDetail();
-            pbd.nProjectID = int.Parse(ddlProjectID.SelectedItem.Value);
+            pbd.nProjectID = ddlProjectID.SelectedItem != null ? int.Parse(ddlProjectID.SelectedItem.Value) : -1;
             pbd.nBuildingRegionID = int.Parse(ddlAreaID.SelectedItem.Value);
             pbd.nBuildingID = int.Parse(ddlFloor.SelectedItem.Value);
             pbd.nProjectPeriodID = int.Parse(ddlPeriodID.SelectedItem.Value);
