@@ -396,7 +396,6 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 					foreach(System.Data.DataRow ROW2 in dtPayments.Rows)
 						nSum+=decimal.Parse(ROW2["dlConvertAmount"].ToString());
 
-					int ir=new FinancialMng().nBackMoneyForLeft(contractid, ope);
 					BackReceiptDetail rBack=new BackReceiptDetail();
 					try
 					{
@@ -407,8 +406,14 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 						rBack.dtBackReceiptDate=DateTime.Parse(this.txtdtBackReceiptDate.Text);
 						rBack.sBackPayManner=this.ddlsBackPayManner.SelectedItem.Text;
 					}
-					catch{}
-					ir=new BackReceiptDB().nInsertBackReceipt(rBack);
+					catch
+					{
+						Response.Write("<script language= javascript>alert('退款日期或退款方式无效');</script>");
+						return;
+					}
+					int ir=new FinancialMng().nBackMoneyForLeft(contractid, ope);
+					if(ir>=0)
+						ir=new BackReceiptDB().nInsertBackReceipt(rBack);
 					if(ir<0)
 					{
 						ErrorInformationsDetail err=new ErrorInformationsDB().GetErrorInformationsInfo(ir);
@@ -417,10 +422,16 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 							string Message="<script language= javascript>alert('操作数据库错误："+err.sErrorDescription+"');</script>";
 							Response.Write(Message);
 						}
+						return;
 					}
 				}
 			}
-			catch{}
+			catch(Exception ex)
+			{
+				TraceDebug.nWriteLog(3, "多收款操作", "ibtSubmit_Click", ex.Message);
+				Response.Write("<script language= javascript>alert('退款操作失败');</script>");
+				return;
+			}
 			this.pnlBack.Visible=false;
 			//完成后关闭本页面并打开父节点
 			PageClose();
