@@ -72,10 +72,10 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 
 
                 int nCompanyID =0;
-                if(Request.Params["nCompanyID"]!=null)
-                    nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
-                else
+                if(Session["nCompanyID"]!=null)
                     nCompanyID = int.Parse(Session["nCompanyID"].ToString());
+                else
+                    nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
 
 
                 txtCompanyID.Text = nCompanyID.ToString();
@@ -237,7 +237,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 
             //取得主合同收款信息
             this.myUCHouseSelect.GetValue();
-            iContractType = myUCHouseSelect.nProductType;
+            iContractType = int.Parse(this.txtProductType.Text);
 
             ContractPaymentDetail cls_PaymentInfo;
 
