@@ -995,9 +995,6 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 						//封装
 						nReceiptID=int.Parse(dgdReceiptBack.Items[i].Cells[0].Text);
 						
-						//退款
-						RecNum=new FinancialMng().nBackMoney(nReceiptID,rOperatorDetail);
-
 						BackReceiptDetail BackReceiptDetail=new BackReceiptDetail();
 						try
 						{
@@ -1011,6 +1008,22 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 						}
 						catch
 						{
+							Response.Write("<script language= javascript>alert('系统提示：请检查退款日期和退款方式！');</script>");
+							blFlg = false;
+							continue;
+						}
+
+						//退款
+						RecNum=new FinancialMng().nBackMoney(nReceiptID,rOperatorDetail);
+						if(RecNum < 0)
+						{
+							ErrorInformationsDetail BackErrorDetail=new ErrorInformationsDB().GetErrorInformationsInfo(RecNum);
+							if (BackErrorDetail!=null)
+							{
+								Response.Write("<script language= javascript>alert('操作数据库错误："+BackErrorDetail.sErrorDescription+"');</script>");
+							}
+							blFlg = false;
+							continue;
 						}
 						
 						RecNum=new BackReceiptDB().nInsertBackReceipt(BackReceiptDetail);
@@ -1092,12 +1105,15 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 				{
 					//滞纳金减免
 					decimal dlLateDeratePay = decimal.Parse (this.txtLateDeratePay.Text);
-					// Negative input counts as zero, and the remaining late fee never drops below
-					// zero. With 500 left, entering 200 gives 300 and entering 800 gives 0. Input
-					// that fails to parse skips the reduction, but the description is still saved
-					// below.
+					// The box holds the total waiver, so only the change from the waiver already
+					// made is applied. Negative input counts as zero, and the remaining late fee
+					// never drops below zero. With 500 left and nothing waived, entering 200 gives
+					// 300 and entering 800 gives 0. Input that fails to parse skips the reduction,
+					// but the description is still saved below.
 					if(dlLateDeratePay < 0) dlLateDeratePay = 0;
-					ProcessEntryDetail.dlLateFeePayLeft = ProcessEntryDetail.dlLateFeePayLeft - dlLateDeratePay;
+					decimal dlLateDeratedBefore = ProcessEntryDetail.dlLateFeeToPay - ProcessEntryDetail.dlLateFeePayed - ProcessEntryDetail.dlLateFeePayLeft;
+					if(dlLateDeratedBefore < 0) dlLateDeratedBefore = 0;
+					ProcessEntryDetail.dlLateFeePayLeft = ProcessEntryDetail.dlLateFeePayLeft - (dlLateDeratePay - dlLateDeratedBefore);
 					if(ProcessEntryDetail.dlLateFeePayLeft <0) ProcessEntryDetail.dlLateFeePayLeft = 0;
 				}
 				catch
