@@ -302,6 +302,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 							{
 								ddlInBank.SelectedIndex =-1;
 								ddlSelected(ddlInBank, c.nBankID.ToString());
+								InBankAccountBind();
 							}
 
 							if (c.sAccountNo !=null && c.sAccountNo.Trim() != "")
@@ -593,8 +594,11 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 					c.nContractID=int.Parse(txtContractID.Text);
 
 				}
-				catch
+				catch(Exception ex)
 				{
+					TraceDebug.nWriteLog((int)CALDETEC.Common.Constants.LogType.DebugLog, "收款页面", "汇率换算:", ex.Message);
+					Response.Write("<script language= javascript>alert('汇率换算错误！');</script>");
+					return;
 				}
 	
 				//收款账号信息，付款方式(现金和减免的收款账户信息为空，不录收款账号，收款日期为交易日期）
@@ -615,9 +619,6 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 						c.sTransferBankName=ddlOutBank.SelectedItem.Text;
 					}
 					catch{}
-				}
-				else  //现金和减免
-				{
 					try
 					{
 						c.dtGetInDate=DateTime.Parse(txtdtGetInDate.Text);
@@ -646,6 +647,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 						string myScript = "<script language= javascript>alert('操作数据库错误：" + props.sErrorDescription + "');</script>";
 						Response.Write(myScript);
 					}
+					return;
 				}
 
 			}
@@ -918,14 +920,18 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                 nDBFlag = new FinancialMng().nReceiptCancel(int.Parse(txtReceiptID.Text), this.rOperatorDetail);
 				TraceDebug.nWriteLog((int)CALDETEC.Common.Constants.LogType.DebugLog, "收据查看", "ibtCancel_Click作废－new ReceiptsDB().nModifyStatus"  ,"条件为nReceiptID＝" + txtReceiptID.Text);
 			}
-			catch
+			catch(Exception ex)
 			{
-				if (nDBFlag <0)
-				{
-					ErrorInformationsDetail props = new ErrorInformationsDB().GetErrorInformationsInfo(nDBFlag);
-					if (props != null)
-						Response.Write("<script language= javascript>alert('系统错误：" + props.sErrorDescription + "');</script>");
-				}
+				TraceDebug.nWriteLog((int)CALDETEC.Common.Constants.LogType.DebugLog, "收据查看", "ibtCancel_Click作废", ex.Message);
+				Response.Write("<script language= javascript>alert('系统错误：作废失败！');</script>");
+				return;
+			}
+			if (nDBFlag <0)
+			{
+				ErrorInformationsDetail props = new ErrorInformationsDB().GetErrorInformationsInfo(nDBFlag);
+				if (props != null)
+					Response.Write("<script language= javascript>alert('系统错误：" + props.sErrorDescription + "');</script>");
+				return;
 			}
 			//只有从收款界面才会执行
 			int i=0;
