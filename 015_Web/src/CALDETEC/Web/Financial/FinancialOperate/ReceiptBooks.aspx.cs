@@ -116,10 +116,10 @@ namespace CALDETEC.Web.Financial.FinancialOperate
             if (!this.Page.IsPostBack)
             {
                 txtCompanyID.Text = "";
-                if (Request.Params["nCompanyID"] != null)
-                    txtCompanyID.Text = Request.Params["nCompanyID"].ToString();
-                else if (Session["nCompanyID"] != null)
+                if (Session["nCompanyID"] != null)
                     txtCompanyID.Text = Session["nCompanyID"].ToString();
+                else if (Request.Params["nCompanyID"] != null)
+                    txtCompanyID.Text = Request.Params["nCompanyID"].ToString();
                 CompaniesDetail oData = new CompaniesDB().GetCompaniesInfo(int.Parse(txtCompanyID.Text));
                 if (oData != null)
                     lblCompanyName.Text = oData.sCompanyName.ToString();
@@ -137,6 +137,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
         {
             this.dgdReceiptBooks.CurrentPageIndex = e.NewPageIndex;
             this.dgdReceiptBooks.SelectedIndex = 0;
+            DataGridBind(int.Parse(this.txtCompanyID.Text));
             Record_Refresh();
         }
         //**********************************************************************   
@@ -298,7 +299,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
             else
                 iPageSum = (int)iSumCount / iPageCount + 1;
 
-            if (this.dgdReceiptBooks.CurrentPageIndex >= iPageSum || this.dgdReceiptBooks.CurrentPageIndex < 0)
+            if (this.dgdReceiptBooks.CurrentPageIndex >= this.dgdReceiptBooks.PageCount || this.dgdReceiptBooks.CurrentPageIndex < 0)
                 this.dgdReceiptBooks.CurrentPageIndex = 0;
             this.ddlUseEntityName.DataBind();
 
@@ -374,11 +375,12 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 
                 chkIsCheck.Checked = oData.nisCheck == 1 ? true : false;
 
-                this.ddlUseEntityType.Items.FindByValue(oData.nUseEntityType.ToString());
+                this.ddlUseEntityType.SelectedIndex = this.ddlUseEntityType.Items.IndexOf(this.ddlUseEntityType.Items.FindByValue(oData.nUseEntityType.ToString()));
+                DdlBind();
                 if (oData.nUseEntityType == 1)
-                    this.ddlUseEntityName.Items.FindByValue(oData.nUseCompanyID.ToString());
+                    this.ddlUseEntityName.SelectedIndex = this.ddlUseEntityName.Items.IndexOf(this.ddlUseEntityName.Items.FindByValue(oData.nUseCompanyID.ToString()));
                 else
-                    this.ddlUseEntityName.Items.FindByValue(oData.nUseProjectID.ToString());
+                    this.ddlUseEntityName.SelectedIndex = this.ddlUseEntityName.Items.IndexOf(this.ddlUseEntityName.Items.FindByValue(oData.nUseProjectID.ToString()));
                 if (chkIsCheck.Checked == false)
                     chkVerifyCancel.Checked = false;
             }
