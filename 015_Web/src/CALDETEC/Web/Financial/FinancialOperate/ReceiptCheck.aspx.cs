@@ -208,13 +208,13 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			// 在此处放置用户代码以初始化页面
 			if (!Page.IsPostBack)
 			{
-				if (Request.Params["nCompanyID"] != null)
-				{
-					txtnCompanyID.Text = Request.Params["nCompanyID"].ToString();
-				}
-				else if (Session["nCompanyID"] != null)
+				if (Session["nCompanyID"] != null)
 				{
 					txtnCompanyID.Text = Session["nCompanyID"].ToString();
+				}
+				else if (Request.Params["nCompanyID"] != null)
+				{
+					txtnCompanyID.Text = Request.Params["nCompanyID"].ToString();
 				}
 				else
 				{
@@ -782,7 +782,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 						lstErrorMessage.Items.Add(sErrorMessage);
 					}
 
-					if(myPaymentDetail.dlDebitAmount1 + myPaymentDetail.dlDebitAmount2 != myPaymentDetail.dlCreditAmount1)
+					if(myPaymentDetail.dlDebitAmount1 + myPaymentDetail.dlDebitAmount2 != myPaymentDetail.dlCreditAmount1 + myPaymentDetail.dlCreditAmount2)
 					{
 						IsError=true;
 						sErrorMessage = "第" + strPaymentIndex + "条记录借贷金额不等";
@@ -1229,6 +1229,17 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 
 			PaymentMng PaymentInfo = new PaymentMng();
 			int i = PaymentInfo.nUpdatePayments(myPaymentsDetail,rOperatorDetail); 
+			if (i < 0)
+			{
+				ErrorInformationsDB SearchDB = new ErrorInformationsDB();
+				ErrorInformationsDetail Error;
+				Error = SearchDB.GetErrorInformationsInfo(i);
+				if (Error != null)
+				{
+					string script = "<script language= javascript>alert('操作数据库错误：" + Error.sErrorDescription + "');</script>";
+					Response.Write(script);
+				}
+			}
 		}
 	}
 }
