@@ -237,6 +237,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                             {
                                 this.ddlInBank.SelectedIndex = -1;
                                 ddlSelected(this.ddlInBank, sReceiptsDetail.nBankID.ToString());
+                                this.InBankAccountBind();
                             }
                             if (sReceiptsDetail.sAccountNo != null &&sReceiptsDetail.sAccountNo.Trim() != "")
                             {
