@@ -131,10 +131,10 @@ namespace CALDETEC.Web.Financial.FinancialOperate
           {
               
                //查看是否有公司编号传值
-              if(Request.Params["nCompanyID"] != null)
-                  txtnCompanyID.Text = Request.Params["nCompanyID"].ToString();
-              else if(Session["nCompanyID"] != null)
+              if(Session["nCompanyID"] != null)
                   txtnCompanyID.Text = Session["nCompanyID"].ToString();
+              else if(Request.Params["nCompanyID"] != null)
+                  txtnCompanyID.Text = Request.Params["nCompanyID"].ToString();
               else
                   txtnCompanyID.Text="1";
 
@@ -805,7 +805,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
             Collect.nUserID = int.Parse(Session["nUserID"].ToString());             //操作人
             Collect.dtCreateDate = DateTime.Parse(this.txtdtCreatDate.Text);
             Collect.sCreator = txtsCreator.Text;
-            Collect.nProductID = int.Parse(ddlHouse.SelectedItem.Value);             //房号
+            Collect.nProductID = InvoiceInfo.nProductID;             //房号
             Collect.nRecordStatus = (int)emReceiptToInvoiceRecordsStatus.rStatus;//记录状态
             Collect.nInvoiceID = nInvoiceID;
 
@@ -868,7 +868,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
       {
           try
           {
-              int nInvoiceBookID = int.Parse(this.ddlReceiptBookCode.SelectedItem.Value);
+              int nInvoiceBookID = int.Parse(this.ddlnInvoiceBookID.SelectedItem.Value);
               CALDETEC.Common.Data.InvoiceBooksDetail InvoiceBooksdetail = new CALDETEC.DataAccess.InvoiceBooksDB().GetInvoiceBooksInfo(nInvoiceBookID);
 
               //设定范围验证
