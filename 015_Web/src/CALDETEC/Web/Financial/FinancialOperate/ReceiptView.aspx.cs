@@ -277,14 +277,18 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			}
 
 			catch
-			{				
-				if (nResult <0)
-				{
-					ErrorInformationsDetail oErrorInformationsDetail = new ErrorInformationsDB().GetErrorInformationsInfo(nResult);
+			{
+				Response.Write("<script language= javascript>alert('系统错误');</script>");
+				return;
+			}
 
-					if (oErrorInformationsDetail!=null)
-						Response.Write("<script language= javascript>alert('系统错误：" + oErrorInformationsDetail.sErrorDescription + "');</script>");
-				}
+			if (nResult <0)
+			{
+				ErrorInformationsDetail oErrorInformationsDetail = new ErrorInformationsDB().GetErrorInformationsInfo(nResult);
+
+				if (oErrorInformationsDetail!=null)
+					Response.Write("<script language= javascript>alert('系统错误：" + oErrorInformationsDetail.sErrorDescription + "');</script>");
+				return;
 			}
 
 			int nContractID=0;
