@@ -253,6 +253,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 							{
 								ddlInBank.SelectedIndex = -1;
 								ddlInBank.Items.FindByValue(dr.nBankID.ToString()).Selected = true;
+								InBankAccountBind();
 							}
 							if (dr.sAccountNo != null && dr.sAccountNo.Trim() != "")
 							{
@@ -452,6 +453,8 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                 }
                 catch
                 {
+                    Response.Write("<script language= javascript>alert('汇率换算错误！');</script>");
+                    return;
                 }
                 if (ddlPayMethod.SelectedItem.Text != "现金" && ddlPayMethod.SelectedItem.Text != "减免")
                 {
@@ -464,7 +467,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                     {
                     }
                 }
-                else
+                if (ddlPayMethod.SelectedItem.Text != "现金" && ddlPayMethod.SelectedItem.Text != "减免")
                 {
                     try
                     {
@@ -491,6 +494,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                         string strErr = "<script language= javascript>alert('操作数据库错误：" + ErrInfo.sErrorDescription + "');</script>";
                         Response.Write(strErr);
                     }
+                    return;
                 }
             }
             //关闭时链接
@@ -647,12 +651,14 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			}
 			catch
 			{
-				if (n < 0)
-				{
-					ErrorInformationsDetail drInfo = new ErrorInformationsDB().GetErrorInformationsInfo(n);
-					if (drInfo != null) Response.Write("<script language= javascript>alert('系统错误：" + drInfo.sErrorDescription + "');</script>");
-				
-				}
+				Response.Write("<script language= javascript>alert('系统错误：作废失败！');</script>");
+				return;
+			}
+			if (n < 0)
+			{
+				ErrorInformationsDetail drInfo = new ErrorInformationsDB().GetErrorInformationsInfo(n);
+				if (drInfo != null) Response.Write("<script language= javascript>alert('系统错误：" + drInfo.sErrorDescription + "');</script>");
+				return;
 			}
 			//关闭时链接
 			int nContractID = 0;
