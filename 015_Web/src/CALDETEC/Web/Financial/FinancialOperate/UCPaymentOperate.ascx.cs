@@ -111,11 +111,21 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			catch
 			{
 				TraceDebug.nWriteLog(3,"收款操作","PageRefresh－new FinancialDB().rStatContractPayment","条件为：nContractID＝" + nContractID + "nProductID = 1");
+				this.txtTotalPrices.Text = "";
+				this.txtOtherTotal.Text = "";
+				this.txtOtherNoget.Text = "";
+				this.txtLastFee.Text = "";
+				this.txtNoget.Text = "";
+				this.txtAllget.Text = "";
+				this.txtAllNoget.Text = "";
 			}
 			#endregion
 
 			#region 获取签署价格、付款模版
 			
+			this.txtHouseAllName.Text = "";
+			this.txtTotalPaid.Text = "";
+			this.txtPaymentTemplete.Text = "";
 			try
 			{
 				//获取签署价格、付款模版
