@@ -287,7 +287,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			if(ddlAccountSet.SelectedIndex > -1)
 				sOperatiors = new string[]{"="+int.Parse(ddlAccountSet.SelectedItem.Value)};
 			else
-				sOperatiors = new string[]{"="};
+				sOperatiors = new string[]{"= -1"};
 
 			AccountantSubjectsDB objAccountantSubject = new AccountantSubjectsDB();
 
@@ -705,9 +705,10 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 		/// <param name="e"></param>
 		private void dgdAccountantSubjectItem_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{	
-			// Only the page index is set here. The grid is not rebound in this handler.
+			// The page index is set and the grid is rebound to show the new page.
 			dgdAccountantSubjectItem.CurrentPageIndex = e.NewPageIndex;
-			if( dgdAccountantSubjectItem.SelectedItem.Cells[0].Text != null )
+			dgdAccountantSubjectItemBind();
+			if( dgdAccountantSubjectItem.SelectedItem != null && dgdAccountantSubjectItem.SelectedItem.Cells[0].Text != null )
 				((CALDETEC.Web.Include.UCButtonList)myUCButtonList).ibtListRefresh();
 		}
 		#endregion
