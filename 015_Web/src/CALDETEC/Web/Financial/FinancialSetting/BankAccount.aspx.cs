@@ -528,12 +528,14 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 				case 3:
 					ddlAreaID.Items.Clear();
 					InitArea();
+					dgdBankAccountBind(int.Parse(txtID.Text));
 					break;
 				case 4:
 					ddlPeriodID.Items.Clear();
 					ddlAreaID.Items.Clear();
 					InitArea();
 					InitPeriod();
+					dgdBankAccountBind(int.Parse(txtID.Text));
 					break;
 				case 5:
 					ddlAreaID.Items.Clear();
@@ -542,6 +544,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 					InitArea();
 					InitPeriod();
 					InitFloor();
+					dgdBankAccountBind(int.Parse(txtID.Text));
 					break;
 			}
 		}
@@ -613,27 +616,27 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 					ddlPeriodID.Enabled =false;
 					ddlFloor.Enabled = false;
 					InitProject();
-					dgdBankAccountBind(int.Parse(ddlProjectID.SelectedItem.Value));
+					dgdBankAccountBind(int.Parse(txtID.Text));
 					break;
 				case 3:
 					ddlPeriodID.Enabled =false;
 					ddlFloor.Enabled = false;
 					InitProject();
 					InitArea();
-					dgdBankAccountBind(int.Parse(ddlAreaID.SelectedItem.Value));
+					dgdBankAccountBind(int.Parse(txtID.Text));
 					break;
 				case 4:
 					ddlFloor.Enabled = false;
 					InitProject();
 					InitPeriod();
-					dgdBankAccountBind(int.Parse(ddlPeriodID.SelectedItem.Value));
+					dgdBankAccountBind(int.Parse(txtID.Text));
 					break;
 				case 5:
 					InitProject();
 					InitArea();
 					InitPeriod();
 					InitFloor();
-					dgdBankAccountBind(int.Parse(ddlFloor.SelectedItem.Value));
+					dgdBankAccountBind(int.Parse(txtID.Text));
 					break;
 			}
 			InitAccountSet();
