@@ -361,6 +361,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.dgdCurrency.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgdCurrency_PageIndexChanged);
 			this.dgdCurrency.SelectedIndexChanged += new System.EventHandler(this.dgdCurrency_SelectedIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
