@@ -418,11 +418,11 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			if (Page.IsValid)
 			{
 
-				FundType2AccSubjectDB objFundType2AccSubjectDB=new FundType2AccSubjectDB();
-				FundType2AccSubjectDetail objFundType2AccSubjectDetail=objFundType2AccSubjectDB.GetFundType2AccSubjectInfo
-					(	int.Parse(dgdFundType2AccSubjectSet.SelectedItem.Cells[4].Text));
 				try
 				{
+					FundType2AccSubjectDB objFundType2AccSubjectDB=new FundType2AccSubjectDB();
+					FundType2AccSubjectDetail objFundType2AccSubjectDetail=objFundType2AccSubjectDB.GetFundType2AccSubjectInfo
+						(	int.Parse(dgdFundType2AccSubjectSet.SelectedItem.Cells[4].Text));
 					objFundType2AccSubjectDetail.nCompanyID = int.Parse(txtID.Text);
 					objFundType2AccSubjectDetail.nFundTypeID = int.Parse(ddlFundType.SelectedItem.Value);
 					objFundType2AccSubjectDetail.nSubjectID = int.Parse(ddlAccSubject.SelectedItem.Value);
@@ -644,6 +644,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			this.ddlPeriodID.SelectedIndexChanged += new System.EventHandler(this.ddlPeriodID_SelectedIndexChanged);
 			this.ddlFloor.SelectedIndexChanged += new System.EventHandler(this.ddlFloor_SelectedIndexChanged);
 			this.dgdFundType2AccSubjectSet.SelectedIndexChanged += new System.EventHandler(this.dgdFundType2AccSubjectSet_SelectedIndexChanged);
+			this.dgdFundType2AccSubjectSet.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgdFundType2AccSubjectSet_PageIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
