@@ -659,6 +659,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			this.ddlPeriodID.SelectedIndexChanged += new System.EventHandler(this.ddlPeriodID_SelectedIndexChanged);
 			this.ddlFloor.SelectedIndexChanged += new System.EventHandler(this.ddlFloor_SelectedIndexChanged);
 
+			this.dgdPayed2AccSubjectSet.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgdPayed2AccSubjectSet_PageIndexChanged);
 			this.dgdPayed2AccSubjectSet.SelectedIndexChanged += new System.EventHandler(this.dgdPayed2AccSubjectSet_SelectedIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
