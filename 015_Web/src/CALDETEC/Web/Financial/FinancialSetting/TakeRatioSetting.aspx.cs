@@ -416,6 +416,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			this.ddlBankID.SelectedIndexChanged += new System.EventHandler(this.ddlBankID_SelectedIndexChanged);
 			this.ddlCurrencyCode.SelectedIndexChanged += new System.EventHandler(this.ddlCurrencyCode_SelectedIndexChanged);
 			this.dgdTakeRatioDegreeSet.SelectedIndexChanged += new System.EventHandler(this.dgdTakeRatioDegreeSet_SelectedIndexChanged);
+			this.dgdTakeRatioDegreeSet.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgdTakeRatioDegreeSet_PageIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
