@@ -150,7 +150,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			if(ddlProjectID.SelectedIndex>-1)
 				saAreaValue[0]="="+int.Parse(ddlProjectID.SelectedItem.Value).ToString();
 			else
-				saAreaValue[0]="=";
+				saAreaValue[0]="= -1";
 
 			BuildingRegionsDB pBuildingRegionsDB=new BuildingRegionsDB();
 			BuildingRegionsDetail[] pBuildingRegionsDetailArray=pBuildingRegionsDB.GetBuildingRegionsInfo(saAreaFields,saAreaFieldValues,saAreaValue);				 			
@@ -173,7 +173,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			if(ddlAreaID.SelectedIndex>-1)
 				saFloorValue[0]="="+int.Parse(ddlAreaID.SelectedItem.Value).ToString();
 			else
-				saFloorValue[0]="=";
+				saFloorValue[0]="= -1";
 
 			BuildingsDB pBuildingsDB=new BuildingsDB();
 			BuildingsDetail[] pBuildingsDetailArray=pBuildingsDB.GetBuildingsInfo(saFloorFields,saFloorFieldValues,saFloorValue);				 			
@@ -188,6 +188,8 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 		{
 			//设置返回的结果码
 			int nReturnResult=0;
+			if(this.ddlFloor.SelectedItem==null)
+				return nReturnResult;
 			OperatorDetail pOperatorDetail=new OperatorDetail();
 			FinancialInterfaceSettingMng  pFunctionProductMng=new FinancialInterfaceSettingMng();
 			VerifyCodeDetail[] pVerifyCodeArray=pFunctionProductMng.nProductVerifyCode(int.Parse(this.ddlFloor.SelectedItem.Value),this.txtVerificationCode.Text,this.txtVerificationName.Text,int.Parse(txtProduct.Text),pOperatorDetail);
