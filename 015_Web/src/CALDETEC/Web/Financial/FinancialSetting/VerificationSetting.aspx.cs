@@ -98,7 +98,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			if(ddlProjectID.SelectedIndex >-1)
 				strFieldValues[0] ="=" + ddlProjectID.SelectedItem.Value;
 			else
-				strFieldValues[0] ="=";
+				strFieldValues[0] ="= -1";
 			BuildingRegionsDB buildingRegions = new BuildingRegionsDB();
 			BuildingRegionsDetail[] buildingRegionss		= buildingRegions.GetBuildingRegionsInfo(strFieldNames,strFieldTypes,strFieldValues);
 			DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(buildingRegionss,typeof(BuildingRegionsDetail));
@@ -119,7 +119,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			if(ddlAreaID.SelectedIndex >-1)
 				strFieldValues[0] ="=" + ddlAreaID.SelectedItem.Value;
 			else
-				strFieldValues[0] ="=";
+				strFieldValues[0] ="= -1";
 			BuildingsDB buildingss = new BuildingsDB();
 			BuildingsDetail[] buildings		= buildingss.GetBuildingsInfo(strFieldNames,strFieldTypes,strFieldValues);
 			DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(buildings,typeof(BuildingsDetail));
@@ -387,11 +387,19 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 		{
 			if(dgdHouse.Items.Count >0)
 			{
+				string sType = dgdHouse.SelectedItem.Cells[1].Text;
+				if(sType == "2")
+				{
+					ParkingsDetail oIP = new ParkingsDB().GetParkingsInfo(int.Parse(dgdHouse.SelectedItem.Cells[0].Text));
+					txtVerificationCode.Text = oIP.sParkingVerificationCode;
+					txtVerificationName.Text = oIP.sParkingVerificationName;
+					return;
+				}
 				CALDETEC.DataAccess.HousesDB PLO = new CALDETEC.DataAccess.HousesDB();
 				CALDETEC.Common.Data.HousesDetail oPLO = PLO.GetHousesInfo(int.Parse(dgdHouse.SelectedItem.Cells[0].Text));
 
-				txtVerificationCode.Text = oPLO.sHouseVerificationCode;
-				txtVerificationName.Text = oPLO.sHouseVerificationName;
+				txtVerificationCode.Text = sType == "3" ? oPLO.sFitmentVerificationCode : oPLO.sHouseVerificationCode;
+				txtVerificationName.Text = sType == "3" ? oPLO.sFitmentVerificationName : oPLO.sHouseVerificationName;
 
 			}
 		}
