@@ -130,6 +130,7 @@ namespace CALDETEC.Web
 		protected System.Web.UI.WebControls.TextBox txtRatifyContain;
 		protected System.Web.UI.WebControls.TextBox txtEventDec;
 		protected System.Web.UI.WebControls.TextBox txtOldContractID;
+		private static readonly object expenseFileLock = new object();
 
 		private void Page_Load(object sender, System.EventArgs e)
         {
@@ -1077,6 +1078,8 @@ namespace CALDETEC.Web
 		private int InitHouseRentExpense(string IsInit)
 		{
 			int nUserID=this.nGetUserID();
+			lock(expenseFileLock)
+			{
 			XmlDocument doc=new XmlDocument();
 			string sFunction = "PreConcert";
 			doc.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
@@ -1125,6 +1128,7 @@ namespace CALDETEC.Web
 			doc.DocumentElement.AppendChild(User);
 			doc.Save(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));	
 			return 0;	
+			}
 		}
 
 		/// <summary>
@@ -1133,6 +1137,8 @@ namespace CALDETEC.Web
 		private int WriteHouseRentExpense(string sFlag,int nContractID,int nRentExpenseID,HouseRentExpenseDetail RentDetail)
 		{
 			int nUserID=this.nGetUserID();
+			lock(expenseFileLock)
+			{
 			string sFunction = "PreConcert";
 			XmlNode ClauseInfo;
 			XmlElement xn2;
@@ -1186,6 +1192,7 @@ namespace CALDETEC.Web
 				// a contract with five fee lines loads and rewrites the file five times.
 				doc.Save(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));	
 			}	
+			}
 			return 0;
 		}
 
@@ -1218,7 +1225,8 @@ namespace CALDETEC.Web
 			dtHouse.Columns.Add("sPaymentModeName");
 			dtHouse.Columns.Add("sPaymentModeType");
 			
-			doc.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
+			lock(expenseFileLock)
+				doc.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 			xn=doc.SelectSingleNode("PreConcert/User[@nUserID='"+nUserID+"' and @sFunction='"+sFunction+"']/RentExpense");
 			// When the user has no RentExpense node yet, the grid is not rebound and keeps
 			// whatever view state it already had.
