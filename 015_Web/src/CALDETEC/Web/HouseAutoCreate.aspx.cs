@@ -279,6 +279,9 @@ namespace CALDETEC.Web
             this.txtUnitNumEnd.Text="2";
             this.txtUnitNumEnd.Enabled=true;
             this.rfvUnitCodeStr.Enabled=false;
+            this.rgvUnitNumBegin.Enabled=true;
+            this.rgvUnitNumEnd.Enabled=true;
+            this.cpvUnit.Enabled=true;
         }
         #endregion
 
@@ -308,6 +311,9 @@ namespace CALDETEC.Web
             this.txtHouseNumEnd.Text="2";
             this.txtHouseNumEnd.Enabled=true;
             this.rfvHouseCodeStr.Enabled=false;
+            this.rgvHouseNumBegin.Enabled=true;
+            this.rgvHouseNumEnd.Enabled=true;
+            this.cpvHouse.Enabled=true;
         }
         #endregion
 
