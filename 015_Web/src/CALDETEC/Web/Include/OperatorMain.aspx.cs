@@ -31,13 +31,30 @@ namespace CALDETEC.Web.Include
 				sReturnUrl = sReturnUrl.Replace("||","&");
 			}
 
-			lblShowIframe.Text = "<IFRAME id='Iframe1' style='Z-INDEX: 101;' src='"+HttpUtility.HtmlAttributeEncode(sShowUrl)+"'" 
+			lblShowIframe.Text = "<IFRAME id='Iframe1' style='Z-INDEX: 101;' src='"+HttpUtility.HtmlAttributeEncode(LocalUrlOrEmpty(sShowUrl))+"'" 
 				+" frameBorder='0' width='790' scrolling='auto' height='436' runat='server'></IFRAME>";
 
-			HyperLinkClose.NavigateUrl = sReturnUrl;
+			HyperLinkClose.NavigateUrl = LocalUrlOrEmpty(sReturnUrl);
 
 			UCHead1.imgBlank.Visible = false;
 
+		}
+
+		private static string LocalUrlOrEmpty(string url)
+		{
+			if(url == null)
+				return "";
+			string s = url.Trim();
+			if(s.StartsWith("//") || s.StartsWith("\\\\") || s.StartsWith("/\\") || s.StartsWith("\\/"))
+				return "";
+			int colon = s.IndexOf(':');
+			if(colon >= 0)
+			{
+				int end = s.IndexOfAny(new char[]{'/','?','#'});
+				if(end < 0 || colon < end)
+					return "";
+			}
+			return url;
 		}
 
 		#region Web 窗体设计器生成的代码
