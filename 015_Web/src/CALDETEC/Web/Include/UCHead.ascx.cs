@@ -306,7 +306,13 @@ namespace CALDETEC.Web.Include
 			this.ibtMenu10.Click += new System.Web.UI.ImageClickEventHandler(this.ibtMenu_Click);
 			this.ibtMenu11.Click += new System.Web.UI.ImageClickEventHandler(this.ibtMenu_Click);
 			this.ibtMenu12.Click += new System.Web.UI.ImageClickEventHandler(this.ibtMenu_Click);
+			this.ibtMenu13.Click += new System.Web.UI.ImageClickEventHandler(this.ibtMenu_Click);
+			this.ibtMenu14.Click += new System.Web.UI.ImageClickEventHandler(this.ibtMenu_Click);
+			this.ibtMenu15.Click += new System.Web.UI.ImageClickEventHandler(this.ibtMenu_Click);
+			this.ibtMenu16.Click += new System.Web.UI.ImageClickEventHandler(this.ibtMenu_Click);
 			this.ibtMenu17.Click += new System.Web.UI.ImageClickEventHandler(this.ibtMenu_Click);
+			this.ibtMenu18.Click += new System.Web.UI.ImageClickEventHandler(this.ibtMenu_Click);
+			this.ibtMenu19.Click += new System.Web.UI.ImageClickEventHandler(this.ibtMenu_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 
