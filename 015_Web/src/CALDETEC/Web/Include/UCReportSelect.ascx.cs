@@ -101,11 +101,11 @@ namespace CALDETEC.Web.Include
 
 		public void GetBeginSaleDate(ref DateTime start,ref DateTime End)
 		{
-			if (this.txtBeginSaleStartDate.Text.Trim()!="")
+			if (this.txtBeginSaleStartDate.Text.Trim()!="" && new CALDETEC.Web.Toolkit.CheckData().IfStrtoDateTime(this.txtBeginSaleStartDate.Text) == true)
 				start=DateTime.Parse(this.txtBeginSaleStartDate.Text);
 			else
 				start=DateTime.Parse("1900-1-1");
-			if (this.txtBeginSaleEndDate.Text.Trim()!="")
+			if (this.txtBeginSaleEndDate.Text.Trim()!="" && new CALDETEC.Web.Toolkit.CheckData().IfStrtoDateTime(this.txtBeginSaleEndDate.Text) == true)
 				End=DateTime.Parse(this.txtBeginSaleEndDate.Text);
 			else
 				End=DateTime.Parse("1900-1-1");
