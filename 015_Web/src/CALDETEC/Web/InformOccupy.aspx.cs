@@ -82,6 +82,7 @@ namespace CALDETEC.Web
 		protected System.Web.UI.WebControls.Panel pnlHandBack;
 		protected System.Web.UI.HtmlControls.HtmlGenericControl Font3;
 		protected System.Web.UI.WebControls.TextBox txtOldContractID;
+		private static readonly object oHouseRentExpenseLock = new object();
 	
 		#region 页面初始化
 		//页面加载
@@ -692,6 +693,8 @@ namespace CALDETEC.Web
 		{	
 			int nUserID = nGetUserID();
 
+			lock( oHouseRentExpenseLock )
+			{
 			System.Xml.XmlDocument docXML = new System.Xml.XmlDocument();
 			docXML.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 
@@ -742,6 +745,7 @@ namespace CALDETEC.Web
 
 			docXML.Save(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 			return 0;
+			}
 		}
 
 		/// <summary>
