@@ -80,7 +80,7 @@ namespace CALDETEC.Web.MarketingManage
 			//增加脚本
 			sFrame+="<script language='vbscript'>\n";
 			sFrame+="sub Dmfcbuildingactive1_CustomClickIn()\n";
-			sFrame+="parent.MarketingSaveRoomEntity.location=\"MarketingSaveRoomEntity.aspx?nDiscountID="+this.txtnDiscountID.Text+"&nMarkingActivityID="+this.txtnMarkingActivityID.Text+"&nEntity=1&houseid=\" & Dmfcbuildingactive1.GetHouseID\n";
+			sFrame+="parent.MarketingSaveRoomEntity.location=\"MarketingSaveRoomEntity.aspx?nDiscountID="+HttpUtility.UrlEncode(this.txtnDiscountID.Text)+"&nMarkingActivityID="+HttpUtility.UrlEncode(this.txtnMarkingActivityID.Text)+"&nEntity=1&houseid=\" & Dmfcbuildingactive1.GetHouseID\n";
 			sFrame+="end sub\n";
 			sFrame+="</script>\n";
 									
