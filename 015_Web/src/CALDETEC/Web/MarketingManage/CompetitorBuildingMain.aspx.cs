@@ -305,6 +305,8 @@ namespace CALDETEC.Web.MarketingManage
 						dgdCE.SelectedIndex=-1;
 						dgdCE.SelectedIndex =int.Parse( Session["Object_SelectIndex"].ToString());
 						dgdCE.DataBind();
+						if (dgdCE.SelectedIndex >= dgdCE.Items.Count)
+							dgdCE.SelectedIndex = dgdCE.Items.Count > 0 ? 0 : -1;
 					}
 				}
 				catch
@@ -339,7 +341,7 @@ namespace CALDETEC.Web.MarketingManage
 			if (dgdCE!=null && dgdCE.Items.Count>0)
 				txtObjectID.Text=dgdCE.SelectedItem.Cells[0].Text;
 
-			string sObjectID=txtObjectID.Text;
+			string sObjectID=HttpUtility.UrlEncode(txtObjectID.Text).Replace("'","%27");
 			string str="?nReturnStatus="+sReturnStatus+"&nObjectID="+sObjectID+"&nCompanyID="+ddlCompany.SelectedItem.Value.ToString();
 			str=str+"&nProjectID="+ddlProject.SelectedItem.Value.ToString();
 
