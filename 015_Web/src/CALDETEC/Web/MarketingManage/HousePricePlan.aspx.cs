@@ -57,6 +57,7 @@ namespace CALDETEC.Web.MarketingManage
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.ibtPrevious.Click += new System.Web.UI.ImageClickEventHandler(this.ibtPrevious_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
@@ -87,6 +88,9 @@ namespace CALDETEC.Web.MarketingManage
 			if (Request.Params["nFixPricePlanID"]!= null && Request.Params["nFixPricePlanID"].Trim()!="")	myFixPricePlanID = int.Parse(Request.Params["nFixPricePlanID"].ToString());
 			txtnFixPricePlanID.Text = myFixPricePlanID.ToString();
 
+			int myTempNo = 0;
+			if (Request.Params["nTempNo"]!= null && Request.Params["nTempNo"].Trim()!="")	myTempNo = int.Parse(Request.Params["nTempNo"].ToString());
+			txtnTempNo.Text = myTempNo.ToString();
 
 			//加载左边导航区域
 			myUCPriceManageLeft.NavigateUrlInit(myBuildingID, myFixPricePlanID,myProjectID);
