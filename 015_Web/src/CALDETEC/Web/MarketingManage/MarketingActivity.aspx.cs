@@ -200,7 +200,7 @@ namespace CALDETEC.Web.MarketingManage
 			if(nPageCount <= dgdMarketingActivity.CurrentPageIndex || dgdMarketingActivity.CurrentPageIndex<0)
 				dgdMarketingActivity.CurrentPageIndex = 0;
 
-			if(dgdMarketingActivity.SelectedIndex == -1 || dgdMarketingActivity.SelectedIndex >= nRowsCount)
+			if(dgdMarketingActivity.SelectedIndex == -1 || dgdMarketingActivity.SelectedIndex >= (dgdMarketingActivity.AllowPaging ? Math.Min(nPageSize, nRowsCount - dgdMarketingActivity.CurrentPageIndex*nPageSize) : nRowsCount))
 				dgdMarketingActivity.SelectedIndex = 0;
 
 			dgdMarketingActivity.DataSource = dt;
@@ -234,15 +234,16 @@ namespace CALDETEC.Web.MarketingManage
 
 		private void ddlProject_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			dgdMarketingActivityBind(int.Parse(ddlProject.SelectedItem.Value));
 			txtnEntityID.Text=ddlProject.SelectedItem.Value;
 			txtnEntityType.Text="2";
+			txtEntityName.Text=ddlProject.SelectedItem.Text;
+			dgdMarketingActivityBind(int.Parse(ddlProject.SelectedItem.Value));
 
 		}
 		private void dgdMarketingActivity_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			dgdMarketingActivity.CurrentPageIndex = e.NewPageIndex;  
-			dgdMarketingActivityBind(int.Parse(ddlProject.SelectedItem.Value));
+			dgdMarketingActivityBind(int.Parse(txtnEntityID.Text));
 			string sEntityType;
 			string sEntityName;
 			int    nEntityID;
