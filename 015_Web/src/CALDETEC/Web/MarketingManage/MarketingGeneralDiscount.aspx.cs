@@ -149,6 +149,8 @@ namespace CALDETEC.Web.MarketingManage
 			}
 			else
 			{	
+				dt.Columns.Add("nProjectID");
+				dt.Columns.Add("sProjectName");
 				DataRow newRow = dt.NewRow();
 				newRow["nProjectID"] = "0";
 				newRow["sProjectName"] = "选择项目";
@@ -225,6 +227,12 @@ namespace CALDETEC.Web.MarketingManage
 				decimal decDiscount = decimal.Parse(dgdGeneralDis.SelectedItem.Cells[3].Text) * 100;
 				txtDiscount.Text = decDiscount.ToString();
 			}
+			else
+			{
+				txtCurTemplateID.Text = "";
+				txtPayment.Text = "";
+				txtDiscount.Text = "";
+			}
 		}
 
 		private void dgdGeneralDis_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -255,7 +263,7 @@ namespace CALDETEC.Web.MarketingManage
 
 		private void ibtConfirm_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			if(Page.IsValid == true)
+			if(Page.IsValid == true && new CheckData().IfStrToInt(txtCurTemplateID.Text))
 			{
 				int nTemplateID = int.Parse(txtCurTemplateID.Text);
 				PaymentTemplateDB objPD= new PaymentTemplateDB();
@@ -290,7 +298,8 @@ namespace CALDETEC.Web.MarketingManage
 		private void ibtCancel_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			CheckData objCk = new CheckData();
-			if (objCk.IfStrToInt(dgdGeneralDis.SelectedItem.Cells[0].Text))//可能发生类型转换错误的情况
+			if (dgdGeneralDis.SelectedIndex >= 0 && dgdGeneralDis.SelectedIndex < dgdGeneralDis.Items.Count &&
+				objCk.IfStrToInt(dgdGeneralDis.SelectedItem.Cells[0].Text))//可能发生类型转换错误的情况
 			{
 				txtCurTemplateID.Text = dgdGeneralDis.SelectedItem.Cells[0].Text;
 				txtPayment.Text = dgdGeneralDis.SelectedItem.Cells[2].Text;
