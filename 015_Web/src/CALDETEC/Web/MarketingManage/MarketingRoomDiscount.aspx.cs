@@ -74,7 +74,7 @@ namespace CALDETEC.Web.MarketingManage
 
 				ListAllProject(nCompanyID);
                         
-				if (int.Parse(ddlProject.SelectedItem.Value) > -1)
+				if (ddlProject.SelectedItem != null && int.Parse(ddlProject.SelectedItem.Value) > -1)
 				{
 					ListAllRegion(int.Parse(ddlProject.SelectedItem.Value));
 					ListAllPeriod(int.Parse(ddlProject.SelectedItem.Value));
@@ -89,7 +89,8 @@ namespace CALDETEC.Web.MarketingManage
 			}
             
 			SetLabel();
-			lblBuildingActiveX.Text = "<IFRAME id='ActiveX' style='CLEAR: none; DISPLAY: inline' name='ActiveX' align='top'  frameBorder='no' width='100%' scrolling='no' height='100%' src='../Sales/ActiveX.aspx?nControlID=6&nProjectID=" + UrlParam(ddlProject.SelectedItem.Value) + "&nDiscountID=" + UrlParam(txtnDiscountID.Text) + "&nMarkingActivityID=" + UrlParam(txtnMarkingActivityID.Text) + "'></IFRAME>" ;
+			if (ddlProject.SelectedItem != null)
+				lblBuildingActiveX.Text = "<IFRAME id='ActiveX' style='CLEAR: none; DISPLAY: inline' name='ActiveX' align='top'  frameBorder='no' width='100%' scrolling='no' height='100%' src='../Sales/ActiveX.aspx?nControlID=6&nProjectID=" + UrlParam(ddlProject.SelectedItem.Value) + "&nDiscountID=" + UrlParam(txtnDiscountID.Text) + "&nMarkingActivityID=" + UrlParam(txtnMarkingActivityID.Text) + "'></IFRAME>" ;
 		}
 
 		private static string UrlParam(string sValue)
