@@ -1204,11 +1204,15 @@ namespace CALDETEC.Web.MarketingManage
 		/// <param name="e"></param>
 		private void ibtDelRoom_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			if(new CheckData().IfStrToInt(this.dgdRoom.SelectedItem.Cells[0].Text) && int.Parse(this.dgdRoom.SelectedItem.Cells[0].Text)>0)
+			if(this.dgdRoom.SelectedItem!=null && new CheckData().IfStrToInt(this.dgdRoom.SelectedItem.Cells[0].Text) && int.Parse(this.dgdRoom.SelectedItem.Cells[0].Text)>0)
 			{
 				this.DelRecord_Entity(int.Parse(this.dgdRoom.SelectedItem.Cells[0].Text));
 			}
 
+			if(!new CheckData().IfStrToInt(this.txtnDiscountID.Text))
+			{
+				return;
+			}
 			int nDiscountID=int.Parse(this.txtnDiscountID.Text);
 			this.GetDiscountContent_Room(nDiscountID);
 		}
@@ -1216,6 +1220,10 @@ namespace CALDETEC.Web.MarketingManage
 
 		private void ibtAddRoon_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if(!new CheckData().IfStrToDecimal(this.txtDiscount.Text))
+			{
+				return;
+			}
 			decimal dlDiscount = decimal.Parse(this.txtDiscount.Text) /100;
 			if(new CheckData().IfStrToInt(this.txtnDiscountID.Text))
 			{
