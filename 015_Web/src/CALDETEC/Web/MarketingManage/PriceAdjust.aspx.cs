@@ -61,11 +61,23 @@ namespace CALDETEC.Web.MarketingManage
 					ListAllRegion(int.Parse(ddlProject.SelectedItem.Value));
 					ListAllPeriod(int.Parse(ddlProject.SelectedItem.Value));
 				}
+				else
+				{
+					ddlRegion.Items.Clear();
+					ddlPeriod.Items.Clear();
+					ddlRegion.Items.Insert(0,new ListItem("==选择所有==","-1"));
+					ddlPeriod.Items.Insert(0,new ListItem("==选择所有==","-1"));
+				}
 
 				if(int.Parse(ddlRegion.SelectedItem.Value)>-1)
 					ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
 				else if(int.Parse(ddlPeriod.SelectedItem.Value)>-1)
 					ListAllBuildings(2,int.Parse(ddlPeriod.SelectedItem.Value));
+				else
+				{
+					ddlBuilding.Items.Clear();
+					ddlBuilding.Items.Insert(0,new ListItem("==选择所有==","-1"));
+				}
 				dgdHousePriceBind();
 			}
 		}
