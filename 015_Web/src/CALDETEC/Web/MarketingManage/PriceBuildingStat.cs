@@ -256,6 +256,8 @@ namespace CALDETEC.Web.MarketingManage
             ProductBaseDetail PBDetail = new ProductBaseDetail ();
             PBDetail.nProjectID = nProjectID;
             PBDetail.nBuildingID = nBuildingID;
+            PBDetail.nProductType = 1;  //房间;
+            PBDetail.nProductID = -1;   //查当前所有房间.
             dgdHousePriceBind(
                 PBDetail,
                 nStartType,
