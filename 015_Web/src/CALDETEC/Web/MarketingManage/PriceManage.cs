@@ -209,7 +209,8 @@ namespace CALDETEC.Web.MarketingManage
         /// <param name="e"></param>
         private void ddlProject_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            int nBuildingID = int.Parse(txtnBuildingID.Text);
+            int nBuildingID = 0;
+            txtnBuildingID.Text = nBuildingID.ToString();
             int nProjectID = int.Parse(ddlProject.SelectedItem.Value);
             txtnProjectID.Text = nProjectID.ToString();
             Session["nProjectID"] = nProjectID;
