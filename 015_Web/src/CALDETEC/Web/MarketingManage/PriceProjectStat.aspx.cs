@@ -264,6 +264,12 @@ namespace CALDETEC.Web.MarketingManage
 			//全项目
 			PBDetail.nBuildingID = nBuildingID;
 
+			//只查询房产
+			PBDetail.nProductType = ((int)CALDETECProductType.Proj_PlanHouse);
+
+			//不分辨具体的产品
+			PBDetail.nProductID = -1;
+
 			this.dgdHousePriceBind(PBDetail,  nStartType,nFixPricePlanID);
 		}
 
