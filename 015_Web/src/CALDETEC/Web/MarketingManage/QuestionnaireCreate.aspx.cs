@@ -545,6 +545,8 @@ namespace CALDETEC.Web.MarketingManage
         aRoomPriceDetail.sDescription = txtDescription.Text;
         if(chkDefaultUsing.Checked)
           aRoomPriceDetail.nDefaultUsing = 1;
+        else
+          aRoomPriceDetail.nDefaultUsing = 0;
         if(checkData.IfStrtoDateTime(txtDateCreate.Text))
           aRoomPriceDetail.dtDateCreated = DateTime.Parse(txtDateCreate.Text);
 
