@@ -423,6 +423,7 @@ namespace CALDETEC.Web.MarketingManage
 		{
 			unLockUC();
 			btnVisibleInit(false,false,false,false,true,true);
+			txtSaveStatus.Text="0";
 		}
 		/// <summary>
 		/// 取消操作按钮
