@@ -152,6 +152,8 @@ namespace CALDETEC.Web.MarketingManage
             txtsCharacterDescript.Text = "";
 
             txtsCustomerNameSerial.Text = "";
+            txtsCustomerIDSerial.Text = "";
+            txtsCustomerJoinStatus.Text = "";
 
 
             ddlMarkingActivityTypeIDBind(); 
@@ -189,6 +191,7 @@ namespace CALDETEC.Web.MarketingManage
             txtsMarkingActivityTopic.Enabled = true;
             txtdlActivityCost.Enabled = true;
             txtsCharacterDescript.Enabled = true;
+            lbtSelectCustomer.Visible = true;
             txtsCustomerNameSerial.Enabled = true;
             txtsCustomerNameSerial.ReadOnly  = true;
             this.ddlMarkingActivityTypeID.Enabled = true;				                                   
