@@ -209,6 +209,18 @@ namespace CALDETEC.Web.MessageManage
 			//查询ID对应的客户信息
 			CustomersDB cdbCustomersDB = new CustomersDB();
 			DataTable dt = cdbCustomersDB.rGetNoteCustomerInfo(sCustomerID);
+			System.DateTime dtSendTime = System.DateTime.Today;
+			if (rbtSendTime.SelectedItem.Value =="1")
+			{
+				try
+				{
+					dtSendTime = System.DateTime.Parse(txtSendTime.Text);
+				}
+				catch (FormatException)
+				{
+					return;
+				}
+			}
 			for(int i=0;i<dt.Rows.Count;i++)
 			{
 				WaitMessageDetail wsdWaitMessageDetail = new WaitMessageDetail();
@@ -221,7 +233,7 @@ namespace CALDETEC.Web.MessageManage
 				wsdWaitMessageDetail.nUserID = int.Parse(Session["nUserID"].ToString());//操作员
 
 				if (rbtSendTime.SelectedItem.Value =="1")
-					wsdWaitMessageDetail.dtSendTime=System.DateTime.Parse(txtSendTime.Text);
+					wsdWaitMessageDetail.dtSendTime=dtSendTime;
 				else
 					wsdWaitMessageDetail.dtSendTime=System.DateTime.Today;
 
