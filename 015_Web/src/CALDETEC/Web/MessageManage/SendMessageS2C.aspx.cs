@@ -296,7 +296,7 @@ namespace CALDETEC.Web.MessageManage
             string CompanyID = this.txtnCurCompanyID.Text;
             string ProjectID = this.txtnCurProjectID.Text;
             string CustomerID = this.txtnCurCustID.Text;
-            string url = "?nCompanyID=" + Server.UrlEncode(CompanyID) + "&nProjectID=" + Server.UrlEncode(ProjectID) + "&nCustomerID=" + Server.UrlEncode(CustomerID) +"&nbtlVisible=2";
+            string url = ("?nCompanyID=" + Server.UrlEncode(CompanyID) + "&nProjectID=" + Server.UrlEncode(ProjectID) + "&nCustomerID=" + Server.UrlEncode(CustomerID) +"&nbtlVisible=2").Replace("'", "%27");
             ImageUrlinitial1();
 
             CALDETEC.Common.Debug.TraceDebug.nWriteLog(0, "机会:意向客户:界面层", "ReturnURL", url);
