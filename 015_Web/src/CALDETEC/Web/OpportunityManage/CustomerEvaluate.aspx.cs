@@ -105,7 +105,7 @@ namespace CALDETEC.Web.OpportunityManage
 				// Any attribute whose value text appears in the current path is left out of the
 				// checklist, so the list only offers attributes not yet drilled into.
 				for(int i=0;i<ParameterDetail.Length;i++)
-					if(sParameterValue.IndexOf(ParameterDetail[i].sParameterValue)<0)
+					if((","+sParameterValue+",").IndexOf(","+ParameterDetail[i].sParameterValue+",")<0)
 						ChlPara.Items.Add(new ListItem(ParameterDetail[i].sParameterCaption,ParameterDetail[i].sParameterValue));
 				ChlPara.SelectedIndex=0;
 				if(!IsPostBack)
@@ -124,8 +124,8 @@ namespace CALDETEC.Web.OpportunityManage
 				for(int i=0;i<Distributings.Length;i++)
 				{
 					DataRow row =	dtt.NewRow();
-					// Colours start at index 1, so the 12-entry palette covers at most 11 phases.
-					row[0]=Colors[i+1];
+					// Colours start at index 1 and repeat from there once the 12-entry palette runs out.
+					row[0]=Colors[(i%(Colors.Length-1))+1];
 					row[1]=Distributings[i].sOpportunityPhaseName.ToString();
 					dtt.Rows.Add(row);
 				}
