@@ -47,7 +47,7 @@ namespace CALDETEC.Web.OpportunityManage
 			{
 				for (int i = 0 ;i < this.ParameterDetail.Length ;i++)
 				{
-					if (sParameterValue.IndexOf(this.ParameterDetail[i].sParameterValue)<0)
+					if (("," + sParameterValue + ",").IndexOf("," + this.ParameterDetail[i].sParameterValue + ",")<0)
 						this.ChlPara.Items.Add(new ListItem(this.ParameterDetail[i].sParameterCaption,this.ParameterDetail[i].sParameterValue));
 				}
 				this.ChlPara.SelectedIndex=0;
