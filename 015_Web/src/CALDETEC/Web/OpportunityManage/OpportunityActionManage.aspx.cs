@@ -209,7 +209,15 @@ namespace CALDETEC.Web.OpportunityManage
 
 			//重新查询
 			int nCurDependentID=int.Parse(txtnCurDenpendID.Text);
-			if (dgdOpptActionBind(nCurDependentID)==0)
+			bool bFound;
+			if (txtTitle.Text.Trim()!="")
+			{
+				ibtQuery_Click(source,null);
+				bFound=dgdOpptAction.Items.Count>0;
+			}
+			else
+				bFound=dgdOpptActionBind(nCurDependentID)==0;
+			if (bFound)
 				if  (dgdOpptAction.Items[dgdOpptAction.SelectedIndex].Cells[0].Text!=null)
 				{
 					int nCurActionTemplateID=int.Parse(dgdOpptAction.Items[dgdOpptAction.SelectedIndex].Cells[0].Text);			
@@ -439,8 +447,7 @@ namespace CALDETEC.Web.OpportunityManage
 				myDetail.sActionScript = txtsActionScript.Text;
 				myDetail.sHistoryCase = txtsHistoryCase.Text;
 
-				if (myCheckData.IfStrToInt(txtnUserID.Text))
-					myDetail.nUserID =int.Parse(txtnUserID.Text);
+				myDetail.nUserID =nGetUserID();
 			
 				if (myCheckData.IfStrToInt(txtnCurDenpendID.Text))
 					myDetail.nDependenceID =int.Parse(txtnCurDenpendID.Text);
@@ -495,6 +502,8 @@ namespace CALDETEC.Web.OpportunityManage
 				CheckData myCheckData=new CheckData();
 			
 				//获取界面数据
+				if (!myCheckData.IfStrToInt(txtnTemplateID.Text))
+					return;
 				myDetail.nActionTemplateID = int.Parse(txtnTemplateID.Text);
 				myDetail.sActionName = txtsActionTopic.Text;
 				myDetail.sActionTopic = txtsActionTopic.Text;
@@ -574,7 +583,7 @@ namespace CALDETEC.Web.OpportunityManage
 		
 		private void ibtAbandon_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			if  (dgdOpptAction.Items[dgdOpptAction.SelectedIndex].Cells[0].Text!=null)
+			if  (dgdOpptAction.Items.Count > dgdOpptAction.SelectedIndex && dgdOpptAction.Items[dgdOpptAction.SelectedIndex].Cells[0].Text!=null)
 			{
 				int nCurActionTemplateID=int.Parse(dgdOpptAction.Items[dgdOpptAction.SelectedIndex].Cells[0].Text);			
 				DataRefash(nCurActionTemplateID);	
