@@ -103,6 +103,7 @@ namespace CALDETEC.Web.OpportunityManage
 			GroupDetail = GroupsDB.rGetActionGroupByRole(nProjectID, Int32.Parse(Session["nUserID"].ToString()), Int32.Parse(Session["nRoleID"].ToString()),1);		
 			Fields[0] = "sPhaseName" ;
 			Fields[1] = "dlPhaseRate";
+			cmpOperator[0] = "=" + nProjectID.ToString();
 			PhasesDetail = OpportunityPhases.GetOpportunityPhasesInfo(Fields, (string)"nProjectID", cmpOperator[0]);
 			
 			SetDataSource();
