@@ -598,8 +598,8 @@ namespace CALDETEC.Web.OpportunityManage
 
 				mDetail.sGroupName = txtsGroupName.Text ;
 				mDetail.sGroupDescription = txtsGroupDescription.Text ;
-				mDetail.nOperatorID = int.Parse(txtnCurUserID.Text );
-				mDetail.nUserID = int.Parse(txtnCurUserID.Text );
+				mDetail.nOperatorID = int.Parse(nGetUserID().ToString() );
+				mDetail.nUserID = int.Parse(nGetUserID().ToString() );
 				mDetail.nProjectID = int.Parse(txtnCurDependID.Text);
 				mDetail.dtCreateDate = System.DateTime.Now;
 				mDetail.sOpportunitySumUp = txtsGroupSumUP.Text ;
@@ -920,7 +920,7 @@ namespace CALDETEC.Web.OpportunityManage
 		{
 			txtsCurNo.Text = sReturnStatus;
 
-			string nCompanyID = txtnCurCompanyID.Text;
+			string nCompanyID = HttpUtility.UrlEncode(txtnCurCompanyID.Text).Replace("'", "%27");
 			string nProjectID = txtnCurProjectID.Text;
 			string nCustomerID = txtnCurCustID.Text;
 			string sCurURL = "?" + "nCompanyID" + "="+ nCompanyID
