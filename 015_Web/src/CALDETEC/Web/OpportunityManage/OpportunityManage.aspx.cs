@@ -265,7 +265,7 @@ namespace CALDETEC.Web.OpportunityManage
 			//预计开始日期
 			this.txtdtPlanBeginDate.Text=GroupDetail[this.CurSel].dtPlanBeginDate.ToShortDateString();
 			//完成期限
-			this.txtdtPlanFinishDate.Text=GroupDetail[this.CurSel].dtFinishDate.ToShortDateString();
+			this.txtdtPlanFinishDate.Text=GroupDetail[this.CurSel].dtPlanFinishDate.ToShortDateString();
 			//机会预测值
 			this.txtsGroupSumUP.Text=GroupDetail[this.CurSel].sOpportunitySumUp.ToString();
 			//对话框内显示的客户信息
