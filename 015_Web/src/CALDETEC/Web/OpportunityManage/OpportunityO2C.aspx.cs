@@ -160,7 +160,7 @@ namespace CALDETEC.Web.OpportunityManage
 				}
 				
 				//URL传来的往listbox控件里添加客户ID
-				if(Request.Params["sCustlst"].ToString().Length > 0)
+				if(Request.Params["sCustlst"] != null && Request.Params["sCustlst"].ToString().Length > 0)
 				{
 					txtsCustlst.Text=Request.Params["sCustlst"].ToString();
 
@@ -179,16 +179,16 @@ namespace CALDETEC.Web.OpportunityManage
 					txtReturnType.Text=Request.Params["ReturnType"].ToString();
 
 				//URL传来的往机会分群管理页面的参数
-				txtsActlst.Text				=Request.Params["sActlst"].ToString();  
-				txtsGroupName.Text			=Request.Params["sGroupName"].ToString(); 
-				txtnFinishStatus.Text		=Request.Params["nFinishStatus"].ToString();		       
-				txtdtPlanBeginDate.Text		=Request.Params["dtPlanBeginDate"].ToString(); 
-				txtdtPlanFinishDate.Text	=Request.Params["dtPlanFinishDate"].ToString(); 
-				txtnMarkingActivityID.Text	=Request.Params["nMarkingActivityID"].ToString(); 
+				txtsActlst.Text				=""+Request.Params["sActlst"];  
+				txtsGroupName.Text			=""+Request.Params["sGroupName"]; 
+				txtnFinishStatus.Text		=""+Request.Params["nFinishStatus"];		       
+				txtdtPlanBeginDate.Text		=""+Request.Params["dtPlanBeginDate"]; 
+				txtdtPlanFinishDate.Text	=""+Request.Params["dtPlanFinishDate"]; 
+				txtnMarkingActivityID.Text	=""+Request.Params["nMarkingActivityID"]; 
 
 				//把所有传入的参数拼出来，返回时传回去(除txtnGroupID)
 				string sAllURLParam="";
-				sAllURLParam=sAllURLParam+"**sCustlst="+Request.Params["sCustlst"].ToString();;
+				sAllURLParam=sAllURLParam+"**sCustlst="+Request.Params["sCustlst"];
 				sAllURLParam=sAllURLParam+"**sActlst="+txtsActlst.Text;
 				sAllURLParam=sAllURLParam+"**sGroupName="+txtsGroupName.Text;
 				sAllURLParam=sAllURLParam+"**nFinishStatus="+txtnFinishStatus.Text;
@@ -537,11 +537,13 @@ namespace CALDETEC.Web.OpportunityManage
 			this.txtnTemplateID.Text="";
 			this.txtnPageType.Text="0";			
 			this.txtSpell2.Text=this.txtSpell.Text;
+			GetCheckCustID();
 
 			if(this.ddlPhaseID.SelectedItem.Value=="-1")
 				dgdCustSelBind(txtnCurUserID.Text,txtName.Text.Trim(),txtTel.Text.Trim(),txtSpell2.Text.Trim(),txtIdentity.Text.Trim(),"");
 			else
 				dgdCustSelBind(txtnCurUserID.Text,txtName.Text.Trim(),txtTel.Text.Trim(),txtSpell2.Text.Trim(),txtIdentity.Text.Trim(),this.ddlPhaseID.SelectedItem.Text);
+			CheckSelCust();
 		}
 		
 		//查询客户(A-Z)
@@ -551,7 +553,9 @@ namespace CALDETEC.Web.OpportunityManage
 			this.txtnPageType.Text="0";			
 			string strID=((System.Web.UI.WebControls.ImageButton)sender).ID.ToString();
 			this.txtSpell2.Text="1++"+strID.Substring(3,1);
+			GetCheckCustID();
 			dgdCustSelBind(txtnCurUserID.Text,txtName.Text.Trim(),txtTel.Text.Trim(),txtSpell2.Text.Trim(),txtIdentity.Text.Trim(),"");
+			CheckSelCust();
 		}
 		
 		//转到详细查询
