@@ -233,7 +233,7 @@ namespace CALDETEC.Web.OpportunityManage
 		/// </summary>
 		private void ibtAbandon_Click(object sender, System.Web.UI.ImageClickEventArgs e) 
 		{ 
-			if (((DataGridItem)dgdOpportunity.SelectedItem).Cells[0].Text != null)
+			if (dgdOpportunity.Items.Count > dgdOpportunity.SelectedIndex && dgdOpportunity.SelectedItem != null && ((DataGridItem)dgdOpportunity.SelectedItem).Cells[0].Text != null)
 			{
 				int nOperationID = int.Parse(((DataGridItem)dgdOpportunity.SelectedItem).Cells[0].Text);
 				this.DataRefash(nOperationID);
@@ -346,7 +346,7 @@ namespace CALDETEC.Web.OpportunityManage
 		{	
 			if (txtsStatus.Text =="AddNew")
 				InsRecord();
-			else
+			else if (new CheckData().IfStrToInt(txtnOpportunityPhaseID.Text))
 				UpRecord();
 		}
 		#endregion
@@ -408,9 +408,16 @@ namespace CALDETEC.Web.OpportunityManage
 				CheckData chkValues = new CheckData();
 
 				recDestNameDetail.nProjectID				=int.Parse(this.txtnCurProjectID.Text);
-				recDestNameDetail.nUserID				=int.Parse(this.txtnOperator.Text);
+				recDestNameDetail.nUserID				=this.nGetUserID();
 				recDestNameDetail.sPhaseName				=txtsPhaseName.Text;			
+				recDestNameDetail.sPhaseDescription		=txtsPhaseDescription.Text;			
 				recDestNameDetail.dtCreateDate				=DateTime.Today;	
+
+				if( chkValues.IfStrToInt(txtnPhaseOrder.Text ) ) 
+					recDestNameDetail.nPhaseOrder			=int.Parse(txtnPhaseOrder.Text);
+				
+				if( chkValues.IfStrToInt(txtnActivityStatus.Text) ) 
+					recDestNameDetail.nActivityStatus	=int.Parse(txtnActivityStatus.Text);
 
 				if( chkValues.IfStrToDecimal(txtdlPhaseRate.Text ) ) 
 					recDestNameDetail.dlPhaseRate			=decimal.Parse(txtdlPhaseRate.Text);		
