@@ -340,6 +340,10 @@ namespace CALDETEC.Web
 				/*
 				 * 由于环境不正确
 				 */
+				string sRootPath;
+				sRootPath = ConfigurationSettings.AppSettings["RootPath"];	// /SampleProject
+				Response.Redirect(sRootPath + "/PublicPage/LoginPage.aspx?returnUrl=" + Request.CurrentExecutionFilePath);
+				return;
 
 				rOperatorDetail.nCompanyID = 5 ;
 				rOperatorDetail.nOperatorID = 1 ;
