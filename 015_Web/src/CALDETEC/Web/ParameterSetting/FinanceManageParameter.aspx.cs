@@ -215,9 +215,9 @@ namespace CALDETEC.Web.ParameterSetting
                 {
                     arrRuntimeDetail[0].sParameterCaption = txtParameterName.Text;
                     arrRuntimeDetail[0].sParameterValue = txtParameterValue.Text;
-                }
 
-                int nValue = new CALDETEC.DataAccess.RunTimeParameterDB().nUpdateRunTimeParameter(arrRuntimeDetail[0]);
+                    int nValue = new CALDETEC.DataAccess.RunTimeParameterDB().nUpdateRunTimeParameter(arrRuntimeDetail[0]);
+                }
                 // Rebinds first so the grid shows the saved text, then reloads the edit boxes.
                 dgdParameterBind(ddlParameter.SelectedItem.Value);
                 dataResh();
@@ -360,8 +360,8 @@ namespace CALDETEC.Web.ParameterSetting
         {
             txtParameterName.Enabled = false;
             txtParameterValue.Enabled = false;
-            // Only Insert cleared the boxes, so only then are the stored values reloaded.
-            if (txtSatus.Text == "Insert")
+            // Insert cleared the boxes and Update let them be edited, so then the stored values are reloaded.
+            if (txtSatus.Text == "Insert" || txtSatus.Text == "Update")
                 dataResh();
         }
 
