@@ -303,9 +303,12 @@ namespace CALDETEC.Web.ParameterSetting {
                 Common.Data.RunTimeParameterDetail[] ArrClsRunTimeSettingData=new DataAccess.RunTimeParameterDB().GetRunTimeParameterInfo(strColumn,strKey,strValue);
                 // The database copy of the record is changed only in caption and value, so its
                 // other fields are written back unchanged.
-                ArrClsRunTimeSettingData[0].sParameterCaption=this.txtsParameterCaption.Text;
-                ArrClsRunTimeSettingData[0].sParameterValue=this.txtsParameterValue.Text;
-                new DataAccess.RunTimeParameterDB().nUpdateRunTimeParameter(ArrClsRunTimeSettingData[0]);
+                if (ArrClsRunTimeSettingData!=null)
+                {
+                    ArrClsRunTimeSettingData[0].sParameterCaption=this.txtsParameterCaption.Text;
+                    ArrClsRunTimeSettingData[0].sParameterValue=this.txtsParameterValue.Text;
+                    new DataAccess.RunTimeParameterDB().nUpdateRunTimeParameter(ArrClsRunTimeSettingData[0]);
+                }
                 this.dgdHouseResourceBind(this.ddlHouseResource.SelectedItem.Value);
                 Common.Debug.TraceDebug.nWriteLog(0,"系统管理：参数维护页面层","UpdateRecord",ArrClsRunTimeSettingData,typeof(Common.Data.RunTimeParameterDetail));
             }
