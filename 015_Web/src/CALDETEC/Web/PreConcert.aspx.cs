@@ -929,11 +929,11 @@ namespace CALDETEC.Web
 			else
 			{
 				DataTable dTable = new DataTable();
-				dTable.Columns.Add(new DataColumn("nID", typeof(int)));
-				dTable.Columns.Add(new DataColumn("sParameterValue", typeof(string)));
+				dTable.Columns.Add(new DataColumn("nProjectID", typeof(int)));
+				dTable.Columns.Add(new DataColumn("sProjectName", typeof(string)));
 				DataRow row = dTable.NewRow();		
-				row["nID"] = "0";
-				row["sParameterValue"] = "没有数据";
+				row["nProjectID"] = "0";
+				row["sProjectName"] = "没有数据";
 				dTable.Rows.InsertAt(row,0);
 				this.ddlRegisteredAddress.DataSource = dTable;
 				this.ddlRegisteredAddress.DataBind();
@@ -2703,8 +2703,8 @@ namespace CALDETEC.Web
 				newElement.SetAttribute("nContractID", nContractID.ToString());
 				newElement.SetAttribute("sCurrencyType", this.ddlsCurrencyType.SelectedItem.Text);
 				newElement.SetAttribute("nExchangeRateType", this.ddlExchangeRateType.SelectedItem.Value);
-				//随机生成主建进行识别用
-				newElement.SetAttribute("nRentExpenseID",System.DateTime.Now.ToString("ddhhmmss"));
+				//沿用原有主键进行识别用
+				newElement.SetAttribute("nRentExpenseID", nRentExpenseID.ToString());
 				newElement.SetAttribute("nExpenseProjectID", this.ddlExpenseProjectName.SelectedItem.Value);
 				newElement.SetAttribute("sExpenseProjectName", this.ddlExpenseProjectName.SelectedItem.Text);
 				if (this.ddlParentProjectID.SelectedItem.Value != null)
@@ -2990,7 +2990,7 @@ namespace CALDETEC.Web
 					newProcess.SetAttribute("nExpenseProjectID", table.Rows[i]["nExpenseProjectID"].ToString());
 					newProcess.SetAttribute("sExpenseProjectName", table.Rows[i]["sExpenseProjectName"].ToString());
 					newProcess.SetAttribute("dtFinishTime", table.Rows[i]["dtFinishTime"].ToString());
-					newProcess.SetAttribute("dtFinishTimeLimit", BeginDate.ToShortDateString());	//_限制完成时间
+					newProcess.SetAttribute("dtFinishTimeLimit", sFlag == "Init" ? table.Rows[i]["dtFinishTimeLimit"].ToString() : BeginDate.ToShortDateString());	//_限制完成时间
 					newProcess.SetAttribute("nFundTypeID", table.Rows[i]["nFundTypeID"].ToString());
 					newProcess.SetAttribute("sItemName", table.Rows[i]["sItemName"].ToString());
 					newProcess.SetAttribute("dlLateDeratePay", table.Rows[i]["dlLateDeratePay"].ToString());
