@@ -115,8 +115,8 @@ namespace CALDETEC.Web.PrintTemplate
 						object oW = false;
 						object oMissing = System.Reflection.Missing.Value;
 						object filename = Server.MapPath("PrintDoc/"+nGetUserID()+".doc");
-						Word.Document newTemplateDoc = new Word.Document();
-						Word.Document oWord = new Word.Document();
+						Word.Document newTemplateDoc = null;
+						Word.Document oWord = null;
 						#endregion
 						try
 						{
@@ -148,7 +148,7 @@ namespace CALDETEC.Web.PrintTemplate
 							}
 							lblSHow.Text="打印文档生成完毕！";
 							lnkDownload.Visible = true;
-							lnkDownload.NavigateUrl = filename.ToString();		//默认生成的文件名为用户ID
+							lnkDownload.NavigateUrl = "PrintDoc/"+nUserID+".doc";		//默认生成的文件名为用户ID
 						}
 						catch(Exception ex)
 						{
@@ -158,18 +158,27 @@ namespace CALDETEC.Web.PrintTemplate
 						}
 						finally
 						{
-							newTemplateDoc.SaveAs(ref filename,ref oMissing,ref oMissing,ref oMissing,ref oMissing,
-								ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,
-								ref oMissing,ref oMissing,ref oMissing,ref oMissing);
 							object saveChanges = false;
-							oWord.Close(ref saveChanges,ref oMissing,ref oMissing);
-							newTemplateDoc.Close(ref oMissing,ref oMissing,ref oMissing);
-							oWordApp.NormalTemplate.Saved=true;
-							oWordApp.Application.Quit(ref oMissing,ref oMissing,ref oMissing);
-							newTemplateDoc = null;
-							oWord = null;
-							oWordApp = null;
-							GC.Collect();						
+							try
+							{
+								if(newTemplateDoc != null)
+									newTemplateDoc.SaveAs(ref filename,ref oMissing,ref oMissing,ref oMissing,ref oMissing,
+										ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,ref oMissing,
+										ref oMissing,ref oMissing,ref oMissing,ref oMissing);
+							}
+							finally
+							{
+								if(oWord != null)
+									oWord.Close(ref saveChanges,ref oMissing,ref oMissing);
+								if(newTemplateDoc != null)
+									newTemplateDoc.Close(ref saveChanges,ref oMissing,ref oMissing);
+								oWordApp.NormalTemplate.Saved=true;
+								oWordApp.Application.Quit(ref oMissing,ref oMissing,ref oMissing);
+								newTemplateDoc = null;
+								oWord = null;
+								oWordApp = null;
+								GC.Collect();						
+							}
 						}					
 					}					
 				}				
