@@ -78,10 +78,10 @@ namespace CALDETEC.Web.PrintTemplate
 				ApplicationClass oWordApp = new ApplicationClass();
 				object wordLinkPath = this.Server.MapPath("PrintDoc/" + this.nGetUserID().ToString() +  ".doc");
 				//路径添加到空间中，并提供打印链接
-				txtLink.Text = wordLinkPath.ToString();
+				txtLink.Text = "PrintDoc/" + this.nGetUserID().ToString() +  ".doc";
 
-				Document oTargetDoc = new DocumentClass();
-				Document oContentDoc = new DocumentClass();
+				Document oTargetDoc = null;
+				Document oContentDoc = null;
 				try
 				{
 					object objNULL = System.Reflection.Missing.Value;
@@ -115,17 +115,26 @@ namespace CALDETEC.Web.PrintTemplate
 				}
 				finally 
 				{
-					oTargetDoc.SaveAs(ref wordLinkPath, ref missing , ref missing , ref missing , ref missing , ref missing , 
-						ref missing , ref missing, ref missing , ref missing , ref missing , ref missing , ref missing , ref missing , ref missing , ref missing);
 					object oFalse = false;
-					oContentDoc.Close(ref oFalse,ref missing ,ref missing );
-					oTargetDoc.Close(ref missing , ref missing , ref missing );
-					oWordApp.NormalTemplate.Saved = true;
-					oWordApp.Application.Quit(ref missing, ref missing , ref missing);
-					oTargetDoc = null;
-					oContentDoc = null;
-					oWordApp = null;
-					GC.Collect();
+					try
+					{
+						if(oTargetDoc != null)
+							oTargetDoc.SaveAs(ref wordLinkPath, ref missing , ref missing , ref missing , ref missing , ref missing , 
+								ref missing , ref missing, ref missing , ref missing , ref missing , ref missing , ref missing , ref missing , ref missing , ref missing);
+					}
+					finally
+					{
+						if(oContentDoc != null)
+							oContentDoc.Close(ref oFalse,ref missing ,ref missing );
+						if(oTargetDoc != null)
+							oTargetDoc.Close(ref oFalse , ref missing , ref missing );
+						oWordApp.NormalTemplate.Saved = true;
+						oWordApp.Application.Quit(ref missing, ref missing , ref missing);
+						oTargetDoc = null;
+						oContentDoc = null;
+						oWordApp = null;
+						GC.Collect();
+					}
 				}
 			}
 		}
@@ -336,8 +345,10 @@ namespace CALDETEC.Web.PrintTemplate
 
 		private void ibtPrint_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			txtLink.Text = "";
 			LoadAllPage();
-			Response.Redirect(txtLink.Text);
+			if(txtLink.Text != "")
+				Response.Redirect(txtLink.Text);
 		}
 	}
 }
