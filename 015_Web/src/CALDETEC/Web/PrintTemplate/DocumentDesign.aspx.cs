@@ -682,15 +682,20 @@ namespace CALDETEC.Web.PrintTemplate
                     this.SaveControlLocation(this.fixedtxtProperty.Text);
                     this.fixedtxtProperty.Text = "";
                 }
-                int nid = int.Parse(this.dgField.SelectedItem.Cells[8].Text);
-                CALDETEC.Common.Data.DocumentStructureDetail strucure1 = new DocumentStructureDB().GetDocumentStructureInfo(nid);
-                strucure1.nLeftSite = DataConvert.nStringToValue(this.fixedtxtLeft.Text);
-                strucure1.nTopSite = DataConvert.nStringToValue(this.fixedtxtTop.Text);
-                strucure1.nShowHeight = DataConvert.nStringToValue(this.fixedtxtHeight.Text);
-                strucure1.nShowWidth = DataConvert.nStringToValue(this.fixedtxtWidth.Text);
-                strucure1.sDefaultValue = this.txtDefault.Text;
-                int result = new CALDETEC.DataAccess.DocumentStructureDB().nUpdateDocumentStructure(strucure1);
-                if (result < 0)
+                if (this.dgField.SelectedIndex >= 0)
+                {
+                    int nid = int.Parse(this.dgField.SelectedItem.Cells[8].Text);
+                    CALDETEC.Common.Data.DocumentStructureDetail strucure1 = new DocumentStructureDB().GetDocumentStructureInfo(nid);
+                    strucure1.nLeftSite = DataConvert.nStringToValue(this.fixedtxtLeft.Text);
+                    strucure1.nTopSite = DataConvert.nStringToValue(this.fixedtxtTop.Text);
+                    strucure1.nShowHeight = DataConvert.nStringToValue(this.fixedtxtHeight.Text);
+                    strucure1.nShowWidth = DataConvert.nStringToValue(this.fixedtxtWidth.Text);
+                    strucure1.sDefaultValue = this.txtDefault.Text;
+                    int result = new CALDETEC.DataAccess.DocumentStructureDB().nUpdateDocumentStructure(strucure1);
+                    if (result < 0)
+                        Response.Write("javascript:alert(\"操作错误\")");
+                }
+                else
                     Response.Write("javascript:alert(\"操作错误\")");
             }
             this.EnabledControlEdit(false);
