@@ -153,7 +153,6 @@ namespace CALDETEC.Web.PrintTemplate
 
 		private void dgProject_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			GetProject();
 			try
 			{
 				dgProject.CurrentPageIndex=e.NewPageIndex;
@@ -162,6 +161,7 @@ namespace CALDETEC.Web.PrintTemplate
 			{
 				dgProject.CurrentPageIndex=0;
 			}
+			GetProject();
 		}
 
 		private void DcoTypeInsert_Click(object sender, System.Web.UI.ImageClickEventArgs e)
@@ -180,6 +180,7 @@ namespace CALDETEC.Web.PrintTemplate
 
 		private void DcoTypeUpdate_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if (dgDocumentType.SelectedItem==null) return;
 			txtDocName.Text =dgDocumentType.SelectedItem.Cells[0].Text;
 			
 			if (ddlDataSource.Items.Count>0)
@@ -227,7 +228,7 @@ namespace CALDETEC.Web.PrintTemplate
 				objDocumentType.nInsertDocumentType(objDTDetail);
 
 			}
-			else
+			else if (dgDocumentType.SelectedItem!=null)
 			{
 				objDocumentType=new DocumentTypeDB();
 				DocumentTypeDetail objDTDetail=objDocumentType.GetDocumentTypeInfo(int.Parse(dgDocumentType.SelectedItem.Cells[3].Text));
