@@ -195,7 +195,7 @@ namespace CALDETEC.Web.PrintTemplate
 		private void WriteOutHtml(string sStr)
 		{
 			string sFileName=Server.MapPath("1.htm");
-			objStreamWriter=new StreamWriter(sFileName,true,System.Text.Encoding.GetEncoding("gb2312"));
+			objStreamWriter=new StreamWriter(sFileName,false,System.Text.Encoding.GetEncoding("gb2312"));
 			objStreamWriter.Write(sStr);
 			Response.Flush();
 		}
