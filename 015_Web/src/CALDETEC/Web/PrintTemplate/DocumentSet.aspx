@@ -27,7 +27,7 @@
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存页" />
 <asp:ImageButton ID="ibtDelete" runat="server" AlternateText="删除页" />
-<asp:ImageButton ID="ibtUpdate" runat="server" AlternateText="修改字段" />
+<asp:ImageButton ID="ibtUpdate" runat="server" AlternateText="修改页" />
 <asp:ImageButton ID="ibtInsert" runat="server" AlternateText="新增页" />
 上边距 <asp:TextBox ID="txtTopMargin" runat="server" />
 <asp:Label ID="Label9" runat="server" />

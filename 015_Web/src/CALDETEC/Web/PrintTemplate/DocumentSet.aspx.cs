@@ -262,7 +262,7 @@ namespace CALDETEC.Web.PrintTemplate
 			}
 			else
 			{
-				objInfo.sTableFieldName = "Field"+(pnlTemplate.Controls.Count+1).ToString();
+				objInfo.sTableFieldName = "Field"+(((DataTable)dgField.DataSource).Rows.Count+1).ToString();
 				DocumentStructureDB dbpdoc=new DocumentStructureDB();
 				nret = dbpdoc.nInsertDocumentStructure(objInfo);
 			}
@@ -442,6 +442,8 @@ namespace CALDETEC.Web.PrintTemplate
 					this.fixedtxtProperty.Text="";
 				}
 			
+				if(dgField.SelectedIndex >=0)
+				{
 				int nid = int.Parse(((TableRow)dgField.SelectedItem).Cells[8].Text);
 				DocumentStructureDB objd=new DocumentStructureDB();
 				DocumentStructureDetail objdt = objd.GetDocumentStructureInfo(nid);
@@ -451,6 +453,11 @@ namespace CALDETEC.Web.PrintTemplate
 				if(nRet<0)
 				{
 					Response.Write("javascript:alert(\"操作错误\")");
+				}
+				}
+				else
+				{
+					Response.Write("javascript:alert('操作错误！');return false;");
 				}
 			}
 			EnabledControlEdit(false);
@@ -503,28 +510,25 @@ namespace CALDETEC.Web.PrintTemplate
 		private void ibtUpdate_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 
-			if(dgField.SelectedIndex >=0)
+			if(dgPage.SelectedIndex >=0)
 			{	
 			
-				EnabledControlEdit(true);
+				txtEditStatus.Text="0";
+				txtLeftMargin.Text = ((TableRow)dgPage.SelectedItem).Cells[3].Text;
+				txtTopMargin.Text = ((TableRow)dgPage.SelectedItem).Cells[4].Text;
+				txtPageNum.Text = ((TableRow)dgPage.SelectedItem).Cells[1].Text;
 
-				this.txtControlEditStatus.Text="0";
-				txtDefault.Text = ((TableRow)dgField.SelectedItem).Cells[9].Text;
-				txtField.Text = ((TableRow)dgField.SelectedItem).Cells[1].Text;
-				txtWordField.Text = ((TableRow)dgField.SelectedItem).Cells[2].Text;
-			
+				ibtCancel.Visible=true;
+				ibtSave.Visible=true;
+
+				ibtDelete.Visible=false;
+				ibtInsert.Visible=false;
+				ibtUpdate.Visible=false;
 			}
 			else
 			{
 				Response.Write("javascript:alert('操作错误！');return false;");
 			}
-
-			ibtControlSave.Visible=true;
-			ibtControlCancel.Visible=true;
-			
-			ibtControlInsert.Visible=false;
-			ibtControlUpdate.Visible=false;
-			ibtControlDelete.Visible=false;
 		}
 		/*删除页面*/
 		private void ibtDelete_Click(object sender, System.Web.UI.ImageClickEventArgs e)
@@ -675,12 +679,19 @@ namespace CALDETEC.Web.PrintTemplate
 					string AttachExt = "";
                     int AttachExtPoint = -1;
 
-                    if (FileName.IndexOf(".", 0) > 0)
+                    if (FileName.LastIndexOf(".") > 0)
                     {
-                        AttachExtPoint = FileName.IndexOf(".", 0);
+                        AttachExtPoint = FileName.LastIndexOf(".");
 
                         AttachExt += FileName.Substring(AttachExtPoint,FileName.Length-AttachExtPoint);
                     }
+
+					string sLowerExt = AttachExt.ToLower();
+					if (sLowerExt != ".doc" && sLowerExt != ".docx")
+					{
+						base.Response.Write("<script language= javascript>alert('操作错误！');</script>");
+						return;
+					}
 
 					FileName =sDat+AttachExt;
 				
@@ -696,7 +707,7 @@ namespace CALDETEC.Web.PrintTemplate
 					postedFile.SaveAs(AttachSaveName);
 					ConvertToHtml(AttachSaveName);
 
-                    ((UCOutPutHtml)this.UCOutPutHtml).SetSourceFile("WordDoc/" + fixedDocType.Text + ".html");
+                    ((UCOutPutHtml)this.UCOutPutHtml).SetSourceFile("WordDoc/" + nDocumentType.ToString() + ".html");
                     ((UCOutPutHtml)this.UCOutPutHtml).OutPutHtml();
 				}
 				catch(ArgumentException ex)
@@ -724,21 +735,29 @@ namespace CALDETEC.Web.PrintTemplate
             object miss = System.Reflection.Missing.Value;
 
             Word.ApplicationClass WordApp = new Word.ApplicationClass();
-            Word.Document WordDoc = WordApp.Documents.Open(
-                ref f, ref miss, ref t,ref miss,ref miss,
-                ref miss,ref miss,ref miss, ref miss, ref miss, ref miss, ref t,
-                ref miss, ref miss, ref miss);
+            Word.Document WordDoc = null;
+            try
+            {
+                WordDoc = WordApp.Documents.Open(
+                    ref f, ref miss, ref t,ref miss,ref miss,
+                    ref miss,ref miss,ref miss, ref miss, ref miss, ref miss, ref t,
+                    ref miss, ref miss, ref miss);
 
-            WordDoc.Activate();
+                WordDoc.Activate();
             
-            this.txtFilePath.Text = "WordDoc/"+fixedDocType.Text+".html";
-            string filenamehtml;
-            filenamehtml = Server.MapPath(this.txtFilePath.Text);
-            f = filenamehtml;
-            object typeHtml = Word.WdSaveFormat.wdFormatHTML;
-            WordDoc.SaveAs(ref f, ref typeHtml, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss);
-            WordDoc.Close(ref miss, ref miss, ref miss);
-            WordApp.Quit(ref miss, ref miss, ref miss);
+                this.txtFilePath.Text = "WordDoc/"+nDocumentType.ToString()+".html";
+                string filenamehtml;
+                filenamehtml = Server.MapPath(this.txtFilePath.Text);
+                f = filenamehtml;
+                object typeHtml = Word.WdSaveFormat.wdFormatHTML;
+                WordDoc.SaveAs(ref f, ref typeHtml, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss, ref miss);
+            }
+            finally
+            {
+                if (WordDoc != null)
+                    WordDoc.Close(ref miss, ref miss, ref miss);
+                WordApp.Quit(ref miss, ref miss, ref miss);
+            }
 
             WordDoc = null;
             WordApp = null;
