@@ -337,6 +337,7 @@ namespace CALDETEC.Web
 			//默认显示第一个客户
 			if(dgdH2C.Items.Count > 0)
 			{
+				dgdH2C.SelectedIndex = 0;
 				int nCustomerID = 0;
 
 				nCustomerID = int.Parse(dgdH2C.SelectedItem.Cells[0].Text);
