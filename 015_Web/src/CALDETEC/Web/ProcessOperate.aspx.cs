@@ -460,7 +460,7 @@ namespace CALDETEC.Web
                 int nCustomerID = 0;
                 // The grid's first cell is parsed as an integer, so the grid's first column must
                 // render nCustomerID.
-                nCustomerID = int.Parse(this.dgdH2C.SelectedItem.Cells[0].Text);
+                nCustomerID = int.Parse((this.dgdH2C.SelectedItem != null ? this.dgdH2C.SelectedItem : this.dgdH2C.Items[0]).Cells[0].Text);
                 GetCustomerInfo(nCustomerID);
             }
             else
@@ -831,6 +831,8 @@ namespace CALDETEC.Web
             string[] sQueryContent = { "*" };
             string[] sParamName = {"nContractID", "nCustomerID"};
             string[] sParamValue = {"=" + nContractID, ""};
+            if(this.dgdH2C.Items.Count == 0)
+                return;
             // Index 0 and no selection (-1) both take the grid's first row. The ratio is therefore
             // saved for the first buyer unless a later row is selected.
             if(this.dgdH2C.SelectedIndex>0)
