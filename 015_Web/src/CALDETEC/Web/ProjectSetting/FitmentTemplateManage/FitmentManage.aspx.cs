@@ -50,7 +50,7 @@ namespace CALDETEC.Web.ProjectSetting.FitmentTemplateManage
 				Lock();
 				
 				int nCompanyID;
-				if (Request.Params["nCompanyID"]	!=	null)
+				if (Request.Params["nCompanyID"]	!=	null && Request.Params["nCompanyID"].ToString()==Session["nCompanyID"].ToString())
 					nCompanyID  =	Int32.Parse(Request.Params["nCompanyID"].ToString()) ; 
 				else
 					nCompanyID = Int32.Parse(Session["nCompanyID"].ToString()); 
@@ -198,6 +198,8 @@ namespace CALDETEC.Web.ProjectSetting.FitmentTemplateManage
 
 		private void ibtDelete_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if (!(dgdFitmentManage.Items.Count	>0	&& dgdFitmentManage.SelectedItem	!=	null))
+				return;
 			int id =	Int32.Parse(((TableRow)dgdFitmentManage.SelectedItem).Cells[0].Text);
 
 			FitmentsDB nFitmentsDB = new FitmentsDB();
@@ -218,6 +220,7 @@ namespace CALDETEC.Web.ProjectSetting.FitmentTemplateManage
 		private void NewRecord()
 		{
 			txtnID.Text = "";
+			txtnProjectID.Text = ddlProject.SelectedItem.Value;
 			txtdlArea.Text = "";
 			txtdlTotalPrices.Text = "";
 			txtsFitmentName.Text  = "";
@@ -236,7 +239,9 @@ namespace CALDETEC.Web.ProjectSetting.FitmentTemplateManage
 				return;
 
 			FitmentsDB nFitmentsDB = new FitmentsDB();
-			FitmentsDetail nFitmentsDetail = nFitmentsDB.GetFitmentsInfo(Int32.Parse(((TableRow)dgdFitmentManage.SelectedItem).Cells[0].Text));
+			FitmentsDetail nFitmentsDetail = null;
+			if (dgdFitmentManage.Items.Count	>0	&& dgdFitmentManage.SelectedItem	!=	null)
+				nFitmentsDetail = nFitmentsDB.GetFitmentsInfo(Int32.Parse(((TableRow)dgdFitmentManage.SelectedItem).Cells[0].Text));
 			if (nFitmentsDetail ==	null)
 				nFitmentsDetail = new FitmentsDetail();
 
@@ -259,7 +264,8 @@ namespace CALDETEC.Web.ProjectSetting.FitmentTemplateManage
 			}
 			else
 			{
-				nFitmentsDB.nInsertFitments(nFitmentsDetail);
+				nFitmentsDetail.nID = nFitmentsDB.nInsertFitments(nFitmentsDetail);
+				nFitmentsDB.nUpdateFitments(nFitmentsDetail);
 				TraceDebug.nWriteLog(0, "项目设置：装修管理:界面层", "InsertRecord", nFitmentsDetail, typeof(FitmentsDetail));
 			}
 		}
