@@ -71,7 +71,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 		private void GetAndSetParameter()
 		{
 			int nCompanyID; 
-			if (Request.Params["nCompanyID"] != null ) nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
+			if (Request.Params["nCompanyID"] != null && Request.Params["nCompanyID"].ToString()==Session["nCompanyID"].ToString()) nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
 			else nCompanyID = int.Parse(Session["nCompanyID"].ToString());
 			this.txtCompanyID.Text = nCompanyID.ToString();
 		}
@@ -253,6 +253,8 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			    this.ddlRegion.Items.Add("没有小区");
 			    this.ddlRegion.Items[0].Value = "-1";
 			    this.ddlRegion.Enabled = false;
+			    this.dgdBuilding.DataSource = new DataTable();
+			    this.dgdBuilding.DataBind();
 			}
         }
 		/// <summary>
