@@ -246,6 +246,8 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 		{
 			this.ddlInputName.ClearSelection();
 			this.ddlInputName.Items[0].Selected=true;
+			if(this.ddlInputName.Enabled)
+				ddlInputName_SelectedIndexChanged(sender,e);
 			this.txtInputValue.Text="";
 		}
 		#endregion
@@ -358,6 +360,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 				this.ddlInputValue.DataTextField="sValueName";
 				this.ddlInputValue.DataSource=dt;
 				this.ddlInputValue.DataBind();
+				this.ddlInputValue.Enabled=true;
 			}
 			else
 			{
