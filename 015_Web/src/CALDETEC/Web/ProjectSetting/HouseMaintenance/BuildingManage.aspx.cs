@@ -43,7 +43,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			if (!Page.IsPostBack)
 			{
                 int nCompanyID;
-                if (Request.Params["nCompanyID"] != null)
+                if (Request.Params["nCompanyID"] != null && Request.Params["nCompanyID"].ToString()==nGetCompanyID().ToString())
                     nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
                 else
                     nCompanyID = nGetCompanyID();
@@ -206,6 +206,12 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 							((CALDETEC.Web.Include.UCButtonList)MyUCButtonList).ibtListRefresh();
 						}
 					}
+				}
+				else
+				{
+					dgdBuildingBind(nProjectID,0);
+					MyUC.NewRecord();
+					MyUC.LockUC();
 				}
 			}
 		}
