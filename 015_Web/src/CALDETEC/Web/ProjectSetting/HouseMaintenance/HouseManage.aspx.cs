@@ -81,7 +81,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			int nCompanyID;
-			if (Request.Params["nCompanyID"]!=null)
+			if (Request.Params["nCompanyID"]!=null && Request.Params["nCompanyID"].ToString()==Session["nCompanyID"].ToString())
 				nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
 			else
 				nCompanyID = int.Parse(Session["nCompanyID"].ToString());//公司ID
@@ -232,6 +232,20 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			}
 			else
 			{
+				ddlBuildings.Items.Clear();
+				ddlBuildings.Items.Add("没有大楼");
+				ddlBuildings.Items[0].Value = "-1";
+				ddlBuildings.Enabled = false;
+
+				ddlUnit.Items.Clear();
+				ddlUnit.Items.Add("没有单元");
+				ddlUnit.Items[0].Value		= "-1";
+				ddlUnit.Enabled		= false;
+
+				ddlFloor.Items.Clear();
+				ddlFloor.Items.Add("没有楼层");
+				ddlFloor.Items[0].Value		= "-1";
+				ddlFloor.Enabled		= false;
 				dgdHouseBind(0,-1,-1);
 				((UCButtonList)myUCButtonList).Visible			= false; 
 				myUC.Visible = false;
@@ -325,7 +339,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			if(nPages <= dgdHouse.CurrentPageIndex || dgdHouse.CurrentPageIndex < 0)
 				dgdHouse.CurrentPageIndex = 0;
 
-			if(dgdHouse.SelectedIndex == -1 || dgdHouse.SelectedIndex >= nHouseCount)
+			if(dgdHouse.SelectedIndex == -1 || dgdHouse.SelectedIndex >= nHouseCount - dgdHouse.CurrentPageIndex * nPageSize)
 				dgdHouse.SelectedIndex = 0;
 			
 			//数据绑定
