@@ -32,7 +32,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			if( !this.Page.IsPostBack )
 			{
 				int nCompanyID;
-				if (Request.Params["nCompanyID"] != null && Request.Params["nCompanyID"].Trim() != "")
+				if (Request.Params["nCompanyID"] != null && Request.Params["nCompanyID"].Trim() != "" && Request.Params["nCompanyID"].ToString()==Session["nCompanyID"].ToString())
 				{
 					nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
 				}
@@ -142,6 +142,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 		private void ddlProject_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			ddlRegionBind(int.Parse(ddlProject.SelectedItem.Value));
+			ddlBuildingBind(int.Parse(ddlRegion.SelectedItem.Value));
 		}
 		#endregion
 		
