@@ -74,7 +74,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			
 			//Put user code to initialize the page here
 			//传送过来的公司ID
-			if (Request.Params["nCompanyID"]!=null)
+			if (Request.Params["nCompanyID"]!=null && Request.Params["nCompanyID"].ToString()==Session["nCompanyID"].ToString())
 				nCompanyID =int.Parse(Request.Params["nCompanyID"].ToString());
 			else
 				nCompanyID =int.Parse(Session["nCompanyID"].ToString());
