@@ -221,9 +221,12 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
             btnUpLoad1.Visible = true;
             btnUpLoad2.Visible = true;
             ddlnPeriodID.Enabled = true;
-            // This runs last, after the list is enabled. It clears the items, so whatever period
-            // was selected before unlocking is not kept.
+            string sSelectedPeriod = ddlnPeriodID.SelectedValue;
+            // This runs last, after the list is enabled. It clears the items, so the period
+            // selected before unlocking is kept above and selected again if the new list has it.
             ListAllPeriodID(nProjectID);
+            if (ddlnPeriodID.Items.FindByValue(sSelectedPeriod) != null)
+                ddlnPeriodID.SelectedValue = sSelectedPeriod;
         }
 
         //*****
@@ -293,6 +296,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
             txtProjectName.Text = "";
             txtRegionID.Text = "";
             txtRegionName.Text = "";
+            ddlnPeriodID.ClearSelection();
             // "AddNew" is the only status value that makes SaveRecord insert. Any other value,
             // including an empty one, leads to an update.
             txtsStatus.Text = "AddNew";
