@@ -228,13 +228,13 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 							oParkingsInfo.nBuildingID=nBuildingID;
 							break;
 						case 2://区域
-							oParkingsInfo.nProjectID=nEntityID;
+							oParkingsInfo.nProjectID=nProjectID;
 							oParkingsInfo.nRegionID=nEntityID;
 							oParkingsInfo.nBuildingID=nBuildingID;
 							break;
 						case 3://楼宇
-							oParkingsInfo.nProjectID=nEntityID;
-							oParkingsInfo.nRegionID=nEntityID;
+							oParkingsInfo.nProjectID=nProjectID;
+							oParkingsInfo.nRegionID=nRegionID;
 							oParkingsInfo.nBuildingID=nEntityID;
 							break;
 					}
