@@ -553,7 +553,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 				}
 				catch (System.ArgumentException error)
 				{
-					String sErrMsg = "<script language= javascript>alert('"+error.StackTrace+"');</script>";
+					String sErrMsg = "<script language= javascript>alert('图片上传失败！');</script>";
 					Response.Write(sErrMsg);
 				}
 			}
