@@ -785,7 +785,7 @@ namespace CALDETEC.Web.ProjectSetting.PaymentTemplate
                 PaymentListTemplateDetail[] myResult = objPaymentListTemplateDB.GetPaymentListTemplateInfo(sTempOutFileds, sFiledNames, sTempConditions);
                 if (myResult != null && myResult.Length > 0)
                 {
-                    string sAlertMsg = "<script language= javascript>alert('业务" + this.ddlStartID.SelectedItem.Text + "和" + this.ddlSystemOperateID.SelectedItem.Text + "之间不能循环调用！');</script>";
+                    string sAlertMsg = "<script language= javascript>alert('业务" + sJsEncode(this.ddlStartID.SelectedItem.Text) + "和" + sJsEncode(this.ddlSystemOperateID.SelectedItem.Text) + "之间不能循环调用！');</script>";
                     Response.Write(sAlertMsg);
                 }
                 else
@@ -872,6 +872,19 @@ namespace CALDETEC.Web.ProjectSetting.PaymentTemplate
                     ((UCButtonList)myUCButtonList).ibtListUpdateAndDelete();
                 }
             }
+        }
+        private string sJsEncode(string s)
+        {
+            if (s == null) return "";
+            System.Text.StringBuilder sb = new System.Text.StringBuilder();
+            foreach (char c in s)
+            {
+                if (c < 32 || c == '\\' || c == '\'' || c == '"' || c == '<' || c == '>' || c == '&' || c == '\u2028' || c == '\u2029')
+                    sb.Append("\\u" + ((int)c).ToString("x4"));
+                else
+                    sb.Append(c);
+            }
+            return sb.ToString();
         }
         private void ddlSelected(DropDownList ddlObject, string ID)
         {
