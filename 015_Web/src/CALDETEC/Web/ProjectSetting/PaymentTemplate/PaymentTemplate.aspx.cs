@@ -67,7 +67,7 @@ namespace CALDETEC.Web.ProjectSetting.PaymentTemplate
                 
 
 
-            if (Request.Params["nCompanyID"] != null)
+            if (Request.Params["nCompanyID"] != null && Request.Params["nCompanyID"].ToString()==Session["nCompanyID"].ToString())
 				nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
 			else
 				nCompanyID = int.Parse(Session["nCompanyID"].ToString());
@@ -208,7 +208,7 @@ namespace CALDETEC.Web.ProjectSetting.PaymentTemplate
 				nPageNum=(nRowNum/PageSize)+1;//计算总页数
 			if(nPageNum<=dgdPaymentTemplate.CurrentPageIndex || dgdPaymentTemplate.CurrentPageIndex<0)
 				dgdPaymentTemplate.CurrentPageIndex=0;
-			if(dgdPaymentTemplate.SelectedIndex==-1 || dgdPaymentTemplate.SelectedIndex>=nRowNum)
+			if(dgdPaymentTemplate.SelectedIndex==-1 || dgdPaymentTemplate.SelectedIndex>=nRowNum-dgdPaymentTemplate.CurrentPageIndex*PageSize)
 				dgdPaymentTemplate.SelectedIndex=0;
 			
 			//数据表_绑定
