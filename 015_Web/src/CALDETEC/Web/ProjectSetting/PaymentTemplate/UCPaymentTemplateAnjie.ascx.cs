@@ -371,7 +371,7 @@ namespace CALDETEC.Web.ProjectSetting.PaymentTemplate
 
                 if (rbtFirstPeriodMoney.Checked)
                 {
-                    if (checkData.IfStrToInt(txtdlFirstPeriodMoney.Text))
+                    if (checkData.IfStrToDecimal(txtdlFirstPeriodMoney.Text))
                        paymentTemplateDetail.dlFirstPeriodMoney = decimal.Parse(txtdlFirstPeriodMoney.Text);
                     paymentTemplateDetail.nFirstPeriodType = 2;
                 }
