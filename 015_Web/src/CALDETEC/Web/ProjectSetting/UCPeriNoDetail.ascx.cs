@@ -243,6 +243,8 @@ namespace CALDETEC.Web.ProjectSetting
 				{   
 					ParentPage.RefrashDataGridBind(nProjectID);//刷新Datagrid
 					txtnID.Text = nInsertResult.ToString();//自动生成的期号
+					txtProjectID.Text = nProjectID.ToString();
+					txtProjectName.Text = sProjectName;
 					txtsStatus.Text = "Modify";
 					LockUC();
 				}
