@@ -81,10 +81,12 @@ namespace CALDETEC.Web.PublicPage
 				if ( d % 1000000 == 0 )
 				{
 					strCityCode = sCounty;
+					sCounty = "0";
 				}
 				else if ( d % 10000   == 0 )
 				{
 					strProvinceCode = sCounty;
+					sCounty = "0";
 				}
 				else if ( d % 100     == 0 )
 				{
@@ -95,6 +97,10 @@ namespace CALDETEC.Web.PublicPage
 					strRegionCode = sCounty;
 					strDropRegionValue = sCounty;
 				}
+			}
+			else
+			{
+				sCounty = "0";
 			}
 			XmlDocument xmlDoc = new XmlDocument();
 			// The file loads outside the try, so a missing or malformed file throws to the caller.
