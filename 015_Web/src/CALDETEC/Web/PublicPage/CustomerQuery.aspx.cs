@@ -398,7 +398,9 @@ namespace CALDETEC.Web.PublicPage
 			//添加判断,如果没有设置任何查询条件,则直接返回,认作是没有设置模板
 			if(TempList=="")
 			{
-				Response.Redirect(sEnterUrl+"?nProjectID="+iProjectID+"&nCompanyID="+iCompanyID);				
+				string sFirstSep = nUrlType==1 ? "&" : (nUrlType==2 ? "||" : "?");
+				string sNextSep = nUrlType==2 ? "||" : "&";
+				Response.Redirect(sEnterUrl+sFirstSep+"nProjectID="+iProjectID+sNextSep+"nCompanyID="+iCompanyID);				
 			}
 			else
 			{
@@ -1253,6 +1255,13 @@ namespace CALDETEC.Web.PublicPage
 					CarCountRow["sParameterCaption"] = "没有数据";	
 					CarCountTable.Rows.InsertAt(CarCountRow,0);
 				}
+				else
+				{
+					System.Data.DataRow CarCountRow = CarCountTable.NewRow();
+					CarCountRow["nID"] = "0";
+					CarCountRow["sParameterCaption"] = "";	
+					CarCountTable.Rows.InsertAt(CarCountRow,0);
+				}
 				ddlObject.DataTextField="sParameterCaption";
 				ddlObject.DataValueField="nID";
 				ddlObject.DataSource = CarCountTable;
@@ -1302,7 +1311,6 @@ namespace CALDETEC.Web.PublicPage
 		private void DisplayTraceInfo()
 		{		
 			this.ListRunTimeParame(this.ddlEventTypeID,"EventTypeID");
-			this.ddlEventTypeID.Items.Insert(0,new ListItem("","0"));
 			
 			
 			this.ddlSelected(ddlEventTypeID,this.GetEndObject("vw_CustomerEvents_ForQuery","EventTypeID"));
