@@ -136,9 +136,16 @@ namespace CALDETEC.Web.PublicPage
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			DataRefresh();
-			GetPhurchaseChoice();
-			ListAllPhaseID(8);
+			if(!IsPostBack)
+			{
+				DataRefresh();
+				GetPhurchaseChoice();
+				ListAllPhaseID(8);
+			}
+			else
+			{
+				FamilyStructureInit();
+			}
 		}
 
 
@@ -442,9 +449,9 @@ namespace CALDETEC.Web.PublicPage
 			if (detailCustomers==null)
 				detailCustomers=new CustomersDetail();
 			
-			// The family structure rows are added to the table here, during Load, on every
-			// request. Table rows do not survive through view state, so they must be rebuilt each
-			// time.
+			// The family structure rows are added to the table here, during Load, on the first
+			// request, and Page_Load rebuilds them on postbacks. Table rows do not survive through
+			// view state, so they must be rebuilt each time.
 			FamilyStructureInit();
 			if(detailCustomers!=null)
 			{
