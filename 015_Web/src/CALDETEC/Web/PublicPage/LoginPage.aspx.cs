@@ -74,14 +74,6 @@ namespace CALDETEC.Web.PublicPage
 		private void InitializeComponent()
 		{    
 			this.LoginButton.Click += new System.Web.UI.ImageClickEventHandler(this.LoginButton_Click);
-			this.LinkButton2.Click +=new EventHandler(LinkButton2_Click);
-			this.LinkButton3.Click +=new EventHandler(LinkButton3_Click);
-			this.LinkButton4.Click +=new EventHandler(LinkButton4_Click);
-			this.LinkButton5.Click +=new EventHandler(LinkButton5_Click);
-			this.LinkButton6.Click +=new EventHandler(LinkButton6_Click);
-			this.LinkButton7.Click +=new EventHandler(LinkButton7_Click);
-			this.LinkButton8.Click +=new EventHandler(LinkButton8_Click);
-			this.LinkButton9.Click +=new EventHandler(LinkButton9_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
