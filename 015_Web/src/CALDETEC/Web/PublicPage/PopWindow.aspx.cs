@@ -32,11 +32,25 @@ namespace CALDETEC.Web.PublicPage
 					else
 						sRegisterQueryString = sRegisterQueryString + "&" + Request.QueryString.GetKey(i).ToString() + "=" + Request.QueryString[i].ToString();
 				}  
-				if(Request.Params["src"]!= null) 
+				if(Request.Params["src"]!= null && IsLocalUrl(Request.Params["src"].ToString())) 
 					frmMain.Attributes["src"] = Request.Params["src"].ToString()+ "?"+ sRegisterQueryString;
 			}
 		}
 		#endregion
+
+		private static bool IsLocalUrl(string url)
+		{
+			if (url == null || url.Length == 0) return false;
+			foreach (char c in url)
+			{
+				if (c < ' ') return false;
+			}
+			string s = url.TrimStart(' ');
+			if (s.Length >= 2 && (s[0] == '/' || s[0] == '\\') && (s[1] == '/' || s[1] == '\\')) return false;
+			int end = s.IndexOfAny(new char[] { '/', '\\', '?', '#' });
+			string head = end < 0 ? s : s.Substring(0, end);
+			return head.IndexOf(':') < 0;
+		}
 
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)
