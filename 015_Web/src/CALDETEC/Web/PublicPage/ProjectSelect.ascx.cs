@@ -112,7 +112,7 @@ namespace CALDETEC.Web.PublicPage
             int m_nCompanyID = 0;
             if (!IsPostBack)
 			{
-				if (Request.Params["nCompanyID"] != null)
+				if (Request.Params["nCompanyID"] != null && CanChooseCompany())
 					m_nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
 				else
 					m_nCompanyID = int.Parse(Session["nCompanyID"].ToString());
@@ -253,6 +253,31 @@ namespace CALDETEC.Web.PublicPage
 					break;
 			}
 
+		}
+
+		//当前角色是否可以选择其他公司
+		private bool CanChooseCompany()
+		{
+			int nSystemRole = 0;
+			try
+			{
+				nSystemRole = int.Parse(Session["nSystemRole"].ToString());
+			}
+			catch
+			{
+			}
+			switch (nSystemRole)
+			{
+				case 0:
+				case 1:
+				case 2:
+				case 3:
+				case 4:
+				case 11:
+					return false;
+				default:
+					return true;
+			}
 		}
 
 		/// <summary>
