@@ -561,9 +561,9 @@ namespace CALDETEC.Web
         /// <returns>decimal类型数字</returns>
         private decimal GetDecimalValue(string sValue)
         {
-            // An input that cannot be parsed and holds no '>' after position 0 counts as 1, not 0,
-            // so it adds one to any sum.
-            decimal dResult = 1;
+            // An input that cannot be parsed and holds no '>' after position 0 counts as 0,
+            // so it adds nothing to any sum.
+            decimal dResult = 0;
             try
             {
                 dResult = decimal.Parse(sValue);
@@ -571,7 +571,7 @@ namespace CALDETEC.Web
             catch
             {
                 // The test is > 0, so a string whose only '>' is the first character is treated as
-                // plain text and yields 1.
+                // plain text and yields 0.
                 if (sValue.IndexOf(">") > 0)
                 {
                     try
@@ -586,7 +586,7 @@ namespace CALDETEC.Web
                         {
                             // Markup-wrapped numbers are read from the text between the first '>'
                             // and the last '<'. For example, "<b>3.5</b>" gives 3.5. If that text
-                            // does not parse either, the result stays 1.
+                            // does not parse either, the result stays 0.
                             sValue = sValue.Substring(startIndex + 1, overIndex - startIndex - 1);
                             dResult = decimal.Parse(sValue);
                         }
@@ -595,7 +595,7 @@ namespace CALDETEC.Web
                     { }
                 }
                 else
-                    dResult = 1;
+                    dResult = 0;
             }
 
             return dResult;
