@@ -127,6 +127,7 @@ namespace CALDETEC.Web
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtXMLPath.Text = "../" + nGetUserID().ToString() + ".xml";
 			if(!IsPostBack)
 			{
 				ibtDelExpense.Visible = false;
@@ -404,11 +405,11 @@ namespace CALDETEC.Web
             else
             {
                 DataTable dt = new DataTable();
-                dt.Columns.Add(new DataColumn("nID",typeof(int)));
-                dt.Columns.Add(new DataColumn("sParameterValue",typeof(string)));
+                dt.Columns.Add(new DataColumn("nProjectID",typeof(int)));
+                dt.Columns.Add(new DataColumn("sProjectName",typeof(string)));
                 DataRow dr = dt.NewRow();
-                dr["nID"]="0";
-                dr["sParameterValue"]="没有数据";
+                dr["nProjectID"]="0";
+                dr["sProjectName"]="没有数据";
                 dt.Rows.InsertAt(dr,0);
                 ddlRegisteredAddress.DataSource = dt;
                 ddlRegisteredAddress.DataBind();
@@ -1413,7 +1414,10 @@ namespace CALDETEC.Web
             int nHouseRentEventID = int.Parse ( txtHouseRentEventID.Text );
             int nRet = mng.nAdjustRentExpense(nHouseID,nCustomerID,strCustomerName,nContractID , ds.Tables["HouseRentExpense"],rOperatorDetail);
             if ( nRet < 0 )
+            {
                 Response.Write("<script language = 'javascript'>alert('调租失败');</script>");
+                return;
+            }
 
 
             Response.Redirect("../Include/WaitAndRedirect.aspx?ReturnUrl=../HouseRent/HouseRentExplorer.aspx?nHouseID=" + txtHouseID.Text );
