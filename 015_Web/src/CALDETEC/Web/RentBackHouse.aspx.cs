@@ -152,6 +152,7 @@ namespace CALDETEC.Web
 		//***************************************************************
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			txtXMLPath.Text = "../" + nGetUserID().ToString() + ".xml";
 			if (!IsPostBack)
 			{
 				// 初始化
@@ -479,12 +480,12 @@ namespace CALDETEC.Web
 			else
 			{
 				System.Data.DataTable dbArrProject = new System.Data.DataTable();
-				dbArrProject.Columns.Add(new DataColumn("nID",typeof(int)));;
-				dbArrProject.Columns.Add(new DataColumn("sParameterValue",typeof(string)));
+				dbArrProject.Columns.Add(new DataColumn("nProjectID",typeof(int)));;
+				dbArrProject.Columns.Add(new DataColumn("sProjectName",typeof(string)));
 				
 				DataRow row = dbArrProject.NewRow();
-				row["nID"]="0";
-				row["sParameterValue"]="没有数据";
+				row["nProjectID"]="0";
+				row["sProjectName"]="没有数据";
 				dbArrProject.Rows.InsertAt(row,0);
 
 				this.ddlRegisteredAddress.DataSource = dbArrProject;			
@@ -1194,7 +1195,10 @@ namespace CALDETEC.Web
 			int nRet = rentProcessMng.nRentBackHouse(arrHouseID,arrCustomerID,sCustomerName,nContractID,rOperatorDetail);
 
 			if (nRet<0)
+			{
 				Response.Write("<script language = 'javascript'>alert('退租失败');</script>");
+				return;
+			}
 
 			Response.Redirect("../Include/WaitAndRedirect.aspx?ReturnUrl=../HouseRent/HouseRentExplorer.aspx?nHouseID=" + this.txtHouseID.Text);
 		}
