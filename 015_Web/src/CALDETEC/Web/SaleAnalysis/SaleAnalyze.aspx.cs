@@ -379,6 +379,13 @@ namespace CALDETEC.Web.SaleAnalysis
 				{
 					strArray[i]=e.Item.Cells[i].Text;
 				}
+				if(!check.IfStrToInt(strArray[3]))
+				{
+					string strResult;
+					strResult="<script language= javascript>alert('请输入正确数据！');</script>"; 
+					Response.Write(strResult);
+					return;
+				}
 				SaleForecastDetail.nYearMonth = int.Parse(strArray[0]);
 				SaleForecastDetail.nSaleCount = int.Parse(strArray[3]);
 				SaleForecastDetail.dlSaleArea = ((System.Math.Round(decimal.Parse(strArray[4]),2)));
