@@ -488,7 +488,7 @@ namespace CALDETEC.Web.SaleTeam
 			TraceDebug.nWriteLog(0,"团队:客户调度:界面层","GetCustOperatorOther",nGetProjectID().ToString());
 			TraceDebug.nWriteLog(0,"团队:客户调度:界面层","GetCustOperatorOther",nGetUserID().ToString());
 			TraceDebug.nWriteLog(0,"团队:客户调度:界面层","GetCustOperatorOther",nGetRoleID().ToString());
-			UserAdditionalDetail[] aDetail	= oDB.rGetUserAdditionalInfo(nGetProjectID(),nGetUserID(),nGetRoleID());
+			UserAdditionalDetail[] aDetail	= oDB.rGetUserAdditionalInfo(int.Parse(sProjectID),nGetUserID(),nGetRoleID());
 
 			TraceDebug.nWriteLog(0,"团队:客户调度:界面层","GetCustOperatorOther",aDetail,typeof(UserAdditionalDetail));
 			if(aDetail!=null && aDetail.Length>0 )
@@ -713,18 +713,18 @@ namespace CALDETEC.Web.SaleTeam
 			string sHoldStatusID="";
 
 			// These are two parallel comma lists where position i pairs an operator with a status,
-			// for example "12,15" with "1,2". Only the rows bound to the assigned grid are read.
-			for(i=0;i<this.dgdC2O.Items.Count;i++)
+			// for example "12,15" with "1,2". Every row of the assigned table is read.
+			for(i=0;i<C2O.Rows.Count;i++)
 			{
 				if(sOperatorID=="")
-					sOperatorID+=((TableRow)dgdC2O.Items[i]).Cells[0].Text;
+					sOperatorID+=C2O.Rows[i]["nOperatorID"].ToString();
 				else
-					sOperatorID=sOperatorID+","+((TableRow)dgdC2O.Items[i]).Cells[0].Text;
+					sOperatorID=sOperatorID+","+C2O.Rows[i]["nOperatorID"].ToString();
 
 				if(sHoldStatusID =="")
-					sHoldStatusID+=((TableRow)dgdC2O.Items[i]).Cells[1].Text;
+					sHoldStatusID+=C2O.Rows[i]["nHoldStatusID"].ToString();
 				else
-					sHoldStatusID=sHoldStatusID+","+((TableRow)dgdC2O.Items[i]).Cells[1].Text;
+					sHoldStatusID=sHoldStatusID+","+C2O.Rows[i]["nHoldStatusID"].ToString();
 			}
 			
 			TraceDebug.nWriteLog(0,"团队:客户调度:界面层","ibtSave_Click",this.txtnCurProject.Text);
@@ -745,7 +745,7 @@ namespace CALDETEC.Web.SaleTeam
 			{
 				this.lstCust.Items.Clear();
 				this.dgdCustBind(txtnCurProject.Text,this.txtsName.Text,this.txtSpell.Text,this.txtsTelephone.Text,this.txtsIDCard.Text,this.txtOperatorName.Text);
-				if(new CheckData().IfStrToInt(((TableRow)dgdCust.SelectedItem).Cells[0].Text)==true)
+				if(dgdCust.Items.Count>dgdCust.SelectedIndex && dgdCust.SelectedItem!=null && new CheckData().IfStrToInt(((TableRow)dgdCust.SelectedItem).Cells[0].Text)==true)
 					GetCustOperator(((TableRow)dgdCust.SelectedItem).Cells[0].Text);
 
 			}
