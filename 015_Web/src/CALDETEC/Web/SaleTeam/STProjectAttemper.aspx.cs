@@ -341,17 +341,16 @@ namespace CALDETEC.Web.SaleTeam
 			int [] pnCustID = new int [1];
 			OperatorDetail pobjOperatorDetail = GetOperatorDetail ();
 			ActionMng pobjActionMng = new ActionMng () ;
-			for(int i =0; i < dgdCust.Items.Count ; i++ ) 
+			for(int i = this.lstCust.Items.Count - 1; i >= 0 ; i-- ) 
 			{
-				if(((CheckBox)dgdCust.Items[i].Cells[1].FindControl ("chkData2")).Checked)
 				{
-					pnCustID [0] = int.Parse (dgdCust.Items[i].Cells[0].Text) ;
-					TraceDebug.nWriteLog (0 ,"团队:客户分配:界面层" ,"ibtSave_Click" ,dgdCust.Items[i].Cells[0].Text) ;
+					pnCustID [0] = int.Parse (this.lstCust.Items[i].Value) ;
+					TraceDebug.nWriteLog (0 ,"团队:客户分配:界面层" ,"ibtSave_Click" ,this.lstCust.Items[i].Value) ;
 					nRetNumber = pobjActionMng.nUpdateO2C (nProjectID ,pnCustID ,sOperatorID,sOperatorRole,pobjOperatorDetail ,int.Parse(nGetUserID ().ToString())) ;
 					TraceDebug.nWriteLog (0 ,"团队:客户分配:界面层" ,"ibtSave_Click" ,"Return:" + nRetNumber.ToString()) ;
 					if(nRetNumber == 0) 
 					{
-						((CheckBox)dgdCust.Items[i].Cells[1].FindControl ("chkData2")).Checked = false;
+						this.lstCust.Items.RemoveAt(i);
 					}
 					else 
 					{
@@ -368,6 +367,7 @@ namespace CALDETEC.Web.SaleTeam
 					dgdCustBind (this.ddlProject.SelectedItem.Value ,this.txtName.Text ,this.txtTel.Text,this.txtOperator.Text,"");
 				else dgdCustBind (this.ddlProject.SelectedItem.Value ,this.txtName.Text ,this.txtTel.Text,this.txtOperator.Text,this.ddlPhase.SelectedItem.Text);
 			}
+			CheckSelCust ();
 			ibtSave.Visible =false;
 			ibtCancel.Visible =false;
 			ibtUpdate.Visible =true;
