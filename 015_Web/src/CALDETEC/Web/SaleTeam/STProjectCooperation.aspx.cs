@@ -354,13 +354,12 @@ namespace CALDETEC.Web.SaleTeam
 
 
             string sCustIDStr = "";
-            for (int nIndex = 0; nIndex < dgdCust.Items.Count; nIndex++)
+            for (int nIndex = 0; nIndex < lstCust.Items.Count; nIndex++)
             {
-                if (((CheckBox)dgdCust.Items[nIndex].Cells[1].FindControl("chkData2")).Checked)
                     if (sCustIDStr == "")
-                        sCustIDStr += dgdCust.Items[nIndex].Cells[0].Text;
+                        sCustIDStr += lstCust.Items[nIndex].Value;
                     else
-                        sCustIDStr = sCustIDStr + "," + dgdCust.Items[nIndex].Cells[0].Text;
+                        sCustIDStr = sCustIDStr + "," + lstCust.Items[nIndex].Value;
             }
 
             if (sCustIDStr == "")
