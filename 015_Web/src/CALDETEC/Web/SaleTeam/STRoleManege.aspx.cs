@@ -39,10 +39,10 @@ namespace CALDETEC.Web.SaleTeam
 		{
 			// 在此处放置用户代码以初始化页面
        
-			if (Request.Params["nUserID"] != null)
-				nUserID = int.Parse(Request.Params["nUserID"].ToString());
-			else if (Session["nUserID"]!=null)
+			if (Session["nUserID"]!=null)
 				nUserID =int.Parse(Session["nUserID"].ToString());
+			else if (Request.Params["nUserID"] != null)
+				nUserID = int.Parse(Request.Params["nUserID"].ToString());
 
 			CALDETEC.DataAccess.UsersDB UserDB=new CALDETEC.DataAccess.UsersDB();
 
@@ -163,10 +163,10 @@ namespace CALDETEC.Web.SaleTeam
 				EventLog.nCompanyID =int.Parse(Session["nCompanyID"].ToString());
 			EventLog.nProjectID = nProjectID;
 
-			if (Request.Params["nUserID"] != null)
-				nUserID = int.Parse(Request.Params["nUserID"].ToString());
-			else if (Session["nUserID"]!=null)
+			if (Session["nUserID"]!=null)
 				nUserID =int.Parse(Session["nUserID"].ToString());
+			else if (Request.Params["nUserID"] != null)
+				nUserID = int.Parse(Request.Params["nUserID"].ToString());
 			EventLog.nUserID = nUserID;
 			EventLog.sDescription = "STRoleManage::ibtSave_Click";
 
