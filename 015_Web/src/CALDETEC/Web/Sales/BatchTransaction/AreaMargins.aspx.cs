@@ -160,7 +160,7 @@ namespace CALDETEC.Web.Sales.BatchTransaction
                     this.ibtAdd.Attributes["OnClick"] = "javascript:return confirm('确认做批量操作？')";
 
                 int nCompanyID = 0;
-                if (Request.Params["nCompanyID"] != null)
+                if (Session["nCompanyID"] == null && Request.Params["nCompanyID"] != null)
                     nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
                 else
                     nCompanyID = int.Parse(Session["nCompanyID"].ToString());                
@@ -601,12 +601,12 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 
                 ContractsDetail myContractsDetail = new CALDETEC.DataAccess.ContractsDB().GetContractsInfo(nContractID);
 
-                decimal dlMarginUnitPrice = decimal.Parse(this.txtMarginUnitPrice.Text);
-                decimal dlMarginArea = (decimal.Parse(this.txtActualArea.Text)) - (decimal.Parse(this.lblSaleArea.Text));
+                decimal dlMarginUnitPrice = decimal.Parse(myContractsDetail.dlUnitPrice.ToString("n2"));
+                decimal dlMarginArea = (decimal.Parse(this.txtActualArea.Text)) - (decimal.Parse(myContractsDetail.dlBargainArea.ToString("n2")));
                 decimal dlMarginMoney = dlMarginArea * dlMarginUnitPrice;
                 this.txtMarginArea.Text = dlMarginArea.ToString("n2");
                 this.txtMarginMoney.Text = dlMarginMoney.ToString("n2");
-                this.txtMarginRatio.Text = ((dlMarginArea / decimal.Parse(this.lblSaleArea.Text)) * 100).ToString("n2");
+                this.txtMarginRatio.Text = ((dlMarginArea / decimal.Parse(myContractsDetail.dlBargainArea.ToString("n2"))) * 100).ToString("n2");
 
                 AreaMarginsDetail myAreaMarginsDetail = new AreaMarginsDetail();
                 myAreaMarginsDetail.dlMarginAmount = decimal.Parse(dlMarginMoney.ToString("n2"));
