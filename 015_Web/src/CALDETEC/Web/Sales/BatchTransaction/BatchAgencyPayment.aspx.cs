@@ -90,7 +90,7 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 			{
 				int nCmpID = 0;
 				//解决无法外网无法打开的问题。在最初就应该取得D.
-				if (Request.Params["nCompanyID"]!=null)
+				if (Session["nCompanyID"]==null && Request.Params["nCompanyID"]!=null)
 					nCmpID = int.Parse(Request.Params["nCompanyID"].ToString());
 				else
 					nCmpID = int.Parse( Session["nCompanyID"].ToString());
@@ -495,6 +495,7 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 				catch(Exception Err)
 				{
 					CALDETEC.Common.Debug.TraceDebug.nWriteLog(4,"BatchAgencyPaymentSave","批量代收费转出（修改收款表中的是否导出OutputStatus）",Err.Message.ToString());
+					throw;
 				}
 
 				if ( myError!=0 )
