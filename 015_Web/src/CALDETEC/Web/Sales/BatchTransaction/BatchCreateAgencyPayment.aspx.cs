@@ -85,7 +85,7 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 			if (!Page.IsPostBack)
 			{
 				int nLoginCompanyID=0;
-				if (Request.Params["nCompanyID"]!=null)
+				if (Session["nCompanyID"]==null && Request.Params["nCompanyID"]!=null)
 				{
 					nLoginCompanyID=int.Parse(Request.Params["nCompanyID"].ToString());
 				}
@@ -249,7 +249,7 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 				nPaymentType = int.Parse(ddlPaymentTypeItem.SelectedItem.Value);
 			}
 			catch{}
-			DataTable dtHouse = new ProcessDB().GetCreateAgencyPaymentHouseInfo	(Product,nFinishFlag,nHouseTypeID,CustomerName,SaleArea,int.Parse(ddlPaymentTypeItem.SelectedItem.Value));
+			DataTable dtHouse = new ProcessDB().GetCreateAgencyPaymentHouseInfo	(Product,nFinishFlag,nHouseTypeID,CustomerName,SaleArea,nPaymentType);
 			dgdHouse.DataSource = dtHouse;
 
 			dtHouse.Columns.Add(new DataColumn("sFinishFlag",typeof(string)));
@@ -260,7 +260,8 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 					row["sFinishFlag"] = "未生成";
 				else
 					row["sFinishFlag"] = "已生成";
-				row["PaymentTypeName"] = ddlPaymentTypeItem.SelectedItem.Text;
+				if (ddlPaymentTypeItem.SelectedItem != null)
+					row["PaymentTypeName"] = ddlPaymentTypeItem.SelectedItem.Text;
 			}
 			dgdHouse.DataBind();
 			if( dgdHouse.SelectedIndex == -1 || dgdHouse.SelectedIndex >= dgdHouse.Items.Count)
