@@ -130,7 +130,7 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 				txtFinishTimeLimit.Text = System.DateTime.Today.ToShortDateString();
 				txtFinishTime.Text		= System.DateTime.Today.ToShortDateString();
 				int nCompanyID;
-				if (Request.Params["nCompanyID"] != null)
+				if (Session["nCompanyID"] == null && Request.Params["nCompanyID"] != null)
 					nCompanyID	= int.Parse(Request.Params["nCompanyID"].ToString());
 				else
 					nCompanyID	= nGetCompanyID();
@@ -140,9 +140,9 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 					ListAllRegion(int.Parse(ddlProject.SelectedItem.Value));
 					ListAllPeriod(int.Parse(ddlProject.SelectedItem.Value));
 				}
-				if (int.Parse(ddlRegion.SelectedItem.Value)>-1)
+				if (ddlRegion.Items.Count>0 && int.Parse(ddlRegion.SelectedItem.Value)>-1)
 					ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
-				else if ( int.Parse(ddlPeriod.SelectedItem.Value)>-1)
+				else if ( ddlPeriod.Items.Count>0 && int.Parse(ddlPeriod.SelectedItem.Value)>-1)
 					ListAllBuildings(2,int.Parse(ddlPeriod.SelectedItem.Value));
 
 				if ( ddlBuilding.Items.Count>0 && new CheckData().IfStrToInt(ddlBuilding.SelectedItem.Value))
