@@ -74,7 +74,7 @@ namespace CALDETEC.Web.Sales.BatchTransaction {
 
 				//获得公司ID
 				int iCompanyID;
-				if (Request.Params["nCompanyID"] != null) iCompanyID = int.Parse(Request.Params["nCompanyID"].ToString()); else iCompanyID=nGetCompanyID(); 
+				if (Session["nCompanyID"] == null && Request.Params["nCompanyID"] != null) iCompanyID = int.Parse(Request.Params["nCompanyID"].ToString()); else iCompanyID=nGetCompanyID(); 
 
 				//按公司ID检索所有项目信息
 				ListAllProject(iCompanyID);
@@ -85,8 +85,8 @@ namespace CALDETEC.Web.Sales.BatchTransaction {
 				}
 
 				//选择区域或分期信息
-				if (int.Parse(ddlRegion.SelectedItem.Value)>-1) ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
-				else if (int.Parse(ddlPeriod.SelectedItem.Value)>-1) ListAllBuildings(2,int.Parse(ddlPeriod.SelectedItem.Value));
+				if (ddlRegion.Items.Count>0 && int.Parse(ddlRegion.SelectedItem.Value)>-1) ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
+				else if (ddlPeriod.Items.Count>0 && int.Parse(ddlPeriod.SelectedItem.Value)>-1) ListAllBuildings(2,int.Parse(ddlPeriod.SelectedItem.Value));
 
 				//选择楼栋信息
 				if (ddlBuilding.Items.Count>0 && new CheckData().IfStrToInt(ddlBuilding.SelectedItem.Value)) dgdListBind();
