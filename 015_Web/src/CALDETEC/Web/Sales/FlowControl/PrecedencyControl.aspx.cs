@@ -184,7 +184,13 @@ namespace CALDETEC.Web.Sales.FlowControl
 				bDirectHouse=0;
 			// The sale status is read fresh from the database rather than from the label.
 			// int.Parse throws if txtHouseID is not numeric.
-			int nStatusID=new HousesDB().GetHousesInfo(int.Parse(txtHouseID.Text)).nSaleStatusID;
+			HousesDetail hDetail=new HousesDB().GetHousesInfo(int.Parse(txtHouseID.Text));
+			if(hDetail==null)
+			{
+				Response.Write("<script language= javascript>alert('请选择房间！');</script>");
+				return;
+			}
+			int nStatusID=hDetail.nSaleStatusID;
 
 			// A new priority right may be opened only when the unit is in status 20 or 1. Any
 			// other status shows the already-subscribed alert.
