@@ -232,6 +232,7 @@ namespace CALDETEC.Web.Sales.FlowControl
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.dgdPrecedency.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgdPrecedency_PageIndexChanged);
 			this.dgdPrecedency.SelectedIndexChanged += new System.EventHandler(this.dgdPrecedency_SelectedIndexChanged);
 			this.ibtPayment.Click += new System.Web.UI.ImageClickEventHandler(this.ibtPayment_Click);
 			this.ibtChange.Click += new System.Web.UI.ImageClickEventHandler(this.ibtChange_Click);
