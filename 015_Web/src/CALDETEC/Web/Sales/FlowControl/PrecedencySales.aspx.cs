@@ -146,6 +146,7 @@ namespace CALDETEC.Web.Sales.FlowControl
         protected System.Web.UI.WebControls.TextBox txtRegisterAddress;
         protected System.Web.UI.WebControls.RequiredFieldValidator rfvFirstTelephone;
         protected System.Web.UI.WebControls.ImageButton ibtExpire;
+        private bool bContractSaved = false;
 
         private void Page_Load(object sender, System.EventArgs e)
         {
@@ -210,7 +211,8 @@ namespace CALDETEC.Web.Sales.FlowControl
              
                     Setup(1);
                     DisplaySelectCustomerName(0);
-                    DisplayPaymentTypeData(int.Parse(ddlPaymentMethod.SelectedItem.Value));
+                    if (ddlPaymentMethod.Items.Count > 0)
+                        DisplayPaymentTypeData(int.Parse(ddlPaymentMethod.SelectedItem.Value));
                 }
             }
 
@@ -586,7 +588,7 @@ namespace CALDETEC.Web.Sales.FlowControl
 
                 if (pageCount <= dgdCustomer.CurrentPageIndex || dgdCustomer.CurrentPageIndex < 0)
                     dgdCustomer.CurrentPageIndex = 0;
-                if (dgdCustomer.SelectedIndex == -1 || dgdCustomer.SelectedIndex >= rowCount)
+                if (dgdCustomer.SelectedIndex == -1 || dgdCustomer.SelectedIndex >= rowCount - dgdCustomer.CurrentPageIndex * pageSize)
                     dgdCustomer.SelectedIndex = 0;
             }
             else
@@ -774,6 +776,7 @@ namespace CALDETEC.Web.Sales.FlowControl
                 else
                 {
                     rPrecedencyContractsDetail.nPrecedencyContractID = nPrecedencyID;
+                    bContractSaved = true;
 
                     CALDETEC.Common.Data.PrecedencyCustomerLikeExDetail rPrecedencyCustomerLikeExDetail = new
                         PrecedencyCustomerLikeExDetail();
@@ -886,6 +889,8 @@ namespace CALDETEC.Web.Sales.FlowControl
             if (txtIsNew.Text == "1")
             {
                 SavePrecedencyContract();
+                if (!bContractSaved)
+                    return;
                 if (int.Parse(txtHouseID.Text) > 0)
                 {
                     string strUrl = "../../include/WaitAndRedirect.aspx?ReturnUrl=../Sales/FlowControl/PrecedencyMain.aspx?nHouseID="
