@@ -254,9 +254,9 @@ namespace CALDETEC.Web.Sales.FlowControl
             this.doc.Load(this.GetXmlFilePath());
             XmlNode node = null;
             node = ((XmlNode) this.doc).SelectSingleNode("Subscribe/ParkingInfo");
-            if (node != null)
+            if ((node != null) && (this.FindParkingIDNode(this.txtParkingID.Text) == null))
             {
-                // Appends without checking for an existing entry with the same ID. If ParkingInfo
+                // Appends only when no entry with the same ID exists. If ParkingInfo
                 // is absent, nothing is written.
                 XmlElement newChild = this.doc.CreateElement("ParkingContracts");
                 node.AppendChild(newChild);
