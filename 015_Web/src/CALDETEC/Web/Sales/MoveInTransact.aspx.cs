@@ -185,7 +185,7 @@ namespace CALDETEC.Web.Sales
 
 		/// <summary>
 		/// Order: save garage code, complete the step, set the status, rebuild the fee list,
-		/// unlock, redirect. An exception before the fee list skips the unlock.
+		/// unlock, redirect. The unlock still runs if an earlier step throws.
 		/// </summary>
 		private void imgBtnFinish_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
@@ -195,6 +195,8 @@ namespace CALDETEC.Web.Sales
 			objOper.nOperatorID = Int32.Parse(Session["nUserID"].ToString());
 			objOper.nProjectID = Int32.Parse(Session["nProjectID"].ToString());
 
+            try
+            {
             //更改门卡登记编号
             HousesDetail objHouse = new HousesDetail();
             HousesDB objHouseDB = new HousesDB();
@@ -245,6 +247,9 @@ namespace CALDETEC.Web.Sales
             }
 
 
+            }
+            finally
+            {
             //解锁物业
             nUserID =Int32.Parse(Session["nUserID"].ToString());
             ProductLockDetail lockProduct = new ProductLockDetail();
@@ -254,6 +259,7 @@ namespace CALDETEC.Web.Sales
             lockProduct.nProductType=1;//--产品类型:1--为住宅;
             lockProduct.sLockReason="办理入住"; //加锁原因;
             int iUnLock = new ProcessMng().nUnLockProduct(lockProduct);
+            }
 
 			
 			this.Response.Redirect("../include/waitandredirect.aspx?ReturnUrl=waitandredirect.aspx?ReturnUrl=../Sales/Velvaria.aspx?nHouseID="+ txtHouseID.Text + "");
@@ -290,6 +296,8 @@ namespace CALDETEC.Web.Sales
 			objOper.nOperatorID = Int32.Parse(Session["nUserID"].ToString());
 			objOper.nProjectID = Int32.Parse(Session["nProjectID"].ToString());
 
+			try
+			{
 			//更改门卡登记编号
 			HousesDetail objHouse = new HousesDetail();
 			HousesDB objHouseDB = new HousesDB();
@@ -327,6 +335,9 @@ namespace CALDETEC.Web.Sales
 				CALDETEC.Common.Debug.TraceDebug.nWriteLog(1,"更改代收费清单:界面层","BtnAdd_Click",error.Message);                  
 			}
 
+			}
+			finally
+			{
 			//解锁物业
             nUserID =Int32.Parse(Session["nUserID"].ToString());
 			ProductLockDetail lockProduct = new ProductLockDetail();
@@ -336,6 +347,7 @@ namespace CALDETEC.Web.Sales
 			lockProduct.nProductType=1;//--产品类型:1--为住宅;
 			lockProduct.sLockReason="办理入住"; //加锁原因;
 			int iUnLock = new ProcessMng().nUnLockProduct(lockProduct);
+			}
 
 			this.Response.Redirect("../include/waitandredirect.aspx?ReturnUrl=waitandredirect.aspx?ReturnUrl=../Sales/Velvaria.aspx?nHouseID="+ txtHouseID.Text + "");
 		}
