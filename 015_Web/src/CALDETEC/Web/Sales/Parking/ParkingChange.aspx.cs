@@ -176,7 +176,8 @@ namespace CALDETEC.Web.Sales.Parking
                 nUserID = int.Parse(Session["nUserID"].ToString());
 
             //初始化 相关管业人员列表
-            InitUserName();
+            if (!this.Page.IsPostBack)
+                InitUserName();
             
             //如果不是第一次加载页面，则返回
             if (!this.Page.IsPostBack)
@@ -554,7 +555,7 @@ namespace CALDETEC.Web.Sales.Parking
             PaymentTemplateDetail objPaymentTemplate = new PaymentTemplateDB().GetPaymentTemplateInfo(nTemplateID);
 
             this.txtMortgagePercent.Text = (objPaymentTemplate.dlBankTakeRatio * 100).ToString("n2");
-            if ((int)objPaymentTemplate.dlDiscount == 0)
+            if (objPaymentTemplate.dlDiscount == 0)
                 objPaymentTemplate.dlDiscount = 1;
             this.txtDiscount.Text = objPaymentTemplate.dlDiscount.ToString("n");
             this.txtDiscount.Text = (decimal.Parse(this.txtDiscount.Text) * 100).ToString();
@@ -1128,7 +1129,7 @@ namespace CALDETEC.Web.Sales.Parking
                         entryParkingChang.nNewParkingID = int.Parse(this.txtNewParkingID.Text);
                         entryParkingChang.sReason = this.txtReason.Text;
                         entryParkingChang.dlOldDiscount = decimal.Parse(this.lblDiscount.Text) / 100;
-                        entryParkingChang.dlNewDiscount = decimal.Parse(this.txtDiscount.Text);
+                        entryParkingChang.dlNewDiscount = decimal.Parse(this.txtDiscount.Text) / 100;
                         entryParkingChang.dlOldPrices = decimal.Parse(this.lblTotalPrice.Text);
                         entryParkingChang.dlNewPrices = decimal.Parse(this.txtTotalPrices.Text);
                         entryParkingChang.nNewParkingContractID = int.Parse(this.txtNewContractID.Text);
@@ -1160,6 +1161,11 @@ namespace CALDETEC.Web.Sales.Parking
                         entryParkingChang.nNewParkingContractID = int.Parse(this.txtNewContractID.Text);
 
                         nRet = new ParkingProcessMng().nParkingChange(entryParkingChang, entryHouseEvent, entryOperator);
+                        if (nRet < 0)
+                        {
+                            Response.Write("<script language = 'javascript'>alert('换车位失败,请稍后再试！');</script>");
+                            return;
+                        }
 
                         ProductLockDetail entryUnLockProduct = new ProductLockDetail();
                         entryUnLockProduct.nLockStatus = 1;
