@@ -583,6 +583,11 @@ namespace CALDETEC.Web.Sales.Parking
 				objParkingDiscountsDetail.nOldParkingContractID			=	int.Parse(txtOldParkingContractID.Text);
 				ParkingProcessMng objParkingProcessMng		    		=	new ParkingProcessMng();
 				int nReturn												=	objParkingProcessMng.nParkingChangeDiscount(objParkingDiscountsDetail,objParkingEventsDetail,objOperatorDetail);
+				if(nReturn < 0)
+				{
+					Response.Write("<script language = 'javascript'>alert('更改折扣失败,请稍后再试！');</script>");
+					return;
+				}
 				ProductLockDetail objProductLockDetail					=	new ProductLockDetail();
 				objProductLockDetail.nLockStatus						=	1;
 				objProductLockDetail.nLockUserID						=	nUserID;
@@ -695,7 +700,7 @@ namespace CALDETEC.Web.Sales.Parking
 				return;
 			}
 			DataTable   dtSaleTempProcess						=	null;
-			if(Request.Params["nHouseEventID"] != null)
+			if(Request.Params["nParkingEventID"] != null)
 			{
 				ProcessDB  objProcessDB							=	new ProcessDB();
 				ProcessEntryDetail[]  objProcessDetail			=	objProcessDB.GetSaleProcessesInfo(sFields,sParamNames,sParamValues);
