@@ -90,6 +90,9 @@ namespace CALDETEC.Web.Sales.Parking
 						case 67:		//一般办理
 							sURL = "ProcessDeal.aspx";
 							break;
+						default:
+							sURL = "";
+							break;
 					}
 					objLink.Target = "IfSaleProcess";
 					objLink.Text = cProcesses[i].sItemName;
