@@ -232,7 +232,7 @@ namespace CALDETEC.Web.Sales.Parking
 					nMax = count/pagesize+1;
 				if(nMax <= dgdCustomer.CurrentPageIndex  || dgdCustomer.CurrentPageIndex < 0)	//判断是否越界
 					dgdCustomer.CurrentPageIndex = 0;
-				if(dgdCustomer.SelectedIndex == -1 || dgdCustomer.SelectedIndex >= count)	//DataGrid中选择的行是否有效
+				if(dgdCustomer.SelectedIndex == -1 || dgdCustomer.SelectedIndex >= count - dgdCustomer.CurrentPageIndex * pagesize)	//DataGrid中选择的行是否有效
 					dgdCustomer.SelectedIndex=0;
 			}
 			else
@@ -429,6 +429,11 @@ namespace CALDETEC.Web.Sales.Parking
 			if(txtIsQuery.Text == "0")
 			{
 				//如果查询标记为0，则为新增，否则为查询
+				if(txtPoundage.Text.Trim() == "")
+				{
+					Response.Write("<script language= javascript>alert('请填写更名手续费');</script>");
+					return;
+				}
 				if(this.SaveContractAndP2C() <= 0)
 				{
 					return;
@@ -441,10 +446,11 @@ namespace CALDETEC.Web.Sales.Parking
 				parkingRenameDetail.sReason = txtReason.Text;
 				parkingRenameDetail.dtHandlingChargeDate = System.DateTime.Parse(txtApplyDate.Text);
 				parkingRenameDetail.sOldCustomerName = lblCustomerName.Text;
-				parkingRenameDetail.sNewCustomerName = lblCustomerName.Text;
+				parkingRenameDetail.sNewCustomerName = parkingContractDetail.sCustomerName;
 				parkingRenameDetail.sCurrencySystemCode = parkingContractDetail.sCurrencySystemCode;
 				parkingRenameDetail.nNewCustomerID = int.Parse((dgdH2C.Items[0] as TableRow).Cells[0].Text);
-				parkingRenameDetail.nOldCustomerID = int.Parse((dgdH2C.Items[0] as TableRow).Cells[0].Text);
+				Parking2CustomerDetail[] oldParking2Customer = new Parking2CustomerDB().GetParking2CustomerInfo(new string[] {"*"}, new string[] {"nParkingContractID"}, new string[] {"=" + int.Parse(txtOldParkingContractID.Text)});
+				parkingRenameDetail.nOldCustomerID = oldParking2Customer[0].nCustomerID;
 				parkingRenameDetail.nProjectID = int.Parse(Session["nProjectID"].ToString());
 				parkingRenameDetail.dlHandlingCharge = decimal.Parse(txtPoundage.Text);
 				ParkingEventsDetail parkingEventsDetail = new ParkingEventsDetail();     //车位历史事件
