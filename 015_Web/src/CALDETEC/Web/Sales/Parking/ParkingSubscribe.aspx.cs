@@ -653,7 +653,7 @@ namespace CALDETEC.Web.Sales.Parking
 				//当DataGrid.CurrentPageIndex超过最大页数时，DataGrid.CurrentPageIndex=0
 				if (pageCount <= dgdCustomer.CurrentPageIndex || dgdCustomer.CurrentPageIndex < 0) 
 					dgdCustomer.CurrentPageIndex = 0;
-				if (dgdCustomer.SelectedIndex == -1 || dgdCustomer.SelectedIndex >= rowCount) dgdCustomer.SelectedIndex = 0; // 客户更新时，如果dgdCustomer已选中客户超出数据边界，则置选择第一条记录
+				if (dgdCustomer.SelectedIndex == -1 || dgdCustomer.SelectedIndex >= rowCount - dgdCustomer.CurrentPageIndex * pageSize) dgdCustomer.SelectedIndex = 0; // 客户更新时，如果dgdCustomer已选中客户超出数据边界，则置选择第一条记录
 			} 
 			else 
 			{
@@ -1414,6 +1414,7 @@ namespace CALDETEC.Web.Sales.Parking
 			if (int.Parse(txtNewContractID.Text) != 0)
 			{
 				result = new ProcessMng().nSaveSaleProcesses(int.Parse(txtNewContractID.Text), objOperatorDetail);
+				if (bSaleStepFailed(result)) return;
 
 				ContractsDetail objContractDetail = new ContractsDB().GetContractsInfo(int.Parse(txtNewContractID.Text));
 				objContractDetail.dlTakeMoney = decimal.Parse(txtMortgage.Text);
@@ -1435,9 +1436,11 @@ namespace CALDETEC.Web.Sales.Parking
 				new HouseEventsDB().nInsertHouseEvents(objHouseEventsDetail);
 				//Valid 置1
 				result = new ProcessMng().nAdjustContractValid(int.Parse(txtNewContractID.Text), 0, objOperatorDetail);
+				if (bSaleStepFailed(result)) return;
 
 				//CopyH2C
                 result = new House2CustomerDB().nCopyOldH2C(int.Parse(txtContractID.Text), int.Parse(txtNewContractID.Text));
+				if (bSaleStepFailed(result)) return;
 
 				//Update H,R
 				ContractsDB objContractsDB =new ContractsDB();
@@ -1446,10 +1449,12 @@ namespace CALDETEC.Web.Sales.Parking
 				objContractDetail.nActivityStatus = 2;
 				objContractsDB.nUpdateContracts(objContractDetail);
 				result=new HousesDB().nModifyHouseStatus(int.Parse(txtHouseID.Text),22);
+				if (bSaleStepFailed(result)) return;
 			}
 			else
 			{
 				result = new ProcessMng().nSaveSaleProcesses(int.Parse(txtParkingContractID.Text), objOperatorDetail);
+				if (bSaleStepFailed(result)) return;
 
 				ParkingContractsDetail objParkingContractDetail = new ParkingContractsDB().GetParkingContractsInfo(int.Parse(txtParkingContractID.Text));
 				objParkingContractDetail.dlTakeMoney = decimal.Parse(txtMortgage.Text);
@@ -1459,6 +1464,7 @@ namespace CALDETEC.Web.Sales.Parking
 			}
 			//Valid
 			result = new ParkingProcessMng().nAdjustParkingContractValid(int.Parse(txtParkingContractID.Text), 0, objOperatorDetail);
+			if (bSaleStepFailed(result)) return;
 			ParkingEventsDetail objParkingEventsDetail = new ParkingEventsDetail();
 			objParkingEventsDetail.dtApplyDate = System.DateTime.Today;
 			objParkingEventsDetail.dtCheckDate = System.DateTime.Today;
@@ -1471,6 +1477,7 @@ namespace CALDETEC.Web.Sales.Parking
 			objParkingEventsDetail.nParkingID = int.Parse(txtParkingID.Text);
 			objParkingEventsDetail.nProjectID = int.Parse(Session["nProjectID"].ToString());
 			result = new ParkingProcessMng().nParkingSubscribe(objParkingEventsDetail,objOperatorDetail);
+			if (bSaleStepFailed(result)) return;
 
 			//记录客户事件表
 			CustomerEventsDetail objCustomerEventsDetail = new CustomerEventsDetail();
@@ -1484,6 +1491,7 @@ namespace CALDETEC.Web.Sales.Parking
 			objCustomerEventsDetail.nUserID = int.Parse(Session["nUserID"].ToString());
 			objCustomerEventsDetail.sDescription = "认购车位";
 			result = new CustomerEventsDB().nInsertCustomerEvents(objCustomerEventsDetail);
+			if (bSaleStepFailed(result)) return;
 			ProductLockDetail objProductLock = new ProductLockDetail();
 			objProductLock.nLockStatus = 1;
 			objProductLock.nLockUserID = int.Parse(Session["nUserID"].ToString());
@@ -1499,6 +1507,14 @@ namespace CALDETEC.Web.Sales.Parking
 
 
 
+
+		private bool bSaleStepFailed(int result)
+		{
+			if (result >= 0) return false;
+			TraceDebug.nWriteLog(0,"认购车位(保存认购出错)"," ","返回值=" + result);
+			Response.Write("<script language = 'javascript'>alert('认购车位失败,请稍后再试！');</script>");
+			return true;
+		}
 
 		private void txtDiscount_TextChanged(object sender, System.EventArgs e)
 		{
