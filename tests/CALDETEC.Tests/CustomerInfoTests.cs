@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Net;
 using System.Text.RegularExpressions;
@@ -90,6 +92,34 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "txtRelationName", "亲属" + site.Run }, { "txtRelationMobile", "139" + site.Run } }, "myUCButtonList$ibtSave");
 			Assert.Contains(b.Grid("dgdRelation"), r => r.Contains("亲属" + site.Run));
+		}
+
+		[Fact]
+		public void A_registration_date_changed_on_the_person_data_page_is_the_one_it_shows_again()
+		{
+			Browser b = site.Login();
+			string id = site.AddCustomer(b, "登记客户" + site.Run, "135" + site.Run);
+			string page = "CALDETEC/Web/CustomerInfo/Update_Person_Data.aspx?nCompanyID=1&nProjectID=1&nCustomerID=" + id;
+			b.Get(page);
+			// the lists the page's script fills post their first choice
+			b.Post(new Dictionary<string, string> { { b.Named("登记时间"), "2022-03-04" }, { "ddlGraduate", "0" }, { "ddlCertificationName2", "0" },
+				{ "ddlCertificationName", "0" }, { "ddlNational", "0" }, { "ddlAgeRange", "0" } }, b.Shown("保存"));
+			b.Get(page);
+			Assert.Equal(new DateTime(2022, 3, 4), DateTime.Parse(b.Field("txtRegisteredTime"), CultureInfo.InvariantCulture));
+		}
+
+		[Fact]
+		public void A_company_customer_typed_without_a_registration_date_comes_back_from_choosing_a_house()
+		{
+			Browser b = site.Login();
+			string name = "选房公司" + site.Run;
+			b.Get("CALDETEC/Web/CustomerInfo/NewCompanyCustomer.aspx?nReturnStatus=0&nCompanyID=1&nProjectID=1&nCustomerID=&nEntityTypeID=2&sPageCode=CustomerInfo");
+			b.Post(new Dictionary<string, string> { { b.Named("客户名称"), name } }, b.Shown("选择房源"));
+			// the house selection sends the browser back to its return address with the chosen house
+			string back = Regex.Match(b.Html, "ReturnUrl=(NewCompanyCustomer\\.aspx[^']*)'").Groups[1].Value.Replace("||", "&");
+			b.Get("CALDETEC/Web/CustomerInfo/" + back + "&nNewHouseID=1");
+			Assert.Equal(200, b.Status);
+			Assert.Equal(name, b.Field("txtCustomerName"));
 		}
 	}
 }

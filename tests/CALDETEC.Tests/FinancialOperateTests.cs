@@ -205,5 +205,25 @@ namespace CALDETEC.Tests
 			b.Post(None, null, b.Shown("修改"));
 			Assert.Contains("id=\"pnlFormulate\"", b.Html);
 		}
+
+		[Fact]
+		public void A_houses_fitment_row_shows_the_fitment_verification_code_not_the_houses()
+		{
+			site.Houses();
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/Financial/FinancialSetting/VerificationSetting.aspx");
+			// the first house of the list is given a house verification code
+			b.Post(new Dictionary<string, string> { { "ddlProductType", "1" } }, null, "ddlProductType");
+			string house = b.Grid("dgdHouse").First(r => r.Length > 4 && r[1] == "1")[0];
+			b.Post(None, null, Row(b, "dgdHouse", 0, house));
+			b.Post(None, "myUCButtonList$ibtUpdate");
+			b.Post(new Dictionary<string, string> { { "txtVerificationCode", "FH" + site.Run }, { "txtVerificationName", "房" + site.Run } }, "myUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdHouse"), r => r.Length > 4 && r[0] == house && r[4] == "FH" + site.Run);
+			// its fitment row, chosen, shows the fitment code the list shows
+			b.Post(new Dictionary<string, string> { { "ddlProductType", "3" } }, null, "ddlProductType");
+			string[] fitment = b.Grid("dgdHouse").First(r => r.Length > 4 && r[0] == house);
+			b.Post(None, null, Row(b, "dgdHouse", 0, house));
+			Assert.Equal(fitment[4], b.Field("txtVerificationCode"));
+		}
 	}
 }

@@ -212,6 +212,29 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void A_part_of_the_rent_taken_on_a_receipt_is_the_amount_the_receipt_keeps()
+		{
+			site.SaleSetUp();
+			string building;
+			string house = site.Building("分收楼" + site.Run, 1, 1, out building)[0];
+			Browser b = site.Login();
+			string tenant = "分付人" + site.Run;
+			site.AddCustomer(b, tenant, "127" + site.Run);
+			Reserve(b, house, tenant, "2500");
+			FinancialOperateTests.Book(b, site);
+
+			// 1000 of the 2500 asked is taken: the receipt keeps 1000, not the amount the page first offered
+			Browser f = Explorer(b, house);
+			string show = Regex.Match(WebUtilityDecode(Link(f, "HouseRentPaymentOperate.aspx")), "ShowUrl=\\.\\./(.*?)\\|\\|").Groups[1].Value;
+			f.Get("CALDETEC/Web/" + show);
+			f.Post(new Dictionary<string, string>(), null, FinancialOperateTests.Row(f, "dgdList", 1, "收租金"));
+			f.Post(new Dictionary<string, string>(), "ibtCollectMoney");
+			string code = FinancialOperateTests.Receive(f, "1000");
+			f.Get("CALDETEC/Web/" + show);
+			Assert.Contains(f.Grid("dgdReceipt"), r => r.Length > 3 && r[1] == code && r[3] == "1000.0000");
+		}
+
+		[Fact]
 		public void A_let_house_is_given_back_from_the_explorer_s_flow()
 		{
 			site.SaleSetUp();
@@ -240,6 +263,18 @@ namespace CALDETEC.Tests
 			f.Post(new Dictionary<string, string>(), "ibtCustomerNext");
 			Assert.Contains("请选择客户", f.Html);
 			Assert.DoesNotContain("name=\"ibtSaveContract\"", f.Html);
+		}
+
+		[Fact]
+		public void The_entrust_page_keeps_a_personal_customer_s_address()
+		{
+			Browser f = site.Login().Frame();
+			f.Get("CALDETEC/Web/HouseRent/EntrustManage.aspx?nHouseID=" + site.Houses()[8] + "&SysOperateID=102");
+			f.Post(new Dictionary<string, string>(), "ibtNewCustomer");
+			f.Post(new Dictionary<string, string> { { "txtCustomerName", "委托人" + site.Run }, { "txtFirstPhone", "126" + site.Run },
+				{ "txtPAddress", "东城路1号" }, { "txtRegisterTime", "2020-01-01" } }, "ibtSaveCustomerData");
+			f.Post(new Dictionary<string, string> { { "txtPAddress", "" } }, null, Regex.Match(f.Html, "dgdH2C\\$ctl\\d+\\$ctl00").Value);
+			Assert.Equal("东城路1号", f.Field("txtPAddress"));
 		}
 	}
 }

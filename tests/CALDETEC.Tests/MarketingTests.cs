@@ -71,6 +71,33 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void A_question_modified_after_an_insert_is_changed_not_added_again()
+		{
+			Browser b = site.Login();
+			string kind = Code(b, "AnswerType", "改题" + site.Run);
+			b.Get("CALDETEC/Web/MarketingManage/QuestionnaireManage.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlBusinessType", kind }, { "ddlQuestionType", "1" } }, "ibtSearch");
+			b.Post(None, "ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtQuextionText", "户型" + site.Run }, { "txtOrderNo", "1" } }, "ibtSave");
+			b.Post(None, null, FinancialOperateTests.Row(b, "dgdQuestions", 1, "户型" + site.Run));
+			b.Post(None, "ibtModify");
+			b.Post(new Dictionary<string, string> { { "txtQuextionText", "面积" + site.Run }, { "txtsOptionText", "大" } }, "ibtSave");
+			b.Post(None, "ibtSearch");
+			Assert.Equal(new[] { "面积" + site.Run }, b.Grid("dgdQuestions").Skip(1).Select(r => r[1]));
+		}
+
+		[Fact]
+		public void The_previous_button_of_a_price_plan_goes_to_its_preview()
+		{
+			Browser b = site.Login();
+			site.Houses();
+			b.Get("CALDETEC/Web/MarketingManage/HousePricePlan.aspx?nBuildingID=" + site.BuildingID + "&nTempNo=1");
+			b.Post(None, "ibtPrevious");
+			Assert.Equal(200, b.Status);
+			Assert.Contains("HousePricePreview.aspx?nTempNo=1", b.Url);
+		}
+
+		[Fact]
 		public void A_message_written_to_a_chosen_customer_waits_to_be_sent()
 		{
 			Browser b = site.Login();

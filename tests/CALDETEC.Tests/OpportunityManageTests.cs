@@ -63,6 +63,32 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void A_new_phase_keeps_its_order_and_description()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/OpportunityManage/OpportunityPhasesManage.aspx?nProjectID=8" + site.Run);
+			b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtsPhaseName", "序阶段" + site.Run }, { "txtnPhaseOrder", "7" }, { "txtdlPhaseRate", "20" }, { "txtsPhaseDescription", "描述" + site.Run } }, "MyUCButtonList$ibtSave");
+			Assert.Equal(new[] { "7", "描述" + site.Run }, new[] { b.Field("txtnPhaseOrder"), b.Field("txtsPhaseDescription") });
+		}
+
+		[Fact]
+		public void The_customer_evaluation_shows_a_project_of_twelve_phases()
+		{
+			Browser b = site.Login();
+			string project = "9" + site.Run;
+			b.Get("CALDETEC/Web/OpportunityManage/OpportunityPhasesManage.aspx?nProjectID=" + project);
+			for (int i = 1; i <= 12; i++)
+			{
+				b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtInsert");
+				b.Post(new Dictionary<string, string> { { "txtsPhaseName", "评估阶段" + i }, { "txtnPhaseOrder", i.ToString() }, { "txtdlPhaseRate", "10" } }, "MyUCButtonList$ibtSave");
+			}
+			b.Get("CALDETEC/Web/OpportunityManage/CustomerEvaluate.aspx?nProjectID=" + project);
+			Assert.Equal(200, b.Status);
+			Assert.Contains(b.Grid("DtgPhase"), r => r.Contains("评估阶段12"));
+		}
+
+		[Fact]
 		public void A_group_without_customers_is_not_saved()
 		{
 			Browser b = site.Login();

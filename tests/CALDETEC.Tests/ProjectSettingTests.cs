@@ -114,5 +114,50 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "ddlBuildings", site.BuildingID } }, null, "ddlBuildings");
 			Assert.Contains(b.Grid("dgdHouse"), r => r[0] == house && r[5] == "认购");
 		}
+
+		[Fact]
+		public void A_period_just_added_can_be_renamed_at_once()
+		{
+			Browser b = site.Login();
+			string period = "期" + site.Run;
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/PeriNoManage.aspx");
+			b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "UCPeriNoDetail$txtsPeriodName", period }, { "UCPeriNoDetail$txtsPeriodCode", "Q" + site.Run } }, "MyUCButtonList$ibtSave");
+			b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtUpdate");
+			b.Post(new Dictionary<string, string> { { "UCPeriNoDetail$txtsPeriodName", period + "改" } }, "MyUCButtonList$ibtSave");
+			Assert.Equal(200, b.Status);
+			Assert.Contains(b.Grid("dgdPeriodNo"), r => r.Length > 1 && r[1] == period + "改");
+		}
+
+		[Fact]
+		public void A_fitment_added_on_the_fitment_screen_is_stored()
+		{
+			Browser b = site.Login();
+			string fitment = "装修" + site.Run;
+			b.Get("CALDETEC/Web/ProjectSetting/FitmentTemplateManage/FitmentManage.aspx");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtsFitmentName", fitment }, { "txtdlArea", "90" }, { "txtdlTotalPrices", "30000" } }, "myUCButtonList$ibtSave");
+			b.Get("CALDETEC/Web/ProjectSetting/FitmentTemplateManage/FitmentManage.aspx");
+			Assert.Equal(200, b.Status);
+			Assert.Contains(b.Grid("dgdFitmentManage"), r => r.Length > 1 && r[1] == fitment);
+		}
+
+		[Fact]
+		public void Editing_a_building_keeps_its_period()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/PeriNoManage.aspx");
+			b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "UCPeriNoDetail$txtsPeriodName", "楼期" + site.Run }, { "UCPeriNoDetail$txtsPeriodCode", "L" + site.Run } }, "MyUCButtonList$ibtSave");
+			string period = b.Grid("dgdPeriodNo").Find(r => r.Length > 1 && r[1] == "楼期" + site.Run)[0];
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/BuildingManage.aspx");
+			b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "MyUCBuildingDetail$txtsBuildingName", "期楼" + site.Run }, { "MyUCBuildingDetail$txtsBuildingCode", "Q" + site.Run },
+				{ "MyUCBuildingDetail$ddlnPeriodID", period }, { "MyUCBuildingDetail$txtdtStartTime", "2024-01-01" }, { "MyUCBuildingDetail$txtdtFinishTime", "2025-01-01" },
+				{ "MyUCBuildingDetail$txtdtLiveInTime", "2025-06-01" }, { "MyUCBuildingDetail$txtdtBeginSaleDate", "2024-03-01" } }, "MyUCButtonList$ibtSave");
+			b.Post(new Dictionary<string, string>(), "MyUCButtonList$ibtUpdate");
+			b.Post(new Dictionary<string, string> { { "MyUCBuildingDetail$txtsBuildingName", "期楼改" + site.Run } }, "MyUCButtonList$ibtSave");
+			Assert.Equal(period, b.Field("MyUCBuildingDetail$ddlnPeriodID"));
+		}
 	}
 }

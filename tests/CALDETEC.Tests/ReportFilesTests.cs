@@ -119,6 +119,23 @@ namespace CALDETEC.Tests
 			Assert.Equal(3m, totals.Rows[5]["LateFee"]);
 		}
 
+		[Fact]
+		public void Totals_CountAnEmptyCellAsNothing()
+		{
+			string custom = Path.Combine(dir, "FieldCustom.xml");
+			File.WriteAllText(custom, "<ReportDisplay><ReportName Name=\"R\"><UserID ID=\"7\"><Visible><PayAmount IsTotal=\"1\" /></Visible></UserID></ReportName></ReportDisplay>");
+			DataTable dt = new DataTable();
+			dt.Columns.Add("CreateDate");
+			dt.Columns.Add("PayAmount", typeof(decimal));
+			dt.Columns.Add("RPTItemIndex").DefaultValue = "";
+			dt.Rows.Add("2026-12-01", 100m);
+			dt.Rows.Add("2026-12-01", null);
+			dt.Rows.Add("2026-12-02", 30m);
+			DataTable totals = new RPTPublicMethod().AddTotalRow(dt, "CreateDate", "R", 7, custom, false);
+			Assert.Equal(100m, totals.Rows[2]["PayAmount"]);
+			Assert.Equal(130m, totals.Rows[5]["PayAmount"]);
+		}
+
 		static object Call(string name, params object[] args)
 		{
 			return typeof(ReportMng).GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);

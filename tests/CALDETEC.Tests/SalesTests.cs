@@ -398,5 +398,91 @@ namespace CALDETEC.Tests
 			Assert.Contains(b.Grid("dgdSaleTempProcess"), r => r.Length > 1 && r[1] == "房款");
 			b.Post(new Dictionary<string, string>(), "ibtCancel");
 		}
+
+		[Fact]
+		public void An_agreed_area_is_kept_when_the_payment_method_changes()
+		{
+			site.SaleSetUp();
+			string house = site.Houses()[13];
+			string template = site.PaymentTemplate("协议付款" + site.Run, "1");
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/Sales/FlowControl/BigSubscribe.aspx?nHouseID=" + house + "&nProductType=1");
+			b.Post(new Dictionary<string, string> { { "ddlSaleAreaType", "3" } }, null, "ddlSaleAreaType");
+			b.Post(new Dictionary<string, string> { { "txtSaleArea", "90" }, { "ddlPaymentMethod", template } }, null, "ddlPaymentMethod");
+			Assert.Equal(200, b.Status);
+			Assert.Equal("90", b.Field("txtSaleArea"));
+		}
+
+		[Fact]
+		public void The_contract_screen_lists_each_buyer_once()
+		{
+			site.SaleSetUp();
+			string building;
+			string house = site.Building("合同楼" + site.Run, 1, 1, out building)[0];
+			Browser b = site.Login();
+			site.HousePrice(b, house, building);
+			string buyer = "合同客户" + site.Run;
+			site.AddCustomer(b, buyer, "115" + site.Run);
+			string contract = site.Subscribe(b, house, buyer);
+			Flow(b, house);
+			string process = Regex.Match(b.Html, "ProcessOperate.aspx\\?nContractID=" + contract + "\\|\\|nProcessID=(\\d+)").Groups[1].Value;
+			b.Get("CALDETEC/Web/Sales/FlowControl/Contractscribe.aspx?nHouseID=" + house + "&nContractID=" + contract + "&nProcessID=" + process);
+			b.Post(new Dictionary<string, string>(), null, b.Shown("选择客户"));
+			Assert.Single(b.Grid("dgdH2C"), r => r.Length > 1 && r[1] == buyer);
+		}
+
+		[Fact]
+		public void The_batch_area_margin_of_a_ticked_house_is_reckoned_on_its_own_contract()
+		{
+			site.SaleSetUp();
+			string template = site.PaymentTemplate("补差付款" + site.Run, "1");
+			site.TemplateItem("认购", "3", "3", "0", "0", template);
+			site.TemplateItem("面积补差", "12", "4", "0", "0", template);
+			site.TemplateItem("房款", "66", "4", "110", "100", template);
+			string building;
+			List<string> houses = site.Building("补差楼" + site.Run, 1, 2, out building);
+			Browser b = site.Login();
+			site.HousePrice(b, houses[0], building);
+			// the second house: 120 m2 at 9000
+			b.Post(new Dictionary<string, string>(), null, "dgdHouse$ctl" + b.Grid("dgdHouse").FindIndex(r => r.Length > 0 && r[0] == houses[1]).ToString("00") + "$ctl00");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
+			b.Post(new Dictionary<string, string> { { "myUCHouseDetail$txtdlBuildArea", "120" }, { "myUCHouseDetail$txtdlUnitPrice", "9000" },
+				{ "myUCHouseDetail$txtdlTotalPrices", "1080000" } }, "myUCButtonList$ibtSave");
+			string buyer = "补差" + site.Run;
+			site.AddCustomer(b, buyer + "甲", "115" + site.Run);
+			site.AddCustomer(b, buyer + "乙", "114" + site.Run);
+			site.Subscribe(b, houses[0], buyer + "甲", template);
+			site.Subscribe(b, houses[1], buyer + "乙", template);
+
+			// the first house selected, both ticked, measured at 102 m2: the second's margin is (102 - 120) x 9000
+			b.Get("CALDETEC/Web/Sales/BatchTransaction/AreaMargins.aspx");
+			b.Post(new Dictionary<string, string> { { "txtsCustomerName", buyer } }, "ibtSearch");
+			int first = b.Grid("dgdHouse").FindIndex(r => r.Length > 0 && r[0] == houses[0]), second = b.Grid("dgdHouse").FindIndex(r => r.Length > 0 && r[0] == houses[1]);
+			b.Post(new Dictionary<string, string>(), null, Regex.Matches(b.Html, "dgdHouse\\$ctl\\d+\\$ctl\\d+").Cast<Match>().Last(m => m.Value.StartsWith("dgdHouse$ctl" + first.ToString("00") + "$")).Value);
+			b.Post(new Dictionary<string, string> { { "txtActualArea", "102" }, { "dgdHouse$ctl" + first.ToString("00") + "$chkSelect", "on" }, { "dgdHouse$ctl" + second.ToString("00") + "$chkSelect", "on" } }, "ibtAdd");
+			b.Post(new Dictionary<string, string> { { "txtsCustomerName", buyer }, { "rblFinishFlag", "1" } }, "ibtSearch");
+			second = b.Grid("dgdHouse").FindIndex(r => r.Length > 0 && r[0] == houses[1]);
+			b.Post(new Dictionary<string, string>(), null, Regex.Matches(b.Html, "dgdHouse\\$ctl\\d+\\$ctl\\d+").Cast<Match>().Last(m => m.Value.StartsWith("dgdHouse$ctl" + second.ToString("00") + "$")).Value);
+			Assert.Equal("-162,000.00", b.Field("txtMarginMoney"));
+		}
+
+		[Fact]
+		public void A_new_priority_right_without_a_house_asks_for_the_house()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/Sales/FlowControl/PrecedencyControl.aspx");
+			b.Post(new Dictionary<string, string>(), "ibtVise");
+			Assert.Equal(200, b.Status);
+			Assert.Contains("alert('请选择房间！')", b.Html);
+		}
+
+		[Fact]
+		public void A_new_priority_right_opens_for_a_project_without_payment_templates()
+		{
+			Browser b = site.Login();
+			string project = site.Project(b, "无模板项目" + site.Run);
+			b.Get("CALDETEC/Web/Sales/FlowControl/PrecedencySales.aspx?nHouseID=0&nIsDirectHouse=0&nIsNew=1&nProjectID=" + project);
+			Assert.Equal(200, b.Status);
+		}
 	}
 }

@@ -144,5 +144,18 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/SaleAnalysis/SaleAnalyze.aspx");
 			Assert.Contains(b.Grid("dgdSaleAnalyze"), r => r.Length > 5 && r[0] == month && r[2] == "3" && r[4] == "2400000.0000");
 		}
+
+		[Fact]
+		public void A_sale_count_with_a_fraction_is_refused_with_a_message()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/SaleAnalysis/SaleAnalyze.aspx");
+			b.Post(None, null, FinancialOperateTests.Row(b, "dgdSaleAnalyze", 0, b.Grid("dgdSaleAnalyze")[3][0]));
+			string row = Regex.Match(b.Html, "name=\"(dgdSaleAnalyze\\$ctl\\d+)\\$txtSaleCount\"").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { row + "$txtSaleCount", "1.5" }, { row + "$txtSaleArea", "100" }, { row + "$txtSaleAmount", "800000" },
+				{ row + "$txtForecastReturn", "0" } }, null, row + "$ctl00");
+			Assert.Equal(200, b.Status);
+			Assert.Contains("alert('请输入正确数据！')", b.Html);
+		}
 	}
 }
