@@ -37,9 +37,7 @@ public partial class FrameComment : System.Web.UI.Page
         int bindIdx  = Common.MediaUtil.ReturnUserIDX();
         if (userIp == "0")
         {
-            userIp = Request.Headers["X-Forwarded-For"] == null
-                         ? Request.UserHostAddress
-                         : Request.Headers["X-Forwarded-For"].ToString();
+            userIp = Request.UserHostAddress;
         }
         ArrayList Locklist = Facade.UserSystem.GetLockUser();
         if (Locklist.Contains(userIp))

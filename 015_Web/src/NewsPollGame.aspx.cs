@@ -14,9 +14,7 @@ public partial class NewsPollGame : System.Web.UI.Page
         {
             int frendid = Convert.ToInt32(js.GetQuertString("fid"));
             //获取ip
-            string userIp = Request.Headers["X-Forwarded-For"] == null
-                                ? Request.UserHostAddress
-                                : Request.Headers["X-Forwarded-For"].ToString();
+            string userIp = Request.UserHostAddress;
 
             Session["j"] = Session["i"];
             int rowchange = Facade.PopularityTopSystem.InsertPollUserInfo(frendid, userIp);

@@ -20,7 +20,7 @@ public partial class PictureGame: System.Web.UI.Page
 
         if (!Page.IsPostBack)
         {
-              ip = Request.Headers["X-Forwarded-For"] == null ? Request.UserHostAddress : Request.Headers["X-Forwarded-For"].ToString();//访问IP
+              ip = Request.UserHostAddress;//访问IP
 
             if (Request.QueryString["email"] != null && Request.QueryString["gameid"] != null)//邮件来访
             {

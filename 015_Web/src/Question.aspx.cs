@@ -20,7 +20,7 @@ public partial class Question : System.Web.UI.Page
     {
         if (!this.Page.IsPostBack)
         {
-            string userip = Request.Headers["X-Forwarded-For"] == null ? Request.UserHostAddress : Request.Headers["X-Forwarded-For"].ToString();
+            string userip = Request.UserHostAddress;
             bool _iscommit = Facade.InfoSystem.QuestionCheckIP(userip);
             if (_iscommit)
             {
@@ -32,7 +32,7 @@ public partial class Question : System.Web.UI.Page
 
     protected void btnRun_Click(object sender, EventArgs e)
     {
-        string userip = Request.Headers["X-Forwarded-For"] == null ? Request.UserHostAddress : Request.Headers["X-Forwarded-For"].ToString();
+        string userip = Request.UserHostAddress;
         bool _iscommit = Facade.InfoSystem.QuestionCheckIP(userip);
         if (_iscommit)
         {

@@ -99,7 +99,7 @@ public partial class app360_MMpk : System.Web.UI.Page
     protected void btn_Poll_Click(object sender, EventArgs e)
     {
         int fid = Convert.ToInt32(tfid.Value);
-        string ip = Request.Headers["X-Forwarded-For"] == null ? Request.UserHostAddress : Request.Headers["X-Forwarded-For"].ToString();
+        string ip = Request.UserHostAddress;
         DateTime dt = DateTime.Now;
         string date = dt.ToString();
 

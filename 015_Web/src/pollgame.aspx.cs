@@ -148,7 +148,7 @@ public partial class PollGame : Page
     protected void btn_Poll_Click(object sender, EventArgs e)
     {
         int akd = Convert.ToInt32(tfid.Value);
-        string ip = Request.Headers["X-Forwarded-For"] == null ? Request.UserHostAddress : Request.Headers["X-Forwarded-For"].ToString();
+        string ip = Request.UserHostAddress;
         DateTime t = DateTime.Now;
         string dt = t.ToString();
 

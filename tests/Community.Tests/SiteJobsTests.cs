@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
+using System.Net;
 using System.Text.RegularExpressions;
 using System.Web;
 using Xunit;
@@ -331,13 +332,13 @@ namespace Community.Tests
             // The picture game: the share link of RegFans, played by a friend from another address.
             string link = Match(member.Get("RegFans.aspx"), "PictureGame.aspx\\?gameid=([^<\\s]+)");
             Assert.Equal("1", member.Post("Ajax_Reg.aspx", "op", "2", "email", site.Email("poll"), "gameid", link));
-            var friend = new Visitor(site.Host) { ForwardedFor = "10.0.0.2" };
+            var friend = new Visitor(site.Host) { From = IPAddress.Parse("127.0.0.2") };
             Assert.DoesNotContain("alert", friend.Get("PictureGame.aspx?gameid=" + HttpUtility.UrlEncode(link)));
             Assert.Contains("不让朋友重复刷新游戏", friend.Get("PictureGame.aspx?gameid=" + HttpUtility.UrlEncode(link)));
             Assert.Equal("1", visitor.Post("Ajax_Reg.aspx", "op", "1", "email", site.Email("poll")));
 
             // The questionnaire, once from an address, and its results.
-            var asked = new Visitor(site.Host) { ForwardedFor = "q" + site.Run };
+            var asked = new Visitor(site.Host) { From = site.Address };
             string before = Match(asked.Get("QuestionResult.aspx"), "共有(\\d+)人参与调查");
             string form = asked.Get("Question.aspx");
             Assert.Contains("填写完毕", asked.PostBack("Question.aspx", form, "ddlSex", "2", "ddlAge", "2", "ddlEdu", "3", "ddlSalary", "2",
