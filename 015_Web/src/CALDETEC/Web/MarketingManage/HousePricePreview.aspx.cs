@@ -84,7 +84,7 @@ namespace CALDETEC.Web.MarketingManage
 		{
 			int nProjectID=0;//项目ID
 			int nCompanyID=0;//公司ID
-			if(Request.Params["nCompanyID"]!=null&&Request.Params["nCompanyID"].Trim()!="")
+			if(Session["nCompanyID"]==null&&Request.Params["nCompanyID"]!=null&&Request.Params["nCompanyID"].Trim()!="")
 				nCompanyID=int.Parse(Request.Params["nCompanyID"].ToString());
 			else
 				nCompanyID=int.Parse(Session["nCompanyID"].ToString());

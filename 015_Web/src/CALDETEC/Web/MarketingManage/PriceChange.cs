@@ -32,7 +32,7 @@ namespace CALDETEC.Web.MarketingManage
             {
                 
                 int nCompanyID;
-                if (Request.Params["nCompanyID"] != null)
+                if (Session["nCompanyID"] == null && Request.Params["nCompanyID"] != null)
                 {
                     nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
                 }

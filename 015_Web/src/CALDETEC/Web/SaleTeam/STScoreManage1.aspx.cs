@@ -52,14 +52,14 @@ namespace CALDETEC.Web.SaleTeam
 
 			int nUserID = 1;
 			// 取得当前UserID 
-			if (Request.Params["nUserID"] != null)
-			{
-				nUserID = int.Parse(Request.Params["nUserID"].ToString());
-				
-			}
-			else if (Session["nUserID"]!=null)
+			if (Session["nUserID"]!=null)
 			{
 				nUserID =int.Parse(Session["nUserID"].ToString());
+				
+			}
+			else if (Request.Params["nUserID"] != null)
+			{
+				nUserID = int.Parse(Request.Params["nUserID"].ToString());
 				
 			}
 			int nType = 1;

@@ -27,8 +27,8 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 		{
 			if (!Page.IsPostBack)
 			{
-				if (Request.Params["nCompanyID"] != null) txtID.Text = Request.Params["nCompanyID"].ToString();
-				else if(Session["nCompanyID"]!=null) txtID.Text=Session["nCompanyID"].ToString();
+				if(Session["nCompanyID"]!=null) txtID.Text=Session["nCompanyID"].ToString();
+				else if (Request.Params["nCompanyID"] != null) txtID.Text = Request.Params["nCompanyID"].ToString();
 					else txtID.Text="1";
 
 				//获取公司名

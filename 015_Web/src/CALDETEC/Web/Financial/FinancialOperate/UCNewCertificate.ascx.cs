@@ -32,10 +32,10 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			{
 				//添加楼盘初始化：1 项目； 2 城市； 3 分期； 4 楼栋名； 5 楼层； 6 单元；
 				int nCompanyID = 0;
-				if (Request.Params["nCompanyID"] != null)
-					nCompanyID = Int32.Parse(Request.Params["nCompanyID"].ToString());
-				else
+				if (Session["nCompanyID"] != null)
 					nCompanyID = Int32.Parse(Session["nCompanyID"].ToString());
+				else
+					nCompanyID = Int32.Parse(Request.Params["nCompanyID"].ToString());
 
 				this.txtCompanyID.Text = nCompanyID.ToString();
 				this.myUCHouseSelect.UCInit(nCompanyID);

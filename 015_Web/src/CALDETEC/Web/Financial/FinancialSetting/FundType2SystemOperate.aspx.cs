@@ -34,7 +34,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			if (! Page.IsPostBack)
 			{
 				int nCompanyID = 0;
-				if (Request.Params["nCompanyID"] !=null)
+				if (Session["nCompanyID"]==null && Request.Params["nCompanyID"] !=null)
 					nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
 				else
 					nCompanyID=this.nGetCompanyID();

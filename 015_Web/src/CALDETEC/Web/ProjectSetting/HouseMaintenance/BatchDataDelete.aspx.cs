@@ -76,7 +76,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 		private void GetAndSetParameter()
 		{
 			int nCompanyID;
-			if(Request.Params["nCompanyID"] != null)
+			if(Request.Params["nCompanyID"] != null && Request.Params["nCompanyID"].ToString()==Session["nCompanyID"].ToString())
 				nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
 			else
 				nCompanyID = int.Parse(Session["nCompanyID"].ToString());

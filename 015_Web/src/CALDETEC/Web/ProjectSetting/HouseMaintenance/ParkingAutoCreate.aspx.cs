@@ -58,7 +58,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 				
 				// nCompanyID
 				int nCompanyID ;
-				if( Request.Params["nCompanyID"] != null && Request.Params["nCompanyID"].Trim() != "" )
+				if( Request.Params["nCompanyID"] != null && Request.Params["nCompanyID"].Trim() != "" && Request.Params["nCompanyID"].ToString()==Session["nCompanyID"].ToString() )
 					nCompanyID = int.Parse( Request.Params["nCompanyID"].ToString() );
 				else
 					nCompanyID = int.Parse( Session["nCompanyID"].ToString() );

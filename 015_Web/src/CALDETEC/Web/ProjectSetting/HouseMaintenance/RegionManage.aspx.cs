@@ -70,7 +70,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			if (!Page.IsPostBack)
 			{
 				int nCompanyID;
-				if (Request.Params["nCompanyID"]!=null)
+				if (Request.Params["nCompanyID"]!=null && Request.Params["nCompanyID"].ToString()==nGetCompanyID().ToString())
 					nCompanyID =int.Parse(Request.Params["nCompanyID"].ToString());
 				else
 					nCompanyID=nGetCompanyID();

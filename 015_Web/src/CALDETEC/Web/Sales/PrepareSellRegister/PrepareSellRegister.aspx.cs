@@ -84,7 +84,7 @@ namespace CALDETEC.Web.Sales.PrepareSellRegister
 			{
 				int nCompanyID = 0;
 
-				if(Request.Params["nCompanyID"] != null)
+				if(Session["nCompanyID"] == null && Request.Params["nCompanyID"] != null)
 					nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
                 else
                     nCompanyID = int.Parse(Session["nCompanyID"].ToString());
