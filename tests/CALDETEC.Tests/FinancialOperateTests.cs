@@ -225,5 +225,16 @@ namespace CALDETEC.Tests
 			b.Post(None, null, Row(b, "dgdHouse", 0, house));
 			Assert.Equal(fitment[4], b.Field("txtVerificationCode"));
 		}
+
+		[Fact]
+		public void The_subject_setting_opens_a_project_without_an_account_set()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/Financial/FinancialSetting/accountantSubjectSetting.aspx");
+			// no account set is allotted to the project: the subject list is empty, not an error
+			b.Post(new Dictionary<string, string> { { "ddlAllotTypeID", "2" } }, null, "ddlAllotTypeID");
+			Assert.Equal(200, b.Status);
+			Assert.DoesNotContain("<option", Regex.Match(b.Html, "<select[^>]*name=\"ddlAccountSet\".*?</select>", RegexOptions.Singleline).Value);
+		}
 	}
 }

@@ -126,6 +126,7 @@ namespace CALDETEC.Web
 		protected System.Web.UI.WebControls.TextBox txtOldRentPrice;
 		protected System.Web.UI.WebControls.TextBox txtOldTotalPrice;
 		protected System.Web.UI.WebControls.TextBox txtOldContractID;
+		private static readonly object expenseFileLock = new object();
 	
 		//==============================================================
 		//功能：页面加载处理
@@ -982,6 +983,8 @@ namespace CALDETEC.Web
 		{	
 			int nUserID;
 			nUserID = nGetUserID();
+			lock(expenseFileLock)
+			{
 			System.Xml.XmlDocument xDoc = new System.Xml.XmlDocument();
 			xDoc.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 			System.Xml.XmlNode rFather;
@@ -1021,6 +1024,7 @@ namespace CALDETEC.Web
 			xDoc.DocumentElement.AppendChild(User);
 			xDoc.Save(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 			return 0;
+			}
 		}
 		//==============================================================
 		//功能：写入租赁费用
@@ -1033,6 +1037,8 @@ namespace CALDETEC.Web
 		{	
 			int nUserID;
 			nUserID = nGetUserID();
+			lock(expenseFileLock)
+			{
 			string Function = "PreConcert";
 			System.Xml.XmlDocument xDoc = new System.Xml.XmlDocument();
 			xDoc.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
@@ -1083,6 +1089,7 @@ namespace CALDETEC.Web
 				rFather.AppendChild(headConcert);
 				xDoc.Save(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 			}
+			}
 			return 0;
 		}
 		//==============================================================
@@ -1112,7 +1119,8 @@ namespace CALDETEC.Web
 			table.Columns.Add("sPaymentModeName");
 			table.Columns.Add("sPaymentModeType");
 			System.Xml.XmlDocument xDoc = new System.Xml.XmlDocument();
-			xDoc.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
+			lock(expenseFileLock)
+				xDoc.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 			rFather = xDoc.SelectSingleNode("PreConcert/User[@nUserID='"+nUserID.ToString()+"' and @sFunction='"+Function+"']/RentExpense");
 			if(rFather==null)
 				return;

@@ -160,6 +160,7 @@ namespace CALDETEC.Web
 		protected System.Web.UI.WebControls.DropDownList ddlRegisteredAddress;
 		protected System.Web.UI.WebControls.DropDownList ddlRegisteredAddress_Com;
 		protected System.Web.UI.WebControls.TextBox txtOldContractID;
+		private static readonly object expenseFileLock = new object();
 		protected System.Web.UI.WebControls.TextBox txtScript;
 		protected System.Web.UI.WebControls.TextBox txtRentBeginDate;
 		protected System.Web.UI.WebControls.TextBox txtRentEndDate;
@@ -1764,7 +1765,8 @@ namespace CALDETEC.Web
 				int nTempUserID = nGetUserID();
 				string tempXmlNode = "PreConcert";
 				string tempExpenseID = "1302";
-				myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
+				lock(expenseFileLock)
+					myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 				// Only the first ExpenseItem with expense project 1302 that is not flagged Delete
 				// counts as the rent. If there are two such items, the second is ignored. If there
 				// are none, the rent stays 0.
@@ -2216,6 +2218,8 @@ namespace CALDETEC.Web
 					XmlNode nodeElement;
 					int nUserID = this.nGetUserID();
 					string xmlNode="PreConcert";
+					lock(expenseFileLock)
+					{
 					myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 					string s= "PreConcert/User[@nUserID='"+nUserID.ToString()+"' and @sFunction='"+xmlNode+"']/RentExpense/ExpenseItem[@nRentExpenseID='"+nPotentitalExpense+"']";
 					nodeElement = myDom.SelectSingleNode(s);
@@ -2223,6 +2227,7 @@ namespace CALDETEC.Web
 					{
 						((XmlElement)(nodeElement)).SetAttribute("sOperateFlag","Delete");		
 						myDom.Save(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
+					}
 					}
 
 					//刷新费用布局
@@ -2292,7 +2297,8 @@ namespace CALDETEC.Web
 				IEnumerator  nodeOne;
 				int nTempUserID = this.nGetUserID();
 				string tempXmlNode="PreConcert";
-				myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
+				lock(expenseFileLock)
+					myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 				string s1 = "PreConcert/User[@nUserID='" + nTempUserID.ToString() + "' and @sFunction='" + tempXmlNode + "']/RentExpense";
 				nodeElement = myDom.SelectSingleNode(s1);
 				if(nodeElement!=null)
@@ -2429,7 +2435,8 @@ namespace CALDETEC.Web
 			if (nPotentitalExpense != null) 
 			{
 				XmlDocument myDom = new XmlDocument();
-				myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
+				lock(expenseFileLock)
+					myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 				XmlNode nodeElement;
 				string s= "PreConcert/User[@nUserID='"+nUserID.ToString()+"' and @sFunction='"+xmlNode+"']/RentExpense/ExpenseItem[@nRentExpenseID='"+nPotentitalExpense+"']";
 				nodeElement = myDom.SelectSingleNode(s);
@@ -2522,6 +2529,8 @@ namespace CALDETEC.Web
 		private int InitHouseRentExpense(string IsInit)
 		{
 			int nUserID = this.nGetUserID();
+			lock(expenseFileLock)
+			{
 			XmlDocument myDom = new XmlDocument();
 			string tempXmlNode="PreConcert";
 			myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
@@ -2583,6 +2592,7 @@ namespace CALDETEC.Web
 			myDom.Save(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 
 			return 0;
+			}
 		}
 
 		//*********************************************************************
@@ -2594,6 +2604,8 @@ namespace CALDETEC.Web
 		private int WriteHouseRentExpense(string sFlag,int nContractID,int nRentExpenseID,HouseRentExpenseDetail RentDetail)
 		{
 			int nUserID = this.nGetUserID();
+			lock(expenseFileLock)
+			{
 			string tempXmlNode="PreConcert";
 
 			XmlDocument myDom = new XmlDocument();
@@ -2771,6 +2783,7 @@ namespace CALDETEC.Web
 				nodeList.AppendChild(newElement);
 				myDom.Save(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 			}
+			}
 			return 0;
 		}
 
@@ -2840,7 +2853,8 @@ namespace CALDETEC.Web
 			schemaTable.Columns.Add("sPaymentModeName");
 			schemaTable.Columns.Add("sPaymentModeType");
 
-			myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
+			lock(expenseFileLock)
+				myDom.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 
 			string tempStr = "PreConcert/User[@nUserID='" + nUserID.ToString() + "' and @sFunction='" + xmlNode + "']/RentExpense";
 			nodeList= myDom.SelectSingleNode(tempStr);

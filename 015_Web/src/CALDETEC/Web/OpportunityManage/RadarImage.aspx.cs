@@ -80,7 +80,7 @@ namespace CALDETEC.Web.OpportunityManage
 				int i;
 				for (i=0;i<ProcessesDetail.Length;i++)  
 				{
-					g.FillPie(new SolidBrush(IDColor[i]),bluered, StartAngle, (int)(ProcessesDetail[i].nCustomerNumber*360/Total));
+					g.FillPie(new SolidBrush(IDColor[i%IDColor.Length]),bluered, StartAngle, (int)(ProcessesDetail[i].nCustomerNumber*360/Total));
 					string sRate=((ProcessesDetail[i].nCustomerNumber*10000/Total)/100f).ToString() +"%";
 					MidleAngle[i]=StartAngle+ProcessesDetail[i].nCustomerNumber*180/Total;
 					

@@ -148,6 +148,7 @@ namespace CALDETEC.Web.SaleAnalysis
 			System.Drawing.Pen blackPen = new System.Drawing.Pen(Color.Black,1);
 
 			System.Drawing.SolidBrush ForeBrush = new System.Drawing.SolidBrush(System.Drawing.Color.Black);
+			System.Drawing.Font textFont = new System.Drawing.Font("宋体", 9);
 			
 			g.DrawLine(blackPen, 40, 5, 45, 15);		   //画坐标轴的箭头，以下计算用 
 			g.DrawLine(blackPen, 40, 5, 35, 15);
@@ -174,19 +175,28 @@ namespace CALDETEC.Web.SaleAnalysis
 			if(curvePoints1.Length > 1)
 			{
 			    for(int i=0;i<ArrMonth.Length;i++)
-			       	g.DrawString(ArrMonth[i], new System.Drawing.Font("宋体", 9), ForeBrush, i*30+35, 133);
-                g.DrawString("月", new System.Drawing.Font("宋体", 9), ForeBrush, 195, 133);
+			       	g.DrawString(ArrMonth[i], textFont, ForeBrush, i*30+35, 133);
+                g.DrawString("月", textFont, ForeBrush, 195, 133);
 
 				if(saleMaxValue > 1)
-					g.DrawString(Math.Round(saleMaxValue/10000,1).ToString(), new System.Drawing.Font("宋体", 9), ForeBrush, 0, 20);
+					g.DrawString(Math.Round(saleMaxValue/10000,1).ToString(), textFont, ForeBrush, 0, 20);
 
-				g.DrawString("(万元)", new System.Drawing.Font("宋体", 9), ForeBrush, 48, 5);
+				g.DrawString("(万元)", textFont, ForeBrush, 48, 5);
 
 				g.DrawCurve(bluePen,curvePoints1);
 				g.DrawCurve(greenPen,curvePoints2);
 			}
 
 			image1.Save(Response.OutputStream, ImageFormat.Jpeg);
+
+			textFont.Dispose();
+			ForeBrush.Dispose();
+			blackPen.Dispose();
+			redPen.Dispose();
+			greenPen.Dispose();
+			bluePen.Dispose();
+			g.Dispose();
+			image1.Dispose();
 		}
 
 		#endregion

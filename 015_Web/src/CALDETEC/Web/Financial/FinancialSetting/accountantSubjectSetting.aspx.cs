@@ -301,7 +301,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			mField[0] = "*";
 
 			mFieldName[0] = "nAccountSetID";
-			mFieldValue[0] = "=";
+			mFieldValue[0] = "= -1";
 			
 			if(ddlAccountSet.SelectedIndex > -1 && ddlAccountSet.SelectedItem.Value != "-1")
 			{

@@ -474,7 +474,12 @@ namespace CALDETEC.Web.Sales.Parking
 				opeDetail.nOperatorID = int.Parse(Session["nUserID"].ToString());
 				opeDetail.nProjectID = int.Parse(Session["nProjectID"].ToString());
 				//插入更名时间，手续费及更名处理人
-				new ParkingProcessMng().nParkingChangeHolder(parkingRenameDetail, parkingEventsDetail, opeDetail);
+				int nRet = new ParkingProcessMng().nParkingChangeHolder(parkingRenameDetail, parkingEventsDetail, opeDetail);
+				if (nRet < 0)
+				{
+					Response.Write("<script language= javascript>alert('更名失败,请稍后再试！');</script>");
+					return;
+				}
                 //为解锁车位
                 ProductLockDetail productLockDetail = new ProductLockDetail();
                 productLockDetail.nLockStatus = 1;  //1为解锁，0为锁定

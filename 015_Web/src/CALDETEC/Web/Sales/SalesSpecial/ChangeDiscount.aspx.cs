@@ -503,7 +503,7 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 			this.txtMortgagePercent.Text = (objPaymentType.dlBankTakeRatio * 100).ToString("n2");
 			
 			//折扣率=100%
-			if ((int)objPaymentType.dlDiscount == 0)
+			if (objPaymentType.dlDiscount == 0)
 				objPaymentType.dlDiscount = 1;
 			this.txtDiscount.Text = (objPaymentType.dlDiscount * 100).ToString("n2");
 
