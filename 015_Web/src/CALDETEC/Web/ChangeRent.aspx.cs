@@ -126,6 +126,7 @@ namespace CALDETEC.Web
 		protected System.Web.UI.WebControls.TextBox txtOldRentPrice;
 		protected System.Web.UI.WebControls.TextBox txtOldTotalPrice;
 		protected System.Web.UI.WebControls.TextBox txtOldContractID;
+		private static readonly object expenseFileLock = new object();
 	
 		//==============================================================
 		//功能：页面加载处理
@@ -186,8 +187,6 @@ namespace CALDETEC.Web
 				ddlOperatorBind(nGetProjectID());
 				//根据APP形参读出房间信息
 				GetHouseInformation(txtHouseID.Text);
-				//通过合同号读出调租合同信息
-				GetChangeRentInformation(nContractID);				
 				step(1);
 				lblHandBackDate.Visible = true;
 				DateTime curDate = DateTime.Now;
@@ -197,6 +196,8 @@ namespace CALDETEC.Web
 				curDate = DateTime.Now;
 				lblRatifyDate.Text = "<SCRIPT language=javascript>var lblRatifyDate=new rlCtrl('lblRatifyDate'," +
 					curDate.Year+","+curDate.Month+","+curDate.Day+");"+"</SCRIPT>";
+				//通过合同号读出调租合同信息
+				GetChangeRentInformation(nContractID);				
 			}
 		}
 		protected override void OnInit(EventArgs e)
@@ -740,8 +741,12 @@ namespace CALDETEC.Web
 			{
 				txtTotalPrice.Text = ChangeRentDetail[0].dlTotalPrice.ToString();
 				txtRentPrice.Text = ChangeRentDetail[0].dlRentPrice.ToString();
-				lblHandBackDate.Text = ChangeRentDetail[0].dtChangeRentDate.ToString();
-				lblRatifyDate.Text = ChangeRentDetail[0].dtChangeRentRatifyDate.ToString();
+				DateTime dtChangeRentDate = ChangeRentDetail[0].dtChangeRentDate;
+				lblHandBackDate.Text = "<SCRIPT language=javascript>var lblHandBackDate=new rlCtrl('lblHandBackDate'," +
+					dtChangeRentDate.Year+","+dtChangeRentDate.Month+","+dtChangeRentDate.Day+");"+"</SCRIPT>";
+				DateTime dtRatifyDate = ChangeRentDetail[0].dtChangeRentRatifyDate;
+				lblRatifyDate.Text = "<SCRIPT language=javascript>var lblRatifyDate=new rlCtrl('lblRatifyDate'," +
+					dtRatifyDate.Year+","+dtRatifyDate.Month+","+dtRatifyDate.Day+");"+"</SCRIPT>";
 				txtRatifyContain.Text = ChangeRentDetail[0].sChangeRentRatifyMes;
 				txtEventDec.Text = ChangeRentDetail[0].sRemark;
 				txtEventRatifier.Text = ChangeRentDetail[0].sChangeRentRatifier;
@@ -978,6 +983,8 @@ namespace CALDETEC.Web
 		{	
 			int nUserID;
 			nUserID = nGetUserID();
+			lock(expenseFileLock)
+			{
 			System.Xml.XmlDocument xDoc = new System.Xml.XmlDocument();
 			xDoc.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 			System.Xml.XmlNode rFather;
@@ -1017,6 +1024,7 @@ namespace CALDETEC.Web
 			xDoc.DocumentElement.AppendChild(User);
 			xDoc.Save(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 			return 0;
+			}
 		}
 		//==============================================================
 		//功能：写入租赁费用
@@ -1029,6 +1037,8 @@ namespace CALDETEC.Web
 		{	
 			int nUserID;
 			nUserID = nGetUserID();
+			lock(expenseFileLock)
+			{
 			string Function = "PreConcert";
 			System.Xml.XmlDocument xDoc = new System.Xml.XmlDocument();
 			xDoc.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
@@ -1079,6 +1089,7 @@ namespace CALDETEC.Web
 				rFather.AppendChild(headConcert);
 				xDoc.Save(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 			}
+			}
 			return 0;
 		}
 		//==============================================================
@@ -1108,7 +1119,8 @@ namespace CALDETEC.Web
 			table.Columns.Add("sPaymentModeName");
 			table.Columns.Add("sPaymentModeType");
 			System.Xml.XmlDocument xDoc = new System.Xml.XmlDocument();
-			xDoc.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
+			lock(expenseFileLock)
+				xDoc.Load(Server.MapPath("..\\HouseRent\\HouseRentExpense.xml"));
 			rFather = xDoc.SelectSingleNode("PreConcert/User[@nUserID='"+nUserID.ToString()+"' and @sFunction='"+Function+"']/RentExpense");
 			if(rFather==null)
 				return;
