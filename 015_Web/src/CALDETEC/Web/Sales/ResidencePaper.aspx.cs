@@ -173,7 +173,12 @@ namespace CALDETEC.Web.Sales
 				ResidencePaperDisplay();
 				SetProcessStatus();
 			}
-			catch{}
+			catch(Exception ex)
+			{
+				TraceDebug.nWriteLog(1, "办理户口:界面层", "ResidencePaperBind", ex.Message);
+				string strMessage = "<script language= javascript>alert('" + "操作数据库错误！--读取错误" + @"');</script>";
+				Response.Write(strMessage);
+			}
 		}
 
 		private void ResidencePaperDisplay()
