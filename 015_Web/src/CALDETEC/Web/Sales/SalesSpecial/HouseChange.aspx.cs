@@ -175,7 +175,8 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 			// 在此处放置用户代码以初始化页面
 			if ( Session["nUserID"] != null )
 				nUserID = nGetUserID();			
-			InitUserName();
+			if ( !Page.IsPostBack )
+				InitUserName();
 			if ( !Page.IsPostBack )
 			{	
 				if ( ibtDeleteProcess.Attributes["OnClick"] == null)
@@ -481,7 +482,7 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 
 			//按付款模式默认设置数据
 			txtMortgagePercent.Text = (Detail.dlBankTakeRatio*100).ToString("n2");
-			if ( (int)(Detail.dlDiscount) == 0 )
+			if ( Detail.dlDiscount == 0 )
 				Detail.dlDiscount = 1;
 			if ( Detail.nTemplateTypeID == 1 )
 				lblMortgage.Text = "余款";			
@@ -566,7 +567,7 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 				Detail.sCurrencySystemCode = ddlCurrencySystem.SelectedItem.Text;				
 				Detail.sHouseType = txtHouseType.Text;
 				Detail.sPaymentMethod = ddlPaymentMethod.SelectedItem.Text;
-				Detail.sSales = ddlUserName.SelectedItem.Value;				
+				Detail.sSales = ddlUserName.SelectedItem.Text;				
 				Detail.nUserID = nGetUserID();
 				Detail.nOldContractID = int.Parse(txtOldContractID.Text );
 				Detail.nHistoryStatus = 2;
@@ -1134,6 +1135,11 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 					HouseChangeDetailF.dtApplyDate = DateTime.Parse( txtApplyDate.Text );
 					HouseChangeDetailF.nOldHouseID = int.Parse( txtHouseID.Text );
 					nResult = new CALDETEC.BusinessRules.ProcessMng().nHouseChange(HouseEventDetail,HouseChangeDetailF,OperatorDetail);
+					if ( nResult < 0 )
+					{
+						Response.Write("<script language = 'javascript'>alert('换房失败,请稍后再试！');</script>");
+						return;
+					}
 					#endregion 
 
 					//解锁旧房
@@ -1199,7 +1205,7 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 		{
 			string sCurrency = new CurrencySystemsDB().sGetLocalCurrencyCode(nGetCompanyID());
 			decimal dlExchangeRate = new CurrencySystemsDB().dlExchangeRateTransfer(sCurrency,ddlCurrencySystem.SelectedItem.Value,nGetCompanyID());
-			decimal dlNewPrice = decimal.Parse(lblUnitPrice.Text)*dlExchangeRate;
+			decimal dlNewPrice = decimal.Parse(txtUnitPrice.Text)*dlExchangeRate;
 				
 			txtSaleUnitPrice.Text = dlNewPrice.ToString("n2");
 			if ( ckbCacl.Checked)
