@@ -73,7 +73,7 @@ using CALDETEC.Common;
 					nHouseID=int.Parse(Request.Params["nHouseID"]);
 				if(Request.Params["nContractID"]!=null)
 					nContractID=int.Parse(Request.Params["nContractID"]);
-				if(Request.Params["nProcessID"]!=null)
+				if(Request.Params["nProcessID"]!=null && Request.Params["nContractID"]==null)
 					nContractID=int.Parse(Request.Params["nProcessID"]);
 
 				if(!Page.IsPostBack)
