@@ -500,10 +500,11 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 				vHouseRenames.sReason = txtReason.Text;
 				vHouseRenames.dtHandlingChargeDate = System.DateTime.Parse(txtApplyDate.Text);
 				vHouseRenames.sOldCustomerName = lblCustomerName.Text;
-				vHouseRenames.sNewCustomerName = lblCustomerName.Text;
+				vHouseRenames.sNewCustomerName = vNewContracts.sCustomerName;
 				vHouseRenames.sCurrencySystemCode = vNewContracts.sCurrencySystemCode;
 				vHouseRenames.nNewCustomerID = int.Parse(dgdH2C.Items[0].Cells[0].Text);
-				vHouseRenames.nOldCustomerID = int.Parse(dgdH2C.Items[0].Cells[0].Text);
+				House2CustomerDetail[] vOldH2C = new House2CustomerDB().GetHouse2CustomerInfo(new string[1]{"*"},new string[1]{"nContractID"},new string[1]{"="+vHouseRenames.nOldContractID});
+				vHouseRenames.nOldCustomerID = (vOldH2C != null && vOldH2C.Length > 0) ? vOldH2C[0].nCustomerID : 0;
 				vHouseRenames.nProjectID = nGetProjectID();
 				vHouseRenames.dlHandlingCharge = decimal.Parse(txtPoundage.Text);
 				//事件表对象
@@ -1078,7 +1079,7 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 				ddlCustomerType.SelectedIndex =1;
 				txtEPostNo.Text = vCustomer.sPostalNo;
 				txtAddress.Text=vCustomer.sAddress;
-				txtMobile_com.Visible =false;
+				txtMobile_com.Text = vCustomer.sMobile;
 				txtCustomerName.Text = vCustomer.sName;
 				
 				if (vCustomer.sIncorporatorSex.Equals("男"))
