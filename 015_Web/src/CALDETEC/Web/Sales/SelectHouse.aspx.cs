@@ -60,7 +60,8 @@ namespace CALDETEC.Web.Sales
 				
                 RealtyProjectsDB objRealtyProject=new RealtyProjectsDB();
                 RealtyProjectsDetail realtyproject=objRealtyProject.GetRealtyProjectsInfo(nProjectID);
-                lblProjectName.Text = realtyproject.sProjectName;
+                if (realtyproject != null)
+                    lblProjectName.Text = realtyproject.sProjectName;
 
                 string url="ActiveX.aspx?nControlID=2&nOldHouseID="+nOldHouseID.ToString();
                 // ReturnUrl is URL-encoded so its own query string stays a single parameter of the
