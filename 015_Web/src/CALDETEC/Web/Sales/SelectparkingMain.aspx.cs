@@ -101,24 +101,25 @@ namespace CALDETEC.Web.Sales
 		/// <param name="e"></param>
         private void ibtSelect_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
-            // lblStatusID must hold a number, which DisplayParkingData sets. An empty label makes
-            // int.Parse throw.
-            int nStatus=int.Parse(lblStatusID.Text); 
+            // lblStatusID holds a number when DisplayParkingData has set it. An empty label is
+            // treated as a space that may not be chosen.
+            int nStatus;
+            bool bHasStatus=int.TryParse(lblStatusID.Text, out nStatus); 
             int nPayNoticeAllow=(int)SaleStatus.Available; //可售状态
            
             // Only parking spaces in the Available status may be chosen.
-            if(nStatus!=nPayNoticeAllow)
+            if(!bHasStatus || nStatus!=nPayNoticeAllow)
 			{
 				Response.Write("<script language = 'javascript'>alert('请选择可售车位！');</script>");
 			}
             else
             {
                 string strReturnUrl = "<script language=javascript>";
-                // The given return URL is used only when IsWebUrl accepts it. Otherwise the
+                // The given return URL is used only when IsWebUrl and IsSameSite accept it. Otherwise the
                 // ParkingChange page is used. For example, "Contract.aspx" with new space 12 and
                 // old space 7 gives "Contract.aspx?nNewParkingID=12&nParkingID=7".
                 // JavaScriptStringEncode lets the URL sit inside the single-quoted script string.
-                if(txtReturnUrl.Text.Length>0 && IsWebUrl(txtReturnUrl.Text))
+                if(txtReturnUrl.Text.Length>0 && IsWebUrl(txtReturnUrl.Text) && IsSameSite(txtReturnUrl.Text))
                     strReturnUrl+="parent.location.href='" +HttpUtility.JavaScriptStringEncode(txtReturnUrl.Text+"?nNewParkingID="+txtParkingID.Text+"&nParkingID="+txtOldParkingID.Text);
                 else
                     strReturnUrl+="parent.location.href='" +HttpUtility.JavaScriptStringEncode("../Sales/Parking/ParkingChange.aspx?nNewParkingID="+txtParkingID.Text+"&nParkingID="+txtOldParkingID.Text);
@@ -137,6 +138,20 @@ namespace CALDETEC.Web.Sales
             if (!Uri.TryCreate(sUrl.Trim(), UriKind.RelativeOrAbsolute, out uri))
                 return false;
             return !uri.IsAbsoluteUri || uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps;
+        }
+
+        /// <summary>
+        /// Relative URLs pass unless they name another host; absolute ones pass only for this host.
+        /// </summary>
+        private bool IsSameSite(string sUrl)
+        {
+            string sClean = sUrl.Trim().Replace("\t", "").Replace("\r", "").Replace("\n", "");
+            if (sClean.StartsWith("//") || sClean.StartsWith("/\\") || sClean.StartsWith("\\"))
+                return false;
+            Uri uri;
+            if (!Uri.TryCreate(sClean, UriKind.RelativeOrAbsolute, out uri))
+                return false;
+            return !uri.IsAbsoluteUri || string.Equals(uri.Host, Request.Url.Host, StringComparison.OrdinalIgnoreCase);
         }
 
         #endregion
