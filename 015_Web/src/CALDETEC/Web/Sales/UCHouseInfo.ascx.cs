@@ -96,7 +96,7 @@ namespace CALDETEC.Web.Sales
 			{
 				HousesDB rdhousedb = new HousesDB();
 				HousesDetail rdhouse = rdhousedb.GetHousesInfo(int.Parse(txtHouseID.Text));
-				if (rdhouse.nSaleStatusID == 1) //如果选中的房间还不是已销售的状态
+				if (rdhouse == null || rdhouse.nSaleStatusID == 1) //如果选中的房间还不是已销售的状态
 				{
 					Response.Write("<script language = 'javascript'>alert('此房还未销售，请选择其他房间！');</script>");
 					return ;
@@ -108,7 +108,7 @@ namespace CALDETEC.Web.Sales
 			{
 				HousesDB rdhousedb = new HousesDB();
 				HousesDetail rdhouse = rdhousedb.GetHousesInfo(int.Parse(txtHouseID.Text));
-				if (rdhouse.nSaleStatusID != 1) //如果选中的房间已销售
+				if (rdhouse == null || rdhouse.nSaleStatusID != 1) //如果选中的房间已销售
 				{
 					Response.Write("<script language = 'javascript'>alert('此房已销售，请选择其他房间！');</script>");
 					return ;
