@@ -144,9 +144,12 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 				Session["RPTMaster"]=RPTMaster;
 				Session["RPTDetail"]=RPTDetail;
 
-				txtnProjectID.Text = ddlProject.SelectedItem.Value;
+				if (ddlProject.SelectedItem != null)
+				{
+					txtnProjectID.Text = ddlProject.SelectedItem.Value;
 
-                GetDesignReportModal(int.Parse(txtnProjectID.Text));
+					GetDesignReportModal(int.Parse(txtnProjectID.Text));
+				}
 			}
 		}
 
@@ -331,15 +334,15 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			if (sCondition.Trim().Length==0 && sConditionChn.Trim().Length==0)
 				return;
 
-			sCondition = sCondition.Replace("and", ",");
-			sConditionChn = sConditionChn.Replace("and", ",");
+			sCondition = sCondition.Replace(" and ", "\u0001");
+			sConditionChn = sConditionChn.Replace(" and ", "\u0001");
 
-			string[] sConditionTemp = sCondition.Split(new char[]{','});
-			string[] sConditionChnTemp = sConditionChn.Split(new char[]{','});
+			string[] sConditionTemp = sCondition.Split(new char[]{'\u0001'});
+			string[] sConditionChnTemp = sConditionChn.Split(new char[]{'\u0001'});
 			for (int cont =0; cont < sConditionTemp.Length; cont++)
 			{
 				if (sConditionTemp[cont].Trim().Length > 0)
-					lbStatement.Items.Add(new ListItem(sConditionChnTemp[cont],sConditionTemp[cont]));
+					lbStatement.Items.Add(new ListItem(cont < sConditionChnTemp.Length ? sConditionChnTemp[cont] : sConditionTemp[cont],sConditionTemp[cont]));
 			}
 		}
 
@@ -384,7 +387,6 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			string vsText=lbField.SelectedItem.Text;
 			string vsFieldType ="";
 
-			ddlStatement.SelectedIndex=0;
 
 			for (int cont = 0; cont < RPTDetail.Rows.Count; cont++)
 			{
@@ -394,23 +396,35 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 					break;
 				}
 			}
-			if (vsFieldType=="int" || vsFieldType=="money" || vsFieldType=="float" || vsFieldType=="numeric" || vsFieldType=="decimal")
+			try
 			{
-				vsText = "条件" +(lbStatement.Items.Count+1).ToString()+" : "+vsText+" "+ddlStatement.SelectedItem.Text+" "+tbValue.Text;
-				vsValue=" and "+vsValue+" "+ddlStatement.SelectedItem.Value + " " + float.Parse(tbValue.Text).ToString();
+				if (vsFieldType=="int" || vsFieldType=="money" || vsFieldType=="float" || vsFieldType=="numeric" || vsFieldType=="decimal")
+				{
+					vsText = "条件" +(lbStatement.Items.Count+1).ToString()+" : "+vsText+" "+ddlStatement.SelectedItem.Text+" "+tbValue.Text;
+					vsValue=" "+vsValue+" "+ddlStatement.SelectedItem.Value + " " + float.Parse(tbValue.Text).ToString();
+				}
+				else if (vsFieldType=="datetime")
+				{
+					vsText = "条件" +(lbStatement.Items.Count+1).ToString()+" : "+vsText+" "+ddlStatement.SelectedItem.Text+" "+tbValue.Text;
+					vsValue=" "+vsValue+" "+ddlStatement.SelectedItem.Value + " '" + System.DateTime.Parse(tbValue.Text).ToShortDateString() + "'";
+				}
+				else
+				{
+					vsText = "条件" +(lbStatement.Items.Count+1).ToString()+" : "+vsText+" "+ddlStatement.SelectedItem.Text+" "+tbValue.Text;
+					vsValue=" "+vsValue+" "+ddlStatement.SelectedItem.Value + " '" + tbValue.Text.Replace("'", "''") + "'";
+				}
 			}
-			else if (vsFieldType=="datetime")
+			catch (FormatException)
 			{
-				vsText = "条件" +(lbStatement.Items.Count+1).ToString()+" : "+vsText+" "+ddlStatement.SelectedItem.Text+" "+tbValue.Text;
-				vsValue=" and "+vsValue+" "+ddlStatement.SelectedItem.Value + " '" + System.DateTime.Parse(tbValue.Text).ToShortDateString() + "'";
+				return;
 			}
-			else
+			catch (OverflowException)
 			{
-				vsText = "条件" +(lbStatement.Items.Count+1).ToString()+" : "+vsText+" "+ddlStatement.SelectedItem.Text+" "+tbValue.Text;
-				vsValue=" and "+vsValue+" "+ddlStatement.SelectedItem.Value + " '" + tbValue.Text.Replace("'", "''") + "'";
+				return;
 			}
 
 			lbStatement.Items.Add(new ListItem(vsText , vsValue ));
+			ddlStatement.SelectedIndex=0;
 		}
 
 		private void btRemove_Click(object sender, System.Web.UI.ImageClickEventArgs e)
