@@ -66,7 +66,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 
 				ListAllProject(nCompanyID);
 				GetDataView();
-				txtnProjectID.Text =ddlProject.SelectedItem.Value;
+				if (ddlProject.SelectedItem != null)
+					txtnProjectID.Text =ddlProject.SelectedItem.Value;
 				if (RPTMaster.Rows.Count>0 && new CALDETEC.Web.Toolkit.CheckData().IfStrToInt(RPTMaster.Rows[0]["nTemplateID"].ToString()) && int.Parse(RPTMaster.Rows[0]["nTemplateID"].ToString())>0) {
 					ddlDataView.Enabled=false;
 					ddlProject.Enabled=false;
