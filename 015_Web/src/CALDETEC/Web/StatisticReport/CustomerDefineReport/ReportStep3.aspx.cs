@@ -230,18 +230,18 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			if (sCondition.Trim().Length == 0 && sConditionChn.Trim().Length == 0)
 				return ;
 
-			// 将“and”替换为“,”
-			sCondition = sCondition.Replace("and",",");
-			sConditionChn = sConditionChn.Replace("and",",");
+			// 将“ and ”替换为分隔符
+			sCondition = sCondition.Replace(" and ","\u0001");
+			sConditionChn = sConditionChn.Replace(" and ","\u0001");
 			
 			// 变为数组
-			string[] sConditionArry = sCondition.Split(',');
-			string[] sConditionArryChn = sConditionChn.Split(',');
+			string[] sConditionArry = sCondition.Split('\u0001');
+			string[] sConditionArryChn = sConditionChn.Split('\u0001');
 			
 			// 得到条件
 			for (int i=0;i<sConditionArry.Length;i++)
 				if (sConditionArry[i].Trim().Length > 0)
-					lbStatement.Items.Add(new ListItem(sConditionArryChn[i],sConditionArry[i]));
+					lbStatement.Items.Add(new ListItem(i < sConditionArryChn.Length ? sConditionArryChn[i] : sConditionArry[i],sConditionArry[i]));
 		}
 	
 		#region 事件
@@ -268,12 +268,30 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			if (sFieldType == "int" || sFieldType == "money" || sFieldType == "float" || sFieldType == "numeric" || sFieldType == "decimal")
 			{
 				sFieldDesc = "条件" + (lbStatement.Items.Count + 1) + " : " + sFieldDesc + " " + ddlStatement.SelectedItem.Text + " " + tbValue.Text;
-				sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " " + float.Parse(tbValue.Text) +" ";
+				try
+				{
+					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " " + float.Parse(tbValue.Text) +" ";
+				}
+				catch (FormatException)
+				{
+					return ;
+				}
+				catch (OverflowException)
+				{
+					return ;
+				}
 			}
 			else if (sFieldType == "datetime")
 			{
 				sFieldDesc = "条件" + (lbStatement.Items.Count + 1) + " : " + sFieldDesc + " " + ddlStatement.SelectedItem.Text + " " + tbValue.Text;
-				sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " ''" + DateTime.Parse(tbValue.Text).ToShortDateString() +"''";
+				try
+				{
+					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " ''" + DateTime.Parse(tbValue.Text).ToShortDateString() +"''";
+				}
+				catch (FormatException)
+				{
+					return ;
+				}
 			}
 			else
 			{
@@ -290,6 +308,12 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 		private string EscapeConditionValue(string sValue)
 		{
 			return sValue.Replace("'", "''''");
+		}
+
+		// 对URL参数值进行编码
+		private string EncodeUrlValue(string sValue)
+		{
+			return HttpUtility.UrlEncode(sValue).Replace("'", "%27");
 		}
 
 		// 删除
@@ -339,7 +363,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			RPTMaster.Rows[0]["sChineseCondition"] = sConditionChn;
 
 			string url = "CustomDesignReport.aspx";
-			url = url + "?nProjectID=" + this.txtnProjectID.Text;
+			url = url + "?nProjectID=" + EncodeUrlValue(this.txtnProjectID.Text);
 			url = url + "&sPageCode=ReportModuleList";
 
 			string s = "<script language='JavaScript'>";
@@ -392,7 +416,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			url = url + "&nTemplateWidth=" + tbPageWidth.Text ;
 			url = url + "&nRowCounts=" + tbTableLines.Text ;
 			url = url + "&nMaxPageNo=1000";
-			url = url + "&sDefaultCondition=" + sCondition;
+			url = url + "&sDefaultCondition=" + EncodeUrlValue(sCondition);
 			url = url + "&sComponentsList=" + sComponentsList;
 
 
