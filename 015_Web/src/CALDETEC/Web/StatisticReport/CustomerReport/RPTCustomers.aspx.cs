@@ -86,6 +86,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 
 		private void ibtGO_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if (!Page.IsValid)
+				return;
 			//设置报表环境。
 			lblStaticsDate.Text="登记日期："; //查询环境
 			DateTime sDate=DateTime.Parse(txtStatStart.Text);
