@@ -413,8 +413,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 						}
 					}
 				}
-				//加上最后一行不满7列
-				if(j%7!=0)
+				//加上最后一组尚未加入的行
+				if(j%7!=0 || j>7)
 				{
 					dt.Rows.Add(dr2);
 					dt.Rows.Add(dr);
