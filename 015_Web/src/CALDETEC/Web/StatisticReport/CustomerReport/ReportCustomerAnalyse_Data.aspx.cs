@@ -410,7 +410,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			int nCount = lbldgd.Controls.Count;
 			DataGrid[] dgds = new System.Web.UI.WebControls.DataGrid[nCount];
 			for(int i=0;i<nCount;i++)
-				dgds[i] = (DataGrid)lbldgd.FindControl("dgd"+i.ToString());
+				dgds[i] = (DataGrid)lbldgd.Controls[i];
 			CALDETEC.Web.ExportExcel.exportToExcel(this.Response,this.Server,dgds,sTitle,"","","","");
 		}
 
