@@ -381,7 +381,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			DataGrid[] Items=new DataGrid[nCount];
 			for (int i=0; i< nCount;i++)
 			{
-				Items[i] =(DataGrid)this.lbldgd.FindControl("dgd"+i.ToString());
+				Items[i] =(DataGrid)this.lbldgd.Controls[i];
 			}
 			
 			//Notes（备注）
