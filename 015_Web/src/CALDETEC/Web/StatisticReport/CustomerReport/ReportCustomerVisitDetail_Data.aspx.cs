@@ -244,12 +244,12 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				for(int i=0;i<xnodeone.ChildNodes.Count;i++)
 				{
 					System.Xml.XmlNode xnodesub=xnodeone.ChildNodes[i];
-					NewRow[i]=xnodesub.InnerText;
+					NewRow[i]=Server.HtmlEncode(xnodesub.InnerText);
 					//表格列的文本带超级链接
 					if(xnodesub.Attributes["href"]!=null &&xnodesub.Attributes["href"].ToString()!="")
 					{
 						sXmlHistoryName=xnodesub.Attributes["href"].Value+"&sHistoryUrl=true";
-						NewRow[xnodesub.Name]="<a href='"+sXmlHistoryName+"' target=_parent>"+xnodesub.InnerText+"</a>";
+						NewRow[xnodesub.Name]="<a href='"+Server.HtmlEncode(sXmlHistoryName)+"' target=_parent>"+Server.HtmlEncode(xnodesub.InnerText)+"</a>";
 					}
 				}
 				ReturnTable.Rows.Add(NewRow);
