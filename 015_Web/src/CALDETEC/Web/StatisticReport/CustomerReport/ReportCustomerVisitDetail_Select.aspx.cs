@@ -37,8 +37,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				ddlProjectBind(nCompanyID);
 	
 				//显示统计数据
-				string sShowPage="ReportSale_Data.aspx";
-				if(Request.Params["sShowPage"]!=null && Request.Params["sShowPage"].ToString().IndexOf(':')<0)
+				string sShowPage="ReportCustomerVisitDetail_Data.aspx";
+				if(Request.Params["sShowPage"]!=null && Request.Params["sShowPage"].ToString().IndexOf(':')<0 && Request.Params["sShowPage"].ToString().IndexOf("//")<0 && Request.Params["sShowPage"].ToString().IndexOf('\\')<0)
 					sShowPage=Request.Params["sShowPage"].ToString();
 
 				string sType="1";
@@ -226,7 +226,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			//显示统计数据
 			string sShowPage="ReportCustomerVisitDetail_Data.aspx";
 			string sType="2";
-			if(Request.Params["sShowPage"]!=null && Request.Params["sShowPage"].ToString().IndexOf(':')<0)
+			if(Request.Params["sShowPage"]!=null && Request.Params["sShowPage"].ToString().IndexOf(':')<0 && Request.Params["sShowPage"].ToString().IndexOf("//")<0 && Request.Params["sShowPage"].ToString().IndexOf('\\')<0)
 				sShowPage=Request.Params["sShowPage"].ToString();
 			if(this.ddlType.SelectedIndex!=-1)
 				sType=this.ddlType.SelectedItem.Value;
