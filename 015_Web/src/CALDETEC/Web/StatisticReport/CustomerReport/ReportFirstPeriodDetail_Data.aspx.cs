@@ -66,6 +66,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.ibtConcertToExcel.Click += new System.Web.UI.ImageClickEventHandler(this.ibtConcertToExcel_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -223,11 +224,11 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				for (int i=0;i < objXmlNode.ChildNodes.Count;i++)
 				{
 					XmlNode objXmlNodeChild= objXmlNode.ChildNodes[i];
-					row[i] = objXmlNodeChild.InnerText;
+					row[i] = HttpUtility.HtmlEncode(objXmlNodeChild.InnerText);
 					if (objXmlNodeChild.Attributes["href"] != null && objXmlNodeChild.Attributes["href"].ToString() != "")
 					{
 						sql = objXmlNodeChild.Attributes["href"].Value+"&sHistoryUrl=true";
-						row[objXmlNodeChild.Name] = "<a href='"+sql+"' target=_parent>"+objXmlNodeChild.InnerText+"</a>";
+						row[objXmlNodeChild.Name] = "<a href='"+HttpUtility.HtmlAttributeEncode(sql)+"' target=_parent>"+HttpUtility.HtmlEncode(objXmlNodeChild.InnerText)+"</a>";
 					}
 				}
 				objdt.Rows.Add(row);
