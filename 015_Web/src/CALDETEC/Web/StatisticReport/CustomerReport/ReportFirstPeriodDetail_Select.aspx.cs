@@ -83,7 +83,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 					}
 					sProjectName = ((PublicPage.Project)this.UCProject).GetName();
 				}
-				string sUrl = sShowPage+"?dtStartDate="+StartDate.ToShortDateString()+"&dtEndDate="+EndDate.ToShortDateString()+"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID+"&sName="+sProjectName+"&sCustomerName="+txtCustomerName.Text;
+				string sUrl = sShowPage+"?dtStartDate="+StartDate.ToShortDateString()+"&dtEndDate="+EndDate.ToShortDateString()+"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID+"&sName="+HttpUtility.UrlEncode(sProjectName)+"&sType="+sType+"&sCustomerName="+HttpUtility.UrlEncode(txtCustomerName.Text);
 				
 				if (Request.Params["sHistoryUrl"] != null)
 				{
@@ -128,7 +128,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			if(objCheckData.IfStrtoDateTime(Request.Params["txtStartDate"]))
 			{
 				dtStartDate = System.DateTime.Parse(Request.Params["txtStartDate"].ToString());
-				dtEndDate = System.DateTime.Parse(Request.Params["txtEndDate"].ToString());
+				if(objCheckData.IfStrtoDateTime(Request.Params["txtEndDate"]))
+					dtEndDate = System.DateTime.Parse(Request.Params["txtEndDate"].ToString());
 			}
 			
 			string sProjectID = ((PublicPage.Project)UCProject).GetProjectID();
@@ -146,7 +147,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			Uri objShowPageUri;
 			if (Request.Params["sShowPage"]!= null && Uri.TryCreate(Request.Params["sShowPage"].ToString(), UriKind.Relative, out objShowPageUri))
 				sShowPage = Request.Params["sShowPage"].ToString();
-			string sUrl = sShowPage+"?dtStartDate="+dtStartDate.ToShortDateString()+"&dtEndDate="+dtEndDate.ToShortDateString()+"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID+"&sName="+sProjectName+"&sType="+sType+"&sCustomerName="+txtCustomerName.Text;
+			string sUrl = sShowPage+"?dtStartDate="+dtStartDate.ToShortDateString()+"&dtEndDate="+dtEndDate.ToShortDateString()+"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID+"&sName="+HttpUtility.UrlEncode(sProjectName)+"&sType="+sType+"&sCustomerName="+HttpUtility.UrlEncode(txtCustomerName.Text);
 			sUrl = sUrl+"&sHistoryUrl=" + GetHistoryUrl(sProjectID,sRegionID,sBuildingID);
 
 			lblData.Text = "<IFRAME language='C#'  id='Data' name='Data' marginWidth='0' "
