@@ -296,11 +296,11 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
                             }
                             catch { }
                         }
-                        newRow[i] = newxn.InnerText;
+                        newRow[i] = HttpUtility.HtmlEncode(newxn.InnerText);
                         if (newxn.Attributes["href"] != null && newxn.Attributes["href"].ToString() != "")
                         {
                             sXmlPath = ((XmlAttribute)newxn.Attributes["href"]).Value + "&sHistoryUrl=true";
-                            newRow[newxn.Name] = "<a href='" + sXmlPath + "' target=_parent>" + newxn.InnerText + "</a>";
+                            newRow[newxn.Name] = "<a href='" + HttpUtility.HtmlEncode(sXmlPath) + "' target=_parent>" + HttpUtility.HtmlEncode(newxn.InnerText) + "</a>";
                         }
                     }
                     dtTable.Rows.Add(newRow);
