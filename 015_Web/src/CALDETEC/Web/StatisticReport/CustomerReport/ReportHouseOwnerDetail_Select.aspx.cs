@@ -37,7 +37,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
                     nCompanyID = int.Parse(this.nGetCompanyID().ToString());
                 //是否显示业主资料明表还是业主资料汇总表
                 string sShowPage = "ReportHouseOwnerDetail_Data.aspx";
-                if (Request.Params["sShowPage"] != null)
+                if (Request.Params["sShowPage"] != null && IsLocalPage(Request.Params["sShowPage"].ToString()))
                     sShowPage = Request.Params["sShowPage"].ToString();
                 string sType = "1";
                 if (Request.Params["sType"] != null && Request.Params["sType"].ToString() != "0")
@@ -80,7 +80,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
                     ((CALDETEC.Web.PublicPage.Project)this.UCProject).ShowBuilding("0", "0", "0", "UCProject_");
                 //在page_load 中只给lblData的外链的页面进行赋值
                 string sUrl = sShowPage + "?dtStartDate=" + dtStartDate.ToShortDateString() + "&dtEndDate=" + dtEndDate.ToShortDateString() + "&nProjectID=" + sProjectID
-                     + "&sName=" + sName + "&sType=" + sType + "&sCustomerName=" + txtCustomerName.Text;
+                     + "&nRegionID=" + sRegionID + "&sBuildingID=" + sBuildingID + "&sName=" + sName + "&sType=" + sType + "&sCustomerName=" + txtCustomerName.Text;
                 if (Request.Params["sHistoryUrl"] != null)
                 {
                     //插入查询条件的回溯连接----业主资料明表里用到
@@ -130,7 +130,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
             if (myCheckDate.IfStrtoDateTime(Request.Params["txtStartDate"]))
             {
                 startDate = DateTime.Parse(Request.Params["txtStartDate"].ToString());
-                endDate = DateTime.Parse(Request.Params["txtEndDate"].ToString());
+                if (myCheckDate.IfStrtoDateTime(Request.Params["txtEndDate"]))
+                    endDate = DateTime.Parse(Request.Params["txtEndDate"].ToString());
             }
             string nProjectID = ((CALDETEC.Web.PublicPage.Project)this.UCProject).GetProjectID();
             string nRegionID = ((CALDETEC.Web.PublicPage.Project)this.UCProject).GetRegionID();
@@ -143,7 +144,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
             
             //子资料界面的页面
             string sShowPage = "ReportHouseOwnerDetail_Data.aspx";
-            if (Request.Params["sShowPage"] != null)
+            if (Request.Params["sShowPage"] != null && IsLocalPage(Request.Params["sShowPage"].ToString()))
                 sShowPage = Request.Params["sShowPage"].ToString();
             sShowPage = sShowPage + "?dtStartDate=" + startDate.ToShortDateString() + 
                             "&dtEndDate=" + endDate.ToShortDateString() + "&nProjectID=" + nProjectID.ToString() +
@@ -173,12 +174,20 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
                 sLocation = sLocation + "&nCompanyID=" + Request.Params["nCompanyID"].ToString();
             //项目，城市，楼宇
             sLocation = sLocation + "&sProjectID=" + sProjectID;
-            sLocation = sLocation + "&sRegionID=" + sRegionID;
+            sLocation = sLocation + "&nRegionID=" + sRegionID;
             sLocation = sLocation + "&sBuildingID=" + sBuildingID;
             //开始日期和结束日期
             sLocation = sLocation + "&StartDate=" + txtStartDate.Text + "&EndDate=" + txtEndDate.Text;
             sLocation = sLocation.Replace("&", "$$");
             return sLocation;
+        }
+        /// <summary>
+        /// 判断页面地址是否为本站相对地址
+        /// </summary>
+        private bool IsLocalPage(string sPage)
+        {
+            string sPath = sPage.TrimStart().Replace('\\', '/');
+            return sPath.IndexOf(':') < 0 && !sPath.StartsWith("//");
         }
 	}
 }
