@@ -32,7 +32,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				if (Request.Params["nCompanyID"]!=null)			nCompanyID = Int32.Parse(Request.Params["nCompanyID"].ToString());
 				else											nCompanyID = Int32.Parse(this.nGetCompanyID().ToString());
 				string sShowPage = "ReportProcessMortagage_Data.aspx";
-				if (Request.Params["sShowPage"]!=null)			sShowPage = Request.Params["sShowPage"].ToString();					
+				if (Request.Params["sShowPage"]!=null && IsLocalPage(Request.Params["sShowPage"]))			sShowPage = Request.Params["sShowPage"].ToString();					
 
 				string  sType = "1";
 				if(Request.Params["sType"]!=null&& Request.Params["sType"].ToString()!="0")					sType  = Request.Params["sType"].ToString();
@@ -68,6 +68,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 					sProjectID = Request.Params["sProjectID"].ToString();
 					if (Request.Params["nRegionID"] != null && Request.Params["nRegionID"].ToString() != "")
 						sRegionID = Request.Params["nRegionID"].ToString();
+					else if (Request.Params["sRegionID"] != null && Request.Params["sRegionID"].ToString() != "")
+						sRegionID = Request.Params["sRegionID"].ToString();
 					if (Request.Params["sBuildingID"]!=null && Request.Params["sBuildingID"].ToString()!="" )
 						sBuildingID = Request.Params["sBuildingID"].ToString();
 
@@ -91,7 +93,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 					sName=((Project)this.UCProject).GetName();
 				}
 
-				sShowPage = sShowPage+"?dtStartDate="+src_StartDate.ToShortDateString()+"&dtEndDate="+src_EndDate.ToShortDateString()+"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID+"&sName="+sName+"&sCustomerName="+this.txtCustomerName.Text;
+				sShowPage = sShowPage+"?dtStartDate="+src_StartDate.ToShortDateString()+"&dtEndDate="+src_EndDate.ToShortDateString()+"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID+"&sName="+HttpUtility.UrlEncode(sName)+"&sType="+sType+"&sCustomerName="+HttpUtility.UrlEncode(this.txtCustomerName.Text);
 				
 				if (Request.Params["sHistoryUrl"]!=null)
 				{
@@ -138,7 +140,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			if (myCheckData.IfStrtoDateTime(Request.Params["txtStartDate"]))
 			{
 				src_StartDate = System.DateTime.Parse(Request.Params["txtStartDate"].ToString());	
-				src_EndDate = System.DateTime.Parse(Request.Params["txtEndDate"].ToString());	
+				if (myCheckData.IfStrtoDateTime(Request.Params["txtEndDate"]))
+					src_EndDate = System.DateTime.Parse(Request.Params["txtEndDate"].ToString());	
 			}
 			
 			string sProjectID = ((Project)this.UCProject).GetProjectID();
@@ -152,9 +155,9 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			((Project)this.UCProject).ShowBuilding(sBuildingID,sRegionID,sProjectID,"UCProject_");
             
 			string sShowPage = "ReportProcessMortagage_Data.aspx";
-			if ( Request.Params["sShowPage"]!=null )	sShowPage = Request.Params["sShowPage"].ToString();
+			if ( Request.Params["sShowPage"]!=null && IsLocalPage(Request.Params["sShowPage"]) )	sShowPage = Request.Params["sShowPage"].ToString();
 			
-			sShowPage = sShowPage+"?dtStartDate="+src_StartDate.ToShortDateString()+"&dtEndDate="+src_EndDate.ToShortDateString()+"&nProjectID="+sProjectID.ToString()+"&nRegionID="+sRegionID.ToString()+"&sBuildingID="+sBuildingID+"&sName="+sName+"&sType="+sType+"&sCustomerName="+this.txtCustomerName.Text;
+			sShowPage = sShowPage+"?dtStartDate="+src_StartDate.ToShortDateString()+"&dtEndDate="+src_EndDate.ToShortDateString()+"&nProjectID="+sProjectID.ToString()+"&nRegionID="+sRegionID.ToString()+"&sBuildingID="+sBuildingID+"&sName="+HttpUtility.UrlEncode(sName)+"&sType="+sType+"&sCustomerName="+HttpUtility.UrlEncode(this.txtCustomerName.Text);
 			
 			sShowPage =sShowPage+"&sHistoryUrl="+this.GetHistoryUrl(sProjectID,sRegionID,sBuildingID);
 
@@ -179,6 +182,13 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			sHistoryUrl=sHistoryUrl+"&StartDate="+this.txtStartDate.Text+"&EndDate="+this.txtEndDate.Text;
 			sHistoryUrl=sHistoryUrl.Replace("&","$$");
 			return sHistoryUrl;
+		}
+
+		private bool IsLocalPage(string sPage)
+		{
+			if (sPage.Length == 0 || sPage.IndexOf(':') >= 0 || sPage.IndexOf('\\') >= 0) return false;
+			if (Char.IsWhiteSpace(sPage[0]) || Char.IsControl(sPage[0])) return false;
+			return !sPage.StartsWith("//");
 		}
 	}
 
