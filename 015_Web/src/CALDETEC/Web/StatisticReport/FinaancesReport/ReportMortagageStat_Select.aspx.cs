@@ -137,7 +137,8 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 			if (rChkData.IfStrtoDateTime(Request.Params["txtStartDate"])) 
 			{
 				StartDate=DateTime.Parse(Request.Params["txtStartDate"].ToString());
-				EndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
+				if (rChkData.IfStrtoDateTime(Request.Params["txtEndDate"]))
+					EndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
 			}	
 			string sProjectID=((CALDETEC.Web.PublicPage.Project)this.UCProject).GetProjectID();
 			string sRegionID=((CALDETEC.Web.PublicPage.Project)this.UCProject).GetRegionID();
