@@ -89,7 +89,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 
 				string sUrl=sShowPage+"?dtStartDate="+dtStartDate.ToShortDateString()+"&dtEndDate="+dtEndDate.ToShortDateString()+
 					"&nProjectID="+sProjectID+"&nRegionID="+nRegionID+
-					"&sBuildingID="+BuildingID+"&sName="+sName;
+					"&sBuildingID="+BuildingID+"&sName="+HttpUtility.UrlEncode(sName);
 				lblData.Text="<IFRAME language='C#'  id='Data' name='Data' marginWidth='0' marginHeight='0' src=\""+
 					HttpUtility.HtmlEncode(sUrl)+"\" frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
 				
@@ -138,7 +138,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 		private string GetShowPage(string sDefault)
 		{
 			string sPage=Request.Params["sShowPage"];
-			if (sPage!=null && sPage.IndexOf(':')<0)
+			if (sPage!=null && sPage.IndexOf(':')<0 && !sPage.Replace('\\','/').Replace("\t","").Replace("\r","").Replace("\n","").Trim().StartsWith("//"))
 				return sPage;
 			return sDefault;
 		}
@@ -157,7 +157,8 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 				if (cd.IfStrtoDateTime(Request.Params["txtStartDate"]))
 				{
 					dtStartDate=DateTime.Parse(Request.Params["txtStartDate"].ToString());
-					dtEndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
+					if (Request.Params["txtEndDate"]!=null&&cd.IfStrtoDateTime(Request.Params["txtEndDate"]))
+						dtEndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
 				}
 					
 			}
@@ -178,7 +179,8 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 			if ((new CheckData()).IfStrtoDateTime(Request.Params["txtStartDate"]))
 			{
 				dtStartDate=DateTime.Parse(Request.Params["txtStartDate"].ToString());
-				dtEndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
+				if (Request.Params["txtEndDate"]!=null&&(new CheckData()).IfStrtoDateTime(Request.Params["txtEndDate"]))
+					dtEndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
 			}
 			string sProjectID=((Project)UCProject).GetProjectID();
 			string sRegionID=((Project)UCProject).GetRegionID();
@@ -192,7 +194,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 
 			string sShowPage=GetShowPage("ReportMortageDetail_Data.aspx");
 			string sUrl=sShowPage+"?dtStartDate="+dtStartDate.ToShortDateString()+"&dtEndDate="+dtEndDate.ToShortDateString()+
-				"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID+"&sName="+sName+"&sCustomerName="+sCustomerName+"&sType="+sType;
+				"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID+"&sName="+HttpUtility.UrlEncode(sName)+"&sCustomerName="+HttpUtility.UrlEncode(sCustomerName)+"&sType="+HttpUtility.UrlEncode(sType);
 			lblData.Text="<IFRAME language='C#'  id='Data' name='Data' marginWidth='0' marginHeight='0' src=\""+
 				HttpUtility.HtmlEncode(sUrl)+"\" frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
 		
