@@ -54,11 +54,13 @@ namespace CALDETEC.Web.StatisticReport.ProjectReport
 		private void GetParameter()
 		{
 			string sURL = "ProjectReportMain.aspx";
-			int nUpCompany = 5;
+			int nUpCompany = int.Parse(nGetCompanyID().ToString());
 			if(Request.Params["nCompanyID"] != null)
-				nUpCompany = int.Parse(Request.Params["nCompanyID"].ToString());
-			else
-				nUpCompany = int.Parse(nGetCompanyID().ToString());
+			{
+				int nRequestCompany = int.Parse(Request.Params["nCompanyID"].ToString());
+				if(IsHaveRight(GetUpCompany(nUpCompany),nRequestCompany.ToString()))
+					nUpCompany = nRequestCompany;
+			}
 			int nCity = 0;
 			if(Request.Params["nCity"] != null)
 				nCity = int.Parse(Request.Params["nCity"].ToString());
