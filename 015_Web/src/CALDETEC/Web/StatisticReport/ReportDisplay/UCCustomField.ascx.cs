@@ -42,6 +42,10 @@ namespace CALDETEC.Web.StatisticReport.ReportDisplay
             {
                 pnlGroup.Visible = false;
             }
+            else if (ViewState["UserID"] != null)
+            {
+                txtUserID.Text = (string)ViewState["UserID"];
+            }
         }
 
         protected override void OnInit(EventArgs e)
@@ -85,6 +89,7 @@ namespace CALDETEC.Web.StatisticReport.ReportDisplay
             try
             {
                 txtUserID.Text = nUserID.ToString();
+                ViewState["UserID"] = txtUserID.Text;
                 txtTempPath.Text = sTemplatePath;
                 ViewState["TemplatePath"] = sTemplatePath;
                 txtTempSelect.Text = sTemplateSelect;
@@ -228,6 +233,7 @@ namespace CALDETEC.Web.StatisticReport.ReportDisplay
 
                 xmldocUser.Save(UserXmlPath());
 
+                ddlGroup.SelectedIndex = 0;
                 BinddgdSelected(nodeUserVisible.ChildNodes);
                 lstSelect.Items.Clear();			//清空未选项
 
