@@ -141,10 +141,22 @@ namespace CALDETEC.Web.StatisticReport.ReportDisplay
                 XmlNode objUpdateNode;
                 if (this.txtSaveStatus.Text == "insert")
                 {
-                    objElement = objXx.CreateElement("Group" + objRootNode.ChildNodes.Count);
+                    int intNo = objRootNode.ChildNodes.Count;
+                    foreach (XmlNode objChild in objRootNode.ChildNodes)
+                    {
+                        if (objChild.Attributes != null && objChild.Attributes["Order"] != null)
+                        {
+                            int intOrder;
+                            if (int.TryParse(objChild.Attributes["Order"].Value, out intOrder) && intOrder >= intNo)
+                                intNo = intOrder + 1;
+                        }
+                    }
+                    while (objRootNode.SelectSingleNode("Group" + intNo) != null)
+                        intNo++;
+                    objElement = objXx.CreateElement("Group" + intNo);
                     objElement.SetAttribute("Name", txtGroupName.Text);
                     objElement.SetAttribute("IsGroup", "1");
-                    objElement.SetAttribute("Order", objRootNode.ChildNodes.Count.ToString());
+                    objElement.SetAttribute("Order", intNo.ToString());
                     objRootNode.AppendChild(objElement);
                   
                 }
