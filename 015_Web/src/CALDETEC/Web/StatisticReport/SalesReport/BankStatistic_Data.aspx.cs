@@ -285,12 +285,12 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 for (n = 0; n < FilterNode.ChildNodes.Count; n++)
                 {
                     CellNode = FilterNode.ChildNodes[n];
-                    dtRow[n] = CellNode.InnerText;
+                    dtRow[n] = Server.HtmlEncode(CellNode.InnerText);
 
                     if (CellNode.Attributes["href"] != null && (CellNode.Attributes["href"]).ToString() != "")
                     {
                         sLink = CellNode.Attributes["href"].Value + "&sHistoryUrl=true";
-                        dtRow[CellNode.Name] = "<a href='" + sLink + "' target=_parent>" + CellNode.InnerText + "</a>";
+                        dtRow[CellNode.Name] = "<a href=\"" + Server.HtmlEncode(sLink) + "\" target=_parent>" + Server.HtmlEncode(CellNode.InnerText) + "</a>";
                     }
 
                     if (CellNode.Name == "HousePaperTime" && CellNode.InnerText == "1900-01-01")
