@@ -65,6 +65,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 sProjectID = Request.Params["sProjectID"].ToString();
                 ddlSelected(ddlProject, sProjectID);
+                vddlRegionBind(ddlProject.SelectedItem.Value);
                 if (Request.Params["nRegionID"] != null && Request.Params["nRegionID"].ToString() != "")
                 {
                     sRegionID = Request.Params["nRegionID"].ToString();
@@ -121,7 +122,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             if (Request.Params["sCustomerName"] != null)
                 url = url + "&sCustomerName=" + Request.Params["sCustomerName"].ToString();
             url = url + "&sProjectID=" + sProjectID;
-            url = url + "&sRegionID=" + sRegionID;
+            url = url + "&nRegionID=" + sRegionID;
             url = url + "&sBuildingID=" + sBuildingID;
             url = url + "&nTakeBankID=" + ddlBanks.SelectedItem.Value;
             url = url + "&nPaymentTemplateID=" + ddlPaymentTemplate.SelectedItem.Value;
@@ -175,6 +176,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             string[] sFilterValues = new string[2]; sFilterValues[0] = " = " + nProjectID.ToString(); sFilterValues[1] = " = 1 ";
             PaymentTemplateDB ptDB = new PaymentTemplateDB();
             PaymentTemplateDetail[] ptDs = ptDB.GetPaymentTemplateInfo(sFields, sFilterFields, sFilterValues);
+            ddlPaymentTemplate.Items.Clear();
             if (ptDs != null)
             {
                 for (int i = 0; i < ptDs.Length; i++)
