@@ -64,7 +64,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 iCompanyID = int.Parse(this.ddlProject.SelectedItem.Value);
             DateTime dt = DateTime.Parse(this.txtYear.Text + "-" + this.ddlMonth.SelectedItem.Value + "-1");
             SaleReportDB rb = new SaleReportDB();
-            DataTable daily = rb.GetDailyDetailRpt(iCompanyID, dt);
+            DataTable daily = rb.GetContractDetail(iCompanyID, ddlMonth.SelectedIndex + 1);
             DataBoundGrid(daily);
             this.lblStaticsDate.Text = "统计时间：" + this.ddlMonth.SelectedItem.Text;
         }
