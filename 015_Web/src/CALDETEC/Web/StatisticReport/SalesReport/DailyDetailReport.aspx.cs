@@ -99,7 +99,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			//报表3：日销售明细表
 			SaleReportDB dailyRpt=new SaleReportDB();
 			DataTable daily = dailyRpt.GetDailyDetailRpt( nProjectID, staticsDate ) ;
-			DataBoundGrid(daily);
+			// Page_Load already added the dynamic columns in this request; only rebind the data.
+			DailyReport = daily;
+			dgdReport.DataSource = daily ;
+			dgdReport.DataBind();
 		}
 
 		private void ImageButton2_Click(object sender, System.Web.UI.ImageClickEventArgs e)
@@ -277,8 +280,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						BuildingsDetail building=buildingdb.GetBuildingsInfo(int.Parse(nBuildingID));
 
 						//动态添新列
-						TableCell item = ( TableCell ) e.Item.Controls[0];
-						item.Controls.Clear();
+						TableCell item = new TableCell();
 						item.MergeStyle( dgdReport.HeaderStyle );
 						item.BackColor=Color.FromArgb(253, 234, 193) ;
 						item.ForeColor=Color.Black  ;
@@ -288,6 +290,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						//设置单元格高度
 						item.Height=Unit.Pixel(25);
 						item.Controls.Add( new LiteralControl(building.sBuildingName) );
+						e.Item.Cells.Add( item );
 						
 					}
 				}
