@@ -125,7 +125,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
             if (Request.Params["sName"] != null)
             {
-                this.lblDetail.Text = "项目名称："+Request.Params["sName"].ToString();
+                this.lblDetail.Text = "项目名称："+HttpUtility.HtmlEncode(Request.Params["sName"].ToString());
             }
 
             DisplayHeadAndField();
