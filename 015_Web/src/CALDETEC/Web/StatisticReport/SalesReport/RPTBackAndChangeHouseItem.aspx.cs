@@ -314,6 +314,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				else  
 				{
 					ddlBuilding.Items.Clear();
+					ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 				}
 
 			}
@@ -326,6 +327,16 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlPeriod.Items.Insert(0,new ListItem("=所有=","-1"));
 				this.ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			this.RefreshUnitFloorHouse();
+		}
+
+		private void RefreshUnitFloorHouse()
+		{
+			this.ddlBuilding_SelectedIndexChanged(this, EventArgs.Empty);
+			this.ddlFloor.Items.Clear();
+			this.ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
+			this.ddlHouse.Items.Clear();
+			this.ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 		}
 
 		private void ddlRegion_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -343,6 +354,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				this.ddlBuilding.Items.Clear();
 				this.ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			this.RefreshUnitFloorHouse();
 		}
 
 		private void ddlPeriod_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -360,6 +372,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				this.ddlBuilding.Items.Clear();
 				this.ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			this.RefreshUnitFloorHouse();
 		}
 
 		private void ddlBuilding_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -393,7 +406,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(hds != null && hds.Length>0)
 			{
 				for(int i =0;i<hds.Length;i++)
-					this.ddlUnit.Items.Add(new ListItem(hds[i].sUnitName,hds[i].nUnitSN.ToString()));
+					if(this.ddlUnit.Items.FindByValue(hds[i].nUnitSN.ToString()) == null)
+						this.ddlUnit.Items.Add(new ListItem(hds[i].sUnitName,hds[i].nUnitSN.ToString()));
 			}
 			ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
 		}
@@ -435,7 +449,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(hds != null && hds.Length>0)
 			{
 				for(int i =0;i<hds.Length;i++)
-					this.ddlFloor.Items.Add(new ListItem(hds[i].sFloorName,hds[i].nFloorNo.ToString()));
+					if(this.ddlFloor.Items.FindByValue(hds[i].nFloorNo.ToString()) == null)
+						this.ddlFloor.Items.Add(new ListItem(hds[i].sFloorName,hds[i].nFloorNo.ToString()));
 			}
 			ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
 
