@@ -223,7 +223,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                     "<tr align=center>" +
                     "<td width=80>楼栋</td>";
                 for (int i = 0; i < ncolumns; i++)
-                    str = str + "<td Width=240 colspan=3>楼号（" + dtBuilding.Rows[i]["sBuildingName"].ToString() + "）</td>";
+                    str = str + "<td Width=240 colspan=3>楼号（" + HttpUtility.HtmlEncode(dtBuilding.Rows[i]["sBuildingName"].ToString()) + "）</td>";
                 double[] nTotalSaleCount = new double[ncolumns];
                 str = str + "</tr>" +
 
@@ -306,6 +306,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                     dgdSale.Items[nRow].Cells[0].Text = strT;
                 }
                 #endregion
+            }
+            else
+            {
+                dgdSale.Columns[0].HeaderText = "";
+                dgdSale.Columns[0].FooterText = "";
+                dgdSale.DataSource = null;
+                dgdSale.DataBind();
             }
         }
 
