@@ -61,7 +61,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 				this.txtStatEnd.Text = strDate;
                 int nCompanyID=5; 
                 if(Request.Params["nCompanyID"]!=null)
-                    nCompanyID=int.Parse(Request.Params["nCompanyID"].ToString());
+                    nCompanyID=int.Parse(nGetCompanyID().ToString());
                 else
                     nCompanyID=int.Parse(nGetCompanyID().ToString());
 
@@ -321,6 +321,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
                 this.ddlPeriod.Items.Insert(0, new ListItem("=所有=", "-1"));
 				this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
 			}
+			this.ddlBuilding_SelectedIndexChanged(sender, e);
 		}
 
         private void ddlRegion_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -339,6 +340,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
                 this.ddlBuilding.Items.Clear();
                 this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            this.ddlBuilding_SelectedIndexChanged(sender, e);
         }
 
         private void ddlPeriod_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -357,9 +359,14 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
                 this.ddlBuilding.Items.Clear();
                 this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            this.ddlBuilding_SelectedIndexChanged(sender, e);
         }
 		private void ddlBuilding_SelectedIndexChanged(object sender, System.EventArgs e) {
 				this.ListAllUnit();
+				this.ddlFloor.Items.Clear();
+				this.ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
+				this.ddlHouse.Items.Clear();
+				this.ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
 		}
 
 		private void ListAllUnit() {
