@@ -289,7 +289,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
 				else if(ddlPeriod.Items.Count>0 && int.Parse(ddlPeriod.SelectedItem.Value)>-1)
 					ListAllBuildings(2,int.Parse(ddlPeriod.SelectedItem.Value));
-				else ddlBuilding.Items.Clear();
+				else
+				{
+					ddlBuilding.Items.Clear();
+					ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
+				}
 			}
 			else
 			{
@@ -411,13 +415,15 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		{
 			ddlHouse.Items.Clear();
 			string[] strNames =new string[1];
-			string[] strFieldNames =new string[2];
-			string[] strValuesNames =new string[2];
+			string[] strFieldNames =new string[3];
+			string[] strValuesNames =new string[3];
 			strNames[0]="*";
 			strFieldNames[0]="nBuildingID";
 			strValuesNames[0]=" = "+ddlBuilding.SelectedItem.Value;
 			strFieldNames[1]="nUnitSN";
 			strValuesNames[1]=" = "+ddlUnit.SelectedItem.Value;
+			strFieldNames[2]="nFloorNo";
+			strValuesNames[2]=" = "+ddlFloor.SelectedItem.Value;
 			HousesDB hosuesDB=new HousesDB();
 			HousesDetail[] houses=hosuesDB.GetHousesInfo(strNames,strFieldNames,strValuesNames);
 			if(houses!=null && houses.Length>0)
