@@ -299,6 +299,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
         /// </summary>
         private void ibtA_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
+            if( (ddlProject.Items.Count == 0) || (ddlProject.SelectedItem == null) )
+                return;
+
             //执行查询
             txtnTemplateID.Text = ""; //执行查询 
             txtnPageType.Text = "0";
