@@ -89,9 +89,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			this.lblStaticsDate.Text+=this.ddlYearEnd.SelectedItem.Value+"年"+this.ddlMonthEnd.SelectedItem.Value+"月";
 
 			DateTime dateBegin=DateTime.Parse(this.ddlYear.SelectedItem.Text+"-"+this.ddlMonth.SelectedItem.Text+"-"+"1");
-			// The 28th exists in every month, so this parse works for any end month; the end date
-			// is therefore the 28th, not the month's last day.
-			DateTime dateEnd = DateTime.Parse(this.ddlYearEnd.SelectedItem.Value+"-"+this.ddlMonthEnd.SelectedItem.Value+"-"+"28");
+			// The end date is the last day of the chosen end month.
+			DateTime dateEnd = DateTime.Parse(this.ddlYearEnd.SelectedItem.Value+"-"+this.ddlMonthEnd.SelectedItem.Value+"-"+DateTime.DaysInMonth(int.Parse(this.ddlYearEnd.SelectedItem.Value),int.Parse(this.ddlMonthEnd.SelectedItem.Value)));
 			
 			SaleReportDB saleDB = new SaleReportDB();
 			DataTable dtSales = saleDB.dtGetRPTCustomersStat(dateBegin,dateEnd,int.Parse(this.ddlProject.SelectedItem.Value));
