@@ -298,7 +298,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				else if(ddlPeriod.Items.Count > 0 && int.Parse(ddlPeriod.SelectedItem.Value) > -1)
 					ListAllBuildings(2,int.Parse(ddlPeriod.SelectedItem.Value));
 				else
+				{
 					ddlBuilding.Items.Clear();
+					ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
+				}
 			}
 			else
 			{
@@ -309,6 +312,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlPeriod.Items.Insert(0,new ListItem("=所有=","-1"));
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			RefreshUnitFloorHouse();
 		}
 
 		private void ddlRegion_SelectedIndexChanged(object sender, System.EventArgs e) 	//选择区域
@@ -326,6 +330,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlBuilding.Items.Clear();
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			RefreshUnitFloorHouse();
 		}
 		private void ddlPeriod_SelectedIndexChanged(object sender, System.EventArgs e) 	//选择分期
 		{
@@ -341,6 +346,21 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlRegion.SelectedIndex = 0;
 				ddlBuilding.Items.Clear();
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
+			}
+			RefreshUnitFloorHouse();
+		}
+		private void RefreshUnitFloorHouse()
+		{
+			ddlFloor.Items.Clear();
+			ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
+			ddlHouse.Items.Clear();
+			ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
+			if(int.Parse(ddlBuilding.SelectedItem.Value) > -1)
+				ListAllUnit();
+			else
+			{
+				ddlUnit.Items.Clear();
+				ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
 		}
 		private void ddlBuilding_SelectedIndexChanged(object sender, System.EventArgs e)	//选择楼宇
