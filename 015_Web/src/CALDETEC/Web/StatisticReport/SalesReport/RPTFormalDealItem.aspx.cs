@@ -406,6 +406,22 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlPeriod.Items.Insert(0, new ListItem("=所有=", "-1"));
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ResetUnitFloorHouse();
+        }
+
+        /// <summary>
+        /// 重置单元、楼层、房间列表
+        /// </summary>
+        private void ResetUnitFloorHouse()
+        {
+            ddlUnit.Items.Clear();
+            ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
+            ddlFloor.Items.Clear();
+            ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
+            ddlHouse.Items.Clear();
+            ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
+            if (ddlBuilding.Items.Count > 0 && int.Parse(ddlBuilding.SelectedItem.Value) > -1)
+                ListAllUnit();
         }
 
 
@@ -429,6 +445,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlBuilding.Items.Clear();
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ResetUnitFloorHouse();
         }
 
         /// <summary>
@@ -451,6 +468,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlBuilding.Items.Clear();
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ResetUnitFloorHouse();
         }
 
 
@@ -489,7 +507,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             if (_rHouses != null && _rHouses.Length > 0)
             {
                 for (int i = 0; i < _rHouses.Length; i++)
-                    ddlUnit.Items.Add(new ListItem(_rHouses[i].sUnitName, _rHouses[i].nUnitSN.ToString()));
+                    if (ddlUnit.Items.FindByValue(_rHouses[i].nUnitSN.ToString()) == null)
+                        ddlUnit.Items.Add(new ListItem(_rHouses[i].sUnitName, _rHouses[i].nUnitSN.ToString()));
             }
             ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
         }
@@ -529,7 +548,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             if (_rHouses != null && _rHouses.Length > 0)
             {
                 for (int i = 0; i < _rHouses.Length; i++)
-                    ddlFloor.Items.Add(new ListItem(_rHouses[i].sFloorName, _rHouses[i].nFloorNo.ToString()));
+                    if (ddlFloor.Items.FindByValue(_rHouses[i].nFloorNo.ToString()) == null)
+                        ddlFloor.Items.Add(new ListItem(_rHouses[i].sFloorName, _rHouses[i].nFloorNo.ToString()));
             }
             ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
         }
@@ -557,8 +577,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
         {
             ddlHouse.Items.Clear();
             string[] strCss = {"*"};
-            string[] strKey = {"nBuildingID", "nUnitSN"};
-            string[] strValue = {" = " + int.Parse(ddlBuilding.SelectedItem.Value).ToString(), " = " + int.Parse(ddlUnit.SelectedItem.Value).ToString()};
+            string[] strKey = {"nBuildingID", "nUnitSN", "nFloorNo"};
+            string[] strValue = {" = " + int.Parse(ddlBuilding.SelectedItem.Value).ToString(), " = " + int.Parse(ddlUnit.SelectedItem.Value).ToString(), " = " + int.Parse(ddlFloor.SelectedItem.Value).ToString()};
 
             HousesDB _bdh = new HousesDB();
             HousesDetail[] _rHouses = _bdh.GetHousesInfo(strCss, strKey, strValue);
