@@ -365,6 +365,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlPeriod.Items.Insert(0, new ListItem("=所有=", "-1"));
 				ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
 			}
+			if(ddlBuilding.Items.Count>0)
+				ddlBuilding_SelectedIndexChanged(sender, e);
 
 		}
 		#endregion
@@ -386,6 +388,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlBuilding.Items.Clear();
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
 			}
+			ddlBuilding_SelectedIndexChanged(sender, e);
 
 		}
 		#endregion
@@ -407,6 +410,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlBuilding.Items.Clear();
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ddlBuilding_SelectedIndexChanged(sender, e);
 
         }
         #endregion
@@ -419,13 +423,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 ddlUnit.Items.Clear();
                 ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
-
-                ddlFloor.Items.Clear();
-                ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
-
-                ddlHouse.Items.Clear();
-                ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+
+            ddlFloor.Items.Clear();
+            ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
+
+            ddlHouse.Items.Clear();
+            ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
 		}
 
         private void ListAllUnit()
@@ -503,12 +507,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 
             string[] sSelectCase = new string[1];
-            string[] sFieldName = new string[2];
-            string[] sFieldValue = new string[2];
+            string[] sFieldName = new string[3];
+            string[] sFieldValue = new string[3];
 
             sSelectCase[0] = "*";
             sFieldName[0] = "nBuildingID"; sFieldValue[0] = " = " + int.Parse(ddlBuilding.SelectedItem.Value).ToString();
             sFieldName[1] = "nUnitSN"; sFieldValue[1] = " = " + int.Parse(ddlUnit.SelectedItem.Value).ToString();
+            sFieldName[2] = "nFloorNo"; sFieldValue[2] = " = " + int.Parse(ddlFloor.SelectedItem.Value).ToString();
 
             HousesDB objHousesDB = new HousesDB();
             HousesDetail[] objHousesDetails = objHousesDB.GetHousesInfo(sSelectCase, sFieldName, sFieldValue);
