@@ -112,9 +112,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			ddlProject.DataValueField = "nProjectID";
 			ddlProject.DataTextField = "sProjectName";
 			ddlProject.DataBind();
-			// The "all projects" entry with value -1 is added only when the conversion returns
-			// null.
-			if(dtProject==null)
+			// The "all projects" entry with value -1 is added whenever the conversion returns
+			// a table.
+			if(dtProject!=null)
 				ddlProject.Items.Insert(0,new ListItem("--所有项目--","-1"));
 
 			if(!IsPostBack)
