@@ -433,6 +433,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 else
                 {
                     this.ddlBuilding.Items.Clear();
+                    this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
                 }
 
             }
@@ -446,6 +447,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 this.ddlPeriod.Items.Insert(0, new ListItem("=所有=", "-1"));
                 this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            this.ddlBuilding_SelectedIndexChanged(null, null);
+            this.ddlUnit_SelectedIndexChanged(null, null);
         }
 
         private void ddlRegion_SelectedIndexChanged(object sender, EventArgs e)
@@ -463,6 +466,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 this.ddlBuilding.Items.Clear();
                 this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            this.ddlBuilding_SelectedIndexChanged(null, null);
+            this.ddlUnit_SelectedIndexChanged(null, null);
         }
 
         private void ddlPeriod_SelectedIndexChanged(object sender, EventArgs e)
@@ -480,6 +485,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 this.ddlBuilding.Items.Clear();
                 this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            this.ddlBuilding_SelectedIndexChanged(null, null);
+            this.ddlUnit_SelectedIndexChanged(null, null);
         }
 
         private void ddlBuilding_SelectedIndexChanged(object sender, EventArgs e)
