@@ -611,7 +611,11 @@ private void ddlSelected(DropDownList ddlObject,string ID)
 				else if(this.ddlPeriod.Items.Count>0 && int.Parse(this.ddlPeriod.SelectedItem.Value) >-1)
 					ListAllBuildings(2,int.Parse(this.ddlPeriod.SelectedItem.Value));
 
-				else this.ddlBuilding.Items.Clear();
+				else
+				{
+					this.ddlBuilding.Items.Clear();
+					this.ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
+				}
 
 			}
 
