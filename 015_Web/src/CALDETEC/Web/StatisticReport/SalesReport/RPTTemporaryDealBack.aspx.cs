@@ -461,8 +461,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			ddlHouse.Items.Clear();
 
 			string[] sReturn = new string[1];
-			string[] sField	= new string[2];
-			string[] sValue	= new string[2];
+			string[] sField	= new string[3];
+			string[] sValue	= new string[3];
 			HousesDB aHousesDB = new HousesDB();
 			HousesDetail[] aHousesDetailArr;
 
@@ -473,6 +473,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 			sField[1]	=	"nUnitSN";
 			sValue[1]=    " = "+int.Parse(ddlUnit.SelectedItem.Value).ToString();
+
+			sField[2]	=	"nFloorNo";
+			sValue[2]=    " = "+int.Parse(ddlFloor.SelectedItem.Value).ToString();
 
 
 			aHousesDetailArr = aHousesDB.GetHousesInfo(sReturn,sField,sValue);
