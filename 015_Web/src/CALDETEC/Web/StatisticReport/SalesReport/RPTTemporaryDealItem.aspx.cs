@@ -58,7 +58,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 
                 int nCompanyID = 5;
-                if (Request.Params["nCompanyID"] != null)
+                if (Request.Params["nCompanyID"] != null && Request.Params["nCompanyID"].ToString() == nGetCompanyID().ToString())
                     nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
                 else
                     nCompanyID = int.Parse(nGetCompanyID().ToString());
