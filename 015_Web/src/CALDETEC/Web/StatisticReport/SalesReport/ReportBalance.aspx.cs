@@ -135,6 +135,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			lblData.Text +=strHTML;
 
 			DataTable tempTable;
+			dlMoneyDiff = 0;
+			dlLateFeeToPay = 0;
 			// Any failure while reading or rendering the payment rows is swallowed, so the
 			// contract sheet and its totals are still produced.
 			try
@@ -228,9 +230,12 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				//汇总应付款项和实付款项
 				try
 				{
-					dlCountMoneyToPay += decimal.Parse(table.Rows[i]["MoneyToPay"].ToString());
-					dlCountMoneyPayed += decimal.Parse(table.Rows[i]["MoneyPayed"].ToString());
-					dlLateFeeToPay += decimal.Parse(table.Rows[i]["LateFeeToPay"].ToString());
+					decimal dlRowToPay = decimal.Parse(table.Rows[i]["MoneyToPay"].ToString());
+					decimal dlRowPayed = decimal.Parse(table.Rows[i]["MoneyPayed"].ToString());
+					decimal dlRowLateFee = decimal.Parse(table.Rows[i]["LateFeeToPay"].ToString());
+					dlCountMoneyToPay += dlRowToPay;
+					dlCountMoneyPayed += dlRowPayed;
+					dlLateFeeToPay += dlRowLateFee;
 					// Running difference of agreed minus paid amounts. For example, 100000 agreed
 					// and 90000 paid gives 10000 still owed; overpayment gives a negative value.
 					dlMoneyDiff = dlCountMoneyToPay-dlCountMoneyPayed;
