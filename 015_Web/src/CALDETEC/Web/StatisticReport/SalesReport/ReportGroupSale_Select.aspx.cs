@@ -72,7 +72,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		{
 			string sPage="ReportGroupSale_Data.aspx";
 			string sShowPage=Request.Params["sShowPage"];
-			if(sShowPage!=null && Uri.IsWellFormedUriString(sShowPage, UriKind.Relative))
+			if(sShowPage!=null && Uri.IsWellFormedUriString(sShowPage, UriKind.Relative)
+				&& !(sShowPage.Length>1 && (sShowPage[0]=='/' || sShowPage[0]=='\\') && (sShowPage[1]=='/' || sShowPage[1]=='\\')))
 				sPage=sShowPage;
 			return sPage;
 		}
