@@ -147,11 +147,12 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			DateTime StartDate = System.DateTime.Now;
 			DateTime EndDate = System.DateTime.Now;
 			CheckData CD = new CheckData();
-			// Only the start text is checked. If it fails, both dates stay at today.
+			// If the start text fails, both dates stay at today. An invalid end text leaves the end date at today.
 			if (CD.IfStrtoDateTime(Request.Params["txtStartDate"]))
 			{
 				StartDate = DateTime.Parse(Request.Params["txtStartDate"].ToString());
-				EndDate = DateTime.Parse(Request.Params["txtEndDate"].ToString());
+				if (CD.IfStrtoDateTime(Request.Params["txtEndDate"]))
+					EndDate = DateTime.Parse(Request.Params["txtEndDate"].ToString());
 			}
 
 			string sProjectID = ((CALDETEC.Web.PublicPage.Project)UCProject).GetProjectID();
