@@ -87,7 +87,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			//תչͳһֶԱĴ
 			InitProject(nCompanyID);	
 
-			string sShowPage = "ReportSubscribe_Select.aspx";
+			string sShowPage = "ReportHousesSaleAnalyse_Data.aspx";
 			if(Request.Params["sShowPage"]!=null)
 				sShowPage = Request.Params["sShowPage"].ToString();
 			DateTime dtStartDate=System.DateTime.Now;
@@ -233,7 +233,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(new CheckData().IfStrtoDateTime(Request.Params["txtStartDate"]))
 			{
 				dtStartDate=System.DateTime.Parse(Request.Params["txtStartDate"].ToString());
-				dtEndDate=System.DateTime.Parse(Request.Params["txtEndDate"].ToString());
+				if(new CheckData().IfStrtoDateTime(Request.Params["txtEndDate"]))
+					dtEndDate=System.DateTime.Parse(Request.Params["txtEndDate"].ToString());
 			}
 			string sCompanyID=txtCompanyID.Text;
 			string nProjectID=ddlProject.SelectedItem.Value;
@@ -269,7 +270,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		{
 			int nQuery = sUrl.IndexOf('?');
 			string sPath = nQuery < 0 ? sUrl : sUrl.Substring(0, nQuery);
-			if(sPath.IndexOf(':') >= 0)
+			string sCheck = sPath.Replace('\\', '/').TrimStart().Replace("\t", "").Replace("\n", "").Replace("\r", "");
+			if(sPath.IndexOf(':') >= 0 || sCheck.StartsWith("//"))
 				sUrl = "./" + sUrl;
 			return HttpUtility.HtmlEncode(sUrl).Replace("'", "&#39;");
 		}
@@ -358,7 +360,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			try
 			{
 				string nProjectID="0";
-				if(ddlProject.SelectedItem!=null && ddlProject.SelectedIndex > 0)
+				if(ddlProject.SelectedItem!=null && ddlProject.SelectedIndex >= 0)
 					nProjectID = ddlProject.SelectedItem.Value;
 				else
 				{
