@@ -302,7 +302,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					{
 						sURL = ((XmlAttribute)tempChildNode.Attributes["href"]).Value;
 						sURL = sURL +"&sHistoryUrl=true";
-						newRow[tempChildNode.Name]= "<a href='" + sURL + "' target=_parent>" + tempChildNode.InnerText + "</a>";
+						newRow[tempChildNode.Name]= "<a href=\"" + HttpUtility.HtmlAttributeEncode(sURL) + "\" target=_parent>" + HttpUtility.HtmlEncode(tempChildNode.InnerText) + "</a>";
 					}
 				}
 				dtbData.Rows.Add(newRow);
