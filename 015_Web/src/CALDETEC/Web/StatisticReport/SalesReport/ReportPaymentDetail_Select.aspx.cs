@@ -139,7 +139,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(myCheckData.IfStrtoDateTime(Request.Params["txtStartDate"]) )
 			{
 				 dtStartDate = DateTime.Parse(Request.Params["txtStartDate"].ToString());
-				 dtEndDate = DateTime.Parse(Request.Params["txtEndDate"].ToString());
+				 if(myCheckData.IfStrtoDateTime(Request.Params["txtEndDate"]) )
+					 dtEndDate = DateTime.Parse(Request.Params["txtEndDate"].ToString());
 
 			}
 			
