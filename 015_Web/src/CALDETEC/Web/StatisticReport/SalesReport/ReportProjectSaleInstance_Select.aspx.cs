@@ -132,8 +132,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
                         }
                         
+						nCompanyID = int.Parse(sCompanyID);
 						ddlProjectBind(int.Parse(sCompanyID));
 						ddlSelected(ddlProject, sProjectID);
+						if (ddlProject.SelectedIndex != -1)
+							sProjectName = ddlProject.SelectedItem.Text;
 					}					
 				}
 				#endregion
@@ -227,7 +230,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(Check.IfStrtoDateTime(Request.Params["txtStartDate"]))
 			{
 				dt_StartDate = DateTime.Parse(Request.Params["txtStartDate"].ToString());
-				dt_EndDate = DateTime.Parse(Request.Params["txtEndDate"].ToString());
+				if(Check.IfStrtoDateTime(Request.Params["txtEndDate"]))
+					dt_EndDate = DateTime.Parse(Request.Params["txtEndDate"].ToString());
 			}
 
 			string sProjectID = ddlProject.SelectedItem.Value;
