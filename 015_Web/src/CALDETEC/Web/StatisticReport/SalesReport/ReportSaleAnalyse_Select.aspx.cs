@@ -261,7 +261,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					ddlProjectBind(nCompanyID);
 					try
 					{
-						ddlProject.SelectedIndex = 0;
+						ddlSelected(ddlProject,nProjectID.ToString());
 						nProjectID = int.Parse(ddlProject.SelectedItem.Value);
 					}
 					catch
@@ -347,6 +347,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		private static bool IsPageUrl(string url)
 		{
 			string s = url.Trim();
+			if(s.Replace('\\', '/').StartsWith("//"))
+				return false;
 			int colon = s.IndexOf(':');
 			if(colon < 0)
 				return true;
@@ -354,7 +356,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(stop >= 0 && stop < colon)
 				return true;
 			string scheme = s.Substring(0, colon).ToLowerInvariant();
-			return scheme == "http" || scheme == "https";
+			if(scheme != "http" && scheme != "https")
+				return false;
+			Uri u;
+			return Uri.TryCreate(s, UriKind.Absolute, out u) && HttpContext.Current != null &&
+				string.Equals(u.Host, HttpContext.Current.Request.Url.Host, StringComparison.OrdinalIgnoreCase);
 		}
 
 		private static string DataFrame(string src)
@@ -469,7 +475,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 string projectID = "0";
 
-                if (ddlProject.SelectedItem != null && ddlProject.SelectedIndex > 0)
+                if (ddlProject.SelectedItem != null && ddlProject.SelectedIndex >= 0)
                     projectID = ddlProject.SelectedItem.Value;
                 else
                 {
