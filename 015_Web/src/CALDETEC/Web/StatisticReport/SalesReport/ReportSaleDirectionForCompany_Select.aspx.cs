@@ -98,7 +98,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 					try
 					{
-						ddlProject.SelectedIndex=1;
+						if(ddlProject.Items.FindByValue(nProjectID.ToString())!=null)
+							ddlSelected(ddlProject,nProjectID.ToString());
+						else
+							ddlProject.SelectedIndex=1;
 						nProjectID=int.Parse(ddlProject.SelectedItem.Value);
 					}
 					catch
@@ -177,8 +180,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		private void ibtGO_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			// 初始化数据
-			DateTime d1=DateTime.Parse(Request.Params["txtStartDate"].ToString());
-			DateTime d2=DateTime.Parse(Request.Params["txtEndDate"].ToString());
+			DateTime d1=DateTime.Parse(System.DateTime.Now.Year.ToString()+"-1-1");
+			DateTime d2=System.DateTime.Now;
+			CheckData oCheckData = new CheckData();
+			if(oCheckData.IfStrtoDateTime(Request.Params["txtStartDate"]))
+				d1=DateTime.Parse(Request.Params["txtStartDate"].ToString());
+			if(oCheckData.IfStrtoDateTime(Request.Params["txtEndDate"]))
+				d2=DateTime.Parse(Request.Params["txtEndDate"].ToString());
 
 			string sPath=GetShowPage();
 
@@ -207,6 +215,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			}
 			else if(sReportLevel=="3")
 			{
+				if(this.ddlCompany.SelectedItem!=null)
+					nCompanyID=int.Parse(this.ddlCompany.SelectedItem.Value);
 				nProjectID=int.Parse(this.ddlProject.SelectedItem.Value);
 				ddlSelected(ddlProject,nProjectID.ToString());
 				sName=ddlProject.SelectedItem.Text;
