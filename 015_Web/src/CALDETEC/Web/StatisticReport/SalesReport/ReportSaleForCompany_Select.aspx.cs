@@ -93,6 +93,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					try
 					{
 						this.ddlProject.SelectedIndex=0;
+						ddlSelected(this.ddlProject, nProjectID.ToString());
 						nProjectID = int.Parse(this.ddlProject.SelectedItem.Value);
 					}
 					catch
