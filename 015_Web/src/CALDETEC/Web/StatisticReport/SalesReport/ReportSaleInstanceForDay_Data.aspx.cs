@@ -273,7 +273,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					myRow[i] = childNode.InnerText;
 					if(childNode.Attributes["href"] != null && ((XmlNode)childNode.Attributes["href"]).ToString() !="" )
 					{
-						sHREF = ((XmlNode)childNode.Attributes["href"]).Value + "&sHistoryUrl=true&nCompanyID=" +strCompanyID;
+						sHREF = ((XmlNode)childNode.Attributes["href"]).Value + "&sHistoryUrl=true&nCompanyID=" +HttpUtility.UrlEncode(strCompanyID).Replace("'", "%27");
 						myRow[childNode.Name] = "<a href='" + sHREF + "' target=_parent>" + childNode.InnerText +"</a>";
 					}
 				}
