@@ -137,6 +137,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                     }
                     this.ddlProjectBind(int.Parse(strCompanyID));
                     this.ddlSelected(this.ddlProject, nProjectID);
+                    nCompanyID = int.Parse(strCompanyID);
+                    if (this.ddlProject.SelectedIndex != -1)
+                        sTitle = this.ddlProject.SelectedItem.Text;
                 }
 
 				string myPara  ;
