@@ -486,7 +486,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				int count = lbldgd.Controls.Count;
 				DataGrid[] sgrid = new DataGrid[count];
 				for(int i=0;i<count;i++)
-					sgrid[i] = (DataGrid)lbldgd.FindControl("dgd"+i.ToString());
+					sgrid[i] = (DataGrid)lbldgd.Controls[i];
 				ExportExcel.exportToExcel(Response,Server,sgrid,strTitle,"","","","");
 			}
 		#endregion
