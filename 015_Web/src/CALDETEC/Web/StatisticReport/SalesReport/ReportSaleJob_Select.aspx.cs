@@ -273,7 +273,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				d=System.DateTime.Parse(Request.Params["txtStartDate"].ToString());
 			string nProjectID=ddlProject.SelectedItem.Value;
 			string sName=ddlProject.SelectedItem.Text;
-			string sShowPage="ReportSale_Data.aspx";//默认统计页面
+			string sShowPage="ReportSaleJob_Data.aspx";//默认统计页面
 			string sType="1";
 			if (Request.Params["sShowPage"] != null)//判断统计的页面
 				sShowPage=GetShowPage(Request.Params["sShowPage"].ToString(), sShowPage);
@@ -341,7 +341,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             try
             {
                 String sSQLWhere = "0";   
-                if (ddlProject.SelectedItem != null && ddlProject.SelectedIndex > 0)
+                if (ddlProject.SelectedItem != null && ddlProject.SelectedIndex >= 0)
                     sSQLWhere = ddlProject.SelectedItem.Value;
                 else
                 {
@@ -381,8 +381,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
         private void GetDateChange()
         {
-            DateTime dt1 = DateTime.Parse(this.txtStartDate.Text);
-            DateTime dt2 = DateTime.Parse(this.txtEndDate.Text);
+            DateTime dt1, dt2;
+            if (!DateTime.TryParse(this.txtStartDate.Text, out dt1))
+                return;
+            if (!DateTime.TryParse(this.txtEndDate.Text, out dt2))
+                dt2 = dt1;
             string sType = this.ddlType.SelectedItem.Value;
             int y, m;
             y = dt1.Year;
