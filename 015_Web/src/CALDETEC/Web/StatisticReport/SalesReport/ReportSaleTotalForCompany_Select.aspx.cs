@@ -86,7 +86,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					
 					try
 					{
-						this.ddlProject.SelectedIndex = 1;
+						if (Request.Params["nProjectID"] != null)
+							this.ddlSelected(this.ddlProject, nProjectID.ToString());
+						else
+							this.ddlProject.SelectedIndex = 1;
 						nProjectID = int.Parse(this.ddlProject.SelectedItem.Value);
 					}
 					catch
@@ -172,6 +175,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			}
 			else if(sReportLevel == "3")
 			{
+				if (this.ddlCompany.SelectedIndex != -1)
+					nCompanyID = int.Parse(this.ddlCompany.SelectedItem.Value);
 				nProjectID = int.Parse(this.ddlProject.SelectedItem.Value);
 				this.ddlSelected(this.ddlProject, nProjectID.ToString());
 				sName = this.ddlProject.SelectedItem.Text;
@@ -187,6 +192,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 		private static bool IsRelativePage(string sPage)
 		{
+			if (sPage.Replace('\\', '/').StartsWith("//"))
+				return false;
 			int nColon = sPage.IndexOf(':');
 			if (nColon < 0)
 				return true;
