@@ -311,7 +311,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if (Request.Params["sShowPage"] != null)
 			{
 				string sShowPage = Request.Params["sShowPage"].ToString();
-				if (sShowPage.IndexOf(":") < 0)
+				string sCheck = sShowPage.Replace("\t","").Replace("\r","").Replace("\n","").Trim().Replace("\\","/");
+				if (sShowPage.IndexOf(":") < 0 && !sCheck.StartsWith("//"))
 					sPageName = sShowPage;
 			}
 			return sPageName;
