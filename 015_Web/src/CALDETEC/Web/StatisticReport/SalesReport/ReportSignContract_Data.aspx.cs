@@ -325,7 +325,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						//修改链接，所以要加“&sHistoryUrl=true”
 						sHistoryUrl = ((XmlAttribute)node1.Attributes["href"]).Value + "&sHistoryUrl=true";
 						//修改单元格，加上连接按钮
-						dr[node1.Name] = "<a href='"+ sHistoryUrl + "' target=_parent>" + node1.InnerText + "</a>";
+						dr[node1.Name] = "<a href='"+ HttpUtility.HtmlAttributeEncode(sHistoryUrl) + "' target=_parent>" + Server.HtmlEncode(node1.InnerText) + "</a>";
 					}
 				}
 				dt.Rows.Add(dr);
