@@ -122,7 +122,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						+ "&nRegionID="+sRegionID
 						+ "&sBuildingID="+sBuildingID
 						+ "&sName="+sName
-						+ "&sCustomerName=" + this.txtCustomerName.Text ;
+						+ "&sCustomerName=" + this.txtCustomerName.Text
+						+ "&sType="+ sType;
 				}
 				else
 				{
@@ -134,7 +135,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						+ "&sBuildingID="+sBuildingID
 						+ "&sName="+sName
 						+ "&sCustomerName=" + this.txtCustomerName.Text
-						+ "&nUserID="+ sUserID;
+						+ "&nUserID="+ sUserID
+						+ "&sType="+ sType;
 				}
 				
 				//清除xml历史数据
@@ -182,7 +184,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				if(myCheckData .IfStrtoDateTime(Request .Params["txtStartDate"]))
 				{
 					dtCurrentDate=DateTime.Parse(Request .Params["txtStartDate"].ToString());
-					dtCurrentDate1=DateTime.Parse(Request .Params["txtEndDate"].ToString());
+					if(myCheckData .IfStrtoDateTime(Request .Params["txtEndDate"]))
+						dtCurrentDate1=DateTime.Parse(Request .Params["txtEndDate"].ToString());
 				}
 
 				string sProjectID=((Project)UCProject).GetProjectID();
@@ -208,6 +211,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					+ "&sName="+sName
 					+ "&sType="+ sType
 					+ "&sCustomerName=" + this.txtCustomerName.Text;
+				if(Request.Params["nUserID"] !=null 
+					&& Request.Params["nUserID"].ToString()!="0")
+					sUrl=sUrl + "&nUserID="+ Request.Params["nUserID"].ToString();
 				sUrl=sUrl + "&sHistoryUrl="+GetHistoryUrl(sProjectID,sRegionID,sBuildingID);
 				this.lblData.Text ="<IFRAME language='C#'  id='Data' name='Data' marginWidth='0' marginHeight='0' src='" + HttpUtility.HtmlAttributeEncode(sUrl) + "' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
 			}
@@ -215,7 +221,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			private string GetShowPage(string sDefault)
 			{
 				string sShowPage=Request.Params["sShowPage"];
-				if(sShowPage==null || !Uri.IsWellFormedUriString(sShowPage,UriKind.Relative))
+				if(sShowPage==null || !Uri.IsWellFormedUriString(sShowPage,UriKind.Relative)
+					|| sShowPage.Replace('\\','/').StartsWith("//"))
 					return sDefault;
 				return sShowPage;
 			}
