@@ -350,6 +350,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		private void ddlProject_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			ddlRegionBind(int.Parse(this.ddlProject.SelectedItem.Value));
+			ddlPeriodBind(int.Parse(this.ddlProject.SelectedItem.Value));
 		}
 
 		private void ddlRegion_SelectedIndexChanged(object sender, System.EventArgs e)
