@@ -618,6 +618,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"客户报表（已售分类汇总表）:界面层", "ddlCompany_SelectedIndexChanged", ex.Message);
             }
            InitProject();
+           InitPeriod();
         }
 	}
 }
