@@ -517,7 +517,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
         private void ddlCompany_SelectedIndexChanged(object sender, System.EventArgs e)
         {
+            this.txtID.Text = ddlCompany.SelectedItem.Value;
             this.InitProject();
+            this.ddlProject_SelectedIndexChanged(sender, e);
 
         }
 
