@@ -218,12 +218,12 @@ namespace CALDETEC.Web.SystemAdministrate
 		}
 		
 		/// <summary>
-		/// Unlike SetModuleStatus, this also enables the menu id and the other key fields in edit
-		/// mode, and MenuSave parses whatever they then contain.
+		/// The menu id stays read-only because MenuSave uses it as the key; unlike SetModuleStatus,
+		/// this enables the other key fields in edit mode, and MenuSave parses whatever they then contain.
 		/// </summary>
 		void SetMenuStatus(bool DisplayFlag)
 		{
-			txtnMenuID.Enabled=DisplayFlag;
+			txtnMenuID.Enabled=false;
 			txtsMenuName.Enabled=DisplayFlag;
 			txtMenusModuleID.Enabled=DisplayFlag;
 			txtMenusModuleName.Enabled=DisplayFlag;
