@@ -316,7 +316,10 @@ namespace CALDETEC.Web.SystemAdministrate
 		{
 			dgdUser.CurrentPageIndex = e.NewPageIndex;
 			dgdUser.SelectedIndex = 0;
-			PageRefresh();
+			if(txtName.Text != "")
+				ibtSearch_Click(source, null);
+			else
+				PageRefresh();
 		}
 
 		private void ddlsCompanyName_SelectedIndexChanged(object sender, System.EventArgs e)
