@@ -127,19 +127,24 @@ namespace CALDETEC.Web.Toolkit
 		{			
 			// Recomputes unit price, total and discount from the value the user changed.
 			// nCalculateType picks the source: 1 uses the total, 2 and 4 the unit price, 3 the
-			// discount. Returns 0, or -1 if the switch throws; the boxes are written in both
-			// cases.
+			// discount. Returns 0, or -1 if a box does not parse or the switch throws; the boxes
+			// are written unless a box does not parse.
 			int nReturnValue=0;
 			decimal dlSaleDiscount=0;
 			//成交价，不含折扣（单位房价）
-			decimal dlHousePrice=decimal.Parse(txtSalePrice.Text);
+			decimal dlHousePrice, dlSaleCost, dlSaleArea;
+			if(!decimal.TryParse(txtSalePrice.Text, out dlHousePrice))
+				return -1;
 			//成交总价，已含折扣（总价）
-			decimal dlSaleCost=decimal.Parse(txtSaleAmount.Text);
-			// These parses sit outside the try, so non-numeric box text throws to the caller
-			// instead of returning -1.
-			decimal dlSaleArea=decimal.Parse(txtSaleArea.Text);
+			if(!decimal.TryParse(txtSaleAmount.Text, out dlSaleCost))
+				return -1;
+			// Non-numeric box text returns -1 without writing the boxes.
+			if(!decimal.TryParse(txtSaleArea.Text, out dlSaleArea))
+				return -1;
 			// The box holds a percentage: 95 becomes 0.95.
-			dlSaleDiscount = decimal.Parse(txtSaleDiscount.Text) / 100;
+			if(!decimal.TryParse(txtSaleDiscount.Text, out dlSaleDiscount))
+				return -1;
+			dlSaleDiscount = dlSaleDiscount / 100;
 
 			string sCurrency = new CurrencySystemsDB().sGetLocalCurrencyCode(nCompanyID);
 			// dlHouseAmount is multiplied by this rate before the total is divided by it, so the
@@ -185,9 +190,9 @@ namespace CALDETEC.Web.Toolkit
 						break;
 						//根据折扣计算		
 					case 3:
-						// Amount 1,000,000 at 95% gives a total of 950,000, and area 100 then
-						// gives a unit price of 9,500. The rate is not applied on this path.
-						dlSaleCost=ChangeRoundType(dlHouseAmount*dlSaleDiscount,nHousePriceRoundTypeID,nHousePriceRoundDigit);
+						// Amount 1,000,000 at rate 1 and 95% gives a total of 950,000, and area 100
+						// then gives a unit price of 9,500. The amount is converted at the rate first.
+						dlSaleCost=ChangeRoundType(dlHouseAmount*dlBaseRate*dlSaleDiscount,nHousePriceRoundTypeID,nHousePriceRoundDigit);
 						dlHousePrice = ChangeRoundType(dlSaleCost/dlSaleArea, nSaleCostRoundTypeID, nSaleCostRoundDigit);
 						break;
 						//根据总价和折扣计算反算
