@@ -29,7 +29,8 @@ namespace CALDETEC.Web
 	
 		private void Page_Load(object sender, System.EventArgs e)
 		{			
-			GetPaymentTypeAndCurrency();
+			if(ddlCurrencyName.Items.Count==0)
+				GetPaymentTypeAndCurrency();
 		}
 
 		#region Web form 设计器生成的代码
