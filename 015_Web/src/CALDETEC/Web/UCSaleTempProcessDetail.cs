@@ -136,7 +136,7 @@ namespace CALDETEC.Web
 			txtItemName.Text = SaleProcessTemplateInfo.sItemName;
 
 			ddlSelected(this.ddlPaymentTypeName,SaleProcessTemplateInfo.nPaymentType.ToString()); 
-			ddlSelected(this.ddlPaymentTypeItemName,SaleProcessTemplateInfo.sCurrencySystemCode); 
+			ddlSelected(this.ddlPaymentTypeItemName,SaleProcessTemplateInfo.nPaymentTypeItem.ToString()); 
 			ddlSelected(this.ddlSystemOperateID,SaleProcessTemplateInfo.nSystemOperateID.ToString()); 
 			ddlSelected(this.ddlHouseStatus,SaleProcessTemplateInfo.nHouseStatus.ToString()); 
 		
@@ -159,7 +159,7 @@ namespace CALDETEC.Web
 					if( sLoccalCurrencyCode == CurrencySystemsInfo[i].sCurrencySystemCode)
 						nSelected = i;
 				}
-				else if(nOperateType == 2)//修改状态
+				else//浏览、修改状态
 				{
 					if(sCurrencyCode == CurrencySystemsInfo[i].sCurrencySystemCode)
 						nSelected = i;
