@@ -73,6 +73,7 @@ namespace CALDETEC.Web
 					continue;
 				}
 				Link = new System.Web.UI.WebControls.HyperLink();
+				strLink = "";
 
 				strUrl="?nContractID="+nContractID.ToString()+"&nHouseID="+nHouseID.ToString()+"&nProcessID="+rarrProcessEntryDetail[i].nProcessID.ToString();
 				switch(rarrProcessEntryDetail[i].nSystemOperateID)
