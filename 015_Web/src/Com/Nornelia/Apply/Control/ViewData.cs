@@ -234,7 +234,12 @@ namespace Com.Nornelia.Apply.Control
 		/// </summary>
 		public void RaisePostBackEvent(string eventArgument)
 		{
-			int index = eventArgument.IndexOf("$");
+			int index = eventArgument == null ? -1 : eventArgument.IndexOf("$");
+			if (index < 0)
+			{
+				OnClick(EventArgs.Empty);
+				return;
+			}
 			string argument = eventArgument.Substring(0,index);
 			if(argument.Equals(CHANGEPAGE))
 				SetPage(int.Parse(eventArgument.Substring(index + 1)));
