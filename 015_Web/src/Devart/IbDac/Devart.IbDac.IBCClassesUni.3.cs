@@ -133,18 +133,20 @@ namespace Devart.IbDac
                             length++;
                         }
                         while (length != 22);
-                        // Compares against every byte written so far, including the lengths and
-                        // text of earlier entries, so a param whose code equals any such byte is
-                        // silently skipped.
+                        // Compares against the entry codes written so far, skipping the version
+                        // byte and the length and text of valued entries; table reservations may
+                        // repeat, so they are not checked.
                         IsConstantPresent = false;
-                        int __stop2 = FTPBLength - 1;
-                        for (length = 0; length <= __stop2; length++)
+                        int __stop2 = ((value == 10) || (value == 11)) ? 0 : FTPBLength - 1;
+                        for (length = 1; length <= __stop2; length++)
                         {
                             if (FTPB[length] == value)
                             {
                                 IsConstantPresent = true;
                                 break;
                             }
+                            if ((FTPB[length] == 10) || (FTPB[length] == 11))
+                                length += 1 + FTPB[length + 1];
                         }
                         
                         if (!IsConstantPresent)
@@ -395,9 +397,9 @@ namespace Devart.IbDac
                 FParamsChanged = false;
             }
         
-            // One 12-byte record per connection: database handle, TPB length, TPB address. With 3
-            // connections that is 36 bytes, and all of them share the same TPB.
-            IntPtr Connections = Marshal.AllocHGlobal(((TDAList)FConnections).Count * 12);
+            // One record of three pointer-sized slots per connection: database handle, TPB length,
+            // TPB address. All of them share the same TPB.
+            IntPtr Connections = Marshal.AllocHGlobal(((TDAList)FConnections).Count * 3 * IntPtr.Size);
             int Index;
 
             try
@@ -411,10 +413,10 @@ namespace Devart.IbDac
                 for (i = 0; i <= __stop2; i++)
                 {
                     Marshal.WriteIntPtr(Connections, Index, ((TGDSConnection)FConnections.get_Items(i)).FDatabaseHandle);
-                    // The offsets use sizeof(int), so this layout assumes 4-byte pointers.
-                    Marshal.WriteInt32(Connections, Index + sizeof(int), FTPBLength);
-                    Marshal.WriteIntPtr(Connections, Index + 2 * sizeof(int), TPB);
-                    Index = Index + 12;
+                    // The offsets follow the pointer size, matching the native record alignment.
+                    Marshal.WriteInt32(Connections, Index + IntPtr.Size, FTPBLength);
+                    Marshal.WriteIntPtr(Connections, Index + 2 * IntPtr.Size, TPB);
+                    Index = Index + 3 * IntPtr.Size;
                 }
 
                 try
