@@ -603,7 +603,8 @@ namespace Devart.IbDac
           case 12:
             status = GDS.isc_dsql_execute2.Invoke(FStatusVector, FTransaction.FTransactionHandle, FStmtHandle, (ushort)FConnection.FSQLDialect, FInXSQLDA.FXSQLDA, IntPtr.Zero);
             // Gives the open cursor the unique per-command name built in the constructor.
-            Check(GDS.isc_dsql_set_cursor_name.Invoke(FStatusVector, FStmtHandle, FCursor, 0));
+            if (status == 0)
+              status = GDS.isc_dsql_set_cursor_name.Invoke(FStatusVector, FStmtHandle, FCursor, 0);
             break;
           case 8:
             status = GDS.isc_dsql_execute2.Invoke(FStatusVector, FTransaction.FTransactionHandle, FStmtHandle, (ushort)FConnection.FSQLDialect, FInXSQLDA.FXSQLDA, FOutXSQLDA.FXSQLDA);
@@ -643,7 +644,10 @@ namespace Devart.IbDac
             int status = GDS.isc_dsql_fetch.Invoke(FStatusVector, FStmtHandle, (ushort)FConnection.FSQLDialect, FOutXSQLDA.FXSQLDA);
             // Status 100 is reported as false, meaning no row was fetched, without raising.
             if (status == 100)
+            {
+              SetCursorState(TCursorState.csExecuted);
               result = false;
+            }
             else
             {
               if (status == 0)
@@ -666,8 +670,9 @@ namespace Devart.IbDac
             FAfterExecute.Invoke(false);
           throw;
         }
-        // Output values are copied out of the fetched row only after a fetch that did not throw.
-        ReadOutParams();
+        // Output values are copied out of the fetched row only after a fetch that returned a row.
+        if (result)
+          ReadOutParams();
         FExecuting = false;
         if (FAfterExecute != null)
           FAfterExecute.Invoke(true);
@@ -969,6 +974,7 @@ namespace Devart.IbDac
     {
       int inCount = 0;
       int unboundCount = 0;
+      int inIndex = 0;
       bool needDescribe = false;
 
       int count = ((TDAList)Params).Count;
@@ -1007,10 +1013,10 @@ namespace Devart.IbDac
 
         param.SyncIndicator();
         TSQLVARAccessor sqlVar;
-        // Parameter index i maps to the input SQLDA while i < inCount, and to output slot i -
-        // inCount after that.
+        // Bound inputs take consecutive input SQLDA slots while i < inCount, and parameter i
+        // maps to output slot i - inCount after that.
         if (i < inCount)
-          sqlVar = FInXSQLDA[i];
+          sqlVar = FInXSQLDA[inIndex++];
         else
           sqlVar = FOutXSQLDA[i - inCount];
         sqlVar.sqlind = param.IndicatorPtr();
