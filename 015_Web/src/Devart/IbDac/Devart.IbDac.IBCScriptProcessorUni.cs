@@ -322,7 +322,7 @@ namespace Devart.IbDac
         return; 
 
       // While a batch is open, every statement except the one that runs the batch is appended and
-      // omitted; the type switch below still runs for it.
+      // omitted without running the type switch below.
       if (FInBatch && (StatementType != stExecuteBatch))
       {
         int BatchCount = FBatchStatements != null ? FBatchStatements.Length : 0;
@@ -331,6 +331,7 @@ namespace Devart.IbDac
         Array.Resize(ref FBatchStatements, BatchCount + 1);
         FBatchStatements[BatchCount] = SQL;
         Omit = true;
+        return;
       }
 
       TLexemInfo SQLInfo = new TLexemInfo();
@@ -568,7 +569,18 @@ namespace Devart.IbDac
           else
             WasStarted = false;
 
-          (TDBAccessUtils.GetICommand(TDBAccessUtils.__n3be3c5c1dc3c5f452da7413a.__nb235c1e93c71e7796b98d39c, base.GetCommand()) as TGDSCommand).ExecuteBatch(FBatchStatements);
+          try
+          {
+            (TDBAccessUtils.GetICommand(TDBAccessUtils.__n3be3c5c1dc3c5f452da7413a.__nb235c1e93c71e7796b98d39c, base.GetCommand()) as TGDSCommand).ExecuteBatch(FBatchStatements);
+          }
+          catch (System.Exception)
+          {
+            if (WasStarted && Transaction.Active)
+              Transaction.Rollback();
+            FInBatch = false;
+            FBatchStatements = new String[] {};
+            throw;
+          }
 
           if (FOwner.AutoCommit)
             if (WasStarted)
@@ -585,8 +597,8 @@ namespace Devart.IbDac
       }
 
       // DDL is switched onto FDDLTransaction only when AutoDDL is on and no batch is being
-      // collected; DoAfterStatementExecute tests the same condition, plus not AutoCommit, before
-      // restoring, so the two must stay in step.
+      // collected; DoAfterStatementExecute tests the same condition before restoring, so the two
+      // must stay in step.
       if (FAutoDDL && !FInBatch && 
           ((StatementType & ~stSpecificMask) == stDDL))
       {
@@ -604,16 +616,15 @@ namespace Devart.IbDac
     /// </summary>
     protected internal override void DoAfterStatementExecute(ref string SQL, int StatementType)
     {
-      // Commit and restore only happen when the owner is not in AutoCommit mode, while
-      // DoBeforeStatementExecute switches transactions regardless of AutoCommit, so with
-      // AutoCommit on the saved data set and transaction are not put back here.
+      // The DDL transaction is committed here only when the owner is not in AutoCommit mode;
+      // the saved data set and transaction are put back in either case.
       if (FAutoDDL && !FInBatch && 
-        ((StatementType & ~stSpecificMask) == stDDL) &&
-        !FOwner.AutoCommit)
+        ((StatementType & ~stSpecificMask) == stDDL))
       {
         try
         {
-          FDDLTransaction.Commit();
+          if (!FOwner.AutoCommit)
+            FDDLTransaction.Commit();
         }
         catch (System.Exception)
         {
