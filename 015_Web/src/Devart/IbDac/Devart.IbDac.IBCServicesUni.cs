@@ -368,7 +368,7 @@ namespace Devart.IbDac
 			{
 				// Only in the old mode, a value wrapped in single quotes loses its outer pair,
 				// e.g. 'abc' becomes abc. A value quoted on one side only is kept as is.
-				if (defaultExpression[0] == '\'')
+				if ((((defaultExpression != null) ? defaultExpression.Length : 0) > 0) && (defaultExpression[0] == '\''))
 				{
 					if (defaultExpression[((defaultExpression != null) ? defaultExpression.Length : 0) - 1] == '\'')
 						defaultExpression = Copy(defaultExpression, 2, ((defaultExpression != null) ? defaultExpression.Length : 0) - 2);
