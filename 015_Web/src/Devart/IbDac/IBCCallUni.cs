@@ -234,7 +234,8 @@ namespace Devart.IbDac
 		/// </summary>
 		protected internal void LoadGDS()
 		{
-			GDSDLL = "gds32.dll";
+			if (string.IsNullOrEmpty(GDSDLL))
+				GDSDLL = "gds32.dll";
 			IBXMLDLL = "ibxml.dll";
 			// If the load fails, the method throws before the XML handle or the function pointers
 			// are set.
@@ -243,9 +244,9 @@ namespace Devart.IbDac
 			{
 				throw new Exception("Cannot load client DLL: " + GDSDLL);
 			}
-			// The XML library is loaded only when the name contains "GDS32"; Pos is
-			// case-sensitive. Otherwise the handle stays 0, and FreeGDS skips a 0 handle.
-			if (Borland.Delphi.Units.System.Pos("GDS32", GDSDLL) == 0)
+			// The XML library is loaded only when the name contains "GDS32" in any case; the name
+			// is uppercased before the search. Otherwise the handle stays 0, and FreeGDS skips a 0 handle.
+			if (Borland.Delphi.Units.System.Pos("GDS32", Borland.Vcl.Units.SysUtils.UpperCase(GDSDLL)) == 0)
 			{
 				hXMLLib = 0;
 			}
