@@ -152,9 +152,10 @@ namespace Devart.IbDac
               {
                 global::System.Runtime.InteropServices.Marshal.FreeHGlobal(P);
               }
-              // Writes a terminating zero at position L. When L equals the item length this byte
-              // lands just past the item slot.
-              global::System.Runtime.InteropServices.Marshal.WriteByte(FArrayBuffer + Offset, L, ((byte)(0)));
+              // Writes a terminating zero at position L when that position is still inside the
+              // item slot.
+              if (L < GetItemSize())
+                global::System.Runtime.InteropServices.Marshal.WriteByte(FArrayBuffer + Offset, L, ((byte)(0)));
             }
           }
           break;
@@ -162,7 +163,7 @@ namespace Devart.IbDac
           if (FDescAccessor.Scale != 0)
             global::System.Runtime.InteropServices.Marshal.WriteInt64(FArrayBuffer, Offset, BitConverter.DoubleToInt64Bits(Convert.ToDouble(Value)));
           else
-            global::System.Runtime.InteropServices.Marshal.WriteInt64(FArrayBuffer, Offset, BitConverter.DoubleToInt64Bits(Convert.ToDouble(Value)));
+            global::System.Runtime.InteropServices.Marshal.WriteInt64(FArrayBuffer, Offset, Convert.ToInt64(Value));
           break;
         case ((byte)(17)):
           if (Borland.Vcl.Units.Variants.VarIsType(Value, 11))
@@ -507,9 +508,12 @@ namespace Devart.IbDac
       Result = 0;
       // Indexes the last bounds pair. An empty bounds array would make this index negative.
       I = ((((Bounds) != null) ? Bounds.Length : 0) - 1 + 1) / 2 - 1;
-      D = Bounds[(I * 2 + 1)] - Bounds[(I * 2)] + 1;
+      D = 1;
       for (; I >= 0; --I)
+      {
         Result += (Bounds[(I * 2)] - FArrayLowBounds[I]) * D;
+        D *= FArrayHighBounds[I] - FArrayLowBounds[I] + 1;
+      }
       Result *= GetItemSize();
       return Result;
     }
@@ -1077,8 +1081,9 @@ namespace Devart.IbDac
       int J;
       TARRAYDESCType AType;
       IntPtr IFullDesc;
-      // Does nothing when caching is off, because there is no buffer to take a slice from.
-      if (FCached)
+      // Does nothing when caching is off and no buffer is held, because there is no buffer to
+      // take a slice from.
+      if ((FCached) || (FArrayBuffer != System.IntPtr.Zero))
       {
         CheckBounds(Bounds);
         if ((GDS.Version) >= (((Borland.Delphi.Currency)7)))
@@ -1490,8 +1495,7 @@ namespace Devart.IbDac
         ClearArray();
       else if (Borland.Vcl.Units.Variants.VarIsArray(Values))
       {
-        // Uncached slice writes go through WriteArraySlice, which does nothing while caching is
-        // off.
+        // Uncached slice writes go through WriteArraySlice, using the buffer allocated here.
         if (!(FCached))
           AllocBuffer();
         FixedBounds = new int[Borland.Vcl.Units.Variants.VarArrayDimCount(Values) * 2];
@@ -1535,8 +1539,23 @@ namespace Devart.IbDac
       }
       object Result = BufItemToVariant(Item);
       if (!(FCached))
+      {
+        RestoreArrayBounds();
         FreeBuffer();
+      }
       return Result;
+    }
+
+    private void RestoreArrayBounds()
+    {
+      FDescAccessor.Dimensions = ((short)(FArrayDimensions));
+      int I;
+      int J;
+      for (I = 0, J = FArrayDimensions - 1; I <= J; I++)
+      {
+        FDescAccessor.set_LowBound(I, ((short)FArrayLowBounds[I]));
+        FDescAccessor[I] = ((short)FArrayHighBounds[I]);
+      }
     }
 
     public void SetItemValue(int[] Indices, [Borland.Vcl.Variant()] object Value)
@@ -1555,7 +1574,7 @@ namespace Devart.IbDac
         else
           AType = TARRAYDESCType.adGDS;
         // In uncached mode the descriptor is narrowed to one item, so a one-item buffer can be put
-        // at offset 0. The saved copy is written back only after the put succeeds.
+        // at offset 0. The saved copy is written back after the put, whether or not it succeeds.
         IFullDesc = global::System.Runtime.InteropServices.Marshal.AllocHGlobal(Devart.IbDac.Units.IBCArrayUni.ARRAYDESC_LENGTH(AType));
         Devart.Dac.Units.MemUtils.CopyBuffer(FArrayDesc, IFullDesc, ((uint)(Devart.IbDac.Units.IBCArrayUni.ARRAYDESC_LENGTH(AType))));
         FDescAccessor.Dimensions = ((short)(((Indices) != null) ? Indices.Length : 0));
@@ -1573,18 +1592,25 @@ namespace Devart.IbDac
           AllocBuffer();
         Item = GetItemOffset(Indices);
       }
-      VariantToBufItem(Value, Item);
-      if (!(FCached))
+      try
       {
-        // Only one item is sent, which matches the one-item bounds set above.
-        PutArray(0, GetItemSize());
+        VariantToBufItem(Value, Item);
+        if (!(FCached))
+        {
+          // Only one item is sent, which matches the one-item bounds set above.
+          PutArray(0, GetItemSize());
+        }
+      }
+      finally
+      {
         if (IFullDesc != (System.IntPtr.Zero))
         {
           Devart.Dac.Units.MemUtils.CopyBuffer(IFullDesc, FArrayDesc, ((uint)(Devart.IbDac.Units.IBCArrayUni.ARRAYDESC_LENGTH(AType))));
           global::System.Runtime.InteropServices.Marshal.FreeHGlobal(IFullDesc);
         }
-        FreeBuffer();
       }
+      if (!(FCached))
+        FreeBuffer();
       else
         FModified = true;
     }
