@@ -433,8 +433,8 @@ namespace Devart.IbDac
         // length of 0 gives L = -1, so the loop does not run and the list is left empty.
         for (I = 0, L = Marshal.ReadInt16(ABuffer, 1) / 6 - 1; I <= L; I++) {
           OIndex = Marshal.ReadInt16(ABuffer, 3 + I * 6);
-          // Only the low 16 bits of each record's count field are read here, at offset 5.
-          Count = Marshal.ReadInt16(ABuffer, 5 + I * 6);
+          // The full 4-byte count field of each record is read here, at offset 5.
+          Count = Marshal.ReadInt32(ABuffer, 5 + I * 6);
           FOperation.Add(SysUtils.IntToStr(OIndex) + "=" + SysUtils.IntToStr(Count));
         }
       }
