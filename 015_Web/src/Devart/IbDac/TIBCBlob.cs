@@ -197,8 +197,8 @@ public partial class TIBCBlob: Devart.Dac.TCompressedBlob
             }
             i = 0;
             // This loop is bounded by the bytes actually returned, not by the bytes requested. If
-            // the blob ends before Count, a segment that returns zero bytes leaves i unchanged and
-            // the loop keeps calling isc_get_segment.
+            // the blob ends before Count, the end status from isc_get_segment ends the loop and
+            // the bytes read so far are returned.
             while (Count - i > 0)
             {
               // Each request is clamped to PieceSize and cast to ushort, so a single
@@ -216,10 +216,11 @@ public partial class TIBCBlob: Devart.Dac.TCompressedBlob
               i = i + (ushort)(System.Runtime.InteropServices.Marshal.ReadInt16(SegLength));
               // Error code 335544366 from isc_get_segment is tolerated because the loop continues
               // with the length reported in SegLength. Any other nonzero status is raised through
-              // Check.
+              // Check, and a status that Check does not raise ends the loop.
               if ((m != 0) && (System.Runtime.InteropServices.Marshal.ReadInt32(FStatusVector, 4) != 335544366))
               {
                 Check(m);
+                break;
               }
             }
             Result = i;
