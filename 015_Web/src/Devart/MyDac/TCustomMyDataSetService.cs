@@ -569,7 +569,7 @@ namespace Devart.MyDac
 						if (!((Field is TIntegerField)))
 							Borland.Delphi.Units.System._Assert("Assertion failure", "D:\\Projects\\Delphi\\Dac\\MySql\\Source\\MyServices.pas", 1208);
 						// Only YEAR lengths 2 and 4 are accepted. The 4-digit length is given
-						// 0..255 here, and any other length asserts.
+						// 0..2155 here, and any other length asserts.
 						switch (FieldDesc.Length)
 						{
 							case 2:
@@ -578,7 +578,7 @@ namespace Devart.MyDac
 								break;
 							case 4:
 								(Field as TIntegerField).MinValue = 0;
-								(Field as TIntegerField).MaxValue = 255;
+								(Field as TIntegerField).MaxValue = 2155;
 								break;
 							default:
 								Borland.Delphi.Units.System._Assert("Assertion failure", "D:\\Projects\\Delphi\\Dac\\MySql\\Source\\MyServices.pas", 1219);
