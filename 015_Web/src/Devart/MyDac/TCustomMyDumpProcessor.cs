@@ -361,9 +361,9 @@ namespace Devart.MyDac {
                   }
                 }
                 SB.Length = 0;
-                // The leading part of the statement is cut to 1024 characters for the
+                // The leading part of the statement is written whole for the
                 // one-row-per-statement form.
-                SB.Append(System.Copy(SysUtils.TrimRight(InsertSQLPart), 1, 1024));
+                SB.Append(System.Copy(SysUtils.TrimRight(InsertSQLPart), 1, InsertSQLPart.Length));
                 SB.Append(" (");
                 CurrentRowSB = SB;
                 OldCurrentRowSBLen = CurrentRowSB.Length;
