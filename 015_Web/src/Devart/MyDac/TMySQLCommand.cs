@@ -328,9 +328,10 @@ namespace Devart.MyDac {
 								// ParamType. LbTMySQLCommand_CreateProcCall1 uses that text in its
 								// CAST.
 								if ((string.CompareOrdinal(UpLexem, "DECIMAL") == 0) || (string.CompareOrdinal(UpLexem, "NUMERIC") == 0)) {
-									if (string.CompareOrdinal(Lexem, ")") != 0) {
-										ParamsInfo[ParamIndex].ParamType += "(" + Lexem + ")";
+									if (ParamsInfo[ParamIndex].ParamType.IndexOf('(') < 0) {
+										ParamsInfo[ParamIndex].ParamType += "(";
 									}
+									ParamsInfo[ParamIndex].ParamType += Lexem;
 								}
 							} while (!((Token == 0) || (string.CompareOrdinal(Lexem, ")") == 0)));
 						}
