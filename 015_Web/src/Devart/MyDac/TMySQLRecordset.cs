@@ -331,7 +331,10 @@ namespace Devart.MyDac
                 // The metadata result is dropped only while the statement still exists;
                 // base.InternalUnPrepare then releases the statement.
                 if (FCommand.FSQLResult != null && FCommand.Fstmt != null)
+                {
+                    FCommand.FConnection.FMySQLAPI.mysql_free_result(FCommand.FSQLResult);
                     FCommand.FSQLResult = null;
+                }
                 base.InternalUnPrepare();
             }
             finally
@@ -2689,10 +2692,13 @@ namespace Devart.MyDac
                     if (c == 'e' || c == 'E')
                     {
                         Exponent = ParseExponent(Arr, i + 1, Off + Len - i - 1);
+                        int LowDigits = i - HighEnd - 1;
+                        if (DotPos > HighEnd && DotPos != LowEnd)
+                            LowDigits--;
                         if (DotPos == LowEnd)
-                            Value = (double)High * VclMath.IntPower(1e18, Exponent) + (double)Low * VclMath.IntPower(10d, Exponent);
+                            Value = (double)High * VclMath.IntPower(10d, Exponent + LowDigits) + (double)Low * VclMath.IntPower(10d, Exponent);
                         else
-                            Value = (double)High * VclMath.IntPower(1e18, Exponent - (i - DotPos - 1)) + (double)Low * VclMath.IntPower(10d, Exponent - (i - DotPos - 1));
+                            Value = (double)High * VclMath.IntPower(10d, Exponent - (i - DotPos - 1) + LowDigits) + (double)Low * VclMath.IntPower(10d, Exponent - (i - DotPos - 1));
                         if (Negative)
                             Value = -Value;
                         PutInt64(ref e, BitConverter.DoubleToInt64Bits(Value));
@@ -2712,7 +2718,7 @@ namespace Devart.MyDac
                     if (DotPos <= HighEnd)
                         Value = (double)High * VclMath.IntPower(10d, DotPos - Start - (HighEnd - Start));
                     else if (DotPos == LowEnd)
-                        Value = (double)High * VclMath.IntPower(10d, DigitsLen - (HighEnd - Start));
+                        Value = (double)High * VclMath.IntPower(10d, LowEnd - HighEnd);
                     else
                         Value = (double)High * VclMath.IntPower(10d, DotPos - HighEnd - 1);
                 }
@@ -3196,7 +3202,7 @@ namespace Devart.MyDac
                                             Marshal.WriteInt64(e.pValue, BitConverter.DoubleToInt64Bits((double)DateValue));
                                         break;
                                     case MYSQL_TIMESTAMP_DATETIME:
-                                        if (DateUtils.TryEncodeDateTime((ushort)Time.year, (ushort)Time.month, (ushort)Time.day, (ushort)Time.hour, (ushort)Time.minute, (ushort)Time.second, (ushort)Time.second_part, out DateValue))
+                                        if (DateUtils.TryEncodeDateTime((ushort)Time.year, (ushort)Time.month, (ushort)Time.day, (ushort)Time.hour, (ushort)Time.minute, (ushort)Time.second, (ushort)(Time.second_part / 1000), out DateValue))
                                         {
                                             if (NullForZeroDelphiDate && (double)DateValue == 0)
                                                 SetNull((ushort)(i + 1), pData, true);
@@ -3207,7 +3213,7 @@ namespace Devart.MyDac
                                             SetZeroDate(pData, i);
                                         break;
                                     case MYSQL_TIMESTAMP_TIME:
-                                        DateValue = SysUtils.EncodeTime((ushort)Time.hour, (ushort)Time.minute, (ushort)Time.second, (ushort)Time.second_part);
+                                        DateValue = SysUtils.EncodeTime((ushort)Time.hour, (ushort)Time.minute, (ushort)Time.second, (ushort)(Time.second_part / 1000));
                                         Marshal.WriteInt64(e.pValue, BitConverter.DoubleToInt64Bits((double)DateValue));
                                         break;
                                 }
