@@ -320,9 +320,9 @@ namespace Devart.MyDac
 				if (!string.IsNullOrEmpty(OrderFields))
 					vResult = vResult + " ORDER BY " + OrderFields;
 				// The limit is written only if a limit or offset is set. With only an offset, the
-				// limit stays -1 and the SQL reads "LIMIT 5, -1".
+				// "no limit" value (-1) is written as int.MaxValue.
 				if (FLimit != -1 || FOffset != 0)
-					vResult = vResult + " LIMIT " + SysUtils.IntToStr(FOffset) + ", " + SysUtils.IntToStr(FLimit);
+					vResult = vResult + " LIMIT " + SysUtils.IntToStr(FOffset) + ", " + SysUtils.IntToStr(FLimit == -1 ? int.MaxValue : FLimit);
 			}
 			else
 			{
