@@ -522,11 +522,14 @@ all_dblinks = false;
 for (I = 0; I < (b.Tables == null ? 0 : b.Tables.Length); I++)
 if (((b.Tables[I].Flag & fbUsed) != 0) && ((b.Tables[I].Flag & fbChecked) == 0))
 {
-// The first unchecked table fixes the link for this pass. It is not marked checked here, but every
-// later pass again meets it first, so all_dblinks can only repeat while some other link is still
+// The first unchecked table fixes the link for this pass and is marked checked like the other
+// tables on that link, so all_dblinks can only repeat while some other link is still
 // waiting.
 if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(sSQL, "") == 0)
+{
 DBLink = b.Tables[I].DBLink;
+b.Tables[I].Flag = (byte)(b.Tables[I].Flag | fbChecked);
+}
 else if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(b.Tables[I].DBLink, DBLink) != 0)
 {
 all_dblinks = true;
@@ -717,12 +720,12 @@ break;
 			for (I = 0; I < (b.Tables == null ? 0 : b.Tables.Length); I++)
 				if (((b.Tables[I].Flag & fbUsed) != 0) && Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(b.Tables[I].DBLink, "") != 0)
 					if ((Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(b.Tables[I].Schema, "") == 0))
-						qu = qu + " AND db_link = '" + EscapeQuotes(b.Tables[I].DBLink) + "'";
+						qu = (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(qu, "") == 0 ? " AND (" : qu + " OR") + " db_link = '" + EscapeQuotes(b.Tables[I].DBLink) + "'";
 			if (Borland.Delphi.Units.System.__n5c13c701d68c16d38d30a747(qu, "") != 0)
 			{
 				// PUBLIC rows sort after the session schema's, so Locate finds a private link
 				// first when both exist.
-				qu = "SELECT username, db_link FROM all_db_links WHERE owner IN ('" + EscapeQuotes(rh(Self)) + "', 'PUBLIC') " + qu + " ORDER BY decode(owner, 'PUBLIC', 1, 0) ";
+				qu = "SELECT username, db_link FROM all_db_links WHERE owner IN ('" + EscapeQuotes(rh(Self)) + "', 'PUBLIC') " + qu + ") ORDER BY decode(owner, 'PUBLIC', 1, 0) ";
 				b.Query.SQL.Text = qu;
 				b.Query.Open();
 				for (I = 0; I < (b.Tables == null ? 0 : b.Tables.Length); I++)
