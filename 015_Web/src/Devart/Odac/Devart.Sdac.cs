@@ -1207,7 +1207,7 @@ namespace Devart.Sdac
 		/// <remarks/>
 		[PreserveSig()]
 		[return: Borland.Vcl.HRESULT]
-		int GetCommandText([MarshalAs(UnmanagedType.LPStruct)] ref System.Guid pguidDialect, [Out()] out System.IntPtr ppwszCommand);
+		int GetCommandText(ref System.Guid pguidDialect, [Out()] out System.IntPtr ppwszCommand);
 
 		/// <remarks/>
 		[PreserveSig()]
