@@ -93,7 +93,7 @@ namespace Devart.Odac
 	/// <summary>
 	/// cvalpp receives a pointer into the column array's own memory rather than a copy.
 	/// </summary>
-	public delegate int _OCIDirPathColArrayEntryGet(IntPtr dpca, IntPtr errhp, uint rownum, ushort colIdx, ref IntPtr cvalpp, uint clenp, IntPtr cflgp);
+	public delegate int _OCIDirPathColArrayEntryGet(IntPtr dpca, IntPtr errhp, uint rownum, ushort colIdx, ref IntPtr cvalpp, ref uint clenp, IntPtr cflgp);
 
 	public delegate int _OCIDirPathColArrayEntrySet(IntPtr dpca, IntPtr errhp, uint rownum, ushort colIdx, IntPtr cvalp, uint clen, byte cflg);
 
@@ -290,7 +290,7 @@ namespace Devart.Odac
 	public delegate int _OCIObjectGetObjectRef(IntPtr env, IntPtr err, IntPtr pobject, IntPtr object_ref);
 
 	public delegate int _OCIObjectGetProperty(IntPtr env, IntPtr err, IntPtr obj, byte propertyId,
-		byte prop, IntPtr size);
+		IntPtr prop, IntPtr size);
 
 	public delegate int _OCIObjectGetTypeRef(IntPtr env, IntPtr err, IntPtr instance, IntPtr type_ref);
 
