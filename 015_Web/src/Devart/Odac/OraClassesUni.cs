@@ -83,10 +83,10 @@ namespace Devart.Odac
             if (!this.IsNull)
             {
                 // Clients below this version go through a double, so precision beyond a double is
-                // lost and the output follows the "0.#" pattern.
+                // lost.
                 if (OraCallUni.OCIVersion < 8100)
                 {
-                    result = SysUtils.FormatFloat("0.#", this.GetAsFloat());
+                    result = SysUtils.FloatToStr(this.GetAsFloat());
                 }
                 else
                 {
