@@ -61,10 +61,9 @@ namespace Devart.Odac
             {
                 o = Obj as TOraConnectionParameters;
                 // Server and Schema compare case-insensitively. ClientIdentifier compares
-                // case-sensitively, with null equal to empty. Under OCI pooling the user name and
-                // password are ignored, because the OCI session pool is created without
-                // credentials and each connection supplies its own. One OCI pool can therefore
-                // serve parameter sets that differ only by user.
+                // case-sensitively, with null equal to empty. The user name and password are
+                // compared for every pooling type, because each pooled connection takes its
+                // credentials from the pool's own parameters.
                 Result = (MinPoolSize == o.MinPoolSize) &&
                     (MaxPoolSize == o.MaxPoolSize) &&
                     (ConnectionLifeTime == o.ConnectionLifeTime) &&
@@ -79,10 +78,9 @@ namespace Devart.Odac
                     (OptimizerMode == o.OptimizerMode) &&
                     (string.Equals(ClientIdentifier ?? "", o.ClientIdentifier ?? "")) &&
                     (MemUtils._SameText(Schema, o.Schema)) &&
-                    ((
+                    (
                         (MemUtils._SameText(Username, o.Username)) &&
-                        (string.Equals(Password ?? "", o.Password ?? ""))) ||
-                      (PoolingType == TOraPoolingType.optOCI))
+                        (string.Equals(Password ?? "", o.Password ?? "")))
                     &&
                     (UseUnicode == o.UseUnicode);
             }
@@ -236,7 +234,7 @@ namespace Devart.Odac
                 StmtCache);
             // The buffer is released before the result is checked, so a failed create does not
             // leak it.
-            Marshal.FreeCoTaskMem(Src);
+            Marshal.FreeHGlobal(Src);
 
             OraCallUni.Check(sres, IntPtr.Zero);
 
