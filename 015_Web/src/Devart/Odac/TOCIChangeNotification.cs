@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 using System.Runtime.CompilerServices;
+using System.Threading;
 using Borland.Delphi;
 using Borland.Vcl;
 using Devart.Dac.Units;
@@ -59,8 +60,9 @@ namespace Devart.Odac
       TNotifyChange NotifyChange = new TNotifyChange(pDescriptor);
       if (NotifyChange.NotifyType == TChangeNotifyEventType.cneDereg)
       {
-        OraCallUni.OCIHandleFree.Invoke(hOCISubscription, 13);
-        hOCISubscription = IntPtr.Zero;
+        IntPtr subscr = Interlocked.Exchange(ref hOCISubscription, IntPtr.Zero);
+        if (subscr != IntPtr.Zero)
+          OraCallUni.OCIHandleFree.Invoke(subscr, 13);
       }
 
       if (FOnChange != null)
@@ -214,11 +216,11 @@ namespace Devart.Odac
 
     public void Unregister(TOCIConnection Connection)
     {
-      if (hOCISubscription != IntPtr.Zero)
+      IntPtr subscr = Interlocked.Exchange(ref hOCISubscription, IntPtr.Zero);
+      if (subscr != IntPtr.Zero)
       {
-        OraCallUni.OCISubscriptionUnRegister.Invoke(Connection.GetSvcCtx(), hOCISubscription, OraCallUni.hOCIError, 0);
-        OraCallUni.OCIHandleFree.Invoke(hOCISubscription, 13);
-        hOCISubscription = IntPtr.Zero;
+        OraCallUni.OCISubscriptionUnRegister.Invoke(Connection.GetSvcCtx(), subscr, OraCallUni.hOCIError, 0);
+        OraCallUni.OCIHandleFree.Invoke(subscr, 13);
       }
     }
 
