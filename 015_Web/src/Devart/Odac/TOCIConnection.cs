@@ -707,8 +707,10 @@ namespace Devart.Odac
 
                 SetOptimizerMode();
                 // On OCI 9.0 and later the identifier is already set as a session attribute before
-                // logon in OCIConnectL90, so the SQL call is needed only for older clients.
-                if (!string.IsNullOrEmpty(FClientIdentifier) && OraCallUni.OCIVersion < 9000)
+                // logon in OCIConnectL90, so the SQL call is needed only for older clients and for
+                // connections that do not go through OCIConnectL90.
+                if (!string.IsNullOrEmpty(FClientIdentifier) && (OraCallUni.OCIVersion < 9000 ||
+                    FOCICallStyle != TOCICallStyle.OCI80 || FConnectionType != TConnectionType.ctDefault))
                     SetClientIdentifier();
                 if (!string.IsNullOrEmpty(FSchema))
                     SetCurrentSchema(FSchema);
@@ -971,6 +973,7 @@ namespace Devart.Odac
                     } else
                         CheckOCI();
                 } finally {
+                    bool WasNative = FNativeConnection;
                     FNativeConnection = true;
                     FOracleVersionFull = "";
                     FOracleVersionSt = "";
@@ -986,7 +989,8 @@ namespace Devart.Odac
                     for (TNlsParamType LN15 = TNlsParamType.nlsDateLanguage; LN15 <= TNlsParamType.nlsTimeStampTZFormat; LN15++)
                         if (!FNlsParams[(int)(byte)LN15].IsUserDefined)
                             FNlsParams[(int)(byte)LN15].Value = "";
-                    SysUtils.InterlockedDecrement(ref Devart.Odac.Units.OraClassesUni.ActiveConnectionsCount);
+                    if (WasNative)
+                        SysUtils.InterlockedDecrement(ref Devart.Odac.Units.OraClassesUni.ActiveConnectionsCount);
                 }
         }
 
