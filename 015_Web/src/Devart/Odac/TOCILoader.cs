@@ -51,7 +51,7 @@ public partial class TOCILoader : TCRLoader
   internal  IntPtr hStream;
   internal  int FBufNumRows;
   internal  ushort FBufNumCols;
-  internal  ushort FRowSize;
+  internal  int FRowSize;
   internal  IntPtr FBuffer;
 
   protected internal override void  SetConnection(TCRConnection Value)
@@ -315,8 +315,8 @@ public partial class TOCILoader : TCRLoader
           AColumn.FOffset = FRowSize;
           // Columns are packed back to back with no padding, so each offset is the running sum of
           // earlier sizes. Example: INT(4) + FLT(8) + DAT(7) gives offsets 0, 4, 12 and a row size
-          // of 19. FRowSize is a ushort and wraps if the sizes add up to more than 65535.
-          FRowSize = (ushort)(FRowSize + (ushort)AColumn.Size);
+          // of 19.
+          FRowSize = FRowSize + AColumn.Size;
           
           J++;
         }
