@@ -47,7 +47,7 @@ namespace Devart.Odac
         // by an opening quote), so dots inside quotes do not split. P lands on the closing quote,
         // which the left part keeps.
         P = Borland.Delphi.Units.System.Pos(RightQ.ToString() + ".", Value);
-        P2 = Borland.Delphi.Units.System.Pos("@" + LeftQ.ToString(), Value);
+        P2 = Borland.Delphi.Units.System.Pos("@" + LeftQ.ToString(), Value) - 1;
       }
       else
       {
