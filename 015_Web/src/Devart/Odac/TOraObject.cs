@@ -1982,9 +1982,15 @@ namespace Devart.Odac
       IntPtr Result = IntPtr.Zero;
       CheckAlloc();
       // OCI writes the ref through this pointer, which starts as zero.
-      IntPtr RefFInstance_2 = Result;
-      Check(OraCallUni.OCIObjectGetObjectRef(FOCIEnv, FOCIError, FInstance, RefFInstance_2));
-      Result = RefFInstance_2;
+      IntPtr RefFInstance_2 = MemUtils.OrdinalToPtr(ref Result);
+      try
+      {
+        Check(OraCallUni.OCIObjectGetObjectRef(FOCIEnv, FOCIError, FInstance, RefFInstance_2));
+      }
+      finally
+      {
+        MemUtils.PtrToOrdinal(RefFInstance_2, ref Result);
+      }
       return Result;
     }
 
