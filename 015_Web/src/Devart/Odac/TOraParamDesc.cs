@@ -267,14 +267,13 @@ public partial class TOraParamDesc : TParamDesc
         }
         break;
       }
-      // When FValueSize is 0 there is no native buffer. Arrays of types 109 to 113 and 115 then
-      // hold only item objects, which must be freed here instead.
+      // When FValueSize is 0 there is no native buffer. Arrays of types 109 to 113 and 115 also
+      // hold item objects, which must be freed here as well.
       if (FValueSize > 0 && FValue != IntPtr.Zero)
       {
         Marshal.FreeHGlobal(FValue);
         FValue = IntPtr.Zero;
       }
-      else
       if (FLength > 1 && (FDataType >= 109)
         && (
             (FDataType < 114)
@@ -1231,7 +1230,7 @@ public partial class TOraParamDesc : TParamDesc
             // of 0 gives an array with bounds 0 to -1.
             i = (ushort)Marshal.ReadInt16((FValue + ((Index - 1) * FValueSize)));
             Result = Variants.VarArrayCreate(new int[] {0, i - 1}, 17);
-            for (j = 0; j <= (ushort)(i - 1); j++)
+            for (j = 0; j <= i - 1; j++)
               VariantHelper.set_Items(Result, new int[] {j}, (object)VariantHelper.op_Implicit((Marshal.ReadByte((FValue + ((Index - 1) * FValueSize)), 2 + j))));
             break;
           case 25:
