@@ -425,6 +425,7 @@ namespace Devart.Odac
 				// The handle is cleared so that the OCIDateTime getter allocates a fresh
 				// descriptor to parse into, leaving the old one intact until parsing succeeds.
 				Temp = hOCIDateTime;
+				bool TempOwned = FNativeHandle;
 				hOCIDateTime = IntPtr.Zero;
 				IntPtr ValuePtr = OraCallUni.StringToHGlobalOCI(Value, ref Length, OraCallUni.OCIUnicode);
 				IntPtr FormatPtr = OraCallUni.StringToHGlobalOCI(FFormat, ref FormateLength, OraCallUni.OCIUnicode);
@@ -441,6 +442,9 @@ namespace Devart.Odac
 						IntPtr Previous = Temp;
 						Temp = hOCIDateTime;
 						hOCIDateTime = Previous;
+						bool PreviousOwned = TempOwned;
+						TempOwned = FNativeHandle;
+						FNativeHandle = PreviousOwned;
 						throw;
 					}
 					Marshal.WriteInt16(FIndicator, unchecked((short)0));
@@ -449,9 +453,9 @@ namespace Devart.Odac
 				{
 					OraCallUni.FreeStringOCI(ValuePtr, OraCallUni.OCIUnicode);
 					OraCallUni.FreeStringOCI(FormatPtr, OraCallUni.OCIUnicode);
-					// Whichever descriptor ends up in Temp is freed: the old one on success, or
-					// the new one on failure.
-					if (Temp != IntPtr.Zero)
+					// Whichever descriptor ends up in Temp is freed if it is owned: the old one on
+					// success, or the new one on failure.
+					if (Temp != IntPtr.Zero && TempOwned)
 						OraCallUni.OCIDescriptorFree(Temp, FDescriptorType);
 
 				}
@@ -506,22 +510,22 @@ namespace Devart.Odac
 			ushort MSec = default(ushort);
 			SysUtils.DecodeDate(Value, ref Year, ref Month, ref Day);
 			SysUtils.DecodeTime(Value, ref Hour, ref Min, ref Sec, ref MSec);
-			// The milliseconds from DecodeTime are dropped, and the fraction and zone are always
-			// passed as zero and empty.
-			Construct((short)Year, (byte)Month, (byte)Day, (byte)Hour, (byte)Min, (byte)Sec, 0, "");
+			// The milliseconds from DecodeTime are passed as nanoseconds, and the zone is always
+			// passed as empty.
+			Construct((short)Year, (byte)Month, (byte)Day, (byte)Hour, (byte)Min, (byte)Sec, (uint)MSec * 1000000, "");
 		}
 
 		internal string GetTimeZone()
 		{
 			string Result;
 			// Length goes in as the buffer size and comes back as the length of the name. The name
-			// is decoded as ANSI text.
+			// is decoded in the client's character width.
 			uint Length = 255;
 			IntPtr Buffer = Marshal.AllocHGlobal((int)Length);
 			try
 			{
 				OraCallUni.Check(OraCallUni.OCIDateTimeGetTimeZoneName(OraCallUni.hOCIEnv, OraCallUni.hOCIError, OCIDateTime, Buffer, ref Length), IntPtr.Zero);
-				Result = Marshal.PtrToStringAnsi(Buffer, (int)Length);
+				Result = OraCallUni.PtrToStringOCI(Buffer, (int)Length, OraCallUni.OCIUnicode);
 			}
 			finally
 			{
