@@ -172,7 +172,7 @@ namespace Devart.Sdac
         // The buffer holds UTF-16 characters plus a terminator: a 5-character name takes 5*2+2 =
         // 12 bytes.
         TableIDAccessor.pwszName = Marshal.AllocHGlobal((this.TableName.Length << 1) + 2);
-        IntPtr HTableName = Marshal.StringToHGlobalUni(Encoding.Default.GetString(Encoding.Default.GetBytes(this.TableName), 0, this.TableName.Length));
+        IntPtr HTableName = Marshal.StringToHGlobalUni(this.TableName);
         try
         {
           MemUtils.CopyBuffer(HTableName, TableIDAccessor.pwszName, (uint)(this.TableName.Length << 1) + 2);
