@@ -393,7 +393,8 @@ ORDER BY RC.CONSTRAINT_NAME, FK.ORDINAL_POSITION";
         if (i <= ToI)
         do
         {
-          FieldDataSQLProcessor(Self, ref ValuesContext, (object)(Context.KeyAndDataFields.DataFieldDescs[i]) as TOLEDBFieldDesc);
+          if (!((object)Context.KeyAndDataFields.DataFieldDescs[i] as TOLEDBFieldDesc).IsAutoIncrement || Self.FIdentityInsert)
+            FieldDataSQLProcessor(Self, ref ValuesContext, (object)(Context.KeyAndDataFields.DataFieldDescs[i]) as TOLEDBFieldDesc);
         }
         while (++i <= ToI);
       }
