@@ -550,7 +550,7 @@ namespace Devart.Sdac
       
       // Exactly one of the two branches below runs. A table lock uses the always-false condition 1
       // = 0, so the hints lock the table while no rows are returned.
-      FHeaderSB.Append("SELECT * FROM " + FTableInfo.TableName + "\r\n");
+      FHeaderSB.Append("SELECT * FROM " + TableName() + "\r\n");
       localFLockType = FDataSetService.FLockType;
       switch (localFLockType)
       {
