@@ -169,7 +169,7 @@ namespace Devart.Sdac
 		unsafe int GetPendingRows(uint hReserved, uint dwRowStatus, [MarshalAs(UnmanagedType.U4)] out uint pcPendingRows, uint** prgPendingRows, uint** prgPendingStatus);
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		[return: HRESULT]
-		int GetRowStatus(uint hReserved, [MarshalAs(UnmanagedType.U4)] out uint cRows, IntPtr rghRows, IntPtr rgPendingStatus);
+		int GetRowStatus(uint hReserved, [MarshalAs(UnmanagedType.U4)] uint cRows, IntPtr rghRows, IntPtr rgPendingStatus);
 		[MethodImpl(MethodImplOptions.PreserveSig)]
 		[return: HRESULT]
 		unsafe int Undo(uint hReserved, uint cRows, IntPtr rghRows, IntPtr pcRowsUndone, uint** prgRowsUndone, IntPtr prgRowStatus);
