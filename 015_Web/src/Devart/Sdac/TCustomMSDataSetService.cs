@@ -383,7 +383,11 @@ namespace Devart.Sdac
                 CountSQL = CountSQL.Substring(1 - 1, SelBeginPos) + " COUNT(*) AS " + CountParamName + " " + CountSQL.Substring(SelEndPos - 4 - 1);
               }
             }
+            else
+              CountSQL = "";
           }
+          else
+            CountSQL = "";
         }
         finally
         {
@@ -392,7 +396,7 @@ namespace Devart.Sdac
         if (!string.IsNullOrEmpty(CountSQL))
           Result = ExecuteCountSQL(this, CountSQL);
         else
-          Result = 0;
+          Result = base.GetRecCount();
       }
       else
         Result = base.GetRecCount();
