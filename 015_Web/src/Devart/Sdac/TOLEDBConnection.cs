@@ -92,7 +92,7 @@ namespace Devart.Sdac
 		}
 		/// <summary>
 		/// Releases the session, data source and transaction COM interfaces. Uninitialize is called
-		/// on FIDBInitialize after ReleaseComObject on it, so the order of these calls matters if
+		/// on FIDBInitialize before ReleaseComObject on it, so the order of these calls matters if
 		/// it is changed.
 		/// </summary>
 		protected internal void ReleaseInterfaces()
@@ -100,15 +100,16 @@ namespace Devart.Sdac
 			if (FISessionProperties != null)
                 Marshal.ReleaseComObject(FISessionProperties);
 			if (FIDBInitialize != null)
+			{
+				((Devart.Sdac.IDBInitialize)FIDBInitialize).Uninitialize();
                 Marshal.ReleaseComObject(FIDBInitialize);
+			}
 			if (FIDBProperties != null)
                 Marshal.ReleaseComObject(FIDBProperties);
 			if (FIDBCreateSession != null)
                 Marshal.ReleaseComObject(FIDBCreateSession);
 			((object)base.GetInternalTransaction() as TOLEDBTransaction).ReleaseInterfaces();
 			FISessionProperties = null;
-			if (FIDBInitialize != null)
-				((Devart.Sdac.IDBInitialize)FIDBInitialize).Uninitialize();
 			FIDBInitialize = null;
 			FIDBProperties = null;
 			FIDBCreateSession = null;
