@@ -264,7 +264,7 @@ namespace Devart.Sdac
     protected internal void QueryRecordSetInterfaces()
     {
       // Any failure while querying interfaces drops all rowset interfaces that were obtained so
-      // far; the error itself is not rethrown.
+      // far; the error is then rethrown.
       try {
         if (FNativeRowset)
         {
@@ -301,6 +301,7 @@ namespace Devart.Sdac
       }
       catch {
         ReleaseRecordSetInterfaces();
+        throw;
       }
     }
     
