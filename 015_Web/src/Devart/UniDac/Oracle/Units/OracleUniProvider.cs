@@ -91,10 +91,10 @@ namespace Devart.UniDac.Oracle.Units
 			OraFunctions.AddObject("DAY", "EXTRACT(DAY FROM %s)");
 			// The __ entries expand date, time and date-time literals; the argument is inserted as
 			// written inside TO_DATE.
-			OraFunctions.AddObject("__DATE_TIME_LITERAL", "TO_DATE(%s, 'yyyy-mm-dd hh:mi:ss')");
+			OraFunctions.AddObject("__DATE_TIME_LITERAL", "TO_DATE(%s, 'yyyy-mm-dd hh24:mi:ss')");
 			OraFunctions.AddObject("__DATE_LITERAL", "TO_DATE(%s, 'yyyy-mm-dd')");
-			OraFunctions.AddObject("__TIME_LITERAL", "TO_DATE(%s, 'hh:mi:ss')");
-			OraFunctions.AddObject("TODATE", "TO_DATE(%s, 'yyyy-mm-dd hh:mi:ss')");
+			OraFunctions.AddObject("__TIME_LITERAL", "TO_DATE(%s, 'hh24:mi:ss')");
+			OraFunctions.AddObject("TODATE", "TO_DATE(%s, 'yyyy-mm-dd hh24:mi:ss')");
 			OraFunctions.AddObject("TONUMBER", "TO_NUMBER(%s)");
 			OraFunctions.AddObject("TOCHAR", "TO_CHAR(%s)");
 			
