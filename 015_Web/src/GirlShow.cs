@@ -305,7 +305,7 @@ public class GirlShow : Page, IRequiresSessionState
                 url = "http://www.photospace.example";
                 break;
         }
-        originalUrl = string.Format("<a target='_blank' href='{0}' title='去原始空间'><img src='/common/images/icon/{1}.gif' width='13' height='13'/></a>", url, sitename);
+        originalUrl = string.Format("<a target=\"_blank\" href=\"{0}\" title=\"去原始空间\"><img src=\"/common/images/icon/{1}.gif\" width=\"13\" height=\"13\"/></a>", HttpUtility.HtmlAttributeEncode(url), HttpUtility.HtmlAttributeEncode(sitename));
     }
 
     void BindRank()
