@@ -342,7 +342,7 @@ public class GirlShow_new : System.Web.UI.Page
                 url = "http://www.ixreza.example";
                 break;
         }
-        originalUrl = string.Format("<a target='_blank' href='{0}' title='去原始空间'><img src='/common/images/icon/{1}.gif' width='13' height='13'/></a>", url, sitename);
+        originalUrl = string.Format("<a target=\"_blank\" href=\"{0}\" title=\"去原始空间\"><img src=\"/common/images/icon/{1}.gif\" width=\"13\" height=\"13\"/></a>", HttpUtility.HtmlEncode(url), HttpUtility.HtmlEncode(sitename));
 
     }
 
