@@ -90,7 +90,7 @@ public partial class Index : System.Web.UI.Page
     <div class='new_following'>
         <span class='fs_12'>{4}</span></div>
 </div>
-", dt.Rows[0]["cfid"], dt.Rows[0]["userheadpic"], dt.Rows[0]["nickname"], dt.Rows[0]["Acount"], dt.Rows[0]["fireNum"]);
+", dt.Rows[0]["cfid"], dt.Rows[0]["userheadpic"], Server.HtmlEncode(dt.Rows[0]["nickname"].ToString()), dt.Rows[0]["Acount"], dt.Rows[0]["fireNum"]);
         sb.AppendFormat(@"
 <div class='list_big2 mar_world'>
     <div class='list_head'>
@@ -101,7 +101,7 @@ public partial class Index : System.Web.UI.Page
     <div class='new_following'>
         <span class='fs_12'>{3}</span></div>
 </div>
-", dt.Rows[1]["cfid"], dt.Rows[1]["nickname"], dt.Rows[1]["Acount"], dt.Rows[1]["fireNum"]);
+", dt.Rows[1]["cfid"], Server.HtmlEncode(dt.Rows[1]["nickname"].ToString()), dt.Rows[1]["Acount"], dt.Rows[1]["fireNum"]);
         for (int i = 2; i < 5; i++)
         {
             sb.AppendFormat(@"
@@ -114,7 +114,7 @@ public partial class Index : System.Web.UI.Page
     <div class='new_following'>
         <span class='fs_12'>{3}</span></div>
 </div>
-", dt.Rows[i]["cfid"], dt.Rows[i]["nickname"], dt.Rows[i]["Acount"], dt.Rows[i]["fireNum"]);
+", dt.Rows[i]["cfid"], Server.HtmlEncode(dt.Rows[i]["nickname"].ToString()), dt.Rows[i]["Acount"], dt.Rows[i]["fireNum"]);
         }
 
         mmfirst = sb.ToString();
