@@ -49,8 +49,8 @@ public partial class appqq_MMpk : System.Web.UI.Page
                 sb.Append("<div class=\"pkleft\">");
                 sb.Append("<ul class=\"one\">");
                 sb.Append("<li class=\"pktitle\">挑战者</li>");
-                sb.Append("<li><a class=\"PKimgBd\"><img alt='' src=\"" + dr["acover"].ToString() + "\"/></a></li>");
-                sb.Append("<li><b>" + dr["nickname"].ToString() + "</b></li><li>她得的票数：<i>" + dr["countPoll"].ToString() + "</i><li><span><input name='Submit' type='button' value='投票' onclick='Poll();' /></span></li>");
+                sb.Append("<li><a class=\"PKimgBd\"><img alt='' src=\"" + HttpUtility.HtmlAttributeEncode(dr["acover"].ToString()) + "\"/></a></li>");
+                sb.Append("<li><b>" + HttpUtility.HtmlEncode(dr["nickname"].ToString()) + "</b></li><li>她得的票数：<i>" + dr["countPoll"].ToString() + "</i><li><span><input name='Submit' type='button' value='投票' onclick='Poll();' /></span></li>");
                 sb.Append(" <input id='Hidden1' type='hidden' value=" + dr["fid"].ToString() + " />");
                 sb.Append("</ul></div>");
                 sb.Append("<div class=\"pkmid\"><img class=\"pkimgbd\" src='../common/images/desktop/pkimg.png' /><p><a onclick='Next();'><img src='../common/images/desktop/nextpack.gif' style='border:0px;' /></a></p></div>");
@@ -71,8 +71,8 @@ public partial class appqq_MMpk : System.Web.UI.Page
                 sb.Append("<div class=\"pkright\">");
                 sb.Append("<ul class=\"one\">");
                 sb.Append("<li class=\"pktitle\">应战者</li>");
-                sb.Append("<li><a class=\"PKimgBd\"><img alt='' src=\"" + dr["acover"].ToString() + "\"/></a></li>");
-                sb.Append("<li><b>" + dr["nickname"].ToString() + "</b></li><li>她得的票数：<i>" + dr["countPoll"].ToString() + "</i><li><span><input name='Submit' type='button' value='投票' onclick='Pollagainst();' /></span></li>");
+                sb.Append("<li><a class=\"PKimgBd\"><img alt='' src=\"" + HttpUtility.HtmlAttributeEncode(dr["acover"].ToString()) + "\"/></a></li>");
+                sb.Append("<li><b>" + HttpUtility.HtmlEncode(dr["nickname"].ToString()) + "</b></li><li>她得的票数：<i>" + dr["countPoll"].ToString() + "</i><li><span><input name='Submit' type='button' value='投票' onclick='Pollagainst();' /></span></li>");
                 sb.Append(" <input id='Hidden2' type='hidden' value=" + dr["fid"].ToString() + " />");
                 sb.Append("</ul></div>");
 
