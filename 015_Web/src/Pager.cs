@@ -20,7 +20,7 @@ public class Pager
         int nStartNumber = 0;
         int nEndNumber = nAllPageCount;
 
-        sURL = HttpContext.Current.Request.RawUrl; 
+        sURL = HttpUtility.HtmlEncode(HttpContext.Current.Request.RawUrl); 
 
         int nIndex = sURL.IndexOf("pageIndex=");
         string sHref, sPage;
