@@ -33,12 +33,18 @@ public partial class appqq_PicList : System.Web.UI.Page
             GetUserInfo(aid);
             //下一页
             DataTable dta = Facade.UserAlbum.GetQQ360DownAlbum(aid);
-            nextAlbumCover = dta.Rows[0]["acover"].ToString();
-            nexturl = "PicList.aspx?aid=" + dta.Rows[0]["aid"].ToString();
+            if (dta.Rows.Count > 0)
+            {
+                nextAlbumCover = dta.Rows[0]["acover"].ToString();
+                nexturl = "PicList.aspx?aid=" + dta.Rows[0]["aid"].ToString();
+            }
             // 上一页
             DataTable dtb = Facade.UserAlbum.GetQQ360UpAlbum(aid);
-            preAlbumCover = dtb.Rows[0]["acover"].ToString();
-            preurl = "PicList.aspx?aid=" + dtb.Rows[0]["aid"].ToString();
+            if (dtb.Rows.Count > 0)
+            {
+                preAlbumCover = dtb.Rows[0]["acover"].ToString();
+                preurl = "PicList.aspx?aid=" + dtb.Rows[0]["aid"].ToString();
+            }
         }
         if (Session["i"] == null)
         {
@@ -87,10 +93,10 @@ public partial class appqq_PicList : System.Web.UI.Page
         if (dt != null && dt.Rows.Count > 0)
         {
             temp.Append("<ul class=\"footboxmsg\"><li><span>姓名：&nbsp;</span>");
-            temp.Append(dt.Rows[0]["nickname"].ToString() + " &nbsp<span>年龄：&nbsp;</span>");
+            temp.Append(HttpUtility.HtmlEncode(dt.Rows[0]["nickname"].ToString()) + " &nbsp<span>年龄：&nbsp;</span>");
             temp.Append(GetAge(Convert.ToDateTime(dt.Rows[0]["birthday"])) + "&nbsp;<span>职业：&nbsp;</span>");
-            temp.Append(dt.Rows[0]["job"].ToString() + "  <span>&nbsp;");
-            temp.Append("居住地：&nbsp;</span>" + dt.Rows[0]["province"] + "</li><li><span>标签：&nbsp;</span>" + dt.Rows[0]["tag"].ToString() + "</li>");
+            temp.Append(HttpUtility.HtmlEncode(dt.Rows[0]["job"].ToString()) + "  <span>&nbsp;");
+            temp.Append("居住地：&nbsp;</span>" + dt.Rows[0]["province"] + "</li><li><span>标签：&nbsp;</span>" + HttpUtility.HtmlEncode(dt.Rows[0]["tag"].ToString()) + "</li>");
             temp.Append("<li><span>浏览：&nbsp;</span>" + dt.Rows[0]["viewNum"].ToString() + "&nbsp; <span>送礼：&nbsp;</span>");
             temp.Append(dt.Rows[0]["view_ocur"].ToString() + "&nbsp; <span>顶：&nbsp;</span>" + dt.Rows[0]["dingcount"].ToString() + " &nbsp;<span>收藏：&nbsp;</span>");
             temp.Append(dt.Rows[0]["favcount"].ToString() + "</li></ul>");
@@ -168,12 +174,19 @@ public partial class appqq_PicList : System.Web.UI.Page
         
         // 上一页
         DataTable dtb = Facade.UserAlbum.GetQQ360UpAlbum(aid);
-        preAlbumCover = dtb.Rows[0]["acover"].ToString();
-        preurl = "PicList.aspx?aid=" + dtb.Rows[0]["aid"].ToString();
+        if (dtb.Rows.Count > 0)
+        {
+            preAlbumCover = dtb.Rows[0]["acover"].ToString();
+            preurl = "PicList.aspx?aid=" + dtb.Rows[0]["aid"].ToString();
+        }
 
         //下一页
         DataTable dt = Facade.UserAlbum.GetQQ360DownAlbum(aid);
-        nextAlbumCover = dt.Rows[0]["acover"].ToString();
+        if (dt.Rows.Count > 0)
+        {
+            nextAlbumCover = dt.Rows[0]["acover"].ToString();
+            nexturl = "PicList.aspx?aid=" + dt.Rows[0]["aid"].ToString();
+        }
     }
     #endregion
 
@@ -190,12 +203,19 @@ public partial class appqq_PicList : System.Web.UI.Page
 
         //下一页
         DataTable dta = Facade.UserAlbum.GetQQ360DownAlbum(aid);
-        nextAlbumCover = dta.Rows[0]["acover"].ToString();
-        nexturl = "PicList.aspx?aid=" + dta.Rows[0]["aid"].ToString();
+        if (dta.Rows.Count > 0)
+        {
+            nextAlbumCover = dta.Rows[0]["acover"].ToString();
+            nexturl = "PicList.aspx?aid=" + dta.Rows[0]["aid"].ToString();
+        }
 
         // 上一页
         DataTable dtb = Facade.UserAlbum.GetQQ360UpAlbum(aid);
-        preAlbumCover = dtb.Rows[0]["acover"].ToString();
+        if (dtb.Rows.Count > 0)
+        {
+            preAlbumCover = dtb.Rows[0]["acover"].ToString();
+            preurl = "PicList.aspx?aid=" + dtb.Rows[0]["aid"].ToString();
+        }
     }
     #endregion
 
@@ -209,6 +229,7 @@ public partial class appqq_PicList : System.Web.UI.Page
     {
 
         HttpWebRequest myHttpWebRequest = null;
+        WebResponse response = null;
         Stream stream = null;
         Bitmap bmp = null;
         System.Drawing.Image srcImage = null;
@@ -222,7 +243,8 @@ public partial class appqq_PicList : System.Web.UI.Page
             myHttpWebRequest.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
             myHttpWebRequest.Referer = "http://www.gallery.example/";
 
-            stream = myHttpWebRequest.GetResponse().GetResponseStream();
+            response = myHttpWebRequest.GetResponse();
+            stream = response.GetResponseStream();
             srcImage = System.Drawing.Image.FromStream(stream);
             stream.Close();
             int width = srcImage.Width;
@@ -242,6 +264,12 @@ public partial class appqq_PicList : System.Web.UI.Page
         catch (Exception e)
         {
             return "";
+        }
+        finally
+        {
+            if (srcImage != null) srcImage.Dispose();
+            if (stream != null) stream.Close();
+            if (response != null) response.Close();
         }
     }
     #endregion
