@@ -34,7 +34,7 @@ public class Ranks : Page
                 {
                     sb.Append("<div class=\"top_big mar_list\"><div class=\"list_head\">");
                     sb.Append("<a href=\"GirlShow_fid_" + dr["fid"].ToString() + ".html\"><img src=\"" + ConvertUrl(dr["UserHeadPic"].ToString(), 0) + "\" onload=\"Zoom(this, 40)\" /></a>");
-                    sb.Append("<a href=\"GirlShow_fid_" + dr["fid"].ToString() + ".html\" class=\"name_c\"><p>" + dr["Nickname"].ToString() + "</p></a><br />");
+                    sb.Append("<a href=\"GirlShow_fid_" + dr["fid"].ToString() + ".html\" class=\"name_c\"><p>" + HttpUtility.HtmlEncode(dr["Nickname"].ToString()) + "</p></a><br />");
                     sb.Append("<span>" + dr["FireNum"].ToString() + "</span>");
                     sb.Append("</div></div>");
                 }
@@ -42,21 +42,21 @@ public class Ranks : Page
                 {
                     sb.Append("<div class=\"top_big mar_list2\"><div class=\"list_head\">");
                     sb.Append("<a href=\"GirlShow_fid_" + dr["fid"].ToString() + ".html\"><img src=\"" + ConvertUrl(dr["UserHeadPic"].ToString(), 0) + "\" onload=\"Zoom(this, 40)\" /></a>");
-                    sb.Append("<a href=\"GirlShow_fid_" + dr["fid"].ToString() + ".html\" class=\"name_c\"><p>" + dr["Nickname"].ToString() + "</p></a><br />");
+                    sb.Append("<a href=\"GirlShow_fid_" + dr["fid"].ToString() + ".html\" class=\"name_c\"><p>" + HttpUtility.HtmlEncode(dr["Nickname"].ToString()) + "</p></a><br />");
                     sb.Append("<span>" + dr["FireNum"].ToString() + "</span>");
                     sb.Append("</div></div>");
                 }
                 else if (i == 3)
                 {
                     sb.Append("<div class=\"top_big2 mar_world\">");
-                    sb.Append("<a href=\"GirlShow_fid_" + dr["fid"].ToString() + ".html\">" + dr["Nickname"].ToString() + "</a>");
+                    sb.Append("<a href=\"GirlShow_fid_" + dr["fid"].ToString() + ".html\">" + HttpUtility.HtmlEncode(dr["Nickname"].ToString()) + "</a>");
                     sb.Append("<span>" + dr["FireNum"].ToString() + "</span>");
                     sb.Append("</div>");
                 }
                 else
                 {
                     sb.Append("<div class=\"top_big2 mar_world2\">");
-                    sb.Append("<a href=\"GirlShow_fid_" + dr["fid"].ToString() + ".html\">" + dr["Nickname"].ToString() + "</a>");
+                    sb.Append("<a href=\"GirlShow_fid_" + dr["fid"].ToString() + ".html\">" + HttpUtility.HtmlEncode(dr["Nickname"].ToString()) + "</a>");
                     sb.Append("<span>" + dr["FireNum"].ToString() + "</span>");
                     sb.Append("</div>");
                 }
@@ -81,7 +81,7 @@ public class Ranks : Page
                 {
                     sb.Append("<div class=\"top_big mar_list\"><div class=\"list_head\">");
                     sb.Append("<a href=\"my_space.aspx?uid_branora=" + dr["offerid"].ToString() + "\"><img src=\"common/images/errorhead.jpg \" onerror=\"this.src='common/images/errorhead.jpg'\" onload=\"Zoom(this, 40)\" /></a>");
-                    sb.Append("<a href=\"my_space.aspx?uid_branora=" + dr["offerid"].ToString() + "\" class=\"name_c\"><p>" + dr["Myname"].ToString() + "</p></a><br />");
+                    sb.Append("<a href=\"my_space.aspx?uid_branora=" + dr["offerid"].ToString() + "\" class=\"name_c\"><p>" + HttpUtility.HtmlEncode(dr["Myname"].ToString()) + "</p></a><br />");
                     sb.Append("<span>" + dr["FireNum"].ToString() + "</span>");
                     sb.Append("</div></div>");
                 }
@@ -89,21 +89,21 @@ public class Ranks : Page
                 {
                     sb.Append("<div class=\"top_big mar_list2\"><div class=\"list_head\">");
                     sb.Append("<a href=\"my_space.aspx?uid_branora=" + dr["offerid"].ToString() + "\"><img src=\"common/images/errorhead.jpg\" onerror=\"this.src='common/images/errorhead.jpg'\" onload=\"Zoom(this, 40)\" /></a>");
-                    sb.Append("<a href=\"my_space.aspx?uid_branora=" + dr["offerid"].ToString() + "\" class=\"name_c\"><p>" + dr["Myname"].ToString() + "</p></a><br />");
+                    sb.Append("<a href=\"my_space.aspx?uid_branora=" + dr["offerid"].ToString() + "\" class=\"name_c\"><p>" + HttpUtility.HtmlEncode(dr["Myname"].ToString()) + "</p></a><br />");
                     sb.Append("<span>" + dr["FireNum"].ToString() + "</span>");
                     sb.Append("</div></div>");
                 }
                 else if (i == 3)
                 {
                     sb.Append("<div class=\"top_big2 mar_world\">");
-                    sb.Append("<a href=\"my_space.aspx?uid_branora=" + dr["offerid"].ToString() + "\">" + dr["myName"].ToString() + "</a>");
+                    sb.Append("<a href=\"my_space.aspx?uid_branora=" + dr["offerid"].ToString() + "\">" + HttpUtility.HtmlEncode(dr["myName"].ToString()) + "</a>");
                     sb.Append("<span>" + dr["FireNum"].ToString() + "</span>");
                     sb.Append("</div>");
                 }
                 else
                 {
                     sb.Append("<div class=\"top_big2 mar_world2\">");
-                    sb.Append("<a href=\"my_space.aspx?uid_branora=" + dr["offerid"].ToString() + "\">" + dr["myName"].ToString() + "</a>");
+                    sb.Append("<a href=\"my_space.aspx?uid_branora=" + dr["offerid"].ToString() + "\">" + HttpUtility.HtmlEncode(dr["myName"].ToString()) + "</a>");
                     sb.Append("<span>" + dr["FireNum"].ToString() + "</span>");
                     sb.Append("</div>");
                 }
