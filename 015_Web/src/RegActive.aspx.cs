@@ -46,7 +46,7 @@ public class RegActive : System.Web.UI.Page {
                     info="您已经激活过";
                     break;
             }
-            if(riz>0)
+            if(riz==1)
             {
                 string userpwd=MemberSystem.MemberFindPwdByEmail(usermail);
                 string ip=Request.UserHostAddress;
