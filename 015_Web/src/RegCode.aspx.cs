@@ -61,7 +61,7 @@ public partial class RegCode : System.Web.UI.Page {
         for (int i = 0; i < alWebs.Count; i++) {
             string webinfo = alWebs[i].ToString();
             ArrayList alWeb = new ArrayList(webinfo.Split(','));
-            sbxml.AppendFormat("<WebInfo sid=\"{0}\" uid=\"{1}\" url=\"{2}\" />", alWeb[0], alWeb[1], alWeb[2]);
+            sbxml.AppendFormat("<WebInfo sid=\"{0}\" uid=\"{1}\" url=\"{2}\" />", System.Security.SecurityElement.Escape(alWeb[0].ToString()), System.Security.SecurityElement.Escape(alWeb[1].ToString()), System.Security.SecurityElement.Escape(alWeb[2].ToString()));
         }
         sbxml.Append("</WebList>");
       
