@@ -341,8 +341,9 @@ namespace SaleWeb.MyHomePage
 				}
 			}	
 			TaskAwokeDetail detail=new TaskAwokeDetail ();
-			if((new CALDETEC.Web.Toolkit.CheckData ()).IfStrToInt(txtDays.Text))
-				detail.nAwoketime=int.Parse(txtDays.Text);
+			string sDays=ddlTaskType.SelectedItem.Value=="1" ? txtDays.Text : txtMarketingActive.Text;
+			if((new CALDETEC.Web.Toolkit.CheckData ()).IfStrToInt(sDays))
+				detail.nAwoketime=int.Parse(sDays);
 			else
 				detail.nAwoketime=1;
 			detail.nAwokeType=int.Parse(ddlType.SelectedItem.Value);
@@ -456,9 +457,9 @@ namespace SaleWeb.MyHomePage
 			string[]sRetTime=sCharArray.Split(',');
 			for(int i=0;i<sRetTime.Length;i++)
 			{
-				for(int j=0;j<table.Rows.Count;j++)
+				for(int j=table.Rows.Count-1;j>=0;j--)
 				{
-					if(table.Rows[j][sColumnName].ToString() == sRetTime[i])
+					if(table.Rows[j].RowState!=DataRowState.Deleted && table.Rows[j][sColumnName].ToString() == sRetTime[i])
 						table.Rows[j].Delete();
 				}
 			}
