@@ -107,7 +107,7 @@ namespace SaleWeb.Sales.FlowControl
 
 		private void ibtSelect_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			int nStatusID = int.Parse(lblStatusID.Text);
+			int nStatusID = lblStatusID.Text.Length > 0 ? int.Parse(lblStatusID.Text) : -1;
 			
 			string strJscript,strURL;
 			strJscript="";
@@ -148,7 +148,7 @@ namespace SaleWeb.Sales.FlowControl
 			{
 				string strFinalURL="Velvaria.aspx?nHouseID=" + nHouseID.ToString();
 
-				strURL = "SelectHouseParkingMain.aspx?nNewParkingID=" + txtParkingID.Text ;
+				strURL = "SelectHouseParkingMain.aspx?nNewParkingID=" + int.Parse(txtParkingID.Text).ToString() ;
 				
 				strJscript = "<script language=javascript>" ;
 				// Navigating parent.location reloads the whole page around this frame, not only
