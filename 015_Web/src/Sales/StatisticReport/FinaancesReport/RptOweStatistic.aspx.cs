@@ -263,6 +263,7 @@ namespace Sales.StatisticReport.FinaancesReport
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.ddlCompany.SelectedIndexChanged += new System.EventHandler(this.ddlCompany_SelectedIndexChanged);
 			this.ddlProject.SelectedIndexChanged += new System.EventHandler(this.ddlProject_SelectedIndexChanged);
 			this.ddlRegion.SelectedIndexChanged += new System.EventHandler(this.ddlRegion_SelectedIndexChanged);
 			this.ibtGO.Click += new System.Web.UI.ImageClickEventHandler(this.ibtGO_Click);
