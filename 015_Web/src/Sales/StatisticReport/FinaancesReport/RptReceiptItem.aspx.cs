@@ -49,12 +49,12 @@ namespace Sales.StatisticReport.FinaancesReport
 
         private void GetAndSetParameter()
         {
-            int nCompanyID;
+            int nCompanyID = -1;
             if (Session["nCompanyID"]!=null)
                 nCompanyID = int.Parse(Session["nCompanyID"].ToString());
             if (Request.Params["nCompanyID"]!=null &&Request.Params["nCompanyID"].Trim()!="")
                 nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
-            else
+            else if (Session["nCompanyID"]==null)
                 nCompanyID = -1;
 
             myUCReportSelect.ddlProjectBind(nCompanyID);
