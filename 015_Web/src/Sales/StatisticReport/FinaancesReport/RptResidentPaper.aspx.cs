@@ -66,8 +66,10 @@ namespace Sales.StatisticReport.FinaancesReport
 			{
 				nCompanyID=int.Parse(Request.Params["nCompanyID"].ToString());
 			}
-			else
+			else if(Session["nCompanyID"] ==null)
 				nCompanyID=-1;
+			else
+				nCompanyID=int.Parse(Session["nCompanyID"].ToString());
 			myUCReportSelect.ddlProjectBind(nCompanyID);
 
 		}
