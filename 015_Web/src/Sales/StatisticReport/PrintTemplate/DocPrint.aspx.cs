@@ -64,7 +64,7 @@ namespace Sales.StatisticReport.PrintTemplate
 				Label floaterTag = new Label();
 				floaterTag.ID = "floater" + (dbDocValueDetail[i].sObjectName == "" ? dbDocValueDetail[i].sTableFieldName: dbDocValueDetail[i].sObjectName) + "_" + dbDocValueDetail[i].nid.ToString();
 				if( dbDocValueDetail[i].sFieldValue != "" )
-					floaterTag.Text = dbDocValueDetail[i].sFieldValue;
+					floaterTag.Text = HttpUtility.HtmlEncode(dbDocValueDetail[i].sFieldValue);
 				else
 					floaterTag.Text = dbDocValueDetail[i].sDefaultValue;
                 
