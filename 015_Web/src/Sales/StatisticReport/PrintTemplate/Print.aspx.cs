@@ -265,7 +265,7 @@ namespace Sales.StatisticReport.PrintTemplate
 							oLabel.ID = "floater" + oDocValueDetail[i].sObjectName + "_" + oDocValueDetail[i].nid.ToString();
 						
 						if(	oDocValueDetail[i].sFieldValue != "")
-							oLabel.Text = oDocValueDetail[i].sFieldValue ;				
+							oLabel.Text = HttpUtility.HtmlEncode(oDocValueDetail[i].sFieldValue) ;				
 						else
 							oLabel.Text = oDocValueDetail[i].sDefaultValue;
 
@@ -339,7 +339,7 @@ namespace Sales.StatisticReport.PrintTemplate
 				string sFieldName;
 				if( pnlDoc.Controls[i].ID.IndexOf("floater") >= 0 )
 				{
-					sFieldName = pnlDoc.Controls[i].ID.Substring(pnlDoc.Controls[i].ID.IndexOf("-")+1,pnlDoc.Controls[i].ID.Length - pnlDoc.Controls[i].ID.Length);
+					sFieldName = pnlDoc.Controls[i].ID.Substring(pnlDoc.Controls[i].ID.IndexOf("floater")+7,pnlDoc.Controls[i].ID.LastIndexOf("_") - (pnlDoc.Controls[i].ID.IndexOf("floater")+7));
 					if( pnlDoc.Controls[i].GetType().Name == "Lable")
 					{
 						//Lable
@@ -362,7 +362,7 @@ namespace Sales.StatisticReport.PrintTemplate
 			int nPageNum = int.Parse(dgPage.SelectedItem.Cells[1].Text);
 			int nDocType = 0;
 			int nDocumentID = 0;
-			nDocType = int.Parse(Request.Params["nDocumentType"]);
+			nDocType = this.nDocType;
 			nDocumentID = int.Parse(Request.Params["nDocumentID"]);
 
 			int nProjectID = this.nGetProjectID();
