@@ -69,9 +69,9 @@ public partial class TempFunction : System.Web.UI.Page
     {
         Hashtable hs = new Hashtable();
         Random rd = new Random();
-        int[] rad = new int[5];
+        int[] rad = new int[Math.Min(5, number)];
         int j = 0;
-        while (j < 5)
+        while (j < rad.Length)
         {
             //从索引数减去1中随机出一个数
             int k = rd.Next(number);
@@ -125,7 +125,7 @@ public partial class TempFunction : System.Web.UI.Page
     <div class='new_following'>
         <span class='fs_12'>{4}</span></div>
 </div>
-", dtv.Rows[0]["cfid"], dtv.Rows[0]["userheadpic"], dtv.Rows[0]["nickname"], dtv.Rows[0]["Acount"], dtv.Rows[0]["fireNum"]);
+", dtv.Rows[0]["cfid"], dtv.Rows[0]["userheadpic"], HttpUtility.HtmlEncode(dtv.Rows[0]["nickname"].ToString()), dtv.Rows[0]["Acount"], dtv.Rows[0]["fireNum"]);
 
 
         sb.AppendFormat(@"
@@ -138,7 +138,7 @@ public partial class TempFunction : System.Web.UI.Page
     <div class='new_following'>
         <span class='fs_12'>{3}</span></div>
 </div>
-", dtv.Rows[1]["cfid"], dtv.Rows[1]["nickname"], dtv.Rows[1]["Acount"], dtv.Rows[1]["fireNum"]);
+", dtv.Rows[1]["cfid"], HttpUtility.HtmlEncode(dtv.Rows[1]["nickname"].ToString()), dtv.Rows[1]["Acount"], dtv.Rows[1]["fireNum"]);
         for (int i = 2; i < 5; i++)
         {
             sb.AppendFormat(@"
@@ -151,7 +151,7 @@ public partial class TempFunction : System.Web.UI.Page
     <div class='new_following'>
         <span class='fs_12'>{3}</span></div>
 </div>
-", dtv.Rows[i]["cfid"], dtv.Rows[i]["nickname"], dtv.Rows[i]["Acount"], dtv.Rows[i]["fireNum"]);
+", dtv.Rows[i]["cfid"], HttpUtility.HtmlEncode(dtv.Rows[i]["nickname"].ToString()), dtv.Rows[i]["Acount"], dtv.Rows[i]["fireNum"]);
         }
         #endregion
         mmfirst = sb.ToString();
