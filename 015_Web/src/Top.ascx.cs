@@ -36,7 +36,7 @@ public partial class Module_Top : System.Web.UI.UserControl
             Common.MemberInfo memInfo = Facade.RenRenSystem.GetMemberNoRegInfoByRenRenUid(RenRenID);
             int UserIDX = memInfo.UserIDX;
             string UsersIDX = UserIDX.ToString();
-            string UserName = memInfo.NickName;
+            string UserName = HttpUtility.HtmlEncode(memInfo.NickName);
             userland = string.Format("hi, <a id=\"uland\" href='/my_space.aspx'>{0}</a> <a href=\"/LoginOut.aspx\">[登出]</a>", UserName, UsersIDX);
         }
         else
