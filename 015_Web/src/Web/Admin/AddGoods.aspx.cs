@@ -28,10 +28,9 @@ namespace web.Admin
 		protected System.Web.UI.WebControls.TextBox Textbox4;
 		protected System.Web.UI.WebControls.Button Button2;
 		protected GoodsDAO goodsDAO = new GoodsDAO();
-		protected static string FileSaveUrl = null;
 		public string imgurl
 		{
-			get{return FileSaveUrl;}
+			get{return (string)ViewState["FileSaveUrl"];}
 		}
 
 		protected void Page_Load(object sender, System.EventArgs e)
@@ -129,11 +128,11 @@ namespace web.Admin
 		{
 			//检查文件格式
 			String FilePath =upFile.PostedFile.FileName ;
-			String imgName= FilePath.Substring(FilePath.LastIndexOf(@"\")+1);
+			String imgName= FilePath.Substring(FilePath.LastIndexOfAny(new char[]{'\\','/'})+1);
 			String fileForm = FilePath.Substring(FilePath.LastIndexOf(".")+1);
 			if(fileForm == "bmp" || fileForm =="jpg" || fileForm =="gif")
 			{
-				FileSaveUrl ="ProductsImg/"+getSaveUrl()+"/"+imgName;
+				ViewState["FileSaveUrl"] ="ProductsImg/"+getSaveUrl()+"/"+imgName;
 				upFile.PostedFile.SaveAs(Server.MapPath("../Products/ProductsImg/"+getSaveUrl()+"\\"+imgName));
 				Response.Write("<script>alert('上传成功!')</script>"); 
 			}	
