@@ -126,7 +126,7 @@ namespace web.Admin
 		protected void Button1_Click(object sender, System.EventArgs e)
 		{
 
-			string[] info = up1.PostedFile.FileName.Split('\\');
+			string[] info = up1.PostedFile.FileName.Split('\\', '/');
 			string filename=(info[info.Length-1]).ToString();//得到文件名
 			
 			string[] files=filename.Split('.');
