@@ -68,7 +68,7 @@ namespace web.Admin
 		/// </summary>
 		protected void Button1_Click(object sender, System.EventArgs e)
 		{
-				string[] info = upFile.PostedFile.FileName.Split('\\');
+				string[] info = upFile.PostedFile.FileName.Split(new char[]{'\\','/'});
 				FileName=(info[info.Length-1]).ToString();//得到文件名
 				
 				string[] files=FileName.Split('.');
