@@ -61,7 +61,7 @@ namespace web.Admin
 		protected void Button1_Click(object sender, System.EventArgs e)
 		{
 			string fullName = upFile.PostedFile.FileName;
-			FileName = fullName.Substring(fullName.LastIndexOf("\\") + 1);//得到文件名
+			FileName = fullName.Substring(fullName.LastIndexOfAny(new char[]{'\\','/'}) + 1);//得到文件名
 			string filetype = fullName.Substring(fullName.LastIndexOf(".") + 1);
 
 			if (filetype=="bmp"||filetype=="jpg" || filetype=="gif" )
