@@ -268,7 +268,7 @@ namespace Web.Admissions
         }
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            Session["Pagedylqspb_ss"] = e.NewPageIndex;
+            Session["Pagedylqspb_ss"] = e.NewPageIndex + 1;
             BindData();
         }
         private void btnSearch_Click(object sender, System.Web.UI.ImageClickEventArgs e)
