@@ -1168,7 +1168,7 @@ namespace Web.Admissions
         #region 列项排序
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            Session["nlqgl_ss1"] = e.NewPageIndex;
+            Session["nlqgl_ss1"] = e.NewPageIndex + 1;
             binddata();
         }
 
