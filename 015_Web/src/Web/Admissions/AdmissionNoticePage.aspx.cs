@@ -171,7 +171,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["tzswff_ss"] = e.NewPageIndex;
+			Session["tzswff_ss"] = e.NewPageIndex + 1;
 			BindData();		
 		}
 
