@@ -265,7 +265,7 @@ namespace Web.Admissions
 			{															
 				string fileName=this.upFile.PostedFile.FileName;
 				string[] spltString=fileName.Split('\\');
-				fileName=spltString[spltString.Length-1];
+				fileName=Path.GetFileName(spltString[spltString.Length-1]);
 				int fileLength=this.upFile.PostedFile.ContentLength;
 				string contentType=this.upFile.PostedFile.ContentType;
 				string sNewPath="./uploadfiles/"+System.DateTime.Now.ToString("yyyy")+"/";
@@ -291,7 +291,7 @@ namespace Web.Admissions
 			else
 			{
 				string fileType=upFile.PostedFile.FileName.Substring(upFile.PostedFile.FileName.Length-3,3).ToUpper();
-				if(upFile.PostedFile.ContentType!="application/msaccess" && fileType!="DBF" && fileType!="XLS" && fileType!="MDB" && fileType!="XML")
+				if(fileType!="DBF" && fileType!="XLS" && fileType!="MDB" && fileType!="XML")
 				{ 
 					PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!"); 
 				}
