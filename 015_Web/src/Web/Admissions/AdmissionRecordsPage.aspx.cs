@@ -82,7 +82,7 @@ namespace Web.Admissions
 				}
 				else
 				{
-					DepartmentList.DataSource=new Comm().GetList("select * from zs_ss_yxsh where   nd='"+YearList.SelectedValue.Replace("'", "''") +"' and yxsh  like '"+Session["Zsgl_LoginUserYx"].ToString()+"')" ).Tables[0].DefaultView;
+					DepartmentList.DataSource=new Comm().GetList("select * from zs_ss_yxsh where   nd='"+YearList.SelectedValue.Replace("'", "''") +"' and yxsh  like '"+Session["Zsgl_LoginUserYx"].ToString()+"'" ).Tables[0].DefaultView;
 					DepartmentList.DataTextField="yxmc";
 					DepartmentList.DataValueField="yxsh";
 					DepartmentList.DataBind();
