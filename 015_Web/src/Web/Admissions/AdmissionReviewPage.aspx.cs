@@ -232,9 +232,9 @@ namespace Web.Admissions
 				return;
 			}
 			// Two statements run in one batch. The first sets lqbj='1' on every current-intake row
-			// of the college, whatever its tjbj. The second marks the same candidates in zs_bbk,
+			// of the college with tjbj='1'. The second marks the same candidates in zs_bbk,
 			// limited to the current intake.
-			new Comm().ExecuteSql("update zs_bs_lqb set lqbj='1' where yxsm='"+SqlText(this.CollegeDropDown.SelectedValue)+"' and ksbh in(select ksbh from zs_bbk where rxjj=(select rxjj from zs_bszsbmsz where currentxq='1') and sqrq between (select wbksrq from zs_bszsbmsz where currentxq='1')  and (select wbjzrq from zs_bszsbmsz where currentxq='1')) update zs_bbk set lqbj='1' where rxjj=(select rxjj from zs_bszsbmsz where currentxq='1') and ksbh in(select ksbh from zs_bs_lqb where yxsm='"+SqlText(this.CollegeDropDown.SelectedValue)+"')");
+			new Comm().ExecuteSql("update zs_bs_lqb set lqbj='1' where yxsm='"+SqlText(this.CollegeDropDown.SelectedValue)+"' and tjbj='1' and ksbh in(select ksbh from zs_bbk where rxjj=(select rxjj from zs_bszsbmsz where currentxq='1') and sqrq between (select wbksrq from zs_bszsbmsz where currentxq='1')  and (select wbjzrq from zs_bszsbmsz where currentxq='1')) update zs_bbk set lqbj='1' where rxjj=(select rxjj from zs_bszsbmsz where currentxq='1') and ksbh in(select ksbh from zs_bs_lqb where yxsm='"+SqlText(this.CollegeDropDown.SelectedValue)+"' and tjbj='1')");
 			BindData();
 			PageCtrl.ShowMessage(this,"审核完毕");
 		}
