@@ -147,7 +147,7 @@ namespace Web.Admissions
         #region 翻页
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["Page_nlqsh_ss"] = e.NewPageIndex;
+            Session["Page_nlqsh_ss"] = e.NewPageIndex + 1;
             BindData();
         } 
         #endregion
