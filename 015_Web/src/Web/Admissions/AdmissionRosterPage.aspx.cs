@@ -206,7 +206,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedylqtzs_bs"]=e.NewPageIndex;
+			Session["Pagedylqtzs_bs"]=e.NewPageIndex+1;
 			BindData();
 		}
 
