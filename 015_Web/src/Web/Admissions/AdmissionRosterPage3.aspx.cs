@@ -82,7 +82,7 @@ namespace Web.Admissions
 		private void binddata()
 		{
 			string sqlstr="select a.ksbh,'<a href=# onclick=javascript:window.open(''../zkzgl/bmxxView_bs.aspx?ksbh='+a.ksbh+'&Action=view'','''','''') >'";
-			sqlstr=sqlstr+"+b.xm+'</a>' xm,ksfs=(select dmmc from dm_ksfs_bs where dm=b.ksfsm),";
+			sqlstr=sqlstr+"+replace(replace(replace(b.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,ksfs=(select dmmc from dm_ksfs_bs where dm=b.ksfsm),";
 			sqlstr=sqlstr+"lqlb=(select bklb from dm_bklbm_bs where bklbm=lqlbm),";
 			sqlstr=sqlstr+"lqyx=(select yxmc from zs_bs_yxsh where yxsh=a.yxsm),";
 			sqlstr=sqlstr+"lqzy=(select zymc from zs_bs_zydm where zydm=a.zydm and yxsh=a.yxsm),";
