@@ -389,9 +389,9 @@ namespace Web.Admissions
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            // Stores the 0-based index from the event, whereas binddata subtracts 1 from the
-            // session value, so the two schemes differ by one.
-            Session["Page_ss_lqgzsz"] = e.NewPageIndex;
+            // Stores the 0-based index from the event as a 1-based page number, since binddata
+            // subtracts 1 from the session value.
+            Session["Page_ss_lqgzsz"] = e.NewPageIndex + 1;
             binddata();
         }
         private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
@@ -474,12 +474,13 @@ namespace Web.Admissions
             String strSql;
 
             // Copies every college's rule from the previous year, not only the selected college;
-            // running it again for the same year inserts the same rows a second time.
+            // colleges that already have rules for the selected year are skipped.
             strSql = "insert into zs_ss_xylqgzb select '" + SqlText(yearDropDown.SelectedValue) + "',a.yxsh,c.lqgzdm  from zs_ss_xylqgzb a left join py_xs b on a.yxsh=b.xsbh ";
             // The previous year is computed in SQL: the quoted year minus 1, so '2' || e.g. year
             // "2024" copies rows whose nd equals 2023 into year 2024, reusing each college's rule
             // code; the database converts the quoted text to a number for the subtraction.
             strSql = strSql + "left join zs_ss_dm_lqgz c on a.lqgzdm=c.lqgzdm where nd= '" + SqlText(yearDropDown.SelectedValue) + "'-1 ";
+            strSql = strSql + " and not exists (select 1 from zs_ss_xylqgzb d where d.nd='" + SqlText(yearDropDown.SelectedValue) + "' and d.yxsh=a.yxsh) ";
             strSql = strSql + "  order by a.yxsh";
             new Comm().ExecuteSql(strSql);
 
