@@ -186,7 +186,7 @@ namespace Web.Admissions {
         }
 
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e) {
-            Session["bjksda_ss"] = e.NewPageIndex;
+            Session["bjksda_ss"] = e.NewPageIndex + 1;
             binddata();
         }
 
