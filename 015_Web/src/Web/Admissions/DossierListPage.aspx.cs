@@ -124,7 +124,7 @@ namespace Web.Admissions
 			dgData.PageSize=10;
 			pager.PageSize=10;
 			pager.RecordCount=myDS.Tables[0].Rows.Count;
-            // The session keeps a zero-based page index from the paging events; here it is read as
+            // The session keeps a one-based page index from the paging events; here it is read as
             // one-based for the pager and reduced by one for the grid.
             pager.CurrentPageIndex = int.Parse(Admissions5.SystemFramework.Tools.IsNull(Session["Page_dyddtzs_bs"], "1").ToString());
 			pager.CustomInfoText="记录总数：<font color='blue'><b>"+pager.RecordCount.ToString()+"</b></font>";
@@ -189,7 +189,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-            Session["Page_dyddtzs_bs"] = e.NewPageIndex;
+            Session["Page_dyddtzs_bs"] = e.NewPageIndex + 1;
 			binddata();
 
 		}
