@@ -404,7 +404,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["zsdash"]=e.NewPageIndex;
+			Session["zsdash"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -580,9 +580,8 @@ namespace Web.Admissions
 					// their stored values.
 					if (rdozsb!=null&&rdoda!=null)
 					{
-						// The year here comes from zs_dwxx. The result update below uses the
-						// selected year instead.
-						string strSql=" update  zs_sbm set zsbbj='"+SqlText(rdozsb.SelectedValue)+"', dabj='"+SqlText(rdoda.SelectedValue)+"' where ksbh='"+SqlText(this.dgData.Items[i].Cells[1].Text)+"'  and nd=(select zsnd from zs_dwxx) ";
+						// The year here is the selected year, as in the result update below.
+						string strSql=" update  zs_sbm set zsbbj='"+SqlText(rdozsb.SelectedValue)+"', dabj='"+SqlText(rdoda.SelectedValue)+"' where ksbh='"+SqlText(this.dgData.Items[i].Cells[1].Text)+"'  and nd='"+SqlText(YearDropDown.SelectedValue)+"' ";
 						new Comm().ExecuteSql(strSql);
 					}
 				}
@@ -610,6 +609,26 @@ namespace Web.Admissions
 		/// </summary>
 		private void btntj_Click(object sender, System.EventArgs e)
 		{
+			string message="";
+			foreach (DataGridItem dr in dgData.Items)
+			{
+				System.Web.UI.WebControls.DropDownList drpzsjg= (System.Web.UI.WebControls.DropDownList) dr.FindControl("drpzsjg");
+				System.Web.UI.WebControls.RadioButtonList rdozsb= (System.Web.UI.WebControls.RadioButtonList) dr.FindControl("rdozsb");
+				System.Web.UI.WebControls.RadioButtonList rdoda= (System.Web.UI.WebControls.RadioButtonList) dr.FindControl("rdoda");
+				if (drpzsjg!=null&&rdozsb!=null&&rdoda!=null)
+				{
+					if (rdozsb.SelectedValue!="1"&&drpzsjg.SelectedValue=="1")//政审表未返回
+						message+=((TableRow) dr).Cells[1].Text+";政审表未返回,审核不成功!\\r";
+					if (AdmissionTypeDropDown.SelectedValue!="3"&&((TableRow) dr).Cells[4].Text!="5"&&rdoda.SelectedValue!="1"&&drpzsjg.SelectedValue=="1")//档案未返回
+						message+=((TableRow) dr).Cells[1].Text+"档案未返回,审核不成功!\\r";
+				}
+			}
+			if (message!="")
+			{
+				PageCtrl.ShowMessage(this ,message);
+				BindData();
+				return;
+			}
 			foreach (DataGridItem DataGridItem1 in dgData.Items)
 			{
 				System.Web.UI.WebControls.DropDownList drpzsjg= (System.Web.UI.WebControls.DropDownList) DataGridItem1.FindControl("drpzsjg");
