@@ -93,6 +93,15 @@ namespace Devart.Tests
         }
 
         [Fact]
+        public void ASharedTableReservationAndASecondTableReachTheBuffer()
+        {
+            Transaction t = new Transaction();
+            // version 3; concurrency, nowait, write; T1 reserved for reading and shared; T2 reserved too
+            Assert.Equal(new byte[] { 3, 2, 7, 9, 10, 2, (byte)'T', (byte)'1', 3, 10, 2, (byte)'T', (byte)'2' },
+                t.Tpb(TCRIsolationLevel.ilSnapshot, false, "lock_read=T1", "shared", "lock_read=T2"));
+        }
+
+        [Fact]
         public void ScriptDatabaseNamesSplitIntoServerProtocolAndPath()
         {
             TUniConnection c = new TUniConnection(null);

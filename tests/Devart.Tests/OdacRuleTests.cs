@@ -34,6 +34,14 @@ namespace Devart.Tests
         }
 
         [Fact]
+        public void AQuotedNameKeepsItsQuotesBesideAQuotedDatabaseLink()
+        {
+            TOCISQLInfo info = new TOCISQLInfo();
+            Assert.Equal("\"Emp\"@\"Sales\"", info.NormalizeName("\"Emp\"@\"Sales\"", false, false));
+            Assert.Equal("SCOTT.\"Emp\"@\"Sales\"", info.NormalizeName("scott.\"Emp\"@\"Sales\"", false, false));
+        }
+
+        [Fact]
         public void TablesOfTheTopLevelFromListWithAliasesAndLinks()
         {
             TOCISQLInfo info = new TOCISQLInfo();
@@ -148,6 +156,14 @@ namespace Devart.Tests
             Assert.Equal("SELECT  ADD_MONTHS(d, (2)*12) FROM t", f.Expand("SELECT {fn DATEADD(year, 2, d)} FROM t"));
             Assert.Equal("SELECT FLOOR(b - a) FROM t", f.Expand("SELECT {fn DATEDIFF(day, a, b)} FROM t"));
             Assert.Equal("CREATE TABLE t (s VARCHAR2(10))", f.Expand("CREATE TABLE t (s {VARCHAR}(10))"));
+        }
+
+        [Fact]
+        public void DateTimesReadTheHourOnTheTwentyFourHourClock()
+        {
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.UniDac.Oracle.Units.OracleUniProvider).TypeHandle);
+            TOraSqlFormatter f = new TOraSqlFormatter();
+            Assert.Equal("SELECT * FROM t WHERE d = TO_DATE('2020-01-02 13:04:05', 'yyyy-mm-dd hh24:mi:ss')", f.Expand("SELECT * FROM t WHERE d = {fn TODATE('2020-01-02 13:04:05')}"));
         }
 
         [Fact]

@@ -169,6 +169,20 @@ namespace Devart.Tests
         }
 
         [Fact]
+        public void LongDoublesWithAnExponentReadAsStored()
+        {
+            db.Sql("DROP TABLE IF EXISTS devart_test.dbl; CREATE TABLE devart_test.dbl (id INT PRIMARY KEY, v DOUBLE); "
+                + "INSERT INTO devart_test.dbl VALUES (1, 1.2345678901234567e20), (2, -9.87654321012345e-30);");
+            TUniQuery q = new TUniQuery(null);
+            q.Connection = Connection();
+            q.SQL.Text = "select v from dbl order by id";
+            q.Open();
+            Assert.InRange(q.FieldByName("v").AsFloat / 1.2345678901234567e20, 0.999999999, 1.000000001);
+            q.Next();
+            Assert.InRange(q.FieldByName("v").AsFloat / -9.87654321012345e-30, 0.999999999, 1.000000001);
+        }
+
+        [Fact]
         public void BadLoginAndBadSqlRaiseTheServersErrors()
         {
             EMyError login = Assert.Throws<EMyError>(() => Connection("wrong").Open());
