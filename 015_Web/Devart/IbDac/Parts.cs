@@ -187,7 +187,11 @@ namespace Devart.IbDac
                         Marshal.Copy(FArrayBuffer + Offset, b, 0, len);
                         return Encoding.Default.GetString(b);
                     }
-                case 16: case 27: return BitConverter.Int64BitsToDouble(Marshal.ReadInt64(FArrayBuffer, Offset));
+                case 16:
+                    if (FDescAccessor.Scale == 0)
+                        return Marshal.ReadInt64(FArrayBuffer, Offset);
+                    return BitConverter.Int64BitsToDouble(Marshal.ReadInt64(FArrayBuffer, Offset));
+                case 27: return BitConverter.Int64BitsToDouble(Marshal.ReadInt64(FArrayBuffer, Offset));
                 case 17: return Marshal.ReadInt16(FArrayBuffer, Offset) != 0;
                 default: throw new Exception(DAConsts.SDataTypeNotSupported);
             }
