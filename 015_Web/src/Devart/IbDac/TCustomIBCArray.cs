@@ -1482,7 +1482,10 @@ namespace Devart.IbDac
         ReadArraySlice(Bounds);
       object Result = BufToVarArray(Bounds);
       if (!(FCached))
+      {
+        RestoreArrayBounds();
         FreeBuffer();
+      }
       return Result;
     }
 
