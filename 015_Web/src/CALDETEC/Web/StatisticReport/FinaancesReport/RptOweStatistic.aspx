@@ -13,7 +13,7 @@
 结束日期 <asp:TextBox ID="txtEndDate" runat="server" />
 <asp:Label ID="Label1" runat="server" />
 开始日期 <asp:TextBox ID="txtStartDate" runat="server" />
-公司 <asp:DropDownList ID="ddlCompany" runat="server" />
+公司 <asp:DropDownList ID="ddlCompany" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label2" runat="server" />
 项目 <asp:DropDownList ID="ddlProject" runat="server" AutoPostBack="true" />
 <asp:Label ID="Label3" runat="server" />
