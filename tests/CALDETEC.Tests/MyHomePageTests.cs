@@ -41,5 +41,19 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/MyHomePage/MyTask.aspx?nProjectID=1&nRoleID=1&nUserID=1&TaskType=1");
 			Assert.Contains(b.Grid("dgdTask"), r => r.Contains("签约"));
 		}
+
+		[Fact]
+		public void A_reminder_for_marketing_activities_keeps_the_days_typed_for_it()
+		{
+			Browser b = site.Login();
+			// the marketing activities' reminder is set in its own box of days
+			b.Get("CALDETEC/Web/MyHomePage/AwokeSetting.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlTaskType", "2" } }, null, "ddlTaskType");
+			b.Post(new Dictionary<string, string> { { "txtMarketingActive", "12" } }, "ibtSave");
+
+			b.Get("CALDETEC/Web/MyHomePage/AwokeSetting.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlTaskType", "2" } }, null, "ddlTaskType");
+			Assert.Equal("12", b.Field("txtMarketingActive"));
+		}
 	}
 }

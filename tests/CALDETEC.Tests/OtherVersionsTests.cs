@@ -61,5 +61,19 @@ namespace CALDETEC.Tests
 			Assert.Contains("LoginPage.aspx", site.Login(code, "pw").Url);
 			Assert.Contains("OperatorMain.aspx", site.Login(code, "new" + site.Run).Url);
 		}
+
+		[Fact]
+		public void The_parking_picker_s_select_without_a_parking_asks_for_one_for_sale()
+		{
+			Browser b = site.Login();
+			// the contract's parking picker (SaleWeb) opens its detail frame before a parking is chosen
+			b.Get("CALDETEC/Web/Sales/FlowControl/SelectHouseParking.aspx?nHouseID=0&nContractID=0&nProcessID=0");
+			string detail = Regex.Match(b.Html, "src='(SelectHouseParkingDetail\\.aspx[^']*)'").Groups[1].Value;
+			Browser frame = b.Frame();
+			frame.Get("CALDETEC/Web/Sales/FlowControl/" + detail);
+			frame.Post(new Dictionary<string, string>(), "ibtSelect");
+			Assert.Equal(200, frame.Status);
+			Assert.Contains("请选择可售车位", frame.Html);
+		}
 	}
 }
