@@ -282,7 +282,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Page_nlqgl_ss"]=e.NewPageIndex;
+			Session["Page_nlqgl_ss"]=e.NewPageIndex+1;
 			this.binddata();
 		}
 

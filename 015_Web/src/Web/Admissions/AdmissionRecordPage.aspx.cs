@@ -147,7 +147,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["ksxfdr_ss"]=e.NewPageIndex;
+			Session["ksxfdr_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 

@@ -221,7 +221,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["bjkssj_ss"]=e.NewPageIndex;
+			Session["bjkssj_ss"]=e.NewPageIndex+1;
 			binddata();	
 		}
 

@@ -233,7 +233,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedylqtzs_ss"] = e.NewPageIndex;
+			Session["Pagedylqtzs_ss"] = e.NewPageIndex + 1;
 			BindData();
 		}
 		

@@ -170,7 +170,7 @@ namespace Web.Admissions
         }
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["Page_nlqmdcx_bs"] = e.NewPageIndex;
+            Session["Page_nlqmdcx_bs"] = e.NewPageIndex + 1;
             binddata();
 
         }

@@ -179,7 +179,7 @@ namespace Web.Admissions
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			// The stored index is read back by BindData to position both the pager and the grid.
-			Session["Page_scxjybk_ss"]=e.NewPageIndex;
+			Session["Page_scxjybk_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 

@@ -165,7 +165,7 @@ namespace Web.Admissions
 
 		void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Page_scxjybk_ss"]=e.NewPageIndex;
+			Session["Page_scxjybk_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#endregion

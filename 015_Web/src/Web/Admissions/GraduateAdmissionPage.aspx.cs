@@ -174,7 +174,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagelqxx_bs"] = e.NewPageIndex;
+			Session["Pagelqxx_bs"] = e.NewPageIndex + 1;
 			BindData();		
 		}
 

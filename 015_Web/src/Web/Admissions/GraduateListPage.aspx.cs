@@ -247,7 +247,7 @@ namespace Web.Admissions
 		}
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedysybx_ss"]=e.NewPageIndex;
+			Session["Pagedysybx_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 		private void btnSearch_Click(object sender, System.Web.UI.ImageClickEventArgs e)

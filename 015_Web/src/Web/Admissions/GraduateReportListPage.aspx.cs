@@ -169,7 +169,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Page_scsbdag_ss"] = e.NewPageIndex;
+			Session["Page_scsbdag_ss"] = e.NewPageIndex + 1;
 			BindData();
 		}
 

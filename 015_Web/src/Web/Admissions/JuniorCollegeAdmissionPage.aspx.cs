@@ -244,7 +244,7 @@ namespace Web.Admissions
 
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["xysfhcl_ss"] = e.NewPageIndex;
+            Session["xysfhcl_ss"] = e.NewPageIndex + 1;
             BindData();
         }
         private void btnSearch_Click(object sender, System.Web.UI.ImageClickEventArgs e)

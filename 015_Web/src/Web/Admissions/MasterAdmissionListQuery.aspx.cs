@@ -217,7 +217,7 @@ namespace Web.Admissions
 		}
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Page_nlqmdcx_ss"] = e.NewPageIndex;
+			Session["Page_nlqmdcx_ss"] = e.NewPageIndex + 1;
 			binddata();
 		}
 		private void pager_PageChanged(Object src, Wuqi.Webdiyer.PageChangedEventArgs e)

@@ -227,7 +227,7 @@ namespace Web.Admissions
 		#region 分页相关事件
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["blzgsh_ss"]=e.NewPageIndex;
+			Session["blzgsh_ss"]=e.NewPageIndex+1;
 			binddata();
 		}
 

@@ -331,7 +331,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["jxjqd_sspage"]=e.NewPageIndex;
+			Session["jxjqd_sspage"]=e.NewPageIndex+1;
 
 			BindData();
 		}

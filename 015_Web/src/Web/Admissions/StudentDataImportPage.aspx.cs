@@ -90,7 +90,7 @@ namespace Web.Admissions
 
 		void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["zs_ssxs"]=e.NewPageIndex;
+			Session["zs_ssxs"]=e.NewPageIndex+1;
 			BindData();
 		}
 

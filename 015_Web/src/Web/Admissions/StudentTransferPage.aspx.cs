@@ -185,7 +185,7 @@ namespace Web.Admissions
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			//翻页
-			Session["Page_scxjybk_ss"]=e.NewPageIndex;  
+			Session["Page_scxjybk_ss"]=e.NewPageIndex+1;  
 			BindData();
 		}
 

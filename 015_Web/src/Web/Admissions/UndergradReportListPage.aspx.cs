@@ -152,7 +152,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Page_scsbdag_bs"] = e.NewPageIndex;
+			Session["Page_scsbdag_bs"] = e.NewPageIndex + 1;
 			BindData();
 		}
 

@@ -248,7 +248,7 @@ namespace Web.Admissions
         }
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["xysfhcl_bs"] = e.NewPageIndex;
+            Session["xysfhcl_bs"] = e.NewPageIndex + 1;
             BindData();
         }
 

@@ -189,7 +189,7 @@ namespace Web.Admissions
         /// </summary>
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["blzgsh_bs"] = e.NewPageIndex;
+            Session["blzgsh_bs"] = e.NewPageIndex + 1;
             binddata();
         }
 

@@ -220,7 +220,7 @@ namespace Web.Admissions
         //设置当前页
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["Page_dyddtzs_ss"] = e.NewPageIndex;
+            Session["Page_dyddtzs_ss"] = e.NewPageIndex + 1;
             this.binddata();
         }
 		private void pager_PageChanged(object src,Wuqi.Webdiyer.PageChangedEventArgs e)

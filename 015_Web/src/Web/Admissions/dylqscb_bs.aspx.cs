@@ -153,7 +153,7 @@ namespace Web.Admissions
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			// Both paging controls write the same session key, so their positions stay in step.
-			Session["Page_dylqscb_bs"] = e.NewPageIndex;
+			Session["Page_dylqscb_bs"] = e.NewPageIndex + 1;
 			binddata();
 		}
 		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e) {

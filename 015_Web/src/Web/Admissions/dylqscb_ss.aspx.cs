@@ -155,7 +155,7 @@ namespace Web.Admissions
 		}
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Page_dylqscb_ss"] = e.NewPageIndex;
+			Session["Page_dylqscb_ss"] = e.NewPageIndex + 1;
 			binddata();
 		}
 

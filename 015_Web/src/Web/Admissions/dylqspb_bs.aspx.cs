@@ -227,7 +227,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedylqspb_bs"] = e.NewPageIndex;
+			Session["Pagedylqspb_bs"] = e.NewPageIndex + 1;
 			BindData();
 		}
 

@@ -178,7 +178,7 @@ namespace Web.Admissions
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			//加载指定的数据页。
-			Session["Pagedysybx_bs"]=e.NewPageIndex;
+			Session["Pagedysybx_bs"]=e.NewPageIndex+1;
 			BindData();
 		}
 

@@ -289,7 +289,7 @@ namespace Web.Admissions
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            Session["Page_nlqgl_bs"] = e.NewPageIndex;
+            Session["Page_nlqgl_bs"] = e.NewPageIndex + 1;
             binddata();
         }
 

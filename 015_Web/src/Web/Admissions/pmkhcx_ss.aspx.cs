@@ -150,7 +150,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["pmkhcx_ss"]=e.NewPageIndex;
+			Session["pmkhcx_ss"]=e.NewPageIndex+1;
 			binddata();
 		}
 

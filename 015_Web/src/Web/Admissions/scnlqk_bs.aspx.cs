@@ -143,7 +143,7 @@ namespace Web.Admissions
 
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["Page_scnlqk_bs"] = e.NewPageIndex;
+            Session["Page_scnlqk_bs"] = e.NewPageIndex + 1;
             BindData();
         }
 

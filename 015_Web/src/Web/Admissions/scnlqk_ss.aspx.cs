@@ -154,7 +154,7 @@ namespace Web.Admissions
 
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["Page_scnlqk_ss"] = e.NewPageIndex;
+            Session["Page_scnlqk_ss"] = e.NewPageIndex + 1;
             BindData();
         }
 

@@ -159,7 +159,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["xysfhcl_ss"]=e.NewPageIndex;
+			Session["xysfhcl_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 

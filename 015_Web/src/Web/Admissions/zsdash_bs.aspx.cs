@@ -289,7 +289,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["zsdash_bs"]=e.NewPageIndex;
+			Session["zsdash_bs"]=e.NewPageIndex+1;
 			BindData();
 		}
 		
