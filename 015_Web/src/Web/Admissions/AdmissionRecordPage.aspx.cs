@@ -103,7 +103,7 @@ namespace Web.Admissions
 		private void BindData()
 		{
 			string sqlWhere="select a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			sqlWhere=sqlWhere +"+xm+'</a>' xm,yxmc=(select xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1  mc from py_zy where zydm=a.zydm),";
+			sqlWhere=sqlWhere +"+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxmc=(select xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1  mc from py_zy where zydm=a.zydm),";
 			sqlWhere=sqlWhere +"ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm),bklb=(select lqlbmc from dm_lqlb where lqlbm=a.lqlbm), a.yhkh ,a.xf,xh=(select xh from zs_ss_xjybk where ksbh=a.ksbh)  ";
             sqlWhere = sqlWhere + " from zs_ss_lqb a  ";
             sqlWhere=sqlWhere + "where   a.nd='"+SqlText(drpnd.SelectedValue)+"'  ";

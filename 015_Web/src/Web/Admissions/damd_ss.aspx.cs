@@ -111,7 +111,7 @@ namespace Web.Admissions
 
 			
 			string strSql=" select a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			strSql+="+a.xm+'</a>' xm,xsmc=(select top 1 xsmc from py_xs where xsbh=b.yxsm),lqzy=(select top 1 mc from py_zy where zydm=b.zydm),";
+			strSql+="+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,xsmc=(select top 1 xsmc from py_xs where xsbh=b.yxsm),lqzy=(select top 1 mc from py_zy where zydm=b.zydm),";
 			strSql+="ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm),lqlb=(select lqlbmc from dm_lqlb where lqlbm=b.lqlbm), ";
 			strSql+="case when isnull(a.ddbj,0)='1' then '确定调档' else '不需调档'  end ddqk ";
 			strSql+=" from zs_sbm a  left join zs_ss_lqb b on a.nd=b.nd and a.ksbh=b.ksbh where a.nd='"+SqlText(YearDropDown.SelectedValue)+"'  and b.lqbj='1' and isnull(b.blbj,0)='0' ";

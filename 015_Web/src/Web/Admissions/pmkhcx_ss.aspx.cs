@@ -90,7 +90,7 @@ namespace Web.Admissions
 		private void binddata()
 		{
 			string strsql = "select c.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			strsql += "+c.xm+'</a>' xm,lqyx=(select  top 1  xsmc from py_xs where xsbh=c.yxsm),lqzy=(select top 1 mc from py_zy where zydm=c.zydm),";
+			strsql += "+replace(replace(replace(c.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,lqyx=(select  top 1  xsmc from py_xs where xsbh=c.yxsm),lqzy=(select top 1 mc from py_zy where zydm=c.zydm),";
 			strsql += "ksfs=(select ksfs from dm_ksfs where ksfsm=c.ksfsm),lqlb=(select lqlbmc from dm_lqlb where lqlbm=c.lqlbm),a.bz  ";
 			strsql +=" from zs_ss_lqb  c,zs_sbm a  where c.ksbh=a.ksbh and c.nd=a.nd  and a.lqlx='2' ";
 			if(drpnd.SelectedValue!="")
