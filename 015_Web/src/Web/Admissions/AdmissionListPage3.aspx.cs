@@ -224,7 +224,7 @@ namespace Web.Admissions
 
 		/// <summary>
 		/// Saves the issued and received flags for every row on the current page, not only the rows
-		/// that changed. The update targets the current admission year from zs_dwxx.
+		/// that changed. The update targets the selected year, whose rows the grid lists.
 		/// </summary>
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
@@ -235,7 +235,7 @@ namespace Web.Admissions
 				System.Web.UI.WebControls.Label lblksbh=(Label)dgData.Items[i].FindControl("lblksbh");
 				if(rdozsb!=null && rdoda!=null && lblksbh!=null)
 				{
-				string strUp=" update  zs_sbm set zsbbj='"+SqlText(rdozsb.SelectedValue)+"', dabj='"+SqlText(rdoda.SelectedValue)+"' where ksbh='"+SqlText(lblksbh.Text)+"' and nd=(select zsnd from zs_dwxx) ";
+				string strUp=" update  zs_sbm set zsbbj='"+SqlText(rdozsb.SelectedValue)+"', dabj='"+SqlText(rdoda.SelectedValue)+"' where ksbh='"+SqlText(lblksbh.Text)+"' and nd='"+SqlText(YearDropDown.SelectedValue)+"' ";
 				new Admissions5.Component.Comm().ExecuteSql(strUp);
 				}
 			}
