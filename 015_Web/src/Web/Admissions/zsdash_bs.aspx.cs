@@ -450,6 +450,26 @@ namespace Web.Admissions
 
 		private void btntj_Click(object sender, System.EventArgs e)
 		{
+            string sg="";
+            foreach (DataGridItem dgRow in dgData.Items)
+            {
+                DropDownList zsjg = (DropDownList)dgRow.FindControl("drpzsjg"); 
+                RadioButtonList  zsb = (RadioButtonList)dgRow.FindControl("rdozsb"); 
+                RadioButtonList  da = (RadioButtonList)dgRow.FindControl("rdoda");
+                if(zsjg!=null && zsb!=null && da!=null)
+                {
+                    if (zsb.SelectedValue!="1" && zsjg.SelectedValue=="1")
+                        sg+=dgRow.Cells[1].Text+";政审表未返回,审核不成功!\\r";
+                    if(drpsf.SelectedValue!="3" && dgRow.Cells[4].Text != "5" &&da.SelectedValue!="1" && zsjg.SelectedValue=="1")
+                        sg+=dgRow.Cells[1].Text+"档案未返回,审核不成功!\\r";  
+                }
+            }
+            if(sg!="")
+            {
+                PageCtrl.ShowMessage(this, sg);
+                BindData();
+                return;
+            }
 
             foreach (DataGridItem dgRow in dgData.Items)
             {
