@@ -475,7 +475,7 @@ namespace Web.Admissions
 
             // Copies every college's rule from the previous year, not only the selected college;
             // colleges that already have rules for the selected year are skipped.
-            strSql = "insert into zs_ss_xylqgzb select '" + SqlText(yearDropDown.SelectedValue) + "',a.yxsh,c.lqgzdm  from zs_ss_xylqgzb a left join py_xs b on a.yxsh=b.xsbh ";
+            strSql = "insert into zs_ss_xylqgzb(nd,yxsh,lqgzdm) select '" + SqlText(yearDropDown.SelectedValue) + "',a.yxsh,c.lqgzdm  from zs_ss_xylqgzb a left join py_xs b on a.yxsh=b.xsbh ";
             // The previous year is computed in SQL: the quoted year minus 1, so '2' || e.g. year
             // "2024" copies rows whose nd equals 2023 into year 2024, reusing each college's rule
             // code; the database converts the quoted text to a number for the subtraction.
