@@ -123,6 +123,46 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Submitting_a_qualified_review_whose_form_is_not_returned_is_refused_as_saving_it_is()
+		{
+			Browser b = site.Staff();
+			string college = "5" + site.Run.Substring(4), major = "0814" + site.Run.Substring(4), ksbh = "1000155" + site.Run + "03";
+			b.Get("Web/SystemManage/dmwh_yx.aspx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", college }, { "txtmc", "学院" + college } });
+			b.Get("Web/SystemManage/MajorManagePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", major }, { "txtmc", "专业" + major } });
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", college } }, null, "AdmissionSchoolList");
+			b.Post(new Dictionary<string, string> { { "MajorList", major } }, null, "MajorList");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "Z" + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "郑审" }, { "GenderList", "1" },
+				{ "BirthDateBox", "2001-03-03" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012001030" + site.Run }, { "ExamModeList", "22" }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
+			Assert.Contains("郑审", b.Html);
+			b.Get("Web/Admissions/AdmissionListPage2.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeList", college } }, null, "CollegeList");
+			b.Post(new Dictionary<string, string> { { "ExamTypeList", "22" } }, null, "ExamTypeList");
+			b.Post(new Dictionary<string, string>(), "Ibselect");
+			b.Post(new Dictionary<string, string>(), null, b.Name("LinkButton3"));
+			b.Post(new Dictionary<string, string> { { b.Name("drplqzt"), "2" }, { b.Name("drplqlb1"), "11" }, { b.Name("drplqzy1"), major } }, null, b.Name("LinkButton4"));
+			b.Get("Web/Admissions/AdmissionReviewPage2.aspx");
+			b.Post(new Dictionary<string, string> { { "YearList", System.DateTime.Now.Year.ToString() } }, null, "YearList");
+			b.Post(new Dictionary<string, string> { { "CollegeList", college } }, null, "CollegeList");
+			b.Post(new Dictionary<string, string> { { "shzt", "Rdows" } }, null, "Rdows");
+			Assert.Contains(">" + ksbh + "<", b.Html);
+			b.Post(new Dictionary<string, string>(), "ReviewButton");
+			Assert.Equal("审核成功!", AdmissionsSite.Alert(b));
+
+			// Qualified, his review form not returned: submitting refuses it as saving does, and stores nothing.
+			b.Get("Web/Admissions/EnrollmentDashboard.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", college } }, null, "CollegeDropDown");
+			string row = b.Name("drpzsjg").Replace("$drpzsjg", "");
+			b.Post(new Dictionary<string, string> { { row + "$drpzsjg", "1" }, { row + "$rdozsb", "0" }, { row + "$rdoda", "1" } }, null, "SubmitReviewButton");
+			Assert.Contains("政审表未返回", AdmissionsSite.Alert(b));
+			b.Post(new Dictionary<string, string> { { "zsjg", "QualifiedRadio" } }, null, "QualifiedRadio");
+			Assert.DoesNotContain(">" + ksbh + "<", b.Html);
+		}
+
+		[Fact]
 		public void A_doctoral_applicant_is_numbered_scored_above_the_line_confirmed_proposed_and_approved()
 		{
 			Browser b = site.Staff();
