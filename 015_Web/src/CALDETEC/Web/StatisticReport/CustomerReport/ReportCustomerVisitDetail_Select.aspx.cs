@@ -231,7 +231,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			if(this.ddlType.SelectedIndex!=-1)
 				sType=this.ddlType.SelectedItem.Value;
 
-			sShowPage=sShowPage+"?dtStartDate="+dtStartDate.ToShortDateString()+"&dtEndDate="+dtEndDate.ToShortDateString()+ "&nProjectID="+nProjectID.ToString()+"&sName="+sProjectName+"&sEventType="+sType;
+			sShowPage=sShowPage+"?dtStartDate="+dtStartDate.ToShortDateString()+"&dtEndDate="+dtEndDate.ToShortDateString()+ "&nProjectID="+nProjectID.ToString()+"&sName="+Server.UrlEncode(sProjectName)+"&sEventType="+sType;
 			this.lblData.Text="<IFRAME language='C#'  id='Data' name='Data' marginWidth='0' marginHeight='0' src='" 
 				+ Server.HtmlEncode(sShowPage) 
 				+ "' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
