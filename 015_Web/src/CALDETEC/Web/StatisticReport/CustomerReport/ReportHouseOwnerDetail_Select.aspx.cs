@@ -80,7 +80,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
                     ((CALDETEC.Web.PublicPage.Project)this.UCProject).ShowBuilding("0", "0", "0", "UCProject_");
                 //在page_load 中只给lblData的外链的页面进行赋值
                 string sUrl = sShowPage + "?dtStartDate=" + dtStartDate.ToShortDateString() + "&dtEndDate=" + dtEndDate.ToShortDateString() + "&nProjectID=" + sProjectID
-                     + "&nRegionID=" + sRegionID + "&sBuildingID=" + sBuildingID + "&sName=" + sName + "&sType=" + sType + "&sCustomerName=" + txtCustomerName.Text;
+                     + "&nRegionID=" + sRegionID + "&sBuildingID=" + sBuildingID + "&sName=" + HttpUtility.UrlEncode(sName) + "&sType=" + sType + "&sCustomerName=" + HttpUtility.UrlEncode(txtCustomerName.Text);
                 if (Request.Params["sHistoryUrl"] != null)
                 {
                     //插入查询条件的回溯连接----业主资料明表里用到
@@ -148,7 +148,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
                 sShowPage = Request.Params["sShowPage"].ToString();
             sShowPage = sShowPage + "?dtStartDate=" + startDate.ToShortDateString() + 
                             "&dtEndDate=" + endDate.ToShortDateString() + "&nProjectID=" + nProjectID.ToString() +
-                            "&nRegionID=" + nRegionID.ToString() + "&sBuildingID=" + sBuildingID + "&sName=" + sName + "&sType=" + sType + "&sCustomerName=" + txtCustomerName.Text;
+                            "&nRegionID=" + nRegionID.ToString() + "&sBuildingID=" + sBuildingID + "&sName=" + HttpUtility.UrlEncode(sName) + "&sType=" + sType + "&sCustomerName=" + HttpUtility.UrlEncode(txtCustomerName.Text);
             sLocation = GetHistoryUrl(nProjectID, nRegionID, sBuildingID);
             sShowPage = sShowPage + "&sHistoryUrl=" + sLocation;
             lblData.Text = "<IFRAME language='C#'  id='Data' name='Data' marginWidth='0' marginHeight='0' src='" + HttpUtility.HtmlAttributeEncode(sShowPage) + "' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
