@@ -114,7 +114,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 				string sFileUrl;
 				//
 				strURL=strURL+"?dtStartDate="+StartDate.ToShortDateString()+"&dtEndDate="+EndDate.ToShortDateString()
-					+"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID +"&sName="+sName;
+					+"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID +"&sName="+HttpUtility.UrlEncode(sName);
 				//如果默认为历史查询返回显示，则添加历史查询返回地址
 				if ( Request.Params["sHistoryUrl"] !=null)
 				{
@@ -153,7 +153,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 			//
 			strURL=strURL+"?dtStartDate="+StartDate.ToShortDateString()+"&dtEndDate="+EndDate.ToShortDateString()
 				+"&nProjectID="+sProjectID.ToString()+"&nRegionID="+sRegionID.ToString()+"&sBuildingID="+sBuildingID
-				+"&sName="+sName+"&sType="+sType;
+				+"&sName="+HttpUtility.UrlEncode(sName)+"&sType="+sType;
 			//
 			strURL=strURL+"&sHistoryUrl="+GetHistoryUrl(sProjectID,sRegionID,sBuildingID);
 
