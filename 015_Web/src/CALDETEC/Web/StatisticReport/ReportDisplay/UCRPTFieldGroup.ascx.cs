@@ -27,6 +27,8 @@ namespace CALDETEC.Web.StatisticReport.ReportDisplay
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
+			if (IsPostBack && ViewState["UserID"] != null)
+				this.txtUserID.Text = (string)ViewState["UserID"];
 		}
 
 		#region Web 窗体设计器生成的代码
@@ -70,6 +72,7 @@ namespace CALDETEC.Web.StatisticReport.ReportDisplay
                 XmlDocument objXx = new XmlDocument();	
                 objXx.XmlResolver = null;
                  this.txtUserID.Text=sUserID;
+                ViewState["UserID"] = sUserID;
                 objXx.Load(this.UserXmlPath());
                 XmlNodeList objGNodeL = objXx.SelectNodes("//CustomField/Visible/*[@IsGroup='1']");
                 this.BindGroup(objGNodeL);   
