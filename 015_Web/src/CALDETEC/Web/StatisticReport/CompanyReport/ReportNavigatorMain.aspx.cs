@@ -61,11 +61,13 @@ namespace CALDETEC.Web.StatisticReport.CompanyReport
         private void GetParameter()
         {
             string sURL = "CompanyReportMain.aspx";  
-            int nCompanyID = 5;
+            int nCompanyID = Int32.Parse(nGetCompanyID().ToString());
             if (Request.Params["nCompanyID"] != null)
-                nCompanyID = Int32.Parse(Request.Params["nCompanyID"].ToString());
-            else
-                nCompanyID = Int32.Parse(nGetCompanyID().ToString());
+            {
+                int nRequestCompany = Int32.Parse(Request.Params["nCompanyID"].ToString());
+                if (IsHaveRight(GetUpCompany(nCompanyID), nRequestCompany.ToString()))
+                    nCompanyID = nRequestCompany;
+            }
 
             int nCity = 1;
             if (Request.Params["nCity"] != null)
