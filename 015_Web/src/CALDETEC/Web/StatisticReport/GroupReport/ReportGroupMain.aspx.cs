@@ -64,14 +64,13 @@ namespace CALDETEC.Web.StatisticReport.GroupReport
 					sURL="../ProjectReport/ReportNavigatorProjectMain.aspx";
 			}
 
-			int nUpCompany = 5 ;
+			int nUpCompany=int.Parse(nGetCompanyID().ToString());
 			if(Request.Params["nCompanyID"]!=null)
 			{
-				nUpCompany=int.Parse(Request.Params["nCompanyID"].ToString());
-			}
-			else
-			{
-				nUpCompany=int.Parse(nGetCompanyID().ToString());
+				string sRequestCompany=int.Parse(Request.Params["nCompanyID"].ToString()).ToString();
+				foreach(System.Data.DataRow row in new CompaniesDB().GetCompanies(nUpCompany).Rows)
+					if(row["CompanyID"].ToString()==sRequestCompany)
+						nUpCompany=int.Parse(sRequestCompany);
 			}
 			
 			if(IsHaveRight(nUpCompany))
