@@ -191,7 +191,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				if(oCheckData.IfStrtoDateTime(Request.Params["txtStartDate"]))
 				{
 					dtStartDate=DateTime.Parse(Request.Params["txtStartDate"].ToString());
-					dtEndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
+					if(oCheckData.IfStrtoDateTime(Request.Params["txtEndDate"]))
+						dtEndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
 				}
 			}
 
@@ -216,7 +217,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			if(oCheckData.IfStrtoDateTime(Request.Params["txtStartDate"]))
 			{
 				dtStartDate=DateTime.Parse(Request.Params["txtStartDate"].ToString());
-				dtEndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
+				if(oCheckData.IfStrtoDateTime(Request.Params["txtEndDate"]))
+					dtEndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
 			}
 
 			//获取项目
