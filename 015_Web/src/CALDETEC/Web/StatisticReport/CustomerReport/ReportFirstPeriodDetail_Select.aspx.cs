@@ -29,7 +29,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 					nCompanyID = System.Int32.Parse(nGetCompanyID().ToString());
 				string sShowPage = "ReportFirstPeriodDetail_Data.aspx";
 				Uri objShowPageUri;
-				if (Request.Params["sShowPage"]!= null && Uri.TryCreate(Request.Params["sShowPage"].ToString(), UriKind.Relative, out objShowPageUri))
+				if (Request.Params["sShowPage"]!= null && Uri.TryCreate(Request.Params["sShowPage"].ToString(), UriKind.Relative, out objShowPageUri) && !Request.Params["sShowPage"].ToString().Replace('\\','/').Replace("\t","").Replace("\r","").Replace("\n","").Trim().StartsWith("//"))
 					sShowPage = Request.Params["sShowPage"].ToString();
 				string sType = "1";
 				if (Request.Params["sType"]!= null&&Request.Params["sType"].ToString() != "0")
@@ -145,7 +145,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 
 			string sShowPage = "ReportFirstPeriodDetail_Data.aspx";
 			Uri objShowPageUri;
-			if (Request.Params["sShowPage"]!= null && Uri.TryCreate(Request.Params["sShowPage"].ToString(), UriKind.Relative, out objShowPageUri))
+			if (Request.Params["sShowPage"]!= null && Uri.TryCreate(Request.Params["sShowPage"].ToString(), UriKind.Relative, out objShowPageUri) && !Request.Params["sShowPage"].ToString().Replace('\\','/').Replace("\t","").Replace("\r","").Replace("\n","").Trim().StartsWith("//"))
 				sShowPage = Request.Params["sShowPage"].ToString();
 			string sUrl = sShowPage+"?dtStartDate="+dtStartDate.ToShortDateString()+"&dtEndDate="+dtEndDate.ToShortDateString()+"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID+"&sName="+HttpUtility.UrlEncode(sProjectName)+"&sType="+sType+"&sCustomerName="+HttpUtility.UrlEncode(txtCustomerName.Text);
 			sUrl = sUrl+"&sHistoryUrl=" + GetHistoryUrl(sProjectID,sRegionID,sBuildingID);
