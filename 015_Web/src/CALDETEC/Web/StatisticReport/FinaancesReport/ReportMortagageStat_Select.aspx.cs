@@ -64,7 +64,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 					nCompanyID=int.Parse(nGetCompanyID().ToString());
 				}
 				string strURL="ReportMortagageStat_Data.aspx";
-				if (Request.Params["sShowPage"] !=null && Uri.IsWellFormedUriString(Request.Params["sShowPage"].ToString(),UriKind.Relative))
+				if (Request.Params["sShowPage"] !=null && Uri.IsWellFormedUriString(Request.Params["sShowPage"].ToString(),UriKind.Relative) && !Request.Params["sShowPage"].ToString().StartsWith("//"))
 					strURL=Request.Params["sShowPage"].ToString();
 				DateTime StartDate=System.DateTime.Now;
 				DateTime EndDate=System.DateTime.Now;
@@ -148,7 +148,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 			((CALDETEC.Web.PublicPage.Project)this.UCProject).ShowBuilding(sBuildingID,sRegionID,sProjectID,"UCProject_");
 
 			string strURL="ReportMortagageStat_Data.aspx";
-			if (Request.Params["sShowPage"] !=null && Uri.IsWellFormedUriString(Request.Params["sShowPage"].ToString(),UriKind.Relative))
+			if (Request.Params["sShowPage"] !=null && Uri.IsWellFormedUriString(Request.Params["sShowPage"].ToString(),UriKind.Relative) && !Request.Params["sShowPage"].ToString().StartsWith("//"))
 				strURL=Request.Params["sShowPage"].ToString();
 			//
 			strURL=strURL+"?dtStartDate="+StartDate.ToShortDateString()+"&dtEndDate="+EndDate.ToShortDateString()
