@@ -290,12 +290,12 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				{
 					XmlNode xFieldNode = myXmlNode.ChildNodes[nLoop];		//取得第i个子节点
 
-					dr[nLoop] = xFieldNode.InnerText;
+					dr[nLoop] = HttpUtility.HtmlEncode(xFieldNode.InnerText);
 					//判断是否需要增加超链接
 					if ( xFieldNode.Attributes["href"]!=null && xFieldNode.Attributes["href"].ToString()!=""  )
 					{
 						sCustomerUrl = xFieldNode.Attributes["href"].Value+"&sHistoryUrl=true";
-						dr[xFieldNode.Name] = "<a href='"+sCustomerUrl+"' target=_parent>"+xFieldNode.InnerText+"</a>";
+						dr[xFieldNode.Name] = "<a href='"+HttpUtility.HtmlAttributeEncode(sCustomerUrl)+"' target=_parent>"+HttpUtility.HtmlEncode(xFieldNode.InnerText)+"</a>";
 					}
 
 				}
