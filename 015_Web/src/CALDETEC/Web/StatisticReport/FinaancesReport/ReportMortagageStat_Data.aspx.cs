@@ -160,12 +160,12 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 				for(i=0;i<rNode.ChildNodes.Count;i++)
 				{
 					rChildNode=rNode.ChildNodes[i];
-					dr[i]=rChildNode.InnerText;
+					dr[i]=HttpUtility.HtmlEncode(rChildNode.InnerText);
 					if (rChildNode.Attributes["href"] !=null && rChildNode.Attributes["href"].Value!="" 
 						&& rChildNode.InnerText!="户数")
 					{
 						strHisUrl=rChildNode.Attributes["href"].Value+"&sHistoryUrl=true";
-						dr[rChildNode.Name]="<a href='"+strHisUrl+"' target=_parent>"+rChildNode.InnerText+"</a>";
+						dr[rChildNode.Name]="<a href='"+HttpUtility.HtmlAttributeEncode(strHisUrl)+"' target=_parent>"+HttpUtility.HtmlEncode(rChildNode.InnerText)+"</a>";
 					}
 				}
 				dt.Rows.Add(dr);
