@@ -12,6 +12,61 @@ namespace CALDETEC.Tests
 		readonly CaldetecSite site;
 		public StatisticReportTests(CaldetecSite site) { this.site = site; }
 
+		[Fact]
+		public void A_condition_with_the_operator_not_equal_added_on_the_template_list_previews_the_rows_it_keeps()
+		{
+			Browser b = site.Login();
+			string name = Subscribed(b);
+			// a template of the seed project's contracts object with all its fields
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(None, "btnAddModule");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
+			string contracts = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">合同</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "ddlDataView", contracts } }, null, "ddlDataView");
+			b.Post(None, "btAllout");
+			b.Post(None, "btNext");
+			b.Post(None, "btNext");
+			b.Post(new Dictionary<string, string> { { "tbTableLines", "1000" } }, "btNext");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignReport.aspx"));
+			string template = "条件表" + site.Run;
+			b.Post(new Dictionary<string, string> { { "tbModalCode", "C" + site.Run }, { "tbModalName", template } }, "ibtSave");
+
+			// on the template list: the customer field, 不等于 and a name no contract has, added, then the preview
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
+			string id = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + template + "&lt;C" + site.Run + "&gt;</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "ddlDesignReportModal", id } }, null, "ddlDesignReportModal");
+			string field = Regex.Match(b.Html, "<option[^>]*value=\"([^\"]*)\">客户</option>").Groups[1].Value;
+			Assert.NotEqual("", field);
+			b.Post(new Dictionary<string, string> { { "lbField", field } }, null, "lbField");
+			b.Post(new Dictionary<string, string> { { "ddlStatement", "<>" }, { "tbValue", "无此客户" + site.Run } }, "btAdd");
+			Assert.Contains("不等于 无此客户" + site.Run, b.Html);
+			b.Post(None, "btPrintView");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignPerview.aspx"));
+			Assert.Equal(200, b.Status);
+			Assert.Contains(name, b.Html);
+		}
+
+		[Fact]
+		public void The_customer_visit_report_opened_without_a_data_page_frames_its_own_data_page()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/ReportCustomerVisitDetail_Select.aspx");
+			Assert.Equal(200, b.Status);
+			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/" + Opened(b, "ReportCustomerVisitDetail_Data.aspx"));
+			Assert.Equal(200, b.Status);
+		}
+
+		[Fact]
+		public void The_house_owner_report_queried_with_an_empty_end_date_shows_its_data_frame()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/ReportHouseOwnerDetail_Select.aspx");
+			b.Post(new Dictionary<string, string> { { "UCProject$txtProject", "1" }, { "txtStartDate", "2000-01-01" }, { "txtEndDate", "" } }, "ibtGO");
+			Assert.Equal(200, b.Status);
+			Opened(b, "ReportHouseOwnerDetail_Data.aspx");
+		}
+
 		static Dictionary<string, string> None => new Dictionary<string, string>();
 
 		static string customer;
