@@ -146,7 +146,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 		private void ibtGO_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			DateTime endDate = DateTime.Parse(Request.Params["txtEndDate"].ToString());
+			DateTime endDate = DateTime.Now;
+			if (new CALDETEC.Web.Toolkit.CheckData().IfStrtoDateTime(Request.Params["txtEndDate"]))
+				endDate = DateTime.Parse(Request.Params["txtEndDate"].ToString());
 			string sShowPage = "ReportSaleTotalForCompany_Data.aspx";
 			if (Request.Params["sShowPage"] != null && IsRelativePage(Request.Params["sShowPage"].ToString())) 
 				sShowPage = Request.Params["sShowPage"].ToString();
