@@ -111,7 +111,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				if(lobj.IfStrtoDateTime(Request.Params["txtStartDate"]))
 				{
 					ldStartDate=DateTime.Parse(Request.Params["txtStartDate"].ToString());
-					ldEndDate =DateTime.Parse(Request.Params["txtEndDate"].ToString());
+					if(lobj.IfStrtoDateTime(Request.Params["txtEndDate"]))
+						ldEndDate =DateTime.Parse(Request.Params["txtEndDate"].ToString());
 				}
 			}
 			lblStartDate.Text="<SCRIPT language=javascript>var StartDate=new rlCtrl('StartDate'," + 
@@ -133,7 +134,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(lobj.IfStrtoDateTime(Request.Params["txtStartDate"]))
 			{
 				ldStartDate=DateTime.Parse(Request.Params["txtStartDate"].ToString());
-				ldEndDate =DateTime.Parse(Request.Params["txtEndDate"].ToString());
+				if(lobj.IfStrtoDateTime(Request.Params["txtEndDate"]))
+					ldEndDate =DateTime.Parse(Request.Params["txtEndDate"].ToString());
 			}
 			string lsProjectID = ddlProject.SelectedItem.Value;
 			string lsProject=ddlProject.SelectedItem.Text;
