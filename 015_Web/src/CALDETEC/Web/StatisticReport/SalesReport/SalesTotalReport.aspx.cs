@@ -329,9 +329,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		private void dgdSalesReportBind()
 		{
             //起始时间
-            DateTime startTime = DateTime.Parse(txtStartDate.Text);
+            DateTime startTime;
+            if (!DateTime.TryParse(txtStartDate.Text, out startTime))
+                startTime = DateTime.Today;
             //结束时间
-            DateTime endTime = System.DateTime.Parse(txtEndDate.Text);
+            DateTime endTime;
+            if (!DateTime.TryParse(txtEndDate.Text, out endTime))
+                endTime = DateTime.Today;
 
             SaleStorageStatDetail[] dv = null;
             //已售查询
