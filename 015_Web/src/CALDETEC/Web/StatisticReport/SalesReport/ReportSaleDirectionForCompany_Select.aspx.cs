@@ -372,7 +372,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			string sPath = "ReportSaleDirectionForCompany_Data.aspx";
 			string sShowPage = Request.Params["sShowPage"];
 			Uri oUri;
-			if (sShowPage != null && sShowPage.IndexOf(':') < 0 && Uri.TryCreate(sShowPage, UriKind.Relative, out oUri))
+			if (sShowPage != null && sShowPage.IndexOf(':') < 0 && !sShowPage.Trim().Replace('\\', '/').StartsWith("//") && Uri.TryCreate(sShowPage, UriKind.Relative, out oUri))
 				sPath = sShowPage;
 			return sPath;
 		}
