@@ -341,7 +341,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
         private string GetShowPage()
         {
             string showPage = "ReportSaleInstanceForDay_Data.aspx";
-            if (this.Request.Params["sShowPage"] != null && Uri.IsWellFormedUriString(this.Request.Params["sShowPage"].ToString(), UriKind.Relative))
+            if (this.Request.Params["sShowPage"] != null && Uri.IsWellFormedUriString(this.Request.Params["sShowPage"].ToString(), UriKind.Relative)
+                && !this.Request.Params["sShowPage"].ToString().Replace('\\', '/').StartsWith("//"))
                 showPage = this.Request.Params["sShowPage"].ToString();
             return showPage;
         }
