@@ -280,6 +280,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			}
 			else if(sReportLevel=="3")
 			{
+				if(this.ddlCompany.SelectedItem!=null)
+					nCompanyID = int.Parse(this.ddlCompany.SelectedItem.Value);
 				nProjectID = int.Parse(this.ddlProject.SelectedItem.Value);
 				ddlSelected(this.ddlProject, nProjectID.ToString());
 				sName=this.ddlProject.SelectedItem.Text;
@@ -377,6 +379,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			}
 			else if(sReportLevel=="3")
 			{
+				if(this.ddlCompany.SelectedItem!=null)
+					nCompanyID = int.Parse(this.ddlCompany.SelectedItem.Value);
 				nProjectID = int.Parse(this.ddlProject.SelectedItem.Value);
 				ddlSelected(this.ddlProject, nProjectID.ToString());
 				sName=this.ddlProject.SelectedItem.Text;
