@@ -263,7 +263,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                     if (xnComun.Attributes["href"] != null && xnComun.Attributes["href"].ToString() != "")
                     {
                         xPath = xnComun.Attributes["href"].Value + "&sHistoryUrl=true";
-                        dr[xnComun.Name] = "<a href='" + xPath + "' target=_parent>" + xnComun.InnerText + "</a>";
+                        dr[xnComun.Name] = "<a href='" + HttpUtility.HtmlAttributeEncode(xPath) + "' target=_parent>" + HttpUtility.HtmlEncode(xnComun.InnerText) + "</a>";
                     }
                 }
                 dtTemp.Rows.Add(dr);
