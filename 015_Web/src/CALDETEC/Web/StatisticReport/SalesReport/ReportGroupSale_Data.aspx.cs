@@ -367,7 +367,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					if(v.Attributes["href"]!=null && v.Attributes["href"].ToString()!="" )
 					{
 						sHref=v.Attributes["href"].Value+"&sHistoryUrl=true";
-						dr[v.Name]="<a href='"+sHref+"' target=_parent>"+v.InnerText +"</a>";
+						dr[v.Name]="<a href='"+HttpUtility.HtmlAttributeEncode(sHref)+"' target=_parent>"+HttpUtility.HtmlEncode(v.InnerText) +"</a>";
 					}
 
 				}
