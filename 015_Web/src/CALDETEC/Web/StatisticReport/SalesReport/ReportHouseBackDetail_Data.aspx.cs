@@ -153,7 +153,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                     if ((node10.Attributes["href"] != null) && (node10.Attributes["href"].ToString() != ""))
                     {
                         historyUrl = node10.Attributes["href"].Value + "&sHistoryUrl=true";
-                        row[node10.Name] = "<a href='" + historyUrl + "' target=_parent>" + node10.InnerText + "</a>";
+                        row[node10.Name] = "<a href='" + System.Web.HttpUtility.HtmlAttributeEncode(historyUrl) + "' target=_parent>" + System.Web.HttpUtility.HtmlEncode(node10.InnerText) + "</a>";
                     }
                 }
                 table.Rows.Add(row);
