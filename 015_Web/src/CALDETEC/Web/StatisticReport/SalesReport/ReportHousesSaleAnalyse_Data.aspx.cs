@@ -318,7 +318,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 							+HttpUtility.UrlEncode(sCompanyID)+ "&StartDate=" 
 							+HttpUtility.UrlEncode(Request.Params["dtStartDate"])+"&EndDate="
 							+HttpUtility.UrlEncode(Request.Params["dtEndDate"]) ;
-						dtr[xnode.Name] = "<a href='"+sHistoryUrl+"' target=_parent>" + xnode.InnerText + "</a>";   	
+						dtr[xnode.Name] = "<a href='"+HttpUtility.HtmlAttributeEncode(sHistoryUrl)+"' target=_parent>" + HttpUtility.HtmlEncode(xnode.InnerText) + "</a>";   	
 					}
 				}
 				dtbReport.Rows.Add(dtr);    //添加一行
