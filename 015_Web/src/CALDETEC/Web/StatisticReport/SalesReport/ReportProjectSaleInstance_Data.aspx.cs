@@ -248,7 +248,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                             xmlNode.InnerText = decimal.Parse(xmlNode.InnerText).ToString("N0");
 
                         sHistoryUrl = xmlNode.Attributes["href"].Value + "&sHistoryUrl=true&nCompanyID=" + nCompanyID;
-						drSaleInstance[xmlNode.Name] = "<a href='" + sHistoryUrl + "' target=_parent>" + xmlNode.InnerText + "</a>";
+						drSaleInstance[xmlNode.Name] = "<a href='" + HttpUtility.HtmlAttributeEncode(sHistoryUrl) + "' target=_parent>" + HttpUtility.HtmlEncode(xmlNode.InnerText) + "</a>";
 					}                  
 				}
 				dtSaleInstance.Rows.Add(drSaleInstance);
