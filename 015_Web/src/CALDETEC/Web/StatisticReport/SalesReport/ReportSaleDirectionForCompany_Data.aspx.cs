@@ -239,7 +239,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					if(xNode.Attributes["href"]!=null && xNode.Attributes["href"].ToString()!="")
 					{
 						sFilter=xNode.Attributes["href"].Value+"&sHistoryUrl=true";
-						dr[xNode.Name]="<a href='"+sFilter+"' target=_parent>"+xNode.InnerText+"</a>";
+						dr[xNode.Name]="<a href='"+System.Web.HttpUtility.HtmlAttributeEncode(sFilter)+"' target=_parent>"+System.Web.HttpUtility.HtmlEncode(xNode.InnerText)+"</a>";
 					}
 				}
 
