@@ -205,7 +205,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                             if (txtReportLevel.Text != "3")
                             {
                                 sDetailUrl = childNode.Attributes["href"].Value + "&sHistoryUrl=true";
-                                rowNew[childNode.Name] = "<a href='" + sDetailUrl + "' target=_parent>" + childNode.InnerText + "</a>";
+                                rowNew[childNode.Name] = "<a href='" + System.Web.HttpUtility.HtmlAttributeEncode(sDetailUrl) + "' target=_parent>" + System.Web.HttpUtility.HtmlEncode(childNode.InnerText) + "</a>";
                             }
                             else 
                                 rowNew[childNode.Name] = childNode.InnerText;
