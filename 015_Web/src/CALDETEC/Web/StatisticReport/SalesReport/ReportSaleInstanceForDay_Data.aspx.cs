@@ -274,7 +274,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					if(childNode.Attributes["href"] != null && ((XmlNode)childNode.Attributes["href"]).ToString() !="" )
 					{
 						sHREF = ((XmlNode)childNode.Attributes["href"]).Value + "&sHistoryUrl=true&nCompanyID=" +HttpUtility.UrlEncode(strCompanyID).Replace("'", "%27");
-						myRow[childNode.Name] = "<a href='" + sHREF + "' target=_parent>" + childNode.InnerText +"</a>";
+						myRow[childNode.Name] = "<a href='" + HttpUtility.HtmlAttributeEncode(sHREF) + "' target=_parent>" + HttpUtility.HtmlEncode(childNode.InnerText) +"</a>";
 					}
 				}
 
