@@ -174,7 +174,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                         if (txtReportLevel.Text != "3")
                         {
                             sXPath = xmlTempChildNode.Attributes["href"].Value + "&sHistoryUrl=true";
-                            nrow[xmlTempChildNode.Name] = "<a href='" + sXPath + "' target=_parent>" + xmlTempChildNode.InnerText + "</a>";
+                            nrow[xmlTempChildNode.Name] = "<a href='" + HttpUtility.HtmlAttributeEncode(sXPath) + "' target=_parent>" + HttpUtility.HtmlEncode(xmlTempChildNode.InnerText) + "</a>";
                         }
                         else nrow[xmlTempChildNode.Name] = xmlTempChildNode.InnerText;
                 }
