@@ -268,9 +268,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						sHistoryBackPage=sonNode.Attributes["href"].Value ;
 						sHistoryBackPage=sHistoryBackPage + "&sHistoryUrl=true";
 						myRow[sonNode.Name]="<a href='" 
-							+sHistoryBackPage
+							+HttpUtility.HtmlAttributeEncode(sHistoryBackPage)
 							+ "' target=_parent>" 
-							+ sonNode.InnerText +"</a>";				
+							+ HttpUtility.HtmlEncode(sonNode.InnerText) +"</a>";				
 					}
 				}
 				myDataTable.Rows.Add(myRow);
