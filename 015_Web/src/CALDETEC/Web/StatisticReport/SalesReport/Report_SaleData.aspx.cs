@@ -333,7 +333,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                         // value. The company ID is URL-encoded because it comes from the request.
                         // target=_parent opens the link in the enclosing frame set.
                         sNodeInnerText = bXmlNode.Attributes["href"].Value +"&sHistoryUrl=true&nCompanyID="+HttpUtility.UrlEncode(sCompanyID);
-                        newRow[bXmlNode.Name] = "<a href='" + sNodeInnerText + "' target=_parent>" + bXmlNode.InnerText + "</a>";
+                        newRow[bXmlNode.Name] = "<a href='" + HttpUtility.HtmlAttributeEncode(sNodeInnerText) + "' target=_parent>" + HttpUtility.HtmlEncode(bXmlNode.InnerText) + "</a>";
                     }
                 }
                 dt.Rows.Add(newRow);
