@@ -212,5 +212,53 @@ namespace CALDETEC.Tests
 			Assert.Equal(200, b.Status);
 			Assert.Contains("alert('请输入正确数据！')", b.Html);
 		}
+
+		// ReportX pages
+
+		/// <summary>The address a report of the sales menu opens in the operator frame.</summary>
+		static string MenuReport(Browser b, string page)
+		{
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/SalesReportMain.aspx");
+			Match link = Regex.Match(b.Html, "ShowUrl=\\.\\./StatisticReport/(SalesReport/" + Regex.Escape(page) + "\\?nCompanyID=1)");
+			Assert.True(link.Success, page + " is not on the sales report menu");
+			return "CALDETEC/Web/StatisticReport/" + link.Groups[1].Value;
+		}
+
+		[Fact]
+		public void The_house_sale_analysis_report_of_the_sales_menu_frames_its_data_page()
+		{
+			Browser b = site.Login();
+			b.Get(MenuReport(b, "ReportHousesSaleAnalyse_Select.aspx"));
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + Opened(b, "ReportHousesSaleAnalyse_Data.aspx"));
+			Assert.Equal(200, b.Status);
+		}
+
+		[Fact]
+		public void Reports_queried_with_a_start_date_and_no_end_date_show_their_data()
+		{
+			Browser b = site.Login();
+			foreach (string[] report in new[] { new[] { "ReportSubscribe_Select.aspx", "ReportSubscribe_Data.aspx" },
+				new[] { "ReportPaymentDetail_Select.aspx", "ReportPaymentDetail_Data.aspx" },
+				new[] { "ReportProjectSaleInstance_Select.aspx", "ReportProjectSaleInstance_Data.aspx" } })
+			{
+				b.Get(MenuReport(b, report[0]));
+				b.Post(new Dictionary<string, string> { { "UCProject$txtProject", "1" }, { "txtStartDate", "2000-01-01" }, { "txtEndDate", "" } }, "ibtGO");
+				Assert.Equal(200, b.Status);
+				string data = Opened(b, report[1]);
+				b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + data);
+				Assert.Equal(200, b.Status);
+			}
+		}
+
+		[Fact]
+		public void The_sales_job_report_queried_again_frames_the_job_data()
+		{
+			Browser b = site.Login();
+			b.Get(MenuReport(b, "ReportSaleJob_Select.aspx"));
+			Opened(b, "ReportSaleJob_Data.aspx");
+			b.Post(new Dictionary<string, string> { { "txtStartDate", "2000-01-01" } }, "ibtGO");
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + Opened(b, "ReportSaleJob_Data.aspx"));
+			Assert.Equal(200, b.Status);
+		}
 	}
 }
