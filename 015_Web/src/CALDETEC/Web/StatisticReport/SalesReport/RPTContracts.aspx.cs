@@ -75,6 +75,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 				//列出楼栋
 				if (int.Parse(this.ddlRegion.SelectedItem.Value) > -1)
 					this.ListAllBuildings(1, int.Parse(this.ddlRegion.SelectedItem.Value));
+				if(ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
                
                 if (int.Parse(this.ddlBuilding.SelectedItem.Value) > -1)
 					this.ListAllUnit();

@@ -80,6 +80,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				}
 				if(int.Parse(ddlRegion.SelectedItem.Value) > -1)
 					ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
+				if(ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 				if(int.Parse(ddlBuilding.SelectedItem.Value) > -1)
 					ListAllUnit();
 				if(int.Parse(ddlUnit.SelectedItem.Value) > -1)

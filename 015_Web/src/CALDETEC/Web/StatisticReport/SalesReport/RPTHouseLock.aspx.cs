@@ -87,6 +87,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				}
 				if(int.Parse(ddlRegion.SelectedItem.Value)>-1)
 					ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
+				if(ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
                 if(int.Parse(ddlBuilding.SelectedItem.Value)>-1)
                     ListAllUnit();
 				if(int.Parse(ddlUnit.SelectedItem.Value)>-1)
@@ -353,7 +354,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
 				else if(ddlPeriod.Items.Count>0 && int.Parse(ddlPeriod.SelectedItem.Value)>-1)
 					ListAllBuildings(2,int.Parse(ddlPeriod.SelectedItem.Value));
-				else ddlBuilding.Items.Clear();
+				else
+				{
+					ddlBuilding.Items.Clear();
+					ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
+				}
 			}
 			else
 			{

@@ -60,6 +60,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				else
 					if(int.Parse(ddlPeriod.SelectedItem.Value) > -1)
 						ListAllBuildings(2, int.Parse(ddlPeriod.SelectedItem.Value));
+				if(ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
 		}
 
