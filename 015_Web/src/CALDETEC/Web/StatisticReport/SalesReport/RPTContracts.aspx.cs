@@ -376,7 +376,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 			HousesDetail[] objHouses = objHousesDB.GetHousesInfo("*","nBuildingID","="+int.Parse(this.ddlBuilding.SelectedItem.Value).ToString());
 			if (objHouses != null && objHouses.Length > 0) {
 				for (int i=0;i<objHouses.Length;i++) {
-					this.ddlUnit.Items.Add(new ListItem(objHouses[i].sUnitName, objHouses[i].nUnitSN.ToString()));
+					if(this.ddlUnit.Items.FindByValue(objHouses[i].nUnitSN.ToString()) == null)
+						this.ddlUnit.Items.Add(new ListItem(objHouses[i].sUnitName, objHouses[i].nUnitSN.ToString()));
 				}
 			}
 
@@ -413,7 +414,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 			HousesDetail[] objHouses = objHousesDB.GetHousesInfo(sFields ,sCriteriaFields ,sCriterias);
 			if (objHouses != null && objHouses.Length > 0) {
 				for (int i=0;i<objHouses.Length;i++) {
-					this.ddlFloor.Items.Add(new ListItem(objHouses[i].sFloorName, objHouses[i].nFloorNo.ToString()));
+					if(this.ddlFloor.Items.FindByValue(objHouses[i].nFloorNo.ToString()) == null)
+						this.ddlFloor.Items.Add(new ListItem(objHouses[i].sFloorName, objHouses[i].nFloorNo.ToString()));
 				}
 			}
 

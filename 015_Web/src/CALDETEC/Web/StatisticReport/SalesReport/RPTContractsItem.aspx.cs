@@ -365,7 +365,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(houses!=null && houses.Length>0)
 			{
 				for(int i=0;i<houses.Length;i++)
-					ddlUnit.Items.Add(new ListItem(houses[i].sUnitName,houses[i].nUnitSN.ToString()));
+					if(ddlUnit.Items.FindByValue(houses[i].nUnitSN.ToString()) == null)
+						ddlUnit.Items.Add(new ListItem(houses[i].sUnitName,houses[i].nUnitSN.ToString()));
 			}
 			ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
 		}
@@ -397,7 +398,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(houses!=null && houses.Length>0)
 			{
 				for(int i=0;i<houses.Length;i++)
-					ddlFloor.Items.Add(new ListItem(houses[i].sFloorName,houses[i].nFloorNo.ToString()));
+					if(ddlFloor.Items.FindByValue(houses[i].nFloorNo.ToString()) == null)
+						ddlFloor.Items.Add(new ListItem(houses[i].sFloorName,houses[i].nFloorNo.ToString()));
 			}
 			ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
 		}

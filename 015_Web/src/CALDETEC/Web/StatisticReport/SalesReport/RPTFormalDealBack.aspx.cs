@@ -388,7 +388,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				for (int i = 0; i < units.Length; i++)
 				{
-					ddlUnit.Items.Add(new ListItem(units[i].sUnitName,units[i].nUnitSN.ToString()));
+					if(ddlUnit.Items.FindByValue(units[i].nUnitSN.ToString()) == null)
+						ddlUnit.Items.Add(new ListItem(units[i].sUnitName,units[i].nUnitSN.ToString()));
 				}
 			}
 			ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
@@ -422,7 +423,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				for (int i = 0; i < FloorNos.Length; i++)
 				{
-					ddlFloor.Items.Add(new ListItem(FloorNos[i].sFloorName,FloorNos[i].nFloorNo.ToString()));
+					if(ddlFloor.Items.FindByValue(FloorNos[i].nFloorNo.ToString()) == null)
+						ddlFloor.Items.Add(new ListItem(FloorNos[i].sFloorName,FloorNos[i].nFloorNo.ToString()));
 				}
 			}
 			ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));

@@ -447,7 +447,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             if (objHousesDetails != null && objHousesDetails.Length > 0)
             {
                 for (int i = 0; i < objHousesDetails.Length; i++)
-                    ddlUnit.Items.Add(new ListItem(objHousesDetails[i].sUnitName, objHousesDetails[i].nUnitSN.ToString()));
+                    if (ddlUnit.Items.FindByValue(objHousesDetails[i].nUnitSN.ToString()) == null)
+                        ddlUnit.Items.Add(new ListItem(objHousesDetails[i].sUnitName, objHousesDetails[i].nUnitSN.ToString()));
             }
             ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
         }
@@ -487,7 +488,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             if (objHousesDetails != null && objHousesDetails.Length > 0)
             {
                 for (int i = 0; i < objHousesDetails.Length; i++)
-                    ddlFloor.Items.Add(new ListItem(objHousesDetails[i].sFloorName, objHousesDetails[i].nFloorNo.ToString()));
+                    if (ddlFloor.Items.FindByValue(objHousesDetails[i].nFloorNo.ToString()) == null)
+                        ddlFloor.Items.Add(new ListItem(objHousesDetails[i].sFloorName, objHousesDetails[i].nFloorNo.ToString()));
             }
             ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
         }

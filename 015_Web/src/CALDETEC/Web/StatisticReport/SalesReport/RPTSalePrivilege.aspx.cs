@@ -515,7 +515,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 for (int i = 0; i < objHouse.Length; i++)
                 {
-                    ddlUnit.Items.Add(new ListItem(objHouse[i].sUnitName, objHouse[i].nUnitSN.ToString()));
+                    if (ddlUnit.Items.FindByValue(objHouse[i].nUnitSN.ToString()) == null)
+                        ddlUnit.Items.Add(new ListItem(objHouse[i].sUnitName, objHouse[i].nUnitSN.ToString()));
                 }
             }
             ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
@@ -547,7 +548,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 for (int i = 0; i < objHouse.Length; i++)
                 {
-                    ddlFloor.Items.Add(new ListItem(objHouse[i].sFloorName, objHouse[i].nFloorNo.ToString()));
+                    if (ddlFloor.Items.FindByValue(objHouse[i].nFloorNo.ToString()) == null)
+                        ddlFloor.Items.Add(new ListItem(objHouse[i].sFloorName, objHouse[i].nFloorNo.ToString()));
                 }
             }
             ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));

@@ -399,7 +399,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				for(int i=0;i<aHousesDetailArr.Length;i++)
 				{
-					ddlUnit.Items.Add(new ListItem(aHousesDetailArr[i].sUnitName, aHousesDetailArr[i].nUnitSN.ToString()));
+					if(ddlUnit.Items.FindByValue(aHousesDetailArr[i].nUnitSN.ToString()) == null)
+						ddlUnit.Items.Add(new ListItem(aHousesDetailArr[i].sUnitName, aHousesDetailArr[i].nUnitSN.ToString()));
 				}
 			}
 			
@@ -443,7 +444,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				for(int i=0;i<aHousesDetailArr.Length;i++)
 				{
-					ddlFloor.Items.Add(new ListItem(aHousesDetailArr[i].sFloorName, aHousesDetailArr[i].nFloorNo.ToString()));
+					if(ddlFloor.Items.FindByValue(aHousesDetailArr[i].nFloorNo.ToString()) == null)
+						ddlFloor.Items.Add(new ListItem(aHousesDetailArr[i].sFloorName, aHousesDetailArr[i].nFloorNo.ToString()));
 				}
 			}
 			

@@ -425,7 +425,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 for (int i = 0; i < oHousesDetails.Length; i++)
                 {
-                    ddlUnit.Items.Add(new ListItem(oHousesDetails[i].sUnitName, oHousesDetails[i].nUnitSN.ToString()));
+                    if (ddlUnit.Items.FindByValue(oHousesDetails[i].nUnitSN.ToString()) == null)
+                        ddlUnit.Items.Add(new ListItem(oHousesDetails[i].sUnitName, oHousesDetails[i].nUnitSN.ToString()));
                 }
             }
             ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
@@ -470,7 +471,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 for (int i = 0; i < oHousesDetail.Length; i++)
                 {
-                    ddlFloor.Items.Add(new ListItem(oHousesDetail[i].sFloorName, oHousesDetail[i].nFloorNo.ToString()));
+                    if (ddlFloor.Items.FindByValue(oHousesDetail[i].nFloorNo.ToString()) == null)
+                        ddlFloor.Items.Add(new ListItem(oHousesDetail[i].sFloorName, oHousesDetail[i].nFloorNo.ToString()));
                 }
             }
             ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
