@@ -477,14 +477,16 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		{
 			this.ddlHouse.Items.Clear();
 			string[] strWhat = new string[1];
-			string[] strKey = new string[2];
-			string[] strFilter = new string[2];
+			string[] strKey = new string[3];
+			string[] strFilter = new string[3];
 
 			strWhat[0]="*";
 			strKey[0]="nBuildingID";
 			strFilter[0]=" = "+int.Parse(ddlBuilding.SelectedItem.Value).ToString();
 			strKey[1]="nUnitSN";
 			strFilter[1]=" = "+int.Parse(ddlUnit.SelectedItem.Value).ToString();
+			strKey[2]="nFloorNo";
+			strFilter[2]=" = "+int.Parse(ddlFloor.SelectedItem.Value).ToString();
 
 			HousesDB maxUnit = new HousesDB();
 			HousesDetail[] hds = maxUnit.GetHousesInfo(strWhat,strKey,strFilter);

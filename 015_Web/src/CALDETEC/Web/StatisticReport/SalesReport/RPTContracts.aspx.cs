@@ -437,8 +437,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 		private void ListAllHouse() {
 			this.ddlHouse.Items.Clear();
 			string[] sFields = new string[1];
-			string[] sCriteriaFields = new string[2];
-			string[] sCriterias = new string[2];
+			string[] sCriteriaFields = new string[3];
+			string[] sCriterias = new string[3];
 			sFields[0] = "*";
 				
 			sCriteriaFields[0] = "nBuildingID";
@@ -446,6 +446,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 
 			sCriteriaFields[1] = "nUnitSN";
 			sCriterias[1] = " = " + int.Parse(this.ddlUnit.SelectedItem.Value).ToString();
+
+			sCriteriaFields[2] = "nFloorNo";
+			sCriterias[2] = " = " + int.Parse(this.ddlFloor.SelectedItem.Value).ToString();
 
 
 			HousesDB objHousesDB = new HousesDB();

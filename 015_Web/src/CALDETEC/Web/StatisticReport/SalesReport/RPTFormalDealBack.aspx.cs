@@ -445,9 +445,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			ddlHouse.Items.Clear();
 
 			string[] sField = new string[]{"*"}; 
-			string[] sWhereField = new string[]{"nBuildingID","nUnitSN"}; 
+			string[] sWhereField = new string[]{"nBuildingID","nUnitSN","nFloorNo"}; 
 			string[] sWhereValue = new string[]{" = " + int.Parse(ddlBuilding.SelectedItem.Value).ToString(),
-												   " = " + int.Parse(ddlUnit.SelectedItem.Value).ToString()};
+												   " = " + int.Parse(ddlUnit.SelectedItem.Value).ToString(),
+												   " = " + int.Parse(ddlFloor.SelectedItem.Value).ToString()};
 
 			HousesDB db = new HousesDB();
 			HousesDetail[] Houses = db.GetHousesInfo(sField,sWhereField,sWhereValue);

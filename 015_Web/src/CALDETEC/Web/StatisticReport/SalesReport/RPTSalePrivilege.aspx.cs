@@ -570,8 +570,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             this.ddlHouse.Items.Clear();
 
             string[] _cFields = { "*" };
-            string[] _cKeys = { cHouses.nBuildingID, cHouses.nUnitSN };
-            string[] _cValues = { " = " + this.ddlBuilding.SelectedItem.Value, " = " + this.ddlUnit.SelectedItem.Value };
+            string[] _cKeys = { cHouses.nBuildingID, cHouses.nUnitSN, "nFloorNo" };
+            string[] _cValues = { " = " + this.ddlBuilding.SelectedItem.Value, " = " + this.ddlUnit.SelectedItem.Value, " = " + this.ddlFloor.SelectedItem.Value };
 
             HousesDB objHouses = new HousesDB();
             HousesDetail[] objHouse = objHouses.GetHousesInfo(_cFields, _cKeys, _cValues);

@@ -493,8 +493,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             ddlHouse.Items.Clear();
             string[] strCols1 = { "*" };
 
-            string[] strKeys1 = new string[2];
-            string[] strOpers1 = new string[2];
+            string[] strKeys1 = new string[3];
+            string[] strOpers1 = new string[3];
 
             strKeys1[0] = "nBuildingID";
             strOpers1[0] = " = " + int.Parse(ddlBuilding.SelectedItem.Value).ToString();
@@ -502,6 +502,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
             strKeys1[1] = "nUnitSN";
             strOpers1[1] = " = " + int.Parse(ddlUnit.SelectedItem.Value).ToString();
+            strKeys1[2] = "nFloorNo";
+            strOpers1[2] = " = " + int.Parse(ddlFloor.SelectedItem.Value).ToString();
 
             HousesDB oHouses = new HousesDB();
             HousesDetail[] oHousesDetail = oHouses.GetHousesInfo(strCols1, strKeys1, strOpers1);
