@@ -386,13 +386,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				this.ddlUnit.Items.Clear();
 				ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
-				
-				this.ddlFloor.Items.Clear();
-				this.ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
-
-				this.ddlHouse.Items.Clear();
-				this.ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+
+			this.ddlFloor.Items.Clear();
+			this.ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
+
+			this.ddlHouse.Items.Clear();
+			this.ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 
 		}
 

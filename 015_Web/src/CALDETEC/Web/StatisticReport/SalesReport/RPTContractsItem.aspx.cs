@@ -350,11 +350,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				ddlUnit.Items.Clear();
 				ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
-				ddlFloor.Items.Clear();
-				ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
-				ddlHouse.Items.Clear();
-				ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			ddlFloor.Items.Clear();
+			ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
+			ddlHouse.Items.Clear();
+			ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 		}
 		
 		private void ListAllUnit()

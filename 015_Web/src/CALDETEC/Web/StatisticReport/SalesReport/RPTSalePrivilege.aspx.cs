@@ -497,13 +497,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 this.ddlUnit.Items.Clear();
                 this.ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
-
-                this.ddlFloor.Items.Clear();
-                this.ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
-
-                this.ddlHouse.Items.Clear();
-                this.ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+
+            this.ddlFloor.Items.Clear();
+            this.ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
+
+            this.ddlHouse.Items.Clear();
+            this.ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
         }
 
         private void ListAllUnit()

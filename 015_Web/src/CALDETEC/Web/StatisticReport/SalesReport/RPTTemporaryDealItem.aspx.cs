@@ -406,11 +406,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 //如果没有选定楼宇,则重新建立下拉框中的信息
                 ddlUnit.Items.Clear();
                 ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
-                ddlFloor.Items.Clear();
-                ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
-                ddlHouse.Items.Clear();
-                ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ddlFloor.Items.Clear();
+            ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
+            ddlHouse.Items.Clear();
+            ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
         }
         #endregion
 
