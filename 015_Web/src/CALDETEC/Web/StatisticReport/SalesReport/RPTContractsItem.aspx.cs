@@ -305,6 +305,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlPeriod.Items.Insert(0,new ListItem("=所有=","-1"));
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			ddlBuilding_SelectedIndexChanged(sender, e);
 		}
 
 		private void ddlRegion_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -322,6 +323,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlBuilding.Items.Clear();	
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			ddlBuilding_SelectedIndexChanged(sender, e);
 		}
 		private void ddlPeriod_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
@@ -338,6 +340,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlBuilding.Items.Clear();		
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}			
+			ddlBuilding_SelectedIndexChanged(sender, e);
 		}	
 		#endregion
 

@@ -336,6 +336,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlPeriod.Items.Insert(0,new ListItem("=所有=","-1"));
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			ddlBuilding_SelectedIndexChanged(sender, e);
 		}
 
 		private void ddlRegion_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -353,6 +354,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlBuilding.Items.Clear();
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			ddlBuilding_SelectedIndexChanged(sender, e);
 		}
 
 		private void ddlPeriod_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -371,6 +373,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
 			
+			ddlBuilding_SelectedIndexChanged(sender, e);
 		}
 
 		private void ddlBuilding_SelectedIndexChanged(object sender, System.EventArgs e)

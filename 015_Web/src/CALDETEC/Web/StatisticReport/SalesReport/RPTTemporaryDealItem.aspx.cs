@@ -343,6 +343,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlPeriod.Items.Insert(0, new ListItem("=所有=", "-1"));
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ddlBuilding_SelectedIndexChanged(sender, e);
         }
         #endregion
 
@@ -367,6 +368,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlBuilding.Items.Clear();
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ddlBuilding_SelectedIndexChanged(sender, e);
         }
 
         #endregion
@@ -392,6 +394,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlBuilding.Items.Clear();
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ddlBuilding_SelectedIndexChanged(sender, e);
         }
 
         #endregion
