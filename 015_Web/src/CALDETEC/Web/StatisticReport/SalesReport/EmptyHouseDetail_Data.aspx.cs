@@ -309,11 +309,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                     for (int i = 0; i < xndata.ChildNodes.Count; i++)
                     {
                         XmlNode xnList = xndata.ChildNodes[i];
-                        dr[i] = xnList.InnerText;
+                        dr[i] = HttpUtility.HtmlEncode(xnList.InnerText);
                         if (xnList.Attributes["href"] != null && (xnList.Attributes["href"]).ToString() != "")
                         {
                             sUrl = xnList.Attributes["href"].Value + "&sHistoryUrl=true";
-                            dr[xnList.Name] = "<a href='" + sUrl + "'" + " target=_parent>" + xnList.InnerText + "</a>";
+                            dr[xnList.Name] = "<a href='" + HttpUtility.HtmlAttributeEncode(sUrl) + "'" + " target=_parent>" + HttpUtility.HtmlEncode(xnList.InnerText) + "</a>";
                         }
                     }
 
