@@ -213,6 +213,71 @@ namespace CALDETEC.Tests
 			Assert.Contains("alert('请输入正确数据！')", b.Html);
 		}
 
+		/// <summary>The texts of the options of a drop-down list of the last answer.</summary>
+		static List<string> Options(Browser b, string name)
+		{
+			Match select = Regex.Match(b.Html, "<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline);
+			return Regex.Matches(select.Groups[1].Value, "<option[^>]*>([^<]*)</option>").Cast<Match>().Select(m => System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
+		}
+
+		[Fact]
+		public void The_monthly_contract_detail_query_lists_the_months_contracts()
+		{
+			Browser b = site.Login();
+			string name = Subscribed(b);
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/ContractDetail.aspx?nCompanyID=1");
+			b.Post(None, b.Shown("查询"));
+			Assert.Contains(b.Grid("dgdReport"), r => r.Contains(name));
+		}
+
+		[Fact]
+		public void The_daily_sales_detail_query_shows_each_column_once()
+		{
+			Browser b = site.Login();
+			site.Houses();
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/DailyDetailReport.aspx?nCompanyID=1");
+			int columns = b.Grid("dgdReport")[0].Length;
+			b.Post(None, b.Shown("查询"));
+			Assert.Equal(200, b.Status);
+			Assert.Equal(columns, b.Grid("dgdReport")[0].Length);
+		}
+
+		[Fact]
+		public void The_formal_deal_report_lists_each_unit_and_floor_once_and_the_houses_of_the_chosen_floor()
+		{
+			Browser b = site.Login();
+			site.Houses();
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/RPTFormalDealItem.aspx?nCompanyID=1");
+			b.Post(new Dictionary<string, string> { { "ddlBuilding", site.BuildingID } }, null, "ddlBuilding");
+			Assert.Equal(new[] { "=所有=", "1" }, Options(b, "ddlUnit"));
+			b.Post(new Dictionary<string, string> { { "ddlUnit", "1" } }, null, "ddlUnit");
+			Assert.Equal(new[] { "=所有=", "1", "2" }, Options(b, "ddlFloor"));
+			b.Post(new Dictionary<string, string> { { "ddlFloor", "2" } }, null, "ddlFloor");
+			List<string> houses = Options(b, "ddlHouse");
+			Assert.Equal(8, houses.Count);
+			Assert.All(houses.Skip(1), h => Assert.Contains("-2", h));
+			b.Post(None, b.Shown("查询"));
+			Assert.Equal(200, b.Status);
+		}
+
+		[Fact]
+		public void The_house_lock_report_clears_the_chosen_floor_and_house_when_the_region_changes()
+		{
+			Browser b = site.Login();
+			site.Houses();
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/RPTHouseLock.aspx?nCompanyID=1");
+			string region = b.Field("ddlRegion");
+			b.Post(new Dictionary<string, string> { { "ddlBuilding", site.BuildingID } }, null, "ddlBuilding");
+			b.Post(new Dictionary<string, string> { { "ddlUnit", "1" } }, null, "ddlUnit");
+			b.Post(new Dictionary<string, string> { { "ddlFloor", "2" } }, null, "ddlFloor");
+			b.Post(new Dictionary<string, string> { { "ddlRegion", "-1" } }, null, "ddlRegion");
+			b.Post(new Dictionary<string, string> { { "ddlRegion", region } }, null, "ddlRegion");
+			Assert.Equal(new[] { "=所有=" }, Options(b, "ddlFloor"));
+			Assert.Equal(new[] { "=所有=" }, Options(b, "ddlHouse"));
+			b.Post(None, b.Shown("查询"));
+			Assert.Equal(200, b.Status);
+		}
+
 		// ReportX pages
 
 		/// <summary>The address a report of the sales menu opens in the operator frame.</summary>
