@@ -49,7 +49,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
         {
             int nCompantID = 5;
             if (Request.Params["nCompanyID"] != null)
-                nCompantID = int.Parse(Request.Params["nCompanyID"].ToString());
+                nCompantID = int.Parse(nGetCompanyID().ToString());
             else
                 nCompantID = int.Parse(nGetCompanyID().ToString());
             ddlCompanyBind(nCompantID);

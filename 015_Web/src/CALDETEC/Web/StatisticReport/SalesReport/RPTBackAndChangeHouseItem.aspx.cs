@@ -66,7 +66,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				int nCompanyID = 5;
 
 				if(Request.Params["nCompanyID"]!=null)//增加子公司的判断
-					nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
+					nCompanyID = int.Parse(nGetCompanyID().ToString());
 				else
 					nCompanyID = int.Parse(nGetCompanyID().ToString());
 

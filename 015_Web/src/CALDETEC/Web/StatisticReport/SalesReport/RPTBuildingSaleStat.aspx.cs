@@ -42,7 +42,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 string stm = DateTime.Today.ToShortDateString();
                 int nCompanyID = 5;
                 if (Request.Params["nCompanyID"] != null)
-                    nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());	//公司ＩＤ
+                    nCompanyID = int.Parse(nGetCompanyID().ToString());	//公司ＩＤ
                 else
                     nCompanyID = int.Parse(nGetCompanyID().ToString());
 

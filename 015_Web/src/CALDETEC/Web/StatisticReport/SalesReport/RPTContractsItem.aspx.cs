@@ -68,7 +68,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 				int nCompanyID = 5;
 				if(Request.Params["nCompanyID"] != null)
-					nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
+					nCompanyID = int.Parse(nGetCompanyID().ToString());
 				else
 					nCompanyID = int.Parse(nGetCompanyID().ToString());
 

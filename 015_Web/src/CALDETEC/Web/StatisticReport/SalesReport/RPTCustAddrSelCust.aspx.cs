@@ -100,9 +100,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			// 在此处放置使用代码以初始化页面
 			if (!Page.IsPostBack)
 			{
-                // A company ID in the request takes precedence over the current user's company.
                 if (Request.Params["nCompanyID"] != null)
-                    this.txtnCurCompanyID.Text = Request.Params["nCompanyID"].ToString();
+                    this.txtnCurCompanyID.Text = nGetCompanyID().ToString();
                 else
                     this.txtnCurCompanyID.Text = nGetCompanyID().ToString();
 

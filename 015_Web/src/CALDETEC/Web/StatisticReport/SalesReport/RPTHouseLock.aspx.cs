@@ -75,7 +75,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				InitRuntimeParam();  //初始化控件
 				int nCompanyID=5;
 				if(Request.Params["nCompanyID"]!=null)
-					nCompanyID=int.Parse(Request.Params["nCompanyID"].ToString());
+					nCompanyID=int.Parse(nGetCompanyID().ToString());
 				else
 					nCompanyID=int.Parse(nGetCompanyID().ToString());
 

@@ -42,7 +42,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				int	nCompanyID;
 				if(Request.Params["nCompanyID"] != null )
 				{
-					nCompanyID	= int.Parse(Request.Params["nCompanyID"].ToString());
+					nCompanyID	= int.Parse(nGetCompanyID().ToString());
 				}
 				else
 				{

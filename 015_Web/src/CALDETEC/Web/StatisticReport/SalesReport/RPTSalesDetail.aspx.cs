@@ -146,7 +146,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 				if(Request.Params["nCompanyID"]!=null)
 
-					lCompanyId=int.Parse(Request.Params["nCompanyID"].ToString());
+					lCompanyId=int.Parse(nGetCompanyID().ToString());
 
 				else
 

@@ -41,7 +41,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				int nCompanyID = 5;
 
 				//变量初始化
-				if(Request.Params["nCompanyID"] != null) nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
+				if(Request.Params["nCompanyID"] != null) nCompanyID = int.Parse(nGetCompanyID().ToString());
 				else nCompanyID = int.Parse(nGetCompanyID().ToString());
 				//功能初始化
 				ListAllProject(nCompanyID);

@@ -43,7 +43,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				int nProjectIDParam=5;
                 
 				if(Request.Params["nCompanyID"]!=null)
-					nProjectIDParam=int.Parse(Request.Params["nCompanyID"].ToString());
+					nProjectIDParam=int.Parse(nGetCompanyID().ToString());
 				else
 					nProjectIDParam=int.Parse(this.nGetCompanyID().ToString());
 				
