@@ -78,7 +78,7 @@ public partial class FrameComment : System.Web.UI.Page
     /// </summary>
     private string regImg(string txt)
     {
-        Regex reg = new Regex(@"(\[img\])(\d+.gif)(\[\/img\])", RegexOptions.IgnoreCase);
+        Regex reg = new Regex(@"(\[img\])(\d+\.gif)(\[\/img\])", RegexOptions.IgnoreCase);
         string _txt;
         _txt = txt;
         if (reg.IsMatch(txt))
