@@ -256,7 +256,7 @@ public partial class Ajax_Comment : System.Web.UI.Page
     /// </summary>
     private string regImg(string txt)
     {
-        System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@"(\[img\])(\d+.gif)(\[\/img\])", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+        System.Text.RegularExpressions.Regex r = new System.Text.RegularExpressions.Regex(@"(\[img\])(\d+\.gif)(\[\/img\])", System.Text.RegularExpressions.RegexOptions.IgnoreCase);
 
         string returntxt = txt;
 
