@@ -45,15 +45,21 @@ public partial class app360_PicList : System.Web.UI.Page
 
             #region nexturl
             DataTable dtnext = UserAlbum.GetQQ360DownAlbum(aid);
-            nextAlbumCover = dtnext.Rows[0]["acover"].ToString();
+            if (dtnext.Rows.Count > 0)
+            {
+                nextAlbumCover = dtnext.Rows[0]["acover"].ToString();
 
-            nexturl = "PicList.aspx?aid=" + dtnext.Rows[0]["aid"].ToString();
+                nexturl = "PicList.aspx?aid=" + dtnext.Rows[0]["aid"].ToString();
+            }
             #endregion
 
             #region preurl 
             DataTable dtpre = UserAlbum.GetQQ360UpAlbum(aid);
-            preAlbumCover = dtpre.Rows[0]["acover"].ToString();
-            preurl = "PicList.aspx?aid=" + dtpre.Rows[0]["aid"].ToString();
+            if (dtpre.Rows.Count > 0)
+            {
+                preAlbumCover = dtpre.Rows[0]["acover"].ToString();
+                preurl = "PicList.aspx?aid=" + dtpre.Rows[0]["aid"].ToString();
+            }
             #endregion
 
         }
@@ -197,14 +203,20 @@ public partial class app360_PicList : System.Web.UI.Page
 
         #region preurl 
         DataTable dtpre = UserAlbum.GetQQ360UpAlbum(aid);
-        preAlbumCover = dtpre.Rows[0]["acover"].ToString();
-        preurl = "PicList.aspx?aid=" + dtpre.Rows[0]["aid"].ToString();
+        if (dtpre.Rows.Count > 0)
+        {
+            preAlbumCover = dtpre.Rows[0]["acover"].ToString();
+            preurl = "PicList.aspx?aid=" + dtpre.Rows[0]["aid"].ToString();
+        }
         #endregion
 
         #region nexturl
         DataTable dtnext = UserAlbum.GetQQ360DownAlbum(aid);
-        nextAlbumCover = dtnext.Rows[0]["acover"].ToString();
-        nexturl = "PicList.aspx?aid=" + dtnext.Rows[0]["aid"].ToString();
+        if (dtnext.Rows.Count > 0)
+        {
+            nextAlbumCover = dtnext.Rows[0]["acover"].ToString();
+            nexturl = "PicList.aspx?aid=" + dtnext.Rows[0]["aid"].ToString();
+        }
         #endregion
         
     }
@@ -223,14 +235,20 @@ public partial class app360_PicList : System.Web.UI.Page
 
        #region nexturl
         DataTable dtnext = UserAlbum.GetQQ360DownAlbum(aid);
-        nextAlbumCover = dtnext.Rows[0]["acover"].ToString();
-        nexturl = "PicList.aspx?aid=" + dtnext.Rows[0]["aid"].ToString();
+        if (dtnext.Rows.Count > 0)
+        {
+            nextAlbumCover = dtnext.Rows[0]["acover"].ToString();
+            nexturl = "PicList.aspx?aid=" + dtnext.Rows[0]["aid"].ToString();
+        }
         #endregion
 
         #region preurl 
         DataTable dtpre = UserAlbum.GetQQ360UpAlbum(aid);
-        preAlbumCover = dtpre.Rows[0]["acover"].ToString();
-        preurl = "PicList.aspx?aid=" + dtpre.Rows[0]["aid"].ToString();
+        if (dtpre.Rows.Count > 0)
+        {
+            preAlbumCover = dtpre.Rows[0]["acover"].ToString();
+            preurl = "PicList.aspx?aid=" + dtpre.Rows[0]["aid"].ToString();
+        }
         #endregion
     }
     #endregion
