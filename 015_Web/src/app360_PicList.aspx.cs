@@ -116,11 +116,11 @@ public partial class app360_PicList : System.Web.UI.Page
         DataTable dtInfo = UserAlbum.GetMMInfo(aid);
         if (dtInfo != null && dtInfo.Rows.Count > 0)
         {
-            sb.Append("<ul class=\"footboxmsg\"><li><span>姓名：&nbsp;</span>" + dtInfo.Rows[0]["nickname"].ToString() + 
-                " &nbsp<span>年龄：&nbsp;</span>" + GetAge(Convert.ToDateTime(dtInfo.Rows[0]["birthday"])) + "&nbsp;<span>职业：&nbsp;</span>" + dtInfo.Rows[0]["job"].ToString() + 
+            sb.Append("<ul class=\"footboxmsg\"><li><span>姓名：&nbsp;</span>" + HttpUtility.HtmlEncode(dtInfo.Rows[0]["nickname"].ToString()) + 
+                " &nbsp<span>年龄：&nbsp;</span>" + GetAge(Convert.ToDateTime(dtInfo.Rows[0]["birthday"])) + "&nbsp;<span>职业：&nbsp;</span>" + HttpUtility.HtmlEncode(dtInfo.Rows[0]["job"].ToString()) + 
                 "  <span>&nbsp;" + 
                 "居住地：&nbsp;</span>" + dtInfo.Rows[0]["province"] +
-                     "</li><li><span>标签：&nbsp;</span>" + dtInfo.Rows[0]["tag"].ToString() + "</li>");
+                     "</li><li><span>标签：&nbsp;</span>" + HttpUtility.HtmlEncode(dtInfo.Rows[0]["tag"].ToString()) + "</li>");
             sb.Append("<li><span>浏览：&nbsp;</span>" + dtInfo.Rows[0]["viewNum"].ToString() +
             "&nbsp; <span>送礼：&nbsp;</span>" + dtInfo.Rows[0]["view_ocur"].ToString() +
             "&nbsp; <span>顶：&nbsp;</span>" + dtInfo.Rows[0]["dingcount"].ToString() + " &nbsp;<span>收藏：&nbsp;</span>" + dtInfo.Rows[0]["favcount"].ToString() + "</li></ul>");
