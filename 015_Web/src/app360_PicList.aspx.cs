@@ -258,6 +258,7 @@ public partial class app360_PicList : System.Web.UI.Page
     public static string returnImgURL(string surl)
     {
         HttpWebRequest req = null;
+        WebResponse resp = null;
         Stream loo = null;
         System.Drawing.Bitmap bmp = null;
         System.Drawing.Image image = null;
@@ -274,7 +275,8 @@ public partial class app360_PicList : System.Web.UI.Page
             req.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
             req.Referer = "http://www.pictureshow.example/";
 
-            loo = req.GetResponse().GetResponseStream();
+            resp = req.GetResponse();
+            loo = resp.GetResponseStream();
           
             
             image = System.Drawing.Image.FromStream(loo);
@@ -304,6 +306,12 @@ public partial class app360_PicList : System.Web.UI.Page
         catch (Exception e)
         {
             return "";
+        }
+        finally
+        {
+            if (image != null) image.Dispose();
+            if (loo != null) loo.Close();
+            if (resp != null) resp.Close();
         }
        
 
