@@ -162,7 +162,7 @@ public partial class _Default : System.Web.UI.Page {
     <div class='new_following'>
         <span class='fs_12'>{4}</span></div>
 </div>
-", mmranks.Rows[0]["cfid"], mmranks.Rows[0]["userheadpic"],mmranks.Rows[0]["nickname"],mmranks.Rows[0]["Acount"],mmranks.Rows[0]["fireNum"]);
+", mmranks.Rows[0]["cfid"], mmranks.Rows[0]["userheadpic"],HttpUtility.HtmlEncode(mmranks.Rows[0]["nickname"].ToString()),mmranks.Rows[0]["Acount"],mmranks.Rows[0]["fireNum"]);
 
         sb.AppendFormat(@"
 <div class='list_big2 mar_world'>
@@ -174,7 +174,7 @@ public partial class _Default : System.Web.UI.Page {
     <div class='new_following'>
         <span class='fs_12'>{3}</span></div>
 </div>
-", mmranks.Rows[1]["cfid"], mmranks.Rows[1]["nickname"], mmranks.Rows[1]["Acount"], mmranks.Rows[1]["fireNum"]);
+", mmranks.Rows[1]["cfid"], HttpUtility.HtmlEncode(mmranks.Rows[1]["nickname"].ToString()), mmranks.Rows[1]["Acount"], mmranks.Rows[1]["fireNum"]);
 
         for (int i = 2; i < 5; i++)
         {
@@ -188,7 +188,7 @@ public partial class _Default : System.Web.UI.Page {
     <div class='new_following'>
         <span class='fs_12'>{3}</span></div>
 </div>
-", mmranks.Rows[i]["cfid"], mmranks.Rows[i]["nickname"], mmranks.Rows[i]["Acount"], mmranks.Rows[i]["fireNum"]);
+", mmranks.Rows[i]["cfid"], HttpUtility.HtmlEncode(mmranks.Rows[i]["nickname"].ToString()), mmranks.Rows[i]["Acount"], mmranks.Rows[i]["fireNum"]);
         }
         mmfirst = sb.ToString();
     }
