@@ -47,8 +47,8 @@ public partial class app360_MMpk : System.Web.UI.Page
                 sbt.Append("<div class=\"pkleft\">");
                 sbt.Append("<ul class=\"one\">");
                 sbt.Append("<li class=\"pktitle\">挑战者</li>");
-                sbt.Append("<li><a class=\"PKimgBd\"><img alt='' src=\"" + dr["acover"].ToString() + "\"/></a></li>");
-                sbt.Append("<li><b>" + dr["nickname"].ToString() + "</b></li><li>她得的票数：<i>" + dr["countPoll"].ToString() + "</i><li><span><input name='Submit' type='button' value='投票' onclick='Poll();' /></span</li>");
+                sbt.Append("<li><a class=\"PKimgBd\"><img alt='' src=\"" + HttpUtility.HtmlAttributeEncode(dr["acover"].ToString()) + "\"/></a></li>");
+                sbt.Append("<li><b>" + HttpUtility.HtmlEncode(dr["nickname"].ToString()) + "</b></li><li>她得的票数：<i>" + dr["countPoll"].ToString() + "</i><li><span><input name='Submit' type='button' value='投票' onclick='Poll();' /></span</li>");
                 sbt.Append(" <input id='Hidden1' type='hidden' value=" + dr["fid"].ToString() + " />");
                 sbt.Append("</ul></div>");
                 sbt.Append("<div class=\"pkmid\"><img class=\"pkimgbd\" src='../common/images/desktop/pkimg.png' /><p><a onclick='Next();'><img src='../common/images/desktop/nextpack.gif' style='border:0px;' /></a></p></div>");
@@ -66,8 +66,8 @@ public partial class app360_MMpk : System.Web.UI.Page
                 sbt.Append("<div class=\"pkright\">");
                 sbt.Append("<ul class=\"one\">");
                 sbt.Append("<li class=\"pktitle\">应战者</li>");
-                sbt.Append("<li><a class=\"PKimgBd\"><img alt='' src=\"" + dr["acover"].ToString() + "\"/></a></li>");
-                sbt.Append("<li><b>" + dr["nickname"].ToString() + "</b></li><li>她得的票数：<i>" + dr["countPoll"].ToString() + "</i><li><span><input name='Submit' type='button' value='投票' onclick='Pollagainst();' /></span></li>");
+                sbt.Append("<li><a class=\"PKimgBd\"><img alt='' src=\"" + HttpUtility.HtmlAttributeEncode(dr["acover"].ToString()) + "\"/></a></li>");
+                sbt.Append("<li><b>" + HttpUtility.HtmlEncode(dr["nickname"].ToString()) + "</b></li><li>她得的票数：<i>" + dr["countPoll"].ToString() + "</i><li><span><input name='Submit' type='button' value='投票' onclick='Pollagainst();' /></span></li>");
                 sbt.Append(" <input id='Hidden2' type='hidden' value=" + dr["fid"].ToString() + " />");
                 sbt.Append("</ul></div>");
 
