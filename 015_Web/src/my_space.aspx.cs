@@ -317,7 +317,7 @@ public partial class my_space : Page
                 sb.Append("     <p>" + uhInfo.Rows[i]["GiftName"] + "</p>");
                 sb.Append("   </div>");
 
-                sb.Append("   <p class=\"send\">送给<a href=\"GirlShow_fid_" + uhInfo.Rows[i]["fid"].ToString() + ".html\">" + str(uhInfo.Rows[i]["nickName"]) + "</a><span>" + Convert.ToDateTime(uhInfo.Rows[i]["sendTime"]).ToString("yyyy-MM-dd") + "</span></p><br /><br /><br />");
+                sb.Append("   <p class=\"send\">送给<a href=\"GirlShow_fid_" + uhInfo.Rows[i]["fid"].ToString() + ".html\">" + HttpUtility.HtmlEncode(str(uhInfo.Rows[i]["nickName"])) + "</a><span>" + Convert.ToDateTime(uhInfo.Rows[i]["sendTime"]).ToString("yyyy-MM-dd") + "</span></p><br /><br /><br />");
                 sb.Append("   <a href=\"#\" onclick=\"actGift(" + uhInfo.Rows[i]["fid"].ToString() + ");\" class=\"again\"><img src=\"common/images/again.jpg\" width=\"110\" height=\"28\" /></a>");
 
                 sb.Append("</div></div>");
@@ -357,7 +357,7 @@ public partial class my_space : Page
 
                     sb.Append("   <a href=\"my_space.aspx?uid_branora=" + uhInfo.Rows[i]["offerId"].ToString() + "\">");
                     sb.Append("   <img src=\"http://" + uhInfo.Rows[i]["userheadpic"].ToString() + "\" width=\"40\" height=\"40\" /></a> ");
-                    sb.Append("  <a href=\"my_space.aspx?uid_branora=" + uhInfo.Rows[i]["offerId"].ToString() + "\" class=\"name_c\"><p>" + uhInfo.Rows[i]["myname"] + "</p></a>");
+                    sb.Append("  <a href=\"my_space.aspx?uid_branora=" + uhInfo.Rows[i]["offerId"].ToString() + "\" class=\"name_c\"><p>" + HttpUtility.HtmlEncode(uhInfo.Rows[i]["myname"].ToString()) + "</p></a>");
                     sb.Append("  <span>" + uhInfo.Rows[i]["fireNum"].ToString() + "</span></div></div>");
                 }
                 else if (i < 3)
@@ -368,7 +368,7 @@ public partial class my_space : Page
 
                     sb.Append("   <a href=\"my_space.aspx?uid_branora=" + uhInfo.Rows[i]["offerId"].ToString() + "\">");
                     sb.Append("   <img src=\"http://" + uhInfo.Rows[i]["userheadpic"].ToString() + "\" width=\"40\" height=\"40\" /></a> ");
-                    sb.Append("  <a href=\"my_space.aspx?uid_branora=" + uhInfo.Rows[i]["offerId"].ToString() + "\" class=\"name_c\"><p>" + uhInfo.Rows[i]["myname"] + "</p></a>");
+                    sb.Append("  <a href=\"my_space.aspx?uid_branora=" + uhInfo.Rows[i]["offerId"].ToString() + "\" class=\"name_c\"><p>" + HttpUtility.HtmlEncode(uhInfo.Rows[i]["myname"].ToString()) + "</p></a>");
                     sb.Append("  <span>" + uhInfo.Rows[i]["fireNum"].ToString() + "</span></div></div>");
 
                 }
@@ -376,13 +376,13 @@ public partial class my_space : Page
                 {
                     sb.Append("<div class=\"list_big2 mar_world\">");
 
-                    sb.Append(" <a href=\"my_space.aspx?uid_branora=" + uhInfo.Rows[i]["offerId"].ToString() + "\">" + uhInfo.Rows[i]["Myname"].ToString() + "</a>");
+                    sb.Append(" <a href=\"my_space.aspx?uid_branora=" + uhInfo.Rows[i]["offerId"].ToString() + "\">" + HttpUtility.HtmlEncode(uhInfo.Rows[i]["Myname"].ToString()) + "</a>");
                     sb.Append("  <span>" + uhInfo.Rows[i]["fireNum"].ToString() + "</span></div>");
 
                 }
                 else
                 {
-                    sb.AppendFormat("<div class=\"list_big2 mar_world2\"><a href=\"my_space.aspx?uid_branora={0}\">{1}</a>", uhInfo.Rows[i]["offerId"].ToString(), uhInfo.Rows[i]["Myname"].ToString());
+                    sb.AppendFormat("<div class=\"list_big2 mar_world2\"><a href=\"my_space.aspx?uid_branora={0}\">{1}</a>", uhInfo.Rows[i]["offerId"].ToString(), HttpUtility.HtmlEncode(uhInfo.Rows[i]["Myname"].ToString()));
                     sb.AppendFormat("<span>{0}</span></div>", uhInfo.Rows[i]["fireNum"].ToString());
 
                 }

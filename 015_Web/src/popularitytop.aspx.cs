@@ -61,12 +61,12 @@ public partial class PopularityTop : System.Web.UI.Page
                     if (Convert.ToInt32(row["source"].ToString()) == 15)
                     {
 
-                        sb.Append("<a class=\"BWname\" href=\"GirlShow_fid_" + row["fid"].ToString() + ".html\">" + row["Nickname"].ToString() + "</a>");
+                        sb.Append("<a class=\"BWname\" href=\"GirlShow_fid_" + row["fid"].ToString() + ".html\">" + HttpUtility.HtmlEncode(row["Nickname"].ToString()) + "</a>");
                         sb.Append("<img src=common/images/albumtop/candy.gif />");
                     }
                     else
                     {
-                        sb.Append("<a class=\"BWname\" href=\"GirlShow_fid_" + row["fid"].ToString() + ".html\">" + row["Nickname"].ToString() + "</a>");
+                        sb.Append("<a class=\"BWname\" href=\"GirlShow_fid_" + row["fid"].ToString() + ".html\">" + HttpUtility.HtmlEncode(row["Nickname"].ToString()) + "</a>");
                     }
                     
                     sb.Append("</p>");
@@ -119,12 +119,12 @@ public partial class PopularityTop : System.Web.UI.Page
 
                     if (Convert.ToInt32(row["source"].ToString()) == 15)
                     {
-                        sb.Append("<a class=\"BWname\" href=\"GirlShow_fid_" + row["fid"].ToString() + ".html\">" + row["Nickname"].ToString() + "</a>");
+                        sb.Append("<a class=\"BWname\" href=\"GirlShow_fid_" + row["fid"].ToString() + ".html\">" + HttpUtility.HtmlEncode(row["Nickname"].ToString()) + "</a>");
                         sb.Append("<img src=common/images/albumtop/candy.gif />");
                     }
                     else
                     {
-                        sb.Append("<a class=\"BWname\" href=\"GirlShow_fid_" + row["fid"].ToString() + ".html\">" + row["Nickname"].ToString() + "</a>");
+                        sb.Append("<a class=\"BWname\" href=\"GirlShow_fid_" + row["fid"].ToString() + ".html\">" + HttpUtility.HtmlEncode(row["Nickname"].ToString()) + "</a>");
                     }
                     
                     sb.Append("</p>");
@@ -170,7 +170,7 @@ public partial class PopularityTop : System.Web.UI.Page
                     sb.Append("</div>");
                     sb.Append("<p>");
                     sb.Append("<span>&gt;</span>");
-                    sb.Append("<a target='_blank' href=\"GirlShow_fid_" + row["fid"].ToString() + ".html\">" + row["nickname"].ToString() + "</a>");
+                    sb.Append("<a target='_blank' href=\"GirlShow_fid_" + row["fid"].ToString() + ".html\">" + HttpUtility.HtmlEncode(row["nickname"].ToString()) + "</a>");
                     sb.Append("</p>");
                     sb.Append("<p>" + row["job"].ToString() + "&nbsp;&nbsp; 共&nbsp;&nbsp;<b>" + row["anum"].ToString() + "</b>&nbsp;&nbsp;张照片</p>");
                     sb.Append("</li>");
