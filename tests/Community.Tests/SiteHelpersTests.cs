@@ -11,14 +11,14 @@ namespace Community.Tests
             Web.Request("http://localhost/mm_show.aspx?top=2&pageIndex=12&orderby=1");
             string html = Pager.GetPaginationOld("", 250, 25, 12);
             // Pages 11..20 (indexes 10..19); the current one is not a link; pageIndex is replaced in place.
-            Assert.Contains("<a class=\"fa01\" href=\"/mm_show.aspx?top=2&pageIndex=10&orderby=1\">11</a>", html);
+            Assert.Contains("<a class=\"fa01\" href=\"/mm_show.aspx?top=2&amp;pageIndex=10&amp;orderby=1\">11</a>", html);
             Assert.Contains("<a href=\"#@\" class=\"fa02\">13</a>", html);
             Assert.Contains(">20</a>", html);
             Assert.DoesNotContain(">21</a>", html);
             Assert.DoesNotContain(">10</a>", html);
             // Back to the previous ten, on to the next ten.
-            Assert.Contains("href=\"/mm_show.aspx?top=2&pageIndex=0&orderby=1\"><</a>", html);
-            Assert.Contains("href=\"/mm_show.aspx?top=2&pageIndex=20&orderby=1\">></a>", html);
+            Assert.Contains("href=\"/mm_show.aspx?top=2&amp;pageIndex=0&amp;orderby=1\"><</a>", html);
+            Assert.Contains("href=\"/mm_show.aspx?top=2&amp;pageIndex=20&amp;orderby=1\">></a>", html);
         }
 
         [Fact]

@@ -112,6 +112,18 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void ActivationLinkFollowedAgainAfterTheActivationSignsNobodyIn()
+        {
+            site.Member("again", "小蓝" + site.Run);
+            string link = "RegActive.aspx?code=" + HttpUtility.UrlEncode(Common.encrypttools.Encrypt(site.Email("again"), "fire2key"));
+            Assert.Contains("恭喜您激活完成", new Visitor(site.Host).Get(link));
+            // Followed again by another visitor: already active, and the link is no sign-in.
+            var other = new Visitor(site.Host);
+            Assert.Contains("您已经激活过", other.Get(link));
+            Assert.DoesNotContain("小蓝" + site.Run, other.Get("my_space.aspx"));
+        }
+
+        [Fact]
         public void MemberInvitesAFriendByMail()
         {
             var v = new Visitor(site.Host);
@@ -311,6 +323,20 @@ namespace Community.Tests
             string cid = Match(comments, "rptItem(\\d+)\"[^>]*>(?:(?!rptItem).)*真漂亮");
             Assert.Contains("删除成功", owner.Post("Ajax_Comment.aspx", "op", "3", "fid", fid, "cid", cid));
             Assert.DoesNotContain("真漂亮", visitor.Get("Ajax_Comment.aspx?op=2&index=0&fid=" + fid));
+        }
+
+        [Fact]
+        public void CommentWithAFaceTagNotEndingInDotGifIsSaved()
+        {
+            var owner = site.Member("face", "小绿" + site.Run);
+            string fid = Match(owner.Get("my_space.aspx"), "my_space.aspx\\?uid=(\\d+)&type=3");
+            var fan = site.Member("facefan", "粉丝二" + site.Run);
+            string comment = fan.Get("FrameComment.aspx?fid=" + fid);
+            Assert.Contains("发表评论成功", fan.PostBack("FrameComment.aspx?fid=" + fid, comment, "txtContent", "好看[img]12gif[/img]", "btnSave", "发表"));
+            Assert.StartsWith("1", fan.Post("Ajax_Comment.aspx", "op", "1", "fid", fid, "content", "再看[img]3_gif[/img]"));
+            string comments = new Visitor(site.Host).Get("Ajax_Comment.aspx?op=2&index=0&fid=" + fid);
+            Assert.Contains("好看[img]12gif[/img]", comments);
+            Assert.Contains("再看[img]3_gif[/img]", comments);
         }
 
         [Fact]
