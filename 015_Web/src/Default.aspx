@@ -11,8 +11,8 @@
 </div>
 <div id="dstate" runat="server"><a href="my_space.aspx"><%= nickname %></a> <a href="LoginOut.aspx">LoginOut</a></div>
 <asp:Repeater ID="rptView" runat="server"><ItemTemplate><a href="<%# Eval("linkurl") %>"><img src="<%# Eval("picurl") %>" alt="<%# Eval("title") %>" /></a></ItemTemplate></asp:Repeater>
-<asp:Repeater ID="vipRep" runat="server"><ItemTemplate><p class="hotuser"><a href="my_space.aspx?uid=<%# Eval("Fid") %>"><img src="<%# Eval("UserHeadPic") %>" /><%# Eval("NickName") %></a></p></ItemTemplate></asp:Repeater>
-<asp:Repeater ID="rptFreshAlbum" runat="server"><ItemTemplate><p class="hotalbum"><img src="<%# Eval("acover") %>" /><%# Eval("aname") %> <%# Eval("nickname") %></p></ItemTemplate></asp:Repeater>
+<asp:Repeater ID="vipRep" runat="server"><ItemTemplate><p class="hotuser"><a href="my_space.aspx?uid=<%# Eval("Fid") %>"><img src="<%# Eval("UserHeadPic") %>" /><%# HttpUtility.HtmlEncode(Convert.ToString(Eval("NickName"))) %></a></p></ItemTemplate></asp:Repeater>
+<asp:Repeater ID="rptFreshAlbum" runat="server"><ItemTemplate><p class="hotalbum"><img src="<%# Eval("acover") %>" /><%# Eval("aname") %> <%# HttpUtility.HtmlEncode(Convert.ToString(Eval("nickname"))) %></p></ItemTemplate></asp:Repeater>
 <%= mmfirst %>
 <p>TodayPics: <%= TodayPics %></p>
 </form>

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <uc1:Module_Top2 ID="Top1" runat="server" />
-<asp:Repeater ID="Repeater1" runat="server"><ItemTemplate><p class="polled"><a href="GirlShow.aspx?fid=<%# Eval("fid") %>"><%# Eval("nickname") %></a> <%# Eval("countPoll") %></p></ItemTemplate></asp:Repeater>
+<asp:Repeater ID="Repeater1" runat="server"><ItemTemplate><p class="polled"><a href="GirlShow.aspx?fid=<%# Eval("fid") %>"><%# HttpUtility.HtmlEncode(Convert.ToString(Eval("nickname"))) %></a> <%# Eval("countPoll") %></p></ItemTemplate></asp:Repeater>
 <div class="pager"><%= divPageNum %></div>
 </form>
 </body>

@@ -5,7 +5,7 @@
 <body>
 <form runat="server">
 <uc1:Module_Top ID="Top1" runat="server" />
-<asp:Repeater ID="vipRep" runat="server"><ItemTemplate><div class="vip"><a href="my_space.aspx?uid=<%# Eval("Fid") %>"><img src="<%# Eval("UserHeadPic") %>" /><%# Eval("NickName") %></a> <%# Eval("FireNums") %></div></ItemTemplate></asp:Repeater>
+<asp:Repeater ID="vipRep" runat="server"><ItemTemplate><div class="vip"><a href="my_space.aspx?uid=<%# Eval("Fid") %>"><img src="<%# Eval("UserHeadPic") %>" /><%# HttpUtility.HtmlEncode(Convert.ToString(Eval("NickName"))) %></a> <%# Eval("FireNums") %></div></ItemTemplate></asp:Repeater>
 <div class="pager"><%= divPageNum %></div>
 </form>
 </body>

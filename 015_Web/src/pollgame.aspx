@@ -18,7 +18,7 @@ function Next() { document.getElementById('btn_Next').click(); }
 <input type="text" id="tfid" runat="server" style="display:none" />
 <asp:Button ID="btn_Next" runat="server" Text="下一组" OnClick="btn_Next_Click" />
 <asp:Button ID="btn_Poll" runat="server" Text="投票" OnClick="btn_Poll_Click" style="display:none" />
-<asp:Repeater ID="rptFreshAlbum" runat="server"><ItemTemplate><p class="polled"><a href="GirlShow.aspx?fid=<%# Eval("fid") %>"><%# Eval("nickname") %></a> <%# Eval("countPoll") %></p></ItemTemplate></asp:Repeater>
+<asp:Repeater ID="rptFreshAlbum" runat="server"><ItemTemplate><p class="polled"><a href="GirlShow.aspx?fid=<%# Eval("fid") %>"><%# HttpUtility.HtmlEncode(Convert.ToString(Eval("nickname"))) %></a> <%# Eval("countPoll") %></p></ItemTemplate></asp:Repeater>
 <%= MMmore %>
 </form>
 </body>
