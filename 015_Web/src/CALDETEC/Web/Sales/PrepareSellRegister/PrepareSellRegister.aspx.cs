@@ -504,14 +504,19 @@ namespace CALDETEC.Web.Sales.PrepareSellRegister
 				if(i_transDetail.nCompleteStatus == 0) //如果是未完成的，那么修改，否则（已经完成）什么也不做
 				{
 					nReturn = i_contractDB.nUpdateContracts(i_contractDetail);
-					i_transDetail.dtFinishTime = DateTime.Parse(this.txtFinishTime.Text);
-					i_transDetail.nCompleteStatus = 1;
-					ProcessMng processMng_bll = new ProcessMng();
-					nReturn = processMng_bll.nUpdateSalesProcess(i_transDetail,i_operDetail);
+					if(nReturn >= 0)
+					{
+						i_transDetail.dtFinishTime = DateTime.Parse(this.txtFinishTime.Text);
+						i_transDetail.nCompleteStatus = 1;
+						ProcessMng processMng_bll = new ProcessMng();
+						nReturn = processMng_bll.nUpdateSalesProcess(i_transDetail,i_operDetail);
 
-					HousesDB houseDB = new HousesDB();
-					nReturn = houseDB.nModifyStatusByContract(nContractID);
-
+						if(nReturn >= 0)
+						{
+							HousesDB houseDB = new HousesDB();
+							nReturn = houseDB.nModifyStatusByContract(nContractID);
+						}
+					}
 				}
 	
 				if(nReturn != 0)
