@@ -318,9 +318,9 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 			ContractsDetail objContract = new ContractsDB().GetContractsInfo(nContractID);
 			if (objContract != null)
 			{
-				this.ddlPaymentMethod.SelectedItem.Text =objContract.sPaymentMethod;
-				this.ddlCurrencySystem.SelectedItem.Text= objContract.sCurrencySystemCode;
-				this.txtMortgagePercent.Text = objContract.dlTakeRatio.ToString();
+				ddlSelete(this.ddlPaymentMethod,objContract.nPaymentTemplateID.ToString());
+				ddlSelete(this.ddlCurrencySystem,objContract.sCurrencySystemCode);
+				this.txtMortgagePercent.Text = (objContract.dlTakeRatio*100).ToString("n2");
 				this.txtDiscount.Text = (objContract.dlDiscount*100).ToString("n2");                     
 				this.txtSaleUnitPrice.Text = objContract.dlSaleUnitPrice.ToString();
 				this.txtSaleArea.Text = objContract.dlBargainArea.ToString();
@@ -331,7 +331,8 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 				this.txtUnDistruMoney.Text = "0";
 				this.txtMortgage.Text = objContract.dlTakeMoney.ToString();			
 				//业务 调整时--认购时 2006-1-15
-				this.ddlUserName.SelectedItem.Text = objContract.sSales;				
+				ListItem objSalesItem = this.ddlUserName.Items.FindByText(objContract.sSales);
+				if(objSalesItem != null)	this.ddlUserName.SelectedIndex = this.ddlUserName.Items.IndexOf(objSalesItem);
 			}
 		}
 		/// <summary>
@@ -1177,6 +1178,11 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 				objHouseDiscount.sProcessMemo = this.txtMemo.Text;
 
                 int nResult = new ProcessMng().nChangeHouseDiscount(objHouseDiscount, objOperator, objEvent);
+				if(nResult < 0)
+				{
+					Response.Write("<script language = 'javascript'>alert('保存失败,请稍后再试！');</script>");
+					return;
+				}
 				
                 ProductLockDetail objLock = new ProductLockDetail();
                 objLock.nLockStatus = 1;
