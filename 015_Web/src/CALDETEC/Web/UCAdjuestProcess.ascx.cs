@@ -179,12 +179,26 @@ namespace CALDETEC.Web
 
 		private void txtMoneyToPay_TextChanged(object sender, System.EventArgs e)
 		{
-			txtMoneyPayLeft.Text = (decimal.Parse(txtMoneyToPay.Text) - decimal.Parse(txtMoneyPayed.Text)).ToString("n2");
+			try
+			{
+				txtMoneyPayLeft.Text = (decimal.Parse(txtMoneyToPay.Text) - decimal.Parse(txtMoneyPayed.Text)).ToString("n2");
+			}
+			catch(System.FormatException)
+			{
+				Response.Write("<script language = 'javascript'>alert('请输入正确的金额');</script>");
+			}
 		}
 
 		private void txtMoneyPayed_TextChanged(object sender, System.EventArgs e)
 		{
-			txtMoneyPayLeft.Text = (decimal.Parse(txtMoneyToPay.Text) - decimal.Parse(txtMoneyPayed.Text)).ToString("n2");		
+			try
+			{
+				txtMoneyPayLeft.Text = (decimal.Parse(txtMoneyToPay.Text) - decimal.Parse(txtMoneyPayed.Text)).ToString("n2");
+			}
+			catch(System.FormatException)
+			{
+				Response.Write("<script language = 'javascript'>alert('请输入正确的金额');</script>");
+			}
 		}
 	}
 }

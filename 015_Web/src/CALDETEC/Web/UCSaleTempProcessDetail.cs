@@ -438,7 +438,14 @@ namespace CALDETEC.Web
 		/// <param name="e"></param>
 		private void txtMoneyToPay_TextChanged(object sender, System.EventArgs e)
 		{
-			this.txtMoneyPayLeft.Text = (decimal.Parse(this.txtMoneyToPay.Text) - decimal.Parse(this.txtMoneyPayed.Text)).ToString("n2");
+			try
+			{
+				this.txtMoneyPayLeft.Text = (decimal.Parse(this.txtMoneyToPay.Text) - decimal.Parse(this.txtMoneyPayed.Text)).ToString("n2");
+			}
+			catch(System.FormatException)
+			{
+				Response.Write("<script language = 'javascript'>alert('请输入正确的金额');</script>");
+			}
 		}
 
 		/// <summary>
@@ -448,7 +455,14 @@ namespace CALDETEC.Web
 		/// <param name="e"></param>
 		private void txtMoneyPayed_TextChanged(object sender, System.EventArgs e)
 		{
-			this.txtMoneyPayLeft.Text = (decimal.Parse(this.txtMoneyToPay.Text) - decimal.Parse(this.txtMoneyPayed.Text)).ToString("n2");
+			try
+			{
+				this.txtMoneyPayLeft.Text = (decimal.Parse(this.txtMoneyToPay.Text) - decimal.Parse(this.txtMoneyPayed.Text)).ToString("n2");
+			}
+			catch(System.FormatException)
+			{
+				Response.Write("<script language = 'javascript'>alert('请输入正确的金额');</script>");
+			}
 		}
 
 		void ListAllHouseStatus()
