@@ -267,16 +267,22 @@ namespace CALDETEC.Web.Toolkit
 			,string sSaleCurrency,decimal dlHouseAmount,int nCalculateType,int nCompanyID)
 		{			
 			// Same flow as the project overload, but totals and unit prices are rounded to whole
-			// numbers and shown with "n0" group separators, e.g. 955,000. Parse failures above
-			// still throw to the caller.
+			// numbers and shown with "n0" group separators, e.g. 955,000. A box that does not
+			// parse returns -1 without writing the boxes.
 			int nReturnValue=0;
 			decimal dlSaleDiscount=0;
 			//成交价，不含折扣（单位房价）
-			decimal dlHousePrice=decimal.Parse(txtSalePrice.Text);
+			decimal dlHousePrice, dlSaleCost, dlSaleArea;
+			if(!decimal.TryParse(txtSalePrice.Text, out dlHousePrice))
+				return -1;
 			//成交总价，已含折扣（总价）
-			decimal dlSaleCost=decimal.Parse(txtSaleAmount.Text);
-			decimal dlSaleArea=decimal.Parse(txtSaleArea.Text);
-			dlSaleDiscount = decimal.Parse(txtSaleDiscount.Text) / 100;
+			if(!decimal.TryParse(txtSaleAmount.Text, out dlSaleCost))
+				return -1;
+			if(!decimal.TryParse(txtSaleArea.Text, out dlSaleArea))
+				return -1;
+			if(!decimal.TryParse(txtSaleDiscount.Text, out dlSaleDiscount))
+				return -1;
+			dlSaleDiscount = dlSaleDiscount / 100;
 
 			string sCurrency = new CurrencySystemsDB().sGetLocalCurrencyCode(nCompanyID);
 			decimal dlBaseRate = new CurrencySystemsDB().dlExchangeRateTransfer(sCurrency,sSaleCurrency,nCompanyID);
@@ -298,7 +304,7 @@ namespace CALDETEC.Web.Toolkit
 						break;
 					//根据折扣计算
 					case 3:
-						dlSaleCost = System.Math.Round(dlHouseAmount*dlSaleDiscount,0);
+						dlSaleCost = System.Math.Round(dlHouseAmount*dlBaseRate*dlSaleDiscount,0);
 						dlHousePrice = System.Math.Round(dlSaleCost/dlSaleArea,0);
 						break;
 					//根据总价和折扣计算
