@@ -484,5 +484,88 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/Sales/FlowControl/PrecedencySales.aspx?nHouseID=0&nIsDirectHouse=0&nIsNew=1&nProjectID=" + project);
 			Assert.Equal(200, b.Status);
 		}
+
+		[Fact]
+		public void A_changed_house_s_new_contract_names_the_salesperson_chosen_for_it()
+		{
+			site.SaleSetUp();
+			string building;
+			List<string> houses = site.Building("换房楼" + site.Run, 1, 2, out building);
+			Browser b = site.Login();
+			site.HousePrice(b, houses[0], building);
+			site.HousePrice(b, houses[1], building);
+			string buyer = "换房客户" + site.Run;
+			site.AddCustomer(b, buyer, "113" + site.Run);
+			site.Subscribe(b, houses[0], buyer);
+
+			// the run's salesperson is chosen on the new contract: the contract in force on the new house names him
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseChange.aspx?nNewHouseID=" + houses[1] + "&nHouseID=" + houses[0]);
+			b.Post(new Dictionary<string, string> { { "txtReason", "换房" }, { "ddlUserName", site.SalesmanID } }, "ibtNextNewContract");
+			b.Post(new Dictionary<string, string>(), "ibtFinish");
+			Flow(b, houses[1]);
+			string contract = b.Field("txtContractID");
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseWithdraw.aspx?nHouseID=" + houses[1] + "&nContractID=" + contract);
+			Assert.Contains("<span id=\"lblSales\">销售" + site.Run + "</span>", b.Html);
+		}
+
+		[Fact]
+		public void The_sale_flow_links_a_step_without_a_page_of_its_own_to_no_other_step_s_page()
+		{
+			site.SaleSetUp();
+			string template = site.PaymentTemplate("过户付款" + site.Run, "1");
+			site.TemplateItem("认购", "3", "3", "0", "0", template);
+			site.TemplateItem("签约", "5", "4", "0", "0", template);
+			site.TemplateItem("过户", "64", "4", "0", "0", template);
+			site.TemplateItem("房款", "66", "4", "110", "100", template);
+			string building;
+			string house = site.Building("过户楼" + site.Run, 1, 1, out building)[0];
+			Browser b = site.Login();
+			site.HousePrice(b, house, building);
+			string buyer = "过户客户" + site.Run;
+			site.AddCustomer(b, buyer, "112" + site.Run);
+			string contract = site.Subscribe(b, house, buyer, template);
+
+			b.Get("CALDETEC/Web/Sales/ProcessOperate.aspx?nContractID=" + contract + "&nHouseID=" + house);
+			Assert.Matches("<a[^>]*href=\"ContractSubScribe.aspx\\?nContractID=" + contract + "[^\"]*\"[^>]*>签约</a>", b.Html);
+			Assert.DoesNotMatch("<a[^>]*href=\"ContractSubScribe.aspx[^\"]*\"[^>]*>过户</a>", b.Html);
+		}
+
+		[Fact]
+		public void The_parking_picker_asks_for_a_place_for_sale_when_none_is_chosen()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/Sales/SelectparkingMain.aspx");
+			b.Post(new Dictionary<string, string>(), b.Shown("选择"));
+			Assert.Equal(200, b.Status);
+			Assert.Contains("alert('请选择可售车位！')", b.Html);
+		}
+
+		[Fact]
+		public void A_recorded_discount_change_shows_the_payment_method_of_its_new_contract()
+		{
+			site.SaleSetUp();
+			string template = site.PaymentTemplate("折扣付款" + site.Run, "1");
+			site.TemplateItem("认购", "3", "3", "0", "0", template);
+			site.TemplateItem("房款", "66", "4", "110", "100", template);
+			string building;
+			string house = site.Building("折扣楼" + site.Run, 1, 1, out building)[0];
+			Browser b = site.Login();
+			site.HousePrice(b, house, building);
+			string buyer = "折扣客户" + site.Run;
+			site.AddCustomer(b, buyer, "111" + site.Run);
+			string contract = site.Subscribe(b, house, buyer, template);
+			// the new contract goes on the set-up's template at 90%
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/ChangeDiscount.aspx?nHouseID=" + house + "&nContractID=" + contract);
+			b.Post(new Dictionary<string, string> { { "ddlPaymentMethod", site.TemplateID } }, null, "ddlPaymentMethod");
+			b.Post(new Dictionary<string, string> { { "ckbCacl", "on" }, { "txtDiscount", "90" }, { "txtReason", "老客户" } }, "ibtNextNewContract");
+			b.Post(new Dictionary<string, string>(), "ibtFinish");
+
+			// the change opened again from the house's events: its new contract's template is the one chosen, under its own name
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseEventHistory.aspx?nHouseID=" + house);
+			string change = b.Grid("dgdHouseEvent").Find(r => r.Length > 2 && r[0] == "7")[2];
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/ChangeDiscount.aspx?nHouseID=" + house + "&nHouseEventID=" + change);
+			Assert.Equal(site.TemplateID, b.Field("ddlPaymentMethod"));
+			Assert.Contains("<option selected=\"selected\" value=\"" + site.TemplateID + "\">一次性付款" + site.Run + "</option>", b.Html);
+		}
 	}
 }
