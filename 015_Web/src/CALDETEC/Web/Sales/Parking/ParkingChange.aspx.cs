@@ -629,7 +629,7 @@ namespace CALDETEC.Web.Sales.Parking
                 objParkingContractInfo.nPaymentTemplateID = int.Parse(this.ddlPaymentMethod.SelectedItem.Value);
                 objParkingContractInfo.sPaymentMethod = this.ddlPaymentMethod.SelectedItem.Text;
                 objParkingContractInfo.sCustomerName = this.lblCustomerName.Text;
-                objParkingContractInfo.sSales = ddlUserName.SelectedItem.Value;
+                objParkingContractInfo.sSales = ddlUserName.SelectedItem.Text;
                 objParkingContractInfo.nUserID = int.Parse(Session["nUserID"].ToString());
                 //新字段
                 objParkingContractInfo.dlParkingArea = decimal.Parse(this.txtParkingArea.Text);
