@@ -380,13 +380,27 @@ namespace CALDETEC.Web.Sales.FlowControl
 		private void txtMoneyToPay_TextChanged(object sender, System.EventArgs e)
 		{
 			// Left = ToPay - Payed, e.g. 1000 - 250 gives "750.00"; the result uses "n2", so it
-			// can contain thousands separators, and a non-numeric field makes decimal.Parse throw.
-			txtMoneyPayLeft.Text = (decimal.Parse(txtMoneyToPay.Text) - decimal.Parse(txtMoneyPayed.Text)).ToString("n2");
+			// can contain thousands separators; a non-numeric field shows a message.
+			try
+			{
+				txtMoneyPayLeft.Text = (decimal.Parse(txtMoneyToPay.Text) - decimal.Parse(txtMoneyPayed.Text)).ToString("n2");
+			}
+			catch(System.FormatException)
+			{
+				Response.Write("<script language = 'javascript'>alert('请输入正确的金额');</script>");
+			}
 		}
 
 		private void txtMoneyPayed_TextChanged(object sender, System.EventArgs e)
 		{
-			txtMoneyPayLeft.Text = (decimal.Parse(txtMoneyToPay.Text) - decimal.Parse(txtMoneyPayed.Text)).ToString("n2");
+			try
+			{
+				txtMoneyPayLeft.Text = (decimal.Parse(txtMoneyToPay.Text) - decimal.Parse(txtMoneyPayed.Text)).ToString("n2");
+			}
+			catch(System.FormatException)
+			{
+				Response.Write("<script language = 'javascript'>alert('请输入正确的金额');</script>");
+			}
 		}
 
 		private void ListAllPaymentType()
