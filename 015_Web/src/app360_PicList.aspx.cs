@@ -45,15 +45,21 @@ public partial class app360_PicList : System.Web.UI.Page
 
             #region nexturl
             DataTable dtnext = UserAlbum.GetQQ360DownAlbum(aid);
-            nextAlbumCover = dtnext.Rows[0]["acover"].ToString();
+            if (dtnext.Rows.Count > 0)
+            {
+                nextAlbumCover = dtnext.Rows[0]["acover"].ToString();
 
-            nexturl = "PicList.aspx?aid=" + dtnext.Rows[0]["aid"].ToString();
+                nexturl = "PicList.aspx?aid=" + dtnext.Rows[0]["aid"].ToString();
+            }
             #endregion
 
             #region preurl 
             DataTable dtpre = UserAlbum.GetQQ360UpAlbum(aid);
-            preAlbumCover = dtpre.Rows[0]["acover"].ToString();
-            preurl = "PicList.aspx?aid=" + dtpre.Rows[0]["aid"].ToString();
+            if (dtpre.Rows.Count > 0)
+            {
+                preAlbumCover = dtpre.Rows[0]["acover"].ToString();
+                preurl = "PicList.aspx?aid=" + dtpre.Rows[0]["aid"].ToString();
+            }
             #endregion
 
         }
@@ -110,11 +116,11 @@ public partial class app360_PicList : System.Web.UI.Page
         DataTable dtInfo = UserAlbum.GetMMInfo(aid);
         if (dtInfo != null && dtInfo.Rows.Count > 0)
         {
-            sb.Append("<ul class=\"footboxmsg\"><li><span>姓名：&nbsp;</span>" + dtInfo.Rows[0]["nickname"].ToString() + 
-                " &nbsp<span>年龄：&nbsp;</span>" + GetAge(Convert.ToDateTime(dtInfo.Rows[0]["birthday"])) + "&nbsp;<span>职业：&nbsp;</span>" + dtInfo.Rows[0]["job"].ToString() + 
+            sb.Append("<ul class=\"footboxmsg\"><li><span>姓名：&nbsp;</span>" + HttpUtility.HtmlEncode(dtInfo.Rows[0]["nickname"].ToString()) + 
+                " &nbsp<span>年龄：&nbsp;</span>" + GetAge(Convert.ToDateTime(dtInfo.Rows[0]["birthday"])) + "&nbsp;<span>职业：&nbsp;</span>" + HttpUtility.HtmlEncode(dtInfo.Rows[0]["job"].ToString()) + 
                 "  <span>&nbsp;" + 
                 "居住地：&nbsp;</span>" + dtInfo.Rows[0]["province"] +
-                     "</li><li><span>标签：&nbsp;</span>" + dtInfo.Rows[0]["tag"].ToString() + "</li>");
+                     "</li><li><span>标签：&nbsp;</span>" + HttpUtility.HtmlEncode(dtInfo.Rows[0]["tag"].ToString()) + "</li>");
             sb.Append("<li><span>浏览：&nbsp;</span>" + dtInfo.Rows[0]["viewNum"].ToString() +
             "&nbsp; <span>送礼：&nbsp;</span>" + dtInfo.Rows[0]["view_ocur"].ToString() +
             "&nbsp; <span>顶：&nbsp;</span>" + dtInfo.Rows[0]["dingcount"].ToString() + " &nbsp;<span>收藏：&nbsp;</span>" + dtInfo.Rows[0]["favcount"].ToString() + "</li></ul>");
@@ -197,14 +203,20 @@ public partial class app360_PicList : System.Web.UI.Page
 
         #region preurl 
         DataTable dtpre = UserAlbum.GetQQ360UpAlbum(aid);
-        preAlbumCover = dtpre.Rows[0]["acover"].ToString();
-        preurl = "PicList.aspx?aid=" + dtpre.Rows[0]["aid"].ToString();
+        if (dtpre.Rows.Count > 0)
+        {
+            preAlbumCover = dtpre.Rows[0]["acover"].ToString();
+            preurl = "PicList.aspx?aid=" + dtpre.Rows[0]["aid"].ToString();
+        }
         #endregion
 
         #region nexturl
         DataTable dtnext = UserAlbum.GetQQ360DownAlbum(aid);
-        nextAlbumCover = dtnext.Rows[0]["acover"].ToString();
-        nexturl = "PicList.aspx?aid=" + dtnext.Rows[0]["aid"].ToString();
+        if (dtnext.Rows.Count > 0)
+        {
+            nextAlbumCover = dtnext.Rows[0]["acover"].ToString();
+            nexturl = "PicList.aspx?aid=" + dtnext.Rows[0]["aid"].ToString();
+        }
         #endregion
         
     }
@@ -223,14 +235,20 @@ public partial class app360_PicList : System.Web.UI.Page
 
        #region nexturl
         DataTable dtnext = UserAlbum.GetQQ360DownAlbum(aid);
-        nextAlbumCover = dtnext.Rows[0]["acover"].ToString();
-        nexturl = "PicList.aspx?aid=" + dtnext.Rows[0]["aid"].ToString();
+        if (dtnext.Rows.Count > 0)
+        {
+            nextAlbumCover = dtnext.Rows[0]["acover"].ToString();
+            nexturl = "PicList.aspx?aid=" + dtnext.Rows[0]["aid"].ToString();
+        }
         #endregion
 
         #region preurl 
         DataTable dtpre = UserAlbum.GetQQ360UpAlbum(aid);
-        preAlbumCover = dtpre.Rows[0]["acover"].ToString();
-        preurl = "PicList.aspx?aid=" + dtpre.Rows[0]["aid"].ToString();
+        if (dtpre.Rows.Count > 0)
+        {
+            preAlbumCover = dtpre.Rows[0]["acover"].ToString();
+            preurl = "PicList.aspx?aid=" + dtpre.Rows[0]["aid"].ToString();
+        }
         #endregion
     }
     #endregion
@@ -240,6 +258,7 @@ public partial class app360_PicList : System.Web.UI.Page
     public static string returnImgURL(string surl)
     {
         HttpWebRequest req = null;
+        WebResponse resp = null;
         Stream loo = null;
         System.Drawing.Bitmap bmp = null;
         System.Drawing.Image image = null;
@@ -256,7 +275,8 @@ public partial class app360_PicList : System.Web.UI.Page
             req.Accept = "text/html,application/xhtml+xml,application/xml;q=0.9,*/*;q=0.8";
             req.Referer = "http://www.pictureshow.example/";
 
-            loo = req.GetResponse().GetResponseStream();
+            resp = req.GetResponse();
+            loo = resp.GetResponseStream();
           
             
             image = System.Drawing.Image.FromStream(loo);
@@ -286,6 +306,12 @@ public partial class app360_PicList : System.Web.UI.Page
         catch (Exception e)
         {
             return "";
+        }
+        finally
+        {
+            if (image != null) image.Dispose();
+            if (loo != null) loo.Close();
+            if (resp != null) resp.Close();
         }
        
 

@@ -12,6 +12,61 @@ namespace CALDETEC.Tests
 		readonly CaldetecSite site;
 		public StatisticReportTests(CaldetecSite site) { this.site = site; }
 
+		[Fact]
+		public void A_condition_with_the_operator_not_equal_added_on_the_template_list_previews_the_rows_it_keeps()
+		{
+			Browser b = site.Login();
+			string name = Subscribed(b);
+			// a template of the seed project's contracts object with all its fields
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(None, "btnAddModule");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
+			string contracts = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">合同</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "ddlDataView", contracts } }, null, "ddlDataView");
+			b.Post(None, "btAllout");
+			b.Post(None, "btNext");
+			b.Post(None, "btNext");
+			b.Post(new Dictionary<string, string> { { "tbTableLines", "1000" } }, "btNext");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignReport.aspx"));
+			string template = "条件表" + site.Run;
+			b.Post(new Dictionary<string, string> { { "tbModalCode", "C" + site.Run }, { "tbModalName", template } }, "ibtSave");
+
+			// on the template list: the customer field, 不等于 and a name no contract has, added, then the preview
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
+			string id = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + template + "&lt;C" + site.Run + "&gt;</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "ddlDesignReportModal", id } }, null, "ddlDesignReportModal");
+			string field = Regex.Match(b.Html, "<option[^>]*value=\"([^\"]*)\">客户</option>").Groups[1].Value;
+			Assert.NotEqual("", field);
+			b.Post(new Dictionary<string, string> { { "lbField", field } }, null, "lbField");
+			b.Post(new Dictionary<string, string> { { "ddlStatement", "<>" }, { "tbValue", "无此客户" + site.Run } }, "btAdd");
+			Assert.Contains("不等于 无此客户" + site.Run, b.Html);
+			b.Post(None, "btPrintView");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignPerview.aspx"));
+			Assert.Equal(200, b.Status);
+			Assert.Contains(name, b.Html);
+		}
+
+		[Fact]
+		public void The_customer_visit_report_opened_without_a_data_page_frames_its_own_data_page()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/ReportCustomerVisitDetail_Select.aspx");
+			Assert.Equal(200, b.Status);
+			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/" + Opened(b, "ReportCustomerVisitDetail_Data.aspx"));
+			Assert.Equal(200, b.Status);
+		}
+
+		[Fact]
+		public void The_house_owner_report_queried_with_an_empty_end_date_shows_its_data_frame()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/ReportHouseOwnerDetail_Select.aspx");
+			b.Post(new Dictionary<string, string> { { "UCProject$txtProject", "1" }, { "txtStartDate", "2000-01-01" }, { "txtEndDate", "" } }, "ibtGO");
+			Assert.Equal(200, b.Status);
+			Opened(b, "ReportHouseOwnerDetail_Data.aspx");
+		}
+
 		static Dictionary<string, string> None => new Dictionary<string, string>();
 
 		static string customer;
@@ -156,6 +211,119 @@ namespace CALDETEC.Tests
 				{ row + "$txtForecastReturn", "0" } }, null, row + "$ctl00");
 			Assert.Equal(200, b.Status);
 			Assert.Contains("alert('请输入正确数据！')", b.Html);
+		}
+
+		/// <summary>The texts of the options of a drop-down list of the last answer.</summary>
+		static List<string> Options(Browser b, string name)
+		{
+			Match select = Regex.Match(b.Html, "<select[^>]*name=\"" + Regex.Escape(name) + "\"[^>]*>(.*?)</select>", RegexOptions.Singleline);
+			return Regex.Matches(select.Groups[1].Value, "<option[^>]*>([^<]*)</option>").Cast<Match>().Select(m => System.Net.WebUtility.HtmlDecode(m.Groups[1].Value)).ToList();
+		}
+
+		[Fact]
+		public void The_monthly_contract_detail_query_lists_the_months_contracts()
+		{
+			Browser b = site.Login();
+			string name = Subscribed(b);
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/ContractDetail.aspx?nCompanyID=1");
+			b.Post(None, b.Shown("查询"));
+			Assert.Contains(b.Grid("dgdReport"), r => r.Contains(name));
+		}
+
+		[Fact]
+		public void The_daily_sales_detail_query_shows_each_column_once()
+		{
+			Browser b = site.Login();
+			site.Houses();
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/DailyDetailReport.aspx?nCompanyID=1");
+			int columns = b.Grid("dgdReport")[0].Length;
+			b.Post(None, b.Shown("查询"));
+			Assert.Equal(200, b.Status);
+			Assert.Equal(columns, b.Grid("dgdReport")[0].Length);
+		}
+
+		[Fact]
+		public void The_formal_deal_report_lists_each_unit_and_floor_once_and_the_houses_of_the_chosen_floor()
+		{
+			Browser b = site.Login();
+			site.Houses();
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/RPTFormalDealItem.aspx?nCompanyID=1");
+			b.Post(new Dictionary<string, string> { { "ddlBuilding", site.BuildingID } }, null, "ddlBuilding");
+			Assert.Equal(new[] { "=所有=", "1" }, Options(b, "ddlUnit"));
+			b.Post(new Dictionary<string, string> { { "ddlUnit", "1" } }, null, "ddlUnit");
+			Assert.Equal(new[] { "=所有=", "1", "2" }, Options(b, "ddlFloor"));
+			b.Post(new Dictionary<string, string> { { "ddlFloor", "2" } }, null, "ddlFloor");
+			List<string> houses = Options(b, "ddlHouse");
+			Assert.Equal(8, houses.Count);
+			Assert.All(houses.Skip(1), h => Assert.Contains("-2", h));
+			b.Post(None, b.Shown("查询"));
+			Assert.Equal(200, b.Status);
+		}
+
+		[Fact]
+		public void The_house_lock_report_clears_the_chosen_floor_and_house_when_the_region_changes()
+		{
+			Browser b = site.Login();
+			site.Houses();
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/RPTHouseLock.aspx?nCompanyID=1");
+			string region = b.Field("ddlRegion");
+			b.Post(new Dictionary<string, string> { { "ddlBuilding", site.BuildingID } }, null, "ddlBuilding");
+			b.Post(new Dictionary<string, string> { { "ddlUnit", "1" } }, null, "ddlUnit");
+			b.Post(new Dictionary<string, string> { { "ddlFloor", "2" } }, null, "ddlFloor");
+			b.Post(new Dictionary<string, string> { { "ddlRegion", "-1" } }, null, "ddlRegion");
+			b.Post(new Dictionary<string, string> { { "ddlRegion", region } }, null, "ddlRegion");
+			Assert.Equal(new[] { "=所有=" }, Options(b, "ddlFloor"));
+			Assert.Equal(new[] { "=所有=" }, Options(b, "ddlHouse"));
+			b.Post(None, b.Shown("查询"));
+			Assert.Equal(200, b.Status);
+		}
+
+		// ReportX pages
+
+		/// <summary>The address a report of the sales menu opens in the operator frame.</summary>
+		static string MenuReport(Browser b, string page)
+		{
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/SalesReportMain.aspx");
+			Match link = Regex.Match(b.Html, "ShowUrl=\\.\\./StatisticReport/(SalesReport/" + Regex.Escape(page) + "\\?nCompanyID=1)");
+			Assert.True(link.Success, page + " is not on the sales report menu");
+			return "CALDETEC/Web/StatisticReport/" + link.Groups[1].Value;
+		}
+
+		[Fact]
+		public void The_house_sale_analysis_report_of_the_sales_menu_frames_its_data_page()
+		{
+			Browser b = site.Login();
+			b.Get(MenuReport(b, "ReportHousesSaleAnalyse_Select.aspx"));
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + Opened(b, "ReportHousesSaleAnalyse_Data.aspx"));
+			Assert.Equal(200, b.Status);
+		}
+
+		[Fact]
+		public void Reports_queried_with_a_start_date_and_no_end_date_show_their_data()
+		{
+			Browser b = site.Login();
+			foreach (string[] report in new[] { new[] { "ReportSubscribe_Select.aspx", "ReportSubscribe_Data.aspx" },
+				new[] { "ReportPaymentDetail_Select.aspx", "ReportPaymentDetail_Data.aspx" },
+				new[] { "ReportProjectSaleInstance_Select.aspx", "ReportProjectSaleInstance_Data.aspx" } })
+			{
+				b.Get(MenuReport(b, report[0]));
+				b.Post(new Dictionary<string, string> { { "UCProject$txtProject", "1" }, { "txtStartDate", "2000-01-01" }, { "txtEndDate", "" } }, "ibtGO");
+				Assert.Equal(200, b.Status);
+				string data = Opened(b, report[1]);
+				b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + data);
+				Assert.Equal(200, b.Status);
+			}
+		}
+
+		[Fact]
+		public void The_sales_job_report_queried_again_frames_the_job_data()
+		{
+			Browser b = site.Login();
+			b.Get(MenuReport(b, "ReportSaleJob_Select.aspx"));
+			Opened(b, "ReportSaleJob_Data.aspx");
+			b.Post(new Dictionary<string, string> { { "txtStartDate", "2000-01-01" } }, "ibtGO");
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + Opened(b, "ReportSaleJob_Data.aspx"));
+			Assert.Equal(200, b.Status);
 		}
 	}
 }

@@ -136,7 +136,7 @@ namespace CALDETEC.Web
 			txtItemName.Text = SaleProcessTemplateInfo.sItemName;
 
 			ddlSelected(this.ddlPaymentTypeName,SaleProcessTemplateInfo.nPaymentType.ToString()); 
-			ddlSelected(this.ddlPaymentTypeItemName,SaleProcessTemplateInfo.sCurrencySystemCode); 
+			ddlSelected(this.ddlPaymentTypeItemName,SaleProcessTemplateInfo.nPaymentTypeItem.ToString()); 
 			ddlSelected(this.ddlSystemOperateID,SaleProcessTemplateInfo.nSystemOperateID.ToString()); 
 			ddlSelected(this.ddlHouseStatus,SaleProcessTemplateInfo.nHouseStatus.ToString()); 
 		
@@ -159,7 +159,7 @@ namespace CALDETEC.Web
 					if( sLoccalCurrencyCode == CurrencySystemsInfo[i].sCurrencySystemCode)
 						nSelected = i;
 				}
-				else if(nOperateType == 2)//修改状态
+				else//浏览、修改状态
 				{
 					if(sCurrencyCode == CurrencySystemsInfo[i].sCurrencySystemCode)
 						nSelected = i;
@@ -438,7 +438,14 @@ namespace CALDETEC.Web
 		/// <param name="e"></param>
 		private void txtMoneyToPay_TextChanged(object sender, System.EventArgs e)
 		{
-			this.txtMoneyPayLeft.Text = (decimal.Parse(this.txtMoneyToPay.Text) - decimal.Parse(this.txtMoneyPayed.Text)).ToString("n2");
+			try
+			{
+				this.txtMoneyPayLeft.Text = (decimal.Parse(this.txtMoneyToPay.Text) - decimal.Parse(this.txtMoneyPayed.Text)).ToString("n2");
+			}
+			catch(System.FormatException)
+			{
+				Response.Write("<script language = 'javascript'>alert('请输入正确的金额');</script>");
+			}
 		}
 
 		/// <summary>
@@ -448,7 +455,14 @@ namespace CALDETEC.Web
 		/// <param name="e"></param>
 		private void txtMoneyPayed_TextChanged(object sender, System.EventArgs e)
 		{
-			this.txtMoneyPayLeft.Text = (decimal.Parse(this.txtMoneyToPay.Text) - decimal.Parse(this.txtMoneyPayed.Text)).ToString("n2");
+			try
+			{
+				this.txtMoneyPayLeft.Text = (decimal.Parse(this.txtMoneyToPay.Text) - decimal.Parse(this.txtMoneyPayed.Text)).ToString("n2");
+			}
+			catch(System.FormatException)
+			{
+				Response.Write("<script language = 'javascript'>alert('请输入正确的金额');</script>");
+			}
 		}
 
 		void ListAllHouseStatus()

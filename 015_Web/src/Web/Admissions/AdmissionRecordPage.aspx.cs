@@ -103,7 +103,7 @@ namespace Web.Admissions
 		private void BindData()
 		{
 			string sqlWhere="select a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			sqlWhere=sqlWhere +"+xm+'</a>' xm,yxmc=(select xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1  mc from py_zy where zydm=a.zydm),";
+			sqlWhere=sqlWhere +"+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxmc=(select xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1  mc from py_zy where zydm=a.zydm),";
 			sqlWhere=sqlWhere +"ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm),bklb=(select lqlbmc from dm_lqlb where lqlbm=a.lqlbm), a.yhkh ,a.xf,xh=(select xh from zs_ss_xjybk where ksbh=a.ksbh)  ";
             sqlWhere = sqlWhere + " from zs_ss_lqb a  ";
             sqlWhere=sqlWhere + "where   a.nd='"+SqlText(drpnd.SelectedValue)+"'  ";
@@ -147,7 +147,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["ksxfdr_ss"]=e.NewPageIndex;
+			Session["ksxfdr_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -265,7 +265,7 @@ namespace Web.Admissions
 			{															
 				string fileName=this.upFile.PostedFile.FileName;
 				string[] spltString=fileName.Split('\\');
-				fileName=spltString[spltString.Length-1];
+				fileName=Path.GetFileName(spltString[spltString.Length-1]);
 				int fileLength=this.upFile.PostedFile.ContentLength;
 				string contentType=this.upFile.PostedFile.ContentType;
 				string sNewPath="./uploadfiles/"+System.DateTime.Now.ToString("yyyy")+"/";
@@ -291,7 +291,7 @@ namespace Web.Admissions
 			else
 			{
 				string fileType=upFile.PostedFile.FileName.Substring(upFile.PostedFile.FileName.Length-3,3).ToUpper();
-				if(upFile.PostedFile.ContentType!="application/msaccess" && fileType!="DBF" && fileType!="XLS" && fileType!="MDB" && fileType!="XML")
+				if(fileType!="DBF" && fileType!="XLS" && fileType!="MDB" && fileType!="XML")
 				{ 
 					PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!"); 
 				}

@@ -82,7 +82,7 @@ namespace Web.Admissions
 				}
 				else
 				{
-					DepartmentList.DataSource=new Comm().GetList("select * from zs_ss_yxsh where   nd='"+YearList.SelectedValue.Replace("'", "''") +"' and yxsh  like '"+Session["Zsgl_LoginUserYx"].ToString()+"')" ).Tables[0].DefaultView;
+					DepartmentList.DataSource=new Comm().GetList("select * from zs_ss_yxsh where   nd='"+YearList.SelectedValue.Replace("'", "''") +"' and yxsh  like '"+Session["Zsgl_LoginUserYx"].ToString()+"'" ).Tables[0].DefaultView;
 					DepartmentList.DataTextField="yxmc";
 					DepartmentList.DataValueField="yxsh";
 					DepartmentList.DataBind();
@@ -221,7 +221,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["bjkssj_ss"]=e.NewPageIndex;
+			Session["bjkssj_ss"]=e.NewPageIndex+1;
 			binddata();	
 		}
 

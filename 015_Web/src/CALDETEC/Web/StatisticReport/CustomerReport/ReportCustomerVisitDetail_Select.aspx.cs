@@ -37,8 +37,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				ddlProjectBind(nCompanyID);
 	
 				//显示统计数据
-				string sShowPage="ReportSale_Data.aspx";
-				if(Request.Params["sShowPage"]!=null && Request.Params["sShowPage"].ToString().IndexOf(':')<0)
+				string sShowPage="ReportCustomerVisitDetail_Data.aspx";
+				if(Request.Params["sShowPage"]!=null && Request.Params["sShowPage"].ToString().IndexOf(':')<0 && Request.Params["sShowPage"].ToString().IndexOf("//")<0 && Request.Params["sShowPage"].ToString().IndexOf('\\')<0)
 					sShowPage=Request.Params["sShowPage"].ToString();
 
 				string sType="1";
@@ -191,7 +191,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				if(oCheckData.IfStrtoDateTime(Request.Params["txtStartDate"]))
 				{
 					dtStartDate=DateTime.Parse(Request.Params["txtStartDate"].ToString());
-					dtEndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
+					if(oCheckData.IfStrtoDateTime(Request.Params["txtEndDate"]))
+						dtEndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
 				}
 			}
 
@@ -216,7 +217,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			if(oCheckData.IfStrtoDateTime(Request.Params["txtStartDate"]))
 			{
 				dtStartDate=DateTime.Parse(Request.Params["txtStartDate"].ToString());
-				dtEndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
+				if(oCheckData.IfStrtoDateTime(Request.Params["txtEndDate"]))
+					dtEndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
 			}
 
 			//获取项目
@@ -226,12 +228,12 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			//显示统计数据
 			string sShowPage="ReportCustomerVisitDetail_Data.aspx";
 			string sType="2";
-			if(Request.Params["sShowPage"]!=null && Request.Params["sShowPage"].ToString().IndexOf(':')<0)
+			if(Request.Params["sShowPage"]!=null && Request.Params["sShowPage"].ToString().IndexOf(':')<0 && Request.Params["sShowPage"].ToString().IndexOf("//")<0 && Request.Params["sShowPage"].ToString().IndexOf('\\')<0)
 				sShowPage=Request.Params["sShowPage"].ToString();
 			if(this.ddlType.SelectedIndex!=-1)
 				sType=this.ddlType.SelectedItem.Value;
 
-			sShowPage=sShowPage+"?dtStartDate="+dtStartDate.ToShortDateString()+"&dtEndDate="+dtEndDate.ToShortDateString()+ "&nProjectID="+nProjectID.ToString()+"&sName="+sProjectName+"&sEventType="+sType;
+			sShowPage=sShowPage+"?dtStartDate="+dtStartDate.ToShortDateString()+"&dtEndDate="+dtEndDate.ToShortDateString()+ "&nProjectID="+nProjectID.ToString()+"&sName="+Server.UrlEncode(sProjectName)+"&sEventType="+sType;
 			this.lblData.Text="<IFRAME language='C#'  id='Data' name='Data' marginWidth='0' marginHeight='0' src='" 
 				+ Server.HtmlEncode(sShowPage) 
 				+ "' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";

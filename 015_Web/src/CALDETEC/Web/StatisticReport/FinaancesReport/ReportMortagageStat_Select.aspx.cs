@@ -64,7 +64,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 					nCompanyID=int.Parse(nGetCompanyID().ToString());
 				}
 				string strURL="ReportMortagageStat_Data.aspx";
-				if (Request.Params["sShowPage"] !=null && Uri.IsWellFormedUriString(Request.Params["sShowPage"].ToString(),UriKind.Relative))
+				if (Request.Params["sShowPage"] !=null && Uri.IsWellFormedUriString(Request.Params["sShowPage"].ToString(),UriKind.Relative) && !Request.Params["sShowPage"].ToString().StartsWith("//"))
 					strURL=Request.Params["sShowPage"].ToString();
 				DateTime StartDate=System.DateTime.Now;
 				DateTime EndDate=System.DateTime.Now;
@@ -114,7 +114,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 				string sFileUrl;
 				//
 				strURL=strURL+"?dtStartDate="+StartDate.ToShortDateString()+"&dtEndDate="+EndDate.ToShortDateString()
-					+"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID +"&sName="+sName;
+					+"&nProjectID="+sProjectID+"&nRegionID="+sRegionID+"&sBuildingID="+sBuildingID +"&sName="+HttpUtility.UrlEncode(sName);
 				//如果默认为历史查询返回显示，则添加历史查询返回地址
 				if ( Request.Params["sHistoryUrl"] !=null)
 				{
@@ -137,7 +137,8 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 			if (rChkData.IfStrtoDateTime(Request.Params["txtStartDate"])) 
 			{
 				StartDate=DateTime.Parse(Request.Params["txtStartDate"].ToString());
-				EndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
+				if (rChkData.IfStrtoDateTime(Request.Params["txtEndDate"]))
+					EndDate=DateTime.Parse(Request.Params["txtEndDate"].ToString());
 			}	
 			string sProjectID=((CALDETEC.Web.PublicPage.Project)this.UCProject).GetProjectID();
 			string sRegionID=((CALDETEC.Web.PublicPage.Project)this.UCProject).GetRegionID();
@@ -147,12 +148,12 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 			((CALDETEC.Web.PublicPage.Project)this.UCProject).ShowBuilding(sBuildingID,sRegionID,sProjectID,"UCProject_");
 
 			string strURL="ReportMortagageStat_Data.aspx";
-			if (Request.Params["sShowPage"] !=null && Uri.IsWellFormedUriString(Request.Params["sShowPage"].ToString(),UriKind.Relative))
+			if (Request.Params["sShowPage"] !=null && Uri.IsWellFormedUriString(Request.Params["sShowPage"].ToString(),UriKind.Relative) && !Request.Params["sShowPage"].ToString().StartsWith("//"))
 				strURL=Request.Params["sShowPage"].ToString();
 			//
 			strURL=strURL+"?dtStartDate="+StartDate.ToShortDateString()+"&dtEndDate="+EndDate.ToShortDateString()
 				+"&nProjectID="+sProjectID.ToString()+"&nRegionID="+sRegionID.ToString()+"&sBuildingID="+sBuildingID
-				+"&sName="+sName+"&sType="+sType;
+				+"&sName="+HttpUtility.UrlEncode(sName)+"&sType="+sType;
 			//
 			strURL=strURL+"&sHistoryUrl="+GetHistoryUrl(sProjectID,sRegionID,sBuildingID);
 

@@ -27,6 +27,8 @@ namespace CALDETEC.Web.StatisticReport.ReportDisplay
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
+			if (IsPostBack && ViewState["UserID"] != null)
+				this.txtUserID.Text = (string)ViewState["UserID"];
 		}
 
 		#region Web 窗体设计器生成的代码
@@ -70,6 +72,7 @@ namespace CALDETEC.Web.StatisticReport.ReportDisplay
                 XmlDocument objXx = new XmlDocument();	
                 objXx.XmlResolver = null;
                  this.txtUserID.Text=sUserID;
+                ViewState["UserID"] = sUserID;
                 objXx.Load(this.UserXmlPath());
                 XmlNodeList objGNodeL = objXx.SelectNodes("//CustomField/Visible/*[@IsGroup='1']");
                 this.BindGroup(objGNodeL);   
@@ -141,10 +144,22 @@ namespace CALDETEC.Web.StatisticReport.ReportDisplay
                 XmlNode objUpdateNode;
                 if (this.txtSaveStatus.Text == "insert")
                 {
-                    objElement = objXx.CreateElement("Group" + objRootNode.ChildNodes.Count);
+                    int intNo = objRootNode.ChildNodes.Count;
+                    foreach (XmlNode objChild in objRootNode.ChildNodes)
+                    {
+                        if (objChild.Attributes != null && objChild.Attributes["Order"] != null)
+                        {
+                            int intOrder;
+                            if (int.TryParse(objChild.Attributes["Order"].Value, out intOrder) && intOrder >= intNo)
+                                intNo = intOrder + 1;
+                        }
+                    }
+                    while (objRootNode.SelectSingleNode("Group" + intNo) != null)
+                        intNo++;
+                    objElement = objXx.CreateElement("Group" + intNo);
                     objElement.SetAttribute("Name", txtGroupName.Text);
                     objElement.SetAttribute("IsGroup", "1");
-                    objElement.SetAttribute("Order", objRootNode.ChildNodes.Count.ToString());
+                    objElement.SetAttribute("Order", intNo.ToString());
                     objRootNode.AppendChild(objElement);
                   
                 }

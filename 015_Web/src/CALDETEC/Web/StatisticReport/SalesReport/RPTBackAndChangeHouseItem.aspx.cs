@@ -66,7 +66,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				int nCompanyID = 5;
 
 				if(Request.Params["nCompanyID"]!=null)//增加子公司的判断
-					nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
+					nCompanyID = int.Parse(nGetCompanyID().ToString());
 				else
 					nCompanyID = int.Parse(nGetCompanyID().ToString());
 
@@ -78,6 +78,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					ListAllPeriod(int.Parse(ddlProject.SelectedItem.Value));
 				}
 				if(int.Parse(ddlRegion.SelectedItem.Value) > -1) ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
+				if(ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 				if(int.Parse(ddlBuilding.SelectedItem.Value) > -1) ListAllUnit();
 
 				if(int.Parse(ddlUnit.SelectedItem.Value) > -1)ListAllFloor();
@@ -314,6 +315,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				else  
 				{
 					ddlBuilding.Items.Clear();
+					ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 				}
 
 			}
@@ -326,6 +328,16 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlPeriod.Items.Insert(0,new ListItem("=所有=","-1"));
 				this.ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			this.RefreshUnitFloorHouse();
+		}
+
+		private void RefreshUnitFloorHouse()
+		{
+			this.ddlBuilding_SelectedIndexChanged(this, EventArgs.Empty);
+			this.ddlFloor.Items.Clear();
+			this.ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
+			this.ddlHouse.Items.Clear();
+			this.ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 		}
 
 		private void ddlRegion_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -343,6 +355,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				this.ddlBuilding.Items.Clear();
 				this.ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			this.RefreshUnitFloorHouse();
 		}
 
 		private void ddlPeriod_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -360,6 +373,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				this.ddlBuilding.Items.Clear();
 				this.ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			this.RefreshUnitFloorHouse();
 		}
 
 		private void ddlBuilding_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -372,13 +386,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				this.ddlUnit.Items.Clear();
 				ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
-				
-				this.ddlFloor.Items.Clear();
-				this.ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
-
-				this.ddlHouse.Items.Clear();
-				this.ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+
+			this.ddlFloor.Items.Clear();
+			this.ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
+
+			this.ddlHouse.Items.Clear();
+			this.ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 
 		}
 
@@ -393,7 +407,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(hds != null && hds.Length>0)
 			{
 				for(int i =0;i<hds.Length;i++)
-					this.ddlUnit.Items.Add(new ListItem(hds[i].sUnitName,hds[i].nUnitSN.ToString()));
+					if(this.ddlUnit.Items.FindByValue(hds[i].nUnitSN.ToString()) == null)
+						this.ddlUnit.Items.Add(new ListItem(hds[i].sUnitName,hds[i].nUnitSN.ToString()));
 			}
 			ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
 		}
@@ -435,7 +450,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(hds != null && hds.Length>0)
 			{
 				for(int i =0;i<hds.Length;i++)
-					this.ddlFloor.Items.Add(new ListItem(hds[i].sFloorName,hds[i].nFloorNo.ToString()));
+					if(this.ddlFloor.Items.FindByValue(hds[i].nFloorNo.ToString()) == null)
+						this.ddlFloor.Items.Add(new ListItem(hds[i].sFloorName,hds[i].nFloorNo.ToString()));
 			}
 			ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
 
@@ -461,14 +477,16 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		{
 			this.ddlHouse.Items.Clear();
 			string[] strWhat = new string[1];
-			string[] strKey = new string[2];
-			string[] strFilter = new string[2];
+			string[] strKey = new string[3];
+			string[] strFilter = new string[3];
 
 			strWhat[0]="*";
 			strKey[0]="nBuildingID";
 			strFilter[0]=" = "+int.Parse(ddlBuilding.SelectedItem.Value).ToString();
 			strKey[1]="nUnitSN";
 			strFilter[1]=" = "+int.Parse(ddlUnit.SelectedItem.Value).ToString();
+			strKey[2]="nFloorNo";
+			strFilter[2]=" = "+int.Parse(ddlFloor.SelectedItem.Value).ToString();
 
 			HousesDB maxUnit = new HousesDB();
 			HousesDetail[] hds = maxUnit.GetHousesInfo(strWhat,strKey,strFilter);

@@ -61,7 +61,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 				this.txtStatEnd.Text = strDate;
                 int nCompanyID=5; 
                 if(Request.Params["nCompanyID"]!=null)
-                    nCompanyID=int.Parse(Request.Params["nCompanyID"].ToString());
+                    nCompanyID=int.Parse(nGetCompanyID().ToString());
                 else
                     nCompanyID=int.Parse(nGetCompanyID().ToString());
 
@@ -75,6 +75,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 				//列出楼栋
 				if (int.Parse(this.ddlRegion.SelectedItem.Value) > -1)
 					this.ListAllBuildings(1, int.Parse(this.ddlRegion.SelectedItem.Value));
+				if(ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
                
                 if (int.Parse(this.ddlBuilding.SelectedItem.Value) > -1)
 					this.ListAllUnit();
@@ -321,6 +322,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
                 this.ddlPeriod.Items.Insert(0, new ListItem("=所有=", "-1"));
 				this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
 			}
+			this.ddlBuilding_SelectedIndexChanged(sender, e);
 		}
 
         private void ddlRegion_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -339,6 +341,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
                 this.ddlBuilding.Items.Clear();
                 this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            this.ddlBuilding_SelectedIndexChanged(sender, e);
         }
 
         private void ddlPeriod_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -357,9 +360,14 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
                 this.ddlBuilding.Items.Clear();
                 this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            this.ddlBuilding_SelectedIndexChanged(sender, e);
         }
 		private void ddlBuilding_SelectedIndexChanged(object sender, System.EventArgs e) {
 				this.ListAllUnit();
+				this.ddlFloor.Items.Clear();
+				this.ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
+				this.ddlHouse.Items.Clear();
+				this.ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
 		}
 
 		private void ListAllUnit() {
@@ -368,7 +376,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 			HousesDetail[] objHouses = objHousesDB.GetHousesInfo("*","nBuildingID","="+int.Parse(this.ddlBuilding.SelectedItem.Value).ToString());
 			if (objHouses != null && objHouses.Length > 0) {
 				for (int i=0;i<objHouses.Length;i++) {
-					this.ddlUnit.Items.Add(new ListItem(objHouses[i].sUnitName, objHouses[i].nUnitSN.ToString()));
+					if(this.ddlUnit.Items.FindByValue(objHouses[i].nUnitSN.ToString()) == null)
+						this.ddlUnit.Items.Add(new ListItem(objHouses[i].sUnitName, objHouses[i].nUnitSN.ToString()));
 				}
 			}
 
@@ -405,7 +414,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 			HousesDetail[] objHouses = objHousesDB.GetHousesInfo(sFields ,sCriteriaFields ,sCriterias);
 			if (objHouses != null && objHouses.Length > 0) {
 				for (int i=0;i<objHouses.Length;i++) {
-					this.ddlFloor.Items.Add(new ListItem(objHouses[i].sFloorName, objHouses[i].nFloorNo.ToString()));
+					if(this.ddlFloor.Items.FindByValue(objHouses[i].nFloorNo.ToString()) == null)
+						this.ddlFloor.Items.Add(new ListItem(objHouses[i].sFloorName, objHouses[i].nFloorNo.ToString()));
 				}
 			}
 
@@ -427,8 +437,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 		private void ListAllHouse() {
 			this.ddlHouse.Items.Clear();
 			string[] sFields = new string[1];
-			string[] sCriteriaFields = new string[2];
-			string[] sCriterias = new string[2];
+			string[] sCriteriaFields = new string[3];
+			string[] sCriterias = new string[3];
 			sFields[0] = "*";
 				
 			sCriteriaFields[0] = "nBuildingID";
@@ -436,6 +446,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 
 			sCriteriaFields[1] = "nUnitSN";
 			sCriterias[1] = " = " + int.Parse(this.ddlUnit.SelectedItem.Value).ToString();
+
+			sCriteriaFields[2] = "nFloorNo";
+			sCriterias[2] = " = " + int.Parse(this.ddlFloor.SelectedItem.Value).ToString();
 
 
 			HousesDB objHousesDB = new HousesDB();

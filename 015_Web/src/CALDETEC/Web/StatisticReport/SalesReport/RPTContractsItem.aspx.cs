@@ -68,7 +68,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 				int nCompanyID = 5;
 				if(Request.Params["nCompanyID"] != null)
-					nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
+					nCompanyID = int.Parse(nGetCompanyID().ToString());
 				else
 					nCompanyID = int.Parse(nGetCompanyID().ToString());
 
@@ -82,6 +82,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				}
 				if(int.Parse(ddlRegion.SelectedItem.Value)>-1)
 				ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
+				if(ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 				if(int.Parse(ddlBuilding.SelectedItem.Value)>-1)
 					ListAllUnit();
 				if(int.Parse(ddlUnit.SelectedItem.Value)>-1)
@@ -289,7 +290,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
 				else if(ddlPeriod.Items.Count>0 && int.Parse(ddlPeriod.SelectedItem.Value)>-1)
 					ListAllBuildings(2,int.Parse(ddlPeriod.SelectedItem.Value));
-				else ddlBuilding.Items.Clear();
+				else
+				{
+					ddlBuilding.Items.Clear();
+					ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
+				}
 			}
 			else
 			{
@@ -300,6 +305,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlPeriod.Items.Insert(0,new ListItem("=所有=","-1"));
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			ddlBuilding_SelectedIndexChanged(sender, e);
 		}
 
 		private void ddlRegion_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -317,6 +323,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlBuilding.Items.Clear();	
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			ddlBuilding_SelectedIndexChanged(sender, e);
 		}
 		private void ddlPeriod_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
@@ -333,6 +340,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlBuilding.Items.Clear();		
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}			
+			ddlBuilding_SelectedIndexChanged(sender, e);
 		}	
 		#endregion
 
@@ -345,11 +353,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				ddlUnit.Items.Clear();
 				ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
-				ddlFloor.Items.Clear();
-				ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
-				ddlHouse.Items.Clear();
-				ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			ddlFloor.Items.Clear();
+			ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
+			ddlHouse.Items.Clear();
+			ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 		}
 		
 		private void ListAllUnit()
@@ -360,7 +368,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(houses!=null && houses.Length>0)
 			{
 				for(int i=0;i<houses.Length;i++)
-					ddlUnit.Items.Add(new ListItem(houses[i].sUnitName,houses[i].nUnitSN.ToString()));
+					if(ddlUnit.Items.FindByValue(houses[i].nUnitSN.ToString()) == null)
+						ddlUnit.Items.Add(new ListItem(houses[i].sUnitName,houses[i].nUnitSN.ToString()));
 			}
 			ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
 		}
@@ -392,7 +401,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			if(houses!=null && houses.Length>0)
 			{
 				for(int i=0;i<houses.Length;i++)
-					ddlFloor.Items.Add(new ListItem(houses[i].sFloorName,houses[i].nFloorNo.ToString()));
+					if(ddlFloor.Items.FindByValue(houses[i].nFloorNo.ToString()) == null)
+						ddlFloor.Items.Add(new ListItem(houses[i].sFloorName,houses[i].nFloorNo.ToString()));
 			}
 			ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
 		}
@@ -411,13 +421,15 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		{
 			ddlHouse.Items.Clear();
 			string[] strNames =new string[1];
-			string[] strFieldNames =new string[2];
-			string[] strValuesNames =new string[2];
+			string[] strFieldNames =new string[3];
+			string[] strValuesNames =new string[3];
 			strNames[0]="*";
 			strFieldNames[0]="nBuildingID";
 			strValuesNames[0]=" = "+ddlBuilding.SelectedItem.Value;
 			strFieldNames[1]="nUnitSN";
 			strValuesNames[1]=" = "+ddlUnit.SelectedItem.Value;
+			strFieldNames[2]="nFloorNo";
+			strValuesNames[2]=" = "+ddlFloor.SelectedItem.Value;
 			HousesDB hosuesDB=new HousesDB();
 			HousesDetail[] houses=hosuesDB.GetHousesInfo(strNames,strFieldNames,strValuesNames);
 			if(houses!=null && houses.Length>0)

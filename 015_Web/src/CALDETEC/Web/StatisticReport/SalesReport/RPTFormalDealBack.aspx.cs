@@ -68,7 +68,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				
 				int nCompanyID = 5;
 				if(Request.Params["nCompanyID"] != null)
-					nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
+					nCompanyID = int.Parse(nGetCompanyID().ToString());
 				else
 					nCompanyID = int.Parse(nGetCompanyID().ToString());
 
@@ -80,6 +80,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				}
 				if(int.Parse(ddlRegion.SelectedItem.Value) > -1)
 					ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
+				if(ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 				if(int.Parse(ddlBuilding.SelectedItem.Value) > -1)
 					ListAllUnit();
 				if(int.Parse(ddlUnit.SelectedItem.Value) > -1)
@@ -298,7 +299,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				else if(ddlPeriod.Items.Count > 0 && int.Parse(ddlPeriod.SelectedItem.Value) > -1)
 					ListAllBuildings(2,int.Parse(ddlPeriod.SelectedItem.Value));
 				else
+				{
 					ddlBuilding.Items.Clear();
+					ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
+				}
 			}
 			else
 			{
@@ -309,6 +313,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlPeriod.Items.Insert(0,new ListItem("=所有=","-1"));
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			RefreshUnitFloorHouse();
 		}
 
 		private void ddlRegion_SelectedIndexChanged(object sender, System.EventArgs e) 	//选择区域
@@ -326,6 +331,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlBuilding.Items.Clear();
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			RefreshUnitFloorHouse();
 		}
 		private void ddlPeriod_SelectedIndexChanged(object sender, System.EventArgs e) 	//选择分期
 		{
@@ -342,6 +348,21 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlBuilding.Items.Clear();
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			RefreshUnitFloorHouse();
+		}
+		private void RefreshUnitFloorHouse()
+		{
+			ddlFloor.Items.Clear();
+			ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
+			ddlHouse.Items.Clear();
+			ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
+			if(int.Parse(ddlBuilding.SelectedItem.Value) > -1)
+				ListAllUnit();
+			else
+			{
+				ddlUnit.Items.Clear();
+				ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
+			}
 		}
 		private void ddlBuilding_SelectedIndexChanged(object sender, System.EventArgs e)	//选择楼宇
 		{
@@ -351,11 +372,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				ddlUnit.Items.Clear();
 				ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
-				ddlFloor.Items.Clear();
-				ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
-				ddlHouse.Items.Clear();
-				ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			ddlFloor.Items.Clear();
+			ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
+			ddlHouse.Items.Clear();
+			ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 		}
 		private void ListAllUnit()//加载单元
 		{
@@ -367,7 +388,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				for (int i = 0; i < units.Length; i++)
 				{
-					ddlUnit.Items.Add(new ListItem(units[i].sUnitName,units[i].nUnitSN.ToString()));
+					if(ddlUnit.Items.FindByValue(units[i].nUnitSN.ToString()) == null)
+						ddlUnit.Items.Add(new ListItem(units[i].sUnitName,units[i].nUnitSN.ToString()));
 				}
 			}
 			ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
@@ -401,7 +423,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				for (int i = 0; i < FloorNos.Length; i++)
 				{
-					ddlFloor.Items.Add(new ListItem(FloorNos[i].sFloorName,FloorNos[i].nFloorNo.ToString()));
+					if(ddlFloor.Items.FindByValue(FloorNos[i].nFloorNo.ToString()) == null)
+						ddlFloor.Items.Add(new ListItem(FloorNos[i].sFloorName,FloorNos[i].nFloorNo.ToString()));
 				}
 			}
 			ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
@@ -422,9 +445,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			ddlHouse.Items.Clear();
 
 			string[] sField = new string[]{"*"}; 
-			string[] sWhereField = new string[]{"nBuildingID","nUnitSN"}; 
+			string[] sWhereField = new string[]{"nBuildingID","nUnitSN","nFloorNo"}; 
 			string[] sWhereValue = new string[]{" = " + int.Parse(ddlBuilding.SelectedItem.Value).ToString(),
-												   " = " + int.Parse(ddlUnit.SelectedItem.Value).ToString()};
+												   " = " + int.Parse(ddlUnit.SelectedItem.Value).ToString(),
+												   " = " + int.Parse(ddlFloor.SelectedItem.Value).ToString()};
 
 			HousesDB db = new HousesDB();
 			HousesDetail[] Houses = db.GetHousesInfo(sField,sWhereField,sWhereValue);

@@ -135,7 +135,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
                 int nCompanyID = 5;
                 if (Request.Params["nCompanyID"] != null)
-                    nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
+                    nCompanyID = int.Parse(nGetCompanyID().ToString());
                 else
                     nCompanyID = int.Parse(nGetCompanyID().ToString());
 
@@ -150,6 +150,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
                 if (int.Parse(ddlRegion.SelectedItem.Value) > -1)
                     ListAllBuildings(1, int.Parse(ddlRegion.SelectedItem.Value));
+                if (ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
                 if (int.Parse(ddlBuilding.SelectedItem.Value) > -1)
                     ListAllUnit();
                 if (int.Parse(ddlUnit.SelectedItem.Value) > -1)
@@ -395,7 +396,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 else if (ddlPeriod.Items.Count > 0 && int.Parse(ddlPeriod.SelectedItem.Value) > -1)
                     ListAllBuildings(2, int.Parse(ddlPeriod.SelectedItem.Value));
                 else
+                {
                     ddlBuilding.Items.Clear();
+                    ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
+                }
             }
             else
             {
@@ -406,6 +410,22 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlPeriod.Items.Insert(0, new ListItem("=所有=", "-1"));
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ResetUnitFloorHouse();
+        }
+
+        /// <summary>
+        /// 重置单元、楼层、房间列表
+        /// </summary>
+        private void ResetUnitFloorHouse()
+        {
+            ddlUnit.Items.Clear();
+            ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
+            ddlFloor.Items.Clear();
+            ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
+            ddlHouse.Items.Clear();
+            ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
+            if (ddlBuilding.Items.Count > 0 && int.Parse(ddlBuilding.SelectedItem.Value) > -1)
+                ListAllUnit();
         }
 
 
@@ -429,6 +449,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlBuilding.Items.Clear();
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ResetUnitFloorHouse();
         }
 
         /// <summary>
@@ -451,6 +472,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlBuilding.Items.Clear();
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ResetUnitFloorHouse();
         }
 
 
@@ -467,13 +489,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 ddlUnit.Items.Clear();
                 ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
-
-                ddlFloor.Items.Clear();
-                ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
-
-                ddlHouse.Items.Clear();
-                ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+
+            ddlFloor.Items.Clear();
+            ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
+
+            ddlHouse.Items.Clear();
+            ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
         }
 
 
@@ -489,7 +511,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             if (_rHouses != null && _rHouses.Length > 0)
             {
                 for (int i = 0; i < _rHouses.Length; i++)
-                    ddlUnit.Items.Add(new ListItem(_rHouses[i].sUnitName, _rHouses[i].nUnitSN.ToString()));
+                    if (ddlUnit.Items.FindByValue(_rHouses[i].nUnitSN.ToString()) == null)
+                        ddlUnit.Items.Add(new ListItem(_rHouses[i].sUnitName, _rHouses[i].nUnitSN.ToString()));
             }
             ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
         }
@@ -529,7 +552,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             if (_rHouses != null && _rHouses.Length > 0)
             {
                 for (int i = 0; i < _rHouses.Length; i++)
-                    ddlFloor.Items.Add(new ListItem(_rHouses[i].sFloorName, _rHouses[i].nFloorNo.ToString()));
+                    if (ddlFloor.Items.FindByValue(_rHouses[i].nFloorNo.ToString()) == null)
+                        ddlFloor.Items.Add(new ListItem(_rHouses[i].sFloorName, _rHouses[i].nFloorNo.ToString()));
             }
             ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
         }
@@ -557,8 +581,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
         {
             ddlHouse.Items.Clear();
             string[] strCss = {"*"};
-            string[] strKey = {"nBuildingID", "nUnitSN"};
-            string[] strValue = {" = " + int.Parse(ddlBuilding.SelectedItem.Value).ToString(), " = " + int.Parse(ddlUnit.SelectedItem.Value).ToString()};
+            string[] strKey = {"nBuildingID", "nUnitSN", "nFloorNo"};
+            string[] strValue = {" = " + int.Parse(ddlBuilding.SelectedItem.Value).ToString(), " = " + int.Parse(ddlUnit.SelectedItem.Value).ToString(), " = " + int.Parse(ddlFloor.SelectedItem.Value).ToString()};
 
             HousesDB _bdh = new HousesDB();
             HousesDetail[] _rHouses = _bdh.GetHousesInfo(strCss, strKey, strValue);

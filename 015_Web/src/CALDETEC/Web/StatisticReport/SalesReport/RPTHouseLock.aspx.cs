@@ -75,7 +75,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				InitRuntimeParam();  //初始化控件
 				int nCompanyID=5;
 				if(Request.Params["nCompanyID"]!=null)
-					nCompanyID=int.Parse(Request.Params["nCompanyID"].ToString());
+					nCompanyID=int.Parse(nGetCompanyID().ToString());
 				else
 					nCompanyID=int.Parse(nGetCompanyID().ToString());
 
@@ -87,6 +87,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				}
 				if(int.Parse(ddlRegion.SelectedItem.Value)>-1)
 					ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
+				if(ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
                 if(int.Parse(ddlBuilding.SelectedItem.Value)>-1)
                     ListAllUnit();
 				if(int.Parse(ddlUnit.SelectedItem.Value)>-1)
@@ -353,7 +354,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
 				else if(ddlPeriod.Items.Count>0 && int.Parse(ddlPeriod.SelectedItem.Value)>-1)
 					ListAllBuildings(2,int.Parse(ddlPeriod.SelectedItem.Value));
-				else ddlBuilding.Items.Clear();
+				else
+				{
+					ddlBuilding.Items.Clear();
+					ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
+				}
 			}
 			else
 			{
@@ -365,6 +370,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlPeriod.Items.Insert(0, new ListItem("=所有=", "-1"));
 				ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
 			}
+			if(ddlBuilding.Items.Count>0)
+				ddlBuilding_SelectedIndexChanged(sender, e);
 
 		}
 		#endregion
@@ -386,6 +393,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlBuilding.Items.Clear();
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
 			}
+			ddlBuilding_SelectedIndexChanged(sender, e);
 
 		}
 		#endregion
@@ -407,6 +415,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlBuilding.Items.Clear();
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ddlBuilding_SelectedIndexChanged(sender, e);
 
         }
         #endregion
@@ -419,13 +428,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 ddlUnit.Items.Clear();
                 ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
-
-                ddlFloor.Items.Clear();
-                ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
-
-                ddlHouse.Items.Clear();
-                ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+
+            ddlFloor.Items.Clear();
+            ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
+
+            ddlHouse.Items.Clear();
+            ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
 		}
 
         private void ListAllUnit()
@@ -438,7 +447,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             if (objHousesDetails != null && objHousesDetails.Length > 0)
             {
                 for (int i = 0; i < objHousesDetails.Length; i++)
-                    ddlUnit.Items.Add(new ListItem(objHousesDetails[i].sUnitName, objHousesDetails[i].nUnitSN.ToString()));
+                    if (ddlUnit.Items.FindByValue(objHousesDetails[i].nUnitSN.ToString()) == null)
+                        ddlUnit.Items.Add(new ListItem(objHousesDetails[i].sUnitName, objHousesDetails[i].nUnitSN.ToString()));
             }
             ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
         }
@@ -478,7 +488,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             if (objHousesDetails != null && objHousesDetails.Length > 0)
             {
                 for (int i = 0; i < objHousesDetails.Length; i++)
-                    ddlFloor.Items.Add(new ListItem(objHousesDetails[i].sFloorName, objHousesDetails[i].nFloorNo.ToString()));
+                    if (ddlFloor.Items.FindByValue(objHousesDetails[i].nFloorNo.ToString()) == null)
+                        ddlFloor.Items.Add(new ListItem(objHousesDetails[i].sFloorName, objHousesDetails[i].nFloorNo.ToString()));
             }
             ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
         }
@@ -503,12 +514,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 
             string[] sSelectCase = new string[1];
-            string[] sFieldName = new string[2];
-            string[] sFieldValue = new string[2];
+            string[] sFieldName = new string[3];
+            string[] sFieldValue = new string[3];
 
             sSelectCase[0] = "*";
             sFieldName[0] = "nBuildingID"; sFieldValue[0] = " = " + int.Parse(ddlBuilding.SelectedItem.Value).ToString();
             sFieldName[1] = "nUnitSN"; sFieldValue[1] = " = " + int.Parse(ddlUnit.SelectedItem.Value).ToString();
+            sFieldName[2] = "nFloorNo"; sFieldValue[2] = " = " + int.Parse(ddlFloor.SelectedItem.Value).ToString();
 
             HousesDB objHousesDB = new HousesDB();
             HousesDetail[] objHousesDetails = objHousesDB.GetHousesInfo(sSelectCase, sFieldName, sFieldValue);

@@ -72,7 +72,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
                 int nCompanyID = 5;
                 if (Request.Params["nCompanyID"] != null)
-                    nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
+                    nCompanyID = int.Parse(nGetCompanyID().ToString());
                 else
                     nCompanyID = int.Parse(nGetCompanyID().ToString());
 
@@ -105,6 +105,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
                 if (int.Parse(this.ddlRegion.SelectedItem.Value) > -1)
                     ListAllBuildings(1, int.Parse(this.ddlRegion.SelectedItem.Value));
+                if (ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
 
                 if (int.Parse(this.ddlBuilding.SelectedItem.Value) > -1)
                     ListAllUnit();
@@ -433,6 +434,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 else
                 {
                     this.ddlBuilding.Items.Clear();
+                    this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
                 }
 
             }
@@ -446,6 +448,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 this.ddlPeriod.Items.Insert(0, new ListItem("=所有=", "-1"));
                 this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            this.ddlBuilding_SelectedIndexChanged(null, null);
+            this.ddlUnit_SelectedIndexChanged(null, null);
         }
 
         private void ddlRegion_SelectedIndexChanged(object sender, EventArgs e)
@@ -463,6 +467,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 this.ddlBuilding.Items.Clear();
                 this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            this.ddlBuilding_SelectedIndexChanged(null, null);
+            this.ddlUnit_SelectedIndexChanged(null, null);
         }
 
         private void ddlPeriod_SelectedIndexChanged(object sender, EventArgs e)
@@ -480,6 +486,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 this.ddlBuilding.Items.Clear();
                 this.ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            this.ddlBuilding_SelectedIndexChanged(null, null);
+            this.ddlUnit_SelectedIndexChanged(null, null);
         }
 
         private void ddlBuilding_SelectedIndexChanged(object sender, EventArgs e)
@@ -489,13 +497,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 this.ddlUnit.Items.Clear();
                 this.ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
-
-                this.ddlFloor.Items.Clear();
-                this.ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
-
-                this.ddlHouse.Items.Clear();
-                this.ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+
+            this.ddlFloor.Items.Clear();
+            this.ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
+
+            this.ddlHouse.Items.Clear();
+            this.ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
         }
 
         private void ListAllUnit()
@@ -507,7 +515,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 for (int i = 0; i < objHouse.Length; i++)
                 {
-                    ddlUnit.Items.Add(new ListItem(objHouse[i].sUnitName, objHouse[i].nUnitSN.ToString()));
+                    if (ddlUnit.Items.FindByValue(objHouse[i].nUnitSN.ToString()) == null)
+                        ddlUnit.Items.Add(new ListItem(objHouse[i].sUnitName, objHouse[i].nUnitSN.ToString()));
                 }
             }
             ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
@@ -539,7 +548,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 for (int i = 0; i < objHouse.Length; i++)
                 {
-                    ddlFloor.Items.Add(new ListItem(objHouse[i].sFloorName, objHouse[i].nFloorNo.ToString()));
+                    if (ddlFloor.Items.FindByValue(objHouse[i].nFloorNo.ToString()) == null)
+                        ddlFloor.Items.Add(new ListItem(objHouse[i].sFloorName, objHouse[i].nFloorNo.ToString()));
                 }
             }
             ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
@@ -560,8 +570,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             this.ddlHouse.Items.Clear();
 
             string[] _cFields = { "*" };
-            string[] _cKeys = { cHouses.nBuildingID, cHouses.nUnitSN };
-            string[] _cValues = { " = " + this.ddlBuilding.SelectedItem.Value, " = " + this.ddlUnit.SelectedItem.Value };
+            string[] _cKeys = { cHouses.nBuildingID, cHouses.nUnitSN, "nFloorNo" };
+            string[] _cValues = { " = " + this.ddlBuilding.SelectedItem.Value, " = " + this.ddlUnit.SelectedItem.Value, " = " + this.ddlFloor.SelectedItem.Value };
 
             HousesDB objHouses = new HousesDB();
             HousesDetail[] objHouse = objHouses.GetHousesInfo(_cFields, _cKeys, _cValues);

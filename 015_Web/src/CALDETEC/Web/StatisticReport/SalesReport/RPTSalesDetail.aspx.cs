@@ -146,7 +146,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 				if(Request.Params["nCompanyID"]!=null)
 
-					lCompanyId=int.Parse(Request.Params["nCompanyID"].ToString());
+					lCompanyId=int.Parse(nGetCompanyID().ToString());
 
 				else
 
@@ -175,6 +175,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				else if(int.Parse(this.ddlPeriod.SelectedItem.Value)>-1)
 
 					ListAllBuildings(2,int.Parse(this.ddlPeriod.SelectedItem.Value));
+				if(ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 
 					dgdSaleBind();
 
@@ -611,7 +612,11 @@ private void ddlSelected(DropDownList ddlObject,string ID)
 				else if(this.ddlPeriod.Items.Count>0 && int.Parse(this.ddlPeriod.SelectedItem.Value) >-1)
 					ListAllBuildings(2,int.Parse(this.ddlPeriod.SelectedItem.Value));
 
-				else this.ddlBuilding.Items.Clear();
+				else
+				{
+					this.ddlBuilding.Items.Clear();
+					this.ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
+				}
 
 			}
 

@@ -68,7 +68,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				int nCompanyID=5;
 				if(Request.Params["nCompanyID"]!=null)
 				{
-					nCompanyID= int.Parse(Request.Params["nCompanyID"].ToString());
+					nCompanyID= int.Parse(nGetCompanyID().ToString());
 				}
 				else
 				{
@@ -84,6 +84,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				}
 
 				if(int.Parse(ddlRegion.SelectedItem.Value)>-1)	ListAllBuildings(1,int.Parse(ddlRegion.SelectedItem.Value));
+				if(ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 				if(int.Parse(ddlBuilding.SelectedItem.Value)>-1)ListAllUnit();
 				if(int.Parse(ddlUnit.SelectedItem.Value)>-1)	ListAllFloor();
 				if(int.Parse(ddlFloor.SelectedItem.Value)>-1) ListAllHouse();
@@ -319,7 +320,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				else if(ddlPeriod.Items.Count>0 && int.Parse(ddlPeriod.SelectedItem.Value)>-1)
 					ListAllBuildings(2,int.Parse(ddlPeriod.SelectedItem.Value));
 				else
+				{
 					ddlBuilding.Items.Clear();
+					ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
+				}
 				
 			}
 			else
@@ -332,6 +336,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlPeriod.Items.Insert(0,new ListItem("=所有=","-1"));
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			ddlBuilding_SelectedIndexChanged(sender, e);
 		}
 
 		private void ddlRegion_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -349,6 +354,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlBuilding.Items.Clear();
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+			ddlBuilding_SelectedIndexChanged(sender, e);
 		}
 
 		private void ddlPeriod_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -367,6 +373,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				ddlBuilding.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
 			
+			ddlBuilding_SelectedIndexChanged(sender, e);
 		}
 
 		private void ddlBuilding_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -376,13 +383,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				ddlUnit.Items.Clear();
 				ddlUnit.Items.Insert(0,new ListItem("=所有=","-1"));
-
-				ddlFloor.Items.Clear();
-				ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
-
-				ddlHouse.Items.Clear();
-				ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 			}
+
+			ddlFloor.Items.Clear();
+			ddlFloor.Items.Insert(0,new ListItem("=所有=","-1"));
+
+			ddlHouse.Items.Clear();
+			ddlHouse.Items.Insert(0,new ListItem("=所有=","-1"));
 		}
 
 		private void ListAllUnit()
@@ -395,7 +402,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				for(int i=0;i<aHousesDetailArr.Length;i++)
 				{
-					ddlUnit.Items.Add(new ListItem(aHousesDetailArr[i].sUnitName, aHousesDetailArr[i].nUnitSN.ToString()));
+					if(ddlUnit.Items.FindByValue(aHousesDetailArr[i].nUnitSN.ToString()) == null)
+						ddlUnit.Items.Add(new ListItem(aHousesDetailArr[i].sUnitName, aHousesDetailArr[i].nUnitSN.ToString()));
 				}
 			}
 			
@@ -439,7 +447,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			{
 				for(int i=0;i<aHousesDetailArr.Length;i++)
 				{
-					ddlFloor.Items.Add(new ListItem(aHousesDetailArr[i].sFloorName, aHousesDetailArr[i].nFloorNo.ToString()));
+					if(ddlFloor.Items.FindByValue(aHousesDetailArr[i].nFloorNo.ToString()) == null)
+						ddlFloor.Items.Add(new ListItem(aHousesDetailArr[i].sFloorName, aHousesDetailArr[i].nFloorNo.ToString()));
 				}
 			}
 			
@@ -461,8 +470,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			ddlHouse.Items.Clear();
 
 			string[] sReturn = new string[1];
-			string[] sField	= new string[2];
-			string[] sValue	= new string[2];
+			string[] sField	= new string[3];
+			string[] sValue	= new string[3];
 			HousesDB aHousesDB = new HousesDB();
 			HousesDetail[] aHousesDetailArr;
 
@@ -473,6 +482,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 			sField[1]	=	"nUnitSN";
 			sValue[1]=    " = "+int.Parse(ddlUnit.SelectedItem.Value).ToString();
+
+			sField[2]	=	"nFloorNo";
+			sValue[2]=    " = "+int.Parse(ddlFloor.SelectedItem.Value).ToString();
 
 
 			aHousesDetailArr = aHousesDB.GetHousesInfo(sReturn,sField,sValue);

@@ -58,7 +58,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 
                 int nCompanyID = 5;
-                if (Request.Params["nCompanyID"] != null)
+                if (Request.Params["nCompanyID"] != null && Request.Params["nCompanyID"].ToString() == nGetCompanyID().ToString())
                     nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
                 else
                     nCompanyID = int.Parse(nGetCompanyID().ToString());
@@ -72,6 +72,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
                 if (int.Parse(ddlRegion.SelectedItem.Value) > -1)
                     ListAllBuildings(1, int.Parse(ddlRegion.SelectedItem.Value));
+                if (ddlBuilding.Items.Count == 0) ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
 
                 if (int.Parse(ddlBuilding.SelectedItem.Value) > -1)
                     ListAllUnit();
@@ -329,6 +330,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 else
                 {
                     ddlBuilding.Items.Clear();
+                    ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
                 }
             }
             else
@@ -341,6 +343,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlPeriod.Items.Insert(0, new ListItem("=所有=", "-1"));
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ddlBuilding_SelectedIndexChanged(sender, e);
         }
         #endregion
 
@@ -365,6 +368,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlBuilding.Items.Clear();
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ddlBuilding_SelectedIndexChanged(sender, e);
         }
 
         #endregion
@@ -390,6 +394,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 ddlBuilding.Items.Clear();
                 ddlBuilding.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ddlBuilding_SelectedIndexChanged(sender, e);
         }
 
         #endregion
@@ -404,11 +409,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 //如果没有选定楼宇,则重新建立下拉框中的信息
                 ddlUnit.Items.Clear();
                 ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
-                ddlFloor.Items.Clear();
-                ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
-                ddlHouse.Items.Clear();
-                ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
             }
+            ddlFloor.Items.Clear();
+            ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
+            ddlHouse.Items.Clear();
+            ddlHouse.Items.Insert(0, new ListItem("=所有=", "-1"));
         }
         #endregion
 
@@ -423,7 +428,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 for (int i = 0; i < oHousesDetails.Length; i++)
                 {
-                    ddlUnit.Items.Add(new ListItem(oHousesDetails[i].sUnitName, oHousesDetails[i].nUnitSN.ToString()));
+                    if (ddlUnit.Items.FindByValue(oHousesDetails[i].nUnitSN.ToString()) == null)
+                        ddlUnit.Items.Add(new ListItem(oHousesDetails[i].sUnitName, oHousesDetails[i].nUnitSN.ToString()));
                 }
             }
             ddlUnit.Items.Insert(0, new ListItem("=所有=", "-1"));
@@ -468,7 +474,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 for (int i = 0; i < oHousesDetail.Length; i++)
                 {
-                    ddlFloor.Items.Add(new ListItem(oHousesDetail[i].sFloorName, oHousesDetail[i].nFloorNo.ToString()));
+                    if (ddlFloor.Items.FindByValue(oHousesDetail[i].nFloorNo.ToString()) == null)
+                        ddlFloor.Items.Add(new ListItem(oHousesDetail[i].sFloorName, oHousesDetail[i].nFloorNo.ToString()));
                 }
             }
             ddlFloor.Items.Insert(0, new ListItem("=所有=", "-1"));
@@ -489,8 +496,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             ddlHouse.Items.Clear();
             string[] strCols1 = { "*" };
 
-            string[] strKeys1 = new string[2];
-            string[] strOpers1 = new string[2];
+            string[] strKeys1 = new string[3];
+            string[] strOpers1 = new string[3];
 
             strKeys1[0] = "nBuildingID";
             strOpers1[0] = " = " + int.Parse(ddlBuilding.SelectedItem.Value).ToString();
@@ -498,6 +505,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
             strKeys1[1] = "nUnitSN";
             strOpers1[1] = " = " + int.Parse(ddlUnit.SelectedItem.Value).ToString();
+            strKeys1[2] = "nFloorNo";
+            strOpers1[2] = " = " + int.Parse(ddlFloor.SelectedItem.Value).ToString();
 
             HousesDB oHouses = new HousesDB();
             HousesDetail[] oHousesDetail = oHouses.GetHousesInfo(strCols1, strKeys1, strOpers1);

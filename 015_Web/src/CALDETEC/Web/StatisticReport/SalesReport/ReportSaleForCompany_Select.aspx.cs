@@ -93,6 +93,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					try
 					{
 						this.ddlProject.SelectedIndex=0;
+						ddlSelected(this.ddlProject, nProjectID.ToString());
 						nProjectID = int.Parse(this.ddlProject.SelectedItem.Value);
 					}
 					catch
@@ -279,6 +280,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			}
 			else if(sReportLevel=="3")
 			{
+				if(this.ddlCompany.SelectedItem!=null)
+					nCompanyID = int.Parse(this.ddlCompany.SelectedItem.Value);
 				nProjectID = int.Parse(this.ddlProject.SelectedItem.Value);
 				ddlSelected(this.ddlProject, nProjectID.ToString());
 				sName=this.ddlProject.SelectedItem.Text;
@@ -376,6 +379,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			}
 			else if(sReportLevel=="3")
 			{
+				if(this.ddlCompany.SelectedItem!=null)
+					nCompanyID = int.Parse(this.ddlCompany.SelectedItem.Value);
 				nProjectID = int.Parse(this.ddlProject.SelectedItem.Value);
 				ddlSelected(this.ddlProject, nProjectID.ToString());
 				sName=this.ddlProject.SelectedItem.Text;

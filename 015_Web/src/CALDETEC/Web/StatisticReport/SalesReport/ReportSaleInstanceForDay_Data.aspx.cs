@@ -273,8 +273,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					myRow[i] = childNode.InnerText;
 					if(childNode.Attributes["href"] != null && ((XmlNode)childNode.Attributes["href"]).ToString() !="" )
 					{
-						sHREF = ((XmlNode)childNode.Attributes["href"]).Value + "&sHistoryUrl=true&nCompanyID=" +strCompanyID;
-						myRow[childNode.Name] = "<a href='" + sHREF + "' target=_parent>" + childNode.InnerText +"</a>";
+						sHREF = ((XmlNode)childNode.Attributes["href"]).Value + "&sHistoryUrl=true&nCompanyID=" +HttpUtility.UrlEncode(strCompanyID).Replace("'", "%27");
+						myRow[childNode.Name] = "<a href='" + HttpUtility.HtmlAttributeEncode(sHREF) + "' target=_parent>" + HttpUtility.HtmlEncode(childNode.InnerText) +"</a>";
 					}
 				}
 

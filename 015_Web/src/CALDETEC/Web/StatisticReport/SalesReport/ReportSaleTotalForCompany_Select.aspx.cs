@@ -86,7 +86,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					
 					try
 					{
-						this.ddlProject.SelectedIndex = 1;
+						if (Request.Params["nProjectID"] != null)
+							this.ddlSelected(this.ddlProject, nProjectID.ToString());
+						else
+							this.ddlProject.SelectedIndex = 1;
 						nProjectID = int.Parse(this.ddlProject.SelectedItem.Value);
 					}
 					catch
@@ -143,7 +146,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 		private void ibtGO_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			DateTime endDate = DateTime.Parse(Request.Params["txtEndDate"].ToString());
+			DateTime endDate = DateTime.Now;
+			if (new CALDETEC.Web.Toolkit.CheckData().IfStrtoDateTime(Request.Params["txtEndDate"]))
+				endDate = DateTime.Parse(Request.Params["txtEndDate"].ToString());
 			string sShowPage = "ReportSaleTotalForCompany_Data.aspx";
 			if (Request.Params["sShowPage"] != null && IsRelativePage(Request.Params["sShowPage"].ToString())) 
 				sShowPage = Request.Params["sShowPage"].ToString();
@@ -172,6 +177,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			}
 			else if(sReportLevel == "3")
 			{
+				if (this.ddlCompany.SelectedIndex != -1)
+					nCompanyID = int.Parse(this.ddlCompany.SelectedItem.Value);
 				nProjectID = int.Parse(this.ddlProject.SelectedItem.Value);
 				this.ddlSelected(this.ddlProject, nProjectID.ToString());
 				sName = this.ddlProject.SelectedItem.Text;
@@ -187,6 +194,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 		private static bool IsRelativePage(string sPage)
 		{
+			if (sPage.Replace('\\', '/').StartsWith("//"))
+				return false;
 			int nColon = sPage.IndexOf(':');
 			if (nColon < 0)
 				return true;
