@@ -147,7 +147,7 @@ namespace Web.Admissions
 				for (int i=1;i<zbsl;i++)
 				{
 					//插入
-                    string sql = " insert into zs_ss_zb (nd,yxsh,zbdm,zbmc) select '" + SqlText(Session["nd"].ToString()) + "','" + SqlText(Session["yx"].ToString()) + "','" + (zbdm+i) + "','统一排队录取专业"+(zbdm+i)+"组' ";
+                    string sql = " insert into zs_ss_zb (nd,yxsh,zbdm,zbmc) select '" + SqlText(drpnd.SelectedValue) + "','" + SqlText(drpyx.SelectedValue) + "','" + (zbdm+i) + "','统一排队录取专业"+(zbdm+i)+"组' ";
 					new Admissions5.Component.Comm().ExecuteSql(sql);
 				}
 				this.BindData();
