@@ -199,9 +199,9 @@ namespace Web.Admissions
             //保留组别码
             CurrentGroupCodeLabel.Text = new Comm().ExecuteScalar(" select max(zbdm) zbdm  from zs_ss_zbgz where nd='" + SqlText(YearList.SelectedValue) + "' and yxsh='" + SqlText(DepartmentList.SelectedValue) + "'").ToString();
             DataTable dt = new Comm().GetList("select syzt,czzt from zs_ss_zykfsz where lb+gndm='S5yxlqpmgzsz' and yxsh='" + SqlText(DepartmentList.SelectedValue) + "'").Tables[0];
-            // Rows[0] assumes a settings row exists for the selected department; with none this
-            // throws, unlike Gnkfsz which checks Rows.Count.
-            if (dt.Rows[0]["czzt"].ToString() == "1")
+            // The current group name is shown only when a settings row exists for the selected
+            // department and allows editing.
+            if (dt.Rows.Count > 0 && dt.Rows[0]["czzt"].ToString() == "1")
             {
                 CurrentGroupNameLabel.Text = "当前操作组别:" + new Comm().ExecuteScalar(" select zbmc   from zs_ss_zbgz where nd='" + SqlText(YearList.SelectedValue) + "' and yxsh='" + SqlText(DepartmentList.SelectedValue) + "' and zbdm=(select max(zbdm) zbdm  from zs_ss_zbgz where nd='" + SqlText(YearList.SelectedValue) + "'and yxsh='" + SqlText(DepartmentList.SelectedValue) + "') ");
             }
@@ -313,6 +313,8 @@ namespace Web.Admissions
         private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e)
         {
             yxdata();
+            binddata();
+            Gnkfsz();
         }
 
         private void cmdsave_Click(object sender, System.EventArgs e)
@@ -367,6 +369,7 @@ namespace Web.Admissions
 
             //各组总和
             decimal intsum = 0;
+            decimal rs;
             for (int i = 0; i < dgData1.Items.Count; i++)
             {
                 TextBox txt = (TextBox)dgData1.Items[i].FindControl("txtrs");
@@ -374,12 +377,23 @@ namespace Web.Admissions
                     if (i == 0)
                     {
                         // The running total restarts from the first row; a non-numeric intake
-                        // makes decimal.Parse throw, since the earlier loop only rejects blank
-                        // text.
-                        intsum = decimal.Parse(txt.Text.Trim());
+                        // stops the save with a message.
+                        if (!decimal.TryParse(txt.Text.Trim(), out rs))
+                        {
+                            PageCtrl.ShowMessage(this, dgData1.Items[i].Cells[0].Text + "组拟招生人数必须为数字!");
+                            return;
+                        }
+                        intsum = rs;
                     }
                     else if (dgData1.Items[i].Cells[0].Text != dgData1.Items[i - 1].Cells[0].Text)
-                        intsum += decimal.Parse(txt.Text.Trim());
+                    {
+                        if (!decimal.TryParse(txt.Text.Trim(), out rs))
+                        {
+                            PageCtrl.ShowMessage(this, dgData1.Items[i].Cells[0].Text + "组拟招生人数必须为数字!");
+                            return;
+                        }
+                        intsum += rs;
+                    }
             }
             //研究生院规定的拟录取人数
             strSql = " select isnull(zsjhxds,0)  from zs_ss_yxsh where nd='" + SqlText(YearList.SelectedValue) + "'and yxsh='" + SqlText(DepartmentList.SelectedValue) + "'   ";
