@@ -66,19 +66,19 @@ namespace Web.Admissions
                             hm = 5;
                             hmy = 0;
                         }
-                        this.ScriptBuffer.Append("cWeb.SetCellString(" + sh + "," + hm + "," + i3 + ",'" + this.StudentData.Tables[0].Rows[i]["ksbh"].ToString() + "'); ");
+                        this.ScriptBuffer.Append("cWeb.SetCellString(" + sh + "," + hm + "," + i3 + ",'" + StringToAlert(this.StudentData.Tables[0].Rows[i]["ksbh"].ToString()) + "'); ");
 
                         hmy = sh + 1;
-                        this.ScriptBuffer.Append("cWeb.SetCellString(" + hmy + "," + hm + "," + i3 + ",'" + this.StudentData.Tables[0].Rows[i]["xm"].ToString() + "'); ");
+                        this.ScriptBuffer.Append("cWeb.SetCellString(" + hmy + "," + hm + "," + i3 + ",'" + StringToAlert(this.StudentData.Tables[0].Rows[i]["xm"].ToString()) + "'); ");
 
                         hmy = sh + 2;
-                        this.ScriptBuffer.Append("cWeb.SetCellString(" + hmy + "," + hm + "," + i3 + ",'" + this.StudentData.Tables[0].Rows[i]["xsmc"].ToString() + "'); ");
+                        this.ScriptBuffer.Append("cWeb.SetCellString(" + hmy + "," + hm + "," + i3 + ",'" + StringToAlert(this.StudentData.Tables[0].Rows[i]["xsmc"].ToString()) + "'); ");
 
                         hmy = sh + 3;
-                        this.ScriptBuffer.Append("cWeb.SetCellString(" + hmy + "," + hm + "," + i3 + ",'" + this.StudentData.Tables[0].Rows[i]["zymc"].ToString() + "'); ");
+                        this.ScriptBuffer.Append("cWeb.SetCellString(" + hmy + "," + hm + "," + i3 + ",'" + StringToAlert(this.StudentData.Tables[0].Rows[i]["zymc"].ToString()) + "'); ");
 
                         hmy = sh + 4;
-                        this.ScriptBuffer.Append("cWeb.SetCellString(" + hmy + "," + hm + "," + i3 + ",'" + this.StudentData.Tables[0].Rows[i]["jxjdj"].ToString() + "'); ");
+                        this.ScriptBuffer.Append("cWeb.SetCellString(" + hmy + "," + hm + "," + i3 + ",'" + StringToAlert(this.StudentData.Tables[0].Rows[i]["jxjdj"].ToString()) + "'); ");
 
 
                         hm = hm + 1;
