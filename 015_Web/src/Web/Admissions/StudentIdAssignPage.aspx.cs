@@ -376,6 +376,11 @@ namespace Web.Admissions
 				strDelSql+=" and yxsh='"+SqlEscape(FacultyList.SelectedValue)+"'";
 			if(ExamTypeList.SelectedValue!="")
 				strDelSql+=" and ksfsm='"+SqlEscape(ExamTypeList.SelectedValue)+"'";
+			string strDelKsbh="''";
+			foreach(DataGridItem delRow in dgData.Items)
+				if(delRow.FindControl("txtxh")!=null)
+					strDelKsbh+=",'"+SqlEscape(delRow.Cells[1].Text)+"'";
+			strDelSql+=" and ksbh in("+strDelKsbh+")";
 			new Admissions5.Component.Comm().ExecuteSql(trans,CommandType.Text,strDelSql);
 
 			try
