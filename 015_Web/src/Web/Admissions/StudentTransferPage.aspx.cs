@@ -157,7 +157,7 @@ namespace Web.Admissions
 			pager.CustomInfoText+=" 总页数：" +"<font color='blue'><b>"+pager.PageCount.ToString()+"</b></font>";
 			pager.CustomInfoText+=" 当前页：" +"<font color='red'><b>"+pager.CurrentPageIndex.ToString()+"</b></font>";
 			pager.CustomInfoText+=" 每页："+"<font color='blue'><b>"+pager.PageSize.ToString()+"</b></font>条记录";
-			ds.Tables[0].DefaultView.Sort = Admissions5.SystemFramework.Tools.IsNull(Session["Sort_scnlqk_ss"],"").ToString(); 
+			ds.Tables[0].DefaultView.Sort = Admissions5.SystemFramework.Tools.IsNull(Session["Sort_scxjybk_ss"],"").ToString(); 
 			dgData.CurrentPageIndex = int.Parse(Admissions5.SystemFramework.Tools.IsNull(Session["Page_scxjybk_ss"],"1").ToString())-1;  
 			dgData.DataSource = ds.Tables[0].DefaultView; 
 			try
@@ -243,9 +243,9 @@ namespace Web.Admissions
 			{
 				dgData.Columns[i].HeaderText = dgData.Columns[i].HeaderText.Replace("<img src='../images/down_arrow.gif' border=0>","").Replace("<img src='../images/up_arrow.gif' border=0>","");
 			}
-			if (Admissions5.SystemFramework.Tools.IsNull(Session["SortFsmdqd_ss"],"").ToString()==e.SortExpression)
+			if (Admissions5.SystemFramework.Tools.IsNull(Session["Sort_scxjybk_ss"],"").ToString()==e.SortExpression)
 			{
-				Session["SortFsmdqd_ss"] = Session["SortFsmdqd_ss"] + " desc";
+				Session["Sort_scxjybk_ss"] = Session["Sort_scxjybk_ss"] + " desc";
 				//设置单元格
 				for (int i = 0;i <dgData.Columns.Count;i++) 
 				{
@@ -258,7 +258,7 @@ namespace Web.Admissions
 			}
 			else
 			{
-				Session["SortFsmdqd_ss"] = e.SortExpression;
+				Session["Sort_scxjybk_ss"] = e.SortExpression;
 				//设置单元格
 				for (int i = 0;i <dgData.Columns.Count;i++) 
 				{
