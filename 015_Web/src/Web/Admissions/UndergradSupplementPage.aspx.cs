@@ -237,6 +237,7 @@ namespace Web.Admissions
 			this.SupplementedRadio.CheckedChanged += new System.EventHandler(this.RBwblzg_CheckedChanged);
 			this.cmdsave.Click += new System.EventHandler(this.cmdsave_Click);
 			this.dgData.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemDataBound);
+			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(pager_PageChanged);
 
 			this.Load += new System.EventHandler(this.Page_Load);
