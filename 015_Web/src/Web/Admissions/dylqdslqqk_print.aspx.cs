@@ -22,7 +22,9 @@ namespace Web.Admissions
 			int colcfm=4;
 			int intcfm=0;
 			string sql="";
-			// Throws if the session key is missing, because the key is removed after every print.
+			// The key is removed after every print, so a reload without a new bind builds no script.
+			if(Session["dylqdslqqk_sql"]==null)
+				return;
 			sql=Session["dylqdslqqk_sql"].ToString();
 			ScriptBuffer.Append("  cWeb.Login( '东软通用报表系统','','YOUR_SERIAL','YOUR_LICENSE_KEY');");
 		
@@ -84,8 +86,7 @@ namespace Web.Admissions
 				ScriptBuffer.Append("cWeb.PrintPreview(0,0);");
 
 			}	
-			// One print per stored query; reloading this page without a new bind fails at the
-			// session read.
+			// One print per stored query; reloading this page without a new bind prints nothing.
 			Session.Remove("dylqdslqqk_sql");
 				
 
