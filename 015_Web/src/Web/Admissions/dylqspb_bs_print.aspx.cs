@@ -24,8 +24,10 @@ namespace Web.Admissions
         {
             int i, j, sheetnum, sheetnum_, sheetnum_modu, k;
             // The query text is handed over through the session by the page that opens this one.
-            // If that key is missing, ToString throws. Because the key is removed at the end,
-            // reloading this page fails the same way.
+            // If that key is missing, nothing is printed. Because the key is removed at the end,
+            // reloading this page prints nothing either.
+            if (Session["sprs_bs"] == null)
+                return;
             string _sql = Session["sprs_bs"].ToString();
             DataTable dtXsInfo = new Comm().GetList(_sql).Tables[0];
             // Only the first row of zs_dwxx is used, for the year in the sheet title. The table
