@@ -78,9 +78,9 @@ namespace Web.Admissions
 							ScriptBuffer.Append("cWeb.SetCellImage(17,5,"+m+",photo,1,1,1); ");
 						}
 						//存在图片
-						else if(File.Exists(Server.MapPath("../photo/10288YZ01_"+dt.Rows[i]["ksbh"].ToString().Trim()+".jpg")))
+						else if(File.Exists(Server.MapPath("../photo/10286YZ01_"+dt.Rows[i]["ksbh"].ToString().Trim()+".jpg")))
 						{
-							ScriptBuffer.Append("photo=cWeb.AddImage('"+StringToAlert("../Photo/10288YZ01_"+dt.Rows[i]["ksbh"].ToString().Trim()+".jpg")+"');");
+							ScriptBuffer.Append("photo=cWeb.AddImage('"+StringToAlert("../Photo/10286YZ01_"+dt.Rows[i]["ksbh"].ToString().Trim()+".jpg")+"');");
 							ScriptBuffer.Append("cWeb.SetCellImage(17,5,"+m+",photo,1,1,1); ");
 						}
 						// The title cell takes the zsnd value from the session, not from a row, so
