@@ -85,7 +85,7 @@
 联系电话 <asp:TextBox ID="PhoneTextBox" runat="server" />
 移动电话 <asp:TextBox ID="MobileTextBox" runat="server" />
 录取类别 <asp:DropDownList ID="AdmissionCategoryDropDown" runat="server" />
-录取专业 <asp:DropDownList ID="AdmissionMajorDropDown" runat="server" />
+录取专业 <asp:DropDownList ID="AdmissionMajorDropDown" runat="server" AutoPostBack="true" />
 奖学金 <asp:DropDownList ID="ScholarshipDropDown" runat="server" />
 录取院系 <asp:DropDownList ID="AdmissionCollegeDropDown" runat="server" AutoPostBack="true" />
 录取导师 <asp:DropDownList ID="AdmissionTutorDropDown" runat="server" />

@@ -394,6 +394,7 @@ namespace Web.Admissions
 			this.Imagebutton1.Click += new System.Web.UI.ImageClickEventHandler(this.Imagebutton1_Click);
 			this.cmdSaveExi.Click += new System.Web.UI.ImageClickEventHandler(this.cmdSaveExi_Click);
 			this.AdmissionCollegeDropDown.SelectedIndexChanged += new System.EventHandler(this.drplqyx_SelectedIndexChanged);
+			this.AdmissionMajorDropDown.SelectedIndexChanged += new System.EventHandler(this.drplqzy_SelectedIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -483,6 +484,12 @@ namespace Web.Admissions
 		private void drplqyx_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			BindLqZy();
+			BindLqDs();
+		}
+
+		private void drplqzy_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			BindLqDs();
 		}
 	}
 }
