@@ -119,6 +119,10 @@ namespace Web.Admissions
 				sql+=" and a.ksbh<='"+ExamEndNumberBox.Text.Replace("'","''")+"'";
 			if(YearDropDown.SelectedValue!="")
 				sql+=" and a.nd='"+YearDropDown.SelectedValue.Replace("'","''")+"'";
+			if(ReportedRadio.Checked)
+				sql+=" and isnull(a.xysbj,0)='1'";
+			else if(UnreportedRadio.Checked)
+				sql+=" and isnull(a.xysbj,0)<>'1'";
 			sql+=" order by a.yxsm,a.zydm,a.ksfsm,a.ksbh1 ";
 			DataSet ds=new Comm().GetList(sql);
 			Session["xysds"]=ds;
