@@ -151,12 +151,10 @@ namespace Web.Admissions2
 				dgData.DataBind();
 			}  
 			int jzgb=0;
-			foreach(DataGridItem Item in this.dgData.Items)
+			foreach(DataRow Row in ds.Tables[0].Rows)
 			{
-				TextBox txtjzgbrs=(TextBox)Item.FindControl("txtjzgbrs");
-				if (txtjzgbrs!=null)
-				if(txtjzgbrs.Text.Trim()!="")
-				  jzgb=jzgb+int.Parse(txtjzgbrs.Text);
+				if(Row["jzgbrs"].ToString().Trim()!="")
+				  jzgb=jzgb+int.Parse(Row["jzgbrs"].ToString().Trim());
 			}
 			lblSum.Text=jzgb.ToString();
 			txtnzsrs.Text=jzgb.ToString();
@@ -206,7 +204,7 @@ namespace Web.Admissions2
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagezs_ss_yxzsxx"]=e.NewPageIndex;
+			Session["Pagezs_ss_yxzsxx"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -220,6 +218,7 @@ namespace Web.Admissions2
 		private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			BindYx();
+			BindData();
 		}
 
 		private void Image2_ServerClick(object sender, System.Web.UI.ImageClickEventArgs e)
@@ -239,7 +238,15 @@ namespace Web.Admissions2
 				int jzgb=0;
 				TextBox txtjzgbrs=(TextBox)Item.FindControl("txtjzgbrs"); 
 				if  (txtjzgbrs.Text!="")
-					jzgb=int.Parse(txtjzgbrs.Text);
+				{
+					try
+					{
+						jzgb=int.Parse(txtjzgbrs.Text);
+					}
+					catch(FormatException)
+					{
+					}
+				}
 				jzgbrs=jzgbrs+jzgb;
 			}
 			txtnzsrs.Text=jzgbrs.ToString();
@@ -253,8 +260,9 @@ namespace Web.Admissions2
 			{
 			Label lblzydm;
 			lblzydm=(Label)e.Item.FindControl("lblzydm");
+			Label lblyxsh=(Label)e.Item.FindControl("lblyxsh");
 			string strSQL;
-            strSQL = "delete zs_ss_zydm where zydm='" + SqlText(lblzydm.Text) + "' and nd='" + SqlText(YearDropDown.SelectedValue) + "' ";
+            strSQL = "delete zs_ss_zydm where zydm='" + SqlText(lblzydm.Text) + "' and nd='" + SqlText(YearDropDown.SelectedValue) + "' and yxsh='" + SqlText(lblyxsh.Text) + "' ";
             strSQL = strSQL + " delete from zsml_ss_kmdzb where yxsh='" + SqlText(CollegeDropDown.SelectedValue) + "' and substring(zyyjfxid,11,6)='" + SqlText(lblzydm.Text) + "'";
             strSQL = strSQL + " delete from zs_ss_yjfx where yxsh='" + SqlText(CollegeDropDown.SelectedValue) + "' and zydm='" + SqlText(lblzydm.Text) + "'";
 			Comm bll = new Comm();
@@ -313,6 +321,7 @@ namespace Web.Admissions2
 			}
 			catch
 			{
+				PageCtrl.ShowMessage(this,"保存失败！");
 			}
 		}
 
