@@ -165,6 +165,7 @@ namespace Web.Admissions2
             // The final order by px puts all exam subjects before retests.
             sql += "select b.yxmc,a.kmdm,a.kmmc,mtyx=(select yxmc from zs_ss_yxsh where yxsh=a.mtyx and nd=(select zsnd from zs_dwxx)),d.dydm,'1' px from zs_ss_yxcskm a,zs_ss_yxsh b,zs_ss_yxsh c,zs_ss_kskm d";
             sql += " where a.nd=b.nd and a.yxsh=b.yxsh and a.nd=c.nd and a.yxsh=c.yxsh  and a.nd=d.nd and a.kmdm=d.kskmdm";
+            sql += " and a.nd='" + YearDropDown.SelectedValue.Replace("'", "''") + "'";
             // An empty department value means all departments, so no department filter is added.
             if (DeptDropDown.SelectedValue != "") sql = sql + " and a.yxsh='" + DeptDropDown.SelectedValue.Replace("'", "''") + "'";
             //提交的学院
@@ -172,6 +173,7 @@ namespace Web.Admissions2
             sql += " union ";
             sql += "select b.yxmc,a.fskmdm kmdm,a.fskmmc kmmc,mtyx=(select yxmc from zs_ss_yxsh where yxsh=a.mtyx and nd=(select zsnd from zs_dwxx)),'5' as dydm,'2' px from zs_ss_fskm a,zs_ss_yxsh b,zs_ss_yxsh c ";
             sql += "where a.nd=b.nd and a.yxsh=b.yxsh and a.nd=c.nd and a.yxsh=c.yxsh";
+            sql += " and a.nd='" + YearDropDown.SelectedValue.Replace("'", "''") + "'";
             if (DeptDropDown.SelectedValue != "") sql = sql + " and a.yxsh='" + DeptDropDown.SelectedValue.Replace("'", "''") + "'";
             //提交的学院
             sql += " and  a.fskmdm in(select kskmdm from zsml_ss_kmdzb where tjbj='1')";
@@ -222,7 +224,7 @@ namespace Web.Admissions2
 
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["Pageyxkmqk_ss"] = e.NewPageIndex;
+            Session["Pageyxkmqk_ss"] = e.NewPageIndex + 1;
             this.BindData();
         }
 
