@@ -155,11 +155,11 @@ namespace Web.Admissions2
 			int intSum=0;
 			TextBox txtjzgbrs;
 			//加总记录数
-			foreach( System.Web.UI.WebControls.DataGridItem ItemX in dgData.Items )
+			foreach( DataRow row in objDataSet.Tables[0].Rows )
 			{			
-				txtjzgbrs=(TextBox)ItemX.FindControl("txtjzgbrs");
-				if (txtjzgbrs!=null&&txtjzgbrs.Text.Trim()!="")
-					intSum=intSum+ int.Parse(txtjzgbrs.Text);//加总				
+				string strjzgbrs=row["jzgbrs"].ToString();
+				if (strjzgbrs.Trim()!="")
+					intSum=intSum+ int.Parse(strjzgbrs);//加总
 			}
 			lblSum.Text=intSum.ToString();
 			AnnualEnrollmentBox.Text=intSum.ToString(); //给年计划招生栏赋值
@@ -221,7 +221,7 @@ namespace Web.Admissions2
 		/// <param name="e"></param>
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagezs_bs_yxzsxx"]=e.NewPageIndex;
+			Session["Pagezs_bs_yxzsxx"]=e.NewPageIndex+1;
 			BindData ();
 		}
 		/// <summary>
@@ -254,7 +254,12 @@ namespace Web.Admissions2
 			TextBox txtjzgbrs=(TextBox)sender;
 			TableCell parentCell=(TableCell)txtjzgbrs.Parent;
 			DataGridItem parentItem=(DataGridItem)parentCell.Parent;
-			//加总记录数
+			//加总记录数: the other pages' majors as stored, this page's as typed
+			DataView dv=((DataSet)Session["yxzsxx_bs_Set"]).Tables[0].DefaultView;
+			int first=dgData.CurrentPageIndex*dgData.PageSize;
+			for(int r=0;r<dv.Count;r++)
+				if((r<first||r>=first+dgData.Items.Count)&&dv[r]["jzgbrs"].ToString().Trim()!="")
+					intSum=intSum+int.Parse(dv[r]["jzgbrs"].ToString());
 			foreach( System.Web.UI.WebControls.DataGridItem ItemX in dgData.Items )
 			{	
 				int Sum=0;
@@ -330,7 +335,10 @@ namespace Web.Admissions2
 					PageCtrl.ShowMessage(this,"保存成功！");
 				}
 			}
-			catch{}
+			catch
+			{
+				PageCtrl.ShowMessage(this,"保存失败！");
+			}
 		}
 		/// <summary>
 		/// 退出
