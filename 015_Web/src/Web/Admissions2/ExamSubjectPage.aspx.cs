@@ -129,8 +129,8 @@ namespace Web.Admissions2
 				drpmtyx.DataBind();
 				PageCtrl.SetDrpValue(drpmtyx,lblmtyx1.Text);
 			}
-			DropDownList drpkmlb=(DropDownList)e.Item.FindControl("drpkmlb1");
-			Label lblkmlb1 = (Label)e.Item.FindControl("lblkmlb1");
+			DropDownList drpkmlb=(DropDownList)dgData.Items[dgData.EditItemIndex].FindControl("drpkmlb1");
+			Label lblkmlb1 = (Label)dgData.Items[dgData.EditItemIndex].FindControl("lblkmlb1");
 			if(drpkmlb!=null&&lblkmlb1!=null)
 			{
 				for(int i=0;i<drpkmlb.Items.Count;i++)
@@ -192,10 +192,11 @@ namespace Web.Admissions2
 			{
 				if(this.dgData.EditItemIndex>=0)
 				{
+					Label lblkmlb1 = (Label)e.Item.FindControl("lblkmlb1");
 					string sql = "update zs_ss_fskm set fskmdm='"+SqlEscape(txtkh.Text)+"',fskmmc='"+SqlEscape(txtxm.Text)+
 								 "',mfz='"+SqlEscape(txtmfz.Text)+"',kmlb='"+SqlEscape(drpkmlb.SelectedValue)+"',mtyx='"+SqlEscape(drpmtyx.SelectedValue)+"' where fskmdm='"+SqlEscape(txtkh1.Text)+"'"+
 								 " and nd='"+SqlEscape(drpnd.SelectedValue)+"' and yxsh='"+SqlEscape(drpyx.SelectedValue)+"'"+
-								 " and kmlb='"+SqlEscape(drpkmlb.SelectedValue)+"'";
+								 " and kmlb='"+SqlEscape(lblkmlb1!=null?lblkmlb1.Text.Trim():drpkmlb.SelectedValue)+"'";
 					Comm cm1=new Comm();
 					cm1.ExecuteSql(sql);
 				}
@@ -214,7 +215,7 @@ namespace Web.Admissions2
 					}
 					sql = "Insert zs_ss_fskm(nd,yxsh,fskmdm,fskmmc,mfz,kmlb,bz,mtyx) select '"+SqlEscape(drpnd.SelectedValue)+
 						"','"+SqlEscape(drpyx.SelectedValue)+"','"+SqlEscape(txtkh.Text)+"','"+SqlEscape(txtxm.Text)+
-						  "','"+ SqlEscape(txtmfz.Text.Trim()) +"','1',"+"bz='','"+SqlEscape(drpmtyx.SelectedValue)+"'";
+						  "','"+ SqlEscape(txtmfz.Text.Trim()) +"','"+SqlEscape(drpkmlb.SelectedValue)+"','"+SqlEscape(txtbz.Text)+"','"+SqlEscape(drpmtyx.SelectedValue)+"'";
 					Comm cm2=new Comm();
 					cm2.ExecuteSql(sql);
 				}
@@ -277,6 +278,8 @@ namespace Web.Admissions2
 		private void InitializeComponent()
 		{    
 			this.drpnd.SelectedIndexChanged += new System.EventHandler(this.drpnd_SelectedIndexChanged);
+			this.drpyx.SelectedIndexChanged += new System.EventHandler(this.drpyx_SelectedIndexChanged);
+			this.Image2.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image2_ServerClick);
 			this.Imagebutton1.Click += new System.Web.UI.ImageClickEventHandler(this.Imagebutton1_Click);
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
@@ -327,7 +330,7 @@ namespace Web.Admissions2
 			DataSet ds = new DataSet();
 			if(SheetName=="MDB")
 			{
-				SystemFramework.DbFileMapDataSet dss = new SystemFramework.DbFileMapDataSet(Server.MapPath(sAppPath+FileName), FileName, SystemFramework.DbFileMapDataSet.TableType.MSAccess);
+				SystemFramework.DbFileMapDataSet dss = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(sAppPath,FileName), FileName, SystemFramework.DbFileMapDataSet.TableType.MSAccess);
 				ds = dss.Convert();
 			}
 			if(SheetName=="DBF")
@@ -434,8 +437,16 @@ namespace Web.Admissions2
 			}
 			//上传文件
 			sFileName = UploadFile();
-			if(DataImp())
+			try
+			{
+				if(DataImp())
+					BindData();
+			}
+			catch(Exception err)
+			{
+				PageCtrl.ShowMessage(this,err.Message);
 				BindData();
+			}
 		}
 
 		private void dgData_ItemDataBound(object sender, DataGridItemEventArgs e)
