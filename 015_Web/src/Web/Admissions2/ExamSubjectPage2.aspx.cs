@@ -76,7 +76,8 @@ namespace Web.Admissions2
 		}
 		/// <summary>
 		/// Sets whether editing is open for the selected college. This runs on first load after
-		/// BindDrop, so CollegeDropDown.SelectedValue is already the bound college.
+		/// BindDrop, so CollegeDropDown.SelectedValue is already the bound college, and again when
+		/// another college is chosen.
 		/// </summary>
 		private void Gnkfsz()
 		{
@@ -140,6 +141,7 @@ namespace Web.Admissions2
 					btnTj.Enabled=false;
 
 					btnAdd.Enabled=false;
+					DeleteGroupButton.Enabled=false;
 					GroupNameLabel.Enabled=false;
 					GroupCodeLabel.Enabled=false;
 			}
@@ -183,6 +185,7 @@ namespace Web.Admissions2
 					btnTj.Enabled=true;
 
 					btnAdd.Enabled=true;
+					DeleteGroupButton.Enabled=true;
 					GroupNameLabel.Enabled=true;
 					GroupCodeLabel.Enabled=true;
 			}
@@ -295,6 +298,7 @@ namespace Web.Admissions2
 			BindYjfx();
 
             GetKmz();
+			Gnkfsz();
 
 			CollegeCodeTextBox.Text = new Admissions5.Component.Comm().ExecuteScalar("select top 1 yxbz from zsml_bs_bzxx where yxsh='"+EscapeSql(CollegeDropDown.SelectedValue)+"'").ToString();
 		}
