@@ -79,10 +79,11 @@ namespace Web.Admissions2
 		private void dgData_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			dgData.EditItemIndex = e.Item.ItemIndex;
+			string dkbjText = e.Item.Cells[4].Text;
 			BindData();
-			CheckBox chk=(CheckBox)e.Item.FindControl("chkdkbj1");
+			CheckBox chk=(CheckBox)dgData.Items[dgData.EditItemIndex].FindControl("chkdkbj1");
 				if  (chk!=null)
-				if(e.Item.Cells[4].Text=="1")
+				if(dkbjText=="1")
 					chk.Checked=true;
 				else
 					chk.Checked=false;
@@ -149,6 +150,8 @@ namespace Web.Admissions2
 						PageCtrl.ShowMessage(this,"统考科目代码不可重复，请确定后输入!");
 						return;
 					}
+					if(dkbj1!=null && dkbj1.Checked==true)
+						dkbj=1;
 					string strSql="Insert zs_ss_tkkm select '"+SqlText(YearDropDown.SelectedValue)+"','"+SqlText(kskmdm.Text)+"','"+SqlText(kskmmc.Text)+"','"+SqlText(mfz.Text)+"','0','"+dkbj+"'";  
 					dataobject.ExecuteSql(strSql);
 				}
