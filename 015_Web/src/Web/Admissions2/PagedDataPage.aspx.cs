@@ -383,14 +383,14 @@ namespace Web.Admissions2
 
 		/// <summary>
 		/// The grid's own paging event writes the same session key as pager1, so whichever control
-		/// changed last decides the page. The value is the grid's NewPageIndex as given, and
+		/// changed last decides the page. The value is the grid's NewPageIndex plus 1, because
 		/// BindData reads it as a page number counting from 1.
 		/// </summary>
 		private void dgData1_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			//将当前索引值存进Session变量
 
-			Session["Pagesjhd1"]=e.NewPageIndex;
+			Session["Pagesjhd1"]=e.NewPageIndex + 1;
 
 			this.BindData( 1 );
 		}
@@ -403,7 +403,7 @@ namespace Web.Admissions2
 		{
 			//将当前索引值存进Session变量
 
-			Session["Pagesjhd2"]=e.NewPageIndex;
+			Session["Pagesjhd2"]=e.NewPageIndex + 1;
 
 			this.BindData( 2 );
 		}
@@ -421,7 +421,7 @@ namespace Web.Admissions2
 		{
 			//将当前索引值存进Session变量
 
-			Session["Pagesjhd3"]=e.NewPageIndex;
+			Session["Pagesjhd3"]=e.NewPageIndex + 1;
 
 			this.BindData( 3 );
 		}
@@ -439,7 +439,7 @@ namespace Web.Admissions2
 		{
 			//将当前索引值存进Session变量
 
-			Session["Pagesjhd4"]=e.NewPageIndex;
+			Session["Pagesjhd4"]=e.NewPageIndex + 1;
 
 			this.BindData( 4 );
 		}
@@ -466,7 +466,7 @@ namespace Web.Admissions2
 		{
 			//将当前索引值存进Session变量
 
-			Session["Pagesjhd5"]=e.NewPageIndex;
+			Session["Pagesjhd5"]=e.NewPageIndex + 1;
 
 			this.BindData( 5 );
 		}
@@ -475,7 +475,7 @@ namespace Web.Admissions2
 		{
 			//将当前索引值存进Session变量
 
-			Session["Pagesjhd6"]=e.NewPageIndex;
+			Session["Pagesjhd6"]=e.NewPageIndex + 1;
 
 			this.BindData( 6 );
 		}
@@ -493,7 +493,7 @@ namespace Web.Admissions2
 		{
 			//将当前索引值存进Session变量
 
-			Session["Pagesjhd7"]=e.NewPageIndex;
+			Session["Pagesjhd7"]=e.NewPageIndex + 1;
 
 			this.BindData( 7 );
 		}
@@ -511,7 +511,7 @@ namespace Web.Admissions2
 		{
 			//将当前索引值存进Session变量
 
-			Session["Pagesjhd8"]=e.NewPageIndex;
+			Session["Pagesjhd8"]=e.NewPageIndex + 1;
 
 			this.BindData( 8 );
 		}
@@ -529,7 +529,7 @@ namespace Web.Admissions2
 		{
 			//将当前索引值存进Session变量
 
-			Session["Pagesjhd9"]=e.NewPageIndex;
+			Session["Pagesjhd9"]=e.NewPageIndex + 1;
 
 			this.BindData( 9 );
 
@@ -549,7 +549,7 @@ namespace Web.Admissions2
 		{
 			//将当前索引值存进Session变量
 
-			Session["Pagesjhd10"]=e.NewPageIndex;
+			Session["Pagesjhd10"]=e.NewPageIndex + 1;
 
 			this.BindData( 10 );
 		}
