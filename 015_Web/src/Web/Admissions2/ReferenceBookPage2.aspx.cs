@@ -195,7 +195,7 @@ namespace Web.Admissions2
 		#region 换页
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagecksmwh_ss"] = e.NewPageIndex;
+			Session["Pagecksmwh_ss"] = e.NewPageIndex + 1;
 			BindData();
 		}
 		#endregion
