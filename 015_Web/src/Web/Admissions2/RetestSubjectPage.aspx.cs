@@ -116,8 +116,8 @@ namespace Web.Admissions2
                             ControlDropDownList.Items[i].Selected=true;
                 }
                 //单考标记
-                ControlCheckBox=(CheckBox)e.Item.FindControl("chkdkbj1");
-                lblControl1=(Label)e.Item.FindControl("lbldkbj1");
+                ControlCheckBox=(CheckBox)dgr.FindControl("chkdkbj1");
+                lblControl1=(Label)dgr.FindControl("lbldkbj1");
                 if(ControlCheckBox!=null&&lblControl1!=null)
                 {
                     if(lblControl1.Text=="1")
@@ -192,13 +192,15 @@ namespace Web.Admissions2
                 {
                     Admissions5.Component.Comm myComm=new Admissions5.Component.Comm();
 
-                    if(int.Parse(myComm.ExecuteScalar("SELECT count(*) FROM zs_ss_fskm Where fskmdm='" + SqlText(txtControl.Text) +"' and nd='" + SqlText(YearDropDown.SelectedValue) + "'"))>0)
+                    if(int.Parse(myComm.ExecuteScalar("SELECT count(*) FROM zs_ss_jcfskm Where fskmdm='" + SqlText(txtControl.Text) +"' and nd='" + SqlText(YearDropDown.SelectedValue) + "'"))>0)
                     {
                         Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"复试科目代码不可重复，请确定后输入!");
                         return;
                     }
 
                     string strSql;
+                    if(chkControl!=null&&chkControl.Checked)
+                        dj=1;
                     strSql="Insert zs_ss_jcfskm select '" + SqlText(YearDropDown.SelectedValue) + "','" + SqlText(txtControl.Text) + "',";
                     strSql+="'" + SqlText(txtControl3.Text) + "','" + SqlText(ControlDropDownList.SelectedValue) + "',";
                     strSql+="'" + SqlText(txtZf.Text) + "','0','" + dj + "',null,null";
@@ -344,7 +346,7 @@ namespace Web.Admissions2
 
             if (strExtent == "MDB")//处理MDB文件
             {
-                SystemFramework.DbFileMapDataSet myDbDataset = new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadPath + strfile), strfile, DbFileMapDataSet.TableType.MDB);
+                SystemFramework.DbFileMapDataSet myDbDataset = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(sUploadPath, strfile), strfile, DbFileMapDataSet.TableType.MDB);
                 myreader = myDbDataset.Convert();
             }
 
@@ -486,7 +488,7 @@ namespace Web.Admissions2
             System.Web.UI.WebControls.Label lblControl = (System.Web.UI.WebControls.Label)dgi.FindControl("lblkskmdm");
 
             //弹出窗口
-            string srtScript = "<script>window.open('yxkmView.aspx?kmdm=" + lblControl.Text + "');</script>";
+            string srtScript = "<script>window.open('yxkmView.aspx?kmdm=" + Server.UrlEncode(lblControl.Text).Replace("'", "%27") + "');</script>";
             Response.Write(srtScript);
 
         }
