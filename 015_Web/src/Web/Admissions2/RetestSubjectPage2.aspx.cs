@@ -126,8 +126,8 @@ namespace Web.Admissions2
 
 				CheckBox chkdkbj;
 				Label lbldkbj;
-				chkdkbj =(CheckBox)e.Item.FindControl("chkdkbj1");
-				lbldkbj =(Label)e.Item.FindControl("lbldkbj1");
+				chkdkbj =(CheckBox)dgi.FindControl("chkdkbj1");
+				lbldkbj =(Label)dgi.FindControl("lbldkbj1");
 				if(chkdkbj!=null && lbldkbj!=null)
 					if(lbldkbj.Text=="1") chkdkbj.Checked=true;else chkdkbj.Checked=false;
 				
@@ -473,8 +473,16 @@ namespace Web.Admissions2
 			else
 			{
 				this.sFileName = this.UploadFile();
-				if(this.DataImp())
+				try
+				{
+					if(this.DataImp())
+						this.BindData();
+				}
+				catch(Exception ex)
+				{
+					PageCtrl.ShowMessage(this,ex.Message);
 					this.BindData();
+				}
 			}
 		}
 
@@ -528,6 +536,13 @@ namespace Web.Admissions2
 			this.Imagebutton1.Click += new System.Web.UI.ImageClickEventHandler(this.Imagebutton1_Click);
 			this.lnkToExcel.Click += new System.EventHandler(this.lnkToExcel_Click);
 			this.Image2.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image2_ServerClick);
+			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
+			this.dgData.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemDataBound);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
+			this.dgData.CancelCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_CancelCommand);
+			this.dgData.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_EditCommand);
+			this.dgData.UpdateCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_UpdateCommand);
+			this.dgData.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_DeleteCommand);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
