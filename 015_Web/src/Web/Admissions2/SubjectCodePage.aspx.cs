@@ -331,7 +331,7 @@ namespace Web.Admissions2
 			#endregion
 			if (myType=="MDB")
 			{
-				DbFileMapDataSet MyDb = new DbFileMapDataSet(Server.MapPath(sPath + FileName),FileName,DbFileMapDataSet.TableType.Access);
+				DbFileMapDataSet MyDb = new DbFileMapDataSet(Path.Combine(sPath, FileName),FileName,DbFileMapDataSet.TableType.Access);
 				ds=MyDb.Convert();
 			}
 			if (myType=="DBF")
@@ -460,8 +460,16 @@ namespace Web.Admissions2
 			}
 
 			sFileName=UploadFile();
-			if (DataImp())
+			try
 			{
+				if (DataImp())
+				{
+					BindData();
+				}
+			}
+			catch (Exception ex)
+			{
+				PageCtrl.ShowMessage(this,ex.Message);
 				BindData();
 			}
 
