@@ -91,7 +91,7 @@ namespace Web.Admissions2
 			string tmpMess="" ;
 			System.Data.DataSet ds = new DataSet();
 			if(fileExtend=="MDB"){//如果是Access文件
-				SystemFramework.DbFileMapDataSet mySet=new SystemFramework.DbFileMapDataSet(Server.MapPath(filePath+sFileName),sFileName,SystemFramework.DbFileMapDataSet.TableType.Access);
+				SystemFramework.DbFileMapDataSet mySet=new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadPath+sFileName),sFileName,SystemFramework.DbFileMapDataSet.TableType.Access);
 				ds=mySet.Convert();//取出数据
 			}
 			if(fileExtend=="DBF"){//如果是dBase文件
@@ -150,7 +150,7 @@ namespace Web.Admissions2
 			string tmpMess="" ;
 			System.Data.DataSet ds = new DataSet();
 			if(fileExtend=="MDB"){//如果是Access文件
-				SystemFramework.DbFileMapDataSet mySet=new SystemFramework.DbFileMapDataSet(Server.MapPath(filePath+sFileName1),sFileName1,SystemFramework.DbFileMapDataSet.TableType.Access);
+				SystemFramework.DbFileMapDataSet mySet=new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadPath1+sFileName1),sFileName1,SystemFramework.DbFileMapDataSet.TableType.Access);
 				ds=mySet.Convert();//取出数据
 			}
 			if(fileExtend=="DBF"){//如果是dBase文件
