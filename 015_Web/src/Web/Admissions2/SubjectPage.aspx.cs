@@ -101,8 +101,8 @@ namespace Web.Admissions2
 			{
 				myddl=(DropDownList)di.FindControl("drpmtyx1");
 				myLabel=(Label)di.FindControl("lblmtyx1");
-				myCheckBox=(CheckBox)e.Item.FindControl("chkdkbj1");
-				myLabel2=(Label)e.Item.FindControl("lbldkbj1");
+				myCheckBox=(CheckBox)di.FindControl("chkdkbj1");
+				myLabel2=(Label)di.FindControl("lbldkbj1");
 				if(myddl!=null && myLabel != null)
 				{
 					for(int i=0;i<myddl.Items.Count;i++)
@@ -185,7 +185,7 @@ namespace Web.Admissions2
 						strSql+=" dydm='"+SqlText(txtdydm.Text)+"',kskmmc='"+SqlText(txtkskmmc.Text)+"',";
 						strSql+=" mtyx='"+SqlText(drpmtyx.SelectedValue)+"',mfz='"+SqlText(txtmfz.Text)+"',";
 						strSql+=" dkbj='"+NewJB+"',cksm='"+SqlText(txtcksm.Text)+"',bz='"+SqlText(txtbz.Text)+"'";
-						strSql+=" where kskmdm='"+SqlText(txtkskmdm1.Text)+"' and nd='"+SqlText(DropYear.SelectedValue)+"' and kskmdm='"+SqlText(txtkskmdm.Text)+"'";
+						strSql+=" where kskmdm='"+SqlText(txtkskmdm1.Text)+"' and nd='"+SqlText(DropYear.SelectedValue)+"'";
 	
 						new  Admissions5.Component.Comm().ExecuteSql(strSql);
 					}else{
@@ -195,6 +195,11 @@ namespace Web.Admissions2
 							Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"科目代码不可重复，请确定后输入!");
 							return;
 						}
+
+						if (chkdkbj.Checked == true )//判断是否被选中
+							NewJB = 1;
+						else
+							NewJB = 0;
 
 						string strSql ="Insert zs_ss_kskm";
 						strSql+=" select '"+SqlText(DropYear.SelectedValue)+"','"+SqlText(txtkskmdm.Text)+"',";
@@ -430,7 +435,7 @@ namespace Web.Admissions2
                     
 				//单文件情况下上传文件名
 				string[] sSplitEd;				
-				char[]  cSpliT=new char [1]{'\\'};; 
+				char[]  cSpliT=new char [2]{'\\','/'};; 
 				sSplitEd = sFullPathName.Split(cSpliT); 
 				sFileName = sSplitEd[sSplitEd.Length-1];
 
@@ -478,7 +483,7 @@ namespace Web.Admissions2
 			Label id;
 			id = (Label)oItem.FindControl("lblkskmdm");
 
-			string winopen ="<script>window.open('yxkmView.aspx?kmdm="+id.Text+"');</script>";
+			string winopen ="<script>window.open('yxkmView.aspx?kmdm="+HttpUtility.UrlEncode(id.Text).Replace("'","%27")+"');</script>";
 			Response.Write(winopen);
 		}
 
