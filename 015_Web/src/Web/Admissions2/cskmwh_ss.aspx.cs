@@ -241,7 +241,7 @@ namespace Web.Admissions2
 			if(strMessage.Length==0)
 				RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(strMessage);
+				PageCtrl.ShowMessage(this,strMessage);
 			return true;
 		}
 		//处理上传文件
