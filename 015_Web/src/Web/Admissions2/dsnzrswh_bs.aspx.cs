@@ -105,7 +105,7 @@ namespace Web.Admissions2
 		{
 			string sql="select a.dsbh,a.dsxm,case when a.dssx='1' then '专职' else '兼职' end dssx,";
 			sql+="a.zydm,zjlx=(select zjlx from dm_zjlxm where zjlxm=a.zjlx),a.zjhm,b.zsrs from zs_bs_dsxx a,";
-			sql+="zs_bs_yxnzrs b where '"+SqlText(DropFaculty.SelectedValue)+"'+a.zydm+a.dsbh*=b.id";
+			sql+="zs_bs_yxnzrs b where a.yxsh+a.zydm+a.dsbh*=b.id";
 			if(DropFaculty.SelectedValue!="")
 				sql=sql+" and a.yxsh='"+SqlText(DropFaculty.SelectedValue)+"'";
 			if(DropMajor.SelectedValue!="")
@@ -249,11 +249,14 @@ namespace Web.Admissions2
 			{
 				string dsbh=Item.Cells[0].Text;
 				string zydm=Item.Cells[3].Text;
+				string yxsh=DropFaculty.SelectedValue;
+				if(yxsh=="")
+					yxsh=new Comm().ExecuteScalar("select yxsh from zs_bs_dsxx where dsbh='"+SqlText(dsbh)+"' and zydm='"+SqlText(zydm)+"'");
 				TextBox txtnzsrs=(TextBox)Item.FindControl("txtnzsrs");
 				if(txtnzsrs!=null)
 				{
-					strSql+=" delete from zs_bs_yxnzrs where id='"+SqlText(DropFaculty.SelectedValue)+"'+'"+SqlText(zydm)+"'+'"+SqlText(dsbh)+"' ";
-					strSql+=" Insert Into zs_bs_yxnzrs Select '"+SqlText(DropFaculty.SelectedValue)+"'+'"+SqlText(zydm)+"'+'"+SqlText(dsbh)+"','"+SqlText(DropFaculty.SelectedValue)+"','"+SqlText(zydm)+"','"+SqlText(dsbh)+"','"+SqlText(txtnzsrs.Text)+"'";
+					strSql+=" delete from zs_bs_yxnzrs where id='"+SqlText(yxsh)+"'+'"+SqlText(zydm)+"'+'"+SqlText(dsbh)+"' ";
+					strSql+=" Insert Into zs_bs_yxnzrs Select '"+SqlText(yxsh)+"'+'"+SqlText(zydm)+"'+'"+SqlText(dsbh)+"','"+SqlText(yxsh)+"','"+SqlText(zydm)+"','"+SqlText(dsbh)+"','"+SqlText(txtnzsrs.Text)+"'";
 				}
 			}
 			new Comm().ExecuteSql(strSql);
