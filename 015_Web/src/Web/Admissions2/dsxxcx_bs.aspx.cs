@@ -149,7 +149,7 @@ namespace Web.Admissions2
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			// Saving the page in session keeps it when BindData runs on later postbacks.
-			Session["Pagedscx_bs"]=e.NewPageIndex;
+			Session["Pagedscx_bs"]=e.NewPageIndex+1;
 			BindData();
 		}
 		
