@@ -144,7 +144,7 @@ namespace Web.Admissions2
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedscx_ss"]=e.NewPageIndex;
+			Session["Pagedscx_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 		
