@@ -109,7 +109,7 @@ namespace Web.Admissions2
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			//修改dg事件－－改变当前页
-			Session["Pageyxcx_ss"]=e.NewPageIndex;
+			Session["Pageyxcx_ss"]=e.NewPageIndex + 1;
 
 			BindData();
 		}
