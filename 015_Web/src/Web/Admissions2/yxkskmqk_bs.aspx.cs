@@ -199,7 +199,7 @@ namespace Web.Admissions2
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			//修改dg事件－－改变当前页
-			Session["Pageyxkmqk_bs"]=e.NewPageIndex;
+			Session["Pageyxkmqk_bs"]=e.NewPageIndex+1;
 
 			BindData();
 		}
