@@ -24,6 +24,8 @@ namespace Web.Admissions2
             int i = 4;//班级所在列
             int k=0;
             string strSql = "";     
+            if (Session["kmqd_zsnd"] == null || Session["kmqd_bs_sql"] == null)
+                return;
             string strNd=Session["kmqd_zsnd"].ToString();
             strSql = Session["kmqd_bs_sql"].ToString();
 
@@ -56,18 +58,18 @@ namespace Web.Admissions2
                     scriptBuffer.Append("cWeb.SetCurSheet(" + sj + ");");
                     if (h % 42 == 0)
                     {
-                        scriptBuffer.Append("cWeb.SetCellString(2,2," + sj + ",'" + strNd + "'); ");
+                        scriptBuffer.Append("cWeb.SetCellString(2,2," + sj + ",'" + StringToAlert(strNd) + "'); ");
                         j = 2;i=4;k=0;
                     }
-                    scriptBuffer.Append("cWeb.SetCellString(" + j + "," + i + "," + sj + ",'" + dt.Rows[h]["yxmc"].ToString() + "'); ");
+                    scriptBuffer.Append("cWeb.SetCellString(" + j + "," + i + "," + sj + ",'" + StringToAlert(dt.Rows[h]["yxmc"].ToString()) + "'); ");
                     k = j+1;
-                    scriptBuffer.Append("cWeb.SetCellString(" + k + "," + i + "," + sj + ",'" + dt.Rows[h]["kskmdm"].ToString() + "'); ");                                        
+                    scriptBuffer.Append("cWeb.SetCellString(" + k + "," + i + "," + sj + ",'" + StringToAlert(dt.Rows[h]["kskmdm"].ToString()) + "'); ");                                        
                     k = j + 2;
-                    scriptBuffer.Append("cWeb.SetCellString(" + k + "," + i + "," + sj + ",'" + dt.Rows[h]["kskmmc"].ToString()+ "'); ");                                        
+                    scriptBuffer.Append("cWeb.SetCellString(" + k + "," + i + "," + sj + ",'" + StringToAlert(dt.Rows[h]["kskmmc"].ToString())+ "'); ");                                        
                     k = j + 3;
-                    scriptBuffer.Append("cWeb.SetCellString(" + k + "," + i + "," + sj + ",'" + dt.Rows[h]["dydm"].ToString() + "'); ");                     
+                    scriptBuffer.Append("cWeb.SetCellString(" + k + "," + i + "," + sj + ",'" + StringToAlert(dt.Rows[h]["dydm"].ToString()) + "'); ");                     
                     k = j + 6;
-                    scriptBuffer.Append("cWeb.SetCellString(" + k + "," + i + "," + sj + ",'" + dt.Rows[h]["mtyx"].ToString() + "'); ");                                                   
+                    scriptBuffer.Append("cWeb.SetCellString(" + k + "," + i + "," + sj + ",'" + StringToAlert(dt.Rows[h]["mtyx"].ToString()) + "'); ");                                                   
                     i++;
                 }
                 //sheet
