@@ -20,11 +20,12 @@ namespace Web.Admissions2
 			int RowNum =2 ;//行号
 			int k=4;
 			int n= 0;
-			string nd=Session["zsxx_zsnd"].ToString();
+			string nd=Admissions5.SystemFramework.Tools.IsNull(Session["zsxx_zsnd"],"").ToString();
 			System.Data.DataSet ds;
 			if(Admissions5.SystemFramework.Tools.IsNull(Session["yxzsxx_lb"],"").ToString()=="1")
 				ds=(System.Data.DataSet)Session["yxzsxx_ss_Set"];
 			else ds=(System.Data.DataSet)Session["yxzsxx_bs_Set"];
+			if(ds==null) return;
 
 			ScriptBuffer.Append("  cWeb.Login( '东软通用报表系统','','LICENSE_USER_ID','LICENSE_SERIAL');");
 
