@@ -73,7 +73,7 @@ namespace Web.Admissions2
 		private void BindData()
 		{					
 			string sql="select yxsh,yxsh+' '+yxmc+'('+isnull(lxfs,'')+')' as yxmc,case when jzgbrs='0' then null else jzgbrs end jzgbrs,yxbz=(select top 1 yxbz from zsml_ss_zsjzbzxx where yxsh like '"+drpyx.SelectedValue+"') from zs_ss_yxsh where";
-			sql+=" nd=(select zsnd from zs_dwxx)";
+			sql+=" nd='"+drpnd.SelectedValue+"'";
 			sql+=" and yxsh='"+drpyx.SelectedValue+"'";
 			sql+="order by yxsh";
 			ds=(new Comm()).GetList(sql);	
@@ -94,10 +94,10 @@ namespace Web.Admissions2
 				this.dgData.CurrentPageIndex=this.dgData.PageCount-1;
 				this.dgData.DataBind();
 			}
-			sql="select kskmdm,kskmmc,Convert(varchar(400),cksm) cksm,isnull(xzbj,'0') as tjbj,dydm,1 px from zs_ss_kskm where nd=(select zsnd from zs_dwxx)";
+			sql="select kskmdm,kskmmc,Convert(varchar(400),cksm) cksm,isnull(xzbj,'0') as tjbj,dydm,1 px from zs_ss_kskm where nd='"+drpnd.SelectedValue+"'";
 			sql+=" and kskmdm in(select kskmdm from zsml_ss_kmdzb where tjbj='1' and yxsh='"+drpyx.SelectedValue+"')";
 			sql+=" union ";
-			sql+=" select fskmdm as kskmdm,fskmmc as kskmmc,Convert(varchar(400),cksm) cksm,isnull(xzbj,'0') as tjbj,'5' as dydm,2 px from zs_ss_jcfskm where nd=(select zsnd from zs_dwxx)";
+			sql+=" select fskmdm as kskmdm,fskmmc as kskmmc,Convert(varchar(400),cksm) cksm,isnull(xzbj,'0') as tjbj,'5' as dydm,2 px from zs_ss_jcfskm where nd='"+drpnd.SelectedValue+"'";
 			sql+=" and fskmdm in(select kskmdm from zsml_ss_kmdzb where tjbj='1' and yxsh='"+drpyx.SelectedValue+"')";
 			sql+=" order by px,dydm,kskmdm";
 			System.Data.DataSet ds1=(new Comm()).GetList(sql);
