@@ -60,7 +60,7 @@ namespace Web.Admissions2
 			}
 			sql+="order by yxsh";
 			ds=(new Comm()).GetList(sql);	
-			lblTitle.Text=Session["mlcx_Title"].ToString();
+			lblTitle.Text=Admissions5.SystemFramework.Tools.IsNull(Session["mlcx_Title"],"").ToString();
 			Session.Remove("mlcx_Title");
 		}
 		#endregion
