@@ -36,6 +36,8 @@ namespace Web.Admissions2
         private void Page_Load(object sender, System.EventArgs e)
         {
         
+            if(this.Page.IsPostBack)
+                Gnkfsz();
             if(!this.Page.IsPostBack)
             {
                 BindDrop();
@@ -67,6 +69,8 @@ namespace Web.Admissions2
                 {
                     PageCtrl.ShowMessage1(this, "该功能已关闭,请与招生办联系！");
                     Response.Write("<script language=javascript>history.back();</script>");
+                    if (this.Page.IsPostBack)
+                        Response.End();
                 }
             }
         }
@@ -363,7 +367,7 @@ namespace Web.Admissions2
             DataSet ds=new DataSet();
             if (sFileExt=="MDB")
             {
-                SystemFramework.DbFileMapDataSet dataAccess=new SystemFramework.DbFileMapDataSet (Server.MapPath(strUploadPath+strFileSel),strFileSel,SystemFramework.DbFileMapDataSet.TableType.ACCESS);
+                SystemFramework.DbFileMapDataSet dataAccess=new SystemFramework.DbFileMapDataSet (System.IO.Path.Combine(strUploadPath,strFileSel),strFileSel,SystemFramework.DbFileMapDataSet.TableType.ACCESS);
                 ds=dataAccess.Convert();						
             }
             if (sFileExt=="DBF")
@@ -380,6 +384,11 @@ namespace Web.Admissions2
             {
                 SystemFramework.DbFileMapDataSet dataAccess=new SystemFramework.DbFileMapDataSet (strUploadPath,strFileSel,SystemFramework.DbFileMapDataSet.TableType.XML);
                 ds=dataAccess.Convert();
+            }
+            if (ds.Tables.Count == 0)
+            {
+                PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
+                return false;
             }
             int k=0;
             string key="";
@@ -426,7 +435,7 @@ namespace Web.Admissions2
                 string sUploadPath;
 
                 sFileName=upFile.PostedFile.FileName;
-                string[] tt=sFileName.Split('\\');
+                string[] tt=sFileName.Split('\\', '/');
                 sFileName=tt[tt.Length-1];					
                 int i=upFile.PostedFile.ContentLength;
                 sFileType=upFile.PostedFile.ContentType;
@@ -453,7 +462,7 @@ namespace Web.Admissions2
                 return;
             }
             string strFileSel = upFile.PostedFile.FileName.Substring(upFile.PostedFile.FileName.Length - 3, 3).ToUpper();
-            if (upFile.PostedFile.ContentType!="application/msaccess"&strFileSel!="DBF" &strFileSel!="XLS" &strFileSel!="MDB" &strFileSel!="XML")
+            if ((upFile.PostedFile.ContentType!="application/msaccess" || strFileSel!="MDB")&strFileSel!="DBF" &strFileSel!="XLS" &strFileSel!="MDB" &strFileSel!="XML")
             {
                 PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
                 return;
