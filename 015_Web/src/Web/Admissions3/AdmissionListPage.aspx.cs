@@ -122,7 +122,7 @@ namespace Web.Admissions3
 
 			//有考生编号 
 			strsql+= "(select a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			strsql+="+xm+'</a>' xm,case when xbm='1' then '男' when xbm='2' then '女' end xb,yxsm,bkzydm,";
+			strsql+="+replace(replace(replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;'),'''','&#39;')+'</a>' xm,case when xbm='1' then '男' when xbm='2' then '女' end xb,yxsm,bkzydm,";
 			strsql+="mz=(select mz from dm_mz where mzm=a.mzm),";
 			strsql+="hkszd=(select dmmc from dm_jg where dm=a.hkszdm),";
 			strsql+="zzmm=(select zzmm from dm_zzmm where zzmmm=a.zzmmm),";
@@ -138,7 +138,7 @@ namespace Web.Admissions3
 			strsql+="'1' px,right(a.ksbh,5) px1,a.ksfsm,a.xlm,a.kslym,a.xm as xm1,";
 			strsql+="a.zxjh,bklb=(select bklb from dm_bklbm where bklbm=a.bklbm) ,a.zzllmc,a.wgymc,a.ywk1mc,a.ywk2mc";
 			strsql+=" from zs_sbm a,v_zs_ss_cjk b ";
-			strsql+="where a.ksbh*=b.ksbh and a.nd=(select zsnd from zs_dwxx) ";
+			strsql+="where a.ksbh*=b.ksbh and a.nd='"+SqlText(drpnd.SelectedValue)+"' ";
 			if (drpyx.SelectedValue!="")
 				strsql+=" and a.yxsm='" +  SqlText(drpyx.SelectedValue) + "'" ;
 			if (drpzy.SelectedValue!="")
@@ -149,7 +149,7 @@ namespace Web.Admissions3
 			
 			//无考生编号
 			strsql+="(select a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			strsql+="+xm+'</a>' xm,case when xbm='1' then '男' when xbm='2' then '女' end xb,yxsm,bkzydm,";
+			strsql+="+replace(replace(replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;'),'\"','&quot;'),'''','&#39;')+'</a>' xm,case when xbm='1' then '男' when xbm='2' then '女' end xb,yxsm,bkzydm,";
 			strsql+="mz=(select mz from dm_mz where mzm=a.mzm),";
 			strsql+="hkszd=(select dmmc from dm_jg where dm=a.hkszdm),";
 			strsql+="zzmm=(select zzmm from dm_zzmm where zzmmm=a.zzmmm),";
@@ -170,7 +170,7 @@ namespace Web.Admissions3
 				strsql+=" and a.yxsm='" +  SqlText(drpyx.SelectedValue) + "'" ;
 			if (drpzy.SelectedValue!="")
 				strsql+=" and a.bkzydm='" + SqlText(drpzy.SelectedValue) + "'" ;
-			strsql+=" and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";
+			strsql+=" and a.nd='"+SqlText(drpnd.SelectedValue)+"' and  a.ksfsm='22')) c where 1=1";
 			
 			strsql+="  order by c.yxsm,c.px,c.ksfsm,c.bkzydm,c.px1";
 			Session["sql"]=strsql;
@@ -246,7 +246,7 @@ namespace Web.Admissions3
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["PageFsmdcx_ss"]=e.NewPageIndex;
+			Session["PageFsmdcx_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -318,6 +318,7 @@ namespace Web.Admissions3
 		{
 			BindYx();
 			BindZy();
+			BindData();
 
 		}
 
