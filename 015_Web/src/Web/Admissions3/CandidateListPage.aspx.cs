@@ -201,7 +201,7 @@ namespace Web.Admissions3
         }
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["dycscjmc_ss"] = e.NewPageIndex;
+            Session["dycscjmc_ss"] = e.NewPageIndex + 1;
             this.BindData();
         }
         #endregion
