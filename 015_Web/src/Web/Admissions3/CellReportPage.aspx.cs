@@ -22,7 +22,7 @@ namespace Web.Admissions3
 			int colindex2 = 0;
 			string sql="";
 
-			string zsnd=Session["zsnd"].ToString();
+			string zsnd=Convert.ToString(Session["zsnd"]);
 			sql=Session["sql"].ToString();
 			DataTable dt=new Admissions5.Component.Comm().GetList(sql).Tables[0];
 			DataTable dt1=new Admissions5.Component.Comm().GetList("select dwmc from zs_dwxx").Tables[0];	
