@@ -107,7 +107,7 @@ namespace Web.Admissions3
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session ["Page_bmdlxfs_ss"]=e.NewPageIndex;
+			Session ["Page_bmdlxfs_ss"]=e.NewPageIndex+1;
 			binddata();
 		}
 
