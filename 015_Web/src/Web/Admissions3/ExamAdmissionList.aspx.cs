@@ -97,7 +97,8 @@ namespace Web.Admissions3
                 sqltext = sqltext + " and a.ksfsm='" + drpExamType.SelectedValue.Replace("'", "''") + "'";
             if (txtExamNo.Text != "")
                 sqltext = sqltext + " and a.ksbh='" + txtExamNo.Text.Replace("'", "''") + "'";
-            if (txtStartNo.Text != "" && txtEndNo.Text != "" && long.Parse(txtStartNo.Text) > long.Parse(txtEndNo.Text))
+            long startNo, endNo;
+            if (txtStartNo.Text != "" && txtEndNo.Text != "" && long.TryParse(txtStartNo.Text, out startNo) && long.TryParse(txtEndNo.Text, out endNo) && startNo > endNo)
             {
                 PageCtrl.ShowMessage(this, "开始编号不能大于结束编号！"); 
                 return;
