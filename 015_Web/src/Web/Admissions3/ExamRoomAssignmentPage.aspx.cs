@@ -90,6 +90,8 @@ namespace Web.Admissions3
                          StrSql += "dydm=(select dydm from zs_bs_kcap where ksbh=a.ksbh and dydm='1'),zwh=(select bz from zs_bs_kcap where ksbh=a.ksbh and dydm='1')";
                          StrSql += " from zs_bbk a where rxjj=(select rxjj from zs_bszsbmsz where currentxq='1')  and a.sqrq between (select wbksrq from zs_bszsbmsz where currentxq='1') " +
                              " and (select wbjzrq from zs_bszsbmsz where currentxq='1') and a.ksbh in(select ksbh from zs_bs_kcap where dydm='1')";
+                         if (chkPracticalCourse.Checked == true)
+                             StrSql += " and a.ksbh in(select ksbh from zs_bbk where ywk2m in (select kskmdm from zs_bs_kskm where sjkm='1'))";
                      }
                      if (chkUnit2.Checked)
                      {
@@ -97,6 +99,8 @@ namespace Web.Admissions3
                          StrSql += "dydm=(select dydm from zs_bs_kcap where ksbh=a.ksbh and dydm='2'),zwh=(select bz from zs_bs_kcap where ksbh=a.ksbh and dydm='2')";
                          StrSql += " from zs_bbk a where rxjj=(select rxjj from zs_bszsbmsz where currentxq='1')  and a.sqrq between (select wbksrq from zs_bszsbmsz where currentxq='1') " +
                              " and (select wbjzrq from zs_bszsbmsz where currentxq='1') and a.ksbh in(select ksbh from zs_bs_kcap where dydm='2')";
+                         if (chkPracticalCourse.Checked == true)
+                             StrSql += " and a.ksbh in(select ksbh from zs_bbk where ywk2m in (select kskmdm from zs_bs_kskm where sjkm='1'))";
                      }
                      if (chkUnit3.Checked)
                      {
@@ -198,6 +202,7 @@ namespace Web.Admissions3
             this.btnSearch.Click += new System.Web.UI.ImageClickEventHandler(this.btnSearch_Click);      
             this.chkPracticalCourse.CheckedChanged += new System.EventHandler(this.chkPracticalCourse_CheckedChanged);
             this.dgData.UpdateCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_UpdateCommand);
+            this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
             this.Linkbutton4.Click += new System.EventHandler(this.Linkbutton4_Click);
             this.roomGrid.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.roomGrid_PageIndexChanged);
             this.Load += new System.EventHandler(this.Page_Load);
@@ -396,6 +401,7 @@ namespace Web.Admissions3
                     string jsbh = roomGrid.Items[Convert.ToInt32(a_jsId[s])].Cells[0].Text.Replace("'", "''");
                     DataTable jsyprs = new Comm().GetList("select count(distinct ksbh) as aprs from zs_bs_kcap " +
                         " where  jsbh='" + jsbh + "'").Tables[0];
+                    order = Convert.ToInt32(jsyprs.Rows[0]["aprs"].ToString()) + 1;
 
                     DataTable jskch = new Comm().GetList("select distinct kch from zs_bs_kcap where jsbh='" + jsbh + "'").Tables[0];
 
