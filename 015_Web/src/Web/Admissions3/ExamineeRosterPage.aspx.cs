@@ -261,7 +261,7 @@ namespace Web.Admissions3
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pageyzyksmc_ss"]=e.NewPageIndex;
+			Session["Pageyzyksmc_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
