@@ -175,6 +175,7 @@ namespace Web.Admissions3
 
             //设置NewPage属性(dataGrid所处于的页码）
             Session["pageklsap"] = e.NewPageIndex;
+            dgData.CurrentPageIndex = e.NewPageIndex;
             //显示该页的数据
             BindData();
         }
@@ -212,8 +213,8 @@ namespace Web.Admissions3
 
         private static string ToSqlInList(string values)
         {
-            // Empty or null input gives an empty string; the caller then builds "in()", which SQL
-            // Server rejects.
+            // Empty or null input gives an empty string; an "in()" built from it is rejected by SQL
+            // Server.
             string[] parts = (values ?? "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
             for (int i = 0; i < parts.Length; i++)
                 parts[i] = "'" + EscapeSql(parts[i].Trim()) + "'";
@@ -275,8 +276,9 @@ namespace Web.Admissions3
 
             //设置NewPage属性(dataGrid所处于的页码）
             Session["page1xwyyjklsap"] =e.NewPageIndex;
+            InvigilatorGrid.CurrentPageIndex = e.NewPageIndex;
             //显示该页的数据
-            BindData();
+            BindDatajkjs();
         }
         private void Imagebutton3_Click(object sender, System.Web.UI.ImageClickEventArgs e)
         {
@@ -332,7 +334,8 @@ namespace Web.Admissions3
             string strSqlOne = "select xm,zbh,case when xb='1' then '男' else '女' end xb,bm,case when sfzjk='1' then '是' else '否' end sfzjk,";
             // kch comes from zs_bs_kcap_tmp, which is filled only when saving, so rooms assigned
             // but not yet saved export without a room number.
-            strSqlOne += "bz,kch=(select kch from zs_bs_kcap_tmp where jsbh=id) from zs_bs_jkls where id in(" + ToSqlInList(stmp1) + ")";
+            string inList = ToSqlInList(stmp1);
+            strSqlOne += "bz,kch=(select kch from zs_bs_kcap_tmp where jsbh=id) from zs_bs_jkls where id in(" + (inList != "" ? inList : "NULL") + ")";
 
 
             DbFileMapDataSet dsf = new DbFileMapDataSet(Server.MapPath("../dbf/"), sFormName, DbFileMapDataSet.TableType.dbf);
