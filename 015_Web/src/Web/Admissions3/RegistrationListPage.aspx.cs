@@ -164,7 +164,7 @@ namespace Web.Admissions3
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session ["Pageabmdtjsjrs_ss"]=e.NewPageIndex;
+			Session ["Pageabmdtjsjrs_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
