@@ -138,7 +138,7 @@ namespace Web.Admissions3
 			string sql = "select * from((";
 			sql+= "select a.ksbh,";
 			sql+="'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			sql+="+xm+'</a>' xm,yxsm,bkzydm,";
+			sql+="+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,";
 			sql+="xsmc=(select top 1  xsmc from py_xs where xsbh=a.yxsm),";
 			sql+="bkzy=(select top 1 mc from py_zy where zydm=a.bkzydm),";
 			sql+="b.zzllcj zzll,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf, ";
@@ -156,7 +156,7 @@ namespace Web.Admissions3
 			sql+=" union ";
 			sql+="(select a.ksbh,";
 			sql+="'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			sql+="+xm+'</a>' xm,yxsm,bkzydm,";
+			sql+="+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,";
 			sql+="xsmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),";
 			sql+="bkzy=(select top 1 mc from py_zy where zydm=a.bkzydm),";
 			sql+="b.zzllcj zzll,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf,";
@@ -217,7 +217,7 @@ namespace Web.Admissions3
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["PageFsmdcx_ss"] = e.NewPageIndex;
+			Session["PageFsmdcx_ss"] = e.NewPageIndex + 1;
 			this.BindData();
 		}
 
