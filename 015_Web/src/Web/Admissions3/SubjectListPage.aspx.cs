@@ -170,7 +170,7 @@ namespace Web.Admissions3
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session ["Pageakskmtjsjrs_ss"]=e.NewPageIndex;
+			Session ["Pageakskmtjsjrs_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
