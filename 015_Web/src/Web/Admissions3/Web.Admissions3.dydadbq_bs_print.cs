@@ -112,7 +112,7 @@ namespace Web.Admissions3
 					j=0;
 					for (i=hj*2750;i<dt.Rows.Count;i++)
 					{		
-						if (i%12==0)
+						if ((i-hj*2750)%12==0)
 							nYHStart=2;
 
 						{
@@ -143,7 +143,7 @@ namespace Web.Admissions3
 							{
 								nYHStart=nYHStart+5;
 							}
-							if ((i+1)%12==0)
+							if ((i-hj*2750+1)%12==0)
 							{
 								j=j+1;
 							}
