@@ -134,10 +134,13 @@ namespace Web.Admissions3
             // Every value is placed inside a single-quoted script string. A quote or line break
             // left in the text would end the string or split the statement. Double quotes become
             // spaces, single quotes are dropped.
-            string str = value.Replace("\n", "");
+            string str = value.Replace("\\", "\\\\");
+            str = str.Replace("\n", "");
             str = str.Replace("\r", "");
             str = str.Replace('"', ' ');
             str = str.Replace("'", "");
+            str = str.Replace("<", "\\x3C");
+            str = str.Replace(">", "\\x3E");
             return str;
         }
         #region Web 窗体设计器生成的代码
