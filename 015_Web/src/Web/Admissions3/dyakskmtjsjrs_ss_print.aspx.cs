@@ -81,15 +81,15 @@ namespace Web.Admissions3
                         ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",''); ");
 
                         rowj = row;
-                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + dtXsxx.Rows[d]["kskmdm"].ToString() + "'); ");
+                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + ToScriptValue(dtXsxx.Rows[d]["kskmdm"]) + "'); ");
                         rowj = row + 1;
-                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + dtXsxx.Rows[d]["kskmmc"].ToString() + "'); ");
+                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + ToScriptValue(dtXsxx.Rows[d]["kskmmc"]) + "'); ");
                         rowj = row + 2;
-                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + dtXsxx.Rows[d]["bdbmdrs"].ToString() + "'); ");
+                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + ToScriptValue(dtXsxx.Rows[d]["bdbmdrs"]) + "'); ");
                         rowj = row + 3;
-                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + dtXsxx.Rows[d]["wbmdrs"].ToString() + "'); ");
+                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + ToScriptValue(dtXsxx.Rows[d]["wbmdrs"]) + "'); ");
                         rowj = row + 4;
-                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + dtXsxx.Rows[d]["zrs"].ToString() + "'); ");
+                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + ToScriptValue(dtXsxx.Rows[d]["zrs"]) + "'); ");
 
 
                         col = col + 1;
@@ -146,15 +146,15 @@ namespace Web.Admissions3
                         ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",''); ");
 
                         rowj = row;
-                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + dtXsxx.Rows[d]["kskmdm"].ToString() + "'); ");
+                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + ToScriptValue(dtXsxx.Rows[d]["kskmdm"]) + "'); ");
                         rowj = row + 1;
-                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + dtXsxx.Rows[d]["kskmmc"].ToString() + "'); ");
+                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + ToScriptValue(dtXsxx.Rows[d]["kskmmc"]) + "'); ");
                         rowj = row + 2;
-                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + dtXsxx.Rows[d]["bdbmdrs"].ToString() + "'); ");
+                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + ToScriptValue(dtXsxx.Rows[d]["bdbmdrs"]) + "'); ");
                         rowj = row + 3;
-                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + dtXsxx.Rows[d]["wbmdrs"].ToString() + "'); ");
+                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + ToScriptValue(dtXsxx.Rows[d]["wbmdrs"]) + "'); ");
                         rowj = row + 4;
-                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + dtXsxx.Rows[d]["zrs"].ToString() + "'); ");
+                        ScriptBuffer.Append("cWeb.SetCellString(" + rowj + "," + coli + "," + sum + ",'" + ToScriptValue(dtXsxx.Rows[d]["zrs"]) + "'); ");
 
                         col = col + 1;
                         if ((d + 1) % 31 == 0)
@@ -183,6 +183,12 @@ namespace Web.Admissions3
             temp = temp.Replace('"', ' ');
             temp = temp.Replace("'", "");
             return temp;
+        }
+
+        private string ToScriptValue(object value)
+        {
+            string temp = StringToAlert(value.ToString()).Replace("\\", "\\\\");
+            return temp.Replace("<", "\\x3c");
         }
 
 
