@@ -183,7 +183,7 @@ namespace Web.Admissions3
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["dycscjmsfzy_ss"]=e.NewPageIndex;
+			Session["dycscjmsfzy_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
