@@ -160,7 +160,7 @@ namespace Web.Admissions3
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagwdykmstdbq_bs"]=e.NewPageIndex;//dykmstdbq_bs
+			Session["Pagwdykmstdbq_bs"]=e.NewPageIndex+1;//dykmstdbq_bs
 			this.BindData();
 		}
 
