@@ -109,8 +109,7 @@ namespace Web.Admissions3
 				{
 				
 					ScriptBuilder.Append("cWeb.OpenFile('../celltemplate/dykmstdbq_bs.cll','');");
-					if (m%12==0) k=m/12-1;
-					else k=m/12;
+					k=(objTable.Rows.Count-1)/12-(j*2750)/12;
 					ScriptBuilder.Append("cWeb.InsertSheet(1,"+k+");");
 					for(p=1;p<k+1; p++) 
 						ScriptBuilder.Append("cWeb.CopySheet("+p+",0);");
