@@ -94,7 +94,7 @@ namespace Web.Admissions3
 					jlh=0;
 					for(i=j*2750;i<objTable.Rows.Count;i++)
 					{
-						if (i%12==0) iTemp=2;
+						if ((i-j*2750)%12==0) iTemp=2;
 						if (i%2==0)
 						{
 							l=iTemp+2;
@@ -119,7 +119,7 @@ namespace Web.Admissions3
 						
 						}
 						if ((i+1)%2==0) iTemp=iTemp+5;
-						if ((i+1)%12==0) jlh++;
+						if ((i-j*2750+1)%12==0) jlh++;
 					}
 				}
 			}
