@@ -79,13 +79,13 @@ namespace Web.Admissions3
 							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",''); ");
 
 							FirstCol=FirstRow;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'"+dsStd.Rows[i]["ksbh"].ToString()+"'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'"+JsEncode(dsStd.Rows[i]["ksbh"].ToString())+"'); ");
 							FirstCol=FirstRow+1;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + dsStd.Rows[i]["xm"].ToString() + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["xm"].ToString()) + "'); ");
 							FirstCol=FirstRow+2;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + dsStd.Rows[i]["bmddm"].ToString() + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["bmddm"].ToString()) + "'); ");
                             FirstCol = FirstRow + 3;
-                            scriptBuilder.Append("cWeb.SetCellString(3," + FirstCol + "," + color + ",'" + dsStd.Rows[i]["bmd"].ToString() + "'); ");
+                            scriptBuilder.Append("cWeb.SetCellString(3," + FirstCol + "," + color + ",'" + JsEncode(dsStd.Rows[i]["bmd"].ToString()) + "'); ");
 						}
 
 						else
@@ -100,13 +100,13 @@ namespace Web.Admissions3
 							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",''); ");
 
 							FirstCol=FirstRow;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'"+dsStd.Rows[i]["ksbh"].ToString()+"'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'"+JsEncode(dsStd.Rows[i]["ksbh"].ToString())+"'); ");
 							FirstCol=FirstRow+1;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + dsStd.Rows[i]["xm"].ToString() + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["xm"].ToString()) + "'); ");
 							FirstCol=FirstRow+2;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + dsStd.Rows[i]["bmddm"].ToString() + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["bmddm"].ToString()) + "'); ");
                             FirstCol = FirstRow + 3;
-                            scriptBuilder.Append("cWeb.SetCellString(7," + FirstCol + "," + color + ",'" + dsStd.Rows[i]["bmd"].ToString() + "'); ");
+                            scriptBuilder.Append("cWeb.SetCellString(7," + FirstCol + "," + color + ",'" + JsEncode(dsStd.Rows[i]["bmd"].ToString()) + "'); ");
 						}
 						if((i+1)%2==0)
 							FirstRow+=5;
@@ -133,7 +133,7 @@ namespace Web.Admissions3
 					color=0;
 					for(i=j*2750;i<dsStd.Rows.Count;i++)
 					{
-						if(i%12==0)
+						if((i-j*2750)%12==0)
 							FirstRow=2;
 										
 						if(i%2==0)
@@ -147,13 +147,13 @@ namespace Web.Admissions3
 							FirstCol=FirstRow+3;
 							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",''); ");
 							FirstCol=FirstRow;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'"+dsStd.Rows[i]["ksbh"].ToString()+"'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'"+JsEncode(dsStd.Rows[i]["ksbh"].ToString())+"'); ");
 							FirstCol=FirstRow+1;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + dsStd.Rows[i]["xm"].ToString() + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["xm"].ToString()) + "'); ");
 							FirstCol=FirstRow+2;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + dsStd.Rows[i]["bmddm"].ToString() + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["bmddm"].ToString()) + "'); ");
 							FirstCol=FirstRow+3;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + dsStd.Rows[i]["bmd"].ToString() + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["bmd"].ToString()) + "'); ");
 						}
 						else
 						{
@@ -168,17 +168,17 @@ namespace Web.Admissions3
 
 
 							FirstCol=FirstRow;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'"+dsStd.Rows[i]["ksbh"].ToString()+"'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'"+JsEncode(dsStd.Rows[i]["ksbh"].ToString())+"'); ");
 							FirstCol=FirstRow+1;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + dsStd.Rows[i]["xm"].ToString() + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["xm"].ToString()) + "'); ");
 							FirstCol=FirstRow+2;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + dsStd.Rows[i]["bmddm"].ToString() + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["bmddm"].ToString()) + "'); ");
 							FirstCol=FirstRow+3;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + dsStd.Rows[i]["bmd"].ToString() + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["bmd"].ToString()) + "'); ");
 						}
 						if((i+1)%2==0)
 							FirstRow+=5;
-						if((i+1)%12==0)
+						if((i+1-j*2750)%12==0)
 							color++;
 					}
 				}
@@ -197,6 +197,19 @@ namespace Web.Admissions3
 			str = str.Replace('"', ' ');
 			str=str.Replace("'","");	
 			return str;
+		}
+
+		private static string JsEncode(string value)
+		{
+			StringBuilder sb=new StringBuilder();
+			foreach(char c in value)
+			{
+				if(c=='\\'||c=='\''||c=='"'||c=='<'||c=='>'||c=='&'||c<' '||c=='\u2028'||c=='\u2029')
+					sb.Append("\\u"+((int)c).ToString("x4"));
+				else
+					sb.Append(c);
+			}
+			return sb.ToString();
 		}
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)
