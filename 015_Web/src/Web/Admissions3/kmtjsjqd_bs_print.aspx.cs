@@ -28,6 +28,8 @@ namespace Web.Admissions3
             // Set by the subject list page before it opens this window; the entry is removed at
             // the end of this method, so reloading this page finds no dataset.
             ds = (System.Data.DataSet)this.Session["kmtjsjqd_ds"];
+            if (ds == null)
+                return;
             this.ScriptBuffer.Append("cWeb.OpenFile('../celltemplate/kmtjsjqd_bs.cll','');");
             int i, sn_sheet, ygs;
 
@@ -63,10 +65,10 @@ namespace Web.Admissions3
                 }
                 // Values are placed inside single-quoted script strings, so a quote in the data
                 // ends the string early; StringToAlert removes such characters.
-                this.ScriptBuffer.Append("cWeb.SetCellString(2," + ilen + "," + sn_sheet + ",'" + this.ds.Tables[0].Rows[i]["kmdm"].ToString() + "'); ");
-                this.ScriptBuffer.Append("cWeb.SetCellString(3," + ilen + "," + sn_sheet + ",'" + this.ds.Tables[0].Rows[i]["kmmc"].ToString() + "'); ");
-                this.ScriptBuffer.Append("cWeb.SetCellString(4," + ilen + "," + sn_sheet + ",'" + this.ds.Tables[0].Rows[i]["mtyxsmc"].ToString() + "'); ");
-                this.ScriptBuffer.Append("cWeb.SetCellString(5," + ilen + "," + sn_sheet + ",'" + this.ds.Tables[0].Rows[i]["sjfs"].ToString().Trim() + "'); ");
+                this.ScriptBuffer.Append("cWeb.SetCellString(2," + ilen + "," + sn_sheet + ",'" + ToScriptString(this.ds.Tables[0].Rows[i]["kmdm"].ToString()) + "'); ");
+                this.ScriptBuffer.Append("cWeb.SetCellString(3," + ilen + "," + sn_sheet + ",'" + ToScriptString(this.ds.Tables[0].Rows[i]["kmmc"].ToString()) + "'); ");
+                this.ScriptBuffer.Append("cWeb.SetCellString(4," + ilen + "," + sn_sheet + ",'" + ToScriptString(this.ds.Tables[0].Rows[i]["mtyxsmc"].ToString()) + "'); ");
+                this.ScriptBuffer.Append("cWeb.SetCellString(5," + ilen + "," + sn_sheet + ",'" + ToScriptString(this.ds.Tables[0].Rows[i]["sjfs"].ToString().Trim()) + "'); ");
                 ilen = ilen + 1;
 
             }
@@ -87,6 +89,11 @@ namespace Web.Admissions3
             string noR_N_dm = noR_N.Replace('"', ' ');  //双引号
             string noR_N_dm_dyh = noR_N_dm.Replace("'", "");   //单引号
             return noR_N_dm_dyh;
+        }
+
+        private string ToScriptString(string value)
+        {
+            return StringToAlert(value.Replace("\\", "\\\\")).Replace("<", "\\x3C").Replace(">", "\\x3E");
         }
 
 
