@@ -23,9 +23,10 @@ namespace Web.Admissions3
 		{
 			ScriptBuffer.Append("  cWeb.Login( '示例报表系统','','SERIAL_PLACEHOLDER','KEY_PLACEHOLDER');");
 			
-			// A null here (page opened directly, or a refresh after removal below) throws on the
-			// next access.
+			// A null here (page opened directly, or a refresh after removal below) leaves nothing
+			// to print.
 			ResultSet =(DataSet)Session["mtyxtjsjqd_ds"];
+			if (ResultSet == null) return;
 			ScriptBuffer.Append("cWeb.OpenFile('../celltemplate/yxtjsjfs_bs.cll','');");
 			int x,y,i,page,amp;
 			// Sheet count is rows/36 extra sheets; e.g. 80 rows gives 2 inserts and copies, so
