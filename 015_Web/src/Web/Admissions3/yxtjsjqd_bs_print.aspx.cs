@@ -22,9 +22,10 @@ namespace Web.Admissions3
 		{
 			ScriptBuffer.Append("  cWeb.Login( '示例报表系统','','SERIAL_PLACEHOLDER','KEY_PLACEHOLDER');");
 
-			// Fails if the listing page did not store the DataSet first, or if this page is
-			// reloaded after the removal below.
+			// Missing if the listing page did not store the DataSet first, or if this page is
+			// reloaded after the removal below; nothing is printed then.
 			ResultSet =(DataSet)Session["yxtjsjqd_ds"];
+			if (ResultSet==null) return;
 			ScriptBuffer.Append("cWeb.OpenFile('../celltemplate/mtyxtjsjfs_bs.cll','');");
 			int x,y,i,page,amp;
 			if (ResultSet.Tables[0].Rows.Count>1)
