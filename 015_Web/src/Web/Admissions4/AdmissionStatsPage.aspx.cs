@@ -160,6 +160,7 @@ namespace Web.Admissions4
         private void InitializeComponent()
         {
             this.YearDropDown.SelectedIndexChanged += new System.EventHandler(this.drpnd_SelectedIndexChanged);
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
             this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
             this.Load += new System.EventHandler(this.Page_Load);
@@ -181,6 +182,7 @@ namespace Web.Admissions4
 
         private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e)
         {
+            BindYx();
             BindData();
         }
     }
