@@ -188,7 +188,7 @@ namespace Web.Bswb
             // Exactly one fee filter always applies: paid when FeePaidRadio is checked, otherwise
             // unpaid.
             if (FeePaidRadio.Checked) cmdText += " and bmfbj='1'";
-            else cmdText += " and bmfbj='0'";
+            else cmdText += " and isnull(bmfbj,'0')='0'";
             cmdText += " order by userid";
 
             DataSet ds = new Comm().GetList(cmdText);
@@ -305,7 +305,7 @@ namespace Web.Bswb
         #endregion
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["Pagwbsjsh_bs"] = e.NewPageIndex;
+            Session["Pagwbsjsh_bs"] = e.NewPageIndex + 1;
             BindData();
         }
 
@@ -324,9 +324,10 @@ namespace Web.Bswb
 
         private void drpyx_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            // A change of college rebinds majors but leaves the supervisor list as it was. The
-            // supervisor list is rebuilt only on a change of major.
+            // A change of college rebinds majors and then the supervisor list, so neither keeps a
+            // selection from the old college.
             BindZy();
+            BindDs();
             BindData();
         }
 
@@ -475,6 +476,7 @@ namespace Web.Bswb
             // The row is found by the id held in the lblsqbh1 label. No match means nothing is
             // deleted.
             if (lblsqbh1 != null) new Comm().ExecuteSql("Delete from zs_bswbxxb where userid='" + lblsqbh1.Text.Replace("'", "''") + "'");
+            BindData();
             Admissions5.SystemFramework.PageCtrl.ShowMessage((Page)this, "删除成功!");
         }
 
