@@ -60,6 +60,12 @@ namespace Web.Bswb
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (Tools.IsNull(Request.QueryString["userid"], "").ToString() != Convert.ToString(Session["loginuserid"]))
+            {
+                Response.StatusCode = 403;
+                Response.End();
+                return;
+            }
             if (!IsPostBack)
             {
                 BindDrop();
