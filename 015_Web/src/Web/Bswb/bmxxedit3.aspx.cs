@@ -171,7 +171,8 @@ namespace Web.Bswb
         {
             //判断审核状态  ，如果已审核 不能进行修改
             string shzt = comm.ExecuteScalar("select sqshzt from zs_bswbxxb where userid='" + Tools.IsNull(Session["loginuserid"], "").ToString().Replace("'", "''") + "'");
-            if (int.Parse(shzt) == 1 || int.Parse(shzt) == 2 || int.Parse(shzt) == 4)
+            int zt;
+            if (int.TryParse(shzt, out zt) && (zt == 1 || zt == 2 || zt == 4))
             {
                 //主持的国家级项目
                 txtmcsj0.Enabled = false;
