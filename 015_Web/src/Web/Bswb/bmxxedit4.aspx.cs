@@ -383,6 +383,8 @@ namespace Web.Bswb{
 			// SaveAs overwrites any earlier photo for this user. The .jpg name is fixed whatever
 			// type of file is posted. Any failure, including an empty file field, ends in the
 			// catch.
+			if(file1.PostedFile==null || file1.PostedFile.ContentLength==0)
+				throw new System.IO.IOException();
 			file1.PostedFile.SaveAs(Server.MapPath("./zp/"+Session["loginuserid"] .ToString()+".jpg"));
 			imgPhoto.ImageUrl="./zp/"+Session["loginuserid"] .ToString()+".jpg";
 			}
