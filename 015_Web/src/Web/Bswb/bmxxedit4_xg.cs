@@ -41,6 +41,12 @@ namespace Web.Bswb
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Tools.IsNull(Request.QueryString["userid"],"").ToString()!=Tools.IsNull(Session["loginuserid"],"").ToString())
+			{
+				Response.StatusCode=403;
+				Response.End();
+				return;
+			}
 			if(!this.Page.IsPostBack)
 			{
 				BindData();	
@@ -261,8 +267,8 @@ namespace Web.Bswb
 			//保存文件
 			try
 			{
-				file1.PostedFile.SaveAs(Server.MapPath("./zp/"+Tools.IsNull(Request.QueryString["userid"],"")+".jpg"));
-				this.imgPhoto.ImageUrl="./zp/"+Tools.IsNull(Request.QueryString["userid"],"")+".jpg";
+				file1.PostedFile.SaveAs(Server.MapPath("./zp/"+System.IO.Path.GetFileName(Tools.IsNull(Request.QueryString["userid"],"").ToString())+".jpg"));
+				this.imgPhoto.ImageUrl="./zp/"+System.IO.Path.GetFileName(Tools.IsNull(Request.QueryString["userid"],"").ToString())+".jpg";
 			}
 			catch
 			{
