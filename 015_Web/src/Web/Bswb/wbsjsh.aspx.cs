@@ -511,6 +511,18 @@ namespace Web.Bswb
 			strSql+="isnull(byxx3,'　') byxx3,isnull(xxywps,'　') xxywps,case when isnull(sqshzt,'0')='0' then '未提交' when isnull(sqshzt,'0')='1' then '己提交'";
 			strSql+=" when isnull(sqshzt,'0')='2' then '己审核' when isnull(sqshzt,'0')='3' then '信息有误' when isnull(sqshzt,'0')='4' then '材料收到' end shzt,bmfbj,rxjj,convert(varchar(10),sqrq,120) sqrq ";
 			strSql+=" from zs_bswbxxb where rxjj=(select rxjj from zs_bszsbmsz where currentxq='1' ) and sqrq between (select wbksrq from zs_bszsbmsz where currentxq='1')  and (select wbjzrq from zs_bszsbmsz where currentxq='1') ";
+			if(Session["Zsgl_LoginUserYx"].ToString()!="")
+				strSql+=" and bkyxsm like '"+SqlStr(Session["Zsgl_LoginUserYx"].ToString())+"'";
+			if(CollegeDropDown.SelectedValue!="")
+				strSql+=" and bkyxsm='"+SqlStr(CollegeDropDown.SelectedValue)+"'";
+			if(MajorDropDown.SelectedValue!="")
+				strSql+=" and bkzydm='"+SqlStr(MajorDropDown.SelectedValue)+"'";
+			if(SupervisorDropDown.SelectedValue!="")
+				strSql+=" and bkbdbh='"+SqlStr(SupervisorDropDown.SelectedValue)+"'";
+			if(ExamTypeDropDown.SelectedValue!="")
+				strSql+=" and ksfsm='"+SqlStr(ExamTypeDropDown.SelectedValue)+"'";
+			if(SearchTextBox.Text.Trim()!="")
+				strSql+=" and (userid like '%"+SqlStr(SearchTextBox.Text)+"%' or xm like '%"+SqlStr(SearchTextBox.Text)+"%')";
 			if(drpList.SelectedValue=="1")
 				strSql+=" and isnull(sqshzt,'')='0'";
 			if(drpList.SelectedValue=="2")
@@ -527,13 +539,27 @@ namespace Web.Bswb
 				strSql+="  and sqshzt='4' and  bmfbj='1' ";
 				
 
-			DbFileMapDataSet dbFiles=new DbFileMapDataSet(Server.MapPath(@"../dbf/"),strFilePath,DbFileMapDataSet.TableType.dBaseIII);
+			string strDir=Path.Combine(Path.GetTempPath(),Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(strDir);
+			DbFileMapDataSet dbFiles=new DbFileMapDataSet(strDir+Path.DirectorySeparatorChar,strFilePath,DbFileMapDataSet.TableType.dBaseIII);
 			DataSet ds=new Comm().GetList(strSql);
-			string strFileName="";
-			if(dbFiles.Convert(ds))
+			byte[] fileData=null;
+			try
 			{
-				strFileName="../dbf/" + strFilePath + ".dbf";
-				Response.Write("<script language=javascript>window.open('"+strFileName+"')</script>");
+				if(dbFiles.Convert(ds))
+					fileData=File.ReadAllBytes(Path.Combine(strDir,strFilePath+".dbf"));
+			}
+			finally
+			{
+				Directory.Delete(strDir,true);
+			}
+			if(fileData!=null)
+			{
+				Response.Clear();
+				Response.ContentType="application/octet-stream";
+				Response.AddHeader("Content-Disposition","attachment; filename="+strFilePath+".dbf");
+				Response.BinaryWrite(fileData);
+				Response.End();
 			}
 			else
 			{
