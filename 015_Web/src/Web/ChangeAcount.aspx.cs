@@ -126,9 +126,9 @@ namespace Web
         public string DelZero(double s)
         {
             string resu = Convert.ToString(s);
-            if (resu.IndexOf("0") > 0)
+            if (resu.IndexOf(".") > 0)
             {
-                resu = resu.Substring(0, resu.IndexOf("0"));
+                resu = resu.TrimEnd('0');
             }
             if (resu.IndexOf(".") == resu.Length - 1)
             {
