@@ -86,7 +86,7 @@ namespace web.customer
 			string returnUrl = null;
 			if(Request.Params["Return"] != null)
 			{
-				returnUrl = GetLocalReturnUrl(Request.Params["Return"].ToString());
+				returnUrl = GetLocalReturnUrl(Request.Url, Request.Params["Return"].ToString());
 			}
 			if(returnUrl != null)
 			{
@@ -98,15 +98,15 @@ namespace web.customer
 			}
 		}
 
-		private string GetLocalReturnUrl(string url)
+		internal static string GetLocalReturnUrl(Uri requestUrl, string url)
 		{
 			Uri target;
-			if(url == null || url.Length == 0 || !Uri.TryCreate(Request.Url, url, out target))
+			if(url == null || url.Length == 0 || !Uri.TryCreate(requestUrl, url, out target))
 			{
 				return null;
 			}
 			if((target.Scheme != Uri.UriSchemeHttp && target.Scheme != Uri.UriSchemeHttps)
-				|| string.Compare(target.Authority, Request.Url.Authority, true) != 0)
+				|| string.Compare(target.Authority, requestUrl.Authority, true) != 0)
 			{
 				return null;
 			}
@@ -114,6 +114,11 @@ namespace web.customer
 		}
 		private void ImageButton5_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			if(Session["LoginName"] == null)
+			{
+				Response.Redirect("../Login.aspx?Return=" +Request.Url.ToString());
+				return;
+			}
 			int resultInt = myCarDAO.Buy(Session["LoginName"].ToString());
 			if(resultInt !=0)
 			{
@@ -148,7 +153,12 @@ namespace web.customer
 				Label label1 = (Label)e.Item.FindControl("id");
 				int id = Convert.ToInt32(label1.Text);
 	
-				int newNumber = Convert.ToInt32(textboxNumber.Text);
+				int newNumber;
+				if(!int.TryParse(textboxNumber.Text, out newNumber))
+				{
+					Response.Write("<script>alert('请输入你需要的数量!')</script>");
+					return;
+				}
 
 				myCarDAO.updateGoodsNumber(id,newNumber);
 				Response.Write("<script>alert('修改成功!')</script>");
@@ -158,7 +168,11 @@ namespace web.customer
 
 		private void ImageButton4_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			
+			if(Session["LoginName"] == null)
+			{
+				Response.Redirect("../Login.aspx?Return=" +Request.Url.ToString());
+				return;
+			}
 			myCarDAO.clearMyCar(Session["LoginName"].ToString());
 			Response.Redirect(Request.Url.ToString());    //刷新此页面
 		}
