@@ -21,6 +21,8 @@ namespace web.Customer
 			
 			
 			// 在此处放置用户代码以初始化页面
+			if(Session["LoginName"]!=null)
+				Name = Session["LoginName"].ToString();
 			if(!Page.IsPostBack)
 			{
 				if((Session["LoginName"]==null))
@@ -136,6 +138,6 @@ namespace web.Customer
 			}
 		}
 
-		static private string Name=null;
+		private string Name=null;
 	}
 }
