@@ -83,9 +83,9 @@ namespace Web.Demo
         public string DelZero(double PResult)
         {
             string PRes = Convert.ToString(PResult);
-            if (PRes.IndexOf("0") > 0)
+            if (PRes.IndexOf(".") > 0)
             {
-                PRes = PRes.Substring(0, PRes.IndexOf("0"));
+                PRes = PRes.TrimEnd('0');
             }
             if (PRes.IndexOf(".") == (PRes.Length - 1))
             {
