@@ -112,9 +112,9 @@ namespace Web.Demo
         {
             string strResult = Convert.ToString(value);
 
-            if (strResult.IndexOf("0") > 0)
+            if (strResult.IndexOf(".") > 0)
             {
-                strResult = strResult.Substring(0, strResult.IndexOf("0"));
+                strResult = strResult.TrimEnd('0');
             }
 
             if (strResult.IndexOf(".") == strResult.Length - 1)
