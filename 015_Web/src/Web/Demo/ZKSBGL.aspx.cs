@@ -85,9 +85,9 @@ namespace Web.Demo
         public string DelZero(double d)
         {
             string s = Convert.ToString(d);
-            if (s.IndexOf("0") > 0)
+            if (s.IndexOf(".") > 0)
             {
-                s = s.Substring(0, s.IndexOf("0"));
+                s = s.TrimEnd('0');
             }
             if (s.IndexOf(".") == s.Length - 1)
             {
