@@ -90,9 +90,9 @@ namespace Web.Demo
         public string DelZero(double d)
         {
             string str = Convert.ToString(d);
-            if (str.IndexOf("0") > 0)
+            if (str.IndexOf(".") > 0 && str.IndexOf("E") < 0)
             {
-                str = str.Substring(0, str.IndexOf("0"));
+                str = str.TrimEnd('0');
             }
             if (str.IndexOf(".") == str.Length - 1)
             {
