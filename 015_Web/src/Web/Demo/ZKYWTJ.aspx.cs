@@ -93,9 +93,9 @@ namespace Web.Demo
         public string DelZero(double p)
         {
             string temp = Convert.ToString(p);
-            if (temp.IndexOf("0") > 0)
+            if (temp.IndexOf(".") > 0 && temp.IndexOf("E") < 0)
             {
-                temp = temp.Substring(0, temp.IndexOf("0"));
+                temp = temp.TrimEnd('0');
             }
             if (temp.IndexOf(".") == temp.Length - 1)
             {
