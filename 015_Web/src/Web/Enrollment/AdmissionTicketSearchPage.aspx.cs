@@ -146,8 +146,17 @@ namespace Web.Enrollment
 			{
 				if (StartNumberTextBox.Text != "" && EndNumberTextBox.Text != "")
 				{
-					Int64 aa1 = Int64.Parse(StartNumberTextBox.Text);
-					Int64 aa2 = Int64.Parse(EndNumberTextBox.Text);
+					Int64 aa1, aa2;
+					try
+					{
+						aa1 = Int64.Parse(StartNumberTextBox.Text);
+						aa2 = Int64.Parse(EndNumberTextBox.Text);
+					}
+					catch
+					{
+						PageCtrl.ShowMessage(this, "请输入正确的考生编号!");
+						return;
+					}
 
 					if (aa1 > aa2)
 					{
@@ -207,7 +216,7 @@ namespace Web.Enrollment
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedyzkz_ss"] = e.NewPageIndex;
+			Session["Pagedyzkz_ss"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
