@@ -251,8 +251,8 @@ namespace Web.Enrollment
 			strSql+="isnull(convert(varchar(8),csrq,112),'19000101') csrq,isnull(mzm,'1') mzm,isnull(xbm,'　')xbm,isnull(hfm,'　') hfm,isnull(zzmmm,'　')zzmmm,";
 			strSql+="isnull(xyjrm,'　') xyjrm,isnull(csdm,'　') csdm,isnull(jgdm,'　')jgdm,isnull(hkszdm,'　') hkszdm,";
 			strSql+="isnull(daszdm,'　')daszdm,isnull(daszdw,'　')daszdw,isnull(daszdwdz,'　') daszdwdz,isnull(daszdwyzbm,'　')daszdwyzbm,";
-			strSql+="isnull(kslym,'　')kslym,isnull(xxgzdwxz,'　')xxgzdwxz,isnull(xxgzdw,'　')xxgzdw,isnull(xxgzjl,'　') xxgzjl,isnull(jlcf,'　'),";
-			strSql+="isnull(jtcy,'　') jtcy,isnull(fblwzz,'　') jtcy,isnull(xsxwdwm,'　') xsxwdwm,isnull(xsxwdw,'　') xsxwdw,isnull(xsxwzydm,'　') xsxwzydm,";
+			strSql+="isnull(kslym,'　')kslym,isnull(xxgzdwxz,'　')xxgzdwxz,isnull(xxgzdw,'　')xxgzdw,isnull(xxgzjl,'　') xxgzjl,isnull(jlcf,'　') jlcf,";
+			strSql+="isnull(jtcy,'　') jtcy,isnull(fblwzz,'　') fblwzz,isnull(xsxwdwm,'　') xsxwdwm,isnull(xsxwdw,'　') xsxwdw,isnull(xsxwzydm,'　') xsxwzydm,";
 			strSql+="isnull(xsxwzymc,'　') xsxwzymc,isnull(xsxwny,'　') xsxwny,isnull(xsxwzsbh,'　') xsxwzsbh,isnull(bkbydwm,'　') bkbydwm,";
 			strSql+="isnull(bkbydwmc,'　') bkbydwmc,isnull(bkbyzydm,'　') bkbyzydm,isnull(bkbyzymc,'　') bkbyzymc,isnull(bkbyny,'　') bkbyny,";
 			strSql+="isnull(bkbyzsbh,'　') bkbyzsbh,isnull(bkxxxs,'　') bkxxxs,isnull(ssxwdwm,'　') ssxwdwm,isnull(ssxwdw,'　') ssxwdw,";
