@@ -272,7 +272,7 @@ namespace Web.Enrollment
 		
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{	
-			Session["Pagedyksxxqkb_bs"]=e.NewPageIndex;	
+			Session["Pagedyksxxqkb_bs"]=e.NewPageIndex+1;	
 			BindData();
 		}
 
