@@ -125,7 +125,7 @@ namespace Web.Enrollment
 			pager.PageSize=15;
 			pager.RecordCount=ds.Tables[0].Rows.Count;
 			// The page number is shared through the session by both the grid pager and the
-			// AspNetPager, stored as the index each raises; with nothing stored the first page is
+			// AspNetPager, stored as a one-based page number; with nothing stored the first page is
 			// shown.
 			pager.CurrentPageIndex=int.Parse(Tools.IsNull((object)Session["Pagedyksxxqkb_ss"],(object)"1").ToString());
 			pager.CustomInfoText="记录总数：<font color='blue'><b>"+pager.RecordCount.ToString()+"</b></font>";
@@ -216,7 +216,7 @@ namespace Web.Enrollment
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedyksxxqkb_ss"]=e.NewPageIndex;
+			Session["Pagedyksxxqkb_ss"]=e.NewPageIndex+1;
 			this.BindData();
 		}
 
