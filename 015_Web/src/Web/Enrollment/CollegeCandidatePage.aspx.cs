@@ -23,6 +23,7 @@ namespace Web.Enrollment
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			
+			Gnkfsz();
 			if (!this.Page.IsPostBack)
 			{
 				Binddrop();
@@ -113,7 +114,7 @@ namespace Web.Enrollment
 		private string BiuldSQL()
 		{
 			string strsql = "select * from((select a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			strsql += "+xm+'</a>' xm,yxsm,bkzydm,yxmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),zymc=(select  top 1 mc from py_zy where zydm=a.bkzydm),";
+			strsql += "+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,yxmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),zymc=(select  top 1 mc from py_zy where zydm=a.bkzydm),";
 			strsql += "b.zzllcj zzll,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf, ";
 			strsql += "'1' px,right(a.ksbh,5) px1,a.ksfsm,a.xlm,a.kslym,a.xm as xm1,sxbj,";
 			strsql += "ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm)";
@@ -126,7 +127,7 @@ namespace Web.Enrollment
 			strsql += " and a.ksfsm<>'22')";
 			strsql += " union ";
 			strsql += "(select a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			strsql += "+xm+'</a>' xm,yxsm,bkzydm,yxmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),zymc=(select  top 1 mc from py_zy where zydm=a.bkzydm),";
+			strsql += "+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,yxmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),zymc=(select  top 1 mc from py_zy where zydm=a.bkzydm),";
 			strsql += "b.zzllcj zzll,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf,";
 			strsql += "'0' px,'1'+right(a.ksbh,4) px1,a.ksfsm,a.xlm,a.kslym,a.xm as xm1,sxbj,";
 			strsql += "ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm)";
@@ -207,7 +208,7 @@ namespace Web.Enrollment
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			
-			Session["Pageyxxzkssj_ss"]=e.NewPageIndex;
+			Session["Pageyxxzkssj_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
