@@ -351,7 +351,7 @@ namespace Web.Enrollment
 			if(upFile.PostedFile.ContentLength > 0)
 			{ 
 				string sFileName = upFile.PostedFile.FileName;		
-				string[] TempFile=sFileName.Split('\\');
+				string[] TempFile=sFileName.Split('\\','/');
 				sFileName=TempFile[TempFile.Length-1];
 				int iFileSize = upFile.PostedFile.ContentLength;
 				string sContentType = upFile.PostedFile.ContentType;	
@@ -379,7 +379,7 @@ namespace Web.Enrollment
 				return;
 			}
 			string ExtensionName = upFile.PostedFile.FileName.Substring( upFile.PostedFile.FileName.Length-3,3).ToUpper();
-			if (upFile.PostedFile.ContentType!="application/msaccess" & ExtensionName!="DBF" & ExtensionName!="XLS" & ExtensionName!="MDB" & ExtensionName!="XML")
+			if (ExtensionName!="DBF" & ExtensionName!="XLS" & ExtensionName!="MDB" & ExtensionName!="XML")
 			{
 				PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
 				return;
