@@ -84,7 +84,7 @@ namespace Web.Enrollment
 		{
 			string Strsql="select a.bmh,a.xm,mz=(select mz from dm_mz where mzm=a.mzm ),"+
 				"case when xbm='1' then '男' else '女' end  xb,yxmc=(select xsmc from py_xs where xsbh=a.yxsm ),"+
-				"zymc=(select zymc from zs_ss_zydm where zydm=a.bkzydm AND yxsh=a.yxsm AND nd=(SELECT zsnd FROM zs_dwxx)),ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm)" +
+				"zymc=(select zymc from zs_ss_zydm where zydm=a.bkzydm AND yxsh=a.yxsm AND nd=a.nd),ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm)" +
 				"  from  zs_sbm a where 1=1 and a.nd='"+SqlText(YearList.SelectedValue)+"'";
 
 			if(DepartmentList.SelectedValue!="")
@@ -124,8 +124,8 @@ namespace Web.Enrollment
 			{
 				// If the stored page is past the end (fewer rows after filtering or a delete),
 				// DataGrid throws on bind; retry on the last page. With zero rows PageCount is 0,
-				// so this sets -1.
-				dgData.CurrentPageIndex = dgData.PageCount-1;
+				// so the first page is used.
+				dgData.CurrentPageIndex = Math.Max(0, dgData.PageCount-1);
 				dgData.DataBind();
 			}
 		}
@@ -200,7 +200,7 @@ namespace Web.Enrollment
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagebmgl_ss"]=e.NewPageIndex;		
+			Session["Pagebmgl_ss"]=e.NewPageIndex+1;		
 			BindData();
 		}
 
