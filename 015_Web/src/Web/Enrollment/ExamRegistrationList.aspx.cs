@@ -190,7 +190,7 @@ namespace Web.Enrollment
 		#region 分页
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedyzkz_bs"] = e.NewPageIndex;
+			Session["Pagedyzkz_bs"] = e.NewPageIndex + 1;
 			BindData();
 		}
 		#endregion
