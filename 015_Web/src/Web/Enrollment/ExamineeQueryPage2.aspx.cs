@@ -230,7 +230,7 @@ namespace Web.Enrollment
 		
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{	
-			Session["Pagesszkksk_ss"]=e.NewPageIndex;	
+			Session["Pagesszkksk_ss"]=e.NewPageIndex+1;	
 			BindData();
 		}
 
