@@ -157,9 +157,9 @@ namespace Web.Enrollment
        
         private void dgData_PageIndexChanged(Object source, DataGridPageChangedEventArgs e)
         {
-            // The DataGrid event gives a 0-based index but is stored in the same key that BindData
-            // reads as 1-based, so the stored value ends one page too low.
-            Session["Pagedyyxbktjb_ss"]= e.NewPageIndex;
+            // The DataGrid event gives a 0-based index, while BindData reads the same key as
+            // 1-based, so one is added before storing.
+            Session["Pagedyyxbktjb_ss"]= e.NewPageIndex + 1;
             BindData();
         }
 
