@@ -249,6 +249,8 @@ namespace Web.Enrollment
 			SqlConnection conn=new Comm().GetConnection();
 			conn.Open();
 			SqlTransaction mytrans=new Comm().GetTran();
+			mytrans.Connection.Close();
+			conn.Close();
 
 			string sql="select isnull(userid,'　')userid,isnull(pass,'　') pass,isnull(xm,'　') xm,isnull(xmpy,'　') xmpy,isnull(zjlx,'　') zjlx,isnull(zjhm,'　') zjhm,isnull(ksbh,'　') ksbh,";
 			sql=sql+"isnull(convert(varchar(8),csrq,112),'19000101') csrq,isnull(mzm,'1') mzm,isnull(xbm,'　')xbm,isnull(hfm,'　') hfm,isnull(zzmmm,'　')zzmmm,";
@@ -484,11 +486,14 @@ namespace Web.Enrollment
 			
 			int i=0;
 			string strksh="";
-			Comm comm=new Comm();
-		
+			SqlConnection conn=new Comm().GetConnection();
+			conn.Open();
+			SqlTransaction trans=conn.BeginTransaction();
 			try
 			{
-				comm.ExecuteSql("delete from zs_bbk where rxjj=(select rxjj from zs_bszsbmsz where currentxq='1') and sqrq between (select wbksrq from zs_bszsbmsz where currentxq='1')  and (select wbjzrq from zs_bszsbmsz where currentxq='1') ");
+			try
+			{
+				new SqlCommand("delete from zs_bbk where rxjj=(select rxjj from zs_bszsbmsz where currentxq='1') and sqrq between (select wbksrq from zs_bszsbmsz where currentxq='1')  and (select wbjzrq from zs_bszsbmsz where currentxq='1') ",conn,trans).ExecuteNonQuery();
 			}
 			catch (Exception  ex)
 			{
@@ -564,13 +569,20 @@ namespace Web.Enrollment
 			
 				try
 				{
-					comm.ExecuteSql(strSql);
+					new SqlCommand(strSql,conn,trans).ExecuteNonQuery();
 				}
 				catch (Exception  ex)
 				{
 					strMsg=strMsg+Tools.StringToAlert(ex.Message )+" 错误在第"+i.ToString()+"行,关键字："+strksh+"'<br>";
 				}
 				
+			}
+			if (strMsg.Length==0)
+				trans.Commit();
+			}
+			finally
+			{
+				conn.Close();
 			}
 			
 			if (strMsg.Length==0)  
