@@ -127,7 +127,7 @@ namespace Web.Enrollment
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedybmdtjb_ss"]=e.NewPageIndex;
+			Session["Pagedybmdtjb_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
