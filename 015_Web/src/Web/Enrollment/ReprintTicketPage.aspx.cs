@@ -342,7 +342,7 @@ namespace Web.Enrollment
 		{
 			// Both the grid and the pager write the same session key, so the page survives
 			// postbacks and rebinds.
-			Session["Pagebzzkzh_ss"]=e.NewPageIndex;
+			Session["Pagebzzkzh_ss"]=e.NewPageIndex+1;
 			BindGrid();
 		}
 
