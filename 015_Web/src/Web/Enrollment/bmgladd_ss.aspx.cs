@@ -463,12 +463,12 @@ namespace Web.Enrollment
 		}
 
 		/// <summary>
-		/// Reloads research directions for the chosen major. Unlike the first load in BindDrop,
-		/// this query does not filter by school.
+		/// Reloads research directions for the chosen major. Like the first load in BindDrop,
+		/// this query also filters by the chosen school.
 		/// </summary>
 		private void drpbkzy_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			ResearchDirectionList.DataSource=new Admissions5.Component.Comm().GetList("select  yjfxmc,yjfxm from zs_ss_yjfx where zydm='"+SqlText(MajorList.SelectedValue)+"'");
+			ResearchDirectionList.DataSource=new Admissions5.Component.Comm().GetList("select  yjfxmc,yjfxm from zs_ss_yjfx where yxsh='"+SqlText(AdmissionSchoolList.SelectedValue)+"' and zydm='"+SqlText(MajorList.SelectedValue)+"'");
 			ResearchDirectionList.DataTextField="yjfxmc";
 			ResearchDirectionList.DataValueField="yjfxm";
 			ResearchDirectionList.DataBind();
