@@ -533,7 +533,7 @@ namespace Web.Enrollment
 
 		private void drpbkzy_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			drpyjfx.DataSource =new Comm().GetList("select  yjfxmc,yjfxm from zs_ss_yjfx where zydm='" +drpbkzy.SelectedValue.Replace("'","''") + "'") ;
+			drpyjfx.DataSource =new Comm().GetList("select  yjfxmc,yjfxm from zs_ss_yjfx where yxsh='"+drpbkyx.SelectedValue.Replace("'","''")+"' and zydm='" +drpbkzy.SelectedValue.Replace("'","''") + "'") ;
 			this.drpyjfx.DataTextField="yjfxmc";
 			this.drpyjfx.DataValueField="yjfxm";
 			this.drpyjfx.DataBind();
