@@ -168,6 +168,11 @@ namespace Web.Enrollment
             strsql += " from zs_bbk a where ksbh='" + Tools.IsNull(Request.QueryString["ksbh"],"").ToString().Replace("'", "''")  + "'";
             Comm cm = new Comm();
             DataTable dt = cm.GetList(strsql).Tables[0];
+            string[] splitCols = new string[] { "xxgzjl", "jlcf", "jtcy", "fblwzz" };
+            foreach (DataRow row in dt.Rows)
+                foreach (DataColumn col in dt.Columns)
+                    if (row[col] is string && Array.IndexOf(splitCols, col.ColumnName) < 0)
+                        row[col] = System.Web.HttpUtility.HtmlEncode((string)row[col]);
             if (dt.Rows.Count > 0)
             {
                 FullName.Text = dt.Rows[0]["xm"].ToString();
@@ -193,6 +198,7 @@ namespace Web.Enrollment
                 string[] strXxgzjl, strJlcf, strJtcy, strFblwzz;
                 string str = dt.Rows[0]["xxgzjl"].ToString().Replace("#", "|");
                 strXxgzjl = str.Split('|');
+                for (int i = 0; i < strXxgzjl.Length; i++) strXxgzjl[i] = System.Web.HttpUtility.HtmlEncode(strXxgzjl[i]);
                 if (strXxgzjl.Length > 1)
                 {
                     try
@@ -219,6 +225,7 @@ namespace Web.Enrollment
                 //备注二
                 str = dt.Rows[0]["jlcf"].ToString().Replace("#", "|");
                 strJlcf = str.Split('|');
+                for (int i = 0; i < strJlcf.Length; i++) strJlcf[i] = System.Web.HttpUtility.HtmlEncode(strJlcf[i]);
                 if (strJlcf.Length > 1)
                 {
                     try
@@ -245,6 +252,7 @@ namespace Web.Enrollment
                 //备注三
                 str = dt.Rows[0]["jtcy"].ToString().Replace("#", "|");
                 strJtcy = str.Split('|');
+                for (int i = 0; i < strJtcy.Length; i++) strJtcy[i] = System.Web.HttpUtility.HtmlEncode(strJtcy[i]);
                 if (strJtcy.Length > 1)
                 {
                     try
@@ -276,6 +284,7 @@ namespace Web.Enrollment
                 //备注四
                 str = dt.Rows[0]["fblwzz"].ToString().Replace("#", "|");
                 strFblwzz = str.Split('|');
+                for (int i = 0; i < strFblwzz.Length; i++) strFblwzz[i] = System.Web.HttpUtility.HtmlEncode(strFblwzz[i]);
                 if (strFblwzz.Length > 1)
                 {
                     try
@@ -325,7 +334,7 @@ namespace Web.Enrollment
                 RegistrationNumber.Text = dt.Rows[0]["zcxh"].ToString();
 
                 //报考信息
-                UnitName.Text = cm.ExecuteScalar("select dwmc from zs_dwxx").ToString();
+                UnitName.Text = System.Web.HttpUtility.HtmlEncode(cm.ExecuteScalar("select dwmc from zs_dwxx").ToString());
                 ApplyMajorCode.Text = dt.Rows[0]["bkzydm"].ToString();
                 ApplyCollege.Text = dt.Rows[0]["bkyx"].ToString();
                 ApplyMajor.Text = dt.Rows[0]["bkzymc"].ToString();
