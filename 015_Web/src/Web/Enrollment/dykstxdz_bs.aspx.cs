@@ -186,7 +186,7 @@ namespace Web.Enrollment
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagekstxdz_bs"] = e.NewPageIndex; 
+			Session["Pagekstxdz_bs"] = e.NewPageIndex + 1; 
 			BindData();	
 		}
 
