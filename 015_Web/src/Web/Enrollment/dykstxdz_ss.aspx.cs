@@ -48,6 +48,19 @@ namespace Web.Enrollment
 			return value==null ? value : value.Replace("'","''");
 		}
 
+		private static bool IsLong(string value)
+		{
+			try
+			{
+				long.Parse(value);
+				return true;
+			}
+			catch
+			{
+				return false;
+			}
+		}
+
 		private void Binddrop()
 		{
 			BindNd();
@@ -121,7 +134,7 @@ namespace Web.Enrollment
 
 			if(this.ExamTypeDropDown.SelectedValue!="")
 				sqlstr=sqlstr+" and a.ksfsm='"+QuoteSql(this.ExamTypeDropDown.SelectedValue)+"'";
-			if(this.StartExamNoBox.Text!="" && this.EndExamNoBox.Text!="" && long.Parse(this.StartExamNoBox.Text)>long.Parse(this.EndExamNoBox.Text))
+			if(this.StartExamNoBox.Text!="" && this.EndExamNoBox.Text!="" && IsLong(this.StartExamNoBox.Text) && IsLong(this.EndExamNoBox.Text) && long.Parse(this.StartExamNoBox.Text)>long.Parse(this.EndExamNoBox.Text))
 				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"开始编号不能大于结束编号！");
 			else
 			{
