@@ -56,11 +56,11 @@ namespace Web.Enrollment
                 // counts down the sheet.
                 if(m%55==0)
                     l=4;
-                // Values are placed inside single-quoted script strings with no escaping, so a
-                // quote in a name ends the string early.
-                ScriptBuffer.Append("cWeb.SetCellString(2," + l + "," + n + ",'" + Records.Tables[0].Rows[m]["bkyxsmc"].ToString() + "'); ");
-                ScriptBuffer.Append("cWeb.SetCellString(3," + l + "," + n + ",'" + Records.Tables[0].Rows[m]["bkzymc"].ToString() + "'); ");
-                ScriptBuffer.Append("cWeb.SetCellString(4," + l + "," + n + ",'" + Records.Tables[0].Rows[m]["bkbdxm"].ToString() + "'); ");
+                // Values are placed inside single-quoted script strings; the names pass through
+                // StringToAlert, which drops the quotes that would end the string early.
+                ScriptBuffer.Append("cWeb.SetCellString(2," + l + "," + n + ",'" + StringToAlert(Records.Tables[0].Rows[m]["bkyxsmc"].ToString()) + "'); ");
+                ScriptBuffer.Append("cWeb.SetCellString(3," + l + "," + n + ",'" + StringToAlert(Records.Tables[0].Rows[m]["bkzymc"].ToString()) + "'); ");
+                ScriptBuffer.Append("cWeb.SetCellString(4," + l + "," + n + ",'" + StringToAlert(Records.Tables[0].Rows[m]["bkbdxm"].ToString()) + "'); ");
                 ScriptBuffer.Append("cWeb.SetCellString(5," + l + "," + n + ",'" + Records.Tables[0].Rows[m]["bkrs"].ToString().Trim() + "'); ");
                 ScriptBuffer.Append("cWeb.SetCellString(6," + l + "," + n + ",'" + Records.Tables[0].Rows[m]["pt"].ToString() + "'); ");
                 ScriptBuffer.Append("cWeb.SetCellString(7," + l + "," + n + ",'" + Records.Tables[0].Rows[m]["wp"].ToString() + "'); ");
