@@ -22,7 +22,7 @@ namespace Web.Enrollment
             int i, j, k;
             int cj = 0;
             string zkz = Session["zkz"].ToString();
-            string sfdytxdz = Session["sfdytxdz"].ToString();
+            string sfdytxdz = Convert.ToString(Session["sfdytxdz"]);
             ScriptBuffer.Append("  cWeb.Login( " + "'ExampleLicensee'" + ",''," + "'YOUR_SERIAL_1'" + "," + "'YOUR_SERIAL_2'" + ");");
             DataTable dt = new Comm().GetList(zkz).Tables[0];
             DataTable dt_dwxx = new Comm().GetList("select dwmc,cjtzdbzxx,zsnd from zs_dwxx").Tables[0];
@@ -60,10 +60,10 @@ namespace Web.Enrollment
                                 ScriptBuffer.Append("cWeb.SetCellString(6,2," + cj + ",'');" + " ");
                                 ScriptBuffer.Append("cWeb.SetCellString(2,3," + cj + ",'');" + " ");
                                 ScriptBuffer.Append("cWeb.SetCellString(2,4," + cj + ",'');" + " ");
-                                ScriptBuffer.Append("cWeb.SetCellString(2,2," + cj + ",'" + dt.Rows[i]["bmh"].ToString() + "');" + " ");
-                                ScriptBuffer.Append("cWeb.SetCellString(6,2," + cj + ",'" + dt.Rows[i]["ksbh"].ToString() + "');" + " ");
-                                ScriptBuffer.Append("cWeb.SetCellString(2,3," + cj + ",'" + dt.Rows[i]["txdz"].ToString() + "');" + " ");
-                                ScriptBuffer.Append("cWeb.SetCellString(2,4," + cj + ",'" + dt.Rows[i]["xm"].ToString() + "');" + " ");
+                                ScriptBuffer.Append("cWeb.SetCellString(2,2," + cj + ",'" + StringToAlert(dt.Rows[i]["bmh"].ToString()) + "');" + " ");
+                                ScriptBuffer.Append("cWeb.SetCellString(6,2," + cj + ",'" + StringToAlert(dt.Rows[i]["ksbh"].ToString()) + "');" + " ");
+                                ScriptBuffer.Append("cWeb.SetCellString(2,3," + cj + ",'" + StringToAlert(dt.Rows[i]["txdz"].ToString()) + "');" + " ");
+                                ScriptBuffer.Append("cWeb.SetCellString(2,4," + cj + ",'" + StringToAlert(dt.Rows[i]["xm"].ToString()) + "');" + " ");
 
                             }
                             ScriptBuffer.Append("cWeb.SetCellString(3,6," + cj + ",'');" + " ");
@@ -76,7 +76,7 @@ namespace Web.Enrollment
                             ScriptBuffer.Append("cWeb.SetCellString(3,17," + cj + ",'');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,6," + cj + ",'" + dt.Rows[i]["ksbh"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(4,8," + cj + ",'" + dt_dwxx.Rows[0]["zsnd"].ToString() + "');" + " ");
-                            ScriptBuffer.Append("cWeb.SetCellString(3,12," + cj + ",'" + dt.Rows[i]["xm"].ToString() + "');" + " ");
+                            ScriptBuffer.Append("cWeb.SetCellString(3,12," + cj + ",'" + StringToAlert(dt.Rows[i]["xm"].ToString()) + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,13," + cj + ",'" + dt.Rows[i]["xxgzdw"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,14," + cj + ",'" + dt_dwxx.Rows[0]["dwmc"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,15," + cj + ",'" + dt.Rows[i]["zymc"].ToString() + "');" + " ");
@@ -126,8 +126,8 @@ namespace Web.Enrollment
 
                                 ScriptBuffer.Append("cWeb.SetCellString(10,2," + cj + ",'" + dt.Rows[i]["bmh"].ToString() + "');" + " ");
                                 ScriptBuffer.Append("cWeb.SetCellString(14,2," + cj + ",'" + dt.Rows[i]["ksbh"].ToString() + "');" + " ");
-                                ScriptBuffer.Append("cWeb.SetCellString(10,3," + cj + ",'" + dt.Rows[i]["txdz"].ToString() + "');" + " ");
-                                ScriptBuffer.Append("cWeb.SetCellString(10,4," + cj + ",'" + dt.Rows[i]["xm"].ToString() + "');" + " ");
+                                ScriptBuffer.Append("cWeb.SetCellString(10,3," + cj + ",'" + StringToAlert(dt.Rows[i]["txdz"].ToString()) + "');" + " ");
+                                ScriptBuffer.Append("cWeb.SetCellString(10,4," + cj + ",'" + StringToAlert(dt.Rows[i]["xm"].ToString()) + "');" + " ");
 
                             }
                             ScriptBuffer.Append("cWeb.SetCellString(11,6," + cj + ",'');" + " ");
@@ -141,7 +141,7 @@ namespace Web.Enrollment
 
                             ScriptBuffer.Append("cWeb.SetCellString(11,6," + cj + ",'" + dt.Rows[i]["ksbh"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(12,8," + cj + ",'" + dt_dwxx.Rows[0]["zsnd"].ToString() + "');" + " ");
-                            ScriptBuffer.Append("cWeb.SetCellString(11,12," + cj + ",'" + dt.Rows[i]["xm"].ToString() + "');" + " ");
+                            ScriptBuffer.Append("cWeb.SetCellString(11,12," + cj + ",'" + StringToAlert(dt.Rows[i]["xm"].ToString()) + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,13," + cj + ",'" + dt.Rows[i]["xxgzdw"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,14," + cj + ",'" + dt_dwxx.Rows[0]["dwmc"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,15," + cj + ",'" + dt.Rows[i]["zymc"].ToString() + "');" + " ");
@@ -227,8 +227,8 @@ namespace Web.Enrollment
 
                                 ScriptBuffer.Append("cWeb.SetCellString(2,2," + cj + ",'" + dt.Rows[j]["bmh"].ToString() + "');" + " ");
                                 ScriptBuffer.Append("cWeb.SetCellString(6,2," + cj + ",'" + dt.Rows[j]["ksbh"].ToString() + "');" + " ");
-                                ScriptBuffer.Append("cWeb.SetCellString(2,3," + cj + ",'" + dt.Rows[j]["txdz"].ToString() + "');" + " ");
-                                ScriptBuffer.Append("cWeb.SetCellString(2,4," + cj + ",'" + dt.Rows[j]["xm"].ToString() + "');" + " ");
+                                ScriptBuffer.Append("cWeb.SetCellString(2,3," + cj + ",'" + StringToAlert(dt.Rows[j]["txdz"].ToString()) + "');" + " ");
+                                ScriptBuffer.Append("cWeb.SetCellString(2,4," + cj + ",'" + StringToAlert(dt.Rows[j]["xm"].ToString()) + "');" + " ");
                             }
                             ScriptBuffer.Append("cWeb.SetCellString(3,6," + cj + ",'');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(4,8," + cj + ",'');" + " ");
@@ -240,7 +240,7 @@ namespace Web.Enrollment
                             ScriptBuffer.Append("cWeb.SetCellString(3,17," + cj + ",'');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,6," + cj + ",'" + dt.Rows[j]["ksbh"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(4,8," + cj + ",'" + dt_dwxx.Rows[0]["zsnd"].ToString() + "');" + " ");
-                            ScriptBuffer.Append("cWeb.SetCellString(3,12," + cj + ",'" + dt.Rows[j]["xm"].ToString() + "');" + " ");
+                            ScriptBuffer.Append("cWeb.SetCellString(3,12," + cj + ",'" + StringToAlert(dt.Rows[j]["xm"].ToString()) + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,13," + cj + ",'" + dt.Rows[j]["xxgzdw"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,14," + cj + ",'" + dt_dwxx.Rows[0]["dwmc"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,15," + cj + ",'" + dt.Rows[j]["zymc"].ToString() + "');" + " ");
@@ -287,8 +287,8 @@ namespace Web.Enrollment
                                 ScriptBuffer.Append("cWeb.SetCellString(10,4," + cj + ",'');" + " ");
                                 ScriptBuffer.Append("cWeb.SetCellString(10,2," + cj + ",'" + dt.Rows[j]["bmh"].ToString() + "');" + " ");
                                 ScriptBuffer.Append("cWeb.SetCellString(14,2," + cj + ",'" + dt.Rows[j]["ksbh"].ToString() + "');" + " ");
-                                ScriptBuffer.Append("cWeb.SetCellString(10,3," + cj + ",'" + dt.Rows[j]["txdz"].ToString() + "');" + " ");
-                                ScriptBuffer.Append("cWeb.SetCellString(10,4," + cj + ",'" + dt.Rows[j]["xm"].ToString() + "');" + " ");
+                                ScriptBuffer.Append("cWeb.SetCellString(10,3," + cj + ",'" + StringToAlert(dt.Rows[j]["txdz"].ToString()) + "');" + " ");
+                                ScriptBuffer.Append("cWeb.SetCellString(10,4," + cj + ",'" + StringToAlert(dt.Rows[j]["xm"].ToString()) + "');" + " ");
                             }
                             ScriptBuffer.Append("cWeb.SetCellString(11,6," + cj + ",'');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(12,8," + cj + ",'');" + " ");
@@ -300,7 +300,7 @@ namespace Web.Enrollment
                             ScriptBuffer.Append("cWeb.SetCellString(11,17," + cj + ",'');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,6," + cj + ",'" + dt.Rows[j]["ksbh"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(12,8," + cj + ",'" + dt_dwxx.Rows[0]["zsnd"].ToString() + "');" + " ");
-                            ScriptBuffer.Append("cWeb.SetCellString(11,12," + cj + ",'" + dt.Rows[j]["xm"].ToString() + "');" + " ");
+                            ScriptBuffer.Append("cWeb.SetCellString(11,12," + cj + ",'" + StringToAlert(dt.Rows[j]["xm"].ToString()) + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,13," + cj + ",'" + dt.Rows[j]["xxgzdw"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,14," + cj + ",'" + dt_dwxx.Rows[0]["dwmc"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,15," + cj + ",'" + dt.Rows[j]["zymc"].ToString() + "');" + " ");
