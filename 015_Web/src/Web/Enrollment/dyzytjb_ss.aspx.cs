@@ -138,7 +138,7 @@ namespace Web.Enrollment
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedyzytjb_ss"]=e.NewPageIndex;
+			Session["Pagedyzytjb_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 		private void btnSearch_Click(object sender, System.Web.UI.ImageClickEventArgs e)
