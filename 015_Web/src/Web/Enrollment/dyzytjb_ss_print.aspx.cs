@@ -97,14 +97,14 @@ namespace Web.Enrollment
 
                     // Only the first row of zs_dwxx is used, so that table must hold at least one
                     // row or this line throws.
-                    ScriptBuilder.Append("cWeb.SetCellString(2,2," + PageNum + ",'" + dt.Rows[0]["dwmc"].ToString() + dt.Rows[0]["zsnd"].ToString() + "年招收攻读硕士学位研究生报考情况统计表(专业统计)'); ");
-                    ScriptBuilder.Append("cWeb.SetCellString(3,3," + PageNum + ",'" + dt.Rows[0]["dwmc"].ToString() + "'); ");
-                    ScriptBuilder.Append("cWeb.SetCellString(11,3," + PageNum + ",'" + dt.Rows[0]["fzr"].ToString() + "'); ");
+                    ScriptBuilder.Append("cWeb.SetCellString(2,2," + PageNum + ",'" + StringToAlert(dt.Rows[0]["dwmc"].ToString()) + dt.Rows[0]["zsnd"].ToString() + "年招收攻读硕士学位研究生报考情况统计表(专业统计)'); ");
+                    ScriptBuilder.Append("cWeb.SetCellString(3,3," + PageNum + ",'" + StringToAlert(dt.Rows[0]["dwmc"].ToString()) + "'); ");
+                    ScriptBuilder.Append("cWeb.SetCellString(11,3," + PageNum + ",'" + StringToAlert(dt.Rows[0]["fzr"].ToString()) + "'); ");
                 }
                 #region 小循环
-                ScriptBuilder.Append("cWeb.SetCellString(" + RowS + "," + ColS + "," + PageNum + ",'" + ReportData.Tables[0].Rows[i]["bkzydm"].ToString() + "'); ");//专业代码
+                ScriptBuilder.Append("cWeb.SetCellString(" + RowS + "," + ColS + "," + PageNum + ",'" + StringToAlert(ReportData.Tables[0].Rows[i]["bkzydm"].ToString()) + "'); ");//专业代码
                 ColT = RowS + 1;
-                ScriptBuilder.Append("cWeb.SetCellString(" + ColT + "," + ColS + "," + PageNum + ",'" + ReportData.Tables[0].Rows[i]["zymc"].ToString() + "'); ");//专业名称
+                ScriptBuilder.Append("cWeb.SetCellString(" + ColT + "," + ColS + "," + PageNum + ",'" + StringToAlert(ReportData.Tables[0].Rows[i]["zymc"].ToString()) + "'); ");//专业名称
                 ColT = RowS + 2;
                 ScriptBuilder.Append("cWeb.SetCellString(" + ColT + "," + ColS + "," + PageNum + ",'" + ReportData.Tables[0].Rows[i]["gjzsjhrs"].ToString() + "'); ");//国家招生计划
                 ColT = RowS + 3;
