@@ -110,14 +110,13 @@ namespace Web.Enrollment
 		private void btsave_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			string strSql="";
-			// Every row is deleted before any insert, and this delete is outside the try, so a
-			// failure here reaches the page unhandled.
+			// Every row is deleted before any insert, in the same batch and transaction as the
+			// inserts.
 			strSql="delete from zs_bs_kssjsz";
 			Comm comm=new Comm();
-			comm.ExecuteSql(strSql);
-			// The delete and inserts run as separate statements with no transaction; if an insert
-			// fails, the sessions before it stay saved and the later ones are lost, while the
-			// catch still reports an error.
+			string batch="set xact_abort on; begin transaction; "+strSql+"; ";
+			// The delete and inserts run as one batch in a single transaction; if an insert
+			// fails, no row is changed and the catch reports an error.
 			try 
 			{
                 int i;
@@ -146,8 +145,9 @@ namespace Web.Enrollment
                             strSql="insert into zs_bs_kssjsz select '"+i+"','"+SqlText(this.Period6Date.Text)+"','"+SqlText(this.Period6Time.Text)+"',null";
                             break;
                     }
-                    comm.ExecuteSql(strSql);
+                    batch+=strSql+"; ";
                 }
+                comm.ExecuteSql(batch+"commit transaction");
                 PageCtrl.ShowMessage(this,"保存成功！");
 			}
 			catch 
