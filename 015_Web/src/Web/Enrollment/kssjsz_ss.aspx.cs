@@ -35,43 +35,62 @@ namespace Web.Enrollment
 	
 			if (!Page.IsPostBack)
 			{
-				// The year list must be bound first, because the query below reads its selected
+				// The year list must be bound first, because the load below reads its selected
 				// value, which after binding is the newest year.
 				this.BindNd();
-				// Loads only on first request; picking another year does not reload the sessions,
-				// so the fields keep the first year's values.
-				string strSql="select * from zs_ss_kssjsz where nd='"+SqlText(this.YearDropDown.SelectedValue)+"'";
-				Comm comm=new Comm();
-				DataTable dt=comm.GetList(strSql).Tables[0];
-				if(dt.Rows.Count>0)
+				this.LoadSessions();
+			}
+		}
+
+		private void YearDropDown_SelectedIndexChanged(object sender, System.EventArgs e)
+		{
+			// Picking another year reloads that year's sessions into the fields.
+			this.LoadSessions();
+		}
+
+		private void LoadSessions()
+		{
+			this.Period1Date.Text ="";
+			this.Period1Time.Text ="";
+			this.Period2Date.Text ="";
+			this.Period2Time.Text ="";
+			this.Period3Date.Text ="";
+			this.Period3Time.Text ="";
+			this.Period4Date.Text ="";
+			this.Period4Time.Text ="";
+			this.Period5Date.Text ="";
+			this.Period5Time.Text ="";
+			string strSql="select * from zs_ss_kssjsz where nd='"+SqlText(this.YearDropDown.SelectedValue)+"'";
+			Comm comm=new Comm();
+			DataTable dt=comm.GetList(strSql).Tables[0];
+			if(dt.Rows.Count>0)
+			{
+				for (int i=0;i<dt.Rows.Count;i++)
 				{
-					for (int i=0;i<dt.Rows.Count;i++)
+					// A dym outside "1" to "5" is ignored; a session with no row leaves its
+					// control empty.
+					switch(dt.Rows[i]["dym"].ToString())
 					{
-						// A dym outside "1" to "5" is ignored; a session with no row leaves its
-						// control empty.
-						switch(dt.Rows[i]["dym"].ToString())
-						{
-							case "1":
-								this.Period1Date.Text =dt.Rows[i]["ksrq"].ToString();
-								this.Period1Time.Text =dt.Rows[i]["kssj"].ToString();
-								break;
-							case "2":
-								this.Period2Date.Text =dt.Rows[i]["ksrq"].ToString();
-								this.Period2Time.Text =dt.Rows[i]["kssj"].ToString();
-								break;
-							case "3":
-								this.Period3Date.Text =dt.Rows[i]["ksrq"].ToString();
-								this.Period3Time.Text =dt.Rows[i]["kssj"].ToString();
-								break;
-							case "4":
-								this.Period4Date.Text =dt.Rows[i]["ksrq"].ToString();
-								this.Period4Time.Text =dt.Rows[i]["kssj"].ToString();
-								break;
-							case "5":
-								this.Period5Date.Text =dt.Rows[i]["ksrq"].ToString();
-								this.Period5Time.Text =dt.Rows[i]["kssj"].ToString();
-								break;
-						}
+						case "1":
+							this.Period1Date.Text =dt.Rows[i]["ksrq"].ToString();
+							this.Period1Time.Text =dt.Rows[i]["kssj"].ToString();
+							break;
+						case "2":
+							this.Period2Date.Text =dt.Rows[i]["ksrq"].ToString();
+							this.Period2Time.Text =dt.Rows[i]["kssj"].ToString();
+							break;
+						case "3":
+							this.Period3Date.Text =dt.Rows[i]["ksrq"].ToString();
+							this.Period3Time.Text =dt.Rows[i]["kssj"].ToString();
+							break;
+						case "4":
+							this.Period4Date.Text =dt.Rows[i]["ksrq"].ToString();
+							this.Period4Time.Text =dt.Rows[i]["kssj"].ToString();
+							break;
+						case "5":
+							this.Period5Date.Text =dt.Rows[i]["ksrq"].ToString();
+							this.Period5Time.Text =dt.Rows[i]["kssj"].ToString();
+							break;
 					}
 				}
 			}
@@ -93,6 +112,8 @@ namespace Web.Enrollment
 		/// </summary>
 		private void InitializeComponent()
 		{    
+			this.YearDropDown.AutoPostBack = true;
+			this.YearDropDown.SelectedIndexChanged += new System.EventHandler(this.YearDropDown_SelectedIndexChanged);
 			this.btsave.Click += new System.Web.UI.ImageClickEventHandler(this.btsave_Click);
 			this.btnexit.Click += new System.Web.UI.ImageClickEventHandler(this.btnexit_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
