@@ -68,7 +68,7 @@ namespace Web.HouseRent
 				txtOldProjectID.Text = nProjectID.ToString();
 			}
 			//项目变换则刷新
-			if(txtCompanyFlag.Text == "1")// 全部项目
+			if(txtCompanyFlag.Text == "1" && ddlProject.Enabled)// 全部项目
 			{
 				nProjectID = int.Parse(ddlProject.SelectedItem.Value);
 				Session["nProjectID"] = nProjectID;
@@ -301,6 +301,10 @@ namespace Web.HouseRent
 		private void ddlProject_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// Repeats the session write already done in Page_Load for company users.
+			if(!ddlProject.Enabled)
+			{
+				return;
+			}
 			int nProjectID = int.Parse(ddlProject.SelectedItem.Value);
 			Session["nProjectID"] = nProjectID;
 		}
