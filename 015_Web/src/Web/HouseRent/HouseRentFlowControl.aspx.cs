@@ -357,10 +357,10 @@ namespace Web.HouseRent
                                 hplOutput.ForeColor = System.Drawing.Color.FromName("blue");
                             hplOutput.Enabled = true;
                             // A step that has a prefix process stays clickable only while the
-                            // count of finished steps equals j - 1. Otherwise its link is disabled
+                            // count of finished steps equals j. Otherwise its link is disabled
                             // and cleared.
                             if (lLastFinishedNodeNumber > 0)
-                                if (nLastFinishedNodeNumber == j - 1)
+                                if (nLastFinishedNodeNumber == j)
                                     hplOutput.Enabled = true;
                                 else
                                 {
@@ -539,12 +539,11 @@ namespace Web.HouseRent
                 }
                 string strOtherConIDS = "";
                 int OtherRentContractID = 0;
-                // Row 0 is never added to the other list. Any other row whose ID equals the chosen
-                // contract is also left out.
+                // Any row whose ID equals the chosen contract is left out of the other list.
                 iBodayNum = dt.Rows.Count;
                 if (iBodayNum > 1)
                 {
-                    for (int i = 1; i < iBodayNum; i++)
+                    for (int i = 0; i < iBodayNum; i++)
                     {
                         OtherRentContractID = int.Parse(dt.Rows[i]["nContractID"].ToString());
                         if (nContractID != OtherRentContractID)
