@@ -323,6 +323,7 @@ namespace Web.HouseRent
                                 + nContractID + "||SysOperateID=97||nHouseID=" + strHouseID + "||nProductType=1&ReturnUrl=../HouseRent/" + Url;
                             break;
                         default:
+                            strReqUrl = "";
                             nFinishIndex--;
                             break;
                     }
@@ -334,7 +335,7 @@ namespace Web.HouseRent
                     taskLink.Enabled = true;
                     if (nPreFixProcessCount > 0)//判定是否有前置任务
                     {
-                        if (isComplete == nIndex - 1)
+                        if (isComplete == nIndex)
                             taskLink.Enabled = true;
                         else
                         {
@@ -444,7 +445,7 @@ namespace Web.HouseRent
                 nRetID = dsHouseRentContract.Rows.Count;
                 if (nRetID > 1)
                 {
-                    for (int i = 1; i < nRetID; i++)
+                    for (int i = 0; i < nRetID; i++)
                     {
                         nTempContractID = int.Parse(dsHouseRentContract.Rows[i]["nContractID"].ToString());
                         if (nContractID != nTempContractID)
