@@ -194,6 +194,8 @@ namespace Web.HouseRent
 				nHouseID=int.Parse(Request.Params["nHouseID"]);
 			else if (Session["nHouseID"]!=null)
 				nHouseID=int.Parse(Session["nHouseID"].ToString());
+			else
+				return;
 			
 			ChangeHouseRentStatus ChgHRS=new ChangeHouseRentStatus();
 			//将状态修改为“空房”
