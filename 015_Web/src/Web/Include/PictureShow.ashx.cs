@@ -58,9 +58,9 @@ namespace Web.Include
                     strSql = strSql + oneparr[0] + "=" + paraName;
                 }
 
+                SqlDataReader objSdr = null;
                 try
                 {
-                    SqlDataReader objSdr;
                     objSdr = SqlHelper.ExecuteReader(CBase.strConn, CommandType.Text, strSql, paras.ToArray());
                     if (objSdr.Read())
                     {
@@ -76,6 +76,7 @@ namespace Web.Include
                 }
                 catch (Exception ex)
                 {
+                    if (objSdr != null) { objSdr.Close(); }
                     context.Response.Write(ex.ToString());
                     return;
                 }
