@@ -58,9 +58,10 @@ namespace web
 					Session["LoginName"] = loginName;
 				}
 
-				if((Request.Params["Return"]!=null))
+				string returnUrl = Request.Params["Return"]==null ? null : web.customer.Car.GetLocalReturnUrl(Request.Url, Request.Params["Return"].ToString());
+				if(returnUrl!=null)
 				{
-					Response.Redirect(Request.Params["Return"].ToString());
+					Response.Redirect(returnUrl);
 					return;
 				}
 				Response.Redirect("Index.aspx");
