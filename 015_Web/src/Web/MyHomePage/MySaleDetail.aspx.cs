@@ -427,14 +427,14 @@ namespace Web.MyHomePage
 				gridColumnEndDate.HeaderText         = "计划结束时间";
 				gridColumnEndDate.ItemStyle.Width   = new Unit(150);
 				gridColumnEndDate.ReadOnly            = true;
-				gridColumnEndDate.DataField          = "dtPlanEndDate";
+				gridColumnEndDate.DataField          = "dtEndDate";
 				dgdPublicInfo.Columns.AddAt(0,gridColumnEndDate);
 
 				BoundColumn gridColumnStatDate		= new BoundColumn();
 				gridColumnStatDate.HeaderText         = "计划开始时间";
 				gridColumnStatDate.ItemStyle.Width   = new Unit(150);
 				gridColumnStatDate.ReadOnly            = true;
-				gridColumnStatDate.DataField          = "dtPlanBeginDate";
+				gridColumnStatDate.DataField          = "dtBeginDate";
 				dgdPublicInfo.Columns.AddAt(0,gridColumnStatDate);
 
 				BoundColumn gridColumnDescription     = new BoundColumn();
