@@ -441,7 +441,7 @@ namespace Web.MyHomePage
 				bDetailInfo.HeaderText = "计划结束时间";
 				bDetailInfo.ItemStyle.Width = 150;
 				bDetailInfo.ReadOnly = true;
-				bDetailInfo.DataField = "dtPlanEndDate"; 
+				bDetailInfo.DataField = "dtEndDate"; 
 				// Each AddAt(0) goes in front, so the display order is 营销活动主题, 活动描述, 计划开始时间,
 				// 计划结束时间.
 				this.dgdPublicInfo.Columns.AddAt(0,bDetailInfo);
@@ -450,7 +450,7 @@ namespace Web.MyHomePage
 				bDetailInfo1.HeaderText = "计划开始时间";
 				bDetailInfo1.ItemStyle.Width = 150;
 				bDetailInfo1.ReadOnly = true;
-				bDetailInfo1.DataField = "dtPlanBeginDate"; 
+				bDetailInfo1.DataField = "dtBeginDate"; 
 				this.dgdPublicInfo.Columns.AddAt(0,bDetailInfo1);
 
 				BoundColumn bDetailInfo2 = new BoundColumn();
