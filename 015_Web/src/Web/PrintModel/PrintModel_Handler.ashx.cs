@@ -46,13 +46,13 @@ namespace Web.PrintModel
                 for(int i=0; i<tempDt.Rows.Count; i++)
                 {
                     string tempStr1 = tempDt.Rows[i][0].ToString();
-                    string tempStr2 = tempDt.Rows[i][1].ToString();
+                    string tempStr2 = HttpUtility.HtmlEncode(tempDt.Rows[i][1].ToString());
                     string tempStr3 = tempDt.Rows[i][2].ToString();
                     if (tempStr2 == "")
                     {
                         tempStr2 = "&nbsp;&nbsp;";
                     }
-                    retStr += "<option value=\""+tempStr1+"\" Mpath=\""+tempStr3+"\">"+tempStr2+"(" + tempStr3 + ")</option>\r\n";  
+                    retStr += "<option value=\""+HttpUtility.HtmlEncode(tempStr1)+"\" Mpath=\""+HttpUtility.HtmlEncode(tempStr3)+"\">"+tempStr2+"(" + HttpUtility.HtmlEncode(tempStr3) + ")</option>\r\n";  
                 }
                 retStr += "</select>\r\n";
                 context.Response.Write(retStr);
