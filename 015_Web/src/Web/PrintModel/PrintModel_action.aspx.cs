@@ -199,7 +199,7 @@ namespace Web.PrintModel
                         ht.Add("PMType", strPMType);
                         ht.Add("FeeType", strFeeType);
                         ht.Add("Flag", strFlag);
-                        DataOper.UpdateTable("PrintModel", ht, new string[] { "PrtModelID=" + strPrintMID });
+                        DataOper.UpdateTable("PrintModel", ht, new string[] { "PrtModelID=" + strPrintMID + " AND HospitalID='" + strHospitalID + "'" });
                         return;
                     }
                     #endregion
@@ -207,13 +207,13 @@ namespace Web.PrintModel
                     #region 删除模式
                     {
                         ArrayList arr = new ArrayList();
-                        arr.Add("PrtModelID=" + strPrintMID);
+                        arr.Add("PrtModelID=" + strPrintMID + " AND HospitalID='" + strHospitalID + "'");
                         reader = DBSelect.SeletTable("PrintModel", new string[] { "*" }, arr);
 
                         if (reader.Read())
                         {
                             strPrtMPath = Convert.ToString(reader["PrtMPath"]);
-                            DataOper.DeleteTable("PrintModel", new string[] { "PrtModelID=" + strPrintMID });
+                            DataOper.DeleteTable("PrintModel", new string[] { "PrtModelID=" + strPrintMID + " AND HospitalID='" + strHospitalID + "'" });
                             if (IsInsideFolder(strPath, strPath + "\\" + strPrtMPath) && System.IO.File.Exists(strPath + "\\" + strPrtMPath))
                             {
                                 System.IO.File.Delete(strPath + "\\" + strPrtMPath);
