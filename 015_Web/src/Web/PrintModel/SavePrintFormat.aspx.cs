@@ -101,7 +101,19 @@ namespace Web.PrintModel
             {
                 throw new ArgumentException("Invalid file name: " + fileName);
             }
+            string ext = Path.GetExtension(fullPath.TrimEnd('.', ' ')).ToLowerInvariant();
+            if (Array.IndexOf(ExecutableExtensions, ext) >= 0)
+            {
+                throw new ArgumentException("Invalid file name: " + fileName);
+            }
             return fullPath;
         }
+
+        private static readonly string[] ExecutableExtensions = new string[]
+        {
+            ".aspx", ".asmx", ".ashx", ".asax", ".ascx", ".asp", ".asa", ".axd", ".config", ".cshtml", ".vbhtml",
+            ".svc", ".master", ".cs", ".vb", ".dll", ".exe", ".bat", ".cmd", ".php", ".jsp", ".shtml", ".shtm",
+            ".stm", ".soap", ".rem", ".xamlx", ".cer", ".cdx", ".htr", ".idc", ".ps1", ".compiled", ".skin", ".browser"
+        };
     }
 }
