@@ -60,7 +60,7 @@ namespace web.Products
 		{
 			if(Request.Params["PageIndex"]!=null)
 			{
-				DataGrid2.CurrentPageIndex=int.Parse(Request.Params["PageIndex"].ToString());
+				DataGrid2.CurrentPageIndex = e.NewPageIndex;
 				DataGrid2.DataBind();
 			}
 			else
