@@ -110,6 +110,11 @@ namespace web.Products
 			comment.InformationId =-1;
 			comment.Content = HttpUtility.HtmlEncode(this.TextBox3.Text).Replace(" ","&nbsp;").Replace("\n","<br>");
 			comment.UserName = getCommenter();
+			if(comment.UserName == null)
+			{
+				Response.Write("<script>alert('用户名或密码错误');</script>");
+				return;
+			}
 			comment.AddTime = DateTime.Now.ToString();
 			web.Code.CommentDAO commentDAO = new web.Code.CommentDAO();
 			commentDAO.AddComment(comment);			
