@@ -301,7 +301,7 @@ namespace Web.Retest
 		
 		private void dgData_PageIndexChanged(object source,System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["PageKstjxsmdcx_ss"]=e.NewPageIndex;
+			Session["PageKstjxsmdcx_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 		
