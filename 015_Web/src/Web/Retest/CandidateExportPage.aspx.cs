@@ -8,6 +8,7 @@ using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
 using System.Security.Cryptography;
 using System.Text;
+using System.IO;
 
 using Admissions5.Component;
 using Wuqi.Webdiyer;
@@ -133,7 +134,7 @@ namespace Web.Retest
         private string BiuldSQL()
         {
             string sql = "select * from((select a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-            sql += "+xm+'</a>' xm,yxsm,bkzydm,yxmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),zymc=(select top 1 mc from py_zy where zydm=a.bkzydm),";
+            sql += "+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,yxmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),zymc=(select top 1 mc from py_zy where zydm=a.bkzydm),";
             sql += "b.zzllcj zzll,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf, ";
             sql += "'1' px,right(a.ksbh,5) px1,a.ksfsm,a.xlm,a.kslym,a.xm as xm1,sxbj,";
             sql += "ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm)";
@@ -143,7 +144,7 @@ namespace Web.Retest
             sql += " and a.ksfsm<>'22')";
             sql += " union ";
             sql += "(select a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-            sql += "+xm+'</a>' xm,yxsm,bkzydm,yxmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),zymc=(select top 1 mc from py_zy where zydm=a.bkzydm),";
+            sql += "+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,yxmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),zymc=(select top 1 mc from py_zy where zydm=a.bkzydm),";
             sql += "b.zzllcj zzll,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf,";
             sql += "'0' px,'1'+right(a.ksbh,4) px1,a.ksfsm,a.xlm,a.kslym,a.xm as xm1,sxbj,";
             sql += "ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm)";
@@ -288,7 +289,9 @@ namespace Web.Retest
             string sFilePath_in;
             string sFilePath_out;
             string TableName = "fsmdcx";
-            sFilePath_in = Server.MapPath("../dbf/");
+            string sSubDir = Guid.NewGuid().ToString("N");
+            sFilePath_in = Server.MapPath("../dbf/" + sSubDir + "/");
+            Directory.CreateDirectory(sFilePath_in);
 
 
 
@@ -367,7 +370,7 @@ namespace Web.Retest
             sFilePath_out = "";
             if (dbf.Convert(ds))
             {
-                sFilePath_out = "../dbf/" + TableName + ".dbf";
+                sFilePath_out = "../dbf/" + sSubDir + "/" + TableName + ".dbf";
                 
                 Response.Write("<script language=javascript>window.open('" + sFilePath_out + "')</script>");
             }
@@ -390,7 +393,9 @@ namespace Web.Retest
             string sFilePath_in;
             string sFilePath_out;
             string TableName = "yycj";
-            sFilePath_in = Server.MapPath("../dbf/");
+            string sSubDir = Guid.NewGuid().ToString("N");
+            sFilePath_in = Server.MapPath("../dbf/" + sSubDir + "/");
+            Directory.CreateDirectory(sFilePath_in);
 
 
 
@@ -406,7 +411,7 @@ namespace Web.Retest
             sFilePath_out = "";
             if (dbf.Convert(ds))
             {
-                sFilePath_out = "../dbf/" + TableName + ".dbf";
+                sFilePath_out = "../dbf/" + sSubDir + "/" + TableName + ".dbf";
                 
                 Response.Write("<script language=javascript>window.open('" + sFilePath_out + "')</script>");
             }
