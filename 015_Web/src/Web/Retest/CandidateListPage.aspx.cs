@@ -167,7 +167,7 @@ namespace Web.Retest
 				strSql += "case when xbm='1' then '男' else '女' end  xb,yxsm,yxmc=(select xsmc from py_xs where xsbh=a.yxsm ),";
 				strSql += "zymc=(select mc from py_zy where zydm=a.bkzydm ),ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm),";
 				strSql += "'1' px,right(a.ksbh,5) px1,a.ksfsm,a.bkzydm,a.zxjh";
-				strSql += " from zs_sbm a where a.nd=(select zsnd from zs_dwxx) and fsbj='1'";
+				strSql += " from zs_sbm a where a.nd='" + EscapeQuotes(this.ddlYear.SelectedValue) + "' and fsbj='1'";
 				if(this.ddlCollege.SelectedValue != "")
 					strSql = strSql + " and a.yxsm='" + EscapeQuotes(this.ddlCollege.SelectedValue) + "'";
 				if(this.ddlMajor.SelectedValue != "")
@@ -183,7 +183,7 @@ namespace Web.Retest
 					strSql = strSql + " and a.yxsm='" + EscapeQuotes(this.ddlCollege.SelectedValue) + "'";
 				if(this.ddlMajor.SelectedValue != "")
 					strSql = strSql + " and a.bkzydm='" + EscapeQuotes(this.ddlMajor.SelectedValue) + "'";
-				strSql += " and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";	
+				strSql += " and a.nd='" + EscapeQuotes(this.ddlYear.SelectedValue) + "' and  a.ksfsm='22')) c where 1=1";	
 				if (this.ddlExamType.SelectedValue != "my")
 					strSql = strSql + " and c.ksfsm='"+EscapeQuotes(this.ddlExamType.SelectedValue)+"'";
 				else
@@ -268,7 +268,7 @@ namespace Web.Retest
 		//分页
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["dyfstgjcb_page"]=e.NewPageIndex;
+			Session["dyfstgjcb_page"]=e.NewPageIndex + 1;
 			this.BindData();
 		}
 
