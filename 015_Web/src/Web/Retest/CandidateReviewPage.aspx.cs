@@ -176,7 +176,7 @@ namespace Web.Retest
             if (PendingRadio.Checked)
             {
                 strSQL += "select a.nd,a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-                strSQL += "+a.xm+'</a>' xm,";
+                strSQL += "+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
                 strSQL += "xsmc=(select xsmc from py_xs where xsbh=a.yxsm),";
                 strSQL += "zymc=(select mc from py_zy where zydm=a.bkzydm),";
                 strSQL += "tjyx=(select xsmc from py_xs where xsbh=b.tjyxsm),";
@@ -199,7 +199,7 @@ namespace Web.Retest
             else
             {
                 strSQL += "select a.nd,a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-                strSQL += "+a.xm+'</a>' xm,";
+                strSQL += "+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
                 strSQL += "xsmc=(select xsmc from py_xs where xsbh=b.yxsm),";
                 strSQL += "zymc=(select mc from py_zy where zydm=b.bkzydm),";
                 strSQL += "tjyx=(select xsmc from py_xs where xsbh=b.tjyxsm),";
@@ -535,6 +535,7 @@ namespace Web.Retest
                                         string scritp;
                                         scritp = "TjPgDailog.aspx";
                                         Response.Write("<script language=javascript>window.showModalDialog('" + scritp + "','window','dialogWidth:520px;dialogHeight:150px;help:no;status:no;top:50;left:50')</script>");
+                                        continue;
 
                                     }
                                 }
