@@ -116,7 +116,7 @@ namespace Web.Retest
 			else
 			{
 				sql+="select a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_bs.aspx?id='+a.ksbh+'&Action=view'','''','''') >'";
-				sql+="+xm+'</a>' xm,bkyxsm,bkzydm,xsmc=(select xsmc from py_xs where xsbh=a.bkyxsm),bkzy=(select zymc from zs_bs_zydm where zydm=a.bkzydm and yxsh=a.bkyxsm),";
+				sql+="+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,bkyxsm,bkzydm,xsmc=(select xsmc from py_xs where xsbh=a.bkyxsm),bkzy=(select zymc from zs_bs_zydm where zydm=a.bkzydm and yxsh=a.bkyxsm),";
 				sql+="b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf, ";
 				sql+="'1' px,right(a.ksbh,5) px1,a.ksfsm,a.xlm,a.xm as xm1,";
 				sql+="ksfs=(select dmmc from dm_ksfs_bs where dm=a.ksfsm),a.zxjh";
@@ -386,7 +386,7 @@ namespace Web.Retest
 		/// <param name="e"></param>
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["PageDyfstzs_bs"] = e.NewPageIndex;
+			Session["PageDyfstzs_bs"] = e.NewPageIndex + 1;
 			BindGridData();		
 		}
 		#endregion
