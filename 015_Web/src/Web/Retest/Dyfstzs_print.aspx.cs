@@ -63,7 +63,7 @@ namespace Web.Retest
                         }
                         else
                         {
-                            strsql += " and c.ksfsm='" + EscapeSql(Session["Dyfstzs_ksfs"].ToString()) + "'";
+                            strsql += " and c.ksfsm='" + EscapeSql(Admissions5.SystemFramework.Tools.IsNull(Session["Dyfstzs_ksfs"], "").ToString()) + "'";
                         }
                     }
                     else
