@@ -32,7 +32,7 @@ namespace Web.Retest
 				if(Tools.IsNull(Session["Dyfstzs_ksbh"],"").ToString()!="")sqlstr = sqlstr + " and (a.ksbh='"+ SqlText(Tools.IsNull(Session["Dyfstzs_ksbh"],"").ToString()) + "' or a.xm like'%" + SqlText(Tools.IsNull(Session["Dyfstzs_ksbh"],"").ToString()) + "%')";
 				// px1 is the last five characters of ksbh. Within a school, exam type and major,
 				// letters are ordered by that suffix.
-				sqlstr += "  order by a.bkyxsm,a.ksfsm,a.bkzydm,a.px1";
+				sqlstr += "  order by a.bkyxsm,a.ksfsm,a.bkzydm,px1";
 			}
 			else
 			{
