@@ -41,6 +41,8 @@ namespace Web.Retest
 					strSql+=" and a.bkyxsm='"+yx.Replace("'","''")+"'";
 				if(zy!="")
 					strSql+=" and a.bkzydm='"+zy.Replace("'","''")+"'";
+				if(ksfs!="")
+					strSql+=" and a.ksfsm='"+ksfs.Replace("'","''")+"'";
 				if(ksbh.Trim()!="")
 					strSql+=" and (a.ksbh='"+ksbh.Replace("'","''")+"' or a.xm like'%"+ksbh.Replace("'","''")+"%')";
 				strSql+="  order by a.bkyxsm,a.ksfsm,a.bkzydm,px1";
