@@ -260,12 +260,12 @@ namespace Web.Admissions
 			// photos exist, this copy overwrites the one from the first pass.
 			for (int i=0;i<ds.Tables[0].Rows.Count;i++)
 			{
-				// The exam number is trimmed only for this existence check; the delete and copy
-				// below use the untrimmed value.
+				// The exam number is trimmed for this existence check and for the delete and copy
+				// below.
 				if (System.IO.File.Exists(PathInside(photoDir,"10681YZ01_"+ds.Tables[0].Rows[i]["ksbh"].ToString().Trim()+".jpg")))
 				{
-					System.IO.File.Delete(PathInside(outDir,"10681YZ01_"+ds.Tables[0].Rows[i]["ksbh"].ToString()+".jpg"));
-					System.IO.File.Copy(PathInside(photoDir,"10681YZ01_"+ds.Tables[0].Rows[i]["ksbh"].ToString()+".jpg"),PathInside(outDir,ds.Tables[0].Rows[i]["xh"].ToString()+".jpg"),true);
+					System.IO.File.Delete(PathInside(outDir,"10681YZ01_"+ds.Tables[0].Rows[i]["ksbh"].ToString().Trim()+".jpg"));
+					System.IO.File.Copy(PathInside(photoDir,"10681YZ01_"+ds.Tables[0].Rows[i]["ksbh"].ToString().Trim()+".jpg"),PathInside(outDir,ds.Tables[0].Rows[i]["xh"].ToString()+".jpg"),true);
 					new Comm().ExecuteSql("Update zs_ssxs set zsbj='1' where xh='"+SqlText(ds.Tables[0].Rows[i]["xh"].ToString())+"'");
 				}
 			}
