@@ -250,10 +250,10 @@ namespace Web.Admissions
 		private void Linkbutton1_Click(object sender, System.EventArgs e)
 		{
 			string strSql="select (select dwdm from zs_dwxx)+'_'+(select right(zsnd,2) from zs_dwxx)+'_'+a.bmh as zpmc,";
-			strSql=strSql+"b.xh,a.zjhm,a.ksbh from zs_ss_lqb a,zs_ss_xjybk b where a.ksbh=b.ksbh and a.nd=b.nd";
+			strSql=strSql+"b.xh,a.zjhm,a.ksbh from zs_ss_lqb a,zs_ss_xjybk b where a.ksbh=b.ksbh and a.nd=b.nd and a.nd=@nd";
 
 			Comm comm = new Comm();
-			DataSet ds = comm.GetList(strSql);
+			DataSet ds = comm.GetList(strSql,new SqlParameter[]{new SqlParameter("@nd",this.YearDropDown.SelectedValue)});
 			if(!System.IO.Directory.Exists(Server.MapPath("../out/")+this.YearDropDown.SelectedValue+"录取学生照片"))
 				System.IO.Directory.CreateDirectory(Server.MapPath("../out/")+this.YearDropDown.SelectedValue+"录取学生照片");//创建该路径
 
@@ -287,13 +287,13 @@ namespace Web.Admissions
 
 					if(this.PhotoNamingDropDown.SelectedValue=="1")
 					{
-						string strFileName1=Server.MapPath("../photo/")+"10286YZ01_"+ds.Tables[0].Rows[j]["ksbh"].ToString()+".jpg";
+						string strFileName1=Server.MapPath("../photo/")+"10286YZ01_"+ds.Tables[0].Rows[j]["ksbh"].ToString().Trim()+".jpg";
 						string strFileName2=Server.MapPath("../out/")+this.YearDropDown.SelectedValue+"录取学生照片/"+ds.Tables[0].Rows[j]["xh"].ToString()+".jpg";
 						System.IO.File.Copy(strFileName1,strFileName2,true);	
 					}
 					else
 					{
-						string strFileName1=Server.MapPath("../photo/")+"10286YZ01_"+ds.Tables[0].Rows[j]["ksbh"].ToString()+".jpg";
+						string strFileName1=Server.MapPath("../photo/")+"10286YZ01_"+ds.Tables[0].Rows[j]["ksbh"].ToString().Trim()+".jpg";
 						string strFileName2=Server.MapPath("../out/")+this.YearDropDown.SelectedValue+"录取学生照片/"+ds.Tables[0].Rows[j]["zjhm"].ToString()+".jpg";
 						System.IO.File.Copy(strFileName1,strFileName2,true);			
 					}
