@@ -184,6 +184,7 @@ namespace Web.Admissions
             ds.Tables[0].DefaultView.Sort = Tools.IsNull(Session["SortXysfhcl"],"").ToString(); 
 			dgData.CurrentPageIndex = int.Parse(Tools.IsNull(Session["xysfhcl_ss"],"1").ToString())-1;
 			dgData.DataSource = ds.Tables[0].DefaultView;
+            ViewState["BoundNd"] = YearDropDown.SelectedValue;
             // A page index beyond the new result makes binding throw; the grid then falls back to
             // the last page.
             try 
@@ -224,6 +225,7 @@ namespace Web.Admissions
             this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
             this.dgData.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_EditCommand);
             this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
+            this.linkPrint.Click += new System.EventHandler(this.linkPrint_Click);
             this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
             this.Load += new System.EventHandler(this.Page_Load);
 		}
@@ -351,12 +353,12 @@ namespace Web.Admissions
         }
 
         /// <summary>
-        /// The update is limited to the selected year and the exam number in the first cell, so
-        /// both must still match the row shown.
+        /// The update is limited to the year the grid was last bound with and the exam number in
+        /// the first cell, so both match the row shown.
         /// </summary>
         private void dgData_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
-            string sql=" update zs_ss_lqb  set xysbj='1' where nd='"+SqlEscape(YearDropDown.SelectedValue)+"'and ksbh='"+SqlEscape(e.Item.Cells[0].Text)+"'";
+            string sql=" update zs_ss_lqb  set xysbj='1' where nd='"+SqlEscape((string)ViewState["BoundNd"])+"'and ksbh='"+SqlEscape(e.Item.Cells[0].Text)+"'";
             new Comm().ExecuteSql(sql);
             BindData();
         }
