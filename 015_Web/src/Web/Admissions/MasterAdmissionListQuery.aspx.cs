@@ -350,12 +350,12 @@ namespace Web.Admissions
 		}
 
 		/// <summary>
-		/// A new year rebinds only the colleges; the major list keeps its earlier items until the
-		/// college changes.
+		/// A new year rebinds the colleges and then the majors for the new year and college.
 		/// </summary>
 		private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			BindYx();
+			BindZy();
 			binddata();
 		}
 
