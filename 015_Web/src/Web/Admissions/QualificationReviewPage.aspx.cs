@@ -410,7 +410,7 @@ namespace Web.Admissions
            
                 if (scpycwext == "MDB")
                 {
-                    SystemFramework.DbFileMapDataSet mapAccessToDataSet = new SystemFramework.DbFileMapDataSet(Server.MapPath(strFolderPath + scpycw), scpycw, SystemFramework.DbFileMapDataSet.TableType.MsAccess);
+                    SystemFramework.DbFileMapDataSet mapAccessToDataSet = new SystemFramework.DbFileMapDataSet(strFolderPath + scpycw, scpycw, SystemFramework.DbFileMapDataSet.TableType.MsAccess);
                     sourceDs = mapAccessToDataSet.Convert();
                 }
                 if (scpycwext == "DBF")
