@@ -476,13 +476,14 @@ namespace Web.Admissions
 		}
 
 		/// <summary>
-		/// Changing the year refreshes the college and major lists but leaves the grid as it was
-		/// until another action rebinds it.
+		/// Changing the year refreshes the college and major lists and then the grid, so a save
+		/// writes the year of the rows shown.
 		/// </summary>
 		private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			this.BindYx();//重新绑定学院下拉框
 			this.BindZy();//重新绑定专业下拉框
+			this.BindData();
 		}
 
 		private void cmdPint_Click(object sender, System.EventArgs e)
