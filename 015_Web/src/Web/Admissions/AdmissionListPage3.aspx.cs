@@ -292,6 +292,7 @@ namespace Web.Admissions
 			// they depend on the newly bound college.
 			BindYx();
 			BindZy();
+			BindData();
 		}
 
 		/// <summary>
