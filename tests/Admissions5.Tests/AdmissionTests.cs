@@ -260,5 +260,26 @@ namespace Admissions5.Tests
 			Assert.Equal("分配成功！", AdmissionsSite.Alert(b));
 			Assert.Matches("value=\"" + site.Run + "\"[^>]*></td><td>" + ksbh + "</td><td>李明</td>", b.Html);
 		}
+
+		[Fact]
+		public void The_administrator_makes_admission_groups_for_the_college_he_chooses()
+		{
+			Browser b = site.Staff();
+			string college = site.MastersCollegeAndMajor(b)[0];
+			b.Get("Web/Admissions/GroupQuotaPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college }, { "GroupCountBox", "2" } }, null, "Linkbutton2");
+			int n = int.Parse(Regex.Match(b.Html, "组别信息共有：\\((\\d+)\\)条").Groups[1].Value);
+			Assert.True(n >= 2);
+			Assert.Contains("统一排队录取专业" + n + "组", b.Html);
+		}
+
+		[Fact]
+		public void The_admission_agreements_print_opens_for_the_chosen_admission_category()
+		{
+			Browser b = site.Staff();
+			b.Get("Web/Admissions/JuniorCollegeAdmissionPage.aspx");
+			b.Post(new Dictionary<string, string> { { "AdmissionTypeDropDown", "12" } }, null, "linkPrint");
+			Assert.Contains("window.open('xysdy_ss_print.aspx')", b.Html);
+		}
 	}
 }
