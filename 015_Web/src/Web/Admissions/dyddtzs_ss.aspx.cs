@@ -284,8 +284,11 @@ namespace Web.Admissions
         private void linkPrint_Click(object sender, System.EventArgs e)
         {
             // Rebinds first so Session["ddrs"] matches the filters now on screen, not the ones
-            // from the last search.
+            // from the last search; bounds that binddata refuses leave it empty and print nothing.
+            Session["ddrs"] = null;
             binddata();
+            if (Session["ddrs"] == null)
+                return;
             if (this.DispatchDateBox.Text == "")
                 PageCtrl.ShowMessage(this, "调档日期不能为空！");
             else
