@@ -796,7 +796,7 @@ namespace Web.Admissions
                         return;
                     }
                 }
-            if (int.Parse(this.lbllqrs.Text) >= int.Parse(this.lbljlzs.Text))
+            if (drplqfs.SelectedValue == "1" && int.Parse(this.lbllqrs.Text) >= int.Parse(this.lbljlzs.Text))
             {
                 PageCtrl.ShowMessage(this, "录取人不可以数大于招生人数!");
                 return;
