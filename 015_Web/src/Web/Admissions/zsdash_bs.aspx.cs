@@ -230,7 +230,7 @@ namespace Web.Admissions
 				if(txtksbh.Text.Trim()!="")
 				{
 					string ksbh = txtksbh.Text.Replace("'","''");
-					mysql+=" and (a.ksbh='"+ksbh+"' or a.xm like'%"+ksbh+"%')";
+					mysql+=" and (a.ksbh='"+ksbh+"' or b.xm like'%"+ksbh+"%')";
 				}
 				mysql +=" order by xh";
 			}
@@ -243,6 +243,7 @@ namespace Web.Admissions
 				mysql +=" case when (b.kslym='11'or b.kslym='13') then '是'else '否'end sfyjs,case when a.lqlbm='11' or a.lqlbm='24' then '是' else '否'end xddf,";
 			    mysql +="  case when a.dabj='1' then '是'else '否' end dadf,case when a.zsbbj='1' then '是'else'否' end zsbfhf,case a.zsjg  when '1' then '合格'when '2' then '不合格' else ''end zsjg ,a.yxsm,a.zydm,a.lqlbm ";
 				mysql +=" from zs_bs_lqb a left join zs_bbk b on a.ksbh=b.ksbh where a.ksbh  in (select ksbh from zs_bs_lqb where lqbj='1' and isnull(blbj,0)<>'1')  ";
+				mysql +=" and b.rxjj=(select rxjj from zs_bszsbmsz where currentxq='1') and b.sqrq between (select wbksrq from zs_bszsbmsz where currentxq='1')  and (select wbjzrq from zs_bszsbmsz where currentxq='1')";
 				
 				if(drpyx.SelectedValue!="")
 					mysql +=" and a.yxsm='" + SqlStr(drpyx.SelectedValue) +"'";
@@ -381,6 +382,7 @@ namespace Web.Admissions
 			this.drpyx.SelectedIndexChanged += new System.EventHandler(this.drpyx_SelectedIndexChanged);
 			this.drpzy.SelectedIndexChanged += new System.EventHandler(this.drpzy_SelectedIndexChanged);
 			this.drpsf.SelectedIndexChanged += new System.EventHandler(this.drpsf_SelectedIndexChanged);
+			this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
             this.cmdAdd.Click += new System.EventHandler(this.cmdAdd_Click);
 			this.btntj.Click += new System.EventHandler(this.btntj_Click);
 			this.cmdPint.Click += new System.EventHandler(this.cmdPint_Click);
