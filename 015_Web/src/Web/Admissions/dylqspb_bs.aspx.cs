@@ -278,7 +278,10 @@ namespace Web.Admissions
 
 		private void linkPrint_Click(object sender, System.EventArgs e)
 		{
+			Session["sprs_bs"]=null;
 			BindData(); 
+			if(Session["sprs_bs"]==null)
+				return;
 			Page.RegisterStartupScript("1", "<script language=javascript>window.open('dylqspb_bs_print.aspx')</script>");
 		}
 
