@@ -63,7 +63,7 @@ namespace Web.Admissions
 				
 					// A record fills one column from row 2 (college) to row 8 (qjs), and the next
 					// record moves one column right.
-					ScriptBuffer.Append("cWeb.SetCellString("+rowcfm+","+colcfm+","+ipageno.ToString()+",'"+dtTmp.Rows[c]["yx"].ToString()+"'); ");
+					ScriptBuffer.Append("cWeb.SetCellString("+rowcfm+","+colcfm+","+ipageno.ToString()+",'"+StringToAlert(dtTmp.Rows[c]["yx"].ToString())+"'); ");
 					intcfm=rowcfm+1;
 					// The supervisor name goes through StringToAlert so that a quote or line break
 					// cannot end the script string literal.

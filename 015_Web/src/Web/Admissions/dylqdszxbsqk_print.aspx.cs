@@ -57,7 +57,7 @@ namespace Web.Admissions
 				
 					// A record fills rows 2 to 8 of its column: college, supervisor, total, then
 					// four category counts.
-					ScriptBuffer.Append("cWeb.SetCellString("+rowcfm+","+colcfm+","+ipageno.ToString()+",'"+dtTmp.Rows[c]["yx"].ToString()+"'); ");
+					ScriptBuffer.Append("cWeb.SetCellString("+rowcfm+","+colcfm+","+ipageno.ToString()+",'"+StringToAlert(dtTmp.Rows[c]["yx"].ToString())+"'); ");
 					intcfm=rowcfm+1;
 					// Cleaned so the name cannot break out of the quoted script argument.
 					ScriptBuffer.Append("cWeb.SetCellString("+intcfm+","+colcfm+","+ipageno.ToString()+",'"+StringToAlert(dtTmp.Rows[c]["ds"].ToString()).Trim()+"'); ");

@@ -63,7 +63,7 @@ namespace Web.Admissions
 						stmp.Append("cWeb.SetCellString(7,3,"+KSNum+",'"+dt.Rows[LoopCount]["xm"].ToString()+"');");
 						stmp.Append("cWeb.SetCellString(9,3,"+KSNum+",'"+dt.Rows[LoopCount]["xb"].ToString()+"'); ");
 						stmp.Append("cWeb.SetCellString(10,20,"+KSNum+",'"+dt.Rows[LoopCount]["xh"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(4,4,"+KSNum+",'"+dt.Rows[LoopCount]["yxmc"].ToString()+"'); ");
+						stmp.Append("cWeb.SetCellString(4,4,"+KSNum+",'"+Admissions5.SystemFramework.Tools.StringToAlert(dt.Rows[LoopCount]["yxmc"].ToString())+"'); ");
 						stmp.Append("cWeb.SetCellString(7,4,"+KSNum+",'"+dt.Rows[LoopCount]["zymc"].ToString()+"'); ");
 						stmp.Append("cWeb.SetCellString(2,6,"+KSNum+",'  '+'"+dt.Rows[LoopCount]["xxgzdw"].ToString().Trim()+"'); ");
 						stmp.Append("cWeb.SetCellString(9,6,"+KSNum+",'"+dt.Rows[LoopCount]["ksbh"].ToString()+"'); ");
@@ -72,7 +72,7 @@ namespace Web.Admissions
 						stmp.Append("cWeb.SetCellString(4,7,"+KSNum+",'"+dt.Rows[LoopCount]["xm"].ToString()+"'); ");
 						stmp.Append("cWeb.SetCellString(2,8,"+KSNum+",'  '+'"+dt.Rows[LoopCount]["zymc"].ToString().Trim()+"'); ");
 						stmp.Append("cWeb.SetCellString(5,20,"+KSNum+",'"+dt.Rows[LoopCount]["xm"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(5,22,"+KSNum+",'"+dt.Rows[LoopCount]["yxmc"].ToString()+"'); ");
+						stmp.Append("cWeb.SetCellString(5,22,"+KSNum+",'"+Admissions5.SystemFramework.Tools.StringToAlert(dt.Rows[LoopCount]["yxmc"].ToString())+"'); ");
 						stmp.Append("cWeb.SetCellString(5,23,"+KSNum+",'"+dt.Rows[LoopCount]["zymc"].ToString()+"'); ");
 						stmp.Append("cWeb.SetCellString(6,25,"+KSNum+",'"+dt.Rows[LoopCount]["lqlb"].ToString()+"'); ");
 						//第一学年奖学金
@@ -109,7 +109,7 @@ namespace Web.Admissions
 						stmp.Append("cWeb.SetCellString(7,3,"+KSNum+",'"+dt.Rows[LoopCount]["xm"].ToString()+"');");
 						stmp.Append("cWeb.SetCellString(9,3,"+KSNum+",'"+dt.Rows[LoopCount]["xb"].ToString()+"'); ");
 						stmp.Append("cWeb.SetCellString(10,20,"+KSNum+",'"+dt.Rows[LoopCount]["xh"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(4,4,"+KSNum+",'"+dt.Rows[LoopCount]["yxmc"].ToString()+"'); ");
+						stmp.Append("cWeb.SetCellString(4,4,"+KSNum+",'"+Admissions5.SystemFramework.Tools.StringToAlert(dt.Rows[LoopCount]["yxmc"].ToString())+"'); ");
 						stmp.Append("cWeb.SetCellString(7,4,"+KSNum+",'"+dt.Rows[LoopCount]["zymc"].ToString()+"'); ");
 						stmp.Append("cWeb.SetCellString(2,6,"+KSNum+",'  '+'"+dt.Rows[LoopCount]["xxgzdw"].ToString().Trim()+"'); ");
 						stmp.Append("cWeb.SetCellString(9,6,"+KSNum+",'"+dt.Rows[LoopCount]["ksbh"].ToString()+"'); ");
@@ -118,7 +118,7 @@ namespace Web.Admissions
 						stmp.Append("cWeb.SetCellString(4,7,"+KSNum+",'"+dt.Rows[LoopCount]["xm"].ToString()+"'); ");
 						stmp.Append("cWeb.SetCellString(2,8,"+KSNum+",'  '+'"+dt.Rows[LoopCount]["zymc"].ToString().Trim()+"'); ");
 						stmp.Append("cWeb.SetCellString(5,20,"+KSNum+",'"+dt.Rows[LoopCount]["xm"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(5,22,"+KSNum+",'"+dt.Rows[LoopCount]["yxmc"].ToString()+"'); ");
+						stmp.Append("cWeb.SetCellString(5,22,"+KSNum+",'"+Admissions5.SystemFramework.Tools.StringToAlert(dt.Rows[LoopCount]["yxmc"].ToString())+"'); ");
 						stmp.Append("cWeb.SetCellString(5,23,"+KSNum+",'"+dt.Rows[LoopCount]["zymc"].ToString()+"'); ");
 						stmp.Append("cWeb.SetCellString(6,25,"+KSNum+",'"+dt.Rows[LoopCount]["lqlb"].ToString()+"'); ");
 						//第一学年奖学金

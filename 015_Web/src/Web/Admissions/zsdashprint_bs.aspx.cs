@@ -93,7 +93,7 @@ namespace Web.Admissions
                             if (i % 20 == 0)
                             {
                                 stmp.Append("cWeb.SetCellString(2,2," + xi + ",'" + bt + "'); ");//表头
-                                stmp.Append("cWeb.SetCellString(3,5," + xi + ",'" + dr["yxmc"].ToString() + "'); ");//表头
+                                stmp.Append("cWeb.SetCellString(3,5," + xi + ",'" + Tools.StringToAlert(dr["yxmc"].ToString()) + "'); ");//表头
 
                             }
 
