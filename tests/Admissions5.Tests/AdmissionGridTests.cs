@@ -106,5 +106,20 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), null, b.Shown("ksbh"));
 			Assert.Matches("(?s)" + exempt + "<.*" + transfer + "<", b.Html);
 		}
+
+		/// <summary>The doctoral admission's edit page (lqxx_edit, the edit link of GraduateAdmissionPage's rows): the
+		/// admission college chosen, then its major, lists the supervisors of that major for the admission.</summary>
+		[Fact]
+		public void A_doctoral_admissions_major_chosen_lists_its_supervisors()
+		{
+			Browser b = site.Staff();
+			string[] cm = site.DoctoralCollegeAndMajor(b);
+			string tutor = site.Supervisors(b)[1], userid = site.DoctoralApplicant(b).Item1;
+			b.Get("Web/Admissions/lqxx_edit.aspx?id=" + userid);
+			string college = b.Named("录取院系"), major = b.Named("录取专业"), supervisor = b.Named("录取导师");
+			b.Post(new Dictionary<string, string> { { college, cm[0] } }, null, college);
+			b.Post(new Dictionary<string, string> { { major, cm[1] } }, null, major);
+			Assert.Matches("(?s)<select name=\"" + supervisor + "\"[^>]*>(?:(?!</select>).)*value=\"" + tutor + "\"", b.Html);
+		}
 	}
 }
