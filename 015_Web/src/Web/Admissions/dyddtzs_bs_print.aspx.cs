@@ -15,8 +15,10 @@ namespace Web.Admissions
 		
 			string strsql,zzl,ddrq;
 			int i,j,s,n,m,k;
-			// Both session values are set by the list page before it opens this window; opening
-			// this page directly fails on the missing query.
+			// Both session values are set by the list page before it opens this window; without
+			// the query (a direct visit or a reload) nothing is printed.
+			if(Session["ddrs_bs"]==null)
+				return;
 			strsql=Session["ddrs_bs"].ToString();
 			zzl=JsString(new Admissions5.Component.Comm().ExecuteScalar("select zsnd from zs_dwxx").ToString());
 			ddrq=Session["ddrq_bs"].ToString();
@@ -126,7 +128,7 @@ namespace Web.Admissions
 					ScriptBuilder.Append("cWeb.PrintPreview(0,0);");
 				}
 			}
-			// The query is removed after use, so a refresh of this window no longer has it.
+			// The query is removed after use, so a refresh of this window prints nothing.
 			Session.Remove("ddrs_bs");
 			Session.Remove("zsnd");
 }

@@ -17,7 +17,9 @@ namespace Web.Admissions
         private void Page_Load(object sender, System.EventArgs e)
         {
             // These session values are set by the list page before it opens this window. ddrs and
-            // zsnd are removed at the end, so reloading this page finds them null.
+            // zsnd are removed at the end, so reloading this page finds them null and prints nothing.
+            if (Session["ddrs"] == null)
+                return;
             string sqlstr = Session["ddrs"].ToString();
             // The year does not come from a table, so it is escaped on its own.
             string zsnd = JsText(Session["zsnd"].ToString());

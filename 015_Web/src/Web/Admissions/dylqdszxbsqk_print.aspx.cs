@@ -22,7 +22,9 @@ namespace Web.Admissions
 			int colcfm=4;
 			int intcfm=0;
 			string sql="";
-			// Throws if the key is absent, because it is removed after each print.
+			// The key is removed after each print, so a reload without a new bind builds no script.
+			if(Session["dylqdslqqk_sql"]==null)
+				return;
 			sql=Session["dylqdslqqk_sql"].ToString();
 			ScriptBuffer.Append("  cWeb.Login( '东软通用报表系统','','YOUR_SERIAL','YOUR_LICENSE_KEY');");
 		

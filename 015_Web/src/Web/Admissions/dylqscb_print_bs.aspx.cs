@@ -40,8 +40,10 @@ namespace Web.Admissions
 
            
 			
-			// These session values must be set before the page loads; if either is missing,
-			// ToString throws.
+			// These session values must be set before the page loads; without them nothing is
+			// printed.
+			if(Session["dylqscb_yxsh"]==null)
+				return;
 			yxsh=Session["dylqscb_yxsh"].ToString();
 			yxmc=Session["dylqscb_yxmc"].ToString();
 			
@@ -198,8 +200,8 @@ namespace Web.Admissions
 
 
 			}
-			// The department selection is cleared after one use, so a reload of this page fails
-			// with a null session value.
+			// The department selection is cleared after one use, so a reload of this page prints
+			// nothing.
 			Session.Remove("dylqscb_yxsh");
 			Session.Remove("dylqscb_yxmc");
 

@@ -37,8 +37,10 @@ namespace Web.Admissions
 			String nd;
 			
 			
-            // Year and department come from the session and must be present, or ToString throws;
-            // the year is also passed to the procedure.
+            // Year and department come from the session; the department is cleared after each
+            // print, so a reload prints nothing. The year is also passed to the procedure.
+            if(Session["yxsh"]==null)
+                return;
             nd=Session["nd"].ToString();
 			yxsh=Session["yxsh"].ToString();
 			yxmc=Session["yxmc"].ToString();

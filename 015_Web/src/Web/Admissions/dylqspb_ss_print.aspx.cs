@@ -21,8 +21,10 @@ namespace Web.Admissions
 		protected System.Data.DataSet dsXsInfo;
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			// Both session values must be set by the selecting page beforehand. A missing key
-			// makes ToString throw here, before any script is built.
+			// Both session values must be set by the selecting page beforehand. Without the
+			// selection (removed after each print) no script is built.
+			if(Session["sprs"]==null)
+				return;
 			string xhs=Session["sprs"].ToString();
 			string zsnd=Session["zsnd"].ToString();
 			DataTable dt=new Comm().GetList(xhs).Tables[0];

@@ -14,6 +14,8 @@ namespace Web.Admissions
 		protected System.Text.StringBuilder stmp=new StringBuilder();
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Session["lqtzrs_bs"]==null)
+				return;
 			string strsql=Session["lqtzrs_bs"].ToString();
 			stmp.Append("  cWeb.Login( '东软通用报表系统','','YOUR_LICENSE_USER','YOUR_LICENSE_KEY');");
 
@@ -184,7 +186,7 @@ namespace Web.Admissions
 			}
 
 			// The query key is removed after one use, so reloading this page without a new print
-			// click fails when reading the session value.
+			// click prints nothing.
 			Session.Remove("lqtzrs_bs");
 		}
 

@@ -17,6 +17,8 @@ namespace Web.Admissions
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			string strSql;
+			if(Session["lqtzrs"]==null)
+				return;
 			strSql=Session["lqtzrs"].ToString();
 
 			stmp.Append("  cWeb.Login( '东软通用报表系统','','<serial-1>','<serial-2>');");

@@ -35,8 +35,10 @@ namespace Web.Admissions
 			int kaishihanghao = 5; //起始行
 			int kaishiweizhihang = 0; //起始位置行
 
-			// All six session keys must be set; a missing key throws on ToString. nd is read but
-			// not removed below, so it carries over to later requests.
+			// All six session keys must be set; the filters are removed below, so a reload prints
+			// nothing. nd is read but not removed below, so it carries over to later requests.
+			if (Session["yxsh"] == null)
+				return;
 			yxsh = Session["yxsh"].ToString(); 
 			yxmc = Session["yxmc"].ToString(); 
 			ksbhxm = Session["ksbhxm"].ToString();   

@@ -20,8 +20,10 @@ namespace Web.Admissions
 		{
 				int j,i,status,s,t,u;
 				string nd;
-				// Throws if the list page has not stored a query in this session, for example
-				// after a previous print removed it.
+				// Prints nothing if the list page has not stored a query in this session, for
+				// example after a previous print removed it.
+				if (Session["sprs_bs"] == null)
+					return;
 				string sql = Session["sprs_bs"].ToString();
 				nd = new Admissions5.Component.Comm().ExecuteScalar("select zsnd from zs_dwxx").ToString();
 				string sDdrq = Session["ddrq_bs"].ToString();
@@ -127,8 +129,8 @@ namespace Web.Admissions
 						ScriptBuilder.Append("cWeb.PrintPreview(0,0);");
 					}
 				}
-				// Removed after building, so reloading this page without a new print request fails
-				// on the session read.
+				// Removed after building, so reloading this page without a new print request prints
+				// nothing.
 				Session.Remove("sprs_bs");
 
 		}

@@ -49,8 +49,10 @@ namespace Web.Admissions
 		{
 			//获取考生类别和年度
 			string strSql;
-			// Requires the list page to have set these keys first; a direct visit throws on the
-			// missing session values.
+			// Requires the list page to have set these keys first; a direct visit or a reload
+			// prints nothing.
+			if(Session["sprs"]==null)
+				return;
 			strSql=Session["sprs"].ToString();
 			string sNd=Session["dyxsbxb_zsnd"].ToString();
 			string sddrq=Session["ddrq"].ToString();

@@ -21,6 +21,8 @@ namespace Web.Admissions
         private void Page_Load(object sender, System.EventArgs e)
         {
             stmp.Append("  cWeb.Login( '东软通用报表系统','','LICENSE_USER_ID','LICENSE_SERIAL_NUMBER');");
+            if (Session["sql"] == null)
+                return;
             
             #region 所有学院列表
             
@@ -129,8 +131,8 @@ namespace Web.Admissions
             }
             #endregion
 
-            // Clearing these values means a second load with colleges present throws on
-            // Session["sql"]; the caller must set them again before each print.
+            // Clearing these values means a second load prints nothing; the caller must set them
+            // again before each print.
             Session.Remove("sql");
             Session.Remove("lx");
             Session.Remove("hg");

@@ -20,6 +20,8 @@ namespace Web.Admissions
         private void Page_Load(object sender, System.EventArgs e)
         {
             stmp.Append("  cWeb.Login( '东软通用报表系统','','LICENSE_USER_ID','LICENSE_SERIAL_NUMBER');");
+            if (Session["sql"] == null)
+                return;
             
             #region 所有学院列表
             
@@ -125,8 +127,7 @@ namespace Web.Admissions
             }
             #endregion
 
-            // After removal, a reload with any colleges present throws on Session["sql"], so the
-            // caller must store the query again.
+            // After removal, a reload prints nothing, so the caller must store the query again.
             Session.Remove("sql");
             Session.Remove("lx");
             Session.Remove("hg");
