@@ -48,6 +48,29 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void A_major_taken_out_of_a_colleges_plan_stays_in_another_colleges()
+		{
+			Browser b = site.Staff();
+			string major = "0813" + site.Run.Substring(4);
+			string[] colleges = { "61" + site.Run, "62" + site.Run };
+			foreach (string college in colleges)
+			{
+				b.Get("Web/SystemManage/dmwh_yx.aspx");
+				AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", college }, { "txtmc", "学院" + college } });
+				b.Get("Web/SystemManage/MajorManagePage.aspx");
+				b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+				AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", major }, { "txtmc", "专业" + major } });
+			}
+			// The plan's 删除 takes the major out of the chosen college (CollegeEnrollmentPage) only.
+			b.Get("Web/Admissions2/CollegeEnrollmentPage.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", colleges[0] } }, null, "CollegeDropDown");
+			b.Post(new Dictionary<string, string>(), null, AdmissionsSite.LinkOfRow(b, ">" + major, "LinkButton1"));
+			Assert.DoesNotContain(">" + major + "<", b.Html);
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", colleges[1] } }, null, "CollegeDropDown");
+			Assert.Contains(">" + major + "<", b.Html);
+		}
+
+		[Fact]
 		public void An_applicants_function_opened_in_the_settings_opens_to_them()
 		{
 			Browser b = site.Staff();
