@@ -282,7 +282,8 @@ namespace Web.Admissions2
 			try
 			{
 				Label lblzydm=(Label)e.Item.FindControl("lblzydm");			
-				string  strSql="delete zs_bs_zydm where zydm='"+SqlText(lblzydm.Text)+"'";
+				Label lblyxsh=(Label)e.Item.FindControl("lblyxsh");
+				string  strSql="delete zs_bs_zydm where zydm='"+SqlText(lblzydm.Text)+"' and yxsh='"+SqlText(lblyxsh.Text)+"'";
 				new Comm().ExecuteSql(strSql);	
 				
 				BindData();
