@@ -264,7 +264,8 @@ namespace Web.Admissions2
 			{	
 				int Sum=0;
 				mytb=(TextBox)ItemX.FindControl("txtjzgbrs");
-				if(mytb.Text!="") Sum=int.Parse(mytb.Text);
+				if(mytb.Text!="")
+					try { Sum=int.Parse(mytb.Text); } catch(FormatException) {}
 				intSum=intSum+Sum;
 				
 			}
