@@ -170,6 +170,7 @@ namespace Web.Admissions2
 				url="zsmlbzcx_ss_print.aspx?yxsh=%";
 			else
 				url="zsmlbzcx_ss_print.aspx?yxsh="+this.drpyx.SelectedValue;
+			url+="&nd="+drpnd.SelectedValue;
 			if(drpyx.SelectedValue!="")
 				Session["mlcx_Title"]=Convert.ToString(drpnd.SelectedValue+"年"+drpyx.SelectedItem.Text.Trim()+"招生硕士研究生专业目录");
 			else

@@ -51,7 +51,10 @@ namespace Web.Admissions2
 				bz=Session["Zsgl_LoginUserYx"].ToString();
 			}
 			string sql="select yxsh,yxsh+' '+yxmc+'('+isnull(lxfs,'')+')' as yxmc,case when jzgbrs='0' then null else jzgbrs end jzgbrs,yxbz=(select top 1 yxbz from zsml_ss_zsjzbzxx where yxsh like '"+bz+"') from zs_ss_yxsh where";
-			sql+=" nd=(select zsnd from zs_dwxx)";
+			if(Admissions5.SystemFramework.Tools.IsNull(Request.QueryString["nd"],"").ToString()!="")
+				sql+=" nd='"+Request.QueryString["nd"].ToString().Replace("'","''")+"'";
+			else
+				sql+=" nd=(select zsnd from zs_dwxx)";
 			if(Admissions5.SystemFramework.Tools.IsNull(Request.QueryString["yxsh"],"").ToString()!="")
 				sql+=" and yxsh like'"+bz+"'";
 			else
