@@ -50,7 +50,10 @@ namespace Web.Admissions2
 			{
 				bz=Session["Zsgl_LoginUserYx"].ToString();
 			}
-			string sql="select yxsh,yxsh+' '+yxmc+'('+isnull(lxfs,'')+')' as yxmc,jzgbrs,yxbz=(select top 1 yxbz from zsml_bs_bzxx where yxsh like '"+bz+"') from zs_bs_yxsh where 1=1";
+			string xz="";
+			if(Session["Zsgl_LoginUserYx"].ToString()!="")
+				xz=" and yxsh like '"+Session["Zsgl_LoginUserYx"].ToString().Replace("'","''")+"'";
+			string sql="select yxsh,yxsh+' '+yxmc+'('+isnull(lxfs,'')+')' as yxmc,jzgbrs,yxbz=(select top 1 yxbz from zsml_bs_bzxx where yxsh like '"+bz+"'"+xz+") from zs_bs_yxsh where 1=1"+xz;
 			if(Admissions5.SystemFramework.Tools.IsNull(Request.QueryString["yxsh"],"").ToString()!="")
 				sql+=" and yxsh like'"+bz+"'";
 			else
