@@ -157,7 +157,7 @@ namespace Web.Admissions2
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagenzrswh_bs"]=e.NewPageIndex;
+			Session["Pagenzrswh_bs"]=e.NewPageIndex+1;
 			BindData();
 		}
 
