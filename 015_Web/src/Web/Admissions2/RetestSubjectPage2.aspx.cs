@@ -494,7 +494,7 @@ namespace Web.Admissions2
 			Label lblkskmdm;
 			lblkskmdm =(Label)dgi.FindControl("lblkskmdm");	
 
-			string script="<script>window.open('yxkmView.aspx?kmdm=" + lblkskmdm.Text + "');</script>";
+			string script="<script>window.open('yxkmView.aspx?kmdm=" + HttpUtility.UrlEncode(lblkskmdm.Text).Replace("'","%27") + "');</script>";
 			Response.Write(script);
 		}
 

@@ -281,7 +281,7 @@ namespace Web.Admissions2
 			TableCell thiscell=(TableCell)thisbtn.Parent;
 			DataGridItem thisrow=(DataGridItem)thiscell.Parent;
 			Label thislb=(Label)thisrow.FindControl("lblkskmdm");
-			string scrpt="<script>window.open('yxkmView.aspx?kmdm="+thislb.Text+"');</script>";
+			string scrpt="<script>window.open('yxkmView.aspx?kmdm="+HttpUtility.UrlEncode(thislb.Text).Replace("'","%27")+"');</script>";
 			this.Response.Write(scrpt);
 		}
 
