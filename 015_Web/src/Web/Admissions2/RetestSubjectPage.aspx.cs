@@ -409,7 +409,7 @@ namespace Web.Admissions2
             }
             else
             {
-                throw new Exception(strErr);
+                Admissions5.SystemFramework.PageCtrl.ShowMessage(this, strErr);
                 
             }
             //返回成功

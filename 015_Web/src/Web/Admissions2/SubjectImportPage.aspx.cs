@@ -136,7 +136,7 @@ namespace Web.Admissions2
 			if(tmpMess.Length==0)
 				Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(tmpMess);
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,tmpMess);
 			return true;
 		}
 		/// <summary>
@@ -195,7 +195,7 @@ namespace Web.Admissions2
 			if(tmpMess.Length==0)
 				Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(tmpMess);
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,tmpMess);
 			return true;
 	}
 		#endregion 数据导入

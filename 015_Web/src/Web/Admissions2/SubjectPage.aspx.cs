@@ -418,7 +418,7 @@ namespace Web.Admissions2
 					"alert('导入成功');" +
 					"</script>");
 			else
-				throw new Exception(errStr);
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,errStr);
 		
 			return true;	
 		}

@@ -422,7 +422,7 @@ namespace Web.Admissions2
             if(err.Length==0)
                 RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");                   
             else
-                throw new Exception(err);
+                PageCtrl.ShowMessage(this,err);
             return true;
         }
 
