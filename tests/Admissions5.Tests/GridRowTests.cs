@@ -71,6 +71,26 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void A_retest_subject_changed_to_an_extra_test_in_its_row_is_saved_so()
+		{
+			Browser b = site.Staff();
+			string college = "63" + site.Run, code = "F" + site.Run;
+			b.Get("Web/SystemManage/dmwh_yx.aspx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", college }, { "txtmc", "学院" + college } });
+			// ExamSubjectPage: the college's retest subjects, one added, then its row's type changed, then its name alone.
+			b.Get("Web/Admissions2/ExamSubjectPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, "Image2");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", code }, { "txtmc", "综合面试" }, { "txtmfz", "100" }, { "drpkmlb", "1" } });
+			Assert.Contains(code + "</span></td><td>综合面试</td><td>100.00</td><td>复试科目<", b.Html);
+			b.Post(new Dictionary<string, string>(), null, AdmissionsSite.LinkOfRow(b, ">" + code, "cmdEdit"));
+			b.Post(new Dictionary<string, string> { { b.Name("drpkmlb1"), "2" } }, null, b.Name("cmdUpdate"));
+			Assert.Contains(code + "</span></td><td>综合面试</td><td>100.00</td><td>加试科目<", b.Html);
+			b.Post(new Dictionary<string, string>(), null, AdmissionsSite.LinkOfRow(b, ">" + code, "cmdEdit"));
+			b.Post(new Dictionary<string, string> { { b.Name("txtmc1"), "专业面试" } }, null, b.Name("cmdUpdate"));
+			Assert.Contains(code + "</span></td><td>专业面试</td><td>100.00</td><td>加试科目<", b.Html);
+		}
+
+		[Fact]
 		public void An_applicants_function_opened_in_the_settings_opens_to_them()
 		{
 			Browser b = site.Staff();
