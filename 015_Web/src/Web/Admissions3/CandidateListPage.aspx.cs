@@ -129,7 +129,7 @@ namespace Web.Admissions3
             sql += "'1' px,right(a.ksbh,5) px1,a.ksfsm,a.xlm,a.kslym,a.xm as xm1,";
             sql += "a.zxjh,bklb=(select bklb from dm_bklbm where bklbm=a.bklbm) ,a.zzllmc,a.wgymc,a.ywk1mc,a.ywk2mc";
             sql += " from zs_sbm a,v_zs_ss_cjk b ";
-            sql += "where a.ksbh*=b.ksbh and a.nd=(select zsnd from zs_dwxx)  ";
+            sql += "where a.ksbh*=b.ksbh and a.nd='" + drpnd.SelectedValue.Replace("'", "''") + "'  ";
             if (drpyx.SelectedValue != "")
                 sql += " and a.yxsm='" + drpyx.SelectedValue.Replace("'", "''") + "'";
             if (drpzy.SelectedValue != "")
@@ -162,7 +162,7 @@ namespace Web.Admissions3
                 sql += " and a.bkzydm='" + drpzy.SelectedValue.Replace("'", "''") + "'";
             if (drpksfs.SelectedValue != "")
                 sql += " and a.ksfsm='" + drpksfs.SelectedValue.Replace("'", "''") + "'";
-            sql += " and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";
+            sql += " and a.nd='" + drpnd.SelectedValue.Replace("'", "''") + "' and  a.ksfsm='22')) c where 1=1";
             sql += "  order by c.yxsm,c.bkzydm,c.zf desc";
             Session["sql"] = sql;
             DataSet ds = new Comm().GetList(sql);
@@ -272,6 +272,7 @@ namespace Web.Admissions3
         {
             BindYx();
             BindZy();
+            BindData();
         }
 
         private void rdo3_CheckedChanged(object sender, System.EventArgs e)

@@ -166,7 +166,7 @@ namespace Web.Admissions3
 			strSql+=" from zs_sbm a,v_zs_ss_cjk b ";
 			// *= is the old SQL Server outer join. Applicants with no row in v_zs_ss_cjk still
 			// appear, with null scores.
-			strSql+="where a.ksbh*=b.ksbh and a.nd=(select zsnd from zs_dwxx)  and a.sxbj='1' and a.bkdwdm='10681'";
+			strSql+="where a.ksbh*=b.ksbh and a.nd='"+SqlText(YearList.SelectedValue)+"'  and a.sxbj='1' and a.bkdwdm='10681'";
 			if(CollegeList.SelectedValue!="")
 				strSql=strSql + " and a.yxsm='" + SqlText(CollegeList.SelectedValue) + "'";
 			if(MajorList.SelectedValue!="")
@@ -201,7 +201,7 @@ namespace Web.Admissions3
 				strSql=strSql + " and a.bkzydm='" + SqlText(MajorList.SelectedValue) + "'";
 			if(ExamMethodList.SelectedValue!="")
 				strSql=strSql + " and a.ksfsm='" + SqlText(ExamMethodList.SelectedValue) + "'";
-			strSql+=" and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";
+			strSql+=" and a.nd='"+SqlText(YearList.SelectedValue)+"' and  a.ksfsm='22')) c where 1=1";
 			// This is the default order. A sort chosen in the grid is applied on top of it through
 			// the DefaultView.
 			strSql+="  order by  c.yxsm,c.bkzydm,c.zf desc";
@@ -328,9 +328,9 @@ namespace Web.Admissions3
 		private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// College must be rebound before major, since BindZy reads the new college selection.
-			// The grid is not rebound here.
 			BindYx();
 			BindZy();
+			BindData();
 		}
 
 		private void rdo3_CheckedChanged(object sender, System.EventArgs e)
@@ -410,7 +410,7 @@ namespace Web.Admissions3
 			sql+="'1' px,right(a.ksbh,5) px1,a.ksfsm,a.xlm,a.kslym,a.xm as xm1,";
 			sql+="a.zxjh,bklb=(select bklb from dm_bklbm where bklbm=a.bklbm) ,a.zzllmc,a.wgymc,a.ywk1mc,a.ywk2mc,case when a.ssmzbj='1' and a.kslym='5' then '应少' when a.ssmzbj='1' and a.kslym<>'05'  then '双少' else '' end bz  ";
 			sql+=" from zs_sbm a,v_zs_ss_cjk b ";
-			sql+="where a.ksbh*=b.ksbh and a.nd=(select zsnd from zs_dwxx)  and a.sxbj='1' and a.bkdwdm='10681'";
+			sql+="where a.ksbh*=b.ksbh and a.nd='"+SqlText(YearList.SelectedValue)+"'  and a.sxbj='1' and a.bkdwdm='10681'";
 			if(CollegeList.SelectedValue!="")
 				sql=sql + " and a.yxsm='" + SqlText(CollegeList.SelectedValue) + "'";
 			if(MajorList.SelectedValue!="")
@@ -443,7 +443,7 @@ namespace Web.Admissions3
 				sql=sql + " and a.bkzydm='" + SqlText(MajorList.SelectedValue) + "'";
 			if(ExamMethodList.SelectedValue!="")
 				sql=sql + " and a.ksfsm='" + SqlText(ExamMethodList.SelectedValue) + "'";
-			sql+=" and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";
+			sql+=" and a.nd='"+SqlText(YearList.SelectedValue)+"' and  a.ksfsm='22')) c where 1=1";
 			sql+="  order by  c.yxsm,c.bkzydm,c.zf desc";
 
 			// The DBF is written under the site folder resolved by MapPath, and the browser opens

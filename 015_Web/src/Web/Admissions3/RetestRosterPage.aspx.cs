@@ -147,7 +147,7 @@ namespace Web.Admissions3
 			sql+="a.xm as xm1,";
 			sql+="ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm),a.zxjh,bklb=(select bklb from dm_bklbm where bklbm=a.bklbm) ";
 			sql+=" from zs_sbm a,v_zs_ss_cjk b ";
-			sql+="where a.ksbh*=b.ksbh and a.nd=(select zsnd from zs_dwxx) and fsbj='1'";
+			sql+="where a.ksbh*=b.ksbh and a.nd='"+YearDropDown.SelectedValue.Replace("'","''")+"' and fsbj='1'";
 			if(CollegeDropDown.SelectedValue!="")
 				sql += " and a.yxsm='"+CollegeDropDown.SelectedValue.Replace("'","''")+"'";
 			if(MajorDropDown.SelectedValue!="")
@@ -169,7 +169,7 @@ namespace Web.Admissions3
 				sql += " and a.yxsm='"+CollegeDropDown.SelectedValue.Replace("'","''")+"'";
 			if(MajorDropDown.SelectedValue!="")
 				sql += " and a.bkzydm='"+MajorDropDown.SelectedValue.Replace("'","''")+"'";
-			sql+=" and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";
+			sql+=" and a.nd='"+YearDropDown.SelectedValue.Replace("'","''")+"' and  a.ksfsm='22')) c where 1=1";
 			if(ResearchFilterRadio.Checked)//复试面试
 				sql+=" and (c.xlm='3' or c.xlm='4' or c.kslym='6') and c.ksfsm<>'25'";
 			if(ExamMethodDropDown.SelectedValue!="")//考试方式搜索
@@ -280,6 +280,7 @@ namespace Web.Admissions3
 		{
 			this.BindYx();
 			this.BindZy();
+			this.BindData();
 		}
 
 		private void rdo3_CheckedChanged(object sender, System.EventArgs e)
@@ -367,7 +368,7 @@ namespace Web.Admissions3
 			sql+="'1' px,";
 			sql+="right(a.ksbh,5) px1,a.ksfsm,a.xlm,a.kslym,a.yxsm,a.bkzydm";
 			sql+=" from zs_sbm a,v_zs_ss_cjk b ";
-			sql+="where a.ksbh=b.ksbh and a.nd=(select zsnd from zs_dwxx) and fsbj='1'";
+			sql+="where a.ksbh=b.ksbh and a.nd='"+YearDropDown.SelectedValue.Replace("'","''")+"' and fsbj='1'";
 			if(CollegeDropDown.SelectedValue!="")
 				sql += " and a.yxsm='"+CollegeDropDown.SelectedValue.Replace("'","''")+"'";
 			if(MajorDropDown.SelectedValue!="")
@@ -429,7 +430,7 @@ namespace Web.Admissions3
 				sql += " and a.yxsm='"+CollegeDropDown.SelectedValue.Replace("'","''")+"'";
 			if(MajorDropDown.SelectedValue!="")
 				sql += " and a.bkzydm='"+MajorDropDown.SelectedValue.Replace("'","''")+"'";
-			sql+=" and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";
+			sql+=" and a.nd='"+YearDropDown.SelectedValue.Replace("'","''")+"' and  a.ksfsm='22')) c where 1=1";
 			if(ResearchFilterRadio.Checked)//复试面试
 				sql+=" and (c.xlm='3' or c.xlm='4' or c.kslym='6') and c.ksfsm<>'25'";
 			if(ExamMethodDropDown.SelectedValue!="")//考试方式搜索

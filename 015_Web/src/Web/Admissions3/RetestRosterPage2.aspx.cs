@@ -125,7 +125,7 @@ namespace Web.Admissions3
 		#region 绑定表格
 		private void BindData()
 		{
-			// First half of the union: applicants in the current admission year flagged fsbj='1',
+			// First half of the union: applicants in the chosen year flagged fsbj='1',
 			// for every exam mode except '22'. The second half adds mode '22' applicants with no
 			// fsbj condition, so the two halves never overlap on exam mode.
 			string strSql="select * from((select a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
@@ -152,7 +152,7 @@ namespace Web.Admissions3
 			strSql+=" from zs_sbm a,v_zs_ss_cjk b ";
 			// *= keeps every zs_sbm row even when v_zs_ss_cjk has no matching ksbh. Such
 			// applicants still appear, with null score columns.
-			strSql+="where a.ksbh*=b.ksbh and a.nd=(select zsnd from zs_dwxx)  and a.fsbj='1'";
+			strSql+="where a.ksbh*=b.ksbh and a.nd='"+SqlText(YearDropDown.SelectedValue)+"'  and a.fsbj='1'";
 			
 			if(CollegeDropDown.SelectedValue!="")
 				strSql=strSql+" and a.yxsm='"+SqlText(CollegeDropDown.SelectedValue)+"'";
@@ -200,7 +200,7 @@ namespace Web.Admissions3
 			
 			// Closes the second half and the outer derived table c. "where 1=1" lets further
 			// conditions be appended with " and ...".
-			strSql+=" and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";
+			strSql+=" and a.nd='"+SqlText(YearDropDown.SelectedValue)+"' and  a.ksfsm='22')) c where 1=1";
 			// Default order is college, then major, then total score (highest first). A session
 			// sort set in the grid is applied afterwards on the DataView.
 			strSql+="  order by  c.yxsm,c.bkzydm,c.zf desc";
@@ -328,10 +328,9 @@ namespace Web.Admissions3
 		private void YearDropDown_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			// Colleges are rebound before majors because BindZy reads the newly selected college.
-			// The grid is not rebound here, and BindData takes its year from zs_dwxx rather than
-			// from this list.
 			BindYx();
 			BindZy();
+			BindData();
 		}
 
 		private void rdo3_CheckedChanged(object sender, System.EventArgs e)
@@ -425,7 +424,7 @@ namespace Web.Admissions3
 			sql+="'1' px,right(a.ksbh,5) px1,a.ksfsm,a.xlm,a.kslym,a.xm as xm1,";
 			sql+="a.zxjh,bklb=(select bklb from dm_bklbm where bklbm=a.bklbm) ,a.zzllmc,a.wgymc,a.ywk1mc,a.ywk2mc,case when a.ssmzbj='1' and a.kslym='5' then '应少' when a.ssmzbj='1' and a.kslym<>'05'  then '双少' else '' end bz ";
 			sql+=" from zs_sbm a,v_zs_ss_cjk b ";
-			sql+="where a.ksbh*=b.ksbh and a.nd=(select zsnd from zs_dwxx)  and a.fsbj='1'";
+			sql+="where a.ksbh*=b.ksbh and a.nd='"+SqlText(YearDropDown.SelectedValue)+"'  and a.fsbj='1'";
 			
 			if(CollegeDropDown.SelectedValue!="")
 				sql=sql+" and a.yxsm='"+SqlText(CollegeDropDown.SelectedValue)+"'";
@@ -471,7 +470,7 @@ namespace Web.Admissions3
 			if(AdjustmentRadio.Checked)
 				sql+=" and a.bkdwdm!=(select dwdm from zs_dwxx)";
 			
-			sql+=" and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";
+			sql+=" and a.nd='"+SqlText(YearDropDown.SelectedValue)+"' and  a.ksfsm='22')) c where 1=1";
 			sql+="  order by  c.yxsm,c.bkzydm,c.zf desc";
 		
 			// Writes ../dbf/fsmd.dbf. The name is fixed, so each export replaces the previous
