@@ -75,5 +75,37 @@ namespace Admissions5.Tests
 			b.Get("Web/Admissions/message.aspx?bt=" + Uri.EscapeDataString("该功能已关闭,请与研招办联系！"));
 			Assert.Contains("该功能已关闭,请与研招办联系！", b.Html);
 		}
+
+		[Fact]
+		public void The_prints_of_the_exam_reports_and_the_retest_roster_answer_again_when_reloaded()
+		{
+			Browser b = site.Staff();
+			foreach (string[] step in new[]
+			{
+				new[] { "Web/Admissions3/SubjectReportPage.aspx", "linkPrint", "kmtjsjqd_bs_print.aspx" },
+				new[] { "Web/Admissions3/FacultyReportPage.aspx", "linkPrint", "yxtjsjqd_bs_print.aspx" },
+				new[] { "Web/Admissions3/ProposingFacultyReportPage.aspx", "linkPrint", "mtyxtjsjqd_bs_print.aspx" },
+				new[] { "Web/Admissions3/RetestRosterPage.aspx", "cmdPint", "dyfscjmc_ss1.aspx" },
+			})
+			{
+				b.Get(step[0]);
+				b.Post(new Dictionary<string, string>(), null, step[1]);
+				Assert.Contains("window.open('" + step[2] + "')", b.Html);
+				b.Get("Web/Admissions3/" + step[2]);
+				Assert.Equal(200, b.Status);
+				b.Get("Web/Admissions3/" + step[2]);
+				Assert.Equal(200, b.Status);
+			}
+		}
+
+		[Fact]
+		public void The_invigilators_export_opens_its_file_while_no_room_has_invigilators()
+		{
+			Browser b = site.Staff();
+			b.Get("Web/Admissions3/InvigilatorAssignmentPage.aspx");
+			b.Post(new Dictionary<string, string>(), null, "Linkbutton3");
+			Assert.Equal(200, b.Status);
+			Assert.Contains("window.open('../dbf/监考.dbf')", b.Html);
+		}
 	}
 }
