@@ -184,7 +184,7 @@ namespace Web.Admissions3
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            Session["Pagedytkstdbq"] = e.NewPageIndex;
+            Session["Pagedytkstdbq"] = e.NewPageIndex + 1;
             BindData();
         }
 

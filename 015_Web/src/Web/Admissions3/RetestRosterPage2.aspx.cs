@@ -258,7 +258,7 @@ namespace Web.Admissions3
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["PageFsmdcx_ss"]=e.NewPageIndex;
+			Session["PageFsmdcx_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
