@@ -109,6 +109,7 @@ namespace Web.Admissions3
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			Session["pagexwyyjsbq"] = e.NewPageIndex;
+			dgData.CurrentPageIndex = e.NewPageIndex;
 			this.BindData() ;
 		}
 
