@@ -54,8 +54,9 @@ namespace Web.Admissions3
             string strnd;
             string strbmdh;
 
-            // Throws if nd or bmddm is missing from Session, so the caller must set both before
-            // redirecting here.
+            // Throws if bmddm is missing from Session, so the caller must set it before
+            // redirecting here; without nd (a reload after the removal below) nothing is printed.
+            if (Session["nd"] == null) return;
             strnd = Session["nd"].ToString();
             strbmdh = Session["bmddm"].ToString();
             Comm comm = new Comm();
@@ -212,8 +213,8 @@ namespace Web.Admissions3
 
                 Script.Append("cWeb.PrintPreview(0,0);");// 打印预览，弹出预览对话框
             }
-            // Removes nd, so a reload without setting it again throws at the Session read above.
-            // The bmddm key is left in Session.
+            // Removes nd, so a reload without setting it again prints nothing. The bmddm key is
+            // left in Session.
             Session.Remove("kmdm");
             Session.Remove("nd");
         }

@@ -30,6 +30,7 @@ namespace Web.Admissions3
             int num, yu;
             int sum = 0;
 
+            if (Session["kmdm"] == null) return;
             String nd = Session["nd"].ToString();
             String kmdm = Session["kmdm"].ToString();
 

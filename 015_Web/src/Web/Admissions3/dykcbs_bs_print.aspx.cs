@@ -20,8 +20,9 @@ namespace Web.Admissions3
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			// Throws if the session key is missing, for example when the page is reloaded after
-			// the key has been removed.
+			// Nothing is printed if the session key is missing, for example when the page is
+			// reloaded after the key has been removed.
+			if (Session["kcbh_bs"]==null) return;
 			string kcb=Session["kcbh_bs"].ToString();
 			string sql;
 			char[] split=new char[]{','};

@@ -37,6 +37,7 @@ namespace Web.Admissions3
 
 			allcount=0;
 
+			if(Session["ksbq"]==null) return;
 			string sqltext=Session["ksbq"].ToString();
 
 			scriptBuilder.Append("  cWeb.Login( '示例用户','','YOUR_CELL_SERIAL','YOUR_CELL_LICENSE_KEY');");

@@ -21,7 +21,8 @@ namespace Web.Admissions3
 		private void Page_Load(object sender, System.EventArgs e)
 		{
             PrintScript.Append("  cWeb.Login( '东软通用报表系统','','LICENSE_NUMBER','LICENSE_SERIAL_KEY');");
-            // Throws if the list page did not store the query in this session.
+            // Nothing is printed if the list page did not store the query in this session.
+            if (Session["kcapsyb_sql"] == null) return;
             ExamData = new Comm().GetList(Session["kcapsyb_sql"].ToString());
             
             PrintScript.Append("cWeb.OpenFile('../celltemplate/dykcsyb_bs.cll','');");
@@ -80,7 +81,7 @@ namespace Web.Admissions3
             PrintScript.Append("cWeb.PrintSetSheetOpt(3);");
             PrintScript.Append("cWeb.PrintPreview(0,0);");
             // The saved query is removed after use; reloading this page without going back through
-            // the list page throws.
+            // the list page prints nothing.
             Session.Remove("kcapsyb_sql");
 			
 		}
