@@ -77,7 +77,7 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
-		public void The_prints_of_the_exam_reports_and_the_retest_roster_answer_again_when_reloaded()
+		public void The_prints_of_the_exam_reports_and_rosters_answer_again_when_reloaded()
 		{
 			Browser b = site.Staff();
 			foreach (string[] step in new[]
@@ -86,6 +86,10 @@ namespace Admissions5.Tests
 				new[] { "Web/Admissions3/FacultyReportPage.aspx", "linkPrint", "yxtjsjqd_bs_print.aspx" },
 				new[] { "Web/Admissions3/ProposingFacultyReportPage.aspx", "linkPrint", "mtyxtjsjqd_bs_print.aspx" },
 				new[] { "Web/Admissions3/RetestRosterPage.aspx", "cmdPint", "dyfscjmc_ss1.aspx" },
+				new[] { "Web/Admissions3/RegistrationListPage.aspx", "linkPrint", "dyabmdtjsjrs_ss_print.aspx" },
+				new[] { "Web/Admissions3/SubjectListPage.aspx", "linkPrint", "dyakskmtjsjrs_ss_print.aspx" },
+				new[] { "Web/Admissions3/ExamAdmissionList.aspx", "linkPrint", "dytkstdbq_print.aspx" },
+				new[] { "Web/Admissions3/ExamRoomArrangementList.aspx", "linkPrint", "kcapsyb_bs_print.aspx" },
 			})
 			{
 				b.Get(step[0]);
