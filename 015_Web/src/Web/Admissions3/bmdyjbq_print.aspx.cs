@@ -124,10 +124,13 @@ namespace Web.Admissions3
         //数据转换成JS下显示格式 (去除回车、双引号)
         public string StringToAlert(string value)
         {
-            string str = value.Replace("\n", "");
+            string str = value.Replace("\\", "\\\\");
+            str = str.Replace("\n", "");
             str = str.Replace("\r", "");
             str = str.Replace('"', ' ');
             str = str.Replace("'", "");
+            str = str.Replace("<", "\\x3C");
+            str = str.Replace(">", "\\x3E");
             return str;
         }
     }
