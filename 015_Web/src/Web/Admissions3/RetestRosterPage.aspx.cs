@@ -69,6 +69,7 @@ namespace Web.Admissions3
 			this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
 			this.ShowAllRadio.CheckedChanged += new System.EventHandler(this.rdo2_CheckedChanged);
 			this.cmdPint.Click += new System.EventHandler(this.cmdPint_Click);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion

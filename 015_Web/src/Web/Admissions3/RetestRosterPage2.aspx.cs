@@ -390,6 +390,7 @@ namespace Web.Admissions3
             this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
             this.AdjustmentRadio.CheckedChanged += new System.EventHandler(this.AdjustmentRadio_CheckedChanged);
             this.FirstChoiceRadio.CheckedChanged += new System.EventHandler(this.FirstChoiceRadio_CheckedChanged);
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
 		}
