@@ -249,6 +249,7 @@ namespace Web.Admissions3
         {
             BindYx();
             BindZy();
+            BindData();
         }
 
         private void drpDepartment_SelectedIndexChanged(object sender, System.EventArgs e)

@@ -265,9 +265,10 @@ namespace Web.Admissions3
 
 		private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// Changing the year rebuilds the dependent lists but does not rerun the query.
+			// Changing the year rebuilds the dependent lists and reruns the query.
 			BindYx();
 			BindZy();
+			BindData();
 		}
 
 		private void rdo3_CheckedChanged(object sender, System.EventArgs e)
