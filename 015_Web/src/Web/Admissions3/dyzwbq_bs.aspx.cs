@@ -45,6 +45,7 @@ namespace Web.Admissions3
 		private void InitializeComponent()
 		{    
 			this.Linkbutton2.Click += new System.EventHandler(this.Linkbutton2_Click);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
