@@ -87,7 +87,7 @@ namespace Web.Enrollment
                             // single-quoted script literals.
                             stmp.Append("cWeb.SetCellString(2,2," + j.ToString() + ",'" + dt1.Rows[0]["zsnd"].ToString() + "'); ");
                             stmp.Append("cWeb.SetCellString(3,3," + j.ToString() + ",'" + dt.Rows[t]["ksbh"].ToString() + "'); ");
-                            stmp.Append("cWeb.SetCellString(6,3," + j.ToString() + ",'" + dt.Rows[t]["xm"].ToString() + "'); ");
+                            stmp.Append("cWeb.SetCellString(6,3," + j.ToString() + ",'" + StringToAlert(dt.Rows[t]["xm"].ToString()) + "'); ");
                             stmp.Append("cWeb.SetCellString(8,3," + j.ToString() + ",'" + dt.Rows[t]["xb"].ToString() + "'); ");
                             stmp.Append("cWeb.SetCellString(3,4," + j.ToString() + ",'" + dt.Rows[t]["bkyxsmc"].ToString() + "'); ");
                             stmp.Append("cWeb.SetCellString(6,4," + j.ToString() + ",'" + dt.Rows[t]["bkbdxm"].ToString() + "'); ");
@@ -129,7 +129,7 @@ namespace Web.Enrollment
 
                             stmp.Append("cWeb.SetCellString(2,15," + j.ToString() + ",'" + dt1.Rows[0]["zsnd"].ToString() + "'); ");
                             stmp.Append("cWeb.SetCellString(3,16," + j.ToString() + ",'" + dt.Rows[t]["ksbh"].ToString() + "'); ");
-                            stmp.Append("cWeb.SetCellString(6,16," + j.ToString() + ",'" + dt.Rows[t]["xm"].ToString() + "'); ");
+                            stmp.Append("cWeb.SetCellString(6,16," + j.ToString() + ",'" + StringToAlert(dt.Rows[t]["xm"].ToString()) + "'); ");
                             stmp.Append("cWeb.SetCellString(8,16," + j.ToString() + ",'" + dt.Rows[t]["xb"].ToString() + "'); ");
                             stmp.Append("cWeb.SetCellString(3,17," + j.ToString() + ",'" + dt.Rows[t]["bkyxsmc"].ToString() + "'); ");
                             stmp.Append("cWeb.SetCellString(6,17," + j.ToString() + ",'" + dt.Rows[t]["bkbdxm"].ToString() + "'); ");
@@ -200,7 +200,7 @@ namespace Web.Enrollment
 
                             stmp.Append("cWeb.SetCellString(2,2," + j.ToString() + ",'" + dt1.Rows[0]["zsnd"].ToString() + "'); ");
                             stmp.Append("cWeb.SetCellString(3,3," + j.ToString() + ",'" + dt.Rows[t]["ksbh"].ToString() + "'); ");
-                            stmp.Append("cWeb.SetCellString(6,3," + j.ToString() + ",'" + dt.Rows[t]["xm"].ToString() + "'); ");
+                            stmp.Append("cWeb.SetCellString(6,3," + j.ToString() + ",'" + StringToAlert(dt.Rows[t]["xm"].ToString()) + "'); ");
                             stmp.Append("cWeb.SetCellString(8,3," + j.ToString() + ",'" + dt.Rows[t]["xb"].ToString() + "'); ");
                             stmp.Append("cWeb.SetCellString(3,4," + j.ToString() + ",'" + dt.Rows[t]["bkyxsmc"].ToString() + "'); ");
                             stmp.Append("cWeb.SetCellString(6,4," + j.ToString() + ",'" + dt.Rows[t]["bkbdxm"].ToString() + "'); ");
@@ -239,7 +239,7 @@ namespace Web.Enrollment
 
                             stmp.Append("cWeb.SetCellString(2,15," + j.ToString() + ",'" + dt1.Rows[0]["zsnd"].ToString() + "'); ");
                             stmp.Append("cWeb.SetCellString(3,16," + j.ToString() + ",'" + dt.Rows[t]["ksbh"].ToString() + "'); ");
-                            stmp.Append("cWeb.SetCellString(6,16," + j.ToString() + ",'" + dt.Rows[t]["xm"].ToString() + "'); ");
+                            stmp.Append("cWeb.SetCellString(6,16," + j.ToString() + ",'" + StringToAlert(dt.Rows[t]["xm"].ToString()) + "'); ");
                             stmp.Append("cWeb.SetCellString(8,16," + j.ToString() + ",'" + dt.Rows[t]["xb"].ToString() + "'); ");
                             stmp.Append("cWeb.SetCellString(3,17," + j.ToString() + ",'" + dt.Rows[t]["bkyxsmc"].ToString() + "'); ");
                             stmp.Append("cWeb.SetCellString(6,17," + j.ToString() + ",'" + dt.Rows[t]["bkbdxm"].ToString() + "'); ");
