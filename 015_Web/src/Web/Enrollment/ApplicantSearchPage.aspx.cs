@@ -196,7 +196,7 @@ namespace Web.Enrollment
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagyxxzkssjr_bs"]=e.NewPageIndex;
+			Session["Pagyxxzkssjr_bs"]=e.NewPageIndex+1;
 			BindData();
 		}
 		private void cmdRefresh_Click(object sender, System.EventArgs e)
