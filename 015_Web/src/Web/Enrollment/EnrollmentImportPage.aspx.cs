@@ -126,7 +126,7 @@ namespace Web.Enrollment
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagebmkdr_ss"]=e.NewPageIndex;
+			Session["Pagebmkdr_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
