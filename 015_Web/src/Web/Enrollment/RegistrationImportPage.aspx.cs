@@ -134,7 +134,7 @@ namespace Web.Enrollment
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagbmkdr_bs"]=e.NewPageIndex;
+			Session["Pagbmkdr_bs"]=e.NewPageIndex+1;
 			BindData();
 		}
 
