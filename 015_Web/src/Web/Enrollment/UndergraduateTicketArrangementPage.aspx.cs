@@ -264,7 +264,7 @@ namespace Web.Enrollment
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 		 
-			Session["Pagebzzkzh_bs"]=e.NewPageIndex;
+			Session["Pagebzzkzh_bs"]=e.NewPageIndex+1;
 
 			BindGrid();
 		}	
