@@ -231,7 +231,7 @@ namespace Web.Enrollment
 		}
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)//dgData换页事件
 		{
-			Session["Pagedykstxdz_ss"]=e.NewPageIndex;
+			Session["Pagedykstxdz_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
