@@ -169,7 +169,7 @@ namespace Web.Enrollment {
 			}
 		}
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e) {
-			Session["Pagedyksxxqkb_bs"]=e.NewPageIndex;
+			Session["Pagedyksxxqkb_bs"]=e.NewPageIndex+1;
 			BindData();
 		}
 
