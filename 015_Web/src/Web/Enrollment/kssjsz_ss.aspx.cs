@@ -129,13 +129,13 @@ namespace Web.Enrollment
 		private void btsave_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			string strSql="";
-			// Only the selected year's rows are replaced. This delete runs outside the try, so a
-			// failure here is not caught.
+			// Only the selected year's rows are replaced, in the same batch and transaction as the
+			// inserts.
 			strSql="delete from zs_ss_kssjsz where nd='"+SqlText(this.YearDropDown.SelectedValue)+"' ";
 			Comm comm=new Comm();
-			comm.ExecuteSql(strSql);
-			// No transaction wraps the inserts; a failure part way leaves some sessions of this
-			// year saved and the rest deleted.
+			string batch="set xact_abort on; begin transaction; "+strSql+"; ";
+			// The delete and inserts run as one batch in a single transaction; if an insert
+			// fails, no row of this year is changed and the catch reports an error.
 			try 
 			{
                 int i;
@@ -162,8 +162,9 @@ namespace Web.Enrollment
                             break;
 
                     }
-                    comm.ExecuteSql(strSql);
+                    batch+=strSql+"; ";
                 }
+                comm.ExecuteSql(batch+"commit transaction");
                 PageCtrl.ShowMessage(this,"保存成功！");
 			}
 			catch 
