@@ -34,6 +34,34 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Enrollment_a_registrations_research_directions_are_those_of_the_chosen_college_and_major()
+		{
+			Browser b = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(b);
+			// Another college holds a major of the same code, with a research direction of its own.
+			string other = "6" + site.Run.Substring(4);
+			b.Get("Web/SystemManage/dmwh_yx.aspx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", other }, { "txtmc", "学院" + other } });
+			b.Get("Web/SystemManage/MajorManagePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", other } }, null, "drpyx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", cm[1] }, { "txtmc", "专业" + cm[1] } });
+			foreach (string college in new[] { cm[0], other })
+			{
+				b.Get("Web/SystemManage/dmwh_yjfx.aspx");
+				b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+				b.Post(new Dictionary<string, string> { { "drpzy", cm[1] } }, null, "drpzy");
+				AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", "0" + college.Substring(0, 1) }, { "txtmc", "方向" + college } });
+				Assert.Contains("方向" + college, b.Html);
+			}
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", cm[0] } }, null, "AdmissionSchoolList");
+			b.Post(new Dictionary<string, string> { { "MajorList", cm[1] } }, null, "MajorList");
+			string directions = Regex.Match(b.Html, "<select name=\"ResearchDirectionList\".*?</select>", RegexOptions.Singleline).Value;
+			Assert.Contains("方向" + cm[0], directions);
+			Assert.DoesNotContain("方向" + other, directions);
+		}
+
+		[Fact]
 		public void Enrollment_the_registrations_sort_by_a_headers_link_and_the_other_way_by_a_second_click()
 		{
 			Browser b = site.Staff();
