@@ -26,6 +26,22 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Enrollment_the_doctoral_exam_periods_stay_as_saved_when_保存_is_refused_for_one_of_them()
+		{
+			Browser b = site.Staff();
+			string time = "09:" + site.Run.Substring(4) + "-11:30";
+			b.Get("Web/Enrollment/kssjsz_bs.aspx");
+			b.Post(new Dictionary<string, string> { { "Period1Date", "2026-12-27" }, { "Period1Time", time } }, b.Shown("保存"));
+			Assert.Equal("保存成功！", AdmissionsSite.Alert(b));
+			// A note longer than the third period's time holds (100 characters) is refused, and nothing changes.
+			b.Post(new Dictionary<string, string> { { "Period1Time", "14:00-17:00" }, { "Period3Time", new string('注', 101) } }, b.Shown("保存"));
+			Assert.Equal("保存出现错误，请于管理员联系！", AdmissionsSite.Alert(b));
+			b.Get("Web/Enrollment/kssjsz_bs.aspx");
+			Assert.Equal(time, Browser.Fields(b.Html)["Period1Time"]);
+			Assert.Equal("2026-12-27", Browser.Fields(b.Html)["Period1Date"]);
+		}
+
+		[Fact]
 		public void Admissions2_a_subject_groups_supervisor_is_added_and_removed_by_the_words_of_his_list()
 		{
 			Browser b = site.Staff();
