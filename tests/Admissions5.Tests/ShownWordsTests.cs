@@ -42,6 +42,24 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Enrollment_a_colleges_candidate_list_closed_in_its_settings_tells_its_user_so()
+		{
+			Browser b = site.Staff();
+			string college = site.MastersCollegeAndMajor(b)[0], user = "c" + site.Run;
+			// The office closes the college's candidate list (zykfsz: S5 yxxzkssj, 关闭).
+			b.Get("Web/SystemManage/zykfsz.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			string row = Regex.Match(b.Html, "S5<.*?yxxzkssj<.*?name=\"([^\"]*\\$rdosyzt)\"", RegexOptions.Singleline).Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { row, "0" } }, null, b.Shown("保存"));
+			Assert.Equal("保存成功！", AdmissionsSite.Alert(b));
+			b.Get("Web/SystemManage/UseEdit.aspx");
+			b.Post(new Dictionary<string, string> { { "txtyhh", user }, { "txtxm", "院系秘书" }, { "txtPass", "pw" }, { "drodw", college }, { "drpyhz", "01" } }, null, "cmdAdd");
+			Browser clerk = site.Staff(user, "pw");
+			clerk.Get("Web/Enrollment/CollegeCandidatePage.aspx");
+			Assert.Equal("该功能已关闭,请与招生办联系！", AdmissionsSite.Alert(clerk));
+		}
+
+		[Fact]
 		public void Admissions2_a_subject_groups_supervisor_is_added_and_removed_by_the_words_of_his_list()
 		{
 			Browser b = site.Staff();
