@@ -135,6 +135,12 @@ namespace Web.Bswb
         protected TextBox txtlwzzmc8;
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (Tools.IsNull(Request.QueryString["userid"], "").ToString() != Convert.ToString(Session["loginuserid"]))
+            {
+                Response.StatusCode = 403;
+                Response.End();
+                return;
+            }
             if (!Page.IsPostBack)
             {
                 this.BindDrop();
