@@ -78,6 +78,12 @@ namespace Web.Bswb
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Tools.IsNull(Request.QueryString["userid"],"").ToString()!=Tools.IsNull(Session["loginuserid"],"").ToString())
+			{
+				Response.StatusCode=403;
+				Response.End();
+				return;
+			}
 			if(!(this.Page.IsPostBack))
 			{
 				BindDrop();
