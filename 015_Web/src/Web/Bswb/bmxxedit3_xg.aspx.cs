@@ -119,6 +119,12 @@ namespace Web.Bswb
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if (Tools.IsNull(Request.QueryString["userid"],"").ToString() != Tools.IsNull(Session["loginuserid"],"").ToString())
+			{
+				Response.StatusCode = 403;
+				Response.End();
+				return;
+			}
 			if (!Page.IsPostBack)
 				BindData();
 		}
