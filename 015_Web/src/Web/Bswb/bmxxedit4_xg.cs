@@ -267,6 +267,8 @@ namespace Web.Bswb
 			//保存文件
 			try
 			{
+				if(file1.PostedFile==null || file1.PostedFile.ContentLength==0)
+					throw new System.IO.IOException();
 				file1.PostedFile.SaveAs(Server.MapPath("./zp/"+System.IO.Path.GetFileName(Tools.IsNull(Request.QueryString["userid"],"").ToString())+".jpg"));
 				this.imgPhoto.ImageUrl="./zp/"+System.IO.Path.GetFileName(Tools.IsNull(Request.QueryString["userid"],"").ToString())+".jpg";
 			}
