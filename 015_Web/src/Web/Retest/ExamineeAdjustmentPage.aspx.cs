@@ -151,7 +151,7 @@ namespace Web.Retest
 			string search = ExamineeSearchBox.Text.Replace("'", "''");
 			string sqlstr="";
 			sqlstr += "select a.nd,a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			sqlstr += "+a.xm+'</a>' xm,";
+			sqlstr += "+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
 			sqlstr += "xsmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),a.yxsm,";
 			sqlstr += "zymc=(select top 1 mc from py_zy where zydm=a.bkzydm),a.bkzydm,";
 			sqlstr += "bklb=(select bklb from dm_bklbm where bklbm=a.bklbm),";
@@ -165,7 +165,7 @@ namespace Web.Retest
 			if (ExamineeSearchBox.Text != "") sqlstr += " and (a.ksbh like '" + search.Trim() + "' or a.xm like '" + search + "')";
 			sqlstr += " union ";
 			sqlstr += "select a.nd,a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			sqlstr += "+a.xm+'</a>' xm,";
+			sqlstr += "+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
 			sqlstr += "xsmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),a.yxsm,";
 			sqlstr += "zymc=(select top 1 mc from py_zy where zydm=a.bkzydm),a.bkzydm,";
 			sqlstr += "bklb=(select bklb from dm_bklbm where bklbm=a.bklbm),";
