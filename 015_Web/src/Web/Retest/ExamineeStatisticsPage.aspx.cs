@@ -159,7 +159,7 @@ namespace Web.Retest
             }
             string strSql = @"select nd,tjksbh,
 '<a href=# onclick=javascript:window.open(''../fsgl/kstjxx_ss.aspx?ksbh='+a.ksbh+'&Action=view'','''','''') >'";
-            strSql += @"+xm+'</a>' xm,";
+            strSql += @"+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
             strSql += @"ybkdw=(select top 1 dwmc from zs_yzdw where dwdm=a.bkdwdm),";
             strSql += @"ybkzy=(select zymc from zs_zyk where zydm=a.bkzydm),";
             strSql += @"tjyx=(select xsmc from py_xs where xsbh=a.tjyxsm),";
