@@ -95,7 +95,7 @@ namespace Web.Retest
 
 		private void BindData()
 		{  string sql="select a.ksbh,'<a href=# onclick=javascript:window.open(''../zkzgl/bmxxView_bs.aspx?ksbh='+a.ksbh+'&Action=view'','''','''') >'";
-			sql=sql+"+xm+'</a>' xm,bkyxsm,bkzydm,xsmc=(select xsmc from py_xs where xsbh=a.bkyxsm),bkzy=(select zymc from zs_bs_zydm where zydm=a.bkzydm and yxsh=a.bkyxsm),"; 
+			sql=sql+"+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,bkyxsm,bkzydm,xsmc=(select xsmc from py_xs where xsbh=a.bkyxsm),bkzy=(select zymc from zs_bs_zydm where zydm=a.bkzydm and yxsh=a.bkyxsm),"; 
             sql=sql+"case when xbm='1' then '男' when xbm='2' then '女' end xb,";
             sql=sql+"a.bkbdxm,bklb=(select bklb from dm_bklbm_bs where bklbm=a.bklbm),";
  			sql=sql+"a.wgymc,ywk1mc,ywk2mc,ywk3mc,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.ywk3cj ywk3,b.zf, ";
