@@ -197,7 +197,7 @@ namespace Web.Retest
             if (txtksbh.Text.Trim() != "")
             {
                 sqlstr = "select a.ksbh,'<a href=# onclick=javascript:window.open(''../Retest/RegistrationEditPage.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-                sqlstr += "+xm+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1  mc from py_zy where zydm=a.bkzydm),mz=(select mz from dm_mz where mzm=a.mzm),";
+                sqlstr += "+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1  mc from py_zy where zydm=a.bkzydm),mz=(select mz from dm_mz where mzm=a.mzm),";
                 sqlstr += "convert(varchar(10),convert(datetime,a.csrq),120) csrq,b.zzllcj zzll,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf,";
                 sqlstr += "case when isnull(a.fsbj,'0')='1' then '<font color=red>复试己确定</font>' else '复试未确定' end fsbj,";
                 sqlstr += "'1' px,right(a.ksbh,5) px1,a.ksfsm,pgyy=(select pgyy from zs_ss_pgfsyy where ksbh=a.ksbh),isnull(a.sxbj,'0') sxbj,";
@@ -212,7 +212,7 @@ namespace Web.Retest
             {
                 sqlstr = "select * from("+
                     "(select a.ksbh,'<a href=# onclick=javascript:window.open(''../Retest/RegistrationEditPage.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-                sqlstr += "+xm+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1  xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1   mc from py_zy where zydm=a.bkzydm),mz=(select mz from dm_mz where mzm=a.mzm),";
+                sqlstr += "+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1  xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1   mc from py_zy where zydm=a.bkzydm),mz=(select mz from dm_mz where mzm=a.mzm),";
                 sqlstr += "b.zf,case when isnull(a.fsbj,'0')='1' then '<font color=red>复试己确定</font>' else '复试未确定' end fsbj,";
                 sqlstr += "'1' px,right(a.ksbh,5) px1,a.ksfsm,pgyy=(select pgyy from zs_ss_pgfsyy where ksbh=a.ksbh),isnull(a.sxbj,'0') sxbj,";
                 sqlstr += "ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm),isnull(pgbj,'0') pgbj,isnull(a.fsbj,'0') fsbj1,a.zxjh,";
@@ -232,7 +232,7 @@ namespace Web.Retest
                 sqlstr += " union ";
 
                 sqlstr += "(select a.ksbh,'<a href=# onclick=javascript:window.open(''../Retest/RegistrationEditPage.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-                sqlstr += "+xm+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1  mc from py_zy where zydm=a.bkzydm),mz=(select mz from dm_mz where mzm=a.mzm),";
+                sqlstr += "+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1  mc from py_zy where zydm=a.bkzydm),mz=(select mz from dm_mz where mzm=a.mzm),";
                 sqlstr += "null zf,'免研生' fsbj,'0' px,'1'+right(a.ksbh,4) px1,a.ksfsm,pgyy=(select pgyy from zs_ss_pgfsyy where ksbh=a.ksbh),isnull(a.sxbj,'0') sxbj,";
                 sqlstr += "ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm),isnull(pgbj,'0') pgbj,isnull(a.fsbj,'0') fsbj1,a.zxjh,";
                 sqlstr += "case when (select count(shyj) from zs_ss_tjxxb where ksbh=a.ksbh)=0 then '' else (select isnull(shyj,'')   from zs_ss_tjxxb where ksbh=a.ksbh) end+";
