@@ -167,7 +167,7 @@ namespace Web.Retest
 		{
 			string strSql="";
 			strSql+="select a.nd,a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			strSql+="+a.xm+'</a>' xm,b.zzllcj,b.wgycj,b.ywk1cj,b.ywk2cj,b.zf,";
+			strSql+="+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,b.zzllcj,b.wgycj,b.ywk1cj,b.ywk2cj,b.zf,";
 			strSql+="case when isnull(a.dcbj,'0')='1' then '<font color=red>己调出' else '未调出' end dczt,";
 			strSql+="tjdw=(select dwmc from zs_yzdw where dwdm=(select tjdwdm from zs_ss_tjxxb where ksbh=a.ksbh)),";
 			strSql+="bz=(select case when bz='1' then '是' when bz='3' then '是' end bz from zs_ss_tjxxb where ksbh=a.ksbh),";
