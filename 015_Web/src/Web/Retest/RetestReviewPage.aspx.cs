@@ -155,7 +155,7 @@ namespace Web.Retest
 		private string BuildSql()
 		{
 			string sqlWhere="select a.ksbh,'<a href=# onclick=javascript:window.open(''../Retest/RegistrationEditPage.aspx?id='+a.bmh+'&Action=view'','''','''') >'" ;
-			sqlWhere+="+xm+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1  xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1   mc from py_zy where zydm=a.bkzydm),mz=(select mz from dm_mz where mzm=a.mzm),";
+			sqlWhere+="+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1  xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1   mc from py_zy where zydm=a.bkzydm),mz=(select mz from dm_mz where mzm=a.mzm),";
 			sqlWhere+="b.zf,case when isnull(a.fsbj,'0')='1' then '<font color=red>复试己确定</font>' else '复试未确定' end fsbj,";
 			sqlWhere+="'1' px,right(a.ksbh,5) px1,a.ksfsm,pgyy=(select pgyy from zs_ss_pgfsyy where ksbh=a.ksbh),isnull(a.sxbj,'0') sxbj,";
 			sqlWhere+="ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm),isnull(pgbj,'0') pgbj,isnull(a.fsbj,'0') fsbj1,a.zxjh,";
