@@ -158,7 +158,7 @@ namespace Web.Retest
 		private string BuildSql()
 		{
 			string strSql;									
-			strSql="select nd,ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'+a.xm+'</a>' xm,"; 
+			strSql="select nd,ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,"; 
 			strSql=strSql+"ybkdw=(select top 1 yxmc from dm_gdyxdw where yxdm=a.bkdwdm),";
 			strSql=strSql+"ybkzy=(select jwzymc from xk_xwzydm where jwzydm=a.bkzydm),";
 			strSql=strSql+"tjyx=(select xsmc from py_xs where xsbh=a.tjyxsm),";
