@@ -132,7 +132,7 @@ namespace Web.Retest
             if (!isPrint)
             {
                 str = str + "select ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+bmh+'&Action=view'','''','''') >'";
-                str = str + "+xm+'</a>' xm,";
+                str = str + "+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
                 str = str + "bkyx=(select xsmc from py_xs where xsbh=zs_sbm.yxsm),";
                 str = str + "bkzy=(select top 1 mc from py_zy where zydm=zs_sbm.bkzydm),";
                 str = str + "ksfs=(select ksfs from dm_ksfs where ksfsm=zs_sbm.ksfsm),";
