@@ -143,7 +143,7 @@ namespace Web.Retest
 		private void BindData()
 		{
 			string strSql="select * from((select a.nd,a.bmh,a.zjhm,a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			strSql+= "+xm+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1 mc from py_zy where zydm=a.bkzydm),";
+			strSql+= "+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1 mc from py_zy where zydm=a.bkzydm),";
 			strSql+= "b.zzllcj zzll,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf, ";			
 			strSql+= "'1' px,right(a.ksbh,5) px1,a.ksfsm,a.xlm,a.kslym,a.xm as xm1,";
 			strSql+= "ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm),a.zxjh,bklb=(select bklb from dm_bklbm where bklbm=a.bklbm),jfbz=(select case when jfbz like '%未交费' then '<FONT color=red>'+jfbz+'</FONT>' else  jfbz end jfbz from fsksjfxx_ss where ksbh=a.ksbh) ";
@@ -155,7 +155,7 @@ namespace Web.Retest
 			strSql+=" and a.ksfsm<>'22')";
 			strSql+=" union ";
 			strSql+="(select a.nd,a.bmh,a.zjhm,a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			strSql+= "+xm+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1  xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1  mc from py_zy where zydm=a.bkzydm),";
+			strSql+= "+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1  xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1  mc from py_zy where zydm=a.bkzydm),";
 			strSql+= "b.zzllcj zzll,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf,";		
 			strSql+= "'0' px,'1'+right(a.ksbh,4) px1,a.ksfsm,a.xlm,a.kslym,a.xm as xm1,";
 			strSql+= "ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm),a.zxjh,bklb=(select bklb from dm_bklbm where bklbm=a.bklbm),jfbz=(select case when jfbz like '%未交费' then '<FONT color=red>'+jfbz+'</FONT>' else  jfbz end jfbz from fsksjfxx_ss where ksbh=a.ksbh) ";
