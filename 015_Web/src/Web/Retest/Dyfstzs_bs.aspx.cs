@@ -110,7 +110,7 @@ namespace Web.Retest
 					sql += " and a.ksfsm='" + ExamTypeDropDown.SelectedValue.Replace("'","''") + "'";
 				if(ExamineeNumberBox.Text.Trim() != "")
 					sql+=" and (a.ksbh='"+ExamineeNumberBox.Text.Replace("'","''")+"' or a.xm like'%"+ExamineeNumberBox.Text.Replace("'","''")+"%')";
-				sql+="  order by a.bkyxsm,a.px,a.ksfsm,a.bkzydm,a.px1";
+				sql+="  order by a.bkyxsm,px,a.ksfsm,a.bkzydm,px1";
 
 			}
 			else
@@ -130,7 +130,7 @@ namespace Web.Retest
 					sql += " and a.ksfsm='" + ExamTypeDropDown.SelectedValue.Replace("'","''") + "'";
 				if(ExamineeNumberBox.Text.Trim() != "")
 					sql+=" and (a.ksbh='"+ExamineeNumberBox.Text.Replace("'","''")+"' or a.xm like'%"+ExamineeNumberBox.Text.Replace("'","''")+"%')";
-				sql+="  order by a.bkyxsm,a.px,a.ksfsm,a.bkzydm,a.px1";
+				sql+="  order by a.bkyxsm,px,a.ksfsm,a.bkzydm,px1";
 			}
 			return sql;	
 		}
