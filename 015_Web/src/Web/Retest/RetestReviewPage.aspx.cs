@@ -173,9 +173,9 @@ namespace Web.Retest
 				sqlWhere=sqlWhere+" and (a.ksbh like '"+examineeNo+"' or a.xm like '"+examineeNo+"' ) ";
 			}
 			if(rdoSort.Checked)   //成绩排序
-				sqlWhere+="   order by a.yxsm,a.px,a.bkzydm,a.zf desc,a.px1";
+				sqlWhere+="   order by a.yxsm,px,a.bkzydm,zf desc,px1";
 			if(rdoSort1.Checked)
-				sqlWhere+="  order by a.yxsm,a.px,a.bkzydm,a.px1";
+				sqlWhere+="  order by a.yxsm,px,a.bkzydm,px1";
 			return sqlWhere;
 		}
 
