@@ -171,7 +171,7 @@ namespace Web.Retest
 					{
 						strsql=strsql+" and (a.ksbh='"+EscapeSql(this.txtExamineeNameOrNo.Text)+"' or a.xm like'%"+EscapeSql(this.txtExamineeNameOrNo.Text)+"%')";
 					}
-					strsql+="  order by a.bkyxsm,a.ksfsm,a.bkzydm,a.px1";
+					strsql+="  order by a.bkyxsm,a.ksfsm,a.bkzydm,px1";
 				}
 				else//没有选择表头
 				{
@@ -212,7 +212,7 @@ namespace Web.Retest
 				{
 					strsql=strsql+" and (a.ksbh='"+EscapeSql(this.txtExamineeNameOrNo.Text)+"' or a.xm like'%"+EscapeSql(this.txtExamineeNameOrNo.Text)+"%')";
 				}
-				strsql+="  order by a.bkyxsm,a.ksfsm,a.bkzydm,a.px1";
+				strsql+="  order by a.bkyxsm,a.ksfsm,a.bkzydm,px1";
 			}
 			return strsql;
 		}
