@@ -230,7 +230,7 @@ namespace Web.Retest
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["PageKstjbxdccl_ss"]=e.NewPageIndex;
+			Session["PageKstjbxdccl_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
