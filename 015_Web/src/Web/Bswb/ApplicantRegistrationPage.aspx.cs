@@ -595,15 +595,16 @@ namespace Web.Bswb
             string strFileName = "info";
 
             string cmdText = "select userid,xm,bkyxsmc,sqshzt,bmfbj,lxdh,yddh,case when sqshzt='4' and bmfbj<>'1' then '报名费未收到' when sqshzt<>'4' and bmfbj='1' then '材料未收到' end status from zs_bswbxxb where (sqshzt='4' and bmfbj<>'1') or (sqshzt<>'4' and bmfbj='1') order by status,userid";
-            // The file is always written as info.dbf in the shared dbf folder, so each export
-            // replaces the last. The query matches the mismatch list shown on the page.
-            global::SystemFramework.DbFileMapDataSet dbf = new global::SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"), strFileName, global::SystemFramework.DbFileMapDataSet.TableType.FoxPro);
+            // Each export writes info.dbf in a folder of its own under the dbf folder, so no export
+            // replaces another. The query matches the mismatch list shown on the page.
+            string sSubDir = Guid.NewGuid().ToString("N");
+            global::SystemFramework.DbFileMapDataSet dbf = new global::SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/" + sSubDir + "/"), strFileName, global::SystemFramework.DbFileMapDataSet.TableType.FoxPro);
 
             DataSet ds = new Comm().GetList(cmdText);
             string strResult = "";
             if (dbf.Convert(ds))
             {
-                strResult = "../dbf/" + strFileName + ".dbf";
+                strResult = "../dbf/" + sSubDir + "/" + strFileName + ".dbf";
                 Response.Write("<script language=javascript>window.open('" + strResult + "')</script>");
             }
             else
