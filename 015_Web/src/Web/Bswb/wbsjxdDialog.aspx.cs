@@ -60,12 +60,13 @@ namespace Web.Bswb
             string fName = "info";
             string sql ="";
             sql = "select userid,xm,bkyxsmc,sqshzt,bmfbj,lxdh,yddh,case when sqshzt='4' and bmfbj<>'1' then '报名费未收到' when sqshzt<>'4' and bmfbj='1' then '材料未收到' end status from zs_bswbxxb where (sqshzt='4' and bmfbj<>'1') or (sqshzt<>'4' and bmfbj='1') order by status,userid";
-            DbFileMapDataSet df = new DbFileMapDataSet(Server.MapPath("../dbf/"),fName,DbFileMapDataSet.TableType.ACCESS);
+            string sSubDir = Guid.NewGuid().ToString("N");
+            DbFileMapDataSet df = new DbFileMapDataSet(Server.MapPath("../dbf/" + sSubDir + "/"),fName,DbFileMapDataSet.TableType.ACCESS);
             DataSet ds = new Comm().GetList(sql);
             string sPath = "";
             if(df.Convert(ds))
             {
-                sPath = "../dbf/" + fName + ".dbf";
+                sPath = "../dbf/" + sSubDir + "/" + fName + ".dbf";
                 Response.Write("<script language=javascript>window.open('" + sPath + "')</script>");
             }
             else
