@@ -326,13 +326,14 @@ namespace Web.Retest
 			string fileName="txdz";
 						
 			//生成单文件备份库
-			DbFileMapDataSet fileMapDs=new DbFileMapDataSet(Server.MapPath("../dbf/"),fileName,DbFileMapDataSet.TableType.temp);
+			string sSubDir=Guid.NewGuid().ToString("N");
+			DbFileMapDataSet fileMapDs=new DbFileMapDataSet(Server.MapPath("../dbf/"+sSubDir+"/"),fileName,DbFileMapDataSet.TableType.temp);
 			///生成查询数据库
 			DataSet ds = new Comm().GetList(BuildSQL(true));
 			string fname="";
 			if (fileMapDs.Convert(ds))			
 			{
-				fname="../dbf/"+fileName+".dbf";
+				fname="../dbf/"+sSubDir+"/"+fileName+".dbf";
 				//加载
 				Response.Write("<script language=javascript>window.open('"+fname+"')</script>");
 			}
