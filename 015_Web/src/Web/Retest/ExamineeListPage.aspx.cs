@@ -374,13 +374,14 @@ namespace Web.Retest
             strSql += "   order by a.bkyxsm,a.ksfsm,a.bkzydm,b.zf desc,a.ksbh";
 
 			//如果放在Web站点中，必须是Web站点下的子目录
-			DbFileMapDataSet fm = new DbFileMapDataSet(this.Server.MapPath("../dbf/"),fileName,DbFileMapDataSet.TableType.Access);
+			string sSubDir = Guid.NewGuid().ToString("N");
+			DbFileMapDataSet fm = new DbFileMapDataSet(this.Server.MapPath("../dbf/" + sSubDir + "/"),fileName,DbFileMapDataSet.TableType.Access);
             DataSet ds = new Comm().GetList(strSql);
 			string result = "";
 
 			if(fm.Convert(ds))
 			{
-				result = "../dbf/"+fileName+".dbf";
+				result = "../dbf/"+sSubDir+"/"+fileName+".dbf";
 				this.Response.Write("<script language=javascript>window.open('"+result+"')</script>");
 			}
 			else
