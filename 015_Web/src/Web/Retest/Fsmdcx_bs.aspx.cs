@@ -301,12 +301,13 @@ namespace Web.Retest
 			if(txtksbh.Text.Trim()!="")sql=sql+" and (a.ksbh='"+txtksbh.Text.Replace("'","''")+"' or a.xm like'%"+txtksbh.Text.Replace("'","''")+"%')";
 			if(rdo1.Checked)sql+=" order by a.bkyxsm,a.ksfsm,a.bkzydm,b.zf desc";
 			else sql=sql+"  order by a.bkyxsm,a.ksfsm,a.bkzydm";
-			 SystemFramework.DbFileMapDataSet dbf=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),fileName,SystemFramework.DbFileMapDataSet.TableType.VFP_Dbf);
+			 string sSubDir=Guid.NewGuid().ToString("N");
+			 SystemFramework.DbFileMapDataSet dbf=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"+sSubDir+"/"),fileName,SystemFramework.DbFileMapDataSet.TableType.VFP_Dbf);
 			DataSet ds=new Comm().GetList(sql);
 			string url="";
 			if(dbf.Convert(ds)==true)
 			{
-				url="../dbf/"+fileName+".dbf";
+				url="../dbf/"+sSubDir+"/"+fileName+".dbf";
                 Response.Write("<script language=javascript>window.open('" + url + "')</script>");		
 			}
 			else
