@@ -536,12 +536,13 @@ namespace Web.Retest
              FileName = "yxfsbz";
                 
 
-            SystemFramework.DbFileMapDataSet myCall = new SystemFramework.DbFileMapDataSet(this.Server.MapPath("../dbf/"), FileName, SystemFramework.DbFileMapDataSet.TableType.Card);
+            string sSubDir = Guid.NewGuid().ToString("N");
+            SystemFramework.DbFileMapDataSet myCall = new SystemFramework.DbFileMapDataSet(this.Server.MapPath("../dbf/" + sSubDir + "/"), FileName, SystemFramework.DbFileMapDataSet.TableType.Card);
             System.Data.DataSet myDs = new Admissions5.Component.Comm().GetList(strSql);
             string sDbf = "";
             if (myCall.Convert(myDs))
             {
-                sDbf = "../dbf/" + FileName + ".dbf";
+                sDbf = "../dbf/" + sSubDir + "/" + FileName + ".dbf";
                 this.Response.Write("<script language=javascript>window.open('" + sDbf + "')</script>");
             }
             else
