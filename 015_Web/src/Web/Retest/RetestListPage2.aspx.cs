@@ -417,15 +417,16 @@ namespace Web.Retest
             sql4+=" and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";
             if (this.drpksfs.SelectedValue!="")
                 sql4+=" and c.ksfsm='"+SqlText(this.drpksfs.SelectedValue)+"'";
-            // The file is always named fsmdcx.dbf in ../dbf/, so each export replaces the previous
-            // one.
-            SystemFramework.DbFileMapDataSet dbf=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),name,SystemFramework.DbFileMapDataSet.TableType.KS);
+            // The file is named fsmdcx.dbf in a folder of its own under ../dbf/, so no export
+            // replaces another.
+            string sSubDir=Guid.NewGuid().ToString("N");
+            SystemFramework.DbFileMapDataSet dbf=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"+sSubDir+"/"),name,SystemFramework.DbFileMapDataSet.TableType.KS);
             DataSet ds=new Comm().GetList(sql4);
             string fileName="";
             // Convert returning false shows a message and no download is opened.
             if (dbf.Convert(ds))
             {
-                fileName="../dbf/"+name+".dbf";
+                fileName="../dbf/"+sSubDir+"/"+name+".dbf";
                 Response. Write("<script language=javascript>window.open('"+fileName+"')</script>");
             }
             else
