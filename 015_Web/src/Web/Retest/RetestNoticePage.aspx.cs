@@ -421,14 +421,15 @@ namespace Web.Retest
 		private void ExportAddressLink_Click(object sender, System.EventArgs e)
 		{
 			string strFileName = "txdz";
-			SystemFramework.DbFileMapDataSet dbf=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),strFileName,SystemFramework.DbFileMapDataSet.TableType.成绩系统准考证信息);
+			string sSubDir=Guid.NewGuid().ToString("N");
+			SystemFramework.DbFileMapDataSet dbf=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"+sSubDir+"/"),strFileName,SystemFramework.DbFileMapDataSet.TableType.成绩系统准考证信息);
 			// The print variant of the query is used, so the file gets plain columns without the
 			// HTML link. The same filters as the grid apply.
 			System.Data.DataSet ds=new Comm().GetList(BuildSQL(true));
 			string strFilePath = "";
 			if(dbf.Convert(ds))
 			{
-				strFilePath = "../dbf/" + strFileName + ".dbf";
+				strFilePath = "../dbf/" + sSubDir + "/" + strFileName + ".dbf";
 				Response.Write("<script language=javascript>window.open('"+strFilePath+"')</script>");
 			}
 			else
