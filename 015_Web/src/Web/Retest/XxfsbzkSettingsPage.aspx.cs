@@ -312,11 +312,12 @@ namespace Web.Retest
             Admissions5.Component.Comm comm = new Admissions5.Component.Comm();
             // The export is filtered by category only.
             System.Data.DataSet ds = comm.ExecuteStored("p_bsfsxdc_proc", prams);
-            SystemFramework.DbFileMapDataSet myTable = new DbFileMapDataSet(this.Server.MapPath("../dbf/"), fileN, DbFileMapDataSet.TableType.Excel);
+            string sSubDir = Guid.NewGuid().ToString("N");
+            SystemFramework.DbFileMapDataSet myTable = new DbFileMapDataSet(this.Server.MapPath("../dbf/" + sSubDir + "/"), fileN, DbFileMapDataSet.TableType.Excel);
             string filename = "";
             if (myTable.Convert(ds))
             {
-                filename = "../dbf/" + fileN + ".dbf";
+                filename = "../dbf/" + sSubDir + "/" + fileN + ".dbf";
                 // The file is opened through a script written into the response, so it opens in a
                 // new browser window.
                 this.Response.Write("<script language=javascript>window.open('" + filename + "')</script>");
