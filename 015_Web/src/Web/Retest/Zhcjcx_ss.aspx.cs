@@ -334,12 +334,13 @@ namespace Web.Retest
         private void lnkToExcel_Click(object sender, EventArgs e)
         {
             string filename = "zhcjcx";
-            SystemFramework.DbFileMapDataSet set = new SystemFramework.DbFileMapDataSet(base.Server.MapPath(@"../dbf/"), filename, SystemFramework.DbFileMapDataSet.TableType.Dbase3);
+            string sSubDir = Guid.NewGuid().ToString("N");
+            SystemFramework.DbFileMapDataSet set = new SystemFramework.DbFileMapDataSet(base.Server.MapPath("../dbf/" + sSubDir + "/"), filename, SystemFramework.DbFileMapDataSet.TableType.Dbase3);
             DataSet ds = new Comm().GetList(this.BuildSQL(true));
             string url = "";
             if (set.Convert(ds))
             {
-                url = "../dbf/" + filename + ".dbf";
+                url = "../dbf/" + sSubDir + "/" + filename + ".dbf";
                 base.Response.Write("<script language=javascript>window.open('" + url + "')</script>");
             }
             else
