@@ -446,14 +446,15 @@ namespace Web.Retest
 			if(rdo1.Checked==true)	strSql+="   order by c.yxsm,c.px,c.ksfsm,c.bkzydm,c.总分 desc,c.px1";
 			else strSql+="  order by c.yxsm,c.px,c.ksfsm,c.bkzydm,c.px1";	
 
-			ds=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),fName,DbFileMapDataSet.TableType.dBASE);
+			string sSubDir=Guid.NewGuid().ToString("N");
+			ds=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"+sSubDir+"/"),fName,DbFileMapDataSet.TableType.dBASE);
 		
 			DataSet rs=new Comm().GetList(strSql);			
 			
 			string sUrl="";
 			if(ds.Convert(rs))
 			{
-				sUrl=string.Format("../dbf/{0}.dbf",fName);			
+				sUrl=string.Format("../dbf/{0}/{1}.dbf",sSubDir,fName);			
 				Response.Write("<script language=javascript>window.open('"+sUrl+"')</script>");
 			}
 			else
