@@ -495,7 +495,8 @@ namespace Web.Retest
 		{
 			SystemFramework.DbFileMapDataSet ds;
 			string filename = "fscjk";
-			ds = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),filename, SystemFramework.DbFileMapDataSet.TableType.Foxpro);
+			string sSubDir = Guid.NewGuid().ToString("N");
+			ds = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/" + sSubDir + "/"),filename, SystemFramework.DbFileMapDataSet.TableType.Foxpro);
 			string sql = "  select a.ksbh,a.xm,fsdwdm=(select dwdm from zs_dwxx),a.xxxs,";
 			sql=sql+"fscj=(select fscj from zs_ss_fscj where ksbh=a.ksbh),";
 			sql=sql+"jskm1=(select jskm1 from zs_ss_jscj where ksbh=a.ksbh), ";
@@ -514,7 +515,7 @@ namespace Web.Retest
 			string url="";
 			if(ds.Convert(ds1))
 			{
-				url = "../dbf/" + filename + ".dbf";
+				url = "../dbf/" + sSubDir + "/" + filename + ".dbf";
 				Response.Write("<script language=javascript>window.open('" + url + "')</script>");
 			}
 			else
