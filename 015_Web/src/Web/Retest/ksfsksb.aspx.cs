@@ -266,7 +266,8 @@ namespace Web.Retest
 					new SqlParameter("@nd",SqlDbType.NVarChar),
 					new SqlParameter("@yxsh",SqlDbType.NVarChar)
 				};
-			SystemFramework.DbFileMapDataSet fileds=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),tblName,SystemFramework.DbFileMapDataSet.TableType.dBaseFIII);
+			string sSubDir=Guid.NewGuid().ToString("N");
+			SystemFramework.DbFileMapDataSet fileds=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"+sSubDir+"/"),tblName,SystemFramework.DbFileMapDataSet.TableType.dBaseFIII);
 
 			parameters[0].Value=drpnd.SelectedValue;
 			if(drpyx.SelectedValue!="")
@@ -276,11 +277,11 @@ namespace Web.Retest
 
 			DataSet ds=new Admissions5.Component.Comm().ExecuteStored("p_ss_fsksb_proc",parameters);
 			string fileUrl="";
-			// Convert writes the dataset to fsxxk.dbf under ../dbf/. Every export uses this same
-			// file name.
+			// Convert writes the dataset to fsxxk.dbf in a folder of its own under ../dbf/, so no
+			// export replaces another.
 			if(fileds.Convert(ds))
 			{
-				fileUrl = "../dbf/"+tblName+".dbf";
+				fileUrl = "../dbf/"+sSubDir+"/"+tblName+".dbf";
 				// On success the file is opened through a script written into the response. On
 				// failure a message is shown instead.
 				Response.Write("<script language=javascript>window.open('"+fileUrl+"')</script>");
