@@ -334,6 +334,22 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Retest_the_doctoral_retest_lists_open_and_the_notices_print_by_the_lists_filters()
+		{
+			Browser b = site.Staff();
+			b.Get("Web/Retest/dyfstgjcb_bs.aspx");
+			Assert.Equal(200, b.Status);
+			b.Get("Web/Retest/Dyfstzs_bs.aspx");
+			b.Post(new Dictionary<string, string>(), "btnSearch");
+			Assert.Equal(200, b.Status);
+			// 全选 and 打印通知: the print reads the list's filters from the session.
+			b.Post(new Dictionary<string, string> { { "SelectAllCheckBox", "on" } }, "btnprint");
+			Assert.Contains("Dyfstzs_print_bs.aspx", b.Html);
+			b.Get("Web/Retest/Dyfstzs_print_bs.aspx");
+			Assert.Equal(200, b.Status);
+		}
+
+		[Fact]
 		public void Admissions2_the_doctoral_supervisors_planned_places_are_saved()
 		{
 			Browser b = site.Staff();
