@@ -35,5 +35,23 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(userid), "on" } }, b.Shown("撤消收费"));
 			Assert.DoesNotContain(userid + "</td>", b.Html);
 		}
+
+		[Fact]
+		public void The_office_withdraws_an_application_and_its_list_no_longer_shows_it()
+		{
+			string name = "赵" + site.Run;
+			Browser a = new Browser(site.Host.Url(""));
+			a.Get("Web/Bswb/login.aspx");
+			a.Post(new Dictionary<string, string> { { "txtXm", name }, { "txtZjhm", "110101198802" + site.Run }, { "txtCsrq", "1988-02-02" } }, "btnNew");
+			Assert.Contains("bmxxedit.aspx", a.Url);
+			Browser b = site.Staff();
+			b.Get("Web/Bswb/ApplicantRegistrationPage.aspx");
+			b.Post(new Dictionary<string, string> { { "CandidateNumberBox", name } }, "Image3");
+			Assert.Contains(">" + name + "<", b.Html);
+			// 撤消 deletes his application, and the list shows it gone at once.
+			b.Post(new Dictionary<string, string>(), null, AdmissionsSite.LinkOfRow(b, name, "Linkbutton1"));
+			Assert.Contains("删除成功!", b.Html);
+			Assert.DoesNotContain(">" + name + "<", b.Html);
+		}
 	}
 }
