@@ -200,6 +200,7 @@ namespace Web.Bswb
 			foreach(DataRow row in ds.Tables[0].Rows)
 			{
 				row[linkColumn]=ViewLink(Convert.ToString(row[linkColumn]));
+				row["xm"]=HttpUtility.HtmlEncode(Convert.ToString(row["xm"]));
 			}
 			dgData.PageSize=15; 
 			pager.PageSize=15;
