@@ -29,7 +29,9 @@ namespace Web.Bswb
             materialsCountLabel.Text = new Comm().ExecuteScalar("select count(sqshzt) FROM zs_bswbxxb where bmfbj='1'");
             string sql="";
             sql = "select userid,xm,bkyxsmc,sqshzt,bmfbj,lxdh,yddh,case when sqshzt='4' and bmfbj<>'1' then '报名费未收到' when sqshzt<>'4' and bmfbj='1' then '材料未收到' end status from zs_bswbxxb where (sqshzt='4' and bmfbj<>'1') or (sqshzt<>'4' and bmfbj='1') order by status,userid";
-            dgData.DataSource = new Comm().GetList(sql).Tables[0].DefaultView;
+            DataTable dt = new Comm().GetList(sql).Tables[0];
+            foreach (DataRow row in dt.Rows) row["xm"] = HttpUtility.HtmlEncode(Convert.ToString(row["xm"]));
+            dgData.DataSource = dt.DefaultView;
             dgData.DataBind();
         }
 
