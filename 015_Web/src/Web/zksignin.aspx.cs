@@ -99,9 +99,9 @@ namespace Web
         public string DelZero(double aging)
         {
             string agingtmp = Convert.ToString(aging);
-            if (agingtmp.IndexOf("0") > 0)
+            if (agingtmp.IndexOf(".") > 0)
             {
-                agingtmp = agingtmp.Substring(0, agingtmp.IndexOf("0"));
+                agingtmp = agingtmp.TrimEnd('0');
             }
             if (agingtmp.IndexOf(".") == agingtmp.Length - 1)
             {//判断agingtmp最后一位是不是小数点,是就去掉小数点
