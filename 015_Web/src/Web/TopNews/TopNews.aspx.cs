@@ -125,6 +125,11 @@ namespace web.TopNews
 			t_commentVO.GoodsId = -1;
 			t_commentVO.InformationId = -1;
 			t_commentVO.UserName = getCommenter();
+			if(t_commentVO.UserName == null)
+			{
+				Response.Write("<script>alert('用户名或密码错误');</script>");
+				return;
+			}
 
 			web.Code.CommentDAO t_commentDAO = new web.Code.CommentDAO();
 			t_commentDAO.AddComment(t_commentVO);
