@@ -109,6 +109,11 @@ namespace web.Index
 			comment.GoodsId =-1;
 			comment.TopNewsId =-1;
 			comment.UserName = getCommenter();
+			if(comment.UserName == null)
+			{
+				Response.Write("<script>alert('用户名或密码错误');</script>");
+				return;
+			}
 			web.Code.CommentDAO commentDAO = new web.Code.CommentDAO();
 			commentDAO.AddComment(comment);			
 			TextBox3.Text ="";
