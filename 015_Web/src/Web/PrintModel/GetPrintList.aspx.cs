@@ -43,8 +43,8 @@ namespace Web.PrintModel
                 while (reader.Read())
                 {
                     strPModelID = Convert.ToString(reader["PrtModelID"]).Trim();
-                    strPModelName = Convert.ToString(reader["PrtModelName"]).Trim();
-                    strPModelPath = Convert.ToString(reader["PrtMPath"]).Trim();
+                    strPModelName = HttpUtility.HtmlEncode(Convert.ToString(reader["PrtModelName"]).Trim());
+                    strPModelPath = HttpUtility.HtmlEncode(Convert.ToString(reader["PrtMPath"]).Trim());
 
                     if (strPModelName == "")
                     {
