@@ -4,8 +4,8 @@
 <body>
 <form runat="server">
 <input type="hidden" id="PrintMID" value="<%= strPrintMID %>" />
-<input type="hidden" id="PrintName" value="<%= strPrtMName %>" />
-<input type="hidden" id="PrtMPath" value="<%= strPrtMPath %>" />
+<input type="hidden" id="PrintName" value="<%= HttpUtility.HtmlEncode(strPrtMName) %>" />
+<input type="hidden" id="PrtMPath" value="<%= HttpUtility.HtmlEncode(strPrtMPath) %>" />
 <input type="hidden" id="ModelType" value="<%= strPMType %>" />
 </form>
 </body>
