@@ -98,6 +98,19 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void TwoCustomersEachEditTheirOwnInformation()
+        {
+            string name = ModulesSite.Unique("first"), other = ModulesSite.Unique("second");
+            var customer = Customer(name);
+            var second = Customer(other);
+            customer.Get("Web/Customer/MyInformation.aspx");
+            second.Get("Web/Customer/MyInformation.aspx");            // the other customer opens hers in between
+            customer.Post(customer.Link("编辑"));
+            Assert.Contains("<td>" + name + "</td>", customer.Page);
+            Assert.DoesNotContain(other, customer.Page);
+        }
+
+        [Fact]
         public void TakenNameIsSentToTheErrorPage()
         {
             string name = ModulesSite.Unique("taken");
