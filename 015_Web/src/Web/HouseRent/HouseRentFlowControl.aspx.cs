@@ -344,9 +344,8 @@ namespace Web.HouseRent
                                     break;
                                 default:
                                     // An unknown operation ID undoes the increment made below, so
-                                    // it does not count as a shown step. Its link reuses
-                                    // sReturnUrl from the previous known step, or "" if there was
-                                    // none.
+                                    // it does not count as a shown step. Its link gets no address.
+                                    sReturnUrl = "";
                                     nNowNodeDisEntryNum--;
                                     break;
                             }
