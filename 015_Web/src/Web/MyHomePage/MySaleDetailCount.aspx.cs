@@ -134,11 +134,11 @@ namespace Web.MyHomePage
 			int iMod = 3;
 			int iMod1 = (nMonth - 1) % iMod;
 			int iResult = nMonth - iMod1;//为第几个季度的月份 1 4 7 10
-			string myDate = System.DateTime.Today.ToShortDateString();//当前时间都去掉日期
+			string myDate = System.DateTime.Today.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);//当前时间都去掉日期
 			myDate = myDate.Substring(0,5);
 			myDate = myDate + iResult.ToString();
 			myDate = myDate+"-01";
-			DateStartDay = System.DateTime.Parse(myDate);
+			DateStartDay = System.DateTime.Parse(myDate, System.Globalization.CultureInfo.InvariantCulture);
 			StatMySaleDetail(DateStartDay,DateEndDay);
 		}
 
