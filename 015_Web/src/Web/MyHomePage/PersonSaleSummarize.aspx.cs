@@ -175,13 +175,13 @@ namespace Web.MyHomePage
 			int n3=(n1-1)%n2;
 			int n=n1-n3;
 
-			string szDate=DateTime.Today.ToShortDateString();
+			string szDate=DateTime.Today.ToString("yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
 				
 			szDate=szDate.Substring(0,5);
 			szDate+=	n.ToString();
 			szDate+="-01";
 					
-			DateStartDay=DateTime.Parse(szDate);
+			DateStartDay=DateTime.Parse(szDate, System.Globalization.CultureInfo.InvariantCulture);
 
 			StatSaletBind(DateStartDay,DateEndDay);		
 		}
