@@ -422,21 +422,18 @@ namespace Web.MyHomePage
 			{
 
 				#region 构造行
-					// The bound fields here are dtPlanEndDate and dtPlanBeginDate, while the
-					// requested field names list dtBeginDate and dtEndDate. The data source must
-					// supply the bound names for these cells to fill.
 					BoundColumn mycolumn = new BoundColumn(); 
 					mycolumn.HeaderText = "计划结束时间"; 
 					mycolumn.ItemStyle.Width = System.Web.UI.WebControls.Unit.Pixel(150);
 					mycolumn.ReadOnly  = true; 
-					mycolumn.DataField = "dtPlanEndDate"; 
+					mycolumn.DataField = "dtEndDate"; 
 					this.dgdPublicInfo.Columns.AddAt(0,mycolumn);
 
 					BoundColumn mycolumn1 = new BoundColumn(); 
 					mycolumn1.HeaderText = "计划开始时间"; 
 					mycolumn1.ItemStyle.Width = System.Web.UI.WebControls.Unit.Pixel(150);
 					mycolumn1.ReadOnly  = true; 
-					mycolumn1.DataField = "dtPlanBeginDate"; 
+					mycolumn1.DataField = "dtBeginDate"; 
 					this.dgdPublicInfo.Columns.AddAt(0,mycolumn1);
 
 					BoundColumn mycolumn2 = new BoundColumn(); 
