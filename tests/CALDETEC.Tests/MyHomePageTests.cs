@@ -55,5 +55,20 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "ddlTaskType", "2" } }, null, "ddlTaskType");
 			Assert.Equal("12", b.Field("txtMarketingActive"));
 		}
+
+		[Fact]
+		public void The_home_pages_show_the_sale_figures_of_this_quarter()
+		{
+			Browser b = site.Login();
+			foreach (string page in new[] { "ComanySaleSummarize", "PersonSaleSummarize", "MySaleDetailCount" })
+			{
+				b.Get("CALDETEC/Web/MyHomePage/" + page + ".aspx");
+				b.Post(new Dictionary<string, string>(), null, b.Shown("本季度"));
+				Assert.Equal(200, b.Status);
+				Assert.Contains("本季度", b.Html);
+				if (page != "MySaleDetailCount")
+					Assert.Contains(b.Grid("dgdSale"), r => r.Length > 1 && r[0] == "认购");
+			}
+		}
 	}
 }
