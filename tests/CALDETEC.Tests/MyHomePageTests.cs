@@ -70,5 +70,28 @@ namespace CALDETEC.Tests
 					Assert.Contains(b.Grid("dgdSale"), r => r.Length > 1 && r[0] == "认购");
 			}
 		}
+
+		[Fact]
+		public void A_running_marketing_activity_is_listed_with_its_dates_on_the_sale_roles_home_pages()
+		{
+			Browser b = site.Login();
+			string topic = "首页活动" + site.Run;
+			b.Get("CALDETEC/Web/MarketingManage/MarketingActivity.aspx");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "myUCMarkrtingActivity$txtsMarkingActivityTopic", topic },
+				{ "myUCMarkrtingActivity$txtdtBeginDate", "2025-05-01" }, { "myUCMarkrtingActivity$txtdtEndDate", "2099-05-03" }, { "myUCMarkrtingActivity$txtdlBudgetCost", "10000" },
+				{ "myUCMarkrtingActivity$txtdlActivityCost", "9000" }, { "myUCMarkrtingActivity$txtnEffectDays", "3" } }, "myUCButtonList$ibtSave");
+
+			// the marketing activity tab of each sale role's home page lists it with its begin and end dates
+			foreach (string page in new[] { "SaleManage", "SaleFromControl", "SaleFromCharge" })
+			{
+				b.Get("CALDETEC/Web/MyHomePage/" + page + ".aspx");
+				b.Post(new Dictionary<string, string>(), null, b.Name("LnkBtnMarkingAction"));
+				string[] row = b.Grid("dgdPublicInfo").FirstOrDefault(r => r.Length > 3 && r[0] == topic);
+				Assert.NotNull(row);
+				Assert.Contains("2025", row[2]);
+				Assert.Contains("2099", row[3]);
+			}
+		}
 	}
 }
