@@ -255,6 +255,26 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void A_house_reserved_twice_lists_the_first_reservation_among_the_second_s_other_contracts()
+		{
+			site.SaleSetUp();
+			string building;
+			string house = site.Building("再订楼" + site.Run, 1, 1, out building)[0];
+			Browser b = site.Login();
+			string first = "先订人" + site.Run, second = "后订人" + site.Run;
+			site.AddCustomer(b, first, "140" + site.Run);
+			site.AddCustomer(b, second, "141" + site.Run);
+			string contract = Reserve(b, house, first, "2000");
+			Reserve(b, house, second, "2100");
+
+			// the explorer lists the second reservation among the house's other contracts; its flow lists the first
+			Browser f = Explorer(b, house);
+			string other = f.Grid("dgdOtherCustomer").First(r => r.Length > 1 && r[1] == second)[0];
+			Contract(f, house, other);
+			Assert.Contains(f.Grid("dgdOtherCustomer"), r => r.Length > 1 && r[0] == contract && r[1] == first);
+		}
+
+		[Fact]
 		public void A_rent_contract_goes_on_only_with_a_tenant()
 		{
 			site.SaleSetUp();
