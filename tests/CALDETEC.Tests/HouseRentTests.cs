@@ -272,6 +272,16 @@ namespace CALDETEC.Tests
 			string other = f.Grid("dgdOtherCustomer").First(r => r.Length > 1 && r[1] == second)[0];
 			Contract(f, house, other);
 			Assert.Contains(f.Grid("dgdOtherCustomer"), r => r.Length > 1 && r[0] == contract && r[1] == first);
+
+			// the second tenant signs the formal contract: the explorer shows it and lists the first reservation beside it
+			Follow(f, Link(f, "PreConcert.aspx\\?nContractID=" + other + "\\|\\|SysOperateID=94"));
+			f.Post(new Dictionary<string, string>(), "ibtCustomerNext");
+			f.Post(new Dictionary<string, string>(), "ibtOK");
+			f.Post(new Dictionary<string, string> { { "txtFormalContractNo", "2026" + site.Run }, { "txtlblFormalContractDate", "2025-01-05" },
+				{ "txtlblRentBeginDate", "2025-01-01" }, { "txtlblRentEndDate", "2025-12-31" } }, "ibtSaveContract");
+			f = Explorer(b, house);
+			Assert.Equal(other, f.Field("txtContractID"));
+			Assert.Contains(f.Grid("dgdOtherCustomer"), r => r.Length > 1 && r[0] == contract && r[1] == first);
 		}
 
 		[Fact]
