@@ -566,7 +566,7 @@ namespace Web.Sales
 							theLink.NavigateUrl = URL;
 							theLink.Enabled = true;
 							if (nPrefixProcess > 0)
-								if (nNonePart == nRow - 1)
+								if (nNonePart == nRow)
 									theLink.Enabled = true;
 								else
 								{

@@ -406,7 +406,7 @@ namespace Web.Sales.Parking
 										newEventLink.Enabled =true;
 										if(nPrefixProcess>0)
 										{
-											if(j==(i+1))
+											if(j==i)
 												newEventLink.Enabled =true;
 											else
 												newEventLink.Enabled =false;
