@@ -114,7 +114,7 @@ namespace Web.Sales
 			// With flag "1", the dropdown overwrites the session project on every request. A
 			// postback therefore sees the new project before the comparison at the end of this
 			// method.
-			if (txtCompanyFlag.Text == "1")
+			if (txtCompanyFlag.Text == "1" && ddlProject.Enabled)
 			{
 				nProjectID = int.Parse(ddlProject.SelectedItem.Value);
 				Session["nProjectID"] = nProjectID;
@@ -296,6 +296,10 @@ namespace Web.Sales
 		/// </summary>
 		private void ddlProject_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			if(!ddlProject.Enabled)
+			{
+				return;
+			}
 			int nProjectID = int.Parse(ddlProject.SelectedItem.Value);
 			Session["nProjectID"] = nProjectID;
 
