@@ -247,6 +247,7 @@ namespace Web.Tmsgl
 			this.Image6.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image6_ServerClick);
 			this.Image7.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image7_ServerClick);
 			this.Image8.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image8_ServerClick);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}

@@ -225,6 +225,7 @@ namespace Web.Tmsgl
             this.PublishedRadio.CheckedChanged += new System.EventHandler(this.rdoyfb_CheckedChanged);
             this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
             this.Image1.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image1_ServerClick);
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
         } 

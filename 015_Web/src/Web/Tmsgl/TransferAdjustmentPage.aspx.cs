@@ -170,6 +170,7 @@ namespace Web.Tmsgl
 			this.pager.PageChanged += new PageChangedEventHandler(this.pager_PageChanged);
 			this.drptjyx.SelectedIndexChanged += new System.EventHandler(this.drptjyx_SelectedIndexChanged);
 			this.Image1.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image1_ServerClick);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
