@@ -168,6 +168,7 @@ namespace Web.SystemManage
             this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
             this.btnqdfs.Click += new System.Web.UI.ImageClickEventHandler(this.btnqdfs_Click);
             this.Image1.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image1_ServerClick);
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
         }
