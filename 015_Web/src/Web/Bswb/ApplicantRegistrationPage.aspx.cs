@@ -299,6 +299,7 @@ namespace Web.Bswb
             this.ShowDetailsButton.Click += new System.EventHandler(this.btnxd_Click);
             this.Linkbutton1.Click += new System.EventHandler(this.Linkbutton1_Click);
             this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
         }

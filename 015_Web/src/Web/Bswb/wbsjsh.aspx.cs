@@ -293,6 +293,7 @@ namespace Web.Bswb
 			this.Button1.Click += new System.EventHandler(this.Button1_Click);
 			this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
 			this.Button2.Click += new System.EventHandler(this.Button2_Click);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
