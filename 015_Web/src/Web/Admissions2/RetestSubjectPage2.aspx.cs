@@ -543,6 +543,7 @@ namespace Web.Admissions2
 			this.dgData.EditCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_EditCommand);
 			this.dgData.UpdateCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_UpdateCommand);
 			this.dgData.DeleteCommand += new System.Web.UI.WebControls.DataGridCommandEventHandler(this.dgData_DeleteCommand);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion

@@ -191,6 +191,7 @@ namespace Web.Admissions2
             this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
             this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
             this.cmdPint.Click += new System.EventHandler(this.cmdPint_Click);
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
 		}
