@@ -517,6 +517,7 @@ namespace Web.Admissions
 			this.CollegeDropDown.SelectedIndexChanged+=new EventHandler (this.drpyx_SelectedIndexChanged);
 			this.MajorDropDown.SelectedIndexChanged+=new EventHandler (this.drpzy_SelectedIndexChanged);
 			this.AdmissionTypeDropDown.SelectedIndexChanged+=new EventHandler (this.drpsf_SelectedIndexChanged);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 			this.cmdAdd.Click += new System.EventHandler(this.cmdAdd_Click);
 			this.SubmitReviewButton.Click+=new EventHandler (this.btntj_Click);

@@ -304,6 +304,7 @@ namespace Web.Admissions
 			this.pager.PageChanged += new PageChangedEventHandler(this.pager_PageChanged);
 			this.Button1.Click += new System.EventHandler(this.Button1_Click);
 			this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
