@@ -240,6 +240,7 @@ namespace Web.Retest
             dgData.ItemDataBound += new DataGridItemEventHandler(dgData_ItemDataBound);
             pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(pager_PageChanged);
             Image1.ServerClick += new ImageClickEventHandler(Image1_ServerClick);
+            cmdRefresh.Click += new EventHandler(cmdRefresh_Click);
             Load += new EventHandler(Page_Load);
         }
 

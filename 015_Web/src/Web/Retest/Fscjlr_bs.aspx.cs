@@ -199,6 +199,7 @@ namespace Web.Retest
 			
 			
 			this.Image3.ServerClick+=new ImageClickEventHandler(Image3_ServerClick);			
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
 		}

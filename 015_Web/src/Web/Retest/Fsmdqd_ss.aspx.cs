@@ -309,6 +309,7 @@ namespace Web.Retest
             this.btnqxfs.Click += new System.Web.UI.ImageClickEventHandler(this.btnqxfs_Click);
             this.btnqxpgbj.Click += new System.Web.UI.ImageClickEventHandler(this.btnqxpgbj_Click);
             this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
         }

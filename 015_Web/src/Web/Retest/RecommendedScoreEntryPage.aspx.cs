@@ -158,6 +158,7 @@ namespace Web.Retest
 			this.MajorDropDown.SelectedIndexChanged += new System.EventHandler(this.drpzy_SelectedIndexChanged);
 			this.cmdAdd.Click += new System.EventHandler(this.cmdAdd_Click);
 			this.dgData.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemDataBound);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion

@@ -357,6 +357,7 @@ namespace Web.Retest
 			this.ConfirmRetestButton.Click += new System.Web.UI.ImageClickEventHandler(this.btnqdfs_Click);
 			this.CancelRetestButton.Click += new System.Web.UI.ImageClickEventHandler(this.btnqxfs_Click);
 			this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}

@@ -228,6 +228,7 @@ namespace Web.Retest
 			this.ConfirmPassButton.Click += new System.Web.UI.ImageClickEventHandler(this.btnqdfs_Click);
 			this.ConfirmCancelButton.Click += new System.Web.UI.ImageClickEventHandler(this.btnqxfs_Click);
 			this.Image1.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image1_ServerClick);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
