@@ -37,6 +37,20 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void The_staff_export_the_online_registrations_and_the_file_opens_as_dBase()
+		{
+			Browser b = site.Staff();
+			string userid = site.DoctoralApplicant(b).Item1;
+			b.Get("Web/Bswb/wbsjsh.aspx");
+			// 导出 answers with the file itself: a dBase III table whose fields begin with the application number.
+			b.Post(new Dictionary<string, string>(), null, b.Shown("导出"));
+			Assert.Equal(200, b.Status);
+			Assert.Equal('\u0003', b.Html[0]);
+			Assert.StartsWith("USERID\0", b.Html.Substring(32));
+			Assert.Contains(userid, b.Html);
+		}
+
+		[Fact]
 		public void The_office_withdraws_an_application_and_its_list_no_longer_shows_it()
 		{
 			string name = "赵" + site.Run;

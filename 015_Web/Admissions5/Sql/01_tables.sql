@@ -826,6 +826,7 @@ CREATE TABLE zs_bswbxxb (
 	kslym nvarchar(100) NULL,
 	lxdh nvarchar(100) NULL,
 	mzm nvarchar(100) NULL,
+	pass nvarchar(100) NULL,
 	rxjj nvarchar(100) NULL,
 	sqrq datetime NULL,
 	sqshzt nvarchar(100) NULL,
