@@ -22,7 +22,9 @@ namespace Web.Admissions
 			int colcfm=4;
 			int intcfm=0;
 			string sql="";
-			// Throws if the session key is missing, because the key is removed after every print.
+			// The key is removed after every print, so a reload without a new bind builds no script.
+			if(Session["dylqdslqqk_sql"]==null)
+				return;
 			sql=Session["dylqdslqqk_sql"].ToString();
 			ScriptBuffer.Append("  cWeb.Login( '东软通用报表系统','','YOUR_SERIAL','YOUR_LICENSE_KEY');");
 		
@@ -61,7 +63,7 @@ namespace Web.Admissions
 				
 					// A record fills one column from row 2 (college) to row 8 (qjs), and the next
 					// record moves one column right.
-					ScriptBuffer.Append("cWeb.SetCellString("+rowcfm+","+colcfm+","+ipageno.ToString()+",'"+dtTmp.Rows[c]["yx"].ToString()+"'); ");
+					ScriptBuffer.Append("cWeb.SetCellString("+rowcfm+","+colcfm+","+ipageno.ToString()+",'"+StringToAlert(dtTmp.Rows[c]["yx"].ToString())+"'); ");
 					intcfm=rowcfm+1;
 					// The supervisor name goes through StringToAlert so that a quote or line break
 					// cannot end the script string literal.
@@ -84,8 +86,7 @@ namespace Web.Admissions
 				ScriptBuffer.Append("cWeb.PrintPreview(0,0);");
 
 			}	
-			// One print per stored query; reloading this page without a new bind fails at the
-			// session read.
+			// One print per stored query; reloading this page without a new bind prints nothing.
 			Session.Remove("dylqdslqqk_sql");
 				
 

@@ -22,7 +22,9 @@ namespace Web.Admissions
 			int colcfm=4;
 			int intcfm=0;
 			string sql="";
-			// Throws if the key is absent, because it is removed after each print.
+			// The key is removed after each print, so a reload without a new bind builds no script.
+			if(Session["dylqdslqqk_sql"]==null)
+				return;
 			sql=Session["dylqdslqqk_sql"].ToString();
 			ScriptBuffer.Append("  cWeb.Login( '东软通用报表系统','','YOUR_SERIAL','YOUR_LICENSE_KEY');");
 		
@@ -57,7 +59,7 @@ namespace Web.Admissions
 				
 					// A record fills rows 2 to 8 of its column: college, supervisor, total, then
 					// four category counts.
-					ScriptBuffer.Append("cWeb.SetCellString("+rowcfm+","+colcfm+","+ipageno.ToString()+",'"+dtTmp.Rows[c]["yx"].ToString()+"'); ");
+					ScriptBuffer.Append("cWeb.SetCellString("+rowcfm+","+colcfm+","+ipageno.ToString()+",'"+StringToAlert(dtTmp.Rows[c]["yx"].ToString())+"'); ");
 					intcfm=rowcfm+1;
 					// Cleaned so the name cannot break out of the quoted script argument.
 					ScriptBuffer.Append("cWeb.SetCellString("+intcfm+","+colcfm+","+ipageno.ToString()+",'"+StringToAlert(dtTmp.Rows[c]["ds"].ToString()).Trim()+"'); ");

@@ -21,8 +21,10 @@ namespace Web.Admissions
 		protected System.Data.DataSet dsXsInfo;
 		private void Page_Load(object sender, System.EventArgs e)
 		{
-			// Both session values must be set by the selecting page beforehand. A missing key
-			// makes ToString throw here, before any script is built.
+			// Both session values must be set by the selecting page beforehand. Without the
+			// selection (removed after each print) no script is built.
+			if(Session["sprs"]==null)
+				return;
 			string xhs=Session["sprs"].ToString();
 			string zsnd=Session["zsnd"].ToString();
 			DataTable dt=new Comm().GetList(xhs).Tables[0];
@@ -78,9 +80,9 @@ namespace Web.Admissions
 							ScriptBuffer.Append("cWeb.SetCellImage(17,5,"+m+",photo,1,1,1); ");
 						}
 						//存在图片
-						else if(File.Exists(Server.MapPath("../photo/10288YZ01_"+dt.Rows[i]["ksbh"].ToString().Trim()+".jpg")))
+						else if(File.Exists(Server.MapPath("../photo/10286YZ01_"+dt.Rows[i]["ksbh"].ToString().Trim()+".jpg")))
 						{
-							ScriptBuffer.Append("photo=cWeb.AddImage('"+StringToAlert("../Photo/10288YZ01_"+dt.Rows[i]["ksbh"].ToString().Trim()+".jpg")+"');");
+							ScriptBuffer.Append("photo=cWeb.AddImage('"+StringToAlert("../Photo/10286YZ01_"+dt.Rows[i]["ksbh"].ToString().Trim()+".jpg")+"');");
 							ScriptBuffer.Append("cWeb.SetCellImage(17,5,"+m+",photo,1,1,1); ");
 						}
 						// The title cell takes the zsnd value from the session, not from a row, so

@@ -91,7 +91,7 @@ namespace Web.Admissions2
 			string tmpMess="" ;
 			System.Data.DataSet ds = new DataSet();
 			if(fileExtend=="MDB"){//如果是Access文件
-				SystemFramework.DbFileMapDataSet mySet=new SystemFramework.DbFileMapDataSet(Server.MapPath(filePath+sFileName),sFileName,SystemFramework.DbFileMapDataSet.TableType.Access);
+				SystemFramework.DbFileMapDataSet mySet=new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadPath+sFileName),sFileName,SystemFramework.DbFileMapDataSet.TableType.Access);
 				ds=mySet.Convert();//取出数据
 			}
 			if(fileExtend=="DBF"){//如果是dBase文件
@@ -136,7 +136,7 @@ namespace Web.Admissions2
 			if(tmpMess.Length==0)
 				Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(tmpMess);
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,tmpMess);
 			return true;
 		}
 		/// <summary>
@@ -150,7 +150,7 @@ namespace Web.Admissions2
 			string tmpMess="" ;
 			System.Data.DataSet ds = new DataSet();
 			if(fileExtend=="MDB"){//如果是Access文件
-				SystemFramework.DbFileMapDataSet mySet=new SystemFramework.DbFileMapDataSet(Server.MapPath(filePath+sFileName1),sFileName1,SystemFramework.DbFileMapDataSet.TableType.Access);
+				SystemFramework.DbFileMapDataSet mySet=new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadPath1+sFileName1),sFileName1,SystemFramework.DbFileMapDataSet.TableType.Access);
 				ds=mySet.Convert();//取出数据
 			}
 			if(fileExtend=="DBF"){//如果是dBase文件
@@ -195,7 +195,7 @@ namespace Web.Admissions2
 			if(tmpMess.Length==0)
 				Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(tmpMess);
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,tmpMess);
 			return true;
 	}
 		#endregion 数据导入
@@ -281,7 +281,7 @@ namespace Web.Admissions2
 			TableCell thiscell=(TableCell)thisbtn.Parent;
 			DataGridItem thisrow=(DataGridItem)thiscell.Parent;
 			Label thislb=(Label)thisrow.FindControl("lblkskmdm");
-			string scrpt="<script>window.open('yxkmView.aspx?kmdm="+thislb.Text+"');</script>";
+			string scrpt="<script>window.open('yxkmView.aspx?kmdm="+HttpUtility.UrlEncode(thislb.Text).Replace("'","%27")+"');</script>";
 			this.Response.Write(scrpt);
 		}
 

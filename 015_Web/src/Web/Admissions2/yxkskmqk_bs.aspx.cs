@@ -191,6 +191,7 @@ namespace Web.Admissions2
             this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
             this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
             this.cmdPint.Click += new System.EventHandler(this.cmdPint_Click);
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -199,7 +200,7 @@ namespace Web.Admissions2
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			//修改dg事件－－改变当前页
-			Session["Pageyxkmqk_bs"]=e.NewPageIndex;
+			Session["Pageyxkmqk_bs"]=e.NewPageIndex+1;
 
 			BindData();
 		}

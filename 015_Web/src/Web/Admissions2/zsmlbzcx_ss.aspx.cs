@@ -97,8 +97,11 @@ namespace Web.Admissions2
 			{
 				bz=Session["Zsgl_LoginUserYx"].ToString();
 			}
-			string sql="select yxsh,yxsh+' '+yxmc+'('+isnull(lxfs,'')+')' as yxmc,case when jzgbrs='0' then null else jzgbrs end jzgbrs,yxbz=(select top 1 yxbz from zsml_ss_zsjzbzxx where yxsh like '"+bz+"') from zs_ss_yxsh where";
-			sql+=" nd=(select zsnd from zs_dwxx)";
+			string xz="";
+			if(Session["Zsgl_LoginUserYx"].ToString()!="")
+				xz=" and yxsh like '"+Session["Zsgl_LoginUserYx"].ToString().Replace("'","''")+"'";
+			string sql="select yxsh,yxsh+' '+yxmc+'('+isnull(lxfs,'')+')' as yxmc,case when jzgbrs='0' then null else jzgbrs end jzgbrs,yxbz=(select top 1 yxbz from zsml_ss_zsjzbzxx where yxsh like '"+bz+"'"+xz+") from zs_ss_yxsh where";
+			sql+=" nd='"+drpnd.SelectedValue+"'"+xz;
 			if(Admissions5.SystemFramework.Tools.IsNull(Request.QueryString["yxsh"],"").ToString()!="")
 				sql+=" and yxsh like'"+bz+"'";
 			else
@@ -170,6 +173,7 @@ namespace Web.Admissions2
 				url="zsmlbzcx_ss_print.aspx?yxsh=%";
 			else
 				url="zsmlbzcx_ss_print.aspx?yxsh="+this.drpyx.SelectedValue;
+			url+="&nd="+drpnd.SelectedValue;
 			if(drpyx.SelectedValue!="")
 				Session["mlcx_Title"]=Convert.ToString(drpnd.SelectedValue+"年"+drpyx.SelectedItem.Text.Trim()+"招生硕士研究生专业目录");
 			else

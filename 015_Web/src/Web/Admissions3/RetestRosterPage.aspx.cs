@@ -69,6 +69,7 @@ namespace Web.Admissions3
 			this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
 			this.ShowAllRadio.CheckedChanged += new System.EventHandler(this.rdo2_CheckedChanged);
 			this.cmdPint.Click += new System.EventHandler(this.cmdPint_Click);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion
@@ -138,7 +139,7 @@ namespace Web.Admissions3
 			string sql = "select * from((";
 			sql+= "select a.ksbh,";
 			sql+="'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			sql+="+xm+'</a>' xm,yxsm,bkzydm,";
+			sql+="+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,";
 			sql+="xsmc=(select top 1  xsmc from py_xs where xsbh=a.yxsm),";
 			sql+="bkzy=(select top 1 mc from py_zy where zydm=a.bkzydm),";
 			sql+="b.zzllcj zzll,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf, ";
@@ -147,7 +148,7 @@ namespace Web.Admissions3
 			sql+="a.xm as xm1,";
 			sql+="ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm),a.zxjh,bklb=(select bklb from dm_bklbm where bklbm=a.bklbm) ";
 			sql+=" from zs_sbm a,v_zs_ss_cjk b ";
-			sql+="where a.ksbh*=b.ksbh and a.nd=(select zsnd from zs_dwxx) and fsbj='1'";
+			sql+="where a.ksbh*=b.ksbh and a.nd='"+YearDropDown.SelectedValue.Replace("'","''")+"' and fsbj='1'";
 			if(CollegeDropDown.SelectedValue!="")
 				sql += " and a.yxsm='"+CollegeDropDown.SelectedValue.Replace("'","''")+"'";
 			if(MajorDropDown.SelectedValue!="")
@@ -156,7 +157,7 @@ namespace Web.Admissions3
 			sql+=" union ";
 			sql+="(select a.ksbh,";
 			sql+="'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+a.bmh+'&Action=view'','''','''') >'";
-			sql+="+xm+'</a>' xm,yxsm,bkzydm,";
+			sql+="+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,";
 			sql+="xsmc=(select top 1 xsmc from py_xs where xsbh=a.yxsm),";
 			sql+="bkzy=(select top 1 mc from py_zy where zydm=a.bkzydm),";
 			sql+="b.zzllcj zzll,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf,";
@@ -169,7 +170,7 @@ namespace Web.Admissions3
 				sql += " and a.yxsm='"+CollegeDropDown.SelectedValue.Replace("'","''")+"'";
 			if(MajorDropDown.SelectedValue!="")
 				sql += " and a.bkzydm='"+MajorDropDown.SelectedValue.Replace("'","''")+"'";
-			sql+=" and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";
+			sql+=" and a.nd='"+YearDropDown.SelectedValue.Replace("'","''")+"' and  a.ksfsm='22')) c where 1=1";
 			if(ResearchFilterRadio.Checked)//复试面试
 				sql+=" and (c.xlm='3' or c.xlm='4' or c.kslym='6') and c.ksfsm<>'25'";
 			if(ExamMethodDropDown.SelectedValue!="")//考试方式搜索
@@ -217,7 +218,7 @@ namespace Web.Admissions3
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["PageFsmdcx_ss"] = e.NewPageIndex;
+			Session["PageFsmdcx_ss"] = e.NewPageIndex + 1;
 			this.BindData();
 		}
 
@@ -280,6 +281,7 @@ namespace Web.Admissions3
 		{
 			this.BindYx();
 			this.BindZy();
+			this.BindData();
 		}
 
 		private void rdo3_CheckedChanged(object sender, System.EventArgs e)
@@ -367,7 +369,7 @@ namespace Web.Admissions3
 			sql+="'1' px,";
 			sql+="right(a.ksbh,5) px1,a.ksfsm,a.xlm,a.kslym,a.yxsm,a.bkzydm";
 			sql+=" from zs_sbm a,v_zs_ss_cjk b ";
-			sql+="where a.ksbh=b.ksbh and a.nd=(select zsnd from zs_dwxx) and fsbj='1'";
+			sql+="where a.ksbh=b.ksbh and a.nd='"+YearDropDown.SelectedValue.Replace("'","''")+"' and fsbj='1'";
 			if(CollegeDropDown.SelectedValue!="")
 				sql += " and a.yxsm='"+CollegeDropDown.SelectedValue.Replace("'","''")+"'";
 			if(MajorDropDown.SelectedValue!="")
@@ -429,7 +431,7 @@ namespace Web.Admissions3
 				sql += " and a.yxsm='"+CollegeDropDown.SelectedValue.Replace("'","''")+"'";
 			if(MajorDropDown.SelectedValue!="")
 				sql += " and a.bkzydm='"+MajorDropDown.SelectedValue.Replace("'","''")+"'";
-			sql+=" and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";
+			sql+=" and a.nd='"+YearDropDown.SelectedValue.Replace("'","''")+"' and  a.ksfsm='22')) c where 1=1";
 			if(ResearchFilterRadio.Checked)//复试面试
 				sql+=" and (c.xlm='3' or c.xlm='4' or c.kslym='6') and c.ksfsm<>'25'";
 			if(ExamMethodDropDown.SelectedValue!="")//考试方式搜索

@@ -54,8 +54,9 @@ namespace Web.Admissions3
             string strnd;
             string strbmdh;
 
-            // Throws if nd or bmddm is missing from Session, so the caller must set both before
-            // redirecting here.
+            // Throws if bmddm is missing from Session, so the caller must set it before
+            // redirecting here; without nd (a reload after the removal below) nothing is printed.
+            if (Session["nd"] == null) return;
             strnd = Session["nd"].ToString();
             strbmdh = Session["bmddm"].ToString();
             Comm comm = new Comm();
@@ -212,8 +213,8 @@ namespace Web.Admissions3
 
                 Script.Append("cWeb.PrintPreview(0,0);");// 打印预览，弹出预览对话框
             }
-            // Removes nd, so a reload without setting it again throws at the Session read above.
-            // The bmddm key is left in Session.
+            // Removes nd, so a reload without setting it again prints nothing. The bmddm key is
+            // left in Session.
             Session.Remove("kmdm");
             Session.Remove("nd");
         }
@@ -223,10 +224,13 @@ namespace Web.Admissions3
         //数据转换成JS下显示格式 (去除回车、双引号)
         public string StringToAlert(string value)
         {
-            string str = value.Replace("\n", "");
+            string str = value.Replace("\\", "\\\\");
+            str = str.Replace("\n", "");
             str = str.Replace("\r", "");
             str = str.Replace('"', ' ');
             str = str.Replace("'", "");
+            str = str.Replace("<", "\\x3C");
+            str = str.Replace(">", "\\x3E");
             return str;
         }
 

@@ -183,7 +183,7 @@ namespace Web.Admissions3
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["dycscjmsfzy_ss"]=e.NewPageIndex;
+			Session["dycscjmsfzy_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -265,9 +265,10 @@ namespace Web.Admissions3
 
 		private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// Changing the year rebuilds the dependent lists but does not rerun the query.
+			// Changing the year rebuilds the dependent lists and reruns the query.
 			BindYx();
 			BindZy();
+			BindData();
 		}
 
 		private void rdo3_CheckedChanged(object sender, System.EventArgs e)
@@ -327,6 +328,7 @@ namespace Web.Admissions3
             this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
             this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
             this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 		}
 		#endregion

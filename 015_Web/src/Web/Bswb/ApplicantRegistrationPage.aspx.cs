@@ -188,7 +188,7 @@ namespace Web.Bswb
             // Exactly one fee filter always applies: paid when FeePaidRadio is checked, otherwise
             // unpaid.
             if (FeePaidRadio.Checked) cmdText += " and bmfbj='1'";
-            else cmdText += " and bmfbj='0'";
+            else cmdText += " and isnull(bmfbj,'0')='0'";
             cmdText += " order by userid";
 
             DataSet ds = new Comm().GetList(cmdText);
@@ -299,13 +299,14 @@ namespace Web.Bswb
             this.ShowDetailsButton.Click += new System.EventHandler(this.btnxd_Click);
             this.Linkbutton1.Click += new System.EventHandler(this.Linkbutton1_Click);
             this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
+            this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
             this.Load += new System.EventHandler(this.Page_Load);
 
         }
         #endregion
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
-            Session["Pagwbsjsh_bs"] = e.NewPageIndex;
+            Session["Pagwbsjsh_bs"] = e.NewPageIndex + 1;
             BindData();
         }
 
@@ -324,9 +325,10 @@ namespace Web.Bswb
 
         private void drpyx_SelectedIndexChanged(object sender, System.EventArgs e)
         {
-            // A change of college rebinds majors but leaves the supervisor list as it was. The
-            // supervisor list is rebuilt only on a change of major.
+            // A change of college rebinds majors and then the supervisor list, so neither keeps a
+            // selection from the old college.
             BindZy();
+            BindDs();
             BindData();
         }
 
@@ -475,6 +477,7 @@ namespace Web.Bswb
             // The row is found by the id held in the lblsqbh1 label. No match means nothing is
             // deleted.
             if (lblsqbh1 != null) new Comm().ExecuteSql("Delete from zs_bswbxxb where userid='" + lblsqbh1.Text.Replace("'", "''") + "'");
+            BindData();
             Admissions5.SystemFramework.PageCtrl.ShowMessage((Page)this, "删除成功!");
         }
 
@@ -593,15 +596,16 @@ namespace Web.Bswb
             string strFileName = "info";
 
             string cmdText = "select userid,xm,bkyxsmc,sqshzt,bmfbj,lxdh,yddh,case when sqshzt='4' and bmfbj<>'1' then '报名费未收到' when sqshzt<>'4' and bmfbj='1' then '材料未收到' end status from zs_bswbxxb where (sqshzt='4' and bmfbj<>'1') or (sqshzt<>'4' and bmfbj='1') order by status,userid";
-            // The file is always written as info.dbf in the shared dbf folder, so each export
-            // replaces the last. The query matches the mismatch list shown on the page.
-            global::SystemFramework.DbFileMapDataSet dbf = new global::SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"), strFileName, global::SystemFramework.DbFileMapDataSet.TableType.FoxPro);
+            // Each export writes info.dbf in a folder of its own under the dbf folder, so no export
+            // replaces another. The query matches the mismatch list shown on the page.
+            string sSubDir = Guid.NewGuid().ToString("N");
+            global::SystemFramework.DbFileMapDataSet dbf = new global::SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/" + sSubDir + "/"), strFileName, global::SystemFramework.DbFileMapDataSet.TableType.FoxPro);
 
             DataSet ds = new Comm().GetList(cmdText);
             string strResult = "";
             if (dbf.Convert(ds))
             {
-                strResult = "../dbf/" + strFileName + ".dbf";
+                strResult = "../dbf/" + sSubDir + "/" + strFileName + ".dbf";
                 Response.Write("<script language=javascript>window.open('" + strResult + "')</script>");
             }
             else

@@ -110,13 +110,13 @@ namespace Web.Retest
 					sql += " and a.ksfsm='" + ExamTypeDropDown.SelectedValue.Replace("'","''") + "'";
 				if(ExamineeNumberBox.Text.Trim() != "")
 					sql+=" and (a.ksbh='"+ExamineeNumberBox.Text.Replace("'","''")+"' or a.xm like'%"+ExamineeNumberBox.Text.Replace("'","''")+"%')";
-				sql+="  order by a.bkyxsm,a.px,a.ksfsm,a.bkzydm,a.px1";
+				sql+="  order by a.bkyxsm,px,a.ksfsm,a.bkzydm,px1";
 
 			}
 			else
 			{
 				sql+="select a.ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_bs.aspx?id='+a.ksbh+'&Action=view'','''','''') >'";
-				sql+="+xm+'</a>' xm,bkyxsm,bkzydm,xsmc=(select xsmc from py_xs where xsbh=a.bkyxsm),bkzy=(select zymc from zs_bs_zydm where zydm=a.bkzydm and yxsh=a.bkyxsm),";
+				sql+="+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,bkyxsm,bkzydm,xsmc=(select xsmc from py_xs where xsbh=a.bkyxsm),bkzy=(select zymc from zs_bs_zydm where zydm=a.bkzydm and yxsh=a.bkyxsm),";
 				sql+="b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.zf, ";
 				sql+="'1' px,right(a.ksbh,5) px1,a.ksfsm,a.xlm,a.xm as xm1,";
 				sql+="ksfs=(select dmmc from dm_ksfs_bs where dm=a.ksfsm),a.zxjh";
@@ -130,7 +130,7 @@ namespace Web.Retest
 					sql += " and a.ksfsm='" + ExamTypeDropDown.SelectedValue.Replace("'","''") + "'";
 				if(ExamineeNumberBox.Text.Trim() != "")
 					sql+=" and (a.ksbh='"+ExamineeNumberBox.Text.Replace("'","''")+"' or a.xm like'%"+ExamineeNumberBox.Text.Replace("'","''")+"%')";
-				sql+="  order by a.bkyxsm,a.px,a.ksfsm,a.bkzydm,a.px1";
+				sql+="  order by a.bkyxsm,px,a.ksfsm,a.bkzydm,px1";
 			}
 			return sql;	
 		}
@@ -326,13 +326,14 @@ namespace Web.Retest
 			string fileName="txdz";
 						
 			//生成单文件备份库
-			DbFileMapDataSet fileMapDs=new DbFileMapDataSet(Server.MapPath("../dbf/"),fileName,DbFileMapDataSet.TableType.temp);
+			string sSubDir=Guid.NewGuid().ToString("N");
+			DbFileMapDataSet fileMapDs=new DbFileMapDataSet(Server.MapPath("../dbf/"+sSubDir+"/"),fileName,DbFileMapDataSet.TableType.temp);
 			///生成查询数据库
 			DataSet ds = new Comm().GetList(BuildSQL(true));
 			string fname="";
 			if (fileMapDs.Convert(ds))			
 			{
-				fname="../dbf/"+fileName+".dbf";
+				fname="../dbf/"+sSubDir+"/"+fileName+".dbf";
 				//加载
 				Response.Write("<script language=javascript>window.open('"+fname+"')</script>");
 			}
@@ -386,7 +387,7 @@ namespace Web.Retest
 		/// <param name="e"></param>
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["PageDyfstzs_bs"] = e.NewPageIndex;
+			Session["PageDyfstzs_bs"] = e.NewPageIndex + 1;
 			BindGridData();		
 		}
 		#endregion

@@ -95,7 +95,7 @@ namespace Web.Retest
 
 		private void BindData()
 		{  string sql="select a.ksbh,'<a href=# onclick=javascript:window.open(''../zkzgl/bmxxView_bs.aspx?ksbh='+a.ksbh+'&Action=view'','''','''') >'";
-			sql=sql+"+xm+'</a>' xm,bkyxsm,bkzydm,xsmc=(select xsmc from py_xs where xsbh=a.bkyxsm),bkzy=(select zymc from zs_bs_zydm where zydm=a.bkzydm and yxsh=a.bkyxsm),"; 
+			sql=sql+"+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,bkyxsm,bkzydm,xsmc=(select xsmc from py_xs where xsbh=a.bkyxsm),bkzy=(select zymc from zs_bs_zydm where zydm=a.bkzydm and yxsh=a.bkyxsm),"; 
             sql=sql+"case when xbm='1' then '男' when xbm='2' then '女' end xb,";
             sql=sql+"a.bkbdxm,bklb=(select bklb from dm_bklbm_bs where bklbm=a.bklbm),";
  			sql=sql+"a.wgymc,ywk1mc,ywk2mc,ywk3mc,b.wgycj wgy,b.ywk1cj ywk1,b.ywk2cj ywk2,b.ywk3cj ywk3,b.zf, ";
@@ -170,6 +170,7 @@ namespace Web.Retest
 			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
 			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
 			this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -301,12 +302,13 @@ namespace Web.Retest
 			if(txtksbh.Text.Trim()!="")sql=sql+" and (a.ksbh='"+txtksbh.Text.Replace("'","''")+"' or a.xm like'%"+txtksbh.Text.Replace("'","''")+"%')";
 			if(rdo1.Checked)sql+=" order by a.bkyxsm,a.ksfsm,a.bkzydm,b.zf desc";
 			else sql=sql+"  order by a.bkyxsm,a.ksfsm,a.bkzydm";
-			 SystemFramework.DbFileMapDataSet dbf=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),fileName,SystemFramework.DbFileMapDataSet.TableType.VFP_Dbf);
+			 string sSubDir=Guid.NewGuid().ToString("N");
+			 SystemFramework.DbFileMapDataSet dbf=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"+sSubDir+"/"),fileName,SystemFramework.DbFileMapDataSet.TableType.VFP_Dbf);
 			DataSet ds=new Comm().GetList(sql);
 			string url="";
 			if(dbf.Convert(ds)==true)
 			{
-				url="../dbf/"+fileName+".dbf";
+				url="../dbf/"+sSubDir+"/"+fileName+".dbf";
                 Response.Write("<script language=javascript>window.open('" + url + "')</script>");		
 			}
 			else

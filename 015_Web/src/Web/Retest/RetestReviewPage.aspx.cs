@@ -155,7 +155,7 @@ namespace Web.Retest
 		private string BuildSql()
 		{
 			string sqlWhere="select a.ksbh,'<a href=# onclick=javascript:window.open(''../Retest/RegistrationEditPage.aspx?id='+a.bmh+'&Action=view'','''','''') >'" ;
-			sqlWhere+="+xm+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1  xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1   mc from py_zy where zydm=a.bkzydm),mz=(select mz from dm_mz where mzm=a.mzm),";
+			sqlWhere+="+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,yxsm,bkzydm,xsmc=(select top 1  xsmc from py_xs where xsbh=a.yxsm),bkzy=(select top 1   mc from py_zy where zydm=a.bkzydm),mz=(select mz from dm_mz where mzm=a.mzm),";
 			sqlWhere+="b.zf,case when isnull(a.fsbj,'0')='1' then '<font color=red>复试己确定</font>' else '复试未确定' end fsbj,";
 			sqlWhere+="'1' px,right(a.ksbh,5) px1,a.ksfsm,pgyy=(select pgyy from zs_ss_pgfsyy where ksbh=a.ksbh),isnull(a.sxbj,'0') sxbj,";
 			sqlWhere+="ksfs=(select ksfs from dm_ksfs where ksfsm=a.ksfsm),isnull(pgbj,'0') pgbj,isnull(a.fsbj,'0') fsbj1,a.zxjh,";
@@ -173,9 +173,9 @@ namespace Web.Retest
 				sqlWhere=sqlWhere+" and (a.ksbh like '"+examineeNo+"' or a.xm like '"+examineeNo+"' ) ";
 			}
 			if(rdoSort.Checked)   //成绩排序
-				sqlWhere+="   order by a.yxsm,a.px,a.bkzydm,a.zf desc,a.px1";
+				sqlWhere+="   order by a.yxsm,px,a.bkzydm,zf desc,px1";
 			if(rdoSort1.Checked)
-				sqlWhere+="  order by a.yxsm,a.px,a.bkzydm,a.px1";
+				sqlWhere+="  order by a.yxsm,px,a.bkzydm,px1";
 			return sqlWhere;
 		}
 
@@ -357,6 +357,7 @@ namespace Web.Retest
 			this.ConfirmRetestButton.Click += new System.Web.UI.ImageClickEventHandler(this.btnqdfs_Click);
 			this.CancelRetestButton.Click += new System.Web.UI.ImageClickEventHandler(this.btnqxfs_Click);
 			this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
+			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}

@@ -132,7 +132,7 @@ namespace Web.Retest
             if (!isPrint)
             {
                 str = str + "select ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/ksbmxx_ss.aspx?id='+bmh+'&Action=view'','''','''') >'";
-                str = str + "+xm+'</a>' xm,";
+                str = str + "+replace(replace(replace(xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
                 str = str + "bkyx=(select xsmc from py_xs where xsbh=zs_sbm.yxsm),";
                 str = str + "bkzy=(select top 1 mc from py_zy where zydm=zs_sbm.bkzydm),";
                 str = str + "ksfs=(select ksfs from dm_ksfs where ksfsm=zs_sbm.ksfsm),";
@@ -334,12 +334,13 @@ namespace Web.Retest
         private void lnkToExcel_Click(object sender, EventArgs e)
         {
             string filename = "zhcjcx";
-            SystemFramework.DbFileMapDataSet set = new SystemFramework.DbFileMapDataSet(base.Server.MapPath(@"../dbf/"), filename, SystemFramework.DbFileMapDataSet.TableType.Dbase3);
+            string sSubDir = Guid.NewGuid().ToString("N");
+            SystemFramework.DbFileMapDataSet set = new SystemFramework.DbFileMapDataSet(base.Server.MapPath("../dbf/" + sSubDir + "/"), filename, SystemFramework.DbFileMapDataSet.TableType.Dbase3);
             DataSet ds = new Comm().GetList(this.BuildSQL(true));
             string url = "";
             if (set.Convert(ds))
             {
-                url = "../dbf/" + filename + ".dbf";
+                url = "../dbf/" + sSubDir + "/" + filename + ".dbf";
                 base.Response.Write("<script language=javascript>window.open('" + url + "')</script>");
             }
             else
