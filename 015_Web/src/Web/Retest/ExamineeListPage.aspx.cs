@@ -29,8 +29,8 @@ namespace Web.Retest
             if (!Page.IsPostBack)
             {
                 Binddrop();
-                Gnkfsz();
             }
+            Gnkfsz();
 		}
 
         #region 功能开放设置
@@ -46,6 +46,8 @@ namespace Web.Retest
                 {
                     PageCtrl.ShowMessage1(this, "该功能已关闭,请与招生办联系！");
                     this.Response.Write("<script language=javascript>history.back();</script>");
+                    if (Page.IsPostBack)
+                        this.Response.End();
                 }
                 else if (dt.Rows[0]["czzt"].ToString() == "0")
                 {
@@ -219,7 +221,7 @@ namespace Web.Retest
         /// <param name="e"></param>
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            Session["Pageyxxzkssj_bs"] = e.NewPageIndex;
+            Session["Pageyxxzkssj_bs"] = e.NewPageIndex + 1;
             this.BindData();
         }
         #endregion 翻页设置
@@ -361,10 +363,10 @@ namespace Web.Retest
 				strSql +=" and a.bkyxsm='"+CollegeList.SelectedValue+"'";
             if (ExamTypeList.SelectedValue == "33")
                 strSql += " and a.sxbj='1'";
-            if (ExamTypeList.SelectedValue == "11" || ExamTypeList.SelectedValue == "22" || ExamTypeList.SelectedValue == "23")
-                strSql += " and a.ksfsm='" + ExamTypeList.SelectedValue + "'";
             if (FilterTwoRadio.Checked)
-                strSql += " and a.xlm='3' and left(a.xwm,1)='4'";
+                strSql += " and a.xlm='3' and left(a.xwm,1)='4' and a.ksfsm='11'";
+            else if (ExamTypeList.SelectedValue == "11" || ExamTypeList.SelectedValue == "22" || ExamTypeList.SelectedValue == "23")
+                strSql += " and a.ksfsm='" + ExamTypeList.SelectedValue + "'";
 
             if (ExamineeNumberBox.Text.Trim() != "") //考生编号姓名不为空时加入条件
 			{
