@@ -628,6 +628,7 @@ namespace Web.Retest
                             }
                             catch (Exception ex0)
                             {
+                                new Admissions5.Component.Comm().ExecuteSql("update zs_sbm set dcbj='0' where ksbh='" + SqlText(Tools.IsNull(dtzs.Rows[i]["ksbh"], "").ToString()) + "' and nd='" + SqlText(yearList.SelectedValue) + "'");
                                 Admissions5.SystemFramework.Tools.StringToAlert(ex0.ToString());
                                 return;
                             }
