@@ -237,8 +237,24 @@ namespace Web.Retest
 			this.BindData();
 		}
 
+		private bool IsGnClosed()
+		{
+			if(Session["Zsgl_LoginUserYx"].ToString()!="")
+			{
+				DataTable dt = new Comm().GetList("select syzt,czzt from zs_ss_zykfsz where lb+gndm='B1ksfscjlr' and yxsh='" + SqlText(Session["Zsgl_LoginUserYx"].ToString()) + "'").Tables[0];
+				if(dt.Rows.Count>0 && dt.Rows[0]["syzt"].ToString()=="0")
+					return true;
+			}
+			return false;
+		}
+
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
+			if(IsGnClosed())
+			{
+				PageCtrl.ShowMessage(this,"该功能已关闭,请与招生办联系！");
+				return;
+			}
 			if(drpyx.SelectedValue=="")
 			{
 				PageCtrl.ShowMessage(this,"请选择院系");
@@ -270,6 +286,12 @@ namespace Web.Retest
 				else
 				{
 					string strSql="";
+					string ksbhList="''";
+					foreach(DataGridItem dgi in dgData.Items)
+					{
+						if(dgi.Cells[6].Text!="1")
+							ksbhList = ksbhList + ",'" + SqlText(dgi.Cells[1].Text) + "'";
+					}
 					string strSqErr="select count(ksbh) from zs_bbk";
 					strSqErr = strSqErr + " where bkyxsm='" + SqlText(drpyx.SelectedValue) + "'";
 					strSqErr = strSqErr + " and fsbj='1'";
@@ -282,21 +304,23 @@ namespace Web.Retest
 					{
 						if(drpzy.SelectedValue!="" && drpksfs.SelectedValue!="")
 						{
-							new Comm().ExecuteSql("delete from zs_bs_fscj where ksbh in(select ksbh from zs_bbk where bkyxsm='" + SqlText(drpyx.SelectedValue) + "'" + "and bkzydm='" + SqlText(drpzy.SelectedValue) + "' and ksfsm='" + SqlText(drpksfs.SelectedValue) + "' and fsbj='1') ");
+							new Comm().ExecuteSql("delete from zs_bs_fscj where ksbh in(select ksbh from zs_bbk where bkyxsm='" + SqlText(drpyx.SelectedValue) + "'" + "and bkzydm='" + SqlText(drpzy.SelectedValue) + "' and ksfsm='" + SqlText(drpksfs.SelectedValue) + "' and fsbj='1') and ksbh in(" + ksbhList + ")");
 						}
 						else if(drpzy.SelectedValue!="")
 						{
-							new Comm().ExecuteSql("delete from zs_bs_fscj where ksbh in(select ksbh from zs_bbk where bkyxsm='" + SqlText(drpyx.SelectedValue) + "'" + "and bkzydm='" + SqlText(drpzy.SelectedValue) + "' and fsbj='1') ");
+							new Comm().ExecuteSql("delete from zs_bs_fscj where ksbh in(select ksbh from zs_bbk where bkyxsm='" + SqlText(drpyx.SelectedValue) + "'" + "and bkzydm='" + SqlText(drpzy.SelectedValue) + "' and fsbj='1') and ksbh in(" + ksbhList + ")");
 						}
 						else if(drpksfs.SelectedValue!="")
 						{
-							new Comm().ExecuteSql("delete from zs_bs_fscj where ksbh in(select ksbh from zs_bbk where bkyxsm='" + SqlText(drpyx.SelectedValue) + "'" + " and ksfsm='" + SqlText(drpksfs.SelectedValue) + "' and fsbj='1')");
+							new Comm().ExecuteSql("delete from zs_bs_fscj where ksbh in(select ksbh from zs_bbk where bkyxsm='" + SqlText(drpyx.SelectedValue) + "'" + " and ksfsm='" + SqlText(drpksfs.SelectedValue) + "' and fsbj='1') and ksbh in(" + ksbhList + ")");
 						}
 						else
-							new Comm().ExecuteSql("delete from zs_bs_fscj where ksbh in(select ksbh from zs_bbk where bkyxsm='" + SqlText(drpyx.SelectedValue) + "'" + " and fsbj='1')");
+							new Comm().ExecuteSql("delete from zs_bs_fscj where ksbh in(select ksbh from zs_bbk where bkyxsm='" + SqlText(drpyx.SelectedValue) + "'" + " and fsbj='1') and ksbh in(" + ksbhList + ")");
 
 						foreach(DataGridItem dgi in dgData.Items)
 						{
+							if(dgi.Cells[6].Text=="1")
+								continue;
 							TextBox txt = (TextBox)dgi.FindControl("txtfscj");
 							if(txt!=null)
 							if(txt.Text.Trim()!="")
@@ -361,6 +385,11 @@ namespace Web.Retest
 
 		private void btntj_Click(object sender, System.EventArgs e)
 		{
+			if(IsGnClosed())
+			{
+				PageCtrl.ShowMessage(this,"该功能已关闭,请与招生办联系！");
+				return;
+			}
 			if(drpyx.SelectedValue=="")
 			{
 				PageCtrl.ShowMessage(this,"请选择院系");
@@ -417,6 +446,7 @@ namespace Web.Retest
 							if(dgi.Cells[6].Text=="0")
 								strSql = strSql + "Update zs_bs_fscj set tjbj='1' where ksbh='" + SqlText(dgi.Cells[1].Text) + "'";
 						}
+						strSql = strSql + " Update zs_bs_fscj set tjbj='1' where ksbh in(select ksbh from zs_bbk where bkyxsm='" + SqlText(drpyx.SelectedValue) + "' and fsbj='1')";
 						new Comm().ExecuteSql(strSql);
 						this.BindData();
 						PageCtrl.ShowMessage(this,"提交成功！");
