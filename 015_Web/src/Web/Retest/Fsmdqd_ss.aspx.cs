@@ -504,14 +504,14 @@ namespace Web.Retest
                             else
                             {
                                 Session["ksbh_fsqd"] = list[i].ToString();
-                                nflqfs = "PgDailog.aspx";
+                                nflqfs = "PgDailog.aspx?ksbh=" + list[i].ToString();
                                 Response.Write("<script language=javascript>window.showModalDialog('" + nflqfs + "','window','dialogWidth:520px;dialogHeight:150px;help:no;status:no;top:50;left:50')</script>");
                             }
                         else {
                             if (new Comm().ExecuteScalar("select isnull(syxxbj,'0') from zs_sbm where ksbh='" + list[i] + "'").ToString() == "0")
                             {
                                 Session["ksbh_fsqd"] = list[i].ToString();
-                                nflqfs = "PgDailog.aspx";
+                                nflqfs = "PgDailog.aspx?ksbh=" + list[i].ToString();
                                 Response.Write("<script language=javascript>window.showModalDialog('" + nflqfs + "','window','dialogWidth:520px;dialogHeight:150px;help:no;status:no;top:50;left:50')</script>");
                             }
                             else
