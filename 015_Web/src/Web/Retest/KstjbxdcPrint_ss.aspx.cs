@@ -85,6 +85,7 @@ namespace Web.Retest {
                     strSql += "zfcj=(select sum(cj) from zs_ss_cscj where nd=zs_sbm.nd and ksbh=zs_sbm.ksbh) from zs_sbm where ksbh='" + Jxzy[s] + "' and nd='" + Nd + "'";
 
                     ds = new Admissions5.Component.Comm().GetList(strSql);
+                    EscapeRowForScript(ds);
                     printScript.Append(" cWeb.SetCellString(11,3," + g + ",'" + ds.Tables[0].Rows[0]["ksbh"] + "'); ");
                     printScript.Append(" cWeb.SetCellString(5,4," + g + ",'" + ds.Tables[0].Rows[0]["xm"] + "'); ");
                     printScript.Append(" cWeb.SetCellString(12,4," + g + ",'" + ds.Tables[0].Rows[0]["xmpy"] + "'); ");
@@ -171,6 +172,7 @@ namespace Web.Retest {
                     strSql += "ywk2=(select cj from zs_ss_cscj where ksbh=zs_sbm.ksbh and dydm=(select dydm from v_ss_kskm where kskmdm=zs_sbm.ywk2m and nd=zs_sbm.nd) and nd=zs_sbm.nd),";
                     strSql += "zfcj=(select sum(cj) from zs_ss_cscj where nd=zs_sbm.nd and ksbh=zs_sbm.ksbh) from zs_sbm where ksbh='" + Jxzy[s] + "' and nd='" + Nd + "'";
                     dt = new Admissions5.Component.Comm().GetList(strSql);
+                    EscapeRowForScript(dt);
                     printScript.Append(" cWeb.SetCellString(11,3," + g + ",'" + dt.Tables[0].Rows[0]["ksbh"] + "'); ");
                     printScript.Append(" cWeb.SetCellString(5,4," + g + ",'" + dt.Tables[0].Rows[0]["xm"] + "'); ");
                     printScript.Append(" cWeb.SetCellString(12,4," + g + ",'" + dt.Tables[0].Rows[0]["xmpy"] + "'); ");
@@ -231,6 +233,43 @@ namespace Web.Retest {
             return ret;
         }
         #endregion
+
+        private static void EscapeRowForScript(DataSet data)
+        {
+            DataRow row = data.Tables[0].Rows[0];
+            foreach (DataColumn col in data.Tables[0].Columns)
+            {
+                if (col.DataType == typeof(string) && !row.IsNull(col))
+                {
+                    col.ReadOnly = false;
+                    col.MaxLength = -1;
+                    row[col] = ToScriptLiteral((string)row[col]);
+                }
+            }
+        }
+
+        private static string ToScriptLiteral(string value)
+        {
+            StringBuilder sb = new StringBuilder();
+            foreach (char c in value)
+            {
+                switch (c)
+                {
+                    case '\\': sb.Append("\\\\"); break;
+                    case '\'': sb.Append("\\'"); break;
+                    case '"': sb.Append("\\\""); break;
+                    case '\r': sb.Append("\\r"); break;
+                    case '\n': sb.Append("\\n"); break;
+                    case '<': sb.Append("\\x3C"); break;
+                    case '>': sb.Append("\\x3E"); break;
+                    case '&': sb.Append("\\x26"); break;
+                    case '\u2028': sb.Append("\\u2028"); break;
+                    case '\u2029': sb.Append("\\u2029"); break;
+                    default: sb.Append(c); break;
+                }
+            }
+            return sb.ToString();
+        }
 
         #region
         override protected void OnInit(EventArgs e)
