@@ -435,7 +435,9 @@ namespace Web.Retest
 			decimal zcj		= decimal.Parse(TotalScoreBox.Text);
 
 			decimal ls		=	zzllcj+gwycj+ywk1cj+ywk2cj;
-			if(ls!=zcj)
+			if(zzllcj!=decimal.Truncate(zzllcj)||gwycj!=decimal.Truncate(gwycj)||ywk1cj!=decimal.Truncate(ywk1cj)||ywk2cj!=decimal.Truncate(ywk2cj)||zcj!=decimal.Truncate(zcj))
+				PageCtrl.ShowMessage(this,"成绩须为整数,请确认后输入");
+			else if(ls!=zcj)
 				PageCtrl.ShowMessage(this,"输入的成绩与该学生的总分不等,请确认后输入");
 			else
 			{
@@ -502,13 +504,13 @@ namespace Web.Retest
 				model.ywk1mc=	Subject1NameBox.Text;
 				model.ywk2m	=	"002";
 				model.ywk2mc=	Subject2NameBox.Text;
-				model.zzllcj=	int.Parse(PoliticalScoreBox.Text);
-				model.wgycj	=	int.Parse(ForeignLanguageScoreBox.Text);
+				model.zzllcj=	(int)decimal.Parse(PoliticalScoreBox.Text);
+				model.wgycj	=	(int)decimal.Parse(ForeignLanguageScoreBox.Text);
 				if(Subject1ScoreBox.Text != "")
-				    model.ywk1cj= int.Parse(Subject1ScoreBox.Text);
+				    model.ywk1cj= (int)decimal.Parse(Subject1ScoreBox.Text);
 				if(Subject2ScoreBox.Text!="")
-					model.ywk2cj=int.Parse(Subject2ScoreBox.Text);
-				model.zcj	=	int.Parse(TotalScoreBox.Text);
+					model.ywk2cj=(int)decimal.Parse(Subject2ScoreBox.Text);
+				model.zcj	=	(int)decimal.Parse(TotalScoreBox.Text);
 				model.xyjrm	=	ServiceMemberList.SelectedValue;
 				model.kzyxx	=	ExtraInfoBox.Text;
 				model.tjdwdm =   SubmitUnitList.SelectedValue;
