@@ -175,6 +175,7 @@ namespace Web.Retest
 
         private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e)
         {
+            this.BindYx();
             BindData();
         }
 
