@@ -335,19 +335,21 @@ private void drpyx_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			{
 				string strSql="";
+				string strDel="";
 
-				// Deletes the saved subjects for every candidate matching the year, department
-				// and, if chosen, major. The inserts below then add back only the rows in the
-				// current grid whose dropdown has a value.
+				// Deletes the saved subjects for the candidates in the current grid page matching
+				// the year, department and, if chosen, major. The inserts below then add back only
+				// the rows whose dropdown has a value. Nothing is deleted when no row has one.
 				if (drpzy.SelectedValue!="")
-					(new Comm()).ExecuteSql("delete from zs_ss_ksfskm where ksbh in(select ksbh from zs_sbm where nd='"+SqlText(drpnd.SelectedValue)+"' and yxsm='"+SqlText(drpyx.SelectedValue)+"'and bkzydm='"+SqlText(drpzy.SelectedValue)+"') ");
+					strDel="delete from zs_ss_ksfskm where ksbh in(select ksbh from zs_sbm where nd='"+SqlText(drpnd.SelectedValue)+"' and yxsm='"+SqlText(drpyx.SelectedValue)+"'and bkzydm='"+SqlText(drpzy.SelectedValue)+"') and ksbh in(''";
 				else
-					(new Comm()).ExecuteSql("delete from zs_ss_ksfskm where ksbh in(select ksbh from zs_sbm where nd='"+SqlText(drpnd.SelectedValue)+"' and yxsm='"+SqlText(drpyx.SelectedValue)+"') ");
+					strDel="delete from zs_ss_ksfskm where ksbh in(select ksbh from zs_sbm where nd='"+SqlText(drpnd.SelectedValue)+"' and yxsm='"+SqlText(drpyx.SelectedValue)+"') and ksbh in(''";
 
 				foreach (DataGridItem di in dgData.Items)
 				{
 
 					DropDownList drpfskm=(DropDownList)di.FindControl("drpfskm");
+					strDel=strDel+",'"+SqlText(di.Cells[0].Text)+"'";
 
 					if (drpfskm.SelectedValue!="")
 					{
@@ -358,7 +360,7 @@ private void drpyx_SelectedIndexChanged(object sender, System.EventArgs e)
 				}
 				try
 				{
-					(new Comm()).ExecuteSql(strSql);
+					(new Comm()).ExecuteSql(strSql==""?strSql:strDel+") "+strSql);
 					BindData();
 					PageCtrl.ShowMessage(this,"保存成功");
 				}
@@ -432,6 +434,8 @@ private void drpyx_SelectedIndexChanged(object sender, System.EventArgs e)
 				}
 				catch
 				{
+					PageCtrl.ShowMessage(this,"提交失败！");
+					return;
 				}
 
 				PageCtrl.ShowMessage(this,"提交成功！");		
