@@ -68,7 +68,7 @@
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator21" runat="server" Visible="false" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator22" runat="server" Visible="false" />
 考生编号 <asp:TextBox ID="ExamNumberTextBox" runat="server" />
-院系所 <asp:DropDownList ID="CollegeDropDown" runat="server" />
+院系所 <asp:DropDownList ID="CollegeDropDown" runat="server" AutoPostBack="true" />
 研究方向 <asp:DropDownList ID="ResearchDirectionDropDown" runat="server" />
 业务课一 <asp:DropDownList ID="Subject1DropDown" runat="server" />
 业务课二 <asp:DropDownList ID="Subject2DropDown" runat="server" />

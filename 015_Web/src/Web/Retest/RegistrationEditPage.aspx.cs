@@ -386,6 +386,7 @@ namespace Web.Retest
 
 		private void InitializeComponent()
 		{    
+			this.CollegeDropDown.SelectedIndexChanged += new System.EventHandler(this.drpbkyx_SelectedIndexChanged);
 			this.MajorDropDown.SelectedIndexChanged += new System.EventHandler(this.drpbkzy_SelectedIndexChanged);
 			this.MailingAddressTextBox.TextChanged += new System.EventHandler(this.txttxdz_TextChanged);
 			this.Imagebutton1.Click += new System.Web.UI.ImageClickEventHandler(this.Imagebutton1_Click);
