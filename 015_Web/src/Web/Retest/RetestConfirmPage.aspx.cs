@@ -180,8 +180,8 @@ namespace Web.Retest
 			{
 				// When the stored page is past the end, for example after a filter shrinks the
 				// results, the grid falls back to the last page. With zero rows the index becomes
-				// -1.
-				dgData.CurrentPageIndex =dgData.PageCount-1;
+				// 0.
+				dgData.CurrentPageIndex =Math.Max(0,dgData.PageCount-1);
 				dgData.DataBind();
 			}
 		}
@@ -309,6 +309,7 @@ namespace Web.Retest
 		{
 			string filename="";
 			filename="fsxxqr";
+			string folder=Guid.NewGuid().ToString("N");
 			string detailSql="";
 			// Only confirmed candidates (qrbj='1') are exported, whichever radio button is
 			// selected, and the name-or-number text filter is not applied. Filters refer to the
@@ -359,14 +360,14 @@ namespace Web.Retest
 			if(ExamTypeDropDown.SelectedValue !="")
 				detailSql+=" and b.考试方式码='"+SqlText(ExamTypeDropDown.SelectedValue)+"'";
 		  
-			// The file name is fixed, so every export writes to the same DBF file under ../dbf/.
-			SystemFramework.DbFileMapDataSet mydbf=new SystemFramework.DbFileMapDataSet(this.Server.MapPath("../dbf/"),filename,SystemFramework.DbFileMapDataSet.TableType.Table);
+			// Each export writes its own DBF file, in a folder of its own under ../dbf/.
+			SystemFramework.DbFileMapDataSet mydbf=new SystemFramework.DbFileMapDataSet(this.Server.MapPath("../dbf/"+folder+"/"),filename,SystemFramework.DbFileMapDataSet.TableType.Table);
 			DataSet myds = new Comm().GetList(detailSql);
 			string fullPath="";
 	   
 			if (mydbf.Convert(myds)) 
 			{
-				fullPath="../dbf/"+filename+".dbf";
+				fullPath="../dbf/"+folder+"/"+filename+".dbf";
 				// The script opens the file in a new window when the page reloads.
 				this.Response.Write("<script language=javascript>window.open('"+fullPath+"')</script>");
 			}
