@@ -348,7 +348,6 @@ namespace Web.Retest
 
         private void cmdAdd_Click(object sender, System.EventArgs e)
         {
-            new Admissions5.Component.Comm().ExecuteSql("delete from zs_ss_fsdkjfgzb where yxsh='" + drpyx.SelectedValue + "' and nd='" + drpnd.SelectedValue + "'");
             TextBox txtzzcj, txtwgycj, txtywk1cj, txtywk2cj, txtzf, txtzfc, txtdkj;
            
             foreach (DataGridItem di in this.dgData.Items)
@@ -477,6 +476,7 @@ namespace Web.Retest
                         strSql += "where nd='" + drpnd.SelectedValue + "' and yxsh='" + drpyx.SelectedValue + "'";
                         strSql += " and zydm='" + di.Cells[0].Text + "'";
                     }
+                    new Admissions5.Component.Comm().ExecuteSql("delete from zs_ss_fsdkjfgzb where nd='" + drpnd.SelectedValue + "' and yxsh='" + drpyx.SelectedValue + "' and zydm='" + di.Cells[0].Text + "'");
                     if (txtdkj.Text != "" && txtzfc.Text != "")
                     {
                         new Admissions5.Component.Comm().ExecuteSql(" delete from zs_ss_fsdkjfgzb where  nd='" + drpnd.SelectedValue + "' and yxsh='" + drpyx.SelectedValue + "' and zydm='" + di.Cells[0].Text + "'  Insert zs_ss_fsdkjfgzb select '" + drpnd.SelectedValue + "','" + drpyx.SelectedValue + "','" + di.Cells[0].Text + "','" + txtzfc.Text.Replace("'", "''") + "','" + txtdkj.Text.Replace("'", "''") + "'");
