@@ -229,7 +229,7 @@ namespace Web.Retest
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            Session["PageFsmdcx_ss"]=e.NewPageIndex;
+            Session["PageFsmdcx_ss"]=e.NewPageIndex+1;
             BindData();
         }
 
