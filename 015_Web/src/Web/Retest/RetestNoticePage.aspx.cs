@@ -202,7 +202,7 @@ namespace Web.Retest
 				else
 					strSQL += " and c.ksfsm<>'22'";
 				if(this.ExamNumberBox.Text.Trim()!="")
-					strSQL+=" and (c.ksbh='"+SafeSql(this.ExamNumberBox.Text)+"' or c.xm like'%"+SafeSql(this.ExamNumberBox.Text)+"%')";
+					strSQL+=" and (c.ksbh='"+SafeSql(this.ExamNumberBox.Text)+"' or c.xm1 like'%"+SafeSql(this.ExamNumberBox.Text)+"%')";
 				strSQL+="  order by c.yxsm,c.px,c.ksfsm,c.bkzydm,c.px1";
 			}
 			return strSQL;
@@ -470,7 +470,7 @@ namespace Web.Retest
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{	
-			Session["PageDyfstzs_ss"]=e.NewPageIndex;
+			Session["PageDyfstzs_ss"]=e.NewPageIndex+1;
 			BindGridData();
 
 		}
