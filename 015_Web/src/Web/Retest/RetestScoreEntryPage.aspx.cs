@@ -313,7 +313,7 @@ namespace Web.Retest
 
                 TextBox1.Text = dr.ItemIndex.ToString();
             }
-            catch { }
+            catch { return; }
             Textbox2.Text = "bscj";
 
             new Admissions5.Component.Comm().ExecuteSql("delete from zs_ss_fscj where ksbh='" + SqlText(dgData.Items[dr.ItemIndex].Cells[0].Text) + "' and nd='" + SqlText(YearDropDown.SelectedValue) + "'");
@@ -462,7 +462,7 @@ namespace Web.Retest
                 }
                 TextBox1.Text = dr.ItemIndex.ToString();
             }
-            catch { }
+            catch { return; }
             Textbox2.Text = "kycj";
 
             new Admissions5.Component.Comm().ExecuteSql("delete from zs_ss_fscj where ksbh='" + SqlText(dgData.Items[dr.ItemIndex].Cells[0].Text) + "' and nd='" + SqlText(YearDropDown.SelectedValue) + "'");
@@ -614,7 +614,7 @@ namespace Web.Retest
                 }
                 TextBox1.Text = dr.ItemIndex.ToString();
             }
-            catch { }
+            catch { return; }
             Textbox2.Text = "mscj";
             new Admissions5.Component.Comm().ExecuteSql("delete from zs_ss_fscj where ksbh='" + SqlText(dgData.Items[dr.ItemIndex].Cells[0].Text) + "' and nd='" + SqlText(YearDropDown.SelectedValue) + "'");
 
@@ -759,18 +759,26 @@ namespace Web.Retest
 
 					if(int.Parse(new Admissions5.Component.Comm().ExecuteScalar(sql))>0)
 					{
+						string ksbhs = "''";
+						foreach (DataGridItem item in dgData.Items)
+						{
+							if (item.Cells[10].Text != "1")
+								ksbhs += ",'" + SqlText(item.Cells[0].Text) + "'";
+						}
 						if(MajorDropDown.SelectedValue!="")
 						{
 							//删除
-							new Admissions5.Component.Comm().ExecuteSql("delete from zs_ss_fscj where ksbh in(select ksbh from zs_sbm where nd='"+SqlText(YearDropDown.SelectedValue)+"' and yxsm='"+SqlText(CollegeDropDown.SelectedValue)+"'and bkzydm='"+SqlText(MajorDropDown.SelectedValue)+"' and fsbj='1') ");
+							new Admissions5.Component.Comm().ExecuteSql("delete from zs_ss_fscj where ksbh in(select ksbh from zs_sbm where nd='"+SqlText(YearDropDown.SelectedValue)+"' and yxsm='"+SqlText(CollegeDropDown.SelectedValue)+"'and bkzydm='"+SqlText(MajorDropDown.SelectedValue)+"' and fsbj='1') and ksbh in(" + ksbhs + ")");
 						}
 						else
 						{
-							new Admissions5.Component.Comm().ExecuteSql("delete from zs_ss_fscj where ksbh in(select ksbh from zs_sbm where nd='"+SqlText(YearDropDown.SelectedValue)+"' and yxsm='"+SqlText(CollegeDropDown.SelectedValue)+"' and fsbj='1')");
+							new Admissions5.Component.Comm().ExecuteSql("delete from zs_ss_fscj where ksbh in(select ksbh from zs_sbm where nd='"+SqlText(YearDropDown.SelectedValue)+"' and yxsm='"+SqlText(CollegeDropDown.SelectedValue)+"' and fsbj='1') and ksbh in(" + ksbhs + ")");
 						}
 						//添加记录
 						foreach (DataGridItem dr in dgData.Items)
 						{
+							if (dr.Cells[10].Text == "1")
+								continue;
 							TextBox txtbscj = (TextBox)dr.FindControl("txtbscj");
 							TextBox txtmscj = (TextBox)dr.FindControl("txtmscj");
 							TextBox txtkycj = (TextBox)dr.FindControl("txtkycj");
@@ -826,7 +834,8 @@ namespace Web.Retest
 							strSql += ",'" + fszhcj;
 							strSql += "',null,null,'0'";
 						}
-						new Admissions5.Component.Comm().ExecuteSql(strSql);
+						if (strSql != "")
+							new Admissions5.Component.Comm().ExecuteSql(strSql);
 						BindData();
 
 						PageCtrl.ShowMessage(this,"保存成功");
