@@ -104,6 +104,7 @@ namespace Web.Retest
 
 			dgData.DataSource=ds.Tables[0].DefaultView;                                                                                                                                 
 
+			ds.Tables[0].DefaultView.Sort=Tools.IsNull(Session["SortScfskmtj_ss"],"").ToString();
 			try
 			{
 				dgData.DataBind();
@@ -162,6 +163,7 @@ namespace Web.Retest
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			Session["PageFsmdcx_ss"] = e.NewPageIndex;
+			dgData.CurrentPageIndex = e.NewPageIndex;
 			BindData();
 		}
 
@@ -210,9 +212,9 @@ namespace Web.Retest
 			}
 			// Clicking the same column again stores "col desc". A third click compares "col desc"
 			// with "col", finds no match, and goes back to ascending.
-			if(Tools.IsNull(Session["SortFsmdcx_ss"],"").ToString()==e.SortExpression)
+			if(Tools.IsNull(Session["SortScfskmtj_ss"],"").ToString()==e.SortExpression)
 			{
-				Session["SortFsmdcx_ss"]=Session["SortFsmdcx_ss"]+" desc";
+				Session["SortScfskmtj_ss"]=Session["SortScfskmtj_ss"]+" desc";
 				for(int i=0; i<dgData.Columns.Count;i++)
 				{
 					if(dgData.Columns[i].SortExpression==e.SortExpression)
@@ -224,7 +226,7 @@ namespace Web.Retest
 			}
 			else
 			{
-				Session["SortFsmdcx_ss"]=e.SortExpression;
+				Session["SortScfskmtj_ss"]=e.SortExpression;
 				for(int i=0; i<dgData.Columns.Count;i++)
 				{
 					if(dgData.Columns[i].SortExpression==e.SortExpression)
