@@ -190,7 +190,7 @@ namespace Web.Retest
 		
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["PageFsjscjxg_bs"]=e.NewPageIndex;
+			Session["PageFsjscjxg_bs"]=e.NewPageIndex+1;
 			BindData();
 		}
 
