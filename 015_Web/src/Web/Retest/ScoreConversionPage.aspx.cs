@@ -397,15 +397,18 @@ namespace Web.Retest
 				System.Data.DataTable dt=new Admissions5.Component.Comm().GetList("select zydm,mc from py_zy where zydm in (select zydm from py_xs_zy where xsbh='"+SqlText(drpyx1.SelectedValue)+"' and xslb='0') order by zydm").Tables[0];
 
 				//先删除原有数据
-				new Admissions5.Component.Comm().ExecuteSql("Delete from zs_ss_fscjxsb Where nd='"+SqlText(SearchNd2.NdValue)+"' and yxsh='"+SqlText(drpyx1.SelectedValue)+"'");
+				string strSave="SET XACT_ABORT ON;BEGIN TRAN;";
+				strSave=strSave+"Delete from zs_ss_fscjxsb Where nd='"+SqlText(SearchNd2.NdValue)+"' and yxsh='"+SqlText(drpyx1.SelectedValue)+"';";
 
 				if(dt.Rows.Count>0)
 				{
 					for(int i=0;i<dt.Rows.Count;i++)
 					{
-						new Admissions5.Component.Comm().ExecuteSql("Insert Into zs_ss_fscjxsb Select '"+SqlText(SearchNd2.NdValue)+"','"+SqlText(drpyx1.SelectedValue)+"','"+SqlText(dt.Rows[i]["zydm"].ToString())+"','"+txtkyxs.Text+"','"+txttlxs.Text+"','"+txtbsxs.Text+"','"+txtmsxs.Text+"','"+txtkyzf.Text+"','"+txttlzf.Text+"','"+txtbszf.Text+"','"+txtmszf.Text+"','"+txtzsfs.Text+"','"+SqlText(txtbz.Text)+"'"); 
+						strSave=strSave+"Insert Into zs_ss_fscjxsb Select '"+SqlText(SearchNd2.NdValue)+"','"+SqlText(drpyx1.SelectedValue)+"','"+SqlText(dt.Rows[i]["zydm"].ToString())+"','"+txtkyxs.Text+"','"+txttlxs.Text+"','"+txtbsxs.Text+"','"+txtmsxs.Text+"','"+txtkyzf.Text+"','"+txttlzf.Text+"','"+txtbszf.Text+"','"+txtmszf.Text+"','"+txtzsfs.Text+"','"+SqlText(txtbz.Text)+"';"; 
 					}
 				}
+				strSave=strSave+"COMMIT TRAN;";
+				new Admissions5.Component.Comm().ExecuteSql(strSave);
 				BindData();
 			}
 
