@@ -233,8 +233,12 @@ namespace Web.Retest
 					else
 						zhcj=ReturnFsZhcj(int.Parse(this.PrelimScoreBox.Text),fscj);	//Zhcj=cscj/cszf*A+Fscj/fszf*B
 				}
+				else if(this.TotalScoreBox.Text.Trim().Length>0)
+					zhcj=decimal.Parse(this.TotalScoreBox.Text);
 
 				string strSql="update zs_ss_fscj set mscj='"+SqlText(this.InterviewScoreBox.Text)+"',";
+				strSql+="tlcj='"+SqlText(this.ListeningScoreBox.Text)+"',";
+				strSql+="kycj='"+SqlText(this.OralScoreBox.Text)+"',";
 				strSql+="bscj='"+SqlText(this.WrittenScoreBox.Text)+"',";
 				strSql+="fscj='"+fscj+"'"+",";
 				strSql+="zhcj='"+zhcj+"' ";
@@ -249,7 +253,11 @@ namespace Web.Retest
 					new Comm().ExecuteSql(strSql);
 				}
 			}
-			catch{}
+			catch
+			{
+				PageCtrl.ShowMessage(this,"修改失败!");//提示信息
+				return;
+			}
 			finally
 			{BindData();}
 
