@@ -284,7 +284,7 @@ namespace Web.Retest
 			if(upFile.PostedFile.ContentLength>0)
 			{
 				string filename=upFile.PostedFile.FileName;
-				string[] sPath=filename.Split("\\".ToCharArray());
+				string[] sPath=filename.Split("\\/".ToCharArray());
 				filename=sPath[sPath.Length-1];
 				int filesize =upFile.PostedFile.ContentLength;
 				string conttype=upFile.PostedFile.ContentType;
@@ -307,7 +307,7 @@ namespace Web.Retest
 			}
 			string FileName=upFile.PostedFile.FileName;
 			string fileExt=FileName.Substring(FileName.Length-3,3).ToUpper();		
-			if(upFile.PostedFile.ContentType!="application/msaccess" & fileExt!="DBF" & fileExt!="XLS" & fileExt!="MDB" & fileExt!="XML")
+			if(fileExt!="DBF" & fileExt!="XLS" & fileExt!="MDB" & fileExt!="XML")
 			{
 				PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
 				return;

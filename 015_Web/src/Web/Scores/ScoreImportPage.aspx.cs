@@ -367,7 +367,15 @@ namespace Web.Scores
                 else
                 {
                     sFileName=UploadFile ();
-                    if (this.DataImp())this.BindData();
+                    try
+                    {
+                        if (this.DataImp())this.BindData();
+                    }
+                    catch(Exception ep)
+                    {
+                        PageCtrl.ShowMessage(this ,ep.Message);
+                        this.BindData();
+                    }
                 }
             }
         }
