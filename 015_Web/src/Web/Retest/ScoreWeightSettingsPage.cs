@@ -272,11 +272,13 @@ namespace Web.Retest {
         }
 
         /// <summary>
-        /// A year change rebinds only the colleges. The major list and the score fields keep their
-        /// previous contents until the college or major changes.
+        /// A year change rebinds the colleges and majors, then reloads the score fields for the
+        /// new selection.
         /// </summary>
         private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e) {
             this.BindYx();
+            this.BindZy();
+            this.BindData();
         }
 
         /// <summary>
@@ -330,7 +332,16 @@ namespace Web.Retest {
                 }
                 // The weights are compared exactly as decimals, so 60 + 20 + 20 passes, while 60 +
                 // 20 + 19.99 fails. No rounding is applied before the comparison.
-                if ((((decimal.Parse(NationalFirstExamRatio.Text) + decimal.Parse(NationalMajorTestRatio.Text)) + decimal.Parse(NationalInterviewRatio.Text))
+                decimal nationalFirstExamRatio;
+                decimal nationalMajorTestRatio;
+                decimal nationalInterviewRatio;
+                if ((((decimal.TryParse(NationalFirstExamRatio.Text, out nationalFirstExamRatio) == false)
+                            || (decimal.TryParse(NationalMajorTestRatio.Text, out nationalMajorTestRatio) == false))
+                            || (decimal.TryParse(NationalInterviewRatio.Text, out nationalInterviewRatio) == false))) {
+                    Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "统考成绩系数必须为数字");
+                    return;
+                }
+                if ((((nationalFirstExamRatio + nationalMajorTestRatio) + nationalInterviewRatio)
                             != new Decimal(100))) {
                     Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "统考成绩系数之和不为100");
                     return;
