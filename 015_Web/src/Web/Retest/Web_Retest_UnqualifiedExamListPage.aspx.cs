@@ -263,7 +263,7 @@ namespace Web.Retest
 			{
 				for(int i=0;i<zkzhs.Length;i++)
 				{
-					new Admissions5.Component.Comm().ExecuteSql(" update zs_sbm set tjhgbj='1' where nd='"+YearDropDown.SelectedValue+"' and  ksbh='"+zkzhs[i].ToString()+"'  ");
+					new Admissions5.Component.Comm().ExecuteSql(" update zs_sbm set tjhgbj='1' where nd=(select zsnd from zs_dwxx) and  ksbh='"+zkzhs[i].ToString()+"'  ");
 				}
 				PageCtrl.ShowMessage(this,"标记成功!");
 				BindData();
@@ -463,6 +463,7 @@ namespace Web.Retest
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
             Session["Pagfstzsh_bs"] = e.NewPageIndex;
+            dgData.CurrentPageIndex = e.NewPageIndex;
             BindData();
 
         }
