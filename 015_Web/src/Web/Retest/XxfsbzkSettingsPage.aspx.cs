@@ -206,9 +206,9 @@ namespace Web.Retest
 
         private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
         {
-            // Only the current enrolment year's row for this category, group and cell-7 value is
-            // removed.
-            string sql = "delete zs_bs_xxfsbzk where nd=(select zsnd from zs_dwxx) and hxlb='" + SqlValue(this.drphxlb.SelectedValue) + "' and zydm='" + SqlValue(this.drpxkml.SelectedValue) + "' and hxyxsm='" + SqlValue(e.Item.Cells[7].Text) + "'";
+            // Only the current enrolment year's row for this category, the cell-7 major and the
+            // cell-6 school is removed.
+            string sql = "delete zs_bs_xxfsbzk where nd=(select zsnd from zs_dwxx) and hxlb='" + SqlValue(this.drphxlb.SelectedValue) + "' and zydm='" + SqlValue(e.Item.Cells[7].Text) + "' and hxyxsm='" + SqlValue(e.Item.Cells[6].Text) + "'";
             new Admissions5.Component.Comm().ExecuteSql(sql);
             this.BindData();
 
@@ -248,10 +248,10 @@ namespace Web.Retest
 
 		private void Image1_ServerClick(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-            // This removes every row for this category under the group, including the group-wide
-            // row, because its zydm equals the group code; the loop and the final statement then
-            // write them all back.
-            new Admissions5.Component.Comm().ExecuteSql("delete from zs_bs_xxfsbzk where hxlb='" + SqlValue(this.drphxlb.SelectedValue) + "' and left(zydm,2)='" + SqlValue(this.drpxkml.SelectedValue) + "'");
+            // This removes the group-wide row for this category, whose zydm equals the group code;
+            // the loop removes the row of each listed major, and the loop and the final statement
+            // then write them all back.
+            new Admissions5.Component.Comm().ExecuteSql("delete from zs_bs_xxfsbzk where hxlb='" + SqlValue(this.drphxlb.SelectedValue) + "' and zydm='" + SqlValue(this.drpxkml.SelectedValue) + "'");
 
 			string sql="";
 
@@ -259,6 +259,7 @@ namespace Web.Retest
 			// group-wide row; with no grid rows only the group-wide row is inserted.
 			foreach(DataGridItem  dgItem in this.dgData.Items)
 			{
+				sql = sql+" delete from zs_bs_xxfsbzk where hxlb='"+SqlValue(this.drphxlb.SelectedValue)+"' and zydm='"+SqlValue(dgItem.Cells[7].Text)+"' and hxyxsm='"+SqlValue(dgItem.Cells[6].Text)+"'";
 				sql = sql+" insert into zs_bs_xxfsbzk ";
 				sql = sql+" select zsnd=(select zsnd from zs_dwxx),'"+SqlValue(this.drphxlb.SelectedValue)+"','"+SqlValue(dgItem.Cells[7].Text)+"',null,";
 				// Every major gets the same four scores from the top text boxes, unlike
@@ -278,7 +279,7 @@ namespace Web.Retest
             Admissions5.Component.Comm op = new Admissions5.Component.Comm();
             // Same delete-then-reinsert scheme as Image1_ServerClick, but scores come from the
             // text boxes inside each grid row.
-            op.ExecuteSql("delete from zs_bs_xxfsbzk where hxlb='" + SqlValue(this.drphxlb.SelectedValue) + "' and left(zydm,2)='" + SqlValue(this.drpxkml.SelectedValue) + "'");
+            op.ExecuteSql("delete from zs_bs_xxfsbzk where hxlb='" + SqlValue(this.drphxlb.SelectedValue) + "' and zydm='" + SqlValue(this.drpxkml.SelectedValue) + "'");
 			string sql="";
 
 			foreach(DataGridItem  dgItem in this.dgData.Items)
@@ -289,6 +290,7 @@ namespace Web.Retest
 				TextBox txtzf1=(TextBox)dgItem.FindControl("txtzf1");
 				if(this.txtwgycj!=null&&this.txtywk1cj!=null&&this.txtywk2cj!=null&&this.txtzf!=null)
 				{
+					sql = sql+" delete from zs_bs_xxfsbzk where hxlb='"+SqlValue(this.drphxlb.SelectedValue)+"' and zydm='"+SqlValue(dgItem.Cells[7].Text)+"' and hxyxsm='"+SqlValue(dgItem.Cells[6].Text)+"'";
 					sql = sql+" insert into zs_bs_xxfsbzk ";
 					sql = sql+" select zsnd=(select zsnd from zs_dwxx),'"+SqlValue(this.drphxlb.SelectedValue)+"','"+SqlValue(dgItem.Cells[7].Text)+"',null,";
 					sql = sql+"'"+SqlValue(dgItem.Cells[6].Text)+"','11','"+SqlValue(txtwgycj1.Text)+"','"+SqlValue(txtywk1cj1.Text)+"','"+SqlValue(txtywk2cj1.Text)+"','"+SqlValue(txtzf1.Text)+"'";
