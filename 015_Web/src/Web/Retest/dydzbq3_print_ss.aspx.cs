@@ -29,8 +29,10 @@ namespace Web.Retest
             int z1 = 2;
             int z2 = 2;
             int k = 0; int m, h; int q = 0;
-            // Throws if "zsnd" is missing from session, since ToString is called on null; the key
-            // is removed at the end, so a refresh without the calling page fails here.
+            // Builds no report if "zsnd" is missing from session; the key is removed at the end,
+            // so a refresh without the calling page finds no year here.
+            if (Session["zsnd"] == null)
+                return;
             string nd = Session["zsnd"].ToString();
                 
 
