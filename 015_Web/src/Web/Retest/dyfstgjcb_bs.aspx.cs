@@ -283,7 +283,7 @@ namespace Web.Retest
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["dyfstgjcb_bs_page"]=e.NewPageIndex;
+			Session["dyfstgjcb_bs_page"]=e.NewPageIndex+1;
 			BindData();
 		}
 
