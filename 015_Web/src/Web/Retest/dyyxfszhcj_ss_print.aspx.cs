@@ -20,6 +20,8 @@ namespace Web.Retest
             int xh = 4;
             int CellC = 0;
             string sql = "";
+            if (Session["zscjcx_zsnd"] == null || Session["zscjcx_sql"] == null)
+                return;
             string zsnd = Session["zscjcx_zsnd"].ToString();
             sql = Session["zscjcx_sql"].ToString();
             printBuffer.Append("  cWeb.Login( 'ExampleUser','','SERIAL_PLACEHOLDER','LICENSE_KEY_PLACEHOLDER');");
