@@ -188,7 +188,7 @@ namespace Web.Retest
         {
             if (new Admissions5.Component.Comm().ExecuteScalar("select count(yxsh) from zs_fstzsz_bs where yxsh='" + Tools.SafeSql(drpyx.SelectedValue) + "' and isnull(tjbj,'0')='0'").ToString() != "0")
             {
-                new Admissions5.Component.Comm().ExecuteSql("update zs_fstzsz_bs set mssj='" + Admissions5.SystemFramework.Tools.StringToAlert(this.txtsj.Text) + "',msdz='" + Admissions5.SystemFramework.Tools.SafeSql(this.txtdd.Text) + "',fstz='" + Tools.SafeSql(Server.HtmlEncode(this.txtFstz.Text)) + "',fsxz='" + Tools.SafeSql(Server.HtmlEncode(this.txtfsxz.Text)) + "' where yxsh='" + Tools.SafeSql(drpyx.SelectedValue) + "'");
+                new Admissions5.Component.Comm().ExecuteSql("update zs_fstzsz_bs set mssj='" + Admissions5.SystemFramework.Tools.SafeSql(this.txtsj.Text) + "',msdz='" + Admissions5.SystemFramework.Tools.SafeSql(this.txtdd.Text) + "',fstz='" + Tools.SafeSql(Server.HtmlEncode(this.txtFstz.Text)) + "',fsxz='" + Tools.SafeSql(Server.HtmlEncode(this.txtfsxz.Text)) + "' where yxsh='" + Tools.SafeSql(drpyx.SelectedValue) + "'");
                 BindData();
             }
             else if(new Admissions5.Component.Comm().ExecuteScalar("select count(yxsh) from zs_fstzsz_bs where yxsh='" + Tools.SafeSql(drpyx.SelectedValue) + "' and isnull(tjbj,'0')='1'").ToString() =="0")
@@ -197,7 +197,7 @@ namespace Web.Retest
             }
             else
             {
-                new Admissions5.Component.Comm().ExecuteSql("update zs_fstzsz_bs set mssj='" + Admissions5.SystemFramework.Tools.StringToAlert(this.txtsj.Text) + "',msdz='" + Admissions5.SystemFramework.Tools.SafeSql(this.txtdd.Text) + "',fstz='" + Tools.SafeSql(Server.HtmlEncode(this.txtFstz.Text)) + "',fsxz='" + Tools.SafeSql(Server.HtmlEncode(this.txtfsxz.Text)) + "' where yxsh='" + Tools.SafeSql(drpyx.SelectedValue) + "'");
+                new Admissions5.Component.Comm().ExecuteSql("update zs_fstzsz_bs set mssj='" + Admissions5.SystemFramework.Tools.SafeSql(this.txtsj.Text) + "',msdz='" + Admissions5.SystemFramework.Tools.SafeSql(this.txtdd.Text) + "',fstz='" + Tools.SafeSql(Server.HtmlEncode(this.txtFstz.Text)) + "',fsxz='" + Tools.SafeSql(Server.HtmlEncode(this.txtfsxz.Text)) + "' where yxsh='" + Tools.SafeSql(drpyx.SelectedValue) + "'");
             }
         }
 
