@@ -15,6 +15,8 @@ namespace Web.Retest
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			int i;
+			// Nothing is printed without the session's college, as on a reload after its removal below.
+			if(Session["yxsh"]==null) return;
 			// Each row of table 0 fills one template column, starting at column 6. Within that
 			// column it fills rows 2 to 10. For example, the third specialty goes into column 8.
 			int row=2;
