@@ -390,7 +390,7 @@ namespace Web.Retest
 			strSql+="a.ywk2mc as '业务课二',isnull(b.ywk2cj,'0') as '成绩4',isnull(b.zf,'0') as '总分',交费备注=(select  jfbz from fsksjfxx_ss where ksbh=a.ksbh),";
 			strSql+="'1' px,right(a.ksbh,5) px1,a.ksfsm,a.xlm,a.kslym,a.yxsm,a.bkzydm";
 			strSql+=" from zs_sbm a,v_zs_ss_cjk b ";
-			strSql+="where a.ksbh=b.ksbh and a.nd=(select zsnd from zs_dwxx) and fsbj='1'";
+			strSql+="where a.ksbh*=b.ksbh and a.nd='"+SqlLiteral(drpnd.SelectedValue)+"' and fsbj='1'";
 			if(drpyx.SelectedValue!="")strSql+=" and a.yxsm='"+SqlLiteral(drpyx.SelectedValue)+"'";
 			if(drpzy.SelectedValue!="")strSql+=" and a.bkzydm='"+SqlLiteral(drpzy.SelectedValue)+"'";
 			if(drpyjfx.SelectedValue!="")strSql+=" and a.yjfxm='"+SqlLiteral(drpyjfx.SelectedValue)+"'";
@@ -425,7 +425,7 @@ namespace Web.Retest
 			if(drpyx.SelectedValue!="")strSql+=" and a.yxsm='"+SqlLiteral(drpyx.SelectedValue)+"'";
 			if(drpzy.SelectedValue!="")strSql+=" and a.bkzydm='"+SqlLiteral(drpzy.SelectedValue)+"'";
 			if(drpyjfx.SelectedValue!="")strSql+=" and a.yjfxm='"+SqlLiteral(drpyjfx.SelectedValue)+"'";
-			strSql+=" and a.nd=(select zsnd from zs_dwxx) and  a.ksfsm='22')) c where 1=1";
+			strSql+=" and a.nd='"+SqlLiteral(drpnd.SelectedValue)+"' and  a.ksfsm='22')) c where 1=1";
 
 			if(rdo4.Checked==true)
 			{
