@@ -287,7 +287,7 @@ namespace Web.Retest
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Fsmdqd_bspage"]=e.NewPageIndex;
+			Session["Fsmdqd_bspage"]=e.NewPageIndex+1;
 			BindData();							
 		}
  
@@ -443,7 +443,7 @@ namespace Web.Retest
 					{	
 						//确定复试弹出框输入打印
 						Session["ksbh_fsqd_bs"]=id[i].ToString();
-						strfspg="PgDailog_bs.aspx";
+						strfspg="PgDailog_bs.aspx?ksbh="+id[i].ToString();
 						Response.Write("<script language=javascript>window.showModalDialog('"+strfspg+"','window','dialogWidth:540px;dialogHeight:180px;help:no;status:no;top:50;left:50')</script>");
 					}
 				}
