@@ -266,15 +266,15 @@ namespace Web.Retest
 			strSql=strSql + " where nd='" + SqlText(drpnd.SelectedValue) + "' and yxsm='" + SqlText(drpyx.SelectedValue) + "'";
 			strSql=strSql + " and fsbj='1' and ( xlm='3' or xlm='4' or  kslym='6') and ksfsm<>'25'";
 			strSql=strSql + " and ksbh not in(select ksbh from zs_ss_jscj where nd='" + SqlText(drpnd.SelectedValue) + "' and tjbj='1')";
-			if(int.Parse(new Admissions5.Component.Comm().ExecuteScalar(strSqlbj))>0)
+			if(int.Parse(new Admissions5.Component.Comm().ExecuteScalar(strSqlbj))>0 || int.Parse(new Admissions5.Component.Comm().ExecuteScalar(strSql))>0)
 			{
 				if(this.drpzy.SelectedValue!="")
 				{
-					new Admissions5.Component.Comm().ExecuteSql("delete from zs_ss_jscj where ksbh in(select ksbh from zs_sbm where nd='" + SqlText(drpnd.SelectedValue) + "' and yxsm='" + SqlText(drpyx.SelectedValue) + "'and bkzydm='" + SqlText(drpzy.SelectedValue) + "' and ( xlm='3' or  xlm='4' or kslym='6') and ksfsm<>'25'  and fsbj='1') ");
+					strSqlcj="delete from zs_ss_jscj where ksbh in(select ksbh from zs_sbm where nd='" + SqlText(drpnd.SelectedValue) + "' and yxsm='" + SqlText(drpyx.SelectedValue) + "'and bkzydm='" + SqlText(drpzy.SelectedValue) + "' and ( xlm='3' or  xlm='4' or kslym='6') and ksfsm<>'25'  and fsbj='1') ";
 				}
 				else
 				{
-					new Admissions5.Component.Comm().ExecuteSql("delete from zs_ss_jscj where ksbh in(select ksbh from zs_sbm where nd='" + SqlText(drpnd.SelectedValue) + "' and yxsm='" + SqlText(drpyx.SelectedValue) + "' and ( xlm='3' or xlm='4' or kslym='6') and ksfsm<>'25'  and fsbj='1') ");
+					strSqlcj="delete from zs_ss_jscj where ksbh in(select ksbh from zs_sbm where nd='" + SqlText(drpnd.SelectedValue) + "' and yxsm='" + SqlText(drpyx.SelectedValue) + "' and ( xlm='3' or xlm='4' or kslym='6') and ksfsm<>'25'  and fsbj='1') ";
 				}
 
 				foreach (DataGridItem Item in dgData.Items)
