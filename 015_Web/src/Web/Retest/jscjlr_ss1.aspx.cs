@@ -269,6 +269,14 @@ namespace Web.Retest
 			{
 				foreach(DataGridItem dgItem in dgData.Items)
 				{
+					if(!IsScore((TextBox)dgItem.FindControl("txtjscj1")) || !IsScore((TextBox)dgItem.FindControl("txtjscj2")) || !IsScore((TextBox)dgItem.FindControl("txtmscj")))
+					{
+						PageCtrl.ShowMessage(this,"成绩格式不正确");
+						return;
+					}
+				}
+				foreach(DataGridItem dgItem in dgData.Items)
+				{
 					decimal bszf;
 					decimal mszf,zhcj,jsbf,msbf,fscj;
 					int cscj;
@@ -291,7 +299,7 @@ namespace Web.Retest
 						cscj=0;
 					else
 						cscj=int.Parse(dgItem.Cells[5].Text);
-					if(txtjscj1!=null&&txtjscj2!=null&&txtmscj!=null)
+					if(txtjscj1!=null&&txtjscj2!=null&&txtmscj!=null&&!(Session["Zsgl_LoginUserYx"].ToString() != "" && dgItem.Cells[13].Text == "1"))
 					{
 						if(txtjscj1.Text=="")
 							bszf=0;
@@ -368,6 +376,21 @@ namespace Web.Retest
 				PageCtrl.ShowMessage(this,"保存成功");
 				BindData();
 			}			
+		}
+
+		private bool IsScore(TextBox txt)
+		{
+			if(txt == null || txt.Text == "")
+				return true;
+			try
+			{
+				decimal.Parse(txt.Text);
+				return true;
+			}
+			catch
+			{
+				return false;
+			}
 		}
 
 		private void dgData_ItemDataBound(object sender, System.Web.UI.WebControls.DataGridItemEventArgs e)
