@@ -192,7 +192,7 @@ namespace Web.Retest
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pageksfsksb_ss"]=e.NewPageIndex;
+			Session["Pageksfsksb_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
