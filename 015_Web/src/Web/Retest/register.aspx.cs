@@ -350,7 +350,7 @@ namespace Web.Retest
 				insertData.byzymc = this.GraduateMajorBox.Text;
 				insertData.kslym = this.ExamSourceList.SelectedValue;
 				insertData.bklbm = this.AdmissionCategoryList.SelectedValue;
-				insertData.daszdwssm = this.NativeCityList.SelectedValue;
+				insertData.daszdwssm = this.drpdass.SelectedValue;
 				insertData.daszdw = this.ArchiveUnitBox.Text;
 				insertData.daszdwdz = this.ArchiveAddressBox.Text;
 				insertData.daszdwyzbm = this.ArchivePostcodeBox.Text;
