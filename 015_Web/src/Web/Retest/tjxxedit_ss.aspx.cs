@@ -425,7 +425,7 @@ namespace Web.Retest
 			ds.bmh = bmh;
 			ds.bmddm = DepartmentList.SelectedValue;
 			ds.ksbh = ExamNoBox.Text;
-			ds.tjksbh = ExamNoBox.Text;
+			ds.tjksbh = current.tjksbh;
 			ds.xm = NameBox.Text;
 			ds.xmpy= PinyinBox.Text;
 			ds.zjlx = IdTypeList.SelectedValue;
