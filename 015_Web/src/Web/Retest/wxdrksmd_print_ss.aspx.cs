@@ -59,21 +59,21 @@ namespace Web.Retest
 				{
 					strbmtitle+="调剂考生名册";
 				}
-				ScriptBuilder.Append("cWeb.SetCellString(2,2,"+ibook+",'"+strbmtitle+"'); ");
+				ScriptBuilder.Append("cWeb.SetCellString(2,2,"+ibook+",'"+StringToAlert(strbmtitle)+"'); ");
 				if(i%18==0)
 					k=5;
 
-				ScriptBuilder.Append("cWeb.SetCellString(2,"+k+","+ibook+",'"+RosterData.Tables[0].Rows[i]["ksbh"].ToString()+"'); ");
-				ScriptBuilder.Append("cWeb.SetCellString(3,"+k+","+ibook+",'"+RosterData.Tables[0].Rows[i]["xm"].ToString().Trim()+"'); ");
-				ScriptBuilder.Append("cWeb.SetCellString(4,"+k+","+ibook+",'"+RosterData.Tables[0].Rows[i]["ybkdw"].ToString()+"'); ");
-				ScriptBuilder.Append("cWeb.SetCellString(5,"+k+","+ibook+",'"+RosterData.Tables[0].Rows[i]["ybkzy"].ToString()+"'); ");
+				ScriptBuilder.Append("cWeb.SetCellString(2,"+k+","+ibook+",'"+StringToAlert(RosterData.Tables[0].Rows[i]["ksbh"].ToString())+"'); ");
+				ScriptBuilder.Append("cWeb.SetCellString(3,"+k+","+ibook+",'"+StringToAlert(RosterData.Tables[0].Rows[i]["xm"].ToString().Trim())+"'); ");
+				ScriptBuilder.Append("cWeb.SetCellString(4,"+k+","+ibook+",'"+StringToAlert(RosterData.Tables[0].Rows[i]["ybkdw"].ToString())+"'); ");
+				ScriptBuilder.Append("cWeb.SetCellString(5,"+k+","+ibook+",'"+StringToAlert(RosterData.Tables[0].Rows[i]["ybkzy"].ToString())+"'); ");
 				ScriptBuilder.Append("cWeb.SetCellString(6,"+k+","+ibook+",'"+RosterData.Tables[0].Rows[i]["zzllcj"].ToString()+"'); ");
 				ScriptBuilder.Append("cWeb.SetCellString(7,"+k+","+ibook+",'"+RosterData.Tables[0].Rows[i]["wgycj"].ToString()+"'); ");
 				ScriptBuilder.Append("cWeb.SetCellString(8,"+k+","+ibook+",'"+RosterData.Tables[0].Rows[i]["ywk1cj"].ToString()+"'); ");
 				ScriptBuilder.Append("cWeb.SetCellString(9,"+k+","+ibook+",'"+RosterData.Tables[0].Rows[i]["ywk2cj"].ToString()+"'); ");
 				ScriptBuilder.Append("cWeb.SetCellString(10,"+k+","+ibook+",'"+RosterData.Tables[0].Rows[i]["zcj"].ToString()+"'); ");
-				ScriptBuilder.Append("cWeb.SetCellString(11,"+k+","+ibook+",'"+RosterData.Tables[0].Rows[i]["tjyx"].ToString()+"'); ");
-				ScriptBuilder.Append("cWeb.SetCellString(12,"+k+","+ibook+",'"+RosterData.Tables[0].Rows[i]["tjzy"].ToString()+"'); ");
+				ScriptBuilder.Append("cWeb.SetCellString(11,"+k+","+ibook+",'"+StringToAlert(RosterData.Tables[0].Rows[i]["tjyx"].ToString())+"'); ");
+				ScriptBuilder.Append("cWeb.SetCellString(12,"+k+","+ibook+",'"+StringToAlert(RosterData.Tables[0].Rows[i]["tjzy"].ToString())+"'); ");
 				k++;
 			}
 			ScriptBuilder.Append("cWeb.PrintSetSheetOpt(3);");
