@@ -147,7 +147,7 @@ namespace Web.Retest
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e) 
 		{
-			Session["Pageyxjkxx_ss"] = e.NewPageIndex;
+			Session["Pageyxjkxx_ss"] = e.NewPageIndex + 1;
 			this.BindData();
 		}
 
