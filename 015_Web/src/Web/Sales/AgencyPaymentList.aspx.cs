@@ -287,9 +287,10 @@ namespace Web.Sales
             System.Data.DataTable myTable = (System.Data.DataTable)ViewState["dgd"];
             if (dgdAgencyPayment.SelectedIndex > -1 && myTable!=null)
             {
-                int seletedIndex=dgdAgencyPayment.SelectedIndex;
+                int seletedIndex=dgdAgencyPayment.CurrentPageIndex * dgdAgencyPayment.PageSize + dgdAgencyPayment.SelectedIndex;
                 myTable.Rows[seletedIndex]["FundTypeName"] = ddlFundTypeName.SelectedItem.Text;
                 myTable.Rows[seletedIndex]["FundTypeID"] = ddlFundTypeName.SelectedItem.Value;
+                myTable.Rows[seletedIndex]["CurrencySystemCode"] = ddlCurrencySystem.SelectedItem.Value;
                 myTable.Rows[seletedIndex]["MoneyToPay"] = txtMoneyToPay.Text;
                 myTable.Rows[seletedIndex]["FinishTimeLimit"] = txtFinishTimeLimit.Text;
                 myTable.Rows[seletedIndex]["ModifyFlag"] = "1";  
@@ -340,8 +341,9 @@ namespace Web.Sales
                     System.Data.DataTable myTable = (System.Data.DataTable)ViewState["dgd"];
                    
                     int nDeleteID=0;
-                    nDeleteID = int.Parse(myTable.Rows[dgdAgencyPayment.SelectedIndex]["ProcessID"].ToString());
-                    myTable.Rows.RemoveAt(dgdAgencyPayment.SelectedIndex);
+                    int nRowIndex = dgdAgencyPayment.CurrentPageIndex * dgdAgencyPayment.PageSize + dgdAgencyPayment.SelectedIndex;
+                    nDeleteID = int.Parse(myTable.Rows[nRowIndex]["ProcessID"].ToString());
+                    myTable.Rows.RemoveAt(nRowIndex);
                     myTable.AcceptChanges();
 
                     ViewState["dgd"] = myTable;
