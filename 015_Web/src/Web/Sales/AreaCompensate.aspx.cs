@@ -53,6 +53,7 @@ namespace Web.Sales
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//在此处放置用户代码以初始化页面
+			nUserID = int.Parse(Session["nUserID"].ToString());
 			if (!Page.IsPostBack)
 			{ 
 
@@ -276,8 +277,15 @@ namespace Web.Sales
 
 		private void MarginMoney()
 		{
-			txtSaleTotalPrice.Text = (decimal.Parse(lblSalePrice.Text)+decimal.Parse(txtMarginMoney.Text)).ToString("n2",nfi);
-			txtMarginUnitPrice.Text = (decimal.Parse(txtSaleTotalPrice.Text) / decimal.Parse(txtActualArea.Text)).ToString("n2",nfi);
+			try
+			{
+				txtSaleTotalPrice.Text = (decimal.Parse(lblSalePrice.Text)+decimal.Parse(txtMarginMoney.Text)).ToString("n2",nfi);
+				txtMarginUnitPrice.Text = (decimal.Parse(txtSaleTotalPrice.Text) / decimal.Parse(txtActualArea.Text)).ToString("n2",nfi);
+			}
+			catch
+			{
+				txtSaleTotalPrice.Text = "";
+			}
 		}
 		#region Events
 
@@ -363,8 +371,9 @@ namespace Web.Sales
 						//完成面积补差
 						mySaleProcess.dtFinishTime = System.DateTime.Parse(txtFinishTime.Text);
 						new ProcessDB().nUpdateSaleProcesses(mySaleProcess);	
+						iRet = 0;
 					}
-					catch {}					
+					catch { throw; }
 				}
 				
 				//房间面积：条件：同时捆绑修改
@@ -400,6 +409,7 @@ namespace Web.Sales
 			{
 				string   sRet = "<script language= javascript>alert('操作数据库错误！--修改错误');</script>";
 				Response.Write(sRet);
+				return;
 			}
 
 			//多卡业务处理，更改当前客户代收费清单对应的条款记录
@@ -521,6 +531,9 @@ namespace Web.Sales
 			}
 			catch
 			{
+				string   sRet = "<script language= javascript>alert('操作数据库错误！--保存错误');</script>";
+				Response.Write(sRet);
+				return;
 			}
 
 			try
