@@ -38,7 +38,8 @@ namespace Web.Sales
 				#region 页面初始化信息
 				ContractsDB objCompany = new ContractsDB();
 				ContractsDetail objContractDetail;
-				objContractDetail = objCompany.GetContractsInfo(int.Parse(txtContractID.Text)); 
+				if (txtContractID.Text != "") objContractDetail = objCompany.GetContractsInfo(int.Parse(txtContractID.Text)); 
+				else objContractDetail = null;
 
 				if (objContractDetail != null)
 				{                 
