@@ -631,7 +631,7 @@ CREATE PROCEDURE sp_Process_nUnLockProduct
 	@sUserName nvarchar(4000),
 	@dtLockDatetime datetime
 AS
-	-- a caller without its user (ContractSubScribe on a postback passes 0) releases the product's lock
+	-- a caller without its user (0) releases the product's lock
 	UPDATE ProductLock SET nLockStatus = 1, dtLockDatetime = ISNULL(@dtLockDatetime, GETDATE())
 	WHERE nProductID = @nProductID AND nProductType = @nProductType AND nLockStatus = 0
 		AND (ISNULL(@nLockUserID, 0) = 0 OR nLockUserID = @nLockUserID);

@@ -103,6 +103,7 @@ namespace Web.Sales
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			// 在此处放置用户代码以初始化页面
+			nUserID = int.Parse(Session["nUserID"].ToString());
 			if ( !IsPostBack )
 			{
 				if ( Request.Params["nProcessID"] != null ) 
@@ -624,8 +625,10 @@ namespace Web.Sales
 					//服务器运行正常,记录服务器正常操作日志
 					CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"销售管理：售楼指引:签约附加协议","UpdateRecord",objContractAgreeExtendDetail,typeof(CALDETEC.Common.Data.ContractAppendAgreementExtendsDetail));
 				}
-				catch
+				catch(Exception err)
 				{
+					TraceDebug.nWriteLog(1, "销售管理：售楼指引:签约附加协议", "UpdateRecord", err.Message);
+					Response.Write(@"<script language= javascript>alert('保存失败！');</script>");
 				}
 			}
 			else
@@ -686,6 +689,11 @@ namespace Web.Sales
 					idot = strFileName.IndexOf(".",0);
 					strExt += strFileName.Substring(idot,strFileName.Length-idot);
 				}
+				if (IsServerScriptExt(strFileName))
+				{
+					Response.Write(@"<script language= javascript>alert('不允许上传此类型的文件');</script>");
+					return ;
+				}
 				strFileName = strColTime + strExt ;
 				
 
@@ -716,6 +724,15 @@ namespace Web.Sales
 				string strback = @"<script language= javascript>alert('" + err.StackTrace + @"');</script>";
 				Response.Write (strback);
 			}
+		}
+
+		private static bool IsServerScriptExt(string sFileName)
+		{
+			string sExt = Path.GetExtension(sFileName.TrimEnd('.', ' ')).ToLower();
+			string[] aBlocked = { ".aspx", ".asp", ".ashx", ".asmx", ".ascx", ".asax", ".axd", ".config", ".asa", ".cer", ".cdx",
+				".shtml", ".shtm", ".stm", ".svc", ".soap", ".rem", ".master", ".cshtml", ".vbhtml", ".php", ".jsp",
+				".cs", ".vb", ".exe", ".dll", ".bat", ".cmd", ".htr", ".idc" };
+			return Array.IndexOf(aBlocked, sExt) >= 0;
 		}
 
 		private void ibtCnlPic_Click(object sender, System.Web.UI.ImageClickEventArgs e)
