@@ -311,6 +311,8 @@ namespace Web.Sales
 			catch(Exception ex)
 			{
 				CALDETEC.Common.Debug.TraceDebug.nWriteLog(3,"售楼指引 （抵押登记）","add()",ex.Message);
+				Page.RegisterStartupScript("SaveError","<script>alert('保存失败！');</script>");
+				return;
 			}
             
 	    
@@ -412,6 +414,8 @@ namespace Web.Sales
 			catch(Exception ex)
 			{
 				CALDETEC.Common.Debug.TraceDebug.nWriteLog(3,"售楼指引 （抵押登记）","add()",ex.Message);
+				Page.RegisterStartupScript("SaveError","<script>alert('保存失败！');</script>");
+				return;
 			}
 	    
 
