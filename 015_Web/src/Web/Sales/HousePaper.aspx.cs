@@ -540,8 +540,11 @@ namespace Web.Sales
                 //对房屋状态进行修改
                 i = new HousesDB().nModifyStatusByContract(m_nContractID);
             }
-            catch
+            catch (Exception ex)
             {
+                CALDETEC.Common.Debug.TraceDebug.nWriteLog(CALDETEC.Common.Enums.TraceDebugLoggingLevel.Data, "产权登记:界面层", "ImgBtnAdd_Click", ex.Message);
+                Response.Write("<script language= javascript>alert('保存失败！');</script>");
+                return;
             }
 			string pathFile;
             try
@@ -673,8 +676,10 @@ namespace Web.Sales
 
 
                 }
-                catch
+                catch (Exception ex)
                 {
+                    CALDETEC.Common.Debug.TraceDebug.nWriteLog(CALDETEC.Common.Enums.TraceDebugLoggingLevel.Data, "销售管理：售楼指引:产权附加资料", "nUpdateHousePapersDataExtends", ex.Message);
+                    Response.Write("<script language= javascript>alert('保存失败！');</script>");
                 }
             }
             else
@@ -802,8 +807,11 @@ namespace Web.Sales
                     i = new HousePapersDB().nUpdateHousePapers(m_HousePapersDetail);
                 }
             }
-            catch
+            catch (Exception ex)
             {
+                CALDETEC.Common.Debug.TraceDebug.nWriteLog(CALDETEC.Common.Enums.TraceDebugLoggingLevel.Data, "产权登记:界面层", "ibtnSave_Click", ex.Message);
+                Response.Write("<script language= javascript>alert('保存失败！');</script>");
+                return;
             }
             string pathFile;
             try
