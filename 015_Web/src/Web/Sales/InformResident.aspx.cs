@@ -179,8 +179,12 @@ namespace Web.Sales
                 ProcessMng myProcessMng = new ProcessMng();
                 myProcessMng.nUpdateSalesProcess(myProcessDetail, myOperatorDetail);
 
-                HousesDB housesDB = new HousesDB();
-                housesDB.nModifyStatusByContract(int.Parse(txtContractID.Text.ToString()));
+                int nContractID;
+                if (int.TryParse(txtContractID.Text.Trim(), out nContractID))
+                {
+                    HousesDB housesDB = new HousesDB();
+                    housesDB.nModifyStatusByContract(nContractID);
+                }
             }
              
             //专营代收费处理
