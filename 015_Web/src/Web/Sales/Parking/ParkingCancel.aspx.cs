@@ -137,7 +137,12 @@ namespace Web.Sales.Parking
 			DProductLock.nProductID =nParkingID;
 			DProductLock.nProductType = (int)EnumProductType.Garage;
 			DProductLock.sLockReason = "作废";
-			nResult = new CALDETEC.BusinessRules.ProcessMng().nUnLockProduct(DProductLock);
+			int nUnLockResult = new CALDETEC.BusinessRules.ProcessMng().nUnLockProduct(DProductLock);
+			if (nResult < 0)
+			{
+				Response.Write("<script language=javascript>alert('作废车位失败,请稍后再试！');location.href='../../include/waitandredirect.aspx?ReturnUrl=waitandredirect.aspx?ReturnUrl=../Sales/Parking/Parkingspot.aspx?nParkingID= " + nParkingID + "';</script>");
+				return;
+			}
 			Response.Redirect("../../include/waitandredirect.aspx?ReturnUrl=waitandredirect.aspx?ReturnUrl=../Sales/Parking/Parkingspot.aspx?nParkingID= " + nParkingID);
 		}
 
