@@ -153,6 +153,8 @@ namespace Web.Sales.Parking
 
 		private void ImgBtnAdd_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			try
+			{
 			ProcessEntryDetail rcProcessInfo = new ProcessDB().GetSaleProcessesInfo(int.Parse(this.txtProcessID.Text));
 			if (rcProcessInfo.nCompleteStatus==0)
 			{
@@ -182,7 +184,9 @@ namespace Web.Sales.Parking
 				lResut=new FinancialMng().nParkingMortgageOver(int.Parse(this.txtProcessID.Text),rcOperatorInfo,infoMortgage);
                 lResut = new ParkingsDB().nModifyParkingStatusbyContract(int.Parse(txtContractID.Text));			
 			}
-			
+			}
+			finally
+			{
 			nUserID = int.Parse(Session["nUserID"].ToString());
             ProductLockDetail riProductLockInfo = new ProductLockDetail();
             riProductLockInfo.nLockStatus = 1;
@@ -192,6 +196,7 @@ namespace Web.Sales.Parking
             riProductLockInfo.sLockReason = "办理按揭手续";
 
             int nResult = new ProcessMng().nUnLockProduct(riProductLockInfo);
+			}
             Response.Redirect("../../include/waitandredirect.aspx?ReturnUrl=waitandredirect.aspx?ReturnUrl=../Sales/Parking/Parkingspot.aspx?nParkingID=" + txtParkingID.Text);
 
 		}
