@@ -492,6 +492,11 @@ namespace Web.Sales.Parking
 				//退房事件类型
 				ParkingProcessMng rParkingProcessMng = new ParkingProcessMng();
 				int nRet = rParkingProcessMng.nParkingBack( rParkingBackDetail , rOperatorDetail , rParkingEventsDetail );
+				if( nRet < 0 )
+				{
+					Response.Write("<script language=javascript>alert('退车位失败,请稍后再试！');</script>");
+					return;
+				}
 
 				//解锁
 				ProductLockDetail rProductLockDetail = new ProductLockDetail();
