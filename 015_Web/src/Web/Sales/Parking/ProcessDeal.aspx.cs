@@ -126,7 +126,8 @@ namespace Web.Sales.Parking
 				ProcessMng Pdb =new ProcessMng();
 				Pdb.nUpdateSalesProcess(Info,OperDetail);	
 				
-				new ParkingsDB().nModifyParkingStatusbyContract(int.Parse(txtContractID.Text));
+				if(txtContractID.Text.Trim().Length > 0)
+					new ParkingsDB().nModifyParkingStatusbyContract(int.Parse(txtContractID.Text));
 			}	
 
 			nUserID=int.Parse(Session["nUserID"].ToString()); 
