@@ -133,6 +133,7 @@ namespace Web.Sales.SalesSpecial
 
 			ProcessMng prom = new ProcessMng();
 			int nRet=prom.nSpecialCancel(nHouseID,nContractID,oDetail);
+			int nCancelRet=nRet;
 
 			ProductLockDetail oDMO=new ProductLockDetail();
 			oDMO.nLockStatus=1;
@@ -142,6 +143,12 @@ namespace Web.Sales.SalesSpecial
 			oDMO.sLockReason="签定认购须知";
 			ProcessMng oProcessMng=new ProcessMng();
 			nRet=oProcessMng.nUnLockProduct(oDMO);
+
+			if(nCancelRet<0)
+			{
+				Response.Write("<script language=javascript>alert('作废房间失败,请稍后再试！');</script>");
+				return;
+			}
 
 			Response.Redirect("../../include/waitandredirect.aspx?ReturnUrl=waitandredirect.aspx?ReturnUrl=../Sales/Velvaria.aspx?nHouseID="+nHouseID.ToString());
 		}
