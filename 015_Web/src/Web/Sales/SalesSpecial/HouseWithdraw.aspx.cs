@@ -128,7 +128,7 @@ namespace Web.Sales.SalesSpecial
 			if(Request.Params["nContractID"] != null)
 				nContractID = int.Parse(Request.Params["nContractID"]);
 			
-			if(Request.Params["nProcessID"] != null)
+			else if(Request.Params["nProcessID"] != null)
 				nContractID = int.Parse(Request.Params["nProcessID"]);			
 
 			rHouseBackDetail = new HouseBacksDetail();
