@@ -263,7 +263,7 @@ namespace Web.Sales
 		{
 			string scrip = "<script language='JavaScript'>";
 			
-			scrip +=	"	window.open ('../StatisticReport/PrintTemplate/DocPreview.aspx?nDocumentID="+txtContractID.Text+"&nProjectID="+nGetProjectID().ToString()+"&nPageNum=1&nDocumentType=1939&nDataObjectID=3', 'printView') </script>";
+			scrip +=	"	window.open ('../StatisticReport/PrintTemplate/DocPreview.aspx?nDocumentID="+HttpUtility.UrlEncode(txtContractID.Text)+"&nProjectID="+nGetProjectID().ToString()+"&nPageNum=1&nDocumentType=1939&nDataObjectID=3', 'printView') </script>";
 			
 			Response.Write(scrip);
 		}
@@ -273,7 +273,7 @@ namespace Web.Sales
 
 			string scrip = "<script language='JavaScript'>";
 			
-			scrip +=	"	window.open ('../StatisticReport/PrintTemplate/DocPreview.aspx?nDocumentID="+txtContractID.Text+"&nProjectID="+nGetProjectID().ToString()+"&nPageNum=1&nDocumentType=1938&nDataObjectID=3', 'printView') </script>";
+			scrip +=	"	window.open ('../StatisticReport/PrintTemplate/DocPreview.aspx?nDocumentID="+HttpUtility.UrlEncode(txtContractID.Text)+"&nProjectID="+nGetProjectID().ToString()+"&nPageNum=1&nDocumentType=1938&nDataObjectID=3', 'printView') </script>";
 			Response.Write(scrip);
 		}
 
