@@ -557,6 +557,7 @@ namespace Web.Sales
 										"||nProductType=1&ReturnUrl=../Sales/" + URL2;
 									break;
 								default:
+									URL1 = "";
 									nNum--;
 									break;
 							}
