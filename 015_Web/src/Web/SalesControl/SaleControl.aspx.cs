@@ -46,7 +46,7 @@ namespace Web.SalesControl
 				nHouseID = 0;
 				int iCompanyID;
 
-				if(Request.Params["nCompanyID"] != null && Request.Params["nCompanyID"].Trim() != "")
+				if(Request.Params["nCompanyID"] != null && Request.Params["nCompanyID"].Trim() != "" && Request.Params["nCompanyID"].Trim() == Session["nCompanyID"].ToString().Trim())
 					iCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
 				else
 					iCompanyID = int.Parse(Session["nCompanyID"].ToString());
