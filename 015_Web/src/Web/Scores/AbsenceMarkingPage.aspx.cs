@@ -56,7 +56,11 @@ namespace Web.Scores
             BindNd();
             BindYx();
             BindZy();
+            BindKskm();
+        }
 
+        private void BindKskm()
+        {
             //考试科目
             string sql="select kskmdm,kskmdm+' '+kskmmc as kskmmc from v_ss_kskm where nd='"+ EscapeQuotes(YearDropDown.SelectedValue) +"' ";
             // Only subjects that some candidate of the year actually registered for in one of the
@@ -262,6 +266,8 @@ namespace Web.Scores
         {
             BindYx();
             BindZy();
+            BindKskm();
+            BindData();
 
         }
 
@@ -385,9 +391,8 @@ namespace Web.Scores
                 {
                     for (int i = 0; i < lista.Length; i++)
                     {
-                        // Clearing deletes the row whatever it holds, including a real score, not
-                        // only a -1 mark.
-                        SQL = " delete from zs_ss_cscj where ksbh='" + EscapeQuotes(lista[i]) + "' and nd='" + EscapeQuotes(YearDropDown.SelectedValue) + "' and kskmdm='" + EscapeQuotes(SubjectDropDown.SelectedValue) + "' ";
+                        // Clearing deletes only a -1 mark row; a real score is kept.
+                        SQL = " delete from zs_ss_cscj where ksbh='" + EscapeQuotes(lista[i]) + "' and nd='" + EscapeQuotes(YearDropDown.SelectedValue) + "' and kskmdm='" + EscapeQuotes(SubjectDropDown.SelectedValue) + "' and cj='-1' ";
                        
                         new Comm().ExecuteSql(SQL);
 
@@ -413,9 +418,9 @@ namespace Web.Scores
                 {
                     for (int i = 0; i < lista.Length; i++)
                     {
-                        // Same as clearing absence: any score for this subject is removed, not
-                        // only a -2 mark.
-                        SQL = " delete from zs_ss_cscj where ksbh='" + EscapeQuotes(lista[i]) + "' and nd='" + EscapeQuotes(YearDropDown.SelectedValue) + "' and kskmdm='" + EscapeQuotes(SubjectDropDown.SelectedValue) + "' ";
+                        // Same as clearing absence: only a -2 mark row is removed, other scores
+                        // are kept.
+                        SQL = " delete from zs_ss_cscj where ksbh='" + EscapeQuotes(lista[i]) + "' and nd='" + EscapeQuotes(YearDropDown.SelectedValue) + "' and kskmdm='" + EscapeQuotes(SubjectDropDown.SelectedValue) + "' and cj='-2' ";
 
                         new Comm().ExecuteSql(SQL);
 
