@@ -316,6 +316,8 @@ namespace Web.Scores
 			}
 
 			string examineeNo=SqlText(TxtExamineeNo.Text);
+			// The examinee's row of the current term: his marks alone are deleted and written.
+			string termFilter=" where rxjj=(select rxjj from zs_bszsbmsz where currentxq='1') and sqrq between (select wbksrq from zs_bszsbmsz where currentxq='1') and (select wbjzrq from zs_bszsbmsz where currentxq='1') and right(ksbh,4)='"+examineeNo+"'";
 
             // Examinees are matched on the last four characters of ksbh, and only within the
             // current term's rxjj and date window. A count of 0 stops the marking before anything
@@ -339,14 +341,14 @@ namespace Web.Scores
 				if(CheckAllSubjects.Checked)
 				{
 					// All existing marks for the examinee are removed, then one row per subject is
-					// inserted. The batch runs as a single command. Each column of an insert comes
-					// from a scalar subquery on zs_bbk keyed by the same four characters.
-					strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"'  ";
+					// inserted. The batch runs as a single command. Each insert takes its columns
+					// from the current term's zs_bbk row keyed by the same four characters.
+					strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+")  ";
 					// cj '-1' is written for the absence choice and '-2' for the violation choice.
 					// These are the two values BiuldSQL's "with records" filter looks for.
-					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(wgym,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select wgym from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-1'";
-					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk1m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk1m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-1'";
-					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk2m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk2m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-1'";
+					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(wgym,1),wgym,'-1' from zs_bbk"+termFilter;
+					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk1m,1),ywk1m,'-1' from zs_bbk"+termFilter;
+					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk2m,1),ywk2m,'-1' from zs_bbk"+termFilter;
 
 					new Comm().ExecuteSql(strSql);
 				}
@@ -357,22 +359,22 @@ namespace Web.Scores
 					{
 						// Only this subject's existing row is deleted before the insert, so
 						// marking again replaces it instead of adding a second row.
-						strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"' and kskmdm=(select wgym from zs_bbk where right(ksbh,4)='"+examineeNo+"')";
-						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(wgym,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select wgym from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-1'";
+						strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+") and kskmdm in (select wgym from zs_bbk"+termFilter+")";
+						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(wgym,1),wgym,'-1' from zs_bbk"+termFilter;
 						new Comm().ExecuteSql(strSql);
 					}
 				
 					if(CheckForeignLanguage1.Checked)
 					{
-						strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"' and kskmdm=(select ywk1m from zs_bbk where right(ksbh,4)='"+examineeNo+"')";
-						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk1m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk1m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-1'";
+						strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+") and kskmdm in (select ywk1m from zs_bbk"+termFilter+")";
+						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk1m,1),ywk1m,'-1' from zs_bbk"+termFilter;
 						new Comm().ExecuteSql(strSql);
 					}
 
 					if(CheckForeignLanguage2.Checked)
 					{
-						strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"' and kskmdm=(select ywk2m from zs_bbk where right(ksbh,4)='"+examineeNo+"')";
-						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk2m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk2m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-1'";
+						strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+") and kskmdm in (select ywk2m from zs_bbk"+termFilter+")";
+						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk2m,1),ywk2m,'-1' from zs_bbk"+termFilter;
 						new Comm().ExecuteSql(strSql);
 					}
 				}
@@ -390,10 +392,10 @@ namespace Web.Scores
 
 				if(CheckAllSubjects.Checked)
 				{
-					strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"'";
-					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(wgym,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select wgym from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-2'";
-					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk1m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk1m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-2'";
-					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk2m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk2m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-2'";
+					strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+")";
+					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(wgym,1),wgym,'-2' from zs_bbk"+termFilter;
+					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk1m,1),ywk1m,'-2' from zs_bbk"+termFilter;
+					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk2m,1),ywk2m,'-2' from zs_bbk"+termFilter;
 
 					new Comm().ExecuteSql(strSql);
 				}
@@ -402,22 +404,22 @@ namespace Web.Scores
 
 					if(CheckPoliticsSubject.Checked)
 					{
-						strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"' and kskmdm=(select wgym from zs_bbk where right(ksbh,4)='"+examineeNo+"')";
-						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(wgym,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select wgym from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-2'";
+						strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+") and kskmdm in (select wgym from zs_bbk"+termFilter+")";
+						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(wgym,1),wgym,'-2' from zs_bbk"+termFilter;
 						new Comm().ExecuteSql(strSql);
 					}
 				
 					if(CheckForeignLanguage1.Checked)
 					{
-						strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"' and kskmdm=(select ywk1m from zs_bbk where right(ksbh,4)='"+examineeNo+"')";
-						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk1m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk1m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-2'";
+						strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+") and kskmdm in (select ywk1m from zs_bbk"+termFilter+")";
+						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk1m,1),ywk1m,'-2' from zs_bbk"+termFilter;
 						new Comm().ExecuteSql(strSql);
 					}
 
 					if(CheckForeignLanguage2.Checked)
 					{
-						strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"' and kskmdm=(select ywk2m from zs_bbk where right(ksbh,4)='"+examineeNo+"')";
-						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk2m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk2m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-2'";
+						strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+") and kskmdm in (select ywk2m from zs_bbk"+termFilter+")";
+						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk2m,1),ywk2m,'-2' from zs_bbk"+termFilter;
 						new Comm().ExecuteSql(strSql);
 					}
 				}
@@ -444,6 +446,8 @@ namespace Web.Scores
 			}
 
 			string examineeNo=SqlText(TxtExamineeNo.Text);
+			// The examinee's row of the current term: his marks alone are deleted and written.
+			string termFilter=" where rxjj=(select rxjj from zs_bszsbmsz where currentxq='1') and sqrq between (select wbksrq from zs_bszsbmsz where currentxq='1') and (select wbjzrq from zs_bszsbmsz where currentxq='1') and right(ksbh,4)='"+examineeNo+"'";
 
 			if(int.Parse(new Comm().ExecuteScalar("select count(ksbh) from zs_bbk where rxjj=(select rxjj from zs_bszsbmsz where currentxq='1') and sqrq between (select wbksrq from zs_bszsbmsz where currentxq='1')  and (select wbjzrq from zs_bszsbmsz where currentxq='1')  and right(ksbh,4)='"+examineeNo+"' "))==0)
 			{
@@ -477,10 +481,10 @@ namespace Web.Scores
 
 				if(CheckAllSubjects.Checked)
 				{
-					strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"'  ";
-					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(wgym,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select wgym from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-1'";
-					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk1m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk1m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-1'";
-					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk2m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk2m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-1'";
+					strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+")  ";
+					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(wgym,1),wgym,'-1' from zs_bbk"+termFilter;
+					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk1m,1),ywk1m,'-1' from zs_bbk"+termFilter;
+					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk2m,1),ywk2m,'-1' from zs_bbk"+termFilter;
 
 					new Comm().ExecuteSql(strSql);
 				}
@@ -489,22 +493,22 @@ namespace Web.Scores
 
 					if(CheckPoliticsSubject.Checked)
 					{
-						strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"' and kskmdm=(select wgym from zs_bbk where right(ksbh,4)='"+examineeNo+"')";
-						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(wgym,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select wgym from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-1'";
+						strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+") and kskmdm in (select wgym from zs_bbk"+termFilter+")";
+						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(wgym,1),wgym,'-1' from zs_bbk"+termFilter;
 						new Comm().ExecuteSql(strSql);
 					}
 				
 					if(CheckForeignLanguage1.Checked)
 					{
-						strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"' and kskmdm=(select ywk1m from zs_bbk where right(ksbh,4)='"+examineeNo+"')";
-						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk1m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk1m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-1'";
+						strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+") and kskmdm in (select ywk1m from zs_bbk"+termFilter+")";
+						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk1m,1),ywk1m,'-1' from zs_bbk"+termFilter;
 						new Comm().ExecuteSql(strSql);
 					}
 
 					if(CheckForeignLanguage2.Checked)
 					{
-						strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"' and kskmdm=(select ywk2m from zs_bbk where right(ksbh,4)='"+examineeNo+"')";
-						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk2m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk2m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-1'";
+						strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+") and kskmdm in (select ywk2m from zs_bbk"+termFilter+")";
+						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk2m,1),ywk2m,'-1' from zs_bbk"+termFilter;
 						new Comm().ExecuteSql(strSql);
 					}
 				}
@@ -520,10 +524,10 @@ namespace Web.Scores
 
 				if(CheckAllSubjects.Checked)
 				{
-					strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"'";
-					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(wgym,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select wgym from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-2'";
-					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk1m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk1m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-2'";
-					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk2m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk2m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-2'";
+					strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+")";
+					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(wgym,1),wgym,'-2' from zs_bbk"+termFilter;
+					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk1m,1),ywk1m,'-2' from zs_bbk"+termFilter;
+					strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk2m,1),ywk2m,'-2' from zs_bbk"+termFilter;
 
 					new Comm().ExecuteSql(strSql);
 				}
@@ -532,22 +536,22 @@ namespace Web.Scores
 
 					if(CheckPoliticsSubject.Checked)
 					{
-						strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"' and kskmdm=(select wgym from zs_bbk where right(ksbh,4)='"+examineeNo+"')";
-						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(wgym,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select wgym from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-2'";
+						strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+") and kskmdm in (select wgym from zs_bbk"+termFilter+")";
+						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(wgym,1),wgym,'-2' from zs_bbk"+termFilter;
 						new Comm().ExecuteSql(strSql);
 					}
 				
 					if(CheckForeignLanguage1.Checked)
 					{
-						strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"' and kskmdm=(select ywk1m from zs_bbk where right(ksbh,4)='"+examineeNo+"')";
-						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk1m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk1m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-2'";
+						strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+") and kskmdm in (select ywk1m from zs_bbk"+termFilter+")";
+						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk1m,1),ywk1m,'-2' from zs_bbk"+termFilter;
 						new Comm().ExecuteSql(strSql);
 					}
 
 					if(CheckForeignLanguage2.Checked)
 					{
-						strSql="delete from zs_bs_cscj where right(ksbh,4)='"+examineeNo+"' and kskmdm=(select ywk2m from zs_bbk where right(ksbh,4)='"+examineeNo+"')";
-						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select (select ksbh from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select left(ywk2m,1) from zs_bbk where right(ksbh,4)='"+examineeNo+"'),(select ywk2m from zs_bbk where right(ksbh,4)='"+examineeNo+"'),'-2'";
+						strSql="delete from zs_bs_cscj where ksbh in (select ksbh from zs_bbk"+termFilter+") and kskmdm in (select ywk2m from zs_bbk"+termFilter+")";
+						strSql+=" insert into zs_bs_cscj(ksbh,dydm,kskmdm,cj) select ksbh,left(ywk2m,1),ywk2m,'-2' from zs_bbk"+termFilter;
 						new Comm().ExecuteSql(strSql);
 					}
 				}
