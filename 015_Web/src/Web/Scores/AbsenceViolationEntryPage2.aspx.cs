@@ -342,7 +342,7 @@ namespace Web.Scores
 			{
 				string ksbh=SqlText(ExamineeNoBox.Text);
 				Admissions5.Component.Comm comm=new Comm();
-				if(int.Parse(comm.ExecuteScalar("select count(ksbh) from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'"))==0)
+				if(int.Parse(comm.ExecuteScalar("select count(ksbh) from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'"))!=1)
 				{
 					PageCtrl.ShowMessage(this,"此考生编号不存在！");
 					return;
@@ -356,7 +356,7 @@ namespace Web.Scores
 					}
 					if(CheckAllBox.Checked==true)
 					{
-						strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"'";
+						strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'";
 					
 						strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),zz=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-1'";
 						strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),wy=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-1'";
@@ -368,25 +368,25 @@ namespace Web.Scores
 					{
 						if(ZhengzhiCheck.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),zz=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-1'";
 							new Comm().ExecuteSql(strsql);
 						}
 						if(ForeignLanguageCheck.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),wy=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-1'";
 							new Comm().ExecuteSql(strsql);
 						}
 						if(Elective1Check.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select ywk1m from zs_sbm where ksbh  like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),yw1=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-1'";
 							new Comm().ExecuteSql(strsql);
 						}
 						if(Elective2Check.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),yw2=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-1'";
 							new Comm().ExecuteSql(strsql);
 						}
@@ -402,7 +402,7 @@ namespace Web.Scores
 					}
 					if(CheckAllBox.Checked==true)
 					{
-						strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"'";
+						strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'";
 					
 						strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),zz=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-2'";
 						strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),wy=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-2'";
@@ -414,25 +414,25 @@ namespace Web.Scores
 					{
 						if(ZhengzhiCheck.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),zz=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-2'";
 							new Comm().ExecuteSql(strsql);
 						}
 						if(ForeignLanguageCheck.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),wy=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-2'";
 							new Comm().ExecuteSql(strsql);
 						}
 						if(Elective1Check.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),yw1=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-2'";
 							new Comm().ExecuteSql(strsql);
 						}
 						if(Elective2Check.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),yw2=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-2'";
 							new Comm().ExecuteSql(strsql);
 						}
@@ -466,7 +466,7 @@ namespace Web.Scores
 			{
 				string ksbh=SqlText(ExamineeNoBox.Text);
 				Admissions5.Component.Comm comm=new Comm();
-				if(int.Parse(comm.ExecuteScalar("select count(ksbh) from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'"))==0)
+				if(int.Parse(comm.ExecuteScalar("select count(ksbh) from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'"))!=1)
 				{
 					PageCtrl.ShowMessage(this,"此考生编号不存在！");
 					return;
@@ -480,7 +480,7 @@ namespace Web.Scores
 					}
 					if(CheckAllBox.Checked==true)
 					{
-						strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"'";
+						strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'";
 					
 						strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),zz=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-1'";
 						strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),wy=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-1'";
@@ -492,25 +492,25 @@ namespace Web.Scores
 					{
 						if(ZhengzhiCheck.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),zz=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-1'";
 							new Comm().ExecuteSql(strsql);
 						}
 						if(ForeignLanguageCheck.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),wy=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-1'";
 							new Comm().ExecuteSql(strsql);
 						}
 						if(Elective1Check.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),yw1=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-1'";
 							new Comm().ExecuteSql(strsql);
 						}
 						if(Elective2Check.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),yw2=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-1'";
 							new Comm().ExecuteSql(strsql);
 						}
@@ -526,7 +526,7 @@ namespace Web.Scores
 					}
 					if(CheckAllBox.Checked==true)
 					{
-						strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"'";
+						strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'";
 					
 						strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),zz=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-2'";
 						strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),wy=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-2'";
@@ -538,25 +538,25 @@ namespace Web.Scores
 					{
 						if(ZhengzhiCheck.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),zz=(select zzllm from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-2'";
 							new Comm().ExecuteSql(strsql);
 						}
 						if(ForeignLanguageCheck.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),wy=(select wgym from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-2'";
 							new Comm().ExecuteSql(strsql);
 						}
 						if(Elective1Check.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),yw1=(select ywk1m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-2'";
 							new Comm().ExecuteSql(strsql);
 						}
 						if(Elective2Check.Checked==true)
 						{
-							strsql="delete from zs_ss_cscj where ksbh like '%'+'"+ksbh+"' and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
+							strsql="delete from zs_ss_cscj where ksbh=(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"' and  kskmdm=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"')";
 							strsql+=" insert into zs_ss_cscj(nd,ksbh,dydm,kskmdm,cj) select '"+YearDropDown.SelectedValue+"',(select ksbh from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),dydm=(select dydm from v_ss_kskm where kskmdm=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"') and nd='"+YearDropDown.SelectedValue+"'),yw2=(select ywk2m from zs_sbm where ksbh like '%'+'"+ksbh+"' and ksfsm<>'23' and nd='"+YearDropDown.SelectedValue+"'),'-2'";
 							new Comm().ExecuteSql(strsql);
 						}
