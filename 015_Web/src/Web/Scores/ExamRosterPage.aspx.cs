@@ -133,8 +133,14 @@ namespace Web.Scores
 			}
             if (SubjectRangeRadio.Checked)
 			{
-				// Throws FormatException when either box holds non-numeric text, because int.Parse
-				// runs before any SQL is built.
+				// When both boxes are filled they must hold numbers; this is checked before any SQL
+				// is built.
+				int startNo, endNo;
+				if(StartCandidateBox.Text!=""&&EndCandidateBox.Text!=""&&(!int.TryParse(StartCandidateBox.Text,out startNo)||!int.TryParse(EndCandidateBox.Text,out endNo)))
+				{
+					PageCtrl.ShowMessage(this,"开始号和结束号必须为数字！");
+					return;
+				}
 				if(StartCandidateBox.Text!=""&&EndCandidateBox.Text!=""&&int.Parse(StartCandidateBox.Text)>int.Parse(EndCandidateBox.Text))
 				{
 					PageCtrl.ShowMessage(this,"开始号不能大于结束号！");
@@ -168,13 +174,12 @@ namespace Web.Scores
 			{
 				Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
 				DataTable dt=null;
-                // With the range option, an empty box becomes a bound of '', which differs from
-                // the roster query where an empty box adds no bound.
+                // With the range option, an empty box adds no bound, as in the roster query.
                 if (rdodk.Checked)
-					dt=comm.GetList("select distinct ksbh from zs_bs_cscj where cj in('-1','-2' ) and kskmdm='"+SqlText(this.SubjectDropDown.SelectedValue)+"'").Tables[0];
+					dt=comm.GetList("select distinct ksbh from zs_bs_cscj where cj in('-1','-2' )"+(this.SubjectDropDown.SelectedValue!=""?" and kskmdm='"+SqlText(this.SubjectDropDown.SelectedValue)+"'":"")).Tables[0];
 				else
-					dt=comm.GetList("select distinct ksbh from zs_bs_cscj where cj in('-1','-2' ) and kskmdm>='"+SqlText(this.StartCandidateBox.Text.Trim())+"' " +
-						"and kskmdm<='"+SqlText(this.EndCandidateBox.Text.Trim())+"'").Tables[0];
+					dt=comm.GetList("select distinct ksbh from zs_bs_cscj where cj in('-1','-2' )"+(this.StartCandidateBox.Text!=""?" and kskmdm>='"+SqlText(this.StartCandidateBox.Text.Trim())+"'":"") +
+						(this.EndCandidateBox.Text!=""?" and kskmdm<='"+SqlText(this.EndCandidateBox.Text.Trim())+"'":"")).Tables[0];
 				// Only proceeds when at least one candidate has cj '-1' or '-2' for the chosen
 				// subjects; otherwise the print window is not opened.
 				if(dt.Rows.Count>0)
