@@ -64,6 +64,22 @@ namespace Web.Scores
 		}
 		#endregion
 
+		private static bool StartGreaterThanEnd(string start, string end)
+		{
+			try
+			{
+				return int.Parse(start) > int.Parse(end);
+			}
+			catch (FormatException)
+			{
+				return false;
+			}
+			catch (OverflowException)
+			{
+				return false;
+			}
+		}
+
 		private static string SqlLiteral(string value)
 		{
 			return value == null ? "" : value.Replace("'","''");
@@ -135,7 +151,7 @@ namespace Web.Scores
 			}
 			else if(this.SubjectRangeRadio.Checked)//科目范围
 			{
-				if(this.StartNumberBox.Text!="" && this.EndNumberBox.Text!="" && int.Parse(this.StartNumberBox.Text)>int.Parse(this.EndNumberBox.Text))//输入的开始科目代码大于结束科目代码
+				if(this.StartNumberBox.Text!="" && this.EndNumberBox.Text!="" && StartGreaterThanEnd(this.StartNumberBox.Text,this.EndNumberBox.Text))//输入的开始科目代码大于结束科目代码
 				{
 					PageCtrl.ShowMessage(this, "开始号不能大于结束号！");
 					return ;
