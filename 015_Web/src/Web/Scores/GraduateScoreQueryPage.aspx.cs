@@ -218,7 +218,7 @@ namespace Web.Scores
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pageakscjcx_ss"]=e.NewPageIndex;
+			Session["Pageakscjcx_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#endregion
