@@ -94,7 +94,7 @@ namespace Web.Scores
 			{
 				dgData.DataBind();
 				StudentNameLabel.Text=ds.Tables[0].Rows[0]["xm"].ToString();
-				int j=0;
+				decimal j=0;
 				for (i=0;i<ds.Tables[0].Rows.Count;i++)
 				{
 					if (ds.Tables[0].Rows[i]["cj"].ToString()=="")
@@ -110,7 +110,7 @@ namespace Web.Scores
 							if (ds.Tables[0].Rows[i]["cj"].ToString()=="-1")//缺考
 							j=j;
 						else
-							j=j+int.Parse(ds.Tables[0].Rows[i]["cj"].ToString());
+							j=j+decimal.Parse(ds.Tables[0].Rows[i]["cj"].ToString());
 					}
 				}
 				TotalScoreLabel.Text=j.ToString();
@@ -146,7 +146,7 @@ namespace Web.Scores
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagecscjxg_ss"]= e.NewPageIndex ;
+			Session["Pagecscjxg_ss"]= e.NewPageIndex+1 ;
 			this.BindData();
 		}
 
@@ -245,7 +245,7 @@ namespace Web.Scores
 			string sql;
 			try
 			{
-				sql="update  zs_ss_cscj set cj='"+decimal.Parse(cj1.Text)+"' where ksbh='"+SqlText(ExamNumberBox.Text)+"' and nd='"+SqlText(YearDropDown.SelectedValue)+"' and kskmdm='"+SqlText(kgmc.Text)+"'";
+				sql="update  zs_ss_cscj set cj='"+decimal.Parse(cj1.Text)+"' where (ksbh='"+SqlText(ExamNumberBox.Text)+"' or ksbh=(select ksbh from zs_sbm where xm='"+SqlText(ExamNumberBox.Text)+"' and nd='"+SqlText(YearDropDown.SelectedValue)+"')) and nd='"+SqlText(YearDropDown.SelectedValue)+"' and kskmdm='"+SqlText(kgmc.Text)+"'";
 				new Comm().ExecuteSql(sql);
 				
 				string _sql="insert into zs_cjxg_log select '" +
