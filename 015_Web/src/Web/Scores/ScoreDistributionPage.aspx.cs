@@ -178,7 +178,7 @@ namespace Web.Scores {
 				{
 					BoundColumn bc=new BoundColumn();
 					bc.DataField=Fields[i];
-					bc.HeaderText=Headers[i];
+					bc.HeaderText=HttpUtility.HtmlEncode(Headers[i]);
 					bc.HeaderStyle.Wrap=false;
 					bc.ItemStyle.Wrap=true;
 					bc.SortExpression=Fields[i];
