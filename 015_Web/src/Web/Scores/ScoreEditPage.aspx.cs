@@ -41,7 +41,8 @@ namespace Web.Scores
 		private void BindData()
 		{
 
-			int i,sum;
+			int i;
+			decimal sum;
 			
 			string strsql="select a.id,a.dydm,a.kskmdm,kskmmc=(select kskmmc from zs_bs_kskm where kskmdm=a.kskmdm),";
 			// Only candidates whose term and application date fall within the settings row marked
@@ -61,9 +62,8 @@ namespace Web.Scores
 			try
 			{
 				this.dgData.DataBind();
-				// With no rows this index throws, and the catch rebinds on the last page, leaving
-				// the name and total labels unchanged.
-				ExamineeNameLabel.Text=ds.Tables[0].Rows[0]["xm"].ToString();
+				// With no rows the name is cleared and the total shows 0.
+				ExamineeNameLabel.Text=ds.Tables[0].Rows.Count>0?ds.Tables[0].Rows[0]["xm"].ToString():"";
 				sum=0;
 				for(i=0;i<ds.Tables[0].Rows.Count;i++)
 				{
@@ -86,9 +86,8 @@ namespace Web.Scores
 						}
 						else
 						{
-							// int.Parse throws on a decimal score such as 85.5, and the catch then
-							// skips setting the total.
-							sum+=int.Parse(ds.Tables[0].Rows[i]["cj"].ToString());
+							// Decimal scores such as 85.5 are added as they are.
+							sum+=decimal.Parse(ds.Tables[0].Rows[i]["cj"].ToString());
 						}
 
 					}
@@ -254,13 +253,13 @@ namespace Web.Scores
 			{
 				try
 				{
-					// The update matches on the candidate number in the search box and the subject
-					// code, not on the row id.
-					strSql="update  zs_bs_cscj set cj='"+decimal.Parse(txtcj.Text)+"' where ksbh='"+SqlText(ExamineeIdTextBox.Text)+"' and kskmdm='"+SqlText(lblkskmdm.Text)+"'";
+					// The update matches on the row id, the grid's key field.
+					string rowId=SqlText(dgData.DataKeys[e.Item.ItemIndex].ToString());
+					strSql="update  zs_bs_cscj set cj='"+decimal.Parse(txtcj.Text)+"' where id='"+rowId+"'";
 					new Comm().ExecuteSql(strSql);
 					// The log keeps the old and the new score together with the user who made the
 					// change.
-					strSql="insert into zs_cjxg_log select '"+System.DateTime.Now+"',convert(varchar(4),getdate(),120),'"+SqlText(ExamineeIdTextBox.Text)+"','"+SqlText(Session["Zsgl_LoginUserId"].ToString())+"','"+SqlText(Session["Zsgl_LoginUserName"].ToString())+"'";
+					strSql="insert into zs_cjxg_log select '"+System.DateTime.Now+"',convert(varchar(4),getdate(),120),(select ksbh from zs_bs_cscj where id='"+rowId+"'),'"+SqlText(Session["Zsgl_LoginUserId"].ToString())+"','"+SqlText(Session["Zsgl_LoginUserName"].ToString())+"'";
 					strSql+=",'"+SqlText(lblkskmdm.Text)+"','"+SqlText(lblcj.Text)+"','"+decimal.Parse(txtcj.Text)+"','1',null";
 					new Comm().ExecuteSql(strSql);
 					
