@@ -88,6 +88,7 @@ namespace Web.Scores
 
             DataSet ds = new Comm().GetList(strSql);
             dgData.PageSize=15;
+            dgData.AllowPaging=false;
             ds.Tables[0].DefaultView.Sort = Tools.IsNull(Session["Sortcscjlrtmp2_ss"], "").ToString();
             // The session keeps a 1-based page number and the grid wants a 0-based index, so a
             // stored 3 shows index 2; with nothing stored it falls back to "1", which is the first
@@ -263,8 +264,34 @@ namespace Web.Scores
 			string mfz=new Comm().ExecuteScalar("select mfz from v_ss_kskm where nd='"+SqlText(this.YearDropDown.SelectedValue)+"' and kskmdm='"+SqlText(this.SubjectDropDown.SelectedValue)+"'");
 			if(mfz=="")
 				mfz="0";
-			// Existing rows for this year and subject are deleted before the loop inserts, so a
-			// check that fails partway through leaves only the rows written before it.
+			for(i=0;i<this.dgData.Items.Count;i++)
+			{
+				txt=(TextBox)dgData.Items[i].FindControl("txtCJ");
+				if(txt.Text=="")
+					continue;
+				decimal cj;
+				try
+				{
+					cj=Decimal.Parse(txt.Text);
+				}
+				catch
+				{
+					PageCtrl.ShowMessage(this, "输入非法值，请重新输入！");
+					return;
+				}
+				if(cj<0)
+				{
+					PageCtrl.ShowMessage(this, "输入非法值，请重新输入！");
+					return;
+				}
+				if(cj>Decimal.Parse(mfz.ToString()))
+				{
+					PageCtrl.ShowMessage(this, this.dgData.Items[i].Cells[0].Text + "录入的成绩超过该科目的满分值！");
+					return;
+				}
+			}
+			// Existing rows for this year and subject are deleted only after every row has
+			// passed the checks above, and then the loop inserts the new rows.
 			strSql="delete from zs_ss_cscjtmp2  where  nd='"+SqlText(this.YearDropDown.SelectedValue)+"' and kskmdm='"+SqlText(this.SubjectDropDown.SelectedValue)+"'";
 			new Comm().ExecuteSql(strSql);
 			for(i=0;i<this.dgData.Items.Count;i++)
