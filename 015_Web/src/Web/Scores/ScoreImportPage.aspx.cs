@@ -45,6 +45,12 @@ namespace Web.Scores
         {
             return value==null ? value : value.Replace("'","''");
         }
+        private static bool IsDecimalOrEmpty(string value)
+        {
+            if (value=="") return true;
+            try { decimal.Parse(value); return true; }
+            catch { return false; }
+        }
         private void BindData()
         {
             string strSql="select ksbh,ksfsm,zzll,wgy,ywk1,ywk2,zf";
@@ -260,6 +266,13 @@ namespace Web.Scores
 
             int RecordCount=0;
             string student;
+            int checkRow=0;
+            foreach(DataRow row in ds.Tables [0].Rows )
+            {
+                checkRow++;
+                if (!IsDecimalOrEmpty(row["zzll"].ToString()) || !IsDecimalOrEmpty(row["wgy"].ToString()) || !IsDecimalOrEmpty(row["ywk1"].ToString()) || !IsDecimalOrEmpty(row["ywk2"].ToString()))
+                    throw (new Exception("成绩格式错误在第"+checkRow+"行,关键字：" +row[0].ToString()));
+            }
             Comm cm=new Comm();
             try
             {
@@ -336,7 +349,7 @@ namespace Web.Scores
             if (upFile.PostedFile.ContentLength > 0) 
             {
                 String fName =upFile.PostedFile.FileName;
-                fName = fName.Split(new char[1]{'\\'})[fName.Split(new char[1] {'\\'}).Length - 1]; //原始文件名
+                fName = fName.Split(new char[2]{'\\','/'})[fName.Split(new char[2] {'\\','/'}).Length - 1]; //原始文件名
                 int fSize = upFile.PostedFile.ContentLength;
                 String fType = upFile.PostedFile.ContentType;
                 String uploaddir;
@@ -360,7 +373,7 @@ namespace Web.Scores
             else
             {
                 string file_type=upFile .PostedFile .FileName .Substring(upFile.PostedFile.FileName.Length-3,3).ToUpper ();
-                if (upFile.PostedFile.ContentType != "application/msaccess" & file_type!="DBF" & file_type!="XLS" & file_type!="MDB" &file_type!="XML")
+                if (file_type!="DBF" & file_type!="XLS" & file_type!="MDB" &file_type!="XML")
                 {
                     PageCtrl.ShowMessage(this ,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
                  }
