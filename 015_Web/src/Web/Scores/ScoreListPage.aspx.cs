@@ -124,9 +124,9 @@ namespace Web.Scores
             strSql = strSql + "zzll=(select cj from zs_ss_cscj where nd=a.nd and ksbh=a.ksbh and dydm='1'),";
             strSql = strSql + "wgy=(select cj from zs_ss_cscj where nd=a.nd and ksbh=a.ksbh and dydm='2'),";
             strSql = strSql + "ywk1=(select cj from zs_ss_cscj where nd=a.nd and ksbh=a.ksbh and dydm='3'),";
-            // The fourth score accepts dydm 4 or 5; if a candidate has rows for both, the subquery
-            // returns two values and the query fails.
-            strSql = strSql + "ywk2=(select cj from zs_ss_cscj where nd=a.nd and ksbh=a.ksbh and (dydm='4' or dydm='5'))";
+            // The fourth score accepts dydm 4 or 5; if a candidate has rows for both, the dydm 4
+            // row is used.
+            strSql = strSql + "ywk2=(select top 1 cj from zs_ss_cscj where nd=a.nd and ksbh=a.ksbh and (dydm='4' or dydm='5') order by dydm)";
             strSql = strSql + " from zs_sbm a where 1=1 ";
             strSql = strSql + " and  a.nd='" + EscapeQuotes(YearDropDown.SelectedValue)  + "') a  order by a.ksbh";
             return strSql;
@@ -159,7 +159,7 @@ namespace Web.Scores
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
 
-            Session["Page" + "sckscjk_ss"] = e.NewPageIndex;
+            Session["Page" + "sckscjk_ss"] = e.NewPageIndex + 1;
             BindData();
         }
         private void btnSearch_Click(object sender, System.Web.UI.ImageClickEventArgs e)
