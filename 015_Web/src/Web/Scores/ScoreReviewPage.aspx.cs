@@ -265,7 +265,7 @@ namespace Web.Scores
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
             // Both pagers write the same session key, so the grid and AspNetPager stay in step.
-            Session["Pagecscjjd_bs"] = e.NewPageIndex;
+            Session["Pagecscjjd_bs"] = e.NewPageIndex + 1;
             this.BindData();
         }
         //Pager 事件
@@ -374,6 +374,12 @@ namespace Web.Scores
             {
                 lblcj2.Text = "0";
             }
+            decimal dcj1, dcj2;
+            if (!decimal.TryParse(lblcj1.Text, out dcj1) || !decimal.TryParse(lblcj2.Text, out dcj2))
+            {
+                PageCtrl.ShowMessage(this, "录入的成绩不是有效的数字！");
+                return;
+            }
             // Both entries must be at or below the maximum. If either is over, nothing is written
             // to either table.
             if (decimal.Parse(lblcj1.Text) > decimal.Parse(strSql.ToString()))
@@ -416,6 +422,11 @@ namespace Web.Scores
         private void TransferButton_Click(object sender, System.EventArgs e)
         {
             string strSql = "";
+            if (!this.TransferButton.Enabled)
+            {
+                PageCtrl.ShowMessage(this, "两次录入的成绩不一致，不能转入！");
+                return;
+            }
             try
             {
                 if (this.SubjectDropDown.SelectedValue != "")
