@@ -237,7 +237,7 @@ namespace Web.Scores
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagecscjjd_ss"]=e.NewPageIndex;
+			Session["Pagecscjjd_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -326,8 +326,18 @@ namespace Web.Scores
 					txtcj1.Text="0";
 				if(txtcj2.Text=="")
 					txtcj2.Text="0";
-				// Decimal.Parse throws on non-numeric input. That happens here, outside the try
-				// below.
+				// Decimal.Parse throws on non-numeric input. The scores are checked first and the
+				// error is shown as a message.
+				try
+				{
+					Decimal.Parse(txtcj1.Text);
+					Decimal.Parse(txtcj2.Text);
+				}
+				catch(Exception ex)
+				{
+					PageCtrl.ShowMessage(this,ex.Message);
+					return;
+				}
 				if(Decimal.Parse(txtcj1.Text)>Decimal.Parse(strmfz.ToString()))
 					PageCtrl.ShowMessage(this,"录入的成绩超过该科目的满分值！");
 				else if(Decimal.Parse(txtcj2.Text)>Decimal.Parse(strmfz.ToString()))
@@ -456,12 +466,12 @@ namespace Web.Scores
 								new Comm().ExecuteSql(strsql);
 							}
 						}
-						// An error inside this loop is swallowed by the empty catch. In that case
-						// no message is shown.
+						// An error inside this loop is caught below and its message is shown.
 						PageCtrl.ShowMessage(this,"成绩转入成功！");
 					}
-					catch
+					catch(Exception ex)
 					{
+						PageCtrl.ShowMessage(this,ex.Message);
 					}
 				}
 			}
