@@ -176,12 +176,16 @@ namespace Web.Scores
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pageakmcjcx_ss"] = e.NewPageIndex;
+			Session["Pageakmcjcx_ss"] = e.NewPageIndex + 1;
 			this.BindData();
 		}
 
 		private void btnSearch_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
+			string selectedSubject = subjectDropDown.SelectedValue;
+			Bindkskm();
+			if(subjectDropDown.Items.FindByValue(selectedSubject)!=null)
+				subjectDropDown.SelectedValue = selectedSubject;
 			this.BindData();
 		}
 
