@@ -214,7 +214,7 @@ namespace Web.Scores
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedydkcjtjb_bs"]= e.NewPageIndex ;
+			Session["Pagedydkcjtjb_bs"]= e.NewPageIndex + 1 ;
 			this.BindData();
 		}
 
@@ -304,7 +304,15 @@ namespace Web.Scores
 				"fs5='"+SqlText(Band5From.Text.Trim())+"',fs51='"+SqlText(Band5To.Text.Trim())+"'";
 
 			sql=sql+" where nd=(select zsnd from zs_dwxx) and mfz='"+SqlText(FullScoreDropDown.SelectedValue)+"'";
-			new Comm().ExecuteSql(sql);
+			// With no band row of the year for this full score, the bands are added as a new row.
+			sql="if exists(select 1 from zs_bs_fsqjwh where nd=(select zsnd from zs_dwxx) and mfz=@mfz) "+sql+
+				" else insert into zs_bs_fsqjwh(nd,mfz,fs1,fs11,fs2,fs21,fs3,fs31,fs4,fs41,fs5,fs51) select zsnd,@mfz,@fs1,@fs11,@fs2,@fs21,@fs3,@fs31,@fs4,@fs41,@fs5,@fs51 from zs_dwxx";
+			string[] names={"@mfz","@fs1","@fs11","@fs2","@fs21","@fs3","@fs31","@fs4","@fs41","@fs5","@fs51"};
+			string[] values={FullScoreDropDown.SelectedValue,Band1From.Text.Trim(),Band1To.Text.Trim(),Band2From.Text.Trim(),Band2To.Text.Trim(),Band3From.Text.Trim(),Band3To.Text.Trim(),Band4From.Text.Trim(),Band4To.Text.Trim(),Band5From.Text.Trim(),Band5To.Text.Trim()};
+			SqlParameter[] parameters=new SqlParameter[names.Length];
+			for(int i=0;i<names.Length;i++)
+				parameters[i]=new SqlParameter(names[i],values[i]);
+			new Comm().ExecuteSql(sql,parameters);
 			BindData();
 
 			PageCtrl.ShowMessage(this,"保存成功!");
