@@ -148,7 +148,7 @@ namespace Web.Scores
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pageakmcjcx_bs"] = e.NewPageIndex;
+			Session["Pageakmcjcx_bs"] = e.NewPageIndex + 1;
 			this.BindData();
 		}
 
