@@ -213,7 +213,7 @@ namespace Web.Scores
 		{
 			// Both page events write the same session key, so the DataGrid pager and AspNetPager
 			// stay in step.
-			Session["Pageakscjcx_bs"]=e.NewPageIndex;
+			Session["Pageakscjcx_bs"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#endregion
