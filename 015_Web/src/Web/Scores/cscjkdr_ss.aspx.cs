@@ -172,7 +172,7 @@ namespace Web.Scores
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagecjdrdc_ss"]=e.NewPageIndex;
+			Session["Pagecscjkdr_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -264,7 +264,7 @@ namespace Web.Scores
 			#region
 			if(strtype=="MDB")
 			{
-				SystemFramework.DbFileMapDataSet  dbFileMapDataSet1 = new SystemFramework.DbFileMapDataSet(Server.MapPath(strserverpath+strfilename),strfilename,SystemFramework.DbFileMapDataSet.TableType.MDB);
+				SystemFramework.DbFileMapDataSet  dbFileMapDataSet1 = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(strserverpath,strfilename),strfilename,SystemFramework.DbFileMapDataSet.TableType.MDB);
 				dataset=dbFileMapDataSet1.Convert();
 			}
 			if(strtype=="DBF")
@@ -286,6 +286,17 @@ namespace Web.Scores
 			int key=0;
 			string strkey="";
 			Comm cm=new Comm();
+			// Every score is checked before the year's rows are deleted, so a file with a score
+			// that is not a number leaves the saved rows as they are.
+			foreach(DataRow dr in dataset.Tables[0].Rows)
+			{
+				foreach(string field in new string[]{"zzll","wgy","ywk1","ywk2"})
+				{
+					decimal score;
+					if(dr[field].ToString().Trim()!=""&&!decimal.TryParse(dr[field].ToString().Trim(),out score))
+						throw new Exception("成绩格式错误,关键字："+dr[0].ToString());
+				}
+			}
 			//先清空成绩表
 			
 			try
@@ -306,8 +317,7 @@ namespace Web.Scores
 				key++;
 				// fzz restarts for each row. It is the sum of the non-negative values among zzll,
 				// wgy, ywk1 and ywk2, so blank or negative scores add nothing. Example: 60, 75, -1
-				// and blank give 135. Text that is not a number makes decimal.Parse throw and ends
-				// the import.
+				// and blank give 135.
 				fzz=0;
 				strSql="";
 				strkey=dr[0].ToString();
@@ -432,8 +442,16 @@ namespace Web.Scores
 			// in this same request, because fields are not kept across postbacks.
 			this.sFileName=UploadFile();
 			
-			if(DataImp())
+			try
+			{
+				if(DataImp())
+					BindData();
+			}
+			catch(Exception ep)
+			{
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,ep.Message);
 				BindData();
+			}
 
 		}
 
