@@ -230,6 +230,15 @@ namespace Web.Scores
 				// A blank box is saved as 0, and the 0 is written back into the box.
 				if(txtcj.Text=="")
 					txtcj.Text="0";
+				try
+				{
+					decimal.Parse(txtcj.Text);
+				}
+				catch
+				{
+					Admissions5.SystemFramework.PageCtrl.ShowMessage(this,dgData.Items[i].Cells[0].Text+"录入的成绩格式不正确！");
+					return;
+				}
 				// Scores are checked and saved row by row. At the first score over the maximum the
 				// method returns, leaving earlier rows saved. Example with mfz 100: 100 passes and
 				// 100.5 is rejected.
