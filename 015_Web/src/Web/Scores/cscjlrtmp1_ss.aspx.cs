@@ -259,6 +259,31 @@ namespace Web.Scores
             kskm=comm.ExecuteScalar("select mfz from v_ss_kskm where nd='"+SqlText(this.YearDropDown.SelectedValue)+"'and kskmdm='"+SqlText(this.SubjectDropDown.SelectedValue)+"'");
             // With no full mark found, the limit becomes 0, so any positive score is rejected.
             if(kskm=="")kskm="0";
+            // Every row is checked before anything is deleted, so a bad entry leaves saved scores untouched.
+            for(i=0;i<this.dgData.Items.Count;i++)
+            {
+                txtcj=(TextBox) this.dgData.Items[i].FindControl("txtCJ");
+                if(txtcj.Text==""||txtcj.Text=="-6")continue;
+                decimal cj;
+                try
+                {
+                    cj=decimal.Parse(txtcj.Text);
+                }
+                catch
+                {
+                    cj=-1;
+                }
+                if(cj<0)
+                {
+                    Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"输入非法值，请重新输入！");
+                    return;
+                }
+                if(cj>decimal.Parse(kskm.ToString()))
+                {
+                    Admissions5.SystemFramework.PageCtrl.ShowMessage(this,this.dgData.Items[i].Cells[0].Text+"录入的成绩超过该科目的满分值！");
+                    return;
+                }
+            }
             sqlcmd="delete from zs_ss_cscjtmp1  where  nd='"+SqlText(this.YearDropDown.SelectedValue)+"' and kskmdm='"+SqlText(this.SubjectDropDown.SelectedValue)+"'";
             new Admissions5.Component.Comm().ExecuteSql(sqlcmd);
             for(i=0;i<this.dgData.Items.Count;i++)
