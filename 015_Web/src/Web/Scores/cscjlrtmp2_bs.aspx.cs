@@ -226,7 +226,13 @@ namespace Web.Scores
 			    
                 // The loop stops at the first score over the full mark. Rows before it have
                 // already been written.
-                if(decimal.Parse(txtcj.Text)>decimal.Parse(kskm.ToString()))
+                decimal cjValue;
+                if(!decimal.TryParse(txtcj.Text,out cjValue))
+                {
+                    Admissions5.SystemFramework.PageCtrl.ShowMessage(this,this.dgData.Items[i].Cells[0].Text+"录入的成绩不是有效数字！");
+                    return;
+                }
+                if(cjValue>decimal.Parse(kskm.ToString()))
                 {
                     Admissions5.SystemFramework.PageCtrl.ShowMessage(this,this.dgData.Items[i].Cells[0].Text+"录入的成绩超过该科目的满分值！");
                     return;
