@@ -101,12 +101,12 @@ namespace Web.Scores
 										PrintScript.Append("cWeb.SetCellString(2,2,0,''); ");
 										PrintScript.Append("cWeb.SetCellString(3,31,0,''); ");       
 										PrintScript.Append("cWeb.SetCellString(3,33,0,''); ");   
-										PrintScript.Append("cWeb.SetCellString(4,3,0,'"+dt_dwxx.Rows[0]["dwmc"]+"'); ");							               
-										PrintScript.Append("cWeb.SetCellString(2,2,0,'"+dt_xmxx.Rows[a]["kskmdm"]+dt_xmxx.Rows[a]["kskmmc"]+"'); ");
-                                        PrintScript.Append("cWeb.SetCellString(3,31,0,'" + dt_dwxx.Rows[0]["tbr"] + "'); ");
+										PrintScript.Append("cWeb.SetCellString(4,3,0,'"+StringToAlert(dt_dwxx.Rows[0]["dwmc"].ToString())+"'); ");
+										PrintScript.Append("cWeb.SetCellString(2,2,0,'"+StringToAlert(dt_xmxx.Rows[a]["kskmdm"].ToString()+dt_xmxx.Rows[a]["kskmmc"])+"'); ");
+                                        PrintScript.Append("cWeb.SetCellString(3,31,0,'" + StringToAlert(dt_dwxx.Rows[0]["tbr"].ToString()) + "'); ");
 										PrintScript.Append("cWeb.SetCellString(3,33,0,'" + System.DateTime.Now + "'); ");    
 										PrintScript.Append("cWeb.SetCellString(8,3,0,''); ");        
-										PrintScript.Append("cWeb.SetCellString(8,3,0,'"+zyhz.Rows[b]["xsbh"]+zyhz.Rows[b]["xsmc"]+"'); ");
+										PrintScript.Append("cWeb.SetCellString(8,3,0,'"+StringToAlert(zyhz.Rows[b]["xsbh"].ToString()+zyhz.Rows[b]["xsmc"])+"'); ");
                                             i = k / 25;//每列25人
 											j = k % 25;
 											if (i == 0)//如果当前班小于25了
@@ -130,7 +130,7 @@ namespace Web.Scores
 													if (xm == "1")//判断姓名是否打印
 													{
 														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[h]["ksbh"]+" "+bjhz.Rows[h]["xm"]+"'); ");		
+														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[h]["ksbh"]+" "+bjhz.Rows[h]["xm"])+"'); ");
 													}
 													else
 													{
@@ -162,7 +162,7 @@ namespace Web.Scores
                                                         if (xm == "1")
 														{
 															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"]+"'); ");		
+															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"])+"'); ");		
 														}
 														else
 														{
@@ -192,7 +192,7 @@ namespace Web.Scores
                                                         if (xm == "1")
 														{
 															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"]+"'); ");		
+															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"])+"'); ");		
 														}
 														else
 														{
@@ -213,12 +213,12 @@ namespace Web.Scores
 											PrintScript.Append("cWeb.SetCellString(2,2,0,''); ");
                                             PrintScript.Append("cWeb.SetCellString(3,31,0,''); ");
                                             PrintScript.Append("cWeb.SetCellString(3,33,0,''); ");       
-											PrintScript.Append("cWeb.SetCellString(4,3,0,'"+dt_dwxx.Rows[0]["dwmc"]+"'); ");                              
-											PrintScript.Append("cWeb.SetCellString(2,2,0,'"+dt_xmxx.Rows[a]["kskmdm"]+dt_xmxx.Rows[a]["kskmmc"]+"'); ");
-                                            PrintScript.Append("cWeb.SetCellString(3,31,0,'" + dt_dwxx.Rows[0]["tbr"] + "'); ");
+											PrintScript.Append("cWeb.SetCellString(4,3,0,'"+StringToAlert(dt_dwxx.Rows[0]["dwmc"].ToString())+"'); ");                              
+											PrintScript.Append("cWeb.SetCellString(2,2,0,'"+StringToAlert(dt_xmxx.Rows[a]["kskmdm"].ToString()+dt_xmxx.Rows[a]["kskmmc"])+"'); ");
+                                            PrintScript.Append("cWeb.SetCellString(3,31,0,'" + StringToAlert(dt_dwxx.Rows[0]["tbr"].ToString()) + "'); ");
                                             PrintScript.Append("cWeb.SetCellString(3,33,0,'" + System.DateTime.Now + "'); ");      
 											PrintScript.Append("cWeb.SetCellString(8,3,0,''); ");        
-											PrintScript.Append("cWeb.SetCellString(8,3,0,'"+zyhz.Rows[b]["xsbh"]+zyhz.Rows[b]["xsmc"]+"'); ");
+											PrintScript.Append("cWeb.SetCellString(8,3,0,'"+StringToAlert(zyhz.Rows[b]["xsbh"].ToString()+zyhz.Rows[b]["xsmc"])+"'); ");
 											for(h=0;h<4;h++)//每页4列，每列25人 25*4 =100
 											{
 												x=2;
@@ -241,7 +241,7 @@ namespace Web.Scores
                                                     if (xm == "1")
 													{
 														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[p]["ksbh"]+" "+bjhz.Rows[p]["xm"]+"'); ");		
+														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[p]["ksbh"]+" "+bjhz.Rows[p]["xm"])+"'); ");		
 													}
 													else
 													{
@@ -259,12 +259,12 @@ namespace Web.Scores
 											PrintScript.Append("cWeb.SetCellString(2,2,0,''); ");
                                             PrintScript.Append("cWeb.SetCellString(3,31,0,''); ");
                                             PrintScript.Append("cWeb.SetCellString(3,33,0,''); ");       
-											PrintScript.Append("cWeb.SetCellString(4,3,0,'"+dt_dwxx.Rows[0]["dwmc"]+"'); ");                              
-											PrintScript.Append("cWeb.SetCellString(2,2,0,'"+dt_xmxx.Rows[a]["kskmdm"]+dt_xmxx.Rows[a]["kskmmc"]+"'); ");
-                                            PrintScript.Append("cWeb.SetCellString(3,31,0,'" + dt_dwxx.Rows[0]["tbr"] + "'); ");
+											PrintScript.Append("cWeb.SetCellString(4,3,0,'"+StringToAlert(dt_dwxx.Rows[0]["dwmc"].ToString())+"'); ");                              
+											PrintScript.Append("cWeb.SetCellString(2,2,0,'"+StringToAlert(dt_xmxx.Rows[a]["kskmdm"].ToString()+dt_xmxx.Rows[a]["kskmmc"])+"'); ");
+                                            PrintScript.Append("cWeb.SetCellString(3,31,0,'" + StringToAlert(dt_dwxx.Rows[0]["tbr"].ToString()) + "'); ");
                                             PrintScript.Append("cWeb.SetCellString(3,33,0,'" + System.DateTime.Now + "'); ");      
 											PrintScript.Append("cWeb.SetCellString(8,3,0,''); ");        
-											PrintScript.Append("cWeb.SetCellString(8,3,0,'"+zyhz.Rows[b]["xsbh"]+zyhz.Rows[b]["xsmc"]+"'); ");
+											PrintScript.Append("cWeb.SetCellString(8,3,0,'"+StringToAlert(zyhz.Rows[b]["xsbh"].ToString()+zyhz.Rows[b]["xsmc"])+"'); ");
                                             i = k / 25;//余下的处理
 											j = k % 25;
 											if (i == 0)//余下的不足25人的情况
@@ -290,7 +290,7 @@ namespace Web.Scores
                                                     if (xm == "1")
 													{
 														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"]+"'); ");		
+														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"])+"'); ");		
 													}
 													else
 													{
@@ -325,7 +325,7 @@ namespace Web.Scores
                                                         if (xm == "1")
 														{
 															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"]+"'); ");		
+															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"])+"'); ");		
 														}
 														else
 														{
@@ -356,7 +356,7 @@ namespace Web.Scores
                                                         if (xm == "1")
 														{
 															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"]+"'); ");		
+															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"])+"'); ");		
 														}
 														else
 														{
@@ -410,12 +410,12 @@ namespace Web.Scores
 										PrintScript.Append("cWeb.SetCellString(2,2,0,''); ");
 										PrintScript.Append("cWeb.SetCellString(3,31,0,''); ");       
 										PrintScript.Append("cWeb.SetCellString(3,33,0,''); ");   
-										PrintScript.Append("cWeb.SetCellString(4,3,0,'"+dt_dwxx.Rows[0]["dwmc"]+"'); ");                              
-										PrintScript.Append("cWeb.SetCellString(2,2,0,'"+dt_xmxx.Rows[a]["kskmdm"]+dt_xmxx.Rows[a]["kskmmc"]+"'); ");
-                                        PrintScript.Append("cWeb.SetCellString(3,31,0,'" + dt_dwxx.Rows[0]["tbr"] + "'); ");
+										PrintScript.Append("cWeb.SetCellString(4,3,0,'"+StringToAlert(dt_dwxx.Rows[0]["dwmc"].ToString())+"'); ");                              
+										PrintScript.Append("cWeb.SetCellString(2,2,0,'"+StringToAlert(dt_xmxx.Rows[a]["kskmdm"].ToString()+dt_xmxx.Rows[a]["kskmmc"])+"'); ");
+                                        PrintScript.Append("cWeb.SetCellString(3,31,0,'" + StringToAlert(dt_dwxx.Rows[0]["tbr"].ToString()) + "'); ");
 										PrintScript.Append("cWeb.SetCellString(3,33,0,'" + System.DateTime.Now + "'); ");    
 										PrintScript.Append("cWeb.SetCellString(8,3,0,''); ");        
-										PrintScript.Append("cWeb.SetCellString(8,3,0,'"+zyhz.Rows[b]["bmddm"]+zyhz.Rows[b]["bmdmc"]+"'); ");
+										PrintScript.Append("cWeb.SetCellString(8,3,0,'"+StringToAlert(zyhz.Rows[b]["bmddm"].ToString()+zyhz.Rows[b]["bmdmc"])+"'); ");
                                             i = k / 25;//判断是否大于25
 											j = k % 25;//求取余数
 											if (i == 0)//当前不足25个人的处理
@@ -439,7 +439,7 @@ namespace Web.Scores
 													if (xm == "1")
 													{
 														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[h]["ksbh"]+" "+bjhz.Rows[h]["xm"]+"'); ");		
+														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[h]["ksbh"]+" "+bjhz.Rows[h]["xm"])+"'); ");		
 													}
 													else
 													{
@@ -471,7 +471,7 @@ namespace Web.Scores
                                                         if (xm == "1")
 														{
 															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"]+"'); ");		
+															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"])+"'); ");		
 														}
 														else
 														{
@@ -501,7 +501,7 @@ namespace Web.Scores
                                                         if (xm == "1")
 														{
 															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"]+"'); ");		
+															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"])+"'); ");		
 														}
 														else
 														{
@@ -522,12 +522,12 @@ namespace Web.Scores
 											PrintScript.Append("cWeb.SetCellString(2,2,0,''); ");
                                             PrintScript.Append("cWeb.SetCellString(3,31,0,''); ");
                                             PrintScript.Append("cWeb.SetCellString(3,33,0,''); ");       
-											PrintScript.Append("cWeb.SetCellString(4,3,0,'" + dt_dwxx.Rows[0]["dwmc"] + "'); ");                              
-											PrintScript.Append("cWeb.SetCellString(2,2,0,'"+dt_xmxx.Rows[a]["kskmdm"]+dt_xmxx.Rows[a]["kskmmc"]+"'); ");
-                                            PrintScript.Append("cWeb.SetCellString(3,31,0,'" + dt_dwxx.Rows[0]["tbr"] + "'); ");
+											PrintScript.Append("cWeb.SetCellString(4,3,0,'" + StringToAlert(dt_dwxx.Rows[0]["dwmc"].ToString()) + "'); ");                              
+											PrintScript.Append("cWeb.SetCellString(2,2,0,'"+StringToAlert(dt_xmxx.Rows[a]["kskmdm"].ToString()+dt_xmxx.Rows[a]["kskmmc"])+"'); ");
+                                            PrintScript.Append("cWeb.SetCellString(3,31,0,'" + StringToAlert(dt_dwxx.Rows[0]["tbr"].ToString()) + "'); ");
                                             PrintScript.Append("cWeb.SetCellString(3,33,0,'" + System.DateTime.Now + "'); ");      
 											PrintScript.Append("cWeb.SetCellString(8,3,0,''); ");        
-											PrintScript.Append("cWeb.SetCellString(8,3,0,'"+zyhz.Rows[b]["bmddm"]+zyhz.Rows[b]["bmdmc"]+"'); ");
+											PrintScript.Append("cWeb.SetCellString(8,3,0,'"+StringToAlert(zyhz.Rows[b]["bmddm"].ToString()+zyhz.Rows[b]["bmdmc"])+"'); ");
 											for(h=0;h<4;h++)//垂直四次 每次输出了25条数据
 											{
 												x=2;
@@ -550,7 +550,7 @@ namespace Web.Scores
                                                     if (xm == "1")
 													{
 														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[p]["ksbh"]+" "+bjhz.Rows[p]["xm"]+"'); ");		
+														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[p]["ksbh"]+" "+bjhz.Rows[p]["xm"])+"'); ");		
 													}
 													else
 													{
@@ -568,12 +568,12 @@ namespace Web.Scores
 											PrintScript.Append("cWeb.SetCellString(2,2,0,''); ");
                                             PrintScript.Append("cWeb.SetCellString(3,31,0,''); ");
                                             PrintScript.Append("cWeb.SetCellString(3,33,0,''); ");       
-											PrintScript.Append("cWeb.SetCellString(4,3,0,'" + dt_dwxx.Rows[0]["dwmc"] + "'); ");                              
-											PrintScript.Append("cWeb.SetCellString(2,2,0,'"+dt_xmxx.Rows[a]["kskmdm"]+dt_xmxx.Rows[a]["kskmmc"]+"'); ");
-                                            PrintScript.Append("cWeb.SetCellString(3,31,0,'" + dt_dwxx.Rows[0]["tbr"] + "'); ");
+											PrintScript.Append("cWeb.SetCellString(4,3,0,'" + StringToAlert(dt_dwxx.Rows[0]["dwmc"].ToString()) + "'); ");                              
+											PrintScript.Append("cWeb.SetCellString(2,2,0,'"+StringToAlert(dt_xmxx.Rows[a]["kskmdm"].ToString()+dt_xmxx.Rows[a]["kskmmc"])+"'); ");
+                                            PrintScript.Append("cWeb.SetCellString(3,31,0,'" + StringToAlert(dt_dwxx.Rows[0]["tbr"].ToString()) + "'); ");
                                             PrintScript.Append("cWeb.SetCellString(3,33,0,'" + System.DateTime.Now + "'); ");      
 											PrintScript.Append("cWeb.SetCellString(8,3,0,''); ");        
-											PrintScript.Append("cWeb.SetCellString(8,3,0,'"+zyhz.Rows[b]["bmddm"]+zyhz.Rows[b]["bmdmc"]+"'); ");
+											PrintScript.Append("cWeb.SetCellString(8,3,0,'"+StringToAlert(zyhz.Rows[b]["bmddm"].ToString()+zyhz.Rows[b]["bmdmc"])+"'); ");
                                             i = k / 25;//余下的处理
 											j = k % 25;
 											if (i == 0)
@@ -599,7 +599,7 @@ namespace Web.Scores
                                                     if (xm == "1")
 													{
 														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"]+"'); ");		
+														PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"])+"'); ");		
 													}
 													else
 													{
@@ -634,7 +634,7 @@ namespace Web.Scores
                                                         if (xm == "1")
 														{
 															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"]+"'); ");		
+															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"])+"'); ");		
 														}
 														else
 														{
@@ -665,7 +665,7 @@ namespace Web.Scores
                                                         if (xm == "1")
 														{
 															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,''); ");
-															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"]+"'); ");		
+															PrintScript.Append("cWeb.SetCellString("+m+","+n+",0,'"+StringToAlert(bjhz.Rows[f]["ksbh"]+" "+bjhz.Rows[f]["xm"])+"'); ");		
 														}
 														else
 														{
@@ -711,19 +711,19 @@ namespace Web.Scores
                                 PrintScript.Append("cWeb.SetCellString(2,2,0,''); ");
                                 PrintScript.Append("cWeb.SetCellString(3,31,0,''); ");
                                 PrintScript.Append("cWeb.SetCellString(3,33,0,''); ");
-                                PrintScript.Append("cWeb.SetCellString(4,3,0,'" + dt_dwxx.Rows[0]["dwmc"] + "'); ");
-                                PrintScript.Append("cWeb.SetCellString(2,2,0,'" + dt_xmxx.Rows[a]["kskmdm"] + dt_xmxx.Rows[a]["kskmmc"] + "'); ");
-                                PrintScript.Append("cWeb.SetCellString(3,31,0,'" + dt_dwxx.Rows[0]["tbr"] + "'); ");
+                                PrintScript.Append("cWeb.SetCellString(4,3,0,'" + StringToAlert(dt_dwxx.Rows[0]["dwmc"].ToString()) + "'); ");
+                                PrintScript.Append("cWeb.SetCellString(2,2,0,'" + StringToAlert(dt_xmxx.Rows[a]["kskmdm"].ToString() + dt_xmxx.Rows[a]["kskmmc"]) + "'); ");
+                                PrintScript.Append("cWeb.SetCellString(3,31,0,'" + StringToAlert(dt_dwxx.Rows[0]["tbr"].ToString()) + "'); ");
                                 PrintScript.Append("cWeb.SetCellString(3,33,0,'" + System.DateTime.Now + "'); ");
                                 if (xydm.Rows.Count > 0)
                                 {
                                     PrintScript.Append("cWeb.SetCellString(8,3,0,''); ");
-                                    PrintScript.Append("cWeb.SetCellString(8,3,0,'" + xydm.Rows[0]["xsbh"] + xydm.Rows[0]["xsmc"] + "'); ");
+                                    PrintScript.Append("cWeb.SetCellString(8,3,0,'" + StringToAlert(xydm.Rows[0]["xsbh"].ToString() + xydm.Rows[0]["xsmc"]) + "'); ");
                                 }
                                 if (bmddm.Rows.Count > 0)
                                 {
                                     PrintScript.Append("cWeb.SetCellString(8,3,0,''); ");
-                                    PrintScript.Append("cWeb.SetCellString(8,3,0,'" + bmddm.Rows[0]["bmddm"] + bmddm.Rows[0]["bmdmc"] + "'); ");
+                                    PrintScript.Append("cWeb.SetCellString(8,3,0,'" + StringToAlert(bmddm.Rows[0]["bmddm"].ToString() + bmddm.Rows[0]["bmdmc"]) + "'); ");
                                 }
                                 i = k / 25;
                                 j = k % 25;
@@ -748,7 +748,7 @@ namespace Web.Scores
                                         if (xm == "1")
                                         {
                                             PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,''); ");
-                                            PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + bjhz.Rows[h]["ksbh"] + " " + bjhz.Rows[h]["xm"] + "'); ");
+                                            PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + StringToAlert(bjhz.Rows[h]["ksbh"] + " " + bjhz.Rows[h]["xm"]) + "'); ");
                                         }
                                         else
                                         {
@@ -780,7 +780,7 @@ namespace Web.Scores
                                             if (xm == "1")
                                             {
                                                 PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,''); ");
-                                                PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + bjhz.Rows[f]["ksbh"] + " " + bjhz.Rows[f]["xm"] + "'); ");
+                                                PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + StringToAlert(bjhz.Rows[f]["ksbh"] + " " + bjhz.Rows[f]["xm"]) + "'); ");
                                             }
                                             else
                                             {
@@ -810,7 +810,7 @@ namespace Web.Scores
                                             if (xm == "1")
                                             {
                                                 PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,''); ");
-                                                PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + bjhz.Rows[f]["ksbh"] + " " + bjhz.Rows[f]["xm"] + "'); ");
+                                                PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + StringToAlert(bjhz.Rows[f]["ksbh"] + " " + bjhz.Rows[f]["xm"]) + "'); ");
                                             }
                                             else
                                             {
@@ -831,19 +831,19 @@ namespace Web.Scores
                                     PrintScript.Append("cWeb.SetCellString(2,2,0,''); ");
                                     PrintScript.Append("cWeb.SetCellString(3,31,0,''); ");
                                     PrintScript.Append("cWeb.SetCellString(3,33,0,''); ");
-                                    PrintScript.Append("cWeb.SetCellString(4,3,0,'" + dt_dwxx.Rows[0]["dwmc"] + "'); ");
-                                    PrintScript.Append("cWeb.SetCellString(2,2,0,'" + dt_xmxx.Rows[a]["kskmdm"] + dt_xmxx.Rows[a]["kskmmc"] + "'); ");
-                                    PrintScript.Append("cWeb.SetCellString(3,31,0,'" + dt_dwxx.Rows[0]["tbr"] + "'); ");
+                                    PrintScript.Append("cWeb.SetCellString(4,3,0,'" + StringToAlert(dt_dwxx.Rows[0]["dwmc"].ToString()) + "'); ");
+                                    PrintScript.Append("cWeb.SetCellString(2,2,0,'" + StringToAlert(dt_xmxx.Rows[a]["kskmdm"].ToString() + dt_xmxx.Rows[a]["kskmmc"]) + "'); ");
+                                    PrintScript.Append("cWeb.SetCellString(3,31,0,'" + StringToAlert(dt_dwxx.Rows[0]["tbr"].ToString()) + "'); ");
                                     PrintScript.Append("cWeb.SetCellString(3,33,0,'" + System.DateTime.Now + "'); ");
                                     if (xydm.Rows.Count > 0)
                                     {
                                         PrintScript.Append("cWeb.SetCellString(8,3,0,''); ");
-                                        PrintScript.Append("cWeb.SetCellString(8,3,0,'" + xydm.Rows[0]["xsbh"] + xydm.Rows[0]["xsmc"] + "'); ");
+                                        PrintScript.Append("cWeb.SetCellString(8,3,0,'" + StringToAlert(xydm.Rows[0]["xsbh"].ToString() + xydm.Rows[0]["xsmc"]) + "'); ");
                                     }
                                     if (bmddm.Rows.Count > 0)
                                     {
                                         PrintScript.Append("cWeb.SetCellString(8,3,0,''); ");
-                                        PrintScript.Append("cWeb.SetCellString(8,3,0,'" + bmddm.Rows[0]["bmddm"] + bmddm.Rows[0]["bmdmc"] + "'); ");
+                                        PrintScript.Append("cWeb.SetCellString(8,3,0,'" + StringToAlert(bmddm.Rows[0]["bmddm"].ToString() + bmddm.Rows[0]["bmdmc"]) + "'); ");
                                     }
                                     for (h = 0; h < 4; h++)
                                     {
@@ -867,7 +867,7 @@ namespace Web.Scores
                                             if (xm == "1")
                                             {
                                                 PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,''); ");
-                                                PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + bjhz.Rows[p]["ksbh"] + " " + bjhz.Rows[p]["xm"] + "'); ");
+                                                PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + StringToAlert(bjhz.Rows[p]["ksbh"] + " " + bjhz.Rows[p]["xm"]) + "'); ");
                                             }
                                             else
                                             {
@@ -885,19 +885,19 @@ namespace Web.Scores
                                     PrintScript.Append("cWeb.SetCellString(2,2,0,''); ");
                                     PrintScript.Append("cWeb.SetCellString(3,31,0,''); ");
                                     PrintScript.Append("cWeb.SetCellString(3,33,0,''); ");
-                                    PrintScript.Append("cWeb.SetCellString(4,3,0,'" + dt_dwxx.Rows[0]["dwmc"] + "'); ");
-                                    PrintScript.Append("cWeb.SetCellString(2,2,0,'" + dt_xmxx.Rows[a]["kskmdm"] + dt_xmxx.Rows[a]["kskmmc"] + "'); ");
-                                    PrintScript.Append("cWeb.SetCellString(3,31,0,'" + dt_dwxx.Rows[0]["tbr"] + "'); ");
+                                    PrintScript.Append("cWeb.SetCellString(4,3,0,'" + StringToAlert(dt_dwxx.Rows[0]["dwmc"].ToString()) + "'); ");
+                                    PrintScript.Append("cWeb.SetCellString(2,2,0,'" + StringToAlert(dt_xmxx.Rows[a]["kskmdm"].ToString() + dt_xmxx.Rows[a]["kskmmc"]) + "'); ");
+                                    PrintScript.Append("cWeb.SetCellString(3,31,0,'" + StringToAlert(dt_dwxx.Rows[0]["tbr"].ToString()) + "'); ");
                                     PrintScript.Append("cWeb.SetCellString(3,33,0,'" + System.DateTime.Now + "'); ");
                                     if (xydm.Rows.Count > 0)
                                     {
                                         PrintScript.Append("cWeb.SetCellString(8,3,0,''); ");
-                                        PrintScript.Append("cWeb.SetCellString(8,3,0,'" + xydm.Rows[0]["xsbh"] + xydm.Rows[0]["xsmc"] + "'); ");
+                                        PrintScript.Append("cWeb.SetCellString(8,3,0,'" + StringToAlert(xydm.Rows[0]["xsbh"].ToString() + xydm.Rows[0]["xsmc"]) + "'); ");
                                     }
                                     if (bmddm.Rows.Count > 0)
                                     {
                                         PrintScript.Append("cWeb.SetCellString(8,3,0,''); ");
-                                        PrintScript.Append("cWeb.SetCellString(8,3,0,'" + bmddm.Rows[0]["bmddm"] + bmddm.Rows[0]["bmdmc"] + "'); ");
+                                        PrintScript.Append("cWeb.SetCellString(8,3,0,'" + StringToAlert(bmddm.Rows[0]["bmddm"].ToString() + bmddm.Rows[0]["bmdmc"]) + "'); ");
                                     }
                                     i = k / 25;
                                     j = k % 25;
@@ -924,7 +924,7 @@ namespace Web.Scores
                                             if (xm == "1")
                                             {
                                                 PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,''); ");
-                                                PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + bjhz.Rows[f]["ksbh"] + " " + bjhz.Rows[f]["xm"] + "'); ");
+                                                PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + StringToAlert(bjhz.Rows[f]["ksbh"] + " " + bjhz.Rows[f]["xm"]) + "'); ");
                                             }
                                             else
                                             {
@@ -959,7 +959,7 @@ namespace Web.Scores
                                                 if (xm == "1")
                                                 {
                                                     PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,''); ");
-                                                    PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + bjhz.Rows[f]["ksbh"] + " " + bjhz.Rows[f]["xm"] + "'); ");
+                                                    PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + StringToAlert(bjhz.Rows[f]["ksbh"] + " " + bjhz.Rows[f]["xm"]) + "'); ");
                                                 }
                                                 else
                                                 {
@@ -990,7 +990,7 @@ namespace Web.Scores
                                                 if (xm == "1")
                                                 {
                                                     PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,''); ");
-                                                    PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + bjhz.Rows[f]["ksbh"] + " " + bjhz.Rows[f]["xm"] + "'); ");
+                                                    PrintScript.Append("cWeb.SetCellString(" + m + "," + n + ",0,'" + StringToAlert(bjhz.Rows[f]["ksbh"] + " " + bjhz.Rows[f]["xm"]) + "'); ");
                                                 }
                                                 else
                                                 {
