@@ -271,7 +271,7 @@ namespace Web
                 XmlDocument xdoc = new XmlDocument();
                 xdoc.Load(sFileConfig);
                 XmlNodeList list = xdoc.DocumentElement.ChildNodes;
-                foreach (XmlElement elem in list)
+                foreach (XmlNode elem in list)
                 {
                     if (elem.Name.ToLower() == "appsettings")
                     {
