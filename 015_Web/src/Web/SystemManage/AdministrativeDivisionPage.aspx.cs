@@ -299,6 +299,14 @@ namespace Web.SystemManage
 
 
 			Comm myComm=new Comm();
+			foreach(string col in new string[]{"qxdm","qxmc","ssdm","ssmc","djsdm","djsmc","xjsdm","xjsmc"})
+			{
+				if(!myDataSet.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				myComm.ExecuteSql("delete from zs_xzqh");
@@ -330,7 +338,7 @@ namespace Web.SystemManage
 
 			if(strMess.Length==0)
 				this.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
-			else throw new Exception (strMess);
+			else PageCtrl.ShowMessage(this,strMess);
 
 			return true;
 
