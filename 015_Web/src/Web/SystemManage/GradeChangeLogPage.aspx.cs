@@ -136,7 +136,7 @@ namespace Web.SystemManage
 		#region dgData_PageIndexChanged
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagecjxgrz"]=e.NewPageIndex;
+			Session["Pagecjxgrz"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#endregion
