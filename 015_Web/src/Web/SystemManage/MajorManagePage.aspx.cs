@@ -242,7 +242,7 @@ namespace Web.SystemManage
 			DataSet myDataSet=new DataSet();
 			if(strExt=="MDB")
 			{
-				DbFileMapDataSet df= new DbFileMapDataSet(Server.MapPath(sUploadFile+name),name,DbFileMapDataSet.TableType.ACCESS);
+				DbFileMapDataSet df= new DbFileMapDataSet(sUploadFile+name,name,DbFileMapDataSet.TableType.ACCESS);
 				myDataSet=df.Convert();
 			}
 			if(strExt=="DBF")
@@ -265,6 +265,15 @@ namespace Web.SystemManage
 			//按行写入数据库
 			Comm cm=new Comm();
 			
+
+			foreach(string col in new string[]{"yxsdm","zydm","zymc"})
+			{
+				if(!myDataSet.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 
 			//删除全部数据
 			try
@@ -295,7 +304,7 @@ namespace Web.SystemManage
 			if(message.Length==0)
 				this.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else
-				throw(new Exception(message));
+				PageCtrl.ShowMessage(this,message);
 			return true;
 		}
 		
@@ -306,8 +315,9 @@ namespace Web.SystemManage
 			{
 				string strFileName=upFile.PostedFile.FileName;
 				string[] f;
-				char[] ch=new char[1];
+				char[] ch=new char[2];
 				ch[0]='\\';
+				ch[1]='/';
 				f=strFileName.Split(ch);
 				strFileName=f[f.Length-1];
 				string strUploadPath = "./uploadfiles/"+DateTime.Now.ToString("yyyy")+"/";
@@ -337,7 +347,7 @@ namespace Web.SystemManage
 			{
 				string strUp ;
 				strUp=upFile.PostedFile.FileName.Substring(upFile.PostedFile.FileName.Length-3,3).ToUpper(); 			
-				if((upFile.PostedFile.ContentType!="application/msaccess") & (strUp!="DBF") & (strUp!="XLS") & (strUp!="MDB") & (strUp!="XML"))	
+				if((upFile.PostedFile.ContentType!="application/msaccess" || strUp!="MDB") & (strUp!="DBF") & (strUp!="XLS") & (strUp!="MDB") & (strUp!="XML"))	
                     PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
 				else
 				{
