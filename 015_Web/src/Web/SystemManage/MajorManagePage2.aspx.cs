@@ -292,7 +292,7 @@ namespace  Web.SystemManage
 			
 			if (kzm=="MDB")
 			{
-				SystemFramework.DbFileMapDataSet aa = new SystemFramework.DbFileMapDataSet(Server.MapPath(uploadpath+filename),filename,SystemFramework.DbFileMapDataSet.TableType.AccessTable);
+				SystemFramework.DbFileMapDataSet aa = new SystemFramework.DbFileMapDataSet(uploadpath+filename,filename,SystemFramework.DbFileMapDataSet.TableType.AccessTable);
 				objSet=aa.Convert();
 			}
 			if (kzm=="DBF")      
@@ -348,7 +348,10 @@ namespace  Web.SystemManage
 			if(strErr.Length==0)
                 this.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception (strErr);
+			{
+				this.RegisterStartupScript("1", "<script language=javascript>alert('" + Tools.StringToAlert(strErr) + "');</script>");
+				return false;
+			}
 			return true;
 		}
 		/// <summary>
