@@ -288,7 +288,7 @@ namespace Web.SystemManage
 			DataSet myDataSet=new DataSet();
 			if (Extension=="MDB")
 			{					
-				SystemFramework.DbFileMapDataSet myData = new SystemFramework.DbFileMapDataSet(Server.MapPath(strPath + sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.Access);					
+				SystemFramework.DbFileMapDataSet myData = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(strPath, sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.Access);					
 				myDataSet = myData.Convert();
 			}
 			
@@ -313,6 +313,14 @@ namespace Web.SystemManage
 			string cmdSql;
 			Comm myComm=new Comm();
 
+			foreach (string col in new string[] {"dwdm","dwmc","zgbmm","zgbm","xzlbm","xzlb","cclbm","cclb","szssm","szss"})
+			{
+				if (!myDataSet.Tables[0].Columns.Contains(col))
+				{
+					Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"数据文件缺少列：" + col);
+					return false;
+				}
+			}
 			try
 			{
 				// Every existing row is removed before any row is inserted. Rows that fail to
@@ -373,7 +381,7 @@ namespace Web.SystemManage
 			DataSet myDataSet=new DataSet();
 			if (Extension=="MDB")
 			{					
-				SystemFramework.DbFileMapDataSet myData = new SystemFramework.DbFileMapDataSet(Server.MapPath(strPath + sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.Access);					
+				SystemFramework.DbFileMapDataSet myData = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(strPath, sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.Access);					
 				myDataSet = myData.Convert();
 			}
 			
@@ -398,6 +406,14 @@ namespace Web.SystemManage
 			string cmdSql;
 			Comm myComm=new Comm();
 
+			foreach (string col in new string[] {"dwdm","gxxz"})
+			{
+				if (!myDataSet.Tables[0].Columns.Contains(col))
+				{
+					Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"数据文件缺少列：" + col);
+					return false;
+				}
+			}
 			try
 			{
 				// Clears the whole classification table first, the same way the unit import does.
