@@ -246,7 +246,7 @@ namespace Web.SystemManage
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["PageBmdsz"]=e.NewPageIndex;
+			Session["PageBmdsz"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -265,7 +265,7 @@ namespace Web.SystemManage
 			DataSet ds = new DataSet() ;
 			if(FExt=="MDB")
 			{
-				SystemFramework.DbFileMapDataSet dbMap1 = new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadPath1+filename),filename,SystemFramework.DbFileMapDataSet.TableType.Access );
+				SystemFramework.DbFileMapDataSet dbMap1 = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(sUploadPath1,filename),filename,SystemFramework.DbFileMapDataSet.TableType.Access );
 				ds = dbMap1.Convert() ;
 			}
 			if(FExt=="DBF")
@@ -323,7 +323,7 @@ namespace Web.SystemManage
 			if(sMsg.Length==0)
 				Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>") ;
 			else
-				throw (new Exception(sMsg)); 
+				PageCtrl.ShowMessage(this, sMsg);
 			return true;
 		}
 		
