@@ -135,7 +135,7 @@ namespace Web.SystemManage
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagecjlrrz"]=e.NewPageIndex;
+			Session["Pagecjlrrz"]=e.NewPageIndex + 1;
 			BindData();
 		}
 
