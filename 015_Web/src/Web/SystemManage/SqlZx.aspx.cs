@@ -66,7 +66,14 @@ namespace Web.SystemManage
             pager.CustomInfoText += " 总页数：<font color='blue'><b>" + pager.PageCount.ToString() + "</b></font>";
             pager.CustomInfoText += " 当前页：<font color='red'><b>" + pager.CurrentPageIndex.ToString() + "</b></font>";
             pager.CustomInfoText += " 每页：<font color='blue'><b>" + pager.PageSize.ToString() + "</b></font>条记录";
-            ds.Tables[0].DefaultView.Sort = Admissions5.SystemFramework.Tools.IsNull(Session["Sortwstjyxsh_ss"], "").ToString();
+            try
+            {
+                ds.Tables[0].DefaultView.Sort = Admissions5.SystemFramework.Tools.IsNull(Session["Sortwstjyxsh_ss"], "").ToString();
+            }
+            catch (IndexOutOfRangeException)
+            {
+                Session["Sortwstjyxsh_ss"] = "";
+            }
             dgData.CurrentPageIndex = int.Parse(Admissions5.SystemFramework.Tools.IsNull(Session["Pagewstjyxsh_ss"],"1").ToString()) - 1;
             dgData.DataSource = ds.Tables[0].DefaultView;
             try
