@@ -80,6 +80,7 @@ namespace Web.SystemManage
                     txtfslqpzjr.Text = dt.Rows[0]["fslqpzjr"].ToString();
                     txtcjtzdbzxx.Text = dt.Rows[0]["cjtzdbzxx"].ToString();
                     txtbz.Text = dt.Rows[0]["bz"].ToString();
+                    chkwstj.Checked = dt.Rows[0]["sfyxwstj"].ToString() == "1";
                 }
             }
         }
