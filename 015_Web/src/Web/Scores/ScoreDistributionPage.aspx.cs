@@ -199,7 +199,7 @@ namespace Web.Scores {
 		}
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e) {
-			Session["Pagedydkcjtjb_ss"] = e.NewPageIndex;																		
+			Session["Pagedydkcjtjb_ss"] = e.NewPageIndex+1;																		
 			BindData();
 		}
 		private void btnSearch_Click(object sender, System.Web.UI.ImageClickEventArgs e) {
