@@ -230,7 +230,7 @@ namespace Web.Scores
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pageqkwjqklr_bs"] = e.NewPageIndex;
+			Session["Pageqkwjqklr_bs"] = e.NewPageIndex+1;
             BindData();
 		}
 
@@ -241,7 +241,7 @@ namespace Web.Scores
 
 		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
 		{
-			Session["Pageqkwjqklr_bs"] = e.NewPageIndex;
+			Session["Pageqkwjqklr_bs"] = e.NewPageIndex+1;
 			BindData();
 		}
 

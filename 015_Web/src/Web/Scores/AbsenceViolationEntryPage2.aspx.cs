@@ -203,7 +203,7 @@ namespace Web.Scores
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pageqkwjqklr_ss"]=e.NewPageIndex;
+			Session["Pageqkwjqklr_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -261,7 +261,7 @@ namespace Web.Scores
 
 		private void pager_PageChanged(object src, Wuqi.Webdiyer.PageChangedEventArgs e)
 		{
-			Session["Pageqkwjqklr_ss"]=e.NewPageIndex;
+			Session["Pageqkwjqklr_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 

@@ -194,7 +194,7 @@ namespace Web.Scores
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedykscjtzd_ss"] = e.NewPageIndex;
+			Session["Pagedykscjtzd_ss"] = e.NewPageIndex+1;
 			BindData();
 		}
 

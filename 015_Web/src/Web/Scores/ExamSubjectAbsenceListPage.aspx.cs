@@ -146,7 +146,7 @@ namespace Web.Scores
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagesckscjk_ss"]=e.NewPageIndex ;
+			Session["Pagesckscjk_ss"]=e.NewPageIndex+1 ;
 			BindData();
 		}
 

@@ -149,7 +149,7 @@ namespace Web.Scores
         }
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            Session["Pagecjdrdc_ss"]=e.NewPageIndex;
+            Session["Pagecjdrdc_ss"]=e.NewPageIndex+1;
             BindData();
         }
 

@@ -166,7 +166,7 @@ namespace Web.Scores
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagecscjlrtmp1_bs"]=e.NewPageIndex;
+			Session["Pagecscjlrtmp1_bs"]=e.NewPageIndex+1;
 			BindData();
 		}
 
