@@ -269,9 +269,17 @@ namespace Web.Scores {
 			strSql="update zs_ss_fsqjwh set fs1='"+EscapeSql(rangeStart1.Text.Trim())+"',fs11='"+EscapeSql(rangeEnd1.Text.Trim())+"',fs2='"+EscapeSql(rangeStart2.Text.Trim())+"',fs21='"+EscapeSql(rangeEnd2.Text.Trim())+"',"
 				+"fs3='"+EscapeSql(rangeStart3.Text.Trim())+"',fs31='"+EscapeSql(rangeEnd3.Text.Trim())+"',fs4='"+EscapeSql(rangeStart4.Text.Trim())+"',fs41='"+EscapeSql(rangeEnd4.Text.Trim())+"',fs5='"+EscapeSql(rangeStart5.Text.Trim())+"',fs51='"+EscapeSql(rangeEnd5.Text.Trim())+"'"
 				+" where nd='"+EscapeSql(ddlYear.SelectedValue)+"' and mfz='"+EscapeSql(ddlFullScore.SelectedValue)+"'";
+			// With no band row of the year for this full score, the bands are added as a new row.
+			strSql="if exists(select 1 from zs_ss_fsqjwh where nd=@nd and mfz=@mfz) "+strSql
+				+" else insert into zs_ss_fsqjwh(nd,mfz,fs1,fs11,fs2,fs21,fs3,fs31,fs4,fs41,fs5,fs51) values(@nd,@mfz,@fs1,@fs11,@fs2,@fs21,@fs3,@fs31,@fs4,@fs41,@fs5,@fs51)";
+			string[] names={"@nd","@mfz","@fs1","@fs11","@fs2","@fs21","@fs3","@fs31","@fs4","@fs41","@fs5","@fs51"};
+			string[] values={ddlYear.SelectedValue,ddlFullScore.SelectedValue,rangeStart1.Text.Trim(),rangeEnd1.Text.Trim(),rangeStart2.Text.Trim(),rangeEnd2.Text.Trim(),rangeStart3.Text.Trim(),rangeEnd3.Text.Trim(),rangeStart4.Text.Trim(),rangeEnd4.Text.Trim(),rangeStart5.Text.Trim(),rangeEnd5.Text.Trim()};
+			SqlParameter[] parameters=new SqlParameter[names.Length];
+			for(int i=0;i<names.Length;i++)
+				parameters[i]=new SqlParameter(names[i],values[i]);
 
 			Comm objComm=new Comm();
-			objComm.ExecuteSql(strSql);
+			objComm.ExecuteSql(strSql,parameters);
 		}
 	}
 }
