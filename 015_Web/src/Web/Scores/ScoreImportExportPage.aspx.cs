@@ -178,9 +178,9 @@ namespace Web.Scores {
 
             DataSet ds = new DataSet();
              if(sTypeName == "MDB") {
-                // Only the MDB branch passes a path run through Server.MapPath twice; the other
-                // types pass the folder and file name apart.
-                SystemFramework.DbFileMapDataSet dsTable = new SystemFramework.DbFileMapDataSet(Server.MapPath(sSavePath + sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.MDB);
+                // The MDB branch passes the file's full path; the other types pass the folder and
+                // file name apart.
+                SystemFramework.DbFileMapDataSet dsTable = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(sSavePath, sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.MDB);
                 ds = dsTable.Convert();
             }
             if(sTypeName == "DBF") {
