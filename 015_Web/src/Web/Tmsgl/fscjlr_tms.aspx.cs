@@ -828,15 +828,23 @@ namespace Web.Tmsgl
 			{
 
 				string sLx=this.upFile.PostedFile.FileName.Substring(this.upFile.PostedFile.FileName.Length-3,3).ToUpper();
-				if(this.upFile.PostedFile.ContentType!="application/msaccess" & sLx!="DBF" & sLx!="XLS" & sLx!="MDB" & sLx!="XML" )
+				if(sLx!="DBF" & sLx!="XLS" & sLx!="MDB" & sLx!="XML" )
 				{
 					PageCtrl.ShowMessage(this,"请选择正确的ACCESS/EXCEL/DBF/XML文件!");
 				}
 				else
 				{
 					this.sFileName=UploadFile();
-					if(DataImp())
+					try
+					{
+						if(DataImp())
+							this.BindData();
+					}
+					catch(Exception ep)
+					{
+						PageCtrl.ShowMessage(this,ep.Message);
 						this.BindData();
+					}
 				}
 			}
 		}
@@ -846,7 +854,7 @@ namespace Web.Tmsgl
 			if(this.upFile.PostedFile.ContentLength > 0)
 			{
 				string sFileName=this.upFile.PostedFile.FileName;
-				string[] s = sFileName.Split('\\');
+				string[] s = sFileName.Split('\\','/');
 				sFileName = s[s.Length - 1];
 				int i=this.upFile.PostedFile.ContentLength;
 				string j=this.upFile.PostedFile.ContentType;
@@ -879,7 +887,7 @@ namespace Web.Tmsgl
 			DataSet dataSet=new DataSet();
 			if(sFileType=="MDB")
 			{
-				SystemFramework.DbFileMapDataSet dbFileMapDataSet=new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadFolder+sFile),sFile,SystemFramework.DbFileMapDataSet.TableType.ACCESS);
+				SystemFramework.DbFileMapDataSet dbFileMapDataSet=new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(sUploadFolder,sFile),sFile,SystemFramework.DbFileMapDataSet.TableType.ACCESS);
 				dataSet=dbFileMapDataSet.Convert();
 			}
 			if(sFileType=="DBF")
