@@ -262,6 +262,20 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Clearing_the_absence_mark_of_an_applicant_who_has_a_score_keeps_the_score()
+		{
+			Browser b = site.Staff();
+			string[] applicant = site.MastersApplicant(b);
+			// AbsenceMarkingPage: his subject, his row chosen, 取消缺考; his transferred score (120) stays.
+			b.Get("Web/Scores/AbsenceMarkingPage.aspx");
+			b.Post(new Dictionary<string, string> { { "SubjectDropDown", applicant[1] } }, null, "SubjectDropDown");
+			Assert.Matches(applicant[0] + "</td>.*钱进.*<td>120</td>", b.Html);
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(applicant[0]), "on" } }, "CancelAbsenceButton");
+			Assert.Contains("取消 标记缺考 成功!", b.Html);
+			Assert.Matches(applicant[0] + "</td>.*钱进.*<td>120</td>", b.Html);
+		}
+
+		[Fact]
 		public void The_administrator_makes_admission_groups_for_the_college_he_chooses()
 		{
 			Browser b = site.Staff();
