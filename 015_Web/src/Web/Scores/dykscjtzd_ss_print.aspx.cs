@@ -103,14 +103,14 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",2,0,''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",3,0,''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",5,0,''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",2,0,'"+dt1.Rows[i]["bmh"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",3,0,'"+dt1.Rows[i]["txdz"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",5,0,'"+dt1.Rows[i]["xm"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",2,0,'"+StringToAlert(dt1.Rows[i]["bmh"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",3,0,'"+StringToAlert(dt1.Rows[i]["txdz"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",5,0,'"+StringToAlert(dt1.Rows[i]["xm"].ToString())+"'); ");
 
 									rowstart = 5;
 									rowend = rowstart+(i%2)*6;//*时改,*2
 									SheetScript.Append("cWeb.SetCellString("+rowend+",2,0,''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",2,0,'"+dt1.Rows[i]["ksbh"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",2,0,'"+StringToAlert(dt1.Rows[i]["ksbh"].ToString())+"'); ");
 								}
 								rowstart = 3;
 								rowend = rowstart+(i%2)*6;//*时改,*2
@@ -118,8 +118,8 @@ namespace Web.Scores
 								SheetScript.Append("cWeb.SetCellString("+rowend+",8,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",9,0,''); ");
 							
-								SheetScript.Append("cWeb.SetCellString("+rowend+",8,0,'"+dt1.Rows[i]["ksbh"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",9,0,'"+dt1.Rows[i]["xm"].ToString()+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",8,0,'"+StringToAlert(dt1.Rows[i]["ksbh"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",9,0,'"+StringToAlert(dt1.Rows[i]["xm"].ToString())+"'); ");
 							
 								rowstart = 2;
 								rowend = rowstart+(i%2)*6;//*时改,*2
@@ -128,10 +128,10 @@ namespace Web.Scores
 								SheetScript.Append("cWeb.SetCellString("+rowend+",13,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",14,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",15,0,''); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",12,0,'"+dt1.Rows[i]["zzllm"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",13,0,'"+dt1.Rows[i]["wgym"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",14,0,'"+dt1.Rows[i]["ywk1m"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",15,0,'"+dt1.Rows[i]["ywk2m"].ToString()+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",12,0,'"+StringToAlert(dt1.Rows[i]["zzllm"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",13,0,'"+StringToAlert(dt1.Rows[i]["wgym"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",14,0,'"+StringToAlert(dt1.Rows[i]["ywk1m"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",15,0,'"+StringToAlert(dt1.Rows[i]["ywk2m"].ToString())+"'); ");
 							
 								rowstart = 3;
 								rowend = rowstart+(i%2)*6;//*时改,*2
@@ -140,10 +140,10 @@ namespace Web.Scores
 								SheetScript.Append("cWeb.SetCellString("+rowend+",13,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",14,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",15,0,''); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",12,0,'"+dt1.Rows[i]["zzllmc"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",13,0,'"+dt1.Rows[i]["wgymc"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",14,0,'"+dt1.Rows[i]["ywk1mc"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",15,0,'"+dt1.Rows[i]["ywk2mc"].ToString()+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",12,0,'"+StringToAlert(dt1.Rows[i]["zzllmc"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",13,0,'"+StringToAlert(dt1.Rows[i]["wgymc"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",14,0,'"+StringToAlert(dt1.Rows[i]["ywk1mc"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",15,0,'"+StringToAlert(dt1.Rows[i]["ywk2mc"].ToString())+"'); ");
 							
 								rowstart = 6;
 								rowend = rowstart+(i%2)*6;//*时改,*2
@@ -153,11 +153,11 @@ namespace Web.Scores
 								SheetScript.Append("cWeb.SetCellString("+rowend+",14,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",15,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",16,0,''); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",12,0,'"+dt1.Rows[i]["zzll"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",13,0,'"+dt1.Rows[i]["wgy"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",14,0,'"+dt1.Rows[i]["ywk1"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",15,0,'"+dt1.Rows[i]["ywk2"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",16,0,'"+dt1.Rows[i]["zf"].ToString()+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",12,0,'"+StringToAlert(dt1.Rows[i]["zzll"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",13,0,'"+StringToAlert(dt1.Rows[i]["wgy"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",14,0,'"+StringToAlert(dt1.Rows[i]["ywk1"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",15,0,'"+StringToAlert(dt1.Rows[i]["ywk2"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",16,0,'"+StringToAlert(dt1.Rows[i]["zf"].ToString())+"'); ");
 
 								rowstart = 2;
 								rowend = rowstart+(i%2)*6;//*时改,*2
@@ -166,7 +166,7 @@ namespace Web.Scores
 								if (dt2.Rows.Count > 0)
 								{
 									SheetScript.Append("cWeb.SetCellString("+rowend+",18,0,''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",18,0,'"+dt2.Rows[0]["cjtzdbzxx"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",18,0,'"+StringToAlert(dt2.Rows[0]["cjtzdbzxx"].ToString())+"'); ");
 								}						
 								#endregion
 							}
@@ -182,14 +182,14 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",24,0,''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",25,0,''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",27,0,''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",24,0,'"+dt1.Rows[i]["bmh"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",25,0,'"+dt1.Rows[i]["txdz"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",27,0,'"+dt1.Rows[i]["xm"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",24,0,'"+StringToAlert(dt1.Rows[i]["bmh"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",25,0,'"+StringToAlert(dt1.Rows[i]["txdz"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",27,0,'"+StringToAlert(dt1.Rows[i]["xm"].ToString())+"'); ");
 								
 									rowstart = 5;
 									rowend = rowstart+(i%2)*6;//*时改,*2
 									SheetScript.Append("cWeb.SetCellString("+rowend+",24,0,''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",24,0,'"+dt1.Rows[i]["ksbh"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",24,0,'"+StringToAlert(dt1.Rows[i]["ksbh"].ToString())+"'); ");
 								}
 								rowstart = 3;
 								rowend = rowstart+(i%2)*6;//*时改,*2
@@ -197,8 +197,8 @@ namespace Web.Scores
 								SheetScript.Append("cWeb.SetCellString("+rowend+",30,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",31,0,''); ");
 							
-								SheetScript.Append("cWeb.SetCellString("+rowend+",30,0,'"+dt1.Rows[i]["ksbh"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",31,0,'"+dt1.Rows[i]["xm"].ToString()+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",30,0,'"+StringToAlert(dt1.Rows[i]["ksbh"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",31,0,'"+StringToAlert(dt1.Rows[i]["xm"].ToString())+"'); ");
 							
 								rowstart = 2;
 								rowend = rowstart+(i%2)*6;//*时改,*2
@@ -207,10 +207,10 @@ namespace Web.Scores
 								SheetScript.Append("cWeb.SetCellString("+rowend+",35,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",36,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",37,0,''); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",34,0,'"+dt1.Rows[i]["zzllm"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",35,0,'"+dt1.Rows[i]["wgym"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",36,0,'"+dt1.Rows[i]["ywk1m"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",37,0,'"+dt1.Rows[i]["ywk2m"].ToString()+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",34,0,'"+StringToAlert(dt1.Rows[i]["zzllm"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",35,0,'"+StringToAlert(dt1.Rows[i]["wgym"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",36,0,'"+StringToAlert(dt1.Rows[i]["ywk1m"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",37,0,'"+StringToAlert(dt1.Rows[i]["ywk2m"].ToString())+"'); ");
 							
 								rowstart = 3;
 								rowend = rowstart+(i%2)*6;//*时改,*2
@@ -219,10 +219,10 @@ namespace Web.Scores
 								SheetScript.Append("cWeb.SetCellString("+rowend+",35,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",36,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",37,0,''); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",34,0,'"+dt1.Rows[i]["zzllmc"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",35,0,'"+dt1.Rows[i]["wgymc"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",36,0,'"+dt1.Rows[i]["ywk1mc"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",37,0,'"+dt1.Rows[i]["ywk2mc"].ToString()+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",34,0,'"+StringToAlert(dt1.Rows[i]["zzllmc"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",35,0,'"+StringToAlert(dt1.Rows[i]["wgymc"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",36,0,'"+StringToAlert(dt1.Rows[i]["ywk1mc"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",37,0,'"+StringToAlert(dt1.Rows[i]["ywk2mc"].ToString())+"'); ");
 							
 								rowstart = 6;
 								rowend = rowstart+(i%2)*6;//*时改,*2
@@ -232,18 +232,18 @@ namespace Web.Scores
 								SheetScript.Append("cWeb.SetCellString("+rowend+",36,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",37,0,''); ");
 								SheetScript.Append("cWeb.SetCellString("+rowend+",38,0,''); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",34,0,'"+dt1.Rows[i]["zzll"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",35,0,'"+dt1.Rows[i]["wgy"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",36,0,'"+dt1.Rows[i]["ywk1"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",37,0,'"+dt1.Rows[i]["ywk2"].ToString()+"'); ");
-								SheetScript.Append("cWeb.SetCellString("+rowend+",38,0,'"+dt1.Rows[i]["zf"].ToString()+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",34,0,'"+StringToAlert(dt1.Rows[i]["zzll"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",35,0,'"+StringToAlert(dt1.Rows[i]["wgy"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",36,0,'"+StringToAlert(dt1.Rows[i]["ywk1"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",37,0,'"+StringToAlert(dt1.Rows[i]["ywk2"].ToString())+"'); ");
+								SheetScript.Append("cWeb.SetCellString("+rowend+",38,0,'"+StringToAlert(dt1.Rows[i]["zf"].ToString())+"'); ");
 
 								rowstart = 2;
 								rowend = rowstart+(i%2)*6;//*时改,*2
 								if (dt2.Rows.Count > 0)
 								{
 									SheetScript.Append("cWeb.SetCellString("+rowend+",40,0,''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",40,0,'"+dt2.Rows[0]["cjtzdbzxx"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",40,0,'"+StringToAlert(dt2.Rows[0]["cjtzdbzxx"].ToString())+"'); ");
 								}	
 								#endregion
 							}
@@ -293,18 +293,18 @@ namespace Web.Scores
 									{
 										rowstart = 2;
 										rowend = rowstart+(j%2)*6;//*时改,*2
-										SheetScript.Append("cWeb.SetCellString("+rowend+",2,"+i+",'"+dt1.Rows[j]["bmh"].ToString()+"'); ");
-										SheetScript.Append("cWeb.SetCellString("+rowend+",3,"+i+",'"+dt1.Rows[j]["txdz"].ToString()+"'); ");
-										SheetScript.Append("cWeb.SetCellString("+rowend+",5,"+i+",'"+dt1.Rows[j]["xm"].ToString()+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",2,"+i+",'"+StringToAlert(dt1.Rows[j]["bmh"].ToString())+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",3,"+i+",'"+StringToAlert(dt1.Rows[j]["txdz"].ToString())+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",5,"+i+",'"+StringToAlert(dt1.Rows[j]["xm"].ToString())+"'); ");
 										rowstart = 5;
 										rowend = rowstart+(j%2)*6;//*时改,*2
-										SheetScript.Append("cWeb.SetCellString("+rowend+",2,"+i+",'"+dt1.Rows[j]["ksbh"].ToString()+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",2,"+i+",'"+StringToAlert(dt1.Rows[j]["ksbh"].ToString())+"'); ");
 									}
 									rowstart = 3;
 									rowend = rowstart+(j%2)*6;//*时改,*2
 							
-									SheetScript.Append("cWeb.SetCellString("+rowend+",8,"+i+",'"+dt1.Rows[j]["ksbh"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",9,"+i+",'"+dt1.Rows[j]["xm"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",8,"+i+",'"+StringToAlert(dt1.Rows[j]["ksbh"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",9,"+i+",'"+StringToAlert(dt1.Rows[j]["xm"].ToString())+"'); ");
 
 									rowstart = 2;
 									rowend = rowstart+(j%2)*6;//*时改,*2
@@ -313,10 +313,10 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",12,"+i+",'"+dt1.Rows[j]["zzllm"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",'"+dt1.Rows[j]["wgym"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",'"+dt1.Rows[j]["ywk1m"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",'"+dt1.Rows[j]["ywk2m"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",12,"+i+",'"+StringToAlert(dt1.Rows[j]["zzllm"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",'"+StringToAlert(dt1.Rows[j]["wgym"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk1m"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk2m"].ToString())+"'); ");
 
 									rowstart = 3;
 									rowend = rowstart+(j%2)*6;//*时改,*2
@@ -325,10 +325,10 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",12,"+i+",'"+dt1.Rows[j]["zzllmc"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",'"+dt1.Rows[j]["wgymc"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",'"+dt1.Rows[j]["ywk1mc"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",'"+dt1.Rows[j]["ywk2mc"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",12,"+i+",'"+StringToAlert(dt1.Rows[j]["zzllmc"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",'"+StringToAlert(dt1.Rows[j]["wgymc"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk1mc"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk2mc"].ToString())+"'); ");
 							
 									rowstart = 6;
 									rowend = rowstart+(j%2)*6;//*时改,*2
@@ -338,17 +338,17 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",16,"+i+",''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",12,"+i+",'"+dt1.Rows[j]["zzll"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",'"+dt1.Rows[j]["wgy"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",'"+dt1.Rows[j]["ywk1"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",'"+dt1.Rows[j]["ywk2"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",16,"+i+",'"+dt1.Rows[j]["zf"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",12,"+i+",'"+StringToAlert(dt1.Rows[j]["zzll"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",'"+StringToAlert(dt1.Rows[j]["wgy"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk1"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk2"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",16,"+i+",'"+StringToAlert(dt1.Rows[j]["zf"].ToString())+"'); ");
 
 									rowstart = 2;
 									rowend = rowstart+(j%2)*6;//*时改,*2
 									if (dt2.Rows.Count > 0)
 									{
-										SheetScript.Append("cWeb.SetCellString("+rowend+",18,"+i+",'"+dt2.Rows[0]["cjtzdbzxx"].ToString()+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",18,"+i+",'"+StringToAlert(dt2.Rows[0]["cjtzdbzxx"].ToString())+"'); ");
 									}	
 									#endregion
 								}
@@ -361,19 +361,19 @@ namespace Web.Scores
 									{
 										rowstart = 2;
 										rowend = rowstart+(j%2)*6;//*时改,*2
-										SheetScript.Append("cWeb.SetCellString("+rowend+",24,"+i+",'"+dt1.Rows[j]["bmh"].ToString()+"'); ");
-										SheetScript.Append("cWeb.SetCellString("+rowend+",25,"+i+",'"+dt1.Rows[j]["txdz"].ToString()+"'); ");
-										SheetScript.Append("cWeb.SetCellString("+rowend+",27,"+i+",'"+dt1.Rows[j]["xm"].ToString()+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",24,"+i+",'"+StringToAlert(dt1.Rows[j]["bmh"].ToString())+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",25,"+i+",'"+StringToAlert(dt1.Rows[j]["txdz"].ToString())+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",27,"+i+",'"+StringToAlert(dt1.Rows[j]["xm"].ToString())+"'); ");
 								
 										rowstart = 5;
 										rowend = rowstart+(j%2)*6;//*时改,*2
-										SheetScript.Append("cWeb.SetCellString("+rowend+",24,"+i+",'"+dt1.Rows[j]["ksbh"].ToString()+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",24,"+i+",'"+StringToAlert(dt1.Rows[j]["ksbh"].ToString())+"'); ");
 									}
 									rowstart = 3;
 									rowend = rowstart+(j%2)*6;//*时改,*2
 
-									SheetScript.Append("cWeb.SetCellString("+rowend+",30,"+i+",'"+dt1.Rows[j]["ksbh"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",31,"+i+",'"+dt1.Rows[j]["xm"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",30,"+i+",'"+StringToAlert(dt1.Rows[j]["ksbh"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",31,"+i+",'"+StringToAlert(dt1.Rows[j]["xm"].ToString())+"'); ");
 							
 									rowstart = 2;
 									rowend = rowstart+(j%2)*6;//*时改,*2
@@ -382,10 +382,10 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",34,"+i+",'"+dt1.Rows[j]["zzllm"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",'"+dt1.Rows[j]["wgym"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",'"+dt1.Rows[j]["ywk1m"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",'"+dt1.Rows[j]["ywk2m"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",34,"+i+",'"+StringToAlert(dt1.Rows[j]["zzllm"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",'"+StringToAlert(dt1.Rows[j]["wgym"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk1m"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk2m"].ToString())+"'); ");
 							
 									rowstart = 3;
 									rowend = rowstart+(j%2)*6;//*时改,*2
@@ -394,10 +394,10 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",34,"+i+",'"+dt1.Rows[j]["zzllmc"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",'"+dt1.Rows[j]["wgymc"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",'"+dt1.Rows[j]["ywk1mc"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",'"+dt1.Rows[j]["ywk2mc"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",34,"+i+",'"+StringToAlert(dt1.Rows[j]["zzllmc"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",'"+StringToAlert(dt1.Rows[j]["wgymc"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk1mc"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk2mc"].ToString())+"'); ");
 							
 									rowstart = 6;
 									rowend = rowstart+(j%2)*6;//*时改,*2
@@ -407,17 +407,17 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",38,"+i+",''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",34,"+i+",'"+dt1.Rows[j]["zzll"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",'"+dt1.Rows[j]["wgy"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",'"+dt1.Rows[j]["ywk1"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",'"+dt1.Rows[j]["ywk2"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",38,"+i+",'"+dt1.Rows[j]["zf"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",34,"+i+",'"+StringToAlert(dt1.Rows[j]["zzll"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",'"+StringToAlert(dt1.Rows[j]["wgy"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk1"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk2"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",38,"+i+",'"+StringToAlert(dt1.Rows[j]["zf"].ToString())+"'); ");
 
 									rowstart = 2;
 									rowend = rowstart+(j%2)*6;//*时改,*2
 									if (dt2.Rows.Count > 0)
 									{
-										SheetScript.Append("cWeb.SetCellString("+rowend+",40,"+i+",'"+dt2.Rows[0]["cjtzdbzxx"].ToString()+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",40,"+i+",'"+StringToAlert(dt2.Rows[0]["cjtzdbzxx"].ToString())+"'); ");
 									}	
 									#endregion
 								}
@@ -448,18 +448,18 @@ namespace Web.Scores
 									{
 										rowstart = 2;
 										rowend = rowstart+(j%2)*6;//*时改,*2
-										SheetScript.Append("cWeb.SetCellString("+rowend+",2,"+i+",'"+dt1.Rows[j]["bmh"].ToString()+"'); ");
-										SheetScript.Append("cWeb.SetCellString("+rowend+",3,"+i+",'"+dt1.Rows[j]["txdz"].ToString()+"'); ");
-										SheetScript.Append("cWeb.SetCellString("+rowend+",5,"+i+",'"+dt1.Rows[j]["xm"].ToString()+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",2,"+i+",'"+StringToAlert(dt1.Rows[j]["bmh"].ToString())+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",3,"+i+",'"+StringToAlert(dt1.Rows[j]["txdz"].ToString())+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",5,"+i+",'"+StringToAlert(dt1.Rows[j]["xm"].ToString())+"'); ");
 										rowstart = 5;
 										rowend = rowstart+(j%2)*6;//*时改,*2
-										SheetScript.Append("cWeb.SetCellString("+rowend+",2,"+i+",'"+dt1.Rows[j]["ksbh"].ToString()+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",2,"+i+",'"+StringToAlert(dt1.Rows[j]["ksbh"].ToString())+"'); ");
 									}
 									rowstart = 3;
 									rowend = rowstart+(j%2)*6;//*时改,*2
 							
-									SheetScript.Append("cWeb.SetCellString("+rowend+",8,"+i+",'"+dt1.Rows[j]["ksbh"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",9,"+i+",'"+dt1.Rows[j]["xm"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",8,"+i+",'"+StringToAlert(dt1.Rows[j]["ksbh"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",9,"+i+",'"+StringToAlert(dt1.Rows[j]["xm"].ToString())+"'); ");
 
 									rowstart = 2;
 									rowend = rowstart+(j%2)*6;//*时改,*2
@@ -468,10 +468,10 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",12,"+i+",'"+dt1.Rows[j]["zzllm"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",'"+dt1.Rows[j]["wgym"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",'"+dt1.Rows[j]["ywk1m"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",'"+dt1.Rows[j]["ywk2m"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",12,"+i+",'"+StringToAlert(dt1.Rows[j]["zzllm"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",'"+StringToAlert(dt1.Rows[j]["wgym"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk1m"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk2m"].ToString())+"'); ");
 							
 									rowstart = 3;
 									rowend = rowstart+(j%2)*6;//*时改,*2
@@ -480,10 +480,10 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",12,"+i+",'"+dt1.Rows[j]["zzllmc"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",'"+dt1.Rows[j]["wgymc"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",'"+dt1.Rows[j]["ywk1mc"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",'"+dt1.Rows[j]["ywk2mc"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",12,"+i+",'"+StringToAlert(dt1.Rows[j]["zzllmc"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",'"+StringToAlert(dt1.Rows[j]["wgymc"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk1mc"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk2mc"].ToString())+"'); ");
 
 									rowstart = 6;
 									rowend = rowstart+(j%2)*6;//*时改,*2
@@ -493,17 +493,17 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",16,"+i+",''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",12,"+i+",'"+dt1.Rows[j]["zzll"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",'"+dt1.Rows[j]["wgy"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",'"+dt1.Rows[j]["ywk1"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",'"+dt1.Rows[j]["ywk2"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",16,"+i+",'"+dt1.Rows[j]["zf"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",12,"+i+",'"+StringToAlert(dt1.Rows[j]["zzll"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",13,"+i+",'"+StringToAlert(dt1.Rows[j]["wgy"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",14,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk1"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",15,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk2"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",16,"+i+",'"+StringToAlert(dt1.Rows[j]["zf"].ToString())+"'); ");
 
 									rowstart = 2;
 									rowend = rowstart+(j%2)*6;//*时改,*2
 									if (dt2.Rows.Count > 0)
 									{
-										SheetScript.Append("cWeb.SetCellString("+rowend+",18,"+i+",'"+dt2.Rows[0]["cjtzdbzxx"].ToString()+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",18,"+i+",'"+StringToAlert(dt2.Rows[0]["cjtzdbzxx"].ToString())+"'); ");
 									}	
 									#endregion
 								}
@@ -516,19 +516,19 @@ namespace Web.Scores
 									{
 										rowstart = 2;
 										rowend = rowstart+(j%2)*6;//*时改,*2
-										SheetScript.Append("cWeb.SetCellString("+rowend+",24,"+i+",'"+dt1.Rows[j]["bmh"].ToString()+"'); ");
-										SheetScript.Append("cWeb.SetCellString("+rowend+",25,"+i+",'"+dt1.Rows[j]["txdz"].ToString()+"'); ");
-										SheetScript.Append("cWeb.SetCellString("+rowend+",27,"+i+",'"+dt1.Rows[j]["xm"].ToString()+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",24,"+i+",'"+StringToAlert(dt1.Rows[j]["bmh"].ToString())+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",25,"+i+",'"+StringToAlert(dt1.Rows[j]["txdz"].ToString())+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",27,"+i+",'"+StringToAlert(dt1.Rows[j]["xm"].ToString())+"'); ");
 								
 										rowstart = 5;
 										rowend = rowstart+(j%2)*6;//*时改,*2
-										SheetScript.Append("cWeb.SetCellString("+rowend+",24,"+i+",'"+dt1.Rows[j]["ksbh"].ToString()+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",24,"+i+",'"+StringToAlert(dt1.Rows[j]["ksbh"].ToString())+"'); ");
 									}
 									rowstart = 3;
 									rowend = rowstart+(j%2)*6;//*时改,*2
 
-									SheetScript.Append("cWeb.SetCellString("+rowend+",30,"+i+",'"+dt1.Rows[j]["ksbh"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",31,"+i+",'"+dt1.Rows[j]["xm"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",30,"+i+",'"+StringToAlert(dt1.Rows[j]["ksbh"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",31,"+i+",'"+StringToAlert(dt1.Rows[j]["xm"].ToString())+"'); ");
 							
 									rowstart = 2;
 									rowend = rowstart+(j%2)*6;//*时改,*2
@@ -537,10 +537,10 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",34,"+i+",'"+dt1.Rows[j]["zzllm"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",'"+dt1.Rows[j]["wgym"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",'"+dt1.Rows[j]["ywk1m"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",'"+dt1.Rows[j]["ywk2m"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",34,"+i+",'"+StringToAlert(dt1.Rows[j]["zzllm"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",'"+StringToAlert(dt1.Rows[j]["wgym"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk1m"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk2m"].ToString())+"'); ");
 							
 									rowstart = 3;
 									rowend = rowstart+(j%2)*6;//*时改,*2
@@ -549,10 +549,10 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",34,"+i+",'"+dt1.Rows[j]["zzllmc"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",'"+dt1.Rows[j]["wgymc"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",'"+dt1.Rows[j]["ywk1mc"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",'"+dt1.Rows[j]["ywk2mc"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",34,"+i+",'"+StringToAlert(dt1.Rows[j]["zzllmc"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",'"+StringToAlert(dt1.Rows[j]["wgymc"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk1mc"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk2mc"].ToString())+"'); ");
 							
 									rowstart = 6;
 									rowend = rowstart+(j%2)*6;//*时改,*2
@@ -562,17 +562,17 @@ namespace Web.Scores
 									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",''); ");
 									SheetScript.Append("cWeb.SetCellString("+rowend+",38,"+i+",''); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",34,"+i+",'"+dt1.Rows[j]["zzll"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",'"+dt1.Rows[j]["wgy"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",'"+dt1.Rows[j]["ywk1"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",'"+dt1.Rows[j]["ywk2"].ToString()+"'); ");
-									SheetScript.Append("cWeb.SetCellString("+rowend+",38,"+i+",'"+dt1.Rows[j]["zf"].ToString()+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",34,"+i+",'"+StringToAlert(dt1.Rows[j]["zzll"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",35,"+i+",'"+StringToAlert(dt1.Rows[j]["wgy"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",36,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk1"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",37,"+i+",'"+StringToAlert(dt1.Rows[j]["ywk2"].ToString())+"'); ");
+									SheetScript.Append("cWeb.SetCellString("+rowend+",38,"+i+",'"+StringToAlert(dt1.Rows[j]["zf"].ToString())+"'); ");
 
 									rowstart = 2;
 									rowend = rowstart+(j%2)*6;//*时改,*2
 									if (dt2.Rows.Count > 0)
 									{
-										SheetScript.Append("cWeb.SetCellString("+rowend+",40,"+i+",'"+dt2.Rows[0]["cjtzdbzxx"].ToString()+"'); ");
+										SheetScript.Append("cWeb.SetCellString("+rowend+",40,"+i+",'"+StringToAlert(dt2.Rows[0]["cjtzdbzxx"].ToString())+"'); ");
 									}	
 									#endregion
 								}
@@ -623,26 +623,26 @@ namespace Web.Scores
 						x = i%250;
 						SheetScript.Append("cWeb.SetCurSheet("+x+");");
 						if (dt2.Rows.Count > 0)
-							SheetScript.Append("cWeb.SetCellString(2,2,"+x+",'"+dt2.Rows[0]["zsnd"].ToString()+dt2.Rows[0]["dwmc"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(5,6,"+x+",'"+dt1.Rows[i]["ksbh"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,6,"+x+",'"+dt1.Rows[i]["bmh"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,7,"+x+",'"+dt1.Rows[i]["lxdh"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(5,7,"+x+",'"+dt1.Rows[i]["xm"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(2,10,"+x+",'"+dt1.Rows[i]["zzllm"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(2,11,"+x+",'"+dt1.Rows[i]["wgym"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(2,12,"+x+",'"+dt1.Rows[i]["ywk1m"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(2,13,"+x+",'"+dt1.Rows[i]["ywk2m"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(4,10,"+x+",'"+dt1.Rows[i]["zzllmc"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(4,11,"+x+",'"+dt1.Rows[i]["wgymc"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(4,12,"+x+",'"+dt1.Rows[i]["ywk1mc"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(4,13,"+x+",'"+dt1.Rows[i]["ywk2mc"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,10,"+x+",'"+dt1.Rows[i]["zzll"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,11,"+x+",'"+dt1.Rows[i]["wgy"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,12,"+x+",'"+dt1.Rows[i]["ywk1"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,13,"+x+",'"+dt1.Rows[i]["ywk2"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,14,"+x+",'"+dt1.Rows[i]["zf"].ToString()+"'); ");
+							SheetScript.Append("cWeb.SetCellString(2,2,"+x+",'"+StringToAlert(dt2.Rows[0]["zsnd"].ToString()+dt2.Rows[0]["dwmc"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(5,6,"+x+",'"+StringToAlert(dt1.Rows[i]["ksbh"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,6,"+x+",'"+StringToAlert(dt1.Rows[i]["bmh"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,7,"+x+",'"+StringToAlert(dt1.Rows[i]["lxdh"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(5,7,"+x+",'"+StringToAlert(dt1.Rows[i]["xm"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(2,10,"+x+",'"+StringToAlert(dt1.Rows[i]["zzllm"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(2,11,"+x+",'"+StringToAlert(dt1.Rows[i]["wgym"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(2,12,"+x+",'"+StringToAlert(dt1.Rows[i]["ywk1m"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(2,13,"+x+",'"+StringToAlert(dt1.Rows[i]["ywk2m"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(4,10,"+x+",'"+StringToAlert(dt1.Rows[i]["zzllmc"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(4,11,"+x+",'"+StringToAlert(dt1.Rows[i]["wgymc"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(4,12,"+x+",'"+StringToAlert(dt1.Rows[i]["ywk1mc"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(4,13,"+x+",'"+StringToAlert(dt1.Rows[i]["ywk2mc"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,10,"+x+",'"+StringToAlert(dt1.Rows[i]["zzll"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,11,"+x+",'"+StringToAlert(dt1.Rows[i]["wgy"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,12,"+x+",'"+StringToAlert(dt1.Rows[i]["ywk1"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,13,"+x+",'"+StringToAlert(dt1.Rows[i]["ywk2"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,14,"+x+",'"+StringToAlert(dt1.Rows[i]["zf"].ToString())+"'); ");
 						if (dt2.Rows.Count > 0)
-							SheetScript.Append("cWeb.SetCellString(2,16,"+x+",'"+dt2.Rows[0]["cjtzdbzxx"].ToString()+"'); ");
+							SheetScript.Append("cWeb.SetCellString(2,16,"+x+",'"+StringToAlert(dt2.Rows[0]["cjtzdbzxx"].ToString())+"'); ");
 
 						// This is true for the 250th row of each batch. For example, i = 249 and i
 						// = 499 each trigger a print preview.
@@ -669,26 +669,26 @@ namespace Web.Scores
 						x = i%250;
 						SheetScript.Append("cWeb.SetCurSheet("+x+");");
 						if (dt2.Rows.Count > 0)
-							SheetScript.Append("cWeb.SetCellString(2,2,"+x+",'"+dt2.Rows[0]["zsnd"].ToString()+dt2.Rows[0]["dwmc"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(5,6,"+x+",'"+dt1.Rows[i]["ksbh"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,6,"+x+",'"+dt1.Rows[i]["bmh"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,7,"+x+",'"+dt1.Rows[i]["lxdh"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(5,7,"+x+",'"+dt1.Rows[i]["xm"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(2,10,"+x+",'"+dt1.Rows[i]["zzllm"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(2,11,"+x+",'"+dt1.Rows[i]["wgym"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(2,12,"+x+",'"+dt1.Rows[i]["ywk1m"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(2,13,"+x+",'"+dt1.Rows[i]["ywk2m"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(4,10,"+x+",'"+dt1.Rows[i]["zzllmc"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(4,11,"+x+",'"+dt1.Rows[i]["wgymc"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(4,12,"+x+",'"+dt1.Rows[i]["ywk1mc"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(4,13,"+x+",'"+dt1.Rows[i]["ywk2mc"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,10,"+x+",'"+dt1.Rows[i]["zzll"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,11,"+x+",'"+dt1.Rows[i]["wgy"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,12,"+x+",'"+dt1.Rows[i]["ywk1"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,13,"+x+",'"+dt1.Rows[i]["ywk2"].ToString()+"'); ");
-						SheetScript.Append("cWeb.SetCellString(10,14,"+x+",'"+dt1.Rows[i]["zf"].ToString()+"'); ");
+							SheetScript.Append("cWeb.SetCellString(2,2,"+x+",'"+StringToAlert(dt2.Rows[0]["zsnd"].ToString()+dt2.Rows[0]["dwmc"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(5,6,"+x+",'"+StringToAlert(dt1.Rows[i]["ksbh"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,6,"+x+",'"+StringToAlert(dt1.Rows[i]["bmh"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,7,"+x+",'"+StringToAlert(dt1.Rows[i]["lxdh"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(5,7,"+x+",'"+StringToAlert(dt1.Rows[i]["xm"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(2,10,"+x+",'"+StringToAlert(dt1.Rows[i]["zzllm"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(2,11,"+x+",'"+StringToAlert(dt1.Rows[i]["wgym"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(2,12,"+x+",'"+StringToAlert(dt1.Rows[i]["ywk1m"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(2,13,"+x+",'"+StringToAlert(dt1.Rows[i]["ywk2m"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(4,10,"+x+",'"+StringToAlert(dt1.Rows[i]["zzllmc"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(4,11,"+x+",'"+StringToAlert(dt1.Rows[i]["wgymc"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(4,12,"+x+",'"+StringToAlert(dt1.Rows[i]["ywk1mc"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(4,13,"+x+",'"+StringToAlert(dt1.Rows[i]["ywk2mc"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,10,"+x+",'"+StringToAlert(dt1.Rows[i]["zzll"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,11,"+x+",'"+StringToAlert(dt1.Rows[i]["wgy"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,12,"+x+",'"+StringToAlert(dt1.Rows[i]["ywk1"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,13,"+x+",'"+StringToAlert(dt1.Rows[i]["ywk2"].ToString())+"'); ");
+						SheetScript.Append("cWeb.SetCellString(10,14,"+x+",'"+StringToAlert(dt1.Rows[i]["zf"].ToString())+"'); ");
 						if (dt2.Rows.Count > 0)
-							SheetScript.Append("cWeb.SetCellString(2,16,"+x+",'"+dt2.Rows[0]["cjtzdbzxx"].ToString()+"'); ");
+							SheetScript.Append("cWeb.SetCellString(2,16,"+x+",'"+StringToAlert(dt2.Rows[0]["cjtzdbzxx"].ToString())+"'); ");
 					}
 							
 					// The remainder batch is previewed once, after all of its rows are written.
