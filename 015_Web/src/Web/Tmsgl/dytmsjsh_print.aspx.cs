@@ -73,31 +73,31 @@ namespace Web.Tmsgl
                                        ScriptBuilder.Append("cWeb.SetCurSheet("+z+");");
 
                                        ScriptBuilder.Append("cWeb.SetCellString(2,2,"+z+",'" + nd.ToString() + " 年接收外校推荐免试研究生接收函存根'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(10,4,"+z+",'" + dt.Rows[i]["sqbh"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(4,5,"+z+",'" + dt.Rows[i]["byyx"].ToString().Trim()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(9,5,"+z+",'" + dt.Rows[i]["xm"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(4,6,"+z+",'" + dt.Rows[i]["lqyx"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(9,6,"+z+",'" + dt.Rows[i]["lqzy"].ToString()+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(10,4,"+z+",'" + StringToAlert(dt.Rows[i]["sqbh"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(4,5,"+z+",'" + StringToAlert(dt.Rows[i]["byyx"].ToString().Trim())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(9,5,"+z+",'" + StringToAlert(dt.Rows[i]["xm"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(4,6,"+z+",'" + StringToAlert(dt.Rows[i]["lqyx"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(9,6,"+z+",'" + StringToAlert(dt.Rows[i]["lqzy"].ToString())+ "'); ");
                                      
-                                       ScriptBuilder.Append("cWeb.SetCellString(10,11,"+z+",'" + dt.Rows[i]["sqbh"].ToString()+ "'); ");  
+                                       ScriptBuilder.Append("cWeb.SetCellString(10,11,"+z+",'" + StringToAlert(dt.Rows[i]["sqbh"].ToString())+ "'); ");  
                                        ScriptBuilder.Append("cWeb.SetCellString(2,12,"+z+",'" + nd.ToString() + " 年滨海学院接收外校推荐免试研究生接收函'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(2,14,"+z+",'" + dt.Rows[i]["byyx"].ToString().Trim()+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(2,14,"+z+",'" + StringToAlert(dt.Rows[i]["byyx"].ToString().Trim())+ "'); ");
                                        ScriptBuilder.Append("cWeb.SetCellString(5,16,"+z+",'" + nd.ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(8,16,"+z+",'" + dt.Rows[i]["xm"].ToString()+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(8,16,"+z+",'" + StringToAlert(dt.Rows[i]["xm"].ToString())+ "'); ");
                                        ScriptBuilder.Append("cWeb.SetCellString(7,18,"+z+",'" + nd.ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(5,19,"+z+",'" + dt.Rows[i]["lqyx"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(5,20,"+z+",'" + dt.Rows[i]["lqzy"].ToString()+ "'); "); 
+                                       ScriptBuilder.Append("cWeb.SetCellString(5,19,"+z+",'" + StringToAlert(dt.Rows[i]["lqyx"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(5,20,"+z+",'" + StringToAlert(dt.Rows[i]["lqzy"].ToString())+ "'); "); 
 
 
                                        ScriptBuilder.Append("cWeb.SetCellString(3,21,"+z+"," + "' 我校已于" + nd.ToString()+ "'" + "); ");  
                                        ScriptBuilder.Append("cWeb.SetCellString(2,22,"+z+"," + "'和助研金制度。" + nd.ToString()+ "年推'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(11,8,"+z+",'" + dt_dwxx.Rows[0]["fzr"].ToString() + "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(4,27,"+z+",'" + dt_dwxx.Rows[0]["fzr"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(7,27,"+z+",'" + dt_dwxx.Rows[0]["lxdh"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(11,27,"+z+",'" + dt_dwxx.Rows[0]["fax"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(4,28,"+z+",'" + dt_dwxx.Rows[0]["lxbm"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(11,28,"+z+",'" + dt_dwxx.Rows[0]["yzbm"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(4,29,"+z+",'" + dt_dwxx.Rows[0]["dwdz"].ToString()+ "'); "); 
+                                       ScriptBuilder.Append("cWeb.SetCellString(11,8,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["fzr"].ToString()) + "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(4,27,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["fzr"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(7,27,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["lxdh"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(11,27,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["fax"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(4,28,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["lxbm"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(11,28,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["yzbm"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(4,29,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["dwdz"].ToString())+ "'); "); 
 
 
 
@@ -134,31 +134,31 @@ namespace Web.Tmsgl
                                    ScriptBuilder.Append("cWeb.SetCurSheet("+z+");");
 
                                        ScriptBuilder.Append("cWeb.SetCellString(2,2,"+z+",'" + nd.ToString() + " 年接收外校推荐免试研究生接收函存根'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(10,4,"+z+",'" + dt.Rows[i]["sqbh"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(4,5,"+z+",'" + dt.Rows[i]["byyx"].ToString().Trim()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(9,5,"+z+",'" + dt.Rows[i]["xm"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(4,6,"+z+",'" + dt.Rows[i]["lqyx"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(9,6,"+z+",'" + dt.Rows[i]["lqzy"].ToString()+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(10,4,"+z+",'" + StringToAlert(dt.Rows[i]["sqbh"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(4,5,"+z+",'" + StringToAlert(dt.Rows[i]["byyx"].ToString().Trim())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(9,5,"+z+",'" + StringToAlert(dt.Rows[i]["xm"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(4,6,"+z+",'" + StringToAlert(dt.Rows[i]["lqyx"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(9,6,"+z+",'" + StringToAlert(dt.Rows[i]["lqzy"].ToString())+ "'); ");
                                      
-                                       ScriptBuilder.Append("cWeb.SetCellString(10,11,"+z+",'" + dt.Rows[i]["sqbh"].ToString()+ "'); ");  
+                                       ScriptBuilder.Append("cWeb.SetCellString(10,11,"+z+",'" + StringToAlert(dt.Rows[i]["sqbh"].ToString())+ "'); ");  
                                        ScriptBuilder.Append("cWeb.SetCellString(2,12,"+z+",'" + nd.ToString() + " 年滨海学院接收外校推荐免试研究生接收函'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(2,14,"+z+",'" + dt.Rows[i]["byyx"].ToString().Trim()+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(2,14,"+z+",'" + StringToAlert(dt.Rows[i]["byyx"].ToString().Trim())+ "'); ");
                                        ScriptBuilder.Append("cWeb.SetCellString(5,16,"+z+",'" + nd.ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(8,16,"+z+",'" + dt.Rows[i]["xm"].ToString()+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(8,16,"+z+",'" + StringToAlert(dt.Rows[i]["xm"].ToString())+ "'); ");
                                        ScriptBuilder.Append("cWeb.SetCellString(7,18,"+z+",'" + nd.ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(5,19,"+z+",'" + dt.Rows[i]["lqyx"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(5,20,"+z+",'" + dt.Rows[i]["lqzy"].ToString()+ "'); "); 
+                                       ScriptBuilder.Append("cWeb.SetCellString(5,19,"+z+",'" + StringToAlert(dt.Rows[i]["lqyx"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(5,20,"+z+",'" + StringToAlert(dt.Rows[i]["lqzy"].ToString())+ "'); "); 
 
 
                                        ScriptBuilder.Append("cWeb.SetCellString(3,21,"+z+"," + "'我校已于" + nd.ToString()+ "'" + "); ");  
                                        ScriptBuilder.Append("cWeb.SetCellString(2,22,"+z+"," + "'和助研金制度。" + nd.ToString()+ "年推'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(11,8,"+z+",'" + dt_dwxx.Rows[0]["fzr"].ToString() + "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(4,27,"+z+",'" + dt_dwxx.Rows[0]["fzr"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(7,27,"+z+",'" + dt_dwxx.Rows[0]["lxdh"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(11,27,"+z+",'" + dt_dwxx.Rows[0]["fax"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(4,28,"+z+",'" + dt_dwxx.Rows[0]["lxbm"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(11,28,"+z+",'" + dt_dwxx.Rows[0]["yzbm"].ToString()+ "'); ");
-                                       ScriptBuilder.Append("cWeb.SetCellString(4,29,"+z+",'" + dt_dwxx.Rows[0]["dwdz"].ToString()+ "'); "); 
+                                       ScriptBuilder.Append("cWeb.SetCellString(11,8,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["fzr"].ToString()) + "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(4,27,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["fzr"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(7,27,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["lxdh"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(11,27,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["fax"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(4,28,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["lxbm"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(11,28,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["yzbm"].ToString())+ "'); ");
+                                       ScriptBuilder.Append("cWeb.SetCellString(4,29,"+z+",'" + StringToAlert(dt_dwxx.Rows[0]["dwdz"].ToString())+ "'); "); 
 
 
                                 }

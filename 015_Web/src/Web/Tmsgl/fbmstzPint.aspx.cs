@@ -62,17 +62,17 @@ namespace Web.Tmsgl
                         i_temp = 0;
 
                     }
-                    ScriptBuilder.Append("cWeb.SetCellString(" + begin_row + "," + begin_col + "," + l + ",'" + dt.Rows[i]["sqbh1"].ToString() + "'); ");
+                    ScriptBuilder.Append("cWeb.SetCellString(" + begin_row + "," + begin_col + "," + l + ",'" + StringToAlert(dt.Rows[i]["sqbh1"].ToString()) + "'); ");
                     i_temp = begin_row + 1;
-                    ScriptBuilder.Append("cWeb.SetCellString(" + i_temp + "," +begin_col +"," + l + ",'" + dt.Rows[i]["xm"].ToString() + "'); ");
+                    ScriptBuilder.Append("cWeb.SetCellString(" + i_temp + "," +begin_col +"," + l + ",'" + StringToAlert(dt.Rows[i]["xm"].ToString()) + "'); ");
                     i_temp = begin_row +2;
-                    ScriptBuilder.Append("cWeb.SetCellString(" + i_temp + "," +begin_col +"," + l + ",'" + dt.Rows[i]["byyx"].ToString().Trim () + "'); ");
+                    ScriptBuilder.Append("cWeb.SetCellString(" + i_temp + "," +begin_col +"," + l + ",'" + StringToAlert(dt.Rows[i]["byyx"].ToString().Trim ()) + "'); ");
                     i_temp = begin_row + 3;
-                    ScriptBuilder.Append("cWeb.SetCellString(" + i_temp + "," + begin_col+"," + l + ",'" + dt.Rows[i]["sqyx"].ToString() + "'); ");
+                    ScriptBuilder.Append("cWeb.SetCellString(" + i_temp + "," + begin_col+"," + l + ",'" + StringToAlert(dt.Rows[i]["sqyx"].ToString()) + "'); ");
                     i_temp = begin_row + 4;
-                    ScriptBuilder.Append("cWeb.SetCellString(" + i_temp + "," +begin_col+"," + l + ",'" + dt.Rows[i]["mszy"].ToString() + "'); ");
+                    ScriptBuilder.Append("cWeb.SetCellString(" + i_temp + "," +begin_col+"," + l + ",'" + StringToAlert(dt.Rows[i]["mszy"].ToString()) + "'); ");
                     i_temp = begin_row + 5;
-                    ScriptBuilder.Append("cWeb.SetCellString(" + i_temp + "," +begin_col +"," + l + ",'" + dt.Rows[i]["mssj"].ToString() + "'); ");
+                    ScriptBuilder.Append("cWeb.SetCellString(" + i_temp + "," +begin_col +"," + l + ",'" + StringToAlert(dt.Rows[i]["mssj"].ToString()) + "'); ");
 
                     begin_col = begin_col+1; 
                 }
