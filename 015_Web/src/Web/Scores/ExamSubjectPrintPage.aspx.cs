@@ -175,7 +175,17 @@ namespace Web.Scores
 				Session["bdyqkwj"]="0";
 			if(this.PrintAbsentRadio.Checked)//只打印缺考违纪或者是否打印缺考违纪的科目
 			{
-				string sqkText="select distinct ksbh from zs_ss_cscj where nd='"+nd+"' and cj in('-1','-2' ) and kskmdm='"+SqlLiteral(SubjectList.SelectedValue)+"'";
+				// The check covers the subjects the print covers: the chosen subject, or the range.
+				string sqkText="select distinct ksbh from zs_ss_cscj where nd='"+nd+"' and cj in('-1','-2' )";
+				if(this.rdodk.Checked)
+					sqkText=sqkText+" and kskmdm='"+SqlLiteral(SubjectList.SelectedValue)+"'";
+				else if(this.SubjectRangeRadio.Checked)
+				{
+					if(this.StartNumberBox.Text!="")
+						sqkText=sqkText+" and kskmdm>='"+SqlLiteral(this.StartNumberBox.Text)+"'";
+					if(this.EndNumberBox.Text!="")
+						sqkText=sqkText+" and kskmdm<='"+SqlLiteral(this.EndNumberBox.Text)+"'";
+				}
 				DataTable wjTable= new Comm().GetList(sqkText).Tables[0];
 				if(wjTable.Rows.Count>0)
 					Session["dyqkwj"]="1";
