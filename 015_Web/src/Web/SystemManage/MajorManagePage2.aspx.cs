@@ -316,6 +316,14 @@ namespace  Web.SystemManage
 			string strkeyfield="";
 			string fieldstring="";
 			Comm objdata = new Comm();
+            foreach(string col in new string[]{"yxsdm","zydm","zymc"})
+            {
+                if(!objSet.Tables[0].Columns.Contains(col))
+                {
+                    PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+                    return false;
+                }
+            }
             try
             {
                 objdata.ExecuteSql("delete from zs_bs_zydm");

@@ -289,6 +289,14 @@ namespace Web.SystemManage
 			string FKey="";
 			Comm c = new Comm();	
 			//Delete Table
+			foreach(string col in new string[]{"bmddm","bmdmc","lxbm","dz","yb","dh","cz","lxr","E_mail"})
+			{
+				if(!ds.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				c.ExecuteSql("delete from zs_dm_bmd");			

@@ -258,6 +258,14 @@ namespace Web.SystemManage
 			int i=0;
 			string k="";
 			Comm conn2 = new Comm();
+			foreach(string col in new string[]{"yxsh","zydm","dsbh","dsxm","dssx"})
+			{
+				if(!ds.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				conn2.ExecuteSql("delete from zs_bs_dsxx");

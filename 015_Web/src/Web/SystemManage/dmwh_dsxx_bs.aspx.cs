@@ -198,6 +198,14 @@ namespace Web.SystemManage
 			int num =0;
 			string m="";
 			Comm comm =new Comm();
+			foreach(string col in new string[]{"yxsh","zydm","dsbh","dsxm","dssx"})
+			{
+				if(!tbl.Tables[0].Columns.Contains(col))
+				{
+					Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				comm.ExecuteSql("delete from zs_bs_dsxx");

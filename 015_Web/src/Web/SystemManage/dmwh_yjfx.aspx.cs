@@ -336,6 +336,14 @@ namespace Web.SystemManage
 			string 
 				str="";
 			Comm tLib=new Comm();
+			foreach(string col in new string[]{"yxsdm","zydm","yjfxdm","yjfxmc"})
+			{
+				if(!lsmd.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				tLib.ExecuteSql("delete from zs_ss_yjfx");

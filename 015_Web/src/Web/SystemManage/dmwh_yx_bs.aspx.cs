@@ -229,6 +229,14 @@ namespace Web.SystemManage
 			string tmpErr="";
 			Admissions5.Component.Comm comm = new Admissions5.Component.Comm();
 			//添加数据到相应表中
+			foreach(string col in new string[]{"yxdm","mc"})
+			{
+				if(!ds.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				comm.ExecuteSql("delete from zs_bs_yxsh");

@@ -222,6 +222,14 @@ namespace Web.SystemManage
 			string strItem="";
 			Admissions5.Component.Comm MyDataClass = new Admissions5.Component.Comm();
 
+			foreach(string col in new string[]{"dwdm","dwmc"})
+			{
+				if(!dsFile.Tables[0].Columns.Contains(col))
+				{
+					Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				MyDataClass.ExecuteSql("delete from dm_gdyxdw");

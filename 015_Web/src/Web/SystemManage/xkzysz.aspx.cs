@@ -300,6 +300,14 @@ namespace Web.SystemManage
 			int i=0;
 			string strWatchKey="";
 			Admissions5.Component.Comm cls=new Admissions5.Component.Comm();
+			foreach(string col in new string[]{"zydm","zymc","yzydm","yjxkdm","yjxkmc","mldm","mlmc"})
+			{
+				if(!ds.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				cls.ExecuteSql("delete from zs_zyk");

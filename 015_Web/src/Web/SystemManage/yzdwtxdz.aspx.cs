@@ -260,6 +260,14 @@ namespace Web.SystemManage
             int currentRowIndex = 0;
             string currentRow = "";
             Comm callCommand = new Comm();
+            foreach(string col in new string[]{"dwdm","dwmc","lxbm","dz","yzbm","lxr","lxdh","yddh","fax","email"})
+            {
+                if(!myDs.Tables[0].Columns.Contains(col))
+                {
+                    PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+                    return false;
+                }
+            }
             try
             {
                 callCommand.ExecuteSql("delete from zs_yzdw_txdz");
