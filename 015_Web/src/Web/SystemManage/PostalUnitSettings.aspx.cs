@@ -358,13 +358,12 @@ namespace Web.SystemManage
 				}
 			}
 
-			// Errors are gathered across all rows and raised together at the end. The success
-			// alert shows only when none occurred, and true is returned only then, so the caller
-			// rebinds only after a clean import.
+			// Errors are gathered across all rows and shown together at the end. The success
+			// alert shows only when none occurred.
 			if (myShow.Length==0)
 				this.Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(myShow);
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,myShow);
 
 			return true;
 		}
@@ -442,13 +441,12 @@ namespace Web.SystemManage
 				}
 			}
 
-			// Errors are gathered across all rows and raised together at the end. The success
-			// alert shows only when none occurred, and true is returned only then, so the caller
-			// rebinds only after a clean import.
+			// Errors are gathered across all rows and shown together at the end. The success
+			// alert shows only when none occurred.
 			if (myShow.Length==0)
 				this.Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(myShow);
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,myShow);
 
 			return true;
 		}

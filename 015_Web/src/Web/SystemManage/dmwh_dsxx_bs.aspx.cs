@@ -235,7 +235,7 @@ namespace Web.SystemManage
 			if (errmssage.Length==0)
 				this.Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(errmssage);
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,errmssage);
 			return true;
 		}
 		/// <summary>

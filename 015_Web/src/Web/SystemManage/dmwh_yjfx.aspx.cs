@@ -372,7 +372,7 @@ namespace Web.SystemManage
 		   if(errStr.Length==0)
 				Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(errStr);
+				PageCtrl.ShowMessage(this,errStr);
 		
 			return true;
 		}

@@ -263,7 +263,7 @@ namespace Web.SystemManage
 			if(ErrInfo.Length==0)
 				Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(ErrInfo);
+				PageCtrl.ShowMessage(this,ErrInfo);
 			return true;
 		}
 

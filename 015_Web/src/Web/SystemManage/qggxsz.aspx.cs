@@ -258,7 +258,7 @@ namespace Web.SystemManage
 			if (strRet.Length==0) 
 				this.Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(strRet);
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,strRet);
 			return true;
 		}
 

@@ -342,7 +342,7 @@ namespace Web.SystemManage
 			}
 			else
 			{
-				throw(new Exception(strErr));
+				PageCtrl.ShowMessage(this,strErr);
 			}
 			return true;
 		}

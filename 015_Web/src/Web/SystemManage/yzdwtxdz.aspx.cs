@@ -298,7 +298,7 @@ namespace Web.SystemManage
             if (errormessage.Length == 0)
                 this.Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
             else
-                throw new Exception(errormessage);
+                PageCtrl.ShowMessage(this, errormessage);
             return true;
         }
 
