@@ -310,7 +310,7 @@ namespace Web.SystemManage
 
 			if(p_FileExtend =="MDB")
 			{
-				SystemFramework.DbFileMapDataSet myData=new SystemFramework.DbFileMapDataSet(Server.MapPath(p_Path+p_FileName),p_FileName,SystemFramework.DbFileMapDataSet.TableType.Access);
+				SystemFramework.DbFileMapDataSet myData=new SystemFramework.DbFileMapDataSet(p_Path+p_FileName,p_FileName,SystemFramework.DbFileMapDataSet.TableType.Access);
 				lsmd= myData.Convert();
 			}
 			if(p_FileExtend =="DBF")

@@ -200,7 +200,7 @@ namespace Web.SystemManage
 			
 			if (strFileType =="MDB") 
 			{
-				SystemFramework.DbFileMapDataSet MyFileMapDataSet = new SystemFramework.DbFileMapDataSet(Server.MapPath(strPath+strFile),strFile,SystemFramework.DbFileMapDataSet.TableType.MDB);
+				SystemFramework.DbFileMapDataSet MyFileMapDataSet = new SystemFramework.DbFileMapDataSet(strPath+strFile,strFile,SystemFramework.DbFileMapDataSet.TableType.MDB);
 				dsFile = MyFileMapDataSet.Convert();
 			}
 			if (strFileType =="DBF") 
