@@ -284,7 +284,7 @@ namespace Web.SystemManage
 			{
 				//取文件名
 				string strFileName = upFile.PostedFile.FileName;
-				strFileName = strFileName.Split('\\')[strFileName.Split('\\').Length-1];
+				strFileName = strFileName.Split('\\', '/')[strFileName.Split('\\', '/').Length-1];
 				//文件大小
 				int iSize = upFile.PostedFile.ContentLength;
 

@@ -267,7 +267,7 @@ namespace Web.SystemManage
 			if(upFile.PostedFile.ContentLength >0)
 			{
 				string strFileName=upFile.PostedFile.FileName;
-                string[] Tname = strFileName.Split('\\');
+                string[] Tname = strFileName.Split('\\', '/');
 				strFileName=Tname[Tname.Length-1];
 				int iFileLength=upFile.PostedFile.ContentLength;
 				string strFileType=upFile.PostedFile.ContentType;

@@ -353,7 +353,7 @@ namespace Web.SystemManage
 			if(upFile.PostedFile.ContentLength>0)
 			{   //取得文件名
 				string path=upFile.PostedFile.FileName;
-				string[] pathArray=path.Split('\\');
+				string[] pathArray=path.Split('\\','/');
 				path=pathArray[pathArray.Length-1];
 			             
 				//取得文件类型与大小
