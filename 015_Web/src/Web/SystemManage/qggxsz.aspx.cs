@@ -292,7 +292,7 @@ namespace Web.SystemManage
 			else
 			{
 				string WJLX =upFile.PostedFile.FileName.Substring(upFile.PostedFile.FileName.Length-3,3).ToUpper();
-				if (((upFile.PostedFile.ContentType != "application/msaccess") &
+				if (((upFile.PostedFile.ContentType != "application/msaccess" || WJLX != "MDB") &
 					(WJLX !="DBF") )&
 					(WJLX !="XLS") &
 					(WJLX !="MDB") &
