@@ -158,7 +158,7 @@ namespace Web.SystemManage
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-            Session["PageUserManager"] = e.NewPageIndex;
+            Session["PageUserManager"] = e.NewPageIndex + 1;
             BindData();
 		}
 		private void btnSearch_Click(object sender, System.Web.UI.ImageClickEventArgs e)
