@@ -109,5 +109,52 @@ namespace Admissions5.Tests
 			Assert.Equal("获取成功!", AdmissionsSite.Alert(b));
 			Assert.Matches("(?s)050101<.*文艺学.*050103<.*汉语言文字学", b.Html);
 		}
+
+		[Fact]
+		public void An_import_file_lacking_a_column_leaves_the_administrative_divisions_as_they_were()
+		{
+			Browser b = site.Staff();
+			string code = "9" + site.Run;
+			string row = "<qxdm>" + code + "</qxdm><qxmc>区" + site.Run + "</qxmc><ssdm>99</ssdm><ssmc>省</ssmc><djsdm>9901</djsdm><djsmc>市</djsmc><xjsdm>990101</xjsdm>";
+			b.Get("Web/SystemManage/AdministrativeDivisionPage.aspx");
+			b.Post(new Dictionary<string, string>(), b.Shown("导入"), null, new Dictionary<string, string> { { "upFile", "xzqh.xml\n<NewDataSet><xzqh>" + row + "<xjsmc>县</xjsmc></xzqh></NewDataSet>" } });
+			Assert.Equal("导入成功", AdmissionsSite.Alert(b));
+			// The same file without the column xjsmc: refused, and the division imported before stays.
+			b.Post(new Dictionary<string, string>(), b.Shown("导入"), null, new Dictionary<string, string> { { "upFile", "xzqh.xml\n<NewDataSet><xzqh>" + row + "</xzqh></NewDataSet>" } });
+			Assert.Equal("导入文件缺少字段：xjsmc", AdmissionsSite.Alert(b));
+			b.Get("Web/SystemManage/AdministrativeDivisionPage.aspx");
+			Assert.Contains(">" + code + "<", b.Html);
+		}
+
+		[Fact]
+		public void The_unit_page_shows_the_online_adjustment_setting_as_saved()
+		{
+			Browser b = site.Staff();
+			b.Get("Web/SystemManage/UnitInfoPage.aspx");
+			bool was = Browser.Fields(b.Html).ContainsKey("chkwstj");
+			try
+			{
+				b.Post(new Dictionary<string, string> { { "chkwstj", "on" } }, null, b.Shown("保存"));
+				b.Get("Web/SystemManage/UnitInfoPage.aspx");
+				Assert.True(Browser.Fields(b.Html).ContainsKey("chkwstj"));
+			}
+			finally
+			{
+				b.Get("Web/SystemManage/UnitInfoPage.aspx");
+				b.Post(new Dictionary<string, string> { { "chkwstj", was ? "on" : null } }, null, b.Shown("保存"));
+			}
+		}
+
+		[Fact]
+		public void The_SQL_page_opens_after_the_transfer_review_list_was_sorted()
+		{
+			// Both pages keep their sort in the same session entry; the SQL page's first query has no column ksbh.
+			Browser b = site.Staff();
+			b.Get("Web/Retest/TransferReviewPage.aspx");
+			b.Post(new Dictionary<string, string>(), null, b.Shown("考生编号"));
+			b.Get("Web/SystemManage/SqlZx.aspx");
+			Assert.Equal(200, b.Status);
+			Assert.Contains("共:1人", b.Html);
+		}
 	}
 }
