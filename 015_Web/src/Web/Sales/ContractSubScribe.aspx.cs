@@ -481,7 +481,7 @@ namespace Web.Sales
 		{
 			string strjs = "<script language='JavaScript'>";
 			strjs += @"	window.open ('../StatisticReport/PrintTemplate/DocPreview.aspx?nDocumentID=" 
-				+ txtContractID.Text + @"&nProjectID=" + this.nGetProjectID().ToString() + 
+				+ HttpUtility.UrlEncode(txtContractID.Text) + @"&nProjectID=" + this.nGetProjectID().ToString() + 
 				@"&nPageNum=1&nDocumentType=0&nDataObjectID=3', 'printView') </script>";
 			Response.Write(strjs);
 		}
