@@ -140,8 +140,12 @@ namespace Web.Sales
 			myPM.nUpdateSalesProcess(myProcessEntryDetail,myUserInfo);
 
 			//二手房状态修改为已交付，二手房修改为不可以操作
-			HousesDB myHouseUpdate = new HousesDB();
-			myHouseUpdate.nModifyStatusByContract(int.Parse(this.txtContractID.Text) );
+			int nContractID;
+			if (int.TryParse(this.txtContractID.Text.Trim(), out nContractID))
+			{
+				HousesDB myHouseUpdate = new HousesDB();
+				myHouseUpdate.nModifyStatusByContract(nContractID);
+			}
 
 			nUserID = int.Parse(Session["nUserID"].ToString());
 			ProductLockDetail myLockDetail = new ProductLockDetail();

@@ -226,10 +226,13 @@ namespace CALDETEC.Web.Sales
 				int D = objMng.nUpdateSalesProcess(objPD,objOper); //更改流程
 
                 //物业当前状态设置为已销售
-                HousesDB pDB = new HousesDB();
-                // Runs only when the process record was found. It throws if the contract ID box is
-                // empty.
-                pDB.nModifyStatusByContract(Int32.Parse(txtContractID.Text));
+                // Runs only when the process record was found and the contract ID box holds one.
+                int nContractID;
+                if (int.TryParse(txtContractID.Text.Trim(), out nContractID))
+                {
+                    HousesDB pDB = new HousesDB();
+                    pDB.nModifyStatusByContract(nContractID);
+                }
                 
 			}
 
