@@ -396,6 +396,7 @@ namespace Web.Sales.Parking
 												strURL="../../include/OperatorMain.aspx?sPageCode=ParkingSpot&ShowUrl=../sales/Parking/ParkingProcess.aspx?nParkingContractID="+nParkingContractID.ToString()+"||nProcessID="+nProcessID.ToString()+"||nParkingID="+nParkingID.ToString()+"||nSystemOperateID="+nCompleteStatus.ToString()+"||ReturnUrl="+url+"&ReturnUrl=../Sales/"+url;
 												break;
 											default:
+												strURL="";
 												nItemCount--;
 												break;
 										}
