@@ -19,14 +19,14 @@ namespace CALDETEC.Tests
 		static List<string> houses;
 		static string mortgaged, mortgagor;
 
-		/// <summary>A house of a building of the finance tests, priced 800000 (five made at the first call).</summary>
+		/// <summary>A house of a building of the finance tests, priced 800000 (six made at the first call).</summary>
 		string House(int i)
 		{
 			if (houses == null)
 			{
 				site.SaleSetUp();
 				string building;
-				houses = site.Building("财" + site.Run, 1, 5, out building);
+				houses = site.Building("财" + site.Run, 1, 6, out building);
 				Browser b = site.Login();
 				foreach (string house in houses)
 					site.HousePrice(b, house, building);
@@ -214,6 +214,40 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/Sales/AgencyPaymentList.aspx?nContractID=" + contract + "&nSystemOperateID=12");
 			Assert.Contains(b.Grid("dgdAgencyPayment"), r => r.Length > 7 && r[0] != "0" && r[1] == fund && r[2] == "2000.0000" && r[7] == "未收");
 			Assert.Contains(Steps(b, contract), r => r.Length > 6 && r[2] == "代收费" && r[4] == "2000.0000" && r[6] == "2000.0000");
+		}
+
+		[Fact]
+		public void A_cleared_compensation_money_leaves_the_area_compensation_open()
+		{
+			Browser b = site.Login();
+			string house = House(5), customer = "清空人" + site.Run;
+			site.AddCustomer(b, customer, "133" + site.Run);
+			string contract = site.Subscribe(b, house, customer, AreaTemplate());
+			b.Get("CALDETEC/Web/Sales/AreaCompensate.aspx?nProcessID=" + AreaStep(b, contract, house) + "&nHouseID=" + house + "&nContractID=" + contract);
+			b.Post(new Dictionary<string, string> { { "txtMarginMoney", "" } }, null, "txtMarginMoney");
+			Assert.Equal(200, b.Status);
+			Assert.Equal("", b.Field("txtSaleTotalPrice"));
+			b.Post(None, "ImgBtnClose");
+		}
+
+		[Fact]
+		public void A_currency_changed_on_an_agency_fee_is_kept()
+		{
+			Browser b = site.Login();
+			site.SaleSetUp();
+			string currency = "U" + site.Run;
+			b.Get("CALDETEC/Web/Financial/FinancialSetting/CurrencySetting.aspx");
+			b.Post(None, "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtCurrencyCode", currency }, { "txtCurrencyName", "美元" }, { "rbtIsLocal", "0" } }, "myUCButtonList$ibtSave");
+			b.Get("CALDETEC/Web/Sales/AgencyPaymentList.aspx?nContractID=0&nSystemOperateID=12");
+			b.Post(None, "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlFundTypeName", "110" }, { "ddlCurrencySystem", "RMB" }, { "txtMoneyToPay", "3" + site.Run }, { "txtMoneyPayed", "0" } }, "myUCButtonList$ibtSave");
+			b.Post(None, null, Row(b, "dgdAgencyPayment", 2, "3" + site.Run));
+			b.Post(None, "myUCButtonList$ibtUpdate");
+			b.Post(new Dictionary<string, string> { { "ddlCurrencySystem", currency } }, "myUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdAgencyPayment"), r => r.Length > 4 && r[2] == "3" + site.Run && r[4] == currency);
+			// the user's fee list file back to the contract's (none), so that no later step takes the row
+			b.Get("CALDETEC/Web/Sales/AgencyPaymentList.aspx?nContractID=0&nSystemOperateID=12");
 		}
 
 		/// <summary>The id of the contract's area compensation step (operation 12), as the contract's process page links it.</summary>
