@@ -522,6 +522,11 @@ namespace Web.Sales.SalesSpecial
                 rHouseEvents.sDescription = Session["sUserName"].ToString() + "于" + DateTime.Today.ToShortDateString() + "退房";
                 rHouseEvents.nProjectID = int.Parse(Session["nProjectID"].ToString());
                 nid = new ProcessMng().nHouseBack(nContractID, rHouseEvents, rOperationDetail, rHouseBackDetail);
+                if (nid < 0)
+                {
+                    Response.Write("<script language=javascript>alert('退房失败,请稍后再试！');</script>");
+                    return;
+                }
                 //退房成功后解锁房间 
                 ProductLockDetail rProductLockDetail = new ProductLockDetail();
 				
