@@ -44,7 +44,7 @@ namespace Web.Sales
                 if (Request.Params["nSystemOperateID"]!=null)
                     nSystemOperateID=int.Parse(Request.Params["nSystemOperateID"].ToString());
                 
-                if (Request.Params["nCompanyID"]!=null)
+                if (Request.Params["nCompanyID"]!=null && Request.Params["nCompanyID"].Trim()==nGetCompanyID().ToString())
                     nCompanyID=int.Parse(Request.Params["nCompanyID"].ToString());
                   else
                       nCompanyID=nGetCompanyID();

@@ -80,7 +80,8 @@ namespace CALDETEC.Web.Sales.FlowControl
 				txtHouseID.Text = nHouseID.ToString();
 
 				if((Request.Params["nCompanyID"] != null)
-					&&(Request.Params["nCompanyID"].Trim()!=""))
+					&&(Request.Params["nCompanyID"].Trim()!="")
+					&&(Request.Params["nCompanyID"].Trim()==this.Session["nCompanyID"].ToString().Trim()))
 					nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString());
 
 				else
