@@ -158,6 +158,7 @@ namespace Web.Retest
 			this.MajorDropDown.SelectedIndexChanged += new System.EventHandler(this.drpzy_SelectedIndexChanged);
 			this.cmdAdd.Click += new System.EventHandler(this.cmdAdd_Click);
 			this.dgData.ItemDataBound += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemDataBound);
+			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 		}
@@ -223,7 +224,7 @@ namespace Web.Retest
 					str += " and xlm='3' and left(xwm,1)='4' and fsbj='1' and ksfsm='11' )";
 				}
 
-				new Comm().ExecuteSql(str);
+				string ksbhList="''";
 				foreach (DataGridItem item in dgData.Items)
 				{			
 					TextBox txtzzllcj=(TextBox)item.FindControl("txtzzllcj");
@@ -242,10 +243,11 @@ namespace Web.Retest
 						if (txtjscj2.Text!="")
 							cj2=int.Parse(txtjscj2.Text);
 
+						ksbhList+=",'"+SqlEscape(item.Cells[0].Text)+"'";
 						sql+=" insert into zs_bs_jscj select '"+SqlEscape(item.Cells[0].Text)+"','"+zzllcj+"','"+cj1+"','"+cj2+"','1','"+SqlEscape(txtbz.Text)+"','"+SqlEscape(txtjskm1mc.Text)+"','"+SqlEscape(txtjskm2mc.Text)+"'";
 					}		
 				}                 
-				new Comm().ExecuteSql(sql);
+				new Comm().ExecuteSql(str+" and ksbh in("+ksbhList+")"+sql);
 				BindData();
 				PageCtrl.ShowMessage(this,"保存成功");
 			}
