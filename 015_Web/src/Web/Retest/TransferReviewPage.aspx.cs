@@ -165,7 +165,8 @@ namespace Web.Retest
 			strSql=strSql+"tjzy=(select mc from py_zy where zydm=a.tjzydm),";
 			strSql=strSql+"bklb=(select bklb from dm_bklbm where bklbm=a.bklbm),";            
 			strSql=strSql+"ksly=(select ksly from dm_ksly where kslym=a.kslym) from zs_ss_tjxxb a where 1=1";
-		    strSql=strSql+" and isnull(shbj,'0')='0' and isnull(zfbz,'0')<>'1'";
+			if(ReviewedRadio.Checked==false && VoidedRadio.Checked==false)
+		    	strSql=strSql+" and isnull(shbj,'0')='0' and isnull(zfbz,'0')<>'1'";
 		
 			if(YearDropDown.SelectedValue!="")
 				strSql=strSql+" and a.nd='"+YearDropDown.SelectedValue.Replace("'","''")+"'";
@@ -178,9 +179,9 @@ namespace Web.Retest
 			if(ReviewedRadio.Checked==true)
 				strSql=strSql+" and isnull(a.shbj,'0')='1' and isnull(a.zfbz,'0')='0'";
 			if(UnreviewedRadio.Checked==true)
-			strSql=strSql+"and isnull(a.shbj,'0')='0'";
+			strSql=strSql+" and isnull(a.shbj,'0')='0'";
 			if(VoidedRadio.Checked==true)
-				strSql=strSql+"and isnull(a.zfbz,'0')='1'";
+				strSql=strSql+" and isnull(a.zfbz,'0')='1'";
 			return strSql;
 		}
 		#endregion 
@@ -237,7 +238,7 @@ namespace Web.Retest
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
             //改变数据表的当前索引页
-            Session["Pagewstjyxsh_ss"]=e.NewPageIndex;
+            Session["Pagewstjyxsh_ss"]=e.NewPageIndex+1;
 
             //重新绑定
             BindData();
