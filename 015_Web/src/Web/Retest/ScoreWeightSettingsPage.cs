@@ -397,7 +397,16 @@ namespace Web.Retest {
                     Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "MBA面试成绩满分必须维护");
                     return;
                 }
-                if ((((decimal.Parse(MbaFirstExamRatio.Text) + decimal.Parse(MbaMajorTestRatio.Text)) + decimal.Parse(MbaInterviewRatio.Text))
+                decimal mbaFirstExamRatio;
+                decimal mbaMajorTestRatio;
+                decimal mbaInterviewRatio;
+                if ((((decimal.TryParse(MbaFirstExamRatio.Text, out mbaFirstExamRatio) == false)
+                            || (decimal.TryParse(MbaMajorTestRatio.Text, out mbaMajorTestRatio) == false))
+                            || (decimal.TryParse(MbaInterviewRatio.Text, out mbaInterviewRatio) == false))) {
+                    Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "MBA成绩系数必须为数字");
+                    return;
+                }
+                if ((((mbaFirstExamRatio + mbaMajorTestRatio) + mbaInterviewRatio)
                             != new Decimal(100))) {
                     Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "MBA成绩系数之和不为100");
                     return;
@@ -442,7 +451,14 @@ namespace Web.Retest {
                 }
                 // Recommended applicants have only two weights, so the major-test and interview
                 // weights alone must add to 100, for example 50 + 50.
-                if (((decimal.Parse(RecommendedMajorTestRatio.Text) + decimal.Parse(RecommendedInterviewRatio.Text))
+                decimal recommendedMajorTestRatio;
+                decimal recommendedInterviewRatio;
+                if (((decimal.TryParse(RecommendedMajorTestRatio.Text, out recommendedMajorTestRatio) == false)
+                            || (decimal.TryParse(RecommendedInterviewRatio.Text, out recommendedInterviewRatio) == false))) {
+                    Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "推免生成绩系数必须为数字");
+                    return;
+                }
+                if (((recommendedMajorTestRatio + recommendedInterviewRatio)
                             != new Decimal(100))) {
                     Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "推免生成绩系数之和不为100");
                     return;
