@@ -200,7 +200,7 @@ namespace Web.Retest
 		#region//DataGird页面变化处理事件
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Fsmdqd_sspage"]=e.NewPageIndex;
+			Session["Fsmdqd_sspage"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#endregion

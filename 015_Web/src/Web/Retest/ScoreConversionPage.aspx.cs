@@ -302,7 +302,7 @@ namespace Web.Retest
  
 		private void dgData1_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["FscjlrQz"]=e.NewPageIndex;
+			Session["FscjlrQz"]=e.NewPageIndex+1;
 			BindData();
 		}
 

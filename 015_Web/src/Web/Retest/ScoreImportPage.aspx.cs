@@ -160,7 +160,7 @@ namespace Web.Retest
 		}
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["Pagedryytlcj_ss"]=e.NewPageIndex;
+			Session["Pagedryytlcj_ss"]=e.NewPageIndex+1;
 			BindData();		
 		}
 

@@ -184,7 +184,7 @@ namespace Web.Retest
 		}
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["dyfstgjcb_page"]=e.NewPageIndex;
+			Session["dyfstgjcb_page"]=e.NewPageIndex+1;
 			BindData();
 
 		}

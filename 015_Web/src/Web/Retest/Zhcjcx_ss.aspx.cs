@@ -232,7 +232,7 @@ namespace Web.Retest
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            this.Session["PageZhcjcx_ss"] = e.NewPageIndex;
+            this.Session["PageZhcjcx_ss"] = e.NewPageIndex + 1;
             this.BindData();
         }
 

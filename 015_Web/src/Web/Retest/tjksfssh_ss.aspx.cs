@@ -265,7 +265,7 @@ namespace Web.Retest
 		
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["PageTjksfssh_ss"]=e.NewPageIndex;
+			Session["PageTjksfssh_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 

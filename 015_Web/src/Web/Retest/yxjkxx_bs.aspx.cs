@@ -131,7 +131,7 @@ namespace Web.Retest
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e) 
 		{
-			Session["Pageyxjkxx_bs"] = e.NewPageIndex;
+			Session["Pageyxjkxx_bs"] = e.NewPageIndex + 1;
 			this.BindData();
 		}
 
