@@ -177,7 +177,7 @@ namespace Web.Admissions3
 				sql+=" and c.ksfsm='"+ExamMethodDropDown.SelectedValue.Replace("'","''")+"'";
 
 			if(ExamineeIdBox.Text.Trim() != "")//编号搜索
-				sql+=" and (c.ksbh='"+ExamineeIdBox.Text.Replace("'","''")+"' or c.xm like'%"+ExamineeIdBox.Text.Replace("'","''")+"%')";
+				sql+=" and (c.ksbh='"+ExamineeIdBox.Text.Replace("'","''")+"' or c.xm1 like'%"+ExamineeIdBox.Text.Replace("'","''")+"%')";
 			if(SortByScoreRadio.Checked)
 				sql += "   order by c.yxsm,c.px,c.ksfsm,c.bkzydm,c.zf desc,c.px1";
 			else

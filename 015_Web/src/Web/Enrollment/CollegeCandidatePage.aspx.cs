@@ -141,7 +141,7 @@ namespace Web.Enrollment
 			if(this.CandidateIdBox.Text.Trim()!="")
 			{
 				string sKey = this.CandidateIdBox.Text.Replace("'","''");
-				strsql += " and (c.ksbh='"+sKey+"' or c.xm like'%"+sKey+"%')";
+				strsql += " and (c.ksbh='"+sKey+"' or c.xm1 like'%"+sKey+"%')";
 			}
 			strsql +="   order by c.yxsm,c.px,c.ksfsm,c.bkzydm,c.zf desc,c.px1";
 		

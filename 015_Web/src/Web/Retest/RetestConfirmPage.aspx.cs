@@ -154,7 +154,7 @@ namespace Web.Retest
 
 			// One box matches either an exact candidate number or any part of the name.
 			if(ExamineeNoTextBox.Text.Trim()!="") 
-				s+=" and (b.ksbh='"+SqlText(ExamineeNoTextBox.Text)+"' or b.xm like'%"+SqlText(ExamineeNoTextBox.Text)+"%')";
+				s+=" and (b.ksbh='"+SqlText(ExamineeNoTextBox.Text)+"' or b.ksbh in(select ksbh from zs_sbm where xm like'%"+SqlText(ExamineeNoTextBox.Text)+"%'))";
 		     
 			DataSet ds1=new Comm ().GetList(s); 
 			dgData.PageSize=15;
