@@ -95,6 +95,63 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Retest_a_transfer_the_staff_entered_is_listed_under_已审核()
+		{
+			Browser b = site.Staff();
+			string ksbh = "1000166" + site.Run + "77";
+			b.Get("Web/Retest/Lrtjks_Edit.aspx");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "V" + site.Run }, { "ExamineeNoBox", ksbh }, { "NameBox", "冯审" }, { "IdNumberBox", "1101012000070" + site.Run },
+				{ "BirthDateBox", "2000-07-07" }, { "PoliticalScoreBox", "60" }, { "ForeignLanguageScoreBox", "60" }, { "Subject1ScoreBox", "100" }, { "Subject2ScoreBox", "90" },
+				{ "TotalScoreBox", "310" } }, "Imagebutton1");
+			b.Get("Web/Retest/TransferReviewPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ExamineeNumberBox", ksbh }, { "shzt", "ReviewedRadio" } }, null, "ReviewedRadio");
+			Assert.Contains(ksbh + "</td>", b.Html);
+		}
+
+		[Fact]
+		public void Retest_a_doctoral_majors_line_is_saved_in_its_row_and_its_删除_removes_it()
+		{
+			Browser b = site.Staff();
+			string[] cm = site.DoctoralCollegeAndMajor(b);
+			string row = Regex.Escape(cm[1] + "博士专业" + cm[2]) + "</td><td><input[^>]*name=\"([^\"]*)\\$txtwgycj1\"";
+			b.Get("Web/Retest/XxfsbzkSettingsPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpxkml", "07" } }, null, "drpxkml");
+			string grid = Regex.Match(b.Html, row).Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { grid + "$txtwgycj1", "51" }, { grid + "$txtywk1cj1", "52" }, { grid + "$txtywk2cj1", "53" }, { grid + "$txtzf1", "156" } }, null, "cmdAdd");
+			Assert.Matches(row.Replace("[^>]*name", "[^>]*value=\"51\"[^>]*name"), b.Html);
+			b.Post(new Dictionary<string, string>(), null, AdmissionsSite.LinkOfRow(b, cm[1], "LinkButton1"));
+			Assert.Matches(row, b.Html);
+			Assert.DoesNotMatch(row.Replace("[^>]*name", "[^>]*value=\"51\"[^>]*name"), b.Html);
+		}
+
+		[Fact]
+		public void Retest_a_departments_lines_saved_with_one_row_refused_keep_the_bonus_rules_of_the_others()
+		{
+			Browser b = site.Staff();
+			string college = site.MastersCollegeAndMajor(b)[0], other = "0899" + site.Run.Substring(4);
+			site.SchoolLine(b);
+			b.Get("Web/SystemManage/MajorManagePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", other }, { "txtmc", "专业" + other } });
+			b.Get("Web/Retest/RetestLinePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			Dictionary<string, string> lines = new Dictionary<string, string>();
+			foreach (Match box in Regex.Matches(b.Html, "name=\"([^\"]*\\$txt(?:zzcj|wgycj|ywk1cj|ywk2cj|zf))\""))
+				lines[box.Groups[1].Value] = box.Groups[1].Value.EndsWith("$txtzf") ? "500" : "100";
+			foreach (Match box in Regex.Matches(b.Html, "name=\"([^\"]*\\$txt(?:zfc|dkj))\""))
+				lines[box.Groups[1].Value] = "5";
+			b.Post(lines, null, "cmdAdd");
+			Assert.Equal("保存成功！", AdmissionsSite.Alert(b));
+			// The other major's first paper falls below the school's line, so the save stops at its row.
+			string refused = Regex.Match(b.Html, Regex.Escape(other) + "</td>.*?name=\"([^\"]*)\\$txtywk1cj\"", RegexOptions.Singleline).Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { refused + "$txtywk1cj", "0" } }, null, "cmdAdd");
+			Assert.Contains("业务课1成绩不能低于校复试划线标准", AdmissionsSite.Alert(b));
+			b.Get("Web/Retest/RetestLinePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			Assert.Equal(2, Regex.Matches(b.Html, "value=\"5.00\"[^>]*\\$txtzfc\"").Count);
+		}
+
+		[Fact]
 		public void Bswb_a_rows_review_state_posts_back_and_opens_the_interview_major_only_for_拟面试()
 		{
 			Browser b = site.Staff();
