@@ -152,6 +152,24 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Retest_a_conversion_save_the_database_refuses_keeps_the_settings_saved_before()
+		{
+			Browser b = site.Staff();
+			b.Get("Web/Retest/ScoreConversionPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx1", "001" } }, null, "drpyx1");
+			Dictionary<string, string> settings = new Dictionary<string, string> { { "txtkyzf", "100" }, { "txtkyxs", "0.1" }, { "txttlzf", "100" }, { "txttlxs", "0.1" },
+				{ "txtbszf", "100" }, { "txtbsxs", "0.4" }, { "txtmszf", "100" }, { "txtmsxs", "0.4" }, { "txtzsfs", "100" }, { "txtbz", "折算" + site.Run } };
+			b.Post(settings, "btnGx");
+			Assert.Equal(2, Regex.Matches(b.Html, "<td>折算" + site.Run + "</td>").Count);
+			// A remark longer than its column (2000 characters) is refused at the first major's row.
+			settings["txtbz"] = new string('长', 2001);
+			b.Post(settings, "btnGx");
+			b.Get("Web/Retest/ScoreConversionPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx1", "001" } }, null, "drpyx1");
+			Assert.Equal(2, Regex.Matches(b.Html, "<td>折算" + site.Run + "</td>").Count);
+		}
+
+		[Fact]
 		public void Bswb_a_rows_review_state_posts_back_and_opens_the_interview_major_only_for_拟面试()
 		{
 			Browser b = site.Staff();
