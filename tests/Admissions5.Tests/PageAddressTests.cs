@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Admissions5.Tests
@@ -110,6 +111,22 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), null, "Linkbutton3");
 			Assert.Equal(200, b.Status);
 			Assert.Contains("window.open('../dbf/监考.dbf')", b.Html);
+		}
+
+		[Fact]
+		public void The_retest_confirmations_exports_open_files_of_their_own()
+		{
+			Browser b = site.Staff();
+			List<string> files = new List<string>();
+			for (int i = 0; i < 2; i++)
+			{
+				b.Get("Web/Retest/RetestConfirmPage.aspx");
+				b.Post(new Dictionary<string, string>(), null, "lnkToExcel");
+				files.Add(Regex.Match(b.Html, "window.open\\('\\.\\./([^']*)'\\)").Groups[1].Value);
+				b.Get("Web/" + files[i]);
+				Assert.Equal(200, b.Status);
+			}
+			Assert.NotEqual(files[0], files[1]);
 		}
 	}
 }
