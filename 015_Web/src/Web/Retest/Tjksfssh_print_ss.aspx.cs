@@ -44,16 +44,16 @@ namespace Web.Retest
 
                         if (QueryResult.Tables[0].Rows.Count > 0)
                         {
-                            ScriptBuffer.Append(" cWeb.SetCellString(2,7," + k + ",'" + QueryResult.Tables[0].Rows[0]["ksbh"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(5,7," + k + ",'" + QueryResult.Tables[0].Rows[0]["xm"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(8,7," + k + ",'" + QueryResult.Tables[0].Rows[0]["ybkdw"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(8,7," + k + ",'" + QueryResult.Tables[0].Rows[0]["ybkdw"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(12,7," + k + ",'" + QueryResult.Tables[0].Rows[0]["ybkzy"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(15,7," + k + ",'" + QueryResult.Tables[0].Rows[0]["tjyx"].ToString() + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(2,7," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["ksbh"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(5,7," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["xm"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(8,7," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["ybkdw"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(8,7," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["ybkdw"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(12,7," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["ybkzy"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(15,7," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["tjyx"].ToString()) + "'); ");
 
-                            ScriptBuffer.Append(" cWeb.SetCellString(2,14," + k + ",'" + QueryResult.Tables[0].Rows[0]["ybkdw"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(8,16," + k + ",'" + QueryResult.Tables[0].Rows[0]["xm"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(15,16," + k + ",'" + QueryResult.Tables[0].Rows[0]["ksbh"].ToString() + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(2,14," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["ybkdw"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(8,16," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["xm"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(15,16," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["ksbh"].ToString()) + "'); ");
                             ScriptBuffer.Append(" cWeb.SetCellString(2,18," + k + ",'校" + QueryResult.Tables[0].Rows[0]["nd"].ToString() + "年度'); ");
                             ScriptBuffer.Append(" cWeb.SetCellString(14,26," + k + ",'" + System.DateTime.Now.ToString("yyyy-MM-dd") + "'); ");                        
                         }
@@ -84,16 +84,16 @@ namespace Web.Retest
 
                         if (QueryResult.Tables[0].Rows.Count > 0)
                         {
-                            ScriptBuffer.Append(" cWeb.SetCellString(2,7," + k + ",'" + QueryResult.Tables[0].Rows[0]["ksbh"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(5,7," + k + ",'" + QueryResult.Tables[0].Rows[0]["xm"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(8,7," + k + ",'" + QueryResult.Tables[0].Rows[0]["ybkdw"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(8,7," + k + ",'" + QueryResult.Tables[0].Rows[0]["ybkdw"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(12,7," + k + ",'" + QueryResult.Tables[0].Rows[0]["ybkzy"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(15,7," + k + ",'" + QueryResult.Tables[0].Rows[0]["tjyx"].ToString() + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(2,7," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["ksbh"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(5,7," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["xm"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(8,7," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["ybkdw"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(8,7," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["ybkdw"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(12,7," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["ybkzy"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(15,7," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["tjyx"].ToString()) + "'); ");
 
-                            ScriptBuffer.Append(" cWeb.SetCellString(2,14," + k + ",'" + QueryResult.Tables[0].Rows[0]["ybkdw"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(8,16," + k + ",'" + QueryResult.Tables[0].Rows[0]["xm"].ToString() + "'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(15,16," + k + ",'" + QueryResult.Tables[0].Rows[0]["ksbh"].ToString() + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(2,14," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["ybkdw"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(8,16," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["xm"].ToString()) + "'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(15,16," + k + ",'" + HttpUtility.JavaScriptStringEncode(QueryResult.Tables[0].Rows[0]["ksbh"].ToString()) + "'); ");
                             ScriptBuffer.Append(" cWeb.SetCellString(2,18," + k + ",'校" + QueryResult.Tables[0].Rows[0]["nd"].ToString() + "年度'); ");
                             ScriptBuffer.Append(" cWeb.SetCellString(14,26," + k + ",'" + System.DateTime.Now.ToString("yyyy-MM-dd") + "'); ");
                         }
