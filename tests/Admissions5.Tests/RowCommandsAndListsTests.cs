@@ -100,7 +100,7 @@ namespace Admissions5.Tests
 			Browser b = site.Staff();
 			string ksbh = "1000166" + site.Run + "77";
 			b.Get("Web/Retest/Lrtjks_Edit.aspx");
-			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "V" + site.Run }, { "ExamineeNoBox", ksbh }, { "NameBox", "冯审" }, { "IdNumberBox", "1101012000070" + site.Run },
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "V" + site.Run }, { "ExamineeNoBox", ksbh }, { "NameBox", "冯审" }, { "IdNumberBox", "1101012000090" + site.Run },
 				{ "BirthDateBox", "2000-07-07" }, { "PoliticalScoreBox", "60" }, { "ForeignLanguageScoreBox", "60" }, { "Subject1ScoreBox", "100" }, { "Subject2ScoreBox", "90" },
 				{ "TotalScoreBox", "310" } }, "Imagebutton1");
 			b.Get("Web/Retest/TransferReviewPage.aspx");
@@ -128,11 +128,14 @@ namespace Admissions5.Tests
 		public void Retest_a_departments_lines_saved_with_one_row_refused_keep_the_bonus_rules_of_the_others()
 		{
 			Browser b = site.Staff();
-			string college = site.MastersCollegeAndMajor(b)[0], other = "0899" + site.Run.Substring(4);
+			string college = "4" + site.Run.Substring(4), other = "0899" + site.Run.Substring(4);
 			site.SchoolLine(b);
+			b.Get("Web/SystemManage/dmwh_yx.aspx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", college }, { "txtmc", "学院" + college } });
 			b.Get("Web/SystemManage/MajorManagePage.aspx");
 			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
-			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", other }, { "txtmc", "专业" + other } });
+			foreach (string major in new[] { "0898" + site.Run.Substring(4), other })
+				AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", major }, { "txtmc", "专业" + major } });
 			b.Get("Web/Retest/RetestLinePage.aspx");
 			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
 			Dictionary<string, string> lines = new Dictionary<string, string>();
