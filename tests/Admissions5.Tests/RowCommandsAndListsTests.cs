@@ -173,6 +173,25 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Retest_a_retest_score_form_saves_the_listening_oral_and_total_scores_typed()
+		{
+			Browser b = site.Staff();
+			string ksbh = site.MastersRetestApplicant(b), college = site.MastersCollegeAndMajor(b)[0];
+			b.Get("Web/Retest/jscjlr_ss1.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			string row = Regex.Match(b.Html, ksbh + "</td>.*?name=\"([^\"]*)\\$txtmscj\"", RegexOptions.Singleline).Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { row + "$txtmscj", "85" } }, null, "cmdAdd");
+			string form = "Web/Retest/ScoreEditPage.aspx?ksbh=" + ksbh + "&nd=" + System.DateTime.Now.Year + "&yxsh=" + college;
+			b.Get(form);
+			b.Post(new Dictionary<string, string> { { "WrittenScoreBox", "70" }, { "InterviewScoreBox", "80" }, { "ListeningScoreBox", "5" }, { "OralScoreBox", "6" },
+				{ "TotalScoreBox", "77.5" } }, "btnSave");
+			Assert.Equal("修改成功!", AdmissionsSite.Alert(b));
+			b.Get(form);
+			Dictionary<string, string> shown = Browser.Fields(b.Html);
+			Assert.Equal(new[] { "5.00", "6.00", "77.50" }, new[] { shown["ListeningScoreBox"], shown["OralScoreBox"], shown["TotalScoreBox"] });
+		}
+
+		[Fact]
 		public void Bswb_a_rows_review_state_posts_back_and_opens_the_interview_major_only_for_拟面试()
 		{
 			Browser b = site.Staff();
