@@ -60,7 +60,7 @@ namespace SqlServerStandIn
         readonly List<string> sessionTemps = new List<string>();
         readonly Dictionary<string, Cursor> globalCursors = new Dictionary<string, Cursor>(StringComparer.OrdinalIgnoreCase);
         readonly HashSet<string> identityInsert = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
-        bool noCount;
+        bool noCount, xactAbort;
         int tranCount, depth, frames, rowLimit, fetchStatus = -1;
         long rowCount, descriptor;
         object identity;
@@ -130,6 +130,8 @@ namespace SqlServerStandIn
                     if (Log.Verbose || e.Number == 40000 || e.Number == 40001) Log.Write("[" + Id + "] error " + e.Number + ": " + e.Message);
                     output.Error(e.Number, e.State, e.Class, e.Message, server.Name, e.Procedure ?? "", Math.Max(1, e.Line));
                     status = Output.DoneError;
+                    // SET XACT_ABORT ON: an error that ends the batch rolls back its open transaction.
+                    if (xactAbort && tranCount > 0) Rollback(null);
                 }
                 catch (Exception e)
                 {
@@ -176,6 +178,7 @@ namespace SqlServerStandIn
                 globalCursors.Clear();
                 identityInsert.Clear();
                 noCount = false;
+                xactAbort = false;
                 rowLimit = 0;
             }
         }
@@ -378,6 +381,7 @@ namespace SqlServerStandIn
                     return Flow.Normal;
                 case PredicateSetStatement ps:
                     if ((ps.Options & SetOptions.NoCount) != 0) noCount = ps.IsOn;
+                    if ((ps.Options & SetOptions.XactAbort) != 0) xactAbort = ps.IsOn;
                     return Flow.Normal;
                 case SetIdentityInsertStatement si:
                 {
