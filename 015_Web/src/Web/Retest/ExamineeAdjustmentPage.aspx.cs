@@ -372,8 +372,8 @@ namespace Web.Retest
 				}
 
 				//记录原院系原专业
-				string yxsm=(new Comm()).ExecuteScalar("select yxsm from zs_sbm where ksbh='"+SqlText(strArr[i])+"' ");
-				string bkzydm=(new Comm()).ExecuteScalar("select bkzydm from zs_sbm where ksbh='" + SqlText(strArr[i]) + "' ");
+				string yxsm=(new Comm()).ExecuteScalar("select isnull((select top 1 yxsm from zs_ss_tjxxbxx where ksbh='" + SqlText(strArr[i]) + "' and nd='" + SqlText(YearDropDown.SelectedValue) + "'),yxsm) from zs_sbm where ksbh='"+SqlText(strArr[i])+"' ");
+				string bkzydm=(new Comm()).ExecuteScalar("select isnull((select top 1 bkzydm from zs_ss_tjxxbxx where ksbh='" + SqlText(strArr[i]) + "' and nd='" + SqlText(YearDropDown.SelectedValue) + "'),bkzydm) from zs_sbm where ksbh='" + SqlText(strArr[i]) + "' ");
 
 				//插入调剂信息
 				strSql = " delete from zs_ss_tjxxbxx where ksbh='" + SqlText(strArr[i]) + "' and nd='" + SqlText(YearDropDown.SelectedValue) + "'  insert into zs_ss_tjxxbxx select '" + SqlText(YearDropDown.SelectedValue) + "', '" + SqlText(strArr[i]) + "','" + SqlText(yxsm) + "','" + SqlText(bkzydm) +"' ";
