@@ -51,14 +51,15 @@ namespace Web.Retest
         protected CheckBox DuplicateOnlyCheckBox;
         protected Label DuplicateNoticeLabel;
         protected Wuqi.Webdiyer.AspNetPager pager;
+        private bool czztClosed;
 
         private void Page_Load(object sender, EventArgs e)
         {
+            Gnkfsz();
             if (!Page.IsPostBack)
             {
                 BindDrop();
                 BindData();
-                Gnkfsz();
             }
         }
 
@@ -73,11 +74,13 @@ namespace Web.Retest
                     {
                         PageCtrl.ShowMessage1(this, "该功能已关闭,请与招生办联系！");
                         Response.Write("<script language=javascript>history.back();</script>");
+                        Response.End();
                     }
                     else if (dt.Rows[0]["czzt"].ToString() == "0")
                     {
                         SelAll.Disabled = true;
                         cmdAdd.Enabled = false;
+                        czztClosed = true;
                         foreach (DataGridItem dgi in dgData.Items)
                         {
                             LinkButton lb4 = (LinkButton)dgi.FindControl("Linkbutton4");
@@ -148,7 +151,7 @@ namespace Web.Retest
                 DuplicateOnlyCheckBox.Visible = true;
                 dgData.Columns[12].Visible = false;
                 DuplicateNoticeLabel.Visible = true;
-                DuplicateOnlyCheckBox.Checked = true;
+                if (!Page.IsPostBack) DuplicateOnlyCheckBox.Checked = true;
             }
             else
             {
@@ -403,6 +406,13 @@ namespace Web.Retest
                         lb5.Visible = true;
                     }
                 }
+            }
+            if (czztClosed)
+            {
+                LinkButton hideEdit = (LinkButton)e.Item.FindControl("Linkbutton4");
+                LinkButton hideDelete = (LinkButton)e.Item.FindControl("Linkbutton5");
+                if (hideEdit != null) hideEdit.Visible = false;
+                if (hideDelete != null) hideDelete.Visible = false;
             }
         }
         private void chkdg_CheckedChanged(object sender, EventArgs e)
