@@ -54,8 +54,9 @@ namespace Web.Retest
 
 		private void btnSave_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
-			new Comm().ExecuteSql(" Update zs_bbk set fsbj='1',pgbj='1' where ksbh='"+SqlText(Session["ksbh_fsqd_bs"].ToString())+"'");
-			new Comm().ExecuteSql("Delete from zs_bs_pgfsyy where ksbh='"+SqlText(Session["ksbh_fsqd_bs"].ToString())+"' Insert into zs_bs_pgfsyy select '"+SqlText(Session["ksbh_fsqd_bs"].ToString())+"','"+SqlText(txtpgyy.Text)+"',null");
+			string ksbh=Tools.IsNull(Request.QueryString["ksbh"],Session["ksbh_fsqd_bs"]).ToString();
+			new Comm().ExecuteSql(" Update zs_bbk set fsbj='1',pgbj='1' where ksbh='"+SqlText(ksbh)+"'");
+			new Comm().ExecuteSql("Delete from zs_bs_pgfsyy where ksbh='"+SqlText(ksbh)+"' Insert into zs_bs_pgfsyy select '"+SqlText(ksbh)+"','"+SqlText(txtpgyy.Text)+"',null");
 			Session.Remove("ksbh_fsqd_bs");
 			PageCtrl.windowReturn("ok",this.Page);
 		}
