@@ -296,7 +296,7 @@ namespace Web.Retest
             private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
             {
                 //分页事件，先把每页页码返回记录
-                Session["PagePKstjwxdccl_ss"] = e.NewPageIndex;
+                Session["PagePKstjwxdccl_ss"] = e.NewPageIndex + 1;
                 
                 BindData();
             }

@@ -316,7 +316,7 @@ namespace Web.Retest
 
         private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
         {
-            Session["Fsmdqd_sspage"] = e.NewPageIndex;
+            Session["Fsmdqd_sspage"] = e.NewPageIndex + 1;
             BindData();
         }
         #endregion

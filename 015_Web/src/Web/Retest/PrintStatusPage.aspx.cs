@@ -241,7 +241,7 @@ namespace Web.Retest
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["PagePKstjwxdccl_ss"]=e.NewPageIndex;
+			Session["PagePKstjwxdccl_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
