@@ -186,6 +186,7 @@ namespace Web.Retest
 
 		private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
+			BindYx();
 			BindData();
 		}
 
