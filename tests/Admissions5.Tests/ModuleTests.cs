@@ -256,6 +256,41 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Retest_an_applicant_transferred_twice_within_the_school_goes_back_to_the_major_he_applied_for()
+		{
+			// An applicant registered (bmgladd_ss) for the masters' major and let into the retest by the assessment dialog
+			// (PgDailog); ExamineeAdjustmentPage moves him to another major of his college, then again; 取消调剂 puts him back
+			// into the major he applied for, not into the one of his first move.
+			Browser b = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(b);
+			string other = "0813" + site.Run.Substring(4), ksbh = "1000126" + site.Run + "19";
+			b.Get("Web/SystemManage/MajorManagePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+			if (!b.Html.Contains(">" + other + "<")) AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", other }, { "txtmc", "专业" + other } });
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", cm[0] } }, null, "AdmissionSchoolList");
+			b.Post(new Dictionary<string, string> { { "MajorList", cm[1] } }, null, "MajorList");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "W" + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "周调" }, { "GenderList", "1" },
+				{ "BirthDateBox", "2000-02-02" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012000090" + site.Run }, { "ExamModeList", "21" }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
+			Assert.Contains("bmgl_ss.aspx", b.Url);
+			b.Get("Web/Retest/PgDailog.aspx?ksbh=" + ksbh);
+			b.Post(new Dictionary<string, string> { { "txtpgyy", "破格" } }, "btnSave");
+			b.Get("Web/Retest/ExamineeAdjustmentPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ExamineeSearchBox", ksbh } }, "Image1");
+			b.Post(new Dictionary<string, string> { { "TransferCollegeDropDown", cm[0] } }, null, "TransferCollegeDropDown");
+			for (int i = 0; i < 2; i++)
+			{
+				b.Post(new Dictionary<string, string> { { "TransferMajorDropDown", other }, { b.CheckBoxBefore(ksbh), "on" } }, "ConfirmTransferButton");
+				Assert.Contains("调剂成功!", b.Html);
+			}
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "CancelTransferButton");
+			Assert.Contains("取消成功!", b.Html);
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
+			b.Post(new Dictionary<string, string> { { "MajorDropDown", cm[1] } }, null, "MajorDropDown");
+			Assert.Contains("<td>" + ksbh + "</td>", b.Html);
+		}
+
+		[Fact]
 		public void Retest_an_applicant_is_transferred_out_to_another_unit_printed_and_taken_back()
 		{
 			Browser b = site.Staff();
@@ -347,6 +382,25 @@ namespace Admissions5.Tests
 			Assert.Contains("Dyfstzs_print_bs.aspx", b.Html);
 			b.Get("Web/Retest/Dyfstzs_print_bs.aspx");
 			Assert.Equal(200, b.Status);
+		}
+
+		[Fact]
+		public void Retest_the_address_labels_the_score_list_and_the_rules_summary_print_nothing_without_their_session_entry()
+		{
+			// PrintStatusPage's labels (three a sheet) and Zhcjcx_ss's scores are printed, then reloaded after the print
+			// removed its entry; the rules' summary (fslqxzwh_ss) opened without its college: each answers.
+			Browser b = site.Staff();
+			b.Get("Web/Retest/PrintStatusPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpdyList", "3" } }, null, "Linkbutton1");
+			Assert.Contains("window.open('dydzbq3_print_ss.aspx')", b.Html);
+			b.Get("Web/Retest/Zhcjcx_ss.aspx");
+			b.Post(new Dictionary<string, string>(), null, "cmdPint");
+			Assert.Contains("window.open('dyyxfszhcj_ss_print.aspx')", b.Html);
+			foreach (string print in new[] { "dydzbq3_print_ss.aspx", "dyyxfszhcj_ss_print.aspx", "dydzbq3_print_ss.aspx", "dyyxfszhcj_ss_print.aspx", "fslqxzwh_ss_print.aspx" })
+			{
+				b.Get("Web/Retest/" + print);
+				Assert.Equal(200, b.Status);
+			}
 		}
 
 		[Fact]
