@@ -15,12 +15,13 @@ namespace Web.Retest
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (Session["Dyfstzs_nd"] == null) return;
             System.Data.DataSet ds;
             int i, j;
             int row = 2, col = 2, k = 0;
             string strWhere = "";
-            // Every session key read here must be present; a missing key makes ToString throw
-            // before any script is built.
+            // Every session key read here is set by the calling page and removed below; without
+            // them nothing is printed.
             string nd = Session["Dyfstzs_nd"].ToString();
             string check = Session["Dyfstzs_Check"].ToString();
             // Values pasted into SQL text have single quotes doubled so they stay inside the
@@ -124,8 +125,8 @@ namespace Web.Retest
                 ScriptBuffer.Append("cWeb.PrintSetSheetOpt(3);");
                 ScriptBuffer.Append("cWeb.PrintPreview(0,0);");
             }
-            // Clearing the keys means a reload of this page fails on the reads above until the
-            // calling page sets them again.
+            // Clearing the keys means a reload of this page prints nothing until the calling page
+            // sets them again.
             Session.Remove("Dyfstzs_Check");
             Session.Remove("Dyfstzs_nd");
             Session.Remove("Dyfstzs_yx");

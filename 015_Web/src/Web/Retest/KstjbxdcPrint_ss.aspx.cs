@@ -26,6 +26,7 @@ namespace Web.Retest {
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (Session["Dytjsxx"] == null) return;
             string dytjsxx;
             dytjsxx = Session["Dytjsxx"].ToString();
             string[] Jxzy;

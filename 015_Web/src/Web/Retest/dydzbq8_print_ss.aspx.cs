@@ -20,6 +20,7 @@ namespace Web.Retest
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (Session["zsnd"] == null) return;
             System.Data.DataSet ds;
             int i;
             int z1 = 2;
@@ -156,7 +157,7 @@ namespace Web.Retest
             }  
 
             // Removed after both tables are handled; reloading this page without the calling page
-            // setting "zsnd" again throws at the session read.
+            // setting "zsnd" again prints nothing.
             Session.Remove("zsnd");
 
         }

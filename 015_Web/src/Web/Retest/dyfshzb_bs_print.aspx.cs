@@ -20,6 +20,7 @@ namespace Web.Retest
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (Session["dyfshzb_bs"] == null || Session["dyfshzb_yx"] == null || Session["dyfshzb_yxmc"] == null) return;
             string mc = "";
             string tj = "";
             string yxmc = "";
@@ -31,7 +32,7 @@ namespace Web.Retest
 
             stmp.Append("  cWeb.Login( '东软通用报表系统','','YOUR_LICENSE_USER','YOUR_LICENSE_KEY');");
 
-            // All three session keys must be set by the calling page; a missing one throws here.
+            // All three session keys are set by the calling page; without them nothing is printed.
             mc = Session["dyfshzb_bs"].ToString();
             tj = Session["dyfshzb_yx"].ToString();
             yxmc = Session["dyfshzb_yxmc"].ToString();

@@ -23,6 +23,7 @@ namespace Web.Retest
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Session["sqldyfstgjcb_bs"]==null||Session["nd"]==null) return;
 
 
 			 

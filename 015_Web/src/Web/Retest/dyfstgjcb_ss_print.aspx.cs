@@ -19,6 +19,7 @@ namespace Web.Retest
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Session["sqldyfstgjcb"]==null||Session["nd"]==null) return;
 			Script.Append("  cWeb.Login( '东软通用报表系统','','YOUR_LICENSE_ID','YOUR_LICENSE_KEY');");
 			
 			int i;

@@ -14,6 +14,7 @@ namespace Web.Retest
 	{
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Session["zsnd"]==null) return;
 			DataSet ds;
 
 			//定义变量

@@ -12,6 +12,7 @@ public class dyyjdjb_print_ss : System.Web.UI.Page {
     protected StringBuilder ScriptBuffer = new StringBuilder();
 
     private void Page_Load(object sender, System.EventArgs e) {
+        if (Session["zsnd"] == null) return;
         DataSet ds;
         int i;
         int m = 2;
@@ -128,7 +129,7 @@ public class dyyjdjb_print_ss : System.Web.UI.Page {
             ScriptBuffer.Append("cWeb.PrintPreview(0,0);");
         }
         // The year is removed after one use, so reloading the page without setting Session["zsnd"]
-        // again throws on the read above.
+        // again prints nothing.
         Session.Remove("zsnd");
     }
 

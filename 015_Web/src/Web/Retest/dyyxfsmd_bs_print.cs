@@ -11,6 +11,7 @@ public class dyyxfsmd_bs_print : System.Web.UI.Page {
     protected StringBuilder ScriptBuffer = new StringBuilder();
 
     private void Page_Load(object sender, System.EventArgs e) {
+        if (Session["Fsmdcx_bs_zsnd"] == null || Session["fsmdcx_sql"] == null) return;
         int i, k, m, n;
         int j = 2;
         int l = 4;
@@ -18,8 +19,7 @@ public class dyyxfsmd_bs_print : System.Web.UI.Page {
 
         string sql = "";
 
-        // Both session values must be set before this page loads; a missing one throws on
-        // ToString.
+        // Both session values are set before this page loads; without them nothing is printed.
         string zsnd = Session["Fsmdcx_bs_zsnd"].ToString();
         sql = Session["fsmdcx_sql"].ToString();
 

@@ -10,6 +10,7 @@ public class dyyxfsmd_ss_print : System.Web.UI.Page {
     protected StringBuilder ScriptBuffer = new StringBuilder();
 
     private void Page_Load(object sender, System.EventArgs e) {
+        if (Session["zsnd"] == null || Session["sql"] == null) return;
         int i, k, m, n;
         int j = 2;
         int l = 4;
