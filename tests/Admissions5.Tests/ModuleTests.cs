@@ -255,26 +255,34 @@ namespace Admissions5.Tests
 			Assert.DoesNotMatch(ksbh + "</td>.*已校内调剂", b.Html);
 		}
 
-		[Fact]
-		public void Retest_an_applicant_transferred_twice_within_the_school_goes_back_to_the_major_he_applied_for()
+		/// <summary>An applicant registered (bmgladd_ss) for the masters' major, with no scores, and let into the retest by the
+		/// assessment dialog (PgDailog); returns his examinee number.</summary>
+		string RetestApplicantWithoutScores(Browser b, string n)
 		{
-			// An applicant registered (bmgladd_ss) for the masters' major and let into the retest by the assessment dialog
-			// (PgDailog); ExamineeAdjustmentPage moves him to another major of his college, then again; 取消调剂 puts him back
-			// into the major he applied for, not into the one of his first move.
-			Browser b = site.Staff();
 			string[] cm = site.MastersCollegeAndMajor(b);
-			string other = "0813" + site.Run.Substring(4), ksbh = "1000126" + site.Run + "19";
-			b.Get("Web/SystemManage/MajorManagePage.aspx");
-			b.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
-			if (!b.Html.Contains(">" + other + "<")) AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", other }, { "txtmc", "专业" + other } });
+			string ksbh = "1000126" + site.Run + n;
 			b.Get("Web/Enrollment/bmgladd_ss.aspx");
 			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", cm[0] } }, null, "AdmissionSchoolList");
 			b.Post(new Dictionary<string, string> { { "MajorList", cm[1] } }, null, "MajorList");
-			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "W" + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "周调" }, { "GenderList", "1" },
-				{ "BirthDateBox", "2000-02-02" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012000090" + site.Run }, { "ExamModeList", "21" }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "W" + n + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "周调" }, { "GenderList", "1" },
+				{ "BirthDateBox", "2000-02-02" }, { "IdTypeList", "01" }, { "IdNumberBox", "11010120009" + n + site.Run }, { "ExamModeList", "21" }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
 			Assert.Contains("bmgl_ss.aspx", b.Url);
 			b.Get("Web/Retest/PgDailog.aspx?ksbh=" + ksbh);
 			b.Post(new Dictionary<string, string> { { "txtpgyy", "破格" } }, "btnSave");
+			return ksbh;
+		}
+
+		[Fact]
+		public void Retest_an_applicant_transferred_twice_within_the_school_goes_back_to_the_major_he_applied_for()
+		{
+			// ExamineeAdjustmentPage moves the applicant to another major of his college, then again; 取消调剂 puts him back
+			// into the major he applied for, not into the one of his first move.
+			Browser b = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(b);
+			string other = "0813" + site.Run.Substring(4), ksbh = RetestApplicantWithoutScores(b, "19");
+			b.Get("Web/SystemManage/MajorManagePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+			if (!b.Html.Contains(">" + other + "<")) AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", other }, { "txtmc", "专业" + other } });
 			b.Get("Web/Retest/ExamineeAdjustmentPage.aspx");
 			b.Post(new Dictionary<string, string> { { "ExamineeSearchBox", ksbh } }, "Image1");
 			b.Post(new Dictionary<string, string> { { "TransferCollegeDropDown", cm[0] } }, null, "TransferCollegeDropDown");
@@ -288,6 +296,20 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
 			b.Post(new Dictionary<string, string> { { "MajorDropDown", cm[1] } }, null, "MajorDropDown");
 			Assert.Contains("<td>" + ksbh + "</td>", b.Html);
+		}
+
+		[Fact]
+		public void Retest_the_candidate_lists_export_holds_the_applicants_with_no_score_the_list_shows()
+		{
+			// fsmdcx_ss lists an applicant of the retest who has no score yet; its 导出 writes him into the file too.
+			Browser b = site.Staff();
+			string ksbh = RetestApplicantWithoutScores(b, "29");
+			b.Get("Web/Retest/fsmdcx_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "txtksbh", ksbh } }, "Image3");
+			Assert.Contains(">" + ksbh + "<", b.Html);
+			b.Post(new Dictionary<string, string>(), null, b.Name("lnkToExcel"));
+			string file = Regex.Match(b.Html, "window.open\\('\\.\\./(dbf/[^']*)'\\)").Groups[1].Value;
+			Assert.Contains(ksbh, System.Text.Encoding.ASCII.GetString(new System.Net.WebClient().DownloadData(site.Host.Url("Web/" + file))));
 		}
 
 		[Fact]
