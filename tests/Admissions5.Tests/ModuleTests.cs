@@ -313,6 +313,18 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Retest_a_transfer_applicants_score_with_a_fraction_is_refused_with_a_message()
+		{
+			// Lrtjks_Edit: 60.5 and 59.5 add up to the total 310, but the transfer record holds whole scores; 保存 says so.
+			Browser b = site.Staff();
+			b.Get("Web/Retest/Lrtjks_Edit.aspx");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "V" + site.Run }, { "ExamineeNoBox", "1000166" + site.Run + "66" }, { "NameBox", "郑转" },
+				{ "IdNumberBox", "1101012000060" + site.Run }, { "BirthDateBox", "2000-05-05" }, { "PoliticalScoreBox", "60.5" }, { "ForeignLanguageScoreBox", "59.5" },
+				{ "Subject1ScoreBox", "100" }, { "Subject2ScoreBox", "90" }, { "TotalScoreBox", "310" } }, "Imagebutton1");
+			Assert.Equal("成绩须为整数,请确认后输入", AdmissionsSite.Alert(b));
+		}
+
+		[Fact]
 		public void Retest_an_applicant_is_transferred_out_to_another_unit_printed_and_taken_back()
 		{
 			Browser b = site.Staff();
