@@ -509,7 +509,7 @@ namespace Web.Retest
                                     Session["shyj_fsqd"] = ReviewOpinionBox.Text;
                                     Session["nd_fsqd"] = YearDropDown.SelectedValue;
                                     string scritp;
-                                    scritp = "TjPgDailog.aspx";
+                                    scritp = "TjPgDailog.aspx?ksbh=" + ksbharr[i];
                                     Response.Write("<script language=javascript>window.showModalDialog('" + scritp + "','window','dialogWidth:520px;dialogHeight:150px;help:no;status:no;top:50;left:50')</script>");
                                 }
                             }
@@ -533,7 +533,7 @@ namespace Web.Retest
                                         Session["shyj_fsqd"] = ReviewOpinionBox.Text;
                                         Session["nd_fsqd"] = YearDropDown.SelectedValue;
                                         string scritp;
-                                        scritp = "TjPgDailog.aspx";
+                                        scritp = "TjPgDailog.aspx?ksbh=" + ksbharr[i];
                                         Response.Write("<script language=javascript>window.showModalDialog('" + scritp + "','window','dialogWidth:520px;dialogHeight:150px;help:no;status:no;top:50;left:50')</script>");
                                         continue;
 

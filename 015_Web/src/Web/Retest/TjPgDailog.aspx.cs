@@ -56,9 +56,9 @@ namespace Web.Retest
 		private void btnSave_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			// Any of these three session entries missing makes ToString throw before anything is
-			// written.
+			// written. The applicant comes from the dialog's address when it names one.
 			string shyj=Session["shyj_fsqd"].ToString().Replace("'","''");
-			string ksbh=Session["ksbh_fsqd"].ToString().Replace("'","''");
+			string ksbh=(Request.QueryString["ksbh"]??Session["ksbh_fsqd"].ToString()).Replace("'","''");
 			string nd=Session["nd_fsqd"].ToString().Replace("'","''");
 			Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
 			// Sets the review flag and opinion, then copies the transfer college and major into
@@ -68,11 +68,9 @@ namespace Web.Retest
 			// The old reason is deleted before the insert, so each applicant keeps at most one
 			// reason row.
 			add.ExecuteSql("Delete from zs_ss_pgfsyy where ksbh='"+ksbh+"' Insert into zs_ss_pgfsyy select '"+ksbh+"','"+ReasonBox.Text.Replace("'","''")+"',null");
-			// Session keys are cleared only after both writes succeed, so a failed save can be
-			// retried.
+			// The applicant's key is cleared only after both writes succeed, so a failed save can be
+			// retried; the opinion and year stay for the other dialogs of the same confirmation.
 			Session.Remove("ksbh_fsqd");
-			Session.Remove("shyj_fsqd");
-			Session.Remove("nd_fsqd");
 			Response.Write("<script>window.close();</script>");
 		}
 
@@ -82,8 +80,6 @@ namespace Web.Retest
 		private void btnClose_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			Session.Remove("ksbh_fsqd");
-			Session.Remove("shyj_fsqd");
-			Session.Remove("nd_fsqd");
 			Response.Write("<script>window.close();</script>");
 		}
 	}
