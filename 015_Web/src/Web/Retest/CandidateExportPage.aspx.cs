@@ -43,6 +43,8 @@ namespace Web.Retest
                 Binddrop();
                 Gnkfsz();
             }
+            else
+                Gnkfsz();
         }
         //------------------------------------------------------------------------
         //判断功能开放与否
@@ -55,6 +57,7 @@ namespace Web.Retest
                 {
                     Admissions5.SystemFramework.PageCtrl.ShowMessage1(this, "该功能已关闭,请与招生办联系！");
                     Response.Write("<script language=javascript>history.back();</script>");
+                    if (Page.IsPostBack) Response.End();
                 }
                 else
                     if (tb.Rows[0]["czzt"].ToString() == "0")

@@ -40,6 +40,8 @@ namespace Web.Retest
 			    dgData.DataBind();
                 Gnkfsz();
 			}
+			else
+				Gnkfsz();
             
             
         }
@@ -65,6 +67,7 @@ namespace Web.Retest
 					{
 						PageCtrl.ShowMessage1(this,"该功能已关闭,请与招生办联系！");
 						Response.Write("<script language=javascript>history.back();</script>");
+						if (Page.IsPostBack) Response.End();
 					}
 					else
 					{

@@ -57,6 +57,8 @@ namespace Web.Retest
 
 							
 			}
+			else
+				Gnkfsz();
 		}
 
         private void BindDrop()
@@ -171,6 +173,7 @@ namespace Web.Retest
                 {
                     PageCtrl.ShowMessage1(this, "该功能已关闭,请与招生办联系！");
                     Response.Write("<script language=javascript>history.back();</script>");
+                    if (Page.IsPostBack) Response.End();
                 }
                 else if (dt.Rows[0]["czzt"].ToString() == "0")    //操作状态 1开 0关
                 {

@@ -77,6 +77,8 @@ namespace Web.Retest
 				}
 				Gnkfsz();
 			}
+			else
+				Gnkfsz();
 		}
 
 		private static string SqlText(string value)
@@ -112,6 +114,7 @@ namespace Web.Retest
 					{
 						PageCtrl.ShowMessage1(this,"该功能已关闭,请与招生办联系！");
 						Response.Write("<script language=javascript>history.back();</script>");
+						if (Page.IsPostBack) Response.End();
 					}
 				}
 			}

@@ -66,6 +66,8 @@ namespace Web.Retest
 				}
 				Gnkfsz();
 			}
+			else
+				Gnkfsz();
 		}
 
 		private void Gnkfsz()
@@ -80,6 +82,7 @@ namespace Web.Retest
 					{
 						PageCtrl.ShowMessage1(this,"该功能已关闭,请与招生办联系！");
 						Response.Write("<script language=javascript>history.back();</script>");
+						if (Page.IsPostBack) Response.End();
 					}
 				}
 			}
