@@ -165,7 +165,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["zsdacl"]=e.NewPageIndex;
+			Session["zsdacl"]=e.NewPageIndex+1;
 			BindData();
 		}
 		#region Web 窗体设计器生成的代码

@@ -128,7 +128,7 @@ namespace Web.Admissions
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Page_nlqhf_ss"]=e.NewPageIndex;
+			Session["Page_nlqhf_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 

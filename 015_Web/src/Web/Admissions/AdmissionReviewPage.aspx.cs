@@ -133,7 +133,7 @@ namespace Web.Admissions
 		{
 			// Both paging events write the same session key so the grid and the pager stay on one
 			// page number.
-			Session["Page_nlqsh_bs"] = e.NewPageIndex;
+			Session["Page_nlqsh_bs"] = e.NewPageIndex + 1;
 			BindData(); 
 		}
 		private void pager_PageChanged(Object src, Wuqi.Webdiyer.PageChangedEventArgs e)
