@@ -18,12 +18,13 @@ namespace Web.Admissions2
 	{
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (Session["zsxx_zsnd"] == null || Session["cksmwh_bs_Set"] == null) return;
             int sheet = 0;
             int H = 2;
             int L = 4;
             int M = 0;
             // Both session values are set by ReferenceBookPage just before it opens this page;
-            // without them this throws.
+            // without them nothing is printed.
             string zsnd = Session["zsxx_zsnd"].ToString();
 
             DataSet ds = (DataSet)Session["cksmwh_bs_Set"];  
@@ -83,8 +84,8 @@ namespace Web.Admissions2
                 ScriptBuilder.Append("cWeb.PrintPreview(0,0);");
                          
             }
-            // Removed once used, so a reload cannot print old data and fails until the list page
-            // sets them again.
+            // Removed once used, so a reload cannot print old data and prints nothing until the list
+            // page sets them again.
             Session.Remove("cksmwh_bs_Set");
             Session.Remove("zsxx_zsnd");
         }

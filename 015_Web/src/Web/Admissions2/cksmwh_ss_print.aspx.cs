@@ -20,6 +20,7 @@ namespace Web.Admissions2
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (Session["zsxx_zsnd"] == null || Session["cksmwh_ss_Set"] == null) return;
             int index;//行号
             int tmpuserform;
             int j;
@@ -85,7 +86,7 @@ namespace Web.Admissions2
             }
 
             // Both session values are removed after one use, so reloading this page without going
-            // through the print button fails.
+            // through the print button prints nothing.
             Session.Remove("cksmwh_ss_Set");
             Session.Remove("zsxx_zsnd");
         }

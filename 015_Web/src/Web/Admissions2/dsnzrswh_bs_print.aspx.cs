@@ -15,6 +15,7 @@ namespace Web.Admissions2
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Session["zsxx_ds_zsnd"]==null||Session["dsnzrs_bs_Set"]==null) return;
 			int  i,j,t,r;
 			int  row=2;
 			int  column=4;
@@ -82,7 +83,7 @@ namespace Web.Admissions2
 			}
 
 			// The data and title are removed after one render, so a reload of this page finds them
-			// missing and Page_Load fails on the null session values.
+			// missing and prints nothing.
 			Session.Remove("dsnzrs_bs_Set");
 			Session.Remove("zsxx_ds_zsnd");
 		}

@@ -15,6 +15,7 @@ namespace Web.Admissions2
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Session["dsxx_zsnd"]==null||Session["dsxx_DataSet"]==null) return;
 			int    i,j,t,r;
 			int    row=2;
 			int    column=4;
@@ -74,7 +75,7 @@ namespace Web.Admissions2
 				stmp.Append("cWeb.PrintPreview(0,0);");
 			}
 
-			// The session values are used once; a reload of this page fails on the missing values.
+			// The session values are used once; a reload of this page prints nothing.
 			Session.Remove("dsxx_zsnd");
 			Session.Remove("dsxx_DataSet");	
 		}
