@@ -325,6 +325,26 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Retest_a_colleges_candidate_export_closed_in_its_settings_writes_no_file_on_postback()
+		{
+			// The office closes the college's candidate list (zykfsz: S5 yxxzkssj, 关闭); its user, left on CandidateExportPage,
+			// clicks 导出 and gets no file.
+			Browser b = site.Staff();
+			string college = site.MastersCollegeAndMajor(b)[0], user = "x" + site.Run;
+			b.Get("Web/SystemManage/zykfsz.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			string row = Regex.Match(b.Html, "S5<.*?yxxzkssj<.*?name=\"([^\"]*\\$rdosyzt)\"", RegexOptions.Singleline).Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { row, "0" } }, null, b.Shown("保存"));
+			b.Get("Web/SystemManage/UseEdit.aspx");
+			b.Post(new Dictionary<string, string> { { "txtyhh", user }, { "txtxm", "院系秘书" }, { "txtPass", "pw" }, { "drodw", college }, { "drpyhz", "01" } }, null, "cmdAdd");
+			Browser clerk = site.Staff(user, "pw");
+			clerk.Get("Web/Retest/CandidateExportPage.aspx");
+			Assert.Equal("该功能已关闭,请与招生办联系！", AdmissionsSite.Alert(clerk));
+			clerk.Post(new Dictionary<string, string>(), null, clerk.Name("lnkToExcel"));
+			Assert.DoesNotContain("window.open", clerk.Html);
+		}
+
+		[Fact]
 		public void Retest_an_applicant_is_transferred_out_to_another_unit_printed_and_taken_back()
 		{
 			Browser b = site.Staff();
