@@ -255,9 +255,9 @@ namespace Admissions5.Tests
 			Assert.DoesNotMatch(ksbh + "</td>.*已校内调剂", b.Html);
 		}
 
-		/// <summary>An applicant registered (bmgladd_ss) for the masters' major, with no scores, and let into the retest by the
-		/// assessment dialog (PgDailog); returns his examinee number.</summary>
-		string RetestApplicantWithoutScores(Browser b, string n)
+		/// <summary>An applicant registered (bmgladd_ss) for the masters' major in the exam mode given, with no scores;
+		/// returns his examinee number.</summary>
+		string RegisteredApplicant(Browser b, string n, string mode)
 		{
 			string[] cm = site.MastersCollegeAndMajor(b);
 			string ksbh = "1000126" + site.Run + n;
@@ -265,11 +265,43 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", cm[0] } }, null, "AdmissionSchoolList");
 			b.Post(new Dictionary<string, string> { { "MajorList", cm[1] } }, null, "MajorList");
 			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "W" + n + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "周调" }, { "GenderList", "1" },
-				{ "BirthDateBox", "2000-02-02" }, { "IdTypeList", "01" }, { "IdNumberBox", "11010120009" + n + site.Run }, { "ExamModeList", "21" }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
+				{ "BirthDateBox", "2000-02-02" }, { "IdTypeList", "01" }, { "IdNumberBox", "11010120009" + n + site.Run }, { "ExamModeList", mode }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
 			Assert.Contains("bmgl_ss.aspx", b.Url);
+			return ksbh;
+		}
+
+		/// <summary>An applicant of the national exam (<see cref="RegisteredApplicant"/>) let into the retest by the assessment
+		/// dialog (PgDailog); returns his examinee number.</summary>
+		string RetestApplicantWithoutScores(Browser b, string n)
+		{
+			string ksbh = RegisteredApplicant(b, n, "21");
 			b.Get("Web/Retest/PgDailog.aspx?ksbh=" + ksbh);
 			b.Post(new Dictionary<string, string> { { "txtpgyy", "破格" } }, "btnSave");
 			return ksbh;
+		}
+
+		[Fact]
+		public void Retest_each_assessment_dialog_of_one_confirmation_lets_its_own_applicant_in()
+		{
+			// Fsmdqd_ss: two exempted applicants (22) of the college confirmed by 全部查询结果 and 确定复试 each get the
+			// assessment dialog (PgDailog); each dialog's 保存 marks its own applicant, so 破格 lists both.
+			Browser b = site.Staff();
+			string college = site.MastersCollegeAndMajor(b)[0];
+			string[] ks = { RegisteredApplicant(b, "31", "22"), RegisteredApplicant(b, "32", "22") };
+			b.Get("Web/Retest/Fsmdqd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ks[0]), "on" }, { b.CheckBoxBefore(ks[1]), "on" }, { "chksel", "on" } }, "btnqdfs");
+			MatchCollection dialogs = Regex.Matches(b.Html, "showModalDialog\\('(PgDailog\\.aspx[^']*)'");
+			Assert.Equal(2, dialogs.Count);
+			foreach (Match dialog in dialogs)
+			{
+				b.Get("Web/Retest/" + dialog.Groups[1].Value);
+				b.Post(new Dictionary<string, string> { { "txtpgyy", "破格" } }, "btnSave");
+			}
+			b.Get("Web/Retest/Fsmdqd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			b.Post(new Dictionary<string, string> { { "chkpg", "on" } }, "Image3");
+			foreach (string ksbh in ks) Assert.Contains("<td>" + ksbh + "</td>", b.Html);
 		}
 
 		[Fact]
