@@ -4,5 +4,6 @@
 <body>
 <form runat="server">
 </form>
+<script type="text/javascript"><%= Script %></script>
 </body>
 </html>
