@@ -112,7 +112,14 @@ namespace Web.Retest
 			pager1.CustomInfoText=pager1.CustomInfoText+" 当前页："+"<font color='red'><b>"+pager1.CurrentPageIndex.ToString()+"</b></font>";
 			pager1.CustomInfoText=pager1.CustomInfoText+" 每页："+"<font color='blue'><b>"+pager1.PageSize.ToString()+"</b></font>"+"条记录";
 
-			ds.Tables[0].DefaultView.Sort=Admissions5.SystemFramework.Tools.IsNull(Session["SortUserManager"],"").ToString();
+			try
+			{
+				ds.Tables[0].DefaultView.Sort=Admissions5.SystemFramework.Tools.IsNull(Session["SortUserManager"],"").ToString();
+			}
+			catch(System.IndexOutOfRangeException)
+			{
+				// UserManager's sort, kept under the same key, names columns this list lacks.
+			}
 			dgData1.CurrentPageIndex=int.Parse(Admissions5.SystemFramework.Tools.IsNull(Session["FscjlrQz"],"1").ToString())-1;
 
 			dgData1.DataSource=ds.Tables[0].DefaultView;
