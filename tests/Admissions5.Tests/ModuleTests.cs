@@ -307,17 +307,19 @@ namespace Admissions5.Tests
 		[Fact]
 		public void Retest_an_applicant_transferred_twice_within_the_school_goes_back_to_the_major_he_applied_for()
 		{
-			// ExamineeAdjustmentPage moves the applicant to another major of his college, then again; 取消调剂 puts him back
+			// ExamineeAdjustmentPage moves the applicant to a major of another college, then again; 取消调剂 puts him back
 			// into the major he applied for, not into the one of his first move.
 			Browser b = site.Staff();
 			string[] cm = site.MastersCollegeAndMajor(b);
-			string other = "0813" + site.Run.Substring(4), ksbh = RetestApplicantWithoutScores(b, "19");
+			string college = "3" + site.Run.Substring(4), other = "0815" + site.Run.Substring(4), ksbh = RetestApplicantWithoutScores(b, "19");
+			b.Get("Web/SystemManage/dmwh_yx.aspx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", college }, { "txtmc", "学院" + college } });
 			b.Get("Web/SystemManage/MajorManagePage.aspx");
-			b.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
-			if (!b.Html.Contains(">" + other + "<")) AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", other }, { "txtmc", "专业" + other } });
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", other }, { "txtmc", "专业" + other } });
 			b.Get("Web/Retest/ExamineeAdjustmentPage.aspx");
 			b.Post(new Dictionary<string, string> { { "ExamineeSearchBox", ksbh } }, "Image1");
-			b.Post(new Dictionary<string, string> { { "TransferCollegeDropDown", cm[0] } }, null, "TransferCollegeDropDown");
+			b.Post(new Dictionary<string, string> { { "TransferCollegeDropDown", college } }, null, "TransferCollegeDropDown");
 			for (int i = 0; i < 2; i++)
 			{
 				b.Post(new Dictionary<string, string> { { "TransferMajorDropDown", other }, { b.CheckBoxBefore(ksbh), "on" } }, "ConfirmTransferButton");
@@ -350,7 +352,7 @@ namespace Admissions5.Tests
 			// Lrtjks_Edit: 60.5 and 59.5 add up to the total 310, but the transfer record holds whole scores; 保存 says so.
 			Browser b = site.Staff();
 			b.Get("Web/Retest/Lrtjks_Edit.aspx");
-			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "V" + site.Run }, { "ExamineeNoBox", "1000166" + site.Run + "66" }, { "NameBox", "郑转" },
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "F" + site.Run }, { "ExamineeNoBox", "1000166" + site.Run + "66" }, { "NameBox", "郑转" },
 				{ "IdNumberBox", "1101012000060" + site.Run }, { "BirthDateBox", "2000-05-05" }, { "PoliticalScoreBox", "60.5" }, { "ForeignLanguageScoreBox", "59.5" },
 				{ "Subject1ScoreBox", "100" }, { "Subject2ScoreBox", "90" }, { "TotalScoreBox", "310" } }, "Imagebutton1");
 			Assert.Equal("成绩须为整数,请确认后输入", AdmissionsSite.Alert(b));

@@ -114,6 +114,8 @@ namespace Admissions5.Tests
 			Browser b = site.Staff();
 			string[] cm = site.DoctoralCollegeAndMajor(b);
 			string row = Regex.Escape(cm[1] + "博士专业" + cm[2]) + "</td><td><input[^>]*name=\"([^\"]*)\\$txtwgycj1\"";
+			b.Get("Web/SystemManage/dmwh_Ml.aspx");
+			if (!b.Html.Contains(">07<")) AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtmldm", "07" }, { "txtmlmc", "理学" } });
 			b.Get("Web/Retest/XxfsbzkSettingsPage.aspx");
 			b.Post(new Dictionary<string, string> { { "drpxkml", "07" } }, null, "drpxkml");
 			string grid = Regex.Match(b.Html, row).Groups[1].Value;
