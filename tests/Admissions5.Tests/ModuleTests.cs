@@ -255,6 +255,129 @@ namespace Admissions5.Tests
 			Assert.DoesNotMatch(ksbh + "</td>.*已校内调剂", b.Html);
 		}
 
+		/// <summary>An applicant registered (bmgladd_ss) for the masters' major in the exam mode given, with no scores;
+		/// returns his examinee number.</summary>
+		string RegisteredApplicant(Browser b, string n, string mode)
+		{
+			string[] cm = site.MastersCollegeAndMajor(b);
+			string ksbh = "1000126" + site.Run + n;
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", cm[0] } }, null, "AdmissionSchoolList");
+			b.Post(new Dictionary<string, string> { { "MajorList", cm[1] } }, null, "MajorList");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "W" + n + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "周调" }, { "GenderList", "1" },
+				{ "BirthDateBox", "2000-02-02" }, { "IdTypeList", "01" }, { "IdNumberBox", "11010120009" + n + site.Run }, { "ExamModeList", mode }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
+			Assert.Contains("bmgl_ss.aspx", b.Url);
+			return ksbh;
+		}
+
+		/// <summary>An applicant of the national exam (<see cref="RegisteredApplicant"/>) let into the retest by the assessment
+		/// dialog (PgDailog); returns his examinee number.</summary>
+		string RetestApplicantWithoutScores(Browser b, string n)
+		{
+			string ksbh = RegisteredApplicant(b, n, "21");
+			b.Get("Web/Retest/PgDailog.aspx?ksbh=" + ksbh);
+			b.Post(new Dictionary<string, string> { { "txtpgyy", "破格" } }, "btnSave");
+			return ksbh;
+		}
+
+		[Fact]
+		public void Retest_each_assessment_dialog_of_one_confirmation_lets_its_own_applicant_in()
+		{
+			// Fsmdqd_ss: two exempted applicants (22) of the college confirmed by 全部查询结果 and 确定复试 each get the
+			// assessment dialog (PgDailog); each dialog's 保存 marks its own applicant, so 破格 lists both.
+			Browser b = site.Staff();
+			string college = site.MastersCollegeAndMajor(b)[0];
+			string[] ks = { RegisteredApplicant(b, "31", "22"), RegisteredApplicant(b, "32", "22") };
+			b.Get("Web/Retest/Fsmdqd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ks[0]), "on" }, { b.CheckBoxBefore(ks[1]), "on" }, { "chksel", "on" } }, "btnqdfs");
+			MatchCollection dialogs = Regex.Matches(b.Html, "showModalDialog\\('(PgDailog\\.aspx[^']*)'");
+			Assert.Equal(2, dialogs.Count);
+			foreach (Match dialog in dialogs)
+			{
+				b.Get("Web/Retest/" + dialog.Groups[1].Value);
+				b.Post(new Dictionary<string, string> { { "txtpgyy", "破格" } }, "btnSave");
+			}
+			b.Get("Web/Retest/Fsmdqd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			b.Post(new Dictionary<string, string> { { "chkpg", "on" } }, "Image3");
+			foreach (string ksbh in ks) Assert.Contains("<td>" + ksbh + "</td>", b.Html);
+		}
+
+		[Fact]
+		public void Retest_an_applicant_transferred_twice_within_the_school_goes_back_to_the_major_he_applied_for()
+		{
+			// ExamineeAdjustmentPage moves the applicant to a major of another college, then again; 取消调剂 puts him back
+			// into the major he applied for, not into the one of his first move.
+			Browser b = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(b);
+			string college = "3" + site.Run.Substring(4), other = "0815" + site.Run.Substring(4), ksbh = RetestApplicantWithoutScores(b, "19");
+			b.Get("Web/SystemManage/dmwh_yx.aspx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", college }, { "txtmc", "学院" + college } });
+			b.Get("Web/SystemManage/MajorManagePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", other }, { "txtmc", "专业" + other } });
+			b.Get("Web/Retest/ExamineeAdjustmentPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ExamineeSearchBox", ksbh } }, "Image1");
+			b.Post(new Dictionary<string, string> { { "TransferCollegeDropDown", college } }, null, "TransferCollegeDropDown");
+			for (int i = 0; i < 2; i++)
+			{
+				b.Post(new Dictionary<string, string> { { "TransferMajorDropDown", other }, { b.CheckBoxBefore(ksbh), "on" } }, "ConfirmTransferButton");
+				Assert.Contains("调剂成功!", b.Html);
+			}
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "CancelTransferButton");
+			Assert.Contains("取消成功!", b.Html);
+			b.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
+			b.Post(new Dictionary<string, string> { { "MajorDropDown", cm[1] } }, null, "MajorDropDown");
+			Assert.Contains("<td>" + ksbh + "</td>", b.Html);
+		}
+
+		[Fact]
+		public void Retest_the_candidate_lists_export_holds_the_applicants_with_no_score_the_list_shows()
+		{
+			// fsmdcx_ss lists an applicant of the retest who has no score yet; its 导出 writes him into the file too.
+			Browser b = site.Staff();
+			string ksbh = RetestApplicantWithoutScores(b, "29");
+			b.Get("Web/Retest/fsmdcx_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "txtksbh", ksbh } }, "Image3");
+			Assert.Contains(">" + ksbh + "<", b.Html);
+			b.Post(new Dictionary<string, string>(), null, b.Name("lnkToExcel"));
+			string file = Regex.Match(b.Html, "window.open\\('\\.\\./(dbf/[^']*)'\\)").Groups[1].Value;
+			Assert.Contains(ksbh, System.Text.Encoding.ASCII.GetString(new System.Net.WebClient().DownloadData(site.Host.Url("Web/" + file))));
+		}
+
+		[Fact]
+		public void Retest_a_transfer_applicants_score_with_a_fraction_is_refused_with_a_message()
+		{
+			// Lrtjks_Edit: 60.5 and 59.5 add up to the total 310, but the transfer record holds whole scores; 保存 says so.
+			Browser b = site.Staff();
+			b.Get("Web/Retest/Lrtjks_Edit.aspx");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "F" + site.Run }, { "ExamineeNoBox", "1000166" + site.Run + "66" }, { "NameBox", "郑转" },
+				{ "IdNumberBox", "1101012000060" + site.Run }, { "BirthDateBox", "2000-05-05" }, { "PoliticalScoreBox", "60.5" }, { "ForeignLanguageScoreBox", "59.5" },
+				{ "Subject1ScoreBox", "100" }, { "Subject2ScoreBox", "90" }, { "TotalScoreBox", "310" } }, "Imagebutton1");
+			Assert.Equal("成绩须为整数,请确认后输入", AdmissionsSite.Alert(b));
+		}
+
+		[Fact]
+		public void Retest_a_colleges_candidate_export_closed_in_its_settings_writes_no_file_on_postback()
+		{
+			// The office closes the college's candidate list (zykfsz: S5 yxxzkssj, 关闭); its user, left on CandidateExportPage,
+			// clicks 导出 and gets no file.
+			Browser b = site.Staff();
+			string college = site.MastersCollegeAndMajor(b)[0], user = "x" + site.Run;
+			b.Get("Web/SystemManage/zykfsz.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			string row = Regex.Match(b.Html, "S5<.*?yxxzkssj<.*?name=\"([^\"]*\\$rdosyzt)\"", RegexOptions.Singleline).Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { row, "0" } }, null, b.Shown("保存"));
+			b.Get("Web/SystemManage/UseEdit.aspx");
+			b.Post(new Dictionary<string, string> { { "txtyhh", user }, { "txtxm", "院系秘书" }, { "txtPass", "pw" }, { "drodw", college }, { "drpyhz", "01" } }, null, "cmdAdd");
+			Browser clerk = site.Staff(user, "pw");
+			clerk.Get("Web/Retest/CandidateExportPage.aspx");
+			Assert.Equal("该功能已关闭,请与招生办联系！", AdmissionsSite.Alert(clerk));
+			clerk.Post(new Dictionary<string, string>(), null, clerk.Name("lnkToExcel"));
+			Assert.DoesNotContain("window.open", clerk.Html);
+		}
+
 		[Fact]
 		public void Retest_an_applicant_is_transferred_out_to_another_unit_printed_and_taken_back()
 		{
@@ -347,6 +470,25 @@ namespace Admissions5.Tests
 			Assert.Contains("Dyfstzs_print_bs.aspx", b.Html);
 			b.Get("Web/Retest/Dyfstzs_print_bs.aspx");
 			Assert.Equal(200, b.Status);
+		}
+
+		[Fact]
+		public void Retest_the_address_labels_the_score_list_and_the_rules_summary_print_nothing_without_their_session_entry()
+		{
+			// PrintStatusPage's labels (three a sheet) and Zhcjcx_ss's scores are printed, then reloaded after the print
+			// removed its entry; the rules' summary (fslqxzwh_ss) opened without its college: each answers.
+			Browser b = site.Staff();
+			b.Get("Web/Retest/PrintStatusPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpdyList", "3" } }, null, "Linkbutton1");
+			Assert.Contains("window.open('dydzbq3_print_ss.aspx')", b.Html);
+			b.Get("Web/Retest/Zhcjcx_ss.aspx");
+			b.Post(new Dictionary<string, string>(), null, "cmdPint");
+			Assert.Contains("window.open('dyyxfszhcj_ss_print.aspx')", b.Html);
+			foreach (string print in new[] { "dydzbq3_print_ss.aspx", "dyyxfszhcj_ss_print.aspx", "dydzbq3_print_ss.aspx", "dyyxfszhcj_ss_print.aspx", "fslqxzwh_ss_print.aspx" })
+			{
+				b.Get("Web/Retest/" + print);
+				Assert.Equal(200, b.Status);
+			}
 		}
 
 		[Fact]

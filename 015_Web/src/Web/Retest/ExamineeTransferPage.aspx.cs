@@ -296,7 +296,7 @@ namespace Web.Retest
             private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
             {
                 //分页事件，先把每页页码返回记录
-                Session["PagePKstjwxdccl_ss"] = e.NewPageIndex;
+                Session["PagePKstjwxdccl_ss"] = e.NewPageIndex + 1;
                 
                 BindData();
             }
@@ -628,6 +628,7 @@ namespace Web.Retest
                             }
                             catch (Exception ex0)
                             {
+                                new Admissions5.Component.Comm().ExecuteSql("update zs_sbm set dcbj='0' where ksbh='" + SqlText(Tools.IsNull(dtzs.Rows[i]["ksbh"], "").ToString()) + "' and nd='" + SqlText(yearList.SelectedValue) + "'");
                                 Admissions5.SystemFramework.Tools.StringToAlert(ex0.ToString());
                                 return;
                             }

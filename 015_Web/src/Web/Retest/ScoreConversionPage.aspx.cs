@@ -112,7 +112,14 @@ namespace Web.Retest
 			pager1.CustomInfoText=pager1.CustomInfoText+" 当前页："+"<font color='red'><b>"+pager1.CurrentPageIndex.ToString()+"</b></font>";
 			pager1.CustomInfoText=pager1.CustomInfoText+" 每页："+"<font color='blue'><b>"+pager1.PageSize.ToString()+"</b></font>"+"条记录";
 
-			ds.Tables[0].DefaultView.Sort=Admissions5.SystemFramework.Tools.IsNull(Session["SortUserManager"],"").ToString();
+			try
+			{
+				ds.Tables[0].DefaultView.Sort=Admissions5.SystemFramework.Tools.IsNull(Session["SortUserManager"],"").ToString();
+			}
+			catch(System.IndexOutOfRangeException)
+			{
+				// UserManager's sort, kept under the same key, names columns this list lacks.
+			}
 			dgData1.CurrentPageIndex=int.Parse(Admissions5.SystemFramework.Tools.IsNull(Session["FscjlrQz"],"1").ToString())-1;
 
 			dgData1.DataSource=ds.Tables[0].DefaultView;
@@ -302,7 +309,7 @@ namespace Web.Retest
  
 		private void dgData1_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["FscjlrQz"]=e.NewPageIndex;
+			Session["FscjlrQz"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -397,15 +404,18 @@ namespace Web.Retest
 				System.Data.DataTable dt=new Admissions5.Component.Comm().GetList("select zydm,mc from py_zy where zydm in (select zydm from py_xs_zy where xsbh='"+SqlText(drpyx1.SelectedValue)+"' and xslb='0') order by zydm").Tables[0];
 
 				//先删除原有数据
-				new Admissions5.Component.Comm().ExecuteSql("Delete from zs_ss_fscjxsb Where nd='"+SqlText(SearchNd2.NdValue)+"' and yxsh='"+SqlText(drpyx1.SelectedValue)+"'");
+				string strSave="SET XACT_ABORT ON;BEGIN TRAN;";
+				strSave=strSave+"Delete from zs_ss_fscjxsb Where nd='"+SqlText(SearchNd2.NdValue)+"' and yxsh='"+SqlText(drpyx1.SelectedValue)+"';";
 
 				if(dt.Rows.Count>0)
 				{
 					for(int i=0;i<dt.Rows.Count;i++)
 					{
-						new Admissions5.Component.Comm().ExecuteSql("Insert Into zs_ss_fscjxsb Select '"+SqlText(SearchNd2.NdValue)+"','"+SqlText(drpyx1.SelectedValue)+"','"+SqlText(dt.Rows[i]["zydm"].ToString())+"','"+txtkyxs.Text+"','"+txttlxs.Text+"','"+txtbsxs.Text+"','"+txtmsxs.Text+"','"+txtkyzf.Text+"','"+txttlzf.Text+"','"+txtbszf.Text+"','"+txtmszf.Text+"','"+txtzsfs.Text+"','"+SqlText(txtbz.Text)+"'"); 
+						strSave=strSave+"Insert Into zs_ss_fscjxsb Select '"+SqlText(SearchNd2.NdValue)+"','"+SqlText(drpyx1.SelectedValue)+"','"+SqlText(dt.Rows[i]["zydm"].ToString())+"','"+txtkyxs.Text+"','"+txttlxs.Text+"','"+txtbsxs.Text+"','"+txtmsxs.Text+"','"+txtkyzf.Text+"','"+txttlzf.Text+"','"+txtbszf.Text+"','"+txtmszf.Text+"','"+txtzsfs.Text+"','"+SqlText(txtbz.Text)+"';"; 
 					}
 				}
+				strSave=strSave+"COMMIT TRAN;";
+				new Admissions5.Component.Comm().ExecuteSql(strSave);
 				BindData();
 			}
 

@@ -272,11 +272,13 @@ namespace Web.Retest {
         }
 
         /// <summary>
-        /// A year change rebinds only the colleges. The major list and the score fields keep their
-        /// previous contents until the college or major changes.
+        /// A year change rebinds the colleges and majors, then reloads the score fields for the
+        /// new selection.
         /// </summary>
         private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e) {
             this.BindYx();
+            this.BindZy();
+            this.BindData();
         }
 
         /// <summary>
@@ -330,7 +332,16 @@ namespace Web.Retest {
                 }
                 // The weights are compared exactly as decimals, so 60 + 20 + 20 passes, while 60 +
                 // 20 + 19.99 fails. No rounding is applied before the comparison.
-                if ((((decimal.Parse(NationalFirstExamRatio.Text) + decimal.Parse(NationalMajorTestRatio.Text)) + decimal.Parse(NationalInterviewRatio.Text))
+                decimal nationalFirstExamRatio;
+                decimal nationalMajorTestRatio;
+                decimal nationalInterviewRatio;
+                if ((((decimal.TryParse(NationalFirstExamRatio.Text, out nationalFirstExamRatio) == false)
+                            || (decimal.TryParse(NationalMajorTestRatio.Text, out nationalMajorTestRatio) == false))
+                            || (decimal.TryParse(NationalInterviewRatio.Text, out nationalInterviewRatio) == false))) {
+                    Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "统考成绩系数必须为数字");
+                    return;
+                }
+                if ((((nationalFirstExamRatio + nationalMajorTestRatio) + nationalInterviewRatio)
                             != new Decimal(100))) {
                     Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "统考成绩系数之和不为100");
                     return;
@@ -386,7 +397,16 @@ namespace Web.Retest {
                     Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "MBA面试成绩满分必须维护");
                     return;
                 }
-                if ((((decimal.Parse(MbaFirstExamRatio.Text) + decimal.Parse(MbaMajorTestRatio.Text)) + decimal.Parse(MbaInterviewRatio.Text))
+                decimal mbaFirstExamRatio;
+                decimal mbaMajorTestRatio;
+                decimal mbaInterviewRatio;
+                if ((((decimal.TryParse(MbaFirstExamRatio.Text, out mbaFirstExamRatio) == false)
+                            || (decimal.TryParse(MbaMajorTestRatio.Text, out mbaMajorTestRatio) == false))
+                            || (decimal.TryParse(MbaInterviewRatio.Text, out mbaInterviewRatio) == false))) {
+                    Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "MBA成绩系数必须为数字");
+                    return;
+                }
+                if ((((mbaFirstExamRatio + mbaMajorTestRatio) + mbaInterviewRatio)
                             != new Decimal(100))) {
                     Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "MBA成绩系数之和不为100");
                     return;
@@ -431,7 +451,14 @@ namespace Web.Retest {
                 }
                 // Recommended applicants have only two weights, so the major-test and interview
                 // weights alone must add to 100, for example 50 + 50.
-                if (((decimal.Parse(RecommendedMajorTestRatio.Text) + decimal.Parse(RecommendedInterviewRatio.Text))
+                decimal recommendedMajorTestRatio;
+                decimal recommendedInterviewRatio;
+                if (((decimal.TryParse(RecommendedMajorTestRatio.Text, out recommendedMajorTestRatio) == false)
+                            || (decimal.TryParse(RecommendedInterviewRatio.Text, out recommendedInterviewRatio) == false))) {
+                    Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "推免生成绩系数必须为数字");
+                    return;
+                }
+                if (((recommendedMajorTestRatio + recommendedInterviewRatio)
                             != new Decimal(100))) {
                     Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "推免生成绩系数之和不为100");
                     return;

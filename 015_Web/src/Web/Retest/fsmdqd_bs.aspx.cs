@@ -77,6 +77,8 @@ namespace Web.Retest
 				}
 				Gnkfsz();
 			}
+			else
+				Gnkfsz();
 		}
 
 		private static string SqlText(string value)
@@ -112,6 +114,7 @@ namespace Web.Retest
 					{
 						PageCtrl.ShowMessage1(this,"该功能已关闭,请与招生办联系！");
 						Response.Write("<script language=javascript>history.back();</script>");
+						if (Page.IsPostBack) Response.End();
 					}
 				}
 			}
@@ -287,7 +290,7 @@ namespace Web.Retest
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Fsmdqd_bspage"]=e.NewPageIndex;
+			Session["Fsmdqd_bspage"]=e.NewPageIndex+1;
 			BindData();							
 		}
  
@@ -443,7 +446,7 @@ namespace Web.Retest
 					{	
 						//确定复试弹出框输入打印
 						Session["ksbh_fsqd_bs"]=id[i].ToString();
-						strfspg="PgDailog_bs.aspx";
+						strfspg="PgDailog_bs.aspx?ksbh="+id[i].ToString();
 						Response.Write("<script language=javascript>window.showModalDialog('"+strfspg+"','window','dialogWidth:540px;dialogHeight:180px;help:no;status:no;top:50;left:50')</script>");
 					}
 				}

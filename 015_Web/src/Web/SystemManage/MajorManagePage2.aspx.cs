@@ -292,7 +292,7 @@ namespace  Web.SystemManage
 			
 			if (kzm=="MDB")
 			{
-				SystemFramework.DbFileMapDataSet aa = new SystemFramework.DbFileMapDataSet(Server.MapPath(uploadpath+filename),filename,SystemFramework.DbFileMapDataSet.TableType.AccessTable);
+				SystemFramework.DbFileMapDataSet aa = new SystemFramework.DbFileMapDataSet(uploadpath+filename,filename,SystemFramework.DbFileMapDataSet.TableType.AccessTable);
 				objSet=aa.Convert();
 			}
 			if (kzm=="DBF")      
@@ -316,6 +316,14 @@ namespace  Web.SystemManage
 			string strkeyfield="";
 			string fieldstring="";
 			Comm objdata = new Comm();
+            foreach(string col in new string[]{"yxsdm","zydm","zymc"})
+            {
+                if(!objSet.Tables[0].Columns.Contains(col))
+                {
+                    PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+                    return false;
+                }
+            }
             try
             {
                 objdata.ExecuteSql("delete from zs_bs_zydm");
@@ -348,7 +356,10 @@ namespace  Web.SystemManage
 			if(strErr.Length==0)
                 this.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception (strErr);
+			{
+				this.RegisterStartupScript("1", "<script language=javascript>alert('" + Tools.StringToAlert(strErr) + "');</script>");
+				return false;
+			}
 			return true;
 		}
 		/// <summary>

@@ -288,7 +288,7 @@ namespace Web.SystemManage
 			DataSet myDataSet=new DataSet();
 			if (Extension=="MDB")
 			{					
-				SystemFramework.DbFileMapDataSet myData = new SystemFramework.DbFileMapDataSet(Server.MapPath(strPath + sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.Access);					
+				SystemFramework.DbFileMapDataSet myData = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(strPath, sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.Access);					
 				myDataSet = myData.Convert();
 			}
 			
@@ -313,6 +313,14 @@ namespace Web.SystemManage
 			string cmdSql;
 			Comm myComm=new Comm();
 
+			foreach (string col in new string[] {"dwdm","dwmc","zgbmm","zgbm","xzlbm","xzlb","cclbm","cclb","szssm","szss"})
+			{
+				if (!myDataSet.Tables[0].Columns.Contains(col))
+				{
+					Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"数据文件缺少列：" + col);
+					return false;
+				}
+			}
 			try
 			{
 				// Every existing row is removed before any row is inserted. Rows that fail to
@@ -350,13 +358,12 @@ namespace Web.SystemManage
 				}
 			}
 
-			// Errors are gathered across all rows and raised together at the end. The success
-			// alert shows only when none occurred, and true is returned only then, so the caller
-			// rebinds only after a clean import.
+			// Errors are gathered across all rows and shown together at the end. The success
+			// alert shows only when none occurred.
 			if (myShow.Length==0)
 				this.Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(myShow);
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,myShow);
 
 			return true;
 		}
@@ -373,7 +380,7 @@ namespace Web.SystemManage
 			DataSet myDataSet=new DataSet();
 			if (Extension=="MDB")
 			{					
-				SystemFramework.DbFileMapDataSet myData = new SystemFramework.DbFileMapDataSet(Server.MapPath(strPath + sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.Access);					
+				SystemFramework.DbFileMapDataSet myData = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(strPath, sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.Access);					
 				myDataSet = myData.Convert();
 			}
 			
@@ -398,6 +405,14 @@ namespace Web.SystemManage
 			string cmdSql;
 			Comm myComm=new Comm();
 
+			foreach (string col in new string[] {"dwdm","gxxz"})
+			{
+				if (!myDataSet.Tables[0].Columns.Contains(col))
+				{
+					Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"数据文件缺少列：" + col);
+					return false;
+				}
+			}
 			try
 			{
 				// Clears the whole classification table first, the same way the unit import does.
@@ -426,13 +441,12 @@ namespace Web.SystemManage
 				}
 			}
 
-			// Errors are gathered across all rows and raised together at the end. The success
-			// alert shows only when none occurred, and true is returned only then, so the caller
-			// rebinds only after a clean import.
+			// Errors are gathered across all rows and shown together at the end. The success
+			// alert shows only when none occurred.
 			if (myShow.Length==0)
 				this.Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(myShow);
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,myShow);
 
 			return true;
 		}

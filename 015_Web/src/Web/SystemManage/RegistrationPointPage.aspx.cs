@@ -246,7 +246,7 @@ namespace Web.SystemManage
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["PageBmdsz"]=e.NewPageIndex;
+			Session["PageBmdsz"]=e.NewPageIndex+1;
 			BindData();
 		}
 
@@ -265,7 +265,7 @@ namespace Web.SystemManage
 			DataSet ds = new DataSet() ;
 			if(FExt=="MDB")
 			{
-				SystemFramework.DbFileMapDataSet dbMap1 = new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadPath1+filename),filename,SystemFramework.DbFileMapDataSet.TableType.Access );
+				SystemFramework.DbFileMapDataSet dbMap1 = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(sUploadPath1,filename),filename,SystemFramework.DbFileMapDataSet.TableType.Access );
 				ds = dbMap1.Convert() ;
 			}
 			if(FExt=="DBF")
@@ -289,6 +289,14 @@ namespace Web.SystemManage
 			string FKey="";
 			Comm c = new Comm();	
 			//Delete Table
+			foreach(string col in new string[]{"bmddm","bmdmc","lxbm","dz","yb","dh","cz","lxr","E_mail"})
+			{
+				if(!ds.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				c.ExecuteSql("delete from zs_dm_bmd");			
@@ -323,7 +331,7 @@ namespace Web.SystemManage
 			if(sMsg.Length==0)
 				Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>") ;
 			else
-				throw (new Exception(sMsg)); 
+				PageCtrl.ShowMessage(this, sMsg);
 			return true;
 		}
 		

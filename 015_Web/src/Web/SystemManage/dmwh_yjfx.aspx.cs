@@ -310,7 +310,7 @@ namespace Web.SystemManage
 
 			if(p_FileExtend =="MDB")
 			{
-				SystemFramework.DbFileMapDataSet myData=new SystemFramework.DbFileMapDataSet(Server.MapPath(p_Path+p_FileName),p_FileName,SystemFramework.DbFileMapDataSet.TableType.Access);
+				SystemFramework.DbFileMapDataSet myData=new SystemFramework.DbFileMapDataSet(p_Path+p_FileName,p_FileName,SystemFramework.DbFileMapDataSet.TableType.Access);
 				lsmd= myData.Convert();
 			}
 			if(p_FileExtend =="DBF")
@@ -336,6 +336,14 @@ namespace Web.SystemManage
 			string 
 				str="";
 			Comm tLib=new Comm();
+			foreach(string col in new string[]{"yxsdm","zydm","yjfxdm","yjfxmc"})
+			{
+				if(!lsmd.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				tLib.ExecuteSql("delete from zs_ss_yjfx");
@@ -364,7 +372,7 @@ namespace Web.SystemManage
 		   if(errStr.Length==0)
 				Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(errStr);
+				PageCtrl.ShowMessage(this,errStr);
 		
 			return true;
 		}

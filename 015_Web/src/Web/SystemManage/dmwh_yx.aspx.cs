@@ -239,6 +239,14 @@ namespace Web.SystemManage
 			string tmpErr="";
 			Admissions5.Component.Comm comm = new Admissions5.Component.Comm();
 			//添加数据到相应表中
+			foreach(string col in new string[]{"yxsdm","yxsmc"})
+			{
+				if(!ds.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				comm.ExecuteSql("delete from zs_ss_yxsh where nd='"+SqlText(drpnd.SelectedValue)+"'");
@@ -265,7 +273,7 @@ namespace Web.SystemManage
 			if(ErrInfo.Length==0)
 				Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(ErrInfo);
+				PageCtrl.ShowMessage(this,ErrInfo);
 			return true;
 		}
 
@@ -276,7 +284,7 @@ namespace Web.SystemManage
 			{
 				//取文件名
 				string strFileName = upFile.PostedFile.FileName;
-				strFileName = strFileName.Split('\\')[strFileName.Split('\\').Length-1];
+				strFileName = strFileName.Split('\\', '/')[strFileName.Split('\\', '/').Length-1];
 				//文件大小
 				int iSize = upFile.PostedFile.ContentLength;
 

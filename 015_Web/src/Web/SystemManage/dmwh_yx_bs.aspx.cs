@@ -229,6 +229,14 @@ namespace Web.SystemManage
 			string tmpErr="";
 			Admissions5.Component.Comm comm = new Admissions5.Component.Comm();
 			//添加数据到相应表中
+			foreach(string col in new string[]{"yxdm","mc"})
+			{
+				if(!ds.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				comm.ExecuteSql("delete from zs_bs_yxsh");
@@ -255,7 +263,7 @@ namespace Web.SystemManage
 			if(ErrInfo.Length==0)
 				Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(ErrInfo);
+				PageCtrl.ShowMessage(this,ErrInfo);
 			return true;
 		}
 
@@ -266,7 +274,7 @@ namespace Web.SystemManage
 			{
 				//取文件名
 				string strFileName = upFile.PostedFile.FileName;
-				strFileName = strFileName.Split('\\')[strFileName.Split('\\').Length-1];
+				strFileName = strFileName.Split('\\', '/')[strFileName.Split('\\', '/').Length-1];
 				//文件大小
 				int iSize = upFile.PostedFile.ContentLength;
 

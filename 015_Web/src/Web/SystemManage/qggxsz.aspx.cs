@@ -200,7 +200,7 @@ namespace Web.SystemManage
 			
 			if (strFileType =="MDB") 
 			{
-				SystemFramework.DbFileMapDataSet MyFileMapDataSet = new SystemFramework.DbFileMapDataSet(Server.MapPath(strPath+strFile),strFile,SystemFramework.DbFileMapDataSet.TableType.MDB);
+				SystemFramework.DbFileMapDataSet MyFileMapDataSet = new SystemFramework.DbFileMapDataSet(strPath+strFile,strFile,SystemFramework.DbFileMapDataSet.TableType.MDB);
 				dsFile = MyFileMapDataSet.Convert();
 			}
 			if (strFileType =="DBF") 
@@ -222,6 +222,14 @@ namespace Web.SystemManage
 			string strItem="";
 			Admissions5.Component.Comm MyDataClass = new Admissions5.Component.Comm();
 
+			foreach(string col in new string[]{"dwdm","dwmc"})
+			{
+				if(!dsFile.Tables[0].Columns.Contains(col))
+				{
+					Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				MyDataClass.ExecuteSql("delete from dm_gdyxdw");
@@ -250,7 +258,7 @@ namespace Web.SystemManage
 			if (strRet.Length==0) 
 				this.Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else
-				throw new Exception(strRet);
+				Admissions5.SystemFramework.PageCtrl.ShowMessage(this,strRet);
 			return true;
 		}
 
@@ -259,7 +267,7 @@ namespace Web.SystemManage
 			if(upFile.PostedFile.ContentLength >0)
 			{
 				string strFileName=upFile.PostedFile.FileName;
-                string[] Tname = strFileName.Split('\\');
+                string[] Tname = strFileName.Split('\\', '/');
 				strFileName=Tname[Tname.Length-1];
 				int iFileLength=upFile.PostedFile.ContentLength;
 				string strFileType=upFile.PostedFile.ContentType;
@@ -284,7 +292,7 @@ namespace Web.SystemManage
 			else
 			{
 				string WJLX =upFile.PostedFile.FileName.Substring(upFile.PostedFile.FileName.Length-3,3).ToUpper();
-				if (((upFile.PostedFile.ContentType != "application/msaccess") &
+				if (((upFile.PostedFile.ContentType != "application/msaccess" || WJLX != "MDB") &
 					(WJLX !="DBF") )&
 					(WJLX !="XLS") &
 					(WJLX !="MDB") &

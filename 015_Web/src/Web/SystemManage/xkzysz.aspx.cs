@@ -300,6 +300,14 @@ namespace Web.SystemManage
 			int i=0;
 			string strWatchKey="";
 			Admissions5.Component.Comm cls=new Admissions5.Component.Comm();
+			foreach(string col in new string[]{"zydm","zymc","yzydm","yjxkdm","yjxkmc","mldm","mlmc"})
+			{
+				if(!ds.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
 			try
 			{
 				cls.ExecuteSql("delete from zs_zyk");
@@ -334,7 +342,7 @@ namespace Web.SystemManage
 			}
 			else
 			{
-				throw(new Exception(strErr));
+				PageCtrl.ShowMessage(this,strErr);
 			}
 			return true;
 		}
@@ -345,7 +353,7 @@ namespace Web.SystemManage
 			if(upFile.PostedFile.ContentLength>0)
 			{   //取得文件名
 				string path=upFile.PostedFile.FileName;
-				string[] pathArray=path.Split('\\');
+				string[] pathArray=path.Split('\\','/');
 				path=pathArray[pathArray.Length-1];
 			             
 				//取得文件类型与大小

@@ -260,6 +260,14 @@ namespace Web.SystemManage
             int currentRowIndex = 0;
             string currentRow = "";
             Comm callCommand = new Comm();
+            foreach(string col in new string[]{"dwdm","dwmc","lxbm","dz","yzbm","lxr","lxdh","yddh","fax","email"})
+            {
+                if(!myDs.Tables[0].Columns.Contains(col))
+                {
+                    PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+                    return false;
+                }
+            }
             try
             {
                 callCommand.ExecuteSql("delete from zs_yzdw_txdz");
@@ -290,7 +298,7 @@ namespace Web.SystemManage
             if (errormessage.Length == 0)
                 this.Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
             else
-                throw new Exception(errormessage);
+                PageCtrl.ShowMessage(this, errormessage);
             return true;
         }
 
