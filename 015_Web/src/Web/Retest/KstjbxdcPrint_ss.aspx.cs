@@ -235,7 +235,7 @@ namespace Web.Retest {
         }
         #endregion
 
-        private static void EscapeRowForScript(DataSet data)
+        private void EscapeRowForScript(DataSet data)
         {
             DataRow row = data.Tables[0].Rows[0];
             foreach (DataColumn col in data.Tables[0].Columns)
@@ -244,32 +244,9 @@ namespace Web.Retest {
                 {
                     col.ReadOnly = false;
                     col.MaxLength = -1;
-                    row[col] = ToScriptLiteral((string)row[col]);
+                    row[col] = StringToAlert((string)row[col]);
                 }
             }
-        }
-
-        private static string ToScriptLiteral(string value)
-        {
-            StringBuilder sb = new StringBuilder();
-            foreach (char c in value)
-            {
-                switch (c)
-                {
-                    case '\\': sb.Append("\\\\"); break;
-                    case '\'': sb.Append("\\'"); break;
-                    case '"': sb.Append("\\\""); break;
-                    case '\r': sb.Append("\\r"); break;
-                    case '\n': sb.Append("\\n"); break;
-                    case '<': sb.Append("\\x3C"); break;
-                    case '>': sb.Append("\\x3E"); break;
-                    case '&': sb.Append("\\x26"); break;
-                    case '\u2028': sb.Append("\\u2028"); break;
-                    case '\u2029': sb.Append("\\u2029"); break;
-                    default: sb.Append(c); break;
-                }
-            }
-            return sb.ToString();
         }
 
         #region

@@ -47,16 +47,16 @@ namespace Web.Retest
 					OutputScript.Append("cWeb.SetCurSheet("+iSheet+");");
 					if(i%43==0)
 						m=3;
-					OutputScript.Append("cWeb.SetCellString(2,"+m+","+iSheet+",'"+JsEncode(ReportData.Tables[0].Rows[i]["yxsh"].ToString())+"'); ");
-					OutputScript.Append("cWeb.SetCellString(3,"+m+","+iSheet+",'"+JsEncode(ReportData.Tables[0].Rows[i]["yxmc"].ToString())+"'); ");
-					OutputScript.Append("cWeb.SetCellString(4,"+m+","+iSheet+",'"+JsEncode(ReportData.Tables[0].Rows[i]["dsbh"].ToString())+"'); ");
-					OutputScript.Append("cWeb.SetCellString(5,"+m+","+iSheet+",'"+JsEncode(ReportData.Tables[0].Rows[i]["dsxm"].ToString())+"'); ");
-					OutputScript.Append("cWeb.SetCellString(6,"+m+","+iSheet+",'"+JsEncode(Admissions5.SystemFramework.Tools.IsDBNull(ReportData.Tables[0].Rows[i]["bmrs"],"").ToString())+"'); ");
-					OutputScript.Append("cWeb.SetCellString(7,"+m+","+iSheet+",'"+JsEncode(Admissions5.SystemFramework.Tools.IsDBNull(ReportData.Tables[0].Rows[i]["tkrs"],"").ToString())+"'); ");
-					OutputScript.Append("cWeb.SetCellString(8,"+m+","+iSheet+",'"+JsEncode(Admissions5.SystemFramework.Tools.IsDBNull(ReportData.Tables[0].Rows[i]["ptrs"],"").ToString())+"'); ");
-					OutputScript.Append("cWeb.SetCellString(9,"+m+","+iSheet+",'"+JsEncode(Admissions5.SystemFramework.Tools.IsDBNull(ReportData.Tables[0].Rows[i]["wprs"],"").ToString())+"'); ");
-					OutputScript.Append("cWeb.SetCellString(10,"+m+","+iSheet+",'"+JsEncode(Admissions5.SystemFramework.Tools.IsDBNull(ReportData.Tables[0].Rows[i]["tqgbrs"],"").ToString())+"'); ");
-					OutputScript.Append("cWeb.SetCellString(11,"+m+","+iSheet+",'"+JsEncode(Admissions5.SystemFramework.Tools.IsDBNull(ReportData.Tables[0].Rows[i]["sbldrs"],"").ToString())+"'); ");
+					OutputScript.Append("cWeb.SetCellString(2,"+m+","+iSheet+",'"+StringToAlert(ReportData.Tables[0].Rows[i]["yxsh"].ToString())+"'); ");
+					OutputScript.Append("cWeb.SetCellString(3,"+m+","+iSheet+",'"+StringToAlert(ReportData.Tables[0].Rows[i]["yxmc"].ToString())+"'); ");
+					OutputScript.Append("cWeb.SetCellString(4,"+m+","+iSheet+",'"+StringToAlert(ReportData.Tables[0].Rows[i]["dsbh"].ToString())+"'); ");
+					OutputScript.Append("cWeb.SetCellString(5,"+m+","+iSheet+",'"+StringToAlert(ReportData.Tables[0].Rows[i]["dsxm"].ToString())+"'); ");
+					OutputScript.Append("cWeb.SetCellString(6,"+m+","+iSheet+",'"+StringToAlert(Admissions5.SystemFramework.Tools.IsDBNull(ReportData.Tables[0].Rows[i]["bmrs"],"").ToString())+"'); ");
+					OutputScript.Append("cWeb.SetCellString(7,"+m+","+iSheet+",'"+StringToAlert(Admissions5.SystemFramework.Tools.IsDBNull(ReportData.Tables[0].Rows[i]["tkrs"],"").ToString())+"'); ");
+					OutputScript.Append("cWeb.SetCellString(8,"+m+","+iSheet+",'"+StringToAlert(Admissions5.SystemFramework.Tools.IsDBNull(ReportData.Tables[0].Rows[i]["ptrs"],"").ToString())+"'); ");
+					OutputScript.Append("cWeb.SetCellString(9,"+m+","+iSheet+",'"+StringToAlert(Admissions5.SystemFramework.Tools.IsDBNull(ReportData.Tables[0].Rows[i]["wprs"],"").ToString())+"'); ");
+					OutputScript.Append("cWeb.SetCellString(10,"+m+","+iSheet+",'"+StringToAlert(Admissions5.SystemFramework.Tools.IsDBNull(ReportData.Tables[0].Rows[i]["tqgbrs"],"").ToString())+"'); ");
+					OutputScript.Append("cWeb.SetCellString(11,"+m+","+iSheet+",'"+StringToAlert(Admissions5.SystemFramework.Tools.IsDBNull(ReportData.Tables[0].Rows[i]["sbldrs"],"").ToString())+"'); ");
 					m++;
 				}
 
@@ -71,18 +71,6 @@ namespace Web.Retest
 			str=str.Replace('"',' ');
 			str=str.Replace("'","");
 			return str;
-		}
-		private static string JsEncode(string value)
-		{
-			System.Text.StringBuilder sb=new System.Text.StringBuilder();
-			foreach(char c in value)
-			{
-				if(char.IsLetterOrDigit(c)||c==' ')
-					sb.Append(c);
-				else
-					sb.Append("\\u"+((int)c).ToString("x4"));
-			}
-			return sb.ToString();
 		}
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)

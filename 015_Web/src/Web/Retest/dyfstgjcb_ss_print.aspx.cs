@@ -57,10 +57,10 @@ namespace Web.Retest
 						l = i % 250;
 						Script.Append("cWeb.SetCurSheet("+l+");");
 
-						Script.Append("cWeb.SetCellString(3,3,"+l+",'"+JsEncode(dtsql.Rows[i]["yxsm"].ToString())+"'); ");
-						Script.Append("cWeb.SetCellString(5,3,"+l+",'"+JsEncode(dtsql.Rows[i]["zymc"].ToString())+"'); ");
-						Script.Append("cWeb.SetCellString(8,3,"+l+",'"+JsEncode(dtsql.Rows[i]["ksbh"].ToString())+"'); ");
-						Script.Append("cWeb.SetCellString(3,4,"+l+",'"+JsEncode(dtsql.Rows[i]["xm"].ToString())+"'); ");
+						Script.Append("cWeb.SetCellString(3,3,"+l+",'"+StringToAlert(dtsql.Rows[i]["yxsm"].ToString())+"'); ");
+						Script.Append("cWeb.SetCellString(5,3,"+l+",'"+StringToAlert(dtsql.Rows[i]["zymc"].ToString())+"'); ");
+						Script.Append("cWeb.SetCellString(8,3,"+l+",'"+StringToAlert(dtsql.Rows[i]["ksbh"].ToString())+"'); ");
+						Script.Append("cWeb.SetCellString(3,4,"+l+",'"+StringToAlert(dtsql.Rows[i]["xm"].ToString())+"'); ");
 						
 						if (dt2.Rows.Count > 0)
 						{
@@ -91,10 +91,10 @@ namespace Web.Retest
 					{
 						l = i % 250;
 						Script.Append("cWeb.SetCurSheet("+l+");");
-						Script.Append("cWeb.SetCellString(3,3,"+l+",'"+JsEncode(dtsql.Rows[i]["yxsm"].ToString())+"'); ");
-						Script.Append("cWeb.SetCellString(5,3,"+l+",'"+JsEncode(dtsql.Rows[i]["zymc"].ToString())+"'); ");
-						Script.Append("cWeb.SetCellString(8,3,"+l+",'"+JsEncode(dtsql.Rows[i]["ksbh"].ToString())+"'); ");
-						Script.Append("cWeb.SetCellString(3,4,"+l+",'"+JsEncode(dtsql.Rows[i]["xm"].ToString())+"'); ");
+						Script.Append("cWeb.SetCellString(3,3,"+l+",'"+StringToAlert(dtsql.Rows[i]["yxsm"].ToString())+"'); ");
+						Script.Append("cWeb.SetCellString(5,3,"+l+",'"+StringToAlert(dtsql.Rows[i]["zymc"].ToString())+"'); ");
+						Script.Append("cWeb.SetCellString(8,3,"+l+",'"+StringToAlert(dtsql.Rows[i]["ksbh"].ToString())+"'); ");
+						Script.Append("cWeb.SetCellString(3,4,"+l+",'"+StringToAlert(dtsql.Rows[i]["xm"].ToString())+"'); ");
 						
 						if (dt2.Rows.Count > 0)
 						{
@@ -122,19 +122,6 @@ namespace Web.Retest
 			s = s.Replace('"',' ');
 			s = s.Replace("'",""); 
 			return s; 
-		}
-
-		private static string JsEncode(string value)
-		{
-			System.Text.StringBuilder sb = new System.Text.StringBuilder();
-			foreach(char c in value)
-			{
-				if(c=='\\'||c=='\''||c=='"'||c=='<'||c=='>'||c=='&'||c<' '||c=='\u2028'||c=='\u2029')
-					sb.Append("\\u"+((int)c).ToString("x4"));
-				else
-					sb.Append(c);
-			}
-			return sb.ToString();
 		}
 
 		#region Web 窗体设计器生成的代码
