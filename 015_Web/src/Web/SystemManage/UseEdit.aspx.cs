@@ -56,7 +56,8 @@ namespace Web.SystemManage
 
 					//用户组
 					int j =0;
-					string yhz = Tools.IsNull(new Comm().GetList("select groupcode from t_comm_useringroup where userid='"+SqlText(Tools.IsNull(Request.QueryString["id"],"").ToString())+"'").Tables[0].Rows[0][0], "").ToString();
+					DataTable dtz = new Comm().GetList("select groupcode from t_comm_useringroup where userid='"+SqlText(Tools.IsNull(Request.QueryString["id"],"").ToString())+"'").Tables[0];
+					string yhz = dtz.Rows.Count>0 ? Tools.IsNull(dtz.Rows[0][0], "").ToString() : "";
 					for(; j<drpyhz.Items.Count; j++)
 					{
 						if(drpyhz.Items[j].Value == yhz)
@@ -119,7 +120,7 @@ namespace Web.SystemManage
 				
 				new Comm().ExecuteSql(sql);
 
-				new Comm().ExecuteSql("update t_comm_useringroup set groupcode='"+SqlText(this.drpyhz.SelectedValue)+"'where userid='"+SqlText(Tools.IsNull(Request.QueryString["id"],"").ToString())+"'");	
+				new Comm().ExecuteSql("delete from t_comm_useringroup where userid='"+SqlText(Tools.IsNull(Request.QueryString["id"],"").ToString())+"' insert into t_comm_useringroup (userid,groupcode)values('"+SqlText(Tools.IsNull(Request.QueryString["id"],"").ToString())+"','"+SqlText(this.drpyhz.SelectedValue)+"')");	
 
 			}
 			else
