@@ -97,8 +97,8 @@ namespace Web.SystemManage
 			string id = dgData.DataKeys[e.Item.ItemIndex].ToString();
 
 			t_comm_usergroup1.Delete(id);
-			string t="delete from t_comm_useringroup where groupcode='"+id+"'"
-			+" delete from t_comm_groupmodule where groupcode='"+id+"'";	
+			string t="delete from t_comm_useringroup where groupcode='"+id.Replace("'","''")+"'"
+			+" delete from t_comm_groupmodule where groupcode='"+id.Replace("'","''")+"'";	
 			
 			new Comm().ExecuteSql(t);
 			BindData();
