@@ -43,13 +43,13 @@ namespace Web.SystemManage
 
 			
 				string sql_L="";
-				sql_L=" select userid,userid+'_'+username username from sys_user where userid not in (select userid from t_comm_useringroup where groupcode='"+Tools.IsStringEmpty(cugData.groupcode,"0")+"' )";
+				sql_L=" select userid,userid+'_'+username username from sys_user where userid not in (select userid from t_comm_useringroup where groupcode='"+Tools.IsStringEmpty(cugData.groupcode,"0").ToString().Replace("'","''")+"' )";
 				sql_L+=" order by userid";
 				DataTable dtall = new Comm().GetList(sql_L).Tables[0];
 				msel_SelectFrom0.DataSource = dtall.DefaultView;
 				msel_SelectFrom0.DataBind();
     
-				string sqlr="  select userid,userid+'_'+username username from sys_user where userid  in (select userid from t_comm_useringroup where groupcode='"+Tools.IsStringEmpty(cugData.groupcode,"0")+"')";
+				string sqlr="  select userid,userid+'_'+username username from sys_user where userid  in (select userid from t_comm_useringroup where groupcode='"+Tools.IsStringEmpty(cugData.groupcode,"0").ToString().Replace("'","''")+"')";
 				sqlr+=" order by userid";
 				DataTable dtR=new Comm().GetList(sqlr).Tables[0];
 				msel_SelectTo0.DataSource = dtR.DefaultView;
@@ -86,14 +86,14 @@ namespace Web.SystemManage
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
 			string groupID="";
-			string groupcode=lbgroupcode.Text;
+			string groupcode=lbgroupcode.Text.Replace("'","''");
 			//将单选框的多选TOSOURCE选择的值加到groupID
 			for(int i = 0; i < this.msel_SelectTo0.Items.Count; i++)
 			{
 				if(groupID=="")
-					groupID=groupID + "'" + this.msel_SelectTo0.Items[i].Value + "'";
+					groupID=groupID + "'" + this.msel_SelectTo0.Items[i].Value.Replace("'","''") + "'";
 				else
-					groupID=groupID + ",'" + this.msel_SelectTo0.Items[i].Value + "'";
+					groupID=groupID + ",'" + this.msel_SelectTo0.Items[i].Value.Replace("'","''") + "'";
 			}
 			if(groupID!="" || groupcode!="" )
 			{
