@@ -582,6 +582,9 @@ namespace Web.Tmsgl
                         TextBox txtjccscj = (TextBox)thisDGI.FindControl("txtjccscj");
                         TextBox txtfscj = (TextBox)thisDGI.FindControl("txtfscj");
                         Label lblzcj = (Label)thisDGI.FindControl("lblzcj");
+                        // Rows locked for a college user cannot be edited and keep their stored row.
+                        if (Session["Zsgl_LoginUserYx"].ToString() != "" && thisDGI.Cells[10].Text == "1")
+                            continue;
                         // When a row lacks any of the controls, the values from the previous row
                         // are still in the variables and are written for this row.
                         if ((txtbkzhcj != null) && (txtjccscj != null) && (lblzcj != null) && (txtfscj != null))
@@ -620,7 +623,8 @@ namespace Web.Tmsgl
                     }
                     // All rows go to the database as one batch of statements built above; nothing
                     // is sent until every row has been appended.
-                    new Comm().ExecuteSql(strSql);
+                    if (strSql != "")
+                        new Comm().ExecuteSql(strSql);
                     PageCtrl.ShowMessage(this, "保存成功");
                     BindData();
 
@@ -695,8 +699,8 @@ namespace Web.Tmsgl
             decimal fscjmf1 = 0;
             decimal zcjmf1 = 0;
             // Rows are ordered by lbid descending, so Rows[0] is expected to hold the lbid 1
-            // settings and Rows[1] the lbid 0 settings; a year with only one row throws when
-            // Rows[1] is read.
+            // settings and Rows[1] the lbid 0 settings; a year with only one row leaves the
+            // lbid 0 values at 0.
             DataTable dt = new Comm().GetList("select * from zcjqzwh_tms where nd='"+SqlText(YearDropDown.SelectedValue)+"'  order by nd,lbid desc ").Tables[0];
             if (dt.Rows.Count > 0)
             {
@@ -707,11 +711,14 @@ namespace Web.Tmsgl
                 fscjxs = decimal.Parse(dt.Rows[0]["fscjxs"].ToString());
                 fscjmf = decimal.Parse(dt.Rows[0]["fscjmf"].ToString());
                 zcjmf = decimal.Parse(dt.Rows[0]["zcjmf"].ToString());
+                if (dt.Rows.Count > 1)
+                {
                 jccjxs1 = decimal.Parse(dt.Rows[1]["jccjxs"].ToString());
                 jccjmf1 = decimal.Parse(dt.Rows[1]["jccjmf"].ToString());
                 fscjxs1 = decimal.Parse(dt.Rows[1]["fscjxs"].ToString());
                 fscjmf1 = decimal.Parse(dt.Rows[1]["fscjmf"].ToString());
                 zcjmf1 = decimal.Parse(dt.Rows[1]["zcjmf"].ToString());
+                }
             }
             // The outside-school formula uses only the second settings row and ignores the
             // undergraduate score; the column for that score is hidden in this mode by BindData.
