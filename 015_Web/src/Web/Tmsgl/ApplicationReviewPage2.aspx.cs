@@ -341,7 +341,7 @@ namespace Web.Tmsgl
 		private void dgData_DeleteCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
 			Admissions5.Component.Comm com = new Admissions5.Component.Comm();
-			com.ExecuteSql("delete from zs_tmsxxb where id='"+e.Item.Cells[0].Text+"'");
+			com.ExecuteSql("delete from zs_tmsxxb where id='"+e.Item.Cells[1].Text+"'");
 		
 			BindData();
 		}
@@ -800,7 +800,7 @@ namespace Web.Tmsgl
 			}
 			
 			if(strErrorMessage.Length==0) Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
-			else throw new Exception(strErrorMessage);
+			else PageCtrl.ShowMessage(this,strErrorMessage);
 			return true;
 
 		}
