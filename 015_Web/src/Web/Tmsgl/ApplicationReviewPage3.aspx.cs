@@ -207,7 +207,7 @@ namespace Web.Tmsgl
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagsqxxyxnlq_ss"]=e.NewPageIndex;
+			Session["Pagsqxxyxnlq_ss"]=e.NewPageIndex+1;
 			this.BindData();
 		}
 
