@@ -79,10 +79,10 @@ namespace Web.Tmsgl
                             {
                                 case "0":
                                     lblstatus.Text = "招办等待考生书面申请材料";
-                                    // ExecuteScalar's result is converted with ToString, so this
-                                    // line relies on a row in zs_tmsxxb_sqclbj existing for the
-                                    // application.
-                                    RemarkLabel.Text = (new Comm()).ExecuteScalar("select bz from zs_tmsxxb_sqclbj where sqbh='" + QuoteSql(ApplicationNoLabel.Text) + "'").ToString();
+                                    // ExecuteScalar's result is converted with Convert.ToString,
+                                    // so a missing row in zs_tmsxxb_sqclbj leaves the remark
+                                    // empty.
+                                    RemarkLabel.Text = Convert.ToString((new Comm()).ExecuteScalar("select bz from zs_tmsxxb_sqclbj where sqbh='" + QuoteSql(ApplicationNoLabel.Text) + "'"));
                                     break;
                                 case "1":
                                     lblstatus.Text = "申请信息招办审核合格递交院系审核";
@@ -140,10 +140,9 @@ namespace Web.Tmsgl
                                     ContactPhoneLabel.Text = "联系电话:025-" + ds.Tables[0].Rows[0]["lqyxlxfs"].ToString();
                                     Panel2.Visible = true;
                                     CollegeCaptionLabel.Text = "录取院系";
-                                    // The caption says admitted college but the value is the
-                                    // applied or referred college sqyx; the admitted college lqyx
-                                    // is used only in the enquiry line above.
-                                    CollegeNameLabel.Text = ds.Tables[0].Rows[0]["sqyx"].ToString();
+                                    // The caption says admitted college and the value is the
+                                    // admitted college lqyx, as in the enquiry line above.
+                                    CollegeNameLabel.Text = ds.Tables[0].Rows[0]["lqyx"].ToString();
                                     MajorCaptionLabel.Text = "录取专业";
                                     MajorNameLabel.Text = ds.Tables[0].Rows[0]["lqzy"].ToString();
                                     break;
