@@ -39,7 +39,7 @@ namespace Web.Tmsgl
 				{
 					this.ApplyStartDateBox.Text = dt.Rows[0]["sqksrq"].ToString();
 					this.ApplyEndDateBox.Text = dt.Rows[0]["sqjzrq"].ToString();
-					this.txtContext.Text = dt.Rows[0]["sqsm"].ToString();
+					this.txtContext.Text = Server.HtmlDecode(dt.Rows[0]["sqsm"].ToString());
 					if(dt.Rows[0]["sfyxckzt"].ToString()=="1")
 						this.ShowOnRadio.Checked = true;
 					else
@@ -80,6 +80,13 @@ namespace Web.Tmsgl
 			return value == null ? "" : value.Replace("'", "''");
 		}
 
+		private static bool IsServerExecutable(string name)
+		{
+			string ext = System.IO.Path.GetExtension(name.TrimEnd('.', ' ')).ToLower();
+			string[] blocked = new string[] {".aspx",".asp",".asa",".ashx",".asmx",".ascx",".asax",".axd",".cer",".cdx",".config",".cshtml",".vbhtml",".svc",".rem",".soap",".master",".shtml",".shtm",".stm",".php",".jsp",".exe",".dll",".bat",".cmd",".cs",".vb",".idc",".htr",".xamlx",".xoml"};
+			return Array.IndexOf(blocked, ext) >= 0;
+		}
+
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
 			string strSql = "";
@@ -107,7 +114,7 @@ namespace Web.Tmsgl
 				sPath = Server.MapPath(sPath);
 				string sBase = System.IO.Path.GetFullPath(sPath).TrimEnd(System.IO.Path.DirectorySeparatorChar) + System.IO.Path.DirectorySeparatorChar;
 				string sFull = System.IO.Path.GetFullPath(System.IO.Path.Combine(sPath, filename));
-				if (filename.Length == 0 || filename == "." || filename == ".." || !sFull.StartsWith(sBase, StringComparison.OrdinalIgnoreCase))
+				if (filename.Length == 0 || filename == "." || filename == ".." || IsServerExecutable(filename) || !sFull.StartsWith(sBase, StringComparison.OrdinalIgnoreCase))
 				{
 					PageCtrl.ShowMessage(this,"文件名无效！");
 					return;
@@ -123,8 +130,9 @@ namespace Web.Tmsgl
 				strSql += "[sqsm] = '"+ SqlText(Server.HtmlEncode(txtContext.Text)) +"',";
 				strSql += "[tjxtmc] = '星河学院接收外校推荐免试研究生网上申请系统',";
 				strSql += "[sfyxckzt] = '"+ bs +"',";
-				strSql += "[filename] = '"+ SqlText(txtfilename.Text) +"',";
-				strSql += "[goUrl]='"+SqlText(filename)+"'";
+				strSql += "[filename] = '"+ SqlText(txtfilename.Text) +"'";
+				if (filename.Length > 0)
+					strSql += ",[goUrl]='"+SqlText(filename)+"'";
 			} 
 			else
 			{
