@@ -238,6 +238,7 @@ namespace Web.Tmsgl
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
         {
             Session["Pagsqxxfbms_ss"] = e.NewPageIndex;
+            dgData.CurrentPageIndex = e.NewPageIndex;
             BindData();
         }
 
