@@ -178,7 +178,7 @@ namespace Web.Tmsgl
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagsqxxzbtj1_ss"]=e.NewPageIndex;
+			Session["Pagsqxxzbtj1_ss"]=e.NewPageIndex+1;
 			this.BindData();
 		}						
 
@@ -290,6 +290,8 @@ namespace Web.Tmsgl
 			
 			if(_Id=="")
 			Response.Write("<SCRIPT>alert('请选择学生!')</SCRIPT>");
+			else if(drptjyx.SelectedValue==""||drptjzy.SelectedValue=="")
+			Response.Write("<SCRIPT>alert('请选择调剂院系和专业!')</SCRIPT>");
 			else
 			{
 				for(int i=0;i<_Arr.Length;i++)
