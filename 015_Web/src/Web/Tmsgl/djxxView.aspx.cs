@@ -126,7 +126,7 @@ namespace Web.Tmsgl
 				drpsqzy.Items.Insert(0,new ListItem("--请选择--",""));
 				Admissions5.SystemFramework.PageCtrl.SetDrpValue(drpsqzy,
 				Admissions5.SystemFramework.Tools.IsNull(ds.Tables[0].Rows[0]["sqzydm"],"").ToString());
-				lblsqrhjqk.Text=Server.HtmlDecode(ds.Tables[0].Rows[0]["sqrhjqk"].ToString());
+				lblsqrhjqk.Text=Server.HtmlEncode(Server.HtmlDecode(ds.Tables[0].Rows[0]["sqrhjqk"].ToString()));
 				if (Admissions5.SystemFramework.Tools.IsNull(ds.Tables[0].Rows[0]["byyx"],"").ToString()=="10288")
 				{
 					sbld.Visible=true;
