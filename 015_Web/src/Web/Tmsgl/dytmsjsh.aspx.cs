@@ -240,7 +240,7 @@ namespace Web.Tmsgl
 		#region 翻页
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagsqxxjshdy_ss"]=e.NewPageIndex;
+			Session["Pagsqxxjshdy_ss"]=e.NewPageIndex+1;
 			this.BindData();
 		}
 		#endregion
