@@ -34,7 +34,7 @@
 <input type="image" id="Image3" runat="server" alt="查询" />
 <asp:HyperLink ID="Hyperlink1" runat="server" />
 <asp:HyperLink ID="Hyperlink3" runat="server" />
-<asp:DataGrid ID="dgData1" runat="server" />
+<asp:DataGrid ID="dgData1" runat="server" AllowSorting="true" />
 <webdiyer:AspNetPager ID="pager1" runat="server" />
 <asp:Label ID="lbljlzs" runat="server" />
 <asp:Label ID="lbljlzs1" runat="server" />

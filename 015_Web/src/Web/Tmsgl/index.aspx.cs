@@ -83,6 +83,7 @@ namespace Web.Tmsgl
 			this.drpzy.SelectedIndexChanged += new System.EventHandler(this.drpzy_SelectedIndexChanged);
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
 			this.dgData.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData_SortCommand);
+			this.dgData1.SortCommand += new System.Web.UI.WebControls.DataGridSortCommandEventHandler(this.dgData1_SortCommand);
 			this.pager.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager_PageChanged);
 			this.pager1.PageChanged += new Wuqi.Webdiyer.PageChangedEventHandler(this.pager1_PageChanged);
 			this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
@@ -228,7 +229,7 @@ namespace Web.Tmsgl
 			pager1.CustomInfoText +=" 总页数："+"<font color='blue'><b>"+pager1.PageCount.ToString()+"</b></font>";
 			pager1.CustomInfoText +=" 当前页："+"<font color='red'><b>"+pager1.CurrentPageIndex.ToString()+"</b></font>";
 			pager1.CustomInfoText +=" 每页："+"<font color='blue'><b>"+pager1.PageSize.ToString()+"</b></font>条记录";			
-			ds.Tables[1].DefaultView.Sort =Tools.IsNull(Session["Sort_nlqmdcx_ss"],"").ToString();
+			ds.Tables[1].DefaultView.Sort =Tools.IsNull(Session["sortpmtms_ss1"],"").ToString();
 			dgData1.CurrentPageIndex=int.Parse(Tools.IsNull(Session["pagepmtms_ss1"],"1").ToString())-1;
 			dgData1.DataSource=ds.Tables[1].DefaultView;
 			try
@@ -350,9 +351,9 @@ namespace Web.Tmsgl
 		private void dgData1_SortCommand(object source, System.Web.UI.WebControls.DataGridSortCommandEventArgs e)
 		{
 			//去掉所有header中的排序标记
-			for (int i=0;i<dgData.Columns.Count ;i++)
+			for (int i=0;i<dgData1.Columns.Count ;i++)
 			{
-				dgData.Columns[i].HeaderText=dgData.Columns[i].HeaderText
+				dgData1.Columns[i].HeaderText=dgData1.Columns[i].HeaderText
 					.Replace("<img src='../images/down_arrow.gif' border=0>","")
 					.Replace("<img src='../images/up_arrow.gif' border=0>","");
 			}
@@ -360,11 +361,11 @@ namespace Web.Tmsgl
 			{
 				Session["sortpmtms_ss1"]=Session["sortpmtms_ss1"]+" desc";
 				//添加表示当前排序列的标记
-				for (int i=0;i<dgData.Columns.Count ;i++)
+				for (int i=0;i<dgData1.Columns.Count ;i++)
 				{
-					if (dgData.Columns[i].SortExpression==e.SortExpression)
+					if (dgData1.Columns[i].SortExpression==e.SortExpression)
 					{
-						dgData.Columns[i].HeaderText=dgData.Columns[i].HeaderText+"<img src='../images/down_arrow.gif' border=0>";
+						dgData1.Columns[i].HeaderText=dgData1.Columns[i].HeaderText+"<img src='../images/down_arrow.gif' border=0>";
 						break;
 					}
 				}
@@ -374,11 +375,11 @@ namespace Web.Tmsgl
 			{
 				Session["sortpmtms_ss1"]=e.SortExpression;
 				//添加表示当前排序列的标记
-				for (int i=0;i<dgData.Columns.Count ;i++)
+				for (int i=0;i<dgData1.Columns.Count ;i++)
 				{
-					if (dgData.Columns[i].SortExpression==e.SortExpression)
+					if (dgData1.Columns[i].SortExpression==e.SortExpression)
 					{
-						dgData.Columns[i].HeaderText=dgData.Columns[i].HeaderText+"<img src='../images/up_arrow.gif' border=0>";
+						dgData1.Columns[i].HeaderText=dgData1.Columns[i].HeaderText+"<img src='../images/up_arrow.gif' border=0>";
 						break;
 					}
 				}
@@ -401,8 +402,9 @@ namespace Web.Tmsgl
 
 		private void drpnd_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			// Changing the year reloads the faculties for that year.
+			// Changing the year reloads the faculties and programmes for that year.
 			BindYx();
+			BindZy();
 		}
 }
 }
