@@ -309,11 +309,12 @@ namespace Web.Tmsgl
 			sql+=" order by a.sqbh";	
 
 			DataSet ds = new Admissions5.Component.Comm().GetList(sql);
-			SystemFramework.DbFileMapDataSet dbfds = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),filename,SystemFramework.DbFileMapDataSet.TableType.FoxPro2);
+			string sSubDir=Guid.NewGuid().ToString("N");
+			SystemFramework.DbFileMapDataSet dbfds = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"+sSubDir+"/"),filename,SystemFramework.DbFileMapDataSet.TableType.FoxPro2);
 			string returnmsg ="";
 			if(dbfds.Convert(ds))
 			{
-				returnmsg ="../dbf/"+filename+".dbf";
+				returnmsg ="../dbf/"+sSubDir+"/"+filename+".dbf";
 				Response.Write("<script language=javascript>window.open('"+returnmsg+"')</script>");
 			}
 			else
