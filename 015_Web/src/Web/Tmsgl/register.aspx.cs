@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -244,6 +245,11 @@ namespace Web.Tmsgl
 			string strSql;
 			if(Tools.IsNull(Session["loginbmh"],"").ToString()!="")
 			{
+				if(new Comm().GetList("select sqbh from zs_tmsxxb where sqbh=@sqbh and abs(sqshzt)>=2",new SqlParameter[]{new SqlParameter("@sqbh",Session["loginbmh"].ToString())}).Tables[0].Rows.Count>0)
+				{
+					PageCtrl.ShowMessage(this, "申请信息院系已审核不可以修改！");
+					return;
+				}
 				strSql="Update zs_tmsxxb";
 				strSql=strSql+" set xm='"+SqlStr(Tools.StringToAlert(this.txtxm.Text))+"',";
 				strSql=strSql+"xb='"+SqlStr(this.drpxb.SelectedValue)+"',";
