@@ -147,6 +147,10 @@ namespace Web.Tmsgl
 
 		private void Button1_Click(object sender, System.EventArgs e)
 		{
+			if(!this.Page.IsValid)
+			{
+				return;
+			}
 			//插入报名信息表
 			string re=SaveData();
 			if(re!="")
