@@ -50,6 +50,7 @@ namespace Web.Tmsgl
 		protected System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator17;
 		protected System.Web.UI.WebControls.RequiredFieldValidator RequiredFieldValidator10;
 		protected Infragistics.WebUI.WebDataInput.WebDateTimeEdit txtcsrq;
+		private static readonly object saveLock=new object();
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -134,8 +135,13 @@ namespace Web.Tmsgl
 
 		private void Button1_Click(object sender, System.EventArgs e)
 		{
+			if(!Page.IsValid) return;
 			//插入报名信息表
-			string re=SaveData();
+			string re;
+			lock(saveLock)
+			{
+				re=SaveData();
+			}
 			if(re!="")
 			{
 				Session["sqbh"]=re;
