@@ -353,7 +353,7 @@ namespace Web.Tmsgl
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagsqxxyxnlq_ss"] = e.NewPageIndex;
+			Session["Pagsqxxyxnlq_ss"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
@@ -553,6 +553,11 @@ namespace Web.Tmsgl
 					if(drplqfs.SelectedValue=="")
 					{
 						PageCtrl.ShowMessage(this,"请选择录取状态!");
+						return;
+					}
+					if(drplqfs.SelectedValue=="1" && this.drpyx.SelectedValue=="")
+					{
+						PageCtrl.ShowMessage(this,"请选择院系!");
 						return;
 					}
 					if(drplqfs.SelectedValue=="1")
