@@ -215,6 +215,7 @@ namespace Web.Tmsgl{
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			Session ["Pagsqxxzbnlq_ss"] = e.NewPageIndex;
+			dgData.CurrentPageIndex = e.NewPageIndex;
 			BindData();					
 		}
 
