@@ -121,7 +121,7 @@ namespace web.TopNews
 
 			t_commentVO.AddTime = System.DateTime.Now.ToString();
 			t_commentVO.TopNewsId = topNewsVO.TopId;
-			t_commentVO.Content = TextBox3.Text.Replace("\n","<br>").Replace(" ","&nbsp;");
+			t_commentVO.Content = Server.HtmlEncode(TextBox3.Text).Replace("\n","<br>").Replace(" ","&nbsp;");
 			t_commentVO.GoodsId = -1;
 			t_commentVO.InformationId = -1;
 			t_commentVO.UserName = getCommenter();
