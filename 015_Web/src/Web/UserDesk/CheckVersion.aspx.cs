@@ -300,7 +300,7 @@ namespace Web.UserDesk
             {
                 string NUMBER_OF_PROCESSORS = Environment.GetEnvironmentVariable("NUMBER_OF_PROCESSORS");
                 string PROCESSOR_IDENTIFIER = Environment.GetEnvironmentVariable("PROCESSOR_IDENTIFIER");
-                string CurrentSiteSessionCount = Session == null ? "0" : Session.Contents.Count.ToString();
+                string CurrentSiteSessionCount = System.Web.HttpContext.Current.Session == null ? "0" : System.Web.HttpContext.Current.Session.Contents.Count.ToString();
                 string CurrentSiteAppCount = System.Web.HttpContext.Current.Application == null ? "0" : System.Web.HttpContext.Current.Application.Contents.Count.ToString();
                 // TickCount is in milliseconds since boot. For example, 7,200,000 ms gives "2.00"
                 // hours. TickCount is an int and wraps after about 24.9 days.
