@@ -127,7 +127,8 @@ namespace Web.UserDesk
             catch (Exception ex)
             {
                 
-                Response.Write("<script>alert('中科友好提示：更新出现异常\r\n" + ex.ToString() + "')</script>");
+                System.Diagnostics.Trace.TraceError(ex.ToString());
+                Response.Write("<script>alert('中科友好提示：更新出现异常')</script>");
                 return "0";
             }
         }
