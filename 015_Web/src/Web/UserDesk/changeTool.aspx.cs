@@ -30,8 +30,16 @@ namespace Web.UserDesk
 
             string permission="";//权限
 
+            if (Session["HospitalID"] == null)
+            {
+                return;
+            }
+
             DataTable SubSysTable= userPowerBLL.getAccess(Account, Session["HospitalID"].ToString());
-            permission = SubSysTable.Rows[0]["AdminFlag"].ToString().Trim();
+            if (SubSysTable.Rows.Count > 0)
+            {
+                permission = SubSysTable.Rows[0]["AdminFlag"].ToString().Trim();
+            }
 
             if (permission == "179" || permission == "1")//管理员
             {
