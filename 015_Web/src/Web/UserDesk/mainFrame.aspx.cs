@@ -104,7 +104,7 @@ namespace Web.UserDesk
                         else if (action == "物资出库统计")
                         {
                             statID = "物资出库";
-                            stats = "../Stat/Stat_Materl_Export.aspx?Flag=DRUG";
+                            stats = "../Stat/Stat_Materl_Export.aspx?Flag=INSTRM";
 
                         }
                         else if (action == "物资库存统计")
