@@ -96,9 +96,9 @@ namespace Web.UserDesk
                 string[] Columns = { "SubSysID" };
                 
                 ArrayList Condition=new ArrayList();
-                Condition.Add("Account='" + strBel + "'" );
+                Condition.Add("Account='" + strBel.Replace("'", "''") + "'" );
                 Condition.Add("DefaultFlag='1'" );
-                Condition.Add("HospitalID='" + Session["HospitalID"].ToString() + "'" );
+                Condition.Add("HospitalID='" + Session["HospitalID"].ToString().Replace("'", "''") + "'" );
                 table0 = BLL.DBSelect.SeletDataTable(Tables, Columns, Condition, "HospitalID", true);
                 if (table0.Rows.Count > 0)
                 {
