@@ -35,6 +35,7 @@ namespace Web.UserMenu
             else
             {
                 Response.Write("<script>alert('你长时间没有登录，请重新登录！');top.close();</script>");
+                return;
             }
 
             //用户ID
