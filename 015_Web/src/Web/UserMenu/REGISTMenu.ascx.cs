@@ -19,6 +19,10 @@ namespace Web.UserMenu
         private string sesHID = "";
         protected void Page_Load(object sender, EventArgs e)
         {
+            if (Session["HospitalID"] == null)
+            {
+                return;
+            }
             sesHID = Session["HospitalID"].ToString();
             if (!IsPostBack)
             {
