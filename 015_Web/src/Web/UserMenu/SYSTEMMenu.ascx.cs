@@ -16,7 +16,8 @@ namespace Web.UserMenu
         {
             if (!IsPostBack)
             {
-                Account = Session["AccountID"].ToString().ToUpper();
+                if (Session["AccountID"] != null)
+                    Account = Session["AccountID"].ToString().ToUpper();
             }
         }
     }
