@@ -23,7 +23,7 @@ namespace Web.UserMenu
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            sesHID = Session["HospitalID"].ToString();
+            sesHID = Convert.ToString(Session["HospitalID"]);
 
             BLL.Admin.UserPower BULpower = new BLL.Admin.UserPower();
 
