@@ -49,6 +49,7 @@ namespace Web.WebControl
 			{
 				if(drpyx.Items[i].Value==id)
 				{
+					drpyx.ClearSelection();
 					drpyx.Items[i].Selected=true;
 					// Setting the index to Count is what ends the loop after the first match.
 					i=drpyx.Items.Count;
