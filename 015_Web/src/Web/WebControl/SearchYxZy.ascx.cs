@@ -29,14 +29,14 @@ namespace Web.WebControl
 		}
 		public string yxText
 		{
-			set{Admissions5.SystemFramework.PageCtrl.SetDrpValue(drpyx,value);}
+			set{ListItem li=drpyx.Items.FindByText(value);if(li!=null)drpyx.SelectedIndex=drpyx.Items.IndexOf(li);}
 			// The text getters save the same cookie as the value getters, and they throw when the
 			// list is empty.
 			get{if(GetAutoCookie())SaveSelCookie();return drpyx.SelectedItem.Text;}
 		}
 		public string zyText
 		{
-			set{Admissions5.SystemFramework.PageCtrl.SetDrpValue(drpzy,value);}
+			set{ListItem li=drpzy.Items.FindByText(value);if(li!=null)drpzy.SelectedIndex=drpzy.Items.IndexOf(li);}
 			get{if(GetAutoCookie())SaveSelCookie();return drpzy.SelectedItem.Text;}
 		}
 		#endregion
