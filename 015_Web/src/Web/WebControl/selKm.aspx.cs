@@ -103,6 +103,13 @@ namespace Web.WebControl
 		{
 			if(lstSelEmp.SelectedIndex>-1)
 				lstSelEmp.Items.RemoveAt(lstSelEmp.SelectedIndex);
+			txtempid.Text="";
+			txtname.Text="";
+			for(int i=0;i<lstSelEmp.Items.Count;i++)
+			{
+				txtempid.Text += lstSelEmp.Items[i].Value + ",";
+				txtname.Text += lstSelEmp.Items[i].Text + ",";
+			}
 		}
 
 		private void cmdSeachEmp_Click(object sender, System.EventArgs e)
