@@ -184,6 +184,8 @@ namespace Web.WebForm
 			if(nmm_GSApply!=null)
 			{
 				nmm_YYZZZCH_GS=nmm_GSApply.YYZZZCH_GS;
+				if(nmm_YYZZZCH_GS !="")
+					InitData(nmm_YYZZZCH_GS);
 				ViewState["Name"]=nmm_GSApply.Organization_Name;
 				ViewState["BH"]=nmm_GSApply.Apply_ID;
 
@@ -235,10 +237,11 @@ namespace Web.WebForm
 				txtTel_Num.Text = nmm_GSApply.Tel_Num;
 				txtTel_SendNum.Text = nmm_GSApply.Tel_SendNum;
 				txtUnit_PersonNum.Text = nmm_GSApply.Unit_PersonNum.ToString();
+				txtApply_DateN.Text = nmm_GSApply.Apply_Date.Year.ToString();
+				txtApply_DateY.Text = nmm_GSApply.Apply_Date.Month.ToString();
+				txtApply_DateR.Text = nmm_GSApply.Apply_Date.Day.ToString();
 				
 			}
-			if(nmm_YYZZZCH_GS !="")
-				InitData(nmm_YYZZZCH_GS);
 		}
 
 		#region Web 窗体设计器生成的代码
