@@ -93,6 +93,13 @@ namespace CrystalDecisions.CrystalReports.Engine
 		{
 			DataSource = dataSource;
 		}
+
+		/// <summary>Lets go of the loaded template and its data.</summary>
+		public virtual void Close()
+		{
+			FileName = null;
+			DataSource = null;
+		}
 	}
 
 	public class ReportClass : ReportDocument

@@ -17,6 +17,7 @@ namespace Web.WebForm
     public class ApplyPrint : System.Web.UI.Page
     {
         protected CrystalDecisions.Web.CrystalReportViewer CrystalReportPrint;
+        private CrystalDecisions.CrystalReports.Engine.ReportDocument reportApplyDoc;
 
         private void Page_Load(object sender, System.EventArgs e)
         {
@@ -58,6 +59,7 @@ sb.Append("Organization_Name,artificial_Person_Name,  certificale_Type,  dbo.add
                DataSet MyDataSet=Apply .GetDataSetGSApplyBySQL(sb.ToString());
                //创建报表文档
                 CrystalDecisions.CrystalReports.Engine.ReportDocument reportApply = new CrystalDecisions.CrystalReports.Engine.ReportDocument();
+                reportApplyDoc = reportApply;
 
                 //加载外部编写的报表模板
                 string Aaa = Server.MapPath("LPrintReport.rpt");
@@ -71,6 +73,17 @@ sb.Append("Organization_Name,artificial_Person_Name,  certificale_Type,  dbo.add
                 CrystalReportPrint.ReportSource = reportApply ;			
                 CrystalReportPrint.DataBind();//显示报表
             }
+        }
+
+        protected override void OnUnload(EventArgs e)
+        {
+            if (reportApplyDoc != null)
+            {
+                reportApplyDoc.Close();
+                reportApplyDoc.Dispose();
+                reportApplyDoc = null;
+            }
+            base.OnUnload(e);
         }
         #region Web 窗体设计器生成的代码
 
