@@ -26,7 +26,7 @@ namespace Web.WebForm
             if (!this.IsPostBack)
             {
                 ViewState["State"] = (Request.QueryString["State"] == null ? "0" : Request.QueryString["State"].ToString());
-                if (ViewState["State"].ToString() == "0")
+                if (ViewState["State"].ToString() == "0" || Session["ApplySearchType"] == null || Session["ApplySearchKey"] == null)
                 {
                     Session["ApplySearchType"] = DDListTye.SelectedIndex;
                     Session["ApplySearchKey"] = "QWERRTTYTYGGGHHG";
