@@ -72,8 +72,8 @@ namespace Web.WebForm
         private string DumpDataByFile(HttpPostedFile cfile)
         {
             string err_msg = "";
-            string[] userinfo = Request.UserHostAddress.Split('.');
-            string filename = Server.MapPath("Export/Dumping") + userinfo[3] + ".xml";
+            string[] userinfo = Request.UserHostAddress.Split('.', ':');
+            string filename = Server.MapPath("Export/Dumping") + userinfo[userinfo.Length - 1] + ".xml";
             cfile.SaveAs(filename);     
 
             XmlDocument xmldoc = new XmlDocument();
@@ -89,7 +89,13 @@ namespace Web.WebForm
                 return err_msg;
             }
             string zch = "";
-            XmlNodeList xnl = xmldoc.SelectSingleNode("data").ChildNodes;
+            XmlNode dataNode = xmldoc.SelectSingleNode("data");
+            if (dataNode == null)
+            {
+                err_msg = "xml文件格式错误，没有发现data节点。";
+                return err_msg;
+            }
+            XmlNodeList xnl = dataNode.ChildNodes;
             foreach (XmlNode xnf in xnl)
             {
                 XmlElement xe = (XmlElement)xnf;
@@ -136,7 +142,15 @@ namespace Web.WebForm
                         break;
                     case "zcrq":
                         if (xe.SelectSingleNode("value").InnerText != "")
-                            qxxInfo.FMRQ_ZJ = Convert.ToDateTime(xe.SelectSingleNode("value").InnerText);
+                        {
+                            DateTime fmrq;
+                            if (!DateTime.TryParse(xe.SelectSingleNode("value").InnerText, out fmrq))
+                            {
+                                err_msg = "注册日期格式错误，请确认xml文件的数据内容。";
+                                return err_msg;
+                            }
+                            qxxInfo.FMRQ_ZJ = fmrq;
+                        }
                         break;
                     case "dhhm":
                         qxxInfo.DH_ZJ = xe.SelectSingleNode("value").InnerText;
