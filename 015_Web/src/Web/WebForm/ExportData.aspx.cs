@@ -69,9 +69,9 @@ namespace Web.WebForm
 				string UserIP=Request.UserHostAddress;
 				string[] IPArray;
 				IPArray=UserIP.Split('.');
-				string strTmpFileName = "tmp"+IPArray[3]+".txt";
+				string strTmpFileName = System.IO.Path.GetTempFileName();
 
-				System.Xml.XmlTextWriter ClsXML_Doc = new System.Xml.XmlTextWriter(Server.MapPath(strTmpFileName),System.Text.Encoding.Unicode);
+				System.Xml.XmlTextWriter ClsXML_Doc = new System.Xml.XmlTextWriter(strTmpFileName,System.Text.Encoding.Unicode);
 				ClsXML_Doc.WriteStartDocument(); 
 
 				ClsXML_Doc.WriteStartElement("data");
@@ -643,7 +643,8 @@ namespace Web.WebForm
 				this.EnableViewState=false; 
 				Response.ContentType = "text/xml;charset=unicode"; 
 				Response.AppendHeader("Content-Disposition","attachment;filename="+strFileName);
-				Response.WriteFile(Server.MapPath(strTmpFileName)); 
+				Response.WriteFile(strTmpFileName, true); 
+				System.IO.File.Delete(strTmpFileName);
 				Response.End();
 			}
 			else
