@@ -22,8 +22,8 @@ namespace Web.WebForm
                 }
                 else
                 {
-                    DDListTye.SelectedIndex = Convert.ToInt32(Session["SearchType"].ToString());
-                    txtKey.Text = Session["SearchKey"].ToString().Replace("QWERRTTYTYGGGHHG", "");
+                    DDListTye.SelectedIndex = Convert.ToInt32(Session["SearchType"]);
+                    txtKey.Text = Convert.ToString(Session["SearchKey"]).Replace("QWERRTTYTYGGGHHG", "");
                 }
             }
         }
@@ -62,7 +62,7 @@ namespace Web.WebForm
         {
             rptContent.CurrentPageIndex = e.NewPageIndex;
 
-            string strSearchKey = Session["SearchKey"].ToString().Trim().Replace("--","").Replace("'","");
+            string strSearchKey = Convert.ToString(Session["SearchKey"]).Trim().Replace("--","").Replace("'","");
 
             //------------------------------------读取外地企业信息传入本地生成数据用于查询------------------------------------
             Web.GetQYXXFromWebservice obj = new Web.GetQYXXFromWebservice();
@@ -75,7 +75,7 @@ namespace Web.WebForm
 
             string strWhere = " and QYMC_GS like '%" + strSearchKey + "%' order by id desc ";
 
-            if (Session["SearchType"].ToString() == "1")
+            if (Convert.ToString(Session["SearchType"]) == "1")
                 strWhere = " and YYZZZCH_GS like '%" + strSearchKey + "%' order by id desc";
 
             if (strSearchKey == "QWERRTTYTYGGGHHG")
