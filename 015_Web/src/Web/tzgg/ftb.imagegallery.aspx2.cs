@@ -101,7 +101,7 @@ namespace Web.tzgg
 		public void DisplayImages(string UploadFileName)
 		{
 
-			Response.Write("<javascrip>returnImage('UploadFileName','10','10');</script>");
+			Response.Write("<script>returnImage('" + UploadFileName.Replace("\\", "\\\\").Replace("'", "\\'") + "','10','10');</script>");
 		}
 		private static bool IsInsideFolder(string folder, string path)
 		{
