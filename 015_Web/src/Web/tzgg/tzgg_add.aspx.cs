@@ -82,6 +82,13 @@ namespace Web.tzgg
 			return value==null?null:value.Replace("'","''");
 		}
 
+		private static bool IsBlockedFile(string name)
+		{
+			string ext=Path.GetExtension(name.TrimEnd('.',' ')).ToLower();
+			string[] blocked={".aspx",".asp",".ashx",".asmx",".asax",".ascx",".axd",".config",".cshtml",".vbhtml",".asa",".cer",".cdx",".idc",".shtm",".shtml",".stm",".soap",".rem",".svc"};
+			return Array.IndexOf(blocked,ext)>=0;
+		}
+
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
 			if(txttm.Text=="")
@@ -99,6 +106,11 @@ namespace Web.tzgg
 				string[] arrStr;
 				arrStr=filename.Split('\\');
 				filename=Path.GetFileName(arrStr[arrStr.Length-1]);
+				if(IsBlockedFile(filename))
+				{
+					PageCtrl.ShowMessage(this,"不允许上传该类型的文件！");
+					return ;
+				}
 				filesize=this.upFile.PostedFile.ContentLength;
 				contenttype=this.upFile.PostedFile.ContentType;
 				savepath="./uploadfiles/"+System.DateTime.Now.ToString("yyyy");
