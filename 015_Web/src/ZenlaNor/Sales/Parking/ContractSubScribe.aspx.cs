@@ -46,6 +46,8 @@ namespace ZenlaNor.Sales.Parking
 
         private void Page_Load(object sender, System.EventArgs e)
         {
+            if (IsPostBack)
+                nUserID = int.Parse(Session["nUserID"].ToString());
             if (!IsPostBack)
             {
                 txtContractTime.Text = DateTime.Today.ToShortDateString();
@@ -133,6 +135,7 @@ namespace ZenlaNor.Sales.Parking
 			this.ibtCancel.Click += new System.Web.UI.ImageClickEventHandler(this.ibtCancel_Click);
 			this.ImgBtnLogout.Click += new System.Web.UI.ImageClickEventHandler(this.ImgBtnLogout_Click);
 			this.ibtPrint.Click += new System.Web.UI.ImageClickEventHandler(this.ibtPrint_Click);
+			this.ibtDetail.Click += new System.Web.UI.ImageClickEventHandler(this.ibtDetail_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 
 		}
@@ -143,7 +146,7 @@ namespace ZenlaNor.Sales.Parking
 			CALDETEC.Common.Data.ParkingContractsDetail DContract = new ParkingContractsDetail();
 			DContract = db.GetParkingContractsInfo(int.Parse(txtContractID.Text));
             DContract.dtGiveParkingTime = DateTime.Parse(txtGiveHouseTime.Text);
-            if (this.txtUnitPriceOfManagement != null)
+            if (this.txtUnitPriceOfManagement != null && this.txtUnitPriceOfManagement.Text.Trim() != "")
                 DContract.dlUnitPriceManagement = decimal.Parse(this.txtUnitPriceOfManagement.Text);
             DContract.sSalesCertificateNo = this.txtSalesCertificateNo.Text;
             DContract.sPayBank = this.txtPayBank.Text;
