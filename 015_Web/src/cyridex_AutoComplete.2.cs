@@ -229,7 +229,7 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
     public string[] Get_PatMasterInfoByPatientID(string prefixText, int count, string AutoTextshow, string contextKey)
     {
         string sql = "";
-        sql = @" Select top " + count + @" patientid,name,sex,birthday,feetype,visitno=(select top 1 visitno from regist_visit where pat_master_info.patientid=regist_visit.patientid  and visitdate between convert(varchar(10),dateadd(day,-2,getdate()),120) and convert(varchar(10),getdate(),120) order by visitno desc) from pat_master_info ";
+        sql = @" Select top " + count + @" patientid,name,sex,birthday,feetype,visitno=(select top 1 visitno from regist_visit where a.patientid=regist_visit.patientid  and visitdate between convert(varchar(10),dateadd(day,-2,getdate()),120) and convert(varchar(10),getdate(),120) order by visitno desc) from pat_master_info a where 1=1 ";
         string[] wwhere = contextKey.Split('|');
         if (wwhere.Length == 2 && prefixText != "")//有上下文关系的连接
         {
@@ -244,7 +244,7 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
 
             }
         }
-        sql += " order by a.visitdate desc ";
+        sql += " order by visitno desc ";
         string connStr = ConfigurationSettings.AppSettings["HISSqlConnect"];
         SqlConnection conn = new SqlConnection(connStr);
         conn.Open();
