@@ -65,6 +65,11 @@ public class FrameGift : Page
         int giftType = Convert.ToInt32(this.txtType.Value);
         
         useridx = MediaUtil.ReturnUserIDX();
+        if (useridx == 0)
+        {
+            DataBindPage();
+            return;
+        }
         int fid = Convert.ToInt32(js.GetQuertString("fid"));
         GiftData gift = new GiftData();
         gift.UserID = useridx.ToString();
