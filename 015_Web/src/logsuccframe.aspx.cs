@@ -26,6 +26,6 @@ public partial class logsuccframe : System.Web.UI.Page
 
         int userid = Common.MediaUtil.ReturnUserIDX();
         string fromid = userid.ToString();
-        js.ExecuteScript(string.Format("parent.loginClose('{0}','{1}','{2}');", fromid, Common.MediaUtil.ReturnMyname(), Common.MediaUtil.ReturnUserPhoto()));
+        js.ExecuteScript(string.Format("parent.loginClose('{0}','{1}','{2}');", fromid, HttpUtility.JavaScriptStringEncode(Common.MediaUtil.ReturnMyname()), HttpUtility.JavaScriptStringEncode(Common.MediaUtil.ReturnUserPhoto())));
     }
 }
