@@ -34,13 +34,14 @@ public partial class mm_vip : Page
         IList<UserInfo> test = Facade.UserAlbum.GetAll5ShowUserAll(pageIndex, pageSize, out pageCount);
         if (test.Count > 0)//获取到数据
         {
+            int recordCount = pageCount;
             pageCount = (pageCount % pageSize == 0) ? (pageCount / pageSize) : (pageCount / pageSize + 1);
             vipRep.DataSource = test;
             vipRep.DataBind();
 
-            if (pageCount > 10)//当总页数大于10的时候，进行绑定循环
+            if (pageCount > 1)//当总页数大于1的时候，进行绑定循环
             {
-                divPageNum = Pager.GetPaginationOld(Request.RawUrl, pageCount, pageSize, pageIndex);
+                divPageNum = Pager.GetPaginationOld(Request.RawUrl, recordCount, pageCount, pageIndex);
             }
         }
         else
