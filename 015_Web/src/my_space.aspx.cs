@@ -207,13 +207,14 @@ public partial class my_space : Page
         IList<PicInfo> picts = AlbumSystem.GetAlbumPicByPage(albumId, pageIndex, pageSize, out pageCount);
         if (picts.Count > 0)
         {
+            int recordCount = pageCount;
             pageCount = (pageCount % pageSize == 0) ? (pageCount / pageSize) : (pageCount / pageSize + 1);
             rptAlbumPic.DataSource = picts;
             rptAlbumPic.DataBind();
 
-            if (pageCount > 12)//当总页数大于12的时候，进行绑定循环
+            if (pageCount > 1)//当总页数大于1的时候，进行绑定循环
             {
-                divPageNum = Pager.GetPaginationOld(Request.RawUrl, pageCount, pageSize, pageIndex);
+                divPageNum = Pager.GetPaginationOld(Request.RawUrl, recordCount, pageCount, pageIndex);
             }
         }
         else
@@ -239,13 +240,14 @@ public partial class my_space : Page
 
         if (uhInfo.Count > 0)
         {
+            int recordCount = pageCount;
             pageCount = (pageCount % pageSize == 0) ? (pageCount / pageSize) : (pageCount / pageSize + 1);
             rptMyAlbum.DataSource = uhInfo;
             rptMyAlbum.DataBind();
 
-            if (pageCount > 12)//当总页数大于12的时候，进行绑定循环
+            if (pageCount > 1)//当总页数大于1的时候，进行绑定循环
             {
-                divPageNum = Pager.GetPaginationOld(Request.RawUrl, pageCount, pageSize, pageIndex);
+                divPageNum = Pager.GetPaginationOld(Request.RawUrl, recordCount, pageCount, pageIndex);
             }
         }
         else
@@ -273,14 +275,15 @@ public partial class my_space : Page
         DataTable uhInfo = AlbumSystem.collectionList(uid.ToString(), pageIndex, pageSize, out pageCount);
         if (uhInfo.Rows.Count > 0)
         {
+            int recordCount = pageCount;
             pageCount = (pageCount % pageSize == 0) ? (pageCount / pageSize) : (pageCount / pageSize + 1);
             rptList.DataSource = uhInfo;
             rptList.DataBind();
 
-            if (pageCount > 10)//当总页数大于10的时候，进行绑定循环
+            if (pageCount > 1)//当总页数大于1的时候，进行绑定循环
             {
 
-                divPageNum = Pager.GetPaginationOld(Request.RawUrl, pageCount, pageSize, pageIndex);
+                divPageNum = Pager.GetPaginationOld(Request.RawUrl, recordCount, pageCount, pageIndex);
             }
         }
         else
