@@ -77,6 +77,8 @@ public class register : Page
             return;
         }
 
+        System.Web.HttpContext.Current.Session.Remove("validateNum");
+
         String b = Server.HtmlEncode(username.Value.Trim().ToLower());
 
         String c = Server.HtmlEncode(usernick.Value.Trim());
