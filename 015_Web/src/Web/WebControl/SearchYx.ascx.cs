@@ -27,7 +27,7 @@ namespace Web.WebControl
 		}
 		public string yxText
 		{
-			set{Admissions5.SystemFramework.PageCtrl.SetDrpValue(drpyx ,value);}
+			set{ListItem li=drpyx.Items.FindByText(value);if(li!=null)drpyx.SelectedIndex=drpyx.Items.IndexOf(li);}
 			// SelectedItem is null when the list is empty, so this getter throws before any item
 			// is bound.
 			get{if(GetAutoCookie())SaveSelCookie();return drpyx.SelectedItem.Text;}
