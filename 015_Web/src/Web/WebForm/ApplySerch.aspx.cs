@@ -69,9 +69,9 @@ namespace Web.WebForm
             //设置当前页
             rptContent.CurrentPageIndex = e.NewPageIndex;
 
-            string srchkey = Session["ApplySearchKey"].ToString().Trim().Replace("--","").Replace("'","");
+            string srchkey = Convert.ToString(Session["ApplySearchKey"]).Trim().Replace("--","").Replace("'","");
             string sqlwhere = " and Organization_Name like '%" + srchkey + "%' order by id desc";
-            if (Session["ApplySearchType"].ToString() == "1") sqlwhere = " and Apply_ID like '%" + srchkey + "%' order by id desc";
+            if (Convert.ToString(Session["ApplySearchType"]) == "1") sqlwhere = " and Apply_ID like '%" + srchkey + "%' order by id desc";
             GSApply gsApply = new GSApply();
             DataSet MyDataSet = gsApply.GetDataSetGSApply (sqlwhere);
             DataTable dt = MyDataSet.Tables[0];
