@@ -22,8 +22,8 @@ namespace Web.WebForm
                 }
                 else
                 {
-                    DDListTye.SelectedIndex = Convert.ToInt32(Session["ApplyPrintSearchType"].ToString());
-                    txtKey.Text = Session["ApplyPrintSearchKey"].ToString().Replace("QWERRTTYTYGGGHHG", "");
+                    DDListTye.SelectedIndex = Convert.ToInt32(Session["ApplyPrintSearchType"]);
+                    txtKey.Text = Convert.ToString(Session["ApplyPrintSearchKey"]).Replace("QWERRTTYTYGGGHHG", "");
                 }
             }
         }
@@ -62,9 +62,9 @@ namespace Web.WebForm
         {
             rptContent.CurrentPageIndex = e.NewPageIndex; 
           
-            string strSearchKey = Session["ApplyPrintSearchKey"].ToString().Trim().Replace("--", "").Replace("'", "");
+            string strSearchKey = Convert.ToString(Session["ApplyPrintSearchKey"]).Trim().Replace("--", "").Replace("'", "");
             string strWhere = " and Organization_Name like '%" + strSearchKey + "%' order by id desc";
-            if (Session["ApplyPrintSearchType"].ToString() == "1")
+            if (Convert.ToString(Session["ApplyPrintSearchType"]) == "1")
                 strWhere = " and Apply_ID like '%" + strSearchKey + "%' order by id desc";
           
             Com.Nornelia.SQLHelperDAL.GSApply obj = new Com.Nornelia.SQLHelperDAL.GSApply();
