@@ -86,6 +86,17 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void MenusWithoutSignInAskToSignInAgain()
+        {
+            var v = new ModuleVisitor(site.Host);
+            // Each subsystem's menu (and the query menu under every one) without the session's hospital and account.
+            foreach (string fun in new[] { "REGIST", "MAINT", "DRUG", "ODOCT" })
+                Assert.Contains("请重新登录", v.Get("Web/UserDesk/taskListFmNew.aspx?fun=" + fun));
+            Assert.Contains("请重新登录", v.Get("Web/UserMenu/DrugMenu1.aspx"));
+            Assert.Contains("<table id=\"subsys\"></table>", v.Get("Web/UserDesk/changeTool.aspx"));
+        }
+
+        [Fact]
         public void SubsystemMenusOpenWithTheAdministratorsRights()
         {
             var v = SignIn(site);
