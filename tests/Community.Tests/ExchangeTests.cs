@@ -112,5 +112,41 @@ namespace Community.Tests
             Assert.Contains("value=\"" + no + "\" name=\"txtApply_ID\"", v.Get("Web/WebForm/ApplyEdit.aspx?GSApplysID=" + id));
             Assert.DoesNotContain("checked=\"checked\" value=\"BF\"", v.Page);
         }
+
+        [Fact]
+        public void EditOfAnApplicationShowsWhatWasSavedNotTheCompanysData()
+        {
+            var v = new ModuleVisitor(site.Host);
+            v.Get("Web/WebForm/WebForm1.aspx");
+            v.Get("Web/WebForm/ApplyEdit.aspx?yYZZZCH_GS=320586734332445332");
+            string no = ModulesSite.Unique("E"), org = ModulesSite.Unique("保留");
+            Assert.Contains("保存成功", v.Post("btnAdd", ("txtApply_ID", no), ("txtOrganization_Name", org), ("txtApply_Copy_Num", "1"), ("rblIsLinkCNSecret", "0"),
+                ("txtFunction_Area", "软件开发"), ("txtUnit_PersonNum", "7"), ("txtConfirm_Unit_SN", "SN7"), ("txtApply_DateN", "2020"), ("txtApply_DateY", "3"), ("txtApply_DateR", "4")));
+            v.Get("Web/WebForm/ApplySerch.aspx");
+            v.Post("btnSerch", ("DDListTye", "1"), ("txtKey", no));
+            string id = System.Text.RegularExpressions.Regex.Match(v.Page, "ApplyEdit.aspx\\?GSApplysID=(\\d+)\">" + org + "<").Groups[1].Value;
+            v.Get("Web/WebForm/ApplyEdit.aspx?GSApplysID=" + id);
+            foreach (var (name, value) in new[] { ("txtFunction_Area", "软件开发"), ("txtUnit_PersonNum", "7"), ("txtConfirm_Unit_SN", "SN7"), ("txtApply_DateN", "2020"), ("txtApply_DateY", "3"), ("txtApply_DateR", "4") })
+                Assert.Contains("value=\"" + value + "\" name=\"" + name + "\"", v.Page);
+        }
+
+        [Fact]
+        public void SearchesOpenedWithTheirResultsAddressInANewSessionAnswer()
+        {
+            foreach (string page in new[] { "SerchQYXX", "ApplySerch", "PrintSerch" })
+                Assert.Contains("条记录", new ModuleVisitor(site.Host).Get("Web/WebForm/" + page + ".aspx?State=1"));
+        }
+
+        [Fact]
+        public void ImportOfAFileThatIsNoExportTellsWhy()
+        {
+            var v = new ModuleVisitor(site.Host);
+            Assert.Contains("<corpName>示例科技有限公司</corpName>", Soap(v, "GetGSDataById", "<keyValue>3100001000001</keyValue>" + Account));
+            v.Get("Web/WebForm/DumpData.aspx");
+            Assert.Contains("数据导入失败。xml文件格式错误，没有发现data节点。", v.PostFile("btnDump", "dataFile", "other.xml", Encoding.UTF8.GetBytes("<?xml version=\"1.0\"?><root><zch><value>3100001000001</value></zch></root>")));
+            v.Get("Web/WebForm/DumpData.aspx");
+            Assert.Contains("数据导入失败。注册日期格式错误", v.PostFile("btnDump", "dataFile", "3100001000001.xml", Encoding.UTF8.GetBytes(
+                "<?xml version=\"1.0\"?><data><zch mc=\"营业执照注册号\"><value>3100001000001</value></zch><zcrq mc=\"注册日期\"><value>不详</value></zcrq></data>")));
+        }
     }
 }
