@@ -20,6 +20,7 @@ namespace Web.Tmsgl
 			int i,j,n1,q;
 			int page_size;
 			string[] xhdArray=(string[])(Session["yxnlqgl_sID"]);
+			if(xhdArray==null) return;
 			string sql="";
 			ScriptBuffer.Append("  cWeb.Login( '示例报表用户','','REGISTRATION_CODE','SERIAL_NUMBER');");
 			page_size=xhdArray.Length /250;
@@ -114,7 +115,7 @@ namespace Web.Tmsgl
 					sql+="sqzy=(select zymc from zs_ss_zydm where nd=(select zsnd from zs_dwxx) and zydm=zs_tmsxxb.sqzydm and yxsh=zs_tmsxxb.sqyxsh)";
 					sql+=",lqyx=(select yxmc from zs_ss_yxsh where nd=(select zsnd from zs_dwxx) and yxsh=zs_tmsxxb.lqyxsh),";
 					sql+="lqzy=(select zymc from zs_ss_zydm where nd=(select zsnd from zs_dwxx) and zydm=zs_tmsxxb.lqzydm and yxsh=zs_tmsxxb.lqyxsh),";
-					sql+="ds=(select top 1 isnull(dsxm,'') from zs_dsxx where dsbh=zs_tmsxxb.dsbh) from zs_tmsxxb where id='"+xhdArray[i].ToString().Replace("'","''")+"'";
+					sql+="ds=(select top 1 isnull(dsxm,'') from zs_dsxx where yxsh=zs_tmsxxb.lqyxsh and zydm=zs_tmsxxb.lqzydm and dsbh=zs_tmsxxb.dsbh) from zs_tmsxxb where id='"+xhdArray[i].ToString().Replace("'","''")+"'";
 					Results=new Admissions5.Component.Comm().GetList(sql);
 					if(Results.Tables[0].Rows.Count>0)
 					{
