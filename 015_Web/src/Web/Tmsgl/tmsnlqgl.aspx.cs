@@ -653,7 +653,8 @@ namespace Web.Tmsgl
             SystemFramework.DbFileMapDataSet dbFile;
             string strDbName = "tmsxxb";
 
-            dbFile = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"), strDbName, SystemFramework.DbFileMapDataSet.TableType.view);
+            string sSubDir = Guid.NewGuid().ToString("N");
+            dbFile = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/" + sSubDir + "/"), strDbName, SystemFramework.DbFileMapDataSet.TableType.view);
 
             System.Data.DataSet PrintSet;
             string strSql = "select id,zs_tmsxxb.sqbh,"
@@ -742,7 +743,7 @@ namespace Web.Tmsgl
             string strPrintFile = "";
             if (dbFile.Convert(PrintSet))
             {
-                strPrintFile = "../dbf/" + strDbName + ".dbf";
+                strPrintFile = "../dbf/" + sSubDir + "/" + strDbName + ".dbf";
                 Response.Write("<script language=javascript>window.open('" + strPrintFile + "')</script>");
             }
             else
