@@ -211,7 +211,7 @@ namespace Web.Tmsgl
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
 			
-			Session["PagnlqSearch_ss"]=e.NewPageIndex;
+			Session["PagnlqSearch_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
