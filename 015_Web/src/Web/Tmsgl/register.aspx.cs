@@ -45,6 +45,7 @@ namespace Web.Tmsgl
 		protected System.Web.UI.HtmlControls.HtmlTableRow bkxh;
 		protected System.Web.UI.WebControls.Label Label1;
 		protected System.Web.UI.HtmlControls.HtmlInputButton Reset1;
+		private static readonly object saveLock=new object();
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			Response.Buffer = true;
@@ -345,7 +346,11 @@ namespace Web.Tmsgl
 				}
 				else
 				{
-					string _sqbh=SaveData();
+					string _sqbh;
+					lock(saveLock)
+					{
+						_sqbh=SaveData();
+					}
 					if(_sqbh!="")
 					{
 						Session["sqbh"]=_sqbh;

@@ -53,6 +53,7 @@ namespace Web.Tmsgl
 		protected System.Web.UI.WebControls.TextBox txtcet4;
 		protected System.Web.UI.WebControls.TextBox txtcet6;
 		protected Infragistics.WebUI.WebDataInput.WebDateTimeEdit txtcsrq;
+		private static readonly object saveLock=new object();
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
@@ -152,7 +153,11 @@ namespace Web.Tmsgl
 				return;
 			}
 			//插入报名信息表
-			string re=SaveData();
+			string re;
+			lock(saveLock)
+			{
+				re=SaveData();
+			}
 			if(re!="")
 			{
 				Session["sqbh"]=re;
