@@ -57,6 +57,55 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Tmsgl_a_reviewed_application_keeps_what_was_reviewed_and_an_admission_needs_its_college()
+		{
+			Browser staff = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(staff);
+			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
+			staff.Post(new Dictionary<string, string> { { "ApplyStartDateBox", "2000-01-01" }, { "ApplyEndDateBox", "2099-12-31" }, { "txtContext", "接收推免生" }, { "ShowOnRadio", "ShowOnRadio" } }, null, staff.Shown("保存"));
+			staff.Get("Web/SystemManage/qggxsz.aspx");
+			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
+				+ "<Table><dwdm>10288</dwdm><dwmc>本校</dwmc></Table><Table><dwdm>10001</dwdm><dwmc>北京大学</dwmc></Table></NewDataSet>" } });
+			Func<string, string> row = sqbh => Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$chkSel\"[^>]*></td><td><a [^>]*>" + sqbh + "</a>").Groups[1].Value;
+			string id = "1101012003070" + site.Run, sqbh1 = Apply(cm, "赵敏", id, "10288", "学生处" + site.Run);
+			staff.Get("Web/Tmsgl/ApplicationReviewPage.aspx");
+			staff.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+			string r = row(sqbh1);
+			staff.Post(new Dictionary<string, string> { { r + "$drpshzt", "1" } }, null, r + "$drpshzt");
+			staff.Post(new Dictionary<string, string> { { r + "$drpnmszy", cm[1] } }, null, r + "$cmdSave");
+			Assert.Contains("审核通过!", staff.Html);
+
+			// Her college has reviewed her application: submitting her form again changes nothing of it.
+			Browser student = new Browser(site.Host.Url(""));
+			student.Get("Web/Tmsgl/login.aspx");
+			student.Post(new Dictionary<string, string> { { "txt_user", sqbh1 }, { "txt_password", id } }, "Button1");
+			student.Post(new Dictionary<string, string> { { student.Named("性别"), "1" } }, "Button1");
+			Assert.DoesNotContain("修改成功", student.Html);
+			student.Get("Web/Tmsgl/register.aspx");
+			Assert.Equal("2", Browser.Fields(student.Html)[student.Named("性别")]);
+
+			// Interviewed and confirmed, she is proposed for admission with no college chosen: refused, she stays unhandled.
+			staff.Get("Web/Tmsgl/PublishInterviewPage.aspx");
+			staff.Post(new Dictionary<string, string> { { row(sqbh1) + "$chkSel", "on" }, { "InterviewTimeBox", "3月2日" }, { "InterviewPlaceBox", "主楼102" } }, "Image1");
+			Assert.Contains("发布成功!", staff.Html);
+			staff.Get("Web/Tmsgl/RecommendedAdmissionPage.aspx");
+			staff.Post(new Dictionary<string, string> { { row(sqbh1) + "$chkSel", "on" } }, "Image1");
+			Assert.Contains("保存成功!", staff.Html);
+			// The list of all colleges, paged to her row (none chosen).
+			staff.Get("Web/Tmsgl/tmsnlqgl.aspx");
+			for (int page = 0; row(sqbh1) == "" && page < 50; page++)
+				staff.Post(new Dictionary<string, string>(), null, Regex.Match(staff.Html, "__doPostBack\\(&#39;(dgData\\$ctl\\d+\\$ctl\\d+)&#39;,&#39;&#39;\\)\">&gt;</a>").Groups[1].Value);
+			r = row(sqbh1);
+			staff.Post(new Dictionary<string, string> { { r + "$drplqfs", "1" } }, null, r + "$drplqfs");
+			staff.Post(new Dictionary<string, string> { { r + "$drplqzy", cm[1] } }, null, r + "$btnSave");
+			Assert.Contains("请选择院系!", staff.Html);
+			Assert.Contains(">" + sqbh1 + "</a>", staff.Html);
+			staff.Post(new Dictionary<string, string> { { r + "$drplqfs", "0" } }, null, r + "$drplqfs");
+			staff.Post(new Dictionary<string, string>(), null, r + "$btnSave");
+			Assert.Contains("保存成功！", staff.Html);
+		}
+
+		[Fact]
 		public void The_logins_refuse_an_empty_number_or_password_with_their_message()
 		{
 			Browser b = new Browser(site.Host.Url(""));
