@@ -20,7 +20,8 @@ public class tmsnlqPint : System.Web.UI.Page
         int ExcelRow = 2;
         int ExcelRow2 = 4;
         int ExcelRow3 = 0;
-        // If the session entry is missing, ds is null and the next use of it throws.
+        // The session entries are set by tmsnlqgl and removed below; without them nothing is printed.
+        if (Session["tmsnlqgl_DataSet"] == null) return;
         DataSet ds = (DataSet)Session["tmsnlqgl_DataSet"];
         ScriptBuffer.Append("  cWeb.Login( 'Sample Licensee','','LICENSE_ID','LICENSE_KEY');");
         DataTable dt = ds.Tables[0];
@@ -71,7 +72,7 @@ public class tmsnlqPint : System.Web.UI.Page
             ScriptBuffer.Append("cWeb.PrintPreview(0,0);");
         }
 
-        // Clearing these session entries means this page can only be printed once per setup.
+        // Clearing these session entries means a reload of this page prints nothing until tmsnlqgl sets them again.
         Session.Remove("tmsnlqgl_DataSet");
         Session.Remove("tmsnlqgl_yx");
 

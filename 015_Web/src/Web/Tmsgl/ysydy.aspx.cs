@@ -21,6 +21,7 @@ namespace Web.Tmsgl
 
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+			if(Session["zsnd"]==null) return;
 			int i;
 			int k=2,x=2;
 			int sheet;
