@@ -46,12 +46,12 @@
 <input type="image" id="Image1" runat="server" alt="确认" />
 <input type="image" id="Image4" runat="server" alt="撤消" />
 年度 <asp:DropDownList ID="YearList" runat="server" />
-院系 <asp:DropDownList ID="CollegeList" runat="server" />
-专业 <asp:DropDownList ID="MajorList" runat="server" />
+院系 <asp:DropDownList ID="CollegeList" runat="server" AutoPostBack="true" />
+专业 <asp:DropDownList ID="MajorList" runat="server" AutoPostBack="true" />
 考生来源 <asp:DropDownList ID="SourceList" runat="server"><asp:ListItem Value="2">全部</asp:ListItem><asp:ListItem Value="1">本校</asp:ListItem><asp:ListItem Value="0">外校</asp:ListItem></asp:DropDownList>
 申请编号或姓名 <asp:TextBox ID="ExamineeNumberBox" runat="server" />
-<asp:RadioButton ID="rdowqr" runat="server" GroupName="qrzt" Text="未确认" Checked="true" />
-<asp:RadioButton ID="ConfirmedRadio" runat="server" GroupName="qrzt" Text="已确认" />
+<asp:RadioButton ID="rdowqr" runat="server" AutoPostBack="true" GroupName="qrzt" Text="未确认" Checked="true" />
+<asp:RadioButton ID="ConfirmedRadio" runat="server" AutoPostBack="true" GroupName="qrzt" Text="已确认" />
 <asp:Label ID="RecordCountLabel" runat="server" />
 <asp:LinkButton ID="lnkToExcel" runat="server" Text="导出" />
 出生日期 <igtxt:WebDateTimeEdit ID="BirthDateBox" runat="server" />

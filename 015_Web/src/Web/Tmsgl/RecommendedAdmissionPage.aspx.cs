@@ -254,7 +254,12 @@ namespace Web.Tmsgl
 			this.Image3.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image3_ServerClick);
 			this.Image1.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image1_ServerClick);
 			this.Image4.ServerClick += new System.Web.UI.ImageClickEventHandler(this.Image4_ServerClick);
+			this.CollegeList.SelectedIndexChanged += new System.EventHandler(this.CollegeList_SelectedIndexChanged);
+			this.MajorList.SelectedIndexChanged += new System.EventHandler(this.MajorList_SelectedIndexChanged);
+			this.rdowqr.CheckedChanged += new System.EventHandler(this.rdowqr_CheckedChanged);
+			this.ConfirmedRadio.CheckedChanged += new System.EventHandler(this.ConfirmedRadio_CheckedChanged);
 			this.cmdRefresh.Click += new System.EventHandler(this.cmdRefresh_Click);
+			this.lnkToExcel.Click += new System.EventHandler(this.lnkToExcel_Click);
 			this.Load += new System.EventHandler(this.Page_Load);
 			this.dgData.ItemCreated += new System.Web.UI.WebControls.DataGridItemEventHandler(this.dgData_ItemCreated);
 			this.dgData.PageIndexChanged += new System.Web.UI.WebControls.DataGridPageChangedEventHandler(this.dgData_PageIndexChanged);
@@ -266,6 +271,7 @@ namespace Web.Tmsgl
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			Session["Pagsqxxqdms_ss"] = e.NewPageIndex;
+			dgData.CurrentPageIndex = e.NewPageIndex;
 			BindData();
 		}
 
