@@ -587,7 +587,7 @@ namespace Web.Tmsgl
 						sql+=" insert into zs_ss_tmscj (sqbh,bkzhcj,jccscj,fscj,zcj,pm,tjbj)";
 						sql+=" select '"+SqlStr(item.Cells[0].Text)+"','"+ bkzhcj+"','"+ jccscj+"','"+ fscj+"',";
 
-						sql+=" '"+ zcj+"',null,'0'  ";
+						sql+=" '"+ zcj+"',null,'"+(item.Cells[10].Text=="1"?"1":"0")+"'  ";
 
 						sql+="   delete from jccscj_tms where nd='"+SqlStr(this.drpnd.SelectedValue)+"'and xh='"+SqlStr(item.Cells[1].Text)+"' ";
 						sql+=" insert into jccscj_tms(nd,xh,jccscj) select '"+SqlStr(this.drpnd.SelectedValue)+"','"+SqlStr(item.Cells[1].Text)+"','"+jccscj+"'";
