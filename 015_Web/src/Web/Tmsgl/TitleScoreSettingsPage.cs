@@ -81,6 +81,9 @@ namespace Web.Tmsgl
 				this.RetestWeight.Text=Tools.IsNull(dt.Rows[0]["fscjxs"],"").ToString();
 				this.RetestMaxMark.Text=Tools.IsNull(dt.Rows[0]["fscjmf"],"").ToString();
 				this.SchoolTotalScore.Text=Tools.IsNull(dt.Rows[0]["zcjmf"],"").ToString();
+			}
+			if(dt.Rows.Count>1)
+			{
 				this.OffsiteBasicTestWeight.Text=Tools.IsNull(dt.Rows[1]["jccjxs"],"").ToString();
 				this.OffsiteBasicTestMaxMark.Text=Tools.IsNull(dt.Rows[1]["jccjmf"],"").ToString();
 				this.OffsiteRetestWeight.Text=Tools.IsNull(dt.Rows[1]["fscjxs"],"").ToString();

@@ -657,11 +657,14 @@ namespace Web.Tmsgl
 				fscjmf = decimal.Parse(dt.Rows[0]["fscjmf"].ToString());
 				zcjmf = decimal.Parse(dt.Rows[0]["zcjmf"].ToString());
 
+				if (dt.Rows.Count > 1)
+				{
 				jccjxs1 = decimal.Parse(dt.Rows[1]["jccjxs"].ToString());
 				jccjmf1 = decimal.Parse(dt.Rows[1]["jccjmf"].ToString());
 				fscjxs1 = decimal.Parse(dt.Rows[1]["fscjxs"].ToString());
 				fscjmf1 = decimal.Parse(dt.Rows[1]["fscjmf"].ToString());
 				zcjmf1 = decimal.Parse(dt.Rows[1]["zcjmf"].ToString());
+				}
 			}
 			if (rdowx.Checked)
 			{
