@@ -27,6 +27,8 @@ namespace Web.Tmsgl
             int i_temp = 0;  
 
             DataSet dsReport = (DataSet)Session["fbmstz_DataSet"];
+            if (dsReport == null || Session["fbmstz_yx"] == null)
+                return;
             ScriptBuilder.Append("  cWeb.Login( '东软通用报表系统','','CELL_SERIAL_PLACEHOLDER','CELL_LICENSE_KEY_PLACEHOLDER');");
             System.Data.DataTable dt = dsReport.Tables[0];
             string zlmc =Session["fbmstz_yx"].ToString() ;
