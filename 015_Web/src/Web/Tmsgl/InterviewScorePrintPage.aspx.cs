@@ -22,7 +22,8 @@ public class InterviewScorePrintPage : System.Web.UI.Page
         int ExcelRow3 = 0;
         string sqlstr = "";       
         // Both session values are set by the page that opens this one; if either is missing,
-        // ToString throws.
+        // nothing is printed.
+        if (Session["tmscj_zsnd"] == null || Session["tmscj_sql"] == null) return;
         string zsnd = Session["tmscj_zsnd"].ToString();
         sqlstr = Session["tmscj_sql"].ToString();
         ScriptBuffer.Append("  cWeb.Login( 'Sample Licensee','','LICENSE_ID','LICENSE_KEY');");

@@ -23,6 +23,7 @@ namespace Web.Tmsgl
         
         private void Page_Load(object sender, EventArgs e)
         {
+            if (Session["zsnd"] == null) return;
             DataSet ds=new DataSet ();
             int row = 2;//行
             int u = 5;
@@ -109,8 +110,8 @@ namespace Web.Tmsgl
                Script.Append("cWeb.PrintSetSheetOpt(3);");
                Script.Append("cWeb.PrintPreview(0,0);");
             }
-            // The year is read from session on every load, so a reload after removal throws at the
-            // ToString call.
+            // The year is read from session on every load, so a reload after removal prints
+            // nothing.
             Session.Remove("zsnd");
         }
         

@@ -21,9 +21,10 @@ namespace Web.Tmsgl
             int ner = 0;
             int j, k;
             string dwh = "";
-            // The year must already be in the session; if it is absent, ToString on null throws.
-            // It is removed at the end of the load, so a reload without setting it again fails
-            // here.
+            // The year must already be in the session; if it is absent, nothing is printed.
+            // It is removed at the end of the load, so a reload without setting it again prints
+            // nothing.
+            if (Session["zsnd"] == null) return;
             string zsnd = Session["zsnd"].ToString();
             scriptBuilder.Append("  cWeb.Login( 'ReportLicensee','','SERIAL_PLACEHOLDER','LICENSE_KEY_PLACEHOLDER');");
             SqlParameter[] para = new SqlParameter[2];
