@@ -236,7 +236,7 @@ namespace Web.Tmsgl
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagsqxxzbtj_ss"]=e.NewPageIndex;
+			Session["Pagsqxxzbtj_ss"]=e.NewPageIndex+1;
             BindData();
 		}
 

@@ -255,7 +255,7 @@ namespace Web.Tmsgl
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagsqxxqdms_ss"]=e.NewPageIndex; 
+			Session["Pagsqxxqdms_ss"]=e.NewPageIndex+1; 
 			BindData();
 		}
 

@@ -179,7 +179,7 @@ namespace Web.Tmsgl
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["pagetmstj_ss"]=e.NewPageIndex;
+			Session["pagetmstj_ss"]=e.NewPageIndex+1;
 			BindData();
 		}
 
