@@ -212,6 +212,9 @@ namespace Admissions5.Tests
 			Assert.Contains("保存成功", staff.Html);
 			staff.Post(new Dictionary<string, string>(), null, "btntj");
 			Assert.Matches(sqbh1 + "</td>.*王芳.*value=\"80.00\".*value=\"90.00\".*value=\"85.00\".*>85.00</span></td><td>1</td>", staff.Html);
+			// A score saved again after the submission stays submitted.
+			staff.Post(new Dictionary<string, string>(), null, "cmdAdd");
+			Assert.Matches(sqbh1 + "</td>(?:(?!</tr>).)*>85.00</span></td><td>1</td>", staff.Html);
 			// The row index and the column the score boxes hand to the code are not shown as boxes.
 			Assert.DoesNotMatch("<input(?![^>]*display:none)[^>]*value=\"(jccscj|bkzhcj|fscj)\"", staff.Html);
 			staff.Get("Web/Tmsgl/tmsnlqgl.aspx");
