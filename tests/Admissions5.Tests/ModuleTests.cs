@@ -127,6 +127,13 @@ namespace Admissions5.Tests
 			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
 			staff.Post(new Dictionary<string, string> { { "ApplyStartDateBox", "2000-01-01" }, { "ApplyEndDateBox", "2099-12-31" }, { "txtContext", "接收推免生" }, { "ShowOnRadio", "ShowOnRadio" } }, null, staff.Shown("保存"));
 			Assert.Contains("保存成功", staff.Html);
+			// Its application notice is rich text: saved again unchanged, it keeps its markup, which the applicants' page shows.
+			staff.Post(new Dictionary<string, string> { { "txtContext", "<b>接收推免生</b>" } }, null, staff.Shown("保存"));
+			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
+			staff.Post(new Dictionary<string, string>(), null, staff.Shown("保存"));
+			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
+			Assert.Contains("<b>接收推免生</b>", Browser.Fields(staff.Html)["txtContext"]);
+			Assert.Contains("<b>接收推免生</b>", new Browser(site.Host.Url("")).Get("Web/Tmsgl/default.aspx"));
 			staff.Get("Web/SystemManage/qggxsz.aspx");
 			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
 				+ "<Table><dwdm>10288</dwdm><dwmc>本校</dwmc></Table><Table><dwdm>10001</dwdm><dwmc>北京大学</dwmc></Table></NewDataSet>" } });
