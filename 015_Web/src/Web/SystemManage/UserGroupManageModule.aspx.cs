@@ -41,7 +41,7 @@ namespace Web.SystemManage
 					string sql_s= " select distinct  a.modulecode, a.moduledesc, a.levelid ";
 					sql_s+=" ,a.toplevelid, case when b.modulecode is  null then  0 else 1 end  isgranted,a.filename,a.imagename,a.target ";
 					sql_s+=" from T_COMM_MODULE a   left join t_comm_groupmodule b on a.modulecode = b.modulecode ";				
-					sql_s=sql_s+" and  case when b.groupcode is null then '"+Tools.IsStringEmpty(cugData.groupcode,"")+"' else b.groupcode end  = '"+Tools.IsStringEmpty(cugData.groupcode,"")+"'  where a.state=0 order by 1 ";
+					sql_s=sql_s+" and  case when b.groupcode is null then '"+SqlText(Tools.IsStringEmpty(cugData.groupcode,""))+"' else b.groupcode end  = '"+SqlText(Tools.IsStringEmpty(cugData.groupcode,""))+"'  where a.state=0 order by 1 ";
 					 DataSet dstemp =  new Comm().GetList(sql_s);
 					 dt=dstemp.Tables[0];
 				}
