@@ -216,7 +216,7 @@ namespace Web.SystemManage
 			DataSet ds= new DataSet();
 			if(sFileType=="MDB")
 			{
-				SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(Server.MapPath(sPath+sFileName),sFileName,SystemFramework.DbFileMapDataSet.TableType.EXCEL);
+				SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(sPath+sFileName,sFileName,SystemFramework.DbFileMapDataSet.TableType.Access);
 				ds = dbMap.Convert();
 			}
 			if(sFileType=="DBF")
