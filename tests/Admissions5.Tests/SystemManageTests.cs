@@ -71,6 +71,28 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void A_user_in_no_group_is_opened_and_saved_into_a_group()
+		{
+			Browser b = site.Staff();
+			// One group for every run (the list shows ten groups a page), made by the first.
+			string group = "HG", user = "h" + site.Run;
+			b.Get("Web/SystemManage/UserGroupEdit.aspx");
+			b.Post(new Dictionary<string, string> { { "txtgroupcode", group }, { "txtgroupdesc", "复核组" } }, null, "cmdAdd");
+			b.Get("Web/SystemManage/UseEdit.aspx");
+			b.Post(new Dictionary<string, string> { { "txtyhh", user }, { "txtxm", "孙老师" }, { "txtPass", "pw" }, { "drodw", "" }, { "drpyhz", group } }, null, "cmdAdd");
+			// The group lets all its users go.
+			b.Get("Web/SystemManage/UserGroupManageUser.aspx?id=" + group);
+			b.Post(new Dictionary<string, string>(), null, "msel_RemoveAll0");
+			b.Post(new Dictionary<string, string>(), null, "cmdAdd");
+			b.Get("Web/SystemManage/UseEdit.aspx?id=" + user);
+			Assert.Equal(200, b.Status);
+			b.Post(new Dictionary<string, string> { { "drpyhz", group } }, null, "cmdAdd");
+			Assert.Contains("UserManager.aspx", b.Url);
+			b.Get("Web/SystemManage/UserGroupManageUser.aspx?id=" + group);
+			Assert.Matches("msel_SelectTo0[^/]*<option[^>]*value=\"" + user + "\"", b.Html);
+		}
+
+		[Fact]
 		public void A_new_year_gets_the_colleges_and_majors_of_the_year_before()
 		{
 			Browser b = site.Staff();
