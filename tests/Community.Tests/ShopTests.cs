@@ -81,6 +81,17 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void AGuestsCommentOnTheNewsShowsAsTyped()
+        {
+            string words = ModulesSite.Unique("价格<5000元");
+            var guest = new ModuleVisitor(site.Host);
+            guest.Get("Web/TopNews/TopNews.aspx");
+            guest.Post("submit1", ("CheckBox1", "on"), ("TextBox3", words));
+            Assert.Contains("<b>游客</b>", guest.Page);
+            Assert.Contains(words.Replace("<", "&lt;"), guest.Page);
+        }
+
+        [Fact]
         public void CustomerChangesHisInformationAndPassword()
         {
             string name = ModulesSite.Unique("member");
