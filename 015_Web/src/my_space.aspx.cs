@@ -307,6 +307,7 @@ public partial class my_space : Page
         DataTable uhInfo = AlbumSystem.userGiftList(uid.ToString(), pageIndex, pageSize, out pageCount);
         if (uhInfo.Rows.Count > 0)
         {
+            int recordCount = pageCount;
             pageCount = (pageCount % pageSize == 0) ? (pageCount / pageSize) : (pageCount / pageSize + 1);
 
             StringBuilder sb = new StringBuilder();
@@ -327,9 +328,9 @@ public partial class my_space : Page
 
             }
             innerDIV = sb.ToString();
-            if (pageCount > 10)//当总页数大于10的时候，进行绑定循环
+            if (pageCount > 1)//当总页数大于1的时候，进行绑定循环
             {
-                divPageNum = Pager.GetPaginationOld(Request.RawUrl, pageCount, pageSize, pageIndex);
+                divPageNum = Pager.GetPaginationOld(Request.RawUrl, recordCount, pageCount, pageIndex);
             }
         }
         else
