@@ -63,7 +63,7 @@ public partial class app360_PicList : System.Web.UI.Page
             #endregion
 
         }
-        if (Session["i"] == null)
+        if (!IsPostBack || Session["i"] == null)
         {
             Session["i"] = 0;
         }
