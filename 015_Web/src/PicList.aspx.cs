@@ -46,7 +46,7 @@ public partial class appqq_PicList : System.Web.UI.Page
                 preurl = "PicList.aspx?aid=" + dtb.Rows[0]["aid"].ToString();
             }
         }
-        if (Session["i"] == null)
+        if (!IsPostBack || Session["i"] == null)
         {
             Session["i"] = 0;
         }
