@@ -300,6 +300,23 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void A_parking_s_contract_is_signed_with_the_management_price_left_blank()
+		{
+			site.SaleSetUp();
+			Browser b = site.Login();
+			string buyer = "车位无管理费" + site.Run;
+			site.AddCustomer(b, buyer, "123" + site.Run);
+			string contract;
+			string[] parkings = ParkingSale(b, "M", buyer, out contract);
+			ParkingFlow(b, parkings[0]);
+			string sign = Regex.Match(b.Html, "ParkingProcess.aspx\\?nParkingContractID=" + contract + "\\|\\|nProcessID=(\\d+)\\|\\|nParkingID=" + parkings[0] + "\\|\\|nSystemOperateID=5").Groups[1].Value;
+			b.Get("CALDETEC/Web/Sales/Parking/ContractSubScribe.aspx?nContractID=" + contract + "&nParkingID=" + parkings[0] + "&nProcessID=" + sign);
+			b.Post(new Dictionary<string, string> { { "txtsCntNo", "CM" + site.Run }, { "txtUnitPriceOfManagement", "" } }, b.Shown("完成"));
+			ParkingFlow(b, parkings[0]);
+			Assert.Equal("签约", Status(b));
+		}
+
+		[Fact]
 		public void A_parking_subscription_is_cancelled()
 		{
 			site.SaleSetUp();
