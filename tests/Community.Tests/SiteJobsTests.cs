@@ -207,6 +207,20 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void GiftPostedAfterTheGiverSignedOutIsNotSent()
+        {
+            string fid = Match(site.Member("nogift", "小空" + site.Run).Get("my_space.aspx"), "my_space.aspx\\?uid=(\\d+)&type=3");
+            var giver = site.Member("gone", "小走" + site.Run);
+            string gift = giver.Get("frame_gift.aspx?fid=" + fid);
+            giver.Get("LoginOut.aspx");
+            // Sent after she signed out (in another window): the page sends her to the sign-in, and no gift is given.
+            string sent = giver.PostBack("frame_gift.aspx?fid=" + fid, gift, "txtType", "2", "txtTotal", "1", "btnAdd", "送礼");
+            Assert.DoesNotContain("送礼成功", sent);
+            Assert.Contains("location.href='FrameLogin.aspx?go=", sent);
+            Assert.DoesNotContain("巧克力", new Visitor(site.Host).Get("GirlShow_fid_" + fid + ".html"));
+        }
+
+        [Fact]
         public void RegistrationRefusesAWrongCaptchaAndSignInAWrongPassword()
         {
             var v = new Visitor(site.Host);
