@@ -282,6 +282,19 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void MemberReachesHerThirteenthAlbumOnTheSecondPageOfHerSpace()
+        {
+            var member = site.Member("pages", "小页" + site.Run);
+            for (int i = 1; i <= 13; i++)
+                Assert.Contains("添加新相册成功", member.Post("AjaxUser.aspx", "t", "addalbum", "aname", "第" + i + "册" + site.Run));
+            // Twelve albums a page, the newest first: her space's pager links the second page and no other, which holds the first album.
+            string pager = Visitor.Inner(member.Get("my_space.aspx"), "class=\"pager\"");
+            Assert.Contains("pageIndex=1\"", pager);
+            Assert.DoesNotContain("pageIndex=2", pager);
+            Assert.Contains("第1册" + site.Run, member.Get("my_space.aspx?pageIndex=1"));
+        }
+
+        [Fact]
         public void MemberMakesAPictureTheCoverAndHerHeadAndDeletesAnother()
         {
             var (member, fid, aid, caid) = MemberWithAlbum("cover", "小雪" + site.Run, "雪天" + site.Run);
