@@ -423,5 +423,13 @@ namespace Community.Tests
             Assert.Contains("<option value=\"上海\">上海</option>", visitor.Get("_Search.aspx"));
             Assert.Contains("Hello World", visitor.Soap("cyridex_AutoComplete.asmx", "HelloWorld", ""));
         }
+
+        [Fact]
+        public void PatientLookupByTheBeginningOfAnIdAnswers()
+        {
+            // The HIS boxes' lookup of a hospital's patients by the id typed so far (cyridex_AutoComplete).
+            Assert.Contains("<Get_PatMasterInfoByPatientIDResult", new Visitor(site.Host).Soap("cyridex_AutoComplete.asmx", "Get_PatMasterInfoByPatientID",
+                "<prefixText>1</prefixText><count>10</count><AutoTextshow>patientid,name</AutoTextshow><contextKey>1|1</contextKey>"));
+        }
     }
 }
