@@ -379,7 +379,7 @@ namespace Web.Sales
 			myContractsInfo = myContractsDB.GetContractsInfo(int.Parse(txtContractID.Text));
 			myContractsInfo.dtGiveHouseTime = DateTime.Parse(txtGiveHouseTime.Text);
 
-			if(txtUnitPriceOfManagement != null)
+			if(txtUnitPriceOfManagement != null && txtUnitPriceOfManagement.Text.Trim() != "")
 				myContractsInfo.dlUnitPriceOfManagement = Decimal.Parse(txtUnitPriceOfManagement.Text); 
 			myContractsInfo.sSalesCertificateNo  = txtSalesCertificateNo.Text;
 			myContractsInfo.sPayBank = txtPayBank.Text; 
@@ -802,7 +802,7 @@ namespace Web.Sales
 			myContractsInfo = myContractsDB.GetContractsInfo(int.Parse(txtContractID.Text));
 			myContractsInfo.dtGiveHouseTime = DateTime.Parse(txtGiveHouseTime.Text);
 
-			if(txtUnitPriceOfManagement != null)
+			if(txtUnitPriceOfManagement != null && txtUnitPriceOfManagement.Text.Trim() != "")
 				myContractsInfo.dlUnitPriceOfManagement = Decimal.Parse(txtUnitPriceOfManagement.Text); 
 			myContractsInfo.sSalesCertificateNo  = txtSalesCertificateNo.Text;
 			myContractsInfo.sPayBank = txtPayBank.Text; 
