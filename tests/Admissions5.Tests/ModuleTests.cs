@@ -106,6 +106,33 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Tmsgl_the_office_transfers_an_application_only_to_a_college_and_major_it_chooses()
+		{
+			Browser staff = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(staff);
+			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
+			staff.Post(new Dictionary<string, string> { { "ApplyStartDateBox", "2000-01-01" }, { "ApplyEndDateBox", "2099-12-31" }, { "txtContext", "接收推免生" }, { "ShowOnRadio", "ShowOnRadio" } }, null, staff.Shown("保存"));
+			staff.Get("Web/SystemManage/qggxsz.aspx");
+			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
+				+ "<Table><dwdm>10288</dwdm><dwmc>本校</dwmc></Table><Table><dwdm>10001</dwdm><dwmc>北京大学</dwmc></Table></NewDataSet>" } });
+			string sqbh = Apply(cm, "李雷", "1101012003080" + site.Run, "10001", "北大教务部");
+			staff.Get("Web/Tmsgl/ApplicationReviewPage2.aspx");
+			staff.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
+			string r = Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$chkSel\"[^>]*></td><td><a [^>]*>" + sqbh + "</a>").Groups[1].Value;
+			staff.Post(new Dictionary<string, string> { { r + "$chkSel", "on" } }, "Image6");
+
+			// On the transfer page (sqxxzbtj1) 调剂 without a college and major is refused; with them the office passes him on.
+			Assert.Contains("sqxxzbtj1.aspx", staff.Url);
+			r = Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$chkSel\"[^>]*></td><td>\\d+</td><td><a [^>]*>" + sqbh + "</a>").Groups[1].Value;
+			staff.Post(new Dictionary<string, string> { { r + "$chkSel", "on" } }, "Image1");
+			Assert.Contains("请选择调剂院系和专业!", staff.Html);
+			staff.Post(new Dictionary<string, string> { { "drptjyx", cm[0] } }, null, "drptjyx");
+			staff.Post(new Dictionary<string, string> { { r + "$chkSel", "on" }, { "drptjzy", cm[1] } }, "Image1");
+			Assert.Contains("调剂成功!", staff.Html);
+			Assert.Matches(">" + sqbh + "</a></td><td>李雷</td>.*<td>学院" + cm[0] + "</td><td>专业" + cm[1] + "</td><td>申请信息招办审核合格递交院系审核", staff.Html);
+		}
+
+		[Fact]
 		public void The_logins_refuse_an_empty_number_or_password_with_their_message()
 		{
 			Browser b = new Browser(site.Host.Url(""));
