@@ -61,11 +61,7 @@ namespace Admissions5.Tests
 		{
 			Browser staff = site.Staff();
 			string[] cm = site.MastersCollegeAndMajor(staff);
-			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
-			staff.Post(new Dictionary<string, string> { { "ApplyStartDateBox", "2000-01-01" }, { "ApplyEndDateBox", "2099-12-31" }, { "txtContext", "接收推免生" }, { "ShowOnRadio", "ShowOnRadio" } }, null, staff.Shown("保存"));
-			staff.Get("Web/SystemManage/qggxsz.aspx");
-			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
-				+ "<Table><dwdm>10288</dwdm><dwmc>本校</dwmc></Table><Table><dwdm>10001</dwdm><dwmc>北京大学</dwmc></Table></NewDataSet>" } });
+			OpenApplications(staff);
 			Func<string, string> row = sqbh => Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$chkSel\"[^>]*></td><td><a [^>]*>" + sqbh + "</a>").Groups[1].Value;
 			string id = "1101012003070" + site.Run, sqbh1 = Apply(cm, "赵敏", id, "10288", "学生处" + site.Run);
 			staff.Get("Web/Tmsgl/ApplicationReviewPage.aspx");
@@ -110,11 +106,7 @@ namespace Admissions5.Tests
 		{
 			Browser staff = site.Staff();
 			string[] cm = site.MastersCollegeAndMajor(staff);
-			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
-			staff.Post(new Dictionary<string, string> { { "ApplyStartDateBox", "2000-01-01" }, { "ApplyEndDateBox", "2099-12-31" }, { "txtContext", "接收推免生" }, { "ShowOnRadio", "ShowOnRadio" } }, null, staff.Shown("保存"));
-			staff.Get("Web/SystemManage/qggxsz.aspx");
-			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
-				+ "<Table><dwdm>10288</dwdm><dwmc>本校</dwmc></Table><Table><dwdm>10001</dwdm><dwmc>北京大学</dwmc></Table></NewDataSet>" } });
+			OpenApplications(staff);
 			string sqbh = Apply(cm, "李雷", "1101012003080" + site.Run, "10001", "北大教务部");
 			staff.Get("Web/Tmsgl/ApplicationReviewPage2.aspx");
 			staff.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
@@ -279,6 +271,16 @@ namespace Admissions5.Tests
 
 		/// <summary>A recommended student of the graduate school <paramref name="school"/> applies (register) for the masters'
 		/// major; returns his application number (result).</summary>
+		/// <summary>Opens the application window and imports the schools the applicants name: 10288 (the school), 10001.</summary>
+		static void OpenApplications(Browser staff)
+		{
+			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
+			staff.Post(new Dictionary<string, string> { { "ApplyStartDateBox", "2000-01-01" }, { "ApplyEndDateBox", "2099-12-31" }, { "txtContext", "接收推免生" }, { "ShowOnRadio", "ShowOnRadio" } }, null, staff.Shown("保存"));
+			staff.Get("Web/SystemManage/qggxsz.aspx");
+			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
+				+ "<Table><dwdm>10288</dwdm><dwmc>本校</dwmc></Table><Table><dwdm>10001</dwdm><dwmc>北京大学</dwmc></Table></NewDataSet>" } });
+		}
+
 		string Apply(string[] cm, string name, string id, string school, string unit)
 		{
 			Browser student = new Browser(site.Host.Url(""));
