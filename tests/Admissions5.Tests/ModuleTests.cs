@@ -57,6 +57,74 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Tmsgl_a_reviewed_application_keeps_what_was_reviewed_and_an_admission_needs_its_college()
+		{
+			Browser staff = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(staff);
+			OpenApplications(staff);
+			Func<string, string> row = sqbh => Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$chkSel\"[^>]*></td><td><a [^>]*>" + sqbh + "</a>").Groups[1].Value;
+			string id = "1101012003070" + site.Run, sqbh1 = Apply(cm, "赵敏", id, "10288", "学生处" + site.Run);
+			staff.Get("Web/Tmsgl/ApplicationReviewPage.aspx");
+			staff.Post(new Dictionary<string, string> { { "drpyx", cm[0] } }, null, "drpyx");
+			string r = row(sqbh1);
+			staff.Post(new Dictionary<string, string> { { r + "$drpshzt", "1" } }, null, r + "$drpshzt");
+			staff.Post(new Dictionary<string, string> { { r + "$drpnmszy", cm[1] } }, null, r + "$cmdSave");
+			Assert.Contains("审核通过!", staff.Html);
+
+			// Her college has reviewed her application: submitting her form again changes nothing of it.
+			Browser student = new Browser(site.Host.Url(""));
+			student.Get("Web/Tmsgl/login.aspx");
+			student.Post(new Dictionary<string, string> { { "txt_user", sqbh1 }, { "txt_password", id } }, "Button1");
+			student.Post(new Dictionary<string, string> { { student.Named("性别"), "1" } }, "Button1");
+			Assert.DoesNotContain("修改成功", student.Html);
+			student.Get("Web/Tmsgl/register.aspx");
+			Assert.Equal("2", Browser.Fields(student.Html)[student.Named("性别")]);
+
+			// Interviewed and confirmed, she is proposed for admission with no college chosen: refused, she stays unhandled.
+			staff.Get("Web/Tmsgl/PublishInterviewPage.aspx");
+			staff.Post(new Dictionary<string, string> { { row(sqbh1) + "$chkSel", "on" }, { "InterviewTimeBox", "3月2日" }, { "InterviewPlaceBox", "主楼102" } }, "Image1");
+			Assert.Contains("发布成功!", staff.Html);
+			staff.Get("Web/Tmsgl/RecommendedAdmissionPage.aspx");
+			staff.Post(new Dictionary<string, string> { { row(sqbh1) + "$chkSel", "on" } }, "Image1");
+			Assert.Contains("保存成功!", staff.Html);
+			// The list of all colleges, paged to her row (none chosen).
+			staff.Get("Web/Tmsgl/tmsnlqgl.aspx");
+			for (int page = 0; row(sqbh1) == "" && page < 50; page++)
+				staff.Post(new Dictionary<string, string>(), null, Regex.Match(staff.Html, "__doPostBack\\(&#39;(dgData\\$ctl\\d+\\$ctl\\d+)&#39;,&#39;&#39;\\)\">&gt;</a>").Groups[1].Value);
+			r = row(sqbh1);
+			staff.Post(new Dictionary<string, string> { { r + "$drplqfs", "1" } }, null, r + "$drplqfs");
+			staff.Post(new Dictionary<string, string> { { r + "$drplqzy", cm[1] } }, null, r + "$btnSave");
+			Assert.Contains("请选择院系!", staff.Html);
+			Assert.Contains(">" + sqbh1 + "</a>", staff.Html);
+			staff.Post(new Dictionary<string, string> { { r + "$drplqfs", "0" } }, null, r + "$drplqfs");
+			staff.Post(new Dictionary<string, string>(), null, r + "$btnSave");
+			Assert.Contains("保存成功！", staff.Html);
+		}
+
+		[Fact]
+		public void Tmsgl_the_office_transfers_an_application_only_to_a_college_and_major_it_chooses()
+		{
+			Browser staff = site.Staff();
+			string[] cm = site.MastersCollegeAndMajor(staff);
+			OpenApplications(staff);
+			string sqbh = Apply(cm, "李雷", "1101012003080" + site.Run, "10001", "北大教务部");
+			staff.Get("Web/Tmsgl/ApplicationReviewPage2.aspx");
+			staff.Post(new Dictionary<string, string> { { "CollegeDropDown", cm[0] } }, null, "CollegeDropDown");
+			string r = Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$chkSel\"[^>]*></td><td><a [^>]*>" + sqbh + "</a>").Groups[1].Value;
+			staff.Post(new Dictionary<string, string> { { r + "$chkSel", "on" } }, "Image6");
+
+			// On the transfer page (sqxxzbtj1) 调剂 without a college and major is refused; with them the office passes him on.
+			Assert.Contains("sqxxzbtj1.aspx", staff.Url);
+			r = Regex.Match(staff.Html, "name=\"(dgData\\$ctl\\d+)\\$chkSel\"[^>]*></td><td>\\d+</td><td><a [^>]*>" + sqbh + "</a>").Groups[1].Value;
+			staff.Post(new Dictionary<string, string> { { r + "$chkSel", "on" } }, "Image1");
+			Assert.Contains("请选择调剂院系和专业!", staff.Html);
+			staff.Post(new Dictionary<string, string> { { "drptjyx", cm[0] } }, null, "drptjyx");
+			staff.Post(new Dictionary<string, string> { { r + "$chkSel", "on" }, { "drptjzy", cm[1] } }, "Image1");
+			Assert.Contains("调剂成功!", staff.Html);
+			Assert.Matches(">" + sqbh + "</a></td><td>李雷</td>.*<td>学院" + cm[0] + "</td><td>专业" + cm[1] + "</td><td>申请信息招办审核合格递交院系审核", staff.Html);
+		}
+
+		[Fact]
 		public void The_logins_refuse_an_empty_number_or_password_with_their_message()
 		{
 			Browser b = new Browser(site.Host.Url(""));
@@ -78,6 +146,13 @@ namespace Admissions5.Tests
 			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
 			staff.Post(new Dictionary<string, string> { { "ApplyStartDateBox", "2000-01-01" }, { "ApplyEndDateBox", "2099-12-31" }, { "txtContext", "接收推免生" }, { "ShowOnRadio", "ShowOnRadio" } }, null, staff.Shown("保存"));
 			Assert.Contains("保存成功", staff.Html);
+			// Its application notice is rich text: saved again unchanged, it keeps its markup, which the applicants' page shows.
+			staff.Post(new Dictionary<string, string> { { "txtContext", "<b>接收推免生</b>" } }, null, staff.Shown("保存"));
+			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
+			staff.Post(new Dictionary<string, string>(), null, staff.Shown("保存"));
+			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
+			Assert.Contains("<b>接收推免生</b>", Browser.Fields(staff.Html)["txtContext"]);
+			Assert.Contains("<b>接收推免生</b>", new Browser(site.Host.Url("")).Get("Web/Tmsgl/default.aspx"));
 			staff.Get("Web/SystemManage/qggxsz.aspx");
 			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
 				+ "<Table><dwdm>10288</dwdm><dwmc>本校</dwmc></Table><Table><dwdm>10001</dwdm><dwmc>北京大学</dwmc></Table></NewDataSet>" } });
@@ -163,6 +238,9 @@ namespace Admissions5.Tests
 			Assert.Contains("保存成功", staff.Html);
 			staff.Post(new Dictionary<string, string>(), null, "btntj");
 			Assert.Matches(sqbh1 + "</td>.*王芳.*value=\"80.00\".*value=\"90.00\".*value=\"85.00\".*>85.00</span></td><td>1</td>", staff.Html);
+			// A score saved again after the submission stays submitted.
+			staff.Post(new Dictionary<string, string>(), null, "cmdAdd");
+			Assert.Matches(sqbh1 + "</td>(?:(?!</tr>).)*>85.00</span></td><td>1</td>", staff.Html);
 			// The row index and the column the score boxes hand to the code are not shown as boxes.
 			Assert.DoesNotMatch("<input(?![^>]*display:none)[^>]*value=\"(jccscj|bkzhcj|fscj)\"", staff.Html);
 			staff.Get("Web/Tmsgl/tmsnlqgl.aspx");
@@ -193,6 +271,16 @@ namespace Admissions5.Tests
 
 		/// <summary>A recommended student of the graduate school <paramref name="school"/> applies (register) for the masters'
 		/// major; returns his application number (result).</summary>
+		/// <summary>Opens the application window and imports the schools the applicants name: 10288 (the school), 10001.</summary>
+		static void OpenApplications(Browser staff)
+		{
+			staff.Get("Web/Tmsgl/ExemptionApplicationSettings.aspx");
+			staff.Post(new Dictionary<string, string> { { "ApplyStartDateBox", "2000-01-01" }, { "ApplyEndDateBox", "2099-12-31" }, { "txtContext", "接收推免生" }, { "ShowOnRadio", "ShowOnRadio" } }, null, staff.Shown("保存"));
+			staff.Get("Web/SystemManage/qggxsz.aspx");
+			staff.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "gx.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet>"
+				+ "<Table><dwdm>10288</dwdm><dwmc>本校</dwmc></Table><Table><dwdm>10001</dwdm><dwmc>北京大学</dwmc></Table></NewDataSet>" } });
+		}
+
 		string Apply(string[] cm, string name, string id, string school, string unit)
 		{
 			Browser student = new Browser(site.Host.Url(""));

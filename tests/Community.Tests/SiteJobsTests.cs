@@ -207,6 +207,20 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void GiftPostedAfterTheGiverSignedOutIsNotSent()
+        {
+            string fid = Match(site.Member("nogift", "小空" + site.Run).Get("my_space.aspx"), "my_space.aspx\\?uid=(\\d+)&type=3");
+            var giver = site.Member("gone", "小走" + site.Run);
+            string gift = giver.Get("frame_gift.aspx?fid=" + fid);
+            giver.Get("LoginOut.aspx");
+            // Sent after she signed out (in another window): the page sends her to the sign-in, and no gift is given.
+            string sent = giver.PostBack("frame_gift.aspx?fid=" + fid, gift, "txtType", "2", "txtTotal", "1", "btnAdd", "送礼");
+            Assert.DoesNotContain("送礼成功", sent);
+            Assert.Contains("location.href='FrameLogin.aspx?go=", sent);
+            Assert.DoesNotContain("巧克力", new Visitor(site.Host).Get("GirlShow_fid_" + fid + ".html"));
+        }
+
+        [Fact]
         public void RegistrationRefusesAWrongCaptchaAndSignInAWrongPassword()
         {
             var v = new Visitor(site.Host);
@@ -265,6 +279,19 @@ namespace Community.Tests
             Assert.Contains("沙滩", member.Get("my_space.aspx?type=4&uid=" + fid + "&aid=" + aid));
             Assert.Contains("设置封面成功", member.Post("AjaxUser.aspx", "t", "upcover", "aid", aid, "u", url, "x", "0", "y", "0", "w", "100", "h", "80"));
             Assert.Contains("/c_", Match(member.Get("my_space.aspx"), "<div class=\"album\"><a [^>]*><img src=\"([^\"]+)\""));
+        }
+
+        [Fact]
+        public void MemberReachesHerThirteenthAlbumOnTheSecondPageOfHerSpace()
+        {
+            var member = site.Member("pages", "小页" + site.Run);
+            for (int i = 1; i <= 13; i++)
+                Assert.Contains("添加新相册成功", member.Post("AjaxUser.aspx", "t", "addalbum", "aname", "第" + i + "册" + site.Run));
+            // Twelve albums a page, the newest first: her space's pager links the second page and no other, which holds the first album.
+            string pager = Visitor.Inner(member.Get("my_space.aspx"), "class=\"pager\"");
+            Assert.Contains("pageIndex=1\"", pager);
+            Assert.DoesNotContain("pageIndex=2", pager);
+            Assert.Contains("第1册" + site.Run, member.Get("my_space.aspx?pageIndex=1"));
         }
 
         [Fact]
@@ -395,6 +422,14 @@ namespace Community.Tests
             Assert.Contains("长宁", visitor.Get("SearchIndex.aspx"));
             Assert.Contains("<option value=\"上海\">上海</option>", visitor.Get("_Search.aspx"));
             Assert.Contains("Hello World", visitor.Soap("cyridex_AutoComplete.asmx", "HelloWorld", ""));
+        }
+
+        [Fact]
+        public void PatientLookupByTheBeginningOfAnIdAnswers()
+        {
+            // The HIS boxes' lookup of a hospital's patients by the id typed so far (cyridex_AutoComplete).
+            Assert.Contains("<Get_PatMasterInfoByPatientIDResult", new Visitor(site.Host).Soap("cyridex_AutoComplete.asmx", "Get_PatMasterInfoByPatientID",
+                "<prefixText>1</prefixText><count>10</count><AutoTextshow>patientid,name</AutoTextshow><contextKey>1|1</contextKey>"));
         }
     }
 }

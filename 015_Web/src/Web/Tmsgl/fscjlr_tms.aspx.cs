@@ -587,7 +587,7 @@ namespace Web.Tmsgl
 						sql+=" insert into zs_ss_tmscj (sqbh,bkzhcj,jccscj,fscj,zcj,pm,tjbj)";
 						sql+=" select '"+SqlStr(item.Cells[0].Text)+"','"+ bkzhcj+"','"+ jccscj+"','"+ fscj+"',";
 
-						sql+=" '"+ zcj+"',null,'0'  ";
+						sql+=" '"+ zcj+"',null,'"+(item.Cells[10].Text=="1"?"1":"0")+"'  ";
 
 						sql+="   delete from jccscj_tms where nd='"+SqlStr(this.drpnd.SelectedValue)+"'and xh='"+SqlStr(item.Cells[1].Text)+"' ";
 						sql+=" insert into jccscj_tms(nd,xh,jccscj) select '"+SqlStr(this.drpnd.SelectedValue)+"','"+SqlStr(item.Cells[1].Text)+"','"+jccscj+"'";
@@ -657,11 +657,14 @@ namespace Web.Tmsgl
 				fscjmf = decimal.Parse(dt.Rows[0]["fscjmf"].ToString());
 				zcjmf = decimal.Parse(dt.Rows[0]["zcjmf"].ToString());
 
+				if (dt.Rows.Count > 1)
+				{
 				jccjxs1 = decimal.Parse(dt.Rows[1]["jccjxs"].ToString());
 				jccjmf1 = decimal.Parse(dt.Rows[1]["jccjmf"].ToString());
 				fscjxs1 = decimal.Parse(dt.Rows[1]["fscjxs"].ToString());
 				fscjmf1 = decimal.Parse(dt.Rows[1]["fscjmf"].ToString());
 				zcjmf1 = decimal.Parse(dt.Rows[1]["zcjmf"].ToString());
+				}
 			}
 			if (rdowx.Checked)
 			{

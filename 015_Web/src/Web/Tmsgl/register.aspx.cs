@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -44,6 +45,7 @@ namespace Web.Tmsgl
 		protected System.Web.UI.HtmlControls.HtmlTableRow bkxh;
 		protected System.Web.UI.WebControls.Label Label1;
 		protected System.Web.UI.HtmlControls.HtmlInputButton Reset1;
+		private static readonly object saveLock=new object();
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			Response.Buffer = true;
@@ -244,6 +246,11 @@ namespace Web.Tmsgl
 			string strSql;
 			if(Tools.IsNull(Session["loginbmh"],"").ToString()!="")
 			{
+				if(new Comm().GetList("select sqbh from zs_tmsxxb where sqbh=@sqbh and abs(sqshzt)>=2",new SqlParameter[]{new SqlParameter("@sqbh",Session["loginbmh"].ToString())}).Tables[0].Rows.Count>0)
+				{
+					PageCtrl.ShowMessage(this, "申请信息院系已审核不可以修改！");
+					return;
+				}
 				strSql="Update zs_tmsxxb";
 				strSql=strSql+" set xm='"+SqlStr(Tools.StringToAlert(this.txtxm.Text))+"',";
 				strSql=strSql+"xb='"+SqlStr(this.drpxb.SelectedValue)+"',";
@@ -339,7 +346,11 @@ namespace Web.Tmsgl
 				}
 				else
 				{
-					string _sqbh=SaveData();
+					string _sqbh;
+					lock(saveLock)
+					{
+						_sqbh=SaveData();
+					}
 					if(_sqbh!="")
 					{
 						Session["sqbh"]=_sqbh;

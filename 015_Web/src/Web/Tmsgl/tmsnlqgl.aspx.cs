@@ -353,7 +353,7 @@ namespace Web.Tmsgl
 
 		private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
-			Session["Pagsqxxyxnlq_ss"] = e.NewPageIndex;
+			Session["Pagsqxxyxnlq_ss"] = e.NewPageIndex + 1;
 			BindData();
 		}
 
@@ -555,6 +555,11 @@ namespace Web.Tmsgl
 						PageCtrl.ShowMessage(this,"请选择录取状态!");
 						return;
 					}
+					if(drplqfs.SelectedValue=="1" && this.drpyx.SelectedValue=="")
+					{
+						PageCtrl.ShowMessage(this,"请选择院系!");
+						return;
+					}
 					if(drplqfs.SelectedValue=="1")
 						if(drplqzy.SelectedValue=="")
 						{
@@ -648,7 +653,8 @@ namespace Web.Tmsgl
             SystemFramework.DbFileMapDataSet dbFile;
             string strDbName = "tmsxxb";
 
-            dbFile = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"), strDbName, SystemFramework.DbFileMapDataSet.TableType.view);
+            string sSubDir = Guid.NewGuid().ToString("N");
+            dbFile = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/" + sSubDir + "/"), strDbName, SystemFramework.DbFileMapDataSet.TableType.view);
 
             System.Data.DataSet PrintSet;
             string strSql = "select id,zs_tmsxxb.sqbh,"
@@ -737,7 +743,7 @@ namespace Web.Tmsgl
             string strPrintFile = "";
             if (dbFile.Convert(PrintSet))
             {
-                strPrintFile = "../dbf/" + strDbName + ".dbf";
+                strPrintFile = "../dbf/" + sSubDir + "/" + strDbName + ".dbf";
                 Response.Write("<script language=javascript>window.open('" + strPrintFile + "')</script>");
             }
             else
