@@ -83,7 +83,7 @@ namespace Web.Tmsgl
 		private static bool IsServerExecutable(string name)
 		{
 			string ext = System.IO.Path.GetExtension(name.TrimEnd('.', ' ')).ToLower();
-			string[] blocked = new string[] {".aspx",".asp",".asa",".ashx",".asmx",".ascx",".asax",".axd",".cer",".cdx",".config",".cshtml",".vbhtml",".svc",".rem",".soap",".master",".shtml",".shtm",".stm",".php",".jsp",".exe",".dll",".bat",".cmd",".cs",".vb",".idc",".htr",".xamlx",".xoml"};
+			string[] blocked = new string[] {".aspx",".asp",".ashx",".asmx",".asax",".ascx",".axd",".config",".cshtml",".vbhtml",".asa",".cer",".cdx",".idc",".shtm",".shtml",".stm",".soap",".rem",".svc"};
 			return Array.IndexOf(blocked, ext) >= 0;
 		}
 
