@@ -2,7 +2,7 @@
 # Builds the solution, starts the SQL Server stand-in (stubs/SqlServer) on 127.0.0.1:1433, the mail server
 # (Debian's aiosmtpd, the e-mails in .host/mail/Maildir) on 127.0.0.1:25, the registry's stand-in
 # (stubs/CommunityServices/QueryInterface) on http://127.0.0.1:8090/ and serves the
-# web application 015_Web/src on http://127.0.0.1:$PORT/ through nginx and fastcgi-mono-server4 (all on 127.0.0.1).
+# web application Web/src on http://127.0.0.1:$PORT/ through nginx and fastcgi-mono-server4 (all on 127.0.0.1).
 #   host/start.sh                  build, then serve the site (NAME=site, PORT=8080)
 #   NAME=x APP=dir PORT=n NOBUILD=1 host/start.sh   serve another application folder
 # host/stop.sh NAME ends what this started; the state (pids, logs) is kept in .host/NAME, the stand-in's
@@ -10,7 +10,7 @@
 set -euo pipefail
 root=$(cd "$(dirname "$0")/.." && pwd)
 NAME=${NAME:-site}
-APP=${APP:-$root/015_Web/src}
+APP=${APP:-$root/Web/src}
 APP=$(cd "$APP" && pwd)
 PORT=${PORT:-8080}
 FCGIPORT=${FCGIPORT:-$((PORT + 1000))}
@@ -34,7 +34,7 @@ if ! listening 1433; then
     echo $! > "$sql/server.pid"
     for i in $(seq 1 30); do listening 1433 && break; sleep 1; done
     if [ -n "$new" ]; then
-        w=$root/015_Web
+        w=$root/Web
         load() {
             db=$1; shift
             if ! $standin --run "$db" --port 1433 --login sa:sa "$@"; then

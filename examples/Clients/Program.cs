@@ -78,7 +78,7 @@ namespace Clients
             var release = new Microsoft.SqlServer.InternalTools.Aurel.Server.RoqIntakeWebservice.ReleaseService();
             Console.WriteLine("013 ReleaseService Url from App.config (no web method in the code): " + release.Url);
             // 008 holds only its settings class, internal to the part: read through reflection.
-            Type settings = Type.GetType("SRPartnerInterface.Properties.Settings, 008_SRPartnerInterfaceProperties", true);
+            Type settings = Type.GetType("SRPartnerInterface.Properties.Settings, SRPartnerInterface.Properties", true);
             object values = settings.GetProperty("Default", BindingFlags.Public | BindingFlags.Static).GetValue(null);
             foreach (PropertyInfo p in settings.GetProperties().Where(p => p.Name.StartsWith("SRPartnerInterface_")))
                 Console.WriteLine("008 " + p.Name + " from App.config: " + p.GetValue(values));

@@ -1,5 +1,5 @@
 // Stand-in for the Borland RTL (see Borland.Rtl.csproj): members the SQL Server provider
-// (015_Web/src/Devart/Sdac) calls that the other stand-in files lack. TStream.ReadBuffer with an
+// (Web/src/Devart/Sdac) calls that the other stand-in files lack. TStream.ReadBuffer with an
 // untyped var buffer: Delphi reads Count bytes straight into the variable.
 public static class TStreamReadBufferHelper
 {

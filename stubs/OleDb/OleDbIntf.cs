@@ -1,5 +1,5 @@
 // Stand-in for Microsoft's OLE DB API (oledb.h, oledberr.h, sqlncli.h, oaidl.h) as the SQL Server
-// provider of 015_Web/src/Devart/Sdac calls it: the COM interfaces it calls that no file of the
+// provider of Web/src/Devart/Sdac calls it: the COM interfaces it calls that no file of the
 // project declares (declared as [ComImport] interfaces with Microsoft's interface IDs; slots the
 // provider never calls are kept as vtable gaps so the called ones sit at their place), the
 // structures it passes to them, and the constants it names. Declared in the namespaces the

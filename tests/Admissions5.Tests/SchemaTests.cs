@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Admissions5.Tests
 {
-	/// <summary>The scripts of the database HIS (015_Web/Admissions5/Sql, loaded by host/start.sh) are T-SQL that
+	/// <summary>The scripts of the database HIS (Web/Admissions5/Sql, loaded by host/start.sh) are T-SQL that
 	/// SQL Server 2008 takes, and create each procedure the pages call, with the parameters they pass.</summary>
 	public class SchemaTests
 	{
@@ -26,7 +26,7 @@ namespace Admissions5.Tests
 			string root = Root();
 			List<string> faults = new List<string>();
 			Dictionary<string, HashSet<string>> procedures = new Dictionary<string, HashSet<string>>(StringComparer.OrdinalIgnoreCase);
-			foreach (string file in Directory.GetFiles(Path.Combine(root, "015_Web/Admissions5/Sql"), "*.sql").OrderBy(f => f))
+			foreach (string file in Directory.GetFiles(Path.Combine(root, "Web/Admissions5/Sql"), "*.sql").OrderBy(f => f))
 				foreach (string batch in Regex.Split(File.ReadAllText(file), @"^\s*GO\s*$", RegexOptions.Multiline))
 				{
 					IList<ParseError> errors;
@@ -36,7 +36,7 @@ namespace Admissions5.Tests
 						procedures[p.ProcedureReference.Name.BaseIdentifier.Value] =
 							new HashSet<string>(p.Parameters.Select(x => x.VariableName.Value.TrimStart('@')), StringComparer.OrdinalIgnoreCase);
 				}
-			string src = Path.Combine(root, "015_Web/src");
+			string src = Path.Combine(root, "Web/src");
 			string[] folders = { "Web/Admissions", "Web/Admissions2", "Web/Admissions3", "Web/Admissions4", "Web/Bswb", "Web/Enrollment",
 				"Web/Retest", "Web/Scores", "Web/SystemManage", "Web/Tmsgl", "Web/tzgg", "Admissions5", "bszs" };
 			foreach (string file in folders.SelectMany(d => Directory.GetFiles(Path.Combine(src, d), "*.cs", SearchOption.AllDirectories)))

@@ -12,7 +12,7 @@ namespace CALDETEC.Tests
 	public class DataFilesTests : IDisposable
 	{
 		static readonly string Root = SchemaTests.Root;
-		static readonly string Web = Path.Combine(Root, "015_Web/src/CALDETEC/Web");
+		static readonly string Web = Path.Combine(Root, "Web/src/CALDETEC/Web");
 		readonly string dir = Path.Combine(Path.GetTempPath(), "datafiles-" + Guid.NewGuid().ToString("N"));
 
 		public DataFilesTests() { Directory.CreateDirectory(dir); }

@@ -18,7 +18,7 @@ namespace CALDETEC.Tests
 	public class ReportFilesTests : IDisposable
 	{
 		static readonly string Root = SchemaTests.Root;
-		static readonly string Pages = Path.Combine(Root, "015_Web/src");
+		static readonly string Pages = Path.Combine(Root, "Web/src");
 		readonly string dir = Path.Combine(Path.GetTempPath(), "reportfiles-" + Guid.NewGuid().ToString("N"));
 
 		public ReportFilesTests() { Directory.CreateDirectory(dir); }

@@ -9,13 +9,13 @@ using Xunit;
 
 namespace CALDETEC.Tests
 {
-	/// <summary>The T-SQL schema (015_Web/CALDETEC/Sql/*.sql) against the layers that call it: no SQL Server runs
+	/// <summary>The T-SQL schema (Web/CALDETEC/Sql/*.sql) against the layers that call it: no SQL Server runs
 	/// here, so the scripts are parsed and each stored procedure the DataAccess/BusinessRules methods call is
 	/// checked against its definition and the tables it reads.</summary>
 	public class SchemaTests
 	{
 		internal static readonly string Root = FindRoot(); // the checkout: the other tests read its files too
-		static readonly Schema Sql = new Schema(Directory.GetFiles(Path.Combine(Root, "015_Web/CALDETEC/Sql"), "*.sql"));
+		static readonly Schema Sql = new Schema(Directory.GetFiles(Path.Combine(Root, "Web/CALDETEC/Sql"), "*.sql"));
 
 		static string FindRoot()
 		{
@@ -69,7 +69,7 @@ namespace CALDETEC.Tests
 		{
 			List<string> faults = new List<string>();
 			foreach (string dir in new[] { "DataAccess", "BusinessRules" })
-				foreach (string file in Directory.GetFiles(Path.Combine(Root, "015_Web/CALDETEC", dir), "*.cs"))
+				foreach (string file in Directory.GetFiles(Path.Combine(Root, "Web/CALDETEC", dir), "*.cs"))
 				{
 					string text = File.ReadAllText(file);
 					foreach (Match m in Regex.Matches(text, "Build(Insert|Update)\\(\"(\\w+)\",\\s*(\\w+),\\s*\"(\\w+)\"\\)"))
@@ -107,7 +107,7 @@ namespace CALDETEC.Tests
 		static IEnumerable<Call> Calls()
 		{
 			foreach (string dir in new[] { "DataAccess", "BusinessRules" })
-				foreach (string file in Directory.GetFiles(Path.Combine(Root, "015_Web/CALDETEC", dir), "*.cs"))
+				foreach (string file in Directory.GetFiles(Path.Combine(Root, "Web/CALDETEC", dir), "*.cs"))
 				{
 					string text = File.ReadAllText(file);
 					List<int> starts = MethodStart.Matches(text).Cast<Match>().Select(m => m.Index).ToList();

@@ -16,9 +16,9 @@ namespace Clients.Tests
         // the same section and name, on this machine. (Read as a file: inside the test host, System.Web's
         // configuration takes over once a proxy is made, and it does not see a test assembly's config.)
         [Theory]
-        [InlineData("WebApplication1.Properties.Settings, 005_WebApplication1cnonlinegateway")]
-        [InlineData("SRPartnerInterface.Properties.Settings, 008_SRPartnerInterfaceProperties")]
-        [InlineData("Microsoft.SqlServer.InternalTools.Aurel.Server.Properties.Settings, 013_MicrosoftSqlServerInternalToolsA")]
+        [InlineData("WebApplication1.Properties.Settings, WebApplication1")]
+        [InlineData("SRPartnerInterface.Properties.Settings, SRPartnerInterface.Properties")]
+        [InlineData("Microsoft.SqlServer.InternalTools.Aurel.Server.Properties.Settings, Microsoft.SqlServer.InternalTools.Aurel.Server")]
         public void Settings_ExampleConfigPointsEachServiceUrlAtThisMachine(string typeName)
         {
             Type type = Type.GetType(typeName, true);

@@ -98,7 +98,7 @@ namespace Devart.Tests
             {
                 string dir = AppDomain.CurrentDomain.BaseDirectory;
                 while (!File.Exists(Path.Combine(dir, "Enterprise.sln"))) dir = Path.GetDirectoryName(dir.TrimEnd('/'));
-                string view = File.ReadAllText(Path.Combine(dir, "015_Web/src/WebForm/TWebForm.aspx"));
+                string view = File.ReadAllText(Path.Combine(dir, "Web/src/WebForm/TWebForm.aspx"));
                 string id = Regex.Match(view, "(?m)^" + Regex.Escape(words) + " <asp:\\w+ ID=\"(\\w+)\"").Groups[1].Value;
                 Assert.True(id != "", "no field is named " + words);
                 return (T)typeof(WebForm.TWebForm).GetField(id, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(this);

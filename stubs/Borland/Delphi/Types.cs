@@ -1,7 +1,7 @@
 // Stand-in for the Borland RTL of Delphi for .NET (namespace Borland.Delphi): the unit, alias and
 // set attributes the compiler put on the providers' classes, the Delphi value types (AnsiString,
 // AnsiChar, LongBool, TDateTime, Currency) and the class-reference (metaclass) base.
-// Written from the callers in 015_Web/src/Devart and Borland; only the members they use.
+// Written from the callers in Web/src/Devart and Borland; only the members they use.
 using System;
 using System.Collections.Generic;
 using System.Globalization;

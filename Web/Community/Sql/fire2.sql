@@ -1,5 +1,5 @@
 -- The community and album site's database (web.config appSettings fire2): the tables and the F2_...
--- stored procedures that the Facade layer (015_Web/Community/Facade) calls. SQL Server 2005 or later.
+-- stored procedures that the Facade layer (Web/Community/Facade) calls. SQL Server 2005 or later.
 -- Pages are 0-based (@PageIndex); a paged procedure gives the count of all rows in @total.
 -- The pages add the encrypted ids (caid, cfid) and small pictures (s) they need themselves; where a page
 -- reads one it does not add, the procedure gives an empty column and the Facade fills it in.

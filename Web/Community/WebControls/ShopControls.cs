@@ -1,5 +1,5 @@
 // The web shop's header and footer user controls (web.Controls); their views are
-// 015_Web/src/Web/Controls/head.ascx, head1.ascx, bottom.ascx and bottom1.ascx.
+// Web/src/Web/Controls/head.ascx, head1.ascx, bottom.ascx and bottom1.ascx.
 using System;
 using System.Web;
 using System.Web.UI;

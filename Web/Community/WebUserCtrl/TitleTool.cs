@@ -1,5 +1,5 @@
 // The title bar of the HIS pages (Web.UserCtrl): a row of buttons, each a text and the script its click runs.
-// Its view is 015_Web/src/Web/UserCtrl/TitleTool.ascx.
+// Its view is Web/src/Web/UserCtrl/TitleTool.ascx.
 using System.Collections.Generic;
 using System.Web;
 using System.Web.UI;

@@ -10,7 +10,7 @@ using Admissions5.SystemFramework;
 namespace Web
 {
 	/// <summary>
-	/// Loging: the staff login of the admissions office (015_Web/src/Web/Loging.aspx, where the pages'
+	/// Loging: the staff login of the admissions office (Web/src/Web/Loging.aspx, where the pages'
 	/// "../Loging.aspx" redirects lead). Checks the user against sys_user (kept by SystemManage's
 	/// UserManager/UseEdit: status '1' is an invalid user) and sets the session values the pages read:
 	/// Zsgl_LoginUserId, Zsgl_LoginUserName, Zsgl_LoginUserYx (the user's college; empty for every

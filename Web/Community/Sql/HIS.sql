@@ -122,7 +122,7 @@ create table NUR_Consumable_Item (           -- the nurses' consumable items (lo
     ItemName   nvarchar(100) not null,
     primary key (ItemID, HospitalID)
 );
--- What the lookups of the cyridex_AutoComplete services (015_Web/src/*AutoComplete*.cs) read besides the
+-- What the lookups of the cyridex_AutoComplete services (Web/src/*AutoComplete*.cs) read besides the
 -- tables above, with the columns their SQL names; no page of the program fills these tables.
 -- Prices: an item's price row (Specification of a drug: its DrugSpec--SerialNo), its names (PriceNo 1 the
 -- first), its class; View_Price_List the items in use (the pages take Price_List for all of them).

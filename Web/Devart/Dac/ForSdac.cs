@@ -1,4 +1,4 @@
-// Members of the Devart.Dac base that the SQL Server provider (015_Web/src/Devart/Sdac) calls and the
+// Members of the Devart.Dac base that the SQL Server provider (Web/src/Devart/Sdac) calls and the
 // base files lack: record bookmarks (PRecBookmark: the record's item and its order in the record
 // list), the distributed transaction a connection enlists in (TMTSTransaction), the record list's
 // steps a provider's record set refines (InternalAppend, InternalUpdate, InternalDelete, local
