@@ -114,8 +114,7 @@ namespace Web
         /// <returns></returns>
         private int GetFlowParameter()
         {
-            int flag = BLL.BLL.GetFlowParameter();
-            return flag;
+            return BLL.BLL.GetFlowParameter();
         }
 
         /// <summary>

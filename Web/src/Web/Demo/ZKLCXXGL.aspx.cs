@@ -102,8 +102,7 @@ namespace Web.Demo
         /// <returns>参数值</returns>
         private int GetFlowParameter()
         {
-            int strFlow = BLL.BLL.GetFlowParameter();
-            return strFlow;
+            return BLL.BLL.GetFlowParameter();
         }
         /// <summary>
         /// 截取0

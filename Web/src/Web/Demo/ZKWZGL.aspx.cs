@@ -84,8 +84,7 @@ namespace Web.Demo
         private int GetFlowParameter()
         {
             //是否使用流水凭单
-            int flag = BLL.BLL.GetFlowParameter();
-            return flag;
+            return BLL.BLL.GetFlowParameter();
         }
         public string DelZero(double d)
         {
