@@ -96,8 +96,7 @@ namespace Web.UserDesk
             {
                 string sql = "select G_S_subsys.*,G_B_User_Right.Account,AdminFlag,UserRight,G_B_User_Right.DefaultFlag from G_S_subsys left join G_B_User_Right on  G_S_subsys.SubSysID=G_B_User_Right.SubSysID  and Account=@Account and Hospitalid=@HospitalID order by module,SubSysNo ";
                 SqlParameter[] SP = new SqlParameter[] { new SqlParameter("@Account", strAccount), new SqlParameter("@HospitalID", (object)strHospitalId ?? "") };
-                DataTable dt = DAL.SqlHelper.ExecuteDataset(CBase.strConn, CommandType.Text, sql, SP).Tables[0];
-                return dt;
+                return DAL.SqlHelper.ExecuteDataset(CBase.strConn, CommandType.Text, sql, SP).Tables[0];
             }
             return null;
             

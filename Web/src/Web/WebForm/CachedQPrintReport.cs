@@ -63,8 +63,7 @@ namespace Web.WebForm
         
         virtual public string GetCustomizedCacheKey(RequestContext request)
         {
-            string key = null;
-            return key;
+            return null;
         }
     }
 }
