@@ -42,7 +42,7 @@ public partial class SearchResult : System.Web.UI.Page
             	{
             		page = 0;
             	}
-                int pagesize = 20;
+                int pagesize = Facade.Searcher.PageSize;
                 IList<int> albums = Facade.Searcher.SearchByQuery(query, page * pagesize, out total);
                 //is no results
                 if (total <= 0)
