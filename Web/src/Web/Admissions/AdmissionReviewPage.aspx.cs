@@ -336,7 +336,7 @@ namespace Web.Admissions
 		{
 			try
 			{
-				if(((TableRow)e.Item).Cells[3].Text!=((TableRow)e.Item).Cells[4].Text||((TableRow)e.Item).Cells[7].Text!=((TableRow)e.Item).Cells[8].Text)
+				if(e.Item.Cells[3].Text!=e.Item.Cells[4].Text||e.Item.Cells[7].Text!=e.Item.Cells[8].Text)
 				{e.Item.ForeColor = System.Drawing.Color.Red;}
 			}
 			catch{}
@@ -349,7 +349,7 @@ namespace Web.Admissions
 				drplqlb.DataTextField ="bklb";
 				drplqlb.DataValueField ="bklbm";
 				drplqlb.DataBind();
-				PageCtrl.SetDrpValue(drplqlb,((TableRow)e.Item).Cells[13].Text);
+				PageCtrl.SetDrpValue(drplqlb,e.Item.Cells[13].Text);
 			}
 		}
 

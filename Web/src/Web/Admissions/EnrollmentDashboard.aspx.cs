@@ -554,9 +554,9 @@ namespace Web.Admissions
 				if (drpzsjg!=null&&rdozsb!=null&&rdoda!=null)
 				{
 					if (rdozsb.SelectedValue!="1"&&drpzsjg.SelectedValue=="1")//政审表未返回
-						message+=((TableRow) dr).Cells[1].Text+";政审表未返回,审核不成功!\\r";
-					if (AdmissionTypeDropDown.SelectedValue!="3"&&((TableRow) dr).Cells[4].Text!="5"&&rdoda.SelectedValue!="1"&&drpzsjg.SelectedValue=="1")//档案未返回
-						message+=((TableRow) dr).Cells[1].Text+"档案未返回,审核不成功!\\r";
+						message+=dr.Cells[1].Text+";政审表未返回,审核不成功!\\r";
+					if (AdmissionTypeDropDown.SelectedValue!="3"&&dr.Cells[4].Text!="5"&&rdoda.SelectedValue!="1"&&drpzsjg.SelectedValue=="1")//档案未返回
+						message+=dr.Cells[1].Text+"档案未返回,审核不成功!\\r";
 
 				}
 			}
@@ -591,7 +591,7 @@ namespace Web.Admissions
 				{
 					System.Web.UI.WebControls.DropDownList drpzsjg= (System.Web.UI.WebControls.DropDownList) DataGridItem1.FindControl("drpzsjg");
 					if (drpzsjg!=null)
-						new Comm().ExecuteSql(" update zs_sbm set zsjg='"+SqlText(drpzsjg.SelectedValue)+"' where nd='"+SqlText(YearDropDown.SelectedValue)+"' and ksbh='"+SqlText(((TableRow) DataGridItem1).Cells[1].Text)+"' ");
+						new Comm().ExecuteSql(" update zs_sbm set zsjg='"+SqlText(drpzsjg.SelectedValue)+"' where nd='"+SqlText(YearDropDown.SelectedValue)+"' and ksbh='"+SqlText(DataGridItem1.Cells[1].Text)+"' ");
 				}
 				//提示保存成功
 				PageCtrl.ShowMessage(this ,"保存成功!");
@@ -620,9 +620,9 @@ namespace Web.Admissions
 				if (drpzsjg!=null&&rdozsb!=null&&rdoda!=null)
 				{
 					if (rdozsb.SelectedValue!="1"&&drpzsjg.SelectedValue=="1")//政审表未返回
-						message+=((TableRow) dr).Cells[1].Text+";政审表未返回,审核不成功!\\r";
-					if (AdmissionTypeDropDown.SelectedValue!="3"&&((TableRow) dr).Cells[4].Text!="5"&&rdoda.SelectedValue!="1"&&drpzsjg.SelectedValue=="1")//档案未返回
-						message+=((TableRow) dr).Cells[1].Text+"档案未返回,审核不成功!\\r";
+						message+=dr.Cells[1].Text+";政审表未返回,审核不成功!\\r";
+					if (AdmissionTypeDropDown.SelectedValue!="3"&&dr.Cells[4].Text!="5"&&rdoda.SelectedValue!="1"&&drpzsjg.SelectedValue=="1")//档案未返回
+						message+=dr.Cells[1].Text+"档案未返回,审核不成功!\\r";
 				}
 			}
 			if (message!="")
@@ -635,7 +635,7 @@ namespace Web.Admissions
 			{
 				System.Web.UI.WebControls.DropDownList drpzsjg= (System.Web.UI.WebControls.DropDownList) DataGridItem1.FindControl("drpzsjg");
 				if (drpzsjg!=null)
-					new Comm().ExecuteSql(" update zs_sbm set zsjg='"+SqlText(drpzsjg.SelectedValue)+"' where nd='"+SqlText(YearDropDown.SelectedValue)+"' and ksbh='"+SqlText(((TableRow) DataGridItem1).Cells[1].Text)+"' ");
+					new Comm().ExecuteSql(" update zs_sbm set zsjg='"+SqlText(drpzsjg.SelectedValue)+"' where nd='"+SqlText(YearDropDown.SelectedValue)+"' and ksbh='"+SqlText(DataGridItem1.Cells[1].Text)+"' ");
 			}
 			// Uses the college dropdown's value. When it is blank, no row matches and nothing is
 			// locked.

@@ -276,7 +276,7 @@ namespace Web.Admissions2
             string strsql = "";
             foreach (DataGridItem dr in dgData.Items)
             {
-                string kmdm = ((TableRow)dr).Cells[0].Text;
+                string kmdm = dr.Cells[0].Text;
                 int knd = 0;
                 TextBox txtcksm = ((TextBox)dr.FindControl("txtcksm"));
                 // A code found in zs_ss_kskm is updated there; any other code is assumed to belong
@@ -286,9 +286,9 @@ namespace Web.Admissions2
                 if (txtcksm != null)
                 {
                     if (knd != 0)
-                        strsql = strsql + "Update zs_ss_kskm set cksm='" + SqlText(txtcksm.Text) + "' where kskmdm='" + SqlText(((TableRow)dr).Cells[0].Text) + "' and nd=(select zsnd from zs_dwxx) ";
+                        strsql = strsql + "Update zs_ss_kskm set cksm='" + SqlText(txtcksm.Text) + "' where kskmdm='" + SqlText(dr.Cells[0].Text) + "' and nd=(select zsnd from zs_dwxx) ";
                     else
-                        strsql = strsql + "Update zs_ss_jcfskm set cksm='" + SqlText(txtcksm.Text) + "' where fskmdm='" + SqlText(((TableRow)dr).Cells[0].Text) + "' and nd=(select zsnd from zs_dwxx) ";
+                        strsql = strsql + "Update zs_ss_jcfskm set cksm='" + SqlText(txtcksm.Text) + "' where fskmdm='" + SqlText(dr.Cells[0].Text) + "' and nd=(select zsnd from zs_dwxx) ";
                 }
             }
             // All row updates go out as one batch; with no editable rows the batch is an empty
@@ -312,7 +312,7 @@ namespace Web.Admissions2
             string strsql = "";
             foreach (DataGridItem dr in dgData.Items)
             {
-                string kmdm = ((TableRow)dr).Cells[0].Text;
+                string kmdm = dr.Cells[0].Text;
                 int knd = 0;
                 TextBox txtcksm = ((TextBox)dr.FindControl("txtcksm"));
                 knd = int.Parse(new Admissions5.Component.Comm().ExecuteScalar("select count(kskmdm) from zs_ss_kskm where kskmdm='" + SqlText(kmdm) + "'").ToString());
@@ -329,9 +329,9 @@ namespace Web.Admissions2
                     else
                     {
                         if (knd != 0)
-                            strsql = strsql + "Update zs_ss_kskm set xzbj='1' where kskmdm='" + SqlText(((TableRow)dr).Cells[0].Text) + "' and nd=(select zsnd from zs_dwxx) ";
+                            strsql = strsql + "Update zs_ss_kskm set xzbj='1' where kskmdm='" + SqlText(dr.Cells[0].Text) + "' and nd=(select zsnd from zs_dwxx) ";
                         else
-                            strsql = strsql + "Update zs_ss_jcfskm set xzbj='1' where fskmdm='" + SqlText(((TableRow)dr).Cells[0].Text) + "' and nd=(select zsnd from zs_dwxx) ";
+                            strsql = strsql + "Update zs_ss_jcfskm set xzbj='1' where fskmdm='" + SqlText(dr.Cells[0].Text) + "' and nd=(select zsnd from zs_dwxx) ";
                     }
                 }
             }
