@@ -211,8 +211,8 @@ namespace Web.Admissions3
 		{
 			if(e.Item.ItemIndex >= 0)//鼠标经过显示颜色
 			{
-				((System.Web.UI.WebControls.WebControl)e.Item).Attributes.Add("onMouseOver", "javascript:this.bgColor='#CBD5FF';");
-				((System.Web.UI.WebControls.WebControl)e.Item).Attributes.Add("onMouseOut", "javascript:this.bgColor='#ffffff';");
+				e.Item.Attributes.Add("onMouseOver", "javascript:this.bgColor='#CBD5FF';");
+				e.Item.Attributes.Add("onMouseOut", "javascript:this.bgColor='#ffffff';");
 			}
 		}
 

@@ -186,8 +186,8 @@ namespace Web.Retest
 			// A negative index marks header, footer and pager rows, which get no hover colours.
 			if(e.Item.ItemIndex>=0)
 			{
-				((System.Web.UI.WebControls.WebControl)(e.Item)).Attributes.Add("onMouseOver","javascript:this.bgColor='#C6D7E7';");
-				((System.Web.UI.WebControls.WebControl)(e.Item)).Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
+				e.Item.Attributes.Add("onMouseOver","javascript:this.bgColor='#C6D7E7';");
+				e.Item.Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
 			}
 		}
 

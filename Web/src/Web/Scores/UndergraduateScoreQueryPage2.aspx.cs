@@ -199,8 +199,8 @@ namespace Web.Scores
 		{
 			if(e.Item.ItemIndex>=0)
 			{
-				((System.Web.UI.WebControls.WebControl)e.Item).Attributes.Add("onMouseOver","javascript:this.bgColor='#C7F8AE';");
-				((System.Web.UI.WebControls.WebControl)e.Item).Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
+				e.Item.Attributes.Add("onMouseOver","javascript:this.bgColor='#C7F8AE';");
+				e.Item.Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
 			}
 
 			LinkButton lbl=(LinkButton)e.Item.FindControl("LinkButton1");
