@@ -138,15 +138,15 @@ namespace Web.Admissions
 			dgData.PageSize = 10;
 			pager.PageSize = 10;
 			pager.RecordCount = ds.Tables[0].Rows.Count;
-			pager.CurrentPageIndex = int.Parse(Admissions5.SystemFramework.Tools.IsNull((object)Session["Pagedylqtzs_ss"],"1").ToString());
+			pager.CurrentPageIndex = int.Parse(Admissions5.SystemFramework.Tools.IsNull(Session["Pagedylqtzs_ss"],"1").ToString());
 			pager.CustomInfoText = "记录总数：<font color='blue'><b>"+pager.RecordCount.ToString()+"</b></font>";
 			pager.CustomInfoText+=" 总页数：<font color='blue'><b>"+pager.PageCount.ToString()+"</b></font>";
 			pager.CustomInfoText+=" 当前页：<font color='red'><b>"+pager.CurrentPageIndex.ToString()+"</b></font>";
 			pager.CustomInfoText+=" 每页：<font color='blue'><b>"+pager.PageSize.ToString()+"</b></font>条记录";
 			
-			ds.Tables[0].DefaultView.Sort = Admissions5.SystemFramework.Tools.IsNull((object)Session["Sortdylqtzs_ss"],"").ToString();
+			ds.Tables[0].DefaultView.Sort = Admissions5.SystemFramework.Tools.IsNull(Session["Sortdylqtzs_ss"],"").ToString();
 						
-			dgData.CurrentPageIndex = int.Parse(Admissions5.SystemFramework.Tools.IsNull((object)Session["Pagedylqtzs_ss"],"1").ToString())-1;
+			dgData.CurrentPageIndex = int.Parse(Admissions5.SystemFramework.Tools.IsNull(Session["Pagedylqtzs_ss"],"1").ToString())-1;
 			dgData.DataSource = ds.Tables[0].DefaultView;
 			try
 			{

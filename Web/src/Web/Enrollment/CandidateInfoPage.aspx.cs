@@ -127,17 +127,17 @@ namespace Web.Enrollment
 			// The page number is shared through the session by both the grid pager and the
 			// AspNetPager, stored as a one-based page number; with nothing stored the first page is
 			// shown.
-			pager.CurrentPageIndex=int.Parse(Tools.IsNull((object)Session["Pagedyksxxqkb_ss"],(object)"1").ToString());
+			pager.CurrentPageIndex=int.Parse(Tools.IsNull(Session["Pagedyksxxqkb_ss"],"1").ToString());
 			pager.CustomInfoText="记录总数：<font color='blue'><b>"+pager.RecordCount.ToString()+"</b></font>";
 			pager.CustomInfoText+=" 总页数：<font color='blue'><b>"+pager.PageCount.ToString()+"</b></font>";
 			pager.CustomInfoText+=" 当前页：<font color='red'><b>"+pager.CurrentPageIndex.ToString()+"</b></font>";
 			pager.CustomInfoText+=" 每页：<font color='blue'><b>"+pager.PageSize.ToString()+"</b></font>条记录";
 			// The sort is applied to the view before binding so paging walks the sorted rows; an
 			// empty expression leaves the query order.
-			ds.Tables[0].DefaultView.Sort=Tools.IsNull(Session["Sortdyksxxqkb_ss"],(object)"").ToString();
+			ds.Tables[0].DefaultView.Sort=Tools.IsNull(Session["Sortdyksxxqkb_ss"],"").ToString();
 			// The grid index is zero-based while the stored value is taken as one-based, so a
 			// stored 3 shows grid page index 2, the third page of 15 rows.
-			dgData.CurrentPageIndex=int.Parse(Tools.IsNull((object)Session["Pagedyksxxqkb_ss"],(object)"1").ToString())-1;
+			dgData.CurrentPageIndex=int.Parse(Tools.IsNull(Session["Pagedyksxxqkb_ss"],"1").ToString())-1;
 			dgData.DataSource=ds.Tables[0].DefaultView;
 			// A stored page can lie past the end after a narrower search, for example page 5 when
 			// only 20 rows remain; the grid then throws and the retry binds its last page instead.
@@ -240,7 +240,7 @@ namespace Web.Enrollment
 			// Clicking the header of the current sort column appends desc, giving a descending
 			// sort; any other column, or that same column once it already reads desc, starts a
 			// fresh ascending sort on it.
-			if (Tools.IsNull(Session["Sortdyksxxqkb_ss"],(object)"").ToString()==e.SortExpression)
+			if (Tools.IsNull(Session["Sortdyksxxqkb_ss"],"").ToString()==e.SortExpression)
 			{
 				Session["Sortdyksxxqkb_ss"]=Session["Sortdyksxxqkb_ss"]+" desc";
 				for (int i=0;i<dgData.Columns.Count;i++)

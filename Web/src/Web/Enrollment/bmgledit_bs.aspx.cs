@@ -236,13 +236,13 @@ namespace Web.Enrollment
 				PageCtrl.SetDrpValue(PoliticalStatusDropDown,ds.Tables[0].Rows[0]["zzmmm"].ToString());
 				
 				PageCtrl.SetDrpValue(ActiveServiceDropDown,ds.Tables[0].Rows[0]["xyjrm"].ToString());
-				BirthPlaceTextBox.Text=((object)new Comm().ExecuteScalar("select dmmc from dm_jg where dm='"+SqlText(ds.Tables[0].Rows[0]["csdm"].ToString())+"'")).ToString();
+				BirthPlaceTextBox.Text=new Comm().ExecuteScalar("select dmmc from dm_jg where dm='"+SqlText(ds.Tables[0].Rows[0]["csdm"].ToString())+"'").ToString();
 				BirthPlaceCodeTextBox.Text=ds.Tables[0].Rows[0]["csdm"].ToString();
-				NativePlaceTextBox.Text=((object)new Comm().ExecuteScalar("select dmmc from dm_jg where dm='"+SqlText(ds.Tables[0].Rows[0]["jgdm"].ToString())+"'")).ToString();
+				NativePlaceTextBox.Text=new Comm().ExecuteScalar("select dmmc from dm_jg where dm='"+SqlText(ds.Tables[0].Rows[0]["jgdm"].ToString())+"'").ToString();
 				NativePlaceCodeTextBox.Text=ds.Tables[0].Rows[0]["jgdm"].ToString();
-				HukouTextBox.Text=((object)new Comm().ExecuteScalar("select dmmc from dm_jg where dm='"+SqlText(ds.Tables[0].Rows[0]["hkszdm"].ToString())+"'")).ToString();
+				HukouTextBox.Text=new Comm().ExecuteScalar("select dmmc from dm_jg where dm='"+SqlText(ds.Tables[0].Rows[0]["hkszdm"].ToString())+"'").ToString();
 				HukouCodeTextBox.Text=ds.Tables[0].Rows[0]["hkszdm"].ToString();
-				FileLocationTextBox.Text=((object)new Comm().ExecuteScalar("select dmmc from dm_jg where dm='"+SqlText(ds.Tables[0].Rows[0]["daszdm"].ToString())+"'")).ToString();
+				FileLocationTextBox.Text=new Comm().ExecuteScalar("select dmmc from dm_jg where dm='"+SqlText(ds.Tables[0].Rows[0]["daszdm"].ToString())+"'").ToString();
 				FileCodeTextBox.Text=ds.Tables[0].Rows[0]["daszdm"].ToString();
 				FileUnitTextBox.Text=ds.Tables[0].Rows[0]["daszdw"].ToString();
 				FileUnitAddressTextBox.Text=ds.Tables[0].Rows[0]["daszdwdz"].ToString();
@@ -305,7 +305,7 @@ namespace Web.Enrollment
 				if(ds.Tables[0].Rows[0]["ssbyny"].ToString().Trim()!="")
 					this.MasterGradDate.Text=ds.Tables[0].Rows[0]["ssbyny"].ToString().Substring(0,4)+"年"+ds.Tables[0].Rows[0]["ssbyny"].ToString().Substring(4,2)+"月";
 				MasterGradCertTextBox.Text=ds.Tables[0].Rows[0]["ssbyzsbh"].ToString();
-				DegreeTextBox.Text=((object)(Tools.IsNull(new Comm().ExecuteScalar("select dmmc from dm_xwlx_bs where dm='"+SqlText(ds.Tables[0].Rows[0]["xwm"].ToString())+"'").ToString(),""))).ToString();
+				DegreeTextBox.Text=Tools.IsNull(new Comm().ExecuteScalar("select dmmc from dm_xwlx_bs where dm='"+SqlText(ds.Tables[0].Rows[0]["xwm"].ToString())+"'").ToString(),"").ToString();
 				DegreeCodeTextBox.Text=ds.Tables[0].Rows[0]["xwm"].ToString();
 				PageCtrl.SetDrpValue(EducationLevelDropDown,ds.Tables[0].Rows[0]["xlm"].ToString());
 				RegistrationNumberTextBox.Text=ds.Tables[0].Rows[0]["zcxh"].ToString();

@@ -130,13 +130,13 @@ namespace Web.Enrollment
             this.dgData.PageSize =15;
             this.pager.PageSize = 15;
             this.pager.RecordCount = ds.Tables[0].Rows.Count;
-            this.pager.CurrentPageIndex = int.Parse(Tools.IsNull((object)Session["Pagekstxdz_bs"], "1").ToString());
+            this.pager.CurrentPageIndex = int.Parse(Tools.IsNull(Session["Pagekstxdz_bs"], "1").ToString());
             this.pager.CustomInfoText = "记录总数：<font color='blue'><b>" + this.pager.RecordCount.ToString() + "</b></font>";
             this.pager.CustomInfoText += " 总页数：<font color='blue'><b>" + this.pager.PageCount.ToString() + "</b></font>";
             this.pager.CustomInfoText += " 当前页：<font color='red'><b>" + this.pager.CurrentPageIndex.ToString() + "</b></font>";
             this.pager.CustomInfoText += " 每页：<font color='blue'><b>" + this.pager.PageSize.ToString() + "</b></font>条记录";
-            ds.Tables[0].DefaultView.Sort = Tools.IsNull((object)Session["Sortdykstxdz_bs"], "").ToString();
-            this.dgData.CurrentPageIndex = int.Parse(Tools.IsNull((object)Session["Pagekstxdz_bs"], "1").ToString()) - 1;
+            ds.Tables[0].DefaultView.Sort = Tools.IsNull(Session["Sortdykstxdz_bs"], "").ToString();
+            this.dgData.CurrentPageIndex = int.Parse(Tools.IsNull(Session["Pagekstxdz_bs"], "1").ToString()) - 1;
             dgData.DataSource = ds.Tables[0].DefaultView;
             try
             {
@@ -207,7 +207,7 @@ namespace Web.Enrollment
             {
                 dgData.Columns[ii].HeaderText = dgData.Columns[ii].HeaderText.Replace("<img src='../images/down_arrow.gif' border=0>", "").Replace("<img src='../images/up_arrow.gif' border=0>", "");
             }
-            if (Tools.IsNull((object)Session["Sortdykstxdz_bs"], "").ToString() == e.SortExpression)
+            if (Tools.IsNull(Session["Sortdykstxdz_bs"], "").ToString() == e.SortExpression)
             {
                 Session["Sortdykstxdz_bs"] = Session["Sortdykstxdz_bs"] + " desc";
                 for (int ii = 0; ii < dgData.Columns.Count; ii++)
