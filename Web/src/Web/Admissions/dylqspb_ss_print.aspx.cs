@@ -39,8 +39,8 @@ namespace Web.Admissions
 				// Forms go 250 to a template file. For 620 rows this gives intPageCount = 2 full
 				// files (rows 0–499), and the next line gives intPageSize = 120 forms in one more
 				// file (rows 500–619).
-				int intPageCount=(int)dt.Rows.Count/250;    //整除
-				int intPageSize=(int)dt.Rows.Count%250;//取余
+				int intPageCount=dt.Rows.Count/250;    //整除
+				int intPageSize=dt.Rows.Count%250;//取余
 				if(intPageCount>0)
 				{
 					// This loop covers only the full files. The leftover rows are handled after

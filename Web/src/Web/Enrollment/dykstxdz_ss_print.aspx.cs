@@ -86,9 +86,9 @@ namespace Web.Enrollment
 				{
 					ScriptBuilder.Append("cWeb.OpenFile('../celltemplate/dykstxdz.cll','');");
 					if(k%6==0)
-						n=(int)k/6-1;
+						n=k/6-1;
 					else
-						n=(int)k/6;
+						n=k/6;
 
 					ScriptBuilder.Append("cWeb.InsertSheet(1,"+n+");");
 					for(p=1;p<n+1;p++)

@@ -247,7 +247,7 @@ namespace Web.Retest
 
 		private void dgData_EditCommand(object source, DataGridCommandEventArgs e)
 		{
-			dgData.EditItemIndex = (int)e.Item.ItemIndex;
+			dgData.EditItemIndex = e.Item.ItemIndex;
 			BindData();
 		}
 

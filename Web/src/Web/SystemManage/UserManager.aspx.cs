@@ -135,7 +135,7 @@ namespace Web.SystemManage
 		//删除项
 		private void dgData_DeleteCommand(object source, DataGridCommandEventArgs e)
 		{
-			string DelKey=SqlStr(dgData.DataKeys[(int)e.Item.ItemIndex].ToString());
+			string DelKey=SqlStr(dgData.DataKeys[e.Item.ItemIndex].ToString());
 							
 			string sql="delete sys_user where userid='"+DelKey+"'"+
 						" delete from t_comm_useringroup where userid='"+DelKey+"'";
