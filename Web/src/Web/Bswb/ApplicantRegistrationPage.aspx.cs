@@ -478,7 +478,7 @@ namespace Web.Bswb
             // deleted.
             if (lblsqbh1 != null) new Comm().ExecuteSql("Delete from zs_bswbxxb where userid='" + lblsqbh1.Text.Replace("'", "''") + "'");
             BindData();
-            Admissions5.SystemFramework.PageCtrl.ShowMessage((Page)this, "删除成功!");
+            Admissions5.SystemFramework.PageCtrl.ShowMessage(this, "删除成功!");
         }
 
         private void dgData_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)

@@ -332,7 +332,7 @@ namespace Web.Enrollment
 			if (upFile.PostedFile.ContentLength > 0)
 			{
 				string FilePath = upFile.PostedFile.FileName;
-				string[] tempfilename = ( FilePath.Split((char)( System.Convert.ToChar(@"\") ), '/' ) );
+				string[] tempfilename = ( FilePath.Split(System.Convert.ToChar(@"\"), '/' ) );
 				FilePath = tempfilename[tempfilename.Length-1];
 				int FileLen = upFile.PostedFile.ContentLength;
 				string FileMIME = upFile.PostedFile.ContentType;

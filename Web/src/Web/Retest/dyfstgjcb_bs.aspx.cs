@@ -226,7 +226,7 @@ namespace Web.Retest
 			string chkid="";
 			for(i=0;i<this.dgData.Items.Count;i++)
 			{
-				System.Web.UI.WebControls.DataGridItem dgr=(System.Web.UI.WebControls.DataGridItem)dgData.Items[i];
+				System.Web.UI.WebControls.DataGridItem dgr=dgData.Items[i];
 				System.Web.UI.WebControls.CheckBox cbk0 = (System.Web.UI.WebControls.CheckBox)dgr.FindControl("chkSel");  					
 				if(cbk0.Checked==true)
 				{

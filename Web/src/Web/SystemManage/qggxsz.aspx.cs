@@ -58,7 +58,7 @@ namespace Web.SystemManage
 
 		private void dgData_EditCommand(object source, System.Web.UI.WebControls.DataGridCommandEventArgs e)
 		{
-			dgData.EditItemIndex = ((DataGridItem)e.Item).ItemIndex; 
+			dgData.EditItemIndex = e.Item.ItemIndex; 
 			BindData();
 		}
 
