@@ -87,8 +87,7 @@ namespace Web.Admissions3
             //过滤 "\r"
             string noR_N = noR.Replace("\r", "");
             string noR_N_dm = noR_N.Replace('"', ' ');  //双引号
-            string noR_N_dm_dyh = noR_N_dm.Replace("'", "");   //单引号
-            return noR_N_dm_dyh;
+            return noR_N_dm.Replace("'", "");   //单引号
         }
 
         private string ToScriptString(string value)

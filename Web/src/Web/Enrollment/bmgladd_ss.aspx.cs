@@ -357,8 +357,7 @@ namespace Web.Enrollment
 			// The exam number is the concatenation of unit code, one year digit, exam-mode digit,
 			// selected school code and the five-character serial. With an empty school selection,
 			// that part of the number is simply absent.
-			string ksbh=dwdm+nd+ksfs+AdmissionSchoolList.SelectedValue+maxkshsm;
-			return ksbh;
+			return dwdm+nd+ksfs+AdmissionSchoolList.SelectedValue+maxkshsm;
 		}
 
 		/// <summary>

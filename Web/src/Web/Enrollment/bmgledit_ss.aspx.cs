@@ -421,8 +421,7 @@ namespace Web.Enrollment
 			String nd=(Tools.IsDBNull(new Comm().ExecuteScalar("select right(zsnd,1) from zs_dwxx"),"")).ToString();
 			string ksfs=this.drpksfs.SelectedValue.Substring(1,1);
 			String id = (new Comm().ExecuteScalar(sql)).ToString();
-			String ksbh = dwdm+nd+ksfs+this.drpbkyx.SelectedValue+id;
-			return ksbh;
+			return dwdm+nd+ksfs+this.drpbkyx.SelectedValue+id;
 		}
 
 		private void Imagebutton1_Click(object sender, System.Web.UI.ImageClickEventArgs e)

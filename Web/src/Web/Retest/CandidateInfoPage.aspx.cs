@@ -408,8 +408,7 @@ namespace Web.Retest
             // ArgumentOutOfRangeException.
             string ksfs_s = ExamTypeDrop.SelectedValue.Substring(1, 1);
             string maxksbhs = new Comm().ExecuteScalar(MaxSql);
-            string ksbh = kslx + nd + ksfs_s + RecommendCollegeDrop.SelectedValue + maxksbhs;
-            return ksbh;
+            return kslx + nd + ksfs_s + RecommendCollegeDrop.SelectedValue + maxksbhs;
         }
         #endregion
 

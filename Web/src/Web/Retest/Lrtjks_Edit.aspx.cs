@@ -393,9 +393,7 @@ namespace Web.Retest
 			string ksfs = ExamMethodList.SelectedValue.Substring(1,1);
 
 			string mysql = new Comm().ExecuteScalar(sql);
-			string str;
-			str = dwdm+nd+ksfs+SubmitCollegeList.SelectedValue+mysql;
-			return str;
+			return dwdm+nd+ksfs+SubmitCollegeList.SelectedValue+mysql;
 		}
 
 		private void Imagebutton1_Click(object sender, System.Web.UI.ImageClickEventArgs e)

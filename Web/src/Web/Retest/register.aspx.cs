@@ -298,8 +298,7 @@ namespace Web.Retest
 			string strNd = Tools.IsDBNull(new Admissions5.Component.Comm().ExecuteScalar("select right(zsnd,1) from zs_dwxx"),"").ToString();		
 			string strKsfsdm = ExamMethodList.SelectedValue.Substring(1,1);
 			string strMaxksbh = new Admissions5.Component.Comm().ExecuteScalar(strMaxKsbh);
-			string strKsbh = strDwdm+strNd+strKsfsdm+SubmitCollegeList.SelectedValue+strMaxksbh;
-			return strKsbh;
+			return strDwdm+strNd+strKsfsdm+SubmitCollegeList.SelectedValue+strMaxksbh;
 
 		}
 

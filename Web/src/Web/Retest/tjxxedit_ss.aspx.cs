@@ -404,8 +404,7 @@ namespace Web.Retest
 			//考生方式
 			string ksfsm = ExamTypeList.SelectedValue.Substring(1,1);
 			string maxValue = new Comm().ExecuteScalar(strMax);
-			string result = dwdm+nd+ksfsm+SubmitCollegeSelectList.SelectedValue+maxValue;
-			return result;
+			return dwdm+nd+ksfsm+SubmitCollegeSelectList.SelectedValue+maxValue;
 		}
 		private void Imagebutton1_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{

@@ -192,9 +192,7 @@ namespace Web.Tmsgl
         }
         public string GetHtmlDecode(string sValue)
         {
-            string decodeHtml;
-            decodeHtml = Server.HtmlDecode(sValue).ToString();
-            return decodeHtml;
+            return Server.HtmlDecode(sValue).ToString();
         }
 
 
