@@ -84,20 +84,20 @@ namespace Web.Admissions
 								CommandScript.Append("cWeb.CopySheet("+k+",0);");
 						}
 
-						int iii=i%250;
-						CommandScript.Append("cWeb.SetCurSheet("+iii+");");
-						CommandScript.Append("cWeb.SetCellString(3,2,"+iii+",'"+JsText(Session["dyxsbxb_zsnd"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(3,4,"+iii+",'"+JsText(dt.Rows[i]["xm"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(7,4,"+iii+",'"+JsText(dt.Rows[i]["zzmm"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(10,4,"+iii+",'"+JsText(dt.Rows[i]["ksbh"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,5,"+iii+",'"+JsText(dt.Rows[i]["yxmc"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,6,"+iii+",'"+JsText(dt.Rows[i]["xxgzdw"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,15,"+iii+",'"+JsText(dt.Rows[i]["yjdz"].ToString().Trim())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,18,"+iii+",'"+JsText(dt.Rows[i]["yzbm"].ToString().Trim())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,19,"+iii+",'"+JsText(dt.Rows[i]["lxfs"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,16,"+iii+",'"+JsText(dtzsnd.Rows[0]["dwmc"].ToString()+""+dt.Rows[i]["yxmc1"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,17,"+iii+",'分党委研究生工作负责人'); ");
-						CommandScript.Append("cWeb.SetCellString(3,14,"+iii+",'"+DateTime.Parse(sddrq).ToString("yyyy年MM月dd日")+"'); ");
+						int sheet=i%250;
+						CommandScript.Append("cWeb.SetCurSheet("+sheet+");");
+						CommandScript.Append("cWeb.SetCellString(3,2,"+sheet+",'"+JsText(Session["dyxsbxb_zsnd"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(3,4,"+sheet+",'"+JsText(dt.Rows[i]["xm"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(7,4,"+sheet+",'"+JsText(dt.Rows[i]["zzmm"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(10,4,"+sheet+",'"+JsText(dt.Rows[i]["ksbh"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,5,"+sheet+",'"+JsText(dt.Rows[i]["yxmc"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,6,"+sheet+",'"+JsText(dt.Rows[i]["xxgzdw"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,15,"+sheet+",'"+JsText(dt.Rows[i]["yjdz"].ToString().Trim())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,18,"+sheet+",'"+JsText(dt.Rows[i]["yzbm"].ToString().Trim())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,19,"+sheet+",'"+JsText(dt.Rows[i]["lxfs"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,16,"+sheet+",'"+JsText(dtzsnd.Rows[0]["dwmc"].ToString()+""+dt.Rows[i]["yxmc1"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,17,"+sheet+",'分党委研究生工作负责人'); ");
+						CommandScript.Append("cWeb.SetCellString(3,14,"+sheet+",'"+DateTime.Parse(sddrq).ToString("yyyy年MM月dd日")+"'); ");
 
 						// After the 250th row of a batch, that batch is previewed before the next
 						// template is opened.
@@ -120,20 +120,20 @@ namespace Web.Admissions
 					// template.
 					for(int i=iPages*250;i<dt.Rows.Count;i++)
 					{
-						int iii=i%250;
-						CommandScript.Append("cWeb.SetCurSheet("+iii+");");
-						CommandScript.Append("cWeb.SetCellString(3,2,"+iii+",'"+JsText(Session["dyxsbxb_zsnd"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(3,4,"+iii+",'"+JsText(dt.Rows[i]["xm"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(7,4,"+iii+",'"+JsText(dt.Rows[i]["zzmm"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(10,4,"+iii+",'"+JsText(dt.Rows[i]["ksbh"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,5,"+iii+",'"+JsText(dt.Rows[i]["yxmc"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,6,"+iii+",'"+JsText(dt.Rows[i]["xxgzdw"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(3,14,"+iii+",'"+DateTime.Parse(sddrq).ToString("yyyy年MM月dd日")+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,15,"+iii+",'"+JsText(dt.Rows[i]["yjdz"].ToString().Trim())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,18,"+iii+",'"+JsText(dt.Rows[i]["yzbm"].ToString().Trim())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,19,"+iii+",'"+JsText(dt.Rows[i]["lxfs"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,16,"+iii+",'"+JsText(dtzsnd.Rows[0]["dwmc"].ToString()+""+dt.Rows[i]["yxmc1"].ToString())+"'); ");
-						CommandScript.Append("cWeb.SetCellString(4,17,"+iii+",'分党委研究生工作负责人'); ");
+						int sheet=i%250;
+						CommandScript.Append("cWeb.SetCurSheet("+sheet+");");
+						CommandScript.Append("cWeb.SetCellString(3,2,"+sheet+",'"+JsText(Session["dyxsbxb_zsnd"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(3,4,"+sheet+",'"+JsText(dt.Rows[i]["xm"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(7,4,"+sheet+",'"+JsText(dt.Rows[i]["zzmm"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(10,4,"+sheet+",'"+JsText(dt.Rows[i]["ksbh"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,5,"+sheet+",'"+JsText(dt.Rows[i]["yxmc"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,6,"+sheet+",'"+JsText(dt.Rows[i]["xxgzdw"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(3,14,"+sheet+",'"+DateTime.Parse(sddrq).ToString("yyyy年MM月dd日")+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,15,"+sheet+",'"+JsText(dt.Rows[i]["yjdz"].ToString().Trim())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,18,"+sheet+",'"+JsText(dt.Rows[i]["yzbm"].ToString().Trim())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,19,"+sheet+",'"+JsText(dt.Rows[i]["lxfs"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,16,"+sheet+",'"+JsText(dtzsnd.Rows[0]["dwmc"].ToString()+""+dt.Rows[i]["yxmc1"].ToString())+"'); ");
+						CommandScript.Append("cWeb.SetCellString(4,17,"+sheet+",'分党委研究生工作负责人'); ");
 					}
 					CommandScript.Append("cWeb.PrintSetSheetOpt(3);");
 					CommandScript.Append("cWeb.PrintPreview(0,0);");

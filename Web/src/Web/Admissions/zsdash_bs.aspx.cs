@@ -427,8 +427,8 @@ namespace Web.Admissions
                 RadioButtonList  rdoda = (RadioButtonList)dgData.Items[i].FindControl("rdoda");
                 if(rdozsb!=null && rdoda!=null)
                 {
-                    string aaa=" update  zs_bs_lqb set zsbbj='"+SqlStr(rdozsb.SelectedValue)+"', dabj='"+SqlStr(rdoda.SelectedValue)+"' where ksbh='"+SqlStr(dgData.Items[i].Cells[1].Text)+"'";
-                    new Comm().ExecuteSql(aaa);
+                    string sql=" update  zs_bs_lqb set zsbbj='"+SqlStr(rdozsb.SelectedValue)+"', dabj='"+SqlStr(rdoda.SelectedValue)+"' where ksbh='"+SqlStr(dgData.Items[i].Cells[1].Text)+"'";
+                    new Comm().ExecuteSql(sql);
                 }
             }
             //保存审核结果
@@ -437,13 +437,13 @@ namespace Web.Admissions
                 DropDownList zsjg = (DropDownList)dgRow.FindControl("drpzsjg");
                 if(zsjg!=null)
                 {					
-                    string aaa=" update  zs_bs_lqb set ";
+                    string sql=" update  zs_bs_lqb set ";
                     //保存政审结果
-                    aaa+=" zsjg='"+SqlStr(zsjg.SelectedValue)+"'";
+                    sql+=" zsjg='"+SqlStr(zsjg.SelectedValue)+"'";
 
 
-                    aaa+=" where ksbh='"+SqlStr(dgRow.Cells[1].Text)+"' ";
-                    new Comm().ExecuteSql(aaa);
+                    sql+=" where ksbh='"+SqlStr(dgRow.Cells[1].Text)+"' ";
+                    new Comm().ExecuteSql(sql);
                 }
             }
 

@@ -27,7 +27,7 @@ namespace Web.Admissions2
             int sheet;
             int Page = 2;
             int hang = 4;
-            int ggg = 0;
+            int column = 0;
             string zsnd = Session["zsxx_zsnd"].ToString();
             DataSet ds = (DataSet)Session["cksmwh_ss_Set"];
             ScriptBuilder.Append("  cWeb.Login( '东软通用报表系统','','<CELL_USER_ID>','<CELL_LICENSE_KEY>');");
@@ -70,14 +70,14 @@ namespace Web.Admissions2
                         ScriptBuilder.Append("cWeb.SetCellString(2,2," + (sheet) + ",'" + JsText(zsnd) + "'); ");
                         Page = 2;
                         hang = 4;
-                        ggg = 0;
+                        column = 0;
                     }
                 	//自定义表体
                     ScriptBuilder.Append("cWeb.SetCellString(" + Page + "," + hang + "," + sheet + ",'" + JsText(StringToAlert(dtjg.Rows[index]["kskmdm"].ToString())) + "'); ");
-                    ggg = Page + 1;
-                    ScriptBuilder.Append("cWeb.SetCellString(" + ggg + "," + hang + "," + sheet + ",'" + JsText(StringToAlert(dtjg.Rows[index]["kskmmc"].ToString())) + "'); ");
-                    ggg = Page + 2;
-                    ScriptBuilder.Append("cWeb.SetCellString(" + ggg + "," + hang + "," + sheet + ",'" + JsText(StringToAlert(dtjg.Rows[index]["cksm"].ToString())) + "'); ");
+                    column = Page + 1;
+                    ScriptBuilder.Append("cWeb.SetCellString(" + column + "," + hang + "," + sheet + ",'" + JsText(StringToAlert(dtjg.Rows[index]["kskmmc"].ToString())) + "'); ");
+                    column = Page + 2;
+                    ScriptBuilder.Append("cWeb.SetCellString(" + column + "," + hang + "," + sheet + ",'" + JsText(StringToAlert(dtjg.Rows[index]["cksm"].ToString())) + "'); ");
                     hang = hang + 1;
                     index++;
                 }

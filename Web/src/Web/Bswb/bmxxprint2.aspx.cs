@@ -213,24 +213,24 @@ namespace Web.Bswb
 				string[] myArray=s.Split('|');
 				if(myArray.Length>1)
 				{	
-					int aa=myArray.Length;   
+					int count=myArray.Length;   
 
-					if(aa>=1&&aa<=16) { lblny0.Text=myArray[0].ToString();};
-					if(aa>=2&&aa<=16){ lblzhdw0.Text=myArray[1].ToString();};
-					if(aa>=3&&aa<=16) { lblrhzw0.Text=myArray[2].ToString();};
+					if(count>=1&&count<=16) { lblny0.Text=myArray[0].ToString();};
+					if(count>=2&&count<=16){ lblzhdw0.Text=myArray[1].ToString();};
+					if(count>=3&&count<=16) { lblrhzw0.Text=myArray[2].ToString();};
 
-                    if (aa >= 4 && aa <= 16) { lblny1.Text = myArray[3].ToString(); };
-                    if (aa >= 5 && aa <= 16) { lblzhdw1.Text = myArray[4].ToString(); };
-                    if (aa >= 6 && aa <= 16) { lblrhzw1.Text = myArray[5].ToString(); };
-                    if (aa >= 7 && aa <= 16) { lblny2.Text = myArray[6].ToString(); };
-                    if (aa >= 8 && aa <= 16) { lblzhdw2.Text = myArray[7].ToString(); };
-                    if (aa >= 9 && aa <= 16) { lblrhzw2.Text = myArray[8].ToString(); };
-                    if (aa >= 10 && aa <= 16) { lblny3.Text = myArray[9].ToString(); };
-                    if (aa >= 11 && aa <= 16) { lblzhdw3.Text = myArray[10].ToString(); };
-                    if (aa >= 12 && aa <= 16) { lblrhzw3.Text = myArray[11].ToString(); };
-                    if (aa >= 13 && aa <= 16) { lblny4.Text = myArray[12].ToString(); };
-                    if (aa >= 14 && aa <= 16) { lblzhdw4.Text = myArray[13].ToString(); };
-                    if (aa >= 15 && aa <= 16) { lblrhzw4.Text = myArray[14].ToString(); };
+                    if (count >= 4 && count <= 16) { lblny1.Text = myArray[3].ToString(); };
+                    if (count >= 5 && count <= 16) { lblzhdw1.Text = myArray[4].ToString(); };
+                    if (count >= 6 && count <= 16) { lblrhzw1.Text = myArray[5].ToString(); };
+                    if (count >= 7 && count <= 16) { lblny2.Text = myArray[6].ToString(); };
+                    if (count >= 8 && count <= 16) { lblzhdw2.Text = myArray[7].ToString(); };
+                    if (count >= 9 && count <= 16) { lblrhzw2.Text = myArray[8].ToString(); };
+                    if (count >= 10 && count <= 16) { lblny3.Text = myArray[9].ToString(); };
+                    if (count >= 11 && count <= 16) { lblzhdw3.Text = myArray[10].ToString(); };
+                    if (count >= 12 && count <= 16) { lblrhzw3.Text = myArray[11].ToString(); };
+                    if (count >= 13 && count <= 16) { lblny4.Text = myArray[12].ToString(); };
+                    if (count >= 14 && count <= 16) { lblzhdw4.Text = myArray[13].ToString(); };
+                    if (count >= 15 && count <= 16) { lblrhzw4.Text = myArray[14].ToString(); };
 				}
 
 				#endregion
@@ -241,24 +241,24 @@ namespace Web.Bswb
 				string[] myArray2=s2.Split('|');
 				if(myArray2.Length>1)
 				{	
-					int aa=myArray2.Length;   
+					int count=myArray2.Length;   
 
-                    if (aa >= 1 && aa <= 16) { lbljlcfsj0.Text = myArray2[0].ToString(); };
-                    if (aa >= 2 && aa <= 16) { lbljlcfdw0.Text = myArray2[1].ToString(); };
-                    if (aa >= 3 && aa <= 16) { lbljlcf0.Text = myArray2[2].ToString(); };
+                    if (count >= 1 && count <= 16) { lbljlcfsj0.Text = myArray2[0].ToString(); };
+                    if (count >= 2 && count <= 16) { lbljlcfdw0.Text = myArray2[1].ToString(); };
+                    if (count >= 3 && count <= 16) { lbljlcf0.Text = myArray2[2].ToString(); };
 
-                    if (aa >= 4 && aa <= 16) { lbljlcfsj1.Text = myArray2[3].ToString(); };
-                    if (aa >= 5 && aa <= 16) { lbljlcfdw1.Text = myArray2[4].ToString(); };
-                    if (aa >= 6 && aa <= 16) { lbljlcf1.Text = myArray2[5].ToString(); };
-                    if (aa >= 7 && aa <= 16) { lbljlcfsj2.Text = myArray2[6].ToString(); };
-                    if (aa >= 8 && aa <= 16) { lbljlcfdw2.Text = myArray2[7].ToString(); };
-                    if (aa >= 9 && aa <= 16) { lbljlcf2.Text = myArray2[8].ToString(); };
-                    if (aa >= 10 && aa <= 16) { lbljlcfsj3.Text = myArray2[9].ToString(); };
-                    if (aa >= 11 && aa <= 16) { lbljlcfdw3.Text = myArray2[10].ToString(); };
-                    if (aa >= 12 && aa <= 16) { lbljlcf3.Text = myArray2[11].ToString(); };
-                    if (aa >= 13 && aa <= 16) { lbljlcfsj4.Text = myArray2[12].ToString(); };
-                    if (aa >= 14 && aa <= 16) { lbljlcfdw4.Text = myArray2[13].ToString(); };
-                    if (aa >= 15 && aa <= 16) { lbljlcf4.Text = myArray2[14].ToString(); };
+                    if (count >= 4 && count <= 16) { lbljlcfsj1.Text = myArray2[3].ToString(); };
+                    if (count >= 5 && count <= 16) { lbljlcfdw1.Text = myArray2[4].ToString(); };
+                    if (count >= 6 && count <= 16) { lbljlcf1.Text = myArray2[5].ToString(); };
+                    if (count >= 7 && count <= 16) { lbljlcfsj2.Text = myArray2[6].ToString(); };
+                    if (count >= 8 && count <= 16) { lbljlcfdw2.Text = myArray2[7].ToString(); };
+                    if (count >= 9 && count <= 16) { lbljlcf2.Text = myArray2[8].ToString(); };
+                    if (count >= 10 && count <= 16) { lbljlcfsj3.Text = myArray2[9].ToString(); };
+                    if (count >= 11 && count <= 16) { lbljlcfdw3.Text = myArray2[10].ToString(); };
+                    if (count >= 12 && count <= 16) { lbljlcf3.Text = myArray2[11].ToString(); };
+                    if (count >= 13 && count <= 16) { lbljlcfsj4.Text = myArray2[12].ToString(); };
+                    if (count >= 14 && count <= 16) { lbljlcfdw4.Text = myArray2[13].ToString(); };
+                    if (count >= 15 && count <= 16) { lbljlcf4.Text = myArray2[14].ToString(); };
 
 				
 				}
@@ -271,30 +271,30 @@ namespace Web.Bswb
 				string[] myArray3=s3.Split('|');
 				if(myArray3.Length>1)
 				{	
-					int aa=myArray3.Length;   
+					int count=myArray3.Length;   
 
-                    if (aa >= 1 && aa <= 21) { lblxm0.Text = myArray3[0].ToString(); };
-                    if (aa >= 2 && aa <= 21) { lblybrgx0.Text = myArray3[1].ToString(); };
-                    if (aa >= 3 && aa <= 21) { lblgzdw0.Text = myArray3[2].ToString(); };
-                    if (aa >= 4 && aa <= 21) { lbllxdh0.Text = myArray3[3].ToString(); };
+                    if (count >= 1 && count <= 21) { lblxm0.Text = myArray3[0].ToString(); };
+                    if (count >= 2 && count <= 21) { lblybrgx0.Text = myArray3[1].ToString(); };
+                    if (count >= 3 && count <= 21) { lblgzdw0.Text = myArray3[2].ToString(); };
+                    if (count >= 4 && count <= 21) { lbllxdh0.Text = myArray3[3].ToString(); };
 
-                    if (aa >= 5 && aa <= 21) { lblxm1.Text = myArray3[4].ToString(); };
-                    if (aa >= 6 && aa <= 21) { lblybrgx1.Text = myArray3[5].ToString(); };
-                    if (aa >= 7 && aa <= 21) { lblgzdw1.Text = myArray3[6].ToString(); };
-                    if (aa >= 8 && aa <= 21) { lbllxdh1.Text = myArray3[7].ToString(); };
-                    if (aa >= 9 && aa <= 21) { lblxm2.Text = myArray3[8].ToString(); };
-                    if (aa >= 10 && aa <= 21) { lblybrgx2.Text = myArray3[9].ToString(); };
-                    if (aa >= 11 && aa <= 21) { lblgzdw2.Text = myArray3[10].ToString(); };
-                    if (aa >= 12 && aa <= 21) { lbllxdh2.Text = myArray3[11].ToString(); };
-                    if (aa >= 13 && aa <= 21) { lblxm3.Text = myArray3[12].ToString(); };
-                    if (aa >= 14 && aa <= 21) { lblybrgx3.Text = myArray3[13].ToString(); };
-                    if (aa >= 15 && aa <= 21) { lblgzdw3.Text = myArray3[14].ToString(); };
-                    if (aa >= 16 && aa <= 21) { lbllxdh3.Text = myArray3[15].ToString(); };
+                    if (count >= 5 && count <= 21) { lblxm1.Text = myArray3[4].ToString(); };
+                    if (count >= 6 && count <= 21) { lblybrgx1.Text = myArray3[5].ToString(); };
+                    if (count >= 7 && count <= 21) { lblgzdw1.Text = myArray3[6].ToString(); };
+                    if (count >= 8 && count <= 21) { lbllxdh1.Text = myArray3[7].ToString(); };
+                    if (count >= 9 && count <= 21) { lblxm2.Text = myArray3[8].ToString(); };
+                    if (count >= 10 && count <= 21) { lblybrgx2.Text = myArray3[9].ToString(); };
+                    if (count >= 11 && count <= 21) { lblgzdw2.Text = myArray3[10].ToString(); };
+                    if (count >= 12 && count <= 21) { lbllxdh2.Text = myArray3[11].ToString(); };
+                    if (count >= 13 && count <= 21) { lblxm3.Text = myArray3[12].ToString(); };
+                    if (count >= 14 && count <= 21) { lblybrgx3.Text = myArray3[13].ToString(); };
+                    if (count >= 15 && count <= 21) { lblgzdw3.Text = myArray3[14].ToString(); };
+                    if (count >= 16 && count <= 21) { lbllxdh3.Text = myArray3[15].ToString(); };
 
-                    if (aa >= 17 && aa <= 21) { lblxm4.Text = myArray3[16].ToString(); };
-                    if (aa >= 18 && aa <= 21) { lblybrgx4.Text = myArray3[17].ToString(); };
-                    if (aa >= 19 && aa <= 21) { lblgzdw4.Text = myArray3[18].ToString(); };
-                    if (aa >= 20 && aa <= 21) { lbllxdh4.Text = myArray3[19].ToString(); };
+                    if (count >= 17 && count <= 21) { lblxm4.Text = myArray3[16].ToString(); };
+                    if (count >= 18 && count <= 21) { lblybrgx4.Text = myArray3[17].ToString(); };
+                    if (count >= 19 && count <= 21) { lblgzdw4.Text = myArray3[18].ToString(); };
+                    if (count >= 20 && count <= 21) { lbllxdh4.Text = myArray3[19].ToString(); };
 
 				
 				}
@@ -307,18 +307,18 @@ namespace Web.Bswb
 				string[] myArray4=s4.Split('|');
 				if(myArray4.Length>1)
 				{	
-					int aa=myArray4.Length;   
+					int count=myArray4.Length;   
 
-                    if (aa >= 1 && aa <= 11) { lblkw0.Text = myArray4[0].ToString(); };
-                    if (aa >= 2 && aa <= 11) { lbllwzzmc0.Text = myArray4[1].ToString(); };
-                    if (aa >= 3 && aa <= 11) { lblkw1.Text = myArray4[2].ToString(); };
-                    if (aa >= 4 && aa <= 11) { lbllwzzmc1.Text = myArray4[3].ToString(); };
-                    if (aa >= 5 && aa <= 11) { lblkw2.Text = myArray4[4].ToString(); };
-                    if (aa >= 6 && aa <= 11) { lbllwzzmc2.Text = myArray4[5].ToString(); };
-                    if (aa >= 7 && aa <= 11) { lblkw3.Text = myArray4[6].ToString(); };
-                    if (aa >= 8 && aa <= 11) { lbllwzzmc3.Text = myArray4[7].ToString(); };
-                    if (aa >= 9 && aa <= 11) { lblkw4.Text = myArray4[8].ToString(); };
-                    if (aa >= 10 && aa <= 11) { lbllwzzmc4.Text = myArray4[9].ToString(); };
+                    if (count >= 1 && count <= 11) { lblkw0.Text = myArray4[0].ToString(); };
+                    if (count >= 2 && count <= 11) { lbllwzzmc0.Text = myArray4[1].ToString(); };
+                    if (count >= 3 && count <= 11) { lblkw1.Text = myArray4[2].ToString(); };
+                    if (count >= 4 && count <= 11) { lbllwzzmc1.Text = myArray4[3].ToString(); };
+                    if (count >= 5 && count <= 11) { lblkw2.Text = myArray4[4].ToString(); };
+                    if (count >= 6 && count <= 11) { lbllwzzmc2.Text = myArray4[5].ToString(); };
+                    if (count >= 7 && count <= 11) { lblkw3.Text = myArray4[6].ToString(); };
+                    if (count >= 8 && count <= 11) { lbllwzzmc3.Text = myArray4[7].ToString(); };
+                    if (count >= 9 && count <= 11) { lblkw4.Text = myArray4[8].ToString(); };
+                    if (count >= 10 && count <= 11) { lbllwzzmc4.Text = myArray4[9].ToString(); };
 
 				}
 

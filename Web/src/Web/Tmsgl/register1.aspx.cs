@@ -211,11 +211,11 @@ namespace Web.Tmsgl
 			}
 		}
 		public string StringToAlert(string value) 
-		{   string eee=value.Replace("\n","");   
-			eee=eee.Replace("\r","");  
-			eee=eee.Replace(Convert.ToChar(34),Convert.ToChar(32));   
-			eee=eee.Replace("'","");   
-			return eee; 
+		{   string text=value.Replace("\n","");   
+			text=text.Replace("\r","");  
+			text=text.Replace(Convert.ToChar(34),Convert.ToChar(32));   
+			text=text.Replace("'","");   
+			return text; 
 		}
 	}
 }
