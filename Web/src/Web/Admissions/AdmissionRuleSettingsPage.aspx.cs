@@ -47,8 +47,8 @@ namespace Web.Admissions
                 nd_binddata();
                 binddata();
 
-                Comm cc = new Comm();
-                DataTable dttemp = cc.GetList("select * from zs_ss_xylqgzb where nd='" + SqlText(yearDropDown.SelectedValue) + "' and yxsh='" + SqlText(collegeDropDown.SelectedValue) + "' and lqgzdm='03'").Tables[0];
+                Comm comm = new Comm();
+                DataTable dttemp = comm.GetList("select * from zs_ss_xylqgzb where nd='" + SqlText(yearDropDown.SelectedValue) + "' and yxsh='" + SqlText(collegeDropDown.SelectedValue) + "' and lqgzdm='03'").Tables[0];
                 if (dttemp.Rows.Count > 0)
                 {
                     otherRuleTextBox.Enabled = true;
@@ -369,11 +369,11 @@ namespace Web.Admissions
                 e.Item.Attributes.Add("onMouseOut", "javascript:this.bgColor='#ffffff';");
             }
             //添加保存提示
-            Comm cc = new Comm();
+            Comm comm = new Comm();
 
             // This counts rows for the whole year, not the selected college; the confirmation is
             // attached only while the year has no rules at all.
-            if (int.Parse(cc.ExecuteScalar("select count(*) from zs_ss_xylqgzb where nd='" + SqlText(yearDropDown.SelectedValue) + "'")) <= 0)
+            if (int.Parse(comm.ExecuteScalar("select count(*) from zs_ss_xylqgzb where nd='" + SqlText(yearDropDown.SelectedValue) + "'")) <= 0)
             {
 
                 LinkButton singleLB = cmdsave;

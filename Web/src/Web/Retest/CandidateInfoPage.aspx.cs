@@ -101,53 +101,53 @@ namespace Web.Retest
                 if (Tools.IsNull(Request.QueryString["ksbh"],"").ToString() != "")
                 {
                     string YKsbh = Tools.IsNull(Request.QueryString["ksbh"], "").ToString();
-                    Admissions5.Component.TransferRecordService gg = new Admissions5.Component.TransferRecordService();
+                    Admissions5.Component.TransferRecordService service = new Admissions5.Component.TransferRecordService();
                     // Looks the record up by both year and candidate number, so the same number in
                     // another year is not returned.
-                    Admissions5.Common.zs_ss_tjxxbData bb = gg.GetDetails(nd, YKsbh );
-                    RecommendExamNoLabel.Text = bb.tjksbh;
+                    Admissions5.Common.zs_ss_tjxxbData model = service.GetDetails(nd, YKsbh );
+                    RecommendExamNoLabel.Text = model.tjksbh;
 
-                    ExamineeNumberBox.Text = bb.ksbh;
-                    RegistrationNoBox.Text = bb.bmh ;
-                    PageCtrl.SetDrpValue(DepartmentDrop, bb.bmddm);
-                    NameBox.Text = bb.xm ;
-                    PinyinBox.Text = bb.xmpy;
-                    PageCtrl.SetDrpValue(IdTypeDrop, bb.zjlx);
-                    IdNumberBox.Text = bb.zjhm;
-                    BirthDateBox.Text = bb.csrq;
-                    PageCtrl.SetDrpValue(EthnicityDrop, bb.mzm);
-                    PageCtrl.SetDrpValue(NativePlaceDrop, bb.jgszdm);
-                    PageCtrl.SetDrpValue(GenderDrop, bb.xbm);
-                    PageCtrl.SetDrpValue(HukouTypeDrop, bb.hfm);
-                    PageCtrl.SetDrpValue(PoliticalStatusDrop, bb.zzmmm);
-                    PageCtrl.SetDrpValue(HukouProvinceDrop, bb.hkszdm);
-                    HukouAddressBox.Text = bb.hkszdxxdz;
-                    PageCtrl.SetDrpValue(BirthProvinceDrop, bb.csdm);
-                    BirthAddressBox.Text = bb.csdxxdz;
-                    WorkUnitBox.Text = bb.xxgzdw;
-                    MailAddressBox.Text = bb.txdz;
-                    PostcodeBox.Text = bb.yzbm;
-                    PhoneBox.Text = bb.lxdh;
-                    txtemail.Text = bb.dzxx;
-                    GraduationDateBox.Text = bb.byny;
-                    PageCtrl.SetDrpValue(EducationDrop, bb.xlm);
-                    EducationCertBox.Text = bb.xlzsbh;
-                    PageCtrl.SetDrpValue(DegreeDrop, bb.xwm);
-                    DegreeCertBox.Text = bb.xwzsbh;
-                    PageCtrl.SetDrpValue(GraduateCollegeDrop, bb.bydwm);
-                    GraduateMajorBox.Text = bb.byzymc;
-                    PageCtrl.SetDrpValue(ExamSourceDrop, bb.kslym);
-                    PageCtrl.SetDrpValue(ApplicantTypeDrop, bb.bklbm);
-                    PageCtrl.SetDrpValue(drpdass, bb.daszdwssm);
-                    ArchiveUnitBox.Text = bb.daszdw;
-                    ArchiveAddressBox.Text = bb.daszdwdz;
-                    ArchivePostcodeBox.Text = bb.daszdwyzbm;
-                    AwardsBox.Text = bb.jlcf;
-                    RemarkBox.Text = bb.byxx;
-                    PageCtrl.SetDrpValue(ApplyCollegeDrop, bb.bkdwdm);
-                    PageCtrl.SetDrpValue(MajorDrop, bb.bkzydm);
-                    PageCtrl.SetDrpValue(ExamTypeDrop, bb.ksfsm);
-                    PageCtrl.SetDrpValue(RecommendCollegeDrop, bb.tjyxsm);
+                    ExamineeNumberBox.Text = model.ksbh;
+                    RegistrationNoBox.Text = model.bmh ;
+                    PageCtrl.SetDrpValue(DepartmentDrop, model.bmddm);
+                    NameBox.Text = model.xm ;
+                    PinyinBox.Text = model.xmpy;
+                    PageCtrl.SetDrpValue(IdTypeDrop, model.zjlx);
+                    IdNumberBox.Text = model.zjhm;
+                    BirthDateBox.Text = model.csrq;
+                    PageCtrl.SetDrpValue(EthnicityDrop, model.mzm);
+                    PageCtrl.SetDrpValue(NativePlaceDrop, model.jgszdm);
+                    PageCtrl.SetDrpValue(GenderDrop, model.xbm);
+                    PageCtrl.SetDrpValue(HukouTypeDrop, model.hfm);
+                    PageCtrl.SetDrpValue(PoliticalStatusDrop, model.zzmmm);
+                    PageCtrl.SetDrpValue(HukouProvinceDrop, model.hkszdm);
+                    HukouAddressBox.Text = model.hkszdxxdz;
+                    PageCtrl.SetDrpValue(BirthProvinceDrop, model.csdm);
+                    BirthAddressBox.Text = model.csdxxdz;
+                    WorkUnitBox.Text = model.xxgzdw;
+                    MailAddressBox.Text = model.txdz;
+                    PostcodeBox.Text = model.yzbm;
+                    PhoneBox.Text = model.lxdh;
+                    txtemail.Text = model.dzxx;
+                    GraduationDateBox.Text = model.byny;
+                    PageCtrl.SetDrpValue(EducationDrop, model.xlm);
+                    EducationCertBox.Text = model.xlzsbh;
+                    PageCtrl.SetDrpValue(DegreeDrop, model.xwm);
+                    DegreeCertBox.Text = model.xwzsbh;
+                    PageCtrl.SetDrpValue(GraduateCollegeDrop, model.bydwm);
+                    GraduateMajorBox.Text = model.byzymc;
+                    PageCtrl.SetDrpValue(ExamSourceDrop, model.kslym);
+                    PageCtrl.SetDrpValue(ApplicantTypeDrop, model.bklbm);
+                    PageCtrl.SetDrpValue(drpdass, model.daszdwssm);
+                    ArchiveUnitBox.Text = model.daszdw;
+                    ArchiveAddressBox.Text = model.daszdwdz;
+                    ArchivePostcodeBox.Text = model.daszdwyzbm;
+                    AwardsBox.Text = model.jlcf;
+                    RemarkBox.Text = model.byxx;
+                    PageCtrl.SetDrpValue(ApplyCollegeDrop, model.bkdwdm);
+                    PageCtrl.SetDrpValue(MajorDrop, model.bkzydm);
+                    PageCtrl.SetDrpValue(ExamTypeDrop, model.ksfsm);
+                    PageCtrl.SetDrpValue(RecommendCollegeDrop, model.tjyxsm);
                     // This query reads RecommendCollegeDrop.SelectedValue, so it must run after
                     // the stored college code is selected just above. Moving it earlier would list
                     // the majors of whatever college was selected before.
@@ -161,7 +161,7 @@ namespace Web.Retest
                     // The stored major is selected only after the list is rebound and the
                     // placeholder is inserted. DataBind replaces all items, so a selection made
                     // before it would be lost.
-                    PageCtrl.SetDrpValue(RecommendMajorDrop, bb.tjzydm);
+                    PageCtrl.SetDrpValue(RecommendMajorDrop, model.tjzydm);
                     // The direction list is filtered by both the college and the major selected
                     // just above. The major must be chosen first, or only directions with an empty
                     // major code would match.
@@ -170,20 +170,20 @@ namespace Web.Retest
                     RecommendDirectionDrop.DataValueField = "yjfxm";
                     RecommendDirectionDrop.DataBind();
                     RecommendDirectionDrop.Items.Insert(0, new ListItem("--请选择--", ""));
-                    PageCtrl.SetDrpValue(RecommendDirectionDrop, bb.tjyjfx);
-                    PageCtrl.SetDrpValue(PoliticsDrop,bb.zzllm );
-                    PageCtrl.SetDrpValue(ForeignLanguageDrop, bb.wgym);
-                    Subject1NameBox.Text = bb.ywk1mc;
-                    Subject2NameBox.Text = bb.ywk2mc;
+                    PageCtrl.SetDrpValue(RecommendDirectionDrop, model.tjyjfx);
+                    PageCtrl.SetDrpValue(PoliticsDrop,model.zzllm );
+                    PageCtrl.SetDrpValue(ForeignLanguageDrop, model.wgym);
+                    Subject1NameBox.Text = model.ywk1mc;
+                    Subject2NameBox.Text = model.ywk2mc;
                     // The scores are written with ToString, so they appear in the culture's
                     // default numeric format.
-                    PoliticsScoreBox.Text = bb.zzllcj.ToString();
-                    ForeignScoreBox.Text = bb.wgycj.ToString();
-                    Subject1ScoreBox.Text = bb.ywk1cj.ToString();
-                    Subject2ScoreBox.Text = bb.ywk2cj.ToString();
-                    TotalScoreBox.Text = bb.zcj.ToString();
-                    PageCtrl.SetDrpValue(ActiveServiceDrop, bb.xyjrm);
-                    ExtraInfoBox.Text = bb.kzyxx;
+                    PoliticsScoreBox.Text = model.zzllcj.ToString();
+                    ForeignScoreBox.Text = model.wgycj.ToString();
+                    Subject1ScoreBox.Text = model.ywk1cj.ToString();
+                    Subject2ScoreBox.Text = model.ywk2cj.ToString();
+                    TotalScoreBox.Text = model.zcj.ToString();
+                    PageCtrl.SetDrpValue(ActiveServiceDrop, model.xyjrm);
+                    ExtraInfoBox.Text = model.kzyxx;
                 }
             }
         }

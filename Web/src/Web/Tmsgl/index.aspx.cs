@@ -104,11 +104,11 @@ namespace Web.Tmsgl
 
 		private void BindNd()
 		{
-			Comm cc = new Comm();
+			Comm comm = new Comm();
 			
 			// Years are merged from both tables, with UNION removing duplicates, and listed newest
 			// first.
-			this.drpnd.DataSource=cc.GetList("select distinct nd from zs_sbm union select zsnd from zs_dwxx order by nd desc").Tables[0].DefaultView;
+			this.drpnd.DataSource=comm.GetList("select distinct nd from zs_sbm union select zsnd from zs_dwxx order by nd desc").Tables[0].DefaultView;
 			drpnd.DataTextField="nd";
 			drpnd.DataValueField="nd";
 			drpnd.DataBind();
@@ -122,18 +122,18 @@ namespace Web.Tmsgl
 		    // "all" entry is added for them, so the first matching faculty is always selected and
 		    // their data stays limited to it.
 		    if(Session["Zsgl_LoginUserYx"].ToString()!=""){
-			Comm cc = new Comm();
+			Comm comm = new Comm();
 			
-			this.drpyx.DataSource=cc.GetList("select * from zs_ss_yxsh where yxsh like '"+Session["Zsgl_LoginUserYx"].ToString().Replace("'","''")+"' and nd='"+drpnd.SelectedValue.Replace("'","''")+"' order by yxsh").Tables[0].DefaultView;
+			this.drpyx.DataSource=comm.GetList("select * from zs_ss_yxsh where yxsh like '"+Session["Zsgl_LoginUserYx"].ToString().Replace("'","''")+"' and nd='"+drpnd.SelectedValue.Replace("'","''")+"' order by yxsh").Tables[0].DefaultView;
 			drpyx.DataTextField="yxmc";
 			drpyx.DataValueField="yxsh";
 			drpyx.DataBind();
 		   }
 			else
 			{	
-			Comm cc = new Comm();
+			Comm comm = new Comm();
 			
-			this.drpyx.DataSource=cc.GetList("select * from zs_ss_yxsh where nd='"+drpnd.SelectedValue.Replace("'","''")+"' order by yxsh").Tables[0].DefaultView;
+			this.drpyx.DataSource=comm.GetList("select * from zs_ss_yxsh where nd='"+drpnd.SelectedValue.Replace("'","''")+"' order by yxsh").Tables[0].DefaultView;
 			drpyx.DataTextField="yxmc";
 			drpyx.DataValueField="yxsh";
 			drpyx.DataBind();
@@ -148,9 +148,9 @@ namespace Web.Tmsgl
 		
 		private void BindZy()
 		{
-			Comm cc = new Comm();
+			Comm comm = new Comm();
 			
-			this.drpzy.DataSource=cc.GetList("select zydm,zymc from zs_ss_zydm where nd='"+drpnd.SelectedValue.Replace("'","''")+"' and yxsh='"+drpyx.SelectedValue.Replace("'","''")+"' order by zydm").Tables[0].DefaultView;
+			this.drpzy.DataSource=comm.GetList("select zydm,zymc from zs_ss_zydm where nd='"+drpnd.SelectedValue.Replace("'","''")+"' and yxsh='"+drpyx.SelectedValue.Replace("'","''")+"' order by zydm").Tables[0].DefaultView;
 			drpzy.DataTextField="zymc";
 			drpzy.DataValueField="zydm";
 			drpzy.DataBind();
@@ -180,10 +180,10 @@ namespace Web.Tmsgl
 			else
 				parameters[2].Value=drpzy.SelectedValue;
 
-			Comm cc = new Comm ();
+			Comm comm = new Comm ();
 			// The procedure is expected to return two tables: the admitted list first, then the
 			// not-admitted list.
-			DataSet ds = cc.ExecuteStored ("p_nlqpmkhcx_tms",parameters);
+			DataSet ds = comm.ExecuteStored ("p_nlqpmkhcx_tms",parameters);
 
 			dgData.PageSize=15;
 			pager.PageSize=15;
