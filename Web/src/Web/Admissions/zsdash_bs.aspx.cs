@@ -480,8 +480,8 @@ namespace Web.Admissions
 
 				if(zsjg!=null)
 				{
-					Comm cc = new Comm();
-					cc.ExecuteSql(" update zs_bs_lqb set zsjg='"+SqlStr(zsjg.SelectedValue)+"' where ksbh='"+SqlStr(dgRow.Cells[1].Text)+"' ");
+					Comm comm = new Comm();
+					comm.ExecuteSql(" update zs_bs_lqb set zsjg='"+SqlStr(zsjg.SelectedValue)+"' where ksbh='"+SqlStr(dgRow.Cells[1].Text)+"' ");
 				}
             }
 			//设置表操作状态为禁写

@@ -107,7 +107,7 @@ namespace Web.Retest
 		//绑定数据		
 		private void BindData()
 		{
-			Comm aa=new Comm();	
+			Comm comm=new Comm();	
 			SqlParameter[] prams ={
 									  new SqlParameter("@nd",SqlDbType.NVarChar),
 									  new SqlParameter("@yxsh",SqlDbType.NVarChar),
@@ -122,7 +122,7 @@ namespace Web.Retest
 				prams[2].Value ="xsx";
 			if(rdbzyxw.Checked ==true)
 				prams[2].Value ="zyxw";
-			DataSet ds =aa.ExecuteStored("p_ss_fzynlqqktj_proc",prams);			
+			DataSet ds =comm.ExecuteStored("p_ss_fzynlqqktj_proc",prams);			
 			dgData.DataSource =ds.Tables[0].DefaultView;
 			try
 			{

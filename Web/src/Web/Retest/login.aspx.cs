@@ -30,8 +30,8 @@ namespace Web.Retest
 			Response.ExpiresAbsolute = System.DateTime.Now.AddDays(-1);
 			Response.Expires = 0;
 			Response.CacheControl = "no-cache";
-			Admissions5.Component.Comm tt = new Admissions5.Component.Comm();
-			DataSet jl=tt.GetList("select tjsm,tjxtmc from zs_ss_wstjsqcsb");
+			Admissions5.Component.Comm comm = new Admissions5.Component.Comm();
+			DataSet jl=comm.GetList("select tjsm,tjxtmc from zs_ss_wstjsqcsb");
 			if (jl.Tables[0].Rows.Count > 0)
 			Title=jl.Tables[0].Rows[0]["tjxtmc"].ToString();
 		}
