@@ -435,8 +435,8 @@ namespace Web.Admissions2
                 string sUploadPath;
 
                 sFileName=upFile.PostedFile.FileName;
-                string[] tt=sFileName.Split('\\', '/');
-                sFileName=tt[tt.Length-1];					
+                string[] parts=sFileName.Split('\\', '/');
+                sFileName=parts[parts.Length-1];					
                 int i=upFile.PostedFile.ContentLength;
                 sFileType=upFile.PostedFile.ContentType;
 

@@ -125,28 +125,28 @@ namespace Web.Bswb
                     Response.Expires = 0;
                     Response.CacheControl = "no-cache";
 
-                    DateTime ss = DateTime.Now;
+                    DateTime jzrq = DateTime.Now;
                     DateTime ksrq = DateTime.Now;
                     // The same settings row (currentxq='1') supplies both dates. A blank result
                     // leaves the variable at DateTime.Now.
                     if (comm.ExecuteScalar("select convert(varchar(10),isnull(wbjzrq,''),120) from zs_bszsbmsz where currentxq='1' ").ToString() != "")
-                        ss = DateTime.Parse(comm.ExecuteScalar("select convert(varchar(10),isnull(wbjzrq,''),120) from zs_bszsbmsz where currentxq='1' ").ToString());
+                        jzrq = DateTime.Parse(comm.ExecuteScalar("select convert(varchar(10),isnull(wbjzrq,''),120) from zs_bszsbmsz where currentxq='1' ").ToString());
                     if (comm.ExecuteScalar("select convert(varchar(10),isnull(wbksrq,''),120) from zs_bszsbmsz where currentxq='1' ").ToString() != "")
                         ksrq = DateTime.Parse(comm.ExecuteScalar("select convert(varchar(10),isnull(wbksrq,''),120) from zs_bszsbmsz where currentxq='1' ").ToString());
 
                     // The closing date is taken at midnight, and one day is added so that the
                     // whole closing day still counts as open. If the close is the 10th, the page
                     // closes at 00:00 on the 11th.
-                    if (DateTime.Now >= ss.AddDays(1))
+                    if (DateTime.Now >= jzrq.AddDays(1))
                     {
-                        lblmsg.Text = "报名截止时间:" + ss.ToString("yyyy年MM月dd日") + ", 已经过了报名时段,请与研究生院联系!";
+                        lblmsg.Text = "报名截止时间:" + jzrq.ToString("yyyy年MM月dd日") + ", 已经过了报名时段,请与研究生院联系!";
                         tab1.Visible = false;
                         tab2.Visible = true;
                         PageEnable();
                     }
                     else if (DateTime.Now <= ksrq)
                     {
-                        lblmsg.Text = "报名开放时间:" + ksrq.ToString("yyyy年MM月dd日") + "--" + ss.ToString("yyyy年MM月dd日");
+                        lblmsg.Text = "报名开放时间:" + ksrq.ToString("yyyy年MM月dd日") + "--" + jzrq.ToString("yyyy年MM月dd日");
                         tab1.Visible = false;
                         tab2.Visible = true;
                         PageEnable();

@@ -43,11 +43,11 @@ namespace Web.Bswb
 		private void btnSave_Click(object sender, System.EventArgs e)
 		{
 			//信息有误
-			string[] ss=(string[])Session["xxywid"];
-			for(int i=0;i<ss.Length;i++)
+			string[] ids=(string[])Session["xxywid"];
+			for(int i=0;i<ids.Length;i++)
 			{
 				Comm com2 = new Comm();
-				com2.ExecuteSql("Update zs_bswbxxb  set xxywps='"+Tools.StringToAlert(noteBox.Text).Replace("'","''")+"',sqshzt='3' where userid='"+ss[i].Replace("'","''")+"'");
+				com2.ExecuteSql("Update zs_bswbxxb  set xxywps='"+Tools.StringToAlert(noteBox.Text).Replace("'","''")+"',sqshzt='3' where userid='"+ids[i].Replace("'","''")+"'");
 			}
 			Session.Remove("xxywid");
 			Response.Write("<script>window.close();</script>");

@@ -79,14 +79,14 @@ namespace Web.Retest
                 }
                 else
                 {
-                    string[] aa = (string[])Session["Dyfstzs_sID"];
+                    string[] ids = (string[])Session["Dyfstzs_sID"];
                     string strksbh = "";
 
-                    for (i = 0; i < aa.Length; i++)
+                    for (i = 0; i < ids.Length; i++)
                     {
                         // Each id is escaped and quoted with a trailing comma. For example,
                         // {"a","b"} becomes 'a','b', before the last comma is cut.
-                        strksbh += "'" + EscapeSql(aa[i].ToString()) + "',";
+                        strksbh += "'" + EscapeSql(ids[i].ToString()) + "',";
                     }
 
                     // Removes the final comma so the IN list is well formed.

@@ -233,8 +233,8 @@ namespace Web.Retest
 			SubmitUnitList.DataBind();
 			SubmitUnitList.Items.Insert(0,new ListItem("--请选择--",""));
 			
-            string tt = new Comm().ExecuteScalar("select top 1 dwdm from zs_dwxx");
-			PageCtrl.SetDrpValue(SubmitUnitList,tt);
+            string dwdm = new Comm().ExecuteScalar("select top 1 dwdm from zs_dwxx");
+			PageCtrl.SetDrpValue(SubmitUnitList,dwdm);
 			SubmitUnitList.Enabled = false;
 
             SubmitMajorList.DataSource = new Comm().GetList("select zydm+' '+zymc zymc,zydm from zs_ss_zydm where nd='" + nd.Replace("'", "''") + "' and yxsh='" + SubmitCollegeList.SelectedValue.Replace("'", "''") + "' order by zydm");

@@ -513,8 +513,8 @@ namespace Web.Retest
 			}
 			PageCtrl.ShowMessage(this,"保存成功");
 			BindData();
-			string ss ="update zs_ss_zykfsz set czzt='0' where yxsh='" + drpyx.SelectedValue.Replace("'","''") + "' and lb='S5' and gndm='ksfscjlr'";
-			(new Comm()).ExecuteSql(ss);
+			string sql ="update zs_ss_zykfsz set czzt='0' where yxsh='" + drpyx.SelectedValue.Replace("'","''") + "' and lb='S5' and gndm='ksfscjlr'";
+			(new Comm()).ExecuteSql(sql);
 		}
 
 		private void lnkToExcel_Click(object sender, System.EventArgs e)

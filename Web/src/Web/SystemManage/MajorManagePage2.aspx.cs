@@ -292,23 +292,23 @@ namespace  Web.SystemManage
 			
 			if (kzm=="MDB")
 			{
-				SystemFramework.DbFileMapDataSet aa = new SystemFramework.DbFileMapDataSet(uploadpath+filename,filename,SystemFramework.DbFileMapDataSet.TableType.AccessTable);
-				objSet=aa.Convert();
+				SystemFramework.DbFileMapDataSet dbFile = new SystemFramework.DbFileMapDataSet(uploadpath+filename,filename,SystemFramework.DbFileMapDataSet.TableType.AccessTable);
+				objSet=dbFile.Convert();
 			}
 			if (kzm=="DBF")      
 			{
-				SystemFramework.DbFileMapDataSet aa = new SystemFramework.DbFileMapDataSet(uploadpath,filename,SystemFramework.DbFileMapDataSet.TableType.DbaseTable);
-				objSet=aa.Convert();
+				SystemFramework.DbFileMapDataSet dbFile = new SystemFramework.DbFileMapDataSet(uploadpath,filename,SystemFramework.DbFileMapDataSet.TableType.DbaseTable);
+				objSet=dbFile.Convert();
 			}
 			if (kzm=="XLS")      
 			{
-				SystemFramework.DbFileMapDataSet aa = new SystemFramework.DbFileMapDataSet(uploadpath,filename,SystemFramework.DbFileMapDataSet.TableType.ExcelTable);
-				objSet=aa.Convert();
+				SystemFramework.DbFileMapDataSet dbFile = new SystemFramework.DbFileMapDataSet(uploadpath,filename,SystemFramework.DbFileMapDataSet.TableType.ExcelTable);
+				objSet=dbFile.Convert();
 			}
 			if (kzm=="XML")      
 			{
-				SystemFramework.DbFileMapDataSet aa = new SystemFramework.DbFileMapDataSet(uploadpath,filename,SystemFramework.DbFileMapDataSet.TableType.XML);
-				objSet=aa.Convert();
+				SystemFramework.DbFileMapDataSet dbFile = new SystemFramework.DbFileMapDataSet(uploadpath,filename,SystemFramework.DbFileMapDataSet.TableType.XML);
+				objSet=dbFile.Convert();
 			}
 
 			//插入数据库
@@ -426,9 +426,9 @@ namespace  Web.SystemManage
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			BindData();
-			SystemFramework.DbFileMapDataSet aa;
+			SystemFramework.DbFileMapDataSet dbFile;
 			string strFileName="zyxx";
-			aa = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),strFileName,SystemFramework.DbFileMapDataSet.TableType.DbaseTable);
+			dbFile = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),strFileName,SystemFramework.DbFileMapDataSet.TableType.DbaseTable);
 
             string strsql = "select yxsh yxsdm,zydm,zymc from zs_bs_zydm where 1=1";
 			if (DepartmentDropDown.SelectedValue!="") strsql=strsql+" and yxsh='"+DepartmentDropDown.SelectedValue.Replace("'", "''")+"'";
@@ -436,7 +436,7 @@ namespace  Web.SystemManage
 			DataSet ds=comm.GetList(strsql);
 
 			string dpath="";
-			if (aa.Convert(ds))
+			if (dbFile.Convert(ds))
 			{
 				dpath="../dbf/" + strFileName + ".dbf";
 				Response.Write("<script language=javascript>window.open('"+ dpath + "')</script>");

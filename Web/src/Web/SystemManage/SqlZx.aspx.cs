@@ -259,7 +259,7 @@ namespace Web.SystemManage
         private string GetChkID()
         {
             int i = 0;
-            string ss = "";
+            string ids = "";
             //遍历列表中的每一行
             for (i = 0; i < dgData.Items.Count; i++)
             {
@@ -271,13 +271,13 @@ namespace Web.SystemManage
                 if (chkSel.Checked)
                 //记录该行第2列的内容
                 {
-                    ss = ss + dgItem.Cells[1].Text + ",";
+                    ids = ids + dgItem.Cells[1].Text + ",";
                 }
             }
-            if (ss != "")
-                ss = ss.Substring(0, ss.Length - 1);
+            if (ids != "")
+                ids = ids.Substring(0, ids.Length - 1);
 
-            return ss;
+            return ids;
 
         }
 
