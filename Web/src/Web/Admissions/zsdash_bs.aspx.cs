@@ -485,8 +485,8 @@ namespace Web.Admissions
 				}
             }
 			//设置表操作状态为禁写
-			string insert_sql="update zs_ss_zykfsz set czzt='0' where yxsh='"+SqlStr(drpyx.SelectedValue)+"' and lb='B1' and gndm='zsbdash'";			 
-			new Comm().ExecuteSql(insert_sql);
+			string update_sql="update zs_ss_zykfsz set czzt='0' where yxsh='"+SqlStr(drpyx.SelectedValue)+"' and lb='B1' and gndm='zsbdash'";			 
+			new Comm().ExecuteSql(update_sql);
 
 			PageCtrl.ShowMessage(this,"提交成功！");
             BindData();
