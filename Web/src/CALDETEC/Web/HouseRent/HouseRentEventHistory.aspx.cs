@@ -402,7 +402,7 @@ namespace CALDETEC.Web.HouseRent
 		{
 			string sCommandName = e.CommandName;
 			// Remove(0,6) drops the "Click_" prefix, so "Click_12" gives 12.
-			int nRows = (int)int.Parse(sCommandName.Remove(0,6));
+			int nRows = int.Parse(sCommandName.Remove(0,6));
 
 			string sRows = nRows.ToString()+",";
 			string sDisplayDetailRows = (string)Session["DisplayDetailRows"];

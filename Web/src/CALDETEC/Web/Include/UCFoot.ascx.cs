@@ -31,7 +31,7 @@ namespace CALDETEC.Web.Include
 				int	nModuleID=0;				
 				if (this.Session["nModuleID"]!=null)
 				{
-					nModuleID=(int)int.Parse(this.Session["nModuleID"].ToString());
+					nModuleID=int.Parse(this.Session["nModuleID"].ToString());
 					ModulesDetail myModulesDetail=objModulesDB.GetModulesInfo(nModuleID);					
 					if (myModulesDetail!=null)
 					{

@@ -97,7 +97,7 @@ namespace CALDETEC.Web.Include
 			imgTools.ImageUrl =rootPath.ToString()+"/images/an-07.gif";
 			// The module ID comes from the session and may be overwritten below with the module of
 			// the returned first-level menu.
-			int nModuleID=(int)int.Parse(this.Session["nModuleID"].ToString());//模块ID
+			int nModuleID=int.Parse(this.Session["nModuleID"].ToString());//模块ID
 			string sPageCode="";//页面代码
 			// An sPageCode in the request takes priority over the host page's sCurrentPageCode.
 			// This needs the host page to derive from PageBase, as cast in OnInit.
@@ -105,8 +105,8 @@ namespace CALDETEC.Web.Include
 				sPageCode=this.Request.Params["sPageCode"].ToString();
 			else
 				sPageCode=myPageBase.sCurrentPageCode.ToString();
-			int nUserID=(int)int.Parse(this.Session["nUserID"].ToString());//用户ID
-			int nRoleID=(int)int.Parse(this.Session["nRoleID"].ToString());//角色ID
+			int nUserID=int.Parse(this.Session["nUserID"].ToString());//用户ID
+			int nRoleID=int.Parse(this.Session["nRoleID"].ToString());//角色ID
 			int nMenuID=0;//当前一级菜单ID
 			
 			
