@@ -85,9 +85,9 @@ namespace Web.MyHomePage
 			int pageSize = dgdSale.PageSize;
 			int countpage;
 			if ((allItemCount % pageSize)==0)
-				countpage = (int)allItemCount / pageSize;
+				countpage = allItemCount / pageSize;
 			else
-				countpage = (int)allItemCount / pageSize + 1;
+				countpage = allItemCount / pageSize + 1;
 			if (countpage <= dgdSale.CurrentPageIndex || dgdSale.CurrentPageIndex < 0) 
 			{
 				dgdSale.CurrentPageIndex = 0;

@@ -91,7 +91,7 @@ namespace CALDETEC.Web.Sales
 				strCondition[1]=" = 1";
 				ContractsDetail[] objContract = (new ContractsDB()).GetContractsInfo(strField ,strLogic,strCondition);
 
-				txtFinishTime.Text =((System.DateTime)DateTime.Today).ToShortDateString();
+				txtFinishTime.Text =DateTime.Today.ToShortDateString();
 			
 				//显示流程标准信息
 				ProcessDB objPDB = new ProcessDB();
@@ -108,7 +108,7 @@ namespace CALDETEC.Web.Sales
 				// A stored finish time that prints as "1900-1-1" counts as unset and becomes
 				// today. The match depends on the current culture's short date format.
 				if(txtFinishTime.Text == "1900-1-1")
-					txtFinishTime.Text =((System.DateTime)DateTime.Now).ToShortDateString(); 
+					txtFinishTime.Text =DateTime.Now.ToShortDateString(); 
 
 				if(objPD.nCompleteStatus == 1)  //已经办理
 				{

@@ -44,7 +44,7 @@ namespace CALDETEC.Web.Sales.FlowControl
         private void BindParking()
         {
             this.doc.Load(this.GetXmlFilePath());
-            XmlNode node = ((XmlNode) this.doc).SelectSingleNode("Subscribe/ParkingInfo");
+            XmlNode node = this.doc.SelectSingleNode("Subscribe/ParkingInfo");
             if (node != null)
             {
                 // A single entry with an empty ParkingID wipes every entry and attribute under
@@ -133,7 +133,7 @@ namespace CALDETEC.Web.Sales.FlowControl
         {
             // Returns the ParkingID element, not its entry, so callers go up through ParentNode.
             // With duplicate IDs only the first entry is found.
-            XmlNodeList list = ((XmlNode) this.doc).SelectNodes("Subscribe/ParkingInfo/ParkingContracts/ParkingID");
+            XmlNodeList list = this.doc.SelectNodes("Subscribe/ParkingInfo/ParkingContracts/ParkingID");
             foreach (XmlNode item in list)
             {
                 if (item.InnerText == sParkingID)
@@ -253,7 +253,7 @@ namespace CALDETEC.Web.Sales.FlowControl
         {
             this.doc.Load(this.GetXmlFilePath());
             XmlNode node = null;
-            node = ((XmlNode) this.doc).SelectSingleNode("Subscribe/ParkingInfo");
+            node = this.doc.SelectSingleNode("Subscribe/ParkingInfo");
             if ((node != null) && (this.FindParkingIDNode(this.txtParkingID.Text) == null))
             {
                 // Appends only when no entry with the same ID exists. If ParkingInfo
