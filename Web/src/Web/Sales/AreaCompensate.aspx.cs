@@ -80,7 +80,7 @@ namespace Web.Sales
 
 				if (mySaleProcess.nCompleteStatus == 1)
 				{
-					((System.Web.UI.WebControls.Image)ImgBtnAdd).ImageUrl = "../Images/finan-25.gif";
+					ImgBtnAdd.ImageUrl = "../Images/finan-25.gif";
 					txtFinishTime.Text = mySaleProcess.dtFinishTime.ToString("d");
 					    InitAreaMargin();		
 				}

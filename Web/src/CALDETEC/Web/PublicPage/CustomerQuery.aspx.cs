@@ -139,8 +139,8 @@ namespace CALDETEC.Web.PublicPage
 			InitializeComponent();
 			base.OnInit(e);
 			CALDETEC_PageInit(this);
-			((System.Web.UI.WebControls.Image)this.btnOK).ImageUrl = "../Images/an-ok.gif";
-			((System.Web.UI.WebControls.Image)this.btnCancel).ImageUrl = "../Images/an-abandon.gif";
+			this.btnOK.ImageUrl = "../Images/an-ok.gif";
+			this.btnCancel.ImageUrl = "../Images/an-abandon.gif";
 
 			//通过URL取出返回路径
 			if(Request.Params["ReturnUrl"]!=null)

@@ -183,8 +183,8 @@ namespace CALDETEC.Web.Sales.Parking
             if (!this.Page.IsPostBack)
             {
                 int nQuery = 0;//当此值为0时表示正常认购 为1时表示只查询
-                if (((WebControl)this.ibtDeleteProcess).Attributes["OnClick"] == null)
-                    ((WebControl)this.ibtDeleteProcess).Attributes["OnClick"] = "javascript:return confirm('确认删除？')";
+                if (this.ibtDeleteProcess.Attributes["OnClick"] == null)
+                    this.ibtDeleteProcess.Attributes["OnClick"] = "javascript:return confirm('确认删除？')";
                 //合同Id号
                 if (Request.Params["nParkingID"] != null)
                 {
@@ -209,8 +209,8 @@ namespace CALDETEC.Web.Sales.Parking
                         txtOldContractID.Text = objChangeParkingInfo.nOldParkingContractID.ToString();
                         this.DisplaySaleProcess();
                         txtIsQuery.Text = "1";
-                        ((Image)ibtFinish).ImageUrl = "../../Images/Stat-009.gif";
-                        ((Image)ibtFinish).AlternateText = "财务操作";
+                        ibtFinish.ImageUrl = "../../Images/Stat-009.gif";
+                        ibtFinish.AlternateText = "财务操作";
                         this.ibtFinish.CausesValidation = false;
                         this.ibtSelectParking.Visible = false;
                         this.ibtCreateProcessAgain.Visible = false;
