@@ -825,7 +825,7 @@ namespace CALDETEC.Web
 				this.dgdH2C.SelectedIndex=0;
 				// After every rebind the first row is selected and its details are shown,
 				// whichever customer was just added.
-				GetCustomerInfo(int.Parse(((TableRow)dgdH2C.SelectedItem).Cells[0].Text));
+				GetCustomerInfo(int.Parse(dgdH2C.SelectedItem.Cells[0].Text));
 			}
 		}
 
@@ -861,7 +861,7 @@ namespace CALDETEC.Web
 			{
 				this.dgdH2C.SelectedIndex=0;
 				int nCustomerID=0;
-				nCustomerID=int. Parse(((TableRow)dgdH2C.SelectedItem).Cells[0].Text);
+				nCustomerID=int. Parse(dgdH2C.SelectedItem.Cells[0].Text);
 				GetCustomerInfo(nCustomerID);
 			}
 			else
@@ -901,7 +901,7 @@ namespace CALDETEC.Web
 			int nCustomerID=0;
 			// This takes the ID from the first cell of the row selected in the search grid. The
 			// placeholder row yields 0, which DisplaySelectCustomerName ignores.
-			nCustomerID=int. Parse(((TableRow)dgdCustomer.SelectedItem).Cells[0].Text);
+			nCustomerID=int. Parse(dgdCustomer.SelectedItem.Cells[0].Text);
 			GetCustomerInfo(nCustomerID);
 			DisplaySelectCustomerName(nCustomerID);
 			pnlContractData.Visible=true;
@@ -916,7 +916,7 @@ namespace CALDETEC.Web
 		private void dgdH2C_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			int nCustomerID=0;
-			nCustomerID=int. Parse(((TableRow)dgdH2C.SelectedItem).Cells[0].Text);
+			nCustomerID=int. Parse(dgdH2C.SelectedItem.Cells[0].Text);
 			GetCustomerInfo(nCustomerID);
 			txtEditType.Text="1";
 			ibtSaveCustomerData.Visible=true;
@@ -1039,7 +1039,7 @@ namespace CALDETEC.Web
 			}
 			else
 			{
-				SaveCustomerData(int. Parse(((TableRow)dgdH2C.SelectedItem).Cells[0].Text));
+				SaveCustomerData(int. Parse(dgdH2C.SelectedItem.Cells[0].Text));
 				DisplaySelectCustomerName(0);
 			}
 			

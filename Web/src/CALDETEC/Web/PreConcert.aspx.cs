@@ -1311,11 +1311,11 @@ namespace CALDETEC.Web
 			for(i = 0; i < this.dgdH2C.Items.Count; i++)
 			{
 				row = table.NewRow();		
-				row["nCustomerID"] = ((DataGridItem)this.dgdH2C.Items[i]).Cells[0].Text;
-				row["sName"] = ((DataGridItem)this.dgdH2C.Items[i]).Cells[1].Text;
-				row["sFirstTelephone"] = ((DataGridItem)this.dgdH2C.Items[i]).Cells[3].Text;
-				row["sRegisteredAddress"] = ((DataGridItem)this.dgdH2C.Items[i]).Cells[4].Text;
-				row["nOperatorID"] = ((DataGridItem)this.dgdH2C.Items[i]).Cells[5].Text;
+				row["nCustomerID"] = this.dgdH2C.Items[i].Cells[0].Text;
+				row["sName"] = this.dgdH2C.Items[i].Cells[1].Text;
+				row["sFirstTelephone"] = this.dgdH2C.Items[i].Cells[3].Text;
+				row["sRegisteredAddress"] = this.dgdH2C.Items[i].Cells[4].Text;
+				row["nOperatorID"] = this.dgdH2C.Items[i].Cells[5].Text;
 				table.Rows.InsertAt(row, i);
 			}
 
@@ -1350,7 +1350,7 @@ namespace CALDETEC.Web
 				}
 				// The form always shows the selected tenant, and the first one when nothing was
 				// selected.
-				GetCustomerInfo(int.Parse(((DataGridItem)this.dgdH2C.SelectedItem).Cells[0].Text)); 
+				GetCustomerInfo(int.Parse(this.dgdH2C.SelectedItem.Cells[0].Text)); 
 			}
 		}
 
@@ -1376,11 +1376,11 @@ namespace CALDETEC.Web
 				if (i != Index)
 				{
 					row = table.NewRow();		
-					row["nCustomerID"] = ((DataGridItem)this.dgdH2C.Items[i]).Cells[0].Text;
-					row["sName"] = ((DataGridItem)this.dgdH2C.Items[i]).Cells[1].Text;
-					row["sFirstTelephone"] = ((DataGridItem)this.dgdH2C.Items[i]).Cells[3].Text;
-					row["sRegisteredAddress"] = ((DataGridItem)this.dgdH2C.Items[i]).Cells[4].Text;
-					row["nOperatorID"] = ((DataGridItem)this.dgdH2C.Items[i]).Cells[5].Text;
+					row["nCustomerID"] = this.dgdH2C.Items[i].Cells[0].Text;
+					row["sName"] = this.dgdH2C.Items[i].Cells[1].Text;
+					row["sFirstTelephone"] = this.dgdH2C.Items[i].Cells[3].Text;
+					row["sRegisteredAddress"] = this.dgdH2C.Items[i].Cells[4].Text;
+					row["nOperatorID"] = this.dgdH2C.Items[i].Cells[5].Text;
 					// The kept rows are inserted at their old index. Once one row has been skipped
 					// that index is past the end, and InsertAt then appends, so the order is kept.
 					table.Rows.InsertAt(row, i);
@@ -1393,7 +1393,7 @@ namespace CALDETEC.Web
 			{
 				this.dgdH2C.SelectedIndex = 0;
 				int nCustomerID = 0;
-				nCustomerID = int.Parse(((DataGridItem)this.dgdH2C.SelectedItem).Cells[0].Text); 
+				nCustomerID = int.Parse(this.dgdH2C.SelectedItem.Cells[0].Text); 
 				GetCustomerInfo(nCustomerID);
 			}
 			else
@@ -1450,7 +1450,7 @@ namespace CALDETEC.Web
 			
 			int nCustomerID = 0;
 			//获取数据加载基础信息
-			nCustomerID = int.Parse(((DataGridItem)this.dgdCustomer.SelectedItem).Cells[0].Text);  //获取客户ID
+			nCustomerID = int.Parse(this.dgdCustomer.SelectedItem.Cells[0].Text);  //获取客户ID
 			GetCustomerInfo(nCustomerID);                                 //初始化客户信息
 			DisplaySelectCustomerName(nCustomerID);     //显示已选择的客户名
 
@@ -1480,7 +1480,7 @@ namespace CALDETEC.Web
 		private void dgdH2C_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			int nCustomerID = 0;
-			nCustomerID = int.Parse(((DataGridItem)this.dgdH2C.SelectedItem).Cells[0].Text); 
+			nCustomerID = int.Parse(this.dgdH2C.SelectedItem.Cells[0].Text); 
 			GetCustomerInfo(nCustomerID);
 			this.txtEditType.Text = "1";//修改模式
 
@@ -1524,11 +1524,11 @@ namespace CALDETEC.Web
 			// "A,B,C". An empty grid gives an empty string.
 			if (dgdH2C.Items.Count > 0)
 			{
-				sCustomerName = ((DataGridItem)this.dgdH2C.Items[0]).Cells[1].Text.ToString();
+				sCustomerName = this.dgdH2C.Items[0].Cells[1].Text.ToString();
 			}
 			for (int i = 1; i < dgdH2C.Items.Count; i++)
 			{
-				sCustomerName = sCustomerName + "," + ((DataGridItem)this.dgdH2C.Items[i]).Cells[1].Text;
+				sCustomerName = sCustomerName + "," + this.dgdH2C.Items[i].Cells[1].Text;
 			}
 			
 			//写房屋信息到XML文件
@@ -1802,7 +1802,7 @@ namespace CALDETEC.Web
 					// Cell 3 of the unit grid is the build area. WriteRentHouseMes writes the same
 					// cell as dlBuildArea, so the grid's column order must stay in step with both
 					// methods.
-					nRentArea = nRentArea + decimal.Parse(((DataGridItem)this.dgdHouseMes.Items[i]).Cells[3].Text);
+					nRentArea = nRentArea + decimal.Parse(this.dgdHouseMes.Items[i].Cells[3].Text);
 				}
 			}
 	
@@ -1860,7 +1860,7 @@ namespace CALDETEC.Web
 			{
 				// In update mode the selected tenant row gives the customer ID. Passing 0
 				// afterwards only refreshes the grid from its current rows.
-				this.SaveCustomerData(int.Parse(((DataGridItem)this.dgdH2C.SelectedItem).Cells[0].Text));
+				this.SaveCustomerData(int.Parse(this.dgdH2C.SelectedItem.Cells[0].Text));
 				DisplaySelectCustomerName(0);  //显示已选择的客户名
 			}
 		}
@@ -2210,7 +2210,7 @@ namespace CALDETEC.Web
 				// Cell 0 of the expense grid holds nRentExpenseID. The item is marked, not
 				// removed, so a row that was already stored can still be deleted from the database
 				// when the contract is saved.
-				string nPotentitalExpense = ((DataGridItem)dgdExpense.SelectedItem).Cells[0].Text;
+				string nPotentitalExpense = dgdExpense.SelectedItem.Cells[0].Text;
                     
 				if (nPotentitalExpense != null) 
 				{
@@ -2425,7 +2425,7 @@ namespace CALDETEC.Web
 
 			// SelectedItem must be set. Callers rely on setExpenseButton, or on a grid command,
 			// having selected a row.
-			string nPotentitalExpense = ((DataGridItem)dgdExpense.SelectedItem).Cells[0].Text;
+			string nPotentitalExpense = dgdExpense.SelectedItem.Cells[0].Text;
 
 			//初始化费用详细项目界面
 			this.InitExpenseProject(nPotentitalExpense);
@@ -2811,7 +2811,7 @@ namespace CALDETEC.Web
 			}
 			else if (opt == "Modify")
 			{
-				nRentExpenseID = int.Parse(((DataGridItem)dgdExpense.SelectedItem).Cells[0].Text);
+				nRentExpenseID = int.Parse(dgdExpense.SelectedItem.Cells[0].Text);
 			}
 			int nMark = WriteHouseRentExpense(opt,nContractID,nRentExpenseID,null);
 
@@ -3147,11 +3147,11 @@ namespace CALDETEC.Web
 				XmlElement node;
 				node = myDom.CreateElement("HouseItem");
 				//按日期标注房屋信息
-				node.SetAttribute("nHouseID", ((DataGridItem)this.dgdHouseMes.Items[i]).Cells[0].Text);
-				node.SetAttribute("sBuildingName", ((DataGridItem)this.dgdHouseMes.Items[i]).Cells[1].Text);	
-				node.SetAttribute("sHouseNo", ((DataGridItem)this.dgdHouseMes.Items[i]).Cells[2].Text);
-				node.SetAttribute("dlBuildArea", ((DataGridItem)this.dgdHouseMes.Items[i]).Cells[3].Text);	
-				node.SetAttribute("dlHouseRentPrice", ((DataGridItem)this.dgdHouseMes.Items[i]).Cells[4].Text);
+				node.SetAttribute("nHouseID", this.dgdHouseMes.Items[i].Cells[0].Text);
+				node.SetAttribute("sBuildingName", this.dgdHouseMes.Items[i].Cells[1].Text);	
+				node.SetAttribute("sHouseNo", this.dgdHouseMes.Items[i].Cells[2].Text);
+				node.SetAttribute("dlBuildArea", this.dgdHouseMes.Items[i].Cells[3].Text);	
+				node.SetAttribute("dlHouseRentPrice", this.dgdHouseMes.Items[i].Cells[4].Text);
 				newList.AppendChild(node); 
 			}
 
@@ -3165,9 +3165,9 @@ namespace CALDETEC.Web
 				XmlElement newHM;
 				newHM = myDom.CreateElement("HouseItem");
 				newHM.SetAttribute("nContractID", nContractID.ToString());
-				newHM.SetAttribute("nCustomerID", ((DataGridItem)this.dgdH2C.Items[j]).Cells[0].Text);	
-				newHM.SetAttribute("sCustomerName", ((DataGridItem)this.dgdH2C.Items[j]).Cells[1].Text); 
-				newHM.SetAttribute("nOperatorID", ((DataGridItem)this.dgdH2C.Items[j]).Cells[5].Text); 
+				newHM.SetAttribute("nCustomerID", this.dgdH2C.Items[j].Cells[0].Text);	
+				newHM.SetAttribute("sCustomerName", this.dgdH2C.Items[j].Cells[1].Text); 
+				newHM.SetAttribute("nOperatorID", this.dgdH2C.Items[j].Cells[5].Text); 
 				//租赁合同
 				newHM.SetAttribute("nContractType", "0"); 
 
@@ -3245,7 +3245,7 @@ namespace CALDETEC.Web
 			this.dgdSaleTempProcess.SelectedIndex = Index;
 			if (this.dgdSaleTempProcess.SelectedItem == null)
 				return;
-			int nID = int.Parse(((DataGridItem)dgdSaleTempProcess.SelectedItem).Cells[0].Text);
+			int nID = int.Parse(dgdSaleTempProcess.SelectedItem.Cells[0].Text);
 			txtnRentProcessID.Text = nID.ToString();
 
 			this.ibtEditProcess.Visible = false; //修改按钮不可见
