@@ -37,8 +37,8 @@ namespace CALDETEC.Web.ParameterSetting
 				if (dgdParameter.Items.Count > 0)
 				{
 					dgdParameter.SelectedIndex = 0;
-					txtnID.Text = ((TableRow)dgdParameter.SelectedItem).Cells[0].Text;
-					txtsName.Text = ((TableRow)dgdParameter.SelectedItem).Cells[1].Text;
+					txtnID.Text = dgdParameter.SelectedItem.Cells[0].Text;
+					txtsName.Text = dgdParameter.SelectedItem.Cells[1].Text;
 					dataResh();
 					((UCButtonList) myUCButtonList).ibtListRefresh();
 				}
@@ -190,8 +190,8 @@ namespace CALDETEC.Web.ParameterSetting
 				dgdParameterBind(ddlParameter.SelectedItem.Value);
 				dgdParameter.SelectedIndex = 0;
 
-				txtsName.Text = ((TableRow)dgdParameter.SelectedItem).Cells[1].Text;
-				txtnID.Text = ((TableRow)dgdParameter.SelectedItem).Cells[0].Text;
+				txtsName.Text = dgdParameter.SelectedItem.Cells[1].Text;
+				txtnID.Text = dgdParameter.SelectedItem.Cells[0].Text;
 				dataResh();
 			}
 		}
@@ -203,8 +203,8 @@ namespace CALDETEC.Web.ParameterSetting
 
 		private void dgdParameter_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			txtsName.Text = ((TableRow)dgdParameter.SelectedItem).Cells[1].Text;
-			txtnID.Text = ((TableRow)dgdParameter.SelectedItem).Cells[0].Text;
+			txtsName.Text = dgdParameter.SelectedItem.Cells[1].Text;
+			txtnID.Text = dgdParameter.SelectedItem.Cells[0].Text;
 			dataResh();
 		}
 		private void ddlParameter_SelectedIndexChanged(object sender, System.EventArgs e)
@@ -214,8 +214,8 @@ namespace CALDETEC.Web.ParameterSetting
 			if (dgdParameter.Items.Count > 0)
 			{
 				dgdParameter.SelectedIndex = 0;
-				txtsName.Text = ((TableRow)dgdParameter.SelectedItem).Cells[1].Text;
-				txtnID.Text = ((TableRow)dgdParameter.SelectedItem).Cells[0].Text;
+				txtsName.Text = dgdParameter.SelectedItem.Cells[1].Text;
+				txtnID.Text = dgdParameter.SelectedItem.Cells[0].Text;
 				dataResh();
 				((UCButtonList) myUCButtonList).ibtListRefresh();
 			}
@@ -249,8 +249,8 @@ namespace CALDETEC.Web.ParameterSetting
 			txtParameterName.Enabled = false;
 			txtParameterValue.Enabled = false;
 
-			int nID =	Int32.Parse(((TableRow)dgdParameter.SelectedItem).Cells[0].Text);
-			string sName =	((TableRow)dgdParameter.SelectedItem).Cells[1].Text;
+			int nID =	Int32.Parse(dgdParameter.SelectedItem.Cells[0].Text);
+			string sName =	dgdParameter.SelectedItem.Cells[1].Text;
 			RunTimeParameterDB nRunTimeParameterDB = new RunTimeParameterDB();
 			nRunTimeParameterDB.nDeleteRunTimeParameter(nID, sName);
 
@@ -259,8 +259,8 @@ namespace CALDETEC.Web.ParameterSetting
 			if (dgdParameter.Items.Count > 0)
 			{
 				dgdParameter.SelectedIndex = 0;
-				txtsName.Text = ((TableRow)dgdParameter.SelectedItem).Cells[1].Text;
-				txtnID.Text = ((TableRow)dgdParameter.SelectedItem).Cells[0].Text;
+				txtsName.Text = dgdParameter.SelectedItem.Cells[1].Text;
+				txtnID.Text = dgdParameter.SelectedItem.Cells[0].Text;
 				dataResh();
 				((UCButtonList) myUCButtonList).ibtListRefresh();
 			}
@@ -294,8 +294,8 @@ namespace CALDETEC.Web.ParameterSetting
 			dgdParameter.CurrentPageIndex = e.NewPageIndex;
 			dgdParameterBind(ddlParameter.SelectedItem.Value);
 			dgdParameter.SelectedIndex = 0;
-			txtnID.Text = ((TableRow)dgdParameter.SelectedItem).Cells[0].Text;
-			txtsName.Text = ((TableRow)dgdParameter.SelectedItem).Cells[1].Text;
+			txtnID.Text = dgdParameter.SelectedItem.Cells[0].Text;
+			txtsName.Text = dgdParameter.SelectedItem.Cells[1].Text;
 			dataResh();
 		}
 	}

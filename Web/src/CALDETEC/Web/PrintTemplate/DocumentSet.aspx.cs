@@ -69,7 +69,7 @@ namespace CALDETEC.Web.PrintTemplate
                 nDictionaryID = int.Parse(Request["nDataObjectID"].ToString());
             nProjectID = nGetProjectID();
             if (dgPage.SelectedItem!=null)
-            fixedtxtPage.Text = ((TableRow)dgPage.SelectedItem).Cells[1].Text;
+            fixedtxtPage.Text = dgPage.SelectedItem.Cells[1].Text;
 
             if (fixedtxtPage.Text != "")
                 nPage = int.Parse(fixedtxtPage.Text);
@@ -249,7 +249,7 @@ namespace CALDETEC.Web.PrintTemplate
 			{
 				if(dgFieldList.SelectedIndex >=0)
 				{				
-					objInfo.sTableFieldName = ((TableRow)dgFieldList.SelectedItem).Cells[1].Text;
+					objInfo.sTableFieldName = dgFieldList.SelectedItem.Cells[1].Text;
 					DocumentStructureDB dbpdoc=new DocumentStructureDB();
 					nret = dbpdoc.nInsertDocumentStructure(objInfo);
 				}
@@ -339,7 +339,7 @@ namespace CALDETEC.Web.PrintTemplate
 			LoadAllPageObject();
 			if(this.txtControlEditStatus.Text=="1")
 			{
-				txtField.Text =  ((TableRow)dgFieldList.SelectedItem).Cells[1].Text;
+				txtField.Text =  dgFieldList.SelectedItem.Cells[1].Text;
 				txtWordField.Text="";
 			}
 		}
@@ -348,9 +348,9 @@ namespace CALDETEC.Web.PrintTemplate
 		{
 			try
 			{
-				txtDefault.Text = ((TableRow)dgField.SelectedItem).Cells[9].Text;
-				txtField.Text = ((TableRow)dgField.SelectedItem).Cells[1].Text;
-				txtWordField.Text = ((TableRow)dgField.SelectedItem).Cells[2].Text;
+				txtDefault.Text = dgField.SelectedItem.Cells[9].Text;
+				txtField.Text = dgField.SelectedItem.Cells[1].Text;
+				txtWordField.Text = dgField.SelectedItem.Cells[2].Text;
 			}
 			catch
 			{
@@ -382,9 +382,9 @@ namespace CALDETEC.Web.PrintTemplate
 			{	
 				EnabledControlEdit(true);
 				this.txtControlEditStatus.Text="0";
-				txtDefault.Text = ((TableRow)dgField.SelectedItem).Cells[9].Text;
-				txtField.Text = ((TableRow)dgField.SelectedItem).Cells[1].Text;
-				txtWordField.Text = ((TableRow)dgField.SelectedItem).Cells[2].Text;			
+				txtDefault.Text = dgField.SelectedItem.Cells[9].Text;
+				txtField.Text = dgField.SelectedItem.Cells[1].Text;
+				txtWordField.Text = dgField.SelectedItem.Cells[2].Text;			
 			}
 			else
 			{
@@ -403,7 +403,7 @@ namespace CALDETEC.Web.PrintTemplate
 		{
 			if(dgField.SelectedIndex >=0)
 			{	
-				int nid = int.Parse(((TableRow)dgField.SelectedItem).Cells[8].Text);
+				int nid = int.Parse(dgField.SelectedItem.Cells[8].Text);
 				DocumentStructureDB objdoc=new DocumentStructureDB();
 				int nRet=objdoc.nDeleteDocumentStructure(nid);
 				if(nRet<0)
@@ -444,7 +444,7 @@ namespace CALDETEC.Web.PrintTemplate
 			
 				if(dgField.SelectedIndex >=0)
 				{
-				int nid = int.Parse(((TableRow)dgField.SelectedItem).Cells[8].Text);
+				int nid = int.Parse(dgField.SelectedItem.Cells[8].Text);
 				DocumentStructureDB objd=new DocumentStructureDB();
 				DocumentStructureDetail objdt = objd.GetDocumentStructureInfo(nid);
 				objdt.sDefaultValue = txtDefault.Text;
@@ -492,9 +492,9 @@ namespace CALDETEC.Web.PrintTemplate
 			txtEditStatus.Text="1";
 			if(dgPage.SelectedIndex >=0)
 			{
-				txtLeftMargin.Text = ((TableRow)dgPage.SelectedItem).Cells[3].Text;
-				txtTopMargin.Text = ((TableRow)dgPage.SelectedItem).Cells[4].Text;
-				txtPageNum.Text = ((TableRow)dgPage.SelectedItem).Cells[1].Text;
+				txtLeftMargin.Text = dgPage.SelectedItem.Cells[3].Text;
+				txtTopMargin.Text = dgPage.SelectedItem.Cells[4].Text;
+				txtPageNum.Text = dgPage.SelectedItem.Cells[1].Text;
 				
 			}
 
@@ -514,9 +514,9 @@ namespace CALDETEC.Web.PrintTemplate
 			{	
 			
 				txtEditStatus.Text="0";
-				txtLeftMargin.Text = ((TableRow)dgPage.SelectedItem).Cells[3].Text;
-				txtTopMargin.Text = ((TableRow)dgPage.SelectedItem).Cells[4].Text;
-				txtPageNum.Text = ((TableRow)dgPage.SelectedItem).Cells[1].Text;
+				txtLeftMargin.Text = dgPage.SelectedItem.Cells[3].Text;
+				txtTopMargin.Text = dgPage.SelectedItem.Cells[4].Text;
+				txtPageNum.Text = dgPage.SelectedItem.Cells[1].Text;
 
 				ibtCancel.Visible=true;
 				ibtSave.Visible=true;
@@ -536,7 +536,7 @@ namespace CALDETEC.Web.PrintTemplate
 
 			if(dgPage.SelectedIndex >=0)
 			{	
-				int nid = int.Parse(((TableRow)dgPage.SelectedItem).Cells[5].Text);
+				int nid = int.Parse(dgPage.SelectedItem.Cells[5].Text);
 				CALDETEC.Common.Debug.TraceDebug.nWriteLog(3, "套打设置：页面", "btnDeletePage_Click", "nid = "+nid.ToString());
 				DocumentPageDB objdoc=new DocumentPageDB();
 				int nRet=objdoc.nDeleteDocumentPage(nid);
@@ -584,7 +584,7 @@ namespace CALDETEC.Web.PrintTemplate
 			{
 				DocumentPageDetail objPgInfo=new DocumentPageDetail();
 				if(dgPage.SelectedIndex >=0)				
-					objPgInfo.nID = DataConvert.nStringToValue(((TableRow)dgPage.SelectedItem).Cells[5].Text);
+					objPgInfo.nID = DataConvert.nStringToValue(dgPage.SelectedItem.Cells[5].Text);
 				
 				objPgInfo.nProjectID = nGetProjectID();
 				objPgInfo.nDocumentType = nDocumentType;
@@ -611,7 +611,7 @@ namespace CALDETEC.Web.PrintTemplate
 			txtEditStatus.Text="0";
 			if(dgPage.SelectedIndex >=0)
 			{
-				txtLeftMargin.Text = ((TableRow)dgPage.SelectedItem).Cells[5].Text;
+				txtLeftMargin.Text = dgPage.SelectedItem.Cells[5].Text;
 				txtTopMargin.Text = "0";
 				txtPageNum.Text = "1";
 			}
@@ -633,11 +633,11 @@ namespace CALDETEC.Web.PrintTemplate
 		{
 			if(dgPage.SelectedIndex >=0)
 			{
-                fixedtxtPage.Text = ((TableRow)dgPage.SelectedItem).Cells[1].Text;
-				txtLeftMargin.Text = ((TableRow)dgPage.SelectedItem).Cells[3].Text;
-				txtTopMargin.Text = ((TableRow)dgPage.SelectedItem).Cells[4].Text;
-				txtPageNum.Text = ((TableRow)dgPage.SelectedItem).Cells[1].Text;
-				txtFilePath.Text = ((TableRow)dgPage.SelectedItem).Cells[2].Text;
+                fixedtxtPage.Text = dgPage.SelectedItem.Cells[1].Text;
+				txtLeftMargin.Text = dgPage.SelectedItem.Cells[3].Text;
+				txtTopMargin.Text = dgPage.SelectedItem.Cells[4].Text;
+				txtPageNum.Text = dgPage.SelectedItem.Cells[1].Text;
+				txtFilePath.Text = dgPage.SelectedItem.Cells[2].Text;
 				
                 EnabledControlEdit(false);
 				LoadAllPageObject();
