@@ -30,7 +30,7 @@ namespace SaleWeb.CustomerInfo
 				dgdCustomerHistoryBind(int.Parse(txtCustomerID.Text));
 
 				if (dgdCustomerHistory.Items.Count > 0)
-					txtHistoryID.Text = ((TableRow)dgdCustomerHistory.SelectedItem).Cells[0].Text; 
+					txtHistoryID.Text = dgdCustomerHistory.SelectedItem.Cells[0].Text; 
 
 				dataResh(int.Parse(txtHistoryID.Text));
 			}
@@ -132,7 +132,7 @@ namespace SaleWeb.CustomerInfo
 
 		private void dgdCustomerHistory_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			txtHistoryID.Text = ((TableRow)dgdCustomerHistory.SelectedItem).Cells[0].Text; 
+			txtHistoryID.Text = dgdCustomerHistory.SelectedItem.Cells[0].Text; 
 
 			if(new CheckData().IfStrToInt(txtHistoryID.Text) == true)
 			{
@@ -147,7 +147,7 @@ namespace SaleWeb.CustomerInfo
 
 			dgdCustomerHistoryBind(int.Parse(txtCustomerID.Text)); 
 
-			txtHistoryID.Text = ((TableRow)dgdCustomerHistory.SelectedItem).Cells[0].Text; 
+			txtHistoryID.Text = dgdCustomerHistory.SelectedItem.Cells[0].Text; 
 
 			if(new CheckData().IfStrToInt(txtHistoryID.Text) == true)
 			{

@@ -392,8 +392,8 @@ namespace CALDETEC.Web.SaleTeam
 				//显示已选择的客户
 				this.lblCureent.Text=aCust.Length.ToString();
 
-				if(new CheckData().IfStrToInt(((TableRow)dgdCust.SelectedItem).Cells[0].Text)==true)
-					GetCustOperator(((TableRow)dgdCust.SelectedItem).Cells[0].Text);
+				if(new CheckData().IfStrToInt(dgdCust.SelectedItem.Cells[0].Text)==true)
+					GetCustOperator(dgdCust.SelectedItem.Cells[0].Text);
 				
 				nRetVal=0;
 			}
@@ -415,8 +415,8 @@ namespace CALDETEC.Web.SaleTeam
 		private void dgdCust_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			
-			if(new CheckData().IfStrToInt(((TableRow)dgdCust.SelectedItem).Cells[0].Text)==true)
-				GetCustOperator(((TableRow)dgdCust.SelectedItem).Cells[0].Text);
+			if(new CheckData().IfStrToInt(dgdCust.SelectedItem.Cells[0].Text)==true)
+				GetCustOperator(dgdCust.SelectedItem.Cells[0].Text);
 		}
 
 		/// <summary>
@@ -543,7 +543,7 @@ namespace CALDETEC.Web.SaleTeam
 			
 			for(int i=0;i<C2O.Rows.Count;i++)
 			{
-				if(C2O.Rows[i][0].ToString()==((TableRow)dgdC2O.SelectedItem).Cells[0].Text)
+				if(C2O.Rows[i][0].ToString()==dgdC2O.SelectedItem.Cells[0].Text)
 				{
 					C2O.Rows.RemoveAt(i);
 					break;
@@ -555,7 +555,7 @@ namespace CALDETEC.Web.SaleTeam
 			dgdC2O.DataBind();
 
 			// Rebuilding the other list lets the removed salesperson appear again as a candidate.
-			GetCustOperatorOther(this.txtnCurProject.Text,((TableRow)dgdCust.SelectedItem).Cells[0].Text,C2O);
+			GetCustOperatorOther(this.txtnCurProject.Text,dgdCust.SelectedItem.Cells[0].Text,C2O);
 		}
 
 		private void SelOperator(int nType)
@@ -568,11 +568,11 @@ namespace CALDETEC.Web.SaleTeam
 			//判断是否以存在主管业务员
 			if(nType==1)
 			{
-				string sSelOpr = ((TableRow)dgdC2OO.SelectedItem).Cells[0].Text;
+				string sSelOpr = dgdC2OO.SelectedItem.Cells[0].Text;
 		
 				for(int i=0;i<this.dgdC2O.Items.Count;i++)
 				{
-					if(((TableRow)dgdC2O.Items[i]).Cells[1].Text=="1")
+					if(dgdC2O.Items[i].Cells[1].Text=="1")
 					{
 						string sScript = "<script language= javascript>alert('本客户已有主管业务员!');</script>";
 						this.Response.Write(sScript);
@@ -585,9 +585,9 @@ namespace CALDETEC.Web.SaleTeam
 			// The row is built from the selected candidate: Cells[0] holds the user id and
 			// Cells[2] holds the name shown in the candidate grid.
 			NewRow = C2O.NewRow();
-			NewRow ["nOperatorID"]		= int.Parse(((TableRow)dgdC2OO.SelectedItem).Cells[0].Text);
+			NewRow ["nOperatorID"]		= int.Parse(dgdC2OO.SelectedItem.Cells[0].Text);
 			NewRow ["nHoldStatusID"]	= nType;
-			NewRow ["sOperatorName"]	= ((TableRow)dgdC2OO.SelectedItem).Cells[2].Text;
+			NewRow ["sOperatorName"]	= dgdC2OO.SelectedItem.Cells[2].Text;
 
 			if(nType==1)NewRow ["sHoldStatusName"]	= "主管业务员";
 			else if(nType==2)NewRow ["sHoldStatusName"]	= "信息共享";
@@ -599,7 +599,7 @@ namespace CALDETEC.Web.SaleTeam
 			// twice.
 			for(int i=0;i<C2OO.Rows.Count;i++)
 			{
-				if(C2OO.Rows[i][0].ToString()==((TableRow)dgdC2OO.SelectedItem).Cells[0].Text)
+				if(C2OO.Rows[i][0].ToString()==dgdC2OO.SelectedItem.Cells[0].Text)
 				{
 					C2OO.Rows.RemoveAt(i);
 					break;
@@ -647,8 +647,8 @@ namespace CALDETEC.Web.SaleTeam
 		private void ibtCancel_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			// Reloading from the database throws away the unsaved changes.
-			if(new CheckData().IfStrToInt(((TableRow)dgdCust.SelectedItem).Cells[0].Text)==true)
-				GetCustOperator(((TableRow)dgdCust.SelectedItem).Cells[0].Text);
+			if(new CheckData().IfStrToInt(dgdCust.SelectedItem.Cells[0].Text)==true)
+				GetCustOperator(dgdCust.SelectedItem.Cells[0].Text);
 
 			this.ibtSave.Visible=false;
 			this.ibtCancel.Visible=false;
@@ -728,7 +728,7 @@ namespace CALDETEC.Web.SaleTeam
 			}
 			
 			TraceDebug.nWriteLog(0,"团队:客户调度:界面层","ibtSave_Click",this.txtnCurProject.Text);
-			TraceDebug.nWriteLog(0,"团队:客户调度:界面层","ibtSave_Click",((TableRow)dgdCust.SelectedItem).Cells[0].Text);
+			TraceDebug.nWriteLog(0,"团队:客户调度:界面层","ibtSave_Click",dgdCust.SelectedItem.Cells[0].Text);
 			TraceDebug.nWriteLog(0,"团队:客户调度:界面层","ibtSave_Click",sOperatorID);
 			TraceDebug.nWriteLog(0,"团队:客户调度:界面层","ibtSave_Click",sHoldStatusID);
 	
@@ -745,8 +745,8 @@ namespace CALDETEC.Web.SaleTeam
 			{
 				this.lstCust.Items.Clear();
 				this.dgdCustBind(txtnCurProject.Text,this.txtsName.Text,this.txtSpell.Text,this.txtsTelephone.Text,this.txtsIDCard.Text,this.txtOperatorName.Text);
-				if(dgdCust.Items.Count>dgdCust.SelectedIndex && dgdCust.SelectedItem!=null && new CheckData().IfStrToInt(((TableRow)dgdCust.SelectedItem).Cells[0].Text)==true)
-					GetCustOperator(((TableRow)dgdCust.SelectedItem).Cells[0].Text);
+				if(dgdCust.Items.Count>dgdCust.SelectedIndex && dgdCust.SelectedItem!=null && new CheckData().IfStrToInt(dgdCust.SelectedItem.Cells[0].Text)==true)
+					GetCustOperator(dgdCust.SelectedItem.Cells[0].Text);
 
 			}
 			else
@@ -862,7 +862,7 @@ namespace CALDETEC.Web.SaleTeam
 			bool blnIn = false;
 			for(int i=0;i<this.dgdCust.Items.Count;i++)
 			{
-				CheckBox aItem = (CheckBox)((TableRow)this.dgdCust.Items[i]).Cells[1].FindControl("chkData3");
+				CheckBox aItem = (CheckBox)this.dgdCust.Items[i].Cells[1].FindControl("chkData3");
 
 				if(aItem.Checked ==true)
 				{
@@ -870,21 +870,21 @@ namespace CALDETEC.Web.SaleTeam
 					for(int j=0;j<this.lstCust.Items.Count;j++)
 					{
 						if(int.Parse(this.lstCust.Items[j].Value) == 
-							int.Parse(((TableRow)this.dgdCust.Items[i]).Cells[0].Text))
+							int.Parse(this.dgdCust.Items[i].Cells[0].Text))
 						{
 							blnIn =true;
 							break;
 						}
 					}
 					if(blnIn ==false)
-						this.lstCust.Items.Add(((TableRow)this.dgdCust.Items[i]).Cells[0].Text);
+						this.lstCust.Items.Add(this.dgdCust.Items[i].Cells[0].Text);
 				}
 				else
 				{
 					for(int j=0;j<this.lstCust.Items.Count;j++)
 					{
 						if(int.Parse(this.lstCust.Items[j].Value) == 
-							int.Parse(((TableRow)this.dgdCust.Items[i]).Cells[0].Text))
+							int.Parse(this.dgdCust.Items[i].Cells[0].Text))
 						{
 							this.lstCust.Items.RemoveAt(j);
 							break;
@@ -906,7 +906,7 @@ namespace CALDETEC.Web.SaleTeam
 			// rebind.
 			for(int i=0;i<this.dgdCust.Items.Count;i++)
 			{
-				CheckBox aItem = (CheckBox)((TableRow)this.dgdCust.Items[i]).Cells[1].FindControl("chkData3");
+				CheckBox aItem = (CheckBox)this.dgdCust.Items[i].Cells[1].FindControl("chkData3");
 				aItem.Checked = false;
 			}
 
@@ -915,9 +915,9 @@ namespace CALDETEC.Web.SaleTeam
 				for(int j=0;j<this.dgdCust.Items.Count;j++)
 				{
 					if(int.Parse(this.lstCust.Items[i].Value) == 
-						int.Parse(((TableRow)this.dgdCust.Items[j]).Cells[0].Text))
+						int.Parse(this.dgdCust.Items[j].Cells[0].Text))
 					{
-						CheckBox aItem = (CheckBox)((TableRow)this.dgdCust.Items[j]).Cells[1].FindControl("chkData3");
+						CheckBox aItem = (CheckBox)this.dgdCust.Items[j].Cells[1].FindControl("chkData3");
 						aItem.Checked = true;
 					}
 				}

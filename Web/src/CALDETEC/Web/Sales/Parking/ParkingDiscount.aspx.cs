@@ -824,7 +824,7 @@ namespace CALDETEC.Web.Sales.Parking
 				return;
 			else
 			{
-				int  nProcessID							=	int.Parse(((TableRow)dgdSaleTempProcess.SelectedItem).Cells[0].Text);
+				int  nProcessID							=	int.Parse(dgdSaleTempProcess.SelectedItem.Cells[0].Text);
 				pnlUCSaleTempProcessDetail.Visible		=	true;
 				UCSaleTempProcessDetail1.SetSaleTempProcessData(nProcessID,int.Parse(txtNewParkingContractID.Text),2,4);
 			}
@@ -836,7 +836,7 @@ namespace CALDETEC.Web.Sales.Parking
 				return;
 			else
 			{
-				int nProcessID					=	int.Parse(((TableRow)dgdSaleTempProcess.SelectedItem).Cells[0].Text);
+				int nProcessID					=	int.Parse(dgdSaleTempProcess.SelectedItem.Cells[0].Text);
 				SaleProcessTemplateDB objSaleProcessTemplateDB	=	new SaleProcessTemplateDB();
 				objSaleProcessTemplateDB.nDeleteSaleProcessTemplate(nProcessID);
 				DisplaySaleProcess();

@@ -448,7 +448,7 @@ namespace CALDETEC.Web.Sales.Parking
 				parkingRenameDetail.sOldCustomerName = lblCustomerName.Text;
 				parkingRenameDetail.sNewCustomerName = parkingContractDetail.sCustomerName;
 				parkingRenameDetail.sCurrencySystemCode = parkingContractDetail.sCurrencySystemCode;
-				parkingRenameDetail.nNewCustomerID = int.Parse((dgdH2C.Items[0] as TableRow).Cells[0].Text);
+				parkingRenameDetail.nNewCustomerID = int.Parse(dgdH2C.Items[0].Cells[0].Text);
 				Parking2CustomerDetail[] oldParking2Customer = new Parking2CustomerDB().GetParking2CustomerInfo(new string[] {"*"}, new string[] {"nParkingContractID"}, new string[] {"=" + int.Parse(txtOldParkingContractID.Text)});
 				parkingRenameDetail.nOldCustomerID = oldParking2Customer[0].nCustomerID;
 				parkingRenameDetail.nProjectID = int.Parse(Session["nProjectID"].ToString());
@@ -460,7 +460,7 @@ namespace CALDETEC.Web.Sales.Parking
 				parkingEventsDetail.dtFinanceCheckDate = System.DateTime.Today;
 				parkingEventsDetail.dtHappenDateTime = System.DateTime.Today;
 				parkingEventsDetail.nParkingContractID = int.Parse(txtOldParkingContractID.Text);
-				parkingEventsDetail.nCustomerID =int.Parse((dgdH2C.Items[0] as TableRow).Cells[0].Text);
+				parkingEventsDetail.nCustomerID =int.Parse(dgdH2C.Items[0].Cells[0].Text);
 				parkingEventsDetail.sDescription = System.DateTime.Today.ToString("d") + "--客户：" + parkingContractDetail.sCustomerName
 					+ "--更名";
 				parkingEventsDetail.nEventType = 2;
@@ -543,9 +543,9 @@ namespace CALDETEC.Web.Sales.Parking
             int ret = 0;
             string sCustomerName = "";
             if (dgdH2C.Items.Count > 0)
-                sCustomerName = (dgdH2C.Items[0] as TableRow).Cells[1].Text.ToString();
+                sCustomerName = dgdH2C.Items[0].Cells[1].Text.ToString();
             for (int i = 1; i < dgdH2C.Items.Count; i++)
-                sCustomerName = sCustomerName + "," + (dgdH2C.Items[i] as TableRow).Cells[1].Text;
+                sCustomerName = sCustomerName + "," + dgdH2C.Items[i].Cells[1].Text;
             if (sCustomerName == lblCustomerName.Text)
             {
                 string sMsg = "<script language= javascript>alert('客户没有更改，请更改客户');</script>";
@@ -580,7 +580,7 @@ namespace CALDETEC.Web.Sales.Parking
                 parking2CustomerDeail.dtUpdateTime = System.DateTime.Today;
                 parking2CustomerDeail.nActivityStatus = 1;
                 parking2CustomerDeail.nParkingContractID = ret;
-                parking2CustomerDeail.nCustomerID = int.Parse((dgdH2C.Items[i] as TableRow).Cells[0].Text.ToString());
+                parking2CustomerDeail.nCustomerID = int.Parse(dgdH2C.Items[i].Cells[0].Text.ToString());
                 parking2CustomerDeail.nParkingID = int.Parse(txtParkingID.Text);
                 parking2CustomerDeail.nProjectID = int.Parse(Session["nProjectID"].ToString());
                 nReturnCode = new Parking2CustomerMng().nInsertParking2Customer(parking2CustomerDeail, opeDetail);
@@ -646,10 +646,10 @@ namespace CALDETEC.Web.Sales.Parking
 				if(i != Index)
 				{
 					workRow = dt.NewRow();
-					workRow["nCustomerID"] = (dgdH2C.Items[i] as TableRow).Cells[0].Text;
-					workRow["sName"] = (dgdH2C.Items[i] as TableRow).Cells[1].Text;
-					workRow["sFirstTelephone"] = (dgdH2C.Items[i] as TableRow).Cells[3].Text;
-					workRow["sRegisteredAddress"] = (dgdH2C.Items[i] as TableRow).Cells[4].Text;
+					workRow["nCustomerID"] = dgdH2C.Items[i].Cells[0].Text;
+					workRow["sName"] = dgdH2C.Items[i].Cells[1].Text;
+					workRow["sFirstTelephone"] = dgdH2C.Items[i].Cells[3].Text;
+					workRow["sRegisteredAddress"] = dgdH2C.Items[i].Cells[4].Text;
 					dt.Rows.InsertAt(workRow,i);
 				}
 			}
@@ -669,10 +669,10 @@ namespace CALDETEC.Web.Sales.Parking
 			for(int i = 0;i<dgdH2C.Items.Count;i++)
 			{
 				workRow = dt.NewRow();
-				workRow["nCustomerID"] = (dgdH2C.Items[i] as TableRow).Cells[0].Text;
-				workRow["sName"] = (dgdH2C.Items[i] as TableRow).Cells[1].Text;
-				workRow["sFirstTelephone"] = (dgdH2C.Items[i] as TableRow).Cells[3].Text;
-				workRow["sRegisteredAddress"] = (dgdH2C.Items[i] as TableRow).Cells[4].Text;
+				workRow["nCustomerID"] = dgdH2C.Items[i].Cells[0].Text;
+				workRow["sName"] = dgdH2C.Items[i].Cells[1].Text;
+				workRow["sFirstTelephone"] = dgdH2C.Items[i].Cells[3].Text;
+				workRow["sRegisteredAddress"] = dgdH2C.Items[i].Cells[4].Text;
 				dt.Rows.InsertAt(workRow,i);
 			}
 			if(nCustomerID >0)
@@ -711,7 +711,7 @@ namespace CALDETEC.Web.Sales.Parking
 				return;
 			if(dgdCustomer.SelectedIndex == -1)
 				return;
-			AddCustomerName(int.Parse((dgdCustomer.SelectedItem as TableRow).Cells[0].Text));
+			AddCustomerName(int.Parse(dgdCustomer.SelectedItem.Cells[0].Text));
 			pnlCustomer.Visible = false;
 		}
 		#endregion
