@@ -636,8 +636,7 @@ namespace CALDETEC.Web
 				vRptTemplateDetail[i] = myDetailDetail;
 				i++;
 			}
-			DataTable myDT = new RptTemplateMasterDB().dtGetReportDataSet(vRptTemplateDetail, sCustomerCondition, nObjectId, nProjectID);
-			return myDT;
+			return new RptTemplateMasterDB().dtGetReportDataSet(vRptTemplateDetail, sCustomerCondition, nObjectId, nProjectID);
 		}
 	}
 

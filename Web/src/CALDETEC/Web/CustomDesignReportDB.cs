@@ -411,8 +411,7 @@ namespace CALDETEC.Web
 			myCommand.ExecuteNonQuery();
 			myConnection.Close();
 
-			int rt=int.Parse( myParam["@TemplateID"].Value.ToString().Trim());
-			return rt;
+			return int.Parse( myParam["@TemplateID"].Value.ToString().Trim());
 		}
 
 		//增加一个对象到模板中
@@ -575,8 +574,7 @@ namespace CALDETEC.Web
 			myConnection.Close();
 
 
-			string rt=myParam[OutputFieldName].Value.ToString().Trim();
-			return rt;
+			return myParam[OutputFieldName].Value.ToString().Trim();
 		}
 	}
 }

@@ -706,9 +706,7 @@ namespace Web.Sales
 			// 取得销售状态
 			int nSessionUserId = int.Parse(Session["nUserID"].ToString());
 			int nSessionRoleId = int.Parse(Session["nSystemRole"].ToString());
-			int nSaleStatus = myHousesDB.nGetHouseSaleStatus(HouseID, nSessionUserId, nSessionRoleId);
-
-			return nSaleStatus;
+			return myHousesDB.nGetHouseSaleStatus(HouseID, nSessionUserId, nSessionRoleId);
 		}
 
 		#region Web 窗体设计器生成的代码

@@ -152,9 +152,7 @@ namespace Web.Sales.Parking
 			ch2 = aryTemp[5];
 			nB = GetChangeColor(ch1)*16  + GetChangeColor(ch2);
 			
-			System.Drawing.Color i = System.Drawing.Color.FromArgb (nR,  nG,  nB);
-			
-			return i;
+			return System.Drawing.Color.FromArgb (nR,  nG,  nB);
 		}
 		
 		private int GetChangeColor(char chColorValue)

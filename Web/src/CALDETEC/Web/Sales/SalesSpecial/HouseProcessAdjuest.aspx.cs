@@ -355,21 +355,15 @@ using CALDETEC.Common;
 			}
 			private int nGetProjectID()
 			{
-				int nProjectID=0;
-				nProjectID=int.Parse(Session["nProjectID"].ToString());
-				return nProjectID;
+				return int.Parse(Session["nProjectID"].ToString());
 			}
 			private int nGetCompanyID()
 			{
-				int nCompanyID=0;
-				nCompanyID = int.Parse(Session["nCompanyID"].ToString());
-				return nCompanyID;
+				return int.Parse(Session["nCompanyID"].ToString());
 			}
 			private int nGetUserID()
 			{
-				int nUserID=0;
-				nUserID = int.Parse(Session["nUserID"].ToString());
-				return nUserID;
+				return int.Parse(Session["nUserID"].ToString());
 			}
 
 			
