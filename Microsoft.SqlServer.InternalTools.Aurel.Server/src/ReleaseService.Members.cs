@@ -1,4 +1,4 @@
-// The rest of ReleaseService: the handler fields behind the events of ReleaseService.2.cs, the check that
+// The rest of ReleaseService: the handler fields behind the events of ReleaseService.EventAccessors.cs, the check that
 // the constructor and the Url setter make, and the completed-event delegates that the events name (no web
 // method of this proxy is in the code, so each delegate takes the plain AsyncCompletedEventArgs).
 namespace Microsoft.SqlServer.InternalTools.Aurel.Server.RoqIntakeWebservice {
