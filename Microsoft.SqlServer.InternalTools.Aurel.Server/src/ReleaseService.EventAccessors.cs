@@ -18,13 +18,13 @@ namespace Microsoft.SqlServer.InternalTools.Aurel.Server.RoqIntakeWebservice {
                 // subscribed. The first add onto a null field returns the handler itself, and
                 // adding null leaves the list unchanged. The cast is required because Combine
                 // returns the base Delegate type.
-                this.p = ((UpdateViewersCompletedEventHandler)(System.Delegate.Combine(this.p, value)));
+                this.UpdateViewersCompletedField = ((UpdateViewersCompletedEventHandler)(System.Delegate.Combine(this.UpdateViewersCompletedField, value)));
             }
             remove {
                 // Remove drops only the last matching entry, so a handler added twice must be
                 // removed twice. Removing a handler that was never added leaves the list
                 // unchanged, and removing the last remaining handler sets the field back to null.
-                this.p = ((UpdateViewersCompletedEventHandler)(System.Delegate.Remove(this.p, value)));
+                this.UpdateViewersCompletedField = ((UpdateViewersCompletedEventHandler)(System.Delegate.Remove(this.UpdateViewersCompletedField, value)));
             }
         }
         
@@ -35,19 +35,19 @@ namespace Microsoft.SqlServer.InternalTools.Aurel.Server.RoqIntakeWebservice {
         /// </summary>
         public event UpdateViewers1CompletedEventHandler UpdateViewers1Completed {
             add {
-                this.q = ((UpdateViewers1CompletedEventHandler)(System.Delegate.Combine(this.q, value)));
+                this.UpdateViewers1CompletedField = ((UpdateViewers1CompletedEventHandler)(System.Delegate.Combine(this.UpdateViewers1CompletedField, value)));
             }
             remove {
-                this.q = ((UpdateViewers1CompletedEventHandler)(System.Delegate.Remove(this.q, value)));
+                this.UpdateViewers1CompletedField = ((UpdateViewers1CompletedEventHandler)(System.Delegate.Remove(this.UpdateViewers1CompletedField, value)));
             }
         }
         
         public event UpdateAuthorizedDeliveryRecipientsCompletedEventHandler UpdateAuthorizedDeliveryRecipientsCompleted {
             add {
-                this.r = ((UpdateAuthorizedDeliveryRecipientsCompletedEventHandler)(System.Delegate.Combine(this.r, value)));
+                this.UpdateAuthorizedDeliveryRecipientsCompletedField = ((UpdateAuthorizedDeliveryRecipientsCompletedEventHandler)(System.Delegate.Combine(this.UpdateAuthorizedDeliveryRecipientsCompletedField, value)));
             }
             remove {
-                this.r = ((UpdateAuthorizedDeliveryRecipientsCompletedEventHandler)(System.Delegate.Remove(this.r, value)));
+                this.UpdateAuthorizedDeliveryRecipientsCompletedField = ((UpdateAuthorizedDeliveryRecipientsCompletedEventHandler)(System.Delegate.Remove(this.UpdateAuthorizedDeliveryRecipientsCompletedField, value)));
             }
         }
         
@@ -57,64 +57,64 @@ namespace Microsoft.SqlServer.InternalTools.Aurel.Server.RoqIntakeWebservice {
         /// </summary>
         public event UpdateAuthorizedDeliveryRecipients1CompletedEventHandler UpdateAuthorizedDeliveryRecipients1Completed {
             add {
-                this.s = ((UpdateAuthorizedDeliveryRecipients1CompletedEventHandler)(System.Delegate.Combine(this.s, value)));
+                this.UpdateAuthorizedDeliveryRecipients1CompletedField = ((UpdateAuthorizedDeliveryRecipients1CompletedEventHandler)(System.Delegate.Combine(this.UpdateAuthorizedDeliveryRecipients1CompletedField, value)));
             }
             remove {
-                this.s = ((UpdateAuthorizedDeliveryRecipients1CompletedEventHandler)(System.Delegate.Remove(this.s, value)));
+                this.UpdateAuthorizedDeliveryRecipients1CompletedField = ((UpdateAuthorizedDeliveryRecipients1CompletedEventHandler)(System.Delegate.Remove(this.UpdateAuthorizedDeliveryRecipients1CompletedField, value)));
             }
         }
         
         public event UpdateComplianceInfoCompletedEventHandler UpdateComplianceInfoCompleted {
             add {
-                this.t = ((UpdateComplianceInfoCompletedEventHandler)(System.Delegate.Combine(this.t, value)));
+                this.UpdateComplianceInfoCompletedField = ((UpdateComplianceInfoCompletedEventHandler)(System.Delegate.Combine(this.UpdateComplianceInfoCompletedField, value)));
             }
             remove {
-                this.t = ((UpdateComplianceInfoCompletedEventHandler)(System.Delegate.Remove(this.t, value)));
+                this.UpdateComplianceInfoCompletedField = ((UpdateComplianceInfoCompletedEventHandler)(System.Delegate.Remove(this.UpdateComplianceInfoCompletedField, value)));
             }
         }
         
         public event UpdateComplianceInfo1CompletedEventHandler UpdateComplianceInfo1Completed {
             add {
-                this.u = ((UpdateComplianceInfo1CompletedEventHandler)(System.Delegate.Combine(this.u, value)));
+                this.UpdateComplianceInfo1CompletedField = ((UpdateComplianceInfo1CompletedEventHandler)(System.Delegate.Combine(this.UpdateComplianceInfo1CompletedField, value)));
             }
             remove {
-                this.u = ((UpdateComplianceInfo1CompletedEventHandler)(System.Delegate.Remove(this.u, value)));
+                this.UpdateComplianceInfo1CompletedField = ((UpdateComplianceInfo1CompletedEventHandler)(System.Delegate.Remove(this.UpdateComplianceInfo1CompletedField, value)));
             }
         }
         
         public event UpdateNotificationRecipientsInfoCompletedEventHandler UpdateNotificationRecipientsInfoCompleted {
             add {
-                this.v = ((UpdateNotificationRecipientsInfoCompletedEventHandler)(System.Delegate.Combine(this.v, value)));
+                this.UpdateNotificationRecipientsInfoCompletedField = ((UpdateNotificationRecipientsInfoCompletedEventHandler)(System.Delegate.Combine(this.UpdateNotificationRecipientsInfoCompletedField, value)));
             }
             remove {
-                this.v = ((UpdateNotificationRecipientsInfoCompletedEventHandler)(System.Delegate.Remove(this.v, value)));
+                this.UpdateNotificationRecipientsInfoCompletedField = ((UpdateNotificationRecipientsInfoCompletedEventHandler)(System.Delegate.Remove(this.UpdateNotificationRecipientsInfoCompletedField, value)));
             }
         }
         
         public event UpdateNotificationRecipientsInfo1CompletedEventHandler UpdateNotificationRecipientsInfo1Completed {
             add {
-                this.w = ((UpdateNotificationRecipientsInfo1CompletedEventHandler)(System.Delegate.Combine(this.w, value)));
+                this.UpdateNotificationRecipientsInfo1CompletedField = ((UpdateNotificationRecipientsInfo1CompletedEventHandler)(System.Delegate.Combine(this.UpdateNotificationRecipientsInfo1CompletedField, value)));
             }
             remove {
-                this.w = ((UpdateNotificationRecipientsInfo1CompletedEventHandler)(System.Delegate.Remove(this.w, value)));
+                this.UpdateNotificationRecipientsInfo1CompletedField = ((UpdateNotificationRecipientsInfo1CompletedEventHandler)(System.Delegate.Remove(this.UpdateNotificationRecipientsInfo1CompletedField, value)));
             }
         }
         
         public event UpdatePublisherDataCompletedEventHandler UpdatePublisherDataCompleted {
             add {
-                this.x = ((UpdatePublisherDataCompletedEventHandler)(System.Delegate.Combine(this.x, value)));
+                this.UpdatePublisherDataCompletedField = ((UpdatePublisherDataCompletedEventHandler)(System.Delegate.Combine(this.UpdatePublisherDataCompletedField, value)));
             }
             remove {
-                this.x = ((UpdatePublisherDataCompletedEventHandler)(System.Delegate.Remove(this.x, value)));
+                this.UpdatePublisherDataCompletedField = ((UpdatePublisherDataCompletedEventHandler)(System.Delegate.Remove(this.UpdatePublisherDataCompletedField, value)));
             }
         }
         
         public event UpdatePublisherData1CompletedEventHandler UpdatePublisherData1Completed {
             add {
-                this.y = ((UpdatePublisherData1CompletedEventHandler)(System.Delegate.Combine(this.y, value)));
+                this.UpdatePublisherData1CompletedField = ((UpdatePublisherData1CompletedEventHandler)(System.Delegate.Combine(this.UpdatePublisherData1CompletedField, value)));
             }
             remove {
-                this.y = ((UpdatePublisherData1CompletedEventHandler)(System.Delegate.Remove(this.y, value)));
+                this.UpdatePublisherData1CompletedField = ((UpdatePublisherData1CompletedEventHandler)(System.Delegate.Remove(this.UpdatePublisherData1CompletedField, value)));
             }
         }
         
@@ -124,19 +124,19 @@ namespace Microsoft.SqlServer.InternalTools.Aurel.Server.RoqIntakeWebservice {
         /// </summary>
         public event UpdateCompletedEventHandler UpdateCompleted {
             add {
-                this.z = ((UpdateCompletedEventHandler)(System.Delegate.Combine(this.z, value)));
+                this.UpdateCompletedField = ((UpdateCompletedEventHandler)(System.Delegate.Combine(this.UpdateCompletedField, value)));
             }
             remove {
-                this.z = ((UpdateCompletedEventHandler)(System.Delegate.Remove(this.z, value)));
+                this.UpdateCompletedField = ((UpdateCompletedEventHandler)(System.Delegate.Remove(this.UpdateCompletedField, value)));
             }
         }
         
         public event Update1CompletedEventHandler Update1Completed {
             add {
-                this.aa = ((Update1CompletedEventHandler)(System.Delegate.Combine(this.aa, value)));
+                this.Update1CompletedField = ((Update1CompletedEventHandler)(System.Delegate.Combine(this.Update1CompletedField, value)));
             }
             remove {
-                this.aa = ((Update1CompletedEventHandler)(System.Delegate.Remove(this.aa, value)));
+                this.Update1CompletedField = ((Update1CompletedEventHandler)(System.Delegate.Remove(this.Update1CompletedField, value)));
             }
         }
         
@@ -146,109 +146,109 @@ namespace Microsoft.SqlServer.InternalTools.Aurel.Server.RoqIntakeWebservice {
         /// </summary>
         public event GetFileDetailsByReleaseStatusCompletedEventHandler GetFileDetailsByReleaseStatusCompleted {
             add {
-                this.ab = ((GetFileDetailsByReleaseStatusCompletedEventHandler)(System.Delegate.Combine(this.ab, value)));
+                this.GetFileDetailsByReleaseStatusCompletedField = ((GetFileDetailsByReleaseStatusCompletedEventHandler)(System.Delegate.Combine(this.GetFileDetailsByReleaseStatusCompletedField, value)));
             }
             remove {
-                this.ab = ((GetFileDetailsByReleaseStatusCompletedEventHandler)(System.Delegate.Remove(this.ab, value)));
+                this.GetFileDetailsByReleaseStatusCompletedField = ((GetFileDetailsByReleaseStatusCompletedEventHandler)(System.Delegate.Remove(this.GetFileDetailsByReleaseStatusCompletedField, value)));
             }
         }
         
         public event GetReleaseDetailsCompletedEventHandler GetReleaseDetailsCompleted {
             add {
-                this.ac = ((GetReleaseDetailsCompletedEventHandler)(System.Delegate.Combine(this.ac, value)));
+                this.GetReleaseDetailsCompletedField = ((GetReleaseDetailsCompletedEventHandler)(System.Delegate.Combine(this.GetReleaseDetailsCompletedField, value)));
             }
             remove {
-                this.ac = ((GetReleaseDetailsCompletedEventHandler)(System.Delegate.Remove(this.ac, value)));
+                this.GetReleaseDetailsCompletedField = ((GetReleaseDetailsCompletedEventHandler)(System.Delegate.Remove(this.GetReleaseDetailsCompletedField, value)));
             }
         }
         
         public event GetReleaseDetails1CompletedEventHandler GetReleaseDetails1Completed {
             add {
-                this.ad = ((GetReleaseDetails1CompletedEventHandler)(System.Delegate.Combine(this.ad, value)));
+                this.GetReleaseDetails1CompletedField = ((GetReleaseDetails1CompletedEventHandler)(System.Delegate.Combine(this.GetReleaseDetails1CompletedField, value)));
             }
             remove {
-                this.ad = ((GetReleaseDetails1CompletedEventHandler)(System.Delegate.Remove(this.ad, value)));
+                this.GetReleaseDetails1CompletedField = ((GetReleaseDetails1CompletedEventHandler)(System.Delegate.Remove(this.GetReleaseDetails1CompletedField, value)));
             }
         }
         
         public event GetFileDetailsCompletedEventHandler GetFileDetailsCompleted {
             add {
-                this.ae = ((GetFileDetailsCompletedEventHandler)(System.Delegate.Combine(this.ae, value)));
+                this.GetFileDetailsCompletedField = ((GetFileDetailsCompletedEventHandler)(System.Delegate.Combine(this.GetFileDetailsCompletedField, value)));
             }
             remove {
-                this.ae = ((GetFileDetailsCompletedEventHandler)(System.Delegate.Remove(this.ae, value)));
+                this.GetFileDetailsCompletedField = ((GetFileDetailsCompletedEventHandler)(System.Delegate.Remove(this.GetFileDetailsCompletedField, value)));
             }
         }
         
         public event GetFileDetails1CompletedEventHandler GetFileDetails1Completed {
             add {
-                this.af = ((GetFileDetails1CompletedEventHandler)(System.Delegate.Combine(this.af, value)));
+                this.GetFileDetails1CompletedField = ((GetFileDetails1CompletedEventHandler)(System.Delegate.Combine(this.GetFileDetails1CompletedField, value)));
             }
             remove {
-                this.af = ((GetFileDetails1CompletedEventHandler)(System.Delegate.Remove(this.af, value)));
+                this.GetFileDetails1CompletedField = ((GetFileDetails1CompletedEventHandler)(System.Delegate.Remove(this.GetFileDetails1CompletedField, value)));
             }
         }
         
         public event GetDeliveryTypeCompletedEventHandler GetDeliveryTypeCompleted {
             add {
-                this.ag = ((GetDeliveryTypeCompletedEventHandler)(System.Delegate.Combine(this.ag, value)));
+                this.GetDeliveryTypeCompletedField = ((GetDeliveryTypeCompletedEventHandler)(System.Delegate.Combine(this.GetDeliveryTypeCompletedField, value)));
             }
             remove {
-                this.ag = ((GetDeliveryTypeCompletedEventHandler)(System.Delegate.Remove(this.ag, value)));
+                this.GetDeliveryTypeCompletedField = ((GetDeliveryTypeCompletedEventHandler)(System.Delegate.Remove(this.GetDeliveryTypeCompletedField, value)));
             }
         }
         
         public event GetNotificationEventsCompletedEventHandler GetNotificationEventsCompleted {
             add {
-                this.ah = ((GetNotificationEventsCompletedEventHandler)(System.Delegate.Combine(this.ah, value)));
+                this.GetNotificationEventsCompletedField = ((GetNotificationEventsCompletedEventHandler)(System.Delegate.Combine(this.GetNotificationEventsCompletedField, value)));
             }
             remove {
-                this.ah = ((GetNotificationEventsCompletedEventHandler)(System.Delegate.Remove(this.ah, value)));
+                this.GetNotificationEventsCompletedField = ((GetNotificationEventsCompletedEventHandler)(System.Delegate.Remove(this.GetNotificationEventsCompletedField, value)));
             }
         }
         
         public event GetPublishersCompletedEventHandler GetPublishersCompleted {
             add {
-                this.ai = ((GetPublishersCompletedEventHandler)(System.Delegate.Combine(this.ai, value)));
+                this.GetPublishersCompletedField = ((GetPublishersCompletedEventHandler)(System.Delegate.Combine(this.GetPublishersCompletedField, value)));
             }
             remove {
-                this.ai = ((GetPublishersCompletedEventHandler)(System.Delegate.Remove(this.ai, value)));
+                this.GetPublishersCompletedField = ((GetPublishersCompletedEventHandler)(System.Delegate.Remove(this.GetPublishersCompletedField, value)));
             }
         }
         
         public event GetDSPublishersCompletedEventHandler GetDSPublishersCompleted {
             add {
-                this.aj = ((GetDSPublishersCompletedEventHandler)(System.Delegate.Combine(this.aj, value)));
+                this.GetDSPublishersCompletedField = ((GetDSPublishersCompletedEventHandler)(System.Delegate.Combine(this.GetDSPublishersCompletedField, value)));
             }
             remove {
-                this.aj = ((GetDSPublishersCompletedEventHandler)(System.Delegate.Remove(this.aj, value)));
+                this.GetDSPublishersCompletedField = ((GetDSPublishersCompletedEventHandler)(System.Delegate.Remove(this.GetDSPublishersCompletedField, value)));
             }
         }
         
         public event GetUIMatrixDataCompletedEventHandler GetUIMatrixDataCompleted {
             add {
-                this.ak = ((GetUIMatrixDataCompletedEventHandler)(System.Delegate.Combine(this.ak, value)));
+                this.GetUIMatrixDataCompletedField = ((GetUIMatrixDataCompletedEventHandler)(System.Delegate.Combine(this.GetUIMatrixDataCompletedField, value)));
             }
             remove {
-                this.ak = ((GetUIMatrixDataCompletedEventHandler)(System.Delegate.Remove(this.ak, value)));
+                this.GetUIMatrixDataCompletedField = ((GetUIMatrixDataCompletedEventHandler)(System.Delegate.Remove(this.GetUIMatrixDataCompletedField, value)));
             }
         }
         
         public event GetROQOutDLLversionCompletedEventHandler GetROQOutDLLversionCompleted {
             add {
-                this.al = ((GetROQOutDLLversionCompletedEventHandler)(System.Delegate.Combine(this.al, value)));
+                this.GetROQOutDLLversionCompletedField = ((GetROQOutDLLversionCompletedEventHandler)(System.Delegate.Combine(this.GetROQOutDLLversionCompletedField, value)));
             }
             remove {
-                this.al = ((GetROQOutDLLversionCompletedEventHandler)(System.Delegate.Remove(this.al, value)));
+                this.GetROQOutDLLversionCompletedField = ((GetROQOutDLLversionCompletedEventHandler)(System.Delegate.Remove(this.GetROQOutDLLversionCompletedField, value)));
             }
         }
         
         public event SearchReleasesCompletedEventHandler SearchReleasesCompleted {
             add {
-                this.am = ((SearchReleasesCompletedEventHandler)(System.Delegate.Combine(this.am, value)));
+                this.SearchReleasesCompletedField = ((SearchReleasesCompletedEventHandler)(System.Delegate.Combine(this.SearchReleasesCompletedField, value)));
             }
             remove {
-                this.am = ((SearchReleasesCompletedEventHandler)(System.Delegate.Remove(this.am, value)));
+                this.SearchReleasesCompletedField = ((SearchReleasesCompletedEventHandler)(System.Delegate.Remove(this.SearchReleasesCompletedField, value)));
             }
         }
         
@@ -258,19 +258,19 @@ namespace Microsoft.SqlServer.InternalTools.Aurel.Server.RoqIntakeWebservice {
         /// </summary>
         public event SearchReleases1CompletedEventHandler SearchReleases1Completed {
             add {
-                this.an = ((SearchReleases1CompletedEventHandler)(System.Delegate.Combine(this.an, value)));
+                this.SearchReleases1CompletedField = ((SearchReleases1CompletedEventHandler)(System.Delegate.Combine(this.SearchReleases1CompletedField, value)));
             }
             remove {
-                this.an = ((SearchReleases1CompletedEventHandler)(System.Delegate.Remove(this.an, value)));
+                this.SearchReleases1CompletedField = ((SearchReleases1CompletedEventHandler)(System.Delegate.Remove(this.SearchReleases1CompletedField, value)));
             }
         }
         
         public event GetReleaseStatusOnlyCompletedEventHandler GetReleaseStatusOnlyCompleted {
             add {
-                this.ao = ((GetReleaseStatusOnlyCompletedEventHandler)(System.Delegate.Combine(this.ao, value)));
+                this.GetReleaseStatusOnlyCompletedField = ((GetReleaseStatusOnlyCompletedEventHandler)(System.Delegate.Combine(this.GetReleaseStatusOnlyCompletedField, value)));
             }
             remove {
-                this.ao = ((GetReleaseStatusOnlyCompletedEventHandler)(System.Delegate.Remove(this.ao, value)));
+                this.GetReleaseStatusOnlyCompletedField = ((GetReleaseStatusOnlyCompletedEventHandler)(System.Delegate.Remove(this.GetReleaseStatusOnlyCompletedField, value)));
             }
         }
     }

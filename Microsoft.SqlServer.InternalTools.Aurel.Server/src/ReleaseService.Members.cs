@@ -6,57 +6,57 @@ namespace Microsoft.SqlServer.InternalTools.Aurel.Server.RoqIntakeWebservice {
     
     public partial class ReleaseService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
-        private UpdateViewersCompletedEventHandler p;
+        private UpdateViewersCompletedEventHandler UpdateViewersCompletedField;
         
-        private UpdateViewers1CompletedEventHandler q;
+        private UpdateViewers1CompletedEventHandler UpdateViewers1CompletedField;
         
-        private UpdateAuthorizedDeliveryRecipientsCompletedEventHandler r;
+        private UpdateAuthorizedDeliveryRecipientsCompletedEventHandler UpdateAuthorizedDeliveryRecipientsCompletedField;
         
-        private UpdateAuthorizedDeliveryRecipients1CompletedEventHandler s;
+        private UpdateAuthorizedDeliveryRecipients1CompletedEventHandler UpdateAuthorizedDeliveryRecipients1CompletedField;
         
-        private UpdateComplianceInfoCompletedEventHandler t;
+        private UpdateComplianceInfoCompletedEventHandler UpdateComplianceInfoCompletedField;
         
-        private UpdateComplianceInfo1CompletedEventHandler u;
+        private UpdateComplianceInfo1CompletedEventHandler UpdateComplianceInfo1CompletedField;
         
-        private UpdateNotificationRecipientsInfoCompletedEventHandler v;
+        private UpdateNotificationRecipientsInfoCompletedEventHandler UpdateNotificationRecipientsInfoCompletedField;
         
-        private UpdateNotificationRecipientsInfo1CompletedEventHandler w;
+        private UpdateNotificationRecipientsInfo1CompletedEventHandler UpdateNotificationRecipientsInfo1CompletedField;
         
-        private UpdatePublisherDataCompletedEventHandler x;
+        private UpdatePublisherDataCompletedEventHandler UpdatePublisherDataCompletedField;
         
-        private UpdatePublisherData1CompletedEventHandler y;
+        private UpdatePublisherData1CompletedEventHandler UpdatePublisherData1CompletedField;
         
-        private UpdateCompletedEventHandler z;
+        private UpdateCompletedEventHandler UpdateCompletedField;
         
-        private Update1CompletedEventHandler aa;
+        private Update1CompletedEventHandler Update1CompletedField;
         
-        private GetFileDetailsByReleaseStatusCompletedEventHandler ab;
+        private GetFileDetailsByReleaseStatusCompletedEventHandler GetFileDetailsByReleaseStatusCompletedField;
         
-        private GetReleaseDetailsCompletedEventHandler ac;
+        private GetReleaseDetailsCompletedEventHandler GetReleaseDetailsCompletedField;
         
-        private GetReleaseDetails1CompletedEventHandler ad;
+        private GetReleaseDetails1CompletedEventHandler GetReleaseDetails1CompletedField;
         
-        private GetFileDetailsCompletedEventHandler ae;
+        private GetFileDetailsCompletedEventHandler GetFileDetailsCompletedField;
         
-        private GetFileDetails1CompletedEventHandler af;
+        private GetFileDetails1CompletedEventHandler GetFileDetails1CompletedField;
         
-        private GetDeliveryTypeCompletedEventHandler ag;
+        private GetDeliveryTypeCompletedEventHandler GetDeliveryTypeCompletedField;
         
-        private GetNotificationEventsCompletedEventHandler ah;
+        private GetNotificationEventsCompletedEventHandler GetNotificationEventsCompletedField;
         
-        private GetPublishersCompletedEventHandler ai;
+        private GetPublishersCompletedEventHandler GetPublishersCompletedField;
         
-        private GetDSPublishersCompletedEventHandler aj;
+        private GetDSPublishersCompletedEventHandler GetDSPublishersCompletedField;
         
-        private GetUIMatrixDataCompletedEventHandler ak;
+        private GetUIMatrixDataCompletedEventHandler GetUIMatrixDataCompletedField;
         
-        private GetROQOutDLLversionCompletedEventHandler al;
+        private GetROQOutDLLversionCompletedEventHandler GetROQOutDLLversionCompletedField;
         
-        private SearchReleasesCompletedEventHandler am;
+        private SearchReleasesCompletedEventHandler SearchReleasesCompletedField;
         
-        private SearchReleases1CompletedEventHandler an;
+        private SearchReleases1CompletedEventHandler SearchReleases1CompletedField;
         
-        private GetReleaseStatusOnlyCompletedEventHandler ao;
+        private GetReleaseStatusOnlyCompletedEventHandler GetReleaseStatusOnlyCompletedField;
         
         private bool IsLocalFileSystemWebService(string url) {
             if (((url == null) 
