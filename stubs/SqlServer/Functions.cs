@@ -63,7 +63,7 @@ namespace SqlServerStandIn
         static object Num(double d) => d == Math.Floor(d) && Math.Abs(d) < 9e15 ? (object)(long)d : d;
 
         [SqliteFunction(Name = "t_len", Arguments = -1, FuncType = FunctionType.Scalar)]
-        sealed class Len : F { protected override object Run(object[] a) => a[0] == null ? null : (object)(long)S(a[0]).TrimEnd(' ').Length; }
+        sealed class Len : F { protected override object Run(object[] a) => a[0] == null ? null : (long)S(a[0]).TrimEnd(' ').Length; }
 
         [SqliteFunction(Name = "t_datalength", Arguments = -1, FuncType = FunctionType.Scalar)]
         sealed class DataLength : F
@@ -141,7 +141,7 @@ namespace SqlServerStandIn
                 string pattern = S(a[0]);
                 var re = LikeRegex(pattern.Trim('%'), null, false);
                 var m = re.Match(S(a[1]));
-                return m.Success ? (long)(m.Index + 1) : 0L;
+                return m.Success ? m.Index + 1 : 0L;
             }
         }
 
@@ -207,7 +207,7 @@ namespace SqlServerStandIn
         }
 
         [SqliteFunction(Name = "t_ascii", Arguments = -1, FuncType = FunctionType.Scalar)]
-        sealed class Ascii : F { protected override object Run(object[] a) => string.IsNullOrEmpty(S(a[0])) ? null : (object)(long)S(a[0])[0]; }
+        sealed class Ascii : F { protected override object Run(object[] a) => string.IsNullOrEmpty(S(a[0])) ? null : (long)S(a[0])[0]; }
 
         [SqliteFunction(Name = "t_char", Arguments = -1, FuncType = FunctionType.Scalar)]
         sealed class Char : F { protected override object Run(object[] a) => a[0] == null ? null : ((char)L(a[0])).ToString(); }
@@ -258,22 +258,22 @@ namespace SqlServerStandIn
         }
 
         [SqliteFunction(Name = "t_sqrt", Arguments = -1, FuncType = FunctionType.Scalar)]
-        sealed class Sqrt : F { protected override object Run(object[] a) => a[0] == null ? null : (object)Math.Sqrt(Values.ToDouble(a[0])); }
+        sealed class Sqrt : F { protected override object Run(object[] a) => a[0] == null ? null : Math.Sqrt(Values.ToDouble(a[0])); }
 
         [SqliteFunction(Name = "t_square", Arguments = -1, FuncType = FunctionType.Scalar)]
-        sealed class Square : F { protected override object Run(object[] a) => a[0] == null ? null : (object)Math.Pow(Values.ToDouble(a[0]), 2); }
+        sealed class Square : F { protected override object Run(object[] a) => a[0] == null ? null : Math.Pow(Values.ToDouble(a[0]), 2); }
 
         [SqliteFunction(Name = "t_sign", Arguments = -1, FuncType = FunctionType.Scalar)]
-        sealed class Sign : F { protected override object Run(object[] a) => a[0] == null ? null : (object)(long)Math.Sign(Values.ToDouble(a[0])); }
+        sealed class Sign : F { protected override object Run(object[] a) => a[0] == null ? null : (long)Math.Sign(Values.ToDouble(a[0])); }
 
         [SqliteFunction(Name = "t_exp", Arguments = -1, FuncType = FunctionType.Scalar)]
-        sealed class Exp : F { protected override object Run(object[] a) => a[0] == null ? null : (object)Math.Exp(Values.ToDouble(a[0])); }
+        sealed class Exp : F { protected override object Run(object[] a) => a[0] == null ? null : Math.Exp(Values.ToDouble(a[0])); }
 
         [SqliteFunction(Name = "t_log", Arguments = -1, FuncType = FunctionType.Scalar)]
-        sealed class Log : F { protected override object Run(object[] a) => a[0] == null ? null : (object)Math.Log(Values.ToDouble(a[0])); }
+        sealed class Log : F { protected override object Run(object[] a) => a[0] == null ? null : Math.Log(Values.ToDouble(a[0])); }
 
         [SqliteFunction(Name = "t_log10", Arguments = -1, FuncType = FunctionType.Scalar)]
-        sealed class Log10 : F { protected override object Run(object[] a) => a[0] == null ? null : (object)Math.Log10(Values.ToDouble(a[0])); }
+        sealed class Log10 : F { protected override object Run(object[] a) => a[0] == null ? null : Math.Log10(Values.ToDouble(a[0])); }
 
         [SqliteFunction(Name = "t_isnumeric", Arguments = -1, FuncType = FunctionType.Scalar)]
         sealed class IsNumeric : F
@@ -413,7 +413,7 @@ namespace SqlServerStandIn
         [SqliteFunction(Name = "t_datepart", Arguments = -1, FuncType = FunctionType.Scalar)]
         sealed class DatePart : F
         {
-            protected override object Run(object[] a) => a[1] == null ? null : (object)DatePartOf(Part(a[0]), D(a[1]));
+            protected override object Run(object[] a) => a[1] == null ? null : DatePartOf(Part(a[0]), D(a[1]));
         }
 
         [SqliteFunction(Name = "t_datename", Arguments = -1, FuncType = FunctionType.Scalar)]
@@ -471,7 +471,7 @@ namespace SqlServerStandIn
                 if (x is byte[] xb && y is byte[] yb) return xb.Concat(yb).ToArray();
                 if (x is long xl && y is long yl) return xl + yl;
                 double r = Values.ToDouble(x) + Values.ToDouble(y);
-                return x is double || y is double ? (object)r : Num(r);
+                return x is double || y is double ? r : Num(r);
             }
         }
 
@@ -594,7 +594,7 @@ namespace SqlServerStandIn
         }
 
         [SqliteFunction(Name = "t_objectid", Arguments = -1, FuncType = FunctionType.Scalar)]
-        sealed class ObjectId : F { protected override object Run(object[] a) => a[0] == null ? null : (object)Values.ObjectId(S(a[0])); }
+        sealed class ObjectId : F { protected override object Run(object[] a) => a[0] == null ? null : Values.ObjectId(S(a[0])); }
 
         /// <summary>
         /// The database's collation, Chinese_PRC_CI_AS: Chinese by pinyin, case and width ignored, trailing spaces ignored. It

@@ -624,10 +624,10 @@ namespace SqlServerStandIn
                 case "@@SERVERNAME": return server.Name;
                 case "DB_NAME": return db.Name;
                 case "ERROR_MESSAGE": return caught?.Message;
-                case "ERROR_NUMBER": return caught == null ? null : (object)(long)caught.Number;
-                case "ERROR_SEVERITY": return caught == null ? null : (object)(long)caught.Class;
-                case "ERROR_STATE": return caught == null ? null : (object)(long)caught.State;
-                case "ERROR_LINE": return caught == null ? null : (object)(long)caught.Line;
+                case "ERROR_NUMBER": return caught == null ? null : (long)caught.Number;
+                case "ERROR_SEVERITY": return caught == null ? null : (long)caught.Class;
+                case "ERROR_STATE": return caught == null ? null : (long)caught.State;
+                case "ERROR_LINE": return caught == null ? null : (long)caught.Line;
                 case "ERROR_PROCEDURE": return caught?.Procedure;
             }
             if (name.StartsWith("SERVERPROPERTY:"))
@@ -647,8 +647,8 @@ namespace SqlServerStandIn
             {
                 string n = name.Substring(10);
                 n = n.Substring(n.LastIndexOf('.') + 1).Trim('[', ']');
-                if (n.StartsWith("#")) return Columns(n + "~" + Id) != null ? (object)Values.ObjectId(n) : null;
-                return db.ObjectExists(n) ? (object)Values.ObjectId(n) : null;
+                if (n.StartsWith("#")) return Columns(n + "~" + Id) != null ? Values.ObjectId(n) : null;
+                return db.ObjectExists(n) ? Values.ObjectId(n) : null;
             }
             if (name.StartsWith("IDENT_CURRENT:"))
             {

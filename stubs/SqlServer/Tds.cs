@@ -285,7 +285,7 @@ namespace SqlServerStandIn
                 {
                     int max = Byte(), len = Byte();
                     type = max == 1 ? new TType(TKind.TinyInt) : max == 2 ? new TType(TKind.SmallInt) : max == 8 ? TType.BigInt : TType.Int;
-                    value = len == 0 ? null : (object)(len == 1 ? d[p] : len == 2 ? BitConverter.ToInt16(d, p) : len == 4 ? BitConverter.ToInt32(d, p) : BitConverter.ToInt64(d, p));
+                    value = len == 0 ? null : (len == 1 ? d[p] : len == 2 ? BitConverter.ToInt16(d, p) : len == 4 ? BitConverter.ToInt32(d, p) : BitConverter.ToInt64(d, p));
                     p += len;
                     if (value != null) value = Convert.ToInt64(value);
                     return;
@@ -299,7 +299,7 @@ namespace SqlServerStandIn
                 {
                     Byte(); int len = Byte();
                     type = TType.Bit;
-                    value = len == 0 ? null : (object)(Byte() != 0 ? 1L : 0L);
+                    value = len == 0 ? null : (Byte() != 0 ? 1L : 0L);
                     return;
                 }
                 case 0x6A: case 0x6C: // DECIMALN, NUMERICN
@@ -320,7 +320,7 @@ namespace SqlServerStandIn
                 {
                     Byte(); int len = Byte();
                     type = len == 4 ? new TType(TKind.Real) : TType.Float;
-                    value = len == 0 ? null : len == 4 ? (object)(double)BitConverter.ToSingle(Bytes(4), 0) : BitConverter.ToDouble(Bytes(8), 0);
+                    value = len == 0 ? null : len == 4 ? (double)BitConverter.ToSingle(Bytes(4), 0) : BitConverter.ToDouble(Bytes(8), 0);
                     return;
                 }
                 case 0x3E: type = TType.Float; value = BitConverter.ToDouble(Bytes(8), 0); return;
@@ -402,7 +402,7 @@ namespace SqlServerStandIn
                     int len = Int();
                     if (len == -1) { value = null; return; }
                     var bytes = Bytes(len);
-                    value = t == 0x22 ? (object)bytes : t == 0x63 ? Encoding.Unicode.GetString(bytes) : Encoding.GetEncoding(CodePage(collation)).GetString(bytes);
+                    value = t == 0x22 ? bytes : t == 0x63 ? Encoding.Unicode.GetString(bytes) : Encoding.GetEncoding(CodePage(collation)).GetString(bytes);
                     return;
                 }
                 case 0xF1: // XML
