@@ -92,7 +92,7 @@ setsid fastcgi-mono-server4 /applications=/:"$APP" /socket=tcp:127.0.0.1:"$FCGIP
 echo $! > "$state/fastcgi.pid"
 nginx -p "$state" -c "$state/nginx.conf"
 for i in $(seq 1 60); do
-    if (exec 3<>/dev/tcp/127.0.0.1/"$FCGIPORT") 2>/dev/null; then
+    if listening "$FCGIPORT"; then
         echo "serving $APP on http://127.0.0.1:$PORT/"
         exit 0
     fi
