@@ -35,8 +35,7 @@ namespace Devart.IbDac
 
 			public virtual object __n44d8890f883820620ec58307([System.Runtime.InteropServices.In] string LibFile)
 			{
-				var result = new Devart.IbDac.TGDS(LibFile);
-				return result;
+				return new Devart.IbDac.TGDS(LibFile);
 			}
 
 

@@ -36,8 +36,7 @@ namespace Devart.IbDac
 			/// </summary>
 			public override object __n44d8890f883820620ec58307()
 			{
-				var result = new Devart.IbDac.TGDSAlerter();
-				return result;
+				return new Devart.IbDac.TGDSAlerter();
 			}
 
 

@@ -35,8 +35,7 @@ namespace Devart.IbDac
 
 			public override object __n44d8890f883820620ec58307()
 			{
-				var result = new Devart.IbDac.TGDSCommand();
-				return result;
+				return new Devart.IbDac.TGDSCommand();
 			}
 
 
@@ -47,8 +46,7 @@ namespace Devart.IbDac
 			[return: Borland.Delphi.TAliasType(typeof(TSQLInfo.__n04f7c510531a3525211ca975))]
 			public override TSQLInfo.__n04f7c510531a3525211ca975 GetSQLInfoClass()
 			{
-				var result = TIBCSQLInfo.jb.afe;
-				return result;
+				return TIBCSQLInfo.jb.afe;
 			}
 
 
@@ -58,8 +56,7 @@ namespace Devart.IbDac
 			[return: Borland.Delphi.TAliasType(typeof(TSQLParser.__n38cd6fa4204e93bd06eda00f))]
 			public override TSQLParser.__n38cd6fa4204e93bd06eda00f GetParserClass()
 			{
-				var result = TIBCParser.jc.aff;
-				return result;
+				return TIBCParser.jc.aff;
 			}
 
 

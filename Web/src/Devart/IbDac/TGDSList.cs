@@ -35,8 +35,7 @@ namespace Devart.IbDac
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307()
 			{
-				var result = new Devart.IbDac.TGDSList();
-				return result;
+				return new Devart.IbDac.TGDSList();
 			}
 
 

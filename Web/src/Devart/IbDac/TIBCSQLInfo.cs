@@ -38,8 +38,7 @@ namespace Devart.IbDac
 
 			public override object __n44d8890f883820620ec58307()
 			{
-				var result = new Devart.IbDac.TIBCSQLInfo();
-				return result;
+				return new Devart.IbDac.TIBCSQLInfo();
 			}
 
 

@@ -41,15 +41,13 @@ namespace Devart.Sdac
 			/// </summary>
 			public virtual object __n44d8890f883820620ec58307([System.Runtime.InteropServices.In] Devart.Sdac.SSERRORINFO pServerErrorInfo, int OLEDBErrorCode, string Msg)
 			{
-				var result = new Devart.Sdac.EMSError(pServerErrorInfo, OLEDBErrorCode, Msg);
-				return result;
+				return new Devart.Sdac.EMSError(pServerErrorInfo, OLEDBErrorCode, Msg);
 			}
 
 
 			public virtual object __n44d8890f883820620ec58307(int ErrorCode, string Msg)
 			{
-				var result = new Devart.Sdac.EMSError(ErrorCode, Msg);
-				return result;
+				return new Devart.Sdac.EMSError(ErrorCode, Msg);
 			}
 
 

@@ -39,8 +39,7 @@ namespace Devart.Sdac
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Devart.Dac.TDataSetService AOwner)
 			{
-				var result = new Devart.Sdac.TCustomMSDataSetUpdater(AOwner);
-				return result;
+				return new Devart.Sdac.TCustomMSDataSetUpdater(AOwner);
 			}
 
 

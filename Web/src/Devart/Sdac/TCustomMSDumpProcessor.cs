@@ -36,8 +36,7 @@ namespace Devart.Sdac
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Devart.Dac.TDADump Owner)
 			{
-				var result = new Devart.Sdac.TCustomMSDumpProcessor(Owner);
-				return result;
+				return new Devart.Sdac.TCustomMSDumpProcessor(Owner);
 			}
 
 

@@ -37,8 +37,7 @@ namespace Devart.Sdac
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(Devart.Dac.TDADataSetService Owner)
 			{
-				var result = new Devart.Sdac.TCustomMSSQLGenerator(Owner);
-				return result;
+				return new Devart.Sdac.TCustomMSSQLGenerator(Owner);
 			}
 
 

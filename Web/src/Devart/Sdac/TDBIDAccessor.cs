@@ -37,8 +37,7 @@ namespace Devart.Sdac
 
 			public virtual object __n44d8890f883820620ec58307(nint APDBID)
 			{
-				var result = new Devart.Sdac.TDBIDAccessor(APDBID);
-				return result;
+				return new Devart.Sdac.TDBIDAccessor(APDBID);
 			}
 
 

@@ -36,8 +36,7 @@ namespace Devart.Sdac
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(TCRThreadWrapper Owner)
 			{
-				var result = new Devart.Sdac.TExecuteThread(Owner);
-				return result;
+				return new Devart.Sdac.TExecuteThread(Owner);
 			}
 
 

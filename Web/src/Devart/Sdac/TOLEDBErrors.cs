@@ -33,8 +33,7 @@ namespace Devart.Sdac
 
 			public virtual object __n44d8890f883820620ec58307()
 			{
-				var result = new Devart.Sdac.TOLEDBErrors();
-				return result;
+				return new Devart.Sdac.TOLEDBErrors();
 			}
 
 

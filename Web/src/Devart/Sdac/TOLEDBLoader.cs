@@ -38,15 +38,13 @@ namespace Devart.Sdac
 			[return: Borland.Delphi.TAliasType(typeof(Devart.Dac.TCRRecordSet.__na904367952fb923b78345f4c))]
 			protected internal override Devart.Dac.TCRRecordSet.__na904367952fb923b78345f4c GetRecordSetClass()
 			{
-				var result = Devart.Sdac.TOLEDBRecordSet.hl.ads;
-				return result;
+				return Devart.Sdac.TOLEDBRecordSet.hl.ads;
 			}
 
 
 			public override object __n44d8890f883820620ec58307()
 			{
-				var result = new Devart.Sdac.TOLEDBLoader();
-				return result;
+				return new Devart.Sdac.TOLEDBLoader();
 			}
 
 
@@ -57,8 +55,7 @@ namespace Devart.Sdac
 			[return: Borland.Delphi.TAliasType(typeof(Devart.Dac.TCRLoaderColumn.__n762b826f3868ef2931e4cab6))]
 			public override Devart.Dac.TCRLoaderColumn.__n762b826f3868ef2931e4cab6 GetColumnClass()
 			{
-				var result = Devart.Sdac.TOLEDBLoaderColumn.aeu;
-				return result;
+				return Devart.Sdac.TOLEDBLoaderColumn.aeu;
 			}
 
 

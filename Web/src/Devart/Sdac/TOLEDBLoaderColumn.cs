@@ -35,8 +35,7 @@ namespace Devart.Sdac
 
 			public override object __n44d8890f883820620ec58307()
 			{
-				var result = new Devart.Sdac.TOLEDBLoaderColumn();
-				return result;
+				return new Devart.Sdac.TOLEDBLoaderColumn();
 			}
 
 

@@ -37,8 +37,7 @@ namespace Devart.Sdac
 
 			public override object __n44d8890f883820620ec58307()
 			{
-				var result = new Devart.Sdac.TOLEDBParamDesc();
-				return result;
+				return new Devart.Sdac.TOLEDBParamDesc();
 			}
 
 

@@ -35,8 +35,7 @@ namespace Devart.Sdac
 
 			public virtual object __n44d8890f883820620ec58307(Devart.Sdac.TOLEDBConnection Connection, [System.Runtime.InteropServices.In] System.Guid GuidPropertySet)
 			{
-				var result = new Devart.Sdac.TOLEDBPropertiesGet(Connection, GuidPropertySet);
-				return result;
+				return new Devart.Sdac.TOLEDBPropertiesGet(Connection, GuidPropertySet);
 			}
 
 

@@ -38,8 +38,7 @@ namespace Devart.Sdac
 			/// </summary>
 			public override object __n44d8890f883820620ec58307()
 			{
-				var result = new Devart.Sdac.TOLEDBTransaction();
-				return result;
+				return new Devart.Sdac.TOLEDBTransaction();
 			}
 
 

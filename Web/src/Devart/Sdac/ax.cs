@@ -33,8 +33,7 @@ namespace Devart.Sdac
 
 			public virtual object __n44d8890f883820620ec58307(nint BigIntegerPtr, bool Allocate)
 			{
-				var result = new Devart.Sdac.ax(BigIntegerPtr, Allocate);
-				return result;
+				return new Devart.Sdac.ax(BigIntegerPtr, Allocate);
 			}
 
 

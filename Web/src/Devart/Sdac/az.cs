@@ -31,8 +31,7 @@ namespace Devart.Sdac
 
 			public virtual object __n44d8890f883820620ec58307()
 			{
-				var result = new Devart.Sdac.az();
-				return result;
+				return new Devart.Sdac.az();
 			}
 
 

@@ -37,8 +37,7 @@ namespace Devart.UniDac.SQLServer
 			/// </summary>
 			public override object __n44d8890f883820620ec58307()
 			{
-				var result = new Devart.UniDac.SQLServer.TMSSqlFormatter();
-				return result;
+				return new Devart.UniDac.SQLServer.TMSSqlFormatter();
 			}
 
 

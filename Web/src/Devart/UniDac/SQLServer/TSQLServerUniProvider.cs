@@ -48,15 +48,13 @@ namespace Devart.UniDac.SQLServer
 			/// </summary>
 			public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner)
 			{
-				var result = new Devart.UniDac.SQLServer.TSQLServerUniProvider(AOwner);
-				return result;
+				return new Devart.UniDac.SQLServer.TSQLServerUniProvider(AOwner);
 			}
 
 
 			public virtual object __n44d8890f883820620ec58307()
 			{
-				var result = new Devart.UniDac.SQLServer.TSQLServerUniProvider();
-				return result;
+				return new Devart.UniDac.SQLServer.TSQLServerUniProvider();
 			}
 
 
