@@ -60,15 +60,13 @@ namespace Devart.IbDac
 
         public override bool IsFatalError()
         {
-            bool Result = IsFatalError(Borland.Delphi.Units.System.__nef0726f7190bd53527b35cfc(this) as jk, ErrorNumber);
-            return Result;
+            return IsFatalError(Borland.Delphi.Units.System.__nef0726f7190bd53527b35cfc(this) as jk, ErrorNumber);
         }
 
         public override bool IsKeyViolation()
         {
             // Only this one server code counts as a key violation.
-            bool Result = ErrorNumber == 335544665;
-            return Result;
+            return ErrorNumber == 335544665;
         }
 
         [Browsable(false)]
@@ -76,8 +74,7 @@ namespace Devart.IbDac
         {
         get
         {
-            string Result = FSQLErrorMsg;
-            return Result;
+            return FSQLErrorMsg;
         }
         }
 
@@ -86,8 +83,7 @@ namespace Devart.IbDac
         {
         get
         {
-            int Result = FErrorNumber;
-            return Result;
+            return FErrorNumber;
         }
         }
 
@@ -96,8 +92,7 @@ namespace Devart.IbDac
         {
         get
         {
-            Component Result = FSender;
-            return Result;
+            return FSender;
         }
         set
         {

@@ -485,16 +485,14 @@ namespace Devart.IbDac
         
         protected internal override Devart.Dac.TCRTransaction.__n06d4a1f28db97cde30976b5c GetTransactionClass()
         {
-            Devart.Dac.TCRTransaction.__n06d4a1f28db97cde30976b5c result = Devart.IbDac.TGDSTransaction.MetaClass.Instance;
-            return result;
+            return Devart.IbDac.TGDSTransaction.MetaClass.Instance;
         }
         
         protected internal new System.Boolean AutoCommit
         {
             get
             {
-                System.Boolean result = base.AutoCommit;
-                return result;
+                return base.AutoCommit;
             }
             set
             {
@@ -506,8 +504,7 @@ namespace Devart.IbDac
         {
             get
             {
-                System.Boolean result = base.EnableBCD;
-                return result;
+                return base.EnableBCD;
             }
             set
             {
@@ -519,8 +516,7 @@ namespace Devart.IbDac
         {
             get
             {
-                System.Boolean result = base.EnableFMTBCD;
-                return result;
+                return base.EnableFMTBCD;
             }
             set
             {
@@ -740,8 +736,7 @@ namespace Devart.IbDac
         
         public System.Int32 GetLastError()
         {
-            System.Int32 result = FLastError;
-            return result;
+            return FLastError;
         }
         
         public void SetLastError(System.Int32 Value)
@@ -1242,8 +1237,7 @@ namespace Devart.IbDac
         {
             get
             {
-                Devart.IbDac.TGDSDatabaseInfo result = FDatabaseInfo;
-                return result;
+                return FDatabaseInfo;
             }
         }
         
@@ -1252,8 +1246,7 @@ namespace Devart.IbDac
         {
             get
             {
-                Devart.IbDac.TGDS result = FGDS;
-                return result;
+                return FGDS;
             }
         }
         

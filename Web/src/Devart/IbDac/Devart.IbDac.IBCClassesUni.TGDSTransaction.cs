@@ -504,20 +504,17 @@ namespace Devart.IbDac
 
         public override Boolean SetProp(int Prop, [In] Object Value)
         {
-            Boolean Result = base.SetProp(Prop, Value);
-            return Result;
+            return base.SetProp(Prop, Value);
         }
 
         public override Boolean GetProp(int Prop, ref Object Value)
         {
-            Boolean Result = base.GetProp(Prop, ref Value);
-            return Result;
+            return base.GetProp(Prop, ref Value);
         }
 
         public TGDSConnection GetConnection(int Idx)
         {
-            TGDSConnection Result = ((TGDSConnection)FConnections.get_Items(Idx));
-            return Result;
+            return ((TGDSConnection)FConnections.get_Items(Idx));
         }
 
         /// <summary>
@@ -557,14 +554,12 @@ namespace Devart.IbDac
 
         public TStrings GetParams()
         {
-            TStrings Result = FParams;
-            return Result;
+            return FParams;
         }
 
         public override Boolean GetInTransaction()
         {
-            bool Result = !(GetTransactionHandle() == (IntPtr)System.IntPtr.Zero);
-            return Result;
+            return !(GetTransactionHandle() == (IntPtr)System.IntPtr.Zero);
         }
 
         [Browsable(false)]
@@ -572,8 +567,7 @@ namespace Devart.IbDac
         {
         get
         {
-            TGDS Result = FGDS;
-            return Result;
+            return FGDS;
         }
         }
 

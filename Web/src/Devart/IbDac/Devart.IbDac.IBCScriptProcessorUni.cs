@@ -309,8 +309,7 @@ namespace Devart.IbDac
     protected internal override bool IsSpecificSQL(int StatementType)
     {
       // True only for types marked with stSpecificMask in CheckLexem.
-      bool Result = (StatementType & stSpecificMask) != 0;
-      return Result;
+      return (StatementType & stSpecificMask) != 0;
     }
 
     /// <summary>

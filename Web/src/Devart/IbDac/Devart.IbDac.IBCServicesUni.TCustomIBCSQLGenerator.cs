@@ -201,8 +201,7 @@ namespace Devart.IbDac
 	  
 	protected internal override string GenerateIndexName(string Name)
 	{
-		string Result = "IBC$" + Name;
-		return Result;
+		return "IBC$" + Name;
 	}
 	
 	protected internal override int DecodeFieldIndex(string FieldName)
@@ -255,8 +254,7 @@ namespace Devart.IbDac
 	public override string GenerateSelectValues([System.Runtime.InteropServices.In] string ValuesList)
 	{
 		// RDB$DATABASE has a single row, so the values are returned once.
-		string Result = "SELECT " + ValuesList + " FROM RDB$DATABASE";
-		return Result;
+		return "SELECT " + ValuesList + " FROM RDB$DATABASE";
 	}
   }
 }

@@ -392,8 +392,7 @@ namespace Devart.IbDac
 		
 		private static string GetFieldValueAsString(Borland.Vcl.TField Field)
 		{
-			string result = Devart.Dac.Units.MemUtils._VarToStr(Field.Value);
-			return result;
+			return Devart.Dac.Units.MemUtils._VarToStr(Field.Value);
 		}
 		
 		private static int ExecuteRecCountQuery([System.Runtime.InteropServices.In] TCustomIBCDataSetService Self, [System.Runtime.InteropServices.In] string SQL)

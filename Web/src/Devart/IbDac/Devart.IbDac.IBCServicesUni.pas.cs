@@ -69,8 +69,7 @@ namespace Devart.IbDac
 	 
 	protected internal override bool CanRefreshByLock()
 	{
-		bool Result = false;
-		return Result;
+		return false;
 	}
 	
 	protected internal override TField FieldByParamName(ref string ParamName, ref bool Old, ref int AFieldNo)
@@ -142,14 +141,12 @@ namespace Devart.IbDac
 	
 	protected internal override bool BatchUpdate()
 	{
-		bool Result = false;
-		return Result;
+		return false;
 	}
 	
 	protected internal override bool UseParamType()
 	{
-		bool Result = true;
-		return Result;
+		return true;
 	}
 	
 	protected internal override bool NeedReturnParams()
@@ -165,15 +162,13 @@ namespace Devart.IbDac
 	{
 		// Pessimistic locking outside cached updates needs a connection before editing starts so
 		// the row can be locked.
-		bool Result = !FDataSet.CachedUpdates && GetLockMode() == TLockMode.lmPessimistic;
-		return Result;
+		return !FDataSet.CachedUpdates && GetLockMode() == TLockMode.lmPessimistic;
 	}
 	
 	protected internal override bool IsNeedInsertPreconnect()
 	{
 		// In insert mode the generator is read at append time, which needs a live connection.
-		bool Result = FDataSetService.FGeneratorMode == _TGeneratorMode._gmInsert;
-		return Result;
+		return FDataSetService.FGeneratorMode == _TGeneratorMode._gmInsert;
 	}
 	
 	protected internal override void  PrepareAppend()

@@ -146,14 +146,12 @@ namespace Devart.IbDac
 
 		public override bool SetProp(int Prop, [In] object Value)
 		{
-			bool __Result = base.SetProp(Prop, Value);
-			return __Result;
+			return base.SetProp(Prop, Value);
 		}
 
 		public override bool GetProp(int Prop, ref object Value)
 		{
-			bool __Result = base.GetProp(Prop, ref Value);
-			return __Result;
+			return base.GetProp(Prop, ref Value);
 		}
 
 		public override void Reset()

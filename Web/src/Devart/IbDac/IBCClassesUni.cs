@@ -17,8 +17,7 @@ public partial class TIBCSQLInfo : TSQLInfo
   public override TIdentCase IdentCase()
   {
     // The server folds unquoted identifiers to upper case.
-    TIdentCase result = TIdentCase.icUpper;
-    return result;
+    return TIdentCase.icUpper;
   }
 
 }
@@ -73,8 +72,7 @@ public partial class TSQLDA : IDisposable
   {
     // The version is the Int16 at offset 0 of the native block; AllocSQLDA writes 1 for vtXSQLVAR
     // and 2 otherwise.
-    short result = Marshal.ReadInt16(FXSQLDA);
-    return result;
+    return Marshal.ReadInt16(FXSQLDA);
   }
 
   internal void SetVersion(short Value)
@@ -84,8 +82,7 @@ public partial class TSQLDA : IDisposable
 
   internal string GetSqldaid()
   {
-    String result = default(String);
-    return result;
+    return default(String);
   }
 
   internal void SetSqldaid(String Value)
@@ -96,8 +93,7 @@ public partial class TSQLDA : IDisposable
   {
     // The header fields are read at fixed offsets: Sqldabc at 12, Sqln at 16, Sqld at 18, and the
     // Sqlvar pointer at 20. These readers require a block to be allocated.
-    int result = Marshal.ReadInt32(FXSQLDA, 12);
-    return result;
+    return Marshal.ReadInt32(FXSQLDA, 12);
   }
 
   internal void SetSqldabc(int Value)
@@ -107,8 +103,7 @@ public partial class TSQLDA : IDisposable
 
   internal short GetSqln()
   {
-    short result = Marshal.ReadInt16(FXSQLDA, 16);
-    return result;
+    return Marshal.ReadInt16(FXSQLDA, 16);
   }
 
   internal void SetSqln(short Value)
@@ -118,8 +113,7 @@ public partial class TSQLDA : IDisposable
 
   internal short GetSqld()
   {
-    short result = Marshal.ReadInt16(FXSQLDA, 18);
-    return result;
+    return Marshal.ReadInt16(FXSQLDA, 18);
   }
 
   internal void SetSqld(short Value)
@@ -129,8 +123,7 @@ public partial class TSQLDA : IDisposable
 
   internal IntPtr GetSqlvar()
   {
-    IntPtr result = Marshal.ReadIntPtr(FXSQLDA, 20);
-    return result;
+    return Marshal.ReadIntPtr(FXSQLDA, 20);
   }
 
   internal void SetSqlvar(IntPtr Value)
@@ -140,8 +133,7 @@ public partial class TSQLDA : IDisposable
 
   internal TSQLVARAccessor GetSQLVars(int Index)
   {
-    TSQLVARAccessor result = FXSQLVARs[Index];
-    return result;
+    return FXSQLVARs[Index];
   }
 
   public TSQLDA(TGDSConnection Connection, TXSQLVARType SQLVARType)
@@ -244,8 +236,7 @@ public partial class TSQLDA : IDisposable
   {
     get
     {
-      short result = GetVersion();
-      return result;
+      return GetVersion();
     }
     set
     {
@@ -258,8 +249,7 @@ public partial class TSQLDA : IDisposable
   {
     get
     {
-      String result = GetSqldaid();
-      return result;
+      return GetSqldaid();
     }
     set
     {
@@ -272,8 +262,7 @@ public partial class TSQLDA : IDisposable
   {
     get
     {
-      int result = GetSqldabc();
-      return result;
+      return GetSqldabc();
     }
     set
     {
@@ -286,8 +275,7 @@ public partial class TSQLDA : IDisposable
   {
     get
     {
-      short result = GetSqln();
-      return result;
+      return GetSqln();
     }
     set
     {
@@ -300,8 +288,7 @@ public partial class TSQLDA : IDisposable
   {
     get
     {
-      short result = GetSqld();
-      return result;
+      return GetSqld();
     }
     set
     {
@@ -314,8 +301,7 @@ public partial class TSQLDA : IDisposable
   {
     get
     {
-      IntPtr result = GetSqlvar();
-      return result;
+      return GetSqlvar();
     }
     set
     {

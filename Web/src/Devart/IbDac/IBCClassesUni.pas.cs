@@ -29,8 +29,7 @@ public partial class TSQLDA : System.IDisposable {
 		/// layout the TSQLDA constructor accepts.
 		/// </summary>
 		public virtual object __n44d8890f883820620ec58307(TGDSConnection Connection, TXSQLVARType SQLVARType) {
-			object Result = new TSQLDA(Connection, SQLVARType);
-			return Result;
+			return new TSQLDA(Connection, SQLVARType);
 		}
 	}
 
@@ -64,8 +63,7 @@ public partial class TGDSConnection : Devart.Dac.TCRConnection {
 		/// base connection class reference still gets a TGDSConnection.
 		/// </summary>
 		public override object __n44d8890f883820620ec58307() {
-			object Result = new TGDSConnection();
-			return Result;
+			return new TGDSConnection();
 		}
 	}
 
@@ -87,8 +85,7 @@ public partial class TGDSDatabaseInfo : System.IDisposable {
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TGDSDatabaseInfo).TypeHandle);
 		}
 		public virtual object __n44d8890f883820620ec58307() {
-			object Result = new TGDSDatabaseInfo();
-			return Result;
+			return new TGDSDatabaseInfo();
 		}
 	}
 
@@ -114,8 +111,7 @@ public partial class TGDSRecordSet : Devart.Dac.TCRRecordSet {
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TGDSRecordSet).TypeHandle);
 		}
 		public override object __n44d8890f883820620ec58307() {
-			object Result = new TGDSRecordSet();
-			return Result;
+			return new TGDSRecordSet();
 		}
 		/// <summary>
 		/// Data type code 17 counts as complex for this provider; every other code falls back to
@@ -150,8 +146,7 @@ public partial class TSQLVARAccessor {
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TSQLVARAccessor).TypeHandle);
 		}
 		public virtual object __n44d8890f883820620ec58307(TSQLDA AOwner) {
-			object Result = new TSQLVARAccessor(AOwner);
-			return Result;
+			return new TSQLVARAccessor(AOwner);
 		}
 	}
 
@@ -179,19 +174,16 @@ public partial class TIBCBlob : Devart.Dac.TCompressedBlob {
 		/// false.
 		/// </summary>
 		public virtual object __n44d8890f883820620ec58307(System.IntPtr DbHandle, System.IntPtr TrHandle) {
-			object Result = new TIBCBlob(DbHandle, TrHandle);
-			return Result;
+			return new TIBCBlob(DbHandle, TrHandle);
 		}
 		/// <summary>
 		/// Builds the blob from connection and transaction objects instead of raw handles.
 		/// </summary>
 		public virtual object __n44d8890f883820620ec58307(TGDSConnection Connection, TGDSTransaction Transaction) {
-			object Result = new TIBCBlob(Connection, Transaction);
-			return Result;
+			return new TIBCBlob(Connection, Transaction);
 		}
 		public virtual object __n44d8890f883820620ec58307([System.Runtime.InteropServices.DefaultParameterValueAttribute(false)] bool IsUnicode) {
-			object Result = new TIBCBlob(IsUnicode);
-			return Result;
+			return new TIBCBlob(IsUnicode);
 		}
 	}
 
@@ -217,8 +209,7 @@ public partial class TGDSTransaction : Devart.Dac.TCRTransaction {
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TGDSTransaction).TypeHandle);
 		}
 		public override object __n44d8890f883820620ec58307() {
-			object Result = new TGDSTransaction();
-			return Result;
+			return new TGDSTransaction();
 		}
 	}
 
@@ -245,8 +236,7 @@ public partial class EIBCError : Devart.Dac.EDAError, System.IDisposable {
 		/// stored in the error; all four are required here.
 		/// </summary>
 		public virtual object __n44d8890f883820620ec58307(int ErrorCode, int ErrorNumber, string ErrorMsg, string SQLErrorMsg) {
-			object Result = new EIBCError(ErrorCode, ErrorNumber, ErrorMsg, SQLErrorMsg);
-			return Result;
+			return new EIBCError(ErrorCode, ErrorNumber, ErrorMsg, SQLErrorMsg);
 		}
 	}
 
@@ -273,20 +263,16 @@ public partial class TCustomIBCArray : Devart.Dac.TDBObject {
 		/// objects with a table and column, or created empty.
 		/// </summary>
 		public virtual object __n44d8890f883820620ec58307(System.IntPtr DbHandle, System.IntPtr TrHandle) {
-			object Result = new TCustomIBCArray(DbHandle, TrHandle);
-			return Result;
+			return new TCustomIBCArray(DbHandle, TrHandle);
 		}
 		public virtual object __n44d8890f883820620ec58307(System.IntPtr DbHandle, System.IntPtr TrHandle, string TableName, string ColumnName) {
-			object Result = new TCustomIBCArray(DbHandle, TrHandle, TableName, ColumnName);
-			return Result;
+			return new TCustomIBCArray(DbHandle, TrHandle, TableName, ColumnName);
 		}
 		public virtual object __n44d8890f883820620ec58307(TGDSConnection Connection, TGDSTransaction Transaction, string TableName, string ColumnName) {
-			object Result = new TCustomIBCArray(Connection, Transaction, TableName, ColumnName);
-			return Result;
+			return new TCustomIBCArray(Connection, Transaction, TableName, ColumnName);
 		}
 		public virtual object __n44d8890f883820620ec58307() {
-			object Result = new TCustomIBCArray();
-			return Result;
+			return new TCustomIBCArray();
 		}
 	}
 
@@ -312,8 +298,7 @@ public partial class TDescAccessor {
 		/// ArrayDescType.
 		/// </summary>
 		public virtual object __n44d8890f883820620ec58307(TARRAYDESCType ArrayDescType, System.IntPtr Desc) {
-			object Result = new TDescAccessor(ArrayDescType, Desc);
-			return Result;
+			return new TDescAccessor(ArrayDescType, Desc);
 		}
 	}
 
@@ -340,16 +325,13 @@ public partial class TIBCArrayType : Devart.Dac.TObjectType {
 		/// type at creation time.
 		/// </summary>
 		public virtual object __n44d8890f883820620ec58307(System.IntPtr DbHandle, System.IntPtr TrHandle, string TableName, string ColumnName, [System.Runtime.InteropServices.DefaultParameterValueAttribute(true)] bool NeedDescribe) {
-			object Result = new TIBCArrayType(DbHandle, TrHandle, TableName, ColumnName, NeedDescribe);
-			return Result;
+			return new TIBCArrayType(DbHandle, TrHandle, TableName, ColumnName, NeedDescribe);
 		}
 		public virtual object __n44d8890f883820620ec58307(TGDSConnection Connection, TGDSTransaction Transaction, string TableName, string ColumnName, [System.Runtime.InteropServices.DefaultParameterValueAttribute(true)] bool NeedDescribe) {
-			object Result = new TIBCArrayType(Connection, Transaction, TableName, ColumnName, NeedDescribe);
-			return Result;
+			return new TIBCArrayType(Connection, Transaction, TableName, ColumnName, NeedDescribe);
 		}
 		public virtual object __n44d8890f883820620ec58307() {
-			object Result = new TIBCArrayType();
-			return Result;
+			return new TIBCArrayType();
 		}
 	}
 
@@ -375,8 +357,7 @@ public partial class TIBCFieldDesc : Devart.Dac.TCRFieldDesc {
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIBCFieldDesc).TypeHandle);
 		}
 		public override object __n44d8890f883820620ec58307() {
-			object Result = new TIBCFieldDesc();
-			return Result;
+			return new TIBCFieldDesc();
 		}
 	}
 
@@ -402,8 +383,7 @@ public partial class TIBCParamDesc : Devart.Dac.TParamDesc {
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIBCParamDesc).TypeHandle);
 		}
 		public override object __n44d8890f883820620ec58307() {
-			object Result = new TIBCParamDesc();
-			return Result;
+			return new TIBCParamDesc();
 		}
 	}
 
@@ -428,8 +408,7 @@ public partial class TIBCArrayUtils {
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIBCArrayUtils).TypeHandle);
 		}
 		public virtual object __n44d8890f883820620ec58307() {
-			object Result = new TIBCArrayUtils();
-			return Result;
+			return new TIBCArrayUtils();
 		}
 	}
 
@@ -455,8 +434,7 @@ public partial class TGDSAlerterThread : Borland.Vcl.TThread {
 		/// One alerter thread serves one event group of the given alerter.
 		/// </summary>
 		public virtual object __n44d8890f883820620ec58307(TGDSAlerter Alerter, int EventGroup) {
-			object Result = new TGDSAlerterThread(Alerter, EventGroup);
-			return Result;
+			return new TGDSAlerterThread(Alerter, EventGroup);
 		}
 	}
 
@@ -479,8 +457,7 @@ internal class TIBCInternalObject {
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIBCInternalObject).TypeHandle);
 		}
 		public virtual object __n44d8890f883820620ec58307() {
-			object Result = new TIBCInternalObject();
-			return Result;
+			return new TIBCInternalObject();
 		}
 	}
 

@@ -43,12 +43,10 @@ public partial class TIBCConnectionPoolManager : Devart.Dac.TCRConnectionPoolMan
 			}
 			// Called outside the lock; only manager creation is serialized, not the connection
 			// request.
-			Devart.Dac.TCRConnection Result = Devart.IbDac.Units.IBCConnectionPoolUni.ConnectionPoolManager.InternalGetConnection(ConnectionParameters);
-			return Result;
+			return Devart.IbDac.Units.IBCConnectionPoolUni.ConnectionPoolManager.InternalGetConnection(ConnectionParameters);
 		}
 		public virtual object __n44d8890f883820620ec58307() {
-			object Result = new TIBCConnectionPoolManager();
-			return Result;
+			return new TIBCConnectionPoolManager();
 		}
 	}
 
@@ -74,8 +72,7 @@ public partial class TIBCLocalConnectionPool : Devart.Dac.TCRLocalConnectionPool
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIBCLocalConnectionPool).TypeHandle);
 		}
 		public override object __n44d8890f883820620ec58307(Devart.Dac.TCRConnectionPoolManager Manager, Devart.Dac.TCRConnectionParameters ConnectionParameters) {
-			object Result = new TIBCLocalConnectionPool(Manager, ConnectionParameters);
-			return Result;
+			return new TIBCLocalConnectionPool(Manager, ConnectionParameters);
 		}
 	}
 
@@ -101,8 +98,7 @@ public partial class TIBCConnectionParameters : Devart.Dac.TCRConnectionParamete
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIBCConnectionParameters).TypeHandle);
 		}
 		public override object __n44d8890f883820620ec58307() {
-			object Result = new TIBCConnectionParameters();
-			return Result;
+			return new TIBCConnectionParameters();
 		}
 	}
 

@@ -21,8 +21,7 @@ public partial class TIBCServerEnumerator : Devart.Dac.TCRServerEnumerator {
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIBCServerEnumerator).TypeHandle);
 		}
 		public override object __n44d8890f883820620ec58307() {
-			object Result = new TIBCServerEnumerator();
-			return Result;
+			return new TIBCServerEnumerator();
 		}
 	}
 
@@ -52,8 +51,7 @@ public partial class TCustomIBCDataSetService : Devart.Dac.TDADataSetService {
 		/// service.
 		/// </summary>
 		public override object __n44d8890f883820620ec58307(Devart.Dac.TMemDataSet AOwner) {
-			object Result = new TCustomIBCDataSetService(AOwner);
-			return Result;
+			return new TCustomIBCDataSetService(AOwner);
 		}
 	}
 
@@ -82,8 +80,7 @@ public partial class TCustomIBCDataSetUpdater : Devart.Dac.TDADataSetUpdater {
 		/// Overrides the updater factory so update statements come from the provider's classes.
 		/// </summary>
 		public override object __n44d8890f883820620ec58307(Devart.Dac.TDataSetService AOwner) {
-			object Result = new TCustomIBCDataSetUpdater(AOwner);
-			return Result;
+			return new TCustomIBCDataSetUpdater(AOwner);
 		}
 	}
 
@@ -112,8 +109,7 @@ public partial class TCustomIBCSQLGenerator : Devart.Dac.TDASQLGenerator {
 		/// Overrides the generator factory so generated SQL comes from this provider's generator.
 		/// </summary>
 		public override object __n44d8890f883820620ec58307(Devart.Dac.TDADataSetService AOwner) {
-			object Result = new TCustomIBCSQLGenerator(AOwner);
-			return Result;
+			return new TCustomIBCSQLGenerator(AOwner);
 		}
 	}
 

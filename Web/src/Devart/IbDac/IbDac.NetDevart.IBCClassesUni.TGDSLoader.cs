@@ -57,8 +57,7 @@ namespace Devart.IbDac
             /// </summary>
             public override object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.IbDac.TGDSLoader) (new Devart.IbDac.TGDSLoader());
-                return Result;
+                return (Devart.IbDac.TGDSLoader) (new Devart.IbDac.TGDSLoader());
             }
 
             /// <summary>

@@ -39,8 +39,7 @@ namespace Devart.IbDac
             /// </summary>
             public override object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.IbDac.TGDSLoaderColumn) (new Devart.IbDac.TGDSLoaderColumn());
-                return Result;
+                return (Devart.IbDac.TGDSLoaderColumn) (new Devart.IbDac.TGDSLoaderColumn());
             }
             
         }

@@ -65,8 +65,7 @@ namespace Devart.IbDac
             /// </summary>
             public override int GetDataType(Borland.Vcl.TFieldType FieldType)
             {
-                int Result = Devart.IbDac.Units.IBCServicesUni.IBCDataTypeMap[(int) FieldType];
-                return Result;
+                return Devart.IbDac.Units.IBCServicesUni.IBCDataTypeMap[(int) FieldType];
             }
 
             /// <summary>
@@ -74,8 +73,7 @@ namespace Devart.IbDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.IbDac.TCustomIBCDataTypesMap) (new Devart.IbDac.TCustomIBCDataTypesMap());
-                return Result;
+                return (Devart.IbDac.TCustomIBCDataTypesMap) (new Devart.IbDac.TCustomIBCDataTypesMap());
             }
             
         }

@@ -28,8 +28,7 @@ namespace Devart.IbDac
 			{
 				FGCHandle = Devart.Dac.Units.MemUtils.AllocGCHandle(this, false);
 			}
-			nint Result = FGCHandle;
-			return Result;
+			return FGCHandle;
 		}
 
 		/// <summary>
@@ -62,8 +61,7 @@ namespace Devart.IbDac
 		{
 			get
 			{
-				nint Result = GetGCHandle();
-				return Result;
+				return GetGCHandle();
 			}
 		}
 		#endregion Properties
@@ -215,8 +213,7 @@ namespace Devart.IbDac
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TGDSAlerterEventCallback get_OnEvent()
 		{
-			TGDSAlerterEventCallback Result = FOnEvent;
-			return Result;
+			return FOnEvent;
 		}
 
 		[MethodImpl(MethodImplOptions.Synchronized)]

@@ -231,43 +231,35 @@ namespace Devart.IbDac
     }
     internal TStringList GetBackoutCount()
     {
-      TStringList Result = GetOperationCounts(isc_info_backout_count, FBackoutCount);
-      return Result;
+      return GetOperationCounts(isc_info_backout_count, FBackoutCount);
     }
     internal TStringList GetDeleteCount()
     {
-      TStringList Result = GetOperationCounts(isc_info_delete_count, FDeleteCount);
-      return Result;
+      return GetOperationCounts(isc_info_delete_count, FDeleteCount);
     }
     internal TStringList GetExpungeCount()
     {
-      TStringList Result = GetOperationCounts(isc_info_expunge_count, FExpungeCount);
-      return Result;
+      return GetOperationCounts(isc_info_expunge_count, FExpungeCount);
     }
     internal TStringList GetInsertCount()
     {
-      TStringList Result = GetOperationCounts(isc_info_insert_count, FInsertCount);
-      return Result;
+      return GetOperationCounts(isc_info_insert_count, FInsertCount);
     }
     internal TStringList GetPurgeCount()
     {
-      TStringList Result = GetOperationCounts(isc_info_purge_count, FPurgeCount);
-      return Result;
+      return GetOperationCounts(isc_info_purge_count, FPurgeCount);
     }
     internal TStringList GetReadIdxCount()
     {
-      TStringList Result = GetOperationCounts(isc_info_read_idx_count, FReadIdxCount);
-      return Result;
+      return GetOperationCounts(isc_info_read_idx_count, FReadIdxCount);
     }
     internal TStringList GetReadSeqCount()
     {
-      TStringList Result = GetOperationCounts(isc_info_read_seq_count, FReadSeqCount);
-      return Result;
+      return GetOperationCounts(isc_info_read_seq_count, FReadSeqCount);
     }
     internal TStringList GetUpdateCount()
     {
-      TStringList Result = GetOperationCounts(isc_info_update_count, FUpdateCount);
-      return Result;
+      return GetOperationCounts(isc_info_update_count, FUpdateCount);
     }
     /// <summary>
     /// Byte 3 is the first data byte of the isc_info_db_id reply. The code treats a value of 4
@@ -452,8 +444,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TGDSConnection Result = FGDSConnection;
-        return Result;
+        return FGDSConnection;
       }
       set
       {
@@ -506,8 +497,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_allocation);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_allocation);
       }
     }
     [Browsable(false)]
@@ -515,8 +505,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_base_level);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_base_level);
       }
     }
     [Browsable(false)]
@@ -524,8 +513,7 @@ namespace Devart.IbDac
     {
       get
       {
-        string Result = GetDBFileName();
-        return Result;
+        return GetDBFileName();
       }
     }
     [Browsable(false)]
@@ -533,8 +521,7 @@ namespace Devart.IbDac
     {
       get
       {
-        string Result = GetDBSiteName();
-        return Result;
+        return GetDBSiteName();
       }
     }
     [Browsable(false)]
@@ -542,8 +529,7 @@ namespace Devart.IbDac
     {
       get
       {
-        bool Result = GetIsRemoteConnect();
-        return Result;
+        return GetIsRemoteConnect();
       }
     }
     [Browsable(false)]
@@ -551,8 +537,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetDBImplementationNo();
-        return Result;
+        return GetDBImplementationNo();
       }
     }
     [Browsable(false)]
@@ -560,8 +545,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetDBImplementationClass();
-        return Result;
+        return GetDBImplementationClass();
       }
     }
     [Browsable(false)]
@@ -569,8 +553,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_no_reserve);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_no_reserve);
       }
     }
     [Browsable(false)]
@@ -578,8 +561,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_ods_minor_version);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_ods_minor_version);
       }
     }
     /// <summary>
@@ -590,8 +572,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_ods_version);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_ods_version);
       }
     }
     [Browsable(false)]
@@ -599,8 +580,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_page_size);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_page_size);
       }
     }
     [Browsable(false)]
@@ -608,8 +588,7 @@ namespace Devart.IbDac
     {
       get
       {
-        string Result = GetVersion(isc_info_version);
-        return Result;
+        return GetVersion(isc_info_version);
       }
     }
     [Browsable(false)]
@@ -617,8 +596,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_current_memory);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_current_memory);
       }
     }
     [Browsable(false)]
@@ -626,8 +604,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_forced_writes);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_forced_writes);
       }
     }
     [Browsable(false)]
@@ -635,8 +612,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_max_memory);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_max_memory);
       }
     }
     [Browsable(false)]
@@ -644,8 +620,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_num_buffers);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_num_buffers);
       }
     }
     [Browsable(false)]
@@ -653,8 +628,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_sweep_interval);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_sweep_interval);
       }
     }
     [Browsable(false)]
@@ -662,8 +636,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TStringList Result = GetUserNames();
-        return Result;
+        return GetUserNames();
       }
     }
     [Browsable(false)]
@@ -671,8 +644,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_fetches);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_fetches);
       }
     }
     [Browsable(false)]
@@ -680,8 +652,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_marks);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_marks);
       }
     }
     [Browsable(false)]
@@ -689,8 +660,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_reads);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_reads);
       }
     }
     [Browsable(false)]
@@ -698,8 +668,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_writes);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_writes);
       }
     }
     [Browsable(false)]
@@ -707,8 +676,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TStringList Result = GetBackoutCount();
-        return Result;
+        return GetBackoutCount();
       }
     }
     [Browsable(false)]
@@ -716,8 +684,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TStringList Result = GetDeleteCount();
-        return Result;
+        return GetDeleteCount();
       }
     }
     [Browsable(false)]
@@ -725,8 +692,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TStringList Result = GetExpungeCount();
-        return Result;
+        return GetExpungeCount();
       }
     }
     [Browsable(false)]
@@ -734,8 +700,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TStringList Result = GetInsertCount();
-        return Result;
+        return GetInsertCount();
       }
     }
     [Browsable(false)]
@@ -743,8 +708,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TStringList Result = GetPurgeCount();
-        return Result;
+        return GetPurgeCount();
       }
     }
     [Browsable(false)]
@@ -752,8 +716,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TStringList Result = GetReadIdxCount();
-        return Result;
+        return GetReadIdxCount();
       }
     }
     [Browsable(false)]
@@ -761,8 +724,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TStringList Result = GetReadSeqCount();
-        return Result;
+        return GetReadSeqCount();
       }
     }
     [Browsable(false)]
@@ -770,8 +732,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TStringList Result = GetUpdateCount();
-        return Result;
+        return GetUpdateCount();
       }
     }
     [Browsable(false)]
@@ -779,8 +740,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_db_SQL_dialect);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_db_SQL_dialect);
       }
     }
     [Browsable(false)]
@@ -788,8 +748,7 @@ namespace Devart.IbDac
     {
       get
       {
-        bool Result = GetBooleanDatabaseInfo(isc_info_db_read_only);
-        return Result;
+        return GetBooleanDatabaseInfo(isc_info_db_read_only);
       }
     }
     [Browsable(false)]
@@ -797,8 +756,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_logfile);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_logfile);
       }
     }
     [Browsable(false)]
@@ -806,8 +764,7 @@ namespace Devart.IbDac
     {
       get
       {
-        string Result = GetStringDatabaseInfo(isc_info_cur_logfile_name);
-        return Result;
+        return GetStringDatabaseInfo(isc_info_cur_logfile_name);
       }
     }
     [Browsable(false)]
@@ -815,8 +772,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_cur_log_part_offset);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_cur_log_part_offset);
       }
     }
     [Browsable(false)]
@@ -824,8 +780,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_num_wal_buffers);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_num_wal_buffers);
       }
     }
     [Browsable(false)]
@@ -833,8 +788,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_wal_buffer_size);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_wal_buffer_size);
       }
     }
     [Browsable(false)]
@@ -842,8 +796,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_wal_ckpt_length);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_wal_ckpt_length);
       }
     }
     [Browsable(false)]
@@ -851,8 +804,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_wal_cur_ckpt_interval);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_wal_cur_ckpt_interval);
       }
     }
     [Browsable(false)]
@@ -860,8 +812,7 @@ namespace Devart.IbDac
     {
       get
       {
-        string Result = GetStringDatabaseInfo(isc_info_wal_prv_ckpt_fname);
-        return Result;
+        return GetStringDatabaseInfo(isc_info_wal_prv_ckpt_fname);
       }
     }
     [Browsable(false)]
@@ -869,8 +820,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_wal_prv_ckpt_poffset);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_wal_prv_ckpt_poffset);
       }
     }
     [Browsable(false)]
@@ -878,8 +828,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_wal_grpc_wait_usecs);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_wal_grpc_wait_usecs);
       }
     }
     [Browsable(false)]
@@ -887,8 +836,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_wal_num_io);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_wal_num_io);
       }
     }
     [Browsable(false)]
@@ -896,8 +844,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_wal_avg_io_size);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_wal_avg_io_size);
       }
     }
     [Browsable(false)]
@@ -905,8 +852,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_wal_num_commits);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_wal_num_commits);
       }
     }
     [Browsable(false)]
@@ -914,8 +860,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_wal_avg_grpc_size);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_wal_avg_grpc_size);
       }
     }
     [Browsable(false)]
@@ -923,8 +868,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_attachment_id);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_attachment_id);
       }
     }
     [Browsable(false)]
@@ -932,8 +876,7 @@ namespace Devart.IbDac
     {
       get
       {
-        string Result = GetVersion(isc_info_firebird_version);
-        return Result;
+        return GetVersion(isc_info_firebird_version);
       }
     }
     [Browsable(false)]
@@ -941,8 +884,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_att_charset);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_att_charset);
       }
     }
     [Browsable(false)]
@@ -950,8 +892,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_db_class);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_db_class);
       }
     }
     [Browsable(false)]
@@ -959,8 +900,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_oldest_transaction);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_oldest_transaction);
       }
     }
     [Browsable(false)]
@@ -968,8 +908,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_oldest_active);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_oldest_active);
       }
     }
     [Browsable(false)]
@@ -977,8 +916,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_oldest_snapshot);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_oldest_snapshot);
       }
     }
     [Browsable(false)]
@@ -986,8 +924,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_next_transaction);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_next_transaction);
       }
     }
     [Browsable(false)]
@@ -995,8 +932,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result = GetIntDatabaseInfo(isc_info_db_provider);
-        return Result;
+        return GetIntDatabaseInfo(isc_info_db_provider);
       }
     }
     [Browsable(false)]
@@ -1004,8 +940,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TStringList Result = GetActiveTransactions();
-        return Result;
+        return GetActiveTransactions();
       }
     }
   }

@@ -127,8 +127,7 @@ public partial class TIBCBlob: Devart.Dac.TCompressedBlob
   
   public bool IsInit()
   {
-    bool Result = !(System.Runtime.InteropServices.Marshal.ReadInt64(this.FID) == 0);
-    return Result;
+    return !(System.Runtime.InteropServices.Marshal.ReadInt64(this.FID) == 0);
   }
   
   public int LengthBlob()

@@ -25,19 +25,16 @@ public partial class TIBCParser : Devart.Dac.TSQLParser {
 			System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(TIBCParser).TypeHandle);
 		}
 		public override object __n44d8890f883820620ec58307([System.Runtime.InteropServices.InAttribute()] string Text) {
-			object Result = new TIBCParser(Text);
-			return Result;
+			return new TIBCParser(Text);
 		}
 		/// <summary>
 		/// A null encoding is passed through to the parser constructor unchanged.
 		/// </summary>
 		public override object __n44d8890f883820620ec58307([System.Runtime.InteropServices.InAttribute()] Borland.Vcl.TStream Stream, [System.Runtime.InteropServices.DefaultParameterValueAttribute(null)] System.Text.Encoding AEncoding) {
-			object Result = new TIBCParser(Stream, AEncoding);
-			return Result;
+			return new TIBCParser(Stream, AEncoding);
 		}
 		public virtual object __n44d8890f883820620ec58307() {
-			object Result = new TIBCParser();
-			return Result;
+			return new TIBCParser();
 		}
 	}
 
