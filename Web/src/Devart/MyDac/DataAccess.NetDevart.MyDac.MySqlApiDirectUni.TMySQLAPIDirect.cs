@@ -36,8 +36,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.MyDac.TMySQLAPIDirect) (new Devart.MyDac.TMySQLAPIDirect());
-                return Result;
+                return (Devart.MyDac.TMySQLAPIDirect) (new Devart.MyDac.TMySQLAPIDirect());
             }
             
         }

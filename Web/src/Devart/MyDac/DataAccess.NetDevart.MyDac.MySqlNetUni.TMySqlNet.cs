@@ -35,8 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.MyDac.TMySqlNet) (new Devart.MyDac.TMySqlNet());
-                return Result;
+                return (Devart.MyDac.TMySqlNet) (new Devart.MyDac.TMySqlNet());
             }
             
         }

@@ -10,14 +10,12 @@ namespace Devart.MyDac
 	{
 		public override bool SetProp(int Prop, [In] [Variant] object Value)
 		{
-			bool b = base.SetProp(Prop, Value);
-			return b;
+			return base.SetProp(Prop, Value);
 		}
 		
 		public override bool GetProp(int Prop, [Variant] ref object Value)
 		{
-			bool b = base.GetProp(Prop, ref Value);
-			return b;
+			return base.GetProp(Prop, ref Value);
 		}
 		
 		/// <summary>

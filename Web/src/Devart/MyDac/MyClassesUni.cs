@@ -16,8 +16,7 @@ public partial class TMyTableInfo : Devart.Dac.TCRTableInfo
   protected internal string FTableNameFull;
   protected internal override string GetTableNameFull()
   {
-    string Result = FTableNameFull;
-    return Result;
+    return FTableNameFull;
   }
 
   protected internal override void SetTableNameFull(string Value)
@@ -62,8 +61,7 @@ public partial class TMyParser : Devart.Dac.TSQLParser
       AlphaFlag = 0;
     else
       AlphaFlag = 1;
-    bool Result = AlphaFlag != 0;
-    return Result;
+    return AlphaFlag != 0;
   }
 
   protected internal override bool IsStringQuote(char Ch)
@@ -74,8 +72,7 @@ public partial class TMyParser : Devart.Dac.TSQLParser
       QuoteFlag = 0;
     else
       QuoteFlag = 1;
-    bool Result = QuoteFlag != 0;
-    return Result;
+    return QuoteFlag != 0;
   }
 
   /// <summary>
@@ -224,14 +221,12 @@ public partial class EMyError : Devart.Dac.EDAError
       FatalFlag = 0;
     else
       FatalFlag = 1;
-    bool Result = FatalFlag != 0;
-    return Result;
+    return FatalFlag != 0;
   }
 
   public override bool IsKeyViolation()
   {
-    bool Result = ErrorCode == 1062;
-    return Result;
+    return ErrorCode == 1062;
   }
 
   [Browsable(false)]

@@ -38,8 +38,7 @@ namespace Devart.MyDac
             /// </summary>
             protected internal virtual string GetLibraryName()
             {
-                string Result = "libmysql.dll";
-                return Result;
+                return "libmysql.dll";
             }
 
             /// <summary>
@@ -47,8 +46,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.MyDac.TMySQLAPIClient) (new Devart.MyDac.TMySQLAPIClient());
-                return Result;
+                return (Devart.MyDac.TMySQLAPIClient) (new Devart.MyDac.TMySQLAPIClient());
             }
             
         }

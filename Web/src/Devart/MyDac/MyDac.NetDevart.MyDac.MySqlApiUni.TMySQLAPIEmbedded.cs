@@ -37,8 +37,7 @@ namespace Devart.MyDac
             /// </summary>
             protected internal override string GetLibraryName()
             {
-                string Result = "libmysqld.dll";
-                return Result;
+                return "libmysqld.dll";
             }
 
             /// <summary>
@@ -46,8 +45,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.MyDac.TMySQLAPIEmbedded) (new Devart.MyDac.TMySQLAPIEmbedded());
-                return Result;
+                return (Devart.MyDac.TMySQLAPIEmbedded) (new Devart.MyDac.TMySQLAPIEmbedded());
             }
             
         }

@@ -39,8 +39,7 @@ namespace Devart.MyDac
             /// </summary>
             public override object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.MyDac.TMySQLCommand) (new Devart.MyDac.TMySQLCommand());
-                return Result;
+                return (Devart.MyDac.TMySQLCommand) (new Devart.MyDac.TMySQLCommand());
             }
 
             /// <summary>
@@ -60,8 +59,7 @@ namespace Devart.MyDac
             [return: Borland.Delphi.TAliasType(typeof(Devart.Dac.TSQLInfo.__n04f7c510531a3525211ca975))]
             public override Devart.Dac.TSQLInfo.__n04f7c510531a3525211ca975 GetSQLInfoClass()
             {
-                Devart.Dac.TSQLInfo.__n04f7c510531a3525211ca975 Result = Devart.MyDac.TMySQLInfo.kx.aha;
-                return Result;
+                return Devart.MyDac.TMySQLInfo.kx.aha;
             }
 
             /// <summary>
@@ -70,8 +68,7 @@ namespace Devart.MyDac
             [return: Borland.Delphi.TAliasType(typeof(Devart.Dac.TSQLParser.__n38cd6fa4204e93bd06eda00f))]
             public override Devart.Dac.TSQLParser.__n38cd6fa4204e93bd06eda00f GetParserClass()
             {
-                Devart.Dac.TSQLParser.__n38cd6fa4204e93bd06eda00f Result = Devart.MyDac.TMyParser.le.ahg;
-                return Result;
+                return Devart.MyDac.TMyParser.le.ahg;
             }
         }
     }

@@ -38,8 +38,7 @@ namespace Devart.MyDac
             /// </summary>
             public override object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.MyDac.TMySQLInfo) (new Devart.MyDac.TMySQLInfo());
-                return Result;
+                return (Devart.MyDac.TMySQLInfo) (new Devart.MyDac.TMySQLInfo());
             }
             
         }

@@ -38,8 +38,7 @@ namespace Devart.MyDac
             /// </summary>
             public override object __n44d8890f883820620ec58307(Devart.Dac.TCRTablesInfo Owner)
             {
-                object Result = (Devart.MyDac.TMyTableInfo) (new Devart.MyDac.TMyTableInfo(Owner));
-                return Result;
+                return (Devart.MyDac.TMyTableInfo) (new Devart.MyDac.TMyTableInfo(Owner));
             }
             
         }

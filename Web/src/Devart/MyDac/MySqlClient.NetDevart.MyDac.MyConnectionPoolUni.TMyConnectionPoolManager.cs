@@ -73,8 +73,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.MyDac.TMyConnectionPoolManager) (new Devart.MyDac.TMyConnectionPoolManager());
-                return Result;
+                return (Devart.MyDac.TMyConnectionPoolManager) (new Devart.MyDac.TMyConnectionPoolManager());
             }
             
         }

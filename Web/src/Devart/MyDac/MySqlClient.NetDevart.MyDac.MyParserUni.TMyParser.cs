@@ -39,8 +39,7 @@ namespace Devart.MyDac
             /// </summary>
             public override object __n44d8890f883820620ec58307(string Text)
             {
-                object Result = (Devart.MyDac.TMyParser) (new Devart.MyDac.TMyParser(Text));
-                return Result;
+                return (Devart.MyDac.TMyParser) (new Devart.MyDac.TMyParser(Text));
             }
 
             /// <summary>
@@ -50,8 +49,7 @@ namespace Devart.MyDac
                 [System.Runtime.InteropServices.DefaultParameterValue(null)] 
                 System.Text.Encoding AEncoding)
             {
-                object Result = (Devart.MyDac.TMyParser) (new Devart.MyDac.TMyParser(Stream, AEncoding));
-                return Result;
+                return (Devart.MyDac.TMyParser) (new Devart.MyDac.TMyParser(Stream, AEncoding));
             }
 
             /// <summary>
@@ -59,8 +57,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.MyDac.TMyParser) (new Devart.MyDac.TMyParser());
-                return Result;
+                return (Devart.MyDac.TMyParser) (new Devart.MyDac.TMyParser());
             }
             
         }

@@ -35,8 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.MyDac.TMySqlBind) (new Devart.MyDac.TMySqlBind());
-                return Result;
+                return (Devart.MyDac.TMySqlBind) (new Devart.MyDac.TMySqlBind());
             }
             
         }

@@ -35,8 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(int Len)
             {
-                object Result = (Devart.MyDac.TMySqlBinds) (new Devart.MyDac.TMySqlBinds(Len));
-                return Result;
+                return (Devart.MyDac.TMySqlBinds) (new Devart.MyDac.TMySqlBinds(Len));
             }
             
         }

@@ -36,8 +36,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(int ErrorCode)
             {
-                object Result = (Devart.MyDac.EMySqlException) (new Devart.MyDac.EMySqlException(ErrorCode));
-                return Result;
+                return (Devart.MyDac.EMySqlException) (new Devart.MyDac.EMySqlException(ErrorCode));
             }
 
             /// <summary>
@@ -66,8 +65,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.MyDac.EMySqlException) (new Devart.MyDac.EMySqlException());
-                return Result;
+                return (Devart.MyDac.EMySqlException) (new Devart.MyDac.EMySqlException());
             }
 
             /// <summary>
@@ -75,8 +73,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(string message)
             {
-                object Result = (Devart.MyDac.EMySqlException) (new Devart.MyDac.EMySqlException(message));
-                return Result;
+                return (Devart.MyDac.EMySqlException) (new Devart.MyDac.EMySqlException(message));
             }
 
             /// <summary>

@@ -35,8 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(Devart.MyDac.TMySqlSession session)
             {
-                object Result = (Devart.MyDac.TMySqlResultSet) (new Devart.MyDac.TMySqlResultSet(session));
-                return Result;
+                return (Devart.MyDac.TMySqlResultSet) (new Devart.MyDac.TMySqlResultSet(session));
             }
 
             /// <summary>
@@ -56,8 +55,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.MyDac.TMySqlResultSet) (new Devart.MyDac.TMySqlResultSet());
-                return Result;
+                return (Devart.MyDac.TMySqlResultSet) (new Devart.MyDac.TMySqlResultSet());
             }
             
         }

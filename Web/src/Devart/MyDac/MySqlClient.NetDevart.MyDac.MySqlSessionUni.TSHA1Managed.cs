@@ -35,8 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.MyDac.TSHA1Managed) (new Devart.MyDac.TSHA1Managed());
-                return Result;
+                return (Devart.MyDac.TSHA1Managed) (new Devart.MyDac.TSHA1Managed());
             }
             
         }

@@ -35,8 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(Devart.MyDac.TMySqlSession session)
             {
-                object Result = (Devart.MyDac.TMySqlStmt) (new Devart.MyDac.TMySqlStmt(session));
-                return Result;
+                return (Devart.MyDac.TMySqlStmt) (new Devart.MyDac.TMySqlStmt(session));
             }
             
         }

@@ -46,8 +46,7 @@ namespace Devart.MyDac
         [return: TAliasType(typeof(TCRTransaction.__n06d4a1f28db97cde30976b5c))]
         protected internal override TCRTransaction.__n06d4a1f28db97cde30976b5c GetTransactionClass()
         {
-            TCRTransaction.__n06d4a1f28db97cde30976b5c result = TMySQLTransaction.li.ahk;
-            return result;
+            return TMySQLTransaction.li.ahk;
         }
         
         protected internal void SetMySQLAPI()
@@ -88,8 +87,7 @@ namespace Devart.MyDac
         {
             get
             {
-                bool result = base.EnableBCD;
-                return result;
+                return base.EnableBCD;
             }
             set
             {
@@ -101,8 +99,7 @@ namespace Devart.MyDac
         {
             get
             {
-                bool result = base.EnableFMTBCD;
-                return result;
+                return base.EnableFMTBCD;
             }
             set
             {
@@ -191,8 +188,7 @@ namespace Devart.MyDac
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TGetMySQLConnection get_GetMySQLConnection()
         {
-            TGetMySQLConnection result = this.FGetMySQLConnection;
-            return result;
+            return this.FGetMySQLConnection;
         }
         
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -227,8 +223,7 @@ namespace Devart.MyDac
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TReturnMySQLConnection get_ReturnMySQLConnection()
         {
-            TReturnMySQLConnection result = this.FReturnMySQLConnection;
-            return result;
+            return this.FReturnMySQLConnection;
         }
         
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -274,8 +269,7 @@ namespace Devart.MyDac
             {
                 isClient41 = 0;
             }
-            bool result = isClient41 != 0;
-            return result;
+            return isClient41 != 0;
         }
         
         protected internal bool GetIsServer41()
@@ -295,8 +289,7 @@ namespace Devart.MyDac
             {
                 isServer41 = 1;
             }
-            bool result = isServer41 != 0;
-            return result;
+            return isServer41 != 0;
         }
         
         [Browsable(false)]
@@ -304,8 +297,7 @@ namespace Devart.MyDac
         {
             get
             {
-                bool result = this.GetIsClient41();
-                return result;
+                return this.GetIsClient41();
             }
         }
         
@@ -314,8 +306,7 @@ namespace Devart.MyDac
         {
             get
             {
-                bool result = this.GetIsServer41();
-                return result;
+                return this.GetIsServer41();
             }
         }
         
@@ -560,8 +551,7 @@ namespace Devart.MyDac
         {
             get
             {
-                int result = this.FServerPrimaryVer;
-                return result;
+                return this.FServerPrimaryVer;
             }
         }
         
@@ -570,8 +560,7 @@ namespace Devart.MyDac
         {
             get
             {
-                int result = this.FServerMinorVer;
-                return result;
+                return this.FServerMinorVer;
             }
         }
         
@@ -580,8 +569,7 @@ namespace Devart.MyDac
         {
             get
             {
-                int result = this.FServerReleaseVer;
-                return result;
+                return this.FServerReleaseVer;
             }
         }
         
@@ -791,8 +779,7 @@ namespace Devart.MyDac
             // The result of mysql_ping must be zero for the connection to count as valid; the
             // handle and API must also be present.
             this.FIsValid = (((this.FMySQLAPI != null) && (this.FMySQL != null)) && (this.FMySQLAPI.mysql_ping(this.FMySQL) == 0)) && (this.FMySQLAPI.mysql_ping(this.FMySQL) == 0);
-            bool result = this.FIsValid;
-            return result;
+            return this.FIsValid;
         }
         
         protected internal void CheckNoBackslashEscapesMode()
@@ -812,14 +799,12 @@ namespace Devart.MyDac
         
         public override string GetServerVersion()
         {
-            string result = string.Concat(SysUtils.IntToStr(this.FServerPrimaryVer), ".", SysUtils.IntToStr(this.FServerMinorVer), ".", SysUtils.IntToStr(this.FServerReleaseVer));
-            return result;
+            return string.Concat(SysUtils.IntToStr(this.FServerPrimaryVer), ".", SysUtils.IntToStr(this.FServerMinorVer), ".", SysUtils.IntToStr(this.FServerReleaseVer));
         }
         
         public override string GetServerVersionFull()
         {
-            string result = this.FServerVer;
-            return result;
+            return this.FServerVer;
         }
         
         public override string GetClientVersion()
@@ -849,8 +834,7 @@ namespace Devart.MyDac
             {
                 System.Assert("Assertion failure", "D:\\Projects\\Delphi\\Dac\\MySql\\Source\\MyClasses.pas", 2191);
             }
-            uint result = this.MySQLAPI.mysql_thread_id(this.FMySQL);
-            return result;
+            return this.MySQLAPI.mysql_thread_id(this.FMySQL);
         }
         
         [Browsable(false)]
@@ -858,8 +842,7 @@ namespace Devart.MyDac
         {
             get
             {
-                TMySQLAPI result = this.FMySQLAPI;
-                return result;
+                return this.FMySQLAPI;
             }
         }
         
@@ -868,8 +851,7 @@ namespace Devart.MyDac
         {
             get
             {
-                object result = this.FMySQL;
-                return result;
+                return this.FMySQL;
             }
         }
         
@@ -964,8 +946,7 @@ namespace Devart.MyDac
         {
             get
             {
-                bool result = this.FAdditional;
-                return result;
+                return this.FAdditional;
             }
             set
             {
@@ -977,8 +958,7 @@ namespace Devart.MyDac
         {
             get
             {
-                bool result = this.FReconnected;
-                return result;
+                return this.FReconnected;
             }
             set
             {

@@ -17,14 +17,12 @@ namespace Devart.MyDac
   {
     public override Char LeftQuote()
     {
-      Char Result = '`';
-      return Result;
+      return '`';
     }
 
     public override Char RightQuote()
     {
-      Char Result = '`';
-      return Result;
+      return '`';
     }
 
     /// <summary>

@@ -453,14 +453,12 @@ using Devart.Dac.Units;
 
 		protected internal override TData GetIndexes(Borland.Vcl.TStrings Restrictions)
 		{
-			TData Result = GetIndex(Restrictions, false);
-			return Result;
+			return GetIndex(Restrictions, false);
 		}
 
 		protected internal override TData GetIndexColumns(Borland.Vcl.TStrings Restrictions)
 		{
-			TData Result = GetIndex(Restrictions, true);
-			return Result;
+			return GetIndex(Restrictions, true);
 		}
 
 		protected internal virtual void CopyIndexColumnsData(Borland.Vcl.TStrings Restrictions)

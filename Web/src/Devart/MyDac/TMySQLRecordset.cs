@@ -1122,14 +1122,12 @@ namespace Devart.MyDac
 
         public override bool IsCaseSensitive()
         {
-            bool Result = false;
-            return Result;
+            return false;
         }
 
         private static bool IncludeFlag(uint Flags, uint Flag)
         {
-            bool Result = (Flags & Flag) != 0;
-            return Result;
+            return (Flags & Flag) != 0;
         }
 
         /// <summary>
@@ -1751,8 +1749,7 @@ namespace Devart.MyDac
 
         protected internal override ushort GetIndicatorSize()
         {
-            ushort Result = (ushort)(((ushort)(FieldCount)) * sizeof(byte));
-            return Result;
+            return (ushort)(((ushort)(FieldCount)) * sizeof(byte));
         }
 
         /// <summary>
@@ -3620,8 +3617,7 @@ namespace Devart.MyDac
         {
             get
             {
-                bool Result = GetIsClient41();
-                return Result;
+                return GetIsClient41();
             }
         }
 
@@ -3629,8 +3625,7 @@ namespace Devart.MyDac
         {
             get
             {
-                bool Result = GetUseUnicode();
-                return Result;
+                return GetUseUnicode();
             }
         }
 
@@ -3638,8 +3633,7 @@ namespace Devart.MyDac
         {
             get
             {
-                bool Result = GetOptimizedBigInt();
-                return Result;
+                return GetOptimizedBigInt();
             }
         }
 
@@ -3647,8 +3641,7 @@ namespace Devart.MyDac
         {
             get
             {
-                bool Result = GetNullForZeroDelphiDate();
-                return Result;
+                return GetNullForZeroDelphiDate();
             }
         }
 
@@ -3656,8 +3649,7 @@ namespace Devart.MyDac
         {
             get
             {
-                int Result = GetServerPrimaryVer();
-                return Result;
+                return GetServerPrimaryVer();
             }
         }
 
@@ -3665,8 +3657,7 @@ namespace Devart.MyDac
         {
             get
             {
-                int Result = GetServerMinorVer();
-                return Result;
+                return GetServerMinorVer();
             }
         }
     }

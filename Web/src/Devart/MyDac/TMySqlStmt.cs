@@ -281,8 +281,7 @@ namespace Devart.MyDac
     {
       get
       {
-        UInt32 Result = Ferrno;
-        return Result;
+        return Ferrno;
       }
       set
       {
@@ -309,8 +308,7 @@ namespace Devart.MyDac
     {
       get
       {
-        Int64 Result = faffectedRows;
-        return Result;
+        return faffectedRows;
       }
     }
 
@@ -343,8 +341,7 @@ namespace Devart.MyDac
     {
       get
       {
-        Int32 Result = fparamCount;
-        return Result;
+        return fparamCount;
       }
     }
 
@@ -353,8 +350,7 @@ namespace Devart.MyDac
     {
       get
       {
-        Int32 Result = ffieldCount;
-        return Result;
+        return ffieldCount;
       }
     }
 

@@ -108,8 +108,7 @@ namespace Devart.MyDac
 		protected internal override bool IsRefreshQuickField(TFieldDesc FieldDesc)
 		{
 			// Only TIMESTAMP columns drive quick refresh.
-			bool vResult = ((TMySQLFieldDesc)FieldDesc).MySQLType == TMySqlFieldType.mstTimestamp;
-			return vResult;
+			return ((TMySQLFieldDesc)FieldDesc).MySQLType == TMySqlFieldType.mstTimestamp;
 		}
 
 		protected internal override void SaveMaxRefreshQuickValue(TFieldDesc FieldDesc, [In] object Value)
@@ -199,8 +198,7 @@ namespace Devart.MyDac
 
 		protected internal override TDAParamInfo.MetaTDAParamInfo GetParamInfoClass()
 		{
-			TDAParamInfo.MetaTDAParamInfo vResult = TMyParamInfo.MetaTMyParamInfo.Instance;
-			return vResult;
+			return TMyParamInfo.MetaTMyParamInfo.Instance;
 		}
 
 		protected internal override void AddFieldToCondition(
@@ -450,8 +448,7 @@ namespace Devart.MyDac
 
 		protected internal override TSQLParser.MetaTSQLParser GetParserClass()
 		{
-			TSQLParser.MetaTSQLParser vResult = TMyParser.MetaTMyParser.Instance;
-			return vResult;
+			return TMyParser.MetaTMyParser.Instance;
 		}
 
 		protected internal override void CheckLexem(int Code, ref int StatementType, ref bool Omit)
@@ -480,8 +477,7 @@ namespace Devart.MyDac
 		{
 			// Resetting here keeps the code state from carrying over between statements.
 			FCurrCode = 0;
-			bool vResult = base.ExecuteNext();
-			return vResult;
+			return base.ExecuteNext();
 		}
 
 		protected internal override bool CanOptimize([In] string SQL, [In] int StatementType)
@@ -496,8 +492,7 @@ namespace Devart.MyDac
 
 		protected internal override bool IsBlankEndsDelimeter()
 		{
-			bool vResult = true;
-			return vResult;
+			return true;
 		}
 
 		static TMyScriptProcessor()
