@@ -123,8 +123,7 @@ namespace Devart.Odac
 
 		protected internal override bool ExtFieldsInfoIsInternal()
 		{
-			bool Result = false;
-			return Result;
+			return false;
 		}
 
 		protected internal override int GetRecCount()
@@ -233,8 +232,7 @@ namespace Devart.Odac
 
 		protected internal virtual bool CompatibilityMode()
 		{
-			bool Result = false;
-			return Result;
+			return false;
 		}
 
 		protected internal override TField.__n0a334d9a714ffb93c2afa89e GetFieldClass(Borland.Vcl.TFieldType FieldType)
@@ -258,8 +256,7 @@ namespace Devart.Odac
 
 		protected internal override bool PreventPSKeyFields(ref string PSKeyFields)
 		{
-			bool Result = true;
-			return Result;
+			return true;
 		}
 
 		protected internal override string GetCurrentSchema()
@@ -431,8 +428,7 @@ namespace Devart.Odac
 
 		public override bool NeedParamValuesOnPrepare()
 		{
-			bool Result = true;
-			return Result;
+			return true;
 		}
 
 		static TCustomOraDataSetService()
@@ -490,8 +486,7 @@ namespace Devart.Odac
 
 		private static string rh([In] TCustomOraDataSetService Self)
 		{
-			string Result = (Devart.Dac.TDBAccessUtils.GetIConnection(TDBAccessUtils.__n3be3c5c1dc3c5f452da7413a.__nb235c1e93c71e7796b98d39c, Self.UsedConnection()) as TOCIConnection).GetCachedSchema();
-			return Result;
+			return (Devart.Dac.TDBAccessUtils.GetIConnection(TDBAccessUtils.__n3be3c5c1dc3c5f452da7413a.__nb235c1e93c71e7796b98d39c, Self.UsedConnection()) as TOCIConnection).GetCachedSchema();
 		}
 
 		private static void ri([In] TCustomOraDataSetService Self, [In] ref ap b, ref bool NeedDescribeSynonyms)

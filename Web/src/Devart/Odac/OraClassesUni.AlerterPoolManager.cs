@@ -34,8 +34,7 @@ namespace Devart.Odac {
 		{
 			if (FGCHandle == IntPtr.Zero)
 				FGCHandle = MemUtils.AllocGCHandle(this, false);
-			IntPtr result = FGCHandle;
-			return result;
+			return FGCHandle;
 		}
 		internal void RegisterEvents()
 		{
@@ -217,8 +216,7 @@ namespace Devart.Odac {
 				OnError(E);
 		}
 		protected internal IntPtr GCHandle { get {
-			IntPtr result = GetGCHandle();
-			return result;
+			return GetGCHandle();
 		}}
 		public TOCIAlerter()
 		{
@@ -585,8 +583,7 @@ namespace Devart.Odac {
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public TOCIAlerterTimeoutCallback get_OnTimeOut()
 		{
-			TOCIAlerterTimeoutCallback result = FOnTimeOut;
-			return result;
+			return FOnTimeOut;
 		}
 		[MethodImpl(MethodImplOptions.Synchronized)]
 		public void set_OnTimeOut(TOCIAlerterTimeoutCallback Value)

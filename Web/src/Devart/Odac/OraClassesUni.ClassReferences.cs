@@ -25,8 +25,7 @@ namespace Devart.Odac
 			}
 			public virtual object __n44d8890f883820620ec58307()
 			{
-				object result = new TMethodDesc();
-				return result;
+				return new TMethodDesc();
 			}
 		}
 	}
@@ -49,8 +48,7 @@ namespace Devart.Odac
 			}
 			public override object __n44d8890f883820620ec58307()
 			{
-				object result = new TOCIRecordSet();
-				return result;
+				return new TOCIRecordSet();
 			}
 			/// <summary>
 			/// These codes are the Oracle field types treated as large-object fields.

@@ -211,8 +211,7 @@ namespace Devart.Odac
     }
 
     protected internal Component UpdateQuery { get {
-      Component _Result = (Component)FUpdateQuery;
-      return _Result;
+      return (Component)FUpdateQuery;
     } }
 
     public TCustomOraDataSetUpdater(TDataSetService AOwner) : base(AOwner)

@@ -28,8 +28,7 @@ namespace Devart.Odac
 			{
 				// This builds a new thread from the method description, and CreateSuspended
 				// decides whether it starts at once.
-				object result = new TMethodThread(MethodDesc, CreateSuspended);
-				return result;
+				return new TMethodThread(MethodDesc, CreateSuspended);
 			}
 		}
 	}

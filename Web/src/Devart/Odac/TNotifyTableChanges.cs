@@ -13,14 +13,12 @@ namespace Devart.Odac
   {
     internal TNotifyTableChange GetChanges(Int32 Index)
     {
-      TNotifyTableChange result = FItems[Index] as TNotifyTableChange;
-      return result;
+      return FItems[Index] as TNotifyTableChange;
     }
 
     protected internal override Object CreateItem(IntPtr ChangeDescriptor)
     {
-      Object result = new TNotifyTableChange(ChangeDescriptor);
-      return result;
+      return new TNotifyTableChange(ChangeDescriptor);
     }
 
     [IndexerName("Changes")] [Browsable(false)]

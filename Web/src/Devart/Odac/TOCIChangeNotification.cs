@@ -27,8 +27,7 @@ namespace Devart.Odac
       if (FGCHandle == IntPtr.Zero)
         FGCHandle = MemUtils.AllocGCHandle(this, false);
 
-      IntPtr result = FGCHandle;
-      return result;
+      return FGCHandle;
     }
 
     /// <summary>
@@ -75,8 +74,7 @@ namespace Devart.Odac
     protected internal IntPtr GCHandle
     {
       get {
-        IntPtr result = GetGCHandle();
-        return result;
+        return GetGCHandle();
       }
     }
 
@@ -135,8 +133,7 @@ namespace Devart.Odac
     public Boolean GetProp(Int32 Prop, [Variant] ref Object Value)
     {
       AssertFailed(Borland.Vcl.Units.SysUtils.IntToStr(Prop), "D:\\Projects\\Delphi\\Dac\\Oracle\\Source\\OraClasses.pas", 6001);
-      Boolean result = false;
-      return result;
+      return false;
     }
 
     public IntPtr GetSubscriptionHandle(TOCIConnection Connection)
@@ -144,8 +141,7 @@ namespace Devart.Odac
       if (hOCISubscription == IntPtr.Zero)
         Register(Connection);
 
-      IntPtr result = hOCISubscription;
-      return result;
+      return hOCISubscription;
     }
 
     /// <summary>
@@ -226,14 +222,12 @@ namespace Devart.Odac
 
     public Boolean IsActive()
     {
-      Boolean result = !(hOCISubscription == IntPtr.Zero);
-      return result;
+      return !(hOCISubscription == IntPtr.Zero);
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)] public TChangeNotifyCallback get_OnChange()
     {
-      TChangeNotifyCallback result = FOnChange;
-      return result;
+      return FOnChange;
     }
 
     [MethodImpl(MethodImplOptions.Synchronized)] public void set_OnChange(TChangeNotifyCallback Value)

@@ -35,8 +35,7 @@ namespace Devart.Odac
             /// </summary>
             public override System.Object __n44d8890f883820620ec58307()
             {
-                System.Object result = new Devart.Odac.TOCICommand();
-                return result;
+                return new Devart.Odac.TOCICommand();
             }
 
             [return: TAliasType(typeof(Devart.Dac.TSQLInfo.__n04f7c510531a3525211ca975))]
@@ -44,16 +43,14 @@ namespace Devart.Odac
             {
                 // Oracle commands read SQL text through TOCISQLInfo rather than the parent's
                 // helper.
-                Devart.Dac.TSQLInfo.__n04f7c510531a3525211ca975 result = TOCISQLInfo.ec.aal;
-                return result;
+                return TOCISQLInfo.ec.aal;
             }
 
             [return: TAliasType(typeof(Devart.Dac.TSQLParser.__n38cd6fa4204e93bd06eda00f))]
             public override Devart.Dac.TSQLParser.__n38cd6fa4204e93bd06eda00f GetParserClass()
             {
                 // Oracle dialect parsing is delegated to TOraParser.
-                Devart.Dac.TSQLParser.__n38cd6fa4204e93bd06eda00f result = TOraParser.ed.aam;
-                return result;
+                return TOraParser.ed.aam;
             }
         }
     }

@@ -243,8 +243,7 @@ namespace Devart.Odac
                     }
                 }
             }
-            ushort Result = FMaxStringSize;
-            return Result;
+            return FMaxStringSize;
         }
 
         /// <summary>
@@ -350,8 +349,7 @@ namespace Devart.Odac
         }
 
         protected internal override TCRTransactionClass GetTransactionClass() {
-            TCRTransactionClass Result = TOCITransaction.MetaClass.Instance;
-            return Result;
+            return TOCITransaction.MetaClass.Instance;
         }
 
         protected internal void MTSCheck(int status) {
@@ -427,8 +425,7 @@ namespace Devart.Odac
 
         protected internal new bool AutoCommit {
             get {
-                bool Result = base.AutoCommit;
-                return Result;
+                return base.AutoCommit;
             }
             set {
                 base.AutoCommit = value;
@@ -437,8 +434,7 @@ namespace Devart.Odac
 
         protected internal new bool EnableBCD {
             get {
-                bool Result = base.EnableBCD;
-                return Result;
+                return base.EnableBCD;
             }
             set {
                 base.EnableBCD = value;
@@ -447,8 +443,7 @@ namespace Devart.Odac
 
         protected internal new bool EnableFMTBCD {
             get {
-                bool Result = base.EnableFMTBCD;
-                return Result;
+                return base.EnableFMTBCD;
             }
             set {
                 base.EnableFMTBCD = value;
@@ -457,8 +452,7 @@ namespace Devart.Odac
 
         protected internal new bool ConvertEOL {
             get {
-                bool Result = FConvertEOL;
-                return Result;
+                return FConvertEOL;
             }
         }
 
@@ -1008,15 +1002,13 @@ namespace Devart.Odac
         public TOCICommand GetCommand() {
             if (FCommand == null)
                 FCommand = CreateCommand();
-            TOCICommand Result = FCommand;
-            return Result;
+            return FCommand;
         }
 
         public ushort GetOracleVersion() {
             if (FOracleVersion == 0)
                 FOracleVersion = OraCallUni.VersionStrToWord(GetServerVersion());
-            ushort Result = FOracleVersion;
-            return Result;
+            return FOracleVersion;
         }
 
         public override string GetServerVersion() {
@@ -1027,8 +1019,7 @@ namespace Devart.Odac
                     FOracleVersionSt = GetShortVersion(FOracleVersionFull);
             }
 
-            string Result = FOracleVersionSt;
-            return Result;
+            return FOracleVersionSt;
         }
 
         /// <summary>
@@ -1052,8 +1043,7 @@ namespace Devart.Odac
         }
 
         public override string GetClientVersion() {
-            string Result = OraCallUni.OCIVersionSt;
-            return Result;
+            return OraCallUni.OCIVersionSt;
         }
 
         /// <summary>
@@ -1154,8 +1144,7 @@ namespace Devart.Odac
                 else
                     FCachedSchema = GetCurrentSchema();
             }
-            string Result = FCachedSchema;
-            return Result;
+            return FCachedSchema;
         }
 
         public void BreakExec() {
@@ -1231,8 +1220,7 @@ namespace Devart.Odac
 
         public bool StopThread(ref TThread hThread, bool APeekMessage = false) {
             hThread = null;
-            bool Result = true;
-            return Result;
+            return true;
         }
 
         public PCDA GetLDA() {
@@ -1274,8 +1262,7 @@ namespace Devart.Odac
 
         public IntPtr GetSvcCtx() {
             CheckOCI80();
-            IntPtr Result = hSvcCtx;
-            return Result;
+            return hSvcCtx;
         }
 
         /// <summary>
@@ -1477,8 +1464,7 @@ namespace Devart.Odac
         }
 
         public TOCICallStyle GetOCICallStyle() {
-            TOCICallStyle Result = FOCICallStyle;
-            return Result;
+            return FOCICallStyle;
         }
 
         public void SetOCICallStyle(TOCICallStyle Value) {
@@ -1489,13 +1475,11 @@ namespace Devart.Odac
         }
 
         public TOCICallStyle GetOCICallStyleCommand() {
-            TOCICallStyle Result = FOCICallStyleCommand;
-            return Result;
+            return FOCICallStyleCommand;
         }
 
         public int GetLastError() {
-            int Result = FLastError;
-            return Result;
+            return FLastError;
         }
 
         public void SetLastError(int Value) {
@@ -1768,8 +1752,7 @@ namespace Devart.Odac
         [Browsable(false)]
         public TOCIConnection ProxyConnection {
             get {
-                TOCIConnection Result = FProxyConnection;
-                return Result;
+                return FProxyConnection;
             }
 
             set {
@@ -1781,23 +1764,20 @@ namespace Devart.Odac
         [Browsable(false)]
         public IntPtr OCIEnv {
             get {
-                IntPtr Result = hOCIEnv;
-                return Result;
+                return hOCIEnv;
             }
         }
 
         [Browsable(false)]
         public bool UnicodeEnv {
             get {
-                bool Result = FUnicodeEnv;
-                return Result;
+                return FUnicodeEnv;
             }
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TFailoverCallback get_OnFailover() {
-            TFailoverCallback Result = FOnFailover;
-            return Result;
+            return FOnFailover;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]
@@ -1824,8 +1804,7 @@ namespace Devart.Odac
 
         [MethodImpl(MethodImplOptions.Synchronized)]
         public TInfoMessageCallback get_OnInfoMessage() {
-            TInfoMessageCallback Result = FOnInfoMessage;
-            return Result;
+            return FOnInfoMessage;
         }
 
         [MethodImpl(MethodImplOptions.Synchronized)]

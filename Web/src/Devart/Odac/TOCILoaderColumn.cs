@@ -17,8 +17,7 @@ namespace Devart.Odac {
         [System.ComponentModel.BrowsableAttribute(false)]
         public string DateFormat {
             get {
-                string Result = FDateFormat;
-                return Result;
+                return FDateFormat;
             }
             
             set  {

@@ -491,8 +491,7 @@ namespace Devart.Odac {
             // Restrictions are ignored.
             this.FRecordSet.SetSQL("SELECT TYPE_NAME FROM SYS.ALL_TYPES WHERE OWNER IS NULL ORDER BY TYPE_NAME");
             this.FRecordSet.Open();
-            Devart.Dac.TData Result = this.FRecordSet;
-            return Result;
+            return this.FRecordSet;
         }
         
         protected internal override Devart.Dac.TData GetUsers(Borland.Vcl.TStrings Restrictions) {

@@ -30,8 +30,7 @@ namespace Devart.Odac
 
     public override TIdentCase IdentCase()
     {
-      TIdentCase result = 0;
-      return result;
+      return 0;
     }
 
     /// <summary>
@@ -85,8 +84,7 @@ namespace Devart.Odac
 
     public override string NormalizeName([In]String Value, [DefaultParameterValueAttribute(false)] Boolean QuoteNames, [DefaultParameterValueAttribute(false)] Boolean UnQuoteNames)
     {
-      String result = NormalizeName(Value, LeftQuote(), RightQuote(), QuoteNames, UnQuoteNames);
-      return result;
+      return NormalizeName(Value, LeftQuote(), RightQuote(), QuoteNames, UnQuoteNames);
     }
 
     /// <summary>

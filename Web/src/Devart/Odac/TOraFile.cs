@@ -140,8 +140,7 @@ namespace Devart.Odac
       /// </summary>
       protected internal override byte CharSize()
       {
-        byte CharSizeRet = 1;
-        return CharSizeRet;
+        return 1;
       }
 
       protected internal override void SaveToRollback()
@@ -307,8 +306,7 @@ namespace Devart.Odac
       {
         get
         {
-          string GetFileDirRet = GetFileDir();
-          return GetFileDirRet;
+          return GetFileDir();
         }
         set
         {
@@ -321,8 +319,7 @@ namespace Devart.Odac
       {
         get
         {
-          string GetFileNameRet = GetFileName();
-          return GetFileNameRet;
+          return GetFileName();
         }
         set
         {
@@ -448,8 +445,7 @@ namespace Devart.Odac
       {
         get
         {
-          IntPtr GethOCILobLocatorRet = GethOCILobLocator();
-          return GethOCILobLocatorRet;
+          return GethOCILobLocator();
         }
         set
         {
@@ -770,8 +766,7 @@ namespace Devart.Odac
       {
         get
         {
-          IntPtr Value = FSvcCtx;
-          return Value;
+          return FSvcCtx;
         }
         set
         {
@@ -784,8 +779,7 @@ namespace Devart.Odac
       {
         get
         {
-          TOCIConnection Value = FConnection;
-          return Value;
+          return FConnection;
         }
         set
         {
@@ -798,8 +792,7 @@ namespace Devart.Odac
       {
         get
         {
-          IntPtr GetOCILobLocatorRet = GetOCILobLocator();
-          return GetOCILobLocatorRet;
+          return GetOCILobLocator();
         }
         set
         {
@@ -812,8 +805,7 @@ namespace Devart.Odac
       {
         get
         {
-          IntPtr GetOCILobLocatorPtrRet = GetOCILobLocatorPtr();
-          return GetOCILobLocatorPtrRet;
+          return GetOCILobLocatorPtr();
         }
       }
 
@@ -822,8 +814,7 @@ namespace Devart.Odac
       {
         get
         {
-          bool Value = FCached;
-          return Value;
+          return FCached;
         }
         set
         {
@@ -836,8 +827,7 @@ namespace Devart.Odac
       {
         get
         {
-          TLobType Value = FLobType;
-          return Value;
+          return FLobType;
         }
         set
         {

@@ -102,8 +102,7 @@ namespace Devart.Odac
 
     internal IntPtr GetFInstance()
     {
-      IntPtr Result = Marshal.ReadIntPtr(FInstancePtr);
-      return Result;
+      return Marshal.ReadIntPtr(FInstancePtr);
     }
 
     internal void SetFInstance(IntPtr Value)
@@ -113,8 +112,7 @@ namespace Devart.Odac
 
     internal IntPtr GetFIndicator()
     {
-      IntPtr Result = Marshal.ReadIntPtr(FIndicatorPtr);
-      return Result;
+      return Marshal.ReadIntPtr(FIndicatorPtr);
     }
 
     internal void SetFIndicator(IntPtr Value)
@@ -627,8 +625,7 @@ namespace Devart.Odac
 
     internal string GetAsString(string Name)
     {
-      string Result = this.get_AttrAsWideString(Name);
-      return Result;
+      return this.get_AttrAsWideString(Name);
     }
 
     internal void SetAsString(string Name, [In] string Value)
@@ -1997,8 +1994,7 @@ namespace Devart.Odac
     protected internal IntPtr FInstance
     {
       get {
-        IntPtr Result = this.GetFInstance();
-        return Result; }
+        return this.GetFInstance(); }
       set {
         this.SetFInstance(value); }
     }
@@ -2006,8 +2002,7 @@ namespace Devart.Odac
     protected internal IntPtr FIndicator
     {
       get {
-        IntPtr Result = this.GetFIndicator();
-        return Result; }
+        return this.GetFIndicator(); }
       set {
         this.SetFIndicator(value); }
     }
@@ -2477,8 +2472,7 @@ namespace Devart.Odac
     [SpecialName]
     public OCIDate get_AttrAsOCIDate(string Name)
     {
-      OCIDate Result = this.GetAsOCIDate(Name);
-      return Result;
+      return this.GetAsOCIDate(Name);
     }
 
     [SpecialName]
@@ -2505,8 +2499,7 @@ namespace Devart.Odac
     [SpecialName]
     public IntPtr get_AttrAsOCIString(string Name)
     {
-      IntPtr Result = this.GetAsOCIString(Name);
-      return Result;
+      return this.GetAsOCIString(Name);
     }
 
     [SpecialName]
@@ -2518,8 +2511,7 @@ namespace Devart.Odac
     [SpecialName]
     public TDateTime get_AttrAsDateTime(string Name)
     {
-      TDateTime Result = this.GetAsDateTime(Name);
-      return Result;
+      return this.GetAsDateTime(Name);
     }
 
     [SpecialName]
@@ -2531,8 +2523,7 @@ namespace Devart.Odac
     [SpecialName]
     public double get_AttrAsFloat(string Name)
     {
-      double Result = this.GetAsFloat(Name);
-      return Result;
+      return this.GetAsFloat(Name);
     }
 
     [SpecialName]
@@ -2544,8 +2535,7 @@ namespace Devart.Odac
     [SpecialName]
     public int get_AttrAsInteger(string Name)
     {
-      int Result = this.GetAsInteger(Name);
-      return Result;
+      return this.GetAsInteger(Name);
     }
 
     [SpecialName]
@@ -2557,8 +2547,7 @@ namespace Devart.Odac
     [SpecialName]
     public long get_AttrAsLargeInt(string Name)
     {
-      long Result = this.GetAsLargeInt(Name);
-      return Result;
+      return this.GetAsLargeInt(Name);
     }
 
     [SpecialName]
@@ -2570,8 +2559,7 @@ namespace Devart.Odac
     [SpecialName]
     public string get_AttrAsString(string Name)
     {
-      string Result = this.GetAsString(Name);
-      return Result;
+      return this.GetAsString(Name);
     }
 
     [SpecialName]
@@ -2583,8 +2571,7 @@ namespace Devart.Odac
     [SpecialName]
     public AnsiString get_AttrAsAnsiString(string Name)
     {
-      AnsiString Result = this.GetAsAnsiString(Name);
-      return Result;
+      return this.GetAsAnsiString(Name);
     }
 
     [SpecialName]
@@ -2596,8 +2583,7 @@ namespace Devart.Odac
     [SpecialName]
     public string get_AttrAsWideString(string Name)
     {
-      string Result = this.GetAsWideString(Name);
-      return Result;
+      return this.GetAsWideString(Name);
     }
 
     [SpecialName]
@@ -2609,44 +2595,38 @@ namespace Devart.Odac
     [SpecialName]
     public TOraObject get_AttrAsObject(string Name)
     {
-      TOraObject Result = this.GetAsObject(Name);
-      return Result;
+      return this.GetAsObject(Name);
     }
 
     [SpecialName]
     public TOraArray get_AttrAsArray(string Name)
     {
-      TOraArray Result = this.GetAsArray(Name);
-      return Result;
+      return this.GetAsArray(Name);
     }
 
     [SpecialName]
     public TOraLob get_AttrAsLob(string Name)
     {
-      TOraLob Result = this.GetAsLob(Name);
-      return Result;
+      return this.GetAsLob(Name);
     }
 
     [SpecialName]
     public TOraTimeStamp get_AttrAsTimeStamp(string Name)
     {
-      TOraTimeStamp Result = this.GetAsOraTimeStamp(Name);
-      return Result;
+      return this.GetAsOraTimeStamp(Name);
     }
 
     [SpecialName]
     public TOraInterval get_AttrAsInterval(string Name)
     {
-      TOraInterval Result = this.GetAsOraInterval(Name);
-      return Result;
+      return this.GetAsOraInterval(Name);
     }
 
     [Browsable(false)]
     public TOraType ObjectType
     {
       get {
-        TOraType Result = FObjectType;
-        return Result; }
+        return FObjectType; }
       set {
         this.SetObjectType(value); }
     }
@@ -2655,8 +2635,7 @@ namespace Devart.Odac
     public IntPtr OCISvcCtx
     {
       get {
-        IntPtr Result = FSvcCtx;
-        return Result; }
+        return FSvcCtx; }
       set {
         this.SetOCISvcCtx(value); }
     }
@@ -2665,8 +2644,7 @@ namespace Devart.Odac
     public IntPtr OCIError
     {
       get {
-        IntPtr Result = FOCIError;
-        return Result; }
+        return FOCIError; }
       set {
         FOCIError = value; }
     }
@@ -2675,8 +2653,7 @@ namespace Devart.Odac
     public IntPtr Instance
     {
       get {
-        IntPtr Result = this.GetFInstance();
-        return Result; }
+        return this.GetFInstance(); }
       set {
         this.SetInstance(value); }
     }
@@ -2685,8 +2662,7 @@ namespace Devart.Odac
     public IntPtr Indicator
     {
       get {
-        IntPtr Result = this.GetFIndicator();
-        return Result; }
+        return this.GetFIndicator(); }
       set {
         this.SetFIndicator(value); }
     }
@@ -2695,24 +2671,21 @@ namespace Devart.Odac
     public IntPtr InstancePtr
     {
       get {
-        IntPtr Result = FInstancePtr;
-        return Result; }
+        return FInstancePtr; }
     }
 
     [Browsable(false)]
     public IntPtr IndicatorPtr
     {
       get {
-        IntPtr Result = this.GetIndicatorPtr();
-        return Result; }
+        return this.GetIndicatorPtr(); }
     }
 
     [Browsable(false)]
     public bool IsNull
     {
       get {
-        bool Result = this.GetIsNull();
-        return Result; }
+        return this.GetIsNull(); }
       set {
         this.SetIsNull(value); }
     }
@@ -2721,8 +2694,7 @@ namespace Devart.Odac
     public bool AutoCreate
     {
       get {
-        bool Result = FAutoCreate;
-        return Result; }
+        return FAutoCreate; }
       set {
         FAutoCreate = value; }
     }
@@ -2731,8 +2703,7 @@ namespace Devart.Odac
     public bool NativeInstance
     {
       get {
-        bool Result = FNativeInstance;
-        return Result; }
+        return FNativeInstance; }
       set {
         FNativeInstance = value; }
     }

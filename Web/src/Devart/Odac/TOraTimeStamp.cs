@@ -243,8 +243,7 @@ namespace Devart.Odac
 		{
 			short I;
 			I = Marshal.ReadInt16(FIndicator);
-			bool Result = I == -1;
-			return Result;
+			return I == -1;
 		}
 
 		public void SetIsNull(bool Value)
@@ -355,8 +354,7 @@ namespace Devart.Odac
 		{
 			get
 			{
-				IntPtr Result = GethOCIDateTime();
-				return Result;
+				return GethOCIDateTime();
 			}
 			set
 			{
@@ -536,8 +534,7 @@ namespace Devart.Odac
 
 		internal IntPtr GethOCIDateTime()
 		{
-			IntPtr Result = Marshal.ReadIntPtr(phOCIDateTime);
-			return Result;
+			return Marshal.ReadIntPtr(phOCIDateTime);
 		}
 
 		internal void SethOCIDateTime(IntPtr Value)
@@ -548,8 +545,7 @@ namespace Devart.Odac
 		internal IntPtr GetOCIDateTime()
 		{
 			AllocDateTime();
-			IntPtr Result = hOCIDateTime;
-			return Result;
+			return hOCIDateTime;
 		}
 
 		internal void SetOCIDateTime([param: In] IntPtr Value)
@@ -584,8 +580,7 @@ namespace Devart.Odac
 		internal IntPtr GetOCIDateTimePtr()
 		{
 			AllocDateTime();
-			IntPtr Result = phOCIDateTime;
-			return Result;
+			return phOCIDateTime;
 		}
 
 		internal void CheckValid()
