@@ -387,8 +387,7 @@ namespace Devart.Sdac
     {
       get
       {
-        bool Result = FIsWide;
-        return Result;
+        return FIsWide;
       }
       set
       {

@@ -343,8 +343,7 @@ namespace Devart.Sdac
 
     protected virtual bool NeedInitFields()
     {
-      bool Result = FCommand.FIsSProc;
-      return Result;
+      return FCommand.FIsSProc;
     }
 
     protected internal override void InternalPrepare()
@@ -523,14 +522,12 @@ namespace Devart.Sdac
     protected internal override ushort GetIndicatorSize()
     {
       // Each field has a 4-byte status after the data: 10 fields take 40 bytes.
-      ushort Result = (ushort)(base.FieldCount * 4);
-      return Result;
+      return (ushort)(base.FieldCount * 4);
     }
     
     protected virtual bool CanFetchBack()
     {
-      bool Result = ServerCursorUsed();
-      return Result;
+      return ServerCursorUsed();
     }
     
     protected override void InternalAppend(System.IntPtr RecBuf)
@@ -943,8 +940,7 @@ namespace Devart.Sdac
       FRestrictions = rgRestrictions;
       if (FCommand.FConnection == null)
         System.Diagnostics.Debug.Assert(false);
-      IRowset Result = FCommand.FConnection.GetSchemaRowset(FSchema, FRestrictions);
-      return Result;
+      return FCommand.FConnection.GetSchemaRowset(FSchema, FRestrictions);
     }
     
     public override void Disconnect()
@@ -1037,8 +1033,7 @@ namespace Devart.Sdac
 
     public override bool CanDisconnect()
     {
-      bool Result = base.CanDisconnect() && (FCommand.FIUnknown == null) && (FIRowset == null) && (FCommand.FIUnknownNext == null) && (FCommand.FIMultipleResults == null);
-      return Result;
+      return base.CanDisconnect() && (FCommand.FIUnknown == null) && (FIRowset == null) && (FCommand.FIUnknownNext == null) && (FCommand.FIMultipleResults == null);
     }
     
     public override bool GetNull(ushort FieldNo, System.IntPtr RecBuf)
@@ -1061,8 +1056,7 @@ namespace Devart.Sdac
     public uint GetStatus(ushort FieldNo, System.IntPtr RecBuf)
     {
       // Statuses sit after the data area, 4 bytes each: field 2 is read at DataSize + 8.
-      uint Result = (uint)(Marshal.ReadInt32(RecBuf, DataSize + (FieldNo << 2)));
-      return Result;
+      return (uint)(Marshal.ReadInt32(RecBuf, DataSize + (FieldNo << 2)));
     }
     
     public void SetStatus(ushort FieldNo, System.IntPtr RecBuf, uint Value)
@@ -1186,8 +1180,7 @@ namespace Devart.Sdac
 
     public override bool IsCaseSensitive()
     {
-      bool Result = false;
-      return Result;
+      return false;
     }
 
     public override void CreateComplexField(IntPtr RecBuf, int FieldIndex, bool WithBlob)
@@ -1377,14 +1370,12 @@ namespace Devart.Sdac
     
     public IRowset GetIRowset()
     {
-      IRowset Result = FIRowset;
-      return Result;
+      return FIRowset;
     }
     
     public ICommandText GetICommandText()
     {
-      ICommandText Result = FCommand.FICommandText;
-      return Result;
+      return FCommand.FICommandText;
     }
     
     public void SetIRowset(IRowset Rowset, [In]bool IsColumnsRowset)
@@ -2142,8 +2133,7 @@ namespace Devart.Sdac
     
     static bool GetFlagState([In]ref TFieldMetaInfo s, [In]uint Flag)
     {
-      bool Result = (s.dwFlags & Flag) != 0;
-      return Result;
+      return (s.dwFlags & Flag) != 0;
     }
 
     private static void SetFieldFlags(TOLEDBRecordSet Self, ref TFieldMetaInfo s)

@@ -208,8 +208,7 @@ namespace Borland.Vcl.Units
         /// </summary>
         internal static int CreateMutex(IntPtr lpMutexAttributes, LongBool bInitialOwner, string lpName)
         {
-            int num = _CreateMutex(lpMutexAttributes, (uint) ((int) bInitialOwner) != 0 ? 1 : 0, lpName);
-            return num;
+            return _CreateMutex(lpMutexAttributes, (uint) ((int) bInitialOwner) != 0 ? 1 : 0, lpName);
         }
 
         /// <summary>
@@ -218,8 +217,7 @@ namespace Borland.Vcl.Units
         /// </summary>
         internal static uint GetLastError()
         {
-            uint num = (uint) Borland.Delphi.Units.System.GetLastError();
-            return num;
+            return (uint) Borland.Delphi.Units.System.GetLastError();
         }
 
         /// <summary>

@@ -41,8 +41,7 @@ namespace Devart.UniDac.InterBase
             /// </summary>
             public override object __n44d8890f883820620ec58307()
             {
-                object Result = (Devart.UniDac.InterBase.TIBCConnectDialogService) (new Devart.UniDac.InterBase.TIBCConnectDialogService());
-                return Result;
+                return (Devart.UniDac.InterBase.TIBCConnectDialogService) (new Devart.UniDac.InterBase.TIBCConnectDialogService());
             }
             
         }

@@ -24,8 +24,7 @@ public partial class TUniIBCScriptProcessor : Devart.IbDac.TCustomIBCScriptProce
 		}
 		public override object __n44d8890f883820620ec58307(Devart.Dac.TDAScript Owner) {
 			// Returns the provider-specific subclass while keeping the parent factory's signature.
-			object Result = new TUniIBCScriptProcessor(Owner);
-			return Result;
+			return new TUniIBCScriptProcessor(Owner);
 		}
 	}
 

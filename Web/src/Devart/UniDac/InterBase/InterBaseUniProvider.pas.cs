@@ -20,20 +20,17 @@ public partial class TInterBaseUniProvider : Devart.UniDac.TUniProvider {
 		/// The name returned here is the name under which this provider is reported.
 		/// </summary>
 		public override string GetProviderName() {
-			string Result = "InterBase";
-			return Result;
+			return "InterBase";
 		}
 		/// <summary>
 		/// Component form takes an owner, matching the framework's component constructor; the
 		/// parameterless form builds one without an owner.
 		/// </summary>
 		public override object __n44d8890f883820620ec58307(System.ComponentModel.Component AOwner) {
-			object Result = new TInterBaseUniProvider(AOwner);
-			return Result;
+			return new TInterBaseUniProvider(AOwner);
 		}
 		public virtual object __n44d8890f883820620ec58307() {
-			object Result = new TInterBaseUniProvider();
-			return Result;
+			return new TInterBaseUniProvider();
 		}
 	}
 

@@ -42,8 +42,7 @@ namespace Devart.UniDac.MySQL
 		/// </summary>
 		public override bool IsDatabaseSupported ()
 		{
-			bool b = true;
-			return b;
+			return true;
 		}
 		
 		/// <summary>
@@ -51,8 +50,7 @@ namespace Devart.UniDac.MySQL
 		/// </summary>
 		public override bool IsPortSupported ()
 		{
-			bool b = true;
-			return b;
+			return true;
 		}
 		
 		/// <summary>
@@ -63,99 +61,85 @@ namespace Devart.UniDac.MySQL
 		[return: TAliasType (typeof(TSQLParserClass))]
 		public override TSQLParserClass GetParserClass ()
 		{
-			TSQLParserClass b = TMyParser.MetaTMyParser.Instance;
-			return b;
+			return TMyParser.MetaTMyParser.Instance;
 		}
 		
 		[return: TAliasType (typeof(TCRConnectionParametersClass))]
 		public override TCRConnectionParametersClass GetConnectionParametersClass ()
 		{
-			TCRConnectionParametersClass b = TMyConnectionParameters.MetaTMyConnectionParameters.Instance;
-			return b;
+			return TMyConnectionParameters.MetaTMyConnectionParameters.Instance;
 		}
 		
 		[return: TAliasType (typeof(TCRConnectionPoolManagerClass))]
 		public override TCRConnectionPoolManagerClass GetConnectionPoolingManagerClass ()
 		{
-			TCRConnectionPoolManagerClass b = TMyConnectionPoolManager.MetaTMyConnectionPoolManager.Instance;
-			return b;
+			return TMyConnectionPoolManager.MetaTMyConnectionPoolManager.Instance;
 		}
 		
 		[return: TAliasType (typeof(TCRConnectionClass))]
 		public override TCRConnectionClass GetConnectionClass ()
 		{
-			TCRConnectionClass b = TMySQLConnection.MetaTMySQLConnection.Instance;
-			return b;
+			return TMySQLConnection.MetaTMySQLConnection.Instance;
 		}
 		
 		[return: TAliasType (typeof(TCRServerEnumeratorClass))]
 		public override TCRServerEnumeratorClass GetServerEnumeratorClass ()
 		{
-			TCRServerEnumeratorClass b = TMyServerEnumerator.MetaTMyServerEnumerator.Instance;
-			return b;
+			return TMyServerEnumerator.MetaTMyServerEnumerator.Instance;
 		}
 		
 		[return: TAliasType (typeof(TCRTransactionClass))]
 		public override TCRTransactionClass GetTransactionClass ()
 		{
-			TCRTransactionClass b = TMySQLTransaction.MetaTMySQLTransaction.Instance;
-			return b;
+			return TMySQLTransaction.MetaTMySQLTransaction.Instance;
 		}
 		
 		[return: TAliasType (typeof(TCRCommandClass))]
 		public override TCRCommandClass GetCommandClass ()
 		{
-			TCRCommandClass b = TMySQLCommand.MetaTMySQLCommand.Instance;
-			return b;
+			return TMySQLCommand.MetaTMySQLCommand.Instance;
 		}
 		
 		[return: TAliasType (typeof(TCRRecordSetClass))]
 		public override TCRRecordSetClass GetRecordSetClass ()
 		{
-			TCRRecordSetClass b = TMySQLRecordset.MetaTMySQLRecordset.Instance;
-			return b;
+			return TMySQLRecordset.MetaTMySQLRecordset.Instance;
 		}
 		
 		[return: TAliasType (typeof(TDADataSetServiceClass))]
 		public override TDADataSetServiceClass GetDataSetServiceClass ()
 		{
-			TDADataSetServiceClass b = TCustomMyDataSetService.MetaTCustomMyDataSetService.Instance;
-			return b;
+			return TCustomMyDataSetService.MetaTCustomMyDataSetService.Instance;
 		}
 		
 		[return: TAliasType (typeof(TDAScriptProcessorClass))]
 		public override TDAScriptProcessorClass GetScriptProcessorClass ()
 		{
-			TDAScriptProcessorClass b = TMyScriptProcessor.MetaTMyScriptProcessor.Instance;
-			return b;
+			return TMyScriptProcessor.MetaTMyScriptProcessor.Instance;
 		}
 		
 		[return: TAliasType (typeof(TCRLoaderClass))]
 		public override TCRLoaderClass GetLoaderClass ()
 		{
-			TCRLoaderClass b = TMySQLLoader.MetaTMySQLLoader.Instance;
-			return b;
+			return TMySQLLoader.MetaTMySQLLoader.Instance;
 		}
 		
 		[return: TAliasType (typeof(TDADumpProcessorClass))]
 		public override TDADumpProcessorClass GetDumpProcessorClass ()
 		{
-			TDADumpProcessorClass b = TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance;
-			return b;
+			return TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance;
 		}
 		
 		[return: TAliasType (typeof(TCRMetaDataClass))]
 		public override TCRMetaDataClass GetMetaDataClass ()
 		{
-			TCRMetaDataClass b = TMySQLMetaData.MetaTMySQLMetaData.Instance;
-			return b;
+			return TMySQLMetaData.MetaTMySQLMetaData.Instance;
 		}
 		
 		[return: TAliasType (typeof(TConnectDialogServiceClass))]
 		public override TConnectDialogServiceClass GetConnectDialogServiceClass ()
 		{
-			TConnectDialogServiceClass b = TMyConnectDialogService.MetaTMyConnectDialogService.Instance;
-			return b;
+			return TMyConnectDialogService.MetaTMyConnectDialogService.Instance;
 		}
 		
 		/// <summary>
@@ -165,15 +149,13 @@ namespace Devart.UniDac.MySQL
 		[return: TAliasType (typeof(TDataTypesMapClass))]
 		public override TDataTypesMapClass GetDataTypesMap ()
 		{
-			TDataTypesMapClass b = TCustomMyDataTypesMap.MetaTCustomMyDataTypesMap.Instance;
-			return b;
+			return TCustomMyDataTypesMap.MetaTCustomMyDataTypesMap.Instance;
 		}
 		
 		[return: TAliasType (typeof(TUniSqlFormatterClass))]
 		public override TUniSqlFormatterClass GetSqlFormatterClass ()
 		{
-			TUniSqlFormatterClass b = TMySqlFormatter.MetaTMySqlFormatter.Instance;
-			return b;
+			return TMySqlFormatter.MetaTMySqlFormatter.Instance;
 		}
 		
 		/// <summary>
@@ -286,8 +268,7 @@ namespace Devart.UniDac.MySQL
 				FScriptOptions = new TOptionsList ((Borland.Delphi.Units.System.GetMetaFromObject (this) as MetaTMySQLUniProvider).GetProviderName ());
 			}
 			
-			TOptionsList b = FScriptOptions;
-			return b;
+			return FScriptOptions;
 		}
 		
 		/// <summary>

@@ -29,20 +29,17 @@ using Devart.UniDac.MySQL.Units;
 		/// </summary>
 		public override bool ServerEnabled()
 		{
-			bool Result = !FEmbedded;
-			return Result;
+			return !FEmbedded;
 		}
 		
 		public override bool DatabaseEnabled()
 		{
-			bool Result = !FEmbedded;
-			return Result;
+			return !FEmbedded;
 		}
 		
 		public override bool PortEnabled()
 		{
-			bool Result = !FEmbedded;
-			return Result;
+			return !FEmbedded;
 		}
 		static TMyConnectDialogService()
 		{

@@ -23,27 +23,23 @@ namespace Devart.UniDac.SQLServer
 		/// Always reports true. No check is made against the connection or the server.
 		/// </summary>
 		public override bool IsDatabaseSupported() {
-			bool Result = true;
-			return Result;
+			return true;
 		}
 		
 		
 		[return: TAliasType(typeof(TSQLParser.MetaTSQLParser))]
 		public override TSQLParser.MetaTSQLParser GetParserClass() {
-			TSQLParser.MetaTSQLParser Result = TMSParser.MetaClass.Instance;
-			return Result;
+			return TMSParser.MetaClass.Instance;
 		}
 
 		[return: TAliasType(typeof(TCRConnectionParameters.MetaTCRConnectionParameters))]
 		public override TCRConnectionParameters.MetaTCRConnectionParameters GetConnectionParametersClass() {
-			TCRConnectionParameters.MetaTCRConnectionParameters Result = TMSConnectionParameters.MetaClass.Instance;
-			return Result;
+			return TMSConnectionParameters.MetaClass.Instance;
 		}
 
 		[return: TAliasType(typeof(TCRConnectionPoolManager.MetaTCRConnectionPoolManager))]
 		public override TCRConnectionPoolManager.MetaTCRConnectionPoolManager GetConnectionPoolingManagerClass() {
-			TCRConnectionPoolManager.MetaTCRConnectionPoolManager Result = TMSConnectionPoolManager.MetaClass.Instance;
-			return Result;
+			return TMSConnectionPoolManager.MetaClass.Instance;
 		}
 
 		[return: TAliasType(typeof(TCRConnection.MetaTCRConnection))]
@@ -51,80 +47,67 @@ namespace Devart.UniDac.SQLServer
 			// Connections, transactions, commands, recordsets, the loader and metadata all come
 			// from the OLE DB classes. Parsing, pooling, the enumerator, the dialog and formatting
 			// use the MS-specific classes.
-			TCRConnection.MetaTCRConnection Result = TOLEDBConnection.MetaClass.Instance;
-			return Result;
+			return TOLEDBConnection.MetaClass.Instance;
 		}
 
 		[return: TAliasType(typeof(TCRServerEnumerator.MetaTCRServerEnumerator))]
 		public override TCRServerEnumerator.MetaTCRServerEnumerator GetServerEnumeratorClass() {
-			TCRServerEnumerator.MetaTCRServerEnumerator Result = TMSServerEnumerator.MetaClass.Instance;
-			return Result;
+			return TMSServerEnumerator.MetaClass.Instance;
 		}
 
 		[return: TAliasType(typeof(TCRTransaction.MetaTCRTransaction))]
 		public override TCRTransaction.MetaTCRTransaction GetTransactionClass() {
-			TCRTransaction.MetaTCRTransaction Result = TOLEDBTransaction.MetaClass.Instance;
-			return Result;
+			return TOLEDBTransaction.MetaClass.Instance;
 		}
 
 		[return: TAliasType(typeof(TCRCommand.MetaTCRCommand))]
 		public override TCRCommand.MetaTCRCommand GetCommandClass() {
-			TCRCommand.MetaTCRCommand Result = TOLEDBCommand.MetaClass.Instance;
-			return Result;
+			return TOLEDBCommand.MetaClass.Instance;
 		}
 
 		[return: TAliasType(typeof(TCRRecordSet.MetaTCRRecordSet))]
 		public override TCRRecordSet.MetaTCRRecordSet GetRecordSetClass() {
-			TCRRecordSet.MetaTCRRecordSet Result = TOLEDBRecordSet.MetaClass.Instance;
-			return Result;
+			return TOLEDBRecordSet.MetaClass.Instance;
 		}
 
 		[return: TAliasType(typeof(TDADataSetService.MetaTDADataSetService))]
 		public override TDADataSetService.MetaTDADataSetService GetDataSetServiceClass() {
-			TDADataSetService.MetaTDADataSetService Result = TCustomMSDataSetService.MetaClass.Instance;
-			return Result;
+			return TCustomMSDataSetService.MetaClass.Instance;
 		}
 
 		[return: TAliasType(typeof(TDAScriptProcessor.MetaTDAScriptProcessor))]
 		public override TDAScriptProcessor.MetaTDAScriptProcessor GetScriptProcessorClass() {
-			TDAScriptProcessor.MetaTDAScriptProcessor Result = TMSScriptProcessor.MetaClass.Instance;
-			return Result;
+			return TMSScriptProcessor.MetaClass.Instance;
 		}
 		
 		[return: TAliasType(typeof(TCRLoader.MetaTCRLoader))]
 		public override TCRLoader.MetaTCRLoader GetLoaderClass() {
-			TCRLoader.MetaTCRLoader Result = TOLEDBLoader.MetaClass.Instance;
-			return Result;
+			return TOLEDBLoader.MetaClass.Instance;
 		}
 
 		[return: TAliasType(typeof(TDADumpProcessor.MetaTDADumpProcessor))]
 		public override TDADumpProcessor.MetaTDADumpProcessor GetDumpProcessorClass() {
-			TDADumpProcessor.MetaTDADumpProcessor Result = TCustomMSDumpProcessor.MetaClass.Instance;
-			return Result;
+			return TCustomMSDumpProcessor.MetaClass.Instance;
 		}
 
 		[return: TAliasType(typeof(TCRMetaData.MetaTCRMetaData))]
 		public override TCRMetaData.MetaTCRMetaData GetMetaDataClass() {
-			TCRMetaData.MetaTCRMetaData Result = TOLEDBMetaData.MetaClass.Instance;
-			return Result;
+			return TOLEDBMetaData.MetaClass.Instance;
 		}
 		[return: TAliasType(typeof(TConnectDialogService.MetaTConnectDialogService))]
 		public override TConnectDialogService.MetaTConnectDialogService GetConnectDialogServiceClass() {
-			TConnectDialogService.MetaTConnectDialogService Result = TMSConnectDialogService.MetaClass.Instance;
-			return Result;
+			return TMSConnectDialogService.MetaClass.Instance;
 		}
 
 		[return: TAliasType(typeof(TDataTypesMap.MetaTDataTypesMap))]
 		public override TDataTypesMap.MetaTDataTypesMap GetDataTypesMap() {
-			TDataTypesMap.MetaTDataTypesMap Result = TCustomMSDataTypesMap.MetaClass.Instance;
-			return Result;
+			return TCustomMSDataTypesMap.MetaClass.Instance;
 		}
 		
 		
 		[return: TAliasType(typeof(TUniSqlFormatter.MetaTUniSqlFormatter))]
 		public override TUniSqlFormatter.MetaTUniSqlFormatter GetSqlFormatterClass() {
-			TUniSqlFormatter.MetaTUniSqlFormatter Result = TMSSqlFormatter.MetaClass.Instance;
-			return Result;
+			return TMSSqlFormatter.MetaClass.Instance;
 		}
 		
 		/// <summary>

@@ -21,14 +21,12 @@ namespace Devart.UniDac.SQLServer
 	{
 		protected internal override char LeftQuote()
 		{
-			char Result = '\x5b';
-			return Result;
+			return '\x5b';
 		}
 
 		protected internal override char RightQuote()
 		{
-			char Result = '\x5d';
-			return Result;
+			return '\x5d';
 		}
 
 		public TMSSqlFormatter()
