@@ -228,75 +228,75 @@ namespace Devart.MyDac {
 					ParamsInfo[ParamIndex].Unsigned = false;
 					if (ParamDesc != null) {
 						if (string.CompareOrdinal(UpLexem, "BIT") == 0) {
-							ParamDesc.SetDataType((ushort)10);
+							ParamDesc.SetDataType(MemData.dtBoolean);
 						} else if (string.CompareOrdinal(UpLexem, "TINYINT") == 0) {
-							ParamDesc.SetDataType((ushort)2);
+							ParamDesc.SetDataType(MemData.dtInt8);
 						} else if (string.CompareOrdinal(UpLexem, "SMALLINT") == 0) {
-							ParamDesc.SetDataType((ushort)3);
+							ParamDesc.SetDataType(MemData.dtSmallint);
 						} else if (string.CompareOrdinal(UpLexem, "MEDIUMINT") == 0) {
-							ParamDesc.SetDataType((ushort)4);
+							ParamDesc.SetDataType(MemData.dtInteger);
 						} else if ((string.CompareOrdinal(UpLexem, "INT") == 0) || (string.CompareOrdinal(UpLexem, "INTEGER") == 0)) {
-							ParamDesc.SetDataType((ushort)4);
+							ParamDesc.SetDataType(MemData.dtInteger);
 						} else if (string.CompareOrdinal(UpLexem, "BIGINT") == 0) {
-							ParamDesc.SetDataType((ushort)11);
+							ParamDesc.SetDataType(MemData.dtInt64);
 						} else if (string.CompareOrdinal(UpLexem, "DOUBLE") == 0) {
-							ParamDesc.SetDataType((ushort)5);
+							ParamDesc.SetDataType(MemData.dtFloat);
 						} else if (string.CompareOrdinal(UpLexem, "FLOAT") == 0) {
-							ParamDesc.SetDataType((ushort)5);
+							ParamDesc.SetDataType(MemData.dtFloat);
 						} else if ((string.CompareOrdinal(UpLexem, "DECIMAL") == 0) || (string.CompareOrdinal(UpLexem, "NUMERIC") == 0)) {
-							ParamDesc.SetDataType((ushort)5);
+							ParamDesc.SetDataType(MemData.dtFloat);
 						} else if (string.CompareOrdinal(UpLexem, "CHAR") == 0) {
-							ParamDesc.SetDataType((ushort)1);
+							ParamDesc.SetDataType(MemData.dtString);
 						} else if (string.CompareOrdinal(UpLexem, "VARCHAR") == 0) {
-							ParamDesc.SetDataType((ushort)1);
+							ParamDesc.SetDataType(MemData.dtString);
 						} else if (string.CompareOrdinal(UpLexem, "DATE") == 0) {
-							ParamDesc.SetDataType((ushort)6);
+							ParamDesc.SetDataType(MemData.dtDate);
 						} else if (string.CompareOrdinal(UpLexem, "TIME") == 0) {
-							ParamDesc.SetDataType((ushort)7);
+							ParamDesc.SetDataType(MemData.dtTime);
 						} else if (string.CompareOrdinal(UpLexem, "TIMESTAMP") == 0) {
-							ParamDesc.SetDataType((ushort)8);
+							ParamDesc.SetDataType(MemData.dtDateTime);
 						} else if (string.CompareOrdinal(UpLexem, "DATETIME") == 0) {
-							ParamDesc.SetDataType((ushort)8);
+							ParamDesc.SetDataType(MemData.dtDateTime);
 						} else if (string.CompareOrdinal(UpLexem, "YEAR") == 0) {
-							ParamDesc.SetDataType((ushort)9);
+							ParamDesc.SetDataType(MemData.dtWord);
 						} else if ((string.CompareOrdinal(UpLexem, "BOOL") == 0) || (string.CompareOrdinal(UpLexem, "BOOLEAN") == 0)) {
-							ParamDesc.SetDataType((ushort)2);
+							ParamDesc.SetDataType(MemData.dtInt8);
 						} else if (string.CompareOrdinal(UpLexem, "TINYBLOB") == 0) {
-							ParamDesc.SetDataType((ushort)13);
+							ParamDesc.SetDataType(MemData.dtBlob);
 						} else if (string.CompareOrdinal(UpLexem, "BLOB") == 0) {
-							ParamDesc.SetDataType((ushort)13);
+							ParamDesc.SetDataType(MemData.dtBlob);
 						} else if (string.CompareOrdinal(UpLexem, "MEDIUMBLOB") == 0) {
-							ParamDesc.SetDataType((ushort)13);
+							ParamDesc.SetDataType(MemData.dtBlob);
 						} else if (string.CompareOrdinal(UpLexem, "LONGBLOB") == 0) {
-							ParamDesc.SetDataType((ushort)13);
+							ParamDesc.SetDataType(MemData.dtBlob);
 						} else if (string.CompareOrdinal(UpLexem, "TINYTEXT") == 0) {
-							ParamDesc.SetDataType((ushort)14);
+							ParamDesc.SetDataType(MemData.dtMemo);
 						} else if (string.CompareOrdinal(UpLexem, "TEXT") == 0) {
-							ParamDesc.SetDataType((ushort)14);
+							ParamDesc.SetDataType(MemData.dtMemo);
 						} else if (string.CompareOrdinal(UpLexem, "MEDIUMTEXT") == 0) {
-							ParamDesc.SetDataType((ushort)14);
+							ParamDesc.SetDataType(MemData.dtMemo);
 						} else if (string.CompareOrdinal(UpLexem, "LONGTEXT") == 0) {
-							ParamDesc.SetDataType((ushort)14);
+							ParamDesc.SetDataType(MemData.dtMemo);
 						} else if (string.CompareOrdinal(UpLexem, "ENUM") == 0) {
-							ParamDesc.SetDataType((ushort)1);
+							ParamDesc.SetDataType(MemData.dtString);
 						} else if (string.CompareOrdinal(UpLexem, "SET") == 0) {
-							ParamDesc.SetDataType((ushort)1);
+							ParamDesc.SetDataType(MemData.dtString);
 						} else if (string.CompareOrdinal(UpLexem, "GEOMETRY") == 0) {
-							ParamDesc.SetDataType((ushort)13);
+							ParamDesc.SetDataType(MemData.dtBlob);
 						} else if (string.CompareOrdinal(UpLexem, "POINT") == 0) {
-							ParamDesc.SetDataType((ushort)13);
+							ParamDesc.SetDataType(MemData.dtBlob);
 						} else if (string.CompareOrdinal(UpLexem, "LINESTRING") == 0) {
-							ParamDesc.SetDataType((ushort)13);
+							ParamDesc.SetDataType(MemData.dtBlob);
 						} else if (string.CompareOrdinal(UpLexem, "POLYGON") == 0) {
-							ParamDesc.SetDataType((ushort)13);
+							ParamDesc.SetDataType(MemData.dtBlob);
 						} else if (string.CompareOrdinal(UpLexem, "GEOMETRYCOLLECTION") == 0) {
-							ParamDesc.SetDataType((ushort)13);
+							ParamDesc.SetDataType(MemData.dtBlob);
 						} else if (string.CompareOrdinal(UpLexem, "MULTIPOINT") == 0) {
-							ParamDesc.SetDataType((ushort)13);
+							ParamDesc.SetDataType(MemData.dtBlob);
 						} else if (string.CompareOrdinal(UpLexem, "MULTILINESTRING") == 0) {
-							ParamDesc.SetDataType((ushort)13);
+							ParamDesc.SetDataType(MemData.dtBlob);
 						} else if (string.CompareOrdinal(UpLexem, "MULTIPOLYGON") == 0) {
-							ParamDesc.SetDataType((ushort)13);
+							ParamDesc.SetDataType(MemData.dtBlob);
 						} else {
 							throw new System.Exception("Unknown column type \"" + UpLexem + "\" in \"" + ParamList + "\"");
 						}
@@ -315,13 +315,13 @@ namespace Devart.MyDac {
 									ParamsInfo[ParamIndex].Size = Size;
 								}
 								if ((ParamDesc != null) && (ParamsInfo[ParamIndex].Size != -1)) {
-									if ((ParamDesc.GetDataType() == 1) && (Token == -105)) {
+									if ((ParamDesc.GetDataType() == MemData.dtString) && (Token == -105)) {
 										ParamDesc.SetSize(ParamsInfo[ParamIndex].Size);
 									}
-									// A type that maps to data type 2 but has a size in
-									// parentheses is switched to data type 10.
-									if ((ParamDesc.GetDataType() == 2) && (Token == -105)) {
-										ParamDesc.SetDataType((ushort)10);
+									// A type that maps to dtInt8 but has a size in
+									// parentheses is switched to dtBoolean.
+									if ((ParamDesc.GetDataType() == MemData.dtInt8) && (Token == -105)) {
+										ParamDesc.SetDataType(MemData.dtBoolean);
 									}
 								}
 								// For DECIMAL and NUMERIC, the precision and scale are appended to
@@ -345,11 +345,11 @@ namespace Devart.MyDac {
 						// their wide forms.
 						if (FConnection.FUseUnicode) {
 							switch (ParamDesc.GetDataType()) {
-								case 1:
-									ParamDesc.SetDataType((ushort)25);
+								case MemData.dtString:
+									ParamDesc.SetDataType(MemData.dtWideString);
 									break;
-								case 14:
-									ParamDesc.SetDataType((ushort)30);
+								case MemData.dtMemo:
+									ParamDesc.SetDataType(MemData.dtWideMemo);
 									break;
 							}
 						}
