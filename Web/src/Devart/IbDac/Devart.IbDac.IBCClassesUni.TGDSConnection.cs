@@ -187,48 +187,48 @@ namespace Devart.IbDac
                     recordSet.SetProp(25, true);
                     recordSet.Open();
                     recordSet.FetchAll();
-                    ((Devart.Dac.TData)recordSet).SetToBegin();
-                    if (((Devart.Dac.TData)recordSet).RecordCount == 0)
+                    recordSet.SetToBegin();
+                    if (recordSet.RecordCount == 0)
                     {
                         // With no matching row, the current ids and lengths are left unchanged.
                         return;
                     }
-                    if (((Devart.Dac.TData)recordSet).RecordCount != 1)
+                    if (recordSet.RecordCount != 1)
                     {
                         System.Diagnostics.Debug.Assert(false, "GetDatabaseParameters", @"D:\Projects\Delphi\Dac\InterBase\Source\IBCClasses.pas", 2037);
                     }
                     System.IntPtr recBuf = IntPtr.Zero;
-                    ((Devart.Dac.TData)recordSet).AllocRecBuf(ref recBuf);
+                    recordSet.AllocRecBuf(ref recBuf);
                     try
                     {
                         do
                         {
                             recordSet.GetNextRecord(recBuf);
-                            if (((Devart.Dac.TData)recordSet).Eof)
+                            if (recordSet.Eof)
                             {
                                 break;
                             }
                             // A null database character set name means no character set is
                             // defined. The connection falls back to id 0 and one byte per
                             // character.
-                            if (!recordSet.GetNull(((System.UInt16)(3)), recBuf))
+                            if (!recordSet.GetNull(3, recBuf))
                             {
                                 // The byte length is taken from the server only while no explicit
                                 // length was set through prCharLength.
                                 if (FQueryCharLength)
                                 {
-                                    recordSet.GetFieldAsVariant(((System.UInt16)(2)), recBuf, ref value);
-                                    FCharLength = (System.UInt16)((System.UInt16)(Borland.Vcl.VariantHelper.op_Implicit(value)));
+                                    recordSet.GetFieldAsVariant(2, recBuf, ref value);
+                                    FCharLength = (System.UInt16)(Borland.Vcl.VariantHelper.op_Implicit(value));
                                 }
                                 if (hasCharset)
                                 {
-                                    recordSet.GetFieldAsVariant(((System.UInt16)(1)), recBuf, ref value);
-                                    FCharsetId = (System.UInt16)((System.UInt16)(Borland.Vcl.VariantHelper.op_Implicit(value)));
+                                    recordSet.GetFieldAsVariant(1, recBuf, ref value);
+                                    FCharsetId = (System.UInt16)(Borland.Vcl.VariantHelper.op_Implicit(value));
                                 }
-                                recordSet.GetFieldAsVariant(((System.UInt16)(4)), recBuf, ref value);
-                                FDBCharLength = (System.UInt16)((System.UInt16)(Borland.Vcl.VariantHelper.op_Implicit(value)));
-                                recordSet.GetFieldAsVariant(((System.UInt16)(5)), recBuf, ref value);
-                                FDBCharsetId = (System.UInt16)((System.UInt16)(Borland.Vcl.VariantHelper.op_Implicit(value)));
+                                recordSet.GetFieldAsVariant(4, recBuf, ref value);
+                                FDBCharLength = (System.UInt16)(Borland.Vcl.VariantHelper.op_Implicit(value));
+                                recordSet.GetFieldAsVariant(5, recBuf, ref value);
+                                FDBCharsetId = (System.UInt16)(Borland.Vcl.VariantHelper.op_Implicit(value));
                             }
                             else
                             {
@@ -239,15 +239,15 @@ namespace Devart.IbDac
                     }
                     finally
                     {
-                        if (recBuf != ((System.IntPtr)(IntPtr.Zero)))
+                        if (recBuf != IntPtr.Zero)
                         {
-                            ((Devart.Dac.TData)recordSet).FreeRecBuf(recBuf);
+                            recordSet.FreeRecBuf(recBuf);
                         }
                     }
                 }
                 finally
                 {
-                    ((Devart.Dac.TData)recordSet).Free();
+                    recordSet.Free();
                     // The internal transaction is committed even when the query fails, so it
                     // doesn't stay open.
                     FInternalTransaction.Commit();
@@ -890,35 +890,35 @@ namespace Devart.IbDac
             {
                 case prCharset:
                     {
-                        Value = ((System.String)(FCharset));
+                        Value = FCharset;
                         
                         break;
                     }
                 
                 case prUseUnicode:
                     {
-                        Value = ((System.Boolean)(FUseUnicode));
+                        Value = FUseUnicode;
                         
                         break;
                     }
                 
                 case prRole:
                     {
-                        Value = ((System.String)(FRole));
+                        Value = FRole;
                         
                         break;
                     }
                 
                 case prDBSQLDialect:
                     {
-                        Value = ((System.Int32)(FDBSQLDialect));
+                        Value = FDBSQLDialect;
                         
                         break;
                     }
                 
                 case prSQLDialect:
                     {
-                        Value = ((System.Int32)(FSQLDialect));
+                        Value = FSQLDialect;
                         
                         break;
                     }
@@ -933,7 +933,7 @@ namespace Devart.IbDac
                         }
                         else
                         {
-                            Value = ((System.UInt16)(FCharLength));
+                            Value = FCharLength;
                         }
                         
                         break;
@@ -941,7 +941,7 @@ namespace Devart.IbDac
                 
                 case prEnableMemos:
                     {
-                        Value = ((System.Boolean)(FEnableMemos));
+                        Value = FEnableMemos;
                         
                         break;
                     }
@@ -955,7 +955,7 @@ namespace Devart.IbDac
                             FReadOnly = FDatabaseInfo.ReadOnly;
                             FReadOnlyCahed = true;
                         }
-                        Value = ((System.Boolean)(FReadOnly));
+                        Value = FReadOnly;
                         
                         break;
                     }
@@ -1041,11 +1041,11 @@ namespace Devart.IbDac
                 Marshal.WriteIntPtr(FDatabaseHandle, Value);
                 // A nonzero handle from outside makes the connection open but not native.
                 // Disconnect then only drops the handle without detaching it.
-                FNativeConnection = Value == ((IntPtr)(IntPtr.Zero));
-                FConnected = Value != ((IntPtr)(IntPtr.Zero));
+                FNativeConnection = Value == IntPtr.Zero;
+                FConnected = Value != IntPtr.Zero;
                 // The client library is loaded here because Connect, which normally loads it, is
                 // bypassed.
-                if (Value != ((IntPtr)(IntPtr.Zero)) && FGDS == null)
+                if (Value != IntPtr.Zero && FGDS == null)
                 {
                     FGDS = Devart.IbDac.Units.IBCCallUni.GDSList.GetGDS(FClientLibrary);
                 }
@@ -1080,7 +1080,7 @@ namespace Devart.IbDac
             {
                 // A zero transaction handle is passed, and the statement runs outside any
                 // transaction.
-                Marshal.WriteIntPtr(transactionHandle, ((System.IntPtr)(IntPtr.Zero)));
+                Marshal.WriteIntPtr(transactionHandle, IntPtr.Zero);
                 Check(GDS.isc_dsql_execute_immediate.Invoke(FStatusVector, FDatabaseHandle, transactionHandle, 0, statement, (System.UInt16)FSQLDialect, sqlda.FXSQLDA));
                 FDBSQLDialect = FDatabaseInfo.DBSQLDialect;
                 // After a successful create the new database stays attached through

@@ -268,7 +268,7 @@ namespace Devart.IbDac
             // object.
             Marshal.WriteIntPtr(FTransactionHandle, System.IntPtr.Zero);
             FTPB = new byte[0];
-            FParams = ((TStrings)(new TStringList()));
+            FParams = new TStringList();
             FParamsChanged = true;
             ((TStringList)FParams).OnChange = new TNotifyEvent(ParamsChange);
             ((TStringList)FParams).OnChanging = new TNotifyEvent(ParamsChanging);
@@ -523,7 +523,7 @@ namespace Devart.IbDac
         public IntPtr GetTransactionHandle()
         {
             IntPtr Result = System.IntPtr.Zero;
-            if (FTransactionHandle != (IntPtr)System.IntPtr.Zero)
+            if (FTransactionHandle != System.IntPtr.Zero)
             {
                 Result = Marshal.ReadIntPtr(FTransactionHandle);
             }
@@ -539,8 +539,8 @@ namespace Devart.IbDac
             if (Value != GetTransactionHandle())
             {
                 Marshal.WriteIntPtr(FTransactionHandle, Value);
-                FNativeTransaction = Value == (IntPtr)System.IntPtr.Zero;
-                if ((Value != (IntPtr)System.IntPtr.Zero) && GDS == null)
+                FNativeTransaction = Value == System.IntPtr.Zero;
+                if ((Value != System.IntPtr.Zero) && GDS == null)
                 {
                     FGDS = IBCCallUni.GDSList.GetGDS("");
                 }
@@ -559,7 +559,7 @@ namespace Devart.IbDac
 
         public override Boolean GetInTransaction()
         {
-            return !(GetTransactionHandle() == (IntPtr)System.IntPtr.Zero);
+            return !(GetTransactionHandle() == System.IntPtr.Zero);
         }
 
         [Browsable(false)]

@@ -857,12 +857,12 @@ namespace Devart.IbDac
             recordSet.SetProp(25, true);
             recordSet.Open();
             recordSet.FetchAll();
-            ((TData)recordSet).SetToBegin();
+            recordSet.SetToBegin();
             FSQL = "";
-            if (((TData)recordSet).RecordCount > 0)
+            if (recordSet.RecordCount > 0)
             {
               IntPtr recBuf = IntPtr.Zero;
-              ((TData)recordSet).AllocRecBuf(ref recBuf);
+              recordSet.AllocRecBuf(ref recBuf);
               result = result + "(";
               // Two texts are built together. FSQL holds '?' placeholders for the server, and the
               // returned text holds ':name' placeholders for the user.
@@ -871,7 +871,7 @@ namespace Devart.IbDac
               {
                 object value = null;
                 recordSet.GetNextRecord(recBuf);
-                while (!((TData)recordSet).Eof)
+                while (!recordSet.Eof)
                 {
                   recordSet.GetFieldAsVariant(1, recBuf, ref value);
                   TIBCParamDesc param = AddParam() as TIBCParamDesc;
@@ -881,7 +881,7 @@ namespace Devart.IbDac
                   result = result + ":" + NormalizeProcName(this, param.Name);
                   recordSet.GetNextRecord(recBuf);
                   string separator;
-                  if (!((TData)recordSet).Eof)
+                  if (!recordSet.Eof)
                     separator = ", ";
                   else
                     separator = ")";
@@ -892,7 +892,7 @@ namespace Devart.IbDac
               finally
               {
                 if (recBuf != IntPtr.Zero)
-                  ((TData)recordSet).FreeRecBuf(recBuf);
+                  recordSet.FreeRecBuf(recBuf);
               }
             }
             else
@@ -900,7 +900,7 @@ namespace Devart.IbDac
           }
           finally
           {
-            ((TData)recordSet).Free();
+            recordSet.Free();
           }
 
           FUserSQL = result;
@@ -1100,7 +1100,7 @@ namespace Devart.IbDac
             if (param.ParamType == TParamDirection.pdOutput && param.Size == 0)
             {
               if (FConnection.FCharLength > 1)
-                param.SetSize((int)(sqlVar.sqllen / FConnection.FCharLength));
+                param.SetSize(sqlVar.sqllen / FConnection.FCharLength);
               else
                 param.SetSize(sqlVar.sqllen);
             }

@@ -107,7 +107,7 @@ namespace Devart.IbDac
       // skipped while statements are only being populated.
       if (!FStatementsPopulating)
       {
-        if ((object)FDDLTransaction == null)
+        if (FDDLTransaction == null)
           FDDLTransaction = base.UsedConnection().CreateTransaction();
         FDDLTransaction.DefaultConnection = base.UsedConnection();
       }

@@ -63,7 +63,7 @@ namespace Devart.IbDac
 	void AddLockConditions(TKeyAndDataFields KeyAndDataFields)
 	{
 		TKeyAndDataFields KeyFields = default(TKeyAndDataFields );
-		if (((int)TComponentHelper.get_ComponentState(FDataSet) & ComponentStateDesigning) != 0)
+		if ((TComponentHelper.get_ComponentState(FDataSet) & ComponentStateDesigning) != 0)
 			KeyFields.DataFieldDescs = KeyAndDataFields.KeyFieldDescs;
 		else
 			KeyFields.DataFieldDescs = KeyAndDataFields.DataFieldDescs;
@@ -189,8 +189,8 @@ namespace Devart.IbDac
 		ReturnSB.Append(FieldName);
 		if (FParams != null)
 		{
-			Param = ((Borland.Vcl.TCollection)FParams).Add() as TDAParam;
-			((Borland.Vcl.TParam)Param).Name = FDataSetService.QuoteName("RET_" + FieldDesc.Name);
+			Param = FParams.Add() as TDAParam;
+			Param.Name = FDataSetService.QuoteName("RET_" + FieldDesc.Name);
 			Param.ParamType = TParamType.ptOutput;
 			ParamInfo = FParamsInfo.Add();
 			ParamInfo.Field = FieldDesc;

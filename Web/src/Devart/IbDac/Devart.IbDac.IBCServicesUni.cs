@@ -256,7 +256,7 @@ namespace Devart.IbDac
 			
 			string SQL = FDataSet.FinalSQL;
 			// ORDER BY is removed first, so the count query carries no ordering.
-			SQL = Devart.Dac.Units.DBAccess._SetOrderBy(SQL, "", (Devart.Dac.TSQLParser.__n38cd6fa4204e93bd06eda00f)TIBCParser.jc.aff);
+			SQL = Devart.Dac.Units.DBAccess._SetOrderBy(SQL, "", TIBCParser.jc.aff);
 			TGDSConnection IConnection = Devart.Dac.TDBAccessUtils.GetIConnection(Devart.Dac.TDBAccessUtils.__n3be3c5c1dc3c5f452da7413a.__nb235c1e93c71e7796b98d39c, UsedConnection()) as TGDSConnection;
 			
 			parser = new TIBCParser(SQL);
@@ -268,7 +268,7 @@ namespace Devart.IbDac
 				{
 					// Pos marks the end of the lexeme found by ToLexem, so Copy(SQL, 1, Pos) keeps
 					// everything up to and including it.
-					Pos = (int)(parser.CurrPos());
+					Pos = parser.CurrPos();
 					fp = 0;
 					lp = -1;
 					// Parentheses are counted so a matching token inside a subquery or function
@@ -286,7 +286,7 @@ namespace Devart.IbDac
 						else if (fp == 0 && TokenType == 111)
 							break;
 					}
-					lp = (int)(parser.CurrPos());
+					lp = parser.CurrPos();
 					if (lp >= 0)
 					{
 						// Firebird 2 and later wrap the select in a derived table, with a constant

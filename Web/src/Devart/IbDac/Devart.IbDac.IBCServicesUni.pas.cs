@@ -43,10 +43,10 @@ namespace Devart.IbDac
 	{
           if (FUpdateQuery != null)
               if (FUpdateQuery is Devart.Dac.TCustomDADataSet)
-                TDBAccessUtils.GetICommand(TDBAccessUtils.__n3be3c5c1dc3c5f452da7413a.__nb235c1e93c71e7796b98d39c, (Devart.Dac.TCustomDADataSet)(FUpdateQuery as Devart.Dac.TCustomDADataSet)).SetProp(1013, SQLType);
+                TDBAccessUtils.GetICommand(TDBAccessUtils.__n3be3c5c1dc3c5f452da7413a.__nb235c1e93c71e7796b98d39c, FUpdateQuery as Devart.Dac.TCustomDADataSet).SetProp(1013, SQLType);
               else
                   if (FUpdateQuery is Devart.Dac.TCustomDASQL)
-                  TDBAccessUtils.GetICommand(TDBAccessUtils.__n3be3c5c1dc3c5f452da7413a.__nb235c1e93c71e7796b98d39c, (Devart.Dac.TCustomDASQL)(FUpdateQuery as Devart.Dac.TCustomDASQL)).SetProp(1013, SQLType);
+                  TDBAccessUtils.GetICommand(TDBAccessUtils.__n3be3c5c1dc3c5f452da7413a.__nb235c1e93c71e7796b98d39c, FUpdateQuery as Devart.Dac.TCustomDASQL).SetProp(1013, SQLType);
 			  else
                 Borland.Delphi.Units.System.__na9e2653a6652c9751c5e0669(TObjectHelper.ClassName(Borland.Delphi.Units.System.__nef0726f7190bd53527b35cfc(FUpdateQuery)), "D:\\Projects\\Delphi\\Dac\\InterBase\\Source\\IBCServices.pas", 416);
 	}

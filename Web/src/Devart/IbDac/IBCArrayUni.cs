@@ -28,7 +28,7 @@ public partial class TDescAccessor {
     if (FArrayDescType == TARRAYDESCType.adGDS)
       result = 1;
     else
-      result = (short)Marshal.ReadInt16(FDesc, 0);
+      result = Marshal.ReadInt16(FDesc, 0);
     return result;
   }
 
@@ -136,7 +136,7 @@ public partial class TDescAccessor {
     else
       fieldOffset = 6;
 
-    return (Int16)Marshal.ReadInt16(FDesc, fieldOffset);
+    return Marshal.ReadInt16(FDesc, fieldOffset);
   }
   
   public void SetLength(Int16 Value) {
@@ -156,7 +156,7 @@ public partial class TDescAccessor {
     else
       fieldOffset = 144;
 
-    return (Int16)Marshal.ReadInt16(FDesc, fieldOffset);
+    return Marshal.ReadInt16(FDesc, fieldOffset);
   }
 
   public void SetDimensions(Int16 Value) {
@@ -181,7 +181,7 @@ public partial class TDescAccessor {
     else
       fieldOffset = 148 + (Dimension << 2) + 2;
 
-    return (Int16)Marshal.ReadInt16(FDesc, fieldOffset);
+    return Marshal.ReadInt16(FDesc, fieldOffset);
   }
   
   public void SetHighBound(int Dimension, Int16 Value) {
@@ -205,7 +205,7 @@ public partial class TDescAccessor {
     else
       fieldOffset = 148 + (Dimension << 2);
 
-    return (Int16)Marshal.ReadInt16(FDesc, fieldOffset);
+    return Marshal.ReadInt16(FDesc, fieldOffset);
   }
 
   public void SetLowBound(int Dimension, Int16 Value) {
@@ -225,7 +225,7 @@ public partial class TDescAccessor {
     else
       fieldOffset = 2;
 
-    return ((Byte)Marshal.ReadByte(FDesc, fieldOffset));
+    return Marshal.ReadByte(FDesc, fieldOffset);
   }
 
   public void SetDataType(Byte Value) {

@@ -382,7 +382,7 @@ namespace Devart.IbDac
 		[TMethodAttribute(4u)]
 		public static string ClassName(MetaTGDS Self)
 		{
-			return Borland.Delphi.TObjectHelper.ClassName((TClass) Self);
+			return Borland.Delphi.TObjectHelper.ClassName(Self);
 		}
 
 		/// <summary>
@@ -394,7 +394,7 @@ namespace Devart.IbDac
 		[TMethodAttribute(4u)]
 		public static bool ClassNameIs(MetaTGDS Self, [In] string Name)
 		{
-			return Borland.Delphi.TObjectHelper.ClassNameIs((TClass) Self, Name);
+			return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
 		}
 
 		/// <summary>
@@ -406,7 +406,7 @@ namespace Devart.IbDac
 		[return: TAliasType(typeof(TClass))]
 		public static TClass ClassParent(MetaTGDS Self)
 		{
-			return Borland.Delphi.TObjectHelper.ClassParent((TClass) Self);
+			return Borland.Delphi.TObjectHelper.ClassParent(Self);
 		}
 
 		/// <summary>
@@ -417,7 +417,7 @@ namespace Devart.IbDac
 		[TMethodAttribute(4u)]
 		public static Type ClassInfo(MetaTGDS Self)
 		{
-			return Borland.Delphi.TObjectHelper.ClassInfo((TClass) Self);
+			return Borland.Delphi.TObjectHelper.ClassInfo(Self);
 		}
 
 		/// <summary>
@@ -429,7 +429,7 @@ namespace Devart.IbDac
 		[TMethodAttribute(4u)]
 		public static bool InheritsFrom(MetaTGDS Self, TClass AClass)
 		{
-			return Borland.Delphi.TObjectHelper.InheritsFrom((TClass) Self, AClass);
+			return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
 		}
 
 		/// <summary>
@@ -441,7 +441,7 @@ namespace Devart.IbDac
 		[TMethodAttribute(4u)]
 		public static System.Reflection.MemberInfo MethodAddress(MetaTGDS Self, [In] string AName)
 		{
-			return Borland.Delphi.TObjectHelper.MethodAddress((TClass) Self, AName);
+			return Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
 		}
 
 		/// <summary>
@@ -453,7 +453,7 @@ namespace Devart.IbDac
 		[TMethodAttribute(4u)]
 		public static string MethodName(MetaTGDS Self, System.Reflection.MemberInfo ACode)
 		{
-			return Borland.Delphi.TObjectHelper.MethodName((TClass) Self, ACode);
+			return Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
 		}
 
 		/// <summary>

@@ -42,7 +42,7 @@ namespace Devart.IbDac
 					// These property ids are the same ones TIBCConnectionParameters.SetProp
 					// handles, so a pooled connection gets the stored settings.
 					Result.SetProp(38, ((TIBCConnectionParameters)ConnectionParameters).Database);
-					Result.SetProp(1024, (object)((TIBCConnectionParameters)ConnectionParameters).Protocol);
+					Result.SetProp(1024, ((TIBCConnectionParameters)ConnectionParameters).Protocol);
 					Result.SetProp(1001, ((TIBCConnectionParameters)ConnectionParameters).Charset);
 					Result.SetProp(1005, ((TIBCConnectionParameters)ConnectionParameters).SQLDialect);
 					Result.SetProp(1002, ((TIBCConnectionParameters)ConnectionParameters).UseUnicode);
@@ -159,16 +159,16 @@ namespace Devart.IbDac
 
 			switch (Prop)
 			{
-				case 38 : Database = ((object)Value).ToString(); break;
-				case 1001 : Charset = ((object)Value).ToString(); break;
+				case 38 : Database = Value.ToString(); break;
+				case 1001 : Charset = Value.ToString(); break;
 				case 1002 : UseUnicode = Convert.ToBoolean(Value); break;
-				case 1003 : Role = ((object)Value).ToString(); break;
+				case 1003 : Role = Value.ToString(); break;
 				case 1005 : SQLDialect = Convert.ToInt32(Value); break;
 				// The value is cast straight to _TIBCProtocol, so it must already be that enum
 				// type; a number of another type throws.
 				case 1024 : Protocol = (_TIBCProtocol)Value; break;
 				// Unknown ids go to the base class, and its result is passed back.
-				default : Result = (bool)base.SetProp(Prop, Value); break;
+				default : Result = base.SetProp(Prop, Value); break;
 			}
 			return Result;
 		}

@@ -33,7 +33,7 @@ namespace Devart.IbDac
             /// </summary>
             static kd()
             {
-                agg = (Devart.IbDac.TGDSLoader.kd) (new Devart.IbDac.TGDSLoader.kd());
+                agg = new Devart.IbDac.TGDSLoader.kd();
                 // Forces TGDSLoader's own static constructor to run now, so class-level state
                 // exists before the metaclass is used.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.IbDac.TGDSLoader).TypeHandle);
@@ -57,7 +57,7 @@ namespace Devart.IbDac
             /// </summary>
             public override object __n44d8890f883820620ec58307()
             {
-                return (Devart.IbDac.TGDSLoader) (new Devart.IbDac.TGDSLoader());
+                return new Devart.IbDac.TGDSLoader();
             }
 
             /// <summary>

@@ -29,7 +29,7 @@ namespace Devart.IbDac
             /// </summary>
             static ke()
             {
-                agh = (Devart.IbDac.TGDSLoaderColumn.ke) (new Devart.IbDac.TGDSLoaderColumn.ke());
+                agh = new Devart.IbDac.TGDSLoaderColumn.ke();
                 // Runs the column type's static constructor before the metaclass is handed out.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.IbDac.TGDSLoaderColumn).TypeHandle);
             }
@@ -39,7 +39,7 @@ namespace Devart.IbDac
             /// </summary>
             public override object __n44d8890f883820620ec58307()
             {
-                return (Devart.IbDac.TGDSLoaderColumn) (new Devart.IbDac.TGDSLoaderColumn());
+                return new Devart.IbDac.TGDSLoaderColumn();
             }
             
         }

@@ -30,7 +30,7 @@ namespace Devart.IbDac
             /// </summary>
             static ki()
             {
-                agl = (Devart.IbDac.TCustomIBCDataTypesMap.ki) (new Devart.IbDac.TCustomIBCDataTypesMap.ki());
+                agl = new Devart.IbDac.TCustomIBCDataTypesMap.ki();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.IbDac.TCustomIBCDataTypesMap).TypeHandle);
             }
 
@@ -73,7 +73,7 @@ namespace Devart.IbDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.IbDac.TCustomIBCDataTypesMap) (new Devart.IbDac.TCustomIBCDataTypesMap());
+                return new Devart.IbDac.TCustomIBCDataTypesMap();
             }
             
         }

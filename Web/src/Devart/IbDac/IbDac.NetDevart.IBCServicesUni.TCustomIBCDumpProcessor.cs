@@ -29,7 +29,7 @@ namespace Devart.IbDac
             /// </summary>
             static kf()
             {
-                agi = (Devart.IbDac.TCustomIBCDumpProcessor.kf) (new Devart.IbDac.TCustomIBCDumpProcessor.kf());
+                agi = new Devart.IbDac.TCustomIBCDumpProcessor.kf();
                 // Makes sure the dump processor type is initialised before first use.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.IbDac.TCustomIBCDumpProcessor).TypeHandle);
             }
@@ -40,8 +40,8 @@ namespace Devart.IbDac
             /// </summary>
             public override object __n44d8890f883820620ec58307(Devart.Dac.TDADump Owner)
             {
-                object Result = (Devart.IbDac.TCustomIBCDumpProcessor) (new Devart.IbDac.TCustomIBCDumpProcessor
-                    (Owner));
+                object Result = new Devart.IbDac.TCustomIBCDumpProcessor
+                    (Owner);
                 return Result;
             }
             

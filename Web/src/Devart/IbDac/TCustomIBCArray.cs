@@ -34,7 +34,7 @@ namespace Devart.IbDac
       FreeBuffer();
       int Size = GetCachedSize();
       FArrayBuffer = global::System.Runtime.InteropServices.Marshal.AllocHGlobal(Size);
-      Devart.Dac.Units.MemUtils.FillChar(FArrayBuffer, Size, ((byte)(0)));
+      Devart.Dac.Units.MemUtils.FillChar(FArrayBuffer, Size, 0);
     }
 
     internal void FreeBuffer()
@@ -106,32 +106,32 @@ namespace Devart.IbDac
       IntPtr P;
       switch ((FDescAccessor.DataType))
       {
-        case ((byte)(7)):
+        case 7:
           // Each numeric case writes only when the variant already has the matching type. Other
           // values are silently skipped.
           if (Borland.Vcl.Units.Variants.VarIsType(Value, 2))
             global::System.Runtime.InteropServices.Marshal.WriteInt16(FArrayBuffer, Offset, Convert.ToInt16(Value));
           break;
-        case ((byte)(8)):
+        case 8:
           if (Borland.Vcl.Units.Variants.VarIsType(Value, 3))
             global::System.Runtime.InteropServices.Marshal.WriteInt32(FArrayBuffer, Offset, Convert.ToInt32(Value));
           break;
-        case ((byte)(10)):
+        case 10:
           if (Borland.Vcl.Units.Variants.VarIsType(Value, 4))
             global::System.Runtime.InteropServices.Marshal.WriteInt32(FArrayBuffer, Offset, BitConverter.ToInt32(BitConverter.GetBytes(Convert.ToSingle(Value)), 0));
           break;
-        case ((byte)(12)):
+        case 12:
           Devart.IbDac.Units.IBCClassesUni.DateTimeToSQLDate((Borland.Delphi.TDateTime)Convert.ToDateTime(Value), FArrayBuffer + Offset);
           break;
-        case ((byte)(13)):
+        case 13:
           Devart.IbDac.Units.IBCClassesUni.DateTimeToSQLTime((Borland.Delphi.TDateTime)Convert.ToDateTime(Value), FArrayBuffer + Offset);
           break;
-        case ((byte)(37)):
-        case ((byte)(38)):
-        case ((byte)(40)):
-        case ((byte)(41)):
-        case ((byte)(14)):
-        case ((byte)(15)):
+        case 37:
+        case 38:
+        case 40:
+        case 41:
+        case 14:
+        case 15:
           // Empty or null text leaves the item as it was, without clearing it.
           if (!string.IsNullOrEmpty(Convert.ToString(Value)))
           {
@@ -145,7 +145,7 @@ namespace Devart.IbDac
               P = global::System.Runtime.InteropServices.Marshal.StringToHGlobalAnsi(Convert.ToString(Value));
               try
               {
-                Devart.Dac.Units.MemUtils.FillChar(FArrayBuffer + Offset, (Int32)FDescAccessor.Length, ((byte)(0)));
+                Devart.Dac.Units.MemUtils.FillChar(FArrayBuffer + Offset, FDescAccessor.Length, 0);
                 Devart.Dac.Units.MemUtils.CopyBuffer(P, FArrayBuffer + Offset, ((uint)(L)));
               }
               finally
@@ -155,25 +155,25 @@ namespace Devart.IbDac
               // Writes a terminating zero at position L when that position is still inside the
               // item slot.
               if (L < GetItemSize())
-                global::System.Runtime.InteropServices.Marshal.WriteByte(FArrayBuffer + Offset, L, ((byte)(0)));
+                global::System.Runtime.InteropServices.Marshal.WriteByte(FArrayBuffer + Offset, L, 0);
             }
           }
           break;
-        case ((byte)(16)):
+        case 16:
           if (FDescAccessor.Scale != 0)
             global::System.Runtime.InteropServices.Marshal.WriteInt64(FArrayBuffer, Offset, BitConverter.DoubleToInt64Bits(Convert.ToDouble(Value)));
           else
             global::System.Runtime.InteropServices.Marshal.WriteInt64(FArrayBuffer, Offset, Convert.ToInt64(Value));
           break;
-        case ((byte)(17)):
+        case 17:
           if (Borland.Vcl.Units.Variants.VarIsType(Value, 11))
             global::System.Runtime.InteropServices.Marshal.WriteInt16(FArrayBuffer, Offset, (System.Int16)(Convert.ToBoolean(Value) ? -1 : 0));
           break;
-        case ((byte)(27)):
+        case 27:
           if (Borland.Vcl.Units.Variants.VarIsType(Value, 5))
             global::System.Runtime.InteropServices.Marshal.WriteInt64(FArrayBuffer, Offset, BitConverter.DoubleToInt64Bits(Convert.ToDouble(Value)));
           break;
-        case ((byte)(35)):
+        case 35:
           Devart.IbDac.Units.IBCClassesUni.DateTimeToSQLTimeStamp((Borland.Delphi.TDateTime)Convert.ToDateTime(Value), FArrayBuffer + Offset);
           break;
         default:
@@ -358,7 +358,7 @@ namespace Devart.IbDac
 
     internal void SetArrayType(TIBCArrayType Value)
     {
-      base.SetObjectType(((Devart.Dac.TObjectType)(Value)));
+      base.SetObjectType(Value);
       if (Value != null)
         SetArrayDesc(Value.ArrayDesc);
     }
@@ -472,8 +472,8 @@ namespace Devart.IbDac
       switch ((FDescAccessor.DataType))
       {
         // These two types take two extra bytes per item in the buffer beyond the declared length.
-        case ((byte)(37)):
-        case ((byte)(38)):
+        case 37:
+        case 38:
           Result += 2;
           break;
       }
@@ -536,26 +536,26 @@ namespace Devart.IbDac
       int Result;
       switch ((FDescAccessor.DataType))
       {
-        case ((byte)(17)):
+        case 17:
           Result = 11;
           break;
-        case ((byte)(7)):
+        case 7:
           Result = 2;
           break;
-        case ((byte)(8)):
+        case 8:
           Result = 3;
           break;
-        case ((byte)(10)):
+        case 10:
           Result = 4;
           break;
-        case ((byte)(11)):
-        case ((byte)(16)):
-        case ((byte)(27)):
+        case 11:
+        case 16:
+        case 27:
           Result = 5;
           break;
-        case ((byte)(12)):
-        case ((byte)(13)):
-        case ((byte)(35)):
+        case 12:
+        case 13:
+        case 35:
           Result = 7;
           break;
         default:
@@ -760,7 +760,7 @@ namespace Devart.IbDac
       }
       // The caller gets a newly allocated buffer (NativeBuffer false). It is freed here only if
       // copying fails.
-      AttrBuf = Marshal.AllocHGlobal((int)ObjectType.get_Attributes(0).Size);
+      AttrBuf = Marshal.AllocHGlobal(ObjectType.get_Attributes(0).Size);
       NativeBuffer = false;
       try
       {
@@ -769,15 +769,15 @@ namespace Devart.IbDac
         Devart.Dac.Units.MemUtils.CopyBuffer(Src, AttrBuf, ((uint)(FDescAccessor.Length)));
         switch (FDescAccessor.DataType)
         {
-          case ((byte)(14)):
-          case ((byte)(15)):
-          case ((byte)(37)):
-          case ((byte)(38)):
-          case ((byte)(40)):
-          case ((byte)(41)):
+          case 14:
+          case 15:
+          case 37:
+          case 38:
+          case 40:
+          case 41:
             // Text items get a terminating zero at the item length, so the attribute buffer must
             // hold at least Length+1 bytes.
-            Marshal.WriteByte(AttrBuf, (Int32)FDescAccessor.Length, ((byte)(0)));
+            Marshal.WriteByte(AttrBuf, FDescAccessor.Length, 0);
             break;
         }
       }
@@ -870,38 +870,38 @@ namespace Devart.IbDac
       UInt16 Result;
       switch ((FDescAccessor.DataType))
       {
-        case ((byte)(10)):
-        case ((byte)(11)):
-        case ((byte)(16)):
-        case ((byte)(27)):
+        case 10:
+        case 11:
+        case 16:
+        case 27:
           Result = 5;
           break;
-        case ((byte)(8)):
+        case 8:
           Result = 4;
           break;
-        case ((byte)(7)):
+        case 7:
           Result = 3;
           break;
-        case ((byte)(17)):
+        case 17:
           Result = 10;
           break;
         // Internal item types line up with the typed accessors below: 1 text, 3 small int, 4 int,
         // 5 float, 6-8 date/time, 10 boolean.
-        case ((byte)(12)):
+        case 12:
           Result = 6;
           break;
-        case ((byte)(13)):
+        case 13:
           Result = 7;
           break;
-        case ((byte)(35)):
+        case 35:
           Result = 8;
           break;
-        case ((byte)(14)):
-        case ((byte)(15)):
-        case ((byte)(37)):
-        case ((byte)(38)):
-        case ((byte)(40)):
-        case ((byte)(41)):
+        case 14:
+        case 15:
+        case 37:
+        case 38:
+        case 40:
+        case 41:
           Result = 1;
           break;
         default:
@@ -966,7 +966,7 @@ namespace Devart.IbDac
         global::System.Runtime.InteropServices.Marshal.FreeHGlobal(FStatusVector);
         global::System.Runtime.InteropServices.Marshal.FreeHGlobal(FDbHandle);
         global::System.Runtime.InteropServices.Marshal.FreeHGlobal(FTrHandle);
-        ((Devart.Dac.TSharedObject)(this.ObjectType)).Free();
+        this.ObjectType.Free();
         base.Destroy();
         Disposed_ = true;
       }
@@ -1130,7 +1130,7 @@ namespace Devart.IbDac
       if (!(Cached))
         AllocBuffer();
       else
-        Devart.Dac.Units.MemUtils.FillChar(FArrayBuffer, GetCachedSize(), ((byte)(0)));
+        Devart.Dac.Units.MemUtils.FillChar(FArrayBuffer, GetCachedSize(), 0);
       if (!(Cached))
       {
         WriteArray();
@@ -1718,9 +1718,9 @@ namespace Devart.IbDac
       Borland.Delphi.TDateTime Result;
       switch ((FInternalItemType))
       {
-        case ((ushort)(6)):
-        case ((ushort)(7)):
-        case ((ushort)(8)):
+        case 6:
+        case 7:
+        case 8:
           Result = ((Borland.Delphi.TDateTime)Convert.ToDateTime(GetItemValue(Indices)));
           break;
         default:
@@ -1735,9 +1735,9 @@ namespace Devart.IbDac
       Indices = (int[])Indices.Clone();
       switch ((FInternalItemType))
       {
-        case ((ushort)(6)):
-        case ((ushort)(7)):
-        case ((ushort)(8)):
+        case 6:
+        case 7:
+        case 8:
           SetItemValue(Indices, Value);
           break;
       }
@@ -1794,19 +1794,19 @@ namespace Devart.IbDac
           {
             switch ((FInternalItemType))
             {
-              case ((ushort)(3)):
-              case ((ushort)(4)):
+              case 3:
+              case 4:
                 SetItemValue(Indices, Borland.Vcl.Units.SysUtils.StrToInt(Cond));
                 break;
-              case ((ushort)(6)):
-              case ((ushort)(7)):
-              case ((ushort)(8)):
+              case 6:
+              case 7:
+              case 8:
                 SetItemValue(Indices, Borland.Vcl.Units.SysUtils.StrToDateTime(Cond));
                 break;
-              case ((ushort)(5)):
+              case 5:
                 SetItemValue(Indices, Borland.Vcl.Units.SysUtils.StrToFloat(Cond));
                 break;
-              case ((ushort)(10)):
+              case 10:
                 SetItemValue(Indices, Borland.Vcl.Units.SysUtils.StrToBool(Cond, false));
                 break;
               default:
@@ -1821,11 +1821,11 @@ namespace Devart.IbDac
           {
             switch ((FInternalItemType))
             {
-              case ((ushort)(1)):
-                SetItemValue(Indices, (object)Cond);
+              case 1:
+                SetItemValue(Indices, Cond);
                 break;
-              case ((ushort)(10)):
-                SetItemValue(Indices, (object)Borland.Vcl.Units.SysUtils.StrToBool(Cond, false));
+              case 10:
+                SetItemValue(Indices, Borland.Vcl.Units.SysUtils.StrToBool(Cond, false));
                 break;
               default:
                 throw new Exception("Invalid value");

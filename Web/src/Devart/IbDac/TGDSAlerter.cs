@@ -236,7 +236,7 @@ namespace Devart.IbDac
 			[MethodImpl(MethodImplOptions.Synchronized)]
 			remove
 			{
-				if ((object) get_OnEvent() == (object) value)
+				if (get_OnEvent() == (object) value)
 				{
 					set_OnEvent(null);
 				}

@@ -103,7 +103,7 @@ namespace Devart.IbDac
 				(short)FEventBufferLen,
 				FEventBuffer,
 				IBCClassesUni.ISCCallbackPtr,
-				(System.IntPtr)FGCHandle));
+				FGCHandle));
 		}
 
 		#region CancelEvents

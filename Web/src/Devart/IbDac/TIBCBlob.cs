@@ -211,7 +211,7 @@ public partial class TIBCBlob: Devart.Dac.TCompressedBlob
               {
                 l = (ushort)(Count - i);
               }
-              m = GDS.isc_get_segment.Invoke(FStatusVector, FHandle, SegLength, l, (System.IntPtr)(((System.IntPtr)Dest + (int)(i))));
+              m = GDS.isc_get_segment.Invoke(FStatusVector, FHandle, SegLength, l, Dest + (int)(i));
               i = i + (ushort)(System.Runtime.InteropServices.Marshal.ReadInt16(SegLength));
               // Error code 335544366 from isc_get_segment is tolerated because the loop continues
               // with the length reported in SegLength. Any other nonzero status is raised through
@@ -541,11 +541,11 @@ public partial class TIBCBlob: Devart.Dac.TCompressedBlob
     Items = System.Runtime.InteropServices.Marshal.AllocHGlobal(4);
     try
     {
-      System.Runtime.InteropServices.Marshal.WriteByte(Items, 0, (byte)4);
-      System.Runtime.InteropServices.Marshal.WriteByte(Items, 1, (byte)5);
-      System.Runtime.InteropServices.Marshal.WriteByte(Items, 2, (byte)6);
-      System.Runtime.InteropServices.Marshal.WriteByte(Items, 3, (byte)7);
-      Check(GDS.isc_blob_info.Invoke(this.FStatusVector, this.FHandle, (short)(4), Items, (short)(ItemBufferSize), Results));
+      System.Runtime.InteropServices.Marshal.WriteByte(Items, 0, 4);
+      System.Runtime.InteropServices.Marshal.WriteByte(Items, 1, 5);
+      System.Runtime.InteropServices.Marshal.WriteByte(Items, 2, 6);
+      System.Runtime.InteropServices.Marshal.WriteByte(Items, 3, 7);
+      Check(GDS.isc_blob_info.Invoke(this.FStatusVector, this.FHandle, 4, Items, (short)(ItemBufferSize), Results));
       i = 0;
       // The info buffer holds a sequence of clusters made of a code byte, a 16-bit length and a
       // value of that length. Code 1 marks the end. For example, the bytes 6, 4, 0 followed by a
@@ -625,40 +625,40 @@ public partial class TIBCBlob: Devart.Dac.TCompressedBlob
     // 15 = 16 bytes are used, which is within the 20 reserved.
     if (FSubTypeChanged || (FCharsetID >= 0) || FConversionSubTypeChanged || (FConversionCharsetID >= 0) || FStreamed) {
       FBPBLength = 1;
-      FBPB[0] = (byte)1;
+      FBPB[0] = 1;
       try {
         SetBufferSize(this, FBPBLength + 19, ref BPBSize);
         if (FSubTypeChanged) {
-          FBPB[FBPBLength] = (byte)isc_bpb_type;
-          FBPB[FBPBLength + 1] = (byte)1;
+          FBPB[FBPBLength] = isc_bpb_type;
+          FBPB[FBPBLength + 1] = 1;
           // The subtype and charset values are truncated to a single byte, so values outside
           // 0..255 wrap.
           FBPB[FBPBLength + 2] = (byte)FSubType;
           FBPBLength = FBPBLength + 3;
         }
         if (FConversionSubTypeChanged) {
-          FBPB[FBPBLength] = (byte)isc_bpb_target_type;
-          FBPB[FBPBLength + 1] = (byte)1;
+          FBPB[FBPBLength] = isc_bpb_target_type;
+          FBPB[FBPBLength + 1] = 1;
           FBPB[FBPBLength + 2] = (byte)FConversionSubType;
           FBPBLength = FBPBLength + 3;
         }
         // A value of -1, which Init sets as the default, means no charset item is sent.
         if (FCharsetID >= 0) {
-          FBPB[FBPBLength] = (byte)isc_bpb_source_interp;
-          FBPB[FBPBLength + 1] = (byte)1;
+          FBPB[FBPBLength] = isc_bpb_source_interp;
+          FBPB[FBPBLength + 1] = 1;
           FBPB[FBPBLength + 2] = (byte)FCharsetID;
           FBPBLength = FBPBLength + 3;
         }
         if (FConversionCharsetID >= 0) {
-          FBPB[FBPBLength] = (byte)isc_bpb_target_interp;
-          FBPB[FBPBLength + 1] = (byte)1;
+          FBPB[FBPBLength] = isc_bpb_target_interp;
+          FBPB[FBPBLength + 1] = 1;
           FBPB[FBPBLength + 2] = (byte)FConversionCharsetID;
           FBPBLength = FBPBLength + 3;
         }
         if (FStreamed) {
-          FBPB[FBPBLength] = (byte)isc_bpb_storage;
-          FBPB[FBPBLength + 1] = (byte)1;
-          FBPB[FBPBLength + 2] = (byte)isc_bpb_storage_stream;
+          FBPB[FBPBLength] = isc_bpb_storage;
+          FBPB[FBPBLength + 1] = 1;
+          FBPB[FBPBLength + 2] = isc_bpb_storage_stream;
           FBPBLength = FBPBLength + 3;
         }
       }
