@@ -27,7 +27,7 @@ namespace Devart.MyDac
             /// </summary>
             static kn()
             {
-                agq = (Devart.MyDac.TMySQLAPIDirect.kn) (new Devart.MyDac.TMySQLAPIDirect.kn());
+                agq = new Devart.MyDac.TMySQLAPIDirect.kn();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySQLAPIDirect).TypeHandle);
             }
 
@@ -36,7 +36,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMySQLAPIDirect) (new Devart.MyDac.TMySQLAPIDirect());
+                return new Devart.MyDac.TMySQLAPIDirect();
             }
             
         }

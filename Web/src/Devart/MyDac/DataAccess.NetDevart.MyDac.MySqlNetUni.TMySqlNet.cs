@@ -26,7 +26,7 @@ namespace Devart.MyDac
             /// </summary>
             static kq()
             {
-                agt = (Devart.MyDac.TMySqlNet.kq) (new Devart.MyDac.TMySqlNet.kq());
+                agt = new Devart.MyDac.TMySqlNet.kq();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySqlNet).TypeHandle);
             }
 
@@ -35,7 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMySqlNet) (new Devart.MyDac.TMySqlNet());
+                return new Devart.MyDac.TMySqlNet();
             }
             
         }

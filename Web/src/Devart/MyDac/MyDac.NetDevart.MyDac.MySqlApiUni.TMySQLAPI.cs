@@ -26,7 +26,7 @@ namespace Devart.MyDac
             /// </summary>
             static kl()
             {
-                ago = (Devart.MyDac.TMySQLAPI.kl) (new Devart.MyDac.TMySQLAPI.kl());
+                ago = new Devart.MyDac.TMySQLAPI.kl();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySQLAPI).TypeHandle);
             }
 
@@ -35,7 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMySQLAPI) (new Devart.MyDac.TMySQLAPI());
+                return new Devart.MyDac.TMySQLAPI();
             }
             
         }

@@ -28,7 +28,7 @@ namespace Devart.MyDac
             /// </summary>
             static kk()
             {
-                agn = (Devart.MyDac.TMySQLAPIClient.kk) (new Devart.MyDac.TMySQLAPIClient.kk());
+                agn = new Devart.MyDac.TMySQLAPIClient.kk();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySQLAPIClient).TypeHandle);
             }
 
@@ -46,7 +46,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMySQLAPIClient) (new Devart.MyDac.TMySQLAPIClient());
+                return new Devart.MyDac.TMySQLAPIClient();
             }
             
         }

@@ -27,7 +27,7 @@ namespace Devart.MyDac
             /// </summary>
             static km()
             {
-                agp = (Devart.MyDac.TMySQLAPIEmbedded.km) (new Devart.MyDac.TMySQLAPIEmbedded.km());
+                agp = new Devart.MyDac.TMySQLAPIEmbedded.km();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySQLAPIEmbedded).TypeHandle);
             }
 
@@ -45,7 +45,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMySQLAPIEmbedded) (new Devart.MyDac.TMySQLAPIEmbedded());
+                return new Devart.MyDac.TMySQLAPIEmbedded();
             }
             
         }

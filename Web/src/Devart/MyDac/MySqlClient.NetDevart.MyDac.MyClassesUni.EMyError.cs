@@ -29,7 +29,7 @@ namespace Devart.MyDac
             /// </summary>
             static lf()
             {
-                ahh = (Devart.MyDac.EMyError.lf) (new Devart.MyDac.EMyError.lf());
+                ahh = new Devart.MyDac.EMyError.lf();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.EMyError).TypeHandle);
             }
 
@@ -38,8 +38,8 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(int ErrorCode, string Msg)
             {
-                object Result = (Devart.MyDac.EMyError) (new Devart.MyDac.EMyError(ErrorCode, 
-                    Msg));
+                object Result = new Devart.MyDac.EMyError(ErrorCode, 
+                    Msg);
                 return Result;
             }
             

@@ -30,7 +30,7 @@ namespace Devart.MyDac
             /// </summary>
             static lb()
             {
-                ahe = (Devart.MyDac.TMySQLCommand.lb) (new Devart.MyDac.TMySQLCommand.lb());
+                ahe = new Devart.MyDac.TMySQLCommand.lb();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySQLCommand).TypeHandle);
             }
 
@@ -39,7 +39,7 @@ namespace Devart.MyDac
             /// </summary>
             public override object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMySQLCommand) (new Devart.MyDac.TMySQLCommand());
+                return new Devart.MyDac.TMySQLCommand();
             }
 
             /// <summary>

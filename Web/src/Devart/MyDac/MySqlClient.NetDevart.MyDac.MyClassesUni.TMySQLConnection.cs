@@ -29,7 +29,7 @@ namespace Devart.MyDac
             /// </summary>
             static la()
             {
-                ahd = (Devart.MyDac.TMySQLConnection.la) (new Devart.MyDac.TMySQLConnection.la());
+                ahd = new Devart.MyDac.TMySQLConnection.la();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySQLConnection).TypeHandle);
             }
 
@@ -38,7 +38,7 @@ namespace Devart.MyDac
             /// </summary>
             public override object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMySQLConnection) (new Devart.MyDac.TMySQLConnection());
+                return new Devart.MyDac.TMySQLConnection();
             }
             
         }

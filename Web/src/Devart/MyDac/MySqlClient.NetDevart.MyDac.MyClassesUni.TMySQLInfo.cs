@@ -29,7 +29,7 @@ namespace Devart.MyDac
             /// </summary>
             static kx()
             {
-                aha = (Devart.MyDac.TMySQLInfo.kx) (new Devart.MyDac.TMySQLInfo.kx());
+                aha = new Devart.MyDac.TMySQLInfo.kx();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySQLInfo).TypeHandle);
             }
 
@@ -38,7 +38,7 @@ namespace Devart.MyDac
             /// </summary>
             public override object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMySQLInfo) (new Devart.MyDac.TMySQLInfo());
+                return new Devart.MyDac.TMySQLInfo();
             }
             
         }

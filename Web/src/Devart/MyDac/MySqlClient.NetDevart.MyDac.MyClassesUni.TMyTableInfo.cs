@@ -29,7 +29,7 @@ namespace Devart.MyDac
             /// </summary>
             static ld()
             {
-                ahf = (Devart.MyDac.TMyTableInfo.ld) (new Devart.MyDac.TMyTableInfo.ld());
+                ahf = new Devart.MyDac.TMyTableInfo.ld();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMyTableInfo).TypeHandle);
             }
 
@@ -38,7 +38,7 @@ namespace Devart.MyDac
             /// </summary>
             public override object __n44d8890f883820620ec58307(Devart.Dac.TCRTablesInfo Owner)
             {
-                return (Devart.MyDac.TMyTableInfo) (new Devart.MyDac.TMyTableInfo(Owner));
+                return new Devart.MyDac.TMyTableInfo(Owner);
             }
             
         }

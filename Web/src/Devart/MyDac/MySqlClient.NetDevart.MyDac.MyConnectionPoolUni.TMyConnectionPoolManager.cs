@@ -29,7 +29,7 @@ namespace Devart.MyDac
             /// </summary>
             static ky()
             {
-                ahb = (Devart.MyDac.TMyConnectionPoolManager.ky) (new Devart.MyDac.TMyConnectionPoolManager.ky());
+                ahb = new Devart.MyDac.TMyConnectionPoolManager.ky();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMyConnectionPoolManager).TypeHandle);
             }
 
@@ -48,7 +48,7 @@ namespace Devart.MyDac
                     // Only the first caller creates the manager; later callers reuse it.
                     if (Devart.MyDac.Units.MyConnectionPoolUni.ConnectionPoolManager == null)
                     {
-                        Devart.MyDac.Units.MyConnectionPoolUni.ConnectionPoolManager = (Devart.Dac.TCRConnectionPoolManager) 
+                        Devart.MyDac.Units.MyConnectionPoolUni.ConnectionPoolManager = 
                             (new Devart.MyDac.TMyConnectionPoolManager());
                         // The monitor class is taken from the first caller only; later callers'
                         // SQLMonitorClass values are ignored.
@@ -62,7 +62,7 @@ namespace Devart.MyDac
                 }
                 // The connection request runs outside the creation lock, so waiting for a
                 // connection never blocks manager creation for other threads.
-                Result = (Devart.Dac.TCRConnection) 
+                Result = 
                     Devart.MyDac.Units.MyConnectionPoolUni.ConnectionPoolManager.InternalGetConnection(ConnectionParameters);
                 return Result;
             }
@@ -73,7 +73,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMyConnectionPoolManager) (new Devart.MyDac.TMyConnectionPoolManager());
+                return new Devart.MyDac.TMyConnectionPoolManager();
             }
             
         }

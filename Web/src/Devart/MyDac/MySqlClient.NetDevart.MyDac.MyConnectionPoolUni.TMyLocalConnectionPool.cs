@@ -29,7 +29,7 @@ namespace Devart.MyDac
             /// </summary>
             static kz()
             {
-                ahc = (Devart.MyDac.TMyLocalConnectionPool.kz) (new Devart.MyDac.TMyLocalConnectionPool.kz());
+                ahc = new Devart.MyDac.TMyLocalConnectionPool.kz();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMyLocalConnectionPool).TypeHandle);
             }
 
@@ -38,8 +38,8 @@ namespace Devart.MyDac
             /// </summary>
             public override object __n44d8890f883820620ec58307(Devart.Dac.TCRConnectionPoolManager Manager, Devart.Dac.TCRConnectionParameters ConnectionParameters)
             {
-                object Result = (Devart.MyDac.TMyLocalConnectionPool) (new Devart.MyDac.TMyLocalConnectionPool(Manager, 
-                    ConnectionParameters));
+                object Result = new Devart.MyDac.TMyLocalConnectionPool(Manager, 
+                    ConnectionParameters);
                 return Result;
             }
             

@@ -30,7 +30,7 @@ namespace Devart.MyDac
             /// </summary>
             static le()
             {
-                ahg = (Devart.MyDac.TMyParser.le) (new Devart.MyDac.TMyParser.le());
+                ahg = new Devart.MyDac.TMyParser.le();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMyParser).TypeHandle);
             }
 
@@ -39,7 +39,7 @@ namespace Devart.MyDac
             /// </summary>
             public override object __n44d8890f883820620ec58307(string Text)
             {
-                return (Devart.MyDac.TMyParser) (new Devart.MyDac.TMyParser(Text));
+                return new Devart.MyDac.TMyParser(Text);
             }
 
             /// <summary>
@@ -49,7 +49,7 @@ namespace Devart.MyDac
                 [System.Runtime.InteropServices.DefaultParameterValue(null)] 
                 System.Text.Encoding AEncoding)
             {
-                return (Devart.MyDac.TMyParser) (new Devart.MyDac.TMyParser(Stream, AEncoding));
+                return new Devart.MyDac.TMyParser(Stream, AEncoding);
             }
 
             /// <summary>
@@ -57,7 +57,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMyParser) (new Devart.MyDac.TMyParser());
+                return new Devart.MyDac.TMyParser();
             }
             
         }

@@ -26,7 +26,7 @@ namespace Devart.MyDac
             /// </summary>
             static ku()
             {
-                agx = (Devart.MyDac.TMySqlBind.ku) (new Devart.MyDac.TMySqlBind.ku());
+                agx = new Devart.MyDac.TMySqlBind.ku();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySqlBind).TypeHandle);
             }
 
@@ -35,7 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMySqlBind) (new Devart.MyDac.TMySqlBind());
+                return new Devart.MyDac.TMySqlBind();
             }
             
         }

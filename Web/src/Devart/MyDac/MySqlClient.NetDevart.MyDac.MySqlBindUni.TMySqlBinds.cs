@@ -26,7 +26,7 @@ namespace Devart.MyDac
             /// </summary>
             static kt()
             {
-                agw = (Devart.MyDac.TMySqlBinds.kt) (new Devart.MyDac.TMySqlBinds.kt());
+                agw = new Devart.MyDac.TMySqlBinds.kt();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySqlBinds).TypeHandle);
             }
 
@@ -35,7 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(int Len)
             {
-                return (Devart.MyDac.TMySqlBinds) (new Devart.MyDac.TMySqlBinds(Len));
+                return new Devart.MyDac.TMySqlBinds(Len);
             }
             
         }

@@ -27,7 +27,7 @@ namespace Devart.MyDac
             /// </summary>
             static kr()
             {
-                agu = (Devart.MyDac.EMySqlException.kr) (new Devart.MyDac.EMySqlException.kr());
+                agu = new Devart.MyDac.EMySqlException.kr();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.EMySqlException).TypeHandle);
             }
 
@@ -36,7 +36,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(int ErrorCode)
             {
-                return (Devart.MyDac.EMySqlException) (new Devart.MyDac.EMySqlException(ErrorCode));
+                return new Devart.MyDac.EMySqlException(ErrorCode);
             }
 
             /// <summary>
@@ -44,8 +44,8 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(int ErrorCode, string Msg)
             {
-                object Result = (Devart.MyDac.EMySqlException) (new Devart.MyDac.EMySqlException(ErrorCode, 
-                    Msg));
+                object Result = new Devart.MyDac.EMySqlException(ErrorCode, 
+                    Msg);
                 return Result;
             }
 
@@ -55,8 +55,8 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(int ErrorCode, object[] Args, string Msg)
             {
-                object Result = (Devart.MyDac.EMySqlException) (new Devart.MyDac.EMySqlException(ErrorCode, 
-                    Args, Msg));
+                object Result = new Devart.MyDac.EMySqlException(ErrorCode, 
+                    Args, Msg);
                 return Result;
             }
 
@@ -65,7 +65,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.EMySqlException) (new Devart.MyDac.EMySqlException());
+                return new Devart.MyDac.EMySqlException();
             }
 
             /// <summary>
@@ -73,7 +73,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(string message)
             {
-                return (Devart.MyDac.EMySqlException) (new Devart.MyDac.EMySqlException(message));
+                return new Devart.MyDac.EMySqlException(message);
             }
 
             /// <summary>
@@ -81,8 +81,8 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(string message, System.Exception innerException)
             {
-                object Result = (Devart.MyDac.EMySqlException) (new Devart.MyDac.EMySqlException(message, 
-                    innerException));
+                object Result = new Devart.MyDac.EMySqlException(message, 
+                    innerException);
                 return Result;
             }
             

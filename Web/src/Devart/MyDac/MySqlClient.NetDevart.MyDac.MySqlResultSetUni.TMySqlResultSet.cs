@@ -26,7 +26,7 @@ namespace Devart.MyDac
             /// </summary>
             static ko()
             {
-                agr = (Devart.MyDac.TMySqlResultSet.ko) (new Devart.MyDac.TMySqlResultSet.ko());
+                agr = new Devart.MyDac.TMySqlResultSet.ko();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySqlResultSet).TypeHandle);
             }
 
@@ -35,7 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(Devart.MyDac.TMySqlSession session)
             {
-                return (Devart.MyDac.TMySqlResultSet) (new Devart.MyDac.TMySqlResultSet(session));
+                return new Devart.MyDac.TMySqlResultSet(session);
             }
 
             /// <summary>
@@ -45,8 +45,8 @@ namespace Devart.MyDac
             public virtual object __n44d8890f883820620ec58307(Devart.MyDac.TMySqlSession session,
                 Devart.MyDac.TMySqlFieldInfo[] fields, int fieldCount, Devart.MyDac.TMySqlBinds resultBind)
             {
-                object Result = (Devart.MyDac.TMySqlResultSet) (new Devart.MyDac.TMySqlResultSet(session, 
-                    fields, fieldCount, resultBind));
+                object Result = new Devart.MyDac.TMySqlResultSet(session, 
+                    fields, fieldCount, resultBind);
                 return Result;
             }
 
@@ -55,7 +55,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMySqlResultSet) (new Devart.MyDac.TMySqlResultSet());
+                return new Devart.MyDac.TMySqlResultSet();
             }
             
         }

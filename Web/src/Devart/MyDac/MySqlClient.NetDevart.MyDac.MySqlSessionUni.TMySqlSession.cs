@@ -26,7 +26,7 @@ namespace Devart.MyDac
             /// </summary>
             static kp()
             {
-                ags = (Devart.MyDac.TMySqlSession.kp) (new Devart.MyDac.TMySqlSession.kp());
+                ags = new Devart.MyDac.TMySqlSession.kp();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySqlSession).TypeHandle);
             }
 
@@ -35,7 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TMySqlSession) (new Devart.MyDac.TMySqlSession());
+                return new Devart.MyDac.TMySqlSession();
             }
             
         }

@@ -26,7 +26,7 @@ namespace Devart.MyDac
             /// </summary>
             static ks()
             {
-                agv = (Devart.MyDac.TSHA1Managed.ks) (new Devart.MyDac.TSHA1Managed.ks());
+                agv = new Devart.MyDac.TSHA1Managed.ks();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TSHA1Managed).TypeHandle);
             }
 
@@ -35,7 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307()
             {
-                return (Devart.MyDac.TSHA1Managed) (new Devart.MyDac.TSHA1Managed());
+                return new Devart.MyDac.TSHA1Managed();
             }
             
         }

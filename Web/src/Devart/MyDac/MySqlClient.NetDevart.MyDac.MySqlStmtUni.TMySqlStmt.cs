@@ -26,7 +26,7 @@ namespace Devart.MyDac
             /// </summary>
             static kw()
             {
-                agz = (Devart.MyDac.TMySqlStmt.kw) (new Devart.MyDac.TMySqlStmt.kw());
+                agz = new Devart.MyDac.TMySqlStmt.kw();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySqlStmt).TypeHandle);
             }
 
@@ -35,7 +35,7 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(Devart.MyDac.TMySqlSession session)
             {
-                return (Devart.MyDac.TMySqlStmt) (new Devart.MyDac.TMySqlStmt(session));
+                return new Devart.MyDac.TMySqlStmt(session);
             }
             
         }

@@ -28,7 +28,7 @@ namespace Devart.MyDac
             /// </summary>
             static kv()
             {
-                agy = (Devart.MyDac.TMySqlVioPipe.kv) (new Devart.MyDac.TMySqlVioPipe.kv());
+                agy = new Devart.MyDac.TMySqlVioPipe.kv();
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.MyDac.TMySqlVioPipe).TypeHandle);
             }
 
@@ -37,8 +37,8 @@ namespace Devart.MyDac
             /// </summary>
             public virtual object __n44d8890f883820620ec58307(string hostname, int port, string unix_socket)
             {
-                object Result = (Devart.MyDac.TMySqlVioPipe) (new Devart.MyDac.TMySqlVioPipe(hostname, 
-                    port, unix_socket));
+                object Result = new Devart.MyDac.TMySqlVioPipe(hostname, 
+                    port, unix_socket);
                 return Result;
             }
             

@@ -405,16 +405,16 @@ namespace Devart.MyDac
 						// is sent.
 						if (Parser.ToLexem(136) != 0)
 						{
-							SelectStart = (int)(Parser.CurrPos());
+							SelectStart = Parser.CurrPos();
 							FromToken = Parser.GetNextCode();
 							bool UnionFirst = ((FromToken == 107) || (FromToken == 1022));
 							if (Parser.ToLexem(111) != 0)
 							{
-								FromStart = (int)(Parser.CurrPos());
+								FromStart = Parser.CurrPos();
 								if (Parser.ToLexem(122) != 0)
 								{
 									if (Parser.ToLexem(7) != 0)
-										SelectEnd = (int)(Parser.CurrPos());
+										SelectEnd = Parser.CurrPos();
 									else
 										SelectEnd = int.MaxValue;
 									// Wraps the whole statement as a derived table, so the count
@@ -687,10 +687,10 @@ namespace Devart.MyDac
 					switch (FieldDesc.Length)
 					{
 						case 2:
-							Result = SysUtils.TryEncodeDate((ushort)(TCustomMyDataSetService.ConvertYear(Def)), (ushort)(1), (ushort)(1), out Res);
+							Result = SysUtils.TryEncodeDate((ushort)(TCustomMyDataSetService.ConvertYear(Def)), 1, 1, out Res);
 						break;
 						case 4:
-							Result = SysUtils.TryEncodeDate((ushort)(TCustomMyDataSetService.ConvertYear(Def)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 2, 2)), (ushort)(1), out Res);
+							Result = SysUtils.TryEncodeDate((ushort)(TCustomMyDataSetService.ConvertYear(Def)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 2, 2)), 1, out Res);
 						break;
 						case 6:
 							Result = SysUtils.TryEncodeDate((ushort)(TCustomMyDataSetService.ConvertYear(Def)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 2, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 4, 2)), out Res);
@@ -699,19 +699,19 @@ namespace Devart.MyDac
 							Result = SysUtils.TryEncodeDate((ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 0, 4)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 4, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 6, 2)), out Res);
 						break;
 						case 10:
-							Result = DateUtils.TryEncodeDateTime((ushort)(TCustomMyDataSetService.ConvertYear(Def)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 2, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 4, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 6, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 8, 2)), (ushort)(0), (ushort)(0), out Res);
+							Result = DateUtils.TryEncodeDateTime((ushort)(TCustomMyDataSetService.ConvertYear(Def)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 2, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 4, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 6, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 8, 2)), 0, 0, out Res);
 						break;
 						case 12:
-							Result = DateUtils.TryEncodeDateTime((ushort)(TCustomMyDataSetService.ConvertYear(Def)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 2, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 4, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 6, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 8, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 10, 2)), (ushort)(0), out Res);
+							Result = DateUtils.TryEncodeDateTime((ushort)(TCustomMyDataSetService.ConvertYear(Def)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 2, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 4, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 6, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 8, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 10, 2)), 0, out Res);
 						break;
 						case 14:
-							Result = DateUtils.TryEncodeDateTime((ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 0, 4)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 4, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 6, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 8, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 10, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 12, 2)), (ushort)(0), out Res);
+							Result = DateUtils.TryEncodeDateTime((ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 0, 4)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 4, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 6, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 8, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 10, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 12, 2)), 0, out Res);
 						break;
 						case 19:
-							Result = DateUtils.TryEncodeDateTime((ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 0, 4)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 5, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 8, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 11, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 14, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 17, 2)), (ushort)(0), out Res);
+							Result = DateUtils.TryEncodeDateTime((ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 0, 4)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 5, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 8, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 11, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 14, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 17, 2)), 0, out Res);
 						break;
 						default:
-							Borland.Delphi.Units.System._Assert("Invalid FIELD_TYPE_TIMESTAMP FieldDesc.Length (" + SysUtils.IntToStr((int)(FieldDesc.Length)) + ")", "D:\\Projects\\Delphi\\Dac\\MySql\\Source\\MyServices.pas", 892);
+							Borland.Delphi.Units.System._Assert("Invalid FIELD_TYPE_TIMESTAMP FieldDesc.Length (" + SysUtils.IntToStr(FieldDesc.Length) + ")", "D:\\Projects\\Delphi\\Dac\\MySql\\Source\\MyServices.pas", 892);
 						break;
 					}
 				break;
@@ -735,9 +735,9 @@ namespace Devart.MyDac
 					// negative value the hours are negated and the minute/second fraction is
 					// subtracted, so "-01:30:00" gives -1/24 - 1800/86400.
 					if (Def[0] == '-')
-						Res = (TDateTime)((TDateTime)(-TCustomMyDataSetService.GetMySQLPartAsInt(Def, 1, Offset - 1) / 24d) - Res);
+						Res = (TDateTime)(-TCustomMyDataSetService.GetMySQLPartAsInt(Def, 1, Offset - 1) / 24d) - Res;
 					else
-						Res = (TDateTime)((TDateTime)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 0, Offset) / 24d) + Res);
+						Res = (TDateTime)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 0, Offset) / 24d) + Res;
 				break;
 				// YEAR defaults are not converted. The result stays true and Res is left
 				// unchanged.
@@ -748,13 +748,13 @@ namespace Devart.MyDac
 					  SysUtils.TryEncodeDate((ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 0, 4)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 5, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 8, 2)), out Res);
 					if (Result)
 					{
-						Result = SysUtils.TryEncodeTime((ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 11, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 14, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 17, 2)), (ushort)(0), out t2);
+						Result = SysUtils.TryEncodeTime((ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 11, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 14, 2)), (ushort)(TCustomMyDataSetService.GetMySQLPartAsInt(Def, 17, 2)), 0, out t2);
 						// For dates before the day-zero epoch the stored value is negative, so the
 						// time of day is subtracted to keep it moving away from zero.
 						if (Res >= (TDateTime)0)
-							Res = (TDateTime)(Res + t2);
+							Res = Res + t2;
 						else
-							Res = (TDateTime)(Res - t2);
+							Res = Res - t2;
 					}
 				break;
 			}

@@ -375,7 +375,7 @@ namespace Devart.MyDac {
                     ProcessField(FQuery.Fields.get_Fields(colrange));
                 } else {
                   for (int colrange2 = 0; colrange2 <= KeyAndDataFields.DataFieldDescs.Length - 1; colrange2++)
-                    ProcessField(FQuery.GetField((TFieldDesc)KeyAndDataFields.DataFieldDescs[colrange2]));
+                    ProcessField(FQuery.GetField(KeyAndDataFields.DataFieldDescs[colrange2]));
                 }
                 SB.Append(");");
                 Add(SB.ToString());
@@ -418,7 +418,7 @@ namespace Devart.MyDac {
                        ProcessField(FQuery.Fields.get_Fields(colrange));
                   } else {
                     for (int colrange2 = 0; colrange2 <= KeyAndDataFields.DataFieldDescs.Length - 1; colrange2++)
-                      ProcessField(FQuery.GetField((TFieldDesc)KeyAndDataFields.DataFieldDescs[colrange2]));
+                      ProcessField(FQuery.GetField(KeyAndDataFields.DataFieldDescs[colrange2]));
                   }
                   SB.Append(')');
                   FQuery.Next();
@@ -475,7 +475,7 @@ namespace Devart.MyDac {
         TDBAccessUtils.GetKeyAndDataFields(TDBAccessUtils.IMySQLServices, FQuery, out KeyAndDataFields, false);
         int FieldCount = KeyAndDataFields.DataFieldDescs == null ? 0 : KeyAndDataFields.DataFieldDescs.Length;
         for (int FieldNum = 0; FieldNum <= FieldCount - 1; FieldNum++) {
-          string FieldName = ((TFieldDesc)KeyAndDataFields.DataFieldDescs[FieldNum]).Name;
+          string FieldName = KeyAndDataFields.DataFieldDescs[FieldNum].Name;
           if (MyClassesUni.MySQLInfo.QuotesNeeded(FieldName))
             FieldName = "`" + FieldName + "`";
           if (System.StrComp(List, "") == 0)

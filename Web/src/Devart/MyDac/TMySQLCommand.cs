@@ -1097,7 +1097,7 @@ namespace Devart.MyDac {
 				if (!(Frame.Parser.ToLexem("RETURNS"))) {
 					return ReturnParam;
 				}
-				Is1.aReturnsBeginPos = (int)Frame.Parser.CurrPos();
+				Is1.aReturnsBeginPos = Frame.Parser.CurrPos();
 				if (Frame.Parser.GetNext(out Token) != -103) {
 					return ReturnParam;
 				}
@@ -1349,16 +1349,16 @@ namespace Devart.MyDac {
 				SQLParser.OmitBlank = false;
 				SQLParser.OmitComment = true;
 				SQLParser.QuotedString = true;
-				int StartPos = (int)SQLParser.CurrPos();
+				int StartPos = SQLParser.CurrPos();
 				while (true) {
 					bool IsParam = SQLParser.ToLexem("?");
 					int ParsedChars;
 					if (IsParam) {
 						// CurrPos is just past the '?', so one is subtracted to leave the '?' out
 						// of the piece.
-						ParsedChars = (int)(SQLParser.CurrPos() - StartPos - 1);
+						ParsedChars = SQLParser.CurrPos() - StartPos - 1;
 					} else {
-						ParsedChars = (int)(SQLParser.CurrPos() - StartPos);
+						ParsedChars = SQLParser.CurrPos() - StartPos;
 					}
 					// Copy is one-based, so the zero-based StartPos gets one added.
 					string Lx = Borland.Delphi.Units.System.Copy(Self.FSQL, StartPos + 1, ParsedChars);
@@ -1366,7 +1366,7 @@ namespace Devart.MyDac {
 					if (!(IsParam)) {
 						break;
 					}
-					StartPos = (int)SQLParser.CurrPos();
+					StartPos = SQLParser.CurrPos();
 				}
 			} finally {
 				SQLParser.Free();

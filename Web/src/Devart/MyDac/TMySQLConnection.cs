@@ -261,7 +261,7 @@ namespace Devart.MyDac
             int isClient41;
             // A ClientStructVer of zero is also treated as a 4.1 client, along with cv410 and
             // cv411.
-            if ((this.FMySQLAPI.ClientStructVer == TClientStructVer.cv410) || (this.FMySQLAPI.ClientStructVer == TClientStructVer.cv411) || ((byte)this.FMySQLAPI.ClientStructVer == 0))
+            if ((this.FMySQLAPI.ClientStructVer == TClientStructVer.cv410) || (this.FMySQLAPI.ClientStructVer == TClientStructVer.cv411) || (this.FMySQLAPI.ClientStructVer == 0))
             {
                 isClient41 = 1;
             }
@@ -381,9 +381,9 @@ namespace Devart.MyDac
                 recordset.FCommand.SQL = "SELECT @@session.sql_mode";
                 // The numeric property IDs belong to the recordset class; they configure this
                 // one-row, read-only probe query.
-                recordset.SetProp(27, (object)false);
-                recordset.SetProp(25, (object)true);
-                recordset.SetProp(22, (object)true);
+                recordset.SetProp(27, false);
+                recordset.SetProp(25, true);
+                recordset.SetProp(22, true);
                 recordset.Open();
                 // An empty result leaves the returned value as null, which
                 // CheckNoBackslashEscapesMode treats as not containing the mode.

@@ -67,7 +67,7 @@ namespace Devart.MyDac
       Devart.Dac.TExtTableInfo Info = default(Devart.Dac.TExtTableInfo);
 
       // The schema part of the name becomes DataBase and the table part becomes ObjName.
-      base.SplitObjectName((System.String)Name, ref Info);
+      base.SplitObjectName(Name, ref Info);
 
       DataBase = Info.Schema;
       ObjName = Info.Table;

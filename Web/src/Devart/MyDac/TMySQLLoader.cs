@@ -49,7 +49,7 @@ public partial class TMySQLLoader : TCRLoader {
     if (FBuffer.Length != 0) {
       // A buffer equal to the header holds no rows and would make an invalid INSERT, so it is
       // skipped.
-      if (FBuffer.Length != (((string)FInsHeader ?? "").Length)) {
+      if (FBuffer.Length != ((FInsHeader ?? "").Length)) {
         Borland.Delphi.AnsiString SQL = default(Borland.Delphi.AnsiString);
         SQL.Data = DelphiSystem.__nb13b4484d67b9c3774c37499(FBuffer.ToString());
         ExecSQL(SQL);
@@ -93,7 +93,7 @@ public partial class TMySQLLoader : TCRLoader {
   }
   protected internal void AppendRowBufferToBuffer() {
     // The header length marks an empty value list; only later rows need the comma separator.
-    if (FBuffer.Length != (((string)FInsHeader ?? "").Length)) {
+    if (FBuffer.Length != ((FInsHeader ?? "").Length)) {
       FBuffer.Append(", ");
     }
     FBuffer.Append('(');
@@ -163,7 +163,7 @@ public partial class TMySQLLoader : TCRLoader {
     string S;
     base.Prepare();
     S = "";
-    for (I = 0; I != (((Borland.Vcl.TList)Columns).Count); I++) {
+    for (I = 0; I != (Columns.Count); I++) {
       if (I == 0) {
         S = Columns[I].Name;
       } else {
@@ -195,7 +195,7 @@ public partial class TMySQLLoader : TCRLoader {
     }
     FInsHeader = FInsHeader + FTableName + " (" + S + ") VALUES ";
     Clear();
-    int Count = ((Borland.Vcl.TList)Columns).Count;
+    int Count = Columns.Count;
     // Existing values are kept up to the new column count, so values put before Prepare survive.
     object[] NewValues = new object[Count < 0 ? 0 : Count];
     if (Count > 0 && FValues != null) {
@@ -244,7 +244,7 @@ public partial class TMySQLLoader : TCRLoader {
         if ((FRowBuffer.Length + FBuffer.Length + 10) > (163840)) {
           // A buffer holding only the header is never sent, so a single row longer than the limit
           // still goes out as one statement.
-          if (FBuffer.Length != (((string)FInsHeader ?? "").Length)) {
+          if (FBuffer.Length != ((FInsHeader ?? "").Length)) {
             Flush();
           }
         }

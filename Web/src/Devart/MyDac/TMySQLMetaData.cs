@@ -63,7 +63,7 @@ using Devart.Dac.Units;
 			}
 			finally
 			{
-				((TStrings)_Types).Free();
+				_Types.Free();
 			}
 			return Result;
 		}

@@ -40,7 +40,7 @@ namespace Devart.MyDac
         private const ushort dtWideMemo = 30;
 
         // MySQL column types
-        private const TMySqlFieldType MYSQL_TYPE_DECIMAL = (TMySqlFieldType)0;
+        private const TMySqlFieldType MYSQL_TYPE_DECIMAL = 0;
         private const TMySqlFieldType MYSQL_TYPE_FLOAT = (TMySqlFieldType)4;
         private const TMySqlFieldType MYSQL_TYPE_DOUBLE = (TMySqlFieldType)5;
         private const TMySqlFieldType MYSQL_TYPE_NULL = (TMySqlFieldType)6;
@@ -544,7 +544,7 @@ namespace Devart.MyDac
                                 FetchRowsCounter--;
                                 if (FetchRowsCounter == 0)
                                 {
-                                    Sql.Data = Encoding.Default.GetBytes("KILL " + SysUtils.IntToStr((long)FCommand.FConnection.FMySQLAPI.mysql_thread_id(FCommand.FConnection.MySQL)));
+                                    Sql.Data = Encoding.Default.GetBytes("KILL " + SysUtils.IntToStr(FCommand.FConnection.FMySQLAPI.mysql_thread_id(FCommand.FConnection.MySQL)));
                                     FConnectionSwap.FMySQLAPI.mysql_real_query(FConnectionSwap.FMySQL, Sql, (uint)(Sql.Data != null ? Sql.Data.Length : 0));
                                     WasKill = true;
                                     while (FCommand.FConnection.FMySQLAPI._mysql_fetch_row(FCommand.FSQLResult) != null) ;
@@ -869,7 +869,7 @@ namespace Devart.MyDac
         /// </summary>
         public override bool GetNull(ushort FieldNo, IntPtr RecBuf)
         {
-            bool Result = Marshal.ReadByte(RecBuf, checked((int)(DataSize + ((FieldNo - 1) * sizeof(byte))))) != 0;
+            bool Result = Marshal.ReadByte(RecBuf, checked(DataSize + ((FieldNo - 1) * sizeof(byte)))) != 0;
             if (Result)
                 Result = base.GetNullByBlob(FieldNo, RecBuf);
             return Result;
@@ -877,7 +877,7 @@ namespace Devart.MyDac
 
         public override void SetNull(ushort FieldNo, IntPtr RecBuf, bool Value)
         {
-            Marshal.WriteByte(RecBuf, checked((int)(DataSize + ((FieldNo - 1) * sizeof(byte)))), Convert.ToByte(Value ? 1 : 0));
+            Marshal.WriteByte(RecBuf, checked(DataSize + ((FieldNo - 1) * sizeof(byte))), Convert.ToByte(Value ? 1 : 0));
         }
 
         public void SetNulls(IntPtr RecBuf)
@@ -1690,7 +1690,7 @@ namespace Devart.MyDac
             if (D.Parser.ToLexem(lxSELECT) != 0)
             {
                 int Code;
-                int PosSelect = (int)D.Parser.CurrPos();
+                int PosSelect = D.Parser.CurrPos();
                 D.Parser.ToBegin();
                 if ((D.Parser.ToLexem(lxSET) == 0) || (D.Parser.CurrPos() >= PosSelect))
                 {
@@ -1702,7 +1702,7 @@ namespace Devart.MyDac
                         {
                             // PrevPos/CurrPos mark the number token, so only its digits are
                             // replaced. Example: "... LIMIT 50" becomes "... LIMIT 0".
-                            Sql = SubStr(FCommand.SQL, 1, (int)D.Parser.PrevPos()) + "0" + SubStr(FCommand.SQL, (int)(D.Parser.CurrPos() + 1), int.MaxValue);
+                            Sql = SubStr(FCommand.SQL, 1, D.Parser.PrevPos()) + "0" + SubStr(FCommand.SQL, D.Parser.CurrPos() + 1, int.MaxValue);
                             FCommand.SQL = Sql;
                         }
                     }
@@ -1722,7 +1722,7 @@ namespace Devart.MyDac
                         }
                         if (Code != 0)
                         {
-                            Sql = SubStr(FCommand.SQL, 1, (int)D.Parser.PrevPos()) + "LIMIT 0 " + SubStr(FCommand.SQL, (int)(D.Parser.PrevPos() + 1), int.MaxValue);
+                            Sql = SubStr(FCommand.SQL, 1, D.Parser.PrevPos()) + "LIMIT 0 " + SubStr(FCommand.SQL, D.Parser.PrevPos() + 1, int.MaxValue);
                             FCommand.SQL = Sql;
                         }
                         else
@@ -1735,7 +1735,7 @@ namespace Devart.MyDac
                             {
                                 if (Code != 0)
                                 {
-                                    Sql = SubStr(FCommand.SQL, 1, (int)D.Parser.PrevPos()) + " LIMIT 0 " + SubStr(FCommand.SQL, (int)(D.Parser.PrevPos() + 1), int.MaxValue);
+                                    Sql = SubStr(FCommand.SQL, 1, D.Parser.PrevPos()) + " LIMIT 0 " + SubStr(FCommand.SQL, D.Parser.PrevPos() + 1, int.MaxValue);
                                     FCommand.SQL = Sql;
                                 }
                                 else
@@ -2168,7 +2168,7 @@ namespace Devart.MyDac
                                 (ushort)ParseDigits(ref f, 11, 2), (ushort)ParseDigits(ref f, 14, 2), (ushort)ParseDigits(ref f, 17, 2), 0, out Res);
                             break;
                         default:
-                            Assert(false, "Invalid FIELD_TYPE_TIMESTAMP Field.Length (" + SysUtils.IntToStr((int)e.Field.Length) + ")");
+                            Assert(false, "Invalid FIELD_TYPE_TIMESTAMP Field.Length (" + SysUtils.IntToStr(e.Field.Length) + ")");
                             break;
                     }
                     UpdateMaxTimestamp(e.Field as TMySQLFieldDesc, Res);
@@ -2186,16 +2186,16 @@ namespace Devart.MyDac
                         if (i >= 4)
                         {
                             AnsiString Str = b.API._mysql_fetch_value_str(e.row, (uint)e.FieldIdx);
-                            Db.DatabaseErrorFmt("Wrong time format. Field %s, value %s", new object[] { e.Field.Name, Str }, (System.ComponentModel.Component)null);
+                            Db.DatabaseErrorFmt("Wrong time format. Field %s, value %s", new object[] { e.Field.Name, Str }, null);
                         }
                         i++;
                     }
                     // Seconds are not parsed from the text, only hours and minutes.
                     Res = (TDateTime)((ParseDigits(ref f, i + 1, 2) * 60 + ParseDigits(ref f, i + 4, 2)) / 86400d);
                     if (f.ValueArr[f.ValueArrOff] == '-')
-                        Res = (TDateTime)((TDateTime)(-ParseDigits(ref f, 1, i - 1) / 24d) - Res);
+                        Res = (TDateTime)(-ParseDigits(ref f, 1, i - 1) / 24d) - Res;
                     else
-                        Res = (TDateTime)((TDateTime)(ParseDigits(ref f, 0, i) / 24d) + Res);
+                        Res = (TDateTime)(ParseDigits(ref f, 0, i) / 24d) + Res;
                     break;
                 case MYSQL_TYPE_DATETIME:
                     Result = SysUtils.TryEncodeDate((ushort)ParseDigits(ref f, 0, 4), (ushort)ParseDigits(ref f, 5, 2), (ushort)ParseDigits(ref f, 8, 2), out Res);
@@ -2205,9 +2205,9 @@ namespace Devart.MyDac
                         // For dates before the Delphi zero point the time part is subtracted,
                         // since negative TDateTime values count the time the other way.
                         if (Res >= (TDateTime)0)
-                            Res = (TDateTime)(Res + TimePart);
+                            Res = Res + TimePart;
                         else
-                            Res = (TDateTime)(Res - TimePart);
+                            Res = Res - TimePart;
                     }
                     break;
             }
@@ -2884,7 +2884,7 @@ namespace Devart.MyDac
             {
                 ushort DataType = e.Field.DataType;
                 if (DataType != dtString && DataType != dtExtString && DataType != dtWideString && DataType != dtExtWideString)
-                    Assert(false, "Field.DataType = " + SysUtils.IntToStr((int)e.Field.DataType) + "\r\n" + "Field.Name = " + e.Field.Name);
+                    Assert(false, "Field.DataType = " + SysUtils.IntToStr(e.Field.DataType) + "\r\n" + "Field.Name = " + e.Field.Name);
             }
 
             if (FNulls[e.Field.FieldNo - 1] != 0)
@@ -3183,7 +3183,7 @@ namespace Devart.MyDac
                             if (!GetNull((ushort)(i + 1), pData))
                             {
                                 MYSQL_TIME Time = (MYSQL_TIME)Marshal.PtrToStructure(e.pFetchBlockValue, typeof(MYSQL_TIME));
-                                switch ((int)Time.time_type)
+                                switch (Time.time_type)
                                 {
                                     case MYSQL_TIMESTAMP_NONE:
                                     case MYSQL_TIMESTAMP_ERROR:
@@ -3414,7 +3414,7 @@ namespace Devart.MyDac
                                 if (ParamType == dtBlob || ParamType == dtMemo || ParamType == dtWideMemo)
                                 {
                                     (Param.GetObject() as TBlob).Clear();
-                                    (Param.GetObject() as TBlob).Write(0, (uint)(ushort)Marshal.ReadInt16(Ptr), IntPtr.Add(Ptr, 2));
+                                    (Param.GetObject() as TBlob).Write(0, (ushort)Marshal.ReadInt16(Ptr), IntPtr.Add(Ptr, 2));
                                 }
                                 else
                                 {
@@ -3505,7 +3505,7 @@ namespace Devart.MyDac
             if (Fields.Count == 0)
             {
                 FreeResult(false, true);
-                Db.DatabaseError(MyConstsUni.SNoResultSet, (System.ComponentModel.Component)null);
+                Db.DatabaseError(MyConstsUni.SNoResultSet, null);
             }
             else if ((FNulls != null ? FNulls.Length : 0) == 0)
             {

@@ -65,7 +65,7 @@ namespace Devart.MyDac
 			base.CheckUpdateSQL(SQL, StatementTypes, out ParamsInfo, UseGenerator);
 			if (ParamsInfo != null)
 			{
-				if (((Borland.Vcl.TCollection)this.FDataSet.Params).Count <= 0
+				if (this.FDataSet.Params.Count <= 0
 					&& !FDataSetService.IsFullRefresh()
 					|| ((int)StatementTypes & (1 << (int)TStatementType.stRefresh)) == 0)
 				{
@@ -119,7 +119,7 @@ namespace Devart.MyDac
 			// raise the stored maximum.
 			if (!Variants.VarIsEmpty(Value) && !Variants.VarIsNull(Value))
 				vTimestamp = Variants.VarToDateTime(Value);
-			vField = ((TData)GetIRecordSet()).FindField(FieldDesc.Name) as TMySQLFieldDesc;
+			vField = GetIRecordSet().FindField(FieldDesc.Name) as TMySQLFieldDesc;
 			// The maximum only grows. It is kept per table on the TMyTableInfo of the matching
 			// TIMESTAMP field.
 			if (vField != null && vField.MySQLType == TMySqlFieldType.mstTimestamp && vField.TableInfo != null && ((TMyTableInfo)vField.TableInfo).MaxTimestamp < vTimestamp)
@@ -129,7 +129,7 @@ namespace Devart.MyDac
 		protected internal override void PrepareUpdate()
 		{
 			// With roBeforeEdit, the record is refreshed before the base preparation runs.
-			if (((int)this.FDataSet.RefreshOptions & (1 << (int)TRefreshOption.roBeforeEdit)) != 0)
+			if ((this.FDataSet.RefreshOptions & (1 << (int)TRefreshOption.roBeforeEdit)) != 0)
 				PerformRefreshRecord();
 			base.PrepareUpdate();
 		}
@@ -432,7 +432,7 @@ namespace Devart.MyDac
 			TField vField = FDataSet.GetField(TimestampFieldDesc);
 			if (vField == null)
 				Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.LoadResString(typeof(MyConstsUni), "Devart.MyDac.MyConstsUni:STimestampFieldRequired"), null);
-			string vFieldName = GetActualFieldName((TCRFieldDesc)((TMemDataSet)FDataSet).GetFieldDesc(vField), true);
+			string vFieldName = GetActualFieldName((TCRFieldDesc)(FDataSet).GetFieldDesc(vField), true);
 			// The condition uses >= against the newest stored timestamp, so rows that share that
 			// timestamp are fetched again.
 			AnsiString vValue = MyClassesUni.ValueToSQL(8, Variants.VarFromDateTime(((TMyTableInfo)(TimestampFieldDesc as TMySQLFieldDesc).TableInfo).MaxTimestamp), false, false, Major);

@@ -315,7 +315,7 @@ namespace Devart.MyDac.Units
                 // A slot no larger than its 4-byte prefix means no rule matched; the message
                 // carries FieldNo and DataType.
                 if ((FetchBlockOffset - OldOffset) <= 4)
-                    Borland.Delphi.Units.System.AssertError(SysUtils.IntToStr((int)FieldDesc.FieldNo) + " " + SysUtils.IntToStr((int)FieldDesc.DataType), "D:\\Projects\\Delphi\\Dac\\MySql\\Source\\MyClasses.pas", 1130);
+                    Borland.Delphi.Units.System.AssertError(SysUtils.IntToStr(FieldDesc.FieldNo) + " " + SysUtils.IntToStr(FieldDesc.DataType), "D:\\Projects\\Delphi\\Dac\\MySql\\Source\\MyClasses.pas", 1130);
             }
         }
 
