@@ -38,7 +38,7 @@ namespace Devart.Odac
 
 		protected internal override void CreateDataSetUpdater()
 		{
-			SetDataSetUpdater((TDataSetUpdater)new TCustomOraDataSetUpdater(this));
+			SetDataSetUpdater(new TCustomOraDataSetUpdater(this));
 		}
 
 		protected internal override void SetDataSetUpdater(TDataSetUpdater Value)
@@ -49,7 +49,7 @@ namespace Devart.Odac
 
 		protected internal override void CreateSQLGenerator()
 		{
-			SetSQLGenerator((TDASQLGenerator)new TCustomOraSQLGenerator(this));
+			SetSQLGenerator(new TCustomOraSQLGenerator(this));
 		}
 
 		protected internal override TCRFieldDesc DetectIdentityField()
@@ -144,7 +144,7 @@ namespace Devart.Odac
 				// characters.
 				if (P.ToLexem(110) != 0)
 				{
-					sSQL = Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(sSQL, 1, (int)(P.CurrPos() - 3));
+					sSQL = Borland.Delphi.Units.System.__n96faef23f3f411bd0cf79c45(sSQL, 1, P.CurrPos() - 3);
 				}
 			}
 			finally

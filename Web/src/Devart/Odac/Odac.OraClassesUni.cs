@@ -27,56 +27,56 @@ namespace Devart.Odac
     }
     public void Free()
     {
-      TObjectHelper.Free((object)(this));
+      TObjectHelper.Free(this);
     }
     [return: TAliasType(typeof(TClassRec))]
     public TClassRec ClassType()
     {
-      return TObjectHelper.ClassType((object)(this));
+      return TObjectHelper.ClassType(this);
     }
     [TMethod(4u)]
     public static string ClassName(mc Self)
     {
-      return TObjectHelper.ClassName((TClassRec)(Self));
+      return TObjectHelper.ClassName(Self);
     }
     [TMethod(4u)]
     public static bool ClassNameIs(mc Self, [In] string Name)
     {
-      return TObjectHelper.ClassNameIs((TClassRec)(Self), Name);
+      return TObjectHelper.ClassNameIs(Self, Name);
     }
     [TMethod(4u)]
     [return: TAliasType(typeof(TClassRec))]
     public static TClassRec ClassParent(mc Self)
     {
-      return TObjectHelper.ClassParent((TClassRec)(Self));
+      return TObjectHelper.ClassParent(Self);
     }
     [TMethod(4u)]
     public static Type ClassInfo(mc Self)
     {
-      return TObjectHelper.ClassInfo((TClassRec)(Self));
+      return TObjectHelper.ClassInfo(Self);
     }
     [TMethod(4u)]
     public static bool InheritsFrom(mc Self, TClassRec AClass)
     {
-      return TObjectHelper.InheritsFrom((TClassRec)(Self), AClass);
+      return TObjectHelper.InheritsFrom(Self, AClass);
     }
     [TMethod(4u)]
     public static MemberInfo MethodAddress(mc Self, [In] string AName)
     {
-      return TObjectHelper.MethodAddress((TClassRec)(Self), AName);
+      return TObjectHelper.MethodAddress(Self, AName);
     }
     [TMethod(4u)]
     public static string MethodName(mc Self, MemberInfo ACode)
     {
-      return TObjectHelper.MethodName((TClassRec)(Self), ACode);
+      return TObjectHelper.MethodName(Self, ACode);
     }
     public object FieldAddress([In] string AName)
     {
-      return TObjectHelper.FieldAddress((object)(this), AName);
+      return TObjectHelper.FieldAddress(this, AName);
     }
     public void Dispatch(ref object Message)
     {
-      TObjectHelper.Dispatch((object)(this), ref Message);
+      TObjectHelper.Dispatch(this, ref Message);
     }
     public TOraClassesUtils()
     {

@@ -336,7 +336,7 @@ namespace Devart.Odac {
 							FWaitCommand.SetSQL($"begin {EventNames}DBMS_ALERT.WaitAny(:Name, :Message, :Status, :TimeOut); end;");
 							TParamDesc NameParam = FWaitCommand.Params.get_Items(0);
 							NameParam.SetParamType(TParamDirection.pdOutput);
-							NameParam.SetSize((int)((TOCIConnection)FConnection).GetMaxStringSize());
+							NameParam.SetSize(((TOCIConnection)FConnection).GetMaxStringSize());
 							if (((TOCIConnection)FConnection).FUseUnicode)
 							{
 								NameParam.SetDataType(25);
@@ -347,7 +347,7 @@ namespace Devart.Odac {
 							}
 							TParamDesc MsgParam = FWaitCommand.Params.get_Items(1);
 							MsgParam.SetParamType(TParamDirection.pdOutput);
-							MsgParam.SetSize((int)((TOCIConnection)FConnection).GetMaxStringSize());
+							MsgParam.SetSize(((TOCIConnection)FConnection).GetMaxStringSize());
 							if (((TOCIConnection)FConnection).FUseUnicode)
 							{
 								MsgParam.SetDataType(25);
@@ -467,7 +467,7 @@ namespace Devart.Odac {
 						MType = 25;
 					else
 						MType = 1;
-					MSize = (int)(FListenConnection.GetMaxStringSize());
+					MSize = FListenConnection.GetMaxStringSize();
 					break;
 
 				case TMessageType.mtDate:

@@ -256,7 +256,7 @@ namespace Devart.Odac
 
         internal void SetAsInteger(int @Value)
         {
-            this.SetAsLargeInt((long) @Value);
+            this.SetAsLargeInt(@Value);
         }
 
         /// <summary>

@@ -124,14 +124,14 @@ namespace Devart.Odac
 						case (1022):
 							// Becomes a block only after the pair (0, 1003) or (128, 1020); any
 							// other pair leaves the statement as stOther.
-							if (((FCodes[1] != (int)1003) || (FCodes[0] != 0)) && ((FCodes[1] != (int)1020) || (FCodes[0] != 128)))
+							if (((FCodes[1] != 1003) || (FCodes[0] != 0)) && ((FCodes[1] != 1020) || (FCodes[0] != 128)))
 							{
 								break;
 							}
 							StatementType = stBlock;
 							break;
 						case (1001):
-							if ((FCodes[1] != (int)1023))
+							if ((FCodes[1] != 1023))
 							{
 								break;
 							}
@@ -143,7 +143,7 @@ namespace Devart.Odac
 						case (1005):
 							// Only when this is the second lexeme, after code 137, does the
 							// statement become a tool-only command.
-							if ((FCodes[1] != (int)137) || (FCodes[0] != 0))
+							if ((FCodes[1] != 137) || (FCodes[0] != 0))
 							{
 								break;
 							}
@@ -295,9 +295,9 @@ namespace Devart.Odac
 						// An existing macro is overwritten; otherwise one is added, so redefining
 						// never duplicates.
 						M = FOwner.Macros.FindMacro(U);
-						if ((object)M == null)
+						if (M == null)
 						{
-							M = ((TMacro)(FOwner.Macros.Add()));
+							M = FOwner.Macros.Add();
 							M.Name = U;
 						}
 						M.Value = T;
@@ -325,7 +325,7 @@ namespace Devart.Odac
 		}
 
 		public TOraScriptProcessor(TDAScript Owner)
-			: base((TDAScript)Owner)
+			: base(Owner)
 		{
 			Array.Resize(ref this.FCodes, (3));
 		}

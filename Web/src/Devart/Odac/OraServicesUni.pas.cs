@@ -36,7 +36,7 @@ namespace Devart.Odac
           // the dataset, and the finally block restores the caller's setting even when PerformSQL
           // throws.
           PerformSQL("begin" + "\x0D\x0A" +
-            "  SELECT " + FDataSetService.FKeySequence + ".NEXTVAL INTO :" + ((TFieldDesc)vKeyFieldDescs[0]).Name + " FROM Dual;" + "\x0D\x0A" +
+            "  SELECT " + FDataSetService.FKeySequence + ".NEXTVAL INTO :" + vKeyFieldDescs[0].Name + " FROM Dual;" + "\x0D\x0A" +
             "end;",
             (TStatementTypes)(1 << (int)TStatementType.stCustom));
         }

@@ -249,7 +249,7 @@ namespace Devart.Odac
 
       [MethodImpl(MethodImplOptions.Synchronized)]
       remove {
-        if ((object) get_OnChange() == (object) value)
+        if (get_OnChange() == (object) value)
           set_OnChange(null);
       }
     }
@@ -268,44 +268,44 @@ namespace Devart.Odac
     [TMethodAttribute(4)]
     public static String ClassName(TMeta Self)
     {
-      return Borland.Delphi.TObjectHelper.ClassName((TMetaClass) Self);
+      return Borland.Delphi.TObjectHelper.ClassName(Self);
     }
 
     [TMethodAttribute(4)]
     public static Boolean ClassNameIs(TMeta Self, [In]String Name)
     {
-      return Borland.Delphi.TObjectHelper.ClassNameIs((TMetaClass) Self, Name);
+      return Borland.Delphi.TObjectHelper.ClassNameIs(Self, Name);
     }
 
     [TMethodAttribute(4)]
     [return: TAliasTypeAttribute(typeof(TMetaClass))]
     public static TMetaClass ClassParent(TMeta Self)
     {
-      return Borland.Delphi.TObjectHelper.ClassParent((TMetaClass) Self);
+      return Borland.Delphi.TObjectHelper.ClassParent(Self);
     }
 
     [TMethodAttribute(4)]
     public static Type ClassInfo(TMeta Self)
     {
-      return Borland.Delphi.TObjectHelper.ClassInfo((TMetaClass) Self);
+      return Borland.Delphi.TObjectHelper.ClassInfo(Self);
     }
 
     [TMethodAttribute(4)]
     public static Boolean InheritsFrom(TMeta Self, TMetaClass AClass)
     {
-      return Borland.Delphi.TObjectHelper.InheritsFrom((TMetaClass) Self, AClass);
+      return Borland.Delphi.TObjectHelper.InheritsFrom(Self, AClass);
     }
 
     [TMethodAttribute(4)]
     public static System.Reflection.MemberInfo MethodAddress(TMeta Self, [In]String AName)
     {
-      return Borland.Delphi.TObjectHelper.MethodAddress((TMetaClass) Self, AName);
+      return Borland.Delphi.TObjectHelper.MethodAddress(Self, AName);
     }
 
     [TMethodAttribute(4)]
     public static String MethodName(TMeta Self, System.Reflection.MemberInfo ACode)
     {
-      return Borland.Delphi.TObjectHelper.MethodName((TMetaClass) Self, ACode);
+      return Borland.Delphi.TObjectHelper.MethodName(Self, ACode);
     }
 
     public Object FieldAddress([In]String AName)

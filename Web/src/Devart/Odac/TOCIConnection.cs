@@ -89,11 +89,11 @@ namespace Devart.Odac
             FFloatPrecision = Devart.Odac.Units.OraClassesUni.FloatPrecision;
             Devart.Odac.Units.OraClassesUni.GetPrecAndScale(Devart.Odac.Units.OraClassesUni.BCDPrecision, ref this.FBCDPrecision, ref this.FBCDScale);
             Devart.Odac.Units.OraClassesUni.GetPrecAndScale(Devart.Odac.Units.OraClassesUni.FmtBCDPrecision, ref this.FFmtBCDPrecision, ref this.FFmtBCDScale);
-            FNlsParams[(int)(byte)TNlsParamType.nlsDateLanguage].Name = "NLS_DATE_LANGUAGE";
-            FNlsParams[(int)(byte)TNlsParamType.nlsDateFormat].Name = "NLS_DATE_FORMAT";
-            FNlsParams[(int)(byte)TNlsParamType.nlsTimeStampFormat].Name = "NLS_TIMESTAMP_FORMAT";
-            FNlsParams[(int)(byte)TNlsParamType.nlsTimeStampTZFormat].Name = "NLS_TIMESTAMP_TZ_FORMAT";
-            FNlsParams[(int)(byte)TNlsParamType.nlsNumericCharacters].Name = "NLS_NUMERIC_CHARACTERS";
+            FNlsParams[(byte)TNlsParamType.nlsDateLanguage].Name = "NLS_DATE_LANGUAGE";
+            FNlsParams[(byte)TNlsParamType.nlsDateFormat].Name = "NLS_DATE_FORMAT";
+            FNlsParams[(byte)TNlsParamType.nlsTimeStampFormat].Name = "NLS_TIMESTAMP_FORMAT";
+            FNlsParams[(byte)TNlsParamType.nlsTimeStampTZFormat].Name = "NLS_TIMESTAMP_TZ_FORMAT";
+            FNlsParams[(byte)TNlsParamType.nlsNumericCharacters].Name = "NLS_NUMERIC_CHARACTERS";
             hBusy = Windows.CreateMutex(IntPtr.Zero, false, "");
         }
 
@@ -183,12 +183,12 @@ namespace Devart.Odac
                     else
                         FCharLength = Convert.ToUInt16(ParamValue);
                 }
-                FNlsParams[(int)(byte)TNlsParamType.nlsDateLanguage].Value = MemUtils._VarToStr(Command.GetParam(1).GetValue());
-                FNlsParams[(int)(byte)TNlsParamType.nlsDateFormat].Value = MemUtils._VarToStr(Command.GetParam(2).GetValue());
-                FNlsParams[(int)(byte)TNlsParamType.nlsNumericCharacters].Value = MemUtils._VarToStr(Command.GetParam(3).GetValue());
+                FNlsParams[(byte)TNlsParamType.nlsDateLanguage].Value = MemUtils._VarToStr(Command.GetParam(1).GetValue());
+                FNlsParams[(byte)TNlsParamType.nlsDateFormat].Value = MemUtils._VarToStr(Command.GetParam(2).GetValue());
+                FNlsParams[(byte)TNlsParamType.nlsNumericCharacters].Value = MemUtils._VarToStr(Command.GetParam(3).GetValue());
                 if (GetOracleVersion() >= 8000) {
-                    FNlsParams[(int)(byte)TNlsParamType.nlsTimeStampFormat].Value = MemUtils._VarToStr(Command.GetParam(4).GetValue());
-                    FNlsParams[(int)(byte)TNlsParamType.nlsTimeStampTZFormat].Value = MemUtils._VarToStr(Command.GetParam(5).GetValue());
+                    FNlsParams[(byte)TNlsParamType.nlsTimeStampFormat].Value = MemUtils._VarToStr(Command.GetParam(4).GetValue());
+                    FNlsParams[(byte)TNlsParamType.nlsTimeStampTZFormat].Value = MemUtils._VarToStr(Command.GetParam(5).GetValue());
                 }
                 // An unknown charset name makes NLS_CHARSET_ID return null, which is reported as
                 // an error rather than stored as id 0.
@@ -383,10 +383,10 @@ namespace Devart.Odac
         /// </summary>
         protected internal override void Enlist(TMTSTransaction Transaction) {
             object Value = null;
-            ((TCRTransaction)Transaction).GetProp(37, ref Value);
+            Transaction.GetProp(37, ref Value);
             if ((bool)Value)
                 throw new Exception(OraConstsUni.SReadOnlyNotSupportedWithMTS);
-            ((TCRTransaction)Transaction).GetProp(35, ref Value);
+            Transaction.GetProp(35, ref Value);
             if ((TCRIsolationLevel)Value != TCRIsolationLevel.ilReadCommitted)
                 throw new Exception(DAConsts.SIsolationLevelNotSupportedWithMTS);
 
@@ -616,7 +616,7 @@ namespace Devart.Odac
                         Devart.Odac.Units.OraClassesUni.OCIInit();
 
                     // determine OCI-calls style
-                    if (FOCICallStyle == TOCICallStyle.None || (byte)((byte)((byte)OraCallUni.PossibleOCICallStyles & (byte)(1 << (int)FOCICallStyle))) == 0)
+                    if (FOCICallStyle == TOCICallStyle.None || ((byte)((byte)OraCallUni.PossibleOCICallStyles & (byte)(1 << (int)FOCICallStyle))) == 0)
                         FOCICallStyle = OraCallUni.OCICallStyle;
 
                     // Proxy sessions need OCI 8 handles, because they borrow the proxy
@@ -635,7 +635,7 @@ namespace Devart.Odac
                                 HDA = Marshal.AllocHGlobal(256);
                             // The host data area must be zeroed before olog. The LDA and HDA
                             // buffers are reused across reconnects and freed on failure.
-                            MemUtils.FillChar(HDA, 256, (byte)0);
+                            MemUtils.FillChar(HDA, 256, 0);
                             try {
                                 Check(OraCallUni.olog((IntPtr)LDA, HDA, FUsername, -1, FPassword, -1, FServer, -1, 0));
                                 if (FThreadSafety && !OraCallUni.GetThreadSafety())
@@ -693,8 +693,8 @@ namespace Devart.Odac
 
                 // set nls params
                 for (TNlsParamType LN5 = TNlsParamType.nlsDateLanguage; LN5 <= TNlsParamType.nlsTimeStampTZFormat; LN5++)
-                    if (FNlsParams[(int)(byte)LN5].IsUserDefined)
-                        SetNlsParameter(FNlsParams[(int)(byte)LN5].Name, FNlsParams[(int)(byte)LN5].Value);
+                    if (FNlsParams[(byte)LN5].IsUserDefined)
+                        SetNlsParameter(FNlsParams[(byte)LN5].Name, FNlsParams[(byte)LN5].Value);
 
                 if (!string.IsNullOrEmpty(FCharset) || FQueryCharLength)
                     GetSessionParameters();
@@ -981,8 +981,8 @@ namespace Devart.Odac
                     if (FQueryCharLength)
                         FCharLength = 0;
                     for (TNlsParamType LN15 = TNlsParamType.nlsDateLanguage; LN15 <= TNlsParamType.nlsTimeStampTZFormat; LN15++)
-                        if (!FNlsParams[(int)(byte)LN15].IsUserDefined)
-                            FNlsParams[(int)(byte)LN15].Value = "";
+                        if (!FNlsParams[(byte)LN15].IsUserDefined)
+                            FNlsParams[(byte)LN15].Value = "";
                     if (WasNative)
                         SysUtils.InterlockedDecrement(ref Devart.Odac.Units.OraClassesUni.ActiveConnectionsCount);
                 }
@@ -1366,11 +1366,11 @@ namespace Devart.Odac
         /// </summary>
         private static void SetNlsParam([In] TOCIConnection Self, [In] ref PropValue b, TNlsParamType ParamType) {
             b.S = (string)b.Value;
-            if ((Self.FNlsParams[(int)(byte)ParamType].Value ?? "") != (b.S ?? "")) {
-                Self.FNlsParams[(int)(byte)ParamType].Value = b.S;
-                Self.FNlsParams[(int)(byte)ParamType].IsUserDefined = !string.IsNullOrEmpty(b.S);
-                if (Self.FNlsParams[(int)(byte)ParamType].IsUserDefined)
-                    Self.SetNlsParameter(Self.FNlsParams[(int)(byte)ParamType].Name, Self.FNlsParams[(int)(byte)ParamType].Value);
+            if ((Self.FNlsParams[(byte)ParamType].Value ?? "") != (b.S ?? "")) {
+                Self.FNlsParams[(byte)ParamType].Value = b.S;
+                Self.FNlsParams[(byte)ParamType].IsUserDefined = !string.IsNullOrEmpty(b.S);
+                if (Self.FNlsParams[(byte)ParamType].IsUserDefined)
+                    Self.SetNlsParameter(Self.FNlsParams[(byte)ParamType].Name, Self.FNlsParams[(byte)ParamType].Value);
             }
         }
 
@@ -1378,9 +1378,9 @@ namespace Devart.Odac
         /// An empty cached value triggers a round trip to read the session parameters.
         /// </summary>
         private static void GetNlsParam([In] ref object Value, [In] TOCIConnection Self, TNlsParamType ParamType) {
-            if (string.IsNullOrEmpty(Self.FNlsParams[(int)(byte)ParamType].Value))
+            if (string.IsNullOrEmpty(Self.FNlsParams[(byte)ParamType].Value))
                 Self.GetSessionParameters();
-            Value = Self.FNlsParams[(int)(byte)ParamType].Value;
+            Value = Self.FNlsParams[(byte)ParamType].Value;
         }
 
         public override void Assign(TCRConnection Source) {
@@ -1700,7 +1700,7 @@ namespace Devart.Odac
                     if (FQueryCharLength)
                         Value = 0;
                     else
-                        Value = (ushort)FCharLength;
+                        Value = FCharLength;
                     break;
                 case 1015: Value = FCharset; break;
                 case 1016: GetNlsParam(ref Value, this, TNlsParamType.nlsDateLanguage); break;

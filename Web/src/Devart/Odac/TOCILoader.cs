@@ -85,8 +85,8 @@ public partial class TOCILoader : TCRLoader
         // NUMBER columns take their precision and scale from the field; size is cleared so the
         // direct-path type mapping sets it.
         OCIColumn.Size = 0;
-        OCIColumn.Precision = (int)FieldDesc.Length;
-        OCIColumn.Scale = (int)FieldDesc.Scale;
+        OCIColumn.Precision = FieldDesc.Length;
+        OCIColumn.Scale = FieldDesc.Scale;
         break;
     }
   }

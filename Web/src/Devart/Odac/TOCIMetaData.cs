@@ -27,7 +27,7 @@ namespace Devart.Odac {
                 IgnoreType = base.ParseTypes(ObjectTypes, AllTypes);
                 Result = "";
                 _0 = ((AllTypes != null)?(AllTypes.Length):(0)) - 1;
-                for (I = 0; I <= ((int)(_0)); I++) {
+                for (I = 0; I <= _0; I++) {
                     if (IgnoreType[I]) {
                         if (Result != "") {
                             Result = (Result + ", ");
@@ -430,7 +430,7 @@ namespace Devart.Odac {
                     // The loop covers only the first four flags; UNKNOWN is not a code and instead
                     // flips the meaning through the XOR.
                     _0 = ((IgnoreTypes != null)?(IgnoreTypes.Length):(0)) - 2;
-                    for (I = 0; I <= ((int)(_0)); I++) {
+                    for (I = 0; I <= _0; I++) {
                         // When UNKNOWN is set, the list is built from the types left out and then
                         // negated with NOT. For example, UNKNOWN plus CHECK gives NOT
                         // CONSTRAINT_TYPE IN ('P', 'U', 'R').

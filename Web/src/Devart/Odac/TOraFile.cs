@@ -181,7 +181,7 @@ namespace Devart.Odac
         if (hLobLocator != IntPtr.Zero)
         {
           if (FNativeHandle)
-            Check(OraCallUni.OCIDescriptorFree((IntPtr)hLobLocator, OraCallUni.OCI_DTYPE_FILE));
+            Check(OraCallUni.OCIDescriptorFree(hLobLocator, OraCallUni.OCI_DTYPE_FILE));
           hLobLocator = System.IntPtr.Zero;
           FNativeHandle = false;
         }
@@ -193,7 +193,7 @@ namespace Devart.Odac
         CheckAlloc();
         CheckSession();
         if (IsInit())
-          Check(OraCallUni.OCILobFileOpen(FSvcCtx, OraCallUni.hOCIError, hLobLocator, (byte)OraCallUni.OCI_LOB_READONLY));
+          Check(OraCallUni.OCILobFileOpen(FSvcCtx, OraCallUni.hOCIError, hLobLocator, OraCallUni.OCI_LOB_READONLY));
       }
 
       public void Close()
@@ -564,7 +564,7 @@ namespace Devart.Odac
         if (hLobLocator != IntPtr.Zero)
         {
           if (FNativeHandle)
-            Check(OraCallUni.OCIDescriptorFree((IntPtr)hLobLocator, OraCallUni.OCI_DTYPE_LOB));
+            Check(OraCallUni.OCIDescriptorFree(hLobLocator, OraCallUni.OCI_DTYPE_LOB));
           hLobLocator = System.IntPtr.Zero;
           FCharsetForm = 0;
           FNativeHandle = false;
@@ -624,7 +624,7 @@ namespace Devart.Odac
       public LongBool IsTemporary()
       {
         LongBool IsTemporaryRet = default(LongBool);
-        Check(OraCallUni.OCILobIsTemporary((IntPtr)hOCIEnv, OraCallUni.hOCIError, hLobLocator, ref IsTemporaryRet));
+        Check(OraCallUni.OCILobIsTemporary(hOCIEnv, OraCallUni.hOCIError, hLobLocator, ref IsTemporaryRet));
         return IsTemporaryRet;
       }
 
@@ -713,8 +713,8 @@ namespace Devart.Odac
             // by char width.
             if (OraCallUni.OCIVersion >= 10000)
             {
-              long ByteAmt = (long)FLength;
-              long CharAmt = (long)FLength;
+              long ByteAmt = FLength;
+              long CharAmt = FLength;
               // Positions are one-based on the server, hence Position + 1.
               Status = OraCallUni.OCILobRead2(FSvcCtx, OraCallUni.hOCIError, hLobLocator, ref ByteAmt, ref CharAmt, Position + 1, Dest, Count, 1, IntPtr.Zero, IntPtr.Zero, FPieceSize, (byte)FCharsetForm);
               FLength = (uint)CharAmt;
@@ -850,7 +850,7 @@ namespace Devart.Odac
           Command.SetSQL("begin dbms_lob.createtemporary(:TempClob, False); end;");
           TOraLob Lob;
           TOraParamDesc Param = (TOraParamDesc)Command.Params.get_Items(0);
-          Param.SetDataType((ushort)103);
+          Param.SetDataType(103);
           Param.SetParamType(TParamDirection.pdInput);
           Param.SetNational(true);
           Lob = new TOraLob(IntPtr.Zero);

@@ -284,16 +284,16 @@ namespace Devart.Odac
       if (!this[Name])
       {
         ValueStruct = this.get_AttrAsOCIDate(Name);
-        DatePart = SysUtils.EncodeDate((ushort)ValueStruct.OCIDateYYYY, (ushort)ValueStruct.OCIDateMM,
-          (ushort)ValueStruct.OCIDateDD);
-        TimePart = SysUtils.EncodeTime((ushort)ValueStruct.OCIDateTime.OCITimeHH,
-          (ushort)ValueStruct.OCIDateTime.OCITimeMI, (ushort)ValueStruct.OCIDateTime.OCITimeSS, 0);
+        DatePart = SysUtils.EncodeDate((ushort)ValueStruct.OCIDateYYYY, ValueStruct.OCIDateMM,
+          ValueStruct.OCIDateDD);
+        TimePart = SysUtils.EncodeTime(ValueStruct.OCIDateTime.OCITimeHH,
+          ValueStruct.OCIDateTime.OCITimeMI, ValueStruct.OCIDateTime.OCITimeSS, 0);
         // A negative TDateTime puts the time of day as a fraction away from zero. For day -1 at
         // 6:00, DatePart -1 and TimePart 0.25 give -1.25.
         if (DatePart < (TDateTime)0)
-          DatePart = (TDateTime)(DatePart - TimePart);
+          DatePart = DatePart - TimePart;
         else
-          DatePart = (TDateTime)(DatePart + TimePart);
+          DatePart = DatePart + TimePart;
         Result = DatePart;
       }
       else
@@ -990,7 +990,7 @@ namespace Devart.Odac
 
       // The caller owns AttrBuf and receives it filled. It is freed here only when conversion
       // throws.
-      AttrBuf = Marshal.AllocHGlobal((int)Attr.Size);
+      AttrBuf = Marshal.AllocHGlobal(Attr.Size);
       NativeBuffer = false;
       try
       {
@@ -1006,12 +1006,12 @@ namespace Devart.Odac
               // Text longer than the declared length is cut to Attr.Length bytes and terminated
               // with a 0 byte.
               if (Len > Attr.Length)
-                Len = (int)Attr.Length;
+                Len = Attr.Length;
               MemUtils.CopyBuffer(TempBuf, AttrBuf, (uint)Len);
-              Marshal.WriteByte(AttrBuf, Len, (byte)0);
+              Marshal.WriteByte(AttrBuf, Len, 0);
             }
             else
-              Marshal.WriteByte(AttrBuf, (byte)0);
+              Marshal.WriteByte(AttrBuf, 0);
             break;
           }
           case dtWideString:
@@ -1024,7 +1024,7 @@ namespace Devart.Odac
               // Wide lengths are in bytes, 2 per character. A 10-character attribute allows up to
               // 20 bytes, plus a 2-byte terminator.
               if (Len > Attr.Length << 1)
-                Len = (int)Attr.Length << 1;
+                Len = Attr.Length << 1;
               MemUtils.CopyBuffer(TempBuf, AttrBuf, (uint)Len);
               Marshal.WriteInt16(AttrBuf, Len, 0);
             }
@@ -1034,12 +1034,12 @@ namespace Devart.Odac
           }
           case dtInteger:
           {
-            Marshal.WriteInt32(AttrBuf, (int)this.get_AttrAsInteger(Name));
+            Marshal.WriteInt32(AttrBuf, this.get_AttrAsInteger(Name));
             break;
           }
           case dtLargeint:
           {
-            Marshal.WriteInt64(AttrBuf, (long)this.get_AttrAsLargeInt(Name));
+            Marshal.WriteInt64(AttrBuf, this.get_AttrAsLargeInt(Name));
             break;
           }
           case dtFloat:
@@ -1214,7 +1214,7 @@ namespace Devart.Odac
       {
         GetAttribute(Name, ref Value1, ref Ind, ref Indicator);
         if (Indicator != IntPtr.Zero)
-          Marshal.WriteInt16(Indicator, (short)-1);
+          Marshal.WriteInt16(Indicator, -1);
       }
       else
         GetAttribute(Name, ref Value1, ref Ind, ref Indicator, true, true);
@@ -1316,7 +1316,7 @@ namespace Devart.Odac
                   {
                     // An object element needs a scratch buffer of the type's DataSize. It is freed
                     // right after the append, and it is the only NullElem allocated here.
-                    NullElem = Marshal.AllocHGlobal((int)(Attr.ObjectType as TOraType).DataSize);
+                    NullElem = Marshal.AllocHGlobal((Attr.ObjectType as TOraType).DataSize);
                     break;
                   }
                   default:
@@ -1560,7 +1560,7 @@ namespace Devart.Odac
                   }
                   case dtObject:
                   {
-                    ElemValue = Marshal.AllocHGlobal((int)(Attr.ObjectType as TOraType).DataSize);
+                    ElemValue = Marshal.AllocHGlobal((Attr.ObjectType as TOraType).DataSize);
                     break;
                   }
                   default:
@@ -1646,7 +1646,7 @@ namespace Devart.Odac
             for (int J = 0, _Max = NameCount - 1; J <= _Max; J++)
             {
               Marshal.WriteIntPtr(OCIAttrNames, J * IntPtr.Size, OraCallUni.StringToHGlobalOCI(NameList[J], ref Len, FUnicodeEnv));
-              Marshal.WriteInt32(OCILengths, (int)J << 2, Len);
+              Marshal.WriteInt32(OCILengths, J << 2, Len);
             }
             try
             {
@@ -1711,7 +1711,7 @@ namespace Devart.Odac
                       // cleared to 0, so only the leaf being written becomes not null.
                       if ((NullStatus == -1) || MakePath)
                       {
-                        MemUtils.FillChar(OCIValue, (int)TypeList[J - 1].IndicatorSize, 255);
+                        MemUtils.FillChar(OCIValue, TypeList[J - 1].IndicatorSize, 255);
                         Marshal.WriteInt16(OCIValue, 0);
                       }
                       ObjValue = ElemValue;
@@ -1774,7 +1774,7 @@ namespace Devart.Odac
     {
       CheckAlloc();
       if (Value)
-        Marshal.WriteInt16(FIndicator, (short)-1);
+        Marshal.WriteInt16(FIndicator, -1);
       else
         Marshal.WriteInt16(FIndicator, 0);
     }
@@ -2054,7 +2054,7 @@ namespace Devart.Odac
         // A newly created object starts as null. Its attributes become not null as they are
         // written.
         if ((FObjectType.DataType == dtObject) && NewAlloc)
-          Marshal.WriteInt16(FIndicator, (short)-1);
+          Marshal.WriteInt16(FIndicator, -1);
       }
       else
         FOwner.ChildAlloc(this);
@@ -2137,8 +2137,8 @@ namespace Devart.Odac
       CheckAlloc();
       CheckNotCached();
       // The pinned instance is written through FInstancePtr, so FInstance changes in place.
-      Check(OraCallUni.OCIObjectPin(FOCIEnv, FOCIError, GetOCIRef(), IntPtr.Zero, (ushort)OCI_PIN_ANY,
-        (ushort)OCI_DURATION_SESSION, (ushort)OCI_LOCK_NONE, FInstancePtr));
+      Check(OraCallUni.OCIObjectPin(FOCIEnv, FOCIError, GetOCIRef(), IntPtr.Zero, OCI_PIN_ANY,
+        OCI_DURATION_SESSION, OCI_LOCK_NONE, FInstancePtr));
       if (FIndicator == IntPtr.Zero)
         Check(OraCallUni.OCIObjectGetInd(FOCIEnv, FOCIError, FInstance, FIndicatorPtr));
     }

@@ -1188,7 +1188,7 @@ public partial class TOraParamDesc : TParamDesc
       // Null.
       if (GetItemNull(Index))
         if (FDataType == 1)
-          Result = (object)VariantHelper.op_Implicit("");
+          Result = VariantHelper.op_Implicit("");
         else
           Result = Variants.Null();
       else
@@ -1199,30 +1199,30 @@ public partial class TOraParamDesc : TParamDesc
             break;
           case 1:
           case 107:
-            Result = (object)VariantHelper.op_Implicit((GetItemAsAnsiString(Index)));
+            Result = VariantHelper.op_Implicit((GetItemAsAnsiString(Index)));
             break;
           case 4:
-            Result = (object)VariantHelper.op_Implicit((GetItemAsInteger(Index)));
+            Result = VariantHelper.op_Implicit((GetItemAsInteger(Index)));
             break;
           case 5:
-            Result = (object)VariantHelper.op_Implicit((GetItemAsFloat(Index)));
+            Result = VariantHelper.op_Implicit((GetItemAsFloat(Index)));
             break;
           case 8:
-            Result = (object)VariantHelper.op_Implicit((GetItemAsDateTime(Index)));
+            Result = VariantHelper.op_Implicit((GetItemAsDateTime(Index)));
             break;
           case 10:
-            Result = (object)VariantHelper.op_Implicit((GetItemAsBoolean(Index)));
+            Result = VariantHelper.op_Implicit((GetItemAsBoolean(Index)));
             break;
           case 11:
-            Result = (object)VariantHelper.op_Implicit((GetItemAsLargeInt(Index)));
+            Result = VariantHelper.op_Implicit((GetItemAsLargeInt(Index)));
             break;
           case 13:
           case 14:
           case 30:
             if ((FData as TBlob).IsUnicode)
-              Result = (object)VariantHelper.op_Implicit((FData as TBlob).AsWideString);
+              Result = VariantHelper.op_Implicit((FData as TBlob).AsWideString);
             else
-              Result = (object)VariantHelper.op_Implicit((FData as TBlob).AsString);
+              Result = VariantHelper.op_Implicit((FData as TBlob).AsString);
             break;
           case 21:
           case 22:
@@ -1231,14 +1231,14 @@ public partial class TOraParamDesc : TParamDesc
             i = (ushort)Marshal.ReadInt16((FValue + ((Index - 1) * FValueSize)));
             Result = Variants.VarArrayCreate(new int[] {0, i - 1}, 17);
             for (j = 0; j <= i - 1; j++)
-              VariantHelper.set_Items(Result, new int[] {j}, (object)VariantHelper.op_Implicit((Marshal.ReadByte((FValue + ((Index - 1) * FValueSize)), 2 + j))));
+              VariantHelper.set_Items(Result, new int[] {j}, VariantHelper.op_Implicit((Marshal.ReadByte((FValue + ((Index - 1) * FValueSize)), 2 + j))));
             break;
           case 25:
           case 117:
-            Result = (object)VariantHelper.op_Implicit((GetItemAsWideString(Index)));
+            Result = VariantHelper.op_Implicit((GetItemAsWideString(Index)));
             break;
           case 27:
-            Result = (object)VariantHelper.op_Implicit((GetItemAsCurrency(Index)));
+            Result = VariantHelper.op_Implicit((GetItemAsCurrency(Index)));
             break;
           case 28:
             GetItemAsBcd(Index, ref Bcd);

@@ -23,7 +23,7 @@ namespace Devart.Odac
 			// This is a two-byte null indicator, where -1 means null and 0 means not null. Every
 			// new value starts as null.
 			FIndicator = Marshal.AllocHGlobal(2);
-			Marshal.WriteInt16(FIndicator, unchecked((short)(-1)));
+			Marshal.WriteInt16(FIndicator, unchecked(-1));
 			FPrecision = 6;
 			hOCIDateTime = IntPtr.Zero;
 			
@@ -203,7 +203,7 @@ namespace Devart.Odac
 					OraCallUni.Check(OraCallUni.OCIDescriptorFree(hOCIDateTime, FDescriptorType), IntPtr.Zero);
 				hOCIDateTime = IntPtr.Zero;
 				// Dropping the descriptor always turns the value back to null.
-				Marshal.WriteInt16(FIndicator, unchecked((short)(-1)));
+				Marshal.WriteInt16(FIndicator, unchecked(-1));
 				FNativeHandle = false;
 			}
 		}
@@ -249,9 +249,9 @@ namespace Devart.Odac
 		public void SetIsNull(bool Value)
 		{
 			if (Value)
-				Marshal.WriteInt16(FIndicator, unchecked((short)(-1)));
+				Marshal.WriteInt16(FIndicator, unchecked(-1));
 			else
-				Marshal.WriteInt16(FIndicator, unchecked((short)(0)));
+				Marshal.WriteInt16(FIndicator, unchecked(0));
 		}
 
 		public void Construct(short Year, byte Month, byte Day, byte Hour, byte Min, byte Sec, uint FSec, string TimeZone)
@@ -272,7 +272,7 @@ namespace Devart.Odac
 			OraCallUni.FreeStringOCI(ZonePtr, OraCallUni.OCIUnicode);
 			OraCallUni.Check(Result, IntPtr.Zero);
 			// The value is marked not null only after the native construct has succeeded.
-			Marshal.WriteInt16(FIndicator, unchecked((short)(0)));
+			Marshal.WriteInt16(FIndicator, unchecked(0));
 		}
 
 		public void GetDate(ref short Year, ref byte Month, ref byte Day)
@@ -415,7 +415,7 @@ namespace Devart.Odac
 			IntPtr Temp;
 			// Empty text only sets the null flag. The existing descriptor is kept.
 			if (string.IsNullOrEmpty(Value))
-				Marshal.WriteInt16(FIndicator, unchecked((short)(-1)));
+				Marshal.WriteInt16(FIndicator, unchecked(-1));
 			else
 			{
 				if (string.IsNullOrEmpty(FFormat))
@@ -445,7 +445,7 @@ namespace Devart.Odac
 						FNativeHandle = PreviousOwned;
 						throw;
 					}
-					Marshal.WriteInt16(FIndicator, unchecked((short)0));
+					Marshal.WriteInt16(FIndicator, unchecked(0));
 				}
 				finally
 				{
@@ -490,9 +490,9 @@ namespace Devart.Odac
 				// For negative dates the time is subtracted, so the time of day moves the value
 				// further from zero, which matches how TDateTime encodes dates before its epoch.
 				if (Temp < (TDateTime)0)
-					Result = (TDateTime)(Temp - _Temp);
+					Result = Temp - _Temp;
 				else
-					Result = (TDateTime)(Temp + _Temp);
+					Result = Temp + _Temp;
 			}
 			return Result;
 		}

@@ -22,17 +22,17 @@ namespace Devart.Odac.Units {
     /// Each special kind occupies its own consecutive code from 0x100 up to 0x105; adding one means
     /// taking the next free value.
     /// </summary>
-    public const ushort ST_SQLPLUS = (ushort)(0x100);
+    public const ushort ST_SQLPLUS = 0x100;
     
-    public const ushort ST_IGNORED = (ushort)(0x101);
+    public const ushort ST_IGNORED = 0x101;
     
-    public const ushort ST_CONNECT = (ushort)(0x102);
+    public const ushort ST_CONNECT = 0x102;
     
-    public const ushort ST_DISCONNECT = (ushort)(0x103);
+    public const ushort ST_DISCONNECT = 0x103;
     
-    public const ushort ST_DEFINE = (ushort)(0x104);
+    public const ushort ST_DEFINE = 0x104;
     
-    public const ushort ST_EXECUTE = (ushort)(0x105);
+    public const ushort ST_EXECUTE = 0x105;
     
     /// <summary>
     /// Runs each dependency's class constructor in this fixed order, so unit initialization happens
