@@ -49,7 +49,7 @@ namespace Devart.Sdac
       TOLEDBLoaderColumn OLEDBColumn = Column as TOLEDBLoaderColumn;
       // Bit 0x8000 of SubDataType marks a wide (Unicode) column, and the binding is built from
       // this flag.
-      OLEDBColumn.FIsWide = ((uint)FieldDesc.SubDataType & ((uint)0x00008000)) != 0;
+      OLEDBColumn.FIsWide = (FieldDesc.SubDataType & ((uint)0x00008000)) != 0;
     }
 
     #region IMTSLoader
@@ -204,7 +204,7 @@ namespace Devart.Sdac
         FConnection.Check(
           FIOpenRowset.OpenRowset(
             null, HDBID_Data, IntPtr.Zero, 
-            OLEDBCUni.IID_IRowsetFastLoad, 1, (IntPtr)LoaderPropSet.InitPropSet, 
+            OLEDBCUni.IID_IRowsetFastLoad, 1, LoaderPropSet.InitPropSet, 
             ref RowsetObj), null);
 
         FIRowsetFastLoad = RowsetObj as IRowsetFastLoad;

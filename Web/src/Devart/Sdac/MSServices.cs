@@ -412,7 +412,7 @@ ORDER BY RC.CONSTRAINT_NAME, FK.ORDINAL_POSITION";
       // value except the first.
       if (Context.sbOldLen != Context.sb.Length)
         Context.sb.Append(", ");
-      f = Self.FQuery.GetField(((TFieldDesc)(FieldDesc)));
+      f = Self.FQuery.GetField(FieldDesc);
       v = f.AsVariant;
       // Empty, Null and IsNull all become the literal NULL; other values are formatted by
       // AppendFieldValue.
@@ -532,10 +532,10 @@ ORDER BY RC.CONSTRAINT_NAME, FK.ORDINAL_POSITION";
       switch (Prop)
       {
         case 105:
-          Value = (object)(FIdentityInsert);
+          Value = FIdentityInsert;
           break;
         case 106:
-          Value = (object)(FDisableConstraints);
+          Value = FDisableConstraints;
           break;
         default:
           Trace.Assert(false, Borland.Vcl.Units.SysUtils.IntToStr(Prop));

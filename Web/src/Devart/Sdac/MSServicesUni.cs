@@ -167,7 +167,7 @@ namespace Devart.Sdac
       Variant RecSet = null;
       TMSCursorType CursorType;
       base.PrepareUpdate();
-      if ((((int)FDataSet.RefreshOptions) & (1 << ((int)TRefreshOption.roBeforeEdit))) != 0)
+      if ((FDataSet.RefreshOptions & (1 << ((int)TRefreshOption.roBeforeEdit))) != 0)
       {
         GetIRecordSet().GetProp(1009, ref RecSet);
         CursorType = ((TMSCursorType)(byte)VariantHelper.op_Implicit(RecSet));
@@ -484,7 +484,7 @@ namespace Devart.Sdac
         FFldSB.Append(FTempTimeStamp.ActualNameQuoted(base.SQLInfo, FDataSet.Options.QuoteNames));
         // Bit 16 of ComponentState is the design-time flag, so the column alias by field index is
         // added only at run time.
-        if ((((int)TComponentHelper.get_ComponentState(FDataSet)) & 16) == 0)
+        if ((TComponentHelper.get_ComponentState(FDataSet) & 16) == 0)
           FFldSB.Append(" AS " + GenerateIndexName(SysUtils.IntToStr(FDataSetService.GetIRecordSet().Fields.IndexOf(FTempTimeStamp))));
       }
     }
@@ -621,7 +621,7 @@ namespace Devart.Sdac
             if (TablesList.IndexOf(temp) == -1)
               TablesList.Add(temp);
             FHeaderSB.Append(temp + "." + D.Name);
-            if ((((int)TComponentHelper.get_ComponentState(FDataSet)) & 16) == 0)
+            if ((TComponentHelper.get_ComponentState(FDataSet) & 16) == 0)
               FHeaderSB.Append(" AS _" + SysUtils.IntToStr(FDataSetService.GetIRecordSet().Fields.IndexOf(D)));
             FHeaderSB.Append(", ");
           }
@@ -651,7 +651,7 @@ namespace Devart.Sdac
       // Quick refresh has nothing to compare against without a timestamp column, so the method
       // stops with an error here.
       if (FTimeStamp == null)
-        Db.DatabaseError("Timestamp field required", (Component)null);
+        Db.DatabaseError("Timestamp field required", null);
       long MaxTimeStamp = (FTimeStamp.TableInfo as TOLEDBTableInfo).MaxTimestamp;
       // The mark is written as a 16-digit hex binary literal, so the condition selects only rows
       // whose rowversion is above the largest one saved so far.

@@ -145,11 +145,11 @@ namespace Devart.Sdac
         TFieldDesc FieldDesc = FDataSet.GetFieldDesc(F);
         // Only data fields still at the default precision of 15 are changed, so a precision set
         // explicitly on the field is kept.
-        if (F is TFloatField && ((TFloatField)(F as TFloatField)).Precision == 15 && (F.FieldKind == TFieldKind.fkData))
+        if (F is TFloatField && (F as TFloatField).Precision == 15 && (F.FieldKind == TFieldKind.fkData))
         {
           ushort DataType = FieldDesc.DataType;
           if ((DataType == 5) || (DataType == 12))
-            ((TFloatField)(F as TFloatField)).Precision = (int)FieldDesc.Length;
+            (F as TFloatField).Precision = FieldDesc.Length;
         }
       }
     }
@@ -178,17 +178,17 @@ namespace Devart.Sdac
       TOLEDBFieldDesc FieldDesc;
 
       TCRRecordSet RecordSet = GetIRecordSet();
-      for (int I = ((Devart.Dac.TData)RecordSet).FieldCount - 1; I >= 0; I--)
+      for (int I = RecordSet.FieldCount - 1; I >= 0; I--)
       {
-        FieldDesc = ((Devart.Dac.TData)RecordSet).Fields[I] as TOLEDBFieldDesc;
-        if (((TFieldDesc)FieldDesc).FieldDescKind == TFieldDescKind.fdkData && !((TFieldDesc)FieldDesc).Hidden)
+        FieldDesc = RecordSet.Fields[I] as TOLEDBFieldDesc;
+        if (FieldDesc.FieldDescKind == TFieldDescKind.fdkData && !FieldDesc.Hidden)
         {
           if (FieldDesc.IsAutoIncrement)
           {
             // Auto-increment fields are marked read-only whenever the option is set, even those
             // from other tables. Only one from the updating table becomes the identity field.
             if (FDataSet.Options.SetFieldsReadOnly)
-              ((TFieldDesc)FieldDesc).ReadOnly = true;
+              FieldDesc.ReadOnly = true;
 
             if (UpdatingTableInfo != null && object.Equals(FieldDesc.TableInfo, UpdatingTableInfo))
               IdentityField = FieldDesc;
@@ -359,10 +359,10 @@ namespace Devart.Sdac
         {
           if (SqlParser.ToLexem(136) != 0)
           {
-            SelBeginPos = (int)SqlParser.CurrPos();
+            SelBeginPos = SqlParser.CurrPos();
             if (SqlParser.ToLexem(111) != 0)
             {
-              SelEndPos = (int)SqlParser.CurrPos();
+              SelEndPos = SqlParser.CurrPos();
               if (GetOLEDBProvider() != TOLEDBProvider.prCompact)
               {
                 if (FDataSet.ParamCheck)
@@ -421,34 +421,34 @@ namespace Devart.Sdac
           if (!(F is TWordField))
             throw new EAssertionFailed("Assertion failure");
 
-          ((TIntegerField)(F as TWordField)).MinValue = 0;
-          ((TIntegerField)(F as TWordField)).MaxValue = 255;
+          (F as TWordField).MinValue = 0;
+          (F as TWordField).MaxValue = 255;
         }
         else
         {
           switch (FieldDesc.DataType)
           {
             case 2:
-              ((TIntegerField)(F as TIntegerField)).MinValue = -128;
-              ((TIntegerField)(F as TIntegerField)).MaxValue = 127;
+              (F as TIntegerField).MinValue = -128;
+              (F as TIntegerField).MaxValue = 127;
               break;
             case 3:
               // With provider primary version 3 the field is a TSmallintField. Otherwise it is a
               // TIntegerField. Casting to the wrong class would give null here.
               if (ProviderPrimaryVer == 3)
               {
-                ((TIntegerField)(F as TSmallintField)).MinValue = -32768;
-                ((TIntegerField)(F as TSmallintField)).MaxValue = 32767;
+                (F as TSmallintField).MinValue = -32768;
+                (F as TSmallintField).MaxValue = 32767;
               }
               else
               {
-                ((TIntegerField)(F as TIntegerField)).MinValue = -32768;
-                ((TIntegerField)(F as TIntegerField)).MaxValue = 32767;
+                (F as TIntegerField).MinValue = -32768;
+                (F as TIntegerField).MaxValue = 32767;
               }
               break;
             case 4:
-              ((TIntegerField)(F as TIntegerField)).MinValue = -2147483647;
-              ((TIntegerField)(F as TIntegerField)).MaxValue = int.MaxValue;
+              (F as TIntegerField).MinValue = -2147483647;
+              (F as TIntegerField).MaxValue = int.MaxValue;
               break;
             case 5:
               // A scale of 255 marks a field without fixed scale, and Length 7 selects the
@@ -457,67 +457,67 @@ namespace Devart.Sdac
               {
                 if (FieldDesc.Length == 7)
                 {
-                  ((TFloatField)(F as TFloatField)).MinValue = -3.40E+38;
-                  ((TFloatField)(F as TFloatField)).MaxValue = 3.40E+38;
+                  (F as TFloatField).MinValue = -3.40E+38;
+                  (F as TFloatField).MaxValue = 3.40E+38;
                 }
                 else
                 {
-                  ((TFloatField)(F as TFloatField)).MinValue = -1.79E+308;
-                  ((TFloatField)(F as TFloatField)).MaxValue = 1.79E+308;
+                  (F as TFloatField).MinValue = -1.79E+308;
+                  (F as TFloatField).MaxValue = 1.79E+308;
                 }
               }
               else if (FieldDesc.Length > 0)
               {
-                ((TFloatField)(F as TFloatField)).Precision = (int)FieldDesc.Length;
-                ((TFloatField)(F as TFloatField)).MaxValue = CheckFloat(Borland.Vcl.Units.Math.IntPower(10, FieldDesc.Length - FieldDesc.Scale) - Borland.Vcl.Units.Math.IntPower(10, -FieldDesc.Scale));
-                ((TFloatField)(F as TFloatField)).MinValue = CheckFloat(-((TFloatField)(F as TFloatField)).MaxValue);
+                (F as TFloatField).Precision = FieldDesc.Length;
+                (F as TFloatField).MaxValue = CheckFloat(Borland.Vcl.Units.Math.IntPower(10, FieldDesc.Length - FieldDesc.Scale) - Borland.Vcl.Units.Math.IntPower(10, -FieldDesc.Scale));
+                (F as TFloatField).MinValue = CheckFloat(-(F as TFloatField).MaxValue);
               }
               break;
             case 9:
-              ((TIntegerField)(F as TWordField)).MinValue = 0;
-              ((TIntegerField)(F as TWordField)).MaxValue = 65535;
+              (F as TWordField).MinValue = 0;
+              (F as TWordField).MaxValue = 65535;
               break;
             case 11:
-              ((TLargeintField)(F as TLargeintField)).MinValue = -9223372036854775807L;
-              ((TLargeintField)(F as TLargeintField)).MaxValue = long.MaxValue;
+              (F as TLargeintField).MinValue = -9223372036854775807L;
+              (F as TLargeintField).MaxValue = long.MaxValue;
               break;
             case 12:
               if (ProviderPrimaryVer == 3)
               {
-                ((TFloatField)(F as TCurrencyField)).MinValue = unchecked(-922337203685477.6D);
-                ((TFloatField)(F as TCurrencyField)).MaxValue = unchecked(922337203685477.6D);
+                (F as TCurrencyField).MinValue = unchecked(-922337203685477.6D);
+                (F as TCurrencyField).MaxValue = unchecked(922337203685477.6D);
               }
               else if (FieldDesc.Length == 10)
               {
-                ((TFloatField)(F as TFloatField)).MinValue = -214748.3648;
-                ((TFloatField)(F as TFloatField)).MaxValue = 214748.3647;
+                (F as TFloatField).MinValue = -214748.3648;
+                (F as TFloatField).MaxValue = 214748.3647;
               }
               else if (FieldDesc.Length == 19)
               {
-                ((TFloatField)(F as TFloatField)).MinValue = unchecked(-922337203685477.6D);
-                ((TFloatField)(F as TFloatField)).MaxValue = unchecked(922337203685477.6D);
+                (F as TFloatField).MinValue = unchecked(-922337203685477.6D);
+                (F as TFloatField).MaxValue = unchecked(922337203685477.6D);
               }
               break;
             case 27:
             {
-              ((TBCDField)(F as TBCDField)).Precision = (int)FieldDesc.Length;
+              (F as TBCDField).Precision = FieldDesc.Length;
               // Ranges for these types are set only for lengths 1..15. Longer precision is not
               // represented exactly by a double.
               if (FieldDesc.Length > 0 && FieldDesc.Length <= 15) {
-                ((TBCDField)(F as TBCDField)).MaxValue = (Currency)CheckFloat(Borland.Vcl.Units.Math.IntPower(10, FieldDesc.Length - FieldDesc.Scale) - Borland.Vcl.Units.Math.IntPower(10, -FieldDesc.Scale));
-                ((TBCDField)(F as TBCDField)).MinValue = -((TBCDField)(F as TBCDField)).MaxValue;
+                (F as TBCDField).MaxValue = (Currency)CheckFloat(Borland.Vcl.Units.Math.IntPower(10, FieldDesc.Length - FieldDesc.Scale) - Borland.Vcl.Units.Math.IntPower(10, -FieldDesc.Scale));
+                (F as TBCDField).MinValue = -(F as TBCDField).MaxValue;
               }
               break;
             }
             case 28:
             {
-              ((TFMTBCDField)(F as TFMTBCDField)).Precision = (int)FieldDesc.Length;
+              (F as TFMTBCDField).Precision = FieldDesc.Length;
               if (FieldDesc.Length > 0 && FieldDesc.Length <= 15) {
                 // The bound is computed as a double and passed as text, since this field type
                 // takes its limits as strings.
                 double MaxRange = CheckFloat(Borland.Vcl.Units.Math.IntPower(10, FieldDesc.Length - FieldDesc.Scale) - Borland.Vcl.Units.Math.IntPower(10, -FieldDesc.Scale));
-                ((TFMTBCDField)(F as TFMTBCDField)).MaxValue = SysUtils.FloatToStr(MaxRange);
-                ((TFMTBCDField)(F as TFMTBCDField)).MinValue = SysUtils.FloatToStr(CheckFloat(-MaxRange));
+                (F as TFMTBCDField).MaxValue = SysUtils.FloatToStr(MaxRange);
+                (F as TFMTBCDField).MinValue = SysUtils.FloatToStr(CheckFloat(-MaxRange));
               }
               break;
             }
@@ -532,7 +532,7 @@ namespace Devart.Sdac
       [In()]string FieldAlias, XmlTextWriter XMLWriter)
     {
       base.WriteFieldXMLDataType(Field, FieldDesc, FieldAlias, XMLWriter);
-      if (FieldDesc is TOLEDBFieldDesc && ((TOLEDBFieldDesc)(FieldDesc as TOLEDBFieldDesc)).IsAutoIncrement)
+      if (FieldDesc is TOLEDBFieldDesc && (FieldDesc as TOLEDBFieldDesc).IsAutoIncrement)
       {
         // Auto-increment fields are written with maybenull false unless they are both required and
         // writable.
@@ -549,11 +549,11 @@ namespace Devart.Sdac
       {
         // Empty catalog and schema names are left out of the XML instead of being written as empty
         // attributes.
-        if (!string.IsNullOrEmpty(((TOLEDBFieldDesc)(FieldDesc as TOLEDBFieldDesc)).BaseCatalogName))
-          XMLWriter.WriteAttributeString("rs:basecatalog", ((TOLEDBFieldDesc)(FieldDesc as TOLEDBFieldDesc)).BaseCatalogName);
-        if (!string.IsNullOrEmpty(((TOLEDBFieldDesc)(FieldDesc as TOLEDBFieldDesc)).BaseSchemaName))
-          XMLWriter.WriteAttributeString("rs:baseschema", ((TOLEDBFieldDesc)(FieldDesc as TOLEDBFieldDesc)).BaseSchemaName);
-        if (((TOLEDBFieldDesc)(FieldDesc as TOLEDBFieldDesc)).IsTimestamp)
+        if (!string.IsNullOrEmpty((FieldDesc as TOLEDBFieldDesc).BaseCatalogName))
+          XMLWriter.WriteAttributeString("rs:basecatalog", (FieldDesc as TOLEDBFieldDesc).BaseCatalogName);
+        if (!string.IsNullOrEmpty((FieldDesc as TOLEDBFieldDesc).BaseSchemaName))
+          XMLWriter.WriteAttributeString("rs:baseschema", (FieldDesc as TOLEDBFieldDesc).BaseSchemaName);
+        if ((FieldDesc as TOLEDBFieldDesc).IsTimestamp)
           XMLWriter.WriteAttributeString("rs:rowver", "true");
       }
     }
@@ -676,7 +676,7 @@ namespace Devart.Sdac
       // mode, every field that is not read-only is taken.
       if (b.FillKeyFieldDescs)
       {
-        if (((TFieldDesc)FieldDesc).IsKey || FieldDesc.IsAutoIncrement)
+        if (FieldDesc.IsKey || FieldDesc.IsAutoIncrement)
         {
           // The array grows by one on each append, so building it costs quadratic copying in the
           // field count.
@@ -684,7 +684,7 @@ namespace Devart.Sdac
           FieldDescs[FieldDescs.Length - 1] = FieldDesc;
         }
       }
-      else if (!((TFieldDesc)FieldDesc).ReadOnly)
+      else if (!FieldDesc.ReadOnly)
       {
         Array.Resize(ref FieldDescs, (FieldDescs == null ? 0 : FieldDescs.Length) + 1);
         FieldDescs[FieldDescs.Length - 1] = FieldDesc;

@@ -294,7 +294,7 @@ namespace Devart.Sdac
             // Unsigned values are widened to the next larger signed type, for example a UI4 goes
             // to bigint, so the full range fits.
             case dtUnknown:
-              switch ((VarEnum) Borland.Vcl.Units.Variants.VarType((object) Param__.Value))
+              switch ((VarEnum) Borland.Vcl.Units.Variants.VarType(Param__.Value))
               {
                 case VarEnum.VT_I2:
                   rgParamsBindInfo[I].pwszDataSourceType = OLEDBAccessUni.dstSmallint;
@@ -389,7 +389,7 @@ namespace Devart.Sdac
             // varchar otherwise.
             case dtMemo:
             case dtWideMemo:
-              var var_1 = Borland.Vcl.Units.Variants.VarIsStr((object) Param__.Value);
+              var var_1 = Borland.Vcl.Units.Variants.VarIsStr(Param__.Value);
               if (!var_1 && Param__.Value != null && Param__.Value is TBlob)
                 var_1 = (Param__.Value as TBlob).IsUnicode;
               if (var_1)
@@ -422,7 +422,7 @@ namespace Devart.Sdac
             default:
               var var_2 = "Unknown datatype for param %s[%d] = %X";
               var var_2_1 = new object[3]
-              {(object) Param__.GetName(), (object) I, (object) Param__.GetDataType()};
+              {Param__.GetName(), I, Param__.GetDataType()};
               AssertFailure(SysUtils.Format(var_2, var_2_1), 4791);
               break;
           }
@@ -505,7 +505,7 @@ namespace Devart.Sdac
     protected internal void SetOutputStream(TStream Stream)
     {
       if (Stream != null)
-        FOLEDBStream = new TOLEDBStream(Stream, (TList) null);
+        FOLEDBStream = new TOLEDBStream(Stream, null);
       else if (FOLEDBStream != null)
       {
         FOLEDBStream.Free();
@@ -552,7 +552,7 @@ namespace Devart.Sdac
           FParamsAccessorData.ExecuteParams.pData = Marshal.AllocHGlobal((int) (BindMemorySize__));
           // The buffer is zeroed so status, length and value slots that SaveParamValue does not
           // write start with defined contents.
-          MemUtils.FillChar(FParamsAccessorData.ExecuteParams.pData, (int) (BindMemorySize__), (byte)(0));
+          MemUtils.FillChar(FParamsAccessorData.ExecuteParams.pData, (int) (BindMemorySize__), 0);
           for (I = 0; I <= vars__.ParamCnt - 1; I++)
             OLEDBAccessUni.SaveParamValue(FParams[I], FParamsAccessorData.rgBindings[I], ref FParamsAccessorData, ref FParamsGC, FConnection.DBMSPrimaryVer, FConnection.ProviderPrimaryVer);
           var IAccessor__ = FICommandText;
@@ -766,7 +766,7 @@ namespace Devart.Sdac
         {
           var var_4 = "TOLEDBCommand.Destroy - interfaces not released (%d)";
           var var_4_1 = new object[1]
-          {(object) FQueryIntCnt};
+          {FQueryIntCnt};
           AssertFailure(SysUtils.Format(var_4, var_4_1), 4457);
         }
         FBreakExecCS.Free();
@@ -841,7 +841,7 @@ namespace Devart.Sdac
       ProcCallVars vars__;
       vars__.Name = Name;
       if (FConnection == null)
-        Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.GetResourceString(typeof(DAConsts), "Devart.Dac.DAConsts:SConnectionNotDefined"), (System.ComponentModel.Component) null);
+        Borland.Vcl.Units.Db.DatabaseError(Borland.Delphi.Units.System.GetResourceString(typeof(DAConsts), "Devart.Dac.DAConsts:SConnectionNotDefined"), null);
       FConnection.Connect("");
       if (NeedDescribe)
       {
@@ -1492,8 +1492,8 @@ namespace Devart.Sdac
             TypeName__ = Marshal.PtrToStringUni(RecBuf__ + TypeNameFild__);
             var var_9 = "Unknown field type \"%s\" (OLE DB code = %Xh)";
             var var_9_1 = new object[2]
-            {(object) TypeName__, (object) cType__};
-            Borland.Vcl.Units.Db.DatabaseErrorFmt(var_9, var_9_1, (System.ComponentModel.Component) null);
+            {TypeName__, cType__};
+            Borland.Vcl.Units.Db.DatabaseErrorFmt(var_9, var_9_1, null);
           }
         }
       }
@@ -1649,45 +1649,45 @@ namespace Devart.Sdac
           switch ((ParamDesc.GetDataType()))
           {
             case dtUnknown:
-              ParamDesc.SetValue((object) MemUtils.GetOleVariant(ValueAddr__));
+              ParamDesc.SetValue(MemUtils.GetOleVariant(ValueAddr__));
               break;
             case dtString:
-              ParamDesc.SetValue((object) Marshal.PtrToStringAnsi(ValueAddr__));
+              ParamDesc.SetValue(Marshal.PtrToStringAnsi(ValueAddr__));
               break;
             case dtInt8:
-              ParamDesc.SetValue((object) Marshal.ReadByte(ValueAddr__));
+              ParamDesc.SetValue(Marshal.ReadByte(ValueAddr__));
               break;
             case dtInt16:
-              ParamDesc.SetValue((object) Marshal.ReadInt16(ValueAddr__));
+              ParamDesc.SetValue(Marshal.ReadInt16(ValueAddr__));
               break;
             case dtInt32:
-              ParamDesc.SetValue((object) Marshal.ReadInt32(ValueAddr__));
+              ParamDesc.SetValue(Marshal.ReadInt32(ValueAddr__));
               break;
             case dtFloat:
-              ParamDesc.SetValue((object) BitConverter.Int64BitsToDouble(Marshal.ReadInt64(ValueAddr__)));
+              ParamDesc.SetValue(BitConverter.Int64BitsToDouble(Marshal.ReadInt64(ValueAddr__)));
               break;
             case dtDate:
             case dtTime:
-              ParamDesc.SetValue((object) (TDateTime) BitConverter.Int64BitsToDouble(Marshal.ReadInt64(ValueAddr__)));
+              ParamDesc.SetValue((TDateTime) BitConverter.Int64BitsToDouble(Marshal.ReadInt64(ValueAddr__)));
               break;
             case dtDateTime:
               DBTimeStampParamValue__ = (DBTIMESTAMP) Marshal.PtrToStructure(ValueAddr__, typeof(DBTIMESTAMP));
               // DBTIMESTAMP fraction is in nanoseconds; dividing by 1000000 gives milliseconds,
               // for example 123000000 becomes 123.
               DTParamValue__ = Borland.Vcl.Units.DateUtils.EncodeDateTime((ushort) (DBTimeStampParamValue__.year), DBTimeStampParamValue__.month, DBTimeStampParamValue__.day, DBTimeStampParamValue__.hour, DBTimeStampParamValue__.minute, DBTimeStampParamValue__.second, (ushort) (DBTimeStampParamValue__.fraction / 1000000));
-              ParamDesc.SetValue((object) DTParamValue__);
+              ParamDesc.SetValue(DTParamValue__);
               break;
             case dtWord:
-              ParamDesc.SetValue((object) (ushort) (Marshal.ReadInt16(ValueAddr__)));
+              ParamDesc.SetValue((ushort) (Marshal.ReadInt16(ValueAddr__)));
               break;
             case dtBoolean:
-              ParamDesc.SetValue((object) (Marshal.ReadInt16(ValueAddr__) != 0));
+              ParamDesc.SetValue(Marshal.ReadInt16(ValueAddr__) != 0);
               break;
             case dtInt64:
-              ParamDesc.SetValue((object) Marshal.ReadInt64(ValueAddr__));
+              ParamDesc.SetValue(Marshal.ReadInt64(ValueAddr__));
               break;
             case dtCurrency:
-              ParamDesc.SetValue((object) BitConverter.Int64BitsToDouble(Marshal.ReadInt64(ValueAddr__)));
+              ParamDesc.SetValue(BitConverter.Int64BitsToDouble(Marshal.ReadInt64(ValueAddr__)));
               break;
             case dtMemo:
             case dtWideMemo:
@@ -1698,7 +1698,7 @@ namespace Devart.Sdac
               OLEDBAccessUni.ConvertStreamToBlob(ValueAddr__, 0, lob__ as TBlob, false);
               break;
             case dtVariant:
-              ParamDesc.SetValue((object) MemUtils.GetOleVariant(ValueAddr__));
+              ParamDesc.SetValue(MemUtils.GetOleVariant(ValueAddr__));
               break;
             case dtBytes:
             case dtVarBytes:
@@ -1711,7 +1711,7 @@ namespace Devart.Sdac
               ParamDesc.Value = ByteParamValue__;
               break;
             case dtWideString:
-              ParamDesc.SetValue((object) Marshal.PtrToStringUni(ValueAddr__));
+              ParamDesc.SetValue(Marshal.PtrToStringUni(ValueAddr__));
               break;
             case dtBCD:
               longParamValue__ = Marshal.ReadInt64(ValueAddr__);
@@ -1719,28 +1719,28 @@ namespace Devart.Sdac
               currency__ = (double) longParamValue__;
               currency__ = currency__ / 10000;
               CurrencyParamValue__ = (Currency) currency__;
-              ParamDesc.SetValue((object) CurrencyParamValue__);
+              ParamDesc.SetValue(CurrencyParamValue__);
               break;
             case dtFMTBCD:
               // Only the Compact provider returns DB_NUMERIC; other providers return text.
               if (Self.FConnection.FProvider != TOLEDBProvider.prCompact)
-                ParamDesc.SetValue((object) Marshal.PtrToStringAnsi(ValueAddr__));
+                ParamDesc.SetValue(Marshal.PtrToStringAnsi(ValueAddr__));
               else
               {
                 Numeric__ = (DB_NUMERIC) Marshal.PtrToStructure(ValueAddr__, typeof(DB_NUMERIC));
-                ParamDesc.SetValue((object) Borland.Vcl.Units.FMTBcd.VarFMTBcdCreate(OLEDBAccessUni.DBNumericToBCD(Numeric__)));
+                ParamDesc.SetValue(Borland.Vcl.Units.FMTBcd.VarFMTBcdCreate(OLEDBAccessUni.DBNumericToBCD(Numeric__)));
               }
               break;
             case dtGuid:
-              ParamDesc.SetValue((object) SysUtils.GUIDToString((System.Guid) Marshal.PtrToStructure(ValueAddr__, typeof(System.Guid))));
+              ParamDesc.SetValue(SysUtils.GUIDToString((System.Guid) Marshal.PtrToStructure(ValueAddr__, typeof(System.Guid))));
               break;
             case dtXML:
-              ParamDesc.SetValue((object) MemUtils.GetOleVariant(ValueAddr__));
+              ParamDesc.SetValue(MemUtils.GetOleVariant(ValueAddr__));
               break;
             default:
               var var_11 = "ParamDesc - %s, Unknown DataType = %d";
               var var_11_1 = new object[2]
-              {(object) ParamDesc.GetName(), (object) ParamDesc.GetDataType()};
+              {ParamDesc.GetName(), ParamDesc.GetDataType()};
               AssertFailure(SysUtils.Format(var_11, var_11_1), 6379);
               break;
           }

@@ -101,7 +101,7 @@ namespace Devart.Sdac
                 Marshal.ReleaseComObject(FISessionProperties);
 			if (FIDBInitialize != null)
 			{
-				((Devart.Sdac.IDBInitialize)FIDBInitialize).Uninitialize();
+				FIDBInitialize.Uninitialize();
                 Marshal.ReleaseComObject(FIDBInitialize);
 			}
 			if (FIDBProperties != null)
@@ -141,7 +141,7 @@ namespace Devart.Sdac
 			object Rowset;
 			try
 			{
-				Devart.Dac.Units.MemUtils.FillChar(Restrictions, Size, (byte)0);
+				Devart.Dac.Units.MemUtils.FillChar(Restrictions, Size, 0);
 				for (int i = 0; i < Count; i++)
 					Devart.Dac.Units.MemUtils.SetOleVariant(
 						(IntPtr)((int)Restrictions + 16 * i), rgRestrictions[i]);
@@ -155,7 +155,7 @@ namespace Devart.Sdac
 					0, 
 					IntPtr.Zero, 
 					out Rowset), 
-					(object) Component, 
+					Component, 
 					null, 
 					IntPtr.Zero, 
 					null);
@@ -394,15 +394,15 @@ namespace Devart.Sdac
 				Res = Borland.Vcl.Units.ActiveX.CoCreateInstance(
 					FProviderId, null, 1, Devart.Sdac.Units.OLEDBCUni.IID_IDBDataSourceAdmin, out Intf);
 				DataSource = Intf as Devart.Sdac.IDBDataSourceAdmin;
-				this.Check(Res, (object) Component, null, IntPtr.Zero, null);
+				this.Check(Res, Component, null, IntPtr.Zero, null);
 				_ADBProp = Marshal.AllocHGlobal(52);
-				Devart.Dac.Units.MemUtils.FillChar(_ADBProp, 52, (byte)0);
+				Devart.Dac.Units.MemUtils.FillChar(_ADBProp, 52, 0);
 				DBProp = (PDBProp)_ADBProp;
 				DBProp.dwPropertyID = 59;
 				DBProp.dwOptions = 0;
 				DBProp.vValue = FDatabase;
 				_DBProp = Marshal.AllocHGlobal(520);
-				Devart.Dac.Units.MemUtils.FillChar(_DBProp, 520, (byte)0);
+				Devart.Dac.Units.MemUtils.FillChar(_DBProp, 520, 0);
 				DBProp = (PDBProp)_DBProp;
 				DBProp.dwPropertyID = 508;
 				DBProp.dwOptions = 0;
@@ -414,11 +414,11 @@ namespace Devart.Sdac
 				DBProp = (PDBProp)(IntPtr)((int)_DBProp + 104);
 				DBProp.dwPropertyID = 523;
 				DBProp.dwOptions = 0;
-				DBProp.vValue = (object)FMaxDatabaseSize;
+				DBProp.vValue = FMaxDatabaseSize;
 				DBProp = (PDBProp)(IntPtr)((int)_DBProp + 156);
 				DBProp.dwPropertyID = 506;
 				DBProp.dwOptions = 0;
-				DBProp.vValue = (object)FMaxBufferSize;
+				DBProp.vValue = FMaxBufferSize;
 				DBProp = (PDBProp)(IntPtr)((int)_DBProp + 208);
 				DBProp.dwPropertyID = 510;
 				DBProp.dwOptions = 0;
@@ -426,29 +426,29 @@ namespace Devart.Sdac
 				DBProp = (PDBProp)(IntPtr)((int)_DBProp + 260);
 				DBProp.dwPropertyID = 526;
 				DBProp.dwOptions = 0;
-				DBProp.vValue = (object)FTempFileMaxSize;
+				DBProp.vValue = FTempFileMaxSize;
 				DBProp = (PDBProp)(IntPtr)((int)_DBProp + 312);
 				DBProp.dwPropertyID = 509;
 				DBProp.dwOptions = 0;
-				DBProp.vValue = (object)FDefaultLockEscalation;
+				DBProp.vValue = FDefaultLockEscalation;
 				DBProp = (PDBProp)(IntPtr)((int)_DBProp + 364);
 				DBProp.dwPropertyID = 511;
 				DBProp.dwOptions = 0;
-				DBProp.vValue = (object)FDefaultLockTimeout;
+				DBProp.vValue = FDefaultLockTimeout;
 				DBProp = (PDBProp)(IntPtr)((int)_DBProp + 416);
 				DBProp.dwPropertyID = 514;
 				DBProp.dwOptions = 0;
-				DBProp.vValue = (object)FAutoShrinkThreshold;
+				DBProp.vValue = FAutoShrinkThreshold;
 				DBProp = (PDBProp)(IntPtr)((int)_DBProp + 468);
 				DBProp.dwPropertyID = 518;
 				DBProp.dwOptions = 0;
-				DBProp.vValue = (object)FFlushInterval;
+				DBProp.vValue = FFlushInterval;
 				// Two DBPROPSETs: DBINIT with the file name, then the Compact init set with ten
 				// properties. Each DBPROP is 52 bytes, so the ten-property array is 520 bytes at
 				// offsets 0, 52 ... 468.
 				_DBPropArr = Marshal.AllocHGlobal(sizeof(Devart.Sdac.DBPROPSET) << 1);
 				Devart.Dac.Units.MemUtils.FillChar(_DBPropArr, 
-					sizeof(Devart.Sdac.DBPROPSET) << 1, (byte)0);
+					sizeof(Devart.Sdac.DBPROPSET) << 1, 0);
 				ADBPropArr = (PDBPropSet)_DBPropArr;
 				ADBPropArr.guidPropertySet = Devart.Sdac.Units.OLEDBCUni.DBPROPSET_DBINIT;
 				ADBPropArr.rgProperties = _ADBProp;
@@ -458,7 +458,7 @@ namespace Devart.Sdac
 				ADBPropArr.rgProperties = _DBProp;
 				ADBPropArr.cProperties = 10;
 				this.Check(DataSource.CreateDataSource(2, _DBPropArr, null, Devart.Sdac.Units.OLEDBCUni.IID_IUnknown, out unknown), 
-					(object) Component, null, IntPtr.Zero, null);
+					Component, null, IntPtr.Zero, null);
 			}
 			finally
 			{
@@ -478,7 +478,7 @@ namespace Devart.Sdac
 			int Flags;
 			int Outside;
 			object Level = null;
-			((Devart.Dac.TCRTransaction) Transaction).GetProp(35, ref Level);
+			Transaction.GetProp(35, ref Level);
 			// The isolation level property comes back as a variant and is read as a byte ordinal
 			// of TCRIsolationLevel.
 			switch ((Devart.Dac.TCRIsolationLevel)System.Convert.ToByte(Level))
@@ -506,7 +506,7 @@ namespace Devart.Sdac
 			Devart.Sdac.Units.OLEDBAccessUni.QueryIntf(FISessionProperties, typeof(Devart.Sdac.ITransactionJoin).TypeHandle, out Intf);
             FITransactionJoin = Intf as Devart.Sdac.ITransactionJoin;
             Check(FITransactionJoin.JoinTransaction(Transaction.MTSTransaction, Flags, 
-                (uint) Outside, Options), (object) Component, 
+                (uint) Outside, Options), Component, 
 				null, IntPtr.Zero, null);
 		}
 		protected internal override void UnEnlist(Devart.Dac.TMTSTransaction Transaction)
@@ -514,7 +514,7 @@ namespace Devart.Sdac
 			// Joining a null transaction detaches the session from the distributed transaction. It
 			// happens only if Enlist obtained the join interface.
 			if (FITransactionJoin != null)
-				Check(FITransactionJoin.JoinTransaction(null, 0, 0, null), (object) Component, 
+				Check(FITransactionJoin.JoinTransaction(null, 0, 0, null), Component, 
 					null, IntPtr.Zero, null);
 		}
 		protected internal new bool EnableBCD
@@ -832,14 +832,14 @@ namespace Devart.Sdac
 						}
 					}
 					else
-						Borland.Vcl.Units.Db.DatabaseError("Wrong provider name", (System.ComponentModel.Component)null);
+						Borland.Vcl.Units.Db.DatabaseError("Wrong provider name", null);
 					// REGDB_E_CLASSNOTREG gets its own message because ConnectProvider returns it
 					// only after every candidate class failed to register; any other failure code
 					// goes through Check for a full OLE DB error.
 					if (Res == REGDB_E_CLASSNOTREG)
-                        Borland.Vcl.Units.Db.DatabaseError("Required provider is not installed", (System.ComponentModel.Component)null);
+                        Borland.Vcl.Units.Db.DatabaseError("Required provider is not installed", null);
 					else
-						this.Check(Res, (object) Component, null, IntPtr.Zero, null);
+						this.Check(Res, Component, null, IntPtr.Zero, null);
 					// Properties must be set through IDBProperties before Initialize.
 					// SetConnectionProperties depends on FProviderId, which ConnectProvider set
 					// just above.
@@ -858,12 +858,12 @@ namespace Devart.Sdac
 							// OLEDBError is called here only to build and raise the detailed
 							// exception, so its message can be tested. Fail is left true and no
 							// outer error exists, so it throws rather than returning.
-							this.OLEDBError(Res, (object) Component, null, IntPtr.Zero, null);
+							this.OLEDBError(Res, Component, null, IntPtr.Zero, null);
 						}
 						catch (EOLEDBError E)
 						{
 							if (Borland.Delphi.Units.System.Pos("The database file cannot be found", 
-								((System.Exception) E).Message) > 0)
+								E.Message) > 0)
 							{
 								this.CreateCompactDatabase();
 								Res = FIDBInitialize.Initialize();
@@ -874,7 +874,7 @@ namespace Devart.Sdac
 					}
 					// Check runs after the retry as well, so a failed second Initialize still
 					// raises.
-					this.Check(Res, (object) Component, null, IntPtr.Zero, null);
+					this.Check(Res, Component, null, IntPtr.Zero, null);
 					// Data source properties are set only after Initialize, and the session is
 					// created after that. SetSessionProperties needs FISessionProperties, so this
 					// order must be kept.
@@ -882,7 +882,7 @@ namespace Devart.Sdac
 					Devart.Sdac.Units.OLEDBAccessUni.QueryIntf(FIDBInitialize, typeof(Devart.Sdac.IDBCreateSession).TypeHandle, out Intf);
 					FIDBCreateSession = Intf as Devart.Sdac.IDBCreateSession;
 					this.Check(FIDBCreateSession.CreateSession(null, Devart.Sdac.Units.OLEDBCUni.IID_ISessionProperties, out Intf), 
-						(object) Component, null, IntPtr.Zero, null);
+						Component, null, IntPtr.Zero, null);
 					FISessionProperties = Intf as Devart.Sdac.ISessionProperties;
 					SetSessionProperties(this);
 					this.GetConnectionProperties();
@@ -952,13 +952,13 @@ namespace Devart.Sdac
 		{
 			// The interfaces are shared with Source and FNativeConnection is false, so Disconnect
 			// does not release interfaces that this object does not own.
-			if (!object.Equals((object) Source, (object) this))
+			if (!object.Equals(Source, this))
 			{
 				this.Disconnect();
-				if ((object) Source != null)
+				if (Source != null)
 				{
 					Devart.Sdac.TOLEDBConnection _Source = (object) Source as Devart.Sdac.TOLEDBConnection;
-					this.Assign((Devart.Dac.TCRConnection) _Source);
+					this.Assign(_Source);
 					FISessionProperties = _Source.FISessionProperties;
 					FIDBInitialize = _Source.FIDBInitialize;
 					FIDBProperties = _Source.FIDBProperties;
@@ -985,7 +985,7 @@ namespace Devart.Sdac
                 FIDBCreateSession = CreateSession;
                 object Intf;
                 Check(FIDBCreateSession.CreateSession(null, Devart.Sdac.Units.OLEDBCUni.IID_ISessionProperties,
-                    out Intf), (object) Component, null, System.IntPtr.Zero, null);
+                    out Intf), Component, null, System.IntPtr.Zero, null);
                 FISessionProperties = Intf as Devart.Sdac.ISessionProperties;
                 FConnected = true;
                 if (!FQuotedIdentifier)
@@ -1193,7 +1193,7 @@ namespace Devart.Sdac
 			// Clearing the database name is refused only while connected. When disconnected, an
 			// empty name is just stored.
 			if (FConnected && string.IsNullOrEmpty(Value))
-				Borland.Vcl.Units.Db.DatabaseError("Changing database name to default value is not allowed", (System.ComponentModel.Component)null);
+				Borland.Vcl.Units.Db.DatabaseError("Changing database name to default value is not allowed", null);
             // Before connect only FDatabase is stored, and it is applied later by
             // SetConnectionProperties.
             if (FIDBProperties != null)
@@ -1343,7 +1343,7 @@ namespace Devart.Sdac
 			{
 				// Only one handler is held. Adding replaces the previous one, and removing clears
 				// it only when it is the current one.
-				if ((object)get_OnInfoMessage() == (object)value)
+				if (get_OnInfoMessage() == (object)value)
 					set_OnInfoMessage(null);
 			}
 		}
@@ -1450,7 +1450,7 @@ namespace Devart.Sdac
 				{
 					// The session isolation level is taken from the internal transaction, which
 					// must already exist when connecting.
-					if ((object)Self.GetInternalTransaction() == null)
+					if (Self.GetInternalTransaction() == null)
 						AssertionFailure(3743);
 					Self.GetInternalTransaction().GetProp(35, ref IsolationLevel);
 					Props.AddPropInt(190, 
@@ -1547,16 +1547,16 @@ namespace Devart.Sdac
 			{
 				try
 				{
-					Stream = new Borland.Vcl.TFileStream(Self.FDatabase, (ushort)64); // fmOpenRead or fmShareDenyNone
+					Stream = new Borland.Vcl.TFileStream(Self.FDatabase, 64); // fmOpenRead or fmShareDenyNone
 					try
 					{
 						// Files shorter than 20 bytes cannot hold the 4-byte signature at offset
 						// 16, so detection leaves CompactVer unchanged.
-						if (((Borland.Vcl.TStream)Stream).Size < 20L)
+						if (Stream.Size < 20L)
 							return;
 						// The signature is the 32-bit value at bytes 16..19 of the file.
 						Stream.Seek(16L, Borland.Vcl.TSeekOrigin.soBeginning);
-						((Borland.Vcl.TStream)Stream).ReadBuffer(ref Signature, 4);
+						Stream.ReadBuffer(ref Signature, 4);
 						if (Signature == 3004180)
 						{
 							CompactVer = TCompactVersion.cv30;
@@ -1570,7 +1570,7 @@ namespace Devart.Sdac
 					}
 					finally
 					{
-						((Borland.Vcl.TStream)Stream).Free();
+						Stream.Free();
 					}
 				}
 				catch (System.Exception)
@@ -1580,7 +1580,7 @@ namespace Devart.Sdac
 				// asked for the other. With cvAuto, or with an unrecognised signature, nothing is
 				// raised and the connection attempt decides.
 				if (Detected && Self.FCompactVersion != TCompactVersion.cvAuto && Self.FCompactVersion != CompactVer)
-					Borland.Vcl.Units.Db.DatabaseError("The database file cannot be open with the current version of SQL Server Compact Edition", (System.ComponentModel.Component)null);
+					Borland.Vcl.Units.Db.DatabaseError("The database file cannot be open with the current version of SQL Server Compact Edition", null);
 			}
 		}
 	}

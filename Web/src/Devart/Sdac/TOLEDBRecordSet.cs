@@ -639,7 +639,7 @@ namespace Devart.Sdac
       if (((byte)FCursorType < 8) && (((byte)Devart.Sdac.Units.OLEDBAccessUni.ServerCursorTypes & (1 << (byte)FCursorType)) != 0))
       {
         if (DisconnectedMode)
-          Borland.Vcl.Units.Db.DatabaseError("DisconnectedMode not allowed for server cursors", (System.ComponentModel.Component)null);
+          Borland.Vcl.Units.Db.DatabaseError("DisconnectedMode not allowed for server cursors", null);
         FFetchRows = 1;
         FFetchAll = false;
         FCommand.FRequestMultipleResults = false;
@@ -1174,7 +1174,7 @@ namespace Devart.Sdac
     {
       // Server cursors fetch rows on demand, so local sorting cannot see all of them.
       if (ServerCursorUsed())
-        Borland.Vcl.Units.Db.DatabaseError("Local sorting is not compatible with server cursor types", (System.ComponentModel.Component)null);
+        Borland.Vcl.Units.Db.DatabaseError("Local sorting is not compatible with server cursor types", null);
       base.SetIndexFieldNames(Value);
     }
 
@@ -1399,7 +1399,7 @@ namespace Devart.Sdac
       while ((FCommand.FIMultipleResults != null) && (FCommand.FIUnknown == null))
         FCommand.GetNextResult(out FCommand.FIUnknown, out FCommand.FRowsAffected, null);
       if (FCommand.FIUnknown == null)
-        Borland.Vcl.Units.Db.DatabaseError("Query does not return next result set", (System.ComponentModel.Component)null);
+        Borland.Vcl.Units.Db.DatabaseError("Query does not return next result set", null);
       if (Dest == null)
         System.Diagnostics.Debug.Assert(false);
       // The destination takes over the result; the source drops its reference so one result is not
@@ -1743,7 +1743,7 @@ namespace Devart.Sdac
               obj = Devart.Dac.Units.MemUtils.GetGCHandleTarget(Marshal.ReadIntPtr(pValue)) as TSharedObject;
               // Each fetch-block entry starts with a 4-byte status; the data follows it.
               pData = (System.IntPtr)((int)Self.FFetchBlock + Info.FetchBlockOffset + 4);
-              Marshal.WriteInt16(pData, (short)0);
+              Marshal.WriteInt16(pData, 0);
               Devart.Dac.Units.MemUtils.SetOleVariant(pData, (obj as Devart.Dac.TVariantObject).Value);
               break;
             }
@@ -1764,9 +1764,9 @@ namespace Devart.Sdac
                 if (BlobSize > 0)
                   ReadSize = (int)(obj as Devart.Dac.TBlob).Read(0, (uint)BlobSize, pData);
               }
-              Marshal.WriteByte(pData, ReadSize, (byte)0);
+              Marshal.WriteByte(pData, ReadSize, 0);
               if ((obj as Devart.Dac.TBlob).IsUnicode)
-                Marshal.WriteByte(pData, ReadSize + 1, (byte)0);
+                Marshal.WriteByte(pData, ReadSize + 1, 0);
               break;
             }
             default:
@@ -1804,7 +1804,7 @@ namespace Devart.Sdac
     static void STDCursorImplementation([In]TOLEDBRecordSet Self)
     {
       if (Self.DisconnectedMode && Self.FUniDirectional)
-        Borland.Vcl.Units.Db.DatabaseError("DisconnectedMode not allowed for server cursors", (System.ComponentModel.Component)null);
+        Borland.Vcl.Units.Db.DatabaseError("DisconnectedMode not allowed for server cursors", null);
       TOLEDBPropertiesSet Props;
       TDBIDAccessor DBID;
       bool ro;
@@ -1839,7 +1839,7 @@ namespace Devart.Sdac
         Props.AddPropBool(134, (!((Self.FReadOnly != false) || (!Self.FCursorUpdate))), (Self.ProviderPrimaryVer == 7));
         Props.AddPropBool(123, Self.FRequestSQLObjects, false);
         System.Object tempAux1 = tempAux0;
-        Status = OpenRowset.OpenRowset(null, PDBID, System.IntPtr.Zero, Devart.Sdac.Units.OLEDBCUni.IID_IRowset, 1, (System.IntPtr)Props.InitPropSet, ref tempAux1);
+        Status = OpenRowset.OpenRowset(null, PDBID, System.IntPtr.Zero, Devart.Sdac.Units.OLEDBCUni.IID_IRowset, 1, Props.InitPropSet, ref tempAux1);
         tempAux0 = tempAux1;
         Self.FCommand.FConnection.Check(Status, null, null, System.IntPtr.Zero, null);
         // SetIRowset forces read-only, so the caller's setting is saved and restored.
@@ -2278,23 +2278,23 @@ namespace Devart.Sdac
                     Field.TableInfo = TableInfo;
                   }
                   // Ordinal 0 is the bookmark column; it is kept hidden and added last.
-                  if (((TFieldDesc)Field).FieldNo > 0)
+                  if (Field.FieldNo > 0)
                     Self.FFields.Add(Field);
                   else
                   {
-                    ((TFieldDesc)Field).Hidden = true;
+                    Field.Hidden = true;
                     BookmarkField = Field;
                     Self.FBookmarkOffset = -1;
                   }
                 }
                 else if (Self.FNativeRowset)
-                  Borland.Vcl.Units.Db.DatabaseErrorFmt("Unknown field type \"%s\" (OLE DB code = %Xh)", new object[]{Info.pwszName, Info.wType}, (System.ComponentModel.Component)null);
+                  Borland.Vcl.Units.Db.DatabaseErrorFmt("Unknown field type \"%s\" (OLE DB code = %Xh)", new object[]{Info.pwszName, Info.wType}, null);
                 else
-                  ((TFieldDesc)Field).Free();
+                  Field.Free();
               }
               catch {
-                ((TFieldDesc)Field).Free();
-                ((TFieldDesc)BookmarkField).Free();
+                Field.Free();
+                BookmarkField.Free();
                 throw;
               }
               // Moves to the next DBCOLUMNINFO in the provider's array.
@@ -2446,13 +2446,13 @@ namespace Devart.Sdac
                   }
                 }
                 else if (Self.FNativeRowset)
-                  Borland.Vcl.Units.Db.DatabaseErrorFmt("Unknown field type \"%s\" (OLE DB code = %Xh)", new object[]{FieldName, GetColumnWord(ref Info, Connection.FFldTypeIdx)}, (System.ComponentModel.Component)null);
+                  Borland.Vcl.Units.Db.DatabaseErrorFmt("Unknown field type \"%s\" (OLE DB code = %Xh)", new object[]{FieldName, GetColumnWord(ref Info, Connection.FFldTypeIdx)}, null);
                 else
                   FieldDesc.Free();
               }
               catch {
                 FieldDesc.Free();
-                ((TFieldDesc)BookmarkField).Free();
+                BookmarkField.Free();
                 throw;
               }
             }
@@ -2487,12 +2487,12 @@ namespace Devart.Sdac
                         TOLEDBFieldDesc KeyField = Self.FFields.FindField(System.Convert.ToString(ColumnValue)) as TOLEDBFieldDesc;
                         if (KeyField != null)
                         {
-                          ((TFieldDesc)KeyField).IsKey = true;
+                          KeyField.IsKey = true;
                           KeyField.IsAutoIncrement = !KeyInfo.GetNull(KeyInfo.FieldByName("AUTOINC_INCREMENT").FieldNo, Info.RecBuf);
                           if (Self.FNativeRowset)
                           {
                             if (!(((byte)Self.FCursorType < 8) && (((byte)Devart.Sdac.Units.OLEDBAccessUni.ServerCursorTypes & (1 << (byte)Self.FCursorType)) != 0)))
-                              ((TFieldDesc)KeyField).ReadOnly = KeyField.FIsTimestamp || KeyField.IsAutoIncrement;
+                              KeyField.ReadOnly = KeyField.FIsTimestamp || KeyField.IsAutoIncrement;
                           }
                         }
                       }
@@ -2661,10 +2661,10 @@ namespace Devart.Sdac
       else
       {
         TOLEDBFieldDesc Field = Info.ColumnsMetaInfo.Fields.get_Items(Idx) as TOLEDBFieldDesc;
-        if ((((TFieldDesc)Field).SubDataType & 0x8000) == 0)
-          Result = Marshal.PtrToStringAnsi((System.IntPtr)((int)Info.RecBuf + ((TFieldDesc)Field).Offset));
+        if ((Field.SubDataType & 0x8000) == 0)
+          Result = Marshal.PtrToStringAnsi((System.IntPtr)((int)Info.RecBuf + Field.Offset));
         else
-          Result = Marshal.PtrToStringUni((System.IntPtr)((int)Info.RecBuf + ((TFieldDesc)Field).Offset));
+          Result = Marshal.PtrToStringUni((System.IntPtr)((int)Info.RecBuf + Field.Offset));
       }
       return Result;
     }
@@ -2717,10 +2717,10 @@ namespace Devart.Sdac
         TOLEDBFieldDesc Field = (TOLEDBFieldDesc)Self.Fields.get_Items(FieldNum);
         bool IsLarge = Devart.Sdac.Units.OLEDBAccessUni.IsLargeDataTypeUsed(Field);
         // Type 24 columns with provider version 3 get a block of their own.
-        bool IsSeparate = (Self.ProviderPrimaryVer == 3) && (((TFieldDesc)Field).SubDataType == 24);
+        bool IsSeparate = (Self.ProviderPrimaryVer == 3) && (Field.SubDataType == 24);
         if (Devart.Sdac.Units.OLEDBAccessUni.IsNeedFetchBlock(Field, Self.ProviderPrimaryVer))
           BlockType = TAccessorBlockType.abFetchBlock;
-        else if (((TFieldDesc)Field).ReadOnly && Info.UseIRowsetUpdate)
+        else if (Field.ReadOnly && Info.UseIRowsetUpdate)
           BlockType = TAccessorBlockType.abReadOnly;
         else if (IsLarge && Info.UseIRowsetUpdate)
           BlockType = TAccessorBlockType.abBLOB;
@@ -2878,7 +2878,7 @@ namespace Devart.Sdac
             case 9:
             {
               if (!Self.GetNull((ushort)(i + 1), Info.pRec) && (Self.Provider == TOLEDBProvider.prCompact) && (Self.FCursorType != TMSCursorType.ctBaseTable) && (FieldDesc.SubDataType == 2))
-                Marshal.WriteByte((System.IntPtr)((int)p + 1), (byte)0);
+                Marshal.WriteByte((System.IntPtr)((int)p + 1), 0);
               break;
             }
             case 12:
@@ -2904,7 +2904,7 @@ namespace Devart.Sdac
               {
                 uint Status = Self.GetStatus((ushort)i, Info.pRec);
                 if (Status != 0)
-                  System.Diagnostics.Debug.Assert(false, FieldDesc.Name + ": FieldStatus = $" + Borland.Vcl.Units.SysUtils.IntToHex((long)Status, 8));
+                  System.Diagnostics.Debug.Assert(false, FieldDesc.Name + ": FieldStatus = $" + Borland.Vcl.Units.SysUtils.IntToHex(Status, 8));
                 Numeric = (DB_NUMERIC)Marshal.PtrToStructure(p, typeof(DB_NUMERIC));
                 Numeric.ua();
                 Bcd = Devart.Sdac.Units.OLEDBAccessUni.DBNumericToBCD(Numeric);
@@ -2954,7 +2954,7 @@ namespace Devart.Sdac
             Devart.Sdac.Units.OLEDBAccessUni.ConvertStreamToBlob(pValue, StreamLength, Blob, Field.DataType == 100);
         }
         finally {
-          Marshal.WriteInt32(pValue, (int)(System.IntPtr)((Devart.Dac.TSharedObject)Blob).GCHandle);
+          Marshal.WriteInt32(pValue, (int)(System.IntPtr)(Blob).GCHandle);
         }
       }
     }
@@ -3034,7 +3034,7 @@ namespace Devart.Sdac
                   Blob.RollbackEnabled = true;
                 }
               }
-              Marshal.WriteInt32(pValue, (int)(System.IntPtr)((Devart.Dac.TSharedObject)Blob).GCHandle);
+              Marshal.WriteInt32(pValue, (int)(System.IntPtr)(Blob).GCHandle);
               break;
             }
             case 19:
@@ -3042,7 +3042,7 @@ namespace Devart.Sdac
               Devart.Dac.TVariantObject obj = new Devart.Dac.TVariantObject();
               obj.Value = Devart.Dac.Units.MemUtils.GetOleVariant(pData);
               Devart.Dac.Units.MemUtils.OleVarClear(pData);
-              Marshal.WriteInt32(pValue, (int)(System.IntPtr)((Devart.Dac.TSharedObject)obj).GCHandle);
+              Marshal.WriteInt32(pValue, (int)(System.IntPtr)(obj).GCHandle);
               break;
             }
             case 5:
