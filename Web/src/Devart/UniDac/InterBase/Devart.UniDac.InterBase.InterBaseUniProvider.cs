@@ -34,27 +34,27 @@ namespace Devart.UniDac.InterBase
 		{
 			IBCClassesUni.ParseDatabaseName(Value, ref DatabaseName, ref Protocol, ref User);
 			Connection.Server = DatabaseName;
-			((TUniConnection)(Connection as TUniConnection)).SpecificOptions.set_Values("InterBase.Protocol", TypInfo.GetEnumName(typeof(_TIBCProtocol), (int)((byte)Protocol))
+			(Connection as TUniConnection).SpecificOptions.set_Values("InterBase.Protocol", TypInfo.GetEnumName(typeof(_TIBCProtocol), (byte)Protocol)
 			  .Substring(1));
 		}
 		else
 			User = Value;
-		((TUniConnection)(Connection as TUniConnection)).Database = User;
+		(Connection as TUniConnection).Database = User;
 	}
 	 
 	protected internal override void  SetRole(Devart.Dac.TCustomDAConnection Connection, [System.Runtime.InteropServices.In] string Value)
 	{
-		((TUniConnection)(Connection as TUniConnection)).SpecificOptions.set_Values("InterBase.Role", Value);
+		(Connection as TUniConnection).SpecificOptions.set_Values("InterBase.Role", Value);
 	}
 	 
 	protected internal override void  SetCharset(Devart.Dac.TCustomDAConnection Connection, [System.Runtime.InteropServices.In] string Value)
 	{
-		((TUniConnection)(Connection as TUniConnection)).SpecificOptions.set_Values("InterBase.Charset", Value);
+		(Connection as TUniConnection).SpecificOptions.set_Values("InterBase.Charset", Value);
 	}
 	 
 	protected internal override void  SetSQLDialect(Devart.Dac.TCustomDAConnection Connection, int Value)
 	{
-		((TUniConnection)(Connection as TUniConnection)).SpecificOptions.set_Values("InterBase.SQLDialect", SysUtils.IntToStr(Value));
+		(Connection as TUniConnection).SpecificOptions.set_Values("InterBase.SQLDialect", SysUtils.IntToStr(Value));
 	}
 	 
 	/// <summary>

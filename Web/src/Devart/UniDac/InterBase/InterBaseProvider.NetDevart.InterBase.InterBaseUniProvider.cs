@@ -31,7 +31,7 @@ namespace Devart.UniDac.InterBase
             /// </summary>
             static kh()
             {
-                agk = (Devart.UniDac.InterBase.TIBCConnectDialogService.kh) (new Devart.UniDac.InterBase.TIBCConnectDialogService.kh());
+                agk = new Devart.UniDac.InterBase.TIBCConnectDialogService.kh();
                 // Runs the service type's static constructor before the metaclass is used.
                 System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.UniDac.InterBase.TIBCConnectDialogService).TypeHandle);
             }
@@ -41,7 +41,7 @@ namespace Devart.UniDac.InterBase
             /// </summary>
             public override object __n44d8890f883820620ec58307()
             {
-                return (Devart.UniDac.InterBase.TIBCConnectDialogService) (new Devart.UniDac.InterBase.TIBCConnectDialogService());
+                return new Devart.UniDac.InterBase.TIBCConnectDialogService();
             }
             
         }

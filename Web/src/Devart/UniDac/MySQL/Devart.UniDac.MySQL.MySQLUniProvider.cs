@@ -166,11 +166,11 @@ namespace Devart.UniDac.MySQL
 		public override void SetObjectProps (object Obj, TStrings Options, bool SetAllProps)
 		{
 			if (Obj is TMySQLConnection) {
-				(Obj as TMySQLConnection).SetProp (1032, (object) true);
+				(Obj as TMySQLConnection).SetProp (1032, true);
 			} else if (Obj is TMySQLRecordset) {
-				(Obj as TMySQLRecordset).SetProp (26, (object) true);
+				(Obj as TMySQLRecordset).SetProp (26, true);
 			} else if (Obj is TCustomMyDataSetService) {
-				(Obj as TCustomMyDataSetService).SetProp (103, (object) false);
+				(Obj as TCustomMyDataSetService).SetProp (103, false);
 			}
 			
 			// The base call comes last, so values taken from the Options list are applied after
@@ -190,27 +190,27 @@ namespace Devart.UniDac.MySQL
 				FConnectionOptions = new TOptionsList ((Borland.Delphi.Units.System.GetMetaFromObject (this) as MetaTMySQLUniProvider).GetProviderName ());
 				// The default of 15 is boxed as sbyte, so the boxed default has type sbyte rather
 				// than int.
-				FConnectionOptions.Add (new TIntegerOption ("ConnectionTimeout", 1001, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) (sbyte) 15));
-				FConnectionOptions.Add (new TStringOption ("Charset", 1009, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) string.Empty));
-				FConnectionOptions.Add (new TBooleanOption ("UseUnicode", 1018, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) false));
-				FConnectionOptions.Add (new TBooleanOption ("OptimizedBigint", 1033, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance}, (object) false));
-				FConnectionOptions.Add (new TBooleanOption ("NullForZeroDelphiDate", 1041, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance}, (object) false));
-				FConnectionOptions.Add (new TBooleanOption ("Compress", 1007, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) false));
+				FConnectionOptions.Add (new TIntegerOption ("ConnectionTimeout", 1001, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (sbyte) 15));
+				FConnectionOptions.Add (new TStringOption ("Charset", 1009, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, string.Empty));
+				FConnectionOptions.Add (new TBooleanOption ("UseUnicode", 1018, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, false));
+				FConnectionOptions.Add (new TBooleanOption ("OptimizedBigint", 1033, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance}, false));
+				FConnectionOptions.Add (new TBooleanOption ("NullForZeroDelphiDate", 1041, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance}, false));
+				FConnectionOptions.Add (new TBooleanOption ("Compress", 1007, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, false));
 				// The default is mpDefault, and values must be members of TMyProtocol.
-				FConnectionOptions.Add (new TEnumeratorOption ("Protocol", 1011, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) TMyProtocol.mpDefault, typeof(TMyProtocol)));
+				FConnectionOptions.Add (new TEnumeratorOption ("Protocol", 1011, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, TMyProtocol.mpDefault, typeof(TMyProtocol)));
 				// The connect dialog service is also listed here, so it receives this option along
 				// with the connection and its parameters.
-				FConnectionOptions.Add (new TBooleanOption ("Embedded", 1030, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance, TMyConnectDialogService.MetaTMyConnectDialogService.Instance}, (object) false));
+				FConnectionOptions.Add (new TBooleanOption ("Embedded", 1030, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance, TMyConnectDialogService.MetaTMyConnectDialogService.Instance}, false));
 				// Direct defaults to true, unlike the other Boolean connection options, which
 				// default to false.
-				FConnectionOptions.Add (new TBooleanOption ("Direct", 1031, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) true));
-				FConnectionOptions.Add (new TStringOption ("EmbeddedParams", 1019, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) string.Empty));
+				FConnectionOptions.Add (new TBooleanOption ("Direct", 1031, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, true));
+				FConnectionOptions.Add (new TStringOption ("EmbeddedParams", 1019, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, string.Empty));
 				// The name is spelled "SSLChipherList", and users must type it exactly so, with
 				// that spelling.
-				FConnectionOptions.Add (new TStringOption ("SSLChipherList", 1020, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) string.Empty));
-				FConnectionOptions.Add (new TStringOption ("SSLCACert", 1021, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) string.Empty));
-				FConnectionOptions.Add (new TStringOption ("SSLKey", 1022, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) string.Empty));
-				FConnectionOptions.Add (new TStringOption ("SSLCert", 1023, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, (object) string.Empty));
+				FConnectionOptions.Add (new TStringOption ("SSLChipherList", 1020, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, string.Empty));
+				FConnectionOptions.Add (new TStringOption ("SSLCACert", 1021, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, string.Empty));
+				FConnectionOptions.Add (new TStringOption ("SSLKey", 1022, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, string.Empty));
+				FConnectionOptions.Add (new TStringOption ("SSLCert", 1023, new _TClass[] {TMySQLConnection.MetaTMySQLConnection.Instance, TMyConnectionParameters.MetaTMyConnectionParameters.Instance}, string.Empty));
 			}
 			
 			b = FConnectionOptions;
@@ -226,7 +226,7 @@ namespace Devart.UniDac.MySQL
 			TOptionsList b;
 			if (FSQLOptions == null) {
 				FSQLOptions = new TOptionsList ((Borland.Delphi.Units.System.GetMetaFromObject (this) as MetaTMySQLUniProvider).GetProviderName ());
-				FSQLOptions.Add (new TIntegerOption ("CommandTimeout", 1016, new _TClass[] {TMySQLCommand.MetaTMySQLCommand.Instance}, (object) (sbyte) 0));
+				FSQLOptions.Add (new TIntegerOption ("CommandTimeout", 1016, new _TClass[] {TMySQLCommand.MetaTMySQLCommand.Instance}, (sbyte) 0));
 			}
 			
 			b = FSQLOptions;
@@ -242,16 +242,16 @@ namespace Devart.UniDac.MySQL
 			TOptionsList b;
 			if (FDataSetOptions == null) {
 				FDataSetOptions = new TOptionsList ((Borland.Delphi.Units.System.GetMetaFromObject (this) as MetaTMySQLUniProvider).GetProviderName ());
-				FDataSetOptions.Add (new TBooleanOption ("FetchAll", 22, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) true));
-				FDataSetOptions.Add (new TIntegerOption ("CommandTimeout", 1016, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) (sbyte) 0));
-				FDataSetOptions.Add (new TBooleanOption ("FieldsAsString", 1005, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) false));
-				FDataSetOptions.Add (new TBooleanOption ("NullForZeroDate", 1006, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) true));
+				FDataSetOptions.Add (new TBooleanOption ("FetchAll", 22, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, true));
+				FDataSetOptions.Add (new TIntegerOption ("CommandTimeout", 1016, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (sbyte) 0));
+				FDataSetOptions.Add (new TBooleanOption ("FieldsAsString", 1005, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, false));
+				FDataSetOptions.Add (new TBooleanOption ("NullForZeroDate", 1006, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, true));
 				// CheckRowVersion belongs to the dataset service, not the recordset, so it is set
 				// through a different class than its neighbours.
-				FDataSetOptions.Add (new TBooleanOption ("CheckRowVersion", 101, new _TClass[] {TCustomMyDataSetService.MetaTCustomMyDataSetService.Instance}, (object) false));
-				FDataSetOptions.Add (new TBooleanOption ("EnableBoolean", 1014, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) true));
-				FDataSetOptions.Add (new TBooleanOption ("CreateConnection", 1015, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) true));
-				FDataSetOptions.Add (new TBooleanOption ("BinaryAsString", 1034, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, (object) true));
+				FDataSetOptions.Add (new TBooleanOption ("CheckRowVersion", 101, new _TClass[] {TCustomMyDataSetService.MetaTCustomMyDataSetService.Instance}, false));
+				FDataSetOptions.Add (new TBooleanOption ("EnableBoolean", 1014, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, true));
+				FDataSetOptions.Add (new TBooleanOption ("CreateConnection", 1015, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, true));
+				FDataSetOptions.Add (new TBooleanOption ("BinaryAsString", 1034, new _TClass[] {TMySQLRecordset.MetaTMySQLRecordset.Instance}, true));
 			}
 			
 			b = FDataSetOptions;
@@ -280,11 +280,11 @@ namespace Devart.UniDac.MySQL
 			TOptionsList b;
 			if (FLoaderOptions == null) {
 				FLoaderOptions = new TOptionsList ((Borland.Delphi.Units.System.GetMetaFromObject (this) as MetaTMySQLUniProvider).GetProviderName ());
-				FLoaderOptions.Add (new TBooleanOption ("LockTable", 1037, new _TClass[] {TMySQLLoader.MetaTMySQLLoader.Instance}, (object) false));
-				FLoaderOptions.Add (new TBooleanOption ("Delayed", 1038, new _TClass[] {TMySQLLoader.MetaTMySQLLoader.Instance}, (object) false));
-				FLoaderOptions.Add (new TIntegerOption ("RowsPerQuery", 1039, new _TClass[] {TMySQLLoader.MetaTMySQLLoader.Instance}, (object) (sbyte) 0));
+				FLoaderOptions.Add (new TBooleanOption ("LockTable", 1037, new _TClass[] {TMySQLLoader.MetaTMySQLLoader.Instance}, false));
+				FLoaderOptions.Add (new TBooleanOption ("Delayed", 1038, new _TClass[] {TMySQLLoader.MetaTMySQLLoader.Instance}, false));
+				FLoaderOptions.Add (new TIntegerOption ("RowsPerQuery", 1039, new _TClass[] {TMySQLLoader.MetaTMySQLLoader.Instance}, (sbyte) 0));
 				// The default _dkNone must be a member of _TMyDuplicateKeys.
-				FLoaderOptions.Add (new TEnumeratorOption ("DuplicateKeys", 1040, new _TClass[] {TMySQLLoader.MetaTMySQLLoader.Instance}, (object) _TMyDuplicateKeys._dkNone, typeof(_TMyDuplicateKeys)));
+				FLoaderOptions.Add (new TEnumeratorOption ("DuplicateKeys", 1040, new _TClass[] {TMySQLLoader.MetaTMySQLLoader.Instance}, _TMyDuplicateKeys._dkNone, typeof(_TMyDuplicateKeys)));
 			}
 			
 			b = FLoaderOptions;
@@ -300,14 +300,14 @@ namespace Devart.UniDac.MySQL
 			TOptionsList b;
 			if (FDumpOptions == null) {
 				FDumpOptions = new TOptionsList ((Borland.Delphi.Units.System.GetMetaFromObject (this) as MetaTMySQLUniProvider).GetProviderName ());
-				FDumpOptions.Add (new TBooleanOption ("AddLock", 108, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) false));
-				FDumpOptions.Add (new TBooleanOption ("DisableKeys", 109, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) false));
-				FDumpOptions.Add (new TBooleanOption ("HexBlob", 110, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) false));
-				FDumpOptions.Add (new TBooleanOption ("UseExtSyntax", 111, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) true));
-				FDumpOptions.Add (new TBooleanOption ("UseDelayedIns", 112, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) false));
+				FDumpOptions.Add (new TBooleanOption ("AddLock", 108, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, false));
+				FDumpOptions.Add (new TBooleanOption ("DisableKeys", 109, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, false));
+				FDumpOptions.Add (new TBooleanOption ("HexBlob", 110, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, false));
+				FDumpOptions.Add (new TBooleanOption ("UseExtSyntax", 111, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, true));
+				FDumpOptions.Add (new TBooleanOption ("UseDelayedIns", 112, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, false));
 				// CommitBatchSize defaults to 0, boxed as sbyte.
-				FDumpOptions.Add (new TIntegerOption ("CommitBatchSize", 113, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) (sbyte) 0));
-				FDumpOptions.Add (new TEnumeratorOption ("InsertType", 114, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (object) _TMyInsertType._itInsert, typeof(_TMyInsertType)));
+				FDumpOptions.Add (new TIntegerOption ("CommitBatchSize", 113, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, (sbyte) 0));
+				FDumpOptions.Add (new TEnumeratorOption ("InsertType", 114, new _TClass[] {TCustomMyDumpProcessor.MetaTCustomMyDumpProcessor.Instance}, _TMyInsertType._itInsert, typeof(_TMyInsertType)));
 			}
 			
 			b = FDumpOptions;

@@ -309,7 +309,7 @@ namespace Devart.UniDac.Oracle
             // up.
             if (global::Devart.Odac.Units.OraCallUni.OCIUnicode)
             {
-              ((TBlob)(global::Devart.Odac.TOraLob)result).IsUnicode = true;
+              ((global::Devart.Odac.TOraLob)result).IsUnicode = true;
             }
           }
           else
@@ -368,35 +368,35 @@ namespace Devart.UniDac.Oracle
         FConnectionOptions = new TOptionsList((Borland.Delphi.Units.System.GetClassOf(this) as TOracleUniProviderMeta).GetProviderName());
         // Each option gives a name, a property id, the classes it is passed to, and a default
         // value. An option is applied only to objects of the listed classes.
-        FConnectionOptions.Add((TOption)(new TIntegerOption("CharLength", 1009, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)1))));
-        FConnectionOptions.Add((TOption)(new TStringOption("Charset", 1015, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(""))));
-        FConnectionOptions.Add((TOption)(new TBooleanOption("UseUnicode", 1023, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FConnectionOptions.Add((TOption)(new TStringOption("DateFormat", 1006, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(""))));
-        FConnectionOptions.Add((TOption)(new TStringOption("DateLanguage", 1016, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(""))));
-        FConnectionOptions.Add((TOption)(new TBooleanOption("UseOCI7", 1046, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FConnectionOptions.Add((TOption)(new TEnumeratorOption("OptimizerMode", 1045, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, (object)Devart.Odac.TOptimizerMode.omDefault, typeof(Devart.Odac.TOptimizerMode))));
-        FConnectionOptions.Add((TOption)(new TIntegerOption("ConnectionTimeout", 1031, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit((sbyte)0))));
-        FConnectionOptions.Add((TOption)(new TBooleanOption("StatementCache", 1033, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FConnectionOptions.Add((TOption)(new TIntegerOption("StatementCacheSize", 1034, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit((sbyte)20))));
-        FConnectionOptions.Add((TOption)(new TStringOption("ClientIdentifier", 1044, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(""))));
+        FConnectionOptions.Add(new TIntegerOption("CharLength", 1009, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)1)));
+        FConnectionOptions.Add(new TStringOption("Charset", 1015, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit("")));
+        FConnectionOptions.Add(new TBooleanOption("UseUnicode", 1023, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(false)));
+        FConnectionOptions.Add(new TStringOption("DateFormat", 1006, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit("")));
+        FConnectionOptions.Add(new TStringOption("DateLanguage", 1016, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit("")));
+        FConnectionOptions.Add(new TBooleanOption("UseOCI7", 1046, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(false)));
+        FConnectionOptions.Add(new TEnumeratorOption("OptimizerMode", 1045, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, Devart.Odac.TOptimizerMode.omDefault, typeof(Devart.Odac.TOptimizerMode)));
+        FConnectionOptions.Add(new TIntegerOption("ConnectionTimeout", 1031, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit((sbyte)0)));
+        FConnectionOptions.Add(new TBooleanOption("StatementCache", 1033, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(false)));
+        FConnectionOptions.Add(new TIntegerOption("StatementCacheSize", 1034, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit((sbyte)20)));
+        FConnectionOptions.Add(new TStringOption("ClientIdentifier", 1044, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit("")));
         // Direct is also passed to the server enumerator and the connect-dialog service, so those
         // can act in line with the connection's setting.
-        FConnectionOptions.Add((TOption)(new TBooleanOption("Direct", 1043, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance, TOraServerEnumeratorMeta.Instance, TOraConnectDialogServiceMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FConnectionOptions.Add((TOption)(new TEnumeratorOption("ConnectMode", 1008, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, (object)Devart.Odac.TConnectMode.cmNormal, typeof(Devart.Odac.TConnectMode))));
-        FConnectionOptions.Add((TOption)(new TBooleanOption("ThreadSafety", 1002, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(true))));
-        FConnectionOptions.Add((TOption)(new TStringOption("HomeName", 1042, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance, TOraServerEnumeratorMeta.Instance}, VariantHelper.op_Implicit(""))));
-        FConnectionOptions.Add((TOption)(new TStringOption("Schema", 1047, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit(""))));
+        FConnectionOptions.Add(new TBooleanOption("Direct", 1043, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance, TOraServerEnumeratorMeta.Instance, TOraConnectDialogServiceMeta.Instance}, VariantHelper.op_Implicit(false)));
+        FConnectionOptions.Add(new TEnumeratorOption("ConnectMode", 1008, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, Devart.Odac.TConnectMode.cmNormal, typeof(Devart.Odac.TConnectMode)));
+        FConnectionOptions.Add(new TBooleanOption("ThreadSafety", 1002, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit(true)));
+        FConnectionOptions.Add(new TStringOption("HomeName", 1042, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance, TOraServerEnumeratorMeta.Instance}, VariantHelper.op_Implicit("")));
+        FConnectionOptions.Add(new TStringOption("Schema", 1047, new _TClass[]{TOCIConnectionMeta.Instance, TOraConnectionParametersMeta.Instance}, VariantHelper.op_Implicit("")));
         // This option reuses id 101, which KeySequence also uses among the dataset options. The
         // two are sent to different classes, so each id has meaning only within its target class.
-        FConnectionOptions.Add((TOption)(new TEnumeratorOption("PoolingType", 101, new _TClass[]{TOraConnectionParametersMeta.Instance}, (object)Devart.Odac.TOraPoolingType.optLocal, typeof(Devart.Odac.TOraPoolingType))));
-        FConnectionOptions.Add((TOption)(new TIntegerOption("PrecisionSmallint", 1050, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)4))));
-        FConnectionOptions.Add((TOption)(new TIntegerOption("PrecisionInteger", 1024, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)9))));
-        FConnectionOptions.Add((TOption)(new TIntegerOption("PrecisionLargeint", 1051, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)18))));
-        FConnectionOptions.Add((TOption)(new TIntegerOption("PrecisionFloat", 1025, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)0))));
+        FConnectionOptions.Add(new TEnumeratorOption("PoolingType", 101, new _TClass[]{TOraConnectionParametersMeta.Instance}, Devart.Odac.TOraPoolingType.optLocal, typeof(Devart.Odac.TOraPoolingType)));
+        FConnectionOptions.Add(new TIntegerOption("PrecisionSmallint", 1050, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)4)));
+        FConnectionOptions.Add(new TIntegerOption("PrecisionInteger", 1024, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)9)));
+        FConnectionOptions.Add(new TIntegerOption("PrecisionLargeint", 1051, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)18)));
+        FConnectionOptions.Add(new TIntegerOption("PrecisionFloat", 1025, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit((sbyte)0)));
         // The BCD and FMTBCD precisions are strings holding two comma-separated numbers, for
         // example "14,4". They are not integer options.
-        FConnectionOptions.Add((TOption)(new TStringOption("PrecisionBCD", 1052, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit("14,4"))));
-        FConnectionOptions.Add((TOption)(new TStringOption("PrecisionFMTBCD", 1053, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit("38,38"))));
+        FConnectionOptions.Add(new TStringOption("PrecisionBCD", 1052, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit("14,4")));
+        FConnectionOptions.Add(new TStringOption("PrecisionFMTBCD", 1053, new _TClass[]{TOCIConnectionMeta.Instance}, VariantHelper.op_Implicit("38,38")));
       }
       result = FConnectionOptions;
       
@@ -417,8 +417,8 @@ namespace Devart.UniDac.Oracle
         FSQLOptions = new TOptionsList((Borland.Delphi.Units.System.GetClassOf(this) as TOracleUniProviderMeta).GetProviderName());
         // Like the connection option of the same name, this uses id 1033, but here it is sent to
         // TOCICommand. The two are set separately.
-        FSQLOptions.Add((TOption)(new TBooleanOption("StatementCache", 1033, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FSQLOptions.Add((TOption)(new TBooleanOption("TemporaryLobUpdate", 1026, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(true))));
+        FSQLOptions.Add(new TBooleanOption("StatementCache", 1033, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false)));
+        FSQLOptions.Add(new TBooleanOption("TemporaryLobUpdate", 1026, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(true)));
         result = FSQLOptions;
       }
       else
@@ -438,20 +438,20 @@ namespace Devart.UniDac.Oracle
       if (FDataSetOptions == null)
       {
         FDataSetOptions = new TOptionsList((Borland.Delphi.Units.System.GetClassOf(this) as TOracleUniProviderMeta).GetProviderName());
-        FDataSetOptions.Add((TOption)(new TBooleanOption("FetchAll", 22, new _TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("AutoClose", 1003, new _TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("FieldsAsString", 50, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("DeferredLobRead", 1007, new _TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("CacheLobs", 1010, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(true))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("ScrollableCursor", 1013, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("RawAsString", 1019, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("TemporaryLobUpdate", 1026, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(true))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("StatementCache", 1033, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false))));
-        FDataSetOptions.Add((TOption)(new TBooleanOption("ExtendedFieldsInfo", 51, new _TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false))));
+        FDataSetOptions.Add(new TBooleanOption("FetchAll", 22, new _TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false)));
+        FDataSetOptions.Add(new TBooleanOption("AutoClose", 1003, new _TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false)));
+        FDataSetOptions.Add(new TBooleanOption("FieldsAsString", 50, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false)));
+        FDataSetOptions.Add(new TBooleanOption("DeferredLobRead", 1007, new _TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false)));
+        FDataSetOptions.Add(new TBooleanOption("CacheLobs", 1010, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(true)));
+        FDataSetOptions.Add(new TBooleanOption("ScrollableCursor", 1013, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false)));
+        FDataSetOptions.Add(new TBooleanOption("RawAsString", 1019, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false)));
+        FDataSetOptions.Add(new TBooleanOption("TemporaryLobUpdate", 1026, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(true)));
+        FDataSetOptions.Add(new TBooleanOption("StatementCache", 1033, new _TClass[]{TOCICommandMeta.Instance}, VariantHelper.op_Implicit(false)));
+        FDataSetOptions.Add(new TBooleanOption("ExtendedFieldsInfo", 51, new _TClass[]{TOCIRecordSetMeta.Instance}, VariantHelper.op_Implicit(false)));
         // KeySequence and SequenceMode go to the dataset service, not to the command or record
         // set. Their ids, 101 and 102, count only within that service.
-        FDataSetOptions.Add((TOption)(new TStringOption("KeySequence", 101, new _TClass[]{TCustomOraDataSetServiceMeta.Instance}, VariantHelper.op_Implicit(""))));
-        FDataSetOptions.Add((TOption)(new TEnumeratorOption("SequenceMode", 102, new _TClass[]{TCustomOraDataSetServiceMeta.Instance}, (object)Devart.Odac._TSequenceMode._smPost, typeof(Devart.Odac._TSequenceMode))));
+        FDataSetOptions.Add(new TStringOption("KeySequence", 101, new _TClass[]{TCustomOraDataSetServiceMeta.Instance}, VariantHelper.op_Implicit("")));
+        FDataSetOptions.Add(new TEnumeratorOption("SequenceMode", 102, new _TClass[]{TCustomOraDataSetServiceMeta.Instance}, Devart.Odac._TSequenceMode._smPost, typeof(Devart.Odac._TSequenceMode)));
         result = FDataSetOptions;
       }
       else
@@ -488,7 +488,7 @@ namespace Devart.UniDac.Oracle
       if (FLoaderOptions == null)
       {
         FLoaderOptions = new TOptionsList((Borland.Delphi.Units.System.GetClassOf(this) as TOracleUniProviderMeta).GetProviderName());
-        FLoaderOptions.Add((TOption)(new TBooleanOption("DirectPath", 1059, new _TClass[]{TOCILoaderMeta.Instance}, VariantHelper.op_Implicit(true))));
+        FLoaderOptions.Add(new TBooleanOption("DirectPath", 1059, new _TClass[]{TOCILoaderMeta.Instance}, VariantHelper.op_Implicit(true)));
         result = FLoaderOptions;
       }
       else

@@ -42,38 +42,38 @@ namespace Devart.UniDac.SQLServer.Units {
       UniProvider.UniProviders.RegisterProvider(TSQLServerUniProvider.aen);
       MSFunctions=new TStringList();
       // Each %s is an argument slot, so CHAR_LENGTH(x) yields LEN(x).
-      MSFunctions.AddObject("USER",(object)"USER");
-      MSFunctions.AddObject("CHAR_LENGTH",(object)"LEN(%s)");
-      MSFunctions.AddObject("LOCATE",(object)"CHARINDEX(%s, %s)");
-      MSFunctions.AddObject("SUBSTRING",(object)"SUBSTRING(%s, %s, %s)");
+      MSFunctions.AddObject("USER","USER");
+      MSFunctions.AddObject("CHAR_LENGTH","LEN(%s)");
+      MSFunctions.AddObject("LOCATE","CHARINDEX(%s, %s)");
+      MSFunctions.AddObject("SUBSTRING","SUBSTRING(%s, %s, %s)");
       // CONCAT has exactly two slots and becomes the + operator.
-      MSFunctions.AddObject("CONCAT",(object)"%s + %s");
-      MSFunctions.AddObject("CHAR",(object)"CHAR(%s)");
-      MSFunctions.AddObject("TRIM",(object)"LTRIM(RTRIM(%s))");
+      MSFunctions.AddObject("CONCAT","%s + %s");
+      MSFunctions.AddObject("CHAR","CHAR(%s)");
+      MSFunctions.AddObject("TRIM","LTRIM(RTRIM(%s))");
       // A nonzero third ROUND argument truncates, so 2.567 with 2 gives 2.56.
-      MSFunctions.AddObject("TRUNCATE",(object)"ROUND(%s, %s, 1)");
-      MSFunctions.AddObject("CEILING",(object)"CEILING(%s)");
-      MSFunctions.AddObject("CURRENT_DATE",(object)"GETDATE()");
-      MSFunctions.AddObject("YEAR",(object)"YEAR(%s)");
-      MSFunctions.AddObject("MONTH",(object)"MONTH(%s)");
-      MSFunctions.AddObject("DAY",(object)"DAY(%s)");
-      MSFunctions.AddObject("DATEDIFF",(object)"DATEDIFF(%s, %s, %s)");
-      MSFunctions.AddObject("DATEADD",(object)"DATEADD(%s, %s, %s)");
+      MSFunctions.AddObject("TRUNCATE","ROUND(%s, %s, 1)");
+      MSFunctions.AddObject("CEILING","CEILING(%s)");
+      MSFunctions.AddObject("CURRENT_DATE","GETDATE()");
+      MSFunctions.AddObject("YEAR","YEAR(%s)");
+      MSFunctions.AddObject("MONTH","MONTH(%s)");
+      MSFunctions.AddObject("DAY","DAY(%s)");
+      MSFunctions.AddObject("DATEDIFF","DATEDIFF(%s, %s, %s)");
+      MSFunctions.AddObject("DATEADD","DATEADD(%s, %s, %s)");
       // All three literal kinds and TODATE convert to DATETIME.
-      MSFunctions.AddObject("__DATE_TIME_LITERAL",(object)"CONVERT(DATETIME, %s)");
-      MSFunctions.AddObject("__DATE_LITERAL",(object)"CONVERT(DATETIME, %s)");
-      MSFunctions.AddObject("__TIME_LITERAL",(object)"CONVERT(DATETIME, %s)");
-      MSFunctions.AddObject("TODATE",(object)"CONVERT(DATETIME, %s)");
-      MSFunctions.AddObject("TONUMBER",(object)"CONVERT(FLOAT(53), %s)");
+      MSFunctions.AddObject("__DATE_TIME_LITERAL","CONVERT(DATETIME, %s)");
+      MSFunctions.AddObject("__DATE_LITERAL","CONVERT(DATETIME, %s)");
+      MSFunctions.AddObject("__TIME_LITERAL","CONVERT(DATETIME, %s)");
+      MSFunctions.AddObject("TODATE","CONVERT(DATETIME, %s)");
+      MSFunctions.AddObject("TONUMBER","CONVERT(FLOAT(53), %s)");
       // CONVERT style 20 gives the ODBC canonical form yyyy-mm-dd hh:mi:ss.
-      MSFunctions.AddObject("TOCHAR",(object)"CONVERT(VARCHAR, %s, 20)");
+      MSFunctions.AddObject("TOCHAR","CONVERT(VARCHAR, %s, 20)");
       MSMacros=new TStringList();
-      MSMacros.AddObject("PROVIDER",(object)"SQL Server");
-      MSMacros.AddObject("SQLSERVER",(object)"");
-      MSMacros.AddObject("DATETIME",(object)"DATETIME");
+      MSMacros.AddObject("PROVIDER","SQL Server");
+      MSMacros.AddObject("SQLSERVER","");
+      MSMacros.AddObject("DATETIME","DATETIME");
       // FLOAT(53) is double precision, matching TONUMBER.
-      MSMacros.AddObject("DOUBLE",(object)"FLOAT(53)");
-      MSMacros.AddObject("VARCHAR",(object)"VARCHAR");
+      MSMacros.AddObject("DOUBLE","FLOAT(53)");
+      MSMacros.AddObject("VARCHAR","VARCHAR");
     }
     #endregion
 
