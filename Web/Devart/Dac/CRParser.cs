@@ -383,14 +383,14 @@ namespace Devart.Dac.Units
                 "UPDATE", "VALUES", "WHERE" };
             SQLKeywordLexems = new TStringList();
             for (int i = 0; i < words.Length; i++)
-                SQLKeywordLexems.AddObject(words[i], (object)(100 + i));
+                SQLKeywordLexems.AddObject(words[i], 100 + i);
             SQLKeywordLexems.CustomSort(new TStringListSortCompare(CRCmpStrings));
 
             string[] symbols = { "(", ")", ",", ".", "=", ":", ";", "<", ">", "+", "-", "*", "/", "?", "@",
                 "[", "]", "%", "&", "|", "^", "~", "!", "{", "}", "<=", ">=", "<>", "!=", ":=", "||" };
             SymbolLexems = new TStringList();
             for (int i = 0; i < symbols.Length; i++)
-                SymbolLexems.AddObject(symbols[i], (object)(i + 1));
+                SymbolLexems.AddObject(symbols[i], i + 1);
         }
 
         /// <summary>Orders keyword lists: case-insensitive, ordinal.</summary>

@@ -373,11 +373,11 @@ namespace Devart.Dac
             {
                 case MemData.dtDate:
                 case MemData.dtDateTime:
-                    return v is TDateTime ? v : (object)new TDateTime(v is DateTime ? (DateTime)v : Convert.ToDateTime(v, CultureInfo.CurrentCulture));
+                    return v is TDateTime ? v : new TDateTime(v is DateTime ? (DateTime)v : Convert.ToDateTime(v, CultureInfo.CurrentCulture));
                 case MemData.dtTime:
                     return new TDateTime(v is DateTime ? ((DateTime)v).TimeOfDay.TotalDays : (v is TimeSpan ? ((TimeSpan)v).TotalDays : Convert.ToDouble(v, CultureInfo.InvariantCulture)));
                 case MemData.dtBoolean:
-                    return v is bool ? v : (object)(Convert.ToInt64(v, CultureInfo.InvariantCulture) != 0);
+                    return v is bool ? v : (Convert.ToInt64(v, CultureInfo.InvariantCulture) != 0);
                 case MemData.dtFMTBCD:
                     return Convert.ToDecimal(v, CultureInfo.InvariantCulture);
                 case MemData.dtFloat:

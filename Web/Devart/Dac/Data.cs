@@ -121,7 +121,7 @@ namespace Devart.Dac
             foreach (TFieldDesc f in FFields)
             {
                 f.Offset = offset;
-                offset += (int)f.Size;
+                offset += f.Size;
             }
             FDataSize = offset;
             FRecordSize = FDataSize + GetIndicatorSize();
@@ -344,12 +344,12 @@ namespace Devart.Dac
         /// <summary>Copies the stored bytes of a field (FieldBuf points at it in the record).</summary>
         public virtual void GetFieldData(TFieldDesc Field, IntPtr FieldBuf, IntPtr Dest)
         {
-            MemUtils.CopyBuffer(FieldBuf, Dest, (int)Field.Size);
+            MemUtils.CopyBuffer(FieldBuf, Dest, Field.Size);
         }
 
         public virtual void PutFieldData(TFieldDesc Field, IntPtr FieldBuf, IntPtr Source)
         {
-            MemUtils.CopyBuffer(Source, FieldBuf, (int)Field.Size);
+            MemUtils.CopyBuffer(Source, FieldBuf, Field.Size);
         }
 
         public void GetField(ushort FieldNo, IntPtr RecBuf, IntPtr Dest, out bool IsBlank)

@@ -394,7 +394,7 @@ namespace Devart.Dac.Units
             {
                 short c = Marshal.ReadInt16(Source, i * 2);
                 if (c == 10 && (i == 0 || Marshal.ReadInt16(Source, (i - 1) * 2) != 13))
-                    Marshal.WriteInt16(Dest, 2 * d++, (short)13);
+                    Marshal.WriteInt16(Dest, 2 * d++, 13);
                 Marshal.WriteInt16(Dest, 2 * d++, c);
             }
             return d;

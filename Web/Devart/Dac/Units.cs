@@ -71,7 +71,7 @@ namespace Devart.Dac.Units
             IntPtr p = IntPtr.Add(RecBuf, f.Offset);
             switch (f.DataType)
             {
-                case dtString: return AnsiZ(p, (int)f.Size);
+                case dtString: return AnsiZ(p, f.Size);
                 case dtExtString: return AnsiZ(Marshal.ReadIntPtr(p), -1);
                 case dtWideString: return Marshal.PtrToStringUni(p);
                 case dtExtWideString:
@@ -101,7 +101,7 @@ namespace Devart.Dac.Units
                         return b;
                     }
                 case dtInt8:
-                    return f.Size == 1 ? (int)(sbyte)Marshal.ReadByte(p) : (int)Marshal.ReadInt16(p);
+                    return f.Size == 1 ? (sbyte)Marshal.ReadByte(p) : (int)Marshal.ReadInt16(p);
                 case dtSmallint: return Marshal.ReadInt16(p);
                 case dtWord: return (int)(ushort)Marshal.ReadInt16(p);
                 case dtInteger: return Marshal.ReadInt32(p);
@@ -122,7 +122,7 @@ namespace Devart.Dac.Units
                         TBlob blob = Data.GetObject(f.FieldNo, RecBuf) as TBlob;
                         if (blob == null)
                             return null;
-                        return f.DataType == dtBlob ? (object)blob.AsBytes : blob.AsString;
+                        return f.DataType == dtBlob ? blob.AsBytes : blob.AsString;
                     }
                 default:
                     throw new EDAError(0, string.Format(DAConsts.SDataTypeNotSupported + " ({0})", f.DataType));
@@ -199,7 +199,7 @@ namespace Devart.Dac.Units
                 case dtString:
                     {
                         byte[] b = Encoding.Default.GetBytes(Convert.ToString(v, CultureInfo.CurrentCulture));
-                        int n = Math.Min(b.Length, (int)f.Size - 1);
+                        int n = Math.Min(b.Length, f.Size - 1);
                         Marshal.Copy(b, 0, p, n);
                         Marshal.WriteByte(p, n, 0);
                     }
@@ -210,7 +210,7 @@ namespace Devart.Dac.Units
                 case dtWideString:
                     {
                         string s = Convert.ToString(v, CultureInfo.CurrentCulture);
-                        int n = Math.Min(s.Length, (int)f.Size / 2 - 1);
+                        int n = Math.Min(s.Length, f.Size / 2 - 1);
                         byte[] b = Encoding.Unicode.GetBytes(s.Substring(0, n) + "\0");
                         Marshal.Copy(b, 0, p, b.Length);
                     }
@@ -226,14 +226,14 @@ namespace Devart.Dac.Units
                 case dtBytes:
                     {
                         byte[] b = ToBytes(v);
-                        MemUtils.FillChar(p, (int)f.Size, 0);
-                        Marshal.Copy(b, 0, p, Math.Min(b.Length, (int)f.Size));
+                        MemUtils.FillChar(p, f.Size, 0);
+                        Marshal.Copy(b, 0, p, Math.Min(b.Length, f.Size));
                     }
                     break;
                 case dtVarBytes:
                     {
                         byte[] b = ToBytes(v);
-                        int n = Math.Min(b.Length, (int)f.Size - 2);
+                        int n = Math.Min(b.Length, f.Size - 2);
                         Marshal.WriteInt16(p, (short)n);
                         Marshal.Copy(b, 0, IntPtr.Add(p, 2), n);
                     }
@@ -262,7 +262,7 @@ namespace Devart.Dac.Units
                 case dtFloat: Marshal.WriteInt64(p, BitConverter.DoubleToInt64Bits(Convert.ToDouble(v, ci))); break;
                 case dtCurrency:
                 case dtBCD: Marshal.WriteInt64(p, decimal.ToInt64(Math.Round(Convert.ToDecimal(v, ci) * 10000m))); break;
-                case dtFMTBCD: WriteFmtBcd(p, Convert.ToDecimal(v, ci), (int)f.Size); break;
+                case dtFMTBCD: WriteFmtBcd(p, Convert.ToDecimal(v, ci), f.Size); break;
                 case dtDate:
                 case dtTime:
                 case dtDateTime: Marshal.WriteInt64(p, BitConverter.DoubleToInt64Bits(ToDelphiDate(v))); break;

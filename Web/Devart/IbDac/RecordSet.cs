@@ -158,7 +158,7 @@ namespace Devart.IbDac
                 ushort size;
                 f.DataType = DataTypeOf(v, Command.FConnection, out size);
                 f.Size = size;
-                f.Length = (ushort)v.sqllen;
+                f.Length = v.sqllen;
                 f.Scale = (ushort)Math.Abs((int)v.sqlscale);
                 f.FieldNo = (ushort)(i + 1);
                 f.ActualFieldNo = f.FieldNo;
@@ -275,11 +275,11 @@ namespace Devart.IbDac
         private static object Scaled(long Value, short Scale, ushort DataType)
         {
             if (Scale == 0)
-                return DataType == MemData.dtSmallint ? (object)(short)Value : DataType == MemData.dtInteger ? (object)(int)Value : Value;
+                return DataType == MemData.dtSmallint ? (short)Value : DataType == MemData.dtInteger ? (object)(int)Value : Value;
             decimal d = Value;
             for (int i = Scale; i < 0; i++)
                 d /= 10;
-            return DataType == MemData.dtFloat ? (object)(double)d : d;
+            return DataType == MemData.dtFloat ? (double)d : d;
         }
 
         private static object ClientDate(IntPtr Src, Action<IntPtr, IntPtr> Convert)

@@ -58,7 +58,7 @@ namespace Devart.IbDac
         private string GetName(int n)
         {
             int ofs = NameOfs(n);
-            int len = Math.Min((int)Marshal.ReadInt16(FXSQLVAR, ofs), NameSize);
+            int len = Math.Min(Marshal.ReadInt16(FXSQLVAR, ofs), NameSize);
             if (len <= 0) return "";
             byte[] b = new byte[len];
             Marshal.Copy(FXSQLVAR + ofs + 2, b, 0, len);

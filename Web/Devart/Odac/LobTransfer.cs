@@ -25,7 +25,7 @@ namespace Devart.Odac
             int chars = LengthLob();
             if (chars == 0)
                 return;
-            uint bytes = (uint)(chars * Math.Max((int)CharSize(), Math.Max(1, (int)FCharLength)));
+            uint bytes = (uint)(chars * Math.Max(CharSize(), Math.Max(1, (int)FCharLength)));
             IntPtr buf = Marshal.AllocHGlobal((int)bytes);
             bool cached = FCached;
             try

@@ -342,7 +342,7 @@ namespace Devart.Odac
                     }
                     break;
                 default:
-                    MemUtils.CopyBuffer(d.Buffer, dest, Math.Min(d.Size, (int)f.Size));
+                    MemUtils.CopyBuffer(d.Buffer, dest, Math.Min(d.Size, f.Size));
                     break;
             }
             SetNull(f.FieldNo, Rec, false);

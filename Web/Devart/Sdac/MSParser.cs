@@ -69,7 +69,7 @@ namespace Devart.Sdac.Units
                 MSKeywordLexems.AddObject(CRParser.SQLKeywordLexems.get_Strings(i), CRParser.SQLKeywordLexems.get_Objects(i));
             foreach (Devart.Sdac.TMSLexem l in Enum.GetValues(typeof(Devart.Sdac.TMSLexem)))
                 if ((int)l >= 1000)
-                    MSKeywordLexems.AddObject(l.ToString().Substring(1).ToUpperInvariant(), (object)(int)l);
+                    MSKeywordLexems.AddObject(l.ToString().Substring(1).ToUpperInvariant(), (int)l);
             MSKeywordLexems.CustomSort(new TStringListSortCompare(CRParser.CRCmpStrings));
         }
     }

@@ -246,7 +246,7 @@ namespace Borland.Delphi
         long IConvertible.ToInt64(IFormatProvider p) { return Convert.ToInt64(ToDecimal()); }
         sbyte IConvertible.ToSByte(IFormatProvider p) { return Convert.ToSByte(ToDecimal()); }
         float IConvertible.ToSingle(IFormatProvider p) { return (float)ToDouble(); }
-        object IConvertible.ToType(Type t, IFormatProvider p) { return t == typeof(Currency) ? (object)this : Convert.ChangeType(ToDecimal(), t, p); }
+        object IConvertible.ToType(Type t, IFormatProvider p) { return t == typeof(Currency) ? this : Convert.ChangeType(ToDecimal(), t, p); }
         ushort IConvertible.ToUInt16(IFormatProvider p) { return Convert.ToUInt16(ToDecimal()); }
         uint IConvertible.ToUInt32(IFormatProvider p) { return Convert.ToUInt32(ToDecimal()); }
         ulong IConvertible.ToUInt64(IFormatProvider p) { return Convert.ToUInt64(ToDecimal()); }

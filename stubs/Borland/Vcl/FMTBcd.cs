@@ -100,7 +100,7 @@ namespace Borland.Vcl
         sbyte IConvertible.ToSByte(IFormatProvider p) { return Convert.ToSByte(ToDecimal()); }
         float IConvertible.ToSingle(IFormatProvider p) { return float.Parse(ToString(), CultureInfo.InvariantCulture); }
         string IConvertible.ToString(IFormatProvider p) { return ToString(NumberFormatInfo.GetInstance(p).NumberDecimalSeparator); }
-        object IConvertible.ToType(Type t, IFormatProvider p) { return t == typeof(TBcd) ? (object)this : Convert.ChangeType(ToDecimal(), t, p); }
+        object IConvertible.ToType(Type t, IFormatProvider p) { return t == typeof(TBcd) ? this : Convert.ChangeType(ToDecimal(), t, p); }
         ushort IConvertible.ToUInt16(IFormatProvider p) { return Convert.ToUInt16(ToDecimal()); }
         uint IConvertible.ToUInt32(IFormatProvider p) { return Convert.ToUInt32(ToDecimal()); }
         ulong IConvertible.ToUInt64(IFormatProvider p) { return Convert.ToUInt64(ToDecimal()); }
