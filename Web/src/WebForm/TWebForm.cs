@@ -58,9 +58,9 @@ namespace WebForm
       this.dataGrid.EditCommand += new DataGridCommandEventHandler(this.dataGrid_EditCommand);
       this.dataGrid.UpdateCommand += new DataGridCommandEventHandler(this.dataGrid_UpdateCommand);
       this.dataGrid.DeleteCommand += new DataGridCommandEventHandler(this.dataGrid_DeleteCommand);
-      this.UniDataAdapter.DataSet = (TDataSet)(null);
+      this.UniDataAdapter.DataSet = null;
       this.UniDataAdapter.Name = "";
-      this.UniDataAdapter.Tag = (object)(null);
+      this.UniDataAdapter.Tag = null;
       this.Load += new EventHandler(this.Page_Load);
     }
     private void btTest_Click(object sender, EventArgs e)
@@ -142,12 +142,12 @@ namespace WebForm
     {
       DataRow Row = DataSet.Tables[@"Table"].NewRow();
       DataSet.Tables[@"Table"].Rows.Add(Row);
-      dataGrid.EditItemIndex = (int)(DataSet.Tables[@"Table"].DefaultView.Count - 1);
+      dataGrid.EditItemIndex = DataSet.Tables[@"Table"].DefaultView.Count - 1;
       BindGrid();
     }
     private void dataGrid_EditCommand(object source, DataGridCommandEventArgs e)
     {
-      dataGrid.EditItemIndex = (int)(e.Item.ItemIndex);
+      dataGrid.EditItemIndex = e.Item.ItemIndex;
       BindGrid();
     }
     private void dataGrid_DeleteCommand(object source, DataGridCommandEventArgs e)
@@ -157,14 +157,14 @@ namespace WebForm
     }
     private void dataGrid_CancelCommand(object source, DataGridCommandEventArgs e)
     {
-      dataGrid.EditItemIndex = (int)(-1);
+      dataGrid.EditItemIndex = -1;
       BindGrid();
     }
     private void dataGrid_UpdateCommand(object source, DataGridCommandEventArgs e)
     {
       string Str = "";
       DataRow Row = DataSet.Tables[@"Table"].DefaultView[e.Item.ItemIndex].Row;
-      int LastCell = (int)((e.Item.Cells.Count - 1));
+      int LastCell = e.Item.Cells.Count - 1;
       for (int i = 2; i <= LastCell; i++)
       {
         if (e.Item.Cells[i].Controls.Count > 0)
@@ -180,7 +180,7 @@ namespace WebForm
           }
         }
       }
-      dataGrid.EditItemIndex = (int)(-1);
+      dataGrid.EditItemIndex = -1;
       BindGrid();
     }
     private void Page_Load(object sender, EventArgs e)
@@ -201,17 +201,17 @@ namespace WebForm
       UniConnection.Username = "";
       UniConnection.Password = "";
       UniConnection.Database = "Test";
-      UniConnection.Port = (int)(3306);
+      UniConnection.Port = 3306;
       UniQuery = new TUniQuery(null);
       UniQuery.Connection = UniConnection;
       UniQuery.SQL.Text = @"select * from master";
-      UniDataAdapter.DataSet = (TDataSet)(UniQuery);
+      UniDataAdapter.DataSet = UniQuery;
       dlProviderName.Items.Clear();
       TStringList pNames = new TStringList();
       try
       {
         UniProvider.UniProviders.GetProviderNames(pNames);
-        int LastName = (int)((pNames.Count - 1));
+        int LastName = pNames.Count - 1;
         for (int i = 0; i <= LastName; i++)
         {
           dlProviderName.Items.Add(pNames.get_Strings(i));
@@ -232,7 +232,7 @@ namespace WebForm
     {
       if (DataSet.Tables[@"Table"] != null)
       {
-        dataGrid.DataSource = (Object)(DataSet.Tables[@"Table"].DefaultView);
+        dataGrid.DataSource = DataSet.Tables[@"Table"].DefaultView;
         lbResult.Visible = true;
         btInsertRecord.Visible = true;
         if (DataSet.Tables[@"Table"].GetChanges() != null)
@@ -242,7 +242,7 @@ namespace WebForm
       }
       else
       {
-        dataGrid.DataSource = (Object)(null);
+        dataGrid.DataSource = null;
         lbResult.Visible = false;
         btInsertRecord.Visible = false;
       }
