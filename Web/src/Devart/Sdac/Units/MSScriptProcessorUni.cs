@@ -1,17 +1,7 @@
 using ms = System;
 using Borland.Vcl.Units;
 using Borland.Delphi.Units;
-using Borland.Vcl.Units;
-using Borland.Vcl.Units;
-using Borland.Vcl.Units;
 using Devart.Dac.Units;
-using Devart.Dac.Units;
-using Devart.Dac.Units;
-using Devart.Dac.Units;
-using Devart.Dac.Units;
-using Devart.Dac.Units;
-using Devart.Sdac.Units;
-using Devart.Sdac.Units;
 using Devart.Sdac.Units;
 
 namespace Devart.Sdac.Units
