@@ -291,9 +291,7 @@ namespace Devart.IbDac
 
     internal long GetArrayID()
     {
-      long Result;
-      Result = global::System.Runtime.InteropServices.Marshal.ReadInt64(FArrayID);
-      return Result;
+      return global::System.Runtime.InteropServices.Marshal.ReadInt64(FArrayID);
     }
 
     internal void SetArrayID([In()] long Value)
@@ -303,9 +301,7 @@ namespace Devart.IbDac
 
     internal System.IntPtr GetDbHandle()
     {
-      System.IntPtr Result;
-      Result = global::System.Runtime.InteropServices.Marshal.ReadIntPtr(FDbHandle);
-      return Result;
+      return global::System.Runtime.InteropServices.Marshal.ReadIntPtr(FDbHandle);
     }
 
     internal void SetDbHandle(System.IntPtr Value)
@@ -321,9 +317,7 @@ namespace Devart.IbDac
 
     internal System.IntPtr GetTrHandle()
     {
-      System.IntPtr Result;
-      Result = global::System.Runtime.InteropServices.Marshal.ReadIntPtr(FTrHandle);
-      return Result;
+      return global::System.Runtime.InteropServices.Marshal.ReadIntPtr(FTrHandle);
     }
 
     internal void SetTrHandle(System.IntPtr Value)
@@ -351,9 +345,7 @@ namespace Devart.IbDac
 
     internal TIBCArrayType GetArrayType()
     {
-      TIBCArrayType Result;
-      Result = this.ObjectType as TIBCArrayType;
-      return Result;
+      return this.ObjectType as TIBCArrayType;
     }
 
     internal void SetArrayType(TIBCArrayType Value)
@@ -434,30 +426,22 @@ namespace Devart.IbDac
 
     internal int GetCachedDimensions()
     {
-      int Result;
-      Result = FDescAccessor.Dimensions;
-      return Result;
+      return FDescAccessor.Dimensions;
     }
 
     internal int GetCachedHighBound(int Dimension)
     {
-      int Result;
-      Result = FDescAccessor[Dimension];
-      return Result;
+      return FDescAccessor[Dimension];
     }
 
     internal int GetCachedLowBound(int Dimension)
     {
-      int Result;
-      Result = FDescAccessor.get_LowBound(Dimension);
-      return Result;
+      return FDescAccessor.get_LowBound(Dimension);
     }
 
     internal int GetItemScale()
     {
-      int Result;
-      Result = FDescAccessor.Scale;
-      return Result;
+      return FDescAccessor.Scale;
     }
 
     internal void SetItemScale(int Value)
@@ -802,9 +786,7 @@ namespace Devart.IbDac
 
     protected override bool GetAttrIsNull([In()] string Name)
     {
-      bool Result;
-      Result = GetIsNull();
-      return Result;
+      return GetIsNull();
     }
 
     protected internal void SetArrayDesc(System.IntPtr Desc)
@@ -913,9 +895,7 @@ namespace Devart.IbDac
 
     protected internal IntPtr GetArrayIDPtr()
     {
-      IntPtr Result;
-      Result = FArrayID;
-      return Result;
+      return FArrayID;
     }
 
     public TCustomIBCArray()
@@ -1164,9 +1144,7 @@ namespace Devart.IbDac
     {
       get
       {
-        bool Result;
-        Result = FModified;
-        return Result;
+        return FModified;
       }
     }
 
@@ -1175,9 +1153,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TGDS Result;
-        Result = GetGDS();
-        return Result;
+        return GetGDS();
       }
     }
 
@@ -1186,9 +1162,7 @@ namespace Devart.IbDac
     {
       get
       {
-        System.IntPtr Result;
-        Result = GetDbHandle();
-        return Result;
+        return GetDbHandle();
       }
       set
       {
@@ -1201,9 +1175,7 @@ namespace Devart.IbDac
     {
       get
       {
-        System.IntPtr Result;
-        Result = GetTrHandle();
-        return Result;
+        return GetTrHandle();
       }
       set
       {
@@ -1216,9 +1188,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TGDSConnection Result;
-        Result = FConnection;
-        return Result;
+        return FConnection;
       }
       set
       {
@@ -1231,9 +1201,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TGDSTransaction Result;
-        Result = FTransaction;
-        return Result;
+        return FTransaction;
       }
       set
       {
@@ -1246,9 +1214,7 @@ namespace Devart.IbDac
     {
       get
       {
-        TIBCArrayType Result;
-        Result = GetArrayType();
-        return Result;
+        return GetArrayType();
       }
       set
       {
@@ -1261,9 +1227,7 @@ namespace Devart.IbDac
     {
       get
       {
-        string Result;
-        Result = FTableName;
-        return Result;
+        return FTableName;
       }
       set
       {
@@ -1276,9 +1240,7 @@ namespace Devart.IbDac
     {
       get
       {
-        string Result;
-        Result = FColumnName;
-        return Result;
+        return FColumnName;
       }
       set
       {
@@ -1291,9 +1253,7 @@ namespace Devart.IbDac
     {
       get
       {
-        long Result;
-        Result = GetArrayID();
-        return Result;
+        return GetArrayID();
       }
       set
       {
@@ -1306,9 +1266,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result;
-        Result = FArrayDimensions;
-        return Result;
+        return FArrayDimensions;
       }
       set
       {
@@ -1322,9 +1280,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result;
-        Result = GetArrayLowBound(Dimension);
-        return Result;
+        return GetArrayLowBound(Dimension);
       }
       set
       {
@@ -1335,9 +1291,7 @@ namespace Devart.IbDac
     [SpecialName]
     public int get_ArrayHighBound(int Dimension)
     {
-      int Result;
-      Result = GetArrayHighBound(Dimension);
-      return Result;
+      return GetArrayHighBound(Dimension);
     }
 
     [SpecialName]
@@ -1351,9 +1305,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result;
-        Result = GetArraySize();
-        return Result;
+        return GetArraySize();
       }
     }
 
@@ -1362,9 +1314,7 @@ namespace Devart.IbDac
     {
       get
       {
-        bool Result;
-        Result = FCached;
-        return Result;
+        return FCached;
       }
       set
       {
@@ -1377,9 +1327,7 @@ namespace Devart.IbDac
     {
       get
       {
-        bool Result;
-        Result = GetIsNull();
-        return Result;
+        return GetIsNull();
       }
       set
       {
@@ -1392,26 +1340,20 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result;
-        Result = GetCachedDimensions();
-        return Result;
+        return GetCachedDimensions();
       }
     }
 
     [SpecialName]
     public int get_CachedLowBound(int Dimension)
     {
-      int Result;
-      Result = GetCachedLowBound(Dimension);
-      return Result;
+      return GetCachedLowBound(Dimension);
     }
 
     [SpecialName]
     public int get_CachedHighBound(int Dimension)
     {
-      int Result;
-      Result = GetCachedHighBound(Dimension);
-      return Result;
+      return GetCachedHighBound(Dimension);
     }
 
     [Browsable(false)]
@@ -1419,9 +1361,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result;
-        Result = GetCachedSize();
-        return Result;
+        return GetCachedSize();
       }
     }
 
@@ -1430,9 +1370,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result;
-        Result = GetItemSize();
-        return Result;
+        return GetItemSize();
       }
       set
       {
@@ -1445,9 +1383,7 @@ namespace Devart.IbDac
     {
       get
       {
-        int Result;
-        Result = GetItemScale();
-        return Result;
+        return GetItemScale();
       }
       set
       {
@@ -1462,9 +1398,7 @@ namespace Devart.IbDac
       [return: Borland.Vcl.Variant()]
       get
       {
-        object Result;
-        Result = GetItems();
-        return Result;
+        return GetItems();
       }
       [param: In()]
       [param: Borland.Vcl.Variant()]
@@ -1748,9 +1682,7 @@ namespace Devart.IbDac
     {
       get
       {
-        string Result;
-        Result = GetAsString();
-        return Result;
+        return GetAsString();
       }
       set
       {

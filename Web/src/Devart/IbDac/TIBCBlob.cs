@@ -350,27 +350,19 @@ public partial class TIBCBlob: Devart.Dac.TCompressedBlob
   }
 
   internal long GetID() {
-    long Result;
-    Result = System.Runtime.InteropServices.Marshal.ReadInt64(this.FID);
-    return Result;
+    return System.Runtime.InteropServices.Marshal.ReadInt64(this.FID);
   }
   
   internal System.IntPtr GetHandle() {
-    System.IntPtr Result;
-    Result = System.Runtime.InteropServices.Marshal.ReadIntPtr(this.FHandle);
-    return Result;
+    return System.Runtime.InteropServices.Marshal.ReadIntPtr(this.FHandle);
   }
   
   internal System.IntPtr GetDbHandle() {
-    System.IntPtr Result;
-    Result = System.Runtime.InteropServices.Marshal.ReadIntPtr(this.FDbHandle);
-    return Result;
+    return System.Runtime.InteropServices.Marshal.ReadIntPtr(this.FDbHandle);
   }
   
   internal System.IntPtr GetTrHandle() {
-    System.IntPtr Result;
-    Result = System.Runtime.InteropServices.Marshal.ReadIntPtr(this.FTrHandle);
-    return Result;
+    return System.Runtime.InteropServices.Marshal.ReadIntPtr(this.FTrHandle);
   }
   
   internal void SetID(long Value) {
@@ -510,9 +502,7 @@ public partial class TIBCBlob: Devart.Dac.TCompressedBlob
   }
   
   protected internal System.IntPtr GetIDPtr() {
-    System.IntPtr Result;
-    Result = FID;
-    return Result;
+    return FID;
   }
   
   protected internal void Check(int Status) {
