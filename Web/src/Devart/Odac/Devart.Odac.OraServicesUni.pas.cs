@@ -178,9 +178,7 @@ namespace Devart.Odac
 
 		protected internal new TCRCommand GetICommand()
 		{
-			TCRCommand Result;
-			Result = base.GetICommand();
-			return Result;
+			return base.GetICommand();
 		}
 
 		protected internal new void CheckIRecordSet()
@@ -190,44 +188,32 @@ namespace Devart.Odac
 
 		protected internal new TCustomDAConnection UsedConnection()
 		{
-			TCustomDAConnection Result;
-			Result = base.UsedConnection();
-			return Result;
+			return base.UsedConnection();
 		}
 
 		protected internal new bool IsFullRefresh()
 		{
-			bool Result;
-			Result = base.IsFullRefresh();
-			return Result;
+			return base.IsFullRefresh();
 		}
 
 		protected internal new bool IsDMLRefresh()
 		{
-			bool Result;
-			Result = base.IsDMLRefresh();
-			return Result;
+			return base.IsDMLRefresh();
 		}
 
 		protected internal new bool IsInCacheProcessing()
 		{
-			bool Result;
-			Result = base.IsInCacheProcessing();
-			return Result;
+			return base.IsInCacheProcessing();
 		}
 
 		protected internal new string GetKeyFields()
 		{
-			string Result;
-			Result = base.GetKeyFields();
-			return Result;
+			return base.GetKeyFields();
 		}
 
 		protected internal new bool IsAutoCommit()
 		{
-			bool Result;
-			Result = base.IsAutoCommit();
-			return Result;
+			return base.IsAutoCommit();
 		}
 
 		protected internal virtual bool CompatibilityMode()
@@ -357,9 +343,7 @@ namespace Devart.Odac
 		{
 			get
 			{
-				TField Result;
-				Result = FKeyGeneratorField;
-				return Result;
+				return FKeyGeneratorField;
 			}
 		}
 

@@ -25,9 +25,7 @@ namespace Devart.Odac
 
         internal IntPtr GetOCINumberPtr()
         {
-            IntPtr ptr;
-            ptr = this.phOCINumber;
-            return ptr;
+            return this.phOCINumber;
         }
 
         /// <summary>
@@ -307,9 +305,7 @@ namespace Devart.Odac
 
         internal bool GetIsNull()
         {
-            bool flag;
-            flag = Marshal.ReadInt16(this.FIndicator) == -1;
-            return flag;
+            return Marshal.ReadInt16(this.FIndicator) == -1;
         }
 
         internal void SetIsNull(bool @Value)
@@ -426,9 +422,7 @@ namespace Devart.Odac
         {
             get
             {
-                IntPtr ptr;
-                ptr = this.GetOCINumberPtr();
-                return ptr;
+                return this.GetOCINumberPtr();
             }
             set
             {
@@ -441,9 +435,7 @@ namespace Devart.Odac
         {
             get
             {
-                string str;
-                str = this.GetAsString();
-                return str;
+                return this.GetAsString();
             }
             set
             {
@@ -456,9 +448,7 @@ namespace Devart.Odac
         {
             get
             {
-                int num;
-                num = this.GetAsInteger();
-                return num;
+                return this.GetAsInteger();
             }
             set
             {
@@ -471,9 +461,7 @@ namespace Devart.Odac
         {
             get
             {
-                long num;
-                num = this.GetAsLargeInt();
-                return num;
+                return this.GetAsLargeInt();
             }
             set
             {
@@ -486,9 +474,7 @@ namespace Devart.Odac
         {
             get
             {
-                double num;
-                num = this.GetAsFloat();
-                return num;
+                return this.GetAsFloat();
             }
             set
             {
@@ -501,9 +487,7 @@ namespace Devart.Odac
         {
             get
             {
-                bool flag;
-                flag = this.GetIsNull();
-                return flag;
+                return this.GetIsNull();
             }
             set
             {
@@ -516,9 +500,7 @@ namespace Devart.Odac
         {
             get
             {
-                TBcd num;
-                num = this.GetAsBCD();
-                return num;
+                return this.GetAsBCD();
             }
             set
             {
@@ -645,9 +627,7 @@ namespace Devart.Odac
 
         internal IntPtr GethOCIInterval()
         {
-            IntPtr ptr;
-            ptr = Marshal.ReadIntPtr(this.phOCIInterval);
-            return ptr;
+            return Marshal.ReadIntPtr(this.phOCIInterval);
         }
 
         internal void SethOCIInterval(IntPtr @Value)
@@ -731,9 +711,7 @@ namespace Devart.Odac
         {
             get
             {
-                IntPtr ptr;
-                ptr = this.GethOCIInterval();
-                return ptr;
+                return this.GethOCIInterval();
             }
             set
             {
@@ -896,9 +874,7 @@ namespace Devart.Odac
         {
             get
             {
-                uint num;
-                num = this.FDescriptorType;
-                return num;
+                return this.FDescriptorType;
             }
             set
             {
@@ -911,9 +887,7 @@ namespace Devart.Odac
         {
             get
             {
-                IntPtr ptr;
-                ptr = this.GetOCIInterval();
-                return ptr;
+                return this.GetOCIInterval();
             }
             set
             {
@@ -926,9 +900,7 @@ namespace Devart.Odac
         {
             get
             {
-                IntPtr ptr;
-                ptr = this.GetOCIIntervalPtr();
-                return ptr;
+                return this.GetOCIIntervalPtr();
             }
         }
 
@@ -937,9 +909,7 @@ namespace Devart.Odac
         {
             get
             {
-                byte num;
-                num = this.FLeadPrecision;
-                return num;
+                return this.FLeadPrecision;
             }
             set
             {
@@ -952,9 +922,7 @@ namespace Devart.Odac
         {
             get
             {
-                byte num;
-                num = this.FFracPrecision;
-                return num;
+                return this.FFracPrecision;
             }
             set
             {
@@ -967,9 +935,7 @@ namespace Devart.Odac
         {
             get
             {
-                string str;
-                str = this.GetAsString();
-                return str;
+                return this.GetAsString();
             }
             set
             {
@@ -982,9 +948,7 @@ namespace Devart.Odac
         {
             get
             {
-                bool flag;
-                flag = this.GetIsNull();
-                return flag;
+                return this.GetIsNull();
             }
             set
             {

@@ -373,9 +373,7 @@ namespace Devart.Odac
 
       internal IntPtr GethOCILobLocator()
       {
-        IntPtr GethOCILobLocatorRet;
-        GethOCILobLocatorRet = Marshal.ReadIntPtr(phLobLocator);
-        return GethOCILobLocatorRet;
+        return Marshal.ReadIntPtr(phLobLocator);
       }
 
       internal void SethOCILobLocator(IntPtr Value)

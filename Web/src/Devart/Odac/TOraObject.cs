@@ -1781,9 +1781,7 @@ namespace Devart.Odac
 
     protected internal virtual IntPtr GetIndicatorPtr()
     {
-      IntPtr Result;
-      Result = FIndicatorPtr;
-      return Result;
+      return FIndicatorPtr;
     }
 
     protected internal TSharedObject GetChildObject(TAttribute Attr)
