@@ -14,9 +14,7 @@ namespace Devart.Sdac
   {
     protected internal override TCRConnectionPool CreateCRConnectionPool(TCRConnectionParameters ConnectionParameters)
     {
-      TCRConnectionPool Result;
-      Result = new TMSLocalConnectionPool(this, ConnectionParameters);
-      return Result;
+      return new TMSLocalConnectionPool(this, ConnectionParameters);
     }
 
     /// <summary>

@@ -22,23 +22,17 @@ namespace Devart.Sdac
     
     protected internal new TOLEDBRecordSet GetIRecordSet()
     {
-      TOLEDBRecordSet Result;
-      Result = base.GetIRecordSet() as TOLEDBRecordSet;
-      return Result;
+      return base.GetIRecordSet() as TOLEDBRecordSet;
     }
     
     protected internal override bool UseParamType()
     {
-      bool Result;
-      Result = FUseParamType;
-      return Result;
+      return FUseParamType;
     }
     
     protected internal override bool NeedReturnParams()
     {
-      bool Result;
-      Result = base.NeedReturnParams() || (FDataSetService.IsDMLRefresh());
-      return Result;
+      return base.NeedReturnParams() || (FDataSetService.IsDMLRefresh());
     }
     
     protected internal new void SetRowsAffected(int Value)
@@ -126,16 +120,12 @@ namespace Devart.Sdac
     
     protected internal override bool SavepointAllowed()
     {
-      bool Result;
-      Result = !(FDataSetService.GetOLEDBProvider() == TOLEDBProvider.prCompact);
-      return Result;
+      return !(FDataSetService.GetOLEDBProvider() == TOLEDBProvider.prCompact);
     }
     
     protected internal override bool IsRefreshQuickField(TFieldDesc FieldDesc)
     {
-      bool Result;
-      Result = (FieldDesc as TOLEDBFieldDesc).IsTimestamp;
-      return Result;
+      return (FieldDesc as TOLEDBFieldDesc).IsTimestamp;
     }
     
     protected internal override void SaveMaxRefreshQuickValue(TFieldDesc FieldDesc, [In] Variant Value)

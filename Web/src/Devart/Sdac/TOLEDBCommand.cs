@@ -514,9 +514,7 @@ namespace Devart.Sdac
     }
     protected internal bool GetUseOutputStream()
     {
-      bool result;
-      result = FOLEDBStream != null;
-      return result;
+      return FOLEDBStream != null;
     }
     /// <summary>
     /// Builds the parameter accessor and fills the shared buffer with input values. It must be
@@ -696,9 +694,7 @@ namespace Devart.Sdac
     }
     protected internal bool CalcEnableBCD()
     {
-      bool result;
-      result = (EnableBCD || FConnection != null && FConnection.EnableBCD);
-      return result;
+      return (EnableBCD || FConnection != null && FConnection.EnableBCD);
     }
     /// <summary>
     /// Without sensible mapping, BCD on the command takes priority, so FMTBCD is turned off
@@ -716,9 +712,7 @@ namespace Devart.Sdac
     {
       get
       {
-        bool result;
-        result = base.EnableBCD;
-        return result;
+        return base.EnableBCD;
       }
       set
       {
@@ -729,9 +723,7 @@ namespace Devart.Sdac
     {
       get
       {
-        bool result;
-        result = base.EnableFMTBCD;
-        return result;
+        return base.EnableFMTBCD;
       }
       set
       {
@@ -823,9 +815,7 @@ namespace Devart.Sdac
     }
     public override bool GetPrepared()
     {
-      bool result;
-      result = FPrepared;
-      return result;
+      return FPrepared;
     }
     /// <summary>
     /// Builds an ODBC-style call escape. FSQL carries "?" placeholders, while the returned user SQL
@@ -1027,9 +1017,7 @@ namespace Devart.Sdac
     }
     public override TCursorState GetCursorState()
     {
-      TCursorState result;
-      result = FCursorState;
-      return result;
+      return FCursorState;
     }
     public override void SetCursorState(TCursorState Value)
     {
@@ -1158,21 +1146,15 @@ namespace Devart.Sdac
     }
     public bool IUnknownIsNull()
     {
-      bool result;
-      result = FIUnknown == null;
-      return result;
+      return FIUnknown == null;
     }
     public bool IUnknownNextIsNull()
     {
-      bool result;
-      result = FIUnknownNext == null;
-      return result;
+      return FIUnknownNext == null;
     }
     public bool IMultipleResultsIsNull()
     {
-      bool result;
-      result = FIMultipleResults == null;
-      return result;
+      return FIMultipleResults == null;
     }
     public void ClearIUnknown()
     {
@@ -1209,18 +1191,14 @@ namespace Devart.Sdac
     }
     public TOLEDBParamDesc GetParam(int Index)
     {
-      TOLEDBParamDesc result;
-      result = FParams[Index] as TOLEDBParamDesc;
-      return result;
+      return FParams[Index] as TOLEDBParamDesc;
     }
     [Browsable(false)]
     public new TParamDescs Params
     {
       get
       {
-        TParamDescs result;
-        result = base.Params;
-        return result;
+        return base.Params;
       }
       set
       {
@@ -1232,9 +1210,7 @@ namespace Devart.Sdac
     {
       get
       {
-        bool result;
-        result = base.Executing;
-        return result;
+        return base.Executing;
       }
       set
       {

@@ -86,9 +86,7 @@ namespace Devart.Sdac
 		[return: Borland.Delphi.TAliasType(typeof(Devart.Dac.TCRTransaction.__n06d4a1f28db97cde30976b5c))]
 		protected internal override Devart.Dac.TCRTransaction.__n06d4a1f28db97cde30976b5c GetTransactionClass()
 		{
-			Devart.Dac.TCRTransaction.__n06d4a1f28db97cde30976b5c Result;
-			Result = TOLEDBTransaction.ael;
-			return Result;
+			return TOLEDBTransaction.ael;
 		}
 		/// <summary>
 		/// Releases the session, data source and transaction COM interfaces. Uninitialize is called
@@ -971,9 +969,7 @@ namespace Devart.Sdac
 		}
 		public Devart.Sdac.IDBCreateSession GetIDBCreateSession()
 		{
-			Devart.Sdac.IDBCreateSession Result;
-			Result = FIDBCreateSession;
-			return Result;
+			return FIDBCreateSession;
 		}
 		public void SetIDBCreateSession(Devart.Sdac.IDBCreateSession CreateSession)
 		{
@@ -1022,27 +1018,19 @@ namespace Devart.Sdac
 		}
 		public override string GetServerVersion()
 		{
-			string Result;
-			Result = DBMSVer;
-			return Result;
+			return DBMSVer;
 		}
 		public override string GetServerVersionFull()
 		{
-			string Result;
-			Result = DBMSName + " " + DBMSVer;
-			return Result;
+			return DBMSName + " " + DBMSVer;
 		}
 		public override string GetClientVersion()
 		{
-			string Result;
-			Result = ProviderVer;
-			return Result;
+			return ProviderVer;
 		}
 		public override bool CanChangeDatabase()
 		{
-			bool Result;
-			Result = FProvider != TOLEDBProvider.prCompact;
-			return Result;
+			return FProvider != TOLEDBProvider.prCompact;
 		}
 		public override bool SetProp(int Prop, [System.Runtime.InteropServices.In] 
 			[Borland.Vcl.Variant] object Value)
@@ -1237,9 +1225,7 @@ namespace Devart.Sdac
 		{
 			get
 			{
-				Devart.Sdac.ISessionProperties _result;
-				_result = FISessionProperties;
-				return _result;
+				return FISessionProperties;
 			}
 		}
 		[System.ComponentModel.Browsable(false)]
@@ -1247,9 +1233,7 @@ namespace Devart.Sdac
 		{
 			get
 			{
-				Devart.Sdac.IDBProperties _result;
-				_result = FIDBProperties;
-				return _result;
+				return FIDBProperties;
 			}
 		}
 		[System.ComponentModel.Browsable(false)]
@@ -1257,9 +1241,7 @@ namespace Devart.Sdac
 		{
 			get
 			{
-				string _result;
-				_result = FDBMSName;
-				return _result;
+				return FDBMSName;
 			}
 		}
 		[System.ComponentModel.Browsable(false)]
@@ -1267,9 +1249,7 @@ namespace Devart.Sdac
 		{
 			get
 			{
-				string _result;
-				_result = FDBMSVer;
-				return _result;
+				return FDBMSVer;
 			}
 		}
 		[System.ComponentModel.Browsable(false)]
@@ -1277,9 +1257,7 @@ namespace Devart.Sdac
 		{
 			get
 			{
-				int _result;
-				_result = FDBMSPrimaryVer;
-				return _result;
+				return FDBMSPrimaryVer;
 			}
 		}
 		[System.ComponentModel.Browsable(false)]
@@ -1287,9 +1265,7 @@ namespace Devart.Sdac
 		{
 			get
 			{
-				string _result;
-				_result = FProviderFriendlyName;
-				return _result;
+				return FProviderFriendlyName;
 			}
 		}
 		[System.ComponentModel.Browsable(false)]
@@ -1297,9 +1273,7 @@ namespace Devart.Sdac
 		{
 			get
 			{
-				string _result;
-				_result = FProviderVer;
-				return _result;
+				return FProviderVer;
 			}
 		}
 		[System.ComponentModel.Browsable(false)]
@@ -1307,18 +1281,14 @@ namespace Devart.Sdac
 		{
 			get
 			{
-				int _result;
-				_result = FProviderPrimaryVer;
-				return _result;
+				return FProviderPrimaryVer;
 			}
 		}
 		[System.Runtime.CompilerServices.MethodImpl(
              System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public Devart.Sdac.TMSInfoMessageProc get_OnInfoMessage()
 		{
-            Devart.Sdac.TMSInfoMessageProc _result;
-            _result = FOnInfoMessage;
-			return _result;
+            return FOnInfoMessage;
 		}
 
         [System.Runtime.CompilerServices.MethodImpl(

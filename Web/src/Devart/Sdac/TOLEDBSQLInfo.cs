@@ -11,16 +11,12 @@ namespace Devart.Sdac
   {
     public override char LeftQuote()
     {
-      char Result;
-      Result = '[';
-      return Result;
+      return '[';
     }
 
     public override char RightQuote()
     {
-      char Result;
-      Result = ']';
-      return Result;
+      return ']';
     }
 
     /// <summary>

@@ -56,9 +56,7 @@ namespace Devart.UniDac.InterBase
     /// framework and supplies the driver classes and the default option lists.
     /// </summary>
     public override bool IsDatabaseSupported() {
-      bool Result;
-      Result = true;
-      return Result;
+      return true;
     }
     
     /// <summary>
@@ -66,18 +64,14 @@ namespace Devart.UniDac.InterBase
     /// transaction.
     /// </summary>
     public override bool IsDataSetNeedTransaction() {
-      bool Result;
-      Result = true;
-      return Result;
+      return true;
     }
     
     /// <summary>
     /// Returns false, so parameters that are both input and output are not offered for this server.
     /// </summary>
     public override bool IsInOutParamSupported() {
-      bool Result;
-      Result = false;
-      return Result;
+      return false;
     }
     
     /// <summary>
@@ -85,128 +79,92 @@ namespace Devart.UniDac.InterBase
     /// previous one.
     /// </summary>
     public override bool NeedRecreateProcCall() {
-      bool Result;
-      Result = true;
-      return Result;
+      return true;
     }
     
     [return: TAliasType(typeof(__n38cd6fa4204e93bd06eda00f))]
     public override __n38cd6fa4204e93bd06eda00f GetParserClass() {
-      __n38cd6fa4204e93bd06eda00f Result;
-      Result = TIBCParser.jc.aff;
-      return Result;
+      return TIBCParser.jc.aff;
     }
     
     [return: TAliasType(typeof(__ne3604efe6709e875c5cba322))]
     public override __ne3604efe6709e875c5cba322 GetConnectionParametersClass() {
-      __ne3604efe6709e875c5cba322 Result;
-      Result = TIBCConnectionParameters.jv.afy;
-      return Result;
+      return TIBCConnectionParameters.jv.afy;
     }
     
     [return: TAliasType(typeof(__ne4579be4414b73b1e1eac582))]
     public override __ne4579be4414b73b1e1eac582 GetConnectionPoolingManagerClass() {
-      __ne4579be4414b73b1e1eac582 Result;
-      Result = TIBCConnectionPoolManager.jt.afw;
-      return Result;
+      return TIBCConnectionPoolManager.jt.afw;
     }
     
     [return: TAliasType(typeof(__nbc6aaa1ce336c8605f8503d2))]
     public override __nbc6aaa1ce336c8605f8503d2 GetConnectionClass() {
-      __nbc6aaa1ce336c8605f8503d2 Result;
-      Result = TGDSConnection.je.afh;
-      return Result;
+      return TGDSConnection.je.afh;
     }
     
     [return: TAliasType(typeof(__n034ef829da5dfc445c8af38e))]
     public override __n034ef829da5dfc445c8af38e GetServerEnumeratorClass() {
-      __n034ef829da5dfc445c8af38e Result;
-      Result = TIBCServerEnumerator.jx.aga;
-      return Result;
+      return TIBCServerEnumerator.jx.aga;
     }
     
     [return: TAliasType(typeof(__n06d4a1f28db97cde30976b5c))]
     public override __n06d4a1f28db97cde30976b5c GetTransactionClass() {
-      __n06d4a1f28db97cde30976b5c Result;
-      Result = TGDSTransaction.jj.afm;
-      return Result;
+      return TGDSTransaction.jj.afm;
     }
     
     [return: TAliasType(typeof(__ne24cc889a3b1db99dd7c14a1))]
     public override __ne24cc889a3b1db99dd7c14a1 GetCommandClass() {
-      __ne24cc889a3b1db99dd7c14a1 Result;
-      Result = TGDSCommand.ja.afd;
-      return Result;
+      return TGDSCommand.ja.afd;
     }
     
     [return: TAliasType(typeof(__na904367952fb923b78345f4c))]
     public override __na904367952fb923b78345f4c GetRecordSetClass() {
-      __na904367952fb923b78345f4c Result;
-      Result = TGDSRecordSet.jg.afj;
-      return Result;
+      return TGDSRecordSet.jg.afj;
     }
     
     [return: TAliasType(typeof(__ne518c55cab910aed6b8122cc))]
     public override __ne518c55cab910aed6b8122cc GetDataSetServiceClass() {
-      __ne518c55cab910aed6b8122cc Result;
-      Result = TCustomIBCDataSetService.jy.agb;
-      return Result;
+      return TCustomIBCDataSetService.jy.agb;
     }
     
     [return: TAliasType(typeof(__n76f899849937bfded546ffbd))]
     public override __n76f899849937bfded546ffbd GetScriptProcessorClass() {
-      __n76f899849937bfded546ffbd Result;
-      Result = TUniIBCScriptProcessor.kb.age;
-      return Result;
+      return TUniIBCScriptProcessor.kb.age;
     }
     
     [return: TAliasType(typeof(__n4f88db26331223b8bb22fbce))]
     public override __n4f88db26331223b8bb22fbce GetLoaderClass() {
-      __n4f88db26331223b8bb22fbce Result;
-      Result = TGDSLoader.kd.agg;
-      return Result;
+      return TGDSLoader.kd.agg;
     }
     
     [return: TAliasType(typeof(__nc8bc9eeedaf92dd69a64467f))]
     public override __nc8bc9eeedaf92dd69a64467f GetAlerterClass() {
-      __nc8bc9eeedaf92dd69a64467f Result;
-      Result = TGDSAlerter.iz.afc;
-      return Result;
+      return TGDSAlerter.iz.afc;
     }
     
     [return: TAliasType(typeof(__nc782fc9b3c07a4acd7b2fbc0))]
     public override __nc782fc9b3c07a4acd7b2fbc0 GetDumpProcessorClass() {
-      __nc782fc9b3c07a4acd7b2fbc0 Result;
-      Result = TCustomIBCDumpProcessor.kf.agi;
-      return Result;
+      return TCustomIBCDumpProcessor.kf.agi;
     }
     
     [return: TAliasType(typeof(__n7db3de2d99b57bcf7c9630dc))]
     public override __n7db3de2d99b57bcf7c9630dc GetMetaDataClass() {
-      __n7db3de2d99b57bcf7c9630dc Result;
-      Result = TGDSMetaData.kg.agj;
-      return Result;
+      return TGDSMetaData.kg.agj;
     }
     
     [return: TAliasType(typeof(__n011865f4e060b485209eeffc))]
     public override __n011865f4e060b485209eeffc GetConnectDialogServiceClass() {
-      __n011865f4e060b485209eeffc Result;
-      Result = TIBCConnectDialogService.kh.agk;
-      return Result;
+      return TIBCConnectDialogService.kh.agk;
     }
     
     [return: TAliasType(typeof(__n5ec1a0dd4ae8e5508c74ec5e))]
     public override __n5ec1a0dd4ae8e5508c74ec5e GetDataTypesMap() {
-      __n5ec1a0dd4ae8e5508c74ec5e Result;
-      Result = TCustomIBCDataTypesMap.ki.agl;
-      return Result;
+      return TCustomIBCDataTypesMap.ki.agl;
     }
     
     [return: TAliasType(typeof(__n2afd33a463d392b22db95699))]
     public override __n2afd33a463d392b22db95699 GetSqlFormatterClass() {
-      __n2afd33a463d392b22db95699 Result;
-      Result = TIBCSqlFormatter.kj.agm;
-      return Result;
+      return TIBCSqlFormatter.kj.agm;
     }
     
     [return: TAliasType(typeof(__na21253d601aa31a4612b438b))]

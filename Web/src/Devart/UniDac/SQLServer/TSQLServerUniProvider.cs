@@ -36,9 +36,7 @@ namespace Devart.UniDac.SQLServer
 			/// </summary>
 			public override string GetProviderName()
 			{
-				string result;
-				result = "SQL Server";
-				return result;
+				return "SQL Server";
 			}
 
 
