@@ -87,9 +87,7 @@ namespace Web
         /// <returns></returns>
         private int GetFlowParameter()
         {
-            int mi = BLL.BLL.GetFlowParameter();
-
-            return mi;
+            return BLL.BLL.GetFlowParameter();
         }
         /// <summary>
         /// 取得不带0的aging值

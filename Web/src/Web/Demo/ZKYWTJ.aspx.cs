@@ -83,9 +83,7 @@ namespace Web.Demo
         /// <returns></returns>
         private int GetFlowParameter()
         {
-            int intRet = BLL.BLL.GetFlowParameter();
-
-            return intRet;
+            return BLL.BLL.GetFlowParameter();
         }
 
  

@@ -666,9 +666,7 @@ namespace Web.WebForm
 			}
 			else
 			{
-				string conStr=strDBC.Replace("1","１").Replace("2","２").Replace("3","３").Replace("4","４").Replace("5","５").Replace("6","６").Replace("7","７").Replace("8","８").Replace("9","９").Replace("0","０").Replace("(","（").Replace(")","）");
-
-				return conStr;
+				return strDBC.Replace("1","１").Replace("2","２").Replace("3","３").Replace("4","４").Replace("5","５").Replace("6","６").Replace("7","７").Replace("8","８").Replace("9","９").Replace("0","０").Replace("(","（").Replace(")","）");
 			}
 		}
 
