@@ -130,7 +130,7 @@ namespace web.Admin
 			string filename=(info[info.Length-1]).ToString();//得到文件名
 			
 			string[] files=filename.Split('.');
-			string filetype=((string)files[(files.Length)-1]);
+			string filetype=files[(files.Length)-1];
 			if (filetype=="bmp"||filetype=="jpg" || filetype=="gif" )
 			{
 				up1.PostedFile.SaveAs(Server.MapPath("../TopNews/UpDownImg/Home\\"+filename));

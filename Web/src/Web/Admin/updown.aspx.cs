@@ -72,7 +72,7 @@ namespace web.Admin
 				FileName=(info[info.Length-1]).ToString();//得到文件名
 				
 				string[] files=FileName.Split('.');
-				string filetype=((string)files[(files.Length)-1]);
+				string filetype=files[(files.Length)-1];
 							
 				if (filetype=="bmp"||filetype=="jpg" || filetype=="gif" )
 				{

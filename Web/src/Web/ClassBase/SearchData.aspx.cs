@@ -82,7 +82,7 @@ namespace Web.ClassBase
         /// <param name="strFields">数据源获取数据的字段</param>
         private void CreateBoundField(string strPriKeyField, string strFields)
         {
-            System.Array strs = (System.Array)strFields.Split(new Char[] { ',' });
+            System.Array strs = strFields.Split(new Char[] { ',' });
             for (int i = 0; i < strs.Length; i++)
             {
                 BoundField bf = new BoundField();
