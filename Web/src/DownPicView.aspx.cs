@@ -57,7 +57,7 @@ public partial class DownPicView : System.Web.UI.Page
              GraphicsUnit.Pixel, theImgAttr);
 
             theGraphics.DrawString(VValue, new Font("微软雅黑", 8, FontStyle.Bold),
-             new SolidBrush(Color.FromArgb(254, 254, 254)), (float)5, (float)145);
+             new SolidBrush(Color.FromArgb(254, 254, 254)), 5f, 145f);
 
             System.IO.MemoryStream theMemStream = new System.IO.MemoryStream();
 
