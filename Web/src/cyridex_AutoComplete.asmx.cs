@@ -37,16 +37,16 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         SqlDataReader rd = cmd.ExecuteReader();
         while (rd.Read())
         {
-            string aa = null;
+            string value = null;
             if (AutoTextshow.Contains(','))
             {
                 string[] columns = AutoTextshow.Split(',');
 
                 for (int i = 0; i < columns.Length; i++)
                 {
-                    aa += rd[columns[i].ToString().Trim()] + "|";
+                    value += rd[columns[i].ToString().Trim()] + "|";
                 }
-                items.Add(aa);
+                items.Add(value);
             }
             else
             {
@@ -77,16 +77,16 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         SqlDataReader rd = cmd.ExecuteReader();
         while (rd.Read())
         {
-            string aa = null;
+            string value = null;
             if (AutoTextshow.Contains(','))
             {
                 string[] columns = AutoTextshow.Split(',');
 
                 for (int i = 0; i < columns.Length; i++)
                 {
-                    aa += rd[columns[i].ToString().Trim()] + "|";
+                    value += rd[columns[i].ToString().Trim()] + "|";
                 }
-                items.Add(aa);
+                items.Add(value);
             }
             else
             {
@@ -133,16 +133,16 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
               rd = cmd.ExecuteReader();
              while (rd.Read())
              {
-                 string aa = null;
+                 string value = null;
                  if (AutoTextshow.Contains(','))
                  {
                      string[] columns = AutoTextshow.Split(',');
 
                      for (int i = 0; i < columns.Length; i++)
                      {
-                         aa += rd[columns[i].ToString().Trim()] + "|";
+                         value += rd[columns[i].ToString().Trim()] + "|";
                      }
-                     items.Add(aa);
+                     items.Add(value);
                  }
                  else
                  {
@@ -200,16 +200,16 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
              rd = cmd.ExecuteReader();
             while (rd.Read())
             {
-                string aa = null;
+                string value = null;
                 if (AutoTextshow.Contains(','))
                 {
                     string[] columns = AutoTextshow.Split(',');
 
                     for (int i = 0; i < columns.Length; i++)
                     {
-                        aa += rd[columns[i].ToString().Trim()] + "|";
+                        value += rd[columns[i].ToString().Trim()] + "|";
                     }
-                    items.Add(aa);
+                    items.Add(value);
                 }
                 else
                 {
@@ -263,16 +263,16 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         SqlDataReader rd = cmd.ExecuteReader();
         while (rd.Read())
         {
-            string aa = null;
+            string value = null;
             if (AutoTextshow.Contains(','))
             {
                 string[] columns = AutoTextshow.Split(',');
 
                 for (int i = 0; i < columns.Length; i++)
                 {
-                    aa += rd[columns[i].ToString().Trim()] + "|";
+                    value += rd[columns[i].ToString().Trim()] + "|";
                 }
-                items.Add(aa);
+                items.Add(value);
             }
             else
             {
@@ -337,16 +337,16 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         SqlDataReader rd = cmd.ExecuteReader();
         while (rd.Read())
         {
-            string aa = null;
+            string value = null;
             if (AutoTextshow.Contains(','))
             {
                 string[] columns = AutoTextshow.Split(',');
 
                 for (int i = 0; i < columns.Length; i++)
                 {
-                    aa += rd[columns[i].ToString().Trim()] + "|";
+                    value += rd[columns[i].ToString().Trim()] + "|";
                 }
-                items.Add(aa);
+                items.Add(value);
             }
             else
             {
@@ -393,16 +393,16 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         SqlDataReader rd = cmd.ExecuteReader();
         while (rd.Read())
         {
-            string aa = null;
+            string value = null;
             if (AutoTextshow.Contains(','))
             {
                 string[] columns = AutoTextshow.Split(',');
 
                 for (int i = 0; i < columns.Length; i++)
                 {
-                    aa += rd[columns[i].ToString().Trim()] + "|";
+                    value += rd[columns[i].ToString().Trim()] + "|";
                 }
-                items.Add(aa);
+                items.Add(value);
             }
             else
             {
@@ -435,16 +435,16 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         SqlDataReader rd = cmd.ExecuteReader();
         while (rd.Read())
         {
-            string aa = null;
+            string value = null;
             if (AutoTextshow.Contains(','))
             {
                 string[] columns = AutoTextshow.Split(',');
 
                 for (int i = 0; i < columns.Length; i++)
                 {
-                    aa += rd[columns[i].ToString().Trim()] + "|";
+                    value += rd[columns[i].ToString().Trim()] + "|";
                 }
-                items.Add(aa);
+                items.Add(value);
             }
             else
             {
@@ -494,16 +494,16 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         SqlDataReader rd = cmd.ExecuteReader();
         while (rd.Read())
         {
-            string aa = null;
+            string value = null;
             if (AutoTextshow.Contains(','))
             {
                 string[] columns = AutoTextshow.Split(',');
 
                 for (int i = 0; i < columns.Length; i++)
                 {
-                    aa += rd[columns[i].ToString().Trim()] + "|";
+                    value += rd[columns[i].ToString().Trim()] + "|";
                 }
-                items.Add(aa);
+                items.Add(value);
             }
             else
             {
@@ -551,16 +551,16 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         SqlDataReader rd = cmd.ExecuteReader();
         while (rd.Read())
         {
-            string aa = null;
+            string value = null;
             if (AutoTextshow.Contains(','))
             {
                 string[] columns = AutoTextshow.Split(',');
 
                 for (int i = 0; i < columns.Length; i++)
                 {
-                    aa += rd[columns[i].ToString().Trim()] + "|";
+                    value += rd[columns[i].ToString().Trim()] + "|";
                 }
-                items.Add(aa);
+                items.Add(value);
             }
             else
             {
@@ -597,16 +597,16 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         SqlDataReader rd = cmd.ExecuteReader();
         while (rd.Read())
         {
-            string aa = null;
+            string value = null;
             if (AutoTextshow.Contains(','))
             {
                 string[] columns = AutoTextshow.Split(',');
 
                 for (int i = 0; i < columns.Length; i++)
                 {
-                    aa += rd[columns[i].ToString().Trim()] + "|";
+                    value += rd[columns[i].ToString().Trim()] + "|";
                 }
-                items.Add(aa);
+                items.Add(value);
             }
             else
             {
@@ -667,16 +667,16 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         SqlDataReader rd = cmd.ExecuteReader();
         while (rd.Read())
         {
-            string aa = null;
+            string value = null;
             if (AutoTextshow.Contains(','))
             {
                 string[] columns = AutoTextshow.Split(',');
 
                 for (int i = 0; i < columns.Length; i++)
                 {
-                    aa += rd[columns[i].ToString().Trim()] + "|";
+                    value += rd[columns[i].ToString().Trim()] + "|";
                 }
-                items.Add(aa);
+                items.Add(value);
             }
             else
             {
