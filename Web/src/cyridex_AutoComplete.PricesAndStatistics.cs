@@ -250,10 +250,10 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
                             // bare value. A name that is not a result column throws.
                             if (AutoTextshow.Contains(","))
                             {
-                                string[] ss = AutoTextshow.Split(',');
-                                for (int i9 = 0; i9 < ss.Length; i9++)
+                                string[] fields = AutoTextshow.Split(',');
+                                for (int i9 = 0; i9 < fields.Length; i9++)
                                 {
-                                    list += sqlDataReader[(ss[i9].ToString()).Trim()] + "|";
+                                    list += sqlDataReader[(fields[i9].ToString()).Trim()] + "|";
                                 }
                                 items.Add(list);
                             }
@@ -307,10 +307,10 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
             string list = null;
             if (AutoTextshow.Contains(","))
             {
-                string[] ss = AutoTextshow.Split(',');
-                for (int i9 = 0; i9 < ss.Length; i9++)
+                string[] fields = AutoTextshow.Split(',');
+                for (int i9 = 0; i9 < fields.Length; i9++)
                 {
-                    list += rd[(ss[i9].ToString()).Trim()] + "|";
+                    list += rd[(fields[i9].ToString()).Trim()] + "|";
                 }
                 items.Add(list);
             }
@@ -366,10 +366,10 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
             string list = null;
             if (AutoTextshow.Contains(","))
             {
-                string[] ss = AutoTextshow.Split(',');
-                for (int i9 = 0; i9 < ss.Length; i9++)
+                string[] fields = AutoTextshow.Split(',');
+                for (int i9 = 0; i9 < fields.Length; i9++)
                 {
-                    list += rd[(ss[i9].ToString()).Trim()] + "|";
+                    list += rd[(fields[i9].ToString()).Trim()] + "|";
                 }
                 items.Add(list);
             }
@@ -427,10 +427,10 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
             string list = null;
             if (AutoTextshow.Contains(","))
             {
-                string[] ss = AutoTextshow.Split(',');
-                for (int i9 = 0; i9 < ss.Length; i9++)
+                string[] fields = AutoTextshow.Split(',');
+                for (int i9 = 0; i9 < fields.Length; i9++)
                 {
-                    list += rd[(ss[i9].ToString()).Trim()] + "|";
+                    list += rd[(fields[i9].ToString()).Trim()] + "|";
                 }
                 items.Add(list);
             }
@@ -487,10 +487,10 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
             string list = null;
             if (AutoTextshow.Contains(","))
             {
-                string[] ss = AutoTextshow.Split(',');
-                for (int i9 = 0; i9 < ss.Length; i9++)
+                string[] fields = AutoTextshow.Split(',');
+                for (int i9 = 0; i9 < fields.Length; i9++)
                 {
-                    list += rd[(ss[i9].ToString()).Trim()] + "|";
+                    list += rd[(fields[i9].ToString()).Trim()] + "|";
                 }
                 items.Add(list);
             }
@@ -601,10 +601,10 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
             string list = null;
             if (AutoTextshow.Contains(","))
             {
-                string[] ss = AutoTextshow.Split(',');
-                for (int i9 = 0; i9 < ss.Length; i9++)
+                string[] fields = AutoTextshow.Split(',');
+                for (int i9 = 0; i9 < fields.Length; i9++)
                 {
-                    list += rd[(ss[i9].ToString()).Trim()] + "|";
+                    list += rd[(fields[i9].ToString()).Trim()] + "|";
                 }
                 items.Add(list);
             }
@@ -666,10 +666,10 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
             string list = null;
             if (AutoTextshow.Contains(","))
             {
-                string[] ss = AutoTextshow.Split(',');
-                for (int i9 = 0; i9 < ss.Length; i9++)
+                string[] fields = AutoTextshow.Split(',');
+                for (int i9 = 0; i9 < fields.Length; i9++)
                 {
-                    list += rd[(ss[i9].ToString()).Trim()] + "|";
+                    list += rd[(fields[i9].ToString()).Trim()] + "|";
                 }
                 items.Add(list);
             }
@@ -726,10 +726,10 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
             string list = null;
             if (AutoTextshow.Contains(","))
             {
-                string[] ss = AutoTextshow.Split(',');
-                for (int i9 = 0; i9 < ss.Length; i9++)
+                string[] fields = AutoTextshow.Split(',');
+                for (int i9 = 0; i9 < fields.Length; i9++)
                 {
-                    list += rd[(ss[i9].ToString()).Trim()] + "|";
+                    list += rd[(fields[i9].ToString()).Trim()] + "|";
                 }
                 items.Add(list);
             }
@@ -791,10 +791,10 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
             string list = null;
             if (AutoTextshow.Contains(","))
             {
-                string[] ss = AutoTextshow.Split(',');
-                for (int i9 = 0; i9 < ss.Length; i9++)
+                string[] fields = AutoTextshow.Split(',');
+                for (int i9 = 0; i9 < fields.Length; i9++)
                 {
-                    list += rd[(ss[i9].ToString()).Trim()] + "|";
+                    list += rd[(fields[i9].ToString()).Trim()] + "|";
                 }
                 items.Add(list);
             }
@@ -860,10 +860,10 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
             string list = null;
             if (AutoTextshow.Contains(","))
             {
-                string[] ss = AutoTextshow.Split(',');
-                for (int i9 = 0; i9 < ss.Length; i9++)
+                string[] fields = AutoTextshow.Split(',');
+                for (int i9 = 0; i9 < fields.Length; i9++)
                 {
-                    list += rd[(ss[i9].ToString()).Trim()] + "|";
+                    list += rd[(fields[i9].ToString()).Trim()] + "|";
                 }
                 items.Add(list);
             }
