@@ -60,9 +60,9 @@ namespace Web
             string strSQL = "";
             if (al != null)
             {
-                foreach (object aa in al)
+                foreach (object condition in al)
                 {
-                    strSQL = strSQL + Convert.ToString(aa) + " and ";
+                    strSQL = strSQL + Convert.ToString(condition) + " and ";
                 }
                 if (strSQL.Length > 0)
                 {
