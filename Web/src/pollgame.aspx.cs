@@ -111,8 +111,8 @@ public partial class PollGame : Page
         }
         MMChallenge = sbleft.ToString();
         MMAgainst = sbright.ToString();
-        int test = 8;
-        DataTable MoreT = Facade.PopularityTopSystem.SelectMorePoll(test, ip);
+        int top = 8;
+        DataTable MoreT = Facade.PopularityTopSystem.SelectMorePoll(top, ip);
         StringBuilder sbMore = new StringBuilder();
         if (MoreT.Rows.Count > 0)
         {
@@ -147,14 +147,14 @@ public partial class PollGame : Page
 
     protected void btn_Poll_Click(object sender, EventArgs e)
     {
-        int akd = Convert.ToInt32(tfid.Value);
+        int fid = Convert.ToInt32(tfid.Value);
         string ip = Request.UserHostAddress;
-        DateTime t = DateTime.Now;
-        string dt = t.ToString();
+        DateTime time = DateTime.Now;
+        string date = time.ToString();
 
-        int test = Facade.PopularityTopSystem.InsertPollUserInfo(akd, ip);
+        int results = Facade.PopularityTopSystem.InsertPollUserInfo(fid, ip);
         int count = Facade.PopularityTopSystem.SelectPollListCount();
-        if (test <= 0)
+        if (results <= 0)
         {
             msg = "<script>alert('一天只能给她投一次票噢！')</script>";
             if (Convert.ToInt32(Session["i"]) < count)
@@ -172,7 +172,7 @@ public partial class PollGame : Page
         else
         {
             msg = "<script>alert('投票成功！')</script>";
-            Facade.PopularityTopSystem.InsertUser(akd, ip, dt);
+            Facade.PopularityTopSystem.InsertUser(fid, ip, date);
             if (Convert.ToInt32(Session["i"]) < count)
             {
                 Session["i"] = Convert.ToInt32(Session["i"]) + 1;
