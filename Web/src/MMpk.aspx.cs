@@ -35,11 +35,11 @@ public partial class appqq_MMpk : System.Web.UI.Page
     protected void bind(int result)
     {
 
-        string kKey = Request.UserHostAddress;
+        string ip = Request.UserHostAddress;
         StringBuilder sb = new StringBuilder();
         StringBuilder sbB = new StringBuilder();
 
-        DataTable dt = Facade.PopularityTopSystem.GetmmGamePoll(kKey, result);
+        DataTable dt = Facade.PopularityTopSystem.GetmmGamePoll(ip, result);
         if (dt != null && dt.Rows.Count > 0)
         {
 
@@ -61,7 +61,7 @@ public partial class appqq_MMpk : System.Web.UI.Page
         }
 
 
-        DataTable dtB = Facade.PopularityTopSystem.GetmmGamePollagainst(kKey, result);
+        DataTable dtB = Facade.PopularityTopSystem.GetmmGamePollagainst(ip, result);
         if (dtB != null && dtB.Rows.Count > 0)
         {
 
@@ -105,10 +105,10 @@ public partial class appqq_MMpk : System.Web.UI.Page
     {
         int fid = Convert.ToInt32(tfid.Value);
 
-        string pkey = Request.UserHostAddress;
+        string ip = Request.UserHostAddress;
         DateTime time = DateTime.Now;
         string date = time.ToString();
-        int results = Facade.PopularityTopSystem.InsertPollUserInfo(fid, pkey);
+        int results = Facade.PopularityTopSystem.InsertPollUserInfo(fid, ip);
         int countcount = Facade.PopularityTopSystem.SelectPollListCount();
         if (results <= 0)
         {
@@ -128,7 +128,7 @@ public partial class appqq_MMpk : System.Web.UI.Page
         else
         {
             msg = "<script>alert('投票成功！')</script>";
-            int results2 = Facade.PopularityTopSystem.InsertUser(fid, pkey, date);
+            int results2 = Facade.PopularityTopSystem.InsertUser(fid, ip, date);
             if (Convert.ToInt32(Session["i"]) < countcount)
             {
 

@@ -56,8 +56,8 @@ public partial class Module_WebLogin : System.Web.UI.UserControl
             return;
         }
 
-        string kkey = Request.UserHostAddress;
-        Common.MemberInfo memInfo = Facade.MemberSystem.MemberLoginWeb(name, pwd, kkey); 
+        string ip = Request.UserHostAddress;
+        Common.MemberInfo memInfo = Facade.MemberSystem.MemberLoginWeb(name, pwd, ip); 
         if (memInfo.UserIDX == 0)
         {
             msg = "<script>alert('登陆失败,用户名或密码不对！')</script>";
