@@ -33,8 +33,8 @@ public class RegActive : System.Web.UI.Page {
 
             // 设置激活用户..
 
-            int riz = MemberSystem.MemberActiveOne(usermail,checkcode);
-            switch(riz) 
+            int result = MemberSystem.MemberActiveOne(usermail,checkcode);
+            switch(result) 
             {
                 case 0:
                     info="激活失败";
@@ -46,7 +46,7 @@ public class RegActive : System.Web.UI.Page {
                     info="您已经激活过";
                     break;
             }
-            if(riz==1)
+            if(result==1)
             {
                 string userpwd=MemberSystem.MemberFindPwdByEmail(usermail);
                 string ip=Request.UserHostAddress;

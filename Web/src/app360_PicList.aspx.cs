@@ -259,7 +259,7 @@ public partial class app360_PicList : System.Web.UI.Page
     {
         HttpWebRequest req = null;
         WebResponse resp = null;
-        Stream loo = null;
+        Stream stream = null;
         System.Drawing.Bitmap bmp = null;
         System.Drawing.Image image = null;
         string res = "";
@@ -276,11 +276,11 @@ public partial class app360_PicList : System.Web.UI.Page
             req.Referer = "http://www.pictureshow.example/";
 
             resp = req.GetResponse();
-            loo = resp.GetResponseStream();
+            stream = resp.GetResponseStream();
           
             
-            image = System.Drawing.Image.FromStream(loo);
-            loo.Close();
+            image = System.Drawing.Image.FromStream(stream);
+            stream.Close();
 
             int width = image.Width;
             int heigh = image.Height;
@@ -310,7 +310,7 @@ public partial class app360_PicList : System.Web.UI.Page
         finally
         {
             if (image != null) image.Dispose();
-            if (loo != null) loo.Close();
+            if (stream != null) stream.Close();
             if (resp != null) resp.Close();
         }
        

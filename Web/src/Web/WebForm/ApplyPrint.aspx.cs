@@ -62,8 +62,8 @@ sb.Append("Organization_Name,artificial_Person_Name,  certificale_Type,  dbo.add
                 reportApplyDoc = reportApply;
 
                 //加载外部编写的报表模板
-                string Aaa = Server.MapPath("LPrintReport.rpt");
-                reportApply.Load(Aaa);
+                string reportPath = Server.MapPath("LPrintReport.rpt");
+                reportApply.Load(reportPath);
 
 		        //设置报表数据源
                 reportApply.SetDataSource (MyDataSet.Tables[0]);
