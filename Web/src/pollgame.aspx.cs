@@ -52,12 +52,12 @@ public partial class PollGame : Page
         StringBuilder sbright = new StringBuilder();
         StringBuilder sbleft = new StringBuilder();
 
-        System.Data.DataTable guat = Facade.PopularityTopSystem.GetmmGamePoll(ip, result);
-        if (guat != null && guat.Rows.Count > 0)
+        System.Data.DataTable dtChallenge = Facade.PopularityTopSystem.GetmmGamePoll(ip, result);
+        if (dtChallenge != null && dtChallenge.Rows.Count > 0)
         {
-            for (int i = 0; i < guat.Rows.Count; i++)
+            for (int i = 0; i < dtChallenge.Rows.Count; i++)
             {
-                DataRow rowt = guat.Rows[i];
+                DataRow rowt = dtChallenge.Rows[i];
                 sbleft.Append("<div class=\"pkleft\">");
                 sbleft.Append("<ul class=\"one\">");
                 sbleft.Append("<li class=\"pktitle\">挑战者</li>");
@@ -71,12 +71,12 @@ public partial class PollGame : Page
                 ChallengeCount = Convert.ToInt32(rowt["countPoll"]);
             }
         }
-        System.Data.DataTable loat = Facade.PopularityTopSystem.GetmmGamePollagainst(ip, result);
-        if (loat != null && loat.Rows.Count > 0)
+        System.Data.DataTable dtAgainst = Facade.PopularityTopSystem.GetmmGamePollagainst(ip, result);
+        if (dtAgainst != null && dtAgainst.Rows.Count > 0)
         {
-            for (int i = 0; i < loat.Rows.Count; i++)
+            for (int i = 0; i < dtAgainst.Rows.Count; i++)
             {
-                DataRow rowt = loat.Rows[i];
+                DataRow rowt = dtAgainst.Rows[i];
                 sbleft.Append("<div class=\"pkright\">");
                 sbleft.Append("<ul class=\"one\">");
                 sbleft.Append("<li class=\"pktitle\">应战者</li>");
