@@ -249,10 +249,10 @@ public partial class appqq_PicList : System.Web.UI.Page
             stream.Close();
             int width = srcImage.Width;
             int height = srcImage.Height;
-            int swith = 0;
+            int widthnew = 0;
             if (height > 600)
             {
-                swith = width * 560 / height; str.Append("<img src=" + surl + " height=" + 560 + " width=" + swith + " />");
+                widthnew = width * 560 / height; str.Append("<img src=" + surl + " height=" + 560 + " width=" + widthnew + " />");
             }
             else
             {
