@@ -284,8 +284,7 @@ namespace CALDETEC.Web.CustomerInfo
 			TraceDebug.nWriteLog(0,"客户信息(客户信息页面层)","dgdCustomerInfoBind(int nProjectID)入口参数字段名称：",sQueryContent);
 			TraceDebug.nWriteLog(0,"客户信息(客户信息页面层)","dgdCustomerInfoBind(int nProjectID)入口参数条件名：",sParamName);
 			TraceDebug.nWriteLog(0,"客户信息(客户信息页面层)","dgdCustomerInfoBind(int nProjectID)入口参数条件名值：",sParamValue);
-			int nRecord=CustomerInfobinding(sQueryContent,sParamName,sParamValue);
-			return nRecord;
+			return CustomerInfobinding(sQueryContent,sParamName,sParamValue);
 		}
 		//客户信息绑定（客户绑定函数1）
 		private int CustomerInfobinding(string[] sQueryContent,string[] sParamName,string[] sParamValue)

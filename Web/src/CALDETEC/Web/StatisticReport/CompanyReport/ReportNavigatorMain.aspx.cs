@@ -92,9 +92,7 @@ namespace CALDETEC.Web.StatisticReport.CompanyReport
         private DataTable GetUpCompany(int nCompanyID)
         {
             CompaniesDB companiesDB = new CompaniesDB();
-            DataTable dt = companiesDB.GetCompanies(nCompanyID);
-
-            return dt;
+            return companiesDB.GetCompanies(nCompanyID);
         }
 
         private bool IsHaveRight(DataTable table, string sUpCompany)

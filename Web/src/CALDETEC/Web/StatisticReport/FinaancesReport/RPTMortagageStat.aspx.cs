@@ -110,8 +110,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 			pbdPara.nBuildingID=int.Parse(sBuildingID);
 			pbdPara.nProductType=1;
 			SaleReportDB srDb=new SaleReportDB();
-			MortagageStatRptDetail[] TempDetail=srDb.rMortagageStatRpt(pbdPara,DateTime.Parse(sTimeFm),DateTime.Parse(sTimeTo));
-			return TempDetail;
+			return srDb.rMortagageStatRpt(pbdPara,DateTime.Parse(sTimeFm),DateTime.Parse(sTimeTo));
 		}
 		#endregion
 		

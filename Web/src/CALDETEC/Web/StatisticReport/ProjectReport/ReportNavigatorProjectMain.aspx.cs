@@ -75,8 +75,7 @@ namespace CALDETEC.Web.StatisticReport.ProjectReport
 		private DataTable GetUpCompany(int nCompanyID )
 		{
 			CompaniesDB oCompaniesDB = new CompaniesDB();
-			DataTable table = oCompaniesDB.GetCompanies(nCompanyID);
-			return table;
+			return oCompaniesDB.GetCompanies(nCompanyID);
 		}
 		/// <summary>
 		/// 判断是否拥有该区域的权限

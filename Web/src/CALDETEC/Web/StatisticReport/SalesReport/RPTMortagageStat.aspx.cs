@@ -106,9 +106,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			myProductBase.nProductType		= 1;
 
 			SaleReportDB mySalReport	= new SaleReportDB();
-			MortagageStatRptDetail[] myMortagageStatRpt	= mySalReport.rMortagageStatRpt(myProductBase, DateTime.Parse(sTimeFm), DateTime.Parse(sTimeTo));
-
-			return myMortagageStatRpt;
+			return mySalReport.rMortagageStatRpt(myProductBase, DateTime.Parse(sTimeFm), DateTime.Parse(sTimeTo));
 		}
 
 		private DataTable ChangeDetailToTable(MortagageStatRptDetail[] TempDetail)
