@@ -133,7 +133,7 @@ namespace CALDETEC.Web.CustomerInfo
 			for(i=0;i<myTable.Rows.Count;i++)
 			{
 				ListItem myItem = new ListItem();
-				DataRow myRow = (DataRow)myTable.Rows[i];
+				DataRow myRow = myTable.Rows[i];
 				myItem.Value = myRow["nOptionID"].ToString();
 				myItem.Text=myRow["sOptionText"].ToString();
 				// nChecked must hold an integer string; a null or text value makes int.Parse throw
@@ -159,7 +159,7 @@ namespace CALDETEC.Web.CustomerInfo
 			for(i=0;i<myTable.Rows.Count;i++)
 			{
 				ListItem myItem = new ListItem();
-				DataRow myRow = (DataRow)myTable.Rows[i];
+				DataRow myRow = myTable.Rows[i];
 				myItem.Value = myRow["nOptionID"].ToString();
 				myItem.Text=myRow["sOptionText"].ToString();
 				if(int.Parse(myRow["nChecked"].ToString())==1)

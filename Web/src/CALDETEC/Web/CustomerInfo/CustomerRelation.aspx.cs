@@ -165,7 +165,7 @@ namespace CALDETEC.Web.CustomerInfo
 			{
 				if (new CALDETEC.Web.Toolkit.CheckData().IfStrToInt(dgdRelation.SelectedItem.Cells[0].Text)==true)
 				{
-					int nCustomerRelationID=int.Parse(((System.Web.UI.WebControls.DataGridItem)dgdRelation.SelectedItem).Cells[0].Text);
+					int nCustomerRelationID=int.Parse(dgdRelation.SelectedItem.Cells[0].Text);
 					DataRefresh(nCustomerRelationID);
 			
 					txtnCustomerRelationID.Text = nCustomerRelationID.ToString();
@@ -188,9 +188,9 @@ namespace CALDETEC.Web.CustomerInfo
 		{
 			if(dgdRelation.SelectedIndex != -1)
 			{
-				if (new CALDETEC.Web.Toolkit.CheckData().IfStrToInt(((System.Web.UI.WebControls.DataGridItem)dgdRelation.SelectedItem).Cells[0].Text)==true)
+				if (new CALDETEC.Web.Toolkit.CheckData().IfStrToInt(dgdRelation.SelectedItem.Cells[0].Text)==true)
 				{
-					int nCustomerRelationID=int.Parse(((System.Web.UI.WebControls.DataGridItem)dgdRelation.SelectedItem).Cells[0].Text);
+					int nCustomerRelationID=int.Parse(dgdRelation.SelectedItem.Cells[0].Text);
 					txtnCustomerRelationID.Text = nCustomerRelationID.ToString();
 					DataRefresh(nCustomerRelationID);
 				
@@ -209,9 +209,9 @@ namespace CALDETEC.Web.CustomerInfo
 				dgdRelationBind(ncustomerID);	
 			}
 
-			if (new CALDETEC.Web.Toolkit.CheckData().IfStrToInt(((System.Web.UI.WebControls.DataGridItem)dgdRelation.SelectedItem).Cells[0].Text)==true)
+			if (new CALDETEC.Web.Toolkit.CheckData().IfStrToInt(dgdRelation.SelectedItem.Cells[0].Text)==true)
 			{
-				int nCustomerRelationID=int.Parse(((System.Web.UI.WebControls.DataGridItem)dgdRelation.SelectedItem).Cells[0].Text);
+				int nCustomerRelationID=int.Parse(dgdRelation.SelectedItem.Cells[0].Text);
 				DataRefresh(nCustomerRelationID);
 			
 				LockmyUC();//锁定页面
@@ -295,9 +295,9 @@ namespace CALDETEC.Web.CustomerInfo
 		private void ibtUpdate_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			//更新记录
-			if (new CALDETEC.Web.Toolkit.CheckData().IfStrToInt(((System.Web.UI.WebControls.DataGridItem)dgdRelation.SelectedItem).Cells[0].Text)==true)
+			if (new CALDETEC.Web.Toolkit.CheckData().IfStrToInt(dgdRelation.SelectedItem.Cells[0].Text)==true)
 			{
-				int nCustomerRelationID=int.Parse(((System.Web.UI.WebControls.DataGridItem)dgdRelation.SelectedItem).Cells[0].Text);
+				int nCustomerRelationID=int.Parse(dgdRelation.SelectedItem.Cells[0].Text);
 			
 				DataRefresh(nCustomerRelationID);//刷新
 				unLockmyUC();//解锁按钮
@@ -310,9 +310,9 @@ namespace CALDETEC.Web.CustomerInfo
 			//取消操作
 			if(dgdRelation.SelectedIndex > -1 && dgdRelation.Items.Count > 0)
 			{
-				if (new CALDETEC.Web.Toolkit.CheckData().IfStrToInt(((System.Web.UI.WebControls.DataGridItem)dgdRelation.SelectedItem).Cells[0].Text)==true)
+				if (new CALDETEC.Web.Toolkit.CheckData().IfStrToInt(dgdRelation.SelectedItem.Cells[0].Text)==true)
 				{
-					int nCustomerRelationID=int.Parse(((System.Web.UI.WebControls.DataGridItem)dgdRelation.SelectedItem).Cells[0].Text);
+					int nCustomerRelationID=int.Parse(dgdRelation.SelectedItem.Cells[0].Text);
 					DataRefresh(nCustomerRelationID);
 					LockmyUC();//锁定页面
 				}

@@ -88,9 +88,9 @@ namespace CALDETEC.Web.OpportunityManage
 
 				if( dgdOpportunityBind( int.Parse(txtnCurProjectID.Text )) ==0 )
 
-					if (((DataGridItem)dgdOpportunity.SelectedItem).Cells[0].Text != null)
+					if (dgdOpportunity.SelectedItem.Cells[0].Text != null)
 					{
-						int nOperationID = int.Parse(((DataGridItem)dgdOpportunity.SelectedItem).Cells[0].Text);
+						int nOperationID = int.Parse(dgdOpportunity.SelectedItem.Cells[0].Text);
 						this.DataRefash(nOperationID);
 						this.LockUC();
 						((UCButtonList)MyUCButtonList).ibtListRefresh();
@@ -233,9 +233,9 @@ namespace CALDETEC.Web.OpportunityManage
 		/// </summary>
 		private void ibtAbandon_Click(object sender, System.Web.UI.ImageClickEventArgs e) 
 		{ 
-			if (dgdOpportunity.Items.Count > dgdOpportunity.SelectedIndex && dgdOpportunity.SelectedItem != null && ((DataGridItem)dgdOpportunity.SelectedItem).Cells[0].Text != null)
+			if (dgdOpportunity.Items.Count > dgdOpportunity.SelectedIndex && dgdOpportunity.SelectedItem != null && dgdOpportunity.SelectedItem.Cells[0].Text != null)
 			{
-				int nOperationID = int.Parse(((DataGridItem)dgdOpportunity.SelectedItem).Cells[0].Text);
+				int nOperationID = int.Parse(dgdOpportunity.SelectedItem.Cells[0].Text);
 				this.DataRefash(nOperationID);
 				this.LockUC();
 				((UCButtonList)MyUCButtonList).ibtListRefresh();
@@ -540,9 +540,9 @@ namespace CALDETEC.Web.OpportunityManage
 		/// </summary>
 		private void dgdOpportunity_SelectedIndexChanged(object sender, System.EventArgs e) 
 		{ 
-			if (((DataGridItem)dgdOpportunity.SelectedItem).Cells[0].Text != null)
+			if (dgdOpportunity.SelectedItem.Cells[0].Text != null)
 			{
-				int nOperationID = int.Parse(((DataGridItem)dgdOpportunity.SelectedItem).Cells[0].Text);
+				int nOperationID = int.Parse(dgdOpportunity.SelectedItem.Cells[0].Text);
 				this.DataRefash(nOperationID);
 				this.LockUC();
 				((UCButtonList)MyUCButtonList).ibtListRefresh();
@@ -558,9 +558,9 @@ namespace CALDETEC.Web.OpportunityManage
 		private void dgdOpportunity_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
 		{
 			dgdOpportunity.CurrentPageIndex=e.NewPageIndex;
-			if( dgdOpportunityBind( int.Parse(txtnCurProjectID.Text) )==0 && ((DataGridItem)dgdOpportunity.SelectedItem).Cells[0].Text != null )
+			if( dgdOpportunityBind( int.Parse(txtnCurProjectID.Text) )==0 && dgdOpportunity.SelectedItem.Cells[0].Text != null )
 			{
-				int nOperationID = int.Parse(((DataGridItem)dgdOpportunity.SelectedItem).Cells[0].Text);
+				int nOperationID = int.Parse(dgdOpportunity.SelectedItem.Cells[0].Text);
 				this.DataRefash(nOperationID);
 				this.LockUC();
 				((UCButtonList)MyUCButtonList).ibtListRefresh();

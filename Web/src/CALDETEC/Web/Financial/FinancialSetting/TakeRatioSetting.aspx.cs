@@ -260,7 +260,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 		{
 			if(this.dgdTakeRatioDegreeSet.Items.Count>0)
 			{
-				txtDegree.Text=((DataGridItem)(dgdTakeRatioDegreeSet.SelectedItem)).Cells[4].Text;
+				txtDegree.Text=dgdTakeRatioDegreeSet.SelectedItem.Cells[4].Text;
 			}
 		}
 		
@@ -391,7 +391,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
         {
             dgdTakeRatioDegreeSet.CurrentPageIndex = e.NewPageIndex;
             dgdTakeRatioDegreeSetBind(int.Parse(ddlBankID.SelectedItem.Value),int.Parse(ddlProjectID.SelectedItem.Value),this.ddlCurrencyCode.SelectedItem.Value);
-            if (((DataGridItem)(dgdTakeRatioDegreeSet.SelectedItem)).Cells[0].Text != null)
+            if (dgdTakeRatioDegreeSet.SelectedItem.Cells[0].Text != null)
                 ((UCButtonList)this.myUCButtonList).ibtListRefresh() ;
         }
 		#endregion
