@@ -207,7 +207,7 @@ namespace CALDETEC.Web.CustomerInfo
 				else
 				{
 					sStatResult += dr["sSelectOptionName"].ToString() + ":&nbsp;";
-					sStatResult += "<font color='blue'>" + dr["dlOdds"].ToString().ToString() + "%</font>&nbsp;&nbsp;";
+					sStatResult += "<font color='blue'>" + dr["dlOdds"].ToString() + "%</font>&nbsp;&nbsp;";
 				}
 			}
 			return sStatResult;

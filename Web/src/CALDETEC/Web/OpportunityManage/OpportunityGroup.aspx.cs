@@ -104,7 +104,7 @@ namespace CALDETEC.Web.OpportunityManage
 			Fields[0] = "sPhaseName" ;
 			Fields[1] = "dlPhaseRate";
 			cmpOperator[0] = "=" + nProjectID.ToString();
-			PhasesDetail = OpportunityPhases.GetOpportunityPhasesInfo(Fields, (string)"nProjectID", cmpOperator[0]);
+			PhasesDetail = OpportunityPhases.GetOpportunityPhasesInfo(Fields, "nProjectID", cmpOperator[0]);
 			
 			SetDataSource();
 		}

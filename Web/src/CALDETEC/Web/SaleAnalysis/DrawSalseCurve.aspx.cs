@@ -22,22 +22,22 @@ namespace CALDETEC.Web.SaleAnalysis
 			int nStatPoint;												//预计销售数据采样时间点（一个月）
 			// 在此处放置用户代码以初始化页面
 			if(Request.Params["nProjectID"] != null && Request.Params["nProjectID"].Trim() != "")
-				nProjectID = int.Parse((string)Request.Params["nProjectID"].ToString());
+				nProjectID = int.Parse(Request.Params["nProjectID"].ToString());
 			else
 				nProjectID = int.Parse(Session["nProjectID"].ToString());
 
 			if(Request.Params["nOperatorID"] != null && Request.Params["nOperatorID"].Trim() != "")
-				nOperatorID = int.Parse((string)Request.Params["nOperatorID"].ToString());
+				nOperatorID = int.Parse(Request.Params["nOperatorID"].ToString());
 			else
 				nOperatorID = int.Parse(Session["nUserID"].ToString());
 
 			if(Request.Params["dtStartDate"] != null && Request.Params["dtStartDate"].Trim() != "")
-				dtStartDate = DateTime.Parse((string)Request.Params["dtStartDate"].ToString());
+				dtStartDate = DateTime.Parse(Request.Params["dtStartDate"].ToString());
 			else
 				dtStartDate = DateTime.Today; 
 
 			if(Request.Params["nStatPoint"] != null && Request.Params["nStatPoint"].Trim() != "")
-				nStatPoint = int.Parse((string)Request.Params["nStatPoint"].ToString());
+				nStatPoint = int.Parse(Request.Params["nStatPoint"].ToString());
 			else
 				nStatPoint =0;
 

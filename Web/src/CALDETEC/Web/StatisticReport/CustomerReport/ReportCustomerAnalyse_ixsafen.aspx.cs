@@ -55,27 +55,27 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 		{
 			string sStartDate = System.DateTime.Now.ToShortDateString();
 			if(Request.Params["dtStartDate"] != null)
-				sStartDate = ((string)Request.Params["dtStartDate"]).ToString();
+				sStartDate = Request.Params["dtStartDate"].ToString();
 			this.txtStartDate.Text = sStartDate;
 			string sEndDate = System.DateTime.Now.ToShortDateString();
 			if(Request.Params["dtEndDate"] != null)
-				sEndDate = ((string)Request.Params["dtEndDate"]).ToString();
+				sEndDate = Request.Params["dtEndDate"].ToString();
 			this.txtEndDate.Text = sEndDate;
 			string sProjectID = "-1";
 			// A project ID of "0" is handled the same as a missing one and becomes "-1".
 			if(Request.Params["nProjectID"] != null)
 				if (Request.Params["nProjectID"].ToString() !="0")
-				sProjectID = ((string)Request.Params["nProjectID"]).ToString();
+				sProjectID = Request.Params["nProjectID"].ToString();
 			this.txtProjectID.Text = sProjectID;
 
 			string sEventType = "-1";
 			if(Request.Params["sEventType"] != null)
-				sEventType = ((string)Request.Params["sEventType"]).ToString();
+				sEventType = Request.Params["sEventType"].ToString();
 			this.txtEventType.Text = sEventType;
 			
 			string sType = "1";
 			if(Request.Params["sType"] != null)
-				sType = ((string)Request.Params["sType"]).ToString().Trim();
+				sType = Request.Params["sType"].ToString().Trim();
 			this.txtType.Text = sType;
 		}
 

@@ -110,7 +110,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             ddlProject.DataBind();
             try
             {//利用sesion对象记录上次用户所选择的项目（nProjectID）
-                ddlSelected(ddlProject, (string)Session["nProjectID"].ToString());
+                ddlSelected(ddlProject, Session["nProjectID"].ToString());
             }
             catch
             { }

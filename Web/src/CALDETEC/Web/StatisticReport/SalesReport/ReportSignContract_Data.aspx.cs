@@ -411,12 +411,12 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					if(e.Item.ItemIndex == 0)
 					{
 						Session["Report_ItemIndex"] = 1;
-						e.Item.Cells[0].Text = (string)Session["Report_ItemIndex"].ToString();
+						e.Item.Cells[0].Text = Session["Report_ItemIndex"].ToString();
 					}
 					else if(str.IndexOf("小计：")<0 && str.IndexOf("总计：")<0 )
 					{
 						Session["Report_ItemIndex"] = int.Parse(Session["Report_ItemIndex"].ToString())+1;
-						e.Item.Cells[0].Text = (string)Session["Report_ItemIndex"].ToString();
+						e.Item.Cells[0].Text = Session["Report_ItemIndex"].ToString();
 					}
 				}
 				catch(Exception w)
