@@ -207,8 +207,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
                         for (j = 0; j < sFilterTextArr.Length; j++)
 					    {                        
                             filternew = newxn.Clone();
-						    ((XmlAttribute)filternew.Attributes["SelectFlag"]).Value="1";
-						    ((XmlAttribute)filternew.Attributes["Text"]).Value=sFilterTextArr[j].ToString();
+						    filternew.Attributes["SelectFlag"].Value="1";
+						    filternew.Attributes["Text"].Value=sFilterTextArr[j].ToString();
                             xn.AppendChild(filternew);
 					    }					    
 				    }
@@ -216,8 +216,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				    {
                         newxn = xn.FirstChild.Clone();
                         xn.RemoveAll();
-                        ((XmlAttribute)newxn.Attributes["SelectFlag"]).Value = "0";
-                        ((XmlAttribute)newxn.Attributes["Text"]).Value = "";
+                        newxn.Attributes["SelectFlag"].Value = "0";
+                        newxn.Attributes["Text"].Value = "";
                         xn.AppendChild(newxn);
 				    }			
 					xmldoc.Save(spath);
@@ -235,15 +235,15 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 					xn=(XmlNode)myEnumerator.Current;
 					if (sOldFilterNodeName==xn.ParentNode.Name)
 					{
-						strFile+=" or " + xn.ParentNode.Name+"='"+((XmlAttribute)xn.Attributes["Text"]).Value +"' ";
+						strFile+=" or " + xn.ParentNode.Name+"='"+xn.Attributes["Text"].Value +"' ";
 					}
 					else if(strFile=="")
 					{
-						strFile+="[(" + xn.ParentNode.Name+"='"+((XmlAttribute)xn.Attributes["Text"]).Value +"' ";
+						strFile+="[(" + xn.ParentNode.Name+"='"+xn.Attributes["Text"].Value +"' ";
 					}
 					else
 					{
-						strFile+=") and ( " + xn.ParentNode.Name+"='"+((XmlAttribute)xn.Attributes["Text"]).Value +"' ";
+						strFile+=") and ( " + xn.ParentNode.Name+"='"+xn.Attributes["Text"].Value +"' ";
 					}
 					sOldFilterNodeName=xn.ParentNode.Name;
 				}
@@ -269,7 +269,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
                 {
                     newxn = xn.ChildNodes[i];
                     xnGroup = xnSearch.SelectSingleNode("//*/" + newxn.Name + "[@FieldType='Number']");
-                    if (xnGroup != null && ((XmlAttribute)xnGroup.Attributes["FieldType"]).Value == "Number" && newxn.Attributes["href"] == null && newxn.Name != "OwnerNum" && newxn.Name != "BuyHouseNum")
+                    if (xnGroup != null && xnGroup.Attributes["FieldType"].Value == "Number" && newxn.Attributes["href"] == null && newxn.Name != "OwnerNum" && newxn.Name != "BuyHouseNum")
                     {
                         dtTable.Columns.Add(newxn.Name, typeof(decimal));
                     }
@@ -299,7 +299,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
                         newRow[i] = HttpUtility.HtmlEncode(newxn.InnerText);
                         if (newxn.Attributes["href"] != null && newxn.Attributes["href"].ToString() != "")
                         {
-                            sXmlPath = ((XmlAttribute)newxn.Attributes["href"]).Value + "&sHistoryUrl=true";
+                            sXmlPath = newxn.Attributes["href"].Value + "&sHistoryUrl=true";
                             newRow[newxn.Name] = "<a href='" + HttpUtility.HtmlEncode(sXmlPath) + "' target=_parent>" + HttpUtility.HtmlEncode(newxn.InnerText) + "</a>";
                         }
                     }

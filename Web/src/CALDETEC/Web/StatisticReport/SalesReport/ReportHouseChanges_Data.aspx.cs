@@ -216,10 +216,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				{
 					node = doc.SelectSingleNode("HouseChangesReport/FilterGroup");//得到节点列表
 					XmlElement xmlelement;
-					xmlelement = (XmlElement)doc.CreateElement(sFilterName);
+					xmlelement = doc.CreateElement(sFilterName);
 					node.AppendChild(xmlelement);
 					XmlElement xmlelement1;
-					xmlelement1 = (XmlElement)doc.CreateElement("FilterValue");
+					xmlelement1 = doc.CreateElement("FilterValue");
 					xmlelement.AppendChild(xmlelement1);
 					xmlelement1.SetAttribute("Text",	"");
 					xmlelement1.SetAttribute("SelectFlag",	"0");

@@ -209,8 +209,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						for(int i=0;i<sFilter.Length;i++)
 						{
 							XmlNode objNewNode = objNode.Clone();
-							((XmlAttribute)objNewNode.Attributes["SelectFlag"]).Value = "1";
-							((XmlAttribute)objNewNode.Attributes["Text"]).Value = sFilter[i].ToString();
+							objNewNode.Attributes["SelectFlag"].Value = "1";
+							objNewNode.Attributes["Text"].Value = sFilter[i].ToString();
 							MyXmlNode.AppendChild(objNewNode);
 						}//--for
 					}//--if
@@ -219,8 +219,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						XmlNode objNode = MyXmlNode.FirstChild.Clone();
 						MyXmlNode.RemoveAll();
 						
-						((XmlAttribute)objNode.Attributes["SelectFlag"]).Value = "0";
-						((XmlAttribute)objNode.Attributes["Text"]).Value = "";
+						objNode.Attributes["SelectFlag"].Value = "0";
+						objNode.Attributes["Text"].Value = "";
 						MyXmlNode.AppendChild(objNode);
 					}//--else
 					objXmlDocument.Save(sFilePath);
@@ -240,12 +240,12 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				{
 					XmlNode oXmlNode = (XmlNode)_IEnumerator.Current  ;
                     if(sTempParentName == oXmlNode.ParentNode.Name)
-						sStrTemp = sStrTemp+" or "+oXmlNode.ParentNode.Name+"='"+((XmlAttribute)oXmlNode.Attributes["Text"]).Value+"' ";
+						sStrTemp = sStrTemp+" or "+oXmlNode.ParentNode.Name+"='"+oXmlNode.Attributes["Text"].Value+"' ";
 					else
 						if(sStrTemp =="")
-							sStrTemp = sStrTemp+"[("+oXmlNode.ParentNode.Name+"='"+((XmlAttribute)oXmlNode.Attributes["Text"]).Value+"' ";
+							sStrTemp = sStrTemp+"[("+oXmlNode.ParentNode.Name+"='"+oXmlNode.Attributes["Text"].Value+"' ";
 						else
-							sStrTemp = sStrTemp+") and ( "+oXmlNode.ParentNode.Name+"='"+((XmlAttribute)oXmlNode.Attributes["Text"]).Value+"' ";
+							sStrTemp = sStrTemp+") and ( "+oXmlNode.ParentNode.Name+"='"+oXmlNode.Attributes["Text"].Value+"' ";
 					sTempParentName = oXmlNode.ParentNode.Name;
 				}
 				sStrTemp = sStrTemp+")]";
@@ -277,7 +277,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				objXmlNodeTemp1 = objXmlNodeTemp.SelectSingleNode("//*/"+tempChildNode.Name+"[@FieldType='Number']");
 				if(objXmlNodeTemp1 != null)
 				{
-					if(((XmlAttribute)objXmlNodeTemp1.Attributes["FieldType"]).Value =="Number" && tempChildNode.Attributes["href"]== null)
+					if(objXmlNodeTemp1.Attributes["FieldType"].Value =="Number" && tempChildNode.Attributes["href"]== null)
 						dtbData.Columns.Add(tempChildNode.Name,typeof(System.Decimal));
 					else
                         dtbData.Columns.Add(tempChildNode.Name);
@@ -298,9 +298,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					if(tempChildNode.InnerText == "1900-1-1")
 						newRow[i] = "";
 
-					if(tempChildNode.Attributes["href"]!= null && ((XmlAttribute)tempChildNode.Attributes["href"]).ToString() != "")
+					if(tempChildNode.Attributes["href"]!= null && tempChildNode.Attributes["href"].ToString() != "")
 					{
-						sURL = ((XmlAttribute)tempChildNode.Attributes["href"]).Value;
+						sURL = tempChildNode.Attributes["href"].Value;
 						sURL = sURL +"&sHistoryUrl=true";
 						newRow[tempChildNode.Name]= "<a href=\"" + HttpUtility.HtmlAttributeEncode(sURL) + "\" target=_parent>" + HttpUtility.HtmlEncode(tempChildNode.InnerText) + "</a>";
 					}

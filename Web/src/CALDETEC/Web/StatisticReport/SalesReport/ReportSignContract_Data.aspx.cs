@@ -216,8 +216,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 							//添加节点
 							XmlNode node =xnode.Clone();
 							//给新添加的节点赋值
-							((XmlAttribute)node.Attributes["SelectFlag"]).Value ="1";
-							((XmlAttribute)node.Attributes["Text"]).Value =sFilterTexts[i].ToString();
+							node.Attributes["SelectFlag"].Value ="1";
+							node.Attributes["Text"].Value =sFilterTexts[i].ToString();
 							ParentNode.AppendChild(node);
 						}
 					}
@@ -229,8 +229,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						ParentNode.RemoveAll();
 						//添加节点
 						//给新添加的节点赋值
-						((XmlAttribute)xnode.Attributes["SelectFlag"]).Value ="0";
-						((XmlAttribute)xnode.Attributes["Text"]).Value ="";
+						xnode.Attributes["SelectFlag"].Value ="0";
+						xnode.Attributes["Text"].Value ="";
 						ParentNode.AppendChild(xnode);
 					}
 					
@@ -248,15 +248,15 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				{
 					if(ParentNodeName==node.ParentNode.Name)
 					{
-						FilterValue += " or "+node.ParentNode.Name+"='" + ((XmlAttribute)node.Attributes["Text"]).Value + "' ";
+						FilterValue += " or "+node.ParentNode.Name+"='" + node.Attributes["Text"].Value + "' ";
 					}
 					else if(FilterValue=="")
 					{
-						FilterValue += "["+"("+node.ParentNode.Name+"='" + ((XmlAttribute)node.Attributes["Text"]).Value + "' ";
+						FilterValue += "["+"("+node.ParentNode.Name+"='" + node.Attributes["Text"].Value + "' ";
 					}
 					else
 					{
-						FilterValue += ") and ( "+node.ParentNode.Name+"='" + ((XmlAttribute)node.Attributes["Text"]).Value + "' ";
+						FilterValue += ") and ( "+node.ParentNode.Name+"='" + node.Attributes["Text"].Value + "' ";
 					}
 					ParentNodeName=node.ParentNode.Name;
 				}
@@ -284,7 +284,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					XmlNode node1=firstNode.ChildNodes[i];
 					xnodeField=xnode1.SelectSingleNode("//*/"+node1.Name +"[@FieldType='Number']") ;
 
-					if( xnodeField != null && ((XmlAttribute)xnodeField.Attributes["FieldType"]).Value == "Number" && node1.Attributes["href"] == null)
+					if( xnodeField != null && xnodeField.Attributes["FieldType"].Value == "Number" && node1.Attributes["href"] == null)
 						dt.Columns.Add(node1.Name,typeof(System.Decimal));
 					else	
 						dt.Columns.Add(node1.Name);
@@ -323,7 +323,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						if(new CheckData().IfStrToDecimal(node1.InnerText))
 							node1.InnerText = decimal.Parse(node1.InnerText).ToString("N");
 						//修改链接，所以要加“&sHistoryUrl=true”
-						sHistoryUrl = ((XmlAttribute)node1.Attributes["href"]).Value + "&sHistoryUrl=true";
+						sHistoryUrl = node1.Attributes["href"].Value + "&sHistoryUrl=true";
 						//修改单元格，加上连接按钮
 						dr[node1.Name] = "<a href='"+ HttpUtility.HtmlAttributeEncode(sHistoryUrl) + "' target=_parent>" + Server.HtmlEncode(node1.InnerText) + "</a>";
 					}
