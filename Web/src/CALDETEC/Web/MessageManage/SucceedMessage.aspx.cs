@@ -103,9 +103,9 @@ namespace CALDETEC.Web.MessageManage
 			int pagecount;
 			int size=this.dgdSucceedMessage.PageSize;
 			if (count % size == 0)
-				pagecount = (int)(count/size);
+				pagecount = count/size;
 			else
-				pagecount = (int)(count/size)+1;
+				pagecount = count/size+1;
 			if (pagecount <= this.dgdSucceedMessage.CurrentPageIndex || this.dgdSucceedMessage.CurrentPageIndex < 0)
 				this.dgdSucceedMessage.CurrentPageIndex = 0;
 			if(this.dgdSucceedMessage.SelectedIndex == -1 || this.dgdSucceedMessage.SelectedIndex >= count)

@@ -73,7 +73,7 @@ namespace CALDETEC.Web.OpportunityManage
 			
 			if (Total >0)
 			{
-				g.FillPie(new SolidBrush(IDColor[0]),bluered, 0, (int)360);
+				g.FillPie(new SolidBrush(IDColor[0]),bluered, 0, 360);
 				
 				float[] MidleAngle=new float[ProcessesDetail.Length];
 				

@@ -545,7 +545,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 				ReceiptsDetail c = new ReceiptsDetail();
 
 
-				c.dlMoneyPayed= (decimal)decimal.Parse(txtMoneyPayed.Text);
+				c.dlMoneyPayed= decimal.Parse(txtMoneyPayed.Text);
 				c.dtCreateDate=DateTime.Today; 
 				c.dtReceiptDate=DateTime.Parse(txtReceiptDate.Text);
 				c.nPayedMannerID=int.Parse(ddlPayMethod.SelectedItem.Value);

@@ -295,9 +295,9 @@ namespace CALDETEC.Web.Financial.FinancialOperate
             int iPageCount = this.dgdReceiptBooks.PageSize;
             int iPageSum = 0;
             if (iSumCount % iPageCount == 0)
-                iPageSum = (int)iSumCount / iPageCount;
+                iPageSum = iSumCount / iPageCount;
             else
-                iPageSum = (int)iSumCount / iPageCount + 1;
+                iPageSum = iSumCount / iPageCount + 1;
 
             if (this.dgdReceiptBooks.CurrentPageIndex >= this.dgdReceiptBooks.PageCount || this.dgdReceiptBooks.CurrentPageIndex < 0)
                 this.dgdReceiptBooks.CurrentPageIndex = 0;

@@ -110,7 +110,7 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 			int	nRoleID =0;
 			try
 			{
-				nRoleID				= (int)System.Int32.Parse( Session["nRoleID"].ToString() );
+				nRoleID				= System.Int32.Parse( Session["nRoleID"].ToString() );
 				TraceDebug.nWriteLog(TraceDebug.enumLogFlag.AppTrace,nRoleID.ToString() );
 
 			}
