@@ -331,10 +331,10 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 				Response.Write(addscript);
 				return;
 			}
-			string sProjectID = ((DropDownList)ddlProject).SelectedItem.Value;
-			string sRegionID = ((DropDownList)ddlRegion).SelectedItem.Value;
-			string sPeriod = ((DropDownList)ddlPeriod).SelectedItem.Value;
-			string sBuildingID = ((DropDownList)ddlBuilding).SelectedItem.Value;
+			string sProjectID = ddlProject.SelectedItem.Value;
+			string sRegionID = ddlRegion.SelectedItem.Value;
+			string sPeriod = ddlPeriod.SelectedItem.Value;
+			string sBuildingID = ddlBuilding.SelectedItem.Value;
 			string sTimeFm = sQueryValue(this.txtTimeFm.Text);
 			string sTimeTo = sQueryValue(this.txtTimeTo.Text);
 			sProjectID = sQueryValue(sProjectID);

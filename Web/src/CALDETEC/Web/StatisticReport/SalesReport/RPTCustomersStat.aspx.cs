@@ -147,7 +147,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					varsSincerity=this.dgdSalesReport.Items[i].Cells[2].Text;  //新增客户数
 					varsSignContract=this.dgdSalesReport.Items[i].Cells[3].Text;  //成交客户数
 					varsNewSignContract=this.dgdSalesReport.Items[i].Cells[4].Text;  //新增客户成交数
-					vartitleName=((TableCell)this.dgdSalesReport.Items[i].Cells[0]).Text;	//数据段名称
+					vartitleName=this.dgdSalesReport.Items[i].Cells[0].Text;	//数据段名称
 					if (vartitleName!= null)
 					{
 						// A non-numeric cell, such as a blank one, is plotted as 0 so every series

@@ -290,8 +290,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			dgd.Height=Unit.Parse(nGraphHeight.ToString());
 			for (int p=0;p<dgdnum;p++)
 			{
-				parastr2=((TableCell)dgd.Items[p].Cells[2]).Text;
-				parastr3=((TableCell)dgd.Items[p].Cells[0]).Text;
+				parastr2=dgd.Items[p].Cells[2].Text;
+				parastr3=dgd.Items[p].Cells[0].Text;
 				strChartHeight=strChartHeight + "," + parastr2;
 				strSeriesName=strSeriesName + "," + parastr3;
 				sRptValues=sRptValues +"1,"+parastr2+";";
