@@ -337,7 +337,7 @@ namespace CALDETEC.Web.CustomerInfo {
 		{
 			string sAnalysisGroupID = "";
 			for(int i=0;i<dgdAnalysisGroup.Items.Count;i++)
-				if(((CheckBox)((TableRow)dgdAnalysisGroup.Items[i]).Cells[0].FindControl("chkData3")).Checked == true)
+				if(((CheckBox)dgdAnalysisGroup.Items[i].Cells[0].FindControl("chkData3")).Checked == true)
 					sAnalysisGroupID = sAnalysisGroupID + dgdAnalysisGroup.Items[i].Cells[1].Text + ",";
 			if(sAnalysisGroupID.Length > 0)
 				sAnalysisGroupID = sAnalysisGroupID.Substring(0, sAnalysisGroupID.Length - 1);

@@ -545,7 +545,7 @@ namespace CALDETEC.Web.CustomerInfo
 			string sCustomerType;
 			try
 			{
-				sCustomerType=((TableRow)dgdCustomerInfo.SelectedItem).Cells[1].Text;
+				sCustomerType=dgdCustomerInfo.SelectedItem.Cells[1].Text;
 			}
 			catch
 			{
@@ -1205,9 +1205,9 @@ namespace CALDETEC.Web.CustomerInfo
 				string sDevelopTypeID;
 				sDevelopTypeID=(string) DataBinder.Eval(e.Item.DataItem,"nDevelopTypeID");
 				if (sDevelopTypeID=="1")
-					((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].ForeColor=Color.Blue;
+					e.Item.Cells[2].ForeColor=Color.Blue;
 				else if(sDevelopTypeID=="4")
-					((System.Web.UI.WebControls.TableRow)e.Item).Cells[2].ForeColor=Color.Red;
+					e.Item.Cells[2].ForeColor=Color.Red;
 			}
 	
 		}

@@ -187,7 +187,7 @@ namespace CALDETEC.Web.CustomerInfo
             {
                 if (Request.Params["sSaveStatus"] == "Insert")
                 {
-                    string myRelationName = ((TableRow)dgdRelation.SelectedItem).Cells[0].Text;
+                    string myRelationName = dgdRelation.SelectedItem.Cells[0].Text;
 
                     doc.Load(Server.MapPath("CustomerRelation.xml"));
                     string strPath = "Users/User[@UserID='" + Session["nUserID"].ToString() + "']";
@@ -203,7 +203,7 @@ namespace CALDETEC.Web.CustomerInfo
                 }
                 else if (Request.Params["sSaveStatus"] == "Update")
                 {
-                    int myRelationID = int.Parse(((TableRow)dgdRelation.SelectedItem).Cells[1].Text);
+                    int myRelationID = int.Parse(dgdRelation.SelectedItem.Cells[1].Text);
                     if (myRelationID != 0)
                         new CustomerRelationDB().nDeleteCustomerRelation(myRelationID);
                 }
@@ -308,7 +308,7 @@ namespace CALDETEC.Web.CustomerInfo
             if (dgdRelation != null && dgdRelation.Items.Count > 0)
             {
                 dgdRelation.SelectedIndex = 0;
-                if (new CheckData().IfStrToInt(((TableRow)dgdRelation.SelectedItem).Cells[0].Text))
+                if (new CheckData().IfStrToInt(dgdRelation.SelectedItem.Cells[0].Text))
                 {
                     DataRefresh();
                 }
@@ -326,7 +326,7 @@ namespace CALDETEC.Web.CustomerInfo
             {
                 if (Request.Params["sSaveStatus"] == "Insert")
                 {
-                    string strSelectName = ((TableRow)dgdRelation.SelectedItem).Cells[0].Text;
+                    string strSelectName = dgdRelation.SelectedItem.Cells[0].Text;
                     doc.Load(Server.MapPath("CustomerRelation.xml"));
                     string strPath = "Users/User[@UserID='" + Session["nUserID"].ToString() + "']";
 
@@ -355,7 +355,7 @@ namespace CALDETEC.Web.CustomerInfo
                 }
                 else if (Request.Params["sSaveStatus"] == "Update")
                 {
-                    int myRelationID = int.Parse(((TableRow)dgdRelation.SelectedItem).Cells[1].Text);
+                    int myRelationID = int.Parse(dgdRelation.SelectedItem.Cells[1].Text);
                     txtnRelationID.Text = myRelationID.ToString();
 
                     if (myRelationID != 0)

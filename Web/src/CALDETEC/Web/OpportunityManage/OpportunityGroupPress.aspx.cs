@@ -207,7 +207,7 @@ namespace CALDETEC.Web.OpportunityManage
 			if (details != null && details.Length > 0)
 			{
 				Result=0;
-				txtnCurCustID.Text = ((TableRow)dgdActProcess.SelectedItem).Cells[0].Text.Trim()!=""?((TableRow)dgdActProcess.SelectedItem).Cells[0].Text:"0";
+				txtnCurCustID.Text = dgdActProcess.SelectedItem.Cells[0].Text.Trim()!=""?dgdActProcess.SelectedItem.Cells[0].Text:"0";
 				ReturnURL(txtsCurNo.Text);
 			}
 			return Result;
@@ -243,7 +243,7 @@ namespace CALDETEC.Web.OpportunityManage
 			if (ActionDetails != null && ActionDetails.Length > 0)
 			{
 				Result=0;
-				SetLabel(((TableRow)dgdCustomerAct.SelectedItem).Cells[4].Text);
+				SetLabel(dgdCustomerAct.SelectedItem.Cells[4].Text);
 			}    
 			return Result;			
 		}
@@ -290,13 +290,13 @@ namespace CALDETEC.Web.OpportunityManage
 				rbtprsno.Checked = false;
 
 				CheckData check = new CheckData();
-				if (check.IfStrToInt(((TableRow)dgdCustomerAct.SelectedItem).Cells[5].Text))
-					if (int.Parse(((TableRow)dgdCustomerAct.SelectedItem).Cells[5].Text)==1)
+				if (check.IfStrToInt(dgdCustomerAct.SelectedItem.Cells[5].Text))
+					if (int.Parse(dgdCustomerAct.SelectedItem.Cells[5].Text)==1)
 						rbtprssuc.Checked = true;
 					else 
 						rbtprsno.Checked = true;
-				if (check.IfStrToInt(((TableRow)dgdCustomerAct.SelectedItem).Cells[6].Text))
-					if (int.Parse(((TableRow)dgdCustomerAct.SelectedItem).Cells[6].Text)==1)
+				if (check.IfStrToInt(dgdCustomerAct.SelectedItem.Cells[6].Text))
+					if (int.Parse(dgdCustomerAct.SelectedItem.Cells[6].Text)==1)
 						rbtFinished.Checked = true;
 					else
 						rbtContinue.Checked = true;
@@ -327,11 +327,11 @@ namespace CALDETEC.Web.OpportunityManage
 			CheckData check = new CheckData();
 			if (!check.IfStrToInt(txtCurGroupID.Text)) return;
 			if (dgdActProcessBind(int.Parse(txtCurGroupID.Text)) != 0) return;
-			if (!check.IfStrToInt(((TableRow)dgdActProcess.SelectedItem).Cells[0].Text)) return;
-			int nCustomerID = int.Parse(((TableRow)dgdActProcess.SelectedItem).Cells[0].Text);
+			if (!check.IfStrToInt(dgdActProcess.SelectedItem.Cells[0].Text)) return;
+			int nCustomerID = int.Parse(dgdActProcess.SelectedItem.Cells[0].Text);
 			if (dgdCustomerActBind(nCustomerID) != 0) return;
-			if (!check.IfStrToInt(((TableRow)dgdCustomerAct.SelectedItem).Cells[0].Text)) return;
-			int nProcessID = int.Parse(((TableRow)dgdCustomerAct.SelectedItem).Cells[0].Text);
+			if (!check.IfStrToInt(dgdCustomerAct.SelectedItem.Cells[0].Text)) return;
+			int nProcessID = int.Parse(dgdCustomerAct.SelectedItem.Cells[0].Text);
 			GetCustActProc(nProcessID);
 		}
 		private void SetLabel(string sActionName)
@@ -375,11 +375,11 @@ namespace CALDETEC.Web.OpportunityManage
 		private void dgdActProcess_SelectedIndexChanged(object sender,EventArgs e)
 		{
 			CheckData check = new CheckData();
-			if (!check.IfStrToInt(((TableRow)dgdActProcess.SelectedItem).Cells[0].Text)) return;
-			int nCustomerID = int.Parse(((TableRow)dgdActProcess.SelectedItem).Cells[0].Text);
+			if (!check.IfStrToInt(dgdActProcess.SelectedItem.Cells[0].Text)) return;
+			int nCustomerID = int.Parse(dgdActProcess.SelectedItem.Cells[0].Text);
 			if (dgdCustomerActBind(nCustomerID) != 0) return;
-			if (!check.IfStrToInt(((TableRow)dgdCustomerAct.SelectedItem).Cells[0].Text)) return;
-			int nProcessID = int.Parse(((TableRow)dgdCustomerAct.SelectedItem).Cells[0].Text);
+			if (!check.IfStrToInt(dgdCustomerAct.SelectedItem.Cells[0].Text)) return;
+			int nProcessID = int.Parse(dgdCustomerAct.SelectedItem.Cells[0].Text);
 			GetCustActProc(nProcessID);
 
 			//For Customer Info Contrl
@@ -406,30 +406,30 @@ namespace CALDETEC.Web.OpportunityManage
 			CheckData check = new CheckData();
 			if (!check.IfStrToInt(txtCurGroupID.Text)) return;
 			if (dgdActProcessBind(int.Parse(txtCurGroupID.Text)) != 0) return;
-			if (!check.IfStrToInt(((TableRow)dgdActProcess.SelectedItem).Cells[0].Text)) return;
-			int nCustomerID = int.Parse(((TableRow)dgdActProcess.SelectedItem).Cells[0].Text);
+			if (!check.IfStrToInt(dgdActProcess.SelectedItem.Cells[0].Text)) return;
+			int nCustomerID = int.Parse(dgdActProcess.SelectedItem.Cells[0].Text);
 			if (dgdCustomerActBind(nCustomerID) != 0) return;
-			if (!check.IfStrToInt(((TableRow)dgdCustomerAct.SelectedItem).Cells[0].Text)) return;
-			int nProcessID = int.Parse(((TableRow)dgdCustomerAct.SelectedItem).Cells[0].Text);
+			if (!check.IfStrToInt(dgdCustomerAct.SelectedItem.Cells[0].Text)) return;
+			int nProcessID = int.Parse(dgdCustomerAct.SelectedItem.Cells[0].Text);
 			GetCustActProc(nProcessID);
 		}
 		private void dgdCustomerAct_SelectedIndexChanged(object sender,EventArgs e)
 		{
 			CheckData check = new CheckData();
-			if (!check.IfStrToInt(((TableRow)dgdCustomerAct.SelectedItem).Cells[0].Text)) return;
-			int nProcessID = int.Parse(((TableRow)dgdCustomerAct.SelectedItem).Cells[0].Text);
+			if (!check.IfStrToInt(dgdCustomerAct.SelectedItem.Cells[0].Text)) return;
+			int nProcessID = int.Parse(dgdCustomerAct.SelectedItem.Cells[0].Text);
 			GetCustActProc(nProcessID);
-			SetLabel(((TableRow)dgdCustomerAct.SelectedItem).Cells[4].Text);
+			SetLabel(dgdCustomerAct.SelectedItem.Cells[4].Text);
 		}
 		private void dgdCustomerAct_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
 			dgdCustomerAct.CurrentPageIndex = e.NewPageIndex;
 			CheckData check = new CheckData();
-			if (!check.IfStrToInt(((TableRow)dgdActProcess.SelectedItem).Cells[0].Text)) return;
-			int nCustomerID = int.Parse(((TableRow)dgdActProcess.SelectedItem).Cells[0].Text);
+			if (!check.IfStrToInt(dgdActProcess.SelectedItem.Cells[0].Text)) return;
+			int nCustomerID = int.Parse(dgdActProcess.SelectedItem.Cells[0].Text);
 			if (dgdCustomerActBind(nCustomerID) != 0) return;
-			if (!check.IfStrToInt(((TableRow)dgdCustomerAct.SelectedItem).Cells[0].Text)) return;
-			int nProcessID = int.Parse(((TableRow)dgdCustomerAct.SelectedItem).Cells[0].Text);
+			if (!check.IfStrToInt(dgdCustomerAct.SelectedItem.Cells[0].Text)) return;
+			int nProcessID = int.Parse(dgdCustomerAct.SelectedItem.Cells[0].Text);
 			GetCustActProc(nProcessID);
 		}
 
@@ -454,7 +454,7 @@ namespace CALDETEC.Web.OpportunityManage
 			if(check.IfStrToDecimal(txtdlSubjectiveRate.Text))
 				detail.dlSubjectiveRate	= decimal.Parse(txtdlSubjectiveRate.Text)/100;
 			detail.sFeedbackMind = txtsFeedbackMind.Text;
-			detail.nActionTemplateID	= int.Parse(((TableRow)dgdCustomerAct.SelectedItem).Cells[7].Text);
+			detail.nActionTemplateID	= int.Parse(dgdCustomerAct.SelectedItem.Cells[7].Text);
 			if (rbtContinue.Checked)
 				detail.nFinishStatus = 0;
 			else
