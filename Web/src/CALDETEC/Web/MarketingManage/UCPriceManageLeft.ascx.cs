@@ -225,8 +225,8 @@ namespace CALDETEC.Web.MarketingManage
 		private void dgdHousePricePlan_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 
-			int nFixPricePlanID = int.Parse(((TableRow)dgdHousePricePlan.SelectedItem).Cells[0].Text);
-			int nBuildingID = int.Parse(((TableRow)dgdHousePricePlan.SelectedItem).Cells[1].Text);
+			int nFixPricePlanID = int.Parse(dgdHousePricePlan.SelectedItem.Cells[0].Text);
+			int nBuildingID = int.Parse(dgdHousePricePlan.SelectedItem.Cells[1].Text);
 			pnl1.Visible = false;
 			if (txtrReturn.Text =="1")
 				ParentPage.HidedFram(true);

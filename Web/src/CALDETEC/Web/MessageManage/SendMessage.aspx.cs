@@ -150,7 +150,7 @@ namespace CALDETEC.Web.MessageManage
 		{
 			if ((dgdCustomerInfo.Items.Count != 0)&&(dgdCustomerInfo.SelectedItem!=null))
 			{
-				int nCustomerID = int.Parse(((TableRow)dgdCustomerInfo.SelectedItem).Cells[0].Text);
+				int nCustomerID = int.Parse(dgdCustomerInfo.SelectedItem.Cells[0].Text);
 				vDeleteCustomerFromXml(nCustomerID);
 			}
 

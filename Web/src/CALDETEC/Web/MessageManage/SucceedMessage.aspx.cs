@@ -124,10 +124,10 @@ namespace CALDETEC.Web.MessageManage
 			{
 				for (int i=0;i < this.dgdSucceedMessage.Items.Count;i++)
 				{
-					if (((CheckBox)(((TableRow)this.dgdSucceedMessage.Items[i]).Cells[2].FindControl("chkData"))).Checked)
+					if (((CheckBox)(this.dgdSucceedMessage.Items[i].Cells[2].FindControl("chkData"))).Checked)
 					{
 						//获得删除条件
-						int nID = int.Parse(((TableRow)this.dgdSucceedMessage.Items[i]).Cells[0].Text.ToString());
+						int nID = int.Parse(this.dgdSucceedMessage.Items[i].Cells[0].Text.ToString());
 						//调用方法，删除记录
 						new SucceedMessageDB().nDeleteSucceedMessage(nID);
 					}		

@@ -398,7 +398,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 		}
 		private void dgdBalance_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			int nProductID = int.Parse(((TableRow)this.dgdBalance.SelectedItem).Cells[0].Text);
+			int nProductID = int.Parse(this.dgdBalance.SelectedItem.Cells[0].Text);
 		}
 	
 		private void dgdBalance_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e)
@@ -412,7 +412,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			bool bChecked = this.chkSelectAll.Checked;
 			for (int i = 0; i < this.dgdBalance.Items.Count; i++)
 			{
-				(((CheckBox)(((TableRow)this.dgdBalance.Items[i]).Cells[1]).FindControl("chkData"))).Checked = bChecked;
+				(((CheckBox)(this.dgdBalance.Items[i].Cells[1]).FindControl("chkData"))).Checked = bChecked;
 			}
 		}
 
@@ -430,9 +430,9 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			string sProductID = "0,";
 			for (int i = 0; i < this.dgdBalance.Items.Count; i++)
 			{
-				if ((((CheckBox)(((TableRow)this.dgdBalance.Items[i]).Cells[1]).FindControl("chkData"))).Checked == true)
+				if ((((CheckBox)(this.dgdBalance.Items[i].Cells[1]).FindControl("chkData"))).Checked == true)
 				{
-					sProductID = sProductID + ((TableRow)this.dgdBalance.Items[i]).Cells[0].Text + ",";
+					sProductID = sProductID + this.dgdBalance.Items[i].Cells[0].Text + ",";
 				}
 			}
 			if (sProductID != "0,")

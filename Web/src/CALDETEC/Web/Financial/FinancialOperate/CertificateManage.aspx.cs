@@ -123,9 +123,9 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 
 		private void dgdCertificate_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
-			if (((TableRow)this.dgdCertificate.SelectedItem).Cells[0].Text != null)
+			if (this.dgdCertificate.SelectedItem.Cells[0].Text != null)
 			{
-				int nCertificateID = int.Parse(((TableRow)this.dgdCertificate.SelectedItem).Cells[0].Text);
+				int nCertificateID = int.Parse(this.dgdCertificate.SelectedItem.Cells[0].Text);
 				this.myUCCertificate.DataRefash(nCertificateID);		
 			}
 		}
@@ -176,9 +176,9 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 
 			if (this.dgdCertificate.SelectedIndex == -1 || this.dgdCertificate.SelectedIndex >= this.dgdCertificate.Items.Count)
 				this.dgdCertificate.SelectedIndex = 0;
-			if (this.dgdCertificate.Items.Count != 0 && ((TableRow)this.dgdCertificate.SelectedItem).Cells[0].Text != null)
+			if (this.dgdCertificate.Items.Count != 0 && this.dgdCertificate.SelectedItem.Cells[0].Text != null)
 			{
-				int nCertificateID = int.Parse(((TableRow)this.dgdCertificate.SelectedItem).Cells[0].Text);
+				int nCertificateID = int.Parse(this.dgdCertificate.SelectedItem.Cells[0].Text);
 				this.myUCCertificate.DataRefash(nCertificateID);		
 			}
 		}

@@ -960,7 +960,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			int intPaymentID = 0;
 			try
 			{
-				intPaymentID = int.Parse(((TableRow)dgdPayment.SelectedItem).Cells[0].Text);
+				intPaymentID = int.Parse(dgdPayment.SelectedItem.Cells[0].Text);
 			}
 			catch{}
 			this.txtnPaymentID.Text = intPaymentID.ToString();
@@ -1079,7 +1079,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			int intPaymentID = 0;
 			try
 			{
-				intPaymentID = int.Parse(((TableRow)dgdPayment.SelectedItem).Cells[0].Text);
+				intPaymentID = int.Parse(dgdPayment.SelectedItem.Cells[0].Text);
 			}
 			catch{}
 			this.txtnPaymentID.Text = intPaymentID.ToString();
@@ -1097,7 +1097,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			int intPaymentID = 0;
 			try
 			{
-				intPaymentID = int.Parse(((TableRow)dgdPayment.SelectedItem).Cells[0].Text);
+				intPaymentID = int.Parse(dgdPayment.SelectedItem.Cells[0].Text);
 			}
 			catch{}
 			this.txtnPaymentID.Text = intPaymentID.ToString();

@@ -338,7 +338,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 		{
 			dgdCurrency.CurrentPageIndex=e.NewPageIndex;
 			dgdCurrencyBind(int.Parse(txtID.Text));
-			if(((TableRow)(dgdCurrency.SelectedItem)).Cells[0].Text!=null)
+			if(dgdCurrency.SelectedItem.Cells[0].Text!=null)
 			{
 				((CALDETEC.Web.Include.UCButtonList)myUCButtonList).ibtListRefresh();
 			}

@@ -174,7 +174,7 @@ namespace CALDETEC.Web.ProjectSetting.FitmentTemplateManage
 				dgdFitmentManage.SelectedIndex = 0;
 
 			if (dgdFitmentManage.Items.Count	>0	&& dgdFitmentManage.SelectedItem	!=	null)
-				DataRefash(Int32.Parse(((TableRow)dgdFitmentManage.SelectedItem).Cells[0].Text));
+				DataRefash(Int32.Parse(dgdFitmentManage.SelectedItem.Cells[0].Text));
 		}
 		
 		private void ibtInsert_Click(object sender, System.Web.UI.ImageClickEventArgs e)
@@ -200,7 +200,7 @@ namespace CALDETEC.Web.ProjectSetting.FitmentTemplateManage
 		{
 			if (!(dgdFitmentManage.Items.Count	>0	&& dgdFitmentManage.SelectedItem	!=	null))
 				return;
-			int id =	Int32.Parse(((TableRow)dgdFitmentManage.SelectedItem).Cells[0].Text);
+			int id =	Int32.Parse(dgdFitmentManage.SelectedItem.Cells[0].Text);
 
 			FitmentsDB nFitmentsDB = new FitmentsDB();
 			nFitmentsDB.nDeleteFitments(id);
@@ -210,9 +210,9 @@ namespace CALDETEC.Web.ProjectSetting.FitmentTemplateManage
 		private void ibtCancel_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			if (dgdFitmentManage.Items.Count	>0	&& dgdFitmentManage.SelectedItem	!=	null)
-				if (new CheckData().IfStrToInt(((TableRow)dgdFitmentManage.SelectedItem).Cells[0].Text))
+				if (new CheckData().IfStrToInt(dgdFitmentManage.SelectedItem.Cells[0].Text))
 				{
-					DataRefash(Int32.Parse(((TableRow)dgdFitmentManage.SelectedItem).Cells[0].Text));
+					DataRefash(Int32.Parse(dgdFitmentManage.SelectedItem.Cells[0].Text));
 					Lock();
 				}
 		}
@@ -241,7 +241,7 @@ namespace CALDETEC.Web.ProjectSetting.FitmentTemplateManage
 			FitmentsDB nFitmentsDB = new FitmentsDB();
 			FitmentsDetail nFitmentsDetail = null;
 			if (dgdFitmentManage.Items.Count	>0	&& dgdFitmentManage.SelectedItem	!=	null)
-				nFitmentsDetail = nFitmentsDB.GetFitmentsInfo(Int32.Parse(((TableRow)dgdFitmentManage.SelectedItem).Cells[0].Text));
+				nFitmentsDetail = nFitmentsDB.GetFitmentsInfo(Int32.Parse(dgdFitmentManage.SelectedItem.Cells[0].Text));
 			if (nFitmentsDetail ==	null)
 				nFitmentsDetail = new FitmentsDetail();
 
@@ -339,8 +339,8 @@ namespace CALDETEC.Web.ProjectSetting.FitmentTemplateManage
 		private void dgdFitmentManage_SelectedIndexChanged(object sender, System.EventArgs e)
 		{
 			if (dgdFitmentManage.Items.Count	>0	&& dgdFitmentManage.SelectedItem	!=	null)
-				if (new CheckData().IfStrToInt(((TableRow)dgdFitmentManage.SelectedItem).Cells[0].Text))
-					DataRefash(Int32.Parse(((TableRow)dgdFitmentManage.SelectedItem).Cells[0].Text));
+				if (new CheckData().IfStrToInt(dgdFitmentManage.SelectedItem.Cells[0].Text))
+					DataRefash(Int32.Parse(dgdFitmentManage.SelectedItem.Cells[0].Text));
 		}
 	}
 }
