@@ -125,23 +125,23 @@ namespace CALDETEC.Web.StatisticReport
 
         private void DataAnaly()
         {
-            string strCurrentDisCount = ((TableRow) this.dgdSale.Items[0]).Cells[0].Text.Trim();
-            string strCurrentBusiness = ((TableRow) this.dgdSale.Items[1]).Cells[0].Text.Trim();
-            string strCurrentProductType = ((TableRow) this.dgdSale.Items[2]).Cells[0].Text.Trim();
-            string strDaylySaleholsNumber = ((TableRow) this.dgdSale.Items[0]).Cells[1].Text;
-            string strDaylySaleRequest = ((TableRow) this.dgdSale.Items[1]).Cells[1].Text;
-            string strDaylySaleLcok = ((TableRow) this.dgdSale.Items[2]).Cells[1].Text;
-            string strDaylySincereholsNumber = ((TableRow) this.dgdSale.Items[3]).Cells[1].Text;
-            string strDaylySincereRequest = ((TableRow) this.dgdSale.Items[4]).Cells[1].Text;
+            string strCurrentDisCount = this.dgdSale.Items[0].Cells[0].Text.Trim();
+            string strCurrentBusiness = this.dgdSale.Items[1].Cells[0].Text.Trim();
+            string strCurrentProductType = this.dgdSale.Items[2].Cells[0].Text.Trim();
+            string strDaylySaleholsNumber = this.dgdSale.Items[0].Cells[1].Text;
+            string strDaylySaleRequest = this.dgdSale.Items[1].Cells[1].Text;
+            string strDaylySaleLcok = this.dgdSale.Items[2].Cells[1].Text;
+            string strDaylySincereholsNumber = this.dgdSale.Items[3].Cells[1].Text;
+            string strDaylySincereRequest = this.dgdSale.Items[4].Cells[1].Text;
             string RptParameterAndData = "RptWidth=380&RptHeight=250&Sharpe=2&DisplayLable=1&DisplayValue2Percent=1&RptSeriesName=1,已售房间数量&ChartTitle=日销售情况&RptCategories=3," + strCurrentDisCount + "," + strCurrentBusiness + "," + strCurrentProductType + "&RptValues=3," + strDaylySaleholsNumber + "," + strDaylySaleRequest + "," + strDaylySaleLcok + "";
             this.lblDaySale.Text = "<IFRAME language='C#' id='SaleAnalysableFrame' style='BACKGROUND-COLOR: transparent' name='SaleAnalysableMain' marginWidth='0' marginHeight='0' src='ReportChartChildrenFrame.aspx?" + RptParameterAndData + "' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
             string RptSincereParameterAndData = "RptWidth=380&RptHeight=250&Sharpe=9&DisplayLable=2&DisplayValue2Percent=0&RptSeriesName=3," + strCurrentDisCount + "," + strCurrentBusiness + "," + strCurrentProductType + "&ChartTitle=日净销售情况分析&RptCategories=2,销售套数,挞定及退房" + "&RptValues=2," + strDaylySaleholsNumber + "," + strDaylySincereholsNumber + ";2," + strDaylySaleRequest + "," + strDaylySincereRequest + ";2," + strDaylySaleLcok + ",0";
             this.lblDaySincerSale.Text = "<IFRAME language='C#' id='SincerSaleFrame' style='BACKGROUND-COLOR: transparent' name='SincerSaleMain' marginWidth='0' marginHeight='0' src='ReportChartChildrenFrame.aspx?" + RptSincereParameterAndData + "' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
-            string strAccumulativeholsNumber = ((TableRow) this.dgdSale.Items[0]).Cells[5].Text;
-            string strAccumulativeRequest = ((TableRow) this.dgdSale.Items[1]).Cells[5].Text;
-            string strAccumulativeLcok = ((TableRow) this.dgdSale.Items[2]).Cells[5].Text;
-            string strAccumulativeSincereholsNumber = ((TableRow) this.dgdSale.Items[3]).Cells[5].Text;
-            string strAccumulativeSincereRequest = ((TableRow) this.dgdSale.Items[4]).Cells[5].Text;
+            string strAccumulativeholsNumber = this.dgdSale.Items[0].Cells[5].Text;
+            string strAccumulativeRequest = this.dgdSale.Items[1].Cells[5].Text;
+            string strAccumulativeLcok = this.dgdSale.Items[2].Cells[5].Text;
+            string strAccumulativeSincereholsNumber = this.dgdSale.Items[3].Cells[5].Text;
+            string strAccumulativeSincereRequest = this.dgdSale.Items[4].Cells[5].Text;
             string RptAccumulativeParameterAndData = "RptWidth=380&RptHeight=250&Sharpe=2&DisplayLable=1&DisplayValue2Percent=1&RptSeriesName=1,已售房间数量&ChartTitle=销售阶段分布&RptCategories=3," + strCurrentDisCount + "," + strCurrentBusiness + "," + strCurrentProductType + "&RptValues=3," + strAccumulativeholsNumber + "," + strAccumulativeRequest + "," + strAccumulativeLcok + "";
             this.lblSaleTotalAnaly.Text = "<IFRAME language='C#' id='SaleAnalysableFrame' style='BACKGROUND-COLOR: transparent' name='SaleAnalysableMain' marginWidth='0' marginHeight='0' src='ReportChartChildrenFrame.aspx?" + RptAccumulativeParameterAndData + "' frameBorder='0' width='100%' scrolling='no' height='100%' runat='server'></IFRAME>";
             string RptAccumulativeSincereParameterAndData = "RptWidth=380&RptHeight=250&Sharpe=9&DisplayLable=2&DisplayValue2Percent=0&RptSeriesName=3," + strCurrentDisCount + "," + strCurrentBusiness + "," + strCurrentProductType + "&ChartTitle=累计净销售情况分析&RptCategories=2,销售套数,挞定及退房" + "&RptValues=2," + strAccumulativeholsNumber + "," + strAccumulativeSincereholsNumber + ";2," + strAccumulativeRequest + "," + strAccumulativeSincereRequest + ";2," + strAccumulativeLcok + ",0";

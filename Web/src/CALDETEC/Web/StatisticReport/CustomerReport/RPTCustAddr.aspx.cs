@@ -179,9 +179,9 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				if(nCurPageNo*16+i>=dgdAddr.Items.Count)break;
 				oRow=dtbTemp.NewRow();
 				
-				oRow["sName"]=((System.Web.UI.WebControls.TableRow)dgdAddr.Items[nCurPageNo*16+i]).Cells[0].Text;
-				oRow["sPostalNo"]=((System.Web.UI.WebControls.TableRow)dgdAddr.Items[nCurPageNo*16+i]).Cells[1].Text;
-				oRow["sAddress"]=((System.Web.UI.WebControls.TableRow)dgdAddr.Items[nCurPageNo*16+i]).Cells[2].Text;
+				oRow["sName"]=dgdAddr.Items[nCurPageNo*16+i].Cells[0].Text;
+				oRow["sPostalNo"]=dgdAddr.Items[nCurPageNo*16+i].Cells[1].Text;
+				oRow["sAddress"]=dgdAddr.Items[nCurPageNo*16+i].Cells[2].Text;
 
 				dtbTemp.Rows.Add(oRow);
 			}

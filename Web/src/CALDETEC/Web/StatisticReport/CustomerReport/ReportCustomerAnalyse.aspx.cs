@@ -694,8 +694,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				string row1=(lng-2).ToString();
 				for (int j=1;j<lng-1;j++)
 				{
-					oneData=((TableRow)dgd.Items[1]).Cells[j].Text;
-					twoData=((TableRow)dgd.Items[0]).Cells[j].Text;
+					oneData=dgd.Items[1].Cells[j].Text;
+					twoData=dgd.Items[0].Cells[j].Text;
 
 					row2+=","+oneData;
 					row1+=","+twoData;
@@ -720,8 +720,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				string row1=(lng-2).ToString();
 				for (int j=1;j<lng-1;j++)
 				{
-					oneData=((TableRow)dgd.Items[1]).Cells[j].Text;
-					twoData=((TableRow)dgd.Items[0]).Cells[j].Text;
+					oneData=dgd.Items[1].Cells[j].Text;
+					twoData=dgd.Items[0].Cells[j].Text;
 
 					row2+=","+oneData;
 					row1+=","+twoData;
@@ -748,8 +748,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 				//-2是因为第0列是名字，最后一列是总计
 				for (int j=1;j<lng-1;j++)
 				{
-					oneData=((TableRow)dgd.Items[1]).Cells[j].Text;
-					twoData=((TableRow)dgd.Items[0]).Cells[j].Text;
+					oneData=dgd.Items[1].Cells[j].Text;
+					twoData=dgd.Items[0].Cells[j].Text;
 
 					row2+=","+oneData;
 					row1+=","+twoData;
@@ -794,9 +794,9 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 					{
 						for (int j=0;j<7;j++)
 						{
-							strRow1=((TableRow)dgd.Items[i+1]).Cells[j].Text;
-							strRow2=((TableRow)dgd.Items[i+2]).Cells[j].Text;
-							strCell=((TableRow)dgd.Items[i]).Cells[j].Text;
+							strRow1=dgd.Items[i+1].Cells[j].Text;
+							strRow2=dgd.Items[i+2].Cells[j].Text;
+							strCell=dgd.Items[i].Cells[j].Text;
 
 							strRow22=strRow22+","+strRow1;
 							strRow11=strRow11+","+strRow2;

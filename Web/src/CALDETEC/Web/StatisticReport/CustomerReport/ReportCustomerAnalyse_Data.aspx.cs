@@ -440,8 +440,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			int j = 0;
 			for(j=0;j<TotalItem;j++)
 			{
-				sKH =((TableRow)dgd.Items[j]).Cells[2].Text;
-				sEndName = ((TableRow)dgd.Items[j]).Cells[0].Text;
+				sKH =dgd.Items[j].Cells[2].Text;
+				sEndName = dgd.Items[j].Cells[0].Text;
 				sHeader = sHeader + "," + sKH ;
 				rptSeriesName = rptSeriesName +","+ sEndName  ;
 				// Each value entry is "1,<percent text>;", pairing series 1 with the Rate cell
@@ -463,24 +463,24 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			{
 				if(j == 0)
 				{
-					((System.Web.UI.WebControls.TableRow)dgd.Items[j]).Cells[3].RowSpan = dgd.Items.Count;
-					((System.Web.UI.WebControls.TableRow)dgd.Items[j]).Cells[4].RowSpan = dgd.Items.Count;
-					((System.Web.UI.WebControls.TableRow)dgd.Items[j]).Cells[4].Controls.Add(lbl);
+					dgd.Items[j].Cells[3].RowSpan = dgd.Items.Count;
+					dgd.Items[j].Cells[4].RowSpan = dgd.Items.Count;
+					dgd.Items[j].Cells[4].Controls.Add(lbl);
 					
 				}
 				else
 				{
-					((System.Web.UI.WebControls.TableRow)dgd.Items[j]).Cells[3].Visible=false;
-					((System.Web.UI.WebControls.TableRow)dgd.Items[j]).Cells[4].Visible=false;
+					dgd.Items[j].Cells[3].Visible=false;
+					dgd.Items[j].Cells[4].Visible=false;
 				}
 			}
 			// An empty sample count, a non-numeric value or a zero customer total throws here, and
 			// the remark then keeps only the lines already written.
 			try
 			{
-				((System.Web.UI.WebControls.TableRow)dgd.Items[0]).Cells[3].Text = "客户总量："+ sSwatchNumber + "<br>";
-				((System.Web.UI.WebControls.TableRow)dgd.Items[0]).Cells[3].Text += "问卷样本："+ sTotalCount +"<br>";
-				((System.Web.UI.WebControls.TableRow)dgd.Items[0]).Cells[3].Text += "反馈率："+ (decimal.Parse(sTotalCount) / decimal.Parse(sSwatchNumber)*100).ToString("n2") +"<br>";
+				dgd.Items[0].Cells[3].Text = "客户总量："+ sSwatchNumber + "<br>";
+				dgd.Items[0].Cells[3].Text += "问卷样本："+ sTotalCount +"<br>";
+				dgd.Items[0].Cells[3].Text += "反馈率："+ (decimal.Parse(sTotalCount) / decimal.Parse(sSwatchNumber)*100).ToString("n2") +"<br>";
 			}
 			catch{}
 			

@@ -418,8 +418,8 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 
 			for (int j = 0; j < nRowCount; j++)
 			{
-				nValueTemp = ((TableRow)(dgd.Items[j])).Cells[2].Text;
-				nValueTempTemp = ((TableRow)(dgd.Items[j])).Cells[0].Text;
+				nValueTemp = dgd.Items[j].Cells[2].Text;
+				nValueTempTemp = dgd.Items[j].Cells[0].Text;
 
 				sValues = sValues + "," + nValueTemp;
 				sRptCategories2 = sRptCategories2 + "," + nValueTempTemp;
@@ -441,14 +441,14 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			{
 				if (j==0)
 				{
-					((TableRow)(dgd.Items[j])).Cells[3].RowSpan=dgd.Items.Count;
-					((TableRow)(dgd.Items[j])).Cells[4].RowSpan=dgd.Items.Count;
-					((TableRow)(dgd.Items[j])).Cells[4].Controls.Add(lbl);
+					dgd.Items[j].Cells[3].RowSpan=dgd.Items.Count;
+					dgd.Items[j].Cells[4].RowSpan=dgd.Items.Count;
+					dgd.Items[j].Cells[4].Controls.Add(lbl);
 				}
 				else
 				{
-					((TableRow)(dgd.Items[j])).Cells[3].Visible=false;
-					((TableRow)(dgd.Items[j])).Cells[4].Visible=false;
+					dgd.Items[j].Cells[3].Visible=false;
+					dgd.Items[j].Cells[4].Visible=false;
 				}
 			}
 			
@@ -457,9 +457,9 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			// at the lines already set.
 			try
 			{
-				((TableRow)(dgd.Items[0])).Cells[3].Text="客户总量："+ sSwatchNumber +"<br>";
-				((TableRow)(dgd.Items[0])).Cells[3].Text += "问卷样本：" + sTotalCount+"<br>";
-				((TableRow)(dgd.Items[0])).Cells[3].Text += "反馈率：" + (((decimal.Parse(sTotalCount)/decimal.Parse(sSwatchNumber))*100).ToString("n2"))+"<br>";
+				dgd.Items[0].Cells[3].Text="客户总量："+ sSwatchNumber +"<br>";
+				dgd.Items[0].Cells[3].Text += "问卷样本：" + sTotalCount+"<br>";
+				dgd.Items[0].Cells[3].Text += "反馈率：" + (((decimal.Parse(sTotalCount)/decimal.Parse(sSwatchNumber))*100).ToString("n2"))+"<br>";
 				           
 			}
 			catch

@@ -319,27 +319,27 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 			//第二行表头修改
 			else if(e.Item.ItemType==ListItemType.Item)
 			{
-				((TableRow)(e.Item)).Cells[1].Text=sTypeName+"比例";
+				e.Item.Cells[1].Text=sTypeName+"比例";
 
-				((TableRow)(e.Item)).Cells[2].Text=sTypeName+"套数";
+				e.Item.Cells[2].Text=sTypeName+"套数";
 
-				((TableRow)(e.Item)).Cells[3].Text=sTypeName+"面积";
+				e.Item.Cells[3].Text=sTypeName+"面积";
 
-				((TableRow)(e.Item)).Cells[4].Text=sTypeName+"金额";
+				e.Item.Cells[4].Text=sTypeName+"金额";
 
-				((TableRow)(e.Item)).Cells[5].Text="回款";    
+				e.Item.Cells[5].Text="回款";    
 				
-				((TableRow)(e.Item)).Cells[6].Text=sTypeName+"套数";
+				e.Item.Cells[6].Text=sTypeName+"套数";
 				
-				((TableRow)(e.Item)).Cells[7].Text=sTypeName+"面积";
+				e.Item.Cells[7].Text=sTypeName+"面积";
 				
-				((TableRow)(e.Item)).Cells[8].Text=sTypeName+"金额";
+				e.Item.Cells[8].Text=sTypeName+"金额";
 				
-				((TableRow)(e.Item)).Cells[9].Text="回款";
+				e.Item.Cells[9].Text="回款";
 
-				((TableRow)(e.Item)).Cells[10].Text="套数";
+				e.Item.Cells[10].Text="套数";
 				
-				((TableRow)(e.Item)).Cells[11].Text="面积";
+				e.Item.Cells[11].Text="面积";
 			}
 			#endregion
 		}
@@ -445,25 +445,25 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 				for(int i=0;i<nCount;i++)
 				{
 					//得到横坐标上的数据如周一，周二
-					sDate=((TableRow)(dgdSale.Items[i])).Cells[0].Text;
+					sDate=dgdSale.Items[i].Cells[0].Text;
 					//得到销售套数
-					sSaleNumber=((TableRow)(dgdSale.Items[i])).Cells[2].Text;
+					sSaleNumber=dgdSale.Items[i].Cells[2].Text;
 					//得到累计销售套数
-					sAccSaleNumber=((TableRow)(dgdSale.Items[i])).Cells[6].Text;
+					sAccSaleNumber=dgdSale.Items[i].Cells[6].Text;
 					//得到库存套数
-					sLeavestocksAcount=((TableRow)(dgdSale.Items[i])).Cells[10].Text;
+					sLeavestocksAcount=dgdSale.Items[i].Cells[10].Text;
 					//总的销售套数=累计套数+库存 
 					sTotalSaleNumber=Convert.ToString(Convert.ToDecimal(sAccSaleNumber)+Convert.ToDecimal(sLeavestocksAcount));
 					//得到销售率
-					sSaleRatio=((TableRow)(dgdSale.Items[i])).Cells[1].Text;
+					sSaleRatio=dgdSale.Items[i].Cells[1].Text;
 					//得到销售金额
-					sSaleMoney=((TableRow)(dgdSale.Items[i])).Cells[4].Text;
+					sSaleMoney=dgdSale.Items[i].Cells[4].Text;
 					//得到日回款
-					sRecedeMoney=((TableRow)(dgdSale.Items[i])).Cells[5].Text;
+					sRecedeMoney=dgdSale.Items[i].Cells[5].Text;
 					//得到累计销售金额
-					sAccSaleMoney=((TableRow)(dgdSale.Items[i])).Cells[8].Text;
+					sAccSaleMoney=dgdSale.Items[i].Cells[8].Text;
 					//得到累计回款金额
-					sAccRecedeMoney=((TableRow)(dgdSale.Items[i])).Cells[9].Text;
+					sAccRecedeMoney=dgdSale.Items[i].Cells[9].Text;
 					//日回款率
 					if(Convert.ToDecimal(sSaleMoney)!=0)
 						sRecedeRatio=Convert.ToString(Convert.ToDecimal(sRecedeMoney)/Convert.ToDecimal(sSaleMoney));

@@ -279,11 +279,11 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				{
 					// Fixed column positions: 0 is the date, 2 to 4 are the three customer counts,
 					// 7 is the rate. Reordering the grid's columns changes what is charted.
-					strSaleRate = ((System.Web.UI.WebControls.TableRow)(dgdSalesReport.Items[i])).Cells[7].Text;
-					strSaleCountTemp = ((System.Web.UI.WebControls.TableRow)(dgdSalesReport.Items[i])).Cells[2].Text;
-					strSincerCountTemp = ((System.Web.UI.WebControls.TableRow)(dgdSalesReport.Items[i])).Cells[3].Text;
-					strDealCountTemp = ((System.Web.UI.WebControls.TableRow)(dgdSalesReport.Items[i])).Cells[4].Text;
-					strStaticsDate =((System.Web.UI.WebControls.TableRow)(dgdSalesReport.Items[i])).Cells[0].Text;
+					strSaleRate = dgdSalesReport.Items[i].Cells[7].Text;
+					strSaleCountTemp = dgdSalesReport.Items[i].Cells[2].Text;
+					strSincerCountTemp = dgdSalesReport.Items[i].Cells[3].Text;
+					strDealCountTemp = dgdSalesReport.Items[i].Cells[4].Text;
+					strStaticsDate =dgdSalesReport.Items[i].Cells[0].Text;
 					if(strStaticsDate !=null)
 					{
 						// Non-numeric cells become 0, so every value list stays the same length as

@@ -236,7 +236,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					}
 				}
 				sTemData += "</tr></table>";
-				((TableRow)dgdSale.Items[i]).Cells[0].Text = sTemData;
+				dgdSale.Items[i].Cells[0].Text = sTemData;
 			}
 		}
 		private void ibtGO_Click(object sender, System.Web.UI.ImageClickEventArgs e)

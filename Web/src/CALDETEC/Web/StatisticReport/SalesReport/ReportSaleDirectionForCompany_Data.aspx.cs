@@ -397,7 +397,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				for(int i=0;i<nColumns;i++)
 				{
 					
-					sValue=((TableRow)dgd.Items[i]).Cells[0].Text;
+					sValue=dgd.Items[i].Cells[0].Text;
 					nTemp=sValue.IndexOf(">");
 					if(nTemp>-1)
 						nTemp1=sValue.LastIndexOf("<");
@@ -405,21 +405,21 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						sValue=sValue.Substring(nTemp+1,nTemp1-nTemp-1);
 					sCategories=sCategories+","+sValue;
 					
-					sValue1=((TableRow)dgd.Items[i]).Cells[3].Text.Replace(",","");
-					sValue2=((TableRow)dgd.Items[i]).Cells[4].Text.Replace(",","");
+					sValue1=dgd.Items[i].Cells[3].Text.Replace(",","");
+					sValue2=dgd.Items[i].Cells[4].Text.Replace(",","");
 					sValue3=sValue3+","+sValue1;
 					sValue4=sValue4+","+sValue2;
 
-					sValue5=((TableRow)dgd.Items[i]).Cells[1].Text.Replace(",","");
-					sValue6=((TableRow)dgd.Items[i]).Cells[6].Text.Replace(",","");
-					sValue7=((TableRow)dgd.Items[i]).Cells[8].Text.Replace(",","");
+					sValue5=dgd.Items[i].Cells[1].Text.Replace(",","");
+					sValue6=dgd.Items[i].Cells[6].Text.Replace(",","");
+					sValue7=dgd.Items[i].Cells[8].Text.Replace(",","");
 					sValue8=sValue8+","+sValue5;
 					sValue9=sValue9+","+sValue6;
 					sValue10=sValue10+","+sValue7;
 
-					sValue11=((TableRow)dgd.Items[i]).Cells[2].Text.Replace(",","");
-					sValue12=((TableRow)dgd.Items[i]).Cells[7].Text.Replace(",","");
-					sValue13=((TableRow)dgd.Items[i]).Cells[9].Text.Replace(",","");
+					sValue11=dgd.Items[i].Cells[2].Text.Replace(",","");
+					sValue12=dgd.Items[i].Cells[7].Text.Replace(",","");
+					sValue13=dgd.Items[i].Cells[9].Text.Replace(",","");
 					sValue14=sValue14+","+sValue11;
 					sValue15=sValue15+","+sValue12;
 					sValue16=sValue16+","+sValue13;

@@ -290,13 +290,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 int bb = 0;
                 for (int i = 0; i < iRowCount; i++)
                 {
-                    sTemp = ((System.Web.UI.WebControls.TableRow)dgd.Items[i]).Cells[0].Text;
+                    sTemp = dgd.Items[i].Cells[0].Text;
                     aa = sTemp.IndexOf(">");
                     if (aa > -1) bb = sTemp.LastIndexOf("<");
                     if (aa > -1 && bb > -1) sTemp = sTemp.Substring(aa + 1, bb - aa - 1);
                     sRptSeriesName = sRptSeriesName + "," + sTemp;
-                    sRptValues1 = ((System.Web.UI.WebControls.TableRow)dgd.Items[i]).Cells[3].Text.Replace(",", "");
-                    sRptValues2 = ((System.Web.UI.WebControls.TableRow)dgd.Items[i]).Cells[4].Text.Replace(",", "");
+                    sRptValues1 = dgd.Items[i].Cells[3].Text.Replace(",", "");
+                    sRptValues2 = dgd.Items[i].Cells[4].Text.Replace(",", "");
                     sRptValues = sRptValues + "," + sRptValues1;
                     bRptValues = bRptValues + "," + sRptValues2;
                 }
