@@ -58,12 +58,12 @@ namespace CALDETEC.Web.CustomerInfo
                     {
                         XmlNode current = (XmlNode)enumerator.Current;
                         DataRow row = dataSource.NewRow();
-                        row["RelationID"] = ((XmlNode)current.Attributes["RelationID"]).Value;
-                        row["RelationName"] = ((XmlNode)current.Attributes["RelationName"]).Value;
-                        row["RelationFirstTelephone"] = ((XmlNode)current.Attributes["RelationFirstTelephone"]).Value;
-                        row["RelationLeaderName"] = ((XmlNode)current.Attributes["RelationLeaderName"]).Value;
-                        row["RelationLeaderID"] = ((XmlNode)current.Attributes["RelationLeaderID"]).Value;
-                        row["RelationHeadshipName"] = ((XmlNode)current.Attributes["RelationHeadshipName"]).Value;
+                        row["RelationID"] = current.Attributes["RelationID"].Value;
+                        row["RelationName"] = current.Attributes["RelationName"].Value;
+                        row["RelationFirstTelephone"] = current.Attributes["RelationFirstTelephone"].Value;
+                        row["RelationLeaderName"] = current.Attributes["RelationLeaderName"].Value;
+                        row["RelationLeaderID"] = current.Attributes["RelationLeaderID"].Value;
+                        row["RelationHeadshipName"] = current.Attributes["RelationHeadshipName"].Value;
                         dataSource.Rows.Add(row);
                     }
                     this.ddlRelationLeaderID.DataSource = dataSource;
@@ -183,17 +183,17 @@ namespace CALDETEC.Web.CustomerInfo
                     this.OldUser = (userNode != null) ? this.FindRelation(userNode, customerName) : null;
                     if (this.OldUser != null)
                     {
-                        this.txtnRelationID.Text = ((XmlNode)this.OldUser.Attributes["RelationID"]).Value;
-                        this.txtRelationName.Text = ((XmlNode)this.OldUser.Attributes["RelationName"]).Value;
-                        this.txtRelationEmail.Text = ((XmlNode)this.OldUser.Attributes["RelationEmail"]).Value;
-                        this.txtRelationFax.Text = ((XmlNode)this.OldUser.Attributes["RelationFax"]).Value;
-                        this.txtRelationFirstTelephone.Text = ((XmlNode)this.OldUser.Attributes["RelationFirstTelephone"]).Value;
-                        this.txtRelationMobile.Text = ((XmlNode)this.OldUser.Attributes["RelationMobile"]).Value;
-                        this.txtRelationTelephone.Text = ((XmlNode)this.OldUser.Attributes["RelationTelephone"]).Value;
-                        this.txtRelationRemark.Text = ((XmlNode)this.OldUser.Attributes["RelationRemark"]).Value;
-                        this.txtCertificationNo.Text = ((XmlNode)this.OldUser.Attributes["RelationCertificateNo"]).Value;
-                        this.txtHeadShip.Text = ((XmlNode)this.OldUser.Attributes["RelationHeadshipName"]).Value;
-                        if (((XmlNode)this.OldUser.Attributes["RelationSex"]).Value == this.rblRelationSex.Items[0].Value)
+                        this.txtnRelationID.Text = this.OldUser.Attributes["RelationID"].Value;
+                        this.txtRelationName.Text = this.OldUser.Attributes["RelationName"].Value;
+                        this.txtRelationEmail.Text = this.OldUser.Attributes["RelationEmail"].Value;
+                        this.txtRelationFax.Text = this.OldUser.Attributes["RelationFax"].Value;
+                        this.txtRelationFirstTelephone.Text = this.OldUser.Attributes["RelationFirstTelephone"].Value;
+                        this.txtRelationMobile.Text = this.OldUser.Attributes["RelationMobile"].Value;
+                        this.txtRelationTelephone.Text = this.OldUser.Attributes["RelationTelephone"].Value;
+                        this.txtRelationRemark.Text = this.OldUser.Attributes["RelationRemark"].Value;
+                        this.txtCertificationNo.Text = this.OldUser.Attributes["RelationCertificateNo"].Value;
+                        this.txtHeadShip.Text = this.OldUser.Attributes["RelationHeadshipName"].Value;
+                        if (this.OldUser.Attributes["RelationSex"].Value == this.rblRelationSex.Items[0].Value)
                         {
                             this.rblRelationSex.SelectedIndex = 0;
                         }
@@ -203,8 +203,8 @@ namespace CALDETEC.Web.CustomerInfo
                         }
                         try
                         {
-                            this.ddlSelected(this.ddlRelationLeaderID, ((XmlNode)this.OldUser.Attributes["RelationLeaderID"]).Value);
-                            this.ddlSelected(this.ddlCertificationName, ((XmlNode)this.OldUser.Attributes["RelationCertificateName"]).Value);
+                            this.ddlSelected(this.ddlRelationLeaderID, this.OldUser.Attributes["RelationLeaderID"].Value);
+                            this.ddlSelected(this.ddlCertificationName, this.OldUser.Attributes["RelationCertificateName"].Value);
                         }
                         catch
                         {

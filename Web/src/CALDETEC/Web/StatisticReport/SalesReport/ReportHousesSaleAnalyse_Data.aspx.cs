@@ -283,7 +283,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			XmlNode item=docModule.SelectSingleNode(strXpathModule);   
 			XmlNode  xcellnode=null;
 
-			xn = (XmlNode)xnl.Item(0);
+			xn = xnl.Item(0);
 			for( int n = 0; n < xn.ChildNodes.Count ; ++n)
 			{
 				XmlNode  xnode = xn.ChildNodes[n];

@@ -175,8 +175,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 						for(int i=0;i<arrsFilterText.Length;i++)
 						{
 							XmlNode temp = xmlTemplate.Clone();
-							((XmlNode)temp.Attributes["SelectFlag"]).Value = "1";
-							((XmlNode)temp.Attributes["Text"]).Value = arrsFilterText[i].ToString();
+							temp.Attributes["SelectFlag"].Value = "1";
+							temp.Attributes["Text"].Value = arrsFilterText[i].ToString();
 							myXmlNode.AppendChild(temp);
 						}
 					}
@@ -184,8 +184,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					{
 						XmlNode xmlTemplate = myXmlNode.FirstChild.Clone();
 						myXmlNode.RemoveAll();
-						((XmlNode)xmlTemplate.Attributes["SelectFlag"]).Value = "0";
-						((XmlNode)xmlTemplate.Attributes["Text"]).Value = "";
+						xmlTemplate.Attributes["SelectFlag"].Value = "0";
+						xmlTemplate.Attributes["Text"].Value = "";
 						myXmlNode.AppendChild(xmlTemplate);  
 
 					}
@@ -206,15 +206,15 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 					XmlNode myXmlnode = (XmlNode)ienum.Current;
 					if(tmpTagName == myXmlnode.ParentNode.Name)
 					{
-						filter1  += " or " + myXmlnode.ParentNode.Name + "='" + ((XmlNode)myXmlnode.Attributes["Text"]).Value.ToString() + "' ";   
+						filter1  += " or " + myXmlnode.ParentNode.Name + "='" + myXmlnode.Attributes["Text"].Value.ToString() + "' ";   
 					}
 					else if(filter1 == "")
 					{
-						filter1  += "[(" + myXmlnode.ParentNode.Name + "='" + ((XmlNode)myXmlnode.Attributes["Text"]).Value.ToString() + "' ";   
+						filter1  += "[(" + myXmlnode.ParentNode.Name + "='" + myXmlnode.Attributes["Text"].Value.ToString() + "' ";   
 					}
 					else
 					{
-						filter1  += ") and ( " + myXmlnode.ParentNode.Name + "='" + ((XmlNode)myXmlnode.Attributes["Text"]).Value.ToString() + "' ";   
+						filter1  += ") and ( " + myXmlnode.ParentNode.Name + "='" + myXmlnode.Attributes["Text"].Value.ToString() + "' ";   
 					}
 					tmpTagName = myXmlnode.ParentNode.Name;
 				}
@@ -248,7 +248,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
 				myTempXmlNode = myTemplateReportData.SelectSingleNode ( "//*/" + fieldchildNode.Name + "[@FieldType='Number']" );
 
-				if ( myTempXmlNode != null &&  ((XmlNode)myTempXmlNode.Attributes["FieldType"]).Value == "Number"
+				if ( myTempXmlNode != null &&  myTempXmlNode.Attributes["FieldType"].Value == "Number"
 					&& fieldchildNode.Attributes["href"] == null )
 					objDataTable.Columns.Add(fieldchildNode.Name,typeof(decimal));
 				else
@@ -271,9 +271,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 				{
 					XmlNode childNode = myNode.ChildNodes[i];
 					myRow[i] = childNode.InnerText;
-					if(childNode.Attributes["href"] != null && ((XmlNode)childNode.Attributes["href"]).ToString() !="" )
+					if(childNode.Attributes["href"] != null && childNode.Attributes["href"].ToString() !="" )
 					{
-						sHREF = ((XmlNode)childNode.Attributes["href"]).Value + "&sHistoryUrl=true&nCompanyID=" +HttpUtility.UrlEncode(strCompanyID).Replace("'", "%27");
+						sHREF = childNode.Attributes["href"].Value + "&sHistoryUrl=true&nCompanyID=" +HttpUtility.UrlEncode(strCompanyID).Replace("'", "%27");
 						myRow[childNode.Name] = "<a href='" + HttpUtility.HtmlAttributeEncode(sHREF) + "' target=_parent>" + HttpUtility.HtmlEncode(childNode.InnerText) +"</a>";
 					}
 				}
