@@ -113,7 +113,7 @@ namespace CALDETEC.Web.CustomerInfo
 			{
 				if(int.Parse(Request.Params["nbtlVisible"]) == 1)
 					this.Div1.Style.Add("height","120");
-				((System.Web.UI.Control)myUCButtonList).Visible = false;
+				myUCButtonList.Visible = false;
 			}
 			
 			//赋值下拉菜单

@@ -73,8 +73,8 @@ namespace CALDETEC.Web.MarketingManage
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//********************显示删除提示信息
-			if(((WebControl)ibtDelete).Attributes["OnClick"]==null)
-				((WebControl)ibtDelete).Attributes["OnClick"]="javascript:return confirm('确认删除？')";
+			if(ibtDelete.Attributes["OnClick"]==null)
+				ibtDelete.Attributes["OnClick"]="javascript:return confirm('确认删除？')";
 
 			// 在此处放置用户代码以初始化页面
 			if( !IsPostBack )

@@ -100,9 +100,9 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//Put user code to initialize the page here
-			((WebControl)ibtCancel).Attributes["OnClick"] = "javascript:return confirm('确认作废？');";
-			((WebControl)ibtConfirm).Attributes["OnClick"] = "javascript:return confirm('确认操作？');";
-			((WebControl)ibtModify).Attributes["OnClick"] = "javascript:return confirm('确认修改？');";
+			ibtCancel.Attributes["OnClick"] = "javascript:return confirm('确认作废？');";
+			ibtConfirm.Attributes["OnClick"] = "javascript:return confirm('确认操作？');";
+			ibtModify.Attributes["OnClick"] = "javascript:return confirm('确认修改？');";
 
 			if(!IsPostBack)
 				Session["FormSubmit"] = 1;

@@ -408,7 +408,7 @@ namespace CALDETEC.Web.ProjectSetting.PaymentTemplate
 		{
 			if(dgdPaymentTemplate.SelectedItem.Cells[0].Text!=null)
 			{
-				((System.Web.UI.UserControl)(this.myUCButtonList)).Visible=true;
+				this.myUCButtonList.Visible=true;
 				int nResult= int.Parse(dgdPaymentTemplate.SelectedItem.Cells[0].Text);
 				int nProjectID =int.Parse(ddlProject.SelectedItem.Value);
 				string sTemplateType = txtTemplateType.Text;
