@@ -108,7 +108,7 @@ namespace CALDETEC.Web.CustomerInfo
 			if (Request.Params["nbtlVisible"] !=null && Request.Params["nbtlVisible"].Trim()!="")
 			{
 				if (int.Parse (Request.Params["nbtlVisible"]) ==1)
-					(Div1 as System.Web.UI.HtmlControls.HtmlControl).Style.Add("height", "120");
+					Div1.Style.Add("height", "120");
 				(myUCButtonList as CALDETEC.Web.Include.UCButtonList).Visible = false;
 			}
 

@@ -332,13 +332,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 int nEnd = 0;
                 for (int i = 0; i < count; i++)
                 {
-                   sProjectName = (dgd.Items[i] as System.Web.UI.WebControls.TableRow).Cells[0].Text;
+                   sProjectName = dgd.Items[i].Cells[0].Text;
                     nStart = sProjectName.IndexOf(">");
                     if (nStart > -1)   nEnd = sProjectName.LastIndexOf("<");
                     if (nStart > -1 && nEnd > -1  ) sProjectName = sProjectName.Substring(nStart + 1, nEnd - nStart - 1);
                     sXTitle = sXTitle + "," + sProjectName;
-                    sSaleAmount = (dgd.Items[i] as System.Web.UI.WebControls.TableRow).Cells[4].Text.Replace(",", "");
-                    sBackMoney = (dgd.Items[i] as System.Web.UI.WebControls.TableRow).Cells[5].Text.Replace(",", "");
+                    sSaleAmount = dgd.Items[i].Cells[4].Text.Replace(",", "");
+                    sBackMoney = dgd.Items[i].Cells[5].Text.Replace(",", "");
              
                     sSaleAmountData = sSaleAmountData + "," + sSaleAmount;
                     sBackMoneyData = sBackMoneyData + "," + sBackMoney;
