@@ -708,7 +708,7 @@ namespace CALDETEC.Web.CustomerInfo
                  nInsertResult = -31601;//业务层问卷调用操作数据库错误!
             }
             CALDETEC.Common.Debug.TraceDebug.nWriteLog(3, "客户信息（客户资料页面层）",
-                            "Insert()保存答卷入口参数：", (object)AnswerSheet, typeof(CALDETEC.Common.Data.AnswerSheetsDetail));
+                            "Insert()保存答卷入口参数：", AnswerSheet, typeof(CALDETEC.Common.Data.AnswerSheetsDetail));
             CALDETEC.Common.Debug.TraceDebug.nWriteLog(3, "客户信息（客户资料页面层）",
                             "Insert()保存答卷返回参数：", "nInsertResult=" + nInsertResult.ToString());
             //成功

@@ -319,7 +319,7 @@ namespace CALDETEC.Web.CustomerInfo
             DataTable userDT = new DataTable();
             if (role2user != null && role2user.Length > 0)
             {
-                userDT = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable((object[])role2user, typeof(UserAndRoleDetail));
+                userDT = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(role2user, typeof(UserAndRoleDetail));
                 this.ddlSaleActor.DataSource = userDT;
                 this.ddlSaleActor.DataBind();
             }
@@ -362,7 +362,7 @@ namespace CALDETEC.Web.CustomerInfo
 			this.ddlRegisteredAddress.DataTextField = "sProjectName";
 			if(arrAllProject != null) //如果arrAllProject不为空
 			{
-				DataTable myTable = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable((object[])arrAllProject,typeof(RealtyProjectsDetail));
+				DataTable myTable = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrAllProject,typeof(RealtyProjectsDetail));
 				if(myTable.Rows.Count == 0)
 				{
 					DataRow tempRow =  myTable.NewRow();
@@ -418,7 +418,7 @@ namespace CALDETEC.Web.CustomerInfo
             //使找出的过户信息能够绑定在控件中
             if (arrFamilyStructure!=null)
 			{
-				DataTable myTable = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable((object[])arrFamilyStructure, typeof(RunTimeParameterDetail)); 							
+				DataTable myTable = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrFamilyStructure, typeof(RunTimeParameterDetail)); 							
 				DisplayFamilyStructure(myTable,CheckTable);
 			}
         }
@@ -1113,7 +1113,7 @@ namespace CALDETEC.Web.CustomerInfo
 			{
 				try
 				{
-					FamilyStructureData = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable((object[])arrFamilyStructure,typeof(FamilyStructureDetail));
+					FamilyStructureData = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrFamilyStructure,typeof(FamilyStructureDetail));
 				}
 				catch
 				{CALDETEC.Common.Debug.TraceDebug.nWriteLog(3,"客户信息（客户家庭结构页面层）","rConvertArraryToDataTable(","客户家庭结构数据转换错误！");}
@@ -1135,7 +1135,7 @@ namespace CALDETEC.Web.CustomerInfo
 			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"机会:意向客户:界面层","ListAllPhaseID",sWhereStrings);
 			OpportunityPhasesDB oOpportunityPhasesDB = new OpportunityPhasesDB();
 			OpportunityPhasesDetail[] arrAllPhaseInfoByProjectID = oOpportunityPhasesDB.GetOpportunityPhasesInfo(sOuputFieldNames,sFieldNames,sWhereStrings);
-			DataTable table = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable((object[])arrAllPhaseInfoByProjectID,typeof(OpportunityPhasesDetail));
+			DataTable table = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrAllPhaseInfoByProjectID,typeof(OpportunityPhasesDetail));
 			this.ddlPhaseID2.DataTextField="sPhaseName";
 			this.ddlPhaseID2.DataValueField="nOpportunityPhaseID";
 			this.ddlPhaseID2.DataSource=table;

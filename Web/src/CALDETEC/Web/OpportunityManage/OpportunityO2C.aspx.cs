@@ -288,8 +288,8 @@ namespace CALDETEC.Web.OpportunityManage
             OpportunityPhasesDB phasedb = new OpportunityPhasesDB();
             OpportunityPhasesDetail[] phasedetail = phasedb.GetOpportunityPhasesInfo(sField, sKey, sValue);
 
-            TraceDebug.nWriteLog(0, "机会:意向客户:界面层", "ListAllPhaseID", (object[])phasedetail, typeof(OpportunityPhasesDetail));
-            DataTable dtb = ArraryToDataTable.rConvertArraryToDataTable((object[])phasedetail, typeof(OpportunityPhasesDetail));
+            TraceDebug.nWriteLog(0, "机会:意向客户:界面层", "ListAllPhaseID", phasedetail, typeof(OpportunityPhasesDetail));
+            DataTable dtb = ArraryToDataTable.rConvertArraryToDataTable(phasedetail, typeof(OpportunityPhasesDetail));
 
             ddlPhaseID.DataSource = dtb;
 			ddlPhaseID.DataBind();
@@ -323,7 +323,7 @@ namespace CALDETEC.Web.OpportunityManage
 
 				this.lblTotalAmount.Text =iTableCustomerCount.ToString();
 
-				dsCustomerSel = ArraryToDataTable.rConvertArraryToDataTable((object[])customerdetail, typeof(CustomersDetail));
+				dsCustomerSel = ArraryToDataTable.rConvertArraryToDataTable(customerdetail, typeof(CustomersDetail));
 			}
 			else
 			{				
@@ -344,7 +344,7 @@ namespace CALDETEC.Web.OpportunityManage
 					int iTableCustomerCount = db.nGetCustomerNumber(sKey,sValue);
 					lblTotalAmount.Text =iTableCustomerCount.ToString();
 					customerdetail = db.GetCustomersInfo(sField,sKey,sValue);
-					dsCustomerSel = ArraryToDataTable.rConvertArraryToDataTable((object[])customerdetail, typeof(CustomersDetail));
+					dsCustomerSel = ArraryToDataTable.rConvertArraryToDataTable(customerdetail, typeof(CustomersDetail));
 
 				}
 				else
@@ -363,7 +363,7 @@ namespace CALDETEC.Web.OpportunityManage
 					int iTableCustomerCount = db.nGetCustomerNumber(sKey,sValue);
 					lblTotalAmount.Text =iTableCustomerCount.ToString();
 					customerdetail = db.GetCustomersInfo(sField,sKey,sValue);
-					dsCustomerSel = ArraryToDataTable.rConvertArraryToDataTable((object[])customerdetail, typeof(CustomersDetail));
+					dsCustomerSel = ArraryToDataTable.rConvertArraryToDataTable(customerdetail, typeof(CustomersDetail));
 
 				}
 			}

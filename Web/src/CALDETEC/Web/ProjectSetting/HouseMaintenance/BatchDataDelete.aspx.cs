@@ -148,7 +148,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			RealtyProjectsDB lxRealtyProjectsDB = new RealtyProjectsDB();
 			RealtyProjectsDetail[] lxRealtyProjectsDetailList= lxRealtyProjectsDB.GetRealtyProjectsInfo(Fields,Keywords,KeyValues);
           
-			DataTable dataTable=ArraryToDataTable.rConvertArraryToDataTable((object[]) lxRealtyProjectsDetailList,typeof(CALDETEC.Common.Data.RealtyProjectsDetail));
+			DataTable dataTable=ArraryToDataTable.rConvertArraryToDataTable(lxRealtyProjectsDetailList,typeof(CALDETEC.Common.Data.RealtyProjectsDetail));
 			int nCounts=dataTable.Rows.Count;
 			if(nCounts>0)
 			{

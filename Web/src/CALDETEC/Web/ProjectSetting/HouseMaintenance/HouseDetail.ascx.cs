@@ -793,7 +793,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			HouseTypesDetail[] theHouseTypesInfo	=( new HouseTypesDB().GetHouseTypesInfo(sQueryContent,sParamName,sParamValue));
 
 			// 声明DataTable
-			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable((object[])theHouseTypesInfo,typeof(HouseTypesDetail));
+			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable(theHouseTypesInfo,typeof(HouseTypesDetail));
 
 			//判断记录为空时给出提示
 			if(dt.Rows.Count == 0)
@@ -844,7 +844,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			RunTimeParameterDetail[] theStructureInfo=(new RunTimeParameterDB().GetRunTimeParameterInfo(sQueryContent,sParamName,sParamValue));
 
 			// 声明DataTable
-			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable((object[])theStructureInfo,typeof(RunTimeParameterDetail));
+			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable(theStructureInfo,typeof(RunTimeParameterDetail));
 
 			//判断记录为空时给出提示
 			if(dt.Rows.Count == 0)
@@ -892,7 +892,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			CurrencySystemsDetail[] theCurrencySystemsInfo=( new CurrencySystemsDB().rGetCurrencySystemsByProject(nProjectID));
 
 			// 声明DataTable
-			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable((object[])theCurrencySystemsInfo,typeof(CurrencySystemsDetail));
+			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable(theCurrencySystemsInfo,typeof(CurrencySystemsDetail));
 
 			//判断记录为空时给出提示
 			if(dt.Rows.Count == 0)
@@ -945,7 +945,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			if(theHouseUserInfo != null)
 			{
 				// 声明DataTable
-				DataTable dt=ArraryToDataTable.rConvertArraryToDataTable((object[])theHouseUserInfo,typeof(RunTimeParameterDetail));
+				DataTable dt=ArraryToDataTable.rConvertArraryToDataTable(theHouseUserInfo,typeof(RunTimeParameterDetail));
 
 				//判断记录为空时给出提示
 				if(dt.Rows.Count == 0)
@@ -1009,7 +1009,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			ProjectPeriodsDetail[] theProjectPeriodsInfos=(new ProjectPeriodsDB().GetProjectPeriodsInfo(sQueryContent,sParamName,sParamValue));
 
 			// 声明DataTable
-			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable((object[])theProjectPeriodsInfos,typeof(ProjectPeriodsDetail));
+			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable(theProjectPeriodsInfos,typeof(ProjectPeriodsDetail));
 
 			//判断记录为空时给出提示
 			if(dt.Rows.Count == 0)
@@ -1060,7 +1060,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			RunTimeParameterDetail[] theFaceToInfo=(new RunTimeParameterDB().GetRunTimeParameterInfo(sQueryContent,sParamName,sParamValue));
 
 			// 声明DataTable
-			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable((object[])theFaceToInfo,typeof(RunTimeParameterDetail));
+			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable(theFaceToInfo,typeof(RunTimeParameterDetail));
 
 			//判断记录为空时给出提示
 			if(dt.Rows.Count == 0)
@@ -1111,7 +1111,7 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			RunTimeParameterDetail[] theBuildTypeInfo=(new RunTimeParameterDB().GetRunTimeParameterInfo(sQueryContent,sParamName,sParamValue));
 
 			// 声明DataTable
-			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable((object[])theBuildTypeInfo,typeof(RunTimeParameterDetail));
+			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable(theBuildTypeInfo,typeof(RunTimeParameterDetail));
 
 			//判断记录为空时给出提示
 			if(dt.Rows.Count == 0)
