@@ -226,7 +226,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
             {
             }
             ReceiptsDetail[] receipts = new ReceiptsDB().rGetReceiptsByContract(nContractID, nProductType, 1, 1);
-            DataTable table = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable((object[])receipts, typeof(CALDETEC.Common.Data.ReceiptsDetail));
+            DataTable table = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(receipts, typeof(CALDETEC.Common.Data.ReceiptsDetail));
             table.Columns.Add("sBookCode", typeof(String)).DefaultValue = "";
             table.Columns.Add("sReceiptStatus", typeof(String)).DefaultValue = "";
             for (int i = 0; i < table.Rows.Count; i++)
@@ -259,7 +259,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
             string[] colName = { "nCompanyID" };
             string[] values = { "=" + nCompanyID.ToString() };
             CurrencySystemsDetail[] currencySystems = new CurrencySystemsDB().GetCurrencySystemsInfo(sColumns, colName, values);
-            DataTable table = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable((object[])currencySystems, typeof(CALDETEC.Common.Data.CurrencySystemsDetail));
+            DataTable table = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(currencySystems, typeof(CALDETEC.Common.Data.CurrencySystemsDetail));
             this.ddlCurrencyNo.DataSource = table;
             this.ddlCurrencyNo.DataTextField = "sCurrencySystemName";
             this.ddlCurrencyNo.DataValueField = "sCurrencySystemCode";
@@ -272,8 +272,8 @@ namespace CALDETEC.Web.Financial.FinancialOperate
         private void InitFundType()
         {
             FundTypesDetail[] fundTypes = new FundTypesMng().rGetFundTypesInfo(nGetCompanyID());
-            DataTable purposeTable = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable((object[])fundTypes, typeof(CALDETEC.Common.Data.FundTypesDetail));
-            DataTable targetTable = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable((object[])fundTypes, typeof(CALDETEC.Common.Data.FundTypesDetail));
+            DataTable purposeTable = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(fundTypes, typeof(CALDETEC.Common.Data.FundTypesDetail));
+            DataTable targetTable = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(fundTypes, typeof(CALDETEC.Common.Data.FundTypesDetail));
             this.ddlPurposeNo.DataTextField = "sFundTypeName";
             this.ddlPurposeNo.DataValueField = "nFundTypeID";
             this.ddlPurposeNo.DataSource = purposeTable;
@@ -472,7 +472,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
             string[] values = { "=" + int.Parse(this.txtOldContractID.Text).ToString(), "=1", "in (" + strReceiptIDs.ToString() + ")" };
             PaymentsDetail[] paymentsInfo = new PaymentsDB().GetPaymentsInfo(sColumns, colName, values);
 
-            DataTable table = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable((object[])paymentsInfo, typeof(CALDETEC.Common.Data.PaymentsDetail));
+            DataTable table = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(paymentsInfo, typeof(CALDETEC.Common.Data.PaymentsDetail));
             this.dgdPayment.DataSource = table;
             table.Columns.Add("交款名称", typeof(String)).DefaultValue = "";
             table.Columns.Add("款项类型", typeof(String)).DefaultValue = "";
@@ -521,7 +521,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                     {
                     }
                     PayedMannersDetail[] payedManners = new PayedMannersDB().GetPayedMannersInfo("*", "nCompanyID", "=" + nCompanyID.ToString());
-                    DataTable table = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable((object[])payedManners, typeof(CALDETEC.Common.Data.PayedMannersDetail));
+                    DataTable table = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(payedManners, typeof(CALDETEC.Common.Data.PayedMannersDetail));
                     this.ddlsBackPayManner.DataTextField = "sPayedMannerName";
                     this.ddlsBackPayManner.DataValueField = "nPayedMannerID";
                     this.ddlsBackPayManner.DataSource = table;

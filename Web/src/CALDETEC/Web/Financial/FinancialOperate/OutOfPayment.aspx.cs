@@ -218,7 +218,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			}
 
 			ReceiptsDetail[] receipts=new FinancialDB().rGetOutPaymentOfContract(nContractID, nProductType);
-			System.Data.DataTable dt=ArraryToDataTable.rConvertArraryToDataTable((object[])receipts, typeof(ReceiptsDetail));
+			System.Data.DataTable dt=ArraryToDataTable.rConvertArraryToDataTable(receipts, typeof(ReceiptsDetail));
 			dt.Columns.Add("sBookCode",typeof(string)).DefaultValue="";
 			dt.Columns.Add("sReceiptStatus", typeof(string)).DefaultValue="";
 			//在收款票据纪录集中添加列帐本编码
@@ -270,7 +270,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 		{
 			PaymentsDB db = new PaymentsDB();
 			PaymentsDetail[] details = db.GetPaymentsInfo("*", "nReceiptID", "=" + nReceiptID.ToString());
-			System.Data.DataTable dt = ArraryToDataTable.rConvertArraryToDataTable((object[])details, typeof(PaymentsDetail));
+			System.Data.DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(details, typeof(PaymentsDetail));
 			dgdPayment.DataSource = dt ;
 			dt.Columns.Add("交款名称", typeof(string)).DefaultValue="";
 			dt.Columns.Add("款项类型", typeof(string)).DefaultValue="";
@@ -362,7 +362,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			{
 			}
 			PayedMannersDetail[] payedmanners = new PayedMannersDB().GetPayedMannersInfo("*","nCompanyID","="+nCompanyID.ToString());
-			System.Data.DataTable dtPayedMannerName	   = ArraryToDataTable.rConvertArraryToDataTable((object[])payedmanners,typeof(PayedMannersDetail));
+			System.Data.DataTable dtPayedMannerName	   = ArraryToDataTable.rConvertArraryToDataTable(payedmanners,typeof(PayedMannersDetail));
 			ddlsBackPayManner.DataTextField		   = "sPayedMannerName";
 			ddlsBackPayManner.DataValueField		   = "nPayedMannerID";
 			ddlsBackPayManner.DataSource			   = dtPayedMannerName;
@@ -382,7 +382,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 			try
 			{
 				ReceiptsDetail[] receipts=new FinancialDB().rGetOutPaymentOfContract(contractid, producttype);
-				System.Data.DataTable dtReceipts=ArraryToDataTable.rConvertArraryToDataTable((object[])receipts, typeof(ReceiptsDetail));
+				System.Data.DataTable dtReceipts=ArraryToDataTable.rConvertArraryToDataTable(receipts, typeof(ReceiptsDetail));
 				foreach(System.Data.DataRow ROW1 in dtReceipts.Rows)
 				{
 					//计算当前收据编号的退款金额
@@ -391,7 +391,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 					string[] sKeyName=new string[]{"nReceiptID","nProcessID"};
 					string[] sOperator=new string[]{"="+nReceiptID.ToString(),"=0"};
 					PaymentsDetail[] payments=new PaymentsDB().GetPaymentsInfo(sColumnName, sKeyName, sOperator);
-					System.Data.DataTable dtPayments=ArraryToDataTable.rConvertArraryToDataTable((object[])payments, typeof(PaymentsDetail));
+					System.Data.DataTable dtPayments=ArraryToDataTable.rConvertArraryToDataTable(payments, typeof(PaymentsDetail));
 					decimal nSum=new Decimal(0);
 					foreach(System.Data.DataRow ROW2 in dtPayments.Rows)
 						nSum+=decimal.Parse(ROW2["dlConvertAmount"].ToString());

@@ -279,7 +279,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 				objFundType2SystemOperate.nSystemOperateID = int.Parse(this.ddlSystemOperate.SelectedItem.Value);
 				int nErrID = new CALDETEC.DataAccess.FundType2SystemOperateDB().nInsertFundType2SystemOperate (objFundType2SystemOperate);
 				TraceDebug.nWriteLog((int)enumLogTypeFlags.systemLogDebug,"财务设置","InsertRecord",
-					(object)objFundType2SystemOperate, typeof(CALDETEC.Common.Data.FundType2SystemOperateDetail));
+					objFundType2SystemOperate, typeof(CALDETEC.Common.Data.FundType2SystemOperateDetail));
 				if ( nErrID < 0)
 				{
 					ErrorInformationsDetail objErrorInformations = new CALDETEC.DataAccess.ErrorInformationsDB().GetErrorInformationsInfo(nErrID);
@@ -315,7 +315,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 
 				int nErrID = new CALDETEC.DataAccess.FundType2SystemOperateDB().nUpdateFundType2SystemOperate (objFundType2SystemOperateDetail);
 				TraceDebug.nWriteLog((int)enumLogTypeFlags.systemLogDebug,"财务设置","UpdateRecord",
-					(object)objFundType2SystemOperateDetail, typeof(CALDETEC.Common.Data.FundType2SystemOperateDetail));
+					objFundType2SystemOperateDetail, typeof(CALDETEC.Common.Data.FundType2SystemOperateDetail));
 				if ( nErrID < 0)
 				{
 					ErrorInformationsDetail objErrorInformations = new CALDETEC.DataAccess.ErrorInformationsDB().GetErrorInformationsInfo(nErrID);

@@ -69,7 +69,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			CALDETEC.DataAccess.FundTypesDB objFundTypesDB = new CALDETEC.DataAccess.FundTypesDB();
 			CALDETEC.Common.Data.FundTypesDetail[] objFundTypesDetail = objFundTypesDB.GetFundTypesInfo(Arraycolumn,ArrayColumnName,ArrayValue);
 			TraceDebug.nWriteLog((int)enumLogTypeFlags.systemLogDebug,"财务设置","FundTypeSetSetting/dgdFundTypeSetBind 取到数据",
-				(object[])objFundTypesDetail, typeof(CALDETEC.Common.Data.FundTypesDetail));
+				objFundTypesDetail, typeof(CALDETEC.Common.Data.FundTypesDetail));
 			DataTable objData = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(objFundTypesDetail,typeof(CALDETEC.Common.Data.FundTypesDetail));
 			if (objFundTypesDetail!= null)
 			{
@@ -189,7 +189,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 					CALDETEC.BusinessRules.FinancialSettingMng objFundTypesMng = new FinancialSettingMng();                
 					int nErrID = objFundTypesMng.nInsertFundType(objFundType, objUser);
 					TraceDebug.nWriteLog((int)enumLogTypeFlags.systemLogDebug,"财务设置","FundTypeSet/InsRecord()",
-						(object)objFundType, typeof(CALDETEC.Common.Data.FundTypesDetail));
+						objFundType, typeof(CALDETEC.Common.Data.FundTypesDetail));
 					if ( nErrID < 0)
 					{
 						ErrorInformationsDetail objErrorInformations = new CALDETEC.DataAccess.ErrorInformationsDB().GetErrorInformationsInfo(nErrID);
@@ -232,7 +232,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 					CALDETEC.BusinessRules.FinancialSettingMng objFundTypesMng = new FinancialSettingMng();                
 					int nErrID = objFundTypesMng.nUpdateFundType(objFundTypesDetail[0],objUser);
 					TraceDebug.nWriteLog((int)enumLogTypeFlags.systemLogDebug,"财务设置","FundTypeSet/UpdateRecord()",
-						(object[])objFundTypesDetail, typeof(CALDETEC.Common.Data.FundTypesDetail));
+						objFundTypesDetail, typeof(CALDETEC.Common.Data.FundTypesDetail));
 					if (nErrID == 0)
 					{
 						dgdFundTypeSetBind(int.Parse(txtID.Text));
@@ -337,7 +337,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 				CALDETEC.BusinessRules.FinancialSettingMng objFundTypesMng = new FinancialSettingMng();                
 				int nErrID = objFundTypesMng.nUpdateFundType(objFundTypesDetail,objUser);
 				TraceDebug.nWriteLog((int)enumLogTypeFlags.systemLogDebug,"财务设置","FundTypeSet/UpdateRecord()",
-					(object)objFundTypesDetail, typeof(CALDETEC.Common.Data.FundTypesDetail));
+					objFundTypesDetail, typeof(CALDETEC.Common.Data.FundTypesDetail));
 				if (nErrID == 0)
 				{
 					dgdFundTypeSetBind(int.Parse(txtID.Text));

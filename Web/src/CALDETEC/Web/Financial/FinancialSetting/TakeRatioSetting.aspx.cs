@@ -93,7 +93,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			strWhereColValue1 = new string[] {"="+txtID.Text};
 			RealtyProjectsDB bcdb = new RealtyProjectsDB();
 			RealtyProjectsDetail[] rcd = bcdb.GetRealtyProjectsInfo(strSearchCol1,strWhereCol1,strWhereColValue1);
-			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"财务设置","FullDate",(object[])rcd,typeof(RealtyProjectsDetail));
+			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"财务设置","FullDate",rcd,typeof(RealtyProjectsDetail));
 			
 			if(rcd!=null )
 			{
@@ -135,7 +135,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			TraceDebug.nWriteLog(0,"财务设置","TakeRatioDegreeSet/dgdTakeRatioDegreeSetBind"+this.txtID.Text);
 			TakeRatioDegreeDB dbTakeRatioDegreeDB = new TakeRatioDegreeDB();
 			TakeRatioDegreeDetail[] arrTakeRatioDegreeDetail = dbTakeRatioDegreeDB.GetTakeRatioDegreeInfo(strSearchCol,strWhereCol,strWhereColValue);
-			TraceDebug.nWriteLog(0,"财务设置","TakeRatioDegreeSet/dgdTakeRatioDegreeSetBind 取到数据",(object[])arrTakeRatioDegreeDetail,typeof(TakeRatioDegreeDetail));
+			TraceDebug.nWriteLog(0,"财务设置","TakeRatioDegreeSet/dgdTakeRatioDegreeSetBind 取到数据",arrTakeRatioDegreeDetail,typeof(TakeRatioDegreeDetail));
 			
 			DataTable dtTakeRatioDegree = ArraryToDataTable.rConvertArraryToDataTable(arrTakeRatioDegreeDetail, typeof(TakeRatioDegreeDetail));
 			if(arrTakeRatioDegreeDetail !=null)
@@ -284,7 +284,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 					OperatorDetail loginOperatorInfo = new OperatorDetail();
 					FinancialSettingMng  m = new FinancialSettingMng ();
 					int nResult = m.nInsertTakeRatioDegree(objTakeRatioDegreeDetail,loginOperatorInfo);  
-					TraceDebug.nWriteLog(0,"财务设置","TakeRatioDegreeSet/InsRecord()",(object)objTakeRatioDegreeDetail,typeof(TakeRatioDegreeDetail));
+					TraceDebug.nWriteLog(0,"财务设置","TakeRatioDegreeSet/InsRecord()",objTakeRatioDegreeDetail,typeof(TakeRatioDegreeDetail));
 					if (nResult >=0)
 					{
 						dgdTakeRatioDegreeSetBind(int.Parse(ddlBankID.SelectedItem.Value),int.Parse(ddlProjectID.SelectedItem.Value),this.ddlCurrencyCode.SelectedItem.Value);
@@ -324,7 +324,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 					OperatorDetail loginOperatorInfo = new OperatorDetail();
 					FinancialSettingMng  m = new FinancialSettingMng ();
 					int nResult = m.nUpdateTakeRatioDegree(objTakeRatioDegreeDetail,loginOperatorInfo);  
-					TraceDebug.nWriteLog(0,"财务设置","TakeRatioDegreeSet/UpdateRecord()",(object)objTakeRatioDegreeDetail,typeof(TakeRatioDegreeDetail));
+					TraceDebug.nWriteLog(0,"财务设置","TakeRatioDegreeSet/UpdateRecord()",objTakeRatioDegreeDetail,typeof(TakeRatioDegreeDetail));
 					if (nResult==0)
 					{
 						dgdTakeRatioDegreeSetBind(int.Parse(ddlBankID.SelectedItem.Value),int.Parse(ddlProjectID.SelectedItem.Value),this.ddlCurrencyCode.SelectedItem.Value);
@@ -447,7 +447,7 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			strWhereColValue1[0] = "="+nCompanyID.ToString();
 			CurrencySystemsDB boCurrencySystemsDB = new CurrencySystemsDB();
 			CurrencySystemsDetail[] boCurrencySystemsDetail = boCurrencySystemsDB.GetCurrencySystemsInfo(strSearchCol1,strWhereCol1, strWhereColValue1);
-			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"财务设置","FullDate",(object[])boCurrencySystemsDetail,typeof(CurrencySystemsDetail));
+			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"财务设置","FullDate",boCurrencySystemsDetail,typeof(CurrencySystemsDetail));
 			DataTable dt3 = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(boCurrencySystemsDetail, typeof(CurrencySystemsDetail));
 			this.ddlCurrencyCode.DataSource = dt3;
 			this.ddlCurrencyCode.DataValueField = "sCurrencySystemCode";
