@@ -203,7 +203,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			
 			RptTemplateMasterDB vdb = new RptTemplateMasterDB();
 			RptTemplateMasterDetail[] vTemplateMasterDetail = vdb.GetRptTemplateMasterInfo(vnRetColumnNames,vsColumnsName,vsValue);
-			TraceDebug.nWriteLog(0, "自定义报表:界面层", "GetDesignReportModal", (object[])vTemplateMasterDetail, typeof(RptTemplateMasterDetail));
+			TraceDebug.nWriteLog(0, "自定义报表:界面层", "GetDesignReportModal", vTemplateMasterDetail, typeof(RptTemplateMasterDetail));
 
 			ddlDesignReportModal.Items.Clear();
 			ddlDesignReportModal.Items.Add(new ListItem("-选择模板-" ,"-1" ));
@@ -244,7 +244,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 
 			RptTemplateMasterDB vRptTemplateMasterDB = new RptTemplateMasterDB();//创建报表抬头类
 			RptTemplateMasterDetail[] vTemplateMasterDetail = vRptTemplateMasterDB.GetRptTemplateMasterInfo(vnRetColumnNames,vsColumnsName,vsValue);
-			TraceDebug.nWriteLog(0, "自定义报表:界面层", "GetDesignReportModal", (object[])vTemplateMasterDetail, typeof(RptTemplateMasterDetail));
+			TraceDebug.nWriteLog(0, "自定义报表:界面层", "GetDesignReportModal", vTemplateMasterDetail, typeof(RptTemplateMasterDetail));
 			if (vTemplateMasterDetail!=null && vTemplateMasterDetail.Length > 0) 
 			{
 				foreach(RptTemplateMasterDetail vDetail in vTemplateMasterDetail)
@@ -286,7 +286,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			RptTemplateDetailDB vRptTemplateDetailDB = new RptTemplateDetailDB();//创建报表字段设置类
 			RptTemplateDetailDetail[] vRptTemplateDetailDetail = vRptTemplateDetailDB.GetRptTemplateDetailInfo(vnRetColumnNames,vsColumnsName,vsValue);
 			TraceDebug.nWriteLog(0, "自定义报表:界面层", "GetDesignReportModal", "字段设置");
-			TraceDebug.nWriteLog(0, "自定义报表:界面层", "GetDesignReportModal", (object[])vRptTemplateDetailDetail, typeof(RptTemplateDetailDetail));
+			TraceDebug.nWriteLog(0, "自定义报表:界面层", "GetDesignReportModal", vRptTemplateDetailDetail, typeof(RptTemplateDetailDetail));
 			if (vRptTemplateDetailDetail!=null && vRptTemplateDetailDetail.Length > 0) 
 			{
 				foreach(RptTemplateDetailDetail vDetail in vRptTemplateDetailDetail)
@@ -583,7 +583,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 
 			RealtyProjectsDB vdb = new RealtyProjectsDB();
 			RealtyProjectsDetail [] vds = vdb.GetRealtyProjectsInfo(columns,sColumns,sValues);
-			TraceDebug.nWriteLog(0, "自定义报表:界面层", "ListAllProject", (object[])vds, typeof(RealtyProjectsDetail));
+			TraceDebug.nWriteLog(0, "自定义报表:界面层", "ListAllProject", vds, typeof(RealtyProjectsDetail));
 
 			if(vds != null && vds.Length > 0)
 			{

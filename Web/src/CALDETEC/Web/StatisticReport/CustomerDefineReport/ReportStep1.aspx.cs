@@ -110,7 +110,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			DataAccess.DataDictionaryMasterDB objDataDictionaryMasterDB = new DataAccess.DataDictionaryMasterDB();
 			DataDictionaryMasterDetail[] objDataDictionaryMasterDetail = objDataDictionaryMasterDB.GetDataDictionaryMasterInfo("*", "", "");
 
-			TraceDebug.nWriteLog(0, "自定义报表:界面层", "GetDataView", (object[])objDataDictionaryMasterDetail, typeof(DataDictionaryMasterDetail));
+			TraceDebug.nWriteLog(0, "自定义报表:界面层", "GetDataView", objDataDictionaryMasterDetail, typeof(DataDictionaryMasterDetail));
 			ddlDataView.Items.Clear();
 			ddlDataView.Items.Add(new ListItem("-选择视图-", "-1"));
 			if (objDataDictionaryMasterDetail == null || objDataDictionaryMasterDetail.Length == 0)
@@ -266,7 +266,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			TraceDebug.nWriteLog(0, "自定义报表:界面层", "btNext_Click", ddlDataView.SelectedItem.Value);
 			DataAccess.DataDictionaryDetailDB objDataDictionaryDetailDB = new DataAccess.DataDictionaryDetailDB();
 			CALDETEC.Common.Data.DataDictionaryDetailDetail[] objDataDictionaryDetailDetail = objDataDictionaryDetailDB.GetDataDictionaryDetailInfo("*", "nObjectID", "="+int.Parse(ddlDataView.SelectedItem.Value).ToString());
-			TraceDebug.nWriteLog(0, "自定义报表:界面层", "btNext_Click", (object[])objDataDictionaryDetailDetail, typeof(CALDETEC.Common.Data.DataDictionaryDetailDetail));
+			TraceDebug.nWriteLog(0, "自定义报表:界面层", "btNext_Click", objDataDictionaryDetailDetail, typeof(CALDETEC.Common.Data.DataDictionaryDetailDetail));
 			if (objDataDictionaryDetailDetail == null || objDataDictionaryDetailDetail.Length == 0)
 				return;
 
@@ -374,7 +374,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			
 			CALDETEC.DataAccess.RealtyProjectsDB objRealtyProjectsDB = new CALDETEC.DataAccess.RealtyProjectsDB();
 			CALDETEC.Common.Data.RealtyProjectsDetail[] objRealtyProjectsDetail = objRealtyProjectsDB.GetRealtyProjectsInfo(strField, strFieldObj, strValue);
-			TraceDebug.nWriteLog(0, "自定义报表:界面层", "ListAllProject", (object[])objRealtyProjectsDetail, typeof(CALDETEC.Common.Data.RealtyProjectsDetail));
+			TraceDebug.nWriteLog(0, "自定义报表:界面层", "ListAllProject", objRealtyProjectsDetail, typeof(CALDETEC.Common.Data.RealtyProjectsDetail));
 			
 			if (objRealtyProjectsDetail != null && objRealtyProjectsDetail.Length>0) {
 				for (int i=0; i<objRealtyProjectsDetail.Length; i++) {

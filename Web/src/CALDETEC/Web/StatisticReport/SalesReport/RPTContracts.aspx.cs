@@ -195,13 +195,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 			BuildingRegionsDB objBuildingRegionsDB = new BuildingRegionsDB();
             BuildingRegionsDetail[] objBuildingRegions = objBuildingRegionsDB.GetBuildingRegionsInfo(sFields, sCriteriaFields, sCriterias);
 
-            TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllRegion", (System.Object[])objBuildingRegions, typeof(BuildingRegionsDetail));
+            TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllRegion", objBuildingRegions, typeof(BuildingRegionsDetail));
 
 
 			DataTable dt = new DataTable();
 
 			if (objBuildingRegions != null && objBuildingRegions.Length > 0) {
-				dt = ArraryToDataTable.rConvertArraryToDataTable((object[])objBuildingRegions, typeof(BuildingRegionsDetail));
+				dt = ArraryToDataTable.rConvertArraryToDataTable(objBuildingRegions, typeof(BuildingRegionsDetail));
 				this.ddlRegion.DataSource = dt;
 				this.ddlRegion.DataBind();
 				this.ddlRegion.SelectedIndex = 0;
@@ -232,14 +232,14 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
             ProjectPeriodsDB objProjectPeriodsDB = new ProjectPeriodsDB();
             ProjectPeriodsDetail[] objProjectPeriods = objProjectPeriodsDB.GetProjectPeriodsInfo(sFields, sCriteriaFields, sCriterias);
 
-            TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllPeriod", (System.Object[])objProjectPeriods, typeof(ProjectPeriodsDetail));
+            TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllPeriod", objProjectPeriods, typeof(ProjectPeriodsDetail));
 
 
             DataTable dt = new DataTable();
 
             if (objProjectPeriods != null && objProjectPeriods.Length > 0)
             {
-                dt = ArraryToDataTable.rConvertArraryToDataTable((object[])objProjectPeriods, typeof(ProjectPeriodsDetail));
+                dt = ArraryToDataTable.rConvertArraryToDataTable(objProjectPeriods, typeof(ProjectPeriodsDetail));
                 this.ddlPeriod.DataSource = dt;
                 this.ddlPeriod.DataBind();
                 this.ddlPeriod.SelectedIndex = 0;
@@ -276,13 +276,13 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 			BuildingsDB objBuildingsDB = new BuildingsDB();
 			BuildingsDetail[] objBuildings = objBuildingsDB.GetBuildingsInfo(sFields , sCriteriaFields ,sCriterias);
 
-            TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllBuildings", (System.Object[])objBuildings, typeof(BuildingsDetail));
+            TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllBuildings", objBuildings, typeof(BuildingsDetail));
 
 
             DataTable dt = new DataTable();
 
 			if (objBuildings != null && objBuildings.Length > 0) {
-				 dt = ArraryToDataTable.rConvertArraryToDataTable((object[])objBuildings, typeof(BuildingsDetail));
+				 dt = ArraryToDataTable.rConvertArraryToDataTable(objBuildings, typeof(BuildingsDetail));
 				this.ddlBuilding.DataSource = dt;
 				this.ddlBuilding.DataBind();
 				this.ddlBuilding.SelectedIndex = 0;
@@ -497,7 +497,7 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 			ContractsItemDetail[] objContractsItemDetail=
 				objSaleReportDB.rGetContractsItemDetail(objReportCondition, DateTime.Parse(this.txtStatStart.Text) , DateTime.Parse(this.txtStatEnd.Text));
 			
-			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable((object[])objContractsItemDetail, typeof(ContractsItemDetail));
+			DataTable dt=ArraryToDataTable.rConvertArraryToDataTable(objContractsItemDetail, typeof(ContractsItemDetail));
 			this.dgdSale.DataSource=dt;
 			this.dgdSale.DataBind();
 		}
