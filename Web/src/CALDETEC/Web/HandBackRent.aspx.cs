@@ -699,11 +699,11 @@ namespace CALDETEC.Web
 			// the manager is shown here, not edited.
 			this.ddlOperator.SelectedIndex = -1 ;
 			
-			int iii;													//客户经理
+			int nOperatorID;													//客户经理
 			foreach (ListItem li in this.ddlOperator.Items )
 			{
-				iii=Int32.Parse(li.Value.ToString());
-				if (iii ==cusDetail.nOperatorID)
+				nOperatorID=Int32.Parse(li.Value.ToString());
+				if (nOperatorID ==cusDetail.nOperatorID)
 				{
 					li.Selected = true;
 					break;

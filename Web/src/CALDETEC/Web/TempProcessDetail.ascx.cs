@@ -145,11 +145,11 @@ namespace CALDETEC.Web
 		/// </summary>
 		private void GetPaymentTypeAndCurrency()
 		{
-			CurrencySystemsDetail[] lissalProductSelReceivable = new CurrencySystemsDB().GetCurrencySystemsInfo("*","nCompanyID","="+Session["nCompanyID"].ToString());
+			CurrencySystemsDetail[] arrCurrency = new CurrencySystemsDB().GetCurrencySystemsInfo("*","nCompanyID","="+Session["nCompanyID"].ToString());
 			ddlCurrencyName.Items.Clear();
-			for( int i=0; i<lissalProductSelReceivable.Length; i++)
+			for( int i=0; i<arrCurrency.Length; i++)
 			{
-				ddlCurrencyName.Items.Add(new ListItem(lissalProductSelReceivable[i].sCurrencySystemCode,lissalProductSelReceivable[i].sCurrencySystemCode));
+				ddlCurrencyName.Items.Add(new ListItem(arrCurrency[i].sCurrencySystemCode,arrCurrency[i].sCurrencySystemCode));
 			}
 		}
 		#endregion
@@ -370,9 +370,9 @@ namespace CALDETEC.Web
 			string[] sFields = new string[2]{"nFundTypeID","sFundTypeName"};
 			string[] sConFields = new string[]{"nCompanyID"};
 			string[] sConValues = new string[]{"="+Session["nCompanyID"].ToString()};
-			FundTypesDB myGetObject = new FundTypesDB();
-			FundTypesDetail[] lissalProductSelReceivable = myGetObject.GetFundTypesInfo(sFields,sConFields,sConValues);
-			System.Data.DataTable dtaTemp = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(lissalProductSelReceivable,typeof(FundTypesDetail));
+			FundTypesDB objFundTypesDB = new FundTypesDB();
+			FundTypesDetail[] arrFundTypes = objFundTypesDB.GetFundTypesInfo(sFields,sConFields,sConValues);
+			System.Data.DataTable dtaTemp = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrFundTypes,typeof(FundTypesDetail));
 			if(dtaTemp.Rows.Count == 0)
 			{
 				System.Data.DataRow drNew = dtaTemp.NewRow();
@@ -398,8 +398,8 @@ namespace CALDETEC.Web
 				{
 					iSelectedIndex = int.Parse(ddlPaymentTypeName.SelectedItem.Value);
 				}
-				FundTypeItemDetail[] lissalProductSelReceivable = new CALDETEC.BusinessRules.FundTypesMng().rGetFundTypeItemInfo(iSelectedIndex,int.Parse(Session["nCompanyID"].ToString()));
-				System.Data.DataTable dtaTemp = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(lissalProductSelReceivable,typeof(FundTypeItemDetail));
+				FundTypeItemDetail[] arrFundTypeItems = new CALDETEC.BusinessRules.FundTypesMng().rGetFundTypeItemInfo(iSelectedIndex,int.Parse(Session["nCompanyID"].ToString()));
+				System.Data.DataTable dtaTemp = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrFundTypeItems,typeof(FundTypeItemDetail));
 				ddlPaymentTypeItemName.DataTextField="sFundTypeItemCaption";
 				ddlPaymentTypeItemName.DataValueField = "nFundTypeItemID";
 				if(dtaTemp.Rows.Count == 0)
@@ -432,9 +432,9 @@ namespace CALDETEC.Web
 			string[] sFields = new string[2]{"nSaleStatusID","sSaleStatusName"};
 			string[] sConFields = new string[]{"nUseStatus"};
 			string[] sConValues = new string[]{"=1"};
-			SaleStatusDB myGetObject = new SaleStatusDB();
-			SaleStatusDetail[] lissalProductSelReceivable = myGetObject.GetSaleStatusInfo(sFields,sConFields,sConValues);
-			System.Data.DataTable dtaTemp = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(lissalProductSelReceivable,typeof(SaleStatusDetail));
+			SaleStatusDB objSaleStatusDB = new SaleStatusDB();
+			SaleStatusDetail[] arrSaleStatus = objSaleStatusDB.GetSaleStatusInfo(sFields,sConFields,sConValues);
+			System.Data.DataTable dtaTemp = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrSaleStatus,typeof(SaleStatusDetail));
 			if(dtaTemp.Rows.Count == 0)
 			{
 				System.Data.DataRow drNew = dtaTemp.NewRow();

@@ -162,7 +162,7 @@ namespace Web.Sales
 			objContracts.sTakeBank=ddlMortagageBank.SelectedItem.Text;
 			objContracts.nTakePeriodNo = int.Parse(txtMortagagePeriod.Text);
 
-			int aa = new ContractsDB().nUpdateContracts(objContracts)	;
+			int nReturn = new ContractsDB().nUpdateContracts(objContracts)	;
 
 			OperatorDetail objOD = new CALDETEC.Common.Data.OperatorDetail();  
     
@@ -256,7 +256,7 @@ namespace Web.Sales
 			objContracts.sTakeBank=ddlMortagageBank.SelectedItem.Text;
 			objContracts.nTakePeriodNo = int.Parse(txtMortagagePeriod.Text);
 
-			int aa = new ContractsDB().nUpdateContracts(objContracts)	;
+			int nReturn = new ContractsDB().nUpdateContracts(objContracts)	;
 
 			OperatorDetail objOD = new CALDETEC.Common.Data.OperatorDetail();  
     

@@ -446,12 +446,12 @@ namespace CALDETEC.Web.PrintTemplate
         {
             string s = sLocation;
             string[] sProper = s.Split('*');
-            DocumentStructureDB id = new DocumentStructureDB();
+            DocumentStructureDB dStructure = new DocumentStructureDB();
             for (int n = 0; n < sProper.Length;
                 n++)
             {
-                string ss = sProper[n];
-                string[] sCotrolProper = ss.Split('^');
+                string sControlLocation = sProper[n];
+                string[] sCotrolProper = sControlLocation.Split('^');
                 if (sCotrolProper.Length < 3)
                 {
                     continue;
@@ -467,7 +467,7 @@ namespace CALDETEC.Web.PrintTemplate
                 structure.nTopSite = nTop;
                 structure.sFieldName = sName;
                 structure.nPageNum = nPage;
-                id.nUpdateControlLocation(structure);
+                dStructure.nUpdateControlLocation(structure);
             }
         }
 

@@ -186,14 +186,14 @@ namespace CALDETEC.Web.Sales
 		}
 		private void InitUnit()
 		{
-			int iberassBuildingID ;
+			int nBuildingID ;
 			if(ddlBuildID.SelectedIndex>-1)
-				iberassBuildingID  = int.Parse(ddlBuildID.SelectedItem.Value ) ;
+				nBuildingID  = int.Parse(ddlBuildID.SelectedItem.Value ) ;
 			else
-				iberassBuildingID  = -1;
+				nBuildingID  = -1;
 
 			BuildingsDB wRsDB =new BuildingsDB();
-			UnitDetail[] wRs =wRsDB.GetBuildingUnit(iberassBuildingID);
+			UnitDetail[] wRs =wRsDB.GetBuildingUnit(nBuildingID);
 			DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(wRs,typeof (UnitDetail));
 			
 			ddlUnitID.DataSource =dt;
@@ -204,14 +204,14 @@ namespace CALDETEC.Web.Sales
 		}
 		private void InitFloor()
 		{
-			int iberassBuildingID ;
+			int nBuildingID ;
 			if(ddlBuildID.SelectedIndex>-1)
-				iberassBuildingID  = int.Parse(ddlBuildID.SelectedItem.Value ) ;
+				nBuildingID  = int.Parse(ddlBuildID.SelectedItem.Value ) ;
 			else
-				iberassBuildingID  = -1;
+				nBuildingID  = -1;
 
 			BuildingsDB wRsDB =new BuildingsDB();
-			FloorDetail[] wRs =wRsDB.GetBuildingFloor(iberassBuildingID);
+			FloorDetail[] wRs =wRsDB.GetBuildingFloor(nBuildingID);
 			DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(wRs,typeof (FloorDetail));
 			
 			ddlFloorNo.DataSource =dt;
