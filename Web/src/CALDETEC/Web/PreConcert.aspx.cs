@@ -714,8 +714,8 @@ namespace CALDETEC.Web
 			strField[0]="nContractID";
 			strCondition[0]="='"+Convert.ToString(nContractID)+"'";
 			HouseRentContractDB tb = new HouseRentContractDB();
-			HouseRentContractDetail[] customers = tb.GetHouseRentContractInfo(strColumn,strField,strCondition);
-			DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(customers, typeof(HouseRentContractDetail));
+			HouseRentContractDetail[] contracts = tb.GetHouseRentContractInfo(strColumn,strField,strCondition);
+			DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(contracts, typeof(HouseRentContractDetail));
 			if (dt != null && dt.Rows.Count > 0)
 			{
 				//name、code、临时合同编号、汇率、使用
@@ -1184,10 +1184,10 @@ namespace CALDETEC.Web
 				Field2[2]="='"+oInfos.sName.Replace("'", "''")+"'";
 				Field2[3]="="+oInfos.nEntityTypeID;
 				CustomersDB theDB = new CustomersDB();
-				CustomersDetail[] allwFund = theDB.rGetAllCustomerInfo(Return, Field1, Field2);
+				CustomersDetail[] arrCustomers = theDB.rGetAllCustomerInfo(Return, Field1, Field2);
 				// An empty certificate number is never treated as a duplicate, so customers
 				// without a certificate number can always be inserted.
-				if(allwFund != null && oInfos.sCertificateNo.Trim() != "") //证件号码为空为过照控权
+				if(arrCustomers != null && oInfos.sCertificateNo.Trim() != "") //证件号码为空为过照控权
 				{
 					// On a duplicate nMark stays 0. The caller then adds no tenant row, because
 					// DisplaySelectCustomerName ignores IDs of 0 or less.
@@ -1242,10 +1242,10 @@ namespace CALDETEC.Web
 			Field2[3]="="+Session["nUserID"].ToString();
 			Field2[4]="="+Session["nRoleID"].ToString();
 			CustomersDB theDB = new CustomersDB();
-			CustomersDetail[] allwFund = theDB.GetCustomersInfo(Return, Field1, Field2);
-			DataTable table = ArraryToDataTable.rConvertArraryToDataTable(allwFund, typeof(CustomersDetail));
+			CustomersDetail[] arrCustomers = theDB.GetCustomersInfo(Return, Field1, Field2);
+			DataTable table = ArraryToDataTable.rConvertArraryToDataTable(arrCustomers, typeof(CustomersDetail));
 				
-			if (allwFund != null)
+			if (arrCustomers != null)
 			{
 				this.dgdCustomer.AllowPaging = true;
 				int nRowCount = table.Rows.Count;
@@ -1826,8 +1826,8 @@ namespace CALDETEC.Web
 			strField[0]="nTemplateID";
 			strCondition[0]="='"+Convert.ToString(nTemplateID)+"'";
 			HouseRentProcessTemplateDB tb = new HouseRentProcessTemplateDB();
-			HouseRentProcessTemplateDetail[] customers = tb.Getvw_HouseRentProcessTemplate_GetInfoInfo(strColumn, strField, strCondition);
-			DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(customers, typeof(HouseRentProcessTemplateDetail));
+			HouseRentProcessTemplateDetail[] processTemplates = tb.Getvw_HouseRentProcessTemplate_GetInfoInfo(strColumn, strField, strCondition);
+			DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(processTemplates, typeof(HouseRentProcessTemplateDetail));
 
 			// An empty template shows a message and stays on the current step.
 			if (dt != null && dt.Rows.Count > 0) //如果该合同有销售进程，则显示，否则重新生成进程

@@ -52,10 +52,10 @@ namespace Web.Sales
 				{ txtFinishTime.Text = System.DateTime.Now.ToShortDateString() ;}
 
 				//在申请流程表中查询预售登记的完成时间计划			
-				ProcessDB objAssemblyMng = new ProcessDB();
-				ProcessEntryDetail objProcessDetail = objAssemblyMng.GetSaleProcessesInfo(int.Parse(txtProcessID.Text)) ;
+				ProcessDB objProcessDB = new ProcessDB();
+				ProcessEntryDetail objProcessDetail = objProcessDB.GetSaleProcessesInfo(int.Parse(txtProcessID.Text)) ;
 
-				objProcessDetail = objAssemblyMng.GetSaleProcessesInfo(int.Parse(txtProcessID.Text)) ;
+				objProcessDetail = objProcessDB.GetSaleProcessesInfo(int.Parse(txtProcessID.Text)) ;
 				if (objProcessDetail != null)
 				{
 					txtFinishTimeLimit.Text = objProcessDetail.dtFinishTimeLimit.ToShortDateString()  ; 
@@ -122,8 +122,8 @@ namespace Web.Sales
 
 
 			//在申请流程表中登记预售时间
-			ProcessDB objAssemblyMng = new ProcessDB();
-			ProcessEntryDetail objProcessDetail = objAssemblyMng.GetSaleProcessesInfo(int.Parse(txtProcessID.Text)) ;
+			ProcessDB objProcessDB = new ProcessDB();
+			ProcessEntryDetail objProcessDetail = objProcessDB.GetSaleProcessesInfo(int.Parse(txtProcessID.Text)) ;
 			objProcessDetail.dtFinishTime = DateTime.Parse(txtFinishTime.Text);
 			objProcessDetail.nCompleteStatus =1;//已经完成
 			ProcessMng objProcessMng = new ProcessMng();

@@ -355,14 +355,14 @@ namespace Web.Sales
 		/// <param name="nHouseID">房间ID</param>
 		private void GetBuildingInfo(int nHouseID)
 		{
-			HousesDB objbuildingclasses=new HousesDB();
-			HousesDetail objbuildingclassesInfo=objbuildingclasses.GetHousesInfo(nHouseID);
-			if(objbuildingclassesInfo==null) 
+			HousesDB objHousesDB=new HousesDB();
+			HousesDetail objHouseInfo=objHousesDB.GetHousesInfo(nHouseID);
+			if(objHouseInfo==null) 
 				return ;
 
 			string[] aFieldNames = new string[1]{"dtLiveInTime"};
 			string[] aConditionNames = new string[1]{"nBuildingID"};
-			string[] aFilterValues = new string[1]{"="+objbuildingclassesInfo.nBuildingID.ToString()};
+			string[] aFilterValues = new string[1]{"="+objHouseInfo.nBuildingID.ToString()};
 			BuildingsDB objBuildingsDB = new BuildingsDB() ;
 			BuildingsDetail[] objBuildingsDetails = objBuildingsDB.GetBuildingsInfo(aFieldNames, aConditionNames , aFilterValues);
 

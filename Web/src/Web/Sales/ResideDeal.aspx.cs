@@ -129,8 +129,8 @@ namespace Web.Sales
 			myUserInfo.nOperatorID = int.Parse(Session["nUserID"].ToString());
 			myUserInfo.nProjectID = int.Parse(Session["nProjectID"].ToString());
 
-			ProcessDB myUser = new ProcessDB();
-			ProcessEntryDetail	myProcessEntryDetail = myUser.GetSaleProcessesInfo( int.Parse(this.txtProcessID.Text));
+			ProcessDB myProcessDB = new ProcessDB();
+			ProcessEntryDetail	myProcessEntryDetail = myProcessDB.GetSaleProcessesInfo( int.Parse(this.txtProcessID.Text));
 			myProcessEntryDetail.dtFinishTime = System.DateTime.Parse(this.txtFinishTime.Text);
 			myProcessEntryDetail.sDescription = this.txtDescription.Text;
 			myProcessEntryDetail.sRemark = this.txtRemark.Text;

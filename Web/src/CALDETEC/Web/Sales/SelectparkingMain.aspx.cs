@@ -76,20 +76,20 @@ namespace CALDETEC.Web.Sales
         /// <param name="nParkingID">int</param>
         private void DisplayParkingData(int nParkingID)
         {
-            ParkingsDB contractDB = new ParkingsDB();
-            ParkingsDetail contract = contractDB.GetParkingsInfo(nParkingID);
+            ParkingsDB parkingsDB = new ParkingsDB();
+            ParkingsDetail parkingDetail = parkingsDB.GetParkingsInfo(nParkingID);
             // An unknown parking ID leaves every detail label empty.
-            if (contract != null)
+            if (parkingDetail != null)
             {
-                lblParkingCode.Text = contract.sparkingCode;
-                lblParkingTypeName.Text = contract.sParkingTypeName;
-                lblArea.Text= contract.dlArea.ToString();
-                lblUnitPrice.Text= contract.dlUnitPrice.ToString();
-                lblTotalPrice.Text= contract.dlTotalPrices.ToString();
-                lblStatus.Text = contract.sSaleStatusDesc;
+                lblParkingCode.Text = parkingDetail.sparkingCode;
+                lblParkingTypeName.Text = parkingDetail.sParkingTypeName;
+                lblArea.Text= parkingDetail.dlArea.ToString();
+                lblUnitPrice.Text= parkingDetail.dlUnitPrice.ToString();
+                lblTotalPrice.Text= parkingDetail.dlTotalPrices.ToString();
+                lblStatus.Text = parkingDetail.sSaleStatusDesc;
                 // The status ID is kept in the page so the select click can check it without
                 // another lookup.
-                lblStatusID.Text = contract.nSaleStatusID.ToString();
+                lblStatusID.Text = parkingDetail.nSaleStatusID.ToString();
                 
             }
         }

@@ -171,8 +171,8 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 			string[] sParamValue=new string[2];
 			sParamValue[0]="=" + nProjectID.ToString();
 			sParamValue[1]="=1";
-			Role2UserDB logicSales  =   new Role2UserDB();
-			CALDETEC.Common.Data.UserAndRoleDetail[] arrSalesInfo   =  logicSales.rGetUserRole(sQueryContent, sParamName, sParamValue);
+			Role2UserDB objRole2UserDB  =   new Role2UserDB();
+			CALDETEC.Common.Data.UserAndRoleDetail[] arrSalesInfo   =  objRole2UserDB.rGetUserRole(sQueryContent, sParamName, sParamValue);
 			DataTable dt = new DataTable();
 			if ( arrSalesInfo!=null && arrSalesInfo.Length>0)
 			{
@@ -716,8 +716,8 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 		private void BindPaymentType()
 		{
 			//取币种
-			FundTypesDetail[] myCurrency = new FundTypesMng().rGetFundTypesInfoForAgency(nGetCompanyID());
-			DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(myCurrency,typeof(FundTypesDetail));
+			FundTypesDetail[] arrFundTypes = new FundTypesMng().rGetFundTypesInfoForAgency(nGetCompanyID());
+			DataTable dt = ArraryToDataTable.rConvertArraryToDataTable(arrFundTypes,typeof(FundTypesDetail));
 			this.ddlPaymentTypeItem.DataTextField="sFundTypeName";
 			this.ddlPaymentTypeItem.DataValueField="nFundTypeID";
 

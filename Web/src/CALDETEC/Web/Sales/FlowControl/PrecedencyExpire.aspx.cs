@@ -76,10 +76,10 @@ namespace CALDETEC.Web.Sales.FlowControl
 				// only on first load. Postbacks rely on view state for the grids.
 				DisplayHouseData(int.Parse(txtHouseID.Text));
 				this.DisplayPrecedencyContractData(int.Parse(txtHouseID.Text));
-				UsersDB AuthorizationDB=new UsersDB();
+				UsersDB objUsersDB=new UsersDB();
 				// This shows the logged-in user until a contract is loaded. GetPrecedencyInfo then
 				// replaces it with the contract's salesperson.
-				lblUserName.Text=AuthorizationDB.GetUsersInfo(nUsersID).sName;
+				lblUserName.Text=objUsersDB.GetUsersInfo(nUsersID).sName;
 				// On first load, details for the first listed right are shown without a click.
 				if(this.dgdPrecedency.SelectedIndex>-1)
 					this.GetPrecedencyInfo(int.Parse(this.dgdPrecedency.SelectedItem.Cells[0].Text));

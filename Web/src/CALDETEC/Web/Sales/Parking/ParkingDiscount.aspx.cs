@@ -152,8 +152,8 @@ namespace CALDETEC.Web.Sales.Parking
 			
 				if(Request.Params["nParkingEventID"] != null)
 				{
-					ParkingDiscountsDB  objProcessDB			=	new ParkingDiscountsDB();
-					ParkingDiscountsDetail objParkingDiscounts	=	objProcessDB.GetParkingDiscountsInfo(int.Parse(Request.Params["nParkingEventID"].ToString()));
+					ParkingDiscountsDB  objParkingDiscountsDB			=	new ParkingDiscountsDB();
+					ParkingDiscountsDetail objParkingDiscounts	=	objParkingDiscountsDB.GetParkingDiscountsInfo(int.Parse(Request.Params["nParkingEventID"].ToString()));
 					if(objParkingDiscounts != null)
 					{	
 						GetPaymentTypeAndCurrencyInfo();
