@@ -180,7 +180,7 @@ namespace CALDETEC.Web
             }
             else
             {
-                decimal dlTempTotal = (decimal)0;
+                decimal dlTempTotal = 0;
                 for (int i = 0; i < details.Length; i++)
                 {
                     dlTempTotal = dlTempTotal + details[i].dlMoneyToPay * new CurrencySystemsDB()

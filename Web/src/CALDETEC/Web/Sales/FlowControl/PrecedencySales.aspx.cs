@@ -1423,19 +1423,19 @@ namespace CALDETEC.Web.Sales.FlowControl
                 nCustomerID = int.Parse(this.dgdH2C.Items[0].Cells[0].Text);
                 dlDiscount = new CALDETEC.DataAccess.SaleDiscountDB().dlGetLowestSaleDiscount(nHouseID, nCustomerID, nTemplateID);
             }
-            if (dlDiscount == (decimal)0)
-                rPaymentTemplateDetail.dlDiscount = (decimal)1;
+            if (dlDiscount == 0)
+                rPaymentTemplateDetail.dlDiscount = 1;
             else
                 rPaymentTemplateDetail.dlDiscount = dlDiscount;
-            if (rPaymentTemplateDetail.dlDiscount > (decimal)0)
-                if (rPaymentTemplateDetail.dlDiscount > (decimal)10)
+            if (rPaymentTemplateDetail.dlDiscount > 0)
+                if (rPaymentTemplateDetail.dlDiscount > 10)
                     this.txtDiscount.Text = rPaymentTemplateDetail.dlDiscount.ToString("n2");
                 else
-                    if (rPaymentTemplateDetail.dlDiscount > (decimal)1)
-                        txtDiscount.Text = (rPaymentTemplateDetail.dlDiscount * (decimal)10).ToString("n2");
+                    if (rPaymentTemplateDetail.dlDiscount > 1)
+                        txtDiscount.Text = (rPaymentTemplateDetail.dlDiscount * 10).ToString("n2");
                     else
-                        if (rPaymentTemplateDetail.dlDiscount > (decimal)0)
-                            txtDiscount.Text = (rPaymentTemplateDetail.dlDiscount * (decimal)100).ToString("n2");
+                        if (rPaymentTemplateDetail.dlDiscount > 0)
+                            txtDiscount.Text = (rPaymentTemplateDetail.dlDiscount * 100).ToString("n2");
         }
 
         private void IsVisibleDdl(bool IsTrue)
