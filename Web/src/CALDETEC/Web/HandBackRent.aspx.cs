@@ -842,7 +842,7 @@ namespace CALDETEC.Web
 		#region
 		private int SaveContractAndH2C()
 		{
-			CALDETEC.Web.Toolkit.CheckData tb = new CALDETEC.Web.Toolkit.CheckData() ;
+			CALDETEC.Web.Toolkit.CheckData checkData = new CALDETEC.Web.Toolkit.CheckData() ;
 			int nContractID =Int32.Parse(this.txtContractID.Text);
 
 			string sCustomerNames = "";

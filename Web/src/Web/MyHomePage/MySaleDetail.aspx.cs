@@ -572,8 +572,8 @@ namespace Web.MyHomePage
 			ProcessTaskDetail[] myDetail        = new ProcessDB().rGetProcessTask(nUserID,nProjectID,nTaskType,dtBeginDate,dtEndDate);
 			if(myDetail !=null)
 			{
-				int s								= 0;	
-				s									= myDetail.Length;
+				int nTaskCount						= 0;	
+				nTaskCount							= myDetail.Length;
 
 				System.Data.DataTable myDtabl          = new DataTable();
 				myDtabl = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(myDetail,typeof(ProcessTaskDetail));

@@ -348,8 +348,8 @@ namespace Web.Sales
 					lm.nFinishFlag=1;
 					lm.nProductID=int.Parse(txtHouseID.Text);
 
-					HousesDB h=new HousesDB();
-					lm.sProductName=h.sGetHouseName(int.Parse(txtHouseID.Text)) ;
+					HousesDB housesDB=new HousesDB();
+					lm.sProductName=housesDB.sGetHouseName(int.Parse(txtHouseID.Text)) ;
 					lm.sBankName=ddlBank.SelectedItem.Text;
 					lm.nBankID=int.Parse(ddlBank.SelectedItem.Value);
 					lm.sOperatorName=TxtMortgageBanker.Text.ToString();
@@ -361,11 +361,11 @@ namespace Web.Sales
 					lm.sOperatorName=txtUserName.Text;
 
 					//合同单位事件记录
-					HouseEventsDetail to=new HouseEventsDetail();
-					to.nContractID=int.Parse(txtContractID.Text);
-					to.nHouseID=int.Parse(txtHouseID.Text);
-					to.nFinishSatus=1;
-					to.nSystemOperateID=9;
+					HouseEventsDetail houseEvent=new HouseEventsDetail();
+					houseEvent.nContractID=int.Parse(txtContractID.Text);
+					houseEvent.nHouseID=int.Parse(txtHouseID.Text);
+					houseEvent.nFinishSatus=1;
+					houseEvent.nSystemOperateID=9;
 
 					//获取未付金额
 					ped.dlMoneyPayed=decimal.Parse(this.txtAccounting.Text);
@@ -373,7 +373,7 @@ namespace Web.Sales
 
 					//更新 
 					long nId=0;
-					nId=new FinancialMng().nMortgageOver(int.Parse(txtProcessID.Text),lo,lm,to,ped,
+					nId=new FinancialMng().nMortgageOver(int.Parse(txtProcessID.Text),lo,lm,houseEvent,ped,
                                     int.Parse(ddlCredenceBookNo.SelectedItem.Value),
 									ddlCredenceBookNo.SelectedItem.Text,
 						txtCredenceNo.Text,sStatus);
