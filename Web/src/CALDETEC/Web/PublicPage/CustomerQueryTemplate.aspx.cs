@@ -191,8 +191,8 @@ namespace CALDETEC.Web.PublicPage
 			try
 			{   
 				// .1调用企业级的构件，实现列表方法
-				RunTimeParameterDB crm = new RunTimeParameterDB();							
-				RunTimeParameterDetail[] detail =crm.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+				RunTimeParameterDB rpDB = new RunTimeParameterDB();							
+				RunTimeParameterDetail[] detail =rpDB.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 				// Writes the returned parameter array to the trace log before it is converted.
 				TraceDebug.nWriteLog(0,"客户信息(客户行为页面层)","CustomerAction/InitChekbox()初始化户行为",detail,typeof(RunTimeParameterDetail));
 				// On a null result nothing is built and no habit rows appear. Any exception from
@@ -323,8 +323,8 @@ namespace CALDETEC.Web.PublicPage
 			TraceDebug.nWriteLog(0,"客户信息(客户家庭结构页面层)","FamilyStructureInit()参数表中取出家庭结构数据","$$$$$$$$$$$$$$$$$$$$$$$$$$$$$$Start");
 				
 			// .1调用企业级的构件，实现列表方法
-			RunTimeParameterDB crm = new RunTimeParameterDB();							
-			RunTimeParameterDetail[] detail =crm.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+			RunTimeParameterDB rpDB = new RunTimeParameterDB();							
+			RunTimeParameterDetail[] detail =rpDB.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 			TraceDebug.nWriteLog(0,"客户信息(客户家庭结构页面层)","FamilyStructureInit()初始化家庭结构数据",detail,typeof(RunTimeParameterDetail));
 			// With a null parameter result the family structure table stays empty and no radio
 			// lists are created.
@@ -345,8 +345,8 @@ namespace CALDETEC.Web.PublicPage
 			string[] TablesName = {"nCustomerID"}; // from
 			string[] ConditionsInfo = {"="+nCustomerID}; // where						
 			TraceDebug.nWriteLog(0,"客户信息(客户家庭结构页面层)","CustomerAction/GetFamilyStructureInfo()取客户家庭结构","条件：nCustomerID="+nCustomerID);
-			FamilyStructureDB crm = new FamilyStructureDB();										
-			FamilyStructureDetail[] detail = crm.GetFamilyStructureInfo(FieldsName,TablesName,ConditionsInfo) ;
+			FamilyStructureDB familyStructureDB = new FamilyStructureDB();										
+			FamilyStructureDetail[] detail = familyStructureDB.GetFamilyStructureInfo(FieldsName,TablesName,ConditionsInfo) ;
 			TraceDebug.nWriteLog(0,"客户信息(客户家庭结构页面层)","CustomerAction/GetFamilyStructureInfo()取客户家庭结构返回值：",detail,typeof(FamilyStructureDetail));
 			
 			DataTable CustomerFamilyStructureTable=new DataTable();
@@ -485,8 +485,8 @@ namespace CALDETEC.Web.PublicPage
 			TraceDebug.nWriteLog(3,"客户信息（客户家庭页面层）","ListAllFamilyMonthIncome(int nCustomerID)取客户家庭家庭月收入入参条件名：",FieldsName);
 			TraceDebug.nWriteLog(3,"客户信息（客户家庭页面层）","ListAllFamilyMonthIncome(int nCustomerID)取客户家庭家庭月收入入参条件值",ConditionsInfo);			
 			// 初始化家庭月收入下拉显示列表			
-			RunTimeParameterDB crm2 = new RunTimeParameterDB();							
-			RunTimeParameterDetail[] detail2 =crm2.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+			RunTimeParameterDB rpDB2 = new RunTimeParameterDB();							
+			RunTimeParameterDetail[] detail2 =rpDB2.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 			TraceDebug.nWriteLog(0,"客户信息(客户家庭页面层)","DataRefresh(int nCustomerEventID)取客户家庭家庭月收入返回值：",detail2,typeof(RunTimeParameterDetail));																															       
 			if(detail2!=null)
 			{
@@ -647,8 +647,8 @@ namespace CALDETEC.Web.PublicPage
 			// .1调用企业级的构件，实现列表方法
 			try
 			{
-				RunTimeParameterDB crm = new RunTimeParameterDB();							
-				RunTimeParameterDetail[] detail =crm.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+				RunTimeParameterDB rpDB = new RunTimeParameterDB();							
+				RunTimeParameterDetail[] detail =rpDB.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 				TraceDebug.nWriteLog(3,"客户信息(客户置业页面层)","GetRunTimeParameterInfo()意向建筑面积返回值",(object)detail,typeof(RunTimeParameterDetail));
 				if(detail!=null)
 				{				
@@ -682,8 +682,8 @@ namespace CALDETEC.Web.PublicPage
 			// .1调用企业级的构件，实现列表方法
 			try
 			{
-				RunTimeParameterDB crm = new RunTimeParameterDB();							
-				RunTimeParameterDetail[] detail =crm.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+				RunTimeParameterDB rpDB = new RunTimeParameterDB();							
+				RunTimeParameterDetail[] detail =rpDB.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 				TraceDebug.nWriteLog(3,"客户信息(客户置业页面层)","GetRunTimeParameterInfo()户型返回值",(object)detail,typeof(RunTimeParameterDetail));
 				if(detail!=null)
 				{
@@ -718,8 +718,8 @@ namespace CALDETEC.Web.PublicPage
 						
 			// .1调用企业级的构件，实现列表方法
 			try
-			{	RunTimeParameterDB crm = new RunTimeParameterDB();							
-				RunTimeParameterDetail[] detail =crm.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+			{	RunTimeParameterDB rpDB = new RunTimeParameterDB();							
+				RunTimeParameterDetail[] detail =rpDB.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 				TraceDebug.nWriteLog(3,"客户信息(客户置业页面层)","GetRunTimeParameterInfo()建筑类型返回值",(object)detail,typeof(RunTimeParameterDetail));
 				if(detail!=null)
 				{
@@ -755,8 +755,8 @@ namespace CALDETEC.Web.PublicPage
 			// .1调用企业级的构件，实现列表方法
 			try
 			{
-				RunTimeParameterDB crm = new RunTimeParameterDB();							
-				RunTimeParameterDetail[] detail =crm.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+				RunTimeParameterDB rpDB = new RunTimeParameterDB();							
+				RunTimeParameterDetail[] detail =rpDB.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 				TraceDebug.nWriteLog(3,"客户信息(客户置业页面层)","GetRunTimeParameterInfo()房间朝向返回值",(object)detail,typeof(RunTimeParameterDetail));
 				if(detail!=null)
 				{
@@ -792,8 +792,8 @@ namespace CALDETEC.Web.PublicPage
 			// .1调用企业级的构件，实现列表方法
 			try
 			{
-				RunTimeParameterDB crm = new RunTimeParameterDB();							
-				RunTimeParameterDetail[] detail =crm.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+				RunTimeParameterDB rpDB = new RunTimeParameterDB();							
+				RunTimeParameterDetail[] detail =rpDB.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 				TraceDebug.nWriteLog(3,"客户信息(客户置业页面层)","GetRunTimeParameterInfo()取配套设施返回值",(object)detail,typeof(RunTimeParameterDetail));
 				if(detail!=null)
 				{
@@ -841,8 +841,8 @@ namespace CALDETEC.Web.PublicPage
 			// .1调用企业级的构件，实现列表方法
 			try
 			{
-				RunTimeParameterDB crm = new RunTimeParameterDB();							
-				RunTimeParameterDetail[] detail =crm.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+				RunTimeParameterDB rpDB = new RunTimeParameterDB();							
+				RunTimeParameterDetail[] detail =rpDB.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 				TraceDebug.nWriteLog(3,"客户信息(客户置业页面层)","GetRunTimeParameterInfo()取意向楼层返回值",(object)detail,typeof(RunTimeParameterDetail));
 				if(detail!=null)
 				{
@@ -894,8 +894,8 @@ namespace CALDETEC.Web.PublicPage
 			// .1调用企业级的构件，实现列表方法
 			try
 			{
-				RunTimeParameterDB crm = new RunTimeParameterDB();							
-				RunTimeParameterDetail[] detail =crm.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+				RunTimeParameterDB rpDB = new RunTimeParameterDB();							
+				RunTimeParameterDetail[] detail =rpDB.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 				TraceDebug.nWriteLog(3,"客户信息(客户置业页面层)","GetRunTimeParameterInfo()取购房目的返回值",(object)detail,typeof(RunTimeParameterDetail));
 				if(detail!=null)
 				{
@@ -940,8 +940,8 @@ namespace CALDETEC.Web.PublicPage
 			// .1调用企业级的构件，实现列表方法
 			try
 			{
-				RunTimeParameterDB crm = new RunTimeParameterDB();							
-				RunTimeParameterDetail[] detail =crm.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+				RunTimeParameterDB rpDB = new RunTimeParameterDB();							
+				RunTimeParameterDetail[] detail =rpDB.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 				TraceDebug.nWriteLog(3,"客户信息(客户置业页面层)","GetPaymentTemplateInfo()取付款方式返回值",(object)detail,typeof(RunTimeParameterDetail));
 				if(detail!=null)
 				{
@@ -986,8 +986,8 @@ namespace CALDETEC.Web.PublicPage
 			// .1调用企业级的构件，实现列表方法
 			try
 			{
-				RunTimeParameterDB crm = new RunTimeParameterDB();							
-				RunTimeParameterDetail[] detail =crm.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+				RunTimeParameterDB rpDB = new RunTimeParameterDB();							
+				RunTimeParameterDetail[] detail =rpDB.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 				TraceDebug.nWriteLog(3,"客户信息(客户置业页面层)","GetRunTimeParameterInfo()取意向楼层返回值",(object)detail,typeof(RunTimeParameterDetail));
 				if(detail!=null)
 				{
@@ -1038,8 +1038,8 @@ namespace CALDETEC.Web.PublicPage
 			// .1调用企业级的构件，实现列表方法
 			try
 			{
-				RunTimeParameterDB crm = new RunTimeParameterDB();							
-				RunTimeParameterDetail[] detail =crm.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
+				RunTimeParameterDB rpDB = new RunTimeParameterDB();							
+				RunTimeParameterDetail[] detail =rpDB.GetRunTimeParameterInfo(FieldsName,TablesName,ConditionsInfo) ;
 				TraceDebug.nWriteLog(3,"客户信息(客户置业页面层)","GetRunTimeParameterInfo()取总价返回值",(object)detail,typeof(RunTimeParameterDetail));
 				if(detail!=null)
 				{
