@@ -530,40 +530,40 @@ namespace CALDETEC.Web
 				this.lblRentBeginDate.Visible=true;
 				// Each date column must parse. A null or unparsable value makes DateTime.Parse
 				// throw while the page loads.
-				DateTime dt1 = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtRentBeginDate"].ToString());
-				this.lblRentBeginDate.Text = "<SCRIPT language=javascript>var lblRentBeginDate=new rlCtrl('lblRentBeginDate',"+dt1.Year+","+dt1.Month+","+dt1.Day+");</SCRIPT>";
+				DateTime dtRentBeginDate = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtRentBeginDate"].ToString());
+				this.lblRentBeginDate.Text = "<SCRIPT language=javascript>var lblRentBeginDate=new rlCtrl('lblRentBeginDate',"+dtRentBeginDate.Year+","+dtRentBeginDate.Month+","+dtRentBeginDate.Day+");</SCRIPT>";
 
                 this.lblRentEndDate.Visible = true;
-                DateTime dt2 = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtRentEndDate"].ToString());
-                this.lblRentEndDate.Text = "<SCRIPT language=javascript>var lblRentEndDate=new rlCtrl('lblRentEndDate'," + dt2.Year + "," + dt2.Month + "," + dt2.Day + ");</SCRIPT>";
+                DateTime dtRentEndDate = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtRentEndDate"].ToString());
+                this.lblRentEndDate.Text = "<SCRIPT language=javascript>var lblRentEndDate=new rlCtrl('lblRentEndDate'," + dtRentEndDate.Year + "," + dtRentEndDate.Month + "," + dtRentEndDate.Day + ");</SCRIPT>";
 
                 this.lblTempContractDate.Visible = true;
-                DateTime dt3 = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtTempContractDate"].ToString());
-                this.lblTempContractDate.Text = "<SCRIPT language=javascript>var lblTempContractDate=new rlCtrl('lblTempContractDate'," + dt3.Year + "," + dt3.Month + "," + dt3.Day + ");</SCRIPT>";
+                DateTime dtTempContractDate = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtTempContractDate"].ToString());
+                this.lblTempContractDate.Text = "<SCRIPT language=javascript>var lblTempContractDate=new rlCtrl('lblTempContractDate'," + dtTempContractDate.Year + "," + dtTempContractDate.Month + "," + dtTempContractDate.Day + ");</SCRIPT>";
 
 				if(nSysOperateID == 94 || nSysOperateID == 100)
 				{
 					this.lblFormalContractDate.Visible=true;
-					DateTime dt4 = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtFormalContractDate"].ToString());
+					DateTime dtFormalContractDate = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtFormalContractDate"].ToString());
 					// A formal contract date more than five years in the past is shown as today,
 					// so an unset stored date does not open the calendar far in the past.
-					if(dt4<DateTime.Now.AddYears(-5)) dt4=DateTime.Now;
-					this.lblFormalContractDate.Text = "<SCRIPT language=javascript>var lblFormalContractDate=new rlCtrl('lblFormalContractDate',"+dt4.Year+","+dt4.Month+","+dt4.Day+");</SCRIPT>";
+					if(dtFormalContractDate<DateTime.Now.AddYears(-5)) dtFormalContractDate=DateTime.Now;
+					this.lblFormalContractDate.Text = "<SCRIPT language=javascript>var lblFormalContractDate=new rlCtrl('lblFormalContractDate',"+dtFormalContractDate.Year+","+dtFormalContractDate.Month+","+dtFormalContractDate.Day+");</SCRIPT>";
 				}
 				else
 				{
 					this.lblFormalContractDate.Visible=false;
-					DateTime dt4 = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtFormalContractDate"].ToString());
-					this.lblFormalContractDate.Text = "<SCRIPT language=javascript>var lblFormalContractDate=new rlCtrl('lblFormalContractDate',"+dt4.Year+","+dt4.Month+","+dt4.Day+");</SCRIPT>";
+					DateTime dtFormalContractDate = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtFormalContractDate"].ToString());
+					this.lblFormalContractDate.Text = "<SCRIPT language=javascript>var lblFormalContractDate=new rlCtrl('lblFormalContractDate',"+dtFormalContractDate.Year+","+dtFormalContractDate.Month+","+dtFormalContractDate.Day+");</SCRIPT>";
 				}
 				
 				this.lblFitmentBeginDate.Visible=true;
-				DateTime dt5 = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtFitmentBeginDate"].ToString());
-				this.lblFitmentBeginDate.Text = "<SCRIPT language=javascript>var lblFitmentBeginDate=new rlCtrl('lblFitmentBeginDate',"+dt5.Year+","+dt5.Month+","+dt5.Day+");</SCRIPT>";
+				DateTime dtFitmentBeginDate = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtFitmentBeginDate"].ToString());
+				this.lblFitmentBeginDate.Text = "<SCRIPT language=javascript>var lblFitmentBeginDate=new rlCtrl('lblFitmentBeginDate',"+dtFitmentBeginDate.Year+","+dtFitmentBeginDate.Month+","+dtFitmentBeginDate.Day+");</SCRIPT>";
 
 				this.lblFitmentFinishDate.Visible=true;
-				DateTime dt6 = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtFitmentFinishDate"].ToString());
-				this.lblFitmentFinishDate.Text = "<SCRIPT language=javascript>var lblFitmentFinishDate=new rlCtrl('lblFitmentFinishDate',"+dt6.Year+","+dt6.Month+","+dt6.Day+");</SCRIPT>";
+				DateTime dtFitmentFinishDate = DateTime.Parse(dtHouseRentContractInfoDetail.Rows[0]["dtFitmentFinishDate"].ToString());
+				this.lblFitmentFinishDate.Text = "<SCRIPT language=javascript>var lblFitmentFinishDate=new rlCtrl('lblFitmentFinishDate',"+dtFitmentFinishDate.Year+","+dtFitmentFinishDate.Month+","+dtFitmentFinishDate.Day+");</SCRIPT>";
 			
 			}
 		}
