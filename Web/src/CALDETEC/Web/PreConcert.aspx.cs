@@ -2344,8 +2344,8 @@ namespace CALDETEC.Web
 			strField[0]="sParameterName";
 			strCondition[0]="='RentPayment'";
 			RunTimeParameterDB RT3DB = new RunTimeParameterDB();
-			RunTimeParameterDetail[] RTTT = RT3DB.GetRunTimeParameterInfo(strReturn, strField, strCondition);
-			DataTable table = ArraryToDataTable.rConvertArraryToDataTable(RTTT, typeof(RunTimeParameterDetail));
+			RunTimeParameterDetail[] arrRentPayment = RT3DB.GetRunTimeParameterInfo(strReturn, strField, strCondition);
+			DataTable table = ArraryToDataTable.rConvertArraryToDataTable(arrRentPayment, typeof(RunTimeParameterDetail));
 			this.ddlExpenseProjectName.DataSource = table;
 			this.ddlExpenseProjectName.DataValueField = "nID";
 			this.ddlExpenseProjectName.DataTextField = "sParameterValue";

@@ -33,10 +33,10 @@ namespace Web.Sales
             // nContractID =42.
             string[] sRelations = new string[]{"=" + nContractID};
             House2CustomerDetail[] h2cInfo = new House2CustomerDB().GetHouse2CustomerInfo(sFields,sConditionFields,sRelations);
-            DataTable dgH2C = new DataTable();
+            DataTable dtH2C = new DataTable();
             DataRow drH2C = null;
-            dgH2C.Columns.Add(new DataColumn("nCustomerID",typeof(int)));
-            dgH2C.Columns.Add(new DataColumn("sName",typeof(string)));
+            dtH2C.Columns.Add(new DataColumn("nCustomerID",typeof(int)));
+            dtH2C.Columns.Add(new DataColumn("sName",typeof(string)));
            
             // With no links the grid is not rebound and keeps whatever it last displayed.
             if(h2cInfo==null)
@@ -44,15 +44,15 @@ namespace Web.Sales
             for(int i=0;i<h2cInfo.Length;i++)
             {
                 CustomersDetail custInfo = new CustomersDB().GetCustomersInfo(h2cInfo[i].nCustomerID);
-                drH2C = dgH2C.NewRow();
+                drH2C = dtH2C.NewRow();
                 drH2C["nCustomerID"]=h2cInfo[i].nCustomerID.ToString();
                 drH2C["sName"]=custInfo.sName;
           
                 // Inserting at i on each pass appends, so rows keep the order of h2cInfo.
-                dgH2C.Rows.InsertAt(drH2C,i);
+                dtH2C.Rows.InsertAt(drH2C,i);
             }
             //将datatable放到datagrid里
-            this.dgdH2C.DataSource = dgH2C;
+            this.dgdH2C.DataSource = dtH2C;
             this.dgdH2C.DataBind();
         }
         protected override void OnInit(EventArgs e)

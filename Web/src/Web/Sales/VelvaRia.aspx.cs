@@ -254,8 +254,8 @@ namespace Web.Sales
 		private void vDdlProjectBind(int nCompanyID)
 		{
 			int iRoleID = int.Parse(Session["nRoleID"].ToString());
-			RealtyProjectsDB ocTypeDB = new RealtyProjectsDB();
-			DataTable oTable = ocTypeDB.GetProjects(nCompanyID,iRoleID);
+			RealtyProjectsDB objRealtyProjectsDB = new RealtyProjectsDB();
+			DataTable oTable = objRealtyProjectsDB.GetProjects(nCompanyID,iRoleID);
 			if (oTable.Rows.Count > 0)
 			{
 				ddlProject.DataValueField = "ProjectID";

@@ -153,8 +153,8 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 			sParamValue = " = " + nCompanyID.ToString();
 			RealtyProjectsDetail[] aRealtyProjectsDetail=new RealtyProjectsDB().GetRealtyProjectsInfo(aFields, sParamName, sParamValue);
 
-			DataTable drRealtyProject = ArraryToDataTable.rConvertArraryToDataTable(aRealtyProjectsDetail,typeof(RealtyProjectsDetail));
-			ddlProject.DataSource = drRealtyProject;
+			DataTable dtRealtyProject = ArraryToDataTable.rConvertArraryToDataTable(aRealtyProjectsDetail,typeof(RealtyProjectsDetail));
+			ddlProject.DataSource = dtRealtyProject;
 			ddlProject.DataValueField = "nProjectID";
 			ddlProject.DataTextField = "sProjectName";
 			ddlProject.DataBind();
