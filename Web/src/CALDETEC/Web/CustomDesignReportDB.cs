@@ -220,7 +220,7 @@ namespace CALDETEC.Web
 
 			
 			//处理表单区有名称改变的项目
-			string sqlAAA="";
+			string sqlNullColumns="";
 			while (FieldNameList.IndexOf("^") >0 ) 
 			{
 				sqlFieldlist=FieldNameList.Substring(0,FieldNameList.IndexOf("^")) ;
@@ -231,14 +231,14 @@ namespace CALDETEC.Web
 				
 				FieldNameList=FieldNameList.Remove(0,FieldNameList.IndexOf("^")+1);
 				sqlOrder=sqlOrder+sqlFieldlist+","; 
-				if(sqlAAA=="") sqlAAA+="null";
-				else sqlAAA+=",null";
+				if(sqlNullColumns=="") sqlNullColumns+="null";
+				else sqlNullColumns+=",null";
 			} 
 
 			if (sqlOrder.Length >0) sqlOrder=sqlOrder.Substring(0,sqlOrder.Length -1) ;
 			FieldNameList=sqlOrder+" ,1 as mycolumntype " ;
 		
-			sqlAAA =sqlAAA+ " union select " + sqlAAA + " 9 as mycolumntype as A";
+			sqlNullColumns =sqlNullColumns+ " union select " + sqlNullColumns + " 9 as mycolumntype as A";
 			sqlOrder="";
 			
 			//处理表单区有排序的项目

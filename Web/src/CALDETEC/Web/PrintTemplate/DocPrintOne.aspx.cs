@@ -71,7 +71,7 @@ namespace CALDETEC.Web.PrintTemplate
 			{
 				object imageBack = this.Server.MapPath(oDocPageInfo[0].sBackImage);
 				//查询背景信息
-				object ofalse = true;
+				object oTrue = true;
 				object format = false;
 				object missing = System.Reflection.Missing.Value;
 
@@ -88,7 +88,7 @@ namespace CALDETEC.Web.PrintTemplate
 					//新建输出文档
 					oTargetDoc = oWordApp.Documents.Add(ref objNULL,ref objNULL,ref objNULL,ref format);
 					oContentDoc = oWordApp.Documents.Open(ref imageBack,ref missing,
-						ref ofalse,ref missing,ref missing,ref missing,
+						ref oTrue,ref missing,ref missing,ref missing,
 						ref missing,ref missing,ref missing,ref missing,
 						ref missing,ref format,ref missing,ref missing,ref missing);
 					//选中源文档全部内容
@@ -208,12 +208,12 @@ namespace CALDETEC.Web.PrintTemplate
 			object format = false;
 			object confirm = false;
 			object oFalse = false;
-			object ofalse = true;
+			object oTrue = true;
 			object nPageNum = 2;
 			object missing = System.Type.Missing;
 
 			//Find，Replace
-            oWordApp.Selection.Find.Execute(ref vk_find, ref oFalse, ref oFalse, ref oFalse, ref oFalse, ref oFalse, ref ofalse, ref missing, ref oFalse, ref vk_replace, ref nPageNum, ref oFalse, ref oFalse, ref oFalse, ref oFalse);
+            oWordApp.Selection.Find.Execute(ref vk_find, ref oFalse, ref oFalse, ref oFalse, ref oFalse, ref oFalse, ref oTrue, ref missing, ref oFalse, ref vk_replace, ref nPageNum, ref oFalse, ref oFalse, ref oFalse, ref oFalse);
 		}
 
 		
