@@ -112,11 +112,11 @@ namespace Web.Sales.Parking
 
 		private void GetParkingInfo(int nParkingID)
 		{
-			ParkingsDB DHouseInfo = new ParkingsDB();
-			CALDETEC.Common.Data.ParkingsDetail DHouse = DHouseInfo.GetParkingsInfo(nParkingID);
-			if (DHouse != null)
+			ParkingsDB DParkingInfo = new ParkingsDB();
+			CALDETEC.Common.Data.ParkingsDetail DParking = DParkingInfo.GetParkingsInfo(nParkingID);
+			if (DParking != null)
 			{
-				lblParkingName.Text = DHouse.sProjectName + "-" + DHouse.sRegionName + "-" + DHouse.sBuildingName + "-" + DHouse.sparkingCode.ToString();
+				lblParkingName.Text = DParking.sProjectName + "-" + DParking.sRegionName + "-" + DParking.sBuildingName + "-" + DParking.sparkingCode.ToString();
 
 			}
 		}

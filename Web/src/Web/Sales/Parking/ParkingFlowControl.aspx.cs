@@ -498,10 +498,10 @@ namespace Web.Sales.Parking
 			sParkingCode=objParkingInfo.sProjectName;
 			int nAllotTypeID=0;
 			//for allot type to judge how do the code business rules
-			ParkingsDB objHouseDB=new ParkingsDB();
-			ParkingsDetail objHouseInfo=new ParkingsDetail();
-			objHouseInfo=objHouseDB.GetParkingsInfo(nParkingID);
-			nAllotTypeID=objHouseInfo.nAllotTypeID;
+			ParkingsDB objParkingsDB=new ParkingsDB();
+			ParkingsDetail objParkingsDetail=new ParkingsDetail();
+			objParkingsDetail=objParkingsDB.GetParkingsInfo(nParkingID);
+			nAllotTypeID=objParkingsDetail.nAllotTypeID;
 			LnkHouseRoom.Text="";
 			switch(nAllotTypeID)
 			{
