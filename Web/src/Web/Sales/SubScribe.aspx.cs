@@ -92,16 +92,16 @@ namespace Web.Sales
 
 				//增加锁定功能			
 				nUserID = Int32.Parse(Session["nUserID"].ToString());
-				CALDETEC.Common.Data.ProductLockDetail saleprocess	=	new	CALDETEC.Common.Data.ProductLockDetail();
-				saleprocess.nLockStatus=0;
-				saleprocess.nLockUserID=nUserID;
-				saleprocess.nProductID=int.Parse(txtHouseID.Text);
-				saleprocess.nProductType=1;
-				saleprocess.sLockReason="签定认购书";
+				CALDETEC.Common.Data.ProductLockDetail productLockDetail	=	new	CALDETEC.Common.Data.ProductLockDetail();
+				productLockDetail.nLockStatus=0;
+				productLockDetail.nLockUserID=nUserID;
+				productLockDetail.nProductID=int.Parse(txtHouseID.Text);
+				productLockDetail.nProductType=1;
+				productLockDetail.sLockReason="签定认购书";
 			
 			
-				ProcessMng objProductLock  = new ProcessMng();
-				int nResult = objProductLock.nLockProduct(saleprocess);
+				ProcessMng objProcessMng  = new ProcessMng();
+				int nResult = objProcessMng.nLockProduct(productLockDetail);
 				if(nResult<0)
 				{
 					Response.Redirect("../include/waitandredirect.aspx?ReturnUrl=waitandredirect.aspx?ReturnUrl=../Sales/Velvaria.aspx?nHouseID="+txtHouseID.Text);
@@ -224,16 +224,16 @@ namespace Web.Sales
 			}
 
 			nUserID = Int32.Parse(Session["nUserID"].ToString());
-			CALDETEC.Common.Data.ProductLockDetail saleprocess	=	new	CALDETEC.Common.Data.ProductLockDetail();
-			saleprocess.nLockStatus=1;
-			saleprocess.nLockUserID=nUserID;
-			saleprocess.nProductID=int.Parse(txtHouseID.Text);
-			saleprocess.nProductType=1;
-			saleprocess.sLockReason="签定认购书";
+			CALDETEC.Common.Data.ProductLockDetail productLockDetail	=	new	CALDETEC.Common.Data.ProductLockDetail();
+			productLockDetail.nLockStatus=1;
+			productLockDetail.nLockUserID=nUserID;
+			productLockDetail.nProductID=int.Parse(txtHouseID.Text);
+			productLockDetail.nProductType=1;
+			productLockDetail.sLockReason="签定认购书";
 			
 			
-			ProcessMng objProductLock  = new ProcessMng();
-			int nResult = objProductLock.nUnLockProduct(saleprocess);
+			ProcessMng objProcessMng  = new ProcessMng();
+			int nResult = objProcessMng.nUnLockProduct(productLockDetail);
 			Response.Redirect("../include/waitandredirect.aspx?ReturnUrl=waitandredirect.aspx?ReturnUrl=../Sales/Velvaria.aspx?nHouseID="+txtHouseID.Text);
 		}
 		#endregion
@@ -241,16 +241,16 @@ namespace Web.Sales
 		private void ImgClose_Click(object sender, System.Web.UI.ImageClickEventArgs e)
 		{
 			nUserID = Int32.Parse(Session["nUserID"].ToString());
-			CALDETEC.Common.Data.ProductLockDetail saleprocess	=	new	CALDETEC.Common.Data.ProductLockDetail();
-			saleprocess.nLockStatus=1;
-			saleprocess.nLockUserID=nUserID;
-			saleprocess.nProductID=int.Parse(txtHouseID.Text);
-			saleprocess.nProductType=1;
-			saleprocess.sLockReason="签定认购书";
+			CALDETEC.Common.Data.ProductLockDetail productLockDetail	=	new	CALDETEC.Common.Data.ProductLockDetail();
+			productLockDetail.nLockStatus=1;
+			productLockDetail.nLockUserID=nUserID;
+			productLockDetail.nProductID=int.Parse(txtHouseID.Text);
+			productLockDetail.nProductType=1;
+			productLockDetail.sLockReason="签定认购书";
 			
 			
-			ProcessMng objProductLock  = new ProcessMng();
-			int nResult = objProductLock.nUnLockProduct(saleprocess);
+			ProcessMng objProcessMng  = new ProcessMng();
+			int nResult = objProcessMng.nUnLockProduct(productLockDetail);
 			Response.Redirect("../include/waitandredirect.aspx?ReturnUrl=waitandredirect.aspx?ReturnUrl=../Sales/Velvaria.aspx?nHouseID="+txtHouseID.Text);
 
 
