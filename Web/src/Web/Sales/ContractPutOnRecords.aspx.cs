@@ -36,9 +36,9 @@ namespace Web.Sales
 				if(Request.Params["nContractID"] != null) txtContractID.Text=Request.Params["nContractID"];	
 
 				#region 页面初始化信息
-				ContractsDB objCompany = new ContractsDB();
+				ContractsDB objContractsDB = new ContractsDB();
 				ContractsDetail objContractDetail;
-				if (txtContractID.Text != "") objContractDetail = objCompany.GetContractsInfo(int.Parse(txtContractID.Text)); 
+				if (txtContractID.Text != "") objContractDetail = objContractsDB.GetContractsInfo(int.Parse(txtContractID.Text)); 
 				else objContractDetail = null;
 
 				if (objContractDetail != null)

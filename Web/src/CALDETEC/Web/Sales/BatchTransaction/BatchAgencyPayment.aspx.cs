@@ -355,8 +355,8 @@ namespace CALDETEC.Web.Sales.BatchTransaction
 				Fields[1]="sBuildingName";
 				string sParamName="nRegionID";
 				string sParamValue=" = " + iRegionID.ToString() ;
-				BuildingsDB myRegion=new BuildingsDB();
-				BuildingsDetail[] myObjectInfo = myRegion.GetBuildingsInfo(Fields,sParamName,sParamValue);
+				BuildingsDB myBuildingsDB=new BuildingsDB();
+				BuildingsDetail[] myObjectInfo = myBuildingsDB.GetBuildingsInfo(Fields,sParamName,sParamValue);
 		
 				DataTable dtBuilding = ArraryToDataTable.rConvertArraryToDataTable(myObjectInfo,typeof(CALDETEC.Common.Data.BuildingsDetail));
 		
