@@ -422,15 +422,15 @@ namespace Web.HouseRent
 
             CALDETEC.DataAccess.HouseRentContractDB RentContract = new CALDETEC.DataAccess.HouseRentContractDB();
 
-            CALDETEC.Common.Data.HouseRentContractDetail[] dsResult = RentContract.GetHouseRentContractInfo(pstrFields, pstrOrder, pstrFilterOperate);
-            DataTable dsHouseRentContract = null;
-            if (dsResult != null && dsResult.Length > 0)
+            CALDETEC.Common.Data.HouseRentContractDetail[] arrResult = RentContract.GetHouseRentContractInfo(pstrFields, pstrOrder, pstrFilterOperate);
+            DataTable dtHouseRentContract = null;
+            if (arrResult != null && arrResult.Length > 0)
             {
-                dsHouseRentContract = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(dsResult, typeof(CALDETEC.Common.Data.HouseRentContractDetail));
+                dtHouseRentContract = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrResult, typeof(CALDETEC.Common.Data.HouseRentContractDetail));
             }
-            if (dsHouseRentContract != null)
+            if (dtHouseRentContract != null)
             {
-                DataRow[] drC = dsHouseRentContract.Select("nContractID =" + nContractID.ToString());
+                DataRow[] drC = dtHouseRentContract.Select("nContractID =" + nContractID.ToString());
 
                 if (drC != null && drC.Length > 0)
                 {
@@ -442,12 +442,12 @@ namespace Web.HouseRent
                 }
                 string sOtherContractID = "";
                 int nTempContractID = 0;
-                nRetID = dsHouseRentContract.Rows.Count;
+                nRetID = dtHouseRentContract.Rows.Count;
                 if (nRetID > 1)
                 {
                     for (int i = 0; i < nRetID; i++)
                     {
-                        nTempContractID = int.Parse(dsHouseRentContract.Rows[i]["nContractID"].ToString());
+                        nTempContractID = int.Parse(dtHouseRentContract.Rows[i]["nContractID"].ToString());
                         if (nContractID != nTempContractID)
                             sOtherContractID = sOtherContractID + nTempContractID.ToString() + ",";
                     }
