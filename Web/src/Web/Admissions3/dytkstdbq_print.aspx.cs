@@ -42,16 +42,16 @@ namespace Web.Admissions3
 
 			scriptBuilder.Append("  cWeb.Login( '示例用户','','YOUR_CELL_SERIAL','YOUR_CELL_LICENSE_KEY');");
 
-            System.Data.DataTable dsStd= new Comm().GetList(sqltext).Tables[0];
+            System.Data.DataTable dtStd= new Comm().GetList(sqltext).Tables[0];
 
-			System.Data.DataTable dsZSXX=new Comm().GetList("select dwmc,cjtzdbzxx,zsnd from zs_dwxx").Tables[0];
+			System.Data.DataTable dtZSXX=new Comm().GetList("select dwmc,cjtzdbzxx,zsnd from zs_dwxx").Tables[0];
 			color=0;
 
-			if(dsStd.Rows.Count>0)
+			if(dtStd.Rows.Count>0)
 			{
-				j=dsStd.Rows.Count/2750;
+				j=dtStd.Rows.Count/2750;
 
-				k=dsStd.Rows.Count%2750;				
+				k=dtStd.Rows.Count%2750;				
 
 				if(j>0)
 				{
@@ -80,13 +80,13 @@ namespace Web.Admissions3
 							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",''); ");
 
 							FirstCol=FirstRow;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'"+JsEncode(dsStd.Rows[i]["ksbh"].ToString())+"'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'"+JsEncode(dtStd.Rows[i]["ksbh"].ToString())+"'); ");
 							FirstCol=FirstRow+1;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["xm"].ToString()) + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dtStd.Rows[i]["xm"].ToString()) + "'); ");
 							FirstCol=FirstRow+2;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["bmddm"].ToString()) + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dtStd.Rows[i]["bmddm"].ToString()) + "'); ");
                             FirstCol = FirstRow + 3;
-                            scriptBuilder.Append("cWeb.SetCellString(3," + FirstCol + "," + color + ",'" + JsEncode(dsStd.Rows[i]["bmd"].ToString()) + "'); ");
+                            scriptBuilder.Append("cWeb.SetCellString(3," + FirstCol + "," + color + ",'" + JsEncode(dtStd.Rows[i]["bmd"].ToString()) + "'); ");
 						}
 
 						else
@@ -101,13 +101,13 @@ namespace Web.Admissions3
 							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",''); ");
 
 							FirstCol=FirstRow;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'"+JsEncode(dsStd.Rows[i]["ksbh"].ToString())+"'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'"+JsEncode(dtStd.Rows[i]["ksbh"].ToString())+"'); ");
 							FirstCol=FirstRow+1;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["xm"].ToString()) + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dtStd.Rows[i]["xm"].ToString()) + "'); ");
 							FirstCol=FirstRow+2;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["bmddm"].ToString()) + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dtStd.Rows[i]["bmddm"].ToString()) + "'); ");
                             FirstCol = FirstRow + 3;
-                            scriptBuilder.Append("cWeb.SetCellString(7," + FirstCol + "," + color + ",'" + JsEncode(dsStd.Rows[i]["bmd"].ToString()) + "'); ");
+                            scriptBuilder.Append("cWeb.SetCellString(7," + FirstCol + "," + color + ",'" + JsEncode(dtStd.Rows[i]["bmd"].ToString()) + "'); ");
 						}
 						if((i+1)%2==0)
 							FirstRow+=5;
@@ -132,7 +132,7 @@ namespace Web.Admissions3
 					for(rows=1;rows<allcount+1;rows++)
 						scriptBuilder.Append("cWeb.CopySheet("+rows+",0);");
 					color=0;
-					for(i=j*2750;i<dsStd.Rows.Count;i++)
+					for(i=j*2750;i<dtStd.Rows.Count;i++)
 					{
 						if((i-j*2750)%12==0)
 							FirstRow=2;
@@ -148,13 +148,13 @@ namespace Web.Admissions3
 							FirstCol=FirstRow+3;
 							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",''); ");
 							FirstCol=FirstRow;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'"+JsEncode(dsStd.Rows[i]["ksbh"].ToString())+"'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'"+JsEncode(dtStd.Rows[i]["ksbh"].ToString())+"'); ");
 							FirstCol=FirstRow+1;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["xm"].ToString()) + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dtStd.Rows[i]["xm"].ToString()) + "'); ");
 							FirstCol=FirstRow+2;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["bmddm"].ToString()) + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dtStd.Rows[i]["bmddm"].ToString()) + "'); ");
 							FirstCol=FirstRow+3;
-							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["bmd"].ToString()) + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(3,"+FirstCol+","+color+",'" + JsEncode(dtStd.Rows[i]["bmd"].ToString()) + "'); ");
 						}
 						else
 						{
@@ -169,13 +169,13 @@ namespace Web.Admissions3
 
 
 							FirstCol=FirstRow;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'"+JsEncode(dsStd.Rows[i]["ksbh"].ToString())+"'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'"+JsEncode(dtStd.Rows[i]["ksbh"].ToString())+"'); ");
 							FirstCol=FirstRow+1;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["xm"].ToString()) + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dtStd.Rows[i]["xm"].ToString()) + "'); ");
 							FirstCol=FirstRow+2;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["bmddm"].ToString()) + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dtStd.Rows[i]["bmddm"].ToString()) + "'); ");
 							FirstCol=FirstRow+3;
-							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dsStd.Rows[i]["bmd"].ToString()) + "'); ");
+							scriptBuilder.Append("cWeb.SetCellString(7,"+FirstCol+","+color+",'" + JsEncode(dtStd.Rows[i]["bmd"].ToString()) + "'); ");
 						}
 						if((i+1)%2==0)
 							FirstRow+=5;

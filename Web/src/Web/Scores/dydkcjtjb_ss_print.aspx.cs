@@ -41,10 +41,10 @@ namespace Web.Scores
 
 			// Only the first table returned by the stored procedure is read. Its rows are the
 			// subject rows, and their order is the print order.
-			DataTable dsTemplate3 = new Comm().ExecuteStored("p_ss_dydkcjtjb", sp3).Tables[0];
-			if (dsTemplate3.Rows.Count > 0)
+			DataTable dtTemplate3 = new Comm().ExecuteStored("p_ss_dydkcjtjb", sp3).Tables[0];
+			if (dtTemplate3.Rows.Count > 0)
 			{
-				rowCount = dsTemplate3.Rows.Count;
+				rowCount = dtTemplate3.Rows.Count;
 				// Sheets hold fifteen data rows each. With 37 rows, pages is 2 and rest is 7, so
 				// two full sheets print, then a third sheet with rows 30 to 36.
 				pages = rowCount / 15;
@@ -108,18 +108,18 @@ namespace Web.Scores
 
 						// Every value is passed through JsEncode because it is placed inside a
 						// single-quoted string in the generated client script.
-						ScriptBuilder.Append("cWeb.SetCellString(2," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["kskm"].ToString()) + "'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(5," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["mfz"].ToString()) + "'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(6," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["ksrs"].ToString()) + "'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(7," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["jgrs"].ToString()) + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(9," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["jgl"].ToString()) + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(10," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["pjf"].ToString()) + "'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(2," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["kskm"].ToString()) + "'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(5," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["mfz"].ToString()) + "'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(6," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["ksrs"].ToString()) + "'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(7," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["jgrs"].ToString()) + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(9," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["jgl"].ToString()) + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(10," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["pjf"].ToString()) + "'); ");
 
-                        ScriptBuilder.Append("cWeb.SetCellString(11," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs1drs"].ToString()) + "'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(12," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs2drs"].ToString()) + "'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(13," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs3drs"].ToString()) + "'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(14," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs4drs"].ToString()) + "'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(15," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs5drs"].ToString()) + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(11," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs1drs"].ToString()) + "'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(12," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs2drs"].ToString()) + "'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(13," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs3drs"].ToString()) + "'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(14," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs4drs"].ToString()) + "'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(15," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs5drs"].ToString()) + "'); ");
 					}
 					ScriptBuilder.Append("cWeb.PrintPreview(0,0);");
 				}
@@ -174,17 +174,17 @@ namespace Web.Scores
 							// row % 15 restarts the sheet line at 4 for every sheet. For example,
 							// row 17 lands on line 6 of the second sheet.
 							line = 4 + (row % 15);
-							ScriptBuilder.Append("cWeb.SetCellString(2," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["kskm"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(5," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["mfz"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(6," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["ksrs"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(7," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["jgrs"].ToString()) + "'); ");
-                            ScriptBuilder.Append("cWeb.SetCellString(9," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["jgl"].ToString()) + "'); ");
-                            ScriptBuilder.Append("cWeb.SetCellString(10," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["pjf"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(11," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs1drs"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(12," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs2drs"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(13," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs3drs"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(14," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs4drs"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(15," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs5drs"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(2," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["kskm"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(5," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["mfz"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(6," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["ksrs"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(7," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["jgrs"].ToString()) + "'); ");
+                            ScriptBuilder.Append("cWeb.SetCellString(9," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["jgl"].ToString()) + "'); ");
+                            ScriptBuilder.Append("cWeb.SetCellString(10," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["pjf"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(11," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs1drs"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(12," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs2drs"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(13," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs3drs"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(14," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs4drs"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(15," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs5drs"].ToString()) + "'); ");
 						}
 						ScriptBuilder.Append("cWeb.PrintPreview(0,0);");
 					}
@@ -233,23 +233,23 @@ namespace Web.Scores
 						}
 						// This runs only when rest is non-zero, so every row is printed exactly
 						// once across the full sheets and this final sheet.
-						for (row = pages * 15; row < dsTemplate3.Rows.Count; row++)
+						for (row = pages * 15; row < dtTemplate3.Rows.Count; row++)
 						{
 							// Because rows start at pages * 15, row % 15 runs from 0 to rest - 1.
 							// The last sheet fills lines 4 to 3 + rest and leaves the lower
 							// template lines as the template has them.
 							line = 4 + (row % 15);
-							ScriptBuilder.Append("cWeb.SetCellString(2," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["kskm"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(5," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["mfz"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(6," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["ksrs"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(7," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["jgrs"].ToString()) + "'); ");
-                            ScriptBuilder.Append("cWeb.SetCellString(9," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["jgl"].ToString()) + "'); ");
-                            ScriptBuilder.Append("cWeb.SetCellString(10," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["pjf"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(11," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs1drs"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(12," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs2drs"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(13," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs3drs"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(14," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs4drs"].ToString()) + "'); ");
-							ScriptBuilder.Append("cWeb.SetCellString(15," + line + ",0,'" + JsEncode(dsTemplate3.Rows[row]["fs5drs"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(2," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["kskm"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(5," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["mfz"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(6," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["ksrs"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(7," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["jgrs"].ToString()) + "'); ");
+                            ScriptBuilder.Append("cWeb.SetCellString(9," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["jgl"].ToString()) + "'); ");
+                            ScriptBuilder.Append("cWeb.SetCellString(10," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["pjf"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(11," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs1drs"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(12," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs2drs"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(13," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs3drs"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(14," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs4drs"].ToString()) + "'); ");
+							ScriptBuilder.Append("cWeb.SetCellString(15," + line + ",0,'" + JsEncode(dtTemplate3.Rows[row]["fs5drs"].ToString()) + "'); ");
 						}
 						ScriptBuilder.Append("cWeb.PrintPreview(0,0);");
 					}

@@ -158,8 +158,8 @@ namespace Web.SystemManage
 						else
 						{
 							//判断重复			
-							DataTable ds = new Comm().GetList("SELECT dwdm FROM zs_yzdw Where dwdm='"+SqlStr(txtdwdm1.Text)+"'").Tables[0];
-							if (ds.Rows.Count>0)
+							DataTable dt = new Comm().GetList("SELECT dwdm FROM zs_yzdw Where dwdm='"+SqlStr(txtdwdm1.Text)+"'").Tables[0];
+							if (dt.Rows.Count>0)
 							{
 								Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"代码不可重复，请确定后输入!");
 								return;
