@@ -206,23 +206,23 @@ namespace Web.Admissions
 			
 			if ( fileType == "MDB")
 			{   
-				SystemFramework.DbFileMapDataSet el=new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadPath+fileName),fileName,SystemFramework.DbFileMapDataSet.TableType.Access);		
-				dataList=el.Convert();
+				SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadPath+fileName),fileName,SystemFramework.DbFileMapDataSet.TableType.Access);		
+				dataList=dbMap.Convert();
 			}
 			if ( fileType == "DBF")
 			{   
-				SystemFramework.DbFileMapDataSet el=new SystemFramework.DbFileMapDataSet(path,fileName,SystemFramework.DbFileMapDataSet.TableType.DBF);		
-				dataList=el.Convert();
+				SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(path,fileName,SystemFramework.DbFileMapDataSet.TableType.DBF);		
+				dataList=dbMap.Convert();
 			} 
 			if ( fileType == "XLS")
 			{   
-				SystemFramework.DbFileMapDataSet el=new SystemFramework.DbFileMapDataSet(path,fileName,SystemFramework.DbFileMapDataSet.TableType.Excel);
-				dataList=el.Convert();
+				SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(path,fileName,SystemFramework.DbFileMapDataSet.TableType.Excel);
+				dataList=dbMap.Convert();
 			} 
 			if ( fileType == "XML")
 			{   
-				SystemFramework.DbFileMapDataSet el=new SystemFramework.DbFileMapDataSet(path,fileName,SystemFramework.DbFileMapDataSet.TableType.XML);		
-				dataList=el.Convert();
+				SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(path,fileName,SystemFramework.DbFileMapDataSet.TableType.XML);		
+				dataList=dbMap.Convert();
 			} 
 			int ij=0;
 			string peos="";

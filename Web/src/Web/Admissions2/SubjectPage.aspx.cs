@@ -495,11 +495,11 @@ namespace Web.Admissions2
 			sqlStr+="mtyxmc=(select xsmc from py_xs where xsbh=mtyx),mtyx from zs_ss_kskm ";
 			sqlStr=sqlStr+" where nd='"+SqlText(DropYear.SelectedValue)+"'";
 
-			SystemFramework.DbFileMapDataSet abc=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),filename,SystemFramework.DbFileMapDataSet.TableType.DBF);	 	
+			SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),filename,SystemFramework.DbFileMapDataSet.TableType.DBF);	 	
 			DataSet Ds=new  Admissions5.Component.Comm().GetList(sqlStr);
 
 			string pathname="";
-			if (abc.Convert(Ds))
+			if (dbMap.Convert(Ds))
 			{
 				pathname="../dbf/"+filename+".dbf";
 				Response.Write("<script language=javascript>window.open('"+pathname+"')</script>");

@@ -443,10 +443,10 @@ namespace Web.Admissions3
 				sql += "   order by c.yxsm,c.px,c.ksfsm,c.bkzydm,c.总分 desc,c.px1";
 			else
 				sql += "  order by c.yxsm,c.px,c.ksfsm,c.bkzydm,c.px1";
-			SystemFramework.DbFileMapDataSet t = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),filename,SystemFramework.DbFileMapDataSet.TableType.FoxPro);
+			SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),filename,SystemFramework.DbFileMapDataSet.TableType.FoxPro);
 			DataSet ds = new Comm().GetList(sql);
 			string FileName="";
-			if(t.Convert(ds))
+			if(dbMap.Convert(ds))
 			{
 				FileName="../dbf/"+filename+".dbf";
 				Response.Write("<script language=javascript>window.open('"+FileName+"')</script>");

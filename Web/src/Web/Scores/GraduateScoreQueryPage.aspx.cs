@@ -282,12 +282,12 @@ namespace Web.Scores
 			strOldName=(new Comm()).ExecuteScalar("select dwdm from zs_dwxx");
 			strOldName+="SCJ";
 			BindData();
-			SystemFramework.DbFileMapDataSet x=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),strOldName,SystemFramework.DbFileMapDataSet.TableType.成绩查询2007);
+			SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),strOldName,SystemFramework.DbFileMapDataSet.TableType.成绩查询2007);
 			// The query is run again for the export, so the file follows the filters but not the
 			// grid's sort or paging.
-			DataSet z=new Comm().GetList(this.BiuldSQL());
+			DataSet ds=new Comm().GetList(this.BiuldSQL());
 			string outPutDbf="";
-			if(x.Convert(z)==true)
+			if(dbMap.Convert(ds)==true)
 			{
 				outPutDbf="../dbf/"+strOldName+".dbf";
 				// The file is opened in a new window by injected script, since it is written to

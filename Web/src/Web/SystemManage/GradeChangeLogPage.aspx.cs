@@ -202,10 +202,10 @@ namespace Web.SystemManage
 			filename += "xgrz";
 
 			BindData();	//导出的时候注意自动格式化，并且不能用绑定的数据源属性
-			DbFileMapDataSet conn = new DbFileMapDataSet(this.Server.MapPath("../dbf/"),filename,DbFileMapDataSet.TableType.Dbf);
+			DbFileMapDataSet dbMap = new DbFileMapDataSet(this.Server.MapPath("../dbf/"),filename,DbFileMapDataSet.TableType.Dbf);
 			DataSet ds = cm.GetList(BiuldSQL());
 			string TargetPath;
-			if(conn.Convert(ds))
+			if(dbMap.Convert(ds))
 			{
 				TargetPath= "../dbf/"+filename+".dbf";
 				Response.Write("<script language=javascript>window.open('"+TargetPath+"')</script>");

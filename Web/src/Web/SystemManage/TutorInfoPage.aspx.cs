@@ -237,23 +237,23 @@ namespace Web.SystemManage
 			string strErr ="";
 			if (FileType=="MDB")
 			{
-				DbFileMapDataSet conn = new DbFileMapDataSet(Server.MapPath(sUploadPath+sFile),sFile,DbFileMapDataSet.TableType.Access);
-				ds = conn.Convert();
+				DbFileMapDataSet dbMap = new DbFileMapDataSet(Server.MapPath(sUploadPath+sFile),sFile,DbFileMapDataSet.TableType.Access);
+				ds = dbMap.Convert();
 			}
 			if (FileType=="DBF")
 			{
-				DbFileMapDataSet conn = new DbFileMapDataSet(UploadPath,sFile,DbFileMapDataSet.TableType.Dbf);
-				ds = conn.Convert();
+				DbFileMapDataSet dbMap = new DbFileMapDataSet(UploadPath,sFile,DbFileMapDataSet.TableType.Dbf);
+				ds = dbMap.Convert();
 			}
 			if (FileType=="XLS")
 			{
-				DbFileMapDataSet conn = new DbFileMapDataSet(UploadPath,sFile,DbFileMapDataSet.TableType.Excel);
-				ds = conn.Convert();
+				DbFileMapDataSet dbMap = new DbFileMapDataSet(UploadPath,sFile,DbFileMapDataSet.TableType.Excel);
+				ds = dbMap.Convert();
 			}
 			if (FileType=="XML")
 			{
-				DbFileMapDataSet conn = new DbFileMapDataSet(UploadPath,sFile,DbFileMapDataSet.TableType.XML);
-				ds = conn.Convert();
+				DbFileMapDataSet dbMap = new DbFileMapDataSet(UploadPath,sFile,DbFileMapDataSet.TableType.XML);
+				ds = dbMap.Convert();
 			}
 			int i=0;
 			string k="";
