@@ -105,7 +105,7 @@ namespace Web.Admissions4
         /// </summary>
         private void BindData()
         {
-            Comm obj = new Comm();
+            Comm comm = new Comm();
             SqlParameter[] parms ={
                                  new SqlParameter("@nd", SqlDbType.VarChar),
                                  new SqlParameter("@yxsh", SqlDbType.VarChar)
@@ -117,7 +117,7 @@ namespace Web.Admissions4
                 parms[1].Value = CollegeDropDown.SelectedValue;
             else
                 parms[1].Value = '%';
-            DataSet ds = obj.ExecuteStored("p_ss_nlqqktj_proc", parms);
+            DataSet ds = comm.ExecuteStored("p_ss_nlqqktj_proc", parms);
             this.dgData.DataSource = ds.Tables[0].DefaultView;
             // If the saved page index is past the last page after the data shrinks, DataBind
             // throws; the retry binds the last page instead.

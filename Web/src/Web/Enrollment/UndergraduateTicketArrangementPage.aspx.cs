@@ -384,7 +384,7 @@ namespace Web.Enrollment
 			int l=0;
 			string Key="";
 
-			Admissions5.Component.Comm obj=new Admissions5.Component.Comm();
+			Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
 			//将该表中的考试号更新到zs_bbk表中
 			foreach(DataRow dr in res.Tables[0].Rows)
 			{
@@ -400,7 +400,7 @@ namespace Web.Enrollment
 
 				try
 				{
-					obj.ExecuteSql(strSQL);
+					comm.ExecuteSql(strSQL);
 				}
 
 				catch(Exception ee)

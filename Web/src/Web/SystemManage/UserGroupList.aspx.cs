@@ -97,10 +97,10 @@ namespace Web.SystemManage
 			string id = dgData.DataKeys[e.Item.ItemIndex].ToString();
 
 			t_comm_usergroup1.Delete(id);
-			string t="delete from t_comm_useringroup where groupcode='"+id.Replace("'","''")+"'"
+			string sql="delete from t_comm_useringroup where groupcode='"+id.Replace("'","''")+"'"
 			+" delete from t_comm_groupmodule where groupcode='"+id.Replace("'","''")+"'";	
 			
-			new Comm().ExecuteSql(t);
+			new Comm().ExecuteSql(sql);
 			BindData();
 		}
 

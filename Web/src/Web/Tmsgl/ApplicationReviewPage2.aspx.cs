@@ -743,18 +743,18 @@ namespace Web.Tmsgl
 			}
 
 			
-			Object v;
+			Object zsnd;
 			int iRow = 0;
 			string strxm="";
 			foreach(DataRow dr in ds.Tables[0].Rows)
 			{
             ///按顺序新写一个序号
-				v = new Admissions5.Component.Comm().ExecuteScalar("select zsnd from zs_dwxx");
+				zsnd = new Admissions5.Component.Comm().ExecuteScalar("select zsnd from zs_dwxx");
 				Object sqbh;
 				sqbh="";
 				if(int.Parse(new Admissions5.Component.Comm().ExecuteScalar("select count(id) from zs_tmsxxb").ToString())!=0)
-					sqbh = v + new Admissions5.Component.Comm().ExecuteScalar("select right(max(convert(int,'1'+right(sqbh,4)))+1,4) from zs_tmsxxb") ;
-				else sqbh = v + "0001";
+					sqbh = zsnd + new Admissions5.Component.Comm().ExecuteScalar("select right(max(convert(int,'1'+right(sqbh,4)))+1,4) from zs_tmsxxb") ;
+				else sqbh = zsnd + "0001";
                 
 				if(new Admissions5.Component.Comm().ExecuteScalar("select count(*) from zs_tmsxxb where sfzh='"+SqlText(dr["sfzh"].ToString()) +"' ").ToString()=="0")
 				{///该身份证号尚无申请记录则新增
