@@ -45,8 +45,8 @@ namespace Web.Admissions
 			BindNd();
 			BindYx();
 			BindZy();
-			Admissions5.Component.Comm c=new Admissions5.Component.Comm();
-			AdmissionTypeDropDown.DataSource=c.GetList("select lqlbm,lqlbmc from dm_lqlb  order by lqlbm");
+			Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
+			AdmissionTypeDropDown.DataSource=comm.GetList("select lqlbm,lqlbmc from dm_lqlb  order by lqlbm");
 			AdmissionTypeDropDown.DataTextField="lqlbmc";
 			AdmissionTypeDropDown.DataValueField="lqlbm";
 			AdmissionTypeDropDown.DataBind();

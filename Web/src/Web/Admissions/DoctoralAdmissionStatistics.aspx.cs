@@ -74,7 +74,7 @@ namespace Web.Admissions
 
 		private void BindData()
 		{
-			Comm stu = new Comm();
+			Comm comm = new Comm();
 			SqlParameter[] Parameters=new SqlParameter[1];
 				
 			Parameters[0]=new SqlParameter("@yxsh",SqlDbType.VarChar);
@@ -84,7 +84,7 @@ namespace Web.Admissions
 			else
 				Parameters[0].Value='%';
 			
-			DataSet myDataSet=stu.ExecuteStored("p_bs_nlqqktj_proc",Parameters);
+			DataSet myDataSet=comm.ExecuteStored("p_bs_nlqqktj_proc",Parameters);
 			dgData.DataSource =myDataSet.Tables[0].DefaultView;
 			try
 			{

@@ -23,10 +23,10 @@ namespace Web.Admissions
 
 			stmp.Append("  cWeb.Login( '东软通用报表系统','','<serial-1>','<serial-2>');");
 
-			Comm c=new Comm();
-			DataTable dt = c.GetList(strSql).Tables[0];
+			Comm comm=new Comm();
+			DataTable dt = comm.GetList(strSql).Tables[0];
 
-			DataTable dwdt = c.GetList("select dwmc,zsnd,dwdm,yzbm,dwdz from zs_dwxx").Tables[0];
+			DataTable dwdt = comm.GetList("select dwmc,zsnd,dwdm,yzbm,dwdz from zs_dwxx").Tables[0];
 
 			if(dt.Rows.Count>0)
 			{

@@ -380,13 +380,13 @@ namespace Web.Admissions2
 			int i=0;
 			string sCk_kh="";
 			string err="";
-			Comm c;
-			c=new Comm();
+			Comm comm;
+			comm=new Comm();
 
 			//清空表格
 			try
 			{
-				c.ExecuteSql("delete from zs_ss_fskmtmp where nd='" + SqlText(YearDropDown.SelectedValue) + "'");
+				comm.ExecuteSql("delete from zs_ss_fskmtmp where nd='" + SqlText(YearDropDown.SelectedValue) + "'");
 			}
 			catch(Exception ex)
 			{
@@ -411,7 +411,7 @@ namespace Web.Admissions2
 
 				try
 				{
-					c.ExecuteSql(strSql);
+					comm.ExecuteSql(strSql);
 				}
 				catch(Exception ex)
 				{

@@ -145,8 +145,8 @@ namespace Web.SystemManage
 					fSQL=fSQL+",lxr='"+SqlText(txtlxr.Text)+"'";
 					fSQL=fSQL+",dzxx='"+SqlText(txtdzxx.Text)+"'";
 					fSQL=fSQL+" where bmddm='"+SqlText(txtbmddm1.Text)+"' ";
-					Comm c = new Comm();	
-					c.ExecuteSql(fSQL);	
+					Comm comm = new Comm();	
+					comm.ExecuteSql(fSQL);	
 				}
 				else
 				{
@@ -170,8 +170,8 @@ namespace Web.SystemManage
 					fSQL=fSQL+SqlText(txtcz.Text)+"','";
 					fSQL=fSQL+SqlText(txtlxr.Text)+"','";
 					fSQL=fSQL+SqlText(txtdzxx.Text)+"')";
-					Comm c = new Comm();	
-					c.ExecuteSql(fSQL);					
+					Comm comm = new Comm();	
+					comm.ExecuteSql(fSQL);					
 				}
 			}
 			catch
@@ -191,8 +191,8 @@ namespace Web.SystemManage
 				Label lblCode = (Label)e.Item.FindControl("lblbmddm");
 				string fSQL;
 				fSQL="delete zs_dm_bmd where bmddm='"+SqlText(lblCode.Text)+"'";
-				Comm c = new Comm();	
-				c.ExecuteSql(fSQL);						
+				Comm comm = new Comm();	
+				comm.ExecuteSql(fSQL);						
 				//刷新
 				BindData();
 			}
@@ -287,7 +287,7 @@ namespace Web.SystemManage
 			
 			int i = 0;
 			string FKey="";
-			Comm c = new Comm();	
+			Comm comm = new Comm();	
 			//Delete Table
 			foreach(string col in new string[]{"bmddm","bmdmc","lxbm","dz","yb","dh","cz","lxr","E_mail"})
 			{
@@ -299,7 +299,7 @@ namespace Web.SystemManage
 			}
 			try
 			{
-				c.ExecuteSql("delete from zs_dm_bmd");			
+				comm.ExecuteSql("delete from zs_dm_bmd");			
 			}
 			catch(Exception ex)
 			{
@@ -321,7 +321,7 @@ namespace Web.SystemManage
 
 				try
 				{
-					c.ExecuteSql(fSQL);			
+					comm.ExecuteSql(fSQL);			
 				}
 				catch(Exception ex)
 				{

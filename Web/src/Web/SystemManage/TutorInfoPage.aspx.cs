@@ -257,7 +257,7 @@ namespace Web.SystemManage
 			}
 			int i=0;
 			string k="";
-			Comm conn2 = new Comm();
+			Comm comm = new Comm();
 			foreach(string col in new string[]{"yxsh","zydm","dsbh","dsxm","dssx"})
 			{
 				if(!ds.Tables[0].Columns.Contains(col))
@@ -268,7 +268,7 @@ namespace Web.SystemManage
 			}
 			try
 			{
-				conn2.ExecuteSql("delete from zs_bs_dsxx");
+				comm.ExecuteSql("delete from zs_bs_dsxx");
 			}
 			catch(Exception ex)
 			{
@@ -284,7 +284,7 @@ namespace Web.SystemManage
 
 				try
 				{
-					conn2.ExecuteSql(sql);
+					comm.ExecuteSql(sql);
 				}
 				catch(Exception  eMsg)
 				{
