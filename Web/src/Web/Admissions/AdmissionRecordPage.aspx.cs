@@ -226,7 +226,7 @@ namespace Web.Admissions
 			} 
 			int ij=0;
 			string peos="";
-			Admissions5.Component.Comm oDb=new Admissions5.Component.Comm();
+			Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
 			string sql="";
 			foreach (DataRow dr in dataList.Tables[0].Rows)
 			{
@@ -246,7 +246,7 @@ namespace Web.Admissions
                 pkmz = pkmz + " select '" + SqlText(drpnd.SelectedValue.ToString()) + "','" + SqlText(dr["ksbh"].ToString()) + "', '" + SqlText(yxsm) + "','" + SqlText(zydm) + "','" + SqlText(ksfsm) + "','" + SqlText(dr["xh"].ToString()) + "' ";
                 new Admissions5.Component.Comm().ExecuteSql(pkmz);
 				try
-				{oDb.ExecuteSql(sql);
+				{comm.ExecuteSql(sql);
 				}
 				catch(Exception einfo)
 				{errText=errText+Admissions5.SystemFramework.Tools.StringToAlert(einfo.Message)+ " 错误在第" + ij.ToString() + "行,关键字："+peos+"'<br>" ;}

@@ -132,8 +132,8 @@ namespace Web.Admissions
 
 			Session["lqtzrs"]=strSql;
 
-			Admissions5.Component.Comm clsPrints=new Admissions5.Component.Comm();
-			DataSet ds = clsPrints.GetList(strSql);			
+			Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
+			DataSet ds = comm.GetList(strSql);			
 						
 			dgData.PageSize = 10;
 			pager.PageSize = 10;
@@ -194,9 +194,9 @@ namespace Web.Admissions
 			list = (DropDownList)e.Item.FindControl("droSSYX1");
 			if (list!= null)
 			{
-				Admissions5.Component.Comm clsPrints=new Admissions5.Component.Comm();
+				Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
 
-				list.DataSource=clsPrints.GetList("select xsbh,xsmc from py_xs");				
+				list.DataSource=comm.GetList("select xsbh,xsmc from py_xs");				
 
 				list.DataTextField="xsmc";
 				list.DataValueField="xsbh";
@@ -207,9 +207,9 @@ namespace Web.Admissions
 
 			if (list!= null)
 			{
-				Admissions5.Component.Comm clsPrints=new Admissions5.Component.Comm();
+				Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
 				
-				list.DataSource=clsPrints.GetList("select xsbh,xsmc from py_xs");
+				list.DataSource=comm.GetList("select xsbh,xsmc from py_xs");
 
 				list.DataTextField="xsmc";
 				list.DataValueField="xsbh";

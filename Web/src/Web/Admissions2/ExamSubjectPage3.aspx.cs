@@ -139,13 +139,13 @@ namespace Web.Admissions2
 						dkbj=0;
 					string strSql="update zs_ss_tkkm set kskmdm='"+SqlText(kskmdm.Text)+"',kskmmc='"+SqlText(kskmmc.Text)+"',mfz='"+SqlText(mfz.Text)+"',dkbj='"+dkbj+"' where kskmdm='"+SqlText(kskmdmo.Text)+"' "; 
                     strSql = strSql + "and nd='" + SqlText(YearDropDown.SelectedValue) + "'";
-					Comm dataobject = new Comm();
-					dataobject.ExecuteSql(strSql);
+					Comm comm = new Comm();
+					comm.ExecuteSql(strSql);
 				}
 				else
 				{
-					Comm dataobject = new Comm();
-					if  (int.Parse(dataobject.ExecuteScalar("SELECT count(*) FROM zs_ss_tkkm Where kskmdm='"  + SqlText(kskmdm.Text) + "' and nd='" + SqlText(YearDropDown.SelectedValue) + "'"))>0)
+					Comm comm = new Comm();
+					if  (int.Parse(comm.ExecuteScalar("SELECT count(*) FROM zs_ss_tkkm Where kskmdm='"  + SqlText(kskmdm.Text) + "' and nd='" + SqlText(YearDropDown.SelectedValue) + "'"))>0)
 					{
 						PageCtrl.ShowMessage(this,"统考科目代码不可重复，请确定后输入!");
 						return;
@@ -153,7 +153,7 @@ namespace Web.Admissions2
 					if(dkbj1!=null && dkbj1.Checked==true)
 						dkbj=1;
 					string strSql="Insert zs_ss_tkkm select '"+SqlText(YearDropDown.SelectedValue)+"','"+SqlText(kskmdm.Text)+"','"+SqlText(kskmmc.Text)+"','"+SqlText(mfz.Text)+"','0','"+dkbj+"'";  
-					dataobject.ExecuteSql(strSql);
+					comm.ExecuteSql(strSql);
 				}
 			}
 			catch (Exception dbError)

@@ -370,10 +370,10 @@ namespace Web.Admissions2
             string keyval = "";
 
             //存贮
-            Admissions5.Component.Comm myEx = new Admissions5.Component.Comm();
+            Admissions5.Component.Comm comm = new Admissions5.Component.Comm();
             try
             {
-                myEx.ExecuteSql("delete from zs_ss_jcfskm where nd='" + SqlText(YearDropDown.SelectedValue) + "'");
+                comm.ExecuteSql("delete from zs_ss_jcfskm where nd='" + SqlText(YearDropDown.SelectedValue) + "'");
             }
             catch(Exception ex)
             {
@@ -393,7 +393,7 @@ namespace Web.Admissions2
                     + SqlText(dr["mtyx"].ToString().Trim()) + "','150')";
                 try
                 {
-                    myEx.ExecuteSql(sSql);
+                    comm.ExecuteSql(sSql);
                 }
                 catch (Exception ex)
                 {
@@ -401,7 +401,7 @@ namespace Web.Admissions2
                 }
             }
 
-            myEx.ExecuteSql("update zs_ss_jcfskm set mfz='150' where nd='" + SqlText(YearDropDown.SelectedValue) + "'");
+            comm.ExecuteSql("update zs_ss_jcfskm set mfz='150' where nd='" + SqlText(YearDropDown.SelectedValue) + "'");
             if (strErr.Length == 0)
             {
                 //返回导入成功

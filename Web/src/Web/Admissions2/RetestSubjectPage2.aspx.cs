@@ -82,8 +82,8 @@ namespace Web.Admissions2
 				+SqlText(YearDropDown.SelectedValue)
 				+"'" ;
 
-			Comm cd = new Comm();
-			dvData = cd.GetList(strSql).Tables[0].DefaultView;
+			Comm comm = new Comm();
+			dvData = comm.GetList(strSql).Tables[0].DefaultView;
 
 			lblNum.Text = "信息共有：(" + dvData.Table.Rows.Count.ToString() + ")条";
 

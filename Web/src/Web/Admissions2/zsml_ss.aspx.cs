@@ -77,11 +77,11 @@ namespace Web.Admissions2
 			sql+=" and yxsh='"+drpyx.SelectedValue+"'";
 			sql+="order by yxsh";
 			ds=(new Comm()).GetList(sql);	
-			Comm ls=new Comm();
+			Comm comm=new Comm();
 			SqlParameter[] parameters=new SqlParameter[1];
 			parameters[0]=new SqlParameter("@yxsh",SqlDbType.VarChar);
 			parameters[0].Value=drpyx.SelectedValue;
-			System.Data.DataSet dsProc=ls.ExecuteStored("p_zsml_dsxxcx_proc",parameters);
+			System.Data.DataSet dsProc=comm.ExecuteStored("p_zsml_dsxxcx_proc",parameters);
 
 			dgData.DataSource=dsProc.Tables[0].DefaultView;
 

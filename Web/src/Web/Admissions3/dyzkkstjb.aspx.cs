@@ -81,11 +81,11 @@ namespace Web.Admissions3
 		/// </summary>
 		private void BindData()
 		{
-			Comm coms = new Comm();
+			Comm comm = new Comm();
 			SqlParameter[] paras = new SqlParameter[1];
 			paras[0] = new SqlParameter("@nd",System.Data.SqlDbType.VarChar);
 			paras[0].Value = drpnd.SelectedValue;
-			DataSet ds = coms.ExecuteStored ("p_ss_zkkstj_proc",paras);
+			DataSet ds = comm.ExecuteStored ("p_ss_zkkstj_proc",paras);
 
 			dgData.DataSource = ds.Tables[0].DefaultView;
 			// If the stored page index is past the last page after the data shrank, DataBind

@@ -36,12 +36,12 @@ namespace Web.Admissions3
 			int c=0;
 			string title=new Comm().ExecuteScalar("select zsnd from zs_dwxx")+new Comm().ExecuteScalar("select dwmc from zs_dwxx")+"准考考生统计表";  
 			this.stmp.Append("  cWeb.Login( '东软通用报表系统','','LICENSE_ID','LICENSE_KEY');");
-			Comm coms = new Comm();
+			Comm comm = new Comm();
 			SqlParameter[] paras = new SqlParameter[1];
 			paras[0] = new SqlParameter("@nd",System.Data.SqlDbType.VarChar);
 			// The year passed to the procedure is always the current admission year from zs_dwxx.
 			paras[0].Value = new Comm().ExecuteScalar("select zsnd from zs_dwxx");
-			DataSet ds = coms.ExecuteStored ("p_ss_zkkstj_proc",paras);
+			DataSet ds = comm.ExecuteStored ("p_ss_zkkstj_proc",paras);
 			System.Data.DataTable dtcount=  ds.Tables[0];
 			System.Data.DataTable dtyxsbm=new Comm().GetList("select dwmc from zs_dwxx").Tables[0];
 			stmp.Append("cWeb.OpenFile('../celltemplate/zkkstjb_ss.cll','');");

@@ -175,9 +175,9 @@ namespace Web.Enrollment
 				// Digits left for the sequence number in a 15-character ticket number, after the
 				// prefix.
 				int icd=15-zkzhd.Length;
-				Admissions5.Component.Comm pcom=new Admissions5.Component.Comm();
+				Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
 				//检索转该类型数在数据库中的最大值，如有记录则在最大值上加1，如无记录则再最后3为上补3个0
-				int zjh = int.Parse(pcom.ExecuteScalar("select isnull(max(right(zjhm,"+icd+")),0) from zs_sbm where zjhm like '"+SqlText(zkzhd)+"%' and nd='"+SqlText(YearList.SelectedValue)+"'"));
+				int zjh = int.Parse(comm.ExecuteScalar("select isnull(max(right(zjhm,"+icd+")),0) from zs_sbm where zjhm like '"+SqlText(zkzhd)+"%' and nd='"+SqlText(YearList.SelectedValue)+"'"));
 					zjh=zjh+1;
 				// Pads with zeros and keeps the last icd digits, e.g. with icd 4 and zjh 7, "0007"
 				// is kept; a sequence that outgrows icd digits loses its leading digits.
@@ -197,9 +197,9 @@ namespace Web.Enrollment
 			//* 获取15位未填密封标记准考证号
 			try{
 				int icd=15-zkzhd.Length;
-				Admissions5.Component.Comm pcom=new Admissions5.Component.Comm();
+				Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
 				//检索其他类型数在数据库中的最大值，如有记录则在最大值上加1，如无记录则再最后3为上补3个0
-				int zjh = int.Parse(pcom.ExecuteScalar("select isnull(max(right(zjhm,"+icd+")),0) from zs_sbm where zjhm like '"+SqlText(zkzhd)+"%' and nd='"+SqlText(YearList.SelectedValue)+"'"));
+				int zjh = int.Parse(comm.ExecuteScalar("select isnull(max(right(zjhm,"+icd+")),0) from zs_sbm where zjhm like '"+SqlText(zkzhd)+"%' and nd='"+SqlText(YearList.SelectedValue)+"'"));
 				zjh=zjh+1;
 				string hz_zjh=("000"+zjh).ToString();
 				zkzhd=zkzhd+hz_zjh.Substring(hz_zjh.Length-icd,icd);

@@ -77,8 +77,8 @@ namespace Web.Retest
                 strWhere += " from zs_sbm a where a.nd=(select zsnd from zs_dwxx)";
                 strWhere = strWhere + " and a.ksbh in(" + tmpID + ")";
             }
-            Admissions5.Component.Comm B = new Admissions5.Component.Comm();
-            ds = B.GetList(strWhere);
+            Admissions5.Component.Comm comm = new Admissions5.Component.Comm();
+            ds = comm.GetList(strWhere);
 
             // With no rows no template is opened and no print preview runs, yet the session keys
             // are still cleared.

@@ -276,10 +276,10 @@ namespace Web.Retest
 
 		private void cmdAdd_Click(object sender, System.EventArgs e)
 		{
-            Admissions5.Component.Comm op = new Admissions5.Component.Comm();
+            Admissions5.Component.Comm comm = new Admissions5.Component.Comm();
             // Same delete-then-reinsert scheme as Image1_ServerClick, but scores come from the
             // text boxes inside each grid row.
-            op.ExecuteSql("delete from zs_bs_xxfsbzk where hxlb='" + SqlValue(this.drphxlb.SelectedValue) + "' and zydm='" + SqlValue(this.drpxkml.SelectedValue) + "'");
+            comm.ExecuteSql("delete from zs_bs_xxfsbzk where hxlb='" + SqlValue(this.drphxlb.SelectedValue) + "' and zydm='" + SqlValue(this.drpxkml.SelectedValue) + "'");
 			string sql="";
 
 			foreach(DataGridItem  dgItem in this.dgData.Items)
@@ -296,7 +296,7 @@ namespace Web.Retest
 					sql = sql+"'"+SqlValue(dgItem.Cells[6].Text)+"','11','"+SqlValue(txtwgycj1.Text)+"','"+SqlValue(txtywk1cj1.Text)+"','"+SqlValue(txtywk2cj1.Text)+"','"+SqlValue(txtzf1.Text)+"'";
 				}
 			}
-            op.ExecuteSql(sql + " insert into zs_bs_xxfsbzk select zsnd=(select zsnd from zs_dwxx),'" + SqlValue(this.drphxlb.SelectedValue) + "','" + SqlValue(this.drpxkml.SelectedValue) + "',null,null,'11','" + SqlValue(txtwgycj.Text) + "','" + SqlValue(txtywk1cj.Text) + "','" + SqlValue(txtywk2cj.Text) + "','" + SqlValue(txtzf.Text) + "'");
+            comm.ExecuteSql(sql + " insert into zs_bs_xxfsbzk select zsnd=(select zsnd from zs_dwxx),'" + SqlValue(this.drphxlb.SelectedValue) + "','" + SqlValue(this.drpxkml.SelectedValue) + "',null,null,'11','" + SqlValue(txtwgycj.Text) + "','" + SqlValue(txtywk1cj.Text) + "','" + SqlValue(txtywk2cj.Text) + "','" + SqlValue(txtzf.Text) + "'");
 
 			this.BindData();	
 

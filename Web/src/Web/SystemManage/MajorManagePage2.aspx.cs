@@ -156,8 +156,8 @@ namespace  Web.SystemManage
                         sSql = "update zs_bs_zydm set zymc='" + txtmc.Text.Replace("'", "''") + "' where zydm='" + checkdm.Text.Replace("'", "''") + "' and  yxsh='" + DepartmentDropDown.SelectedValue.Replace("'", "''") + "'";
                     else
                     {
-                        Comm myc = new Comm();
-                        DataTable dt = myc.GetList("SELECT zydm FROM zs_bs_zydm Where zydm='" + checkdm1.Text.Replace("'", "''") + "' and yxsh='" + DepartmentDropDown.SelectedValue.Replace("'", "''") + "'").Tables[0];
+                        Comm comm = new Comm();
+                        DataTable dt = comm.GetList("SELECT zydm FROM zs_bs_zydm Where zydm='" + checkdm1.Text.Replace("'", "''") + "' and yxsh='" + DepartmentDropDown.SelectedValue.Replace("'", "''") + "'").Tables[0];
                         if (dt.Rows.Count > 0)
                         {
                             Response.Write("<script language=javascript>alert('专业代码不可重复，请确定后输入!');</script>");

@@ -59,8 +59,8 @@ namespace Web.SystemManage
             if (this.UserGroupList.SelectedValue != "")
                 strSQL += " and userid in(select userid from t_comm_useringroup where groupcode in(select groupcode from t_comm_usergroup where groupcode='" + SqlStr(UserGroupList.SelectedValue)+ "'))";
 			strSQL += " order by userid ";
-			Admissions5.Component.Comm cls=new Admissions5.Component.Comm();
-			DataSet ds=cls.GetList(strSQL);
+			Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
+			DataSet ds=comm.GetList(strSQL);
              
 			dgData.PageSize=15;
 			pager.PageSize=dgData.PageSize;

@@ -335,7 +335,7 @@ namespace Web.SystemManage
 			int i=0;
 			string 
 				str="";
-			Comm tLib=new Comm();
+			Comm comm=new Comm();
 			foreach(string col in new string[]{"yxsdm","zydm","yjfxdm","yjfxmc"})
 			{
 				if(!lsmd.Tables[0].Columns.Contains(col))
@@ -346,7 +346,7 @@ namespace Web.SystemManage
 			}
 			try
 			{
-				tLib.ExecuteSql("delete from zs_ss_yjfx");
+				comm.ExecuteSql("delete from zs_ss_yjfx");
 			}
 			catch(Exception ex)
 			{
@@ -362,7 +362,7 @@ namespace Web.SystemManage
 				str+="'"+SqlText(dr["zydm"].ToString().Trim())+"','"+SqlText(dr["yjfxdm"].ToString().Trim())+"','"+SqlText(dr["yjfxmc"].ToString().Trim())+"')";
 				try
 				{
-					tLib.ExecuteSql(str);
+					comm.ExecuteSql(str);
 				}
 				catch(Exception ex)
 				{

@@ -52,8 +52,8 @@ namespace Web.SystemManage
 			if (MajorList.SelectedValue!="")
 				strSQL+=" and zydm='"+SqlStr(MajorList.SelectedValue)+"'";
 			strSQL+=" order by zydm";
-			Admissions5.Component.Comm cls=new Admissions5.Component.Comm();
-			DataSet ds=cls.GetList(strSQL);
+			Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
+			DataSet ds=comm.GetList(strSQL);
              
 			dgData.PageSize=15;
 			pager.PageSize=dgData.PageSize;
@@ -299,7 +299,7 @@ namespace Web.SystemManage
 
 			int i=0;
 			string strWatchKey="";
-			Admissions5.Component.Comm cls=new Admissions5.Component.Comm();
+			Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
 			foreach(string col in new string[]{"zydm","zymc","yzydm","yjxkdm","yjxkmc","mldm","mlmc"})
 			{
 				if(!ds.Tables[0].Columns.Contains(col))
@@ -310,7 +310,7 @@ namespace Web.SystemManage
 			}
 			try
 			{
-				cls.ExecuteSql("delete from zs_zyk");
+				comm.ExecuteSql("delete from zs_zyk");
 			}
 			catch(Exception er)
 			{
@@ -329,7 +329,7 @@ namespace Web.SystemManage
 				strSql+=SqlStr(dr["mlmc"].ToString())+"')";
 				try
 				{
-					cls.ExecuteSql(strSql);
+					comm.ExecuteSql(strSql);
 				}
 				catch(Exception er)
 				{

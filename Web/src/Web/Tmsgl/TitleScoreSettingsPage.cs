@@ -94,8 +94,8 @@ namespace Web.Tmsgl
 
 		private void BindDrop()
 		{
-			Comm comme = new Comm();
-			YearList.DataSource=comme.GetList("select distinct nd from zs_sbm union select zsnd from zs_dwxx  order by nd desc ").Tables[0].DefaultView;
+			Comm comm = new Comm();
+			YearList.DataSource=comm.GetList("select distinct nd from zs_sbm union select zsnd from zs_dwxx  order by nd desc ").Tables[0].DefaultView;
 			YearList.DataTextField="nd";
 			YearList.DataValueField="nd";
 			YearList.DataBind();
