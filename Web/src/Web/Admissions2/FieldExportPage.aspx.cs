@@ -109,11 +109,11 @@ namespace Web.Admissions2
 
 
             //定义DBF类
-            SystemFramework.DbFileMapDataSet DataSet = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),drpmc.SelectedValue,SystemFramework.DbFileMapDataSet.TableType.dBase3);
+            SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),drpmc.SelectedValue,SystemFramework.DbFileMapDataSet.TableType.dBase3);
             System.Data.DataSet TestdataSet = new Comm().GetList(sql);
             string FilePath="";
             //转成dbf文件
-            if (DataSet.Convert(TestdataSet))
+            if (dbMap.Convert(TestdataSet))
             {
                 //转换为dbf成功
                 if (drpmc.SelectedValue.ToString().Length>=9)

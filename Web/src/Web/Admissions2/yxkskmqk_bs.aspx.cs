@@ -298,12 +298,12 @@ namespace Web.Admissions2
             // overwrite each other's file.
             string excelfilename = "kskmqd";
             //定义DBF类
-            SystemFramework.DbFileMapDataSet DataSet = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"), excelfilename, SystemFramework.DbFileMapDataSet.TableType.dBase3);
+            SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"), excelfilename, SystemFramework.DbFileMapDataSet.TableType.dBase3);
             // Exports all rows matching the current department filter, not just the page shown.
             System.Data.DataSet TestdataSet = new Comm().GetList(BuildSQL());
             string FilePath = "";
             //转成dbf文件
-            if (DataSet.Convert(TestdataSet))
+            if (dbMap.Convert(TestdataSet))
             {
                 //转换为dbf成功
                 FilePath = "../dbf/" + excelfilename + ".dbf";

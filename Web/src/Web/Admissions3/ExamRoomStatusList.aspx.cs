@@ -161,7 +161,7 @@ namespace Web.Admissions3
 				string sTemplateFile="kcqkb";
                 // Writes into the kcqkb template under ../dbf/, so two exports at once share the
                 // same output file.
-                SystemFramework.DbFileMapDataSet da = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"), sTemplateFile, SystemFramework.DbFileMapDataSet.TableType.dBase3);
+                SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"), sTemplateFile, SystemFramework.DbFileMapDataSet.TableType.dBase3);
                 string[] arrIDs = sIDs.Split(',');
                 for (int x = 0; x < arrIDs.Length; x++)
                     arrIDs[x] = "'" + arrIDs[x].Replace("'", "''") + "'";
@@ -176,7 +176,7 @@ namespace Web.Admissions3
 
                 DataSet ds = new Comm().GetList(sSql);
 				string sReturnFile="";
-                if (da.Convert(ds))
+                if (dbMap.Convert(ds))
                 {
                     // The browser opens the dBase file straight from the ../dbf/ folder, so the
                     // folder must be served over the web.

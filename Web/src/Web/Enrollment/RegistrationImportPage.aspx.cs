@@ -463,26 +463,26 @@ namespace Web.Enrollment
 			DataSet ds = new DataSet() ;
 			if (sExt=="MDB")
 			{
-				DbFileMapDataSet tdm = new DbFileMapDataSet(Server.MapPath(sUploadPath+sFileName),sFileName,DbFileMapDataSet.TableType.AccessTable);
-				ds=tdm.Convert();
+				DbFileMapDataSet dbMap = new DbFileMapDataSet(Server.MapPath(sUploadPath+sFileName),sFileName,DbFileMapDataSet.TableType.AccessTable);
+				ds=dbMap.Convert();
 			}
 
 			if (sExt=="DBF")
 			{
-				DbFileMapDataSet tdm = new DbFileMapDataSet(sDrive,sFileName,DbFileMapDataSet.TableType.Dbase5);
-				ds=tdm.Convert();
+				DbFileMapDataSet dbMap = new DbFileMapDataSet(sDrive,sFileName,DbFileMapDataSet.TableType.Dbase5);
+				ds=dbMap.Convert();
 			}
 
 			if (sExt=="XLS")
 			{
-				DbFileMapDataSet tdm = new DbFileMapDataSet(sDrive,sFileName,DbFileMapDataSet.TableType.Excel);
-				ds=tdm.Convert();
+				DbFileMapDataSet dbMap = new DbFileMapDataSet(sDrive,sFileName,DbFileMapDataSet.TableType.Excel);
+				ds=dbMap.Convert();
 			}
 
 			if (sExt=="XML")
 			{
-				DbFileMapDataSet tdm = new DbFileMapDataSet(sDrive,sFileName,DbFileMapDataSet.TableType.XmlData);
-				ds=tdm.Convert();
+				DbFileMapDataSet dbMap = new DbFileMapDataSet(sDrive,sFileName,DbFileMapDataSet.TableType.XmlData);
+				ds=dbMap.Convert();
 			}
 			
 			int i=0;

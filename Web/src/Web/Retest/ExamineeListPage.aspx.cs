@@ -377,11 +377,11 @@ namespace Web.Retest
 
 			//如果放在Web站点中，必须是Web站点下的子目录
 			string sSubDir = Guid.NewGuid().ToString("N");
-			DbFileMapDataSet fm = new DbFileMapDataSet(this.Server.MapPath("../dbf/" + sSubDir + "/"),fileName,DbFileMapDataSet.TableType.Access);
+			DbFileMapDataSet dbMap = new DbFileMapDataSet(this.Server.MapPath("../dbf/" + sSubDir + "/"),fileName,DbFileMapDataSet.TableType.Access);
             DataSet ds = new Comm().GetList(strSql);
 			string result = "";
 
-			if(fm.Convert(ds))
+			if(dbMap.Convert(ds))
 			{
 				result = "../dbf/"+sSubDir+"/"+fileName+".dbf";
 				this.Response.Write("<script language=javascript>window.open('"+result+"')</script>");

@@ -537,10 +537,10 @@ namespace Web.Retest
                 
 
             string sSubDir = Guid.NewGuid().ToString("N");
-            SystemFramework.DbFileMapDataSet myCall = new SystemFramework.DbFileMapDataSet(this.Server.MapPath("../dbf/" + sSubDir + "/"), FileName, SystemFramework.DbFileMapDataSet.TableType.Card);
+            SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(this.Server.MapPath("../dbf/" + sSubDir + "/"), FileName, SystemFramework.DbFileMapDataSet.TableType.Card);
             System.Data.DataSet myDs = new Admissions5.Component.Comm().GetList(strSql);
             string sDbf = "";
-            if (myCall.Convert(myDs))
+            if (dbMap.Convert(myDs))
             {
                 sDbf = "../dbf/" + sSubDir + "/" + FileName + ".dbf";
                 this.Response.Write("<script language=javascript>window.open('" + sDbf + "')</script>");

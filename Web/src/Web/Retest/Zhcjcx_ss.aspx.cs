@@ -335,10 +335,10 @@ namespace Web.Retest
         {
             string filename = "zhcjcx";
             string sSubDir = Guid.NewGuid().ToString("N");
-            SystemFramework.DbFileMapDataSet set = new SystemFramework.DbFileMapDataSet(base.Server.MapPath("../dbf/" + sSubDir + "/"), filename, SystemFramework.DbFileMapDataSet.TableType.Dbase3);
+            SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(base.Server.MapPath("../dbf/" + sSubDir + "/"), filename, SystemFramework.DbFileMapDataSet.TableType.Dbase3);
             DataSet ds = new Comm().GetList(this.BuildSQL(true));
             string url = "";
-            if (set.Convert(ds))
+            if (dbMap.Convert(ds))
             {
                 url = "../dbf/" + sSubDir + "/" + filename + ".dbf";
                 base.Response.Write("<script language=javascript>window.open('" + url + "')</script>");

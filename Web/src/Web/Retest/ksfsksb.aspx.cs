@@ -267,7 +267,7 @@ namespace Web.Retest
 					new SqlParameter("@yxsh",SqlDbType.NVarChar)
 				};
 			string sSubDir=Guid.NewGuid().ToString("N");
-			SystemFramework.DbFileMapDataSet fileds=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"+sSubDir+"/"),tblName,SystemFramework.DbFileMapDataSet.TableType.dBaseFIII);
+			SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"+sSubDir+"/"),tblName,SystemFramework.DbFileMapDataSet.TableType.dBaseFIII);
 
 			parameters[0].Value=drpnd.SelectedValue;
 			if(drpyx.SelectedValue!="")
@@ -279,7 +279,7 @@ namespace Web.Retest
 			string fileUrl="";
 			// Convert writes the dataset to fsxxk.dbf in a folder of its own under ../dbf/, so no
 			// export replaces another.
-			if(fileds.Convert(ds))
+			if(dbMap.Convert(ds))
 			{
 				fileUrl = "../dbf/"+sSubDir+"/"+tblName+".dbf";
 				// On success the file is opened through a script written into the response. On

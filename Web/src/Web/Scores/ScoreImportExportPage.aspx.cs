@@ -180,20 +180,20 @@ namespace Web.Scores {
              if(sTypeName == "MDB") {
                 // The MDB branch passes the file's full path; the other types pass the folder and
                 // file name apart.
-                SystemFramework.DbFileMapDataSet dsTable = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(sSavePath, sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.MDB);
-                ds = dsTable.Convert();
+                SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(sSavePath, sFileName), sFileName, SystemFramework.DbFileMapDataSet.TableType.MDB);
+                ds = dbMap.Convert();
             }
             if(sTypeName == "DBF") {
-                SystemFramework.DbFileMapDataSet dsTable = new SystemFramework.DbFileMapDataSet(sSavePath, sFileName, SystemFramework.DbFileMapDataSet.TableType.DBF);
-                ds = dsTable.Convert();
+                SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(sSavePath, sFileName, SystemFramework.DbFileMapDataSet.TableType.DBF);
+                ds = dbMap.Convert();
             }
             if(sTypeName == "XLS") {
-                SystemFramework.DbFileMapDataSet dsTable = new SystemFramework.DbFileMapDataSet(sSavePath, sFileName, SystemFramework.DbFileMapDataSet.TableType.XLS);
-                ds = dsTable.Convert();
+                SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(sSavePath, sFileName, SystemFramework.DbFileMapDataSet.TableType.XLS);
+                ds = dbMap.Convert();
             }
             if(sTypeName == "XML") {
-                SystemFramework.DbFileMapDataSet dsTable = new SystemFramework.DbFileMapDataSet(sSavePath, sFileName, SystemFramework.DbFileMapDataSet.TableType.XML);
-                ds = dsTable.Convert();
+                SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(sSavePath, sFileName, SystemFramework.DbFileMapDataSet.TableType.XML);
+                ds = dbMap.Convert();
             } 
 
 
@@ -297,14 +297,14 @@ namespace Web.Scores {
             // BindData runs before export so the grid still shows on the page that opens the file.
             BindData();
 
-            SystemFramework.DbFileMapDataSet dsTable = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"), sFileName, SystemFramework.DbFileMapDataSet.TableType.DBF);
+            SystemFramework.DbFileMapDataSet dbMap = new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"), sFileName, SystemFramework.DbFileMapDataSet.TableType.DBF);
 
             DataSet ds = new Admissions5.Component.Comm().GetList(BiuldSQL());
 
             string sURL = "";
             // The export runs the listing query again and writes it to ../dbf/cj.dbf, one fixed
             // file shared by every user.
-            if(dsTable.Convert(ds)) {
+            if(dbMap.Convert(ds)) {
                 sURL = "../dbf/" + sFileName + ".dbf";
                 Response.Write("<script language=javascript>window.open('" + sURL + "')</script>");
             }

@@ -343,10 +343,10 @@ namespace Web.SystemManage
 		private void lnkToExcel_Click(object sender, System.EventArgs e)
 		{
 			string filename="dsxx";
-			SystemFramework.DbFileMapDataSet tlb=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),filename,SystemFramework.DbFileMapDataSet.TableType.DBF);
+			SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),filename,SystemFramework.DbFileMapDataSet.TableType.DBF);
 			string detaliSql="select yxsh,zydm,dsbh,dsxm,dssx from zs_bs_dsxx";
 			DataSet detalids=new Comm().GetList(detaliSql);
-			if (tlb.Convert(detalids)==true)
+			if (dbMap.Convert(detalids)==true)
 			{
 				string fileurl="../dbf/"+filename+".dbf";
 				Response.Write("<script language=javascript>window.open('"+fileurl+"')</script>");

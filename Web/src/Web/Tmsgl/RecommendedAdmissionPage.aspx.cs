@@ -467,7 +467,7 @@ namespace Web.Tmsgl
 			string TableName="tmsxxb";
 			// The export always writes to the same file name under ../dbf/, so each new export
 			// replaces the previous one.
-			SystemFramework.DbFileMapDataSet dtt=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),TableName,SystemFramework.DbFileMapDataSet.TableType.ExcelWorkSheet);
+			SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(Server.MapPath("../dbf/"),TableName,SystemFramework.DbFileMapDataSet.TableType.ExcelWorkSheet);
 			// This query must match the filters in BindData, so that the export contains the same
 			// rows as the grid, without the HTML rewriting.
 			string strSql="select id,sqbh,"
@@ -514,7 +514,7 @@ namespace Web.Tmsgl
 			DataSet ds = new Admissions5.Component.Comm().GetList(strSql);
 			string retstr="";
 			// The file is opened in a new window only if the conversion reports success.
-			if(dtt.Convert(ds))
+			if(dbMap.Convert(ds))
 			{
 				retstr="../dbf/"+TableName+".dbf";
 				Response.Write("<script language=javascript>window.open('"+retstr+"')</script>");
