@@ -342,29 +342,29 @@ namespace Web.Admissions2
             string sUploadPath = Server.MapPath(this.sUploadPath);
             string strErr = "";
 
-            System.Data.DataSet myreader = new System.Data.DataSet();
+            System.Data.DataSet ds = new System.Data.DataSet();
 
             if (strExtent == "MDB")//处理MDB文件
             {
                 SystemFramework.DbFileMapDataSet myDbDataset = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(sUploadPath, strfile), strfile, DbFileMapDataSet.TableType.MDB);
-                myreader = myDbDataset.Convert();
+                ds = myDbDataset.Convert();
             }
 
             if (strExtent == "DBF")//处理DBF文件
             {
                 SystemFramework.DbFileMapDataSet myDbDataset = new SystemFramework.DbFileMapDataSet(sUploadPath, strfile, DbFileMapDataSet.TableType.DBF);
-                myreader = myDbDataset.Convert();
+                ds = myDbDataset.Convert();
             }
 
             if (strExtent == "XLS")//处理XLS文件
             {
                 SystemFramework.DbFileMapDataSet myDbDataset = new SystemFramework.DbFileMapDataSet(sUploadPath, strfile, DbFileMapDataSet.TableType.Excel);
-                myreader = myDbDataset.Convert();
+                ds = myDbDataset.Convert();
             }
             if (strExtent == "XML")//处理XML文件
             {
                 SystemFramework.DbFileMapDataSet myDbDataset = new SystemFramework.DbFileMapDataSet(sUploadPath, strfile, DbFileMapDataSet.TableType.XML);
-                myreader = myDbDataset.Convert();
+                ds = myDbDataset.Convert();
             }
             int i = 0;
             string keyval = "";
@@ -381,7 +381,7 @@ namespace Web.Admissions2
             }
 
             string sSql;
-            foreach (System.Data.DataRow dr in myreader.Tables[0].Rows)
+            foreach (System.Data.DataRow dr in ds.Tables[0].Rows)
             {
                 i = i + 1;
                 sSql = "";

@@ -77,20 +77,20 @@ namespace Web.Admissions2
 
 		private void  BindData()
 		{
-			DataSet dss=new Comm().GetList(BuildSQL());
-			Session["dsnzrs_bs_Set"]=dss;
+			DataSet ds=new Comm().GetList(BuildSQL());
+			Session["dsnzrs_bs_Set"]=ds;
 			dgData.PageSize=15;
 			pager.PageSize=15;
-			pager.RecordCount=dss.Tables[0].Rows.Count;
+			pager.RecordCount=ds.Tables[0].Rows.Count;
 			pager.CurrentPageIndex=int.Parse(Tools.IsNull(Session["Pagenzrswh_bs"],"1").ToString());
 			pager.CustomInfoText="记录总数："+"<font color='blue'><b>"+pager.RecordCount.ToString()+"</b></font>";
 			pager.CustomInfoText+=" 总页数："+"<font color='blue'><b>"+pager.PageCount.ToString()+"</b></font>";
 			pager.CustomInfoText+=" 当前页："+"<font color='red'><b>"+pager.CurrentPageIndex.ToString()+"</b></font>";
 			pager.CustomInfoText+=" 每页："+"<font color='blue'><b>"+pager.PageSize.ToString()+"</b></font>条记录";
 
-			dss.Tables[0].DefaultView.Sort=Tools.IsNull(Session["Sortdscx_bs"],"").ToString();
+			ds.Tables[0].DefaultView.Sort=Tools.IsNull(Session["Sortdscx_bs"],"").ToString();
 			dgData.CurrentPageIndex=int.Parse(Tools.IsNull(Session["Pagenzrswh_bs"],"1").ToString())-1;
-			dgData.DataSource=dss.Tables[0].DefaultView;
+			dgData.DataSource=ds.Tables[0].DefaultView;
 			try
 			{
 				dgData.DataBind();

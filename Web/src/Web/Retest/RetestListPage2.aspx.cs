@@ -183,15 +183,15 @@ namespace Web.Retest
             // The finished query is kept in session under "sql". cmdPint_Click calls BindData just
             // before opening the print page so this holds the current filters.
             Session["sql"]=sql4;
-            DataSet da4=new Comm().GetList(sql4) ;
+            DataSet ds=new Comm().GetList(sql4) ;
             // Names are turned into links after the query and before binding. xm1 still holds the
             // plain name for sorting or export.
-            foreach (DataRow row in da4.Tables[0].Rows)
+            foreach (DataRow row in ds.Tables[0].Rows)
                 row["xm"]=CandidateLink(row["bmh"],row["xm"]);
 
             dgData.PageSize=15;
             pager.PageSize=15;
-            pager.RecordCount = da4.Tables[0].Rows.Count;
+            pager.RecordCount = ds.Tables[0].Rows.Count;
             // The session page number is 1-based and defaults to 1. The pager takes it as is,
             // while the grid below subtracts 1.
             pager.CurrentPageIndex = int.Parse(Tools.IsNull(Session["PageFsmdcx_ss"], "1").ToString());
@@ -201,9 +201,9 @@ namespace Web.Retest
             pager.CustomInfoText +=" 每页：<font color='blue'><b>" + pager.PageSize.ToString() +@"</b></font>条记录";
             // An empty sort string leaves the view in query order. A stored value like "zf desc"
             // sorts descending.
-            da4.Tables[0].DefaultView.Sort=Tools.IsNull(Session["SortFsmdcx_ss"],"").ToString();
+            ds.Tables[0].DefaultView.Sort=Tools.IsNull(Session["SortFsmdcx_ss"],"").ToString();
             dgData.CurrentPageIndex=int.Parse(Tools.IsNull(Session["PageFsmdcx_ss"],"1").ToString())-1;
-            dgData.DataSource =da4.Tables[0].DefaultView;
+            dgData.DataSource =ds.Tables[0].DefaultView;
             // The stored page can exceed the page count after the filters narrow the list. For
             // example, page 5 with 20 rows at 15 per page gives 2 pages, so the bind falls back to
             // index 1, the last page.

@@ -92,9 +92,9 @@ namespace Web.Retest
 				 
 			 
 					BindDrop();
-					DataSet da = new Admissions5.Component.Comm().GetList("select tjsm,tjxtmc from zs_ss_wstjsqcsb");
-					if(da.Tables[0].Rows.Count>0)
-						Title=da.Tables[0].Rows[0]["tjxtmc"].ToString();
+					DataSet ds = new Admissions5.Component.Comm().GetList("select tjsm,tjxtmc from zs_ss_wstjsqcsb");
+					if(ds.Tables[0].Rows.Count>0)
+						Title=ds.Tables[0].Rows[0]["tjxtmc"].ToString();
 					
 				
 			}

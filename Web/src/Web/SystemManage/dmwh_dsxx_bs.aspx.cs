@@ -173,26 +173,26 @@ namespace Web.SystemManage
 			string fileType=FileName.Substring(FileName.Length-3,3).ToUpper();
 			string Path=Server.MapPath(sUploadPath);
 			string errmssage=""; //错误提示
-			DataSet tbl=new DataSet();
+			DataSet ds=new DataSet();
 			if (fileType=="MDB")
 			{
 				SystemFramework.DbFileMapDataSet imp=new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadPath + FileName),FileName,SystemFramework.DbFileMapDataSet.TableType.ACCESS);
-				tbl=imp.Convert();
+				ds=imp.Convert();
 			}
 			if (fileType=="DBF")
 			{
 				SystemFramework.DbFileMapDataSet imp=new SystemFramework.DbFileMapDataSet(Path,FileName,SystemFramework.DbFileMapDataSet.TableType.DBF);
-				tbl=imp.Convert();
+				ds=imp.Convert();
 			}
 			if (fileType=="XLS")
 			{
 				SystemFramework.DbFileMapDataSet imp=new SystemFramework.DbFileMapDataSet(Path,FileName,SystemFramework.DbFileMapDataSet.TableType.EXCLE);
-				tbl=imp.Convert();
+				ds=imp.Convert();
 			}
 			if (fileType=="XML")
 			{
 				SystemFramework.DbFileMapDataSet imp=new SystemFramework.DbFileMapDataSet(Path,FileName,SystemFramework.DbFileMapDataSet.TableType.XML);
-				tbl=imp.Convert();
+				ds=imp.Convert();
 			}
 			//---数据库操作
 			int num =0;
@@ -200,7 +200,7 @@ namespace Web.SystemManage
 			Comm comm =new Comm();
 			foreach(string col in new string[]{"yxsh","zydm","dsbh","dsxm","dssx"})
 			{
-				if(!tbl.Tables[0].Columns.Contains(col))
+				if(!ds.Tables[0].Columns.Contains(col))
 				{
 					Admissions5.SystemFramework.PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
 					return false;
@@ -214,7 +214,7 @@ namespace Web.SystemManage
 			{
 				errmssage =errmssage+Admissions5.SystemFramework.Tools.StringToAlert(ex.Message);
 			}
-			foreach (DataRow tblRow in tbl.Tables[0].Rows)
+			foreach (DataRow tblRow in ds.Tables[0].Rows)
 			{
 				num=num+1;
 				string str="";

@@ -79,16 +79,16 @@ namespace Web.SystemManage
 		{
 			if(Session["Zsgl_LoginUserYx"].ToString()!="")
 			{
-				DataTable td=new Comm().GetList("select * from zs_ss_yxsh where yxsh like '"+Session["Zsgl_LoginUserYx"].ToString()+"' and nd=(select zsnd from zs_dwxx) order by yxsh").Tables[0];
-				drpyx.DataSource=td.DefaultView;
+				DataTable dt=new Comm().GetList("select * from zs_ss_yxsh where yxsh like '"+Session["Zsgl_LoginUserYx"].ToString()+"' and nd=(select zsnd from zs_dwxx) order by yxsh").Tables[0];
+				drpyx.DataSource=dt.DefaultView;
 				drpyx.DataTextField="yxmc";
 				drpyx.DataValueField="yxsh";
 				drpyx.DataBind();
 			}
 			else
 			{
-				DataTable td=new Comm().GetList("select * from zs_ss_yxsh where nd=(select zsnd from zs_dwxx) order by yxsh").Tables[0];
-				drpyx.DataSource=td.DefaultView;
+				DataTable dt=new Comm().GetList("select * from zs_ss_yxsh where nd=(select zsnd from zs_dwxx) order by yxsh").Tables[0];
+				drpyx.DataSource=dt.DefaultView;
 				drpyx.DataTextField="yxmc";
 				drpyx.DataValueField="yxsh";
 				drpyx.DataBind();
@@ -97,8 +97,8 @@ namespace Web.SystemManage
 
 		private void BindZy()
 		{
-			DataTable td=new Comm().GetList("select zydm,zydm+' '+zymc zymc from zs_ss_zydm where nd=(select zsnd from zs_dwxx) and yxsh='"+drpyx.SelectedValue+"' order by zydm").Tables[0];
-			drpzy.DataSource=td.DefaultView;
+			DataTable dt=new Comm().GetList("select zydm,zydm+' '+zymc zymc from zs_ss_zydm where nd=(select zsnd from zs_dwxx) and yxsh='"+drpyx.SelectedValue+"' order by zydm").Tables[0];
+			drpzy.DataSource=dt.DefaultView;
 			drpzy.DataTextField="zymc";
 			drpzy.DataValueField="zydm";
 			drpzy.DataBind();
