@@ -402,8 +402,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		private void ListAllUnit()
 		{
 			this.ddlUnit.Items.Clear();
-			HousesDB maxUnit = new HousesDB();
-			HousesDetail[] hds = maxUnit.GetHousesInfo("*","nBuildingID","="+int.Parse(ddlBuilding.SelectedItem.Value).ToString());
+			HousesDB housesDB = new HousesDB();
+			HousesDetail[] hds = housesDB.GetHousesInfo("*","nBuildingID","="+int.Parse(ddlBuilding.SelectedItem.Value).ToString());
 			if(hds != null && hds.Length>0)
 			{
 				for(int i =0;i<hds.Length;i++)
@@ -445,8 +445,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			strKey[1]="nUnitSN";
 			strFilter[1]=" = "+int.Parse(ddlUnit.SelectedItem.Value).ToString();
 
-			HousesDB maxUnit = new HousesDB();
-			HousesDetail[] hds = maxUnit.GetHousesInfo(strWhat,strKey,strFilter);
+			HousesDB housesDB = new HousesDB();
+			HousesDetail[] hds = housesDB.GetHousesInfo(strWhat,strKey,strFilter);
 			if(hds != null && hds.Length>0)
 			{
 				for(int i =0;i<hds.Length;i++)
@@ -488,8 +488,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			strKey[2]="nFloorNo";
 			strFilter[2]=" = "+int.Parse(ddlFloor.SelectedItem.Value).ToString();
 
-			HousesDB maxUnit = new HousesDB();
-			HousesDetail[] hds = maxUnit.GetHousesInfo(strWhat,strKey,strFilter);
+			HousesDB housesDB = new HousesDB();
+			HousesDetail[] hds = housesDB.GetHousesInfo(strWhat,strKey,strFilter);
 			if(hds != null && hds.Length>0)
 			{
 				for(int i =0;i<hds.Length;i++)

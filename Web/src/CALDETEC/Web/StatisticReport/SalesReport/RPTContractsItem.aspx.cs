@@ -363,8 +363,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		private void ListAllUnit()
 		{			
 			ddlUnit.Items.Clear();
-			HousesDB hosuesDB=new HousesDB();
-			HousesDetail[] houses=hosuesDB.GetHousesInfo("*","nBuildingID","="+ddlBuilding.SelectedItem.Value);
+			HousesDB housesDB=new HousesDB();
+			HousesDetail[] houses=housesDB.GetHousesInfo("*","nBuildingID","="+ddlBuilding.SelectedItem.Value);
 			if(houses!=null && houses.Length>0)
 			{
 				for(int i=0;i<houses.Length;i++)
@@ -396,8 +396,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			strValuesNames[0]=" = "+ddlBuilding.SelectedItem.Value;
 			strFieldNames[1]="nUnitSN";
 			strValuesNames[1]=" = "+ddlUnit.SelectedItem.Value;			
-			HousesDB hosuesDB=new HousesDB();
-			HousesDetail[] houses=hosuesDB.GetHousesInfo(strNames,strFieldNames,strValuesNames);
+			HousesDB housesDB=new HousesDB();
+			HousesDetail[] houses=housesDB.GetHousesInfo(strNames,strFieldNames,strValuesNames);
 			if(houses!=null && houses.Length>0)
 			{
 				for(int i=0;i<houses.Length;i++)
@@ -430,8 +430,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			strValuesNames[1]=" = "+ddlUnit.SelectedItem.Value;
 			strFieldNames[2]="nFloorNo";
 			strValuesNames[2]=" = "+ddlFloor.SelectedItem.Value;
-			HousesDB hosuesDB=new HousesDB();
-			HousesDetail[] houses=hosuesDB.GetHousesInfo(strNames,strFieldNames,strValuesNames);
+			HousesDB housesDB=new HousesDB();
+			HousesDetail[] houses=housesDB.GetHousesInfo(strNames,strFieldNames,strValuesNames);
 			if(houses!=null && houses.Length>0)
 			{
 				for(int i=0;i<houses.Length;i++)
