@@ -212,10 +212,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 value[0] = "=" + ddlProjectID.SelectedItem.Value;
             else
                 value[0] = "= -1";
-            CALDETEC.DataAccess.ProjectPeriodsDB list = new CALDETEC.DataAccess.ProjectPeriodsDB();
-            CALDETEC.Common.Data.ProjectPeriodsDetail[] a = list.GetProjectPeriodsInfo(colName, con, value);
-            DataTable b = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(a, typeof(CALDETEC.Common.Data.ProjectPeriodsDetail));
-            ddlPeriodID.DataSource = b;
+            CALDETEC.DataAccess.ProjectPeriodsDB periodsDB = new CALDETEC.DataAccess.ProjectPeriodsDB();
+            CALDETEC.Common.Data.ProjectPeriodsDetail[] arrPeriods = periodsDB.GetProjectPeriodsInfo(colName, con, value);
+            DataTable dtPeriods = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrPeriods, typeof(CALDETEC.Common.Data.ProjectPeriodsDetail));
+            ddlPeriodID.DataSource = dtPeriods;
             ddlPeriodID.DataValueField = "nID";
             ddlPeriodID.DataTextField = "sPeriodName";
             ddlPeriodID.DataBind();
@@ -239,10 +239,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 value[0] = "=" + ddlProjectID.SelectedItem.Value;
             else
                 value[0] = "= -1";
-            CALDETEC.DataAccess.BuildingRegionsDB list = new CALDETEC.DataAccess.BuildingRegionsDB();
-            CALDETEC.Common.Data.BuildingRegionsDetail[] a = list.GetBuildingRegionsInfo(colName, con, value);
-            DataTable b = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(a, typeof(CALDETEC.Common.Data.BuildingRegionsDetail));
-            ddlRegion.DataSource = b;
+            CALDETEC.DataAccess.BuildingRegionsDB regionsDB = new CALDETEC.DataAccess.BuildingRegionsDB();
+            CALDETEC.Common.Data.BuildingRegionsDetail[] arrRegions = regionsDB.GetBuildingRegionsInfo(colName, con, value);
+            DataTable dtRegions = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrRegions, typeof(CALDETEC.Common.Data.BuildingRegionsDetail));
+            ddlRegion.DataSource = dtRegions;
             ddlRegion.DataValueField = "nRegionID";
             ddlRegion.DataTextField = "sRegionName";
             ddlRegion.DataBind();
@@ -265,10 +265,10 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 value[0] = "=" + ddlRegion.SelectedItem.Value;
             else
                 value[0] = "= -1";
-            CALDETEC.DataAccess.BuildingsDB list = new CALDETEC.DataAccess.BuildingsDB();
-            CALDETEC.Common.Data.BuildingsDetail[] a = list.GetBuildingsInfo(colName, con, value);
-            DataTable b = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(a, typeof(CALDETEC.Common.Data.BuildingsDetail));
-            ddlBuilding.DataSource = b;
+            CALDETEC.DataAccess.BuildingsDB buildingsDB = new CALDETEC.DataAccess.BuildingsDB();
+            CALDETEC.Common.Data.BuildingsDetail[] arrBuildings = buildingsDB.GetBuildingsInfo(colName, con, value);
+            DataTable dtBuildings = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrBuildings, typeof(CALDETEC.Common.Data.BuildingsDetail));
+            ddlBuilding.DataSource = dtBuildings;
             ddlBuilding.DataValueField = "nBuildingID";
             ddlBuilding.DataTextField = "sBuildingName";
             ddlBuilding.DataBind();
