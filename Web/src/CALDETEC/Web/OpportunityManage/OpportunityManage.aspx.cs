@@ -117,11 +117,11 @@ namespace CALDETEC.Web.OpportunityManage
 				DataGrid1.SelectedIndex>=DataGrid1.Items.Count && DataGrid1.Items.Count>0)
 			{//若第一次调入页面或者cursel经过操作无效则将选中项设为0，并填充客户表格，且查询活动组趋势，并将数据填入标签中
                 CurSel = DataGrid1.SelectedIndex = 0;
-				CustomerOpportunityPhaseDB temp= new CALDETEC.DataAccess.CustomerOpportunityPhaseDB();
-				CustomerOpportunityChange customertemp =temp.rStatCustomerChange( GroupDetail[DataGrid1.SelectedIndex].nGroupID);
-				LabDownNum.Text=customertemp.nDescendCustomer.ToString();
-				LabUpnum.Text=customertemp.nAscendCustomer.ToString();
-				LabNoChange.Text=customertemp.nFixednessCustomer.ToString();
+				CustomerOpportunityPhaseDB phaseDB= new CALDETEC.DataAccess.CustomerOpportunityPhaseDB();
+				CustomerOpportunityChange customerChange =phaseDB.rStatCustomerChange( GroupDetail[DataGrid1.SelectedIndex].nGroupID);
+				LabDownNum.Text=customerChange.nDescendCustomer.ToString();
+				LabUpnum.Text=customerChange.nAscendCustomer.ToString();
+				LabNoChange.Text=customerChange.nFixednessCustomer.ToString();
 				
 				DataGrid1_SelectedIndexChanged(sender,e);	
 			}
@@ -252,11 +252,11 @@ namespace CALDETEC.Web.OpportunityManage
             ((CustomerEvaluateCtrl)UserCtrl).nGroupID = GroupDetail[DataGrid1.SelectedIndex].nGroupID;
             ((CustomerEvaluateCtrl)UserCtrl).SetData();
 
-			CustomerOpportunityPhaseDB temp= new CALDETEC.DataAccess.CustomerOpportunityPhaseDB();
-			CustomerOpportunityChange customertemp =temp.rStatCustomerChange( GroupDetail[DataGrid1.SelectedIndex].nGroupID);
-			LabDownNum.Text= customertemp.nDescendCustomer.ToString();
-			LabUpnum.Text =customertemp.nAscendCustomer.ToString();
-			LabNoChange.Text=customertemp.nFixednessCustomer.ToString();
+			CustomerOpportunityPhaseDB phaseDB= new CALDETEC.DataAccess.CustomerOpportunityPhaseDB();
+			CustomerOpportunityChange customerChange =phaseDB.rStatCustomerChange( GroupDetail[DataGrid1.SelectedIndex].nGroupID);
+			LabDownNum.Text= customerChange.nDescendCustomer.ToString();
+			LabUpnum.Text =customerChange.nAscendCustomer.ToString();
+			LabNoChange.Text=customerChange.nFixednessCustomer.ToString();
 
 			this.txtsGroupName.Text=GroupDetail[this.CurSel].sGroupName.ToString();//活动组说明
 			//活动组描述
