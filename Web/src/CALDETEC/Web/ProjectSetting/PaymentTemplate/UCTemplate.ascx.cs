@@ -211,15 +211,15 @@ namespace CALDETEC.Web.ProjectSetting.PaymentTemplate
 
 			// Operator fields come from session keys, which ChangeRole also rewrites. A missing
 			// key makes ToString throw NullReferenceException.
-			OperatorDetail dt = new OperatorDetail();
-			dt.nCompanyID = int.Parse(Session["nCompanyID"].ToString());
-			dt.nOperatorID = int.Parse(Session["nUserID"].ToString());
-			dt.nProjectID = int.Parse(Session["nProjectID"].ToString());
-			dt.sOperatorCode = Session["sOperatorCode"].ToString();
-			dt.dtOperatorDate = System.DateTime.Now.Date;
+			OperatorDetail myOperator = new OperatorDetail();
+			myOperator.nCompanyID = int.Parse(Session["nCompanyID"].ToString());
+			myOperator.nOperatorID = int.Parse(Session["nUserID"].ToString());
+			myOperator.nProjectID = int.Parse(Session["nProjectID"].ToString());
+			myOperator.sOperatorCode = Session["sOperatorCode"].ToString();
+			myOperator.dtOperatorDate = System.DateTime.Now.Date;
 			
 			PaymentTemplateMng mybll = new PaymentTemplateMng();
-			int nInsertResult = mybll.nInsertPaymentTemplate(md, dt);
+			int nInsertResult = mybll.nInsertPaymentTemplate(md, myOperator);
 
 			string msProjectName = lblsProjectName.Text;
 			TraceDebug.nWriteLog(0, "付款模式设置（页面层）", "Insert()", md, typeof(PaymentTemplateDetail));
@@ -281,19 +281,19 @@ namespace CALDETEC.Web.ProjectSetting.PaymentTemplate
 				md.nTemplateTypeID = nTempLateType;
 				md.sTemplateType = ddlTempleteType.SelectedItem.Text;
 
-				OperatorDetail dt = new OperatorDetail();
-				dt.nCompanyID = int.Parse(Session["nCompanyID"].ToString());
-				dt.nOperatorID = int.Parse(Session["nUserID"].ToString());
-				dt.nProjectID = int.Parse(Session["nProjectID"].ToString());
-				dt.sOperatorCode = Session["sOperatorCode"].ToString();
-				dt.dtOperatorDate = System.DateTime.Now.Date;
+				OperatorDetail myOperator = new OperatorDetail();
+				myOperator.nCompanyID = int.Parse(Session["nCompanyID"].ToString());
+				myOperator.nOperatorID = int.Parse(Session["nUserID"].ToString());
+				myOperator.nProjectID = int.Parse(Session["nProjectID"].ToString());
+				myOperator.sOperatorCode = Session["sOperatorCode"].ToString();
+				myOperator.dtOperatorDate = System.DateTime.Now.Date;
 
 				TraceDebug.nWriteLog(3, "付款模式设置（页面层）", "Update()更新模版基本资料：", "$$$$$$$$$$$$$$$$$$$$$$$$$$$$$$Start");
 				TraceDebug.nWriteLog(3, "付款模式设置（页面层）", "Update()更新模版基本资料入口参数：", md, typeof(PaymentTemplateDetail));
 				
 				//更新操作
 				PaymentTemplateMng mybll = new PaymentTemplateMng();
-				int nUpdateResult = mybll.nUpdatePaymentTemplate(md, dt);
+				int nUpdateResult = mybll.nUpdatePaymentTemplate(md, myOperator);
 
 				TraceDebug.nWriteLog(3, "付款模式设置（页面层）", "Update()更新模版基本资料返回参数：", "nUpdateResult=" + nUpdateResult.ToString());
 				TraceDebug.nWriteLog(3, "付款模式设置（页面层）", "Update()更新模版基本资料：", "$$$$$$$$$$$$$$$$$$$$$$$$$$$$$$End");
@@ -325,15 +325,15 @@ namespace CALDETEC.Web.ProjectSetting.PaymentTemplate
 			if(new CheckData().IfStrToInt(txtnTemplateID.Text) == true)
 			{
 				int n = int.Parse(txtnTemplateID.Text);
-				OperatorDetail dt = new OperatorDetail();
-				dt.nCompanyID = int.Parse(Session["nCompanyID"].ToString());
-				dt.nOperatorID = int.Parse(Session["nUserID"].ToString());
-				dt.nProjectID = int.Parse(Session["nProjectID"].ToString());
-				dt.sOperatorCode = Session["sOperatorCode"].ToString();
-				dt.dtOperatorDate = System.DateTime.Now.Date;
+				OperatorDetail myOperator = new OperatorDetail();
+				myOperator.nCompanyID = int.Parse(Session["nCompanyID"].ToString());
+				myOperator.nOperatorID = int.Parse(Session["nUserID"].ToString());
+				myOperator.nProjectID = int.Parse(Session["nProjectID"].ToString());
+				myOperator.sOperatorCode = Session["sOperatorCode"].ToString();
+				myOperator.dtOperatorDate = System.DateTime.Now.Date;
 
 				PaymentTemplateMng mybll = new PaymentTemplateMng();
-				int nDeleteResult = mybll.nDeletePaymentTemplate(n, dt);
+				int nDeleteResult = mybll.nDeletePaymentTemplate(n, myOperator);
 
 				string msProjectName = lblsProjectName.Text;
 				int mnProjectID = int.Parse(txtnProjectID.Text);
