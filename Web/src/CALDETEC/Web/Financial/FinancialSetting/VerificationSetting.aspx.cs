@@ -390,16 +390,16 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 				string sType = dgdHouse.SelectedItem.Cells[1].Text;
 				if(sType == "2")
 				{
-					ParkingsDetail oIP = new ParkingsDB().GetParkingsInfo(int.Parse(dgdHouse.SelectedItem.Cells[0].Text));
-					txtVerificationCode.Text = oIP.sParkingVerificationCode;
-					txtVerificationName.Text = oIP.sParkingVerificationName;
+					ParkingsDetail parking = new ParkingsDB().GetParkingsInfo(int.Parse(dgdHouse.SelectedItem.Cells[0].Text));
+					txtVerificationCode.Text = parking.sParkingVerificationCode;
+					txtVerificationName.Text = parking.sParkingVerificationName;
 					return;
 				}
-				CALDETEC.DataAccess.HousesDB PLO = new CALDETEC.DataAccess.HousesDB();
-				CALDETEC.Common.Data.HousesDetail oPLO = PLO.GetHousesInfo(int.Parse(dgdHouse.SelectedItem.Cells[0].Text));
+				CALDETEC.DataAccess.HousesDB housesDB = new CALDETEC.DataAccess.HousesDB();
+				CALDETEC.Common.Data.HousesDetail house = housesDB.GetHousesInfo(int.Parse(dgdHouse.SelectedItem.Cells[0].Text));
 
-				txtVerificationCode.Text = sType == "3" ? oPLO.sFitmentVerificationCode : oPLO.sHouseVerificationCode;
-				txtVerificationName.Text = sType == "3" ? oPLO.sFitmentVerificationName : oPLO.sHouseVerificationName;
+				txtVerificationCode.Text = sType == "3" ? house.sFitmentVerificationCode : house.sHouseVerificationCode;
+				txtVerificationName.Text = sType == "3" ? house.sFitmentVerificationName : house.sHouseVerificationName;
 
 			}
 		}
@@ -413,17 +413,17 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 					case "1":	//房屋核算名称
 						try
 						{
-							CALDETEC.DataAccess.HousesDB IM = new CALDETEC.DataAccess.HousesDB();
-							CALDETEC.Common.Data.HousesDetail oIM = IM.GetHousesInfo(int.Parse(dgdHouse.SelectedItem.Cells[0].Text));
+							CALDETEC.DataAccess.HousesDB housesDB = new CALDETEC.DataAccess.HousesDB();
+							CALDETEC.Common.Data.HousesDetail house = housesDB.GetHousesInfo(int.Parse(dgdHouse.SelectedItem.Cells[0].Text));
 
-							oIM.sHouseVerificationCode=txtVerificationCode.Text;
-							oIM.sHouseVerificationName=txtVerificationName.Text;
+							house.sHouseVerificationCode=txtVerificationCode.Text;
+							house.sHouseVerificationName=txtVerificationName.Text;
 							TraceDebug.nWriteLog(0,"财务设置","House/UpdateRecord()");
 
-							OperatorDetail x = new OperatorDetail();
-							HouseMng oIMM = new HouseMng();
-							int R_value=oIMM.nUpdateHouse(oIM, x);
-							TraceDebug.nWriteLog(0,"财务设置","House/UpdateRecord()",oIM,typeof(HousesDetail));
+							OperatorDetail myOperator = new OperatorDetail();
+							HouseMng houseMng = new HouseMng();
+							int R_value=houseMng.nUpdateHouse(house, myOperator);
+							TraceDebug.nWriteLog(0,"财务设置","House/UpdateRecord()",house,typeof(HousesDetail));
 							if(R_value==0)
 							{
 								dgdHouseBind();	//数据绑定
@@ -445,19 +445,19 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 						break;
 					case "2":	//车位核算名称
 						//车位
-						ParkingsDB IP = new ParkingsDB();
-						ParkingsDetail oIP = IP.GetParkingsInfo(int.Parse(dgdHouse.SelectedItem.Cells[0].Text));
+						ParkingsDB parkingsDB = new ParkingsDB();
+						ParkingsDetail parking = parkingsDB.GetParkingsInfo(int.Parse(dgdHouse.SelectedItem.Cells[0].Text));
 					
 						try
 						{
-							oIP.sParkingVerificationCode=txtVerificationCode.Text;
-							oIP.sParkingVerificationName=txtVerificationName.Text;
+							parking.sParkingVerificationCode=txtVerificationCode.Text;
+							parking.sParkingVerificationName=txtVerificationName.Text;
 							TraceDebug.nWriteLog(0,"财务设置","House/UpdateRecord()");
 
-							OperatorDetail x = new OperatorDetail();
-							HouseMaintanceMng oIMM = new HouseMaintanceMng();
-							int R_value=oIMM.nUpdateParking(oIP, x);
-							TraceDebug.nWriteLog(0,"财务设置","Pack/UpdateRecord()",oIP,typeof(ParkingsDetail));
+							OperatorDetail myOperator = new OperatorDetail();
+							HouseMaintanceMng maintanceMng = new HouseMaintanceMng();
+							int R_value=maintanceMng.nUpdateParking(parking, myOperator);
+							TraceDebug.nWriteLog(0,"财务设置","Pack/UpdateRecord()",parking,typeof(ParkingsDetail));
 							if(R_value==0)
 							{
 								dgdHouseBind();	//数据绑定
@@ -475,19 +475,19 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 						}
 						break;
 					case "3":	//装修核算名称
-						CALDETEC.DataAccess.HousesDB IM2 = new CALDETEC.DataAccess.HousesDB();
-						CALDETEC.Common.Data.HousesDetail oIM2 = IM2.GetHousesInfo(int.Parse(dgdHouse.SelectedItem.Cells[0].Text));
+						CALDETEC.DataAccess.HousesDB housesDB2 = new CALDETEC.DataAccess.HousesDB();
+						CALDETEC.Common.Data.HousesDetail house2 = housesDB2.GetHousesInfo(int.Parse(dgdHouse.SelectedItem.Cells[0].Text));
 
 						try
 						{
-							oIM2.sFitmentVerificationCode=txtVerificationCode.Text;
-							oIM2.sFitmentVerificationName=txtVerificationName.Text;
+							house2.sFitmentVerificationCode=txtVerificationCode.Text;
+							house2.sFitmentVerificationName=txtVerificationName.Text;
 							TraceDebug.nWriteLog(0,"财务设置","House/UpdateRecord()");
 
-							OperatorDetail x = new OperatorDetail();
-							HouseMng oIMM2 = new HouseMng();
-							int R_value=oIMM2.nUpdateHouse(oIM2, x);
-							TraceDebug.nWriteLog(0,"财务设置","House/UpdateRecord()",oIM2,typeof(HousesDetail));
+							OperatorDetail myOperator = new OperatorDetail();
+							HouseMng houseMng2 = new HouseMng();
+							int R_value=houseMng2.nUpdateHouse(house2, myOperator);
+							TraceDebug.nWriteLog(0,"财务设置","House/UpdateRecord()",house2,typeof(HousesDetail));
 							if(R_value==0)
 							{
 								dgdHouseBind();	//数据绑定
