@@ -186,8 +186,8 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 				try
 				{	
 					OperatorDetail objUser = new OperatorDetail();	
-					CALDETEC.BusinessRules.FinancialSettingMng objFundTypesMng = new FinancialSettingMng();                
-					int nErrID = objFundTypesMng.nInsertFundType(objFundType, objUser);
+					CALDETEC.BusinessRules.FinancialSettingMng objFinancialSettingMng = new FinancialSettingMng();                
+					int nErrID = objFinancialSettingMng.nInsertFundType(objFundType, objUser);
 					TraceDebug.nWriteLog((int)enumLogTypeFlags.systemLogDebug,"财务设置","FundTypeSet/InsRecord()",
 						objFundType, typeof(CALDETEC.Common.Data.FundTypesDetail));
 					if ( nErrID < 0)
@@ -229,8 +229,8 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 				try
 				{					
 					OperatorDetail objUser = new OperatorDetail();	
-					CALDETEC.BusinessRules.FinancialSettingMng objFundTypesMng = new FinancialSettingMng();                
-					int nErrID = objFundTypesMng.nUpdateFundType(objFundTypesDetail[0],objUser);
+					CALDETEC.BusinessRules.FinancialSettingMng objFinancialSettingMng = new FinancialSettingMng();                
+					int nErrID = objFinancialSettingMng.nUpdateFundType(objFundTypesDetail[0],objUser);
 					TraceDebug.nWriteLog((int)enumLogTypeFlags.systemLogDebug,"财务设置","FundTypeSet/UpdateRecord()",
 						objFundTypesDetail, typeof(CALDETEC.Common.Data.FundTypesDetail));
 					if (nErrID == 0)
@@ -334,8 +334,8 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			try
 			{					
 				OperatorDetail objUser = new OperatorDetail();	
-				CALDETEC.BusinessRules.FinancialSettingMng objFundTypesMng = new FinancialSettingMng();                
-				int nErrID = objFundTypesMng.nUpdateFundType(objFundTypesDetail,objUser);
+				CALDETEC.BusinessRules.FinancialSettingMng objFinancialSettingMng = new FinancialSettingMng();                
+				int nErrID = objFinancialSettingMng.nUpdateFundType(objFundTypesDetail,objUser);
 				TraceDebug.nWriteLog((int)enumLogTypeFlags.systemLogDebug,"财务设置","FundTypeSet/UpdateRecord()",
 					objFundTypesDetail, typeof(CALDETEC.Common.Data.FundTypesDetail));
 				if (nErrID == 0)

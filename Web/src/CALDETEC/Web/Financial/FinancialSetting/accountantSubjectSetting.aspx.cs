@@ -469,8 +469,8 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 					//写服务器
 					TraceDebug.nWriteLog(0,"财务设置","InsRecord()");
 					OperatorDetail myHandlerInfo = new CALDETEC.Common.Data.OperatorDetail();
-					FinancialInterfaceSettingMng myDB = new FinancialInterfaceSettingMng();
-					int nCount = myDB.nInsertAccountantSubject(myInfo,myHandlerInfo);
+					FinancialInterfaceSettingMng myMng = new FinancialInterfaceSettingMng();
+					int nCount = myMng.nInsertAccountantSubject(myInfo,myHandlerInfo);
 					TraceDebug.nWriteLog(0,"财务设置","AccountantSubjectSet/InsRecord()",myInfo,typeof(AccountantSubjectsDetail));
 
 					//判断
@@ -516,8 +516,8 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 					//写服务器
 					TraceDebug.nWriteLog(0,"财务设置","AccountantSubjectSet/UpdateRecord()");
 					OperatorDetail myHandlerInfo = new CALDETEC.Common.Data.OperatorDetail();
-					FinancialInterfaceSettingMng myDB = new FinancialInterfaceSettingMng();
-					int nCount = myDB.nUpdateAccountantSubject(myInfo, myHandlerInfo);
+					FinancialInterfaceSettingMng myMng = new FinancialInterfaceSettingMng();
+					int nCount = myMng.nUpdateAccountantSubject(myInfo, myHandlerInfo);
 					TraceDebug.nWriteLog(0,"财务设置","AccountantSubjectSet/UpdateRecord()",myInfo,typeof(AccountantSubjectsDetail));
 
 					//判断
@@ -548,12 +548,12 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			TraceDebug.nWriteLog(0,"财务设置","AccountantSubjectSet/DeleteRecord()");
 			//写服务器
 			OperatorDetail myHandlerInfo = new CALDETEC.Common.Data.OperatorDetail();
-			FinancialInterfaceSettingMng myDB = new FinancialInterfaceSettingMng();
+			FinancialInterfaceSettingMng myMng = new FinancialInterfaceSettingMng();
 			
 			try
 			{
 				int nInfoID = int.Parse(dgdAccountantSubjectSet.SelectedItem.Cells[5].Text);
-				int nCount = myDB.nDeleteAccountantSubject(nInfoID, myHandlerInfo);
+				int nCount = myMng.nDeleteAccountantSubject(nInfoID, myHandlerInfo);
 				TraceDebug.nWriteLog(0,"财务设置","AccountantSubjectSet/DeleteRecord() 执行完成");
 
 				if(nCount == 0)
