@@ -83,7 +83,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 		{
 
 			DataTable dtbTemp=new DataTable();
-			CustomersDetail[] arrayUnit=null;
+			CustomersDetail[] arrCustomers=null;
 			string[] saRptItem,saRptCondItem,saRptCond;
 
 			sName=sName.Replace("'","''");
@@ -141,9 +141,9 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			TraceDebug.nWriteLog(0,"机会:意向客户:界面层","DataRefash",saRptCond);
 
 			CustomersDB oCustomersDB = new CustomersDB();
-			arrayUnit = oCustomersDB.GetCustomersInfo(saRptItem,saRptCondItem,saRptCond);			//客户信息
+			arrCustomers = oCustomersDB.GetCustomersInfo(saRptItem,saRptCondItem,saRptCond);			//客户信息
 
-			dtbTemp=ArraryToDataTable.rConvertArraryToDataTable(arrayUnit,typeof(CustomersDetail));	//类型转换，数组型转换成表型
+			dtbTemp=ArraryToDataTable.rConvertArraryToDataTable(arrCustomers,typeof(CustomersDetail));	//类型转换，数组型转换成表型
 
 
 			//绑定

@@ -184,14 +184,14 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			TraceDebug.nWriteLog(0,"团队:项目间调度:界面层","InitProject",saRptCond);
 
 			RealtyProjectsDB oProjects=new RealtyProjectsDB();
-			RealtyProjectsDetail[] arrayUnit=oProjects.GetRealtyProjectsInfo(saRptItem,saRptCondItem,saRptCond);			//项目信息
+			RealtyProjectsDetail[] arrProjects=oProjects.GetRealtyProjectsInfo(saRptItem,saRptCondItem,saRptCond);			//项目信息
 
-			TraceDebug.nWriteLog(0,"团队:项目间调度:界面层","InitProject",arrayUnit,typeof(RealtyProjectsDetail));
+			TraceDebug.nWriteLog(0,"团队:项目间调度:界面层","InitProject",arrProjects,typeof(RealtyProjectsDetail));
 
-			if(arrayUnit!=null && arrayUnit.Length>0) 
+			if(arrProjects!=null && arrProjects.Length>0) 
 			{
-				for(int i=0;i<arrayUnit.Length;i++)
-					ddlProject.Items.Add(new ListItem(arrayUnit[i].sProjectName,arrayUnit[i].nProjectID.ToString()));
+				for(int i=0;i<arrProjects.Length;i++)
+					ddlProject.Items.Add(new ListItem(arrProjects[i].sProjectName,arrProjects[i].nProjectID.ToString()));
 			}
 
 			if(ddlProject.Items.Count>0) 
@@ -227,11 +227,11 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			TraceDebug.nWriteLog(0,"团队:项目间调度:界面层","ListAllPhaseID",saRptCond);
 
 			OpportunityPhasesDB oPhasesDB = new OpportunityPhasesDB();
-			OpportunityPhasesDetail[] arrayUnit=oPhasesDB.GetOpportunityPhasesInfo(saRptItem,saRptCondItem,saRptCond);			//意向级别信息列表
+			OpportunityPhasesDetail[] arrPhases=oPhasesDB.GetOpportunityPhasesInfo(saRptItem,saRptCondItem,saRptCond);			//意向级别信息列表
 
-			TraceDebug.nWriteLog(0,"团队:项目间调度:界面层","ListAllPhaseID",arrayUnit,typeof(OpportunityPhasesDetail));
+			TraceDebug.nWriteLog(0,"团队:项目间调度:界面层","ListAllPhaseID",arrPhases,typeof(OpportunityPhasesDetail));
 
-			DataTable dtbTemp=ArraryToDataTable.rConvertArraryToDataTable(arrayUnit,typeof(OpportunityPhasesDetail));
+			DataTable dtbTemp=ArraryToDataTable.rConvertArraryToDataTable(arrPhases,typeof(OpportunityPhasesDetail));
 
 			ddlPhaseID.DataSource=dtbTemp;
 			ddlPhaseID.DataBind();

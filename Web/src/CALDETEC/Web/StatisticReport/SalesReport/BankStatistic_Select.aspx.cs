@@ -239,14 +239,14 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
         private void vddlProjectBind(string sCompanyID)
         {
-            RealtyProjectsDB ud = new RealtyProjectsDB();
-            RealtyProjectsDetail[] userNames = ud.GetRealtyProjectsInfo("*", "nCompanyID", "=" + sCompanyID);
+            RealtyProjectsDB projectsDB = new RealtyProjectsDB();
+            RealtyProjectsDetail[] arrProjects = projectsDB.GetRealtyProjectsInfo("*", "nCompanyID", "=" + sCompanyID);
             ddlProject.DataTextField = "sProjectName";
             ddlProject.DataValueField = "nProjectID";
-            if (userNames != null)
+            if (arrProjects != null)
             {
                 DataTable dt;
-                dt = ArraryToDataTable.rConvertArraryToDataTable(userNames, typeof(RealtyProjectsDetail));
+                dt = ArraryToDataTable.rConvertArraryToDataTable(arrProjects, typeof(RealtyProjectsDetail));
                 ddlProject.DataSource = dt;
                 ddlProject.DataBind();
             }
@@ -260,14 +260,14 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
         private void vddlRegionBind(string sProjectID)
         {
-            BuildingRegionsDB ud = new BuildingRegionsDB();
-            BuildingRegionsDetail[] userNames = ud.GetBuildingRegionsInfo("*", "nProjectID", "=" + sProjectID);
+            BuildingRegionsDB regionsDB = new BuildingRegionsDB();
+            BuildingRegionsDetail[] arrRegions = regionsDB.GetBuildingRegionsInfo("*", "nProjectID", "=" + sProjectID);
             ddlRegion.DataTextField = "sRegionName";
             ddlRegion.DataValueField = "nRegionID";
-            if (userNames != null)
+            if (arrRegions != null)
             {
                 DataTable dt;
-                dt = ArraryToDataTable.rConvertArraryToDataTable(userNames, typeof(BuildingRegionsDetail));
+                dt = ArraryToDataTable.rConvertArraryToDataTable(arrRegions, typeof(BuildingRegionsDetail));
                 ddlRegion.DataSource = dt;
                 ddlRegion.DataBind();
                 ddlRegion.Items.Insert(0, new ListItem("＝所有＝", "-1"));
@@ -283,14 +283,14 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 
         private void vddlBuildingBind(string sRegionID)
         {
-            BuildingsDB ud = new BuildingsDB();
-            BuildingsDetail[] userNames = ud.GetBuildingsInfo("*", "nRegionID", "=" + sRegionID);
+            BuildingsDB buildingsDB = new BuildingsDB();
+            BuildingsDetail[] arrBuildings = buildingsDB.GetBuildingsInfo("*", "nRegionID", "=" + sRegionID);
             ddlBuilding.DataTextField = "sBuildingName";
             ddlBuilding.DataValueField = "nBuildingID";
-            if (userNames != null)
+            if (arrBuildings != null)
             {
                 DataTable dt;
-                dt = ArraryToDataTable.rConvertArraryToDataTable(userNames, typeof(BuildingsDetail));
+                dt = ArraryToDataTable.rConvertArraryToDataTable(arrBuildings, typeof(BuildingsDetail));
                 ddlBuilding.DataSource = dt;
                 ddlBuilding.DataBind();
                 ddlBuilding.Items.Insert(0, new ListItem("＝所有＝", "-1"));

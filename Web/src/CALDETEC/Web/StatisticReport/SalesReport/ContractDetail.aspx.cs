@@ -96,8 +96,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             {
                 TraceDebug.nWriteLog(1, nRoleID.ToString());
             }
-            RealtyProjectsDB ud = new RealtyProjectsDB();
-            DataTable dtProject = ud.GetProjects(nCompanyID, nRoleID);
+            RealtyProjectsDB projectsDB = new RealtyProjectsDB();
+            DataTable dtProject = projectsDB.GetProjects(nCompanyID, nRoleID);
             if (dtProject.Rows.Count == 0)
             {
                 DataRow newSource = dtProject.NewRow();

@@ -492,8 +492,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
                 arrReturn[1] = "sRegionName";
                 returnStr = "nProjectID";
                 regionWhere = " = " + int.Parse(projectID).ToString();
-                BuildingRegionsDetail[] loUser = new BuildingRegionsDB().GetBuildingRegionsInfo(arrReturn, returnStr, regionWhere);
-                dtJL = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(loUser, typeof(BuildingRegionsDetail));
+                BuildingRegionsDetail[] arrRegions = new BuildingRegionsDB().GetBuildingRegionsInfo(arrReturn, returnStr, regionWhere);
+                dtJL = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrRegions, typeof(BuildingRegionsDetail));
 
                 ddlRegion.DataValueField = "nRegionID";
                 ddlRegion.DataTextField = "sRegionName";
