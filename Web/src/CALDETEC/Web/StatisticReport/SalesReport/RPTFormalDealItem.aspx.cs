@@ -302,15 +302,15 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllPeriod", _arrValue);
 
             //调用组建的方法
-            CALDETEC.DataAccess.ProjectPeriodsDB _bdRegions = new CALDETEC.DataAccess.ProjectPeriodsDB();
-            ProjectPeriodsDetail[] _rBuildingRegions = _bdRegions.GetProjectPeriodsInfo(_arrField, _arrKey, _arrValue);
+            CALDETEC.DataAccess.ProjectPeriodsDB _bdPeriods = new CALDETEC.DataAccess.ProjectPeriodsDB();
+            ProjectPeriodsDetail[] _rPeriods = _bdPeriods.GetProjectPeriodsInfo(_arrField, _arrKey, _arrValue);
 
-            TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllPeriod", _rBuildingRegions, typeof (ProjectPeriodsDetail));
+            TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllPeriod", _rPeriods, typeof (ProjectPeriodsDetail));
 
             DataTable _dtTemp = new DataTable();
-            if (_rBuildingRegions != null && _rBuildingRegions.Length > 0)
+            if (_rPeriods != null && _rPeriods.Length > 0)
             {
-                _dtTemp = ArraryToDataTable.rConvertArraryToDataTable(_rBuildingRegions, typeof (ProjectPeriodsDetail));
+                _dtTemp = ArraryToDataTable.rConvertArraryToDataTable(_rPeriods, typeof (ProjectPeriodsDetail));
                 ddlPeriod.DataSource = _dtTemp;
                 ddlPeriod.DataBind();
                 ddlPeriod.SelectedIndex = 0;
@@ -354,16 +354,16 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllBuildings", _arrValue);
 
             //调用组建的方法
-            CALDETEC.DataAccess.BuildingsDB _bdRegions = new CALDETEC.DataAccess.BuildingsDB();
-            BuildingsDetail[] _rBuildingRegions = _bdRegions.GetBuildingsInfo(
+            CALDETEC.DataAccess.BuildingsDB _bdBuildings = new CALDETEC.DataAccess.BuildingsDB();
+            BuildingsDetail[] _rBuildings = _bdBuildings.GetBuildingsInfo(
                 _arrField, _arrKey, _arrValue);
 
-            TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllBuildings", _rBuildingRegions, typeof (BuildingsDetail));
+            TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllBuildings", _rBuildings, typeof (BuildingsDetail));
 
             DataTable _dtTemp = new DataTable();
-            if (_rBuildingRegions != null && _rBuildingRegions.Length > 0)
+            if (_rBuildings != null && _rBuildings.Length > 0)
             {
-                _dtTemp = ArraryToDataTable.rConvertArraryToDataTable(_rBuildingRegions, typeof (BuildingsDetail));
+                _dtTemp = ArraryToDataTable.rConvertArraryToDataTable(_rBuildings, typeof (BuildingsDetail));
                 ddlBuilding.DataSource = _dtTemp;
                 ddlBuilding.DataBind();
                 ddlBuilding.SelectedIndex = 0;

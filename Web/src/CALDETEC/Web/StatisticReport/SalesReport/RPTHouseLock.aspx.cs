@@ -238,12 +238,12 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			TraceDebug.nWriteLog((int)UserType.PlatformInfo,"营销:价格调整:界面层","ListAllRegion",sFieldValue);
 			
 			BuildingRegionsDB objBuildingRegionsDB=new BuildingRegionsDB();
-			BuildingRegionsDetail[] objBuildings =objBuildingRegionsDB.GetBuildingRegionsInfo(sSelectCase,sFieldName,sFieldValue);
-			TraceDebug.nWriteLog((int)UserType.PlatformInfo,"营销:价格调整:界面层","ListAllRegion",objBuildings,typeof(BuildingRegionsDetail));
+			BuildingRegionsDetail[] objRegions =objBuildingRegionsDB.GetBuildingRegionsInfo(sSelectCase,sFieldName,sFieldValue);
+			TraceDebug.nWriteLog((int)UserType.PlatformInfo,"营销:价格调整:界面层","ListAllRegion",objRegions,typeof(BuildingRegionsDetail));
 			DataTable objDataTable =new DataTable();
-			if(objBuildings!=null && objBuildings.Length>0)
+			if(objRegions!=null && objRegions.Length>0)
 			{
-				objDataTable=CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(objBuildings,typeof(BuildingRegionsDetail));
+				objDataTable=CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(objRegions,typeof(BuildingRegionsDetail));
 				
 				ddlRegion.DataSource=objDataTable;
 				ddlRegion.DataBind();

@@ -416,9 +416,9 @@ private void ddlSelected(DropDownList ddlObject,string ID)
 
 
 
-			BuildingRegionsDB dbChangePrice = new BuildingRegionsDB();
+			BuildingRegionsDB regionsDB = new BuildingRegionsDB();
 
-			BuildingRegionsDetail[] dbRegions = dbChangePrice.GetBuildingRegionsInfo(strField,strTable,strWhere);
+			BuildingRegionsDetail[] dbRegions = regionsDB.GetBuildingRegionsInfo(strField,strTable,strWhere);
 
 
 
@@ -548,9 +548,9 @@ private void ddlSelected(DropDownList ddlObject,string ID)
 
 
 
-			BuildingsDB dbChangePrice = new BuildingsDB();
+			BuildingsDB buildingsDB = new BuildingsDB();
 
-			BuildingsDetail[] dbBuildings = dbChangePrice.GetBuildingsInfo(strField,strTable,strWhere);
+			BuildingsDetail[] dbBuildings = buildingsDB.GetBuildingsInfo(strField,strTable,strWhere);
 
 
 

@@ -202,15 +202,15 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"营销:价格调整:界面层","ListAllRegion",sField);
 			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"营销:价格调整:界面层","ListAllRegion",sValue);
 
-			CALDETEC.DataAccess.BuildingRegionsDB aBuldingRegionsDate=new CALDETEC.DataAccess.BuildingRegionsDB(); 
-			CALDETEC.Common.Data.BuildingRegionsDetail[] myRegionsDate=aBuldingRegionsDate.GetBuildingRegionsInfo(sReturn,sField,sValue);
+			CALDETEC.DataAccess.BuildingRegionsDB regionsDB=new CALDETEC.DataAccess.BuildingRegionsDB(); 
+			CALDETEC.Common.Data.BuildingRegionsDetail[] arrRegions=regionsDB.GetBuildingRegionsInfo(sReturn,sField,sValue);
 
-			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"营销:价格调整:界面层","ListAllRegion",myRegionsDate,typeof(CALDETEC.Common.Data.BuildingRegionsDetail));
+			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"营销:价格调整:界面层","ListAllRegion",arrRegions,typeof(CALDETEC.Common.Data.BuildingRegionsDetail));
 
 			DataTable dt=new DataTable();
-			if(myRegionsDate!=null && myRegionsDate.Length>0)
+			if(arrRegions!=null && arrRegions.Length>0)
 			{
-				dt=CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(myRegionsDate,typeof(CALDETEC.Common.Data.BuildingRegionsDetail));
+				dt=CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrRegions,typeof(CALDETEC.Common.Data.BuildingRegionsDetail));
 				ddlRegion.DataSource=dt; 
 				ddlRegion.DataBind();
 				ddlRegion.SelectedIndex=0;
@@ -239,15 +239,15 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"营销:价格调整:界面层","ListAllPeriod",sField);
 			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"营销:价格调整:界面层","ListAllPeriod",sValue);
 
-			CALDETEC.DataAccess.ProjectPeriodsDB aBuldingRegionsDate=new CALDETEC.DataAccess.ProjectPeriodsDB(); 
-			CALDETEC.Common.Data.ProjectPeriodsDetail[] myRegionsDate=aBuldingRegionsDate.GetProjectPeriodsInfo(sReturn,sField,sValue);
+			CALDETEC.DataAccess.ProjectPeriodsDB periodsDB=new CALDETEC.DataAccess.ProjectPeriodsDB(); 
+			CALDETEC.Common.Data.ProjectPeriodsDetail[] arrPeriods=periodsDB.GetProjectPeriodsInfo(sReturn,sField,sValue);
 
-			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"营销:价格调整:界面层","ListAllPeriod",myRegionsDate,typeof(CALDETEC.Common.Data.ProjectPeriodsDetail));
+			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"营销:价格调整:界面层","ListAllPeriod",arrPeriods,typeof(CALDETEC.Common.Data.ProjectPeriodsDetail));
 
 			DataTable dt=new DataTable();
-			if(myRegionsDate!=null && myRegionsDate.Length>0)
+			if(arrPeriods!=null && arrPeriods.Length>0)
 			{
-				dt=CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(myRegionsDate,typeof(CALDETEC.Common.Data.ProjectPeriodsDetail));
+				dt=CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrPeriods,typeof(CALDETEC.Common.Data.ProjectPeriodsDetail));
 				ddlPeriod.DataSource=dt; 
 				ddlPeriod.DataBind();
 				ddlPeriod.SelectedIndex=0;
@@ -287,15 +287,15 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"营销:价格调整:界面层","ListAllBuildings",sField);
 			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"营销:价格调整:界面层","ListAllBuildings",sValue);
 
-			CALDETEC.DataAccess.BuildingsDB aBuldingRegionsDate=new CALDETEC.DataAccess.BuildingsDB(); 
-			CALDETEC.Common.Data.BuildingsDetail[] myRegionsDate=aBuldingRegionsDate.GetBuildingsInfo(sReturn,sField,sValue);
+			CALDETEC.DataAccess.BuildingsDB buildingsDB=new CALDETEC.DataAccess.BuildingsDB(); 
+			CALDETEC.Common.Data.BuildingsDetail[] arrBuildings=buildingsDB.GetBuildingsInfo(sReturn,sField,sValue);
 
-			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"营销:价格调整:界面层","ListAllBuildings",myRegionsDate,typeof(CALDETEC.Common.Data.BuildingsDetail));
+			CALDETEC.Common.Debug.TraceDebug.nWriteLog(0,"营销:价格调整:界面层","ListAllBuildings",arrBuildings,typeof(CALDETEC.Common.Data.BuildingsDetail));
 
 			DataTable dt=new DataTable();
-			if(myRegionsDate!=null && myRegionsDate.Length>0)
+			if(arrBuildings!=null && arrBuildings.Length>0)
 			{
-				dt=CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(myRegionsDate,typeof(CALDETEC.Common.Data.BuildingsDetail));
+				dt=CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(arrBuildings,typeof(CALDETEC.Common.Data.BuildingsDetail));
 				ddlBuilding.DataSource=dt; 
 				ddlBuilding.DataBind();
 				ddlBuilding.SelectedIndex=0;

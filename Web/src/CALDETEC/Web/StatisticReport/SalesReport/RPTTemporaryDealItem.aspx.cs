@@ -237,14 +237,14 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
             TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllPeriod", strOpers);  //遍历变量
 
             ProjectPeriodsDB oProjectPeriodsDB = new ProjectPeriodsDB();
-            ProjectPeriodsDetail[] oBuildingsRegionsDetail = oProjectPeriodsDB.GetProjectPeriodsInfo(strCols, strKeys, strOpers);
+            ProjectPeriodsDetail[] oProjectPeriodsDetail = oProjectPeriodsDB.GetProjectPeriodsInfo(strCols, strKeys, strOpers);
 
-            TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllPeriod", oBuildingsRegionsDetail, typeof(ProjectPeriodsDetail));  //列表变量
+            TraceDebug.nWriteLog(0, "营销:价格调整:界面层", "ListAllPeriod", oProjectPeriodsDetail, typeof(ProjectPeriodsDetail));  //列表变量
 
             DataTable dtBuildingRegions = new DataTable();
-            if (oBuildingsRegionsDetail != null && oBuildingsRegionsDetail.Length > 0)
+            if (oProjectPeriodsDetail != null && oProjectPeriodsDetail.Length > 0)
             {
-                dtBuildingRegions = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(oBuildingsRegionsDetail, typeof(ProjectPeriodsDetail));
+                dtBuildingRegions = CALDETEC.Common.ArraryToDataTable.rConvertArraryToDataTable(oProjectPeriodsDetail, typeof(ProjectPeriodsDetail));
 
                 ddlPeriod.DataSource = dtBuildingRegions;
                 ddlPeriod.DataBind();
