@@ -659,12 +659,12 @@ namespace CALDETEC.Web.CustomerInfo
 		private void ListDropdownList(DropDownList ddlObject, string[] sQueryContent, string[] sParamName, string[] sParamValue)
 		{           
 			RunTimeParameterDB dbobj = new RunTimeParameterDB();
-			RunTimeParameterDetail[] objUsers = dbobj.GetRunTimeParameterInfo(sQueryContent, sParamName, sParamValue);
+			RunTimeParameterDetail[] objParameters = dbobj.GetRunTimeParameterInfo(sQueryContent, sParamName, sParamValue);
 			
-			if(objUsers != null)
+			if(objParameters != null)
 			{
 				DataTable dv = new DataTable();
-				dv = ArraryToDataTable.rConvertArraryToDataTable(objUsers, typeof(RunTimeParameterDetail) );
+				dv = ArraryToDataTable.rConvertArraryToDataTable(objParameters, typeof(RunTimeParameterDetail) );
 				if(dv.Rows.Count == 0)
 				{
 					DataRow rowEmpty;

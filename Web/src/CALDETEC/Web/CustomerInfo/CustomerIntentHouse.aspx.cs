@@ -158,8 +158,8 @@ namespace CALDETEC.Web.CustomerInfo
 				txtTotalPrices.Text = objHouseDetail.dlTotalPrices.ToString("n2");
 				txtUnitPrice.Text = objHouseDetail.dlUnitPrice.ToString("n2");
 				
-				HouseTypesDB objHousTypeeDB = new HouseTypesDB();
-				HouseTypesDetail objHouseTypeDetail = objHousTypeeDB.GetHouseTypesInfo(objHouseDetail.nHouseTypeID);
+				HouseTypesDB objHouseTypeDB = new HouseTypesDB();
+				HouseTypesDetail objHouseTypeDetail = objHouseTypeDB.GetHouseTypesInfo(objHouseDetail.nHouseTypeID);
 				if(objHouseTypeDetail != null)
 				{
 					txtHouseTypeCode.Text = objHouseTypeDetail.sHouseTypeCode;	
@@ -426,15 +426,15 @@ namespace CALDETEC.Web.CustomerInfo
 			TraceDebug.nWriteLog(0,"客户信息(客户意向房间页面层)","dgdIntentBind(int nCustomerID)客户意向房间资料数据绑定入口参数字段：",sFields);
 			TraceDebug.nWriteLog(0,"客户信息(客户意向房间页面层)","dgdIntentBind(int nCustomerID)客户意向房间资料数据绑定入口参数条件名：",sConditionName);
 			TraceDebug.nWriteLog(0,"客户信息(客户意向房间页面层)","dgdIntentBind(int nCustomerID)客户意向房间资料数据绑定入口参数字段条件值：",sCondition);
-			CustomerIntentDetail[] aFirstContractDetail = new CustomerIntentDB().GetCustomerIntentInfo(sFields,sConditionName,sCondition);
-			TraceDebug.nWriteLog(0,"客户信息(客户意向房间页面层)","BindIntent(int nCustomerID)客户意向房间资料数据绑返回数据：",aFirstContractDetail,typeof(CALDETEC.Common.Data.CustomerIntentDetail));
+			CustomerIntentDetail[] aCustomerIntentDetail = new CustomerIntentDB().GetCustomerIntentInfo(sFields,sConditionName,sCondition);
+			TraceDebug.nWriteLog(0,"客户信息(客户意向房间页面层)","BindIntent(int nCustomerID)客户意向房间资料数据绑返回数据：",aCustomerIntentDetail,typeof(CALDETEC.Common.Data.CustomerIntentDetail));
 
 			DataTable dt = new DataTable();
-			if(aFirstContractDetail != null)
+			if(aCustomerIntentDetail != null)
 			{
 				try
 				{
-					dt = ArraryToDataTable.rConvertArraryToDataTable(aFirstContractDetail,typeof(CALDETEC.Common.Data.CustomerIntentDetail));
+					dt = ArraryToDataTable.rConvertArraryToDataTable(aCustomerIntentDetail,typeof(CALDETEC.Common.Data.CustomerIntentDetail));
 				}
 				catch
 				{
@@ -515,13 +515,13 @@ namespace CALDETEC.Web.CustomerInfo
 				TraceDebug.nWriteLog(0,"客户信息(客户意向房间页面层)","dgdIntentBind(int nCustomerID)客户意向房间资料数据绑定入口参数字段：",sFields);
 				TraceDebug.nWriteLog(0,"客户信息(客户意向房间页面层)","dgdIntentBind(int nCustomerID)客户意向房间资料数据绑定入口参数条件名：",sConditionName);
 				TraceDebug.nWriteLog(0,"客户信息(客户意向房间页面层)","dgdIntentBind(int nCustomerID)客户意向房间资料数据绑定入口参数字段条件值：",sCondition);
-				CustomerIntentDetail[] aFirstContractDetail = new CustomerIntentDB().GetCustomerIntentInfo(sFields,sConditionName,sCondition);
-				TraceDebug.nWriteLog(0,"客户信息(客户意向房间页面层)","BindIntent(int nCustomerID)客户意向房间资料数据绑返回数据：",aFirstContractDetail,typeof(CALDETEC.Common.Data.CustomerIntentDetail));
-				if( aFirstContractDetail != null )
+				CustomerIntentDetail[] aCustomerIntentDetail = new CustomerIntentDB().GetCustomerIntentInfo(sFields,sConditionName,sCondition);
+				TraceDebug.nWriteLog(0,"客户信息(客户意向房间页面层)","BindIntent(int nCustomerID)客户意向房间资料数据绑返回数据：",aCustomerIntentDetail,typeof(CALDETEC.Common.Data.CustomerIntentDetail));
+				if( aCustomerIntentDetail != null )
 				{
-					txtHouseID.Text = aFirstContractDetail[0].nHouseID.ToString();
-					txtPrecedenceLevel.Text = aFirstContractDetail[0].sPrecedenceLevel;
-					txtRemark.Text = aFirstContractDetail[0].sRemark;
+					txtHouseID.Text = aCustomerIntentDetail[0].nHouseID.ToString();
+					txtPrecedenceLevel.Text = aCustomerIntentDetail[0].sPrecedenceLevel;
+					txtRemark.Text = aCustomerIntentDetail[0].sRemark;
 					GetHouseInfo(int.Parse(nHouseID));
 
 				}

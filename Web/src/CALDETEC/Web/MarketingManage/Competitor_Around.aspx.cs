@@ -185,20 +185,20 @@ namespace CALDETEC.Web.MarketingManage
 		{
 			int nObjectID=int.Parse(this.txtnObjectID.Text);
 			//根据ID提取出一个记录
-			CompetitorBuildingDetail stcDepartment = new CALDETEC.DataAccess.CompetitorBuildingDB().GetCompetitorBuildingInfo(nObjectID);
+			CompetitorBuildingDetail stcCompetitorBuilding = new CALDETEC.DataAccess.CompetitorBuildingDB().GetCompetitorBuildingInfo(nObjectID);
 			//如果用该ID能查询到记录，就修改
-			if (stcDepartment!=null)
+			if (stcCompetitorBuilding!=null)
 			{
-				stcDepartment.sCommerce = this.txtCommerce.Text;
-				stcDepartment.sEducation = this.txtEducation.Text;
-				stcDepartment.sNatureCondition = this.txtNatureCondition.Text;
-				stcDepartment.sTraffic = this.txtraffic.Text;
+				stcCompetitorBuilding.sCommerce = this.txtCommerce.Text;
+				stcCompetitorBuilding.sEducation = this.txtEducation.Text;
+				stcCompetitorBuilding.sNatureCondition = this.txtNatureCondition.Text;
+				stcCompetitorBuilding.sTraffic = this.txtraffic.Text;
 
-				CALDETEC.Common.Debug.TraceDebug.nWriteLog(1,"竞争楼盘（ 页面层 ）","Update()更新数据入口参数0：",stcDepartment,typeof(CALDETEC.Common.Data.CompetitorBuildingDetail));
+				CALDETEC.Common.Debug.TraceDebug.nWriteLog(1,"竞争楼盘（ 页面层 ）","Update()更新数据入口参数0：",stcCompetitorBuilding,typeof(CALDETEC.Common.Data.CompetitorBuildingDetail));
 				int nRet;
 				try
 				{
-					nRet = new CALDETEC.DataAccess.CompetitorBuildingDB().nUpdateCompetitorBuilding(stcDepartment);
+					nRet = new CALDETEC.DataAccess.CompetitorBuildingDB().nUpdateCompetitorBuilding(stcCompetitorBuilding);
 				}
 				catch
 				{

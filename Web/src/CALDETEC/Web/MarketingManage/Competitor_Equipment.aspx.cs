@@ -245,10 +245,10 @@ namespace CALDETEC.Web.MarketingManage
 				{
 					try
 					{
-						ErrorInformationsDB strErrcode = new ErrorInformationsDB();
-						ErrorInformationsDetail strErrtext =  strErrcode.GetErrorInformationsInfo(nRet);
+						ErrorInformationsDB errDB = new ErrorInformationsDB();
+						ErrorInformationsDetail errDetail =  errDB.GetErrorInformationsInfo(nRet);
 						string str;
-						str="<script language= javascript>alert('操作数据库错误：" + strErrtext.sErrorDescription + "');</script>";
+						str="<script language= javascript>alert('操作数据库错误：" + errDetail.sErrorDescription + "');</script>";
 						Response.Write(str);
 					}
 					catch

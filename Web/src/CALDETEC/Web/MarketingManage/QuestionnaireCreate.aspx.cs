@@ -485,15 +485,15 @@ namespace CALDETEC.Web.MarketingManage
         int nBusinessType = Int32.Parse(txtBusinessType.Text);
         int nProjectID = Int32.Parse(txtnProjectID.Text);
 
-        QuestionSheetsDetail aRoomPriceDetail = new QuestionSheetsDetail();
-        aRoomPriceDetail.nQuestionSheetType =nBusinessType;
-        aRoomPriceDetail.nProjectID=nProjectID;
-        aRoomPriceDetail.sSheetSubject = txtSheetSubject.Text;
-        aRoomPriceDetail.sDescription = txtDescription.Text;
+        QuestionSheetsDetail aQuestionSheetDetail = new QuestionSheetsDetail();
+        aQuestionSheetDetail.nQuestionSheetType =nBusinessType;
+        aQuestionSheetDetail.nProjectID=nProjectID;
+        aQuestionSheetDetail.sSheetSubject = txtSheetSubject.Text;
+        aQuestionSheetDetail.sDescription = txtDescription.Text;
         if(chkDefaultUsing.Checked)
-          aRoomPriceDetail.nDefaultUsing = 1;
+          aQuestionSheetDetail.nDefaultUsing = 1;
         if(checkData.IfStrtoDateTime(txtDateCreate.Text))
-          aRoomPriceDetail.dtDateCreated = DateTime.Parse(txtDateCreate.Text);
+          aQuestionSheetDetail.dtDateCreated = DateTime.Parse(txtDateCreate.Text);
 
         string strQuestionIDs ="";
         OperatorDetail aOperatorDetail = new OperatorDetail();
@@ -503,9 +503,9 @@ namespace CALDETEC.Web.MarketingManage
         aOperatorDetail.sOperatorCode = Session["sOperatorCode"].ToString();
         aOperatorDetail.dtOperatorDate = DateTime.Now.Date;
         TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","Insert()","****************************Start");
-        TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","Insert()入口参数：￥￥￥￥",aRoomPriceDetail,typeof(QuestionSheetsDetail));
+        TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","Insert()入口参数：￥￥￥￥",aQuestionSheetDetail,typeof(QuestionSheetsDetail));
         QuestionnaireMng db = new QuestionnaireMng();
-        int nReturnResult = db.nInsertQuestionSheet(aRoomPriceDetail,strQuestionIDs,aOperatorDetail);
+        int nReturnResult = db.nInsertQuestionSheet(aQuestionSheetDetail,strQuestionIDs,aOperatorDetail);
         TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","Insert()返回值：￥￥￥￥","nReturnResult="+nReturnResult.ToString());
         if(nReturnResult<0)
         {
@@ -538,17 +538,17 @@ namespace CALDETEC.Web.MarketingManage
 
         
         QuestionSheetsDB dbqs = new QuestionSheetsDB();
-        QuestionSheetsDetail aRoomPriceDetail =dbqs.GetQuestionSheetsInfo(nQuestionSheetID);
-        aRoomPriceDetail.nQuestionSheetType =nBusinessType;
-        aRoomPriceDetail.nProjectID=nProjectID;
-        aRoomPriceDetail.sSheetSubject = txtSheetSubject.Text;
-        aRoomPriceDetail.sDescription = txtDescription.Text;
+        QuestionSheetsDetail aQuestionSheetDetail =dbqs.GetQuestionSheetsInfo(nQuestionSheetID);
+        aQuestionSheetDetail.nQuestionSheetType =nBusinessType;
+        aQuestionSheetDetail.nProjectID=nProjectID;
+        aQuestionSheetDetail.sSheetSubject = txtSheetSubject.Text;
+        aQuestionSheetDetail.sDescription = txtDescription.Text;
         if(chkDefaultUsing.Checked)
-          aRoomPriceDetail.nDefaultUsing = 1;
+          aQuestionSheetDetail.nDefaultUsing = 1;
         else
-          aRoomPriceDetail.nDefaultUsing = 0;
+          aQuestionSheetDetail.nDefaultUsing = 0;
         if(checkData.IfStrtoDateTime(txtDateCreate.Text))
-          aRoomPriceDetail.dtDateCreated = DateTime.Parse(txtDateCreate.Text);
+          aQuestionSheetDetail.dtDateCreated = DateTime.Parse(txtDateCreate.Text);
 
         string strQuestionIDs ="";
         OperatorDetail aOperatorDetail = new OperatorDetail();
@@ -558,9 +558,9 @@ namespace CALDETEC.Web.MarketingManage
         aOperatorDetail.sOperatorCode = Session["sOperatorCode"].ToString();
         aOperatorDetail.dtOperatorDate = DateTime.Now.Date;
         TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","Update()","****************************Start");
-        TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","Update()入口参数：￥￥￥￥",aRoomPriceDetail,typeof(QuestionSheetsDetail));
+        TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","Update()入口参数：￥￥￥￥",aQuestionSheetDetail,typeof(QuestionSheetsDetail));
         QuestionnaireMng db = new QuestionnaireMng();
-      int nReturnResult = db.nUpdateQuestionSheet(aRoomPriceDetail,strQuestionIDs,-1,aOperatorDetail);
+      int nReturnResult = db.nUpdateQuestionSheet(aQuestionSheetDetail,strQuestionIDs,-1,aOperatorDetail);
         TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","Update()返回值：￥￥￥￥","nReturnResult="+nReturnResult.ToString());
         if(nReturnResult<0)
         {
@@ -656,8 +656,8 @@ namespace CALDETEC.Web.MarketingManage
 
         int nQuestionSheetID = Int32.Parse(txtnQuestionSheetID.Text);
         QuestionSheetsDB dbqs = new QuestionSheetsDB();
-        QuestionSheetsDetail aRoomPriceDetail =dbqs.GetQuestionSheetsInfo(nQuestionSheetID);
-        aRoomPriceDetail.nQuestionSheetID=nQuestionSheetID;
+        QuestionSheetsDetail aQuestionSheetDetail =dbqs.GetQuestionSheetsInfo(nQuestionSheetID);
+        aQuestionSheetDetail.nQuestionSheetID=nQuestionSheetID;
 
         OperatorDetail aOperatorDetail = new OperatorDetail();
         aOperatorDetail.nCompanyID = Int32.Parse(Session["nCompanyID"].ToString());
@@ -666,10 +666,10 @@ namespace CALDETEC.Web.MarketingManage
         aOperatorDetail.sOperatorCode = Session["sOperatorCode"].ToString();
         aOperatorDetail.dtOperatorDate = DateTime.Now.Date;
         TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","SaveQustionSheetItem()保存试卷","****************************Start");
-        TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","SaveQustionSheetItem()保存试卷入口参数：￥￥￥￥",aRoomPriceDetail,typeof(QuestionSheetsDetail));
+        TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","SaveQustionSheetItem()保存试卷入口参数：￥￥￥￥",aQuestionSheetDetail,typeof(QuestionSheetsDetail));
         TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","SaveQustionSheetItem())保存试卷入口参数：￥￥￥￥","sQuestionIDs="+sQuestionIDs.ToString());
         QuestionnaireMng db = new QuestionnaireMng();
-        int nReturnResult = db.nUpdateQuestionSheet(aRoomPriceDetail,sQuestionIDs,nDefaultUsing,aOperatorDetail);
+        int nReturnResult = db.nUpdateQuestionSheet(aQuestionSheetDetail,sQuestionIDs,nDefaultUsing,aOperatorDetail);
         TraceDebug.nWriteLog(3,"营销管理（试卷生成页面层）","SaveQustionSheetItem()保存试卷返回值：￥￥￥￥","nReturnResult="+nReturnResult.ToString());
         if(nReturnResult<0)
         {
