@@ -997,10 +997,10 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 				string[] sColumnList ={"nProcessID"};
 				string[] sConditionColumnList ={"nReceiptID"};
 				string[] sConditionValueList ={ " = " + int.Parse(txtReceiptID.Text).ToString() };
-				PaymentsDetail[]  sProcess = new PaymentsDB().GetPaymentsInfo(sColumnList,sConditionColumnList,sConditionValueList );
-				if (sProcess != null && sProcess.Length >0)
+				PaymentsDetail[]  arrPayments = new PaymentsDB().GetPaymentsInfo(sColumnList,sConditionColumnList,sConditionValueList );
+				if (arrPayments != null && arrPayments.Length >0)
 				{
-					ProcessEntryDetail p = new ProcessDB().GetSaleProcessesInfo(sProcess[0].nProcessID);
+					ProcessEntryDetail p = new ProcessDB().GetSaleProcessesInfo(arrPayments[0].nProcessID);
 					p.dtFinishTime= DateTime.Parse(txtReceiptDate.Text);
 					new ProcessDB().nUpdateSaleProcesses(p);
 				}

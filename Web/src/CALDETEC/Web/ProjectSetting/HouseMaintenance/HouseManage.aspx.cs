@@ -108,15 +108,15 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			sFields[1] = "sProjectName";
 			sParamName[0]="nCompanyID";
 			sParamValue[0]="="+nCompanyID.ToString();
-			RealtyProjectsDetail[] arryEmployeesDetail = new RealtyProjectsDB().GetRealtyProjectsInfo(sFields,sParamName,sParamValue);
+			RealtyProjectsDetail[] arryProjectsDetail = new RealtyProjectsDB().GetRealtyProjectsInfo(sFields,sParamName,sParamValue);
 			TraceDebug.nWriteLog(0,"项目设置(房间资料页面层)","ddlProjectBind","sQueryContent="+sFields+", sParamName="+sParamName+", sParamValue="+sParamValue);
-			DataTable dtEmployees = ArraryToDataTable.rConvertArraryToDataTable(arryEmployeesDetail,typeof(RealtyProjectsDetail));
-			i = dtEmployees.Rows.Count;
+			DataTable dtProjects = ArraryToDataTable.rConvertArraryToDataTable(arryProjectsDetail,typeof(RealtyProjectsDetail));
+			i = dtProjects.Rows.Count;
 			if(i > 0)
 			{
 				ddlProject.DataValueField		= "nProjectID";
 				ddlProject.DataTextField		= "sProjectName"; 
-				ddlProject.DataSource			= dtEmployees;
+				ddlProject.DataSource			= dtProjects;
 				ddlProject.DataBind();
 				ddlRegionBind(int.Parse(ddlProject.SelectedItem.Value));
 				ddlProject.Enabled = true;
@@ -166,12 +166,12 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			sParamValue[0]="="+nProjectID.ToString();
 			BuildingRegionsDetail[] arryBuildingRegionsDetail = new BuildingRegionsDB().GetBuildingRegionsInfo(sFields,sParamName,sParamValue);
 			TraceDebug.nWriteLog(0,"项目设置(房间资料页面层)","ddlRegionBind",arryBuildingRegionsDetail,typeof(BuildingRegionsDetail));
-			DataTable dtEmployees = ArraryToDataTable.rConvertArraryToDataTable(arryBuildingRegionsDetail,typeof(BuildingRegionsDetail));
-			if(dtEmployees.Rows.Count > 0)
+			DataTable dtRegions = ArraryToDataTable.rConvertArraryToDataTable(arryBuildingRegionsDetail,typeof(BuildingRegionsDetail));
+			if(dtRegions.Rows.Count > 0)
 			{
 				ddlRegion.DataValueField		= "nRegionID";
 				ddlRegion.DataTextField		= "sRegionName"; 
-				ddlRegion.DataSource			= dtEmployees;
+				ddlRegion.DataSource			= dtRegions;
 				ddlRegion.DataBind();
 				ddlRegion.Enabled = true;
 				ddlBuildingBind(int.Parse(ddlRegion.SelectedItem.Value));
@@ -217,12 +217,12 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 			sParamName[0]="nRegionID";
 			sParamValue[0]="="+nRegionID.ToString();
 			BuildingsDetail[] arryBuildingsDetail = new BuildingsDB().GetBuildingsInfo(sFields,sParamName,sParamValue);
-			DataTable dtEmployees = ArraryToDataTable.rConvertArraryToDataTable(arryBuildingsDetail,typeof(BuildingsDetail));
-			if(dtEmployees.Rows.Count > 0)
+			DataTable dtBuildings = ArraryToDataTable.rConvertArraryToDataTable(arryBuildingsDetail,typeof(BuildingsDetail));
+			if(dtBuildings.Rows.Count > 0)
 			{
 				ddlBuildings.DataValueField		= "nBuildingID";
 				ddlBuildings.DataTextField		= "sBuildingName"; 
-				ddlBuildings.DataSource			= dtEmployees;
+				ddlBuildings.DataSource			= dtBuildings;
 				ddlBuildings.DataBind();
 				ddlBuildings.Enabled = true;
 				nBuildingID = int.Parse(ddlBuildings.SelectedItem.Value);
@@ -258,9 +258,9 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 		private void ddlUnitBind(int nBuildingID)
 		{
 			
-			UnitDetail[] arryBuildingDetail = new BuildingsDB().GetBuildingUnit(nBuildingID);
-			TraceDebug.nWriteLog(0,"项目设置(页面层)","ddlUnitBind()返回数据：",arryBuildingDetail,typeof(UnitDetail));
-			DataTable dttable = ArraryToDataTable.rConvertArraryToDataTable(arryBuildingDetail,typeof(UnitDetail));
+			UnitDetail[] arryUnitDetail = new BuildingsDB().GetBuildingUnit(nBuildingID);
+			TraceDebug.nWriteLog(0,"项目设置(页面层)","ddlUnitBind()返回数据：",arryUnitDetail,typeof(UnitDetail));
+			DataTable dttable = ArraryToDataTable.rConvertArraryToDataTable(arryUnitDetail,typeof(UnitDetail));
 			
 			//构造一个ALL
 			DataRow dr = dttable.NewRow();
