@@ -83,8 +83,8 @@ namespace CALDETEC.Web.StatisticReport.FinaancesReport
 				{
 					string Path;
 					Path=Server.MapPath("../../"+nGetUserID().ToString()+".xml");   //获得文件的路径
-					ReportMng xml=new ReportMng();
-					xml.WriteHistoryUrlToXml(Path);                //将查询URL添加到XML中
+					ReportMng objReportMng=new ReportMng();
+					objReportMng.WriteHistoryUrlToXml(Path);                //将查询URL添加到XML中
 				}
 
 				string sUrl=sShowPage+"?dtStartDate="+dtStartDate.ToShortDateString()+"&dtEndDate="+dtEndDate.ToShortDateString()+
