@@ -206,27 +206,27 @@ namespace Web.Admissions
 			
 			if ( fileType == "MDB")
 			{   
-				SystemFramework.DbFileMapDataSet el=new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadPath+fileName),fileName,SystemFramework.DbFileMapDataSet.TableType.Access);		
-				dataList=el.Convert();
+				SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(Server.MapPath(sUploadPath+fileName),fileName,SystemFramework.DbFileMapDataSet.TableType.Access);		
+				dataList=dbMap.Convert();
 			}
 			if ( fileType == "DBF")
 			{   
-				SystemFramework.DbFileMapDataSet el=new SystemFramework.DbFileMapDataSet(path,fileName,SystemFramework.DbFileMapDataSet.TableType.DBF);		
-				dataList=el.Convert();
+				SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(path,fileName,SystemFramework.DbFileMapDataSet.TableType.DBF);		
+				dataList=dbMap.Convert();
 			} 
 			if ( fileType == "XLS")
 			{   
-				SystemFramework.DbFileMapDataSet el=new SystemFramework.DbFileMapDataSet(path,fileName,SystemFramework.DbFileMapDataSet.TableType.Excel);
-				dataList=el.Convert();
+				SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(path,fileName,SystemFramework.DbFileMapDataSet.TableType.Excel);
+				dataList=dbMap.Convert();
 			} 
 			if ( fileType == "XML")
 			{   
-				SystemFramework.DbFileMapDataSet el=new SystemFramework.DbFileMapDataSet(path,fileName,SystemFramework.DbFileMapDataSet.TableType.XML);		
-				dataList=el.Convert();
+				SystemFramework.DbFileMapDataSet dbMap=new SystemFramework.DbFileMapDataSet(path,fileName,SystemFramework.DbFileMapDataSet.TableType.XML);		
+				dataList=dbMap.Convert();
 			} 
 			int ij=0;
 			string peos="";
-			Admissions5.Component.Comm oDb=new Admissions5.Component.Comm();
+			Admissions5.Component.Comm comm=new Admissions5.Component.Comm();
 			string sql="";
 			foreach (DataRow dr in dataList.Tables[0].Rows)
 			{
@@ -246,7 +246,7 @@ namespace Web.Admissions
                 pkmz = pkmz + " select '" + SqlText(drpnd.SelectedValue.ToString()) + "','" + SqlText(dr["ksbh"].ToString()) + "', '" + SqlText(yxsm) + "','" + SqlText(zydm) + "','" + SqlText(ksfsm) + "','" + SqlText(dr["xh"].ToString()) + "' ";
                 new Admissions5.Component.Comm().ExecuteSql(pkmz);
 				try
-				{oDb.ExecuteSql(sql);
+				{comm.ExecuteSql(sql);
 				}
 				catch(Exception einfo)
 				{errText=errText+Admissions5.SystemFramework.Tools.StringToAlert(einfo.Message)+ " 错误在第" + ij.ToString() + "行,关键字："+peos+"'<br>" ;}

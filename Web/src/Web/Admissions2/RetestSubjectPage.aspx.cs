@@ -342,38 +342,38 @@ namespace Web.Admissions2
             string sUploadPath = Server.MapPath(this.sUploadPath);
             string strErr = "";
 
-            System.Data.DataSet myreader = new System.Data.DataSet();
+            System.Data.DataSet ds = new System.Data.DataSet();
 
             if (strExtent == "MDB")//处理MDB文件
             {
                 SystemFramework.DbFileMapDataSet myDbDataset = new SystemFramework.DbFileMapDataSet(System.IO.Path.Combine(sUploadPath, strfile), strfile, DbFileMapDataSet.TableType.MDB);
-                myreader = myDbDataset.Convert();
+                ds = myDbDataset.Convert();
             }
 
             if (strExtent == "DBF")//处理DBF文件
             {
                 SystemFramework.DbFileMapDataSet myDbDataset = new SystemFramework.DbFileMapDataSet(sUploadPath, strfile, DbFileMapDataSet.TableType.DBF);
-                myreader = myDbDataset.Convert();
+                ds = myDbDataset.Convert();
             }
 
             if (strExtent == "XLS")//处理XLS文件
             {
                 SystemFramework.DbFileMapDataSet myDbDataset = new SystemFramework.DbFileMapDataSet(sUploadPath, strfile, DbFileMapDataSet.TableType.Excel);
-                myreader = myDbDataset.Convert();
+                ds = myDbDataset.Convert();
             }
             if (strExtent == "XML")//处理XML文件
             {
                 SystemFramework.DbFileMapDataSet myDbDataset = new SystemFramework.DbFileMapDataSet(sUploadPath, strfile, DbFileMapDataSet.TableType.XML);
-                myreader = myDbDataset.Convert();
+                ds = myDbDataset.Convert();
             }
             int i = 0;
             string keyval = "";
 
             //存贮
-            Admissions5.Component.Comm myEx = new Admissions5.Component.Comm();
+            Admissions5.Component.Comm comm = new Admissions5.Component.Comm();
             try
             {
-                myEx.ExecuteSql("delete from zs_ss_jcfskm where nd='" + SqlText(YearDropDown.SelectedValue) + "'");
+                comm.ExecuteSql("delete from zs_ss_jcfskm where nd='" + SqlText(YearDropDown.SelectedValue) + "'");
             }
             catch(Exception ex)
             {
@@ -381,7 +381,7 @@ namespace Web.Admissions2
             }
 
             string sSql;
-            foreach (System.Data.DataRow dr in myreader.Tables[0].Rows)
+            foreach (System.Data.DataRow dr in ds.Tables[0].Rows)
             {
                 i = i + 1;
                 sSql = "";
@@ -393,7 +393,7 @@ namespace Web.Admissions2
                     + SqlText(dr["mtyx"].ToString().Trim()) + "','150')";
                 try
                 {
-                    myEx.ExecuteSql(sSql);
+                    comm.ExecuteSql(sSql);
                 }
                 catch (Exception ex)
                 {
@@ -401,7 +401,7 @@ namespace Web.Admissions2
                 }
             }
 
-            myEx.ExecuteSql("update zs_ss_jcfskm set mfz='150' where nd='" + SqlText(YearDropDown.SelectedValue) + "'");
+            comm.ExecuteSql("update zs_ss_jcfskm set mfz='150' where nd='" + SqlText(YearDropDown.SelectedValue) + "'");
             if (strErr.Length == 0)
             {
                 //返回导入成功

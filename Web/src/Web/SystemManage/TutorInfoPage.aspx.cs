@@ -237,27 +237,27 @@ namespace Web.SystemManage
 			string strErr ="";
 			if (FileType=="MDB")
 			{
-				DbFileMapDataSet conn = new DbFileMapDataSet(Server.MapPath(sUploadPath+sFile),sFile,DbFileMapDataSet.TableType.Access);
-				ds = conn.Convert();
+				DbFileMapDataSet dbMap = new DbFileMapDataSet(Server.MapPath(sUploadPath+sFile),sFile,DbFileMapDataSet.TableType.Access);
+				ds = dbMap.Convert();
 			}
 			if (FileType=="DBF")
 			{
-				DbFileMapDataSet conn = new DbFileMapDataSet(UploadPath,sFile,DbFileMapDataSet.TableType.Dbf);
-				ds = conn.Convert();
+				DbFileMapDataSet dbMap = new DbFileMapDataSet(UploadPath,sFile,DbFileMapDataSet.TableType.Dbf);
+				ds = dbMap.Convert();
 			}
 			if (FileType=="XLS")
 			{
-				DbFileMapDataSet conn = new DbFileMapDataSet(UploadPath,sFile,DbFileMapDataSet.TableType.Excel);
-				ds = conn.Convert();
+				DbFileMapDataSet dbMap = new DbFileMapDataSet(UploadPath,sFile,DbFileMapDataSet.TableType.Excel);
+				ds = dbMap.Convert();
 			}
 			if (FileType=="XML")
 			{
-				DbFileMapDataSet conn = new DbFileMapDataSet(UploadPath,sFile,DbFileMapDataSet.TableType.XML);
-				ds = conn.Convert();
+				DbFileMapDataSet dbMap = new DbFileMapDataSet(UploadPath,sFile,DbFileMapDataSet.TableType.XML);
+				ds = dbMap.Convert();
 			}
 			int i=0;
 			string k="";
-			Comm conn2 = new Comm();
+			Comm comm = new Comm();
 			foreach(string col in new string[]{"yxsh","zydm","dsbh","dsxm","dssx"})
 			{
 				if(!ds.Tables[0].Columns.Contains(col))
@@ -268,7 +268,7 @@ namespace Web.SystemManage
 			}
 			try
 			{
-				conn2.ExecuteSql("delete from zs_bs_dsxx");
+				comm.ExecuteSql("delete from zs_bs_dsxx");
 			}
 			catch(Exception ex)
 			{
@@ -284,7 +284,7 @@ namespace Web.SystemManage
 
 				try
 				{
-					conn2.ExecuteSql(sql);
+					comm.ExecuteSql(sql);
 				}
 				catch(Exception  eMsg)
 				{

@@ -79,16 +79,16 @@ namespace Web.SystemManage
 		{
 			if(Session["Zsgl_LoginUserYx"].ToString()!="")
 			{
-				DataTable td=new Comm().GetList("select * from zs_ss_yxsh where yxsh like '"+Session["Zsgl_LoginUserYx"].ToString()+"' and nd=(select zsnd from zs_dwxx) order by yxsh").Tables[0];
-				drpyx.DataSource=td.DefaultView;
+				DataTable dt=new Comm().GetList("select * from zs_ss_yxsh where yxsh like '"+Session["Zsgl_LoginUserYx"].ToString()+"' and nd=(select zsnd from zs_dwxx) order by yxsh").Tables[0];
+				drpyx.DataSource=dt.DefaultView;
 				drpyx.DataTextField="yxmc";
 				drpyx.DataValueField="yxsh";
 				drpyx.DataBind();
 			}
 			else
 			{
-				DataTable td=new Comm().GetList("select * from zs_ss_yxsh where nd=(select zsnd from zs_dwxx) order by yxsh").Tables[0];
-				drpyx.DataSource=td.DefaultView;
+				DataTable dt=new Comm().GetList("select * from zs_ss_yxsh where nd=(select zsnd from zs_dwxx) order by yxsh").Tables[0];
+				drpyx.DataSource=dt.DefaultView;
 				drpyx.DataTextField="yxmc";
 				drpyx.DataValueField="yxsh";
 				drpyx.DataBind();
@@ -97,8 +97,8 @@ namespace Web.SystemManage
 
 		private void BindZy()
 		{
-			DataTable td=new Comm().GetList("select zydm,zydm+' '+zymc zymc from zs_ss_zydm where nd=(select zsnd from zs_dwxx) and yxsh='"+drpyx.SelectedValue+"' order by zydm").Tables[0];
-			drpzy.DataSource=td.DefaultView;
+			DataTable dt=new Comm().GetList("select zydm,zydm+' '+zymc zymc from zs_ss_zydm where nd=(select zsnd from zs_dwxx) and yxsh='"+drpyx.SelectedValue+"' order by zydm").Tables[0];
+			drpzy.DataSource=dt.DefaultView;
 			drpzy.DataTextField="zymc";
 			drpzy.DataValueField="zydm";
 			drpzy.DataBind();
@@ -335,7 +335,7 @@ namespace Web.SystemManage
 			int i=0;
 			string 
 				str="";
-			Comm tLib=new Comm();
+			Comm comm=new Comm();
 			foreach(string col in new string[]{"yxsdm","zydm","yjfxdm","yjfxmc"})
 			{
 				if(!lsmd.Tables[0].Columns.Contains(col))
@@ -346,7 +346,7 @@ namespace Web.SystemManage
 			}
 			try
 			{
-				tLib.ExecuteSql("delete from zs_ss_yjfx");
+				comm.ExecuteSql("delete from zs_ss_yjfx");
 			}
 			catch(Exception ex)
 			{
@@ -362,7 +362,7 @@ namespace Web.SystemManage
 				str+="'"+SqlText(dr["zydm"].ToString().Trim())+"','"+SqlText(dr["yjfxdm"].ToString().Trim())+"','"+SqlText(dr["yjfxmc"].ToString().Trim())+"')";
 				try
 				{
-					tLib.ExecuteSql(str);
+					comm.ExecuteSql(str);
 				}
 				catch(Exception ex)
 				{
