@@ -83,6 +83,8 @@ namespace Community.Tests
             Assert.Contains("top.location.href='/Web/zksignin.aspx'", v.Get("Web/UserDesk/DeskList.aspx"));
             Assert.DoesNotContain("subsys", v.Page);
             Assert.Contains("top.location.href='/Web/zksignin.aspx'", v.Get("Web/default.aspx"));      // the HIS's first page
+            // The single sign-on address is set only by a signed-in administrator.
+            Assert.Contains("top.location.href='/Web/zksignin.aspx'", v.Get("Web/UserDesk/SSOSetting.aspx?SSOUrl=" + Uri.EscapeDataString("http://127.0.0.1/sso")));
         }
 
         [Fact]

@@ -15,6 +15,13 @@ namespace Web.UserDesk
         protected void Page_Load(object sender, EventArgs e)
         {
             HisLogin.SetHeaderNoCache();
+            HisLogin.ChkSession("");
+
+            //只有管理员可以设置SSO地址
+            System.Data.DataTable dtUserPower = new BLL.Admin.UserPower().getAccess(Session["AccountID"].ToString().Trim(), Session["HospitalID"].ToString());
+            string admin_flag = dtUserPower.Rows.Count > 0 ? dtUserPower.Rows[0]["AdminFlag"].ToString().Trim() : "";
+            if (admin_flag != "179" && admin_flag != "1")
+                Response.End();
 
             //获得接收到的参数
             string SSOUrl = "";
