@@ -317,9 +317,9 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         string flags = "1";
         string hospitalId = Session["HospitalID"].ToString();
         string strInsuranType = "医保";
-        if (str.Length > 3 && str[3] != "")
+        if (str.Length > 3 && str[3] != "" && str[3] != hospitalId)
         {
-            hospitalId = str[3];
+            return new string[0];
         }
         if (str.Length > 4 && str[4] != "")
         {
