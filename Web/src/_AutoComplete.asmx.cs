@@ -482,8 +482,8 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         {
             string[] str = contextKey.Split('|');
             strWhere += " where  ";
-            if (str.Length > 3 && str[3]!="")
-                parameters.Add(new SqlParameter("@hospitalId", str[3]));
+            if (str.Length > 3 && str[3]!="" && str[3] != Session["HospitalID"].ToString())
+                return new string[0];
             else
                 parameters.Add(new SqlParameter("@hospitalId", Session["HospitalID"].ToString()));
             strWhere += " (A.HospitalID=@hospitalId) ";
