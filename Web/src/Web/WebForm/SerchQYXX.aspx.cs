@@ -62,7 +62,7 @@ namespace Web.WebForm
         {
             rptContent.CurrentPageIndex = e.NewPageIndex;
 
-            string strSearchKey = Convert.ToString(Session["SearchKey"]).Trim().Replace("--","").Replace("'","");
+            string strSearchKey = Convert.ToString(Session["SearchKey"]).Trim();
 
             //------------------------------------读取外地企业信息传入本地生成数据用于查询------------------------------------
             Web.GetQYXXFromWebservice obj = new Web.GetQYXXFromWebservice();
@@ -73,16 +73,16 @@ namespace Web.WebForm
                 else
                     obj.GetQYXXFromWebserviceByRegNoORCropName(strSearchKey, 0);
 
-            string strWhere = " and QYMC_GS like '%" + strSearchKey + "%' order by id desc ";
+            string strWhere = " and QYMC_GS like '%'+@SearchKey+'%' order by id desc ";
 
             if (Convert.ToString(Session["SearchType"]) == "1")
-                strWhere = " and YYZZZCH_GS like '%" + strSearchKey + "%' order by id desc";
+                strWhere = " and YYZZZCH_GS like '%'+@SearchKey+'%' order by id desc";
 
             if (strSearchKey == "QWERRTTYTYGGGHHG")
                 strWhere = " and 1<>1  order by id desc";
 
-            Com.Nornelia.SQLHelperDAL.QYXX_GS obj2 = new Com.Nornelia.SQLHelperDAL.QYXX_GS();
-            System.Data.DataSet ds2 = obj2.GetDataSetQYXX_GS(strWhere);
+            Com.Nornelia.SQLHelperDAL.SQLHelper obj2 = new Com.Nornelia.SQLHelperDAL.SQLHelper("NorneliaConnection");
+            System.Data.DataSet ds2 = obj2.DataSet("select * from QYXX_GS where 1=1 " + strWhere, new System.Data.SqlClient.SqlParameter("@SearchKey", strSearchKey));
             System.Data.DataTable dt2 = ds2.Tables[0];
             rptContent.DataSource = dt2.DefaultView;
             rptContent.DataBind(); 
