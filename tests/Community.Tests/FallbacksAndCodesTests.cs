@@ -30,7 +30,8 @@ namespace Community.Tests
         }
     }
 
-    /// <summary>The exchange's application form for a company fetched from the registry: its codes and their names (GGBM).</summary>
+    /// <summary>The exchange's application form for a company fetched from the registry: its codes and their names (GGBM);
+    /// the searches of the applications by name.</summary>
     [Collection("modules site")]
     public class ExchangeCodeTests
     {
@@ -49,6 +50,22 @@ namespace Community.Tests
             Assert.Equal(("150", "有限责任公司"), (Shows("经济类型代码"), Shows("经济类型")));
             Assert.Equal(("156", "中国"), (Shows("外方国别代码"), Shows("外方国别")));
             Assert.Equal(("156", "人民币"), (Shows("货币种类代码"), Shows("货币种类")));
+        }
+
+        [Fact]
+        public void ApplicationWhoseNameHasAnApostropheIsFoundByItsName()
+        {
+            var v = new ModuleVisitor(site.Host);
+            v.Get("Web/WebForm/WebForm1.aspx");
+            v.Get("Web/WebForm/ApplyEdit.aspx?yYZZZCH_GS=320586734332445332");
+            string no = ModulesSite.Unique("Q"), org = ModulesSite.Unique("O'Neil");
+            Assert.Contains("保存成功", v.Post("btnAdd", ("txtApply_ID", no), ("txtOrganization_Name", org), ("txtApply_Copy_Num", "1"), ("rblIsLinkCNSecret", "0")));
+            foreach (string page in new[] { "ApplySerch", "PrintSerch" })
+            {
+                v.Get("Web/WebForm/" + page + ".aspx");
+                v.Post("btnSerch", ("DDListTye", "0"), ("txtKey", org));
+                Assert.Contains(">" + org + "</a></td><td>" + no + "</td>", v.Page);
+            }
         }
     }
 }

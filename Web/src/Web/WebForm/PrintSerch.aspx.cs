@@ -62,13 +62,13 @@ namespace Web.WebForm
         {
             rptContent.CurrentPageIndex = e.NewPageIndex; 
           
-            string strSearchKey = Convert.ToString(Session["ApplyPrintSearchKey"]).Trim().Replace("--", "").Replace("'", "");
-            string strWhere = " and Organization_Name like '%" + strSearchKey + "%' order by id desc";
+            string strSearchKey = Convert.ToString(Session["ApplyPrintSearchKey"]).Trim();
+            string strWhere = " and Organization_Name like '%'+@SearchKey+'%' order by id desc";
             if (Convert.ToString(Session["ApplyPrintSearchType"]) == "1")
-                strWhere = " and Apply_ID like '%" + strSearchKey + "%' order by id desc";
+                strWhere = " and Apply_ID like '%'+@SearchKey+'%' order by id desc";
           
-            Com.Nornelia.SQLHelperDAL.GSApply obj = new Com.Nornelia.SQLHelperDAL.GSApply();
-            System.Data.DataSet ds = obj.GetDataSetGSApply(strWhere);
+            Com.Nornelia.SQLHelperDAL.SQLHelper obj = new Com.Nornelia.SQLHelperDAL.SQLHelper("NorneliaConnection");
+            System.Data.DataSet ds = obj.DataSet("select * from GSApplys where 1=1 " + strWhere, new System.Data.SqlClient.SqlParameter("@SearchKey", strSearchKey));
             System.Data.DataTable dt = ds.Tables[0];
             rptContent.DataSource = dt.DefaultView;
             rptContent.DataBind(); 
