@@ -48,6 +48,38 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void A_condition_whose_value_holds_an_ampersand_previews_the_rows_it_keeps()
+		{
+			Browser b = site.Login();
+			string name = Subscribed(b);
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(None, "btnAddModule");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
+			string contracts = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">合同</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "ddlDataView", contracts } }, null, "ddlDataView");
+			b.Post(None, "btAllout");
+			b.Post(None, "btNext");
+			b.Post(None, "btNext");
+			b.Post(new Dictionary<string, string> { { "tbTableLines", "1000" } }, "btNext");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignReport.aspx"));
+			string template = "与条件表" + site.Run;
+			b.Post(new Dictionary<string, string> { { "tbModalCode", "A" + site.Run }, { "tbModalName", template } }, "ibtSave");
+
+			// 客户 不等于 a name with an ampersand, added on the template list, then the preview
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
+			string id = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + template + "&lt;A" + site.Run + "&gt;</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "ddlDesignReportModal", id } }, null, "ddlDesignReportModal");
+			string field = Regex.Match(b.Html, "<option[^>]*value=\"([^\"]*)\">客户</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "lbField", field } }, null, "lbField");
+			b.Post(new Dictionary<string, string> { { "ddlStatement", "<>" }, { "tbValue", "张&李" + site.Run } }, "btAdd");
+			b.Post(None, "btPrintView");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignPerview.aspx"));
+			Assert.Equal(200, b.Status);
+			Assert.Contains(name, b.Html);
+		}
+
+		[Fact]
 		public void The_customer_visit_report_opened_without_a_data_page_frames_its_own_data_page()
 		{
 			Browser b = site.Login();

@@ -81,9 +81,15 @@ namespace CALDETEC.Web
 			nPageLines =  int.Parse(Request.Params["nRowCounts"].ToString());
 			sComponentsList = Request.Params["sComponentsList"].ToString();
 			tbMaxPageNo.Text = Request.Params["nMaxPageNo"].ToString();
-			sCustomerCondition = Request.Params["sDefaultCondition"].ToString(); 
-			sCustomerCondition= sCustomerCondition.Replace("~"," ");
-			sCustomerCondition= sCustomerCondition.Replace("singlequotes","'");
+			// 条件为设计页面放在会话中的条件，否则为模板保存的条件，不取自请求
+			if(Session["sDefaultCondition" + nTemplateID] != null)
+				sCustomerCondition = Session["sDefaultCondition" + nTemplateID].ToString();
+			else
+			{
+				RptTemplateMasterDetail[] vMaster = new RptTemplateMasterDB().GetRptTemplateMasterInfo(new string[]{"*"},new string[]{"nTemplateID"},new string[]{"=" + nTemplateID});
+				if(vMaster != null && vMaster.Length > 0 && vMaster[0].sDefaultCondition != null)
+					sCustomerCondition = vMaster[0].sDefaultCondition;
+			}
 			if(sCustomerCondition.Trim().Length>0)
 			{
 				sCustomerCondition = sCustomerCondition.Substring(4,sCustomerCondition.Length - 4);

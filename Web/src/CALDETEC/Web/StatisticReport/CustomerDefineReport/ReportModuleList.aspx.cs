@@ -445,7 +445,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			for (cont =0; cont < lbStatement.Items.Count; cont++)
 				vsCondition = vsCondition+" and "+lbStatement.Items[cont].Value;
 
-			vsCondition = vsCondition.Replace("'", "singlequotes");
+			Session["sDefaultCondition" + RPTMaster.Rows[0]["nTemplateID"].ToString()] = vsCondition;
 	
 
 			string vsComponentsList="";
@@ -479,7 +479,6 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			vsURL=vsURL+"&nTemplateWidth=" + tbPageWidth.Text;
 			vsURL=vsURL+"&nRowCounts=" + tbTableLines.Text;
 			vsURL=vsURL+"&nMaxPageNo=" + "1000";
-			vsURL=vsURL+"&sDefaultCondition=" + vsCondition;
 			vsURL=vsURL+"&sComponentsList=" + vsComponentsList;
 
 			TraceDebug.nWriteLog(0, "自定义报表:界面层", "GetDesignReportModal", vsURL);

@@ -383,7 +383,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			string sCondition = "";
 			for (int i=0;i<lbStatement.Items.Count;i++)
 				sCondition = sCondition + " and " + lbStatement.Items[i].Value;
-			sCondition = sCondition.Replace("'","singlequotes");
+			Session["sDefaultCondition" + RPTMaster.Rows[0]["nTemplateID"].ToString()] = sCondition;
 
 			// 表内容
 			string sComponentsList = "";
@@ -416,7 +416,6 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			url = url + "&nTemplateWidth=" + tbPageWidth.Text ;
 			url = url + "&nRowCounts=" + tbTableLines.Text ;
 			url = url + "&nMaxPageNo=1000";
-			url = url + "&sDefaultCondition=" + EncodeUrlValue(sCondition);
 			url = url + "&sComponentsList=" + sComponentsList;
 
 
