@@ -420,7 +420,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 
 
 			string s = "<script language='JavaScript'>";
-			s += "\t\twindow.open ('" + url + "', 'PrintView') ";
+			s += "\t\twindow.open ('" + HttpUtility.JavaScriptStringEncode(url) + "', 'PrintView') ";
 			s += "</script>";
 			Response.Write(s);
 		}
