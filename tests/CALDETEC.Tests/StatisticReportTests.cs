@@ -80,6 +80,29 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void A_text_condition_added_on_the_third_step_of_a_new_template_previews_the_rows_it_keeps()
+		{
+			Browser b = site.Login();
+			string name = Subscribed(b);
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(None, "btnAddModule");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
+			string contracts = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">合同</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "ddlDataView", contracts } }, null, "ddlDataView");
+			b.Post(None, "btAllout");
+			b.Post(None, "btNext");
+			b.Post(None, "btNext");
+			// on the third step: 客户 不等于 a name no contract has, then the preview
+			string field = Regex.Match(b.Html, "<option[^>]*value=\"([^\"]*)\">客户</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "lbField", field } }, null, "lbField");
+			b.Post(new Dictionary<string, string> { { "ddlStatement", "<>" }, { "tbValue", "无此客户" + site.Run } }, "btAdd");
+			b.Post(new Dictionary<string, string> { { "tbTableLines", "1000" } }, "btPrintView");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignPerview.aspx"));
+			Assert.Equal(200, b.Status);
+			Assert.Contains(name, b.Html);
+		}
+
+		[Fact]
 		public void The_customer_visit_report_opened_without_a_data_page_frames_its_own_data_page()
 		{
 			Browser b = site.Login();

@@ -286,7 +286,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 				sFieldDesc = "条件" + (lbStatement.Items.Count + 1) + " : " + sFieldDesc + " " + ddlStatement.SelectedItem.Text + " " + tbValue.Text;
 				try
 				{
-					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " ''" + DateTime.Parse(tbValue.Text).ToShortDateString() +"''";
+					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " '" + DateTime.Parse(tbValue.Text).ToShortDateString() +"'";
 				}
 				catch (FormatException)
 				{
@@ -297,17 +297,17 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			{
 				sFieldDesc = "条件" + (lbStatement.Items.Count + 1) + " : " + sFieldDesc + " " + ddlStatement.SelectedItem.Text + " " + tbValue.Text;
 				if (ddlStatement.SelectedItem.Value == "like")
-					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " ''%" + EscapeConditionValue(tbValue.Text) + "%''";
+					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " '%" + EscapeConditionValue(tbValue.Text) + "%'";
 				else
-					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " ''" + EscapeConditionValue(tbValue.Text) +"''";
+					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " '" + EscapeConditionValue(tbValue.Text) +"'";
 			}
 			lbStatement.Items.Add(new ListItem(sFieldDesc,sFieldName));
 		}
 
-		// 条件值中的单引号按条件字符串的引号层级转义
+		// 条件值中的单引号转义为两个单引号
 		private string EscapeConditionValue(string sValue)
 		{
-			return sValue.Replace("'", "''''");
+			return sValue.Replace("'", "''");
 		}
 
 		// 对URL参数值进行编码
