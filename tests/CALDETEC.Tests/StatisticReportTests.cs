@@ -206,6 +206,26 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void The_customer_address_frame_of_the_administrator_opened_by_a_salesman_lists_only_the_salesmans_customers()
+		{
+			Browser b = site.Login();
+			site.SaleSetUp();
+			string name = "信封客户" + site.Run;
+			b.Get("CALDETEC/Web/CustomerInfo/NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=1&nProjectID=1&nCustomerID=&nEntityTypeID=1&sPageCode=CustomerInfo");
+			b.Post(new Dictionary<string, string> { { "txtCustomerName", name }, { "txtsMobile", "136" + site.Run }, { "txtsPostalNo", "100000" }, { "txtsAddress", "长安街2号" } }, "myUCButtonList$ibtSave");
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/RPTCustAddrSelCust.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" }, { "txtName", name } }, "ibtQuery");
+			string frame = Opened(b, "../CustomerReport/RPTCustAddr.aspx");
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + frame);
+			Assert.Contains(name, b.Html);
+			// the same frame opened by the run's salesman, to whom the customer doesn't belong
+			Browser s = site.Login("s" + site.Run, "pw");
+			s.Get("CALDETEC/Web/StatisticReport/SalesReport/" + frame);
+			Assert.Equal(200, s.Status);
+			Assert.DoesNotContain(name, s.Html);
+		}
+
+		[Fact]
 		public void A_report_designed_from_the_contracts_object_previews_the_contracts()
 		{
 			Browser b = site.Login();

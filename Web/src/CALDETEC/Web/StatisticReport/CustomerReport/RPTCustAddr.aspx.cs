@@ -40,14 +40,14 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
 			{
 				if(Request.Params["nFirstLoad"].ToString()=="1")return;		//第一次加载无参数，退出，不做处理
 
-				string sOperatorID=Request.Params["sOperatorID"].ToString();
+				string sOperatorID=Convert.ToString(Session["nUserID"]);		//登录的操作员和角色，不取自请求
 				string sName=Request.Params["sName"].ToString();
 				string sTelphone=Request.Params["sTelphone"].ToString();
 				string sSpell=Request.Params["sSpell"].ToString();
 				string sIdenID=Request.Params["sIdenID"].ToString();
 				string sPhaseName=Request.Params["sPhaseName"].ToString();
 				string sProjectID=Request.Params["sProjectID"].ToString();
-				string sRoleID=Request.Params["sRoleID"].ToString();
+				string sRoleID=Convert.ToString(Session["nRoleID"]);
 
 				dgdCustSelBind(sOperatorID,sName, sTelphone, sSpell,sIdenID,sPhaseName,sProjectID,sRoleID);
 			}
