@@ -47,11 +47,8 @@ namespace CALDETEC.Web.StatisticReport.SalesReport
 		{
 			if (!IsPostBack)
 			{
-				int nCompanyID = 5;
-				if(Request.Params["nCompanyID"]!=null)
-					nCompanyID = int.Parse(Request.Params["nCompanyID"].ToString() );
-				else
-					nCompanyID = int.Parse(nGetCompanyID().ToString());
+				//登录用户的公司，不取自请求
+				int nCompanyID = nGetCompanyID();
 				
 				ddlCompanyBind(nCompanyID);
 				
