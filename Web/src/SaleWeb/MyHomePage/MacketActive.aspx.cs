@@ -57,14 +57,14 @@ namespace SaleWeb.MyHomePage
 			if (Request.Params["TaskType"]!= null && Request.Params["TaskType"].Trim()!="")
 				txtTaskType.Text = Request.Params["TaskType"].ToString();
 
-			if (Request.Params["nProjectID"]!= null && Request.Params["nProjectID"].Trim()!="")
-				txtnProjectID.Text = Request.Params["nProjectID"].ToString();
+			if (Session["nProjectID"] != null)
+				txtnProjectID.Text = Session["nProjectID"].ToString();
 
-			if (Request.Params["nRoleID"]!= null && Request.Params["nRoleID"].Trim()!="")
-				txtnRoleID.Text = Request.Params["nRoleID"].ToString();
+			if (Session["nRoleID"] != null)
+				txtnRoleID.Text = Session["nRoleID"].ToString();
 
-			if (Request.Params["nUserID"]!= null && Request.Params["nUserID"].Trim()!="")
-				txtnUserID.Text = Request.Params["nUserID"].ToString();
+			if (Session["nUserID"] != null)
+				txtnUserID.Text = Session["nUserID"].ToString();
 		}
 
 		/// <summary>
