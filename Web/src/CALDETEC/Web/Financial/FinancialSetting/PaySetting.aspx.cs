@@ -53,6 +53,8 @@ namespace CALDETEC.Web.Financial.FinancialSetting
             dgdPaySetBind(int.Parse(txtID.Text));
             this.txtState.Text = "";
         }
+        else
+            this.txtID.Text = this.Session["nCompanyID"].ToString();
     }
 
     /**/
