@@ -43,6 +43,8 @@ namespace SaleWeb.MyHomePage
 		{
 			if(!IsPostBack)
 				vInitPage();		
+			else
+				txtnCompanyID.Text=Session["nCompanyID"].ToString();
 		}
 		#endregion
 
@@ -84,7 +86,7 @@ namespace SaleWeb.MyHomePage
 		/// </summary>
 		private void vInitPage()
 		{
-			if(Request.Params["nCompanyID"]!=null && Request.Params["nCompanyID"].Trim()!="")
+			if(Request.Params["nCompanyID"]!=null && Request.Params["nCompanyID"].Trim()!="" && Request.Params["nCompanyID"].Trim()==Session["nCompanyID"].ToString())
 				txtnCompanyID.Text=Request.Params["nCompanyID"].ToString();
 			else if (Session["nCompanyID"]!=null)
 				txtnCompanyID.Text =Session["nCompanyID"].ToString();
