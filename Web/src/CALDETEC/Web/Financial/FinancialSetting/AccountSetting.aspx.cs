@@ -59,6 +59,8 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 				//状态位置空
 				txtState.Text="";
 			}
+			else
+				txtID.Text = Session["nCompanyID"].ToString();
 		}
 
 		#region  数据与控件绑定
