@@ -96,6 +96,8 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 				ddlFloor.Enabled = false;
 
 			}	
+			else
+				txtID.Text = Session["nCompanyID"].ToString();
 			
 		}
 
