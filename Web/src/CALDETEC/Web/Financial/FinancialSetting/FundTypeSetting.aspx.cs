@@ -54,6 +54,8 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 				dgdFundTypeSetBind(int.Parse(txtID.Text));
 				txtState.Text="";
 			}
+			else
+				txtID.Text = Session["nCompanyID"].ToString();
 		}
 		
 		private int dgdFundTypeSetBind(int nCompanyID)
