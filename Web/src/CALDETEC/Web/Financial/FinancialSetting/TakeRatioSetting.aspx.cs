@@ -62,6 +62,8 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 				txtState.Text = "";
 				
 			}
+			else
+				txtID.Text = Session["nCompanyID"].ToString();
 		} 
 		/// <summary>
 		/// 填充数据
