@@ -105,6 +105,8 @@ namespace CALDETEC.Web.Financial.FinancialOperate
 				// datagrid表?
 				DataGridBind();
 			}
+			else
+				this.txtSCompanyID.Text = Session["nCompanyID"].ToString();
 		}
 
 
