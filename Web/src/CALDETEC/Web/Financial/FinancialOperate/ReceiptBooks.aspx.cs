@@ -128,6 +128,8 @@ namespace CALDETEC.Web.Financial.FinancialOperate
                 Record_Refresh();
                 txtState.Text = "";
             }
+            else
+                txtCompanyID.Text = Session["nCompanyID"].ToString();
         }
 
         //**********************************************************************   
