@@ -40,6 +40,14 @@ namespace CALDETEC.Tests
 			Assert.Equal(before + 1, Tasks(b));
 			b.Get("CALDETEC/Web/MyHomePage/MyTask.aspx?nProjectID=1&nRoleID=1&nUserID=1&TaskType=1");
 			Assert.Contains(b.Grid("dgdTask"), r => r.Contains("签约"));
+
+			// the same address lists the salesperson's own tasks for him, and none for a visitor who has not signed in
+			foreach (Browser other in new[] { site.Login("s" + site.Run, "pw"), new Browser(site.Url("")) })
+				foreach (string page in new[] { "MyTask", "MacketActive" })
+				{
+					other.Get("CALDETEC/Web/MyHomePage/" + page + ".aspx?nProjectID=1&nRoleID=1&nUserID=1&TaskType=1");
+					Assert.DoesNotContain(other.Grid("dgdTask"), r => r.Contains("签约"));
+				}
 		}
 
 		[Fact]
