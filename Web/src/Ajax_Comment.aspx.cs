@@ -229,13 +229,13 @@ public partial class Ajax_Comment : System.Web.UI.Page
         int cur_userIdx = Common.MediaUtil.ReturnUserIDX();
         int show_id = Convert.ToInt32(Request["fid"]);
 
-        bool isuser = ((cur_userIdx == 20185) || (cur_userIdx == show_id)) ? true : false;
+        bool isuser = ((cur_userIdx != 0) && ((cur_userIdx == 20185) || (cur_userIdx == show_id))) ? true : false;
 
         if (isuser)
         {
 
             int show_cid = Convert.ToInt32(Request["cid"]);
-            bool b = Facade.ActionSystem.CommentDeleteOne(show_cid);
+            bool b = Facade.ActionSystem.CommentDeleteOne(show_cid, show_id);
             if (b)
             {
                 Response.Write("删除成功!");

@@ -353,6 +353,21 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void MemberDeletesNoCommentOnAnotherMembersPage()
+        {
+            var owner = site.Member("cmtown", "小橙" + site.Run);
+            string fid = Match(owner.Get("my_space.aspx"), "my_space.aspx\\?uid=(\\d+)&type=3");
+            var fan = site.Member("cmtfan", "粉丝三" + site.Run);
+            string fanFid = Match(fan.Get("my_space.aspx"), "my_space.aspx\\?uid=(\\d+)&type=3");
+            Assert.StartsWith("1", fan.Post("Ajax_Comment.aspx", "op", "1", "fid", fid, "content", "你好"));
+            string cid = Match(new Visitor(site.Host).Get("Ajax_Comment.aspx?op=2&index=0&fid=" + fid), "rptItem(\\d+)");
+            // The fan, on her own page's id, cannot delete it; the owner can.
+            fan.Post("Ajax_Comment.aspx", "op", "3", "fid", fanFid, "cid", cid);
+            Assert.Contains("你好", new Visitor(site.Host).Get("Ajax_Comment.aspx?op=2&index=0&fid=" + fid));
+            Assert.Contains("删除成功", owner.Post("Ajax_Comment.aspx", "op", "3", "fid", fid, "cid", cid));
+        }
+
+        [Fact]
         public void CommentWithAFaceTagNotEndingInDotGifIsSaved()
         {
             var owner = site.Member("face", "小绿" + site.Run);

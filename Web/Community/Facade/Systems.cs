@@ -57,7 +57,7 @@ namespace Facade
             return F2.Paged("F2_Comment_SelectList", out total, "@fid", fid, "@PageIndex", pageIndex, "@PageSize", pageSize);
         }
 
-        public static bool CommentDeleteOne(int cid) { return F2.Execute("F2_Comment_DeleteOne", "@cid", cid) > 0; }
+        public static bool CommentDeleteOne(int cid, int fid) { return F2.Execute("F2_Comment_DeleteOne", "@cid", cid, "@fid", fid) > 0; }
         /// <summary>The procedure's answer code (done, already done, ...).</summary>
         public static int ActionInsertDing(int aid, string userid, string headurl) { return F2.Int("F2_Action_InsertDing", "@aid", aid, "@userid", userid, "@headurl", headurl); }
         public static int ActionInsertFav(int aid, string userid, string headurl) { return F2.Int("F2_Action_InsertFav", "@aid", aid, "@userid", userid, "@headurl", headurl); }

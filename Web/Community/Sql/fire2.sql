@@ -452,8 +452,8 @@ create procedure F2_Comment_SelectList @fid int, @PageIndex int, @PageSize int, 
     select * from (select row_number() over(order by CID desc) rn, *, ObserverIdx Secreter from F2_Comment where DataID=@fid) t
         where rn > @PageIndex*@PageSize and rn <= (@PageIndex+1)*@PageSize;
 go
-create procedure F2_Comment_DeleteOne @cid int as
-    delete from F2_Comment where CID=@cid or TParent=@cid;
+create procedure F2_Comment_DeleteOne @cid int, @fid int as
+    delete from F2_Comment where (CID=@cid or TParent=@cid) and DataID=@fid;
 go
 
 -- Polls and games --------------------------------------------------------------------------------
