@@ -91,6 +91,14 @@ namespace Community.Tests
             Assert.Contains("小红" + site.Run, Visitor.Inner(v.Get("Default.aspx"), "id=\"dstate\""));
         }
 
+        [Fact]
+        public void VisitorNotSignedInChangesNoMembersApplication()
+        {
+            var member = site.Member("apply", "小金" + site.Run);
+            string fid = Match(member.Get("my_space.aspx"), "my_space.aspx\\?uid=(\\d+)&type=3");
+            Assert.Contains("对不起.您申请条件不满足.", new Visitor(site.Host).Get("Check1.aspx?Idx=" + fid + "&IsThrough=1"));
+        }
+
         /// <summary>The address of a link of a mail (on the site's own host name), as a path on the site served here.</summary>
         static string LinkOf(string body, string page) => Match(body, "href='http://[^/']+/(" + page + "[^']*)'");
 
