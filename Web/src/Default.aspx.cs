@@ -51,6 +51,8 @@ public partial class _Default : System.Web.UI.Page {
         }
 
         int userid = MediaUtil.ReturnUserIDX();
+        if (renrenid != 0 && (userid == 0 || Facade.RenRenSystem.GetMemberNoRegInfoByRenRenUid(renrenid).UserIDX != userid))
+            renrenid = 0;
         if (userid != 0 || renrenid != 0)
         {
             divlog.Visible = false;

@@ -63,6 +63,13 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void PartnerIdInTheAddressSignsNobodyIn()
+        {
+            var visitor = new Visitor(site.Host);
+            Assert.Contains("id=\"divlog\"", visitor.Get("Default.aspx?renrenid=" + site.Run));
+        }
+
+        [Fact]
         public void VisitorRegistersSignsInEditsHerSpaceAndSignsOut()
         {
             var v = site.Member("reg", "小红" + site.Run);
