@@ -30,6 +30,8 @@ public partial class Module_Top : System.Web.UI.UserControl
         }
         string UserVal = Common.MediaUtil.ReturnAjaxUserID();
         int userID = Common.MediaUtil.ReturnUserIDX();
+        if (RenRenID != 0 && (userID == 0 || Facade.RenRenSystem.GetMemberNoRegInfoByRenRenUid(RenRenID).UserIDX != userID))
+            RenRenID = 0;
         DataTable dt;
         if (RenRenID != 0)
         {

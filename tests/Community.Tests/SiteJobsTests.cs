@@ -67,6 +67,7 @@ namespace Community.Tests
         {
             var visitor = new Visitor(site.Host);
             Assert.Contains("id=\"divlog\"", visitor.Get("Default.aspx?renrenid=" + site.Run));
+            Assert.Contains("[登录]", visitor.Get("mm_Space.aspx?renrenid=" + site.Run));
         }
 
         [Fact]
