@@ -295,5 +295,44 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "AdmissionTypeDropDown", "12" } }, null, "linkPrint");
 			Assert.Contains("window.open('xysdy_ss_print.aspx')", b.Html);
 		}
+
+		[Fact]
+		public void The_admission_notice_prints_a_name_and_workplace_with_an_apostrophe()
+		{
+			// An exempt applicant of a college of its own, registered (bmgladd_ss), proposed (AdmissionListPage2) and
+			// approved (AdmissionReviewPage2), then printed from AdmissionRosterPage2 (dylqtzs_ss_print).
+			Browser b = site.Staff();
+			string college = "6" + site.Run.Substring(4), major = "0812" + site.Run.Substring(4) + "6", ksbh = "1000126" + site.Run + "06";
+			b.Get("Web/SystemManage/dmwh_yx.aspx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", college }, { "txtmc", "学院" + college } });
+			b.Get("Web/SystemManage/MajorManagePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", major }, { "txtmc", "专业" + major } });
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", college } }, null, "AdmissionSchoolList");
+			b.Post(new Dictionary<string, string> { { "MajorList", major } }, null, "MajorList");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "N" + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "O'Neil" }, { "GenderList", "1" },
+				{ "BirthDateBox", "2001-01-01" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012001010" + site.Run.Substring(1) + "6" }, { "ExamModeList", "22" },
+				{ "ApplicantTypeList", "11" }, { "ExamUnitBox", "St John's College" } }, "Imagebutton1");
+			b.Get("Web/Admissions/AdmissionListPage2.aspx");
+			b.Post(new Dictionary<string, string> { { "CollegeList", college } }, null, "CollegeList");
+			b.Post(new Dictionary<string, string> { { "ExamTypeList", "22" } }, null, "ExamTypeList");
+			b.Post(new Dictionary<string, string>(), "Ibselect");
+			b.Post(new Dictionary<string, string>(), null, b.Name("LinkButton3"));
+			b.Post(new Dictionary<string, string> { { b.Name("drplqzt"), "2" }, { b.Name("drplqlb1"), "11" }, { b.Name("drplqzy1"), major } }, null, b.Name("LinkButton4"));
+			b.Get("Web/Admissions/AdmissionReviewPage2.aspx");
+			b.Post(new Dictionary<string, string> { { "YearList", System.DateTime.Now.Year.ToString() } }, null, "YearList");
+			b.Post(new Dictionary<string, string> { { "CollegeList", college } }, null, "CollegeList");
+			b.Post(new Dictionary<string, string> { { "shzt", "Rdows" } }, null, "Rdows");
+			b.Post(new Dictionary<string, string>(), "ReviewButton");
+			Assert.Equal("审核成功!", AdmissionsSite.Alert(b));
+			b.Get("Web/Admissions/AdmissionRosterPage2.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			b.Post(new Dictionary<string, string>(), null, "linkPrint");
+			Assert.Contains("window.open('dylqtzs_ss_print.aspx')", b.Html);
+			b.Get("Web/Admissions/dylqtzs_ss_print.aspx");
+			Assert.Contains("cWeb.SetCellString(7,3,0,'O\\u0027Neil');", b.Html);
+			Assert.Contains("cWeb.SetCellString(2,6,0,'  '+'St John\\u0027s College');", b.Html);
+		}
 	}
 }

@@ -107,28 +107,28 @@ namespace Web.Admissions
 
 						stmp.Append("cWeb.SetCurSheet("+KSNum+");");
 
-						stmp.Append("cWeb.SetCellString(4,3,"+KSNum+",'"+dt.Rows[LoopCount]["ksbh"].ToString()+"');");
-						stmp.Append("cWeb.SetCellString(7,3,"+KSNum+",'"+dt.Rows[LoopCount]["xm"].ToString()+"');");
-						stmp.Append("cWeb.SetCellString(9,3,"+KSNum+",'"+dt.Rows[LoopCount]["xb"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(10,20,"+KSNum+",'"+dt.Rows[LoopCount]["xh"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(4,4,"+KSNum+",'"+Admissions5.SystemFramework.Tools.StringToAlert(dt.Rows[LoopCount]["yxmc"].ToString())+"'); ");
-						stmp.Append("cWeb.SetCellString(7,4,"+KSNum+",'"+dt.Rows[LoopCount]["zymc"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(2,6,"+KSNum+",'  '+'"+dt.Rows[LoopCount]["xxgzdw"].ToString().Trim()+"'); ");
-						stmp.Append("cWeb.SetCellString(9,6,"+KSNum+",'"+dt.Rows[LoopCount]["ksbh"].ToString()+"'); ");
+						stmp.Append("cWeb.SetCellString(4,3,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["ksbh"].ToString())+"');");
+						stmp.Append("cWeb.SetCellString(7,3,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["xm"].ToString())+"');");
+						stmp.Append("cWeb.SetCellString(9,3,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["xb"].ToString())+"'); ");
+						stmp.Append("cWeb.SetCellString(10,20,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["xh"].ToString())+"'); ");
+						stmp.Append("cWeb.SetCellString(4,4,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(dt.Rows[LoopCount]["yxmc"].ToString()))+"'); ");
+						stmp.Append("cWeb.SetCellString(7,4,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["zymc"].ToString())+"'); ");
+						stmp.Append("cWeb.SetCellString(2,6,"+KSNum+",'  '+'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["xxgzdw"].ToString().Trim())+"'); ");
+						stmp.Append("cWeb.SetCellString(9,6,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["ksbh"].ToString())+"'); ");
 
 						//录取校准单
-						stmp.Append("cWeb.SetCellString(4,7,"+KSNum+",'"+dt.Rows[LoopCount]["xm"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(2,8,"+KSNum+",'  '+'"+dt.Rows[LoopCount]["zymc"].ToString().Trim()+"'); ");
-						stmp.Append("cWeb.SetCellString(5,20,"+KSNum+",'"+dt.Rows[LoopCount]["xm"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(5,22,"+KSNum+",'"+Admissions5.SystemFramework.Tools.StringToAlert(dt.Rows[LoopCount]["yxmc"].ToString())+"'); ");
-						stmp.Append("cWeb.SetCellString(5,23,"+KSNum+",'"+dt.Rows[LoopCount]["zymc"].ToString()+"'); ");
-						stmp.Append("cWeb.SetCellString(6,25,"+KSNum+",'"+dt.Rows[LoopCount]["lqlb"].ToString()+"'); ");
+						stmp.Append("cWeb.SetCellString(4,7,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["xm"].ToString())+"'); ");
+						stmp.Append("cWeb.SetCellString(2,8,"+KSNum+",'  '+'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["zymc"].ToString().Trim())+"'); ");
+						stmp.Append("cWeb.SetCellString(5,20,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["xm"].ToString())+"'); ");
+						stmp.Append("cWeb.SetCellString(5,22,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(dt.Rows[LoopCount]["yxmc"].ToString()))+"'); ");
+						stmp.Append("cWeb.SetCellString(5,23,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["zymc"].ToString())+"'); ");
+						stmp.Append("cWeb.SetCellString(6,25,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["lqlb"].ToString())+"'); ");
 						//第一学年奖学金
 						if (dt.Rows[LoopCount]["lqlbm"].ToString()=="24"&&dt.Rows[LoopCount]["jxjlb"].ToString()!="05")
 						{
-							stmp.Append("cWeb.SetCellString(5,26,"+KSNum+",'奖学金等级(第一学年)：'+'"+dt.Rows[LoopCount]["jxj"].ToString()+"'); ");
+							stmp.Append("cWeb.SetCellString(5,26,"+KSNum+",'奖学金等级(第一学年)：'+'"+HttpUtility.JavaScriptStringEncode(dt.Rows[LoopCount]["jxj"].ToString())+"'); ");
 						}
-						stmp.Append("cWeb.SetCellString(8,30,"+KSNum+",'"+dwdt.Rows[0]["dwmc"].ToString()+"'); ");
+						stmp.Append("cWeb.SetCellString(8,30,"+KSNum+",'"+HttpUtility.JavaScriptStringEncode(dwdt.Rows[0]["dwmc"].ToString())+"'); ");
 						stmp.Append("cWeb.SetCellString(8,31,"+KSNum+",'"+System.DateTime.Now.ToString("yyyy年MM月dd日")+"'); ");						
 					}				
 					stmp.Append("cWeb.PrintSetSheetOpt(3);");
