@@ -492,6 +492,42 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Retest_the_form_of_an_applicant_transferred_out_with_his_record_prints_a_name_with_an_apostrophe()
+		{
+			// A registration (bmgladd_ss) transferred out with his transfer record (ExamineeTransferPage: 打印调剂记录) to a unit
+			// with its address (PostalUnitSettings, yzdwtxdz), printed by PrintStatusPage's form (dywbjtjb_print_ss).
+			Browser b = site.Staff();
+			string college = "5" + site.Run.Substring(4), major = "0812" + site.Run.Substring(4) + "5", ksbh = "1000126" + site.Run + "05", unit = "8" + site.Run.Substring(2);
+			b.Get("Web/SystemManage/dmwh_yx.aspx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", college }, { "txtmc", "学院" + college } });
+			b.Get("Web/SystemManage/MajorManagePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", major }, { "txtmc", "专业" + major } });
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", college } }, null, "AdmissionSchoolList");
+			b.Post(new Dictionary<string, string> { { "MajorList", major } }, null, "MajorList");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "R" + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "O'Brien" }, { "GenderList", "1" },
+				{ "BirthDateBox", "2001-01-01" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012001010" + site.Run.Substring(1) + "5" }, { "ExamModeList", "21" },
+				{ "ApplicantTypeList", "11" } }, "Imagebutton1");
+			b.Get("Web/SystemManage/PostalUnitSettings.aspx");
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "dw.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table>"
+				+ "<dwdm>" + unit + "</dwdm><dwmc>King's College</dwmc><zgbmm /><zgbm /><xzlbm /><xzlb /><cclbm /><cclb /><szssm /><szss /></Table></NewDataSet>" } });
+			b.Get("Web/SystemManage/yzdwtxdz.aspx");
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "dw.xml\n<?xml version=\"1.0\" standalone=\"yes\"?><NewDataSet><Table>"
+				+ "<dwdm>" + unit + "</dwdm><dwmc>King's College</dwmc><lxbm>研招办</lxbm><dz>伦敦</dz><yzbm>100872</yzbm><lxr>张老师</lxr><lxdh>1</lxdh><yddh /><fax /><email /></Table></NewDataSet>" } });
+			Assert.Contains("导入成功", b.Html);
+			b.Get("Web/Retest/ExamineeTransferPage.aspx");
+			b.Post(new Dictionary<string, string> { { "examineeNoBox", ksbh } }, "Image1");
+			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" }, { "targetSchoolList", unit }, { "transferRecordCheck", "on" } }, "confirmExportButton");
+			Assert.Contains("提交成功!", b.Html);
+			b.Get("Web/Retest/PrintStatusPage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpdyList", "5" } }, null, "Linkbutton1");
+			Assert.Contains("window.open('dywbjtjb_print_ss.aspx')", b.Html);
+			b.Get("Web/Retest/dywbjtjb_print_ss.aspx");
+			Assert.Matches("SetCellString\\(3,3,\\d+,'O\\\\u0027Brien'\\); .*SetCellString\\(7,1,\\d+,'King\\\\u0027s College'\\); ", b.Html);
+		}
+
+		[Fact]
 		public void Retest_a_transfer_applicant_applies_logs_in_changes_his_form_and_is_passed_by_his_college_and_the_office()
 		{
 			string[] cm = site.MastersCollegeAndMajor(site.Staff());

@@ -163,35 +163,35 @@ namespace Web.Retest
 						ScriptBuilder.Append("cWeb.SetCurSheet("+m+");");
 						//填充打印内容预设每条记录对应的打印项【本模版中考生号的打印项位置为3：4】
 						//页面内容
-						ScriptBuilder.Append("cWeb.SetCellString(3,3,"+m+",'"+dt.Rows[i]["xm"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(5,3,"+m+",'"+dt.Rows[i]["xb"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(7,3,"+m+",'"+dt.Rows[i]["mz"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(3,4,"+m+",'"+dt.Rows[i]["bmh"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(6,4,"+m+",'"+dt.Rows[i]["ksbh"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(3,5,"+m+",'"+dt.Rows[i]["zjhm"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(7,5,"+m+",'"+dt.Rows[i]["ksfs"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(3,6,"+m+",'"+dt.Rows[i]["lxdh"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(7,6,"+m+",'"+dt.Rows[i]["zzmm"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(5,1,"+m+",'"+dt.Rows[i]["tjdwdm"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(7,1,"+m+",'"+dt.Rows[i]["tjdw"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(3,7,"+m+",'"+dt1.Rows[0]["dwmc"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(7,7,"+m+",'"+dt.Rows[i]["bkzy"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(3,8,"+m+",'"+dt.Rows[i]["daszdw"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(3,9,"+m+",'"+dt.Rows[i]["daszdwdz"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(8,9,"+m+",'"+dt.Rows[i]["daszdwyzbm"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(3,10,"+m+",'"+dt.Rows[i]["bydwmc"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(3,11,"+m+",'"+dt.Rows[i]["byzymc"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(8,10,"+m+",'"+dt.Rows[i]["zhxl"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(8,11,"+m+",'"+dt.Rows[i]["zhxw"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(3,12,"+m+",'"+StringToAlert(dt.Rows[i]["jlcf"].ToString()).ToString()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(4,19,"+m+",'"+dt.Rows[i]["wgymc"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(5,19,"+m+",'"+dt.Rows[i]["ywk1mc"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(7,19,"+m+",'"+dt.Rows[i]["ywk2mc"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(3,20,"+m+",'"+dt.Rows[i]["zzll"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(4,20,"+m+",'"+dt.Rows[i]["wgy"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(5,20,"+m+",'"+dt.Rows[i]["ywk1"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(7,20,"+m+",'"+dt.Rows[i]["ywk2"].ToString().Trim()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(3,21,"+m+",'"+dt.Rows[i]["zf"].ToString().Trim()+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(3,3,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["xm"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(5,3,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["xb"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(7,3,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["mz"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(3,4,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["bmh"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(6,4,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["ksbh"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(3,5,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["zjhm"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(7,5,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["ksfs"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(3,6,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["lxdh"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(7,6,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["zzmm"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(5,1,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["tjdwdm"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(7,1,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["tjdw"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(3,7,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt1.Rows[0]["dwmc"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(7,7,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["bkzy"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(3,8,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["daszdw"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(3,9,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["daszdwdz"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(8,9,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["daszdwyzbm"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(3,10,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["bydwmc"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(3,11,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["byzymc"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(8,10,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["zhxl"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(8,11,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["zhxw"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(3,12,"+m+",'"+HttpUtility.JavaScriptStringEncode(StringToAlert(dt.Rows[i]["jlcf"].ToString()).ToString())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(4,19,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["wgymc"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(5,19,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["ywk1mc"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(7,19,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["ywk2mc"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(3,20,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["zzll"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(4,20,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["wgy"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(5,20,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["ywk1"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(7,20,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["ywk2"].ToString().Trim())+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(3,21,"+m+",'"+HttpUtility.JavaScriptStringEncode(dt.Rows[i]["zf"].ToString().Trim())+"'); ");
 
 						//照片处理
 						if(System.IO.File.Exists(Server.MapPath("../photo/"+dt1.Rows[0]["nd"].ToString().Trim()+ dt.Rows[i]["bmh"].ToString()+ ".jpg")))
