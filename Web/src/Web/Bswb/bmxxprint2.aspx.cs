@@ -186,26 +186,26 @@ namespace Web.Bswb
 				lblTitle.Text=dtzsnd.Rows[0]["zsnd"].ToString()+"年报考"+dtzsnd.Rows[0]["dwmc"].ToString()+"博士学位研究生信息表";
 				lblsqbh.Text=HttpUtility.HtmlEncode(Tools.IsNull(Request.QueryString["userid"],"").ToString());
 
-				lblxm.Text=dt.Rows[0]["xm"].ToString();
-				lblxb.Text=dt.Rows[0]["xb"].ToString();
-				lblhf.Text=dt.Rows[0]["hf"].ToString();
-				lblmz.Text=dt.Rows[0]["mz"].ToString();
-				lblxmpy.Text=dt.Rows[0]["xmpy"].ToString();
+				lblxm.Text=HttpUtility.HtmlEncode(dt.Rows[0]["xm"].ToString());
+				lblxb.Text=HttpUtility.HtmlEncode(dt.Rows[0]["xb"].ToString());
+				lblhf.Text=HttpUtility.HtmlEncode(dt.Rows[0]["hf"].ToString());
+				lblmz.Text=HttpUtility.HtmlEncode(dt.Rows[0]["mz"].ToString());
+				lblxmpy.Text=HttpUtility.HtmlEncode(dt.Rows[0]["xmpy"].ToString());
 				
-				lblksly.Text=dt.Rows[0]["ksly"].ToString();
-				lblzjlx.Text=dt.Rows[0]["zjlx"].ToString();
-				lblzjhm.Text=dt.Rows[0]["zjhm"].ToString();
-				lblcsrq.Text=dt.Rows[0]["csrq"].ToString();
-				lblzzmm.Text=dt.Rows[0]["zzmm"].ToString();
-				lblxyjr.Text=dt.Rows[0]["xyjr"].ToString();
-				lblcsd.Text=dt.Rows[0]["csd"].ToString();
+				lblksly.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ksly"].ToString());
+				lblzjlx.Text=HttpUtility.HtmlEncode(dt.Rows[0]["zjlx"].ToString());
+				lblzjhm.Text=HttpUtility.HtmlEncode(dt.Rows[0]["zjhm"].ToString());
+				lblcsrq.Text=HttpUtility.HtmlEncode(dt.Rows[0]["csrq"].ToString());
+				lblzzmm.Text=HttpUtility.HtmlEncode(dt.Rows[0]["zzmm"].ToString());
+				lblxyjr.Text=HttpUtility.HtmlEncode(dt.Rows[0]["xyjr"].ToString());
+				lblcsd.Text=HttpUtility.HtmlEncode(dt.Rows[0]["csd"].ToString());
 
-				lbljgd.Text=dt.Rows[0]["jgd"].ToString();
-				lblhkszd.Text=dt.Rows[0]["hkszd"].ToString();
-				lbldsszd.Text=dt.Rows[0]["daszd"].ToString();
-				lbldaszdw.Text=dt.Rows[0]["daszdw"].ToString();
-				lbldaszdwdz.Text=dt.Rows[0]["daszdwdz"].ToString();
-				lbldaszdwyzbm.Text=dt.Rows[0]["daszdwyzbm"].ToString();
+				lbljgd.Text=HttpUtility.HtmlEncode(dt.Rows[0]["jgd"].ToString());
+				lblhkszd.Text=HttpUtility.HtmlEncode(dt.Rows[0]["hkszd"].ToString());
+				lbldsszd.Text=HttpUtility.HtmlEncode(dt.Rows[0]["daszd"].ToString());
+				lbldaszdw.Text=HttpUtility.HtmlEncode(dt.Rows[0]["daszdw"].ToString());
+				lbldaszdwdz.Text=HttpUtility.HtmlEncode(dt.Rows[0]["daszdwdz"].ToString());
+				lbldaszdwyzbm.Text=HttpUtility.HtmlEncode(dt.Rows[0]["daszdwyzbm"].ToString());
 
 				#region 工作经历
 
@@ -215,22 +215,22 @@ namespace Web.Bswb
 				{	
 					int count=myArray.Length;   
 
-					if(count>=1&&count<=16) { lblny0.Text=myArray[0].ToString();};
-					if(count>=2&&count<=16){ lblzhdw0.Text=myArray[1].ToString();};
-					if(count>=3&&count<=16) { lblrhzw0.Text=myArray[2].ToString();};
+					if(count>=1&&count<=16) { lblny0.Text=HttpUtility.HtmlEncode(myArray[0].ToString());};
+					if(count>=2&&count<=16){ lblzhdw0.Text=HttpUtility.HtmlEncode(myArray[1].ToString());};
+					if(count>=3&&count<=16) { lblrhzw0.Text=HttpUtility.HtmlEncode(myArray[2].ToString());};
 
-                    if (count >= 4 && count <= 16) { lblny1.Text = myArray[3].ToString(); };
-                    if (count >= 5 && count <= 16) { lblzhdw1.Text = myArray[4].ToString(); };
-                    if (count >= 6 && count <= 16) { lblrhzw1.Text = myArray[5].ToString(); };
-                    if (count >= 7 && count <= 16) { lblny2.Text = myArray[6].ToString(); };
-                    if (count >= 8 && count <= 16) { lblzhdw2.Text = myArray[7].ToString(); };
-                    if (count >= 9 && count <= 16) { lblrhzw2.Text = myArray[8].ToString(); };
-                    if (count >= 10 && count <= 16) { lblny3.Text = myArray[9].ToString(); };
-                    if (count >= 11 && count <= 16) { lblzhdw3.Text = myArray[10].ToString(); };
-                    if (count >= 12 && count <= 16) { lblrhzw3.Text = myArray[11].ToString(); };
-                    if (count >= 13 && count <= 16) { lblny4.Text = myArray[12].ToString(); };
-                    if (count >= 14 && count <= 16) { lblzhdw4.Text = myArray[13].ToString(); };
-                    if (count >= 15 && count <= 16) { lblrhzw4.Text = myArray[14].ToString(); };
+                    if (count >= 4 && count <= 16) { lblny1.Text = HttpUtility.HtmlEncode(myArray[3].ToString()); };
+                    if (count >= 5 && count <= 16) { lblzhdw1.Text = HttpUtility.HtmlEncode(myArray[4].ToString()); };
+                    if (count >= 6 && count <= 16) { lblrhzw1.Text = HttpUtility.HtmlEncode(myArray[5].ToString()); };
+                    if (count >= 7 && count <= 16) { lblny2.Text = HttpUtility.HtmlEncode(myArray[6].ToString()); };
+                    if (count >= 8 && count <= 16) { lblzhdw2.Text = HttpUtility.HtmlEncode(myArray[7].ToString()); };
+                    if (count >= 9 && count <= 16) { lblrhzw2.Text = HttpUtility.HtmlEncode(myArray[8].ToString()); };
+                    if (count >= 10 && count <= 16) { lblny3.Text = HttpUtility.HtmlEncode(myArray[9].ToString()); };
+                    if (count >= 11 && count <= 16) { lblzhdw3.Text = HttpUtility.HtmlEncode(myArray[10].ToString()); };
+                    if (count >= 12 && count <= 16) { lblrhzw3.Text = HttpUtility.HtmlEncode(myArray[11].ToString()); };
+                    if (count >= 13 && count <= 16) { lblny4.Text = HttpUtility.HtmlEncode(myArray[12].ToString()); };
+                    if (count >= 14 && count <= 16) { lblzhdw4.Text = HttpUtility.HtmlEncode(myArray[13].ToString()); };
+                    if (count >= 15 && count <= 16) { lblrhzw4.Text = HttpUtility.HtmlEncode(myArray[14].ToString()); };
 				}
 
 				#endregion
@@ -243,22 +243,22 @@ namespace Web.Bswb
 				{	
 					int count=myArray2.Length;   
 
-                    if (count >= 1 && count <= 16) { lbljlcfsj0.Text = myArray2[0].ToString(); };
-                    if (count >= 2 && count <= 16) { lbljlcfdw0.Text = myArray2[1].ToString(); };
-                    if (count >= 3 && count <= 16) { lbljlcf0.Text = myArray2[2].ToString(); };
+                    if (count >= 1 && count <= 16) { lbljlcfsj0.Text = HttpUtility.HtmlEncode(myArray2[0].ToString()); };
+                    if (count >= 2 && count <= 16) { lbljlcfdw0.Text = HttpUtility.HtmlEncode(myArray2[1].ToString()); };
+                    if (count >= 3 && count <= 16) { lbljlcf0.Text = HttpUtility.HtmlEncode(myArray2[2].ToString()); };
 
-                    if (count >= 4 && count <= 16) { lbljlcfsj1.Text = myArray2[3].ToString(); };
-                    if (count >= 5 && count <= 16) { lbljlcfdw1.Text = myArray2[4].ToString(); };
-                    if (count >= 6 && count <= 16) { lbljlcf1.Text = myArray2[5].ToString(); };
-                    if (count >= 7 && count <= 16) { lbljlcfsj2.Text = myArray2[6].ToString(); };
-                    if (count >= 8 && count <= 16) { lbljlcfdw2.Text = myArray2[7].ToString(); };
-                    if (count >= 9 && count <= 16) { lbljlcf2.Text = myArray2[8].ToString(); };
-                    if (count >= 10 && count <= 16) { lbljlcfsj3.Text = myArray2[9].ToString(); };
-                    if (count >= 11 && count <= 16) { lbljlcfdw3.Text = myArray2[10].ToString(); };
-                    if (count >= 12 && count <= 16) { lbljlcf3.Text = myArray2[11].ToString(); };
-                    if (count >= 13 && count <= 16) { lbljlcfsj4.Text = myArray2[12].ToString(); };
-                    if (count >= 14 && count <= 16) { lbljlcfdw4.Text = myArray2[13].ToString(); };
-                    if (count >= 15 && count <= 16) { lbljlcf4.Text = myArray2[14].ToString(); };
+                    if (count >= 4 && count <= 16) { lbljlcfsj1.Text = HttpUtility.HtmlEncode(myArray2[3].ToString()); };
+                    if (count >= 5 && count <= 16) { lbljlcfdw1.Text = HttpUtility.HtmlEncode(myArray2[4].ToString()); };
+                    if (count >= 6 && count <= 16) { lbljlcf1.Text = HttpUtility.HtmlEncode(myArray2[5].ToString()); };
+                    if (count >= 7 && count <= 16) { lbljlcfsj2.Text = HttpUtility.HtmlEncode(myArray2[6].ToString()); };
+                    if (count >= 8 && count <= 16) { lbljlcfdw2.Text = HttpUtility.HtmlEncode(myArray2[7].ToString()); };
+                    if (count >= 9 && count <= 16) { lbljlcf2.Text = HttpUtility.HtmlEncode(myArray2[8].ToString()); };
+                    if (count >= 10 && count <= 16) { lbljlcfsj3.Text = HttpUtility.HtmlEncode(myArray2[9].ToString()); };
+                    if (count >= 11 && count <= 16) { lbljlcfdw3.Text = HttpUtility.HtmlEncode(myArray2[10].ToString()); };
+                    if (count >= 12 && count <= 16) { lbljlcf3.Text = HttpUtility.HtmlEncode(myArray2[11].ToString()); };
+                    if (count >= 13 && count <= 16) { lbljlcfsj4.Text = HttpUtility.HtmlEncode(myArray2[12].ToString()); };
+                    if (count >= 14 && count <= 16) { lbljlcfdw4.Text = HttpUtility.HtmlEncode(myArray2[13].ToString()); };
+                    if (count >= 15 && count <= 16) { lbljlcf4.Text = HttpUtility.HtmlEncode(myArray2[14].ToString()); };
 
 				
 				}
@@ -273,28 +273,28 @@ namespace Web.Bswb
 				{	
 					int count=myArray3.Length;   
 
-                    if (count >= 1 && count <= 21) { lblxm0.Text = myArray3[0].ToString(); };
-                    if (count >= 2 && count <= 21) { lblybrgx0.Text = myArray3[1].ToString(); };
-                    if (count >= 3 && count <= 21) { lblgzdw0.Text = myArray3[2].ToString(); };
-                    if (count >= 4 && count <= 21) { lbllxdh0.Text = myArray3[3].ToString(); };
+                    if (count >= 1 && count <= 21) { lblxm0.Text = HttpUtility.HtmlEncode(myArray3[0].ToString()); };
+                    if (count >= 2 && count <= 21) { lblybrgx0.Text = HttpUtility.HtmlEncode(myArray3[1].ToString()); };
+                    if (count >= 3 && count <= 21) { lblgzdw0.Text = HttpUtility.HtmlEncode(myArray3[2].ToString()); };
+                    if (count >= 4 && count <= 21) { lbllxdh0.Text = HttpUtility.HtmlEncode(myArray3[3].ToString()); };
 
-                    if (count >= 5 && count <= 21) { lblxm1.Text = myArray3[4].ToString(); };
-                    if (count >= 6 && count <= 21) { lblybrgx1.Text = myArray3[5].ToString(); };
-                    if (count >= 7 && count <= 21) { lblgzdw1.Text = myArray3[6].ToString(); };
-                    if (count >= 8 && count <= 21) { lbllxdh1.Text = myArray3[7].ToString(); };
-                    if (count >= 9 && count <= 21) { lblxm2.Text = myArray3[8].ToString(); };
-                    if (count >= 10 && count <= 21) { lblybrgx2.Text = myArray3[9].ToString(); };
-                    if (count >= 11 && count <= 21) { lblgzdw2.Text = myArray3[10].ToString(); };
-                    if (count >= 12 && count <= 21) { lbllxdh2.Text = myArray3[11].ToString(); };
-                    if (count >= 13 && count <= 21) { lblxm3.Text = myArray3[12].ToString(); };
-                    if (count >= 14 && count <= 21) { lblybrgx3.Text = myArray3[13].ToString(); };
-                    if (count >= 15 && count <= 21) { lblgzdw3.Text = myArray3[14].ToString(); };
-                    if (count >= 16 && count <= 21) { lbllxdh3.Text = myArray3[15].ToString(); };
+                    if (count >= 5 && count <= 21) { lblxm1.Text = HttpUtility.HtmlEncode(myArray3[4].ToString()); };
+                    if (count >= 6 && count <= 21) { lblybrgx1.Text = HttpUtility.HtmlEncode(myArray3[5].ToString()); };
+                    if (count >= 7 && count <= 21) { lblgzdw1.Text = HttpUtility.HtmlEncode(myArray3[6].ToString()); };
+                    if (count >= 8 && count <= 21) { lbllxdh1.Text = HttpUtility.HtmlEncode(myArray3[7].ToString()); };
+                    if (count >= 9 && count <= 21) { lblxm2.Text = HttpUtility.HtmlEncode(myArray3[8].ToString()); };
+                    if (count >= 10 && count <= 21) { lblybrgx2.Text = HttpUtility.HtmlEncode(myArray3[9].ToString()); };
+                    if (count >= 11 && count <= 21) { lblgzdw2.Text = HttpUtility.HtmlEncode(myArray3[10].ToString()); };
+                    if (count >= 12 && count <= 21) { lbllxdh2.Text = HttpUtility.HtmlEncode(myArray3[11].ToString()); };
+                    if (count >= 13 && count <= 21) { lblxm3.Text = HttpUtility.HtmlEncode(myArray3[12].ToString()); };
+                    if (count >= 14 && count <= 21) { lblybrgx3.Text = HttpUtility.HtmlEncode(myArray3[13].ToString()); };
+                    if (count >= 15 && count <= 21) { lblgzdw3.Text = HttpUtility.HtmlEncode(myArray3[14].ToString()); };
+                    if (count >= 16 && count <= 21) { lbllxdh3.Text = HttpUtility.HtmlEncode(myArray3[15].ToString()); };
 
-                    if (count >= 17 && count <= 21) { lblxm4.Text = myArray3[16].ToString(); };
-                    if (count >= 18 && count <= 21) { lblybrgx4.Text = myArray3[17].ToString(); };
-                    if (count >= 19 && count <= 21) { lblgzdw4.Text = myArray3[18].ToString(); };
-                    if (count >= 20 && count <= 21) { lbllxdh4.Text = myArray3[19].ToString(); };
+                    if (count >= 17 && count <= 21) { lblxm4.Text = HttpUtility.HtmlEncode(myArray3[16].ToString()); };
+                    if (count >= 18 && count <= 21) { lblybrgx4.Text = HttpUtility.HtmlEncode(myArray3[17].ToString()); };
+                    if (count >= 19 && count <= 21) { lblgzdw4.Text = HttpUtility.HtmlEncode(myArray3[18].ToString()); };
+                    if (count >= 20 && count <= 21) { lbllxdh4.Text = HttpUtility.HtmlEncode(myArray3[19].ToString()); };
 
 				
 				}
@@ -309,16 +309,16 @@ namespace Web.Bswb
 				{	
 					int count=myArray4.Length;   
 
-                    if (count >= 1 && count <= 11) { lblkw0.Text = myArray4[0].ToString(); };
-                    if (count >= 2 && count <= 11) { lbllwzzmc0.Text = myArray4[1].ToString(); };
-                    if (count >= 3 && count <= 11) { lblkw1.Text = myArray4[2].ToString(); };
-                    if (count >= 4 && count <= 11) { lbllwzzmc1.Text = myArray4[3].ToString(); };
-                    if (count >= 5 && count <= 11) { lblkw2.Text = myArray4[4].ToString(); };
-                    if (count >= 6 && count <= 11) { lbllwzzmc2.Text = myArray4[5].ToString(); };
-                    if (count >= 7 && count <= 11) { lblkw3.Text = myArray4[6].ToString(); };
-                    if (count >= 8 && count <= 11) { lbllwzzmc3.Text = myArray4[7].ToString(); };
-                    if (count >= 9 && count <= 11) { lblkw4.Text = myArray4[8].ToString(); };
-                    if (count >= 10 && count <= 11) { lbllwzzmc4.Text = myArray4[9].ToString(); };
+                    if (count >= 1 && count <= 11) { lblkw0.Text = HttpUtility.HtmlEncode(myArray4[0].ToString()); };
+                    if (count >= 2 && count <= 11) { lbllwzzmc0.Text = HttpUtility.HtmlEncode(myArray4[1].ToString()); };
+                    if (count >= 3 && count <= 11) { lblkw1.Text = HttpUtility.HtmlEncode(myArray4[2].ToString()); };
+                    if (count >= 4 && count <= 11) { lbllwzzmc1.Text = HttpUtility.HtmlEncode(myArray4[3].ToString()); };
+                    if (count >= 5 && count <= 11) { lblkw2.Text = HttpUtility.HtmlEncode(myArray4[4].ToString()); };
+                    if (count >= 6 && count <= 11) { lbllwzzmc2.Text = HttpUtility.HtmlEncode(myArray4[5].ToString()); };
+                    if (count >= 7 && count <= 11) { lblkw3.Text = HttpUtility.HtmlEncode(myArray4[6].ToString()); };
+                    if (count >= 8 && count <= 11) { lbllwzzmc3.Text = HttpUtility.HtmlEncode(myArray4[7].ToString()); };
+                    if (count >= 9 && count <= 11) { lblkw4.Text = HttpUtility.HtmlEncode(myArray4[8].ToString()); };
+                    if (count >= 10 && count <= 11) { lbllwzzmc4.Text = HttpUtility.HtmlEncode(myArray4[9].ToString()); };
 
 				}
 
@@ -327,66 +327,66 @@ namespace Web.Bswb
 				
 
 
-				lblhxsxwdw.Text=dt.Rows[0]["xsxwdw"].ToString();
-				lblhxsxwzy.Text=dt.Rows[0]["xsxwzymc"].ToString();
+				lblhxsxwdw.Text=HttpUtility.HtmlEncode(dt.Rows[0]["xsxwdw"].ToString());
+				lblhxsxwzy.Text=HttpUtility.HtmlEncode(dt.Rows[0]["xsxwzymc"].ToString());
 				if(dt.Rows[0]["xsxwny"].ToString()!="")
-					lblhswny.Text=dt.Rows[0]["xsxwny"].ToString().Substring(0,4)+"年"+dt.Rows[0]["xsxwny"].ToString().Substring(4,2)+"月";
-				lblhxsxwzsbh.Text=dt.Rows[0]["xsxwzsbh"].ToString();
+					lblhswny.Text=HttpUtility.HtmlEncode(dt.Rows[0]["xsxwny"].ToString().Substring(0,4)+"年"+dt.Rows[0]["xsxwny"].ToString().Substring(4,2)+"月");
+				lblhxsxwzsbh.Text=HttpUtility.HtmlEncode(dt.Rows[0]["xsxwzsbh"].ToString());
 
-				lblbkbydw.Text=dt.Rows[0]["bkbydwmc"].ToString();
-				lblbkbyzy.Text=dt.Rows[0]["bkbyzymc"].ToString();
+				lblbkbydw.Text=HttpUtility.HtmlEncode(dt.Rows[0]["bkbydwmc"].ToString());
+				lblbkbyzy.Text=HttpUtility.HtmlEncode(dt.Rows[0]["bkbyzymc"].ToString());
 				if(dt.Rows[0]["bkbyny"].ToString()!="")
-					lblbkbyny.Text=dt.Rows[0]["bkbyny"].ToString().Substring(0,4)+"年"+dt.Rows[0]["bkbyny"].ToString().Substring(4,2)+"月";
-				lblbkbyzsbh.Text=dt.Rows[0]["bkbyzsbh"].ToString();
-				lblhbkxlxs.Text=dt.Rows[0]["bkxxxs"].ToString();
+					lblbkbyny.Text=HttpUtility.HtmlEncode(dt.Rows[0]["bkbyny"].ToString().Substring(0,4)+"年"+dt.Rows[0]["bkbyny"].ToString().Substring(4,2)+"月");
+				lblbkbyzsbh.Text=HttpUtility.HtmlEncode(dt.Rows[0]["bkbyzsbh"].ToString());
+				lblhbkxlxs.Text=HttpUtility.HtmlEncode(dt.Rows[0]["bkxxxs"].ToString());
 
-				lblhssxwdw.Text=dt.Rows[0]["ssxwdw"].ToString();
-				lblhssxwzy.Text=dt.Rows[0]["ssxwzymc"].ToString();
+				lblhssxwdw.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ssxwdw"].ToString());
+				lblhssxwzy.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ssxwzymc"].ToString());
 				if(dt.Rows[0]["ssxwny"].ToString()!="")
-					lblhssxwny.Text=dt.Rows[0]["ssxwny"].ToString().Substring(0,4)+"年"+dt.Rows[0]["ssxwny"].ToString().Substring(4,2)+"月";
-				lblhssxwzsbh.Text=dt.Rows[0]["ssxwzsbh"].ToString();
-				lblssbydw.Text=dt.Rows[0]["ssbydw"].ToString();
-				lblssbyzy.Text=dt.Rows[0]["ssbyzymc"].ToString();
+					lblhssxwny.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ssxwny"].ToString().Substring(0,4)+"年"+dt.Rows[0]["ssxwny"].ToString().Substring(4,2)+"月");
+				lblhssxwzsbh.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ssxwzsbh"].ToString());
+				lblssbydw.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ssbydw"].ToString());
+				lblssbyzy.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ssbyzymc"].ToString());
 				if(dt.Rows[0]["ssbyny"].ToString()!="")
-					lblssbyny.Text=dt.Rows[0]["ssbyny"].ToString().Substring(0,4)+"年"+dt.Rows[0]["ssbyny"].ToString().Substring(4,2)+"月";
-				lblssbyzsbh.Text=dt.Rows[0]["ssbyzsbh"].ToString();
+					lblssbyny.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ssbyny"].ToString().Substring(0,4)+"年"+dt.Rows[0]["ssbyny"].ToString().Substring(4,2)+"月");
+				lblssbyzsbh.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ssbyzsbh"].ToString());
 
-				lblzhxwm.Text=dt.Rows[0]["zhxw"].ToString();
-				lblzhxl.Text=dt.Rows[0]["zhxl"].ToString();
-				lblzxszcxh.Text=dt.Rows[0]["zcxh"].ToString();
+				lblzhxwm.Text=HttpUtility.HtmlEncode(dt.Rows[0]["zhxw"].ToString());
+				lblzhxl.Text=HttpUtility.HtmlEncode(dt.Rows[0]["zhxl"].ToString());
+				lblzxszcxh.Text=HttpUtility.HtmlEncode(dt.Rows[0]["zcxh"].ToString());
                 lbldwmc.Text = new Comm().ExecuteScalar("select dwmc from gmis.dbo.zs_bszsbmsz1").ToString();
-				lblbkzym.Text=dt.Rows[0]["bkzydm"].ToString();
-				lblbkyx.Text=dt.Rows[0]["bkyx"].ToString();
-				lblbkzy.Text=dt.Rows[0]["bkzymc"].ToString();
-				lblbkbsxm.Text=dt.Rows[0]["dsxm"].ToString();
+				lblbkzym.Text=HttpUtility.HtmlEncode(dt.Rows[0]["bkzydm"].ToString());
+				lblbkyx.Text=HttpUtility.HtmlEncode(dt.Rows[0]["bkyx"].ToString());
+				lblbkzy.Text=HttpUtility.HtmlEncode(dt.Rows[0]["bkzymc"].ToString());
+				lblbkbsxm.Text=HttpUtility.HtmlEncode(dt.Rows[0]["dsxm"].ToString());
 
-				lblyjfx.Text=dt.Rows[0]["bkyjfxmc"].ToString();
-				lblksfs.Text=dt.Rows[0]["ksfs"].ToString();
-				lblbklb.Text=dt.Rows[0]["bklb"].ToString();
-				lblzxjh.Text=dt.Rows[0]["zxjh"].ToString();
-				lbldxwpdw.Text=dt.Rows[0]["dxwpdw"].ToString();
+				lblyjfx.Text=HttpUtility.HtmlEncode(dt.Rows[0]["bkyjfxmc"].ToString());
+				lblksfs.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ksfs"].ToString());
+				lblbklb.Text=HttpUtility.HtmlEncode(dt.Rows[0]["bklb"].ToString());
+				lblzxjh.Text=HttpUtility.HtmlEncode(dt.Rows[0]["zxjh"].ToString());
+				lbldxwpdw.Text=HttpUtility.HtmlEncode(dt.Rows[0]["dxwpdw"].ToString());
 				
-				lblwgym.Text=dt.Rows[0]["wgym"].ToString();
+				lblwgym.Text=HttpUtility.HtmlEncode(dt.Rows[0]["wgym"].ToString());
 				if(dt.Rows[0]["wgym"].ToString()=="")
 					lblwgymc.Text="";
 				else
-					lblwgymc.Text=dt.Rows[0]["wgymc"].ToString();
-				lblywk1m.Text=dt.Rows[0]["ywk1m"].ToString();
+					lblwgymc.Text=HttpUtility.HtmlEncode(dt.Rows[0]["wgymc"].ToString());
+				lblywk1m.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ywk1m"].ToString());
 				if(dt.Rows[0]["ywk1m"].ToString()=="")
 					lblywk1mc.Text="";
 				else
-					lblywk1mc.Text=dt.Rows[0]["ywk1mc"].ToString();
-				lblywk2m.Text=dt.Rows[0]["ywk2m"].ToString();
+					lblywk1mc.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ywk1mc"].ToString());
+				lblywk2m.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ywk2m"].ToString());
 				if(dt.Rows[0]["ywk2m"].ToString()=="")
 					lblywk2mc.Text="";
 				else
-					lblywk2mc.Text=dt.Rows[0]["ywk2mc"].ToString();
+					lblywk2mc.Text=HttpUtility.HtmlEncode(dt.Rows[0]["ywk2mc"].ToString());
 
-				lblkstxdz.Text=dt.Rows[0]["txdz"].ToString();
-				lblkstxdzyzbm.Text=dt.Rows[0]["yzbm"].ToString();
-				lblgddh.Text=dt.Rows[0]["lxdh"].ToString();
-				lblyddh.Text=dt.Rows[0]["yddh"].ToString();
-				lblksdzyx.Text=dt.Rows[0]["dzxx"].ToString();				
+				lblkstxdz.Text=HttpUtility.HtmlEncode(dt.Rows[0]["txdz"].ToString());
+				lblkstxdzyzbm.Text=HttpUtility.HtmlEncode(dt.Rows[0]["yzbm"].ToString());
+				lblgddh.Text=HttpUtility.HtmlEncode(dt.Rows[0]["lxdh"].ToString());
+				lblyddh.Text=HttpUtility.HtmlEncode(dt.Rows[0]["yddh"].ToString());
+				lblksdzyx.Text=HttpUtility.HtmlEncode(dt.Rows[0]["dzxx"].ToString());				
 			}
 
 		}
