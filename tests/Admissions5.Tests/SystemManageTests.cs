@@ -93,6 +93,20 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void A_users_edit_page_does_not_show_his_password_and_a_save_with_the_box_left_empty_keeps_it()
+		{
+			Browser b = site.Staff();
+			string user = "p" + site.Run;
+			b.Get("Web/SystemManage/UseEdit.aspx");
+			b.Post(new Dictionary<string, string> { { "txtyhh", user }, { "txtxm", "周老师" }, { "txtPass", "pw" + site.Run }, { "drodw", "" }, { "drpyhz", "01" } }, null, "cmdAdd");
+			b.Get("Web/SystemManage/UseEdit.aspx?id=" + user);
+			Assert.DoesNotContain("pw" + site.Run, b.Html);
+			b.Post(new Dictionary<string, string> { { "txtxm", "周主任" } }, null, "cmdAdd");
+			Assert.Contains("UserManager.aspx", b.Url);
+			Assert.Contains("周主任 已登录", site.Staff(user, "pw" + site.Run).Html);
+		}
+
+		[Fact]
 		public void A_new_year_gets_the_colleges_and_majors_of_the_year_before()
 		{
 			Browser b = site.Staff();

@@ -10,7 +10,7 @@
 姓名 <asp:TextBox ID="txtxm" runat="server" />
 <asp:RequiredFieldValidator ID="Requiredfieldvalidator1" runat="server" ControlToValidate="txtxm" ErrorMessage="姓名不可为空!" />
 用户组 <asp:DropDownList ID="drpyhz" runat="server" />
-密码 <asp:TextBox ID="txtPass" runat="server" />
+密码 <asp:TextBox ID="txtPass" runat="server" TextMode="Password" />
 <asp:LinkButton ID="lnkExit" runat="server" Text="返回" />
 状态 <asp:RadioButtonList ID="drozt" runat="server"><asp:ListItem Value="0" Selected="True">有效</asp:ListItem><asp:ListItem Value="1">无效</asp:ListItem></asp:RadioButtonList>
 </form>

@@ -116,7 +116,7 @@ namespace Web.SystemManage
 			string sql="";
 			if(Tools.IsNull(Request.QueryString["id"],"").ToString()!="")
 			{
-				sql = "update sys_user set ssyx='"+SqlText(this.drodw.SelectedValue)+"',username='"+SqlText(this.txtxm.Text)+"',status='"+SqlText(this.drozt.SelectedValue)+"',passwd='"+SqlText(this.txtPass.Text)+"' where userid='"+SqlText(Tools.IsNull(Request.QueryString["id"],"").ToString())+"'";
+				sql = "update sys_user set ssyx='"+SqlText(this.drodw.SelectedValue)+"',username='"+SqlText(this.txtxm.Text)+"',status='"+SqlText(this.drozt.SelectedValue)+"'"+(this.txtPass.Text==""?"":",passwd='"+SqlText(this.txtPass.Text)+"'")+" where userid='"+SqlText(Tools.IsNull(Request.QueryString["id"],"").ToString())+"'";
 				
 				new Comm().ExecuteSql(sql);
 
