@@ -57,15 +57,15 @@ namespace Web.Admissions
 						}
 						n=i%250;
 						ScriptBuilder.Append("cWeb.SetCurSheet("+n+");");
-						ScriptBuilder.Append("cWeb.SetCellString(6,3,"+n+",'"+myDT.Rows[i]["xm"].ToString()+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(6,3,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["xm"].ToString())+"'); ");
 						ScriptBuilder.Append("cWeb.SetCellString(10,3,"+n+",'"+myDT.Rows[i]["ksbh"].ToString()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(4,14,"+n+",'"+myDT.Rows[i]["zjhm"].ToString()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(6,4,"+n+",'"+myDT.Rows[i]["xxgzdw"].ToString().Trim()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(10,4,"+n+",'"+myDT.Rows[i]["txdz"].ToString().Trim()+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(4,14,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["zjhm"].ToString())+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(6,4,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["xxgzdw"].ToString().Trim())+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(10,4,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["txdz"].ToString().Trim())+"'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(6,6,"+n+",'"+myDT.Rows[i]["yxmc"].ToString().Trim()+" "+myDT.Rows[i]["zydm"].ToString()+" "+myDT.Rows[i]["zymc"].ToString()+"'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(10,14,"+n+",'"+myDT.Rows[i]["ksbh"].ToString()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(2,16,"+n+",'"+myDT.Rows[i]["daszdw"].ToString().Trim()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(5,17,"+n+",'"+myDT.Rows[i]["xm"].ToString()+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(2,16,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["daszdw"].ToString().Trim())+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(5,17,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["xm"].ToString())+"'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(7,17,"+n+",'"+zzl+"'); ");						
                         // Exam sources '5' and '6' get a fixed "after graduation" phrase instead
                         // of the dispatch date.
@@ -74,9 +74,9 @@ namespace Web.Admissions
                         else
                             ScriptBuilder.Append("cWeb.SetCellString(2,19," + n + ",'" + System.DateTime.Parse(ddrq).ToString("yyyy年MM月dd日") + "前'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(8,19,"+n+",'"+myDT.Rows[i]["yxmc"].ToString().Trim()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(6,23,"+n+",'"+myDT.Rows[i]["yjdz"].ToString().Trim()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(6,26,"+n+",'"+myDT.Rows[i]["yzbm"].ToString()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(6,27,"+n+",'"+myDT.Rows[i]["lxfs"].ToString()+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(6,23,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["yjdz"].ToString().Trim())+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(6,26,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["yzbm"].ToString())+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(6,27,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["lxfs"].ToString())+"'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(6,24,"+n+",'"+myDT1.Rows[0]["dwmc"].ToString()+""+myDT.Rows[i]["yxmc"].ToString()+"'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(6,25,"+n+",'分党委研究生工作负责人'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(9,35,"+n+",'"+DateTime.Now.ToString("yyyy年MM月dd日")+"'); ");						
@@ -102,24 +102,24 @@ namespace Web.Admissions
 					{
 						n=i%250;
 						ScriptBuilder.Append("cWeb.SetCurSheet("+n+");");
-						ScriptBuilder.Append("cWeb.SetCellString(6,3,"+n+",'"+myDT.Rows[i]["xm"].ToString()+"'); ");
+						ScriptBuilder.Append("cWeb.SetCellString(6,3,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["xm"].ToString())+"'); ");
 						ScriptBuilder.Append("cWeb.SetCellString(10,3,"+n+",'"+myDT.Rows[i]["ksbh"].ToString()+"'); ");
-						ScriptBuilder.Append("cWeb.SetCellString(4,14,"+n+",'"+myDT.Rows[i]["zjhm"].ToString()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(6,4,"+n+",'"+myDT.Rows[i]["xxgzdw"].ToString().Trim()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(10,4,"+n+",'"+myDT.Rows[i]["txdz"].ToString().Trim()+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(4,14,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["zjhm"].ToString())+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(6,4,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["xxgzdw"].ToString().Trim())+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(10,4,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["txdz"].ToString().Trim())+"'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(6,6,"+n+",'"+myDT.Rows[i]["yxmc"].ToString().Trim()+" "+myDT.Rows[i]["zydm"].ToString()+" "+myDT.Rows[i]["zymc"].ToString()+"'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(10,14,"+n+",'"+myDT.Rows[i]["ksbh"].ToString()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(2,16,"+n+",'"+myDT.Rows[i]["daszdw"].ToString().Trim()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(5,17,"+n+",'"+myDT.Rows[i]["xm"].ToString()+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(2,16,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["daszdw"].ToString().Trim())+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(5,17,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["xm"].ToString())+"'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(7,17,"+n+",'"+zzl+"'); ");						
 						if (myDT.Rows[i]["kslym"].ToString()=="5" || myDT.Rows[i]["kslym"].ToString()=="6")
 							ScriptBuilder.Append("cWeb.SetCellString(2,19,"+n+",'考生毕业后'); ");
 						else
 							ScriptBuilder.Append("cWeb.SetCellString(2,19,"+n+",'"+System.DateTime.Parse(ddrq).ToString("yyyy年MM月dd日")+"前'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(8,19,"+n+",'"+myDT.Rows[i]["yxmc"].ToString().Trim()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(6,23,"+n+",'"+myDT.Rows[i]["yjdz"].ToString().Trim()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(6,26,"+n+",'"+myDT.Rows[i]["yzbm"].ToString()+"'); ");						
-						ScriptBuilder.Append("cWeb.SetCellString(6,27,"+n+",'"+myDT.Rows[i]["lxfs"].ToString()+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(6,23,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["yjdz"].ToString().Trim())+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(6,26,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["yzbm"].ToString())+"'); ");						
+						ScriptBuilder.Append("cWeb.SetCellString(6,27,"+n+",'"+System.Web.HttpUtility.JavaScriptStringEncode(myDT.Rows[i]["lxfs"].ToString())+"'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(6,24,"+n+",'"+myDT1.Rows[0]["dwmc"].ToString()+""+myDT.Rows[i]["yxmc"].ToString()+"'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(6,25,"+n+",'分党委研究生工作负责人'); ");						
 						ScriptBuilder.Append("cWeb.SetCellString(9,35,"+n+",'"+DateTime.Now.ToString("yyyy年MM月dd日")+"'); ");						

@@ -61,15 +61,15 @@ namespace Web.Admissions
                         // 251 goes to sheet 0 of the second batch.
                         pagecount = i % 250;
                         ScriptBuilder.Append("cWeb.SetCurSheet(" + pagecount + ");");
-                        ScriptBuilder.Append("cWeb.SetCellString(6,3," + pagecount + ",'" + dt.Rows[i]["xm"].ToString() + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(6,3," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["xm"].ToString()) + "'); ");
                         ScriptBuilder.Append("cWeb.SetCellString(10,3," + pagecount + ",'" + dt.Rows[i]["ksbh"].ToString() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(4,14," + pagecount + ",'" + dt.Rows[i]["zjhm"].ToString() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(6,4," + pagecount + ",'" + dt.Rows[i]["xxgzdw"].ToString().Trim() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(10,4," + pagecount + ",'" + dt.Rows[i]["txdz"].ToString().Trim() + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(4,14," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["zjhm"].ToString()) + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(6,4," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["xxgzdw"].ToString().Trim()) + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(10,4," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["txdz"].ToString().Trim()) + "'); ");
                         ScriptBuilder.Append("cWeb.SetCellString(6,6," + pagecount + ",'" + dt.Rows[i]["yxmc"].ToString().Trim() + " " + dt.Rows[i]["zydm"].ToString() + " " + dt.Rows[i]["zymc"].ToString() + "'); ");
                         ScriptBuilder.Append("cWeb.SetCellString(10,14," + pagecount + ",'" + dt.Rows[i]["ksbh"].ToString() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(2,16," + pagecount + ",'" + dt.Rows[i]["daszdw"].ToString().Trim() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(5,17," + pagecount + ",'" + dt.Rows[i]["xm"].ToString() + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(2,16," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["daszdw"].ToString().Trim()) + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(5,17," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["xm"].ToString()) + "'); ");
                         ScriptBuilder.Append("cWeb.SetCellString(7,17," + pagecount + ",'" + zsnd + "'); ");
                         // For kslym 5 or 6 the deadline cell gets a fixed text instead of the
                         // dispatch date. ddrq is parsed only in the other branch, with the
@@ -79,9 +79,9 @@ namespace Web.Admissions
                         else
                             ScriptBuilder.Append("cWeb.SetCellString(2,19," + pagecount + ",'" + DateTime.Parse(ddrq).ToString("yyyy年MM月dd日") + "前'); ");
                         ScriptBuilder.Append("cWeb.SetCellString(8,19," + pagecount + ",'" + dt.Rows[i]["yxmc"].ToString().Trim() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(6,23," + pagecount + ",'" + dt.Rows[i]["yjdz"].ToString().Trim() + "'); ");                        
-                        ScriptBuilder.Append("cWeb.SetCellString(6,26," + pagecount + ",'" + dt.Rows[i]["yzbm"].ToString() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(6,27," + pagecount + ",'" + dt.Rows[i]["lxfs"].ToString() + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(6,23," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["yjdz"].ToString().Trim()) + "'); ");                        
+                        ScriptBuilder.Append("cWeb.SetCellString(6,26," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["yzbm"].ToString()) + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(6,27," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["lxfs"].ToString()) + "'); ");
                         // This reads the first row of zs_dwxx, so that table must have at least
                         // one row.
                         ScriptBuilder.Append("cWeb.SetCellString(6,24," + pagecount + ",'" + dtzsdw.Rows[0]["dwmc"].ToString() + dt.Rows[i]["yxmc"].ToString() + "'); ");
@@ -108,24 +108,24 @@ namespace Web.Admissions
                         // i starts at pages * 250, so i % 250 starts at sheet 0 of the last batch.
                         pagecount = i % 250;
                         ScriptBuilder.Append("cWeb.SetCurSheet(" + pagecount + ");");
-                        ScriptBuilder.Append("cWeb.SetCellString(6,3," + pagecount + ",'" + dt.Rows[i]["xm"].ToString() + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(6,3," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["xm"].ToString()) + "'); ");
                         ScriptBuilder.Append("cWeb.SetCellString(10,3," + pagecount + ",'" + dt.Rows[i]["ksbh"].ToString() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(4,14," + pagecount + ",'" + dt.Rows[i]["zjhm"].ToString() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(6,4," + pagecount + ",'" + dt.Rows[i]["xxgzdw"].ToString().Trim() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(10,4," + pagecount + ",'" + dt.Rows[i]["txdz"].ToString().Trim() + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(4,14," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["zjhm"].ToString()) + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(6,4," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["xxgzdw"].ToString().Trim()) + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(10,4," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["txdz"].ToString().Trim()) + "'); ");
                         ScriptBuilder.Append("cWeb.SetCellString(6,6," + pagecount + ",'" + dt.Rows[i]["yxmc"].ToString().Trim() + " " + dt.Rows[i]["zydm"].ToString() + " " + dt.Rows[i]["zymc"].ToString() + "'); ");
                         ScriptBuilder.Append("cWeb.SetCellString(10,14," + pagecount + ",'" + dt.Rows[i]["ksbh"].ToString() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(2,16," + pagecount + ",'" + dt.Rows[i]["daszdw"].ToString().Trim() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(5,17," + pagecount + ",'" + dt.Rows[i]["xm"].ToString() + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(2,16," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["daszdw"].ToString().Trim()) + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(5,17," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["xm"].ToString()) + "'); ");
                         ScriptBuilder.Append("cWeb.SetCellString(7,17," + pagecount + ",'" + zsnd + "'); ");
                         if (dt.Rows[i]["kslym"].ToString() == "5" || dt.Rows[i]["kslym"].ToString() == "6")
                             ScriptBuilder.Append("cWeb.SetCellString(2,19," + pagecount + ",'考生毕业后'); ");
                         else
                             ScriptBuilder.Append("cWeb.SetCellString(2,19," + pagecount + ",'" + DateTime.Parse(ddrq).ToString("yyyy年MM月dd日") + "前'); ");
                         ScriptBuilder.Append("cWeb.SetCellString(8,19," + pagecount + ",'" + dt.Rows[i]["yxmc"].ToString().Trim() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(6,23," + pagecount + ",'" + dt.Rows[i]["yjdz"].ToString().Trim() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(6,26," + pagecount + ",'" + dt.Rows[i]["yzbm"].ToString() + "'); ");
-                        ScriptBuilder.Append("cWeb.SetCellString(6,27," + pagecount + ",'" + dt.Rows[i]["lxfs"].ToString() + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(6,23," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["yjdz"].ToString().Trim()) + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(6,26," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["yzbm"].ToString()) + "'); ");
+                        ScriptBuilder.Append("cWeb.SetCellString(6,27," + pagecount + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["lxfs"].ToString()) + "'); ");
                         ScriptBuilder.Append("cWeb.SetCellString(6,24," + pagecount + ",'" + dtzsdw.Rows[0]["dwmc"].ToString() + dt.Rows[i]["yxmc"].ToString() + "'); ");
                         ScriptBuilder.Append("cWeb.SetCellString(6,25," + pagecount + ",'" + dt.Rows[i]["zsfzr"].ToString() + "'); ");
                     }

@@ -66,14 +66,14 @@ namespace Web.Admissions
 						if(Session["xyslx"].ToString()=="23"){
 							PrintScript.Append("cWeb.SetCellString(10,2,"+ii+",'" + SheetTable.Rows[i]["xh"].ToString() + "'); ");
 							PrintScript.Append("cWeb.SetCellString(10,3,"+ii+",'" + SheetTable.Rows[i]["ksbh"].ToString() + "'); ");
-							PrintScript.Append("cWeb.SetCellString(8,10,"+ii+",'" + SheetTable.Rows[i]["xxgzdw"].ToString() + "'); ");
-							PrintScript.Append("cWeb.SetCellString(5,14,"+ii+",'" + SheetTable.Rows[i]["xm"].ToString() + "'); ");
+							PrintScript.Append("cWeb.SetCellString(8,10,"+ii+",'" + HttpUtility.JavaScriptStringEncode(SheetTable.Rows[i]["xxgzdw"].ToString()) + "'); ");
+							PrintScript.Append("cWeb.SetCellString(5,14,"+ii+",'" + HttpUtility.JavaScriptStringEncode(SheetTable.Rows[i]["xm"].ToString()) + "'); ");
 						}
 						else{
 							PrintScript.Append("cWeb.SetCellString(10,2,"+ii+",'" + SheetTable.Rows[i]["xh"].ToString() + "'); ");
 							PrintScript.Append("cWeb.SetCellString(10,3,"+ii+",'" + SheetTable.Rows[i]["ksbh"].ToString() + "'); ");
 							PrintScript.Append("cWeb.SetCellString(2,16,"+ii+",'" + SheetTable.Rows[i]["zymc"].ToString() + "'); ");
-							PrintScript.Append("cWeb.SetCellString(3,11,"+ii+",'" + SheetTable.Rows[i]["xm"].ToString() + "'); ");	
+							PrintScript.Append("cWeb.SetCellString(3,11,"+ii+",'" + HttpUtility.JavaScriptStringEncode(SheetTable.Rows[i]["xm"].ToString()) + "'); ");	
 						}
 						// After the 250th row of a batch the batch is previewed for printing
 						// before the next template opens.
@@ -106,14 +106,14 @@ namespace Web.Admissions
 						if(Session["xyslx"].ToString()=="23"){
 							PrintScript.Append("cWeb.SetCellString(10,2,"+ii+",'" + SheetTable.Rows[i]["xh"].ToString() + "'); ");
 							PrintScript.Append("cWeb.SetCellString(10,3,"+ii+",'" + SheetTable.Rows[i]["ksbh"].ToString() + "'); ");
-							PrintScript.Append("cWeb.SetCellString(8,10,"+ii+",'" + SheetTable.Rows[i]["xxgzdw"].ToString() + "'); ");
-							PrintScript.Append("cWeb.SetCellString(5,14,"+ii+",'" + SheetTable.Rows[i]["xm"].ToString() + "'); ");
+							PrintScript.Append("cWeb.SetCellString(8,10,"+ii+",'" + HttpUtility.JavaScriptStringEncode(SheetTable.Rows[i]["xxgzdw"].ToString()) + "'); ");
+							PrintScript.Append("cWeb.SetCellString(5,14,"+ii+",'" + HttpUtility.JavaScriptStringEncode(SheetTable.Rows[i]["xm"].ToString()) + "'); ");
 						}
 						else{
 							PrintScript.Append("cWeb.SetCellString(10,2,"+ii+",'" + SheetTable.Rows[i]["xh"].ToString() + "'); ");
 							PrintScript.Append("cWeb.SetCellString(10,3,"+ii+",'" + SheetTable.Rows[i]["ksbh"].ToString() + "'); ");
 							PrintScript.Append("cWeb.SetCellString(2,16,"+ii+",'" + SheetTable.Rows[i]["zymc"].ToString() + "'); ");
-							PrintScript.Append("cWeb.SetCellString(3,11,"+ii+",'" + SheetTable.Rows[i]["xm"].ToString() + "'); ");													
+							PrintScript.Append("cWeb.SetCellString(3,11,"+ii+",'" + HttpUtility.JavaScriptStringEncode(SheetTable.Rows[i]["xm"].ToString()) + "'); ");													
 						}
 					}		
 					PrintScript.Append("cWeb.PrintSetSheetOpt(3);");

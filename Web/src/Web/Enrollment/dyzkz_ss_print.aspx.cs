@@ -77,10 +77,10 @@ namespace Web.Enrollment
                             ScriptBuffer.Append("cWeb.SetCellString(3,6," + cj + ",'" + dt.Rows[i]["ksbh"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(4,8," + cj + ",'" + dt_dwxx.Rows[0]["zsnd"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,12," + cj + ",'" + StringToAlert(dt.Rows[i]["xm"].ToString()) + "');" + " ");
-                            ScriptBuffer.Append("cWeb.SetCellString(3,13," + cj + ",'" + dt.Rows[i]["xxgzdw"].ToString() + "');" + " ");
+                            ScriptBuffer.Append("cWeb.SetCellString(3,13," + cj + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["xxgzdw"].ToString()) + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,14," + cj + ",'" + dt_dwxx.Rows[0]["dwmc"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,15," + cj + ",'" + dt.Rows[i]["zymc"].ToString() + "');" + " ");
-                            ScriptBuffer.Append("cWeb.SetCellString(3,16," + cj + ",'" + dt.Rows[i]["zjhm"].ToString() + "');" + " ");
+                            ScriptBuffer.Append("cWeb.SetCellString(3,16," + cj + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["zjhm"].ToString()) + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,17," + cj + ",'" + dt.Rows[i]["bmd"].ToString() + "');" + " ");
 
 
@@ -142,10 +142,10 @@ namespace Web.Enrollment
                             ScriptBuffer.Append("cWeb.SetCellString(11,6," + cj + ",'" + dt.Rows[i]["ksbh"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(12,8," + cj + ",'" + dt_dwxx.Rows[0]["zsnd"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,12," + cj + ",'" + StringToAlert(dt.Rows[i]["xm"].ToString()) + "');" + " ");
-                            ScriptBuffer.Append("cWeb.SetCellString(11,13," + cj + ",'" + dt.Rows[i]["xxgzdw"].ToString() + "');" + " ");
+                            ScriptBuffer.Append("cWeb.SetCellString(11,13," + cj + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["xxgzdw"].ToString()) + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,14," + cj + ",'" + dt_dwxx.Rows[0]["dwmc"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,15," + cj + ",'" + dt.Rows[i]["zymc"].ToString() + "');" + " ");
-                            ScriptBuffer.Append("cWeb.SetCellString(11,16," + cj + ",'" + dt.Rows[i]["zjhm"].ToString() + "');" + " ");
+                            ScriptBuffer.Append("cWeb.SetCellString(11,16," + cj + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[i]["zjhm"].ToString()) + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,17," + cj + ",'" + dt.Rows[i]["bmd"].ToString() + "');" + " ");
 
 
@@ -241,10 +241,10 @@ namespace Web.Enrollment
                             ScriptBuffer.Append("cWeb.SetCellString(3,6," + cj + ",'" + dt.Rows[j]["ksbh"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(4,8," + cj + ",'" + dt_dwxx.Rows[0]["zsnd"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,12," + cj + ",'" + StringToAlert(dt.Rows[j]["xm"].ToString()) + "');" + " ");
-                            ScriptBuffer.Append("cWeb.SetCellString(3,13," + cj + ",'" + dt.Rows[j]["xxgzdw"].ToString() + "');" + " ");
+                            ScriptBuffer.Append("cWeb.SetCellString(3,13," + cj + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[j]["xxgzdw"].ToString()) + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,14," + cj + ",'" + dt_dwxx.Rows[0]["dwmc"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,15," + cj + ",'" + dt.Rows[j]["zymc"].ToString() + "');" + " ");
-                            ScriptBuffer.Append("cWeb.SetCellString(3,16," + cj + ",'" + dt.Rows[j]["zjhm"].ToString() + "');" + " ");
+                            ScriptBuffer.Append("cWeb.SetCellString(3,16," + cj + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[j]["zjhm"].ToString()) + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(3,17," + cj + ",'" + dt.Rows[j]["bmd"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(2,22," + cj + ",'');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(2,23," + cj + ",'');" + " ");
@@ -301,10 +301,10 @@ namespace Web.Enrollment
                             ScriptBuffer.Append("cWeb.SetCellString(11,6," + cj + ",'" + dt.Rows[j]["ksbh"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(12,8," + cj + ",'" + dt_dwxx.Rows[0]["zsnd"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,12," + cj + ",'" + StringToAlert(dt.Rows[j]["xm"].ToString()) + "');" + " ");
-                            ScriptBuffer.Append("cWeb.SetCellString(11,13," + cj + ",'" + dt.Rows[j]["xxgzdw"].ToString() + "');" + " ");
+                            ScriptBuffer.Append("cWeb.SetCellString(11,13," + cj + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[j]["xxgzdw"].ToString()) + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,14," + cj + ",'" + dt_dwxx.Rows[0]["dwmc"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,15," + cj + ",'" + dt.Rows[j]["zymc"].ToString() + "');" + " ");
-                            ScriptBuffer.Append("cWeb.SetCellString(11,16," + cj + ",'" + dt.Rows[j]["zjhm"].ToString() + "');" + " ");
+                            ScriptBuffer.Append("cWeb.SetCellString(11,16," + cj + ",'" + HttpUtility.JavaScriptStringEncode(dt.Rows[j]["zjhm"].ToString()) + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(11,17," + cj + ",'" + dt.Rows[j]["bmd"].ToString() + "');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(10,22," + cj + ",'');" + " ");
                             ScriptBuffer.Append("cWeb.SetCellString(10,23," + cj + ",'');" + " ");
