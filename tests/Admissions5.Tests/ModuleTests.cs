@@ -506,7 +506,7 @@ namespace Admissions5.Tests
 			b.Get("Web/Enrollment/bmgladd_ss.aspx");
 			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", college } }, null, "AdmissionSchoolList");
 			b.Post(new Dictionary<string, string> { { "MajorList", major } }, null, "MajorList");
-			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "R" + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "O'Brien" }, { "GenderList", "1" },
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "X" + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "O'Brien" }, { "GenderList", "1" },
 				{ "BirthDateBox", "2001-01-01" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012001010" + site.Run.Substring(1) + "5" }, { "ExamModeList", "21" },
 				{ "ApplicantTypeList", "11" } }, "Imagebutton1");
 			b.Get("Web/SystemManage/PostalUnitSettings.aspx");
