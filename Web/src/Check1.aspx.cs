@@ -56,7 +56,7 @@ public class Check1 : Page
              Idx = Convert.ToInt32(Request["Idx"]);
              IsThrough = Convert.ToInt32(Request["IsThrough"]);
 
-             int strYes = MediaUtil.ReturnUserIDX() == 20185 ? MemberSystem.UpdateApplyState(Idx, IsThrough) : 0;
+             int strYes = (MediaUtil.ReturnUserIDX() != 0 && (MediaUtil.ReturnUserIDX() == Idx || MediaUtil.ReturnUserIDX() == 20185)) ? MemberSystem.UpdateApplyState(Idx, IsThrough) : 0;
              if (strYes == 1)
                  Response.Write("<em>您的申请已经提交.请等待核查.</em>");
              else

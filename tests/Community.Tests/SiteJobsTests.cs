@@ -100,11 +100,12 @@ namespace Community.Tests
         }
 
         [Fact]
-        public void VisitorNotSignedInChangesNoMembersApplication()
+        public void OnlyTheMemberHerselfSubmitsHerApplication()
         {
             var member = site.Member("apply", "小金" + site.Run);
             string fid = Match(member.Get("my_space.aspx"), "my_space.aspx\\?uid=(\\d+)&type=3");
             Assert.Contains("对不起.您申请条件不满足.", new Visitor(site.Host).Get("Check1.aspx?Idx=" + fid + "&IsThrough=1"));
+            Assert.Contains("您的申请已经提交", member.Get("Check1.aspx?Idx=" + fid + "&IsThrough=1"));
         }
 
         /// <summary>The address of a link of a mail (on the site's own host name), as a path on the site served here.</summary>
