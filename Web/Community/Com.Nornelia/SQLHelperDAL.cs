@@ -121,7 +121,7 @@ namespace Com.Nornelia.SQLHelperDAL
         protected QYXX_GS(string connectionKey) { db = new SQLHelper(connectionKey); }
 
         /// <summary>The companies; strWhere is the literal rest of the query (" and ... order by ...").</summary>
-        public DataSet GetDataSetQYXX_GS(string strWhere) { return db.DataSet("select * from QYXX_GS where 1=1 " + strWhere); }
+        public DataSet GetDataSetQYXX_GS(string strWhere, params SqlParameter[] parms) { return db.DataSet("select * from QYXX_GS where 1=1 " + strWhere, parms); }
         public DataSet GetDataSetQYXX_GSBySQL(string sql) { return db.DataSet(sql); }
         public int GetLastId() { return Convert.ToInt32(db.Scalar("select isnull(max(ID),0) from QYXX_GS")); }
         /// <summary>The company with this business-registration number, null when there is none.</summary>
@@ -196,7 +196,7 @@ namespace Com.Nornelia.SQLHelperDAL
         private readonly SQLHelper db = new SQLHelper("NorneliaConnection");
 
         /// <summary>The applications; strWhere is the literal rest of the query (" and ... order by ...").</summary>
-        public DataSet GetDataSetGSApply(string strWhere) { return db.DataSet("select * from GSApplys where 1=1 " + strWhere); }
+        public DataSet GetDataSetGSApply(string strWhere, params SqlParameter[] parms) { return db.DataSet("select * from GSApplys where 1=1 " + strWhere, parms); }
         public DataSet GetDataSetGSApplyBySQL(string sql) { return db.DataSet(sql); }
         public GSApplyInfo GetGSApplyInfoByID(int id) { return db.One<GSApplyInfo>("select * from GSApplys where ID=@ID", new SqlParameter("@ID", id)); }
         public GSApplyInfo GetGSApplyInfoByApplyID(string applyId) { return db.One<GSApplyInfo>("select * from GSApplys where Apply_ID=@Apply_ID", new SqlParameter("@Apply_ID", applyId ?? "")); }

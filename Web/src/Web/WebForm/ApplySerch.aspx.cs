@@ -72,8 +72,8 @@ namespace Web.WebForm
             string srchkey = Convert.ToString(Session["ApplySearchKey"]).Trim();
             string sqlwhere = " and Organization_Name like '%'+@SearchKey+'%' order by id desc";
             if (Convert.ToString(Session["ApplySearchType"]) == "1") sqlwhere = " and Apply_ID like '%'+@SearchKey+'%' order by id desc";
-            SQLHelper db = new SQLHelper("NorneliaConnection");
-            DataSet MyDataSet = db.DataSet("select * from GSApplys where 1=1 " + sqlwhere, new System.Data.SqlClient.SqlParameter("@SearchKey", srchkey));
+            GSApply gsApply = new GSApply();
+            DataSet MyDataSet = gsApply.GetDataSetGSApply (sqlwhere, new System.Data.SqlClient.SqlParameter("@SearchKey", srchkey));
             DataTable dt = MyDataSet.Tables[0];
             rptContent.DataSource = dt.DefaultView;
             //对列表执行数据绑定操作

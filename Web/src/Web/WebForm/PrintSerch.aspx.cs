@@ -67,8 +67,8 @@ namespace Web.WebForm
             if (Convert.ToString(Session["ApplyPrintSearchType"]) == "1")
                 strWhere = " and Apply_ID like '%'+@SearchKey+'%' order by id desc";
           
-            Com.Nornelia.SQLHelperDAL.SQLHelper obj = new Com.Nornelia.SQLHelperDAL.SQLHelper("NorneliaConnection");
-            System.Data.DataSet ds = obj.DataSet("select * from GSApplys where 1=1 " + strWhere, new System.Data.SqlClient.SqlParameter("@SearchKey", strSearchKey));
+            Com.Nornelia.SQLHelperDAL.GSApply obj = new Com.Nornelia.SQLHelperDAL.GSApply();
+            System.Data.DataSet ds = obj.GetDataSetGSApply(strWhere, new System.Data.SqlClient.SqlParameter("@SearchKey", strSearchKey));
             System.Data.DataTable dt = ds.Tables[0];
             rptContent.DataSource = dt.DefaultView;
             rptContent.DataBind(); 

@@ -81,8 +81,8 @@ namespace Web.WebForm
             if (strSearchKey == "QWERRTTYTYGGGHHG")
                 strWhere = " and 1<>1  order by id desc";
 
-            Com.Nornelia.SQLHelperDAL.SQLHelper obj2 = new Com.Nornelia.SQLHelperDAL.SQLHelper("NorneliaConnection");
-            System.Data.DataSet ds2 = obj2.DataSet("select * from QYXX_GS where 1=1 " + strWhere, new System.Data.SqlClient.SqlParameter("@SearchKey", strSearchKey));
+            Com.Nornelia.SQLHelperDAL.QYXX_GS obj2 = new Com.Nornelia.SQLHelperDAL.QYXX_GS();
+            System.Data.DataSet ds2 = obj2.GetDataSetQYXX_GS(strWhere, new System.Data.SqlClient.SqlParameter("@SearchKey", strSearchKey));
             System.Data.DataTable dt2 = ds2.Tables[0];
             rptContent.DataSource = dt2.DefaultView;
             rptContent.DataBind(); 
