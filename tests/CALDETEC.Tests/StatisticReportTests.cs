@@ -212,14 +212,15 @@ namespace CALDETEC.Tests
 			site.SaleSetUp();
 			string name = "信封客户" + site.Run;
 			b.Get("CALDETEC/Web/CustomerInfo/NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=1&nProjectID=1&nCustomerID=&nEntityTypeID=1&sPageCode=CustomerInfo");
-			b.Post(new Dictionary<string, string> { { "txtCustomerName", name }, { "txtsMobile", "136" + site.Run }, { "txtsPostalNo", "100000" }, { "txtsAddress", "长安街2号" } }, "myUCButtonList$ibtSave");
+			b.Post(new Dictionary<string, string> { { "txtCustomerName", name }, { "txtsMobile", "136" + site.Run }, { "txtsPostalNo", "100000" }, { "txtsAddress", "长安街2号" }, { "ddlSaleActor", site.SalesmanID } }, "myUCButtonList$ibtSave");
 			b.Get("CALDETEC/Web/StatisticReport/SalesReport/RPTCustAddrSelCust.aspx");
 			b.Post(new Dictionary<string, string> { { "ddlProject", "1" }, { "txtName", name } }, "ibtQuery");
 			string frame = Opened(b, "../CustomerReport/RPTCustAddr.aspx");
 			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + frame);
 			Assert.Contains(name, b.Html);
-			// the same frame opened by the run's salesman, to whom the customer doesn't belong
-			Browser s = site.Login("s" + site.Run, "pw");
+			// the same frame opened by another salesman, to whom the customer doesn't belong
+			site.AddSalesman("t" + site.Run, "信封" + site.Run);
+			Browser s = site.Login("t" + site.Run, "pw");
 			s.Get("CALDETEC/Web/StatisticReport/SalesReport/" + frame);
 			Assert.Equal(200, s.Status);
 			Assert.DoesNotContain(name, s.Html);
