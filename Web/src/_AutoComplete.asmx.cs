@@ -317,9 +317,9 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         string flags = "1";
         string hospitalId = Session["HospitalID"].ToString();
         string strInsuranType = "医保";
-        if (str.Length > 3 && str[3] != "")
+        if (str.Length > 3 && str[3] != "" && str[3] != hospitalId)
         {
-            hospitalId = str[3];
+            return new string[0];
         }
         if (str.Length > 4 && str[4] != "")
         {
@@ -482,8 +482,8 @@ public partial class cyridex_AutoComplete : System.Web.Services.WebService
         {
             string[] str = contextKey.Split('|');
             strWhere += " where  ";
-            if (str.Length > 3 && str[3]!="")
-                parameters.Add(new SqlParameter("@hospitalId", str[3]));
+            if (str.Length > 3 && str[3]!="" && str[3] != Session["HospitalID"].ToString())
+                return new string[0];
             else
                 parameters.Add(new SqlParameter("@hospitalId", Session["HospitalID"].ToString()));
             strWhere += " (A.HospitalID=@hospitalId) ";

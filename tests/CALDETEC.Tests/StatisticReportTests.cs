@@ -48,6 +48,61 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void A_condition_whose_value_holds_an_ampersand_previews_the_rows_it_keeps()
+		{
+			Browser b = site.Login();
+			string name = Subscribed(b);
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(None, "btnAddModule");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
+			string contracts = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">合同</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "ddlDataView", contracts } }, null, "ddlDataView");
+			b.Post(None, "btAllout");
+			b.Post(None, "btNext");
+			b.Post(None, "btNext");
+			b.Post(new Dictionary<string, string> { { "tbTableLines", "1000" } }, "btNext");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignReport.aspx"));
+			string template = "与条件表" + site.Run;
+			b.Post(new Dictionary<string, string> { { "tbModalCode", "A" + site.Run }, { "tbModalName", template } }, "ibtSave");
+
+			// 客户 不等于 a name with an ampersand, added on the template list, then the preview
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
+			string id = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + template + "&lt;A" + site.Run + "&gt;</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "ddlDesignReportModal", id } }, null, "ddlDesignReportModal");
+			string field = Regex.Match(b.Html, "<option[^>]*value=\"([^\"]*)\">客户</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "lbField", field } }, null, "lbField");
+			b.Post(new Dictionary<string, string> { { "ddlStatement", "<>" }, { "tbValue", "张&李" + site.Run } }, "btAdd");
+			b.Post(None, "btPrintView");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignPerview.aspx"));
+			Assert.Equal(200, b.Status);
+			Assert.Contains(name, b.Html);
+		}
+
+		[Fact]
+		public void A_text_condition_added_on_the_third_step_of_a_new_template_previews_the_rows_it_keeps()
+		{
+			Browser b = site.Login();
+			string name = Subscribed(b);
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(None, "btnAddModule");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
+			string contracts = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">合同</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "ddlDataView", contracts } }, null, "ddlDataView");
+			b.Post(None, "btAllout");
+			b.Post(None, "btNext");
+			b.Post(None, "btNext");
+			// on the third step: 客户 不等于 a name no contract has, then the preview
+			string field = Regex.Match(b.Html, "<option[^>]*value=\"([^\"]*)\">客户</option>").Groups[1].Value;
+			b.Post(new Dictionary<string, string> { { "lbField", field } }, null, "lbField");
+			b.Post(new Dictionary<string, string> { { "ddlStatement", "<>" }, { "tbValue", "无此客户" + site.Run } }, "btAdd");
+			b.Post(new Dictionary<string, string> { { "tbTableLines", "1000" } }, "btPrintView");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignPerview.aspx"));
+			Assert.Equal(200, b.Status);
+			Assert.Contains(name, b.Html);
+		}
+
+		[Fact]
 		public void The_customer_visit_report_opened_without_a_data_page_frames_its_own_data_page()
 		{
 			Browser b = site.Login();
@@ -148,6 +203,27 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "UCProject$txtProject", "1" }, { "UCProject$txtBuildingRegions", "0" }, { "UCProject$txtBuildings", "0" }, { "ddlHouseUse", "-1" } }, b.Shown("查询"));
 			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + Opened(b, "ReportHouseChanges_Data.aspx"));
 			Assert.Contains(name, b.Html);
+		}
+
+		[Fact]
+		public void The_customer_address_frame_of_the_administrator_opened_by_a_salesman_lists_only_the_salesmans_customers()
+		{
+			Browser b = site.Login();
+			site.SaleSetUp();
+			string name = "信封客户" + site.Run;
+			b.Get("CALDETEC/Web/CustomerInfo/NewPersonCustomer.aspx?nReturnStatus=0&nCompanyID=1&nProjectID=1&nCustomerID=&nEntityTypeID=1&sPageCode=CustomerInfo");
+			b.Post(new Dictionary<string, string> { { "txtCustomerName", name }, { "txtsMobile", "136" + site.Run }, { "txtsPostalNo", "100000" }, { "txtsAddress", "长安街2号" }, { "ddlSaleActor", site.SalesmanID } }, "myUCButtonList$ibtSave");
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/RPTCustAddrSelCust.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" }, { "txtName", name } }, "ibtQuery");
+			string frame = Opened(b, "../CustomerReport/RPTCustAddr.aspx");
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + frame);
+			Assert.Contains(name, b.Html);
+			// the same frame opened by another salesman, to whom the customer doesn't belong
+			site.AddSalesman("t" + site.Run, "信封" + site.Run);
+			Browser s = site.Login("t" + site.Run, "pw");
+			s.Get("CALDETEC/Web/StatisticReport/SalesReport/" + frame);
+			Assert.Equal(200, s.Status);
+			Assert.DoesNotContain(name, s.Html);
 		}
 
 		[Fact]

@@ -63,6 +63,14 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void PartnerIdInTheAddressSignsNobodyIn()
+        {
+            var visitor = new Visitor(site.Host);
+            Assert.Contains("id=\"divlog\"", visitor.Get("Default.aspx?renrenid=" + site.Run));
+            Assert.Contains("[登录]", visitor.Get("mm_Space.aspx?renrenid=" + site.Run));
+        }
+
+        [Fact]
         public void VisitorRegistersSignsInEditsHerSpaceAndSignsOut()
         {
             var v = site.Member("reg", "小红" + site.Run);
@@ -89,6 +97,15 @@ namespace Community.Tests
                 "WebLogin1$ImageButton1.x", "1", "WebLogin1$ImageButton1.y", "1");
             Assert.Contains("小红" + site.Run, Visitor.Inner(signedIn, "id=\"WebLogin1_dstate\"") ?? signedIn);
             Assert.Contains("小红" + site.Run, Visitor.Inner(v.Get("Default.aspx"), "id=\"dstate\""));
+        }
+
+        [Fact]
+        public void OnlyTheMemberHerselfSubmitsHerApplication()
+        {
+            var member = site.Member("apply", "小金" + site.Run);
+            string fid = Match(member.Get("my_space.aspx"), "my_space.aspx\\?uid=(\\d+)&type=3");
+            Assert.Contains("对不起.您申请条件不满足.", new Visitor(site.Host).Get("Check1.aspx?Idx=" + fid + "&IsThrough=1"));
+            Assert.Contains("您的申请已经提交", member.Get("Check1.aspx?Idx=" + fid + "&IsThrough=1"));
         }
 
         /// <summary>The address of a link of a mail (on the site's own host name), as a path on the site served here.</summary>
@@ -350,6 +367,21 @@ namespace Community.Tests
             string cid = Match(comments, "rptItem(\\d+)\"[^>]*>(?:(?!rptItem).)*真漂亮");
             Assert.Contains("删除成功", owner.Post("Ajax_Comment.aspx", "op", "3", "fid", fid, "cid", cid));
             Assert.DoesNotContain("真漂亮", visitor.Get("Ajax_Comment.aspx?op=2&index=0&fid=" + fid));
+        }
+
+        [Fact]
+        public void MemberDeletesNoCommentOnAnotherMembersPage()
+        {
+            var owner = site.Member("cmtown", "小橙" + site.Run);
+            string fid = Match(owner.Get("my_space.aspx"), "my_space.aspx\\?uid=(\\d+)&type=3");
+            var fan = site.Member("cmtfan", "粉丝三" + site.Run);
+            string fanFid = Match(fan.Get("my_space.aspx"), "my_space.aspx\\?uid=(\\d+)&type=3");
+            Assert.StartsWith("1", fan.Post("Ajax_Comment.aspx", "op", "1", "fid", fid, "content", "你好"));
+            string cid = Match(new Visitor(site.Host).Get("Ajax_Comment.aspx?op=2&index=0&fid=" + fid), "rptItem(\\d+)");
+            // The fan, on her own page's id, cannot delete it; the owner can.
+            fan.Post("Ajax_Comment.aspx", "op", "3", "fid", fanFid, "cid", cid);
+            Assert.Contains("你好", new Visitor(site.Host).Get("Ajax_Comment.aspx?op=2&index=0&fid=" + fid));
+            Assert.Contains("删除成功", owner.Post("Ajax_Comment.aspx", "op", "3", "fid", fid, "cid", cid));
         }
 
         [Fact]

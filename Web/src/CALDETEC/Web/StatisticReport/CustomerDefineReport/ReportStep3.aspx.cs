@@ -286,7 +286,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 				sFieldDesc = "条件" + (lbStatement.Items.Count + 1) + " : " + sFieldDesc + " " + ddlStatement.SelectedItem.Text + " " + tbValue.Text;
 				try
 				{
-					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " ''" + DateTime.Parse(tbValue.Text).ToShortDateString() +"''";
+					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " '" + DateTime.Parse(tbValue.Text).ToShortDateString() +"'";
 				}
 				catch (FormatException)
 				{
@@ -297,17 +297,17 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			{
 				sFieldDesc = "条件" + (lbStatement.Items.Count + 1) + " : " + sFieldDesc + " " + ddlStatement.SelectedItem.Text + " " + tbValue.Text;
 				if (ddlStatement.SelectedItem.Value == "like")
-					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " ''%" + EscapeConditionValue(tbValue.Text) + "%''";
+					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " '%" + EscapeConditionValue(tbValue.Text) + "%'";
 				else
-					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " ''" + EscapeConditionValue(tbValue.Text) +"''";
+					sFieldName = sFieldName + " " + ddlStatement.SelectedItem.Value + " '" + EscapeConditionValue(tbValue.Text) +"'";
 			}
 			lbStatement.Items.Add(new ListItem(sFieldDesc,sFieldName));
 		}
 
-		// 条件值中的单引号按条件字符串的引号层级转义
+		// 条件值中的单引号转义为两个单引号
 		private string EscapeConditionValue(string sValue)
 		{
-			return sValue.Replace("'", "''''");
+			return sValue.Replace("'", "''");
 		}
 
 		// 对URL参数值进行编码
@@ -383,7 +383,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			string sCondition = "";
 			for (int i=0;i<lbStatement.Items.Count;i++)
 				sCondition = sCondition + " and " + lbStatement.Items[i].Value;
-			sCondition = sCondition.Replace("'","singlequotes");
+			Session["sDefaultCondition" + RPTMaster.Rows[0]["nTemplateID"].ToString()] = sCondition;
 
 			// 表内容
 			string sComponentsList = "";
@@ -416,12 +416,11 @@ namespace CALDETEC.Web.StatisticReport.CustomerDefineReport
 			url = url + "&nTemplateWidth=" + tbPageWidth.Text ;
 			url = url + "&nRowCounts=" + tbTableLines.Text ;
 			url = url + "&nMaxPageNo=1000";
-			url = url + "&sDefaultCondition=" + EncodeUrlValue(sCondition);
 			url = url + "&sComponentsList=" + sComponentsList;
 
 
 			string s = "<script language='JavaScript'>";
-			s += "\t\twindow.open ('" + url + "', 'PrintView') ";
+			s += "\t\twindow.open ('" + HttpUtility.JavaScriptStringEncode(url) + "', 'PrintView') ";
 			s += "</script>";
 			Response.Write(s);
 		}
