@@ -31,7 +31,7 @@ namespace CALDETEC.Tests
 			string template = "条件表" + site.Run;
 			b.Post(new Dictionary<string, string> { { "tbModalCode", "C" + site.Run }, { "tbModalName", template } }, "ibtSave");
 
-			// on the template list: the customer field, 不等于 and a name no contract has, added, then the preview
+			// on the template list: the customer field, 不等于 and a name no contract has (with an ampersand), added, then the preview
 			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
 			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
 			string id = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + template + "&lt;C" + site.Run + "&gt;</option>").Groups[1].Value;
@@ -39,40 +39,8 @@ namespace CALDETEC.Tests
 			string field = Regex.Match(b.Html, "<option[^>]*value=\"([^\"]*)\">客户</option>").Groups[1].Value;
 			Assert.NotEqual("", field);
 			b.Post(new Dictionary<string, string> { { "lbField", field } }, null, "lbField");
-			b.Post(new Dictionary<string, string> { { "ddlStatement", "<>" }, { "tbValue", "无此客户" + site.Run } }, "btAdd");
-			Assert.Contains("不等于 无此客户" + site.Run, b.Html);
-			b.Post(None, "btPrintView");
-			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignPerview.aspx"));
-			Assert.Equal(200, b.Status);
-			Assert.Contains(name, b.Html);
-		}
-
-		[Fact]
-		public void A_condition_whose_value_holds_an_ampersand_previews_the_rows_it_keeps()
-		{
-			Browser b = site.Login();
-			string name = Subscribed(b);
-			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
-			b.Post(None, "btnAddModule");
-			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
-			string contracts = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">合同</option>").Groups[1].Value;
-			b.Post(new Dictionary<string, string> { { "ddlDataView", contracts } }, null, "ddlDataView");
-			b.Post(None, "btAllout");
-			b.Post(None, "btNext");
-			b.Post(None, "btNext");
-			b.Post(new Dictionary<string, string> { { "tbTableLines", "1000" } }, "btNext");
-			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignReport.aspx"));
-			string template = "与条件表" + site.Run;
-			b.Post(new Dictionary<string, string> { { "tbModalCode", "A" + site.Run }, { "tbModalName", template } }, "ibtSave");
-
-			// 客户 不等于 a name with an ampersand, added on the template list, then the preview
-			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
-			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
-			string id = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + template + "&lt;A" + site.Run + "&gt;</option>").Groups[1].Value;
-			b.Post(new Dictionary<string, string> { { "ddlDesignReportModal", id } }, null, "ddlDesignReportModal");
-			string field = Regex.Match(b.Html, "<option[^>]*value=\"([^\"]*)\">客户</option>").Groups[1].Value;
-			b.Post(new Dictionary<string, string> { { "lbField", field } }, null, "lbField");
-			b.Post(new Dictionary<string, string> { { "ddlStatement", "<>" }, { "tbValue", "张&李" + site.Run } }, "btAdd");
+			b.Post(new Dictionary<string, string> { { "ddlStatement", "<>" }, { "tbValue", "无此&客户" + site.Run } }, "btAdd");
+			Assert.Contains("不等于 无此&amp;客户" + site.Run, b.Html);
 			b.Post(None, "btPrintView");
 			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/" + Opened(b, "CustomDesignPerview.aspx"));
 			Assert.Equal(200, b.Status);
