@@ -233,9 +233,9 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 			TraceDebug.nWriteLog(0,"财务设置","BankName/DeleteRecord()");
 			OperatorDetail myOperator = new OperatorDetail();
 			FinancialSettingMng myRule = new FinancialSettingMng();
-			int nBankID = int.Parse(dgdBankName.SelectedItem.Cells[2].Text);
 			try
 			{
+				int nBankID = int.Parse(dgdBankName.SelectedItem.Cells[2].Text);
 				int nReturn = myRule.nDeleteBank(nBankID,myOperator);
 
 				TraceDebug.nWriteLog(0,"财务设置","BankName/DeleteRecord() 执行完成");
