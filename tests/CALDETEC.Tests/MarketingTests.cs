@@ -165,6 +165,9 @@ namespace CALDETEC.Tests
 			Assert.NotEqual("", plan);
 			// the trial is saved under a name and applied; it is among the building's plans
 			b.Get("CALDETEC/Web/MarketingManage/PriceCalculation.aspx?nBuildingID=" + building + "&nFixPricePlanID=" + plan);
+			// the plan's sale income is its trial's (100 m2 at 8000 and at 8400), the building's is at the houses' prices
+			Assert.Equal("164.00", Regex.Match(b.Html, "id=\"lblCurrentotalSaleIncom\">([^<]*)<").Groups[1].Value);
+			Assert.Equal("160.00", Regex.Match(b.Html, "id=\"lblTotoalSaleIncome\">([^<]*)<").Groups[1].Value);
 			b.Post(None, "myUCPriceManageLeft$ibtSave");
 			b.Post(new Dictionary<string, string> { { "myUCPriceManageLeft$txtsFixPriceName", "方案" + site.Run } }, "myUCPriceManageLeft$ibtSubmit");
 			b.Post(None, "myUCPriceManageLeft$ibtApply");

@@ -186,7 +186,13 @@ namespace CALDETEC.Web.MarketingManage
             decimal dlSaleIncom = db1.dlForecastSaleAmount( PBDetail);
             TraceDebug.nWriteLog(3, "营销管理（价格管理页面层）", "nGetThisTimesProductCount()取取预计销售收入返回参数6：", "rdlForecastSaleAmount=" + dlSaleIncom.ToString());
             lblTotoalSaleIncome.Text = Math.Round(dlSaleIncom / 10000, 2).ToString();
-            lblCurrentotalSaleIncom.Text = Math.Round(dlSaleIncom / 10000, 2).ToString();
+            //本次定价方案的预计销售收入.
+            decimal dlCurrentSaleIncom = 0;
+            HousePriceStatDetail[] rHPSDetail = db1.rStatHousePrice(PBDetail, 1, nFixPricePlanID);
+            if (rHPSDetail != null)
+                foreach (HousePriceStatDetail myDetail in rHPSDetail)
+                    dlCurrentSaleIncom += myDetail.dlTotalAmount;
+            lblCurrentotalSaleIncom.Text = Math.Round(dlCurrentSaleIncom / 10000, 2).ToString();
                         
             TraceDebug.nWriteLog(3, "营销管理（价格管理页面层）",
                 "定价预测Calcaulation()：", "￥￥￥￥￥￥￥￥￥￥$End");
