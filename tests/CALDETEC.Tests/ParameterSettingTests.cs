@@ -50,5 +50,29 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtDelete");
 			Assert.DoesNotContain(Hobbies(b), r => r[1] == other);
 		}
+
+		[Theory]
+		[InlineData("FitmentManageParameter.aspx", "FitmentStandard")]
+		public void A_code_deleted_by_another_user_while_it_is_changed_is_not_saved(string page, string set)
+		{
+			Browser b = site.Login(), other = site.Login();
+			string code = page.Substring(0, 3) + site.Run;
+			b.Get("CALDETEC/Web/ParameterSetting/" + page);
+			b.Post(new Dictionary<string, string> { { "ddlParameter", set } }, null, "ddlParameter");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "txtParameterName", code }, { "txtParameterValue", code } }, "myUCButtonList$ibtSave");
+			b.Post(new Dictionary<string, string>(), null, FinancialOperateTests.Row(b, "dgdParameter", 2, code));
+			other.Get("CALDETEC/Web/ParameterSetting/" + page);
+			other.Post(new Dictionary<string, string> { { "ddlParameter", set } }, null, "ddlParameter");
+			other.Post(new Dictionary<string, string>(), null, FinancialOperateTests.Row(other, "dgdParameter", 2, code));
+			other.Post(new Dictionary<string, string>(), "myUCButtonList$ibtDelete");
+
+			// the change (its button saves at once, and so does 保存) writes nothing and the page answers
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
+			Assert.Equal(200, b.Status);
+			b.Post(new Dictionary<string, string> { { "txtParameterName", code + "改" } }, "myUCButtonList$ibtSave");
+			Assert.Equal(200, b.Status);
+			Assert.DoesNotContain(b.Grid("dgdParameter"), r => r.Length > 2 && r[2].StartsWith(code));
+		}
 	}
 }

@@ -215,9 +215,9 @@ namespace CALDETEC.Web.ParameterSetting
                 {
                     arrRuntimeDetail[0].sParameterCaption = txtParameterName.Text;
                     arrRuntimeDetail[0].sParameterValue = txtParameterValue.Text;
-                }
 
-                int nValue = new CALDETEC.DataAccess.RunTimeParameterDB().nUpdateRunTimeParameter(arrRuntimeDetail[0]);
+                    int nValue = new CALDETEC.DataAccess.RunTimeParameterDB().nUpdateRunTimeParameter(arrRuntimeDetail[0]);
+                }
                 // Rebinds first so the grid shows the saved text, then reloads the edit boxes.
                 dgdParameterBind(ddlParameter.SelectedItem.Value);
                 dataResh();
