@@ -201,9 +201,9 @@ namespace CALDETEC.Web.ParameterSetting {
                 {
                     ArrClsRunTimeSettingData[0].sParameterCaption=this.txtParameterName.Text;
                     ArrClsRunTimeSettingData[0].sParameterValue=this.txtParameterValue.Text;
+                    // The update uses the record found by the lookup above.
+                    int update=new DataAccess.RunTimeParameterDB().nUpdateRunTimeParameter(ArrClsRunTimeSettingData[0]);
                 }
-                // The update uses the record found by the lookup above.
-                int update=new DataAccess.RunTimeParameterDB().nUpdateRunTimeParameter(ArrClsRunTimeSettingData[0]);
                 this.dgdParameterBind(this.ddlParameter.SelectedItem.Value);
                 this.dataResh();
             }
