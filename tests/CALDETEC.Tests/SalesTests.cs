@@ -584,5 +584,15 @@ namespace CALDETEC.Tests
 			Assert.Equal(site.TemplateID, b.Field("ddlPaymentMethod"));
 			Assert.Contains("<option selected=\"selected\" value=\"" + site.TemplateID + "\">一次性付款" + site.Run + "</option>", b.Html);
 		}
+
+		[Fact]
+		public void The_house_events_page_frames_the_house_s_event_list()
+		{
+			site.SaleSetUp();
+			string house = site.Houses()[0];
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseEventMain.aspx?nHouseID=" + house);
+			Assert.Contains("src=\"../SalesSpecial/HouseEventHistory.aspx?nHouseID=" + house + "\"", b.Html);
+		}
 	}
 }

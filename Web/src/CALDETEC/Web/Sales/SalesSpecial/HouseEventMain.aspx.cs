@@ -39,7 +39,7 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 				{
 					nHouseID=int.Parse(Request.Params["nHouseID"].ToString());
 					txtHouseID.Text=nHouseID.ToString();
-					string urlquarry = "../SalesSpecial/HouseEventMain.aspx?HouseID="+nHouseID.ToString();
+					string urlquarry = "../SalesSpecial/HouseEventHistory.aspx?nHouseID="+nHouseID.ToString();
 					urlworkflow="../ActiveX.aspx?nControlID=5&HouseID="+nHouseID.ToString();
 					txtPrecedency.Text="<IFRAME id=\"showflowcontrol\" name=\"HouseEvent\" src=\""+urlquarry+"\" width=100% height=100% scrolling=no frameborder=0></IFRAME>";
 					lblActiveX.Text="<IFRAME id = \"ActiveX\" name=\"ActiveX\" src=\""+urlworkflow+"\"  width = 375 height = 350 scrolling=no frameborder=0></IFRAME>";
