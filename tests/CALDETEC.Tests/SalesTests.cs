@@ -586,6 +586,15 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void A_take_period_of_eighteen_months_is_reckoned_month_by_month()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/Sales/FlowControl/MonthTakeMoney.aspx?Amount=180000&TakePeriod=18&Rate=6");
+			b.Post(new Dictionary<string, string> { { "txtLow", "1" } }, "btnRun");
+			Assert.Equal(18, b.Grid("dgdDetail").Count - 1);
+		}
+
+		[Fact]
 		public void The_house_events_page_frames_the_house_s_event_list()
 		{
 			site.SaleSetUp();

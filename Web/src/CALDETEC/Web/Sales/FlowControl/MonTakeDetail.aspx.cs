@@ -52,13 +52,13 @@ namespace CALDETEC.Web.Sales.FlowControl
 					this.lblAmount.Text=Amount.ToString();
 				}
 				
-				if(aCheckData.IfStrToInt(Request.Params["Year"]))
+				if(aCheckData.IfStrToDecimal(Request.Params["Year"]))
 				{
-					Year=int.Parse(Request.Params["Year"].ToString());
-					this.lblYear.Text=Year.ToString();
-					// From here on Year holds months, e.g. 20 years gives 240. The label still
-					// shows years.
-					Year*=12;
+					decimal dlYear=decimal.Parse(Request.Params["Year"].ToString());
+					this.lblYear.Text=dlYear.ToString();
+					// From here on Year holds months, e.g. 20 years gives 240 and 1.5 gives 18. The
+					// label still shows years.
+					Year=(int)Math.Round(dlYear*12);
 				}
 				 
 				if(aCheckData.IfStrToDecimal(Request.Params["Rate"]))
