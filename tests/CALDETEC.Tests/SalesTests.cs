@@ -574,6 +574,11 @@ namespace CALDETEC.Tests
 			// the new contract goes on the set-up's template at 90%
 			b.Get("CALDETEC/Web/Sales/SalesSpecial/ChangeDiscount.aspx?nHouseID=" + house + "&nContractID=" + contract);
 			b.Post(new Dictionary<string, string> { { "ddlPaymentMethod", site.TemplateID } }, null, "ddlPaymentMethod");
+			// a preferential price of 10000 changed to 20000 takes 20000 off the total, not 30000
+			decimal total = decimal.Parse(b.Field("txtSaleTotalPrices"));
+			b.Post(new Dictionary<string, string> { { "ckbCacl", "on" }, { "txtPreferentialPrice", "10000" } });
+			b.Post(new Dictionary<string, string> { { "ckbCacl", "on" }, { "txtPreferentialPrice", "20000" } });
+			Assert.Equal(total - 20000, decimal.Parse(b.Field("txtSaleTotalPrices")));
 			b.Post(new Dictionary<string, string> { { "ckbCacl", "on" }, { "txtDiscount", "90" }, { "txtReason", "老客户" } }, "ibtNextNewContract");
 			b.Post(new Dictionary<string, string>(), "ibtFinish");
 

@@ -1292,6 +1292,11 @@ namespace CALDETEC.Web.Sales.SalesSpecial
 
 			if(ckbCacl.Checked)
 			{
+				//首先将总价带回txtToltal
+				int intCalcMark = new CheckData().nCalculateTxTValue(this.txtSaleUnitPrice,this.txtSaleTotalPrices,
+					this.txtDiscount,this.txtSaleArea,this.ddlCurrencySystem.SelectedItem.Value,decimal.Parse(this.lblTotalPrice.Text),2,
+					this.nGetCompanyID(),this.nGetProjectID());
+
                 //优惠价
                 decimal dlTemp1 = decimal.Parse(this.txtSaleTotalPrices.Text) - decimal.Parse(this.txtPreferentialPrice.Text);//总价差
                 this.txtSaleTotalPrices.Text = dlTemp1.ToString();
