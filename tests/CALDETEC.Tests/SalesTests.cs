@@ -594,9 +594,10 @@ namespace CALDETEC.Tests
 		public void A_take_period_of_eighteen_months_is_reckoned_month_by_month()
 		{
 			Browser b = site.Login();
-			b.Get("CALDETEC/Web/Sales/FlowControl/MonthTakeMoney.aspx?Amount=180000&TakePeriod=18&Rate=6");
+			// the mortgage as the subscription hands it on, with its cents
+			b.Get("CALDETEC/Web/Sales/FlowControl/MonthTakeMoney.aspx?Amount=180000.00&TakePeriod=18&Rate=0");
 			b.Post(new Dictionary<string, string> { { "txtLow", "1" } }, "btnRun");
-			Assert.Equal(18, b.Grid("dgdDetail").Count - 1);
+			Assert.Equal(Enumerable.Repeat("10000", 18), b.Grid("dgdDetail").Skip(1).Select(r => r[1]));
 		}
 
 		[Fact]

@@ -46,9 +46,9 @@ namespace CALDETEC.Web.Sales.FlowControl
 				int Year=0;//年限
 				int Type=0;//收款种类
 				Decimal Rate=0;//月利率
-				if(aCheckData.IfStrToInt(Request.Params["Amount"]))
+				if(aCheckData.IfStrToDecimal(Request.Params["Amount"]))
 				{
-					Amount=int.Parse(Request.Params["Amount"].ToString());
+					Amount=(int)Math.Round(decimal.Parse(Request.Params["Amount"].ToString()));
 					this.lblAmount.Text=Amount.ToString();
 				}
 				
