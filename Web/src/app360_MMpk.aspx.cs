@@ -106,7 +106,7 @@ public partial class app360_MMpk : System.Web.UI.Page
 
         int flag = PopularityTopSystem.InsertPollUserInfo(fid, ip);
         int pollcount = PopularityTopSystem.SelectPollListCount();
-        if (flag > 0)
+        if (flag <= 0)
         {
             msg = "<script>alert('一天只能给她投一次票噢！')</script";
             if (Convert.ToInt32(Session["i"]) < pollcount)

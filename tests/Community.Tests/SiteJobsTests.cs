@@ -433,6 +433,17 @@ namespace Community.Tests
         }
 
         [Fact]
+        public void FirstVoteOnThe360PkPageGivesHerAFirePoint()
+        {
+            var (member, fid, aid, caid) = MemberWithAlbum("pk360", "小秋" + site.Run, "秋天" + site.Run);
+            var visitor = new Visitor(site.Host);
+            int before = int.Parse(Match(visitor.Get("GirlShow.aspx?fid=" + fid), "火点 (\\d+)"));
+            string game = visitor.Get("app360_MMpk.aspx");
+            visitor.PostBack("app360_MMpk.aspx", game, "tfid", fid, "btn_Poll", "投票");
+            Assert.Equal((before + 1).ToString(), Match(visitor.Get("GirlShow.aspx?fid=" + fid), "火点 (\\d+)"));
+        }
+
+        [Fact]
         public void SearchFindsTheAlbumsMembersMade()
         {
             // The first search after the start builds the index: this album is made before it.
