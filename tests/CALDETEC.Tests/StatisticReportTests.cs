@@ -174,6 +174,25 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void The_project_customer_analysis_opened_for_a_project_frames_that_projects_data()
+		{
+			Browser b = site.Login();
+			string name = "分析项目" + site.Run;
+			string project = site.Project(b, name);
+			// a user of a system role left to no project, who has each project of the company in the list
+			b.Get("CALDETEC/Web/SystemAdministrate/RoleManage.aspx");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlnSystemRole", "4" } }, null, "ddlnSystemRole");
+			b.Post(new Dictionary<string, string> { { "txtsRoleName", "各项目" + site.Run }, { "txtsDefaultURL", "/Include/OperatorMain.aspx?sPageCode=MyInstance&ShowUrl=../MyHomePage/MyInstance.aspx" } }, "myUCButtonList$ibtSave");
+			site.AddSalesman("p" + site.Run, "分析" + site.Run, "各项目" + site.Run);
+			b = site.Login("p" + site.Run, "pw");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/ReportCustomer_Select.aspx?ReportLevel=3&nProjectID=" + project);
+			string frame = Opened(b, "ReportCustomerAnalyse_ixsafen.aspx");
+			Assert.Contains("&nProjectID=" + project + "&", frame);
+			Assert.Contains("&sName=" + name + "&", System.Uri.UnescapeDataString(frame));
+		}
+
+		[Fact]
 		public void The_customer_address_frame_of_the_administrator_opened_by_a_salesman_lists_only_the_salesmans_customers()
 		{
 			Browser b = site.Login();

@@ -113,7 +113,7 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
                     ddlProjectBind(nCompanyID);                    
                     try
                     {
-                        ddlProject.SelectedIndex=0;
+                        ddlSelected(ddlProject, nProjectID.ToString());
                         nProjectID = int.Parse(ddlProject.SelectedItem.Value);
                     }
                     catch
