@@ -171,6 +171,17 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "UCProject$txtProject", "1" }, { "UCProject$txtBuildingRegions", "0" }, { "UCProject$txtBuildings", "0" }, { "ddlHouseUse", "-1" } }, b.Shown("查询"));
 			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + Opened(b, "ReportHouseChanges_Data.aspx"));
 			Assert.Contains(name, b.Html);
+			// its 设置 opens this report's field picker: 换房原因 taken off and saved leaves the report without it, added back it shows again
+			b.Post(None, "ibtSet");
+			Assert.Equal(200, b.Status);
+			b.Post(None, null, Regex.Match(b.Html, "<td>Reason</td>.*?__doPostBack\\(&#39;([^&]+)&#39;", RegexOptions.Singleline).Groups[1].Value);
+			b.Post(None, "MyUCCustomField$ibtnLeft");
+			b.Post(None, "MyUCCustomField$ibtSave");
+			Assert.DoesNotContain("换房原因", b.Html);
+			b.Post(None, "ibtSet");
+			b.Post(new Dictionary<string, string> { { "MyUCCustomField$lstSelect", "Reason" } }, "MyUCCustomField$ibtnRight");
+			b.Post(None, "MyUCCustomField$ibtSave");
+			Assert.Contains("换房原因", b.Html);
 		}
 
 		[Fact]

@@ -6,13 +6,13 @@
 <asp:ImageButton ID="ibtnRightAll" runat="server" AlternateText="全部添加" />
 <asp:ImageButton ID="ibtnLeftAll" runat="server" AlternateText="全部移除" />
 <asp:ImageButton ID="ibtnLeft" runat="server" AlternateText="移除" />
-已选字段 <asp:ListBox ID="lstSelect" runat="server" />
+未选字段 <asp:ListBox ID="lstSelect" runat="server" DataTextField="FieldName" DataValueField="Field" />
 <asp:TextBox ID="txtUserID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtUp" runat="server" AlternateText="上移" />
 <asp:ImageButton ID="ibtDown" runat="server" AlternateText="下移" />
 <asp:TextBox ID="txtTempSelect" style="display:none" runat="server" />
 <asp:TextBox ID="txtTempPath" style="display:none" runat="server" />
-分组方式 <asp:DropDownList ID="ddlGroup" runat="server" AutoPostBack="true" />
+分组方式 <asp:DropDownList ID="ddlGroup" runat="server" AutoPostBack="true" DataTextField="FieldName" DataValueField="Field" />
 <asp:ImageButton ID="ibtGroup" runat="server" AlternateText="分组" />
 <table id="tableCustome" runat="server"></table>
 <asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
