@@ -229,9 +229,10 @@ namespace CALDETEC.Tests
 		{
 			Browser b = site.Login();
 			string name = Subscribed(b);
-			// a new template: the contracts object of the data dictionary, all its fields, the default layout
+			// a new template of the seed project: the contracts object of the data dictionary, all its fields, the default layout
 			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
 			b.Post(None, "btnAddModule");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
 			string contracts = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">合同</option>").Groups[1].Value;
 			b.Post(new Dictionary<string, string> { { "ddlDataView", contracts } }, null, "ddlDataView");
 			b.Post(None, "btAllout");
@@ -246,6 +247,7 @@ namespace CALDETEC.Tests
 
 			// the template list offers it; its preview lists the contracts under the fields' captions
 			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
 			string id = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + template + "&lt;R" + site.Run + "&gt;</option>").Groups[1].Value;
 			Assert.NotEqual("", id);
 			b.Post(new Dictionary<string, string> { { "ddlDesignReportModal", id } }, null, "ddlDesignReportModal");
