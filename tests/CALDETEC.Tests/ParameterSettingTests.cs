@@ -54,6 +54,7 @@ namespace CALDETEC.Tests
 		[Theory]
 		[InlineData("FitmentManageParameter.aspx", "FitmentStandard")]
 		[InlineData("MarketingManageParameter.aspx", "MarkingActivityTypeID")]
+		[InlineData("saleFlowParameter.aspx", "CustomerSortID")]
 		public void A_code_deleted_by_another_user_while_it_is_changed_is_not_saved(string page, string set)
 		{
 			Browser b = site.Login(), other = site.Login();

@@ -184,10 +184,10 @@ namespace CALDETEC.Web.ParameterSetting
 				{
 					runtimeParameter[0].sParameterCaption =this.txtParameterName.Text;
 					runtimeParameter[0].sParameterValue = this.txtParameterValue.Text;
-				}
 
-				int iRetVal;
-				iRetVal = new RunTimeParameterDB().nUpdateRunTimeParameter(runtimeParameter[0]);
+					int iRetVal;
+					iRetVal = new RunTimeParameterDB().nUpdateRunTimeParameter(runtimeParameter[0]);
+				}
 				
 				//页面数据列表操作
 				this.dgdParameterBind(ddlParameter.SelectedItem.Value);

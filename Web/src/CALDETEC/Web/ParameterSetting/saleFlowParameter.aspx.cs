@@ -171,8 +171,8 @@ namespace CALDETEC.Web.ParameterSetting
 				{
 					nRunTimeParameterDetail[0].sParameterCaption = txtParameterName.Text;
 					nRunTimeParameterDetail[0].sParameterValue = txtParameterValue.Text;
+					int i = nRunTimeParameterDB.nUpdateRunTimeParameter(nRunTimeParameterDetail[0]);
 				}
-				int i = nRunTimeParameterDB.nUpdateRunTimeParameter(nRunTimeParameterDetail[0]);
 				dgdParameterBind(ddlParameter.SelectedItem.Value);
 				dataResh();
 			}
