@@ -27,6 +27,32 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Enrollment_the_applicants_details_print_a_workplace_with_a_backslash()
+		{
+			// A registration (bmgladd_ss) found by its number on CandidateInfoPage and printed (dyksxxqkb_ss_print).
+			Browser b = site.Staff();
+			string college = "7" + site.Run.Substring(4), major = "0812" + site.Run.Substring(4) + "7", ksbh = "1000126" + site.Run + "07";
+			b.Get("Web/SystemManage/dmwh_yx.aspx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", college }, { "txtmc", "学院" + college } });
+			b.Get("Web/SystemManage/MajorManagePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", major }, { "txtmc", "专业" + major } });
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", college } }, null, "AdmissionSchoolList");
+			b.Post(new Dictionary<string, string> { { "MajorList", major } }, null, "MajorList");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "D" + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "李明" }, { "GenderList", "1" },
+				{ "BirthDateBox", "2001-01-01" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012001010" + site.Run.Substring(1) + "7" }, { "ExamModeList", "21" },
+				{ "ApplicantTypeList", "11" }, { "ExamUnitBox", "中科院\\计算所" } }, "Imagebutton1");
+			b.Get("Web/Enrollment/CandidateInfoPage.aspx");
+			b.Post(new Dictionary<string, string> { { "NameOrNumberTextBox", "D" + site.Run } }, "btnSearch");
+			Assert.Contains(ksbh, b.Html);
+			b.Post(new Dictionary<string, string>(), null, "linkPrint");
+			Assert.Contains("window.open('dyksxxqkb_ss_print.aspx')", b.Html);
+			b.Get("Web/Enrollment/dyksxxqkb_ss_print.aspx");
+			Assert.Contains("cWeb.SetCellString(7,9,0,'中科院\\\\计算所'); ", b.Html);
+		}
+
+		[Fact]
 		public void Retest_keeps_the_notice_of_the_retest()
 		{
 			Browser b = site.Staff();

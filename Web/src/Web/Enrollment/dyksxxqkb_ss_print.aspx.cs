@@ -271,7 +271,7 @@ namespace Web.Enrollment
             newstring = newstring.Replace("\r", "");
             newstring = newstring.Replace('\"', ' ');
             newstring = newstring.Replace("'", "");
-            return newstring;
+            return System.Web.HttpUtility.JavaScriptStringEncode(newstring);
         }
         #endregion
 
