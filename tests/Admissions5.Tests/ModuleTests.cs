@@ -518,6 +518,23 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Retest_the_roster_of_the_transfer_applicants_prints_a_name_with_a_backslash()
+		{
+			// A transfer applicant entered by the staff (Lrtjks_Edit) and printed from ExamineeStatisticsPage (Wxdrksmd_Print_ss).
+			Browser b = site.Staff();
+			string ksbh = "1000166" + site.Run + "87";
+			b.Get("Web/Retest/Lrtjks_Edit.aspx");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "W" + site.Run }, { "ExamineeNoBox", ksbh }, { "NameBox", "周\\转" }, { "IdNumberBox", "1101012000030" + site.Run },
+				{ "BirthDateBox", "2000-03-03" }, { "PoliticalScoreBox", "60" }, { "ForeignLanguageScoreBox", "60" }, { "Subject1ScoreBox", "100" }, { "Subject2ScoreBox", "90" },
+				{ "TotalScoreBox", "310" } }, "Imagebutton1");
+			Assert.Contains(ksbh, b.Html);
+			b.Post(new Dictionary<string, string>(), null, "btnPrint");
+			Assert.Contains("window.open('Wxdrksmd_Print_ss.aspx')", b.Html);
+			b.Get("Web/Retest/Wxdrksmd_Print_ss.aspx");
+			Assert.Matches("SetCellString\\(3,\\d+,\\d+,'周\\\\\\\\转'\\); ", b.Html);
+		}
+
+		[Fact]
 		public void Retest_the_form_of_an_applicant_transferred_out_with_his_record_prints_a_name_with_an_apostrophe()
 		{
 			// A registration (bmgladd_ss) transferred out with his transfer record (ExamineeTransferPage: 打印调剂记录) to a unit

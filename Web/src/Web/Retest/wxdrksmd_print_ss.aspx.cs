@@ -90,7 +90,7 @@ namespace Web.Retest
 			strstr=strstr.Replace('"', ' ');
 			strstr=strstr.Replace("'", "");
 				
-			return strstr;
+			return HttpUtility.JavaScriptStringEncode(strstr);
 		}
 
 		
