@@ -371,14 +371,14 @@ namespace Admissions5.Tests
 
 		/// <summary>An applicant registered (bmgladd_ss) for the masters' major in the exam mode given, with no scores;
 		/// returns his examinee number.</summary>
-		string RegisteredApplicant(Browser b, string n, string mode)
+		string RegisteredApplicant(Browser b, string n, string mode, string name = "周调")
 		{
 			string[] cm = site.MastersCollegeAndMajor(b);
 			string ksbh = "1000126" + site.Run + n;
 			b.Get("Web/Enrollment/bmgladd_ss.aspx");
 			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", cm[0] } }, null, "AdmissionSchoolList");
 			b.Post(new Dictionary<string, string> { { "MajorList", cm[1] } }, null, "MajorList");
-			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "W" + n + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "周调" }, { "GenderList", "1" },
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "W" + n + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", name }, { "GenderList", "1" },
 				{ "BirthDateBox", "2000-02-02" }, { "IdTypeList", "01" }, { "IdNumberBox", "11010120009" + n + site.Run }, { "ExamModeList", mode }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
 			Assert.Contains("bmgl_ss.aspx", b.Url);
 			return ksbh;
@@ -386,12 +386,26 @@ namespace Admissions5.Tests
 
 		/// <summary>An applicant of the national exam (<see cref="RegisteredApplicant"/>) let into the retest by the assessment
 		/// dialog (PgDailog); returns his examinee number.</summary>
-		string RetestApplicantWithoutScores(Browser b, string n)
+		string RetestApplicantWithoutScores(Browser b, string n, string name = "周调")
 		{
-			string ksbh = RegisteredApplicant(b, n, "21");
+			string ksbh = RegisteredApplicant(b, n, "21", name);
 			b.Get("Web/Retest/PgDailog.aspx?ksbh=" + ksbh);
 			b.Post(new Dictionary<string, string> { { "txtpgyy", "破格" } }, "btnSave");
 			return ksbh;
+		}
+
+		[Fact]
+		public void Retest_the_retest_applicants_sheets_and_scores_print_a_name_with_a_backslash()
+		{
+			// A retest applicant printed from CandidateListPage (全选, 打印: dyfstgjcb_ss_print) and Zhcjcx_ss (dyyxfszhcj_ss_print).
+			Browser b = site.Staff();
+			string college = site.MastersCollegeAndMajor(b)[0], ksbh = RetestApplicantWithoutScores(b, "41", "周\\转");
+			b.Get("Web/Retest/CandidateListPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlCollege", college } }, null, "ddlCollege");
+			b.Post(new Dictionary<string, string> { { "txtSearch", ksbh }, { "chkSel", "on" } }, null, "linkPrint");
+			Assert.Contains("window.open('dyfstgjcb_ss_print.aspx')", b.Html);
+			b.Get("Web/Retest/dyfstgjcb_ss_print.aspx");
+			Assert.Contains("cWeb.SetCellString(3,4,0,'周\\\\转'); ", b.Html);
 		}
 
 		[Fact]
