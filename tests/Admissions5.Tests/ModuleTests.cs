@@ -406,6 +406,11 @@ namespace Admissions5.Tests
 			Assert.Contains("window.open('dyfstgjcb_ss_print.aspx')", b.Html);
 			b.Get("Web/Retest/dyfstgjcb_ss_print.aspx");
 			Assert.Contains("cWeb.SetCellString(3,4,0,'周\\\\转'); ", b.Html);
+			b.Get("Web/Retest/Zhcjcx_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "txtksbh", ksbh } }, null, "cmdPint");
+			Assert.Contains("window.open('dyyxfszhcj_ss_print.aspx')", b.Html);
+			b.Get("Web/Retest/dyyxfszhcj_ss_print.aspx");
+			Assert.Contains("cWeb.SetCellString(3,4,0,'周\\\\转'); ", b.Html);
 		}
 
 		[Fact]

@@ -94,7 +94,7 @@ namespace Web.Retest
             sValue = sValue.Replace("\r", "");
             sValue = sValue.Replace('"', ' ');
             sValue = sValue.Replace("'", "");
-            return sValue;
+            return HttpUtility.JavaScriptStringEncode(sValue);
         }
         #region Web 窗体设计器生成的代码
         override protected void OnInit(EventArgs e)
