@@ -397,7 +397,8 @@ namespace Admissions5.Tests
 		[Fact]
 		public void Retest_the_retest_applicants_sheets_and_scores_print_a_name_with_a_backslash()
 		{
-			// A retest applicant printed from CandidateListPage (全选, 打印: dyfstgjcb_ss_print) and Zhcjcx_ss (dyyxfszhcj_ss_print).
+			// A retest applicant printed from CandidateListPage (全选, 打印: dyfstgjcb_ss_print), Zhcjcx_ss (dyyxfszhcj_ss_print) and
+			// Web_Retest_UnqualifiedExamListPage (dyfstjmd_ss_print).
 			Browser b = site.Staff();
 			string college = site.MastersCollegeAndMajor(b)[0], ksbh = RetestApplicantWithoutScores(b, "41", "周\\转");
 			b.Get("Web/Retest/CandidateListPage.aspx");
@@ -411,6 +412,11 @@ namespace Admissions5.Tests
 			Assert.Contains("window.open('dyyxfszhcj_ss_print.aspx')", b.Html);
 			b.Get("Web/Retest/dyyxfszhcj_ss_print.aspx");
 			Assert.Contains("cWeb.SetCellString(3,4,0,'周\\\\转'); ", b.Html);
+			b.Get("Web/Retest/Web_Retest_UnqualifiedExamListPage.aspx");
+			b.Post(new Dictionary<string, string> { { "SearchTextBox", ksbh } }, null, "linkPrint");
+			Assert.Contains("window.open('dyfstjmd_ss_print.aspx')", b.Html);
+			b.Get("Web/Retest/dyfstjmd_ss_print.aspx");
+			Assert.Contains("cWeb.SetCellString(3,6,0,'周\\\\转'); ", b.Html);
 		}
 
 		[Fact]

@@ -57,13 +57,13 @@ namespace Web.Retest
 					g1=2;ji=6;
 				}
 				
-				PrintScript.Append("cWeb.SetCellString("+g1+","+ji+","+szh+",'"+Tools.StringToAlert(ResultData.Tables[0].Rows[j]["ksbh"].ToString())+"'); ");
+				PrintScript.Append("cWeb.SetCellString("+g1+","+ji+","+szh+",'"+HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(ResultData.Tables[0].Rows[j]["ksbh"].ToString()))+"'); ");
 				col1=g1+1;
-				PrintScript.Append("cWeb.SetCellString("+col1+","+ji+","+szh+",'"+Tools.StringToAlert(ResultData.Tables[0].Rows[j]["xm"].ToString())+"'); ");
+				PrintScript.Append("cWeb.SetCellString("+col1+","+ji+","+szh+",'"+HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(ResultData.Tables[0].Rows[j]["xm"].ToString()))+"'); ");
 				col1=g1+2;
-				PrintScript.Append("cWeb.SetCellString("+col1+","+ji+","+szh+",'"+Tools.StringToAlert(ResultData.Tables[0].Rows[j]["xb"].ToString())+"'); ");
+				PrintScript.Append("cWeb.SetCellString("+col1+","+ji+","+szh+",'"+HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(ResultData.Tables[0].Rows[j]["xb"].ToString()))+"'); ");
 				col1=g1+3;
-				PrintScript.Append("cWeb.SetCellString("+col1+","+ji+","+szh+",'"+Tools.StringToAlert(ResultData.Tables[0].Rows[j]["mz"].ToString())+"'); ");
+				PrintScript.Append("cWeb.SetCellString("+col1+","+ji+","+szh+",'"+HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(ResultData.Tables[0].Rows[j]["mz"].ToString()))+"'); ");
 				ji++;																							
 			}
 			PrintScript.Append("cWeb.PrintSetSheetOpt(3);");
