@@ -282,6 +282,8 @@ namespace Admissions5.Tests
 			Assert.Contains("window.open('lqshb_print.aspx')", staff.Html);
 			staff.Get("Web/Tmsgl/lqshb_print.aspx");
 			Assert.Matches("'王芳'.*'" + unit + "'", staff.Html);
+			// His department's address (北京\海淀) keeps its backslash in the review form's print script.
+			Assert.Contains("cWeb.SetCellString(4,8,0,'北京\\\\海淀'); ", staff.Html);
 			staff.Get("Web/Tmsgl/tmsnlqPint.aspx");
 			Assert.Matches("拟录取考生一览表'.*'" + sqbh1 + "'\\); .*'王芳'", staff.Html);
 			// The office confirms the proposal (zbylqsh, status 5), and he sees it.
@@ -317,7 +319,7 @@ namespace Admissions5.Tests
 			student.Post(new Dictionary<string, string> { { student.Named("姓名"), name }, { student.Named("出生日期"), "2003-05-01" }, { student.Named("身份证号"), id },
 				{ student.Named("性别"), "2" }, { student.Named("学号"), "09" + site.Run }, { student.Named("所学专业"), "计算机" }, { student.Named("本专业人数"), "100" },
 				{ student.Named("专业排名"), "3" }, { student.Named("是否取得推免资格"), "0" }, { student.Named("联系电话"), "13800000000" }, { student.Named("推免工作主管部门"), unit },
-				{ student.Named("主管部门邮政编码"), "100871" }, { student.Named("主管部门通讯地址"), "北京" }, { student.Named("申请专业"), cm[1] },
+				{ student.Named("主管部门邮政编码"), "100871" }, { student.Named("主管部门通讯地址"), "北京\\海淀" }, { student.Named("申请专业"), cm[1] },
 				{ student.Named("是否申请硕博连读"), "0" } }, student.Shown("提交"));
 			Assert.Contains("result.aspx", student.Url);
 			return System.Text.RegularExpressions.Regex.Match(student.Html, "\\b\\d{8}\\b").Value;

@@ -95,7 +95,7 @@ namespace Web.Admissions
                             if (i % 20 == 0)
                             {
                                 stmp.Append("cWeb.SetCellString(2,2," + xi + ",'" + bt + "'); ");//表头
-                                stmp.Append("cWeb.SetCellString(3,5," + xi + ",'" + Tools.StringToAlert(dr["yxmc"].ToString()) + "'); ");//表头
+                                stmp.Append("cWeb.SetCellString(3,5," + xi + ",'" + System.Web.HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(dr["yxmc"].ToString())) + "'); ");//表头
 
                             }
 
@@ -103,18 +103,18 @@ namespace Web.Admissions
 
                             // Data occupies template rows 7 to 26 of each sheet.
                             int row = 7 + i % 20;//取余
-                            stmp.Append("cWeb.SetCellString(2," + row + "," + xi + ",'" + Tools.StringToAlert(dt.Rows[i]["ksbh"].ToString()) + "'); ");
-                            stmp.Append("cWeb.SetCellString(3," + row + "," + xi + ",'" + Tools.StringToAlert(dt.Rows[i]["xm"].ToString().Trim()) + "'); ");
-                            stmp.Append("cWeb.SetCellString(4," + row + "," + xi + ",'" + Tools.StringToAlert(dt.Rows[i]["sfyjs"].ToString()) + "'); ");
-                            stmp.Append("cWeb.SetCellString(5," + row + "," + xi + ",'" + Tools.StringToAlert(dt.Rows[i]["lqlb"].ToString()) + "'); ");
-                            stmp.Append("cWeb.SetCellString(6," + row + "," + xi + ",'" + Tools.StringToAlert(dt.Rows[i]["xxgzdw"].ToString()) + "'); ");
-                            stmp.Append("cWeb.SetCellString(7," + row + "," + xi + ",'" + Tools.StringToAlert(dt.Rows[i]["xsmc"].ToString()) + "'); ");
-                            stmp.Append("cWeb.SetCellString(8," + row + "," + xi + ",'" + Tools.StringToAlert(dt.Rows[i]["bkzy"].ToString()) + "'); ");
+                            stmp.Append("cWeb.SetCellString(2," + row + "," + xi + ",'" + System.Web.HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(dt.Rows[i]["ksbh"].ToString())) + "'); ");
+                            stmp.Append("cWeb.SetCellString(3," + row + "," + xi + ",'" + System.Web.HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(dt.Rows[i]["xm"].ToString().Trim())) + "'); ");
+                            stmp.Append("cWeb.SetCellString(4," + row + "," + xi + ",'" + System.Web.HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(dt.Rows[i]["sfyjs"].ToString())) + "'); ");
+                            stmp.Append("cWeb.SetCellString(5," + row + "," + xi + ",'" + System.Web.HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(dt.Rows[i]["lqlb"].ToString())) + "'); ");
+                            stmp.Append("cWeb.SetCellString(6," + row + "," + xi + ",'" + System.Web.HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(dt.Rows[i]["xxgzdw"].ToString())) + "'); ");
+                            stmp.Append("cWeb.SetCellString(7," + row + "," + xi + ",'" + System.Web.HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(dt.Rows[i]["xsmc"].ToString())) + "'); ");
+                            stmp.Append("cWeb.SetCellString(8," + row + "," + xi + ",'" + System.Web.HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(dt.Rows[i]["bkzy"].ToString())) + "'); ");
 
-                            stmp.Append("cWeb.SetCellString(9," + row + "," + xi + ",'" + Tools.StringToAlert(dt.Rows[i]["xddf"].ToString()) + "'); ");
-                            stmp.Append("cWeb.SetCellString(10," + row + "," + xi + ",'" + Tools.StringToAlert(dt.Rows[i]["dadf"].ToString()) + "'); ");
-                            stmp.Append("cWeb.SetCellString(11," + row + "," + xi + ",'" + Tools.StringToAlert(dt.Rows[i]["zsbfhf"].ToString()) + "'); ");
-                            stmp.Append("cWeb.SetCellString(12," + row + "," + xi + ",'" + Tools.StringToAlert(dt.Rows[i]["zsjg"].ToString()) + "'); ");
+                            stmp.Append("cWeb.SetCellString(9," + row + "," + xi + ",'" + System.Web.HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(dt.Rows[i]["xddf"].ToString())) + "'); ");
+                            stmp.Append("cWeb.SetCellString(10," + row + "," + xi + ",'" + System.Web.HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(dt.Rows[i]["dadf"].ToString())) + "'); ");
+                            stmp.Append("cWeb.SetCellString(11," + row + "," + xi + ",'" + System.Web.HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(dt.Rows[i]["zsbfhf"].ToString())) + "'); ");
+                            stmp.Append("cWeb.SetCellString(12," + row + "," + xi + ",'" + System.Web.HttpUtility.JavaScriptStringEncode(Tools.StringToAlert(dt.Rows[i]["zsjg"].ToString())) + "'); ");
                        
 
                         }

@@ -71,18 +71,18 @@ namespace Web.Enrollment
 					 
 					m=10; 
 				}  
-				ScriptBuffer.Append("cWeb.SetCellString(2,"+m+","+cell_num+",'"+Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["xh"].ToString())+"'); ");  
-				ScriptBuffer.Append("cWeb.SetCellString(3,"+m+","+cell_num+",'"+Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["bmh"].ToString())+"'); ");  
-				ScriptBuffer.Append("cWeb.SetCellString(4,"+m+","+cell_num+",'"+Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["ksbh"].ToString())+"'); ");  
-				ScriptBuffer.Append("cWeb.SetCellString(5,"+m+","+cell_num+",'"+Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["xm"].ToString())+"'); ");  
-				ScriptBuffer.Append("cWeb.SetCellString(6,"+m+","+cell_num+",'"+Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["xb"].ToString())+"'); ");  
-				ScriptBuffer.Append("cWeb.SetCellString(7,"+m+","+cell_num+",'"+Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["zymc"].ToString())+"'); ");  
-				ScriptBuffer.Append("cWeb.SetCellString(8,"+m+","+cell_num+",'"+Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["zzllmc"].ToString())+"'); ");  
-				ScriptBuffer.Append("cWeb.SetCellString(9,"+m+","+cell_num+",'"+Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["wgymc"].ToString())+"'); ");  
-				ScriptBuffer.Append("cWeb.SetCellString(10,"+m+","+cell_num+",'"+Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["ywk1mc"].ToString())+"'); ");  
-				ScriptBuffer.Append("cWeb.SetCellString(11,"+m+","+cell_num+",'"+Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["ywk2mc"].ToString())+"'); ");  
-				ScriptBuffer.Append("cWeb.SetCellString(12,"+m+","+cell_num+",'"+Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["tskm"].ToString())+"'); ");
-				ScriptBuffer.Append("cWeb.SetCellString(13,"+m+","+cell_num+",'"+Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["bz"].ToString())+"'); ");    
+				ScriptBuffer.Append("cWeb.SetCellString(2,"+m+","+cell_num+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["xh"].ToString()))+"'); ");  
+				ScriptBuffer.Append("cWeb.SetCellString(3,"+m+","+cell_num+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["bmh"].ToString()))+"'); ");  
+				ScriptBuffer.Append("cWeb.SetCellString(4,"+m+","+cell_num+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["ksbh"].ToString()))+"'); ");  
+				ScriptBuffer.Append("cWeb.SetCellString(5,"+m+","+cell_num+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["xm"].ToString()))+"'); ");  
+				ScriptBuffer.Append("cWeb.SetCellString(6,"+m+","+cell_num+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["xb"].ToString()))+"'); ");  
+				ScriptBuffer.Append("cWeb.SetCellString(7,"+m+","+cell_num+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["zymc"].ToString()))+"'); ");  
+				ScriptBuffer.Append("cWeb.SetCellString(8,"+m+","+cell_num+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["zzllmc"].ToString()))+"'); ");  
+				ScriptBuffer.Append("cWeb.SetCellString(9,"+m+","+cell_num+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["wgymc"].ToString()))+"'); ");  
+				ScriptBuffer.Append("cWeb.SetCellString(10,"+m+","+cell_num+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["ywk1mc"].ToString()))+"'); ");  
+				ScriptBuffer.Append("cWeb.SetCellString(11,"+m+","+cell_num+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["ywk2mc"].ToString()))+"'); ");  
+				ScriptBuffer.Append("cWeb.SetCellString(12,"+m+","+cell_num+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["tskm"].ToString()))+"'); ");
+				ScriptBuffer.Append("cWeb.SetCellString(13,"+m+","+cell_num+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(SummaryData.Tables[0].Rows[i]["bz"].ToString()))+"'); ");    
 				 
 				m=m+1; 
 			} 

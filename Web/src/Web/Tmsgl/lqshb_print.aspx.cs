@@ -53,30 +53,30 @@ namespace Web.Tmsgl
 					Results=new Admissions5.Component.Comm().GetList(sql);
 					if(Results.Tables[0].Rows.Count>0)
 					{
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,3,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["xm"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(5,3,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["xb"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(7,3,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["csrq"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,4,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["byyx"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(7,4,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["byzy"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,5,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["bzyrs"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(5,5,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["bzypm"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(7,5,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["sfqhb"].ToString())+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,3,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["xm"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(5,3,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["xb"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(7,3,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["csrq"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,4,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["byyx"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(7,4,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["byzy"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,5,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["bzyrs"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(5,5,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["bzypm"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(7,5,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["sfqhb"].ToString()))+"'); ");
 
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,6,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["cet4cj"].ToString()+"  "+Results.Tables[0].Rows[0]["cet6cj"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(7,6,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["lxdh"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(4,7,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["tmzgbm"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(7,7,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["yzbm"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(4,8,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["zgbmtxdz"].ToString())+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,6,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["cet4cj"].ToString()+"  "+Results.Tables[0].Rows[0]["cet6cj"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(7,6,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["lxdh"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(4,7,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["tmzgbm"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(7,7,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["yzbm"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(4,8,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["zgbmtxdz"].ToString()))+"'); ");
 
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,9,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["sqyx"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(7,9,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["sqzy"].ToString())+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,9,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["sqyx"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(7,9,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["sqzy"].ToString()))+"'); ");
 
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,12,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["lqyx"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,13,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["lqzy"].ToString())+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,12,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["lqyx"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,13,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["lqzy"].ToString()))+"'); ");
 						if(Results.Tables[0].Rows[0]["ds"].ToString()!="")
 						{
                             ScriptBuffer.Append(" cWeb.SetCellString(2,14,"+q+",'导师：'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(3,14,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["ds"].ToString())+"'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(3,14,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["ds"].ToString()))+"'); ");
 						}else
 						{
 							ScriptBuffer.Append(" cWeb.SetCellString(2,14,"+q+",''); ");
@@ -119,30 +119,30 @@ namespace Web.Tmsgl
 					Results=new Admissions5.Component.Comm().GetList(sql);
 					if(Results.Tables[0].Rows.Count>0)
 					{
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,3,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["xm"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(5,3,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["xb"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(7,3,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["csrq"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,4,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["byyx"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(7,4,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["byzy"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,5,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["bzyrs"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(5,5,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["bzypm"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(7,5,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["sfqhb"].ToString())+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,3,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["xm"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(5,3,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["xb"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(7,3,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["csrq"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,4,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["byyx"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(7,4,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["byzy"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,5,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["bzyrs"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(5,5,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["bzypm"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(7,5,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["sfqhb"].ToString()))+"'); ");
 						
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,6,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["cet4cj"].ToString()+"  "+Results.Tables[0].Rows[0]["cet6cj"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(7,6,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["lxdh"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(4,7,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["tmzgbm"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(7,7,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["yzbm"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(4,8,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["zgbmtxdz"].ToString())+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,6,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["cet4cj"].ToString()+"  "+Results.Tables[0].Rows[0]["cet6cj"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(7,6,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["lxdh"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(4,7,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["tmzgbm"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(7,7,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["yzbm"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(4,8,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["zgbmtxdz"].ToString()))+"'); ");
 
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,9,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["sqyx"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(7,9,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["sqzy"].ToString())+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,9,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["sqyx"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(7,9,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["sqzy"].ToString()))+"'); ");
 
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,12,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["lqyx"].ToString())+"'); ");
-                        ScriptBuffer.Append(" cWeb.SetCellString(3,13,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["lqzy"].ToString())+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,12,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["lqyx"].ToString()))+"'); ");
+                        ScriptBuffer.Append(" cWeb.SetCellString(3,13,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["lqzy"].ToString()))+"'); ");
 						if(Results.Tables[0].Rows[0]["ds"].ToString()!="")
 						{
                             ScriptBuffer.Append(" cWeb.SetCellString(2,14,"+q+",'导师：'); ");
-                            ScriptBuffer.Append(" cWeb.SetCellString(3,14,"+q+",'"+Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["ds"].ToString())+"'); ");
+                            ScriptBuffer.Append(" cWeb.SetCellString(3,14,"+q+",'"+HttpUtility.JavaScriptStringEncode(Admissions5.SystemFramework.Tools.StringToAlert(Results.Tables[0].Rows[0]["ds"].ToString()))+"'); ");
 						}else
 						{
 							ScriptBuffer.Append(" cWeb.SetCellString(2,14,"+q+",''); ");
