@@ -104,7 +104,7 @@ namespace Web.Admissions
             value1 = value1.Replace("\r", "");
             value1 = value1.Replace('"', ' ');
             value1 = value1.Replace("'", "");
-            return (value1);
+            return System.Web.HttpUtility.JavaScriptStringEncode(value1);
         }
 
         #region Web 窗体设计器生成的代码

@@ -99,7 +99,7 @@ namespace Web.Admissions
 			s=s.Replace("\r","");
 			s=s.Replace('"',' ');
 			s=s.Replace("'","");
-			return s;
+			return HttpUtility.JavaScriptStringEncode(s);
 		}
 
 		#region Web 窗体设计器生成的代码

@@ -101,7 +101,7 @@ namespace Web.Enrollment
 			val=val.Replace("\r","");
 			val=val.Replace('"',' ');
 			val=val.Replace("'","");
-			return val;
+			return HttpUtility.JavaScriptStringEncode(val);
 		}
 
         

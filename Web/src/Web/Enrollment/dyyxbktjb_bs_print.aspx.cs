@@ -87,7 +87,7 @@ namespace Web.Enrollment
             temp=temp.Replace("\r","");
             temp=temp.Replace('"',' ');
             temp=temp.Replace("'","");
-            return temp;
+            return HttpUtility.JavaScriptStringEncode(temp);
         }
 		#region Web 窗体设计器生成的代码
 		override protected void OnInit(EventArgs e)

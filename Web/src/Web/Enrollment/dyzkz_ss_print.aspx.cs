@@ -352,7 +352,7 @@ namespace Web.Enrollment
             result = result.Replace("\r", string.Empty);
             result = result.Replace('"', ' ');
             result = result.Replace("'", "");
-            return result;
+            return HttpUtility.JavaScriptStringEncode(result);
         }
 
         protected override void OnInit(EventArgs e)

@@ -190,7 +190,7 @@ namespace Web.Enrollment
             s = s.Replace("\r", "");
             s = s.Replace('\"', ' ');
             s = s.Replace("'", "");
-            return s;
+            return HttpUtility.JavaScriptStringEncode(s);
         }
 
 

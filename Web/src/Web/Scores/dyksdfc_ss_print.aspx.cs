@@ -1022,7 +1022,7 @@ namespace Web.Scores
            rstr = rstr.Replace("\r", "");
            rstr = rstr.Replace('"', ' ');
            rstr = rstr.Replace("'", "");
-           return rstr;
+           return System.Web.HttpUtility.JavaScriptStringEncode(rstr);
        }
 
         #region Web Form Designer generated code

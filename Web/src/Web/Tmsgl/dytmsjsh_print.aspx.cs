@@ -182,7 +182,7 @@ namespace Web.Tmsgl
 			value_new=value_new.Replace('"',' ');
 			value_new=value_new.Replace("'","");
 
-			return value_new;
+			return HttpUtility.JavaScriptStringEncode(value_new);
 		}
 
         protected StringBuilder ScriptBuilder = new StringBuilder();//用于存放字符，并在页面加载后写到前台

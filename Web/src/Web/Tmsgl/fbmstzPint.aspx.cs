@@ -93,7 +93,7 @@ namespace Web.Tmsgl
             ts = ts.Replace("\r", "");
             ts = ts.Replace((char)34, ' ');
             ts = ts.Replace("'", "");
-            return ts;
+            return HttpUtility.JavaScriptStringEncode(ts);
         }
 
         #region Web 窗体设计器生成的代码
