@@ -195,8 +195,8 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "ddlnSystemRole", "4" } }, null, "ddlnSystemRole");
 			b.Post(new Dictionary<string, string> { { "txtsRoleName", "各项目" + site.Run }, { "txtsDefaultURL", "/Include/OperatorMain.aspx?sPageCode=MyInstance&ShowUrl=../MyHomePage/MyInstance.aspx" } }, "myUCButtonList$ibtSave");
-			site.AddSalesman("p" + site.Run, "分析" + site.Run, "各项目" + site.Run);
-			b = site.Login("p" + site.Run, "pw");
+			site.AddSalesman("fx" + site.Run, "分析" + site.Run, "各项目" + site.Run);
+			b = site.Login("fx" + site.Run, "pw");
 			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/ReportCustomer_Select.aspx?ReportLevel=3&nProjectID=" + project);
 			string frame = Opened(b, "ReportCustomerAnalyse_ixsafen.aspx");
 			Assert.Contains("&nProjectID=" + project + "&", frame);
