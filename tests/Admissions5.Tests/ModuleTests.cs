@@ -27,6 +27,32 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Enrollment_the_applicants_details_print_a_workplace_with_a_backslash()
+		{
+			// A registration (bmgladd_ss) found by its number on CandidateInfoPage and printed (dyksxxqkb_ss_print).
+			Browser b = site.Staff();
+			string college = "7" + site.Run.Substring(4), major = "0812" + site.Run.Substring(4) + "7", ksbh = "1000126" + site.Run + "07";
+			b.Get("Web/SystemManage/dmwh_yx.aspx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", college }, { "txtmc", "学院" + college } });
+			b.Get("Web/SystemManage/MajorManagePage.aspx");
+			b.Post(new Dictionary<string, string> { { "drpyx", college } }, null, "drpyx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", major }, { "txtmc", "专业" + major } });
+			b.Get("Web/Enrollment/bmgladd_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", college } }, null, "AdmissionSchoolList");
+			b.Post(new Dictionary<string, string> { { "MajorList", major } }, null, "MajorList");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "D" + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "李明" }, { "GenderList", "1" },
+				{ "BirthDateBox", "2001-01-01" }, { "IdTypeList", "01" }, { "IdNumberBox", "1101012001010" + site.Run.Substring(1) + "7" }, { "ExamModeList", "21" },
+				{ "ApplicantTypeList", "11" }, { "ExamUnitBox", "中科院\\计算所" } }, "Imagebutton1");
+			b.Get("Web/Enrollment/CandidateInfoPage.aspx");
+			b.Post(new Dictionary<string, string> { { "NameOrNumberTextBox", "D" + site.Run } }, "btnSearch");
+			Assert.Contains(ksbh, b.Html);
+			b.Post(new Dictionary<string, string>(), null, "linkPrint");
+			Assert.Contains("window.open('dyksxxqkb_ss_print.aspx')", b.Html);
+			b.Get("Web/Enrollment/dyksxxqkb_ss_print.aspx");
+			Assert.Contains("cWeb.SetCellString(7,9,0,'中科院\\\\计算所'); ", b.Html);
+		}
+
+		[Fact]
 		public void Retest_keeps_the_notice_of_the_retest()
 		{
 			Browser b = site.Staff();
@@ -256,6 +282,8 @@ namespace Admissions5.Tests
 			Assert.Contains("window.open('lqshb_print.aspx')", staff.Html);
 			staff.Get("Web/Tmsgl/lqshb_print.aspx");
 			Assert.Matches("'王芳'.*'" + unit + "'", staff.Html);
+			// His department's address (北京\海淀) keeps its backslash in the review form's print script.
+			Assert.Contains("cWeb.SetCellString(4,8,0,'北京\\\\海淀'); ", staff.Html);
 			staff.Get("Web/Tmsgl/tmsnlqPint.aspx");
 			Assert.Matches("拟录取考生一览表'.*'" + sqbh1 + "'\\); .*'王芳'", staff.Html);
 			// The office confirms the proposal (zbylqsh, status 5), and he sees it.
@@ -291,7 +319,7 @@ namespace Admissions5.Tests
 			student.Post(new Dictionary<string, string> { { student.Named("姓名"), name }, { student.Named("出生日期"), "2003-05-01" }, { student.Named("身份证号"), id },
 				{ student.Named("性别"), "2" }, { student.Named("学号"), "09" + site.Run }, { student.Named("所学专业"), "计算机" }, { student.Named("本专业人数"), "100" },
 				{ student.Named("专业排名"), "3" }, { student.Named("是否取得推免资格"), "0" }, { student.Named("联系电话"), "13800000000" }, { student.Named("推免工作主管部门"), unit },
-				{ student.Named("主管部门邮政编码"), "100871" }, { student.Named("主管部门通讯地址"), "北京" }, { student.Named("申请专业"), cm[1] },
+				{ student.Named("主管部门邮政编码"), "100871" }, { student.Named("主管部门通讯地址"), "北京\\海淀" }, { student.Named("申请专业"), cm[1] },
 				{ student.Named("是否申请硕博连读"), "0" } }, student.Shown("提交"));
 			Assert.Contains("result.aspx", student.Url);
 			return System.Text.RegularExpressions.Regex.Match(student.Html, "\\b\\d{8}\\b").Value;
@@ -345,14 +373,14 @@ namespace Admissions5.Tests
 
 		/// <summary>An applicant registered (bmgladd_ss) for the masters' major in the exam mode given, with no scores;
 		/// returns his examinee number.</summary>
-		string RegisteredApplicant(Browser b, string n, string mode)
+		string RegisteredApplicant(Browser b, string n, string mode, string name = "周调")
 		{
 			string[] cm = site.MastersCollegeAndMajor(b);
 			string ksbh = "1000126" + site.Run + n;
 			b.Get("Web/Enrollment/bmgladd_ss.aspx");
 			b.Post(new Dictionary<string, string> { { "AdmissionSchoolList", cm[0] } }, null, "AdmissionSchoolList");
 			b.Post(new Dictionary<string, string> { { "MajorList", cm[1] } }, null, "MajorList");
-			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "W" + n + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", "周调" }, { "GenderList", "1" },
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "W" + n + site.Run }, { "ExamNoBox", ksbh }, { "NameBox", name }, { "GenderList", "1" },
 				{ "BirthDateBox", "2000-02-02" }, { "IdTypeList", "01" }, { "IdNumberBox", "11010120009" + n + site.Run }, { "ExamModeList", mode }, { "ApplicantTypeList", "11" } }, "Imagebutton1");
 			Assert.Contains("bmgl_ss.aspx", b.Url);
 			return ksbh;
@@ -360,12 +388,37 @@ namespace Admissions5.Tests
 
 		/// <summary>An applicant of the national exam (<see cref="RegisteredApplicant"/>) let into the retest by the assessment
 		/// dialog (PgDailog); returns his examinee number.</summary>
-		string RetestApplicantWithoutScores(Browser b, string n)
+		string RetestApplicantWithoutScores(Browser b, string n, string name = "周调")
 		{
-			string ksbh = RegisteredApplicant(b, n, "21");
+			string ksbh = RegisteredApplicant(b, n, "21", name);
 			b.Get("Web/Retest/PgDailog.aspx?ksbh=" + ksbh);
 			b.Post(new Dictionary<string, string> { { "txtpgyy", "破格" } }, "btnSave");
 			return ksbh;
+		}
+
+		[Fact]
+		public void Retest_the_retest_applicants_sheets_and_scores_print_a_name_with_a_backslash()
+		{
+			// A retest applicant printed from CandidateListPage (全选, 打印: dyfstgjcb_ss_print), Zhcjcx_ss (dyyxfszhcj_ss_print) and
+			// Web_Retest_UnqualifiedExamListPage (dyfstjmd_ss_print).
+			Browser b = site.Staff();
+			string college = site.MastersCollegeAndMajor(b)[0], ksbh = RetestApplicantWithoutScores(b, "41", "周\\转");
+			b.Get("Web/Retest/CandidateListPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlCollege", college } }, null, "ddlCollege");
+			b.Post(new Dictionary<string, string> { { "txtSearch", ksbh }, { "chkSel", "on" } }, null, "linkPrint");
+			Assert.Contains("window.open('dyfstgjcb_ss_print.aspx')", b.Html);
+			b.Get("Web/Retest/dyfstgjcb_ss_print.aspx");
+			Assert.Contains("cWeb.SetCellString(3,4,0,'周\\\\转'); ", b.Html);
+			b.Get("Web/Retest/Zhcjcx_ss.aspx");
+			b.Post(new Dictionary<string, string> { { "txtksbh", ksbh } }, null, "cmdPint");
+			Assert.Contains("window.open('dyyxfszhcj_ss_print.aspx')", b.Html);
+			b.Get("Web/Retest/dyyxfszhcj_ss_print.aspx");
+			Assert.Contains("cWeb.SetCellString(3,4,0,'周\\\\转'); ", b.Html);
+			b.Get("Web/Retest/Web_Retest_UnqualifiedExamListPage.aspx");
+			b.Post(new Dictionary<string, string> { { "SearchTextBox", ksbh } }, null, "linkPrint");
+			Assert.Contains("window.open('dyfstjmd_ss_print.aspx')", b.Html);
+			b.Get("Web/Retest/dyfstjmd_ss_print.aspx");
+			Assert.Contains("cWeb.SetCellString(3,6,0,'周\\\\转'); ", b.Html);
 		}
 
 		[Fact]
@@ -489,6 +542,23 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string> { { "dczt", "transferYesRadio" } }, null, "transferYesRadio");
 			b.Post(new Dictionary<string, string> { { b.CheckBoxBefore(ksbh), "on" } }, "cancelExportButton");
 			Assert.DoesNotContain(ksbh, b.Html);
+		}
+
+		[Fact]
+		public void Retest_the_roster_of_the_transfer_applicants_prints_a_name_with_a_backslash()
+		{
+			// A transfer applicant entered by the staff (Lrtjks_Edit) and printed from ExamineeStatisticsPage (Wxdrksmd_Print_ss).
+			Browser b = site.Staff();
+			string ksbh = "1000166" + site.Run + "87";
+			b.Get("Web/Retest/Lrtjks_Edit.aspx");
+			b.Post(new Dictionary<string, string> { { "RegistrationNoBox", "W" + site.Run }, { "ExamineeNoBox", ksbh }, { "NameBox", "周\\转" }, { "IdNumberBox", "1101012000030" + site.Run },
+				{ "BirthDateBox", "2000-03-03" }, { "PoliticalScoreBox", "60" }, { "ForeignLanguageScoreBox", "60" }, { "Subject1ScoreBox", "100" }, { "Subject2ScoreBox", "90" },
+				{ "TotalScoreBox", "310" } }, "Imagebutton1");
+			Assert.Contains(ksbh, b.Html);
+			b.Post(new Dictionary<string, string>(), null, "btnPrint");
+			Assert.Contains("window.open('Wxdrksmd_Print_ss.aspx')", b.Html);
+			b.Get("Web/Retest/Wxdrksmd_Print_ss.aspx");
+			Assert.Matches("SetCellString\\(3,\\d+,\\d+,'周\\\\\\\\转'\\); ", b.Html);
 		}
 
 		[Fact]

@@ -574,6 +574,11 @@ namespace CALDETEC.Tests
 			// the new contract goes on the set-up's template at 90%
 			b.Get("CALDETEC/Web/Sales/SalesSpecial/ChangeDiscount.aspx?nHouseID=" + house + "&nContractID=" + contract);
 			b.Post(new Dictionary<string, string> { { "ddlPaymentMethod", site.TemplateID } }, null, "ddlPaymentMethod");
+			// a preferential price of 10000 changed to 20000 takes 20000 off the total, not 30000
+			decimal total = decimal.Parse(b.Field("txtSaleTotalPrices"));
+			b.Post(new Dictionary<string, string> { { "ckbCacl", "on" }, { "txtPreferentialPrice", "10000" } });
+			b.Post(new Dictionary<string, string> { { "ckbCacl", "on" }, { "txtPreferentialPrice", "20000" } });
+			Assert.Equal(total - 20000, decimal.Parse(b.Field("txtSaleTotalPrices")));
 			b.Post(new Dictionary<string, string> { { "ckbCacl", "on" }, { "txtDiscount", "90" }, { "txtReason", "老客户" } }, "ibtNextNewContract");
 			b.Post(new Dictionary<string, string>(), "ibtFinish");
 
@@ -583,6 +588,26 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/Sales/SalesSpecial/ChangeDiscount.aspx?nHouseID=" + house + "&nHouseEventID=" + change);
 			Assert.Equal(site.TemplateID, b.Field("ddlPaymentMethod"));
 			Assert.Contains("<option selected=\"selected\" value=\"" + site.TemplateID + "\">一次性付款" + site.Run + "</option>", b.Html);
+		}
+
+		[Fact]
+		public void A_take_period_of_eighteen_months_is_reckoned_month_by_month()
+		{
+			Browser b = site.Login();
+			// the mortgage as the subscription hands it on, with its cents
+			b.Get("CALDETEC/Web/Sales/FlowControl/MonthTakeMoney.aspx?Amount=180000.00&TakePeriod=18&Rate=0");
+			b.Post(new Dictionary<string, string> { { "txtLow", "1" } }, "btnRun");
+			Assert.Equal(Enumerable.Repeat("10000", 18), b.Grid("dgdDetail").Skip(1).Select(r => r[1]));
+		}
+
+		[Fact]
+		public void The_house_events_page_frames_the_house_s_event_list()
+		{
+			site.SaleSetUp();
+			string house = site.Houses()[0];
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseEventMain.aspx?nHouseID=" + house);
+			Assert.Contains("src=\"../SalesSpecial/HouseEventHistory.aspx?nHouseID=" + house + "\"", b.Html);
 		}
 	}
 }

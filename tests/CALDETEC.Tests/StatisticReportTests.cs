@@ -171,6 +171,36 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "UCProject$txtProject", "1" }, { "UCProject$txtBuildingRegions", "0" }, { "UCProject$txtBuildings", "0" }, { "ddlHouseUse", "-1" } }, b.Shown("查询"));
 			b.Get("CALDETEC/Web/StatisticReport/SalesReport/" + Opened(b, "ReportHouseChanges_Data.aspx"));
 			Assert.Contains(name, b.Html);
+			// its 设置 opens this report's field picker: 换房原因 taken off and saved leaves the report without it, added back it shows again
+			b.Post(None, "ibtSet");
+			Assert.Equal(200, b.Status);
+			b.Post(None, null, Regex.Match(b.Html, "<td>Reason</td>.*?__doPostBack\\(&#39;([^&]+)&#39;", RegexOptions.Singleline).Groups[1].Value);
+			b.Post(None, "MyUCCustomField$ibtnLeft");
+			b.Post(None, "MyUCCustomField$ibtSave");
+			Assert.DoesNotContain("换房原因", b.Html);
+			b.Post(None, "ibtSet");
+			b.Post(new Dictionary<string, string> { { "MyUCCustomField$lstSelect", "Reason" } }, "MyUCCustomField$ibtnRight");
+			b.Post(None, "MyUCCustomField$ibtSave");
+			Assert.Contains("换房原因", b.Html);
+		}
+
+		[Fact]
+		public void The_project_customer_analysis_opened_for_a_project_frames_that_projects_data()
+		{
+			Browser b = site.Login();
+			string name = "分析项目" + site.Run;
+			string project = site.Project(b, name);
+			// a user of a system role left to no project, who has each project of the company in the list
+			b.Get("CALDETEC/Web/SystemAdministrate/RoleManage.aspx");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlnSystemRole", "4" } }, null, "ddlnSystemRole");
+			b.Post(new Dictionary<string, string> { { "txtsRoleName", "各项目" + site.Run }, { "txtsDefaultURL", "/Include/OperatorMain.aspx?sPageCode=MyInstance&ShowUrl=../MyHomePage/MyInstance.aspx" } }, "myUCButtonList$ibtSave");
+			site.AddSalesman("fx" + site.Run, "分析" + site.Run, "各项目" + site.Run);
+			b = site.Login("fx" + site.Run, "pw");
+			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/ReportCustomer_Select.aspx?ReportLevel=3&nProjectID=" + project);
+			string frame = Opened(b, "ReportCustomerAnalyse_ixsafen.aspx");
+			Assert.Contains("&nProjectID=" + project + "&", frame);
+			Assert.Contains("&sName=" + name + "&", System.Uri.UnescapeDataString(frame));
 		}
 
 		[Fact]
@@ -199,9 +229,10 @@ namespace CALDETEC.Tests
 		{
 			Browser b = site.Login();
 			string name = Subscribed(b);
-			// a new template: the contracts object of the data dictionary, all its fields, the default layout
+			// a new template of the seed project: the contracts object of the data dictionary, all its fields, the default layout
 			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
 			b.Post(None, "btnAddModule");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
 			string contracts = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">合同</option>").Groups[1].Value;
 			b.Post(new Dictionary<string, string> { { "ddlDataView", contracts } }, null, "ddlDataView");
 			b.Post(None, "btAllout");
@@ -216,6 +247,7 @@ namespace CALDETEC.Tests
 
 			// the template list offers it; its preview lists the contracts under the fields' captions
 			b.Get("CALDETEC/Web/StatisticReport/CustomerDefineReport/ReportModuleList.aspx");
+			b.Post(new Dictionary<string, string> { { "ddlProject", "1" } }, null, "ddlProject");
 			string id = Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + template + "&lt;R" + site.Run + "&gt;</option>").Groups[1].Value;
 			Assert.NotEqual("", id);
 			b.Post(new Dictionary<string, string> { { "ddlDesignReportModal", id } }, null, "ddlDesignReportModal");

@@ -46,19 +46,19 @@ namespace CALDETEC.Web.Sales.FlowControl
 				int Year=0;//年限
 				int Type=0;//收款种类
 				Decimal Rate=0;//月利率
-				if(aCheckData.IfStrToInt(Request.Params["Amount"]))
+				if(aCheckData.IfStrToDecimal(Request.Params["Amount"]))
 				{
-					Amount=int.Parse(Request.Params["Amount"].ToString());
+					Amount=(int)Math.Round(decimal.Parse(Request.Params["Amount"].ToString()));
 					this.lblAmount.Text=Amount.ToString();
 				}
 				
-				if(aCheckData.IfStrToInt(Request.Params["Year"]))
+				if(aCheckData.IfStrToDecimal(Request.Params["Year"]))
 				{
-					Year=int.Parse(Request.Params["Year"].ToString());
-					this.lblYear.Text=Year.ToString();
-					// From here on Year holds months, e.g. 20 years gives 240. The label still
-					// shows years.
-					Year*=12;
+					decimal dlYear=decimal.Parse(Request.Params["Year"].ToString());
+					this.lblYear.Text=dlYear.ToString();
+					// From here on Year holds months, e.g. 20 years gives 240 and 1.5 gives 18. The
+					// label still shows years.
+					Year=(int)Math.Round(dlYear*12);
 				}
 				 
 				if(aCheckData.IfStrToDecimal(Request.Params["Rate"]))
