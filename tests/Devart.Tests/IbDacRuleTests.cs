@@ -102,6 +102,18 @@ namespace Devart.Tests
         }
 
         [Fact]
+        public void DescriptorEntriesFollowTheHeaderInTheirBlock()
+        {
+            using (TSQLDA da = new TSQLDA(null, TXSQLVARType.vtGDS))
+            {
+                da.AllocSQLDA(2);
+                Assert.Equal(2, da.Sqln);
+                da.GetSQLVars(1).sqltype = 449;
+                Assert.Equal(449, System.Runtime.InteropServices.Marshal.ReadInt16(da.FXSQLDA, 20 + 152));
+            }
+        }
+
+        [Fact]
         public void ScriptDatabaseNamesSplitIntoServerProtocolAndPath()
         {
             TUniConnection c = new TUniConnection(null);

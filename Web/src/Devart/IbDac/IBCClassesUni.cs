@@ -189,9 +189,9 @@ public partial class TSQLDA : IDisposable
           this.FXSQLVARs[i] = new TSQLVARAccessor(this);
           // Each variable entry follows the 20-byte header at a fixed stride: 152 bytes for
           // vtXSQLVAR and 300 otherwise, so entry 2 of a vtXSQLVAR block starts at offset 20 + 2 *
-          // 152 = 324. The pointer is passed through int, which assumes addresses fit in 32 bits.
-          if (FXSQLVARType == TXSQLVARType.vtGDS) FXSQLVARs[i].SetXSQLVAR((IntPtr)((int)(FXSQLDA) + 20 + i * 152), FXSQLVARType);
-          else FXSQLVARs[i].SetXSQLVAR((IntPtr)((int)(FXSQLDA) + 20 + i * 300), FXSQLVARType);
+          // 152 = 324.
+          if (FXSQLVARType == TXSQLVARType.vtGDS) FXSQLVARs[i].SetXSQLVAR(FXSQLDA + 20 + i * 152, FXSQLVARType);
+          else FXSQLVARs[i].SetXSQLVAR(FXSQLDA + 20 + i * 300, FXSQLVARType);
         }
         // Sqln is set last, so a later call with the same n skips reallocation; Sqld starts equal
         // to the allocated count.
