@@ -82,6 +82,28 @@ namespace Devart.Tests
             Assert.Equal("select * from [where] w join (select a from b where c = 1) s on 1 = 1 ".Length, q.FindClausePos());
         }
 
+        private sealed class Script : TMSScriptProcessor
+        {
+            public readonly System.Collections.Generic.List<string> Sent = new System.Collections.Generic.List<string>();
+            public Script(TDAScript Owner) : base(Owner) { }
+            protected internal override void DoBeforeStatementExecute(ref string SQL, int StatementType, ref bool Omit)
+            {
+                Sent.Add(StatementType + " " + SQL);
+                Omit = true;
+            }
+        }
+
+        [Fact]
+        public void AProcedureOfAScriptIsAWholeDefinitionThoughBlanksOrCommentsLieInIt()
+        {
+            TDAScript script = new TDAScript(null);
+            script.SQL.Text = "CREATE /* sales */ PROCEDURE p AS SELECT 1;\nALTER\nFUNCTION f() RETURNS TABLE AS RETURN SELECT 1 x;\nSELECT 3;";
+            Script p = new Script(script);
+            p.ExecuteScript();
+            Assert.Equal(new[] { "32768 CREATE /* sales */ PROCEDURE p AS SELECT 1", "32768 ALTER\r\nFUNCTION f() RETURNS TABLE AS RETURN SELECT 1 x", "0 SELECT 3" },
+                p.Sent.ToArray());
+        }
+
         [Fact]
         public void OleDbColumnTypesBecomeFieldTypes()
         {

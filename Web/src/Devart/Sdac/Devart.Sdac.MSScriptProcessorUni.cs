@@ -46,8 +46,8 @@ namespace Devart.Sdac
     protected internal override void CheckLexem(int Code, ref int StatementType, ref bool Omit)
     {
       // EXEC and EXECUTE are left out of the window, so "EXEC sp" cannot look like a CREATE or
-      // ALTER prefix.
-      if ((Code != (int)TMSLexem.sExec) && (Code != (int)TMSLexem.sExecute))
+      // ALTER prefix; so are blanks and comments, so "CREATE /* x */ PROCEDURE" still matches.
+      if ((Code != (int)TMSLexem.sExec) && (Code != (int)TMSLexem.sExecute) && (Code != TParser.lcBlank) && (Code != TParser.lcComment))
       {
         int j = 0;
         for (int Index = j; Index <= this.FCodes.Length - 1 - 1; Index++)
