@@ -177,6 +177,9 @@ namespace Devart.IbDac
 						QueueEvents();
 					}
 				}
+				// The events are cancelled here, on the thread that reads their buffers, so
+				// Terminate cannot free them under CheckEvents or QueueEvents.
+				CancelEvents();
 			}
 			catch (System.Exception)
 			{
@@ -221,9 +224,6 @@ namespace Devart.IbDac
 		public void Terminate()
 		{
 			base.Terminate();
-			// Events are cancelled before the signal is set, so the woken loop does not queue them
-			// again.
-			CancelEvents();
 			FSignal.SetEvent();
 		}
 		#endregion
