@@ -102,6 +102,30 @@ namespace Devart.Tests
         }
 
         [Fact]
+        public void ARowWithOneDataFieldIsLockedByUpdatingThatField()
+        {
+            TUniConnection c = new TUniConnection(null);
+            c.ProviderName = "InterBase";
+            TUniQuery q = new TUniQuery(null);
+            q.Connection = c;
+            q.CreateIRecordSet();
+            TCustomIBCSQLGenerator g = (TCustomIBCSQLGenerator)((TDADataSetService)q.FDataSetService).SQLGenerator;
+            g.FTableInfo = new TCRTableInfo(null);
+            g.FTableInfo.TableNameFull = "EMP";
+            TIBCFieldDesc name = new TIBCFieldDesc();
+            name.Name = "NAME";
+            name.ActualName = "NAME";
+            name.FieldNo = 1;
+            TKeyAndDataFields kd = new TKeyAndDataFields();
+            kd.KeyFieldDescs = new TCRFieldDesc[0];
+            kd.DataFieldDescs = new TCRFieldDesc[] { name };
+            // with no server version known, the row is locked by setting its field to itself
+            g.GenerateLockSQL(kd, -1);
+            Assert.Equal("UPDATE EMP\r\nSET\r\n  NAME = ?\r\nWHERE\r\n  NAME IS NULL",
+                g.FHeaderSB.ToString() + g.FFldSB + g.FMiddleSB + g.FFldParamSB + g.FCondSB + g.FFooterSB);
+        }
+
+        [Fact]
         public void DescriptorEntriesFollowTheHeaderInTheirBlock()
         {
             using (TSQLDA da = new TSQLDA(null, TXSQLVARType.vtGDS))

@@ -39,9 +39,9 @@ namespace Devart.IbDac
 		}
 		else
 		{	
-			// The fallback form is built only when there are two or more data fields; with fewer,
-			// no lock SQL is produced.
-			if ((KeyAndDataFields.DataFieldDescs?.Length ?? 0) - 1 > 0)
+			// The fallback form needs one data field to set to itself; without any, no lock SQL is
+			// produced.
+			if ((KeyAndDataFields.DataFieldDescs?.Length ?? 0) > 0)
 			{
 				FHeaderSB.Append("UPDATE ");
 				FHeaderSB.Append(SQLInfo.NormalizeName(FTableInfo.TableNameFull, FDataSet.Options.QuoteNames, false));
