@@ -106,6 +106,21 @@ namespace Devart.Tests
             Assert.Equal(TConnectMode.cmSysDBA, m);
             OraClassesUni.ParseConnectString("hr", ref u, ref p, ref s, ref m);
             Assert.Equal(new[] { "hr", "", "" }, new[] { u, p, s });
+
+            // a script's CONNECT opens its connection in the mode it names (the connect itself
+            // can't run here: the connection needs the Windows API)
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.UniDac.Oracle.Units.OracleUniProvider).TypeHandle);
+            TUniConnection c = new TUniConnection(null);
+            c.ProviderName = "Oracle";
+            TUniScript script = new TUniScript(null);
+            script.Connection = c;
+            TOraScriptProcessor sp = new TOraScriptProcessor(script);
+            string sql = "CONNECT sys/pw@orcl AS SYSDBA";
+            bool omit = false;
+            Assert.ThrowsAny<Exception>(() => sp.DoBeforeStatementExecute(ref sql, 258, ref omit));
+            Assert.Equal(new[] { "sys", "pw", "orcl" }, new[] { c.Username, c.Password, c.Server });
+            TOption mode = c.GetProvider().GetConnectionOptions().FindOption("ConnectMode");
+            Assert.Equal(TConnectMode.cmSysDBA, mode.GetValue(c.SpecificOptions.get_Values("Oracle.ConnectMode")));
         }
 
         [Fact]

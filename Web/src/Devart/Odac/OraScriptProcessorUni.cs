@@ -223,6 +223,7 @@ namespace Devart.Odac
 						P.Username = U;
 						P.Password = T;
 						P.Server = S;
+						(P as Devart.UniDac.TUniConnection).SpecificOptions.set_Values("Oracle.ConnectMode", Q.ToString());
 						P.Connect();
 						Omit = true;
 						break;
