@@ -124,6 +124,17 @@ namespace Devart.Tests
         }
 
         [Fact]
+        public void AWaitThatTimesOutGoesOnWhenTheTimeoutHandlerSaysSo()
+        {
+            // its listen connection needs the Windows API, so the alerter is taken without it
+            TOCIAlerter a = (TOCIAlerter)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(TOCIAlerter));
+            a.SetProp(1061, 5);
+            Assert.False(a.ProcessError(1));
+            a.OnTimeOut += (ref bool Continue) => Continue = true;
+            Assert.True(a.ProcessError(1));
+        }
+
+        [Fact]
         public void OracleDatesAndPrecisionsConvert()
         {
             IntPtr buf = Marshal.AllocHGlobal(7);

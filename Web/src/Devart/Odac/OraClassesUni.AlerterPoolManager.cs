@@ -185,13 +185,11 @@ namespace Devart.Odac {
 			{
 				if (FTimeOut >= 0)
 				{
-					// The result is false unless the UI handler flips it while this thread blocks
-					// on FResponseEvent. The listen thread then either sleeps FInterval seconds or
-					// stops.
+					// The result is false unless the OnTimeOut handler, called on this thread (a
+					// server process has no message window), sets it. Left false, the listen
+					// thread either sleeps FInterval seconds or stops.
 					result = false;
-					FResponseEvent.ResetEvent();
-					Borland.Vcl.Units.Windows.PostMessage(OraClassesUni.hODACWindow, 1031u, (int)GCHandle, 0);
-					FResponseEvent.WaitFor(uint.MaxValue);
+					DoOnTimeout(ref result);
 				}
 				else
 					result = true;
