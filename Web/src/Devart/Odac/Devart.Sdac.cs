@@ -833,7 +833,7 @@ namespace Devart.Odac
 	/// <param name="buf">Buffer where the message text is returned. Must be allocated by caller</param>
 	/// <returns>Error код. 0 is success, 1 is failure</returns>
 	[Borland.Delphi.TUnitName("Devart.Odac.OraCallUni")]
-	public delegate int _oermsg(short rcode, string buf);
+	public delegate int _oermsg(short rcode, IntPtr buf);
 
 	/// <summary>
 	/// oexec
