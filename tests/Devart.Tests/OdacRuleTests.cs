@@ -135,6 +135,22 @@ namespace Devart.Tests
         }
 
         [Fact]
+        public void AnAlertReceivedReachesTheOnEventHandler()
+        {
+            // its listen connection needs the Windows API, so the alerter is taken without it
+            TOCIAlerter a = (TOCIAlerter)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(TOCIAlerter));
+            a.FWaitCommand = new TOCICommand();
+            a.FWaitCommand.ParseSQL("begin DBMS_ALERT.WaitAny(:Name, :Message, :Status, :TimeOut); end;", a.FWaitCommand.Params);
+            a.FWaitCommand.Params.ParamByName("Name").SetValue("ORDERS");
+            a.FWaitCommand.Params.ParamByName("Message").SetValue("order 7 paid");
+            a.FWaitCommand.Params.ParamByName("Status").SetValue(0);
+            string received = null;
+            a.OnEvent = (EventName, Message) => received = EventName + ": " + Message;
+            Assert.True(a.ProcessWaitResult());
+            Assert.Equal("ORDERS: order 7 paid", received);
+        }
+
+        [Fact]
         public void OracleDatesAndPrecisionsConvert()
         {
             IntPtr buf = Marshal.AllocHGlobal(7);

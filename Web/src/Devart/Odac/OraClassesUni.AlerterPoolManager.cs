@@ -160,13 +160,9 @@ namespace Devart.Odac {
 					Msg.Free();
 				else
 				{
-					FResponseEvent.ResetEvent();
-					// Hands the message to the UI thread. The window handler gets this alerter's
-					// handle in wParam and a new handle to Msg in lParam. The thread then blocks
-					// until FResponseEvent is set, so a later wait cannot overwrite the command
-					// parameters while the UI is still reading this message.
-					Borland.Vcl.Units.Windows.PostMessage(OraClassesUni.hODACWindow, 1030u, (int)GCHandle, (int)MemUtils.AllocGCHandle(Msg, false));
-					FResponseEvent.WaitFor(uint.MaxValue);
+					// A server process has no message window, so the message is handed to OnEvent
+					// on this thread, before a later wait can overwrite the command parameters.
+					DoOnEvent(Msg.Name, Msg.Message);
 				}
 			}
 			catch (Exception)
