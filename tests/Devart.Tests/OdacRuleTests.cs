@@ -106,6 +106,48 @@ namespace Devart.Tests
             Assert.Equal(TConnectMode.cmSysDBA, m);
             OraClassesUni.ParseConnectString("hr", ref u, ref p, ref s, ref m);
             Assert.Equal(new[] { "hr", "", "" }, new[] { u, p, s });
+
+            // a script's CONNECT opens its connection in the mode it names (the connect itself
+            // can't run here: the connection needs the Windows API)
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Devart.UniDac.Oracle.Units.OracleUniProvider).TypeHandle);
+            TUniConnection c = new TUniConnection(null);
+            c.ProviderName = "Oracle";
+            TUniScript script = new TUniScript(null);
+            script.Connection = c;
+            TOraScriptProcessor sp = new TOraScriptProcessor(script);
+            string sql = "CONNECT sys/pw@orcl AS SYSDBA";
+            bool omit = false;
+            Assert.ThrowsAny<Exception>(() => sp.DoBeforeStatementExecute(ref sql, 258, ref omit));
+            Assert.Equal(new[] { "sys", "pw", "orcl" }, new[] { c.Username, c.Password, c.Server });
+            TOption mode = c.GetProvider().GetConnectionOptions().FindOption("ConnectMode");
+            Assert.Equal(TConnectMode.cmSysDBA, mode.GetValue(c.SpecificOptions.get_Values("Oracle.ConnectMode")));
+        }
+
+        [Fact]
+        public void AWaitThatTimesOutGoesOnWhenTheTimeoutHandlerSaysSo()
+        {
+            // its listen connection needs the Windows API, so the alerter is taken without it
+            TOCIAlerter a = (TOCIAlerter)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(TOCIAlerter));
+            a.SetProp(1061, 5);
+            Assert.False(a.ProcessError(1));
+            a.OnTimeOut += (ref bool Continue) => Continue = true;
+            Assert.True(a.ProcessError(1));
+        }
+
+        [Fact]
+        public void AnAlertReceivedReachesTheOnEventHandler()
+        {
+            // its listen connection needs the Windows API, so the alerter is taken without it
+            TOCIAlerter a = (TOCIAlerter)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(TOCIAlerter));
+            a.FWaitCommand = new TOCICommand();
+            a.FWaitCommand.ParseSQL("begin DBMS_ALERT.WaitAny(:Name, :Message, :Status, :TimeOut); end;", a.FWaitCommand.Params);
+            a.FWaitCommand.Params.ParamByName("Name").SetValue("ORDERS");
+            a.FWaitCommand.Params.ParamByName("Message").SetValue("order 7 paid");
+            a.FWaitCommand.Params.ParamByName("Status").SetValue(0);
+            string received = null;
+            a.OnEvent = (EventName, Message) => received = EventName + ": " + Message;
+            Assert.True(a.ProcessWaitResult());
+            Assert.Equal("ORDERS: order 7 paid", received);
         }
 
         [Fact]
