@@ -205,16 +205,25 @@ namespace CALDETEC.Tests
 		{
 			Browser b = site.Login();
 			// an identity type of the customer codes
-			string identity = "军人" + site.Run;
-			b.Get("CALDETEC/Web/ParameterSetting/CustomerInfoParameter.aspx");
-			b.Post(new Dictionary<string, string> { { "ddlCustomerInfo", "IdentityTypeID" } }, null, "ddlCustomerInfo");
-			b.Post(None, "myUCButtonList$ibtInsert");
-			b.Post(new Dictionary<string, string> { { "txtsParameterCaption", identity }, { "txtsParameterValue", identity } }, "myUCButtonList$ibtSave");
+			string identity = "军人" + site.Run, other = "教师" + site.Run;
+			foreach (string code in new[] { identity, other })
+			{
+				b.Get("CALDETEC/Web/ParameterSetting/CustomerInfoParameter.aspx");
+				b.Post(new Dictionary<string, string> { { "ddlCustomerInfo", "IdentityTypeID" } }, null, "ddlCustomerInfo");
+				b.Post(None, "myUCButtonList$ibtInsert");
+				b.Post(new Dictionary<string, string> { { "txtsParameterCaption", code }, { "txtsParameterValue", code } }, "myUCButtonList$ibtSave");
+			}
 
 			b.Get("CALDETEC/Web/MarketingManage/MarketingIdentityDiscount.aspx");
 			b.Post(None, "MyUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "ddlIdentity", Option(b, identity) }, { "txtDiscount", "95" } }, "MyUCButtonList$ibtSave");
 			Assert.Contains(b.Grid("dgdIdentityDis"), r => r.Length > 3 && r[2] == identity && r[3] == "0.9500");
+			// a second one added, then 修改 and 保存 of the row the page shows: the new one keeps its own identity and discount
+			b.Post(None, "MyUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlIdentity", Option(b, other) }, { "txtDiscount", "80" } }, "MyUCButtonList$ibtSave");
+			b.Post(None, "MyUCButtonList$ibtUpdate");
+			b.Post(None, "MyUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdIdentityDis"), r => r.Length > 3 && r[2] == other && r[3] == "0.8000");
 			b.Post(None, null, FinancialOperateTests.Row(b, "dgdIdentityDis", 2, identity));
 			b.Post(None, "MyUCButtonList$ibtUpdate");
 			b.Post(new Dictionary<string, string> { { "txtDiscount", "90" } }, "MyUCButtonList$ibtSave");

@@ -234,7 +234,6 @@ namespace CALDETEC.Web.MarketingManage
 				dgdIdentityDisBind( int.Parse(txtnCurRelationEntityID.Text));
 				ddlIdentity.Enabled = false;
 				txtDiscount.Enabled = false;
-				txtDiscountID.Text = nInsert.ToString();
             }
 			else
 			{
