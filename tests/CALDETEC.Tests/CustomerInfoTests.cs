@@ -77,6 +77,12 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "ddlEventType", "3" }, { "txtdtEventTime", "2024-05-01" }, { "txtsDescription", "来访看房" } }, "myUCButtonList$ibtSave");
 			Assert.Contains(b.Grid("dgdCustomerEvent"), r => r.Contains("来访看房"));
+			// a rate the opportunity's save does not take (1e2): the event is still stored and listed, the rate's failure told
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlEventType", "3" }, { "txtdtEventTime", "2024-05-02" }, { "txtsDescription", "再次来访" },
+				{ "txtdlSubjectiveRate", "1e2" } }, "myUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdCustomerEvent"), r => r.Contains("再次来访"));
+			Assert.Contains("机会阶段保存错误", b.Html);
 
 			b.Get(string.Format(Tab, "CustomerIntentHouse", id));
 			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");

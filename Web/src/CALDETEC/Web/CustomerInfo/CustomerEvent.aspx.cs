@@ -488,7 +488,14 @@ namespace CALDETEC.Web.CustomerInfo
 				try
 				{
 					nInsertResult = new CustomerMng().nInsertCustomerEvent(objCustomerEventDetail,objOperator);
-					UpdateOpportunityInfo(objCustomerEventDetail.nCustomerID,objCustomerEventDetail.nProjectID);
+					try
+					{
+						UpdateOpportunityInfo(objCustomerEventDetail.nCustomerID,objCustomerEventDetail.nProjectID);
+					}
+					catch
+					{
+						Response.Write("<script language= javascript>alert('客户事件已保存，机会阶段保存错误！');</script>");
+					}
 				}
 				catch
 				{
@@ -581,7 +588,14 @@ namespace CALDETEC.Web.CustomerInfo
 					try
 					{
 						nUpdateResult = new CustomerMng().nUpdateCustomerEvent(objCustomerEventDetail,objOperator);
-						UpdateOpportunityInfo(objCustomerEventDetail.nCustomerID,objCustomerEventDetail.nProjectID);
+						try
+						{
+							UpdateOpportunityInfo(objCustomerEventDetail.nCustomerID,objCustomerEventDetail.nProjectID);
+						}
+						catch
+						{
+							Response.Write("<script language= javascript>alert('客户事件已保存，机会阶段保存错误！');</script>");
+						}
 					}
 					catch
 					{
