@@ -181,6 +181,10 @@ namespace CALDETEC.Tests
 			List<string> events = History(f);
 			foreach (string e in new[] { "签定委托协议,SysOperate=102,操作人员ID", "预定", "签定正式合同", "调租", "退租" })
 				Assert.Contains(e, events);
+			// its rows name their contracts' customers: the entrust (a consign contract) the owner, the rent the tenant
+			List<string> names = Regex.Matches(f.Html, "<span id=\"lbl\\d+\">([^<]*)</span>").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+			Assert.Contains(owner, names);
+			Assert.Contains(tenant, names);
 		}
 
 		[Fact]

@@ -82,7 +82,7 @@ namespace CALDETEC.Web.HouseRent
 		/// </summary>
 		private void GetHouseTotalItem(string sHouseID)
 		{
-			string[] columns = {"nContractID"};	
+			string[] columns = {"nContractID","nEventType"};	
 			string[] parm = {"nHouseID"};							
 			// nHouseID may hold a comma list; only its integer parts reach the query fragment.
 			string[] value = {"in ("+ sSafeIDList(sHouseID) +")"};	
@@ -161,7 +161,8 @@ namespace CALDETEC.Web.HouseRent
 				string nContractIDFlag = dtHistory.Rows[i]["nContractID"].ToString();
 
 				string sContractIDFlag = "";
-				if(int.Parse(dtHistory.Rows[i]["nContractID"].ToString()) == 4)
+				// 委托 (event type 4) names a consign contract, the other events a rental contract
+				if(int.Parse(dtHistory.Rows[i]["nEventType"].ToString()) == 4)
 					 sContractIDFlag = GetContracIDCustomer(nContractIDFlag,1);
 				else
 					 sContractIDFlag = GetContracIDCustomer(nContractIDFlag,0);
