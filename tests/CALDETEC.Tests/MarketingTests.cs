@@ -95,6 +95,10 @@ namespace CALDETEC.Tests
 			b.Post(None, "ibtPrevious");
 			Assert.Equal(200, b.Status);
 			Assert.Contains("HousePricePreview.aspx?nTempNo=1", b.Url);
+			// the preview's 下一步 comes back to the plan page, which then names no building
+			b.Post(None, "ibtNext");
+			Assert.Equal(200, b.Status);
+			Assert.Contains("HousePricePlan.aspx?nTempNo=1", b.Url);
 		}
 
 		[Fact]

@@ -157,6 +157,8 @@ namespace CALDETEC.Web.MarketingManage
 			BuildingsDB 
 				BuildingNameDB = new BuildingsDB();
 				BuildingsDetail BuildingDetail = BuildingNameDB.GetBuildingsInfo(nBuildingID);
+				// without a building (HousePricePreview's 下一步) there are no names to show
+				if (BuildingDetail == null) BuildingDetail = new BuildingsDetail();
 				string strProjectName = BuildingDetail.sProjectName;
 				string strRegionName = BuildingDetail.sRegionName;
 				string strBuildingName = BuildingDetail.sBuildingName;
