@@ -99,6 +99,9 @@ namespace CALDETEC.Tests
 			b.Post(None, "ibtNext");
 			Assert.Equal(200, b.Status);
 			Assert.Contains("HousePricePlan.aspx?nTempNo=1", b.Url);
+			// without a building it counts the project's rooms: a project with none has 0
+			b.Get("CALDETEC/Web/MarketingManage/HousePricePlan.aspx?nTempNo=1&nProjectID=" + site.Project(b, "无房项目" + site.Run));
+			Assert.Contains("总房间数:0套", b.Html);
 		}
 
 		[Fact]

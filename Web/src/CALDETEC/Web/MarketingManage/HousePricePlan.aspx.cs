@@ -139,13 +139,13 @@ namespace CALDETEC.Web.MarketingManage
 		//计算当前项目，房间数，面积等等
 		private void Calcaulation()
 		{		
-			int nCompanyID = -1;
+			int nProjectID = int.Parse(txtnProjectID.Text);
 			// This reads back the text boxes filled by GetAndSetParameter, so it must run after
 			// them.
 			int nBuildingID = int.Parse(txtnBuildingID.Text);
 			int nPlanID = int.Parse(this.txtnFixPricePlanID.Text);
 			ProductBaseDetail rProductBaseDetail = new ProductBaseDetail();
-			rProductBaseDetail.nProjectID = nCompanyID;                //项目ID 
+			rProductBaseDetail.nProjectID = nProjectID;                //项目ID 
 			rProductBaseDetail.nBuildingID = nBuildingID;              //栋座ID 
 			rProductBaseDetail.nProductType = 1;                       //产品类型,1为房
 			rProductBaseDetail.nProductID = -1;                        //产品ID  
