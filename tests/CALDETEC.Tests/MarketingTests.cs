@@ -238,6 +238,15 @@ namespace CALDETEC.Tests
 			b.Post(None, null, FinancialOperateTests.Row(b, "dgdIdentityDis", 2, identity));
 			b.Post(None, "MyUCButtonList$ibtDelete");
 			Assert.DoesNotContain(b.Grid("dgdIdentityDis"), r => r.Length > 2 && r[2] == identity);
+			// a project's only one deleted, then 修改 and 保存: the page stays
+			b.Get("CALDETEC/Web/MarketingManage/MarketingIdentityDiscount.aspx?nProjectID=" + site.Project(b, "折扣项目" + site.Run));
+			b.Post(None, "MyUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlIdentity", Option(b, other) }, { "txtDiscount", "85" } }, "MyUCButtonList$ibtSave");
+			b.Post(None, "MyUCButtonList$ibtDelete");
+			Assert.Single(b.Grid("dgdIdentityDis"));
+			b.Post(None, "MyUCButtonList$ibtUpdate");
+			b.Post(None, "MyUCButtonList$ibtSave");
+			Assert.Equal(200, b.Status);
 		}
 
 		[Fact]

@@ -251,6 +251,8 @@ namespace CALDETEC.Web.MarketingManage
 
 			IdentityDiscountDB objDC = new IdentityDiscountDB();
 			IdentityDiscountDetail objDetail = objDC.GetIdentityDiscountInfo(nDiscountID);
+			// the record shown was deleted (the list's last one, or by another user): nothing to change
+			if (objDetail == null) return;
 			objDetail.sDiscountName = ddlIdentity.SelectedItem.Text;
 			objDetail.nIdentityTypeID = int.Parse(ddlIdentity.SelectedItem.Value);
 			decimal decDiscount = decimal.Parse(txtDiscount.Text)/100;
