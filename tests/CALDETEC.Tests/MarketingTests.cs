@@ -95,6 +95,13 @@ namespace CALDETEC.Tests
 			b.Post(None, "ibtPrevious");
 			Assert.Equal(200, b.Status);
 			Assert.Contains("HousePricePreview.aspx?nTempNo=1", b.Url);
+			// the preview's 下一步 comes back to the plan page, which then names no building
+			b.Post(None, "ibtNext");
+			Assert.Equal(200, b.Status);
+			Assert.Contains("HousePricePlan.aspx?nTempNo=1", b.Url);
+			// without a building it counts the project's rooms: a project with none has 0
+			b.Get("CALDETEC/Web/MarketingManage/HousePricePlan.aspx?nTempNo=1&nProjectID=" + site.Project(b, "无房项目" + site.Run));
+			Assert.Contains("总房间数:0套", b.Html);
 		}
 
 		[Fact]
@@ -205,16 +212,25 @@ namespace CALDETEC.Tests
 		{
 			Browser b = site.Login();
 			// an identity type of the customer codes
-			string identity = "军人" + site.Run;
-			b.Get("CALDETEC/Web/ParameterSetting/CustomerInfoParameter.aspx");
-			b.Post(new Dictionary<string, string> { { "ddlCustomerInfo", "IdentityTypeID" } }, null, "ddlCustomerInfo");
-			b.Post(None, "myUCButtonList$ibtInsert");
-			b.Post(new Dictionary<string, string> { { "txtsParameterCaption", identity }, { "txtsParameterValue", identity } }, "myUCButtonList$ibtSave");
+			string identity = "军人" + site.Run, other = "教师" + site.Run;
+			foreach (string code in new[] { identity, other })
+			{
+				b.Get("CALDETEC/Web/ParameterSetting/CustomerInfoParameter.aspx");
+				b.Post(new Dictionary<string, string> { { "ddlCustomerInfo", "IdentityTypeID" } }, null, "ddlCustomerInfo");
+				b.Post(None, "myUCButtonList$ibtInsert");
+				b.Post(new Dictionary<string, string> { { "txtsParameterCaption", code }, { "txtsParameterValue", code } }, "myUCButtonList$ibtSave");
+			}
 
 			b.Get("CALDETEC/Web/MarketingManage/MarketingIdentityDiscount.aspx");
 			b.Post(None, "MyUCButtonList$ibtInsert");
 			b.Post(new Dictionary<string, string> { { "ddlIdentity", Option(b, identity) }, { "txtDiscount", "95" } }, "MyUCButtonList$ibtSave");
 			Assert.Contains(b.Grid("dgdIdentityDis"), r => r.Length > 3 && r[2] == identity && r[3] == "0.9500");
+			// a second one added, then 修改 and 保存 of the row the page shows: the new one keeps its own identity and discount
+			b.Post(None, "MyUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlIdentity", Option(b, other) }, { "txtDiscount", "80" } }, "MyUCButtonList$ibtSave");
+			b.Post(None, "MyUCButtonList$ibtUpdate");
+			b.Post(None, "MyUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdIdentityDis"), r => r.Length > 3 && r[2] == other && r[3] == "0.8000");
 			b.Post(None, null, FinancialOperateTests.Row(b, "dgdIdentityDis", 2, identity));
 			b.Post(None, "MyUCButtonList$ibtUpdate");
 			b.Post(new Dictionary<string, string> { { "txtDiscount", "90" } }, "MyUCButtonList$ibtSave");
@@ -222,6 +238,15 @@ namespace CALDETEC.Tests
 			b.Post(None, null, FinancialOperateTests.Row(b, "dgdIdentityDis", 2, identity));
 			b.Post(None, "MyUCButtonList$ibtDelete");
 			Assert.DoesNotContain(b.Grid("dgdIdentityDis"), r => r.Length > 2 && r[2] == identity);
+			// a project's only one deleted, then 修改 and 保存: the page stays
+			b.Get("CALDETEC/Web/MarketingManage/MarketingIdentityDiscount.aspx?nProjectID=" + site.Project(b, "折扣项目" + site.Run));
+			b.Post(None, "MyUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "ddlIdentity", Option(b, other) }, { "txtDiscount", "85" } }, "MyUCButtonList$ibtSave");
+			b.Post(None, "MyUCButtonList$ibtDelete");
+			Assert.Single(b.Grid("dgdIdentityDis"));
+			b.Post(None, "MyUCButtonList$ibtUpdate");
+			b.Post(None, "MyUCButtonList$ibtSave");
+			Assert.Equal(200, b.Status);
 		}
 
 		[Fact]
