@@ -27,6 +27,26 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void Admissions2_a_subject_import_with_a_row_refused_keeps_the_years_subjects()
+		{
+			// cskmwh_ss replaces the year's subjects of the colleges by the file's rows; a file with a row the table
+			// refuses (a name longer than its column) or lacking a column imports nothing and keeps those before.
+			Browser b = site.Staff();
+			Func<string, string, string> row = (code, name) => "<Table><syyx>901</syyx><kskmdm>" + code + "</kskmdm><kskmmc>" + name + "</kskmmc><mtyx>901</mtyx></Table>";
+			string k = "K" + site.Run;
+			b.Get("Web/Admissions2/cskmwh_ss.aspx");
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "km.xml\n<NewDataSet>" + row(k + "1", "甲") + "</NewDataSet>" } });
+			Assert.Equal("导入成功", AdmissionsSite.Alert(b));
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "km.xml\n<NewDataSet>" + row(k + "2", "乙") + row(k + "3", new string('丙', 101)) + "</NewDataSet>" } });
+			Assert.Contains("错误在第2行", b.Html);
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "km.xml\n<NewDataSet><Table><syyx>901</syyx><kskmdm>" + k + "4</kskmdm><mtyx>901</mtyx></Table></NewDataSet>" } });
+			Assert.Equal("导入文件缺少字段：kskmmc", AdmissionsSite.Alert(b));
+			b.Get("Web/Admissions2/cskmwh_ss.aspx");
+			Assert.Contains(">" + k + "1<", b.Html);
+			Assert.DoesNotContain(">" + k + "2<", b.Html);
+		}
+
+		[Fact]
 		public void Enrollment_the_applicants_details_print_a_workplace_with_a_backslash()
 		{
 			// A registration (bmgladd_ss) found by its number on CandidateInfoPage and printed (dyksxxqkb_ss_print).

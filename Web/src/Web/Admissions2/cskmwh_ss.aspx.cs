@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -213,9 +214,20 @@ namespace Web.Admissions2
 			int k=0;
 			string temp="";
 			Comm comm=new Comm();
+			foreach(string col in new string[]{"syyx","kskmdm","kskmmc","mtyx"})
+			{
+				if(!DatasourceTable.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
+			//删除与导入在同一事务中，有一行出错则全部回滚
+			SqlTransaction trans=comm.GetTran();
+			SqlConnection conn=trans.Connection;
 			try
 			{
-				comm.ExecuteSql("delete from zs_ss_yxcskm where nd='"+SqlText(DropYear.SelectedValue)+"'");
+				comm.ExecuteSql(trans,CommandType.Text,"delete from zs_ss_yxcskm where nd='"+SqlText(DropYear.SelectedValue)+"'");
 			}
 			catch(Exception ex)
 			{
@@ -231,13 +243,18 @@ namespace Web.Admissions2
 				s=s+"'"+SqlText(dr["kskmmc"].ToString().Trim())+"','150','"+SqlText(dr["mtyx"].ToString().Trim())+"')";
 				try
 				{
-					comm.ExecuteSql(s);
+					comm.ExecuteSql(trans,CommandType.Text,s);
 				}
 				catch(Exception ex)
 				{
 					strMessage=strMessage+(Tools.StringToAlert(ex.Message)+" 错误在第"+k+"行,关键字："+temp)+"'<br>";
 				}
 			}
+			if(strMessage.Length==0)
+				trans.Commit();
+			else
+				trans.Rollback();
+			comm.CloseConnection(conn);
 			if(strMessage.Length==0)
 				RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else
