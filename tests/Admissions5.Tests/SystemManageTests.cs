@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace Admissions5.Tests
@@ -160,6 +161,37 @@ namespace Admissions5.Tests
 			Assert.Equal("导入文件缺少字段：xjsmc", AdmissionsSite.Alert(b));
 			b.Get("Web/SystemManage/AdministrativeDivisionPage.aspx");
 			Assert.Contains(">" + code + "<", b.Html);
+		}
+
+		[Fact]
+		public void An_import_with_a_row_refused_leaves_the_doctoral_colleges_and_the_majors_as_they_were()
+		{
+			// dmwh_yx_bs and xkzysz replace their whole table by the file's rows; a file with a row the table refuses
+			// (a name longer than its column) imports nothing, and the rows there before stay.
+			Browser b = site.Staff();
+			site.DoctoralCollegeAndMajor(b);
+			Func<string> colleges = () => Regex.Match(b.Html, "院系信息共有：\\((\\d+)\\)条").Groups[1].Value;
+			b.Get("Web/SystemManage/dmwh_yx_bs.aspx");
+			string count = colleges();
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "yx.xml\n<NewDataSet><Table><yxdm>6" + site.Run
+				+ "</yxdm><mc>学院</mc></Table><Table><yxdm>5" + site.Run + "</yxdm><mc>" + new string('院', 101) + "</mc></Table></NewDataSet>" } });
+			Assert.Contains("错误在第2行", b.Html);
+			b.Get("Web/SystemManage/dmwh_yx_bs.aspx");
+			Assert.Equal(count, colleges());
+
+			Func<string> majors = () => Regex.Match(b.Html, "记录总数：<font color='blue'><b>(\\d+)<").Groups[1].Value;
+			b.Get("Web/SystemManage/xkzysz.aspx");
+			foreach (string major in new[] { "0871" + site.Run, "0872" + site.Run })
+				AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtzydm", major }, { "txtzydm12", major }, { "txtzymc", "专业" + major }, { "txtmldm", "08" }, { "txtmlmc", "工学" } });
+			b.Get("Web/SystemManage/xkzysz.aspx");
+			count = majors();
+			Assert.True(int.Parse(count) >= 2);
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "zy.xml\n<NewDataSet><Table><zydm>0873" + site.Run
+				+ "</zydm><zymc>专业</zymc><yzydm /><yjxkdm>0812</yjxkdm><yjxkmc>计算机</yjxkmc><mldm>08</mldm><mlmc>工学</mlmc></Table><Table><zydm>0874" + site.Run
+				+ "</zydm><zymc>" + new string('专', 101) + "</zymc><yzydm /><yjxkdm>0812</yjxkdm><yjxkmc>计算机</yjxkmc><mldm>08</mldm><mlmc>工学</mlmc></Table></NewDataSet>" } });
+			Assert.Contains("错误在第2行", b.Html);
+			b.Get("Web/SystemManage/xkzysz.aspx");
+			Assert.Equal(count, majors());
 		}
 
 		[Fact]

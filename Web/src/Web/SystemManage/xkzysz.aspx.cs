@@ -2,6 +2,7 @@ namespace Web.SystemManage
 {
 	using System;
 	using System.Data;
+	using System.Data.SqlClient;
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
@@ -308,9 +309,12 @@ namespace Web.SystemManage
 					return false;
 				}
 			}
+			//删除与导入在同一事务中，有一行出错则全部回滚
+			SqlTransaction trans=comm.GetTran();
+			SqlConnection conn=trans.Connection;
 			try
 			{
-				comm.ExecuteSql("delete from zs_zyk");
+				comm.ExecuteSql(trans,CommandType.Text,"delete from zs_zyk");
 			}
 			catch(Exception er)
 			{
@@ -329,13 +333,18 @@ namespace Web.SystemManage
 				strSql+=SqlStr(dr["mlmc"].ToString())+"')";
 				try
 				{
-					comm.ExecuteSql(strSql);
+					comm.ExecuteSql(trans,CommandType.Text,strSql);
 				}
 				catch(Exception er)
 				{
 					strErr+=Admissions5.SystemFramework.Tools.StringToAlert(er.Message)+" 错误在第"+i.ToString()+"行,关键字："+strWatchKey+"'<br>";
 				}
 			}
+			if(strErr.Length==0)
+				trans.Commit();
+			else
+				trans.Rollback();
+			comm.CloseConnection(conn);
 			if(strErr.Length==0)
 			{
 				Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
