@@ -195,6 +195,31 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void The_subject_categories_page_to_the_rows_past_the_first_fifteen()
+		{
+			// dmwh_Ml shows fifteen categories a page; sixteen more are added, the last of them found by the grid's
+			// own page links (not on the first page), and all sixteen deleted again.
+			Browser b = site.Staff();
+			string mine = "Y" + site.Run;
+			b.Get("Web/SystemManage/dmwh_Ml.aspx");
+			for (int i = 0; i < 16; i++)
+				AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtmldm", mine + i.ToString("00") }, { "txtmlmc", "门类" + i } });
+			b = site.Staff();
+			b.Get("Web/SystemManage/dmwh_Ml.aspx");
+			Assert.DoesNotContain(">" + mine + "15<", b.Html);
+			for (int page = 0; page < 50 && !b.Html.Contains(">" + mine + "15<"); page++)
+				b.Post(new Dictionary<string, string>(), null, Regex.Match(b.Html, "__doPostBack\\(&#39;(dgData\\$ctl\\d+\\$ctl\\d+)&#39;,&#39;&#39;\\)\">&gt;</a>").Groups[1].Value);
+			Assert.Contains(">" + mine + "15<", b.Html);
+			for (int n = 0; n < 40; n++)
+			{
+				Match row = Regex.Match(b.Html, ">" + mine + "\\d\\d<.*?__doPostBack\\(&#39;(dgData\\$ctl\\d+\\$LinkButton1)&#39;", RegexOptions.Singleline);
+				if (!row.Success) break;
+				b.Post(new Dictionary<string, string>(), null, row.Groups[1].Value);
+			}
+			Assert.DoesNotContain(">" + mine, b.Html);
+		}
+
+		[Fact]
 		public void The_unit_page_shows_the_online_adjustment_setting_as_saved()
 		{
 			Browser b = site.Staff();
