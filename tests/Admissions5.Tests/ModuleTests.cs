@@ -44,6 +44,14 @@ namespace Admissions5.Tests
 			b.Get("Web/Admissions2/cskmwh_ss.aspx");
 			Assert.Contains(">" + k + "1<", b.Html);
 			Assert.DoesNotContain(">" + k + "2<", b.Html);
+			// Sixteen subjects imported: the sixteenth is on the second page, which the grid's own page link opens.
+			string sixteen = "";
+			for (int i = 10; i < 26; i++) sixteen += row(k + i, "科目" + i);
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "km.xml\n<NewDataSet>" + sixteen + "</NewDataSet>" } });
+			Assert.Equal("导入成功", AdmissionsSite.Alert(b));
+			Assert.DoesNotContain(">" + k + "25<", b.Html);
+			b.Post(new Dictionary<string, string>(), null, Regex.Match(b.Html, "__doPostBack\\(&#39;(dgData\\$ctl\\d+\\$ctl\\d+)&#39;,&#39;&#39;\\)\">&gt;</a>").Groups[1].Value);
+			Assert.Contains(">" + k + "25<", b.Html);
 		}
 
 		[Fact]
