@@ -68,7 +68,7 @@ namespace Web.Enrollment
                             PrintScript.Append("cWeb.OpenFile('../celltemplate/dyksxxqkb_ss.cll','');");
                             j = 249;
                             PrintScript.Append("cWeb.InsertSheet(1," + j + ");");
-                            for (j = 1; j < 2250; j++)
+                            for (j = 1; j < 250; j++)
                                 PrintScript.Append("cWeb.CopySheet(" + j + ",0);");
                             sheet = 0;
                         }
