@@ -111,9 +111,9 @@ namespace Web.Scores {
         }
 
         private void dgData_PageIndexChanged(object source, System.Web.UI.WebControls.DataGridPageChangedEventArgs e) {
-            // DataGrid paging stores its 0-based NewPageIndex into the same session key the pager
-            // fills 1-based, so BindData reads it one page off.
-            Session["Pagecjdrdc_bs"] = e.NewPageIndex;
+            // DataGrid paging gives a 0-based NewPageIndex; the session key holds the pager's
+            // 1-based page, so one is added.
+            Session["Pagecjdrdc_bs"] = e.NewPageIndex + 1;
             BindData();
         }
 

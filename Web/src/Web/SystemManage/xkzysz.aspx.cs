@@ -258,7 +258,7 @@ namespace Web.SystemManage
 
 		private void dgData_PageIndexChanged(object source, DataGridPageChangedEventArgs e)
 		{
-			Session["Pagexkzysz"] = e.NewPageIndex;
+			Session["Pagexkzysz"] = e.NewPageIndex+1;
             BindData();
 		}
 
