@@ -24,6 +24,11 @@ namespace Admissions5.Tests
 			b.Get("Web/Enrollment/kssjsz_ss.aspx");
 			Assert.Equal(time, Browser.Fields(b.Html)["Period1Time"]);
 			Assert.Equal("2026-12-26", Browser.Fields(b.Html)["Period1Date"]);
+			// A save whose fifth period is longer than its column is refused as a whole: the year keeps its periods.
+			b.Post(new Dictionary<string, string> { { "Period1Time", "09:00-12:00" }, { "Period5Time", new string('9', 101) } }, "btsave");
+			Assert.Contains("保存出现错误", b.Html);
+			b.Get("Web/Enrollment/kssjsz_ss.aspx");
+			Assert.Equal(time, Browser.Fields(b.Html)["Period1Time"]);
 		}
 
 		[Fact]
