@@ -24,6 +24,39 @@ namespace Admissions5.Tests
 			b.Get("Web/Enrollment/kssjsz_ss.aspx");
 			Assert.Equal(time, Browser.Fields(b.Html)["Period1Time"]);
 			Assert.Equal("2026-12-26", Browser.Fields(b.Html)["Period1Date"]);
+			// A save whose fifth period is longer than its column is refused as a whole: the year keeps its periods.
+			b.Post(new Dictionary<string, string> { { "Period1Time", "09:00-12:00" }, { "Period5Time", new string('9', 101) } }, "btsave");
+			Assert.Contains("保存出现错误", b.Html);
+			b.Get("Web/Enrollment/kssjsz_ss.aspx");
+			Assert.Equal(time, Browser.Fields(b.Html)["Period1Time"]);
+		}
+
+		[Fact]
+		public void Admissions2_a_subject_import_with_a_row_refused_keeps_the_years_subjects()
+		{
+			// cskmwh_ss replaces the year's subjects of the colleges by the file's rows; a file with a row the table
+			// refuses (a name longer than its column) or lacking a column imports nothing and keeps those before.
+			Browser b = site.Staff();
+			Func<string, string, string> row = (code, name) => "<Table><syyx>901</syyx><kskmdm>" + code + "</kskmdm><kskmmc>" + name + "</kskmmc><mtyx>901</mtyx></Table>";
+			string k = "K" + site.Run;
+			b.Get("Web/Admissions2/cskmwh_ss.aspx");
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "km.xml\n<NewDataSet>" + row(k + "1", "甲") + "</NewDataSet>" } });
+			Assert.Equal("导入成功", AdmissionsSite.Alert(b));
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "km.xml\n<NewDataSet>" + row(k + "2", "乙") + row(k + "3", new string('丙', 101)) + "</NewDataSet>" } });
+			Assert.Contains("错误在第2行", b.Html);
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "km.xml\n<NewDataSet><Table><syyx>901</syyx><kskmdm>" + k + "4</kskmdm><mtyx>901</mtyx></Table></NewDataSet>" } });
+			Assert.Equal("导入文件缺少字段：kskmmc", AdmissionsSite.Alert(b));
+			b.Get("Web/Admissions2/cskmwh_ss.aspx");
+			Assert.Contains(">" + k + "1<", b.Html);
+			Assert.DoesNotContain(">" + k + "2<", b.Html);
+			// Sixteen subjects imported: the sixteenth is on the second page, which the grid's own page link opens.
+			string sixteen = "";
+			for (int i = 10; i < 26; i++) sixteen += row(k + i, "科目" + i);
+			b.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "km.xml\n<NewDataSet>" + sixteen + "</NewDataSet>" } });
+			Assert.Equal("导入成功", AdmissionsSite.Alert(b));
+			Assert.DoesNotContain(">" + k + "25<", b.Html);
+			b.Post(new Dictionary<string, string>(), null, Regex.Match(b.Html, "__doPostBack\\(&#39;(dgData\\$ctl\\d+\\$ctl\\d+)&#39;,&#39;&#39;\\)\">&gt;</a>").Groups[1].Value);
+			Assert.Contains(">" + k + "25<", b.Html);
 		}
 
 		[Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -130,6 +131,9 @@ namespace Web.Admissions2
 				e.Item.Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
 			}
 			
+			// Not on the pager row: a lookup there (under Mono) keeps the page links from being found on postback.
+			if(e.Item.ItemType==ListItemType.Pager)
+				return;
 			LinkButton linkButton=(LinkButton)e.Item.FindControl("LinkButton1");
 			if(linkButton!=null)
 				linkButton.Attributes.Add("onclick","return confirm('确定要删除该记录吗?')");
@@ -213,9 +217,20 @@ namespace Web.Admissions2
 			int k=0;
 			string temp="";
 			Comm comm=new Comm();
+			foreach(string col in new string[]{"syyx","kskmdm","kskmmc","mtyx"})
+			{
+				if(!DatasourceTable.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
+			//删除与导入在同一事务中，有一行出错则全部回滚
+			SqlTransaction trans=comm.GetTran();
+			SqlConnection conn=trans.Connection;
 			try
 			{
-				comm.ExecuteSql("delete from zs_ss_yxcskm where nd='"+SqlText(DropYear.SelectedValue)+"'");
+				comm.ExecuteSql(trans,CommandType.Text,"delete from zs_ss_yxcskm where nd='"+SqlText(DropYear.SelectedValue)+"'");
 			}
 			catch(Exception ex)
 			{
@@ -231,13 +246,18 @@ namespace Web.Admissions2
 				s=s+"'"+SqlText(dr["kskmmc"].ToString().Trim())+"','150','"+SqlText(dr["mtyx"].ToString().Trim())+"')";
 				try
 				{
-					comm.ExecuteSql(s);
+					comm.ExecuteSql(trans,CommandType.Text,s);
 				}
 				catch(Exception ex)
 				{
 					strMessage=strMessage+(Tools.StringToAlert(ex.Message)+" 错误在第"+k+"行,关键字："+temp)+"'<br>";
 				}
 			}
+			if(strMessage.Length==0)
+				trans.Commit();
+			else
+				trans.Rollback();
+			comm.CloseConnection(conn);
 			if(strMessage.Length==0)
 				RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else
