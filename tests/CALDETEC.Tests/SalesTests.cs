@@ -326,6 +326,8 @@ namespace CALDETEC.Tests
 			string contract;
 			string[] parkings = ParkingSale(b, "X", buyer, out contract);
 			ParkingEvent(b, parkings[0], "12");
+			// the page shows the parking's own status
+			Assert.Contains("<span id=\"lblStatue\">认购</span>", b.Html);
 			b.Post(new Dictionary<string, string>(), "ImgBtnOk");
 			ParkingFlow(b, parkings[0]);
 			Assert.Equal("可售", Status(b));

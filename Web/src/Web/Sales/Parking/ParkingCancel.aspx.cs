@@ -186,11 +186,10 @@ namespace Web.Sales.Parking
 			lblCurrency.Text = DContract.sCurrencySystemCode;
 			lblSales.Text = DContract.sSales;
 
-			HousesDB DHouseInfo = new HousesDB();
-			HousesDetail DHouse = new HousesDetail();
-			DHouse = DHouseInfo.GetHousesInfo(nParkingID);
+			ParkingsDB DParkingInfo = new ParkingsDB();
+			ParkingsDetail DParking = DParkingInfo.GetParkingsInfo(nParkingID);
 
-			lblStatue.Text = DHouse.sSaleStatusDesc;
+			lblStatue.Text = DParking.sSaleStatusDesc;
 		}
 
 		private void Setup(int nSetupNo)
