@@ -288,8 +288,9 @@ namespace CALDETEC.Tests
 			ParkingFlow(b, parkings[0]);
 			Assert.Equal("可售", Status(b));
 
-			// he gives the place back: it is for sale again, the events of both places are kept
+			// he gives the place back (the page shows the place's own status): it is for sale again, the events of both places are kept
 			ParkingEvent(b, parkings[1], "8");
+			Assert.Contains("<span id=\"lblStatue\">认购</span>", b.Html);
 			b.Post(new Dictionary<string, string> { { "cboBackMoney", "on" } }, null, "cboBackMoney");
 			b.Post(new Dictionary<string, string> { { "txtReason", "不要了" } }, "ibtFinish");
 			ParkingFlow(b, parkings[1]);

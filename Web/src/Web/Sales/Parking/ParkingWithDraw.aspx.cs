@@ -273,10 +273,9 @@ namespace Web.Sales.Parking
 			this.lblCurrency.Text = rParkingContractsDetail.sCurrencySystemCode ;
 			this.lblSales.Text= rParkingContractsDetail.sSales ;
 			
-			HousesDB rHousesDB = new HousesDB();
-			HousesDetail rHousesDetail = new HousesDetail();
-			rHousesDetail = rHousesDB.GetHousesInfo(nParkingID);
-			this.lblStatue.Text = rHousesDetail.sSaleStatusDesc ;
+			ParkingsDB rParkingsDB = new ParkingsDB();
+			ParkingsDetail rParkingsDetail = rParkingsDB.GetParkingsInfo(nParkingID);
+			this.lblStatue.Text = rParkingsDetail.sSaleStatusDesc ;
 			//show money
 			ShowMoney();
 
