@@ -191,13 +191,16 @@ namespace CALDETEC.Tests
 
 		/// <summary>Makes two parkings of the seed's project (prefix C&lt;run&gt;&lt;suffix&gt;), priced 12 m2 at 10000 on the parking
 		/// screen, and a parking payment template (subscription, contract, price as fund type 260); the first parking is
-		/// subscribed for the buyer. Returns the parkings; <paramref name="contract"/> the subscription's contract.</summary>
-		string[] ParkingSale(Browser b, string suffix, string buyer, out string contract)
+		/// subscribed for the buyer. Returns the parkings; <paramref name="contract"/> the subscription's contract; a
+		/// <paramref name="step"/> (name, operation, status, fund type, ratio) is added to the template's steps.</summary>
+		string[] ParkingSale(Browser b, string suffix, string buyer, out string contract, string[] step = null)
 		{
 			string template = site.PaymentTemplate("车位付款" + site.Run + suffix, "2");
 			site.TemplateItem("认购", "3", "3", "0", "0", template);
 			site.TemplateItem("签约", "5", "4", "0", "0", template);
 			site.TemplateItem("车位款", "66", "4", "260", "100", template);
+			if (step != null)
+				site.TemplateItem(step[0], step[1], step[2], step[3], step[4], template);
 			string prefix = "C" + site.Run + suffix;
 			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ParkingAutoCreate.aspx");
 			b.Post(new Dictionary<string, string> { { "txtsPrefix", prefix }, { "txtnStartCode", "1" }, { "txtnEndCode", "2" } }, "ibtSave");
@@ -315,6 +318,25 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "txtsCntNo", "CM" + site.Run }, { "txtUnitPriceOfManagement", "" } }, b.Shown("完成"));
 			ParkingFlow(b, parkings[0]);
 			Assert.Equal("签约", Status(b));
+		}
+
+		[Fact]
+		public void A_parking_s_mortgage_is_saved_with_the_deal_date_left_blank()
+		{
+			site.SaleSetUp();
+			Browser b = site.Login();
+			string buyer = "车位按揭" + site.Run;
+			site.AddCustomer(b, buyer, "124" + site.Run);
+			string contract;
+			string[] parkings = ParkingSale(b, "G", buyer, out contract, new[] { "按揭", "9", "4", "0", "0" });
+			ParkingFlow(b, parkings[0]);
+			string mortgage = Regex.Match(b.Html, "nProcessID=(\\d+)\\|\\|nParkingID=" + parkings[0] + "\\|\\|nSystemOperateID=9").Groups[1].Value;
+			string page = "CALDETEC/Web/Sales/Parking/ParkingSalesMortgage.aspx?nContractID=" + contract + "&nParkingID=" + parkings[0] + "&nProcessID=" + mortgage;
+			b.Get(page);
+			b.Post(new Dictionary<string, string> { { "TxtTakeDate", "2024-05-06" }, { "TxtDealDate", "" } }, "ImgBtnAdd");
+			// the mortgage is taken on the take date: the page opens it again with that date
+			b.Get(page);
+			Assert.Equal(new System.DateTime(2024, 5, 6), System.DateTime.Parse(b.Field("TxtTakeDate")));
 		}
 
 		[Fact]

@@ -178,7 +178,7 @@ namespace Web.Sales.Parking
 				infoMortgage.sMortgageCode = TxtBankAccount.Text;
 				infoMortgage.sOperatorName = txtUserName.Text;
 				
-				if (TxtDealDate.Text.ToString() != null)
+				if (TxtDealDate.Text != "")
 					infoMortgage.dtFinishTime = DateTime.Parse(TxtDealDate.Text);
 				long lResut = 0;
 				lResut=new FinancialMng().nParkingMortgageOver(int.Parse(this.txtProcessID.Text),rcOperatorInfo,infoMortgage);
