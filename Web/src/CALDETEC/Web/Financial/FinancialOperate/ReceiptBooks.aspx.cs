@@ -460,6 +460,7 @@ namespace CALDETEC.Web.Financial.FinancialOperate
             {
                 string beScript = "<script language= javascript>alert('数据录入错误！--新增错误');</script>";
                 Response.Write(beScript);
+                return;
             }
 
             if (txtState.Text == "New")
