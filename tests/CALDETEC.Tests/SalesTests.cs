@@ -471,6 +471,15 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/Sales/FlowControl/Contractscribe.aspx?nHouseID=" + house + "&nContractID=" + contract + "&nProcessID=" + process);
 			b.Post(new Dictionary<string, string>(), null, b.Shown("选择客户"));
 			Assert.Single(b.Grid("dgdH2C"), r => r.Length > 1 && r[1] == buyer);
+
+			// the contract's first step opened for editing and saved with a deadline that is no date: it is not saved,
+			// the user is told and keeps what he typed
+			b.Post(new Dictionary<string, string>(), "Imagebutton9");
+			b.Post(new Dictionary<string, string>(), null, Regex.Match(b.Html, "dgdSaleTempProcess\\$ctl\\d+\\$ctl00").Value);
+			b.Post(new Dictionary<string, string>(), "ibtEditProcess");
+			b.Post(new Dictionary<string, string> { { "UCProcessDetail1$txtFinishTimeLimit", "2030-13-45" } }, "UCProcessDetail1$ibtSave");
+			Assert.Contains("alert('保存进程失败", b.Html);
+			Assert.Equal("2030-13-45", b.Field("UCProcessDetail1$txtFinishTimeLimit"));
 		}
 
 		[Fact]

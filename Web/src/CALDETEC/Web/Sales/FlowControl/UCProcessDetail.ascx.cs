@@ -338,14 +338,15 @@ namespace CALDETEC.Web.Sales.FlowControl
 				XmlNode modifyflagNode  = srcNode.SelectSingleNode("ModifyFlag");
 				modifyflagNode.InnerText ="2";
 
-				// Save runs only if every earlier write succeeded; any exception is only logged,
-				// and the refresh and close below still run, so the user gets no message on
-				// failure.
+				// Save runs only if every earlier write succeeded; on any exception the user is
+				// told and the panel stays open with his input.
 				oXmlDocument.Save(Server.MapPath(sXMLPath));
 			}
 			catch(Exception oe)
 			{
 				TraceDebug.nWriteLog(1, "销售管理", "UCTempProcessesDetail/ibtSave_Click()"," 读写 XML文件异常:" + oe.Message);
+				Response.Write("<script language = 'javascript'>alert('保存进程失败，请检查输入的数据');</script>");
+				return;
 			}
 						
 			((Contractscribe)Page).BindProcess();
