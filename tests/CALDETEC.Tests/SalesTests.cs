@@ -191,13 +191,16 @@ namespace CALDETEC.Tests
 
 		/// <summary>Makes two parkings of the seed's project (prefix C&lt;run&gt;&lt;suffix&gt;), priced 12 m2 at 10000 on the parking
 		/// screen, and a parking payment template (subscription, contract, price as fund type 260); the first parking is
-		/// subscribed for the buyer. Returns the parkings; <paramref name="contract"/> the subscription's contract.</summary>
-		string[] ParkingSale(Browser b, string suffix, string buyer, out string contract)
+		/// subscribed for the buyer. Returns the parkings; <paramref name="contract"/> the subscription's contract; a
+		/// <paramref name="step"/> (name, operation, status, fund type, ratio) is added to the template's steps.</summary>
+		string[] ParkingSale(Browser b, string suffix, string buyer, out string contract, string[] step = null)
 		{
 			string template = site.PaymentTemplate("车位付款" + site.Run + suffix, "2");
 			site.TemplateItem("认购", "3", "3", "0", "0", template);
 			site.TemplateItem("签约", "5", "4", "0", "0", template);
 			site.TemplateItem("车位款", "66", "4", "260", "100", template);
+			if (step != null)
+				site.TemplateItem(step[0], step[1], step[2], step[3], step[4], template);
 			string prefix = "C" + site.Run + suffix;
 			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ParkingAutoCreate.aspx");
 			b.Post(new Dictionary<string, string> { { "txtsPrefix", prefix }, { "txtnStartCode", "1" }, { "txtnEndCode", "2" } }, "ibtSave");
@@ -288,8 +291,9 @@ namespace CALDETEC.Tests
 			ParkingFlow(b, parkings[0]);
 			Assert.Equal("可售", Status(b));
 
-			// he gives the place back: it is for sale again, the events of both places are kept
+			// he gives the place back (the page shows the place's own status): it is for sale again, the events of both places are kept
 			ParkingEvent(b, parkings[1], "8");
+			Assert.Contains("<span id=\"lblStatue\">认购</span>", b.Html);
 			b.Post(new Dictionary<string, string> { { "cboBackMoney", "on" } }, null, "cboBackMoney");
 			b.Post(new Dictionary<string, string> { { "txtReason", "不要了" } }, "ibtFinish");
 			ParkingFlow(b, parkings[1]);
@@ -317,6 +321,25 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void A_parking_s_mortgage_is_saved_with_the_deal_date_left_blank()
+		{
+			site.SaleSetUp();
+			Browser b = site.Login();
+			string buyer = "车位按揭" + site.Run;
+			site.AddCustomer(b, buyer, "124" + site.Run);
+			string contract;
+			string[] parkings = ParkingSale(b, "G", buyer, out contract, new[] { "按揭", "9", "4", "0", "0" });
+			ParkingFlow(b, parkings[0]);
+			string mortgage = Regex.Match(b.Html, "nProcessID=(\\d+)\\|\\|nParkingID=" + parkings[0] + "\\|\\|nSystemOperateID=9").Groups[1].Value;
+			string page = "CALDETEC/Web/Sales/Parking/ParkingSalesMortgage.aspx?nContractID=" + contract + "&nParkingID=" + parkings[0] + "&nProcessID=" + mortgage;
+			b.Get(page);
+			b.Post(new Dictionary<string, string> { { "TxtTakeDate", "2024-05-06" }, { "TxtDealDate", "" } }, "ImgBtnAdd");
+			// the mortgage is taken on the take date: the page opens it again with that date
+			b.Get(page);
+			Assert.Equal(new System.DateTime(2024, 5, 6), System.DateTime.Parse(b.Field("TxtTakeDate")));
+		}
+
+		[Fact]
 		public void A_parking_subscription_is_cancelled()
 		{
 			site.SaleSetUp();
@@ -326,6 +349,8 @@ namespace CALDETEC.Tests
 			string contract;
 			string[] parkings = ParkingSale(b, "X", buyer, out contract);
 			ParkingEvent(b, parkings[0], "12");
+			// the page shows the parking's own status
+			Assert.Contains("<span id=\"lblStatue\">认购</span>", b.Html);
 			b.Post(new Dictionary<string, string>(), "ImgBtnOk");
 			ParkingFlow(b, parkings[0]);
 			Assert.Equal("可售", Status(b));
@@ -446,6 +471,15 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/Sales/FlowControl/Contractscribe.aspx?nHouseID=" + house + "&nContractID=" + contract + "&nProcessID=" + process);
 			b.Post(new Dictionary<string, string>(), null, b.Shown("选择客户"));
 			Assert.Single(b.Grid("dgdH2C"), r => r.Length > 1 && r[1] == buyer);
+
+			// the contract's first step opened for editing and saved with a deadline that is no date: it is not saved,
+			// the user is told and keeps what he typed
+			b.Post(new Dictionary<string, string>(), "Imagebutton9");
+			b.Post(new Dictionary<string, string>(), null, Regex.Match(b.Html, "dgdSaleTempProcess\\$ctl\\d+\\$ctl00").Value);
+			b.Post(new Dictionary<string, string>(), "ibtEditProcess");
+			b.Post(new Dictionary<string, string> { { "UCProcessDetail1$txtFinishTimeLimit", "2030-13-45" } }, "UCProcessDetail1$ibtSave");
+			Assert.Contains("alert('保存进程失败", b.Html);
+			Assert.Equal("2030-13-45", b.Field("UCProcessDetail1$txtFinishTimeLimit"));
 		}
 
 		[Fact]
