@@ -131,9 +131,6 @@ namespace Web.Admissions2
 				e.Item.Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
 			}
 			
-			// Not on the pager row: a lookup there (under Mono) keeps the page links from being found on postback.
-			if(e.Item.ItemType==ListItemType.Pager)
-				return;
 			LinkButton linkButton=(LinkButton)e.Item.FindControl("LinkButton1");
 			if(linkButton!=null)
 				linkButton.Attributes.Add("onclick","return confirm('确定要删除该记录吗?')");

@@ -173,9 +173,6 @@ namespace Web.SystemManage
 				e.Item.Attributes.Add("onMouseOver","javascript:this.bgColor='#CBD5FF';");
 				e.Item.Attributes.Add("onMouseOut","javascript:this.bgColor='#ffffff';");
 			}
-			// Not on the pager row: a lookup there (under Mono) keeps the page links from being found on postback.
-			if(e.Item.ItemType==ListItemType.Pager)
-				return;
 			//判断是否已经点击过删除按钮
 			System.Web.UI.WebControls.LinkButton button=(System.Web.UI.WebControls.LinkButton)e.Item.FindControl("LinkButton1");
 			// If confirm returns false, the delete postback is cancelled.

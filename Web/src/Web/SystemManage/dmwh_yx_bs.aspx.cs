@@ -148,9 +148,6 @@ namespace Web.SystemManage
 				e.Item.Attributes.Add("onMouseOver", "javascript:this.bgColor='#C7F8AE';");
 				e.Item.Attributes.Add("onMouseOut", "javascript:this.bgColor='#ffffff';");
 			}
-			// Not on the pager row: a lookup there (under Mono) keeps the page links from being found on postback.
-			if(e.Item.ItemType==ListItemType.Pager)
-				return;
 			LinkButton lbtDel = (LinkButton)e.Item.FindControl("LinkButton1");
 			if (lbtDel != null)
 				lbtDel.Attributes.Add("onclick", "return confirm('确定要删除该记录吗?')");
