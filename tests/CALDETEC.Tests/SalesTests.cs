@@ -480,6 +480,12 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "UCProcessDetail1$txtFinishTimeLimit", "2030-13-45" } }, "UCProcessDetail1$ibtSave");
 			Assert.Contains("alert('保存进程失败", b.Html);
 			Assert.Equal("2030-13-45", b.Field("UCProcessDetail1$txtFinishTimeLimit"));
+
+			// saved with a date, the step closes and the contract screen stays
+			b.Post(new Dictionary<string, string> { { "UCProcessDetail1$txtFinishTimeLimit", "2030-12-31" } }, "UCProcessDetail1$ibtSave");
+			Assert.DoesNotContain("alert('保存进程失败", b.Html);
+			Assert.Null(b.Field("UCProcessDetail1$txtFinishTimeLimit"));
+			Assert.NotNull(b.Field("txtContractID"));
 		}
 
 		[Fact]

@@ -137,8 +137,7 @@
 <asp:Panel ID="pnlFitment" runat="server" />
 <asp:ImageButton ID="ibtHouseOpen" runat="server" AlternateText="房屋信息" />
 <uc1:County ID="UCCounty" runat="server" />
-<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
-<uc2:UCProcessDetail ID="UCProcessDetail1" runat="server" />
+<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server"><uc2:UCProcessDetail ID="UCProcessDetail1" runat="server" /></asp:Panel>
 <asp:LinkButton ID="lbtHouse" runat="server" Text="房屋信息" />
 <asp:LinkButton ID="lbtFitment" runat="server" Text="装修" />
 <asp:LinkButton ID="lbtParking" runat="server" Text="车位信息" />
