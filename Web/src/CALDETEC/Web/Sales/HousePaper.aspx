@@ -42,7 +42,7 @@
 交易手续费 <asp:TextBox ID="txtTradeCharge" runat="server" Text="0" />
 <asp:RegularExpressionValidator ID="Regularexpressionvalidator7" runat="server" Visible="false" />
 <asp:ImageButton ID="ibtAgencyPayment1" runat="server" AlternateText="代收费明细" />
-<asp:Panel ID="pnlUC" runat="server" />
+<asp:Panel ID="pnlUC" runat="server"><uc1:UCAgencyPayment ID="MyUCAgencyPayment" runat="server" /></asp:Panel>
 代收费清单序号 <asp:TextBox ID="txtOrder" runat="server" />
 <asp:Panel ID="pnlHousePaper" runat="server" />
 <asp:Image ID="Image1" runat="server" />
@@ -52,7 +52,6 @@
 受理状态 <asp:RadioButtonList ID="rdoAcceptState" runat="server" />
 <asp:Panel ID="pnlAppendDetail" runat="server" />
 受理备注 <asp:TextBox ID="txtMark" runat="server" />
-<uc1:UCAgencyPayment ID="MyUCAgencyPayment" runat="server" />
 <asp:TextBox ID="txtsStatus" style="display:none" runat="server" />
 受理日期 <asp:TextBox ID="txtAcceptTime" runat="server" />
 领产权证日期 <asp:TextBox ID="txtTakePaperDate" runat="server" />
