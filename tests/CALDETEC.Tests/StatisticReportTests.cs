@@ -182,6 +182,14 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "MyUCCustomField$lstSelect", "Reason" } }, "MyUCCustomField$ibtnRight");
 			b.Post(None, "MyUCCustomField$ibtSave");
 			Assert.Contains("换房原因", b.Html);
+			// its 分组 opens the group editor over the field table: closed, the editor goes and the picker with its table stays
+			b.Post(None, "ibtSet");
+			b.Post(None, "MyUCCustomField$ibtGroup");
+			Assert.DoesNotContain("MyUCCustomField_tableCustome", b.Html);
+			b.Post(None, "MyUCCustomField$MyUCRPTFieldGroup$ibtClose");
+			Assert.DoesNotContain("MyUCRPTFieldGroup$ibtClose", b.Html);
+			Assert.Contains("MyUCCustomField$ibtSave", b.Html);
+			Assert.Contains("MyUCCustomField_tableCustome", b.Html);
 		}
 
 		[Fact]

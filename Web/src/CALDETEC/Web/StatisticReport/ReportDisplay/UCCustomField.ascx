@@ -18,5 +18,4 @@
 <asp:ImageButton ID="ibtSave" runat="server" AlternateText="保存" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:ImageButton ID="ibtReset" runat="server" AlternateText="恢复默认" />
-<asp:Panel ID="pnlGroup" runat="server" />
-<uc1:UCRPTFieldGroup ID="MyUCRPTFieldGroup" runat="server" />
+<asp:Panel ID="pnlGroup" runat="server"><uc1:UCRPTFieldGroup ID="MyUCRPTFieldGroup" runat="server" /></asp:Panel>
