@@ -161,6 +161,10 @@ namespace CALDETEC.Tests
 			// the explorer's flow adds an expense to the contract (RentAdjustExpense), kept beside the rent
 			f.Post(new Dictionary<string, string>(), "ibtChangeTenancy1");
 			Follow(f, f.Url);
+			// its step editor closed leaves the page
+			f.Post(new Dictionary<string, string>(), "UCTempProcessDetail1$ibtClose");
+			Assert.DoesNotContain("UCTempProcessDetail1$ibtClose", f.Html);
+			Assert.Equal(contract, f.Field("txtContractID"));
 			f.Post(new Dictionary<string, string>(), "ibtCreateExpense");
 			f.Post(new Dictionary<string, string> { { "ddlPaymentMode", "2" }, { "ddlPaymentCycle", "1" }, { "txtPaymentValue", "200" } }, "ibtExpenseSave");
 			f.Post(new Dictionary<string, string>(), "imgBtnComplete");

@@ -101,7 +101,7 @@
 <asp:TextBox ID="txtXMLPath" style="display:none" runat="server" />
 <asp:TextBox ID="txtCreateProcessFlag" style="display:none" runat="server" />
 <asp:Label ID="lblHouseRentTotalPrice" runat="server" />
-<asp:Panel ID="pnlUCTempProcessDetail" runat="server" />
+<asp:Panel ID="pnlUCTempProcessDetail" runat="server"><uc1:UCTempProcessDetail ID="UCTempProcessDetail1" runat="server" /></asp:Panel>
 合同编号 <asp:TextBox ID="txtContractCode" runat="server" />
 签约人 <asp:DropDownList ID="ddlSignContractOperator" runat="server" />
 签约日期 <asp:TextBox ID="txtSignContractDate" runat="server" />
@@ -109,7 +109,6 @@
 <asp:ImageButton ID="imgBtnComplete" runat="server" AlternateText="完成" />
 <asp:ImageButton ID="ibtCancel" runat="server" AlternateText="取消" />
 <asp:ImageButton ID="ibtPrint" runat="server" AlternateText="打印" />
-<uc1:UCTempProcessDetail ID="UCTempProcessDetail1" runat="server" />
 <asp:TextBox ID="txtHouseRentEventID" style="display:none" runat="server" />
 </form>
 </body>
