@@ -175,6 +175,10 @@ namespace CALDETEC.Tests
 			Contract(f, house, contract);
 			f.Post(new Dictionary<string, string>(), "ibtHandbackTenancy1");
 			Follow(f, f.Url);
+			// its step editor closed leaves the page
+			f.Post(new Dictionary<string, string>(), "UCTempProcessDetail1$ibtClose");
+			Assert.DoesNotContain("UCTempProcessDetail1$ibtClose", f.Html);
+			Assert.Equal(contract, f.Field("txtContractID"));
 			f.Post(new Dictionary<string, string>(), "ibtHandBackOpen");
 			f.Post(new Dictionary<string, string> { { "txtlblHandBackDate", "2025-06-30" }, { "txtlblRatifyDate", "2025-06-30" },
 				{ "txtEventRatifier", "经理" }, { "txtEventDec", "退租" } }, "ibtSaveContract");

@@ -109,11 +109,10 @@
 <asp:Label ID="Label5" runat="server" />
 <asp:ImageButton ID="Imagebutton9" runat="server" AlternateText="进程" />
 <asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步（合同信息）" />
-<asp:Panel ID="pnlProcessData" runat="server" />
+<asp:Panel ID="pnlProcessData" runat="server"><uc1:UCTempProcessDetail ID="UCTempProcessDetail1" runat="server" /></asp:Panel>
 进程状态 <asp:RadioButtonList ID="rblProcess" runat="server" AutoPostBack="true"><asp:ListItem Value="0" Selected="True">未完成</asp:ListItem><asp:ListItem Value="1">已完成</asp:ListItem><asp:ListItem Value="2">全部</asp:ListItem></asp:RadioButtonList>
 <asp:DataGrid ID="dgdList" runat="server" />
 <asp:ImageButton ID="imgBtnFinanceProcess" runat="server" AlternateText="财务操作" />
-<uc1:UCTempProcessDetail ID="UCTempProcessDetail1" runat="server" />
 </form>
 </body>
 </html>
