@@ -23,6 +23,8 @@ namespace CALDETEC.Tests
 			// the sale flow of a house for sale offers the subscription (its link's picture reads 认购)
 			b.Get("CALDETEC/Web/Sales/flowcontrol.aspx?HouseID=" + house);
 			Assert.Matches("BigSubscribe.aspx\\?nHouseID=" + house + "\\|\\|[^\"]*\"[^>]*><img[^>]*alt=\"认购\"", b.Html);
+			b.Get("CALDETEC/Web/Sales/FlowControl/BigSubscribe.aspx?nHouseID=" + house + "&nProductType=1");
+			StepEditorCloses(b, "ddlPaymentMethod");
 			string contract = site.Subscribe(b, house, customer);
 			Assert.NotEqual("0", contract);
 
@@ -230,6 +232,14 @@ namespace CALDETEC.Tests
 		}
 
 		/// <summary>The parking's sale flow, which names its buyer, its status and the contract in force.</summary>
+		/// <summary>Closes the step editor of a sale screen: the editor goes, the screen (its field of that name) stays.</summary>
+		static void StepEditorCloses(Browser b, string field)
+		{
+			b.Post(new Dictionary<string, string>(), "UCSaleTempProcessDetail1$ibtClose");
+			Assert.DoesNotContain("UCSaleTempProcessDetail1$ibtClose", b.Html);
+			Assert.NotNull(b.Field(field));
+		}
+
 		static void ParkingFlow(Browser b, string parking) => b.Get("CALDETEC/Web/Sales/Parking/ParkingFlowControl.aspx?nParkingID=" + parking);
 
 		/// <summary>Chooses a special event in the parking's flow (2 rename, 3 change, 7 discount, 8 give-back, 12 cancel) and
