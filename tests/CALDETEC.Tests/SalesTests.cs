@@ -90,6 +90,7 @@ namespace CALDETEC.Tests
 			// the discount goes to 90%: a new contract at 720000
 			contract = b.Field("txtContractID");
 			b.Get("CALDETEC/Web/Sales/SalesSpecial/ChangeDiscount.aspx?nHouseID=" + house + "&nContractID=" + contract);
+			StepEditorCloses(b, "txtDiscount");
 			b.Post(new Dictionary<string, string> { { "ckbCacl", "on" }, { "txtDiscount", "90" }, { "txtReason", "老客户" } }, "ibtNextNewContract");
 			Assert.Equal("720000", b.Field("txtSaleTotalPrices"));
 			b.Post(new Dictionary<string, string>(), "ibtFinish");

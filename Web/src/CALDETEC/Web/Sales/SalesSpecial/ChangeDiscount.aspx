@@ -113,8 +113,7 @@
 <asp:RangeValidator ID="rgvAmount" runat="server" ControlToValidate="txtAmount" Type="Double" MinimumValue="0" MaximumValue="999999999999" ErrorMessage="金额必须是金额！" />
 <asp:RangeValidator ID="rgvPoundage" runat="server" ControlToValidate="txtPoundage" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="手续费必须是金额！" />
 <div id="Div2" runat="server"></div>
-<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
-<uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
+<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server"><uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" /></asp:Panel>
 <asp:TextBox ID="txtNewContractID" style="display:none" runat="server" Text="0" />
 <asp:TextBox ID="txtOldContractID" style="display:none" runat="server" />
 <asp:TextBox ID="txtIsQuery" style="display:none" runat="server" />
