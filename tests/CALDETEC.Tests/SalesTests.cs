@@ -100,6 +100,7 @@ namespace CALDETEC.Tests
 
 			// the buyer changes to the other house (as the house picker hands it on): he and his subscription go with him
 			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseChange.aspx?nNewHouseID=" + other + "&nHouseID=" + house);
+			StepEditorCloses(b, "txtReason");
 			b.Post(new Dictionary<string, string> { { "txtReason", "换房" } }, "ibtNextNewContract");
 			b.Post(new Dictionary<string, string>(), "ibtFinish");
 			Flow(b, other);
