@@ -170,6 +170,7 @@ namespace CALDETEC.Tests
 			site.AddCustomer(b, buyer, "132" + site.Run);
 
 			b.Get("CALDETEC/Web/Sales/Parking/ParkingSubscribe.aspx?nParkingID=" + parking + "&nProductType=2");
+			StepEditorCloses(b, "ddlPaymentMethod");
 			b.Post(new Dictionary<string, string> { { "ddlPaymentMethod", template } }, "ibtNextParking");
 			b.Post(new Dictionary<string, string>(), "ibtNextParking2House");
 			b.Post(new Dictionary<string, string>(), "ibtSelectCustomer");

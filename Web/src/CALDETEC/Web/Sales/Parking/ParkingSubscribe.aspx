@@ -120,7 +120,7 @@
 <asp:RangeValidator ID="rgvSaleUnitPrice" runat="server" ControlToValidate="txtSaleUnitPrice" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="单价必须是金额！" />
 <asp:RangeValidator ID="rgvSaleTotalPrice" runat="server" ControlToValidate="txtSaleTotalPrices" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="总价必须是金额！" />
 <asp:RangeValidator ID="rgvSaleArea" runat="server" ControlToValidate="txtSaleArea" Type="Double" MinimumValue="0" MaximumValue="999999999999" EnableClientScript="false" ErrorMessage="面积必须是数字！" />
-<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
+<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server"><uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" /></asp:Panel>
 <asp:LinkButton ID="lbtSubscribe" runat="server" Text="认购信息" />
 <asp:RangeValidator ID="rgvRegisterTime" runat="server" ControlToValidate="txtRegisterTime" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="登记日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvRegisterTime_Com" runat="server" ControlToValidate="txtRegisterTime_com" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="登记日期不是有效的日期！" />
@@ -137,7 +137,6 @@
 <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="刷新" />
 <asp:ImageButton ID="ibtSelectParking" runat="server" AlternateText="选择车位" />
 <asp:Label ID="txtClosed" runat="server" />
-<uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
 </form>
 </body>
 </html>
