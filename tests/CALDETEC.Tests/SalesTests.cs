@@ -283,6 +283,7 @@ namespace CALDETEC.Tests
 
 			// the discount goes to 90%: a new contract at 108000 keeps the heir and the finished subscription
 			ParkingEvent(b, parkings[0], "7");
+			StepEditorCloses(b, "txtDiscount");
 			b.Post(new Dictionary<string, string> { { "ckbCacl", "on" }, { "txtDiscount", "90" }, { "txtReason", "老客户" } }, "ibtNextNewContract");
 			Assert.Equal("108,000", b.Field("txtSaleTotalPrices"));
 			b.Post(new Dictionary<string, string> { { "txtPoundage", "100" }, { "txtAmount", "0" } }, "ibtFinish");

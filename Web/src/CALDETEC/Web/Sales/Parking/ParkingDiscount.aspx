@@ -116,13 +116,12 @@
 <asp:TextBox ID="txtOldParkingContractID" style="display:none" runat="server" />
 <asp:TextBox ID="txtParkingID" style="display:none" runat="server" />
 <div id="Div2" runat="server"></div>
-<uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
 <asp:LinkButton ID="lbtHousezzz" runat="server" Text="刷新" />
 <table id="Table4" runat="server"></table>
 自动计算 <asp:CheckBox ID="ckbCacl" runat="server" />
 <asp:Label ID="lblParkingName" runat="server" />
 <asp:Label ID="lblParkingPrice" runat="server" />
-<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
+<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server"><uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" /></asp:Panel>
 </form>
 </body>
 </html>
