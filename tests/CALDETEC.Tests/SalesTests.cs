@@ -297,6 +297,7 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/Sales/SelectparkingMain.aspx?nParkingID=" + parkings[1] + "&nOldParkingID=" + parkings[0]);
 			b.Post(new Dictionary<string, string>(), "ibtSelect");
 			b.Get("CALDETEC/Web/Sales/" + Regex.Match(b.Html, "parent.location.href='([^']*)'").Groups[1].Value.Replace("\\u0026", "&"));
+			StepEditorCloses(b, "txtReason");
 			b.Post(new Dictionary<string, string> { { "txtReason", "换车位" } }, "ibtNextNewContract");
 			b.Post(new Dictionary<string, string> { { "txtPoundage", "100" }, { "txtAmount", "0" } }, "ibtFinish");
 			ParkingFlow(b, parkings[1]);

@@ -4,7 +4,7 @@
 <head><title></title></head>
 <body>
 <form runat="server">
-<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
+<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server"><uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" /></asp:Panel>
 <asp:ImageButton ID="ImageButton1" runat="server" AlternateText="刷新" />
 <asp:Label ID="Label1" runat="server" />
 <asp:Image ID="imgHouse" runat="server" />
@@ -110,7 +110,6 @@
 <asp:RangeValidator ID="rgvDate1" runat="server" ControlToValidate="txtDate1" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="审批日期不是有效的日期！" />
 <asp:RangeValidator ID="rgvDate2" runat="server" ControlToValidate="txtDate2" Type="Date" MinimumValue="1900-01-01" MaximumValue="9999-12-31" ErrorMessage="审批日期不是有效的日期！" />
 <div id="Div2" runat="server"></div>
-<uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
 <asp:TextBox ID="txtNewContractID" style="display:none" runat="server" Text="0" />
 <asp:TextBox ID="txtProcessID" style="display:none" runat="server" />
 <asp:TextBox ID="txtOldContractID" style="display:none" runat="server" />
