@@ -14,7 +14,6 @@
 <asp:TextBox ID="txtContractID" style="display:none" runat="server" />
 <asp:TextBox ID="txtHouseID" style="display:none" runat="server" />
 <asp:ImageButton ID="ibtPrior" runat="server" AlternateText="上一步" />
-<uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" />
 <asp:Label ID="txtPaymentTypeName" runat="server" />
 <asp:Label ID="txtCurrencyName" runat="server" />
 <asp:Label ID="txtDiscount" runat="server" />
@@ -23,7 +22,7 @@
 <asp:Label ID="txtMortgage" runat="server" />
 <asp:Label ID="txtDistruMoney" runat="server" />
 <asp:Label ID="txtUnDistruMoney" runat="server" />
-<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server" />
+<asp:Panel ID="pnlUCSaleTempProcessDetail" runat="server"><uc1:UCSaleTempProcessDetail ID="UCSaleTempProcessDetail1" runat="server" /></asp:Panel>
 </form>
 </body>
 </html>
