@@ -23,6 +23,8 @@ namespace CALDETEC.Tests
 			// the sale flow of a house for sale offers the subscription (its link's picture reads 认购)
 			b.Get("CALDETEC/Web/Sales/flowcontrol.aspx?HouseID=" + house);
 			Assert.Matches("BigSubscribe.aspx\\?nHouseID=" + house + "\\|\\|[^\"]*\"[^>]*><img[^>]*alt=\"认购\"", b.Html);
+			b.Get("CALDETEC/Web/Sales/FlowControl/BigSubscribe.aspx?nHouseID=" + house + "&nProductType=1");
+			StepEditorCloses(b, "ddlPaymentMethod");
 			string contract = site.Subscribe(b, house, customer);
 			Assert.NotEqual("0", contract);
 
@@ -88,6 +90,7 @@ namespace CALDETEC.Tests
 			// the discount goes to 90%: a new contract at 720000
 			contract = b.Field("txtContractID");
 			b.Get("CALDETEC/Web/Sales/SalesSpecial/ChangeDiscount.aspx?nHouseID=" + house + "&nContractID=" + contract);
+			StepEditorCloses(b, "txtDiscount");
 			b.Post(new Dictionary<string, string> { { "ckbCacl", "on" }, { "txtDiscount", "90" }, { "txtReason", "老客户" } }, "ibtNextNewContract");
 			Assert.Equal("720000", b.Field("txtSaleTotalPrices"));
 			b.Post(new Dictionary<string, string>(), "ibtFinish");
@@ -97,6 +100,7 @@ namespace CALDETEC.Tests
 
 			// the buyer changes to the other house (as the house picker hands it on): he and his subscription go with him
 			b.Get("CALDETEC/Web/Sales/SalesSpecial/HouseChange.aspx?nNewHouseID=" + other + "&nHouseID=" + house);
+			StepEditorCloses(b, "txtReason");
 			b.Post(new Dictionary<string, string> { { "txtReason", "换房" } }, "ibtNextNewContract");
 			b.Post(new Dictionary<string, string>(), "ibtFinish");
 			Flow(b, other);
@@ -166,6 +170,7 @@ namespace CALDETEC.Tests
 			site.AddCustomer(b, buyer, "132" + site.Run);
 
 			b.Get("CALDETEC/Web/Sales/Parking/ParkingSubscribe.aspx?nParkingID=" + parking + "&nProductType=2");
+			StepEditorCloses(b, "ddlPaymentMethod");
 			b.Post(new Dictionary<string, string> { { "ddlPaymentMethod", template } }, "ibtNextParking");
 			b.Post(new Dictionary<string, string>(), "ibtNextParking2House");
 			b.Post(new Dictionary<string, string>(), "ibtSelectCustomer");
@@ -230,6 +235,14 @@ namespace CALDETEC.Tests
 		}
 
 		/// <summary>The parking's sale flow, which names its buyer, its status and the contract in force.</summary>
+		/// <summary>Closes the step editor of a sale screen: the editor goes, the screen (its field of that name) stays.</summary>
+		static void StepEditorCloses(Browser b, string field)
+		{
+			b.Post(new Dictionary<string, string>(), "UCSaleTempProcessDetail1$ibtClose");
+			Assert.DoesNotContain("UCSaleTempProcessDetail1$ibtClose", b.Html);
+			Assert.NotNull(b.Field(field));
+		}
+
 		static void ParkingFlow(Browser b, string parking) => b.Get("CALDETEC/Web/Sales/Parking/ParkingFlowControl.aspx?nParkingID=" + parking);
 
 		/// <summary>Chooses a special event in the parking's flow (2 rename, 3 change, 7 discount, 8 give-back, 12 cancel) and
@@ -270,6 +283,7 @@ namespace CALDETEC.Tests
 
 			// the discount goes to 90%: a new contract at 108000 keeps the heir and the finished subscription
 			ParkingEvent(b, parkings[0], "7");
+			StepEditorCloses(b, "txtDiscount");
 			b.Post(new Dictionary<string, string> { { "ckbCacl", "on" }, { "txtDiscount", "90" }, { "txtReason", "老客户" } }, "ibtNextNewContract");
 			Assert.Equal("108,000", b.Field("txtSaleTotalPrices"));
 			b.Post(new Dictionary<string, string> { { "txtPoundage", "100" }, { "txtAmount", "0" } }, "ibtFinish");
@@ -283,6 +297,7 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/Sales/SelectparkingMain.aspx?nParkingID=" + parkings[1] + "&nOldParkingID=" + parkings[0]);
 			b.Post(new Dictionary<string, string>(), "ibtSelect");
 			b.Get("CALDETEC/Web/Sales/" + Regex.Match(b.Html, "parent.location.href='([^']*)'").Groups[1].Value.Replace("\\u0026", "&"));
+			StepEditorCloses(b, "txtReason");
 			b.Post(new Dictionary<string, string> { { "txtReason", "换车位" } }, "ibtNextNewContract");
 			b.Post(new Dictionary<string, string> { { "txtPoundage", "100" }, { "txtAmount", "0" } }, "ibtFinish");
 			ParkingFlow(b, parkings[1]);
@@ -480,6 +495,12 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string> { { "UCProcessDetail1$txtFinishTimeLimit", "2030-13-45" } }, "UCProcessDetail1$ibtSave");
 			Assert.Contains("alert('保存进程失败", b.Html);
 			Assert.Equal("2030-13-45", b.Field("UCProcessDetail1$txtFinishTimeLimit"));
+
+			// saved with a date, the step closes and the contract screen stays
+			b.Post(new Dictionary<string, string> { { "UCProcessDetail1$txtFinishTimeLimit", "2030-12-31" } }, "UCProcessDetail1$ibtSave");
+			Assert.DoesNotContain("alert('保存进程失败", b.Html);
+			Assert.Null(b.Field("UCProcessDetail1$txtFinishTimeLimit"));
+			Assert.NotNull(b.Field("txtContractID"));
 		}
 
 		[Fact]
