@@ -234,7 +234,6 @@ namespace CALDETEC.Tests
 			return parkings;
 		}
 
-		/// <summary>The parking's sale flow, which names its buyer, its status and the contract in force.</summary>
 		/// <summary>Closes the step editor of a sale screen: the editor goes, the screen (its field of that name) stays.</summary>
 		static void StepEditorCloses(Browser b, string field)
 		{
@@ -243,6 +242,7 @@ namespace CALDETEC.Tests
 			Assert.NotNull(b.Field(field));
 		}
 
+		/// <summary>The parking's sale flow, which names its buyer, its status and the contract in force.</summary>
 		static void ParkingFlow(Browser b, string parking) => b.Get("CALDETEC/Web/Sales/Parking/ParkingFlowControl.aspx?nParkingID=" + parking);
 
 		/// <summary>Chooses a special event in the parking's flow (2 rename, 3 change, 7 discount, 8 give-back, 12 cancel) and
