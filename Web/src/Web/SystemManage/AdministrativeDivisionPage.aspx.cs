@@ -307,9 +307,12 @@ namespace Web.SystemManage
 					return false;
 				}
 			}
+			//删除与导入在同一事务中，有一行出错则全部回滚
+			SqlTransaction trans=myComm.GetTran();
+			SqlConnection conn=trans.Connection;
 			try
 			{
-				myComm.ExecuteSql("delete from zs_xzqh");
+				myComm.ExecuteSql(trans,CommandType.Text,"delete from zs_xzqh");
 			}
 			catch(Exception ex)
 			{
@@ -328,7 +331,7 @@ namespace Web.SystemManage
 
 				try
 				{
-					myComm.ExecuteSql(strSql);
+					myComm.ExecuteSql(trans,CommandType.Text,strSql);
 				}
 				catch(Exception ex)
 				{
@@ -336,6 +339,11 @@ namespace Web.SystemManage
 				}
 			}
 
+			if(strMess.Length==0)
+				trans.Commit();
+			else
+				trans.Rollback();
+			myComm.CloseConnection(conn);
 			if(strMess.Length==0)
 				this.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else PageCtrl.ShowMessage(this,strMess);

@@ -276,9 +276,12 @@ namespace Web.SystemManage
 			}
 
 			//删除全部数据
+			//删除与导入在同一事务中，有一行出错则全部回滚
+			SqlTransaction trans=cm.GetTran();
+			SqlConnection conn=trans.Connection;
 			try
 			{
-				cm.ExecuteSql("delete from zs_ss_zydm where nd='"+SqlText(drpnd.SelectedValue)+"'");
+				cm.ExecuteSql(trans,CommandType.Text,"delete from zs_ss_zydm where nd='"+SqlText(drpnd.SelectedValue)+"'");
 			}
 			catch(Exception e)
 			{
@@ -294,13 +297,18 @@ namespace Web.SystemManage
 				sql+="'"+SqlText(dr["zydm"].ToString().Trim())+"','"+SqlText(dr["zymc"].ToString().Trim())+"','"+SqlText(dr["zymc"].ToString().Trim())+"')";
 				try
 				{
-					cm.ExecuteSql(sql);
+					cm.ExecuteSql(trans,CommandType.Text,sql);
 				}
 				catch(Exception e)
 				{
 					message+=Tools.StringToAlert(e.Message)+" 错误在第"+n.ToString()+"行,关键字："+test+"'<br>";
 				}
 			}
+			if(message.Length==0)
+				trans.Commit();
+			else
+				trans.Rollback();
+			cm.CloseConnection(conn);
 			if(message.Length==0)
 				this.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else

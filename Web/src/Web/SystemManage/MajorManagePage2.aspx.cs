@@ -324,9 +324,12 @@ namespace  Web.SystemManage
                     return false;
                 }
             }
+            //删除与导入在同一事务中，有一行出错则全部回滚
+            SqlTransaction trans=objdata.GetTran();
+            SqlConnection conn=trans.Connection;
             try
             {
-                objdata.ExecuteSql("delete from zs_bs_zydm");
+                objdata.ExecuteSql(trans,CommandType.Text,"delete from zs_bs_zydm");
             }
             catch (Exception e1)
             {
@@ -346,13 +349,18 @@ namespace  Web.SystemManage
 	
 				try
 				{
-					objdata.ExecuteSql(fieldstring);
+					objdata.ExecuteSql(trans,CommandType.Text,fieldstring);
 				}
 				catch(Exception e2)
 				{
 					strErr=strErr + Admissions5.SystemFramework.Tools.StringToAlert(e2.Message)+" 错误在第"+i.ToString()+"行,关键字："+strkeyfield+"'<br>";
 				}
 			}
+            if(strErr.Length==0)
+                trans.Commit();
+            else
+                trans.Rollback();
+            objdata.CloseConnection(conn);
 			if(strErr.Length==0)
                 this.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else

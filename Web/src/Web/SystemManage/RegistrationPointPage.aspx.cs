@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -297,9 +298,12 @@ namespace Web.SystemManage
 					return false;
 				}
 			}
+			//删除与导入在同一事务中，有一行出错则全部回滚
+			SqlTransaction trans=comm.GetTran();
+			SqlConnection conn=trans.Connection;
 			try
 			{
-				comm.ExecuteSql("delete from zs_dm_bmd");			
+				comm.ExecuteSql(trans,CommandType.Text,"delete from zs_dm_bmd");			
 			}
 			catch(Exception ex)
 			{
@@ -321,13 +325,18 @@ namespace Web.SystemManage
 
 				try
 				{
-					comm.ExecuteSql(fSQL);			
+					comm.ExecuteSql(trans,CommandType.Text,fSQL);			
 				}
 				catch(Exception ex)
 				{
 					sMsg = sMsg+Tools.StringToAlert(ex.Message)+" 错误在第"+i.ToString()+"行,关键字："+FKey+"'<br>";
 				}
 			}
+			if(sMsg.Length==0)
+				trans.Commit();
+			else
+				trans.Rollback();
+			comm.CloseConnection(conn);
 			if(sMsg.Length==0)
 				Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>") ;
 			else

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.Security;
 using System.Web.UI;
@@ -266,9 +267,12 @@ namespace Web.SystemManage
 					return false;
 				}
 			}
+			//删除与导入在同一事务中，有一行出错则全部回滚
+			SqlTransaction trans=comm.GetTran();
+			SqlConnection conn=trans.Connection;
 			try
 			{
-				comm.ExecuteSql("delete from zs_bs_dsxx");
+				comm.ExecuteSql(trans,CommandType.Text,"delete from zs_bs_dsxx");
 			}
 			catch(Exception ex)
 			{
@@ -284,13 +288,18 @@ namespace Web.SystemManage
 
 				try
 				{
-					comm.ExecuteSql(sql);
+					comm.ExecuteSql(trans,CommandType.Text,sql);
 				}
 				catch(Exception  eMsg)
 				{
 					strErr+=Tools.StringToAlert(eMsg.Message)+" 错误在第"+i.ToString()+"行,关键字："+k+"'<br>";
 				}
 			}
+			if(strErr.Length==0)
+				trans.Commit();
+			else
+				trans.Rollback();
+			comm.CloseConnection(conn);
 			if (strErr.Length ==0)
 			{
 				this.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");		

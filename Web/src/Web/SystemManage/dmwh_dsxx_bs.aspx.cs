@@ -2,6 +2,7 @@ namespace Web.SystemManage
 {
 	using System;
 	using System.Data;
+	using System.Data.SqlClient;
 	using System.Web;
 	using System.Web.UI.WebControls;
 	using System.Web.UI.HtmlControls;
@@ -206,9 +207,12 @@ namespace Web.SystemManage
 					return false;
 				}
 			}
+			//删除与导入在同一事务中，有一行出错则全部回滚
+			SqlTransaction trans=comm.GetTran();
+			SqlConnection conn=trans.Connection;
 			try
 			{
-				comm.ExecuteSql("delete from zs_bs_dsxx");
+				comm.ExecuteSql(trans,CommandType.Text,"delete from zs_bs_dsxx");
 			}
 			catch(Exception ex)
 			{
@@ -225,13 +229,18 @@ namespace Web.SystemManage
 					SafeSql(tblRow["dsxm"].ToString().Trim())+"','"+SafeSql(tblRow["dssx"].ToString().Trim())+"')";
 				try
 				{
-					comm.ExecuteSql(str);
+					comm.ExecuteSql(trans,CommandType.Text,str);
                 }
 				catch(Exception ex)
 				{
 					errmssage =errmssage+Admissions5.SystemFramework.Tools.StringToAlert(ex.Message)+" 错误在第"+num.ToString()+"行,关键字："+m+"'<br>";
 				}
 			}
+			if(errmssage.Length==0)
+				trans.Commit();
+			else
+				trans.Rollback();
+			comm.CloseConnection(conn);
 			if (errmssage.Length==0)
 				this.Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else

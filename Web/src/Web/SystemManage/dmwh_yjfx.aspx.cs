@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI.WebControls;
 using System.Web.UI.HtmlControls;
@@ -344,9 +345,12 @@ namespace Web.SystemManage
 					return false;
 				}
 			}
+			//删除与导入在同一事务中，有一行出错则全部回滚
+			SqlTransaction trans=comm.GetTran();
+			SqlConnection conn=trans.Connection;
 			try
 			{
-				comm.ExecuteSql("delete from zs_ss_yjfx");
+				comm.ExecuteSql(trans,CommandType.Text,"delete from zs_ss_yjfx");
 			}
 			catch(Exception ex)
 			{
@@ -362,13 +366,18 @@ namespace Web.SystemManage
 				str+="'"+SqlText(dr["zydm"].ToString().Trim())+"','"+SqlText(dr["yjfxdm"].ToString().Trim())+"','"+SqlText(dr["yjfxmc"].ToString().Trim())+"')";
 				try
 				{
-					comm.ExecuteSql(str);
+					comm.ExecuteSql(trans,CommandType.Text,str);
 				}
 				catch(Exception ex)
 				{
 					errStr+=Tools.StringToAlert(ex.Message)+ " 错误在第"+i.ToString()+"行,关键字："+key+"'<br>";
 				}
 			}
+			if(errStr.Length==0)
+				trans.Commit();
+			else
+				trans.Rollback();
+			comm.CloseConnection(conn);
 		   if(errStr.Length==0)
 				Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI;
 using System.Web.UI.WebControls;
@@ -247,9 +248,12 @@ namespace Web.SystemManage
 					return false;
 				}
 			}
+			//删除与导入在同一事务中，有一行出错则全部回滚
+			SqlTransaction trans=comm.GetTran();
+			SqlConnection conn=trans.Connection;
 			try
 			{
-				comm.ExecuteSql("delete from zs_ss_yxsh where nd='"+SqlText(drpnd.SelectedValue)+"'");
+				comm.ExecuteSql(trans,CommandType.Text,"delete from zs_ss_yxsh where nd='"+SqlText(drpnd.SelectedValue)+"'");
 			}catch(Exception ex)
 			{
 				ErrInfo+=Tools.StringToAlert(ex.Message);
@@ -263,13 +267,18 @@ namespace Web.SystemManage
 				strSql = strSql+ "'"+SqlText(drlist["yxsmc"].ToString().Trim())+"')";
 				try
 				{
-					comm.ExecuteSql(strSql);
+					comm.ExecuteSql(trans,CommandType.Text,strSql);
 				}
 				catch(Exception ex)
 				{
 					ErrInfo+=Tools.StringToAlert(ex.Message) + " 错误在第" +i.ToString() + "行,关键字："+tmpErr+"'<br>";
 				}
 			}
+			if(ErrInfo.Length==0)
+				trans.Commit();
+			else
+				trans.Rollback();
+			comm.CloseConnection(conn);
 			if(ErrInfo.Length==0)
 				Page.RegisterStartupScript("1", "<script language=javascript>alert('导入成功');</script>");
 			else

@@ -1,5 +1,6 @@
 using System; 
 using System.Data; 
+using System.Data.SqlClient;
 using System.Web;
 using System.Web.UI; 
 using System.Web.UI.WebControls;
@@ -230,9 +231,12 @@ namespace Web.SystemManage
 					return false;
 				}
 			}
+			//删除与导入在同一事务中，有一行出错则全部回滚
+			SqlTransaction trans=MyDataClass.GetTran();
+			SqlConnection conn=trans.Connection;
 			try
 			{
-				MyDataClass.ExecuteSql("delete from dm_gdyxdw");
+				MyDataClass.ExecuteSql(trans,CommandType.Text,"delete from dm_gdyxdw");
 			}
 			catch (Exception ert)
 			{
@@ -247,7 +251,7 @@ namespace Web.SystemManage
 				strInsert="insert into dm_gdyxdw(yxdm,yxmc) values('"+SqlText(myRow["dwdm"].ToString())+"','"+SqlText(myRow["dwmc"].ToString())+"')";
 				try
 				{
-					MyDataClass.ExecuteSql(strInsert);			
+					MyDataClass.ExecuteSql(trans,CommandType.Text,strInsert);			
 				}
 				catch (Exception et)
 				{
@@ -255,6 +259,11 @@ namespace Web.SystemManage
 				}		
 			}
 
+			if(strRet.Length==0)
+				trans.Commit();
+			else
+				trans.Rollback();
+			MyDataClass.CloseConnection(conn);
 			if (strRet.Length==0) 
 				this.Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
 			else

@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Data.SqlClient;
 using System.Linq;
 using System.Web;
 using System.Web.Security;
@@ -268,9 +269,12 @@ namespace Web.SystemManage
                     return false;
                 }
             }
+            //删除与导入在同一事务中，有一行出错则全部回滚
+            SqlTransaction trans=callCommand.GetTran();
+            SqlConnection conn=trans.Connection;
             try
             {
-                callCommand.ExecuteSql("delete from zs_yzdw_txdz");
+                callCommand.ExecuteSql(trans,CommandType.Text,"delete from zs_yzdw_txdz");
             }
             catch (Exception ex)
             {
@@ -287,7 +291,7 @@ namespace Web.SystemManage
                 strcolumns = strcolumns + "'" + SqlText(drow["yddh"].ToString()) + "','" + SqlText(drow["fax"].ToString()) + "','" + SqlText(drow["email"].ToString()) + "')";
                 try
                 {
-                    callCommand.ExecuteSql(strcolumns);
+                    callCommand.ExecuteSql(trans,CommandType.Text,strcolumns);
                 }
                 catch (Exception ex)
                 {
@@ -295,6 +299,11 @@ namespace Web.SystemManage
                 }
 
             }
+            if(errormessage.Length==0)
+                trans.Commit();
+            else
+                trans.Rollback();
+            callCommand.CloseConnection(conn);
             if (errormessage.Length == 0)
                 this.Page.RegisterStartupScript("1","<script language=javascript>alert('导入成功');</script>");
             else
