@@ -209,6 +209,10 @@ namespace CALDETEC.Tests
 			string frame = Opened(b, "ReportCustomerAnalyse_ixsafen.aspx");
 			Assert.Contains("&nProjectID=" + project + "&", frame);
 			Assert.Contains("&sName=" + name + "&", System.Uri.UnescapeDataString(frame));
+			// opened at the group's level, which lists no project, the query frames the project it was opened with
+			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/ReportCustomer_Select.aspx?ReportLevel=1&nProjectID=" + project);
+			b.Post(None, "ibtGO");
+			Assert.Contains("&nProjectID=" + project + "&", Opened(b, "ReportCustomerAnalyse_ixsafen.aspx"));
 		}
 
 		[Fact]

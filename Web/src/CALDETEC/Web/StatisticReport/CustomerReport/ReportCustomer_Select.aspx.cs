@@ -206,8 +206,14 @@ namespace CALDETEC.Web.StatisticReport.CustomerReport
             CheckData checkData = new CheckData();
             if(checkData.IfStrtoDateTime(Request.Params["txtStartDate"]))
                 dtpStartDate=DateTime.Parse(Request.Params["txtStartDate"].ToString());
-            string nProjectID = ddlProject.SelectedItem.Value;
-            string sName = ddlProject.SelectedItem.Text;
+            //集团、公司级没有绑定项目列表，同打开时一样取传入的项目和公司名称
+            string nProjectID = Request.Params["nProjectID"] != null ? Request.Params["nProjectID"].ToString() : Session["nProjectID"].ToString();
+            string sName = ddlCompany.SelectedItem.Text;
+            if (ddlProject.SelectedIndex!=-1)
+            {
+                nProjectID = ddlProject.SelectedItem.Value;
+                sName = ddlProject.SelectedItem.Text;
+            }
             string sShowPage = "ReportCustomerAnalyse_ixsafen.aspx";
             string sType = "1";
             sShowPage = sGetShowPage(sShowPage);
