@@ -216,6 +216,16 @@ namespace CALDETEC.Tests
 		}
 
 		[Fact]
+		public void The_group_sales_report_shows_the_groups_over_a_label_for_each_column()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/GroupRPTStatic.aspx");
+			List<string[]> rows = b.Grid("dgdSale");
+			Assert.Equal(new[] { "", "月净临定情况", "项目累计净临定情况", "库存" }, rows[0]);
+			Assert.Equal(new[] { "项目名称", "临定比例", "临定套数", "临定面积", "临定金额", "回款", "临定套数", "临定面积", "临定金额", "回款", "套数", "面积" }, rows[1]);
+		}
+
+		[Fact]
 		public void The_customer_address_frame_of_the_administrator_opened_by_a_salesman_lists_only_the_salesmans_customers()
 		{
 			Browser b = site.Login();

@@ -281,8 +281,9 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
 			if(e.Item.ItemType==ListItemType.Header)
 			{
 
-                //清空掉原来的表头
-                e.Item.Controls.Clear();
+                //原来的表头留作第二行，第一行加在它的前面
+                DataGridItem dgiFirst = new DataGridItem(-1, -1, ListItemType.Header);
+                dgdSale.Controls[0].Controls.Add(dgiFirst);
 
                 //新增加表头
 
@@ -292,33 +293,35 @@ namespace CALDETEC.Web.StatisticReport.SalesReport {
                 // groups starting at cells 2, 6 and 10.
                 tc0.ColumnSpan = 2;
                 tc0.Text = "";
-                e.Item.Controls.Add(tc0);
+                dgiFirst.Controls.Add(tc0);
 
                 //第一行第一个跨4列
                 TableCell tc1 = new TableCell();
                 tc1.ColumnSpan = 4;
                 tc1.HorizontalAlign = HorizontalAlign.Center;
                 tc1.Text = "月净" + sTypeName + "情况";
-                e.Item.Controls.Add(tc1);
+                dgiFirst.Controls.Add(tc1);
 
                 //第一行第二个跨4列
                 TableCell tc2 = new TableCell();
                 tc2.ColumnSpan = 4;
                 tc2.HorizontalAlign = HorizontalAlign.Center;
                 tc2.Text = "项目累计净" + sTypeName + "情况";
-                e.Item.Controls.Add(tc2);
+                dgiFirst.Controls.Add(tc2);
 
-                //第一行第三个跨4列
+                //第一行第三个跨2列
                 TableCell tc3 = new TableCell();
-                tc3.ColumnSpan = 4;
+                tc3.ColumnSpan = 2;
                 tc3.HorizontalAlign = HorizontalAlign.Center;
                 tc3.Text = "库存";
-                e.Item.Controls.Add(tc3);
+                dgiFirst.Controls.Add(tc3);
 
 			}
 			//第二行表头修改
-			else if(e.Item.ItemType==ListItemType.Item)
+			if(e.Item.ItemType==ListItemType.Header)
 			{
+				e.Item.Cells[0].Text="项目名称";
+
 				e.Item.Cells[1].Text=sTypeName+"比例";
 
 				e.Item.Cells[2].Text=sTypeName+"套数";
