@@ -209,6 +209,20 @@ namespace CALDETEC.Tests
 			string frame = Opened(b, "ReportCustomerAnalyse_ixsafen.aspx");
 			Assert.Contains("&nProjectID=" + project + "&", frame);
 			Assert.Contains("&sName=" + name + "&", System.Uri.UnescapeDataString(frame));
+			// opened at the group's level, which lists no project, the query frames the project it was opened with
+			b.Get("CALDETEC/Web/StatisticReport/CustomerReport/ReportCustomer_Select.aspx?ReportLevel=1&nProjectID=" + project);
+			b.Post(None, "ibtGO");
+			Assert.Contains("&nProjectID=" + project + "&", Opened(b, "ReportCustomerAnalyse_ixsafen.aspx"));
+		}
+
+		[Fact]
+		public void The_group_sales_report_shows_the_groups_over_a_label_for_each_column()
+		{
+			Browser b = site.Login();
+			b.Get("CALDETEC/Web/StatisticReport/SalesReport/GroupRPTStatic.aspx");
+			List<string[]> rows = b.Grid("dgdSale");
+			Assert.Equal(new[] { "", "月净临定情况", "项目累计净临定情况", "库存" }, rows[0]);
+			Assert.Equal(new[] { "项目名称", "临定比例", "临定套数", "临定面积", "临定金额", "回款", "临定套数", "临定面积", "临定金额", "回款", "套数", "面积" }, rows[1]);
 		}
 
 		[Fact]
