@@ -62,18 +62,33 @@ namespace Community.Tests
             Assert.Equal("", v.Get("Web/PrintModel/GetPrintFormat.aspx?FileName=" + Uri.EscapeDataString(name + ".xml")));
         }
 
+        /// <summary>Adds a patient of a hospital (the program has no page that registers one).</summary>
+        static void AddPatient(string id, string hospital)
+        {
+            using (var c = new System.Data.SqlClient.SqlConnection("Data Source=127.0.0.1;Initial Catalog=HIS;User ID=sa;Password=sa"))
+            using (var cmd = new System.Data.SqlClient.SqlCommand("insert into Pat_Master_Info(PatientID, HospitalID, Name) values (@id, @hospital, @id)", c))
+            {
+                cmd.Parameters.AddWithValue("@id", id);
+                cmd.Parameters.AddWithValue("@hospital", hospital);
+                c.Open();
+                cmd.ExecuteNonQuery();
+            }
+        }
+
         [Fact]
-        public void LookupListShowsTheRowsOfATableAndSortsThem()
+        public void LookupListShowsTheRowsOfTheHospitalsTableAndSortsThem()
         {
             var v = HisDeskTests.SignIn(site);
-            string a = "a" + ModulesSite.Unique(""), b = "b" + a.Substring(1);
-            AddModel(v, b); AddModel(v, a);
-            string url = "Web/ClassBase/SearchData.aspx?iframeName=f&strTitle=t&strTable=PrintModel&strFields=PrtModelName,PrtMPath&orderField=PrtModelName&orderType=asc&condition=&strPriKeyField=PrtModelName";
+            string a = "a" + ModulesSite.Unique(""), b = "b" + a.Substring(1), other = "c" + a.Substring(1);
+            AddPatient(b, "11"); AddPatient(a, "11"); AddPatient(other, "12");
+            string url = "Web/ClassBase/SearchData.aspx?iframeName=f&strTitle=t&strTable=View_Pat_Info&strFields=" + Uri.EscapeDataString("病人ID,姓名") +
+                         "&orderField=" + Uri.EscapeDataString("病人ID") + "&orderType=asc&condition=&strPriKeyField=" + Uri.EscapeDataString("病人ID");
             string page = v.Get(url);
-            Assert.Contains("<td>" + a + "</td><td>" + a + ".xml</td>", page);
+            Assert.Contains("<td>" + a + "</td><td>" + a + "</td>", page);
             Assert.True(page.IndexOf(a + "</td>") < page.IndexOf(b + "</td>"));
-            v.Post("$ItemGridView", ("__EVENTARGUMENT", "Sort$PrtModelName"));       // the column's header: sorted the other way
-            v.Post("$ItemGridView", ("__EVENTARGUMENT", "Sort$PrtModelName"));
+            Assert.DoesNotContain(other, page);                                     // another hospital's patient
+            v.Post("$ItemGridView", ("__EVENTARGUMENT", "Sort$病人ID"));             // the column's header: sorted the other way
+            v.Post("$ItemGridView", ("__EVENTARGUMENT", "Sort$病人ID"));
             Assert.True(v.Page.IndexOf(b + "</td>") < v.Page.IndexOf(a + "</td>"), v.Page);
         }
     }

@@ -54,10 +54,10 @@ namespace Web.ClassBase
                 if (condition.Length > 0)
                 {
                     alCondition.Add(condition ?? "");
-                    if (HospitalID != null)
-                    {
-                        alCondition.Add("医院ID = '" + HospitalID + "'");
-                    }
+                }
+                if (HospitalID != null)
+                {
+                    alCondition.Add("医院ID = '" + HospitalID + "'");
                 }
                 strSQL = SearchData.Get_SQL(strTable, strFields, alCondition);
                 if (orderField.Length > 0 && orderType.Length > 0)
