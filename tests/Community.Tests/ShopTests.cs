@@ -66,6 +66,11 @@ namespace Community.Tests
             Assert.Contains("新闻已经添加", admin.Post("btnAdd", ("TextBox1", title), ("TextBox2", "手机到货"), ("DropDownList1", "2"), ("CheckBox1", "on")));
             admin.Get("Web/Admin/AddOther.aspx");
             Assert.Contains("新闻已经添加", admin.Post("btnAdd", ("TextBox1", info), ("TextBox2", "新电脑"), ("DropDownList1", "1")));
+            admin.Get("Web/Admin/updown1.aspx");                                  // its picture, then another of the same name
+            string picture = ModulesSite.Unique("pc") + ".jpg";
+            Assert.Contains("上传成功", admin.PostFile("Button1", "upFile", picture, new byte[] { 1 }));
+            Assert.Contains("已有同名的图片", admin.PostFile("Button1", "upFile", picture, new byte[] { 2 }));
+            Assert.Equal(new byte[] { 1 }, admin.GetBytes("Web/TopNews/UpDownImg/" + picture));
 
             var customer = Customer(name);
             Assert.Contains(title, customer.Get("Web/Index.aspx"));

@@ -132,6 +132,11 @@ namespace web.Admin
 			String fileForm = FilePath.Substring(FilePath.LastIndexOf(".")+1);
 			if(fileForm == "bmp" || fileForm =="jpg" || fileForm =="gif")
 			{
+				if (System.IO.File.Exists(Server.MapPath("../Products/ProductsImg/"+getSaveUrl()+"\\"+imgName)))
+				{
+					Response.Write("<script>alert('已有同名的图片，请改名后上传!')</script>");
+					return;
+				}
 				ViewState["FileSaveUrl"] ="ProductsImg/"+getSaveUrl()+"/"+imgName;
 				upFile.PostedFile.SaveAs(Server.MapPath("../Products/ProductsImg/"+getSaveUrl()+"\\"+imgName));
 				Response.Write("<script>alert('上传成功!')</script>"); 

@@ -133,6 +133,11 @@ namespace web.Admin
 			string filetype=files[(files.Length)-1];
 			if (filetype=="bmp"||filetype=="jpg" || filetype=="gif" )
 			{
+				if (System.IO.File.Exists(Server.MapPath("../TopNews/UpDownImg/Home\\"+filename)))
+				{
+					Response.Write("<script>alert('已有同名的图片，请改名后上传!')</script>");
+					return;
+				}
 				up1.PostedFile.SaveAs(Server.MapPath("../TopNews/UpDownImg/Home\\"+filename));
 				Response.Write("<script>alert('上传成功!')</script>");
 			}

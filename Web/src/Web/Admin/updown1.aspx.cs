@@ -66,6 +66,11 @@ namespace web.Admin
 
 			if (filetype=="bmp"||filetype=="jpg" || filetype=="gif" )
 			{
+				if (System.IO.File.Exists(Server.MapPath("../TopNews/UpDownImg\\"+FileName)))
+				{
+					Response.Write("<script>alert('已有同名的图片，请改名后上传!')</script>");
+					return;
+				}
 				FileSaveUrl="../TopNews/UpDownImg/"+FileName;//文件在服务器中存放的URL
 				upFile.PostedFile.SaveAs(Server.MapPath("../TopNews/UpDownImg\\"+FileName));
 
