@@ -23,7 +23,16 @@ namespace CALDETEC.Tests
 			string[] code = b.Grid("dgdHouseResource").First(r => r.Contains(use));
 			Assert.Equal("HouseUseID", code[3]);
 
-			Assert.NotNull(site.Project(b, "项目" + site.Run));
+			string project = site.Project(b, "项目" + site.Run);
+			Assert.NotNull(project);
+			// a creation date left empty keeps the project's own: a new project is added, a changed one saved
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtInsert");
+			b.Post(new Dictionary<string, string> { { "myUCProjectDetail$txtsProjectName", "无日期项目" + site.Run }, { "myUCProjectDetail$txtdtCreateDate", "" } }, "myUCButtonList$ibtSave");
+			Assert.Contains(b.Grid("dgdProject"), r => r.Length > 1 && r[1] == "无日期项目" + site.Run);
+			b.Post(new Dictionary<string, string>(), null, "dgdProject$ctl" + b.Grid("dgdProject").FindIndex(r => r.Length > 1 && r[0] == project).ToString("00") + "$ctl00");
+			b.Post(new Dictionary<string, string>(), "myUCButtonList$ibtUpdate");
+			b.Post(new Dictionary<string, string> { { "myUCProjectDetail$txtdtCreateDate", "" }, { "myUCProjectDetail$txtsDescription", "说明" + site.Run } }, "myUCButtonList$ibtSave");
+			Assert.Equal("说明" + site.Run, b.Field("myUCProjectDetail$txtsDescription"));
 
 			// the seed's project gets a region and a building, whose houses are made in one go
 			string building = "栋" + site.Run;

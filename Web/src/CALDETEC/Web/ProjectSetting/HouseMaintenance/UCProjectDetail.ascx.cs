@@ -642,7 +642,10 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 				objInfo.sPlanCertNo = txtsPlanCertNo.Text;
 				objInfo.sBuildCertNo = txtsBuildCertNo.Text;
 				objInfo.sSaleCertType = txtsSaleCertType.Text;
-				objInfo.dtCreateDate = DateTime.Parse(txtdtCreateDate.Text);
+				if (objCheckData.IfStrtoDateTime(txtdtCreateDate.Text))
+				{
+					objInfo.dtCreateDate = DateTime.Parse(txtdtCreateDate.Text);
+				}
 				objInfo.sBuildStyle = txtsBuildStyle.Text;
 				objInfo.sEstablishment = txtsEstablishment.Text;
 				objInfo.nRoundTypeID = int.Parse(ddlRoundType.SelectedItem.Value);
@@ -780,7 +783,10 @@ namespace CALDETEC.Web.ProjectSetting.HouseMaintenance
 					objInfo.sPlanCertNo = txtsPlanCertNo.Text;
 					objInfo.sBuildCertNo = txtsBuildCertNo.Text;
 					objInfo.sSaleCertType = txtsSaleCertType.Text;
-					objInfo.dtCreateDate = DateTime.Parse(txtdtCreateDate.Text);
+					if (objCheckData.IfStrtoDateTime(txtdtCreateDate.Text))
+					{
+						objInfo.dtCreateDate = DateTime.Parse(txtdtCreateDate.Text);
+					}
 					objInfo.sBuildStyle = txtsBuildStyle.Text;
 					objInfo.sEstablishment = txtsEstablishment.Text;
 					objInfo.nRoundTypeID = int.Parse(ddlRoundType.SelectedItem.Value);
