@@ -346,9 +346,9 @@ namespace CALDETEC.Web.Financial.FinancialSetting
 
 		private void btnActive_Click(object sender, System.EventArgs e)
 		{
-			AccountSetsDetail detail = new  AccountSetsDB().GetAccountSetsInfo(int.Parse(dgdAccountSet.SelectedItem.Cells[3].Text));
 			try		//捕捉异常
 			{
+				AccountSetsDetail detail = new  AccountSetsDB().GetAccountSetsInfo(int.Parse(dgdAccountSet.SelectedItem.Cells[3].Text));
 				if(btnActive.Text=="激活")
 					detail.nAccountSetStatus=1;
 				else
