@@ -37,7 +37,7 @@ namespace CALDETEC.Tests
 			// a group: its action template ticked, two customers picked on OpportunityO2C, saved and listed
 			string first = "组客户" + site.Run, second = "组客户二" + site.Run, group = "组" + site.Run;
 			site.AddCustomer(b, first, "131" + site.Run);
-			site.AddCustomer(b, second, "132" + site.Run);
+			string secondID = site.AddCustomer(b, second, "132" + site.Run);
 			b.Get("CALDETEC/Web/OpportunityManage/OpportunityGroupManage.aspx");
 			int act = b.Grid("dgdOpptAction").FindIndex(r => r.Length > 3 && r[3] == topic);
 			b.Post(new Dictionary<string, string> { { "txtsGroupName", group }, { "txtnFinishStatus", "0" }, { "dgdOpptAction$ctl" + act.ToString("00") + "$chkData", "on" } }, "ibtAddCust");
@@ -60,6 +60,13 @@ namespace CALDETEC.Tests
 				{ "ddlPhaseID", System.Text.RegularExpressions.Regex.Match(b.Html, "<option[^>]*value=\"(\\d+)\">" + phase + "<").Groups[1].Value } }, "ibtConfirm");
 			Assert.Equal(new[] { first, phase, "60.00" }, b.Grid("dgdActProcess")[1].Skip(1).Where((c, i) => i == 0 || i == 3 || i == 4));
 			Assert.Equal(new[] { "1", "1" }, b.Grid("dgdCustomerAct")[1].Skip(5).Take(2));
+
+			// the second customer picked while the group's data shows is the one the customer tab's information shows
+			b.Post(new Dictionary<string, string>(), b.Shown("机会组资料"));
+			b.Post(new Dictionary<string, string>(), null, "dgdActProcess$ctl02$ctl00");
+			b.Post(new Dictionary<string, string>(), b.Shown("机会组客户"));
+			b.Post(new Dictionary<string, string>(), b.Shown("客户资料"));
+			Assert.Contains("CustomerData.aspx?nCompanyID=1&nProjectID=1&nCustomerID=" + secondID + "&", b.Html);
 		}
 
 		[Fact]

@@ -377,6 +377,7 @@ namespace CALDETEC.Web.OpportunityManage
 			CheckData check = new CheckData();
 			if (!check.IfStrToInt(dgdActProcess.SelectedItem.Cells[0].Text)) return;
 			int nCustomerID = int.Parse(dgdActProcess.SelectedItem.Cells[0].Text);
+			txtnCurCustID.Text = nCustomerID.ToString();
 			if (dgdCustomerActBind(nCustomerID) != 0) return;
 			if (!check.IfStrToInt(dgdCustomerAct.SelectedItem.Cells[0].Text)) return;
 			int nProcessID = int.Parse(dgdCustomerAct.SelectedItem.Cells[0].Text);
@@ -385,8 +386,6 @@ namespace CALDETEC.Web.OpportunityManage
 			//For Customer Info Contrl
 			if(pnlGroupCust.Visible==true)
 			{
-				txtnCurCustID.Text = nCustomerID.ToString();
-			
 				string nCompanyID		= txtnCurCompanyID.Text;
 				string nProjectID		= txtnCurProjectID.Text;
 				string nCustomerIDs		= nCustomerID.ToString();
