@@ -37,6 +37,10 @@ namespace CALDETEC.Tests
 			b.Get("CALDETEC/Web/SaleTeam/STRoleManege.aspx");
 			Select(b, "dgdSalesCmd", 2, leader);
 			Assert.Matches("<select[^>]*listLowerUser.*?<option value=\"" + memberID + "\">" + member + "</option>", b.Html.Replace("\r\n", "").Replace("\n", ""));
+			// the page opened for another project (that has no users) lists that project's users, not the session's
+			string project = site.Project(b, "团队项目" + site.Run);
+			b.Get("CALDETEC/Web/SaleTeam/STRoleManege.aspx?nProjectID=" + project);
+			Assert.DoesNotContain(b.Grid("dgdSalesCmd"), r => r.Contains(leader));
 
 			// the customer gets the leader as his lead salesman (STProjectAttemper)
 			b.Get("CALDETEC/Web/SaleTeam/STProjectAttemper.aspx");

@@ -53,7 +53,7 @@ namespace CALDETEC.Web.SaleTeam
 			else if (Session["nProjectID"]!=null)
 				nProjectID =int.Parse(Session["nProjectID"].ToString());
 			
-			UserDetail = new CALDETEC.DataAccess.UsersDB().rGetAllLowerLevelUser(nUserID,int.Parse(Session["nRoleID"].ToString()),int.Parse(Session["nProjectID"].ToString()));
+			UserDetail = new CALDETEC.DataAccess.UsersDB().rGetAllLowerLevelUser(nUserID,nGetRoleID(),nProjectID);
 		
 			if(!IsPostBack)
 			{
@@ -97,8 +97,8 @@ namespace CALDETEC.Web.SaleTeam
 			ibtDelete.Visible = true;
 			ibtInsert.Visible = true;
 			Role2UserDetail[] RU = new CALDETEC.DataAccess.Role2UserDB().GetRole2UserInfo("*","nUserID","="+UserDetail[dgdSalesCmd.SelectedIndex].nUserID.ToString());
-			UsersDetail[] LUU = new CALDETEC.DataAccess.UsersDB().rGetAllLowerLevelUser(UserDetail[dgdSalesCmd.SelectedIndex].nUserID,RU[0].nRoleID,int.Parse(Session["nProjectID"].ToString()));
-			UsersDetail[] AUU = new CALDETEC.DataAccess.UsersDB().GetInfoByProjectRole(int.Parse(Session["nProjectID"].ToString()),"1,2,11");
+			UsersDetail[] LUU = new CALDETEC.DataAccess.UsersDB().rGetAllLowerLevelUser(UserDetail[dgdSalesCmd.SelectedIndex].nUserID,RU[0].nRoleID,nProjectID);
+			UsersDetail[] AUU = new CALDETEC.DataAccess.UsersDB().GetInfoByProjectRole(nProjectID,"1,2,11");
 
 			// 绑定未分配的Users
 
