@@ -501,6 +501,14 @@ namespace CALDETEC.Tests
 			Assert.DoesNotContain("alert('保存进程失败", b.Html);
 			Assert.Null(b.Field("UCProcessDetail1$txtFinishTimeLimit"));
 			Assert.NotNull(b.Field("txtContractID"));
+
+			// a step added with the operation chosen for it shows that operation when opened again
+			b.Post(new Dictionary<string, string>(), "ibtAddProcess");
+			b.Post(new Dictionary<string, string> { { "UCProcessDetail1$txtItemName", "办理" + site.Run }, { "UCProcessDetail1$ddlSystemOperateID", "67" } }, "UCProcessDetail1$ibtSave");
+			int row = b.Grid("dgdSaleTempProcess").FindIndex(r => r.Length > 1 && r[1] == "办理" + site.Run);
+			b.Post(new Dictionary<string, string>(), null, Regex.Matches(b.Html, "dgdSaleTempProcess\\$ctl\\d+\\$ctl00")[row - 1].Value);
+			b.Post(new Dictionary<string, string>(), "ibtEditProcess");
+			Assert.Equal("67", b.Field("UCProcessDetail1$ddlSystemOperateID"));
 		}
 
 		[Fact]

@@ -333,6 +333,9 @@ namespace CALDETEC.Web.Sales.FlowControl
 				///付款子类型
 				XmlNode paymenttypeitemNode  = srcNode.SelectSingleNode("PaymentTypeItem");
 				paymenttypeitemNode.InnerText = this.ddlPaymentTypeItemName.SelectedItem.Value;
+				///业务操作
+				XmlNode systemoperateNode  = srcNode.SelectSingleNode("SystemOperateID");
+				systemoperateNode.InnerText = this.ddlSystemOperateID.SelectedItem.Value;
 
 				///修改表示
 				XmlNode modifyflagNode  = srcNode.SelectSingleNode("ModifyFlag");
