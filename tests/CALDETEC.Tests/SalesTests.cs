@@ -509,6 +509,12 @@ namespace CALDETEC.Tests
 			b.Post(new Dictionary<string, string>(), null, Regex.Matches(b.Html, "dgdSaleTempProcess\\$ctl\\d+\\$ctl00")[row - 1].Value);
 			b.Post(new Dictionary<string, string>(), "ibtEditProcess");
 			Assert.Equal("67", b.Field("UCProcessDetail1$ddlSystemOperateID"));
+
+			// an amount that is no number: the user is told and keeps what he typed
+			b.Post(new Dictionary<string, string> { { "UCProcessDetail1$txtMoneyToPay", "一千" } }, "UCProcessDetail1$ibtSave");
+			Assert.Equal(200, b.Status);
+			Assert.Contains("alert('请输入正确的金额')", b.Html);
+			Assert.Equal("一千", b.Field("UCProcessDetail1$txtMoneyToPay"));
 		}
 
 		[Fact]

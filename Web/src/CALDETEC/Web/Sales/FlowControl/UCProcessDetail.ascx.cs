@@ -305,15 +305,16 @@ namespace CALDETEC.Web.Sales.FlowControl
 				itemNameNode.InnerText = txtItemName.Text;
 				//已付金额
 				XmlNode moneypayedNode  = srcNode.SelectSingleNode("MoneyPayed");
-				// Thousands separators from the "n2" formatting done by the TextChanged handlers
-				// are removed, e.g. 1,234.50 is stored as 1234.50.
-				moneypayedNode.InnerText =txtMoneyPayed.Text.Replace(",","");
+				// Each amount is parsed, so thousands separators from the "n2" formatting done by
+				// the TextChanged handlers are removed, e.g. 1,234.50 is stored as 1234.50, and an
+				// amount that is no number fails the save.
+				moneypayedNode.InnerText =XmlConvert.ToString(decimal.Parse(txtMoneyPayed.Text));
 				//未付金额
 				XmlNode paylidNode  = srcNode.SelectSingleNode("MoneyPayLeft");
-				paylidNode.InnerText =txtMoneyPayLeft.Text.Replace(",","");
+				paylidNode.InnerText =XmlConvert.ToString(decimal.Parse(txtMoneyPayLeft.Text));
 				//应付金额
 				XmlNode payToNode  = srcNode.SelectSingleNode("MoneyToPay");
-				payToNode.InnerText =txtMoneyToPay.Text.Replace(",","");
+				payToNode.InnerText =XmlConvert.ToString(decimal.Parse(txtMoneyToPay.Text));
 				//排序
 				XmlNode orderNode  = srcNode.SelectSingleNode("ProcessOrder");
 				orderNode.InnerText =txtOrderNo.Text;
