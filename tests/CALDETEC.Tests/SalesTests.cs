@@ -515,6 +515,18 @@ namespace CALDETEC.Tests
 			Assert.Equal(200, b.Status);
 			Assert.Contains("alert('请输入正确的金额')", b.Html);
 			Assert.Equal("一千", b.Field("UCProcessDetail1$txtMoneyToPay"));
+
+			// a parking picked for the contract is still picked when the contract screen is opened again
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ParkingAutoCreate.aspx");
+			b.Post(new Dictionary<string, string> { { "txtsPrefix", "K" + site.Run }, { "txtnStartCode", "1" }, { "txtnEndCode", "1" } }, "ibtSave");
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ParkingManage.aspx");
+			b.Post(new Dictionary<string, string>(), "ibtGo");
+			string parking = b.Grid("dgdParking").Find(r => r.Length > 2 && r[2] == "K" + site.Run + "1")[0];
+			b.Get("CALDETEC/Web/Sales/FlowControl/SelectHouseParkingMain.aspx?nNewParkingID=" + parking);
+			Assert.Contains(b.Grid("dgdParking"), r => r.Length > 0 && r[0] == parking);
+			b.Get("CALDETEC/Web/Sales/FlowControl/Contractscribe.aspx?nHouseID=" + house + "&nContractID=" + contract + "&nProcessID=" + process);
+			b.Get("CALDETEC/Web/Sales/FlowControl/SelectHouseParkingMain.aspx");
+			Assert.Contains(b.Grid("dgdParking"), r => r.Length > 1 && r[0] == parking && r[1] == "K" + site.Run + "1");
 		}
 
 		[Fact]
