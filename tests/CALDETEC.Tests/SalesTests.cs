@@ -501,6 +501,32 @@ namespace CALDETEC.Tests
 			Assert.DoesNotContain("alert('保存进程失败", b.Html);
 			Assert.Null(b.Field("UCProcessDetail1$txtFinishTimeLimit"));
 			Assert.NotNull(b.Field("txtContractID"));
+
+			// a step added with the operation chosen for it shows that operation when opened again
+			b.Post(new Dictionary<string, string>(), "ibtAddProcess");
+			b.Post(new Dictionary<string, string> { { "UCProcessDetail1$txtItemName", "办理" + site.Run }, { "UCProcessDetail1$ddlSystemOperateID", "67" } }, "UCProcessDetail1$ibtSave");
+			int row = b.Grid("dgdSaleTempProcess").FindIndex(r => r.Length > 1 && r[1] == "办理" + site.Run);
+			b.Post(new Dictionary<string, string>(), null, Regex.Matches(b.Html, "dgdSaleTempProcess\\$ctl\\d+\\$ctl00")[row - 1].Value);
+			b.Post(new Dictionary<string, string>(), "ibtEditProcess");
+			Assert.Equal("67", b.Field("UCProcessDetail1$ddlSystemOperateID"));
+
+			// an amount that is no number: the user is told and keeps what he typed
+			b.Post(new Dictionary<string, string> { { "UCProcessDetail1$txtMoneyToPay", "一千" } }, "UCProcessDetail1$ibtSave");
+			Assert.Equal(200, b.Status);
+			Assert.Contains("alert('请输入正确的金额')", b.Html);
+			Assert.Equal("一千", b.Field("UCProcessDetail1$txtMoneyToPay"));
+
+			// a parking picked for the contract is still picked when the contract screen is opened again
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ParkingAutoCreate.aspx");
+			b.Post(new Dictionary<string, string> { { "txtsPrefix", "K" + site.Run }, { "txtnStartCode", "1" }, { "txtnEndCode", "1" } }, "ibtSave");
+			b.Get("CALDETEC/Web/ProjectSetting/HouseMaintenance/ParkingManage.aspx");
+			b.Post(new Dictionary<string, string>(), "ibtGo");
+			string parking = b.Grid("dgdParking").Find(r => r.Length > 2 && r[2] == "K" + site.Run + "1")[0];
+			b.Get("CALDETEC/Web/Sales/FlowControl/SelectHouseParkingMain.aspx?nNewParkingID=" + parking);
+			Assert.Contains(b.Grid("dgdParking"), r => r.Length > 0 && r[0] == parking);
+			b.Get("CALDETEC/Web/Sales/FlowControl/Contractscribe.aspx?nHouseID=" + house + "&nContractID=" + contract + "&nProcessID=" + process);
+			b.Get("CALDETEC/Web/Sales/FlowControl/SelectHouseParkingMain.aspx");
+			Assert.Contains(b.Grid("dgdParking"), r => r.Length > 1 && r[0] == parking && r[1] == "K" + site.Run + "1");
 		}
 
 		[Fact]
