@@ -22,7 +22,7 @@ namespace CALDETEC.Tests
 		[Fact]
 		public void SaleFlowTemplate_BecomesTheUsersFileWithTheNodesTheFlowWritesInto()
 		{
-			// Contractscribe (view in Sales/FlowControl) copies FlowControlXml/Subscribe.xml over the user's file
+			// Contractscribe (view in Sales/FlowControl) builds the user's file from FlowControlXml/Subscribe.xml when he has none of that kind
 			string user = Path.Combine(dir, "7.xml");
 			new XMLTool().vLoadXML(user, Path.Combine(Web, "Sales/FlowControl/FlowControlXml/Subscribe.xml"));
 			XmlDocument doc = new XmlDocument();
