@@ -33,6 +33,20 @@ namespace Admissions5.Tests
 			teacher.Post(new Dictionary<string, string> { { "GroupCountBox", "2" } }, null, "Linkbutton2");
 			Assert.Contains("组别信息共有：(2)条", teacher.Html);
 			Assert.Contains("统一排队录取专业2组", teacher.Html);
+
+			// His college also admits doctoral students (dmwh_yx_bs); he imports its majors (MajorManagePage2), which
+			// replaces those of his college alone: the majors of the other colleges stay.
+			string[] doctoral = site.DoctoralCollegeAndMajor(b);
+			b.Get("Web/SystemManage/dmwh_yx_bs.aspx");
+			AdmissionsSite.AddRow(b, new Dictionary<string, string> { { "txtdm", college }, { "txtmc", "测试学院" + site.Run } });
+			teacher.Get("Web/SystemManage/MajorManagePage2.aspx");
+			teacher.Post(new Dictionary<string, string>(), "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "zy.xml\n<NewDataSet><Table><yxsdm>" + college
+				+ "</yxsdm><zydm>09" + site.Run + "</zydm><zymc>专业" + site.Run + "</zymc></Table></NewDataSet>" } });
+			Assert.Equal("导入成功", AdmissionsSite.Alert(teacher));
+			Assert.Contains("专业" + site.Run, teacher.Html);
+			b.Get("Web/SystemManage/MajorManagePage2.aspx");
+			b.Post(new Dictionary<string, string> { { "DepartmentDropDown", doctoral[0] } }, null, "DepartmentDropDown");
+			Assert.Contains("博士专业" + doctoral[2], b.Html);
 		}
 
 		[Fact]
