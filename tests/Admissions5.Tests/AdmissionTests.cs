@@ -288,6 +288,31 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void A_students_data_import_with_a_row_refused_or_lacking_a_column_keeps_the_years_students()
+		{
+			// StudentDataImportPage replaces the students of the year typed by the file's rows; a file with a row the table
+			// refuses (a name longer than its column) or lacking a column imports nothing and keeps those before.
+			Browser b = site.Staff();
+			string nd = "Y" + site.Run;
+			System.Func<string, string, string> row = (xh, xm) => "<Table><xh>" + xh + "</xh><xm>" + xm + "</xm><zjhm>1</zjhm><yxsmc>学院</yxsmc><zydm>0812</zydm>"
+				+ "<zymc>专业</zymc><lqlb>11</lqlb><jxjdj>1</jxjdj></Table>";
+			b.Get("Web/Admissions/StudentDataImportPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ImportYearTextBox", nd } }, "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "xs.xml\n<NewDataSet>" + row("X" + site.Run + "1", "甲") + "</NewDataSet>" } });
+			Assert.Equal("导入成功", AdmissionsSite.Alert(b));
+			b.Post(new Dictionary<string, string> { { "ImportYearTextBox", nd } }, "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "xs.xml\n<NewDataSet>" + row("X" + site.Run + "2", "乙")
+				+ row("X" + site.Run + "3", new string('丙', 101)) + "</NewDataSet>" } });
+			Assert.Equal(200, b.Status);
+			Assert.Contains("错误在第2行", b.Html);
+			b.Post(new Dictionary<string, string> { { "ImportYearTextBox", nd } }, "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "xs.xml\n<NewDataSet><Table><xh>X" + site.Run
+				+ "4</xh></Table></NewDataSet>" } });
+			Assert.Equal("导入文件缺少字段：xm", AdmissionsSite.Alert(b));
+			b.Get("Web/Admissions/StudentDataImportPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ImportYearDropDown", nd } }, "Image3");
+			Assert.Contains(">X" + site.Run + "1<", b.Html);
+			Assert.DoesNotContain(">X" + site.Run + "2<", b.Html);
+		}
+
+		[Fact]
 		public void The_admission_agreements_print_opens_for_the_chosen_admission_category()
 		{
 			Browser b = site.Staff();

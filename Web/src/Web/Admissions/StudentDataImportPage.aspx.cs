@@ -167,7 +167,25 @@ namespace Web.Admissions
 			}
 
 			Comm comm=new Comm();
-			comm.ExecuteSql("delete from zs_ssxs where nd='"+this.ImportYearTextBox.Text.Replace("'","''")+"' ");
+			foreach(string col in new string[]{"xh","xm","zjhm","yxsmc","zydm","zymc","lqlb","jxjdj"})
+			{
+				if(!ds.Tables[0].Columns.Contains(col))
+				{
+					PageCtrl.ShowMessage(this,"导入文件缺少字段："+col);
+					return false;
+				}
+			}
+			//删除与导入在同一事务中，有一行出错则全部回滚
+			SqlTransaction trans=comm.GetTran();
+			SqlConnection conn=trans.Connection;
+			try
+			{
+				comm.ExecuteSql(trans,CommandType.Text,"delete from zs_ssxs where nd='"+this.ImportYearTextBox.Text.Replace("'","''")+"' ");
+			}
+			catch(Exception exp)
+			{
+				strErr+=Tools.StringToAlert(exp.Message);
+			}
 			int i=0;
 			string key="";
 			Comm com=new Comm();
@@ -182,16 +200,22 @@ namespace Web.Admissions
 				strSql+=" ,'"+row["zymc"].ToString().Replace("'","''")+"', '"+row["lqlb"].ToString().Replace("'","''")+"' , '"+row["jxjdj"].ToString().Replace("'","''")+"' " ;
 				try
 				{
-					com.ExecuteSql(strSql);
+					com.ExecuteSql(trans,CommandType.Text,strSql);
 				}
 				catch(Exception exp)
 				{
 					strErr+=Tools.StringToAlert(exp.Message)+" 错误在第"+i.ToString()+"行,关键字："+key+"'<br>" ;
 				}
 			}
+			if(strErr.Length==0)
+				trans.Commit();
+			else
+				trans.Rollback();
+			comm.CloseConnection(conn);
 			if(strErr.Length>0)
 			{
-				throw new Exception(strErr);
+				PageCtrl.ShowMessage(this,strErr);
+				return false;
 			}
 			else
 			{
