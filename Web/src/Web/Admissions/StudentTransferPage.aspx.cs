@@ -316,7 +316,7 @@ namespace Web.Admissions
                 Response.Write("<SCRIPT>alert('请选择入学日期!')</SCRIPT>");
             else 
             {
-                string nd = SqlText(new Admissions5.Component.Comm().ExecuteScalar("select zsnd from zs_dwxx").ToString());
+                string nd = SqlText(YearDropDown.SelectedValue);
                 //组成ksbhid
                 string ksbhid = "";  
                 ksbhid = this.GetChkID();
