@@ -111,6 +111,9 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), null, "Linkbutton3");
 			Assert.Equal(200, b.Status);
 			Assert.Contains("window.open('../dbf/监考.dbf')", b.Html);
+			// 保存 says either that it saved or that it failed (with no room there is nothing to save), not both.
+			b.Post(new Dictionary<string, string>(), null, "btnSave");
+			Assert.False(b.Html.Contains("保存出错!") && b.Html.Contains("保存成功!"));
 		}
 
 		[Fact]

@@ -265,8 +265,8 @@ namespace Web.Admissions3
             catch (System.Exception eSql)
             {
                 PageCtrl.ShowMessage(this, "保存出错! " + eSql.Message);
+                return;
             }
-            // This message is also shown after the error message above.
             PageCtrl.ShowMessage( this, "保存成功!");
         }
         #endregion
