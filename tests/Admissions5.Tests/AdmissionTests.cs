@@ -50,6 +50,9 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), null, "linkPrint");
 			b.Get("Web/Admissions/ScholarshipListPage.aspx");
 			Assert.Matches("一等奖学金：1.*奖学金名单'\\); .*'" + ksbh + "'\\); .*'钱进'", b.Html);
+			b.Get("Web/Admissions/ScholarshipListPage.aspx");     // reloaded after the print, which took its list: nothing to print
+			Assert.Equal(200, b.Status);
+			Assert.DoesNotContain(ksbh, b.Html);
 
 			// His review form and file returned and his review passed (EnrollmentDashboard), listed under 合格; his student
 			// number imported (AdmissionRecordPage) and he is taken into the graduate system (StudentTransferPage, 转入).

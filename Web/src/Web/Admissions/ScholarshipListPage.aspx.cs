@@ -20,6 +20,9 @@ namespace Web.Admissions
             int sh = 2;
             int hm = 5;
             int hmy = 0;
+            // The lists are removed at the end of the first load, so a reload or a reopen prints nothing.
+            if (this.Session["ds"] == null || this.Session["yxsh"] == null)
+                return;
             this.ScriptBuffer.Append("  cWeb.Login( '示例单位','','REPORT_LICENSE_ID','REPORT_LICENSE_KEY');");
             this.StudentData = ((DataSet)this.Session["ds"]);
             this.SummaryData = ((DataSet)this.Session["ds1"]);
