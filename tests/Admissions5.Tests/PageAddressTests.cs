@@ -101,6 +101,13 @@ namespace Admissions5.Tests
 				b.Get("Web/Admissions3/" + step[2]);
 				Assert.Equal(200, b.Status);
 			}
+			b.Get("Web/Enrollment/DoctoralApplicationStatsPage.aspx");
+			b.Post(new Dictionary<string, string>(), null, "linkPrint");
+			Assert.Contains("window.open('dyyxbktjb_bs_print.aspx')", b.Html);
+			b.Get("Web/Enrollment/dyyxbktjb_bs_print.aspx");
+			Assert.Contains("cWeb.PrintPreview", b.Html);
+			b.Get("Web/Enrollment/dyyxbktjb_bs_print.aspx");
+			Assert.Equal(200, b.Status);
 		}
 
 		[Fact]

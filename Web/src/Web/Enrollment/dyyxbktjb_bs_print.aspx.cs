@@ -21,10 +21,11 @@ namespace Web.Enrollment
         protected StringBuilder ScriptBuffer=new StringBuilder();
 		private void Page_Load(object sender, System.EventArgs e)
 		{
+            // The query is removed after the print, so a page opened directly or reloaded prints nothing.
+            if(Session["dyyxbktjb_bs"]==null)
+                return;
             ScriptBuffer.Append("  cWeb.Login( '示例授权用户','','LICENSE_ID','LICENSE-KEY-PLACEHOLDER');");
             int m,n,j,l;            
-            // Throws if the session key is missing, for example when this page is opened directly
-            // or reloaded after the key was removed.
             string strSql=Session["dyyxbktjb_bs"].ToString();
             Records=new Comm().GetList(strSql);
             string sdwmc=new Comm().ExecuteScalar("select zsnd+'年度招收攻读博士学位研究生考生统计表' from zs_dwxx");
