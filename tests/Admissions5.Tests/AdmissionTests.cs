@@ -316,6 +316,15 @@ namespace Admissions5.Tests
 		}
 
 		[Fact]
+		public void The_admission_notice_list_opened_without_a_login_sends_to_the_login()
+		{
+			Browser b = new Browser(site.Host.Url(""));
+			b.Get("Web/Admissions/AdmissionNoticePage.aspx");
+			Assert.Equal(200, b.Status);
+			Assert.Contains("Web/Loging.aspx", b.Url);
+		}
+
+		[Fact]
 		public void The_admission_agreements_print_opens_for_the_chosen_admission_category()
 		{
 			Browser b = site.Staff();

@@ -33,6 +33,8 @@ namespace Web.Admissions
 		
 		private void Page_Load(object sender, System.EventArgs e)
 		{	
+			if(Session["Zsgl_LoginUserYx"]==null)
+				Response.Redirect("../Loging.aspx");
 			if(!Page.IsPostBack) 
 			{
 				Binddrop();
