@@ -108,6 +108,16 @@ namespace Admissions5.Tests
 			Assert.Contains("cWeb.PrintPreview", b.Html);
 			b.Get("Web/Enrollment/dyyxbktjb_bs_print.aspx");
 			Assert.Equal(200, b.Status);
+			foreach (string[] step in new[] { new[] { "dykstxdz_bs", "dykstxdz_bs_print" }, new[] { "dyksxxqkb_bs", "dyksxxqkb_bs_print" } })
+			{
+				b.Get("Web/Enrollment/" + step[0] + ".aspx");
+				b.Post(new Dictionary<string, string>(), null, "linkPrint");
+				Assert.Contains("window.open('" + step[1] + ".aspx')", b.Html);
+				b.Get("Web/Enrollment/" + step[1] + ".aspx");
+				Assert.Equal(200, b.Status);
+				b.Get("Web/Enrollment/" + step[1] + ".aspx");
+				Assert.Equal(200, b.Status);
+			}
 		}
 
 		[Fact]

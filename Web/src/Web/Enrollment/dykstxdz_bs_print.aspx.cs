@@ -27,6 +27,9 @@ namespace Web.Enrollment
 		    int m1=0;
 		    int n1=0;
 		    int j,k,l,g;
+		    // The query is removed after the print, so a reload prints nothing.
+		    if(Session["dykstxdz_bs"]==null)
+		        return;
 		    string sql=Session["dykstxdz_bs"].ToString();
             ScriptBuffer.Append("  cWeb.Login( '东软通用报表系统','','SERIAL_PLACEHOLDER','LICENSE_KEY_PLACEHOLDER');");
 			ds=new Comm().GetList(sql);

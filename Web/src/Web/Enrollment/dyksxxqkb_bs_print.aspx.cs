@@ -20,6 +20,9 @@ namespace Web.Enrollment
 		private void Page_Load(object sender, System.EventArgs e)
 		{
 			//在此处放置用户代码以初始化页面
+			// The query is removed after the print, so a reload prints nothing.
+			if(Session["ksxxqkb_bs"]==null)
+				return;
 			ScriptBuilder.Append("  cWeb.Login( '东软通用报表系统','','YOUR_LICENSE_USER','YOUR-LICENSE-SERIAL');");
 			int i,j,k,n,m,l;
 			string strSQL=Session["ksxxqkb_bs"].ToString();
