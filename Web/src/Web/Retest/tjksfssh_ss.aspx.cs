@@ -200,7 +200,7 @@ namespace Web.Retest
 			if(NoRadio.Checked)  // NoRadio代表"未确定" 来自研究生    筛查名单一
 			{
 				sql+="select nd,ksbh,'<a href=# onclick=javascript:window.open(''../fsgl/kstjxx_ss.aspx?ksbh='+a.ksbh+'&Action=view'','''','''') >'";
-				sql+="+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,";
+				sql+="+replace(replace(replace(a.xm,'&','&amp;'),'<','&lt;'),'>','&gt;')+'</a>' xm,xm as xm1,";
 				sql+="ybkdw=(select top 1 dwmc from zs_yzdw where dwdm=a.bkdwdm),";
 				sql+="ybkzy=(select zymc from zs_zyk where zydm=a.bkzydm),";
 				sql+="tjyx=(select xsmc from py_xs where xsbh=a.tjyxsm),";
