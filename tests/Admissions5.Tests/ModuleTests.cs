@@ -702,9 +702,8 @@ namespace Admissions5.Tests
 		[Fact]
 		public void Retest_the_address_labels_the_score_list_and_the_rules_summary_print_nothing_without_their_session_entry()
 		{
-			// PrintStatusPage's labels (three a sheet) and Zhcjcx_ss's scores are printed, then reloaded after the print
-			// removed its entry; tjksfssh_ss's list of those not yet confirmed is printed; the rules' summary (fslqxzwh_ss) opened
-			// without its college: each answers.
+			// PrintStatusPage's labels (three a sheet), Zhcjcx_ss's scores and tjksfssh_ss's list are printed, then reloaded after the print
+			// removed its entry; the rules' summary (fslqxzwh_ss) opened without its college: each answers.
 			Browser b = site.Staff();
 			b.Get("Web/Retest/PrintStatusPage.aspx");
 			b.Post(new Dictionary<string, string> { { "drpdyList", "3" } }, null, "Linkbutton1");
@@ -716,7 +715,7 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), null, "RetestListButton");
 			Assert.Contains("window.open('Tjksfsqd_print_ss.aspx')", b.Html);
 			foreach (string print in new[] { "dydzbq3_print_ss.aspx", "dyyxfszhcj_ss_print.aspx", "Tjksfsqd_print_ss.aspx", "dydzbq3_print_ss.aspx", "dyyxfszhcj_ss_print.aspx",
-				"fslqxzwh_ss_print.aspx" })
+				"Tjksfsqd_print_ss.aspx", "fslqxzwh_ss_print.aspx" })
 			{
 				b.Get("Web/Retest/" + print);
 				Assert.Equal(200, b.Status);

@@ -18,8 +18,10 @@ namespace Web.Retest
 			int k1 =4;
 			int k2 = 0;
 			string sql = "";
-            // Both session values must be set by the calling page, or ToString throws. They are
-            // removed at the end, so each setting yields one print script.
+            // Both session values are set by the calling page and removed at the end, so each
+            // setting yields one print script; a reload prints nothing.
+            if(Session["Tjksfsqd_zsnd"]==null)
+                return;
             string nd = Session["Tjksfsqd_zsnd"].ToString();
 			sql=Session["Tjksfssh_sql"].ToString();
 			//首先加载InsightPrint进行打印
