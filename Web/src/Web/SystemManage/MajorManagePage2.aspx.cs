@@ -329,7 +329,7 @@ namespace  Web.SystemManage
             SqlConnection conn=trans.Connection;
             try
             {
-                objdata.ExecuteSql(trans,CommandType.Text,"delete from zs_bs_zydm"+(Session["Zsgl_LoginUserYx"].ToString()!=""?" where yxsh like '"+Session["Zsgl_LoginUserYx"].ToString().Replace("'", "''")+"'":""));
+                Comm.ExecuteNonQuery(trans,CommandType.Text,"delete from zs_bs_zydm"+(Session["Zsgl_LoginUserYx"].ToString()!=""?" where yxsh like @yxsh":""),new SqlParameter("@yxsh",Session["Zsgl_LoginUserYx"].ToString()));
             }
             catch (Exception e1)
             {
