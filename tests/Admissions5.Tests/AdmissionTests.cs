@@ -50,6 +50,9 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), null, "linkPrint");
 			b.Get("Web/Admissions/ScholarshipListPage.aspx");
 			Assert.Matches("一等奖学金：1.*奖学金名单'\\); .*'" + ksbh + "'\\); .*'钱进'", b.Html);
+			b.Get("Web/Admissions/ScholarshipListPage.aspx");     // reloaded after the print, which took its list: nothing to print
+			Assert.Equal(200, b.Status);
+			Assert.DoesNotContain(ksbh, b.Html);
 
 			// His review form and file returned and his review passed (EnrollmentDashboard), listed under 合格; his student
 			// number imported (AdmissionRecordPage) and he is taken into the graduate system (StudentTransferPage, 转入).
@@ -285,6 +288,40 @@ namespace Admissions5.Tests
 			int n = int.Parse(Regex.Match(b.Html, "组别信息共有：\\((\\d+)\\)条").Groups[1].Value);
 			Assert.True(n >= 2);
 			Assert.Contains("统一排队录取专业" + n + "组", b.Html);
+		}
+
+		[Fact]
+		public void A_students_data_import_with_a_row_refused_or_lacking_a_column_keeps_the_years_students()
+		{
+			// StudentDataImportPage replaces the students of the year typed by the file's rows; a file with a row the table
+			// refuses (a name longer than its column) or lacking a column imports nothing and keeps those before.
+			Browser b = site.Staff();
+			string nd = "Y" + site.Run;
+			System.Func<string, string, string> row = (xh, xm) => "<Table><xh>" + xh + "</xh><xm>" + xm + "</xm><zjhm>1</zjhm><yxsmc>学院</yxsmc><zydm>0812</zydm>"
+				+ "<zymc>专业</zymc><lqlb>11</lqlb><jxjdj>1</jxjdj></Table>";
+			b.Get("Web/Admissions/StudentDataImportPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ImportYearTextBox", nd } }, "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "xs.xml\n<NewDataSet>" + row("X" + site.Run + "1", "甲") + "</NewDataSet>" } });
+			Assert.Equal("导入成功", AdmissionsSite.Alert(b));
+			b.Post(new Dictionary<string, string> { { "ImportYearTextBox", nd } }, "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "xs.xml\n<NewDataSet>" + row("X" + site.Run + "2", "乙")
+				+ row("X" + site.Run + "3", new string('丙', 101)) + "</NewDataSet>" } });
+			Assert.Equal(200, b.Status);
+			Assert.Contains("错误在第2行", b.Html);
+			b.Post(new Dictionary<string, string> { { "ImportYearTextBox", nd } }, "Imagebutton1", null, new Dictionary<string, string> { { "upFile", "xs.xml\n<NewDataSet><Table><xh>X" + site.Run
+				+ "4</xh></Table></NewDataSet>" } });
+			Assert.Equal("导入文件缺少字段：xm", AdmissionsSite.Alert(b));
+			b.Get("Web/Admissions/StudentDataImportPage.aspx");
+			b.Post(new Dictionary<string, string> { { "ImportYearDropDown", nd } }, "Image3");
+			Assert.Contains(">X" + site.Run + "1<", b.Html);
+			Assert.DoesNotContain(">X" + site.Run + "2<", b.Html);
+		}
+
+		[Fact]
+		public void The_admission_notice_list_opened_without_a_login_sends_to_the_login()
+		{
+			Browser b = new Browser(site.Host.Url(""));
+			b.Get("Web/Admissions/AdmissionNoticePage.aspx");
+			Assert.Equal(200, b.Status);
+			Assert.Contains("Web/Loging.aspx", b.Url);
 		}
 
 		[Fact]

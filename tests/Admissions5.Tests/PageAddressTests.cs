@@ -101,6 +101,23 @@ namespace Admissions5.Tests
 				b.Get("Web/Admissions3/" + step[2]);
 				Assert.Equal(200, b.Status);
 			}
+			b.Get("Web/Enrollment/DoctoralApplicationStatsPage.aspx");
+			b.Post(new Dictionary<string, string>(), null, "linkPrint");
+			Assert.Contains("window.open('dyyxbktjb_bs_print.aspx')", b.Html);
+			b.Get("Web/Enrollment/dyyxbktjb_bs_print.aspx");
+			Assert.Contains("cWeb.PrintPreview", b.Html);
+			b.Get("Web/Enrollment/dyyxbktjb_bs_print.aspx");
+			Assert.Equal(200, b.Status);
+			foreach (string[] step in new[] { new[] { "dykstxdz_bs", "dykstxdz_bs_print" }, new[] { "dyksxxqkb_bs", "dyksxxqkb_bs_print" } })
+			{
+				b.Get("Web/Enrollment/" + step[0] + ".aspx");
+				b.Post(new Dictionary<string, string>(), null, "linkPrint");
+				Assert.Contains("window.open('" + step[1] + ".aspx')", b.Html);
+				b.Get("Web/Enrollment/" + step[1] + ".aspx");
+				Assert.Equal(200, b.Status);
+				b.Get("Web/Enrollment/" + step[1] + ".aspx");
+				Assert.Equal(200, b.Status);
+			}
 		}
 
 		[Fact]
@@ -111,6 +128,9 @@ namespace Admissions5.Tests
 			b.Post(new Dictionary<string, string>(), null, "Linkbutton3");
 			Assert.Equal(200, b.Status);
 			Assert.Contains("window.open('../dbf/监考.dbf')", b.Html);
+			// 保存 says either that it saved or that it failed (with no room there is nothing to save), not both.
+			b.Post(new Dictionary<string, string>(), null, "btnSave");
+			Assert.False(b.Html.Contains("保存出错!") && b.Html.Contains("保存成功!"));
 		}
 
 		[Fact]
