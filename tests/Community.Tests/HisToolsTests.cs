@@ -62,17 +62,11 @@ namespace Community.Tests
             Assert.Equal("", v.Get("Web/PrintModel/GetPrintFormat.aspx?FileName=" + Uri.EscapeDataString(name + ".xml")));
         }
 
-        /// <summary>Adds a patient of a hospital (the program has no page that registers one).</summary>
+        /// <summary>Adds a patient of a hospital through the HIS layer's insert (the program has no page that registers one).</summary>
         static void AddPatient(string id, string hospital)
         {
-            using (var c = new System.Data.SqlClient.SqlConnection("Data Source=127.0.0.1;Initial Catalog=HIS;User ID=sa;Password=sa"))
-            using (var cmd = new System.Data.SqlClient.SqlCommand("insert into Pat_Master_Info(PatientID, HospitalID, Name) values (@id, @hospital, @id)", c))
-            {
-                cmd.Parameters.AddWithValue("@id", id);
-                cmd.Parameters.AddWithValue("@hospital", hospital);
-                c.Open();
-                cmd.ExecuteNonQuery();
-            }
+            DAL.CBase.strConn = "Data Source=127.0.0.1;Initial Catalog=HIS;User ID=sa;Password=sa";     // web.config's HISSqlConnect
+            BLL.DataOper.InsertTable("Pat_Master_Info", new System.Collections.Hashtable { { "PatientID", id }, { "HospitalID", hospital }, { "Name", id } });
         }
 
         [Fact]
